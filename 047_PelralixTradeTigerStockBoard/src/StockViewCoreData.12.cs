@@ -24,17 +24,17 @@ namespace Pelralix.TradeTiger.StockBoard
                 bool isChanged = false;
                 // The lock on the dashboard collection is held for the whole pass so that lookups
                 // and count updates see one consistent list.
-                lock (this.el)
+                lock (this._library)
                 {
                     foreach (StockViewScrip scripItem in finalItemsToAdd)
                     {
                         if (scripItem == null) continue;
                         // Dashboard entries are matched on both exchange code and scrip code,
                         // since a scrip code alone can occur on more than one exchange.
-                        StockViewDashBoard scripInDashBoard = this.el.FirstOrDefault(scrip => scrip.ExchCode == scripItem.ExchCode && scrip.ScripCode == scripItem.ScripCode);
+                        StockViewDashBoard scripInDashBoard = this._library.FirstOrDefault(scrip => scrip.ExchCode == scripItem.ExchCode && scrip.ScripCode == scripItem.ScripCode);
                         if (scripInDashBoard != null)
                         {
-                            bool isUpdated = this.el.IncreaseDecreaseLtpCount(scripInDashBoard);
+                            bool isUpdated = this._library.IncreaseDecreaseLtpCount(scripInDashBoard);
                             if (!isChanged)
                             {
                                 isChanged = true;
@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // already present, and the write happens outside the lock.
                 if (isChanged)
                 {
-                    var strData = Serializer.Serialize(this.el, FoldersPath.Reference.SaveStockDashBoardData());
+                    var strData = Serializer.Serialize(this._library, FoldersPath.Reference.SaveStockDashBoardData());
                 }
             }
             catch (Exception ex)
@@ -59,9 +59,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.el)
+                lock (this._library)
                 {
-                    foreach (StockViewDashBoard item in this.el)
+                    foreach (StockViewDashBoard item in this._library)
                     {
                         // Each dashboard scrip is looked up in the cash scrip master under a fixed
                         // exchange code.
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                 // The dashboard is saved after every pass, even when no index names changed.
-                var strData = Serializer.Serialize(this.el, FoldersPath.Reference.SaveStockDashBoardData());
+                var strData = Serializer.Serialize(this._library, FoldersPath.Reference.SaveStockDashBoardData());
             }
             catch (Exception ex)
             {
@@ -111,11 +111,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.el)
+                lock (this._library)
                 {
                     // Distinct compares MarketWatchItem instances with their own equality, so
                     // duplicates are removed only if that type defines value equality.
-                    return this.el.Select(dashbItem => new MarketWatchItem() { ExchangeCode = dashbItem.GetExchCode, ScripCode = dashbItem.GetScripCode, TokenNumber = dashbItem.GetToken }).Distinct().ToList();
+                    return this._library.Select(dashbItem => new MarketWatchItem() { ExchangeCode = dashbItem.GetExchCode, ScripCode = dashbItem.GetScripCode, TokenNumber = dashbItem.GetToken }).Distinct().ToList();
                 }
             }
             catch (Exception ex)
@@ -138,22 +138,22 @@ namespace Pelralix.TradeTiger.StockBoard
                 this.ei.Clear();
                 this.ej.Clear();
                 this.ek.Clear();
-                this.el.Clear();
-                this.em.Clear();
-                this.en.Clear();
-                this.eo.Clear();
-                this.er.Clear();
-                this.es.Clear();
-                this.et.Clear();
-                this.eu.Clear();
-                this.ev.Clear();
-                this.ew.Clear();
-                this.ex.Clear();
-                this.ey.Clear();
+                this._library.Clear();
+                this._technicalViews.Clear();
+                this._technicalViewsGraph.Clear();
+                this._fundamentalViewsGraph.Clear();
+                this._marketViews.Clear();
+                this._fundamentalViews.Clear();
+                this._newsViews.Clear();
+                this._indexViews.Clear();
+                this._financialViews.Clear();
+                this._scripmaster.Clear();
+                this.FinancialViewHeadersList.Clear();
+                this._scripdetails.Clear();
                 this.ez.Clear();
                 this.DicFeedScrips.Clear();
                 this.ff.Clear();
-                this.fi.Clear();
+                this._previousScripCode.Clear();
                 Constants.IsFreshLogin = true;
             }
             catch (Exception ex)
@@ -293,12 +293,12 @@ namespace Pelralix.TradeTiger.StockBoard
                     var fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
                     // A missing or unreadable file falls back to an empty collection, so later
                     // counts and lookups never see null.
-                    this.fb = Serializer.Deserialize<ObservableCollection<ScripHolding>>(fileWithScripList) ?? new ObservableCollection<ScripHolding>();
+                    this._customerScripHolding = Serializer.Deserialize<ObservableCollection<ScripHolding>>(fileWithScripList) ?? new ObservableCollection<ScripHolding>();
                     fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
                     this.fs = Serializer.Deserialize<Dictionary<string, string>>(fileWithScripList) ?? new Dictionary<string, string>();
                     // With no saved holdings the navigation procedure is told not to run for this
                     // object.
-                    if (this.fb.Count() <= 0)
+                    if (this._customerScripHolding.Count() <= 0)
                     {
                         NavigationProcedure.Reference.SetDoNotExecuteProcedure(this);
                     }
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     this.BuildHoldingData();
 
                     fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
-                    this.fe = Serializer.Deserialize<Dictionary<int, List<CustomerHolding>>>(fileWithScripList) ?? new Dictionary<int, List<CustomerHolding>>();
+                    this.dicCustomerScripHolding = Serializer.Deserialize<Dictionary<int, List<CustomerHolding>>>(fileWithScripList) ?? new Dictionary<int, List<CustomerHolding>>();
                 }
 
                 // Index state is reset on the UI dispatcher asynchronously, so it may run after
@@ -334,10 +334,10 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.el)
+                lock (this._library)
                 {
                     int i = 0;
-                    foreach (StockViewDashBoard dashBoard in this.el)
+                    foreach (StockViewDashBoard dashBoard in this._library)
                     {
                         // Setting the subscription string
                         if (i < 50)
@@ -367,9 +367,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.el)
+                lock (this._library)
                 {
-                    foreach (StockViewDashBoard dashBoard in this.el)
+                    foreach (StockViewDashBoard dashBoard in this._library)
                     {
                         // Setting the subscription string
                         SetLtpForSpecialView(dashBoard, string.Empty);
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                FundamentalView view = this.es.BasicDetails(scripCode);
+                FundamentalView view = this._fundamentalViews.BasicDetails(scripCode);
                 if (view != null)
                 {
                     // A "Subscribe" marker in the previous close means no price is available for
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger.StockBoard
         /// <returns></returns>
         public ObservableCollection<TodaysCue> GetTodaysCue()
         {
-            return this.fj;
+            return this._todaysCue;
         }
 
         /// <summary>
@@ -504,18 +504,18 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 List<TodaysCue> query = null;
-                lock (this.fj)
+                lock (this._todaysCue)
                 {
                     // Every cue not on the NCU or MCU exchange is removed; the comparison trims
                     // and uppercases the code so padding or case do not keep an entry.
-                    query = this.fj.Where(objTod => objTod.ExchangeCode.Trim().ToUpper() != "NCU" && objTod.ExchangeCode.Trim().ToUpper() != "MCU").ToList();
+                    query = this._todaysCue.Where(objTod => objTod.ExchangeCode.Trim().ToUpper() != "NCU" && objTod.ExchangeCode.Trim().ToUpper() != "MCU").ToList();
                     if (query != null)
                     {
                         if (query.Count() > 0)
                         {
                             foreach (TodaysCue item in query)
                             {
-                                this.fj.Remove(item);
+                                this._todaysCue.Remove(item);
                             }
                         }
                     }
@@ -526,7 +526,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (query.Count() > 0)
                     {
-                        var strData = Serializer.Serialize(this.fj, FoldersPath.Reference.SaveCueWatchData());
+                        var strData = Serializer.Serialize(this._todaysCue, FoldersPath.Reference.SaveCueWatchData());
                     }
                 }
 
@@ -593,7 +593,7 @@ namespace Pelralix.TradeTiger.StockBoard
         }
         internal string GetCueWatchBaseColorExtension(int scripCode)
         {
-            return this.eu.GetCueWatchBaseColorExtension(scripCode);
+            return this._indexViews.GetCueWatchBaseColorExtension(scripCode);
         }
 
         internal void RemoveCoreScrips(StockViewCalls stockViewCallObj)
@@ -607,10 +607,10 @@ namespace Pelralix.TradeTiger.StockBoard
                     // Only scrips present in the removal set are reset and taken out of the
                     // dashboard. Their subscribed flag is kept true when the scrip code is still
                     // in the subscribed set.
-                    var scripToRemove = this.ew.Any(scrip => scrip.ScripCode == scripItem.GetScripCode);
+                    var scripToRemove = this._scripmaster.Any(scrip => scrip.ScripCode == scripItem.GetScripCode);
                     if (scripToRemove)
                     {
-                        if (this.fa.Contains(scripItem.GetScripCode))
+                        if (this._scripListForNews.Contains(scripItem.GetScripCode))
                         {
                             scripItem.IsSubscribed = true;
                         }
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         scripItem.SetOrderCount = string.Empty;
                         scripItem.SetTokenValue = string.Empty;
                         scripItem.SetLtp = decimal.Zero;
-                        this.el.Remove(scripItem);
+                        this._library.Remove(scripItem);
                     }
                 }
             }

@@ -32,9 +32,9 @@ namespace Pelralix.TradeTiger.StockBoard
                         // writer holding that lock never sees a half-cleared list.
                         if (HEN.A(filename, GCN.A(14947)))
                         {
-                            lock (this.es)
+                            lock (this._fundamentalViews)
                             {
-                                RPO.A(this.es);
+                                RPO.A(this._fundamentalViews);
                             }
                             // After the cache is emptied, pending requests of the matching tran
                             // code are dropped from dl so an earlier reply cannot refill the view.
@@ -70,9 +70,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 4172341059u:
                         if (HEN.A(filename, GCN.A(14860)))
                         {
-                            lock (this.er)
+                            lock (this._marketViews)
                             {
-                                SPO.A(this.er);
+                                SPO.A(this._marketViews);
                             }
                             if (dl != null)
                             {
@@ -84,9 +84,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 726159905u:
                         if (HEN.A(filename, GCN.A(14999)))
                         {
-                            lock (this.el)
+                            lock (this._library)
                             {
-                                WPO.A(this.el);
+                                WPO.A(this._library);
                             }
                             return;
                         }
@@ -94,9 +94,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 3014774921u:
                         if (HEN.A(filename, GCN.A(14796)))
                         {
-                            lock (this.em)
+                            lock (this._technicalViews)
                             {
-                                VPO.A(this.em);
+                                VPO.A(this._technicalViews);
                             }
                             if (dl != null)
                             {
@@ -120,9 +120,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 2526705719u:
                         if (HEN.A(filename, GCN.A(14775)))
                         {
-                            lock (this.eu)
+                            lock (this._indexViews)
                             {
-                                PPO.A(this.eu);
+                                PPO.A(this._indexViews);
                             }
                             return;
                         }
@@ -130,9 +130,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 3726454461u:
                         if (HEN.A(filename, GCN.A(14732)))
                         {
-                            lock (this.ey)
+                            lock (this._scripdetails)
                             {
-                                MPO.A(this.ey);
+                                MPO.A(this._scripdetails);
                             }
                             return;
                         }
@@ -140,9 +140,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 336394155u:
                         if (HEN.A(filename, GCN.A(14627)))
                         {
-                            lock (this.ew)
+                            lock (this._scripmaster)
                             {
-                                NPO.A(this.ew);
+                                NPO.A(this._scripmaster);
                             }
                             return;
                         }
@@ -150,9 +150,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 2724513075u:
                         if (HEN.A(filename, GCN.A(14906)))
                         {
-                            lock (this.eo)
+                            lock (this._fundamentalViewsGraph)
                             {
-                                TPO.A(this.eo);
+                                TPO.A(this._fundamentalViewsGraph);
                             }
                             return;
                         }
@@ -160,9 +160,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 1744663180u:
                         if (HEN.A(filename, GCN.A(14668)))
                         {
-                            lock (this.et)
+                            lock (this._newsViews)
                             {
-                                QPO.A(this.et);
+                                QPO.A(this._newsViews);
                             }
                             return;
                         }
@@ -184,9 +184,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 3147317067u:
                         if (HEN.A(filename, GCN.A(14823)))
                         {
-                            lock (this.en)
+                            lock (this._technicalViewsGraph)
                             {
-                                UPO.A(this.en);
+                                UPO.A(this._technicalViewsGraph);
                             }
                             return;
                         }
@@ -216,9 +216,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 109244008u:
                         if (HEN.A(filename, GCN.A(15020)))
                         {
-                            lock (this.fa)
+                            lock (this._scripListForNews)
                             {
-                                JPO.A(this.fa);
+                                JPO.A(this._scripListForNews);
                             }
                             return;
                         }
@@ -244,9 +244,9 @@ namespace Pelralix.TradeTiger.StockBoard
                             {
                                 SQO.A(this.eh);
                             }
-                            lock (this.ex)
+                            lock (this.FinancialViewHeadersList)
                             {
-                                FTN.A(this.ex);
+                                FTN.A(this.FinancialViewHeadersList);
                             }
                             return;
                         }
@@ -258,9 +258,9 @@ namespace Pelralix.TradeTiger.StockBoard
                             {
                                 SQO.A(this.eh);
                             }
-                            lock (this.ep)
+                            lock (this._stockRecoTypeList)
                             {
-                                ITN.A(this.ep);
+                                ITN.A(this._stockRecoTypeList);
                             }
                             return;
                         }
@@ -272,9 +272,9 @@ namespace Pelralix.TradeTiger.StockBoard
                             {
                                 SQO.A(this.eh);
                             }
-                            lock (this.eq)
+                            lock (this._stockExchangeMaster)
                             {
-                                LTN.A(this.eq);
+                                LTN.A(this._stockExchangeMaster);
                             }
                             return;
                         }
@@ -282,9 +282,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 3864676938u:
                         if (HEN.A(filename, GCN.A(15059)))
                         {
-                            lock (this.fj)
+                            lock (this._todaysCue)
                             {
-                                PQO.A(this.fj);
+                                PQO.A(this._todaysCue);
                             }
                             return;
                         }
@@ -292,9 +292,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 1516302697u:
                         if (HEN.A(filename, GCN.A(14687)))
                         {
-                            lock (this.fd)
+                            lock (this._stockNewsColorKeyWords)
                             {
-                                RQO.A(this.fd);
+                                RQO.A(this._stockNewsColorKeyWords);
                             }
                             return;
                         }
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
         /// <summary>
         /// Runs the clearing helpers in this fixed order. The call to A uses a false flag, and the
-        /// fi collection is emptied before R and XPO run. Unlike ClearStockViewList, nothing here
+        /// _previousScripCode collection is emptied before R and XPO run. Unlike ClearStockViewList, nothing here
         /// takes a lock.
         /// </summary>
         private void ClearAllData()
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.StockBoard
             C();
             this.A(JYN.A(), false);
             F();
-            JPO.A(this.fi);
+            JPO.A(this._previousScripCode);
             R();
             XPO.A(this);
         }

@@ -44,11 +44,11 @@ namespace Pelralix.TradeTiger.StockBoard
                         _nameID = Utility.ToLong(_data);
                     }
 
-                    // Lookups and writes on eu are done under its own lock, because other methods
+                    // Lookups and writes on _indexViews are done under its own lock, because other methods
                     // read the list while packets arrive.
-                    lock (eu)
+                    lock (_indexViews)
                     {
-                        var _indexView = eu.FirstOrDefault(_item => (_item.NameID == _nameID));
+                        var _indexView = _indexViews.FirstOrDefault(_item => (_item.NameID == _nameID));
                         // An unknown NameID is skipped, so repeating a delete for the same entry
                         // does nothing.
                         if (_indexView == null) continue;//stock name already deleted
@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // The view is refreshed and the whole list saved after every call, even when no
                 // entry matched.
                 RefreshCompanyView();
-                Serializer.Serialize(eu, FilePath.Data + SbConstants.INDEX_FILE);
+                Serializer.Serialize(_indexViews, FilePath.Data + SbConstants.INDEX_FILE);
             }
             catch (Exception ex)
             {
@@ -89,11 +89,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (eu)
+                lock (_indexViews)
                 {
                     // Matches on Name only. When several exchanges share a name, the first entry
                     // found wins.
-                    var _tmp = eu.FirstOrDefault(_item => _item.Name.Equals(name));
+                    var _tmp = _indexViews.FirstOrDefault(_item => _item.Name.Equals(name));
                     if (_tmp != null)
                     {
                         // Element 0 is "High" + FUTURE_SPLITTER + "Low" when both are above zero,
@@ -127,9 +127,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 // walks every active index name.
                 if (view != null)//View not null means peerstocks
                 {
-                    lock (eu)
+                    lock (_indexViews)
                     {
-                        var _lstIndexViews = eu.Where(_itemTmp => _itemTmp.Name.Equals(view.Name) && _itemTmp.ExcId == view.ExcId);
+                        var _lstIndexViews = _indexViews.Where(_itemTmp => _itemTmp.Name.Equals(view.Name) && _itemTmp.ExcId == view.ExcId);
 
                         foreach (var _idx in _lstIndexViews)
                         {
@@ -145,17 +145,17 @@ namespace Pelralix.TradeTiger.StockBoard
                 else
                 {
                     //List of active index names
-                    var _lstNames = eu.Where(_itemTmp => _itemTmp.Status > 0).Select(_itemTmp => _itemTmp.Name).ToList();
+                    var _lstNames = _indexViews.Where(_itemTmp => _itemTmp.Status > 0).Select(_itemTmp => _itemTmp.Name).ToList();
 
                     foreach (var _name in _lstNames)
                     {
                         // Takes the first entry with this name. Every entry with that name on the
                         // same exchange is then filled from it.
-                        view = eu.FirstOrDefault(_itemTmp => _itemTmp.Name.Equals(_name));
+                        view = _indexViews.FirstOrDefault(_itemTmp => _itemTmp.Name.Equals(_name));
 
-                        lock (eu)
+                        lock (_indexViews)
                         {
-                            var _lstIndexViews = eu.Where(_itemTmp => _itemTmp.Name.Equals(view.Name) && _itemTmp.ExcId == view.ExcId);
+                            var _lstIndexViews = _indexViews.Where(_itemTmp => _itemTmp.Name.Equals(view.Name) && _itemTmp.ExcId == view.ExcId);
 
                             foreach (var _idx in _lstIndexViews)
                             {
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                // em is changed on the UI thread through BeginInvoke, so the caller returns before
+                // _technicalViews is changed on the UI thread through BeginInvoke, so the caller returns before
                 // the packets are applied. Exceptions inside the action are not caught by this try
                 // block.
                 Utility.WPFParent.Dispatcher.BeginInvoke(new System.Action(() =>
@@ -198,16 +198,16 @@ namespace Pelralix.TradeTiger.StockBoard
                         {//ADD
                             // An add always appends. An entry with the same ModelId is not
                             // replaced.
-                            em.Add(new TechnicalView(_arrTemp));
+                            _technicalViews.Add(new TechnicalView(_arrTemp));
 
                         }
                         else//DELETE
                         {
-                            var intIndex = em.FindIndex(_item => _item.ModelId == Utility.ToInteger(_arrTemp[0]));
+                            var intIndex = _technicalViews.FindIndex(_item => _item.ModelId == Utility.ToInteger(_arrTemp[0]));
                             if (intIndex >= 0)
                             {
                                 // Only the first entry with a matching ModelId is removed.
-                                em.RemoveAt(intIndex);
+                                _technicalViews.RemoveAt(intIndex);
                             }
                         }
                     }
@@ -228,9 +228,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (em)
+                lock (_technicalViews)
                 {
-                    var _item = em.FirstOrDefault(_techView => _techView.ModelId == techView.ModelId);
+                    var _item = _technicalViews.FirstOrDefault(_techView => _techView.ModelId == techView.ModelId);
                     if (_item == null) return;
                     // Only Status is set, to 2. No other field is taken from techView.
                     _item.Status = 2;
@@ -250,9 +250,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                // The whole batch and the save run under the en lock, so readers such as
+                // The whole batch and the save run under the _technicalViewsGraph lock, so readers such as
                 // GetTechnicalViewData never see a half-applied batch.
-                lock (en)
+                lock (_technicalViewsGraph)
                 {
                     TechnicalViewGraph _gT = null;
 
@@ -265,11 +265,11 @@ namespace Pelralix.TradeTiger.StockBoard
                         if (IsValidForGraph(0, _temp[1]))
                         {
                             long _nameID = Utility.ToLong(_temp[0]);
-                            _gT = en.FirstOrDefault(_item => _item.NameID == _nameID);
+                            _gT = _technicalViewsGraph.FirstOrDefault(_item => _item.NameID == _nameID);
                             if (_gT == null)
                             {
                                 _gT = new TechnicalViewGraph(_temp);
-                                en.Add(_gT);
+                                _technicalViewsGraph.Add(_gT);
                             }
                             else
                             {
@@ -290,14 +290,14 @@ namespace Pelralix.TradeTiger.StockBoard
                                 _gT.Sell = Utility.ToByte(_temp[8]);
                                 _gT.DatePublished = Utility.ToLong(_temp[9]);
 
-                                int _idx = en.IndexOf(_gT);
-                                en[_idx] = _gT;
+                                int _idx = _technicalViewsGraph.IndexOf(_gT);
+                                _technicalViewsGraph[_idx] = _gT;
                             }
                         }
                     }
 
                     // The list is saved after every batch, even when no row was accepted.
-                    bool isok = Serializer.Serialize(en, FilePath.Data + TechConstants.TECHNICALGRAPHDATA);
+                    bool isok = Serializer.Serialize(_technicalViewsGraph, FilePath.Data + TechConstants.TECHNICALGRAPHDATA);
                 }
             }
             catch (Exception ex)
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 bool _isSerialize = false;
 
-                lock (en)
+                lock (_technicalViewsGraph)
                 {
                     foreach (var _temp in lstTemp)
                     {
@@ -326,16 +326,16 @@ namespace Pelralix.TradeTiger.StockBoard
                         {
                             var _gT = new TechnicalViewGraph(_temp);
                             _isSerialize = true;
-                            var existingStock = en.FirstOrDefault(_item => _item.NameID == _gT.NameID);
+                            var existingStock = _technicalViewsGraph.FirstOrDefault(_item => _item.NameID == _gT.NameID);
                             if (existingStock == null)
                             {
-                                en.Add(_gT);
+                                _technicalViewsGraph.Add(_gT);
                             }
                             else
                             {
                                 // The existing slot gets a new object built from the view, so
                                 // references held to the old entry stop being updated.
-                                en[en.IndexOf(existingStock)] = _gT;
+                                _technicalViewsGraph[_technicalViewsGraph.IndexOf(existingStock)] = _gT;
                             }
                         }
                     }
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // The file is written only when at least one view was accepted.
                     if (_isSerialize)
                     {
-                        bool isok = Serializer.Serialize(en, FilePath.Data + TechConstants.TECHNICALGRAPHDATA);
+                        bool isok = Serializer.Serialize(_technicalViewsGraph, FilePath.Data + TechConstants.TECHNICALGRAPHDATA);
                     }
                 }
             }
@@ -368,10 +368,10 @@ namespace Pelralix.TradeTiger.StockBoard
                     foreach (string _tmpStr in lstData)
                     {
                         //Remove techview Object
-                        var _index = em.FindIndex(_item => _item.ModelId == Utility.ToInteger(_tmpStr));
+                        var _index = _technicalViews.FindIndex(_item => _item.ModelId == Utility.ToInteger(_tmpStr));
                         if (_index >= 0)
                         {
-                            em.RemoveAt(_index);
+                            _technicalViews.RemoveAt(_index);
                         }
                     }
                 }));
@@ -404,14 +404,14 @@ namespace Pelralix.TradeTiger.StockBoard
                         {//ADD
 
                             MarketView _marketViewObj = new MarketView(_arrTemp);
-                            er.Add(_marketViewObj);
+                            _marketViews.Add(_marketViewObj);
                         }
                         else
                         {//DELETE - NameID*DEL
-                            var intIndex = er.FindIndex(_item => _item.ModelID == Utility.ToInteger(_arrTemp[0]));
+                            var intIndex = _marketViews.FindIndex(_item => _item.ModelID == Utility.ToInteger(_arrTemp[0]));
                             if (intIndex >= 0)
                             {
-                                er.RemoveAt(intIndex);
+                                _marketViews.RemoveAt(intIndex);
                             }
                         }
                     }
@@ -451,9 +451,9 @@ namespace Pelralix.TradeTiger.StockBoard
                         _nameID = Utility.ToLong(_tmpStr);
                     }
 
-                    lock (er)
+                    lock (_marketViews)
                     {
-                        var _item = er.FirstOrDefault(itemTemp => itemTemp.ModelID == _nameID);
+                        var _item = _marketViews.FirstOrDefault(itemTemp => itemTemp.ModelID == _nameID);
                         if (_item != null)
                         {
                             // The ModelID is passed as the first argument to IsValidForGraph here,
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                 // The market list is saved on every call, whether or not anything changed.
-                bool isok = Serializer.Serialize(er, FilePath.Data + SbConstants.MARKET_FILE);
+                bool isok = Serializer.Serialize(_marketViews, FilePath.Data + SbConstants.MARKET_FILE);
             }
             catch (Exception ex)
             {
@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         // The peer check is made only while the Peers tab is shown, and only until
                         // a refresh is already needed.
-                        if (fh == eCompanyTab.Peers)
+                        if (CurrentCompanyTab == eCompanyTab.Peers)
                         {
                             _refreshNeeded = IsPeerStock(_arrT[1]);
                         }
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (eo)
+                lock (_fundamentalViewsGraph)
                 {
                     FundamentalViewGraph _gT = null;
                     for (int _i = 0; _i < data.Count; _i++)
@@ -728,11 +728,11 @@ namespace Pelralix.TradeTiger.StockBoard
                         if (IsValidForGraph(0, _strStatus))
                         {
                             Int64 _nameID = Utility.ToLong(_temp[0]);
-                            _gT = eo.FirstOrDefault(_item => _item.NameID == _nameID);
+                            _gT = _fundamentalViewsGraph.FirstOrDefault(_item => _item.NameID == _nameID);
                             if (_gT == null)
                             {
                                 _gT = new FundamentalViewGraph(_temp);
-                                eo.Add(_gT);
+                                _fundamentalViewsGraph.Add(_gT);
                             }
                             else
                             {
@@ -757,14 +757,14 @@ namespace Pelralix.TradeTiger.StockBoard
                                 _gT.Duration = Utility.ToInteger(_temp[8]);
                                 _gT.DatePublished = Utility.ToLong(_temp[9]);
 
-                                int _idx = eo.IndexOf(_gT);
-                                eo[_idx] = _gT;
+                                int _idx = _fundamentalViewsGraph.IndexOf(_gT);
+                                _fundamentalViewsGraph[_idx] = _gT;
                             }
                         }
                     }
 
-                    // Saved after every batch, inside the eo lock.
-                    bool isok = Serializer.Serialize(eo, FilePath.Data + TechConstants.FUNDAMENTALGRAPHDATA);
+                    // Saved after every batch, inside the _fundamentalViewsGraph lock.
+                    bool isok = Serializer.Serialize(_fundamentalViewsGraph, FilePath.Data + TechConstants.FUNDAMENTALGRAPHDATA);
                 }
             }
             catch (Exception ex)
@@ -783,7 +783,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 bool _isSerialize = false;
 
-                lock (eo)
+                lock (_fundamentalViewsGraph)
                 {
                     foreach (var _temp in lstTemp)
                     {
@@ -791,23 +791,23 @@ namespace Pelralix.TradeTiger.StockBoard
                         {
                             var _gT = new FundamentalViewGraph(_temp);
                             _isSerialize = true;
-                            var existingStock = eo.FirstOrDefault(_item => _item.NameID == _gT.NameID);
+                            var existingStock = _fundamentalViewsGraph.FirstOrDefault(_item => _item.NameID == _gT.NameID);
                             if (existingStock == null)
                             {
-                                eo.Add(_gT);
+                                _fundamentalViewsGraph.Add(_gT);
                             }
                             else
                             {
                                 // The existing entry is replaced by a new object, as in the
                                 // technical overload.
-                                eo[eo.IndexOf(existingStock)] = _gT;
+                                _fundamentalViewsGraph[_fundamentalViewsGraph.IndexOf(existingStock)] = _gT;
                             }
                         }
                     }
 
                     if (_isSerialize)
                     {
-                        bool isok = Serializer.Serialize(eo, FilePath.Data + TechConstants.FUNDAMENTALGRAPHDATA);
+                        bool isok = Serializer.Serialize(_fundamentalViewsGraph, FilePath.Data + TechConstants.FUNDAMENTALGRAPHDATA);
                     }
                 }
             }
@@ -824,8 +824,8 @@ namespace Pelralix.TradeTiger.StockBoard
         public List<FundamentalViewGraph> GetFundamentalViewData()
         {
             var nameID = Utility.ToInteger(this.SelectedScripCode);
-            // Reads eo without taking its lock, unlike GetTechnicalViewData.
-            return eo.Where(item => item.NameID == nameID).ToList<FundamentalViewGraph>();
+            // Reads _fundamentalViewsGraph without taking its lock, unlike GetTechnicalViewData.
+            return _fundamentalViewsGraph.Where(item => item.NameID == nameID).ToList<FundamentalViewGraph>();
         }
 
         /// <summary>
@@ -836,10 +836,10 @@ namespace Pelralix.TradeTiger.StockBoard
         public List<TechnicalViewGraph> GetTechnicalViewData(int _View)
         {
             var _nameID = Utility.ToInteger(this.SelectedScripCode);
-            lock (en)
+            lock (_technicalViewsGraph)
             {
                 // A copy is returned, so callers can enumerate it outside the lock.
-                return en.Where(item => item.NameID == _nameID).ToList<TechnicalViewGraph>();
+                return _technicalViewsGraph.Where(item => item.NameID == _nameID).ToList<TechnicalViewGraph>();
             }
         }
 
@@ -857,10 +857,10 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     foreach (var _tmpStr in lstData)
                     {
-                        var _index = es.FindIndex(_item => _item.ModelId == Utility.ToInteger(_tmpStr));
+                        var _index = _fundamentalViews.FindIndex(_item => _item.ModelId == Utility.ToInteger(_tmpStr));
                         if (_index >= 0)
                         {
-                            es.RemoveAt(_index);
+                            _fundamentalViews.RemoveAt(_index);
                         }
                     }
                 }));
@@ -889,14 +889,14 @@ namespace Pelralix.TradeTiger.StockBoard
                         if (!(_arrTemp[1].Equals(SbConstants.DELETE_OBJ_SIG)))
                         {
                             //ADD  
-                            es.Add(new FundamentalView(_arrTemp));
+                            _fundamentalViews.Add(new FundamentalView(_arrTemp));
                         }
                         else
                         {
-                            var _index = es.FindIndex(_item => _item.ModelId == Utility.ToInteger(_arrTemp[0]));
+                            var _index = _fundamentalViews.FindIndex(_item => _item.ModelId == Utility.ToInteger(_arrTemp[0]));
                             if (_index >= 0)
                             {
-                                es.RemoveAt(_index);
+                                _fundamentalViews.RemoveAt(_index);
                             }
                         }
                     }
@@ -912,9 +912,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (es)
+                lock (_fundamentalViews)
                 {
-                    var _item = es.FirstOrDefault(_tVObj => _tVObj.ModelId == fundView.ModelId);
+                    var _item = _fundamentalViews.FirstOrDefault(_tVObj => _tVObj.ModelId == fundView.ModelId);
                     if (_item == null) return;
 
                     // Only Status is set, to 2, as in UpdateTechViewData.
