@@ -27,85 +27,6 @@ namespace Pelralix.Chat
     {
         List<ServiceStatus> lstMessenger;
         bool _failedLoginIM;
-        private void UserControl_Loaded(object sender, RoutedEventArgs e)
-        {
-            // This is used to load all the services so that they could appear in the context menu while the 
-            // user right clicks on a user to select IM Service to send messages.
-            // And loading all the Chat
-            lstMessenger = new List<ServiceStatus>();
-            // The services must be loaded before any login, because LoginIntoClient looks up
-            // service names in lstMessenger.
-            LoadServices();
-            // On the first load canLoadtvwContacts is still false, so this returns at once and
-            // nothing below runs, neither the login nor the theme or grid setup; it is set to true
-            // only once LoginIntoClient has bound the contact tree.
-            if (canLoadtvwContacts == false)
-                return;
-            LoginIntoClient();
-
-
-            Uri uri = new Uri("generic.xaml", UriKind.Relative);
-
-            // generic.xaml is merged into this control's resources on every pass through here, so
-            // a second Loaded event adds it again.
-            Resources.MergedDictionaries.Add(Application.LoadComponent(uri) as ResourceDictionary);
-
-            // A null theme selects the first combo entry; any unrecognised theme name falls back
-            // to Black.
-            if (ChatRealTimeFields.AppTheme == null)
-                cboThemes.SelectedIndex = 0;
-            else switch (ChatRealTimeFields.AppTheme.ToUpper())
-                {
-                    case "BLUE": cboThemes.Text = "Blue"; break;
-                    case "GRAY": cboThemes.Text = "Gray"; break;
-                    default: cboThemes.Text = "Black"; break;
-                }
-
-            // In Group mode the contacts menu is hidden and the details list gets no context menu,
-            // so contacts can't be edited from here.
-            if (ChatRealTimeFields.IMtyp.Equals("Group"))
-            {
-                mnuContacts.Visibility = System.Windows.Visibility.Hidden;
-                lvwDetails.ContextMenu = null;
-            }
-            else
-            {
-                mnuContacts.Visibility = System.Windows.Visibility.Visible;
-                lvwDetails.ContextMenu = CmnulvwDetails;
-            }
-            // Only services that are displayed are logged as failed; the exception window opens
-            // once even if several services failed.
-            if (ChatExceptionHandler.lstLoginIM.Count > 0)
-            {
-                foreach (ServiceStatus itm in ChatExceptionHandler.lstLoginIM)
-                {
-                    if (IsDisplayed(itm.ShortName))
-                    {
-                        chatUtility.ErrorLog(itm.Name + "- Failed to Login");
-                        UtilityLog(itm.Name + "- Failed to Login");
-                        _failedLoginIM = true;
-                    }
-                }
-                if (_failedLoginIM)
-                {
-                    obj = new ChatExceptionWindow(ToString());
-                    obj.Show();
-                }
-            }
-            // Both grids sort newest first on column 1 and then on column 0; this relies on the
-            // grids having at least two columns in that order.
-            grdReceived.SortInfo.Clear();
-            grdReceived.SortInfo.ClearAndAddRange(new ColumnSortInfo[2]
-			{
-                new ColumnSortInfo(grdReceived.Columns[1], ColumnSortOrder.Descending),
-				new ColumnSortInfo(grdReceived.Columns[0], ColumnSortOrder.Descending)				
-			});
-            grdSent.SortInfo.Clear();
-            grdSent.SortInfo.ClearAndAddRange(new ColumnSortInfo[2]
-			{	new ColumnSortInfo(grdSent.Columns[1], ColumnSortOrder.Descending),
-				new ColumnSortInfo(grdSent.Columns[0], ColumnSortOrder.Descending)				
-			});
-        }
         void FirstTimeLoginAlert()
         {
             // Choosing Yes clears the failed-service list and runs the full login again.
@@ -831,17 +752,6 @@ namespace Pelralix.Chat
                 foreach (CContact cont in grp.Contacts)
                     if (cont.ContactName.Trim().ToLower() == contactName.Trim().ToLower())
                         return cont;
-            }
-            return null;
-        }
-        public static CGroup GetGroup(string IM, string groupName)
-        {
-            IMService objIM = chatUtility.ServicesList.Where(x => x.ServiceShortName.Trim().ToLower() == IM.Trim().ToLower()).FirstOrDefault();
-            if (objIM == null) return null;
-            foreach (CGroup grp in objIM.Group)
-            {
-                if (grp.GroupName.Trim().ToLower() != groupName.Trim().ToLower()) continue;
-                return grp;
             }
             return null;
         }

@@ -28,172 +28,7 @@ namespace Pelralix.Chat
     /// </summary>
     public partial class Messenger : System.Windows.Controls.UserControl
     {
-        /// <summary>
-        /// The four tables back the four call grids. They are built once in the constructor and
-        /// bound as ItemsSource, so replacing a table later needs a fresh binding or the grid keeps
-        /// showing the old one.
-        /// </summary>
-        DataTable dtCallSent, dtCallReceived;
-        DataTable dtSqrOffSent, dtSqrOffReceived;
-
         Pelralix.Animation.FlashAxControl player = null;
-
-        #region MessageHandler
-
-        public delegate void OnRaiseErrorHandler(string pstrError);
-        public event OnRaiseErrorHandler OnRaiseError;
-
-        public delegate void OnLoginClickHandler(CLogin login);
-        public event OnLoginClickHandler OnLoginClick;
-
-        public delegate void OnLoginOffClickHandler(CLogin login);
-        public event OnLoginOffClickHandler OnLoginOffClick;
-
-        public delegate void OnSendMsgHandler(CLogin login);
-        public event OnSendMsgHandler OnSendMessageClick;   
-
-        public delegate void OnSendEmailHandler(CLogin login);
-        public event OnSendEmailHandler OnSendEmailClick;   
-
-        public delegate void OnSendOrderHandler(COrder order);
-        public event OnSendOrderHandler OnSendOrderClick;
-
-        public delegate void OnSendMsgGroupHandler(CLogin login);
-        public event OnSendMsgGroupHandler OnSendMsgGroupClick;  
-
-        public delegate void OnDeleteContactHandler(CLogin login);
-        public event OnDeleteContactHandler OnDeleteContactClick;
-
-        public delegate void OnAddGroupHandler(CLogin login);
-        public event OnAddGroupHandler OnAddGroupClick;
-
-        public delegate void OnAddContactHandler(CLogin login);
-        public event OnAddContactHandler OnAddContactClick;
-
-        public delegate void OnEditContactHandler(CLogin login);
-        public event OnEditContactHandler OnEditContactClick;
-
-        public delegate void OnSendReqEditContacthandler(CLogin login);
-        public event OnSendReqEditContacthandler OnSendReqEditContactClick;
-
-        public delegate void OnSendReqDeleteContacthandler(CLogin login);
-        public event OnSendReqDeleteContacthandler OnSendReqDeleteContactClick;
-
-        public delegate void OnAddContactGroupHandler(CLogin login);
-        public event OnAddContactGroupHandler OnAddContactGroupClick;
-
-        public delegate void OnRenameGroupHandler(CLogin login);
-        public event OnRenameGroupHandler OnRenameGroupClick;
-
-        public delegate void OnDeleteGroupHandler(CLogin login);
-        public event OnDeleteGroupHandler OnDeleteGroupClick;
-
-        public delegate void OnSendMsgtoListHandler(CLogin login);
-        public event OnSendMsgtoListHandler OnSendMsgtoListClick;
-
-        public delegate void OnStatusChangedHandler(CLogin login);
-        public event OnStatusChangedHandler OnStatusChanged;
-
-        public delegate void OnCloseHandler(CLogin login);
-        public event OnCloseHandler OnClose;
-
-        public delegate void OnMsgArchiveHandler(CLogin login);
-        public event OnMsgArchiveHandler OnMsgArchive;
-
-        public delegate void OnContactNodeDoubleClickHandler(CLogin login);
-        public event OnContactNodeDoubleClickHandler OnContactNodeDoubleClick;
-
-        public delegate void OnGroupNodeDoubleClickHandler(CLogin login);
-        public event OnGroupNodeDoubleClickHandler OnGroupNodeDoubleClick;
-
-        public delegate void OnCopyContactHandler(CLogin login);
-        public event OnCopyContactHandler OnCopyContact;
-
-        public delegate void OnMoveContactHandler(CLogin login);
-        public event OnMoveContactHandler OnMoveContact;
-
-        public delegate void OnCopyHandler(CGroup login);
-        public event OnCopyHandler OnCopy;
-
-        public delegate void OnMoveHandler(CGroup login);
-        public event OnMoveHandler OnMove;
-
-        public delegate void OnCopyContactExceedHandler();
-        public event OnCopyContactExceedHandler OnCopyContactExceed;   
-
-        public delegate void OnShowCallHandler(CLogin login);
-        public event OnShowCallHandler OnShowCall;   
-
-        public delegate void OnSquareOffClickHandler(CLogin login, CStockRecommendation StkRecCall, bool IsSquareOffSentCall);
-        public event OnSquareOffClickHandler OnSquareOff;
-
-        public delegate void OnThemeChangedHandler();
-        public event OnThemeChangedHandler OnThemeChanged;
-
-        public delegate void OnInviteConferenceHandler(CLogin login);
-        public event OnInviteConferenceHandler OnInviteConference;
-
-        public delegate void OnExportHandler(DataTable dt, System.Windows.Application objApp);
-        public event OnExportHandler OnExport;
-
-        public delegate void OnAllClientDownloadHandler(string FileName);
-        public event OnAllClientDownloadHandler OnAllClientDownload;   
-
-        public delegate void OnMessengerClickHandler(CLogin login);
-        public event OnMessengerClickHandler OnMessengerClick;
-
-        public delegate void OnIMStatusChangeHandler(CLogin login);
-        public event OnIMStatusChangeHandler OnIMStatusChange;   
-
-        public delegate void OnLogOutIMHandler();
-        public event OnLogOutIMHandler OnLogOutIM;
-
-        public delegate void OnConnectionHandler();
-        public event OnConnectionHandler OnConnectionPreference;
-
-        public delegate void OnArchiveSettingsHandler(CLogin login);
-        public event OnArchiveSettingsHandler OnArchiveSettings;
-
-        public delegate void OnBlockUnBlockContactHandler(CContact contact);
-        public event OnBlockUnBlockContactHandler OnBlockUnBlockContact;
-
-        public delegate void OnSendSMSHandler(CLogin login, string strPhoneNos);   
-        public event OnSendSMSHandler OnSendSMS;
-
-        #endregion
-
-        ObservableCollectionEx<CNews> myList = new ObservableCollectionEx<CNews>();
-
-        List<CStatus> lstStatus;
-        /// <summary>
-        /// The build order matters. The tables are created before the grids are bound to them, and
-        /// the status list is loaded before the combo's display and value paths are set.
-        /// </summary>
-        public Messenger()
-        {
-            InitializeComponent();
-
-            lstStatus = GetStatusList();
-           
-            cboStatus.ItemsSource = lstStatus;   
-            cboStatus.DisplayMemberPath = CStatus.cnDisplayMember;
-            cboStatus.SelectedValuePath = CStatus.cnValueMember;
-
-            // Passing ct_BuySell gives the tables the order type and the two enter price columns.
-            // With any other category those three columns are never created.
-            GetCallTable(CStkReconCall.ct_BuySell);
-            GetSquareOffTable(CStkReconSqOffCall.ct_BuySell); 
-
-            grdSent.ItemsSource = dtCallSent;
-            grdReceived.ItemsSource = dtCallReceived;
-            grdSqSent.ItemsSource = dtSqrOffSent;
-            grdSqReceived.ItemsSource = dtSqrOffReceived;  
-
-            // This instance is created here but is kept in no field and no member of it is used.
-            TabMenuSquareOff tabMenuSquareOff = new TabMenuSquareOff();
-            chkMessengerList.Click += new RoutedEventHandler(chkMessengerList_Click);
-            chkAddressBook.Click += new RoutedEventHandler(chkAddressBook_Click); 
-        }
 
         /// <summary>
         /// Builds the sent and received call tables. Both have the same columns, except that the
@@ -297,30 +132,6 @@ namespace Pelralix.Chat
         #region Contact Menu Events
 
         /// <summary>
-        /// Switches the chat to messenger mode. It clears every selected contact before raising the
-        /// event, so the handler starts from an empty multi-selection. If nothing subscribes to
-        /// OnSendMessageClick, the event call throws NullReferenceException. The same holds for
-        /// every unguarded event raised in this class.
-        /// </summary>
-        private void mnutvSendMsg_Click(object sender, RoutedEventArgs e)
-        {
-            login.Chat.Mode = CChat.cnModeMessenger;
-            login.Chat.ResetTabLabels();
-            // The Count check only skips an empty ForEach. Clearing the flags with ForEach alone
-            // gives the same result.
-            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
-            {
-                // ToList takes a snapshot first, so setting IsSelected cannot disturb the Where
-                // enumeration while it is being consumed.
-                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
-                {
-                    contact.IsSelected = false;
-                });
-            }
-            OnSendMessageClick(login);
-        }
-
-        /// <summary>
         /// The true and false arguments pick buy and sell. SendMessage_Click is defined in another
         /// part of this class.
         /// </summary>
@@ -332,20 +143,6 @@ namespace Pelralix.Chat
         private void mnutvSendOrderSell_Click(object sender, RoutedEventArgs e)
         {
             SendMessage_Click(sender, e, false); 
-        }
-
-        private void mnutvwSendSMS_Click(object sender, RoutedEventArgs e)
-        {
-            login.Chat.Mode = CChat.cnModeSMS;
-            login.Chat.ResetTabLabels();
-            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
-            {
-                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
-                {
-                    contact.IsSelected = false;
-                });
-            }
-            OnSendMessageClick(login); 
         }
 
         private void mnutvwInviteConference_Click(object sender, RoutedEventArgs e)
@@ -373,12 +170,6 @@ namespace Pelralix.Chat
         private void mnutvAddContact_Click(object sender, RoutedEventArgs e)
         {
             OnAddContactClick(login);
-        }
-
-        private void mnutvEditContact_Click(object sender, RoutedEventArgs e)
-        {
-            OnEditContactClick(login);
-
         }
 
         private void mnutvAddGroup_Click(object sender, RoutedEventArgs e)
@@ -425,38 +216,6 @@ namespace Pelralix.Chat
                 login.Chat.SelectedUser.IsSelected = true;
                 OnMsgArchive(login);
             }
-        }
-
-        private void mnutvDelete_Click(object sender, RoutedEventArgs e)
-        {
-            // A contact in the "BLOCKED CONTACTS" group, compared case-insensitively, must be
-            // unblocked before it can be deleted. For any other selection, including no selection,
-            // the delete event is raised.
-            if (tvwContacts.SelectedItem != null && tvwContacts.SelectedItem is CContact)
-            {
-                // ToUpper throws if GroupName is null, so every contact is assumed to have a group
-                // name.
-                if (((CContact)tvwContacts.SelectedItem).GroupName.ToUpper() == "BLOCKED CONTACTS")
-                {
-                    System.Windows.MessageBox.Show("Please unblock the Contact first.",CMessageBox._Header, MessageBoxButton.OK);
-                    return;
-                }
-            }
-            OnDeleteContactClick(login);
-        }
-
-        private void mnutvBlock_Click(object sender, RoutedEventArgs e)
-        {
-            if (tvwContacts.SelectedItem != null && tvwContacts.SelectedItem is CContact)
-            {
-                CContact contact = tvwContacts.SelectedItem as CContact;
-                OnBlockUnBlockContact(contact);
-            }
-        }
-
-        private void mnuLogOutIM_Click(object sender, RoutedEventArgs e)
-        {
-            OnLogOutIM();
         }
 
         /// <summary>
@@ -526,59 +285,10 @@ namespace Pelralix.Chat
 
         #region GridContact Menu Events
 
-        private void mnuSendMsg_Click(object sender, RoutedEventArgs e)
-        {
-            login.Chat.Mode = CChat.cnModeMessenger;
-            login.Chat.ResetTabLabels();
-            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
-            {
-                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
-                {
-                    contact.IsSelected = false;
-                });
-            }
-            OnSendMessageClick(login);
-        }
-
-        private void mnuSendOrder_Click(object sender, RoutedEventArgs e)
-        {
-            SendMessage_Click(sender, e, true); 
-        }
-
         private void mnuSendOrderSell_Click(object sender, RoutedEventArgs e)
         {
             SendMessage_Click(sender, e, false); 
         }
-
-        private void mnuSendSMS_Click(object sender, RoutedEventArgs e)
-        {
-            login.Chat.Mode = CChat.cnModeSMS;
-            login.Chat.ResetTabLabels();
-            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
-            {
-                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
-                {
-                    contact.IsSelected = false;
-                });
-            }
-            OnSendMessageClick(login); 
-        }
- 
-        private void mnuInviteConference_Click(object sender, RoutedEventArgs e)
-        {
-            if (login.Status == CStatus.cnIdle || login.Status == CStatus.cnOffline)
-            {
-                System.Windows.MessageBox.Show("Please Log in first", CMessageBox._Header, MessageBoxButton.OK);
-                return;
-            }
-            if ((from online in login.Chat.Users where online.Status == CStatus.cnOnline select online).Count() < 3)
-            {
-                System.Windows.MessageBox.Show("Please select more than two contacts from online contacts.",CMessageBox._Header, MessageBoxButton.OK);
-                return;
-            }
-            login.ConferenceGroup = false; 
-            OnInviteConference(login);
-         }
 
         private void mnuCopyto_Click(object sender, RoutedEventArgs e)
         {
@@ -598,33 +308,9 @@ namespace Pelralix.Chat
             }
         }
 
-        private void mnulvwMessageArchive_Click(object sender, RoutedEventArgs e)
-        {
-            if (login.Chat.SelectedUser != null)
-            {
-                login.Chat.SelectedUser.IsSelected = true;
-                OnMsgArchive(login);
-            }
-        }
- 
         #endregion
 
         #region Grid Group Menu Events
-
-        private void mnuSendGroupMsg_Click(object sender, RoutedEventArgs e)
-        {
-            login.Chat.Mode = CChat.cnModeMessenger;
-            login.Chat.ResetTabLabels();
-            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
-            {
-                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
-                {
-                    contact.IsSelected = false;
-                });
-            }
-            OnSendMessageClick(login);
-           
-        }
 
         private void mnuSendGroupOrder_Click(object sender, RoutedEventArgs e)
         {
@@ -634,20 +320,6 @@ namespace Pelralix.Chat
         private void mnuSendGroupOrderSell_Click(object sender, RoutedEventArgs e)
         {
             SendMessage_Click(sender, e, false); 
-        }
-
-        private void mnuSendGroupSMS_Click(object sender, RoutedEventArgs e)
-        {
-            login.Chat.Mode = CChat.cnModeSMS;
-            login.Chat.ResetTabLabels();
-            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
-            {
-                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
-                {
-                    contact.IsSelected = false;
-                });
-            }
-            OnSendMessageClick(login);
         }
 
         private void mnulvwInviteConference_Click(object sender, RoutedEventArgs e)
@@ -671,11 +343,6 @@ namespace Pelralix.Chat
             OnDeleteGroupClick(login);
         }
 
-        private void mnulvwEditGroup_Click(object sender, RoutedEventArgs e)
-        {
-            OnRenameGroupClick(login);
-        }
-
         private void mnulvwAddGroup_Click(object sender, RoutedEventArgs e)
         {
            OnAddGroupClick(login);
@@ -684,44 +351,6 @@ namespace Pelralix.Chat
         #endregion
 
         #region TreeView Menu Events
-
-        /// <summary>
-        /// Both branches disable edit and sign-out, so these two stay disabled whenever the menu
-        /// opens. Invite conference is disabled only when nothing is selected, and is never turned
-        /// back on here.
-        /// </summary>
-        private void mnuContacts_SubmenuOpened(object sender, RoutedEventArgs e)
-        {
-            if (tvwContacts.SelectedItem == null)
-            {
-                mnuEditContact.IsEnabled = false;
-                mnuInviteConference.IsEnabled = false;
-                mnuSignOut.IsEnabled = false;
-            }
-            if (tvwContacts.SelectedItem != null)
-            {
-                mnuEditContact.IsEnabled = false;
-                mnuSignOut.IsEnabled = false;
-            }
-        }
-
-        /// <summary>
-        /// Checking and unchecking both reset IsChatOffline and then ask the host to redraw the
-        /// messenger with the new ShowOffline setting.
-        /// </summary>
-        private void mnuShowOffline_Checked(object sender, RoutedEventArgs e)
-        {
-            login.IsChatOffline = false;
-            login.Chat.Settings.ShowOffline = true;
-            OnMessengerClick(login);
-        }
-
-        private void mnuShowOffline_Unchecked(object sender, RoutedEventArgs e)
-        {
-            login.IsChatOffline = false;
-            login.Chat.Settings.ShowOffline = false;
-            OnMessengerClick(login);
-        }
 
         private void mnutvSendMsgGroup_Click(object sender, RoutedEventArgs e)
         {
@@ -882,25 +511,6 @@ namespace Pelralix.Chat
 
 
         #region Menu Events
-        private void mnuSignOut_Click(object sender, RoutedEventArgs e)
-        {
-            OnLoginOffClick(login);
-        }
-
-        private void mnuClose_Click(object sender, RoutedEventArgs e)
-        {
-            OnClose(login);
-        }
-
-        private void mnuConnectionPrefernce_Click(object sender, RoutedEventArgs e)
-        {
-            OnConnectionPreference();
-        }
-
-        private void mnuArchSetting_Click(object sender, RoutedEventArgs e)
-        {
-            OnArchiveSettings(login);
-        }
 
         #endregion
 
@@ -979,16 +589,5 @@ namespace Pelralix.Chat
 
         #endregion
 
-    }
-    /// <summary>
-    /// A row for the news list held in myList. Serial number, date, name and link are plain
-    /// auto-properties with no change notification of their own.
-    /// </summary>
-    public class CNews : CExtendedNotifyPropertyChanged
-    {
-        public int SerialNo { get; set; }
-        public DateTime Date { get; set; }
-        public string Name { get; set; }
-        public string Link { get; set; }
     }
 }
