@@ -576,7 +576,7 @@ namespace Pelralix.Messenger
                 MessengerConnection.GetRef().LoadConfiguration();
                 //Note: Get the Password from Compression
                 if (!string.IsNullOrEmpty(MessengerConnection.GetRef().CompressPassword))
-                    MessengerConnection.GetRef().Password = xceed.DeCompress(MessengerConnection.GetRef().CompressPassword);
+                    MessengerConnection.GetRef().kadavusol = xceed.DeCompress(MessengerConnection.GetRef().CompressPassword);
 
                 #region Create the Archive File and Directory
                 // Builds Profile\<LoginID>\Archive one level at a time. DeleteMsgArchiveFiles

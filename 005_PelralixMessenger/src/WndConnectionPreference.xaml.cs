@@ -25,7 +25,7 @@ namespace Pelralix.Messenger
             txtServer.Text = connection.ServerName;
             txtPort.Text = connection.Port;
             txtUserID.Text = connection.UserID;
-            txtPassword.Password = connection.Password;
+            txtPassword.Password = connection.kadavusol;
         }
 
         void btnOk_Click(object sender, RoutedEventArgs e)
@@ -35,7 +35,7 @@ namespace Pelralix.Messenger
             connection.ServerName = txtServer.Text.Trim();
             connection.Port = txtPort.Text.Trim();
             connection.UserID = txtUserID.Text.Trim();
-            connection.Password = txtPassword.Password;
+            connection.kadavusol = txtPassword.Password;
             connection.CompressPassword = new CXceed().Compress(txtPassword.Password);
             MessengerConnection.SaveConfiguration();
             DialogResult = true;
