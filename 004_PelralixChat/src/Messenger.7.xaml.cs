@@ -59,7 +59,6 @@ namespace Pelralix.Chat
                 }));
             }
         }
-        private ContextMenu cm;
         private void LoadServices()
         {
             // With no registered messenger types, no service menus are built and lstMessenger
