@@ -30,6 +30,24 @@ namespace Pelralix.Chat
     {
         Pelralix.Animation.FlashAxControl player = null;
 
+        // The events this version raises under its own names; their handler types are the ones the
+        // other pieces declare.
+        public event OnSendMsgGroupHandler OnSendMsgGroupClick;
+        public event OnAddGroupHandler OnAddGroupClick;
+        public event OnAddContactHandler OnAddContactClick;
+        public event OnEditContactHandler OnEditContactClick;
+        public event OnSendReqEditContacthandler OnSendReqEditContactClick;
+        public event OnSendReqDeleteContacthandler OnSendReqDeleteContactClick;
+        public event OnAddContactGroupHandler OnAddContactGroupClick;
+        public event OnRenameGroupHandler OnRenameGroupClick;
+        public event OnDeleteGroupHandler OnDeleteGroupClick;
+        public event OnSendMsgtoListHandler OnSendMsgtoListClick;
+        public event OnShowCallHandler OnShowCall;
+        public event OnSquareOffClickHandler OnSquareOff;
+        public event OnExportHandler OnExport;
+        public event OnBlockUnBlockContactHandler OnBlockUnBlockContact;
+        public event OnSendSMSHandler OnSendSMS;
+
         /// <summary>
         /// Builds the sent and received call tables. Both have the same columns, except that the
         /// received table also has From and Sender after the creation time. Only the buy/sell
