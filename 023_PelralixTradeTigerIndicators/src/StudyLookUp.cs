@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.Indicators
                     stud = new HistoricalVol();
                     break;
                 case StudyType.AccumulativeSwingIndex:
-                    stud = new AccumulativeSwingIndex();
+                    stud = new AccumulationSwingIndex();
                     break;
                 case StudyType.AdaptiveMovingAverage:
                     stud = new AdaptiveMovingAverage();
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.Indicators
                     stud = new PriceOscillator();
                     break;
                 case StudyType.AdvanceDecline:
-                    stud = new AdvanceDecline();
+                    stud = new AdvanceDeclineLine();
                     break;
                 case StudyType.AdvanceDeclineRatio:
                     stud = new AdvanceDeclineRatio();
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.Indicators
                     stud = new ChaikinOscillator();
                     break;
                 case StudyType.ChandeMomentumOscillator:
-                    stud = new ChandeMomentumOscillator();
+                    stud = new CMO();
                     break;
                 case StudyType.ForceIndex:
                     stud = new ForceIndex();
