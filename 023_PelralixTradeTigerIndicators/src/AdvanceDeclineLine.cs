@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // A key missing from ResultData throws KeyNotFoundException, which is caught and
                 // reported. The method then returns 0, as it does for an empty list.
                 if (this.ResultData[key].Count > 0)
-                    return Convert.ToSingle(this.ResultData[key][this.ResultData[key].Count - 1]);
+                    return Convert.ToSingle(this.ResultData[key][this.ResultData[key].Count - 1].Result);
 
                 return 0;
             }
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max throw on an empty list. Call these only when HasResultData is true
                 // and the StudyName list holds values.
-                return this.ResultData[StudyName].Min(cursor => Convert.ToSingle(cursor));
+                return this.ResultData[StudyName].Min(cursor => Convert.ToSingle(cursor.Result));
             }
         }
 
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.ResultData[StudyName].Max(cursor => Convert.ToSingle(cursor));
+                return this.ResultData[StudyName].Max(cursor => Convert.ToSingle(cursor.Result));
             }
         }
 
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Index Count - (value + 1) counts back from the latest value, which is value 0.
                 // With 5 values and value 2, element 2 is returned.
                 if (this.ResultData[key].Count >= value)
-                    return Convert.ToSingle(this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)));
+                    return Convert.ToSingle(this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result);
 
                 return 0;
             }
@@ -384,8 +384,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                             if (data != null && data.Count() > 0)
                             {
-                                lstMinMaxValue.Add(data.Min(cursor => Convert.ToSingle(cursor)));
-                                lstMinMaxValue.Add(data.Max(cursor => Convert.ToSingle(cursor)));
+                                lstMinMaxValue.Add(data.Min(cursor => Convert.ToSingle(cursor.Result)));
+                                lstMinMaxValue.Add(data.Max(cursor => Convert.ToSingle(cursor.Result)));
                             }
                         }
                     }

@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // The check allows Count == value, in which case Count - (value + 1) is -1 and
                 // ElementAt throws; the catch then returns 0.
                 if (resultData[key].Count >= value)
-                    return Convert.ToSingle(resultData[key].ElementAt((resultData[key].Count) - (value + 1)));
+                    return Convert.ToSingle(resultData[key].ElementAt((resultData[key].Count) - (value + 1)).Result);
                 else
                     return 0.0f;
             }
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (resultData[key].Count > 0)
-                    return Convert.ToSingle(resultData[key][resultData[key].Count - 1]);
+                    return Convert.ToSingle(resultData[key][resultData[key].Count - 1].Result);
                 else
                     return 0.0f;
             }
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max throw on an empty series, for example before Calculate or right
                 // after ClearResultData.
-                return resultData[key].Min(delegate (ResultData val) { return Convert.ToSingle(val); });
+                return resultData[key].Min(delegate (ResultData val) { return Convert.ToSingle(val.Result); });
             }
         }
 
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return resultData[key].Max(delegate (ResultData val) { return Convert.ToSingle(val); });
+                return resultData[key].Max(delegate (ResultData val) { return Convert.ToSingle(val.Result); });
             }
         }
 
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // by position.
                 if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                 {
-                    atrval = Convert.ToSingle(MvgAvg.ResultData[MvgAvg.StudyKey].Last());
+                    atrval = Convert.ToSingle(MvgAvg.ResultData[MvgAvg.StudyKey].Last().Result);
 
                     lock (resultData[key])
                     {
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                 {
-                    atrval = Convert.ToSingle(MvgAvg.ResultData[MvgAvg.StudyKey].Last());
+                    atrval = Convert.ToSingle(MvgAvg.ResultData[MvgAvg.StudyKey].Last().Result);
                     lock (resultData[key])
                     {
                         ResultData resATR = resultData[key].FirstOrDefault(x => x.Index == index - 1);
@@ -672,8 +672,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (tmpresult.Count() > 0)
                                 {
-                                    val.Add(tmpresult.Min(item => Convert.ToSingle(item)));
-                                    val.Add(tmpresult.Max(item => Convert.ToSingle(item)));
+                                    val.Add(tmpresult.Min(item => Convert.ToSingle(item.Result)));
+                                    val.Add(tmpresult.Max(item => Convert.ToSingle(item.Result)));
                                 }
                             }
                         }

@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // returns 0.
                 if (gRD[key].Count > 0)
                 {
-                    return Convert.ToSingle(gRD[key][gRD[key].Count - 1]);
+                    return Convert.ToSingle(gRD[key][gRD[key].Count - 1].Result);
                 }
 
 
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // is logged and returns 0. A value of 0 returns the last element.
                 if (gRD[key].Count >= value)
                 {
-                    return Convert.ToSingle(gRD[key].ElementAt(gRD[key].Count - (value + 1)));
+                    return Convert.ToSingle(gRD[key].ElementAt(gRD[key].Count - (value + 1)).Result);
                 }
 
                 return 0.0F;
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max on an empty series throw InvalidOperationException, and this is not
                 // caught here.
-                return this.gRD[key].Min(af => Convert.ToSingle(af));
+                return this.gRD[key].Min(af => Convert.ToSingle(af.Result));
             }
         }
         /// <summary>
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.gRD[key].Max(af => Convert.ToSingle(af));
+                return this.gRD[key].Max(af => Convert.ToSingle(af.Result));
             }
         }
         /// <summary>
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // The previous midpoint must be read before the current one is appended to
                     // "EOMHigh", otherwise the move would always be zero. This read goes through
                     // ResultData, which clones the whole map on every bar.
-                    move = Convert.ToSingle(this.ResultData["EOMHigh"].Last());
+                    move = Convert.ToSingle(this.ResultData["EOMHigh"].Last().Result);
                     lock (this.gRD["EOMLow"])
                     {
                         this.gRD["EOMLow"].Add(new ResultData(index, data.Date.ToString(), move));
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Takes the midpoint two positions back, i.e. the bar before the one being
                     // updated, as the reference for the move.
-                    move = Convert.ToSingle(this.gRD["EOMHigh"].FirstOrDefault(IsLastTwoInEMOLow));
+                    move = Convert.ToSingle(this.gRD["EOMHigh"].FirstOrDefault(IsLastTwoInEMOLow).Result);
 
                     ResultData lowItem;
                     lock (this.gRD["EOMLow"])
@@ -799,8 +799,8 @@ namespace Pelralix.TradeTiger.Indicators
                                     {
                                         if (temp1.Count() > 0)
                                         {
-                                            dic.Add(temp1.Min(af => Convert.ToSingle(af)));
-                                            dic.Add(temp1.Max(af => Convert.ToSingle(af)));
+                                            dic.Add(temp1.Min(af => Convert.ToSingle(af.Result)));
+                                            dic.Add(temp1.Max(af => Convert.ToSingle(af.Result)));
                                         }
                                     }
                                 }

@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (resultData[key].Count >= value)
                 {
                     // value 0 gives the newest result, and value 1 gives the one before it.
-                    return Convert.ToSingle((resultData[key].ElementAt((resultData[key].Count - (value + 1)))));
+                    return Convert.ToSingle((resultData[key].ElementAt((resultData[key].Count - (value + 1)))).Result);
                 }
                 return 0;
             }
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (resultData[key].Count > 0)
                 {
-                    return Convert.ToSingle((resultData[key][(resultData[key].Count - 1)]));
+                    return Convert.ToSingle((resultData[key][(resultData[key].Count - 1)]).Result);
                 }
                 return 0;
             }
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 else
                 {
-                    pvt = Convert.ToSingle(resultData[key].Last());
+                    pvt = Convert.ToSingle(resultData[key].Last().Result);
                     // Price-volume trend step: the previous cumulative value plus today's volume
                     // times the relative close change. For example, 1000 + 5000 * ((105 - 100) /
                     // 100) = 1250. The division is in float, so a previous close of zero gives
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // A live update recomputes the newest bar from the value one bar earlier,
                     // matched through index - 2, and not from the newest value. Otherwise each
                     // tick would stack its change on top of the last tick.
-                    pvt = Convert.ToSingle(resultData[key].FirstOrDefault(ValidateStudyDataIndex));
+                    pvt = Convert.ToSingle(resultData[key].FirstOrDefault(ValidateStudyDataIndex).Result);
                     float pvt_calc = (pvt + (graphDataItem.Quantity * ((graphDataItem.CPrice - pclose) / pclose)));
                     ResultData r;
                     lock (resultData[key])

@@ -507,9 +507,9 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (resultData[key].Count > 0)
                 {
-                    // An unknown key or a failed conversion is reported through GeneralEvents, and
+                    // An unknown key is reported through GeneralEvents, and
                     // 0 is returned.
-                    return Convert.ToSingle(resultData[key][resultData[key].Count - 1]);
+                    return Convert.ToSingle(resultData[key][resultData[key].Count - 1].Result);
                 }
             }
             catch (Exception ex)
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max from LINQ throw on an empty sequence, so these properties need at
                 // least one result. They cover only the key series, not "MvgAvg".
-                return resultData[key].Min(f => Convert.ToSingle(f));
+                return resultData[key].Min(f => Convert.ToSingle(f.Result));
             }
         }
 
@@ -541,7 +541,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return resultData[key].Max(f => Convert.ToSingle(f));
+                return resultData[key].Max(f => Convert.ToSingle(f.Result));
             }
         }
 
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // returned.
                 if (ResultData[key].Count >= value)
                 {
-                    return Convert.ToSingle(ResultData[key].ElementAt(ResultData[key].Count - (value + 1)));
+                    return Convert.ToSingle(ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result);
                 }
             }
             catch (Exception ex)
@@ -1028,8 +1028,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     // The minimum and maximum of each series are collected, so the
                                     // final bounds cover both the key line and the "MvgAvg" line.
-                                    output.Add(targetValue.Min(f => Convert.ToSingle(f)));
-                                    output.Add(targetValue.Max(f => Convert.ToSingle(f)));
+                                    output.Add(targetValue.Min(f => Convert.ToSingle(f.Result)));
+                                    output.Add(targetValue.Max(f => Convert.ToSingle(f.Result)));
                                 }
                             }
                         }

@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // This returns the element value positions before the last, with 0 meaning the
                     // last. When Count equals value, the index becomes -1 and the catch returns 0.
-                    return Convert.ToSingle(ResultData[key].ElementAt(ResultData[key].Count - (value + 1)));
+                    return Convert.ToSingle(ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result);
                 }
                 else return 0F;
             }
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (dicResults[key].Count > 0)
                 {
-                    return Convert.ToSingle(dicResults[key][dicResults[key].Count - 1]);
+                    return Convert.ToSingle(dicResults[key][dicResults[key].Count - 1].Result);
                 }
                 else return 0F;
             }
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Indicators
                 var results = dicResults[key];
                 // This throws on an empty result list, for example before period + 1 items have
                 // been processed or after ClearResultData.
-                return results.Min(result => Convert.ToSingle(result));
+                return results.Min(result => Convert.ToSingle(result.Result));
             }
         }
 
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get {
                 var results = dicResults[key];
-                return results.Max(result => Convert.ToSingle(result));
+                return results.Max(result => Convert.ToSingle(result.Result));
             }
         }
 
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // This reads the previous running high. The variable holds that high despite
                     // its name.
-                    lowestprice = Convert.ToSingle(this.dicResults["HighestPriceKey"].Last());
+                    lowestprice = Convert.ToSingle(this.dicResults["HighestPriceKey"].Last().Result);
 
                     // The running high only rises. A close above it becomes the new high,
                     // otherwise the old high carries forward.
