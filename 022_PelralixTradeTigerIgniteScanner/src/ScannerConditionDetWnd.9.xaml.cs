@@ -12,7 +12,6 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.CustomMessageBox;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.OrderServices;
-using EquityCode = Pelralix.TradeTiger.Global.Constants.EquityCode;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Indicators;
 namespace Pelralix.TradeTiger.IgniteScanner

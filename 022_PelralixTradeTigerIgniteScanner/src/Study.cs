@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         }
         public int Interval { get; set; }
 
-        public Pelralix.TradeTiger.Global.StudyType studyType { get; set; }
+        public StudyType studyType { get; set; }
         public string OperatorType { get; set; }
     }
 }

@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Threading;
+using GalaSoft.MvvmLight.Command;
 
 
 namespace Pelralix.TradeTiger.Ignite

@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Ignite Alert List Init Error", ex);
+                Logger.Logger.WriteLogFile("Ignite Alert List Init Error", ex);
                 return false;
             }
         }
@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Ignite HL Alert List Init Error", ex);
+                Logger.Logger.WriteLogFile("Ignite HL Alert List Init Error", ex);
                 return false;
             }
         }
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Get all trade type ignite call error", ex);
+                Logger.Logger.WriteLogFile("Get all trade type ignite call error", ex);
                 return null;
             }
         }
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Get all trade type ignite hit list error", ex);
+                Logger.Logger.WriteLogFile("Get all trade type ignite hit list error", ex);
                 return null;
             }
         }
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Add Ignite Hit List Error", ex);
+                Logger.Logger.WriteLogFile("Add Ignite Hit List Error", ex);
             }
         }
 
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Add Ignite Hit List Detail Error", ex);
+                Logger.Logger.WriteLogFile("Add Ignite Hit List Detail Error", ex);
             }
         }
 
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Trade wise Error", ex);
+                Logger.Logger.WriteLogFile("Get Ignite Hit List Trade wise Error", ex);
                 return null;
             }
         }
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Populating Ignite Hit List ", ex);
+                Logger.Logger.WriteLogFile("Populating Ignite Hit List ", ex);
                 return null;
             }
         }
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Populating Ignite Hit List Detail", ex);
+                Logger.Logger.WriteLogFile("Populating Ignite Hit List Detail", ex);
                 return null;
             }
         }
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Populating Ignite Hit List Detail", ex);
+                Logger.Logger.WriteLogFile("Populating Ignite Hit List Detail", ex);
                 return null;
             }
         }
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Id wise Error", ex);
+                Logger.Logger.WriteLogFile("Get Ignite Hit List Id wise Error", ex);
                 return null;
             }
         }
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Id wise Error", ex);
+                Logger.Logger.WriteLogFile("Get Ignite Hit List Id wise Error", ex);
                 return null;
             }
         }
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Detail Id wise Error", ex);
+                Logger.Logger.WriteLogFile("Get Ignite Hit List Detail Id wise Error", ex);
                 return null;
             }
         }
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Detail Id wise Error", ex);
+                Logger.Logger.WriteLogFile("Get Ignite Hit List Detail Id wise Error", ex);
                 return null;
             }
         }
@@ -653,7 +653,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Logger.LogError("Ignite UpdateHitList Error", ex);
+                Logger.Logger.WriteLogFile("Ignite UpdateHitList Error", ex);
             }
         }
 

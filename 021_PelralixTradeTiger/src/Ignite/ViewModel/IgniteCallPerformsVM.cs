@@ -15,6 +15,7 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.OrderServices;
+using RelayCommand = Pelralix.TradeTiger.Global.GlobalRelayCommand;
 
 namespace Pelralix.TradeTiger.Ignite.ViewModel
 {

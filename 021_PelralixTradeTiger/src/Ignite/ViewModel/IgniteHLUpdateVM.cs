@@ -5,6 +5,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     using static Pelralix.TradeTiger.Ignite.Model.IgniteBusinessObjects;
     using Pelralix.TradeTiger.Tools;
     using System;
+    using RelayCommand = Pelralix.TradeTiger.Global.GlobalRelayCommand;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;

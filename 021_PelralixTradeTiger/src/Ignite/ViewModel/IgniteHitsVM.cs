@@ -15,6 +15,7 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Ignite.Model;
 using System.Windows.Threading;
 using System.Data;
+using RelayCommand = Pelralix.TradeTiger.Global.GlobalRelayCommand;
 
 
 namespace Pelralix.TradeTiger.Ignite.ViewModel
