@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 	using System.Windows.Markup;
 	using System.Windows.Threading;
 
-	public partial class ScannerConditionDetWnd : UserControl, IComponentConnector, IStyleConnector
+	public partial class ScannerConditionDetWnd : UserControl
 	{
 		/// <summary>
 		/// Reads the timeframe from the control held in en and converts it to the enum. Intraday is

@@ -18,7 +18,7 @@ using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {
-	public partial class ScannerConditionDetWnd : UserControl, IComponentConnector, IStyleConnector
+	public partial class ScannerConditionDetWnd : UserControl
 	{
 		private sealed partial class DRR
 		{

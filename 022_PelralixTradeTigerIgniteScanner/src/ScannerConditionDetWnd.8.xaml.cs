@@ -14,7 +14,7 @@ using System.Windows.Markup;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {
-	public partial class ScannerConditionDetWnd : UserControl, IComponentConnector, IStyleConnector
+	public partial class ScannerConditionDetWnd : UserControl
 	{
 		private void PART_Editor_PreviewKeyDown(object sender, KeyEventArgs e)
 		{
