@@ -11,7 +11,7 @@ using System.Windows.Input;
 namespace Pelralix.TradeTiger.Ignite
 {
     /// <summary>
-    /// Single shared model behind MentorRpt; it keeps the local history of trade calls, builds the
+    /// Single shared model behind MentorReport; it keeps the local history of trade calls, builds the
     /// per-trade-type summary and asks the server only for dates the history does not cover.
     /// </summary>
     public class MentorModel
@@ -28,10 +28,10 @@ namespace Pelralix.TradeTiger.Ignite
 
         /// <summary>
         /// Attached bool that, when set on a GridControl, hooks its double-click to open the
-        /// performance report. Owner type is MentorRpt, so XAML must use that owner for the
+        /// performance report. Owner type is MentorReport, so XAML must use that owner for the
         /// attached property.
         /// </summary>
-        public static readonly DependencyProperty MyCommandProperty = DependencyProperty.RegisterAttached("MyCommand", typeof(bool), typeof(MentorRpt), new PropertyMetadata(false, onMouseDoubleClick));
+        public static readonly DependencyProperty MyCommandProperty = DependencyProperty.RegisterAttached("MyCommand", typeof(bool), typeof(MentorReport), new PropertyMetadata(false, onMouseDoubleClick));
 
         List<SummaryMentorData> selectedMentorObjList;
 
@@ -49,11 +49,11 @@ namespace Pelralix.TradeTiger.Ignite
         String TradeType = "";
         #endregion
         #region Properties
-        public MentorRpt objMentorRpt
+        public MentorReport objMentorRpt
         {
             get
             {
-                return MentorRpt.Current;
+                return MentorReport.Current;
             }
         }
         public static MentorModel Reference
@@ -74,14 +74,14 @@ namespace Pelralix.TradeTiger.Ignite
             try
             {
 
-                MentorRpt MT = this.objMentorRpt;
-                var temp = MentorRpt.Current.MentorDataList;
+                MentorReport MT = this.objMentorRpt;
+                var temp = MentorReport.Current.MentorDataList;
                 MT.TradeTypeList = temp.OrderBy(p => p.Trade_Type)
                     .GroupBy(p => p.Trade_Type)
                     .Select(p => p.Key).ToList();
 
 
-                MentorRpt objMentorRpt = this.objMentorRpt;
+                MentorReport objMentorRpt = this.objMentorRpt;
                 List<string> sortList = new List<string>();
                 sortList.Add("MorningMentor Request Name");
                 objMentorRpt.SortByList = sortList;
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.Ignite
                     fStream = File.Open(Constants.MentorDataFilePath, FileMode.Open);
 
                     DataContractSerializer formatter = new DataContractSerializer(typeof(List<MentorData>));
-                    MentorRpt.Current.MentorDataList = (List<MentorData>)formatter.ReadObject(fStream);
+                    MentorReport.Current.MentorDataList = (List<MentorData>)formatter.ReadObject(fStream);
                 }
                 UpdateData();
             }
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Ignite
             try
             {
                 fStream = File.Open(Constants.MentorDataFilePath, FileMode.Create);
-                new DataContractSerializer(typeof(List<MentorData>)).WriteObject(fStream, MentorRpt.Current.MentorDataList);
+                new DataContractSerializer(typeof(List<MentorData>)).WriteObject(fStream, MentorReport.Current.MentorDataList);
             }
             catch (Exception ex)
             {
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Ignite
                 ManualfrmDt = Convert.ToInt32(date1);
                 string date2 = this.objMentorRpt.Manual_To_Date.Year.ToString() + this.objMentorRpt.Manual_To_Date.Month.ToString("00") + this.objMentorRpt.Manual_To_Date.Day.ToString("00");
                 ManualToDt = Convert.ToInt32(date2);
-                MentorRpt.FilterMentr(this);
+                MentorReport.FilterMentr(this);
                 Get_Summary_List();
                 this.objMentorRpt.SummaryGrid.RefreshData();
                 // Reset before requests are counted, so UpdateData waits for exactly the replies
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.Ignite
 
                         if (frmdif == 0 && todif == 0)
                         {
-                            MentorRpt.Current.UpdateGrid(selectedMentorObjList);
+                            MentorReport.Current.UpdateGrid(selectedMentorObjList);
                         }
                         else
                         {
