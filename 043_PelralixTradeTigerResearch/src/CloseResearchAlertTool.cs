@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Research
         private int intCurrentPopupDetail = -1;
         public delegate void OnOrderHandler(OrderInfo orderInfo, Constants.MarketWatchAction mktAction);
         public delegate void OnBulkOrderHandler(OrderInfo orderInfo, List<OrderInfo> OrderInfoList, bool isSqrOff);
-        private ClosePopup ClosePopUpWindow;
+        private ClosedCallPopup ClosePopUpWindow;
         private OnOrderHandler OnOrderHandlerSubscriber;
         private OnBulkOrderHandler OnBulkOrderHandlerSubscriber;
 
@@ -64,14 +64,14 @@ namespace Pelralix.TradeTiger.Research
         {
             if (ClosePopUpWindow == null)
             {
-                ClosePopUpWindow = new ClosePopup();
+                ClosePopUpWindow = new ClosedCallPopup();
                 // Previous and Next react on mouse-up, while Clear reacts on mouse-down.
-                ClosePopUpWindow.PreviousButton.MouseLeftButtonUp += PreviousButton_MouseDown;
-                ClosePopUpWindow.NextButton.MouseLeftButtonUp += NextButton_MouseDown;
+                ClosePopUpWindow.previousText.MouseLeftButtonUp += PreviousButton_MouseDown;
+                ClosePopUpWindow.nextText.MouseLeftButtonUp += NextButton_MouseDown;
                 ClosePopUpWindow.ClearButton.MouseLeftButtonDown += ClearButton_MouseDown;
                 ClosePopUpWindow.Closed += ClosePopUpWindow_Closed;
-                ClosePopUpWindow.OrderSent += OrderPadSquareOffClick;
-                ClosePopUpWindow.OnBulkOrders += OrderPadOnBulkOrders;
+                ClosePopUpWindow.OnOrder += OrderPadSquareOffClick;
+                ClosePopUpWindow.OnBulkOrder += OrderPadOnBulkOrders;
                 ClosePopUpWindow.Show();
             }
         }
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.Research
                     // The window may have been closed and nulled between clicks, so it is
                     // recreated before use.
                     InitializeIPO();
-                    this.ClosePopUpWindow.SetPopupDetail(lstPopUpItem[intCurrentPopupDetail], lstPopUpItem.Count, intCurrentPopupDetail);
+                    this.ClosePopUpWindow.ShowClosedCall(lstPopUpItem[intCurrentPopupDetail], lstPopUpItem.Count, intCurrentPopupDetail);
                 }
             }
             catch (Exception ex)
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.Research
                 {
                     intCurrentPopupDetail++;
                     InitializeIPO();
-                    this.ClosePopUpWindow.SetPopupDetail(lstPopUpItem[intCurrentPopupDetail], lstPopUpItem.Count, intCurrentPopupDetail);
+                    this.ClosePopUpWindow.ShowClosedCall(lstPopUpItem[intCurrentPopupDetail], lstPopUpItem.Count, intCurrentPopupDetail);
                 }
             }
             catch (Exception ex)
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.Research
                 // Duration and opacity are reapplied on every alert, so a settings change takes
                 // effect on the next alert without reopening the window.
                 SetPopUpConfig();
-                this.ClosePopUpWindow.SetPopupDetail(popUpItem, lstPopUpItem.Count, intCurrentPopupDetail);
+                this.ClosePopUpWindow.ShowClosedCall(popUpItem, lstPopUpItem.Count, intCurrentPopupDetail);
             }
             catch (Exception ex)
             {
@@ -450,12 +450,10 @@ namespace Pelralix.TradeTiger.Research
             if (intDuration < 5)
                 intDuration = 5;
 
-            ClosePopUpWindow.HorzOffset = 1000;
-            ClosePopUpWindow.AnimDuration = 1000;
+            ClosePopUpWindow.AnimationDuration = 1000;
             // Settings hold seconds, while the window takes milliseconds.
-            ClosePopUpWindow.Duration = intDuration * 1000;
-            ClosePopUpWindow.BGColorOpacity = dblOpacity;
-            ClosePopUpWindow.FormBGColor = false;
+            ClosePopUpWindow.HideAfter = intDuration * 1000;
+            ClosePopUpWindow.Opacity = dblOpacity;
         }
 
         /// <summary>

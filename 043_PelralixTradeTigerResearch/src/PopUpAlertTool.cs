@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.Research
                             NewLiveTestPopUpWin();
                             // LiveTest expects an int at element 1 and a double at element 2. A
                             // boxed value of any other numeric type fails to unbox.
-                            testAlert.ShowTestResult((int)array[1], (double)array[2]);
+                            testAlert.DisplayText((int)array[1], (double)array[2]);
                             break;
                         case "ClosePopUp":
                             // The close window is created if it does not already exist, so

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Research
         public event OnEditPopUpSettingsHandler OnEditPopUpSettings;
         #endregion
 
-        private ResearchPopUp objResearchPopUp = null;
+        private MainForm objResearchPopUp = null;
         private ObservableCollection<ResearchPopUpItem> lstResearchPopUpText = new ObservableCollection<ResearchPopUpItem>();
         private int indexCounter = -1;
         private bool isShowSimilarAlerts;
@@ -62,21 +62,21 @@ namespace Pelralix.TradeTiger.Research
             try
             {
                 // The window is created and shown on the WPF parent's dispatcher, so callers may
-                // come from any thread. The later SetText calls on objResearchPopUp happen outside
+                // come from any thread. The later showAlertType calls on objResearchPopUp happen outside
                 // this delegate.
                 object squigglyVariable1 = Utility.WPFParent.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
                 {
                     if (objResearchPopUp == null)
                     {
-                        objResearchPopUp = new ResearchPopUp();
+                        objResearchPopUp = new MainForm();
                         objResearchPopUp.Closing += objResearchPopUp_Closing;
-                        // The handlers are attached crosswise: btnNextRes calls
-                        // imgPrevRes_MouseUp, which moves to a higher index, and btnPrevRes moves
+                        // The handlers are attached crosswise: txtNext calls
+                        // imgPrevRes_MouseUp, which moves to a higher index, and txtPrevious moves
                         // to a lower one.
-                        objResearchPopUp.btnNextRes.MouseUp += imgPrevRes_MouseUp;
-                        objResearchPopUp.btnPrevRes.MouseUp += imgNextRes_MouseUp;
+                        objResearchPopUp.txtNext.MouseUp += imgPrevRes_MouseUp;
+                        objResearchPopUp.txtPrevious.MouseUp += imgNextRes_MouseUp;
                         objResearchPopUp.Closed += objResearchPopUp_Closed;
-                        objResearchPopUp.OnEditClick += objResearchPopUp_OnEditClick;
+                        objResearchPopUp.OnEditPopUpSettings += objResearchPopUp_OnEditClick;
                         objResearchPopUp.Show();
                     }
                     else
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.Research
             SetText();
             // The index shown is the position in the full list, not the position among the
             // matching alerts.
-            objResearchPopUp.SetText(lstResearchPopUpText[indexCounter], lstResearchPopUpText.Count, indexCounter);
+            objResearchPopUp.showAlertType(lstResearchPopUpText[indexCounter], lstResearchPopUpText.Count, indexCounter);
             TextBlock textblock = sender as TextBlock;
             if (symIndexCounter <= 0)
             {
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Research
             indexCounter = symIndexList[symIndexCounter];
             CreateWin();
             SetText();
-            objResearchPopUp.SetText(lstResearchPopUpText[indexCounter], lstResearchPopUpText.Count, indexCounter);
+            objResearchPopUp.showAlertType(lstResearchPopUpText[indexCounter], lstResearchPopUpText.Count, indexCounter);
             TextBlock textblock = sender as TextBlock;
             if (symIndexCounter >= symIndexList.Count-1)
             {
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Research
             indexCounter--;
             CreateWin();
             SetText();
-            objResearchPopUp.SetText(lstResearchPopUpText[indexCounter], lstResearchPopUpText.Count, indexCounter);
+            objResearchPopUp.showAlertType(lstResearchPopUpText[indexCounter], lstResearchPopUpText.Count, indexCounter);
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.Research
             indexCounter++;
             CreateWin();
             SetText();
-            objResearchPopUp.SetText(lstResearchPopUpText[indexCounter], lstResearchPopUpText.Count, indexCounter);
+            objResearchPopUp.showAlertType(lstResearchPopUpText[indexCounter], lstResearchPopUpText.Count, indexCounter);
         }
         #endregion
 
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.Research
                 // Works out where the displayed alert sits in the scrip filter. The result is -1
                 // when the filter is empty or does not contain that position.
                 symIndexCounter = symIndexList.IndexOf(indexCounter);
-                objResearchPopUp.SetText(popUpItem, lstResearchPopUpText.Count, indexCounter);
+                objResearchPopUp.showAlertType(popUpItem, lstResearchPopUpText.Count, indexCounter);
             }
             catch (Exception exp)
             {
@@ -359,11 +359,11 @@ namespace Pelralix.TradeTiger.Research
             {
                 if (isShowSimilarAlerts)
                 {
-                    objResearchPopUp.SetIconStatus(Visibility.Visible);
+                    objResearchPopUp.showAlertType(Visibility.Visible);
                 }                
                 else
                 {
-                    objResearchPopUp.SetIconStatus(Visibility.Hidden);
+                    objResearchPopUp.showAlertType(Visibility.Hidden);
                 }
             }
             catch (Exception ex)
@@ -435,11 +435,9 @@ namespace Pelralix.TradeTiger.Research
                 {
                     waitInterval = 5;
                 }
-                objResearchPopUp.FadeInTimeSpan = 2000;
-                objResearchPopUp.FadeoutTimeSpan = 2000;
-                objResearchPopUp.WaitInterval = (waitInterval * 1000);
+                objResearchPopUp.AnimationDuration = 2000;
+                objResearchPopUp.HideAfter = (waitInterval * 1000);
                 objResearchPopUp.Opacity = opacity;
-                objResearchPopUp.EnableFadigg = true;
             }
             catch (Exception ex)
             {

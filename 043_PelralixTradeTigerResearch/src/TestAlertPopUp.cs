@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.Research
 				testAlert.CloseWindow();
 				return;
 			}
-			testAlert.ShowTestResult((int)array[1], (double)array[2]);
+			testAlert.DisplayText((int)array[1], (double)array[2]);
 		}
 
 		public void ProcessQueue()

@@ -93,15 +93,13 @@ namespace Pelralix.TradeTiger.Research
 
         public void SetPopUpConfig(int waitInterval, double opacity)
         {
-            objResearchPopUp.FadeInTimeSpan = 2000;
-            objResearchPopUp.FadeoutTimeSpan = 2000;
+            objResearchPopUp.AnimationDuration = 2000;
             // Only a value of 0 falls back to 5 seconds. Any other value, including a negative
             // one, is used as given; for example, 3 gives 3000 ms.
-            objResearchPopUp.WaitInterval = (waitInterval == 0 ? 5 : waitInterval) * 1000;
+            objResearchPopUp.HideAfter = (waitInterval == 0 ? 5 : waitInterval) * 1000;
             // The opacity is applied with no lower bound, unlike the 0.5 minimum used for real
             // alerts.
             objResearchPopUp.Opacity = opacity;
-            objResearchPopUp.EnableFadigg = true;
         }
     }
 }
