@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.Research
                         // This product is synced through SyncResponseToList, so it is cleared with
                         // ClearList rather than ClearServiceResponse.
                         case "38":
-                            objResDeliverySeries.ClearList();
+                            objResDeliverySeries.ClearAllCalls();
                             break;
 
                         // Nifty derivative instance
@@ -246,17 +246,17 @@ namespace Pelralix.TradeTiger.Research
                             break;
                         // Nifty derivative Strategy Instance
                         case "20":
-                            objResNiftyDerivStrategy.ClearList();
+                            objResNiftyDerivStrategy.ClearAllCalls();
                             break;
 
                         // Common Inter Commodity instance
                         case "21":
-                            objResInterCommSpread.ClearList();
+                            objResInterCommSpread.ClearAllCalls();
                             break;
 
                         //Nifty Pair Trading instance
                         case "22":
-                            objResNiftyPairTrading.ClearList();
+                            objResNiftyPairTrading.ClearAllCalls();
                             break;
 
 
@@ -290,11 +290,11 @@ namespace Pelralix.TradeTiger.Research
 
                         // Cross curr
                         case "34":
-                            objCrossCurrency.ClearList();
+                            objCrossCurrency.ClearAllCalls();
                             break;
 
                         case "35":
-                            objOptionStrategy.ClearList();
+                            objOptionStrategy.ClearAllCalls();
                             break;
 
                         case "36":

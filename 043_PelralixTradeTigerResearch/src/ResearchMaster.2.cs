@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.Research
 
                     if (researchProductType != null && researchProductType.Equals("PositionalCalls"))
                     {
-                        cn.AddRange(objResDeliverySeries.GetSubscriptionList());
+                        cn.AddRange(objResDeliverySeries.InitilizeScripRequestList());
                     }
 
                     if (researchProductType != null && researchProductType.Equals("FAndO"))
@@ -317,15 +317,15 @@ namespace Pelralix.TradeTiger.Research
                     }
                     if (researchProductType != null && researchProductType.Equals("NiftyDerivStrategy"))
                     {
-                        cn.AddRange(objResNiftyDerivStrategy.GetSubscriptionList());
+                        cn.AddRange(objResNiftyDerivStrategy.InitilizeScripRequestList());
                     }
                     if (researchProductType != null && researchProductType.Equals("InterCommSpread"))
                     {
-                        cn.AddRange(objResInterCommSpread.GetSubscriptionList());
+                        cn.AddRange(objResInterCommSpread.InitilizeScripRequestList());
                     }
                     if (researchProductType != null && researchProductType.Equals("NiftyPairTrading"))
                     {
-                        cn.AddRange(objResNiftyPairTrading.GetSubscriptionList());
+                        cn.AddRange(objResNiftyPairTrading.InitilizeScripRequestList());
                     }
                     if (researchProductType != null && researchProductType.Equals("DerivativeIdea"))
                     {
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.Research
                     }
                     if (researchProductType != null && researchProductType.Equals("CrossCurrency"))
                     {
-                        cn.AddRange(objCrossCurrency.GetSubscriptionList());
+                        cn.AddRange(objCrossCurrency.InitilizeScripRequestList());
                     }
                     if (researchProductType != null && researchProductType.Equals("Options"))
                     {
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.Research
                     }
                     if (researchProductType != null && researchProductType.Equals("OptionStrategy"))
                     {
-                        cn.AddRange(objOptionStrategy.GetSubscriptionList());
+                        cn.AddRange(objOptionStrategy.InitilizeScripRequestList());
                     }
 
 

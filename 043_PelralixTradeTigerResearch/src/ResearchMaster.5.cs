@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Research
                         // This category always uses the advanced popup with no setting check, so
                         // nothing reaches the scrip views.
                         case "DliSmartDerDelSeries":
-                            DisplayNotificationInAdv(this, objResDeliverySeries.GetCall(MasterResearchID));
+                            DisplayNotificationInAdv(this, objResDeliverySeries.RetrieveResearchCall(MasterResearchID));
                             break;
                         case "CallDerivativeCall":
                             if (AppSettings.AppConfigValues.CallDerivativeCall) DisplayNotification(this, objResNiftyDerivatives.GetCall(MasterResearchID));
@@ -165,23 +165,23 @@ namespace Pelralix.TradeTiger.Research
                         // Strategy-style calls use DisplayNotificationInAdv for the popup, while
                         // their scrip fallbacks use the same methods as simple calls.
                         case "DerWatDerIdea":
-                            if (AppSettings.AppConfigValues.DerWatDerIdea) DisplayNotificationInAdv(this, objResNiftyDerivStrategy.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objResNiftyDerivStrategy.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objResNiftyDerivStrategy.GetCall(MasterResearchID));
+                            if (AppSettings.AppConfigValues.DerWatDerIdea) DisplayNotificationInAdv(this, objResNiftyDerivStrategy.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objResNiftyDerivStrategy.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objResNiftyDerivStrategy.RetrieveResearchCall(MasterResearchID));
                             break;
                         // Spread calls go to the advanced popup when enabled, otherwise to the
                         // first enabled scrip view.
                         case "CommInterCommSpread":
-                            if (AppSettings.AppConfigValues.CommInterCommSpread) DisplayNotificationInAdv(this, objResInterCommSpread.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objResInterCommSpread.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objResInterCommSpread.GetCall(MasterResearchID));
+                            if (AppSettings.AppConfigValues.CommInterCommSpread) DisplayNotificationInAdv(this, objResInterCommSpread.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objResInterCommSpread.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objResInterCommSpread.RetrieveResearchCall(MasterResearchID));
                             break;
                         // Pair trades use the advanced popup when enabled, else the market watch,
                         // else the report scrip.
                         case "DerWatPairTrade":
-                            if (AppSettings.AppConfigValues.DerWatPairTrade) DisplayNotificationInAdv(this, objResNiftyPairTrading.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objResNiftyPairTrading.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objResNiftyPairTrading.GetCall(MasterResearchID));
+                            if (AppSettings.AppConfigValues.DerWatPairTrade) DisplayNotificationInAdv(this, objResNiftyPairTrading.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objResNiftyPairTrading.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objResNiftyPairTrading.RetrieveResearchCall(MasterResearchID));
                             break;
                         // Despite the DerWat prefix, this linear variant uses the simple popup and
                         // not DisplayNotificationInAdv.
@@ -218,9 +218,9 @@ namespace Pelralix.TradeTiger.Research
                         // Cross-currency calls use the advanced popup; the scrip fallbacks follow
                         // the same order as the other categories.
                         case "CurrCrossCurrency":
-                            if (AppSettings.AppConfigValues.CurrCrossCurrency) DisplayNotificationInAdv(this, objCrossCurrency.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objCrossCurrency.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objCrossCurrency.GetCall(MasterResearchID));
+                            if (AppSettings.AppConfigValues.CurrCrossCurrency) DisplayNotificationInAdv(this, objCrossCurrency.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objCrossCurrency.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objCrossCurrency.RetrieveResearchCall(MasterResearchID));
                             break;
                         case "CurrOptions":
                             if (AppSettings.AppConfigValues.CurrOptions) DisplayNotification(this, objOptions.GetCall(MasterResearchID));
@@ -230,9 +230,9 @@ namespace Pelralix.TradeTiger.Research
                         // Options strategies use the advanced popup when enabled, otherwise the
                         // first enabled scrip view.
                         case "CurrOptionsStrategy":
-                            if (AppSettings.AppConfigValues.CurrOptionsStrategy) DisplayNotificationInAdv(this, objOptionStrategy.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objOptionStrategy.GetCall(MasterResearchID));
-                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objOptionStrategy.GetCall(MasterResearchID));
+                            if (AppSettings.AppConfigValues.CurrOptionsStrategy) DisplayNotificationInAdv(this, objOptionStrategy.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.MWScrip) DisplayNotificationInMarketWatchScrip(objOptionStrategy.RetrieveResearchCall(MasterResearchID));
+                            else if (AppSettings.AppConfigValues.ReportScrip) DisplayNotificationInReportScrip(objOptionStrategy.RetrieveResearchCall(MasterResearchID));
                             // A module name not listed here matches no case and is silently
                             // ignored.
                             break;

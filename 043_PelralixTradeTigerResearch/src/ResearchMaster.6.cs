@@ -146,19 +146,19 @@ namespace Pelralix.TradeTiger.Research
                                     // Delivery Series and the strategy, spread, pair-trading and
                                     // cross-currency segments go through AddAlertAdvResearch, not
                                     // AddAlert. Keep that split when a segment is added or moved.
-                                    AddAlertAdvResearch(objResDeliverySeries.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
+                                    AddAlertAdvResearch(objResDeliverySeries.RetrieveResearchCall(item.CallResearchID), isShowSimilarCalls, scripNames);
                                     break;
                                 case ((int)Constants.ResearchID.DERIVATIVES): //DERIVATIVES IDEA
                                     AddAlert(objResNiftyDerivatives.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
                                     break;
                                 case ((int)Constants.ResearchID.OPTIONSTRATEGY):
-                                    AddAlertAdvResearch(objResNiftyDerivStrategy.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
+                                    AddAlertAdvResearch(objResNiftyDerivStrategy.RetrieveResearchCall(item.CallResearchID), isShowSimilarCalls, scripNames);
                                     break;
                                 case ((int)Constants.ResearchID.NIFTYINTERCOMMSTRATEGY):
-                                    AddAlertAdvResearch(objResInterCommSpread.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
+                                    AddAlertAdvResearch(objResInterCommSpread.RetrieveResearchCall(item.CallResearchID), isShowSimilarCalls, scripNames);
                                     break;
                                 case ((int)Constants.ResearchID.NIFTYPAIRSTRADE):
-                                    AddAlertAdvResearch(objResNiftyPairTrading.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
+                                    AddAlertAdvResearch(objResNiftyPairTrading.RetrieveResearchCall(item.CallResearchID), isShowSimilarCalls, scripNames);
                                     break;
                                 case ((int)Constants.ResearchID.ARIDE):
                                     AddAlert(objResDerivativeIdea.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
@@ -176,13 +176,13 @@ namespace Pelralix.TradeTiger.Research
                                     AddAlert(objSpecialResearch.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
                                     break;
                                 case ((int)Constants.ResearchID.CURRENCYSTRATEGY):
-                                    AddAlertAdvResearch(objCrossCurrency.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
+                                    AddAlertAdvResearch(objCrossCurrency.RetrieveResearchCall(item.CallResearchID), isShowSimilarCalls, scripNames);
                                     break;
                                 case ((int)Constants.ResearchID.OPTION):
                                     AddAlert(objOptions.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
                                     break;
                                 case ((int)Constants.ResearchID.OPTIONCOMMODITYSTRATEGY):
-                                    AddAlertAdvResearch(objOptionStrategy.GetResearchCallInfo(item.CallResearchID), isShowSimilarCalls, scripNames);
+                                    AddAlertAdvResearch(objOptionStrategy.RetrieveResearchCall(item.CallResearchID), isShowSimilarCalls, scripNames);
                                     // A master research ID that matches no case is ignored without
                                     // logging.
                                     break;
@@ -295,19 +295,19 @@ namespace Pelralix.TradeTiger.Research
                                 AddAlert(objResStockIdeas.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                             case ((int)Constants.ResearchID.DELIVERYSERIES): //DELIVERY SERIES
-                                AddAlertAdvResearch(objResDeliverySeries.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
+                                AddAlertAdvResearch(objResDeliverySeries.RetrieveResearchCall(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                             case ((int)Constants.ResearchID.DERIVATIVES): //DERIVATIVES IDEA
                                 AddAlert(objResNiftyDerivatives.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                             case ((int)Constants.ResearchID.OPTIONSTRATEGY):
-                                AddAlertAdvResearch(objResNiftyDerivStrategy.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
+                                AddAlertAdvResearch(objResNiftyDerivStrategy.RetrieveResearchCall(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                             case ((int)Constants.ResearchID.NIFTYINTERCOMMSTRATEGY):
-                                AddAlertAdvResearch(objResInterCommSpread.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
+                                AddAlertAdvResearch(objResInterCommSpread.RetrieveResearchCall(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                             case ((int)Constants.ResearchID.NIFTYPAIRSTRADE):
-                                AddAlertAdvResearch(objResNiftyPairTrading.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
+                                AddAlertAdvResearch(objResNiftyPairTrading.RetrieveResearchCall(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                             case ((int)Constants.ResearchID.ARIDE):
                                 AddAlert(objResDerivativeIdea.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
@@ -325,13 +325,13 @@ namespace Pelralix.TradeTiger.Research
                                 AddAlert(objSpecialResearch.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                             case ((int)Constants.ResearchID.CURRENCYSTRATEGY):
-                                AddAlertAdvResearch(objCrossCurrency.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
+                                AddAlertAdvResearch(objCrossCurrency.RetrieveResearchCall(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                             case ((int)Constants.ResearchID.OPTION):
                                 AddAlert(objOptions.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                             case ((int)Constants.ResearchID.OPTIONCOMMODITYSTRATEGY):
-                                AddAlertAdvResearch(objOptionStrategy.GetResearchCallInfo(MasterResearchID), isShowSimilarCalls, scripNames);
+                                AddAlertAdvResearch(objOptionStrategy.RetrieveResearchCall(MasterResearchID), isShowSimilarCalls, scripNames);
                                 break;
                         }
                     }    

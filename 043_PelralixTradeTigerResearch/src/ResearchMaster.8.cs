@@ -101,19 +101,19 @@ namespace Pelralix.TradeTiger.Research
                             objResStockIdeas.MarkResCallAsAct(strMastResearchID);
                             break;
                         case "deliveryseries":
-                            objResDeliverySeries.MarkResCallAsAct(strMastResearchID);
+                            objResDeliverySeries.MarkResCallAsActed(strMastResearchID);
                             break;
                         case "niftyderivatives":
                             objResNiftyDerivatives.MarkResCallAsAct(strMastResearchID);
                             break;
                         case "niftyderivatives_strategy":
-                            objResNiftyDerivStrategy.MarkResCallAsAct(strMastResearchID);
+                            objResNiftyDerivStrategy.MarkResCallAsActed(strMastResearchID);
                             break;
                         case "intercommodity_spread":
-                            objResInterCommSpread.MarkResCallAsAct(strMastResearchID);
+                            objResInterCommSpread.MarkResCallAsActed(strMastResearchID);
                             break;
                         case "niftypair_trading":
-                            objResNiftyPairTrading.MarkResCallAsAct(strMastResearchID);
+                            objResNiftyPairTrading.MarkResCallAsActed(strMastResearchID);
                             break;
                         case "alphadelivery":
                             objResAlphaDelivery.MarkResCallAsAct(strMastResearchID);
@@ -128,13 +128,13 @@ namespace Pelralix.TradeTiger.Research
                             objDirectional.MarkResCallAsAct(strMastResearchID);
                             break;
                         case "crosscurrency":
-                            objCrossCurrency.MarkResCallAsAct(strMastResearchID);
+                            objCrossCurrency.MarkResCallAsActed(strMastResearchID);
                             break;
                         case "options":
                             objOptions.MarkResCallAsAct(strMastResearchID);
                             break;
                         case "currencyoption_strategy":
-                            objOptionStrategy.MarkResCallAsAct(strMastResearchID);
+                            objOptionStrategy.MarkResCallAsActed(strMastResearchID);
                             break;
                         case "specialresearch":
                             objSpecialResearch.MarkResCallAsAct(strMastResearchID);
@@ -231,19 +231,19 @@ namespace Pelralix.TradeTiger.Research
                             objResStockIdeas.MarkResCallAsAct(MasterResearchID);
                             break;
                         case "deliveryseries":
-                            objResDeliverySeries.MarkResCallAsAct(MasterResearchID);
+                            objResDeliverySeries.MarkResCallAsActed(MasterResearchID);
                             break;
                         case "niftyderivatives":
                             objResNiftyDerivatives.MarkResCallAsAct(MasterResearchID);
                             break;
                         case "niftyderivatives_strategy":
-                            objResNiftyDerivStrategy.MarkResCallAsAct(MasterResearchID);
+                            objResNiftyDerivStrategy.MarkResCallAsActed(MasterResearchID);
                             break;
                         case "intercommodity_spread":
-                            objResInterCommSpread.MarkResCallAsAct(MasterResearchID);
+                            objResInterCommSpread.MarkResCallAsActed(MasterResearchID);
                             break;
                         case "niftypair_trading":
-                            objResNiftyPairTrading.MarkResCallAsAct(MasterResearchID);
+                            objResNiftyPairTrading.MarkResCallAsActed(MasterResearchID);
                             break;
                         case "alphadelivery":
                             objResAlphaDelivery.MarkResCallAsAct(MasterResearchID);
@@ -258,13 +258,13 @@ namespace Pelralix.TradeTiger.Research
                             objDirectional.MarkResCallAsAct(MasterResearchID);
                             break;
                         case "crosscurrency":
-                            objCrossCurrency.MarkResCallAsAct(MasterResearchID);
+                            objCrossCurrency.MarkResCallAsActed(MasterResearchID);
                             break;
                         case "options":
                             objOptions.MarkResCallAsAct(MasterResearchID);
                             break;
                         case "currencyoption_strategy":
-                            objOptionStrategy.MarkResCallAsAct(MasterResearchID);
+                            objOptionStrategy.MarkResCallAsActed(MasterResearchID);
                             break;
                         case "specialresearch":
                             objSpecialResearch.MarkResCallAsAct(MasterResearchID);
