@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Global
 {
     public partial class Constants
     {
-        public static readonly string CompanyName = "Pelralix";
+        public static string CompanyName = "Pelralix";
         [CLSCompliant(false)]
         public static System.Globalization.CultureInfo AppCulterInfo = new System.Globalization.CultureInfo("en-IN", false);
         /// <summary>

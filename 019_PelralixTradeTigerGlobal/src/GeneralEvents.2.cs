@@ -197,6 +197,7 @@ namespace Pelralix.TradeTiger.Global
         public void lg(params object[] args) { Forward(Level.Info, args); }
         public void LinkClickedForScripSummaryDetail(params object[] args) { Forward(Level.Info, args); }
         public void Log(params object[] args) { Forward(Level.Info, args); }
+        public void LogEntry(params object[] args) { Forward(Level.Info, args); }
         public void Log_exception(params object[] args) { Forward(Level.Exception, args); }
         public void log_File(params object[] args) { Forward(Level.Info, args); }
         public void LogAsync(params object[] args) { Forward(Level.Info, args); }

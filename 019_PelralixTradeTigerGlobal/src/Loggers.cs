@@ -98,6 +98,21 @@ namespace Pelralix.TradeTiger.Global
         public static void ExceptionLogging(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
+    public static class ByteLogger
+    {
+        public static GeneralEvents GetRef { get { return GeneralEvents.Reference; } }
+    }
+
+    public static class GblMethods
+    {
+        public static void WriteLog(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class GlobFTLog
+    {
+        public static void Error(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
     public static class LogHelper
     {
         public static void ErrorLogger(params object[] args) { GeneralEvents.Reference.Error(args); }

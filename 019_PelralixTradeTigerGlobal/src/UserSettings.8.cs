@@ -8,6 +8,11 @@ namespace Pelralix.TradeTiger.Global
     public partial class UserSettings
     {
         /// <summary>
+        /// The five DP ids saved for the user; empty until the settings set them.
+        /// </summary>
+        public static string DpId1, DpId2, DpId3, DpId4, DpId5;
+
+        /// <summary>
         /// Returns the default shortcut table in the order the entries are added, or null if
         /// anything throws while building it. Callers must handle a null result. Each call builds a
         /// fresh list, and which entries it holds depends on the Segregation flags, the application

@@ -476,10 +476,6 @@ namespace Pelralix.TradeTiger.Global
         public static UserSettings Instance { get { return reference; } }
         public static UserSettings GetInstance() { return reference; }
         public static UserSettings GetInstances() { return reference; }
-        /// <summary>
-        /// The five DP ids saved for the user; empty until the settings set them.
-        /// </summary>
-        public static string DpId1, DpId2, DpId3, DpId4, DpId5;
 
         /// <summary>
         /// Resets every settings section in a fixed order, then returns the shared static instance
