@@ -108,6 +108,12 @@ namespace Pelralix.TradeTiger.Global
         public static void WriteLog(params object[] args) { GeneralEvents.Reference.Info(args); }
     }
 
+    public static class GeneralHandlers
+    {
+        public static void WriteExceptionLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void WriteDebugLog(params object[] args) { GeneralEvents.Reference.Debug(args); }
+    }
+
     public static class GlobFTLog
     {
         public static void Error(params object[] args) { GeneralEvents.Reference.Error(args); }
