@@ -98,6 +98,27 @@ namespace Pelralix.TradeTiger.Global
         public static void ExceptionLogging(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
+    public static class ByteLogger
+    {
+        public static GeneralEvents GetRef { get { return GeneralEvents.Reference; } }
+    }
+
+    public static class GblMethods
+    {
+        public static void WriteLog(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class GeneralHandlers
+    {
+        public static void WriteExceptionLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void WriteDebugLog(params object[] args) { GeneralEvents.Reference.Debug(args); }
+    }
+
+    public static class GlobFTLog
+    {
+        public static void Error(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
     public static class LogHelper
     {
         public static void ErrorLogger(params object[] args) { GeneralEvents.Reference.Error(args); }
