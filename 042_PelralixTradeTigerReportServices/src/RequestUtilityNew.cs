@@ -11,6 +11,10 @@ using Pelralix.TradeTiger.ReportServices.Properties;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.TS.Equity;
 using System.Windows.Threading;
+using NFOrders = Pelralix.TradeTiger.OrderReport.NFOrders;
+using Limitstatement = Pelralix.TradeTiger.OrderReport.Limitstatement;
+using ReportAckQueue = Pelralix.TradeTiger.OrderReport.ReportAckQueue;
+using ReportQueue = Pelralix.TradeTiger.OrderReport.ReportQueue;
 
 
 namespace Pelralix.TradeTiger.ReportServices
