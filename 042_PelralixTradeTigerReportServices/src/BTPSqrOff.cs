@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             Pelralix.TradeTiger.Global.OrderCurrentStatus status;
             _btpSqrOffTable.Rows.Clear();
-            RequestUtilityNew reference = RequestUtilityNew.Reference;
+            RequestUtilityNew reference = RequestUtilityNew.ObjRequestUtilityNew;
             string columnName = "Symbol";
             // Scrip-wise reports filter the order data on TradeTime, and all other options filter
             // on Symbol.
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // For a square-off order, the linked reverse order decides whether the row is
                 // still shown.
-                rowArray = RequestUtilityNew.Reference.GetRevSqrOffOrders(BTPRequestOrdDataRow["RequestOrderId"].ToString());
+                rowArray = RequestUtilityNew.ObjRequestUtilityNew.GetRevSqrOffOrders(BTPRequestOrdDataRow["RequestOrderId"].ToString());
                 if (rowArray.Length > 0)
                 {
                     Pelralix.TradeTiger.Global.OrderCurrentStatus status = UTILITY.convert2OrderStatus(rowArray[0]["Status"].ToString());
