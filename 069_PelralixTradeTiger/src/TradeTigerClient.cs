@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger
 
                 LoadGreeksSetting();
                 Global.Constants.OnInactiveLock = new Global.Constants.OnInactiveLockHandler(oOnInactiveLockHandler);
-                Pelralix.TradeTiger.ReportServices.RequestUtilityNew.Instance().OnNewsNEventsStore = new Action(NNE_NewsNeventsStore);
+                Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew.OnNewsNEventsStore = new Action(NNE_NewsNeventsStore);
                 Pelralix.TradeTiger.Global.Constants.TradeRequestTranCodeComp.OnStgyOnFly = new Action<Global.Constants.TradeRequestTranCode, string>(OnStgyOnFly);
                 StickyWindowComponent.OnPopupIntialize = new Action<ReportsName, global::ReportServices.ReportRequest>(OnPopupIntialize);
                 ReportsUtility.OnReportDataCompleted = new Action<ReportsName, object>(OnStockReportDataCompleted);
@@ -434,8 +434,8 @@ namespace Pelralix.TradeTiger
                 Pelralix.TradeTiger.Global.Constants.TradeRequestTranCodeComp.OnAmiStgyOnFly = new Action<Global.Constants.TradeRequestTranCode, string>(OnAmiStgyOnFly);
                 // These two requests use "+=" instead of "=". Every construction adds a handler,
                 // and any earlier one stays attached.
-                Pelralix.TradeTiger.ReportServices.RequestUtilityNew.Instance().OnScripReq += new Action<List<MarketWatchItem>, bool>(RequestUtilityNew_OnScripReq);
-                Pelralix.TradeTiger.ReportServices.RequestUtilityNew.Instance().OnGraphMarketPriceRequest += new Action<List<MarketWatchItem>>(RequestUtilityNew_OnGraphMarketPriceRequest);
+                Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew.OnScripReq += new Action<List<MarketWatchItem>, bool>(RequestUtilityNew_OnScripReq);
+                Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew.OnGraphMarketPriceRequest += new Action<List<MarketWatchItem>>(RequestUtilityNew_OnGraphMarketPriceRequest);
                 NewsNeventsStocks.OnDynamicDownloadCompleted = new Action<Global.Constants.NewsNeventsModuleType, Global.Constants.DownloadType, List<MarketWatchItem>>(NewsNeventsStocks_OnDynamicDownloadCompleted);
                 NewsNeventsStocks.OnDynamicClearNewsSymbols = new Action(NewsNeventsStocks_OnDynamicClearNewsSymbols);
                 Pelralix.TradeTiger.CMSRepository.DataStorage.CMSData.OnCMSCoreCompleted = new OnCMSCoreCompletedArgs(CMSDataInstance_OnCMSCoreCompleted);
