@@ -30,7 +30,6 @@ namespace Pelralix.TradeTiger.Global.UAT
 		private static ITracking _iUAT;
 		private static string endpointAddress;
 		private static bool _isServiceOpened;
-		public static bool IsInstantSend = false;	// For lockdown login refers web service instantly
 		private static bool _isConnectStarted;
 		// for User Login Tracking
 		private static LoginInfo _loginInfo;

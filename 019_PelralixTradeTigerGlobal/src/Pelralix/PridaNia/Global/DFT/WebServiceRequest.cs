@@ -13,9 +13,8 @@ using Pelralix.TradeTiger.Global.DFT;
 
 namespace Pelralix.PridaNia.Global.DFT
 {
-    public class WebServiceRequest
+    public partial class WebServiceRequest
     {
-        public static DataProcessor DftAES = new DataProcessor();
         private Func<string, object, bool?> onWebResponse;
         private static List<string> commonNames;
 
