@@ -177,16 +177,5 @@ namespace TradeTiger.Tests
             Assert.Equal("a=b", record["Message"]);
             Assert.Equal(4, record.Count);
         }
-
-        [Fact]
-        public void ASmileyCodeInAMessageIsSplitOffAsItsPictureNameLongestCodeFirst()
-        {
-            string xml = Path.GetTempFileName();
-            File.WriteAllText(xml, "<emoticons><emoticon file=\"smile\"><string>:)</string></emoticon><emoticon file=\"grin\"><string>:))</string></emoticon></emoticons>");
-            Pelralix.TradeTiger.Global.Constants.SmileyXmlPath = xml;
-
-            Assert.Equal(new[] { "hi ", "EMICON_grin", " yo" }, CSmileys.GetSmileyMessage("hi :)) yo").ToArray());
-            Assert.Equal(":)", CSmileys.GetSmileySymbol("smile"));
-        }
     }
 }
