@@ -27,5 +27,21 @@ namespace Pelralix.TradeTiger.Global
             return modules != null && modules.TryGetValue(module, out active) && active;
         }
 
+        /// <summary>
+        /// Compares two strings ignoring case; two nulls are equal, a null and a text are not.
+        /// </summary>
+        public static bool EqualsIgnoreCase(this string value, string other)
+        {
+            return string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// Trims the string; a null stays null.
+        /// </summary>
+        public static string TryTrim(this string value)
+        {
+            return value == null ? null : value.Trim();
+        }
+
     }
 }
