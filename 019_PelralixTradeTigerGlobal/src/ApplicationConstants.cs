@@ -17,6 +17,8 @@ namespace Pelralix.TradeTiger.Global
         {
             return name == null ? null : name.Replace(separator, string.Empty).Trim();
         }
+
+        public static void WriteToLogFile(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
     /// <summary>

@@ -56,6 +56,7 @@ namespace Pelralix.TradeTiger.Global
         public bool ExecuteFunctionKeys(object sender, System.Windows.Forms.Keys keyData) { return RaiseOnKeyPressed(sender, keyData); }
         public bool InvokeCheckKeyDown(object sender, System.Windows.Forms.Keys keyData) { return RaiseOnKeyPressed(sender, keyData); }
         public void AddLog(params object[] args) { Forward(Level.Info, args); }
+        public void WritetoFile(params object[] args) { Forward(Level.Info, args); }
         public void InfoEvent(params object[] args) { Forward(Level.Info, args); }
 
         /// <summary>

@@ -128,4 +128,90 @@ namespace Pelralix.TradeTiger.Global
     {
         public static void AddTraceEvent(params object[] args) { GeneralEvents.Reference.Debug(args); }
     }
+
+    public static class GALog
+    {
+        public static void LogE(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class OutPutWrite
+    {
+        public static void Write(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class CLogger
+    {
+        public static void Log(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void LogError(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class Logs
+    {
+        public static GeneralEvents Log { get { return GeneralEvents.Reference; } }
+    }
+
+    public static class GlobalConstant
+    {
+        public static void WriteToReferenceLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class FileLogger
+    {
+        public static void logEvent(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class LogAdditionalInfo
+    {
+        public static string GenericInfo(Exception ex) { return ExceptionUtility.FormatException(ex); }
+    }
+
+    public static class GeneralLogger
+    {
+        public static void SendToLogFile(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class TTLogger
+    {
+        public static void Log(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class GenericUtilities
+    {
+        public static void WriteError(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class GenUtil
+    {
+        public static void GenericExceptionHandler(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class GeneralExceptions
+    {
+        public static void SendExceptionMsg(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class ExceptionLogger
+    {
+        public static void LogException(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class GeneralFailures
+    {
+        public static void Log(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class DataLogger
+    {
+        public static void LogErrorMessage(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class GeneralException
+    {
+        public static void LogError(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class RuntimeEvents
+    {
+        public static void Write(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
 }
