@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.Global
         {
             BuySellType buysell;
             // Any value that fails to parse falls through to the sell brush.
-            bool convertBool = Enum.TryParse<BuySellType>(Convert2.ToString(value), out buysell);
+            bool convertBool = Enum.TryParse<BuySellType>(System.Convert.ToString(value), out buysell);
             if (buysell == BuySellType.Buy)
             {
                 // A new brush is created on every call.

@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Global
 
             catch (Exception ex)
             {
-                Reference.LogError(GeneralEvents.Reference, "Creating Brokerage Link", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Creating Brokerage Link", ex);
                 return null;
             }
         }
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.Global
 
             catch (Exception ex)
             {
-                Reference.LogError(GeneralEvents.Reference, "Creating PosToken", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Creating PosToken", ex);
                 // Returns an empty token on failure, so the brokerage link is still built, just
                 // without a token.
                 return string.Empty;

@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Global
 
             catch (Exception ex)
             {
-                Reference.LogError(GeneralEvents.Reference, "GetDDPILink", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "GetDDPILink", ex);
             }
 
             // Reached after an exception or when parsing gives null; in both cases the result
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.Global
 
             catch (Exception ex)
             {
-                Reference.LogError(GeneralEvents.Reference, "Creating PosToken", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Creating PosToken", ex);
             }
 
             return string.Empty;

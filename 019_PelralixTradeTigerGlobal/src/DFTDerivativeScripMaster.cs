@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.Global
                                     ds.ExpiryDate = exp;
                                     ds.DelDeactActFlag = ExpiryData.DelDeactActFlag;
                                     ds.ScripCode = lstScipCodesWithStrikes[i];
-                                    ds.IndexString = ScripData.IndexString;
+                                    ds.IndexString = OtherData.IndexString;
                                     // IsIndexScrip is read after IndexString is set, because it
                                     // may depend on that value.
                                     ds.IsIndex = ds.IsIndexScrip;

@@ -24,8 +24,8 @@ namespace Pelralix.TradeTiger.Global
         {
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
             saveFileDialog1.Title = "가 Save Memory Used File";
-            saveFileDialog1.InitialDirectory = Constants.AppDataPath() + @"TTpLog\";
-            string directoryPath = Constants.AppDataPath() + @"TTpLog\";
+            saveFileDialog1.InitialDirectory = Constants.ProgramPath + @"TTpLog\";
+            string directoryPath = Constants.ProgramPath + @"TTpLog\";
             // The file name includes the exchange time in the "G" format. That format can contain
             // characters such as '/' or ':' that depend on the current culture.
             saveFileDialog1.FileName = directoryPath + "MWUsedBitsSummary" + Constants.ExchangeTime.ToString("G") + ".xls";

@@ -20,18 +20,18 @@ namespace Pelralix.TradeTiger.Global
                 {
                     if ((values[1] != null))
                     {
-                        if (!string.IsNullOrEmpty(Convert2.ToString(values[0]))
-                            && (!string.IsNullOrEmpty(Convert2.ToString(values[1]))))
+                        if (!string.IsNullOrEmpty(System.Convert.ToString(values[0]))
+                            && (!string.IsNullOrEmpty(System.Convert.ToString(values[1]))))
                         {
                             {
-                                switch (Convert2.ToString(values[0]))
+                                switch (System.Convert.ToString(values[0]))
                                 {
                                      // MCX and NCDEX treat both open and pre-open as open.
                                      case "MCX" :
                                         {
                                             // UriSource must be set between BeginInit and EndInit.
                                             img.BeginInit();
-                                            if (Convert2.ToString(values[1]) == Constants.MarketStatusOpen || Convert2.ToString(values[1]) == Constants.MarketStatusPreOpen)
+                                            if (System.Convert.ToString(values[1]) == Constants.MarketStatusOpen || System.Convert.ToString(values[1]) == Constants.MarketStatusPreOpen)
                                             {
                                                 img.UriSource = new Uri(@"Assets/MCX_GN.png", UriKind.Relative);
                                             }
@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.Global
                                       case "NCDEX":
                                         {
                                             img.BeginInit();
-                                            if (Convert2.ToString(values[1]) == Constants.MarketStatusOpen || Convert2.ToString(values[1]) == Constants.MarketStatusPreOpen)
+                                            if (System.Convert.ToString(values[1]) == Constants.MarketStatusOpen || System.Convert.ToString(values[1]) == Constants.MarketStatusPreOpen)
                                             {
                                                 img.UriSource = new Uri(@"Assets/NCDEX_GN.png", UriKind.Relative);
                                             }
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Global
                                       case "NSE":
                                         {
                                             img.BeginInit();
-                                            if (Convert2.ToString(values[1]) == Constants.MarketStatusOpen)
+                                            if (System.Convert.ToString(values[1]) == Constants.MarketStatusOpen)
                                             {
                                                 img.UriSource = new Uri(@"Assets/NSE_GN.png", UriKind.Relative);
                                             }
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Global
                                       case "NSECURR":
                                         {
                                             img.BeginInit();
-                                            if (Convert2.ToString(values[1]) == Constants.MarketStatusOpen)
+                                            if (System.Convert.ToString(values[1]) == Constants.MarketStatusOpen)
                                             {
                                                 img.UriSource = new Uri(@"Assets/NSECURR_GN.png", UriKind.Relative);
                                             }
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.Global
                                       case "NSEFO":
                                         {
                                             img.BeginInit();
-                                            if (Convert2.ToString(values[1]) == Constants.MarketStatusOpen)
+                                            if (System.Convert.ToString(values[1]) == Constants.MarketStatusOpen)
                                             {
                                                 img.UriSource = new Uri(@"Assets/NSEFO_GN.png", UriKind.Relative);
                                             }
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.Global
                                       case "BSE":
                                         {
                                             img.BeginInit();
-                                            if (Convert2.ToString(values[1]) == Constants.MarketStatusOpen)
+                                            if (System.Convert.ToString(values[1]) == Constants.MarketStatusOpen)
                                             {
                                                 img.UriSource = new Uri(@"Assets/BSE_GN.png", UriKind.Relative);
                                             }
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.Global
                                       case "BSEFO":
                                         {
                                             img.BeginInit();
-                                            if (Convert2.ToString(values[1]) == Constants.MarketStatusOpen)
+                                            if (System.Convert.ToString(values[1]) == Constants.MarketStatusOpen)
                                             {
                                                 img.UriSource = new Uri(@"Assets/BSEFO_GN.png", UriKind.Relative);
                                             }
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Global
                                       case "MCXCURR":
                                         {
                                             img.BeginInit();
-                                            if (Convert2.ToString(values[1]) == Constants.MarketStatusOpen)
+                                            if (System.Convert.ToString(values[1]) == Constants.MarketStatusOpen)
                                             {
                                                 img.UriSource = new Uri(@"Assets/MCXCurr_GN.png", UriKind.Relative);
                                             }

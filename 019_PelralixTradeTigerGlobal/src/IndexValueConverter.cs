@@ -17,18 +17,18 @@ namespace Pelralix.TradeTiger.Global
             {
                 if ((values[0] != null) && (values[1] != null) && (values[0] != DependencyProperty.UnsetValue) && (values[1] != DependencyProperty.UnsetValue))
                 {
-                    if ((Convert2.ToString(values[0]) != string.Empty) && (Convert2.ToString(values[1]) != string.Empty))
+                    if ((System.Convert.ToString(values[0]) != string.Empty) && (System.Convert.ToString(values[1]) != string.Empty))
                     {
-                        if ((Convert2.ToString(values[1]) == Constants.MarketStatusOpen) || (Convert2.ToString(values[1]) == Constants.MarketStatusPreOpen))
+                        if ((System.Convert.ToString(values[1]) == Constants.MarketStatusOpen) || (System.Convert.ToString(values[1]) == Constants.MarketStatusPreOpen))
                         {
                             // Convert.ToSingle throws on non-numeric text; the error is logged and
                             // the empty string returned.
-                            float value = System.Convert.ToSingle(Convert2.ToString(values[0]));
+                            float value = System.Convert.ToSingle(System.Convert.ToString(values[0]));
                             str = value.PointToNumberDisplay(Global.GetDecimalLenForClosePriceRounding());
                         }
                         else
                         {
-                            float value = System.Convert.ToSingle(Convert2.ToString(values[0]));
+                            float value = System.Convert.ToSingle(System.Convert.ToString(values[0]));
                             str = value.PointToNumberDisplay(Global.GetDecimalLenForClosePriceRounding());
                         }
                     }

@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger.Global
             {
                 if (value != null)
                 {
-                    if ((Convert2.ToString(value) == Constants.MarketStatusOpen) || (Convert2.ToString(value) == Constants.MarketStatusPreOpen))
+                    if ((System.Convert.ToString(value) == Constants.MarketStatusOpen) || (System.Convert.ToString(value) == Constants.MarketStatusPreOpen))
                     {
                         return (SolidColorBrush)new BrushConverter().ConvertFrom("#" + BKTOrderBook.Instance().BKTConstants.Green);
                     }

@@ -3,6 +3,7 @@ namespace Pelralix.TradeTiger.Global
     using System;
     using System.ComponentModel;
     using System.Runtime.CompilerServices;
+    using GeneraFunctions = Pelralix.TradeTiger.Global.Utility;
 
     /// <summary>
     /// Grid row for the market summary. Each setter raises PropertyChanged so bound Windows Forms

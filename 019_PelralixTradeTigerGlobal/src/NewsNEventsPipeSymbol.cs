@@ -16,14 +16,14 @@ namespace Pelralix.TradeTiger.Global
         {
             if (value != null)
             {
-                if (!string.IsNullOrEmpty(Convert2.ToString(value)) && (Convert2.ToString(value).Contains(Convert2.ToString(parameter))))
+                if (!string.IsNullOrEmpty(System.Convert.ToString(value)) && (System.Convert.ToString(value).Contains(System.Convert.ToString(parameter))))
                 {
-                    if (Convert2.ToString(parameter) != "NEWS")
+                    if (System.Convert.ToString(parameter) != "NEWS")
                     {
                         // For any other parameter the element collapses when the value with its
                         // first and last characters removed equals the parameter. For example,
                         // "|X|" with the parameter "X" collapses.
-                        if ((Convert2.ToString(value).Substring(1, Convert2.ToString(value).Length - 2) == Convert2.ToString(parameter)))
+                        if ((System.Convert.ToString(value).Substring(1, System.Convert.ToString(value).Length - 2) == System.Convert.ToString(parameter)))
                         {
                             return Visibility.Collapsed;
                         }

@@ -27,21 +27,21 @@ namespace Pelralix.TradeTiger.Global
                 if (value != null)
                 {
                     // Takes effect only when the value contains the parameter.
-                    if (!string.IsNullOrEmpty(Convert2.ToString(value)) && (Convert2.ToString(value).Contains(Convert2.ToString(parameter))))
+                    if (!string.IsNullOrEmpty(System.Convert.ToString(value)) && (System.Convert.ToString(value).Contains(System.Convert.ToString(parameter))))
                     {
                         // An exact match returns the encoded form; a parameter missing from the
                         // table goes through keyValue.Get, whose behaviour is not defined in this
                         // code.
-                        if (Convert2.ToString(value).Equals(Convert2.ToString(parameter)))
+                        if (System.Convert.ToString(value).Equals(System.Convert.ToString(parameter)))
                         {
-                            return keyValue.Get(Convert2.ToString(parameter));
+                            return keyValue.Get(System.Convert.ToString(parameter));
                         }
                         else
                         {
                             // Otherwise the parameter is returned without its first and last
                             // characters; a parameter shorter than 2 characters throws, and the
                             // error is logged and null returned.
-                            return Convert2.ToString(parameter).Substring(1, Convert2.ToString(parameter).Length - 2);
+                            return System.Convert.ToString(parameter).Substring(1, System.Convert.ToString(parameter).Length - 2);
                         }
                     }
                 }

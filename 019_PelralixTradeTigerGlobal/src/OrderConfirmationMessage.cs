@@ -200,6 +200,8 @@ namespace Pelralix.TradeTiger.Global
             get { return _trailExitPr; }
             set { _trailExitPr = value; }
         }
+        public bool IsBTPMktProtectDisable { get; set; }
+
         public bool IsChildModified
         {
             get { return _isChildModify; }

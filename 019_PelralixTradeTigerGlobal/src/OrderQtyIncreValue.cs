@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Global
         {
             get
             {
-                return CUserType.UserType == Constants.UserType.Normal;
+                return UserInfo.UserType == Constants.UserType.Normal;
             }
         }
 

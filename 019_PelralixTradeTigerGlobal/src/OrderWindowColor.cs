@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.Global
             BuySellType buysell;
             // If parsing fails, buysell keeps its default enum value, so only a value that parses
             // as Buy gets the buy colour.
-            bool convertBool = Enum.TryParse<BuySellType>(Convert2.ToString(value), out buysell);
+            bool convertBool = Enum.TryParse<BuySellType>(System.Convert.ToString(value), out buysell);
             if (buysell == BuySellType.Buy)
             {
                 return "5bda71";

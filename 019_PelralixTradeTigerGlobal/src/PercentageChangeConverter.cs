@@ -21,16 +21,16 @@ namespace Pelralix.TradeTiger.Global
                 {
                     // Because it uses ||, this zero test is true unless the two constants are
                     // equal, so zeros are not filtered out.
-                    if ((Convert2.ToString(values[0]) != string.Empty) && (Convert2.ToString(values[1]) != string.Empty) && ((Convert2.ToString(values[0]) != Constants.DefaultZero) || (Convert2.ToString(values[0]) != Constants.DefaultDPRZero)))
+                    if ((System.Convert.ToString(values[0]) != string.Empty) && (System.Convert.ToString(values[1]) != string.Empty) && ((System.Convert.ToString(values[0]) != Constants.DefaultZero) || (System.Convert.ToString(values[0]) != Constants.DefaultDPRZero)))
                     {
                         // A failed parse leaves decimalValue at 0, which gives a result built from
                         // 0 plus "%".
-                        bool convertedVal = Decimal.TryParse(Convert2.ToString(values[0]), out decimalValue);
+                        bool convertedVal = Decimal.TryParse(System.Convert.ToString(values[0]), out decimalValue);
                         // Both branches format the same way, so the market status only has to be
                         // non-empty.
-                        if ((Convert2.ToString(values[1]) == Constants.MarketStatusOpen) || (Convert2.ToString(values[1]) == Constants.MarketStatusPreOpen))
+                        if ((System.Convert.ToString(values[1]) == Constants.MarketStatusOpen) || (System.Convert.ToString(values[1]) == Constants.MarketStatusPreOpen))
                         {
-                            bool convertedVal1 = Decimal.TryParse(Convert2.ToString(values[0]), out decimalValue);
+                            bool convertedVal1 = Decimal.TryParse(System.Convert.ToString(values[0]), out decimalValue);
                             str = String.Concat((decimalValue).PointToPercentDisplay(2), "%");
                         }
                         else
@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.LogError("Value-" + Convert2.ToString(values[0]), ex.Message + " StackTrace " + ex.StackTrace);
+                GeneralEvents.Reference.LogError("Value-" + System.Convert.ToString(values[0]), ex.Message + " StackTrace " + ex.StackTrace);
             }
             return str;
         }

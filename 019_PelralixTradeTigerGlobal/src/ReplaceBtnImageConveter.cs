@@ -17,9 +17,9 @@ namespace Pelralix.TradeTiger.Global
             {
                 if (value != null)
                 {
-                    if (!string.IsNullOrEmpty(Convert2.ToString(value)))
+                    if (!string.IsNullOrEmpty(System.Convert.ToString(value)))
                     {
-                        switch (Convert2.ToString(value))
+                        switch (System.Convert.ToString(value))
                         {
                             case Constants.KeyResultWindow:
                                 {

@@ -36,6 +36,14 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
+        /// The name of the object's class, which the message headers write first.
+        /// </summary>
+        public static string ClassName(this object value)
+        {
+            return value.GetType().Name;
+        }
+
+        /// <summary>
         /// Trims the string; a null stays null.
         /// </summary>
         public static string TryTrim(this string value)

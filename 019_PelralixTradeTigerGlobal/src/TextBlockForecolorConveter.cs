@@ -15,9 +15,9 @@ namespace Pelralix.TradeTiger.Global
             {
                 if (value != null)
                 {
-                    if ((Convert2.ToString(value) != string.Empty))
+                    if ((System.Convert.ToString(value) != string.Empty))
                     {
-                        if ((Global.GetValueForRounding(Convert2.ToString(value))) >= 0.0f)
+                        if ((Global.GetValueForRounding(System.Convert.ToString(value))) >= 0.0f)
                         {
                             return (SolidColorBrush)new BrushConverter().ConvertFrom("#" + BKTOrderBook.Instance().BKTConstants.Green);
                         }

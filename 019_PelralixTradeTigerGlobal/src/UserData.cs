@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.Global
                     return;
                 if(infoPath == null)
                 {
-                    string userDirPath = DirectoryCommon.GetLoggedUserPath();
+                    string userDirPath = Constants.SpecificUserPath;
                     if (!Directory.Exists(userDirPath))
                         Directory.CreateDirectory(userDirPath);
                     infoPath = userDirPath + @"\Global\";
@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Global
                 dicRecentlyOpenedMW.Clear();
                 if (filePath == null)
                 {
-                    string pExeDir = DirectoryCommon.GetLoggedUserPath();
+                    string pExeDir = Constants.SpecificUserPath;
                     filePath = pExeDir + @"\Global\RecentlyOpenedMW.dat";
                 }
                 if (File.Exists(filePath))

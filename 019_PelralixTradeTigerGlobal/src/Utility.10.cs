@@ -86,6 +86,13 @@ namespace Pelralix.TradeTiger.Global
         public static decimal CalculateTurnOver(string value) { return ToDecimal(value); }
 
         /// <summary>
+        /// The value of the text rounded to the given decimals; zero for text that is no number.
+        /// </summary>
+        public static decimal CalculateTurnOver(string value, int decimals) { return ToDecimal(value, decimals); }
+
+        public static float CalculateValue(string value, int decimals) { return (float)ToDecimal(value, decimals); }
+
+        /// <summary>
         /// Seconds of the day of a time "HH:mm:ss" (seconds may be left out); zero for text that is no time.
         /// </summary>
         public static int GetTimeInSec(string time)

@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.Global.DFT
 		{
 			set
 			{
-				byte[] bytes = value.FromBase64String();
+				byte[] bytes = System.Convert.FromBase64String(value);
 				this.ResData = bytes;
 			}
 		}
