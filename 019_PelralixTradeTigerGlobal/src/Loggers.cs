@@ -129,6 +129,11 @@ namespace Pelralix.TradeTiger.Global
         public static void AddTraceEvent(params object[] args) { GeneralEvents.Reference.Debug(args); }
     }
 
+    public static class GeneralModule
+    {
+        public static string CreateExceptionLogEntry(Exception ex) { return ExceptionUtility.FormatException(ex); }
+    }
+
     public static class GALog
     {
         public static void LogE(params object[] args) { GeneralEvents.Reference.Error(args); }

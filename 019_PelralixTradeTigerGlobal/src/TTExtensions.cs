@@ -36,6 +36,14 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
+        /// The value converted to another type (for example a long of hundredths to decimal).
+        /// </summary>
+        public static TOut Do<TIn, TOut>(this TIn value)
+        {
+            return (TOut)Convert.ChangeType(value, typeof(TOut));
+        }
+
+        /// <summary>
         /// The name of the object's class, which the message headers write first.
         /// </summary>
         public static string ClassName(this object value)
