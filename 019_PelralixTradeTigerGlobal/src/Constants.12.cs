@@ -1901,8 +1901,8 @@ namespace Pelralix.TradeTiger.Global
         public static string InitiateConnectMarket = "InitiateConnectMarket";
         public static string InsertRowInGridError = "InsertRowInGridError";
         public static string InstanceId = "InstanceId";
-        public static string IntOne = "1";
-        public static string IntZero = "0";
+        public const int IntOne = 1;
+        public const int IntZero = 0;
         public static string InterestPlot = "InterestPlot";
         public static string InternetSettingRegistryPath = "InternetSettingRegistryPath";
         public static string Intraday = "Intraday";

@@ -1,8 +1,5 @@
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.Adapter;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.VL;
-using Pelralix.TradeTiger.VL.Adapter;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.TS.Commodity
 {

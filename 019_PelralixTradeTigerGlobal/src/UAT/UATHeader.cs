@@ -12,7 +12,6 @@ using DevExpress.Xpf.Grid;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using Pelralix.TradeTiger.Global.UserActivity;
 
 namespace Pelralix.TradeTiger.Global.UAT
 {
