@@ -346,7 +346,7 @@ namespace TradeTiger {
 		internal delegate int EnumWindowsProc(EnumWindowsCallback lpEnumFunc, IntPtr lParam);
 	}
 
-	internal class Log {
+	internal partial class Log {
 		private NSpring.Logging.Logger logger;
 		private ExceptionLog exceptionLog;
 		private CQueue<Tuple<string, string>> serverQueue;
@@ -476,53 +476,8 @@ namespace TradeTiger {
 			}
 		}
 
-		private void SendToServer(string moduleName, string errorMessage) {
-			try {
-				if (Constants.SessionValidatorURI.Length == Constants.SessionValidatorURIBaseLength) {
-					ServiceURIHelper.LoadServiceURIs();
-				}
-				if (sentExceptionCount <= Constants.ExceptionCount) {
-					if (!string.IsNullOrEmpty(SessionDetail.GetCustId())) {
-						exceptionLog = new ExceptionLog();
-						exceptionLog.custId = SessionDetail.GetCustId();
-						exceptionLog.loginId = CustomerDetails.LoginId;
-						exceptionLog.macAddress = UtilityHelper.GetMACAddress();
-						exceptionLog.ipAddress = NetworkHelper.LocalIPAddress();
-						exceptionLog.osVersion = Environment.OSVersion.ToString();
-						exceptionLog.ttVersion = TypesHelper.GetTTVersion().ToString();
-						exceptionLog.channelCode = Constants.ExceptionChannelCode;
-						exceptionLog.moduleName = moduleName;
-						exceptionLog.errorMsg = errorMessage;
-						byte[] bytecomm = EncDecUtilityHelper.GenerateWebRqstHeader(ATFJCOMMANDIDS.LOG_EXCEPTION);
-						EncDecUtilityHelper.CreateRequestHeaderForAuth(bytecomm);
-						string transCode = Convert.ToBase64String(bytecomm);
-						string baseUrl = Constants.ExceptionLogServer;
-						string reqData = string.Empty;
-						TTWebRequest ttWebRequest = new TTWebRequest();
-						byte[] array = BSConverter.ConvertToBytes(exceptionLog, true, true);
-						reqData = Convert.ToBase64String(array);
-						ttWebRequest.AppRequest = new AppRequest {
-							transCode = transCode,
-							apiKey = "",
-							reqData = reqData
-						};
-						string jsonRequest = JsonParser.ConvertToJson(ttWebRequest);
-						WebServiceRequest httpclientHelper = new WebServiceRequest();
-						string jsonResponse = httpclientHelper.SendRequest(baseUrl, HttpMethod.POST, StringTable.Get(15354), jsonRequest);
-						if (string.IsNullOrEmpty(jsonResponse)) {
-							return;
-						}
-						TTWebResponse response = JsonParser.ConverToObject<TTWebResponse>(jsonResponse);
-						int index = 0;
-						ExceptionLogResult[] results = BSConverter.ConvertToStruct<ExceptionLogResult[]>(response.ResData, ref index, (Type)null, 4, 2, true, true);
-						sentExceptionCount++;
-					}
-				}
-			}
-			catch (Exception ex) {
-				Info(string.Concat(StringTable.Get(105679), ex));
-			}
-		}
+		// Sends an exception line to the exception log server (Log.SendToServer.cs).
+		partial void SendToServer(string moduleName, string errorMessage);
 	}
 
 	[DebuggerNonUserCode]
