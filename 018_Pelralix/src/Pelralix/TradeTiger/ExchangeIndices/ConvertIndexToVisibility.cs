@@ -3,6 +3,7 @@ using System.Windows.Data;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
 using A;
+using StringTable = global::TradeTiger.StringTable;
 using System.Globalization;
 
 namespace Pelralix.TradeTiger.ExchangeIndices
