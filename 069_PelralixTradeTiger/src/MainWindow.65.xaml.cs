@@ -2,6 +2,7 @@ using ActiproSoftware.Windows.Controls.Docking;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
 using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.AlertToTrade;
 using Pelralix.TradeTiger.BulkOrder;
 

@@ -12,6 +12,7 @@ using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Docking;
 
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.PortFolioGreeksWatch;
 using Pelralix.TradeTiger.StrategySetting;
 using Pelralix.TradeTiger.TraderLibrary;

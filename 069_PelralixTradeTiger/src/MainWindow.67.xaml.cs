@@ -13,6 +13,7 @@ using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.AlertToTrade;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
