@@ -72,18 +72,6 @@ namespace Pelralix.TradeTiger
         }
 
         private object objnetworkAvailable = new object();
-        /// <summary>
-        /// Main Window Refrance.
-        /// </summary>
-        static MainWindow mainWindow;
-
-        /// <summary>
-        /// Main Window Refrance.
-        /// </summary>
-        public static MainWindow Reference
-        {
-            get { return mainWindow; }
-        }
 
         #region Main Window Constructor
 
