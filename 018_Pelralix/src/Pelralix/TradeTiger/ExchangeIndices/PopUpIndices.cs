@@ -7,6 +7,7 @@ using Pelralix.TradeTiger.Global;
 using System.Windows.Threading;
 using System.Windows.Input;
 using A;
+using StringTable = global::TradeTiger.StringTable;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Diagnostics;
