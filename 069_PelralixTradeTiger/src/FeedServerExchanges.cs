@@ -24,9 +24,7 @@ namespace Pelralix.TradeTiger
         public GEExchange GEExchange;
 
         private MarketDepth.MarketDepthControl marketDepthControl;
-        public int HeatmapCount;
         private Global.CXceed cXceed;
-        private int counter;
 
         public Dictionary<string, MarketWatch.MarketWatchControl> DicMarketWatchCollection = new Dictionary<string, MarketWatch.MarketWatchControl>();
         public Dictionary<string, MarketDepth.MarketDepthControl> DicMarketDepthCollection = new Dictionary<string, MarketDepth.MarketDepthControl>();
@@ -40,19 +38,6 @@ namespace Pelralix.TradeTiger
 
         public Pelralix.TradeTiger.Global.CQueue<DataModel.MarketWatchVO> TickQueue = new Pelralix.TradeTiger.Global.CQueue<DataModel.MarketWatchVO>("FeedServerExchangesTickData");
 
-        private List<Thread> listThreads = new List<Thread>();
-
-        private bool isNCEnabled = true;
-        private bool isBCEnabled = true;
-        private bool isNFEnabled = true;
-        private bool isNREnabled = true;
-        private bool isBFEnabled = true;
-        private bool isMXEnabled = true;
-        private bool isRMEnabled = true;
-        private bool isNXEnabled = true;
-        private bool isMFEnabled = true;
-        private StringBuilder requestBuilder = new StringBuilder();
-        private int lastSelectedIndex = -1;
 
         public Dictionary<string, StrategyMarketWatch.StrategyMarketWatchControl> DicStgyMarketWatchCollection = new Dictionary<string, StrategyMarketWatch.StrategyMarketWatchControl>();
         public Dictionary<string, PortFolioGreeksWatch.PortFolioGreeksWatchControl> DicPortFGreeksWatchCollection = new Dictionary<string, PortFolioGreeksWatch.PortFolioGreeksWatchControl>();

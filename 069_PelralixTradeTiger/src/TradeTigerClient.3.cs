@@ -520,20 +520,6 @@ namespace Pelralix.TradeTiger
         { get; set; }
 
      
-        /// <summary>
-        /// Created on first access. Nothing here locks, so the first call should come from one
-        /// thread.
-        /// </summary>
-        public static TradeTigerClient Reference
-        {
-            get
-            {
-                if (_oTTClient != null)
-                    return _oTTClient;
-
-                return _oTTClient = new TradeTigerClient();
-            }
-        }
         public FeedServer FeedServer
         {
             get { return _objFeedServer; }
@@ -543,11 +529,6 @@ namespace Pelralix.TradeTiger
         {
             get { return _objTradingServer; }
             private set { _objTradingServer = value; }
-        }
-        public FeedServerExchanges FeedServerExchanges
-        {
-            get { return _objFeedServerExchange; }
-            private set { _objFeedServerExchange = value; }
         }
         public TradingServerExchanges TradingServerExchanges
         {

@@ -82,11 +82,6 @@ namespace Pelralix.TradeTiger
         /// </summary>
         public bool isCancel = true;
         private bool IsInitalized;
-        /// <summary>
-        /// This holds the single instance. The constructor is private, so instances can only be
-        /// created from inside this class.
-        /// </summary>
-        private static TradeTigerClient _oTTClient;
 
         private FeedServer _objFeedServer;
 
@@ -100,7 +95,6 @@ namespace Pelralix.TradeTiger
         public IgniteCallPerformsVM igniteCallPerformsVM;
         public IgniteCallPerformsVM xltCallPerformsVM;
         private TradingServer _objTradingServer;
-        private FeedServerExchanges _objFeedServerExchange;
         private TradingServerExchanges _objTradingServerExchange;
         private MFHideUnHideControl mfMarketWatchHideUnHideControl;
         private AdvanceMarketSummary advanceMarketSummaryControl;
