@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The single instance, its feed exchanges and its trading server, which the other parts reach through Constants.
+    /// The single instance and its feed exchanges, which the other parts reach through Constants.
     /// </summary>
     public sealed partial class TradeTigerClient
     {
@@ -11,7 +11,6 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private static TradeTigerClient _oTTClient;
         private FeedServerExchanges _objFeedServerExchange;
-        private TradingServer _objTradingServer;
 
         /// <summary>
         /// Created on first access. Nothing here locks, so the first call should come from one
@@ -31,11 +30,6 @@ namespace Pelralix.TradeTiger
         {
             get { return _objFeedServerExchange; }
             private set { _objFeedServerExchange = value; }
-        }
-        public TradingServer TradingServer
-        {
-            get { return _objTradingServer; }
-            private set { _objTradingServer = value; }
         }
     }
 }
