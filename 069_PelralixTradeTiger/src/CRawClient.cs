@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger
                 SetProxyConfig();
                 // JIFFY feeds are split into messages on EOT; any other feed type has no
                 // end-of-line and arrives as raw byte blocks.
-                if (Constants.TTLogin.FeedDataType == Constants.FeedDataTypes.JIFFY)
+                if (Constants.FeedDataType == Constants.FeedDataTypes.JIFFY)
                     _objSckt.EOL = Constants.EOT;
                 else
                     _objSckt.EOL = null;
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                WriteLog.Instance.F(Constants.CRawClient_Constructor + e);
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_Constructor + e);
             }
         }
 
@@ -110,14 +110,14 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                WriteLog.Instance.A(Constants.CRawClient_ClearQAfterLogOff, e);
+                GeneralEvents.Reference.A(Constants.CRawClient_ClearQAfterLogOff, e);
             }
         }
 
         #region SocketEvents
         private void objSckt_OnError(object sender, SocketErrorEventArgs e)
         {
-            WriteLog.Instance.D(Constants.CRawClient_objSckt_OnError + sender +
+            GeneralEvents.Reference.Debug(Constants.CRawClient_objSckt_OnError + sender +
                                 Constants.CRawClient_objSckt_OnError_Error + e.ErrorCode +
                                 Constants.CRawClient_objSckt_OnError_ErrVal + e.ErrorMessage);
         }
@@ -133,13 +133,13 @@ namespace Pelralix.TradeTiger
                 {
                     if (client.IsValidRefreshSession)
                     {
-                        WriteLog.Instance.D(Constants.CRawClient_objSckt_OnEOD);
+                        GeneralEvents.Reference.Debug(Constants.CRawClient_objSckt_OnEOD);
                         client.Request.IsSecondaryConnectionProcess = false;
                     }
                 }
             }
 
-            WriteLog.Instance.D(Constants.CRawClient_objSckt_OnLog_Connection + e);
+            GeneralEvents.Reference.Debug(Constants.CRawClient_objSckt_OnLog_Connection + e);
         }
 
         /// <summary>
@@ -155,14 +155,14 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (CStatic.USER_INFO.PROXYTYPE != null)
+                if (ProxySettings.Reference.FirewallType != null)
                 {
                     // ProxyType is written only when the mapped value differs from the socket's
                     // current one. An unknown type string maps to none for the comparison but
                     // falls through the switch unchanged.
-                    if (getProxyType(CStatic.USER_INFO.PROXYTYPE) != _objSckt.ProxyType)
+                    if (getProxyType(ProxySettings.Reference.FirewallType) != _objSckt.ProxyType)
                     {
-                        switch (CStatic.USER_INFO.PROXYTYPE)
+                        switch (ProxySettings.Reference.FirewallType)
                         {
                             case Constants.PROXYTYPE_NONE:
                                 _objSckt.ProxyType = ProxyTypes.prNone;
@@ -178,32 +178,32 @@ namespace Pelralix.TradeTiger
                                 break;
                         }
                     }
-                    if (_objSckt.ProxyHost != CStatic.USER_INFO.PROXYHOST)
+                    if (_objSckt.ProxyHost != ProxySettings.Reference.FirewallHost)
                     {
-                        _objSckt.ProxyHost = CStatic.USER_INFO.PROXYHOST;
+                        _objSckt.ProxyHost = ProxySettings.Reference.FirewallHost;
                     }
-                    if (_objSckt.ProxyUserID != CStatic.USER_INFO.PROXYUSERID)
+                    if (_objSckt.ProxyUserID != ProxySettings.Reference.FirewallUser)
                     {
-                        _objSckt.ProxyUserID = CStatic.USER_INFO.PROXYUSERID;
+                        _objSckt.ProxyUserID = ProxySettings.Reference.FirewallUser;
                     }
-                    if (_objSckt.ProxyPassword != CStatic.USER_INFO.PROXYPASSWORD)
+                    if (_objSckt.ProxyPassword != ProxySettings.Reference.FirewallKadavusol)
                     {
-                        _objSckt.ProxyPassword = CStatic.USER_INFO.PROXYPASSWORD;
+                        _objSckt.ProxyPassword = ProxySettings.Reference.FirewallKadavusol;
                     }
                     // An empty port leaves the socket's proxy port as it is; a non-numeric one
                     // throws and the rest of the update stops at the catch.
-                    if (string.Compare(CStatic.USER_INFO.PROXYPORT, string.Empty) != 0)
+                    if (string.Compare(ProxySettings.Reference.FirewallPort, string.Empty) != 0)
                     {
-                        if (_objSckt.ProxyPort != Convert.ToInt32(CStatic.USER_INFO.PROXYPORT))
+                        if (_objSckt.ProxyPort != Convert.ToInt32(ProxySettings.Reference.FirewallPort))
                         {
-                            _objSckt.ProxyPort = Convert.ToInt32(CStatic.USER_INFO.PROXYPORT);
+                            _objSckt.ProxyPort = Convert.ToInt32(ProxySettings.Reference.FirewallPort);
                         }
                     }
                 }
             }
             catch (Exception e)
             {
-                WriteLog.Instance.F(Constants.CRawClient_Proxy_Setting1 + e);
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_Proxy_Setting1 + e);
             }
         }
 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
                     {
                         case Constants.SocketErrorCode.NOERROR:
                             CallBacks.UpdateStatusBar(Constants.CRawClient_disconnectedNS, System.Windows.Media.Brushes.Red);
-                            WriteLog.Instance.D(Constants.CRawClient_disconnected_WSAEC);
+                            GeneralEvents.Reference.Debug(Constants.CRawClient_disconnected_WSAEC);
                             CloseLoginWait();
                             // The 100 ms pause comes after the login wait window is closed and
                             // before the reconnect checks.
@@ -268,20 +268,20 @@ namespace Pelralix.TradeTiger
                             {
                                 break;
                             }
-                            WriteLog.Instance.D(Constants.CRawClient_disconnected_WSAEC1 + client.IsValidRefreshSession);
+                            GeneralEvents.Reference.Debug(Constants.CRawClient_disconnected_WSAEC1 + client.IsValidRefreshSession);
                             ReconnectFeedServer(false);
                             CallBacks.GetTokenFromData(MainWindow.Instance, Constants.If_not_ALert, false);
                             break;
                         case Constants.SocketErrorCode.SOCKERRFSSERVERERROR:
                             CallBacks.UpdateStatusBar(Constants.CRawClient_SOCKERRFSSERVERERROR, System.Windows.Media.Brushes.Red);
-                            WriteLog.Instance.D(Constants.CRawClient_SOCKERRFSSERVERERROR_1);
+                            GeneralEvents.Reference.Debug(Constants.CRawClient_SOCKERRFSSERVERERROR_1);
                             CloseLoginWait();
                             Thread.Sleep(100);
                             if (!client.IsValidRefreshSession || !Constants.IsNetworkAvailable || Constants.IsValidDisconnection)
                             {
                                 break;
                             }
-                            WriteLog.Instance.D(Constants.CRawClient_SOCKERRFSSERVERERROR_2);
+                            GeneralEvents.Reference.Debug(Constants.CRawClient_SOCKERRFSSERVERERROR_2);
                             if (_objSckt.AutoReconnect)
                             {
                                 MainWindow.Instance.ReconnectFeedServer(false, true);
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger
                             break;
                         case Constants.SocketErrorCode.WSAECONNRESET:
                             CallBacks.UpdateStatusBar(Constants.CRawClient_WSAECONNRESET, System.Windows.Media.Brushes.Red);
-                            WriteLog.Instance.D(Constants.CRawClient_simpleerrorcode + e.ErrCode + Constants.headerSeperator + e.ErrMsg);
+                            GeneralEvents.Reference.Debug(Constants.CRawClient_simpleerrorcode + e.ErrCode + Constants.headerSeperator + e.ErrMsg);
                             CloseLoginWait();
                             Thread.Sleep(100);
                             if (client.IsValidRefreshSession)
@@ -298,32 +298,32 @@ namespace Pelralix.TradeTiger
                                 {
                                     break;
                                 }
-                                WriteLog.Instance.D(Constants.CRawClient_WSAECONNRESET_1);
+                                GeneralEvents.Reference.Debug(Constants.CRawClient_WSAECONNRESET_1);
                                 ReconnectFeedServer(false);
                             }
                             else if (!Constants.IsLDAvailable)
                             {
-                                WriteLog.Instance.D(Constants.CRawClient_WSAECONNRESET_2);
+                                GeneralEvents.Reference.Debug(Constants.CRawClient_WSAECONNRESET_2);
                                 client.ResetSession();
                                 CallBacks.GetTokenFromData(MainWindow.Instance, Constants.ConnectionReset, false);
                             }
                             break;
                         default:
                             CallBacks.UpdateStatusBar(Constants.CRawClient_SOCKERRFSSERVERERROR_Convert + e.ErrCode + Constants.headerSeperator + e.ErrMsg);
-                            WriteLog.Instance.D(Constants.CRawClient_SOCKERRFSSERVERERROR1 + disSckEvtArgs + Constants.CRawClient_SOCKERRFSSERVERERROR_Convert_1 + e.ErrCode + Constants.CRawClient_SOCKERRFSSERVERERROR_Convert_1 + e.ErrMsg);
+                            GeneralEvents.Reference.Debug(Constants.CRawClient_SOCKERRFSSERVERERROR1 + disSckEvtArgs + Constants.CRawClient_SOCKERRFSSERVERERROR_Convert_1 + e.ErrCode + Constants.CRawClient_SOCKERRFSSERVERERROR_Convert_1 + e.ErrMsg);
                             CloseLoginWait();
                             Thread.Sleep(100);
                             if (client.IsValidRefreshSession)
                             {
                                 if (!Trade.IsLogOffInProgress() && Constants.IsNetworkAvailable && !Constants.IsValidDisconnection)
                                 {
-                                    WriteLog.Instance.D(Constants.CRawClient_SOCKERRFSSERVERERROR_Convert_2);
+                                    GeneralEvents.Reference.Debug(Constants.CRawClient_SOCKERRFSSERVERERROR_Convert_2);
                                     ReconnectFeedServer(false);
                                 }
                             }
                             else
                             {
-                                WriteLog.Instance.D(Constants.CRawClient_Disconnect_State + client.IsValidRefreshSession +
+                                GeneralEvents.Reference.Debug(Constants.CRawClient_Disconnect_State + client.IsValidRefreshSession +
                                                     Constants.CRawClient_Disconnect_State_1 + client.Server.PrimSClient.IsFeedFirst +
                                                     Constants.CRawClient_Disconnect_State_2 + Trade.IsLogOffInProgress() +
                                                     Constants.CRawClient_Disconnect_State_3 + Constants.IsNetworkAvailable +
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                WriteLog.Instance.F(Constants.CRawClient_Disconnected_Exception + ex);
+                                GeneralEvents.Reference.FatalError(Constants.CRawClient_Disconnected_Exception + ex);
                             }
                             break;
                     }
@@ -348,16 +348,16 @@ namespace Pelralix.TradeTiger
                     switch (disSckEvtArgs)
                     {
                         case Constants.SocketErrorCode.NOERROR:
-                            WriteLog.Instance.D(Constants.REQ_disconnected_WSAEC);
+                            GeneralEvents.Reference.Debug(Constants.REQ_disconnected_WSAEC);
                             break;
                         case Constants.SocketErrorCode.SOCKERRFSSERVERERROR:
-                            WriteLog.Instance.D(Constants.REQ_SOCKERRFSSERVERERROR);
+                            GeneralEvents.Reference.Debug(Constants.REQ_SOCKERRFSSERVERERROR);
                             break;
                         case Constants.SocketErrorCode.WSAECONNRESET:
-                            WriteLog.Instance.D(Constants.REQ_WSAECONNRESET + e.ErrMsg);
+                            GeneralEvents.Reference.Debug(Constants.REQ_WSAECONNRESET + e.ErrMsg);
                             break;
                         default:
-                            WriteLog.Instance.D(Constants.REQ_SOCKERRFSSERVERERROR_Convert + e.ErrCode + Constants.headerSeperator + e.ErrMsg);
+                            GeneralEvents.Reference.Debug(Constants.REQ_SOCKERRFSSERVERERROR_Convert + e.ErrCode + Constants.headerSeperator + e.ErrMsg);
                             break;
                     }
 
@@ -370,13 +370,13 @@ namespace Pelralix.TradeTiger
                         // branch runs and nothing is reported.
                         if (client.IsValidRefreshSession && client.ReconnectCount <= 3)
                         {
-                            WriteLog.Instance.D(Constants.REQ_Reconnect + client.ReconnectCount + Constants.REQ_Reconnect_1 + client.IsValidRefreshSession);
+                            GeneralEvents.Reference.Debug(Constants.REQ_Reconnect + client.ReconnectCount + Constants.REQ_Reconnect_1 + client.IsValidRefreshSession);
                             client.ReconnectCount++;
                             client.Request.Reconnect();
                         }
                         else if (client.ReconnectCount > 3)
                         {
-                            WriteLog.Instance.D(Constants.REQ_ReconnectFailed + client.IsValidRefreshSession);
+                            GeneralEvents.Reference.Debug(Constants.REQ_ReconnectFailed + client.IsValidRefreshSession);
                             MainWindow.Instance.ServerConnectionFailed(false);
                         }
                     }
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteLog.Instance.A(ex);
+                GeneralEvents.Reference.A(ex);
             }
         }
 
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger
                                 StartProcessThread();
 
                                 CallBacks.UpdateStatusBar(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.CRawClient_OnConnect_1);
-                                WriteLog.Instance.D(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.CRawClient_OnConnect_1);
+                                GeneralEvents.Reference.Debug(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.CRawClient_OnConnect_1);
 
                                 // The feed auth is sent only for a valid session with a positive
                                 // session id, and only when the feed server comes first.
@@ -474,16 +474,16 @@ namespace Pelralix.TradeTiger
                                         if (Constants.SessionID > -1 || (Constants.ReqValue != Constants.KHC && (Constants.ReqValue.Length > 0 && Constants.SessionID == -1 && Constants.IsOneTimeLogin)))
                                         {
                                             CallBacks.AutoSendMobileOTP(MainWindow.Instance, true);
-                                            WriteLog.Instance.D(Constants.CRawClient_AutoLI);
+                                            GeneralEvents.Reference.Debug(Constants.CRawClient_AutoLI);
                                         }
                                         else if ((Constants.IsAutoLoggedIn && Constants.SessionID == -1) || (!Constants.IsLoginClicked && Constants.IsAutoServerSelection))
                                         {
                                             Trade.DataSnd(MainWindow.Instance, Constants.TradeRequest.LoginInfo, Convert.ToString(Trade.GetLoginInfoString(MainWindow.Instance, false)));
-                                            WriteLog.Instance.D(Constants.CRawClient_OnConnect_LIS);
+                                            GeneralEvents.Reference.Debug(Constants.CRawClient_OnConnect_LIS);
                                         }
                                         else if (Constants.IsAutoServerSelection)
                                         {
-                                            WriteLog.Instance.D(Constants.CRawClient_OnConnect_ASSG);
+                                            GeneralEvents.Reference.Debug(Constants.CRawClient_OnConnect_ASSG);
                                             client.CallingAutoServerSelection();
                                         }
                                         else
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                WriteLog.Instance.F(Constants.CRawClient_OnConnect_2 + ex);
+                                GeneralEvents.Reference.FatalError(Constants.CRawClient_OnConnect_2 + ex);
                             }
                             break;
                         case Constants.SocketErrorCode.WSAETIMEDOUT:
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger
                             break;
                         default:
                             CallBacks.UpdateStatusBar(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.CRawClient_OnConnect_6 + e.ErrMsg, System.Windows.Media.Brushes.Red);
-                            WriteLog.Instance.D(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.CRawClient_OnConnect_7 + _clientIp +
+                            GeneralEvents.Reference.Debug(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.CRawClient_OnConnect_7 + _clientIp +
                                                 Constants.headerSeperator + _port + Constants.headerSeperator + e.ErrMsg);
                             CallBacks.UpdateServerConnStatus(client, false);
                             CloseLoginWait();
@@ -556,8 +556,8 @@ namespace Pelralix.TradeTiger
                     {
                         StartProcessThread();
                         CallBacks.SendFeedRequest(MainWindow.Instance, Constants.FeedRequest.Connect, REQ.GetConnectRequest(client.Request.PrimClient.ConnId.ToString()));
-                        WriteLog.Instance.D(Constants.REQ_Connected);
-                        WriteLog.Instance.D(Constants.REQ_Connected_1 + Constants.ReqValue + Constants.REQ_Connected_2 + client.Request.PrimClient.ConnId);
+                        GeneralEvents.Reference.Debug(Constants.REQ_Connected);
+                        GeneralEvents.Reference.Debug(Constants.REQ_Connected_1 + Constants.ReqValue + Constants.REQ_Connected_2 + client.Request.PrimClient.ConnId);
                         CallBacks.UpdateStatusBar(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.REQ_Connected_3);
                         client.ReconnectCount = 0;
                     }
@@ -574,14 +574,14 @@ namespace Pelralix.TradeTiger
                         }
                         else if (client.ReconnectCount >= 3)
                         {
-                            WriteLog.Instance.D(Constants.REQ_ReconnectLimit);
+                            GeneralEvents.Reference.Debug(Constants.REQ_ReconnectLimit);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                WriteLog.Instance.A(ex);
+                GeneralEvents.Reference.A(ex);
             }
         }
         #endregion------------------------------------------
@@ -637,13 +637,13 @@ namespace Pelralix.TradeTiger
         private static void LogOneTimeLoginState(string title)
         {
             var client = Global.Connection.I();
-            WriteLog.Instance.D(title + client.IsValidRefreshSession + Constants.CRawClient_OnConnect_OTS + Constants.SessionID +
+            GeneralEvents.Reference.Debug(title + client.IsValidRefreshSession + Constants.CRawClient_OnConnect_OTS + Constants.SessionID +
                                 Constants.CRawClient_OnConnect_OTI + Constants.ReqValue.Length +
                                 Constants.CRawClient_OnConnect_OTF + client.Server.PrimSClient.IsFeedFirst);
             // A request value equal to KHC is logged again in full.
             if (Constants.ReqValue == Constants.KHC)
             {
-                WriteLog.Instance.D(Constants.CRawClient_OnConnect_OT1 + Constants.ReqValue);
+                GeneralEvents.Reference.Debug(Constants.CRawClient_OnConnect_OT1 + Constants.ReqValue);
             }
         }
 
@@ -655,7 +655,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                WriteLog.Instance.F(Constants.CRawClient_Disconnected_Exception + e);
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_Disconnected_Exception + e);
             }
         }
         #endregion
@@ -701,7 +701,7 @@ namespace Pelralix.TradeTiger
                     {
                         ThreadProcessdata.IsBackground = true;
                         ThreadProcessdata.Start();
-                        WriteLog.Instance.D(_exchange + Constants.TToutputStreamingStarted);
+                        GeneralEvents.Reference.Debug(_exchange + Constants.TToutputStreamingStarted);
                     }
                 }
 
@@ -720,7 +720,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                WriteLog.Instance.A(e);
+                GeneralEvents.Reference.A(e);
             }
         }
 
@@ -748,11 +748,11 @@ namespace Pelralix.TradeTiger
             }
             catch (SocketException SckExp)  //!< General Socket engine exception
             {
-                WriteLog.Instance.F(Constants.SockExceptionConnect + _exchange + Constants.SockExceptionConnect_1 + SckExp.ToMessageAndCompleteStacktrace());
+                GeneralEvents.Reference.FatalError(Constants.SockExceptionConnect + _exchange + Constants.SockExceptionConnect_1 + SckExp.GetFullException());
             }
             catch (Exception e)
             {
-                WriteLog.Instance.F(Constants.CRawClient_Exception + _exchange + Constants.SockExceptionConnect_1 + e.ToMessageAndCompleteStacktrace());
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.SockExceptionConnect_1 + e.GetFullException());
             }
             return retVal;
         }
@@ -781,11 +781,11 @@ namespace Pelralix.TradeTiger
             }
             catch (SocketException SckExp)  //!< General Socket engine exception
             {
-                WriteLog.Instance.F(Constants.SockExceptionConnect + _exchange + Constants.SockExceptionConnect_1 + SckExp.ToMessageAndCompleteStacktrace()); //!< Log
+                GeneralEvents.Reference.FatalError(Constants.SockExceptionConnect + _exchange + Constants.SockExceptionConnect_1 + SckExp.GetFullException()); //!< Log
             }
             catch (Exception e)             //!< General Exception
             {
-                WriteLog.Instance.F(Constants.CRawClient_Exception + _exchange + Constants.SockExceptionConnect_1 + e.ToMessageAndCompleteStacktrace());
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.SockExceptionConnect_1 + e.GetFullException());
             }
             return retVal;
         }
@@ -849,15 +849,15 @@ namespace Pelralix.TradeTiger
             }
             catch (ThreadAbortException AbortExp)
             {
-                WriteLog.Instance.F(Constants.CRawClient_StopProcessThread + _exchange + Constants.CRawClient_StopProcessThread_1 + AbortExp.Message);
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_StopProcessThread + _exchange + Constants.CRawClient_StopProcessThread_1 + AbortExp.Message);
             }
             catch (SocketException SckExp)                     //!< General Socket engine exception
             {
-                WriteLog.Instance.F(Constants.CRawClient_SocketException + _exchange + Constants.CRawClient_StopProcessThread_1 + SckExp.Message); //!< Log
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_SocketException + _exchange + Constants.CRawClient_StopProcessThread_1 + SckExp.Message); //!< Log
             }
             catch (Exception e)                             //!< General Exception
             {
-                WriteLog.Instance.F(Constants.CRawClient_Exception + _exchange + Constants.CRawClient_StopProcessThread_1 + e.ToMessageAndCompleteStacktrace());
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.CRawClient_StopProcessThread_1 + e.GetFullException());
             }
         }
 
@@ -889,7 +889,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                WriteLog.Instance.F(e.Message);
+                GeneralEvents.Reference.FatalError(e.Message);
             }
             return !_objSckt.Connected;
         }
@@ -916,8 +916,8 @@ namespace Pelralix.TradeTiger
             catch (Exception e)                                                           //!< Exception checking and logging
             {
                 isSetConnIdSuccess = false;
-                WriteLog.Instance.F(Constants.CRawClient_SetConnId + _exchange + Constants.CRawClient_SetConnId_1 +
-                                    e.Message + Constants.CRawClient_desc + e.ToMessageAndCompleteStacktrace());
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_SetConnId + _exchange + Constants.CRawClient_SetConnId_1 +
+                                    e.Message + Constants.CRawClient_desc + e.GetFullException());
             }
             return isSetConnIdSuccess;
         }
@@ -935,7 +935,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                WriteLog.Instance.F(Constants.CRawClient_ResetConnId + e.Message + Constants.CRawClient_desc + e.ToMessageAndCompleteStacktrace());
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_ResetConnId + e.Message + Constants.CRawClient_desc + e.GetFullException());
             }
             return isResetConnIdSuccess;
         }
@@ -958,16 +958,16 @@ namespace Pelralix.TradeTiger
             }
             catch (ThreadAbortException)
             {
-                WriteLog.Instance.F(Constants.CRawClient_Abort + _exchange + Constants.CRawClient_Exchange_Thread_Abort);
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_Abort + _exchange + Constants.CRawClient_Exchange_Thread_Abort);
             }
             catch (SocketException SckExp)     //!< General Socket engine exception
             {
-                WriteLog.Instance.F(Constants.CRawClient_SocketException + _exchange + Constants.CRawClient_Kill +
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_SocketException + _exchange + Constants.CRawClient_Kill +
                                     SckExp.Message);       //!< Log
             }
             catch (Exception e)                    //!< General Exception
             {
-                WriteLog.Instance.F(Constants.CRawClient_Exception + _exchange + Constants.CRawClient_Kill + e.ToMessageAndCompleteStacktrace());
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.CRawClient_Kill + e.GetFullException());
             }
         }
 
@@ -1025,17 +1025,17 @@ namespace Pelralix.TradeTiger
                                     RawOutData.EnQueue(strData);
                                     // The logged figure is the declared length minus the actual
                                     // body length after trimming.
-                                    WriteLog.Instance.D(Constants.CRawClient_Proper_Data_Start + (indexofEOLfromBulkData - (strData.Length - 5)) + Constants.CRawClient_Proper_Data_Start_1);
+                                    GeneralEvents.Reference.Debug(Constants.CRawClient_Proper_Data_Start + (indexofEOLfromBulkData - (strData.Length - 5)) + Constants.CRawClient_Proper_Data_Start_1);
                                 }
                                 else if (strData.StartsWith(Constants.FC_Message_Starts_with_F_dot))
                                 {
                                     strData = strData.TrimStart('#');
                                     RawOutData.EnQueue(strData);
-                                    WriteLog.Instance.D(Constants.CRawClient_Proper_Data_Start + (indexofEOLfromBulkData - (strData.Length - 5)) + Constants.CRawClient_Proper_Data_Start_2);
+                                    GeneralEvents.Reference.Debug(Constants.CRawClient_Proper_Data_Start + (indexofEOLfromBulkData - (strData.Length - 5)) + Constants.CRawClient_Proper_Data_Start_2);
                                 }
                                 else
                                 {
-                                    WriteLog.Instance.D(Constants.CRawClient_Proper_Data_Start + (indexofEOLfromBulkData - (strData.Length - 5)));
+                                    GeneralEvents.Reference.Debug(Constants.CRawClient_Proper_Data_Start + (indexofEOLfromBulkData - (strData.Length - 5)));
                                 }
                                 continue;
                             }
@@ -1069,12 +1069,12 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception gex)
                             {
-                                WriteLog.Instance.F(Constants.CRawClient_Proper_Data_Check_gex + gex.ToMessageAndCompleteStacktrace() + Constants.CRawClient_gmessage + gex.Message);
+                                GeneralEvents.Reference.FatalError(Constants.CRawClient_Proper_Data_Check_gex + gex.GetFullException() + Constants.CRawClient_gmessage + gex.Message);
                             }
                         }
 
                         string[] strRequestMessageData = strData.Split('|');
-                        OrderReportHeader orderReportHeader = CallBacks.GetOrderReportHeader(strRequestMessageData);
+                        OrderReportHeader orderReportHeader = OrderReportHeader.GetHeader(strRequestMessageData);
                         try
                         {
                             // The notifier runs before the length check, so even messages later
@@ -1083,7 +1083,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            WriteLog.Instance.A(ex);
+                            GeneralEvents.Reference.A(ex);
                         }
 
                         // Index 4 is read before the length check at the next step, so a message
@@ -1104,20 +1104,20 @@ namespace Pelralix.TradeTiger
                                 }
                                 int indexFD = 5;
                                 string sendingFilterdData = string.Join("|", strRequestMessageData, indexFD, strRequestMessageData.Length - indexFD).Replace(Constants.EOT, "");
-                                string binaryDataRequest = Compression.CompressResponseGZip(Encoding.Default.GetBytes(sendingFilterdData));
+                                string binaryDataRequest = Utilities.GZipHelper.Compress(Encoding.Default.GetBytes(sendingFilterdData));
                                 sb.Append(binaryDataRequest);
                                 strRequestMessageData = sb.ToString().Split('|');
                             }
                             catch (Exception ex)
                             {
-                                WriteLog.Instance.F(Constants.CRawClient_FilterService + ex.ToMessageAndCompleteStacktrace() + Constants.CRawClient_gmessage + ex.Message);
+                                GeneralEvents.Reference.FatalError(Constants.CRawClient_FilterService + ex.GetFullException() + Constants.CRawClient_gmessage + ex.Message);
                             }
                         }
                         // Integration needs more than five fields; shorter messages are logged and
                         // dropped.
                         if (strRequestMessageData.Length <= 5)
                         {
-                            WriteLog.Instance.D(Constants.CRawClient_INVALIDDATA);
+                            GeneralEvents.Reference.Debug(Constants.CRawClient_INVALIDDATA);
                             continue;
                         }
 
@@ -1147,7 +1147,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (ThreadAbortException AbortExp)
                     {
-                        WriteLog.Instance.D(Constants.CRawClient_File_exit + DateTime.Now.ToString() + Constants.CRawClient_timeinfo + _exchange + Constants.headerSeperator + AbortExp.Message);
+                        GeneralEvents.Reference.Debug(Constants.CRawClient_File_exit + DateTime.Now.ToString() + Constants.CRawClient_timeinfo + _exchange + Constants.headerSeperator + AbortExp.Message);
                         // After an abort the loop condition ends this worker. Because ProcessData
                         // is shared, every other worker and the send thread also stop at their
                         // next check.
@@ -1155,7 +1155,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception e)
                     {
-                        WriteLog.Instance.F(Constants.CRawClient_Exception + _exchange + Constants.CRawClient_message + e.Message + Constants.CRawClient_desc + e.ToMessageAndCompleteStacktrace());
+                        GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.CRawClient_message + e.Message + Constants.CRawClient_desc + e.GetFullException());
                     }
                 }
                 else
@@ -1178,7 +1178,7 @@ namespace Pelralix.TradeTiger
             // Parts with five or fewer fields are dropped, the same rule the main loop applies.
             if (strRequestMessageData.Length <= 5)
             {
-                WriteLog.Instance.D(Constants.CRawClient_INVALIDDATA_1);
+                GeneralEvents.Reference.Debug(Constants.CRawClient_INVALIDDATA_1);
                 return;
             }
             Global.Connection.I().DataProcessor.IntegrateData(strRequestMessageData, message);
@@ -1211,7 +1211,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                WriteLog.Instance.F(Constants.CRawClient_checkForCSMStockList + e);
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_checkForCSMStockList + e);
                 return false;
             }
         }
@@ -1246,7 +1246,7 @@ namespace Pelralix.TradeTiger
                             // two named values.
                             bitSize.Name = Enum.Parse(typeof(Constants.RequestTranCode), data).ToString();
                         }
-                        bitSize.AddSize(dataLength);
+                        bitSize.Tot = dataLength;
                         if (DataLog.dicSize.ContainsKey(data))
                         {
                             DataLog.dicSize[data] = bitSize;
@@ -1260,8 +1260,8 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                WriteLog.Instance.F(Constants.CRawClient_LogDataFile + e);
-                WriteLog.Instance.A(Constants.CRawClient_LogDataFile_1 + data + Constants.CRawClient_LogDataFile_2 + dataLength);
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_LogDataFile + e);
+                GeneralEvents.Reference.A(Constants.CRawClient_LogDataFile_1 + data + Constants.CRawClient_LogDataFile_2 + dataLength);
             }
         }
 
@@ -1324,17 +1324,17 @@ namespace Pelralix.TradeTiger
                                         // catch then logs it in full.
                                         if (requestData.Substring(requestData.Length - 3, 3) != Constants.EncryptedSuffix)
                                         {
-                                            WriteLog.Instance.D(tranCode + Constants.CRawClient_RequestSent + CXceed.RightStr(requestData, 4));
+                                            GeneralEvents.Reference.Debug(tranCode + Constants.CRawClient_RequestSent + CXceed.RightStr(requestData, 4));
                                         }
                                     }
                                     catch (Exception)
                                     {
-                                        WriteLog.Instance.D(tranCode + Constants.CRawClient_RequestSent + requestData);
+                                        GeneralEvents.Reference.Debug(tranCode + Constants.CRawClient_RequestSent + requestData);
                                     }
                                 }
                                 else
                                 {
-                                    WriteLog.Instance.D(tranCode + Constants.CRawClient_RequestSent_Empty);
+                                    GeneralEvents.Reference.Debug(tranCode + Constants.CRawClient_RequestSent_Empty);
                                 }
                             }
                             else
@@ -1343,21 +1343,21 @@ namespace Pelralix.TradeTiger
                                 if (int.TryParse(requestParts[2], out code))
                                 {
                                     var tranCode = (Constants.RequestTranCode)Convert.ToInt32(requestParts[2]);
-                                    WriteLog.Instance.D(tranCode + Constants.CRawClient_RequestSent_NoData);
+                                    GeneralEvents.Reference.Debug(tranCode + Constants.CRawClient_RequestSent_NoData);
                                 }
                                 else
                                 {
                                     // Reads strData[0..2] directly; a request shorter than three
                                     // characters throws into the logging catch, and the send still
                                     // goes ahead.
-                                    WriteLog.Instance.D(Constants.CRawClient_RequestSent_Invalid + strData[0] + Constants.headerSeperator + strData[1] + Constants.headerSeperator + strData[2]);
+                                    GeneralEvents.Reference.Debug(Constants.CRawClient_RequestSent_Invalid + strData[0] + Constants.headerSeperator + strData[1] + Constants.headerSeperator + strData[2]);
                                 }
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        WriteLog.Instance.F(Constants.CRawClient_RequestLog + ex);
+                        GeneralEvents.Reference.FatalError(Constants.CRawClient_RequestLog + ex);
                     }
 
                     // Every dequeued request is compressed and sent whatever happened in the
@@ -1367,13 +1367,13 @@ namespace Pelralix.TradeTiger
                 }
                 catch (ThreadAbortException AbortExp)
                 {
-                    WriteLog.Instance.D(Constants.CRawClient_File_exit + DateTime.Now.ToString() + Constants.CRawClient_timeinfo + _exchange + Constants.headerSeperator + AbortExp.Message);
+                    GeneralEvents.Reference.Debug(Constants.CRawClient_File_exit + DateTime.Now.ToString() + Constants.CRawClient_timeinfo + _exchange + Constants.headerSeperator + AbortExp.Message);
                     ProcessData = false;
                 }
                 catch (Exception e)
                 {
-                    WriteLog.Instance.F(Constants.CRawClient_Exception + _exchange + Constants.CRawClient_SendConnected + _objSckt.Connected +
-                                        Constants.CRawClient_SendReason + e.Message + Constants.CRawClient_desc + e.ToMessageAndCompleteStacktrace());
+                    GeneralEvents.Reference.FatalError(Constants.CRawClient_Exception + _exchange + Constants.CRawClient_SendConnected + _objSckt.Connected +
+                                        Constants.CRawClient_SendReason + e.Message + Constants.CRawClient_desc + e.GetFullException());
                 }
             }
         }
@@ -1402,7 +1402,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                WriteLog.Instance.F(Constants.CRawClient_CompressRequest + e);
+                GeneralEvents.Reference.FatalError(Constants.CRawClient_CompressRequest + e);
                 // If compression fails, the raw query is returned and sent uncompressed.
                 return sQry;
             }

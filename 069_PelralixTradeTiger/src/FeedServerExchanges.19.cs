@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Logging here keeps one bad feed value from escaping into the caller's feed loop.
-                WriteLog.Instance.F(ex.ToString());
+                GeneralEvents.Reference.FatalError(ex.ToString());
             }
         }
 
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger
                     default:
                         // An unknown exchange code is logged at debug level and the message is
                         // dropped.
-                        WriteLog.Instance.D("Error Queue" + sdata[5]);
+                        GeneralEvents.Reference.Debug("Error Queue" + sdata[5]);
                         break;
                 }
             }
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger
             {
                 // The null-conditional call has no effect inside a catch, where ex is never null,
                 // so the full exception text is always written.
-                WriteLog.Instance.F("PutInQ function " + (ex)?.ToString());
+                GeneralEvents.Reference.FatalError("PutInQ function " + (ex)?.ToString());
             }
         }
     }
