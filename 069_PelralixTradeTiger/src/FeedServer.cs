@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().LogWrite("Constructor", ex);
+                GeneralEvents.Reference.LogWrite("Constructor", ex);
             }
         }
 
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+                GeneralEvents.Reference.Error(ex.ToString());
             }
         }
 
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+                GeneralEvents.Reference.Error(ex.ToString());
             }
         }
 
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().LogWrite("SendPingRequest", ex);
+                GeneralEvents.Reference.LogWrite("SendPingRequest", ex);
             }
         }
 
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger
             {
                 if (isSecondaryConnect)
                 {
-                    Helper.GetInstance().TraceLog("Socket Session Disconnected " + PrimClient.IsConnected);
+                    GeneralEvents.Reference.Debug("Socket Session Disconnected " + PrimClient.IsConnected);
                     if (PrimClient.IsConnected)
                     {
                         GeneralMethods.SendUpdateUserAuthenticateRequest(PrimClient.CheckSum);
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+                GeneralEvents.Reference.Error(ex.ToString());
             }
         }
 
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+                GeneralEvents.Reference.Error(ex.ToString());
             }
         }
 
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+                GeneralEvents.Reference.Error(ex.ToString());
             }
         }
 
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+                GeneralEvents.Reference.Error(ex.ToString());
             }
         }
 
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().LogWrite("SendRawRequest", ex);
+                GeneralEvents.Reference.LogWrite("SendRawRequest", ex);
             }
         }
 
