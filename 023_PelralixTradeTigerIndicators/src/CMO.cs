@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Indicators
     {
         private List<float> tempPositive;
         private List<float> tempNegative;
-        private string key = Constants.StudyKey.CMO;
+        private string key = Constants.StudyKey.CMO.ToString();
         private string displayname = Constants.StudyDisplayName.CMO;
         private Parameters param = new Parameters();
         [NonSerialized()]
@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.Indicators
             this.param = new Parameters();
             this.data = new List<GraphDataItem>();
             this.resultData = new Dictionary<string, List<ResultData>>();
-            this.key = Constants.StudyKey.CMO;
+            this.key = Constants.StudyKey.CMO.ToString();
             this.displayname = Constants.StudyDisplayName.CMO;
             resultData.Add(this.key, new List<ResultData>());
             this.dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
