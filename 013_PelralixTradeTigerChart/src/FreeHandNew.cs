@@ -89,6 +89,8 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         int endRecord;
+        int ymi;
+        int yma;
         [Browsable(false)]
         public int EndRecord
         {
@@ -393,7 +395,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 strBuilder.Append("ToolName=" + this.ToolType);
-                strBuilder.Append(" ,Id=" + this.Id);
+                strBuilder.Append(" ,Id=" + this.Name);
                 strBuilder.Append(" ,DrawnDate=" + this.DrawnInterval);
                 strBuilder.Append(" ,Name=" + this.Name);
                 int count = 0;
@@ -402,9 +404,9 @@ namespace Pelralix.TradeTiger.Chart
                     // The opening bracket is followed by the index with no closing bracket, e.g.
                     // "FreeHandPointNo[0 ,StartDateTime=...]".
                     strBuilder.Append(" ,FreeHandPointNo[" + count++);
-                    strBuilder.Append(" ,StartDateTime=" + firstPointY.DrawnDate);
-                    strBuilder.Append(" ,DrawnInterval=" + firstPointY.DrawnInterval);
-                    strBuilder.Append(" ,ValueBasedOnY=" + firstPointY.ValueBasedOnY);
+                    strBuilder.Append(" ,StartDateTime=" + firstPointY.FHPStartDate + " " + firstPointY.FHPStartTime);
+                    strBuilder.Append(" ,DrawnInterval=" + this.DrawnInterval);
+                    strBuilder.Append(" ,ValueBasedOnY=" + firstPointY.Price);
                     strBuilder.Append("]");
                 }
             }

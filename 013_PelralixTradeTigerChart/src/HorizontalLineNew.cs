@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             StringBuilder strBuilder = new StringBuilder();
             strBuilder.Append("ToolName=" + this.ToolType);
-            strBuilder.Append(" ,Id=" + this.Id);
+            strBuilder.Append(" ,Id=" + this.Name);
             strBuilder.Append(" ,DrawnDate=" + this.DrawnInterval);
             strBuilder.Append(" ,Name=" + this.Name);
             strBuilder.Append(" ,Val=" + this.Val);
