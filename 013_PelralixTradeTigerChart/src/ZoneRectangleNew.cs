@@ -569,16 +569,16 @@ namespace Pelralix.TradeTiger.Chart
             StringBuilder str = new StringBuilder();
             try
             {
-                str.Append(TtVariable.TabCharacter + ToolType);
-                str.Append(TtVariable.TabCharacter + DrawnDate);
-                str.Append(TtVariable.TabCharacter + DrawnInterval);
-                str.Append(TtVariable.TabCharacter + DataType);
-                str.Append(TtVariable.TabCharacter + StartDate);
-                str.Append(TtVariable.TabCharacter + StartPrice.ToString());
-                str.Append(TtVariable.TabCharacter + StartTime);
-                str.Append(TtVariable.TabCharacter + EndDate);
-                str.Append(TtVariable.TabCharacter + EndPrice);
-                str.Append(TtVariable.TabCharacter + EndTime);
+                str.Append(Constants.TabDelimiter + ToolType);
+                str.Append(Constants.TabDelimiter + DrawnDate);
+                str.Append(Constants.TabDelimiter + DrawnInterval);
+                str.Append(Constants.TabDelimiter + DataType);
+                str.Append(Constants.TabDelimiter + StartDate);
+                str.Append(Constants.TabDelimiter + StartPrice.ToString());
+                str.Append(Constants.TabDelimiter + StartTime);
+                str.Append(Constants.TabDelimiter + EndDate);
+                str.Append(Constants.TabDelimiter + EndPrice);
+                str.Append(Constants.TabDelimiter + EndTime);
             }
             catch (Exception ex)
             {
