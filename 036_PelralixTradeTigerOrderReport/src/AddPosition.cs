@@ -5,7 +5,6 @@ namespace Pelralix.TradeTiger.OrderReport
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.Tools;
-    using Pelralix.TradeTiger.Utilities;
 
     /// <summary>
     /// Builds a market order that adds to the selected position in the same direction, then passes

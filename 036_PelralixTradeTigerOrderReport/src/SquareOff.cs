@@ -6,7 +6,6 @@ namespace Pelralix.TradeTiger.OrderReport
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.Tools;
-    using Pelralix.TradeTiger.Utilities;
 
     /// <summary>
     /// Builds one market order that closes the selected position, or reports through OnErrorOrder

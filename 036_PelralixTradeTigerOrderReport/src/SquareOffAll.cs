@@ -7,7 +7,6 @@ namespace Pelralix.TradeTiger.OrderReport
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.Tools;
-    using Pelralix.TradeTiger.Utilities;
 
     /// <summary>
     /// Builds closing market orders for many position rows at once and sends them together through
