@@ -68,13 +68,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 case StaticConstants.MCX:
                     // These three cases return font settings from the shared text font, not
                     // colours, so they suit only font bindings.
-                    return new FontFamily(WPFColor.TextFont.Name);
+                    return new FontFamily(MKTSettings.Reference.TextFont.Name);
 
                 case StaticConstants.NEXTRADE:
-                    return WPFColor.TextFont.Size;
+                    return MKTSettings.Reference.TextFont.Size;
 
                 case StaticConstants.CDS:
-                    if (WPFColor.TextFont.Style == System.Drawing.FontStyle.Bold)
+                    if (MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold)
                     {
                         return FontWeights.Bold;
                     }

@@ -30,11 +30,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (value.ToString().Contains(StaticConstants.Up))
                     {
-                        return WPFColor.UpColorBrush;
+                        return MKTSettings.Reference.UpColorBrush;
                     }
                     else
                     {
-                        return WPFColor.DownColorBrush; 
+                        return MKTSettings.Reference.DownColorBrush; 
                     }
                 }
                 // Null gives an empty string rather than a brush.
