@@ -290,8 +290,8 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     this.XltOptRemark.Add(new XltOptRemark()
                     {
-                        RemarkTitle = xltOptRemk.FieldName,
-                        RemarkTitleID = xltOptRemk.FieldID
+                        RemarkTitle = xltOptRemk.Name,
+                        RemarkTitleID = xltOptRemk.Id
                     });
                 }
             }
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             catch (Exception exc)
             {
-                NLogService.Error(GeneralEvents.Reference, "Error", exc.ToString());
+                GeneralEvents.Reference.RaiseErrorLog(GeneralEvents.Reference, "Error", exc.ToString());
             }
         }
 

@@ -18,6 +18,8 @@ namespace Pelralix.TradeTiger.XltOption
         public float Price1 { get; set; }
         public float Price2 { get; set; }
         public int Qty { get; set; }
+        public string DSZoneText { get; set; }
+        public float LTP { get; set; }
     }
 
     /// <summary>

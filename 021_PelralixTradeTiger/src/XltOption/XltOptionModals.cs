@@ -27,6 +27,15 @@ namespace Pelralix.TradeTiger.XltOption
         ProfitableTrades_LossTrades
     }
 
+    /// <summary>
+    /// Detail status of an XLT option call that RiskAmount tests for. The value follows the six
+    /// CallStatuses; no file of the first commit gives it.
+    /// </summary>
+    public enum XltOptCallStatus
+    {
+        ClosedHandOver = 7
+    }
+
     public enum XltOptCoreType
     {
         None,
