@@ -23,5 +23,6 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     public class XltCallLogs
     {
         public int XltCallID { get; set; }
+        public int CallID { get; set; }
     }
 }
