@@ -29,12 +29,12 @@ namespace Pelralix.TradeTiger.XltOption
                 if (values[0] == null || (values[0] == DependencyProperty.UnsetValue && values[1] == DependencyProperty.UnsetValue))
                     return ltp.ToString("0.00");
 
-                if (call == null || call.StatusName == null)
+                if (call == null || call.DetailCallStatus == null)
                     return ltp.ToString("0.00");
                 
                 if (values[1] != null)
                     ltp = System.Convert.ToDouble(values[1].ToString());
-                if (call.StatusName == "I-BOOK" || call.StatusName == "I-RO" || call.StatusName == "I-STOP" || call.StatusName=="RE-OFFERED")
+                if (call.DetailCallStatus == "I-BOOK" || call.DetailCallStatus == "I-RO" || call.DetailCallStatus == "I-STOP" || call.DetailCallStatus=="RE-OFFERED")
                     return ltp.ToString("(0.00)");
                 else
                     return ltp.ToString("0.00");
