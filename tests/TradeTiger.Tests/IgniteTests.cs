@@ -1,3 +1,5 @@
+using System;
+using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.TradeHunter;
 using Xunit;
 
@@ -46,6 +48,31 @@ namespace TradeTiger.Tests
             row.SetData(Level(5, 9));
 
             Assert.NotNull(row.zoneList[0]);
+        }
+
+        // Ignite calls: the demand/supply zones of a call come from the server as pipe-separated rows.
+        [Fact]
+        public void ZoneRowIsReadFieldByFieldAndTheSameZoneUnderANewIdIsEqual()
+        {
+            IgniteDSZoneDetail zone = new IgniteDSZoneDetail("12|345|Demand|BUY|101.5|99.25|2021-02-01|2021-02-05|03/02/2021 02:30:00 PM|1".Split('|'));
+            IgniteDSZoneDetail resent = new IgniteDSZoneDetail("13|345|Demand|BUY|101.5|99.25|2021-02-01|2021-02-05|04/02/2021 10:00:00 AM|2".Split('|'));
+
+            Assert.Equal(12, zone.ZoneDetailId);
+            Assert.Equal(345, zone.IgniteCallID);
+            Assert.Equal(101.5f, zone.ZoneLevelOne);
+            Assert.Equal(new DateTime(2021, 2, 3, 14, 30, 0), zone.ZoneUpdateDatetime);
+            Assert.Equal(1, zone.UpdateFlag);
+            Assert.Equal(zone, resent);
+            Assert.NotEqual(zone, new IgniteDSZoneDetail("12|345|Supply|BUY|101.5|99.25|2021-02-01|2021-02-05|03/02/2021 02:30:00 PM|1".Split('|')));
+        }
+
+        [Fact]
+        public void ZoneUpdateTimeOutsideTheTwelveHourPatternFallsBackToNow()
+        {
+            IgniteDSZoneDetail zone = new IgniteDSZoneDetail("12|345|Demand|BUY|101.5|99.25|2021-02-01|2021-02-05|2021-02-03 14:30|1".Split('|'));
+
+            Assert.True((DateTime.Now - zone.ZoneUpdateDatetime).Duration() < TimeSpan.FromMinutes(1));
+            Assert.Equal(1, zone.UpdateFlag);
         }
     }
 }
