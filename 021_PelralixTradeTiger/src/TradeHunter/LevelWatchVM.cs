@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
@@ -11,7 +10,7 @@ namespace Pelralix.TradeTiger.TradeHunter
     /// The view model of the TradeHunter level watch: the tab (zone interval) shown, the zone the
     /// grid is on, and the pop-up, chart and order requests raised from it.
     /// </summary>
-    public class LevelWatchVM : Notifier
+    public partial class LevelWatchVM : Notifier
     {
         public static event Action<ZoneDataItem> OpenChartFromTradeHunterLevelWatchCallback;
         public static event Action<IOrder, Tick> TradeHunterOrderPlaceCallback;
@@ -27,34 +26,6 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             get { return currentZone; }
             set { NotifyPropertyChanged("CurrentZone", ref currentZone, value); }
-        }
-
-        /// <summary>Pop-up of the given zone, stepping through the zones listed.</summary>
-        public void InitializePopup(ObservableCollection<ZoneDataItem> zones, long zoneId)
-        {
-            TradeHunterBusinessObjects.Reference.SendDataToShowPopUpInLevelWatch(zones, zoneId);
-        }
-
-        /// <summary>Chart of the given zone.</summary>
-        public void OnInitiateChart(long zoneId)
-        {
-            ZoneDataItem zone = TradeHunterBusinessObjects.Reference.GetZoneDetailsbyID(zoneId);
-            if (zone != null)
-                OpenChartFromTradeHunterLevelWatchCallback?.Invoke(zone);
-        }
-
-        /// <summary>
-        /// Order on the current zone's call, handed to the client to place. A Regular order type
-        /// takes its side from the call's trend; buySellType is the side the user asked for.
-        /// </summary>
-        public void OnInitiateOrder(BuySellType buySellType, bool isShortcut, Constants.IgOrderType orderType, bool isSam)
-        {
-            THCallDetails call = TradeHunterBusinessObjects.Reference.GetTHZoneDetailsbyZoneID(CurrentZone.ZoneId);
-            if (call == null)
-                return;
-            Tuple<IOrder, Tick> order = TradeHunterOrders.InitilizeOrderInfoNew(call, null, orderType, isShortcut, isSam);
-            if (order != null)
-                TradeHunterOrderPlaceCallback?.Invoke(order.Item1, order.Item2);
         }
     }
 }
