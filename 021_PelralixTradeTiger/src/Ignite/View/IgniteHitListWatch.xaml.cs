@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.Ignite.View
         public IgniteHitListWatch()
         {
             InitializeComponent();
-            this.tbcSelector.tbcIgnite.SelectionChanged += tbcSelector_SelectionChanged;
+            this.tbcSelector.TabCntOrderType.SelectionChanged += tbcSelector_SelectionChanged;
         }
         public IgniteHitListWatch(IgniteHitsVM vm)
             : this()
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Ignite.View
             {
                 // The interval comes from the selector tab, not from the combo box that raised the
                 // event.
-                int intSelect = tbcSelector.tbcIgnite.SelectedIndex + 1;
+                int intSelect = tbcSelector.TabCntOrderType.SelectedIndex + 1;
 
                 //Clear the grid here
                 this.grdIndra.ItemsSource = null;
