@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
     /// One broadcast message parsed from the form "id|text|ack|scheduled". The ack and scheduled
     /// fields are integer flags, where 0 means false and any other number means true.
     /// </summary>
-    public class CustomMsg : ICloneable
+    public partial class CustomMsg : ICloneable
     {
         private string strMsgUniqueID;
         private string strMsg;
