@@ -4273,7 +4273,7 @@ namespace Pelralix.TradeTiger.Global
         public static string cst_group = "cst_group";
         public static string cstrFNO = "cstrFNO";
         public static string curentWorkspace = "curentWorkspace";
-        public static string currentUserType = "currentUserType";
+        public static UserType currentUserType { get { return LoginUserType; } }
         public static string d3 = "d3";
         public static string dealerCode = "dealerCode";
         public static string decimalprecision2 = "decimalprecision2";
