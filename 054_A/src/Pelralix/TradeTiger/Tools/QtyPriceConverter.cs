@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                Message.ProcessMessage(GeneralEvents.Reference, "QtyPriceConverter.Convert()", LogDetails.LogMessage(Exceptions.GetMessage(ex), GeneralConstants.Symbol, Exceptions.GetStackTrace(ex)));
+                Message.ProcessMessage(GeneralEvents.Reference, "QtyPriceConverter.Convert()", LogDetails.LogMessage(Logger.Exceptions.GetMessage(ex), GeneralConstants.Symbol, Logger.Exceptions.GetStackTrace(ex)));
                 return string.Empty;
             }
         }

@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.Tools
             {
                 // Fewer than three values throws as well; the error is logged and an empty label
                 // is returned.
-                Message.ProcessMessage(GeneralEvents.Reference, "QtyPriceForOrderConverter.Convert()", LogDetails.LogMessage(Exceptions.GetMessage(ex), GeneralConstants.Symbol, Exceptions.GetStackTrace(ex)));
+                Message.ProcessMessage(GeneralEvents.Reference, "QtyPriceForOrderConverter.Convert()", LogDetails.LogMessage(Logger.Exceptions.GetMessage(ex), GeneralConstants.Symbol, Logger.Exceptions.GetStackTrace(ex)));
                 return string.Empty;
             }
         }
