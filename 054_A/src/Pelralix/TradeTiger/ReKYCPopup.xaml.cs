@@ -78,12 +78,12 @@ namespace Pelralix.TradeTiger
                 {
                     this.spKYC.Visibility = Visibility.Visible;
                     this.spNoteKYC.Visibility = Visibility.Visible;
-                    if (UserProfile.IsKYCIndicator(Constants.KYCIndicator.Pending))
+                    if (UserInfo.KYC_INDICATOR == Constants.KYCIndicator.Pending.ToString())
                     {
                         // An unparsable due date throws here. The catch logs it, and the CKYC rows
                         // then stay collapsed even when Item4 is set.
-                        DateTime? kycDate = !string.IsNullOrEmpty(UserProfile.KYCDueDate)
-                            ? (DateTime?)Convert.ToDateTime(UserProfile.KYCDueDate)
+                        DateTime? kycDate = !string.IsNullOrEmpty(UserInfo.KYC_RECT_DUE_DATE)
+                            ? (DateTime?)Convert.ToDateTime(UserInfo.KYC_RECT_DUE_DATE)
                             : null;
                         // Year 1 is DateTime.MinValue, so an empty default date shows no due-date
                         // text.
