@@ -12,5 +12,13 @@ namespace Pelralix.TradeTiger.Global
         {
             return DateTime.ParseExact(value.Trim(), new[] { "yyyyMMdd", "dd-MM-yyyy", "dd/MM/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
         }
+
+        /// <summary>
+        /// Releases a queue or other resource the caller holds.
+        /// </summary>
+        public static void CloseInstance(IDisposable instance)
+        {
+            instance.Dispose();
+        }
     }
 }
