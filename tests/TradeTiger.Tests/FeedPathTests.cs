@@ -178,5 +178,34 @@ namespace TradeTiger.Tests
 
             Assert.ThrowsAny<Exception>(() => new NC7207().SetValue(fixedPart + "|NC|1.5|A:10|###"));
         }
+
+        // The smallest tick the market watch can hold: the feed parsers are not needed here.
+        private class QuoteTick : Pelralix.TradeTiger.DataModel.Tick
+        {
+            public override void ParseFeed(string[] data) { }
+            public override void ParseFeedByte(byte[] bdata) { }
+        }
+
+        [Fact]
+        public void PreviousDayOhlcSetsPivotLevelsAndAMessageWithoutQuantityLeavesThemAlone()
+        {
+            // "520|$|OHLC|$|NSE|..." split on "|$|": open, high, low, close and quantity in fields 9 to 13.
+            string[] ohlc = "520|OHLC|NSE|TATAMOTORS|C|I|N|S|EQ|100|110|90|100|5000".Split('|');
+            QuoteTick tick = new QuoteTick();
+            tick.UpdateOHLC(ohlc);
+
+            Assert.Equal(100f, tick.Pivot);
+            Assert.Equal(110f, tick.PvtResistance1);
+            Assert.Equal(90f, tick.PvtSupport1);
+            Assert.Equal(5000, tick.PrevDayQuantity);
+            Assert.Equal(100f, tick.Close);
+
+            // Thirteen fields pass the length check, but reading the quantity fails: the open,
+            // high, low and close are taken, the pivots are not recomputed.
+            string[] noQuantity = "520|OHLC|NSE|TATAMOTORS|C|I|N|S|EQ|200|220|180|200".Split('|');
+            tick.UpdateOHLC(noQuantity);
+            Assert.Equal(220f, tick.PrevDayHigh);
+            Assert.Equal(100f, tick.Pivot);
+        }
     }
 }
