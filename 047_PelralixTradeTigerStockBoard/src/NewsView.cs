@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 newsImpact = value;
-                this.RaisePropertyChanged(StockBoardStrings.NewsImpactpropertyname);
+                this.NotifyPropertyChanged(StockBoardStrings.NewsImpactpropertyname);
             }
         }
         public string HeadLines
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 headLines = value;
-                this.RaisePropertyChanged(StockBoardStrings.HeadLinepropertyname);
+                this.NotifyPropertyChanged(StockBoardStrings.HeadLinepropertyname);
             }
         }
         public string NewsContent
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 newsContent = value;
-                this.RaisePropertyChanged(StockBoardStrings.NewsContentpropertyname);
+                this.NotifyPropertyChanged(StockBoardStrings.NewsContentpropertyname);
             }
         }
 

@@ -123,22 +123,22 @@ namespace Pelralix.TradeTiger.StockBoard
                     // Only the first matching name is forwarded; other property names are ignored.
                     if ((ee.PropertyName.Equals(StockBoardStrings.TargetOnepropertyname)))
                     {
-                        RaisePropertyChanged(StockBoardStrings.TargetOnepropertyname);
+                        NotifyPropertyChanged(StockBoardStrings.TargetOnepropertyname);
                         return;
                     }
                     if ((ee.PropertyName.Equals(StockBoardStrings.TargetTwopropertyname)))
                     {
-                        RaisePropertyChanged(StockBoardStrings.TargetTwopropertyname);
+                        NotifyPropertyChanged(StockBoardStrings.TargetTwopropertyname);
                         return;
                     }
                     if ((ee.PropertyName.Equals(StockBoardStrings.ReversalpropertyName)))
                     {
-                        RaisePropertyChanged(StockBoardStrings.ReversalpropertyName);
+                        NotifyPropertyChanged(StockBoardStrings.ReversalpropertyName);
                         return;
                     }
                     if ((ee.PropertyName.Equals(StockBoardStrings.Trendpropertyname)))
                     {
-                        RaisePropertyChanged(StockBoardStrings.Trendpropertyname);
+                        NotifyPropertyChanged(StockBoardStrings.Trendpropertyname);
                     }
                 });
                 if (view == null)
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 _count = value;
-                RaisePropertyChanged(StockBoardStrings.Rankpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.Rankpropertyname);
             }
         }
 
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 newsImpact = value;
-                RaisePropertyChanged(StockBoardStrings.NewsImpactpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.NewsImpactpropertyname);
             }
         }
 
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 news = value;
-                RaisePropertyChanged(StockBoardStrings.Newspropertyname);
+                NotifyPropertyChanged(StockBoardStrings.Newspropertyname);
             }
         }
 
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 newscount = value;
-                RaisePropertyChanged(StockBoardStrings.NewsCountpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.NewsCountpropertyname);
             }
         }
 
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 custcount = value;
-                RaisePropertyChanged(StockBoardStrings.CustomerCountpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.CustomerCountpropertyname);
             }
         }
         public int NetPositionCount
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 netPositionCount = value;
-                RaisePropertyChanged(StockBoardStrings.NetPositionCountpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.NetPositionCountpropertyname);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 fundamentalView = value;
-                RaisePropertyChanged(StockBoardStrings.FundamentalViewpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.FundamentalViewpropertyname);
             }
         }
 
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 buyView = value;
-                RaisePropertyChanged(StockBoardStrings.BuyViewpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.BuyViewpropertyname);
             }
         }
 
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 sellView = value;
-                RaisePropertyChanged(StockBoardStrings.SellViewpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.SellViewpropertyname);
             }
         }
 
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 holdView = value;
-                RaisePropertyChanged(StockBoardStrings.HoldViewpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.HoldViewpropertyname);
             }
         }
 
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 selectedView = value;
-                RaisePropertyChanged(StockBoardStrings.SelectedViewpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.SelectedViewpropertyname);
             }
         }
 
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.StockBoard
             private set
             {
                 cmpColor = value;
-                RaisePropertyChanged(StockBoardStrings.CMPColorpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.CMPColorpropertyname);
             }
         }
 
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // regardless.
                 ObjectAnalyzer.Reference.IsDifferent(value, this.isCheckState);
                 isCheckState = value;
-                RaisePropertyChanged(StockBoardStrings.IsCheckStatepropertyname);
+                NotifyPropertyChanged(StockBoardStrings.IsCheckStatepropertyname);
             }
         }
 

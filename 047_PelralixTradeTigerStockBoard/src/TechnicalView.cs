@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 initPrice = value;
-                RaisePropertyChanged(StockBoardStrings.InitPricepropertyname);
+                NotifyPropertyChanged(StockBoardStrings.InitPricepropertyname);
             }
         }
         /// <summary>
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 targetOne = value;
-                RaisePropertyChanged(StockBoardStrings.TargetOnepropertyname);
+                NotifyPropertyChanged(StockBoardStrings.TargetOnepropertyname);
             }
         }
 
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 targetTwo = value;
-                RaisePropertyChanged(StockBoardStrings.TargetTwopropertyname);
+                NotifyPropertyChanged(StockBoardStrings.TargetTwopropertyname);
             }
         }
 
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 reversal = value;
-                RaisePropertyChanged(StockBoardStrings.ReversalpropertyName);
+                NotifyPropertyChanged(StockBoardStrings.ReversalpropertyName);
             }
         }
         public decimal Risk
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 risk = value;
-                RaisePropertyChanged(StockBoardStrings.Riskpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.Riskpropertyname);
             }
         }
 
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 reward = value;
-                RaisePropertyChanged(StockBoardStrings.Rewardpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.Rewardpropertyname);
             }
         }
 
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 ratio = value;
-                RaisePropertyChanged(StockBoardStrings.Ratiopropertyname);
+                NotifyPropertyChanged(StockBoardStrings.Ratiopropertyname);
             }
         }
 
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 action = value;
-                RaisePropertyChanged(StockBoardStrings.Actionpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.Actionpropertyname);
             }
         }
 
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 initDate = value;
-                RaisePropertyChanged(StockBoardStrings.InitDatepropertyname);
+                NotifyPropertyChanged(StockBoardStrings.InitDatepropertyname);
             }
         }
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 trendName = value;
-                RaisePropertyChanged(StockBoardStrings.Trendpropertyname);
+                NotifyPropertyChanged(StockBoardStrings.Trendpropertyname);
             }
         }
 
