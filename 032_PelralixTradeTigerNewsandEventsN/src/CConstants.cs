@@ -78,6 +78,19 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         };
 
         public const string Seperator = "|";
+
+        /// <summary>
+        /// Longest one-line description a filing/announcement row shows before it is cut and "..." added.
+        /// </summary>
+        public static int DescribeMaxLength = 100;
+        /// <summary>
+        /// Styling of the news text page: background and text colour (hex) and the font, set by the
+        /// news display settings and read each time a description is assigned.
+        /// </summary>
+        public static string CmbNEWSBackColorHex = "#FFFFFF";
+        public static string CmbNEWSTextColor = "#000000";
+        public static string CntrlNEWSFontSize = "12px";
+        public static string CntrlNEWSFontFam = "Segoe UI";
         
         public const string CharExchScripCodeSeperator = "$";
 

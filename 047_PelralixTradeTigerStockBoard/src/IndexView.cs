@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             // Distinct relies on IndexCodeName equality; with only reference equality every row
             // yields its own entry, so duplicates remain.
-            return this.Where(e => e.IsActive == 1).Select(e => new IndexCodeName { ScripCode = e.IndexCode, ScripName = String.Format("{0} ({1})", e.IndexName, e.Exchange) }).Distinct();
+            return this.Where(e => e.IsActive == 1).Select(e => new IndexCodeName { IndexCode = e.IndexCode.ToString(), IndexName = String.Format("{0} ({1})", e.IndexName, e.Exchange) }).Distinct();
         }
 
         public void Add(IndexView item)
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseLogException("Marketviews Exception:", ex.ExtractFullForLog());
+                GeneralEvents.Reference.RaiseLogException("Marketviews Exception:", ex.GetFullException());
             }
         }
         /// <summary>
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseLogException("Index Views Exception", ex.ExtractFullForLog());
+                GeneralEvents.Reference.RaiseLogException("Index Views Exception", ex.GetFullException());
             }
             return null;
         }
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseLogException("Refresh collection exception :", ex.ExtractFullForLog());
+                GeneralEvents.Reference.RaiseLogException("Refresh collection exception :", ex.GetFullException());
             }
         }
     }

@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 ItemsControl itemsControl = null;
                 if (item is ListViewItem)
                 {
-                    itemsControl = item.GetTemplatedParent() as ListView;
+                    itemsControl = item.TemplatedParent as ListView;
                 }
                 else
                 {

@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.StockBoard
             // control's.
             foreach (T child in GetVisualChildren<T>(templatedParent))
             {
-                if (child.GetTemplatedParent() == templatedParent)
+                if (child.TemplatedParent == templatedParent)
                 {
                     return child;
                 }
