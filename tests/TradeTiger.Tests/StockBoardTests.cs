@@ -31,5 +31,16 @@ namespace TradeTiger.Tests
             Assert.Equal(2, views.Count);
             Assert.Single(views.GetMarketViewByStock(500325));
         }
+
+        // A filing's description keeps its first line only; a line as long as the cap is cut and gets "...".
+        [Fact]
+        public void FilingDescriptionsKeepTheFirstLineAndCapLongText()
+        {
+            var filing = new FNAModel { Description = "Rates cut today\r\nmore" };
+            Assert.Equal("Rates cut today", filing.Description);
+
+            filing.Description = new string('x', CConstants.DescribeMaxLength);
+            Assert.Equal(new string('x', CConstants.DescribeMaxLength) + "...", filing.Description);
+        }
     }
 }
