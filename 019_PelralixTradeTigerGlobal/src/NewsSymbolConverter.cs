@@ -30,11 +30,10 @@ namespace Pelralix.TradeTiger.Global
                     if (!string.IsNullOrEmpty(System.Convert.ToString(value)) && (System.Convert.ToString(value).Contains(System.Convert.ToString(parameter))))
                     {
                         // An exact match returns the encoded form; a parameter missing from the
-                        // table goes through keyValue.Get, whose behaviour is not defined in this
-                        // code.
+                        // table gives empty text.
                         if (System.Convert.ToString(value).Equals(System.Convert.ToString(parameter)))
                         {
-                            return keyValue.Get(System.Convert.ToString(parameter));
+                            return keyValue.GetValue(System.Convert.ToString(parameter));
                         }
                         else
                         {
