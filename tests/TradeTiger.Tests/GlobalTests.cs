@@ -112,5 +112,27 @@ namespace TradeTiger.Tests
             Assert.Null(parameters.GetValue("Input"));
             Assert.False(parameters.Add("Period", new Param(typeof(int), 5)));
         }
+
+        [Fact]
+        public void AnEmfReportRequestAsksForTheColumnsAndProductOfItsReport()
+        {
+            var holding = new Pelralix.TradeTiger.Global.DFT.EMFHoldingColateralReqStructure(ReportsName.EMFHolding);
+            var collateral = new Pelralix.TradeTiger.Global.DFT.EMFHoldingColateralReqStructure(ReportsName.EMFColateral);
+            var other = new Pelralix.TradeTiger.Global.DFT.EMFHoldingColateralReqStructure(ReportsName.Order);
+
+            Assert.Equal(new long[] { 32767, 15, 1102 }, new long[] { holding.Req, holding.Digits, holding.Ptype });
+            Assert.Equal(new long[] { 2047, 11, 1103 }, new long[] { collateral.Req, collateral.Digits, collateral.Ptype });
+            Assert.Equal(new long[] { 0, 0, 0 }, new long[] { other.Req, other.Digits, other.Ptype });
+            Assert.Equal(Pelralix.TradeTiger.Global.DFT.CompressTypeCode.LZMA, other.CompressType);
+        }
+
+        [Fact]
+        public void AMasterRequestMarksItsColumnsFromTheTopBitDown()
+        {
+            var request = new DFTCompanyMasterRequest(3);
+
+            Assert.Equal(3, request.Version);
+            Assert.Equal(unchecked((long)0xF000000000000000UL), request.req);
+        }
     }
 }
