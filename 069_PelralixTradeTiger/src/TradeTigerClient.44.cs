@@ -28,11 +28,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.cv;
+				return this.oIndicesControl;
 			}
 			private set
 			{
-				this.cv = value;
+				this.oIndicesControl = value;
 			}
 		}
 
@@ -40,11 +40,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.cw;
+				return this.oOptionCalculatorControl;
 			}
 			private set
 			{
-				this.cw = value;
+				this.oOptionCalculatorControl = value;
 			}
 		}
 
@@ -52,11 +52,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.cx;
+				return this.oPriceAlertControl;
 			}
 			private set
 			{
-				this.cx = value;
+				this.oPriceAlertControl = value;
 			}
 		}
 
@@ -64,11 +64,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.cy;
+				return this.oSpanCalculatorControl;
 			}
 			internal set
 			{
-				this.cy = value;
+				this.oSpanCalculatorControl = value;
 			}
 		}
 
@@ -76,11 +76,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.cz;
+				return this.oVersDownloader;
 			}
 			private set
 			{
-				this.cz = value;
+				this.oVersDownloader = value;
 			}
 		}
 
@@ -88,11 +88,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.da;
+				return this.topBarSettingWindow;
 			}
 			set
 			{
-				this.da = value;
+				this.topBarSettingWindow = value;
 			}
 		}
 
@@ -100,11 +100,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.db;
+				return this.topBarControlNew;
 			}
 			set
 			{
-				this.db = value;
+				this.topBarControlNew = value;
 			}
 		}
 
@@ -112,11 +112,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.dd;
+				return this.unlock;
 			}
 			set
 			{
-				this.dd = value;
+				this.unlock = value;
 			}
 		}
 
@@ -124,11 +124,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.de;
+				return this.wordIndicesControl;
 			}
 			private set
 			{
-				this.de = value;
+				this.wordIndicesControl = value;
 			}
 		}
 
@@ -136,11 +136,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.df;
+				return this.myProfileControl;
 			}
 			private set
 			{
-				this.df = value;
+				this.myProfileControl = value;
 			}
 		}
 
@@ -148,11 +148,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.dg;
+				return this.researchCallWindow;
 			}
 			private set
 			{
-				this.dg = value;
+				this.researchCallWindow = value;
 			}
 		}
 
@@ -160,11 +160,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.dh;
+				return this.updCloseResearchCallWindow;
 			}
 			private set
 			{
-				this.dh = value;
+				this.updCloseResearchCallWindow = value;
 			}
 		}
 
@@ -172,11 +172,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.di;
+				return this.closeResearchCallWindow;
 			}
 			private set
 			{
-				this.di = value;
+				this.closeResearchCallWindow = value;
 			}
 		}
 
@@ -184,11 +184,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.dj;
+				return this.researchUCCtrlDistributor;
 			}
 			private set
 			{
-				this.dj = value;
+				this.researchUCCtrlDistributor = value;
 			}
 		}
 
@@ -196,11 +196,11 @@ namespace Pelralix.TradeTiger
 		{
 			get
 			{
-				return this.dk;
+				return this.newsNeventsNew;
 			}
 			set
 			{
-				this.dk = value;
+				this.newsNeventsNew = value;
 			}
 		}
 

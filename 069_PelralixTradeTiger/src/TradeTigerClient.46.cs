@@ -267,21 +267,21 @@ namespace Pelralix.TradeTiger
                 {
                     // The helper window is shrunk to 1x1 at (-100, -100) and kept out of the
                     // taskbar, so it can be shown briefly without being seen.
-                    this.dc.Top = -100.0;
-                    this.dc.Left = -100.0;
-                    this.dc.Width = 1.0;
-                    this.dc.Height = 1.0;
-                    this.dc.WindowStyle = WindowStyle.ToolWindow;
-                    this.dc.ShowInTaskbar = false;
+                    this.TradeTigerMainForm.Top = -100.0;
+                    this.TradeTigerMainForm.Left = -100.0;
+                    this.TradeTigerMainForm.Width = 1.0;
+                    this.TradeTigerMainForm.Height = 1.0;
+                    this.TradeTigerMainForm.WindowStyle = WindowStyle.ToolWindow;
+                    this.TradeTigerMainForm.ShowInTaskbar = false;
                     // Show must come before Owner is assigned, because WPF refuses an owner window
                     // that has never been shown. The helper is hidden again once the ownership
                     // link exists.
-                    this.dc.Show();
+                    this.TradeTigerMainForm.Show();
                     // When owned by the hidden helper instead of MainWindow, the top bar is no
                     // longer minimized or hidden along with the main window. It stays topmost on
                     // its own.
-                    TopBarControl.Owner = this.dc;
-                    this.dc.Hide();
+                    TopBarControl.Owner = this.TradeTigerMainForm;
+                    this.TradeTigerMainForm.Hide();
                     TopBarControl.ShowInTaskbar = false;
                     TopBarControl.Topmost = true;
                     TopBarControl.btnAlwaysOnTop.ToolTip = "Dock to primary application";
