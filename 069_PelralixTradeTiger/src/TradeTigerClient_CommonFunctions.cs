@@ -28,13 +28,13 @@ namespace Pelralix.TradeTiger
                 }
                 if (UserSettings.Instance.ShowSeparateReportsWnd)
                 {
-                    if (_tradeTigerClient.ToolWndAllCashReport != null)
+                    if (MainWindow.mainWindow.ToolWndAllCashReport != null)
                     {
-                        if (_tradeTigerClient.ToolWndAllCashReport.IsOpen == true)
+                        if (MainWindow.mainWindow.ToolWndAllCashReport.IsOpen == true)
                         {
-                            _tradeTigerClient.EnableHeader(Constants.CASH_ALLCASH_ID, false);
+                            MainWindow.mainWindow.EnableHeader(Constants.CASH_ALLCASH_ID, false);
                             ReportsName iAllCashReportType = GetAllCashReportType(AllCashRptWindow);
-                            _tradeTigerClient.SetAllCashReportHeader(iAllCashReportType);
+                            MainWindow.mainWindow.SetAllCashReportHeader(iAllCashReportType);
 
                             if (iAllCashReportType == ReportsName.LIMIT_STATEMENT)
                                 _isAllCashCall = true;
@@ -42,9 +42,9 @@ namespace Pelralix.TradeTiger
                     }
                     if (Constants.IsNewFOReport)
                     {
-                        if (_tradeTigerClient.ToolWndAllDerivativesReport != null)
+                        if (MainWindow.mainWindow.ToolWndAllDerivativesReport != null)
                         {
-                            if (_tradeTigerClient.ToolWndAllDerivativesReport.IsOpen == true)
+                            if (MainWindow.mainWindow.ToolWndAllDerivativesReport.IsOpen == true)
                             {
                                 // Turnover shown together with the cash limit statement: the
                                 // derivatives header is enabled first, and if that leaves it
@@ -52,22 +52,22 @@ namespace Pelralix.TradeTiger
                                 // label or header.
                                 if ((_isAllCashCall == true) && (GetFNOReportType(AllDerivativesRptWindow) == ReportsName.TURNOVER_REPORT))
                                 {
-                                    _tradeTigerClient.EnableHeader(Constants.DERIVATIVES_ALL, false);
+                                    MainWindow.mainWindow.EnableHeader(Constants.DERIVATIVES_ALL, false);
                                     // This early return also skips everything after it, which is
                                     // harmless only because no further steps follow in this
                                     // branch.
-                                    if (!_tradeTigerClient.IsHeaderEnabled)
+                                    if (!MainWindow.mainWindow.IsHeaderEnabled)
                                         return;
 
                                     TradeTigerClient.Reference.UpdatedActiveLinkLabelText(ReportsName.TURNOVER_REPORT, GenDPName(AllDerivativesRptWindow));
-                                    _tradeTigerClient.SetHeaderText(Constants.TURNOVER_WINDOW, "");
-                                    TradeTigerClient.Reference.SetFNOReportHeader(ReportsName.TURNOVER_REPORT, _tradeTigerClient.ToolWndTurnOverReport, null);
+                                    MainWindow.mainWindow.SetHeaderText(Constants.TURNOVER_WINDOW, "");
+                                    TradeTigerClient.Reference.SetFNOReportHeader(ReportsName.TURNOVER_REPORT, MainWindow.mainWindow.ToolWndTurnOverReport, null);
                                 }
                                 else
                                 {
-                                    _tradeTigerClient.EnableHeader(Constants.DERIVATIVES_ALL, false);
+                                    MainWindow.mainWindow.EnableHeader(Constants.DERIVATIVES_ALL, false);
                                     ReportsName iFNOReportType = GetFNOReportType(AllDerivativesRptWindow);
-                                    _tradeTigerClient.SetFNOReportHeader(iFNOReportType, GenDPName(AllDerivativesRptWindow));
+                                    MainWindow.mainWindow.SetFNOReportHeader(iFNOReportType, GenDPName(AllDerivativesRptWindow));
                                 }
                             }
                         }
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
                     string strDPNameNew = null;
                     // ToList takes a snapshot, so changes to the docking collection during header
                     // updates do not break the enumeration.
-                    foreach (ToolWindow tw in _tradeTigerClient.DockingManager.ToolWindows.ToList())
+                    foreach (ToolWindow tw in MainWindow.mainWindow.DockingManager.ToolWindows.ToList())
                     {
                         if (tw.Name == Constants.CASH_ID)
                         {
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger
                                 if (tw.GetContent() is CashReportWindow _caReportWindow)
                                     iCashReportType = GetAllCashReportType(_caReportWindow);
 
-                                _tradeTigerClient.EnableHeader(tw.Name, false);
+                                MainWindow.mainWindow.EnableHeader(tw.Name, false);
 
                                 // iCashReportType keeps its value from an earlier cash window if
                                 // this one is not a CashReportWindow, so the flag follows the last
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
                                         iFNOReportType = GetFNOReportType(_fnoReportWindow);
                                         strDPNameNew = GenDPName(_fnoReportWindow);
                                     }
-                                    _tradeTigerClient.EnableHeader(tw.Name, false);
+                                    MainWindow.mainWindow.EnableHeader(tw.Name, false);
                                 }
                             }
                         }
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger
                     // unchanged.
                     if (iCashReportType != ReportsName.NONE)
                     {
-                        _tradeTigerClient.SetAllCashReportHeader(iCashReportType);
+                        MainWindow.mainWindow.SetAllCashReportHeader(iCashReportType);
                     }
                     if (iFNOReportType != ReportsName.NONE)
                     {
@@ -130,16 +130,16 @@ namespace Pelralix.TradeTiger
                         // header.
                         if ((_isAllCashCall == false) || (iFNOReportType != ReportsName.TURNOVER_REPORT))
                         {
-                            _tradeTigerClient.SetFNOReportHeader(iFNOReportType, strDPNameNew);
+                            MainWindow.mainWindow.SetFNOReportHeader(iFNOReportType, strDPNameNew);
                         }
                         else
                         {
-                            if (!_tradeTigerClient.IsHeaderEnabled)
+                            if (!MainWindow.mainWindow.IsHeaderEnabled)
                                 return;
 
                             TradeTigerClient.Reference.UpdatedActiveLinkLabelText(ReportsName.TURNOVER_REPORT, strDPNameNew);
-                            _tradeTigerClient.UpdateHeaderText(Constants.DERIVATIVES_ALL, ReportsName.TURNOVER_REPORT, "");
-                            TradeTigerClient.Reference.SetFNOReportHeader(ReportsName.TURNOVER_REPORT, _tradeTigerClient.ToolWndAllDerivativesReport, null);
+                            MainWindow.mainWindow.UpdateHeaderText(Constants.DERIVATIVES_ALL, ReportsName.TURNOVER_REPORT, "");
+                            TradeTigerClient.Reference.SetFNOReportHeader(ReportsName.TURNOVER_REPORT, MainWindow.mainWindow.ToolWndAllDerivativesReport, null);
                         }
                     }
                 }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
                         // nor the customer lookup is touched.
                         if (ReportData.PBClientCode != null)
                         {
-                            _tradeTigerClient.cmbPBClientList.AddItem(ReportData.PBClientCode);
+                            MainWindow.mainWindow.cmbPBClientList.AddItem(ReportData.PBClientCode);
                             GetCustomerInformationFromWeb();
                         }
                     }
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger
                     ToolWindow toolWndCashLedgerTemp = null;
                     ToolWindow toolWndUnsettledTemp = null;
                     ToolWindow toolWndFNOTurnoverTemp = null;
-                    foreach (ToolWindow tw in _tradeTigerClient.DockingManager.ToolWindows.ToList())
+                    foreach (ToolWindow tw in MainWindow.mainWindow.DockingManager.ToolWindows.ToList())
                     {
                         if ((tw.Name == Constants.CASH_ID) || ((tw.Name == Constants.CASH_ALLCASH_ID) && (UserSettings.Instance.ShowSeparateReportsWnd == false)))
                         {
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger
                                         {
                                             if (UserSettings.Instance.IsAdvanceOrderEnabled)
                                             {
-                                                _tradeTigerClient.EnableHeader(tw.Name, true);
+                                                MainWindow.mainWindow.EnableHeader(tw.Name, true);
                                                 RestoreAdvOrderCashReportButtonView(_caReportWindow, true);
                                             }
                                             else
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger
                                             {
                                                 if (UserSettings.Instance.IsAdvanceOrderEnabled)
                                                 {
-                                                    _tradeTigerClient.EnableHeader(tw.Name, true);
+                                                    MainWindow.mainWindow.EnableHeader(tw.Name, true);
                                                     RestoreAdvOrderFNOReportButtonView(_fnoReportWindow);
                                                 }
                                                 else
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (UserSettings.Instance.IsAdvanceOrderEnabled)
                         {
-                            _tradeTigerClient.EnableHeader(_caReportWindow.Name, true);
+                            MainWindow.mainWindow.EnableHeader(_caReportWindow.Name, true);
                             RestoreAdvOrderCashReportButtonView(_caReportWindow, _pbCode);
                         }
                         else
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (UserSettings.Instance.IsAdvanceOrderEnabled)
                         {
-                            _tradeTigerClient.EnableHeader(_fnoReportWindow.Name, true);
+                            MainWindow.mainWindow.EnableHeader(_fnoReportWindow.Name, true);
                             RestoreAdvOrderFNOReportButtonView(_fnoReportWindow);
                         }
                         else
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         public void UpdateRptHeaderPB()
         {
-            foreach (ToolWindow currToolWindow in _tradeTigerClient.DockingManager.ToolWindows.ToList())
+            foreach (ToolWindow currToolWindow in MainWindow.mainWindow.DockingManager.ToolWindows.ToList())
             {
                 // The local function captures the loop variable; because Invoke is synchronous,
                 // each call sees its own window.
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger
                 }
                 try
                 {
-                    Dispatcher dispatcher = _tradeTigerClient.Dispatcher;
+                    Dispatcher dispatcher = MainWindow.mainWindow.Dispatcher;
                     object o = dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(Action));
                 }
                 catch (Exception generalException)
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (LoginWindow != null)
                         {
-                            _tradeTigerClient.IsFromInsideRptSelection = true;
+                            MainWindow.mainWindow.IsFromInsideRptSelection = true;
                             LoginDealerWindow.SelectCustomer(TradeSettings.GenTradeExchange, _custInfoObj);
                             // Clearing this marks that no web lookup is pending; the else branch
                             // stores the code so the web response can be matched to the client.
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger
                         // if it is null the exception is caught and logged below.
                         string strResponse = LoginWindow.GetCustomerInformationFromWeb(CommonFunctions.Instance.GetPBClientCode(ReportData.PBClientCode));
 
-                        _tradeTigerClient.IsFromInsideRptSelection = true;
+                        MainWindow.mainWindow.IsFromInsideRptSelection = true;
                         CustomerInfoLoader.LoadCustomerInformationFromWeb(strResponse, false);
                         LogMessage(Constrcutor.StringMessage(Constants.GETTING_CUST_TV_FNTIY, CommonFunctions.Instance.GetPBClientCode(ReportData.PBClientCode)));
                     }
@@ -469,55 +469,55 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.UserType == UserType.DP)
                 {
-                    SetReportToolWindowRef(CashOrderRptWindow, _tradeTigerClient.ToolWndCashOrderReport);
-                    SetReportToolWindowRef(CashNetPosRptWindow, _tradeTigerClient.ToolWndCashNetPosReport);
-                    SetReportToolWindowRef(CashDPSRRptWindow, _tradeTigerClient.ToolWndCashDPSRReport);
-                    SetReportToolWindowRef(cashUnsettledRptwindow, _tradeTigerClient.ToolWndUnsettledPosReport);
-                    SetReportToolWindowRef(cashLimitstmtRptWindow, _tradeTigerClient.ToolWndLimitSmtReport);
-                    SetReportToolWindowRef(cashCaObligationRptWindow, _tradeTigerClient.ToolWndCashObligationReport);
-                    SetReportToolWindowRef(cashShareObligationRptWindow, _tradeTigerClient.ToolWndShareObligationReport);
-                    SetReportToolWindowRef(CashIntradayLmtRptWindow, _tradeTigerClient.ToolWndIntradayLmtReport);
-                    SetReportToolWindowRef(CashSRDetailsRptWindow, _tradeTigerClient.ToolWndSRDetailsReport);
-                    SetReportToolWindowRef(CashDPDetailsRptWindow, _tradeTigerClient.ToolWndDPDetailsRepoert);
-                    SetReportToolWindowRef(AllCashRptWindow, _tradeTigerClient.ToolWndAllCashReport);
-                    SetReportToolWindowRef(FOOrderRptWindow, _tradeTigerClient.ToolWndDeriOrderReport);
-                    SetReportToolWindowRef(TurnOverRptWindow, _tradeTigerClient.ToolWndTurnOverReport);
-                    SetReportToolWindowRef(ULWiseRptWindow, _tradeTigerClient.ToolWndULWiseReport);
-                    SetReportToolWindowRef(AllDerivativesRptWindow, _tradeTigerClient.ToolWndAllCashReport);
+                    SetReportToolWindowRef(CashOrderRptWindow, MainWindow.mainWindow.ToolWndCashOrderReport);
+                    SetReportToolWindowRef(CashNetPosRptWindow, MainWindow.mainWindow.ToolWndCashNetPosReport);
+                    SetReportToolWindowRef(CashDPSRRptWindow, MainWindow.mainWindow.ToolWndCashDPSRReport);
+                    SetReportToolWindowRef(cashUnsettledRptwindow, MainWindow.mainWindow.ToolWndUnsettledPosReport);
+                    SetReportToolWindowRef(cashLimitstmtRptWindow, MainWindow.mainWindow.ToolWndLimitSmtReport);
+                    SetReportToolWindowRef(cashCaObligationRptWindow, MainWindow.mainWindow.ToolWndCashObligationReport);
+                    SetReportToolWindowRef(cashShareObligationRptWindow, MainWindow.mainWindow.ToolWndShareObligationReport);
+                    SetReportToolWindowRef(CashIntradayLmtRptWindow, MainWindow.mainWindow.ToolWndIntradayLmtReport);
+                    SetReportToolWindowRef(CashSRDetailsRptWindow, MainWindow.mainWindow.ToolWndSRDetailsReport);
+                    SetReportToolWindowRef(CashDPDetailsRptWindow, MainWindow.mainWindow.ToolWndDPDetailsRepoert);
+                    SetReportToolWindowRef(AllCashRptWindow, MainWindow.mainWindow.ToolWndAllCashReport);
+                    SetReportToolWindowRef(FOOrderRptWindow, MainWindow.mainWindow.ToolWndDeriOrderReport);
+                    SetReportToolWindowRef(TurnOverRptWindow, MainWindow.mainWindow.ToolWndTurnOverReport);
+                    SetReportToolWindowRef(ULWiseRptWindow, MainWindow.mainWindow.ToolWndULWiseReport);
+                    SetReportToolWindowRef(AllDerivativesRptWindow, MainWindow.mainWindow.ToolWndAllCashReport);
                 }
-                UpdatedActiveLinkLabelText(ReportsName.CASH_ORDER_BOOK.ToString(), _tradeTigerClient.ToolWndCashOrderReport);
-                UpdatedActiveLinkLabelText(ReportsName.CASH_NET_POSITION.ToString(), _tradeTigerClient.ToolWndCashNetPosReport);
-                UpdatedActiveLinkLabelText(ReportsName.CASH_DPSR.ToString(), _tradeTigerClient.ToolWndCashDPSRReport);
-                UpdatedActiveLinkLabelText(ReportsName.UNSETTLED_POSITION.ToString(), _tradeTigerClient.ToolWndUnsettledPosReport);
-                UpdatedActiveLinkLabelText(ReportsName.LIMIT_STATEMENT.ToString(), _tradeTigerClient.ToolWndLimitSmtReport);
-                UpdatedActiveLinkLabelText(ReportsName.CASH_OBLIGATION.ToString(), _tradeTigerClient.ToolWndCashObligationReport);
-                UpdatedActiveLinkLabelText(ReportsName.SHARE_OBLIGATION.ToString(), _tradeTigerClient.ToolWndShareObligationReport);
-                UpdatedActiveLinkLabelText(ReportsName.INTRADAY_SQUAREOFF_LIMIT.ToString(), _tradeTigerClient.ToolWndIntradayLmtReport);
+                UpdatedActiveLinkLabelText(ReportsName.CASH_ORDER_BOOK.ToString(), MainWindow.mainWindow.ToolWndCashOrderReport);
+                UpdatedActiveLinkLabelText(ReportsName.CASH_NET_POSITION.ToString(), MainWindow.mainWindow.ToolWndCashNetPosReport);
+                UpdatedActiveLinkLabelText(ReportsName.CASH_DPSR.ToString(), MainWindow.mainWindow.ToolWndCashDPSRReport);
+                UpdatedActiveLinkLabelText(ReportsName.UNSETTLED_POSITION.ToString(), MainWindow.mainWindow.ToolWndUnsettledPosReport);
+                UpdatedActiveLinkLabelText(ReportsName.LIMIT_STATEMENT.ToString(), MainWindow.mainWindow.ToolWndLimitSmtReport);
+                UpdatedActiveLinkLabelText(ReportsName.CASH_OBLIGATION.ToString(), MainWindow.mainWindow.ToolWndCashObligationReport);
+                UpdatedActiveLinkLabelText(ReportsName.SHARE_OBLIGATION.ToString(), MainWindow.mainWindow.ToolWndShareObligationReport);
+                UpdatedActiveLinkLabelText(ReportsName.INTRADAY_SQUAREOFF_LIMIT.ToString(), MainWindow.mainWindow.ToolWndIntradayLmtReport);
 
-                UpdatedActiveLinkLabelText(ReportsName.SR_DETAILS_REPORT.ToString(), _tradeTigerClient.ToolWndSRDetailsReport);
-                UpdatedActiveLinkLabelText(ReportsName.DP_DETAILS_REPORT.ToString(), _tradeTigerClient.ToolWndDPDetailsRepoert);
-                UpdatedActiveLinkLabelText(ReportsName.EMF_DETAILS_REPORT.ToString(), _tradeTigerClient.ToolWndEMFDetailsReport);
-                UpdatedActiveLinkLabelText(ReportsName.EMF_TO_DP_DETAILS_REPORT.ToString(), _tradeTigerClient.ToolWndEMFToDPDetailsReport);
+                UpdatedActiveLinkLabelText(ReportsName.SR_DETAILS_REPORT.ToString(), MainWindow.mainWindow.ToolWndSRDetailsReport);
+                UpdatedActiveLinkLabelText(ReportsName.DP_DETAILS_REPORT.ToString(), MainWindow.mainWindow.ToolWndDPDetailsRepoert);
+                UpdatedActiveLinkLabelText(ReportsName.EMF_DETAILS_REPORT.ToString(), MainWindow.mainWindow.ToolWndEMFDetailsReport);
+                UpdatedActiveLinkLabelText(ReportsName.EMF_TO_DP_DETAILS_REPORT.ToString(), MainWindow.mainWindow.ToolWndEMFToDPDetailsReport);
 
                 if (AllCashRptWindow != null)
                 {
                     // The combined cash window uses a fixed constant for the obligation label and
                     // the enum name for every other report type.
-                    UpdatedActiveLinkLabelText(GetAllCashReportType(AllCashRptWindow) == ReportsName.CASH_OBLIGATION ? Constants.CASH_ITEM_OBLIGATION : GetAllCashReportType(AllCashRptWindow).ToString(), _tradeTigerClient.ToolWndAllCashReport);
+                    UpdatedActiveLinkLabelText(GetAllCashReportType(AllCashRptWindow) == ReportsName.CASH_OBLIGATION ? Constants.CASH_ITEM_OBLIGATION : GetAllCashReportType(AllCashRptWindow).ToString(), MainWindow.mainWindow.ToolWndAllCashReport);
                 }
 
-                UpdatedActiveLinkLabelText(ReportsName.DERIVATIVES_ORDER.ToString(), _tradeTigerClient.ToolWndDeriOrderReport);
-                UpdatedActiveLinkLabelText(ReportsName.TURNOVER_REPORT.ToString(), _tradeTigerClient.ToolWndTurnOverReport);
-                UpdatedActiveLinkLabelText(ReportsName.UL_WISE_QTY_REPORT.ToString(), _tradeTigerClient.ToolWndULWiseReport);
-                UpdatedActiveLinkLabelText(Localization.Parse(LocalizationStrings.LIMIT_STATEMENT), _tradeTigerClient.ToolWndcurrencyLimitstmtReport);
-                UpdatedActiveLinkLabelText(Localization.Parse(LocalizationStrings.LIMIT_STATEMENT), _tradeTigerClient.ToolWndCommLimitReport);
+                UpdatedActiveLinkLabelText(ReportsName.DERIVATIVES_ORDER.ToString(), MainWindow.mainWindow.ToolWndDeriOrderReport);
+                UpdatedActiveLinkLabelText(ReportsName.TURNOVER_REPORT.ToString(), MainWindow.mainWindow.ToolWndTurnOverReport);
+                UpdatedActiveLinkLabelText(ReportsName.UL_WISE_QTY_REPORT.ToString(), MainWindow.mainWindow.ToolWndULWiseReport);
+                UpdatedActiveLinkLabelText(Localization.Parse(LocalizationStrings.LIMIT_STATEMENT), MainWindow.mainWindow.ToolWndcurrencyLimitstmtReport);
+                UpdatedActiveLinkLabelText(Localization.Parse(LocalizationStrings.LIMIT_STATEMENT), MainWindow.mainWindow.ToolWndCommLimitReport);
                 if (AllDerivativesRptWindow != null)
                 {
                     // Currency and commodity limit statements share one localized label; other
                     // derivatives report types use their enum description.
                     UpdatedActiveLinkLabelText(
                         (GetFNOReportType(AllDerivativesRptWindow) == ReportsName.CURRENCY_LIMIT_STATEMENT) || (GetFNOReportType(AllDerivativesRptWindow) == ReportsName.COMMODITY_LIMIT_STATEMENT) ? Localization.Parse(LocalizationStrings.LIMIT_STATEMENT) :
-                        GetFNOReportType(AllDerivativesRptWindow).GetDescription(), _tradeTigerClient.ToolWndAllDerivativesReport);
+                        GetFNOReportType(AllDerivativesRptWindow).GetDescription(), MainWindow.mainWindow.ToolWndAllDerivativesReport);
                 }
             }
             catch (Exception generalException)
