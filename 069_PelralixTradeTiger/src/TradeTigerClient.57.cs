@@ -74,17 +74,17 @@ namespace Pelralix.TradeTiger
                 // starts with the second filter.
                 if (graphFilter.bav == Constants.StudyType.PastTicks)
                 {
-                    list = this.MarketDataStore.DicGraphCollection.Values.Where(new Func<GraphContainer, bool>(graphFilter.A)).ToList<GraphContainer>();
+                    list = this.FeedServerExchanges.DicGraphCollection.Values.Where(new Func<GraphContainer, bool>(graphFilter.A)).ToList<GraphContainer>();
                 }
                 else
                 {
-                    list = this.MarketDataStore.DicGraphCollection.Values.Where(new Func<GraphContainer, bool>(graphFilter.B)).ToList<GraphContainer>();
+                    list = this.FeedServerExchanges.DicGraphCollection.Values.Where(new Func<GraphContainer, bool>(graphFilter.B)).ToList<GraphContainer>();
                     // The third filter is only a fallback for delivery-percentage graphs, tried
                     // when the second filter finds no graph. Other study types stop at the second
                     // filter's result.
                     if (graphFilter.bav == Constants.StudyType.DeliveryPercentage && (list == null || list.Count == 0))
                     {
-                        list = this.MarketDataStore.DicGraphCollection.Values.Where(new Func<GraphContainer, bool>(graphFilter.C)).ToList<GraphContainer>();
+                        list = this.FeedServerExchanges.DicGraphCollection.Values.Where(new Func<GraphContainer, bool>(graphFilter.C)).ToList<GraphContainer>();
                     }
                 }
                 // No matching graph means nothing is updated and no error is raised.
@@ -296,35 +296,35 @@ namespace Pelralix.TradeTiger
                 {
                     if (scripCode == Constants.BMFuture)
                     {
-                        this.MarketDataStore.NCExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
+                        this.FeedServerExchanges.NCExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
                     }
                     else if (scripCode == Constants.BNFuture)
                     {
-                        this.MarketDataStore.NFExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
+                        this.FeedServerExchanges.NFExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
                     }
                     else if (scripCode == Constants.CNFuture)
                     {
-                        this.MarketDataStore.RNExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
+                        this.FeedServerExchanges.RNExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
                     }
                     else if (scripCode == Constants.RNFuture)
                     {
-                        this.MarketDataStore.BCExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
+                        this.FeedServerExchanges.BCExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
                     }
                     else if (scripCode == Constants.CMFuture)
                     {
-                        this.MarketDataStore.BFExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
+                        this.FeedServerExchanges.BFExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
                     }
                     else if (scripCode == Constants.RMFuture)
                     {
-                        this.MarketDataStore.MXExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
+                        this.FeedServerExchanges.MXExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
                     }
                     else if (scripCode == Constants.CVFuture)
                     {
-                        this.MarketDataStore.NXExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
+                        this.FeedServerExchanges.NXExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
                     }
                     else if (scripCode == Constants.NMFuture)
                     {
-                        this.MarketDataStore.RMExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
+                        this.FeedServerExchanges.RMExchange.GraphDataHolder.TryAdd(serialNo, DateTime.Now);
                     }
                 }
                 // serialNo stays empty when studyType matches none of the cases above. In that
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 List<string> reloadedKeys = new List<string>();
-                foreach (KeyValuePair<string, GraphContainer> entry in this.MarketDataStore.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> entry in this.FeedServerExchanges.DicGraphCollection)
                 {
                     TradeTigerClient.NPT entryScope = new TradeTigerClient.NPT();
                     entryScope.bay = entry;
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger
                     }
                     // Containers and subscription keys are both selected with the same per-entry
                     // predicate, so they refer to the same graph as this entry.
-                    List<GraphContainer> containers = this.MarketDataStore.DicGraphCollection.Values.Where(new Func<GraphContainer, bool>(dispatchScope.bba.A)).ToList<GraphContainer>();
+                    List<GraphContainer> containers = this.FeedServerExchanges.DicGraphCollection.Values.Where(new Func<GraphContainer, bool>(dispatchScope.bba.A)).ToList<GraphContainer>();
                     List<GraphKey> graphKeys = this.GraphSubscriptions.Keys.Where(new Func<GraphKey, bool>(dispatchScope.bba.A)).ToList<GraphKey>();
                     if (graphKeys.Count > 0)
                     {

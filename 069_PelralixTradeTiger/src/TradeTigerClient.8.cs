@@ -209,26 +209,26 @@ namespace Pelralix.TradeTiger
             this.FeedClient.PrimClient.Disconnect();
           if (this.FeedClient.SecClient != null)
             this.FeedClient.SecClient.Disconnect();
-          if (this.FeedSubscriber.NCExchange != null)
-            this.FeedSubscriber.NCExchange.CleanUp();
-          if (this.FeedSubscriber.BCExchange != null)
-            this.FeedSubscriber.BCExchange.CleanUp();
-          if (this.FeedSubscriber.NFExchange != null)
-            this.FeedSubscriber.NFExchange.CleanUp();
-          if (this.FeedSubscriber.BFExchange != null)
-            this.FeedSubscriber.BFExchange.CleanUp();
-          if (this.FeedSubscriber.MXExchange != null)
-            this.FeedSubscriber.MXExchange.CleanUp();
-          if (this.FeedSubscriber.NXExchange != null)
-            this.FeedSubscriber.NXExchange.CleanUp();
-          if (this.FeedSubscriber.MFExchange != null)
-            this.FeedSubscriber.MFExchange.CleanUp();
-          if (this.FeedSubscriber.RMExchange != null)
-            this.FeedSubscriber.RMExchange.CleanUp();
-          if (this.FeedSubscriber.RNExchange != null)
-            this.FeedSubscriber.RNExchange.CleanUp();
-          if (this.FeedSubscriber.GEExchange != null)
-            this.FeedSubscriber.GEExchange.CleanUp();
+          if (this.FeedServerExchanges.NCExchange != null)
+            this.FeedServerExchanges.NCExchange.CleanUp();
+          if (this.FeedServerExchanges.BCExchange != null)
+            this.FeedServerExchanges.BCExchange.CleanUp();
+          if (this.FeedServerExchanges.NFExchange != null)
+            this.FeedServerExchanges.NFExchange.CleanUp();
+          if (this.FeedServerExchanges.BFExchange != null)
+            this.FeedServerExchanges.BFExchange.CleanUp();
+          if (this.FeedServerExchanges.MXExchange != null)
+            this.FeedServerExchanges.MXExchange.CleanUp();
+          if (this.FeedServerExchanges.NXExchange != null)
+            this.FeedServerExchanges.NXExchange.CleanUp();
+          if (this.FeedServerExchanges.MFExchange != null)
+            this.FeedServerExchanges.MFExchange.CleanUp();
+          if (this.FeedServerExchanges.RMExchange != null)
+            this.FeedServerExchanges.RMExchange.CleanUp();
+          if (this.FeedServerExchanges.RNExchange != null)
+            this.FeedServerExchanges.RNExchange.CleanUp();
+          if (this.FeedServerExchanges.GEExchange != null)
+            this.FeedServerExchanges.GEExchange.CleanUp();
         }
         if (this.TradeClient != null)
         {
@@ -236,26 +236,26 @@ namespace Pelralix.TradeTiger
             this.TradeClient.PrimSClient.Disconnect();
           if (this.TradeClient.SecSClient != null)
             this.TradeClient.SecSClient.Disconnect();
-          if (this.TradeSubscriber.NCTradeExchange != null)
-            this.TradeSubscriber.NCTradeExchange.CleanUp();
-          if (this.TradeSubscriber.BCTradeExchange != null)
-            this.TradeSubscriber.BCTradeExchange.CleanUp();
-          if (this.TradeSubscriber.NFTradeExchange != null)
-            this.TradeSubscriber.NFTradeExchange.CleanUp();
-          if (this.TradeSubscriber.BFTradeExchange != null)
-            this.TradeSubscriber.BFTradeExchange.CleanUp();
-          if (this.TradeSubscriber.MCXTradeExchange != null)
-            this.TradeSubscriber.MCXTradeExchange.CleanUp();
-          if (this.TradeSubscriber.NCDEXTradeExchange != null)
-            this.TradeSubscriber.NCDEXTradeExchange.CleanUp();
-          if (this.TradeSubscriber.MFTExchange != null)
-            this.TradeSubscriber.MFTExchange.CleanUp();
-          if (this.TradeSubscriber.MXCurrTExchange != null)
-            this.TradeSubscriber.MXCurrTExchange.CleanUp();
-          if (this.TradeSubscriber.NCCurrTExchange != null)
-            this.TradeSubscriber.NCCurrTExchange.CleanUp();
-          if (this.TradeSubscriber.GenTradeExchange != null)
-            this.TradeSubscriber.GenTradeExchange.CleanUp();
+          if (this.TradingServerExchanges.NCTradeExchange != null)
+            this.TradingServerExchanges.NCTradeExchange.CleanUp();
+          if (this.TradingServerExchanges.BCTradeExchange != null)
+            this.TradingServerExchanges.BCTradeExchange.CleanUp();
+          if (this.TradingServerExchanges.NFTradeExchange != null)
+            this.TradingServerExchanges.NFTradeExchange.CleanUp();
+          if (this.TradingServerExchanges.BFTradeExchange != null)
+            this.TradingServerExchanges.BFTradeExchange.CleanUp();
+          if (this.TradingServerExchanges.MCXTradeExchange != null)
+            this.TradingServerExchanges.MCXTradeExchange.CleanUp();
+          if (this.TradingServerExchanges.NCDEXTradeExchange != null)
+            this.TradingServerExchanges.NCDEXTradeExchange.CleanUp();
+          if (this.TradingServerExchanges.MFTExchange != null)
+            this.TradingServerExchanges.MFTExchange.CleanUp();
+          if (this.TradingServerExchanges.MXCurrTExchange != null)
+            this.TradingServerExchanges.MXCurrTExchange.CleanUp();
+          if (this.TradingServerExchanges.NCCurrTExchange != null)
+            this.TradingServerExchanges.NCCurrTExchange.CleanUp();
+          if (this.TradingServerExchanges.GenTradeExchange != null)
+            this.TradingServerExchanges.GenTradeExchange.CleanUp();
           // The trade status panel is hidden only when a trade client existed.
           App.Reference.spTradeStatus.Visibility = Visibility.Collapsed;
         }
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger
     {
       try
       {
-        List<string> windowNames = this.FeedSubscriber.DicMarketWatchCollection.Keys.Where(TradeTigerClient.IsMarketWatchToClose).Select(TradeTigerClient.GetMarketWatchWindowName).ToList();
+        List<string> windowNames = this.FeedServerExchanges.DicMarketWatchCollection.Keys.Where(TradeTigerClient.IsMarketWatchToClose).Select(TradeTigerClient.GetMarketWatchWindowName).ToList();
         // When no market watch window qualifies, nothing is queued to the dispatcher.
         if (windowNames.Count == 0 || windowNames == null)
           return;
@@ -584,22 +584,22 @@ namespace Pelralix.TradeTiger
         // Subscription modules and the market watch list are always cleared.
         if (Constants.IsValidDisconnection)
         {
-          this.FeedSubscriber.NCExchange.ScripSubscriptionList.Clear();
-          this.FeedSubscriber.NFExchange.ScripSubscriptionList.Clear();
-          this.FeedSubscriber.BCExchange.ScripSubscriptionList.Clear();
-          this.FeedSubscriber.MXExchange.ScripSubscriptionList.Clear();
-          this.FeedSubscriber.RMExchange.ScripSubscriptionList.Clear();
-          this.FeedSubscriber.NXExchange.ScripSubscriptionList.Clear();
-          this.FeedSubscriber.RNExchange.ScripSubscriptionList.Clear();
-          this.FeedSubscriber.BFExchange.ScripSubscriptionList.Clear();
+          this.FeedServerExchanges.NCExchange.ScripSubscriptionList.Clear();
+          this.FeedServerExchanges.NFExchange.ScripSubscriptionList.Clear();
+          this.FeedServerExchanges.BCExchange.ScripSubscriptionList.Clear();
+          this.FeedServerExchanges.MXExchange.ScripSubscriptionList.Clear();
+          this.FeedServerExchanges.RMExchange.ScripSubscriptionList.Clear();
+          this.FeedServerExchanges.NXExchange.ScripSubscriptionList.Clear();
+          this.FeedServerExchanges.RNExchange.ScripSubscriptionList.Clear();
+          this.FeedServerExchanges.BFExchange.ScripSubscriptionList.Clear();
         }
         this.MarketWatchScripSubscriptionList.Clear();
-        this.FeedSubscriber.NCExchange.SubscriptionModules.Clear();
-        this.FeedSubscriber.NFExchange.SubscriptionModules.Clear();
-        this.FeedSubscriber.BCExchange.SubscriptionModules.Clear();
-        this.FeedSubscriber.MXExchange.SubscriptionModules.Clear();
-        this.FeedSubscriber.RMExchange.SubscriptionModules.Clear();
-        this.FeedSubscriber.NXExchange.SubscriptionModules.Clear();
+        this.FeedServerExchanges.NCExchange.SubscriptionModules.Clear();
+        this.FeedServerExchanges.NFExchange.SubscriptionModules.Clear();
+        this.FeedServerExchanges.BCExchange.SubscriptionModules.Clear();
+        this.FeedServerExchanges.MXExchange.SubscriptionModules.Clear();
+        this.FeedServerExchanges.RMExchange.SubscriptionModules.Clear();
+        this.FeedServerExchanges.NXExchange.SubscriptionModules.Clear();
         if (this.MarketDepthControl != null)
           this.MarketDepthControl.CleanUp();
         App.Reference.CustId = string.Empty;
