@@ -203,12 +203,12 @@ namespace Pelralix.TradeTiger
         // Within each group, the primary and secondary connections are closed first, then the
         // subscriber for each exchange is cleaned. Every item is null-checked because only the
         // exchanges in use were created.
-        if (this.FeedClient != null)
+        if (this.FeedServer != null)
         {
-          if (this.FeedClient.PrimClient != null)
-            this.FeedClient.PrimClient.Disconnect();
-          if (this.FeedClient.SecClient != null)
-            this.FeedClient.SecClient.Disconnect();
+          if (this.FeedServer.PrimClient != null)
+            this.FeedServer.PrimClient.Disconnect(false);
+          if (this.FeedServer.SecClient != null)
+            this.FeedServer.SecClient.Disconnect(false);
           if (this.FeedServerExchanges.NCExchange != null)
             this.FeedServerExchanges.NCExchange.CleanUp();
           if (this.FeedServerExchanges.BCExchange != null)
@@ -230,12 +230,12 @@ namespace Pelralix.TradeTiger
           if (this.FeedServerExchanges.GEExchange != null)
             this.FeedServerExchanges.GEExchange.CleanUp();
         }
-        if (this.TradeClient != null)
+        if (this.TradingServer != null)
         {
-          if (this.TradeClient.PrimSClient != null)
-            this.TradeClient.PrimSClient.Disconnect();
-          if (this.TradeClient.SecSClient != null)
-            this.TradeClient.SecSClient.Disconnect();
+          if (this.TradingServer.PrimSClient != null)
+            this.TradingServer.PrimSClient.Disconnect();
+          if (this.TradingServer.SecSClient != null)
+            this.TradingServer.SecSClient.Disconnect();
           if (this.TradingServerExchanges.NCTradeExchange != null)
             this.TradingServerExchanges.NCTradeExchange.CleanUp();
           if (this.TradingServerExchanges.BCTradeExchange != null)
