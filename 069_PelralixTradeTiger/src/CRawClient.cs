@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger
                             }
                             GeneralEvents.Reference.Debug(Constants.CRawClient_disconnected_WSAEC1 + client.IsValidRefreshSession);
                             ReconnectFeedServer(false);
-                            CallBacks.GetTokenFromData(MainWindow.Instance, Constants.If_not_ALert, false);
+                            CallBacks.GetTokenFromData(MainWindow.mainWindow, Constants.If_not_ALert, false);
                             break;
                         case Constants.SocketErrorCode.SOCKERRFSSERVERERROR:
                             CallBacks.UpdateStatusBar(Constants.CRawClient_SOCKERRFSSERVERERROR, System.Windows.Media.Brushes.Red);
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
                             GeneralEvents.Reference.Debug(Constants.CRawClient_SOCKERRFSSERVERERROR_2);
                             if (_objSckt.AutoReconnect)
                             {
-                                MainWindow.Instance.ReconnectFeedServer(false, true);
+                                MainWindow.mainWindow.ReconnectFeedServer(false, true);
                             }
                             break;
                         case Constants.SocketErrorCode.WSAECONNRESET:
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger
                             {
                                 GeneralEvents.Reference.Debug(Constants.CRawClient_WSAECONNRESET_2);
                                 client.ResetSession();
-                                CallBacks.GetTokenFromData(MainWindow.Instance, Constants.ConnectionReset, false);
+                                CallBacks.GetTokenFromData(MainWindow.mainWindow, Constants.ConnectionReset, false);
                             }
                             break;
                         default:
@@ -377,14 +377,14 @@ namespace Pelralix.TradeTiger
                         else if (client.ReconnectCount > 3)
                         {
                             GeneralEvents.Reference.Debug(Constants.REQ_ReconnectFailed + client.IsValidRefreshSession);
-                            MainWindow.Instance.ServerConnectionFailed(false);
+                            MainWindow.mainWindow.ServerConnectionFailed(false);
                         }
                     }
                 }
 
                 // Hiding the alert panel touches WPF controls, so it is sent to the UI dispatcher;
                 // this event fires on the socket's thread.
-                MainWindow.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(HideAlertPanel));
+                MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(HideAlertPanel));
             }
             catch (Exception ex)
             {
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger
                                         client.Request.SendFeedServerAuth(Constants.C3FSPassword, false);
                                     }
                                 }
-                                MainWindow.Instance.CounterFSDisconnected = 0;
+                                MainWindow.mainWindow.CounterFSDisconnected = 0;
                                 // From here on the connection counts as valid, so a later clean
                                 // disconnect does not start a reconnect by itself.
                                 client.IsValidFSDisconnection = true;
@@ -473,12 +473,12 @@ namespace Pelralix.TradeTiger
                                         // yet, triggers the automatic mobile OTP.
                                         if (Constants.SessionID > -1 || (Constants.ReqValue != Constants.KHC && (Constants.ReqValue.Length > 0 && Constants.SessionID == -1 && Constants.IsOneTimeLogin)))
                                         {
-                                            CallBacks.AutoSendMobileOTP(MainWindow.Instance, true);
+                                            CallBacks.AutoSendMobileOTP(MainWindow.mainWindow, true);
                                             GeneralEvents.Reference.Debug(Constants.CRawClient_AutoLI);
                                         }
                                         else if ((Constants.IsAutoLoggedIn && Constants.SessionID == -1) || (!Constants.IsLoginClicked && Constants.IsAutoServerSelection))
                                         {
-                                            Trade.DataSnd(MainWindow.Instance, Constants.TradeRequest.LoginInfo, Convert.ToString(Trade.GetLoginInfoString(MainWindow.Instance, false)));
+                                            Trade.DataSnd(MainWindow.mainWindow, Constants.TradeRequest.LoginInfo, Convert.ToString(Trade.GetLoginInfoString(MainWindow.mainWindow, false)));
                                             GeneralEvents.Reference.Debug(Constants.CRawClient_OnConnect_LIS);
                                         }
                                         else if (Constants.IsAutoServerSelection)
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger
                     if (connectStatus == 0)
                     {
                         StartProcessThread();
-                        CallBacks.SendFeedRequest(MainWindow.Instance, Constants.FeedRequest.Connect, REQ.GetConnectRequest(client.Request.PrimClient.ConnId.ToString()));
+                        CallBacks.SendFeedRequest(MainWindow.mainWindow, Constants.FeedRequest.Connect, REQ.GetConnectRequest(client.Request.PrimClient.ConnId.ToString()));
                         GeneralEvents.Reference.Debug(Constants.REQ_Connected);
                         GeneralEvents.Reference.Debug(Constants.REQ_Connected_1 + Constants.ReqValue + Constants.REQ_Connected_2 + client.Request.PrimClient.ConnId);
                         CallBacks.UpdateStatusBar(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.REQ_Connected_3);
@@ -608,13 +608,13 @@ namespace Pelralix.TradeTiger
         {
             // The heartbeat timer is stopped before every reconnect attempt. A missed heartbeat
             // during the reconnect therefore does not start a second one.
-            MainWindow.Instance.TimerFSHeartBeat.Stop();
-            MainWindow.Instance.TimerFSHeartBeat.IsEnabled = false;
+            MainWindow.mainWindow.TimerFSHeartBeat.Stop();
+            MainWindow.mainWindow.TimerFSHeartBeat.IsEnabled = false;
             // The main window is asked to reconnect only while auto-reconnect is on; Disconnect
             // and Connect turn it off for planned closes.
             if (_objSckt.AutoReconnect)
             {
-                MainWindow.Instance.ReconnectFeedServer(isConnectFailure, true);
+                MainWindow.mainWindow.ReconnectFeedServer(isConnectFailure, true);
             }
         }
 
@@ -651,7 +651,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.Instance.alertControl.tbdpAlert.Visibility = Visibility.Collapsed;
+                MainWindow.mainWindow.alertControl.tbdpAlert.Visibility = Visibility.Collapsed;
             }
             catch (Exception e)
             {
