@@ -128,13 +128,13 @@ namespace Pelralix.TradeTiger
             // secondary connection flag on the request client.
             if (e.ToString() == Constants.ServerDisconn)
             {
-                var client = Global.Connection.I();
-                if (client.Request.PrimClient.IsNetworkAvailable)
+                var client = TradeTigerClient.Reference;
+                if (client.FeedServer.PrimClient.IsNetworkAvailable)
                 {
                     if (client.IsValidRefreshSession)
                     {
                         GeneralEvents.Reference.Debug(Constants.CRawClient_objSckt_OnEOD);
-                        client.Request.IsSecondaryConnectionProcess = false;
+                        client.FeedServer.IsSecondaryConnectionProcess = false;
                     }
                 }
             }
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var client = Global.Connection.I();
+                var client = TradeTigerClient.Reference;
                 // Behaviour depends on the port stored by SetConnId. A client on any other port
                 // only hides the alert panel at the end.
                 if (_port == FeedServerPort)
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
                             else
                             {
                                 GeneralEvents.Reference.Debug(Constants.CRawClient_Disconnect_State + client.IsValidRefreshSession +
-                                                    Constants.CRawClient_Disconnect_State_1 + client.Server.PrimSClient.IsFeedFirst +
+                                                    Constants.CRawClient_Disconnect_State_1 + client.TradingServer.PrimSClient.IsFeedFirst +
                                                     Constants.CRawClient_Disconnect_State_2 + Trade.IsLogOffInProgress() +
                                                     Constants.CRawClient_Disconnect_State_3 + Constants.IsNetworkAvailable +
                                                     Constants.CRawClient_Disconnect_State_4 + Constants.IsValidDisconnection);
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger
                     // A clean close (NOERROR) never triggers a request reconnect. Counting starts
                     // at 0 and the check is "<= 3", so up to four retries occur before the fifth
                     // failure reports a failed connection.
-                    if (disSckEvtArgs != Constants.SocketErrorCode.NOERROR && client.Request.PrimClient.IsNetworkAvailable && Constants.IsNetworkAvailable && !Constants.IsValidDisconnection)
+                    if (disSckEvtArgs != Constants.SocketErrorCode.NOERROR && client.FeedServer.PrimClient.IsNetworkAvailable && Constants.IsNetworkAvailable && !Constants.IsValidDisconnection)
                     {
                         // When the session is not valid and the count is still 3 or less, neither
                         // branch runs and nothing is reported.
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger
                         {
                             GeneralEvents.Reference.Debug(Constants.REQ_Reconnect + client.ReconnectCount + Constants.REQ_Reconnect_1 + client.IsValidRefreshSession);
                             client.ReconnectCount++;
-                            client.Request.Reconnect();
+                            client.FeedServer.Reconnect();
                         }
                         else if (client.ReconnectCount > 3)
                         {
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var client = Global.Connection.I();
+                var client = TradeTigerClient.Reference;
                 if (_port == FeedServerPort)
                 {
                     switch ((Constants.SocketErrorCode)e.ErrCode)
@@ -453,10 +453,10 @@ namespace Pelralix.TradeTiger
                                 // on disconnect.
                                 if (client.IsValidRefreshSession && Constants.SessionID > 0)
                                 {
-                                    if (client.Server.PrimSClient.IsFeedFirst)
+                                    if (client.TradingServer.PrimSClient.IsFeedFirst)
                                     {
                                         Constants.IsFeedServerAuthSent = true;
-                                        client.Request.SendFeedServerAuth(Constants.C3FSPassword, false);
+                                        client.FeedServer.SendFeedServerAuth(Constants.C3FSPassword, false);
                                     }
                                 }
                                 MainWindow.mainWindow.CounterFSDisconnected = 0;
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger
                                 Constants.IsAlertReqSent = false;
                                 if (!client.IsValidRefreshSession)
                                 {
-                                    if (client.Server.PrimSClient.IsFeedFirst && Constants.IsNetworkAvailable)
+                                    if (client.TradingServer.PrimSClient.IsFeedFirst && Constants.IsNetworkAvailable)
                                     {
                                         // A session id of 0 or more, or a one-time login with a
                                         // non-empty request value other than KHC and no session
@@ -549,19 +549,19 @@ namespace Pelralix.TradeTiger
                 else if (_port == RequestServerPort)
                 {
                     int connectStatus = e.ErrCode;
-                    client.Request.IsSecondaryConnectionProcess = false;
+                    client.FeedServer.IsSecondaryConnectionProcess = false;
                     // Error code 0 means the connect succeeded; the retry counter is reset to zero
                     // only here.
                     if (connectStatus == 0)
                     {
                         StartProcessThread();
-                        CallBacks.SendFeedRequest(MainWindow.mainWindow, Constants.FeedRequest.Connect, REQ.GetConnectRequest(client.Request.PrimClient.ConnId.ToString()));
+                        CallBacks.SendFeedRequest(MainWindow.mainWindow, Constants.FeedRequest.Connect, REQ.GetConnectRequest(client.FeedServer.PrimClient.ConnId.ToString()));
                         GeneralEvents.Reference.Debug(Constants.REQ_Connected);
-                        GeneralEvents.Reference.Debug(Constants.REQ_Connected_1 + Constants.ReqValue + Constants.REQ_Connected_2 + client.Request.PrimClient.ConnId);
+                        GeneralEvents.Reference.Debug(Constants.REQ_Connected_1 + Constants.ReqValue + Constants.REQ_Connected_2 + client.FeedServer.PrimClient.ConnId);
                         CallBacks.UpdateStatusBar(Constants.CRawClient_OnConnect + GetFeedServerName() + Constants.REQ_Connected_3);
                         client.ReconnectCount = 0;
                     }
-                    else if (client.Request.PrimClient.IsNetworkAvailable)
+                    else if (client.FeedServer.PrimClient.IsNetworkAvailable)
                     {
                         // The counter is raised after a 2-second pause. The retry runs only while
                         // the count is at most 3 and the session is valid; reaching 3 is logged as
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger
                         client.ReconnectCount++;
                         if (client.IsValidRefreshSession && client.ReconnectCount <= 3)
                         {
-                            client.Request.Reconnect();
+                            client.FeedServer.Reconnect();
                         }
                         else if (client.ReconnectCount >= 3)
                         {
@@ -595,9 +595,9 @@ namespace Pelralix.TradeTiger
 
         private static void CloseLoginWait()
         {
-            if (Global.Connection.I().LoginWaitWindow != null)
+            if (TradeTigerClient.Reference.LoginWaitWindow != null)
             {
-                Global.Connection.I().LoginWaitWindow.CloseWindow(true);
+                TradeTigerClient.Reference.LoginWaitWindow.CloseWindow(true);
             }
         }
 
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger
 
         private void OnConnectFailed(string failureText)
         {
-            CallBacks.UpdateServerConnStatus(Global.Connection.I(), false);
+            CallBacks.UpdateServerConnStatus(TradeTigerClient.Reference, false);
             CloseLoginWait();
             Thread.Sleep(100);
             // Without a network the failure is shown on the status bar instead of being retried.
@@ -636,10 +636,10 @@ namespace Pelralix.TradeTiger
 
         private static void LogOneTimeLoginState(string title)
         {
-            var client = Global.Connection.I();
+            var client = TradeTigerClient.Reference;
             GeneralEvents.Reference.Debug(title + client.IsValidRefreshSession + Constants.CRawClient_OnConnect_OTS + Constants.SessionID +
                                 Constants.CRawClient_OnConnect_OTI + Constants.ReqValue.Length +
-                                Constants.CRawClient_OnConnect_OTF + client.Server.PrimSClient.IsFeedFirst);
+                                Constants.CRawClient_OnConnect_OTF + client.TradingServer.PrimSClient.IsFeedFirst);
             // A request value equal to KHC is logged again in full.
             if (Constants.ReqValue == Constants.KHC)
             {
@@ -1121,11 +1121,11 @@ namespace Pelralix.TradeTiger
                             continue;
                         }
 
-                        Global.Connection.I().DataProcessor.IntegrateData(strRequestMessageData, strData);
+                        TradeTigerClient.Reference.DataProcessor.IntegrateData(strRequestMessageData, strData);
 
-                        if (Global.Connection.I().TTServer != null)                //!< TTServer OBject
+                        if (TradeTigerClient.Reference.TTServer != null)                //!< TTServer OBject
                         {
-                            CallBacks.DwnDtaForAllEntitesEventClbck(Global.Connection.I().TTServer.ProcessFeedData, strRequestMessageData);
+                            CallBacks.DwnDtaForAllEntitesEventClbck(TradeTigerClient.Reference.TTServer.ProcessFeedData, strRequestMessageData);
                         }
 
                         int sessionId = 0;
@@ -1164,7 +1164,7 @@ namespace Pelralix.TradeTiger
                     // connection-status handler. The empty array queued by the EOL setter arrives
                     // here too.
                     byte[] rawDatab = RawInData.DeQueue();
-                    Global.Connection.I().DataProcessor.ExchangeEngineConnectionStatus(rawDatab);
+                    TradeTigerClient.Reference.DataProcessor.ExchangeEngineConnectionStatus(rawDatab);
                 }
             }
         }
@@ -1181,10 +1181,10 @@ namespace Pelralix.TradeTiger
                 GeneralEvents.Reference.Debug(Constants.CRawClient_INVALIDDATA_1);
                 return;
             }
-            Global.Connection.I().DataProcessor.IntegrateData(strRequestMessageData, message);
-            if (Global.Connection.I().TTServer != null)
+            TradeTigerClient.Reference.DataProcessor.IntegrateData(strRequestMessageData, message);
+            if (TradeTigerClient.Reference.TTServer != null)
             {
-                CallBacks.DwnDtaForAllEntitesEventClbck(Global.Connection.I().TTServer.ProcessFeedData, strRequestMessageData);
+                CallBacks.DwnDtaForAllEntitesEventClbck(TradeTigerClient.Reference.TTServer.ProcessFeedData, strRequestMessageData);
             }
         }
 
