@@ -11,7 +11,7 @@ using Pelralix.TradeTiger.OrderServices;
 
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {
-    public partial class AdvanceOptionChainControl : UserControl, IComponentConnector, IStyleConnector
+    public partial class AdvanceOptionChainControl : UserControl
     {
         /// <summary>
         /// Places every leg of the option strategy chosen by a grid cell, either a standard one

@@ -98,42 +98,42 @@ namespace Pelralix.TradeTiger.OptionCalculator
                 this.OptionCalResult.Clear();
                 if (this.txtStockPrice.Text.Length == 0 || this.txtStockPrice.Text.Trim() == "0")
                 {
-                    CustomMessageBox.Show(Resource.E000, Global.UAT.UATConfigData.strProductTitleNoasterisk, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.Show(Resource.E000, Global.Constants.AppName, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
                     this.txtStockPrice.Focus();
                     return;
                 }
 
                 if (this.txtStrikePrice.Text.Length == 0 || this.txtStrikePrice.Text.Trim() == "0")
                 {
-                    CustomMessageBox.Show(Resource.E002, Global.UAT.UATConfigData.strProductTitleNoasterisk, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.Show(Resource.E002, Global.Constants.AppName, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
                     this.txtStrikePrice.Focus();
                     return;
                 }
 
                 if (this.txtDaysToExpiration.Text.Length == 0 || this.txtDaysToExpiration.Text.Trim() == "0")
                 {
-                    CustomMessageBox.Show(Resource.E004, Global.UAT.UATConfigData.strProductTitleNoasterisk, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.Show(Resource.E004, Global.Constants.AppName, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
                     this.txtDaysToExpiration.Focus();
                     return;
                 }
 
                 if (this.txtAnnualInterest.Text.Length == 0)
                 {
-                    CustomMessageBox.Show(Resource.E005, Global.UAT.UATConfigData.strProductTitleNoasterisk, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.Show(Resource.E005, Global.Constants.AppName, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
                     this.txtAnnualInterest.Focus();
                     return;
                 }
 
                 if (this.txtVolatility.Text.Length == 0 || this.txtVolatility.Text.Trim() == "0")
                 {
-                    CustomMessageBox.Show(Resource.E006, Global.UAT.UATConfigData.strProductTitleNoasterisk, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.Show(Resource.E006, Global.Constants.AppName, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
                     this.txtVolatility.Focus();
                     return;
                 }
 
                 if (this.txtDividentYield.Text.Length == 0)
                 {
-                    CustomMessageBox.Show(Resource.E007, Global.UAT.UATConfigData.strProductTitleNoasterisk, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.Show(Resource.E007, Global.Constants.AppName, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.First);
                     this.txtDividentYield.Focus();
                     return;
                 }
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.OptionCalculator
                 cntupd.DividentYield = this.txtDividentYield.Text;
                 cntupd.DaysToExpire = this.txtDaysToExpiration.Text;
                 cntupd.StockPrice = this.txtStockPrice.Text;
-                Global.UAT.UATUsageHits.AddUsageHits(cntupd);
+                Global.UAT.UserActivityTracking.SendToServer(cntupd);
             }
             catch (Exception ex)
             {

@@ -8,7 +8,7 @@ using DevExpress.Xpf.Grid;
 
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 {
-	public partial class PortFolioGreeksWatchControl : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+	public partial class PortFolioGreeksWatchControl : System.Windows.Controls.UserControl
 	{
 		private sealed partial class U
 		{
