@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 						{
 							// Blank lines are dropped and every kept line is trimmed and joined
 							// with no separator, so the HTML becomes one long string.
-							if (!Global.EmptyStringValidator(line.Trim()))
+							if (!Global.Utility.ISNullOREmpty(line.Trim()))
 							{
 								// A "Modify Order" row split across lines may follow a row with no
 								// closing tag; a "</tr>" is inserted so the row regex does not
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         DataTable orderReportTable = ConvertHTMLTablesToDataSet(sBuilder.ToString()).Tables[0];
                         foreach (DataRow drow in orderReportTable.Rows)
 						{
-							if (!Global.EmptyStringValidator(drow["Script"].ToString()))
+							if (!Global.Utility.ISNullOREmpty(drow["Script"].ToString()))
 							{
 								// The Script text is split on spaces; tokens 2 and 3 are read as a
 								// day-month token and a two-digit year, e.g. "25JAN" and "24"
