@@ -306,9 +306,9 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					return;
 				}
-				if (this.x != null)
+				if (this.onPopUpAdminOrder != null)
 				{
-					this.x(order, OrderInvoke.SquareOff);
+					this.onPopUpAdminOrder(order, OrderInvoke.SquareOff);
 				}
 			}
 		}

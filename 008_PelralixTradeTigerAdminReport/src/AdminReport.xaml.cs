@@ -2,6 +2,7 @@
 
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
 using System;
 using System.Collections.Generic;
@@ -83,7 +84,6 @@ namespace Pelralix.TradeTiger.AdminReport
         List<MarketWatchItem> streamDetailList = new List<MarketWatchItem>();
         string streamReportName = string.Empty;
 
-        private AHB refAHB;
         private Dictionary<string, string> dctReportFilters = new Dictionary<string, string>();
         private Dictionary<string, string> dctReportSettings = new Dictionary<string, string>();
         private Dictionary<string, string> dctReportCaptions = new Dictionary<string, string>();

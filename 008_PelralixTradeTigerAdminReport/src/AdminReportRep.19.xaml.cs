@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderReport;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.TS.Equity;
@@ -50,7 +51,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     if (IsAval(dy.GetCellValue(gv.FocusedRowHandle, LocConstants.ColExchangeCode).ToString(), dy.GetCellValue(gv.FocusedRowHandle, LocConstants.ColScripName).ToString()) == false)
                         return;
 
-                    if (y == null) y = new DpTransfer();
+                    if (objDpTransfer == null) objDpTransfer = new DpTransfer();
 
                     bool IsBse = false;
                     if (dy.GetCellValue(gv.FocusedRowHandle, LocConstants.ColExchangeCode).ToString() == ExchangeDescription.BSE)
@@ -80,9 +81,9 @@ namespace Pelralix.TradeTiger.AdminReport
 
                     // The dialog gets the BSE flag, the scrip name, the transferable quantity
                     // worked out above, and the raw quantity column.
-                    y.LoadDpTransDetails(new DpTransDetails(IsBse, dy.GetCellValue(gv.FocusedRowHandle, LocConstants.ColScripName).ToString(), strQtyTrans, valQty.ToString()));
+                    objDpTransfer.LoadDpTransDetails(new DpTransDetails(IsBse, dy.GetCellValue(gv.FocusedRowHandle, LocConstants.ColScripName).ToString(), strQtyTrans, valQty.ToString()));
 
-                    bool? result = y.ShowDialog();
+                    bool? result = objDpTransfer.ShowDialog();
 
                     if (result == true)
                     {
@@ -137,8 +138,8 @@ namespace Pelralix.TradeTiger.AdminReport
                             dpNcbcCharge.ExchangeCode = dy.GetCellValue(gv.FocusedRowHandle, LocConstants.ColScripName).ToString();
                             dpNcbcCharge.CM = dy.GetCellValue(gv.FocusedRowHandle, LocConstants.ColExchangeCode).ToString();
                             dpNcbcCharge.DPMARGIN = "0";
-                            dpNcbcCharge.BenefCode = y.txtDPMargin.Text;
-                            dpNcbcCharge.DP = y.txtDp.Text;
+                            dpNcbcCharge.BenefCode = objDpTransfer.txtDPMargin.Text;
+                            dpNcbcCharge.DP = objDpTransfer.txtDp.Text;
                             dpNcbcCharge.IsDGTD = dpNcbcCharge.ClientId;
                             dpNcbcCharge.FirmDPBenfCode = "0";
                             // This flag is set before the request goes out, so the response
@@ -147,8 +148,8 @@ namespace Pelralix.TradeTiger.AdminReport
                             ReportData.LastCashRequestID = reqNo;
                             // The request is sent as its string form, and only when a handler is
                             // attached to w.
-                            if (w != null)
-                                w(dpNcbcCharge.ToString());
+                            if (onTransferHandler != null)
+                                onTransferHandler(dpNcbcCharge.ToString());
                             Handle_ReportAction(Constants.eUserAction.DP_Transfer);
                         }
                     }
@@ -158,7 +159,7 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 GeneralEvents.Reference.OnUserLogEvent(this, string.Concat(ex.Message, ex.StackTrace));
             }
-            finally { y = null; }
+            finally { objDpTransfer = null; }
         }
 
         public static AdminUserInfo GetCustomerDetailsCustid(string custid)

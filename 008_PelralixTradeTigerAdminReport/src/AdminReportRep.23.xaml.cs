@@ -473,11 +473,11 @@ namespace Pelralix.TradeTiger.AdminReport
         {
             // With no handler attached nothing is placed and no message is shown, even when the
             // list is empty.
-            if (v != null)
+            if (onProcessAllOrder != null)
             {
                 if (objList.Count > 0)
                 {
-                    v(objList, objOrderType, objOrderInvoke);
+                    onProcessAllOrder(objList, objOrderType, objOrderInvoke);
                     return;
                 }
                 Tuple<bool, string, IOrder> objCheck = Tuple.Create(true, strMessage, (IOrder)null);
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
 
                 // When v is null, the orders built above are discarded and no message is shown.
-                if (v != null)
+                if (onProcessAllOrder != null)
                 {
                     if (objList.Count > 0)
                     {
@@ -549,14 +549,14 @@ namespace Pelralix.TradeTiger.AdminReport
                         // after the user says Yes.
                         if (objList.Count == objList1.Count)
                         {
-                            v(objList, OrderType.StopLoss, OrderInvoke.Manual);
+                            onProcessAllOrder(objList, OrderType.StopLoss, OrderInvoke.Manual);
                         }
                         else
                         {
                             var objCheck = CustomMessageBoxWindow.ShowCustomMessage("Due to basket ordering validation or quote lot or price band or tick issue, the system can't place all the orders in Order Book report, you will be placing order with the following combination. ", Environment.NewLine, MessageBoxButton.YesNo, MessageBoxIcon.Question, SetButtonFocus.None);
                             if (objCheck == MessageBoxResult.Yes)
                             {
-                                v(objList1, OrderType.StopLoss, OrderInvoke.Manual);
+                                onProcessAllOrder(objList1, OrderType.StopLoss, OrderInvoke.Manual);
                             }
                         }
                     }

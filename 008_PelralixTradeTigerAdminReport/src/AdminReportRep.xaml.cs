@@ -18,8 +18,8 @@ namespace Pelralix.TradeTiger.AdminReport
         /// </summary>
         public event OnProcessAllOrderHandler OnProcessAllOrder
         {
-            add { v += value; }
-            remove { v -= value; }
+            add { onProcessAllOrder += value; }
+            remove { onProcessAllOrder -= value; }
         }
 
         /// <summary>
@@ -27,8 +27,8 @@ namespace Pelralix.TradeTiger.AdminReport
         /// </summary>
         public event OnTransferHandler OnTransfer
         {
-            add { w += value; }
-            remove { w -= value; }
+            add { onTransferHandler += value; }
+            remove { onTransferHandler -= value; }
         }
 
         /// <summary>
@@ -36,18 +36,10 @@ namespace Pelralix.TradeTiger.AdminReport
         /// </summary>
         public event OnPopUpAdminOrdHandler OnPopUpOrd
         {
-            add { x += value; }
-            remove { x -= value; }
+            add { onPopUpAdminOrder += value; }
+            remove { onPopUpAdminOrder -= value; }
         }
 
-        /// <summary>
-        /// Reads and writes the am field directly.
-        /// </summary>
-        AHB details
-        {
-            get { return am; }
-            set { am = value; }
-        }
 
         private void dtAdminReport_ColumnChanged(object sender, DataColumnChangeEventArgs e)
         {
@@ -454,10 +446,10 @@ namespace Pelralix.TradeTiger.AdminReport
 
         private void CreateTradeModification()
         {
-            aq = new AdminTradeModification();
+            atm = new AdminTradeModification();
             // With the main window as owner, the dialog stays above it and closes when the main
             // window closes.
-            aq.Owner = Application.Current.MainWindow;
+            atm.Owner = Application.Current.MainWindow;
         }
 
         /// <summary>
