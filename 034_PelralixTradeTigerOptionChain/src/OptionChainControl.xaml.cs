@@ -244,8 +244,8 @@ namespace Pelralix.TradeTiger.OptionChain
                     _isNormalSort = true;
                     LoadExpiry(selectedScrip);
                     // The range is kept as a whole number of percent.
-                    selectedRange = Convert.ToInt32(ClientInfo.Instance.optionChainRange);
-                    this.numrange.Value = ClientInfo.Instance.optionChainRange;
+                    selectedRange = Convert.ToInt32(GeneralSettings.Instance.optionChainRange);
+                    this.numrange.Value = GeneralSettings.Instance.optionChainRange;
                     this.chkCall.IsChecked = this._isCallChk = true;
                     this.chkPut.IsChecked = this._isPutChk = true;
                 }

@@ -15,11 +15,11 @@ namespace Pelralix.TradeTiger.OptionChain
         /// Range starts from the global option chain setting; Convert.ToInt32 throws if that
         /// setting is not numeric.
         /// </summary>
-        public OptionChainParams() { this.Range = Convert.ToInt32(GlobalParameters.Instance.optionChainRange); }
+        public OptionChainParams() { this.Range = Convert.ToInt32(GeneralSettings.Instance.optionChainRange); }
 
         public OptionChainParams(OptionChainParams ocParam)
         {
-            this.Range = Convert.ToInt32(GlobalParameters.Instance.optionChainRange);
+            this.Range = Convert.ToInt32(GeneralSettings.Instance.optionChainRange);
             // Copying overwrites Range as well, so the global default only survives if the source
             // carries it.
             this.CopyOfParameters(ocParam);

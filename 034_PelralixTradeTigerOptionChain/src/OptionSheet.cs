@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 // caught below.
                 if (this.gj == 0)
                 {
-                    this.gj = Convert.ToInt32(StaticSettings.GetUserSetting().optionChainRange);
+                    this.gj = Convert.ToInt32(GeneralSettings.Instance.optionChainRange);
                     this.bfx("SetCommExpiryFilter_deCurrentStrikeRangeIndex");
                 }
                 // Only a zero StrikeRange is replaced, so a range the caller chose is kept.

@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                clsLogger.AddLog(clsLogger.GetMethodName(), clsLogger.LogType.ERROR, ex);
+                Global.GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
 
         }
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                clsLogger.AddLog(clsLogger.GetMethodName(), clsLogger.LogType.ERROR, ex);
+                Global.GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
 
 
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                clsLogger.AddLog(clsLogger.GetMethodName(), clsLogger.LogType.ERROR, ex);
+                Global.GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                clsLogger.AddLog(clsLogger.GetMethodName(), clsLogger.LogType.ERROR, ex);
+                Global.GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
