@@ -525,11 +525,6 @@ namespace Pelralix.TradeTiger
             get { return _objFeedServer; }
             private set { _objFeedServer = value; }
         }
-        public TradingServer TradingServer
-        {
-            get { return _objTradingServer; }
-            private set { _objTradingServer = value; }
-        }
         public TradingServerExchanges TradingServerExchanges
         {
             get { return _objTradingServerExchange; }

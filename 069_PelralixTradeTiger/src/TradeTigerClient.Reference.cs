@@ -1,7 +1,8 @@
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// The single instance and its feed exchanges, which the other parts reach through Constants.
+    /// The single instance, its feed exchanges and its trading server link, which the other parts and the
+    /// main window reach through it.
     /// </summary>
     public sealed partial class TradeTigerClient
     {
@@ -11,6 +12,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private static TradeTigerClient _oTTClient;
         private FeedServerExchanges _objFeedServerExchange;
+        private TradingServer _objTradingServer;
 
         /// <summary>
         /// Created on first access. Nothing here locks, so the first call should come from one
@@ -30,6 +32,11 @@ namespace Pelralix.TradeTiger
         {
             get { return _objFeedServerExchange; }
             private set { _objFeedServerExchange = value; }
+        }
+        public TradingServer TradingServer
+        {
+            get { return _objTradingServer; }
+            private set { _objTradingServer = value; }
         }
     }
 }

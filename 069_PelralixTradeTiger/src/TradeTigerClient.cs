@@ -94,7 +94,6 @@ namespace Pelralix.TradeTiger
         public IgniteCallsVM xltpicksCallsVM;
         public IgniteCallPerformsVM igniteCallPerformsVM;
         public IgniteCallPerformsVM xltCallPerformsVM;
-        private TradingServer _objTradingServer;
         private TradingServerExchanges _objTradingServerExchange;
         private MFHideUnHideControl mfMarketWatchHideUnHideControl;
         private AdvanceMarketSummary advanceMarketSummaryControl;
