@@ -45,11 +45,6 @@ namespace Pelralix.TradeTiger
     {
         #region Properties
 
-        public LoginNew LoginWindow
-        {
-            get { return io; }
-            set { io = value; }
-        }
         public LoginNew UnLockWindow
         {
             get { return ip; }

@@ -1,4 +1,5 @@
 using System.Windows;
+using Pelralix.TradeTiger.Login;
 
 namespace Pelralix.TradeTiger
 {
@@ -18,6 +19,14 @@ namespace Pelralix.TradeTiger
         public static MainWindow Reference
         {
             get { return mainWindow; }
+        }
+
+        private LoginNew io;
+
+        public LoginNew LoginWindow
+        {
+            get { return io; }
+            set { io = value; }
         }
     }
 }

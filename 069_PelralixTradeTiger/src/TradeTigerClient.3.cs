@@ -554,10 +554,6 @@ namespace Pelralix.TradeTiger
         {
             get { return MentorModel.Instance; }
         }
-        public LoginNew LoginWindow
-        {
-            get { return App.GetLoginNewWindow(MainWindow.INDICT); }
-        }
         public CustomerInformation CustomerInfo
         {
             get { return clientObject; }

@@ -559,22 +559,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// The login request is sent on a thread-pool thread so the UI thread is not blocked.
-        /// </summary>
-        public void LoginCallBackThreadPool()
-        {
-            bool isQueued = ThreadPool.QueueUserWorkItem(new WaitCallback(TradeTigerClient.Reference.LoginRequestCallBack));
-        }
-
-        public void LoginRequestCallBack(object obj)
-        {
-            LoginWindow.SendLoginRequest();
-            // The login-clicked flag is cleared only after SendLoginRequest returns. If it throws,
-            // the flag stays set.
-            Constants.IsLoginClicked = false;
-        }
-
         public Dictionary<string, string> StgyMarketDepthHolder
         {
             get

@@ -1,3 +1,7 @@
+using System.Threading;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Login;
+
 namespace Pelralix.TradeTiger
 {
     /// <summary>
@@ -37,6 +41,29 @@ namespace Pelralix.TradeTiger
         {
             get { return _objTradingServer; }
             private set { _objTradingServer = value; }
+        }
+        /// <summary>
+        /// The log-in window, which the main window holds.
+        /// </summary>
+        public LoginNew LoginWindow
+        {
+            get { return MainWindow.Reference.LoginWindow; }
+        }
+
+        /// <summary>
+        /// The login request is sent on a thread-pool thread so the UI thread is not blocked.
+        /// </summary>
+        public void LoginCallBackThreadPool()
+        {
+            bool isQueued = ThreadPool.QueueUserWorkItem(new WaitCallback(TradeTigerClient.Reference.LoginRequestCallBack));
+        }
+
+        public void LoginRequestCallBack(object obj)
+        {
+            LoginWindow.SendLoginRequest();
+            // The login-clicked flag is cleared only after SendLoginRequest returns. If it throws,
+            // the flag stays set.
+            Constants.IsLoginClicked = false;
         }
     }
 }
