@@ -73,6 +73,17 @@ namespace Pelralix.TradeTiger.PriceAlert
                 GeneralEvents.Reference.LogError(this, ex.StackTrace);
             }
         }
+        /// <summary>
+        /// Asks the order window to open for this pop-up's instrument, on the buy or the sell side.
+        /// </summary>
+        private void Buy(BuySellType buySellType)
+        {
+            MarketWatchItem mktItem = new MarketWatchItem();
+            mktItem.Exchange = this.Exchange;
+            mktItem.ScripCode = this.ScripCode;
+            GeneralEvents.Reference.RaiseOnOrder(buySellType == BuySellType.Buy ? Constants.OrderTradeType.B : Constants.OrderTradeType.S,
+                Constants.NewOrderStatus.Normal, mktItem);
+        }
         #endregion
 
         #region Events
