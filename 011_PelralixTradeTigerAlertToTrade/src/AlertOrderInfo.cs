@@ -8,14 +8,20 @@ namespace Pelralix.TradeTiger.AlertToTrade
     /// </summary>
     public class AlertOrderInfo
     {
-        public float EntryVal { get; set; }
-        public float StopLossVal { get; set; }
-        public float TargetVal { get; set; }
+        public float InitiateTradingValue { get; set; }
+        public float StoplossValue { get; set; }
+        public float TargetValue { get; set; }
+        public float Target1Value { get; set; }
+        public float Target2Value { get; set; }
+        public float Target3Value { get; set; }
 
-        public String ExchCode { get; set; }
+        public String Exchange { get; set; }
         public String ScripCode { get; set; }
+        public String Segment { get; set; }
         public String IgniteCallID { get; set; }
+        public String OrderId { get; set; }
+        public String OrderDescription { get; set; }
 
-        public bool isBuy { get; set; }
+        public bool IsBuy { get; set; }
     }
 }
