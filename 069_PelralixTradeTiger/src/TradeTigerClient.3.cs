@@ -525,11 +525,6 @@ namespace Pelralix.TradeTiger
             get { return _objFeedServer; }
             private set { _objFeedServer = value; }
         }
-        public TradingServer TradingServer
-        {
-            get { return _objTradingServer; }
-            private set { _objTradingServer = value; }
-        }
         public TradingServerExchanges TradingServerExchanges
         {
             get { return _objTradingServerExchange; }
@@ -558,10 +553,6 @@ namespace Pelralix.TradeTiger
         public MentorModel IgnitwMentorMeodel
         {
             get { return MentorModel.Instance; }
-        }
-        public LoginNew LoginWindow
-        {
-            get { return App.GetLoginNewWindow(MainWindow.INDICT); }
         }
         public CustomerInformation CustomerInfo
         {
