@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
     using GeneralEvents = Pelralix.TradeTiger.Global.GeneralEvents;
     using Tick = Pelralix.TradeTiger.DataModel.Tick;
-    using Utility = Pelralix.TradeTiger.Tools.Utility;
+    using Utility = Pelralix.TradeTiger.Global.Utility;
     #endregion
 
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Pelralix.PridaNia.Global;
 using Pelralix.TradeTiger.StockBoard;
+using ICMP = Pelralix.TradeTiger.StrategyRepository.ICMP;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.PridaNia.StrategyRepository
