@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                 {
                                     try
                                     {
-                                        if (Stgy.customerid == Convert.ToInt32(item.CustomerID))
+                                        if (Stgy.customerid == Convert.ToInt32(item.LoginID))
                                         {
                                             if (kStgyidvStrategyMaster.ContainsKey(Stgy.StgyMasterId) == true)
                                                 kStgyidvStrategyMaster[Stgy.StgyMasterId] = Stgy;
