@@ -24,6 +24,24 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { "12", "C1", "Pair", "101", "102" }, fields.Skip(2).Take(5));
             Assert.Equal("", fields.Last());
         }
+
+        // A strategy whose scrips expired before yesterday is not loaded and leaves the saved file.
+        [Fact]
+        public void ExpiredStrategyIsDroppedOnLoad()
+        {
+            var holder = CStgyHolder.Reference;
+            holder.kStgyidvStrategyMaster.Clear();
+            holder.kStgyidvStrategyMaster.Add(9, new CStrategyMaster { StgyMasterId = 9, customerid = 12, customer = "C1", StgyName = "Pair", ScripName1 = "NIFTY 27-Jan-2000", ScripName2 = "BANKNIFTY 27-Jan-2000", Scrip1Exchange = "NFO", Scrip2Exchange = "NFO", OrderType = "L", Scrip1Remarks = "", Scrip2Remarks = "" });
+            holder.CreateStgyXMl();
+            // The folder path is written with '\\': under Mono the XML reader takes it as a URI with '/', the writer as one name.
+            string file = Path.Combine(Pelralix.TradeTiger.Tools.FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"), read = file.Replace('\\', '/');
+            if (read != file) { Directory.CreateDirectory(Path.GetDirectoryName(read)); File.Copy(file, read, true); }
+
+            holder.LoadFromXML();
+
+            Assert.Empty(holder.kStgyidvStrategyMaster);
+            Assert.DoesNotContain("<StgyMasterId>9</StgyMasterId>", File.ReadAllText(file));
+        }
     }
 
     // The AmiBroker plug-in, run against a stand-in of AmiBroker's automation object.
