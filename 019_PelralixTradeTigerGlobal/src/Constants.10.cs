@@ -453,7 +453,8 @@ namespace Pelralix.TradeTiger.Global
         MAXCT, MIS, MTF, MTFCNC, MTFMIS, Margin = MARGIN, Mtf = MTF, NORMAL,
         NRML, Normal = NORMAL, NormalFutureBuy, NormalFutureSell, NormalOptionBuy, NormalOptionSell, NormalShares, NormalWithoutTrigger,
         OH, OPT, OT, Options, Positional, PowerTrader, ROBO, SHO,
-        SMARTF1, SPL, STBT, Simple, VAIBHAV, termininfo
+        SMARTF1, SPL, STBT, Simple, VAIBHAV, termininfo,
+        PlanWithBO, DematDelivery, TimeTrigger, PNCA, NormalIntraday, Compulsory_Delivery
     }
 
     public enum OrderReportGrids
@@ -466,7 +467,8 @@ namespace Pelralix.TradeTiger.Global
 
     public enum OrderPriceType
     {
-        Limit,Market
+        Limit,Market,
+        Normal, Trigger, Price, TriggerPrice
     }
 
     public enum ReportRequest
@@ -607,7 +609,7 @@ namespace Pelralix.TradeTiger.Global
         Client = 13, ClientExe = 14, Customer = 15, Default = 16, Direct = 17, GTD = 18, GlobalMarketWatch = 19, GlobalMarketWatchBOPlaceFresh = 20,
         IGNITE = Ignite, Iclick = 21, IgniteBuy = 22, MISReports = 23, MarketToday = 24, NA = 25, OCOSOrder = 26, ORDER_SOURCE_TEAM = 27,
         PDS = 28, PelralixAppSpecific = 29, PelralixIgnite = 30, Plan = 31, RAState = 32, RECO = 33, RemoteTrading = 34, ResearchIgnite = 35,
-        SMS = 36, Screener = 37, Self = 38, TH = 39, UNKNOWN = 40, Web = 41
+        SMS = 36, Screener = 37, Self = 38, TH = 39, UNKNOWN = 40, Web = 41, Alerts = 42
     }
 
     public enum OrderGroup

@@ -2600,8 +2600,8 @@ namespace Pelralix.TradeTiger.Global
         public static string NseTrdStatusFlag = "NseTrdStatusFlag";
         public static string O = "O";
         public static string OA_REPO_EXCEPTION = "OA_REPO_EXCEPTION";
-        public static string OBJ_set_in_size = "OBJ_set_in_size";
-        public static short OBJ_set_out_size = 0;
+        public static string OBJ_set_in_size = "InBufferSize=";
+        public static string OBJ_set_out_size = "OutBufferSize=";
         public static string OBV = "OBV";
         public const string OCD = "OCD";
         public static string OFFER_FIELDNAME = "OFFER_FIELDNAME";
@@ -3934,7 +3934,7 @@ namespace Pelralix.TradeTiger.Global
         public static System.Windows.ResourceDictionary ThemeData;
         public static string ThreadAbortString = "ThreadAbortString";
         public static string ThreadInfoRef = "ThreadInfoRef";
-        public static int ThreadPrcess = 0;
+        public static string ThreadPrcess = "ThreadPrcess";
         public static string TiTle = "TiTle";
         public const string Tick = "Tick";
         public static string TickDataSeparator = "|";

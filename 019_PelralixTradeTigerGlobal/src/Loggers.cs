@@ -175,6 +175,13 @@ namespace Pelralix.TradeTiger.Global
         public static void SendToLogFile(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
+    public static class ErrorLog
+    {
+        public static void WriteLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void Write(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void AddErrorLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
     public static class TTLogger
     {
         public static void Log(params object[] args) { GeneralEvents.Reference.Info(args); }

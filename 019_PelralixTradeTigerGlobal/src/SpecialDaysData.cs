@@ -34,5 +34,13 @@ namespace Pelralix.TradeTiger.Global
               get { return endTime; }
               set { endTime = value; }
           }
+
+          public String ExCode { get; set; }
+
+          public String Time { get; set; }
+
+          public String Message { get; set; }
+
+          public String IsTradingIsOn { get; set; }
     }
 }
