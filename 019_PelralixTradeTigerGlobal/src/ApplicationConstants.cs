@@ -6,6 +6,7 @@ namespace Pelralix.TradeTiger.Global
     public static class ApplicationConstants
     {
         public const string NSECM = Constants.NSECM;
+        public const string StringColon = ":";
     }
 
     public static class GlobalMethods
@@ -19,6 +20,15 @@ namespace Pelralix.TradeTiger.Global
         }
 
         public static void WriteToLogFile(params object[] args) { GeneralEvents.Reference.Error(args); }
+
+        /// <summary>The name of the step that failed, for the log line.</summary>
+        public static string GetMethodName(DataRetrivalEvents step) { return step.ToString(); }
+    }
+
+    /// <summary>Steps of reading the Ignite data that a log line names.</summary>
+    public enum DataRetrivalEvents
+    {
+        ConstructorRefferedWhileRetrivingMTDSummaryData
     }
 
     /// <summary>

@@ -79,6 +79,9 @@ namespace Pelralix.TradeTiger.Global
 
 		public string Symbol { get; set; }
 
+		/// <summary>Priority of the search match that listed this scrip (set by PriorityList).</summary>
+		public string Priority { get; set; }
+
 		public string Series { get; set; }
 
 		public string IndexList { get; set; }

@@ -140,25 +140,16 @@ namespace Pelralix.TradeTiger.Global
             string OfType = string.Empty;
             try
             {
-                if (val != null)
-                    switch (val)
-                    {
-                        case Constants.FutureOption:
-                            OfType = Constants.FUTURES;
-                            break;
-                        case Constants.OPTION:
-                            OfType = Constants.OPTIONS;
-                            break;
-                        case Constants.FutureIndex:
-                            OfType = Constants.FUTIDX;
-                            break;
-                        case Constants.OPTIONIndex:
-                            OfType = Constants.OPTIDX;
-                            break;
-                        case Constants.cOM:
-                            OfType = Constants.COM;
-                            break;
-                    }
+                if (val != null && val == Constants.FutureOption)
+                    OfType = Constants.FUTURES;
+                else if (val == Constants.OPTION)
+                    OfType = Constants.OPTIONS;
+                else if (val == Constants.FutureIndex)
+                    OfType = Constants.FUTIDX;
+                else if (val == Constants.OPTIONIndex)
+                    OfType = Constants.OPTIDX;
+                else if (val == Constants.cOM)
+                    OfType = Constants.COM;
             }
             catch (Exception ex)
             {

@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                GlobalLogger.LogFiles(Global.Common.GeneralEvents.Reference, this, GlobalMethods.GetMethodName(DataRetrivalEvents.ConstructorRefferedWhileRetrivingMTDSummaryData) + ex.Message + ApplicationConstants.StringColon + ex.StackTrace);
+                GlobalLogger.LogFiles(GeneralEvents.Reference, this, GlobalMethods.GetMethodName(DataRetrivalEvents.ConstructorRefferedWhileRetrivingMTDSummaryData) + ex.Message + ApplicationConstants.StringColon + ex.StackTrace);
             }
         }
         public int StartDate { get; set; }

@@ -107,15 +107,15 @@ namespace Pelralix.TradeTiger.Global
             {
                 if (item.Key == 0 || 4 == item.Key)
                 {
-                    valuesList.AddRange(((List<CashScripMaster>)(object)item.Value).OrderBy(e => e.TokenNo));
+                    valuesList.AddRange(((List<CashScripMaster>)(object)item.Value).OrderBy(e => e.ScripCode));
                 }
                 else if (1 == item.Key || (9 == item.Key) || (11 == item.Key) || (13 == item.Key) || (5 == item.Key) || (3 == item.Key) || (7 == item.Key))
                 {
-                    valuesList.AddRange(((List<CashScripMaster>)(object)item.Value).OrderBy(e => e.ScripId));
+                    valuesList.AddRange(((List<CashScripMaster>)(object)item.Value).OrderBy(e => e.Symbol));
                 }
                 else if (2 == item.Key || (10 == item.Key) || (12 == item.Key) || (14 == item.Key) || (6 == item.Key) || (8 == item.Key))
                 {
-                    valuesList.AddRange(((List<CashScripMaster>)(object)item.Value).OrderBy(e => e.NewScripName));
+                    valuesList.AddRange(((List<CashScripMaster>)(object)item.Value).OrderBy(e => e.ScripName));
                 }
             }
             return valuesList;
