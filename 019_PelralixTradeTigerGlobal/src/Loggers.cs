@@ -184,7 +184,20 @@ namespace Pelralix.TradeTiger.Global
 
     public static class TTLogger
     {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents Logger { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents GetLogger() { return GeneralEvents.Reference; }
+        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
         public static void Log(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void Error(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void AdminClickLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class WriteLog
+    {
+        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
+        public static void WriteLogEntry(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void LogErrorToFile(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
     public static class GenericUtilities
