@@ -103,8 +103,8 @@ namespace Pelralix.TradeTiger.Global
         public static bool IsLearnEnabled;
         public static bool IsLoginResponse;
         public static bool IsParenetgotExe;
-        public static string KeyPageNavigator = "KeyPageNavigator";
-        public static string KeyResultWindow = "KeyResultWindow";
+        public const string KeyPageNavigator = "KeyPageNavigator";
+        public const string KeyResultWindow = "KeyResultWindow";
         public static string LayoutSettingFile = "LayoutSettingFile.xml";
         public static string LINE_DELIMETER = "\n";
         public static string LoginId = "LoginId";
