@@ -533,7 +533,10 @@ namespace Pelralix.TradeTiger.Global
         public static void GenerateEvents(params object[] args) { Reference.Forward(Level.Info, args); }
         public static void GetCurrentMethod(params object[] args) { Reference.Forward(Level.Info, args); }
         public static void GetIndication(params object[] args) { Reference.Forward(Level.Info, args); }
-        public static void GetMessageFromException(params object[] args) { Reference.Forward(Level.Exception, args); }
+        /// <summary>The text an exception is logged with: its message and stack trace.</summary>
+        public static string GetMessageFromException(Exception exp) { return exp == null ? string.Empty : exp.ToString(); }
+        public static void LogEvent(GeneralEvents reference, object sender, string message) { reference.RaiseOnLogger(sender, message, Level.Info); }
+        public static void PublishException(GeneralEvents reference, object sender, string message) { reference.RaiseOnLogger(sender, message, Level.Exception); }
         public static void GetMethodName(params object[] args) { Reference.Forward(Level.Info, args); }
         public static void InvokeEvent(params object[] args) { Reference.Forward(Level.Info, args); }
         public static void InvokeGeneralEventLog(params object[] args) { Reference.Forward(Level.Info, args); }

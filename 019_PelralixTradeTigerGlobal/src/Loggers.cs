@@ -162,6 +162,7 @@ namespace Pelralix.TradeTiger.Global
 
     public static class FileLogger
     {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
         public static void logEvent(params object[] args) { GeneralEvents.Reference.Info(args); }
     }
 

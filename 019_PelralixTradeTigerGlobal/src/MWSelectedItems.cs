@@ -21,6 +21,12 @@ namespace Pelralix.TradeTiger.Global
         public string Sector { get => sector; set => sector = value; }
         public string ExchangeShortName { get; set; }
         public string Modules { get; set; }
+        public string TTScripCode { get { return ScripCode; } set { ScripCode = value; } }
+        public string CompanyName { get { return ScripName; } set { ScripName = value; } }
+        public string Product { get; set; }
+        public string ExchangeToken { get; set; }
+        public string PriceQuoteKey { get; set; }
+        public string SegmentName { get; set; }
 
         /// <summary>
         /// Ordering uses ScripCode alone, so equal codes on different exchanges sort as equal. This

@@ -254,6 +254,19 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public Exchange Exchange { get { Exchange exchange; Enum.TryParse(ExchangeName, out exchange); return exchange; } }
         public String ScripCode { get { return Code; } }
+        /// <summary>The same values under the names the index screens read.</summary>
+        public String TTScripCode { get { return Code; } set { Code = value; } }
+        public String IndexName { get { return Name; } set { Name = value; } }
+        public float LTP { get { return IndexValue; } set { IndexValue = value; } }
+        public float ClosePrice { get { return CloseValue; } set { CloseValue = value; } }
+        public float PreviousClosePrice { get { return CloseValue; } set { CloseValue = value; } }
+        public float ChangePoints { get { return PriceChange; } set { PriceChange = value; } }
+        public float Points { get { return PriceChange; } set { PriceChange = value; } }
+        public float ChangePercent { get { return PerChange; } set { PerChange = value; } }
+        public String ChgIndicator { get { return ChangeInd; } set { ChangeInd = value; } }
+        public String PointPer { get; set; }
+        public String Product { get; set; }
+        public String ExchangeToken { get; set; }
         public String ExchangeName
         {
             get { return this._exchangeName; }

@@ -17,6 +17,12 @@ namespace Pelralix.TradeTiger.Global
         public bool? IsGreeksOptSelected { get; set; }
         public string Segment { get; set; }
         public string Expiry { get; set; }
+        /// <summary>The same values under the names the action watch and tick query fill.</summary>
+        public string CompanyID { get { return ExchangeName; } set { ExchangeName = value; } }
+        public string Symbol { get { return ScripName; } set { ScripName = value; } }
+        public string ExpiryDate { get { return Expiry; } set { Expiry = value; } }
+        public string Instrument { get; set; }
+        public float TradePrice { get; set; }
 
         public static bool IsEnableOptionChain(string exchange, string scripCode)
         {

@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// Unlock request with the same fields, in the same order, as LoginRequest. Keep the two field
     /// lists aligned if the rendered text is expected to match in shape.
     /// </summary>
-    public class UnLockRequest
+    public partial class UnLockRequest
     {
         private Dictionary<string, string> ReportRequest;
 
