@@ -230,6 +230,8 @@ namespace Pelralix.TradeTiger.Global
         public void LogToFile(params object[] args) { Forward(Level.Info, args); }
         public void LogUserActivity(params object[] args) { Forward(Level.Info, args); }
         public void LogWrite(params object[] args) { Forward(Level.Info, args); }
+        public void LogFatal(params object[] args) { Forward(Level.Exception, args); }
+        public void logErrorMessage(params object[] args) { Forward(Level.Exception, args); }
         public void LogWriter(params object[] args) { Forward(Level.Info, args); }
         public void MarketWatchItemInsert(params object[] args) { Forward(Level.Info, args); }
         public void MarketWatchSettingsRequest(params object[] args) { Forward(Level.Info, args); }

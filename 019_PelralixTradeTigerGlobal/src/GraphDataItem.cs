@@ -409,6 +409,7 @@ namespace Pelralix.TradeTiger.Global
             }
         }
         public bool IsParsed { get; set; }
+        public string ScripCode { get; set; }
         public int Date { get; set; }
         public int ITime { get; set; }
         public int TimeInSec { get; set; }

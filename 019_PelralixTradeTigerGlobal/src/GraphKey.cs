@@ -76,6 +76,8 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         /// <value>The type of the data.</value>
         public Constants.GraphDataType DataType { get; set; }
+        public Constants.GraphDataType SubTypeValue { get { return DataType; } set { DataType = value; } }
+        public string Frequency { get; set; }
         /// <summary>
         /// Gets or sets the interval.
         /// </summary>

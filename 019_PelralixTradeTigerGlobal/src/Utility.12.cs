@@ -1,0 +1,48 @@
+using System.IO;
+using System.Net;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Folder, download, parsing and key-entry helpers the downloader, tick query and indicators call.
+    /// </summary>
+    public static partial class Utility
+    {
+        public static bool IsDirectoryExists(string path) { return Directory.Exists(path); }
+        public static DirectoryInfo GetDirectoryInfo(string path) { return new DirectoryInfo(path); }
+        public static DirectoryInfo CreateDirectory(string path) { return Directory.CreateDirectory(path); }
+        public static WebClient GetWebClient() { return new WebClient(); }
+        public static string GetUserPath() { return Constants.SpecificUserPath; }
+
+        /// <summary>The value of the text, or 0 where it is no unsigned number.</summary>
+        public static uint UintTryParse(string text) { uint value; return uint.TryParse(text, out value) ? value : 0; }
+        public static float FloatTryParse(string text) { float value; return float.TryParse(text, out value) ? value : 0f; }
+        /// <summary>The text where it reads as a decimal number, else an empty string.</summary>
+        public static string DecimalOutResult(string text) { decimal value; return decimal.TryParse(text, out value) ? text : string.Empty; }
+
+        /// <summary>Lets only digits and the editing keys through to an integer box.</summary>
+        public static void IntegerCheck(string text, int caretIndex, KeyEventArgs e)
+        {
+            e.Handled = !(IsDigitKey(e.Key) || IsEditKey(e.Key));
+        }
+
+        /// <summary>Lets digits, the editing keys and one decimal point through to a number box.</summary>
+        public static void NumericCheck(TextBox textBox, KeyEventArgs e)
+        {
+            bool isPoint = e.Key == Key.OemPeriod || e.Key == Key.Decimal;
+            e.Handled = !(IsDigitKey(e.Key) || IsEditKey(e.Key) || (isPoint && !textBox.Text.Contains(".")));
+        }
+
+        private static bool IsDigitKey(Key key)
+        {
+            return (key >= Key.D0 && key <= Key.D9 && Keyboard.Modifiers != ModifierKeys.Shift) || (key >= Key.NumPad0 && key <= Key.NumPad9);
+        }
+
+        private static bool IsEditKey(Key key)
+        {
+            return key == Key.Back || key == Key.Delete || key == Key.Tab || key == Key.Left || key == Key.Right || key == Key.Home || key == Key.End;
+        }
+    }
+}
