@@ -90,6 +90,14 @@ namespace Pelralix.TradeTiger.Global
             }
         }
 
+        /// <summary>The same values under the names the tick query list shows.</summary>
+        public string ExchangeName { get { return Exchange; } set { Exchange = value; } }
+        public string ItemName { get { return ScripName; } set { ScripName = value; } }
+        public string ExpiryOption { get { return FutOption; } set { FutOption = value; } }
+        public float LTP { get { return LastTradedPrice; } set { LastTradedPrice = value; } }
+        public float Change { get { return Difference; } set { Difference = value; } }
+        public string DateTimeString { get { return LastTradedTime; } set { LastTradedTime = value; } }
+
         /// <summary>
         /// Gets or sets exchange
         /// </summary>

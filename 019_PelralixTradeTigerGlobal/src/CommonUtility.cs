@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Small helpers the tick query calls: error text, export dialog, and exchange names.
+    /// </summary>
+    public static class CommonUtility
+    {
+        /// <summary>The error title, exception message, page and stack trace as one log line.</summary>
+        public static string GetErrorMessage(string title, string message, string page, string stackTrace)
+        {
+            return string.Join(" : ", title, message, page, stackTrace);
+        }
+
+        public static SaveFileDialog InitSaveFileDialog() { return new SaveFileDialog(); }
+
+        public static string UpperCaseValue(string value) { return value == null ? null : value.ToUpper(); }
+    }
+}
