@@ -12,8 +12,6 @@ namespace Pelralix.TradeTiger.Global
         public static Pelralix.TradeTiger.TradeTigerClient GlobalData { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
         public static Pelralix.TradeTiger.TradeTigerClient optionChainVM { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
         public static Pelralix.TradeTiger.FeedServerExchanges ApplicationDetails { get { return Pelralix.TradeTiger.TradeTigerClient.Reference.FeedServerExchanges; } }
-        public static Pelralix.TradeTiger.ReportServices.RequestUtilityNew PortfolioData { get { return Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew; } }
-        public static Pelralix.TradeTiger.ReportServices.RequestUtilityNew Clone { get { return Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew; } }
         public static System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.DPDetail> DPBalance = new System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.DPDetail>();
         public static System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.EMFDetail> EMFBalance = new System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.EMFDetail>();
         public static Pelralix.TradeTiger.DataModel.Tick TSCHEAD_NULL;
