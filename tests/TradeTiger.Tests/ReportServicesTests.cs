@@ -98,5 +98,24 @@ namespace TradeTiger.Tests
         {
             Assert.Equal(string.Empty, new CancelOrder { CustomerID = "C1001" }.ToString());
         }
+
+        [Fact]
+        public void ObligationResponseReplacesTheBoundRowsAndNotifiesTheObligationReport()
+        {
+            var obligation = new Pelralix.TradeTiger.ReportServices.CashObligationNew();
+            obligation.lstObligation.Add(new ObligationReport("ExchangeType=NSE|"));
+            ReportsName notified = ReportsName.None;
+            Pelralix.TradeTiger.ReportServices.EventNotifier.DataNotifierHandler handler = (name, data) => notified = name;
+            Pelralix.TradeTiger.ReportServices.EventNotifier.OnDataNotifier += handler;
+            try
+            {
+                obligation.ObligatiReportResponse(new System.Collections.Generic.List<ObligationReport>
+                    { new ObligationReport("ExchangeType=BSE|"), new ObligationReport("ExchangeType=NSE|") });
+            }
+            finally { Pelralix.TradeTiger.ReportServices.EventNotifier.OnDataNotifier -= handler; }
+
+            Assert.Equal(new[] { "BSE", "NSE" }, obligation.lstObligation.Select(o => o.ExchangeType));
+            Assert.Equal(ReportsName.ObligatiRpt, notified);
+        }
     }
 }
