@@ -269,7 +269,6 @@ namespace Pelralix.TradeTiger
         internal Grid gridWorkspace;
         internal ToolWindowContainer toolWindowContainer;
         internal ToolWindow toolWindowMain;
-        internal DockSite dockSiteMain;
         /// <summary>The dock site of the IPO and macro events panes, beside the tool windows.</summary>
         internal DockSite dockSiteIPO;
         internal TabbedMdiContainer tabbedMdiContainer;
