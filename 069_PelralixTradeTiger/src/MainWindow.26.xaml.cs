@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger
                             dockSiteMain.ToolWindows.Remove(toolWindow);
                             // With no depth windows left, only the focused name is cleared.
                             // RecentlyOpenedMarketDepth keeps its last value in that case.
-                            if (Constants.TTClient.JFeedServerExchanges.DicMarketDepthCollection.Count == 0)
+                            if (Constants.TTClient.FeedServerExchanges.DicMarketDepthCollection.Count == 0)
                             {
                                 Constants.RecentlyFocusedMarketDepth = string.Empty;
                             }
@@ -158,13 +158,13 @@ namespace Pelralix.TradeTiger
                         #region DOCF Window
 
                         dockSiteMain.ToolWindows.Remove(toolWindow);
-                        if (Constants.TTClient.JFeedServerExchanges.DOCFCollection.ContainsKey(toolWindow.Name))
+                        if (Constants.TTClient.FeedServerExchanges.DOCFCollection.ContainsKey(toolWindow.Name))
                         {
                             // The entry is set to null and then removed. Code still holding the
                             // dictionary will see a null for this key up to the Remove.
-                            if (Constants.TTClient.JFeedServerExchanges.DOCFCollection[toolWindow.Name] != null)
-                                Constants.TTClient.JFeedServerExchanges.DOCFCollection[toolWindow.Name] = null;
-                            Constants.TTClient.JFeedServerExchanges.DOCFCollection.Remove(toolWindow.Name);
+                            if (Constants.TTClient.FeedServerExchanges.DOCFCollection[toolWindow.Name] != null)
+                                Constants.TTClient.FeedServerExchanges.DOCFCollection[toolWindow.Name] = null;
+                            Constants.TTClient.FeedServerExchanges.DOCFCollection.Remove(toolWindow.Name);
                         }
 
                         #endregion
@@ -313,9 +313,9 @@ namespace Pelralix.TradeTiger
                                 HiddenMarketWatchWindows.Remove(toolWindow);
                             }
 
-                            if (Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.ContainsKey(toolWindow.Name))
+                            if (Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(toolWindow.Name))
                             {
-                                MarketWatchControl control = Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection[toolWindow.Name];
+                                MarketWatchControl control = Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection[toolWindow.Name];
                                 // The whole control is unsubscribed first. The loop below then
                                 // only prunes the shared added-items list.
                                 Common.RaiseEventToUnSubscribe(control);
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
                                             // breaks on the first other watch that holds the
                                             // instrument.
                                             int i = 0;
-                                            foreach (var con in Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Values)
+                                            foreach (var con in Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Values)
                                             {
                                                 if (con != control)
                                                 {
@@ -353,11 +353,11 @@ namespace Pelralix.TradeTiger
                                 // The closed watch is removed from the collection only after the
                                 // scan. The scan therefore has to skip the closed control by
                                 // reference, which the con != control check does.
-                                bool.Parse(Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Remove(toolWindow.Name).ToString());
+                                bool.Parse(Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Remove(toolWindow.Name).ToString());
 
                                 // Once the last market watch closes, the shared item list and the
                                 // margin request counter are reset as well.
-                                if (Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Count == 0)
+                                if (Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Count == 0)
                                 {
                                     Constants.LastFocusedMarketWatch = string.Empty;
                                     Constants.TotalMktWatchAddedItems.Clear();
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger
 
                             // This check runs even when the window was never in the collection, so
                             // the active market watch state is always re-evaluated.
-                            if ((Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Count <= 0))
+                            if ((Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Count <= 0))
                             {
                                 this.SetOnScreenActiveMarketWatch(false);
                             }
@@ -389,17 +389,17 @@ namespace Pelralix.TradeTiger
                         // count checked next already excludes this window.
                         dockSiteMain.ToolWindows.Remove(toolWindow);
                         if (
-                            Constants.TTClient.JFeedServerExchanges.DicAdvOptionChainCollection.ContainsKey(
+                            Constants.TTClient.FeedServerExchanges.DicAdvOptionChainCollection.ContainsKey(
                                 toolWindow.Name))
                         {
                             AdvanceOptionChainControl control =
-                                Constants.TTClient.JFeedServerExchanges.DicAdvOptionChainCollection[toolWindow.Name];
+                                Constants.TTClient.FeedServerExchanges.DicAdvOptionChainCollection[toolWindow.Name];
                             bool.Parse(
-                                Constants.TTClient.JFeedServerExchanges.DicAdvOptionChainCollection.Remove(toolWindow.Name)
+                                Constants.TTClient.FeedServerExchanges.DicAdvOptionChainCollection.Remove(toolWindow.Name)
                                     .ToString());
                             UnSubscribeRealTimeData(control);
 
-                            if (Constants.TTClient.JFeedServerExchanges.DicAdvOptionChainCollection.Count == 0)
+                            if (Constants.TTClient.FeedServerExchanges.DicAdvOptionChainCollection.Count == 0)
                             {
                                 Constants.LastFocusedAdvanceOptionChain = string.Empty;
 
@@ -422,20 +422,20 @@ namespace Pelralix.TradeTiger
 
                         dockSiteMain.ToolWindows.Remove(toolWindow);
                         if (
-                            Constants.TTClient.JFeedServerExchanges.DicPortFGreeksWatchCollection.ContainsKey(
+                            Constants.TTClient.FeedServerExchanges.DicPortFGreeksWatchCollection.ContainsKey(
                                 toolWindow.Name))
                         {
                             PortFolioGreeksWatchControl control =
-                                Constants.TTClient.JFeedServerExchanges.DicPortFGreeksWatchCollection[toolWindow.Name];
+                                Constants.TTClient.FeedServerExchanges.DicPortFGreeksWatchCollection[toolWindow.Name];
 
                             bool.Parse(
-                                Constants.TTClient.JFeedServerExchanges.DicPortFGreeksWatchCollection.Remove(toolWindow.Name)
+                                Constants.TTClient.FeedServerExchanges.DicPortFGreeksWatchCollection.Remove(toolWindow.Name)
                                     .ToString());
                             UnSubscribeRealTimeData(control);
 
                             // Same rule as the option chain branch: the shared subscription list
                             // goes only with the last greeks watch.
-                            if (Constants.TTClient.JFeedServerExchanges.DicPortFGreeksWatchCollection.Count == 0)
+                            if (Constants.TTClient.FeedServerExchanges.DicPortFGreeksWatchCollection.Count == 0)
                             {
                                 Constants.LastFocusedPortfGreeksWatch = string.Empty;
                                 LinkProxyServicesToKWS.AllUnsubscribeEvent(Constants.TTClient.PortFolioGreeksWatchScripSubscriptionList);
@@ -452,17 +452,17 @@ namespace Pelralix.TradeTiger
                     case Words.OPTION_CHAIN_MW_TT:
 
                         #region OptionChain
-                        if (Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.ContainsKey(toolWindow.Name))
+                        if (Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(toolWindow.Name))
                         {
                             MarketWatchControl control =
-                                Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection[toolWindow.Name];
+                                Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection[toolWindow.Name];
 
                             bool.Parse(
-                                Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Remove(toolWindow.Name)
+                                Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Remove(toolWindow.Name)
                                     .ToString());
                             UnSubscribeRealTimeData(control);
 
-                            if (Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Count == 0)
+                            if (Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Count == 0)
                             {
                                 Constants.LastFocusedMarketWatch = string.Empty;
                             }
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger
                                 // The new focus target is the last value in dictionary enumeration
                                 // order. Dictionary<TKey,TValue> does not guarantee insertion
                                 // order after removals.
-                                MarketWatchControl marketWatchLastElement = Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Values.ElementAt(Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Count - 1);
+                                MarketWatchControl marketWatchLastElement = Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Values.ElementAt(Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Count - 1);
                                 #region To get Last focused marketwatch
                                 try
                                 {
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger
 
                         // Unlike the other market watch branch, the window is removed only after
                         // the last-focused watch is activated.
-                        if (Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Count <= 0)
+                        if (Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Count <= 0)
                         {
                             SetOnScreenActiveMarketWatch(false);
                         }
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger
 
                         // The market watch ribbon tab goes only when no market watch or option
                         // chain window is left.
-                        if (Constants.TTClient.JFeedServerExchanges.DicMarketWatchCollection.Count <= 0)
+                        if (Constants.TTClient.FeedServerExchanges.DicMarketWatchCollection.Count <= 0)
                         {
                             ribbonTabs.Remove(marketWatchRibbonTab);
                         }
@@ -543,20 +543,20 @@ namespace Pelralix.TradeTiger
 
                         dockSiteMain.ToolWindows.Remove(toolWindow);
                         if (
-                            Constants.TTClient.JFeedServerExchanges.DicStgyMarketWatchCollection.ContainsKey(
+                            Constants.TTClient.FeedServerExchanges.DicStgyMarketWatchCollection.ContainsKey(
                                 toolWindow.Name))
                         {
                             StrategyMarketWatchControl control =
-                                Constants.TTClient.JFeedServerExchanges.DicStgyMarketWatchCollection[toolWindow.Name];
+                                Constants.TTClient.FeedServerExchanges.DicStgyMarketWatchCollection[toolWindow.Name];
 
                             bool.Parse(
-                                Constants.TTClient.JFeedServerExchanges.DicStgyMarketWatchCollection.Remove(toolWindow.Name)
+                                Constants.TTClient.FeedServerExchanges.DicStgyMarketWatchCollection.Remove(toolWindow.Name)
                                     .ToString());
                             UnSubscribeRealTimeData(control);
 
                             // Closing the last strategy watch also clears the shared subscriptions
                             // and hides the strategy watch UI.
-                            if (Constants.TTClient.JFeedServerExchanges.DicStgyMarketWatchCollection.Count == 0)
+                            if (Constants.TTClient.FeedServerExchanges.DicStgyMarketWatchCollection.Count == 0)
                             {
                                 Constants.LastFocusedStgyMarketWatch = string.Empty;
                                 LinkProxyServicesToKWS.AllUnsubscribeEvent(Constants.TTClient.StgyMarketWatchScripSubscriptionList);
@@ -694,26 +694,26 @@ namespace Pelralix.TradeTiger
                         #region MF Market Watch
 
                         if (
-                            Constants.TTClient.JFeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(
+                            Constants.TTClient.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(
                                 toolWindow.Name))
                         {
                             bool.Parse(
-                                Constants.TTClient.JFeedServerExchanges.DicMFMarketWatchCollection.Remove(toolWindow.Name)
+                                Constants.TTClient.FeedServerExchanges.DicMFMarketWatchCollection.Remove(toolWindow.Name)
                                     .ToString());
-                            if (Constants.TTClient.JFeedServerExchanges.DicMFMarketWatchCollection.Count == 0)
+                            if (Constants.TTClient.FeedServerExchanges.DicMFMarketWatchCollection.Count == 0)
                             {
                                 Constants.LastFocusedMFMarketWatch = string.Empty;
                             }
                         }
                         // This ribbon removal uses the same marketWatchRibbonTab as the stock
                         // market watch branches, keyed here on the MF collection count.
-                        if (Constants.TTClient.JFeedServerExchanges.DicMFMarketWatchCollection.Count <= 0)
+                        if (Constants.TTClient.FeedServerExchanges.DicMFMarketWatchCollection.Count <= 0)
                         {
                             SetMFMarketWatchActive(false);
                         }
                         dockSiteMain.ToolWindows.Remove(toolWindow);
 
-                        if (Constants.TTClient.JFeedServerExchanges.DicMFMarketWatchCollection.Count <= 0)
+                        if (Constants.TTClient.FeedServerExchanges.DicMFMarketWatchCollection.Count <= 0)
                         {
                             ribbonTabs.Remove(marketWatchRibbonTab);
                         }
@@ -836,7 +836,7 @@ namespace Pelralix.TradeTiger
                         // If neither leg was set there is nothing to unsubscribe.
                         if (spreadItems.Count <= 0)
                             break;
-                        Constants.TTClient.JFeedServerExchanges.UnsubscribeScrips(spreadItems, false, Constants.TTModules.SpreadOrder);
+                        Constants.TTClient.FeedServerExchanges.UnsubscribeScrips(spreadItems, false, Constants.TTModules.SpreadOrder);
 
                         #endregion
 
@@ -875,15 +875,15 @@ namespace Pelralix.TradeTiger
                         #region ADVANCE MARKET SUMMARY
                         // The advanced market summary shares DOCFCollection with the DOCF windows.
                         // Windows not registered there skip all the cleanup below.
-                        if (!Constants.TTClient.JFeedServerExchanges.DOCFCollection.ContainsKey(toolWindow.Name))
+                        if (!Constants.TTClient.FeedServerExchanges.DOCFCollection.ContainsKey(toolWindow.Name))
                             break;
-                        if (Constants.TTClient.JFeedServerExchanges.DOCFCollection[toolWindow.Name] != null)
-                            Constants.TTClient.JFeedServerExchanges.DOCFCollection[toolWindow.Name] = null;
-                        Constants.TTClient.JFeedServerExchanges.DOCFCollection.Remove(toolWindow.Name);
+                        if (Constants.TTClient.FeedServerExchanges.DOCFCollection[toolWindow.Name] != null)
+                            Constants.TTClient.FeedServerExchanges.DOCFCollection[toolWindow.Name] = null;
+                        Constants.TTClient.FeedServerExchanges.DOCFCollection.Remove(toolWindow.Name);
                         // The first remaining key becomes the focused view. FocusedDOCFView is
                         // left unchanged when the collection is empty.
-                        if (Constants.TTClient.JFeedServerExchanges.DOCFCollection.Count > 0)
-                            Constants.FocusedDOCFView = Constants.TTClient.JFeedServerExchanges.DOCFCollection.Keys.First();
+                        if (Constants.TTClient.FeedServerExchanges.DOCFCollection.Count > 0)
+                            Constants.FocusedDOCFView = Constants.TTClient.FeedServerExchanges.DOCFCollection.Keys.First();
 
                         // The items come from ToolWndDOCF's Tag, not from the window being closed.
                         // Items are removed only when that view has a file name. The check does
@@ -904,7 +904,7 @@ namespace Pelralix.TradeTiger
 
                         try
                         {
-                            if (Constants.TTClient.JFeedServerExchanges.DicGraphCollection.ContainsKey(toolWindow.Name))
+                            if (Constants.TTClient.FeedServerExchanges.DicGraphCollection.ContainsKey(toolWindow.Name))
                             {
                                 // sameScripCount counts the open charts on the same exchange and
                                 // instrument, including this one. sameChartTypeCount also requires
@@ -912,9 +912,9 @@ namespace Pelralix.TradeTiger
                                 // removed, so each is at least 1.
                                 int sameScripCount = 0;
                                 int sameChartTypeCount = 0;
-                                GraphContainer closedContainer = Constants.TTClient.JFeedServerExchanges.DicGraphCollection[toolWindow.Name];
+                                GraphContainer closedContainer = Constants.TTClient.FeedServerExchanges.DicGraphCollection[toolWindow.Name];
                                 GraphKey closedGraphKey = closedContainer.GraphKey;
-                                foreach (KeyValuePair<string, GraphContainer> graphPair in Constants.TTClient.JFeedServerExchanges.DicGraphCollection)
+                                foreach (KeyValuePair<string, GraphContainer> graphPair in Constants.TTClient.FeedServerExchanges.DicGraphCollection)
                                 {
                                     if (graphPair.Value.GraphKey.InstrumentIdentifier == closedGraphKey.InstrumentIdentifier)
                                     {
@@ -937,7 +937,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (!closedContainer.IsLoadChartContainer)
                                     {
-                                        Constants.TTClient.JFeedServerExchanges.UnsubscribeScrip(new MarketWatchItem
+                                        Constants.TTClient.FeedServerExchanges.UnsubscribeScrip(new MarketWatchItem
                                         {
                                             ExchangeCode = closedGraphKey.ExchangeCode,
                                             InstrumentIdentifier = closedGraphKey.InstrumentIdentifier
@@ -952,7 +952,7 @@ namespace Pelralix.TradeTiger
                                 // The sibling charts on the same scrip refresh their indicators.
                                 // This loop still includes the closing container, which has not
                                 // been disposed yet.
-                                foreach (KeyValuePair<string, GraphContainer> linkedPair in Constants.TTClient.JFeedServerExchanges.DicGraphCollection)
+                                foreach (KeyValuePair<string, GraphContainer> linkedPair in Constants.TTClient.FeedServerExchanges.DicGraphCollection)
                                 {
                                     if (linkedPair.Value.GraphKey.InstrumentIdentifier == closedGraphKey.InstrumentIdentifier)
                                     {
@@ -983,9 +983,9 @@ namespace Pelralix.TradeTiger
                                     Constants.TTClient.LastFocusChart = null;
                                 if (Constants.TTClient.ActiveGraphContainer == closedContainer)
                                     Constants.TTClient.ActiveGraphContainer = null;
-                                if (Constants.TTClient.JFeedServerExchanges.DicGraphCollection[toolWindow.Name] != null)
-                                    Constants.TTClient.JFeedServerExchanges.DicGraphCollection[toolWindow.Name] = null;
-                                Constants.TTClient.JFeedServerExchanges.DicGraphCollection.Remove(toolWindow.Name);
+                                if (Constants.TTClient.FeedServerExchanges.DicGraphCollection[toolWindow.Name] != null)
+                                    Constants.TTClient.FeedServerExchanges.DicGraphCollection[toolWindow.Name] = null;
+                                Constants.TTClient.FeedServerExchanges.DicGraphCollection.Remove(toolWindow.Name);
 
                                 // Alerting tools whose container is on the same instrument are
                                 // dropped. Only InstrumentIdentifier is compared, so a chart on
@@ -1010,14 +1010,14 @@ namespace Pelralix.TradeTiger
                                     }
                                 }
 
-                                if (Constants.TTClient.JFeedServerExchanges.DicGraphCollection.Count > 0)
+                                if (Constants.TTClient.FeedServerExchanges.DicGraphCollection.Count > 0)
                                 {
                                     // The new recent chart is the last key in dictionary
                                     // enumeration order.
-                                    Constants.RecentlyOpenedGraph = Constants.TTClient.JFeedServerExchanges.DicGraphCollection.Keys.Last();
+                                    Constants.RecentlyOpenedGraph = Constants.TTClient.FeedServerExchanges.DicGraphCollection.Keys.Last();
                                     try
                                     {
-                                        Constants.TTClient.LastFocusChart = Constants.TTClient.JFeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
+                                        Constants.TTClient.LastFocusChart = Constants.TTClient.FeedServerExchanges.DicGraphCollection[Constants.RecentlyOpenedGraph];
                                     }
                                     catch (Exception graphException)
                                     {
@@ -1041,16 +1041,16 @@ namespace Pelralix.TradeTiger
                                 }
                                 // ClosedGraphKey is set only when no open chart remains on this
                                 // instrument. LastClosedGraphKey is always updated.
-                                if (Constants.TTClient.JFeedServerExchanges.DicGraphCollection.Count == 0)
+                                if (Constants.TTClient.FeedServerExchanges.DicGraphCollection.Count == 0)
                                     Constants.TTClient.ClosedGraphKey = null;
-                                else if (Constants.TTClient.JFeedServerExchanges.DicGraphCollection.Where(graph => graph.Value.GraphKey.InstrumentIdentifier == closedGraphKey.InstrumentIdentifier).ToList().Count == 0)
+                                else if (Constants.TTClient.FeedServerExchanges.DicGraphCollection.Where(graph => graph.Value.GraphKey.InstrumentIdentifier == closedGraphKey.InstrumentIdentifier).ToList().Count == 0)
                                     Constants.TTClient.ClosedGraphKey = closedGraphKey;
                                 Constants.TTClient.LastClosedGraphKey = closedGraphKey;
                             }
                             ShowChartTools(false);
                             toolWindow.DataContext = null;
                             dockSiteMain.ToolWindows.Remove(toolWindow);
-                            if (Constants.TTClient.JFeedServerExchanges.DicGraphCollection.Count <= 0)
+                            if (Constants.TTClient.FeedServerExchanges.DicGraphCollection.Count <= 0)
                             {
                                 if (chartRibbonTab.Visibility == Visibility.Visible)
                                     ribbonTabs.Remove(chartRibbonTab);
@@ -1120,10 +1120,10 @@ namespace Pelralix.TradeTiger
                             // instruments that any other hit map still shows. This removes from
                             // the live MarketWatchItems list of the hit map being disposed. A
                             // missing key throws, and the catch logs it.
-                            List<MarketWatchItem> hitMapItems = Constants.TTClient.JFeedServerExchanges.HitMapCollection[toolWindow.Name].MarketWatchItems;
-                            foreach (NewHitMap hitMap in Constants.TTClient.JFeedServerExchanges.HitMapCollection.Values)
+                            List<MarketWatchItem> hitMapItems = Constants.TTClient.FeedServerExchanges.HitMapCollection[toolWindow.Name].MarketWatchItems;
+                            foreach (NewHitMap hitMap in Constants.TTClient.FeedServerExchanges.HitMapCollection.Values)
                             {
-                                if (hitMap != Constants.TTClient.JFeedServerExchanges.HitMapCollection[toolWindow.Name])
+                                if (hitMap != Constants.TTClient.FeedServerExchanges.HitMapCollection[toolWindow.Name])
                                 {
                                     List<MarketWatchItem> openItems = hitMap.MarketWatchItems;
                                     for (int itemIndex = 0; itemIndex < openItems.Count; itemIndex++)
@@ -1134,12 +1134,12 @@ namespace Pelralix.TradeTiger
                                     }
                                 }
                             }
-                            Constants.TTClient.JFeedServerExchanges.UnsubscribeScrips(hitMapItems, false, Constants.TTModules.HitMap);
+                            Constants.TTClient.FeedServerExchanges.UnsubscribeScrips(hitMapItems, false, Constants.TTModules.HitMap);
                             // The closed entry is still in the collection, so this count is at
                             // least 1 whenever the lookup above succeeded.
-                            if (Constants.TTClient.JFeedServerExchanges.HitMapCollection.Count > 0)
-                                Constants.TTClient.JFeedServerExchanges.HitMapCollection[toolWindow.Name].DisposeObjects();
-                            Constants.TTClient.JFeedServerExchanges.HitMapCollection.Remove(toolWindow.Name);
+                            if (Constants.TTClient.FeedServerExchanges.HitMapCollection.Count > 0)
+                                Constants.TTClient.FeedServerExchanges.HitMapCollection[toolWindow.Name].DisposeObjects();
+                            Constants.TTClient.FeedServerExchanges.HitMapCollection.Remove(toolWindow.Name);
                         }
                         catch (Exception hitMapException)
                         {
