@@ -162,6 +162,7 @@ namespace Pelralix.TradeTiger.Global
 
     public static class FileLogger
     {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
         public static void logEvent(params object[] args) { GeneralEvents.Reference.Info(args); }
     }
 
@@ -175,9 +176,29 @@ namespace Pelralix.TradeTiger.Global
         public static void SendToLogFile(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
+    public static class ErrorLog
+    {
+        public static void WriteLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void Write(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void AddErrorLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
     public static class TTLogger
     {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents Logger { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents GetLogger() { return GeneralEvents.Reference; }
+        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
         public static void Log(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void Error(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void AdminClickLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class WriteLog
+    {
+        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
+        public static void WriteLogEntry(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void LogErrorToFile(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
     public static class GenericUtilities
