@@ -35,7 +35,7 @@ namespace TradeTiger.Tests
             holder.CreateStgyXMl();
             // The folder path is written with '\\': under Mono the XML reader takes it as a URI with '/', the writer as one name.
             string file = Path.Combine(Pelralix.TradeTiger.Tools.FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"), read = file.Replace('\\', '/');
-            if (read != file) { Directory.CreateDirectory(Path.GetDirectoryName(read)); File.Copy(file, read, true); }
+            if (read != file) { Directory.CreateDirectory(Path.GetDirectoryName(read)); File.WriteAllText(read, File.ReadAllText(file)); }
 
             holder.LoadFromXML();
 
