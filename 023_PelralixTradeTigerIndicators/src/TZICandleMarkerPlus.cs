@@ -790,9 +790,9 @@ namespace Pelralix.TradeTiger.Indicators
                 ATRStudy = new AverageTrueRange();
                 // A fresh ATR study is created on each validation so its period, type and input
                 // match this study's settings.
-                ATRStudy.Parameter.SetValue(Constants.CPropAvgPeriod, typeof(int), avgperiod);
-                ATRStudy.Parameter.SetValue(Constants.CPropAvgType, typeof(Constants.AverageType), AvgType);
-                ATRStudy.Parameter.SetValue(Constants.CPropInput, typeof(string), input);
+                ATRStudy.Parameter.SetValue(Constants.CPropAvgPeriod, avgperiod);
+                ATRStudy.Parameter.SetValue(Constants.CPropAvgType, AvgType);
+                ATRStudy.Parameter.SetValue(Constants.CPropInput, input);
 
                 bool success = ATRStudy.ValidateParamter();
 
