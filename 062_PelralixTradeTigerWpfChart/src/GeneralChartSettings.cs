@@ -6,6 +6,6 @@ namespace Pelralix.TradeTiger.WpfChart
     /// Serializable but empty, so instances carry no data.
     /// </summary>
     [Serializable ]
-    public class WPFGeneralChartSettings
+    public class GeneralChartSettings
     {    }
 }
