@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Chart
     /// Chart marker for one news item, announcement, exchange message, board meeting or event; the
     /// category in NewsType decides both ToolColor and FullForm.
     /// </summary>
-    public class NewsSymbol : ITool, ICloneable
+    public partial class NewsSymbol : ITool, ICloneable
     {
         // Generic tool Property
         private Int32 _startindex;
