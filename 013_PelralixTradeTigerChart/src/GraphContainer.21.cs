@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
+using Pelralix.TradeTiger.Ignite;
 
 namespace Pelralix.TradeTiger.Chart
 {
