@@ -262,4 +262,17 @@ namespace DevExpress.Xpf.Grid
     {
         public object Row { get; set; }
     }
+
+    /// <summary>A row as its cells' bindings see it: the row's handle and the view that shows it.</summary>
+    public class RowData : DependencyObject
+    {
+        public RowHandle RowHandle { get; set; }
+        public DataViewBase View { get; set; }
+    }
+
+    public class RowHandle
+    {
+        public RowHandle(int value) { Value = value; }
+        public int Value { get; }
+    }
 }

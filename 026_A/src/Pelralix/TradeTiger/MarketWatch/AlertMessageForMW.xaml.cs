@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                AppMessages.ExceptionLog(GeneralEvents.Reference, "AlertMessage.Window_Loaded: Error is:", ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, "AlertMessage.Window_Loaded: Error is:", ex);
             }
         }
 

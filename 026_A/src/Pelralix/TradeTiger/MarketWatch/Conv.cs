@@ -3,6 +3,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.MarketWatch
 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ticker;
 
 namespace Pelralix.TradeTiger.MarketWatch
@@ -20,7 +21,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             // yet is caught before parsing.
             if (values[1] == null || values[1].ToString().Equals(DependencyProperty.UnsetValue.ToString(), StringComparison.OrdinalIgnoreCase))
             {
-                return TwoDSubscribe.dynamicSolidColorBrush;
+                return MWClipboard.dynamicSolidColorBrush;
             }
             // A negative value paints text in the background colour, which hides it.
             if (System.Convert.ToInt32(values[1].ToString()) < 0)
