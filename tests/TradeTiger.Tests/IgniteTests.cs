@@ -1,4 +1,5 @@
 using System;
+using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.TradeHunter;
 using Xunit;
@@ -73,6 +74,28 @@ namespace TradeTiger.Tests
 
             Assert.True((DateTime.Now - zone.ZoneUpdateDatetime).Duration() < TimeSpan.FromMinutes(1));
             Assert.Equal(1, zone.UpdateFlag);
+        }
+
+        // Ignite call alerts: the server sends each alert setting as a caret-separated row.
+        [Fact]
+        public void CallAlertRowIsReadWrittenBackTheSameAndItsCopyIsEqual()
+        {
+            CIgniteCallAlert alert = new CIgniteCallAlert("77^TRADER1^1^0^1^1^0^1^0^1^3^2021-02-03 14:30:05".Split('^'));
+
+            Assert.Equal(77, alert.IgcCallID);
+            Assert.True(alert.IsTT && alert.IsEntry && alert.IsStopLoss);
+            Assert.False(alert.IsSMS || alert.IsTargetTwo);
+            Assert.Equal(new DateTime(2021, 2, 3, 14, 30, 5), alert.UpdateDateTime);
+            Assert.Equal("77^TRADER1^1^0^1^1^0^1^0^1^3^2021-02-03 14:30:05", alert.ToString());
+            CIgniteCallAlert copy = (CIgniteCallAlert)alert.Clone();
+            Assert.NotSame(alert, copy);
+            Assert.Equal(alert, copy);
+        }
+
+        [Fact]
+        public void CallAlertRowWithAStatusPastAByteIsRefused()
+        {
+            Assert.Throws<OverflowException>(() => new CIgniteCallAlert("77^TRADER1^1^0^1^1^0^1^0^1^300^2021-02-03 14:30:05".Split('^')));
         }
     }
 }
