@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Global
     /// Copies and hashes of the serializable records (the Ignite call and hit list alerts) over
     /// their whole content.
     /// </summary>
-    public static class Util
+    public static partial class Util
     {
         /// <summary>A deep copy, made by writing the object out and reading it back.</summary>
         public static T CreateSnapShot<T>(this T source)
