@@ -13,7 +13,7 @@ using System.Windows.Input;
 
 namespace Pelralix.TradeTiger.RelativeStrength
 {
-    public partial class UCRelativeStrength : UserControl, System.Windows.Markup.IComponentConnector
+    public partial class UCRelativeStrength : UserControl
     {
         private void chartControl1_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
@@ -399,135 +399,6 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
                 GeneralEvents.Reference.RaiseExceptionEvent("mnuExport_Click Clicked In UCRelativeStrength", ex);
             }
-        }
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Pelralix.TradeTiger.RelativeStrength;component/relativestrength/ucrelativestrength.xaml", System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    change = (System.Windows.Controls.TextBlock)(target);
-                    return;
-                case 2:
-                    rdbRS = (System.Windows.Controls.RadioButton)(target);
-                    rdbRS.Checked += new System.Windows.RoutedEventHandler(rdbRS_Checked);
-                    return;
-                case 3:
-                    rdbPerChange = (System.Windows.Controls.RadioButton)(target);
-                    rdbPerChange.Checked += new System.Windows.RoutedEventHandler(rdbPerChange_Checked);
-                    return;
-                case 4:
-                    cmbAll = (System.Windows.Controls.ComboBox)(target);
-                    cmbAll.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(cmbAllIndex_SelectionChanged);
-                    return;
-                case 5:
-                    cmbSelective = (System.Windows.Controls.ComboBox)(target);
-                    cmbSelective.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(cmbSelective_SelectionChanged);
-                    return;
-                case 6:
-                    cmbTimePeriod = (System.Windows.Controls.ComboBox)(target);
-                    cmbTimePeriod.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(cmbTimePeriod_SelectionChanged);
-                    return;
-                case 7:
-                    btnGetData = (System.Windows.Controls.Button)(target);
-                    btnGetData.Click += new System.Windows.RoutedEventHandler(btnGetData_Click);
-                    return;
-                case 8:
-                    btnHome = (System.Windows.Controls.Button)(target);
-                    btnHome.Click += new System.Windows.RoutedEventHandler(btnHome_Click);
-                    return;
-                case 9:
-                    btnBack = (System.Windows.Controls.Button)(target);
-                    btnBack.Click += new System.Windows.RoutedEventHandler(btnBack_Click);
-                    return;
-                case 10:
-                    rolChange = (System.Windows.Controls.Button)(target);
-                    rolChange.Click += new System.Windows.RoutedEventHandler(btnRotate_Click);
-                    return;
-                case 11:
-                    markSectorSeperation = (System.Windows.Controls.CheckBox)(target);
-                    return;
-                case 12:
-                    rdbRSChange = (System.Windows.Controls.RadioButton)(target);
-                    rdbRSChange.Checked += new System.Windows.RoutedEventHandler(rdbRSC_Checked);
-                    return;
-                case 13:
-                    btnTradeCalc = (System.Windows.Controls.Button)(target);
-                    btnTradeCalc.Click += new System.Windows.RoutedEventHandler(btnTradeCalc_Click);
-                    return;
-                case 14:
-                    chartControl1 = (DevExpress.Xpf.Charts.ChartControl)(target);
-                    chartControl1.ContextMenuOpening += new System.Windows.Controls.ContextMenuEventHandler(chartControl1_ContextMenuOpening);
-                    return;
-                case 15:
-                    lv1 = (DevExpress.Xpf.Charts.BarSideBySideSeries2D)(target);
-                    return;
-                case 16:
-                    mnuYearlySectorPerfChart = (System.Windows.Controls.MenuItem)(target);
-                    mnuYearlySectorPerfChart.Click += new System.Windows.RoutedEventHandler(mnuSectorPerfAllPeriod_Click);
-                    return;
-                case 17:
-                    mnuSectorPerfVsStockChart = (System.Windows.Controls.MenuItem)(target);
-                    mnuSectorPerfVsStockChart.Click += new System.Windows.RoutedEventHandler(mnuSectorVsStock_Click);
-                    return;
-                case 18:
-                    mnuFinalRs = (System.Windows.Controls.MenuItem)(target);
-                    mnuFinalRs.Click += new System.Windows.RoutedEventHandler(mnuFinal_Click);
-                    return;
-                case 19:
-                    mnuExportToCsv = (System.Windows.Controls.MenuItem)(target);
-                    mnuExportToCsv.Click += new System.Windows.RoutedEventHandler(mnuExportToCsv_Click);
-                    return;
-                case 20:
-                    mnuCreateStkVMW = (System.Windows.Controls.MenuItem)(target);
-                    return;
-                case 21:
-                    mnuBullishAscriptoMW = (System.Windows.Controls.MenuItem)(target);
-                    mnuBullishAscriptoMW.Click += new System.Windows.RoutedEventHandler(mnuBullish_Click);
-                    return;
-                case 22:
-                    mnuBearishAscriptoMW = (System.Windows.Controls.MenuItem)(target);
-                    mnuBearishAscriptoMW.Click += new System.Windows.RoutedEventHandler(mnuBearish_Click);
-                    return;
-                case 23:
-                    mnuBuilRevAscriptoMW = (System.Windows.Controls.MenuItem)(target);
-                    mnuBuilRevAscriptoMW.Click += new System.Windows.RoutedEventHandler(mnuBullishReversal_Click);
-                    return;
-                case 24:
-                    mnuBearRevAscriptoMW = (System.Windows.Controls.MenuItem)(target);
-                    mnuBearRevAscriptoMW.Click += new System.Windows.RoutedEventHandler(mnuBearishReversal_Click);
-                    return;
-                case 25:
-                    mnuViewGraph = (System.Windows.Controls.MenuItem)(target);
-                    mnuViewGraph.Click += new System.Windows.RoutedEventHandler(mnuViewGraph_Click);
-                    return;
-                case 26:
-                    tTitle = (DevExpress.Xpf.Charts.Title)(target);
-                    return;
-                case 27:
-                    pointTooltip = (System.Windows.Controls.Primitives.Popup)(target);
-                    pointTooltip.Opened += new System.EventHandler(pointTooltip_Opened);
-                    return;
-                case 28:
-                    dateTooltip = (DevExpress.Xpf.Editors.TextEdit)(target);
-                    return;
-            }
-            this._contentLoaded = true;
         }
         private void LoadComboBoxTimePeriod()
         {

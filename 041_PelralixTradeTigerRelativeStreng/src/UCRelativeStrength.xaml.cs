@@ -123,19 +123,14 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
         #region Public Events
 
-        public delegate void OnInvokeGraphHandler(object sender, string exchangeName, string scripCode);
         public event OnInvokeGraphHandler OnInvokeGraph;
 
-        public delegate void OnTradeCalculatorHandler();
         public event OnTradeCalculatorHandler OnTradeCalculator;
 
-        public delegate void OnSubscriptionHandler();
         public event OnSubscriptionHandler OnSubscription;
 
-        public delegate void OnFeedRequestHanlder(string sData);
         public event OnFeedRequestHanlder OnFeedRequest;
 
-        public delegate void OnAddToMWandSaveScripListHandler(Constants.BullBearNames sender, List<MarketWatchItem> e);
         public event OnAddToMWandSaveScripListHandler OnAddToMWandSaveScripList;
 
         #endregion Public Events
@@ -434,20 +429,6 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 barSeries.Points.Add(new SeriesPoint { Argument = row.ScripName, Value = (double)row.RSI, Tag = tag });
             }
             btnAddToMarketWatch.IsEnabled = rows.Count > 0;
-        }
-
-        /// <summary>
-        /// A scrip at or above 100 (stronger than its index) is drawn green, one below it red.
-        /// </summary>
-        private void chartControl1_CustomDrawSeriesPoint(object sender, CustomDrawSeriesPointEventArgs e)
-        {
-            SeriesTag tag = e.SeriesPoint.Tag as SeriesTag;
-            if (tag == null)
-            {
-                return;
-            }
-            e.SeriesPointDrawOptions.Color = tag.RSI >= 100 ? System.Windows.Media.Colors.Green : System.Windows.Media.Colors.Red;
-            e.LabelText = Math.Round(tag.RSI, 2).ToString();
         }
 
         private bool IsIndexAvailable(string indexCode)
