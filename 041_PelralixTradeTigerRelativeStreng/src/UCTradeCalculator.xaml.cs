@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     var selectedRow = (TradeCalcDetail)grdDetail.GetRow(selectedRowHandles[0]);
                     MarketWatchItem mwItem = new MarketWatchItem();
-                    mwItem.ExchangeName = selectedRow.ExchangeName;
+                    mwItem.Exchange = selectedRow.ExchangeName;
                     mwItem.ScripCode = selectedRow.ScripCode;
                     mwItem.InstrumentType = selectedRow.InstrumentType;
                     mwItem.Symbol = string.Concat(selectedRow.ExchangeName, ":", selectedRow.ScripCode);
@@ -907,6 +907,28 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 GeneralEvents.Reference.OnLogException(this, "RefreshCalculatorUI:" + ex);
             }
 
+        }
+
+        /// <summary>
+        /// Writes the saved calculators to the file Deserialize reads back.
+        /// </summary>
+        public void Serialize()
+        {
+            try
+            {
+                string dataFilePath = System.IO.Path.Combine(Constants.TradeManagerDataPath, Constants.LoginID + SERIALIZATIONFILE);
+                lock (tcCollection)
+                {
+                    using (Stream stream = File.Open(dataFilePath, FileMode.Create, FileAccess.Write))
+                    {
+                        new BinaryFormatter().Serialize(stream, tcCollection);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "Error Occurred on UCTradeCalulator:" + ex.Message);
+            }
         }
 
         public void Deserialize()
@@ -1199,7 +1221,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     foreach (MarketWatchItem item in list)
                     {
                         TradeCalcDetail detail = new TradeCalcDetail();
-                        detail.ExchangeName = item.ExchangeName;
+                        detail.ExchangeName = item.Exchange;
                         detail.ScripCode = item.ScripCode;
                         detail.orderType = OrderTypes.Long;
                         detail.period = Periods.Daily;
