@@ -1,0 +1,41 @@
+using System;
+using System.Globalization;
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Text, number and date helpers the research call models read their display values through.
+    /// </summary>
+    public static class Helper
+    {
+        public static bool IsNullOrEmptyOrWhiteSpace(string value)
+        {
+            return string.IsNullOrWhiteSpace(value);
+        }
+
+        /// <summary>Text that is no date gives DateTime.MinValue.</summary>
+        public static DateTime GetDateTime(string value)
+        {
+            DateTime result;
+            return DateTime.TryParse(value, out result) ? result : DateTime.MinValue;
+        }
+
+        public static string FormatDate(ref DateTime date, string format)
+        {
+            return date.ToString(format, CultureInfo.InvariantCulture);
+        }
+
+        public static bool GetDecimal(string value, out decimal result)
+        {
+            return decimal.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out result);
+        }
+
+        /// <summary>Text that is no number gives 0.</summary>
+        public static decimal GetDecimal(string value)
+        {
+            decimal result;
+            GetDecimal(value, out result);
+            return result;
+        }
+    }
+}
