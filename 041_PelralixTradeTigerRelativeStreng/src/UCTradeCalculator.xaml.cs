@@ -1300,9 +1300,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 orderInfo.Symbol = String.Concat(detail.ExchangeName, ":", orderInfo.ScripCode);
                 orderInfo.Segment = orderInfo.Exchange.ToSegment();
                 orderInfo.OrderType = Constants.OrderType.Regular;
-                orderInfo.TradeType = orderTradeType;
+                orderInfo.OrderTradeType = orderTradeType;
                 float buyPrice = detail.buyPrice;
-                orderInfo.Price = buyPrice.ToString();
+                orderInfo.OrderPrice = buyPrice.ToString();
 
                 switch (detail.ExchangeName)
                 {
@@ -1317,7 +1317,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         break;
                 }
 
-                orderInfo.PriceType = Constants.OrderPriceType.Limit;
+                orderInfo.OrderPriceType = Constants.OrderPriceType.Limit;
             }
             catch (Exception ex)
             {
@@ -1339,7 +1339,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 if (selectedRowHandles.Length == 1)
                 {
                     OrderInfo orderInfo = GetOrderInfo((TradeCalcDetail)grdDetail.GetRow(selectedRowHandles[0]), orderType);
-                    switch (orderInfo.TradeType)
+                    switch (orderInfo.OrderTradeType)
                     {
                         case Constants.OrderTradeType.Buy:
                             PlaceOrder(orderInfo, Constants.MarketWatchAction.Buy);
