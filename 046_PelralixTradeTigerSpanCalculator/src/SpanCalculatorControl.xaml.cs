@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
 
                 // A scrip already in the list is refused, comparing exchange and scrip name
                 // without regard to case.
-                SpanCalcProp sp = spancalcProp.FirstOrDefault(s => s.Exchange.ToLower() == newProp.Exchange.ToLower() && s.Scrip.ToLower() == newProp.Scrip.ToLower());
+                SpanCalcProp sp = spancalcProp.FirstOrDefault(s => s.Exchange.ToLower() == newProp.Exchange.ToLower() && s.Security.ToLower() == newProp.Security.ToLower());
                 if (sp != null)
                 {
                     CustomMessageBox.CustomMessageBox.Show("This scrip is already added.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -630,32 +630,32 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     int counter = i + 1;
                     // Only the text before the first space in the scrip is sent. A scrip with no
                     // space gives IndexOf -1, and Substring throws.
-                    sb = sb.Append("1290" + counter + "=").Append(sptemp.Scrip.Substring(0, sptemp.Scrip.IndexOf(' '))).Append("_??");
-                    sb = sb.Append("1312" + counter + "=").Append(sptemp.CommodityName).Append("_??");
+                    sb = sb.Append("1290" + counter + "=").Append(sptemp.Security.Substring(0, sptemp.Security.IndexOf(' '))).Append("_??");
+                    sb = sb.Append("1312" + counter + "=").Append(sptemp.Name).Append("_??");
                     // The expiry is sent in a format like "Mar-28,2024".
-                    sb = sb.Append("1323" + counter + "=").Append(sptemp.Expirydate.ToString("MMM-dd,yyyy")).Append("_??");
+                    sb = sb.Append("1323" + counter + "=").Append(sptemp.ScripCode.ToString("MMM-dd,yyyy")).Append("_??");
                     sb = sb.Append("1365" + counter + "=");
 
                     if (lastExch == "NSEFO" || lastExch == "BSEFO" || lastExch == "MCXCURR" || lastExch == "NSECURR")
                     {
                         // The first test matches "1384" before the else-if can, so the "1384" in
                         // the else-if never applies.
-                        if (sptemp.InstrumentType == "1384")
+                        if (sptemp.Segment == "1384")
                         {
                             sb = sb.Append("1389").Append("_??");
                         }
-                        else if (sptemp.InstrumentType == "1389" || sptemp.InstrumentType == "1394" || sptemp.InstrumentType == "1384")
+                        else if (sptemp.Segment == "1389" || sptemp.Segment == "1394" || sptemp.Segment == "1384")
                         {
-                            sb = sb.Append(sptemp.InstrumentType).Append("_??");
+                            sb = sb.Append(sptemp.Segment).Append("_??");
                             sb = sb.Append("1399" + counter + "=").Append("0").Append("_??");
                         }
                         else
                         {
-                            sb = sb.Append(sptemp.InstrumentType).Append("_??");
-                            sb = sb.Append("1399" + counter + "=").Append(sptemp.OptionType).Append("_??");
+                            sb = sb.Append(sptemp.Segment).Append("_??");
+                            sb = sb.Append("1399" + counter + "=").Append(sptemp.FutOption).Append("_??");
                         }
 
-                        if (sptemp.InstrumentType == "1389" || sptemp.InstrumentType == "1394")
+                        if (sptemp.Segment == "1389" || sptemp.Segment == "1394")
                         {
                             sb = sb.Append("1425" + counter + "=").Append("0").Append("_??");
                         }
@@ -667,11 +667,11 @@ namespace Pelralix.TradeTiger.SpanCalculator
                                 // Currency strikes are scaled by
                                 // Constants.CurrStrikePriceMultiplier; other strikes are scaled by
                                 // 100. For example, a strike of 17500.5 is sent as 1750050.
-                                sb = sb.Append(sptemp.Strikeprice * Constants.CurrStrikePriceMultiplier).Append("_??");
+                                sb = sb.Append(sptemp.StrikePrice * Constants.CurrStrikePriceMultiplier).Append("_??");
                             }
                             else
                             {
-                                sb = sb.Append(sptemp.Strikeprice * 100f).Append("_??");
+                                sb = sb.Append(sptemp.StrikePrice * 100f).Append("_??");
                             }
                         }
                     }
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         // On the commodity exchanges, futures-like types are sent with option type
                         // 0 and strike 0. Other types send their own option type and the strike
                         // times 100.
-                        if (sptemp.InstrumentType == "59" || sptemp.InstrumentType == "1394" || sptemp.InstrumentType == "1389")
+                        if (sptemp.Segment == "59" || sptemp.Segment == "1394" || sptemp.Segment == "1389")
                         {
                             sb = sb.Append("1389").Append("_??");
                             sb = sb.Append("1399" + counter + "=").Append("0").Append("_??");
@@ -688,9 +688,9 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         }
                         else
                         {
-                            sb = sb.Append(sptemp.InstrumentType).Append("_??");
-                            sb = sb.Append("1399" + counter + "=").Append(sptemp.OptionType).Append("_??");
-                            sb = sb.Append("1425" + counter + "=").Append(sptemp.Strikeprice * 100f).Append("_??");
+                            sb = sb.Append(sptemp.Segment).Append("_??");
+                            sb = sb.Append("1399" + counter + "=").Append(sptemp.FutOption).Append("_??");
+                            sb = sb.Append("1425" + counter + "=").Append(sptemp.StrikePrice * 100f).Append("_??");
                         }
                     }
                     else
@@ -701,11 +701,11 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     }
 
                     // Only the first letter of the side is sent, so BuySell must not be empty.
-                    sb = sb.Append("1453" + counter + "=").Append(sptemp.BuySell.Substring(0, 1)).Append("_??");
+                    sb = sb.Append("1453" + counter + "=").Append(sptemp.OrderType.Substring(0, 1)).Append("_??");
                     sb = sb.Append("1470" + counter + "=").Append(sptemp.Quantity).Append("_??");
                     // Prices are sent times 100. For example, "245.35" becomes 24535. A price that
                     // cannot be parsed throws, and the whole request is skipped.
-                    sb = sb.Append("1487" + counter + "=").Append(Convert.ToDouble(sptemp.Price) * 100d).Append("_??");
+                    sb = sb.Append("1487" + counter + "=").Append(Convert.ToDouble(sptemp.Rate) * 100d).Append("_??");
                 }
 
                 sb = sb.Append("1508=1.00_??");
@@ -1359,7 +1359,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
         {
             if (prop.Exchange.ToLower() == cmbExchange.Text.ToLower())
             {
-                return prop.Scrip.ToLower() == cmbLookUpEditScrip.Text.ToLower();
+                return prop.Security.ToLower() == cmbLookUpEditScrip.Text.ToLower();
             }
             return false;
         }
@@ -1720,7 +1720,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
             TableView view = sender as TableView;
             if (view != null)
             {
-                if (view.FocusedColumn.FieldName == "BuySell")
+                if (view.FocusedColumn.FieldName == "OrderType")
                 {
                     DevExpress.Xpf.Editors.ComboBoxEdit editor = view.ActiveEditor as DevExpress.Xpf.Editors.ComboBoxEdit;
                     if (editor != null)
