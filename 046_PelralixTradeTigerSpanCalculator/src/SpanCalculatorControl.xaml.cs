@@ -154,8 +154,8 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     case "44":
                         {
                             var CommObj = (CommScripMaster)MarketData.GetScripMaster(mwItem.Exchange, mwItem.Token);
-                            newProp = new SpanCalcProp(mwItem.Exchange.ToUpper(), CommObj.Scripname, CommObj.InstrumentType, CommObj.Scripname, CommObj.Expiry, string.Empty, CommObj.MarketLot.ToString(), "0", CommObj.PriceTick,
-                                CommObj.InstrumentType == "59" ? 0f : CommObj.StrikePrice, CommObj.MarketLot, CommObj.OptionType == "72" ? string.Empty : CommObj.OptionType);
+                            newProp = new SpanCalcProp(mwItem.Exchange.ToUpper(), CommObj.ScripName, CommObj.InstrumentType, CommObj.ScripName, CommObj.ExpiryDate, string.Empty, CommObj.LotSize.ToString(), "0", CommObj.PriceTick,
+                                CommObj.InstrumentType == "59" ? 0f : CommObj.StrikePrice, CommObj.LotSize, CommObj.OptionType == "72" ? string.Empty : CommObj.OptionType);
                             break;
                         }
                     default:
@@ -409,8 +409,8 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         {
                             // For instrument type "59" the strike is forced to 0, and option type
                             // "72" is stored as an empty string.
-                            SpanCalcProp newProp = new SpanCalcProp(cmbExchange.Text, commodityMaster.Scripname, commodityMaster.InstrumentType, cmbLookUpEditScrip.Text, commodityMaster.Expiry, cmbBuySell.Text, UpDown2_UD.Value.ToString(), txtPrice.Text, commodityMaster.PriceTick,
-                                commodityMaster.InstrumentType == "59" ? 0f : commodityMaster.StrikePrice, commodityMaster.MarketLot, commodityMaster.OptionType == "72" ? string.Empty : commodityMaster.OptionType);
+                            SpanCalcProp newProp = new SpanCalcProp(cmbExchange.Text, commodityMaster.ScripName, commodityMaster.InstrumentType, cmbLookUpEditScrip.Text, commodityMaster.ExpiryDate, cmbBuySell.Text, UpDown2_UD.Value.ToString(), txtPrice.Text, commodityMaster.PriceTick,
+                                commodityMaster.InstrumentType == "59" ? 0f : commodityMaster.StrikePrice, commodityMaster.LotSize, commodityMaster.OptionType == "72" ? string.Empty : commodityMaster.OptionType);
                             // New rows go to the top of the list, so row 0 is always the latest
                             // add and gets focus below.
                             spancalcProp.Insert(0, newProp);
@@ -462,8 +462,8 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         spancalcProp.Clear();
                         // In this branch the instrument type is always stored as "59" and the
                         // option type as empty, whatever the master holds.
-                        SpanCalcProp newProp = new SpanCalcProp(cmbExchange.Text, commodityMaster.Scripname, "59", cmbLookUpEditScrip.Text, commodityMaster.Expiry, cmbBuySell.Text, UpDown2_UD.Value.ToString(), txtPrice.Text, commodityMaster.PriceTick,
-                            commodityMaster.InstrumentType == "59" ? 0f : commodityMaster.StrikePrice, commodityMaster.MarketLot, string.Empty);
+                        SpanCalcProp newProp = new SpanCalcProp(cmbExchange.Text, commodityMaster.ScripName, "59", cmbLookUpEditScrip.Text, commodityMaster.ExpiryDate, cmbBuySell.Text, UpDown2_UD.Value.ToString(), txtPrice.Text, commodityMaster.PriceTick,
+                            commodityMaster.InstrumentType == "59" ? 0f : commodityMaster.StrikePrice, commodityMaster.LotSize, string.Empty);
                         spancalcProp.Add(newProp);
                         // selectedExch remembers the basket's exchange, so the combobox can be
                         // reset to it when the user declines a switch.
@@ -1447,7 +1447,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                             var commodityMaster = (CommScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
                             if (commodityMaster != null)
                             {
-                                lotSize = commodityMaster.MarketLot;
+                                lotSize = commodityMaster.LotSize;
                             }
                             break;
                         }
