@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     var selectedRow = (TradeCalcDetail)grdDetail.GetRow(selectedRowHandles[0]);
                     MarketWatchItem mwItem = new MarketWatchItem();
-                    mwItem.ExchangeName = selectedRow.ExchangeName;
+                    mwItem.Exchange = selectedRow.ExchangeName;
                     mwItem.ScripCode = selectedRow.ScripCode;
                     mwItem.InstrumentType = selectedRow.InstrumentType;
                     mwItem.Symbol = string.Concat(selectedRow.ExchangeName, ":", selectedRow.ScripCode);
@@ -907,6 +907,28 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 GeneralEvents.Reference.OnLogException(this, "RefreshCalculatorUI:" + ex);
             }
 
+        }
+
+        /// <summary>
+        /// Writes the saved calculators to the file Deserialize reads back.
+        /// </summary>
+        public void Serialize()
+        {
+            try
+            {
+                string dataFilePath = System.IO.Path.Combine(Constants.TradeManagerDataPath, Constants.LoginID + SERIALIZATIONFILE);
+                lock (tcCollection)
+                {
+                    using (Stream stream = File.Open(dataFilePath, FileMode.Create, FileAccess.Write))
+                    {
+                        new BinaryFormatter().Serialize(stream, tcCollection);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "Error Occurred on UCTradeCalulator:" + ex.Message);
+            }
         }
 
         public void Deserialize()
@@ -1199,7 +1221,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     foreach (MarketWatchItem item in list)
                     {
                         TradeCalcDetail detail = new TradeCalcDetail();
-                        detail.ExchangeName = item.ExchangeName;
+                        detail.ExchangeName = item.Exchange;
                         detail.ScripCode = item.ScripCode;
                         detail.orderType = OrderTypes.Long;
                         detail.period = Periods.Daily;
@@ -1278,9 +1300,9 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 orderInfo.Symbol = String.Concat(detail.ExchangeName, ":", orderInfo.ScripCode);
                 orderInfo.Segment = orderInfo.Exchange.ToSegment();
                 orderInfo.OrderType = Constants.OrderType.Regular;
-                orderInfo.TradeType = orderTradeType;
+                orderInfo.OrderTradeType = orderTradeType;
                 float buyPrice = detail.buyPrice;
-                orderInfo.Price = buyPrice.ToString();
+                orderInfo.OrderPrice = buyPrice.ToString();
 
                 switch (detail.ExchangeName)
                 {
@@ -1295,7 +1317,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         break;
                 }
 
-                orderInfo.PriceType = Constants.OrderPriceType.Limit;
+                orderInfo.OrderPriceType = Constants.OrderPriceType.Limit;
             }
             catch (Exception ex)
             {
@@ -1317,7 +1339,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 if (selectedRowHandles.Length == 1)
                 {
                     OrderInfo orderInfo = GetOrderInfo((TradeCalcDetail)grdDetail.GetRow(selectedRowHandles[0]), orderType);
-                    switch (orderInfo.TradeType)
+                    switch (orderInfo.OrderTradeType)
                     {
                         case Constants.OrderTradeType.Buy:
                             PlaceOrder(orderInfo, Constants.MarketWatchAction.Buy);
