@@ -78,6 +78,8 @@ namespace Pelralix.TradeTiger.Global
 		public string ScripTypeCode { get; set; }
 
 		public string Symbol { get; set; }
+		/// <summary>The instrument type of the scrip (the option chain reads it beside the derivative types).</summary>
+		public string InstType { get; set; }
 
 		/// <summary>Priority of the search match that listed this scrip (set by PriorityList).</summary>
 		public string Priority { get; set; }

@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Global
                             // An empty or missing index name means the code is not an index, so
                             // the cash instrument types are added after the derivative ones. Index
                             // codes get derivative types only.
-                            if (string.IsNullOrEmpty(MarketData.NCIndexMaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.ScripName).FirstOrDefault()))
+                            if (string.IsNullOrEmpty(MarketData.NCIndexMaster.Values.Where(e => e.IndexCode == scripCode).Select(e => e.IndexName).FirstOrDefault()))
                             {
                                 // No de-duplication is done across the two lists, so a type
                                 // present in both masters appears twice.
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.Global
                             strTypes.AddRange(MarketData.NFScripmaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.InstType).Distinct().ToList());
                             // The index master is searched with a derivative segment code; a
                             // non-index result adds both option category entries.
-                            if (string.IsNullOrEmpty(MarketData.NCIndexMaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.ScripName).FirstOrDefault()))
+                            if (string.IsNullOrEmpty(MarketData.NCIndexMaster.Values.Where(e => e.IndexCode == scripCode).Select(e => e.IndexName).FirstOrDefault()))
                             {
                                 strTypes.Add(GeneralMessages.OptionsTradingType);
                                 strTypes.Add(GeneralMessages.OptionStock);
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Global
                             {
                                 strTypes = MarketData.BFScripmaster.Values.Where(e => e.Name == scripName).Select(e => e.InstType).Distinct().ToList();
                             }
-                            if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.ScripName).FirstOrDefault()))
+                            if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.IndexCode == scripCode).Select(e => e.IndexName).FirstOrDefault()))
                             {
                                 strTypes.AddRange(MarketData.BCScripmaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.InstType).Distinct().ToList());
                             }
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.Global
                     case ExchangeNames.BFUT:
                         {
                             strTypes.AddRange(MarketData.BFScripmaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.InstType).Distinct().ToList());
-                            if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.ScripName).FirstOrDefault()))
+                            if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.IndexCode == scripCode).Select(e => e.IndexName).FirstOrDefault()))
                             {
                                 strTypes.Add(GeneralMessages.OptionsTradingType);
                                 strTypes.Add(GeneralMessages.OptionStock);
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Global
                             // exchange name, so the exchange is converted before the comparison
                             // below.
                             exchange = GeneralMethod.ConvertExchToMktType(exchange);
-                            optIndex = MarketData.IndexValues.Where(e => e.Key == scripCode && e.Value.Exchange == exchange).Select(e => e.Value).FirstOrDefault();
+                            optIndex = MarketData.IndexValues.Where(e => e.Key == scripCode && e.Value.ExchangeName == exchange).Select(e => e.Value).FirstOrDefault();
                             // When the code is not an MCX index, types come from the contract's
                             // own code; when it is, they come from every contract sharing the
                             // index name.
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Global
                     case ExchangeNames.NSECash:
                     case ExchangeNames.NSEEquity:
                         {
-                            if (string.IsNullOrEmpty(MarketData.NCIndexMaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.ScripName).FirstOrDefault()))
+                            if (string.IsNullOrEmpty(MarketData.NCIndexMaster.Values.Where(e => e.IndexCode == scripCode).Select(e => e.IndexName).FirstOrDefault()))
                             {
                                 strTypes.AddRange(MarketData.NCScripmaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.InstType).Distinct().ToList());
                             }
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.Global
 
                             // Index status is tested by name here, while the BSE branch below
                             // tests by code.
-                            if (!MarketData.NCIndexMaster.Values.Any(e => e.ScripName == scripName))
+                            if (!MarketData.NCIndexMaster.Values.Any(e => e.IndexName == scripName))
                             {
                                 strTypes.Add(GeneralMessages.OptionsTradingType);
                                 strTypes.Add(GeneralMessages.OptionStock);
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Global
                     case ExchangeNames.BSECash:
                     case ExchangeNames.BSEEquity:
                         {
-                            if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.ScripName).FirstOrDefault()))
+                            if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.IndexCode == scripCode).Select(e => e.IndexName).FirstOrDefault()))
                             {
                                 strTypes.AddRange(MarketData.BCScripmaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.InstType).Distinct().ToList());
                             }
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             strTypes.AddRange(MarketData.BFScripmaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.InstType).Distinct().ToList());
 
-                            if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.ScripName).FirstOrDefault()))
+                            if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.IndexCode == scripCode).Select(e => e.IndexName).FirstOrDefault()))
                             {
                                 strTypes.Add(GeneralMessages.OptionsTradingType);
                                 strTypes.Add(GeneralMessages.OptionStock);
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Global
                             scripName = MarketData.NCScripmaster.First(pair => pair.Key == scripCode).Value.ScripName;
                             if (MarketData.NFScripmaster.Any(pair => pair.Value.Name == scripName))
                             {
-                                if (string.IsNullOrEmpty(MarketData.NCIndexMaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.ScripName).FirstOrDefault()))
+                                if (string.IsNullOrEmpty(MarketData.NCIndexMaster.Values.Where(e => e.IndexCode == scripCode).Select(e => e.IndexName).FirstOrDefault()))
 
                                     strInstType = GeneralMessages.OptionsTradingType;
                                 else
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.Global
                             scripName = MarketData.BCScripmaster.First(pair => pair.Key == scripCode).Value.ScripName;
                             if (MarketData.BFScripmaster.Any(pair => pair.Value.Name == scripName))
                             {
-                                if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.ScripCode == scripCode).Select(e => e.ScripName).FirstOrDefault()))
+                                if (string.IsNullOrEmpty(MarketData.BCIndexMaster.Values.Where(e => e.IndexCode == scripCode).Select(e => e.IndexName).FirstOrDefault()))
 
                                     strInstType = GeneralMessages.OptionsTradingType;
                                 else
