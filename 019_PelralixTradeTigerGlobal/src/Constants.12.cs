@@ -2166,7 +2166,7 @@ namespace Pelralix.TradeTiger.Global
         public static string MATCH_ON_OFFER = "MATCH_ON_OFFER";
         public static string MAX_KEY = "MAX_KEY";
         public static int MAX_LENGHT_ONE = 1;
-        public static string MAX_LENGHT_ZERO = "MAX_LENGHT_ZERO";
+        public const int MAX_LENGHT_ZERO = 0;
         public static int MAX_MW_SCRIP_ROWS = 0;
         public static string MCDEXExchange = "MCDEXExchange";
         public static string MCDQuantityFlag = "MCDQuantityFlag";

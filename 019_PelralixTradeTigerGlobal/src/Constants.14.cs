@@ -29,6 +29,15 @@ namespace Pelralix.TradeTiger.Global
             public const string NSECash = "NSECash", BSECash = "BSECash", SchemeCoverCash = "SchemeCoverCash", NSEFO = "NSEFO", NSECUR = "NSECUR", MCXspot = "MCXspot", NCDEXSpot = "NCDEXSpot", NCOMM = "NCOMM";
         }
 
+        /// <summary>
+        /// Product codes: the segments the all-indices control keeps per edition, and the product
+        /// types the net position report compares upper-cased.
+        /// </summary>
+        public static class Product
+        {
+            public const string NSE_CM = "NSE_CM", BSE_CM = "BSE_CM", Delivery = "DELIVERY", Margin = "MARGIN";
+        }
+
         public static class IndosName
         {
             public static string NoExchn = "NoExchn";
