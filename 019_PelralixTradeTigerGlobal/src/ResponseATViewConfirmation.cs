@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Global
     /// DependencyObject, instances belong to the thread that created them and should be read and
     /// written from that thread.
     /// </summary>
-    public class ResponseATViewConfirmation : DependencyObject
+    public partial class ResponseATViewConfirmation : DependencyObject
     {
         public ResponseATViewConfirmation()
         {
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.Global
                 // The lookup runs twice, once for the null check and once for the name; when no
                 // master entry is found ScripName becomes empty. e.NewValue.ToString fails if
                 // ScripCode is set to null.
-                string tempScripName = ScripMasterClient.GetScripMaster(tempExchange, e.NewValue.ToString()) != null ? ScripMapping.getScripName((ScripMaster)ScripMasterClient.GetScripMaster(tempExchange, e.NewValue.ToString())) : string.Empty;
+                string tempScripName = MarketData.FetchScrip(tempExchange, e.NewValue.ToString()) != null ? ((ScripMaster)MarketData.FetchScrip(tempExchange, e.NewValue.ToString())).ScripName : string.Empty;
                 // Overwrites any ScripName set earlier, so a name assigned before ScripCode is
                 // lost.
                 resATViewConfirmation.SetValue(ScripNameProperty, tempScripName);

@@ -17,9 +17,6 @@ namespace A
     internal static class KFH { internal static string[] A(string path) { return Directory.GetFiles(path); } }
     internal static class GXD { internal static void A(GeneralEvents events, object sender, string message) { EventLogger.Log(events, sender, message); } }
     internal static class HXD { internal static string A(object value) { return value.ToString(); } }
-    internal static class LFH { internal static string A() { return Themes.CurrentMsgrTheme; } }
-    internal static class MFH { internal static void A(string theme) { Themes.CurrentMsgrTheme = theme; } }
-    internal static class NFH { internal static string A() { return Themes.InitialMsgrTheme(); } }
     internal static class NYD { internal static bool A(string path) { return File.Exists(path); } }
     internal static class SFH { internal static ResourceReader A(string path) { return new ResourceReader(path); } }
     internal static class RFH { internal static IDictionaryEnumerator A(ResourceReader reader) { return reader.GetEnumerator(); } }
