@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Global
     {
         /// <summary>
         /// Every new instance starts from the defaults, including an expiry and strike looked up
-        /// from StrikeUtils for the default symbol.
+        /// from EzyOptionSettingVM for the default symbol.
         /// </summary>
         public EzyOptionSetting()
         {
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.Global
                 // Toggling the flag also resets the difference: index 0 of StrikeDiffs for the
                 // exact, case-sensitive symbol "NIFTY", index 1 for every other symbol, so any
                 // hand-set difference is lost.
-                StrikePriceDiff = (string.Equals(symbol, "NIFTY") == true) ? StrikeUtils.Instance.StrikeDiffs[0] : StrikeUtils.Instance.StrikeDiffs[1];
+                StrikePriceDiff = (string.Equals(symbol, "NIFTY") == true) ? EzyOptionSettingVM.Instance.GetStrikePriceDifference()[0] : EzyOptionSettingVM.Instance.GetStrikePriceDifference()[1];
                 RaiseOnPropertyChanged("IsShowStrikePriceDiff");
                 // StrikePriceDiff is notified a second time here; the property setter above has
                 // already raised it once.
@@ -315,9 +315,9 @@ namespace Pelralix.TradeTiger.Global
             IsShowFuture = true;
             // This value is later replaced whenever IsShowStrikePriceDiff is set.
             StrikePriceDiff = 50;
-            string[] expiries = StrikeUtils.Instance.GetExpiryByCode(Symbol);
+            string[] expiries = EzyOptionSettingVM.Instance.GetExpiryDates(Symbol);
             Expiry = (expiries != null && expiries.Length > 0) ? expiries[0] : null;
-            string[] strikes = StrikeUtils.Instance.GetStrikeBySymbolExpiry(symbol, Expiry);
+            string[] strikes = EzyOptionSettingVM.Instance.GetStrikePrices(symbol, Expiry);
             StrikePrice = (strikes != null && strikes.Length > 0) ? strikes[0] : null;
         }
 

@@ -46,10 +46,10 @@ namespace Pelralix.TradeTiger.Global
 
         public string GetSymbol => EzyOptionSetting.Symbol;
         public string GetExpiry => EzyOptionSetting.Expiry;
-        public bool IsAutoRefresh => EzyOptionSetting.AutoRefresh;
+        public bool IsAutoRefresh => EzyOptionSetting.IsAutoRefresh;
         public string GetStrikePrice => EzyOptionSetting.StrikePrice;
         public bool IsShowCallPutAbove => EzyOptionSetting.IsShowCallPutAbove;
-        public int GetAboveRange => EzyOptionSetting.AboveAndBelowRange;
+        public int GetAboveRange => EzyOptionSetting.AboveRange;
         public bool IsShowCallAbove => EzyOptionSetting.IsShowCallAbove;
         public bool IsShowPutAbove => EzyOptionSetting.IsShowPutAbove;
         public bool IsShowCallPutBelow => EzyOptionSetting.IsShowCallPutBelow;
@@ -69,13 +69,13 @@ namespace Pelralix.TradeTiger.Global
             get
             {
                 int spd = 0;
-                if (EzyOptionSetting.StrikePriceDifference == 0)
+                if (EzyOptionSetting.StrikePriceDiff == 0)
                 {
                     spd = (GetSymbol == Constants.CNXNIFTY ? GetStrikePriceDifference()[0] : GetStrikePriceDifference()[1]);
                 }
                 else
                 {
-                    spd = EzyOptionSetting.StrikePriceDifference;
+                    spd = EzyOptionSetting.StrikePriceDiff;
                 }
                 return spd;
             }
@@ -227,9 +227,9 @@ namespace Pelralix.TradeTiger.Global
                 setting.StrikePrice = (strikeNew == null || strikeNew.Length == 0) ? null : strikeNew[0];
                 // The two bank index symbols always get the 100 step; other symbols keep the
                 // copied step.
-                setting.StrikePriceDifference = (setting.Symbol == Constants.DefabjNiftySymbol || setting.Symbol == Constants.DefBankNiftySymbol) ?
+                setting.StrikePriceDiff = (setting.Symbol == Constants.DefabjNiftySymbol || setting.Symbol == Constants.DefBankNiftySymbol) ?
                         EzyOptionSettingVM.Instance.GetStrikePriceDifference()[1] :
-                        setting.StrikePriceDifference;
+                        setting.StrikePriceDiff;
                 oem.EzyOptionSetting = setting;
                 return oem;
             }

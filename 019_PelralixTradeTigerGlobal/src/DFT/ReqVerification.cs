@@ -94,9 +94,9 @@ namespace Pelralix.TradeTiger.Global.DFT
         public static TrackerParams RemoveReqId(string reqId)
         {
             TrackerParams value = null;
-            if (_reqids.TryRemove(reqId, out value))
+            if (_reqids.TryGetValue(reqId, out value))
             {
-                bool status = _reqids.TryRemove(reqId);
+                bool status = _reqids.Remove(reqId);
             }
             return value;               
         }
