@@ -302,3 +302,11 @@ namespace Pelralix.TradeTiger.Global
 
     }
 }
+
+// Call proxies of Themes for its own messenger theme: the current one (get/set) and the default.
+namespace A
+{
+    internal static class LFH { internal static string A() { return Pelralix.TradeTiger.Global.Themes.CurrentMsgrTheme; } }
+    internal static class MFH { internal static void A(string theme) { Pelralix.TradeTiger.Global.Themes.CurrentMsgrTheme = theme; } }
+    internal static class NFH { internal static string A() { return Pelralix.TradeTiger.Global.Themes.InitialMsgrTheme(); } }
+}
