@@ -18,5 +18,7 @@ namespace Pelralix.TradeTiger.Global
         public static bool ToBool(this object value) { return Convert.ToString(value).ToBoolean(); }
 
         public static Visibility ToVisibility(this bool value) { return value ? Visibility.Visible : Visibility.Collapsed; }
+        /// <summary>The value with the given number of decimal places, as the percentage change column shows it.</summary>
+        public static string PointToPercentDisplay(this decimal value, int decimals) { return value.ToString("F" + decimals); }
     }
 }
