@@ -101,9 +101,9 @@ namespace Pelralix.TradeTiger.Global
                     tempRMList = LstRMChartNewsAndEvents.ToList<ChartNewsAndEvents>();
                     // The combined list keeps one entry per ID across all exchanges, and skips
                     // entries with an empty headline.
-                    if (tempList.Where(e => e.ID == pId).Count() == 0)
+                    if (tempList.Where(e => e.Version == pId).Count() == 0)
                     {
-                        if (!string.IsNullOrEmpty(currentChartNewsAndEvents.Headline))
+                        if (!string.IsNullOrEmpty(currentChartNewsAndEvents.HeadLine))
                             LstChartNewsAndEvents.Add(currentChartNewsAndEvents);
                     }
                     {
@@ -112,39 +112,39 @@ namespace Pelralix.TradeTiger.Global
                         switch (exCode)
                         {
                             case "NC":
-                                if (tempNCList.Where(e => e.ID == pId).Count() == 0)
+                                if (tempNCList.Where(e => e.Version == pId).Count() == 0)
                                     LstNCChartNewsAndEvents.Add(currentChartNewsAndEvents);
                                 break;
                             case "NF":
-                                if (tempNFList.Where(e => e.ID == pId).Count() == 0)
+                                if (tempNFList.Where(e => e.Version == pId).Count() == 0)
                                     LstNFChartNewsAndEvents.Add(currentChartNewsAndEvents);
                                 break;
                             case "BF":
-                                if (tempBFList.Where(e => e.ID == pId).Count() == 0)
+                                if (tempBFList.Where(e => e.Version == pId).Count() == 0)
                                     LstBFChartNewsAndEvents.Add(currentChartNewsAndEvents);
                                 break;
                             case "BC":
-                                if (tempBCList.Where(e => e.ID == pId).Count() == 0)
+                                if (tempBCList.Where(e => e.Version == pId).Count() == 0)
                                     LstBCChartNewsAndEvents.Add(currentChartNewsAndEvents);
                                 break;
                             case "NX":
-                                if (tempNXList.Where(e => e.ID == pId).Count() == 0)
+                                if (tempNXList.Where(e => e.Version == pId).Count() == 0)
                                     LstNXChartNewsAndEvents.Add(currentChartNewsAndEvents);
                                 break;
                             case "MX":
-                                if (tempMXList.Where(e => e.ID == pId).Count() == 0)
+                                if (tempMXList.Where(e => e.Version == pId).Count() == 0)
                                     LstMXChartNewsAndEvents.Add(currentChartNewsAndEvents);
                                 break;
                             case "MF":
-                                if (tempMFList.Where(e => e.ID == pId).Count() == 0)
+                                if (tempMFList.Where(e => e.Version == pId).Count() == 0)
                                     LstMFChartNewsAndEvents.Add(currentChartNewsAndEvents);
                                 break;
                             case "RN":
-                                if (tempRNList.Where(e => e.ID == pId).Count() == 0)
+                                if (tempRNList.Where(e => e.Version == pId).Count() == 0)
                                     LstRNChartNewsAndEvents.Add(currentChartNewsAndEvents);
                                 break;
                             case "RM":
-                                if (tempRMList.Where(e => e.ID == pId).Count() == 0)
+                                if (tempRMList.Where(e => e.Version == pId).Count() == 0)
                                     LstRMChartNewsAndEvents.Add(currentChartNewsAndEvents);
                                 break;
                         }
@@ -404,14 +404,14 @@ namespace Pelralix.TradeTiger.Global
                 {
                     // The file is loaded only while the combined list holds nothing for this
                     // exchange. This stops a second request from loading the same file again.
-                    if (LstChartNewsAndEvents.Where(e => e.ExCode == NewsType).Count() == 0)
+                    if (LstChartNewsAndEvents.Where(e => e.Exchange == NewsType).Count() == 0)
                         LstChartNewsAndEvents.AddRange(DeSerailizeChartNewsAndEvents(fileName, NewsType));
                     if (LstChartNewsAndEvents.Count() > 0)
                     {
                         // The maximum is taken over the combined list for all exchanges, not only
                         // this one. An ID from another exchange can therefore raise the starting
                         // point.
-                        lastTimeStamp = LstChartNewsAndEvents.Max(e => e.ID);
+                        lastTimeStamp = LstChartNewsAndEvents.Max(e => e.Version);
                     }
                 }
                 else { lastTimeStamp = 0; }
