@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -26,6 +27,17 @@ namespace Pelralix.TradeTiger.Global
         {
             return source.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .Aggregate(17, (hash, field) => hash * 31 + (field.GetValue(source)?.GetHashCode() ?? 0));
+        }
+
+        /// <summary>
+        /// Reads and writes the request parameters the parameter classes keep by their one-letter
+        /// keys.
+        /// </summary>
+        public static class Constants
+        {
+            public static string getVal(Dictionary<string, string> parameters, string key) { return parameters[key]; }
+
+            public static void setVal(Dictionary<string, string> parameters, string key, string value) { parameters[key] = value; }
         }
     }
 }
