@@ -1153,6 +1153,16 @@ namespace Pelralix.TradeTiger.OrderServices
             }
         }
 
+        /// <summary>
+        /// The note the placing module writes on the order, read back when its status arrives; the
+        /// code, transaction type and status below are this order's own values under the names those
+        /// readers use.
+        /// </summary>
+        public string OrderNote { get; set; }
+        public string ScripCode { get { return GetScripCode(); } }
+        public OrderType TransactionType { get { return OrderType; } }
+        public OrderCurrentStatus SKOrderStatus { get { return CurrentStatus; } }
+
         public OrderCurrentStatus CurrentStatus
         {
             get

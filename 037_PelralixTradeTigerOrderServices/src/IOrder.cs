@@ -69,5 +69,13 @@ namespace Pelralix.TradeTiger.OrderServices
         /// </summary>
         string CTCLID { get; set; }
         string OriginalPlatform { get; set; }
+        /// <summary>
+        /// The strategy modules read these when an order's status comes back: the note they wrote on
+        /// the order, its scrip code, its order type (as the transaction type) and its status.
+        /// </summary>
+        string OrderNote { get; set; }
+        string ScripCode { get; }
+        OrderType TransactionType { get; }
+        OrderCurrentStatus SKOrderStatus { get; }
     }
 }
