@@ -18,6 +18,14 @@ namespace Pelralix.TradeTiger.OrderServices
         public string Exchange { get; set; }
         public int FutureQty { get; set; }
         public int OptionQty { get; set; }
+        /// <summary>
+        /// One freeze-quantity row as the limits packet gives it: scrip code, lot size, freeze quantity
+        /// and the packet part it came in.
+        /// </summary>
+        public string Code { get; set; }
+        public int LotSize { get; set; }
+        public int FreezQty { get; set; }
+        public int Part { get; set; }
     }
 
 }

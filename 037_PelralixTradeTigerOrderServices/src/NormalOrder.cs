@@ -812,12 +812,12 @@ namespace Pelralix.TradeTiger.OrderServices
 
                 // Smart Trader and Smart Trader NRI logins report their dealer id here; every
                 // other login type reports its own login id.
-                if (Pelralix.TradeTiger.Core.UTConfigVariables.LoginUserType == Constants.User.Smart_Trader || Pelralix.TradeTiger.Core.UTConfigVariables.LoginUserType == Constants.User.Smart_Trader_NRI)
+                if (UserInfo.UserId == Constants.User.Smart_Trader || UserInfo.UserId == Constants.User.Smart_Trader_NRI)
                 {
-                    sbOrderInfo.Append(Pelralix.TradeTiger.Core.UTConfigVariables.DealerID).Append(",");
+                    sbOrderInfo.Append(UserInfo.DealerId).Append(",");
                 }
                 else
-                    sbOrderInfo.Append(Pelralix.TradeTiger.Core.UTConfigVariables.LoginID).Append(",");
+                    sbOrderInfo.Append(UserInfo.LoginID).Append(",");
 
                 string recommendedType = this.RecommendedOrderType;
                 if (recommendedType == UTConstantsTT1.BuyOrderType)

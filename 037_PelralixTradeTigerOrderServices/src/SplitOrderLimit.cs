@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.OrderServices
                 long TimeStamp = Get();
                 int BodyLength = 3084;
                 string strBodyLength = BodyLength.ToString();
-                string LoginID = Constants.SessionID;
+                string LoginID = Constants.SessionID.ToString();
                 string MessageType = "20018";
                 string strLen = strBodyLength + MessageType;
                 string AdCode = "|";
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.OrderServices
             string mqty = null;
             List<IOrder> ordercol = new List<IOrder>();
             List<string> values = new List<string> { };
-            mqty = Order.Qty.ToString();
+            mqty = Order.Quantity.ToString();
             try
             {
                 // A limit of zero or less means no limit is known, so the order goes through as
@@ -327,58 +327,58 @@ namespace Pelralix.TradeTiger.OrderServices
                 {
                     // Market and market-protection orders are never split, even above the limit;
                     // they pass through whole like any order within it.
-                    if (Order.Qty > maxAllowedQty && (Order.OrderType != Pelralix.TradeTiger.Global.OrderType.MarketProtection && Order.OrderType != Pelralix.TradeTiger.Global.OrderType.MarketOrder))
+                    if (Order.Quantity > maxAllowedQty && (Order.OrderType != Pelralix.TradeTiger.Global.OrderType.MarketProtection && Order.OrderType != Pelralix.TradeTiger.Global.OrderType.MarketOrder))
                     {
-                        int originalqty = Order.Qty;
+                        int originalqty = Order.Quantity;
                         int r = 0;
                         // Worked example: qty 2500 with a limit of 1000 gives q = 2 and r = 500,
                         // so the children are 1000, 1000 and 500, and mqty reads
                         // "2500-2|1000,500->".
-                        int q = Math.DivRem(Order.Qty, maxAllowedQty, out r);
+                        int q = Math.DivRem(Order.Quantity, maxAllowedQty, out r);
 
                         if (r > 0)
                         {
-                            mqty = Order.Qty.ToString() + "-" + q.ToString() + "|" + maxAllowedQty + "," + r + "->";
+                            mqty = Order.Quantity.ToString() + "-" + q.ToString() + "|" + maxAllowedQty + "," + r + "->";
                         }
                         else
                         {
-                            mqty = Order.Qty.ToString() + "-" + q.ToString() + "|" + maxAllowedQty + "->";
+                            mqty = Order.Quantity.ToString() + "-" + q.ToString() + "|" + maxAllowedQty + "->";
                         }
                         for (int i = 0; i < q; i++)
                         {
                             // The same order object is resized and then cloned or turned into a
                             // message on each pass, so each child takes its quantity from this
                             // assignment.
-                            Order.Qty = maxAllowedQty;
+                            Order.Quantity = maxAllowedQty;
                             if (isOrder)
                             {
-                                IOrder ord = Order.CloneIOrder() as IOrder;
+                                IOrder ord = Order.Clone() as IOrder;
                                 ordercol.Add(ord);
                             }
                             else
-                                values.Add(Order.GetMessage(orderInvoke, "s" + i.ToString(), false));
+                                values.Add(OrderServiceUtility.GetOrderReqStringNew(Order, orderInvoke, "s" + i.ToString(), false));
                         }
                         if (r > 0)
                         {
-                            Order.Qty = r;
+                            Order.Quantity = r;
                             if (isOrder)
                             {
-                                IOrder ord = Order.CloneIOrder() as IOrder;
+                                IOrder ord = Order.Clone() as IOrder;
                                 ordercol.Add(ord);
                             }
                             else
-                                values.Add(Order.GetMessage(orderInvoke, "s" + q.ToString(), false));
+                                values.Add(OrderServiceUtility.GetOrderReqStringNew(Order, orderInvoke, "s" + q.ToString(), false));
                         }
                         // Restores the caller's quantity, because the loops above changed the
                         // passed-in order.
-                        Order.Qty = originalqty;
+                        Order.Quantity = originalqty;
                     }
                     else
                     {
                         if (isOrder)
                             ordercol.Add(Order);
                         else
-                            values.Add(Order.GetMessage(orderInvoke, false));
+                            values.Add(OrderServiceUtility.GetOrderReqString(Order, orderInvoke, false));
                     }
                 }
                 else
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.OrderServices
                     if (isOrder)
                         ordercol.Add(Order);
                     else
-                        values.Add(Order.GetMessage(orderInvoke, false));
+                        values.Add(OrderServiceUtility.GetOrderReqString(Order, orderInvoke, false));
                 }
             }
             catch (Exception ex)

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Windows.Navigation;
 using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
