@@ -65,6 +65,8 @@ namespace DevExpress.Data.Filtering
         static readonly Dictionary<BinaryOperatorType, string> signs = new Dictionary<BinaryOperatorType, string> {
             { BinaryOperatorType.Equal, "=" }, { BinaryOperatorType.NotEqual, "<>" }, { BinaryOperatorType.Greater, ">" },
             { BinaryOperatorType.Less, "<" }, { BinaryOperatorType.LessOrEqual, "<=" }, { BinaryOperatorType.GreaterOrEqual, ">=" } };
+        public BinaryOperator() { }
+        public BinaryOperator(string propertyName, object value) { Left = new OperandProperty(propertyName); Right = new OperandValue(value); }
         public CriteriaOperator Left { get; set; }
         public CriteriaOperator Right { get; set; }
         public BinaryOperatorType Operator { get; set; }
