@@ -812,12 +812,12 @@ namespace Pelralix.TradeTiger.OrderServices
 
                 // Smart Trader and Smart Trader NRI logins report their dealer id here; every
                 // other login type reports its own login id.
-                if (Pelralix.TradeTiger.Core.UTConfigVariables.LoginUserType == Constants.User.Smart_Trader || Pelralix.TradeTiger.Core.UTConfigVariables.LoginUserType == Constants.User.Smart_Trader_NRI)
+                if (UserInfo.UserId == Constants.User.Smart_Trader || UserInfo.UserId == Constants.User.Smart_Trader_NRI)
                 {
-                    sbOrderInfo.Append(Pelralix.TradeTiger.Core.UTConfigVariables.DealerID).Append(",");
+                    sbOrderInfo.Append(UserInfo.DealerId).Append(",");
                 }
                 else
-                    sbOrderInfo.Append(Pelralix.TradeTiger.Core.UTConfigVariables.LoginID).Append(",");
+                    sbOrderInfo.Append(UserInfo.LoginID).Append(",");
 
                 string recommendedType = this.RecommendedOrderType;
                 if (recommendedType == UTConstantsTT1.BuyOrderType)
@@ -847,6 +847,16 @@ namespace Pelralix.TradeTiger.OrderServices
 
 
         private OrderCurrentStatus status;
+        /// <summary>
+        /// The note the placing module writes on the order, read back when its status arrives; the
+        /// code, transaction type and status below are this order's own values under the names those
+        /// readers use.
+        /// </summary>
+        public string OrderNote { get; set; }
+        public string ScripCode { get { return GetScripCode(); } }
+        public OrderType TransactionType { get { return OrderType; } }
+        public OrderCurrentStatus SKOrderStatus { get { return CurrentStatus; } }
+
         public OrderCurrentStatus CurrentStatus
         {
             get
