@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Tools
                 Pelralix.TradeTiger.Global.UAT.AlphaScreenData AlphaScreen = new Pelralix.TradeTiger.Global.UAT.AlphaScreenData();
                 AlphaScreen.Status = status;
                 AlphaScreen.Module = this.Name;
-                StatisticsImpl.AlphaScreenData(AlphaScreen);
+                UATLogger.Log(AlphaScreen);
             }
             catch (Exception e)
             {
