@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // against the old one. A move from 100 to 101 gives green, 100 to 100 gives
                 // yellow, and 100 to 99 gives red. A first tick over the default of zero gives
                 // green.
-                CMPColor = value > ltPrice ? Global.Green : (value == ltPrice) ? Global.Yellow : Global.Red;
+                CMPColor = value > ltPrice ? Brushes.Green : (value == ltPrice) ? Brushes.Yellow : Brushes.Red;
                 NotifyPropertyChanged(StockBoardStrings.LTPricepropertyname, ref ltPrice, value);
             }
         }
