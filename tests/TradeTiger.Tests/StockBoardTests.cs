@@ -42,5 +42,20 @@ namespace TradeTiger.Tests
             filing.Description = new string('x', CConstants.DescribeMaxLength);
             Assert.Equal(new string('x', CConstants.DescribeMaxLength) + "...", filing.Description);
         }
+
+        // A stock's news is replaced by its id, an insert appends even a known id, and each item gives its news type.
+        [Fact]
+        public void NewsViewsReplaceByIdAndInsertsAppend()
+        {
+            var news = new NewsViews();
+            news.Update(new NewsView { NewsViewId = 1, ScripCode = 500325, NewsTypeId = 3 });
+            news.Update(new NewsView { NewsViewId = 1, ScripCode = 500325, NewsTypeId = 4 });
+            news.Insert(new NewsView { NewsViewId = 1, ScripCode = 500325, NewsTypeId = 4 });
+            news.Update(new NewsView { NewsViewId = 2, ScripCode = 532540, NewsTypeId = 5 });
+
+            Assert.Equal(3, news.Count);
+            Assert.Equal(new[] { 4, 4 }, news.GetNewsType(500325));
+            Assert.Single(news.GetNewsViewByScripCode(532540));
+        }
     }
 }
