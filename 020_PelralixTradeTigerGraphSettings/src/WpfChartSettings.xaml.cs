@@ -1645,6 +1645,15 @@ namespace Pelralix.TradeTiger.GraphSettings
         }
         #endregion
 
+        #region btnOK_Click
+        private void btnOK_Click(object sender, RoutedEventArgs e)
+        {
+            SaveSettings();
+            GeneralEvents.Reference.onMakeMainWindowDisable(this,"ChartSetting",false);
+        }
+
+        #endregion
+
         #region btnCancel_Click
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
