@@ -9,6 +9,8 @@ namespace Pelralix.TradeTiger.Chart
 { 
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
+        public bool IsCandleHide;
+
         /// <summary>
         /// Builds one closed figure by replacing every corner of the polygon with an arc of the
         /// given radius. Points are taken in order and the last one wraps around to the first.

@@ -22,7 +22,6 @@ namespace Pelralix.TradeTiger.Chart
         public bool IsFromCompareGraphToolBar;
         public List<GraphDataItem> lstDailyDataForPEBand;
         private bool isDrawingStarted, isDrawingCompleted, isToolMoving, isToolResizing;
-        public bool IsCandleHide;
         public bool isPartOfGraphicalView;
         public bool IsLoadChartContainer;
         public bool iscurrency;
