@@ -53,6 +53,25 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
+        public void AHammerNeedsALowerShadowOverTwiceTheBodyAndAlmostNoUpperShadow()
+        {
+            // Rising last bar: open 48, close 50, low 43 gives a shadow of 5 over twice the body (4).
+            List<GraphDataItem> series = new List<GraphDataItem>
+            {
+                Bar(20240102, 52f, 53f, 51f, 51.5f),
+                Bar(20240103, 51f, 51.5f, 49f, 49.5f),
+                Bar(20240104, 48f, 50.5f, 43f, 50f)
+            };
+            BullishHammer finder = new BullishHammer(series);
+            finder.Find();
+            Assert.Equal(2, Assert.Single(finder.ResultPatternList).StartIndex);
+
+            // The same bar with its high a full unit above the close is no hammer.
+            series[2] = Bar(20240104, 48f, 51f, 43f, 50f);
+            Assert.False(finder.HammerForTheDay(2));
+        }
+
+        [Fact]
         public void GapUpNeedsTheLowAboveThePreviousHigh()
         {
             List<GraphDataItem> gap = new List<GraphDataItem> { Bar(20240102, 10f, 11f, 9.5f, 10.8f), Bar(20240103, 11.2f, 12f, 11.1f, 11.9f) };
