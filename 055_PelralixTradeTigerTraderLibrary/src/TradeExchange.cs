@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Windows.Media;
 using System.Reflection;
 using Pelralix.TradeTiger.Global;
 
@@ -11,6 +12,56 @@ using Pelralix.TradeTiger.Global;
                 {
 
                     public bool IsAccessable;
+
+        #region "Trader Library EventHandler Declarations"
+
+
+        public delegate void OnExchangeConfirmationHandler(string exchange, string[] inData);
+
+
+        public delegate void OnOrderTradeConfirmationHandler(string message, Brush oColor, bool isExchangeConfirmation);
+
+
+        public delegate void OnIgnSummaryResponseHandler(List<IgniteSummaryData> e);
+
+
+
+        public delegate void OnExchangeMesssageHandler(string message, Brush oColor);
+
+        public delegate void OnLoggerHandler(object sender, string s);
+
+
+        public delegate void OnDisconnectedHandler(string message);
+
+        public delegate void OnOrderTradeConfirmationColorlessHandler(string message);
+
+
+        public delegate void OnGeneralHandler(string transCode, string message);
+
+
+        public delegate void OnGeneralConformatioErrorHandler(string message, string sRequestId);
+
+        public delegate void OnMessengerConfirmationHandler(string message, Brush oColor);
+
+        public delegate void OnIgniteSentIgniteLevelWatchHandler();
+
+        public delegate void OnSecondaryDisconnectionHandler();
+
+
+        public delegate void OnSubscriptionDownloadedHandler(bool isDownloaded);
+
+        public delegate void OnTrailingReportUpdateHandler(string reportType, string orderId, string orderPrice, string triggerPrice, string trailingStartPrice, string targetPrice);
+
+        public delegate void OnSecondaryConnectionHandler();
+
+        public delegate void OnResponseIgnitePerformanceHandler(List<IgnitePerformance> message);
+
+        public delegate void OnInitiateLoginHandler(string data, string ServerMsg);
+
+        public delegate void OnIgnCallPerformanceVM(Constants.TradeRequestTranCode transcode);
+
+        #endregion
+
         private Constants.ExCode exCode;
         private string name;
 

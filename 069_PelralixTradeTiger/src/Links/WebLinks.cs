@@ -175,6 +175,7 @@ namespace Pelralix.TradeTiger.Links
         public static string LogoffLink => Link();
         public static string MENUROLIXPORTFOLIOVAR => Link();
         public static string OnlineDisputelink => Link();
+        public static string OTADownloadFileInfoLink => Link();
         public static string OtaDownloadWarningMessage => Link();
         public static string PAIindicator => Link();
         public static string PlatformImmersion => Link();
