@@ -19,6 +19,8 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.ReportServices;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 using MsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
+using OrderType = Pelralix.TradeTiger.Global.Constants.OrderType;
+using OrderTradeType = Pelralix.TradeTiger.Global.Constants.OrderTradeType;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.MFOrder;
