@@ -918,18 +918,18 @@ namespace Pelralix.TradeTiger
                 return;
             }
 
-            // OpenLoginWindow is expected to set Refs.LoginWindow, which is shown on the next
+            // OpenLoginWindow is expected to set LoginWindow, which is shown on the next
             // line.
-            if (Refs.LoginWindow == null)
+            if (LoginWindow == null)
             {
                 OpenLoginWindow(null, null);
             }
 
-            Refs.LoginWindow.Show();
+            LoginWindow.Show();
             // Automatic server selection stays on only for the earlier login-window attempt, and
             // only if the load distribution server is available.
             Pelralix.TradeTiger.Global.Constants.IsAutoServerSelection = e == true ? Global.Constants.IsLDAvailable : false;
-            Refs.LoginWindow.IsAutoServerSelection = e == true ? Global.Constants.IsLDAvailable : false;
+            LoginWindow.IsAutoServerSelection = e == true ? Global.Constants.IsLDAvailable : false;
         }
         #endregion Reconnect Part of the Terminal
     }

@@ -28,5 +28,13 @@ namespace Pelralix.TradeTiger
             get { return io; }
             set { io = value; }
         }
+
+        /// <summary>
+        /// Makes the log-in window, which the reconnect path (SendLoginRequest) then shows.
+        /// </summary>
+        private void OpenLoginWindow(object sender, RoutedEventArgs e)
+        {
+            LoginWindow = new LoginNew();
+        }
     }
 }
