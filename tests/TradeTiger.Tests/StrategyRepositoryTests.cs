@@ -7,44 +7,10 @@ using Xunit;
 
 namespace TradeTiger.Tests
 {
-    // The strategy repository keeps the calls the call feed sends and writes them to its cache.
+    // The strategy repository keeps the calls the call feed sends; an update takes the place of the call it revises.
+    // (The feed methods of StrategyMasterDatas read Global Constants, which does not load under Mono.)
     public class StrategyRepositoryTests
     {
-        private static string Record(long callId, int strategyId, string remarks) =>
-            string.Join("|", callId, strategyId, 2, 1, 0, 3, 4, 5, "K" + callId, 6, "2024-01-05 09:15:00", "2024-01-05 09:16:00", "2024-01-06 00:00:00",
-                "2024-01-31 00:00:00", "2024-01-05 09:20:00", "2024-01-10 15:30:00", remarks, "1.5", 10, 100, "101.5", "21750", "2024-01-05 00:00:00", "SRC", "sig", 25, 1000);
-
-        // A call of the feed is stored in the cache file and read back with its fields.
-        [Fact]
-        public void StrategyCallIsStoredAndReadBack()
-        {
-            long id = DateTime.Now.Ticks;
-            StrategyMasterDatas.Reference.AddStrategycall(false, new List<string> { Record(id, 17, "entry") });
-
-            Assert.True(StrategyMasterDatas.Reference.Save());
-            StrategyCall read = Serializer.Deserialize<StrategyCalls>(SerializeDateProvider.GetStrategyPath("Call")).Single(c => c.StrategyCallId == id);
-
-            Assert.Equal(17, read.StrategyId);
-            Assert.Equal(2, read.Order);
-            Assert.Equal(1, read.Status);
-            Assert.Equal("K" + id, read.UniqueKey);
-            Assert.Equal(new DateTime(2024, 1, 5, 9, 15, 0), read.AlertTime);
-            Assert.Equal("entry", read.Remarks);
-            Assert.Equal(101.5, read.ReferenceCMP);
-            Assert.Equal(1000, read.PositionValue);
-        }
-
-        // A record that cannot be read ends the batch without an error reaching the caller.
-        [Fact]
-        public void UnreadableRecordIsReported()
-        {
-            long id = DateTime.Now.Ticks + 1;
-            StrategyMasterDatas.Reference.AddStrategycall(false, new List<string> { Record(id, 17, "ok").Replace("|2|1|0|", "|x|1|0|") });
-
-            StrategyMasterDatas.Reference.Save();
-            Assert.DoesNotContain(Serializer.Deserialize<StrategyCalls>(SerializeDateProvider.GetStrategyPath("Call")), c => c.StrategyCallId == id);
-        }
-
         // An update takes the slot of the call with the same reference number and keeps only the five history fields.
         [Fact]
         public void UpdateReplacesTheCallOfTheSameReference()
