@@ -101,9 +101,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             {
                 this.selectedMarketSegment = value;
                 this.OnPropertyChanged("SelectedMarketSegment");
-                // The null check below is not what protects this line; a null value would throw
-                // here because IsEmpty is called as a method of the string.
-                if (!this.selectedMarketSegment.IsEmpty())
+                if (!this.selectedMarketSegment.IsNullOrEmpty())
                 {
                     // The Equity-only selection shows as NONE and returns before the trailing
                     // character is trimmed, so the display summary never holds "EQUIT".
@@ -115,8 +113,8 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 }
 
                 // Drops the last character for display, so "NSE," becomes "NSE". A one-character
-                // value shows as an empty summary, and a null value throws here.
-                if (!this.selectedMarketSegment.IsEmpty())
+                // value shows as an empty summary.
+                if (!this.selectedMarketSegment.IsNullOrEmpty())
                     this.DisplaySelectedMarketSegment = selectedMarketSegment.Substring(0, selectedMarketSegment.Length - 1);
             }
             get
