@@ -26,10 +26,10 @@ namespace Pelralix.TradeTiger.AdminReport
                 switch (System.Convert.ToString(value).Trim())
                 {
                     case "BUY":
-                        result = StaticContainer.Reference.UpColorBrush;
+                        result = MKTSettings.Reference.UpColorBrush;
                         break;
                     case "SELL":
-                        result = StaticContainer.Reference.DownColorBrush;
+                        result = MKTSettings.Reference.DownColorBrush;
                         break;
                     default:
                         result = new SolidColorBrush();

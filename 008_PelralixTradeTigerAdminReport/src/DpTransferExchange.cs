@@ -31,13 +31,13 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 if (value)
                 {
-                    _Exchange = ExchangeName.NSE;
-                    _altExch = ExchangeName.BSE;
+                    _Exchange = ExchangeNames.NSE;
+                    _altExch = ExchangeNames.BSE;
                 }
                 else
                 {
-                    _Exchange = ExchangeName.BSE;
-                    _altExch = ExchangeName.NSE;
+                    _Exchange = ExchangeNames.BSE;
+                    _altExch = ExchangeNames.NSE;
                 }
 
                 // Both exchange properties are backed by this setter alone, so it raises change

@@ -49,15 +49,15 @@ namespace Pelralix.TradeTiger.AdminReport
                             return new SolidColorBrush();
                     }
                 case "OVERALL":
-                    return new FontFamily(StaticContainer.Reference.TextFont.Name);
+                    return new FontFamily(MKTSettings.Reference.TextFont.Name);
                 case "SLABEL":
                     // Returns TextFont.Size unchanged. The shown code does no conversion between
                     // font units.
-                    return StaticContainer.Reference.TextFont.Size;
+                    return MKTSettings.Reference.TextFont.Size;
                 case "CARRYFORWARD":
                     // Only exactly Bold counts. A combined style such as bold italic falls back to
                     // Normal.
-                    if (StaticContainer.Reference.TextFont.Style == System.Drawing.FontStyle.Bold)
+                    if (MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold)
                     {
                         return FontWeights.Bold;
                     }

@@ -21,9 +21,9 @@ namespace Pelralix.TradeTiger.AdminReport
                 // string, gets the down brush.
                 if (System.Convert.ToString(value) == "BUY" || System.Convert.ToString(value) == "B")
                 {
-                    return StaticContainer.Reference.UpColorBrush;
+                    return MKTSettings.Reference.UpColorBrush;
                 }
-                return StaticContainer.Reference.DownColorBrush;
+                return MKTSettings.Reference.DownColorBrush;
             }
             catch (Exception ex)
             {

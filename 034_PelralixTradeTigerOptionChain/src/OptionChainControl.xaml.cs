@@ -130,11 +130,11 @@ namespace Pelralix.TradeTiger.OptionChain
         /// </summary>
         public void OnTickUpdate(Tick tick)
         {
-            if (Convert.ToDecimal(tick.LastTradedPrice) <= 0)
+            if (Convert.ToDecimal(tick.LTPrice) <= 0)
             {
                 return;
             }
-            if (tick.InstrumentIdentifier != this.selectedScripCode)
+            if (tick.ScripCode != this.selectedScripCode)
             {
                 return;
             }
@@ -143,14 +143,14 @@ namespace Pelralix.TradeTiger.OptionChain
             if (_isFirstTick)
             {
                 OptionChainInfo optChainInfo = new OptionChainInfo();
-                optChainInfo.Exchname = Constants.EXCHANGE_NFO;
-                var script = MarketData.GetScrip(Constants.EXCHANGE_NFO, tick.InstrumentIdentifier) as DerScripMaster;
+                optChainInfo.ExchangeName = Constants.EXCHANGE_NFO;
+                var script = MarketData.FetchScrip(Constants.EXCHANGE_NFO, tick.ScripCode) as DerScripMaster;
                 if (script != null)
                 {
-                    optChainInfo.Tradesymbol = script.Name;
+                    optChainInfo.ScripName = script.Name;
                 }
-                optChainInfo.InstrumentIdentifier = tick.InstrumentIdentifier;
-                optChainInfo.LastTradedPrice = tick.LastTradedPrice;
+                optChainInfo.ScripCode = tick.ScripCode;
+                optChainInfo.LTP = tick.LTPrice;
                 LoadScrip(optChainInfo);
                 OnTickUpdateOptionChain -= OnTickUpdate;
             }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 // Trim throws when Exchname is null, and the catch below logs it, so the null test
                 // after it never decides anything.
-                string exchange = OptChainInfo.Exchname.Trim();
+                string exchange = OptChainInfo.ExchangeName.Trim();
                 if (exchange != null && (exchange == Constants.EXCHANGE_NFO || exchange == Constants.CASH_EXCHANGE_NAME))
                 {
                     // Both load paths work on the derivative scrip master, whatever exchange the
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.OptionChain
             try
             {
                 Key = name;
-                string exchange = OptChainInfo.Exchname.Trim();
+                string exchange = OptChainInfo.ExchangeName.Trim();
                 if (exchange != null && (exchange == Constants.EXCHANGE_NFO || exchange == Constants.CASH_EXCHANGE_NAME))
                 {
                     this._chaindict = MarketData.NFScripmaster;
@@ -223,20 +223,20 @@ namespace Pelralix.TradeTiger.OptionChain
                     scripnamelist.Sort();
 
                     this.cmbScripName.ItemsSource = scripnamelist;
-                    string exchange = OptChainInfo.Exchname.Trim();
+                    string exchange = OptChainInfo.ExchangeName.Trim();
                     if (exchange != null && exchange == Constants.CASH_EXCHANGE_NAME)
                     {
                         // A cash symbol that is not in the derivative name list has its spaces
                         // removed before it is selected.
-                        if (!scripnamelist.Any(e => e == OptChainInfo.Tradesymbol))
+                        if (!scripnamelist.Any(e => e == OptChainInfo.ScripName))
                         {//// for empty scrip when we use plus (+) sign and then search
-                            if ((OptChainInfo.Tradesymbol).Contains(' '))
+                            if ((OptChainInfo.ScripName).Contains(' '))
                             {
-                                OptChainInfo.Tradesymbol = OptChainInfo.Tradesymbol.Replace(" ", "");
+                                OptChainInfo.ScripName = OptChainInfo.ScripName.Replace(" ", "");
                             }
                         }
                     }
-                    selectedScrip = OptChainInfo.Tradesymbol;
+                    selectedScrip = OptChainInfo.ScripName;
                     // Setting the selection raises cmbScripName_SelectionChanged, which loads the
                     // expiries. A symbol not in the list leaves the selection empty.
                     this.cmbScripName.SelectedItem = selectedScrip;
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger.OptionChain
                     // skipped.
                     if (mw == null) { continue; }
 
-                    if (mw.InstrumentIdentifier != this.selectedScripCode)
+                    if (mw.ScripCode != this.selectedScripCode)
                     {
                         continue;
                     }
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.OptionChain
         {
             try
             {
-                this._lastTradedPrice = mw.LastTradedPrice;
+                this._lastTradedPrice = mw.LTPrice;
                 // Clearing the scrip code makes the worker loop drop every later tick. The chain
                 // is rebuilt once per Filter click, until btnFilter_Click sets the code again.
                 this.selectedScripCode = null;
@@ -798,7 +798,7 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 Exchange = MarketData.GetExchangeName(Constants.EXCHANGE_NFO),
                 Segment = Constants.EXCHANGE_NFO,
-                ScripCode = e.InstrumentIdentifier,
+                ScripCode = e.ScripCode,
                 Symbol = e.Tradingsymbol,
             };
         }
@@ -808,7 +808,7 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 Exchange = MarketData.GetExchangeName(Constants.CASH_EXCHANGE_NAME),
                 Segment = Constants.CASH_EXCHANGE_NAME,
-                ScripCode = e.InstrumentIdentifier,
+                ScripCode = e.ScripCode,
                 Symbol = e.Tradingsymbol,
             };
         }
@@ -845,12 +845,12 @@ namespace Pelralix.TradeTiger.OptionChain
             try
             {
                 // Example: price 200 and range 5 give strikes from 190 to 210.
-                float plusrangevalue = (float)((e.LastTradedPrice) + ((e.LastTradedPrice) * selectedRange) / 100);
-                float minusrangevalue = (float)((e.LastTradedPrice) - ((e.LastTradedPrice) * selectedRange) / 100);
+                float plusrangevalue = (float)((e.LTP) + ((e.LTP) * selectedRange) / 100);
+                float minusrangevalue = (float)((e.LTP) - ((e.LTP) * selectedRange) / 100);
                 string expiry = Convert.ToString(this.cmbExpiry.SelectedItem);
                 List<MarketWatchItem> objscriplist = null;
 
-                objscriplist = this._chaindict.Values.Where(tk => (tk.InstrumentType.Trim() != Constants.INSTRUMENT_FUTURES && tk.Name == e.Tradesymbol && tk.StrikePrice >= minusrangevalue && tk.StrikePrice <= plusrangevalue && tk.Expiry.Trim() == this.selectedExpiry)
+                objscriplist = this._chaindict.Values.Where(tk => (tk.InstrumentType.Trim() != Constants.INSTRUMENT_FUTURES && tk.Name == e.ScripName && tk.StrikePrice >= minusrangevalue && tk.StrikePrice <= plusrangevalue && tk.Expiry.Trim() == this.selectedExpiry)
                     || (tk.InstrumentType.Trim() == Constants.INSTRUMENT_FUTURES && tk.Expiry.Trim() == expiry && tk.Name == this.selectedScrip))
                     .Select(tk => ToDerivativeItem(tk)).ToList();
 
@@ -1032,11 +1032,11 @@ namespace Pelralix.TradeTiger.OptionChain
         {
             try
             {
-                if (tick.InstrumentIdentifier == null)
+                if (tick.ScripCode == null)
                 {
                     return;
                 }
-                this._lastTradedPrice = tick.LastTradedPrice;
+                this._lastTradedPrice = tick.LTPrice;
             }
             catch (Exception ex)
             {

@@ -349,13 +349,13 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 // Ticks are ignored when their price rounds to integer 0, or when they are not for
                 // "OPTSTK". Convert.ToInt32 rounds, so 0.4 is ignored and 0.6 is applied.
-                if (Convert.ToInt32(currentTick.LastTradedPrice) == 0 || currentTick.Exchange != "OPTSTK")
+                if (Convert.ToInt32(currentTick.LTPrice) == 0 || currentTick.Exchange != "OPTSTK")
                     return;
 
-                OIData item = lstNFAggregateOI.FirstOrDefault(a => a.Token == currentTick.Token);
+                OIData item = lstNFAggregateOI.FirstOrDefault(a => a.Token == currentTick.ScripCode);
                 if (item != null)
                 {
-                    float price = currentTick.LastTradedPrice;
+                    float price = currentTick.LTPrice;
                     // The float is converted to decimal through its string form.
                     if (decimal.TryParse(price.ToString(), out value))
                     {
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.OptionChain
                         item.PrevLTP = item.LTP;
                         item.LTP = value;
                     }
-                    price = currentTick.OpenPrice;
+                    price = currentTick.Open;
                     if (decimal.TryParse(price.ToString(), out value))
                     {
                         item.OpenPrice = value;
@@ -727,17 +727,17 @@ namespace Pelralix.TradeTiger.OptionChain
                             float value;
                             var optionChainInfo = new OptionChainInfo
                             {
-                                Exchange = Exchange.NFO.ToString(),
+                                ExchangeName = Exchange.NFO.ToString(),
                                 Symbol = Convert.ToString(selectedScrip.LC),
                                 ScripCode = selectedScrip.Token
                             };
-                            // LTP goes from decimal to string to float. If parsing fails, OpValue
+                            // LTP goes from decimal to string to float. If parsing fails, LTP
                             // keeps its default.
                             decimal temp = Convert.ToDecimal(selectedScrip.LTP);
 
                             if (float.TryParse(temp.ToString(), out value))
                             {
-                                optionChainInfo.OpValue = value;
+                                optionChainInfo.LTP = value;
                             }
                             OnLoadOptionChain(optionChainInfo);
                         }
