@@ -19,60 +19,6 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
     using System.IO.Pipes;
     public partial class PortFolioGreeksWatchControl : UserControl
     {
-        public struct greeks
-        {
-            
-
-            public  int token     
-            { 
-              get; 
-              set; 
-            }
-            public  double strikeprice     { 
-              get; 
-              set; 
-            }
-            public  string underlying     { get; set; }
-            public  int futtoken     { get; set; }
-            public  double delta     { get; set; }
-            public  double gamma     { get; set; }
-            public  double theta     { get; set; }
-            public  double vega     { get; set; }
-            public  string expiry     { get; set; }
-            public  double rho     { get; set; }
-            public  double volatility     { get; set; }
-            public  int daysrem     { get; set; }
-            public  string optiontype     { get; set; }
-            public  double Ltp     { get; set; }
-            public  double CalcValue     { get; set; }
-            public  double spotprice     { get; set; }
-            public  double vanna     { get; set; }
-            public  double volga     { get; set; }
-            public  double dvegadtime     { get; set; }
-            public  int qty     { get; set; }
-            public  double interestrate     { get; set; }
-            public  string exchg     { get; set; }
-            public  double offerPrice     { get; set; }
-            public  double bidPrice     { get; set; }
-            public  double preLTP     { get; set; }
-            public  double vegaPut     { get; set; }
-            public  double thetaPut     { get; set; }
-            public  double deltaPut     { get; set; }
-            public  double gammaPut     { get; set; }
-            public  string currency     { get; set; }
-        }
-
-        [Serializable]
-        public struct MarketWatchItemWithQty
-        {
-            public string Exchange { get; set; }
-            public string ExchangeShortName { get; set; }
-            public string qty { get; set; }
-            public string ScripCode { get; set; }
-            public string ScripName { get; set; }
-        }
-    
-
         /// <summary>
         /// True only when dc holds an entry equal to the leg's key. When no such entry exists, the
         /// symbol falls back to an empty string and the comparison decides the result.
