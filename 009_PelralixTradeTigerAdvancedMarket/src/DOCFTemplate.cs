@@ -199,15 +199,16 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         }
 
         /// <summary>
-        /// Resolves a type only from the framework assemblies named here or from assemblies whose
-        /// name starts with "Pelralix.", and refuses every delegate type.
+        /// Resolves a type only from the framework assemblies named here, from this program's own
+        /// assembly or from assemblies whose name starts with "Pelralix.", and refuses every
+        /// delegate type.
         /// </summary>
         private sealed class DOCFTemplateBinder : System.Runtime.Serialization.SerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
                 string name = new AssemblyName(assemblyName).Name;
-                bool allowed = name == "mscorlib" || name == "System" || name == "System.Core" || name == "WindowsBase" || name == "PresentationCore" || name.StartsWith("Pelralix.", StringComparison.Ordinal);
+                bool allowed = name == "mscorlib" || name == "System" || name == "System.Core" || name == "WindowsBase" || name == "PresentationCore" || name.StartsWith("Pelralix.", StringComparison.Ordinal) || name == typeof(DOCFTemplate).Assembly.GetName().Name;
                 Type type = allowed ? Type.GetType(typeName + ", " + assemblyName) : null;
                 // An unknown or unlisted type surfaces as a SerializationException, which the
                 // caller treats as a damaged file and deletes.
