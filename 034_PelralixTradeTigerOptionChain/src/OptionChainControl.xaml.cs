@@ -798,7 +798,7 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 Exchange = MarketData.GetExchangeName(Constants.EXCHANGE_NFO),
                 Segment = Constants.EXCHANGE_NFO,
-                ScripCode = e.ScripCode,
+                ScripCode = e.InstrumentIdentifier,
                 Symbol = e.Tradingsymbol,
             };
         }
@@ -808,7 +808,7 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 Exchange = MarketData.GetExchangeName(Constants.CASH_EXCHANGE_NAME),
                 Segment = Constants.CASH_EXCHANGE_NAME,
-                ScripCode = e.ScripCode,
+                ScripCode = e.InstrumentIdentifier,
                 Symbol = e.Tradingsymbol,
             };
         }
