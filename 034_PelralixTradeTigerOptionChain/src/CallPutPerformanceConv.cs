@@ -14,11 +14,11 @@ namespace Pelralix.TradeTiger.OptionChain
     {
         private string GetEnumDescription(Enum enumObj)
         {
-            object[] attribution = YHDB.A(ZHDB.A(FACB.A(enumObj), DCCB.A(enumObj)), false);
+            object[] attribution = YHDB.A(ZHDB.A(FACB.A(enumObj), A.DCCB.A(enumObj)), false);
 
             // If the member has no attributes, the member's own name is returned instead.
             if (attribution.Length == 0) 
-                return DCCB.A(enumObj);
+                return A.DCCB.A(enumObj);
 
             DescriptionAttribute attr = attribution[0] as DescriptionAttribute;
             return attr != null ? XHDB.A(attr) : null;

@@ -23,8 +23,8 @@ namespace Pelralix.TradeTiger.OptionChain
                 values[1] == DependencyProperty.UnsetValue)
                 return null;
             
-            this._costPrc = AIDB.A(DCCB.A(values[0]));
-            _ltPrice = AIDB.A(DCCB.A(values[1]));
+            this._costPrc = AIDB.A(A.DCCB.A(values[0]));
+            _ltPrice = AIDB.A(A.DCCB.A(values[1]));
 
             return LCCB.A(EVCB.A(ref this._costPrc, XZBB.A(18449)), 
                 XZBB.A (18460), EVCB.A (ref _ltPrice, XZBB.A (18449)), 
