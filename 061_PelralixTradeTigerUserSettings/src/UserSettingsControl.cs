@@ -11,6 +11,18 @@ namespace Pelralix.TradeTiger.UserSettings
 {
     public partial class UserSettingsControl : UserControl
     {
+        public delegate void OnSettingsAppliedHanlder(object sender, Constants.SettingsFile settingsFile);
+
+        public event OnSettingsAppliedHanlder OnSettingsApplied;
+
+        public Action OnReportSeparation;
+
+        public Action OnDynamicRptEnable;
+
+        public Action OnReportPBClientVisibile;
+
+        public Action OnHideRibbonMenu;
+
         /// <summary>
         /// Copies the saved preferences into the settings controls and normalises a few missing or
         /// zero values in userSettings along the way. isPopUPCalled is true when the screen is
