@@ -117,8 +117,8 @@ namespace Pelralix.TradeTiger.UserSettings
             // a validation failure or logged an exception.
             SaveGeneral();
             Logger.Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
-            if (am != null)
-                am(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.GeneralSettings);
+            if (OnSettingsApplied != null)
+                OnSettingsApplied(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.GeneralSettings);
         }
 
         /// <summary>
@@ -452,8 +452,8 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 SaveLayout();
                 Logger.Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
-                if (am != null)
-                    am(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.LayoutConfig);
+                if (OnSettingsApplied != null)
+                    OnSettingsApplied(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.LayoutConfig);
             }
             catch (Exception ex)
             {
@@ -470,8 +470,8 @@ namespace Pelralix.TradeTiger.UserSettings
         {
             SaveMarket();
             Logger.Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
-            if (am != null)
-                am(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.MarketSettings);
+            if (OnSettingsApplied != null)
+                OnSettingsApplied(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.MarketSettings);
         }
         #endregion
     }

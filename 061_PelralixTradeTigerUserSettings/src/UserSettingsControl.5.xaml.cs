@@ -146,11 +146,11 @@ namespace Pelralix.TradeTiger.UserSettings
         {
             SetShorcutsPropertysBind();
             System.Windows.MessageBox.Show(" Shortcut data was saved");
-            // The am handler is optional. With no subscriber, the save only updates the in-memory
+            // The OnSettingsApplied handler is optional. With no subscriber, the save only updates the in-memory
             // settings.
-            if (am != null)
+            if (OnSettingsApplied != null)
             {
-                am(this, KC.SettingsFile.ShortcutSettings);
+                OnSettingsApplied(this, KC.SettingsFile.ShortcutSettings);
             }
         }
 
@@ -220,9 +220,9 @@ namespace Pelralix.TradeTiger.UserSettings
         {
             SetDynReportPropterysBind();
             System.Windows.MessageBox.Show(" Dynamic data was saved");
-            if (am != null)
+            if (OnSettingsApplied != null)
             {
-                am(this, KC.SettingsFile.DynamicReportSettings);
+                OnSettingsApplied(this, KC.SettingsFile.DynamicReportSettings);
             }
         }
         /// <summary>
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.UserSettings
 
         /// <summary>
         /// Shows the confirmation after IgniteAutoSettings returns. Unlike the other two save
-        /// buttons, it sends no settings-file notification to am.
+        /// buttons, it sends no settings-file notification to OnSettingsApplied.
         /// </summary>
         private void btnIgniteSave_Click(object sender, System.Windows.RoutedEventArgs e)
         {
