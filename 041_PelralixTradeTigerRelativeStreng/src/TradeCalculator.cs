@@ -28,6 +28,11 @@ namespace Pelralix.TradeTiger.RelativeStrength
         public bool IsEditMode { get; set; }
         public ObservableCollection<TradeCalculatorParam> Param { get; set; } = new ObservableCollection<TradeCalculatorParam>();
 
+        public string Content
+        {
+            get { return exchange; }
+        }
+
         public override string ToString()
         {
             return exchange;
