@@ -15,6 +15,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.GraphSettings;
 
 
 namespace Pelralix.TradeTiger.RelativeStrength
@@ -588,12 +589,12 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
         private void txtAccountSize_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            txtAccountSize.OnlyNumericInputValidation(e);
+            txtAccountSize.IsNumericKey(e, true);
         }
 
         private void txtRiskPerTrade_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            txtRiskPerTrade.OnlyNumericInputValidation(e);
+            txtRiskPerTrade.IsNumericKey(e, true);
         }
 
         private bool AccountSizeValidation()
@@ -1265,12 +1266,12 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             try
             {
-                if (Constants.LoggedInUserType == Constants.UserType.Guest)
+                if (UserInfo.UserType == Constants.UserType.Guest)
                 {
                     return;
                 }
 
-                if (Constants.LoggedInUserType == Constants.UserType.Dealer)
+                if (UserInfo.UserType == Constants.UserType.Dealer)
                 {
                     List<OrderInfo> orders = new List<OrderInfo>();
                     orders.Add(orderInfo);
