@@ -23,10 +23,10 @@ namespace Pelralix.TradeTiger.UserSettings
 			{
 				// The duration is converted separately for each store, so all three receive the
 				// same integer as long as the control's value does not change during the save.
-				Pelralix.TradeTiger.Global.Common.IgniteSettings.IgAlertDuration = Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInt32(Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInteger(this.IgAlertDtn.Value, 0));
+				Pelralix.TradeTiger.Global.IgniteSettings.Reference.IgAlertDuration = Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInt32(Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInteger(this.IgAlertDtn.Value, 0));
 				// The opacity is the slider's double value, stored without rounding or clamping.
 				// Its range is whatever the slider allows.
-				global::Pelralix.TradeTiger.Global.Common.IgniteSettings.IgAlertOpacity = sliderIgAlertOpacity.Value;
+				global::Pelralix.TradeTiger.Global.IgniteSettings.Reference.IgAlertOpacity = sliderIgAlertOpacity.Value;
 				ttsettingsState.IgAlertDuration = Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInt32(Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInteger(this.IgAlertDtn.Value, 0));
 				ttsettingsState.IgAlertOpacity = sliderIgAlertOpacity.Value;
 				global::Pelralix.TradeTiger.Global.UserSettings.GetInstances().IgAlertDuration = Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInt32(Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInteger(this.IgAlertDtn.Value, 0));
@@ -38,10 +38,10 @@ namespace Pelralix.TradeTiger.UserSettings
 				ttsettingsState.isDisabledAllPopUp = this.chkDisableAllPopUp.IsChecked;
 				ttsettingsState.isDisabledXltPopUp = this.chkDisableXltPopUp.IsChecked;
 				ttsettingsState.isDisabledTradeHunterPopUp = this.chkDisableTradeHunterPopUp.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.IgniteSettings.IsBeepOnIgAlert = this.chkIsBeepOnIgAlert.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.IgniteSettings.isDisabledAllPopUp = this.chkDisableAllPopUp.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.IgniteSettings.isDisabledXltPopUp = this.chkDisableXltPopUp.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.IgniteSettings.isDisabledTradeHunterPopUp = this.chkDisableTradeHunterPopUp.IsChecked;
+				global::Pelralix.TradeTiger.Global.IgniteSettings.Reference.IsBeepOnIgAlert = this.chkIsBeepOnIgAlert.IsChecked;
+				global::Pelralix.TradeTiger.Global.IgniteSettings.Reference.isDisabledAllPopUp = this.chkDisableAllPopUp.IsChecked;
+				global::Pelralix.TradeTiger.Global.IgniteSettings.Reference.isDisabledXltPopUp = this.chkDisableXltPopUp.IsChecked;
+				global::Pelralix.TradeTiger.Global.IgniteSettings.Reference.isDisabledTradeHunterPopUp = this.chkDisableTradeHunterPopUp.IsChecked;
 				global::Pelralix.TradeTiger.Global.UserSettings.GetInstances().IsBeepOnIgAlert = this.chkIsBeepOnIgAlert.IsChecked;
 				global::Pelralix.TradeTiger.Global.UserSettings.GetInstances().isDisabledAllPopUp = this.chkDisableAllPopUp.IsChecked;
 				global::Pelralix.TradeTiger.Global.UserSettings.GetInstances().isDisabledXltPopUp = this.chkDisableXltPopUp.IsChecked;
@@ -120,38 +120,38 @@ namespace Pelralix.TradeTiger.UserSettings
 				// separate from the alert panel's chkDisableAllPopUp.
 				ttsettingsState.DisableAllPopUp = chkDisableResearchAllPopUp.IsChecked;
 
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallBTST = chkCallBTST.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallDerivativeCall = chkCallDerivativeCall.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallIntraday = chkCallIntraday.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallMID = chkCallMID.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallMomentum = chkCallMomentum.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallPositional = chkCallPositional.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallAlphaDelivery = chkCallALPHADELIVERY.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallSmartTrade = chkCallSmartTrade.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallSmartTrade250 = chkCallSmartTrade250.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallSmartTrade500 = chkCallSmartTrade500.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallSmartTradeMega = chkCallSmartTradeMega.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.DerWatDerIdea = chkDerWatDerIdea.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.DerWatPairTrade = chkDerWatPairTrade.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.DerWatDerIdeaLinear = chkDerWatDerIdeaLinear.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CommInterCommSpread = chkCommInterCommSpread.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CommIntraday = chkCommIntraday.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CommMomentum = chkCommMomentum.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CommDTC = chkCommDTC.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CommPositional = chkCommPositional.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.MWScrip = chkMWScrip.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.ReportScrip = chkReportScrip.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CurrPositional = chkCurrPositional.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CurrDirectional = chkCurrDirectional.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CurrSpecialResearch = chkCurrSpecialResearch.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CurrCrossCurrency = chkCurrCrossCurrency.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CurrOptions = chkCurrOptions.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CurrOptionsStrategy = chkCurrOptionsStrategy.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CurrSmartChart = chkCurrSmartChart.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CurrIntraday = chkCurrIntraday.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CurrMomentum = chkCurrMomentum.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.CallPremiumTechnicalView = chkCallPremiumTechnicalView.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.DisableAllPopUp = chkDisableResearchAllPopUp.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallBTST = chkCallBTST.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallDerivativeCall = chkCallDerivativeCall.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallIntraday = chkCallIntraday.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallMID = chkCallMID.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallMomentum = chkCallMomentum.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallPositional = chkCallPositional.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallAlphaDelivery = chkCallALPHADELIVERY.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallSmartTrade = chkCallSmartTrade.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallSmartTrade250 = chkCallSmartTrade250.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallSmartTrade500 = chkCallSmartTrade500.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallSmartTradeMega = chkCallSmartTradeMega.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.DerWatDerIdea = chkDerWatDerIdea.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.DerWatPairTrade = chkDerWatPairTrade.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.DerWatDerIdeaLinear = chkDerWatDerIdeaLinear.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CommInterCommSpread = chkCommInterCommSpread.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CommIntraday = chkCommIntraday.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CommMomentum = chkCommMomentum.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CommDTC = chkCommDTC.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CommPositional = chkCommPositional.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.MWScrip = chkMWScrip.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.ReportScrip = chkReportScrip.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CurrPositional = chkCurrPositional.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CurrDirectional = chkCurrDirectional.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CurrSpecialResearch = chkCurrSpecialResearch.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CurrCrossCurrency = chkCurrCrossCurrency.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CurrOptions = chkCurrOptions.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CurrOptionsStrategy = chkCurrOptionsStrategy.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CurrSmartChart = chkCurrSmartChart.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CurrIntraday = chkCurrIntraday.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CurrMomentum = chkCurrMomentum.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.CallPremiumTechnicalView = chkCallPremiumTechnicalView.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.DisableAllPopUp = chkDisableResearchAllPopUp.IsChecked;
 
 				// CallAlphaDelivery is not in this block. It is written to the UserSettings
 				// instance at the very end of the try block, so any exception earlier in the
@@ -193,9 +193,9 @@ namespace Pelralix.TradeTiger.UserSettings
 				ttsettingsState.ShowResearchAlert = chkIsShowResearchAlert.IsChecked;
 				ttsettingsState.EnableResearch = chkIsEnableResearch.IsChecked;
 				ttsettingsState.BeepOnResAlert = chkIsBeepOnResAlert.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.ShowResearchAlert = chkIsShowResearchAlert.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.EnableResearch = chkIsEnableResearch.IsChecked;
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.BeepOnResAlert = chkIsBeepOnResAlert.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.ShowResearchAlert = chkIsShowResearchAlert.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.EnableResearch = chkIsEnableResearch.IsChecked;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.BeepOnResAlert = chkIsBeepOnResAlert.IsChecked;
 				global::Pelralix.TradeTiger.Global.UserSettings.GetInstances().ShowResearchAlert = chkIsShowResearchAlert.IsChecked;
 				global::Pelralix.TradeTiger.Global.UserSettings.GetInstances().EnableResearch = chkIsEnableResearch.IsChecked;
 				global::Pelralix.TradeTiger.Global.UserSettings.GetInstances().BeepOnResAlert = chkIsBeepOnResAlert.IsChecked;
@@ -203,8 +203,8 @@ namespace Pelralix.TradeTiger.UserSettings
 				// This uses the same conversion as the alert duration and is repeated for each
 				// store, so all three get the same integer.
 				ttsettingsState.ResAlertDuration = Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInt32(Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInteger(this.ResAlertDtn.Value, 0));
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.ResAlertDuration = Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInt32(Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInteger(this.ResAlertDtn.Value, 0));
-				global::Pelralix.TradeTiger.Global.Common.ResearchSettings.ResAlertOpacity = sliderResAlertOpacity.Value;
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.ResAlertDuration = Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInt32(Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInteger(this.ResAlertDtn.Value, 0));
+				global::Pelralix.TradeTiger.Global.ResearchSettings.Reference.ResAlertOpacity = sliderResAlertOpacity.Value;
 				global::Pelralix.TradeTiger.Global.UserSettings.GetInstances().ResAlertDuration = Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInt32(Pelralix.TradeTiger.Global.Maths.TTSafeConvert.ToInteger(this.ResAlertDtn.Value, 0));
 				global::Pelralix.TradeTiger.Global.UserSettings.GetInstances().ResAlertOpacity = sliderResAlertOpacity.Value;
 
