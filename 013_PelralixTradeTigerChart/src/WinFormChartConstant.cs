@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public static DataTable GetAllStudies(GraphContainer gc, bool isFromCompareGraph = false)
         {
-            var dtStudies = Utilities.Reports.DataTableCreation.CreateDataTable("dtStudies");
+            var dtStudies = Utility.CreateDataTable("dtStudies");
             dtStudies.Columns.Add(new DataColumn("StudyName", typeof (string)));
             dtStudies.Columns.Add(new DataColumn("StudyCode", typeof (string)));
 

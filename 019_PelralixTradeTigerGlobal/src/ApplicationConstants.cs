@@ -7,6 +7,13 @@ namespace Pelralix.TradeTiger.Global
     {
         public const string NSECM = Constants.NSECM;
         public const string StringColon = ":";
+        // Exchange, segment and asset names of the Ignite performance records (IgnitePerformance.AssetType).
+        // NSE, BSE, MCX and NCDEX are the Constants.Exchanges names, the currency exchanges the ExchangeNames
+        // ones; the rest hold their own names.
+        public const string ExchangeNSE = Constants.Exchanges.NSE, ExchangeBSE = Constants.Exchanges.BSE, ExchangeMCX = Constants.Exchanges.MCX, ExchangeNCDEX = Constants.Exchanges.NCDEX;
+        public const string ExchangeNSECurrency = ExchangeNames.NSECurrency, ExchangeBSECurrency = ExchangeNames.BSECurrency, ExchangeMCXCurrency = "MCXCurrency";
+        public const string SegmentCashEquity = "CashEquity", SegmentFuture_and_Options = "Future_and_Options";
+        public const string AssetEquity = "Equity", AssetCommodity = "Commodity", AssetCurrency = "Currency", AssetUnknown = "Unknown";
     }
 
     public static class GlobalMethods

@@ -131,6 +131,14 @@ namespace Pelralix.TradeTiger.Global
 
         public long MinLotQty { get; set; }
 
+        public string ScripBaseUnit { get; set; }
+
+        public int ScripCommUnitFactor { get; set; }
+
+        public string ScripCommUnit { get; set; }
+
+        public string ScripFullName { get; set; }
+
         public string DelDeActFlag { get; set; }
 
         /// <summary>

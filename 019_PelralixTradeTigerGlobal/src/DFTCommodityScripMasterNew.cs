@@ -58,17 +58,17 @@ namespace Pelralix.TradeTiger.Global
                                 var cs = new CommScripMaster();
                                 cs.Exchange = exchangeName;
                                 cs.ExpiryDate = exp;
-                                cs.MarketIncrementQty = ExpiryData.MinLotQty;
+                                cs.MinLotQty = ExpiryData.MinLotQty;
                                 cs.ScripBaseUnit = ScripData.TradingUnit;
                                 cs.ScripCommUnitFactor = ScripData.PriceQuoteUnitFactor;
                                 cs.ScripCommUnit = ScripData.PriceQuoteQuantity;
-                                cs.ScripTickSize = ScripData.TickSize.ToString();
-                                cs.ScripMultiplier = ScripData.Multiplier;
+                                cs.PriceTick = ScripData.TickSize.ToString();
+                                cs.Multipler = ScripData.Multiplier;
                                 cs.ScripCode = lstCommCodesStrike[i];
-                                cs.DelDeactActFlag = ExpiryData.DelDeactActFlag;
+                                cs.DelDeActFlag = ExpiryData.DelDeactActFlag.ToString();
                                 // This overwrites the scrip-level TickSize set a few lines above
                                 // with the tick size of this code group.
-                                cs.ScripTickSize = OtherData.tickSize.ToString();
+                                cs.PriceTick = OtherData.tickSize.ToString();
                                 // The full name is symbol plus expiry only, so every code under
                                 // one expiry shares the same ScripFullName.
                                 cs.ScripFullName = ScripData.ScripSymbol + "_" + cs.ExpiryDate;

@@ -11,15 +11,8 @@ namespace Pelralix.TradeTiger.Global
     /// and BC). The dictionaries are plain Dictionary instances with no locking in this class, so
     /// callers that add and query from different threads must coordinate themselves.
     /// </summary>
-    public static class HeckylDataStore
+    public static partial class HeckylDataStore
     {
-        #region Dic
-        public static Dictionary<string, ObservableCollection<NewsDataStore>> NCDicNewsData = new Dictionary<string, ObservableCollection<NewsDataStore>>();
-        public static Dictionary<string, ObservableCollection<NewsDataStore>> BCDicNewsData = new Dictionary<string, ObservableCollection<NewsDataStore>>();
-        public static Dictionary<string, ObservableCollection<EarningData>> NCEarningsData = new Dictionary<string, ObservableCollection<EarningData>>();
-        public static Dictionary<string, ObservableCollection<EarningData>> BCEarningsData = new Dictionary<string, ObservableCollection<EarningData>>();
-
-        #endregion
 
         /// <summary>
         /// Returns true only when an item of the same concrete type with every compared field equal
