@@ -354,6 +354,9 @@ namespace Pelralix.TradeTiger.Global
         public Int64 Version { get; set; }
         public string Link { get; set; }
         public bool IsRatingAgency { get; set; }
+        /// <summary>Whether the item came as a rating downgrade (or upgrade), by its condition code.</summary>
+        public bool IsDowngrade { get { return ConditionCode == Constants.HeckylConditionCode.Downgrade; } }
+        public bool IsUpgrade { get { return ConditionCode == Constants.HeckylConditionCode.Upgrade; } }
         public string Source { get; set; }
         public string Title { get; set; }
 
