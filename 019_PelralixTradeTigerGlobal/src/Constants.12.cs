@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.Global
         }
         public static string Blank { get { return blank; } set { blank = value; } }
         public static string CURRENCY { get { return Currency; } set { Currency = value; } }
-        public static string DATE_FORMAT { get { return DateFormat; } set { DateFormat = value; } }
+        public static string DATE_FORMAT = "yyyyMMdd";
         public static string ENTER { get { return Enter; } set { Enter = value; } }
         public static string EXCHANGETIME = "Exchange Time";
         public static string NO { get { return No; } set { No = value; } }
