@@ -1,4 +1,3 @@
-using System;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.SpanCalculator
@@ -213,19 +212,5 @@ namespace Pelralix.TradeTiger.SpanCalculator
 			};
 			return string.Concat(originalArray);
 		}
-
-		/// <summary>
-		/// The names the calculator's grid columns and margin request read. The calculator passes
-		/// its arguments as scrip name, instrument type, scrip, expiry, side, quantity, price and
-		/// price tick, so these read the fields that hold them.
-		/// </summary>
-		public string CommodityName { get { return this.Name; } set { this.Name = value; } }
-		public string InstrumentType { get { return this.Segment; } set { this.Segment = value; } }
-		public string Scrip { get { return this.Security; } set { this.Security = value; } }
-		public DateTime Expirydate { get { return Convert.ToDateTime(this.ScripCode); } }
-		public string BuySell { get { return this.OrderType; } set { this.OrderType = value; } }
-		public string Price { get { return this.Rate; } set { this.Rate = value; } }
-		public float Strikeprice { get { return this.StrikePrice; } set { this.StrikePrice = value; } }
-		public string OptionType { get { return this.FutOption; } set { this.FutOption = value; } }
 	}
 }

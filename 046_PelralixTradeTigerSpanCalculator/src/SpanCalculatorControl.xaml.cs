@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     sb = sb.Append("1290" + counter + "=").Append(sptemp.Security.Substring(0, sptemp.Security.IndexOf(' '))).Append("_??");
                     sb = sb.Append("1312" + counter + "=").Append(sptemp.Name).Append("_??");
                     // The expiry is sent in a format like "Mar-28,2024".
-                    sb = sb.Append("1323" + counter + "=").Append(sptemp.ScripCode.ToString("MMM-dd,yyyy")).Append("_??");
+                    sb = sb.Append("1323" + counter + "=").Append(Convert.ToDateTime(sptemp.ScripCode).ToString("MMM-dd,yyyy")).Append("_??");
                     sb = sb.Append("1365" + counter + "=");
 
                     if (lastExch == "NSEFO" || lastExch == "BSEFO" || lastExch == "MCXCURR" || lastExch == "NSECURR")
