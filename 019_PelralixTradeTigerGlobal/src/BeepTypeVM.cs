@@ -17,9 +17,17 @@ namespace Pelralix.TradeTiger.Global
             BeepType = new ObservableCollection<SoundBeepType>();
             // ModuleName stores the enum name as text, so renaming an Operations.BeepType member
             // changes the stored value.
-            BeepType.Add(new SoundBeepType() { IsSelected = false, ModuleName = Operations.BeepType.Normal.ToString() });
-            BeepType.Add(new SoundBeepType() { IsSelected = false, ModuleName = Operations.BeepType.Critical.ToString() });
-            BeepType.Add(new SoundBeepType() { IsSelected = false, ModuleName = Operations.BeepType.Not_Critical.ToString() });
+            BeepType.Add(new SoundBeepType() { IsChecked = false, ModuleName = Operations.BeepType.Normal.ToString() });
+            BeepType.Add(new SoundBeepType() { IsChecked = false, ModuleName = Operations.BeepType.Critical.ToString() });
+            BeepType.Add(new SoundBeepType() { IsChecked = false, ModuleName = Operations.BeepType.Not_Critical.ToString() });
+        }
+
+        /// <summary>
+        /// The beep type choices filled by the constructor.
+        /// </summary>
+        public ObservableCollection<SoundBeepType> GetBeepTypeInitialized()
+        {
+            return BeepType;
         }
 
         public ObservableCollection<SoundBeepType> BeepType

@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.Global
     /// does not notify.
     /// </summary>
     [System.Serializable]
-    public class SoundBeepType : Notifier
+    public partial class SoundBeepType : Notifier
     {
         private bool ischecked;
         private string selectedBeepType= "None";

@@ -489,11 +489,11 @@ namespace Pelralix.TradeTiger.Global
                 this.GeneralDefaultSettings();
                 this.ApplySettingsDefaults();
                 this.ApplyCloseLayoutDefaults();
-                this.ApplyDynamicReportDefaults();
-                this.ApplyAlertDefaults();
+                this.DynamicRepDefaultSettings();
+                this.AlertToTradeDefaultSettings();
                 this.LayOutDefaultSettings();
                 this.MktDefaultSettings();
-                this.ApplyAdminDefaults();
+                this.AdminDefaultSettings();
                 this.ApplyNewsnEventsDefaults();
                 this.ResearchDefaultSettings();
             }
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger.Global
             // Power Broker users get an optimised order confirmation with a one-second interval,
             // and all other users get it switched off with an interval of 0. This check compares
             // the network user id.
-            if (LoginDetails.S2kNetworkUserId == Constants.User.PowerBroker)
+            if (Constants.MyUser == Constants.User.PowerBroker)
             {
                 SettingsService.GeneralSettings.OptimisedConfirmationInSecs = 1;
                 SettingsService.GeneralSettings.IsOptimisedConfirmation = true;
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.Global
 
             // This check compares the network user type, not the user id used for the confirmation
             // setting above.
-            if (LoginDetails.S2kNetworkUserType == Constants.UserType.PowerBroker)
+            if (UserInfo.UserType == Constants.UserType.PowerBroker)
                 SettingsService.GeneralSettings.IsPrintOnBottomMsgBoard = true;
             else
                 SettingsService.GeneralSettings.IsPrintOnBottomMsgBoard = false;
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Global
             reference.BeepEnable = false;
             reference.IsShowDerExpiryType = false;
 
-            if (LoginDetails.S2kNetworkUserId == Constants.User.PowerBroker)
+            if (Constants.MyUser == Constants.User.PowerBroker)
             {
                 reference.OptimisedConfirmationInSecs = 1;
                 reference.IsOptimisedConfirmation = true;
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger.Global
                             // types in the list get only the first one updated.
                             if (sound.Type == temp[0])
                             {
-                                sound.IsSelected = true;
+                                sound.IsChecked = true;
                                 if (temp.Length > 2 && temp[2] != null)
                                 {
                                     sound.Title = $"{temp[1]}_{temp[2]}"; break;
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger.Global
                         // This expects lstBeepList to already hold at least one entry, for example
                         // from InitializeSoundBeepList.
                         var item = lstBeepList.FirstOrDefault();
-                        item.IsSelected = true;
+                        item.IsChecked = true;
                         // The Own title is given only to a Placed entry while BeepEnable is set.
                         // Otherwise a non-empty soundtitle becomes "Shr" plus the title, and with
                         // neither the Title is left unchanged.
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.Global
                         // This indexes [0], so the list must contain at least one Research-type
                         // entry when BeepOnResAlert is true.
                         var resLst = lstBeepList.Where(m => m.Type == Constants.SoundType.Research).ToList();
-                        resLst[0].IsSelected = true;
+                        resLst[0].IsChecked = true;
                         resLst[0].Title = Constants.SoundBeepTitles.Own;
                         BeepOnResAlert = false;
                     }
@@ -739,11 +739,11 @@ namespace Pelralix.TradeTiger.Global
                 selectedCheckBox.Clear();
                 if (lstBeepList != null)
                 {
-                    if (!lstBeepList.Cast<SoundBeepType>().Any(m => m.IsSelected))
+                    if (lstBeepList.Cast<SoundBeepType>().Any(m => m.IsChecked))
                     {
                         foreach (var soundBeepType in lstBeepList)
                         {
-                            if (soundBeepType.IsSelected)
+                            if (soundBeepType.IsChecked)
                             {
                                 if (!string.IsNullOrEmpty(soundBeepType.Title))
                                 {
@@ -784,8 +784,8 @@ namespace Pelralix.TradeTiger.Global
 
             // The static reference and the market watch section each receive their own call to
             // GetDefaultMktColumnCollection.
-            reference.MktColumnCollection = GetDefaultMktColumnCollection();
-            SettingsService.MarketWatchSettings.MktColumnCollection = GetDefaultMktColumnCollection();
+            reference.MktColumnCollection = DefaultMktColumnVisibility();
+            SettingsService.MarketWatchSettings.MktColumnCollection = DefaultMktColumnVisibility();
         }
         /// <summary>
         /// This method is used for defined the defaul settings in Layout Dialog Box.
@@ -946,6 +946,78 @@ namespace Pelralix.TradeTiger.Global
             reference.CurrSmartChart = false;
             reference.CurrIntraday = false;
             reference.CurrMomentum = false;
+        }
+        /// <summary>
+        /// Resets the shortcut and Ignite sections, the two sections with saved flags
+        /// (isShorcutsSaved, isIgniteSaved) that no other default call covers.
+        /// </summary>
+        public void ApplySettingsDefaults()
+        {
+            this.ShorCutsDefaultSettings();
+            this.IgniteDefaultSettings();
+        }
+
+        /// <summary>
+        /// Resets the Close Layout section (which report parts are shown, and where) to the values
+        /// its fields start with; the limit, position, MTM and P&amp;L flags are reset by
+        /// DynamicRepDefaultSettings.
+        /// </summary>
+        public void ApplyCloseLayoutDefaults()
+        {
+            foreach (UserSettings settings in new[] { this, reference })
+            {
+                settings.cashVisible = settings.FnoVisible = settings.CommVisible = settings.CurrVisible = false;
+                settings.cashIndex = settings.FnoIndex = settings.CommIndex = settings.CurrIndex = 0;
+            }
+        }
+
+        /// <summary>
+        /// Resets the News and Events section to the values its fields start with.
+        /// </summary>
+        public void ApplyNewsnEventsDefaults()
+        {
+            foreach (UserSettings settings in new[] { this, reference })
+            {
+                settings.NwsPopupDuration = null;
+                settings.EnableNwsPopup = true;
+                settings.BeepOnNwsAlert = true;
+                settings.EnableEventTimer = false;
+                settings.NewsLinkInSingleBrow = true;
+                settings.IsHeckylDataOnLogIn = true;
+            }
+        }
+
+        /// <summary>
+        /// A fresh sound list: one unselected entry for each sound type (order placed, research
+        /// alert), the Placed entry first as LoadSoundSettings expects.
+        /// </summary>
+        public ObservableCollection<SoundBeepType> GetBeepTypeInitialized()
+        {
+            return new ObservableCollection<SoundBeepType>
+            {
+                new SoundBeepType { Type = Constants.SoundType.Placed, IsChecked = false },
+                new SoundBeepType { Type = Constants.SoundType.Research, IsChecked = false }
+            };
+        }
+
+        /// <summary>
+        /// The layout's fund-category colours, one ControlColor a category (named by its field),
+        /// with the same defaults LayOutDefaultSettings gives the Color fields.
+        /// </summary>
+        public List<ControlColor> GetControlColorCollection()
+        {
+            var defaults = new Dictionary<string, Color>
+            {
+                { nameof(OpenEnded), Color.LightYellow }, { nameof(CloseEnded), Color.LightGray },
+                { nameof(Growth), Color.FromArgb(192, 192, 255) }, { nameof(IncomeDividend), Color.FromArgb(192, 192, 0) },
+                { nameof(Debt), Color.FromArgb(255, 128, 0) }, { nameof(Equity), Color.Lime },
+                { nameof(EquityDebt), Color.White }, { nameof(Gilt), Color.FromArgb(128, 128, 255) },
+                { nameof(FundofFunds), Color.LightCoral }, { nameof(MoneyMarket), Color.FromArgb(128, 64, 64) },
+                { nameof(FMP), Color.FromArgb(255, 255, 192) }, { nameof(Taxplanning), Color.FromArgb(0, 192, 0) },
+                { nameof(ShortTerm), Color.FromArgb(255, 224, 192) }, { nameof(Diversified), Color.DarkOliveGreen },
+                { nameof(Sector), Color.FromArgb(255, 192, 128) }, { nameof(MIP), Color.DarkGray }, { nameof(Index), Color.DarkSalmon }
+            };
+            return defaults.Select(d => new ControlColor { ControlName = d.Key, BackColor = Utility.GetBrush(System.Windows.Media.Color.FromArgb(d.Value.A, d.Value.R, d.Value.G, d.Value.B)) }).ToList();
         }
         #endregion
     }
