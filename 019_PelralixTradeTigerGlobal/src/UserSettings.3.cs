@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.Global
                 // the renumbering below, the final indexes of the columns after it depend on the
                 // outcome. Code that stores or compares column indexes should not assume a fixed
                 // position for those columns across differing feature settings.
-                if (MarketSettings.IsExtraColumnEnabled())
+                if (Segregation.IsExtendedColumnEnabled)
                 {
                     columns.Add(new MktWatchColumn
                     {
