@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger.Global
         /// This is the shared instance exposed by Reference. Every Default method here writes to it
         /// as well as to the matching SettingsService section.
         /// </summary>
-        static UserSettings reference;
+        static UserSettings reference = new UserSettings();
 
         public string DefaultLay = string.Empty;
 
