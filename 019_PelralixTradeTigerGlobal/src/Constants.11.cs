@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.Global
         public static string TTWebName = "TTWebName";
         public static string UPDATE_DATE = "UPDATE_DATE";
         public static string UserId = "UserId";
-        public static UserSettings UserSettings;
+        public static UserSettings UserSettings { get { return Pelralix.TradeTiger.Global.UserSettings.Reference; } }
         public static string ValueSeperator = "=";
         public static string ValueSplitter = "=";
         public static string WatchToolGrpHeader = "WatchToolGrpHeader";
