@@ -78,6 +78,8 @@ namespace Pelralix.TradeTiger.Global
 		public string ScripTypeCode { get; set; }
 
 		public string Symbol { get; set; }
+		public string TradingSymbol { get { return Symbol; } set { Symbol = value; } }
+		public decimal TickSize { get { return PriceTick; } }
 		/// <summary>The instrument type of the scrip (the option chain reads it beside the derivative types).</summary>
 		public string InstType { get; set; }
 

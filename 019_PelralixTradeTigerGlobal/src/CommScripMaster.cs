@@ -109,10 +109,12 @@ namespace Pelralix.TradeTiger.Global
         public string PriceTick { get; set; }
 
         public float Multipler { get; set; }
+        public float Multiplier { get { return Multipler; } set { Multipler = value; } }
 
         public string ExpiryDate { get; set; }
 
         public string OPTType { get; set; }
+        public string OptionType { get { return OPTType; } set { OPTType = value; } }
 
         private string futOpt;
         public string FutOption

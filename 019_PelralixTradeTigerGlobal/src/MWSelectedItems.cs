@@ -27,6 +27,20 @@ namespace Pelralix.TradeTiger.Global
         public string ExchangeToken { get; set; }
         public string PriceQuoteKey { get; set; }
         public string SegmentName { get; set; }
+        public string ScripExchange { get { return Exchange; } set { Exchange = value; } }
+        public string ExchangeName { get { return Exchange; } set { Exchange = value; } }
+        public string ScrpCode { get { return ScripCode; } set { ScripCode = value; } }
+        public string Token { get; set; }
+        public string Symbol { get; set; }
+        public string ExchangeCode { get; set; }
+        public string Segment { get; set; }
+        public string ExchangeSegment { get; set; }
+        public string InstrumentType { get; set; }
+        public string InstrumentIdentifier { get; set; }
+        public string Series { get; set; }
+        public string Description { get; set; }
+        public string ModuleName { get; set; }
+        public string ScripMF { get; set; }
 
         /// <summary>
         /// Ordering uses ScripCode alone, so equal codes on different exchanges sort as equal. This

@@ -48,6 +48,16 @@ namespace Pelralix.TradeTiger.Global
             set { _segmentName = value; }
         }
 
+        public string Exchange { get { return ExchangeName; } set { ExchangeName = value; } }
+        public string Segment { get { return SegmentName; } set { SegmentName = value; } }
+        public string Symbol { get; set; }
+        public string Token { get; set; }
+        public string ExchangeCode { get; set; }
+        public Constants.OrderTradeType TradeType { get { return OrderTradeType; } set { OrderTradeType = value; } }
+        public Constants.OrderPriceType PriceType { get { return OrderPriceType; } set { OrderPriceType = value; } }
+        public Constants.NewOrderStatus OrderStatus { get { return NewOrderStatus; } set { NewOrderStatus = value; } }
+        public string Price { get { return OrderPrice; } set { OrderPrice = value; } }
+
 
         Constants.OrderPriceType _orderPriceType;
         public Constants.OrderPriceType OrderPriceType

@@ -14,6 +14,8 @@ namespace Pelralix.TradeTiger.Global
         public double PerChange { get; set; }
         public decimal OldValue { get; set; }
         public decimal NewValue { get; set; }
+        public string IndexCode { get; set; }
+        public string ExchangeCode { get; set; }
 
         public override bool Equals(Object other)
         {
