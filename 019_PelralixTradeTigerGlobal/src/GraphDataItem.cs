@@ -418,6 +418,11 @@ namespace Pelralix.TradeTiger.Global
         public float HPrice { get; set; }
         public float LPrice { get; set; }
         public float CPrice { get; set; }
+        public float Open { get { return OPrice; } set { OPrice = value; } }
+        public float OpenPrice { get { return OPrice; } set { OPrice = value; } }
+        public float High { get { return HPrice; } set { HPrice = value; } }
+        public float Low { get { return LPrice; } set { LPrice = value; } }
+        public float Close { get { return CPrice; } set { CPrice = value; } }
         public float AvgPrice { get; set; }
         public long Quantity { get; set; }
         public decimal TrdValue { get; set; }

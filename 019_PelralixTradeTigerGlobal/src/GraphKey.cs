@@ -77,6 +77,12 @@ namespace Pelralix.TradeTiger.Global
         /// <value>The type of the data.</value>
         public Constants.GraphDataType DataType { get; set; }
         public Constants.GraphDataType SubTypeValue { get { return DataType; } set { DataType = value; } }
+        public Constants.GraphDataType GraphDataType { get { return DataType; } set { DataType = value; } }
+        public string ExchangeCode { get { return Exchange; } set { Exchange = value; } }
+        public string Symbol { get; set; }
+        public string Token { get; set; }
+        public string ScripName { get; set; }
+        public string Periodicity { get; set; }
         public string Frequency { get; set; }
         /// <summary>
         /// Gets or sets the interval.

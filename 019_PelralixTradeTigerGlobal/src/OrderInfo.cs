@@ -57,6 +57,16 @@ namespace Pelralix.TradeTiger.Global
         public Constants.OrderPriceType PriceType { get { return OrderPriceType; } set { OrderPriceType = value; } }
         public Constants.NewOrderStatus OrderStatus { get { return NewOrderStatus; } set { NewOrderStatus = value; } }
         public string Price { get { return OrderPrice; } set { OrderPrice = value; } }
+        public Constants.NewOrderStatus Status { get { return NewOrderStatus; } set { NewOrderStatus = value; } }
+        public int Qty { get { return Quantity; } set { Quantity = value; } }
+        public int DisclosedQuantity { get { return DisclosedQty; } set { DisclosedQty = value; } }
+        public string Remarks { get; set; }
+        public string InstrumentName { get; set; }
+        public string ExchangeSegment { get; set; }
+        public string ExpiryDate { get; set; }
+        public string StopLossPrice { get; set; }
+        public string LimitPrice { get; set; }
+        public string OrderID { get; set; }
 
 
         Constants.OrderPriceType _orderPriceType;
