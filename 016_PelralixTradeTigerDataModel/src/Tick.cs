@@ -315,6 +315,12 @@ namespace Pelralix.TradeTiger.DataModel
             }
         }
 
+        public float LTP { get { return LTPrice; } set { LTPrice = value; } }
+        public float LastTradedPrice { get { return LTPrice; } set { LTPrice = value; } }
+        public float LastTradePrice { get { return LTPrice; } set { LTPrice = value; } }
+        public float ClosePrice { get { return Close; } set { Close = value; } }
+        public string Token { get { return ScripCode; } set { ScripCode = value; } }
+
         /// <summary>
         /// Gets or Sets SettlementPrice of the Security.
         /// </summary>

@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.Global
 
 		public string Symbol { get; set; }
 		public string TradingSymbol { get { return Symbol; } set { Symbol = value; } }
-		public decimal TickSize { get { return PriceTick; } }
+		public decimal TickSize { get { return PriceTick; } set { PriceTick = value; } }
 		/// <summary>The instrument type of the scrip (the option chain reads it beside the derivative types).</summary>
 		public string InstType { get; set; }
 
