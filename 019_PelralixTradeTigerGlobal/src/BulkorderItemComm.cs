@@ -96,6 +96,9 @@ namespace Pelralix.TradeTiger.Global
        }
 
 
+       public string Symbol { get { return ScripSymbol; } set { ScripSymbol = value; } }
+       public string ScripCode { get { return Token; } set { Token = value; } }
+       public string Exchange { get { return ExchangeCode; } set { ExchangeCode = value; } }
        public string Token
        {
            get

@@ -18,6 +18,9 @@ namespace Pelralix.TradeTiger.Global
             set { _exchange = value; }
         }
 
+        public string ScripCode { get; set; }
+        public BuySellType BuySell { get; set; }
+
         string _scripName;
         public string ScripName
         {
