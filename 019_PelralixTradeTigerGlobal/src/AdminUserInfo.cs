@@ -86,6 +86,10 @@ namespace Pelralix.TradeTiger.Global
       set { this.data[Global.G("AdminUserInfo.CustomerID")] = value; }
     }
 
+    public string UserId { get { return CustomerID; } set { CustomerID = value; } }
+    public string UserID { get { return CustomerID; } set { CustomerID = value; } }
+    public string UserName { get { return CustomerName; } set { CustomerName = value; } }
+
     public string CustomerName
     {
       get { return this.data[Global.G("AdminUserInfo.CustomerName")]; }

@@ -88,6 +88,7 @@ namespace Pelralix.TradeTiger.Global
         public CommScripMaster() { }
 
         public string InstrumentType { get; set; }
+        public string Symbol { get; set; }
         public long SegmentId { get; set; }
         public string UnderLyingSymbol { get; set; }
         public string ISIN { get; set; }

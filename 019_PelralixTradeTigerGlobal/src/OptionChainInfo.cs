@@ -12,6 +12,7 @@ namespace Pelralix.TradeTiger.Global
         public string ScripName { get; set; }
         public string ScripCode { get; set; }
         public string ExchangeName { get; set; }
+        public string Exchange { get { return ExchangeName; } set { ExchangeName = value; } }
         public float LTP { get; set; }
         public int Range { get; set; }
         public bool? IsGreeksOptSelected { get; set; }
