@@ -25,6 +25,8 @@ namespace Pelralix.TradeTiger.DataModel
             set { _tickRef = value; }
         }
 
+        public Tick Tick { get { return CurrentTick; } set { CurrentTick = value; } }
+
         #endregion
 
     }
