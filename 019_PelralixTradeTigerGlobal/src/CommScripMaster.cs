@@ -88,6 +88,7 @@ namespace Pelralix.TradeTiger.Global
         public CommScripMaster() { }
 
         public string InstrumentType { get; set; }
+        public string Symbol { get; set; }
         public long SegmentId { get; set; }
         public string UnderLyingSymbol { get; set; }
         public string ISIN { get; set; }
@@ -109,10 +110,12 @@ namespace Pelralix.TradeTiger.Global
         public string PriceTick { get; set; }
 
         public float Multipler { get; set; }
+        public float Multiplier { get { return Multipler; } set { Multipler = value; } }
 
         public string ExpiryDate { get; set; }
 
         public string OPTType { get; set; }
+        public string OptionType { get { return OPTType; } set { OPTType = value; } }
 
         private string futOpt;
         public string FutOption
