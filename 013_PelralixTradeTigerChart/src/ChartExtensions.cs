@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.ComponentModel;
 using System.Text.RegularExpressions;
 using Pelralix.TradeTiger.Global;
 
@@ -33,10 +32,10 @@ namespace Pelralix.TradeTiger.Chart
         public static SortedList GetEnumDisplayNames<T>() where T : struct
         {
             var list = new SortedList();
-            foreach (var field in typeof(T).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+            foreach (Enum value in Enum.GetValues(typeof(T)))
             {
-                var description = (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
-                list[field.Name] = description != null ? description.Description : field.Name.SplitCamelCase();
+                string description = value.GetDescription();
+                list[value.ToString()] = description == value.ToString() ? description.SplitCamelCase() : description;
             }
             return list;
         }
@@ -51,7 +50,7 @@ namespace Pelralix.TradeTiger.Chart
         /// Whether the chart data comes from a third-party vendor rather than the exchange feed.
         /// Nothing in the program sets it yet, so it stays false.
         /// </summary>
-        public static bool ThirdPartyData { get; set; }
+        private static bool ThirdPartyData { get; set; }
 
         public static bool IsThirdPartyData()
         {

@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public static string GetBasePath()
         {
-            return AppDomain.CurrentDomain.BaseDirectory.Replace('\\', '/').TrimEnd('/');
+            return ExecutablePath().Replace('\\', '/').TrimEnd('/');
         }
 
         public static Font GetFont(string familyName, float emSize, System.Drawing.FontStyle style)

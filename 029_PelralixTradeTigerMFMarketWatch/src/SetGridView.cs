@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.MFMarketWatch
 {
@@ -26,12 +27,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         /// </summary>
         internal static T FindParent<T>(this DependencyObject child) where T : DependencyObject
         {
-            DependencyObject parent = child == null ? null : VisualTreeHelper.GetParent(child);
-            while (parent != null && !(parent is T))
-            {
-                parent = VisualTreeHelper.GetParent(parent);
-            }
-            return parent as T;
+            return child.GetParentObject<T>();
         }
     }
 }
