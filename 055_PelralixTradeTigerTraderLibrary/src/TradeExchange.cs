@@ -436,5 +436,61 @@ using Pelralix.TradeTiger.Global;
                 OnLogger(this, msg);
             }
         } 
+
+        /// <summary>
+        /// Creates threadCount background threads of one kind, not started yet. "Parser" threads take the
+        /// board's data that EnQueue puts in the main queue; "WO" threads take the items of dequeData. Each
+        /// item is handed with its header to the exchange's ParseData.
+        /// </summary>
+        private void InitializeThreads(ref List<Thread> threads, string kind, int threadCount)
+        {
+            threads = new List<Thread>();
+            CQueue<string[]> queue = kind == "Parser" ? mainQueue : dequeData;
+            for (int i = 0; i < threadCount; i++)
+            {
+                Thread thread = new Thread(() => ProcessQueue(queue));
+                thread.CurrentCulture = Constants.AppCulterInfo;
+                thread.Name = this.name + kind + i.ToString();
+                thread.IsBackground = true;
+                threads.Add(thread);
+            }
+        }
+
+        private void StartThreads(List<Thread> threads)
+        {
+            if (threads != null)
+            {
+                threads.ForEach(thread => thread.Start());
+            }
+        }
+
+        /// <summary>
+        /// Puts one abort string in the threads' queue for each thread, so each leaves its loop, and forgets them.
+        /// </summary>
+        private void StopThreads(List<Thread> threads)
+        {
+            if (threads != null)
+            {
+                CQueue<string[]> queue = threads == parserThreads ? mainQueue : dequeData;
+                threads.ForEach(thread => queue.Enqueue(queue.ThreadAbortString));
+                threads.Clear();
+            }
+        }
+
+        private void ProcessQueue(CQueue<string[]> queue)
+        {
+            string[] data;
+            while ((data = queue.Dequeue()) != null && data != queue.ThreadAbortString)
+            {
+                try
+                {
+                    ParseData(new OrderReportHeader(data), data);
+                }
+                catch (Exception ex)
+                {
+                    RaiseOnLogger(ex.Message + ex.StackTrace);
+                }
+            }
+        }
     }
 }
