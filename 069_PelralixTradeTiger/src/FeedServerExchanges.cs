@@ -26,13 +26,13 @@ namespace Pelralix.TradeTiger
         private MarketDepth.MarketDepthControl marketDepthControl;
         private Global.CXceed cXceed;
 
-//XX         public Dictionary<string, MarketWatch.MarketWatchControl> DicMarketWatchCollection = new Dictionary<string, MarketWatch.MarketWatchControl>();
+        public Dictionary<string, MarketWatch.MarketWatchControl> DicMarketWatchCollection = new Dictionary<string, MarketWatch.MarketWatchControl>();
         public Dictionary<string, MarketDepth.MarketDepthControl> DicMarketDepthCollection = new Dictionary<string, MarketDepth.MarketDepthControl>();
         public Dictionary<string, Chart.GraphContainer> DicGraphCollection = new Dictionary<string, Chart.GraphContainer>();
         public Dictionary<string, AdvancedMarketSummary.DOCFView> DOCFCollection = new Dictionary<string, AdvancedMarketSummary.DOCFView>();
-//XX         public Dictionary<string, OptionChain.OptionChainControl> DicOptionChain = new Dictionary<string, OptionChain.OptionChainControl>();
-//XX         public Dictionary<string, MarketWatch.NewHitMap> HitMapCollection = new Dictionary<string, MarketWatch.NewHitMap>();
-//XX         public Dictionary<string, MarketWatch.MarketWatchControl> DicOptionChainMarketWatch = new Dictionary<string, MarketWatch.MarketWatchControl>();
+        public Dictionary<string, OptionChain.OptionChainControl> DicOptionChain = new Dictionary<string, OptionChain.OptionChainControl>();
+        public Dictionary<string, MarketWatch.NewHitMap> HitMapCollection = new Dictionary<string, MarketWatch.NewHitMap>();
+        public Dictionary<string, MarketWatch.MarketWatchControl> DicOptionChainMarketWatch = new Dictionary<string, MarketWatch.MarketWatchControl>();
 
         public Dictionary<string, MFMarketWatch.MFMarketWatchControl> DicMFMarketWatchCollection;
 
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger
 
         public Dictionary<string, StrategyMarketWatch.StrategyMarketWatchControl> DicStgyMarketWatchCollection = new Dictionary<string, StrategyMarketWatch.StrategyMarketWatchControl>();
         public Dictionary<string, PortFolioGreeksWatch.PortFolioGreeksWatchControl> DicPortFGreeksWatchCollection = new Dictionary<string, PortFolioGreeksWatch.PortFolioGreeksWatchControl>();
-//XX         public Dictionary<string, AdvanceOptionChain.AdvanceOptionChainControl> DicAdvOptionChainCollection = new Dictionary<string, AdvanceOptionChain.AdvanceOptionChainControl>();
+        public Dictionary<string, AdvanceOptionChain.AdvanceOptionChainControl> DicAdvOptionChainCollection = new Dictionary<string, AdvanceOptionChain.AdvanceOptionChainControl>();
         public Dictionary<string, MarketDepth.MarketDepthControl> DicStgyMarketDepthCollection = new Dictionary<string, MarketDepth.MarketDepthControl>();
 
         public FeedServerExchanges()
