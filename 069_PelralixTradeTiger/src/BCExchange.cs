@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
                     {
                         _downloadedSecurityCount++;
 
-                        HandleException(this, (ex.Message + ex.StackTrace));
+                        RaiseOnLogger((ex.Message + ex.StackTrace));
                     }
                 }
 
@@ -125,29 +125,29 @@ namespace Pelralix.TradeTiger
                         MasterDownloadStatus = ScripMasterStatus.COMPLETED;
 
                         SerializeScripMasterData(_fileFullPathScripMaster);
-                        OnScriptMasterDownloaded('S', DicScripMaster.Count, _downloadedSecurityCount.ToString());
+                        RaiseOnMasterCompleted('S', DicScripMaster.Count, _downloadedSecurityCount.ToString());
                     }
                     else if (ascripProgress < 100)
                     {
-                        OnScriptMasterDowloadProgress(ascripProgress.ToString());
+                        RaiseOnMasterProgress(ascripProgress.ToString());
                     }
 
                 }
                 catch (DivideByZeroException e)
                 {
-                    HandleException(this, (e.Message + e.StackTrace));
+                    RaiseOnLogger((e.Message + e.StackTrace));
 
                 }
                 catch (Exception e)
 
                 {
-                    HandleException(this, (e.Message + e.StackTrace));
+                    RaiseOnLogger((e.Message + e.StackTrace));
                 }
 
             }
             catch (Exception e)
             {
-                HandleException(this, (e.Message + e.StackTrace));
+                RaiseOnLogger((e.Message + e.StackTrace));
             }
         }
 
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                HandleException(this, e.ToString());
+                RaiseOnLogger(e.ToString());
             }
         }
 
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                HandleException(this, e.ToString());
+                RaiseOnLogger(e.ToString());
                 return null;
             }
 
@@ -339,12 +339,12 @@ namespace Pelralix.TradeTiger
                     catch (IndexOutOfRangeException ex)
                     {
                         _downloadedSecurityCount++;
-                        HandleException(this, (ex.Message + ex.StackTrace));
+                        RaiseOnLogger((ex.Message + ex.StackTrace));
                     }
                     catch (Exception e)
                     {
                         _downloadedSecurityCount++;
-                        HandleException(this, (e.Message + e.StackTrace));
+                        RaiseOnLogger((e.Message + e.StackTrace));
                     }
                 }
 
@@ -379,29 +379,29 @@ namespace Pelralix.TradeTiger
                         MasterDownloadStatus = ScripMasterStatus.COMPLETED;
 
                         SerializeScripMasterData(_fileFullPathScripMaster);
-                        OnScriptMasterDownloaded('S', DicScripMaster.Count, tOTAL_SCRIPCOUNT.ToString());
+                        RaiseOnMasterCompleted('S', DicScripMaster.Count, tOTAL_SCRIPCOUNT.ToString());
                     }
                     else if (ascripProgress < 100)
                     {
-                        OnScriptMasterDowloadProgress(ascripProgress.ToString());
+                        RaiseOnMasterProgress(ascripProgress.ToString());
                     }
 
                 }
                 catch (DivideByZeroException e)
                 {
-                    HandleException(this, (e.Message + e.StackTrace));
+                    RaiseOnLogger((e.Message + e.StackTrace));
 
                 }
                 catch (Exception e)
 
                 {
-                    HandleException(this, (e.Message + e.StackTrace));
+                    RaiseOnLogger((e.Message + e.StackTrace));
                 }
 
             }
             catch (Exception e)
             {
-                HandleException(this, (e.Message + e.StackTrace));
+                RaiseOnLogger((e.Message + e.StackTrace));
             }
         }
 
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 MasterDownloadStatus = ScripMasterStatus.DOWNLOADING;
-                OnScriptMasterDowloadProgress("Custom Script Master File Downloaded.");
+                RaiseOnMasterProgress("Custom Script Master File Downloaded.");
 
                 lock (DicScripMaster)
                 {
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger
 
                     }
 
-                    OnScriptMasterDowloadProgress("After Parsing Cash Scrip Master Start Time : ");
+                    RaiseOnMasterProgress("After Parsing Cash Scrip Master Start Time : ");
 
 
                     foreach (DFTCompanyMaster cin in arrDFTCompanyMaster)
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger
                         }
                     }
 
-                    OnScriptMasterDowloadProgress("After Parsing Cin End Time : ");
+                    RaiseOnMasterProgress("After Parsing Cin End Time : ");
 
                     foreach (DFTIndicesMaster obj in arrDFTInhdicesMaster)
                     {
@@ -512,12 +512,12 @@ namespace Pelralix.TradeTiger
                     MasterDownloadStatus = ScripMasterStatus.COMPLETED;
 
                     SerializeScripMasterData(_fileFullPathScripMaster);
-                    OnScriptMasterDownloaded('D', DicScripMaster.Count, _downloadedSecurityCount.ToString());
+                    RaiseOnMasterCompleted('D', DicScripMaster.Count, _downloadedSecurityCount.ToString());
                 }
             }
             catch (Exception e)
             {
-                HandleException(this, e.ToString());
+                RaiseOnLogger(e.ToString());
             }
         }
 
@@ -525,12 +525,12 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                HandleException(this, "---Script Master From CLR---");
+                RaiseOnLogger("---Script Master From CLR---");
 
                 lock (DicScripMaster)
                 {
                     MasterDownloadStatus = ScripMasterStatus.DOWNLOADING;
-                    OnScriptMasterDowloadProgress("Custom Script Master File Downloaded.");
+                    RaiseOnMasterProgress("Custom Script Master File Downloaded.");
 
                     foreach (DFTCashScripMaster dft in arrDFTCashScripMaster)
                     {
@@ -607,12 +607,12 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                HandleException(this, Global.Constants.EXA + ex.Message + ex.StackTrace);
+                                RaiseOnLogger(Global.Constants.EXA + ex.Message + ex.StackTrace);
                             }
                         }
                     }
 
-                    OnScriptMasterDowloadProgress("After Parsing Cash Scrip Master Start Time : ");
+                    RaiseOnMasterProgress("After Parsing Cash Scrip Master Start Time : ");
 
 
                     foreach (DFTCompanyMaster obj in arrDFTCompanyMaster)
@@ -628,7 +628,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 else
                                 {
-                                    HandleException(this, Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
+                                    RaiseOnLogger(Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
                                 }
                             }
                             else
@@ -665,31 +665,31 @@ namespace Pelralix.TradeTiger
                                     }
                                     else
                                     {
-                                        HandleException(this, Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
+                                        RaiseOnLogger(Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
                                     }
                                 }
                                 catch (System.Collections.Generic.KeyNotFoundException e)
                                 {
-                                    HandleException(this, Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol + e.ToString());
+                                    RaiseOnLogger(Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol + e.ToString());
                                 }
                                 catch (Exception e)
                                 {
-                                    HandleException(this, Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol + e.ToString());
+                                    RaiseOnLogger(Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol + e.ToString());
                                 }
                             }
                             CsmObj.DisplayAliasInfo = obj.AliasName;
                         }
                         catch (System.Collections.Generic.KeyNotFoundException e)
                         {
-                            HandleException(this, e.ToString() + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
+                            RaiseOnLogger(e.ToString() + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
                         }
                         catch (Exception e)
                         {
-                            HandleException(this, e.ToString() + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
+                            RaiseOnLogger(e.ToString() + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
                         }
                     }
 
-                    OnScriptMasterDowloadProgress("After Parsing Cin End Time : ");
+                    RaiseOnMasterProgress("After Parsing Cin End Time : ");
 
                     MasterDownloadStatus = ScripMasterStatus.COMPLETED;
 
@@ -698,16 +698,16 @@ namespace Pelralix.TradeTiger
                         ThreadPool.QueueUserWorkItem(new WaitCallback(serializeDownload));
                     }
 
-                    OnScriptMasterDowloadProgress(Global.Constants.PAC);
+                    RaiseOnMasterProgress(Global.Constants.PAC);
 
-                    OnScriptMasterDownloaded('D', DicScripMaster.Count, _downloadedSecurityCount.ToString());
+                    RaiseOnMasterCompleted('D', DicScripMaster.Count, _downloadedSecurityCount.ToString());
                 }
 
-                HandleException(this, Global.Constants.PAD);
+                RaiseOnLogger(Global.Constants.PAD);
             }
             catch (Exception e)
             {
-                HandleException(this, e.ToString());
+                RaiseOnLogger(e.ToString());
             }
         }
 
@@ -806,7 +806,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception e)
                     {
                         _downloadedSecurityCount++;
-                        HandleException(this, (e.Message + e.StackTrace));
+                        RaiseOnLogger((e.Message + e.StackTrace));
                     }
                 }
 
@@ -841,25 +841,25 @@ namespace Pelralix.TradeTiger
                         MasterDownloadStatus = ScripMasterStatus.COMPLETED;
 
                         SerializeScripMasterData(_fileFullPathScripMaster);
-                        OnScriptMasterDownloaded('S', DicScripMaster.Count, tOTAL_NO_OF_RECORDS.ToString());
+                        RaiseOnMasterCompleted('S', DicScripMaster.Count, tOTAL_NO_OF_RECORDS.ToString());
                     }
                     else if (ascripProgress < 100)
                     {
-                        OnScriptMasterDowloadProgress(ascripProgress.ToString());
+                        RaiseOnMasterProgress(ascripProgress.ToString());
                     }
                 }
                 catch (DivideByZeroException e)
                 {
-                    HandleException(this, (e.Message + e.StackTrace));
+                    RaiseOnLogger((e.Message + e.StackTrace));
                 }
                 catch (Exception e)
                 {
-                    HandleException(this, (e.Message + e.StackTrace));
+                    RaiseOnLogger((e.Message + e.StackTrace));
                 }
             }
             catch (Exception e)
             {
-                HandleException(this, (e.Message + e.StackTrace));
+                RaiseOnLogger((e.Message + e.StackTrace));
             }
         }
     }

@@ -69,9 +69,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                TraceLog("Adding MF Script Master to Repositroy");
+                RaiseOnLogger("Adding MF Script Master to Repositroy");
                 MasterDownloadStatus = ScripMasterStatus.RetryProcessing;
-                StatusLog("Script Master Write Lock Aquired for MF");
+                RaiseOnMasterProgress("Script Master Write Lock Aquired for MF");
                 ScripMasterCompletedCount = data.Length;
                 for (int i = 0; i < data.Length; i++)
                 {
@@ -118,26 +118,26 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         _scripMasterCount++;
-                        TraceLog(ex.Message + ex.StackTrace);
+                        RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
-                StatusLog("Adding Script Master Records To In Memeory Dicitionary Completed");
+                RaiseOnMasterProgress("Adding Script Master Records To In Memeory Dicitionary Completed");
                 lstTempFeed.Clear();
                 MasterDownloadStatus = ScripMasterStatus.Completed;
                 // Always writes to the fixed file path; nothing is written while TradeStatus is
                 // NotStarted.
                 SerializeScripMasterData(_serializeFileName);
-                TraceLog('S', DicScripMaster.Count, _scripMasterCount.ToString());
-                TraceLog("Processing Script Master Completed");
+                RaiseOnMasterCompleted('S', DicScripMaster.Count, _scripMasterCount.ToString());
+                RaiseOnLogger("Processing Script Master Completed");
             }
             catch (DivideByZeroException de)
             {
-                TraceLog(de.Message + de.StackTrace);
+                RaiseOnLogger(de.Message + de.StackTrace);
             }
             catch (Exception ex)
             {
-                TraceLog(ex.Message + ex.StackTrace);
+                RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         _scripMasterCount++;
-                        TraceLog(ex.Message + ex.StackTrace);
+                        RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
@@ -233,25 +233,25 @@ namespace Pelralix.TradeTiger
 
                         MasterDownloadStatus = ScripMasterStatus.Completed;
                         SerializeScripMasterData(_serializeFileName);
-                        TraceLog('S', DicScripMaster.Count, _scripMasterCount.ToString());
+                        RaiseOnMasterCompleted('S', DicScripMaster.Count, _scripMasterCount.ToString());
                     }
                     else if (percentage < 100)
                     {
-                        StatusLog(percentage.ToString());
+                        RaiseOnMasterProgress(percentage.ToString());
                     }
                 }
                 catch (DivideByZeroException de)
                 {
-                    TraceLog(de.Message + de.StackTrace);
+                    RaiseOnLogger(de.Message + de.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    TraceLog(ex.Message + ex.StackTrace);
+                    RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                TraceLog(ex.Message + ex.StackTrace);
+                RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLog(ex.ToString());
+                RaiseOnLogger(ex.ToString());
             }
         }
 
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLog(ex.ToString());
+                RaiseOnLogger(ex.ToString());
                 return null;
             }
         }
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         _scripMasterCount++;
-                        TraceLog(ex.Message + ex.StackTrace);
+                        RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                     // Advances even when a row fails, so one bad row cannot stall the loop.
                     startIndex++;
@@ -402,25 +402,25 @@ namespace Pelralix.TradeTiger
 
                         MasterDownloadStatus = ScripMasterStatus.Completed;
                         SerializeScripMasterData(_serializeFileName);
-                        TraceLog('S', DicScripMaster.Count, _scripMasterCount.ToString());
+                        RaiseOnMasterCompleted('S', DicScripMaster.Count, _scripMasterCount.ToString());
                     }
                     else if (percentage < 100)
                     {
-                        StatusLog(percentage.ToString());
+                        RaiseOnMasterProgress(percentage.ToString());
                     }
                 }
                 catch (DivideByZeroException de)
                 {
-                    TraceLog(de.Message + de.StackTrace);
+                    RaiseOnLogger(de.Message + de.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    TraceLog(ex.Message + ex.StackTrace);
+                    RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                TraceLog(ex.Message + ex.StackTrace);
+                RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         } 
     }

@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         processedScripCount++;
-                        this.LogMessage(ex.Message + ex.StackTrace);
+                        this.RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
@@ -132,26 +132,26 @@ namespace Pelralix.TradeTiger
 
                         this.MasterDownloadStatus = Constants.ScripMasterStatus.Completed;
                         SerializeScripMasterData(serializeScripmasterNewNameFilePath);
-                        this.OnScripMasterStateChanged('S', DicScripMaster.Count(), processedScripCount.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count(), processedScripCount.ToString());
                     }
                     else
                     {
                         if (percentage < 100)
-                            this.OnScripMasterStateChanged(percentage.ToString());
+                            this.RaiseOnMasterProgress(percentage.ToString());
                     }
                 }
                 catch (DivideByZeroException ex)
                 {
-                    this.LogMessage(ex.Message + ex.StackTrace);
+                    this.RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    this.LogMessage(ex.Message + ex.StackTrace);
+                    this.RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                this.LogMessage(ex.Message + ex.StackTrace);
+                this.RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -159,9 +159,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                this.LogMessage("Scripmaster Downloaded - MCX");
+                this.RaiseOnLogger("Scripmaster Downloaded - MCX");
                 this.MasterDownloadStatus = Constants.ScripMasterStatus.InProgress;
-                this.OnScripMasterStateChanged("0");
+                this.RaiseOnMasterProgress("0");
 
                 // delete the scrips which needs to be updated
                 DeleteUpdatedScrips(lstNew);
@@ -240,16 +240,16 @@ namespace Pelralix.TradeTiger
                     }
                 }
 
-                this.OnScripMasterStateChanged("Scripmaster Downloading Completed");
+                this.RaiseOnMasterProgress("Scripmaster Downloading Completed");
                 this.MasterDownloadStatus = Constants.ScripMasterStatus.Completed;
                 SerializeScripMasterData(serializeScripmasterNewNameFilePath);
-                this.OnScripMasterStateChanged('S', DicScripMaster.Count(), processedScripCount.ToString());
+                this.RaiseOnMasterCompleted('S', DicScripMaster.Count(), processedScripCount.ToString());
 
-                this.LogMessage("Generating indices.csv file");
+                this.RaiseOnLogger("Generating indices.csv file");
             }
             catch (Exception ex)
             {
-                this.LogMessage(ex.Message + ex.StackTrace);
+                this.RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                this.LogMessage(ex.Message + ex.StackTrace);
+                this.RaiseOnLogger(ex.Message + ex.StackTrace);
             }
             return strInstrumentType;
         }
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger
             }
             catch(Exception ex)
             {
-                this.LogMessage(ex.Message + ex.StackTrace);
+                this.RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
         #region Serialize and Deserialize
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                this.LogMessage(ex.ToString());
+                this.RaiseOnLogger(ex.ToString());
             }
         }
 
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                this.LogMessage(ex.ToString());
+                this.RaiseOnLogger(ex.ToString());
                 return null;
             }
         }
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         processedScripCount++;
-                        this.LogMessage(ex.Message + ex.StackTrace);
+                        this.RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
@@ -519,26 +519,26 @@ namespace Pelralix.TradeTiger
 
                         this.MasterDownloadStatus = Constants.ScripMasterStatus.Completed;
                         SerializeScripMasterData(serializeScripmasterNewNameFilePath);
-                        this.OnScripMasterStateChanged('S', DicScripMaster.Count(), processedScripCount.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count(), processedScripCount.ToString());
                     }
                     else
                     {
                         if (percentage < 100)
-                            this.OnScripMasterStateChanged(percentage.ToString());
+                            this.RaiseOnMasterProgress(percentage.ToString());
                     }
                 }
                 catch (DivideByZeroException ex)
                 {
-                    this.LogMessage(ex.Message + ex.StackTrace);
+                    this.RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    this.LogMessage(ex.Message + ex.StackTrace);
+                    this.RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                this.LogMessage(ex.Message + ex.StackTrace);
+                this.RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         processedScripCount++;
-                        this.LogMessage(ex.Message + ex.StackTrace);
+                        this.RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
@@ -635,26 +635,26 @@ namespace Pelralix.TradeTiger
 
                         this.MasterDownloadStatus = Constants.ScripMasterStatus.Completed;
                         SerializeScripMasterData(serializeScripmasterNewNameFilePath);
-                        this.OnScripMasterStateChanged('S', DicScripMaster.Count(), processedScripCount.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count(), processedScripCount.ToString());
                     }
                     else
                     {
                         if (percentage < 100)
-                            this.OnScripMasterStateChanged(percentage.ToString());
+                            this.RaiseOnMasterProgress(percentage.ToString());
                     }
                 }
                 catch (DivideByZeroException ex)
                 {
-                    this.LogMessage(ex.Message + ex.StackTrace);
+                    this.RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    this.LogMessage(ex.Message + ex.StackTrace);
+                    this.RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                this.LogMessage(ex.Message + ex.StackTrace);
+                this.RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
         #endregion

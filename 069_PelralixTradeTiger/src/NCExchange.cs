@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         errorCount++;
-                        this.WriteLog(ex.StackTrace + ex.Message);
+                        this.RaiseOnLogger(ex.StackTrace + ex.Message);
                     }
                 }
                 try
@@ -130,23 +130,23 @@ namespace Pelralix.TradeTiger
                         // The cache is written only after the merge, so the file on disk reflects
                         // the complete list and never a partial one.
                         SerializeScripMasterData(serializeFilePath);
-                        this.MasterDownloadCompleted('S', DicScripMaster.Count, errorCount.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count, errorCount.ToString());
                     }
                     else if (progress < 100)
                         this.DashboardServer(progress.ToString());
                 }
                 catch (DivideByZeroException ex)
                 {
-                    this.WriteLog(ex.StackTrace + ex.Message);
+                    this.RaiseOnLogger(ex.StackTrace + ex.Message);
                 }
                 catch (Exception ex)
                 {
-                    this.WriteLog(ex.StackTrace + ex.Message);
+                    this.RaiseOnLogger(ex.StackTrace + ex.Message);
                 }
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.StackTrace + ex.Message);
+                this.RaiseOnLogger(ex.StackTrace + ex.Message);
             }
         }
 
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.ToString());
+                this.RaiseOnLogger(ex.ToString());
             }
         }
 
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.ToString());
+                this.RaiseOnLogger(ex.ToString());
                 return null;
             }
         }
@@ -357,12 +357,12 @@ namespace Pelralix.TradeTiger
                     catch (IndexOutOfRangeException ex)
                     {
                         errorCount++;
-                        this.WriteLog(ex.StackTrace + ex.Message);
+                        this.RaiseOnLogger(ex.StackTrace + ex.Message);
                     }
                     catch (Exception ex)
                     {
                         errorCount++;
-                        this.WriteLog(ex.StackTrace + ex.Message);
+                        this.RaiseOnLogger(ex.StackTrace + ex.Message);
                     }
                 }
                 try
@@ -390,23 +390,23 @@ namespace Pelralix.TradeTiger
                         Temp_ReverseScripMaster.Clear();
                         MasterDownloadStatus = Global.Constants.ScripMasterStatus.Downloaded;
                         SerializeScripMasterData(serializeFilePath);
-                        this.MasterDownloadCompleted('S', DicScripMaster.Count, errorCount.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count, errorCount.ToString());
                     }
                     else if (progress < 100)
                         this.DashboardServer(progress.ToString());
                 }
                 catch (DivideByZeroException ex)
                 {
-                    this.WriteLog(ex.StackTrace + ex.Message);
+                    this.RaiseOnLogger(ex.StackTrace + ex.Message);
                 }
                 catch (Exception ex)
                 {
-                    this.WriteLog(ex.StackTrace + ex.Message);
+                    this.RaiseOnLogger(ex.StackTrace + ex.Message);
                 }
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.StackTrace + ex.Message);
+                this.RaiseOnLogger(ex.StackTrace + ex.Message);
             }
         }
 
@@ -510,19 +510,19 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                this.WriteLog("Error In Cash Index ..." + ex.ToString());
+                                this.RaiseOnLogger("Error In Cash Index ..." + ex.ToString());
                             }
                             #endregion
                         }
                     }
                     MasterDownloadStatus = Global.Constants.ScripMasterStatus.Downloaded;
                     SerializeScripMasterData(serializeFilePath);
-                    this.MasterDownloadCompleted('S', DicScripMaster.Count, errorCount.ToString());
+                    this.RaiseOnMasterCompleted('S', DicScripMaster.Count, errorCount.ToString());
                 }
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.ToString());
+                this.RaiseOnLogger(ex.ToString());
             }
         }
 
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                this.WriteLog("Beginning Master Downloading.. .. .. .. .. .. .. .. .. .. ..");
+                this.RaiseOnLogger("Beginning Master Downloading.. .. .. .. .. .. .. .. .. .. ..");
                 lock (DicScripMaster)
                 {
                     #region Master File Download by DFT's 
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger
                             #endregion
                         }
                     }
-                    this.WriteLog("Indices are modify completely ..... Total Count : " + DicCashIndexMaster.Count.ToString());
+                    this.RaiseOnLogger("Indices are modify completely ..... Total Count : " + DicCashIndexMaster.Count.ToString());
                     this.DashboardServer("250|0|0");
                     foreach (DFTCompanyMaster obj in arrDFTCompanyMaster)
                     {
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger
                                 if (DicScripMaster.ContainsKey(ReverseScripMaster[obj.ScripSymbol]))
                                     cashSriMaster = DicScripMaster[ReverseScripMaster[obj.ScripSymbol]];
                                 else
-                                    WriteLog("Unable to find ScripSymbol.. . . Details are..... " + obj.AliasName + ",  scripCode .   " + obj.ScripSymbol);
+                                    RaiseOnLogger("Unable to find ScripSymbol.. . . Details are..... " + obj.AliasName + ",  scripCode .   " + obj.ScripSymbol);
                             else
                                 cashSriMaster = null;
 
@@ -681,15 +681,15 @@ namespace Pelralix.TradeTiger
                                         if (ReverseScripMaster.ContainsKey(obj.ScripSymbol))
                                             DicScripMaster[cashSriMaster.ScripCode].AliasName_List = obj.AliasName.Split(',');
                                         else
-                                            WriteLog("Unable to find ScripSymbol.. . . Details are..... " + obj.AliasName + ",  scripCode .   " + obj.ScripSymbol);
+                                            RaiseOnLogger("Unable to find ScripSymbol.. . . Details are..... " + obj.AliasName + ",  scripCode .   " + obj.ScripSymbol);
                                     }
                                     catch (KeyNotFoundException ex)
                                     {
-                                        WriteLog("Unable to find ScripSymbol.. . . Details are..... " + obj.AliasName + ",  scripCode .   " + obj.ScripSymbol + ex.ToString());
+                                        RaiseOnLogger("Unable to find ScripSymbol.. . . Details are..... " + obj.AliasName + ",  scripCode .   " + obj.ScripSymbol + ex.ToString());
                                     }
                                     catch (Exception ex)
                                     {
-                                        WriteLog("Unable to find ScripSymbol.. . . Details are..... " + obj.AliasName + ",  scripCode .   " + obj.ScripSymbol + ex.ToString());
+                                        RaiseOnLogger("Unable to find ScripSymbol.. . . Details are..... " + obj.AliasName + ",  scripCode .   " + obj.ScripSymbol + ex.ToString());
                                     }
                                 }
                                 // This overwrites AliasName_Upper in both branches with the
@@ -700,12 +700,12 @@ namespace Pelralix.TradeTiger
                         }
                         catch (KeyNotFoundException ex)
                         {
-                            WriteLog(ex.ToString() +
+                            RaiseOnLogger(ex.ToString() +
                                 obj.AliasName + ",  scripCode .   " + obj.ScripSymbol);
                         }
                         catch (Exception ex)
                         {
-                            WriteLog(ex.ToString() +
+                            RaiseOnLogger(ex.ToString() +
                                 obj.AliasName + ",  scripCode .   " + obj.ScripSymbol);
                         }
                     }
@@ -723,14 +723,14 @@ namespace Pelralix.TradeTiger
                     this.DashboardServer("450|0|0");
                     // Completion is reported before the background save finishes, so the cache
                     // file may still be incomplete at that point.
-                    this.MasterDownloadCompleted('S', DicScripMaster.Count, errorCount.ToString());
+                    this.RaiseOnMasterCompleted('S', DicScripMaster.Count, errorCount.ToString());
                 }
 
-                this.WriteLog("ScripMaster Deserialized Successfully, DicScripMaster count :");
+                this.RaiseOnLogger("ScripMaster Deserialized Successfully, DicScripMaster count :");
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.ToString());
+                this.RaiseOnLogger(ex.ToString());
             }
 
         }
@@ -838,7 +838,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         errorCount++;
-                        this.WriteLog(ex.StackTrace + ex.Message);
+                        this.RaiseOnLogger(ex.StackTrace + ex.Message);
                     }
                 }
                 try
@@ -866,23 +866,23 @@ namespace Pelralix.TradeTiger
                         Temp_ReverseScripMaster.Clear();
                         MasterDownloadStatus = Global.Constants.ScripMasterStatus.Downloaded;
                         SerializeScripMasterData(serializeFilePath);
-                        this.MasterDownloadCompleted('S', DicScripMaster.Count, errorCount.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count, errorCount.ToString());
                     }
                     else if (progress < 100)
                         this.DashboardServer(progress.ToString());
                 }
                 catch (DivideByZeroException ex)
                 {
-                    this.WriteLog(ex.StackTrace + ex.Message);
+                    this.RaiseOnLogger(ex.StackTrace + ex.Message);
                 }
                 catch (Exception ex)
                 {
-                    this.WriteLog(ex.StackTrace + ex.Message);
+                    this.RaiseOnLogger(ex.StackTrace + ex.Message);
                 }
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.StackTrace + ex.Message);
+                this.RaiseOnLogger(ex.StackTrace + ex.Message);
             }
         }
         #endregion

@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger
                         // A malformed entry is logged and counted, and the loop goes on with the
                         // next pair.
                         _scripMasterCnt++;
-                        WriteToFile(this, ex.Message + ex.StackTrace);
+                        RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger
                         // The cache is written only after the merge, so the file holds the
                         // complete list.
                         SerializeScripMasterData(_scripMasterDownloadFileLocation);
-                        this.UpdateStatus('S', DicScripMaster.Count, _scripMasterCnt.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count, _scripMasterCnt.ToString());
 
                     }
                     else
@@ -179,25 +179,25 @@ namespace Pelralix.TradeTiger
                         // UpdateStatus instead.
                         if (percentageIncrease < 100)
                         {
-                            this.UpdateProgress(percentageIncrease.ToString());
+                            this.RaiseOnMasterProgress(percentageIncrease.ToString());
                         }
 
                     }
                 }
                 catch (DivideByZeroException ex)
                 {
-                    WriteToFile(this, ex.Message + ex.StackTrace);
+                    RaiseOnLogger(ex.Message + ex.StackTrace);
                     return;
                 }
                 catch (Exception ex)
                 {
-                    WriteToFile(this, ex.Message + ex.StackTrace);
+                    RaiseOnLogger(ex.Message + ex.StackTrace);
                     return;
                 }
             }
             catch (Exception ex)
             {
-                WriteToFile(this, ex.Message + ex.StackTrace);
+                RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                WriteToFile(this, "Scrip download start");
+                RaiseOnLogger("Scrip download start");
                 // Marked in progress before the old entries are removed, and set to completed only
                 // if the whole list is processed without an exception.
                 MasterDownloadStatus = Global.Constants.ScripMasterStatus.INPROGRESS;
@@ -307,12 +307,12 @@ namespace Pelralix.TradeTiger
 
                 MasterDownloadStatus = Global.Constants.ScripMasterStatus.COMPLETED;
                 SerializeScripMasterData(_scripMasterDownloadFileLocation);
-                UpdateStatus('S', DicScripMaster.Count, _scripMasterCnt.ToString());
-                WriteToFile(this, "Scrip download close");
+                RaiseOnMasterCompleted('S', DicScripMaster.Count, _scripMasterCnt.ToString());
+                RaiseOnLogger("Scrip download close");
             }
             catch (Exception ex)
             {
-                WriteToFile(this, ex.Message + ex.StackTrace);
+                RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile(this, ex.Message + ex.StackTrace);
+                RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile(this, ex.ToString());
+                RaiseOnLogger(ex.ToString());
             }
         }
 
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile(this, ex.ToString());
+                RaiseOnLogger(ex.ToString());
                 return null;
             }
         }
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         _scripMasterCnt++;
-                        WriteToFile(this, ex.Message + ex.StackTrace);
+                        RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
@@ -583,32 +583,32 @@ namespace Pelralix.TradeTiger
 
                         MasterDownloadStatus = Global.Constants.ScripMasterStatus.COMPLETED;
                         SerializeScripMasterData(_scripMasterDownloadFileLocation);
-                        this.UpdateStatus('S', DicScripMaster.Count, _scripMasterCnt.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count, _scripMasterCnt.ToString());
 
                     }
                     else
                     {
                         if (percentageIncrease < 100)
                         {
-                            this.UpdateProgress(percentageIncrease.ToString());
+                            this.RaiseOnMasterProgress(percentageIncrease.ToString());
                         }
 
                     }
                 }
                 catch (DivideByZeroException ex)
                 {
-                    WriteToFile(this, ex.Message + ex.StackTrace);
+                    RaiseOnLogger(ex.Message + ex.StackTrace);
                     return;
                 }
                 catch (Exception ex)
                 {
-                    WriteToFile(this, ex.Message + ex.StackTrace);
+                    RaiseOnLogger(ex.Message + ex.StackTrace);
                     return;
                 }
             }
             catch (Exception ex)
             {
-                WriteToFile(this, ex.Message + ex.StackTrace);
+                RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         _scripMasterCnt++;
-                        WriteToFile(this, ex.Message + ex.StackTrace);
+                        RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
@@ -710,32 +710,32 @@ namespace Pelralix.TradeTiger
 
                         MasterDownloadStatus = Global.Constants.ScripMasterStatus.COMPLETED;
                         SerializeScripMasterData(_scripMasterDownloadFileLocation);
-                        this.UpdateStatus('S', DicScripMaster.Count, _scripMasterCnt.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count, _scripMasterCnt.ToString());
 
                     }
                     else
                     {
                         if (percentageIncrease < 100)
                         {
-                            this.UpdateProgress(percentageIncrease.ToString());
+                            this.RaiseOnMasterProgress(percentageIncrease.ToString());
                         }
 
                     }
                 }
                 catch (DivideByZeroException ex)
                 {
-                    WriteToFile(this, ex.Message + ex.StackTrace);
+                    RaiseOnLogger(ex.Message + ex.StackTrace);
                     return;
                 }
                 catch (Exception ex)
                 {
-                    WriteToFile(this, ex.Message + ex.StackTrace);
+                    RaiseOnLogger(ex.Message + ex.StackTrace);
                     return;
                 }
             }
             catch (Exception ex)
             {
-                WriteToFile(this, ex.Message + ex.StackTrace);
+                RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
     }

@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         this.scripMasterDownloadedCountInt++;
-                        this.WriteLog(ex.Message + ex.StackTrace);
+                        this.RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
@@ -181,28 +181,28 @@ namespace Pelralix.TradeTiger
                         // The list is saved after the status is set to Success and before
                         // completion is reported.
                         this.SerializeScripMasterData(this.serializeFilePath);
-                        this.ScripMasterCompletedStatus('S', DicScripMaster.Count, this.scripMasterDownloadedCountInt.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count, this.scripMasterDownloadedCountInt.ToString());
                     }
                     else
                     {
                         if (percentage < 100)
                         {
-                            this.ScripMasterPercentage(percentage.ToString());
+                            this.RaiseOnMasterProgress(percentage.ToString());
                         }
                     }
                 }
                 catch (DivideByZeroException dive)
                 {
-                    this.WriteLog(dive.Message + dive.StackTrace);
+                    this.RaiseOnLogger(dive.Message + dive.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    this.WriteLog(ex.Message + ex.StackTrace);
+                    this.RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.Message + ex.StackTrace);
+                this.RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.ToString());
+                this.RaiseOnLogger(ex.ToString());
             }
         }
 
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.ToString());
+                this.RaiseOnLogger(ex.ToString());
                 // Every failure, including a missing file, gives null instead of an exception.
                 return null;
             }
@@ -301,11 +301,11 @@ namespace Pelralix.TradeTiger
         /// <param name="ms"><see cref="MasterDownloaderControl"/>.</param>
         public void ParseDFTScripMasterDataNew(List<DFTCommodityScripMasterNew> lstNew, MasterDownloaderControl ms)
         {
-            this.WriteLog("ParseDFTScripMasterDataNew");
+            this.RaiseOnLogger("ParseDFTScripMasterDataNew");
             try
             {
                 MasterDownloadStatus = Constants.ScripMasterStatus.Processing;
-                this.ScripMasterPercentage("3");
+                this.RaiseOnMasterProgress("3");
                 // Contracts being replaced are removed first, because the Add calls below throw on
                 // a token that already exists.
                 this.DeleteUpdatedScrip(lstNew);
@@ -375,15 +375,15 @@ namespace Pelralix.TradeTiger
                 }
 
                 // The same progress callback that takes numbers also receives this text.
-                this.ScripMasterPercentage("Master Serilized......");
+                this.RaiseOnMasterProgress("Master Serilized......");
                 MasterDownloadStatus = Constants.ScripMasterStatus.Success;
                 SerializeScripMasterData(this.serializeFilePath);
-                this.ScripMasterCompletedStatus('S', DicScripMaster.Count, this.scripMasterDownloadedCountInt.ToString());
-                this.WriteLog("ParseDFTScripMasterDataNew");
+                this.RaiseOnMasterCompleted('S', DicScripMaster.Count, this.scripMasterDownloadedCountInt.ToString());
+                this.RaiseOnLogger("ParseDFTScripMasterDataNew");
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.Message + ex.StackTrace);
+                this.RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception ex)
                     {
                         this.scripMasterDownloadedCountInt++;
-                        this.WriteLog(ex.Message + ex.StackTrace);
+                        this.RaiseOnLogger(ex.Message + ex.StackTrace);
                     }
                 }
 
@@ -500,28 +500,28 @@ namespace Pelralix.TradeTiger
                         this.tempReverseScripMaster.Clear();
                         MasterDownloadStatus = Constants.ScripMasterStatus.Success;
                         this.SerializeScripMasterData(this.serializeFilePath);
-                        this.ScripMasterCompletedStatus('S', DicScripMaster.Count, this.scripMasterDownloadedCountInt.ToString());
+                        this.RaiseOnMasterCompleted('S', DicScripMaster.Count, this.scripMasterDownloadedCountInt.ToString());
                     }
                     else
                     {
                         if (percentage < 100)
                         {
-                            this.ScripMasterPercentage(percentage.ToString());
+                            this.RaiseOnMasterProgress(percentage.ToString());
                         }
                     }
                 }
                 catch (DivideByZeroException dive)
                 {
-                    this.WriteLog(dive.Message + dive.StackTrace);
+                    this.RaiseOnLogger(dive.Message + dive.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    this.WriteLog(ex.Message + ex.StackTrace);
+                    this.RaiseOnLogger(ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.Message + ex.StackTrace);
+                this.RaiseOnLogger(ex.Message + ex.StackTrace);
             }
         }
 
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                this.WriteLog(ex.ToString());
+                this.RaiseOnLogger(ex.ToString());
             }
         }
     }

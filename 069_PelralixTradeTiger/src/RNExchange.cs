@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception exp)
                     {
                         invalidScripMaster = invalidScripMaster + 1;
-                        LogEntry(exp.Message + exp.StackTrace);
+                        RaiseOnLogger(exp.Message + exp.StackTrace);
                     }
                 }
 
@@ -189,26 +189,26 @@ namespace Pelralix.TradeTiger
                         MasterDownloadStatus = Constants.ScripMasterStatus.LocalMasterCompleted;
                         SerializeScripMasterData(this.filePath);
 
-                        OnScripMasterStatus(this, 'S', DicScripMaster.Count, invalidScripMaster.ToString());
+                        RaiseOnMasterCompleted('S', DicScripMaster.Count, invalidScripMaster.ToString());
                     }
                     else if (per < 100)
                     {
                         // Progress is reported only while the download is below 100 percent.
-                        OnScripMasterStatus(this, per.ToString());
+                        RaiseOnMasterProgress(per.ToString());
                     }
                 }
                 catch (DivideByZeroException exp)
                 {
-                    LogEntry(exp.Message + exp.StackTrace);
+                    RaiseOnLogger(exp.Message + exp.StackTrace);
                 }
                 catch (Exception exp)
                 {
-                    LogEntry(exp.Message + exp.StackTrace);
+                    RaiseOnLogger(exp.Message + exp.StackTrace);
                 }
             }
             catch (Exception exp)
             {
-                LogEntry(exp.Message + exp.StackTrace);
+                RaiseOnLogger(exp.Message + exp.StackTrace);
             }
         }
 
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogEntry(exp.ToString());
+                RaiseOnLogger(exp.ToString());
             }
         }
 
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogEntry(exp.ToString());
+                RaiseOnLogger(exp.ToString());
                 return null;
             }
         }
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger
                     catch (Exception exp)
                     {
                         invalidScripMaster = invalidScripMaster + 1;
-                        LogEntry(exp.Message + exp.StackTrace);
+                        RaiseOnLogger(exp.Message + exp.StackTrace);
                     }
 
                     // The index advances after the catch, so a bad entry is counted and skipped
@@ -426,25 +426,25 @@ namespace Pelralix.TradeTiger
                         MasterDownloadStatus = Constants.ScripMasterStatus.LocalMasterCompleted;
                         SerializeScripMasterData(this.filePath);
 
-                        OnScripMasterStatus(this, 'S', DicScripMaster.Count, invalidScripMaster.ToString());
+                        RaiseOnMasterCompleted('S', DicScripMaster.Count, invalidScripMaster.ToString());
                     }
                     else if (per < 100)
                     {
-                        OnScripMasterStatus(this, per.ToString());
+                        RaiseOnMasterProgress(per.ToString());
                     }
                 }
                 catch (DivideByZeroException exp)
                 {
-                    LogEntry(exp.Message + exp.StackTrace);
+                    RaiseOnLogger(exp.Message + exp.StackTrace);
                 }
                 catch (Exception exp)
                 {
-                    LogEntry(exp.Message + exp.StackTrace);
+                    RaiseOnLogger(exp.Message + exp.StackTrace);
                 }
             }
             catch (Exception exp)
             {
-                LogEntry(exp.Message + exp.StackTrace);
+                RaiseOnLogger(exp.Message + exp.StackTrace);
             }
         }
 
@@ -459,10 +459,10 @@ namespace Pelralix.TradeTiger
 
             try
             {
-                LogEntry("ParseDFTRNScripMasterDataNew Started..");
+                RaiseOnLogger("ParseDFTRNScripMasterDataNew Started..");
 
                 MasterDownloadStatus = Constants.ScripMasterStatus.DownloadingMaster;
-                OnScripMasterStatus(this, "Deleting updated scrips..");
+                RaiseOnMasterProgress("Deleting updated scrips..");
 
                 // Contracts being replaced are removed first. Otherwise re-adding the same code or
                 // symbol with Add would throw.
@@ -548,18 +548,18 @@ namespace Pelralix.TradeTiger
                 }
 
                 // The cache is saved only after every list entry has been added.
-                OnScripMasterStatus(this, "Serializing updated scrips..");
+                RaiseOnMasterProgress("Serializing updated scrips..");
 
                 MasterDownloadStatus = Constants.ScripMasterStatus.LocalMasterCompleted;
                 SerializeScripMasterData(this.filePath);
 
-                OnScripMasterStatus(this, 'S', DicScripMaster.Count, invalidScripMaster.ToString());
+                RaiseOnMasterCompleted('S', DicScripMaster.Count, invalidScripMaster.ToString());
 
-                LogEntry("ParseDFTRNScripMasterDataNew Completed...");
+                RaiseOnLogger("ParseDFTRNScripMasterDataNew Completed...");
             }
             catch (Exception exp)
             {
-                LogEntry("ParseDFTRNScripMasterDataNew : " + exp.Message + exp.StackTrace);
+                RaiseOnLogger("ParseDFTRNScripMasterDataNew : " + exp.Message + exp.StackTrace);
             }
         }
 
@@ -624,7 +624,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogEntry(exp.Message + exp.StackTrace);
+                RaiseOnLogger(exp.Message + exp.StackTrace);
             }
         }
         #endregion
