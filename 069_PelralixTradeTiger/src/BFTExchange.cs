@@ -279,14 +279,14 @@ namespace Pelralix.TradeTiger
                             {
                                 // Window state is read and updated on the UI thread, because this
                                 // parser is not running on it.
-                                MainWindow.Instance.Dispatcher.BeginInvoke(new Action(() =>
+                                MainWindow.Reference.Dispatcher.BeginInvoke(new Action(() =>
                                 {
                                     try
                                     {
                                         // The result is dropped unless the calculator window is
                                         // both registered as open and visible.
-                                        if (MainWindow.Instance.windowManager.OpenWindows.ContainsKey(Global.Constants.SpanCalculatorWindowKey)
-                                            && MainWindow.Instance.windowManager.OpenWindows[Global.Constants.SpanCalculatorWindowKey].IsVisible)
+                                        if (MainWindow.Reference.windowManager.OpenWindows.ContainsKey(Global.Constants.SpanCalculatorWindowKey)
+                                            && MainWindow.Reference.windowManager.OpenWindows[Global.Constants.SpanCalculatorWindowKey].IsVisible)
                                         {
                                             if (WindowController.Instance.SpanCalculatorWindow != null)
                                             {

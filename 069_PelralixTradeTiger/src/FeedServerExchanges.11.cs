@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger
         {
             // Exchange control messages are queued to the message board window's queue, not shown
             // directly.
-            ExchangeMessageBoardData.QueAndProcessData(MainWindow.GetInstance().ExchangeMessageBoardWindow.msgQueue, exchMessage);
+            ExchangeMessageBoardData.QueAndProcessData(MainWindow.Reference.ExchangeMessageBoardWindow.msgQueue, exchMessage);
         }
 
         private void nfExchange_StatusEvent(object sender, MasterDateItem masterItem, bool isSegmentStatus)
@@ -534,12 +534,12 @@ namespace Pelralix.TradeTiger
                 {
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, (ThreadStart)delegate
                     {
-                        MainWindow.GetInstance().StartQSOnMainWindow();
+                        MainWindow.Reference.StartQSOnMainWindow();
                     });
                 }
                 else
                 {
-                    MainWindow.GetInstance().StartQSOnMainWindow();
+                    MainWindow.Reference.StartQSOnMainWindow();
                 }
             }
             catch (Exception ex)
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (WindowManager.GetInstance().IgniteScannerControl != null)
                     {
-                        MainWindow.GetInstance().QS_IGScannerOutputEvent(exCode, scannerOutput);
+                        MainWindow.Reference.QS_IGScannerOutputEvent(exCode, scannerOutput);
                     }
                 }
                 catch (StackOverflowException ex)

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                foreach (KeyValuePair<string, GraphContainer> item in MainWindow.Instance.ChartManager.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> item in MainWindow.Reference.ChartManager.DicGraphCollection)
                 {
                     if (item.Value != null && item.Value.ScripDetails.ScripKey == touchlineVO.Tick.ScripKey && item.Value.ScripDetails.Interval == interval)
                     {
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger
             if (DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
             {
                 DicMarketWatchCollection[Constants.LastFocusedMarketWatch].isSortFeedResponseCompleted = true;
-                MainWindow.Instance.UiEventOnSortFeedResponseStatusChange(DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+                MainWindow.Reference.UiEventOnSortFeedResponseStatusChange(DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
             }
             Logger.Logger.GetInstance.WriteLog("**************************************************NumMWRows***************************************************************** : " + NumMWRows);
         }
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger
                 if (DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
                     DicMarketWatchCollection[Constants.LastFocusedMarketWatch].isSortFeedResponseCompleted = true;
-                    MainWindow.Instance.UiEventOnSortFeedResponseStatusChange(DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+                    MainWindow.Reference.UiEventOnSortFeedResponseStatusChange(DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
                 }
                 return;
             }
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (MainWindow.Instance.SelectedMarketDepthKey == TouchlineKey)
+                if (MainWindow.Reference.SelectedMarketDepthKey == TouchlineKey)
                 {
                     MarketDepthControl marketDepthControl = GetMarketDepthControl(touchlineVO.Tick.Exchange, touchlineVO.Tick.ScripKey, TouchlineKey);
                     if (marketDepthControl != null)
@@ -539,15 +539,15 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (MainWindow.Instance.UcOptionSheet != null)
+                if (MainWindow.Reference.UcOptionSheet != null)
                 {
-                    MainWindow.Instance.UcOptionSheet.UpdateTouchline(value.Tick);
+                    MainWindow.Reference.UcOptionSheet.UpdateTouchline(value.Tick);
                 }
-                if (MainWindow.Instance.UCOptionChainCntrl == null)
+                if (MainWindow.Reference.UCOptionChainCntrl == null)
                 {
                     return;
                 }
-                MainWindow.Instance.UCOptionChainCntrl.UpdateTouchline(value.Tick);
+                MainWindow.Reference.UCOptionChainCntrl.UpdateTouchline(value.Tick);
             }
             catch (StackOverflowException ex)
             {

@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     try
                                     {
-                                        var settings = MainWindow.Instance.UserSettings.Settings;
+                                        var settings = MainWindow.Reference.UserSettings.Settings;
                                         // The result is shown only when the user setting exists
                                         // and converts to true. A missing key leaves the control
                                         // untouched.
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger
                                 // BeginInvoke queues the action and does not wait. Exceptions
                                 // inside it are caught in the lambda, because the outer catch has
                                 // already exited by then.
-                                MainWindow.Instance.Dispatcher.BeginInvoke(spanAction, new object[0]);
+                                MainWindow.Reference.Dispatcher.BeginInvoke(spanAction, new object[0]);
                                 return;
                             }
                             if (FOOrderEntryManager.Instance.SpanCalculator != null)

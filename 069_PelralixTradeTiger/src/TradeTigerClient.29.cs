@@ -61,16 +61,16 @@ namespace Pelralix.TradeTiger
 			{
 				// Called from background threads too; the box must be created on the dispatcher
 				// thread, so the call is marshalled there.
-				if (MainWindow.mainwindow.Dispatcher.Thread != Thread.CurrentThread)
+				if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
 				{
-					MainWindow.mainwindow.Dispatcher.Invoke(() =>
+					MainWindow.Reference.Dispatcher.Invoke(() =>
 					{
-						CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+						CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					}, DispatcherPriority.Normal);
 				}
 				else
 				{
-					CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+					CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
 			}
 			catch (Exception exception)
@@ -87,16 +87,16 @@ namespace Pelralix.TradeTiger
 				bool flag = false;
 
 				// Invoke is synchronous, so messageBoxResult is set before it is read below.
-				if (MainWindow.mainwindow.Dispatcher.Thread != Thread.CurrentThread)
+				if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
 				{
-					MainWindow.mainwindow.Dispatcher.Invoke(() =>
+					MainWindow.Reference.Dispatcher.Invoke(() =>
 					{
-						messageBoxResult = CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+						messageBoxResult = CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					}, DispatcherPriority.Normal);
 				}
 				else
 				{
-					messageBoxResult = CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+					messageBoxResult = CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
 				if (messageBoxResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
 				{
@@ -131,9 +131,9 @@ namespace Pelralix.TradeTiger
 					{
 						// The delegate runs on the UI thread, so the 3000 ms sleep blocks the
 						// whole interface for three seconds before the summary window is created.
-						var fo = MainWindow.mainwindow.Dispatcher.BeginInvoke((Action)delegate() {
+						var fo = MainWindow.Reference.Dispatcher.BeginInvoke((Action)delegate() {
 							System.Threading.Thread.Sleep(3000);
-							MainWindow.mainwindow.CreateWindow("ForeClosureSummaryWindow");
+							MainWindow.Reference.CreateWindow("ForeClosureSummaryWindow");
 						}, DispatcherPriority.Normal);
 					}
 				}
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger
 			{
 				// IndicesUI.IsOpen is read on the UI thread. Invoke blocks until the value is
 				// copied into flag.
-				MainWindow.mainwindow.Dispatcher.Invoke(delegate
+				MainWindow.Reference.Dispatcher.Invoke(delegate
 				{
 					flag = IndicesUI.IsOpen;
 				}, DispatcherPriority.Normal);
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger
 				// module missing from DicModules; the catch only logs it.
 				AlphaScreenData.DicModules[ModuleName.ToString()].HasAlphaShownToday = true;
 				co = new AlphaScreenControl(ModuleName.ToString());
-				co.RegisterToolWindow(MainWindow.mainwindow);
+				co.RegisterToolWindow(MainWindow.Reference);
 				Nullable<bool> flag = co.IsRegistered;
 			}
 			catch (Exception exception)
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger
 							}
 							// If the window is not showing, it is opened and the subscribe flag
 							// set. If it is already open, only the stock subscription is sent.
-							if (MainWindow.mainwindow.ToolWndNewsNEvents == null || !MainWindow.mainwindow.ToolWndNewsNEvents.IsShownTW)
+							if (MainWindow.Reference.ToolWndNewsNEvents == null || !MainWindow.Reference.ToolWndNewsNEvents.IsShownTW)
 							{
 								this.NewsandEvents.OpenNews();
 								this.NewsandEvents.IsSubscribestockinNews = true;
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger
 							{
 								AddNewCA();
 							}
-							if (MainWindow.mainwindow.ToolWndCA == null || !MainWindow.mainwindow.ToolWndCA.IsShownTW)
+							if (MainWindow.Reference.ToolWndCA == null || !MainWindow.Reference.ToolWndCA.IsShownTW)
 							{
 								this.NewCA.OpenCA();
 								this.NewCA.IsSubscribeCA = true;
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
 							{
 								AddNewEarnings();
 							}
-							if (MainWindow.mainwindow.ToolWndEarnings == null || !MainWindow.mainwindow.ToolWndEarnings.IsShownTW)
+							if (MainWindow.Reference.ToolWndEarnings == null || !MainWindow.Reference.ToolWndEarnings.IsShownTW)
 							{
 								this.NewEarnings.OpenAddEarning();
 								this.NewEarnings.IsSubscribeEarnings = true;
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger
 							{
 								AddNewMACRO();
 							}
-							if (MainWindow.mainwindow.ToolWndMACRO == null || !MainWindow.mainwindow.ToolWndMACRO.IsShownTW)
+							if (MainWindow.Reference.ToolWndMACRO == null || !MainWindow.Reference.ToolWndMACRO.IsShownTW)
 							{
 								this.NewMacro.OpenMacroEvents();
 							}
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger
 							{
 								this.AddNewIPO();
 							}
-							if (MainWindow.mainwindow.ToolWndIPO == null || !MainWindow.mainwindow.ToolWndIPO.IsShownTW)
+							if (MainWindow.Reference.ToolWndIPO == null || !MainWindow.Reference.ToolWndIPO.IsShownTW)
 							{
 								this.NewIpo.OpenIPOInWindow(Module.ToString());
 								this.NewIpo.IsSubscribeIPO = true;
@@ -362,14 +362,14 @@ namespace Pelralix.TradeTiger
 					case SS_Modules.STOCK_NEWS:
 						if (NewsandEvents != null)
 						{
-							IEnumerable<NewsModel> enumerable = MainWindow.mainwindow.NewsandEvents.FillResult(IsFullyMatched, ModuleParameters);
+							IEnumerable<NewsModel> enumerable = MainWindow.Reference.NewsandEvents.FillResult(IsFullyMatched, ModuleParameters);
 							// Retry only when the first query found nothing and the caller gave no
 							// period in slot 1; the period is then forced to today and written
 							// back into the caller's array, so the caller sees the changed value.
 							if (enumerable != null && enumerable.Count() == 0 && string.IsNullOrEmpty(Convert.ToString(ModuleParameters[1])))
 							{
 								ModuleParameters[1] = SS_NewsPeriod.TODAY;
-								enumerable = MainWindow.mainwindow.NewsandEvents.FillResult(IsFullyMatched, ModuleParameters);
+								enumerable = MainWindow.Reference.NewsandEvents.FillResult(IsFullyMatched, ModuleParameters);
 							}
 							if (enumerable != null && enumerable.Count() > 0)
 							{
@@ -380,14 +380,14 @@ namespace Pelralix.TradeTiger
 					case SS_Modules.CORPORATE_ACTION:
 						if (NewCA != null)
 						{
-							IEnumerable<CorporateActionsModel> enumerable3 = MainWindow.mainwindow.NewCA.FillResult(IsFullyMatched, ModuleParameters);
+							IEnumerable<CorporateActionsModel> enumerable3 = MainWindow.Reference.NewCA.FillResult(IsFullyMatched, ModuleParameters);
 							if (enumerable3 != null && enumerable3.Count() == 0 && string.IsNullOrEmpty(Convert.ToString(ModuleParameters[1])))
 							{
 								// With no interval supplied and nothing found, the search widens
 								// to the last three months and the caller's array is changed in
 								// place.
 								ModuleParameters[1] = SS_CorporateActionsInterval.LAST_3_MONTH;
-								enumerable3 = MainWindow.mainwindow.NewCA.FillResult(IsFullyMatched, ModuleParameters);
+								enumerable3 = MainWindow.Reference.NewCA.FillResult(IsFullyMatched, ModuleParameters);
 							}
 							if (enumerable3 != null && enumerable3.Count() > 0)
 							{
@@ -398,14 +398,14 @@ namespace Pelralix.TradeTiger
 					case SS_Modules.EARNING:
 						if (NewEarnings != null)
 						{
-							IEnumerable<EarningModel> enumerable5 = MainWindow.mainwindow.NewEarnings.FillResult(IsFullyMatched, ModuleParameters);
+							IEnumerable<EarningModel> enumerable5 = MainWindow.Reference.NewEarnings.FillResult(IsFullyMatched, ModuleParameters);
 							if (enumerable5 != null && enumerable5.Count() == 0 && string.IsNullOrEmpty(Convert.ToString(ModuleParameters[1])))
 							{
 								// Same fallback as corporate actions: an empty interval and empty
 								// result retry over the last three months, changing the caller's
 								// array.
 								ModuleParameters[1] = SS_EarningInterval.LAST_3_MONTH;
-								enumerable5 = MainWindow.mainwindow.NewEarnings.FillResult(IsFullyMatched, ModuleParameters);
+								enumerable5 = MainWindow.Reference.NewEarnings.FillResult(IsFullyMatched, ModuleParameters);
 							}
 							if (enumerable5 != null && enumerable5.Count() > 0)
 							{
@@ -416,14 +416,14 @@ namespace Pelralix.TradeTiger
 					case SS_Modules.MACRO_EVENT:
 						if (NewMacro != null)
 						{
-							IEnumerable<MacroEventsModel> enumerable7 = MainWindow.mainwindow.NewMacro.FillResult(IsFullyMatched, ModuleParameters);
+							IEnumerable<MacroEventsModel> enumerable7 = MainWindow.Reference.NewMacro.FillResult(IsFullyMatched, ModuleParameters);
 							// Macro events keep their interval in slot 0, not slot 1 as news,
 							// corporate actions and earnings do; an empty slot 0 after an empty
 							// result is replaced with today and the query is run again.
 							if (enumerable7 != null && enumerable7.Count() == 0 && string.IsNullOrEmpty(Convert.ToString(ModuleParameters[0])))
 							{
 								ModuleParameters[0] = SS_MacroInterval.TODAY;
-								enumerable7 = MainWindow.mainwindow.NewMacro.FillResult(IsFullyMatched, ModuleParameters);
+								enumerable7 = MainWindow.Reference.NewMacro.FillResult(IsFullyMatched, ModuleParameters);
 							}
 							if (enumerable7 != null && enumerable7.Count() > 0)
 							{
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger
 						{
 							break;
 						}
-						ObservableCollection<IPOModle> observableCollection = MainWindow.mainwindow.NewIpo.FillResult(IsFullyMatched, Module.ToString());
+						ObservableCollection<IPOModle> observableCollection = MainWindow.Reference.NewIpo.FillResult(IsFullyMatched, Module.ToString());
 						if (observableCollection != null)
 						{
 							list = this.functionFillReasultIpo(observableCollection, Module);
@@ -468,10 +468,10 @@ namespace Pelralix.TradeTiger
 				// centred if it is not showing.
 				if (NewsandEvents != null)
 				{
-					if (MainWindow.mainwindow.ToolWndNewsNEvents == null || !MainWindow.mainwindow.ToolWndNewsNEvents.IsShownTW)
+					if (MainWindow.Reference.ToolWndNewsNEvents == null || !MainWindow.Reference.ToolWndNewsNEvents.IsShownTW)
 					{
-						MainWindow.mainwindow.CreateWindow("NewsNEventsMenuItem", "", false);
-						PositionWindow.CenterWindowOnScreen(MainWindow.mainwindow.ToolWndNewsNEvents);
+						MainWindow.Reference.CreateWindow("NewsNEventsMenuItem", "", false);
+						PositionWindow.CenterWindowOnScreen(MainWindow.Reference.ToolWndNewsNEvents);
 					}
 					NewsandEvents.SubscribeStockToClient(SymbolToken);
 				}

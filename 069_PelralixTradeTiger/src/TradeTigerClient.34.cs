@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger
 		{
 			// The post-increment gives each heat map a distinct name: with HeatmapCount at 2 the
 			// name is "HeatMap2", and the count becomes 3.
-			MainWindow.Instance.AddHeatMap("HeatMap" + (this.feedaccessor.HeatmapCount++), "1Tick Graph", mItem, 0, null);
+			MainWindow.Reference.AddHeatMap("HeatMap" + (this.feedaccessor.HeatmapCount++), "1Tick Graph", mItem, 0, null);
 		}
 
 		#endregion MethodsForHeatMap
@@ -159,21 +159,21 @@ namespace Pelralix.TradeTiger
 					// gets only the URL and the display name.
 					if (Constants.IsGeckoBrowEnabled)
 					{
-						MainWindow.Instance.OpenNewNavigation(PortalLinks.RedirectToSecureWorks.ToString(), DisplayNames.BrowserDisplayName, Messages.PreLoginWebPage, null);
+						MainWindow.Reference.OpenNewNavigation(PortalLinks.RedirectToSecureWorks.ToString(), DisplayNames.BrowserDisplayName, Messages.PreLoginWebPage, null);
 						return;
 					}
 
-					MainWindow.Instance.OpenNewNavigation(PortalLinks.RedirectToSecureWorks, DisplayNames.BrowserDisplayName);
+					MainWindow.Reference.OpenNewNavigation(PortalLinks.RedirectToSecureWorks, DisplayNames.BrowserDisplayName);
 					return;
 				}
 			}
 
-			MainWindow.Instance.OpenNextLevelWindows(ReportLinks.AllocationReport(), DisplayNames.BrowserDisplayName, string.Empty);
+			MainWindow.Reference.OpenNextLevelWindows(ReportLinks.AllocationReport(), DisplayNames.BrowserDisplayName, string.Empty);
 		}
 
 		private void OpenBrowser()
 		{
-			MainWindow.Instance.OpenNextLevelWindows(ReportLinks.AllocationReport(), DisplayNames.BrowserDisplayName, string.Empty);
+			MainWindow.Reference.OpenNextLevelWindows(ReportLinks.AllocationReport(), DisplayNames.BrowserDisplayName, string.Empty);
 		}
 
 		private void OpenReportWindow(Global.ReportsName reportType, string gridName)
@@ -182,11 +182,11 @@ namespace Pelralix.TradeTiger
 			{
 				if (reportType == Global.ReportsName.FONetPositionReport)
 				{
-					MainWindow.Instance.OpenTurnOverReport(DisplayNames.DerivativeSummaryScreenNameText, gridName, false);
+					MainWindow.Reference.OpenTurnOverReport(DisplayNames.DerivativeSummaryScreenNameText, gridName, false);
 				}
 				else if (reportType == Global.ReportsName.DerivativeULSummary)
 				{
-					MainWindow.Instance.OpenULWiseReport(DisplayNames.DerivativeSummaryScreenNameText, gridName, false);
+					MainWindow.Reference.OpenULWiseReport(DisplayNames.DerivativeSummaryScreenNameText, gridName, false);
 				}
 			}
 			catch (Exception ex)
@@ -205,39 +205,39 @@ namespace Pelralix.TradeTiger
 						// Only the draw-down report is reset before opening. The other report
 						// types reopen with their existing state.
 						this.ResetReportWindow(Global.ReportsName.DrawDownReport);
-						MainWindow.Instance.OpenDrawDownReport(DisplayNames.DrawDownReportText, "");
+						MainWindow.Reference.OpenDrawDownReport(DisplayNames.DrawDownReportText, "");
 						break;
 
 					case Global.ReportsName.DerivativeULSummary:
-						MainWindow.Instance.OpenULWiseReport(DisplayNames.GetReportHeader(1), gridName, false);
+						MainWindow.Reference.OpenULWiseReport(DisplayNames.GetReportHeader(1), gridName, false);
 						break;
 
 					case Global.ReportsName.FONetPositionReport:
-						MainWindow.Instance.OpenTurnOverReport(DisplayNames.GetReportHeader(1), gridName, false);
+						MainWindow.Reference.OpenTurnOverReport(DisplayNames.GetReportHeader(1), gridName, false);
 						break;
 
 					case Global.ReportsName.CashSummaryReport:
-						MainWindow.Instance.OpenCashNetPositionReport(gridName, false);
+						MainWindow.Reference.OpenCashNetPositionReport(gridName, false);
 						break;
 
 					case Global.ReportsName.Holding:
-						MainWindow.Instance.OpenHoldingReport(gridName, false);
+						MainWindow.Reference.OpenHoldingReport(gridName, false);
 						break;
 
 					case Global.ReportsName.AllocatedReport:
-						MainWindow.Instance.OpenAllocationReport(gridName, false);
+						MainWindow.Reference.OpenAllocationReport(gridName, false);
 						break;
 
 					case Global.ReportsName.DPStatus:
-						MainWindow.Instance.OpenCashDPSRReport(gridName, false);
+						MainWindow.Reference.OpenCashDPSRReport(gridName, false);
 						break;
 
 					case Global.ReportsName.DPDetailReport:
-						MainWindow.Instance.OpenDPDetailReport(gridName, false);
+						MainWindow.Reference.OpenDPDetailReport(gridName, false);
 						break;
 
 					case Global.ReportsName.NetLedgerReport:
-						MainWindow.Instance.OpenNetLedgerReport(gridName, false);
+						MainWindow.Reference.OpenNetLedgerReport(gridName, false);
 						break;
 				}
 			}
@@ -253,11 +253,11 @@ namespace Pelralix.TradeTiger
 			{
 				if (reportType == Global.ReportsName.FONetPositionReport)
 				{
-					MainWindow.Instance.OpenTurnOverReport(reportName, gridName, false);
+					MainWindow.Reference.OpenTurnOverReport(reportName, gridName, false);
 				}
 				else if (reportType == Global.ReportsName.DerivativeULSummary)
 				{
-					MainWindow.Instance.OpenULWiseReport(reportName, gridName, false);
+					MainWindow.Reference.OpenULWiseReport(reportName, gridName, false);
 				}
 			}
 			catch (Exception ex)
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger
 			this.UnlockTerminal(commingFromWindow);
 			// Reads the flag left by UnlockTerminal. Unlike ProcessWebLinks, this method does not
 			// reset it.
-			if (MainWindow.Instance.IsUnlockSucces)
+			if (MainWindow.Reference.IsUnlockSucces)
 			{
 				return true;
 			}
@@ -491,15 +491,15 @@ namespace Pelralix.TradeTiger
 				{
 					// The url, closeBrowser and windowNamePrefix parameters are not used. The link
 					// is always built from UserCode.
-					MainWindow.Instance.OpenNextLevelWindows(WebLinks.BuildSecureLink(this.UserCode), "Secure Browser", WebLinks.OpenSecure);
+					MainWindow.Reference.OpenNextLevelWindows(WebLinks.BuildSecureLink(this.UserCode), "Secure Browser", WebLinks.OpenSecure);
 				}
 				else
 				{
 					this.UnlockTerminal(ControlName.Browser);
-					if (MainWindow.Instance.IsUnlockSucces)
+					if (MainWindow.Reference.IsUnlockSucces)
 					{
-						MainWindow.Instance.OpenNextLevelWindows(WebLinks.BuildSecureLink(this.UserCode), "Secure Browser", WebLinks.OpenSecure);
-						MainWindow.Instance.IsUnlockSucces = false;
+						MainWindow.Reference.OpenNextLevelWindows(WebLinks.BuildSecureLink(this.UserCode), "Secure Browser", WebLinks.OpenSecure);
+						MainWindow.Reference.IsUnlockSucces = false;
 					}
 				}
 			}
@@ -594,12 +594,12 @@ namespace Pelralix.TradeTiger
 
 		private void DispatchGraphHorizontalLines()
 		{
-			_ = MainWindow.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => { RefreshGraphHorizontalLines(); }));
+			_ = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => { RefreshGraphHorizontalLines(); }));
 		}
 
 		private void ShowReportData(Global.ReportsName reportType, object reportData)
 		{
-			_ = MainWindow.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => this.LoadReportData(reportType, reportData)));
+			_ = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => this.LoadReportData(reportType, reportData)));
 		}
 
 		private void UpdateReportWindow(Global.ReportsName reportType, string scripInformation)
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger
 			// The three methods that use Invoke (here, UpdateReportCount and
 			// UpdateOrderPlacementStatus, along with RefreshDataOfMarketWatch) block the caller
 			// until the UI thread has run the work. The BeginInvoke methods above return at once.
-			_ = MainWindow.Instance.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.RefreshReports(reportType, scripInformation)));
+			_ = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.RefreshReports(reportType, scripInformation)));
 		}
 
 		private void UpdateCPRInformation(bool updateCPR, string scripInformation)
@@ -630,9 +630,9 @@ namespace Pelralix.TradeTiger
 				{
 					if (this.AllCashRptWindow != null)
 					{
-						if (MainWindow.Instance.ToolWndAllCashReport != null)
+						if (MainWindow.Reference.ToolWndAllCashReport != null)
 						{
-							if (MainWindow.Instance.ToolWndAllCashReport.IsSelected)
+							if (MainWindow.Reference.ToolWndAllCashReport.IsSelected)
 							{
 								this.AllCashRptWindow.GetReportType(reportType, scripInformation);
 							}
@@ -641,9 +641,9 @@ namespace Pelralix.TradeTiger
 
 					if (this.AllDerivativesRptWindow != null)
 					{
-						if (MainWindow.Instance.ToolWndAllDerivativesReport != null)
+						if (MainWindow.Reference.ToolWndAllDerivativesReport != null)
 						{
-							if (MainWindow.Instance.ToolWndAllDerivativesReport.IsSelected)
+							if (MainWindow.Reference.ToolWndAllDerivativesReport.IsSelected)
 							{
 								this.AllDerivativesRptWindow.GetReportType(reportType, scripInformation);
 							}
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger
 							// The tool window is read without a null check. If it is null while
 							// the report window exists, the exception is caught and reported with
 							// the report name.
-							if (MainWindow.Instance.ToolWndCashDPSRReport.IsSelected)
+							if (MainWindow.Reference.ToolWndCashDPSRReport.IsSelected)
 							{
 								this.CashDPSRRptWindow.GetReportType(reportType, scripInformation);
 							}
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger
 					case Global.ReportsName.CashSummaryReport:
 						if (this.CashNetPosRptWindow != null)
 						{
-							if (MainWindow.Instance.ToolWndCashNetPosReport.IsSelected)
+							if (MainWindow.Reference.ToolWndCashNetPosReport.IsSelected)
 							{
 								this.CashNetPosRptWindow.GetReportType(reportType, scripInformation);
 							}
@@ -681,7 +681,7 @@ namespace Pelralix.TradeTiger
 					case Global.ReportsName.CashDetailReport:
 						if (this.CashOrderRptWindow != null)
 						{
-							if (MainWindow.Instance.ToolWndCashOrderReport.IsSelected)
+							if (MainWindow.Reference.ToolWndCashOrderReport.IsSelected)
 							{
 								this.CashOrderRptWindow.GetReportType(reportType, scripInformation);
 							}
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
 					case Global.ReportsName.DerivativeDetailReport:
 						if (this.FOOrderRptWindow != null)
 						{
-							if (MainWindow.Instance.ToolWndDeriOrderReport.IsSelected)
+							if (MainWindow.Reference.ToolWndDeriOrderReport.IsSelected)
 							{
 								this.FOOrderRptWindow.GetReportType(reportType, scripInformation);
 							}
@@ -701,7 +701,7 @@ namespace Pelralix.TradeTiger
 					case Global.ReportsName.FONetPositionReport:
 						if (this.TurnOverRptWindow != null)
 						{
-							if (MainWindow.Instance.ToolWndTurnOverReport.IsSelected)
+							if (MainWindow.Reference.ToolWndTurnOverReport.IsSelected)
 							{
 								this.TurnOverRptWindow.GetReportType(reportType, scripInformation);
 							}
@@ -711,7 +711,7 @@ namespace Pelralix.TradeTiger
 					case Global.ReportsName.DerivativeULSummary:
 						if (this.ULWiseRptWindow != null)
 						{
-							if (MainWindow.Instance.ToolWndULWiseReport.IsSelected)
+							if (MainWindow.Reference.ToolWndULWiseReport.IsSelected)
 							{
 								this.ULWiseRptWindow.GetReportType(reportType, scripInformation);
 							}
@@ -727,14 +727,14 @@ namespace Pelralix.TradeTiger
 
 		private void UpdateReportCount(Global.ReportsName reportType, int recordCount, int totalCount)
 		{
-			_ = MainWindow.Instance.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.SetReportCount(reportType, recordCount, totalCount)));
+			_ = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.SetReportCount(reportType, recordCount, totalCount)));
 		}
 
 		private void UpdateReport(string scripInformation, Global.ReportsName reportType, bool updateCPR)
 		{
 			try
 			{
-				_ = MainWindow.Instance.Dispatcher.BeginInvoke(new Action(() => MainWindow.Instance.UpdateReport(updateCPR, scripInformation, reportType)), DispatcherPriority.Normal);
+				_ = MainWindow.Reference.Dispatcher.BeginInvoke(new Action(() => MainWindow.Reference.UpdateReport(updateCPR, scripInformation, reportType)), DispatcherPriority.Normal);
 			}
 			catch (Exception ex)
 			{
@@ -845,7 +845,7 @@ namespace Pelralix.TradeTiger
 		/// <param name="pendingOrderCount"></param>
 		private void UpdateOrderPlacementStatus(decimal selectedValue, decimal pendingOrderCount)
 		{
-			_ = MainWindow.Instance.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => UpdateOrderPlacementInformation(selectedValue, pendingOrderCount)));
+			_ = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => UpdateOrderPlacementInformation(selectedValue, pendingOrderCount)));
 		}
 
 		/// <summary>
@@ -853,7 +853,7 @@ namespace Pelralix.TradeTiger
 		/// </summary>
 		private void RefreshDataOfMarketWatch()
 		{
-			_ = MainWindow.Instance.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => MW3Manager.Instance.RefreshMarketWatch()));
+			_ = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => MW3Manager.Instance.RefreshMarketWatch()));
 		}
 
 		/// <summary>

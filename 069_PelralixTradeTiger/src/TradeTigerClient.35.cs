@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger {
                 // Price alerts are routed only while the cash report tool window exists, and only
                 // to the active document's cash or all-cash report. Other modules ignore the
                 // alert.
-                if (MainWindow.CustomInstance().ToolWndCashReport != null) {
+                if (MainWindow.Reference.ToolWndCashReport != null) {
                     string strModule = GetActiveDocument();
                     switch(strModule) {
                         case CommonTitle.CashReportTitle:
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger {
         /// <param name="eModuleType"></param>
         /// <param name="selectedItem"></param>
         private void OnNewsReceived(Constants.NewsNeventsModuleType eModuleType, MarketWatchItem selectedItem) {
-            NewsCoordinator.SendEvent(MainWindow.CustomInstance(), eModuleType, selectedItem);
+            NewsCoordinator.SendEvent(MainWindow.Reference, eModuleType, selectedItem);
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger {
         private void OnCloseWaitTimer() {
             // Invoke runs synchronously on the UI thread, so callers on other threads wait until
             // the timer is closed.
-            MainWindow.CustomInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate {
+            MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate {
                 CloseWaitTimer();
             });
         }
@@ -108,8 +108,8 @@ namespace Pelralix.TradeTiger {
         private void OnNewsEventsRequested(Constants.NewsNeventsModuleType eModuleType, Constants.DownloadType eDownloadType, List<MarketWatchItem> lstModifiedItems = null) {
             // BeginInvoke queues the news request on the UI thread without waiting, so the caller
             // returns at once.
-            MainWindow.CustomInstance().Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate {
-                NewsCoordinator.SendEventByModule(MainWindow.CustomInstance(), eModuleType, eDownloadType, lstModifiedItems);
+            MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate {
+                NewsCoordinator.SendEventByModule(MainWindow.Reference, eModuleType, eDownloadType, lstModifiedItems);
             });
         }
 
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger {
                 foreach(KeyValuePair<int, List<MarketWatchItem>> currentItem in dicMarketwatchDivider) {
                     // The page watch is looked up by mwtgId followed by the page number, such as
                     // "abc0" or "abc1".
-                    MarketWatch marketWatch = MainWindow.CustomInstance().GetMarketWatch(mwtgId + currentItem.Key.ToString(), true);
+                    MarketWatch marketWatch = MainWindow.Reference.GetMarketWatch(mwtgId + currentItem.Key.ToString(), true);
                     // If the collection already holds this account's market watch, that instance
                     // is used for every page instead of the per-page one.
                     if(Core.DicMarketWatchCollection.Count > 0) {
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger {
                     }
                     // The owning tool window is found by its content. It can be null when the
                     // watch is not docked in the dock site, and the pin title is then set on null.
-                    var ownerTWindow = MainWindow.CustomInstance().dockSite.ToolWindows.FirstOrDefault(toolWindow => toolWindow.Content == marketWatch);
+                    var ownerTWindow = MainWindow.Reference.dockSite.ToolWindows.FirstOrDefault(toolWindow => toolWindow.Content == marketWatch);
                     Commons.SetPintitle(ownerTWindow, mwtgId);
                     Core.SubscribeMarketWatchScrips(marketWatch, currentItem.Value, true, false, false);
                     // Data is reloaded after each page's subscription, so every page's scrips are
@@ -209,10 +209,10 @@ namespace Pelralix.TradeTiger {
                     Constants.LastFocusedMarketWatch = mwtgid;
                     // The title is derived from the key by swapping the MarketWatch title part for
                     // the MarketWatch_MarketWatch title.
-                    marketWatch = Others.GetMarketWatchInstance(MainWindow.CustomInstance(), mwtgid.Replace(CommonTitle.MarketWatchTitle, CommonTitle.MarketWatch_MarketWatchTitle),
+                    marketWatch = Others.GetMarketWatchInstance(MainWindow.Reference, mwtgid.Replace(CommonTitle.MarketWatchTitle, CommonTitle.MarketWatch_MarketWatchTitle),
                         strAccId, true, false, null, null, false, false, false);
                 }
-                var ownerTWindow = MainWindow.CustomInstance().dockSite.ToolWindows.FirstOrDefault(toolWindow => toolWindow.Content == marketWatch);
+                var ownerTWindow = MainWindow.Reference.dockSite.ToolWindows.FirstOrDefault(toolWindow => toolWindow.Content == marketWatch);
                 Commons.SetPintitle(ownerTWindow, strAccId);
                 Core.SubscribeMarketWatchScrips(marketWatch, values, true, false, false);
                 marketWatch.LoadMarketWatchData(true);
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger {
             try {
                 // At most five order report windows may be open. A sixth request shows the
                 // release-a-window notice instead.
-                var listToolwindow = MainWindow.CustomInstance().dockSite.ToolWindows.Where(OrderReportCheckWord);
+                var listToolwindow = MainWindow.Reference.dockSite.ToolWindows.Where(OrderReportCheckWord);
                 if(listToolwindow != null) {
                     // Count() re-runs the filter over the current tool windows, so windows closed
                     // since the last call are not counted.
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger {
                         // The window title is the new-order prefix plus the row's Symbol column,
                         // so the row must contain that column.
                         string strWndTitle = CommonTitle.DataTradeTigerMainWindow_NewOrder + dtValue[CommonTitle.ReportColumn_Symbol].ToString();
-                        OpenOrderReportInSeparateWindow(MainWindow.CustomInstance(), strWndTitle, eReportName, dtValue);
+                        OpenOrderReportInSeparateWindow(MainWindow.Reference, strWndTitle, eReportName, dtValue);
                         // Returning here skips the limit notice below. That notice is reached only
                         // when five or more windows are already open.
                         return;
@@ -265,11 +265,11 @@ namespace Pelralix.TradeTiger {
                 // Cash and F&O reports are counted separately, each with its own limit of five.
                 // Report names outside these five values do nothing.
                 if(eReportName == ReportsName.AllCashOrderList || eReportName == ReportsName.CashOrderHistory || eReportName == ReportsName.AllCashOrderHistory) {
-                    IEnumerable<ToolWindow> listToolwindow = MainWindow.CustomInstance().dockSite.ToolWindows.Where(CashReportCheckWord);
+                    IEnumerable<ToolWindow> listToolwindow = MainWindow.Reference.dockSite.ToolWindows.Where(CashReportCheckWord);
                     if(listToolwindow != null) {
                         if(listToolwindow.Count() < 5) {
                             string strWndTitle = CommonTitle.CashReport_CashOrderList + dtValue[CommonTitle.ReportColumn_Symbol].ToString();
-                            OpenCashOrderReportInSeparateWindow(MainWindow.CustomInstance(), strWndTitle, eReportName, dtValue);
+                            OpenCashOrderReportInSeparateWindow(MainWindow.Reference, strWndTitle, eReportName, dtValue);
                             return;
                         }
                     }
@@ -277,11 +277,11 @@ namespace Pelralix.TradeTiger {
                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 else if(eReportName == ReportsName.FNOOrderHistory || eReportName == ReportsName.AllFNOOrderHistory) {
-                    IEnumerable<ToolWindow> listToolwindow = MainWindow.CustomInstance().dockSite.ToolWindows.Where(FNOReportCheckWord);
+                    IEnumerable<ToolWindow> listToolwindow = MainWindow.Reference.dockSite.ToolWindows.Where(FNOReportCheckWord);
                     if(listToolwindow != null) {
                         if(listToolwindow.Count() < 5) {
                             string strWndTitle = CommonTitle.FNOReport_FNOOrderList + dtValue[CommonTitle.ReportColumn_Symbol].ToString();
-                            OpenFNOOrderReportInSeparateWindow(MainWindow.CustomInstance(), strWndTitle, eReportName, dtValue);
+                            OpenFNOOrderReportInSeparateWindow(MainWindow.Reference, strWndTitle, eReportName, dtValue);
                             return;
                         }
                     }
@@ -303,13 +303,13 @@ namespace Pelralix.TradeTiger {
             // Pledge/unpledge windows have their own count of at most five, matched by
             // CashReportPledgeUnpledgeCheckWord.
             try {
-                var listToolwindow = MainWindow.CustomInstance().dockSite.ToolWindows.Where(CashReportPledgeUnpledgeCheckWord);
+                var listToolwindow = MainWindow.Reference.dockSite.ToolWindows.Where(CashReportPledgeUnpledgeCheckWord);
                 if(listToolwindow != null) {
                     if(listToolwindow.Count() < 5) {
                         // The title uses the pledge/unpledge prefix plus the Symbol column of the
                         // row.
                         string strWndTitle = CommonTitle.CashReport_PledgeUnpledgeList + dtvalue[CommonTitle.ReportColumn_Symbol].ToString();
-                        OpenFNOOrderReportInSeparateWindow(MainWindow.CustomInstance(), strWndTitle, eReportName, dtvalue);
+                        OpenFNOOrderReportInSeparateWindow(MainWindow.Reference, strWndTitle, eReportName, dtvalue);
                         return;
                     }
                 }
@@ -339,10 +339,10 @@ namespace Pelralix.TradeTiger {
             try {
                 // Only POSITIONS and FUNDS trigger an update. Other report names are ignored.
                 if(eReportName == ReportsName.POSITIONS) {
-                    ReportServiceRepository.Instance.PositionCashFNOSpan(MainWindow.CustomInstance(), strAccId, false);
+                    ReportServiceRepository.Instance.PositionCashFNOSpan(MainWindow.Reference, strAccId, false);
                 }
                 else if(eReportName == ReportsName.FUNDS) {
-                    ReportServiceRepository.Instance.UpdateFundslimitMargin(MainWindow.CustomInstance(), strAccId, false);
+                    ReportServiceRepository.Instance.UpdateFundslimitMargin(MainWindow.Reference, strAccId, false);
                 }
             }
             catch(Exception ex) {
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger {
                 if(Constants.IsNewReport == true) {
                     // ToList takes a snapshot, so a refresh that adds or removes tool windows does
                     // not break the enumeration.
-                    foreach(ToolWindow item in MainWindow.CustomInstance().dockSite.ToolWindows.ToList()) {
+                    foreach(ToolWindow item in MainWindow.Reference.dockSite.ToolWindows.ToList()) {
                         // Each window has its own try/catch, so one failing report does not stop
                         // the refresh of the others.
                         try {
@@ -425,17 +425,17 @@ namespace Pelralix.TradeTiger {
                 Window hwndWndFrame = null;
                 if(ConfigMaster.Instance.ObjInstTailSell.ShowSeparateReportsWnd) {
                     if(eReportName == ReportsName.CashOrderList) {
-                        if(MainWindow.CustomInstance().ToolWndCashOrderReport != null) {
-                            hwndWndFrame = Window.GetWindow(MainWindow.CustomInstance().ToolWndCashOrderReport);
+                        if(MainWindow.Reference.ToolWndCashOrderReport != null) {
+                            hwndWndFrame = Window.GetWindow(MainWindow.Reference.ToolWndCashOrderReport);
                         }
                     }
                 }
                 else {
-                    if(MainWindow.CustomInstance().ToolWndAllCashReport != null) {
-                        Pelralix.TradeTiger.OrderReport.CashReportWindow uCashReport = MainWindow.CustomInstance().ToolWndAllCashReport.Content as CashReportWindow;
+                    if(MainWindow.Reference.ToolWndAllCashReport != null) {
+                        Pelralix.TradeTiger.OrderReport.CashReportWindow uCashReport = MainWindow.Reference.ToolWndAllCashReport.Content as CashReportWindow;
                         if(uCashReport != null) {
                             if(uCashReport.ReportName == ReportsName.CashOrderList) {
-                                hwndWndFrame = Window.GetWindow(MainWindow.CustomInstance().ToolWndAllCashReport);
+                                hwndWndFrame = Window.GetWindow(MainWindow.Reference.ToolWndAllCashReport);
                             }
                         }
                     }
@@ -464,10 +464,10 @@ namespace Pelralix.TradeTiger {
             if(eReportOption == ReportOptions.LimitStatementProduct) {
                 switch(ptRepFrom) {
                     case Constants.RptLmtStatememtFrom.ExchillaBuy:
-                        ReportServiceRepository.Instance.BuyLimitStatementExchilla(MainWindow.CustomInstance(), strAccId, false);
+                        ReportServiceRepository.Instance.BuyLimitStatementExchilla(MainWindow.Reference, strAccId, false);
                         break;
                     case Constants.RptLmtStatememtFrom.ExchillaSell:
-                        ReportServiceRepository.Instance.SellLimitStatementExchilla(MainWindow.CustomInstance(), strAccId, false);
+                        ReportServiceRepository.Instance.SellLimitStatementExchilla(MainWindow.Reference, strAccId, false);
                         break;
                 }
             }
@@ -480,20 +480,20 @@ namespace Pelralix.TradeTiger {
         private void ShowReportDownload(ReportOptions eReportOption, string strAccId) {
             switch(eReportOption) {
                 case ReportOptions.TradeStats:
-                    ReportServiceRepository.Instance.TradeStatement(MainWindow.CustomInstance(), strAccId, false);
+                    ReportServiceRepository.Instance.TradeStatement(MainWindow.Reference, strAccId, false);
                     break;
 
                 case ReportOptions.LimitStatementProduct:
                 case ReportOptions.LimitStatement:
-                    ReportServiceRepository.Instance.LimitStatementProduct(MainWindow.CustomInstance(), strAccId, false);
+                    ReportServiceRepository.Instance.LimitStatementProduct(MainWindow.Reference, strAccId, false);
                     break;
 
                 case ReportOptions.ExchillaStats:
-                    ReportServiceRepository.Instance.TradeStatementExchilla(MainWindow.CustomInstance(), strAccId, false);
+                    ReportServiceRepository.Instance.TradeStatementExchilla(MainWindow.Reference, strAccId, false);
                     break;
 
                 case ReportOptions.AutoSqOff:
-                    ReportServiceRepository.Instance.AutoSquareOff(MainWindow.CustomInstance(), strAccId, false);
+                    ReportServiceRepository.Instance.AutoSquareOff(MainWindow.Reference, strAccId, false);
                     break;
             }
         }
@@ -511,15 +511,15 @@ namespace Pelralix.TradeTiger {
                 if(Constants.IsTerminalLocked == false) {
                     // string.Concat with one argument returns the same text, or an empty string
                     // when sWeb is null.
-                    BrowserControl.OpenSite(MainWindow.CustomInstance(), string.Concat(sWeb), CommonTitle.LoginResponseItemMemberName_Tools, WebLinks.OpenSecure);
+                    BrowserControl.OpenSite(MainWindow.Reference, string.Concat(sWeb), CommonTitle.LoginResponseItemMemberName_Tools, WebLinks.OpenSecure);
                 }
                 else {
                     RefocusOnTraderTigerWindow(CommonTitle.UIScreen_Please_Unlock__);
-                    if(MainWindow.CustomInstance().IsUnlockSucces) {
-                        BrowserControl.OpenSite(MainWindow.CustomInstance(), string.Concat(sWeb), CommonTitle.LoginResponseItemMemberName_Tools, WebLinks.OpenSecure);
+                    if(MainWindow.Reference.IsUnlockSucces) {
+                        BrowserControl.OpenSite(MainWindow.Reference, string.Concat(sWeb), CommonTitle.LoginResponseItemMemberName_Tools, WebLinks.OpenSecure);
                         // The flag is cleared after use, so the next open while locked asks for
                         // unlock again.
-                        MainWindow.CustomInstance().IsUnlockSucces = false;
+                        MainWindow.Reference.IsUnlockSucces = false;
                     }
                 }
             }

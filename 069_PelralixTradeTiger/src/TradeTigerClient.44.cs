@@ -261,8 +261,8 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				MainWindow.mainwindow.LoadUserSettings(TTModuleConstants.USERSETTINGS_OPTION_SHEET_LTP);
-				bool test = MainWindow.mainwindow.IsWindowOpen(TTModuleConstants.USERSETTINGS_OPTION_SHEET_LTP, true);
+				MainWindow.Reference.LoadUserSettings(TTModuleConstants.USERSETTINGS_OPTION_SHEET_LTP);
+				bool test = MainWindow.Reference.IsWindowOpen(TTModuleConstants.USERSETTINGS_OPTION_SHEET_LTP, true);
 				bool HnSLiveLtp = UserSettingsWindow.TiGeneral.Focus();
 			}
 			catch (Exception Ex)
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				MainWindow.mainwindow.ProccessTopBarChange(marketWatchItem);
+				MainWindow.Reference.ProccessTopBarChange(marketWatchItem);
 			}
 			catch (Exception Ex)
 			{
@@ -301,9 +301,9 @@ namespace Pelralix.TradeTiger
 			// window's dispatcher and this call returns at once. Only the UI-thread path is
 			// wrapped in the try/catch here, so the posted call relies on the try/catch inside
 			// setOptionChainScript.
-			if (MainWindow.mainwindow.Dispatcher.Thread != Thread.CurrentThread)
+			if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
 			{
-				MainWindow.mainwindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
+				MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
 				{
 					setOptionChainScript(strike, optiontype);
 				});
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				MainWindow.mainwindow.LoadOptionChain(optChainInfo);
+				MainWindow.Reference.LoadOptionChain(optChainInfo);
 			}
 			catch (Exception Ex)
 			{
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger
 					switch (columnName)
 					{
 					case "GraphUrl":
-						MainWindow.mainwindow.ProccessTopBarChange(itemData);
+						MainWindow.Reference.ProccessTopBarChange(itemData);
 						break;
 					case "OpenHeatmap":
 						// Without row data there is nothing to plot, so no heatmap is opened.
@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger
 						// The heatmap name gets a running suffix from HeatmapCount, which is
 						// incremented after use. For example, a count of 3 yields name + "3" and
 						// leaves the count at 4, so each heatmap opened gets a distinct name.
-						MainWindow.mainwindow.LoadAggregateOIHeatmapChartBook(Common.Constants.AggregateOIHeatmap + ExchangeMap.HeatmapCount++, Constants.Heatmap, curRowData, 0, null);
+						MainWindow.Reference.LoadAggregateOIHeatmapChartBook(Common.Constants.AggregateOIHeatmap + ExchangeMap.HeatmapCount++, Constants.Heatmap, curRowData, 0, null);
 						break;
 					}
 				}
@@ -724,7 +724,7 @@ namespace Pelralix.TradeTiger
 				// events are wired. Any event it raises during the refresh therefore reaches no
 				// handler from this class.
 				SpanCalculatorWindow = new SpanCalculator.SpanCalculatorControl();
-				MainWindow.mainwindow.RefreshSpanCalculator();
+				MainWindow.Reference.RefreshSpanCalculator();
 				SpanCalculatorWindow.OnLoadScripForSpanCalc += SpanCalculatorWindow_OnLoadScripForSpanCalc;
 				SpanCalculatorWindow.OnReqForSpanCalc += SpanCalculatorWindow_OnReqForSpanCalc;
 				SpanCalculatorWindow.OnAddScrip += SpanCalculatorWindow_OnAddScrip;
@@ -751,7 +751,7 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				MainWindow.mainwindow.LoadOptionChain(meObj);
+				MainWindow.Reference.LoadOptionChain(meObj);
 			}
 			catch (Exception Ex)
 			{

@@ -151,7 +151,7 @@ marketWatchItem.ScripName = scripName;
 bool oflDDResult = feedServer.SubUnsubScrip(marketWatchItem, true, Constants.TTModules.Chart);
 // The flag is reset after subscribing so the next data request is not treated as already sent.
 obj.bDataAlreadyRequested = false;
-bool isIndex = MainWindow.Instance.IsIndexForScrip(invokeFrom, true);
+bool isIndex = MainWindow.Reference.IsIndexForScrip(invokeFrom, true);
 if (chartWindow != null)
 {
 // The ticker, window show and idea window run only for invoke sources not in this list; null
@@ -222,7 +222,7 @@ if (Constants.isEnabledGraphLinkByScrip || ChartSettings.Instance.GraphLinkMode 
 // window.
 if (chartInvoke != ConstantsFunction.LinkingByMenuClickForScrip)
 {
-MainWindow.Instance.SendLinkingEvent(selectedExchange, scripName);
+MainWindow.Reference.SendLinkingEvent(selectedExchange, scripName);
 }
 }
 ThreadStart voidDependency3 = delegate

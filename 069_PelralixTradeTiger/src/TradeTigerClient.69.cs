@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
                     // Dispatcher.Invoke is synchronous. This thread waits on the UI thread until
                     // the user answers, so FreezeQtyConfirmResult is already final when it is read
                     // on the next line.
-                    MainWindow.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(ConfirmFreezeQtyModify));
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(ConfirmFreezeQtyModify));
                     if (FreezeQtyConfirmResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         IsFreezeQtyConfirmed = true;
@@ -220,9 +220,9 @@ namespace Pelralix.TradeTiger
                 {
                     if (AllCashRptWindow != null)
                     {
-                        if (MainWindow.GetInstance().ToolWndAllCashReport != null)
+                        if (MainWindow.Reference.ToolWndAllCashReport != null)
                         {
-                            if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndAllCashReport))
+                            if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndAllCashReport))
                             {
                                 AllCashRptWindow.SetReportsWindow(eReportName);
                             }
@@ -230,9 +230,9 @@ namespace Pelralix.TradeTiger
                     }
                     if (AllDerivativesRptWindow != null)
                     {
-                        if (MainWindow.GetInstance().ToolWndAllDerivativesReport != null)
+                        if (MainWindow.Reference.ToolWndAllDerivativesReport != null)
                         {
-                            if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndAllDerivativesReport))
+                            if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndAllDerivativesReport))
                             {
                                 AllDerivativesRptWindow.SetReportsWindow(eReportName);
                             }
@@ -256,9 +256,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CashDPSRReport:
                             if (CashDPSRRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndCashDPSRReport != null)
+                                if (MainWindow.Reference.ToolWndCashDPSRReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCashDPSRReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCashDPSRReport))
                                     {
                                         CashDPSRRptWindow.SetReportsWindow(ReportsName.CashDPSRReport);
                                     }
@@ -268,9 +268,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.IntradayLmtReport:
                             if (CashIntradayLmtRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndIntradayLmtReport != null)
+                                if (MainWindow.Reference.ToolWndIntradayLmtReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndIntradayLmtReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndIntradayLmtReport))
                                     {
                                         CashIntradayLmtRptWindow.SetReportsWindow(ReportsName.IntradayLmtReport);
                                     }
@@ -280,9 +280,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CashLimitSmtReport:
                             if (cashLimitstmtRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndLimitSmtReport != null)
+                                if (MainWindow.Reference.ToolWndLimitSmtReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndLimitSmtReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndLimitSmtReport))
                                     {
                                         cashLimitstmtRptWindow.SetReportsWindow(ReportsName.CashLimitSmtReport);
                                     }
@@ -292,9 +292,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CashNetPosReport:
                             if (CashNetPosRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndCashNetPosReport != null)
+                                if (MainWindow.Reference.ToolWndCashNetPosReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCashNetPosReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCashNetPosReport))
                                     {
                                         CashNetPosRptWindow.SetReportsWindow(ReportsName.CashNetPosReport);
                                     }
@@ -308,9 +308,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CashOrderReport:
                             if (CashOrderRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndCashOrderReport != null)
+                                if (MainWindow.Reference.ToolWndCashOrderReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCashOrderReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCashOrderReport))
                                     {
                                         CashOrderRptWindow.SetReportsWindow(ReportsName.CashOrderReport);
                                     }
@@ -320,9 +320,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CashObligationReport:
                             if (cashCaObligationRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndCashObligationReport != null)
+                                if (MainWindow.Reference.ToolWndCashObligationReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCashObligationReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCashObligationReport))
                                     {
                                         cashCaObligationRptWindow.SetReportsWindow(ReportsName.CashObligationReport);
                                     }
@@ -332,9 +332,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CashShareObligationReport:
                             if (cashShareObligationRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndShareObligationReport != null)
+                                if (MainWindow.Reference.ToolWndShareObligationReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndShareObligationReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndShareObligationReport))
                                     {
                                         cashShareObligationRptWindow.SetReportsWindow(ReportsName.CashShareObligationReport);
                                     }
@@ -344,9 +344,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.SRDetailsReport:
                             if (CashSRDetailsRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndSRDetailsReport != null)
+                                if (MainWindow.Reference.ToolWndSRDetailsReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndSRDetailsReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndSRDetailsReport))
                                     {
                                         CashSRDetailsRptWindow.SetReportsWindow(ReportsName.SRDetailsReport);
                                     }
@@ -356,9 +356,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.DPDetailsReport:
                             if (CashDPDetailsRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndDPDetailsRepoert != null)
+                                if (MainWindow.Reference.ToolWndDPDetailsRepoert != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndDPDetailsRepoert))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndDPDetailsRepoert))
                                     {
                                         CashDPDetailsRptWindow.SetReportsWindow(ReportsName.DPDetailsReport);
                                     }
@@ -368,9 +368,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.EMFDetailsReport:
                             if (CashEMFDetailsRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndEMFDetailsReport != null)
+                                if (MainWindow.Reference.ToolWndEMFDetailsReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndEMFDetailsReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndEMFDetailsReport))
                                     {
                                         CashEMFDetailsRptWindow.SetReportsWindow(ReportsName.EMFDetailsReport);
                                     }
@@ -380,9 +380,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.EMFToDPTransferReport:
                             if (CashEMFToDPDetailsRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndEMFToDPDetailsReport != null)
+                                if (MainWindow.Reference.ToolWndEMFToDPDetailsReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndEMFToDPDetailsReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndEMFToDPDetailsReport))
                                     {
                                         CashEMFToDPDetailsRptWindow.SetReportsWindow(ReportsName.EMFToDPTransferReport);
                                     }
@@ -392,9 +392,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.InSettlReport:
                             if (cashUnsettledRptwindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndUnsettledPosReport != null)
+                                if (MainWindow.Reference.ToolWndUnsettledPosReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndUnsettledPosReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndUnsettledPosReport))
                                     {
                                         cashUnsettledRptwindow.SetReportsWindow(ReportsName.InSettlReport);
                                     }
@@ -404,9 +404,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.DeriOrderReport:
                             if (FOOrderRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndDeriOrderReport != null)
+                                if (MainWindow.Reference.ToolWndDeriOrderReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndDeriOrderReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndDeriOrderReport))
                                     {
                                         FOOrderRptWindow.SetReportsWindow(ReportsName.DeriOrderReport);
 
@@ -417,9 +417,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.TurnOverReport:
                             if (TurnOverRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndTurnOverReport != null)
+                                if (MainWindow.Reference.ToolWndTurnOverReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndTurnOverReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndTurnOverReport))
                                     {
                                         TurnOverRptWindow.SetReportsWindow(ReportsName.TurnOverReport);
                                     }
@@ -433,9 +433,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.ULWiseReport:
                             if (ULWiseRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndULWiseReport != null)
+                                if (MainWindow.Reference.ToolWndULWiseReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndULWiseReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndULWiseReport))
                                     {
                                         ULWiseRptWindow.SetReportsWindow(ReportsName.ULWiseReport);
                                     }
@@ -445,9 +445,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.PostionAnalysisReport:
                             if (PositionAnalysisRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndPositionAnalysisReport != null)
+                                if (MainWindow.Reference.ToolWndPositionAnalysisReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndPositionAnalysisReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndPositionAnalysisReport))
                                     {
                                         PositionAnalysisRptWindow.SetReportsWindow(ReportsName.PostionAnalysisReport);
                                     }
@@ -457,9 +457,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.ExcerciseAssignReport:
                             if (ExcerciseAssignRptwindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndExcerciseAssignReport != null)
+                                if (MainWindow.Reference.ToolWndExcerciseAssignReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndExcerciseAssignReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndExcerciseAssignReport))
                                     {
                                         ExcerciseAssignRptwindow.SetReportsWindow(ReportsName.ExcerciseAssignReport);
                                     }
@@ -474,9 +474,9 @@ namespace Pelralix.TradeTiger
                             {
                                 if (currencyLimitstmtRptWindow != null)
                                 {
-                                    if (MainWindow.GetInstance().ToolWndcurrencyLimitstmtReport != null)
+                                    if (MainWindow.Reference.ToolWndcurrencyLimitstmtReport != null)
                                     {
-                                        if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndcurrencyLimitstmtReport))
+                                        if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndcurrencyLimitstmtReport))
                                         {
                                             currencyLimitstmtRptWindow.SetReportsWindow(eReportName);
                                         }
@@ -504,9 +504,9 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (currencyLimitstmtRptWindow != null)
                                     {
-                                        if (MainWindow.GetInstance().ToolWndcurrencyLimitstmtReport != null)
+                                        if (MainWindow.Reference.ToolWndcurrencyLimitstmtReport != null)
                                         {
-                                            if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndcurrencyLimitstmtReport))
+                                            if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndcurrencyLimitstmtReport))
                                             {
                                                 currencyLimitstmtRptWindow.SetReportsWindow(eReportName);
                                             }
@@ -517,9 +517,9 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (CommLimitRptWindow != null)
                                     {
-                                        if (MainWindow.GetInstance().ToolWndCommLimitReport != null)
+                                        if (MainWindow.Reference.ToolWndCommLimitReport != null)
                                         {
-                                            if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCommLimitReport))
+                                            if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCommLimitReport))
                                             {
                                                 CommLimitRptWindow.SetReportsWindow(eReportName);
                                             }
@@ -531,9 +531,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CommLimitReport:
                             if (CommLimitRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndCommLimitReport != null)
+                                if (MainWindow.Reference.ToolWndCommLimitReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCommLimitReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCommLimitReport))
                                     {
                                         CommLimitRptWindow.SetReportsWindow(ReportsName.CommLimitReport);
                                     }
@@ -569,9 +569,9 @@ namespace Pelralix.TradeTiger
                 {
                     if (AllCashRptWindow != null)
                     {
-                        if (MainWindow.GetInstance().ToolWndAllCashReport != null)
+                        if (MainWindow.Reference.ToolWndAllCashReport != null)
                         {
-                            if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndAllCashReport))
+                            if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndAllCashReport))
                             {
                                 ActiveReport = AllCashRptWindow.ActiveReport;
                                 if (ActiveReport == ReportsName.CashOrderReport)
@@ -626,9 +626,9 @@ namespace Pelralix.TradeTiger
                     }
                     if (AllDerivativesRptWindow != null)
                     {
-                        if (MainWindow.GetInstance().ToolWndAllDerivativesReport != null)
+                        if (MainWindow.Reference.ToolWndAllDerivativesReport != null)
                         {
-                            if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndAllDerivativesReport))
+                            if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndAllDerivativesReport))
                             {
                                 ActiveReport = AllDerivativesRptWindow.ActiveReport;
                                 if (ActiveReport == ReportsName.DeriOrderReport)
@@ -683,9 +683,9 @@ namespace Pelralix.TradeTiger
                                 bool bOrdType = Enum.TryParse(tempOrderRows[0][Colors.QDGrpType] == null ? "" : Convert.ToString(tempOrderRows[0][Colors.QDGrpType]), out OrdGrp);
                                 if (CashOrderRptWindow != null)
                                 {
-                                    if (MainWindow.GetInstance().ToolWndCashOrderReport != null)
+                                    if (MainWindow.Reference.ToolWndCashOrderReport != null)
                                     {
-                                        if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCashOrderReport))
+                                        if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCashOrderReport))
                                         {
                                             CashOrderRptWindow.SetReportsTab(bOrdType ? OrdGrp : OrderGroup.Equity);
                                             CashOrderRptWindow.SetReportsData(tempOrderRows[0], ReportData, bOrdType ? OrdGrp : OrderGroup.Equity);
@@ -711,9 +711,9 @@ namespace Pelralix.TradeTiger
                                     bool bOrdType = Enum.TryParse(tempOrderRows[0][Colors.QDGrpType] == null ? "" : Convert.ToString(tempOrderRows[0][Colors.QDGrpType]), out OrdGrp);
                                     if (CashOrderRptWindow != null)
                                     {
-                                        if (MainWindow.GetInstance().ToolWndCashOrderReport != null)
+                                        if (MainWindow.Reference.ToolWndCashOrderReport != null)
                                         {
-                                            if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCashOrderReport))
+                                            if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCashOrderReport))
                                             {
                                                 CashOrderRptWindow.SetReportsData(tempOrderRows[0], ReportData, bOrdType ? OrdGrp : OrderGroup.Equity);
                                             }
@@ -725,9 +725,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CashNetPosReport:
                             if (CashNetPosRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndCashNetPosReport != null)
+                                if (MainWindow.Reference.ToolWndCashNetPosReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCashNetPosReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCashNetPosReport))
                                     {
                                         CashNetPosRptWindow.SetReportsTab(OrderGroup.ALL);
                                     }
@@ -737,9 +737,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.CashDPSRReport:
                             if (CashDPSRRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndCashDPSRReport != null)
+                                if (MainWindow.Reference.ToolWndCashDPSRReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndCashDPSRReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndCashDPSRReport))
                                     {
                                         CashDPSRRptWindow.SetReportsTab(OrderGroup.ALL);
                                     }
@@ -749,9 +749,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.DeriOrderReport:
                             if (FOOrderRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndDeriOrderReport != null)
+                                if (MainWindow.Reference.ToolWndDeriOrderReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndDeriOrderReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndDeriOrderReport))
                                     {
                                         // tempOrderRows is still null on entry to this case, so no
                                         // data is pushed unless the derivatives table has a row
@@ -776,9 +776,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.TurnOverReport:
                             if (TurnOverRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndTurnOverReport != null)
+                                if (MainWindow.Reference.ToolWndTurnOverReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndTurnOverReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndTurnOverReport))
                                     {
                                         TurnOverRptWindow.SetReportsTab(OrderGroup.ALL);
                                     }
@@ -788,9 +788,9 @@ namespace Pelralix.TradeTiger
                         case ReportsName.ULWiseReport:
                             if (ULWiseRptWindow != null)
                             {
-                                if (MainWindow.GetInstance().ToolWndULWiseReport != null)
+                                if (MainWindow.Reference.ToolWndULWiseReport != null)
                                 {
-                                    if (Util.IsToolWindowVisible(MainWindow.GetInstance().ToolWndULWiseReport))
+                                    if (Util.IsToolWindowVisible(MainWindow.Reference.ToolWndULWiseReport))
                                     {
                                         ULWiseRptWindow.SetReportsTab(OrderGroup.ALL);
                                     }
