@@ -646,9 +646,9 @@ namespace Pelralix.TradeTiger.MFMarketWatch
 
             foreach (var mktItem in mktItems)
             {
-                // The first item whose ExchName is not Constants.SCRIPS ends the whole call. Items
+                // The first item whose ExchangeName is not Constants.SCRIPS ends the whole call. Items
                 // before it stay inserted, but no added event is raised and focus does not move.
-                if (mktItem.ExchName != Constants.SCRIPS)
+                if (mktItem.ExchangeName != Constants.SCRIPS)
                 {
                     return;
                 }
@@ -656,7 +656,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                 // The duplicate check compares the incoming ScripCode with the stored
                 // ExchTypeName. A scheme already listed is skipped and index does not advance, so
                 // new items keep their relative order. The mapping is ScripCode to ExchTypeName,
-                // ExchCode to Description and ExchTypeName to SchemeName, and SaveSchemeList
+                // ExchangeCode to Description and ExchTypeName to SchemeName, and SaveSchemeList
                 // reverses it exactly.
                 scrip = this.bindingList.FirstOrDefault(d => d.ExchTypeName == mktItem.ScripCode);
 
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                     this.bindingList.Insert(++index, new MFTick
                     {
                         ExchTypeName = mktItem.ScripCode,
-                        Description = mktItem.ExchCode,
+                        Description = mktItem.ExchangeCode,
                         SchemeName = mktItem.ScripName
                     });
                 }
@@ -752,7 +752,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             {
                 // Each row is mapped back to the MarketWatchItem fields it was built from in
                 // AddSchemesInWatchWindow.
-                var markerWatchList = this.bindingList.Select(a => new MarketWatchItem { ScripName = a.SchemeName, ExchName = Constants.SCRIPS, ScripCode = a.ExchTypeName, ExchCode = a.Description }).ToList();
+                var markerWatchList = this.bindingList.Select(a => new MarketWatchItem { ScripName = a.SchemeName, ExchangeName = Constants.SCRIPS, ScripCode = a.ExchTypeName, ExchangeCode = a.Description }).ToList();
 
                 var pathFileAt = string.Concat(FoldersPath.Reference.MFScripListFolderPath, Constants.ForwardSlash, Path.GetFileName(fileName));
                 var pathFileATNames = string.Concat(FoldersPath.Reference.MFScripListFolderPath, Constants.ForwardSlash, Path.GetFileName(fileName));
@@ -773,7 +773,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                 }
 
                 // The extension decides the format. Files with the Constants.LastUserDefinedFile
-                // extension are written as one line per scheme, ExchName then the separator then
+                // extension are written as one line per scheme, ExchangeName then the separator then
                 // ScripCode, and opened in append mode. LoadSchemeList splits each of these lines
                 // on ',' and needs exactly two parts.
                 if (Path.GetExtension(fileName) == Constants.LastUserDefinedFile)
@@ -782,7 +782,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                     {
                         markerWatchList.ForEach(e =>
                         {
-                            streamWriter.WriteLine(string.Concat(e.ExchName, Constants.SPLITTING_CHARACTOR_, e.ScripCode));
+                            streamWriter.WriteLine(string.Concat(e.ExchangeName, Constants.SPLITTING_CHARACTOR_, e.ScripCode));
                         });
 
                         streamWriter.Close();
@@ -854,9 +854,9 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                                 return;
                             }
 
-                            // Items loaded from the text format carry only ExchName and ScripCode.
-                            // ExchCode and ExchTypeName stay unset.
-                            markerWatchList.Add(new MarketWatchItem { ExchName = splitedFileLine[0], ScripCode = splitedFileLine[1] });
+                            // Items loaded from the text format carry only ExchangeName and ScripCode.
+                            // ExchangeCode and ExchTypeName stay unset.
+                            markerWatchList.Add(new MarketWatchItem { ExchangeName = splitedFileLine[0], ScripCode = splitedFileLine[1] });
                         }
 
                         streamReader.Close();
@@ -914,7 +914,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                             return;
                         }
 
-                        markerWatchList.Add(new MarketWatchItem { ExchName = splitedFileLine[0], ScripCode = splitedFileLine[1] });
+                        markerWatchList.Add(new MarketWatchItem { ExchangeName = splitedFileLine[0], ScripCode = splitedFileLine[1] });
                     }
 
                     streamReader.Close();
@@ -999,8 +999,8 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             if (CustomMessageBox.Show(Constants.CLEAR_MARKET_WATCH_QUESTION, Constants.TiTle, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Stop) == CustomMessageBox.MessageBoxResult.Yes)
             {
                 // The snapshot is taken before Clear, because the list is empty afterwards. It
-                // carries ExchName, ScripCode and ExchCode, but not the scheme name.
-                var list = this.bindingList.Select(a => new MarketWatchItem { ExchName = Constants.SCRIPS, ScripCode = a.ExchTypeName, ExchCode = a.Description }).ToList();
+                // carries ExchangeName, ScripCode and ExchangeCode, but not the scheme name.
+                var list = this.bindingList.Select(a => new MarketWatchItem { ExchangeName = Constants.SCRIPS, ScripCode = a.ExchTypeName, ExchangeCode = a.Description }).ToList();
                 this.bindingList.Clear();
                 if (this.onMultipleScripRemovedHanlder != null)
                 {
@@ -1085,139 +1085,6 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             if (this.OnMouseUpOnMFMWatchHandler != null)
             {
                 this.OnMouseUpOnMFMWatchHandler(this, new MFMarketDepthEventArgs(MktName, ExchTypeName, IsControlKeyPressed, IsShiftKeyPressed, IsDoubleClick), mouseEventArgs);
-            }
-        }
-
-        /// <summary>
-        /// Fetches the order information.
-        /// </summary>
-        /// <param name="orderType">Type of the order.</param>
-        /// <param name="orderTradeType">Type of the order trade.</param>
-        /// <returns></returns>
-        public MFOrderInfo FetchOrderInfo(Constants.MFOrderType orderType, Constants.MFOrderTradeType orderTradeType)
-        {
-            try
-            {
-                MFOrderInfo ScripDetailInfo = new MFOrderInfo();
-                // With no focused row the result is null and no message is shown.
-                if (this.gridView1.FocusedRowHandle >= 0)
-                {
-                    ScripDetailInfo.SchemeCode = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.SchemeCodeColumn).ToString();
-                    ScripDetailInfo.CustomerID = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.ClientCodeColumn).ToString();
-                    ScripDetailInfo.ExchTypeName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.C).ToString();
-                    ScripDetailInfo.FundName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.D).ToString();
-                    ScripDetailInfo.OrderType = orderType;
-                    ScripDetailInfo.LTP = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.T).ToString());
-                    ScripDetailInfo.SchemeName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.G).ToString();
-                    ScripDetailInfo.ScripCode = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.E).ToString();
-                    ScripDetailInfo.Scheme = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.F).ToString();
-                    ScripDetailInfo.FundName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.G).ToString();
-                    ScripDetailInfo.Units = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.I).ToString());
-                    ScripDetailInfo.WeekNo = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.L).ToString());
-                    ScripDetailInfo.DayHigh = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.J).ToString());
-                    ScripDetailInfo.DayLow = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.M).ToString());
-                    ScripDetailInfo.PERatio = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.R).ToString());
-                    ScripDetailInfo.Week52High = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.L).ToString());
-                    ScripDetailInfo.Week52Low = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.S).ToString());
-                    ScripDetailInfo.AveragePrice = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.M).ToString());
-                    ScripDetailInfo.PrevoiusClose = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.K).ToString();
-                    ScripDetailInfo.UnallotedQty = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.U).ToString();
-                    ScripDetailInfo.BEDate = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.Q).ToString());
-                    ScripDetailInfo.ReurnsData = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.Y).ToString());
-                    ScripDetailInfo.OpenPrice = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.W).ToString());
-                    ScripDetailInfo.ClosePrice = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.X).ToString());
-                    // Only these optional cells are checked for null. A null in one of them gives
-                    // an empty string instead of an exception.
-                    if (this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.O) == null)
-                    {
-                        ScripDetailInfo.LotSize = string.Empty;
-                    }
-                    else
-                    {
-                        ScripDetailInfo.LotSize = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.O).ToString();
-                    }
-
-                    if (this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.N) == null)
-                    {
-                        ScripDetailInfo.FultureBasis = string.Empty;
-                    }
-                    else
-                    {
-                        ScripDetailInfo.FultureBasis = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.N).ToString();
-                    }
-
-                    if (this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.P) == null)
-                    {
-                        ScripDetailInfo.UnallotedAmt = string.Empty;
-                    }
-                    else
-                    {
-                        ScripDetailInfo.UnallotedAmt = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.V).ToString();
-                    }
-
-                    if (this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.V) == null)
-                    {
-                        ScripDetailInfo.UnallotedAmt = string.Empty;
-                    }
-                    else
-                    {
-                        ScripDetailInfo.UnallotedAmt = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.V).ToString();
-                    }
-
-                    ScripDetailInfo.MarketType = Constants.SCRIPS;
-                    // For each listed order type a zero in the field it relies on shows a message
-                    // and returns null. LTP is checked for market, limit and stop-loss limit
-                    // orders, ClosePrice for after-market orders and Qty for stop-loss market
-                    // orders. Other order types pass through unchecked.
-                    switch (orderType)
-                    {
-                        case Constants.MFOrderType.MarketOrder:
-                            if (ScripDetailInfo.LTP == 0)
-                            {
-                                CustomMessageBox.Show(Constants.CONFIRM_VALIDATION_MSG_LTP, Constants.CONFIRM_VALIDATION_CAPTION, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information);
-                                ScripDetailInfo = null;
-                            }
-
-                            break;
-                        case Constants.MFOrderType.LimitOrder:
-                        case Constants.MFOrderType.StopLossLimit:
-                            if (ScripDetailInfo.LTP == 0)
-                            {
-                                CustomMessageBox.Show(Constants.CONFIRM_VALIDATION_MSG_ORDER_TYPE, Constants.CONFIRM_VALIDATION_CAPTION, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information);
-                                ScripDetailInfo = null;
-                            }
-
-                            break;
-                        case Constants.MFOrderType.AfterMarketOrder:
-                            if (ScripDetailInfo.ClosePrice == 0)
-                            {
-                                CustomMessageBox.Show(Constants.CONFIRM_VALIDATION_MSG_AFTER_MARKET, Constants.CONFIRM_VALIDATION_CAPTION, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information);
-                                ScripDetailInfo = null;
-                            }
-
-                            break;
-                        case Constants.MFOrderType.StopLossMarketOrder:
-                            if (ScripDetailInfo.Units == 0)
-                            {
-                                CustomMessageBox.Show(Constants.CONFIRM_VALIDATION_MSG_STOPLOSS_MARKET_ORDER, Constants.CONFIRM_VALIDATION_CAPTION, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information);
-                                ScripDetailInfo = null;
-                            }
-
-                            break;
-                    }
-                }
-                else
-                {
-                    ScripDetailInfo = null;
-                }
-
-                return ScripDetailInfo;
-            }
-            catch (Exception ex)
-            {
-                // Failures return null to the caller after logging, never an exception.
-                GeneralEvents.Reference.CatchException(this, string.Concat(Constants.FETCHORDERINFO, ex.ToString(), ex.StackTrace));
-                return null;
             }
         }
 

@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using static Pelralix.TradeTiger.OrderReport.FNOReportService;
 #endregion
 
 namespace Pelralix.TradeTiger.OrderReport
