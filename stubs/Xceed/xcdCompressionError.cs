@@ -4,10 +4,10 @@ using System.Runtime.InteropServices;
 namespace XceedZipLib
 {
 	/// <summary>
-	/// Embedded interop type, matched to the COM enum by this identifier; member values must stay
-	/// identical.
+	/// The COM enum's members with their values; a plain enum here, so the screen's code compiles
+	/// against it.
 	/// </summary>
-	[Guid("99E9D070-B463-11D2-8D5F-00105A099264"), TypeIdentifier("db797681-40e0-11d2-9bd5-0060082ae372", "XceedZipLib.xcdCompressionError")]
+	[Guid("99E9D070-B463-11D2-8D5F-00105A099264")]
 	public enum xcdCompressionError
 	{
 		xceSuccess,
