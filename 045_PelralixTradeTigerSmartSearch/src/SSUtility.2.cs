@@ -14,8 +14,6 @@ namespace Pelralix.TradeTiger.SmartSearch
 
     public partial class SSUtility
     {
-        public static Action<IOrder, OrderInvoke> OnPopupOrder;
-
         /// <summary>
         /// Case-insensitive display-name lookup that checks NRScripmaster first and then
         /// RMScripmaster. It returns false when neither contains the name or when either lookup

@@ -50,6 +50,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         public static Action<object, ActionCommand> OnSmartSearchAction;
         public static Func<object, List<SearchWord>, SS_Modules, Dictionary<SS_Modules, object>> GetModule;
         public static Func<object, string> GetFocusedModule;
+        public static Action<IOrder, OrderInvoke> OnPopupOrder;
         /// <summary>
         /// Shared, static list of the words parsed from the current search. It is read by
         /// CheckModuleMatchedWithScripname.
