@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Global
                 var bindAdvOrderType = values[0] as BindAdvOrderType;
                 if (bindAdvOrderType != null)
                 {
-                    AdvOrderType advOrderType = bindAdvOrderType.AdvOrderType;
+                    AdvOrderType advOrderType = bindAdvOrderType.AdvOrd;
                     bool isGripOrder = System.Convert.ToBoolean(values[1]);
                     var exchange = (Exchange)values[2];
 
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Global
                     }
 
                     // For power brokers, Investment is disabled for Bracket and BracketTSL orders.
-                    if (MultiBrokerSetting.Instance.UserType == Constants.UserType.PowerBroker)
+                    if (UserInfo.UserType == Constants.UserType.PowerBroker)
                     {
                         if ((advOrderType == AdvOrderType.Bracket || advOrderType == AdvOrderType.BracketTSL) && productType == ProductType.Investment)
                         {
