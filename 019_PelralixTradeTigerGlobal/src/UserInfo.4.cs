@@ -7,5 +7,11 @@ namespace Pelralix.TradeTiger.Global
         {
             return DicModule.CheckModuleNameDefined(module) && DicModule.CheckModuleStatusActive(module);
         }
+
+        /// <summary>The news and events section that the settings screen writes the alert-news options to.</summary>
+        public static NewsNEventsSettings ANSettingsObserver { get { return NewsNEventsSettings.Reference; } }
+
+        /// <summary>The user-settings copy that the settings screen writes the admin and alert-news options to.</summary>
+        public static UserSettings UserSettingsAdminObserver { get { return UserSettings.Reference; } }
     }
 }
