@@ -16,6 +16,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ClientCustClientGroup = string.Empty;
         public static string ClientCustId = string.Empty;
         public static string ClientCustName = string.Empty;
+        public static string DealerId = string.Empty;
         public static bool Disable_Plugin_For_Guest = false;
         public static string Email = string.Empty;
         public static string Emailid = string.Empty;
