@@ -121,6 +121,18 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
+        /// Chart tool group, tool name, id and image that a chart template copies from the shared
+        /// tool menu list.
+        /// </summary>
+        public string Group { get; set; }
+
+        public string Tool { get; set; }
+
+        public string ToolID { get; set; }
+
+        public string ToolImageURL { get; set; }
+
+        /// <summary>
         /// Occurs when value is changed.
         /// </summary>
         [field: NonSerialized]
