@@ -281,18 +281,18 @@ namespace TTFileConverter
                                 bformatter = null;
                                 stream.Close();
                             }
-                            WinFormChartConstant.GraphDataType graphDataType =
-                                new WinFormChartConstant.GraphDataType();
+                            Constants.GraphDataType graphDataType =
+                                new Constants.GraphDataType();
                             switch (graphTemplateOld.GRAPHData_TYPE)
                             {
                                 case MyConstant.GraphDataType.Intraday:
-                                    graphDataType = WinFormChartConstant.GraphDataType.Intraday;
+                                    graphDataType = Constants.GraphDataType.Intraday;
                                     break;
                                 case MyConstant.GraphDataType.Daily:
-                                    graphDataType = WinFormChartConstant.GraphDataType.Daily;
+                                    graphDataType = Constants.GraphDataType.Daily;
                                     break;
                                 case MyConstant.GraphDataType.XYRange:
-                                    graphDataType = WinFormChartConstant.GraphDataType.XYRange;
+                                    graphDataType = Constants.GraphDataType.XYRange;
                                     break;
                             }
                             graphTemplateNew = new Pelralix.TradeTiger.Chart.GraphTemplate(
