@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
         }
 
         /// <summary>
-        /// Rebuilds all four tabs from the current MessageManager scanner lists. Any ticks made
+        /// Rebuilds all four tabs from the current TradeCalc scanner lists. Any ticks made
         /// earlier are lost, because every row is a new object. An empty source list gives an empty
         /// tab. Errors are logged and swallowed, so a failure partway can leave some tabs filled
         /// and others empty.
@@ -51,19 +51,19 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 lvBullishReversal.ItemsSource = lvBearishReversal.ItemsSource = null;
 
                 // Each row is copied into a new RSMarketWatchItem, so ticking a row never changes
-                // the objects held by MessageManager.
-                lstBullish.AddRange(from f in MessageManager.RS_BullishStocks select convertMarketToRSMarketWatchItem(f));
+                // the objects held by TradeCalc.
+                lstBullish.AddRange(from f in TradeCalc.GetBullishScrip select convertMarketToRSMarketWatchItem(f));
                 lvBullish.ItemsSource = lstBullish;
 
-                lstBullishRev.AddRange(from f in MessageManager.RS_BullishReversalStocks select convertMarketToRSMarketWatchItem(f));
+                lstBullishRev.AddRange(from f in TradeCalc.GetBullishRevScrip select convertMarketToRSMarketWatchItem(f));
                 lvBullishReversal.ItemsSource = lstBullishRev;
 
 
-                lstBearish.AddRange(from f in MessageManager.RS_BearishStocks select convertMarketToRSMarketWatchItem(f));
+                lstBearish.AddRange(from f in TradeCalc.GetBearishScrip select convertMarketToRSMarketWatchItem(f));
                 lvBearish.ItemsSource = lstBearish;
 
 
-                lstBearishRev.AddRange(from f in MessageManager.RS_BearishReversalStocks select convertMarketToRSMarketWatchItem(f));
+                lstBearishRev.AddRange(from f in TradeCalc.GetBearishRevScrip select convertMarketToRSMarketWatchItem(f));
                 lvBearishReversal.ItemsSource = lstBearishRev;
 
 

@@ -5,6 +5,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
   using System.Windows;
   using System.Windows.Data;
   using System.Windows.Media;
+  using Pelralix.TradeTiger.Global;
 
   public class FormatScripNameColumnConverter : IValueConverter
   {
@@ -20,20 +21,20 @@ namespace Pelralix.TradeTiger.RelativeStrength
       switch ((string)parameter)
       {
         case "BackColor":
-          return new SolidColorBrush(Color.FromArgb(App.AppFormatSettings.BackgroundColor.A, App.AppFormatSettings.BackgroundColor.R, App.AppFormatSettings.BackgroundColor.G, App.AppFormatSettings.BackgroundColor.B));
+          return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.BackgroundColor.A, MKTSettings.Reference.BackgroundColor.R, MKTSettings.Reference.BackgroundColor.G, MKTSettings.Reference.BackgroundColor.B));
         case "TextColor":
-          return new SolidColorBrush(Color.FromArgb(App.AppFormatSettings.TextColor.A, App.AppFormatSettings.TextColor.R, App.AppFormatSettings.TextColor.G, App.AppFormatSettings.TextColor.B));
+          return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.TextColor.A, MKTSettings.Reference.TextColor.R, MKTSettings.Reference.TextColor.G, MKTSettings.Reference.TextColor.B));
         case "TextFontStyle":
           // Only an exact Italic style maps to italic; a combined style such as Bold|Italic yields
           // Normal.
-          return (App.AppFormatSettings.TextFont.Style == System.Drawing.FontStyle.Italic) ? FontStyles.Italic : FontStyles.Normal;
+          return (MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Italic) ? FontStyles.Italic : FontStyles.Normal;
         case "TextFont":
-          return new FontFamily(App.AppFormatSettings.TextFont.Name);
+          return new FontFamily(MKTSettings.Reference.TextFont.Name);
         case "TextFontSize":
-          return App.AppFormatSettings.TextFont.Size;
+          return MKTSettings.Reference.TextFont.Size;
         case "FontWeight":
           // Same exact comparison: Bold combined with Italic or Underline yields Normal weight.
-          return (App.AppFormatSettings.TextFont.Style == System.Drawing.FontStyle.Bold) ? FontWeights.Bold : FontWeights.Normal;
+          return (MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold) ? FontWeights.Bold : FontWeights.Normal;
         default:
           break;
       }
