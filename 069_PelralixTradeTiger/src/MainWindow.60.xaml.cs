@@ -51,7 +51,6 @@ namespace Pelralix.TradeTiger
 {
     public partial class MainWindow
     {
-        public bool IsUnlockSucces = false;
         WndErrorsScreen wndErrorsScreen;
         public ToolWindow ToolWndMACRO, ToolWndIPO;
         /// <summary>

@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger
         /// code cannot reach it by name.
         /// </summary>
         internal RibbonTab tabHome, tabMarketWatch, tabStrategy, tabAmiBroker, tabAdvanceOptionChain, tabReports, tabTools,
-            tabNews, tabTradingPlatforms, ResearchTab, tabMutualFund, tabSettings, tabChart, tabIgnite, tabAdvancedIgnite,
+            tabNews, tabTradingPlatforms, tabMutualFund, tabSettings, tabChart, tabIgnite, tabAdvancedIgnite,
             tabXltCalls, tabTradeHunter, tabInvestor, tabScannerTools, tabAdditional, tabHelp;
 
         internal RibbonGroup grpHomeLayout, grpHomeOrders, grpHomeHelp, grpHomeDemo, grpHomePortfolio, grpHomeMarketView,
@@ -258,12 +258,6 @@ namespace Pelralix.TradeTiger
         /// </summary>
         internal CheckBox chkIsControlEnvironment;
         internal TextBlock txtIgniteInfo, txtIgniteNotice, txtAdvancedInfo, txtClientListLabel;
-        /// <summary>
-        /// The client selector shares cmbPBClientList_KeyDown with txtCustomerInfo. The combo box
-        /// receives it as PreviewKeyDown, while the text box receives it as KeyDown, so the combo
-        /// box sees keys before its child elements do.
-        /// </summary>
-        internal XComboBox cmbPBClientList;
         internal TextBox txtCustomerInfo;
 
         internal Grid gridWorkspace;
@@ -271,7 +265,6 @@ namespace Pelralix.TradeTiger
         internal ToolWindow toolWindowMain;
         /// <summary>The dock site of the IPO and macro events panes, beside the tool windows.</summary>
         internal DockSite dockSiteIPO;
-        internal TabbedMdiContainer tabbedMdiContainer;
         /// <summary>
         /// MessageBoardToolwindow holds both the message board and the research message control
         /// stacked in a single StackPanel. It sits in the same container as toolWindowMain.

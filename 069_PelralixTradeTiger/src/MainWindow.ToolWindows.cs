@@ -22,6 +22,7 @@ namespace Pelralix.TradeTiger
             ToolWndPositionAnalysisReport, ToolWndRohitScanner, ToolWndShareObligationReport,
             ToolWndSRDetailsReport, ToolWndTurnOverReport, ToolWndULWiseReport, ToolWndUnsettledPosReport;
         internal DockSite dockSiteMain;
+        internal TabbedMdiContainer tabbedMdiContainer;
 
         /// <summary>
         /// Escape closes the active docked window while it is a document, as the other tool window key handlers do.

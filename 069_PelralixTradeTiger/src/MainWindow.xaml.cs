@@ -358,25 +358,6 @@ namespace Pelralix.TradeTiger
         object syncLock = new object();
 
         private System.Windows.Threading.DispatcherTimer dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
-        /// <summary>
-        /// UnlockTimerTick DispatcherTimer.
-        /// </summary>
-        System.Windows.Threading.DispatcherTimer UnlockTimerTick = new System.Windows.Threading.DispatcherTimer();
-
-        /// <summary>
-        /// TimerTSHeartBeat Dispatcher Timer
-        /// </summary>
-        System.Windows.Threading.DispatcherTimer TimerTSHeartBeat = new System.Windows.Threading.DispatcherTimer();
-
-        /// <summary>
-        /// TimerFSHeartBeat Dispatcher Timer
-        /// </summary>
-        System.Windows.Threading.DispatcherTimer TimerFSHeartBeat = new System.Windows.Threading.DispatcherTimer();
-
-        /// <summary>
-        /// Populate to list flag
-        /// </summary>
-        public bool IsPopulateToList = true;
 
         /// <summary>
         /// Layout Serialization
@@ -441,17 +422,9 @@ namespace Pelralix.TradeTiger
 
         string livePath = Global.Constants.MovingTrendAppPath + (@"resources\glas.txt");
 
-        /// <summary>
-        /// Common resource dictionary
-        /// </summary>
-        ResourceDictionary resource;
 
         #region Global Variables to static
 
-        /// <summary>
-        /// The main Market Watch Menu Button Menu Item.
-        /// </summary>
-        ContextMenuControl contextMenu = new ContextMenuControl();
 
         /// <summary>
         /// Menu  Market Watch Menu Button Menu Item.
@@ -489,10 +462,6 @@ namespace Pelralix.TradeTiger
         string LastGraphSubscription = string.Empty;
         #endregion
 
-        /// <summary>
-        /// Market context menu.
-        /// </summary>
-        MktContextMenu mktCMenu = new MktContextMenu();
 
         /// <summary>
         /// Floating tool windows list.
@@ -527,24 +496,12 @@ namespace Pelralix.TradeTiger
         int imageIndex = 329;      // image index to be displayed for new publish /development
         int imageIndexMF = 422;    //image index to be displayed for new publish /development
 
-        bool isLostPbFocusFired = true;
-
-        bool isFirstTime = true;
-
-        /// <summary>
-        /// CustId for IsLicenseValid
-        /// </summary>
-        string CustId = string.Empty;
 
         /// <summary>
         /// Represents an ActiveX control container that hosts the WebBrowser control.
         /// </summary>
         WebBrowser objWebBrowser = new WebBrowser();
 
-        /// <summary>
-        /// Strategy context menu.
-        /// </summary>
-        StgyContextMenuControl stgycontextMenu = new StgyContextMenuControl();
 
         List<ScripForLookup> lstScripForWpfChart = new List<ScripForLookup>();
 

@@ -1,0 +1,78 @@
+using System.Windows;
+using System.Windows.Threading;
+using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MenuContainer;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// The main window's state that many of its pieces share (moved here from MainWindow.xaml.cs,
+    /// MainWindow.60.xaml.cs and MainWindow.73.xaml.cs, which wait for the screens of other parts).
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// UnlockTimerTick DispatcherTimer.
+        /// </summary>
+        DispatcherTimer UnlockTimerTick = new DispatcherTimer();
+
+        /// <summary>
+        /// TimerTSHeartBeat Dispatcher Timer
+        /// </summary>
+        DispatcherTimer TimerTSHeartBeat = new DispatcherTimer();
+
+        /// <summary>
+        /// TimerFSHeartBeat Dispatcher Timer
+        /// </summary>
+        DispatcherTimer TimerFSHeartBeat = new DispatcherTimer();
+
+        /// <summary>
+        /// Populate to list flag
+        /// </summary>
+        public bool IsPopulateToList = true;
+
+        /// <summary>
+        /// Common resource dictionary
+        /// </summary>
+        ResourceDictionary resource;
+
+        /// <summary>
+        /// The main Market Watch Menu Button Menu Item.
+        /// </summary>
+        ContextMenuControl contextMenu = new ContextMenuControl();
+
+        /// <summary>
+        /// Market context menu.
+        /// </summary>
+        MktContextMenu mktCMenu = new MktContextMenu();
+
+        /// <summary>
+        /// Strategy context menu.
+        /// </summary>
+        StgyContextMenuControl stgycontextMenu = new StgyContextMenuControl();
+
+        bool isLostPbFocusFired = true;
+
+        bool isFirstTime = true;
+
+        /// <summary>
+        /// CustId for IsLicenseValid
+        /// </summary>
+        string CustId = string.Empty;
+
+        public bool IsUnlockSucces = false;
+
+        /// <summary>
+        /// The research tab of the ribbon.
+        /// </summary>
+        internal RibbonTab ResearchTab;
+
+        /// <summary>
+        /// The client selector shares cmbPBClientList_KeyDown with txtCustomerInfo. The combo box
+        /// receives it as PreviewKeyDown, while the text box receives it as KeyDown, so the combo
+        /// box sees keys before its child elements do.
+        /// </summary>
+        internal XComboBox cmbPBClientList;
+    }
+}
