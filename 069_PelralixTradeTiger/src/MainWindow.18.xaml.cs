@@ -1040,7 +1040,7 @@ namespace Pelralix.TradeTiger
         private void rbtnTFE_Click(object sender, RoutedEventArgs e)
         {
             // The TFE tab is selected without a visibility check, unlike the other tab buttons.
-            lj.SelectedItem = ou;
+            ribbonMain.SelectedItem = ou;
         }
         #endregion
         #region Method - rbtnApi_Click
@@ -1061,7 +1061,7 @@ namespace Pelralix.TradeTiger
             // by these buttons.
             if (aja.Visibility == Visibility.Visible)
             {
-                lj.SelectedItem = aja;
+                ribbonMain.SelectedItem = aja;
             }
         }
 
@@ -1081,7 +1081,7 @@ namespace Pelralix.TradeTiger
         {
             if (sd.Visibility == Visibility.Visible)
             {
-                lj.SelectedItem = sd;
+                ribbonMain.SelectedItem = sd;
             }
         }
 
@@ -1103,7 +1103,7 @@ namespace Pelralix.TradeTiger
         {
             if (so.Visibility == Visibility.Visible)
             {
-                lj.SelectedItem = so;
+                ribbonMain.SelectedItem = so;
             }
         }
         #endregion

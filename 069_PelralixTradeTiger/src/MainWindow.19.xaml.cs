@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger
         {
             // Saved settings are restored before the FNA window is shown, whether an existing
             // window is reused or a new link is opened.
-            IgniteAdd.RestoreSettings(lj, yl);
+            IgniteAdd.RestoreSettings(ribbonMain, yl);
             // An FNA window that is already open is brought forward instead of opening the link a
             // second time.
             foreach (ToolWindow AP in MainWindow.Reference.dockSiteMain.ToolWindows)

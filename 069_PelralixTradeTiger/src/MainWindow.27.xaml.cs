@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger
                                         {
                                             if (ou.Visibility == Visibility.Visible)
                                             {
-                                                lj.SelectedTab = ou;
+                                                ribbonMain.SelectedTab = ou;
                                             }
                                         }
                                     }
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger
                             case Constants.StockWorld:
                                 if (Constants.IsNetworkAvailable && ta.Visibility == Visibility.Visible)
                                 {
-                                    lj.SelectedTab = ta;
+                                    ribbonMain.SelectedTab = ta;
                                 }
                                 break;
                             case Constants.AdminReport:
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger
                                         DockingWindowUtilities.OpenWindow(this, Constants.AdminReport);
                                     }
                                 }
-                                lj.SelectedTab = ta;
+                                ribbonMain.SelectedTab = ta;
                                 break;
                             case Constants.IndicesMW:
                             case Constants.EDISMW:
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (rt.Visibility == Visibility.Visible)
                                     {
-                                        lj.SelectedTab = rt;
+                                        ribbonMain.SelectedTab = rt;
                                     }
                                 }
                                 break;
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger
                             case Constants.StrategyMarketWatch:
                                 if (IsFloatingWindowClosing == false)
                                 {
-                                    lj.SelectedTab = rt;
+                                    ribbonMain.SelectedTab = rt;
                                 }
                                 break;
                             case Constants.PortColumnEdit:
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (rt.Visibility == Visibility.Visible)
                                     {
-                                        lj.SelectedTab = rt;
+                                        ribbonMain.SelectedTab = rt;
                                     }
                                 }
                                 break;
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (so.Visibility == Visibility.Visible)
                                     {
-                                        lj.SelectedTab = so;
+                                        ribbonMain.SelectedTab = so;
                                     }
                                 }
                                 break;
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (so.Visibility == Visibility.Visible)
                                     {
-                                        lj.SelectedTab = so;
+                                        ribbonMain.SelectedTab = so;
                                     }
                                 }
                                 break;
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (sd.Visibility == Visibility.Visible)
                                     {
-                                        lj.SelectedTab = sd;
+                                        ribbonMain.SelectedTab = sd;
                                     }
                                 }
                                 break;
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger
                                     Constants.LastFocusedMarketWatch = tw.Title;
                                     if (IsFloatingWindowClosing == false)
                                     {
-                                        lj.SelectedTab = ou;
+                                        ribbonMain.SelectedTab = ou;
                                     }
                                     Constants.IsFocusNormalMarketWatch = true;
                                 }
@@ -466,13 +466,13 @@ namespace Pelralix.TradeTiger
                                 // selected only if it is visible.
                                 if (yl.Visibility == Visibility.Visible)
                                 {
-                                    lj.SelectedTab = yl;
+                                    ribbonMain.SelectedTab = yl;
                                 }
                                 break;
                             case Constants.MFOrderReport:
                                 // Unlike most cases, this one ignores IsFloatingWindowClosing and
                                 // tab visibility.
-                                lj.SelectedTab = aan;
+                                ribbonMain.SelectedTab = aan;
                                 break;
                             default:
                                 // Titles with no case of their own are matched by a self or peer
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (aiz.Visibility == Visibility.Visible)
                                     {
-                                        lj.SelectedTab = aiz;
+                                        ribbonMain.SelectedTab = aiz;
                                     }
                                 }
                                 break;
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger
                 // market watch tabs.
                 if (IsFloatingWindowClosing == false)
                 {
-                    lj.SelectedTab = aan;
+                    ribbonMain.SelectedTab = aan;
                 }
             }
             catch (Exception ex)

@@ -196,11 +196,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (lj.IsMinimized)
+                if (ribbonMain.IsMinimized)
                 {
                     akl.Style = FindResource("WindowControlButtonStyle") as Style;
                 }
-                else if (!lj.IsMinimized)
+                else if (!ribbonMain.IsMinimized)
                 {
                     akl.Style = FindResource("MainWindowTransparentStyle") as Style;
                 }

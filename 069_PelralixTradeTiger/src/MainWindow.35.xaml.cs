@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
                 // This runs after every mouse-up, whichever button was used.
-                lj.SelectedItem = aan;
+                ribbonMain.SelectedItem = aan;
             }
             catch (Exception ex)
             {

@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger
             // does not reselect it.
             if (!ta.IsSelected)
             {
-                CommonFunctions.OpenRibbonTab(lj, ta);
+                CommonFunctions.OpenRibbonTab(ribbonMain, ta);
             }
         }
 
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         void FNOReportWindow_GotFocus(object sender, RoutedEventArgs e)
         {
-            CommonFunctions.OpenRibbonTab(lj, ta);
+            CommonFunctions.OpenRibbonTab(ribbonMain, ta);
         }
 
         /// <summary>

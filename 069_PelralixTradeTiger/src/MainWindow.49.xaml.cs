@@ -631,7 +631,7 @@ namespace Pelralix.TradeTiger
                     }
                     // The ribbon selection is reset to ou on every successful pass, except when
                     // the early return on a missing active scrip skips it.
-                    lj.SelectedItem = ou;
+                    ribbonMain.SelectedItem = ou;
                 }
                 catch (Exception ex)
                 {

@@ -623,8 +623,8 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                // Selects rt in lj before opening the add-scrip panel.
-                lj.SelectedItem = rt;
+                // Selects rt in ribbonMain before opening the add-scrip panel.
+                ribbonMain.SelectedItem = rt;
                 HomeAddScriptPanel();
             }
             catch (Exception ex)

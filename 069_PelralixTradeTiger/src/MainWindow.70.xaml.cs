@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger
                     }
 
                     aei.Visibility = Visibility.Visible;
-                    lj.SelectedItem = aei;
+                    ribbonMain.SelectedItem = aei;
 
                     TTMessageBroadcaster();
                     // This reads CurrentActiveView without a null check, so a null view lands in

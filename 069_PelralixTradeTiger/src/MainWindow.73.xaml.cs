@@ -12,8 +12,6 @@ namespace Pelralix.TradeTiger
 {
     public partial class MainWindow : Window
     {
-        internal Ribbon ribbonMain;
-
         /// <summary>
         /// tabLinks is not declared as a field. It is a local inside InitializeComponent, so other
         /// code cannot reach it by name.

@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger
 					Methods.stopHeartBeat(TimerFSHeartBeat, false);
 					Constants.CounterFSHeartBeat = 0;
 					Methods.WriteClientTypeIntoSBLogdb(GetfrmLoginWin(frmName.frmMdLogin.ToString()));
-					UserSettingsValues.SaveRibbonState(MessageWindow.GetResizeModeByValue(lj.IsMinimized));
+					UserSettingsValues.SaveRibbonState(MessageWindow.GetResizeModeByValue(ribbonMain.IsMinimized));
 					// The "task complete" message is shown only for a user-driven logoff; a null
 					// sender completes silently.
 					if (sender != null)
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger
 
 		private void HomeMarketWatch_Click(object sender, RoutedEventArgs e)
 		{
-			Loadwise.ReportFormChangeInTabheader(lj, ou);
+			Loadwise.ReportFormChangeInTabheader(ribbonMain, ou);
 			LoadMarketWatch();
 		}
 
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger
 				CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_GraphDisable"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				return;
 			}
-			Loadwise.ReportFormChangeInTabheader(lj, aei);
+			Loadwise.ReportFormChangeInTabheader(ribbonMain, aei);
 			aei.Visibility = Visibility.Visible;
 			StartChart(Names.HomeChart);
 		}

@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
             // finish.
             StockIdeaRequestAsync();
 
-            RibbonTab tsTab = lj.SelectedTab as RibbonTab;
+            RibbonTab tsTab = ribbonMain.SelectedTab as RibbonTab;
 
             // Which stock-ideas window opens depends on the selected ribbon tab; on any other tab
             // nothing opens and no activity is recorded.

@@ -63,6 +63,9 @@ namespace Pelralix.TradeTiger
 
         public bool IsUnlockSucces = false;
 
+        /// <summary>The ribbon at the top of the window.</summary>
+        internal Ribbon ribbonMain;
+
         /// <summary>
         /// The research tab of the ribbon.
         /// </summary>
