@@ -63,6 +63,21 @@ namespace Pelralix.TradeTiger
 
         public bool IsUnlockSucces = false;
 
+        /// <summary>
+        /// The running numbers of the market watch, custom, MF, portfolio and strategy watch windows, each
+        /// raised when a window of its kind is opened and used in its key, name and title.
+        /// </summary>
+        internal int MarketWatchIndex, CMarketWatchIndex, MFMarketWatchIndex, PortfwatchIndex, StgyMarketWatchIndex;
+
+        /// <summary>Set while a floating tool window is being closed.</summary>
+        bool IsFloatingWindowClosing;
+
+        /// <summary>The feed and trading server reconnect attempts since the last good connection.</summary>
+        internal int CounterFSDisconnected, CounterTSDisconnected;
+
+        /// <summary>The stay-signed-in details of the last log-in.</summary>
+        Pelralix.TradeTiger.Global.StayLoggedIn LoggedInData;
+
         /// <summary>The ribbon at the top of the window.</summary>
         internal Ribbon ribbonMain;
 
