@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger
 
                 // A docked window for this key may already exist; its title is kept in step with
                 // the caption.
-                ToolWindow w = UIHelper.Instance.GetDockableWindow(dockSite, key);
+                ToolWindow w = UIHelper.Instance.GetDockableWindow(dockSiteMain, key);
                 if (w != null)
                 {
                     w.Title = caption;
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger
                     MarketByOrderDetails.Reference.MboDetails = new MBODetails();
                 }
 
-                if (UIHelper.Instance.GetDockableWindow(dockSite, title) == null)
+                if (UIHelper.Instance.GetDockableWindow(dockSiteMain, title) == null)
                 {
                     // The window is locked to bottom docking. CanFloat is set true and then false,
                     // and the later value applies.
@@ -340,14 +340,14 @@ namespace Pelralix.TradeTiger
                     toolWindow.Name = title;
                     toolWindow.TabIndex = 0;
                     toolWindow.Title = title;
-                    UIHelper.Instance.AddToDockableWindow(dockSite, toolWindow);
+                    UIHelper.Instance.AddToDockableWindow(dockSiteMain, toolWindow);
                     // Shown floating at (250,200) with a 250x300 size once, right after it is
                     // added.
                     UIHelper.Instance.ShowFloatingWindow(toolWindow, new System.Windows.Point(250, 200), new System.Windows.Size(250, 300));
                 }
                 else
                 {
-                    toolWindow = UIHelper.Instance.GetDockableWindow(dockSite, title);
+                    toolWindow = UIHelper.Instance.GetDockableWindow(dockSiteMain, title);
                     // The existing window is re-pointed at the shared view in case its content was
                     // replaced.
                     toolWindow.Content = MarketByOrderDetails.Reference.MboDetails;

@@ -98,8 +98,8 @@ namespace Pelralix.TradeTiger
 
                 // The active docking window's ToString() is used as the panel identity. All later
                 // comparisons against the Strings.Wnd* values depend on that text.
-                if (dockSite.ActiveWindow != null)
-                    graphWindowName = dockSite.ActiveWindow.ToString();
+                if (dockSiteMain.ActiveWindow != null)
+                    graphWindowName = dockSiteMain.ActiveWindow.ToString();
 
                 // Floating or non-active tool windows are only searched when the dock site reports
                 // no active window.
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Every docking window is cast to ToolWindow here. If several report IsActive,
                     // the last one in the collection wins.
-                    foreach (DockingWindow Window in dockSite.DockingWindows)
+                    foreach (DockingWindow Window in dockSiteMain.DockingWindows)
                     {
                         ToolWindow fWindow = (ToolWindow)Window;
                         if (fWindow.IsActive)
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger
                     if (graphWindowName.Length == 0)
                     {
 
-                        foreach (ToolWindow Window in dockSite.ToolWindows)
+                        foreach (ToolWindow Window in dockSiteMain.ToolWindows)
                         {
                             if (Window.IsActive)
                                 graphWindowName = Window.ToString();
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger
                                 // Chart keys run only when the chart's tool window is not in the
                                 // Document state. For a chart in the document area this block does
                                 // nothing, and the method still returns below.
-                                if (dockSite.ToolWindows[Pelralix.TradeTiger.Global.Constants.RecentlyOpenedGraph].State != DockingWindowState.Document)
+                                if (dockSiteMain.ToolWindows[Pelralix.TradeTiger.Global.Constants.RecentlyOpenedGraph].State != DockingWindowState.Document)
                                 {
                                     Constants.ActionName chartAction = Constants.ActionName.None;
 
@@ -848,7 +848,7 @@ namespace Pelralix.TradeTiger
                             // Nothing happens if the client has no market watch to add to.
                             if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).TotalMarketWatch <= 0)
                                 return;
-                            if (!dockSite.ToolWindows.Contains(Strings.WndAddScrip))
+                            if (!dockSiteMain.ToolWindows.Contains(Strings.WndAddScrip))
                             {
                                 OpenTab(Strings.WndAddScrip, null, false);
                             }
@@ -1050,14 +1050,14 @@ namespace Pelralix.TradeTiger
                         }
                         CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.ADVANCE_SELL, Constants.IgOrderType.SELL_VAIBHAV, Constants.NewOrderStatus.Product_NormalOrder);
                         return;
-                    // This case reads dockSite.ActiveWindow directly, not the names resolved
+                    // This case reads dockSiteMain.ActiveWindow directly, not the names resolved
                     // above.
                     case Constants.ActionName.OpenNormalGraph:
                         {
                             // In the option chain, charts open only with the new layout. An
                             // integrated option chain control handles the key itself before the
                             // option sheet is tried.
-                            if (dockSite.ActiveWindow.ToString() == Strings.WndOptionChain)
+                            if (dockSiteMain.ActiveWindow.ToString() == Strings.WndOptionChain)
                             {
                                 bool? isNewOptionChainLayout = Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsNewOptionChainLayout;
                                 if (isNewOptionChainLayout != true)
@@ -1088,7 +1088,7 @@ namespace Pelralix.TradeTiger
                             // Outside the option chain, charts open only from a market watch or
                             // global market watch that is the last focused one in
                             // DicMarketWatchCollection.
-                            if ((dockSite.ActiveWindow.ToString() != Strings.WndMarketWatch && dockSite.ActiveWindow.ToString() != Strings.WndGlobalMarketWatch) ||
+                            if ((dockSiteMain.ActiveWindow.ToString() != Strings.WndMarketWatch && dockSiteMain.ActiveWindow.ToString() != Strings.WndGlobalMarketWatch) ||
                                 !Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).DicMarketWatchCollection.ContainsKey(Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch))
                                 return;
                             Pelralix.TradeTiger.Global.MarketWatchItem selectedItem = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).DicMarketWatchCollection[Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch].SelectedItem;
@@ -1105,7 +1105,7 @@ namespace Pelralix.TradeTiger
                             // In the option chain with the new layout, the option sheet takes
                             // priority for depth. The integrated control is used only when there
                             // is no sheet.
-                            if (dockSite.ActiveWindow.ToString() == Strings.WndOptionChain)
+                            if (dockSiteMain.ActiveWindow.ToString() == Strings.WndOptionChain)
                             {
                                 bool? isNewOptionChainLayout = Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsNewOptionChainLayout;
                                 if (isNewOptionChainLayout != true)

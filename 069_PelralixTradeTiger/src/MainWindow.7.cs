@@ -329,19 +329,19 @@ namespace Pelralix.TradeTiger
                 // Any failure, including a missing tool-window key, is logged and not rethrown.
                 try
                 {
-                    if (owner.dockSite.ToolWindows[control.ToolWindowKey] != null)
+                    if (owner.dockSiteMain.ToolWindows[control.ToolWindowKey] != null)
                     {
                         // Watches whose DiffMWName matches this string get a fixed prefix on both
                         // Title and TabText. All others get the bare title.
                         if (control.DiffMWName.Equals(StringTable.Get(24554)))
                         {
-                            owner.dockSite.ToolWindows[control.ToolWindowKey].Title = StringTable.Get(118575) + title;
-                            owner.dockSite.ToolWindows[control.ToolWindowKey].TabText = StringTable.Get(118575) + title;
+                            owner.dockSiteMain.ToolWindows[control.ToolWindowKey].Title = StringTable.Get(118575) + title;
+                            owner.dockSiteMain.ToolWindows[control.ToolWindowKey].TabText = StringTable.Get(118575) + title;
                         }
                         else
                         {
-                            owner.dockSite.ToolWindows[control.ToolWindowKey].Title = title;
-                            owner.dockSite.ToolWindows[control.ToolWindowKey].TabText = title;
+                            owner.dockSiteMain.ToolWindows[control.ToolWindowKey].Title = title;
+                            owner.dockSiteMain.ToolWindows[control.ToolWindowKey].TabText = title;
                         }
                     }
                     // VisibleRowCount is never negative, so this branch is the one normally taken.
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger
                     owner.isLayoutClosing = true;
                     // Looked up before anything is removed, so this window can be reactivated
                     // after the pruning.
-                    ToolWindow toolWindow = owner.dockSite.ToolWindows[StringTable.Get(116447)];
+                    ToolWindow toolWindow = owner.dockSiteMain.ToolWindows[StringTable.Get(116447)];
                     windows.ForEach(ReleaseToolWindow);
                     try
                     {
@@ -388,12 +388,12 @@ namespace Pelralix.TradeTiger
                         // After a removal, every later window shifts down one slot. The index--
                         // cancels the following index++, so the window that moved into this slot
                         // is still checked.
-                        while (index < owner.dockSite.ToolWindows.Count)
+                        while (index < owner.dockSiteMain.ToolWindows.Count)
                         {
-                            ToolWindow tw = owner.dockSite.ToolWindows[index];
+                            ToolWindow tw = owner.dockSiteMain.ToolWindows[index];
                             if (string.IsNullOrEmpty(tw.Title))
                             {
-                                owner.dockSite.ToolWindows.Remove(tw);
+                                owner.dockSiteMain.ToolWindows.Remove(tw);
                                 index--;
                             }
                             index++;
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger
             {
                 // Builds a fixed, non-dockable floating window only once per key. Later calls
                 // reuse the existing one.
-                if (!owner.dockSite.ToolWindows.Contains(key))
+                if (!owner.dockSiteMain.ToolWindows.Contains(key))
                 {
                     window = new ToolWindow();
                     window.KeyUp += new KeyEventHandler(owner.ToolWindow_KeyUp);
@@ -652,14 +652,14 @@ namespace Pelralix.TradeTiger
                     window.CanClose = true;
                     window.Name = key;
                     window.Tag = key;
-                    owner.dockSite.ToolWindows.Add(window);
+                    owner.dockSiteMain.ToolWindows.Add(window);
                     // Offsets the top-left corner by 275 by 222 from the screen centre. Example: a
                     // 1920x1080 primary screen gives (685, 318).
                     window.Float(new Point(SystemParameters.PrimaryScreenWidth / 2.0 - 275.0, SystemParameters.PrimaryScreenHeight / 2.0 - 222.0), FloatSizingBehavior.Content);
                     window.Activate(true);
                     return;
                 }
-                window = owner.dockSite.ToolWindows[key];
+                window = owner.dockSiteMain.ToolWindows[key];
                 // A reused window can have lost its content, so the shared welcome screen is
                 // reattached before activation.
                 if (window.Content == null)
@@ -682,7 +682,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Only reads IsOpen. The value is discarded, so the sole effect is logging any
                     // exception the lookup throws.
-                    bool isOpen = owner.dockSite.ToolWindows[key].IsOpen;
+                    bool isOpen = owner.dockSiteMain.ToolWindows[key].IsOpen;
                 }
                 catch (Exception ex)
                 {
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger
             {
                 // Unlike ToolWindowVisibility, there is no Contains check here, so the key must
                 // already be registered.
-                window = owner.dockSite.ToolWindows[key];
+                window = owner.dockSiteMain.ToolWindows[key];
                 window.Activate(true);
             }
         }
@@ -722,9 +722,9 @@ namespace Pelralix.TradeTiger
                 {
                     // A missing key is silently ignored. The activate flag is passed straight to
                     // Activate.
-                    if (owner.dockSite.ToolWindows.Contains(key))
+                    if (owner.dockSiteMain.ToolWindows.Contains(key))
                     {
-                        owner.dockSite.ToolWindows[key].Activate(activate);
+                        owner.dockSiteMain.ToolWindows[key].Activate(activate);
                     }
                 }
                 catch (Exception ex)
@@ -737,9 +737,9 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    if (owner.dockSite.ToolWindows.Contains(key))
+                    if (owner.dockSiteMain.ToolWindows.Contains(key))
                     {
-                        owner.dockSite.ToolWindows[key].Activate(activate);
+                        owner.dockSiteMain.ToolWindows[key].Activate(activate);
                     }
                 }
                 catch (Exception ex)
@@ -759,7 +759,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    if (visibility.owner.dockSite.ToolWindows.Contains(visibility.key))
+                    if (visibility.owner.dockSiteMain.ToolWindows.Contains(visibility.key))
                     {
                         // Closing this window clears the current stock first, unless the new order
                         // control is in use. The window is then removed from the dock site rather
@@ -770,29 +770,29 @@ namespace Pelralix.TradeTiger
                             {
                                 TerminalContext.Instance.StockWatchCollection.SetCurrentStock(null);
                             }
-                            window = visibility.owner.dockSite.ToolWindows[visibility.key];
-                            visibility.owner.dockSite.ToolWindows.Remove(window);
+                            window = visibility.owner.dockSiteMain.ToolWindows[visibility.key];
+                            visibility.owner.dockSiteMain.ToolWindows.Remove(window);
                         }
                         else if (visibility.key == StringTable.Get(19691).ToString())
                         {
                             // Closing this second window also removes the first one, with the same
                             // current-stock reset, before closing itself.
-                            ToolWindow toolWindow = visibility.owner.dockSite.ToolWindows[StringTable.Get(19640).ToString()];
+                            ToolWindow toolWindow = visibility.owner.dockSiteMain.ToolWindows[StringTable.Get(19640).ToString()];
                             if (toolWindow != null)
                             {
                                 if (!Constants.IsNewOrderControl)
                                 {
                                     TerminalContext.Instance.StockWatchCollection.SetCurrentStock(null);
                                 }
-                                visibility.owner.dockSite.ToolWindows.Remove(toolWindow);
+                                visibility.owner.dockSiteMain.ToolWindows.Remove(toolWindow);
                             }
-                            visibility.owner.dockSite.ToolWindows[visibility.key].Close();
+                            visibility.owner.dockSiteMain.ToolWindows[visibility.key].Close();
                         }
                         else
                         {
                             // All other keys are only closed, so they stay registered in
                             // ToolWindows.
-                            visibility.owner.dockSite.ToolWindows[visibility.key].Close();
+                            visibility.owner.dockSiteMain.ToolWindows[visibility.key].Close();
                         }
                     }
                 }
