@@ -329,18 +329,18 @@ namespace Pelralix.TradeTiger
                 if (UserSetting.GetInstance.ShowSeparateReportsWnd)
                 {
                     if (Constants.AppUser == Constants.User.RM)
-                        NavigateReport(MainWindow.Instance.CashOrderRptWindow, orderStatus);
+                        NavigateReport(MainWindow.Reference.CashOrderRptWindow, orderStatus);
                     else
-                        NavigateOrderReport(MainWindow.Instance.CashOrderRptWindow, orderStatus);
+                        NavigateOrderReport(MainWindow.Reference.CashOrderRptWindow, orderStatus);
 
 
                 }
                 else
                 {
                     if (Constants.AppUser == Constants.User.RM)
-                        NavigateReport(MainWindow.Instance.AllCashRptWindow, orderStatus);
+                        NavigateReport(MainWindow.Reference.AllCashRptWindow, orderStatus);
                     else
-                        NavigateOrderReport(MainWindow.Instance.AllCashRptWindow, orderStatus);
+                        NavigateOrderReport(MainWindow.Reference.AllCashRptWindow, orderStatus);
                 }
             }
             #endregion
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private static bool EnterPassword(string eActionText)
         {
-            MainWindow.Instance.VerifyPassword(eActionText);
+            MainWindow.Reference.VerifyPassword(eActionText);
             if (Unlock.GetInstance().IsUnlockSucces)
                 return true;
             return false;
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger
                 {
                     // call default with C
                     if (Constants.IsAdvanceOrderEnabled && UserSetting.GetInstance.IsAdvanceOrderEnabled)
-                        MFOrderNav(MainWindow.Instance, QHUVUD.GWs(86541));
+                        MFOrderNav(MainWindow.Reference, QHUVUD.GWs(86541));
                     else
                         WebLinks.OpenLinks(this, new string[] { MainWindow.ObjLoginDetails.UCCCode }, Links.LinksPages.MY_STOCK_PORTFOLIO, WebLinks.OpenSecure);
                 }

@@ -47,14 +47,14 @@ namespace Pelralix.TradeTiger
 
         private void OnDynamicNewsSymbolUpdated(Global.Constants.NewsNeventsModuleType newsType, MarketWatchItem mktWatchItem)
         {
-            Instance.UpdateDynamicNewsSymbolInMarketWatch(newsType, mktWatchItem);
+            Reference.UpdateDynamicNewsSymbolInMarketWatch(newsType, mktWatchItem);
         }
 
         public void OnUpdateDynamicNewsSybmolInMarketWatch(Global.Constants.NewsNeventsModuleType newsType, Global.Constants.DownloadType downloadType, List<MarketWatchItem> mktitems = null)
         {
             // Invoke blocks the calling thread until the delegate has run on the UI thread, so the
             // watch list is updated before this method returns; downloadType is not used here.
-            Instance.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate
             {
                 AddDynamicNewsDataToMarketWatch(mktitems, newsType);
             }));

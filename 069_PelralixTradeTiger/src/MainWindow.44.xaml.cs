@@ -137,8 +137,8 @@ namespace Pelralix.TradeTiger
                     {
                         // The previous-order button counts as checked while the order control
                         // exists and is expanded.
-                        bool _isTradeToltipVisible = Instance.OrderCtrlNew != null
-                            && !Instance.OrderCtrlNew.IsCollapsed;
+                        bool _isTradeToltipVisible = Reference.OrderCtrlNew != null
+                            && !Reference.OrderCtrlNew.IsCollapsed;
 
                         Image image2 = new Image();
                         image2.Height = image2.Width = 14;
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger
                         // expanded state. Otherwise Pin when the control is collapsed or absent,
                         // and Pin_2 when it is expanded. ChkPreviousOrder uses the same order, so
                         // both paths show the same icon for the same state.
-                        if (Instance.OrderCtrlNew.IsPrevOrderChecked == true)
+                        if (Reference.OrderCtrlNew.IsPrevOrderChecked == true)
                         {
                             bitmapImageSelVis.UriSource =
                                 new Uri("pack://application:,,,/TradeTiger;component/Images/Pin_1.png");
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Same checked rule as for a new button, applied to the button already in the
                     // title bar.
-                    ChkPreviousOrder(dockPanel1, Instance.OrderCtrlNew != null && !Instance.OrderCtrlNew.IsCollapsed);
+                    ChkPreviousOrder(dockPanel1, Reference.OrderCtrlNew != null && !Reference.OrderCtrlNew.IsCollapsed);
                 }
 
                 TextBlock textBlock = VisualTreeExtensions.FindChild<TextBlock>(toolWnd1.TitleBar, "TitleText", toolWnd1);
@@ -222,14 +222,14 @@ namespace Pelralix.TradeTiger
 
             try
             {
-                if (tick == null || Instance.OrderCtrlNew == null) return;
+                if (tick == null || Reference.OrderCtrlNew == null) return;
 
                 bool? bSell = null;
-                if (Instance.OrderCtrlNew.NCTick != null && tick.Token == Instance.OrderCtrlNew.NCTick.Token)
+                if (Reference.OrderCtrlNew.NCTick != null && tick.Token == Reference.OrderCtrlNew.NCTick.Token)
                 {
                     bSell = true;
                 }
-                else if (Instance.OrderCtrlNew.BOTick != null && tick.Token == Instance.OrderCtrlNew.BOTick.Token)
+                else if (Reference.OrderCtrlNew.BOTick != null && tick.Token == Reference.OrderCtrlNew.BOTick.Token)
                 {
                     bSell = false;
                 }
@@ -237,8 +237,8 @@ namespace Pelralix.TradeTiger
                 // Null means the tick matched neither slot.
                 if (bSell == null) return;
 
-                if (bSell == true) Instance.OrderCtrlNew.NCTick = tick;
-                else Instance.OrderCtrlNew.BOTick = tick;
+                if (bSell == true) Reference.OrderCtrlNew.NCTick = tick;
+                else Reference.OrderCtrlNew.BOTick = tick;
 
             }
             catch (Exception ex)
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger
                     Binding bind1 = new Binding();
                     // One-way bindings on OrderCtrlNew follow "NCTick.LTP" and "BOTick.LTP". They
                     // show nothing while the tick on that path is null.
-                    bind1.Source = Instance.OrderCtrlNew;
+                    bind1.Source = Reference.OrderCtrlNew;
                     bind1.Path = new PropertyPath("NCTick.LTP");
                     bind1.Mode = BindingMode.OneWay;
                     run1.SetBinding(Run.TextProperty, bind1);
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger
                     int buyltpPrefix = location.Children.Add(textblockbuyltp);
 
                     Binding binsselltp = new Binding();
-                    binsselltp.Source = Instance.OrderCtrlNew;
+                    binsselltp.Source = Reference.OrderCtrlNew;
                     binsselltp.Path = new PropertyPath("BOTick.LTP");
                     binsselltp.Mode = BindingMode.OneWay;
                     runselltp.SetBinding(Run.TextProperty, binsselltp);
@@ -426,21 +426,21 @@ namespace Pelralix.TradeTiger
             {
                 List<MarketWatchItem> lstItems = new List<MarketWatchItem>();
 
-                Tick tick = Instance.OrderCtrlNew.NCTick;
+                Tick tick = Reference.OrderCtrlNew.NCTick;
                 if (tick != null && !string.IsNullOrEmpty(tick.Token))
                 {
                     // This item's Close holds the upper-cased exchange text, while the BOTick item
                     // below carries "hQuoteSell".
                     lstItems.Add(new MarketWatchItem() { Token = tick.Token, Exchange = tick.Exchange, Close = tick.Exchange.ToUpper() });
                 }
-                tick = Instance.OrderCtrlNew.BOTick;
+                tick = Reference.OrderCtrlNew.BOTick;
                 if (tick != null && !string.IsNullOrEmpty(tick.Token))
                 {
                     lstItems.Add(new MarketWatchItem() { Token = tick.Token, Exchange = tick.Exchange, Close = "hQuoteSell" });
                 }
                 if (lstItems.Count > 0)
                 {
-                    var status = TTCommunicator.SubscribeToken(Instance.FeedSocket, lstItems, false, Constants.TTModules.TickePriceTicker);
+                    var status = TTCommunicator.SubscribeToken(Reference.FeedSocket, lstItems, false, Constants.TTModules.TickePriceTicker);
                     // Cleared so the second SubscribeToken call sends only the new order's items.
                     lstItems.Clear();
                 }
@@ -484,13 +484,13 @@ namespace Pelralix.TradeTiger
                     // UpdateInWindowTitleBar can route ticks for both.
                     if (order.Exchange == Exchange.NC)
                     {
-                        Instance.OrderCtrlNew.NCTick = new Pelralix.TradeTiger.DataModel.NCTick { Token = order.CustomCompoundScripName };
-                        Instance.OrderCtrlNew.BOTick = new Pelralix.TradeTiger.DataModel.BCTick { Token = cashMw };
+                        Reference.OrderCtrlNew.NCTick = new Pelralix.TradeTiger.DataModel.NCTick { Token = order.CustomCompoundScripName };
+                        Reference.OrderCtrlNew.BOTick = new Pelralix.TradeTiger.DataModel.BCTick { Token = cashMw };
                     }
                     else
                     {
-                        Instance.OrderCtrlNew.BOTick = new Pelralix.TradeTiger.DataModel.BCTick { Token = order.CustomCompoundScripName };
-                        Instance.OrderCtrlNew.NCTick = new Pelralix.TradeTiger.DataModel.NCTick { Token = cashMw };
+                        Reference.OrderCtrlNew.BOTick = new Pelralix.TradeTiger.DataModel.BCTick { Token = order.CustomCompoundScripName };
+                        Reference.OrderCtrlNew.NCTick = new Pelralix.TradeTiger.DataModel.NCTick { Token = cashMw };
                     }
                 }
                 else
@@ -506,10 +506,10 @@ namespace Pelralix.TradeTiger
                         Close = EquityCommon.CommonEquity.GetExchangeName(order.Exchange)
                     };
                     if (it != null && !string.IsNullOrEmpty(it.Token)) lstItems.Add(it);
-                    Instance.OrderCtrlNew.NCTick = new Pelralix.TradeTiger.DataModel.NCTick { Token = cashMw };
+                    Reference.OrderCtrlNew.NCTick = new Pelralix.TradeTiger.DataModel.NCTick { Token = cashMw };
                     // With BOTick null the second link has no value, and UpdateLtpPanel collapses
                     // it for these exchanges anyway.
-                    Instance.OrderCtrlNew.BOTick = null;
+                    Reference.OrderCtrlNew.BOTick = null;
                 }
 
 
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger
                 if (lstItems.Count > 0)
                 {
                     var status =
-                        TTCommunicator.SubscribeToken(Instance.FeedSocket, lstItems, true,
+                        TTCommunicator.SubscribeToken(Reference.FeedSocket, lstItems, true,
                             Constants.TTModules.TickePriceTicker);
                 }
 
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger
                 bitmapImageSelVis.BeginInit();
                 // Same icon priority as when the button is created: IsPrevOrderChecked first, then
                 // the checked state.
-                if (Instance.OrderCtrlNew.IsPrevOrderChecked == true)
+                if (Reference.OrderCtrlNew.IsPrevOrderChecked == true)
                 {
                     bitmapImageSelVis.UriSource =
                         new Uri("pack://application:,,,/TradeTiger;component/Images/Pin_1.png");

@@ -48,9 +48,9 @@ namespace Pelralix.TradeTiger
                 {
                     // The null check only covers a missing child window; an exception from Close
                     // is logged instead of being thrown to the caller.
-                    if (MainWindow.Instance.ChildWindow != null)
+                    if (MainWindow.Reference.ChildWindow != null)
                     {
-                        MainWindow.Instance.ChildWindow.Close();
+                        MainWindow.Reference.ChildWindow.Close();
                     }
                 }
                 catch (Exception e)
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Collapsed rather than Hidden, so the alert panel also gives up its layout
                     // space in the ribbon.
-                    MainWindow.Current.Ribbon.tbdpAlert.Visibility = Visibility.Collapsed;
+                    MainWindow.Reference.Ribbon.tbdpAlert.Visibility = Visibility.Collapsed;
                 }
                 catch (Exception e)
                 {
@@ -108,18 +108,18 @@ namespace Pelralix.TradeTiger
             {
                 // The order is sent with no extra context, normal invocation and a zero final
                 // argument; PlaceOrderSecond sends it exactly the same way.
-                MainWindow.Instance.SendOrder(order, null, OrderInvoke.Normal, 0);
+                MainWindow.Reference.SendOrder(order, null, OrderInvoke.Normal, 0);
             }
 
             internal void PlaceOrderSecond(IOrder order)
             {
-                MainWindow.Instance.SendOrder(order, null, OrderInvoke.Normal, 0);
+                MainWindow.Reference.SendOrder(order, null, OrderInvoke.Normal, 0);
             }
 
             internal void DisableStatusPanel()
             {
                 // Nothing in this class sets the status panel back to enabled.
-                MainWindow.Current.StatusPanel.IsEnabled = false;
+                MainWindow.Reference.StatusPanel.IsEnabled = false;
             }
 
             internal string GetFileBaseName(FileInfo file)
