@@ -166,10 +166,10 @@ namespace Pelralix.TradeTiger.MessageBoard
                 if (messsageAlert == null)
                     return;
 
-                if (messsageAlert.SoundFile == null)
-                    messsageAlert.SoundFile = "MessageAlert.wav";
+                if (messsageAlert.SoundFileName == null)
+                    messsageAlert.SoundFileName = "MessageAlert.wav";
 
-                string soundFilePath = Path.Combine(Path.Combine(Directory.GetCurrentDirectory(), @"Resources\Sounds\"), messsageAlert.SoundFile);
+                string soundFilePath = Path.Combine(Path.Combine(Directory.GetCurrentDirectory(), @"Resources\Sounds\"), messsageAlert.SoundFileName);
                 // Repeats while _index <= Repeat. Each pass sleeps Interval and bumps _index in
                 // the finally block, even when the pass breaks or throws.
                 while (messsageAlert._index <= messsageAlert.Repeat)
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                 // older page.
                 if (paragraph_Inlines.Count > 500)
                 {
-                    if (Constants.Setting() != null && Constants.Setting().IsPrintOnBottomMsgBoard == true)
+                    if (Constants.UserSettings != null && Constants.UserSettings.IsPrintOnBottomMsgBoard == true)
                     {
                         var previousMessages1 = (rtbOrderTradeConfirmation.Document.Blocks.ElementAt(0) as Paragraph).Inlines.ToList();
                         (rtbOrderTradeConfirmation.Document.Blocks.ElementAt(0) as Paragraph).Inlines.Clear();
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                 Run obj1 = (Run)paragraph_Inlines.ElementAt(0);
                 obj1 = new Run(Constants.ExchangeTime.ToString("HH:mm:ss") + " - " + text + Environment.NewLine);
                 obj1.Foreground = ExchangeTimeBrush;
-                if (Constants.Setting() != null && Constants.Setting().IsPrintOnBottomMsgBoard)
+                if (Constants.UserSettings != null && Constants.UserSettings.IsPrintOnBottomMsgBoard)
                 {
                     paragraph_Inlines.Add(obj1);
                     UpdateMsgBoardAutoPanning();
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                 obj1 = new Run(Constants.ExchangeTime.ToString("HH:mm:ss") + " - " + text + Environment.NewLine);
                 obj1.Foreground = foreColor;
 
-                if (Constants.Setting() != null && Constants.Setting().IsPrintOnBottomMsgBoard)
+                if (Constants.UserSettings != null && Constants.UserSettings.IsPrintOnBottomMsgBoard)
                 {
                     paragraph_Inlines.Add(obj1);
                     UpdateMsgBoardAutoPanning();
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                     {
                         Run run = (Run)paragraph_Inlines.ElementAt(0);
                         run = new Run(Constants.ExchangeTime.ToString("HH:mm:ss") + " - " + text + Environment.NewLine);
-                        if (Constants.Setting() != null && Constants.Setting().IsPrintOnBottomMsgBoard)
+                        if (Constants.UserSettings != null && Constants.UserSettings.IsPrintOnBottomMsgBoard)
                         {
                             paragraph_Inlines.Add(run);
                             UpdateMsgBoardAutoPanning();
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                     Run obj1 = (Run)paragraph_Inlines.ElementAt(0);
                     obj1 = new Run(Constants.ExchangeTime.ToString("HH:mm:ss") + " - " + text + Environment.NewLine);
 
-                    if (Constants.Setting() != null && Constants.Setting().IsPrintOnBottomMsgBoard)
+                    if (Constants.UserSettings != null && Constants.UserSettings.IsPrintOnBottomMsgBoard)
                     {
                         paragraph_Inlines.Add(obj1);
                         UpdateMsgBoardAutoPanning();
@@ -1037,7 +1037,7 @@ namespace Pelralix.TradeTiger.MessageBoard
 
                         // A PMS customer with advance orders enabled gets the tab hidden, and no
                         // data is loaded.
-                        if (UserInfo.IsPMSCustomer && Constants.Setting().IsAdvanceOrderEnabled)
+                        if (UserInfo.IsPMSCustomer && Constants.UserSettings.IsAdvanceOrderEnabled)
                         {
                             if (this.Dispatcher.CheckAccess() == false)
                             {
@@ -1281,7 +1281,7 @@ namespace Pelralix.TradeTiger.MessageBoard
             {
 
 
-                if (Constants.Setting().IsOptimisedConfirmation == true)
+                if (Constants.UserSettings.IsOptimisedConfirmation == true)
                 {
                     tblkOptimisedTextVisibility.Text = Pelralix.Properties.Resource.tblkOptimisedText_Collapse;
                     tblkOptimisedTextVisibility.Foreground = new SolidColorBrush(Colors.Green);
@@ -1293,7 +1293,7 @@ namespace Pelralix.TradeTiger.MessageBoard
 
                 }
 
-                if (Constants.Setting().IsPrintOnBottomMsgBoard == true)
+                if (Constants.UserSettings.IsPrintOnBottomMsgBoard == true)
                 {
                     // The index check makes the flip run only on an actual change, since reversing
                     // twice would scramble the order. In bottom mode, history goes above the live
@@ -1351,9 +1351,9 @@ namespace Pelralix.TradeTiger.MessageBoard
         {
             try
             {
-                if (Constants.Setting() != null)
+                if (Constants.UserSettings != null)
                 {
-                    if (Constants.Setting().IsPrintOnBottomMsgBoard)
+                    if (Constants.UserSettings.IsPrintOnBottomMsgBoard)
                         if (scrollviewerRtb.ScrollableHeight == scrollviewerRtb.VerticalOffset)
                             scrollviewerRtb.ScrollToBottom();
                 }
@@ -1384,7 +1384,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                         UpdatemsgBoard();
 
                     bool somethingtosee = msgReset.WaitOne();
-                    Thread.Sleep(1000 * Constants.Setting().OptimisedConfirmationInSecs);
+                    Thread.Sleep(1000 * Constants.UserSettings.OptimisedConfirmationInSecs);
 
                 }
                 catch (ThreadAbortException)
@@ -1421,7 +1421,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                                 if (obj1 != null)
                                 {
                                     obj1.Text = obj1.Text + Environment.NewLine;
-                                    if (Constants.Setting() != null && Constants.Setting().IsPrintOnBottomMsgBoard)
+                                    if (Constants.UserSettings != null && Constants.UserSettings.IsPrintOnBottomMsgBoard)
                                     {
                                         paragraph_Inlines.Add(obj1);
                                         UpdateMsgBoardAutoPanning();
@@ -1474,7 +1474,7 @@ namespace Pelralix.TradeTiger.MessageBoard
         {
             try
             {
-                if (Constants.Setting().IsOptimisedConfirmation & isExchangeConfirmation)
+                if (Constants.UserSettings.IsOptimisedConfirmation & isExchangeConfirmation)
                 {
                     lock (locker)
                     {
@@ -1515,7 +1515,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                 Run obj1 = new Run(Constants.ExchangeTime.ToString("HH:mm:ss") + " - " + text + Environment.NewLine);
                 obj1.Foreground = foreColor;
                 para.Inlines.Add(obj1);
-                if (!Constants.Setting().IsMsgScrollToEnd)
+                if (!Constants.UserSettings.IsMsgScrollToEnd)
                 {
                     if (fdTradeConfirmation.Blocks.FirstBlock == null)
                         fdTradeConfirmation.Blocks.Add(para);
