@@ -79,6 +79,16 @@ namespace Pelralix.TradeTiger
         {
             return OrderReportHeader.Parse(message);
         }
+
+        /// <summary>
+        /// The folder of the program's alert sounds (Settings\TradeTigerSoundAlerts beside the
+        /// program, where the chart alerts read theirs), from which the beep type window lists and
+        /// plays the sounds.
+        /// </summary>
+        internal static string return_MusicLoc()
+        {
+            return System.IO.Path.Combine(Utility.ExecutablePath(), @"Settings\TradeTigerSoundAlerts");
+        }
     }
 
     /// <summary>
