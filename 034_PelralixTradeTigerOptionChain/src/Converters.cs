@@ -32,21 +32,21 @@ namespace Pelralix.TradeTiger.OptionChain
                     case "BackColor":
                         // This copies the System.Drawing colour into a WPF colour one channel at a
                         // time, alpha included.
-                        return new SolidColorBrush(System.Windows.Media.Color.FromArgb(LayOutSettings.Reference.BackgroundColor.A, LayOutSettings.Reference.BackgroundColor.R, LayOutSettings.Reference.BackgroundColor.G, LayOutSettings.Reference.BackgroundColor.B));
+                        return new SolidColorBrush(System.Windows.Media.Color.FromArgb(MKTSettings.Reference.BackgroundColor.A, MKTSettings.Reference.BackgroundColor.R, MKTSettings.Reference.BackgroundColor.G, MKTSettings.Reference.BackgroundColor.B));
                     case "TextColor":
-                        return new SolidColorBrush(System.Windows.Media.Color.FromArgb(LayOutSettings.Reference.TextColor.A, LayOutSettings.Reference.TextColor.R, LayOutSettings.Reference.TextColor.G, LayOutSettings.Reference.TextColor.B));
+                        return new SolidColorBrush(System.Windows.Media.Color.FromArgb(MKTSettings.Reference.TextColor.A, MKTSettings.Reference.TextColor.R, MKTSettings.Reference.TextColor.G, MKTSettings.Reference.TextColor.B));
                     case "TextItalic":
                         // The style is compared with ==, so a font that is both bold and italic
                         // yields Normal here.
-                        return LayOutSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Italic ? FontStyles.Italic : FontStyles.Normal;
+                        return MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Italic ? FontStyles.Italic : FontStyles.Normal;
                     case "TextFamily":
-                        return new System.Windows.Media.FontFamily(LayOutSettings.Reference.TextFont.Name);
+                        return new System.Windows.Media.FontFamily(MKTSettings.Reference.TextFont.Name);
                     case "TextStyle":
-                        return LayOutSettings.Reference.TextFont.ToString();
+                        return MKTSettings.Reference.TextFont.ToString();
                     case "TextBold":
                         // The same exact match applies, so bold combined with italic gives
                         // Regular.
-                        return LayOutSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold ? FontWeights.Bold : FontWeights.Regular;
+                        return MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold ? FontWeights.Bold : FontWeights.Regular;
                 }
 
                 // An unknown key yields null.
@@ -87,8 +87,8 @@ namespace Pelralix.TradeTiger.OptionChain
 
             // The second value is compared against the first: values 100 and 101 give the up
             // brush, 101 and 100 give the down brush.
-            if (expectedDownColor > levelValue) return LayOutSettings.Reference.UpColorBrush;
-            if (expectedDownColor < levelValue) return LayOutSettings.Reference.DownColorBrush;
+            if (expectedDownColor > levelValue) return MKTSettings.Reference.UpColorBrush;
+            if (expectedDownColor < levelValue) return MKTSettings.Reference.DownColorBrush;
             // Equal values return Binding.DoNothing, so the target keeps whatever colour it
             // already had.
             return Binding.DoNothing;

@@ -20,20 +20,20 @@ namespace Pelralix.TradeTiger.RelativeStrength
       switch ((string)parameter)
       {
         case "BackColor":
-          return new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.LayOutSettings.Reference.BackgroundColor.A, Pelralix.TradeTiger.Global.LayOutSettings.Reference.BackgroundColor.R, Pelralix.TradeTiger.Global.LayOutSettings.Reference.BackgroundColor.G, Pelralix.TradeTiger.Global.LayOutSettings.Reference.BackgroundColor.B));
+          return new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.MKTSettings.Reference.BackgroundColor.A, Pelralix.TradeTiger.Global.MKTSettings.Reference.BackgroundColor.R, Pelralix.TradeTiger.Global.MKTSettings.Reference.BackgroundColor.G, Pelralix.TradeTiger.Global.MKTSettings.Reference.BackgroundColor.B));
         case "TextColor":
-          return new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.LayOutSettings.Reference.TextColor.A, Pelralix.TradeTiger.Global.LayOutSettings.Reference.TextColor.R, Pelralix.TradeTiger.Global.LayOutSettings.Reference.TextColor.G, Pelralix.TradeTiger.Global.LayOutSettings.Reference.TextColor.B));
+          return new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.MKTSettings.Reference.TextColor.A, Pelralix.TradeTiger.Global.MKTSettings.Reference.TextColor.R, Pelralix.TradeTiger.Global.MKTSettings.Reference.TextColor.G, Pelralix.TradeTiger.Global.MKTSettings.Reference.TextColor.B));
         case "TextFontStyle":
           // Only an exact Italic style maps to italic; a combined style such as Bold|Italic yields
           // Normal.
-          return (Pelralix.TradeTiger.Global.LayOutSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Italic) ? FontStyles.Italic : FontStyles.Normal;
+          return (Pelralix.TradeTiger.Global.MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Italic) ? FontStyles.Italic : FontStyles.Normal;
         case "TextFont":
-          return new FontFamily(Pelralix.TradeTiger.Global.LayOutSettings.Reference.TextFont.Name);
+          return new FontFamily(Pelralix.TradeTiger.Global.MKTSettings.Reference.TextFont.Name);
         case "TextFontSize":
-          return Pelralix.TradeTiger.Global.LayOutSettings.Reference.TextFont.Size;
+          return Pelralix.TradeTiger.Global.MKTSettings.Reference.TextFont.Size;
         case "FontWeight":
           // Same exact comparison: Bold combined with Italic or Underline yields Normal weight.
-          return (Pelralix.TradeTiger.Global.LayOutSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold) ? FontWeights.Bold : FontWeights.Normal;
+          return (Pelralix.TradeTiger.Global.MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold) ? FontWeights.Bold : FontWeights.Normal;
         default:
           break;
       }

@@ -46,11 +46,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // into a WPF brush, because the settings hold a different colour type.
                     if (upValue < downValue)
                     {
-                        return new SolidColorBrush(Color.FromArgb(LayOutSettings.Reference.UPColor.A, LayOutSettings.Reference.UPColor.R, LayOutSettings.Reference.UPColor.G, LayOutSettings.Reference.UPColor.B));
+                        return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.UPColor.A, MKTSettings.Reference.UPColor.R, MKTSettings.Reference.UPColor.G, MKTSettings.Reference.UPColor.B));
                     }
                     else if (upValue > downValue)
                     {
-                        return new SolidColorBrush(Color.FromArgb(LayOutSettings.Reference.DownColor.A, LayOutSettings.Reference.DownColor.R, LayOutSettings.Reference.DownColor.G, LayOutSettings.Reference.DownColor.B));
+                        return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.DownColor.A, MKTSettings.Reference.DownColor.R, MKTSettings.Reference.DownColor.G, MKTSettings.Reference.DownColor.B));
                     }
                     // Equal counts, including both zero, keep the neutral white.
                     return Brushes.White;
@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 else if (parameter.Equals("DownFont"))
                 {
                     // The decline column always uses the plain text colour, whatever the counts.
-                    return new SolidColorBrush(Color.FromArgb(LayOutSettings.Reference.TextColor.A, LayOutSettings.Reference.TextColor.R, LayOutSettings.Reference.TextColor.G, LayOutSettings.Reference.TextColor.B));
+                    return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.TextColor.A, MKTSettings.Reference.TextColor.R, MKTSettings.Reference.TextColor.G, MKTSettings.Reference.TextColor.B));
                 }
             }
             catch (Exception ex)

@@ -39,11 +39,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // reverse takes the down colour.
                     if (symbol.UPSymbols > symbol.DownSymbols)
                     {
-                        return new SolidColorBrush(Color.FromArgb(LayOutSettings.Reference.UPColor.A, LayOutSettings.Reference.UPColor.R, LayOutSettings.Reference.UPColor.G, LayOutSettings.Reference.UPColor.B));
+                        return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.UPColor.A, MKTSettings.Reference.UPColor.R, MKTSettings.Reference.UPColor.G, MKTSettings.Reference.UPColor.B));
                     }
                     else if (symbol.DownSymbols > symbol.UPSymbols)
                     {
-                        return new SolidColorBrush(Color.FromArgb(LayOutSettings.Reference.DownColor.A, LayOutSettings.Reference.DownColor.R, LayOutSettings.Reference.DownColor.G, LayOutSettings.Reference.DownColor.B));
+                        return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.DownColor.A, MKTSettings.Reference.DownColor.R, MKTSettings.Reference.DownColor.G, MKTSettings.Reference.DownColor.B));
                     }
                     // A tie returns null, so the row shows no colour of its own and not white.
                     return null;
