@@ -20,20 +20,20 @@ namespace Pelralix.TradeTiger.RelativeStrength
       switch ((string)parameter)
       {
         case "BackColor":
-          return new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.MKTSettings.Reference.BackgroundColor.A, Pelralix.TradeTiger.Global.MKTSettings.Reference.BackgroundColor.R, Pelralix.TradeTiger.Global.MKTSettings.Reference.BackgroundColor.G, Pelralix.TradeTiger.Global.MKTSettings.Reference.BackgroundColor.B));
+          return new SolidColorBrush(Color.FromArgb(App.AppFormatSettings.BackgroundColor.A, App.AppFormatSettings.BackgroundColor.R, App.AppFormatSettings.BackgroundColor.G, App.AppFormatSettings.BackgroundColor.B));
         case "TextColor":
-          return new SolidColorBrush(Color.FromArgb(Pelralix.TradeTiger.Global.MKTSettings.Reference.TextColor.A, Pelralix.TradeTiger.Global.MKTSettings.Reference.TextColor.R, Pelralix.TradeTiger.Global.MKTSettings.Reference.TextColor.G, Pelralix.TradeTiger.Global.MKTSettings.Reference.TextColor.B));
+          return new SolidColorBrush(Color.FromArgb(App.AppFormatSettings.TextColor.A, App.AppFormatSettings.TextColor.R, App.AppFormatSettings.TextColor.G, App.AppFormatSettings.TextColor.B));
         case "TextFontStyle":
           // Only an exact Italic style maps to italic; a combined style such as Bold|Italic yields
           // Normal.
-          return (Pelralix.TradeTiger.Global.MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Italic) ? FontStyles.Italic : FontStyles.Normal;
+          return (App.AppFormatSettings.TextFont.Style == System.Drawing.FontStyle.Italic) ? FontStyles.Italic : FontStyles.Normal;
         case "TextFont":
-          return new FontFamily(Pelralix.TradeTiger.Global.MKTSettings.Reference.TextFont.Name);
+          return new FontFamily(App.AppFormatSettings.TextFont.Name);
         case "TextFontSize":
-          return Pelralix.TradeTiger.Global.MKTSettings.Reference.TextFont.Size;
+          return App.AppFormatSettings.TextFont.Size;
         case "FontWeight":
           // Same exact comparison: Bold combined with Italic or Underline yields Normal weight.
-          return (Pelralix.TradeTiger.Global.MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Bold) ? FontWeights.Bold : FontWeights.Normal;
+          return (App.AppFormatSettings.TextFont.Style == System.Drawing.FontStyle.Bold) ? FontWeights.Bold : FontWeights.Normal;
         default:
           break;
       }

@@ -29,24 +29,24 @@ namespace Pelralix.TradeTiger.Research.Controls
                     case "BACKGROUND":
                         // Colours are copied channel by channel from the settings into a WPF
                         // brush.
-                        return new SolidColorBrush(System.Windows.Media.Color.FromArgb(MKTSettings.Reference.BackgroundColor.A, MKTSettings.Reference.BackgroundColor.R, MKTSettings.Reference.BackgroundColor.G, MKTSettings.Reference.BackgroundColor.B));
+                        return new SolidColorBrush(System.Windows.Media.Color.FromArgb(FontColors.Reference.BackgroundColor.A, FontColors.Reference.BackgroundColor.R, FontColors.Reference.BackgroundColor.G, FontColors.Reference.BackgroundColor.B));
                     case "TEXT":
-                        return new SolidColorBrush(System.Windows.Media.Color.FromArgb(MKTSettings.Reference.TextColor.A, MKTSettings.Reference.TextColor.R, MKTSettings.Reference.TextColor.G, MKTSettings.Reference.TextColor.B));
+                        return new SolidColorBrush(System.Windows.Media.Color.FromArgb(FontColors.Reference.TextColor.A, FontColors.Reference.TextColor.R, FontColors.Reference.TextColor.G, FontColors.Reference.TextColor.B));
                     case "ISITALIC":
                         // A style that combines italic with another flag does not equal Italic, so
                         // it returns false.
-                        if (MKTSettings.Reference.TextFont.Style == FontStyle.Italic)
+                        if (FontColors.Reference.TextFont.Style == FontStyle.Italic)
                             return true;
                         return false;
                     case "FONTCOLOR":
-                        return new System.Windows.Media.FontFamily(MKTSettings.Reference.TextFont.Name);
+                        return new System.Windows.Media.FontFamily(FontColors.Reference.TextFont.Name);
                     case "FONTSIZE":
                         // The size is returned as stored in the settings, with no unit conversion.
-                        return MKTSettings.Reference.TextFont.Size;
+                        return FontColors.Reference.TextFont.Size;
                     case "FONTSTYLE":
                         // A style that combines bold with another flag does not equal Bold, so it
                         // maps to normal weight.
-                        if (MKTSettings.Reference.TextFont.Style == FontStyle.Bold)
+                        if (FontColors.Reference.TextFont.Style == FontStyle.Bold)
                             return System.Windows.FontWeights.Bold;
                         return System.Windows.FontWeights.Normal;
                     // Unknown parameters return null, leaving the property at its default.

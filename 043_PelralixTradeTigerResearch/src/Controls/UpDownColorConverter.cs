@@ -46,11 +46,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // into a WPF brush, because the settings hold a different colour type.
                     if (upValue < downValue)
                     {
-                        return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.UPColor.A, MKTSettings.Reference.UPColor.R, MKTSettings.Reference.UPColor.G, MKTSettings.Reference.UPColor.B));
+                        return new SolidColorBrush(Color.FromArgb(FontColors.Reference.UPColor.A, FontColors.Reference.UPColor.R, FontColors.Reference.UPColor.G, FontColors.Reference.UPColor.B));
                     }
                     else if (upValue > downValue)
                     {
-                        return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.DownColor.A, MKTSettings.Reference.DownColor.R, MKTSettings.Reference.DownColor.G, MKTSettings.Reference.DownColor.B));
+                        return new SolidColorBrush(Color.FromArgb(FontColors.Reference.DownColor.A, FontColors.Reference.DownColor.R, FontColors.Reference.DownColor.G, FontColors.Reference.DownColor.B));
                     }
                     // Equal counts, including both zero, keep the neutral white.
                     return Brushes.White;
@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 else if (parameter.Equals("DownFont"))
                 {
                     // The decline column always uses the plain text colour, whatever the counts.
-                    return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.TextColor.A, MKTSettings.Reference.TextColor.R, MKTSettings.Reference.TextColor.G, MKTSettings.Reference.TextColor.B));
+                    return new SolidColorBrush(Color.FromArgb(FontColors.Reference.TextColor.A, FontColors.Reference.TextColor.R, FontColors.Reference.TextColor.G, FontColors.Reference.TextColor.B));
                 }
             }
             catch (Exception ex)

@@ -39,11 +39,11 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // reverse takes the down colour.
                     if (symbol.UPSymbols > symbol.DownSymbols)
                     {
-                        return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.UPColor.A, MKTSettings.Reference.UPColor.R, MKTSettings.Reference.UPColor.G, MKTSettings.Reference.UPColor.B));
+                        return new SolidColorBrush(Color.FromArgb(FontColors.Reference.UPColor.A, FontColors.Reference.UPColor.R, FontColors.Reference.UPColor.G, FontColors.Reference.UPColor.B));
                     }
                     else if (symbol.DownSymbols > symbol.UPSymbols)
                     {
-                        return new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.DownColor.A, MKTSettings.Reference.DownColor.R, MKTSettings.Reference.DownColor.G, MKTSettings.Reference.DownColor.B));
+                        return new SolidColorBrush(Color.FromArgb(FontColors.Reference.DownColor.A, FontColors.Reference.DownColor.R, FontColors.Reference.DownColor.G, FontColors.Reference.DownColor.B));
                     }
                     // A tie returns null, so the row shows no colour of its own and not white.
                     return null;
