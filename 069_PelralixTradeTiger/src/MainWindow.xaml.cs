@@ -96,13 +96,13 @@ namespace Pelralix.TradeTiger
                     {
                         Pelralix.TradeTiger.Global.Constants.IsGeckoBrowEnabled = true;
                         Pelralix.TradeTiger.Global.Constants.IsWebview2Enabled = true;
-                        Utility.Logger.LogInfo("Gecko and Webview2 browser enabled");
+                        Constants.Logger.LogInfo("Gecko and Webview2 browser enabled");
                     }
                     else
                     {
                         Pelralix.TradeTiger.Global.Constants.IsAddOnsAvailable = CheckAddOnsAvailable();
                         Pelralix.TradeTiger.Global.Constants.IsGeckoBrowEnabled = Pelralix.TradeTiger.Global.Constants.IsAddOnsAvailable;
-                        Utility.Logger.LogInfo("Add-ons available: " + Pelralix.TradeTiger.Global.Constants.IsGeckoBrowEnabled.ToString());
+                        Constants.Logger.LogInfo("Add-ons available: " + Pelralix.TradeTiger.Global.Constants.IsGeckoBrowEnabled.ToString());
                     }
                 }
 
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Utility.Logger.LogInfo(ex.ToString());
+                    Constants.Logger.LogInfo(ex.ToString());
                 }
 
                 Application.Current.Resources.MergedDictionaries.Add(resource);
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Utility.Logger.LogInfo(ex.ToString());
+                    Constants.Logger.LogInfo(ex.ToString());
                 }
 
                 lblVersion.Content = Utility.GetClientVersion().ToString();
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Utility.Logger.LogException(ex);
+                    Constants.Logger.LogException(ex);
                 }
 
                 // The window fills the work area (the screen minus the taskbar), and its minimum
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
 
-                Pelralix.TradeTiger.Global.Subcription.SubscriptionManager.Reference.OnAddSubscription += new Pelralix.TradeTiger.Global.Subcription.SubscriptionManager.AddSubscriptionagrs(SubCriberNetWindows);
+                Pelralix.TradeTiger.Global.Subcription.SubscriptionManager.Reference.AddSubscription += new Pelralix.TradeTiger.Global.Subcription.SubscriptionManager.AddSubscriptionagrs(SubCriberNetWindows);
                 Utility.RegisterMainWindow(this);
                 // This handler is raised on a thread-pool thread, not the UI thread. That is why
                 // the handlers it calls marshal their UI updates through the Dispatcher.
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Utility.Logger.LogInfo(ex.ToString());
+                Constants.Logger.LogInfo(ex.ToString());
             }
         }
 
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Pelralix.TradeTiger.Global.Utility.Logger.LogException(ex);
+                    Pelralix.TradeTiger.Global.Constants.Logger.LogException(ex);
                 }
 
                 // This check runs only when there are no arguments, or when the first argument,
@@ -331,23 +331,23 @@ namespace Pelralix.TradeTiger
                 Directory.SetCurrentDirectory(Path.GetDirectoryName(Pelralix.TradeTiger.Global.Utility.GetExecutablePath()));
 
                 FileInfo fInfo = new FileInfo(Utility.GetExecutablePath());
-                Utility.Logger.LogInfo("Started Application Version: " + Utility.GetClientVersion() + " Compiled on: " + fInfo.LastWriteTime.ToString() + " Created on: " + fInfo.CreationTime.ToString());
-                Utility.Logger.LogInfo("Started Application at:" + Global.Constants.StartUpApplicationPath);
+                Constants.Logger.LogInfo("Started Application Version: " + Utility.GetClientVersion() + " Compiled on: " + fInfo.LastWriteTime.ToString() + " Created on: " + fInfo.CreationTime.ToString());
+                Constants.Logger.LogInfo("Started Application at:" + Global.Constants.StartUpApplicationPath);
                 // AppStartDate is taken from exchange time, not from the local clock.
                 Global.Constants.AppStartDate = Global.Constants.ExchangeTime;
                 fInfo = null;
             }
             catch (System.SystemException excp)
             {
-                Pelralix.TradeTiger.Global.Utility.Logger.LogException(excp);
+                Pelralix.TradeTiger.Global.Constants.Logger.LogException(excp);
             }
             catch (System.ApplicationException excp)
             {
-                Pelralix.TradeTiger.Global.Utility.Logger.LogException(excp);
+                Pelralix.TradeTiger.Global.Constants.Logger.LogException(excp);
             }
             catch (Exception excp)
             {
-                Pelralix.TradeTiger.Global.Utility.Logger.LogException(excp);
+                Pelralix.TradeTiger.Global.Constants.Logger.LogException(excp);
             }
         }
         #endregion
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
             {
                 userTypeCode = "Y";
             }
-            Utility.OpenWebLink(this, Utility.APIForumLink("11", userTypeCode, Utility.GetLoginId(), Utility.GetSessionId()), "InternetTTCoOrd", WebLinks.OpenSecure);
+            WebLinks.OpenWebLink(this, Utility.APIForumLink("11", userTypeCode, Utility.GetLoginId(), Utility.GetSessionId()), "InternetTTCoOrd", WebLinks.OpenSecure);
         }
 
         /// <summary>
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger
                 userTypeCode = "Y";
             }
             // Here the forum section code is "3".
-            Utility.OpenWebLink(this, Utility.APIForumLink("3", userTypeCode, Utility.GetLoginId(), Utility.GetSessionId()), "InternetTTCoOrd", WebLinks.OpenSecure);
+            WebLinks.OpenWebLink(this, Utility.APIForumLink("3", userTypeCode, Utility.GetLoginId(), Utility.GetSessionId()), "InternetTTCoOrd", WebLinks.OpenSecure);
         }
 
         /// <summary>
@@ -566,11 +566,11 @@ namespace Pelralix.TradeTiger
         /// <param name="e">e</param>
         private void rbngrpAPIHelpDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utility.OpenWebLink(this, WebLinks.LinkAPIForumInfo, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkAPIForumInfo, "", "");
         }
         private void rbngrpSnapHelpDemo_Click(object sender, RoutedEventArgs e)
         {
-            Utility.OpenWebLink(this, WebLinks.LinkSnap2ExcelInfo, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkSnap2ExcelInfo, "", "");
         }
         private void SnapToExcelOrder_Click(object sender, RoutedEventArgs e)
         {
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception Exp)
             {
-                Utility.Logger.LogInfo("OnCreateNewHost" + Exp.ToString());
+                Constants.Logger.LogInfo("OnCreateNewHost" + Exp.ToString());
             }
             return null;
         }
@@ -639,7 +639,7 @@ namespace Pelralix.TradeTiger
                 // branch. That branch cleans up the connections and refreshes the reports.
                 if (e.IsAvailable && isMarketDataReceive == true)
                 {
-                    Utility.Logger.LogInfo("Network Is Available");
+                    Constants.Logger.LogInfo("Network Is Available");
                     MainWindow.Reference.MessageBoard.AddMessage("Market online", Constants.ConnectGreenCOLOR);
                     if (!Global.Constants.IsOneTimeLogin)
                     {
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger
                             {
                                 try
                                 {
-                                    Utility.Logger.LogInfo(Global.Constants.InitiateConnectMarket);
+                                    Constants.Logger.LogInfo(Global.Constants.InitiateConnectMarket);
                                     // This event normally arrives off the UI thread. In that case
                                     // ConnectMarket is queued on the Dispatcher. Only a call
                                     // already on the UI thread opens server selection directly.
@@ -715,7 +715,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception exce)
                                 {
-                                    Utility.Logger.LogInfo(Utility.LogException(exce));
+                                    Constants.Logger.LogInfo(Utility.LogException(exce));
                                 }
                             }
                         }
@@ -731,7 +731,7 @@ namespace Pelralix.TradeTiger
                     {
                         OrdersReturn.SwithchMWAndOneTimeLogin(true);
                     }
-                    Utility.Logger.LogInfo("Network Is Not Available");
+                    Constants.Logger.LogInfo("Network Is Not Available");
                     MainWindow.Reference.MessageBoard.AddMessage("Market offline", Constants.DisConnectRedCOLOR);
                     this.ModeDisplay("Connecting...", "Market Closed", Constants.DisConnectRedCOLOR);
                     CleanMultipleConnction(false);
@@ -750,14 +750,14 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception exp)
                     {
-                        Utility.Logger.LogException(exp);
+                        Constants.Logger.LogException(exp);
                     }
                 }
                 #endregion
             }
             catch (Exception exce)
             {
-                Utility.Logger.LogInfo("NetworkChange_NetworkAvailabilityChanged" + exce.ToString());
+                Constants.Logger.LogInfo("NetworkChange_NetworkAvailabilityChanged" + exce.ToString());
 
                 // On any error the network is treated as down and the connections are cleaned up,
                 // even when the event said the network was available.
@@ -834,7 +834,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exce)
             {
-                Utility.Logger.LogInfo("IsMarketDataReceiving===" + exce.ToString());
+                Constants.Logger.LogInfo("IsMarketDataReceiving===" + exce.ToString());
             }
             return breturn;
         }
@@ -874,7 +874,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception)
             {
-                Utility.Logger.LogInfo("Error in SubscribeWindowNetworkChange");
+                Constants.Logger.LogInfo("Error in SubscribeWindowNetworkChange");
             }
         }
 
@@ -908,7 +908,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception  )
                 {
-                    Utility.Logger.LogInfo("Error in ModeDisplay" );
+                    Constants.Logger.LogInfo("Error in ModeDisplay" );
                 }
 
             }
@@ -954,7 +954,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exce)
             {
-                Utility.Logger.LogInfo("SubCriberNetWindows : " + exce.ToString());
+                Constants.Logger.LogInfo("SubCriberNetWindows : " + exce.ToString());
             }
         }
         #endregion
@@ -994,7 +994,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exce)
             {
-                Utility.Logger.LogException(exce);
+                Constants.Logger.LogException(exce);
             }
 
         }
