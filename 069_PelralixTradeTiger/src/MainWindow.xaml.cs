@@ -231,9 +231,9 @@ namespace Pelralix.TradeTiger
                 this.MinHeight = workArea.Height / 2d;
                 this.ResizeMode = ResizeMode.CanMinimize;
 
-                ResearchMessage = ucResearchMessage;
+                ResearchMessage = researchMessageControl;
                 ResearchMessage.GetBrowser = new Func<BrowserOptions, WindowsFormsHost>(OnCreateNewHost);
-                this.MessageBoard = ucMessageBoard;
+                this.MessageBoard = messageBoardControl;
                 // xamlDoc is a field that starts empty; it is merged into application-wide
                 // resources.
                 Application.Current.Resources.MergedDictionaries.Add(xamlDoc);
