@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.UserSettings
                 // The order book pop-up is only shown to CASH users, so only they get it switched
                 // here. chkMWScrip_Click and chkRptScrip_Click include it in the all-checked test
                 // for the same users.
-                if (Global.Settings.userType == Constants.UserType.CASH)
+                if (UserInfo.UserType == Constants.UserType.CASH)
                 {
                     chkOrdBook.IsChecked = (bool)chkDisableAllPopup.IsChecked;
                 }
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.UserSettings
         /// </summary>
         private void chkMWScrip_Click(object sender, RoutedEventArgs e)
         {
-            if (Global.Settings.userType == Constants.UserType.CASH)
+            if (UserInfo.UserType == Constants.UserType.CASH)
             {
                 if ((bool)chkMW.IsChecked && (bool)chkRptMarketMen.IsChecked && (bool)chkRptScrip.IsChecked && (bool)chkRptMarketWatch.IsChecked
                     && (bool)chkOrdBook.IsChecked && (bool)chkNews.IsChecked)
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.UserSettings
         /// </summary>
         private void chkRptScrip_Click(object sender, RoutedEventArgs e)
         {
-            if (Global.Settings.userType == Constants.UserType.CASH)
+            if (UserInfo.UserType == Constants.UserType.CASH)
             {
                 if ((bool)chkMW.IsChecked && (bool)chkRptMarketMen.IsChecked && (bool)chkRptScrip.IsChecked && (bool)chkRptMarketWatch.IsChecked
                     && (bool)chkOrdBook.IsChecked && (bool)chkNews.IsChecked)

@@ -33,98 +33,98 @@ namespace Pelralix.TradeTiger.UserSettings
         {
             try
             {
-                KGS.MarketWatchSettings.Reference.TextFont = ae.TextFont;
+                KGS.MKTSettings.Reference.TextFont = ae.TextFont;
                 KGS.UserSettings.Reference.TextFont = ae.TextFont;
 
-                KGS.MarketWatchSettings.Reference.UPColor = ae.UPColor;
+                KGS.MKTSettings.Reference.UPColor = ae.UPColor;
                 KGS.UserSettings.Reference.UPColor = ae.UPColor;
                 // A separate SolidColorBrush is built for each target from the stored colour's
                 // ARGB channels. For example, with UPColor A=255, R=0, G=128, B=0, all three
                 // brushes paint that same opaque green, but they share no instance. A brush frozen
                 // or changed through one store does not affect the others.
                 ae.UpColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.UPColor.A, ae.UPColor.R, ae.UPColor.G, ae.UPColor.B));
-                KGS.MarketWatchSettings.Reference.UpColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.UPColor.A, ae.UPColor.R, ae.UPColor.G, ae.UPColor.B));
+                KGS.MKTSettings.Reference.UpColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.UPColor.A, ae.UPColor.R, ae.UPColor.G, ae.UPColor.B));
                 KGS.UserSettings.Reference.UpColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.UPColor.A, ae.UPColor.R, ae.UPColor.G, ae.UPColor.B));
 
-                KGS.MarketWatchSettings.Reference.DownColor = ae.DownColor;
+                KGS.MKTSettings.Reference.DownColor = ae.DownColor;
                 KGS.UserSettings.Reference.DownColor = ae.DownColor;
                 ae.DownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.DownColor.A, ae.DownColor.R, ae.DownColor.G, ae.DownColor.B));
-                KGS.MarketWatchSettings.Reference.DownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.DownColor.A, ae.DownColor.R, ae.DownColor.G, ae.DownColor.B));
+                KGS.MKTSettings.Reference.DownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.DownColor.A, ae.DownColor.R, ae.DownColor.G, ae.DownColor.B));
                 KGS.UserSettings.Reference.DownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.DownColor.A, ae.DownColor.R, ae.DownColor.G, ae.DownColor.B));
 
-                KGS.MarketWatchSettings.Reference.BackgroundColor = ae.BackgroundColor;
+                KGS.MKTSettings.Reference.BackgroundColor = ae.BackgroundColor;
                 KGS.UserSettings.Reference.BackgroundColor = ae.BackgroundColor;
 
-                KGS.MarketWatchSettings.Reference.TextColor = ae.TextColor;
+                KGS.MKTSettings.Reference.TextColor = ae.TextColor;
                 KGS.UserSettings.Reference.TextColor = ae.TextColor;
 
                 // Each store gets its own list copy of the market watch columns. Reordering
                 // columns in one store leaves the other's order unchanged until the next apply.
-                KGS.MarketWatchSettings.Reference.MktColumnCollection = ae.MktColumnCollection.ToList();
+                KGS.MKTSettings.Reference.MktColumnCollection = ae.MktColumnCollection.ToList();
                 KGS.UserSettings.Reference.MktColumnCollection = ae.MktColumnCollection.ToList();
 
                 // Font, up and down brushes, background and text colour are assigned a second time
                 // with the same values. The result equals a single assignment, and the new brush
                 // instances replace the ones created above.
-                KGS.MarketWatchSettings.Reference.TextFont = ae.TextFont;
+                KGS.MKTSettings.Reference.TextFont = ae.TextFont;
                 KGS.UserSettings.Reference.TextFont = ae.TextFont;
 
                 ae.UpColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.UPColor.A, ae.UPColor.R, ae.UPColor.G, ae.UPColor.B));
-                KGS.MarketWatchSettings.Reference.UpColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.UPColor.A, ae.UPColor.R, ae.UPColor.G, ae.UPColor.B));
+                KGS.MKTSettings.Reference.UpColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.UPColor.A, ae.UPColor.R, ae.UPColor.G, ae.UPColor.B));
                 KGS.UserSettings.Reference.UpColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.UPColor.A, ae.UPColor.R, ae.UPColor.G, ae.UPColor.B));
 
                 ae.DownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.DownColor.A, ae.DownColor.R, ae.DownColor.G, ae.DownColor.B));
-                KGS.MarketWatchSettings.Reference.DownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.DownColor.A, ae.DownColor.R, ae.DownColor.G, ae.DownColor.B));
+                KGS.MKTSettings.Reference.DownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.DownColor.A, ae.DownColor.R, ae.DownColor.G, ae.DownColor.B));
                 KGS.UserSettings.Reference.DownColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.DownColor.A, ae.DownColor.R, ae.DownColor.G, ae.DownColor.B));
 
-                KGS.MarketWatchSettings.Reference.BackgroundColor = ae.BackgroundColor;
+                KGS.MKTSettings.Reference.BackgroundColor = ae.BackgroundColor;
                 KGS.UserSettings.Reference.BackgroundColor = ae.BackgroundColor;
 
-                KGS.MarketWatchSettings.Reference.TextColor = ae.TextColor;
+                KGS.MKTSettings.Reference.TextColor = ae.TextColor;
                 KGS.UserSettings.Reference.TextColor = ae.TextColor;
 
                 // Pivot, resistance and support colours follow the same pattern: store the colour
                 // in both settings, then rebuild a brush for ae and for each store.
-                KGS.MarketWatchSettings.Reference.PivotColor = ae.PivotColor;
+                KGS.MKTSettings.Reference.PivotColor = ae.PivotColor;
                 KGS.UserSettings.Reference.PivotColor = ae.PivotColor;
                 ae.PivotColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotColor.A, ae.PivotColor.R, ae.PivotColor.G, ae.PivotColor.B));
-                KGS.MarketWatchSettings.Reference.PivotColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotColor.A, ae.PivotColor.R, ae.PivotColor.G, ae.PivotColor.B));
+                KGS.MKTSettings.Reference.PivotColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotColor.A, ae.PivotColor.R, ae.PivotColor.G, ae.PivotColor.B));
                 KGS.UserSettings.Reference.PivotColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotColor.A, ae.PivotColor.R, ae.PivotColor.G, ae.PivotColor.B));
 
-                KGS.MarketWatchSettings.Reference.PivotResistance1Color = ae.PivotResistance1Color;
+                KGS.MKTSettings.Reference.PivotResistance1Color = ae.PivotResistance1Color;
                 KGS.UserSettings.Reference.PivotResistance1Color = ae.PivotResistance1Color;
                 ae.PivotResistance1ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance1Color.A, ae.PivotResistance1Color.R, ae.PivotResistance1Color.G, ae.PivotResistance1Color.B));
-                KGS.MarketWatchSettings.Reference.PivotResistance1ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance1Color.A, ae.PivotResistance1Color.R, ae.PivotResistance1Color.G, ae.PivotResistance1Color.B));
+                KGS.MKTSettings.Reference.PivotResistance1ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance1Color.A, ae.PivotResistance1Color.R, ae.PivotResistance1Color.G, ae.PivotResistance1Color.B));
                 KGS.UserSettings.Reference.PivotResistance1ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance1Color.A, ae.PivotResistance1Color.R, ae.PivotResistance1Color.G, ae.PivotResistance1Color.B));
 
-                KGS.MarketWatchSettings.Reference.PivotResistance2Color = ae.PivotResistance2Color;
+                KGS.MKTSettings.Reference.PivotResistance2Color = ae.PivotResistance2Color;
                 KGS.UserSettings.Reference.PivotResistance2Color = ae.PivotResistance2Color;
                 ae.PivotResistance2ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance2Color.A, ae.PivotResistance2Color.R, ae.PivotResistance2Color.G, ae.PivotResistance2Color.B));
-                KGS.MarketWatchSettings.Reference.PivotResistance2ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance2Color.A, ae.PivotResistance2Color.R, ae.PivotResistance2Color.G, ae.PivotResistance2Color.B));
+                KGS.MKTSettings.Reference.PivotResistance2ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance2Color.A, ae.PivotResistance2Color.R, ae.PivotResistance2Color.G, ae.PivotResistance2Color.B));
                 KGS.UserSettings.Reference.PivotResistance2ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance2Color.A, ae.PivotResistance2Color.R, ae.PivotResistance2Color.G, ae.PivotResistance2Color.B));
 
-                KGS.MarketWatchSettings.Reference.PivotResistance3Color = ae.PivotResistance3Color;
+                KGS.MKTSettings.Reference.PivotResistance3Color = ae.PivotResistance3Color;
                 KGS.UserSettings.Reference.PivotResistance3Color = ae.PivotResistance3Color;
                 ae.PivotResistance3ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance3Color.A, ae.PivotResistance3Color.R, ae.PivotResistance3Color.G, ae.PivotResistance3Color.B));
-                KGS.MarketWatchSettings.Reference.PivotResistance3ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance3Color.A, ae.PivotResistance3Color.R, ae.PivotResistance3Color.G, ae.PivotResistance3Color.B));
+                KGS.MKTSettings.Reference.PivotResistance3ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance3Color.A, ae.PivotResistance3Color.R, ae.PivotResistance3Color.G, ae.PivotResistance3Color.B));
                 KGS.UserSettings.Reference.PivotResistance3ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotResistance3Color.A, ae.PivotResistance3Color.R, ae.PivotResistance3Color.G, ae.PivotResistance3Color.B));
 
-                KGS.MarketWatchSettings.Reference.PivotSupport1Color = ae.PivotSupport1Color;
+                KGS.MKTSettings.Reference.PivotSupport1Color = ae.PivotSupport1Color;
                 KGS.UserSettings.Reference.PivotSupport1Color = ae.PivotSupport1Color;
                 ae.PivotSupport1ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport1Color.A, ae.PivotSupport1Color.R, ae.PivotSupport1Color.G, ae.PivotSupport1Color.B));
-                KGS.MarketWatchSettings.Reference.PivotSupport1ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport1Color.A, ae.PivotSupport1Color.R, ae.PivotSupport1Color.G, ae.PivotSupport1Color.B));
+                KGS.MKTSettings.Reference.PivotSupport1ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport1Color.A, ae.PivotSupport1Color.R, ae.PivotSupport1Color.G, ae.PivotSupport1Color.B));
                 KGS.UserSettings.Reference.PivotSupport1ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport1Color.A, ae.PivotSupport1Color.R, ae.PivotSupport1Color.G, ae.PivotSupport1Color.B));
 
-                KGS.MarketWatchSettings.Reference.PivotSupport2Color = ae.PivotSupport2Color;
+                KGS.MKTSettings.Reference.PivotSupport2Color = ae.PivotSupport2Color;
                 KGS.UserSettings.Reference.PivotSupport2Color = ae.PivotSupport2Color;
                 ae.PivotSupport2ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport2Color.A, ae.PivotSupport2Color.R, ae.PivotSupport2Color.G, ae.PivotSupport2Color.B));
-                KGS.MarketWatchSettings.Reference.PivotSupport2ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport2Color.A, ae.PivotSupport2Color.R, ae.PivotSupport2Color.G, ae.PivotSupport2Color.B));
+                KGS.MKTSettings.Reference.PivotSupport2ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport2Color.A, ae.PivotSupport2Color.R, ae.PivotSupport2Color.G, ae.PivotSupport2Color.B));
                 KGS.UserSettings.Reference.PivotSupport2ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport2Color.A, ae.PivotSupport2Color.R, ae.PivotSupport2Color.G, ae.PivotSupport2Color.B));
 
-                KGS.MarketWatchSettings.Reference.PivotSupport3Color = ae.PivotSupport3Color;
+                KGS.MKTSettings.Reference.PivotSupport3Color = ae.PivotSupport3Color;
                 KGS.UserSettings.Reference.PivotSupport3Color = ae.PivotSupport3Color;
                 ae.PivotSupport3ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport3Color.A, ae.PivotSupport3Color.R, ae.PivotSupport3Color.G, ae.PivotSupport3Color.B));
-                KGS.MarketWatchSettings.Reference.PivotSupport3ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport3Color.A, ae.PivotSupport3Color.R, ae.PivotSupport3Color.G, ae.PivotSupport3Color.B));
+                KGS.MKTSettings.Reference.PivotSupport3ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport3Color.A, ae.PivotSupport3Color.R, ae.PivotSupport3Color.G, ae.PivotSupport3Color.B));
                 KGS.UserSettings.Reference.PivotSupport3ColorBrush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ae.PivotSupport3Color.A, ae.PivotSupport3Color.R, ae.PivotSupport3Color.G, ae.PivotSupport3Color.B));
 
             }
@@ -180,18 +180,18 @@ namespace Pelralix.TradeTiger.UserSettings
                 // The text boxes are parsed again for each store rather than reusing the values on
                 // ae. A box whose text cannot be parsed therefore stops the method at its first
                 // parse here.
-                KGS.ShortcutSettings.Reference.OrderKey1 = ed.Text;
-                KGS.ShortcutSettings.Reference.OrderKey2 = ee.Text;
-                KGS.ShortcutSettings.Reference.OrderKey3 = ef.Text;
-                KGS.ShortcutSettings.Reference.OrderCashQty1 = Convert.ToInt32(ej.Text);
-                KGS.ShortcutSettings.Reference.OrderCashQty2 = Convert.ToInt32(ek.Text);
-                KGS.ShortcutSettings.Reference.OrderCashQty3 = Convert.ToInt32(el.Text);
-                KGS.ShortcutSettings.Reference.OrderDerLot1 = Convert.ToInt32(en.Text);
-                KGS.ShortcutSettings.Reference.OrderDerLot2 = Convert.ToInt32(eo.Text);
-                KGS.ShortcutSettings.Reference.OrderDerLot3 = Convert.ToInt32(ep.Text);
+                KGS.ShorCutsSettings.Reference.OrderKey1 = ed.Text;
+                KGS.ShorCutsSettings.Reference.OrderKey2 = ee.Text;
+                KGS.ShorCutsSettings.Reference.OrderKey3 = ef.Text;
+                KGS.ShorCutsSettings.Reference.OrderCashQty1 = Convert.ToInt32(ej.Text);
+                KGS.ShorCutsSettings.Reference.OrderCashQty2 = Convert.ToInt32(ek.Text);
+                KGS.ShorCutsSettings.Reference.OrderCashQty3 = Convert.ToInt32(el.Text);
+                KGS.ShorCutsSettings.Reference.OrderDerLot1 = Convert.ToInt32(en.Text);
+                KGS.ShorCutsSettings.Reference.OrderDerLot2 = Convert.ToInt32(eo.Text);
+                KGS.ShorCutsSettings.Reference.OrderDerLot3 = Convert.ToInt32(ep.Text);
                 // The shortcut list is snapshotted with ToList per store. Later edits in the panel
                 // reach the stores only on the next save.
-                KGS.ShortcutSettings.Reference.ShortCutsColleciton = ae.ShortCutsColleciton.ToList();
+                KGS.ShorCutsSettings.Reference.ShortCutsColleciton = ae.ShortCutsColleciton.ToList();
 
                 KGS.UserSettings.Reference.OrderKey1 = ed.Text;
                 KGS.UserSettings.Reference.OrderKey2 = ee.Text;

@@ -31,15 +31,15 @@ namespace Pelralix.TradeTiger.UserSettings
             // the indeterminate state, and the exception escapes because this method has no try
             // block.
             tempUserSettings.ShowAllTrades = ChkShowAllTrade.IsChecked.Value;
-            AdminSettingsObserver.ShowAllTrades = ChkShowAllTrade.IsChecked.Value;
+            UserInfo.UserSettingsAdminObserver.ShowAllTrades = ChkShowAllTrade.IsChecked.Value;
             UserInfo.UserSettingsAdminObserver.ShowAllTrades = ChkShowAllTrade.IsChecked.Value;
             tempUserSettings = _userSettings;
             tempUserSettings.CustID = chkShowCustId.IsChecked.Value;
-            AdminSettingsObserver.CustID = chkShowCustId.IsChecked.Value;
+            UserInfo.UserSettingsAdminObserver.CustID = chkShowCustId.IsChecked.Value;
             UserInfo.UserSettingsAdminObserver.CustID = chkShowCustId.IsChecked.Value;
             tempUserSettings = _userSettings;
             tempUserSettings.S2kID = chkS2kID.IsChecked.Value;
-            AdminSettingsObserver.S2kID = chkS2kID.IsChecked.Value;
+            UserInfo.UserSettingsAdminObserver.S2kID = chkS2kID.IsChecked.Value;
             UserInfo.UserSettingsAdminObserver.S2kID = chkS2kID.IsChecked.Value;
             // Captured before any write below, so the report callback at the end fires only when
             // the advance-order flag actually changes state.
@@ -47,28 +47,28 @@ namespace Pelralix.TradeTiger.UserSettings
             tempUserSettings = _userSettings;
             tempUserSettings.IsAdvanceOrderEnabled = chkAdvanceOrder.IsChecked.Value;
             UserInfo.UserSettingsAdminObserver.IsAdvanceOrderEnabled = chkAdvanceOrder.IsChecked.Value;
-            AdminSettingsObserver.IsAdvanceOrderEnabled = chkAdvanceOrder.IsChecked.Value;
+            UserInfo.UserSettingsAdminObserver.IsAdvanceOrderEnabled = chkAdvanceOrder.IsChecked.Value;
             tempUserSettings = _userSettings;
             tempUserSettings.IsPreOrderEnabled = chkAdvancePreOrder.IsChecked.Value;
-            AdminSettingsObserver.IsPreOrderEnabled = chkAdvancePreOrder.IsChecked.Value;
+            UserInfo.UserSettingsAdminObserver.IsPreOrderEnabled = chkAdvancePreOrder.IsChecked.Value;
             UserInfo.UserSettingsAdminObserver.IsPreOrderEnabled = chkAdvancePreOrder.IsChecked.Value;
             tempUserSettings = _userSettings;
             tempUserSettings.IsAdminOrderEnabled = chkIsAdminOrder.IsChecked.Value;
-            AdminSettingsObserver.IsAdminOrderEnabled = chkIsAdminOrder.IsChecked.Value;
+            UserInfo.UserSettingsAdminObserver.IsAdminOrderEnabled = chkIsAdminOrder.IsChecked.Value;
             UserInfo.UserSettingsAdminObserver.IsAdminOrderEnabled = chkIsAdminOrder.IsChecked.Value;
             tempUserSettings = _userSettings;
             tempUserSettings.ShowFOTurnOverSummary = chkShowFOTurnoverSummary.IsChecked.Value;
-            AdminSettingsObserver.ShowFOTurnOverSummary = chkShowFOTurnoverSummary.IsChecked.Value;
+            UserInfo.UserSettingsAdminObserver.ShowFOTurnOverSummary = chkShowFOTurnoverSummary.IsChecked.Value;
             UserInfo.UserSettingsAdminObserver.ShowFOTurnOverSummary = chkShowFOTurnoverSummary.IsChecked.Value;
             tempUserSettings = _userSettings;
             tempUserSettings.IsDynCashRptEnablePB = chkIsDynCashRptEnablePB.IsChecked.Value;
-            AdminSettingsObserver.IsDynCashRptEnablePB = chkIsDynCashRptEnablePB.IsChecked.Value;
+            UserInfo.UserSettingsAdminObserver.IsDynCashRptEnablePB = chkIsDynCashRptEnablePB.IsChecked.Value;
             UserInfo.UserSettingsAdminObserver.IsDynCashRptEnablePB = chkIsDynCashRptEnablePB.IsChecked.Value;
             // The PB client report visibility is refreshed only under the new report mode, and
             // only when the advance-order flag differs from its value before this save.
             if (Pelralix.TradeTiger.Global.Constants.IsNewReport == true)
             {
-                if (previousState != AdminSettingsObserver.IsAdvanceOrderEnabled)
+                if (previousState != UserInfo.UserSettingsAdminObserver.IsAdvanceOrderEnabled)
                 {
                     if (OnReportPBClientVisibile != null)
                     {
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.UserSettings
 
             // The observer version is restamped with the current time on every call, even when no
             // flag changed, so anything comparing versions treats each save as new.
-            AdminSettingsObserver.Version = Convert.ToString(DateTime.Now);
+            UserInfo.UserSettingsAdminObserver.Version = Convert.ToString(DateTime.Now);
         }
 
         #endregion
