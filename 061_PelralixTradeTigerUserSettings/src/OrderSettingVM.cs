@@ -171,22 +171,22 @@ namespace Pelralix.TradeTiger.UserSettings
                 #region Equity
                 // A null result means no saved setting exists for this segment. Defaults are
                 // created on the user and then read again, so the code below never works on null.
-                EquityOrderSetting = ClassLibrary.GetUser.GetEquityOrderSetting();
+                EquityOrderSetting = OrderSettingRef.OrderSettingReference.EquityOrderSetting;
                 if (EquityOrderSetting == null)
                 {
-                    ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.Equity);
-                    EquityOrderSetting = ClassLibrary.GetUser.GetEquityOrderSetting();
+                    OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.Equity);
+                    EquityOrderSetting = OrderSettingRef.OrderSettingReference.EquityOrderSetting;
                 }
                 // The exchange, order type, product type and valid days are assigned ahead of
                 // BeginEdit. So they come before the edit session that Cancel rolls back.
-                EquityOrderSetting.SetExchange(Constants.SettingsExchanges.Equity);
+                EquityOrderSetting.SettingExchang = Constants.SettingsExchanges.Equity;
                 EquityOrderSetting.OrderType = Constants.DefaultOrderType;
                 EquityOrderSetting.ProductType = Constants.DefaultProductType;
                 EquityOrderSetting.ValidDays = Constants.DefaultValidDays;
                 ((IEditableObject)EquityOrderSetting).BeginEdit();
                 // Every object given BeginEdit is also put in lstEditable. OK and Cancel only
                 // reach the objects in that list.
-                ClassLibrary.GetUser.lstEditable.Add((IEditableObject)EquityOrderSetting);
+                OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)EquityOrderSetting);
                 // Contains keeps the same object from showing as a second tab if this runs again
                 // on the same collection.
                 if (TabCollection.Contains(EquityOrderSetting) == false)
@@ -194,27 +194,27 @@ namespace Pelralix.TradeTiger.UserSettings
                 #endregion
 
                 #region Equity Futures
-                EquityFutOrderSetting = ClassLibrary.GetUser.GetEquityFuturesOrderSetting();
+                EquityFutOrderSetting = OrderSettingRef.OrderSettingReference.EquityFutOrderSetting;
                 if (EquityFutOrderSetting == null)
                 {
-                    ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.EquityFutures);
-                    EquityFutOrderSetting = ClassLibrary.GetUser.GetEquityFuturesOrderSetting();
+                    OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.EquityFutures);
+                    EquityFutOrderSetting = OrderSettingRef.OrderSettingReference.EquityFutOrderSetting;
                 }
-                EquityFutOrderSetting.SetExchange(Constants.SettingsExchanges.EquityFutures);
+                EquityFutOrderSetting.SettingExchang = Constants.SettingsExchanges.EquityFutures;
                 ((IEditableObject)EquityFutOrderSetting).BeginEdit();
-                ClassLibrary.GetUser.lstEditable.Add((IEditableObject)EquityFutOrderSetting);
+                OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)EquityFutOrderSetting);
                 #endregion
 
                 #region Equity Options
-                EquityOptOrderSetting = ClassLibrary.GetUser.GetEquityOptionOrderSetting();
+                EquityOptOrderSetting = OrderSettingRef.OrderSettingReference.EquityOptOrderSetting;
                 if (EquityOptOrderSetting == null)
                 {
-                    ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.EquityOptions);
-                    EquityOptOrderSetting = ClassLibrary.GetUser.GetEquityOptionOrderSetting();
+                    OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.EquityOptions);
+                    EquityOptOrderSetting = OrderSettingRef.OrderSettingReference.EquityOptOrderSetting;
                 }
-                EquityOptOrderSetting.SetExchange(Constants.SettingsExchanges.EquityOptions);
+                EquityOptOrderSetting.SettingExchang = Constants.SettingsExchanges.EquityOptions;
                 ((IEditableObject)EquityOptOrderSetting).BeginEdit();
-                ClassLibrary.GetUser.lstEditable.Add((IEditableObject)EquityOptOrderSetting);
+                OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)EquityOptOrderSetting);
 
                 // Futures and options are added together as a pair, and only the futures object is
                 // checked. The options tab therefore sits right after the futures tab, and neither
@@ -227,41 +227,41 @@ namespace Pelralix.TradeTiger.UserSettings
                 #endregion
 
                 #region Commodity
-                CommOrderSetting = ClassLibrary.GetUser.GetCommodityOrderSetting();
+                CommOrderSetting = OrderSettingRef.OrderSettingReference.CommOrderSetting;
                 if (CommOrderSetting == null)
                 {
-                    ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.Commodity);
-                    CommOrderSetting = ClassLibrary.GetUser.GetCommodityOrderSetting();
+                    OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.Commodity);
+                    CommOrderSetting = OrderSettingRef.OrderSettingReference.CommOrderSetting;
                 }
-                CommOrderSetting.SetExchange(Constants.SettingsExchanges.Commodity);
+                CommOrderSetting.SettingExchang = Constants.SettingsExchanges.Commodity;
                 ((IEditableObject)CommOrderSetting).BeginEdit();
-                ClassLibrary.GetUser.lstEditable.Add((IEditableObject)CommOrderSetting);
+                OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)CommOrderSetting);
                 if (TabCollection.Contains(CommOrderSetting) == false)
                     TabCollection.Add(CommOrderSetting);
                 #endregion
 
                 #region Currency Futures
-                CurrFutOrderSetting = ClassLibrary.GetUser.GetCurrencyOrderSetting();
+                CurrFutOrderSetting = OrderSettingRef.OrderSettingReference.CurrFutOrderSetting;
                 if (CurrFutOrderSetting == null)
                 {
-                    ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.CurrencyFutures);
-                    CurrFutOrderSetting = ClassLibrary.GetUser.GetCurrencyOrderSetting();
+                    OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.CurrencyFutures);
+                    CurrFutOrderSetting = OrderSettingRef.OrderSettingReference.CurrFutOrderSetting;
                 }
                 ((IEditableObject)CurrFutOrderSetting).BeginEdit();
-                ClassLibrary.GetUser.lstEditable.Add((IEditableObject)CurrFutOrderSetting);
-                CurrFutOrderSetting.SetExchange(Constants.SettingsExchanges.CurrencyFutures);
+                OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)CurrFutOrderSetting);
+                CurrFutOrderSetting.SettingExchang = Constants.SettingsExchanges.CurrencyFutures;
                 #endregion
 
                 #region Currency Options
-                CurrOptOrderSetting = ClassLibrary.GetUser.GetCurrencyOptionOrderSetting();
+                CurrOptOrderSetting = OrderSettingRef.OrderSettingReference.CurrOptOrderSetting;
                 if (CurrOptOrderSetting == null)
                 {
-                    ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.CurrencyOptions);
-                    CurrOptOrderSetting = ClassLibrary.GetUser.GetCurrencyOptionOrderSetting();
+                    OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.CurrencyOptions);
+                    CurrOptOrderSetting = OrderSettingRef.OrderSettingReference.CurrOptOrderSetting;
                 }
                 ((IEditableObject)CurrOptOrderSetting).BeginEdit();
-                ClassLibrary.GetUser.lstEditable.Add((IEditableObject)CurrOptOrderSetting);
-                CurrOptOrderSetting.SetExchange(Constants.SettingsExchanges.CurrencyOptions);
+                OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)CurrOptOrderSetting);
+                CurrOptOrderSetting.SettingExchang = Constants.SettingsExchanges.CurrencyOptions;
 
                 // Only the options object is checked here, and both currency tabs are added as a
                 // pair after it.
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.UserSettings
                 #region Order Quantity Increment Value
                 // The quantity increment tab is not put in lstEditable. CallCancelEdit reverts it
                 // separately, and there is no Contains check before adding it.
-                OrderQtyIncrVal = ClassLibrary.GetUser.GetOrderQuantityIncrementValue();
+                OrderQtyIncrVal = OrderSettingRef.OrderSettingReference.OrderQtyIncrVal;
                 // This tab is added last, so it is always the final tab.
                 TabCollection.Add(OrderQtyIncrVal);
                 #endregion
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 // lstEditable belongs to the user object and outlives this screen. It is emptied
                 // so edits from an earlier opening are not committed or reverted again.
-                ClassLibrary.GetUser.lstEditable.Clear();
+                OrderSettingRef.OrderSettingReference.lstEditable.Clear();
                 // Books users get tabs only for the exchanges in Constants.lstExchange. Every
                 // other user gets the full fixed set of tabs.
                 if (ApplicationSettings.User == Constants.User.Books)
@@ -320,9 +320,9 @@ namespace Pelralix.TradeTiger.UserSettings
                                 case Exchange.NSE:
                                 case Exchange.BSE:
                                     #region Equity
-                                    EquityOrderSetting = ClassLibrary.GetUser.GetEquityOrderSetting();
+                                    EquityOrderSetting = OrderSettingRef.OrderSettingReference.EquityOrderSetting;
                                     ((IEditableObject)EquityOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)EquityOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)EquityOrderSetting);
                                     if (TabCollection.Contains(EquityOrderSetting) == false)
                                         TabCollection.Add(EquityOrderSetting);
                                     #endregion
@@ -334,17 +334,17 @@ namespace Pelralix.TradeTiger.UserSettings
                                     // The fields are only filled when the tab is new. On the
                                     // second exchange of a pair, the BeginEdit calls below reuse
                                     // the objects the first one stored.
-                                    if (TabCollection.Contains(ClassLibrary.GetUser.GetEquityFuturesOrderSetting()) == false)
+                                    if (TabCollection.Contains(OrderSettingRef.OrderSettingReference.EquityFutOrderSetting) == false)
                                     {
-                                        EquityFutOrderSetting = ClassLibrary.GetUser.GetEquityFuturesOrderSetting();
-                                        EquityOptOrderSetting = ClassLibrary.GetUser.GetEquityOptionOrderSetting();
+                                        EquityFutOrderSetting = OrderSettingRef.OrderSettingReference.EquityFutOrderSetting;
+                                        EquityOptOrderSetting = OrderSettingRef.OrderSettingReference.EquityOptOrderSetting;
                                         TabCollection.Add(EquityFutOrderSetting);
                                         TabCollection.Add(EquityOptOrderSetting);
                                     }
                                     ((IEditableObject)EquityFutOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)EquityFutOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)EquityFutOrderSetting);
                                     ((IEditableObject)EquityOptOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)EquityOptOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)EquityOptOrderSetting);
                                     #endregion
                                     break;
 
@@ -353,13 +353,13 @@ namespace Pelralix.TradeTiger.UserSettings
                                 case Exchange.NCDEX:
                                 case Exchange.MCX:
                                     #region Commodity
-                                    if (TabCollection.Contains(ClassLibrary.GetUser.GetCommodityOrderSetting()) == false)
+                                    if (TabCollection.Contains(OrderSettingRef.OrderSettingReference.CommOrderSetting) == false)
                                     {
-                                        CommOrderSetting = ClassLibrary.GetUser.GetCommodityOrderSetting();
+                                        CommOrderSetting = OrderSettingRef.OrderSettingReference.CommOrderSetting;
                                         TabCollection.Add(CommOrderSetting);
                                     }
                                     ((IEditableObject)CommOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)CommOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)CommOrderSetting);
                                     #endregion
                                     break;
 
@@ -368,17 +368,17 @@ namespace Pelralix.TradeTiger.UserSettings
                                 case Exchange.Comex:
                                 case Exchange.NYMEX:
                                     #region Currency Futures and Options
-                                    if (TabCollection.Contains(ClassLibrary.GetUser.GetCurrencyOrderSetting()) == false)
+                                    if (TabCollection.Contains(OrderSettingRef.OrderSettingReference.CurrFutOrderSetting) == false)
                                     {
-                                        CurrFutOrderSetting = ClassLibrary.GetUser.GetCurrencyOrderSetting();
-                                        CurrOptOrderSetting = ClassLibrary.GetUser.GetCurrencyOptionOrderSetting();
+                                        CurrFutOrderSetting = OrderSettingRef.OrderSettingReference.CurrFutOrderSetting;
+                                        CurrOptOrderSetting = OrderSettingRef.OrderSettingReference.CurrOptOrderSetting;
                                         TabCollection.Add(CurrFutOrderSetting);
                                         TabCollection.Add(CurrOptOrderSetting);
                                     }
                                     ((IEditableObject)CurrFutOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)CurrFutOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)CurrFutOrderSetting);
                                     ((IEditableObject)CurrOptOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)CurrOptOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)CurrOptOrderSetting);
                                     #endregion
                                     break;
                             }
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.UserSettings
                     #region Order Quantity Increment Value
                     // In this branch there is no null fallback, so a missing increment value is
                     // added to the tabs as null.
-                    OrderQtyIncrVal = ClassLibrary.GetUser.GetOrderQuantityIncrementValue();
+                    OrderQtyIncrVal = OrderSettingRef.OrderSettingReference.OrderQtyIncrVal;
                     TabCollection.Add(OrderQtyIncrVal);
                     ((IEditableObject)OrderQtyIncrVal).BeginEdit();
                     #endregion
@@ -407,8 +407,8 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 // The user object is null-checked before clearing only in this branch. The loop
                 // below still dereferences it without a check.
-                if (ClassLibrary.GetUser != null)
-                    ClassLibrary.GetUser.lstEditable.Clear();
+                if (OrderSettingRef.OrderSettingReference != null)
+                    OrderSettingRef.OrderSettingReference.lstEditable.Clear();
 
                 if (ApplicationSettings.User == Constants.User.Books)
                 {
@@ -422,20 +422,20 @@ namespace Pelralix.TradeTiger.UserSettings
                                 case Exchange.NSE:
                                 case Exchange.BSE:
                                     #region Equity
-                                    EquityOrderSetting = ClassLibrary.GetUser.GetEquityOrderSetting();
+                                    EquityOrderSetting = OrderSettingRef.OrderSettingReference.EquityOrderSetting;
                                     if (EquityOrderSetting == null)
                                     {
-                                        ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.Equity);
-                                        EquityOrderSetting = ClassLibrary.GetUser.GetEquityOrderSetting();
+                                        OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.Equity);
+                                        EquityOrderSetting = OrderSettingRef.OrderSettingReference.EquityOrderSetting;
                                     }
-                                    EquityOrderSetting.SetExchange(Constants.SettingsExchanges.Equity);
+                                    EquityOrderSetting.SettingExchang = Constants.SettingsExchanges.Equity;
                                     // Books users get BooksDefaultOrderType, while
                                     // PopulateDefaultTabs uses DefaultOrderType.
                                     EquityOrderSetting.OrderType = Constants.BooksDefaultOrderType;
                                     EquityOrderSetting.ProductType = Constants.DefaultProductType;
                                     EquityOrderSetting.ValidDays = Constants.DefaultValidDays;
                                     ((IEditableObject)EquityOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)EquityOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)EquityOrderSetting);
                                     if (TabCollection.Contains(EquityOrderSetting) == false)
                                         TabCollection.Add(EquityOrderSetting);
                                     #endregion
@@ -447,27 +447,27 @@ namespace Pelralix.TradeTiger.UserSettings
                                 case Exchange.NFO:
                                 case Exchange.BFO:
                                     #region Equity Futures
-                                    EquityFutOrderSetting = ClassLibrary.GetUser.GetEquityFuturesOrderSetting();
+                                    EquityFutOrderSetting = OrderSettingRef.OrderSettingReference.EquityFutOrderSetting;
                                     if (EquityFutOrderSetting == null)
                                     {
-                                        ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.EquityFutures);
-                                        EquityFutOrderSetting = ClassLibrary.GetUser.GetEquityFuturesOrderSetting();
+                                        OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.EquityFutures);
+                                        EquityFutOrderSetting = OrderSettingRef.OrderSettingReference.EquityFutOrderSetting;
                                     }
-                                    EquityFutOrderSetting.SetExchange(Constants.SettingsExchanges.EquityFutures);
+                                    EquityFutOrderSetting.SettingExchang = Constants.SettingsExchanges.EquityFutures;
                                     ((IEditableObject)EquityFutOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)EquityFutOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)EquityFutOrderSetting);
                                     #endregion
 
                                     #region Equity Options
-                                    EquityOptOrderSetting = ClassLibrary.GetUser.GetEquityOptionOrderSetting();
+                                    EquityOptOrderSetting = OrderSettingRef.OrderSettingReference.EquityOptOrderSetting;
                                     if (EquityOptOrderSetting == null)
                                     {
-                                        ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.EquityOptions);
-                                        EquityOptOrderSetting = ClassLibrary.GetUser.GetEquityOptionOrderSetting();
+                                        OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.EquityOptions);
+                                        EquityOptOrderSetting = OrderSettingRef.OrderSettingReference.EquityOptOrderSetting;
                                     }
-                                    EquityOptOrderSetting.SetExchange(Constants.SettingsExchanges.EquityOptions);
+                                    EquityOptOrderSetting.SettingExchang = Constants.SettingsExchanges.EquityOptions;
                                     ((IEditableObject)EquityOptOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)EquityOptOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)EquityOptOrderSetting);
 
                                     if (TabCollection.Contains(EquityFutOrderSetting) == false)
                                     {
@@ -480,15 +480,15 @@ namespace Pelralix.TradeTiger.UserSettings
                                 case Exchange.NCDEX:
                                 case Exchange.MCX:
                                     #region Commodity
-                                    CommOrderSetting = ClassLibrary.GetUser.GetCommodityOrderSetting();
+                                    CommOrderSetting = OrderSettingRef.OrderSettingReference.CommOrderSetting;
                                     if (CommOrderSetting == null)
                                     {
-                                        ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.Commodity);
-                                        CommOrderSetting = ClassLibrary.GetUser.GetCommodityOrderSetting();
+                                        OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.Commodity);
+                                        CommOrderSetting = OrderSettingRef.OrderSettingReference.CommOrderSetting;
                                     }
-                                    CommOrderSetting.SetExchange(Constants.SettingsExchanges.Commodity);
+                                    CommOrderSetting.SettingExchang = Constants.SettingsExchanges.Commodity;
                                     ((IEditableObject)CommOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)CommOrderSetting);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)CommOrderSetting);
                                     if (TabCollection.Contains(CommOrderSetting) == false)
                                         TabCollection.Add(CommOrderSetting);
                                     #endregion
@@ -497,27 +497,27 @@ namespace Pelralix.TradeTiger.UserSettings
                                 case Exchange.Comex:
                                 case Exchange.NYMEX:
                                     #region Currency Futures
-                                    CurrFutOrderSetting = ClassLibrary.GetUser.GetCurrencyOrderSetting();
+                                    CurrFutOrderSetting = OrderSettingRef.OrderSettingReference.CurrFutOrderSetting;
                                     if (CurrFutOrderSetting == null)
                                     {
-                                        ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.CurrencyFutures);
-                                        CurrFutOrderSetting = ClassLibrary.GetUser.GetCurrencyOrderSetting();
+                                        OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.CurrencyFutures);
+                                        CurrFutOrderSetting = OrderSettingRef.OrderSettingReference.CurrFutOrderSetting;
                                     }
                                     ((IEditableObject)CurrFutOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)CurrFutOrderSetting);
-                                    CurrFutOrderSetting.SetExchange(Constants.SettingsExchanges.CurrencyFutures);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)CurrFutOrderSetting);
+                                    CurrFutOrderSetting.SettingExchang = Constants.SettingsExchanges.CurrencyFutures;
                                     #endregion
 
                                     #region Currency Options
-                                    CurrOptOrderSetting = ClassLibrary.GetUser.GetCurrencyOptionOrderSetting();
+                                    CurrOptOrderSetting = OrderSettingRef.OrderSettingReference.CurrOptOrderSetting;
                                     if (CurrOptOrderSetting == null)
                                     {
-                                        ClassLibrary.GetUser.SetDefaultOrderSetting(Constants.SettingsExchanges.CurrencyOptions);
-                                        CurrOptOrderSetting = ClassLibrary.GetUser.GetCurrencyOptionOrderSetting();
+                                        OrderSettingRef.OrderSettingReference.InitializeOrderSettings(Constants.SettingsExchanges.CurrencyOptions);
+                                        CurrOptOrderSetting = OrderSettingRef.OrderSettingReference.CurrOptOrderSetting;
                                     }
                                     ((IEditableObject)CurrOptOrderSetting).BeginEdit();
-                                    ClassLibrary.GetUser.lstEditable.Add((IEditableObject)CurrOptOrderSetting);
-                                    CurrOptOrderSetting.SetExchange(Constants.SettingsExchanges.CurrencyOptions);
+                                    OrderSettingRef.OrderSettingReference.lstEditable.Add((IEditableObject)CurrOptOrderSetting);
+                                    CurrOptOrderSetting.SettingExchang = Constants.SettingsExchanges.CurrencyOptions;
 
                                     if (TabCollection.Contains(CurrOptOrderSetting) == false)
                                     {
@@ -535,13 +535,13 @@ namespace Pelralix.TradeTiger.UserSettings
                     }
 
                     #region Order Quantity Increment Value
-                    OrderQtyIncrVal = ClassLibrary.GetUser.GetOrderQuantityIncrementValue();
+                    OrderQtyIncrVal = OrderSettingRef.OrderSettingReference.OrderQtyIncrVal;
                     // Same fallback as the segments: defaults are created on the user, then read
                     // again.
                     if (OrderQtyIncrVal == null)
                     {
-                        ClassLibrary.GetUser.SetDefaultOrderQtyIncreValue();
-                        OrderQtyIncrVal = ClassLibrary.GetUser.GetOrderQuantityIncrementValue();
+                        OrderSettingRef.OrderSettingReference.InitializeIncrValue();
+                        OrderQtyIncrVal = OrderSettingRef.OrderSettingReference.OrderQtyIncrVal;
                     }
                     TabCollection.Add(OrderQtyIncrVal);
                     ((IEditableObject)OrderQtyIncrVal).BeginEdit();
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.UserSettings
             isbuttonClick = true;
             // Each EndEdit has its own try. A failure in one setting is logged and does not stop
             // the rest from being committed.
-            foreach (IEditableObject editableObj in ClassLibrary.GetUser.lstEditable)
+            foreach (IEditableObject editableObj in OrderSettingRef.OrderSettingReference.lstEditable)
             {
                 try
                 {
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger.UserSettings
         {
             // Each CancelEdit has its own try. One failing object does not leave the others
             // holding their edited values.
-            foreach (IEditableObject editableObj in ClassLibrary.GetUser.lstEditable)
+            foreach (IEditableObject editableObj in OrderSettingRef.OrderSettingReference.lstEditable)
             {
                 try
                 {
@@ -625,10 +625,10 @@ namespace Pelralix.TradeTiger.UserSettings
 
             // The increment value is not in lstEditable, so it is reverted here. When the user has
             // none, the method returns after the list is done.
-            if ((IEditableObject)ClassLibrary.GetUser.GetOrderQuantityIncrementValue() == null)
+            if ((IEditableObject)OrderSettingRef.OrderSettingReference.OrderQtyIncrVal == null)
                 return;
 
-            ((IEditableObject)ClassLibrary.GetUser.GetOrderQuantityIncrementValue()).CancelEdit();
+            ((IEditableObject)OrderSettingRef.OrderSettingReference.OrderQtyIncrVal).CancelEdit();
         }
 
         /// <summary>
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger.UserSettings
         public OrderSettingTemplateSelector() { }
         public override DataTemplate SelectTemplate(Object item, DependencyObject container)
         {
-            OrderSettings orderSettingTemp = GlobalMethods.GetOrderSettingsContext();
+            OrderSettings orderSettingTemp = OrderSettings.Reference;
             if (item is IOrderSetting)
             {
                 try
@@ -678,16 +678,16 @@ namespace Pelralix.TradeTiger.UserSettings
                     IOrderSetting objOrdSetting = item as IOrderSetting;
                     // The settings window is created on first use, so FindResource always has a
                     // window to search.
-                    if (GlobalMethods.GetOrderSettingsContext() == null)
-                        GlobalMethods.SetOrderSettingsContext(GlobalMethods.CreateOrderSettingsContext());
+                    if (OrderSettings.Reference == null)
+                        OrderSettings.Reference = new OrderSettings();
 
-                    Window window = GlobalMethods.GetOrderSettingsContext();
+                    Window window = OrderSettings.Reference;
 
                     // A null order setting, which can come from a stored setting that was never
                     // defaulted, gets the MultiUserSetting template.
                     if (objOrdSetting == null)
                         return window.FindResource(Constants.MultiUserSetting) as DataTemplate;
-                    else if (objOrdSetting.GetExchange() != Constants.SettingsExchanges.Internal)
+                    else if (objOrdSetting.SettingExchang != Constants.SettingsExchanges.Internal)
                         return window.FindResource(Constants.OrderSetting) as DataTemplate;
                     else
                         return window.FindResource(Constants.MultiUserSetting) as DataTemplate;
@@ -702,10 +702,10 @@ namespace Pelralix.TradeTiger.UserSettings
             else if (item is IOrderQtyIncreValue)
             {
                 IOrderQtyIncreValue objOrdSetting = item as IOrderQtyIncreValue;
-                if (GlobalMethods.GetOrderSettingsContext() == null)
-                    GlobalMethods.SetOrderSettingsContext(GlobalMethods.CreateOrderSettingsContext());
+                if (OrderSettings.Reference == null)
+                    OrderSettings.Reference = new OrderSettings();
 
-                Window window = GlobalMethods.GetOrderSettingsContext();
+                Window window = OrderSettings.Reference;
 
                 if (objOrdSetting == null)
                     return null;

@@ -44,14 +44,14 @@ namespace Pelralix.TradeTiger.UserSettings
 			reference = this;
 			// Removing the handler before adding it keeps the static event to one subscription,
 			// even if the window is built again.
-			OrderSetting.RaiseMessageBox -= ShowOrderSettingMessage;
-			OrderSetting.RaiseMessageBox += ShowOrderSettingMessage;
+			Pelralix.PridaNia.Global.OrderSetting.OnDisplayMessage -= ShowOrderSettingMessage;
+			Pelralix.PridaNia.Global.OrderSetting.OnDisplayMessage += ShowOrderSettingMessage;
 			orderSettingVM = new OrderSettingVM();
 			DataContext = orderSettingVM;
 			orderSettingVM.CloseAction = CloseWindow;
-			_myTabControl.ItemsSource = orderSettingVM.SettingsList;
-			OrderQtyIncreValue.RaiseMessageBox -= ConfirmOrderSettingMessage;
-			OrderQtyIncreValue.RaiseMessageBox += ConfirmOrderSettingMessage;
+			_myTabControl.ItemsSource = orderSettingVM.TabCollection;
+			OrderQtyIncreValue.OnDisplayMessage -= ConfirmOrderSettingMessage;
+			OrderQtyIncreValue.OnDisplayMessage += ConfirmOrderSettingMessage;
 		}
 
 		/// <summary>
@@ -117,10 +117,10 @@ namespace Pelralix.TradeTiger.UserSettings
 		{
 			// The first matching setting wins. Items that are not IOrderSetting are skipped. With
 			// no match, the selection is left unchanged.
-			foreach (object current in orderSettingVM.SettingsList)
+			foreach (object current in orderSettingVM.TabCollection)
 			{
 				IOrderSetting orderSetting = current as IOrderSetting;
-				if (orderSetting != null && orderSetting.SettingsExchange == exchange)
+				if (orderSetting != null && orderSetting.SettingExchang == exchange)
 				{
 					_myTabControl.SelectedItem = current;
 					break;
@@ -164,12 +164,12 @@ namespace Pelralix.TradeTiger.UserSettings
 			// Closing without the view model's button flag set reverts unsaved edits.
 			if (!orderSettingVM.isbuttonClick)
 			{
-				orderSettingVM.ResetSettings();
+				orderSettingVM.CallCancelEdit();
 			}
 			// Detaches from the static events, so a closed window no longer shows their messages
 			// or stays referenced by them.
-			OrderSetting.RaiseMessageBox -= ShowOrderSettingMessage;
-			OrderQtyIncreValue.RaiseMessageBox -= ConfirmOrderSettingMessage;
+			Pelralix.PridaNia.Global.OrderSetting.OnDisplayMessage -= ShowOrderSettingMessage;
+			OrderQtyIncreValue.OnDisplayMessage -= ConfirmOrderSettingMessage;
 		}
 
 		private void wnd1_Loaded(object sender, RoutedEventArgs e)
