@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Text;
 
 namespace Pelralix.TradeTiger.Global
 {
@@ -36,6 +37,12 @@ namespace Pelralix.TradeTiger.Global
             decimal result;
             GetDecimal(value, out result);
             return result;
+        }
+
+        /// <summary>A builder for a caller's message text; the caller clears it once the text is taken.</summary>
+        public static StringBuilder GetStringBuilder()
+        {
+            return new StringBuilder();
         }
     }
 }
