@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             if (FromDate.Date <= ToDate.Date)
                 return false;
-            CustomMessageBox.Show("From Date must not be later than To Date.", "Management Dashboard", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Error);
+            CustomMessageBox.CustomMessageBox.Show("From Date must not be later than To Date.", "Management Dashboard", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
             return true;
         }
     }
