@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.TradeHunter;
@@ -96,6 +98,20 @@ namespace TradeTiger.Tests
         public void CallAlertRowWithAStatusPastAByteIsRefused()
         {
             Assert.Throws<OverflowException>(() => new CIgniteCallAlert("77^TRADER1^1^0^1^1^0^1^0^1^300^2021-02-03 14:30:05".Split('^')));
+        }
+
+        // TradeHunter call lists: a scrip is kept once per token and exchange, whatever its name.
+        [Fact]
+        public void ItemsWithTheSameTokenAndExchangeAreOneScrip()
+        {
+            MarketWatchItem[] items =
+            {
+                new MarketWatchItem { Token = "2885", Exchange = "NSE", ScripName = "RELIANCE" },
+                new MarketWatchItem { Token = "2885", Exchange = "NSE", ScripName = "RELIANCE EQ" },
+                new MarketWatchItem { Token = "2885", Exchange = "BSE", ScripName = "RELIANCE" }
+            };
+
+            Assert.Equal(2, items.Distinct(new ItemCompare()).Count());
         }
     }
 }
