@@ -100,6 +100,20 @@ namespace TradeTiger.Tests
             Assert.Throws<OverflowException>(() => new CIgniteCallAlert("77^TRADER1^1^0^1^1^0^1^0^1^300^2021-02-03 14:30:05".Split('^')));
         }
 
+        // Ignite hit lists: each level of a hit list comes from the server as one row of fields.
+        [Fact]
+        public void HitListLevelRowIsReadFieldByFieldAndTheSameLevelUnderANewIdIsEqual()
+        {
+            IgniteHitListDetail level = new IgniteHitListDetail("8|31|Demand|Daily|101.5|99.25|2|Near support|2021-02-01|2021-02-05|2021-02-03 02:30:00|1".Split('|'));
+            IgniteHitListDetail resent = new IgniteHitListDetail("9|31|Demand|Daily|101.5|99.25|2|Near support|2021-02-01|2021-02-05|2021-02-04 10:00:00|2".Split('|'));
+
+            Assert.Equal(31, level.IhlHitListID);
+            Assert.Equal(99.25m, level.PriceTwo);
+            Assert.Equal(new DateTime(2021, 2, 3, 2, 30, 0), level.IghdUpdateDateTime);
+            Assert.Equal(level, resent);
+            Assert.NotEqual(level, new IgniteHitListDetail("8|31|Supply|Daily|101.5|99.25|2|Near support|2021-02-01|2021-02-05|2021-02-03 02:30:00|1".Split('|')));
+        }
+
         // TradeHunter call lists: a scrip is kept once per token and exchange, whatever its name.
         [Fact]
         public void ItemsWithTheSameTokenAndExchangeAreOneScrip()
