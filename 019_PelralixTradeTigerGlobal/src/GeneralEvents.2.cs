@@ -60,13 +60,13 @@ namespace Pelralix.TradeTiger.Global
         public void InfoEvent(params object[] args) { Forward(Level.Info, args); }
 
         /// <summary>
-        /// The first argument that is neither text nor an exception is the sender; the rest are
-        /// joined into the message.
+        /// The first argument that is neither text nor an exception is the sender; its text, exceptions and
+        /// values are joined into the message (other objects are not, as their ToString may log again).
         /// </summary>
         private void Forward(Level level, object[] args)
         {
             object sender = args.FirstOrDefault(a => a != null && !(a is string) && !(a is Exception));
-            RaiseOnLogger(sender, string.Join(" ", args.Where(a => a != null && a != sender)), level);
+            RaiseOnLogger(sender, string.Join(" ", args.Where(a => a != sender && (a is string || a is Exception || a is ValueType))), level);
         }
 
         public void A(params object[] args) { Forward(Level.Info, args); }
