@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.Global
         public void InfoEvent(params object[] args) { Forward(Level.Info, args); }
 
         /// <summary>
-        /// The first argument that is neither text nor an exception is the sender; its text, exceptions and
+        /// The first argument that is neither text nor an exception is the sender; the text, exceptions and
         /// values are joined into the message (other objects are not, as their ToString may log again).
         /// </summary>
         private void Forward(Level level, object[] args)

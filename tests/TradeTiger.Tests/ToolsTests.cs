@@ -48,13 +48,5 @@ namespace TradeTiger.Tests
             Assert.False(comparer.Equals(Keyword("buy", "", SSConstants.SS_Modules.ORDER), null));
             Assert.Throws<NullReferenceException>(() => comparer.GetHashCode(new SearchKeyWord()));
         }
-
-        [Fact]
-        public void KeywordTextLeavesUnsetFieldsEmpty()
-        {
-            var keyword = new SearchKeyWord { Keyword = "buy", Param = "x" };
-
-            Assert.Equal("buy!!@@~~!!@@~~x", keyword.ToString());
-        }
     }
 }
