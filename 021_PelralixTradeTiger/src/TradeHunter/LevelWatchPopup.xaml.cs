@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                obj_LevelWatchPopupInstance.LevelWatchDetails = obj;
+                obj_LevelWatchPopupInstance.LevelWatchPopup = obj;
                 ZoneDataItem current = obj.FirstOrDefault(o => o.ZoneId == zoneId);
                 if (current != null)
                 {
@@ -47,17 +47,17 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                     ShowPopUp();
 
-                    obj_LevelWatchPopupInstance.SelectedZone = current;
-                    UpdateButtonSection(obj_LevelWatchPopupInstance.SelectedZone);
+                    obj_LevelWatchPopupInstance.CurrentItem = current;
+                    UpdateButtonSection(obj_LevelWatchPopupInstance.CurrentItem);
 
                     // IndexOf uses the same item found above, so index is its position in the
                     // list.
-                    int index = obj_LevelWatchPopupInstance.LevelWatchDetails.IndexOf(obj_LevelWatchPopupInstance.SelectedZone);
+                    int index = obj_LevelWatchPopupInstance.LevelWatchPopup.IndexOf(obj_LevelWatchPopupInstance.CurrentItem);
 
                     // With a single zone both buttons are disabled, since index 0 is also the last
                     // index.
                     btnPrev.IsEnabled = !(index == 0);
-                    btnNext.IsEnabled = !(index == obj_LevelWatchPopupInstance.LevelWatchDetails.Count - 1);
+                    btnNext.IsEnabled = !(index == obj_LevelWatchPopupInstance.LevelWatchPopup.Count - 1);
 
                     // Beeps at 500 Hz for 500 ms, only when the zone was found and the setting is
                     // on.
@@ -108,14 +108,14 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                int currentIndex = obj_LevelWatchPopupInstance.LevelWatchDetails.IndexOf(obj_LevelWatchPopupInstance.SelectedZone);
+                int currentIndex = obj_LevelWatchPopupInstance.LevelWatchPopup.IndexOf(obj_LevelWatchPopupInstance.CurrentItem);
 
                 // Stays on the first zone at index 0; the button is disabled there as well.
                 currentIndex--;
                 if (currentIndex >= 0)
                 {
-                    obj_LevelWatchPopupInstance.SelectedZone = obj_LevelWatchPopupInstance.LevelWatchDetails[currentIndex];
-                    UpdateButtonSection(obj_LevelWatchPopupInstance.SelectedZone);
+                    obj_LevelWatchPopupInstance.CurrentItem = obj_LevelWatchPopupInstance.LevelWatchPopup[currentIndex];
+                    UpdateButtonSection(obj_LevelWatchPopupInstance.CurrentItem);
                     // Both buttons are enabled first, then the one at the list edge is turned off.
                     btnPrev.IsEnabled = true;
                     btnNext.IsEnabled = true;
@@ -131,18 +131,18 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                int currentIndex = obj_LevelWatchPopupInstance.LevelWatchDetails.IndexOf(obj_LevelWatchPopupInstance.SelectedZone);
+                int currentIndex = obj_LevelWatchPopupInstance.LevelWatchPopup.IndexOf(obj_LevelWatchPopupInstance.CurrentItem);
 
                 currentIndex++;
                 // At the last zone the move is ignored.
-                if (currentIndex < obj_LevelWatchPopupInstance.LevelWatchDetails.Count)
+                if (currentIndex < obj_LevelWatchPopupInstance.LevelWatchPopup.Count)
                 {
-                    obj_LevelWatchPopupInstance.SelectedZone = obj_LevelWatchPopupInstance.LevelWatchDetails[currentIndex];
-                    UpdateButtonSection(obj_LevelWatchPopupInstance.SelectedZone);
+                    obj_LevelWatchPopupInstance.CurrentItem = obj_LevelWatchPopupInstance.LevelWatchPopup[currentIndex];
+                    UpdateButtonSection(obj_LevelWatchPopupInstance.CurrentItem);
                     btnPrev.IsEnabled = true;
                     btnNext.IsEnabled = true;
 
-                    if (currentIndex == obj_LevelWatchPopupInstance.LevelWatchDetails.Count - 1) { btnNext.IsEnabled = false; }
+                    if (currentIndex == obj_LevelWatchPopupInstance.LevelWatchPopup.Count - 1) { btnNext.IsEnabled = false; }
                 }
             }
             catch (Exception ex)
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
         private void btnSettings_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            obj_LevelWatchPopupInstance.OnInitiateConfigWindow();
+            obj_LevelWatchPopupInstance.OpenUserSettings();
         }
 
         private void WpfAlertNotifier()

@@ -37,13 +37,13 @@ namespace Pelralix.TradeTiger.TradeHunter
 				this.ShowPopUp();
                 // With no matching CallNo this yields null, and IndexOf then returns -1.
                 THCallDetails tHCallDetail = obj.FirstOrDefault<THCallDetails>(new Func<THCallDetails, bool>(matcher.IsMatch));
-                this._THPopUp.SetPopupCallItems(obj);
-                this._THPopUp.SetCallItem(tHCallDetail);
-                int num = this._THPopUp.CallItems.IndexOf(this._THPopUp.SelectedCallItem);
+                this._THPopUp.TradeHunterPopup = obj;
+                this._THPopUp.CurrentItem = tHCallDetail;
+                int num = this._THPopUp.TradeHunterPopup.IndexOf(this._THPopUp.CurrentItem);
 				// At index -1 both buttons stay enabled, unless the list has exactly one item,
 				// which disables Next.
 				this.btnPrev.IsEnabled = num != 0;
-				this.btnNext.IsEnabled = num != this._THPopUp.CallItems.Count<THCallDetails>() - 1;
+				this.btnNext.IsEnabled = num != this._THPopUp.TradeHunterPopup.Count<THCallDetails>() - 1;
 				// The beep is 500 Hz for 500 ms and blocks this thread until it ends.
 				if (IgniteSettings.Reference.IsBeepOnIgAlert)
 				{
@@ -63,12 +63,12 @@ namespace Pelralix.TradeTiger.TradeHunter
 		{
 			try
 			{
-				int num = this._THPopUp.CallItems.IndexOf(this._THPopUp.SelectedCallItem);
+				int num = this._THPopUp.TradeHunterPopup.IndexOf(this._THPopUp.CurrentItem);
 				num--;
 				// At the first item nothing changes; landing on index 0 disables Prev.
 				if (num >= 0)
 				{
-					this._THPopUp.SetCallItem(this._THPopUp.CallItems.ElementAt<THCallDetails>(num));
+					this._THPopUp.CurrentItem = this._THPopUp.TradeHunterPopup.ElementAt<THCallDetails>(num);
 					this.btnPrev.IsEnabled = true;
 					this.btnNext.IsEnabled = true;
 					if (num == 0)
@@ -87,15 +87,15 @@ namespace Pelralix.TradeTiger.TradeHunter
 		{
 			try
 			{
-				int num = this._THPopUp.CallItems.IndexOf(this._THPopUp.SelectedCallItem);
+				int num = this._THPopUp.TradeHunterPopup.IndexOf(this._THPopUp.CurrentItem);
 				num++;
 				// At the last item nothing changes; landing on the last index disables Next.
-				if (num < this._THPopUp.CallItems.Count<THCallDetails>())
+				if (num < this._THPopUp.TradeHunterPopup.Count<THCallDetails>())
 				{
-					this._THPopUp.SetCallItem(this._THPopUp.CallItems.ElementAt<THCallDetails>(num));
+					this._THPopUp.CurrentItem = this._THPopUp.TradeHunterPopup.ElementAt<THCallDetails>(num);
 					this.btnPrev.IsEnabled = true;
 					this.btnNext.IsEnabled = true;
-					if (num == this._THPopUp.CallItems.Count<THCallDetails>() - 1)
+					if (num == this._THPopUp.TradeHunterPopup.Count<THCallDetails>() - 1)
 					{
 						this.btnNext.IsEnabled = false;
 					}
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
 		private void btnSettings_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			this._THPopUp.MakeItemListable();
+			this._THPopUp.OpenUserSettings();
 		}
 
 		private void SetPopUpBounds()

@@ -49,42 +49,42 @@ namespace Pelralix.TradeTiger.StrategyMarketWatch
                         {
                             case 1:
                                 if (System.Convert.ToDouble(dRow[31]) > System.Convert.ToDouble(dRow[29]))
-                                    return ValueStore.Instance.UpColorBrush;
+                                    return MKTSettings.Reference.UpColorBrush;
                                 else if (System.Convert.ToDouble(dRow[31]) <= System.Convert.ToDouble(dRow[29]))
-                                    return ValueStore.Instance.DownColorBrush;
+                                    return MKTSettings.Reference.DownColorBrush;
                                 break;
 
                             case 2:
                                 if (System.Convert.ToDouble(dRow[45]) > System.Convert.ToDouble(dRow[39]))
-                                    return ValueStore.Instance.UpColorBrush;
+                                    return MKTSettings.Reference.UpColorBrush;
                                 else if (System.Convert.ToDouble(dRow[45]) <= System.Convert.ToDouble(dRow[39]))
-                                    return ValueStore.Instance.DownColorBrush;
+                                    return MKTSettings.Reference.DownColorBrush;
                                 break;
                             case 3:
                                 if (System.Convert.ToDouble(dRow[34]) > System.Convert.ToDouble(dRow[30]))
-                                    return ValueStore.Instance.UpColorBrush;
+                                    return MKTSettings.Reference.UpColorBrush;
                                 else if (System.Convert.ToDouble(dRow[34]) <= System.Convert.ToDouble(dRow[30]))
-                                    return ValueStore.Instance.DownColorBrush;
+                                    return MKTSettings.Reference.DownColorBrush;
                                 break;
                             case 4:
                                 if (System.Convert.ToDouble(dRow[47]) > System.Convert.ToDouble(dRow[40]))
-                                    return ValueStore.Instance.UpColorBrush;
+                                    return MKTSettings.Reference.UpColorBrush;
                                 else if (System.Convert.ToDouble(dRow[47]) <= System.Convert.ToDouble(dRow[40]))
-                                    return ValueStore.Instance.DownColorBrush;
+                                    return MKTSettings.Reference.DownColorBrush;
                                 break;
 
                             case 5:
                                 if (System.Convert.ToDouble(dRow[54]) > System.Convert.ToDouble(dRow[41]))
-                                    return ValueStore.Instance.UpColorBrush;
+                                    return MKTSettings.Reference.UpColorBrush;
                                 else if (System.Convert.ToDouble(dRow[54]) <= System.Convert.ToDouble(dRow[41]))
-                                    return ValueStore.Instance.DownColorBrush;
+                                    return MKTSettings.Reference.DownColorBrush;
                                 break;
 
                             case 6:
                                 if (System.Convert.ToDouble(dRow[43]) > System.Convert.ToDouble(dRow[37]))
-                                    return ValueStore.Instance.UpColorBrush;
+                                    return MKTSettings.Reference.UpColorBrush;
                                 else if (System.Convert.ToDouble(dRow[43]) <= System.Convert.ToDouble(dRow[37]))
-                                    return ValueStore.Instance.DownColorBrush;
+                                    return MKTSettings.Reference.DownColorBrush;
                                 break;
                         }
                     }
