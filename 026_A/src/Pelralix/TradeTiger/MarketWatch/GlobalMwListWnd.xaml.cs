@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
         private void btnRefresh_Click(object sender, RoutedEventArgs e)
         {
-            MarketWatchManager.RefreshMarketwatchList();
+            Constants.GetLoadScripList();
 
             lstGlobalMw.Focus();
 
