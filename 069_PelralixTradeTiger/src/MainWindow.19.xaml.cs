@@ -716,62 +716,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// Accepts only the types that make up the saved stay logged in data.
-        /// </summary>
-        private sealed class StayLoggedInBinder : SerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                // Returns null rather than throwing when the type cannot be resolved, so unknown
-                // names reach the same rejection path as disallowed ones.
-                Type type = Type.GetType(Assembly.CreateQualifiedName(assemblyName, typeName), false);
-                // Any rejection aborts the whole deserialization, so callers never receive a
-                // partly built object from this binder.
-                if (type == null || !IsAllowed(type))
-                {
-                    throw new SerializationException("Unexpected type in stay logged in data: " + typeName);
-                }
-                return type;
-            }
-
-            /// <summary>
-            /// Arrays and generic types are checked through their element and argument types, so
-            /// List&lt;string&gt; and int[] pass, while a Dictionary&lt;string, object&gt; fails
-            /// because object is not on the list.
-            /// </summary>
-            private static bool IsAllowed(Type type)
-            {
-                if (type.IsArray)
-                {
-                    return IsAllowed(type.GetElementType());
-                }
-
-                if (type.IsGenericType)
-                {
-                    Type definition = type.GetGenericTypeDefinition();
-                    // Only Nullable<> and generic definitions from the System.Collections.Generic
-                    // namespace of the core library are accepted; generics from any other
-                    // namespace or assembly are rejected even when their arguments are allowed.
-                    bool isKnownGeneric = definition == typeof(Nullable<>)
-                        || (definition.Assembly == typeof(object).Assembly && definition.Namespace == "System.Collections.Generic");
-                    return isKnownGeneric && type.GetGenericArguments().All(IsAllowed);
-                }
-
-                // Any type from the assembly that defines Global.StayLoggedIn is accepted, so
-                // adding a field of a new type from that assembly needs no change here.
-                return type.Assembly == typeof(Global.StayLoggedIn).Assembly
-                    || type.IsPrimitive
-                    || type.IsEnum
-                    || type == typeof(string)
-                    || type == typeof(decimal)
-                    || type == typeof(DateTime)
-                    || type == typeof(TimeSpan)
-                    || type == typeof(Guid)
-                    || type == typeof(Version);
-            }
-        }
-
         #region Reconnect Part of the Terminal
 
         /// <summary>

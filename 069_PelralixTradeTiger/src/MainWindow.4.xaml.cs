@@ -671,28 +671,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// Accepts only types from the core library that are strings, string arrays or in
-        /// System.Collections.Generic, enough for a dictionary of string lists.
-        /// </summary>
-        private sealed class PredefinedScripsBinder : System.Runtime.Serialization.SerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                // The lookup does not throw when a type is missing. An unresolved type returns
-                // null and is rejected below.
-                Type type = Type.GetType(typeName + ", " + assemblyName, false);
-                if (type != null && type.Assembly == typeof(object).Assembly
-                    && (type == typeof(string) || type == typeof(string[]) || type.Namespace == "System.Collections.Generic"))
-                {
-                    return type;
-                }
-                // Throwing here, rather than returning null, stops deserialization of a type that
-                // is not allowed.
-                throw new System.Runtime.Serialization.SerializationException(typeName);
-            }
-        }
-
         #endregion
 
         private void AgroProducts_Click(object sender, RoutedEventArgs e)
