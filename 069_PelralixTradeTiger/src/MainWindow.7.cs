@@ -40,6 +40,7 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using Pelralix.PridaNia.Global;
+using StringTable = global::TradeTiger.StringTable;
 
 namespace Pelralix.TradeTiger
 {
