@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.Global
     public class RSData
     {
         public RSData() { }
-        public List<RSIDataSelective> lstPeriodValues { get; set; }
-        public Dictionary<string, List<RSIDataSelective>> dicStockValues { get; set; }
+        public List<RSIDataSelective> RsiDataList { get; set; }
+        public Dictionary<string, List<RSIDataSelective>> RsiSubDictionary { get; set; }
     }
 }
