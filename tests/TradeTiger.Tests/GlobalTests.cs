@@ -134,5 +134,21 @@ namespace TradeTiger.Tests
             Assert.Equal(3, request.Version);
             Assert.Equal(unchecked((long)0xF000000000000000UL), request.req);
         }
+
+        [Fact]
+        public void AScripFoundByTwoBullishScansIsListedOnceWithBothScans()
+        {
+            TradeCalc.AddBullishScrip(new System.Collections.Generic.List<MarketWatchItem>
+            {
+                new MarketWatchItem { Exchange = "NC", ScripCode = "T9101", ScripMF = "MACD" },
+                new MarketWatchItem { Exchange = "NC", ScripCode = "T9101", ScripMF = "RSI" },
+                new MarketWatchItem { Exchange = "BC", ScripCode = "T9101", ScripMF = null }
+            });
+
+            var found = TradeCalc.GetBullishScrip.FindAll(item => item.ScripCode == "T9101");
+            Assert.Equal(2, found.Count);
+            Assert.Equal("MACD,RSI", found.Find(item => item.Exchange == "NC").ScripMF);
+            Assert.Equal("", found.Find(item => item.Exchange == "BC").ScripMF);
+        }
     }
 }
