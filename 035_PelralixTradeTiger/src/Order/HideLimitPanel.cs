@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.Order
         {
             // The bound value is ignored; only the current user decides. A change of user shows
             // only when the binding re-evaluates.
-            return (CurrentUser == User.NSEROAM) ? Visibility.Visible : Visibility.Collapsed;
+            return (MyUser == User.NSEROAM) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.Order
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // Checked first, so this user sees the label even on commodity exchanges.
-            if (Constants.CurrentUser == Constants.User.NSEROAM)
+            if (Constants.MyUser == Constants.User.NSEROAM)
             {
                 return Visibility.Visible;
             }

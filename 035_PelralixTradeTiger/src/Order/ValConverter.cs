@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.Order
             ProductType productType = values[2].ToString() == Constants.HIDDEN ? ProductType.CNC : (ProductType)values[2];
 
             // This user always sees the percentage, bypassing the SPL rule.
-            if (Constants.CurrentUser == Constants.User.NSEROAM)
+            if (Constants.MyUser == Constants.User.NSEROAM)
             {
                 percentValue = values[0].ToString() == Constants.HIDDEN ? Constants.Hyphen : values[0].ToString();
             }
