@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 btnLoad.Visibility = true.ToVisibility();
             }
-            ApplyTheme(GeneralEvents.GetGlobalThemeData());
+            ApplyTheme(Constants.ThemeData);
             this.DataContext = this;
         }
 
