@@ -1,0 +1,9 @@
+namespace Pelralix.TradeTiger.Links
+{
+    /// <summary>The terms pages that the order windows show, each the appSettings value of its name.</summary>
+    public static partial class WebLinks
+    {
+        public static string BigTradePlusTnC => Link();
+        public static string LnkEMFTNC => Link();
+    }
+}
