@@ -9,7 +9,6 @@ using Pelralix.TradeTiger.BulkOrder;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.OrderReport.Command;
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
