@@ -95,5 +95,19 @@ namespace TradeTiger.Tests
             Assert.Equal("row-3", passed);
             Assert.Throws<ArgumentNullException>(() => new RelayCommand((Action)null, null));
         }
+
+        [Fact]
+        public void SavingAReportRunsItsSaveOffTheCallingThread()
+        {
+            int caller = System.Threading.Thread.CurrentThread.ManagedThreadId, saver = caller;
+            var saved = new System.Threading.ManualResetEventSlim();
+            var save = new SaveReport { OnSaveReport = () => { saver = System.Threading.Thread.CurrentThread.ManagedThreadId; saved.Set(); } };
+
+            save.Execute();
+
+            Assert.True(saved.Wait(5000));
+            Assert.NotEqual(caller, saver);
+            Assert.Equal(ReportOptions.SaveReport, save.rptCommand);
+        }
     }
 }
