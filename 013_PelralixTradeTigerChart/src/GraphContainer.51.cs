@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Windows;
 using Pelralix.TradeTiger.Ignite;
 
-
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 
@@ -490,45 +489,6 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
                 GeneralEvents.Reference.Error(this, string.Format("EX={0}", ex));
-            }
-        }
-
-        private sealed class OISRDataBinder : SerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
-                if (type == null || !IsAllowed(type))
-                {
-                    throw new SerializationException(string.Format("Type not allowed: {0}", typeName));
-                }
-
-                return type;
-            }
-
-            private static bool IsAllowed(Type type)
-            {
-                if (type.HasElementType)
-                {
-                    return IsAllowed(type.GetElementType());
-                }
-
-                if (typeof(Delegate).IsAssignableFrom(type) || (type.FullName != null && type.FullName.StartsWith("System.DelegateSerializationHolder")))
-                {
-                    return false;
-                }
-
-                if (type.IsGenericType && type.GetGenericArguments().Any(t => !IsAllowed(t)))
-                {
-                    return false;
-                }
-
-                if (type.Assembly == typeof(ResultData).Assembly)
-                {
-                    return true;
-                }
-
-                return type.Assembly == typeof(object).Assembly && (type.Namespace == "System" || type.Namespace == "System.Collections.Generic");
             }
         }
     }

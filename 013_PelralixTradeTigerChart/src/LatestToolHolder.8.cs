@@ -392,45 +392,6 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
-		/// <summary>
-		/// VXF matches AlertList entries by alert ID, which it reads from data[3]. All six variants
-		/// are identical.
-		/// </summary>
-		sealed class VXF
-		{
-			public string[] data;
-
-			internal bool MatchesFirst(AlertList alertList)
-			{
-				return alertList.alertID == this.data[3];
-			}
-
-			internal bool MatchesSecond(AlertList alertList)
-			{
-				return alertList.alertID == this.data[3];
-			}
-
-			internal bool MatchesThird(AlertList alertList)
-			{
-				return alertList.alertID == this.data[3];
-			}
-
-			internal bool MatchesFourth(AlertList alertList)
-			{
-				return alertList.alertID == this.data[3];
-			}
-
-			internal bool MatchesFifth(AlertList alertList)
-			{
-				return alertList.alertID == this.data[3];
-			}
-
-			internal bool MatchesSixth(AlertList alertList)
-			{
-				return alertList.alertID == this.data[3];
-			}
-		}
-
 		sealed class WXF
 		{
 			public ToolType toolType;
@@ -526,11 +487,6 @@ namespace Pelralix.TradeTiger.Chart
 				}
 				return false;
 			}
-		}
-
-		sealed class XXF
-		{
-			public GraphContainer graphContainer;
 		}
 
 		/// <summary>

@@ -37,8 +37,4 @@ namespace Pelralix.TradeTiger.Global
             }
         }
     }
-    public class DFTTTSearchLogResponse
-    {
-        public string Message;
-    }
 }

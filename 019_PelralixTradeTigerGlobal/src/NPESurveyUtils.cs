@@ -6,13 +6,6 @@ using System.Web;
 
 namespace Pelralix.TradeTiger.Global
 {
-    public class DFTCustInfo
-    {
-        public string ClientCode;
-        public string Gender;
-        public string MaritalStatus;
-        public string DOB;
-    }
 
     /// <summary>
     /// Customer identity plus the whole months since the last login, for the survey.
@@ -43,25 +36,9 @@ namespace Pelralix.TradeTiger.Global
         }
     }
 
-    public class NpsSurveyCust
-    {
-        public string CustomerId;
-    }
-
-    public class NPSSegment
-    {
-        public string SegmentGroupName;
-        public string SegmentId;
-    }
-
     public class JSONData
     {
         public string Msg;
-    }
-
-    public class NPSGuid
-    {
-        public string guid;
     }
 
     /// <summary>
@@ -286,11 +263,6 @@ namespace Pelralix.TradeTiger.Global
             return "NA";
         }
 
-    }
-
-    public class NPSGuidNew
-    {
-        public string Url { get; set; }
     }
 
     /// <summary>
@@ -553,7 +525,6 @@ namespace Pelralix.TradeTiger.Global
             set { scripCode = value; }
         }
 
-
     }
 
     /// <summary>
@@ -582,7 +553,6 @@ namespace Pelralix.TradeTiger.Global
             }
         }
 
-
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string ErrorCode
         {
@@ -596,7 +566,6 @@ namespace Pelralix.TradeTiger.Global
             }
         }
 
-
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string Iscompressed
         {
@@ -609,7 +578,6 @@ namespace Pelralix.TradeTiger.Global
                 this.iscompressedField = value;
             }
         }
-
 
     }
 

@@ -364,28 +364,6 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
         }
 
-        /// <summary>
-        /// Limits deserialization to the portfolio list, its element type and an element array.
-        /// BinaryFormatter also asks for the list's internal item array, which is why
-        /// MarketWatchItemWithQty[] is allowed.
-        /// </summary>
-        private sealed class PortfolioListBinder : SerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                // Type.GetType returns null for a name it cannot resolve. Null matches none of the
-                // checks below, so it falls through to the throw.
-                Type type = Type.GetType(typeName + ", " + assemblyName);
-                if (type == typeof(List<MarketWatchItemWithQty>) || type == typeof(MarketWatchItemWithQty) || type == typeof(MarketWatchItemWithQty[]))
-                {
-                    return type;
-                }
-                // Throwing here stops Deserialize, and LoadTickerFile logs the exception instead
-                // of loading.
-                throw new SerializationException("Unexpected type in portfolio list: " + typeName);
-            }
-        }
-
         #endregion MarketWatch ContextMenu Item Open Save Add Legs
         #region MarketWatch Drag and DropItemsOnGrid
 
@@ -751,7 +729,6 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
         }
 
-
         private void grdView1_ShowGridMenu(object sender, GridMenuEventArgs e)
         {
             try
@@ -808,10 +785,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
         #endregion MarketWatch ContextMenu Item CopyOpen
 
-
         #endregion
-
-
 
         #region Expanders
 

@@ -8,184 +8,6 @@ using static Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// JSON contract for one row of the virtual portfolio "all positions" reply; the DataMember
-    /// names must match the server's keys exactly, spaces and punctuation included.
-    /// </summary>
-    [DataContract]
-    public class VirtualEquityTabAllPosition
-    {
-       
-
-       string _stockName;
-       decimal _avgBuyPrice;
-       decimal _currentMarketPrice;
-       int _quantity;
-       decimal _holdingCost;
-       decimal _marketValue;
-       decimal _realizedGainLoss;
-       decimal _unRealizedGainLoss;
-       decimal _percentUnRealizedGainLoss;
-       decimal _priceChange;
-       decimal _percentChange;
-       bool _canEdit;
-       decimal _todaysProfit;
-       string _CompanyCode;
-       string _SSKIScripLongName;
-       private string _date;
-       
-      
-
-        #region "Constructor"
-
-       /// <summary>
-       /// Each construction replaces the static details collection, so every instance shares
-       /// whichever collection was made last.
-       /// </summary>
-       public VirtualEquityTabAllPosition()
-        {
-            EquityDetailsScrip = new System.Collections.ObjectModel.ObservableCollection<VirtualEquityDetailsScrip>();
-          
-        }
-
-        #endregion
-
-        #region "Methods"
-        
-        /// <summary>
-        /// Adds to the static collection shared by all instances, not to a per-position list.
-        /// </summary>
-        public void AddEquityDetailsScrip(VirtualEquityDetailsScrip detailsScrip)
-        {
-            EquityDetailsScrip.Add(detailsScrip);
-        }
-       
-
-        #endregion
-
-        #region "Properties"
-       [DataMember(Name = "Stock Name")]
-        public string StockName
-        {
-            get { return _stockName; }
-            set { _stockName = value; }
-        }
-       [DataMember(Name = "Avg Buy Price")]
-       public decimal Avg_Buy_Price
-       {
-           get { return _avgBuyPrice; }
-           set { _avgBuyPrice = value; }
-       }
-       [DataMember(Name = "Current Market Price")]
-       public decimal Current_Market_Price
-       {
-           get { return _currentMarketPrice; }
-           set { _currentMarketPrice = value; }
-       }
-       [DataMember(Name = "Quantity")]
-       public int Quantity
-       {
-           get { return _quantity; }
-           set { _quantity = value; }
-       }
-
-       [DataMember(Name = "Holding Cost")]
-       public decimal Holding_Cost
-       {
-           get { return _holdingCost; }
-           set { _holdingCost = value; }
-       }
-       [DataMember(Name = "Market Value")]
-       public decimal Market_Value
-       {
-           get { return _marketValue; }
-           set { _marketValue = value; }
-       }
-       [DataMember(Name = "Realized Gain/Loss")]
-       public decimal Realized_Gain_Loss
-       {
-           get { return _realizedGainLoss; }
-           set { _realizedGainLoss = value; }
-       }
-       [DataMember(Name = "UnRealized Gain/Loss")]
-       public decimal UnRealized_Gain_Loss
-       {
-           get { return _unRealizedGainLoss; }
-           set { _unRealizedGainLoss = value; }
-       }
-       [DataMember(Name = "Percent UnRealized Gain/Loss")]
-       public decimal Percent_UnRealized_Gain_Loss
-       {
-           get { return _percentUnRealizedGainLoss; }
-           set { _percentUnRealizedGainLoss = value; }
-       }
-       [DataMember(Name = "Price Change")]
-       public decimal Price_Change
-       {
-           get { return _priceChange; }
-           set { _priceChange = value; }
-       }
-
-       [DataMember(Name = "Percentage Change")]
-       public decimal Percentage_Change
-       {
-           get { return _percentChange; }
-           set { _percentChange = value; }
-       }
-
-       [DataMember(Name = "Can Edit")]
-       public Boolean Can_Edit
-       {
-           get { return _canEdit; }
-           set { _canEdit = value; }
-       }
-
-
-       /// <summary>
-       /// The key holds a backtick rather than an apostrophe; changing it stops this value from
-       /// being read.
-       /// </summary>
-       [DataMember(Name = "Today`s Profit")]
-       public decimal Todays_Profit
-       {
-           get { return _todaysProfit; }
-           set { _todaysProfit = value; }
-       }
-
-
-
-       [DataMember(Name = "CompanyCode")]
-       public string CompanyCode
-       {
-           get { return _CompanyCode; }
-           set { _CompanyCode = value; }
-       
-       }
-
-       [DataMember(Name = "SSKIScripLongName")]
-       public string SSKIScripLongName
-       {
-           get { return _SSKIScripLongName; }
-           set { _SSKIScripLongName = value; }
-       }
-
-
-       [DataMember(Name = "Date")]
-       public string Date
-       {
-           get { return _date; }
-           set { _date = value; }
-       }
-
-      
-       /// <summary>
-       /// Static and without DataMember, so it is never read from or written to the JSON.
-       /// </summary>
-       private static System.Collections.ObjectModel.ObservableCollection<VirtualEquityDetailsScrip> EquityDetailsScrip { get; set; }
-       
-       #endregion
-
-    }
-    /// <summary>
     /// Singleton that takes queued server replies on one background thread, parses them by
     /// transaction code and raises the matching event.
     /// </summary>
@@ -206,7 +28,6 @@ namespace Pelralix.TradeTiger.ReportServices
         public static event Action OnEquityMFSummaryCompleted;
 
         public static event Action OnVirtualEquityDetailsScripwiseCompleted;
-
 
         /// <summary>
         /// Private so that instances are only made through Reference; the worker thread starts at
@@ -249,7 +70,6 @@ namespace Pelralix.TradeTiger.ReportServices
                             DeserializeEquityMFAccountSummaryJsonData(arrResults.Item2);
                             OnEquityMFSummaryCompleted.InvokeEasy();
                             break;
-
 
                         // Add and rename replies have the same shape and share OnCrudPortfolio,
                         // and the code passed with them tells them apart.
@@ -301,7 +121,6 @@ namespace Pelralix.TradeTiger.ReportServices
             }
         }
 
-
         /// <summary>
         /// Safe to call from any thread; the work is done later on the portfolio thread.
         /// </summary>
@@ -328,8 +147,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             
             return objEquityMFSummary;
-            
-            
+
         }
         /// <summary>
         /// Static and replaced whole on each reply, so a caller holding an older array never sees
@@ -343,8 +161,6 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             virtualEquityDetailsScrip = Serializer.Reference.Deserialize<VirtualEquityDetailsScrip[]>(jsonData);
         }
-
-
 
         private void DeserializeEquityMFAccountSummaryJsonData(string jsonData)
         {
@@ -379,7 +195,6 @@ namespace Pelralix.TradeTiger.ReportServices
             objEquityMFSummary = null;
 
         }
-
 
         /// <summary>
         /// Read with DataContractJsonSerializer rather than Serializer so that the spaced

@@ -208,26 +208,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        /// <summary>
-        /// Restricts binary deserialization to System.DateTime. Any other type name in the stream
-        /// raises a SerializationException carrying that name, which aborts the whole Deserialize
-        /// call.
-        /// </summary>
-        private sealed class DateTimeOnlyBinder : SerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                if (typeName == typeof(System.DateTime).FullName)
-                {
-                    return typeof(System.DateTime);
-                }
-
-                // The exception message is the rejected type name, which ends up in the error log
-                // through the caller's catch.
-                throw new SerializationException(typeName);
-            }
-        }
-
         #endregion
 
         #region Stock View
@@ -677,7 +657,6 @@ namespace Pelralix.TradeTiger
             Utility.ModuleRecall(TradeTigerClient.Reference, formName, researchCallStatus, false, null, Constants.TTModules.Stockview);
         }
         #endregion
-
 
         #region Bulk Orders
 

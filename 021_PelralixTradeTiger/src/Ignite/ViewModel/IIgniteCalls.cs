@@ -59,7 +59,6 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     public delegate void IgniteCallDeleteAlertAgrs(CIgniteCallAlert igniteCallAlert);
     public delegate void IgniteHLSaveAlertAgrs(CIgniteHLAlert igniteHLAlert);
     public delegate void IgniteHLDeleteAlertAgrs(CIgniteHLAlert igniteCallAlert);
-    public enum SetAlert { Create, Modify, Delete }
     public delegate void IgniteHLShowPopupAgrs(IIgniteHitList orderInfo);
     public delegate void IgniteHLSetAlertAgrs(SetAlert openStatus, IgniteHitListVM orderInfo);
     public delegate void OnIgniteSaveReportAgrs(object grid);

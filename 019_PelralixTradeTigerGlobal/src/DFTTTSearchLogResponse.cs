@@ -1,0 +1,7 @@
+namespace Pelralix.TradeTiger.Global
+{
+    public class DFTTTSearchLogResponse
+    {
+        public string Message;
+    }
+}

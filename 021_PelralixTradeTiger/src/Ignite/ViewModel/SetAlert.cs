@@ -1,0 +1,4 @@
+namespace Pelralix.TradeTiger.Ignite.ViewModel
+{
+    public enum SetAlert { Create, Modify, Delete }
+}
