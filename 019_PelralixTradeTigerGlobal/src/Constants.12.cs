@@ -923,7 +923,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ClientAccountCode = "ClientAccountCode";
         public static string ClientCode = "ClientCode";
         public static string ClientID = "ClientID";
-        public static int ClientId = 0;
+        public static string ClientId { get { return UserInfo.LoginID; } }
         public static string ClientLimitTitle = "ClientLimitTitle";
         public static string ClientListDisplayMember = "ClientListDisplayMember";
         public static string ClientListValueMember = "ClientListValueMember";
@@ -1703,7 +1703,7 @@ namespace Pelralix.TradeTiger.Global
         public static string GZIPRecheivedAddSlip = "GZIPRecheivedAddSlip";
         public const string GannHiloAlias = "GannHiloAlias";
         public static string GenerateEMFConstent = "GenerateEMFConstent";
-        public static string GetClientType = "GetClientType";
+        public static UserType GetClientType { get { return UserInfo.UserType; } }
         public static string GetDataFromServer = "GetDataFromServer";
         public static string GetNseCAStartEndsTimes = "GetNseCAStartEndsTimes";
         public static string GetRelease = "GetRelease";
