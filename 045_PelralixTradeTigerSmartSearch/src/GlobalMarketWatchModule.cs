@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     // An unfocused search always fills the list; a focused one only when a global
                     // scrip-list code is passed.
-                    if (!data.IsFocusedModule || data.Params.Contains(SS_Params.LoadGlobalScriplist))
+                    if (!data.IsFocusedModule || data.Params.ContainsKey(SS_Params.LoadGlobalScriplist))
                     {
                         if (SSUtility.GetSearchData != null)
                         {
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                                 
                          
-                            if (data.Params.Contains(SS_Params.LoadGlobalScriplist))
+                            if (data.Params.ContainsKey(SS_Params.LoadGlobalScriplist))
                             {
                                 // Compared against the lower-cased BSEScripCode, so only a
                                 // lower-case value can match.
@@ -191,9 +191,9 @@ namespace Pelralix.TradeTiger.SmartSearch
 
                             // An exchange filter without a scrip-list code leaves the list empty
                             // and returns after raising notifications.
-                            if (data.Params.Contains(SS_Params.Exchange))
+                            if (data.Params.ContainsKey(SS_Params.Exchange))
                             {
-                                if (!data.Params.Contains(SS_Params.LoadGlobalScriplist))
+                                if (!data.Params.ContainsKey(SS_Params.LoadGlobalScriplist))
                                 {
                                     RaiseModulePropertyChanges();
                                     return;

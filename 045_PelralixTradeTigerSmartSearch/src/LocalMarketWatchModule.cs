@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 {
                     // An unfocused search always fills the list; a focused one fills it only when
                     // a scrip-list code is passed.
-                    if (!data.IsFocusedModule || data.Params.Contains(SS_Params.LoadLocalScriplist))
+                    if (!data.IsFocusedModule || data.Params.ContainsKey(SS_Params.LoadLocalScriplist))
                     {
                         if (SSUtility.GetSearchData != null)
                         {
@@ -192,16 +192,16 @@ namespace Pelralix.TradeTiger.SmartSearch
 
                             // The filter value is compared against the lower-cased BSEScripCode,
                             // so the caller must pass it already in lower case to match.
-                            if (data.Params.Contains(SS_Params.LoadLocalScriplist))
+                            if (data.Params.ContainsKey(SS_Params.LoadLocalScriplist))
                             {
                                 strBSEScripCode = (string)data.Params[SS_Params.LoadLocalScriplist];
                             }
 
                             // An exchange filter without a scrip-list code ends the update with an
                             // empty list, still raising change notifications.
-                            if (data.Params.Contains(SS_Params.Exchange))
+                            if (data.Params.ContainsKey(SS_Params.Exchange))
                             {
-                                if (!data.Params.Contains(SS_Params.LoadLocalScriplist))
+                                if (!data.Params.ContainsKey(SS_Params.LoadLocalScriplist))
                                 {
                                     RaiseModulePropertyChanges();
                                     return;

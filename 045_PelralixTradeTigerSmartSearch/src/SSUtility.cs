@@ -119,6 +119,14 @@ namespace Pelralix.TradeTiger.SmartSearch
         }
 
         /// <summary>
+        /// True for a null, empty or white-space text.
+        /// </summary>
+        public static bool IsBlank(string text)
+        {
+            return string.IsNullOrWhiteSpace(text);
+        }
+
+        /// <summary>
         /// Decides whether a search whose scope is searchModule may act on the screen
         /// currentModule. Most screens accept their own module and their parent group, for example
         /// REPORTS, CHART, RESEARCH or MARKETWATCH. A currentModule that is not listed here, and

@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 tabIndexName = value;
-                OnPropertyChanged("TabIndexName");
+                NotifyPropertyChanged("TabIndexName");
             }
         }
 
@@ -173,8 +173,8 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 selectedIndexView = value;
-                OnPropertyChanged("SelectedIndexView");
-                OnPropertyChanged("IndexValue");
+                NotifyPropertyChanged("SelectedIndexView");
+                NotifyPropertyChanged("IndexValue");
             }
         }
         #endregion ChangeINIndices
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     SelectedIndexView = owner.SelectedItem.ToString();
                 }
-                OnPropertyChanged("IndexValue");
+                NotifyPropertyChanged("IndexValue");
             }
         }
 
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.StockBoard
             set
             {
                 activeIndexViewIntraday = value;
-                OnPropertyChanged("ActiveIntradayIndexView");
+                NotifyPropertyChanged("ActiveIntradayIndexView");
             }
         }
         public IndexView DisplayIndexViewValue
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 displayIndexViewValue = value;
                 // The notified name is "DisplayIndexView", not this property's own name, so a
                 // binding to DisplayIndexViewValue gets no update from this setter.
-                OnPropertyChanged("DisplayIndexView");
+                NotifyPropertyChanged("DisplayIndexView");
             }
         }
         #endregion *** Client Property ***
@@ -346,10 +346,10 @@ namespace Pelralix.TradeTiger.StockBoard
         #endregion *** Data Recieve Events ***
         private void Refresh()
         {
-            OnPropertyChanged("IndexViewNames");
-            OnPropertyChanged("DisplayIndexView");
-            OnPropertyChanged("ActiveIntradayIndexView");
-            OnPropertyChanged("ActiveIndexView");
+            NotifyPropertyChanged("IndexViewNames");
+            NotifyPropertyChanged("DisplayIndexView");
+            NotifyPropertyChanged("ActiveIntradayIndexView");
+            NotifyPropertyChanged("ActiveIndexView");
             if (selectedIndexName != null)
             {
                 IList<string> viewNames = TradeTigerDB.Refernce.GetIndexViewNames(selectedIndexName.DataProviderIndexID);
@@ -361,12 +361,12 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
                 else
                 {
-                    OnPropertyChanged("IndexValue");
+                    NotifyPropertyChanged("IndexValue");
                 }
             }
             else
             {
-                OnPropertyChanged("IndexValue");
+                NotifyPropertyChanged("IndexValue");
             }
         }
 

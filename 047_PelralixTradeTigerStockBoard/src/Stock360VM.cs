@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 stockViews = value;
                 // Notifies "Stock360Views", a name that differs from this property's name.
-                OnPropertyChanged("Stock360Views");
+                NotifyPropertyChanged("Stock360Views");
             }
         }
 
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // Reassigning Filter makes the view run the predicate again with the new search
                 // text.
                 Filter();
-                OnPropertyChanged("SearchStock");
+                NotifyPropertyChanged("SearchStock");
             }
         }
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.SmartSearch.Modules
@@ -125,7 +126,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
             Result.Clear();
             InputData = data;
             IsMoreTextVisible = Visibility.Collapsed;
-            if (data.Modules.Any(d => d == SS_Modules.RESEARCH || d == SS_Modules.CTFT))
+            if (data.Modules.Any(d => d.ModuleName == SS_Modules.RESEARCH || d.ModuleName == SS_Modules.CTFT))
             {
                 var comp_scrip_name = data.Params.ContainsKey(SS_Params.ScripName) ? data.Params[SS_Params.ScripName] : string.Empty;
                 var comp_call_status = data.Params.ContainsKey(SS_Params.CallStatus) ? data.Params[SS_Params.CallStatus] : string.Empty;
@@ -133,7 +134,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
                 // A query aimed solely at this module lists every match without a "more" step. A
                 // broad research query, or one mixed with other modules, drops back to three rows
                 // unless this call itself asks for more.
-                if (data.Modules.Count == 1 && data.Modules[0] != SS_Modules.RESEARCH)
+                if (data.Modules.Count == 1 && data.Modules[0].ModuleName != SS_Modules.RESEARCH)
                 {
                     if (!isMore && !IsMoreClick)
                     {
@@ -160,7 +161,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
                 // updates its visibility.
                 if (data.Modules.Count > 0 && !data.IsFocusedModule)
                 {
-                    if (data.Modules.First() != SS_Modules.MARKETDEPTH)
+                    if (data.Modules.First().ModuleName != SS_Modules.MARKETDEPTH)
                     {
                         RefreshResult();
                         return;
@@ -246,7 +247,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
                 if (InputData != null)
                 {
                     if (InputData.Modules.Count > 0)
-                        return InputData.Modules.FirstOrDefault(a => a == SS_Modules.CTFT);
+                        return InputData.Modules.FirstOrDefault(a => a.ModuleName == SS_Modules.CTFT);
                 }
                 return null;
             }

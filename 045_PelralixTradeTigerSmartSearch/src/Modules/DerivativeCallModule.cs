@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.SmartSearch.Modules
@@ -126,7 +127,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
             Result.Clear();
             InputData = data;
             IsMoreTextVisible = Visibility.Collapsed;
-            if (data.Modules.Any(d => d == SS_Modules.RESEARCH || d == SS_Modules.DERIVATIVECALLS))
+            if (data.Modules.Any(d => d.ModuleName == SS_Modules.RESEARCH || d.ModuleName == SS_Modules.DERIVATIVECALLS))
             {
                 var comp_scrip_name = data.Params.ContainsKey(SS_Params.ScripName) ? data.Params[SS_Params.ScripName] : string.Empty;
                 var comp_call_status = data.Params.ContainsKey(SS_Params.CallStatus) ? data.Params[SS_Params.CallStatus] : string.Empty;
@@ -134,7 +135,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
                 // A query aimed only at derivative calls lists every match without a "more" step.
                 // A general research query, or a mix of modules, resets to three rows unless this
                 // call asks for more.
-                if (data.Modules.Count == 1 && data.Modules[0] != SS_Modules.RESEARCH)
+                if (data.Modules.Count == 1 && data.Modules[0].ModuleName != SS_Modules.RESEARCH)
                 {
                     if (!isMore && !IsMoreClick)
                     {
@@ -160,7 +161,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
                 // unless market depth comes first. Visibility is still refreshed.
                 if (data.Modules.Count > 0 && !data.IsFocusedModule)
                 {
-                    if (data.Modules.First() != SS_Modules.MARKETDEPTH)
+                    if (data.Modules.First().ModuleName != SS_Modules.MARKETDEPTH)
                     {
                         RefreshResult();
                         return;
@@ -244,7 +245,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
                 if (InputData != null)
                 {
                     if (InputData.Modules.Count > 0)
-                        return InputData.Modules.FirstOrDefault(a => a == SS_Modules.DERIVATIVECALLS);
+                        return InputData.Modules.FirstOrDefault(a => a.ModuleName == SS_Modules.DERIVATIVECALLS);
                 }
                 return null;
             }
