@@ -891,12 +891,6 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private sealed partial class MarketWatchThreadState
-        {
-            public MarketWatchVO MarketWatch;
-            public string RequestId;
-        }
-
         #endregion
     }
 }
