@@ -593,26 +593,6 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
-		sealed class AYF
-		{
-			public ITradeAlertNew alert;
-
-			internal bool IsSameToolType(ITradeAlertNew other)
-			{
-				return other.toolType == this.alert.toolType;
-			}
-		}
-
-		sealed class BYF
-		{
-			public ITradeAlertNew alert;
-
-			internal bool IsSameToolType(ITradeAlertNew other)
-			{
-				return other.toolType == this.alert.toolType;
-			}
-		}
-
 		sealed class CYF
 		{
 			public GraphContainer graphContainer;
@@ -710,16 +690,6 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
-		sealed class IYF
-		{
-			public Target1New target;
-
-			internal bool IsSameToolType(ITool tool)
-			{
-				return tool.toolType == this.target.toolType;
-			}
-		}
-
 		sealed class JYF
 		{
 			public GraphKey graphKey;
@@ -738,20 +708,6 @@ namespace Pelralix.TradeTiger.Chart
 					}
 				}
 				return false;
-			}
-		}
-
-		sealed partial class KYF
-		{
-			public string[] data;
-
-			public ToolType toolType;
-
-			public string alertName;
-
-			internal bool MatchesHorizontalLine(HorizontalLineNew line)
-			{
-				return Math.Round(Convert.ToDouble(line.price.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[3]), 2).ToString() && line.toolType == this.toolType;
 			}
 		}
 	}
