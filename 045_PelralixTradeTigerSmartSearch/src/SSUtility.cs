@@ -119,11 +119,11 @@ namespace Pelralix.TradeTiger.SmartSearch
         }
 
         /// <summary>
-        /// True for a null, empty or white-space text.
+        /// True for a null, empty or white-space text (Global's Helper decides).
         /// </summary>
         public static bool IsBlank(string text)
         {
-            return string.IsNullOrWhiteSpace(text);
+            return Helper.IsNullOrEmptyOrWhiteSpace(text);
         }
 
         /// <summary>
