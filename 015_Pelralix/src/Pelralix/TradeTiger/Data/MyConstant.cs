@@ -1,0 +1,14 @@
+namespace Pelralix.TradeTiger.Data
+{
+    /// <summary>
+    /// Constants of the WPF chart's data. A study's key is the name of its GraphType, so
+    /// FundamentalIndicator parses its key back into one.
+    /// </summary>
+    public static class MyConstant
+    {
+        public enum GraphType
+        {
+            FUNDAMENTAL, ADRBUYSELL, MACDBUYSELL, SRSIBUYSELL, CCIBUYSELL
+        }
+    }
+}
