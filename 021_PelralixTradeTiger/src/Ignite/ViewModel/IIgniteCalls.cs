@@ -36,40 +36,8 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         void LoadCalls(List<int> lstIds, int updateFlag);
     }   
     
-    public delegate void IgniteAlertHLCloseAgrs(string ToolName);
-    public delegate void IgniteAlertCloseAgrs();
-    /// <summary>
-    /// fromToDate carries both ends of the range in a single string, so sender and handler must
-    /// agree on its format.
-    /// </summary>
-    public delegate void IgniteCallPerformAgrs(string fromToDate,TradeRequestTranCode transcode);
-    public delegate void OnIgnitecallUpdateHandler(Tuple<IgniteCall, TradeRequestTranCode> inParams, eAccessModule pType);
-    /// <summary>
-    /// pType names the module that asked, so a shared handler can tell the call and level screens
-    /// apart.
-    /// </summary>
-    public delegate void IgniteShowPopupAgrs(IIgniteCallWatchVM orderInfo, eAccessModule pType);
-    public delegate void IgniteOrderPlaceAgrs(OrderInfo orderInfo);
-    public delegate void IgniteOrderPlaceAgrsNew(IOrder orderInfo, Tick tick);
     /// <summary>
     /// openStatus says whether the alert is being created, modified or deleted for the given row.
     /// </summary>
     public delegate void IgniteSetAlertAgrs(SetAlert openStatus, IgniteCallWatchVM orderInfo);
-    public delegate void IgniteCallSaveAlertAgrs(CIgniteCallAlert igniteCallAlert);
-    public delegate void IgniteCallDeleteAlertAgrs(CIgniteCallAlert igniteCallAlert);
-    public delegate void IgniteHLSaveAlertAgrs(CIgniteHLAlert igniteHLAlert);
-    public delegate void IgniteHLDeleteAlertAgrs(CIgniteHLAlert igniteCallAlert);
-    public delegate void IgniteHLShowPopupAgrs(IIgniteHitList orderInfo);
-    public delegate void IgniteHLSetAlertAgrs(SetAlert openStatus, IgniteHitListVM orderInfo);
-    public delegate void OnIgniteSaveReportAgrs(object grid);
-    public delegate void OnIgniteHLSaveReportAgrs(object grid, string fileName);
-    /// <summary>
-    /// isCarryforNextDay is passed beside the CRUD operation for the selected levels.
-    /// </summary>
-    public delegate void IgniteHLUpDelAgrs(CRUD e, bool isCarryforNextDay, IEnumerable<IgniteHLs> selectedHitList);
-    /// <summary>
-    /// The tuple carries a call and a hit list together, and the int beside them is passed on as
-    /// given.
-    /// </summary>
-    public delegate void OnIgniteShowChart(Tuple<int, IgniteCall, IgniteHitList> tup, eAccessModule pType);
 }
