@@ -42,10 +42,10 @@ namespace Pelralix.TradeTiger.StockBoard
 		{
 			try
 			{
-				// Items match on StockViewKey. An existing item is replaced at its own index,
-				// keeping its position, and an unknown key is appended. Only the first item with
-				// that key is ever updated.
-				var selectedItem = this.FirstOrDefault(e => e.StockViewKey == item.StockViewKey);
+				// Items match on StockViewId. An existing item is replaced at its own index,
+				// keeping its position, and an unknown id is appended. Only the first item with
+				// that id is ever updated.
+				var selectedItem = this.FirstOrDefault(e => e.StockViewId == item.StockViewId);
 				if (selectedItem == null)
 				{
                     Add(item);

@@ -18,12 +18,6 @@ namespace A
     internal static class GZN { internal static int A(MarketView view) { return view.ScripCode; } }
     internal static class ZZN { internal static int A(FundamentalView view) { return view.ScripCode; } }
     internal static class DZN { internal static int A(TechnicalView view) { return view.ScripCode; } }
-    internal static class GDN { internal static void A(GeneralEvents reference, string text, string message) { reference.Log(text, message); } }
-    internal static class YFN
-    {
-        internal static string A(Exception ex) { return ex.Message; }
-        internal static string A(object row) { return (row as MarketView)?.ViewLink; }
-    }
 }
 
 namespace A
