@@ -265,6 +265,11 @@ namespace Pelralix.TradeTiger.Global
         public float ChangePercent { get { return PerChange; } set { PerChange = value; } }
         public String ChgIndicator { get { return ChangeInd; } set { ChangeInd = value; } }
         public String PointPer { get; set; }
+        // ExchIndices fills these with its placeholders ("-", 0) before the first index arrives.
+        public String Open { get; set; }
+        public String Last { get; set; }
+        public float Close { get { return CloseValue; } set { CloseValue = value; } }
+        public float Low { get { return LowValue; } set { LowValue = value; } }
         public String Product { get; set; }
         public String ExchangeToken { get; set; }
         public String ExchangeName

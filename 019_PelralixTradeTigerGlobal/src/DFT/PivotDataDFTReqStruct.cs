@@ -37,6 +37,9 @@ namespace Pelralix.TradeTiger.Global.DFT
         #region Properties
 
         [DataMember]
+        public short Length { get; private set; }
+
+        [DataMember]
         public short ChartType { get; private set; }
 
         [DataMember]
