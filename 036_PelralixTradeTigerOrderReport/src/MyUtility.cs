@@ -42,5 +42,12 @@ namespace Pelralix.TradeTiger.OrderReport
             decimal result;
             return decimal.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out result) ? result : 0m;
         }
+
+        /// <summary>Raises a row command's action with its two values; an action no one set does nothing.</summary>
+        public static void FireAction<T1, T2>(this Action<T1, T2> action, T1 arg1, T2 arg2)
+        {
+            if (action != null)
+                action(arg1, arg2);
+        }
     }
 }

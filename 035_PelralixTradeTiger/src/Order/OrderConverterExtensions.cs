@@ -23,5 +23,14 @@ namespace Pelralix.TradeTiger.Order
         {
             return exchange == Exchange.MCX || exchange == Exchange.NCDEX;
         }
+
+        /// <summary>
+        /// The exchange a form value names, by its number (0 to 7) or its name, parsed as the
+        /// order converters parse an exchange.
+        /// </summary>
+        public static Exchange GetExchangeById(this string exchange)
+        {
+            return (Exchange)Enum.Parse(typeof(Exchange), exchange);
+        }
     }
 }
