@@ -1,0 +1,16 @@
+namespace Pelralix.TradeTiger.Order
+{
+    /// <summary>
+    /// What the order form's converters change on the order they show.
+    /// </summary>
+    public static class CommonFunctions
+    {
+        /// <summary>
+        /// Sets the order's SAM choice, which the form's SAM box shows.
+        /// </summary>
+        public static void SetCmbSAM(OrderServices.IOrder order, bool isSAM)
+        {
+            order.IsSAM = isSAM;
+        }
+    }
+}
