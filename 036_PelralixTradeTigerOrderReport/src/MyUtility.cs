@@ -46,8 +46,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// <summary>Raises a row command's action with its two values; an action no one set does nothing.</summary>
         public static void FireAction<T1, T2>(this Action<T1, T2> action, T1 arg1, T2 arg2)
         {
-            if (action != null)
-                action(arg1, arg2);
+            Global.TSHelper.CheckNullAndInvoke(action, arg1, arg2);
         }
     }
 }
