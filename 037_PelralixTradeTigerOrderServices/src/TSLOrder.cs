@@ -942,6 +942,12 @@ namespace Pelralix.TradeTiger.OrderServices
 
         public IMargin RiskMargin { get; set; }
 
+        /// <summary>
+        /// The margin kind of the order's exchange, set from Globals.GetMarginType whenever the
+        /// exchange or product type changes.
+        /// </summary>
+        public Constants.SegmentType MarginType { get; set; }
+
         public bool IsParentCompleted { get; set; }
 
         #region Properties Added for EDIS
