@@ -2340,7 +2340,6 @@ namespace Pelralix.TradeTiger.Global
         public const string MovingAverage = "MovingAverage";
         public const string MovingAverageHighLowAlias = "MovingAverageHighLowAlias";
         public static string MovingTrendAppPath = "MovingTrendAppPath";
-        public static string MsgConst = "MsgConst";
         public static string MsgHeader = "MsgHeader";
         public static string MsgPriceIsZero = "MsgPriceIsZero";
         public static string MsgSquareOffNotAllowedForBO = "MsgSquareOffNotAllowedForBO";
