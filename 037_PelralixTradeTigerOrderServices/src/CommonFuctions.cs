@@ -16,18 +16,16 @@ namespace Pelralix.TradeTiger.OrderServices
 
     public static class CommonFuctions
     {
+        /// <summary>The segment of the exchange, as Global's margin type names it.</summary>
         public static MarketSegmentID GetMarketSegmentID(Exchange exchange)
         {
-            switch (exchange)
+            switch (Globals.GetMarginType(exchange, default(Global.ProductType)))
             {
-                case Exchange.NSEFO:
-                case Exchange.BSEFO:
+                case Constants.SegmentType.Derivatives:
                     return MarketSegmentID.FO;
-                case Exchange.NSECURR:
-                case Exchange.MCXCURR:
+                case Constants.SegmentType.Currency:
                     return MarketSegmentID.CD;
-                case Exchange.MCX:
-                case Exchange.NCDEX:
+                case Constants.SegmentType.Commodity:
                     return MarketSegmentID.CO;
                 default:
                     return MarketSegmentID.CM;
