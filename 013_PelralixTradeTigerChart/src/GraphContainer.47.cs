@@ -9,7 +9,7 @@ using static Pelralix.TradeTiger.Global.Constants;
 using Color= System.Drawing.Color;
 using Point= System.Drawing.Point;
 using Constants = Pelralix.TradeTiger.Global.Constants;
-using Resources = Pelralix.TradeTiger.Global.Resources.Messages;
+using Resources = Pelralix.TradeTiger.Global.Constants.Messages;
 using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 
 namespace Pelralix.TradeTiger.Chart

@@ -27,9 +27,7 @@ using Pelralix.TradeTiger.Chart;
 using System.Linq;
 
 using SROST = Pelralix.TradeTiger.OrderServices;
-using SRCOMTOOLS = Pelralix.TradeTiger.CommonTools;
 
-using SRCON = Pelralix.Controls;
 using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart

@@ -275,6 +275,23 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
+        /// Drawing position of LineGraphPainter: AreaGraphState's fields and the direction of the
+        /// last segment, which picks pen 0 (rising) or pen 1.
+        /// </summary>
+        private sealed class LineGraphState
+        {
+            public float YAxis;
+            public float Scale;
+            public float XAxis;
+            public float BarWidth;
+            public float PreviousY;
+            public List<Pen> Pens;
+            public float PreviousX;
+            public bool LineFlag;
+            public AreaGraphContext Context;
+        }
+
+        /// <summary>
         /// Draws with pen 0 only, so direction does not change the colour.
         /// </summary>
         private sealed class AreaGraphPainter

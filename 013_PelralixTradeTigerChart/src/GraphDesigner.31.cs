@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Chart
 
             public int bsn;
 
-            public Pelralix.TradeTiger.Chart.GraphDesigner.IXF bso;
+            public IchimokuPlotState bso;
 
             public KXF()
             {
@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 try
                 {
-                    Pelralix.TradeTiger.Chart.GraphDesigner.IXF state = this.bso;
+                    IchimokuPlotState state = this.bso;
                     // Screen y of the value is measured down from this baseline, so larger data
                     // values give smaller y.
                     float baseline = global::A.FVH.A(this.bso.bsi.bse.bry) + global::A.EVH.A(this.bso.bsi.bse.bry);

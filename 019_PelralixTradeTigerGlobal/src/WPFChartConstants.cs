@@ -38,6 +38,12 @@ namespace Pelralix.TradeTiger.Global
             TL_Line, TL_Point_FIG, TL_PolyLine, TL_RENKO, TL_StockBar, Text, Tool_Text, TrendLine, Trendline,
             VERTICALLINE, VerticalLine, Zoom, eArrow, eCross, eDrawText, eHandMove, eSimpleUpArrow, eWEArrow
         }
+        /// <summary>
+        /// Kind of sub-indicator a saved chart pane holds; no saved value names a member yet.
+        /// </summary>
+        public enum SubIndicatorTypes
+        {
+        }
         public enum lineStyle
         {
             Dash_2, Dash_22, Dash_4, Dash_6, LineStyleDashing, LineStyleDashingThin, LineStyleDot,

@@ -1,7 +1,6 @@
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Preferences;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global.UserActivity;
 using System;

@@ -8,13 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Input;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.TT.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.KIA;
-using Pelralix.TradeTiger.Workspaces;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.GlobalSourceManager;
-using Pelralix.TradeTiger.Labels;
 using Pelralix.TradeTiger.GraphicSettings;
 using System.Windows.Threading;
 namespace Pelralix.TradeTiger.GraphSettings

@@ -8,10 +8,9 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using DevExpress.Xpf.Editors;
 using System.Drawing.Drawing2D;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.ToolSettings;
 using System.Windows.Controls.Primitives;
 
 using System.Drawing;
@@ -20,7 +19,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using Pelralix.TradeTiger.Tools;
 
-using RippleMethods = Pelralix.TradeTiger.Chart.RippleMethods;
 using Color = System.Windows.Media.Color;
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using DrawingPoint = System.Drawing.Point;

@@ -1,5 +1,4 @@
 using System.Windows.Media;
-using MLAttLib;
 using Pelralix.TradeTiger.Global;
 using DevExpress.Xpf.Editors;
 using System;

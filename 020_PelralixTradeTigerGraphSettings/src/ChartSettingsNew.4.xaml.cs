@@ -3,8 +3,6 @@ using System.Windows;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.GraphSettings.ViewModels;
-using Pelralix.TradeTiger.Tools.Controls;
 using DevExpress.Xpf.Editors;
 using System.Windows.Controls;
 namespace Pelralix.TradeTiger.GraphSettings

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Indicators;
-using TechnicalTools = Pelralix.TradeTiger.Tools.Tools;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Microsoft.Win32;

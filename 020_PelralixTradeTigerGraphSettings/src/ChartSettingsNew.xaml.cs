@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.GraphicSettings;
-using Pelralix.TradeTiger.Indicators.PluggableFormula;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.CustomMessageBox;
 using FontFamily = System.Drawing.FontFamily;

@@ -91,9 +91,8 @@ namespace Pelralix.TradeTiger.Studies
         /// <summary>
         /// This returns the last value of the first smoothed line, or 0 when there is none yet.
         /// </summary>
-        public float LastValue
+        public float LastValue(string key)
         {
-            get
             {
                 if (this.ResultData[Constants.Parameters.SettingParameters.OutputParameter.OutputParameters[1].OutputKey].Count > 0)
                     return this.ResultData[Constants.Parameters.SettingParameters.OutputParameter.OutputParameters[1].OutputKey][this.ResultData[Constants.Parameters.SettingParameters.OutputParameter.OutputParameters[1].OutputKey].Count - 1].Value;
@@ -101,6 +100,25 @@ namespace Pelralix.TradeTiger.Studies
             }
         }
 
+        /// <summary>
+        /// The other members of IStudy as the build holds it.
+        /// </summary>
+        public string DisplayName { get { return StudyKey; } }
+        public string StudyName { get { return StudyKey; } }
+        public string ErrorLog { get; set; }
+        public string ProcessKey { get; set; }
+        public Constants.StudyType Study { get; set; } = Constants.StudyType.Stochastic;
+        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.OffChart; } }
+        public bool HasResultData { get { return ResultData.Values.Any(list => list.Count > 0); } }
+        public Dictionary<string, List<ResultData>> LastResultData { get { return StudyHelper.CloneResults(ResultData); } }
+        public Dictionary<string, Dictionary<int, ResultData>> dicResultData { get; set; }
+        public void AddData(List<GraphDataItem> items) { Data.Clear(); if (items != null) Data.AddRange(items); Calculate(); }
+        public void UpdateData(GraphDataItem item) { Data[Data.Count - 1] = item; Calculate(); }
+        public void Calculate(bool lastData) { Calculate(); }
+        public void ClearResultData() { foreach (List<ResultData> list in ResultData.Values) list.Clear(); }
+        public bool IsProcessKey(string key) { return ResultData.ContainsKey(key); }
+        public float NthPrevious(string key, int value) { return StudyRange.NthPrevious(ResultData, key, value); }
+        public void GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal) { StudyRange.GetMinMaxValue(ResultData, startIndex, endIndex, out minVal, out maxVal); }
         /// <summary>
         /// Min and Max throw on an empty result list, so call them only after a smoothed value
         /// exists.

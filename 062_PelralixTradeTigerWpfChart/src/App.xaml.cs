@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Global.TradeTigerLogger;
 
 namespace Pelralix.TradeTiger.WpfChart
 {

@@ -16,7 +16,7 @@ using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.WpfChart.Bar;
 using Pelralix.TradeTiger.WpfChart.CandleStick;
-using Pelralix.TradeTiger.WpfChart.Line;
+using Pelralix.TradeTiger.WpfChart.line;
 using Pelralix.TradeTiger.WpfChart.PatternFinder;
 using Pelralix.TradeTiger.WpfChart.PolyLine;
 using Pelralix.TradeTiger.WpfChart.StockBar;

@@ -11,25 +11,16 @@ using Pelralix.TradeTiger.Data;
 using System.Xml.Linq;
 using Pelralix.TradeTiger.WpfChart.Bar;
 using Pelralix.TradeTiger.WpfChart.CandleStick;
-using Pelralix.TradeTiger.WpfChart.HighLowOpenClose;
-using Pelralix.TradeTiger.WpfChart.LineGraph;
 using Pelralix.TradeTiger.WpfChart.Factory;
 using Pelralix.TradeTiger.WpfChart.StockBar;
 using Pelralix.TradeTiger.WpfChart.PolyLine;
-using Pelralix.TradeTiger.WpfChart.LineGraph.Drawing;
-using Pelralix.TradeTiger.ImportData;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.WpfChart.WpfControl;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Indicators;
 using ActiproSoftware.Windows.Controls.Docking;
-using Pelralix.TradeTiger.Global.Commonts;
 using Pelralix.TradeTiger.WpfChart.PatternFinder;
 using Pelralix.TradeTiger.WpfChart.Tools;
-using Pelralix.TradeTiger.Tools.Math;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.ChartModel;
-using Pelralix.TradeTiger.DataModel.CommunicationModel;
 
 
 namespace Pelralix.TradeTiger.WpfChart

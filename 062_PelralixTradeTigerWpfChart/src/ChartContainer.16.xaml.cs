@@ -13,7 +13,6 @@ namespace Pelralix.TradeTiger.WpfChart
 	using System.Windows.Media.Imaging;
 	using Global;
 	using Indicators;
-	using Line;
 	using Microsoft.Win32;
 	using PatternFinder;
 	using Tools;
@@ -22,7 +21,7 @@ namespace Pelralix.TradeTiger.WpfChart
 	/// <summary>
 	/// Interaction logic for ChartContainer.xaml
 	/// </summary>
-	public partial class ChartContainer : UserControl, IComponentConnector
+	public partial class ChartContainer : UserControl
 	{
 	public void LoadGraphFromFile(string FileName, bool ischt)
 	{

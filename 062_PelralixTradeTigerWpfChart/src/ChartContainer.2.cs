@@ -19,7 +19,7 @@ using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.WpfChart.CandleStick;
 using Pelralix.TradeTiger.WpfChart.Bar;
 using Pelralix.TradeTiger.WpfChart.StockBar;
-using Pelralix.TradeTiger.WpfChart.Line;
+using Pelralix.TradeTiger.WpfChart.line;
 using Pelralix.TradeTiger.WpfChart.PolyLine;
 
 

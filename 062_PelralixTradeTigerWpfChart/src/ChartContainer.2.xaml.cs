@@ -11,13 +11,11 @@ using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.WpfChart.Bar;
 using Pelralix.TradeTiger.WpfChart.CandleStick;
 using Pelralix.TradeTiger.WpfChart.Factory;
-using Pelralix.TradeTiger.WpfChart.Line;
+using Pelralix.TradeTiger.WpfChart.line;
 using Pelralix.TradeTiger.WpfChart.PatternFinder;
 using Pelralix.TradeTiger.WpfChart.PolyLine;
 using Pelralix.TradeTiger.WpfChart.StockBar;
 using Pelralix.TradeTiger.WpfChart.Tools;
-using Pelralix.TradeTiger.WpfChart.Training;
-using Pelralix.TradeTiger.WpfChart.Classes;
 using Colors = System.Windows.Media.Colors;
 using System.Windows.Controls;
 using System.Windows;
@@ -27,7 +25,6 @@ using System.Windows.Input;
 using Cursors = System.Windows.Input.Cursors;
 using Point = System.Windows.Point;
 using Label = System.Windows.Controls.Label;
-using Pelralix.TradeTiger.Common;
 #endregion
 
 namespace Pelralix.TradeTiger.WpfChart

@@ -11,13 +11,12 @@ using System.Threading;
 
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.WpfChart.CandleStick;
-using Pelralix.TradeTiger.WpfChart.Line;
+using Pelralix.TradeTiger.WpfChart.line;
 using Pelralix.TradeTiger.WpfChart.Bar;
 using Pelralix.TradeTiger.WpfChart.StockBar;
 using Pelralix.TradeTiger.WpfChart.PolyLine;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.DataModel;
-using DataModel;
 using Pelralix.TradeTiger.WpfChart.Factory;
 using Pelralix.TradeTiger.WpfChart.Tools;
 using Pelralix.TradeTiger.CustomMessageBox;

@@ -11,7 +11,7 @@ using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.WpfChart.Bar;
 using Pelralix.TradeTiger.WpfChart.CandleStick;
 using Pelralix.TradeTiger.WpfChart.Factory;
-using Pelralix.TradeTiger.WpfChart.Line;
+using Pelralix.TradeTiger.WpfChart.line;
 using Pelralix.TradeTiger.WpfChart.PolyLine;
 using Pelralix.TradeTiger.WpfChart.StockBar;
 using Pelralix.TradeTiger.WpfChart.Tools;

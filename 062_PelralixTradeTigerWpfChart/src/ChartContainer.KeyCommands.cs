@@ -4,7 +4,7 @@ using System.Windows;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Reflection;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.WpfChart.Tools;
 namespace Pelralix.TradeTiger.WpfChart
 {

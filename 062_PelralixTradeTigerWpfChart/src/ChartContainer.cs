@@ -1,10 +1,7 @@
-using Pelralix.TradeTiger.AddStudy;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Factory;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Settings;
 using Pelralix.TradeTiger.WpfChart.PatternFinder;
 using Pelralix.TradeTiger.WpfChart.Tools;
 using System;

@@ -31,6 +31,11 @@ namespace Pelralix.TradeTiger.WpfChart
     {
         #region Member Variables
 
+        /// <summary>
+        /// What happened to a study's pane, for ResetGridPosition and SaveOpenWindow.
+        /// </summary>
+        public enum StudyAction { Added, Removed, Arranged }
+
         public WPFChartConstants.ToolTypes CurrentToolType;
         public bool isVolumePlus = false;
         public int StudyPosition = 0;
@@ -249,13 +254,9 @@ namespace Pelralix.TradeTiger.WpfChart
         private OnScripDragedHanlder OnScripDragedEvent;
         private OnWPFChartMouseUpHandler OnWPFChartMouseUpEvent;
         private OnVolumeClosedHandler OnVolumeClosedEvent;
-        private OnAdvanceGraphOptionAddedHandler OnAdvanceGraphOptionAdded;
-        private OnAdvanceGraphOptionClosedHandler OnAdvanceGraphOptionClosed;
-        private OnRefreshGraphHandler OnRefreshGraph;
         private OnInvokeMarketDepthHandler OnInvokeMarketDepth;
         private OnChangeScripHandler OnCahangeScrip;
 
-        private OnShortCutPressedHandler OnShortCutPressed;
         private OnShortCutKeyPressHandler OnShortCutKeyPressEvent;
         private OnResetCorpActionHandler OnResetCorpActionClickEvent;
         /// <summary>
@@ -265,7 +266,6 @@ namespace Pelralix.TradeTiger.WpfChart
         /// </summary>
         public event OnChartDrawCompletedHandler OnChartDrawCompletedEvent;
         public event SendCurrentTickRequestHandler SendCurrentTickRequestEvent;
-        public event OnDataTypeChangedHandler OnDataTypeChanged;
 
         private OnLogScaleHandler OnLogScaleEvent;
 
@@ -292,7 +292,6 @@ namespace Pelralix.TradeTiger.WpfChart
         private string selectedCanvasKey;
         private Dictionary<string, cCanvasInfo> dicCanvasInfo;
         private Dictionary<string, SerializedCanvasInfo> dicSerializedCanvasInfo;
-        private List<ITools> lstTools;
         private string strFormatKey;
         private string strFormatValue;
         private string strFormatType;

@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.WpfChart
     using Pelralix.TradeTiger.Tools;
     using Pelralix.TradeTiger.WpfChart.Tools;
     using Pelralix.TradeTiger.WpfChart.PolyLine;
-    using Pelralix.TradeTiger.WpfChart.Line;
+    using Pelralix.TradeTiger.WpfChart.line;
     using Pelralix.TradeTiger.WpfChart.CandleStick;
     using Pelralix.TradeTiger.WpfChart.StockBar;
     using Pelralix.TradeTiger.WpfChart.Bar;

@@ -10,5 +10,13 @@ namespace Pelralix.TradeTiger.Data
         {
             FUNDAMENTAL, ADRBUYSELL, MACDBUYSELL, SRSIBUYSELL, CCIBUYSELL
         }
+
+        /// <summary>
+        /// The WPF chart's interval kinds; the names are the ones its callers use.
+        /// </summary>
+        public enum GraphIntervalType
+        {
+            None, Minutes, Days, Daily, Weekly, Monthly, Quaterly, Yearly, OneD, FiveD, TDY, Max
+        }
     }
 }

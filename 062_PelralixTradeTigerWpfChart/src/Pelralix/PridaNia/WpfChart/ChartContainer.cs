@@ -6,11 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 
-using Pelralix.PridaNia.Data;
 using Pelralix.PridaNia.Global;
 using Pelralix.PridaNia.Indicators;
-using Pelralix.PridaNia.Tools;
-using Pelralix.PridaNia.WpfChart.Tools;
 using System.Windows.Documents;
 
 namespace Pelralix.PridaNia.WpfChart

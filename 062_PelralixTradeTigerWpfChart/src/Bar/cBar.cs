@@ -1,0 +1,10 @@
+namespace Pelralix.TradeTiger.WpfChart.Bar
+{
+    /// <summary>
+    /// The WPF chart's bar series, which ChartContainer builds for its chart type beside
+    /// line.cLine and PolyLine.cPolyLine; its members are written from its callers.
+    /// </summary>
+    public class cBar
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Pelralix.TradeTiger.WpfChart
+{
+    /// <summary>
+    /// The drawing tools of the WPF chart kept by key, which ChartContainer saves and loads; its
+    /// members are written from its callers.
+    /// </summary>
+    public class ToolsCollection
+    {
+    }
+}

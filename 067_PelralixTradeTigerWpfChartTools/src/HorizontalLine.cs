@@ -1,0 +1,10 @@
+namespace Pelralix.TradeTiger.WpfChart.Tools
+{
+    /// <summary>
+    /// The WPF chart's horizontal line tool, which ChartContainer draws at the mouse and labels with its
+    /// price; its members are written from its callers.
+    /// </summary>
+    public class HorizontalLine
+    {
+    }
+}
