@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.WpfChart
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.WpfChart.Factory;
 
-    public partial class ChartContainer : UserControl, System.Windows.Markup.IComponentConnector
+    public partial class ChartContainer : UserControl
     {
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.WpfChart
     using Pelralix.TradeTiger.WpfChart.Bar;
     using Pelralix.TradeTiger.WpfChart.PatternFinder;
 
-    public partial class ChartContainer : UserControl, IComponentConnector
+    public partial class ChartContainer : UserControl
     {
         /// <summary>
         /// to show and hide chart details at left and right corner of grid
