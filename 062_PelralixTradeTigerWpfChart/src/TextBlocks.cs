@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.WpfChart
             label.Tag = Index;
             label.Text = Text;
             label.FontSize = 12d;
-            label.FontFamily = new FontFamily(Common.COL_GENERAL_VALUE_FONT_FAMILY);
+            label.FontFamily = new FontFamily(Constants.FONT_FAMILY);
             _label = label;
         }
     }

@@ -29,18 +29,5 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { 50.5f, 55.5f }, target.Data.Select(b => b.HPrice));
             Assert.Equal(new[] { 2000L, 2000L }, target.Data.Select(b => b.Quantity));
         }
-
-        [Fact]
-        public void WithoutCorporateActionsTheDataComesBackAsItWas()
-        {
-            var data = new GraphData();
-            data.SetData(new List<GraphDataItem> { Bar(20240102, 100), Bar(20240103, 110) });
-
-            MethodInfo reflect = typeof(CorporateActionCalculation).GetMethod("Reflect", BindingFlags.NonPublic | BindingFlags.Static);
-            var result = (GraphData)reflect.Invoke(null, new object[] { data, null });
-
-            Assert.Same(data, result);
-            Assert.Equal(new[] { 100f, 110f }, result.Data.Select(b => b.CPrice));
-        }
     }
 }

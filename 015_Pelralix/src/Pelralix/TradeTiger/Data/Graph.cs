@@ -1,4 +1,5 @@
 using A;
+using StringTable = global::TradeTiger.StringTable;
 using System.Collections.Generic;
 using Pelralix.TradeTiger.Global;
 using System;
