@@ -95,11 +95,11 @@ namespace Pelralix.TradeTiger.Chart
             this.Visibility = visibility;
             this.ToolReplicationType = TRType;
             this.IsDisplayNameVisible = IsNameVisible;
-            // Colour, style and thickness always come from the global defaults here; the
-            // constructor takes no per-tool values for them.
-            this.ToolColor = Globals.GeneralForeColor;
-            this.Style = Globals.GeneralStyle;
-            this.Thickness = Globals.GeneralThickness;
+            // Colour, style and thickness always come from the pitchfork's chart settings here;
+            // the constructor takes no per-tool values for them.
+            this.ToolColor = ChartSettings.Current.fibPitchforkColorStyle;
+            this.Style = ChartSettings.Current.fibPitchforkDashStyle;
+            this.Thickness = ChartSettings.Current.fibPitchforkThickness;
             // Line objects are copied into a new list, so adding or removing lines on the caller's
             // list does not change this tool; the ChartLine objects themselves are shared. A null
             // PitchForkLineSeries throws here.

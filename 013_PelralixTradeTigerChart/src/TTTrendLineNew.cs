@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.Chart
             this.IsDisplayNameVisible = IsNameVisible;
             // For the graph named by this translated text, the starting chart indexes are also
             // stored as the Renko indexes. Other graphs leave both Renko indexes at 0.
-            if (GraphName == Helper.Translate(33591))
+            if (GraphName == global::A.JJG.A(33591))
             {
                 this.RenkoStartIndex = this.startindex;
                 this.RenkoEndIndex = this.endindex;
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Chart
                 if (_alerts == null)
                     return false;
 
-                var count = _alerts.Count(a => a.ConditionIndex != Helper.Translate(5219) && !string.IsNullOrEmpty(a.ConditionIndex));
+                var count = _alerts.Count(a => a.ConditionIndex != global::A.JJG.A(5219) && !string.IsNullOrEmpty(a.ConditionIndex));
 
                 return count > 0;
             }
@@ -323,6 +323,10 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Gets or sets the tool type.</summary>
         public Constants.ToolType ToolType { get; set; }
         /// <summary>Gets or sets the tool drawn date.</summary>
+        /// <summary>
+        /// When the tool was made; ToString reports it beside DrawnDate.
+        /// </summary>
+        public DateTime CreatedDate { get; set; } = DateTime.Now;
         public long DrawnDate { get; set; }
         /// <summary>Gets the interval on which the tool is drawn.</summary>
         public string DrawnInterval { get; set; }
@@ -393,20 +397,20 @@ namespace Pelralix.TradeTiger.Chart
             StringBuilder stToReturn = new StringBuilder();
             try
             {
-                stToReturn.Append(Helper.Translate(52722) + this.CreatedDate);
-                stToReturn.Append(Helper.Translate(52749) + this.DrawnDate);
-                stToReturn.Append(Helper.Translate(52778) + this.GraphName);
-                stToReturn.Append(Helper.Translate(52815) + this.DrawnInterval);
-                stToReturn.Append(Helper.Translate(52844) + this.Startindex);
-                stToReturn.Append(Helper.Translate(52871) + this.StartDate);
-                stToReturn.Append(Helper.Translate(52898) + this.StartPrice);
-                stToReturn.Append(Helper.Translate(52927) + this.Endindex);
-                stToReturn.Append(Helper.Translate(52975) + this.EndDate);
-                stToReturn.Append(Helper.Translate(52950) + this.EndPrice);
+                stToReturn.Append(global::A.JJG.A(52722) + this.CreatedDate);
+                stToReturn.Append(global::A.JJG.A(52749) + this.DrawnDate);
+                stToReturn.Append(global::A.JJG.A(52778) + this.GraphName);
+                stToReturn.Append(global::A.JJG.A(52815) + this.DrawnInterval);
+                stToReturn.Append(global::A.JJG.A(52844) + this.Startindex);
+                stToReturn.Append(global::A.JJG.A(52871) + this.StartDate);
+                stToReturn.Append(global::A.JJG.A(52898) + this.StartPrice);
+                stToReturn.Append(global::A.JJG.A(52927) + this.Endindex);
+                stToReturn.Append(global::A.JJG.A(52975) + this.EndDate);
+                stToReturn.Append(global::A.JJG.A(52950) + this.EndPrice);
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.CallMessage(this, Helper.Translate(52998) + ex.ToString());
+                GeneralEvents.Reference.CallMessage(this, global::A.JJG.A(52998) + ex.ToString());
             }
             return stToReturn.ToString();
         }
@@ -477,7 +481,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
                 // Any exception during comparison is reported and treated as not equal.
-                GeneralEvents.Reference.CallMessage(this, Helper.Translate(53917) + ex.ToString());
+                GeneralEvents.Reference.CallMessage(this, global::A.JJG.A(53917) + ex.ToString());
                 return false;
             }
         }

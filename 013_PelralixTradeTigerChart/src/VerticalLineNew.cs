@@ -152,6 +152,10 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Gets or sets the tool type.</summary>
         public Constants.ToolType ToolType { get; set; }
         /// <summary>Gets or sets the tool drawn date.</summary>
+        /// <summary>
+        /// When the tool was made; ToString reports it beside DrawnDate.
+        /// </summary>
+        public DateTime CreatedDate { get; set; } = DateTime.Now;
         public long DrawnDate { get; set; }
         /// <summary>Gets the interval on which the tool is drawn.</summary>
         public string DrawnInterval { get; set; }
@@ -228,16 +232,16 @@ namespace Pelralix.TradeTiger.Chart
             StringBuilder stToReturn = new StringBuilder();
             try
             {
-                stToReturn.Append(Helper.Translate(52722) + this.CreatedDate);
-                stToReturn.Append(Helper.Translate(52749) + this.DrawnDate);
-                stToReturn.Append(Helper.Translate(52778) + this.GraphName);
-                stToReturn.Append(Helper.Translate(52815) + this.DrawnInterval);
-                stToReturn.Append(Helper.Translate(52844) + this.Verticalindex);
-                stToReturn.Append(Helper.Translate(52871) + this.vTime);
+                stToReturn.Append(global::A.JJG.A(52722) + this.CreatedDate);
+                stToReturn.Append(global::A.JJG.A(52749) + this.DrawnDate);
+                stToReturn.Append(global::A.JJG.A(52778) + this.GraphName);
+                stToReturn.Append(global::A.JJG.A(52815) + this.DrawnInterval);
+                stToReturn.Append(global::A.JJG.A(52844) + this.Verticalindex);
+                stToReturn.Append(global::A.JJG.A(52871) + this.vTime);
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.CallMessage(this, Helper.Translate(52998) + ex.ToString());
+                GeneralEvents.Reference.CallMessage(this, global::A.JJG.A(52998) + ex.ToString());
             }
             return stToReturn.ToString();
         }

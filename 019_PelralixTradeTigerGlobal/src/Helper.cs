@@ -44,5 +44,15 @@ namespace Pelralix.TradeTiger.Global
         {
             return new StringBuilder();
         }
+
+        /// <summary>
+        /// The value cut (not rounded) to the given number of decimals: 10.789 to 2 gives 10.78.
+        /// The chart's tools compare prices this way.
+        /// </summary>
+        public static float TruncateDecimals(float value, int decimals)
+        {
+            decimal factor = (decimal)Math.Pow(10, decimals);
+            return (float)(Math.Truncate((decimal)value * factor) / factor);
+        }
     }
 }
