@@ -8,6 +8,8 @@ namespace TradeTiger.Tests
     using CAdx = Pelralix.TradeTiger.Chart.CAdx;
     using CMACD = Pelralix.TradeTiger.Chart.CMACD;
     using CMAverage = Pelralix.TradeTiger.Chart.CMAverage;
+    using TTTrendLineNew = Pelralix.TradeTiger.Chart.TTTrendLineNew;
+    using ToolType = Pelralix.TradeTiger.Global.Constants.ToolType;
 
     public class ChartTests
     {
@@ -89,6 +91,26 @@ namespace TradeTiger.Tests
             Assert.Equal(new float[] { -9999, -9999, -9999 }, Column(table, "DIPlus"));
             Assert.Equal(new float[] { -9999, -9999, -9999 }, Column(table, "DIMinus"));
             Assert.False(table.Columns.Contains("TrueRange"));
+        }
+
+        private static TTTrendLineNew TrendLine(float startPrice, float endPrice, bool snap = true)
+        {
+            return new TTTrendLineNew(10, startPrice, 20, endPrice, snap, "5 Min", false, false,
+                System.Drawing.Color.Blue, "20240102", "20240103", "0915", "1015");
+        }
+
+        [Fact]
+        public void ATrendLinePlacedOnPricesIsATrendLineAndOneDrawnFreeIsNot()
+        {
+            Assert.Equal(ToolType.TrendLine, TrendLine(100f, 110f).ToolType);
+            Assert.Equal(ToolType.TradingView7, TrendLine(100f, 110f, snap: false).ToolType);
+        }
+
+        [Fact]
+        public void TrendLinesAreTheSameToolWhenTheirPricesAgreeToTwoDecimalsCut()
+        {
+            Assert.Equal(TrendLine(101.239f, 110f), TrendLine(101.231f, 110f));
+            Assert.NotEqual(TrendLine(101.229f, 110f), TrendLine(101.231f, 110f));
         }
     }
 }
