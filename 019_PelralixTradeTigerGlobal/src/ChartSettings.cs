@@ -479,8 +479,8 @@ namespace Pelralix.TradeTiger.Global
         public string RetracementVisiblePeriods { get; set; }
         public List<float> RetSeries { get; set; }
         public string rulerColor { get; set; }
-        public string SaveChartWithChartTemplate { get; set; }
-        public string SaveChartWithDefaultTemplate { get; set; }
+        public bool SaveChartWithChartTemplate { get; set; }
+        public bool SaveChartWithDefaultTemplate { get; set; }
         public int SavedSettingApplyFrom { get; set; }
         public float SelectedGraphVisiblityTime { get; set; }
         public int SelectedModeOfOperation { get; set; }

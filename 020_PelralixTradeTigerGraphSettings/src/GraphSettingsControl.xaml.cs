@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             try
             {
-                Pelralix.TradeTiger.Global.ChartSettings settings = Pelralix.TradeTiger.Global.GlobalChartSettings.SelectedChartSettings;
+                Pelralix.TradeTiger.Global.ChartSettings settings = Pelralix.TradeTiger.Global.GlobalChartSettings.ChartSettingValues;
 
                 if (Pelralix.TradeTiger.Global.GlobalChartSettings.selectedObjectType == "General")
                 {
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
                     // This assignment is superseded by the one a few lines below. Both store a
                     // reference to the settings list, not a copy.
-                    tempRetSeries = Pelralix.TradeTiger.Global.GlobalChartSettings.SelectedChartSettings.RetSeries;
+                    tempRetSeries = Pelralix.TradeTiger.Global.GlobalChartSettings.ChartSettingValues.RetSeries;
                     cmbRetColorPicker.BackColor = System.Windows.Media.Color.FromArgb(settings.RetracementColor.A, settings.RetracementColor.R, settings.RetracementColor.G, settings.RetracementColor.B);
                     tempColor = settings.RetracementColor;
                     chkSnap2Price.IsChecked = tempRetSnapToPrice = settings.SnapToPrice;
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         public void ApplyTheme()
         {
-            ThemeHelper.InitializeTheme(WindowHelper.GetWindow(this), ThemeSettings.Theme);
+            Window.GetWindow(this).Background = Services.ThemeEngineRepository.getInstance().GetThemeColor();
         }
 
         // Color Picker Event
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             if (lbTrendLevel1.SelectedIndex == 0)
             {
-                TLineColorPicker.BackColor = ConvertToColor(bdrTrendColor.Background);
+                TLineColorPicker.SelectedColor = ConvertToColor(bdrTrendColor.Background);
             }
         }
 
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             if (lbTextLevel1.SelectedIndex == 0)
             {
-                textcolorPicker.BackColor = ConvertToColor(bdrTextColor.Background);
+                textcolorPicker.SelectedColor = ConvertToColor(bdrTextColor.Background);
             }
         }
 
@@ -471,6 +471,28 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
         }
 
+        /// <summary>
+        /// Puts the default retracement levels back in the list (a copy, so later deletes leave
+        /// the defaults as they are).
+        /// </summary>
+        private void btnDefaultRetSeries_Click(object sender, RoutedEventArgs e)
+        {
+            tempRetSeries = GlobalChartSettings.DefaultRetSeries == null ? new System.Collections.Generic.List<float>() : new System.Collections.Generic.List<float>(GlobalChartSettings.DefaultRetSeries);
+            lbRetSeries.ItemsSource = tempRetSeries;
+            txtRetSeries.Text = string.Empty;
+        }
+
+        /// <summary>
+        /// Puts the default Fibonacci levels back in the list, as btnDefaultRetSeries_Click does
+        /// for the retracement levels.
+        /// </summary>
+        private void btnDefaultFibSeries_Click(object sender, RoutedEventArgs e)
+        {
+            tempFiboSeries = GlobalChartSettings.DefaultFiboSeries == null ? new System.Collections.Generic.List<float>() : new System.Collections.Generic.List<float>(GlobalChartSettings.DefaultFiboSeries);
+            lbFiboLevel1.ItemsSource = tempFiboSeries;
+            txtFibSeries.Text = string.Empty;
+        }
+
         private void btnDelFibSeries_Click(object sender, RoutedEventArgs e)
         {
             if (lbFiboLevel1.ItemsSource != null)
@@ -602,7 +624,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         /// </summary>
         private void btnDefault_Click(object sender, RoutedEventArgs e)
         {
-            Global.GlobalChartSettings.SelectedChartSettings.ChangeColors();
+            Global.GlobalChartSettings.ChartSettingValues.ChangeColors();
 
             if (Pelralix.TradeTiger.Global.GlobalChartSettings.selectedObjectType == "General")
             {
@@ -620,7 +642,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             {
                 // Captured before the switch because SaveGraphSettingValues may overwrite
                 // ShowPreOpenData.
-                var prevShowPreOpenData = GlobalChartSettings.SelectedChartSettings.ShowPreOpenData;
+                var prevShowPreOpenData = GlobalChartSettings.ChartSettingValues.ShowPreOpenData;
 
                 switch (Pelralix.TradeTiger.Global.GlobalChartSettings.selectedObjectType)
                 {
@@ -698,10 +720,10 @@ namespace Pelralix.TradeTiger.GraphSettings
                 // Compares the value captured before the switch with the current one, so the event
                 // fires only when the General save changed ShowPreOpenData. Other object types
                 // never write that field.
-                if (!prevShowPreOpenData.Equals(GlobalChartSettings.SelectedChartSettings.ShowPreOpenData))
+                if (!prevShowPreOpenData.Equals(GlobalChartSettings.ChartSettingValues.ShowPreOpenData))
                 {
                     if (OnShowPreOpenDataChanged != null)
-                        OnShowPreOpenDataChanged(GlobalChartSettings.SelectedChartSettings.ShowPreOpenData);
+                        OnShowPreOpenDataChanged(GlobalChartSettings.ChartSettingValues.ShowPreOpenData);
                 }
 
                 this.Close();
@@ -709,7 +731,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             catch (Exception ex)
             {
                 this.Close();
-                GlobalChartSettings.SelectedChartSettings.ChangeColors();
+                GlobalChartSettings.ChartSettingValues.ChangeColors();
                 Pelralix.TradeTiger.Global.GeneralEvents.Reference.Exception(null, string.Format("Apply Object Settings : {0} {1}", ex.Message, ex.Source));
             }
             finally
@@ -846,7 +868,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             try
             {
-                Pelralix.TradeTiger.Global.ChartSettings settings = GlobalChartSettings.SelectedChartSettings;
+                Pelralix.TradeTiger.Global.ChartSettings settings = GlobalChartSettings.ChartSettingValues;
 
                 var backColor = ConvertToColor(bdrGeneralBackColor.Background);
                 settings.ChartBackColor = System.Drawing.Color.FromArgb(backColor.A, backColor.R, backColor.G, backColor.B);
@@ -929,7 +951,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 // The object is then cloned and the clone replaces the shared instance and is
                 // written to disk, so later edits to the old instance no longer reach the saved
                 // settings.
-                return SaveTemplate((Global.ChartSettings)GlobalChartSettings.SelectedChartSettings.Clone());
+                return SaveTemplate((Global.ChartSettings)GlobalChartSettings.ChartSettingValues.Clone());
             }
             catch (Exception ex)
             {
@@ -944,7 +966,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             {
                 // The clone is made the shared instance before the file is written, so it stays in
                 // place even when the write fails and false is returned.
-                GlobalChartSettings.SelectedChartSettings = chartSettings;
+                GlobalChartSettings.chartSettingValues = chartSettings;
 
                 // FileMode.Create truncates an existing file, so a serialize that fails partway
                 // leaves it incomplete. The path depends on the process's current directory, not
@@ -969,7 +991,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         /// </summary>
         private void foreColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)TLineColorPicker.SelectedObjectColor;
+            System.Windows.Media.Color c = (System.Windows.Media.Color)TLineColorPicker.SelectedColor;
             var brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbTrendLevel1.SelectedIndex)
@@ -1026,7 +1048,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         private void foreTextColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)textcolorPicker.SelectedObjectColor;
+            System.Windows.Media.Color c = (System.Windows.Media.Color)textcolorPicker.SelectedColor;
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbTextLevel1.SelectedIndex)
