@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Xunit;
@@ -9,6 +10,10 @@ namespace TradeTiger.Tests
     using CMACD = Pelralix.TradeTiger.Chart.CMACD;
     using CMAverage = Pelralix.TradeTiger.Chart.CMAverage;
     using TTTrendLineNew = Pelralix.TradeTiger.Chart.TTTrendLineNew;
+    using PitchFork = Pelralix.TradeTiger.Chart.PitchFork;
+    using ChartLine = Pelralix.TradeTiger.Chart.ChartLine;
+    using ChartSettings = Pelralix.TradeTiger.Global.ChartSettings;
+    using PFLevelData = Pelralix.TradeTiger.Global.PFLevelData;
     using ToolType = Pelralix.TradeTiger.Global.Constants.ToolType;
 
     public class ChartTests
@@ -111,6 +116,23 @@ namespace TradeTiger.Tests
         {
             Assert.Equal(TrendLine(101.239f, 110f), TrendLine(101.231f, 110f));
             Assert.NotEqual(TrendLine(101.229f, 110f), TrendLine(101.231f, 110f));
+        }
+
+        [Fact]
+        public void APitchforkPlacedTakesThePitchforkSettingsAndShowsOnItsOwnInterval()
+        {
+            ChartSettings.Current.fibPitchforkColorStyle = System.Drawing.Color.Green;
+            ChartSettings.Current.fibPitchforkDashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+            ChartSettings.Current.fibPitchforkThickness = 2f;
+
+            PitchFork fork = new PitchFork(1, 100f, 5, 110f, 9, 105f, "20240102", "20240103", "20240104", "0915", "0920", "0925",
+                "PF1", 20240104L, "5 Min", "PF1", true, "All", new List<string> { "1 Min" }, true, null, new List<ChartLine>(),
+                true, "5 Min", true, false, new List<PFLevelData>(), false, 0.5f);
+
+            Assert.Equal(System.Drawing.Color.Green, fork.ToolColor);
+            Assert.Equal(System.Drawing.Drawing2D.DashStyle.Dot, fork.Style);
+            Assert.Equal(2f, fork.Thickness);
+            Assert.Equal(new[] { "1 Min", "5 Min" }, fork.IntervalsReplication);
         }
     }
 }
