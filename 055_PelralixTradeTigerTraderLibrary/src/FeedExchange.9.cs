@@ -1,10 +1,9 @@
 using System;
-using Pelralix.TradeTiger.MarketWatch.Service;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.Feed;
 using Pelralix.TradeTiger.Global;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.TraderLibrary
 {

@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     break;
             }
         }
-        private void ProcessTransferOrder(int reqID, DataModel.BaseData req)
+        private void ProcessTransferOrder(int reqID, BaseData req)
         {
             // Responses other than login are stamped Successful only while kd is false. Login
             // responses keep the message they already carry.

@@ -1,12 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TradeTigerLinkLayer;
-using TradeTigerLinkLayer.LinksData.AdminProtocol;
-using TradeTigerLinkLayer.LinksData.ClientProtocol;
-using TTLinkLayer.LinksData;
-using TTLinkLayer.LinksData.AdminProtocol;
-using TTLinkLayer.LinksData.ClientProtocol;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderReport;
