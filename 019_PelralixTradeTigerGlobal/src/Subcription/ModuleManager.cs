@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.Global.Subcription
                 });
                 // The status message is logged only after every module has been added; a failure
                 // skips it.
-                DebugLogger.GlobalLogger.LogStatus(VariableLibraryForCsharp.GetValue(11792));
+                GeneralEvents.Reference.DoStatus(this, VariableLibraryForCsharp.GetValue(11792));
 
             }
             catch (Exception ex)
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.Global.Subcription
             for (int i = 0; i < parameters.Length; i++)
             {
                 string[] keyValue = parameters[i].Split('=');
-                ModuleParam mdl = Extensions.GetModuleParam(parameters);
+                ModuleParam mdl = new ModuleParam(parameters);
                 moduleParams.Add(mdl);
             }            
         }
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Global.Subcription
             // by SubscriptionManager.Reference, so the same module can yield different values
             // after the group changes. Entries stored under any other instrument group are ignored
             // here.
-            ModuleParam module = moduleParams.Where(temp=>temp.moduleID == moudleID && temp.instrumentType == (int)SubscriptionManager.Reference.InstrumentGroup).FirstOrDefault();
+            ModuleParam module = moduleParams.Where(temp=>temp.ModuleID == moudleID && temp.instrumentType == (int)SubscriptionManager.Reference.InstrumentGroup).FirstOrDefault();
             if (module != null)
             {                
                 string value = string.Empty;
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.Global.Subcription
                 // Matching uses both moduleID and instrumentType. The same module may therefore
                 // hold separate parameter sets for several instrument groups without one
                 // overwriting another.
-                ModuleParam module = moduleParams.Where(temp=>temp.moduleID == mdl.moduleID && temp.instrumentType == mdl.instrumentType).FirstOrDefault();
+                ModuleParam module = moduleParams.Where(temp=>temp.ModuleID == mdl.ModuleID && temp.instrumentType == mdl.instrumentType).FirstOrDefault();
                 if (module!=null)
                 {
                     this.moduleParams.Remove(module);        

@@ -60,6 +60,12 @@ namespace Pelralix.TradeTiger.Global.Subcription
         public Dictionary<string, string> parameters;
 
         /// <summary>
+        /// Instrument group these parameters are for; ModuleManager matches it with
+        /// SubscriptionManager.InstrumentGroup.
+        /// </summary>
+        public int instrumentType;
+
+        /// <summary>
         /// Gets or sets versionNo.
         /// </summary>
         public static String VersionNo

@@ -35,6 +35,11 @@ namespace Pelralix.TradeTiger.Global.Subcription
             get { return productType; }
         }
 
+        /// <summary>
+        /// Instrument group whose module parameters ModuleManager.GetParam reads.
+        /// </summary>
+        public int InstrumentGroup { get; set; }
+
         public void SetProductType(int productID)
         {
             productType = (ProductType)productID;
@@ -72,15 +77,12 @@ namespace Pelralix.TradeTiger.Global.Subcription
         }
 
         /// <summary>
-        /// The checks run in order and the first that passes enables the module: Free product,
-        /// product bit set in the module's version mask, an unexpired subscription, Ultimate
-        /// product, then the user's access flags. An unknown module is disabled unless the product
-        /// is Free.
+        /// The checks run in order and the first that passes enables the module: product bit set
+        /// in the module's version mask, an unexpired subscription, Ultimate product, then the
+        /// user's access flags. An unknown module is disabled.
         /// </summary>
         public bool IsModuleEnabled(ModuleID moduleID)
         {
-            if (productType == ProductType.Free)
-                return true;
             Module mdl = ModuleManager.Reference.lstModule.FirstOrDefault(e => e.ModuleID == moduleID);
 
             if (mdl == null)
@@ -137,7 +139,7 @@ namespace Pelralix.TradeTiger.Global.Subcription
             if (userSubscription == null)
                 return null;
 
-            DateTime expiry = userSubscription.ExpiryDate;
+            DateTime expiry = userSubscription.ExpirationDate;
 
             // Only the dates are compared, so an expiry of 23:59 tomorrow against 00:01 today
             // still counts as 1 day.

@@ -19,8 +19,8 @@ namespace Pelralix.TradeTiger.Global.Subcription
             InitializeComponent();
             this.Owner = global::Pelralix.TradeTiger.Global.Utility.WPFParent;
             btnSubs.IsEnabled = true;
-            Module module = TradeTiger.Global.ModuleManager.Reference.GetModule((ModuleID)moduleId);
-            int? daystoExpire = TradeTiger.Global.SubscriptionManager.Reference.GetDaystoExpire((ModuleID)moduleId);
+            Module module = ModuleManager.Reference.GetModule((ModuleID)moduleId);
+            int? daystoExpire = SubscriptionManager.Reference.DaysToExpire((ModuleID)moduleId);
             if (daystoExpire == null || daystoExpire > Constants.SubscrpitionDaystoExpire || (daystoExpire + Constants.SubscrpitionDaystoExpire) < 0)
             {
                 btnSubs.Content = SubscriptionMessage.SubscribeContent;
@@ -44,10 +44,10 @@ namespace Pelralix.TradeTiger.Global.Subcription
                 }
             }
             _moduleId = moduleId;
-            MonthlyRadio.Content = "1 Month" + "  (₹ " + module.M1;
-            QuatrlyRadio.Content = "3 Month" + "  (₹ " + module.M3;
-            HalfyrRadio.Content = "6 Month" + "  (₹ " + module.M6;
-            AnualRadio.Content = "12 Month" + "  (₹ " + module.M12;
+            MonthlyRadio.Content = "1 Month" + "  (₹ " + module.Monthly;
+            QuatrlyRadio.Content = "3 Month" + "  (₹ " + module.Quaterly;
+            HalfyrRadio.Content = "6 Month" + "  (₹ " + module.HalfYearly;
+            AnualRadio.Content = "12 Month" + "  (₹ " + module.Yearly;
         }
 
         private void HandleEsc(object sender, KeyEventArgs e)
