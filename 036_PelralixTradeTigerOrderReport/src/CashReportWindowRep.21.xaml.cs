@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Interaction logic for CashReportWindowRep.xaml
     /// </summary>
-    public partial class CashReportWindowRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class CashReportWindowRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
 
         /// <summary>
         /// mnuSaveTrade_Click

@@ -20,7 +20,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderReport;
 
 namespace Pelralix.TradeTiger.OrderReport {
-    public partial class CashReportWindowRep : UserControl, IComponentConnector, IStyleConnector {
+    public partial class CashReportWindowRep : UserControl, IComponentConnector {
         /// <summary>
         /// Builds a market order from the grid row at rowHandle, or returns null when the handle is
         /// negative, the row fails a check or any step throws.

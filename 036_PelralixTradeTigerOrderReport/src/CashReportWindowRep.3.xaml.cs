@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.OrderReport
     using System.Windows.Controls;
     using System.Windows.Markup;
 
-    public partial class CashReportWindowRep : UserControl, IComponentConnector, IStyleConnector
+    public partial class CashReportWindowRep : UserControl, IComponentConnector
     {
         /// <summary>
         /// Applies the panel layout for a segment and a report name. It works in three passes, and

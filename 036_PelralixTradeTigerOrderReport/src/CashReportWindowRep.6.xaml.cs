@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Interaction logic for CashReportWindow.xaml
     /// </summary>
-    public partial class CashReportWindowRep : UserControl, IComponentConnector, IStyleConnector
+    public partial class CashReportWindowRep : UserControl, IComponentConnector
     {
         /// <summary>
         /// Mouse up event 

@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.OrderReport
     using MsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
     using OrderInfo = Pelralix.TradeTiger.Global.OrderInfo;
 
-    public partial class CashReportWindowRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class CashReportWindowRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
     {
         /// <summary>
         /// Re-fetches the report picked in hk. While the terminal is locked this call is used to

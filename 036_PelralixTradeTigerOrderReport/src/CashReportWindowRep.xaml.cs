@@ -16,18 +16,7 @@ namespace Pelralix.TradeTiger.OrderReport {
     /// CashReportWindowRep
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-    public partial class CashReportWindowRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
-        /// <summary>
-        /// OnPopUpOrderHandler delegate
-        /// </summary>
-        /// <param name="OrderID">String Order ID.</param>
-        /// <param name="ClientID">String User Client ID.</param>
-        /// <param name="Exchange">String Exchange.</param>
-        /// <param name="Group">String User Group.</param>
-        /// <param name="Instrument">String Instrument name as stored in Database.</param>
-        /// <param name="InstrumentType">String Instrument type as stored in Database.</param>
-        /// <param name="Symbol">String Script Symbole.</param>
-        public delegate void OnPopUpOrderHandler(string OrderID, string ClientID, string Exchange, string Group, string Instrument, string InstrumentType, string Symbol);
+    public partial class CashReportWindowRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
 
         /// <summary>
         /// OnPopUpOrder event handle.
@@ -35,26 +24,9 @@ namespace Pelralix.TradeTiger.OrderReport {
         public event OnPopUpOrderHandler OnPopUpOrder;
 
         /// <summary>
-        /// OnProcessAllOrderHandler delegate
-        /// </summary>
-        /// <param name="BrnchID">String Branch ID.</param>
-        /// <param name="BrokerID">String Branch User Unique ID.</param>
-        /// <param name="Exchange">String Exchange.</param>
-        /// <param name="Segment">String Segment.</param>
-        /// <param name="Instrument">String Instrument name as stored in Database.</param>
-        /// <param name="Symbol">String Script Symbole.</param>
-        /// <param name="Expiry">string Instrument Expiry date time.</param>
-        public delegate void OnProcessAllOrderHandler(string BrnchID, string BrokerID, string Exchange, string Segment, string Instrument, string Symbol, string Expiry);
-
-        /// <summary>
         /// OnProcessAllOrder event handle.
         /// </summary>
         public event OnProcessAllOrderHandler OnProcessAllOrder;
-
-        /// <summary>
-        /// OnUnlockProcessHandler delegate
-        /// </summary>
-        public delegate void OnUnlockProcessHandler();
 
         /// <summary>
         /// OnUnlockProcess event handle.
@@ -62,20 +34,9 @@ namespace Pelralix.TradeTiger.OrderReport {
         public event OnUnlockProcessHandler OnUnlockProcess;
 
         /// <summary>
-        /// OnFundTrasferHandler delegate
-        /// </summary>
-
-        public delegate void OnFundTrasferHandler();
-
-        /// <summary>
         /// OnFundTrasfer event handle.
         /// </summary>
         public event OnFundTrasferHandler OnFundTrasfer;
-
-        /// <summary>
-        /// OnHeatMapClickHandler delegate
-        /// </summary>
-        public delegate void OnHeatMapClickHandler();
 
         /// <summary>
         /// OnHeatMapClick event handle.
@@ -330,10 +291,6 @@ namespace Pelralix.TradeTiger.OrderReport {
         internal System.Windows.Controls.Button btnNavigate2;
         internal System.Windows.Controls.StackPanel spMessage;
         internal System.Windows.Controls.TextBlock txtbMessage;
-        /// <summary>
-        /// This is false until InitializeComponent has loaded the markup.
-        /// </summary>
-        private bool _contentLoaded;
 
         /// <summary>
         /// Represents Cash Report common windows
@@ -397,36 +354,9 @@ namespace Pelralix.TradeTiger.OrderReport {
         }
 
         /// <summary>
-        /// OnOrderReportRequest delegate
-        /// </summary>
-        /// <param name="UserGroup">String User Group.</param>
-        /// <param name="UserID">String User Client ID.</param>
-        /// <param name="BranchID">String Branch ID.</param>
-        /// <param name="BrokerID">String Branch User Unique ID.</param>
-        /// <param name="Exchange">String Exchange.</param>
-        /// <param name="Segment">String Segment.</param>
-        /// <param name="Instrument">String Instrument name as stored in Database.</param>
-        /// <param name="Symbol">String Script Symbole.</param>
-        public delegate void OnOrderReportRequestHandler(string UserGroup, double UserID, string BranchID, string BrokerID, string Exchange,
-            string Segment, string Instrument, string Symbol);
-
-        /// <summary>
         /// OnOrderReportRequest event handle.
         /// </summary>
         public event OnOrderReportRequestHandler OnOrderReportRequest;
-
-        /// <summary>
-        /// OnModifyOrderHandler delegate
-        /// </summary>
-        /// <param name="Instrument">String Instrument name as stored in Database.</param>
-        /// <param name="InstrumentType">String Instrument type as stored in Database.</param>
-        /// <param name="strSegment">String Script Segment.</param>
-        /// <param name="Symbol">String Instrument Symbol.</param>
-        /// <param name="ExpDate">string Instrument Expiry date time.</param>
-        /// <param name="OptionType">String Instrument Option Type.</param>
-        /// <param name="mMode">String Instrument Version.</param>
-        /// <param name="NOP">String Instrument NOP.</param>
-        public delegate void OnModifyOrderHandler(string Instrument, string InstrumentType, string strSegment, string Symbol, string ExpDate, string OptionType, string mMode, string NOP);
 
         /// <summary>
         /// OnModifyOrder event handle.
@@ -434,27 +364,9 @@ namespace Pelralix.TradeTiger.OrderReport {
         public event OnModifyOrderHandler OnModifyOrder;
 
         /// <summary>
-        /// OnCancelAllOrderHandler delegate
-        /// </summary>
-        /// <param name="Scripts">String Script.</param>
-        /// <param name="Exchange">String Exchange.</param>
-        public delegate void OnCancelAllOrderHandler(string Scripts, string Exchange);
-
-        /// <summary>
         /// OnCancelAllOrder event handle.
         /// </summary>
         public event OnCancelAllOrderHandler OnCancelAllOrder;
-
-        /// <summary>
-        /// OnTransferHandler delegate
-        /// </summary>
-        /// <param name="clientId">String User Client ID.</param>
-        /// <param name="orderId">String Order ID.</param>
-        /// <param name="Exchange">String Exchange.</param>
-        /// <param name="Segment">String Segment.</param>
-        /// <param name="InstrumentType">String Instrument type as stored in Database.</param>
-        /// <param name="Symbol">String Script Symbole.</param>
-        public delegate void OnTransferHandler(string clientId, string orderId, string Exchange, string Segment, string InstrumentType, string Symbol);
 
         /// <summary>
         /// OnTransfer event handle.
@@ -462,31 +374,9 @@ namespace Pelralix.TradeTiger.OrderReport {
         public event OnTransferHandler OnTransfer;
 
         /// <summary>
-        /// OnAddInMarketWatchHanlde delegate
-        /// </summary>
-        /// <param name="Instrument">String Instrument name as stored in Database.</param>
-        /// <param name="InstrumentType">String Instrument type as stored in Database.</param>
-        /// <param name="Symbol">String Script Symbole.</param>
-        /// <param name="Exchange">String Exchange.</param>
-        /// <param name="Segment">String Script Segment.</param>
-        /// <param name="Expiry">String Instrument Expiry date time.</param>
-        public delegate void OnAddInMarketWatchHanlde(string Instrument, string InstrumentType, string Symbol, string Exchange, string Segment, string Expiry);
-
-        /// <summary>
         /// OnAddInMarketWatch event handle.
         /// </summary>
         public event OnAddInMarketWatchHanlde OnAddInMarketWatch;
-
-        /// <summary>
-        /// OnSendMsgHandler delegate
-        /// </summary>
-        /// <param name="Service">String Service Name.</param>
-        /// <param name="InstrumentName">String Instrument name as stored in Database.</param>
-        /// <param name="InstrumentType">String Instrument type as stored in Database.</param>
-        /// <param name="Symbol">String Script Symbole.</param>
-        /// <param name="Exchange">String Exchange.</param>
-        /// <param name="Expiry">String Instrument Expiry date time.</param>
-        public delegate void OnSendMsgHandler(string Service, string InstrumentName, string InstrumentType, string Symbol, string Exchange, string Expiry);
 
         /// <summary>
         /// OnSendMsg event handle.

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.OrderReport {
     /// <summary>
     /// Interaction logic for FNOReportWindowRep.xaml
     /// </summary>
-    public partial class FNOReportWindowRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class FNOReportWindowRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
 
         /// <summary>
         /// Builds the order for a row of the report.

@@ -26,23 +26,6 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public partial class FNOReportWindowRep : UserControl
     {
-        /// <summary>
-        /// delegate for On Pop Up Order
-        /// </summary>
-        /// <param name="o">order</param>
-        public delegate void OnPopUpOrderHandler(Pelralix.TradeTiger.OrderServices.IOrder o);
-
-        /// <summary>
-        /// delegate for invoking the graph of a scrip
-        /// </summary>
-        public delegate void OnInvokeGraphHandler(object sender, string strScripShortName, string strToken);
-        /// <summary>
-        /// delegate for adding watch in portfolio
-        /// </summary>
-        /// <param name="sFlag">to indicate the window to open in Market watch</param>
-        /// <param name="lstMarketWatchItem">items to be updated in Market watch</param>
-        /// <param name="VisibleColumns">visible columns in Market watch</param>
-        public delegate void OnAddInPortfoliogreeksWatchHanlde(string sFlag, List<MarketWatchItem> lstMarketWatchItem, DataTable VisibleColumns);
 
         /// <summary>
         /// Applies the cell templates and styles of the given view.

@@ -58,42 +58,24 @@ namespace Pelralix.TradeTiger.OrderReport
         }
         #endregion
         #region Custom Events
-        public delegate void OnPopUpOrderHandler(NFOrder orderObj);
 
         public event OnPopUpOrderHandler OnPopUpOrder;
          
-        public delegate void OnPopUpOrdHandler();
-
         public event OnPopUpOrdHandler OnPopUpOrd;
      
-        public delegate void OnAddInPortfoliogreeksWatchHanlde(CustomerDetails customerInfo);
         public event OnAddInPortfoliogreeksWatchHanlde OnAddInPortFolioGreeksWatch;
-
-        public delegate void OnBuySellHandler(List<string> script, string tType);
 
         public event OnBuySellHandler OnBuySell;
         
-        public delegate void OnShtRepReqHandler(FNOrder currOrder);
-
         public event OnShtRepReqHandler OnShtRepReq;
-        public delegate void OnAddInMarketWatchHanlde(Pelralix.TradeTiger.Global.MarketWatchItem scrips);
         public event OnAddInMarketWatchHanlde OnAddInMarketWatch;
-        public delegate void OnLoggerHandler(string message);
-        public event OnLoggerHandler OnLogger;
-        public delegate void OnModifyOrderHandler(long ordRefNo, decimal newPrice, decimal newTriggerPrice, long orgQty, long newQty, string tradeType, string scriptName, string symbol, string series, decimal strikePrice, string expiryDate, string optionType, string orderType);
         public event OnModifyOrderHandler OnModifyOrder;
 
-        public delegate void OnCancelAllOrderHandler();
         public event OnCancelAllOrderHandler OnCancelAllOrder;
         public event OnCancelAllOrderHandler OnSquareOffAllOrder;
-        public delegate void OnReportCaptionHandler();
         public event OnReportCaptionHandler OnReportCaption;
-        public delegate void OnInvokeGraphHandler(string scriptCode);
         public event OnInvokeGraphHandler OnInvokeGraph;
-        public delegate void OnProcessAllOrderHandler();
         public event OnProcessAllOrderHandler OnProcessAllOrder;
-
-        public delegate void OnUnlockProcessHandler();
 
         public event OnUnlockProcessHandler OnUnlockProcess;
         #endregion

@@ -14,7 +14,6 @@ using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.TS.Equity;
-using PrintingService = Pelralix.TradeTiger.Printing.PrintingService;
 
 namespace Pelralix.TradeTiger.OrderReport
 {

@@ -11,8 +11,6 @@ using Pelralix.TradeTiger.OrderServices;
 using System.IO;
 using Pelralix.TradeTiger.TS.Equity;
 
-using TTCustomLinks = Pelralix.TradeTiger.Global.CustomLinks.TTCustomLinks;
-
 using System.Xml.Serialization;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.DataModel;
@@ -228,7 +226,7 @@ namespace Pelralix.TradeTiger.Order
             try
             {
                 // The Yes/No result is not acted on here, so the box only informs.
-                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowYesNo(TTCustomLinks.GetLink(WebLinks.EarlyPayLink),
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowYesNo(WebLinks.EarlyPayLink,
                     string.Concat(Constants.GetLoginDPNumber(), MessageInfo.SellCreditMsg, MessageInfo.SellCreditTitle),
                     CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo);
             }

@@ -5,5 +5,6 @@ namespace Pelralix.TradeTiger.Links
     {
         public static string BigTradePlusTnC => Link();
         public static string LnkEMFTNC => Link();
+        public static string EarlyPayLink => Link();
     }
 }
