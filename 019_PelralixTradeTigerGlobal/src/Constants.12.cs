@@ -3878,8 +3878,8 @@ namespace Pelralix.TradeTiger.Global
         public static string TagTerminalFromDate = "TagTerminalFromDate";
         public static string TagTerminalLoginId = "TagTerminalLoginId";
         public static string TagTerminalToDate = "TagTerminalToDate";
-        public static string TagValueSeperator = "|";
-        public static char TagValueSplitChar = '|';
+        public static string TagValueSeperator = "=";
+        public static char TagValueSplitChar = '=';
         public static string TailingandForward = "TailingandForward";
         public static string TargetUnchanged = "TargetUnchanged";
         public static string TargetUnchangedNoComma = "TargetUnchangedNoComma";

@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("ExchCd", value);
+                Detail["ExchCd"] = value;
             }
         }
 
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("DPId", value);
+                Detail["DPId"] = value;
             }
         }
 
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("DPClntId", value);
+                Detail["DPClntId"] = value;
             }
         }
 
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("SKOrdNo", value);
+                Detail["SKOrdNo"] = value;
             }
         }
 
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("ExchSegCd", value);
+                Detail["ExchSegCd"] = value;
             }
         }
 
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("DiscQty", value);
+                Detail["DiscQty"] = value;
             }
         }
 
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("TriggerPrice", value);
+                Detail["TriggerPrice"] = value;
             }
         }
 
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("ExeQty", value);
+                Detail["ExeQty"] = value;
             }
         }
 
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("Uniqe_Ref_No", value);
+                Detail["Uniqe_Ref_No"] = value;
             }
         }
 
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("Uniqe_Ref_Id", value);
+                Detail["Uniqe_Ref_Id"] = value;
             }
         }
 
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("RMS_Cd", value);
+                Detail["RMS_Cd"] = value;
             }
         }
 
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             }
             set
             {
-                Detail.Add("CTCL_NO", value);
+                Detail["CTCL_NO"] = value;
             }
         }
 

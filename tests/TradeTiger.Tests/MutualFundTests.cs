@@ -50,5 +50,17 @@ namespace TradeTiger.Tests
             Assert.Equal("Purchase debit", row.Description);
             Assert.Equal(250.75, row.Amount);
         }
+            [Fact]
+        public void ASipOrderGoesOutWithEveryFieldInItsSeededOrderThenASemicolon()
+        {
+            var order = new SIPOrder { Header = new Pelralix.TradeTiger.Global.OrderReportHeader(), CustomerID = "C1001", MutCode = "HDFC", SchCode = "HDFC01G", TranType = "P", SipFrequency = "M" };
+
+            string text = order.ToString();
+
+            Assert.StartsWith("CUSTOMERID=C1001|MUTCODE=HDFC|SCHCODE=HDFC01G|SCHTYPE=|FOLIONO=|TRANTYPE=P|ORDER_AMOUNT=|", text);
+            Assert.Contains("|SIPTYPE=|SIPFREQUENCY=M|", text);
+            Assert.EndsWith("|REASONCODE=|;", text);
+            Assert.Equal(string.Empty, new SIPOrder { CustomerID = "C1001" }.ToString());
+        }
     }
 }
