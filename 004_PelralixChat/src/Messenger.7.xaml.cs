@@ -13,7 +13,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 
-using Pelralix.Animation;
 using Pelralix.HTMLParser;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;

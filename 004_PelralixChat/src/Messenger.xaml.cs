@@ -19,7 +19,6 @@ using System.Drawing.Printing;
 using System.Windows.Xps;
 using System.Windows.Documents;
 using System.Diagnostics.Contracts;
-using Pelralix.Helpers;
 
 namespace Pelralix.Chat
 {
@@ -28,7 +27,7 @@ namespace Pelralix.Chat
     /// </summary>
     public partial class Messenger : System.Windows.Controls.UserControl
     {
-        Pelralix.Animation.FlashAxControl player = null;
+        FlashAxControl player = null;
 
         // The events this version raises under its own names; their handler types are the ones the
         // other pieces declare.
