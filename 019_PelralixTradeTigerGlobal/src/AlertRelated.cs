@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.Global
     /// An alert row bound to the UI. Setters raise PropertyChanged for their own property and for
     /// any derived display property that reads the same field.
     /// </summary>
-    public class MessageAlertTrade : INotifyPropertyChanged
+    public partial class MessageAlertTrade : INotifyPropertyChanged
     {
         #region Automatic Property Change Member
 

@@ -3823,7 +3823,7 @@ namespace Pelralix.TradeTiger.Global
         public static string TT = "TT";
         public static string TTECALERT = "TTECALERT";
         public static string TTID = "TTID";
-        public static string TTProduct = "TTProduct";
+        public static User TTProduct;
         public static string TTReadFormat = "TTReadFormat";
         public static string TT_APEX = "TT_APEX";
         public static string TT_AddScrip_DeleteSelectedRowsFromGrid = "TT_AddScrip_DeleteSelectedRowsFromGrid";

@@ -101,7 +101,7 @@ namespace A
             string[] IDEs;
             string classText;
             IDEs = new string[] {
-                EncryptedStrings.Get(3048)
+                global::TradeTiger.StringTable.Get(3048)
             };
             classText = GetWindowClassName(wnd);
             foreach (string IDE in IDEs) {
@@ -127,7 +127,7 @@ namespace A
         internal static void ThrowIfDebugged()
         {
             if (IsDebugged()) {
-                throw ZRZ.A(EncryptedStrings.Get(3063));
+                throw ZRZ.A(global::TradeTiger.StringTable.Get(3063));
             }
 
         }
@@ -139,8 +139,8 @@ namespace A
                     return true;
                 }
 
-                IntPtr hModule = LoadLibrary(EncryptedStrings.Get(3219));
-                IsDebuggerPresentDelegate IsDebuggerPresent = GetIsDebuggerPresent(hModule, EncryptedStrings.Get(3244));
+                IntPtr hModule = LoadLibrary(global::TradeTiger.StringTable.Get(3219));
+                IsDebuggerPresentDelegate IsDebuggerPresent = GetIsDebuggerPresent(hModule, global::TradeTiger.StringTable.Get(3244));
                 if ((IsDebuggerPresent != null)) {
                     if ((DSZ.A(IsDebuggerPresent) != 0)) {
                         return true;
@@ -153,7 +153,7 @@ namespace A
                 IntPtr pHandle = OpenProcess(1024, 0, ProcessID);
                 if ((CSZ.A(pHandle, IntPtr.Zero))) {
                     try {
-                        CheckRemoteDebuggerPresentDelegate CheckRemoteDebuggerPresent = GetCheckRemoteDebuggerPresent(hModule, EncryptedStrings.Get(3279));
+                        CheckRemoteDebuggerPresentDelegate CheckRemoteDebuggerPresent = GetCheckRemoteDebuggerPresent(hModule, global::TradeTiger.StringTable.Get(3279));
                         if ((CheckRemoteDebuggerPresent != null)) {
                             int isPresent = 0;
                             if (((BSZ.A(CheckRemoteDebuggerPresent, pHandle, ref isPresent) != 0)
@@ -187,8 +187,8 @@ namespace A
                 IntPtr user32Module;
                 EnumWindowsDelegate myEnumWindows;
                 try {
-                    user32Module = LoadLibrary(EncryptedStrings.Get(3332));
-                    myEnumWindows = GetEnumWindows(user32Module, EncryptedStrings.Get(3353));
+                    user32Module = LoadLibrary(global::TradeTiger.StringTable.Get(3332));
+                    myEnumWindows = GetEnumWindows(user32Module, global::TradeTiger.StringTable.Get(3353));
                     if ((myEnumWindows != null)) {
                         DebuggerDetector.debuggerWindowFound = false;
                         int success = ASZ.A(myEnumWindows, new EnumWindowsProcDelegate(DebuggerDetector.EnumWindowsProc), IntPtr.Zero);

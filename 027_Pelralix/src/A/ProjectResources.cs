@@ -24,7 +24,7 @@ namespace A {
                 // Created lazily on first access. There is no lock, so two threads can race, but
                 // either would produce an equivalent manager.
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = LRZ.A(EncryptedStrings.Get(3037), MRZ.A(BLZ.A(typeof(ProjectResources).TypeHandle)));
+                    global::System.Resources.ResourceManager temp = LRZ.A(global::TradeTiger.StringTable.Get(3037), MRZ.A(BLZ.A(typeof(ProjectResources).TypeHandle)));
                     resourceMan = temp;
                 }
                 return resourceMan;

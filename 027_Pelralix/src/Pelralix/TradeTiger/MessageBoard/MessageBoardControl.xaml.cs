@@ -170,9 +170,9 @@ namespace Pelralix.TradeTiger.MessageBoard
                     messsageAlert.SoundFileName = "MessageAlert.wav";
 
                 string soundFilePath = Path.Combine(Path.Combine(Directory.GetCurrentDirectory(), @"Resources\Sounds\"), messsageAlert.SoundFileName);
-                // Repeats while _index <= Repeat. Each pass sleeps Interval and bumps _index in
+                // Repeats while _index <= RemindMe. Each pass sleeps Interval and bumps _index in
                 // the finally block, even when the pass breaks or throws.
-                while (messsageAlert._index <= messsageAlert.Repeat)
+                while (messsageAlert._index <= messsageAlert.RemindMe)
                 {
                     try
                     {
@@ -207,8 +207,8 @@ namespace Pelralix.TradeTiger.MessageBoard
                         messsageAlert._index++;
                     }
                 }
-                // This undoes the last increment. For example, with _index 0 and Repeat 2 the loop
-                // leaves at 3 and _index ends at 2, equal to Repeat. ContextMenu_Opened uses that
+                // This undoes the last increment. For example, with _index 0 and RemindMe 2 the loop
+                // leaves at 3 and _index ends at 2, equal to RemindMe. ContextMenu_Opened uses that
                 // equality to hide Stop for a finished non-looping alert.
                 messsageAlert._index--;
             }
@@ -1256,7 +1256,7 @@ namespace Pelralix.TradeTiger.MessageBoard
         }
 
         /// <summary>
-        /// Stop is hidden only for a finished non-looping alert, that is when _index equals Repeat.
+        /// Stop is hidden only for a finished non-looping alert, that is when _index equals RemindMe.
         /// Looping alerts always offer Stop.
         /// </summary>
         void ContextMenu_Opened(object sender, RoutedEventArgs e)
@@ -1264,7 +1264,7 @@ namespace Pelralix.TradeTiger.MessageBoard
             MessageAlertTrade alert = (MessageAlertTrade)lvToolAlert.SelectedItem;
             if ((alert != null))
             {
-                if (alert._index == alert.Repeat && !alert.LoopSound)
+                if (alert._index == alert.RemindMe && !alert.LoopSound)
                     miStopAlert.Visibility = System.Windows.Visibility.Collapsed;
                 else
                     miStopAlert.Visibility = System.Windows.Visibility.Visible;

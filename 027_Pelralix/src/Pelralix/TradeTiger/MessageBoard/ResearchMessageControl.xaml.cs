@@ -42,12 +42,12 @@ namespace Pelralix.TradeTiger.MessageBoard
                 InitializeComponent();
 
             }
-            catch (System.InvalidOperationException invOpx) { GeneralEvents.Reference.Write(this, A.EncryptedStrings.Get(2973) + invOpx.Message + A.EncryptedStrings.Get(3012) + invOpx.StackTrace); }
-            catch (System.NotSupportedException notSupExp) { GeneralEvents.Reference.Write(this, A.EncryptedStrings.Get(2973) + notSupExp.Message + A.EncryptedStrings.Get(3012) + notSupExp.StackTrace); }
-            catch (System.FormatException fmtEx) { GeneralEvents.Reference.Write(this, A.EncryptedStrings.Get(2973) + fmtEx.Message + A.EncryptedStrings.Get(3012) + fmtEx.StackTrace); }
-            catch (System.ArgumentException argEx) { GeneralEvents.Reference.Write(this, A.EncryptedStrings.Get(2973) + argEx.Message + A.EncryptedStrings.Get(3012) + argEx.StackTrace); }
-            catch (System.IO.IOException ioex) { GeneralEvents.Reference.Write(this, A.EncryptedStrings.Get(2973) + ioex.Message + A.EncryptedStrings.Get(3012) + ioex.StackTrace); }
-            catch (System.UnauthorizedAccessException uaex) { GeneralEvents.Reference.Write(this, A.EncryptedStrings.Get(2973) + uaex.Message + A.EncryptedStrings.Get(3012) + uaex.StackTrace); }
+            catch (System.InvalidOperationException invOpx) { GeneralEvents.Reference.Write(this, global::TradeTiger.StringTable.Get(2973) + invOpx.Message + global::TradeTiger.StringTable.Get(3012) + invOpx.StackTrace); }
+            catch (System.NotSupportedException notSupExp) { GeneralEvents.Reference.Write(this, global::TradeTiger.StringTable.Get(2973) + notSupExp.Message + global::TradeTiger.StringTable.Get(3012) + notSupExp.StackTrace); }
+            catch (System.FormatException fmtEx) { GeneralEvents.Reference.Write(this, global::TradeTiger.StringTable.Get(2973) + fmtEx.Message + global::TradeTiger.StringTable.Get(3012) + fmtEx.StackTrace); }
+            catch (System.ArgumentException argEx) { GeneralEvents.Reference.Write(this, global::TradeTiger.StringTable.Get(2973) + argEx.Message + global::TradeTiger.StringTable.Get(3012) + argEx.StackTrace); }
+            catch (System.IO.IOException ioex) { GeneralEvents.Reference.Write(this, global::TradeTiger.StringTable.Get(2973) + ioex.Message + global::TradeTiger.StringTable.Get(3012) + ioex.StackTrace); }
+            catch (System.UnauthorizedAccessException uaex) { GeneralEvents.Reference.Write(this, global::TradeTiger.StringTable.Get(2973) + uaex.Message + global::TradeTiger.StringTable.Get(3012) + uaex.StackTrace); }
 
 
         }
@@ -74,17 +74,17 @@ namespace Pelralix.TradeTiger.MessageBoard
         /// </summary>
         public static void HideScriptErrors(System.Windows.Controls.WebBrowser wb, bool Hide)
         {
-            FieldInfo _fi = typeof(System.Windows.Controls.WebBrowser).GetField(A.EncryptedStrings.Get(2445), BindingFlags.Instance | BindingFlags.NonPublic);
+            FieldInfo _fi = typeof(System.Windows.Controls.WebBrowser).GetField(global::TradeTiger.StringTable.Get(2445), BindingFlags.Instance | BindingFlags.NonPublic);
             if (_fi == null) return;
             object _wb = _fi.GetValue(wb);
             if (_wb == null) return;
-            object _handler = _wb.GetType().InvokeMember(A.EncryptedStrings.Get(2476), BindingFlags.SetProperty, null, _wb, new object[] { Hide });
+            object _handler = _wb.GetType().InvokeMember(global::TradeTiger.StringTable.Get(2476), BindingFlags.SetProperty, null, _wb, new object[] { Hide });
         }
 
 
         private void Dispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            GeneralEvents.Reference.Write(e, A.EncryptedStrings.Get(2489));
+            GeneralEvents.Reference.Write(e, global::TradeTiger.StringTable.Get(2489));
         }
 
         public void ApplyTheme(ResourceDictionary themeData)
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                     // Gecko.
                     if (Constants.IsWebview2Enabled == false)
                     {
-                        Gecko.GeckoPreferences.User[A.EncryptedStrings.Get(2687)] = false;
+                        Gecko.GeckoPreferences.User[global::TradeTiger.StringTable.Get(2687)] = false;
                     }
                     Utilities.SetVisibility(webBrowser, Visibility.Hidden);
                     return;
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.MessageBoard
             }
             catch (System.Exception _ex)
             {
-                GeneralEvents.Reference.Write(A.EncryptedStrings.Get(2744), _ex);
+                GeneralEvents.Reference.Write(global::TradeTiger.StringTable.Get(2744), _ex);
             }
 
         }
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.MessageBoard
             // The script is invoked only when WebView2 is off, because this handler is wired to
             // the built-in WebBrowser.
             if (Constants.IsWebview2Enabled == false)
-                ((System.Windows.Controls.WebBrowser)sender).InvokeScript(A.EncryptedStrings.Get(2548), new object[] { A.EncryptedStrings.Get(2557) });
+                ((System.Windows.Controls.WebBrowser)sender).InvokeScript(global::TradeTiger.StringTable.Get(2548), new object[] { global::TradeTiger.StringTable.Get(2557) });
         }
     }
 }
