@@ -407,7 +407,11 @@ namespace Pelralix.TradeTiger.Global
             NFO,
             FMP,
             TaxSavingSchem,
-            Sector
+            Sector,
+            Equity,
+            Debt,
+            Arbitrage,
+            Blanced
         }
 
         // Order type

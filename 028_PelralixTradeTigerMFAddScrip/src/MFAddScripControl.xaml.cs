@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.MFAddScrip
                 cmbMFFundName.BindData( null );
 
                 // Populate Fund Company list
-                fundCompanyNames = mfScripList.Values.Select( scrip => scrip.CompanyCode ).Distinct().ToList();
+                fundCompanyNames = mfScripList.Values.Select( scrip => scrip.MFCode ).Distinct().ToList();
 
                 // Bind all the data to Combox
                 cmbMFFundName.BindData( fundCompanyNames.OrderBy( fundCompany => fundCompany ) );
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.MFAddScrip
         {
             try
             {
-                var selectedCategory = MFCategory.Unknown;
+                var selectedCategory = MFCategory.None;
                 var selectedFundName = string.Empty;
 
                 // Validate Fund Type
@@ -129,12 +129,12 @@ namespace Pelralix.TradeTiger.MFAddScrip
                     return;
                 }
 
-                // Text that matches no case leaves the category as Unknown.
+                // Text that matches no case leaves the category as None.
                 switch ( cmbSubFundTypeFilter.SelectedItem.ToString() )
                 {
                     case MFFundType.All:
                         {
-                            selectedCategory = MFCategory.Unknown;
+                            selectedCategory = MFCategory.None;
                             break;
                         }
 
@@ -175,13 +175,13 @@ namespace Pelralix.TradeTiger.MFAddScrip
                     selectedFundName = cmbMFFundName.SelectedValue.ToString();
 
                 // Filter by Fund Company
-                mfMasterList = mfScripList.Values.Cast<MFMaster>().Where( scrip => scrip.CompanyCode == selectedFundName ).ToList();
+                mfMasterList = mfScripList.Values.Cast<MFMaster>().Where( scrip => scrip.MFCode == selectedFundName ).ToList();
 
                 // Filter by Fund Type
                 if ( cmbSubFundTypeFilter.SelectedIndex > 0 )
                 {
                     if ( cmbSubFundTypeFilter.Text != MFFundType.All )
-                        mfMasterList = mfMasterList.Cast<MFMaster>().Where( scrip => scrip.CategoryType == selectedCategory ).ToList();
+                        mfMasterList = mfMasterList.Cast<MFMaster>().Where( scrip => scrip.Category == selectedCategory ).ToList();
                 }
 
                 // Filter by Fund Name
@@ -203,10 +203,10 @@ namespace Pelralix.TradeTiger.MFAddScrip
                         {
                             case MFFundPlanType.Growth:
                                 {
-                                    // Plan type is the third comma-separated field of Description.
+                                    // Plan type is the third comma-separated field of SchemeName.
                                     // A description with fewer than three fields throws here; the
                                     // exception goes to the trace log and the list stays cleared.
-                                    mfMasterList = mfMasterList.Cast<MFMaster>().Where( scrip => scrip.Description.Split( ',' )[2].Trim() == cmbFundPlanType.Text ).ToList();
+                                    mfMasterList = mfMasterList.Cast<MFMaster>().Where( scrip => scrip.SchemeName.Split( ',' )[2].Trim() == cmbFundPlanType.Text ).ToList();
                                     break;
                                 }
 
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.MFAddScrip
                                 {
                                     // Dividend also matches schemes whose plan field is
                                     // MonthlyDividend.
-                                    mfMasterList = mfMasterList.Cast<MFMaster>().Where( scrip => scrip.Description.Split( ',' )[2].Trim() == cmbFundPlanType.Text || scrip.Description.Split( ',' )[2].Trim() == MFFundPlanType.MonthlyDividend ).ToList();
+                                    mfMasterList = mfMasterList.Cast<MFMaster>().Where( scrip => scrip.SchemeName.Split( ',' )[2].Trim() == cmbFundPlanType.Text || scrip.SchemeName.Split( ',' )[2].Trim() == MFFundPlanType.MonthlyDividend ).ToList();
                                     break;
                                 }
                         }
@@ -271,10 +271,10 @@ namespace Pelralix.TradeTiger.MFAddScrip
                 {
                     schemeList.Add( new MarketWatchItem
                     {
-                        Code = mfScrip.CompanyCode,
-                        Exchange = ExchangeNames.MutualFund,
-                        Token = mfScrip.Token,
-                        Description = mfScrip.Description
+                        ScripCode = mfScrip.MFCode,
+                        Exchange = Constants.SCRIPS,
+                        Token = mfScrip.SchemeCode,
+                        Description = mfScrip.SchemeName
                     } );
                 }
 
