@@ -22,7 +22,7 @@ namespace A {
                 // The ResourceManager is created on first access and the same instance is returned
                 // afterwards.
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(global::A.US.A(3793), typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(global::TradeTiger.StringTable.Get(3793), typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

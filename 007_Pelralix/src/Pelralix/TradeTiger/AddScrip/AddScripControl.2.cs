@@ -27,10 +27,10 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 // The four comparisons are joined with ||, so one match is enough. Contracts
                 // matching none of them are rejected before any control is read.
-                if (global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(962))
-                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(952))
-                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(967))
-                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(957)))
+                if (global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(962))
+                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(952))
+                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(967))
+                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(957)))
                 {
                     // Name is compared with the text built from cmbScripDerivative, so this check
                     // cannot be turned off. A contract with a different Name is always rejected.
@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                 // The final check passes when tw equals the fixed looked-up
                                 // string, which accepts everything. Otherwise the DV value of TAB
                                 // must equal tw.
-                                return global::A.CV.A(tw, global::A.US.A(149))
+                                return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                                     || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                             }
                         }
@@ -62,10 +62,10 @@ namespace Pelralix.TradeTiger.AddScrip
 
             internal bool EB(Pelralix.TradeTiger.Global.DerScripMaster scrip)
             {
-                if (global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(962))
-                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(952))
-                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(967))
-                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(957)))
+                if (global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(962))
+                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(952))
+                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(967))
+                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(957)))
                 {
                     if (global::A.CV.A(scrip.Name, global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.cmbScripDerivative), global::A.AV.A(tv.cmbScripDerivative)))))
                     {
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                 || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                                     && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                             {
-                                return global::A.CV.A(tw, global::A.US.A(149))
+                                return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                                     || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                             }
                         }
@@ -87,10 +87,10 @@ namespace Pelralix.TradeTiger.AddScrip
 
             internal bool FB(Pelralix.TradeTiger.Global.DerScripMaster scrip)
             {
-                if (global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(962))
-                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(952))
-                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(967))
-                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::A.US.A(957)))
+                if (global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(962))
+                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(952))
+                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(967))
+                    || global::A.CV.A(global::A.HX.A(global::A.VAB.A(scrip), global::A.IX.A()), global::TradeTiger.StringTable.Get(957)))
                 {
                     if (global::A.CV.A(scrip.Name, global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.cmbScripDerivative), global::A.AV.A(tv.cmbScripDerivative)))))
                     {
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                 || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                                     && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                             {
-                                return global::A.CV.A(tw, global::A.US.A(149))
+                                return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                                     || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                             }
                         }
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.AddScrip
                         || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                             && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                     {
-                        return global::A.CV.A(tw, global::A.US.A(149))
+                        return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                             || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                     }
                 }
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.AddScrip
                         || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                             && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                     {
-                        return global::A.CV.A(tw, global::A.US.A(149))
+                        return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                             || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                     }
                 }
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.AddScrip
                         || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                             && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                     {
-                        return global::A.CV.A(tw, global::A.US.A(149))
+                        return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                             || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                     }
                 }
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.AddScrip
                         || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                             && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                     {
-                        return global::A.CV.A(tw, global::A.US.A(149))
+                        return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                             || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                     }
                 }
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.AddScrip
                             || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                                 && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                         {
-                            return global::A.CV.A(tw, global::A.US.A(149))
+                            return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                                 || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                         }
                     }
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.AddScrip
                             || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                                 && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                         {
-                            return global::A.CV.A(tw, global::A.US.A(149))
+                            return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                                 || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                         }
                     }
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.AddScrip
                             || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                                 && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                         {
-                            return global::A.CV.A(tw, global::A.US.A(149))
+                            return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                                 || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                         }
                     }
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.AddScrip
                             || ((global::A.AV.A(tv.at) == 0 || global::A.CV.A(global::A.EU.A(global::A.TAB.A(scrip), global::A.BU.A(global::A.TAB.A(scrip)) - 4, 4), global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.at), global::A.AV.A(tv.at)))))
                                 && (global::A.AV.A(tv.ar) == 0 || global::A.CV.A(global::A.HX.A(global::A.EU.A(global::A.TAB.A(scrip), 3, 3), global::A.IX.A()), global::A.HX.A(global::A.MT.A(global::A.CY.A(global::A.WT.A(tv.ar), global::A.AV.A(tv.ar))), global::A.IX.A())))))
                         {
-                            return global::A.CV.A(tw, global::A.US.A(149))
+                            return global::A.CV.A(tw, global::TradeTiger.StringTable.Get(149))
                                 || global::A.CV.A(global::A.DV.A(global::A.TAB.A(scrip)), tw);
                         }
                     }
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.AddScrip
             internal bool A(DerScripMaster scrip)
             {
                 // Any other ue value requires the scrip Name to match it.
-                if (!global::A.CV.A(ue, global::A.US.A(149)))
+                if (!global::A.CV.A(ue, global::TradeTiger.StringTable.Get(149)))
                 {
                     return global::A.CV.A(scrip.Name, ue);
                 }
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.AddScrip
 
             internal bool B(DerScripMaster scrip)
             {
-                if (!global::A.CV.A(ue, global::A.US.A(149)))
+                if (!global::A.CV.A(ue, global::TradeTiger.StringTable.Get(149)))
                 {
                     return global::A.CV.A(scrip.Name, ue);
                 }
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.AddScrip
 
             internal bool C(DerScripMaster scrip)
             {
-                if (!global::A.CV.A(ue, global::A.US.A(149)))
+                if (!global::A.CV.A(ue, global::TradeTiger.StringTable.Get(149)))
                 {
                     return global::A.CV.A(scrip.Name, ue);
                 }

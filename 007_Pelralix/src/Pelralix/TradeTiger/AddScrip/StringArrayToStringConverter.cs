@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     // alone.
                     if (strArray[i] != "")
                     {
-                        sb.Append(strArray[i] + global::A.US.A(3790));
+                        sb.Append(strArray[i] + global::TradeTiger.StringTable.Get(3790));
                     }
                 }
             }
@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 // Failures are written to the log file and never rethrown, so a bad binding value
                 // cannot break the view.
-                GeneralEvents.Reference.LogOnFile(this, ex.Message + global::A.US.A(601) + ex.ToString());
+                GeneralEvents.Reference.LogOnFile(this, ex.Message + global::TradeTiger.StringTable.Get(601) + ex.ToString());
             }
             // The StringBuilder itself is returned, not a string, so the binding target gets the
             // builder object.
