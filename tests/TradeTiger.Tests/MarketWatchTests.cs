@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.TradeTigerLayer;
 using Xunit;
 
 namespace TradeTiger.Tests
@@ -43,6 +44,48 @@ namespace TradeTiger.Tests
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
             Assert.Throws<FileNotFoundException>(() => new HeatMapTemplate().Load(file));
+        }
+
+        // The quote of a watch scrip comes back with its prices, each in its own field.
+        [Fact]
+        public void TheQuoteOfAWatchScripComesBackFieldByField()
+        {
+            var quote = new TickResponse { Exchange = "NC", ScripCode = "2885", LTPrice = 245010, BidPrice = 245000, OfferPrice = 245020, High = 246500, Low = 243000 };
+            TickResponse back = new TickResponse(quote.StructToByte());
+
+            Assert.Equal("NC", back.Exchange);
+            Assert.Equal("2885", back.ScripCode);
+            Assert.Equal(245010, back.LTPrice);
+            Assert.Equal(245000, back.BidPrice);
+            Assert.Equal(245020, back.OfferPrice);
+            Assert.Equal(246500, back.High);
+            Assert.Equal(243000, back.Low);
+        }
+
+        // The depth of one scrip is asked by its exchange and code, and its buy and sell levels
+        // come back each with its price, quantity and orders.
+        [Fact]
+        public void TheDepthOfAScripIsAskedByExchangeAndCodeAndItsLevelsComeBack()
+        {
+            MarketDepthRequest asked = new MarketDepthRequest(new MarketDepthRequest { Exchange = "NF", ScripCode = "35001" }.StructToByte());
+
+            Assert.Equal("NF", asked.Exchange);
+            Assert.Equal("35001", asked.ScripCode);
+
+            var depth = new MarketDepthResponse
+            {
+                ExchangeCode = "NF", ScripCode = "35001", TotBuyQty = 900, TotSellQty = 700,
+                BuyPrice1 = 1825000, BuyQty1 = 50, BuyNoOfOrder1 = 2, BuyPrice5 = 1824000, BuyQty5 = 75,
+                SellPrice1 = 1825500, SellQty1 = 25, SellNoOfOrder1 = 1, SellPrice5 = 1826500, SellQty5 = 100
+            };
+            MarketDepthResponse back = new MarketDepthResponse(depth.StructToByte());
+
+            Assert.Equal("NF", back.ExchangeCode);
+            Assert.Equal("35001", back.ScripCode);
+            Assert.Equal(900, back.TotBuyQty);
+            Assert.Equal(700, back.TotSellQty);
+            Assert.Equal(new[] { 1825000, 50, 2, 1824000, 75 }, new[] { back.BuyPrice1, back.BuyQty1, back.BuyNoOfOrder1, back.BuyPrice5, back.BuyQty5 });
+            Assert.Equal(new[] { 1825500, 25, 1, 1826500, 100 }, new[] { back.SellPrice1, back.SellQty1, back.SellNoOfOrder1, back.SellPrice5, back.SellQty5 });
         }
     }
 }
