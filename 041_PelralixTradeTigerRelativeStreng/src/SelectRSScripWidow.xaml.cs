@@ -38,8 +38,8 @@ public partial class AddRSScrip : Window
 					// Each row is rebuilt from the source entry, with the same fixed texts and a
 					// false flag for both tabs.
 					global::A.KXB.A(item, global::A.LXB.A(current));
-					global::A.JXB.A(item, global::A.StringTable.Get(257));
-					global::A.IXB.A(item, global::A.StringTable.Get(316));
+					global::A.JXB.A(item, global::TradeTiger.StringTable.Get(257));
+					global::A.IXB.A(item, global::TradeTiger.StringTable.Get(316));
 					global::A.HXB.A(item, false);
 					BullishList.Add(item);
 				}
@@ -55,8 +55,8 @@ public partial class AddRSScrip : Window
 				{
 					RSScripDetails item2 = new RSScripDetails();
 					global::A.KXB.A(item2, global::A.LXB.A(current2));
-					global::A.JXB.A(item2, global::A.StringTable.Get(257));
-					global::A.IXB.A(item2, global::A.StringTable.Get(316));
+					global::A.JXB.A(item2, global::TradeTiger.StringTable.Get(257));
+					global::A.IXB.A(item2, global::TradeTiger.StringTable.Get(316));
 					global::A.HXB.A(item2, false);
 					BearishList.Add(item2);
 				}
@@ -66,7 +66,7 @@ public partial class AddRSScrip : Window
 		}
 		catch (Exception ex)
 		{
-			global::A.DXB.A(GeneralEvents.Reference, global::A.StringTable.Get(351), ex);
+			global::A.DXB.A(GeneralEvents.Reference, global::TradeTiger.StringTable.Get(351), ex);
 		}
 	}
 

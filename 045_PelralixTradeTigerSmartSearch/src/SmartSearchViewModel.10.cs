@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             return spl;
         }
 
-        private void ProcessWithoutModuleWords(SmartSearchInput ssi, List<SearchWord> lstSearchWords, ModuleSplitter splitter)
+        private void ProcessWithoutModuleWords(SmartSearchInput ssi, List<SearchWord> lstSearchWords, SearchSplit splitter)
         {
             try
             {

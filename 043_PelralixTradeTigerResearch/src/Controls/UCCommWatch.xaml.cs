@@ -1834,7 +1834,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                              closeCalls == Visibility.Visible)
                                                 ? Visibility.Visible
                                                 : Visibility.Collapsed;
-                    _resCommContextMenu.UpdateMenuVisibility(actOnCalls, updateCalls,
+                    _resCommContextMenu.ChangeContextMenu(actOnCalls, updateCalls,
                                                              closeCalls, scripToAdd,
                                                              Visibility.Visible, Visibility.Visible,
                                                              Visibility.Visible, Visibility.Visible,

@@ -1,7 +1,6 @@
 #region References
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.ResearchDataTypes;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.MenuContainer;
 using Pelralix.TradeTiger.OrderServices;
@@ -1456,8 +1455,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                         enableSeparator = Visibility.Collapsed;
                     }
                     // The positional visibility arguments follow the parameter order of
-                    // ResContextMenuControl.SetMenuAppearance.
-                    resContextMenu.SetMenuAppearance(enableActOnCall, enableUpdateCall, enableCloseCall, enableSeparator, Visibility.Visible, Visibility.Visible,
+                    // ResContextMenuControl.ChangeContextMenu.
+                    resContextMenu.ChangeContextMenu(enableActOnCall, enableUpdateCall, enableCloseCall, enableSeparator, Visibility.Visible, Visibility.Visible,
                         Visibility.Visible, Visibility.Visible, Visibility.Visible, Visibility.Collapsed, Visibility.Collapsed, Visibility.Visible);
 
                     // The menu is opened explicitly after its items are set, so the item states

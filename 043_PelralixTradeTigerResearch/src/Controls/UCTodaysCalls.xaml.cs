@@ -840,7 +840,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         isVisible = Visibility.Collapsed;
 
 
-                    this.resMenus.EnableDisableMenusRes(isActOnCallVisible
+                    this.resMenus.ChangeContextMenu(isActOnCallVisible
                         , isTransferVisible
                         , isCostConVisible
                         , isVisible
