@@ -495,18 +495,18 @@ namespace Pelralix.TradeTiger
 
 
         #region- Ads_Singnal -
-        public void AdvMarketWatchSingnal(Enum.hequeTypes _Response, object _oVal)
+        public void AdvMarketWatchSingnal(hequeTypes _Response, object _oVal)
         {
             // Hash types other than Offline and Online are ignored.
             switch (_Response)
             {
-                case Enum.hequeTypes.Offline:
+                case hequeTypes.Offline:
                     if (ScreenContolVariables.objAdvMarketWatch != null)
                     {
                         ScreenContolVariables.objAdvMarketWatch.ucAdvanceMarketwatch.StopStreaming();
                     }
                     break;
-                case Enum.hequeTypes.Online:
+                case hequeTypes.Online:
                     if (ScreenContolVariables.objAdvMarketWatch != null)
                     {
                         ScreenContolVariables.objAdvMarketWatch.ucAdvanceMarketwatch.StartStreaming();

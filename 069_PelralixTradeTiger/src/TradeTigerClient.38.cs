@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger
             }
         }
 
-        private void objTJReport_OnLoggerFile(object sender, ErrorLog e)
+        private void objTJReport_OnLoggerFile(object sender, RelativeStrength.ErrorLog e)
         {
             Logger.Logger.GetInstance.Error("UCTradeCalculator.objTJReport_OnLoggerFile : " + Constants.TradeCalcLogger(e));
         }

@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger
         /// With isAuto set, market depth opens only when the Best 5 Bid setting is on. A manual
         /// request always opens it.
         /// </summary>
-        public void InitializeMarketDepth(string exchangeShortName, string scripCode, bool isNew, TTModules moduleName, bool isAuto)
+        public void InitializeMarketDepth(string exchangeShortName, string scripCode, bool isNew, Constants.TTModules moduleName, bool isAuto)
         {
             if (isAuto)
             {

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Pelralix.TradeTiger.BulkOrder
+{
+    /// <summary>
+    /// The advance bulk order screen the client opens in a tool window (written for a gap: no file held it; members as its callers use them).
+    /// </summary>
+    public partial class UCBulkOrderNew : UserControl
+    {
+    }
+}

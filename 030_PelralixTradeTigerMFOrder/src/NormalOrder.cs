@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Pelralix.TradeTiger.MFOrder
+{
+    /// <summary>
+    /// The mutual fund normal order screen the client keeps as oNormalOrderWindow (written for a gap: no file held it; members as its callers use them).
+    /// </summary>
+    public partial class NormalOrder : UserControl
+    {
+    }
+}

@@ -1,0 +1,16 @@
+namespace Pelralix.TradeTiger
+{
+    public partial class FeedServerExchanges
+    {
+        /// <summary>
+        /// The streaming signal AdvMarketWatchSingnal receives: Offline stops the advance market
+        /// watch's streaming, Online starts it. No file held this type; its members are the two
+        /// that AdvMarketWatchSingnal switches on.
+        /// </summary>
+        public enum hequeTypes
+        {
+            Offline,
+            Online
+        }
+    }
+}
