@@ -30,7 +30,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Threading;
-using ApplicationCommands = Pelralix.TradeTiger.Global.ApplicationCommands;
 using Button = System.Windows.Controls.Button;
 using CheckBox = System.Windows.Controls.CheckBox;
 using ComboBox = System.Windows.Controls.ComboBox;
@@ -54,7 +53,6 @@ using TextBox = System.Windows.Controls.TextBox;
 using VerticalAlignment = System.Windows.VerticalAlignment;
 using System.Xml.Serialization;
 using RibbonApplicationMenu = Microsoft.Windows.Controls.Ribbon.RibbonApplicationMenu;
-using Common = Pelralix.TradeTiger.Common.Common;
 
 namespace Pelralix.TradeTiger
 {
