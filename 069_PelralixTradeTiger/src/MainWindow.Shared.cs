@@ -77,20 +77,5 @@ namespace Pelralix.TradeTiger
 
         /// <summary>The stay-signed-in details of the last log-in.</summary>
         Pelralix.TradeTiger.Global.StayLoggedIn LoggedInData;
-
-        /// <summary>The ribbon at the top of the window.</summary>
-        internal Ribbon ribbonMain;
-
-        /// <summary>
-        /// The research tab of the ribbon.
-        /// </summary>
-        internal RibbonTab ResearchTab;
-
-        /// <summary>
-        /// The client selector shares cmbPBClientList_KeyDown with txtCustomerInfo. The combo box
-        /// receives it as PreviewKeyDown, while the text box receives it as KeyDown, so the combo
-        /// box sees keys before its child elements do.
-        /// </summary>
-        internal XComboBox cmbPBClientList;
     }
 }

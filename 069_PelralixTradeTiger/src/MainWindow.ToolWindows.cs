@@ -21,8 +21,6 @@ namespace Pelralix.TradeTiger
             toolwndLoginNew, ToolWndMFReport, ToolWndNewsNEvents, ToolWndOrder, ToolWndOrderNew,
             ToolWndPositionAnalysisReport, ToolWndRohitScanner, ToolWndShareObligationReport,
             ToolWndSRDetailsReport, ToolWndTurnOverReport, ToolWndULWiseReport, ToolWndUnsettledPosReport;
-        internal DockSite dockSiteMain;
-        internal TabbedMdiContainer tabbedMdiContainer;
 
         /// <summary>
         /// Escape closes the active docked window while it is a document, as the other tool window key handlers do.
