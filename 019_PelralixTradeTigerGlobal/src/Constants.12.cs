@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Global
         public static string AppData_DirectoryPath = "AppData_DirectoryPath";
         public static string AppMode = "AppMode";
         public static string AppPlatform = "AppPlatform";
-        public static string AppStartDate = "AppStartDate";
+        public static DateTime AppStartDate;
         public static string AppTitle = "AppTitle";
         public static string AppUser = "AppUser";
         public static string AppVersion = "AppVersion";
@@ -1038,7 +1038,7 @@ namespace Pelralix.TradeTiger.Global
         public static string CurrentTerminal = "CurrentTerminal";
         public static string CurrentTools = "CurrentTools";
         public static string CurrentTradeStatus = "CurrentTradeStatus";
-        public static string CurrentUserType = "CurrentUserType";
+        public static UserType CurrentUserType;
         public const string CustDntScanner = "CustDntScanner";
         public static string CustDntScannerTitle = "CustDntScannerTitle";
         public static string CustomAddMenuLoadScript = "CustomAddMenuLoadScript";

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.Global
     /// Static holder for the screen and messenger theme choices. All state is static, so every
     /// instance shares it, and the constructor does nothing.
     /// </summary>
-    public class Themes
+    public partial class Themes
     {
         public Themes()
         {

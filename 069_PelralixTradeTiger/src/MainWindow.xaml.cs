@@ -145,11 +145,11 @@ namespace Pelralix.TradeTiger
                 {
                     if (Global.Constants.AppID == Global.Constants.AppIDs.Desktop)
                     {
-                        this.Title = "Lite Version " + Utility.GetDisplayVersion();
+                        this.Title = "Lite Version " + Constants.tradetigerVersion;
                     }
                     else
                     {
-                        this.Title = "Version " + Utility.GetDisplayVersion();
+                        this.Title = "Version " + Constants.tradetigerVersion;
                     }
                 }
                 catch (Exception ex)
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger
                     Constants.Logger.LogInfo(ex.ToString());
                 }
 
-                lblVersion.Content = Utility.GetClientVersion().ToString();
+                lblVersion.Content = Constants.tradetigerVersion.ToString();
                 dockSiteMain.WindowClosing += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosing);
                 // Reference and WPFParent point to this window only from here on. Code run earlier
                 // in the constructor must not rely on them.
@@ -175,8 +175,8 @@ namespace Pelralix.TradeTiger
                         case "Black":
                             Themes.ApplySkin("BlackSkin");
                             Themes.ApplyStyle("DarkStyle");
-                            mnuThemeBlack.IsEnabled = false;
-                            btnThemeBlack.IsEnabled = false;
+                            mniHomeBlack.IsEnabled = false;
+                            mniSettingsBlack.IsEnabled = false;
                             // Holding Ctrl alone or Shift alone while the window is being built
                             // skips the dark grid theme. A combination of modifiers still applies
                             // it.
@@ -188,15 +188,15 @@ namespace Pelralix.TradeTiger
                         case "Blue":
                             Themes.ApplySkin("BlueSkin");
                             Themes.ApplyStyle("LightStyle");
-                            mnuThemeBlue.IsEnabled = false;
-                            btnThemeBlue.IsEnabled = false;
+                            mniHomeBlue.IsEnabled = false;
+                            mniSettingsBlue.IsEnabled = false;
                             Themes.ApplyGridTheme("BlueGrid");
                             break;
                         case "Silver":
                             Themes.ApplySkin("SilverSkin");
                             Themes.ApplyStyle("LightStyle");
-                            mnuThemeSilver.IsEnabled = false;
-                            btnThemeSilver.IsEnabled = false;
+                            mniHomeSilver.IsEnabled = false;
+                            mniSettingsSilver.IsEnabled = false;
                             Themes.ApplyGridTheme("LightGrid");
                             break;
                         case "White":
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    Directory.SetCurrentDirectory(Path.GetDirectoryName(Pelralix.TradeTiger.Global.Utility.GetExecutablePath()));
+                    Directory.SetCurrentDirectory(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath));
                     // When the module file check fails, only IsMultiExeRunning is set. Start-up
                     // carries on either way.
                     if (!AddModuleFileExists())
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger
                 // answer other than Yes, including closing the box, ends the process.
                 if (Utility.IsInstalledMode() && Process.GetProcessesByName(System.IO.Path.GetFileNameWithoutExtension(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName)).Length > 1)
                 {
-                    MessageBoxResult result = MessageBox.Show("TradeTiger.QA.exe" + Pelralix.TradeTiger.Global.Constants.ProductName + "application is already running. Do you want to launch new instance now?" + " in " + Utility.GetExecutablePath(), Pelralix.TradeTiger.Global.Constants.ProductName, MessageBoxButton.YesNo, MessageBoxImage.Information);
+                    MessageBoxResult result = MessageBox.Show("TradeTiger.QA.exe" + Pelralix.TradeTiger.Global.Constants.ProductName + "application is already running. Do you want to launch new instance now?" + " in " + System.Windows.Forms.Application.ExecutablePath, Pelralix.TradeTiger.Global.Constants.ProductName, MessageBoxButton.YesNo, MessageBoxImage.Information);
                     if (result != MessageBoxResult.Yes)
                     {
                         Environment.Exit(0);
@@ -328,9 +328,9 @@ namespace Pelralix.TradeTiger
 
                 // The working directory is set again here, outside the inner try. If it fails now,
                 // the outer catch logs it and the start-up log lines below are skipped.
-                Directory.SetCurrentDirectory(Path.GetDirectoryName(Pelralix.TradeTiger.Global.Utility.GetExecutablePath()));
+                Directory.SetCurrentDirectory(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath));
 
-                FileInfo fInfo = new FileInfo(Utility.GetExecutablePath());
+                FileInfo fInfo = new FileInfo(System.Windows.Forms.Application.ExecutablePath);
                 Constants.Logger.LogInfo("Started Application Version: " + Utility.GetClientVersion() + " Compiled on: " + fInfo.LastWriteTime.ToString() + " Created on: " + fInfo.CreationTime.ToString());
                 Constants.Logger.LogInfo("Started Application at:" + Global.Constants.StartUpApplicationPath);
                 // AppStartDate is taken from exchange time, not from the local clock.
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
             {
                 userTypeCode = "Y";
             }
-            WebLinks.OpenWebLink(this, Utility.APIForumLink("11", userTypeCode, Utility.GetLoginId(), Utility.GetSessionId()), "InternetTTCoOrd", WebLinks.OpenSecure);
+            WebLinks.OpenWebLink(this, WebLinks.APIForumLink("11", userTypeCode, UserInfo.LoginID, Constants.SessionID.ToString()), "InternetTTCoOrd", WebLinks.OpenSecure);
         }
 
         /// <summary>
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger
                 userTypeCode = "Y";
             }
             // Here the forum section code is "3".
-            WebLinks.OpenWebLink(this, Utility.APIForumLink("3", userTypeCode, Utility.GetLoginId(), Utility.GetSessionId()), "InternetTTCoOrd", WebLinks.OpenSecure);
+            WebLinks.OpenWebLink(this, WebLinks.APIForumLink("3", userTypeCode, UserInfo.LoginID, Constants.SessionID.ToString()), "InternetTTCoOrd", WebLinks.OpenSecure);
         }
 
         /// <summary>
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger
             {
                 WebBrowserHelper browse = Utility.OpenActiveXControl(this, options);
                 if (browse != null)
-                    return Utility.GetHostByUIElement(browse);
+                    return browse.Host;
             }
             catch (Exception Exp)
             {
@@ -677,8 +677,8 @@ namespace Pelralix.TradeTiger
                                 this.CounterTSDisconnected = 0;
                                 this.CounterFSDisconnected = 0;
 
-                                CheckTSHeartBeat(false, false);
-                                CheckFSHeartBeat(false, false);
+                                StartHeartBeatTS();
+                                StartHeartBeatFS();
 
                                 SubscribeWindowNetworkChange(true);
                             }
@@ -695,7 +695,7 @@ namespace Pelralix.TradeTiger
                         #region IsLocationDependent
                         if (!(Global.Constants.IsLDAvailable) && !Global.Constants.IsAutoLoggedIn)
                         {
-                            if ((!Utility.TraderReference().IsProxyAddressPortFilled))
+                            if ((!TradeTigerClient.Reference.IsProxyAddressPortFilled))
                             {
                                 try
                                 {
@@ -715,7 +715,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception exce)
                                 {
-                                    Constants.Logger.LogInfo(Utility.LogException(exce));
+                                    Constants.Logger.LogInfo(exce.ToString());
                                 }
                             }
                         }
@@ -934,13 +934,13 @@ namespace Pelralix.TradeTiger
                     case Subcription.ModuleID.RelativeStrength:
                         // The window is opened only once. Later requests bring the existing window
                         // to the front.
-                        if (Utility.TraderReference().UcRelativeStrength == null)
+                        if (TradeTigerClient.Reference.UcRelativeStrength == null)
                         {
-                            Utility.TraderReference().OpenRelativeStrengthWindow();
+                            TradeTigerClient.Reference.OpenRelativeStrengthWindow();
                         }
                         else
                         {
-                            Utility.ShiftWindowOntop(Utility.TraderReference().UcRelativeStrength);
+                            Utility.ShiftWindowOntop(TradeTigerClient.Reference.UcRelativeStrength);
                         }
                         break;
                     case Subcription.ModuleID.MktWatchNo:
@@ -973,7 +973,7 @@ namespace Pelralix.TradeTiger
 
             try
             {
-                foreach (GraphContainer gba in Utility.TraderReference().DicGraphCollection.Values)
+                foreach (GraphContainer gba in TradeTigerClient.Reference.DicGraphCollection.Values)
                 {
                     GraphBaseContainer gb = gba as GraphBaseContainer;
                     if (gb != null)
