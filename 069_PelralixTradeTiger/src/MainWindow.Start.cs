@@ -1,8 +1,13 @@
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Markup;
+using System.Windows.Media.Imaging;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Controls.Docking.Serialization;
 using A;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MessageBoard;
@@ -10,10 +15,29 @@ using Pelralix.TradeTiger.MessageBoard;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
-    /// Members the constructor piece (MainWindow.xaml.cs) reads that no piece declares, written from its calls.
+    /// Members the constructor piece (MainWindow.xaml.cs) and the start-up piece (MainWindow.2.xaml.cs) read that no
+    /// piece declares, written from their calls.
     /// </summary>
     public partial class MainWindow
     {
+        /// <summary>The title bar's parts, which the start-up piece finds by name in titleBarControl's template.</summary>
+        Image imLogoImage;
+        TextBlock lbLoginTime, lbLoginDateTime;
+        Button btnClose, btnMinimize, btnRestore, btnMaximize;
+        DockPanel dpHeaderSwitch;
+
+        /// <summary>The application logo the title bar shows.</summary>
+        BitmapImage imLogoBitmap;
+
+        /// <summary>The one-second clock tick of the window (started with the window's timers).</summary>
+        DispatcherTimer timerTick = new DispatcherTimer();
+
+        /// <summary>Saves and restores the dock site's layout (tool windows only).</summary>
+        DockSiteLayoutSerializer dockSiteLayoutSerializer = new DockSiteLayoutSerializer();
+
+        /// <summary>Held while this copy of the program runs, so a second copy sees it.</summary>
+        Mutex singleInstanceMutex;
+
         /// <summary>The research message control of the message board tool window, which opens its browser through OnCreateNewHost.</summary>
         internal ResearchMessageControl ResearchMessage;
 
@@ -33,6 +57,15 @@ namespace Pelralix.TradeTiger
         private static bool AddModuleFileExists()
         {
             return File.Exists(Process.GetCurrentProcess().MainModule.FileName);
+        }
+
+        /// <summary>
+        /// The application launch, queued on the thread pool once the window is first drawn: the client's feed
+        /// exchanges, feed server and trading server are made.
+        /// </summary>
+        private void LaunchApplication(object state)
+        {
+            TradeTigerClient.Reference.InitApp();
         }
 
         /// <summary>Gives the window the language of the culture named (the thread's culture at start).</summary>

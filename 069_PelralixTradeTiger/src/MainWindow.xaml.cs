@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger
                 Directory.SetCurrentDirectory(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath));
 
                 FileInfo fInfo = new FileInfo(System.Windows.Forms.Application.ExecutablePath);
-                Constants.Logger.LogInfo("Started Application Version: " + Utility.GetClientVersion() + " Compiled on: " + fInfo.LastWriteTime.ToString() + " Created on: " + fInfo.CreationTime.ToString());
+                Constants.Logger.LogInfo("Started Application Version: " + Constants.tradetigerVersion + " Compiled on: " + fInfo.LastWriteTime.ToString() + " Created on: " + fInfo.CreationTime.ToString());
                 Constants.Logger.LogInfo("Started Application at:" + Global.Constants.StartUpApplicationPath);
                 // AppStartDate is taken from exchange time, not from the local clock.
                 Global.Constants.AppStartDate = Global.Constants.ExchangeTime;
