@@ -606,6 +606,59 @@ namespace Pelralix.TradeTiger.Global
             set { objHeaderDictionary["MaxTime"] = value; }
         }
 
+        // The routing entries of a request TradeHunter sends through the messenger; each is kept
+        // under its own name beside the header's other entries, once set.
+        public string SourceType
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("SourceType", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["SourceType"] = value; }
+        }
+        public string SourceQueue
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("SourceQueue", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["SourceQueue"] = value; }
+        }
+        public string LoginID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("LoginID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["LoginID"] = value; }
+        }
+        public string DestType
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("DestType", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["DestType"] = value; }
+        }
+        public string TargetDestinationDefination
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("TargetDestinationDefination", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["TargetDestinationDefination"] = value; }
+        }
+        public string DestQueue
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("DestQueue", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["DestQueue"] = value; }
+        }
+        public string SourceUnits
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("SourceUnits", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["SourceUnits"] = value; }
+        }
+        public string DestUnits
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("DestUnits", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["DestUnits"] = value; }
+        }
+        public string PacketNumber
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("PacketNumber", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["PacketNumber"] = value; }
+        }
+        public string NoOfPackets
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("NoOfPackets", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["NoOfPackets"] = value; }
+        }
+
         #endregion
 
         #region Methods

@@ -76,6 +76,13 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
+        /// TradeHunter's time frames: the number of units (15 of "ABC-15") and the unit text of
+        /// the trade type.
+        /// </summary>
+        public int TimeFrameValue { get; set; }
+        public string TimeFrameData { get; set; }
+
+        /// <summary>
         /// Subscribers are usually UI handlers, so the event is left out of binary serialization.
         /// </summary>
         [field: NonSerialized]

@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             get
             {
-                return ExchangeMaster.GetExchangeName(TradeHunterMaster.Instance.GetMappedId(this.ExchangeId, TradeHunterCoreType.Exchange));
+                return TradeHunterBusinessObjects.Reference.GetTradeHunterCoreNamebyTypeId(this.ExchangeId, TradeHunterCoreType.Exchange);
             }
         }
 
@@ -53,13 +53,13 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             get
             {
-                return TradeHunterMaster.Instance.GetAssetName(this.AssetId);
+                return TradeHunterBusinessObjects.Reference.GetTHAssetNamebyID(this.AssetId);
             }
             // The looked-up id is cast to byte before being stored in the short AssetId, so ids
             // above 255 wrap.
             set
             {
-                AssetId = (byte)TradeHunterMaster.Instance.GetAssetId(value);
+                AssetId = (byte)TradeHunterBusinessObjects.Reference.GetTHAssetIDbyName(value);
             }
         }
 
@@ -127,6 +127,12 @@ namespace Pelralix.TradeTiger.TradeHunter
 
         public float ExitPrice { get; set; }
 
+        /// <summary>The trend the call was read with: 1 is the long (reverse caveat) trend.</summary>
+        public int RecType { get; set; }
+
+        /// <summary>The expiry text of the scrip's derivative name, where it has one.</summary>
+        public string ExpiryDate { get; set; }
+
         public string IndexName
         {
             get
@@ -136,7 +142,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 if (string.IsNullOrEmpty(indexName))
                 {
                     CashScripMaster cashSM = null;
-                    var assetType = ExchangeMaster.GetSegment(CallerzType);
+                    var assetType = this.Exchange;
                     if (assetType == Program.Decrypt(4352))
                     {
                         // Linear scan of the whole scrip master, comparing parsed codes with
@@ -150,7 +156,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                     if (cashSM!=null)
                     {
-                        indexName = ScripMasterIoc.GetInstrumentType(cashSM);
+                        indexName = cashSM.InstType;
                     }
                 }
 
@@ -162,13 +168,13 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             get
             {
-                return TradeHunterMaster.Instance.GetName(this.DetailStatusId, TradeHunterCoreType.Status);
+                return TradeHunterBusinessObjects.Reference.GetTradeHunterCoreNamebyTypeId(this.DetailStatusId, TradeHunterCoreType.Status);
             }
             set
             {
                 // Same byte narrowing as AssetName; the status name is resolved back from
                 // DetailStatusId on read.
-                DetailStatusId = (byte)TradeHunterMaster.Instance.GetId(value, TradeHunterCoreType.Status);
+                DetailStatusId = (byte)TradeHunterBusinessObjects.Reference.GetTradeHunterCoreTypeIDbyName(value, TradeHunterCoreType.Status);
             }
         }
 
@@ -203,8 +209,8 @@ namespace Pelralix.TradeTiger.TradeHunter
                     Program.Decrypt(9698)
                 }, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
                 // RecType depends on TrendId, which is set above, so this must follow it.
-                RecType = TradeHunterMaster.Instance.GetMappedId(this.TrendId, TradeHunterCoreType.Trend);
-                var exp = TradeHunterMaster.Instance.GetScripDescription(this.ScripCode);
+                RecType = this.TrendId;
+                var exp = MarketData.NFScripmaster.Values.FirstOrDefault(s => s.ScripCode == this.ScripCode.ToString())?.ScripName;
                 if (!string.IsNullOrEmpty(exp))
                 {
                     // Only the text between the first and second '-' of the scrip description is

@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             try
             {
                 lock(lstTradeHunterCallPerformance)
-                    return lstTradeHunterCallPerformance.CopyToObservableCollection();
+                    return new ObservableCollection<THCallDetails>(lstTradeHunterCallPerformance);
             }
             catch (Exception ex)
             {
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             try
             {
                 lock (lstTradeHunterCallPerformance)
-                    return lstTradeHunterCallPerformance.CopyToObservableCollection();
+                    return new ObservableCollection<THCallDetails>(lstTradeHunterCallPerformance);
             }
             catch (Exception ex)
             {
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                return coreDatas.Where(r => r.intMasterType == typeid && (isActive != null ? r.isActive == (bool)isActive : true))?.ToObservableCollection();
+                return new ObservableCollection<TradeHunterCore>(coreDatas.Where(r => r.intMasterType == typeid && (isActive != null ? r.isActive == (bool)isActive : true)));
             }
             catch (Exception ex)
             {
@@ -163,12 +163,12 @@ namespace Pelralix.TradeTiger.TradeHunter
 
         public ObservableCollection<THStrategyCallDetails> GetTHStrategyCalls()
         {
-            return lstTHStrategyCall.ToObservableCollection();
+            return new ObservableCollection<THStrategyCallDetails>(lstTHStrategyCall);
         }
 
         public ObservableCollection<THDATRCalls> GetTHDATRCalls()
         {
-            return lstTHDATRCalls.ToObservableCollection();
+            return new ObservableCollection<THDATRCalls>(lstTHDATRCalls);
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                 foreach (var lstSymbol in lstSymbols)
                 {
-                    string[] names = lstSymbol.Split(Convert.ToChar(","), StringSplitOptions.RemoveEmptyEntries);
+                    string[] names = lstSymbol.Split(new[] { Convert.ToChar(",") }, StringSplitOptions.RemoveEmptyEntries);
 
                     for (int index = 0; index < names.Length; index++)
                     {
@@ -194,15 +194,15 @@ namespace Pelralix.TradeTiger.TradeHunter
                     }
                 }
 
-                lstIndex = MarketData.NCIndexMaster.Values.Join(indexNames, r => r.Index_Name, name => name, (key, name) => new { key, name }).Where(r => r.key.Index_Name.Contains("NIFTY"))
-                    .Select(r => new IndexCodeName { IndexCode = r.key.Index_Name, IndexName = r.key.Description }).Distinct().ToList();
+                lstIndex = MarketData.NCIndexMaster.Values.Join(indexNames, r => r.IndexCode, name => name, (key, name) => new { key, name }).Where(r => r.key.IndexCode.Contains("NIFTY"))
+                    .Select(r => new IndexCodeName { IndexCode = r.key.IndexCode, IndexName = r.key.IndexName }).Distinct().ToList();
             }
             catch (Exception ex)
             {
                 GeneralEvents.Reference.ExceptionHandler((string)AppSettings.GetResourceValue(ResourceLiterals.ResourceDictionary_Exceptions), ex);
                 return null;
             }
-            return lstIndex.ToObservableCollection();
+            return new ObservableCollection<IndexCodeName>(lstIndex);
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 {
                     var call = lstCallDetails.FirstOrDefault(g => g.Symbol.Contains(scripName) && g.tradeTypeID == tradeTypeId);
                     if(call != null)
-                        return call.DeepCopy();
+                        return call.CreateSnapShot();
                     return null;
                 }
             }
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     // The "NA" exchange matches any exchange.
                     var call = lstZoneList.FirstOrDefault(g => g.strScripName.Contains(scripName) && (g.strExchange == exchange || exchange == "NA") && g.tradeTypeID == tradeTypeId && g.zoneValid_TillTime > DateTime.Now && g.IsLive);
                     if (call != null)
-                        return call.DeepCopy();
+                        return call.CreateSnapShot();
                     return null;
                 }
             }
@@ -576,9 +576,9 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                if (!ZoneName.IsEmptyOrNull())
+                if (!ZoneName.IsNullOrEmpty())
                 {
-                    return ZoneName.EndsWith(TradeHunter.eZoneType.DynamicLonglabel) ? THRecotype.Long.ToString() : THRecotype.Short.ToString();
+                    return ZoneName.EndsWith(eZoneType.DynamicLonglabel) ? THRecotype.Long.ToString() : THRecotype.Short.ToString();
                 }
                 else
                     return string.Empty;
@@ -765,13 +765,13 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                if (!data.IsEmptyOrNull())
+                if (!data.IsNullOrEmpty())
                 {
                     // coreDatas is cleared before the lock is taken. If parsing fails later on,
                     // the list is left partly filled until the next feed arrives.
                     coreDatas.Clear();
                     string[] values = data.Split(Constants.DollarSeperator, StringSplitOptions.RemoveEmptyEntries);
-                    string[] corevalues = values[0].Split(Convert.ToChar(Constants.CaratSeperator), StringSplitOptions.RemoveEmptyEntries);
+                    string[] corevalues = values[0].Split(Constants.CaratSeperator, StringSplitOptions.RemoveEmptyEntries);
                     lock (coreDatas)
                     {
                         foreach (var core in corevalues)
@@ -779,7 +779,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                             // Each master record is "id|name|type|active". The type must be an
                             // eTHCoreType name or number that Enum.Parse accepts, and active is 0
                             // or 1.
-                            string[] cv = core.Split(Convert.ToChar(Constants.PipeSeperator), StringSplitOptions.RemoveEmptyEntries);
+                            string[] cv = core.Split(new[] { Convert.ToChar(Constants.PipeSeperator) }, StringSplitOptions.RemoveEmptyEntries);
                             TradeHunterCore coreData = new TradeHunterCore();
                             coreData.intID = Convert.ToInt32(cv[0]);
                             coreData.strName = cv[1];
@@ -794,7 +794,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                         tradeType.Clear();
                         timeFrames.Clear();
 
-                        corevalues = values[1].Split(Convert.ToChar(Constants.CaratSeperator), StringSplitOptions.RemoveEmptyEntries);
+                        corevalues = values[1].Split(Constants.CaratSeperator, StringSplitOptions.RemoveEmptyEntries);
            
                         foreach (var td in corevalues)
                         {
@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                             // The tenth field is optional. When it is present, it is the reco ID
                             // and also enables time-frame extraction; when it is missing or empty,
                             // the trade defaults to Short.
-                            if (tdv.Length > 9 && !tdv[9].IsEmptyOrNull())
+                            if (tdv.Length > 9 && !tdv[9].IsNullOrEmpty())
                             {
                                 trade.intRecoId = Convert.ToInt32(tdv[9]);
 
@@ -925,7 +925,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                                 // A status above LIVE means the call has left the live state, so
                                 // the stored copy with the same ID is removed rather than
                                 // replaced.
-                                if (data[a].CallStatus > (int)SPECIALSTATUS.LIVE)
+                                if (data[a].CallStatus > (int)CallStatuses.Open_Ideas)
                                 {
                                     if (lstCallDetails[b].CallID == data[a].CallID)
                                     {
@@ -952,7 +952,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                         // qualify, and duplicates in the batch are skipped.
                         if (!id.Contains(data[a].CallID))
                         {
-                            if (data[a].CallStatus < (int)SPECIALSTATUS.CLOSED)
+                            if (data[a].CallStatus < (int)CallStatuses.Closed_for_Profit)
                                 id.Add(data[a].CallID);
                         }
                     }
@@ -967,7 +967,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                 // When a pop-up is shown, only the last qualifying call ID in the batch is used.
                 // Earlier qualifying calls in the same batch get no pop-up of their own.
-                if ((Global.UserInfo.Reference).isDisabledTradeHunterPopUp == true && id.Count > 0)
+                if (IgniteSettings.Reference.isDisabledTradeHunterPopUp == true && id.Count > 0)
                     SendDataToShowPopUp(lstCallDetails, id.Last());
 
                 // This is raised after every batch, even when nothing in it is live, so
@@ -1046,9 +1046,9 @@ namespace Pelralix.TradeTiger.TradeHunter
                     bool results = Serializer.Serialize<ObservableCollection<ZoneDataItem>>(lstZoneList, TradeHunterFilePath + FileEncryptionExtension.TradeHunterLevelWatchDataFileName);
 
                     // UserInfo.Reference is checked for null here before its pop-up flag is read.
-                    if(Global.UserInfo.Reference != null)
+                    if(IgniteSettings.Reference != null)
                     {
-                        if (Global.UserInfo.Reference.isDisabledTradeHunterPopUp == true && id.Count > 0)
+                        if (IgniteSettings.Reference.isDisabledTradeHunterPopUp == true && id.Count > 0)
                             SendDataToShowPopUpInLevelWatch(lstZoneList, id.Last());
                     }
 
@@ -1319,14 +1319,14 @@ namespace Pelralix.TradeTiger.TradeHunter
                 {                    
                     for (int i = 0; i < data.Count; i++)
                     {
-                        THStrategyCallDetails call = lstTHStrategyCall.FirstOrDefault(r => r.StategyCallID == data[i].StategyCallID);
+                        THStrategyCallDetails call = lstTHStrategyCall.FirstOrDefault(r => r.ScannerId == data[i].ScannerId);
                         
                         if (call == null)
                         {
                             lstTHStrategyCall.Add(data[i]);
                             continue;
                         }
-                        if (!data[i].IsExpired)
+                        if (data[i].IsActive)
                         {
                             bool res = lstTHStrategyCall.Remove(call);
                         }
@@ -1408,7 +1408,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                                     int intCaveatID = Convert.ToInt32(values[6]);
                                     int intCallId = Convert.ToInt32(values[2]);
 
-                                    lstCall = lstTHStrategyCall.FirstOrDefault(r => r.intCaveatID == intCaveatID && r.StategyCallID == intCallId);
+                                    lstCall = lstTHStrategyCall.FirstOrDefault(r => r.StrategyId == intCaveatID && r.ScannerId == intCallId);
                                 }
 
                                 if (lstCall == null)
@@ -1418,7 +1418,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                                     // continues with the next row.
                                     break;
                                 }
-                                lstCall.ApplyValues(values);
+                                lstCall.UpdateData(values);
                             }
                             break;
                         case Constants.TradeRequestTranCode.SPTradeHunterDeltaDownload:
@@ -1497,7 +1497,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 {
 
                     MessengerHeader tradeHunterMessangerHeader = new MessengerHeader();
-                    tradeHunterMessangerHeader.orderReportHeader = orderHeader;
+                    tradeHunterMessangerHeader.Header = orderHeader;
                     tradeHunterMessangerHeader.SourceType = Constants.RequestMessageProcessorType.TradeHunter;
                     tradeHunterMessangerHeader.SourceQueue = orderHeader.LoggedInSessionID;
                     tradeHunterMessangerHeader.LoginID = Utility.ClientLoginID;
@@ -1588,7 +1588,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                             foreach (var call in lstCalls)
                             {
                                 call.CurrentMarketPrice = tick.LastTradedPrice;
-                                call.CallLastUpdatedTime = tick.TickDateTime;
+                                call.CallLastUpdatedTime = tick.LTDate;
                             }
                         })
                         );
@@ -1621,7 +1621,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                             foreach (var call in lstCalls)
                             {
                                 call.NetChangeInPer = tick.LastTradedPrice;
-                                call.dtUpdate = tick.TickDateTime;                              
+                                call.dtUpdate = tick.LTDate;                              
                             }
                         })
                         );
@@ -1653,7 +1653,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                             foreach (var call in lstCalls)
                             {
                                 call.CurrentMarketPrice = tick.LastTradedPrice;
-                                call.CallLastUpdatedTime = tick.TickDateTime;
+                                call.CallLastUpdatedTime = tick.LTDate;
                             }
                         })
                         );
@@ -1674,7 +1674,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 {
                     lock (this.lstTHStrategyCall)
                     {
-                        List<THStrategyCallDetails> lstCalls = lstTHStrategyCall.Where(g => g.contractToken.ToString().Equals(tick.Token) && g.intExchangeID.ToString().Equals(tick.Exchange)).ToList();
+                        List<THStrategyCallDetails> lstCalls = lstTHStrategyCall.Where(g => g.ScripCode.ToString().Equals(tick.Token) && g.ExchangeId.ToString().Equals(tick.Exchange)).ToList();
 
                         if (lstCalls.Count() > 0)
                         {
@@ -1682,8 +1682,8 @@ namespace Pelralix.TradeTiger.TradeHunter
                             {
                                 foreach (var call in lstCalls)
                                 {
-                                    call.CMP = tick.LastTradedPrice;
-                                    call.UpdatedDateTime = tick.TickDateTime;
+                                    call.LTPrice = tick.LastTradedPrice;
+                                    call.UpdateDateTime = tick.LTDate;
                                 }
                             })
                             );
@@ -1718,7 +1718,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                                     foreach (var call in lstCalls)
                                     {
                                         call.LTP = tick.LastTradedPrice;
-                                        call.UpdatedDateTime = tick.TickDateTime;
+                                        call.UpdatedDateTime = tick.LTDate;
                                     }
                                 }
                             }

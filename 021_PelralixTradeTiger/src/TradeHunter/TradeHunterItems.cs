@@ -5,6 +5,7 @@ namespace Pelralix.TradeTiger.TradeHunter
     /// <summary>
     /// One TradeHunter call as the call watch, its popup, the orders and the chart read it.
     /// </summary>
+    [Serializable]
     public class THCallDetails
     {
         public long CallNo { get; set; }
@@ -43,6 +44,7 @@ namespace Pelralix.TradeTiger.TradeHunter
     /// <summary>
     /// One TradeHunter level (zone) record of the level watch, as the chart draws it.
     /// </summary>
+    [Serializable]
     public class THZoneDetails
     {
         public long ID { get; set; }
@@ -149,6 +151,7 @@ namespace Pelralix.TradeTiger.TradeHunter
     /// <summary>
     /// One TradeHunter trade (strategy) type of the master data.
     /// </summary>
+    [Serializable]
     public class THTradeDetails
     {
         public int intID { get; set; }
@@ -190,6 +193,7 @@ namespace Pelralix.TradeTiger.TradeHunter
     /// <summary>
     /// One entry of the TradeHunter core (master) data.
     /// </summary>
+    [Serializable]
     public class TradeHunterCore
     {
         public int intID { get; set; }

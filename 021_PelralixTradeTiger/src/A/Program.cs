@@ -1,0 +1,11 @@
+namespace A
+{
+    /// <summary>
+    /// This part's name for the program's string table: Program.Decrypt(offset) is
+    /// StringTable.Get(offset).
+    /// </summary>
+    internal static class Program
+    {
+        internal static string Decrypt(int offset) { return global::TradeTiger.StringTable.Get(offset); }
+    }
+}
