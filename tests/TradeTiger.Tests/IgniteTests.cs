@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.TradeHunter;
 using Xunit;
+using CallStatuses = Pelralix.TradeTiger.TradeHunter.CallStatuses;
 
 namespace TradeTiger.Tests
 {
@@ -126,6 +128,62 @@ namespace TradeTiger.Tests
             };
 
             Assert.Equal(2, items.Distinct(new ItemCompare()).Count());
+        }
+
+        // TradeHunter calls received: a batch is merged into the call watch by call id.
+        private static THCallDetails Call(long id, CallStatuses status)
+        {
+            return new THCallDetails { CallID = id, CallStatus = (int)status, Symbol = "RELIANCE", tradeTypeID = 2 };
+        }
+
+        [Fact]
+        public void CallsReceivedAreAddedThenReplacedByIdAndAClosedCallLeavesTheWatch()
+        {
+            TradeHunterBusinessObjects bo = TradeHunterBusinessObjects.Reference;
+            bo.lstCallDetails.Clear();
+
+            bo.AddTradeHunterCalls(new List<THCallDetails> { Call(1, CallStatuses.Pending_Ideas), Call(2, CallStatuses.Open_Ideas) });
+            THCallDetails update = Call(1, CallStatuses.Open_Ideas);
+            bo.AddTradeHunterCalls(new List<THCallDetails> { update });
+            Assert.Equal(new long[] { 1, 2 }, bo.lstCallDetails.Select(c => c.CallID));
+            Assert.Same(update, bo.lstCallDetails[0]);
+
+            bo.AddTradeHunterCalls(new List<THCallDetails> { Call(2, CallStatuses.Closed_for_Loss) });
+            Assert.Equal(new long[] { 1 }, bo.lstCallDetails.Select(c => c.CallID));
+        }
+
+        // TradeHunter zones received: levels of one scrip, trade type and zone master share a row.
+        [Fact]
+        public void LiveLevelsReceivedShareTheirRowAndTheRowGoesWhenItsLastLevelCloses()
+        {
+            TradeHunterBusinessObjects bo = TradeHunterBusinessObjects.Reference;
+            bo.lstZoneList.Clear();
+            THZoneDetails first = Level(1, 0), second = Level(2, 3);
+            first.intStatus = second.intStatus = (int)LWCALLSTATUSTYPE.LIVE;
+
+            bo.AddTradeHunterLevelWatch(new List<THZoneDetails> { first, second }, false);
+            ZoneDataItem row = Assert.Single(bo.lstZoneList);
+            Assert.Same(first, row.zoneList[0]);
+            Assert.Same(second, row.zoneList[3]);
+
+            first.intStatus = second.intStatus = (int)CallStatuses.Closed_for_Profit;
+            bo.AddTradeHunterLevelWatch(new List<THZoneDetails> { first }, true);
+            Assert.Single(bo.lstZoneList);
+            bo.AddTradeHunterLevelWatch(new List<THZoneDetails> { second }, true);
+            Assert.Empty(bo.lstZoneList);
+        }
+
+        [Fact]
+        public void AnInactiveLevelIsNotAddedWhateverItsStatus()
+        {
+            TradeHunterBusinessObjects bo = TradeHunterBusinessObjects.Reference;
+            bo.lstZoneList.Clear();
+            THZoneDetails level = Level(3, 1, active: false);
+            level.intStatus = (int)LWCALLSTATUSTYPE.WATCHLIST;
+
+            bo.AddTradeHunterLevelWatch(new List<THZoneDetails> { level }, false);
+
+            Assert.Empty(bo.lstZoneList);
         }
     }
 }

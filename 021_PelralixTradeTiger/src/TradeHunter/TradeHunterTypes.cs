@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using System.Windows;
 
@@ -68,9 +69,22 @@ namespace Pelralix.TradeTiger.TradeHunter
     public static class AppSettings
     {
         /// <summary>
-        /// The resource of that key in the application's dictionaries, or null where none holds it.
+        /// The resource of that key in the application's dictionaries, or null where none holds it
+        /// or no WPF application can be loaded (as under Mono).
         /// </summary>
         public static object GetResourceValue(string key)
+        {
+            try
+            {
+                return FindResource(key);
+            }
+            catch (FileNotFoundException)
+            {
+                return null;
+            }
+        }
+
+        private static object FindResource(string key)
         {
             return Application.Current == null ? null : Application.Current.TryFindResource(key);
         }
