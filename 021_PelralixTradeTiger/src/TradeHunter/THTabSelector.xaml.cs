@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
         private void  AddTabItems()
         {
-            foreach (THTradeDetails tHTradeDetail in TradeHunterController.Instance.GetTradesByStrategy(eStrategyType.LevelHunter))
+            foreach (THTradeDetails tHTradeDetail in TradeHunterBusinessObjects.Reference.GetAllTradeName(eStrategyType.LevelHunter))
             {
                 // Only originating trades get a tab; the strategy name is both the header and the
                 // Tag used later for matching.
@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 // the pass before any tab is shown.
                 string[] strStrategyName = new string[4];
                 int num = 0;
-                foreach (THTradeDetails tHTradeDetail in TradeHunterController.Instance.GetTradesByStrategy(eStrategyType.LevelHunter))
+                foreach (THTradeDetails tHTradeDetail in TradeHunterBusinessObjects.Reference.GetAllTradeName(eStrategyType.LevelHunter))
                 {
                     // Names come from every LevelHunter trade, originating or not, so some may
                     // have no tab.
