@@ -1,9 +1,5 @@
-using Pelralix.TradeTiger.EngineServices.ATCStore;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.StrategyRepository.Models;
-using Pelralix.TradeTiger.ATCEngine;
-using Pelralix.TradeTiger.StrategyEngineV2;
-using Pelralix.TradeTiger.StrategyRepository.StrategyTypes;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Collections.Generic;

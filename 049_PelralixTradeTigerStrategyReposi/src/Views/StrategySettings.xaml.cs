@@ -15,7 +15,6 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Tools;
-    using Pelralix.TradeTiger.Global.DataModels;
     /// <summary>
     /// Interaction logic for StrategySettings.xaml
     /// </summary>
