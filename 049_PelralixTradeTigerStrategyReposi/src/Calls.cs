@@ -55,8 +55,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
             // The record needs at least 15 fields (0 to 14), or indexing throws
             // IndexOutOfRangeException.
             StrategyCallID = Convert.ToInt64(data[0]);
-            this.strategy = StrategyCache.GetStrategy(StrategyRepositoryCache.ModuleID, Convert.ToInt32(data[1])).StrategyName;
-            this.exchange = Cache.GetExchange(StrategyRepositoryCache.ModuleID, Convert.ToInt32(data[2]));
+            this.strategy = StrategyMasterDatas.Reference.GetStrategybyStrategyID(Convert.ToInt32(data[1])).StrategyName;
+            this.exchange = StrategyMasterDatas.Reference.GetAssetExchangeName(Convert.ToInt32(data[2]));
             this.scrip = data[3];
             // Field 4 is "1" for the "Loss Buy" side; any other value is shown as "Profit Sell".
             // The same test picks the sign of ProfitLoss and Return further down.
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                               ? ((this.exitPrice - this.entryPrice) / this.entryPrice) * 100
                               : ((this.entryPrice - this.exitPrice) / this.entryPrice) * 100;
             // The instrument is looked up by the exchange code (field 2), not by the scrip.
-            this.instru = Cache.GetInstrument(StrategyRepositoryCache.ModuleID, Convert.ToInt32(data[2]));
+            this.instru = StrategyMasterDatas.Reference.GetSegmentName(Convert.ToInt32(data[2]));
             // Only LstAlert is created here; Remark and AlertStatus stay null until set.
             this.LstAlert = new ObservableCollection<StrategyCall>();
         }

@@ -66,9 +66,9 @@ namespace Pelralix.TradeTiger.StrategyRepository
         public StrategyReport(string[] data)
         {
             StrategyID = Convert.ToInt32(data[0]);
-            // Needs StrategyCache to hold this ID; the lookup result is dereferenced with no null
+            // Needs the strategy master data to hold this ID; the lookup result is dereferenced with no null
             // check.
-            this.strategyName = StrategyCache.GetStrategy(StrategyRepositoryCache.ModuleID, StrategyID).StrategyName;
+            this.strategyName = StrategyMasterDatas.Reference.GetStrategybyStrategyID(StrategyID).StrategyName;
             noOfTrades = Convert.ToInt32(data[1]);
             winningTrades = Convert.ToInt32(data[2]);
             loosingTrades = Convert.ToInt32(data[3]);
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             this.percentWin = (Convert.ToDecimal(winningTrades) / Convert.ToDecimal(noOfTrades)) * 100;
             // The two percentages add up to 100 only when wins plus losses equal the trade count.
             this.percentLoss = (Convert.ToDecimal(loosingTrades) / Convert.ToDecimal(noOfTrades)) * 100;
-            this.tradeStyle = Cache.GetTradeStyleName(StrategyRepositoryCache.ModuleID, StrategyID);
+            this.tradeStyle = StrategyMasterDatas.Reference.GetTradeNameByStrategyID(StrategyID);
             this.LstCalls = new ObservableCollection<Calls>();
         }
 

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.DataModel;
 using Xunit;
 
 namespace TradeTiger.Tests
@@ -85,6 +87,51 @@ namespace TradeTiger.Tests
 
             Assert.Equal(5, CCOmmon.CalculateBussinessDays(inAWeek));
             Assert.Equal(0, CCOmmon.CalculateBussinessDays(lastWeek));
+        }
+        // A tick of the chain's option: the feed parsers are not needed here.
+        private class OptionTick : Tick
+        {
+            public override void ParseFeed(string[] data) { }
+            public override void ParseFeedByte(byte[] bdata) { }
+        }
+
+        // A custom strategy of the advance option chain: bought call at the strike, sold call one strike up, priced on a tick of its call.
+        private static CCOmmon.CustomStgyHolder BullCallSpread(CCOmmon chain)
+        {
+            chain.KIdvStrikeprice[1] = 10000;
+            chain.KIdvStrikeprice[2] = 10500;
+            chain.kcallStrikevsToken[10000] = 101;
+            chain.KCallTokenVCallputpairId[101] = 1;
+            var legs = new Stack<CCOmmon.COperand>();
+            legs.Push(new CCOmmon.COperand { strikeId = "ATM", Operator = "+", qtyratio = "1", buy1sell2 = "1", strType = "C" });
+            legs.Push(new CCOmmon.COperand { strikeId = "ATM+1", Operator = "-", qtyratio = "2", buy1sell2 = "1", strType = "C" });
+            var holder = new CCOmmon.CustomStgyHolder { CustomstgyName = "Bull", isactive = true, operStack = legs };
+            chain.KcustomstgyidVCustomstgyholder["Bull"] = holder;
+            return holder;
+        }
+
+        [Fact]
+        public void ACustomStrategyIsPricedForTheStrikeOfTheTickingCall()
+        {
+            CCOmmon chain = Chain();
+            CCOmmon.CustomStgyHolder holder = BullCallSpread(chain);
+            chain.CustomStgyCalculation(new OptionTick { ScripCode = "101" });
+            CCOmmon.customstgy row = holder.kcallputidvsCustomstgy[1];
+            // Long: call bid 10 less twice the next call's bid 3; short: the asks, signs turned.
+            Assert.Equal(10 - 2 * 3, row.longdiff);
+            Assert.Equal(-11 + 2 * 4, row.Shortdiff);
+            Assert.Equal("Bull", row.stgyid);
+        }
+
+        [Fact]
+        public void ACustomLegPastTheLastListedStrikeAddsNothing()
+        {
+            CCOmmon chain = Chain();
+            CCOmmon.CustomStgyHolder holder = BullCallSpread(chain);
+            chain.KIdvStrikeprice.Remove(2);
+            chain.CustomStgyCalculation(new OptionTick { ScripCode = "101" });
+            Assert.Equal(10, holder.kcallputidvsCustomstgy[1].longdiff);
+            Assert.Equal(-11, holder.kcallputidvsCustomstgy[1].Shortdiff);
         }
     }
 }
