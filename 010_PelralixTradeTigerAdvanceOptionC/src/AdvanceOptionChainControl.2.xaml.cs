@@ -43,16 +43,16 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         {
                             // Each map is cleared only when it exists. If one of them is null, the
                             // first write to it below throws into the outer catch.
-                            if (Globalfooptionvm.KIdvStrikeprice != null)
-                                Globalfooptionvm.KIdvStrikeprice.Clear();
-                            if (Globalfooptionvm.kcallStrikevsToken != null)
-                                Globalfooptionvm.kcallStrikevsToken.Clear();
-                            if (Globalfooptionvm.kputStrikevsToken != null)
-                                Globalfooptionvm.kputStrikevsToken.Clear();
-                            if (Globalfooptionvm.KExpiryVDaysRemaining != null)
-                                Globalfooptionvm.KExpiryVDaysRemaining.Clear();
-                            if (Globalfooptionvm.kOptvFut != null)
-                                Globalfooptionvm.kOptvFut.Clear();
+                            if (comobj.KIdvStrikeprice != null)
+                                comobj.KIdvStrikeprice.Clear();
+                            if (comobj.kcallStrikevsToken != null)
+                                comobj.kcallStrikevsToken.Clear();
+                            if (comobj.kputStrikevsToken != null)
+                                comobj.kputStrikevsToken.Clear();
+                            if (comobj.KExpiryVDaysRemaining != null)
+                                comobj.KExpiryVDaysRemaining.Clear();
+                            if (comobj.kOptvFut != null)
+                                comobj.kOptvFut.Clear();
                             if (string.IsNullOrEmpty(txtStrikes.Text) && txtStrikes.Text != null)
                             {
                                 totalStrikes = 13;
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                                 // Ids start at 1 and follow ascending strike. The map is cleared
                                 // above, so ids from an earlier load do not remain.
-                                Globalfooptionvm.KIdvStrikeprice[index++] = Convert.ToInt32(strike.Strikeprice * 100);
+                                comobj.KIdvStrikeprice[index++] = Convert.ToInt32(strike.Strikeprice * 100);
                             }
 
                             // Only CE contracts with a strike below ak are entered, keyed by the
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                        allscrips.Strikeprice < currentprice - (currentprice * Strikes / 100) && allscrips.OptionType.Equals("CE")).OrderBy(OrderByValue => OrderByValue.Strikeprice).Select(x => new { x.Strikeprice, x.Scripcode });
                             foreach (var CEindxs in indx)
                             {
-                                Globalfooptionvm.kcallStrikevsToken[Convert.ToInt32(CEindxs.Strikeprice * 100)] =
+                                comobj.kcallStrikevsToken[Convert.ToInt32(CEindxs.Strikeprice * 100)] =
                                     Convert.ToInt32(CEindxs.Scripcode);
                             }
                             // Only PE contracts with a strike below ak are entered, with the same
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         allscrips.Strikeprice < currentprice - (currentprice * Strikes / 100) && allscrips.OptionType.Equals("PE")).OrderBy(OrderByValue => OrderByValue.Strikeprice).Select(x => new { x.Strikeprice, x.Scripcode });
                             foreach (var PEindxs in indxpe)
                             {
-                                Globalfooptionvm.kputStrikevsToken[Convert.ToInt32(PEindxs.Strikeprice * 100)] =
+                                comobj.kputStrikevsToken[Convert.ToInt32(PEindxs.Strikeprice * 100)] =
                                     Convert.ToInt32(PEindxs.Scripcode);
                             }
 
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 .Select(x => new { x.ExpiryDate, x.DaysRemaining }).Distinct();
                             foreach (var DATEindxs in DATEindx)
                             {
-                                Globalfooptionvm.KExpiryVDaysRemaining[DATEindxs.ExpiryDate] =
+                                comobj.KExpiryVDaysRemaining[DATEindxs.ExpiryDate] =
                                     Convert.ToInt32(DATEindxs.DaysRemaining);
                             }
 
@@ -129,13 +129,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                             foreach (var lots in Callputlotsizekeugiud)
                             {
-                                if (Globalfooptionvm.ktokenvLotSize.ContainsKey(Convert.ToInt32(lots.scripcode)))
+                                if (comobj.ktokenvLotSize.ContainsKey(Convert.ToInt32(lots.scripcode)))
                                 {
-                                    Globalfooptionvm.ktokenvLotSize.AddOrUpdate(Convert.ToInt32(lots.scripcode), Convert.ToInt32(lots.lotsize));
+                                    comobj.ktokenvLotSize.AddOrUpdate(Convert.ToInt32(lots.scripcode), Convert.ToInt32(lots.lotsize));
                                 }
                                 else
                                 {
-                                    Globalfooptionvm.ktokenvLotSize[Convert.ToInt32(lots.scripcode)] = Convert.ToInt32(lots.lotsize);
+                                    comobj.ktokenvLotSize[Convert.ToInt32(lots.scripcode)] = Convert.ToInt32(lots.lotsize);
 
                                 }
                             }
@@ -152,19 +152,19 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // is linked to in kOptvFut. Both sides of each comparison use the same
                             // "MM/dd/yy 15:30:00" pattern, so the dates are matched as equal
                             // strings, not as DateTime values.
-                            if (Globalfooptionvm.WeeklyExpiry.Count > 0)
+                            if (comobj.WeeklyExpiry.Count > 0)
                             {
-                                if (Globalfooptionvm.WeeklyExpiry.Count > 1)
+                                if (comobj.WeeklyExpiry.Count > 1)
                                 {
                                     // Walks WeeklyExpiry from the last entry backward and stops at
                                     // the first expiry that has at least one contract. If no entry
                                     // matches, i drops below zero and the indexer throws. That
                                     // exception reaches the outer catch and the rest of the load
                                     // is skipped.
-                                    var i = Globalfooptionvm.WeeklyExpiry.Count - 1;
+                                    var i = comobj.WeeklyExpiry.Count - 1;
                                     do
                                     {
-                                        earlyExpiry = Globalfooptionvm.WeeklyExpiry[i].ToString("MM/dd/yy 15:30:00");
+                                        earlyExpiry = comobj.WeeklyExpiry[i].ToString("MM/dd/yy 15:30:00");
                                         exp = nfScripMaster.Values.Where(allscripsbyexp =>
                                                 (DateTimeHelperClass.FromLinuxString(Convert.ToInt64(allscripsbyexp.Expiry)).ToString("MM/dd/yy 15:30:00"))
                                             == earlyExpiry
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     // falls back to every contract below the current price with a
                                     // non-zero strike. The first of those then serves as the
                                     // linked token.
-                                    earlyExpiry = Globalfooptionvm.WeeklyExpiry[0].ToString("MM/dd/yy 15:30:00");
+                                    earlyExpiry = comobj.WeeklyExpiry[0].ToString("MM/dd/yy 15:30:00");
                                     exp = nfScripMaster.Values.Where(allscripsbyexp =>
                                              (DateTimeHelperClass.FromLinuxString(Convert.ToInt64(allscripsbyexp.Expiry)).ToString("MM/dd/yy 15:30:00"))
                                              == earlyExpiry
@@ -198,16 +198,16 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // the first scrip of the chosen expiry query. The query is deferred
                             // and runs again on each First(). If it yields nothing, First() throws
                             // and the outer catch ends the load.
-                            foreach (var key in Globalfooptionvm.kputStrikevsToken)
+                            foreach (var key in comobj.kputStrikevsToken)
                             {
-                                Globalfooptionvm.kOptvFut[Convert.ToInt32(key.Value)] =
+                                comobj.kOptvFut[Convert.ToInt32(key.Value)] =
                                     Convert.ToInt32(exp.First().Scripcode);
 
                             }
 
-                            foreach (var key in Globalfooptionvm.kcallStrikevsToken)
+                            foreach (var key in comobj.kcallStrikevsToken)
                             {
-                                Globalfooptionvm.kOptvFut[Convert.ToInt32(key.Value)] =
+                                comobj.kOptvFut[Convert.ToInt32(key.Value)] =
                                     Convert.ToInt32(exp.First().Scripcode);
                             }
                             // Self-join of the same contract set on strike, expiry and symbol,
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // therefore differ by one. When nothing matches, FirstOrDefault
                                 // gives 0.
                                 objCallPutPair.StrikeId =
-                                     Globalfooptionvm.KIdvStrikeprice.Where(key => key.Value.Equals((int)(callputkeyvalue.Strikeprice * 100)))
+                                     comobj.KIdvStrikeprice.Where(key => key.Value.Equals((int)(callputkeyvalue.Strikeprice * 100)))
                                                     .Select(key => key.Key).FirstOrDefault();
                                 // index1 counts every joined row, including rows whose tokens were
                                 // already present. The ids stored below can therefore skip
@@ -281,17 +281,17 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // Reads the token linked to this call in kOptvFut. Only calls
                                 // whose strike lies below ak, and any entries left from earlier
                                 // runs, were written into that map above.
-                                objCallPutPair.FutToken = Globalfooptionvm.kOptvFut[objCallPutPair.CallToken];
+                                objCallPutPair.FutToken = comobj.kOptvFut[objCallPutPair.CallToken];
                                 // Only the first pair seen for a token is stored in each of these
                                 // maps. A later row with the same call or put token does not
                                 // replace it, and entries from earlier loads also stay.
-                                if (!Globalfooptionvm.kcalltokenVcallputpair.ContainsKey(objCallPutPair.CallToken))
+                                if (!comobj.kcalltokenVcallputpair.ContainsKey(objCallPutPair.CallToken))
                                 {
-                                    Globalfooptionvm.kcalltokenVcallputpair[objCallPutPair.CallToken] = objCallPutPair;
+                                    comobj.kcalltokenVcallputpair[objCallPutPair.CallToken] = objCallPutPair;
                                 }
-                                if (!Globalfooptionvm.kputtokenVcallputpair.ContainsKey(objCallPutPair.PutToken))
+                                if (!comobj.kputtokenVcallputpair.ContainsKey(objCallPutPair.PutToken))
                                 {
-                                    Globalfooptionvm.kputtokenVcallputpair[objCallPutPair.PutToken] = objCallPutPair;
+                                    comobj.kputtokenVcallputpair[objCallPutPair.PutToken] = objCallPutPair;
                                 }
                                 if (!kcallvcallputpair.ContainsKey(objCallPutPair.CallToken))
                                 {
@@ -301,13 +301,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 {
                                     kputvcallputpair[objCallPutPair.PutToken] = objCallPutPair;
                                 }
-                                if (!Globalfooptionvm.KCallTokenVCallputpairId.ContainsKey(objCallPutPair.CallToken))
+                                if (!comobj.KCallTokenVCallputpairId.ContainsKey(objCallPutPair.CallToken))
                                 {
-                                    Globalfooptionvm.KCallTokenVCallputpairId[objCallPutPair.CallToken] = index1;
+                                    comobj.KCallTokenVCallputpairId[objCallPutPair.CallToken] = index1;
                                 }
-                                if (!Globalfooptionvm.KPutTokenVCallputpairId.ContainsKey(objCallPutPair.PutToken))
+                                if (!comobj.KPutTokenVCallputpairId.ContainsKey(objCallPutPair.PutToken))
                                 {
-                                    Globalfooptionvm.KPutTokenVCallputpairId[objCallPutPair.PutToken] = index1;
+                                    comobj.KPutTokenVCallputpairId[objCallPutPair.PutToken] = index1;
                                 }
                                 index1++;
                             }
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // Walks the whole global call-token map. That map is not cleared in
                             // this method, so pairs kept from earlier loads are added to the watch
                             // list again as well.
-                            foreach (var item in Globalfooptionvm.kcalltokenVcallputpair)
+                            foreach (var item in comobj.kcalltokenVcallputpair)
                             {
                                 MarketWatchItem putitem = null;
                                 MarketWatchItem CallItem = null;
@@ -347,112 +347,112 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 stgyMaster.puttoken = item.Value.PutToken;
                                 // Strategies built around the call leg take the call token, and
                                 // strangles and all put-based strategies take the put token. Each
-                                // text is built from the data held in Globalfooptionvm at this
+                                // text is built from the data held in comobj at this
                                 // point.
-                                stgyMaster.StgyStraddle = StrategyControlClass
-                                    .GetStrategyText(Strategy.Straddle, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyStrip = StrategyControlClass
-                                  .GetStrategyText(Strategy.Strip, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyStrap = StrategyControlClass
-                                  .GetStrategyText(Strategy.Strap, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkStrangle = StrategyControlClass
-                                  .GetStrategyText(Strategy.Stgy1stkStrangle, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkStrangle = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkStrangle, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkStrangle = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkStrangle, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkGuts = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkGuts, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkGuts = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkGuts, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkGuts = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkGuts, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkIronButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkIronButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkIronButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkIronButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkIronButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkIronButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkIronCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkIronCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkIronCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkIronCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkIronCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkIronCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyConvRevsal = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgyConvRevsal, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyBox = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgyBox, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkCallButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkCallButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkCallButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkCallButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkCallButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkCallButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkCallCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkCallCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkCallCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkCallCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkCallCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkCallCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyCallLadder = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgyCallLadder, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkCallSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkCallSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkCallSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkCallSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkCallSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkCallSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1by2CallRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1by2CallRatioSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1by3CallRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1by3CallRatioSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2by3CallRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2by3CallRatioSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgySyntheticCall = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgySyntheticCall, item.Value.CallToken, Globalfooptionvm);
+                                stgyMaster.StgyStraddle = StrategyFactory
+                                    .GetStgyObject(Strategy.Straddle, item.Value.CallToken, comobj);
+                                stgyMaster.StgyStrip = StrategyFactory
+                                  .GetStgyObject(Strategy.strip, item.Value.CallToken, comobj);
+                                stgyMaster.StgyStrap = StrategyFactory
+                                  .GetStgyObject(Strategy.strap, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkStrangle = StrategyFactory
+                                  .GetStgyObject(Strategy.OneStrikeStrangle, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2stkStrangle = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeStrangle, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy3stkStrangle = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeStrangle, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1stkGuts = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeGuts, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkGuts = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeGuts, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkGuts = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeGuts, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkIronButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeIronButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkIronButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeIronButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkIronButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeIronButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkIronCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeIronCondor, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkIronCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeIronCondor, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkIronCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeIronCondor, item.Value.CallToken, comobj);
+                                stgyMaster.StgyConvRevsal = StrategyFactory
+                                    .GetStgyObject(Strategy.ConversionReversal, item.Value.CallToken, comobj);
+                                stgyMaster.StgyBox = StrategyFactory
+                                    .GetStgyObject(Strategy.Box, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkCallButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeCallButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkCallButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeCallButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkCallButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeCallButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkCallCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeCallCondor, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkCallCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeCallCondor, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkCallCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeCallCondor, item.Value.CallToken, comobj);
+                                stgyMaster.StgyCallLadder = StrategyFactory
+                                    .GetStgyObject(Strategy.CallLadder, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkCallSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeCallSpread, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkCallSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeCallSpread, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkCallSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeCallSpread, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1by2CallRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.CallSpread1by2, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1by3CallRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.CallSpread1by3, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2by3CallRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.CallSpread2by3, item.Value.CallToken, comobj);
+                                stgyMaster.StgySyntheticCall = StrategyFactory
+                                    .GetStgyObject(Strategy.SyntheticCall, item.Value.CallToken, comobj);
 
                                 // Put butterflies, condors, spreads, ratio spreads, ladder and
                                 // synthetic put take the put token.
-                                stgyMaster.Stgy1stkPutButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkPutButterfly, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkPutButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkPutButterfly, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkPutButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkPutButterfly, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkPutCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkPutCondor, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkPutCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkPutCondor, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkPutCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkPutCondor, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.StgyPutLadder = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgyPutLadder, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkPutSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkPutSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkPutSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkPutSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkPutSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkPutSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1by2PutRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1by2PutRatioSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1by3PutRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1by3PutRatioSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2by3PutRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2by3PutRatioSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.StgySyntheticPut = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgySyntheticPut, item.Value.PutToken, Globalfooptionvm);
+                                stgyMaster.Stgy1stkPutButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikePutButterfly, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2stkPutButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikePutButterfly, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy3stkPutButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikePutButterfly, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1stkPutCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikePutCondor, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2stkPutCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikePutCondor, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy3stkPutCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikePutCondor, item.Value.PutToken, comobj);
+                                stgyMaster.StgyPutLadder = StrategyFactory
+                                    .GetStgyObject(Strategy.PutLadder, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1stkPutSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikePutSpread, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2stkPutSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikePutSpread, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy3stkPutSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikePutSpread, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1by2PutRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.PutSpread1by2, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1by3PutRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.PutSpread1by3, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2by3PutRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.PutSpread2by3, item.Value.PutToken, comobj);
+                                stgyMaster.StgySyntheticPut = StrategyFactory
+                                    .GetStgyObject(Strategy.SyntheticPut, item.Value.PutToken, comobj);
 
 
                                 // Both branches store the new master under the pair id, so a
                                 // rebuild always replaces the earlier texts for that id.
-                                if (Globalfooptionvm.KCallPutPairIdvStgyMaster.ContainsKey(item.Value.CallputPairId))
+                                if (comobj.KCallPutPairIdvStgyMaster.ContainsKey(item.Value.CallputPairId))
                                 {
-                                    Globalfooptionvm.KCallPutPairIdvStgyMaster.AddOrUpdate(item.Value.CallputPairId, stgyMaster);
+                                    comobj.KCallPutPairIdvStgyMaster.AddOrUpdate(item.Value.CallputPairId, stgyMaster);
                                 }
                                 else
                                 {
-                                    Globalfooptionvm.KCallPutPairIdvStgyMaster[item.Value.CallputPairId] = stgyMaster;
+                                    comobj.KCallPutPairIdvStgyMaster[item.Value.CallputPairId] = stgyMaster;
                                 }
                             }
                         }
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // This branch does not clear KIdvStrikeprice first. Ids from 1
                                 // upward overwrite earlier entries, but any higher ids from a
                                 // longer earlier list stay in place.
-                                Globalfooptionvm.KIdvStrikeprice[index++] = Convert.ToInt32(strike.Strikeprice * 100);
+                                comobj.KIdvStrikeprice[index++] = Convert.ToInt32(strike.Strikeprice * 100);
                             }
 
 
@@ -500,9 +500,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         allscrips.Strikeprice < currentprice - (currentprice * Strikes / 100) && allscrips.OptionType.Equals("CE")).OrderBy(OrderByValue => OrderByValue.Strikeprice).Select(x => new { x.Strikeprice, x.Scripcode });
                             foreach (var CEindxs in indx)
                             {
-                                if (!Globalfooptionvm.kcallStrikevsToken.ContainsKey(CEindxs.Strikeprice))
+                                if (!comobj.kcallStrikevsToken.ContainsKey(CEindxs.Strikeprice))
                                 {
-                                    Globalfooptionvm.kcallStrikevsToken[Convert.ToInt32(CEindxs.Strikeprice * 100)] =
+                                    comobj.kcallStrikevsToken[Convert.ToInt32(CEindxs.Strikeprice * 100)] =
                                     Convert.ToInt32(CEindxs.Scripcode);
                                 }
                             }
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                          allscrips.Strikeprice < currentprice - (currentprice * Strikes / 100) && allscrips.OptionType.Equals("PE")).OrderBy(OrderByValue => OrderByValue.Strikeprice).Select(x => new { x.Strikeprice, x.Scripcode });
                             foreach (var PEindxs in indxpe)
                             {
-                                Globalfooptionvm.kputStrikevsToken[Convert.ToInt32(PEindxs.Strikeprice * 100)] =
+                                comobj.kputStrikevsToken[Convert.ToInt32(PEindxs.Strikeprice * 100)] =
                                     Convert.ToInt32(PEindxs.Scripcode);
                             }
                             // Expiry-to-days map for currency contracts. This branch does not
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 .Select(x => new { x.ExpiryDate, x.DaysRemaining }).Distinct();
                             foreach (var DATEindxs in DATEindx)
                             {
-                                Globalfooptionvm.KExpiryVDaysRemaining[DATEindxs.ExpiryDate] =
+                                comobj.KExpiryVDaysRemaining[DATEindxs.ExpiryDate] =
                                     Convert.ToInt32(DATEindxs.DaysRemaining);
                             }
 
@@ -536,13 +536,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                             foreach (var lots in Callputlotsizekeugiud)
                             {
-                                if (Globalfooptionvm.ktokenvLotSize.ContainsKey(Convert.ToInt32(lots.scripcode)))
+                                if (comobj.ktokenvLotSize.ContainsKey(Convert.ToInt32(lots.scripcode)))
                                 {
-                                    Globalfooptionvm.ktokenvLotSize.AddOrUpdate(Convert.ToInt32(lots.scripcode), Convert.ToInt32(lots.lotsize));
+                                    comobj.ktokenvLotSize.AddOrUpdate(Convert.ToInt32(lots.scripcode), Convert.ToInt32(lots.lotsize));
                                 }
                                 else
                                 {
-                                    Globalfooptionvm.ktokenvLotSize[Convert.ToInt32(lots.scripcode)] = Convert.ToInt32(lots.lotsize);
+                                    comobj.ktokenvLotSize[Convert.ToInt32(lots.scripcode)] = Convert.ToInt32(lots.lotsize);
 
                                 }
                             }
@@ -553,16 +553,16 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // the current price with a non-zero strike. There is no expiry search
                             // here. If that set is empty, FirstOrDefault() gives null and reading
                             // Scripcode throws into the outer catch.
-                            foreach (var key in Globalfooptionvm.kputStrikevsToken)
+                            foreach (var key in comobj.kputStrikevsToken)
                             {
-                                Globalfooptionvm.kOptvFut[Convert.ToInt32(key.Value)] =
+                                comobj.kOptvFut[Convert.ToInt32(key.Value)] =
                                     Convert.ToInt32(exp.FirstOrDefault().Scripcode);
 
                             }
 
-                            foreach (var key in Globalfooptionvm.kcallStrikevsToken)
+                            foreach (var key in comobj.kcallStrikevsToken)
                             {
-                                Globalfooptionvm.kOptvFut[Convert.ToInt32(key.Value)] =
+                                comobj.kOptvFut[Convert.ToInt32(key.Value)] =
                                     Convert.ToInt32(exp.FirstOrDefault().Scripcode);
                             }
                             // Same CE/PE self-join as the derivative branch, on strike, expiry and
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // (int) truncation here against Convert.ToInt32 rounding when the
                                 // map was filled. When nothing matches, the id is 0.
                                 objCallPutPair.StrikeId =
-                                    Globalfooptionvm.KIdvStrikeprice.Where(key => key.Value.Equals((int)(callputkeyvalue.Strikeprice * 100)))
+                                    comobj.KIdvStrikeprice.Where(key => key.Value.Equals((int)(callputkeyvalue.Strikeprice * 100)))
                                                    .Select(key => key.Key).FirstOrDefault();
                                 objCallPutPair.CallputPairId = index1;
                                 // Same step and ATM rule as the derivative branch. Example:
@@ -624,27 +624,27 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 }
                                 // Reads the token linked to this call in kOptvFut. Only calls
                                 // whose strike lies below ak were written into it in this branch.
-                                objCallPutPair.FutToken = Globalfooptionvm.kOptvFut[objCallPutPair.CallToken];
+                                objCallPutPair.FutToken = comobj.kOptvFut[objCallPutPair.CallToken];
                                 // Only the first pair for a token is kept, so an entry already
                                 // present from an earlier load is not replaced.
-                                if (!Globalfooptionvm.kcalltokenVcallputpair.ContainsKey(objCallPutPair.CallToken))
-                                    Globalfooptionvm.kcalltokenVcallputpair[objCallPutPair.CallToken] = objCallPutPair;
-                                if (!Globalfooptionvm.kputtokenVcallputpair.ContainsKey(objCallPutPair.PutToken))
-                                    Globalfooptionvm.kputtokenVcallputpair[objCallPutPair.PutToken] = objCallPutPair;
+                                if (!comobj.kcalltokenVcallputpair.ContainsKey(objCallPutPair.CallToken))
+                                    comobj.kcalltokenVcallputpair[objCallPutPair.CallToken] = objCallPutPair;
+                                if (!comobj.kputtokenVcallputpair.ContainsKey(objCallPutPair.PutToken))
+                                    comobj.kputtokenVcallputpair[objCallPutPair.PutToken] = objCallPutPair;
                                 if (!kcallvcallputpair.ContainsKey(objCallPutPair.CallToken))
                                     kcallvcallputpair[objCallPutPair.CallToken] = objCallPutPair;
                                 if (!kputvcallputpair.ContainsKey(objCallPutPair.PutToken))
                                     kputvcallputpair[objCallPutPair.PutToken] = objCallPutPair;
-                                if (!Globalfooptionvm.KCallTokenVCallputpairId.ContainsKey(objCallPutPair.CallToken))
-                                    Globalfooptionvm.KCallTokenVCallputpairId[objCallPutPair.CallToken] = index1;
-                                if (!Globalfooptionvm.KPutTokenVCallputpairId.ContainsKey(objCallPutPair.PutToken))
-                                    Globalfooptionvm.KPutTokenVCallputpairId[objCallPutPair.PutToken] = index1;
+                                if (!comobj.KCallTokenVCallputpairId.ContainsKey(objCallPutPair.CallToken))
+                                    comobj.KCallTokenVCallputpairId[objCallPutPair.CallToken] = index1;
+                                if (!comobj.KPutTokenVCallputpairId.ContainsKey(objCallPutPair.PutToken))
+                                    comobj.KPutTokenVCallputpairId[objCallPutPair.PutToken] = index1;
                                 index1++;
                             }
 
                             // Walks the whole global call-token map, including pairs kept from
                             // earlier loads. Each pair adds two rows to watchListGrids.
-                            foreach (var item in Globalfooptionvm.kcalltokenVcallputpair)
+                            foreach (var item in comobj.kcalltokenVcallputpair)
                             {
                                 MarketWatchItem putitem = null;
                                 MarketWatchItem CallItem = null;
@@ -675,109 +675,109 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 stgyMaster.puttoken = item.Value.PutToken;
                                 // Same call-token and put-token choice per strategy as in the
                                 // derivative branch.
-                                stgyMaster.StgyStraddle = StrategyControlClass
-                                    .GetStrategyText(Strategy.Straddle, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyStrip = StrategyControlClass
-                                  .GetStrategyText(Strategy.Strip, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyStrap = StrategyControlClass
-                                  .GetStrategyText(Strategy.Strap, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkStrangle = StrategyControlClass
-                                  .GetStrategyText(Strategy.Stgy1stkStrangle, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkStrangle = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkStrangle, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkStrangle = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkStrangle, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkGuts = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkGuts, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkGuts = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkGuts, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkGuts = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkGuts, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkIronButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkIronButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkIronButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkIronButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkIronButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkIronButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkIronCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkIronCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkIronCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkIronCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkIronCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkIronCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyConvRevsal = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgyConvRevsal, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyBox = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgyBox, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkCallButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkCallButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkCallButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkCallButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkCallButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkCallButterfly, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkCallCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkCallCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkCallCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkCallCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkCallCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkCallCondor, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgyCallLadder = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgyCallLadder, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkCallSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkCallSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkCallSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkCallSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkCallSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkCallSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1by2CallRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1by2CallRatioSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy1by3CallRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1by3CallRatioSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.Stgy2by3CallRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2by3CallRatioSpread, item.Value.CallToken, Globalfooptionvm);
-                                stgyMaster.StgySyntheticCall = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgySyntheticCall, item.Value.CallToken, Globalfooptionvm);
+                                stgyMaster.StgyStraddle = StrategyFactory
+                                    .GetStgyObject(Strategy.Straddle, item.Value.CallToken, comobj);
+                                stgyMaster.StgyStrip = StrategyFactory
+                                  .GetStgyObject(Strategy.strip, item.Value.CallToken, comobj);
+                                stgyMaster.StgyStrap = StrategyFactory
+                                  .GetStgyObject(Strategy.strap, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkStrangle = StrategyFactory
+                                  .GetStgyObject(Strategy.OneStrikeStrangle, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2stkStrangle = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeStrangle, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy3stkStrangle = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeStrangle, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1stkGuts = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeGuts, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkGuts = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeGuts, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkGuts = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeGuts, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkIronButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeIronButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkIronButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeIronButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkIronButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeIronButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkIronCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeIronCondor, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkIronCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeIronCondor, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkIronCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeIronCondor, item.Value.CallToken, comobj);
+                                stgyMaster.StgyConvRevsal = StrategyFactory
+                                    .GetStgyObject(Strategy.ConversionReversal, item.Value.CallToken, comobj);
+                                stgyMaster.StgyBox = StrategyFactory
+                                    .GetStgyObject(Strategy.Box, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkCallButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeCallButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkCallButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeCallButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkCallButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeCallButterfly, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkCallCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeCallCondor, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkCallCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeCallCondor, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkCallCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeCallCondor, item.Value.CallToken, comobj);
+                                stgyMaster.StgyCallLadder = StrategyFactory
+                                    .GetStgyObject(Strategy.CallLadder, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1stkCallSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikeCallSpread, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2stkCallSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikeCallSpread, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy3stkCallSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikeCallSpread, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1by2CallRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.CallSpread1by2, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy1by3CallRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.CallSpread1by3, item.Value.CallToken, comobj);
+                                stgyMaster.Stgy2by3CallRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.CallSpread2by3, item.Value.CallToken, comobj);
+                                stgyMaster.StgySyntheticCall = StrategyFactory
+                                    .GetStgyObject(Strategy.SyntheticCall, item.Value.CallToken, comobj);
 
                                 // Put-based strategy texts take the put token.
-                                stgyMaster.Stgy1stkPutButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkPutButterfly, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkPutButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkPutButterfly, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkPutButterfly = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkPutButterfly, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkPutCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkPutCondor, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkPutCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkPutCondor, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkPutCondor = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkPutCondor, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.StgyPutLadder = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgyPutLadder, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1stkPutSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1stkPutSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2stkPutSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2stkPutSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy3stkPutSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy3stkPutSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1by2PutRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1by2PutRatioSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy1by3PutRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy1by3PutRatioSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.Stgy2by3PutRatioSpread = StrategyControlClass
-                                    .GetStrategyText(Strategy.Stgy2by3PutRatioSpread, item.Value.PutToken, Globalfooptionvm);
-                                stgyMaster.StgySyntheticPut = StrategyControlClass
-                                    .GetStrategyText(Strategy.StgySyntheticPut, item.Value.PutToken, Globalfooptionvm);
+                                stgyMaster.Stgy1stkPutButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikePutButterfly, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2stkPutButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikePutButterfly, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy3stkPutButterfly = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikePutButterfly, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1stkPutCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikePutCondor, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2stkPutCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikePutCondor, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy3stkPutCondor = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikePutCondor, item.Value.PutToken, comobj);
+                                stgyMaster.StgyPutLadder = StrategyFactory
+                                    .GetStgyObject(Strategy.PutLadder, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1stkPutSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.OneStrikePutSpread, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2stkPutSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.TwoStrikePutSpread, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy3stkPutSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.ThreeStrikePutSpread, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1by2PutRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.PutSpread1by2, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy1by3PutRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.PutSpread1by3, item.Value.PutToken, comobj);
+                                stgyMaster.Stgy2by3PutRatioSpread = StrategyFactory
+                                    .GetStgyObject(Strategy.PutSpread2by3, item.Value.PutToken, comobj);
+                                stgyMaster.StgySyntheticPut = StrategyFactory
+                                    .GetStgyObject(Strategy.SyntheticPut, item.Value.PutToken, comobj);
 
 
                                 // Both branches store under the pair id, replacing any earlier
                                 // master.
-                                if (Globalfooptionvm.KCallPutPairIdvStgyMaster.ContainsKey(item.Value.CallputPairId))
+                                if (comobj.KCallPutPairIdvStgyMaster.ContainsKey(item.Value.CallputPairId))
                                 {
-                                    Globalfooptionvm.KCallPutPairIdvStgyMaster.AddOrUpdate(item.Value.CallputPairId, stgyMaster);
+                                    comobj.KCallPutPairIdvStgyMaster.AddOrUpdate(item.Value.CallputPairId, stgyMaster);
                                 }
                                 else
                                 {
-                                    Globalfooptionvm.KCallPutPairIdvStgyMaster[item.Value.CallputPairId] = stgyMaster;
+                                    comobj.KCallPutPairIdvStgyMaster[item.Value.CallputPairId] = stgyMaster;
                                 }
                             }
                         }

@@ -48,8 +48,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     {
                         // Both sources are detached first, so a failure part way through leaves
                         // the pickers empty rather than half from the previous source.
-                        bm.ItemsSource = null;
-                        bo.ItemsSource = null;
+                        cmbunderlying.ItemsSource = null;
+                        cmbexpiry.ItemsSource = null;
 
                         // Distinct exchanges taken from every contract in the master. They are
                         // sorted before binding.
@@ -91,13 +91,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
 
                         E1.Sort();
-                        bm.ItemsSource = E1;
-                        bo.ItemsSource = tmpExpiry;
+                        cmbunderlying.ItemsSource = E1;
+                        cmbexpiry.ItemsSource = tmpExpiry;
                     }
                     else
                     {
-                        bm.ItemsSource = null;
-                        bo.ItemsSource = null;
+                        cmbunderlying.ItemsSource = null;
+                        cmbexpiry.ItemsSource = null;
 
                         // The currency branch drops blank exchange names and blank expiries in the
                         // query itself. Null expiries are still skipped inside the loop.
@@ -128,8 +128,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         }
  
                         E1.Sort();
-                        bm.ItemsSource = E1;
-                        bo.ItemsSource = tmpExpiry;
+                        cmbunderlying.ItemsSource = E1;
+                        cmbexpiry.ItemsSource = tmpExpiry;
                     }
                 }
             }
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                bo.ItemsSource = null;
+                cmbexpiry.ItemsSource = null;
                 var tmpDateExpirty = new List<DateTime>();
 
                 var tmpExpiry = new List<string>();
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                     }
 
-                    bo.ItemsSource = tmpExpiry;
+                    cmbexpiry.ItemsSource = tmpExpiry;
                 
             }
             catch (Exception ex)
@@ -236,19 +236,19 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // The pair id is looked up by the call token, first among the call tokens and
                     // then in the put-token map. If neither holds the token, strtgy keeps its
                     // value from the previous scrip, or 0 for the first scrip.
-                    if (ar.kcalltokenVcallputpair.Contains(int.Parse(t.CallTokenString)))
+                    if (comobj.kcalltokenVcallputpair.Contains(int.Parse(t.CallTokenString)))
                     {
-                        strtgy = ar.KCallTokenVCallputpairId[int.Parse(t.CallTokenString)];
+                        strtgy = comobj.KCallTokenVCallputpairId[int.Parse(t.CallTokenString)];
                     }
-                    else if (ar.KPutTokenVCallputpairId.ContainsKey(int.Parse(t.CallTokenString)))
+                    else if (comobj.KPutTokenVCallputpairId.ContainsKey(int.Parse(t.CallTokenString)))
                     {
-                        strtgy = ar.KPutTokenVCallputpairId[int.Parse(t.CallTokenString)];
+                        strtgy = comobj.KPutTokenVCallputpairId[int.Parse(t.CallTokenString)];
                     }
 
                     // The dictionary indexer throws KeyNotFoundException when no strategy master
                     // exists for the pair id. That exception ends the loop through the catch
                     // below.
-                    var strgymster = ar.KCallPutPairIdvStgyMaster[strtgy];
+                    var strgymster = comobj.KCallPutPairIdvStgyMaster[strtgy];
                     // The call, put and strategy rows all carry the strike as an integer in
                     // AdvanceOptionToken, and that shared value is what ties the three rows of one
                     // strike together. The integer is produced by ToInt, whose rounding is not
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // A custom strategy is matched to a column set by comparing its name with the
                     // Header text of SD, TD or UD. Its values are then read for the current pair
                     // id, and that lookup throws if the holder has no entry for strtgy.
-                    foreach (var strgyholder in ar.KcustomstgyidVCustomstgyholder.Values)
+                    foreach (var strgyholder in comobj.KcustomstgyidVCustomstgyholder.Values)
                     {
                         if (strgyholder.CustomstgyName == SD.Header.ToString())
                         {

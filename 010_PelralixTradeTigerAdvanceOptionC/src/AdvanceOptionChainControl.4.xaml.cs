@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             util.LoadTabsOrder(this, UserControlName.AdvanceOptionChainControl.ToString());
             // Restores the underlying selection kept in memory, which can fire
             // cmbunderlying_SelectionChanged while loading.
-            this.bm.SelectedIndex = (int)CMPGlobal.InMemoryVariables.GetUnderlyingNameComboSelectionValue();
+            this.cmbunderlying.SelectedIndex = (int)CMPGlobal.InMemoryVariables.GetUnderlyingNameComboSelectionValue();
             var _AdvanceOptionChainUAT = new UATAdvanceOptionChain();
             _AdvanceOptionChainUAT.Status = "Loaded";
             data.AddToUAT(_AdvanceOptionChainUAT);
@@ -59,35 +59,35 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                    if (this.bo.SelectedItem != null)
+                    if (this.cmbexpiry.SelectedItem != null)
                     {
                         this.bw.Text = "";
                         this.bw.Visibility = Visibility.Collapsed;
-                        util.ChangeMarketWatchWorkerThreadFlag(au);
+                        util.ChangeMarketWatchWorkerThreadFlag(_thread);
                         if (data.ScripCount(AdvanceOptionChainItems) > 0)
                         {
                             // The grid is cleared only when the expiry actually changes, so
                             // choosing the same expiry again keeps the current scrips.
-                            if (at.Expiry != this.bo.SelectedItem.ToString())
+                            if (state.Expiry != this.cmbexpiry.SelectedItem.ToString())
                             {
                                 RemoveAllScrips();
                                 // The map is cleared here and cleared again below before it is
                                 // refilled. That second clear only happens when the underlying
                                 // combo has a selection.
-                                util.ClearAllEntriesFromListHolder(ar.KFutTokenVExpiry);
-                                util.EmptyWatchPackets(ar.KcustomstgyidVCustomstgyholder);
+                                util.ClearAllEntriesFromListHolder(comobj.KFutTokenVExpiry);
+                                util.EmptyWatchPackets(comobj.KcustomstgyidVCustomstgyholder);
                             }
                         }
-                        if (this.bm.SelectedItem != null)
+                        if (this.cmbunderlying.SelectedItem != null)
                         {
                             // Reset so that a failed search below does not leave the previous
                             // expiry behind.
                             this.currentfutexpiry = "";
                             if (this.flagCurrency == false)
                             {
-                                if (ar.KFutTokenVExpiry != null)
+                                if (comobj.KFutTokenVExpiry != null)
                                 {
-                                    util.ClearAllEntriesFromListHolder(ar.KFutTokenVExpiry);
+                                    util.ClearAllEntriesFromListHolder(comobj.KFutTokenVExpiry);
                                     // Rebuilds the token-to-expiry map from all stock and index
                                     // options, ordered by expiry. Add is assumed to reject or
                                     // overwrite duplicates the way the list holder defines.
@@ -96,18 +96,18 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         while (enumerator.MoveNext())
                                         {
                                             var scrip = enumerator.Current;
-                                            ar.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(scrip.token), HelperStr.ConvertToString(scrip.expiry));
+                                            comobj.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(scrip.token), HelperStr.ConvertToString(scrip.expiry));
                                         }
                                     }
                                 }
-                                if (ar.WeeklyExpiry.Count > 0)
+                                if (comobj.WeeklyExpiry.Count > 0)
                                 {
-                                    util.ClearAllEntriesFromListHolder(ar.WeeklyExpiry);
+                                    util.ClearAllEntriesFromListHolder(comobj.WeeklyExpiry);
                                 }
                                 // The selected expiry text must match WatchConstants.dateformat4
                                 // exactly, or ParseExact throws and the whole handler stops at the
                                 // catch.
-                                DateTime curDate = DateTime.ParseExact(bo.Items[bo.SelectedIndex].ToString(), WatchConstants.dateformat4, CultureInfo.InvariantCulture);
+                                DateTime curDate = DateTime.ParseExact(cmbexpiry.Items[cmbexpiry.SelectedIndex].ToString(), WatchConstants.dateformat4, CultureInfo.InvariantCulture);
                                 // Distinct works on the anonymous type's value equality, so each
                                 // futures expiry string is listed once, whatever the number of
                                 // contracts.
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                             {
                                                 if (thisDate.Year == curDate.Year)
                                                 {
-                                                    ar.WeeklyExpiry.Add(thisDate);
+                                                    comobj.WeeklyExpiry.Add(thisDate);
                                                 }
                                             }
                                         }
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 }
                                 // The descending search below relies on this ascending order, so
                                 // the last index holds the latest expiry.
-                                ar.WeeklyExpiry.Sort();
+                                comobj.WeeklyExpiry.Sort();
                                 var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                 // FirstOrDefault on an anonymous type returns null only when the
                                 // sequence is empty, so this branch runs only when there are no
@@ -144,11 +144,11 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.FirstOrDefault() == null)
                                 {
                                     string strHigherKey = "";
-                                    if (ar.WeeklyExpiry.Count > 0)
+                                    if (comobj.WeeklyExpiry.Count > 0)
                                     {
-                                        if (ar.WeeklyExpiry.Count > 1)
+                                        if (comobj.WeeklyExpiry.Count > 1)
                                         {
-                                            int decremantList = ar.WeeklyExpiry.Count - 1;
+                                            int decremantList = comobj.WeeklyExpiry.Count - 1;
                                             // Walks WeeklyExpiry from the latest date backwards
                                             // until the query returns rows. Each pass re-runs the
                                             // query against nfScripMaster because it is deferred.
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                             // the indexer throws.
                                             while (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.Count() == 0)
                                             {
-                                                strHigherKey = ar.WeeklyExpiry[decremantList].ToString(WatchConstants.dateformat4);
+                                                strHigherKey = comobj.WeeklyExpiry[decremantList].ToString(WatchConstants.dateformat4);
                                                 this.currentfutexpiry = strHigherKey;
                                                 // Because && binds tighter than ||, the expiry
                                                 // filter applies only to index options; stock
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         }
                                         else
                                         {
-                                             strHigherKey = ar.WeeklyExpiry[0].ToString(WatchConstants.dateformat4);
+                                             strHigherKey = comobj.WeeklyExpiry[0].ToString(WatchConstants.dateformat4);
                                              this.currentfutexpiry = strHigherKey;
                                              nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                              if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey != null)
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                             var item = enumerator.Current;
                                             strHigherKey = item.expiry.ToString();
                                             this.currentfutexpiry = strHigherKey;
-                                            ar.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
+                                            comobj.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
                                         }
                                     }
                                 }
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         {
                                             var item = enumerator.Current;
                                             this.currentfutexpiry = HelperStr.ConvertToString(item.expiry);
-                                            ar.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
+                                            comobj.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
                                         }
                                     }
                                 }
@@ -218,37 +218,37 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // The contains check uses the upper-cased underlying, but the
                                 // lookups inside use the combo text as shown. Both forms must
                                 // therefore name the same key.
-                                if (this.KUnderlyingVFutToken.ContainsKey(this.undlying.ToUpper()) && ar.KCashSNameVSCode.ContainsKey(this.undlying.ToUpper()))
+                                if (this.KUnderlyingVFutToken.ContainsKey(this.undlying.ToUpper()) && comobj.KCashSNameVSCode.ContainsKey(this.undlying.ToUpper()))
                                 {
-                                    cashscripcode = this.bm.SelectedItem.ToString();
+                                    cashscripcode = this.cmbunderlying.SelectedItem.ToString();
                                     // A futures token is linked to one cash token only. A repeat
                                     // selection leaves the first link in place.
-                                    if (ar.KFuttokenVCashtoken.ContainsKey(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()])) == false)
+                                    if (comobj.KFuttokenVCashtoken.ContainsKey(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()])) == false)
                                     {
-                                        ar.KFuttokenVCashtoken.Add(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()]), ar.KCashSNameVSCode[cashscripcode]);
+                                        comobj.KFuttokenVCashtoken.Add(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()]), comobj.KCashSNameVSCode[cashscripcode]);
                                     }
                                 }
                                 else if (!string.IsNullOrEmpty(cashscripcode))
                                 {
-                                    if (ar.KCashSNameVSCode.ContainsKey(cashscripcode))
+                                    if (comobj.KCashSNameVSCode.ContainsKey(cashscripcode))
                                     {
-                                        if (ar.KFuttokenVCashtoken.ContainsKey(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()])) == false)
+                                        if (comobj.KFuttokenVCashtoken.ContainsKey(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()])) == false)
                                         {
-                                            ar.KFuttokenVCashtoken.Add(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()]), ar.KCashSNameVSCode[cashscripcode]);
+                                            comobj.KFuttokenVCashtoken.Add(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()]), comobj.KCashSNameVSCode[cashscripcode]);
                                         }
                                     }
                                 }
                                 if (this.KUnderlyingVFutToken.Count() > 0)
                                 {
-                                    util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()].ToString());
+                                    util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()].ToString());
                                 }
-                                if (ar.KCashSNameVSCode != null)
+                                if (comobj.KCashSNameVSCode != null)
                                 {
-                                    if (ar.KCashSNameVSCode.Count > 0)
+                                    if (comobj.KCashSNameVSCode.Count > 0)
                                     {
-                                        if (ar.KCashSNameVSCode.ContainsKey(cashscripcode.ToUpper()))
+                                        if (comobj.KCashSNameVSCode.ContainsKey(cashscripcode.ToUpper()))
                                         {
-                                            util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, ar.KCashSNameVSCode[cashscripcode.ToUpper()].ToString());
+                                            util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, comobj.KCashSNameVSCode[cashscripcode.ToUpper()].ToString());
                                         }
                                     }
                                 }
@@ -257,15 +257,15 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             else if (this.flagCurrency == true)
                             {
                                 List<DateTime> expiryDates = new List<DateTime>();
-                                if (ar.KFutTokenVExpiry != null)
+                                if (comobj.KFutTokenVExpiry != null)
                                 {
-                                    util.ClearAllEntriesFromListHolder(ar.KFutTokenVExpiry);
+                                    util.ClearAllEntriesFromListHolder(comobj.KFutTokenVExpiry);
                                     using (var enumerator = (nfCurrencyScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator()))
                                     {
                                         while (enumerator.MoveNext())
                                         {
                                             var item = enumerator.Current;
-                                            ar.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
+                                            comobj.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
                                             System.DateTime curDate = DateTime.ParseExact(item.expiry, WatchConstants.dateformat4, CultureInfo.InvariantCulture);
                                             expiryDates.Add(curDate);
                                         }
@@ -282,9 +282,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 if (expiryDates.Count > 0)
                                 {
                                     KeyValuePair<int, string> futToken;
-                                    if (this.bo.SelectedItem != null && !string.IsNullOrEmpty(this.bo.SelectedItem.ToString()))
+                                    if (this.cmbexpiry.SelectedItem != null && !string.IsNullOrEmpty(this.cmbexpiry.SelectedItem.ToString()))
                                     {
-                                        DateTime selectedExpiry = DateTime.ParseExact(this.bo.SelectedItem.ToString(), WatchConstants.dateformat4, CultureInfo.InvariantCulture);
+                                        DateTime selectedExpiry = DateTime.ParseExact(this.cmbexpiry.SelectedItem.ToString(), WatchConstants.dateformat4, CultureInfo.InvariantCulture);
                                         foreach (DateTime expiryDate in expiryDates)
                                         {
                                             // Picks the earliest currency option expiry in the
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         // currentfutexpiry stays empty. FirstOrDefault then
                                         // returns the default pair, so token 0 is stored for the
                                         // underlying.
-                                        futToken = ar.KFutTokenVExpiry.FirstOrDefault(kv => kv.Value.Equals(currentfutexpiry));
+                                        futToken = comobj.KFutTokenVExpiry.FirstOrDefault(kv => kv.Value.Equals(currentfutexpiry));
                                         this.KUnderlyingVFutToken.Add(this.undlying, futToken.Key);
                                     }
                                     else
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         // With no selected expiry, the nearest currency expiry is
                                         // used.
                                         this.currentfutexpiry = expiryDates[0].ToString(WatchConstants.dateformat4);
-                                        futToken = ar.KFutTokenVExpiry.FirstOrDefault(kv => kv.Value.Equals(expiryDates[0].ToString(WatchConstants.dateformat4)));
+                                        futToken = comobj.KFutTokenVExpiry.FirstOrDefault(kv => kv.Value.Equals(expiryDates[0].ToString(WatchConstants.dateformat4)));
                                         this.KUnderlyingVFutToken.Add(this.undlying, futToken.Key);
                                     }
                                 }
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 }
                                 if (this.KUnderlyingVFutToken.Count() > 0)
                                 {
-                                    util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()].ToString());
+                                    util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()].ToString());
                                 }
                             }
                             // Set only when the underlying combo has a selection, after the maps
@@ -346,17 +346,17 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                if (this.bm.SelectedItem != null)
+                if (this.cmbunderlying.SelectedItem != null)
                 {
                     this.bw.Text = "";
                     this.bw.Visibility = Visibility.Collapsed;
                     // The grid is rebuilt only for a new underlying. RefreshFormData runs after
                     // the old watch packets are emptied, so no stale subscriptions are left
                     // behind.
-                    if (at.Underlying != this.bm.SelectedItem.ToString())
+                    if (state.Underlying != this.cmbunderlying.SelectedItem.ToString())
                     {
                         RemoveAllScrips();
-                        util.EmptyWatchPackets(ar.KcustomstgyidVCustomstgyholder);
+                        util.EmptyWatchPackets(comobj.KcustomstgyidVCustomstgyholder);
                         this.RefreshFormData();
                         al = true;
                     }

@@ -34,8 +34,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     if (KUnderlyingVFutToken.Count > 0)
                         KUnderlyingVFutToken.Clear();
 
-                    undlying = bm.SelectedItem.ToString();
-                    bo.ItemsSource = null;
+                    undlying = cmbunderlying.SelectedItem.ToString();
+                    cmbexpiry.ItemsSource = null;
                     List<DateTime> templist = new List<DateTime>();
                     List<string> templist2 = new List<string>();
                     foreach (KeyValuePair<string, string> j in from k in nfScripMaster
@@ -45,13 +45,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     {
                         // This is keyed by future token, so when a token appears twice the later
                         // row overwrites the earlier one.
-                        ar.KFutTokenVExpiry[Convert.ToInt64(j.Value)] = j.Key;
+                        comobj.KFutTokenVExpiry[Convert.ToInt64(j.Value)] = j.Key;
                     }
                     foreach (KeyValuePair<string, string> l in from k in nfCashScripMaster
                                                                orderby k.Value.Symbol
                                                                select new KeyValuePair<string, string>(k.Value.Symbol, k.Value.Scode))
                     {
-                        ar.KCashSNameVSCode[Convert.ToInt32(l.Key)] = Convert.ToInt64(l.Value);
+                        comobj.KCashSNameVSCode[Convert.ToInt32(l.Key)] = Convert.ToInt64(l.Value);
                     }
                     // ParseExact throws on any expiry not in "dd-MMM-yy" form. The whole load then
                     // ends in the catch below, and the expiry combo stays empty because its
@@ -76,19 +76,19 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     {
                         templist2.Add(greg.ToString("dd-MMM-yy"));
                     }
-                    bo.ItemsSource = templist2;
+                    cmbexpiry.ItemsSource = templist2;
                     // With no future expiry the combo is left with no selection, and the show
                     // button then stops at "Select Expiry".
                     if (templist2.Count > 0)
-                        bo.SelectedIndex = 0;
+                        cmbexpiry.SelectedIndex = 0;
                 }
                 else
                 {
                     if (KUnderlyingVFutToken.Count > 0)
                         KUnderlyingVFutToken.Clear();
 
-                    undlying = bm.SelectedItem.ToString();
-                    bo.ItemsSource = null;
+                    undlying = cmbunderlying.SelectedItem.ToString();
+                    cmbexpiry.ItemsSource = null;
                     List<DateTime> templist = new List<DateTime>();
                     List<string> templist2 = new List<string>();
                     foreach (KeyValuePair<string, string> j in from k in nfCurrencyScripMaster
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                                                orderby k.Value.Expiry
                                                                select new KeyValuePair<string, string>(k.Value.Expiry, k.Value.InstCode))
                     {
-                        ar.KFutTokenVExpiry[Convert.ToInt64(j.Value)] = j.Key;
+                        comobj.KFutTokenVExpiry[Convert.ToInt64(j.Value)] = j.Key;
                     }
                     foreach (DateTime date in from p in (from j in nfCurrencyScripMaster
                                                          where j.Value.Segment == undlying
@@ -114,9 +114,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     {
                         templist2.Add(greg.ToString("dd-MMM-yy"));
                     }
-                    bo.ItemsSource = templist2;
+                    cmbexpiry.ItemsSource = templist2;
                     if (templist2.Count > 0)
-                        bo.SelectedIndex = 0;
+                        cmbexpiry.SelectedIndex = 0;
                 }
             }
             catch(Exception ex)
@@ -225,26 +225,26 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // The strike box is checked before the market, book and expiry. The user therefore
                 // sees the empty-strikes message first, even when the other choices are missing
                 // too.
-                if (bq.Text != "")
+                if (txtStrikes.Text != "")
                 {
-                    temp = Convert.ToInt32(Convert.ToString(bq.Text));
+                    temp = Convert.ToInt32(Convert.ToString(txtStrikes.Text));
                 }
                 else
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show("Please Enter No Of Strikes.", "Option Chain", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation);
                     return;
                 }
-                if(bk.SelectedItem==null)
+                if(cmbExchange.SelectedItem==null)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show("Select Market", "Option Chain", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation);
                     return;
                 }
-                if (bm.SelectedItem == null)
+                if (cmbunderlying.SelectedItem == null)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show("Select Book", "Option Chain", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation);
                     return;
                 }
-                if (bo.SelectedItem == null)
+                if (cmbexpiry.SelectedItem == null)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show("Select Expiry", "Option Chain", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation);
                     return;
@@ -267,15 +267,15 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     }
                     if(AdvanceOptionChainItems.Count>0)
                     {
-                        if (at.nostrikes> 0)
+                        if (state.nostrikes> 0)
                         {
                             // When a chain is already loaded and the strike count has changed, all
                             // call/put rows are reset. am is then set so that au is not started
                             // again at the end.
-                            if (at.nostrikes != temp)
+                            if (state.nostrikes != temp)
                             {
                                
-                                    if (bm.SelectedItem != null)
+                                    if (cmbunderlying.SelectedItem != null)
                                     {
                                         am = true;
                                         ResetAllCallPut(this);
@@ -285,18 +285,18 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         }
                     } 
                     bw.Visibility = Visibility.Visible;
-                    at.undName = bm.SelectedItem.ToString();
-                    at.expDate = bo.SelectedItem.ToString();
-                    at.book = bk.SelectedItem.ToString();
+                    state.undName = cmbunderlying.SelectedItem.ToString();
+                    state.expDate = cmbexpiry.SelectedItem.ToString();
+                    state.book = cmbExchange.SelectedItem.ToString();
                     // The new strike count is stored only after the comparison above, which needs
                     // the previous value.
-                    at.nostrikes = temp;
+                    state.nostrikes = temp;
                     
 
-                    if (at.customstgyID!=null)
+                    if (state.customstgyID!=null)
                     {
                         // ToList takes a copy, so this loop walks a snapshot of customstgyID.
-                        foreach (string j in at.customstgyID.ToList())
+                        foreach (string j in state.customstgyID.ToList())
                         {
                             DevExpress.Xpf.Grid.GridColumn templist = null;
                             if (kNameVGridColumn.ContainsKey(j))
@@ -318,11 +318,11 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                             // switched off while its column is hidden.
                                             if (!templist.Visible)
                                             {
-                                                if (ar.KcustomstgyidVCustomstgyholder.Count > 0)
+                                                if (comobj.KcustomstgyidVCustomstgyholder.Count > 0)
                                                 {
-                                                    if (ar.KcustomstgyidVCustomstgyholder.ContainsKey(templist.Tag.ToString()))
+                                                    if (comobj.KcustomstgyidVCustomstgyholder.ContainsKey(templist.Tag.ToString()))
                                                     {
-                                                        ar.KcustomstgyidVCustomstgyholder[templist.Tag.ToString()].isactive = false;
+                                                        comobj.KcustomstgyidVCustomstgyholder[templist.Tag.ToString()].isactive = false;
                                                     }
                                                 }
                                             }
@@ -334,10 +334,10 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     int temppp = 0;
                     if (bt.IsChecked == true)
                     {
-                        MessageBox.Show(aq.StrategyString, "TradeVariable");
+                        MessageBox.Show(_trendholder.StrategyString, "TradeVariable");
                     }
-                    at.TVString = aq.StrategyString;
-                    foreach (string j in at.customstgyID)
+                    state.TVString = _trendholder.StrategyString;
+                    foreach (string j in state.customstgyID)
                     {
                         string templist = j;
                         // The indexer throws KeyNotFoundException if an id has no column. That
@@ -372,15 +372,15 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         {
                             // When no strategy holders are loaded yet, GetTradeVSetting builds
                             // them. Otherwise only the matching holder is switched back to active.
-                            if (ar.KcustomstgyidVCustomstgyholder.Count == 0)
+                            if (comobj.KcustomstgyidVCustomstgyholder.Count == 0)
                             {
                                 GetTradeVSetting(true);
                             }
-                            else if (ar.KcustomstgyidVCustomstgyholder.Count > 0)
+                            else if (comobj.KcustomstgyidVCustomstgyholder.Count > 0)
                             {
-                                if (ar.KcustomstgyidVCustomstgyholder.ContainsKey(templist2.Tag.ToString()))
+                                if (comobj.KcustomstgyidVCustomstgyholder.ContainsKey(templist2.Tag.ToString()))
                                 {
-                                    ar.KcustomstgyidVCustomstgyholder[templist2.Tag.ToString()].isactive = true;
+                                    comobj.KcustomstgyidVCustomstgyholder[templist2.Tag.ToString()].isactive = true;
                                 }
                             }
                         }
@@ -388,19 +388,19 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     }
                     // The chain is built and au started only when no call/put pairs are loaded
                     // yet. Later clicks only update columns and the stored settings.
-                    if (ar.KCallTokenVCallputpairId.Count == 0)
+                    if (comobj.KCallTokenVCallputpairId.Count == 0)
                     {
                         SaveSharedConfiguration();
                         LoadCustomColumnToolTip();
-                        if (az.Count > 0)
+                        if (lstMarketWatchItems1.Count > 0)
                         {
-                            DisplayAdvanceOptionChain(this, az, Constants.LastFocusedAdvanceOptionChain);
+                            DisplayAdvanceOptionChain(this, lstMarketWatchItems1, Constants.LastFocusedAdvanceOptionChain);
                         }
                         al = true;
                         // au is not started again after a strike-count reset, because am is true
                         // in that case.
                         if (!am)
-                            au.Start();
+                            _thread.Start();
                     }
                 }
             }
@@ -415,9 +415,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         /// </summary>
         public void LoadCustomColumnToolTip()
         {
-            foreach (CCOmmon.CustomStgyHolder j in ar.KcustomstgyidVCustomstgyholder.Values)
+            foreach (CCOmmon.CustomStgyHolder j in comobj.KcustomstgyidVCustomstgyholder.Values)
             {
-                foreach (int temp in ar.kcalltokenVcallputpair.Keys)
+                foreach (int temp in comobj.kcalltokenVcallputpair.Keys)
                 {
                     // Each pair has its own try block, so one failed calculation is logged and the
                     // rest still run.
@@ -426,15 +426,15 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         // A token found in neither pair map leaves the pair id at 0, and that 0 is
                         // still passed to CalculateStgyColumn.
                         int templist = 0;
-                        if (ar.kcalltokenVcallputpair.ContainsKey(temp))
+                        if (comobj.kcalltokenVcallputpair.ContainsKey(temp))
                         {
-                            templist = ar.KCallTokenVCallputpairId[temp];
+                            templist = comobj.KCallTokenVCallputpairId[temp];
                         }
-                        else if (ar.KPutTokenVCallputpairId.ContainsKey(temp))
+                        else if (comobj.KPutTokenVCallputpairId.ContainsKey(temp))
                         {
-                            templist = ar.KPutTokenVCallputpairId[temp];
+                            templist = comobj.KPutTokenVCallputpairId[temp];
                         }
-                        ar.CalculateStgyColumn(j, templist);
+                        comobj.CalculateStgyColumn(j, templist);
                     }
                     catch (Exception ex)
                     {

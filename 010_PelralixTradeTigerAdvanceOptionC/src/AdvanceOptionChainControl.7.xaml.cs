@@ -31,11 +31,11 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
     {
         private void AddCustomStrategyColumn(string colname, string lblTitle)
         {
-            if (ar.KcustomstgyidVCustomstgyholder.ContainsKey(lblTitle))
+            if (comobj.KcustomstgyidVCustomstgyholder.ContainsKey(lblTitle))
             {
                 if (!kNameVGridColumn.ContainsKey(lblTitle))
                 {
-                    ax.cstgies.Add(InstanceFactory.getCstrategies(lblTitle, true, ax));
+                    trend1.cstgies.Add(InstanceFactory.getCstrategies(lblTitle, true, trend1));
                     if (!SD.Visible)
                     {
                         SD.Header = lblTitle;
@@ -55,25 +55,25 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         kNameVGridColumn[lblTitle] = UD;
                     }
 
-                    ay[lblTitle] = colname;
-                    SerializeList(aq.ColumnNames, CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
-                    if (ar.KcustomstgyidVCustomstgyholder.Count > 0)
+                    dictArrangeTable[lblTitle] = colname;
+                    SerializeList(_trendholder.ColumnNames, CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
+                    if (comobj.KcustomstgyidVCustomstgyholder.Count > 0)
                     {
-                        CustomStgyHolder tempCustomStgyHolder = ar.KcustomstgyidVCustomstgyholder[lblTitle];
+                        CustomStgyHolder tempCustomStgyHolder = comobj.KcustomstgyidVCustomstgyholder[lblTitle];
                         CommonFunctions.getObjInstance(tempCustomStgyHolder.kcallputidvsCustomstgy);
                         tempCustomStgyHolder.isactive = true;
-                        foreach (var item in ar.kcalltokenVcallputpair.Keys)
+                        foreach (var item in comobj.kcalltokenVcallputpair.Keys)
                         {
                             int token = 0;
-                            if (ar.kcalltokenVcallputpair.ContainsKey(item))
+                            if (comobj.kcalltokenVcallputpair.ContainsKey(item))
                             {
-                                token = ar.KCallTokenVCallputpairId[item];
+                                token = comobj.KCallTokenVCallputpairId[item];
                             }
-                            else if (ar.KPutTokenVCallputpairId.ContainsKey(item))
+                            else if (comobj.KPutTokenVCallputpairId.ContainsKey(item))
                             {
-                                token = ar.KPutTokenVCallputpairId[item];
+                                token = comobj.KPutTokenVCallputpairId[item];
                             }
-                            ar.STGYCalculation(tempCustomStgyHolder, token);
+                            comobj.STGYCalculation(tempCustomStgyHolder, token);
 
                             if (tempCustomStgyHolder.kcallputidvsCustomstgy.ContainsKey(token))
                             {
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         using (FileStream fs = new FileStream(FoldersPath.Reference.AdvanceOptionChainSettingsFile, FileMode.Open))
                         {
                             BinaryFormatter bf = new BinaryFormatter();
-                            ay = (Dictionary<string, string>)bf.Deserialize(fs);
+                            dictArrangeTable = (Dictionary<string, string>)bf.Deserialize(fs);
                         }
                     }
                 }
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 {
                     Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
                 }
-                foreach (var item in ay.Values)//Converting type to string
+                foreach (var item in dictArrangeTable.Values)//Converting type to string
                 {
                     this.LoadCustomStrategy(item + "");
                 }
@@ -138,21 +138,21 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 GridColumn gridcolumn = grdView1.FocusedColumn;
                 string headerName = Convert.ToString(gridcolumn.Header);
-                CustomStrategybuilder store = new CustomStrategybuilder(ar, kNameVGridColumn, headerName);
+                CustomStrategybuilder store = new CustomStrategybuilder(comobj, kNameVGridColumn, headerName);
                 bool? dialogResult = store.ShowDialog();
                 if (store.IsSaved)
                 {
                     bool containscol = kNameVGridColumn.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containsct = ar.KcustomstgyidVCustomstgyholder.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containscfp = ay.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containsobj = ax.cstgies.Remove(ax.cstgies.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
+                    bool containsct = comobj.KcustomstgyidVCustomstgyholder.Remove(Convert.ToString(gridcolumn.Header));
+                    bool containscfp = dictArrangeTable.Remove(Convert.ToString(gridcolumn.Header));
+                    bool containsobj = trend1.cstgies.Remove(trend1.cstgies.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
 
                     gridcolumn.Header = store.ColumnName;
                     kNameVGridColumn[store.ColumnName] = gridcolumn;
-                    ay[store.ColumnName] = store.filepath;
+                    dictArrangeTable[store.ColumnName] = store.filepath;
 
-                    ax.cstgies.Add(InstanceFactory.getCstrategies(store.ColumnName, true, ax));
-                    SerializeList(aq.ColumnNames, CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
+                    trend1.cstgies.Add(InstanceFactory.getCstrategies(store.ColumnName, true, trend1));
+                    SerializeList(_trendholder.ColumnNames, CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
                     this.LoadCustomStrategy(store.filepath);
                 }
             }
@@ -176,23 +176,23 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             bf = null;
                             if (_loadCustomStgyHolder != null)
                             {
-                                ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName] = _loadCustomStgyHolder;
-                                CommonFunctions.getObjInstance(ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy);
-                                ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].isactive = true;
-                                foreach (var item in ar.kcalltokenVcallputpair.Keys)
+                                comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName] = _loadCustomStgyHolder;
+                                CommonFunctions.getObjInstance(comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy);
+                                comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].isactive = true;
+                                foreach (var item in comobj.kcalltokenVcallputpair.Keys)
                                 {
                                     int token = 0;
-                                    if (ar.kcalltokenVcallputpair.ContainsKey(item))
+                                    if (comobj.kcalltokenVcallputpair.ContainsKey(item))
                                     {
-                                        token = ar.KCallTokenVCallputpairId[item];
+                                        token = comobj.KCallTokenVCallputpairId[item];
                                     }
-                                    else if (ar.KPutTokenVCallputpairId.ContainsKey(item))
+                                    else if (comobj.KPutTokenVCallputpairId.ContainsKey(item))
                                     {
-                                        token = ar.KPutTokenVCallputpairId[item];
+                                        token = comobj.KPutTokenVCallputpairId[item];
                                     }
-                                    ar.STGYCalculation(ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName], token);
+                                    comobj.STGYCalculation(comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName], token);
 
-                                    if (ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy.ContainsKey(token))
+                                    if (comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy.ContainsKey(token))
                                     {
                                         List<CStrategy> tCstg = StrategyCollection.Where(u => u.CstrTabId == item).ToList<CStrategy>();
                                         if (tCstg.Count > 0)
@@ -201,18 +201,18 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                             {
                                                 if (_loadCustomStgyHolder.CustomstgyName == Convert.ToString(SD.Header))
                                                 {
-                                                    _stg.PriceTT = ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
-                                                    _stg.PriceLTT = ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
+                                                    _stg.PriceTT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
+                                                    _stg.PriceLTT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
                                                 }
                                                 else if (_loadCustomStgyHolder.CustomstgyName == Convert.ToString(TD.Header))
                                                 {
-                                                    _stg.PriceTT2 = ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
-                                                    _stg.PriceLTT2 = ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
+                                                    _stg.PriceTT2 = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
+                                                    _stg.PriceLTT2 = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
                                                 }
                                                 else if (_loadCustomStgyHolder.CustomstgyName == Convert.ToString(UD.Header))
                                                 {
-                                                    _stg.PriceTT3 = ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
-                                                    _stg.PriceLTT3 = ar.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
+                                                    _stg.PriceTT3 = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
+                                                    _stg.PriceLTT3 = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
                                                 }
                                             }
                                         }
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 {
                     xmlS.Serialize(fileS, list);
                 }
-                if (ay.Count > 0)
+                if (dictArrangeTable.Count > 0)
                 {
                     try
                     {
@@ -258,9 +258,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         using (FileStream fs = new FileStream(FoldersPath.Reference.AdvanceOptionChainSettingsFile, FileMode.Create))
                         {
                             BinaryFormatter bf = new BinaryFormatter();
-                            if (ay != null)
+                            if (dictArrangeTable != null)
                             {
-                                bf.Serialize(fs, ay);
+                                bf.Serialize(fs, dictArrangeTable);
                             }
                         }
                     }
@@ -286,9 +286,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 {
                     List<string> _list = (List<string>)xmlS.Deserialize(fs);
 
-                    if (at.LoadedColumns != null)
+                    if (state.LoadedColumns != null)
                     {
-                        at.LoadedColumns.Clear();
+                        state.LoadedColumns.Clear();
                     }
                     foreach (string item in _list)
                     {
@@ -297,25 +297,25 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             if (item.Contains(CustomMessage.CustomMessage.GetStringFromResource("CustomStrategyUpper")))
                             {
                             
-                                if (aw.Count == 0)
+                                if (allstrategies.Count == 0)
                                 {
-                                    ax = InstanceFactory.getCtrend();
-                                    ax.Caption = CustomMessage.CustomMessage.GetStringFromResource("CustomStrategyUpper");
-                                    ax.isRefreshCstgy = false;
-                                    ax.cstgies = aw;
+                                    trend1 = InstanceFactory.getCtrend();
+                                    trend1.Caption = CustomMessage.CustomMessage.GetStringFromResource("CustomStrategyUpper");
+                                    trend1.isRefreshCstgy = false;
+                                    trend1.cstgies = allstrategies;
 
-                                    ap.Add(ax);
-                                    aq.Add(ax);
+                                    _trend.Add(trend1);
+                                    _trendholder.Add(trend1);
                                 }
 
-                                ax.cstgies.Add(InstanceFactory.getCstrategies(item, true, ax));
-                                if (ax.cstgies.Count == 1)
+                                trend1.cstgies.Add(InstanceFactory.getCstrategies(item, true, trend1));
+                                if (trend1.cstgies.Count == 1)
                                 {
                                     SD.Header = item;
                                     SD.Visible = true;
                                     kNameVGridColumn[item] = SD;
                                 }
-                                else if (ax.cstgies.Count == 2)
+                                else if (trend1.cstgies.Count == 2)
                                 {
                                     TD.Header = item;
                                     TD.Visible = true;
@@ -332,9 +332,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         }
 
                     }
-                    at.LoadedColumns = CommonFunctions.getCState();
-                    CommonFunctions.setVisibilityToGrdCLS(at.LoadedColumns, _list);
-                    CommonFunctions.setTrendDetails(aq, _list);
+                    state.LoadedColumns = CommonFunctions.getCState();
+                    CommonFunctions.setVisibilityToGrdCLS(state.LoadedColumns, _list);
+                    CommonFunctions.setTrendDetails(_trendholder, _list);
 
                 }
             }
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                SerializeList(aq.ColumnNames, CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
+                SerializeList(_trendholder.ColumnNames, CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
             }
             catch(Exception ex)
             {
@@ -362,16 +362,16 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
 			{
-                if (aw.Count == 0)
+                if (allstrategies.Count == 0)
                 {
-                    ax = InstanceFactory.getCtrend();
-                    ax.Caption = CustomMessage.CustomMessage.GetStringFromResource("CustomStrategyUpper");
-                    ax.isRefreshCstgy = false;
-                    ax.cstgies = aw;
-                    ap.Add(ax);
-                    aq.Add(ax);
+                    trend1 = InstanceFactory.getCtrend();
+                    trend1.Caption = CustomMessage.CustomMessage.GetStringFromResource("CustomStrategyUpper");
+                    trend1.isRefreshCstgy = false;
+                    trend1.cstgies = allstrategies;
+                    _trend.Add(trend1);
+                    _trendholder.Add(trend1);
                 }
-                else if (aw.Count == 3)
+                else if (allstrategies.Count == 3)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult limitResult = CustomMessageBox.CustomMessageBox.Show(CustomMessage.CustomMessage.GetStringFromResource("LimitMsg"), CustomMessage.CustomMessage.GetStringFromResource("Info"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                if (ay.ContainsKey(Convert.ToString(grdView1.FocusedColumn.Header)))
+                if (dictArrangeTable.ContainsKey(Convert.ToString(grdView1.FocusedColumn.Header)))
                 {
                     ConfigCompareOI(false);
                 }
@@ -431,19 +431,19 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             try
             {
                 GridColumn gridcolumn = grdView1.FocusedColumn;
-                if (ar.KcustomstgyidVCustomstgyholder.ContainsKey(Convert.ToString(gridcolumn.Header)))
+                if (comobj.KcustomstgyidVCustomstgyholder.ContainsKey(Convert.ToString(gridcolumn.Header)))
                 {
                     bool containscol = kNameVGridColumn.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containsct = ar.KcustomstgyidVCustomstgyholder.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containscfp = ay.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containsobj = ax.cstgies.Remove(ax.cstgies.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
+                    bool containsct = comobj.KcustomstgyidVCustomstgyholder.Remove(Convert.ToString(gridcolumn.Header));
+                    bool containscfp = dictArrangeTable.Remove(Convert.ToString(gridcolumn.Header));
+                    bool containsobj = trend1.cstgies.Remove(trend1.cstgies.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
 
 
                 }
 
                 gridcolumn.Visible = false; //to set visibility false
                 gridcolumn.Header = "";
-                SerializeList(aq.ColumnNames, CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
+                SerializeList(_trendholder.ColumnNames, CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
             }
             catch (Exception ex)
             {
@@ -466,32 +466,32 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try 
             {
-                if (bk != null)
+                if (cmbExchange != null)
                 {
                     ClearSecurityComboBox();
                     bw.Text = "";
                     bw.Visibility = Visibility.Collapsed;
                 }
 
-                string selectedExchange = Convert.ToString(bk.SelectedItem);
+                string selectedExchange = Convert.ToString(cmbExchange.SelectedItem);
                 if (selectedExchange != null && selectedExchange == CustomMessage.CustomMessage.GetStringFromResource("Currency"))
                 {
                     flagCurrency = true;
-                    LoadScripMaster(bk, CustomMessage.CustomMessage.GetStringFromResource("Currency"));
+                    LoadScripMaster(cmbExchange, CustomMessage.CustomMessage.GetStringFromResource("Currency"));
                     nfCurrencyScripMaster = (Dictionary<string, CurrencyScripMaster>)DictObj;
                     this.C();
-                    bm.Text = CustomMessage.CustomMessage.GetStringFromResource("Futidx");
+                    cmbunderlying.Text = CustomMessage.CustomMessage.GetStringFromResource("Futidx");
                     PopulateSecurityComboBox();
                 }
                 else if (selectedExchange != null && selectedExchange == CustomMessage.CustomMessage.GetStringFromResource("NFO"))
                 {
                     flagCurrency = false;
-                    LoadScripMaster(bk, CustomMessage.CustomMessage.GetStringFromResource("NFO"));
+                    LoadScripMaster(cmbExchange, CustomMessage.CustomMessage.GetStringFromResource("NFO"));
                     nfScripMaster = (Dictionary<string, DerScripMaster>)DictObj;
-                    LoadScripMaster(bk, CustomMessage.CustomMessage.GetStringFromResource("CashExchange"));
+                    LoadScripMaster(cmbExchange, CustomMessage.CustomMessage.GetStringFromResource("CashExchange"));
                     nfCashScripMaster = (Dictionary<string, CashScripMaster>)DictObj;
                     this.C();
-                    bm.Text = CustomMessage.CustomMessage.GetStringFromResource("Futidx");
+                    cmbunderlying.Text = CustomMessage.CustomMessage.GetStringFromResource("Futidx");
                     PopulateSecurityComboBox();
                 }
             }

@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // num is the position of this row's call/put pair in the strategy master, found
                 // from the pair id stored in the row. Both the standard strategies and the custom
                 // strategy lookup use it as their index.
-                int num = UniqueInfo.FindValidVariantKeyIndex(AppResourcesTradeConnect.KCallTokenVCallputpairId, index);
+                int num = UniqueInfo.FindValidVariantKeyIndex(comobj.KCallTokenVCallputpairId, index);
                 // The order service takes the price type as an int flag. It is 1 only for an
                 // exchange-quote limit and 0 for every other price type.
                 int priceTypeFlag = orderPriceType == Constants.OrderPriceType.EXCH_QUOTE_LMT ? 1 : 0;
@@ -63,139 +63,139 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 switch (fieldName)
                 {
                     case "Stgy1stkCallButterfly":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkCallButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkCallButterfly, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkCallButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkCallButterfly, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkCallButterfly":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkCallButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkCallButterfly, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkCallButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkCallButterfly, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkCallButterfly":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkCallButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkCallButterfly, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkCallButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkCallButterfly, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1stkCallCondor":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkCallCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkCallCondor, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkCallCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkCallCondor, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkCallCondor":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkCallCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkCallCondor, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkCallCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkCallCondor, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkCallCondor":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkCallCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkCallCondor, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkCallCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkCallCondor, priceTypeFlag, flagCurrency));
                         break;
                     case "StgySyntheticCall":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgySyntheticCall, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgySyntheticCall, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].StgySyntheticCall, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].StgySyntheticCall, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1stkCallSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkCallSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkCallSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkCallSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkCallSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkCallSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkCallSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkCallSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkCallSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkCallSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkCallSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkCallSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkCallSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkCallSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkCallSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1by2CallRatioSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1by2CallRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1by2CallRatioSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1by2CallRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1by2CallRatioSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1by3CallRatioSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1by3CallRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1by3CallRatioSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1by3CallRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1by3CallRatioSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2by3CallRatioSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2by3CallRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2by3CallRatioSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2by3CallRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2by3CallRatioSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "StgyCallLadder":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyCallLadder, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyCallLadder, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyCallLadder, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyCallLadder, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1stkPutButterfly":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkPutButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkPutButterfly, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkPutButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkPutButterfly, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkPutButterfly":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkPutButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkPutButterfly, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkPutButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkPutButterfly, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkPutButterfly":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkPutButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkPutButterfly, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkPutButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkPutButterfly, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1stkPutCondor":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkPutCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkPutCondor, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkPutCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkPutCondor, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkPutCondor":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkPutCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkPutCondor, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkPutCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkPutCondor, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkPutCondor":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkPutCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkPutCondor, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkPutCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkPutCondor, priceTypeFlag, flagCurrency));
                         break;
                     case "StgySyntheticPut":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgySyntheticPut, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgySyntheticPut, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].StgySyntheticPut, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].StgySyntheticPut, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1stkPutSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkPutSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkPutSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkPutSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkPutSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkPutSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkPutSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkPutSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkPutSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkPutSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkPutSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkPutSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkPutSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkPutSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkPutSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1by2PutRatioSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1by2PutRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1by2PutRatioSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1by2PutRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1by2PutRatioSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1by3PutRatioSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1by3PutRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1by3PutRatioSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1by3PutRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1by3PutRatioSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2by3PutRatioSpread":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2by3PutRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2by3PutRatioSpread, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2by3PutRatioSpread, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2by3PutRatioSpread, priceTypeFlag, flagCurrency));
                         break;
                     case "StgyPutLadder":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyPutLadder, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyPutLadder, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyPutLadder, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyPutLadder, priceTypeFlag, flagCurrency));
                         break;
                     case "StgyStraddle":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyStraddle, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyStraddle, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyStraddle, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyStraddle, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1stkStrangle":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkStrangle, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkStrangle, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkStrangle, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkStrangle, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkStrangle":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkStrangle, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkStrangle, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkStrangle, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkStrangle, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkStrangle":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkStrangle, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkStrangle, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkStrangle, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkStrangle, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1stkGuts":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkGuts, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkGuts, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkGuts, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkGuts, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkGuts":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkGuts, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkGuts, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkGuts, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkGuts, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkGuts":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkGuts, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkGuts, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkGuts, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkGuts, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1stkIronButterfly":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkIronButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkIronButterfly, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkIronButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkIronButterfly, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkIronButterfly":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkIronButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkIronButterfly, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkIronButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkIronButterfly, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkIronButterfly":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkIronButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkIronButterfly, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkIronButterfly, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkIronButterfly, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy1stkIronCondor":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkIronCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy1stkIronCondor, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkIronCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy1stkIronCondor, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy2stkIronCondor":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkIronCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy2stkIronCondor, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkIronCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy2stkIronCondor, priceTypeFlag, flagCurrency));
                         break;
                     case "Stgy3stkIronCondor":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkIronCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].Stgy3stkIronCondor, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkIronCondor, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].Stgy3stkIronCondor, priceTypeFlag, flagCurrency));
                         break;
                     case "StgyStrip":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyStrip, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyStrip, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyStrip, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyStrip, priceTypeFlag, flagCurrency));
                         break;
                     case "StgyStrap":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyStrap, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyStrap, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyStrap, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyStrap, priceTypeFlag, flagCurrency));
                         break;
                     case "StgyBox":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyBox, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyBox, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyBox, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyBox, priceTypeFlag, flagCurrency));
                         break;
                     case "StgyConvRevsal":
-                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyConvRevsal, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(AppResourcesTradeConnect.KCallPutPairIdvStgyMaster[num].StgyConvRevsal, priceTypeFlag, flagCurrency));
+                        orderInfoList = (isBuy ? StrategyOrderService.ExecuteStgyStandardDualBuyOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyConvRevsal, priceTypeFlag, flagCurrency) : StrategyOrderService.ExecuteStgyStandardDualSellOrder(comobj.KCallPutPairIdvStgyMaster[num].StgyConvRevsal, priceTypeFlag, flagCurrency));
                         break;
                     // The default branch covers custom strategy columns, whose FieldName is not
                     // one of the standard names above.
@@ -203,23 +203,23 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         // A column that matches no standard strategy name is treated as a custom
                         // strategy only when at least one custom strategy is held. When none are
                         // held, the list stays empty, nothing is sent and no message is shown.
-                        if (AppResourcesTradeConnect.KcustomstgyidVCustomstgyholder.Count > 0)
+                        if (comobj.KcustomstgyidVCustomstgyholder.Count > 0)
                         {
                             // The saved custom strategy request goes out to SA before its legs are
                             // read back below. The column Tag is the custom strategy key both here
                             // and in the lookup that follows. flagCurrency chooses "C" when true
                             // and "F" when false.
-                            SystemMessageRouter.SendSavedCustomStgyOrderToSA_Requested(AppResourcesTradeConnect, num, priceTypeFlag, Convert.ToString(column.Tag), flagCurrency ? "C" : "F");
+                            SystemMessageRouter.SendSavedCustomStgyOrderToSA_Requested(comobj, num, priceTypeFlag, Convert.ToString(column.Tag), flagCurrency ? "C" : "F");
                             if (isBuy)
                             {
                                 // A buy takes the custom strategy's long legs for this call/put
                                 // pair, and a sell takes its short legs. Both are looked up by the
                                 // same num as the standard strategies above.
-                                orderInfoList = DataAccess.GetUniqueCustomPostionGridFieldInfo(AppResourcesTradeConnect.KcustomstgyidVCustomstgyholder, Convert.ToString(column.Tag)).kcallputidvsCustomstgy.FetchInstrumentInfoBasedOnCallPutId(num).longorders;
+                                orderInfoList = DataAccess.GetUniqueCustomPostionGridFieldInfo(comobj.KcustomstgyidVCustomstgyholder, Convert.ToString(column.Tag)).kcallputidvsCustomstgy.FetchInstrumentInfoBasedOnCallPutId(num).longorders;
                             }
                             else
                             {
-                                orderInfoList = DataAccess.GetUniqueCustomPostionGridFieldInfo(AppResourcesTradeConnect.KcustomstgyidVCustomstgyholder, Convert.ToString(column.Tag)).kcallputidvsCustomstgy.FetchInstrumentInfoBasedOnCallPutId(num).shortorders;
+                                orderInfoList = DataAccess.GetUniqueCustomPostionGridFieldInfo(comobj.KcustomstgyidVCustomstgyholder, Convert.ToString(column.Tag)).kcallputidvsCustomstgy.FetchInstrumentInfoBasedOnCallPutId(num).shortorders;
                             }
                             // An empty leg list means that this buy or sell button has no
                             // configured legs, so the user is warned. Because the count check

@@ -332,15 +332,15 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		{
 			try
 			{
-				this.bk.ItemsSource = obj;
+				this.cmbExchange.ItemsSource = obj;
 				// Layout is forced so Items reflects the new ItemsSource before the count check
 				// and the selection below.
-				this.bk.UpdateLayout();
+				this.cmbExchange.UpdateLayout();
 				// A default selection is set only when the list is non-empty. An empty or null
 				// source leaves nothing selected.
-				if (this.bk.Items.Count != 0)
+				if (this.cmbExchange.Items.Count != 0)
 				{
-					this.bk.SelectedValue = global::A.QB.A(1237);
+					this.cmbExchange.SelectedValue = global::A.QB.A(1237);
 				}
 			}
 			catch (Exception ex)
@@ -420,10 +420,10 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 						// cleared without a check.
 						this.lstrike.Clear();
 					}
-					this.ar.Clear();
+					this.comobj.Clear();
 					this.kcallvcallputpair.Clear();
 					this.kputvcallputpair.Clear();
-					this.az.Clear();
+					this.lstMarketWatchItems1.Clear();
 					this.SpotPrice = 0.0;
 					this.aj = 0.0;
 					this.ak = 0.0;

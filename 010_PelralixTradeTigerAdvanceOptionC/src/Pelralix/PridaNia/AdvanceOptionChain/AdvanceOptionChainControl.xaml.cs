@@ -34,8 +34,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 {
                     // The sources are cleared before they are rebuilt, so a failure part way
                     // through leaves empty pickers rather than a mix of old and new entries.
-                    bm.ItemsSource = null;
-                    bo.ItemsSource = null;
+                    cmbunderlying.ItemsSource = null;
+                    cmbexpiry.ItemsSource = null;
                     var underlyingList1 = nfScripMaster.Select(n => n.Value.Name).Distinct().ToList();
                     underlyingList1.Sort();
                     var validExpiry = new List<DateTime>();
@@ -56,10 +56,10 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     {
                         finalExpies.Add(i.ToString("ddMMyyyy"));
                     }
-                    bm.ItemsSource = underlyingList1;
-                    bm.SelectedIndex = 0;
-                    bo.ItemsSource = finalExpies;
-                    bo.SelectedIndex = 0;
+                    cmbunderlying.ItemsSource = underlyingList1;
+                    cmbunderlying.SelectedIndex = 0;
+                    cmbexpiry.ItemsSource = finalExpies;
+                    cmbexpiry.SelectedIndex = 0;
                 }
                 catch (Exception ex)
                 {
@@ -70,8 +70,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 try
                 {
-                    bm.ItemsSource = null;
-                    bo.ItemsSource = null;
+                    cmbunderlying.ItemsSource = null;
+                    cmbexpiry.ItemsSource = null;
                     // In currency mode only segment "CD" contributes underlyings and expiries.
                     var underlyingList1 = nfCurrencyScripMaster.Where(n => n.Value.Segment == "CD").Select(n => n.Value.Name).Distinct().ToList();
                     underlyingList1.Sort();
@@ -87,10 +87,10 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     {
                         finalExpies.Add(i.ToString("ddMMyyyy"));
                     }
-                    bm.ItemsSource = underlyingList1;
-                    bm.SelectedIndex = 0;
-                    bo.ItemsSource = finalExpies;
-                    bo.SelectedIndex = 0;
+                    cmbunderlying.ItemsSource = underlyingList1;
+                    cmbunderlying.SelectedIndex = 0;
+                    cmbexpiry.ItemsSource = finalExpies;
+                    cmbexpiry.SelectedIndex = 0;
                 }
                 catch (Exception ex)
                 {
@@ -106,46 +106,46 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             // Matches both index options (OPTIDX) and stock options (OPTSTK) for the selected
             // underlying, on any expiry. InstrumentName is trimmed, so padded values still match.
-            return e.Name == bm.SelectedItem.ToString() && (e.InstrumentName.Trim() == "OPTIDX" || e.InstrumentName.Trim() == "OPTSTK");
+            return e.Name == cmbunderlying.SelectedItem.ToString() && (e.InstrumentName.Trim() == "OPTIDX" || e.InstrumentName.Trim() == "OPTSTK");
         }
 
         private bool findScripFunction2(DerScripMaster e)
         {
             // When bo has no selection (SelectedIndex -1), the expiry filter is skipped and every
             // OPTIDX expiry matches.
-            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == bm.SelectedItem.ToString() && (bo.SelectedIndex == -1 || e.Expiry == bo.SelectedItem.ToString());
+            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == cmbunderlying.SelectedItem.ToString() && (cmbexpiry.SelectedIndex == -1 || e.Expiry == cmbexpiry.SelectedItem.ToString());
         }
 
         private bool findScripFunction3(DerScripMaster e)
         {
-            return e.Name == bm.SelectedItem.ToString() && (e.InstrumentName.Trim() == "OPTIDX" || e.InstrumentName.Trim() == "OPTSTK");
+            return e.Name == cmbunderlying.SelectedItem.ToString() && (e.InstrumentName.Trim() == "OPTIDX" || e.InstrumentName.Trim() == "OPTSTK");
         }
 
         private bool optionFunction3(DerScripMaster e)
         {
             // Uses the undlying field instead of bm's selection, so the result follows whatever
             // undlying was last set to.
-            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == undlying && (bo.SelectedIndex == -1 || e.Expiry == bo.SelectedItem.ToString());
+            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == undlying && (cmbexpiry.SelectedIndex == -1 || e.Expiry == cmbexpiry.SelectedItem.ToString());
         }
 
         private bool optionFunction2(DerScripMaster e)
         {
             // Matches only contracts whose OptionType is exactly empty.
-            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == bm.SelectedItem.ToString() && e.OptionType == "";
+            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == cmbunderlying.SelectedItem.ToString() && e.OptionType == "";
         }
 
         private bool optionFunction4(DerScripMaster e)
         {
             // Compares against the first expiry in bo's list, not the selected one. Because
             // BindUndeLying sorts that list, this is the nearest upcoming expiry.
-            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == undlying && (bo.SelectedIndex == -1 || e.Expiry == bo.Items[0].ToString());
+            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == undlying && (cmbexpiry.SelectedIndex == -1 || e.Expiry == cmbexpiry.Items[0].ToString());
         }
 
         private bool findScripFunction(CurrencyScripMaster e)
         {
             // The cast lets Name be read through DerScripMaster. The currency overloads compare
             // InstrumentName without trimming.
-            return e.InstrumentName == "FUTCUR" && ((DerScripMaster)e).Name == bm.SelectedItem.ToString();
+            return e.InstrumentName == "FUTCUR" && ((DerScripMaster)e).Name == cmbunderlying.SelectedItem.ToString();
         }
 
         private bool optionFunction2(CurrencyScripMaster e)
@@ -165,22 +165,22 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
         private bool OptionFunction4(DerScripMaster e)
         {
-            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == bm.SelectedItem.ToString() && (bo.SelectedIndex == -1 || e.Expiry == bo.SelectedItem.ToString());
+            return e.InstrumentName.Trim() == "OPTIDX" && e.Name == cmbunderlying.SelectedItem.ToString() && (cmbexpiry.SelectedIndex == -1 || e.Expiry == cmbexpiry.SelectedItem.ToString());
         }
 
         private bool OptionFunction5(DerScripMaster e)
         {
-            return e.Name == bm.SelectedItem.ToString() && (e.InstrumentName.Trim() == "OPTIDX" || e.InstrumentName.Trim() == "OPTSTK");
+            return e.Name == cmbunderlying.SelectedItem.ToString() && (e.InstrumentName.Trim() == "OPTIDX" || e.InstrumentName.Trim() == "OPTSTK");
         }
 
         private bool OptionFunction6(CurrencyScripMaster e)
         {
-            return e.InstrumentName == "OPTCUR" && ((DerScripMaster)e).Name == bm.SelectedItem.ToString() && (bo.SelectedIndex == -1 || e.Expiry == bo.SelectedItem.ToString());
+            return e.InstrumentName == "OPTCUR" && ((DerScripMaster)e).Name == cmbunderlying.SelectedItem.ToString() && (cmbexpiry.SelectedIndex == -1 || e.Expiry == cmbexpiry.SelectedItem.ToString());
         }
 
         private bool OptionFunction7(CurrencyScripMaster e)
         {
-            return ((DerScripMaster)e).Name == bm.SelectedItem.ToString() && (e.InstrumentName == "OPTCUR" || e.InstrumentName == "FUTCUR");
+            return ((DerScripMaster)e).Name == cmbunderlying.SelectedItem.ToString() && (e.InstrumentName == "OPTCUR" || e.InstrumentName == "FUTCUR");
         }
 
         /// <summary>
@@ -190,12 +190,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         /// </summary>
         private bool FindCurrencyScripFunction2(DerScripMaster e)
         {
-            return Convert.ToDecimal(gridOptionChain.GetCellValue(grdView1.FocusedRowHandle, cl)) == Convert.ToDecimal(e.StrikePrice) && e.Expiry == bo.SelectedItem.ToString() && e.Name == bm.SelectedItem.ToString();
+            return Convert.ToDecimal(gridOptionChain.GetCellValue(grdView1.FocusedRowHandle, cl)) == Convert.ToDecimal(e.StrikePrice) && e.Expiry == cmbexpiry.SelectedItem.ToString() && e.Name == cmbunderlying.SelectedItem.ToString();
         }
 
         private bool OptionFunction8(CurrencyScripMaster e)
         {
-            return ((DerScripMaster)e).Name == bm.SelectedItem.ToString() && Convert.ToDecimal(gridOptionChain.GetCellValue(grdView1.FocusedRowHandle, cl)) == Convert.ToDecimal(e.StrikePrice) && e.Expiry == bo.SelectedItem.ToString();
+            return ((DerScripMaster)e).Name == cmbunderlying.SelectedItem.ToString() && Convert.ToDecimal(gridOptionChain.GetCellValue(grdView1.FocusedRowHandle, cl)) == Convert.ToDecimal(e.StrikePrice) && e.Expiry == cmbexpiry.SelectedItem.ToString();
         }
 
         #region Nested type: dualScrip
