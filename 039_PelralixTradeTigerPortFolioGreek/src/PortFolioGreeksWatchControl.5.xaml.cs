@@ -14,6 +14,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using StringTable = global::TradeTiger.StringTable;
 
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 {

@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                     // Field 21 of a record is the strategy call ID. It decides whether the record
                     // refreshes an acted call already held or builds a new one.
-                    var mSC = ActedStrategyCalls.FirstOrDefault(s => s.StrategyCallID == Utilities.ToLong(str[21]));
+                    var mSC = ActedStrategyCalls.FirstOrDefault(s => s.StrategyCallId == Utility.ToLong(str[21]));
 
                     if (mSC == null)
                     {
@@ -39,38 +39,38 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                     // The field order here is the feed's record layout. Changing one index shifts
                     // the meaning of every field read from the record.
-                    mSC.StrategyID = Utilities.ToInteger(str[0]);
-                    mSC.StrategyCode = Utilities.ToInteger(str[1]);
-                    mSC.AssetID = Utilities.ToInteger(str[2]);
-                    mSC.AssetCode = Utilities.ToInteger(str[3]);
-                    mSC.ExchangeID = Utilities.ToInteger(str[4]);
-                    mSC.ExchangeCode = Utilities.ToInteger(str[5]);
-                    mSC.LanguageId = Utilities.ToInteger(str[6]);
-                    mSC.ProductID = Utilities.ToInteger(str[7]);
+                    mSC.StrategyID = Utility.ToInteger(str[0]);
+                    mSC.StrategyCode = Utility.ToInteger(str[1]);
+                    mSC.AssetID = Utility.ToInteger(str[2]);
+                    mSC.AssetCode = Utility.ToInteger(str[3]);
+                    mSC.ExchangeID = Utility.ToInteger(str[4]);
+                    mSC.ExchangeCode = Utility.ToInteger(str[5]);
+                    mSC.LanguageId = Utility.ToInteger(str[6]);
+                    mSC.ProductID = Utility.ToInteger(str[7]);
                     mSC.Remark = str[8];
-                    mSC.OrderTypeID = Utilities.ToByte(str[9]);
-                    mSC.LastTradedPrice = Utilities.ToDecimal(str[10]);
-                    mSC.OpenPrice = Utilities.ToDecimal(str[11]);
-                    mSC.ClosePrice = Utilities.ToDecimal(str[12]);
-                    mSC.HighPrice = Utilities.ToDecimal(str[13]);
-                    mSC.LowPrice = Utilities.ToDecimal(str[14]);
-                    mSC.APR_LTP = Utilities.ToDecimal(str[15]);
+                    mSC.OrderTypeID = Utility.ToByte(str[9]);
+                    mSC.LastTradedPrice = Utility.ToDecimal(str[10]);
+                    mSC.OpenPrice = Utility.ToDecimal(str[11]);
+                    mSC.ClosePrice = Utility.ToDecimal(str[12]);
+                    mSC.HighPrice = Utility.ToDecimal(str[13]);
+                    mSC.LowPrice = Utility.ToDecimal(str[14]);
+                    mSC.APR_LTP = Utility.ToDecimal(str[15]);
                     mSC.OrderDisclosedQuanity = str[16];
-                    mSC.ReferenceNo = Utilities.ToInteger(str[17]);
-                    mSC.TotalTradeQuantity = Utilities.ToInteger(str[18]);
-                    mSC.MarketLot = Utilities.ToInteger(str[19]);
+                    mSC.ReferenceNo = Utility.ToInteger(str[17]);
+                    mSC.TotalTradeQuantity = Utility.ToInteger(str[18]);
+                    mSC.MarketLot = Utility.ToInteger(str[19]);
                     mSC.DateAndTime = Utilities.ToDateTime(str[20]);
-                    mSC.StrategyCallID = Utilities.ToLong(str[21]);
+                    mSC.StrategyCallID = Utility.ToLong(str[21]);
                     mSC.IsNeedToHideDelete = Utilities.ToBoolean(str[22]);
                     mSC.CallNumber = str[23];
                     mSC.ReferenceCallNumber = str[24];
-                    mSC.AlertId = Utilities.ToLong(str[25]);
-                    mSC.ScripRefNo = Utilities.ToInteger(str[26]);
+                    mSC.AlertId = Utility.ToLong(str[25]);
+                    mSC.ScripRefNo = Utility.ToInteger(str[26]);
                     mSC.IsActed = true;
 
                     // The matching call in the main strategy list is flagged as acted too, so both
                     // lists agree on the call's state.
-                    var y = StrategyCalls.FirstOrDefault(s => s.StrategyCallID == mSC.StrategyCallID);
+                    var y = StrategyCalls.FirstOrDefault(s => s.StrategyCallId == mSC.StrategyCallID);
 
                     if (y != null)
                         y.IsActed = true;
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // A call is appended and announced with Create only the first time its ID
                     // appears in the acted list. Later records for the same ID just overwrite
                     // fields on the held object.
-                    if (!ActedStrategyCalls.Any(l => l.StrategyCallID == mSC.StrategyCallID))
+                    if (!ActedStrategyCalls.Any(l => l.StrategyCallId == mSC.StrategyCallID))
                     {
                         mSC.IsActed = true;
 
@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
             // Only calls with a positive scrip reference number are returned. The array is a
             // snapshot, so later changes to the list do not affect it.
-            var y = ActedStrategyCalls.Where(s => s.ProductID == productID && s.ScripRefNo > 0).ToArray();
+            var y = ActedStrategyCalls.Where(s => s.ProductId == productID && s.ScripRefNo > 0).ToArray();
             return y;
         }
 
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     string[] scripNames = ScripName.Split(Constants.DELIMETER_CHARETERS.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     foreach (var scripName in scripNames)
                     {
-                        sCall = StrategyCalls.FirstOrDefault(s => s.StrategyCode == strategyCode && s.StatusID == statusID && s.ProductID == productID && s.ScripName == ScripName);
+                        sCall = StrategyCalls.FirstOrDefault(s => s.StrategyCode == strategyCode && s.StatusID == statusID && s.ProductId == productID && s.ScripName == ScripName);
 
                         if (sCall != null)
                             lstCalls.Add(sCall);
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     {
                         // Field 21 holds the call ID, as in the acted-call records. The list lock
                         // covers only the lookup, and the update below takes the lock again.
-                        mStrategy = StrategyCalls.FirstOrDefault(s => s.StrategyCallID == Utilities.ToLong(str[21]));
+                        mStrategy = StrategyCalls.FirstOrDefault(s => s.StrategyCallId == Utility.ToLong(str[21]));
                     }
 
                     // No in-memory strategy call has this ID, so the records go to acted-call
@@ -230,9 +230,9 @@ namespace Pelralix.TradeTiger.StrategyRepository
                             // A call joins the subscribed list only if it meets the subscription
                             // test. The Any check keeps one entry per call ID, but the Update
                             // notification is raised every time the test passes.
-                            if (IsNeedToBeAddedinSubscribedCalls(mStrategy.StrategyCode, mStrategy.StatusID, mStrategy.ProductID, mStrategy.ScripName))
+                            if (IsNeedToBeAddedinSubscribedCalls(mStrategy.StrategyCode, mStrategy.StatusID, mStrategy.ProductId, mStrategy.ScripName))
                             {
-                                if (!SubscribedStrategyCalls.Any(s => s.StrategyCallID == mStrategy.StrategyCallID))
+                                if (!SubscribedStrategyCalls.Any(s => s.StrategyCallId == mStrategy.StrategyCallId))
                                     SubscribedStrategyCalls.Add(mStrategy);
 
                                 if (OnStrategyCallAddUpdate != null)
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                             // An acted call can be a separate object with the same ID. That copy
                             // gets the same additional data so both views show the same values.
                             // When both lists hold one shared object, it is updated only once.
-                            var h = ActedStrategyCalls.FirstOrDefault(m => m.StrategyCallID == mStrategy.StrategyCallID);
+                            var h = ActedStrategyCalls.FirstOrDefault(m => m.StrategyCallId == mStrategy.StrategyCallId);
                             if (h != null && (h != mStrategy))
                             {
                                 SetAddtionalData(h, str);
@@ -263,9 +263,9 @@ namespace Pelralix.TradeTiger.StrategyRepository
             {
                 // The first field of the first record is the call ID for the whole batch. An empty
                 // list throws here, and the catch logs it.
-                var x = Utilities.ToLong(data[0].Split('|')[0]);
-                var scs = StrategyCalls.FirstOrDefault(s => s.StrategyCallID == x);
-                var sca = ActedStrategyCalls.FirstOrDefault(s => s.StrategyCallID == x);
+                var x = Utility.ToLong(data[0].Split('|')[0]);
+                var scs = StrategyCalls.FirstOrDefault(s => s.StrategyCallId == x);
+                var sca = ActedStrategyCalls.FirstOrDefault(s => s.StrategyCallId == x);
 
                 // When the same object sits in both the strategy and acted lists, the acted
                 // reference is dropped so each history entry is added to that call only once.
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // Each history record is read as exchange, operation, LTP, net P&L and comment
                     // (fields 1 to 5). The timestamp is the local time of arrival, not a value
                     // from the feed.
-                    var x2 = new StrategyCallHistory { ExchangeName = Utilities.ToString(tp[1]), TimeStamp = (new Timestamp()).MilliSecondsTime, OperationID = Utilities.ToByte(tp[2]), LastTradedPrice = Utilities.ToDecimal(tp[3]), NetProfitLoss = Utilities.ToDecimal(tp[4]), Comment = tp[5] };
+                    var x2 = new StrategyCallHistory { ExchangeName = Utilities.ToString(tp[1]), TimeStamp = (new Timestamp()).MilliSecondsTime, OperationID = Utility.ToByte(tp[2]), LastTradedPrice = Utility.ToDecimal(tp[3]), NetProfitLoss = Utility.ToDecimal(tp[4]), Comment = tp[5] };
 
                     if (scs != null)
                     {
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             {
                 // Calls without a positive scrip reference number are left out. The returned list
                 // is a new copy.
-                return SubscribedStrategyCalls.Where(s => s.ProductID == productID && s.ScripRefNo > 0).ToList();
+                return SubscribedStrategyCalls.Where(s => s.ProductId == productID && s.ScripRefNo > 0).ToList();
             }
             catch (Exception exception)
             {
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             {
                 lock (StrategyCalls)
                 {
-                    return StrategyCalls.FirstOrDefault(s => s.StrategyCallID == strategyCallId);
+                    return StrategyCalls.FirstOrDefault(s => s.StrategyCallId == strategyCallId);
                 };
             }
             catch (Exception exception)
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             try
             {
-                return StrategyCalls.FirstOrDefault(s => s.StrategyCallID == strateyCallID);
+                return StrategyCalls.FirstOrDefault(s => s.StrategyCallId == strateyCallID);
             }
             catch (Exception exception)
             {

@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                 // deleted the call; if that delete fails the call stays in memory.
                                 Pelralix.TradeTiger.Global.Utility.WPFParent.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                                     {
-                                        if (PersistentManager.Reference.RemoveStrategyCallInRepository(strategyCallToRemove.StrategyCallID))
+                                        if (PersistentManager.Reference.RemoveStrategyCallInRepository(strategyCallToRemove.StrategyCallId))
                                         {
                                             this.StrategyCalls.Remove(strategyCallToRemove);
                                         }

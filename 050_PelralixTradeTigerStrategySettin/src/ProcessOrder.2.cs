@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
+using StringTable = global::TradeTiger.StringTable;
 
 namespace Pelralix.TradeTiger.StrategySetting
 {

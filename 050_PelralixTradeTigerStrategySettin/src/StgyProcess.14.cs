@@ -4,6 +4,7 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.SheruAmibroker;
 
 namespace Pelralix.TradeTiger.StrategySetting
 {

@@ -8,6 +8,7 @@ using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using System.Collections.Concurrent;
 using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.SheruAmibroker;
 
 
 namespace Pelralix.TradeTiger.StrategySetting

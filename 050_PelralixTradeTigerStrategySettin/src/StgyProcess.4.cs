@@ -6,6 +6,7 @@ using Pelralix.TradeTiger.TradeTigerLayer;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using Pelralix.TradeTiger.SheruAmibroker;
 
 namespace Pelralix.TradeTiger.StrategySetting
 {

@@ -3,6 +3,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Order;
 using System;
 using System.Reflection;
+using Pelralix.TradeTiger.SheruAmibroker;
 
 namespace Pelralix.TradeTiger.StrategySetting
 {

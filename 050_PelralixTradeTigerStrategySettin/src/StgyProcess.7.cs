@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.SheruAmibroker;
 
 namespace Pelralix.TradeTiger.StrategySetting {
     public partial class StgyProcess {

@@ -6,6 +6,7 @@ using Pelralix.TradeTiger.Tools;
 using System;
 using System.Linq;
 using System.Reflection;
+using Pelralix.TradeTiger.SheruAmibroker;
 
 namespace Pelralix.TradeTiger.StrategySetting
 {

@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     case Constants.eCRUD.UPDATE:
                         // Calls from other modules are ignored. This check runs on the dispatcher,
                         // unlike the subscribed-call handler, which checks before queuing.
-                        if (strategyCall.ProductID != ProductID) break;
+                        if (strategyCall.ProductId != ProductID) break;
                         // Rows are matched by OrderTrackID, not by object reference, because each
                         // event may carry a new StrategyCall instance.
                         var _TempCall = _ActedStrategyCallsClass.FirstOrDefault(x => x.OrderTrackID == strategyCall.OrderTrackID);
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             {
                 // Filtering by module happens before queuing, so calls from other modules never
                 // reach the dispatcher.
-                if (strategyCall.ProductID != ProductID) return;
+                if (strategyCall.ProductId != ProductID) return;
                 Dispatcher.BeginInvoke(DispatcherPriority.Normal, _Method);
             }
             catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             InitializeComponent();
             this.strategySettingVM = strategySettingsVM;
-            this.strategySettingVM.DisplaySettings = ClientPage.Instance.GetDisplaySettings();
+            this.strategySettingVM.DisplaySetting = ClientPage.Instance.GetDisplaySettings();
 
             LoadFontSettings();
             this.DataContext = this.strategySettingVM;
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
 
 
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -113,14 +113,14 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             try
             {
-                btnForeground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySettings.HeaderForeA, strategySettingVM.DisplaySettings.HeaderForeR, strategySettingVM.DisplaySettings.HeaderForeG, strategySettingVM.DisplaySettings.HeaderForeB));
-                btnBackground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySettings.HeaderBackA, strategySettingVM.DisplaySettings.HeaderBackR, strategySettingVM.DisplaySettings.HeaderBackG, strategySettingVM.DisplaySettings.HeaderBackB));
+                btnForeground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySetting.HeaderForeA, strategySettingVM.DisplaySetting.HeaderForeR, strategySettingVM.DisplaySetting.HeaderForeG, strategySettingVM.DisplaySetting.HeaderForeB));
+                btnBackground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySetting.HeaderBackA, strategySettingVM.DisplaySetting.HeaderBackR, strategySettingVM.DisplaySetting.HeaderBackG, strategySettingVM.DisplaySetting.HeaderBackB));
 
-                tbFontSettings.Text = "Font : " + (strategySettingVM.DisplaySettings.Font == null ? "Verdana" : strategySettingVM.DisplaySettings.Font) + ", Size : " + (strategySettingVM.DisplaySettings.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySettings.FontSize).ToString() + ",  >> Click Here For More Setting. ";
+                tbFontSettings.Text = "Font : " + (strategySettingVM.DisplaySetting.Font == null ? "Verdana" : strategySettingVM.DisplaySetting.Font) + ", Size : " + (strategySettingVM.DisplaySetting.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySetting.FontSize).ToString() + ",  >> Click Here For More Setting. ";
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -131,16 +131,16 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 ColorDialog colorDialog = new ColorDialog();
                 if (colorDialog.ShowDialog() == true)
                 {
-                    btnForeground.Background = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
-                    this.strategySettingVM.DisplaySettings.HeaderForeA = colorDialog.colorPicker.SelectedColor.A;
-                    this.strategySettingVM.DisplaySettings.HeaderForeR = colorDialog.colorPicker.SelectedColor.R;
-                    this.strategySettingVM.DisplaySettings.HeaderForeG = colorDialog.colorPicker.SelectedColor.G;
-                    this.strategySettingVM.DisplaySettings.HeaderForeB = colorDialog.colorPicker.SelectedColor.B;
+                    btnForeground.Background = new SolidColorBrush(colorDialog.clrPicker.SelectedColor);
+                    this.strategySettingVM.DisplaySetting.HeaderForeA = colorDialog.clrPicker.SelectedColor.A;
+                    this.strategySettingVM.DisplaySetting.HeaderForeR = colorDialog.clrPicker.SelectedColor.R;
+                    this.strategySettingVM.DisplaySetting.HeaderForeG = colorDialog.clrPicker.SelectedColor.G;
+                    this.strategySettingVM.DisplaySetting.HeaderForeB = colorDialog.clrPicker.SelectedColor.B;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -151,16 +151,16 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 ColorDialog colorDialog = new ColorDialog();
                 if (colorDialog.ShowDialog() == true)
                 {
-                    btnBackground.Background = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
-                    this.strategySettingVM.DisplaySettings.HeaderBackA = colorDialog.colorPicker.SelectedColor.A;
-                    this.strategySettingVM.DisplaySettings.HeaderBackR = colorDialog.colorPicker.SelectedColor.R;
-                    this.strategySettingVM.DisplaySettings.HeaderBackG = colorDialog.colorPicker.SelectedColor.G;
-                    this.strategySettingVM.DisplaySettings.HeaderBackB = colorDialog.colorPicker.SelectedColor.B;
+                    btnBackground.Background = new SolidColorBrush(colorDialog.clrPicker.SelectedColor);
+                    this.strategySettingVM.DisplaySetting.HeaderBackA = colorDialog.clrPicker.SelectedColor.A;
+                    this.strategySettingVM.DisplaySetting.HeaderBackR = colorDialog.clrPicker.SelectedColor.R;
+                    this.strategySettingVM.DisplaySetting.HeaderBackG = colorDialog.clrPicker.SelectedColor.G;
+                    this.strategySettingVM.DisplaySetting.HeaderBackB = colorDialog.clrPicker.SelectedColor.B;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -210,28 +210,28 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             try
             {
                 fontChooser = new FontChooser();
-                fontChooser.FontFamily = new FontFamily(strategySettingVM.DisplaySettings.Font == null ? "Verdana" : strategySettingVM.DisplaySettings.Font);
-                fontChooser.FontSizeText = (strategySettingVM.DisplaySettings.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySettings.FontSize).ToString();
-                fontChooser.FontStyle = ConvertStringToStyle(strategySettingVM.DisplaySettings.FontStyle == null ? FontStyles.Italic.ToString() : strategySettingVM.DisplaySettings.FontStyle);
-                fontChooser.FontWeight = ConvertStringToWeight(strategySettingVM.DisplaySettings.FontWeight);
+                fontChooser.FontFamily = new FontFamily(strategySettingVM.DisplaySetting.Font == null ? "Verdana" : strategySettingVM.DisplaySetting.Font);
+                fontChooser.FontSizeText = (strategySettingVM.DisplaySetting.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySetting.FontSize).ToString();
+                fontChooser.FontStyle = ConvertStringToStyle(strategySettingVM.DisplaySetting.FontStyle == null ? FontStyles.Italic.ToString() : strategySettingVM.DisplaySetting.FontStyle);
+                fontChooser.FontWeight = ConvertStringToWeight(strategySettingVM.DisplaySetting.FontWeight);
 
                 fontChooser.Title = "Font";
 
                 Nullable<bool> dc = fontChooser.ShowDialog();
                 if (dc.HasValue && dc.Value)
                 {
-                    this.strategySettingVM.DisplaySettings.Font = fontChooser.FontFamily.ToString();
-                    this.strategySettingVM.DisplaySettings.FontWeight = fontChooser.FontWeight.ToString();
-                    this.strategySettingVM.DisplaySettings.FontStyle = fontChooser.FontStyle.ToString();
-                    this.strategySettingVM.DisplaySettings.FontSizeText = fontChooser.FontSize.ToString();
-                    this.strategySettingVM.DisplaySettings.FontStretch = fontChooser.FontStretch.ToString();
+                    this.strategySettingVM.DisplaySetting.Font = fontChooser.FontFamily.ToString();
+                    this.strategySettingVM.DisplaySetting.FontWeight = fontChooser.FontWeight.ToString();
+                    this.strategySettingVM.DisplaySetting.FontStyle = fontChooser.FontStyle.ToString();
+                    this.strategySettingVM.DisplaySetting.FontSizeText = fontChooser.FontSize.ToString();
+                    this.strategySettingVM.DisplaySetting.FontStretch = fontChooser.FontStretch.ToString();
 
-                    this.tbFontSettings.Text = "Font : " + strategySettingVM.DisplaySettings.Font + ", Size : " + strategySettingVM.DisplaySettings.FontSize + ",  >> Click Here For More Setting. ";
+                    this.tbFontSettings.Text = "Font : " + strategySettingVM.DisplaySetting.Font + ", Size : " + strategySettingVM.DisplaySetting.FontSize + ",  >> Click Here For More Setting. ";
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return null;
             }
         }
@@ -285,14 +285,14 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 setFocus(chkLongShort);
 
                 bool copy = CopyStrategyParams();
-                bool isSaved = Serializer.Serialize<DisplaySettings>(strategySettingVM.DisplaySettings, GlobalData.Instance.GetTessaractDataPath(Constants.DisplaySettingsXMLFileName));
+                bool isSaved = Serializer.Serialize<DisplaySettings>(strategySettingVM.DisplaySetting, GlobalData.Instance.GetTessaractDataPath(Constants.DisplaySettingsXMLFileName));
 
 
                 return status;
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return false;
             }
         }
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return false;
             }
         }
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 {
                     letterString = strategySlots.ToString().TrimEnd(Constants.RecordDelimiter[0].ToCharArray());
                 }
-                if (sbStrategies.Length > 0 || letterString.Length > 0 || !strategySettingVM.DisplaySettings.Equals(ClientPage.Instance.DisplaySettings))
+                if (sbStrategies.Length > 0 || letterString.Length > 0 || !strategySettingVM.DisplaySetting.Equals(ClientPage.Instance.DisplaySettings))
                 {
                     if (OnSaveClick != null)
                         OnSaveClick.Invoke(sbStrategies, slots, letterString);
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return false;
             }
         }
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return default(FontWeight);
             }
 
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return default(FontStretch);
             }
 
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
