@@ -1,13 +1,27 @@
 namespace Pelralix.TradeTiger.StrategySetting
 {
     /// <summary>
-    /// A single-leg strategy as the tick processor reads it: active, its status and order type.
+    /// A single-leg strategy as the tick and order paths read it: its scrip, side, quantities and
+    /// limits, the entry, exit and stop rules, its position and the hedge leg.
     /// </summary>
     public class SingleOrder
     {
         public bool isActive;
         public int StgyStatus;
         public int OrderType;
+        public int StgyId;
+        public string StgyName;
+        public string Exchange, Segment, Scrip, Expiry, OptType, StrikePrice;
+        public int Token, FutToken, LotSize, BuySellIndicator, Depth, OrderPref;
+        public int MaxQty, MaxLots, MaxVolume, MaxOrderQty, MinOrderQty, ExistingQty, PendingQty;
+        public bool isNewOrderAllowed, isSqOffAllowed, isSqOffByPL, isWtAvg, isByVolume, flagMaxHit, flagHedge;
+        public double NewOrder_Price_IV_Delta, SqOfOrder_Price_IV_Delta, StopLoss_Price_IV_Delta;
+        public long Profit, StopLoss;
+        public double AvgExecPrice, FinalPL;
+        public bool isHedgeAllowed;
+        public int OrdHedgeType, HedgeFillPercent, HedgeToken, HedgeFutToken, HedgeLotSize, HedgeBuySell, ExistingHedgeQty;
+        public string HedgeExch, HedgeSegment, HedgeScrip, HedgeStrikePrice, HedgeExpiry, HedgeOptType;
+        public double ExecHedgePrice;
     }
 
     /// <summary>
@@ -28,6 +42,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         public bool isHedgeAllowed;
         public int OrdHedgeType, HedgeFillPercent, HedgeToken, HedgeFutToken, HedgeLotSize, HedgeBuySell;
         public string HedgeExch, HedgeSegment, HedgeScrip, HedgeStrikePrice, HedgeExpiry, HedgeOptType;
+        public bool isStoplossOrder, isSqOffLeg1First;
     }
 
     /// <summary>
@@ -47,6 +62,10 @@ namespace Pelralix.TradeTiger.StrategySetting
         public double Profit, StopLoss;
         public int BlockedQtyNew1, BlockedQtyNew2, ExistingQty1, ExistingQty2;
         public double AvgExecPrice1, AvgExecPrice2, CurrDiff, MTM;
+        public bool isSqOfByPL, isStopLossByPL, isStopLossAllowed, IsStoplossHit, IsRMSRejection;
+        public int BlockedQtySqOf1, BlockedQtySqOf2, HedgeQty;
+        public double AvgHedgePrice, FinalPL;
+        public string Scrip1Remarks, Scrip2Remarks;
     }
 
     /// <summary>
@@ -67,5 +86,10 @@ namespace Pelralix.TradeTiger.StrategySetting
         public string SqOffLeg1TTSheruId, SqOffLeg1OrderRMSCode;
         public int HedgeQty;
         public double HedgePrice;
+        public bool isNewLeg2inProcess, isSqOffLeg2inProcess;
+        public int NewLeg1RetryCounter, SqOffLeg1RetryCounter, NewLeg1RetryOrderDiffRatio, NewLeg2RetryOrderDiffRatio;
+        public int Tol1, Tol2, OptMktTol1, OptMktTol2, NewLeg1Tolerance;
+        public int Leg1LmtOrder_Tolerance, Leg2LmtOrder_Tolerance, Leg1MktOrder_Tolerance, Leg2MktOrder_Tolerance;
+        public double SlippageOrderModify;
     }
 }
