@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Global
     /// and close date at construction.
     /// </summary>
     [Serializable]
-    public class MFMaster : ScripMaster
+    public partial class MFMaster : ScripMaster
     {
         #region Constructors
 

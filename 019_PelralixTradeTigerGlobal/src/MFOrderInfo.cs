@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Global
     /// systematic plan limits, so a single object can carry an order from entry screens through to
     /// submission and reports.
     /// </summary>
-    public class MFOrderInfo : ICloneable
+    public partial class MFOrderInfo : ICloneable
     {
         #region Private Variables
 

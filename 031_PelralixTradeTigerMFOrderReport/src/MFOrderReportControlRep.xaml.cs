@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
         public static string GetCustomerId()
         {
             var customerID = String.Empty;
-            switch (Constants.LoginType)
+            switch (Constants.LoginUserType)
             {
                 case Constants.UserType.Exchange:
                     if (Constants.CustomerCode != null)
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                     // the result can be just "," followed by the account code.
                     if (Constants.CustomerCode == null || Constants.CustomerCode.ToString().Length <= 0)
                     {
-                        if (!Constants.CurrentUser.IsAdvanceOrderEnabled)
+                        if (!Constants.IsAdvanceOrderEnabled)
                         {
                             break;
                         }
@@ -840,10 +840,10 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                 {
                                     if (draft.SchCode == tickM.Scrip)
                                     {
-                                        draft.CurentMarketPrize = Convert.ToDouble(tickM.NAV);
-                                        draft.CurrentMarketPriceStr = draft.CurentMarketPrize * draft.Quantity;
+                                        draft.CurrentNAV = Convert.ToDouble(tickM.NAV);
+                                        draft.CurrentAmount = draft.CurrentNAV * draft.NetQty;
                                         draft.MargeLoss = tickM.LastTradeTime;
-                                        draft.UnRealisePL = Math.Round(draft.CurrentMarketPriceStr - draft.InvestmentAmt);
+                                        draft.UnRealisePL = Math.Round(draft.CurrentAmount - draft.NetAmount);
                                     }
                                 }
                             }
@@ -860,10 +860,10 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         {
                             if (draft.SchCode == tickM.Scrip)
                             {
-                                draft.CurentMarketPrize = Convert.ToDouble(tickM.NAV);
-                                draft.CurrentMarketPriceStr = draft.CurentMarketPrize * draft.Quantity;
+                                draft.CurrentNAV = Convert.ToDouble(tickM.NAV);
+                                draft.CurrentAmount = draft.CurrentNAV * draft.NetQty;
                                 draft.MargeLoss = tickM.LastTradeTime;
-                                draft.UnRealisePL = Math.Round(draft.CurrentMarketPriceStr - draft.InvestmentAmt);
+                                draft.UnRealisePL = Math.Round(draft.CurrentAmount - draft.NetAmount);
                             }
                         }
                         gridControl.UpdateTotalSummary();
@@ -1340,7 +1340,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         );
                     return;
                 }
-                if (Constants.LoginType == Constants.UserType.Exchange || Constants.LoginType == Constants.UserType.Invester)
+                if (Constants.LoginUserType == Constants.UserType.Exchange || Constants.LoginUserType == Constants.UserType.Invester)
                 {
                     if (Constants.CustomerCode != null)
                     {
@@ -1785,7 +1785,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                 #region Convert MF value into App request Header
                 Constants.IsOrderFromMW = false;
                 objMFOrderInfo.SchemeCode = gridControl.GetCellValue(pRowHandler, Constants.CONST_SCHEME_CODE).ToString();
-                MFMaster scripMaster = (MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.SchemeCode);
+                MFMaster scripMaster = MarketData.MFScripmaster[objMFOrderInfo.SchemeCode];
                 objMFOrderInfo.ScripCode = scripMaster.AUC;
                 objMFOrderInfo.ISIN = scripMaster.ISIN;
                 objMFOrderInfo.Group = scripMaster.Group;
@@ -2334,9 +2334,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                             // The row's group is filled from the scrip master when
                                             // one is found. A failing row is logged and skipped,
                                             // so the other rows still load.
-                                            if (!string.IsNullOrEmpty(((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group))
+                                            if (!string.IsNullOrEmpty(MarketData.MFScripmaster[res.SchCode].Group))
                                             {
-                                                res.Group = ((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group;
+                                                res.Group = MarketData.MFScripmaster[res.SchCode].Group;
                                             }
                                         }
                                         lstSipOrder.Add(res);
@@ -2384,9 +2384,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                 }
                                 if (!string.IsNullOrEmpty(res.SchCode))
                                 {
-                                    if (!string.IsNullOrEmpty(((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group))
+                                    if (!string.IsNullOrEmpty(MarketData.MFScripmaster[res.SchCode].Group))
                                     {
-                                        res.Group = ((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group;
+                                        res.Group = MarketData.MFScripmaster[res.SchCode].Group;
                                     }
                                 }
                                 lstSipOrder.Add(res);
@@ -2490,7 +2490,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                     // The NAV from the response is saved as the previous NAV
                                     // before any tick changes it. Only the cross-thread path does
                                     // this.
-                                    res.PreviousNAV = res.NAV;
+                                    res.PreviousNAV = res.CurrentNAV;
                                     lstPosition.Add(res);
                                     cusItem = new MarketWatchItem();
                                     cusItem.Exchange = Constants.CONST_EXCHANGE_MFUND;

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
     /// convert on every get and set through Utility, so the dictionary stays the only store and
     /// ToString can echo it back.
     /// </summary>
-    public class PositionReportResponse
+    public partial class PositionReportResponse
     {
         private bool _isParsed;
         Dictionary<string, string> data;

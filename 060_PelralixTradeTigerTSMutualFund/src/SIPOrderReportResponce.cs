@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
     /// properties below read and write entries of this one dictionary, so any key not seeded here
     /// appears only once something sets it.
     /// </summary>
-    public class SIPOrderReportResponce
+    public partial class SIPOrderReportResponce
     {
         private bool isParsed;
         private Dictionary<string, string> values;
