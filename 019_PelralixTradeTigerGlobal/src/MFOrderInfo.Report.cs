@@ -2,12 +2,12 @@ namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
     /// What the MF report copies into an order from the report row and the scheme's master when it
-    /// opens a modify, SIP, switch or redeem order: the scheme's exchange scrip and plan, the row's
-    /// order, instalments and units, and the NAV it shows.
+    /// opens a modify, SIP, switch or redeem order: the scheme's ISIN, group and plan (its exchange
+    /// scrip code stands in MFOrderInfo.Quote.cs), the row's order, instalments and units, and the
+    /// NAV it shows.
     /// </summary>
     public partial class MFOrderInfo
     {
-        public string ScripCode { get; set; }
         public string ISIN { get; set; }
         public string Group { get; set; }
         public string Exchange { get; set; }
