@@ -18,40 +18,40 @@ namespace Pelralix.TradeTiger.TS.Commodity
         /// </summary>
         internal static class OrderHistoryKeys
         {
-            public const string CustomerId = "CustomerId";
-            public const string DisclosedQty = "DisclosedQty";
-            public const string ErrorMSG = "ErrorMSG";
-            public const string ExchDateTime = "ExchDateTime";
-            public const string ExchOrderID = "ExchOrderID";
-            public const string ExchangeCode = "ExchangeCode";
-            public const string ExectedPrice = "ExectedPrice";
-            public const string ExecutedQty = "ExecutedQty";
-            public const string ExpiryDate = "ExpiryDate";
-            public const string GoodTill = "GoodTill";
-            public const string GoodTillDate = "GoodTillDate";
-            public const string InstrumentType = "InstrumentType";
-            public const string ModifiedDisclosedQty = "ModifiedDisclosedQty";
-            public const string ModifiedGoodTill = "ModifiedGoodTill";
-            public const string ModifiedGoodTillDate = "ModifiedGoodTillDate";
-            public const string ModifiedOrderPrice = "ModifiedOrderPrice";
-            public const string ModifiedOrderQty = "ModifiedOrderQty";
-            public const string ModifiedOrderTrigPrice = "ModifiedOrderTrigPrice";
-            public const string NoOfLot = "NoOfLot";
-            public const string OrderDateTime = "OrderDateTime";
-            public const string OrderID = "OrderID";
-            public const string OrderPrice = "OrderPrice";
-            public const string OrderQty = "OrderQty";
-            public const string OrderStatus = "OrderStatus";
-            public const string OrderTrigPrice = "OrderTrigPrice";
-            public const string OrderType = "OrderType";
-            public const string OrderValue = "OrderValue";
-            public const string PriceQuotation = "PriceQuotation";
-            public const string RMSCode = "RMSCode";
-            public const string RequestStatus = "RequestStatus";
-            public const string ScripCode = "ScripCode";
-            public const string Symbol = "Symbol";
-            public const string TenderPeriod = "TenderPeriod";
-            public const string TradingUnit = "TradingUnit";
+            public const string CustomerId = "CUSTOMERID";
+            public const string DisclosedQty = "DISCLOSEDQTY";
+            public const string ErrorMSG = "ERRORMSG";
+            public const string ExchDateTime = "EXCHDATETIME";
+            public const string ExchOrderID = "EXCHORDERID";
+            public const string ExchangeCode = "EXCHANGECODE";
+            public const string ExectedPrice = "EXECTEDPRICE";
+            public const string ExecutedQty = "EXECUTEDQTY";
+            public const string ExpiryDate = "EXPIRYDATE";
+            public const string GoodTill = "GOODTILL";
+            public const string GoodTillDate = "GOODTILLDATE";
+            public const string InstrumentType = "INSTRUMENTTYPE";
+            public const string ModifiedDisclosedQty = "MODIFIEDDISCLOSEDQTY";
+            public const string ModifiedGoodTill = "MODIFIEDGOODTILL";
+            public const string ModifiedGoodTillDate = "MODIFIEDGOODTILLDATE";
+            public const string ModifiedOrderPrice = "MODIFIEDORDERPRICE";
+            public const string ModifiedOrderQty = "MODIFIEDORDERQTY";
+            public const string ModifiedOrderTrigPrice = "MODIFIEDORDERTRIGPRICE";
+            public const string NoOfLot = "NOOFLOT";
+            public const string OrderDateTime = "ORDERDATETIME";
+            public const string OrderID = "ORDERID";
+            public const string OrderPrice = "ORDERPRICE";
+            public const string OrderQty = "ORDERQTY";
+            public const string OrderStatus = "ORDERSTATUS";
+            public const string OrderTrigPrice = "ORDERTRIGPRICE";
+            public const string OrderType = "ORDERTYPE";
+            public const string OrderValue = "ORDERVALUE";
+            public const string PriceQuotation = "PRICEQUOTATION";
+            public const string RMSCode = "RMSCODE";
+            public const string RequestStatus = "REQUESTSTATUS";
+            public const string ScripCode = "SCRIPCODE";
+            public const string Symbol = "SYMBOL";
+            public const string TenderPeriod = "TENDERPERIOD";
+            public const string TradingUnit = "TRADINGUNIT";
         }
 
         /// <summary>
@@ -59,15 +59,15 @@ namespace Pelralix.TradeTiger.TS.Commodity
         /// </summary>
         internal static class LimitStatementKeys
         {
-            public const string BookProfitLoss = "BookProfitLoss";
-            public const string CombineMargin = "CombineMargin";
-            public const string CommodityAvailableLimit = "CommodityAvailableLimit";
-            public const string CommodityDeposit = "CommodityDeposit";
-            public const string CommodityNonCashLimit = "CommodityNonCashLimit";
-            public const string CommodityWithdrawalAmount = "CommodityWithdrawalAmount";
-            public const string MTMLoss = "MTMLoss";
-            public const string NSEWithdrawalAmount = "NSEWithdrawalAmount";
-            public const string WithdrawalPendingRequest = "WithdrawalPendingRequest";
+            public const string BookProfitLoss = "BOOKPROFITLOSS";
+            public const string CombineMargin = "COMBINEMARGIN";
+            public const string CommodityAvailableLimit = "COMMODITYAVAILABLELIMIT";
+            public const string CommodityDeposit = "COMMODITYDEPOSIT";
+            public const string CommodityNonCashLimit = "COMMODITYNONCASHLIMIT";
+            public const string CommodityWithdrawalAmount = "COMMODITYWITHDRAWALAMOUNT";
+            public const string MTMLoss = "MTMLOSS";
+            public const string NSEWithdrawalAmount = "NSEWITHDRAWALAMOUNT";
+            public const string WithdrawalPendingRequest = "WITHDRAWALPENDINGREQUEST";
         }
     }
 }
