@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.AdminReport;
     
     /// <summary>
     /// Interaction logic for DpTransfer.xaml
