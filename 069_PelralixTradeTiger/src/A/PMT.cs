@@ -82,7 +82,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(4566), ex);
+                GeneralEvents.Reference.Error(ADU.A(4566), ex);
             }
         }
 
@@ -111,7 +111,7 @@ namespace A
                     // AuthUrl wins over URL only for the emptiness test; the calls below always
                     // navigate to URL, so a non-empty AuthUrl with an empty URL passes this check
                     // yet loads an empty address.
-                    string URL = !string.IsNullOrEmpty(bwOption.AuthUrl) ? bwOption.AuthUrl : bwOption.URL;
+                    string URL = !string.IsNullOrEmpty(bwOption.AuthUrl) ? bwOption.AuthUrl : bwOption.Url;
                     if (!string.IsNullOrEmpty(URL))
                     {
                         // Stored before navigating so the getters and the SSL and click handlers
@@ -119,31 +119,30 @@ namespace A
                         this.bwOption = bwOption;
                         // With Data present the page is loaded as a post with the headers
                         // attached; without it a plain navigation sends no headers.
-                        if (!string.IsNullOrEmpty(bwOption.Data))
+                        if (!string.IsNullOrEmpty(bwOption.PostData))
                         {
                             MimeInputStream postData = MimeInputStream.Create();
-                            postData.SetData(bwOption.Data);
-                            // Headers are read from the stored options; a null Headers collection
-                            // throws here and is only logged.
-                            foreach (KeyValuePair<string, string> header in this.bwOption.Headers)
+                            postData.SetData(bwOption.PostData);
+                            // Headers are read from the stored options.
+                            foreach (KeyValuePair<string, string> header in this.bwOption.GetHeader())
                             {
                                 postData.AddHeader(header.Key, header.Value);
                             }
 
                             // BypassCache makes the post reach the server again instead of being
                             // answered from cache.
-                            bool ret = this.webBrowser.Navigate(bwOption.URL, GeckoLoadFlags.BypassCache, null, postData);
+                            bool ret = this.webBrowser.Navigate(bwOption.Url, GeckoLoadFlags.BypassCache, null, postData);
                         }
                         else
                         {
-                            this.webBrowser.Navigate(bwOption.URL);
+                            this.webBrowser.Navigate(bwOption.Url);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(3243), ex);
+                GeneralEvents.Reference.Error(ADU.A(3243), ex);
             }
         }
 
@@ -153,7 +152,7 @@ namespace A
             {
                 return string.Empty;
             }
-            return this.bwOption.URL;
+            return this.bwOption.Url;
         }
 
         public string GetAuthUrl()
@@ -185,7 +184,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(3298), ex);
+                GeneralEvents.Reference.Error(ADU.A(3298), ex);
             }
         }
 
@@ -208,7 +207,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(3349), ex);
+                GeneralEvents.Reference.Error(ADU.A(3349), ex);
             }
         }
 
@@ -221,9 +220,9 @@ namespace A
             try
             {
                 Certificate certificate = e.Certificate;
-                // Asks the user before accepting a failing certificate; only the RedYes answer
+                // Asks the user before accepting a failing certificate; only the Yes answer
                 // accepts it, and No has the focus by default.
-                if (CustomMessageBox.Show(ADU.A(3402) + e.Message + ADU.A(3507) + certificate.IssuerName + ADU.A(3584) + certificate.CommonName + ADU.A(3629) + certificate.Organization + ADU.A(3664) + certificate.Validity.NotAfterLocalTime + ADU.A(3689) + certificate.Validity.NotBeforeLocalTime + ADU.A(3698), A4B.B(), CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.MessageBoxResult.RedYes)
+                if (CustomMessageBox.Show(ADU.A(3402) + e.Message + ADU.A(3507) + certificate.IssuerName + ADU.A(3584) + certificate.CommonName + ADU.A(3629) + certificate.Organization + ADU.A(3664) + certificate.Validity.NotAfterLocalTime + ADU.A(3689) + certificate.Validity.NotBeforeLocalTime + ADU.A(3698), A4B.B(), CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.MessageBoxResult.Yes)
                 {
                     // Records a lasting override for untrusted issuer, name mismatch and expiry
                     // alike, then reloads the same address so the page loads under that override.
@@ -236,7 +235,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(3751), ex);
+                GeneralEvents.Reference.Error(ADU.A(3751), ex);
             }
         }
 
@@ -270,7 +269,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(3871), ex);
+                GeneralEvents.Reference.Error(ADU.A(3871), ex);
             }
         }
 
@@ -286,7 +285,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(3946), ex);
+                GeneralEvents.Reference.Error(ADU.A(3946), ex);
             }
         }
 
@@ -351,7 +350,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(4218), ex);
+                GeneralEvents.Reference.Error(ADU.A(4218), ex);
             }
         }
 

@@ -49,7 +49,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(5457), ex);
+                GeneralEvents.Reference.Error(ADU.A(5457), ex);
             }
         }
 
@@ -89,7 +89,7 @@ namespace A
             {
                 // Failures of the async set-up surface only in this log, since the async void
                 // method cannot be awaited by the caller.
-                GeneralEvents.Reference(ADU.A(194160), ex);
+                GeneralEvents.Reference.Error(ADU.A(194160), ex);
             }
         }
 
@@ -100,13 +100,13 @@ namespace A
                 if (this.webBrowser != null && bwOption != null)
                 {
                     // Unlike PMT, this engine loads AuthUrl when it is set and URL otherwise.
-                    string URL = !string.IsNullOrEmpty(bwOption.AuthUrl) ? bwOption.AuthUrl : bwOption.URL;
+                    string URL = !string.IsNullOrEmpty(bwOption.AuthUrl) ? bwOption.AuthUrl : bwOption.Url;
                     if (!string.IsNullOrEmpty(URL))
                     {
                         this.bwOption = bwOption;
                         if (this.webBrowser.CoreWebView2 != null)
                         {
-                            if (!string.IsNullOrEmpty(bwOption.Data))
+                            if (!string.IsNullOrEmpty(bwOption.PostData))
                             {
                                 this.webBrowser.Tag = null;
                                 // The handler is added on every navigation that posts data without
@@ -125,17 +125,17 @@ namespace A
                         {
                             // Engine not ready yet: the target is recorded and persistHeader makes
                             // the initialization handler call Navigate again with bwOption.
-                            this.webBrowser.Tag = System.Tuple.Create(URL, bwOption.Data);
+                            this.webBrowser.Tag = System.Tuple.Create(URL, bwOption.PostData);
                             this.persistHeader = true;
 
-                            GeneralEvents.Reference(this, ADU.A(4616));
+                            GeneralEvents.Reference.LogEvent(this, ADU.A(4616));
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(4701), ex);
+                GeneralEvents.Reference.Error(ADU.A(4701), ex);
                 // A failed navigation cancels any pending replay.
                 this.persistHeader = false;
             }
@@ -147,7 +147,7 @@ namespace A
             {
                 return string.Empty;
             }
-            return this.bwOption.URL;
+            return this.bwOption.Url;
         }
 
         public string GetAuthUrl()
@@ -179,7 +179,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(4748), ex);
+                GeneralEvents.Reference.Error(ADU.A(4748), ex);
             }
         }
 
@@ -198,7 +198,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(4791), ex);
+                GeneralEvents.Reference.Error(ADU.A(4791), ex);
             }
         }
 
@@ -206,7 +206,7 @@ namespace A
         {
             try
             {
-                GeneralEvents.Reference(this, ADU.A(4836));
+                GeneralEvents.Reference.LogEvent(this, ADU.A(4836));
                 if (this.persistHeader)
                 {
                     // Replays the navigation deferred while CoreWebView2 was not ready; bwOption
@@ -216,7 +216,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(4919), ex);
+                GeneralEvents.Reference.Error(ADU.A(4919), ex);
             }
         }
 
@@ -226,10 +226,10 @@ namespace A
             {
                 if (this.bwOption != null)
                 {
-                    if (!string.IsNullOrEmpty(this.bwOption.Data))
+                    if (!string.IsNullOrEmpty(this.bwOption.PostData))
                     {
                         // The body is sent as UTF-8 bytes.
-                        byte[] data = Encoding.UTF8.GetBytes(this.bwOption.Data);
+                        byte[] data = Encoding.UTF8.GetBytes(this.bwOption.PostData);
 
                         MemoryStream content = new MemoryStream();
 
@@ -239,19 +239,19 @@ namespace A
                         // of the written bytes.
                         e.Request.Content = content;
 
-                        foreach (var header in this.bwOption.Headers)
+                        foreach (var header in this.bwOption.GetHeader())
                         {
                             e.Request.Headers.SetHeader(header.Key, header.Value);
                         }
                         // Emptied after the first matching request, so only one request gets the
                         // post body and headers; later requests pass through unchanged.
-                        this.bwOption.Data = string.Empty;
+                        this.bwOption.PostData = string.Empty;
                     }
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(5053), ex);
+                GeneralEvents.Reference.Error(ADU.A(5053), ex);
             }
         }
 
@@ -271,7 +271,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(5158), ex);
+                GeneralEvents.Reference.Error(ADU.A(5158), ex);
             }
         }
 
@@ -298,7 +298,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(5251), ex);
+                GeneralEvents.Reference.Error(ADU.A(5251), ex);
             }
         }
 
@@ -360,7 +360,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(ADU.A(5388), ex);
+                GeneralEvents.Reference.Error(ADU.A(5388), ex);
             }
         }
     }
