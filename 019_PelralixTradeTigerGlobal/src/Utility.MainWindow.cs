@@ -32,6 +32,22 @@ namespace Pelralix.TradeTiger.Global
             }
         }
 
+        /// <summary>
+        /// The embedded browser for the options given, on its way to their address: WebView2 where it is enabled, else
+        /// Gecko where its add-on is enabled; null when neither is.
+        /// </summary>
+        public static Pelralix.TradeTiger.WebBrowserHelper OpenActiveXControl(Window owner, BrowserOptions options)
+        {
+            Pelralix.TradeTiger.WebBrowserHelper browser = null;
+            if (Constants.IsWebview2Enabled)
+                browser = new A.VMT();
+            else if (Constants.IsGeckoBrowEnabled)
+                browser = new A.PMT();
+            if (browser != null)
+                browser.Navigate(options);
+            return browser;
+        }
+
         /// <summary>Whether the program runs as installed: the appSettings value of this name is "true" (no setting: not installed).</summary>
         public static bool IsInstalledMode()
         {
