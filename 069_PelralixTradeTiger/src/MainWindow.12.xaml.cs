@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger
             e.Handled = true;
             UATSnapToExcel_Open UATSnapToExcel_Open = new UATSnapToExcel_Open();
             UATSnapToExcel_Open.NewSnap = false;
-            UATLog.UploadToServer(UATSnapToExcel_Open);
+            UATLogger.Log(UATSnapToExcel_Open);
         }
 
 
@@ -701,7 +701,7 @@ namespace Pelralix.TradeTiger
                     hj.Show();
                     UATTools UATTools = new UATTools();
                     UATTools.SubTranCode = 5; // Monitor Click
-                    UATLog.UploadToServer(UATTools);
+                    UATLogger.Log(UATTools);
                 }
                 else
                 {

@@ -576,18 +576,18 @@ namespace Pelralix.TradeTiger
         {
             // Passing null for the sender and event arguments means the called handler must not
             // dereference them.
-            mnuSnapOrder_Click(null, null);
+            mnuItemNewSnapOrder_Click(null, null);
             e.Handled = true;
         }
         private void mnuitmLoadSnapOrder_Click(object sender, RoutedEventArgs e)
         {
             // The Snap-to-Excel window is opened first, then the loader runs with NewSnap set to
             // false, so it loads an existing sheet.
-            UATSnapToExcel_Click(null, null);
+            mnuItemLoadSnapOrder_Click(null, null);
             e.Handled = true;
             Global.UAT.UATSnapToExcel_Open open = new Global.UAT.UATSnapToExcel_Open();
             open.NewSnap = false;
-            open.OpenSnapToExcel();
+            Global.UAT.UATLogger.Log(open);
         }
         #endregion
 
