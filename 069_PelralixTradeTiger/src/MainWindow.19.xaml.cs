@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Tools.LogManager.Instance.WriteLog(exception.ToString());
+                Logger.Logger.WriteToLogInfo(exception.ToString());
             }
         }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Tools.LogManager.Instance.WriteLog(exception.ToString());
+                Logger.Logger.WriteToLogInfo(exception.ToString());
             }
         }
 
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Tools.LogManager.Instance.WriteLog(e.ToString());
+                Logger.Logger.WriteToLogInfo(e.ToString());
             }
         }
 
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.WriteLog(ex.ToString());
+                Logger.Logger.WriteToLogInfo(ex.ToString());
             }
             // Reached only after an exception has been logged, so a corrupt or rejected file
             // behaves like a missing one.
@@ -376,14 +376,14 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation doStatus = (this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                     {
-                        akk.Label = Keys.TERMINALLOCKED;
-                        akk.ToolTip = this.FindResource("MainWindowTerminalLocked");
+                        btnLockUnLock.Label = Keys.TERMINALLOCKED;
+                        btnLockUnLock.ToolTip = this.FindResource("MainWindowTerminalLocked");
                     })));
                 }
                 else
                 {
-                    akk.Label = Keys.TERMINALLOCKED;
-                    akk.ToolTip = this.FindResource("MainWindowTerminalLocked");
+                    btnLockUnLock.Label = Keys.TERMINALLOCKED;
+                    btnLockUnLock.ToolTip = this.FindResource("MainWindowTerminalLocked");
                 }
 
                 IsUnlockSucces = false;
@@ -400,14 +400,14 @@ namespace Pelralix.TradeTiger
 
                     DispatcherOperation loginlabel = (this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                     {
-                        MainWindow.Reference.akk.Label = Keys.LOGGEDINNAME;
-                        MainWindow.Reference.akk.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
+                        MainWindow.Reference.btnLockUnLock.Label = Keys.LOGGEDINNAME;
+                        MainWindow.Reference.btnLockUnLock.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
                     })));
                 }
                 else
                 {
-                    MainWindow.Reference.akk.Label = Keys.LOGGEDINNAME;
-                    MainWindow.Reference.akk.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
+                    MainWindow.Reference.btnLockUnLock.Label = Keys.LOGGEDINNAME;
+                    MainWindow.Reference.btnLockUnLock.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
                 }
             }
         }
@@ -425,14 +425,14 @@ namespace Pelralix.TradeTiger
                     ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
                     ConnectClient(Global.Constants.FeedRequest.Signin, StayLoginHelper.BuildStayFeedSignInRequest());
                 }
-                else if (Refs.SSClient.PrimSClient == null || !Refs.SSClient.PrimSClient.IsClientConnected || Refs.PushClient.PrimClient == null || !Refs.PushClient.PrimClient.IsClientConnected)
+                else if (TradeTigerClient.Reference.TradingServer.PrimSClient == null || !TradeTigerClient.Reference.TradingServer.PrimSClient.Connected || TradeTigerClient.Reference.FeedServer.PrimClient == null || !TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                 {
-                    if (Refs.SSClient.PrimSClient == null || !Refs.SSClient.PrimSClient.IsClientConnected)
+                    if (TradeTigerClient.Reference.TradingServer.PrimSClient == null || !TradeTigerClient.Reference.TradingServer.PrimSClient.Connected)
                     {
                         ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
                     }
 
-                    if (Refs.PushClient.PrimClient == null || !Refs.PushClient.PrimClient.IsClientConnected)
+                    if (TradeTigerClient.Reference.FeedServer.PrimClient == null || !TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                     {
                         ConnectClient(Global.Constants.FeedRequest.Signin, StayLoginHelper.BuildStayFeedSignInRequest());
                     }
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.WriteLog(ex.ToString());
+                Logger.Logger.WriteToLogInfo(ex.ToString());
             }
         }
         #endregion
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger
                 // The saved login ID is used only when saved data exists and IsAutoLoggedIn is
                 // set. Otherwise the terminal login name is sent.
                 loginRequest.UserID = LoggedInData != null && LoggedInData.LoginID != null && Global.Constants.IsAutoLoggedIn
-                    ? LoggedInData.LoginID : Refs.TerminalLogName;
+                    ? LoggedInData.LoginID : Global.Constants.LoginID;
                 // The chosen user ID is also stored globally, so later requests use the same
                 // identity as this sign-in.
                 Global.Constants.LoginID = loginRequest.UserID;
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger
             {
                 // Only a fixed message is logged, and the request is returned with whatever fields
                 // were filled before the failure.
-                Tools.LogManager.Instance.WriteLog(Global.Cres.Constant_LogManager_StaySignInRequest);
+                Logger.Logger.WriteToLogInfo(Global.Cres.Constant_LogManager_StaySignInRequest);
             }
 
             return loginRequest;
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger
                 sessionManager.ReservedFiller = Global.Constants.Constant_ReservedFiller;
 
                 AutoLoginRequest.SessionManager = sessionManager;
-                AutoLoginRequest.UserID = Refs.TerminalLogName;
+                AutoLoginRequest.UserID = Global.Constants.LoginID;
                 AutoLoginRequest.LoginTime = Global.Cres.CurrentTime;
                 // A user type not listed here leaves UserRole at whatever value AutoLoginRequest
                 // already held.
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.WriteLog(Global.Cres.Constant_LogManager_Auto_LoggedIn_StayLoggedInRequest + ex.ToString());
+                Logger.Logger.WriteToLogInfo(Global.Cres.Constant_LogManager_Auto_LoggedIn_StayLoggedInRequest + ex.ToString());
             }
         }
 
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Tools.LogManager.Instance.WriteLog(ex.ToString());
+                    Logger.Logger.WriteToLogInfo(ex.ToString());
                 }
 
                 string loginID = string.Empty;
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger
                 // then match, and the file and backups are kept.
                 try
                 {
-                    loginID = Refs.TerminalLogName;
+                    loginID = Global.Constants.LoginID;
                 }
                 catch (Exception)
                 {
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Tools.LogManager.Instance.WriteLog(ex.ToString());
+                            Logger.Logger.WriteToLogInfo(ex.ToString());
                         }
                     }
 
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Tools.LogManager.Instance.WriteLog(ex.ToString());
+                            Logger.Logger.WriteToLogInfo(ex.ToString());
                         }
                     }
 
@@ -705,14 +705,14 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Tools.LogManager.Instance.WriteLog(ex.ToString());
+                            Logger.Logger.WriteToLogInfo(ex.ToString());
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.WriteLog(Keys.CLEARSTAYLOGGEDINBACKUPSFAILMSG + ex.ToString());
+                Logger.Logger.WriteToLogInfo(Keys.CLEARSTAYLOGGEDINBACKUPSFAILMSG + ex.ToString());
             }
         }
 
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger
             // failed, so a server is chosen again instead of simply reconnecting.
             if (!IsReConnect)
             {
-                Tools.LogManager.Instance.WriteLog(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
+                Logger.Logger.WriteToLogInfo(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
 
                 if (CounterTSDisconnected > 0)
                 {
@@ -737,25 +737,25 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        Tools.LogManager.Instance.WriteLog(Keys.LDSERVERFAILMSG);
+                        Logger.Logger.WriteToLogInfo(Keys.LDSERVERFAILMSG);
                         ReconnectClient(this, false);
                     }
 
                 }
                 else
                 {
-                    Tools.LogManager.Instance.WriteLog(Keys.STAYLOGGEDINORDINARYMODE);
+                    Logger.Logger.WriteToLogInfo(Keys.STAYLOGGEDINORDINARYMODE);
 
                     // The first attempt only reconnects the primary trade client if it is down.
                     // IsCountAccountable false lets a caller retry without spending an attempt.
-                    if (!(Refs.SSClient.PrimSClient.IsClientConnected))
+                    if (!(TradeTigerClient.Reference.TradingServer.PrimSClient.Connected))
                     {
                         if (IsCountAccountable)
                         {
                             CounterTSDisconnected++;
                         }
 
-                        Refs.SSClient.Connect();
+                        TradeTigerClient.Reference.TradingServer.ConnectPrimary();
                     }
                 }
             }
@@ -767,9 +767,9 @@ namespace Pelralix.TradeTiger
                     // reconnected and the counter is left unchanged.
                     if (StayLoginHelper.IsBestServer(Global.Constants.BestServer.LiveServer))
                     {
-                        if (!Refs.SSClient.PrimSClient.IsClientConnected)
+                        if (!TradeTigerClient.Reference.TradingServer.PrimSClient.Connected)
                         {
-                            Refs.SSClient.Connect(StayLoginHelper.BuildStaySignInRequest());
+                            ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
                         }
                     }
                     else
@@ -789,7 +789,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 else
                                 {
-                                    Tools.LogManager.Instance.WriteLog(Keys.LDSERVERFAILRECONNECTMSG);
+                                    Logger.Logger.WriteToLogInfo(Keys.LDSERVERFAILRECONNECTMSG);
                                     ReconnectClient(this, false);
                                 }
                             }
@@ -803,14 +803,14 @@ namespace Pelralix.TradeTiger
                                 }
                                 else
                                 {
-                                    Tools.LogManager.Instance.WriteLog(Keys.RECONNECTLIMITREACHEDMSG + CounterTSDisconnected);
+                                    Logger.Logger.WriteToLogInfo(Keys.RECONNECTLIMITREACHEDMSG + CounterTSDisconnected);
                                     ShowConnectingStatus(false);
                                     SendLoginRequest(false);
                                 }
 
                                 // Both login-window branches end by logging, showing the
                                 // disconnected balloon and updating the logged-status theme flag.
-                                Tools.LogManager.Instance.WriteLog(Keys.LOGINWINDOWREQUESTMSG);
+                                Logger.Logger.WriteToLogInfo(Keys.LOGINWINDOWREQUESTMSG);
                                 System.Diagnostics.Trace.WriteLine("GetLDServerInfo_BackUPServerT専敷拭毎 from SelectBestServerHelper");
                                 ShowBalloonMessage(Keys.TRADESERVERDISCONNECTEDTITLE, Keys.TRADESERVERDISCONNECTEDMSG, DateTime.Now);
                                 bool isFlagUpdated = UserSettings.GeneralHelper.UpdateThemeFlag(this, Global.Constants.TerminalLoggedStatus, true);
@@ -818,32 +818,32 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception e)
                         {
-                            Tools.LogManager.Instance.WriteLog(e.ToString());
+                            Logger.Logger.WriteToLogInfo(e.ToString());
                         }
                     }
                 }
                 else
                 {
-                    Tools.LogManager.Instance.WriteLog(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
+                    Logger.Logger.WriteToLogInfo(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
                     // Without the load distribution server, later attempts reconnect to the same
                     // client with no server selection.
                     if (CounterTSDisconnected > 0)
                     {
-                        Tools.LogManager.Instance.WriteLog(Keys.LDUNAVAILABLEMSG);
+                        Logger.Logger.WriteToLogInfo(Keys.LDUNAVAILABLEMSG);
                         ReconnectClient(this, false);
                     }
                     else
                     {
-                        Tools.LogManager.Instance.WriteLog(Keys.LDUNAVAILABLEORDINARYMODE);
+                        Logger.Logger.WriteToLogInfo(Keys.LDUNAVAILABLEORDINARYMODE);
 
-                        if (!(Refs.SSClient.PrimSClient.IsClientConnected))
+                        if (!(TradeTigerClient.Reference.TradingServer.PrimSClient.Connected))
                         {
                             if (IsCountAccountable)
                             {
                                 CounterTSDisconnected++;
                             }
 
-                            Refs.SSClient.Connect();
+                            TradeTigerClient.Reference.TradingServer.ConnectPrimary();
                         }
                     }
                 }
