@@ -44,8 +44,8 @@ namespace Pelralix.TradeTiger.AlertToTrade
 
             // The two combo boxes get separate lists from separate calls, and each is refreshed
             // only when its own radio button is checked.
-            this.cmbOldAlert.ItemsSource = MainWindow.Instance.GetAllAlertGroup();
-            cmbDeleteAlert.ItemsSource = MainWindow.Instance.GetAllAlertGroup();
+            this.cmbOldAlert.ItemsSource = MainWindow.Reference.GetAllAlertGroup();
+            cmbDeleteAlert.ItemsSource = MainWindow.Reference.GetAllAlertGroup();
             this.KeyDown += new KeyEventHandler(HandleEsc);
             if (txtAlertMsg.IsVisible)
             {
@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
         {
             // When no groups exist, only New can be used. Existing and Delete are disabled so that
             // their combo boxes are never reached with nothing to choose.
-            if (MainWindow.Instance.GetAllAlertGroup().Count == 0)
+            if (MainWindow.Reference.GetAllAlertGroup().Count == 0)
             {
                 this.rdbNewAlert.IsChecked = true;
                 this.txtAlertMsg.IsEnabled = true;
@@ -126,11 +126,11 @@ namespace Pelralix.TradeTiger.AlertToTrade
             StringBuilder requestData = new StringBuilder();
             try
             {
-                requestData.Append(ESConstants.APPID).Append(AppConstants.SPEARATOR);
-                requestData.Append(Constants.SessionID).Append(AppConstants.SPEARATOR);
-                requestData.Append(ESConstants.NEW_MESSAGE_TYPE).Append(AppConstants.SPEARATOR);
-                requestData.Append(ESConstants.NEW_MESSAGE_TYPE.ToString() + ESConstants.ALERT_TYPE[ESConstants.ALERT_TYPE_DATA.ALERT_SETTINGS]).Append(AppConstants.SPEARATOR);
-                requestData.Append(ESConstants.REQUEST_TYPE[ESConstants.REQUEST_TYPE_DATA.SAVE]).Append(AppConstants.SPEARATOR);
+                requestData.Append(ESConstants.APPID).Append(Constants.FIELD_SEPARATOR);
+                requestData.Append(Constants.SessionID).Append(Constants.FIELD_SEPARATOR);
+                requestData.Append(ESConstants.NEW_MESSAGE_TYPE).Append(Constants.FIELD_SEPARATOR);
+                requestData.Append(ESConstants.NEW_MESSAGE_TYPE.ToString() + ESConstants.ALERT_TYPE[ESConstants.ALERT_TYPE_DATA.ALERT_SETTINGS]).Append(Constants.FIELD_SEPARATOR);
+                requestData.Append(ESConstants.REQUEST_TYPE[ESConstants.REQUEST_TYPE_DATA.SAVE]).Append(Constants.FIELD_SEPARATOR);
 
             }
             catch (Exception ex)
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Warning(this, "AlertGroup : ProcessData " + AppConstants.NEWLINE + ex.Message + AppConstants.NEWLINE + ex.StackTrace);
+                GeneralEvents.Reference.Warning(this, "AlertGroup : ProcessData " + Constants.NEWLINE + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
 
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Warning(this, "AlertGroup : btnSave_Click " + AppConstants.NEWLINE + ex.Message + AppConstants.NEWLINE + ex.StackTrace);
+                GeneralEvents.Reference.Warning(this, "AlertGroup : btnSave_Click " + Constants.NEWLINE + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
 
@@ -246,13 +246,13 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         return;
                     }
                     data.Append(GetAlertSaveRequest());
-                    data.Append(Constants.RequestTime).Append(AppConstants.SPEARATOR);
+                    data.Append(Constants.RequestTime).Append(Constants.FIELD_SEPARATOR);
                     // The fixed field 4 follows the request time and goes before the alert token
                     // and the group name. The server reads fields by position, so this order must
                     // be kept in all three branches.
-                    data.Append(4.ToString()).Append(AppConstants.SPEARATOR);
-                    data.Append(alertList.Token).Append(AppConstants.SPEARATOR);
-                    data.Append(txtAlertMsg.Text).Append(AppConstants.SPEARATOR);
+                    data.Append(4.ToString()).Append(Constants.FIELD_SEPARATOR);
+                    data.Append(alertList.Token).Append(Constants.FIELD_SEPARATOR);
+                    data.Append(txtAlertMsg.Text).Append(Constants.FIELD_SEPARATOR);
                     if (OnSaveGroupAlert != null)
                     {
                         OnSaveGroupAlert(data.ToString());
@@ -266,10 +266,10 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         return;
                     }
                     data.Append(GetAlertSaveRequest());
-                    data.Append(Constants.RequestTime).Append(AppConstants.SPEARATOR);
-                    data.Append(4.ToString()).Append(AppConstants.SPEARATOR);
-                    data.Append(alertList.Token).Append(AppConstants.SPEARATOR);
-                    data.Append(cmbOldAlert.SelectedItem.ToString()).Append(AppConstants.SPEARATOR);
+                    data.Append(Constants.RequestTime).Append(Constants.FIELD_SEPARATOR);
+                    data.Append(4.ToString()).Append(Constants.FIELD_SEPARATOR);
+                    data.Append(alertList.Token).Append(Constants.FIELD_SEPARATOR);
+                    data.Append(cmbOldAlert.SelectedItem.ToString()).Append(Constants.FIELD_SEPARATOR);
                     if (OnSaveGroupAlert != null)
                     {
                         OnSaveGroupAlert(data.ToString());
@@ -278,12 +278,12 @@ namespace Pelralix.TradeTiger.AlertToTrade
                 else if (rdbDeleteAlert.IsChecked == true)
                 {
                     data.Append(GetAlertSaveRequest());
-                    data.Append(Constants.RequestTime).Append(AppConstants.SPEARATOR);
-                    data.Append(4.ToString()).Append(AppConstants.SPEARATOR);
-                    data.Append(alertList.Token).Append(AppConstants.SPEARATOR);
+                    data.Append(Constants.RequestTime).Append(Constants.FIELD_SEPARATOR);
+                    data.Append(4.ToString()).Append(Constants.FIELD_SEPARATOR);
+                    data.Append(alertList.Token).Append(Constants.FIELD_SEPARATOR);
                     // Delete sends an empty group name in the same position the other branches
                     // use, so the field count stays the same.
-                    data.Append("").Append(AppConstants.SPEARATOR);
+                    data.Append("").Append(Constants.FIELD_SEPARATOR);
                     if (OnSaveGroupAlert != null)
                     {
                         OnSaveGroupAlert(data.ToString());
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Warning(this, "AlertGroup : SaveAlert " + AppConstants.NEWLINE + ex.Message + AppConstants.NEWLINE + ex.StackTrace);
+                GeneralEvents.Reference.Warning(this, "AlertGroup : SaveAlert " + Constants.NEWLINE + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
 
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Warning(this, "AlertGroup : RdbNewAlert_Checked " + AppConstants.NEWLINE + ex.Message + AppConstants.NEWLINE + ex.StackTrace);
+                GeneralEvents.Reference.Warning(this, "AlertGroup : RdbNewAlert_Checked " + Constants.NEWLINE + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
 
@@ -331,8 +331,8 @@ namespace Pelralix.TradeTiger.AlertToTrade
                 this.txtAlertMsg.IsEnabled = false;
                 // The group list is fetched again each time this option is picked, so that it
                 // reflects groups added since the panel was built.
-                this.cmbOldAlert.ItemsSource = MainWindow.Instance.GetAllAlertGroup();
-                if (MainWindow.Instance.GetAllAlertGroup().Count == 0)
+                this.cmbOldAlert.ItemsSource = MainWindow.Reference.GetAllAlertGroup();
+                if (MainWindow.Reference.GetAllAlertGroup().Count == 0)
                 {
                     this.cmbOldAlert.IsEnabled = false;
                 }
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Warning(this, "AlertGroup : RdbOldAlert_Checked " + AppConstants.NEWLINE + ex.Message + AppConstants.NEWLINE + ex.StackTrace);
+                GeneralEvents.Reference.Warning(this, "AlertGroup : RdbOldAlert_Checked " + Constants.NEWLINE + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
 
@@ -355,8 +355,8 @@ namespace Pelralix.TradeTiger.AlertToTrade
             {
                 this.txtAlertMsg.IsEnabled = false;
                 this.cmbOldAlert.IsEnabled = false;
-                this.cmbDeleteAlert.ItemsSource = MainWindow.Instance.GetAllAlertGroup();
-                if (MainWindow.Instance.GetAllAlertGroup().Count == 0)
+                this.cmbDeleteAlert.ItemsSource = MainWindow.Reference.GetAllAlertGroup();
+                if (MainWindow.Reference.GetAllAlertGroup().Count == 0)
                 {
                     this.cmbDeleteAlert.IsEnabled = false;
                 }
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.Warning(this, "AlertGroup : RdbDeleteAlert_Checked " + AppConstants.NEWLINE + ex.Message + AppConstants.NEWLINE + ex.StackTrace);
+                GeneralEvents.Reference.Warning(this, "AlertGroup : RdbDeleteAlert_Checked " + Constants.NEWLINE + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
     }

@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             DispatcherOperation op = this.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(()
                    =>
             {
-                bool chk = tblAlertView.UpdateTotalSummary();
+                tblAlertView.UpdateTotalSummary();
             }));
         }
 
@@ -112,9 +112,9 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         String[] subscribedTokenData = alert.Token.Split('$');
                         String[] alertData = alert.Tooldata.Split('$');
                         string genKey = String.Concat(subscribedTokenData[2], subscribedTokenData[3], subscribedTokenData[7]);
-                        ScripMaster scrip = Pelralix.TradeTiger.Global.CommonFunctions.Reference.GetScripMasterBySecurity(subscribedTokenData[0], subscribedTokenData[1]);
+                        ScripMaster scrip = Utility.GetScripMasterBySecurity(subscribedTokenData[0], subscribedTokenData[1]);
                         if (scrip == null) continue;
-                        alert.Isactive = CommonFunctions.Reference.IsScripActive(scrip);
+                        alert.Isactive = Utility.IsScripActive(scrip);
                         if (String.IsNullOrEmpty(alert.UniqueKey)) alert.UniqueKey = "No";
                         if (String.IsNullOrEmpty(alert.AlertDisplayName)) alert.AlertDisplayName = Global.AlertList.DefaulyAlertName;
                         alert.IsAlertActive = alert.IsScripActive;
@@ -181,15 +181,15 @@ namespace Pelralix.TradeTiger.AlertToTrade
 
                                 if (alertData[12] != "Bid")
                                 {
-                                    alert.AlertConditionGrid.Add(CommonFunctions.GetAlertConditionGrid(Constants.ToolType.BidAskDepth.ToString(), CommonFunctions.GetAlertNotation(alert), alertData[12], isBidCondition, alert.TriggerTime));
+                                    alert.AlertConditionGrid.Add(Utility.GetAlertConditionGrid(Constants.ToolType.BidAskDepth.ToString(), Utility.GetAlertNotation(alert), alertData[12], isBidCondition, alert.TriggerTime));
                                 }
                                 if (alertData[13] != "Bid")
                                 {
-                                    alert.AlertConditionGrid.Add(CommonFunctions.GetAlertConditionGrid(Constants.ToolType.Option.ToString(), CommonFunctions.GetAlertNotation(alert), alertData[13], isAskCondition, alert.TriggerTime));
+                                    alert.AlertConditionGrid.Add(Utility.GetAlertConditionGrid(Constants.ToolType.Option.ToString(), Utility.GetAlertNotation(alert), alertData[13], isAskCondition, alert.TriggerTime));
                                 }
                                 if (alertData[14] != "Bid")
                                 {
-                                    alert.AlertConditionGrid.Add(CommonFunctions.GetAlertConditionGrid(Constants.ToolType.MarketStatus.ToString(), CommonFunctions.GetAlertNotation(alert), alertData[14], isBothSideCondition, alert.TriggerTime));
+                                    alert.AlertConditionGrid.Add(Utility.GetAlertConditionGrid(Constants.ToolType.MarketStatus.ToString(), Utility.GetAlertNotation(alert), alertData[14], isBothSideCondition, alert.TriggerTime));
                                 }
                             }
                             else
@@ -225,15 +225,15 @@ namespace Pelralix.TradeTiger.AlertToTrade
 
                                 if (alertData[12] != "Bid")
                                 {
-                                    alert.AlertConditionGrid.Add(CommonFunctions.GetAlertConditionGrid(Constants.ToolType.BidAskDepth.ToString(), CommonFunctions.GetAlertNotation(alert), alertData[12], IsBid, alert.TriggerTime));
+                                    alert.AlertConditionGrid.Add(Utility.GetAlertConditionGrid(Constants.ToolType.BidAskDepth.ToString(), Utility.GetAlertNotation(alert), alertData[12], IsBid, alert.TriggerTime));
                                 }
                                 if (alertData[13] != "Bid")
                                 {
-                                    alert.AlertConditionGrid.Add(CommonFunctions.GetAlertConditionGrid(Constants.ToolType.Option.ToString(), CommonFunctions.GetAlertNotation(alert), alertData[13], IsAsk, alert.TriggerTime));
+                                    alert.AlertConditionGrid.Add(Utility.GetAlertConditionGrid(Constants.ToolType.Option.ToString(), Utility.GetAlertNotation(alert), alertData[13], IsAsk, alert.TriggerTime));
                                 }
                                 if (alertData[14] != "Bid")
                                 {
-                                    alert.AlertConditionGrid.Add(CommonFunctions.GetAlertConditionGrid(Constants.ToolType.MarketStatus.ToString(), CommonFunctions.GetAlertNotation(alert), alertData[14], IsBothSide, alert.TriggerTime));
+                                    alert.AlertConditionGrid.Add(Utility.GetAlertConditionGrid(Constants.ToolType.MarketStatus.ToString(), Utility.GetAlertNotation(alert), alertData[14], IsBothSide, alert.TriggerTime));
                                 }
                             }
                         }
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                                 data = GetLogInStatus();
                                 data = data + "$" + 3 + "$" + selectedAlert.AlertKey + "$" + newExchangeTime + "$";
 
-                                var graphKey = CommonFunctions.Reference.GetGraphKeyFromToken(selectedAlert.Token);
+                                var graphKey = Utility.GetGraphKeyFromToken(selectedAlert.Token);
                                 data = data + graphKey.InstrumentToken + "$" + graphKey.ExpiryDate + "$" + graphKey.StrikePrice +
                                     "$" + graphKey.OptionType + "$";
 
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         string data = string.Empty;
                         data = GetLogInStatus();
                         data = data + "$" + 3 + "$" + item.AlertKey + "$" + newExchangeTime + "$";
-                        var graphKey = CommonFunctions.Reference.GetGraphKeyFromToken(item.Token);
+                        var graphKey = Utility.GetGraphKeyFromToken(item.Token);
                         data = data + graphKey.InstrumentToken + "$" + graphKey.ExpiryDate + "$" + (int)graphKey.StrikePrice +
                             "$" + graphKey.OptionType + "$";
 
@@ -545,7 +545,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
         private void hpView_Click(object sender, RoutedEventArgs e)
         {
             var selectedAlert = (Global.AlertList)this.gcTradeAlert.GetRow(tblAlertView.GetSelectedRowHandles()[0]);
-            var graphKey = CommonFunctions.Reference.GetGraphKeyFromToken(selectedAlert.Token);
+            var graphKey = Utility.GetGraphKeyFromToken(selectedAlert.Token);
             if (this.CheckforGraphOpen != null)
                 this.CheckforGraphOpen(graphKey, selectedAlert);
 
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                 DispatcherOperation op = this.Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(()
                      =>
                 {
-                    bool chk = tblAlertView.UpdateTotalSummary();
+                    tblAlertView.UpdateTotalSummary();
                 }));
                 if (Global.AlertList.SerializedAlerts.Count > 0)
                 {

@@ -69,13 +69,13 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         // fields makes this alert fail.
                         string stat = temp[2] + temp[3] + temp[7];
 
-                        ScripMaster sm = (ScripMaster)ScripDictionary.GetScripMasterFromKey(temp[0], temp[1]);
+                        ScripMaster sm = (ScripMaster)MarketData.FetchScrip(temp[0], temp[1]);
 
                         // Alerts whose scrip is not in the dictionary are skipped silently,
                         // without logging.
                         if(sm == null) continue;
 
-                        OATViewconfirm.Symbol = OrderBook.GetSymbol(sm);
+                        OATViewconfirm.Symbol = sm.ShortName;
 
                         // To check the alert is global or personal
                         if (ToolInfo.IsToolGlobalbyToolID(serializedAlerts.Id))
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                             OATViewconfirm.AlertTime = null;
                         }
                         OATViewconfirm.Status = temp[1];
-                        OATViewconfirm.Symbol = OrderBook.GetSymbol((ScripMaster)ScripDictionary.GetScripMasterFromKey(temp[0], temp[1]));
+                        OATViewconfirm.Symbol = ((ScripMaster)MarketData.FetchScrip(temp[0], temp[1])).ShortName;
                         OATViewconfirm.StatusDesc = stat;
                         OATViewconfirm.CreatedOn = Enum.Parse(typeof(ToolType), serializedAlerts.Spl2.Split('$')[0]).ToString();
                         DateTime? TrigTime = serializedAlerts.TriggerTime;

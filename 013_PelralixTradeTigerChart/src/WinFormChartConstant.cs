@@ -858,7 +858,8 @@ namespace Pelralix.TradeTiger.Chart
             XLTCalls,
             XLTOption,
             TradeHunterCalls,
-            TradeHunterLevelCalls
+            TradeHunterLevelCalls,
+            ASTV
         };
 
         #region Enum

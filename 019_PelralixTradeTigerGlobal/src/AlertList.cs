@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Global
         public static string DefaulyAlertName { get; set; }
         public string Destination { get; set; }
         public string Details { get; set; }
-        public string DownloadTime { get; set; }
+        public DateTime? DownloadTime { get; set; }
         public System.Drawing.Rectangle drawarea { get; set; }
         public string DrawingDate { get; set; }
         public string Ds { get; set; }
@@ -142,9 +142,9 @@ namespace Pelralix.TradeTiger.Global
         public string Info { get; set; }
         public string Interval { get; set; }
         public string IntervalPeriod { get; set; }
-        public string Isactive { get; set; }
+        public bool Isactive { get; set; }
         public bool IsActive { get; set; }
-        public string IsAlertActive { get; set; }
+        public bool IsAlertActive { get; set; }
         public bool IsAlertNotified { get; set; }
         public bool IsCancelled { get; set; }
         public bool isChecked { get; set; }
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Global
         public string IsModified { get; set; }
         public string isRemovable { get; set; }
         public bool IsScrip { get; set; }
-        public string IsScripActive { get; set; }
+        public bool IsScripActive { get; set; }
         public bool IsSelected { get; set; }
         public string isTargetEntry2Remarks { get; set; }
         public string isTargetEntry2Remarks1 { get; set; }
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.Global
         public string LineStyle { get; set; }
         public string LineThickness { get; set; }
         public int LineWidth { get; set; }
-        public static string ListAlertData { get; set; }
+        public static List<string> ListAlertData { get; set; }
         public string LotSizeInfo { get; set; }
         public string LowerPrice { get; set; }
         public string lstGraphkeys { get; set; }
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Global
         public float TriggerPrice { get; set; }
         public decimal? TriggerRate { get; set; }
         public DateTime? triggerTime { get; set; }
-        public DateTime TriggerTime { get; set; }
+        public DateTime? TriggerTime { get; set; }
         public int TriggerType { get; set; }
         public decimal TriggerValue { get; set; }
         public string TriggerValues { get; set; }

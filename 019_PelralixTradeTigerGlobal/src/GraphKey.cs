@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
     /// GraphKey Class which contains graphdata key details like exchange , scripcode , data type
     /// </summary>
     [Serializable]
-    public class GraphKey
+    public partial class GraphKey
     {
         #region Private variables
         string interval;
