@@ -237,13 +237,13 @@ namespace Pelralix.TradeTiger.MarketWatch
                         {
                             // Hit info is taken from the clicked element, so the column test below
                             // uses the cell that was actually clicked, not the focused cell.
-                            gw = grdView.CalcHitInfo(e.OriginalSource as DependencyObject);
+                            lastHitInfo = grdView.CalcHitInfo(e.OriginalSource as DependencyObject);
 
-                            if (gw.InRow)
+                            if (lastHitInfo.InRow)
                             {
-                                if (gw.Column.FieldName == hp.FieldName)
+                                if (lastHitInfo.Column.FieldName == hp.FieldName)
                                 {
-                                    ChangeMWStyleAndPopTicker(gw.Column);
+                                    ChangeMWStyleAndPopTicker(lastHitInfo.Column);
                                 }
                             }
                             J = true;
@@ -278,8 +278,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                     // -1 means no anchor. The first Shift move fixes the anchor at the row focus
                     // started from, and later moves are measured against it until Shift is
                     // released.
-                    if (gx == -1)
-                        gx = tempRowHandle;
+                    if (lastRowIndex == -1)
+                        lastRowIndex = tempRowHandle;
 
                     // The bounds are put in ascending order so the loop works for upward and
                     // downward moves. For example, moving from handle 7 to handle 4 walks handles
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // goes past it, and the row is on the side being given up. Otherwise
                             // it is added. This lets Shift plus arrows both grow and shrink the
                             // range.
-                            if ((tempRowHandle > gridControl.View.FocusedRowHandle && (gx <= gridControl.View.FocusedRowHandle || i > gx)) || (tempRowHandle < gridControl.View.FocusedRowHandle && (gx >= gridControl.View.FocusedRowHandle || i < gx)))
+                            if ((tempRowHandle > gridControl.View.FocusedRowHandle && (lastRowIndex <= gridControl.View.FocusedRowHandle || i > lastRowIndex)) || (tempRowHandle < gridControl.View.FocusedRowHandle && (lastRowIndex >= gridControl.View.FocusedRowHandle || i < lastRowIndex)))
                             {
                                 SelectedTicks.Remove(SelectedTicks.Where(tick => tick == tempTick).FirstOrDefault());
                             }
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     }
                 }
                 else
-                    gx = -1;
+                    lastRowIndex = -1;
             }
             catch (Exception ex)
             {

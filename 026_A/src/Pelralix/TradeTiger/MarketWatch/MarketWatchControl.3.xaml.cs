@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         }
 
         /// <summary>
-        /// Applies the saved sort direction to the column in gw once, then makes that row order
+        /// Applies the saved sort direction to the column in lastHitInfo once, then makes that row order
         /// permanent. It does this by copying the sorted rows back into marketWatchItems and
         /// clearing the grid sort, so new ticks do not keep re-sorting the grid.
         /// </summary>
@@ -177,13 +177,13 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 gridControl.SortInfo.Clear();
 
-                if (gd.SortOrder == ListSortDirection.Ascending)
+                if (currentSortInfo.SortOrder == ListSortDirection.Ascending)
                 {
-                    gridControl.SortBy(gw.Column, ColumnSortOrder.Ascending);
+                    gridControl.SortBy(lastHitInfo.Column, ColumnSortOrder.Ascending);
                 }
                 else
                 {
-                    gridControl.SortBy(gw.Column, ColumnSortOrder.Descending);
+                    gridControl.SortBy(lastHitInfo.Column, ColumnSortOrder.Descending);
                 }
                 gridControl.RefreshData();
                 // Rows are read in their sorted visual order before the source list is cleared.
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 // Keeps the sort just applied before clearing it. SortInfo[0] throws when empty,
                 // and the catch below would then log it and skip the rest of the rebuild.
-                gy = gridControl.SortInfo[0];
+                defaultSortInfo = gridControl.SortInfo[0];
 
                 gridControl.SortInfo.Clear();
 
@@ -323,15 +323,15 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                // fq is a shared field that every menu action overwrites. The catch block below
+                // orderInfo is a shared field that every menu action overwrites. The catch block below
                 // uses whatever value it holds at that moment.
-                fq = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
 
-                if (fq.Exchange != null)
+                if (orderInfo.Exchange != null)
                 {
-                    if (fq.Instrument != null)
+                    if (orderInfo.Instrument != null)
                     {
-                        string oInsType = fq.Instrument;
+                        string oInsType = orderInfo.Instrument;
                         if (oInsType != null)
                         {
                             // Currency derivatives, futures and currency options keep the selected
@@ -341,35 +341,35 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 oInsType.Equals(ApplicationData.INSTALL_FUTURES) ||
                                 oInsType.Equals(ApplicationData.INSTALL_OPTIONCURRENCY))
                             {
-                                fq.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
-                                fq.ScripCode = GetScripCode(fq);
+                                orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                                orderInfo.ScripCode = GetScripCode(orderInfo);
                             }
                             else
                             {
-                                fq.ScripCode = "";
-                                fq.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
-                                fq.ScripName = ApplicationData.InstallCurrencyFuture;
+                                orderInfo.ScripCode = "";
+                                orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                                orderInfo.ScripName = ApplicationData.InstallCurrencyFuture;
                             }
                         }
                     }
                     else
                     {
-                        fq.ScripCode = "";
-                        fq.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                        orderInfo.ScripCode = "";
+                        orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
                     }
                 }
                 else
                 {
-                    fq.ScripCode = "";
-                    fq.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                    orderInfo.ScripCode = "";
+                    orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
                 }
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.CurrencyTurnover);
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.CurrencyTurnover);
             }
             catch (Exception)
             {
-                fq.ScripCode = "";
-                fq.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.CurrencyTurnover);
+                orderInfo.ScripCode = "";
+                orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.CurrencyTurnover);
             }
         }
 
@@ -431,8 +431,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                fq = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.Cancel);
+                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Cancel);
 
             }
             catch (Exception ex)
@@ -461,8 +461,8 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 // Pending orders use the stop-loss order type but raise the Cancel action, the
                 // same one the cancel item raises.
-                fq = GetMWItemOrderInfo(this, Constants.OrderType.STOP_LOSS, Constants.OrderTradeType.Normal);
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.Cancel);
+                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.STOP_LOSS, Constants.OrderTradeType.Normal);
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Cancel);
             }
             catch (Exception ex)
             {
@@ -479,12 +479,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                fq = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
-                if (fq.Exchange != null)
+                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                if (orderInfo.Exchange != null)
                 {
-                    if (fq.Instrument != null)
+                    if (orderInfo.Instrument != null)
                     {
-                        string oInsType = fq.Instrument;
+                        string oInsType = orderInfo.Instrument;
                         if (oInsType != null)
                         {
                             // Only equity and equity futures keep the selected scrip. Other
@@ -493,31 +493,31 @@ namespace Pelralix.TradeTiger.MarketWatch
                             if (oInsType.Equals(ApplicationData.INSTALL_EQUITY) ||
                                 oInsType.Equals(ApplicationData.INSTALL_EQUITYFUTURES))
                             {
-                                fq.ScripCode = GetScripCode(fq);
+                                orderInfo.ScripCode = GetScripCode(orderInfo);
                             }
                             else
                             {
-                                fq.ScripCode = "";
-                                fq.Instrument = "";
+                                orderInfo.ScripCode = "";
+                                orderInfo.Instrument = "";
                             }
                         }
                     }
                     else
                     {
-                        fq.ScripCode = "";
+                        orderInfo.ScripCode = "";
                     }
                 }
                 else
                 {
-                    fq.ScripCode = "";
+                    orderInfo.ScripCode = "";
                 }
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.NetPosition);
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.NetPosition);
             }
             catch (Exception)
             {
-                fq.ScripCode = "";
-                fq.Instrument = "";
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.NetPosition);
+                orderInfo.ScripCode = "";
+                orderInfo.Instrument = "";
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.NetPosition);
             }
         }
 
@@ -529,8 +529,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                fq = GetMWItemOrderInfo(this, Constants.OrderType.STOP_LOSS, Constants.OrderTradeType.Normal);
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.Modify);
+                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.STOP_LOSS, Constants.OrderTradeType.Normal);
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Modify);
             }
             catch (Exception ex)
             {
@@ -546,52 +546,52 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                fq = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
-                if (fq.Exchange != null)
+                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                if (orderInfo.Exchange != null)
                 {
-                    if (fq.Instrument != null)
+                    if (orderInfo.Instrument != null)
                     {
-                        string oInsType = fq.Instrument;
+                        string oInsType = orderInfo.Instrument;
                         if (oInsType != null)
                         {
                             // Equity futures and currency derivatives keep the scrip. Everything
                             // else falls back to equity futures with no scrip.
                             if (oInsType.Equals(ApplicationData.INSTALL_EQUITYFUTURES))
                             {
-                                fq.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
-                                fq.ScripCode = GetScripCode(fq);
+                                orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
+                                orderInfo.ScripCode = GetScripCode(orderInfo);
                             }
                             else if (oInsType.Equals(ApplicationData.INSTALL_CURRENCYDERIVATES))
                             {
-                                fq.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
-                                fq.ScripCode = GetScripCode(fq);
+                                orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                                orderInfo.ScripCode = GetScripCode(orderInfo);
                             }
                             else
                             {
-                                fq.ScripCode = "";
-                                fq.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
-                                fq.ScripName = ApplicationData.InstallEquityFuture;
+                                orderInfo.ScripCode = "";
+                                orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
+                                orderInfo.ScripName = ApplicationData.InstallEquityFuture;
                             }
                         }
                     }
                     else
                     {
-                        fq.ScripCode = "";
-                        fq.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
+                        orderInfo.ScripCode = "";
+                        orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
                     }
                 }
                 else
                 {
-                    fq.ScripCode = "";
-                    fq.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
+                    orderInfo.ScripCode = "";
+                    orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
                 }
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.Turnover);
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Turnover);
             }
             catch (Exception)
             {
-                fq.ScripCode = "";
-                fq.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.Turnover);
+                orderInfo.ScripCode = "";
+                orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Turnover);
             }
         }
 
@@ -608,8 +608,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                fq = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
-                string oInstrumentName = fq.Instrument;
+                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                string oInstrumentName = orderInfo.Instrument;
                 if (oInstrumentName != null)
                 {
                     // Commodity and commodity futures map to the commodity futures master.
@@ -618,54 +618,54 @@ namespace Pelralix.TradeTiger.MarketWatch
                     if (oInstrumentName.Equals(ApplicationData.INSTALL_COMMODITIES) ||
                         oInstrumentName.Equals(ApplicationData.INSTALL_COMMODITYFUTURES))
                     {
-                        if (!IsStringEmpty(fq.Exchange))
+                        if (!IsStringEmpty(orderInfo.Exchange))
                         {
                             CommScripMaster oCommScripMaster =
                                     (CommScripMaster)ScripAdaptorFactory.GetScrips(ApplicationData.InstallCommodityFutures,
-                                    fq.Exchange);
+                                    orderInfo.Exchange);
                             if (oCommScripMaster != null)
                             {
-                                fq.ScripCode = GetScripCode(oCommScripMaster);
+                                orderInfo.ScripCode = GetScripCode(oCommScripMaster);
                             }
-                            fq.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
+                            orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
                         }
                     }
                     else if (oInstrumentName.Equals(ApplicationData.INSTALL_COMMODITYOPTIONSFUTURES) ||
                         oInstrumentName.Equals(ApplicationData.INSTALL_COMMODITYOPTIONS))
                     {
-                        if (!IsStringEmpty(fq.Exchange))
+                        if (!IsStringEmpty(orderInfo.Exchange))
                         {
                             CommScripMaster oCommScripMaster =
                                 (CommScripMaster)ScripAdaptorFactory.GetScrips(ApplicationData.InstallCommodityOption,
-                                fq.Exchange);
+                                orderInfo.Exchange);
                             if (oCommScripMaster != null)
                             {
-                                fq.ScripCode = GetScripCode(oCommScripMaster);
+                                orderInfo.ScripCode = GetScripCode(oCommScripMaster);
                             }
-                            fq.Instrument = ApplicationData.INSTALL_COMMODITYOPTIONSFUTURES;
+                            orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYOPTIONSFUTURES;
                         }
 
                     }
                     else
                     {
-                        fq.ScripCode = "";
-                        fq.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
-                        fq.ScripName = null;
+                        orderInfo.ScripCode = "";
+                        orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
+                        orderInfo.ScripName = null;
                     }
                 }
                 else
                 {
-                    fq.ScripCode = "";
-                    fq.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
-                    fq.ScripName = null;
+                    orderInfo.ScripCode = "";
+                    orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
+                    orderInfo.ScripName = null;
                 }
-                RaiseBuySellButtonEvent(fq, Constants.MarketWatchAction.CommodityTurnover);
+                RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.CommodityTurnover);
             }
             catch (Exception exception)
             {
                 GeneralEvents.Reference.RaiseGeneralEvent(this, "MarketWatchControl->MenuItemCOMMTurnOverClick:" + exception + exception.StackTrace);
-                fq.ScripCode = "";
-                fq.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
+                orderInfo.ScripCode = "";
+                orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
             }
         }
 

@@ -24,10 +24,10 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // Falls back to 12 when no font is configured, but line 55 still reads TextFont
                 // directly, so a null font ends in the catch block and the row style is never
                 // applied.
-                fx = (Settings.Instance.TextFont != null) ? (int)Settings.Instance.TextFont.Size : 12;
+                textFontSize = (Settings.Instance.TextFont != null) ? (int)Settings.Instance.TextFont.Size : 12;
                 // The new style is based on the current RowStyle, so the setters added below layer
                 // on top of whatever the XAML defined rather than replacing it.
-                fp = new Style(typeof(DevExpress.Xpf.Grid.RowControl), grdView.RowStyle);
+                customStyle = new Style(typeof(DevExpress.Xpf.Grid.RowControl), grdView.RowStyle);
                 SetGridAppearanceForeAndBackColorSelection();
 
                 Setter backgroundSetter = new Setter();
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 backColorBinding.Path = new PropertyPath("BackColor");
                 backgroundBinding.Bindings.Add(backColorBinding);
                 backgroundSetter.Value = backgroundBinding;
-                fp.Setters.Add(backgroundSetter);
+                customStyle.Setters.Add(backgroundSetter);
 
                 Setter foregroundSetter = new Setter();
                 foregroundSetter.Property = TextBlock.ForegroundProperty;
@@ -54,63 +54,63 @@ namespace Pelralix.TradeTiger.MarketWatch
                 foreColorBinding.Path = new PropertyPath("ForeColor");
                 foregroundBinding.Bindings.Add(foreColorBinding);
                 foregroundSetter.Value = foregroundBinding;
-                fp.Setters.Add(foregroundSetter);
+                customStyle.Setters.Add(foregroundSetter);
 
                 System.Drawing.Font textFont = Settings.Instance.TextFont;
-                fp.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)textFont.Size));
-                fp.Setters.Add(new Setter(TextElement.FontFamilyProperty, new FontFamily(textFont.Name)));
+                customStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)textFont.Size));
+                customStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new FontFamily(textFont.Name)));
                 // Bold and italic are mapped one at a time, so every combination sets both
                 // FontWeight and FontStyle explicitly. Otherwise a value from the base style would
                 // stay in force.
                 if (textFont.Bold)
                 {
-                    fp.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
+                    customStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Bold));
                     if (textFont.Italic)
                     {
-                        fp.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Italic));
+                        customStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Italic));
                     }
                     else
                     {
-                        fp.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Normal));
+                        customStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Normal));
                     }
                 }
                 else if (textFont.Italic)
                 {
-                    fp.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Italic));
-                    fp.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Normal));
+                    customStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Italic));
+                    customStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Normal));
                 }
                 else if (textFont.Style == System.Drawing.FontStyle.Regular)
                 {
-                    fp.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Normal));
-                    fp.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Normal));
+                    customStyle.Setters.Add(new Setter(TextElement.FontWeightProperty, FontWeights.Normal));
+                    customStyle.Setters.Add(new Setter(TextElement.FontStyleProperty, FontStyles.Normal));
                 }
 
                 // When both underline and strikeout are on, two setters target TextDecorations,
                 // and the one added last, strikethrough, is the one that takes effect.
                 if (textFont.Underline)
                 {
-                    fp.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Underline));
+                    customStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Underline));
                     if (textFont.Strikeout)
                     {
-                        fp.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Strikethrough));
+                        customStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Strikethrough));
                     }
                 }
                 else if (textFont.Strikeout)
                 {
-                    fp.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Strikethrough));
+                    customStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, TextDecorations.Strikethrough));
                 }
                 else
                 {
                     // A null decorations setter clears any underline or strikethrough that the
                     // base style would otherwise apply.
-                    fp.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, null));
+                    customStyle.Setters.Add(new Setter(TextBlock.TextDecorationsProperty, null));
                 }
 
                 // Clearing RowStyle before assigning the new style forces the grid to reapply it
                 // even when the same style object is set again, so font and colour changes show up
                 // on rows already drawn.
                 grdView.RowStyle = null;
-                grdView.RowStyle = fp;
+                grdView.RowStyle = customStyle;
                 grdView.ShowHorizontalLines  = Settings.Instance.GridHorzLines;
                 ShowMenuInMarketWatch = Convert.ToBoolean(Settings.Instance.ShowMenuInMW);
                 // Cell templates are only rebound while a row is focused. A negative handle means
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             // The result is kept in a field as well as returned. When nothing is focused the
             // method returns null, but the field still holds an empty OptionChainInfo.
-            fr = new OptionChainInfo();
+            optionChainInfo = new OptionChainInfo();
 
             try
             {
@@ -170,79 +170,79 @@ namespace Pelralix.TradeTiger.MarketWatch
                     {
                         // The cell in column hr holds an exchange-type-segment code, which is
                         // converted to an exchange before it is compared with the constants below.
-                        fr.Exchange = GlobalMethods.GetExchangeFromExchTypeSegment(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr)));
+                        optionChainInfo.Exchange = GlobalMethods.GetExchangeFromExchTypeSegment(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr)));
 
-                        fr.Token = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
+                        optionChainInfo.Token = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
                         // Futures take the base symbol when GetBaseSymbol returns one. If it
                         // returns null or an empty string, the raw cell text is kept.
-                        if (fr.Exchange == Constants.EXCHANGE_NSE_FUTCUR || fr.Exchange == Constants.EXCHANGE_NFO_FUTIDX)
+                        if (optionChainInfo.Exchange == Constants.EXCHANGE_NSE_FUTCUR || optionChainInfo.Exchange == Constants.EXCHANGE_NFO_FUTIDX)
                         {
-                            fr.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv));
-                            string symbol = GlobalMethods.GetBaseSymbol(Convert.ToString(fr.Symbol));
+                            optionChainInfo.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv));
+                            string symbol = GlobalMethods.GetBaseSymbol(Convert.ToString(optionChainInfo.Symbol));
                             if (!string.IsNullOrEmpty(symbol))
                             {
-                                fr.Symbol = symbol;
+                                optionChainInfo.Symbol = symbol;
                             }
                             // Here the scrip name comes from column hy, but for NFO options below
                             // it comes from EB.
-                            fr.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy)).Trim();
-                            DerScripMaster derScrip = PelralixCommon.GetScripDetailsByToken(fr.Exchange, fr.Token) as DerScripMaster;
+                            optionChainInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy)).Trim();
+                            DerScripMaster derScrip = PelralixCommon.GetScripDetailsByToken(optionChainInfo.Exchange, optionChainInfo.Token) as DerScripMaster;
                             // TickSize is left unset when the token is missing from the scrip
                             // master or the returned object is a different scrip type.
                             if (derScrip != null && derScrip.TickSize != null)
                             {
-                                fr.TickSize = Convert.ToString(derScrip.TickSize);
+                                optionChainInfo.TickSize = Convert.ToString(derScrip.TickSize);
                             }
                         }
-                        else if (fr.Exchange == Constants.EXCHANGE_NFO_OPTSTK || fr.Exchange == Constants.EXCHANGE_NFO_OPTIDX)
+                        else if (optionChainInfo.Exchange == Constants.EXCHANGE_NFO_OPTSTK || optionChainInfo.Exchange == Constants.EXCHANGE_NFO_OPTIDX)
                         {
                             // The symbol cell may hold several parts separated by '|', and only
                             // the first is kept. For example, "ABC|X" gives "ABC". A null cell
                             // becomes an empty string, and Split on that returns one empty
                             // element, so this does not throw.
-                            fr.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv)).Split("|".ToCharArray())[0];
+                            optionChainInfo.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv)).Split("|".ToCharArray())[0];
                             object objOT = gridControl.GetCellValue(grdView.FocusedRowHandle, X);
                             // A missing option type becomes an empty string, not null.
-                            fr.OptionType = (objOT == null) ? string.Empty : Convert.ToString(objOT);
-                            fr.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, EB)).Trim();
-                            DerScripMaster derScrip = PelralixCommon.GetScripDetailsByToken(fr.Exchange, fr.Token) as DerScripMaster;
+                            optionChainInfo.OptionType = (objOT == null) ? string.Empty : Convert.ToString(objOT);
+                            optionChainInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, EB)).Trim();
+                            DerScripMaster derScrip = PelralixCommon.GetScripDetailsByToken(optionChainInfo.Exchange, optionChainInfo.Token) as DerScripMaster;
                             if (derScrip != null && derScrip.TickSize != null)
                             {
-                                fr.TickSize = Convert.ToString(derScrip.TickSize);
+                                optionChainInfo.TickSize = Convert.ToString(derScrip.TickSize);
                             }
                         }
-                        else if (fr.Exchange == Constants.EXCHANGE_NCD_OPTIDX || fr.Exchange == Constants.EXCHANGE_NCD_OPTSTK)
+                        else if (optionChainInfo.Exchange == Constants.EXCHANGE_NCD_OPTIDX || optionChainInfo.Exchange == Constants.EXCHANGE_NCD_OPTSTK)
                         {
-                            fr.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv)).Split("|".ToCharArray())[0];
+                            optionChainInfo.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv)).Split("|".ToCharArray())[0];
                             object objOT = gridControl.GetCellValue(grdView.FocusedRowHandle, X);
-                            fr.OptionType = (objOT == null) ? string.Empty : Convert.ToString(objOT);
-                            fr.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy)).Trim();
-                            CurrencyScripMaster ncdScrip = PelralixCommon.GetScripDetailsByToken(fr.Exchange, fr.Token) as CurrencyScripMaster;
+                            optionChainInfo.OptionType = (objOT == null) ? string.Empty : Convert.ToString(objOT);
+                            optionChainInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy)).Trim();
+                            CurrencyScripMaster ncdScrip = PelralixCommon.GetScripDetailsByToken(optionChainInfo.Exchange, optionChainInfo.Token) as CurrencyScripMaster;
                             if (ncdScrip != null && ncdScrip.TickSize != null)
                             {
-                                fr.TickSize = Convert.ToString(ncdScrip.TickSize);
+                                optionChainInfo.TickSize = Convert.ToString(ncdScrip.TickSize);
                             }
                         }
-                        else if (fr.Exchange == Constants.EXCHANGE_MCX_OPTFUT)
+                        else if (optionChainInfo.Exchange == Constants.EXCHANGE_MCX_OPTFUT)
                         {
-                            fr.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv)).Split("|".ToCharArray())[0];
+                            optionChainInfo.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv)).Split("|".ToCharArray())[0];
                             object objOT = gridControl.GetCellValue(grdView.FocusedRowHandle, X);
-                            fr.OptionType = (objOT == null) ? string.Empty : Convert.ToString(objOT);
-                            fr.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy)).Trim();
-                            CommScripMaster scrip = PelralixCommon.GetScripDetailsByToken(fr.Exchange, fr.Token) as CommScripMaster;
+                            optionChainInfo.OptionType = (objOT == null) ? string.Empty : Convert.ToString(objOT);
+                            optionChainInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy)).Trim();
+                            CommScripMaster scrip = PelralixCommon.GetScripDetailsByToken(optionChainInfo.Exchange, optionChainInfo.Token) as CommScripMaster;
                             if (scrip != null)
                             {
                                 // For MCX, a tick size is only set when the security type matches
                                 // SECURITY_TYPE_OF.
                                 if (scrip.SecurityType.Equals(Constants.SECURITY_TYPE_OF))
                                 {
-                                    fr.TickSize = Convert.ToString(scrip.TickSize);
+                                    optionChainInfo.TickSize = Convert.ToString(scrip.TickSize);
                                 }
                             }
                         }
                         // An exchange that matches none of the branches still returns an
                         // OptionChainInfo, with only Exchange and Token filled in.
-                        return fr;
+                        return optionChainInfo;
                     }
                 }
                 // With no focused row, or no visible rows, the result is null rather than an empty
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 // A fresh OrderInfo is created on every call. Any OrderTradeType not listed in the
                 // switch returns it empty, not null.
-                fq = new OrderInfo();
+                orderInfo = new OrderInfo();
 
                 switch (orderTradeType)
                 {
@@ -280,48 +280,48 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // with nothing filled in.
                             if (CommFunctions.ConvertToInt(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs))) > 0)
                             {
-                                fq.Exchange = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr));
-                                fq.Token = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
-                                fq.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv));
-                                fq.ExchTypeSegment = GlobalMethods.GetExchTypeSegmentFromExchange(fq.Exchange);
-                                fq.OrderType = orderType;
-                                fq.OrderTradeType = orderTradeType;
+                                orderInfo.Exchange = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr));
+                                orderInfo.Token = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
+                                orderInfo.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv));
+                                orderInfo.ExchTypeSegment = GlobalMethods.GetExchTypeSegmentFromExchange(orderInfo.Exchange);
+                                orderInfo.OrderType = orderType;
+                                orderInfo.OrderTradeType = orderTradeType;
 
-                                fq.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy));
-                                fq.BidPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, M));
-                                fq.OfferPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
+                                orderInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy));
+                                orderInfo.BidPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, M));
+                                orderInfo.OfferPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
 
                                 // In the non-RB path the buy-side types, NORMAL and MF_BUY, take
                                 // the price from column M, and the others take it from ia. The
                                 // exchange check gives the same result in both branches.
                                 if (!Constants.IsOrdTypeRb)
                                 {
-                                    string exch = fq.Exchange;
+                                    string exch = orderInfo.Exchange;
                                     if (exch != null && (exch.Equals(Constants.EXCHANGE_BSE_PRECLOSE) || exch.Equals(Constants.EXCHANGE_BSE_TRADING) || exch.Equals(Constants.EXCHANGE_NSE_TRADING)))
                                     {
                                         if (orderTradeType == Constants.OrderTradeType.NORMAL || orderTradeType == Constants.OrderTradeType.MF_BUY)
-                                            fq.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, M));
+                                            orderInfo.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, M));
                                         else
-                                            fq.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
+                                            orderInfo.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
                                     }
                                     else
                                     {
                                         if (orderTradeType == Constants.OrderTradeType.NORMAL || orderTradeType == Constants.OrderTradeType.MF_BUY)
-                                            fq.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, M));
+                                            orderInfo.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, M));
                                         else
-                                            fq.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
+                                            orderInfo.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
                                     }
                                 }
                                 else
                                 {
                                     // In RB mode the order price field carries the ORDER_TYPE_RB
                                     // marker instead of a numeric price.
-                                    fq.OrderPrice = Constants.ORDER_TYPE_RB;
+                                    orderInfo.OrderPrice = Constants.ORDER_TYPE_RB;
                                 }
                                 // Only MF_SELL sets an initial order status. The other trade types
                                 // leave it at its default.
-                                if (fq.OrderTradeType == Constants.OrderTradeType.MF_SELL)
-                                    fq.OrderStatus = Constants.NewOrderStatus.New;
+                                if (orderInfo.OrderTradeType == Constants.OrderTradeType.MF_SELL)
+                                    orderInfo.OrderStatus = Constants.NewOrderStatus.New;
                             }
                         }
                         else
@@ -363,10 +363,10 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 }
                                 if (tradeStatusForNormal == Constants.TradeStatus.Allowed)
                                 {
-                                    fq.Exchange = tradeStatusText;
-                                    fq.OrderType = orderType;
-                                    fq.OrderTradeType = orderTradeType;
-                                    fq.OrderPrice = Constants.BUY;
+                                    orderInfo.Exchange = tradeStatusText;
+                                    orderInfo.OrderType = orderType;
+                                    orderInfo.OrderTradeType = orderTradeType;
+                                    orderInfo.OrderPrice = Constants.BUY;
                                     break;
                                 }
                             }
@@ -377,25 +377,25 @@ namespace Pelralix.TradeTiger.MarketWatch
                         // from hq. Unlike the NORMAL group, there is no token check here.
                         if (grdView.FocusedRowHandle >= 0 && gridControl.VisibleRowCount > 0)
                         {
-                            fq.Exchange = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr));
-                            fq.Token = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
-                            fq.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv));
-                            fq.ExchTypeSegment = GlobalMethods.GetExchTypeSegmentFromExchange(fq.Exchange);
-                            fq.OrderType = orderType;
-                            fq.OrderTradeType = orderTradeType;
-                            fq.ScripCode = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hq));
+                            orderInfo.Exchange = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr));
+                            orderInfo.Token = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
+                            orderInfo.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv));
+                            orderInfo.ExchTypeSegment = GlobalMethods.GetExchTypeSegmentFromExchange(orderInfo.Exchange);
+                            orderInfo.OrderType = orderType;
+                            orderInfo.OrderTradeType = orderTradeType;
+                            orderInfo.ScripCode = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hq));
 
-                            fq.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy));
-                            fq.BidPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, M));
-                            fq.OfferPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
+                            orderInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy));
+                            orderInfo.BidPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, M));
+                            orderInfo.OfferPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
 
                             if (!Constants.IsOrdTypeRb)
                             {
-                                fq.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
+                                orderInfo.OrderPrice = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, ia));
                             }
                             else
                             {
-                                fq.OrderPrice = Constants.ORDER_TYPE_RB;
+                                orderInfo.OrderPrice = Constants.ORDER_TYPE_RB;
                             }
                         }
                         else
@@ -435,10 +435,10 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 }
                                 if (tradeStatusForBuy == Constants.TradeStatus.Allowed)
                                 {
-                                    fq.Exchange = tradeStatusText;
-                                    fq.OrderType = orderType;
-                                    fq.OrderTradeType = orderTradeType;
-                                    fq.OrderPrice = Constants.BUY;
+                                    orderInfo.Exchange = tradeStatusText;
+                                    orderInfo.OrderType = orderType;
+                                    orderInfo.OrderTradeType = orderTradeType;
+                                    orderInfo.OrderPrice = Constants.BUY;
                                     break;
                                 }
                             }
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         break;
                 }
 
-                return fq;
+                return orderInfo;
 
             }
             catch (Exception ex)

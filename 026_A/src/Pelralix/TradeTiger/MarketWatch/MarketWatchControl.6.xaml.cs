@@ -38,9 +38,9 @@ namespace Pelralix.TradeTiger.MarketWatch
         style.Setters.Add(foregroundSetter);
         Setter fontSizeSetter = new Setter();
         fontSizeSetter.Property = TextElement.FontSizeProperty;
-        // The font size comes from fx, not from the saved font, so the font object's own size is
+        // The font size comes from textFontSize, not from the saved font, so the font object's own size is
         // never used here.
-        fontSizeSetter.Value = (double) this.fx;
+        fontSizeSetter.Value = (double) this.textFontSize;
         style.Setters.Add(fontSizeSetter);
         Setter fontFamilySetter = new Setter();
         fontFamilySetter.Property = TextElement.FontFamilyProperty;

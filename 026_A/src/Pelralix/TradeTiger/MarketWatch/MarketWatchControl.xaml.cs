@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 // A second click on the column already sorted ascending flips it to descending.
                 // Any other column, or forceAscending, starts ascending.
-                if (!forceAscending && (gy.FieldName == col.FieldName && gy.SortOrder == ListSortDirection.Ascending))
+                if (!forceAscending && (defaultSortInfo.FieldName == col.FieldName && defaultSortInfo.SortOrder == ListSortDirection.Ascending))
                 {
                     gridControl.SortBy(col, ColumnSortOrder.Descending);
                 }
@@ -138,9 +138,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // The grid's sort is removed after this point, so marketWatchItems itself must
                 // carry the order. Rows added later are then not moved by an active column sort.
                 marketWatchItems.Clear();
-                // The applied sort is saved in gy before the grid's sort is cleared. The next
-                // click compares against gy, because the grid no longer holds a sort of its own.
-                gy = gridControl.SortInfo[0];
+                // The applied sort is saved in defaultSortInfo before the grid's sort is cleared. The next
+                // click compares against defaultSortInfo, because the grid no longer holds a sort of its own.
+                defaultSortInfo = gridControl.SortInfo[0];
                 gridControl.SortInfo.Clear();
 
                 foreach (Tick tick in ticks)
@@ -161,9 +161,9 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                if (gd == null)
+                if (currentSortInfo == null)
                 {
-                    gd = new GridSortInfo();
+                    currentSortInfo = new GridSortInfo();
                 }
 
                 // Stays true unless one of the two binds below is given a sort field, including
@@ -176,16 +176,16 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 lock (marketWatchItems)
                 {
-                    if (gy.FieldName == col.FieldName && gy.SortOrder == ListSortDirection.Ascending)
+                    if (defaultSortInfo.FieldName == col.FieldName && defaultSortInfo.SortOrder == ListSortDirection.Ascending)
                     {
-                        gd.SortOrder = ListSortDirection.Descending;
+                        currentSortInfo.SortOrder = ListSortDirection.Descending;
                     }
                     else
                     {
-                        // On a descending flip only the order changes, and gd keeps the field it
+                        // On a descending flip only the order changes, and currentSortInfo keeps the field it
                         // already holds.
-                        gd.FieldName = col.FieldName;
-                        gd.SortOrder = ListSortDirection.Ascending;
+                        currentSortInfo.FieldName = col.FieldName;
+                        currentSortInfo.SortOrder = ListSortDirection.Ascending;
                     }
                     gb.Clear();
                     gc.Clear();
