@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Xunit;
@@ -8,6 +9,12 @@ namespace TradeTiger.Tests
     using CAdx = Pelralix.TradeTiger.Chart.CAdx;
     using CMACD = Pelralix.TradeTiger.Chart.CMACD;
     using CMAverage = Pelralix.TradeTiger.Chart.CMAverage;
+    using TTTrendLineNew = Pelralix.TradeTiger.Chart.TTTrendLineNew;
+    using PitchFork = Pelralix.TradeTiger.Chart.PitchFork;
+    using ChartLine = Pelralix.TradeTiger.Chart.ChartLine;
+    using ChartSettings = Pelralix.TradeTiger.Global.ChartSettings;
+    using PFLevelData = Pelralix.TradeTiger.Global.PFLevelData;
+    using ToolType = Pelralix.TradeTiger.Global.Constants.ToolType;
 
     public class ChartTests
     {
@@ -89,6 +96,43 @@ namespace TradeTiger.Tests
             Assert.Equal(new float[] { -9999, -9999, -9999 }, Column(table, "DIPlus"));
             Assert.Equal(new float[] { -9999, -9999, -9999 }, Column(table, "DIMinus"));
             Assert.False(table.Columns.Contains("TrueRange"));
+        }
+
+        private static TTTrendLineNew TrendLine(float startPrice, float endPrice, bool snap = true)
+        {
+            return new TTTrendLineNew(10, startPrice, 20, endPrice, snap, "5 Min", false, false,
+                System.Drawing.Color.Blue, "20240102", "20240103", "0915", "1015");
+        }
+
+        [Fact]
+        public void ATrendLinePlacedOnPricesIsATrendLineAndOneDrawnFreeIsNot()
+        {
+            Assert.Equal(ToolType.TrendLine, TrendLine(100f, 110f).ToolType);
+            Assert.Equal(ToolType.TradingView7, TrendLine(100f, 110f, snap: false).ToolType);
+        }
+
+        [Fact]
+        public void TrendLinesAreTheSameToolWhenTheirPricesAgreeToTwoDecimalsCut()
+        {
+            Assert.Equal(TrendLine(101.239f, 110f), TrendLine(101.231f, 110f));
+            Assert.NotEqual(TrendLine(101.229f, 110f), TrendLine(101.231f, 110f));
+        }
+
+        [Fact]
+        public void APitchforkPlacedTakesThePitchforkSettingsAndShowsOnItsOwnInterval()
+        {
+            ChartSettings.Current.fibPitchforkColorStyle = System.Drawing.Color.Green;
+            ChartSettings.Current.fibPitchforkDashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+            ChartSettings.Current.fibPitchforkThickness = 2f;
+
+            PitchFork fork = new PitchFork(1, 100f, 5, 110f, 9, 105f, "20240102", "20240103", "20240104", "0915", "0920", "0925",
+                "PF1", 20240104L, "5 Min", "PF1", true, "All", new List<string> { "1 Min" }, true, null, new List<ChartLine>(),
+                true, "5 Min", true, false, new List<PFLevelData>(), false, 0.5f);
+
+            Assert.Equal(System.Drawing.Color.Green, fork.ToolColor);
+            Assert.Equal(System.Drawing.Drawing2D.DashStyle.Dot, fork.Style);
+            Assert.Equal(2f, fork.Thickness);
+            Assert.Equal(new[] { "1 Min", "5 Min" }, fork.IntervalsReplication);
         }
     }
 }
