@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger
                 if (e.IsAvailable && isMarketDataReceive == true)
                 {
                     Constants.Logger.LogInfo("Network Is Available");
-                    MainWindow.Reference.MessageBoard.AddMessage("Market online", Constants.ConnectGreenCOLOR);
+                    MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard("Market online", Constants.ConnectGreenCOLOR);
                     if (!Global.Constants.IsOneTimeLogin)
                     {
                         MainWindow.Reference.ModeDisplay("Online", "Online", Constants.ConnectGreenCOLOR);
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger
                         else //NormalUser
                         {
                             SubscribeWindowNetworkChange(false);
-                            MainWindow.Reference.MessageBoard.AddMessage("Market online", Constants.ConnectGreenCOLOR);
+                            MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard("Market online", Constants.ConnectGreenCOLOR);
                             this.ModeDisplay("Market online", "Market Open", Constants.ConnectRedCOLOR);
                             OrdersReturn.SwithchMWAndOneTimeLogin(false);
 
@@ -732,7 +732,7 @@ namespace Pelralix.TradeTiger
                         OrdersReturn.SwithchMWAndOneTimeLogin(true);
                     }
                     Constants.Logger.LogInfo("Network Is Not Available");
-                    MainWindow.Reference.MessageBoard.AddMessage("Market offline", Constants.DisConnectRedCOLOR);
+                    MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard("Market offline", Constants.DisConnectRedCOLOR);
                     this.ModeDisplay("Connecting...", "Market Closed", Constants.DisConnectRedCOLOR);
                     CleanMultipleConnction(false);
                     CleanupMarketConnect(false, true);
