@@ -5,8 +5,9 @@ namespace Pelralix.TradeTiger.Global
     public static partial class MarketData
     {
         /// <summary>
-        /// The scrip of the code in the master of the exchange (its short or feed code); null when the
-        /// exchange has no master here or the code is not in it.
+        /// The scrip of the code in the master of the exchange (its short or feed code, or its name as
+        /// XMLSerializationHelper reads it); null when the exchange has no master here or the code is
+        /// not in it.
         /// </summary>
         public static object FetchScrip(string exchange, string scripCode)
         {
@@ -15,12 +16,12 @@ namespace Pelralix.TradeTiger.Global
             {
                 case "NC": case "NSE": master = NCScripmaster; break;
                 case "BC": case "BSE": master = BCScripmaster; break;
-                case "NF": master = NFScripmaster; break;
-                case "BF": master = BFScripmaster; break;
-                case "NR": case "CDS": master = NRScripmaster; break;
-                case "RM": master = RMScripmaster; break;
-                case "MX": master = MXScripmaster; break;
-                case "NX": master = NXScripmaster; break;
+                case "NF": case "NSEFO": master = NFScripmaster; break;
+                case "BF": case "BSEFO": master = BFScripmaster; break;
+                case "NR": case "CDS": case "NSECURR": master = NRScripmaster; break;
+                case "RM": case "MCXCURR": master = RMScripmaster; break;
+                case "MX": case "MCX": master = MXScripmaster; break;
+                case "NX": case "NCDEX": master = NXScripmaster; break;
                 case "MF": master = MFScripmaster; break;
                 default: return null;
             }

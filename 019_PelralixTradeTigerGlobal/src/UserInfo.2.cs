@@ -7,6 +7,7 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public static partial class UserInfo
     {
+        public static string AccountID = string.Empty;
         public static string ActCode = string.Empty;
         public static string AdminId = string.Empty;
         public static bool BidAskPanel = false;
@@ -82,7 +83,9 @@ namespace Pelralix.TradeTiger.Global
         public static string S2KID = string.Empty;
         public static string SelectedClientId = string.Empty;
         public static bool ShowChart = false;
+        public static string SubBrokerAccountID = string.Empty;
         public static string SubBrokerID = string.Empty;
+        public static string SubBrokerLoginID = string.Empty;
         public static string SymbolNameEx1 = string.Empty;
         public static string SymbolNameEx10 = string.Empty;
         public static string SymbolNameEx2 = string.Empty;

@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                             // Exchange codes pick the master type. The cast throws if the master
                             // is of another type, and a null master throws when its fields are
                             // read.
-                            var NFObj = (DerScripMaster)MarketData.GetScripMaster(mwItem.Exchange, mwItem.Token);
+                            var NFObj = (DerScripMaster)MarketData.FetchScrip(mwItem.Exchange, mwItem.Token);
                             // A dropped scrip gets an empty side, a quantity of one lot and a
                             // price of "0".
                             newProp = new SpanCalcProp(mwItem.Exchange.ToUpper(), NFObj.Scripname, NFObj.InstrumentType, NFObj.Scripname, NFObj.Expiry, string.Empty, NFObj.MarketLot.ToString(), "0", NFObj.PriceTick, NFObj.StrikePrice, NFObj.MarketLot, NFObj.OptionType);
@@ -146,14 +146,14 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     case "29":
                     case "34":
                         {
-                            var CurrObj = (CurrencyScripMaster)MarketData.GetScripMaster(mwItem.Exchange, mwItem.Token);
+                            var CurrObj = (CurrencyScripMaster)MarketData.FetchScrip(mwItem.Exchange, mwItem.Token);
                             newProp = new SpanCalcProp(mwItem.Exchange.ToUpper(), CurrObj.Scripname, CurrObj.InstrumentType, CurrObj.Scripname, CurrObj.Expiry, string.Empty, CurrObj.MarketLot.ToString(), "0", CurrObj.PriceTick, CurrObj.StrikePrice, CurrObj.MarketLot, CurrObj.OptionType);
                             break;
                         }
                     case "39":
                     case "44":
                         {
-                            var CommObj = (CommScripMaster)MarketData.GetScripMaster(mwItem.Exchange, mwItem.Token);
+                            var CommObj = (CommScripMaster)MarketData.FetchScrip(mwItem.Exchange, mwItem.Token);
                             newProp = new SpanCalcProp(mwItem.Exchange.ToUpper(), CommObj.ScripName, CommObj.InstrumentType, CommObj.ScripName, CommObj.ExpiryDate, string.Empty, CommObj.LotSize.ToString(), "0", CommObj.PriceTick,
                                 CommObj.InstrumentType == "59" ? 0f : CommObj.StrikePrice, CommObj.LotSize, CommObj.OptionType == "72" ? string.Empty : CommObj.OptionType);
                             break;
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     switch (item.Content.ToString())
                     {
                         case "NSEFO":
-                            if (UserInfo.NSEFOTradeStatus == Constants.TradeStatus.Allowed || UserInfo.NSEFOTradeStatus == Constants.TradeStatus.ViewOnly)
+                            if (UserInfo.NFStatus == Constants.TradeStatus.Allowed || UserInfo.NFStatus == Constants.TradeStatus.ViewOnly)
                             {
                                 CmbItmNSEFO.Tag = "NSEFO";
                                 CmbItmNSEFO.Visibility = Visibility.Visible;
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                             }
                             break;
                         case "MCX":
-                            if (UserInfo.MCXTradeStatus == Constants.TradeStatus.Allowed || UserInfo.MCXTradeStatus == Constants.TradeStatus.ViewOnly)
+                            if (UserInfo.MXStatus == Constants.TradeStatus.Allowed || UserInfo.MXStatus == Constants.TradeStatus.ViewOnly)
                             {
                                 CmbItmMCX.Tag = "MCX";
                                 CmbItmMCX.Visibility = Visibility.Visible;
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                             }
                             break;
                         case "BSEFO":
-                            if (UserInfo.BSEFOTradeStatus == Constants.TradeStatus.Allowed || UserInfo.BSEFOTradeStatus == Constants.TradeStatus.ViewOnly)
+                            if (UserInfo.BFStatus == Constants.TradeStatus.Allowed || UserInfo.BFStatus == Constants.TradeStatus.ViewOnly)
                             {
                                 CmbItmBSEFO.Tag = "BSEFO";
                                 CmbItmBSEFO.Visibility = Visibility.Visible;
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                             }
                             break;
                         case "NSECURR":
-                            if (UserInfo.NSECURRTradeStatus == Constants.TradeStatus.Allowed || UserInfo.NSECURRTradeStatus == Constants.TradeStatus.ViewOnly)
+                            if (UserInfo.NCCurrStatus == Constants.TradeStatus.Allowed || UserInfo.NCCurrStatus == Constants.TradeStatus.ViewOnly)
                             {
                                 CmbItmNSECURR.Tag = "NSECURR";
                                 CmbItmNSECURR.Visibility = Visibility.Visible;
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                             }
                             break;
                         case "MCXCURR":
-                            if (UserInfo.MCXCURRTradeStatus == Constants.TradeStatus.Allowed || UserInfo.MCXCURRTradeStatus == Constants.TradeStatus.ViewOnly)
+                            if (UserInfo.MXCurrStatus == Constants.TradeStatus.Allowed || UserInfo.MXCurrStatus == Constants.TradeStatus.ViewOnly)
                             {
                                 CmbItmMCXCURR.Tag = "MCXCURR";
                                 CmbItmMCXCURR.Visibility = Visibility.Visible;
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     // The "816" code is treated like MCX here, so both use the commodity master.
                     if (CurrSelectedExch == "MCX" || CurrSelectedExch == "816")
                     {
-                        CommScripMaster commodityMaster = (CommScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                        CommScripMaster commodityMaster = (CommScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
                         if (commodityMaster != null)
                         {
                             // For instrument type "59" the strike is forced to 0, and option type
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     }
                     else if (CurrSelectedExch == "NSECURR" || CurrSelectedExch == "MCXCURR")
                     {
-                        CurrencyScripMaster currencyMaster = (CurrencyScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                        CurrencyScripMaster currencyMaster = (CurrencyScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
                         if (currencyMaster != null)
                         {
                             SpanCalcProp newProp = new SpanCalcProp(cmbExchange.Text, currencyMaster.Scripname, currencyMaster.InstrumentType, cmbLookUpEditScrip.Text, currencyMaster.Expiry, cmbBuySell.Text, UpDown2_UD.Value.ToString(), txtPrice.Text, currencyMaster.PriceTick,
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     }
                     else
                     {
-                        DerScripMaster derivativeMaster = (DerScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                        DerScripMaster derivativeMaster = (DerScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
                         if (derivativeMaster != null)
                         {
                             SpanCalcProp newProp = new SpanCalcProp(cmbExchange.Text, derivativeMaster.Scripname, derivativeMaster.InstrumentType, cmbLookUpEditScrip.Text, derivativeMaster.Expiry, cmbBuySell.Text, UpDown2_UD.Value.ToString(), txtPrice.Text, derivativeMaster.PriceTick,
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     {
                         // In this branch the master is read without a null check, unlike the
                         // branches above.
-                        CommScripMaster commodityMaster = (CommScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                        CommScripMaster commodityMaster = (CommScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
                         spancalcProp.Clear();
                         // In this branch the instrument type is always stored as "59" and the
                         // option type as empty, whatever the master holds.
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     }
                     else if (CurrSelectedExch == "NSECURR" || CurrSelectedExch == "MCXCURR")
                     {
-                        CurrencyScripMaster currencyMaster = (CurrencyScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                        CurrencyScripMaster currencyMaster = (CurrencyScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
                         spancalcProp.Clear();
                         if (currencyMaster != null)
                         {
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     }
                     else
                     {
-                        DerScripMaster derivativeMaster = (DerScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                        DerScripMaster derivativeMaster = (DerScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
                         spancalcProp.Clear();
                         SpanCalcProp newProp = new SpanCalcProp(cmbExchange.Text, derivativeMaster.Scripname, derivativeMaster.InstrumentType, cmbLookUpEditScrip.Text, derivativeMaster.Expiry, cmbBuySell.Text, UpDown2_UD.Value.ToString(), txtPrice.Text, derivativeMaster.PriceTick,
                             derivativeMaster.StrikePrice, derivativeMaster.MarketLot, derivativeMaster.OptionType);
@@ -601,14 +601,14 @@ namespace Pelralix.TradeTiger.SpanCalculator
                 sb = sb.Append("1161").Append(lastScrip).Append("_??");
                 sb = sb.Append("1180").Append(lastExch).Append("_??");
 
-                if (UserInfo.AdminLogiDetails.IsAdvanceOrderEnabled && UserInfo.CurrUserType == Constants.UserType.Admin)
+                if (UserInfo.AdminLogiDetails.IsAdvanceOrderEnabled && UserInfo.UserType == Constants.UserType.Admin)
                 {
                     // Admins with advance orders send the part after the first '-' in the customer
                     // ID text. Text with no '-' makes the index out of range, and the error is
                     // only logged.
                     sb = sb.Append("50=").Append(cmbCustomerID.Text.Split(new char[] { '-' })[1]).Append("_??").Append("1218").Append("_??").Append("1231").Append("_??");
                 }
-                else if (UserInfo.CurrUserType != Constants.UserType.Client)
+                else if (UserInfo.UserType != Constants.UserType.Client)
                 {
                     sb = sb.Append("50=").Append(UserInfo.SubBrokerID).Append("_??");
                     sb = sb.Append("1500=").Append(UserInfo.SubBrokerAccountID).Append("_??");
@@ -721,7 +721,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                 UATSpanCalc_Data objInput = new UATSpanCalc_Data();
                 // The UAT record joins the rows through their ToString, with "_??" between rows.
                 objInput.Records = string.Join("_??", spancalcProp);
-                UatMainClient.SubmitDataDetails(objInput);
+                UserActivityTracking.SendToServer(objInput);
 
 
                 #endregion
@@ -852,12 +852,12 @@ namespace Pelralix.TradeTiger.SpanCalculator
         /// </summary>
         private void txtPrice_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // Indexes 4 and 5 get 4 decimal places; the index follows the visible order after
-            // EnableDisableExchange removes items.
+            // Indexes 4 and 5 (the visible order after EnableDisableExchange removes items) were
+            // to take 4 decimal places; the program's price-key filter sets no limit on places.
             if (cmbExchange.SelectedIndex == 4 || cmbExchange.SelectedIndex == 5)
-                GeneralMethods.CheckPrice(txtPrice, e, 4);
+                Utility.NumericCheck(txtPrice, e);
             else
-                GeneralMethods.CheckPrice(txtPrice, e);
+                Utility.NumericCheck(txtPrice, e);
         }
 
         #endregion
@@ -1240,7 +1240,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
             // customer details are missing.
             if (UserInfo.AdminLogiDetails.IsAdvanceOrderEnabled)
             {
-                if (UserInfo.CurrUserType == Constants.UserType.Admin)
+                if (UserInfo.UserType == Constants.UserType.Admin)
                 {
                     if (string.Compare(cmbCustomerID.Text, string.Empty) == 0)
                     {
@@ -1252,7 +1252,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                 }
 
             }
-            if (UserInfo.CurrUserType == Constants.UserType.Admin || UserInfo.CurrUserType == Constants.UserType.Broker)
+            if (UserInfo.UserType == Constants.UserType.Admin || UserInfo.UserType == Constants.UserType.Broker)
             {
                 if (string.IsNullOrEmpty(UserInfo.SubBrokerID))
                 {
@@ -1262,7 +1262,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
             }
             else
             {
-                if (UserInfo.UserId.Length == 0)
+                if (UserInfo.UserId == Constants.User.Unknown)
                 {
                     CustomMessageBox.CustomMessageBox.Show("Please select a customer ID.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     error = true;
@@ -1371,7 +1371,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
         {
             if (UserInfo.AdminLogiDetails.IsAdvanceOrderEnabled)
             {
-                if (UserInfo.LoginUser == Constants.User.Dealer)
+                if (UserInfo.UserId == Constants.User.Dealer)
                 {
                     lblCustomerID.Visibility = Visibility.Visible;
                     cmbCustomerID.Visibility = Visibility.Visible;
@@ -1432,7 +1432,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     case "BSEFO":
                         {
 
-                            var derivativeMaster = (DerScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                            var derivativeMaster = (DerScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
 
                             if (derivativeMaster != null)
                             {
@@ -1444,7 +1444,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     case "MCX":
                     case "816":
                         {
-                            var commodityMaster = (CommScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                            var commodityMaster = (CommScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
                             if (commodityMaster != null)
                             {
                                 lotSize = commodityMaster.LotSize;
@@ -1453,7 +1453,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         }
                     case "NSECURR":
                         {
-                            var currDerScripMaster = (CurrencyScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                            var currDerScripMaster = (CurrencyScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
 
                             if (currDerScripMaster != null)
                             {
@@ -1463,7 +1463,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         }
                     case "MCXCURR":
                         {
-                            var currCommScripMaster = (CurrencyScripMaster)MarketData.GetScripMaster(cmbExchange.Text, MarketData.GetScripToken(cmbExchange.Text, cmbLookUpEditScrip.Text));
+                            var currCommScripMaster = (CurrencyScripMaster)MarketData.FetchScrip(cmbExchange.Text, XMLSerializationHelper.GetSymbolDataIsinfromSymbol(cmbExchange.Text, cmbLookUpEditScrip.Text));
 
                             if (currCommScripMaster != null)
                             {
