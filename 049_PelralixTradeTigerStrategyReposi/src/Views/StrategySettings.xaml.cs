@@ -113,10 +113,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             try
             {
-                btnForeground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySetting.HeaderForeA, strategySettingVM.DisplaySetting.HeaderForeR, strategySettingVM.DisplaySetting.HeaderForeG, strategySettingVM.DisplaySetting.HeaderForeB));
-                btnBackground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySetting.HeaderBackA, strategySettingVM.DisplaySetting.HeaderBackR, strategySettingVM.DisplaySetting.HeaderBackG, strategySettingVM.DisplaySetting.HeaderBackB));
+                btnForeground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySetting.ForegroundA, strategySettingVM.DisplaySetting.ForegroundR, strategySettingVM.DisplaySetting.ForegroundG, strategySettingVM.DisplaySetting.ForegroundB));
+                btnBackground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySetting.BackgroundA, strategySettingVM.DisplaySetting.BackgroundR, strategySettingVM.DisplaySetting.BackgroundG, strategySettingVM.DisplaySetting.BackgroundB));
 
-                tbFontSettings.Text = "Font : " + (strategySettingVM.DisplaySetting.Font == null ? "Verdana" : strategySettingVM.DisplaySetting.Font) + ", Size : " + (strategySettingVM.DisplaySetting.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySetting.FontSize).ToString() + ",  >> Click Here For More Setting. ";
+                tbFontSettings.Text = "Font : " + (strategySettingVM.DisplaySetting.FontFamily == null ? "Verdana" : strategySettingVM.DisplaySetting.FontFamily) + ", Size : " + (strategySettingVM.DisplaySetting.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySetting.FontSize).ToString() + ",  >> Click Here For More Setting. ";
             }
             catch (Exception ex)
             {
@@ -132,10 +132,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 if (colorDialog.ShowDialog() == true)
                 {
                     btnForeground.Background = new SolidColorBrush(colorDialog.clrPicker.SelectedColor);
-                    this.strategySettingVM.DisplaySetting.HeaderForeA = colorDialog.clrPicker.SelectedColor.A;
-                    this.strategySettingVM.DisplaySetting.HeaderForeR = colorDialog.clrPicker.SelectedColor.R;
-                    this.strategySettingVM.DisplaySetting.HeaderForeG = colorDialog.clrPicker.SelectedColor.G;
-                    this.strategySettingVM.DisplaySetting.HeaderForeB = colorDialog.clrPicker.SelectedColor.B;
+                    this.strategySettingVM.DisplaySetting.ForegroundA = colorDialog.clrPicker.SelectedColor.A;
+                    this.strategySettingVM.DisplaySetting.ForegroundR = colorDialog.clrPicker.SelectedColor.R;
+                    this.strategySettingVM.DisplaySetting.ForegroundG = colorDialog.clrPicker.SelectedColor.G;
+                    this.strategySettingVM.DisplaySetting.ForegroundB = colorDialog.clrPicker.SelectedColor.B;
                 }
             }
             catch (Exception ex)
@@ -152,10 +152,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 if (colorDialog.ShowDialog() == true)
                 {
                     btnBackground.Background = new SolidColorBrush(colorDialog.clrPicker.SelectedColor);
-                    this.strategySettingVM.DisplaySetting.HeaderBackA = colorDialog.clrPicker.SelectedColor.A;
-                    this.strategySettingVM.DisplaySetting.HeaderBackR = colorDialog.clrPicker.SelectedColor.R;
-                    this.strategySettingVM.DisplaySetting.HeaderBackG = colorDialog.clrPicker.SelectedColor.G;
-                    this.strategySettingVM.DisplaySetting.HeaderBackB = colorDialog.clrPicker.SelectedColor.B;
+                    this.strategySettingVM.DisplaySetting.BackgroundA = colorDialog.clrPicker.SelectedColor.A;
+                    this.strategySettingVM.DisplaySetting.BackgroundR = colorDialog.clrPicker.SelectedColor.R;
+                    this.strategySettingVM.DisplaySetting.BackgroundG = colorDialog.clrPicker.SelectedColor.G;
+                    this.strategySettingVM.DisplaySetting.BackgroundB = colorDialog.clrPicker.SelectedColor.B;
                 }
             }
             catch (Exception ex)
@@ -169,10 +169,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             if (e.Key == Key.Space)
             {
-                if (strategySettingVM.SelIndex != null)
+                if (strategySettingVM.SelectedIndex != null)
                 {
 
-                    strategySettingVM.SelIndex.Is_Selected = strategySettingVM.SelIndex.Is_Selected == false;
+                    strategySettingVM.SelectedIndex.Is_Selected = strategySettingVM.SelectedIndex.Is_Selected == false;
 
                 }
             }
@@ -184,10 +184,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             if (e.Key == Key.Space)
             {
 
-                if (strategySettingVM.SelScrip != null)
+                if (strategySettingVM.SelectedScrip != null)
                 {
 
-                    strategySettingVM.SelScrip.Is_Selected = strategySettingVM.SelScrip.Is_Selected == false;
+                    strategySettingVM.SelectedScrip.Is_Selected = strategySettingVM.SelectedScrip.Is_Selected == false;
 
                 }
             }
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             try
             {
                 fontChooser = new FontChooser();
-                fontChooser.FontFamily = new FontFamily(strategySettingVM.DisplaySetting.Font == null ? "Verdana" : strategySettingVM.DisplaySetting.Font);
+                fontChooser.FontFamily = new FontFamily(strategySettingVM.DisplaySetting.FontFamily == null ? "Verdana" : strategySettingVM.DisplaySetting.FontFamily);
                 fontChooser.FontSizeText = (strategySettingVM.DisplaySetting.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySetting.FontSize).ToString();
                 fontChooser.FontStyle = ConvertStringToStyle(strategySettingVM.DisplaySetting.FontStyle == null ? FontStyles.Italic.ToString() : strategySettingVM.DisplaySetting.FontStyle);
                 fontChooser.FontWeight = ConvertStringToWeight(strategySettingVM.DisplaySetting.FontWeight);
@@ -220,13 +220,13 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 Nullable<bool> dc = fontChooser.ShowDialog();
                 if (dc.HasValue && dc.Value)
                 {
-                    this.strategySettingVM.DisplaySetting.Font = fontChooser.FontFamily.ToString();
+                    this.strategySettingVM.DisplaySetting.FontFamily = fontChooser.FontFamily.ToString();
                     this.strategySettingVM.DisplaySetting.FontWeight = fontChooser.FontWeight.ToString();
                     this.strategySettingVM.DisplaySetting.FontStyle = fontChooser.FontStyle.ToString();
-                    this.strategySettingVM.DisplaySetting.FontSizeText = fontChooser.FontSize.ToString();
+                    this.strategySettingVM.DisplaySetting.FontSize = fontChooser.FontSize;
                     this.strategySettingVM.DisplaySetting.FontStretch = fontChooser.FontStretch.ToString();
 
-                    this.tbFontSettings.Text = "Font : " + strategySettingVM.DisplaySetting.Font + ", Size : " + strategySettingVM.DisplaySetting.FontSize + ",  >> Click Here For More Setting. ";
+                    this.tbFontSettings.Text = "Font : " + strategySettingVM.DisplaySetting.FontFamily + ", Size : " + strategySettingVM.DisplaySetting.FontSize + ",  >> Click Here For More Setting. ";
                 }
             }
             catch (Exception ex)
@@ -247,9 +247,9 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     fontChooser.FontStyle = (FontStyle)fontStyleProperty.GetValue(null, null);
                 }
 
-                if (newFontSettings.Font != null) fontChooser.FontFamily = new FontFamily(newFontSettings.Font);
+                if (newFontSettings.FontFamily != null) fontChooser.FontFamily = new FontFamily(newFontSettings.FontFamily);
 
-                if (newFontSettings.FontSizeText != null) fontChooser.FontSize = this.ConvertFromString(newFontSettings.FontSizeText);
+                if (newFontSettings.FontSize != 0.0) fontChooser.FontSize = newFontSettings.FontSize;
 
                 return fontChooser;
             }
