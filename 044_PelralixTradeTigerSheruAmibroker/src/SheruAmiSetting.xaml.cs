@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                         }
                         catch (Exception ex)
                         {
-                            LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                            Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
                         }
                     }
 
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
 
             return 0;
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
 
             return true;
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -845,7 +845,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -897,7 +897,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
     
@@ -920,7 +920,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -985,7 +985,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1008,7 +1008,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1031,7 +1031,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1054,7 +1054,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1077,7 +1077,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1100,7 +1100,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1123,7 +1123,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1146,7 +1146,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1169,7 +1169,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1203,7 +1203,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1222,7 +1222,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1259,7 +1259,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1279,7 +1279,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1348,7 +1348,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
@@ -1371,7 +1371,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                LogManager.WriteException(AmiBrokerConstants.ModuleName, MethodBase.GetCurrentMethod().ToString(), ex);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().ToString(), AmiBrokerConstants.ModuleName, ex);
             }
         }
 
