@@ -3,6 +3,7 @@ using System.Data;
 using System.Globalization;
 using System.Reflection;
 using Pelralix.TradeTiger.AdvanceOptionChain;
+using EncryptedStrings = global::TradeTiger.StringTable;
 
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 {

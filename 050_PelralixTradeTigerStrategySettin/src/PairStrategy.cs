@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         public int OptMktTol1, OptMktTol2, Tol1, Tol2;
         public double Leg1FillPct;
         public bool isWtAvg, isNewOrderAllowed, isSqOffAllowed;
-        public int NewOrder_Diff_Ratio, RetryOrder_Diff_Ratio, SqOffOrder_Diff_Ratio, RetrySqOfOrder_Diff_Ratio, StopLoss_Diff_Ratio;
+        public double NewOrder_Diff_Ratio, RetryOrder_Diff_Ratio, SqOffOrder_Diff_Ratio, RetrySqOfOrder_Diff_Ratio, StopLoss_Diff_Ratio;
         public double Profit, StopLoss;
         public int BlockedQtyNew1, BlockedQtyNew2, ExistingQty1, ExistingQty2;
         public double AvgExecPrice1, AvgExecPrice2, CurrDiff, MTM;
