@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         public DATRScanner()
         {
             InitializeComponent();
-            TradeHunterRequest.Instance.GetDATRResults(TTHUserLoginData.THLoginData.GlobalUserId, false, TradeRequestTranCode.TradeHunterDATRResult, TTHUtility.GetClientCode(TTHUserLoginData.THLoginData.GlobalUserId));
+            TradeHunterBusinessObjects.Reference.RequestforTradeHunter(false, TradeRequestTranCode.TradeHunterDATRResult, string.Concat(Utility.ClientLoginID, Constants.PipeSeperator, Utility.ClientCode));
         }
         #endregion
 
@@ -64,16 +64,16 @@ namespace Pelralix.TradeTiger.TradeHunter
                 if (THCalls == null)
                     THCalls = new RealTimeSource();
 
-                THCalls.DataSource = THRequest.GetTHDATRCalls(TTHUserLoginData.THLoginData.GlobalUserId);
-                THCallIndexes = THRequest.GetTHIndexForCalls(TTHUserLoginData.THLoginData.GlobalUserId);
+                THCalls.DataSource = TradeHunterBusinessObjects.Reference.GetTHDATRCalls();
+                THCallIndexes = TradeHunterBusinessObjects.Reference.GetTHDATRCallIndexes();
                 Constants.IsTHDATRScannerOpen = true;
-                TTHUtility.ClearCombobox(cmbTimeFrequency);
-                TTHUtility.ClearCombobox(cmbBenchmark);
-                TradeHunterBusinessObjects.THDATRScannerDataCompletedEvents += TradeHunterBusinessObjects_THDATRScannerDataCompletedEvents;
+                cmbTimeFrequency.EditValue = null;
+                cmbBenchmark.EditValue = null;
+                TradeHunterBusinessObjects.OnTHScannerDataCompleted += TradeHunterBusinessObjects_THDATRScannerDataCompletedEvents;
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Exception occured in InitializeDailyAveragesScanner function of DailyAveragesScanner.xaml.cs. Exception is : ", ex);
+                GeneralEvents.Reference.ExceptionHandler("Exception occured in InitializeDailyAveragesScanner function of DailyAveragesScanner.xaml.cs. Exception is : ", ex);
             }
         }
 
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                         THCalls = new RealTimeSource();
                     // Replacing DataSource reloads the grid rows. The subscription pass is queued
                     // on the UI dispatcher so it reads the reloaded rows rather than the old ones.
-                    THCalls.DataSource = THRequest.GetTHDATRCalls(TTHUserLoginData.THLoginData.GlobalUserId);
+                    THCalls.DataSource = TradeHunterBusinessObjects.Reference.GetTHDATRCalls();
                     Utility.WPFParent.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         this.SubscribeUnSubscribe(true, true);
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Exception occured in OrdersDataCompletedEvents function of DATRScanner.xaml.cs. Exception is : ", ex);
+                GeneralEvents.Reference.ExceptionHandler("Exception occured in OrdersDataCompletedEvents function of DATRScanner.xaml.cs. Exception is : ", ex);
             }
         }
         #endregion
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                         return;
 
                     PriceDetails objPriceDetail = new PriceDetails();
-                    objPriceDetail.Ticker = callDetail.Ticker;
+                    objPriceDetail.ScripName = callDetail.Ticker;
                     objPriceDetail.Exchange = callDetail.Exchange;
                     // Convert.ToInt32 throws if TotalQuantity overflows Int32. The exception is
                     // logged and no order is placed.
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Exception occurred in PlaceOrder function of THDATRScanner.xaml.cs ", ex);
+                GeneralEvents.Reference.ExceptionHandler("Exception occurred in PlaceOrder function of THDATRScanner.xaml.cs ", ex);
             }
         }
         #endregion
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Excpetion occurred in gvDetail_ShowGridMenu fucntion of THDATRScanner.xaml.cs. ", ex);
+                GeneralEvents.Reference.ExceptionHandler("Excpetion occurred in gvDetail_ShowGridMenu fucntion of THDATRScanner.xaml.cs. ", ex);
             }
         }
 
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Exception occurred in grdDetail_MouseDoubleClick function of DATRScanner.xaml.cs ", ex);
+                GeneralEvents.Reference.ExceptionHandler("Exception occurred in grdDetail_MouseDoubleClick function of DATRScanner.xaml.cs ", ex);
             }
         }
         #endregion
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     TableView tv = (TableView)grid.View;
                     string subFolderName = "TH";
                     // The report folder is created if it is missing, so the dialog can open in it.
-                    DirectoryInfo reportFolder = new DirectoryInfo(Path.Combine(TTHUtility.GetReportFolderPath(), @"reports\", subFolderName));
+                    DirectoryInfo reportFolder = new DirectoryInfo(Path.Combine(FoldersPath.Reference.ApplicationDataPath, @"reports\", subFolderName));
                     if (!reportFolder.Exists)
                     {
                         reportFolder.Create();
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                     System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
                     dialog.Filter = "PDF files (*.pdf)|*.pdf";
-                    dialog.InitialDirectory = Path.Combine(TTHUtility.GetReportFolderPath(), @"reports\", subFolderName);
+                    dialog.InitialDirectory = Path.Combine(FoldersPath.Reference.ApplicationDataPath, @"reports\", subFolderName);
                     dialog.FileName = subFolderName;
                     dialog.Title = subFolderName;
                     if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -217,15 +217,15 @@ namespace Pelralix.TradeTiger.TradeHunter
                             // save as excel..
                             using (MemoryStream mem = new MemoryStream())
                             {
-                                Printing.ExportGridToExcel(grid, mem);
+                                grid.SaveLayoutToStream(mem);
                                 long position = mem.Seek(0, SeekOrigin.Begin);
                                 // AutoWidth is switched off while exporting and switched back on
                                 // afterwards.
                                 tv.AutoWidth = false;
                                 tv.ExportToXls(dialog.FileName, new XlsExportOptions { ShowGridLines = true });
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowModifiedOrderMsg("Records saved to excel\n" + dialog.FileName, Utility.WPFParent, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Records saved to excel\n" + dialog.FileName, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 tv.AutoWidth = true;
-                                Printing.ImportExcelToGrid(grid, mem);
+                                grid.RestoreLayoutFromStream(mem);
                             }
                             link.ExportToXlsx(dialog.FileName);
                         }
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Excpetion occurred in mnuSaveReport_Click of THDATRScanner.xaml.cs", ex);
+                GeneralEvents.Reference.ExceptionHandler("Excpetion occurred in mnuSaveReport_Click of THDATRScanner.xaml.cs", ex);
             }
         }
 
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Excpetion occurred in mnuViewChart_Click of THDATRScanner.xaml.cs", ex);
+                GeneralEvents.Reference.ExceptionHandler("Excpetion occurred in mnuViewChart_Click of THDATRScanner.xaml.cs", ex);
             }
         }
 
@@ -269,18 +269,18 @@ namespace Pelralix.TradeTiger.TradeHunter
                 MarketWatchItem scrip = null;
 
                 scrip = new MarketWatchItem();
-                scrip.Ticker = callDetail.Ticker;
+                scrip.ScripName = callDetail.Ticker;
                 // ScripCode is the trimmed ticker, the same key the subscription diff uses.
                 scrip.ScripCode = callDetail.Ticker.Trim();
                 scrip.ExchangeName = callDetail.Exchange;
                 MarketWatchItem objMWItem = scrip;
-                objMWItem.SecurityCode = callDetail.SecurityCode.ToString();
+                objMWItem.Token = callDetail.SecurityCode.ToString();
                 totalList.Add(scrip);
                 GeneralEvents.Reference.MarketWatchItemInsert("DATRScanner_Menu", totalList);
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Excpetion occurred in mnuAddToMW_Click of TrendChangerScanner.xaml.cs", ex);
+                GeneralEvents.Reference.ExceptionHandler("Excpetion occurred in mnuAddToMW_Click of TrendChangerScanner.xaml.cs", ex);
             }
         }
 
@@ -307,14 +307,14 @@ namespace Pelralix.TradeTiger.TradeHunter
                         THDATRCalls objTH = GetCallRecord(gvDetail.FocusedRowHandle);
                         if (objTH != null)
                         {
-                            GeneralEvents.Reference.LinkClickedForScripSummaryDetail(objTH.Ticker.Trim(), objTH.SecurityCode.ToString(), Keyboard.Modifiers == ModifierKeys.Control, TTModules.THDATRScanner, false);
+                            GeneralEvents.Reference.LinkClickedForScripSummaryDetail(objTH.Ticker.Trim(), objTH.SecurityCode.ToString(), Keyboard.Modifiers == ModifierKeys.Control, Constants.TTModules.DATRScanner, false);
                         }
                         break;
                 }
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Excpetion occurred in mnu_Click of TrendChangerScanner.xaml.cs", ex);
+                GeneralEvents.Reference.ExceptionHandler("Excpetion occurred in mnu_Click of TrendChangerScanner.xaml.cs", ex);
             }
         }
         #endregion
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             try
             {
                 Constants.IsTHDATRScannerOpen = false;
-                TradeHunterBusinessObjects.THDATRScannerDataCompletedEvents -= TradeHunterBusinessObjects_THDATRScannerDataCompletedEvents;
+                TradeHunterBusinessObjects.OnTHScannerDataCompleted -= TradeHunterBusinessObjects_THDATRScannerDataCompletedEvents;
                 // The unsubscribe runs later on the UI thread. It rebuilds previousItems from the
                 // rows visible at that moment and unsubscribes those.
                 Utility.WPFParent.Dispatcher.BeginInvoke(new Action(() =>
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Exception occured in UnSubscribe function of DailyAveragesScanner.xaml.cs. Exception is : ", ex);
+                GeneralEvents.Reference.ExceptionHandler("Exception occured in UnSubscribe function of DailyAveragesScanner.xaml.cs. Exception is : ", ex);
             }
         }
         #endregion
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 // sent in one call with the requested flag, and no diff is taken.
                 if ((!isFromGridViewScroll || !isSubscribe) && previousItems != null && previousItems.Count > 0)
                 {
-                    GeneralEvents.Reference.SubscribeOrUnSubscribe(previousItems, isSubscribe, TTModules.THDATRScanner);
+                    GeneralEvents.Reference.SubscribeOrUnSubscribe(previousItems, isSubscribe, Constants.TTModules.DATRScanner);
                 }
                 else if (isSubscribe)
                 {
@@ -377,24 +377,24 @@ namespace Pelralix.TradeTiger.TradeHunter
                         // B,C,D after: A is unsubscribed, then B,C,D are subscribed.
                         var removeItems = fromScrollSubscriber.Where(x => !previousItems.Any(y => y.ScripCode == x.ScripCode)).ToList();
                         if (removeItems != null && removeItems.Count > 0)
-                            GeneralEvents.Reference.SubscribeOrUnSubscribe(removeItems, false, TTModules.THDATRScanner);
+                            GeneralEvents.Reference.SubscribeOrUnSubscribe(removeItems, false, Constants.TTModules.DATRScanner);
                         // All currently visible rows are subscribed again after the diff,
                         // including ones that were already subscribed before the scroll.
                         if (previousItems != null && previousItems.Count > 0)
-                            GeneralEvents.Reference.SubscribeOrUnSubscribe(previousItems, true, TTModules.THDATRScanner);
+                            GeneralEvents.Reference.SubscribeOrUnSubscribe(previousItems, true, Constants.TTModules.DATRScanner);
                     }
                     else
                     {
                         if (previousItems != null && previousItems.Count > 0)
                         {
-                            GeneralEvents.Reference.SubscribeOrUnSubscribe(previousItems, isSubscribe, TTModules.THDATRScanner);
+                            GeneralEvents.Reference.SubscribeOrUnSubscribe(previousItems, isSubscribe, Constants.TTModules.DATRScanner);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Excption occurred in SubscribeUnSubscribe function of THDATRScanner.xaml.cs ", ex);
+                GeneralEvents.Reference.ExceptionHandler("Excption occurred in SubscribeUnSubscribe function of THDATRScanner.xaml.cs ", ex);
             }
         }
 
@@ -446,14 +446,14 @@ namespace Pelralix.TradeTiger.TradeHunter
                         // Rows without a positive security code are never subscribed.
                         if (rec.SecurityCode > 0)
                         {
-                            previousItems.Add(new MarketWatchItem { ScripCode = rec.Ticker.Trim(), SecurityCode = rec.SecurityCode.ToString(), ExchangeName = rec.Exchange, Ticker = rec.Ticker });
+                            previousItems.Add(new MarketWatchItem { ScripCode = rec.Ticker.Trim(), Token = rec.SecurityCode.ToString(), ExchangeName = rec.Exchange, ScripName = rec.Ticker });
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, this, " Exception Occured in ProcessVisibleScrips function" + ex.ToString());
+                GeneralEvents.Reference.ExceptionHandler(this, " Exception Occured in ProcessVisibleScrips function" + ex.ToString());
             }
         }
         #endregion
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             this.SubscribeUnSubscribe(true, false);
-            TTHUtility.ClearCombobox(cmbBenchmark);
+            cmbBenchmark.EditValue = null;
         }
         //Binding data to grid
         private void btnShow_Click(object sender, RoutedEventArgs e)
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                         {
                             IndexCodeName iName = benchmarkSelect[i] as IndexCodeName;
                             if (iName != null)
-                                str.Append((str.Length > 0 && i > 0 ? "'" : "") + (i == 0 ? "," : "") + "'" + iName.Name + "'" + (i == benchmarkSelect.Count - 1 ? "'" : ""));
+                                str.Append((str.Length > 0 && i > 0 ? "'" : "") + (i == 0 ? "," : "") + "'" + iName.IndexName + "'" + (i == benchmarkSelect.Count - 1 ? "'" : ""));
                         }
                     }
                 }
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Exception occurred in btnShow_Click function of THDATRScanner.xaml.cs. Exception is : ", ex);
+                GeneralEvents.Reference.ExceptionHandler("Exception occurred in btnShow_Click function of THDATRScanner.xaml.cs. Exception is : ", ex);
             }
         }
 
@@ -530,11 +530,11 @@ namespace Pelralix.TradeTiger.TradeHunter
             try
             {
                 // The reload completes asynchronously through the data-completed handler.
-                TradeHunterRequest.Instance.GetDATRResults(TTHUserLoginData.THLoginData.GlobalUserId, false, TradeRequestTranCode.TradeHunterDATRResult, TTHUtility.GetClientCode(TTHUserLoginData.THLoginData.GlobalUserId));
+                TradeHunterBusinessObjects.Reference.RequestforTradeHunter(false, TradeRequestTranCode.TradeHunterDATRResult, string.Concat(Utility.ClientLoginID, Constants.PipeSeperator, Utility.ClientCode));
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, "Exception occured in btnRefresh_Click function of DailyAveragesScanner.xaml.cs. Exception is : ", ex);
+                GeneralEvents.Reference.ExceptionHandler("Exception occured in btnRefresh_Click function of DailyAveragesScanner.xaml.cs. Exception is : ", ex);
             }
         }
         #endregion
@@ -545,6 +545,15 @@ namespace Pelralix.TradeTiger.TradeHunter
         /// filtering do not return the wrong call. Negative handles return null. An index out of
         /// range throws, which is logged, and null is returned.
         /// </summary>
+        /// <summary>
+        /// The scroll viewer of the grid's rows, where the view scrolls through a content presenter.
+        /// </summary>
+        private ScrollViewer GetScrollViewer()
+        {
+            ScrollContentPresenter presenter = gvDetail.ScrollElement as ScrollContentPresenter;
+            return presenter == null ? null : presenter.ScrollOwner;
+        }
+
         private THDATRCalls GetCallRecord(int rowHandle)
         {
             try
@@ -562,7 +571,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, " Exception Occured in GetCallRecord function", ex);
+                GeneralEvents.Reference.ExceptionHandler(" Exception Occured in GetCallRecord function", ex);
             }
             return null;
         }
@@ -583,13 +592,13 @@ namespace Pelralix.TradeTiger.TradeHunter
                 // is reset.
                 if (cmb.EditValue == null)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowModifiedOrderMsg("Enter atleast one field value (TimeFrequency/Benchmark)");
-                    TTHUtility.ClearCombobox(cmb);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Enter atleast one field value (TimeFrequency/Benchmark)");
+                    cmb.EditValue = null;
                 }
             }
             catch (Exception ex)
             {
-                Logging.LogException(GeneralEvents.Reference, " Exception occurred in cmb_PopupClosed function of THDATRScanner.xaml.cs", ex);
+                GeneralEvents.Reference.ExceptionHandler(" Exception occurred in cmb_PopupClosed function of THDATRScanner.xaml.cs", ex);
             }
         }
         #endregion

@@ -2,6 +2,9 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.TradeHunter
 {
@@ -102,6 +105,22 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             foreach (ZoneDataItem closed in levels.Where(level => !level.IsLive).ToList())
                 levels.Remove(closed);
+        }
+    }
+
+    /// <summary>
+    /// The main window's own operations that TradeHunter's screens call.
+    /// </summary>
+    public static class TradeHunterWindowExtensions
+    {
+        /// <summary>
+        /// Shows the wait cursor over the screen until its dispatcher has done the work queued
+        /// now (the screen's loading).
+        /// </summary>
+        public static void SetUserControlInWaitCursor(this Window owner, UserControl control, object sender)
+        {
+            control.Cursor = Cursors.Wait;
+            control.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new System.Action(() => control.Cursor = null));
         }
     }
 }

@@ -93,17 +93,17 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                assetTypes.Add(new XltOptAssetType() { ID = 1, Name = "Equity" });
-                assetTypes.Add(new XltOptAssetType() { ID = 2, Name = "Derivatives" });
-                assetTypes.Add(new XltOptAssetType() { ID = 3, Name = "Currency" });
+                assetTypes.Add(new XltOptAssetType() { AssetID = 1, AssetName = "Equity" });
+                assetTypes.Add(new XltOptAssetType() { AssetID = 2, AssetName = "Derivatives" });
+                assetTypes.Add(new XltOptAssetType() { AssetID = 3, AssetName = "Currency" });
 
-                productTypes.Add(new XltOptProductType() { ID = 1, Name = "Indices" });
+                productTypes.Add(new XltOptProductType() { ProductTypeID = 1, ProductName = "Indices" });
 
-                actionTypes.Add(new XltOptActionName() { ID = 1, Name = "Placed" });
-                actionTypes.Add(new XltOptActionName() { ID = 2, Name = "Dropped" });
+                actionTypes.Add(new XltOptActionName() { ActionID = 1, ActionName = "Placed" });
+                actionTypes.Add(new XltOptActionName() { ActionID = 2, ActionName = "Dropped" });
 
-                recommendationTypes.Add(new XltOptRecoType() { ID = 0, Name = "Placed" });
-                recommendationTypes.Add(new XltOptRecoType() { ID = 1, Name = "Dropped" });
+                recommendationTypes.Add(new XltOptRecoType() { RecoID = 0, RecoType = "Placed" });
+                recommendationTypes.Add(new XltOptRecoType() { RecoID = 1, RecoType = "Dropped" });
 
             }
             catch (Exception ex)
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.XltOption
             List<XltOptProductType> lstMentorProducts = new List<XltOptProductType>();
             if (ChkAccessModule(eAccessModule.MentorChart))
             {
-                lstMentorProducts.Add(new XltOptProductType { ID = 34, Name = "Mentor" });
+                lstMentorProducts.Add(new XltOptProductType { ProductTypeID = 34, ProductName = "Mentor" });
             }
 
             return lstMentorProducts;
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return (from v in XltOptCores where (v.CoreTypeID == typeid) && (!isActive.HasValue || v.IsActive == isActive.Value) select v).ToObservableCollection();
+                return (from v in XltOptCores where (v.TypeId == typeid) && (!isActive.HasValue || v.IsActive == isActive.Value) select v).ToObservableCollection();
             }
             catch (Exception ex)
             {
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return (from v in XltOptCores where (v.CoreTypeID == typeid) && (v.IsActive == isActive) && (v.CoreName == "CALLED" || v.CoreName == "DROPPED") select v).ToObservableCollection();
+                return (from v in XltOptCores where (v.TypeId == typeid) && (v.IsActive == isActive) && (v.Name == "CALLED" || v.Name == "DROPPED") select v).ToObservableCollection();
             }
             catch (Exception ex)
             {
@@ -232,10 +232,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptAssetType asset = assetTypes.FirstOrDefault(v => v.Name == assetName);
+                XltOptAssetType asset = assetTypes.FirstOrDefault(v => v.AssetName == assetName);
                 if (asset == null)
                     return -1;
-                return asset.ID;
+                return asset.AssetID;
             }
             catch (Exception ex)
             {
@@ -249,10 +249,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptAssetType asset = assetTypes.FirstOrDefault(v => v.ID == assetID);
+                XltOptAssetType asset = assetTypes.FirstOrDefault(v => v.AssetID == assetID);
                 if (asset == null)
                     return null;
-                return asset.Name;
+                return asset.AssetName;
             }
             catch (Exception ex)
             {
@@ -293,10 +293,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptRecoType recoTypes = recommendationTypes.FirstOrDefault(v => v.Index == recoId);
+                XltOptRecoType recoTypes = recommendationTypes.FirstOrDefault(v => v.RecoID == recoId);
                 if (recoTypes == null)
                     return null;
-                return recoTypes.Name;
+                return recoTypes.RecoType;
             }
             catch (Exception ex)
             {
@@ -310,10 +310,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptProductType productType = productTypes.FirstOrDefault(v => v.ID == producttypeId);
+                XltOptProductType productType = productTypes.FirstOrDefault(v => v.ProductTypeID == producttypeId);
                 if (productType == null)
                     return null;
-                return productType.Name;
+                return productType.ProductName;
             }
             catch (Exception ex)
             {
@@ -327,10 +327,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptionsCore core = XltOptCores.FirstOrDefault(v => v.CoreTypeID == typeid && (!isActive.HasValue || v.IsActive == isActive.Value) && v.CoreID == id);
+                XltOptionsCore core = XltOptCores.FirstOrDefault(v => v.TypeId == typeid && (!isActive.HasValue || v.IsActive == isActive.Value) && v.Id == id);
                 if (core == null)
                     return null;
-                return core.CoreName;
+                return core.Name;
             }
             catch (Exception ex)
             {
@@ -344,12 +344,12 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptionsCore core = XltOptCores.FirstOrDefault(v => v.CoreTypeID == typeid && (!isActive.HasValue || v.IsActive == isActive.Value) && v.CoreName == name);
+                XltOptionsCore core = XltOptCores.FirstOrDefault(v => v.TypeId == typeid && (!isActive.HasValue || v.IsActive == isActive.Value) && v.Name == name);
                 if(core == null)
                 {
                     return -1; 
                 }
-                return core.CoreID;
+                return core.Id;
             }
             catch (Exception ex)
             {
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return XltOptCores.FirstOrDefault(v => v.CoreTypeID == typeid && v.CoreName == name);
+                return XltOptCores.FirstOrDefault(v => v.TypeId == typeid && v.Name == name);
             }
             catch (Exception ex)
             {
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return xltOptCalls.FirstOrDefault(v => v.CallID == callID).ZoneDetails.ToList();
+                return xltOptCalls.FirstOrDefault(v => v.CallId == callID).XltOptDSZoneDetail.ToList();
             }
             catch (Exception ex)
             {
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return xltOptCalls.FirstOrDefault(v => v.CallID == callId).TradeStrategyDetails.ToList();
+                return xltOptCalls.FirstOrDefault(v => v.CallId == callId).XltOptTradeStrategy.ToList();
             }
             catch (Exception ex)
             {
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return xltOptCalls.FirstOrDefault(v => v.CallID == callId).LogDetail.ToList();
+                return xltOptCalls.FirstOrDefault(v => v.CallId == callId).XltOptLogDetail.ToList();
             }
             catch (Exception ex)
             {
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptCall resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == callId);
+                XltOptCall resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == callId);
                 if (resultCall != null)
                     return Clone(resultCall);
                 else
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return xltOptCalls.FirstOrDefault(v => v.CallID == CallID);
+                return xltOptCalls.FirstOrDefault(v => v.CallId == CallID);
             }
             catch (Exception ex)
             {
@@ -471,16 +471,16 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 if (calls.ScripName == scripName)
                 {
-                    if (!lstStrategyId.Contains(calls.StrategyCoreId))
+                    if (!lstStrategyId.Contains(calls.StrategyID))
                     {
                         if (calls.AssetName == "Equity" ||calls.AssetName == "Commodity")
                         {
-                            lstStrategyId.Add(calls.StrategyCoreId);
+                            lstStrategyId.Add(calls.StrategyID);
                             lstXltOptionMenuDetails.Add(new XltOptionMenuDetails
                             {
-                                CallId=calls.CallID,
+                                CallId=calls.CallId,
                                 CallName=calls.CallName,
-                               StrategyId= calls.StrategyCoreId,
+                               StrategyId= calls.StrategyID,
                                AssetName= calls.AssetName
                             });
                         }
@@ -494,11 +494,11 @@ namespace Pelralix.TradeTiger.XltOption
 
         public List<XltOptionMenuDetails> GetCallNameByStrategy(int strategyID,string scripName)
         {
-            return xltOptCalls.Where(xltoptCalls => xltoptCalls.StrategyCoreId == strategyID && xltoptCalls.ScripName == scripName && (xltoptCalls.AssetName== "Equity" || xltoptCalls.AssetName== "Commodity")).Select(xltoptCalls =>new XltOptionMenuDetails
+            return xltOptCalls.Where(xltoptCalls => xltoptCalls.StrategyID == strategyID && xltoptCalls.ScripName == scripName && (xltoptCalls.AssetName== "Equity" || xltoptCalls.AssetName== "Commodity")).Select(xltoptCalls =>new XltOptionMenuDetails
             {
-                CallId = xltoptCalls.CallID,
+                CallId = xltoptCalls.CallId,
                 CallName = xltoptCalls.CallName,
-                StrategyId = xltoptCalls.StrategyCoreId,
+                StrategyId = xltoptCalls.StrategyID,
                 AssetName=xltoptCalls.AssetName
             }).ToList();
         }
@@ -537,14 +537,14 @@ namespace Pelralix.TradeTiger.XltOption
                     string FromDateTime;
                     string ToDateTime;
 
-                    FromDateTime = xltOptCalls.Count <= 0 ? string.Empty : xltOptCalls.Select(v => v.ExecTime).Max().ToString("dd-MM-yyyy HH:mm:ss");
-                    ToDateTime = xltOptCalls.Count <= 0 ? string.Empty : xltOptCalls.Select(v => v.DroppedTime).Max().ToString("dd-MM-yyyy HH:mm:ss");
+                    FromDateTime = xltOptCalls.Count <= 0 ? string.Empty : xltOptCalls.Select(v => v.InitDateTime).Max().ToString("dd-MM-yyyy HH:mm:ss");
+                    ToDateTime = xltOptCalls.Count <= 0 ? string.Empty : xltOptCalls.Select(v => v.UpdDateTime).Max().ToString("dd-MM-yyyy HH:mm:ss");
                     maxZoneId = 0;
-                    maxZoneId = xltOptCalls.Select(v => v.ZoneDetails.Count <= 0 ? 0 : v.ZoneDetails.Max(d => d.UpdatedDateTime).Ticks).ToArray().Max();
+                    maxZoneId = xltOptCalls.Select(v => v.XltOptDSZoneDetail.Count <= 0 ? 0 : v.XltOptDSZoneDetail.Max(d => d.UpdatedDateTime).Ticks).ToArray().Max();
                     maxTradeStrategyId = 0;
-                    maxTradeStrategyId = xltOptCalls.Select(v => v.TradeStrategyDetails.Count <= 0 ? 0 : v.TradeStrategyDetails.Max(d => d.UpdatedDateTime).Ticks).ToArray().Max();
+                    maxTradeStrategyId = xltOptCalls.Select(v => v.XltOptTradeStrategy.Count <= 0 ? 0 : v.XltOptTradeStrategy.Max(d => d.UpdatedDateTime).Ticks).ToArray().Max();
                     maxLogDTId = new DateTime();
-                    maxLogDTId = xltOptCalls.Select(v => v.LogDetail.Count <= 0 ? maxLogDTId : v.LogDetail.Max(d => d.ExecDateTime)).ToArray().Max();
+                    maxLogDTId = xltOptCalls.Select(v => v.XltOptLogDetail.Count <= 0 ? maxLogDTId : v.XltOptLogDetail.Max(d => d.ExecDateTime)).ToArray().Max();
                     //for FromDateTime and ToDateTime 
                     return string.Concat(UserId, "|", (int)XltOptProcessHandler.CallRequest, "|", FromDateTime, "|", ToDateTime, "|", maxZoneId, "|", maxTradeStrategyId, "|", maxLogDTId.ToString("dd-MM-yyyy HH:mm:ss")); 
                 }
@@ -831,18 +831,18 @@ namespace Pelralix.TradeTiger.XltOption
                 switch (action)
                 {
                     case XltOptionAction.Add:
-                        core.CoreName = Name;
+                        core.Name = Name;
                         core.IsActive = true;
-                        core.CoreTypeID = type;
+                        core.TypeId = type;
                         break;
                     case XltOptionAction.Update:
                     case XltOptionAction.Delete:
                         XltOptionsCore result = GetXltOptCoreType(Name, type);
                         if (result == null)
                             return;
-                        core.CoreName = Name;
-                        core.CoreID = result.CoreID;
-                        core.CoreTypeID = type;
+                        core.Name = Name;
+                        core.Id = result.Id;
+                        core.TypeId = type;
                         if (action == XltOptionAction.Update)
                             core.IsActive = true;
                         else
@@ -885,9 +885,9 @@ namespace Pelralix.TradeTiger.XltOption
                         {
                             var coreResult = core.Split("|".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                             XltOptionsCore result1 = new XltOptionsCore();
-                            result1.CoreID = Convert.ToInt32(coreResult[0]);
-                            result1.CoreName = coreResult[1];
-                            result1.CoreTypeID = (XltOptCoreType)Enum.Parse(typeof(XltOptCoreType), coreResult[2]);
+                            result1.Id = Convert.ToInt32(coreResult[0]);
+                            result1.Name = coreResult[1];
+                            result1.TypeId = (XltOptCoreType)Enum.Parse(typeof(XltOptCoreType), coreResult[2]);
                             result1.IsActive = RawData.ConvertToBoolean(Convert.ToInt16(coreResult[3]));
                             XltOptCores.Add(result1);
                         }
@@ -933,44 +933,44 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < data.Count; a++)
                     {
-                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == data[a].CallID);
+                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == data[a].CallId);
                         if (resultCall == null)
                         {
                             lock (dszones)
                             {
-                                if (dszones.Any(v => v.CallID == data[a].CallID))
+                                if (dszones.Any(v => v.CallID == data[a].CallId))
                                 {
-                                    data[a].ZoneDetails.AddRange(dszones.Where(v => v.CallID == data[a].CallID));
-                                    int retValue = dszones.RemoveAll(x => x.CallID == data[a].CallID);
+                                    data[a].XltOptDSZoneDetail.AddRange(dszones.Where(v => v.CallID == data[a].CallId));
+                                    int retValue = dszones.RemoveAll(x => x.CallID == data[a].CallId);
                                 }
                             }
                             lock (tradeStrategydetails)
                             {
-                                if (tradeStrategydetails.Any(v => v.CallID == data[a].CallID))
+                                if (tradeStrategydetails.Any(v => v.CallID == data[a].CallId))
                                 {
-                                    data[a].TradeStrategyDetails.AddRange(tradeStrategydetails.Where(v => v.CallID == data[a].CallID));
-                                    int retValue1 = tradeStrategydetails.RemoveAll(x => x.CallID == data[a].CallID);
+                                    data[a].XltOptTradeStrategy.AddRange(tradeStrategydetails.Where(v => v.CallID == data[a].CallId));
+                                    int retValue1 = tradeStrategydetails.RemoveAll(x => x.CallID == data[a].CallId);
                                 }
                             }
                             lock (logDetails)
                             {
-                                if (logDetails.Any(v => v.CallID == data[a].CallID))
+                                if (logDetails.Any(v => v.CallID == data[a].CallId))
                                 {
-                                    data[a].LogDetail.AddRange(logDetails.Where(v => v.CallID == data[a].CallID));
-                                    int retValue2 = logDetails.RemoveAll(x => x.CallID == data[a].CallID);
+                                    data[a].XltOptLogDetail.AddRange(logDetails.Where(v => v.CallID == data[a].CallId));
+                                    int retValue2 = logDetails.RemoveAll(x => x.CallID == data[a].CallId);
                                 }
                             }
                             xltOptCalls.Add(data[a]);
                         }
                         else
                         {
-                            data[a].ZoneDetails.AddRange(resultCall.ZoneDetails.AsEnumerable());
-                            data[a].TradeStrategyDetails.AddRange(resultCall.TradeStrategyDetails.AsEnumerable());
-                            data[a].LogDetail.AddRange(resultCall.LogDetail.AsEnumerable());
+                            data[a].XltOptDSZoneDetail.AddRange(resultCall.XltOptDSZoneDetail.AsEnumerable());
+                            data[a].XltOptTradeStrategy.AddRange(resultCall.XltOptTradeStrategy.AsEnumerable());
+                            data[a].XltOptLogDetail.AddRange(resultCall.XltOptLogDetail.AsEnumerable());
                             xltOptCalls[xltOptCalls.IndexOf(resultCall)] = data[a];
                         }
-                        if (!lstUpdatedCallIDs.Contains(data[a].CallID))
-                            lstUpdatedCallIDs.Add(data[a].CallID);
+                        if (!lstUpdatedCallIDs.Contains(data[a].CallId))
+                            lstUpdatedCallIDs.Add(data[a].CallId);
                     }
                 }
                 if (OnCallWatchCompleted != null)
@@ -979,7 +979,7 @@ namespace Pelralix.TradeTiger.XltOption
                 if (OnDashboardUpdate != null)
                     OnDashboardUpdate(lstUpdatedCallIDs);
 
-                if (GeneralParams.Reference.isDisabledXltOptionPopUp)
+                if (IgniteSettings.Reference.isDisabledXltOptionPopUp)
                     SendDataToShowPopUp(xltOptCalls, lstUpdatedCallIDs.Last());
             }
             catch (Exception ex)
@@ -1002,7 +1002,7 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < data.Count; a++)
                     {
-                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == data[a].CallID);
+                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == data[a].CallID);
                         if (resultCall == null)
                         {
                             lock (dszones)
@@ -1012,11 +1012,11 @@ namespace Pelralix.TradeTiger.XltOption
                         }
                         else
                         {
-                            var result = resultCall.ZoneDetails.FirstOrDefault(v => v.ZoneID == data[a].ZoneID);
+                            var result = resultCall.XltOptDSZoneDetail.FirstOrDefault(v => v.ZoneID == data[a].ZoneID);
                             if (result == null)
-                                resultCall.ZoneDetails.Add(data[a]);
+                                resultCall.XltOptDSZoneDetail.Add(data[a]);
                             else
-                                resultCall.ZoneDetails[resultCall.ZoneDetails.IndexOf(result)] = data[a];
+                                resultCall.XltOptDSZoneDetail[resultCall.XltOptDSZoneDetail.IndexOf(result)] = data[a];
                             if (OnXltOptCallUpdate != null)
                                 OnXltOptCallUpdate(data[a].CallID, data[a].UpdatedDateTime, resultCall.Mode.ToString());
                         }
@@ -1024,7 +1024,7 @@ namespace Pelralix.TradeTiger.XltOption
                             lstUpdatedCallIDs.Add(data[a].CallID);
                     }
 
-                    if (GeneralParams.Reference.isDisabledXltOptionPopUp)
+                    if (IgniteSettings.Reference.isDisabledXltOptionPopUp)
                         SendDataToShowPopUp(xltOptCalls, lstUpdatedCallIDs.Last());
                 }
             }
@@ -1048,7 +1048,7 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < data.Count; a++)
                     {
-                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == data[a].CallID);
+                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == data[a].CallID);
                         if (resultCall == null)
                         {
                             lock (tradeStrategydetails)
@@ -1058,11 +1058,11 @@ namespace Pelralix.TradeTiger.XltOption
                         }
                         else
                         {
-                            var result = resultCall.TradeStrategyDetails.FirstOrDefault(v => v.UpdatedDateTime == data[a].UpdatedDateTime);
+                            var result = resultCall.XltOptTradeStrategy.FirstOrDefault(v => v.UpdatedDateTime == data[a].UpdatedDateTime);
                             if (result == null)
-                                resultCall.TradeStrategyDetails.Add(data[a]);
+                                resultCall.XltOptTradeStrategy.Add(data[a]);
                             else
-                                resultCall.TradeStrategyDetails[resultCall.TradeStrategyDetails.IndexOf(result)] = data[a];
+                                resultCall.XltOptTradeStrategy[resultCall.XltOptTradeStrategy.IndexOf(result)] = data[a];
                         }
 
                         if (!lstUpdatedCallIDs.Contains(data[a].CallID))
@@ -1072,7 +1072,7 @@ namespace Pelralix.TradeTiger.XltOption
                 if (OnDashboardUpdate != null)
                     OnDashboardUpdate(lstUpdatedCallIDs);
 
-                if (GeneralParams.Reference.isDisabledXltOptionPopUp)
+                if (IgniteSettings.Reference.isDisabledXltOptionPopUp)
                     SendDataToShowPopUp(xltOptCalls, lstUpdatedCallIDs.Last());
             }
             catch (Exception ex)
@@ -1095,7 +1095,7 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < data.Count; a++)
                     {
-                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == data[a].CallID);
+                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == data[a].CallID);
                         if (resultCall == null)
                         {
                             lock (logDetails)
@@ -1105,9 +1105,9 @@ namespace Pelralix.TradeTiger.XltOption
                         }
                         else
                         {
-                            var result = resultCall.LogDetail.Any(v => v.Log == data[a].Log);
+                            var result = resultCall.XltOptLogDetail.Any(v => v.Log == data[a].Log);
                             if (!result)
-                                resultCall.LogDetail.Add(data[a]);
+                                resultCall.XltOptLogDetail.Add(data[a]);
                         }
                         if (!lstUpdatedCallIDs.Contains(data[a].CallID))
                             lstUpdatedCallIDs.Add(data[a].CallID);
@@ -1265,8 +1265,8 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     List<XltOptCall> clearAll =
                         xltOptCalls.Where(
-                            v => v.StatusCoreId == (int) XltOptState.Dropped &&
-                                 ExchangeTime.Subtract(v.DroppedTime).TotalDays > 7).ToList();
+                            v => v.CallStatusID == (int) XltOptState.Dropped &&
+                                 ExchangeTime.Subtract(v.UpdDateTime).TotalDays > 7).ToList();
 
                     if (clearAll != null)
                     {
@@ -1366,10 +1366,10 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < xltOptPerformanceCalls.Count(); a++)
                     {
-                        if (xltOptPerformanceCalls[a].CallID == data.CallID)
+                        if (xltOptPerformanceCalls[a].CallId == data.CallId)
                         {
-                            data.TradeStrategyDetails.AddRange(TradeStrategydata);
-                            data.LogDetail.AddRange(logDetailData);
+                            data.XltOptTradeStrategy.AddRange(TradeStrategydata);
+                            data.XltOptLogDetail.AddRange(logDetailData);
                             xltOptPerformanceCalls[a] = data;
                             break;
                         }
