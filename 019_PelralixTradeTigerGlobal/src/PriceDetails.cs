@@ -91,6 +91,9 @@ namespace Pelralix.TradeTiger.Global
             set { _validity = value; }
         }
 
+        /// <summary>The pip unit of the scrip's prices, as a scanner's order gives it.</summary>
+        public int IntigerPipUnit { get; set; }
+
         int _quantity;
         public int Quantity
         {

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         public CeveatScanner() : base()
         {
             this.InitializeComponent();
-            TradeHunterCore.Instance.GetTHScannerDetails(false, Constants.TradeRequestTranCode.TH_CAVEAT_SCANNER, TradeHunterCore.Instance.CaveatScannerName);
+            TradeHunterBusinessObjects.Reference.RequestforTradeHunter(false, Constants.TradeRequestTranCode.TH_CAVEAT_SCANNER, string.Concat(Utility.ClientLoginID, Constants.PipeSeperator, eStrategyType.Caveat));
         }
 
         public ObservableCollection<ChartTimeFrames> THCallTimeFrame { get => thCallTimeFrame; set => thCallTimeFrame = value; }
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -87,17 +87,17 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                     PriceDetails pricedetails = new PriceDetails();
                     pricedetails.Exchange = tHStrategyCallDetails.Exchange;
-                    pricedetails.TradingSymbol = tHStrategyCallDetails.ScripName;
+                    pricedetails.ScripName = tHStrategyCallDetails.ScripName;
                     // PriceDivisor is converted to an integer pip unit. A fractional divisor is
                     // rounded by Convert.ToInt32.
                     pricedetails.IntigerPipUnit = Convert.ToInt32(tHStrategyCallDetails.PriceDivisor);
 
-                    OrderExtensionApi.PlaceNewOrder(pricedetails, buySell, orderType, isSam);
+                    Utility.OnOrderPlacementRequired(pricedetails, buySell, orderType, isSam);
                 }
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                         {
                             ChartTimeFrames ctf = tfs[i] as ChartTimeFrames;
                             if (ctf != null)
-                                filterString.AppendFormat("{0}{1}TimeFrame IN ({2}){3}", filterString.Length > 0 ? " AND " : "", i == 0 ? "(" : "", ctf.Value, i == tfs.Count - 1 ? ")" : "");
+                                filterString.AppendFormat("{0}{1}TimeFrame IN ({2}){3}", filterString.Length > 0 ? " AND " : "", i == 0 ? "(" : "", ctf.TimeFrameValue, i == tfs.Count - 1 ? ")" : "");
                         }
                     }
                 }
@@ -175,18 +175,18 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
         private void btnRefreshForCaveatScanner_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                TradeHunterCore.Instance.GetTHScannerDetails(false, Constants.TradeRequestTranCode.TH_CAVEAT_SCANNER, TradeHunterCore.Instance.CaveatScannerName);
+                TradeHunterBusinessObjects.Reference.RequestforTradeHunter(false, Constants.TradeRequestTranCode.TH_CAVEAT_SCANNER, string.Concat(Utility.ClientLoginID, Constants.PipeSeperator, eStrategyType.Caveat));
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -227,12 +227,12 @@ namespace Pelralix.TradeTiger.TradeHunter
                 {
                     var callDetail = this.grdDetail.GetRow(info.RowHandle) as THStrategyCallDetails;
                     if (callDetail == null) return;
-                    GeneralOperations.OpenChart(GeneralEvents.Reference, callDetail.ScripName, callDetail.ScripCode, false, ExchangeCodeApi.GetExchangeCode(callDetail.Exchange), callDetail.ExchangeToken);
+                    GeneralEvents.Reference.CommonOnlineOrderShow(callDetail.Exchange, callDetail.ScripCode, false, callDetail.ScripName.Trim(), 4);
                 }
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -255,14 +255,14 @@ namespace Pelralix.TradeTiger.TradeHunter
                 {
                     var view = (TableView)grid.View;
                     string fileFullName = "CaveatScanner";
-                    var configPath = new DirectoryInfo(Path.Combine(Global.Utility.GetExecutingAssemblyPath(), "Reports", fileFullName));
+                    var configPath = new DirectoryInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reports", fileFullName));
 
                     if (!configPath.Exists)
                         configPath.Create();
                     var dlg = new System.Windows.Forms.SaveFileDialog();
 
                     dlg.Filter = "Text File (.xls)|*.xls";
-                    dlg.InitialDirectory = Path.Combine(Global.Utility.GetExecutingAssemblyPath(), "Reports", fileFullName);
+                    dlg.InitialDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reports", fileFullName);
                     dlg.FileName = fileFullName;
                     dlg.DefaultExt = fileFullName;
                     if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                                 view.ExportToXls(dlg.FileName, new DevExpress.XtraPrinting.XlsExportOptions { ShowTotalSummaries = true });
 
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConfigSettings.ExportToReportFileSuccess, Global.Utility.ApplicationIcon_Info(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ExportToExcelSuccessfull, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                 view.ShowFixedTotalSummary = true;
                                 grid.RestoreLayoutFromStream(stream);
                             }
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
 
         }
@@ -321,11 +321,11 @@ namespace Pelralix.TradeTiger.TradeHunter
                     return;
                 }
                 else
-                    GeneralOperations.OpenChart(GeneralEvents.Reference, callDetail.ScripName, callDetail.ScripCode, false, ExchangeCodeApi.GetExchangeCode(callDetail.Exchange), callDetail.ExchangeToken);
+                    GeneralEvents.Reference.CommonOnlineOrderShow(callDetail.Exchange, callDetail.ScripCode, false, callDetail.ScripName.Trim(), 4);
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -347,16 +347,16 @@ namespace Pelralix.TradeTiger.TradeHunter
                 MarketWatchItem mwItem = null;
                 mwItem = new MarketWatchItem();
                 mwItem.ExchangeName = callDetail.Exchange;
-                mwItem.Exchange = ExchangeCodeApi.GetExchangeCode(callDetail.Exchange);
-                mwItem.TradingSymbol = callDetail.ScripName;
+                mwItem.Exchange = callDetail.Exchange;
+                mwItem.ScripName = callDetail.ScripName;
                 int scripCode = callDetail.ScripCode;
                 mwItem.Token = scripCode.ToString();
                 mwItems.Add(mwItem);
-                GeneralOperations.UpdateToCustomMWCollection(GeneralEvents.Reference, ConfigSettings.DefaultMarketWatchCustomIndex, mwItems);
+                GeneralEvents.Reference.MarketWatchItemInsert("CeveatScanner_Menu", mwItems);
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -390,14 +390,14 @@ namespace Pelralix.TradeTiger.TradeHunter
                             int scripCode = callDetail.ScripCode;
                             // Holding Ctrl while choosing Market View passes true to
                             // OpenMarketView.
-                            GeneralOperations.OpenMarketView(GeneralEvents.Reference, ExchangeCodeApi.GetExchangeCode(callDetail.Exchange), scripCode.ToString(), Keyboard.Modifiers == ModifierKeys.Control, Constants.TTModules.TradeHunterCvrScanner, false);
+                            GeneralEvents.Reference.LinkClickedForScripSummaryDetail(callDetail.ScripName.Trim(), scripCode.ToString(), Keyboard.Modifiers == ModifierKeys.Control, Constants.TTModules.TradeHunterCvrScanner, false);
                         }
                         break;
                 }
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -412,12 +412,12 @@ namespace Pelralix.TradeTiger.TradeHunter
             try
             {
                 Constants.IsTHCaveatScannerOpen = false;
-                TradeHunterCore.TradeHunterDataCompleted -= new OnTHScannerDataCompletedArgs(TradeHunterCore_TradeHunterDataCompleted);
+                TradeHunterBusinessObjects.OnTHScannerDataCompleted -= new TradeHunterBusinessObjects.OnTHScannerDataCompletedArgs(TradeHunterCore_TradeHunterDataCompleted);
                 Global.Utility.WPFParent.Dispatcher.BeginInvoke(new Action(UnSubscribeTradeHunter));
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
 
         }
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 // and does not rescan the grid.
                 if (!(isFromGridViewScroll && isSubscribe) && visibleMarketWatchItems != null && visibleMarketWatchItems.Count > 0)
                 {
-                    GeneralOperations.SubscribeScrip(GeneralEvents.Reference, visibleMarketWatchItems, isSubscribe, Constants.TTModules.TradeHunterCaveatScanner);
+                    GeneralEvents.Reference.SubscribeOrUnSubscribe(visibleMarketWatchItems, isSubscribe, Constants.TTModules.TradeHunterCaveatScanner);
                     visibleMarketWatchItems.Clear();
                     return;
                 }
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                         var removeNew = cachedScripsToUnsubscribe.Where(x => !visibleMarketWatchItems.Any(k => k.Token == x.Token)).ToList();
                         if (removeNew != null && removeNew.Count > 0)
                         {
-                            GeneralOperations.SubscribeScrip(GeneralEvents.Reference, removeNew, false, Constants.TTModules.TradeHunterCaveatScanner);
+                            GeneralEvents.Reference.SubscribeOrUnSubscribe(removeNew, false, Constants.TTModules.TradeHunterCaveatScanner);
                         }
                         List<MarketWatchItem> subscribedItems = new List<MarketWatchItem>();
                         subscribedItems.AddRange(visibleMarketWatchItems);
@@ -480,21 +480,21 @@ namespace Pelralix.TradeTiger.TradeHunter
                         }
                         if (subscribedItems != null && subscribedItems.Count > 0)
                         {
-                            GeneralOperations.SubscribeScrip(GeneralEvents.Reference, subscribedItems, true, Constants.TTModules.TradeHunterCaveatScanner);
+                            GeneralEvents.Reference.SubscribeOrUnSubscribe(subscribedItems, true, Constants.TTModules.TradeHunterCaveatScanner);
                         }
                     }
                     else
                     {
                         if (visibleMarketWatchItems != null && visibleMarketWatchItems.Count > 0)
                         {
-                            GeneralOperations.SubscribeScrip(GeneralEvents.Reference, visibleMarketWatchItems, isSubscribe, Constants.TTModules.TradeHunterCaveatScanner);
+                            GeneralEvents.Reference.SubscribeOrUnSubscribe(visibleMarketWatchItems, isSubscribe, Constants.TTModules.TradeHunterCaveatScanner);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -546,9 +546,9 @@ namespace Pelralix.TradeTiger.TradeHunter
                             int scripCode = tsc.ScripCode;
                             visibleMarketWatchItems.Add(new MarketWatchItem()
                             {
-                                Exchange = ExchangeCodeApi.GetExchangeCode(tsc.Exchange),
+                                Exchange = tsc.Exchange,
                                 Token = scripCode.ToString(),
-                                TradingSymbol = tsc.ScripName,
+                                ScripName = tsc.ScripName,
                                 ExchangeName = tsc.Exchange
                             });
                         }
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, this, string.Concat("Error while processing visible scrips scrollviewer: ", ex.ToString()));
+                GeneralEvents.Reference.ExceptionHandler(this, string.Concat("Error while processing visible scrips scrollviewer: ", ex.ToString()));
             }
         }
 
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -592,12 +592,12 @@ namespace Pelralix.TradeTiger.TradeHunter
                 if (comboboxEdit.ItemsSource == null)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.NoTHAlertOrCeveatActionsAvailableMessage);
-                    GeneralOperations.InitTHActionOrCeveatActionListCheck(comboboxEdit);
+                    comboboxEdit.EditValue = null;
                 }
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -611,18 +611,18 @@ namespace Pelralix.TradeTiger.TradeHunter
             try
             {
                 this.DataContext = this;
-                grdDetail.ItemsSource = TradeHunterCore.Instance.CaveatScannerCalls;
-                cmbOperator.ItemsSource = TradeHunterCore.Instance.CeveatActions;
-                GeneralOperations.InitTHActionOrCeveatActionListCheck(cmbOperator);
-                cmbTeam.ItemsSource = TradeHunterCore.Instance.CaveatScannerDetails.TimeFrames;
-                GeneralOperations.InitTHActionOrCeveatActionListCheck(cmbTeam);
-                TradeHunterCore.TradeHunterDataCompleted += new OnTHScannerDataCompletedArgs(TradeHunterCore_TradeHunterDataCompleted);
-                cmbGroupName.ItemsSource = TradeHunterCore.Instance.CaveatGroupNames;
-                GeneralOperations.InitTHActionOrCeveatActionListCheck(cmbGroupName);
+                grdDetail.ItemsSource = TradeHunterBusinessObjects.Reference.GetTHStrategyCalls();
+                cmbOperator.ItemsSource = TradeHunterBusinessObjects.Reference.GetTHCaveatType();
+                cmbOperator.EditValue = null;
+                cmbTeam.ItemsSource = TradeHunterBusinessObjects.Reference.GetAllTimeFrame();
+                cmbTeam.EditValue = null;
+                TradeHunterBusinessObjects.OnTHScannerDataCompleted += new TradeHunterBusinessObjects.OnTHScannerDataCompletedArgs(TradeHunterCore_TradeHunterDataCompleted);
+                cmbGroupName.ItemsSource = TradeHunterBusinessObjects.Reference.GetTHDATRCallIndexes();
+                cmbGroupName.EditValue = null;
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -634,14 +634,23 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                grdDetail.ItemsSource = TradeHunterCore.Instance.CaveatScannerCalls;
+                grdDetail.ItemsSource = TradeHunterBusinessObjects.Reference.GetTHStrategyCalls();
                 if (visibleMarketWatchItems.Count == 0)
                     SubscribeUnSubscribe(true, false);
             }
             catch (Exception ex)
             {
-                TTTracer.Write(GeneralEvents.Reference, Tools.GeneralOperations.Utility.GetMethodDetails(MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.ExceptionHandler(MethodInfo.GetCurrentMethod().Name, ex);
             }
+        }
+
+        /// <summary>
+        /// The scroll viewer of the grid's rows, where the view scrolls through a content presenter.
+        /// </summary>
+        private ScrollViewer GetScrollViewer()
+        {
+            ScrollContentPresenter presenter = gvDetail.ScrollContentPresenter as ScrollContentPresenter;
+            return presenter == null ? null : presenter.ScrollOwner;
         }
 
         private void UnSubscribeTradeHunter()

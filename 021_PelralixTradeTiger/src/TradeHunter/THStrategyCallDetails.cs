@@ -133,6 +133,9 @@ namespace Pelralix.TradeTiger.TradeHunter
         /// <summary>The expiry text of the scrip's derivative name, where it has one.</summary>
         public string ExpiryDate { get; set; }
 
+        /// <summary>The divisor of the scrip's prices, the order's pip unit.</summary>
+        public float PriceDivisor { get; set; }
+
         public string IndexName
         {
             get

@@ -67,6 +67,14 @@ namespace Pelralix.TradeTiger.TradeHunter
     }
 
     /// <summary>
+    /// Keys of the messages TradeHunter's screens show.
+    /// </summary>
+    public static class StringConstants
+    {
+        public const string NoTHAlertOrCeveatActionsAvailableMessage = "NoTHAlertOrCeveatActionsAvailableMessage";
+    }
+
+    /// <summary>
     /// TradeHunter's reader of the application resources.
     /// </summary>
     public static class AppSettings
