@@ -659,6 +659,58 @@ namespace Pelralix.TradeTiger.Global
             set { objHeaderDictionary["NoOfPackets"] = value; }
         }
 
+        // The entries of the login request XltOption sends through the messenger, kept the same way.
+        public string UserType
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("UserType", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["UserType"] = value; }
+        }
+        public string UserID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("UserID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["UserID"] = value; }
+        }
+        public string Password
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Password", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Password"] = value; }
+        }
+        public string NewPassword
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("NewPassword", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["NewPassword"] = value; }
+        }
+        public string SecPassword
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("SecPassword", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["SecPassword"] = value; }
+        }
+        public string MediaType
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("MediaType", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["MediaType"] = value; }
+        }
+        public string NetType
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("NetType", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["NetType"] = value; }
+        }
+        public string RemoteAddress
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("RemoteAddress", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["RemoteAddress"] = value; }
+        }
+        public string Segment
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Segment", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Segment"] = value; }
+        }
+        public string LocalSysIP
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("LocalSysIP", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["LocalSysIP"] = value; }
+        }
+
         #endregion
 
         #region Methods

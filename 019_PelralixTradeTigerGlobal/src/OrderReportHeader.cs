@@ -177,6 +177,10 @@ namespace Pelralix.TradeTiger.Global
         public string MessageCount { get; set; }
         public string MessageDescription { get; set; }
         public string MessageExchange { get; set; }
+        /// <summary>The dealer and download ids of an XltOption request header.</summary>
+        public string DealerID { get; set; }
+        public string DownloadID { get; set; }
+
         public string MessageID { get; set; }
         public string MessageKey { get; set; }
         public string MessageLength { get; set; }

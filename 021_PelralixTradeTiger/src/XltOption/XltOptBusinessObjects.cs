@@ -17,6 +17,7 @@ namespace Pelralix.TradeTiger.XltOption
     using static Global.GeneralEvents;
     using static Global.Serializer;
     using static Global.Utility;
+    using static XltOptScripType;
 
     /// <summary>
     /// Initializes code to access core names and types applicable for Xlt Option window
@@ -126,15 +127,15 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     SessionId = SessionID.ToString(),
                     MessageID = ((int)transCode).ToString(),
-                    UserID = ClientUserID,
-                    DealerID = ClientUserID,
+                    UserID = ClientLoginID,
+                    DealerID = ClientLoginID,
                     DownloadID = string.Empty,
-                    ClientCode = ClientUserID,
+                    ClientCode = ClientLoginID,
                 };
 
                 if (isTradeServerRequest)
                 {
-                    requestString = TradeServerRequestString(reqHeader);
+                    requestString = reqHeader.ToString();
                     requestString = requestString + actualData + "|";
                     OnRequestHandler(requestString);
                 }
@@ -142,10 +143,10 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     var mgReqHeader = new MessengerHeader
                     {
-                        UserHeader = reqHeader,
+                        Header = reqHeader,
                         UserType = "11",
-                        TranCode = (int)TradeRequestTranCode.Login,
-                        UserID = ClientUserID,
+                        TransCode = ((int)TradeRequestTranCode.Login).ToString(),
+                        UserID = ClientLoginID,
                         Password = Utility.ClientPassword,
                         NewPassword = Utility.ClientPassword,
                         SecPassword = string.Empty,
@@ -156,7 +157,7 @@ namespace Pelralix.TradeTiger.XltOption
                         LocalSysIP = GetLocalAddress()
                     };
 
-                    requestString = TradeServerRequestString(mgReqHeader);
+                    requestString = mgReqHeader.ToString();
                     requestString = requestString + actualData + "|";
                     OnRequestHandler(requestString);
                 }
@@ -193,7 +194,7 @@ namespace Pelralix.TradeTiger.XltOption
         public List<XltOptProductType> GetMentorProducts()
         {
             List<XltOptProductType> lstMentorProducts = new List<XltOptProductType>();
-            if (ChkAccessModule(eAccessModule.MentorChart))
+            if (UserInfo.HasModuleAccess(eAccessModule.MentorChart))
             {
                 lstMentorProducts.Add(new XltOptProductType { ProductTypeID = 34, ProductName = "Mentor" });
             }
@@ -205,7 +206,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return (from v in XltOptCores where (v.TypeId == typeid) && (!isActive.HasValue || v.IsActive == isActive.Value) select v).ToObservableCollection();
+                return new ObservableCollection<XltOptionsCore>(from v in XltOptCores where (v.TypeId == typeid) && (!isActive.HasValue || v.IsActive == isActive.Value) select v);
             }
             catch (Exception ex)
             {
@@ -218,7 +219,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return (from v in XltOptCores where (v.TypeId == typeid) && (v.IsActive == isActive) && (v.Name == "CALLED" || v.Name == "DROPPED") select v).ToObservableCollection();
+                return new ObservableCollection<XltOptionsCore>(from v in XltOptCores where (v.TypeId == typeid) && (v.IsActive == isActive) && (v.Name == "CALLED" || v.Name == "DROPPED") select v);
             }
             catch (Exception ex)
             {
@@ -511,7 +512,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return XltOptCoreVersion;
+                return XltOptionsCore.CoreDataVersion;
             }
             catch (Exception ex)
             {
@@ -546,9 +547,9 @@ namespace Pelralix.TradeTiger.XltOption
                     maxLogDTId = new DateTime();
                     maxLogDTId = xltOptCalls.Select(v => v.XltOptLogDetail.Count <= 0 ? maxLogDTId : v.XltOptLogDetail.Max(d => d.ExecDateTime)).ToArray().Max();
                     //for FromDateTime and ToDateTime 
-                    return string.Concat(UserId, "|", (int)XltOptProcessHandler.CallRequest, "|", FromDateTime, "|", ToDateTime, "|", maxZoneId, "|", maxTradeStrategyId, "|", maxLogDTId.ToString("dd-MM-yyyy HH:mm:ss")); 
+                    return string.Concat(Utility.UserId, "|", (int)XltOptProcessHandler.CallRequest, "|", FromDateTime, "|", ToDateTime, "|", maxZoneId, "|", maxTradeStrategyId, "|", maxLogDTId.ToString("dd-MM-yyyy HH:mm:ss")); 
                 }
-                return string.Concat(UserId, "|", (int)XltOptProcessHandler.CallRequest, "|EOR");
+                return string.Concat(Utility.UserId, "|", (int)XltOptProcessHandler.CallRequest, "|EOR");
             }
             catch (Exception ex)
             {
@@ -616,7 +617,7 @@ namespace Pelralix.TradeTiger.XltOption
                         case NSE_EQUITY:
                             if (scripCode != null && scripCode is CashScripMaster cash)
                             {
-                                token = cash.Token;
+                                token = Convert.ToInt64(cash.ScripCode);
                             }
                             break;
                         case NSE_OPT:
@@ -625,23 +626,23 @@ namespace Pelralix.TradeTiger.XltOption
                         case BSE_FUT:
                             if (scripCode != null && scripCode is DerScripMaster der)
                             {
-                                token = der.ScripCode;
+                                token = Convert.ToInt64(der.ScripCode);
                             }
                             break;
                         case MCX_OPT:
                         case MCX_FUT:
                             if (scripCode != null && scripCode is CommScripMaster comm)
                             {
-                                token = comm.ScripCode;
+                                token = Convert.ToInt64(comm.ScripCode);
                             }
                             break;
                         case CDS_OPT:
                         case BSE_CURF:
                         case NSE_CURF:
-                        case CURRENCY:
+                        case XltOptScripType.CURRENCY:
                             if (scripCode != null && scripCode is CurrencyScripMaster cur)
                             {
-                                token = cur.ScripCode;
+                                token = Convert.ToInt64(cur.ScripCode);
                             }
                             break;
                         case MCX_STAR:
@@ -650,7 +651,7 @@ namespace Pelralix.TradeTiger.XltOption
                         case CDS_SX:
                             if (scripCode != null && scripCode is CurrencyScripMaster curren)
                             {
-                                token = curren.Token;
+                                token = Convert.ToInt64(curren.ScripCode);
                             }
                             break;
                     }
@@ -696,7 +697,7 @@ namespace Pelralix.TradeTiger.XltOption
                     case CDS_FO:
                     case CDS_OPT:
                     case CDS_SX:
-                    case CURRENCY:
+                    case XltOptScripType.CURRENCY:
                         ExchangeName = CDS;
                         break;
                     default:
@@ -723,14 +724,14 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                var oldData = Serializer.Deserialize<Tuple<int, ObservableCollection<XltOptionsCore>>>(Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
+                var oldData = Global.Serializer.Deserialize<Tuple<int, ObservableCollection<XltOptionsCore>>>(Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
                 if (oldData != null)
                 {
-                    XltOptCoreVersion = oldData.Item1;
+                    XltOptionsCore.CoreDataVersion = oldData.Item1;
                     XltOptCores = new ObservableCollection<XltOptionsCore>(oldData.Item2);
                 }
 
-                var oldCalls = Serializer.Deserialize<ObservableCollectionEx<XltOptCall>>(Path.Combine(dataFolder, FilesPath.XLTOPTCALLAUTOSAVE));
+                var oldCalls = Global.Serializer.Deserialize<ObservableCollectionEx<XltOptCall>>(Path.Combine(dataFolder, FilesPath.XLTOPTCALLAUTOSAVE));
                 if (oldCalls != null)
                 {
                     if (oldCalls.Count > 0)
@@ -754,7 +755,7 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 lock (XltOptCores)
                 {
-                    var result = Serializer.Serialize(XltOptCores, Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
+                    var result = Global.Serializer.Serialize(XltOptCores, Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
                 }
             }
             catch (Exception ex)
@@ -767,7 +768,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                var result = Serializer.Serialize(xltOptCalls, Path.Combine(dataFolder, FilesPath.XLTOPTCALLAUTOSAVE));
+                var result = Global.Serializer.Serialize(xltOptCalls, Path.Combine(dataFolder, FilesPath.XLTOPTCALLAUTOSAVE));
             }
             catch (Exception ex)
             {
@@ -784,7 +785,7 @@ namespace Pelralix.TradeTiger.XltOption
             try
             {
                 var strResult = string.Empty;
-                strResult = string.Concat(UserId, "|", GetXltOptCoreVersions().ToString());
+                strResult = string.Concat(Utility.UserId, "|", GetXltOptCoreVersions().ToString());
                 return strResult;
             }
             catch (Exception ex)
@@ -801,13 +802,13 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                if (ClientUserType == UserType.Sub)
+                if (UserInfo.UserType == UserType.Sub)
                 {
-                    return string.Concat(ClientUserID, "|", UserId, "|", reqData);
+                    return string.Concat(ClientLoginID, "|", Utility.UserId, "|", reqData);
                 }
                 else
                 {
-                    return string.Concat(Constants.RequestMsgLength, "|", UserId, "|", reqData);
+                    return string.Concat(Constants.RequestMsgLength, "|", Utility.UserId, "|", reqData);
                 }
             }
             catch (Exception ex)
@@ -853,7 +854,7 @@ namespace Pelralix.TradeTiger.XltOption
                 }
                 string requestString = string.Empty;
 
-                requestString = string.Concat(UserId, "|EOM|", TradeServerRequestString(core));
+                requestString = string.Concat(Utility.UserId, "|EOM|", core.ToString());
                 RequestforXltOption(false, TradeRequestTranCode.XltOptionCoreUpdate, requestString);
             }
             catch (Exception ex)
@@ -888,12 +889,12 @@ namespace Pelralix.TradeTiger.XltOption
                             result1.Id = Convert.ToInt32(coreResult[0]);
                             result1.Name = coreResult[1];
                             result1.TypeId = (XltOptCoreType)Enum.Parse(typeof(XltOptCoreType), coreResult[2]);
-                            result1.IsActive = RawData.ConvertToBoolean(Convert.ToInt16(coreResult[3]));
+                            result1.IsActive = Convert.ToBoolean(Convert.ToInt16(coreResult[3]));
                             XltOptCores.Add(result1);
                         }
                     }
 
-                    bool lastresult = Serializer.Serialize(
+                    bool lastresult = Global.Serializer.Serialize(
                                             new Tuple<int, ObservableCollection<XltOptionsCore>>(
                                                 Convert.ToInt32(Data), this.XltOptCores), Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
 
@@ -924,7 +925,7 @@ namespace Pelralix.TradeTiger.XltOption
                 var timeframe = data.Select(a => a.TimeFrame).Distinct().ToList();
                 if (timeframe.Count() == 1)
                 {
-                    TimeFrame = timeframe[0];
+                    TimeFrame = timeframe[0].ToInt32();
                 }
 
                 List<long> lstUpdatedCallIDs = new List<long>();
@@ -1133,7 +1134,7 @@ namespace Pelralix.TradeTiger.XltOption
                 lock (xltOptPerformanceCalls)
                 {
                     xltOptPerformanceCalls.Clear();
-                    xltOptPerformanceCalls.AddRangePerf(data);
+                    xltOptPerformanceCalls.AddRange(data);
                 }
                 if (OnCallPerformanceDownloadCompleted != null)
                     OnCallPerformanceDownloadCompleted();
@@ -1198,12 +1199,12 @@ namespace Pelralix.TradeTiger.XltOption
                 else
                 {
                     moduleId = 34; //For Mentor Dashboard
-                    columnNameSec = string.Concat("Year(FilterDate) AS year, ", GetMentorNamebyID(3).Replace(' ', '_'), " AS _", Third.ColumnName, string.Empty);
+                    columnNameSec = string.Concat("Year(FilterDate) AS year, ", GetXltOptCoreNamebyTypeId(3, XltOptCoreType.Status).Replace(' ', '_'), " AS _", Third.ColumnName, string.Empty);
                     var result = data.ElementAt(0).Split('|');
                     for (int a = 1; a < result.Length; a++)
                     {
                         int statusId = Convert.ToInt32(result[a]);
-                        string mentorCore = GetMentorNamebyID(statusId);
+                        string mentorCore = GetXltOptCoreNamebyTypeId(statusId, XltOptCoreType.Status);
                         if (mentorCore != null)
                         {
                             var intMentorId = new DataColumn(mentorCore.Replace(' ', '_'), Type.GetType("System.Int32"));
@@ -1471,14 +1472,14 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 lock (xltOptCalls)
                 {
-                    IEnumerable<XltOptCall> result = xltOptCalls.Where(x => Convert.ToString(x.ScripCode) == Convert.ToString(tick.Token) && Convert.ToString(x.TSODInit.ExchangeSegmentCode) == Convert.ToString(tick.Type));
+                    IEnumerable<XltOptCall> result = xltOptCalls.Where(x => Convert.ToString(x.ScripCode) == Convert.ToString(tick.Token) && Convert.ToString(x.Exchange) == Convert.ToString(tick.Exchange));
                     if (result.Count() > 0)
                     {
                         var operation = Global.Utility.WPFParent.Dispatcher.BeginInvoke(new Action(() =>
                         {
                             foreach (var item in result)
                             {
-                                item.CMP = tick.LTP;
+                                item.LTPrice = tick.LTP;
                             }
                         }));
                     }
@@ -1642,7 +1643,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                PlaceOrderFromSPinTTS(pDetails, buySellType, ordTradeTyp, isSam);
+                Utility.OnOrderPlacementRequired(pDetails, buySellType, ordTradeTyp, isSam);
             }
             catch (Exception ex)
             {

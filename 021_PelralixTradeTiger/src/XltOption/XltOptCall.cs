@@ -211,6 +211,8 @@ namespace Pelralix.TradeTiger.XltOption
             set { this.LongTermTrendID = XltOptionCoreHelper.StaticMapXltOptionCoreName(XltOptions.XltOptionCore, value, XltOptCoreType.Trend); }
         }
         public string CallName { get; set; }
+        /// <summary>How the call's last update came (its listeners are told it as text).</summary>
+        public string Mode { get; set; }
         public long CallVersion { get; set; }
         public string Remarks {
             get {

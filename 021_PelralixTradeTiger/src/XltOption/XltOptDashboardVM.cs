@@ -44,8 +44,8 @@ namespace Pelralix.TradeTiger.XltOption
             XltOptCallsDashboard = new ObservableCollection<XltOptCall>();
             // These handlers are static events, so they stay subscribed and keep this view model
             // alive until ViewClosed runs.
-            XltOptBusinessObjects.OnUpdatePerfToDashboard += XltOptCallDashboard_OnUpdatePerfToDashboard;
-            XltOptBusinessObjects.OnDashboardUpdate += XltOptCallDashboard_OnDashboardUpdate;
+            XltOptBusinessObjects.OnDashboardUpdate += XltOptCallDashboard_OnUpdatePerfToDashboard;
+            XltOptBusinessObjects.OnUpdatePerformance += XltOptCallDashboard_OnDashboardUpdate;
         }
 
         void XltOptCallDashboard_OnUpdatePerfToDashboard(List<long> callIds)
@@ -54,12 +54,12 @@ namespace Pelralix.TradeTiger.XltOption
             // callIds[0], which is assumed to be the displayed one.
             if (CurrentItem != null && callIds.Contains(CurrentItem.CallId))
             {
-                XltOptCall call = XltOptCore.Instance.GetCall(callIds[0]);
+                XltOptCall call = XltOptBusinessObjects.Reference.GetCallbyID(callIds[0]);
                 ObservableCollectionEx<XltOptTradeStrategy> tradeStrtgyWithPnl = new ObservableCollectionEx<XltOptTradeStrategy>();
                 // Legs with zero or negative P&L are dropped; the filtered list replaces the
                 // call's own list.
-                tradeStrtgyWithPnl.AddRange(call.TradeStrategies.Where(p => p.StrategyPNL > 0));
-                call.TradeStrategies= tradeStrtgyWithPnl;
+                tradeStrtgyWithPnl.AddRange(call.XltOptTradeStrategy.Where(p => p.StrategyPNL > 0));
+                call.XltOptTradeStrategy= tradeStrtgyWithPnl;
                 // Clear the field first so the setter sees a change and raises notification even
                 // for the same call object.
                 currentItem = null;
@@ -70,8 +70,8 @@ namespace Pelralix.TradeTiger.XltOption
         void XltOptCallDashboard_OnDashboardUpdate(XltOptCall call)
         {
             ObservableCollectionEx<XltOptTradeStrategy> tradeStrtgyWithPnl = new ObservableCollectionEx<XltOptTradeStrategy>();
-            tradeStrtgyWithPnl.AddRange(call.TradeStrategies.Where(p => p.StrategyPNL > 0));
-            call.TradeStrategies = tradeStrtgyWithPnl;
+            tradeStrtgyWithPnl.AddRange(call.XltOptTradeStrategy.Where(p => p.StrategyPNL > 0));
+            call.XltOptTradeStrategy = tradeStrtgyWithPnl;
             currentItem = null;
             this.CurrentItem = call;
             UpdateMarketWatch();
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.XltOption
                 MarketWatchItem watchItem = null;
                 // ToList takes a snapshot so the loop is not broken if the leg list changes during
                 // it.
-                foreach (var st in CurrentItem.TradeStrategies.ToList())
+                foreach (var st in CurrentItem.XltOptTradeStrategy.ToList())
                 {
                     watchItem = new MarketWatchItem();
                     watchItem.Symbol = st.FormattedSquarOffScriptName;
@@ -108,8 +108,8 @@ namespace Pelralix.TradeTiger.XltOption
         /// </summary>
         public void ViewClosed()
         {
-            XltOptBusinessObjects.OnUpdatePerfToDashboard -= XltOptCallDashboard_OnUpdatePerfToDashboard;
-            XltOptBusinessObjects.OnDashboardUpdate -= XltOptCallDashboard_OnDashboardUpdate;
+            XltOptBusinessObjects.OnDashboardUpdate -= XltOptCallDashboard_OnUpdatePerfToDashboard;
+            XltOptBusinessObjects.OnUpdatePerformance -= XltOptCallDashboard_OnDashboardUpdate;
         }
     }
 }

@@ -45,6 +45,7 @@ namespace Pelralix.TradeTiger.XltOption
     {
         public long CallID { get; set; }
         public string Log { get; set; }
+        public DateTime ExecDateTime { get; set; }
     }
 
     /// <summary>

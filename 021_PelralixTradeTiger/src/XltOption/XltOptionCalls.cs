@@ -47,6 +47,8 @@ namespace Pelralix.TradeTiger.XltOption
         public string CallName { get; set; }
 
         public string StrategyName { get; set; }
+
+        public string AssetName { get; set; }
     }
     #endregion
 }
