@@ -94,6 +94,9 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>The pip unit of the scrip's prices, as a scanner's order gives it.</summary>
         public int IntigerPipUnit { get; set; }
 
+        /// <summary>The exchange segment of the order, as an XltOption strategy leg gives it.</summary>
+        public string ExSegment { get; set; }
+
         int _quantity;
         public int Quantity
         {

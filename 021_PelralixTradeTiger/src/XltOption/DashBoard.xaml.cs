@@ -27,9 +27,9 @@ namespace Pelralix.TradeTiger.XltOption
             InitializeComponent();
             vm = new XltOptDashboardVM();
             // These handlers are static subscriptions and are removed in Window_Closed.
-            XltOptBusinessObjects.ShortcutKeyPlaceOrder += DashBoard_ShortcutPlaceOrder;
+            XltOptBusinessObjects.OnShrtcutKeyPlaceOrder += DashBoard_ShortcutPlaceOrder;
 
-            XltOptBusinessObjects.LtpGraphHeaderReqUpdate += XltOptBusinessObjects_LtpGraphHeaderReqUpdate;
+            XltOptBusinessObjects.OnLtpGraphHeaderReqUpdate += XltOptBusinessObjects_LtpGraphHeaderReqUpdate;
         }
         private void XltOptBusinessObjects_LtpGraphHeaderReqUpdate(Tick tick)
         {
@@ -45,9 +45,9 @@ namespace Pelralix.TradeTiger.XltOption
                 }
                 // Every strategy whose security token matches gets the price, so several rows on
                 // one token all update from the same tick.
-                foreach (var item in vm.Call.TradeStrategies)
+                foreach (var item in vm.CurrentItem.XltOptTradeStrategy)
                 {
-                    if (item.Security.Token == tick.Token)
+                    if (item.Token.ToString() == tick.Token)
                     {
                         item.LTP = tick.LastTradedPrice;
                     }
@@ -78,26 +78,26 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                vm.BaseList = obj;
+                vm.XltOptCallsDashboard = obj;
                 // dcall is null if no call has this id. The next lines then throw and the whole
                 // setup is abandoned through the catch, with DataContext never set.
-                var dcall = vm.BaseList.FirstOrDefault(item => item.CallId == callId);
+                var dcall = vm.XltOptCallsDashboard.FirstOrDefault(item => item.CallId == callId);
                 UpdateLtpGraph(dcall);
                 rtbRemarks.Document.Blocks.Clear();
                 rtbRemarks.AppendText(dcall.Remarks);
 
-                // The position is taken after UpdateLtpGraph has set vm.Call, which may be the
+                // The position is taken after UpdateLtpGraph has set vm.CurrentItem, which may be the
                 // fetched replacement stored back into the list at the same index.
-                var pos = vm.BaseList.IndexOf(vm.Call);
+                var pos = vm.XltOptCallsDashboard.IndexOf(vm.CurrentItem);
                 // With a single call, both buttons end up disabled.
                 btnPrev.IsEnabled = pos != 0;
-                btnNext.IsEnabled = pos != vm.BaseList.Count - 1;
-                vm.FilterString = FilterString;
+                btnNext.IsEnabled = pos != vm.XltOptCallsDashboard.Count - 1;
+                vm.FilterText = FilterString;
 
-                UpdateLtpGraphHeaderReq(vm.Call.Security, vm.Call.ExSegment, true);
+                UpdateLtpGraphHeaderReq(vm.CurrentItem.ScripCode.ToString(), vm.CurrentItem.ExchangeID, true);
                 // The client column is hidden only for calls whose client name is exactly "Bulk
                 // Trade"; every other call shows it.
-                if ((vm.Call.ClientName as string) == "Bulk Trade")
+                if ((vm.CurrentItem.UserName as string) == "Bulk Trade")
                 {
                     colClientName.Visible = false;
                 }
@@ -106,9 +106,9 @@ namespace Pelralix.TradeTiger.XltOption
                     colClientName.Visible = true;
                 }
                 ObservableCollectionEx<XltOptTradeStrategy> blist = new ObservableCollectionEx<XltOptTradeStrategy> ();
-                blist.AddRange(vm.Call.TradeStrategies.Where(item1 => item1.StopLossTrigger > 0));
-                vm.Call.TradeStrategies = blist;
-                vm.Initiate();
+                blist.AddRange(vm.CurrentItem.XltOptTradeStrategy.Where(item1 => item1.StopLossTrigger > 0));
+                vm.CurrentItem.XltOptTradeStrategy = blist;
+                vm.UpdateMarketWatch();
                 // DataContext is set last, after the call and its filtered strategies are in
                 // place, so bindings read the final state.
                 DataContext = vm;
@@ -124,13 +124,13 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                // IndexOf compares references and returns -1 if vm.Call is not the exact instance
+                // IndexOf compares references and returns -1 if vm.CurrentItem is not the exact instance
                 // in the list. The CallId search below finds the position anyway, overriding that
                 // result.
-                int pos = vm.BaseList.IndexOf(vm.Call);
-                for (var i = 0; i < vm.BaseList.Count; i++)
+                int pos = vm.XltOptCallsDashboard.IndexOf(vm.CurrentItem);
+                for (var i = 0; i < vm.XltOptCallsDashboard.Count; i++)
                 {
-                    if (vm.BaseList[i].CallId == vm.Call.CallId)
+                    if (vm.XltOptCallsDashboard[i].CallId == vm.CurrentItem.CallId)
                     {
                         pos = i;
                         break;
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.XltOption
 
                 // Stop the LTP feed for the call being left before switching. Otherwise its
                 // subscription stays open after the screen moves on.
-                UpdateLtpGraphHeaderReq(vm.Call.Security, vm.Call.ExSegment, false);
+                UpdateLtpGraphHeaderReq(vm.CurrentItem.ScripCode.ToString(), vm.CurrentItem.ExchangeID, false);
                 // On the first call this becomes -1, so nothing changes. The feed is still
                 // re-requested below for the same call, which keeps it subscribed.
                 pos -= 1;
@@ -151,14 +151,14 @@ namespace Pelralix.TradeTiger.XltOption
                     // collection in the list itself, so revisiting a call filters an already
                     // filtered list.
                     ObservableCollectionEx<XltOptTradeStrategy> blist = new ObservableCollectionEx<XltOptTradeStrategy>();
-                    blist.AddRange(vm.BaseList[pos].TradeStrategies.Where(item1 => item1.StopLossTrigger > 0));
-                    vm.BaseList[pos].TradeStrategies = blist;
-                    vm.Call = vm.BaseList[pos];
-                    // UpdateLtpGraph may replace vm.Call and the list entry with a freshly fetched
+                    blist.AddRange(vm.XltOptCallsDashboard[pos].XltOptTradeStrategy.Where(item1 => item1.StopLossTrigger > 0));
+                    vm.XltOptCallsDashboard[pos].XltOptTradeStrategy = blist;
+                    vm.CurrentItem = vm.XltOptCallsDashboard[pos];
+                    // UpdateLtpGraph may replace vm.CurrentItem and the list entry with a freshly fetched
                     // call. Remarks are read after it, so they come from whichever object it
                     // leaves current.
-                    UpdateLtpGraph(vm.Call);
-                    rtbRemarks.AppendText(vm.Call.Remarks);
+                    UpdateLtpGraph(vm.CurrentItem);
+                    rtbRemarks.AppendText(vm.CurrentItem.Remarks);
                     btnPrev.IsEnabled = true;
                     btnNext.IsEnabled = true;
                     if (pos == 0)
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.XltOption
                         btnPrev.IsEnabled = false;
                     }
                 }
-                if ((vm.Call.ClientName as string) == "Bulk Trade")
+                if ((vm.CurrentItem.UserName as string) == "Bulk Trade")
                 {
                     colClientName.Visible = false;
                 }
@@ -176,8 +176,8 @@ namespace Pelralix.TradeTiger.XltOption
                 }
                 // Re-subscribes whichever call is now current, the new one or the unchanged one at
                 // either end. This balances the unsubscribe above.
-                UpdateLtpGraphHeaderReq(vm.Call.Security,vm.Call.ExSegment,true);
-                vm.Initiate();
+                UpdateLtpGraphHeaderReq(vm.CurrentItem.ScripCode.ToString(),vm.CurrentItem.ExchangeID,true);
+                vm.UpdateMarketWatch();
             }
             catch (Exception ex)
             {
@@ -189,38 +189,38 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                // Same CallId lookup as Previous, so navigation works when vm.Call is a different
+                // Same CallId lookup as Previous, so navigation works when vm.CurrentItem is a different
                 // instance than the list entry.
-                int pos = vm.BaseList.IndexOf(vm.Call);
-                for (var i = 0; i < vm.BaseList.Count; i++)
+                int pos = vm.XltOptCallsDashboard.IndexOf(vm.CurrentItem);
+                for (var i = 0; i < vm.XltOptCallsDashboard.Count; i++)
                 {
-                    if (vm.BaseList[i].CallId == vm.Call.CallId)
+                    if (vm.XltOptCallsDashboard[i].CallId == vm.CurrentItem.CallId)
                     {
                         pos = i;
                         break;
                     }
                 }
-                UpdateLtpGraphHeaderReq(vm.Call.Security, vm.Call.ExSegment, false);
+                UpdateLtpGraphHeaderReq(vm.CurrentItem.ScripCode.ToString(), vm.CurrentItem.ExchangeID, false);
                 // Past the last call this equals Count, so nothing changes and the current call is
                 // re-subscribed below.
                 pos += 1;
-                if (pos < vm.BaseList.Count)
+                if (pos < vm.XltOptCallsDashboard.Count)
                 {
                     rtbRemarks.Document.Blocks.Clear();
                     ObservableCollectionEx<XltOptTradeStrategy> blist = new ObservableCollectionEx<XltOptTradeStrategy>();
-                    blist.AddRange(vm.BaseList[pos].TradeStrategies.Where(item1 => item1.StopLossTrigger > 0));
-                    vm.BaseList[pos].TradeStrategies = blist;
-                    vm.Call = vm.BaseList[pos];
-                    UpdateLtpGraph(vm.Call);
-                    rtbRemarks.AppendText(vm.Call.Remarks);
+                    blist.AddRange(vm.XltOptCallsDashboard[pos].XltOptTradeStrategy.Where(item1 => item1.StopLossTrigger > 0));
+                    vm.XltOptCallsDashboard[pos].XltOptTradeStrategy = blist;
+                    vm.CurrentItem = vm.XltOptCallsDashboard[pos];
+                    UpdateLtpGraph(vm.CurrentItem);
+                    rtbRemarks.AppendText(vm.CurrentItem.Remarks);
                     btnPrev.IsEnabled = true;
                     btnNext.IsEnabled = true;
-                    if (pos == vm.BaseList.Count - 1)
+                    if (pos == vm.XltOptCallsDashboard.Count - 1)
                     {
                         btnNext.IsEnabled = false;
                     }
                 }
-                if ((vm.Call.ClientName as string) == "Bulk Trade")
+                if ((vm.CurrentItem.UserName as string) == "Bulk Trade")
                 {
                     colClientName.Visible = false;
                 }
@@ -228,8 +228,8 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     colClientName.Visible = true;
                 }
-                UpdateLtpGraphHeaderReq(vm.Call.Security, vm.Call.ExSegment, true);
-                vm.Initiate();
+                UpdateLtpGraphHeaderReq(vm.CurrentItem.ScripCode.ToString(), vm.CurrentItem.ExchangeID, true);
+                vm.UpdateMarketWatch();
             }
             catch (Exception ex)
             {
@@ -278,12 +278,12 @@ namespace Pelralix.TradeTiger.XltOption
                 MarketWatchItem mwItem = new MarketWatchItem();
                 // Convert.ToInt64 throws on a non-numeric token. The catch logs it and no request
                 // is sent.
-                mwItem.Token = Convert.ToInt64(token);
-                mwItem.ExSeg = exSegment.ToString();
+                mwItem.Token = Convert.ToInt64(token).ToString();
+                mwItem.ExchangeSegment = exSegment.ToString();
                 MarketWatchItem mwitms = mwItem;
                 // ltpreq true starts the LTP feed for this security and false stops it. Every
                 // start needs a matching stop on navigation or close.
-                PelralixAPI.UpdateLtpGraphHeaderReq(ProfileDetails.SubAccountID, ltpreq, mwitms);
+                XltOptBusinessObjects.Reference.SubscribeUnSubscribe(ltpreq, mwitms);
             }
             catch (Exception ex)
             {
@@ -297,12 +297,12 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 // The feed is stopped and the handlers detached on close. Without this, static
                 // events would keep the closed window alive and still receive ticks and hotkeys.
-                UpdateLtpGraphHeaderReq(vm.Call.Security, vm.Call.ExSegment, false);
+                UpdateLtpGraphHeaderReq(vm.CurrentItem.ScripCode.ToString(), vm.CurrentItem.ExchangeID, false);
                 // The static flag tells other code that no dashboard is open.
                 IsXltOptCallDashboardOpen = false;
-                XltOptBusinessObjects.ShortcutKeyPlaceOrder -= DashBoard_ShortcutPlaceOrder;
-                XltOptBusinessObjects.LtpGraphHeaderReqUpdate -= XltOptBusinessObjects_LtpGraphHeaderReqUpdate;
-                XltOptDashboardViewModel.DisposeLtpGraph(vm);
+                XltOptBusinessObjects.OnShrtcutKeyPlaceOrder -= DashBoard_ShortcutPlaceOrder;
+                XltOptBusinessObjects.OnLtpGraphHeaderReqUpdate -= XltOptBusinessObjects_LtpGraphHeaderReqUpdate;
+                vm.ViewClosed();
 
             }
             catch (Exception ex)
@@ -317,16 +317,16 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 // A call fetched by id is preferred over the one passed in. When none is found,
                 // the passed call is shown as is and a message is logged if it has no strategies.
-                var matchingCall = PelralixAPI.GetXltOptCall(ProfileDetails.SubAccountID, call.CallId);
+                var matchingCall = XltOptBusinessObjects.Reference.GetCallbyID(call.CallId);
                 if (matchingCall == null)
                 {
-                    vm.Call = call;
-                    if (call.TradeStrategies.Count <= 0)
+                    vm.CurrentItem = call;
+                    if (call.XltOptTradeStrategy.Count <= 0)
                     {
                         string message = string.Empty;
                         string generalmessage = strTheme.DetailsOf;
                         message = generalmessage + " " + call.CallId;
-                        PelralixAPI.AddLogMessage(ProfileDetails.SubAccountID, false, Constants.TradeRequestTranCode.CallTradeStrategy, message);
+                        GeneralEvents.Reference.InformationHandler(Constants.TradeRequestTranCode.CallTradeStrategy, message);
                     }
                 }
                 else
@@ -334,16 +334,16 @@ namespace Pelralix.TradeTiger.XltOption
                     var xx = new ObservableCollectionEx<XltOptTradeStrategy>();
                     // The fetched call's strategies get the same positive stop loss trigger filter
                     // as navigation applies.
-                    xx.AddRange(matchingCall.TradeStrategies.Where(item1 => item1.StopLossTrigger > 0));
-                    matchingCall.TradeStrategies = xx;
-                    vm.Call = matchingCall;
-                    for (int i = 0; i < vm.BaseList.Count; i++)
+                    xx.AddRange(matchingCall.XltOptTradeStrategy.Where(item1 => item1.StopLossTrigger > 0));
+                    matchingCall.XltOptTradeStrategy = xx;
+                    vm.CurrentItem = matchingCall;
+                    for (int i = 0; i < vm.XltOptCallsDashboard.Count; i++)
                     {
-                        if (vm.BaseList[i].CallId == matchingCall.CallId)
+                        if (vm.XltOptCallsDashboard[i].CallId == matchingCall.CallId)
                         {
                             // The fetched call replaces the old entry at the same index, so later
                             // CallId lookups and paging see it.
-                            vm.BaseList[i] = matchingCall;
+                            vm.XltOptCallsDashboard[i] = matchingCall;
                             break;
                         }
                     }
@@ -374,34 +374,34 @@ namespace Pelralix.TradeTiger.XltOption
                 }
 
                 var orderType = selectedTradeStrategy.OrderType;
-                orderDetails.ExchangeCode = selectedTradeStrategy.ExchangeCode;
-                orderDetails.Token = selectedTradeStrategy.Token;
-                orderDetails.ExSegment = Constants.ConvertToExSeg(selectedTradeStrategy.ExSegment);
+                orderDetails.Exchange = selectedTradeStrategy.ExchangeCode;
+                orderDetails.ScripCode = selectedTradeStrategy.Token.ToString();
+                orderDetails.ExSegment = selectedTradeStrategy.ExSegment;
                 // The quantity is the lot size times the number of lots. For example, a lot size
                 // of 50 and 2 lots gives 100.
-                orderDetails.ScripQty = selectedTradeStrategy.ContractLotSize * selectedTradeStrategy.LotQty;
+                orderDetails.Quantity = selectedTradeStrategy.ContractLotSize * selectedTradeStrategy.LotQty;
                 BuySellType orderSide;
 
                 if (orderType as string == "BUY")
                 {
                     orderSide = BuySellType.Buy;
                     this.orderType = Constants.IgOrderType.MarketOrder;
-                    orderDetails.Side = BuySellType.Buy;
+                    orderDetails.BuySell = BuySellType.Buy;
                 }
                 else
                 {
                     orderSide = BuySellType.Sell;
                     this.orderType = Constants.IgOrderType.StopLoss;
-                    orderDetails.Side = BuySellType.Sell;
+                    orderDetails.BuySell = BuySellType.Sell;
                 }
 
-                if(vm.Call != null)
+                if(vm.CurrentItem != null)
                 {
-                    if (vm.Call.ClientName as string == "Bulk Trade" || vm.Call.ClientName as string == "Hedge Margin")
+                    if (vm.CurrentItem.UserName as string == "Bulk Trade" || vm.CurrentItem.UserName as string == "Hedge Margin")
                     {
                         if (selectedTradeStrategy.Status as string == "INACTIVE")
                         {
-                            if(vm.Call.ClientName as string == "Bulk Trade")
+                            if(vm.CurrentItem.UserName as string == "Bulk Trade")
                             {
                                 CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Order cannot be placed using call ID in LINE status.",
                                  strTheme.ErrorOccured, CustomMessageBox.MessageBoxButton.OK,
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.XltOption
                                 {
                                     this.orderType = Constants.IgOrderType.StopLoss;
                                 }
-                                Tuple<bool, string> tupleResponse = Utility.CheckHotKeyId(null, orderDetails, this.orderType);
+                                Tuple<bool, string> tupleResponse = OrderServices.OrderTypeRights.CanPlaceOrderNew(null, orderDetails, this.orderType);
                                 // If the hotkey does not match the order, the user is asked. Yes
                                 // places the opposite side with its matching type, and No places
                                 // nothing.
@@ -429,21 +429,21 @@ namespace Pelralix.TradeTiger.XltOption
                                 {
                                     if (CustomMessageBox.Show(tupleResponse.Item2, "Hotkeys Warning", CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Error) == CustomMessageBox.MessageBoxResult.Yes)
                                     {
-                                        switch (orderDetails.Side)
+                                        switch (orderDetails.BuySell)
                                         {
                                             case BuySellType.Buy:
-                                                orderDetails.Side = BuySellType.Sell;
+                                                orderDetails.BuySell = BuySellType.Sell;
                                                 orderSide = BuySellType.Sell;
                                                 this.orderType = Constants.IgOrderType.StopLoss;
                                                 break;
                                             case BuySellType.Sell:
-                                                orderDetails.Side = BuySellType.Buy;
+                                                orderDetails.BuySell = BuySellType.Buy;
                                                 orderSide = BuySellType.Buy;
                                                 this.orderType = Constants.IgOrderType.MarketOrder;
                                                 break;
                                         }
                                         //  Place order here with alternate keys
-                                        PelralixAPI.UpdateBulkTradeGrid(ProfileDetails.SubAccountID, orderDetails, orderSide, this.orderType, false);
+                                        XltOptBusinessObjects.Reference.PlaceOrder(orderDetails, orderSide, this.orderType, false);
                                         return;
                                     }
                                     else
@@ -454,13 +454,13 @@ namespace Pelralix.TradeTiger.XltOption
                                 else
                                 {
                                     //  Place order here
-                                    PelralixAPI.UpdateBulkTradeGrid(ProfileDetails.SubAccountID, orderDetails, orderSide, this.orderType, false);
+                                    XltOptBusinessObjects.Reference.PlaceOrder(orderDetails, orderSide, this.orderType, false);
                                     return;
                                 }
                             }
                             else
                             {
-                                PelralixAPI.UpdateBulkTradeGrid(ProfileDetails.SubAccountID, orderDetails, orderSide, this.orderType, false);
+                                XltOptBusinessObjects.Reference.PlaceOrder(orderDetails, orderSide, this.orderType, false);
                                 return;
                             }
                         }
@@ -499,9 +499,9 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 // The chart opens only for "Bulk Trade" and "Hedge Margin" calls, and passes the
                 // help key set during initiation.
-                if (vm.Call != null && (vm.Call.ClientName as string == "Bulk Trade" || vm.Call.ClientName as string == "Hedge Margin"))
+                if (vm.CurrentItem != null && (vm.CurrentItem.UserName as string == "Bulk Trade" || vm.CurrentItem.UserName as string == "Hedge Margin"))
                 {
-                    PelralixAPI.UpdateXltBulkGrid(ProfileDetails.SubAccountID, vm.Call.CallId, strHelpURL);
+                    XltOptBusinessObjects.Reference.ShowChart(vm.CurrentItem.CallId, strHelpURL);
                 }
                 else
                 {

@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.XltOption
                 // earlier popup is carried over.
                 m_xltpopupdistributer.Reset();
                 ShowPopUp();
-                m_xltpopupdistributer.XltOptCalls = obj;
+                m_xltpopupdistributer.XltOptPopup = obj;
                 m_observablecollectionexobject = obj;
                 m_CallId = callId;
                 // If no call in obj has this id, call is null and the next line throws; the catch
@@ -55,21 +55,21 @@ namespace Pelralix.TradeTiger.XltOption
                 ObservableCollectionEx<XltOptTradeStrategy> tradeStrategies = new ObservableCollectionEx<XltOptTradeStrategy>();
                 // Only legs with SortOrder above zero are shown; a leg with SortOrder 0 or less
                 // stays in TradeStrategies but never appears in the popup.
-                tradeStrategies.AddRange(call.TradeStrategies.Where(_ => _.SortOrder > 0));
+                tradeStrategies.AddRange(call.XltOptTradeStrategy.Where(_ => _.SortOrder > 0));
                 call.ActiveTradeStrategies = tradeStrategies;
-                m_xltpopupdistributer.SelectedCall = call;
+                m_xltpopupdistributer.CurrentItem = call;
                 // The comment box is cleared first because AppendText adds to what is already
                 // there.
                 rtfComment.Document.Blocks.Clear();
-                rtfComment.AppendText(call.Comments);
-                int index = m_xltpopupdistributer.XltOptCalls.IndexOf(m_xltpopupdistributer.SelectedCall);
+                rtfComment.AppendText(call.Remarks);
+                int index = m_xltpopupdistributer.XltOptPopup.IndexOf(m_xltpopupdistributer.CurrentItem);
                 // With one call, index is 0 and Count - 1 is 0, so both Prev and Next are
                 // disabled.
                 btnPrev.IsEnabled = index != 0 ? true : false;
-                btnNext.IsEnabled = index == (m_xltpopupdistributer.XltOptCalls.Count - 1) ? false : true;
+                btnNext.IsEnabled = index == (m_xltpopupdistributer.XltOptPopup.Count - 1) ? false : true;
                 // Shown position is one-based: index 2 of 5 calls displays "3" of "5".
                 txtPopOrderIndex.Text = (index + 1).ToString();
-                txtTotalOrder.Text = m_xltpopupdistributer.XltOptCalls.Count.ToString();
+                txtTotalOrder.Text = m_xltpopupdistributer.XltOptPopup.Count.ToString();
                 // DataContext is set last, after SelectedCall and its ActiveTradeStrategies are
                 // filled in.
                 DataContext = m_xltpopupdistributer;
@@ -91,14 +91,14 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 // Position is found again from SelectedCall on each click instead of being stored;
                 // if SelectedCall is not in the list, IndexOf gives -1 and this becomes -2.
-                int nCoreNo = m_xltpopupdistributer.XltOptCalls.IndexOf(m_xltpopupdistributer.SelectedCall);
+                int nCoreNo = m_xltpopupdistributer.XltOptPopup.IndexOf(m_xltpopupdistributer.CurrentItem);
                 --nCoreNo;
                 if (nCoreNo >= 0)
                 {
                     ObservableCollectionEx<XltOptTradeStrategy> tradeStrategies = new ObservableCollectionEx<XltOptTradeStrategy>();
-                    tradeStrategies.AddRange(m_xltpopupdistributer.XltOptCalls[nCoreNo].TradeStrategies.Where(_ => _.SortOrder > 0));
-                    m_xltpopupdistributer.XltOptCalls[nCoreNo].ActiveTradeStrategies = tradeStrategies;
-                    m_xltpopupdistributer.SelectedCall = m_xltpopupdistributer.XltOptCalls[nCoreNo];
+                    tradeStrategies.AddRange(m_xltpopupdistributer.XltOptPopup[nCoreNo].XltOptTradeStrategy.Where(_ => _.SortOrder > 0));
+                    m_xltpopupdistributer.XltOptPopup[nCoreNo].ActiveTradeStrategies = tradeStrategies;
+                    m_xltpopupdistributer.CurrentItem = m_xltpopupdistributer.XltOptPopup[nCoreNo];
                     btnNext.IsEnabled = true;
                     btnPrev.IsEnabled = true;
                     // Prev is disabled only on reaching the first call; Next is re-enabled, since
@@ -106,13 +106,13 @@ namespace Pelralix.TradeTiger.XltOption
                     if (nCoreNo == 0)
                     { btnPrev.IsEnabled = false; }
                     rtfComment.Document.Blocks.Clear();
-                    rtfComment.AppendText(m_xltpopupdistributer.SelectedCall.Comments);
-                    m_CallId = Convert.ToInt64(m_xltpopupdistributer.SelectedCall.CallId);
+                    rtfComment.AppendText(m_xltpopupdistributer.CurrentItem.Remarks);
+                    m_CallId = Convert.ToInt64(m_xltpopupdistributer.CurrentItem.CallId);
                 }
                 // Runs even when the index fell below zero, so the shown position can read 0 or
                 // less.
                 txtPopOrderIndex.Text = (nCoreNo + 1).ToString();
-                txtTotalOrder.Text = m_xltpopupdistributer.XltOptCalls.Count.ToString();
+                txtTotalOrder.Text = m_xltpopupdistributer.XltOptPopup.Count.ToString();
             }
             catch (Exception _oEx)
             {
@@ -124,27 +124,27 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                int nCoreNo = m_xltpopupdistributer.XltOptCalls.IndexOf(m_xltpopupdistributer.SelectedCall);
+                int nCoreNo = m_xltpopupdistributer.XltOptPopup.IndexOf(m_xltpopupdistributer.CurrentItem);
                 ++nCoreNo;
-                if (nCoreNo < m_xltpopupdistributer.XltOptCalls.Count)
+                if (nCoreNo < m_xltpopupdistributer.XltOptPopup.Count)
                 {
                     ObservableCollectionEx<XltOptTradeStrategy> tradeStrategies = new ObservableCollectionEx<XltOptTradeStrategy>();
-                    tradeStrategies.AddRange(m_xltpopupdistributer.XltOptCalls[nCoreNo].TradeStrategies.Where(_ => _.SortOrder > 0));
-                    m_xltpopupdistributer.XltOptCalls[nCoreNo].ActiveTradeStrategies = tradeStrategies;
-                    m_xltpopupdistributer.SelectedCall = m_xltpopupdistributer.XltOptCalls[nCoreNo];
+                    tradeStrategies.AddRange(m_xltpopupdistributer.XltOptPopup[nCoreNo].XltOptTradeStrategy.Where(_ => _.SortOrder > 0));
+                    m_xltpopupdistributer.XltOptPopup[nCoreNo].ActiveTradeStrategies = tradeStrategies;
+                    m_xltpopupdistributer.CurrentItem = m_xltpopupdistributer.XltOptPopup[nCoreNo];
                     btnNext.IsEnabled = true;
                     btnPrev.IsEnabled = true;
                     // Next is disabled only on reaching the last call; Prev stays enabled.
-                    if (nCoreNo == m_xltpopupdistributer.XltOptCalls.Count - 1)
+                    if (nCoreNo == m_xltpopupdistributer.XltOptPopup.Count - 1)
                     { btnNext.IsEnabled = false; }
                     rtfComment.Document.Blocks.Clear();
-                    rtfComment.AppendText(m_xltpopupdistributer.SelectedCall.Comments);
-                    m_CallId = Convert.ToInt64(m_xltpopupdistributer.SelectedCall.CallId);
+                    rtfComment.AppendText(m_xltpopupdistributer.CurrentItem.Remarks);
+                    m_CallId = Convert.ToInt64(m_xltpopupdistributer.CurrentItem.CallId);
                 }
                 // Runs even when the index went past the end, so the shown position can read Count
                 // + 1.
                 txtPopOrderIndex.Text = (nCoreNo + 1).ToString();
-                txtTotalOrder.Text = m_xltpopupdistributer.XltOptCalls.Count.ToString();
+                txtTotalOrder.Text = m_xltpopupdistributer.XltOptPopup.Count.ToString();
             }
             catch (Exception _oEx)
             {
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 // Uses the whole list kept from OnInitiatePopup together with the id of the call
                 // now on screen.
-                DAOWrapper.SetOptionType(FileIO.GetMachineCallObj(), m_observablecollectionexobject, "DipDVIEW", m_CallId);
+                XltOptBusinessObjects.Reference.SendDataToShowDashboard(m_observablecollectionexobject, "DipDVIEW", m_CallId);
             }
             catch (Exception _oEx)
             {

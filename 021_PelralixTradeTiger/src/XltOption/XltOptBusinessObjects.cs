@@ -1600,7 +1600,7 @@ namespace Pelralix.TradeTiger.XltOption
                     wndDashboard.Closed += DashBoard_Closed;
                 }
                 DashBoard.IsXltOptCallDashboardOpen = true;
-                wndDashboard.SetUpDashboard(obj, FilterString, callId);
+                wndDashboard.OnInitiateDashboard(obj, FilterString, callId);
                 wndDashboard.Show();
             }
             catch (Exception ex)
@@ -1611,7 +1611,7 @@ namespace Pelralix.TradeTiger.XltOption
 
         public bool IsDashboardFocused()
         {
-            return ((DashBoard.IsXltOptCallDashboardOpen && wndDashboard.IsDashboardFocused()) || wndDashboard.IsActive);
+            return ((DashBoard.IsXltOptCallDashboardOpen && wndDashboard.IsKeyboardFocusWithin) || wndDashboard.IsActive);
         }
         /// <summary>
         /// Raise xltoption data to show popup in gui

@@ -256,6 +256,8 @@ namespace Pelralix.TradeTiger.XltOption
         public int ModuleID { get; set; }
         public string LogText { get; set; }
         public ObservableCollectionEx<XltOptTradeStrategy> XltOptTradeStrategy { get; set; }
+        /// <summary>The legs the pop-up shows (those with a sort order).</summary>
+        public ObservableCollectionEx<XltOptTradeStrategy> ActiveTradeStrategies { get; set; }
         public ObservableCollectionEx<XltOptRemark> XltOptRemark { get; set; }
         public ObservableCollectionEx<XltOptDSZoneDetail> XltOptDSZoneDetail { get; set; }
         /// <summary>

@@ -84,18 +84,18 @@ namespace Pelralix.TradeTiger.XltOption
 
                 // Legs are appended to the current watch list; nothing is removed, so earlier
                 // symbols stay in it.
-                List<MarketWatchItem> marketWatchItems = MarketWatchItem.GetMarketWatch();
+                List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>();
                 MarketWatchItem watchItem = null;
                 // ToList takes a snapshot so the loop is not broken if the leg list changes during
                 // it.
                 foreach (var st in CurrentItem.XltOptTradeStrategy.ToList())
                 {
                     watchItem = new MarketWatchItem();
-                    watchItem.Symbol = st.FormattedSquarOffScriptName;
-                    watchItem.Exchange = MarketWatchItem.GetExchange(st.Exchange);
+                    watchItem.Token = st.Token.ToString();
+                    watchItem.Exchange = st.ExchangeCode;
                     marketWatchItems.Add(watchItem);
                 }
-                XltOptCore.Instance.UpdateMarketWatch(marketWatchItems);
+                XltOptBusinessObjects.Reference.SendGraphHeaderRequest(marketWatchItems);
             }
             catch (Exception ex)
             {

@@ -36,6 +36,10 @@ namespace Pelralix.TradeTiger.XltOption
         public int LotQty { get; set; }
         public int ContractLotSize { get; set; }
         public string Status { get; set; }
+        public int SortOrder { get; set; }
+        public float StopLossTrigger { get; set; }
+        public float StrategyPNL { get; set; }
+        public float LTP { get; set; }
     }
 
     /// <summary>

@@ -83,6 +83,15 @@ namespace Pelralix.TradeTiger.XltOption
     }
 
     /// <summary>
+    /// Keys of the texts the dashboard shows in its messages and log lines.
+    /// </summary>
+    public static class strTheme
+    {
+        public const string ErrorOccured = "ErrorOccured";
+        public const string DetailsOf = "DetailsOf";
+    }
+
+    /// <summary>
     /// Proxy for the obfuscated pop-up class the business objects call: shows a call pop-up window
     /// on the given call.
     /// </summary>

@@ -19,13 +19,13 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                int Duration = eConfigRepository.GetConfiguration().IgAlertDuration;
-                string Opacity = eConfigRepository.GetConfiguration().IgAlertOpacity;
+                int Duration = IgniteSettings.Reference.IgAlertDuration;
+                string Opacity = IgniteSettings.Reference.IgAlertOpacity.ToString();
             }
             catch (Exception ex)
             {
                 // Configuration read failures are logged, not rethrown.
-                eTraceLogNotifier.PublishTraceLogException(GeneralEvents.Reference, PopupLogID.Message, ex);
+                GeneralEvents.Reference.ExceptionHandler("SetPopUpConfig", ex);
             }
         }
 
@@ -37,6 +37,15 @@ namespace Pelralix.TradeTiger.XltOption
         {
             get { return _XltOptPopup; }
             set { _XltOptPopup = value; }
+        }
+
+        /// <summary>
+        /// Empties the pop-up's calls and selection before it is filled anew.
+        /// </summary>
+        public void Reset()
+        {
+            XltOptPopup = new ObservableCollection<XltOptCall>();
+            _CurrentItem = null;
         }
 
         public XltOptCall CurrentItem
