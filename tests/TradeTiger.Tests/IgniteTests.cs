@@ -185,5 +185,18 @@ namespace TradeTiger.Tests
 
             Assert.Empty(bo.lstZoneList);
         }
+
+        // A call's performance: the report's calls are replaced as a whole by each download.
+        [Fact]
+        public void PerformanceDownloadReplacesTheReportsCalls()
+        {
+            TradeHunterBusinessObjects bo = TradeHunterBusinessObjects.Reference;
+            bo.AddTradeHunterCallPerformance(new List<THCallDetails> { Call(5, CallStatuses.Closed_for_Profit), Call(6, CallStatuses.Closed_for_Loss) });
+
+            bo.AddTradeHunterCallPerformance(new List<THCallDetails> { Call(7, CallStatuses.Closed_for_No_entry) });
+
+            Assert.Equal(new long[] { 7 }, bo.GetTHPerformanceCalls().Select(c => c.CallID));
+            Assert.Equal(7, bo.GetPerfCallbyID(7).CallID);
+        }
     }
 }
