@@ -97,6 +97,12 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>The exchange segment of the order, as an XltOption strategy leg gives it.</summary>
         public string ExSegment { get; set; }
 
+        /// <summary>The client code of the call the order is made from (TradeHunter).</summary>
+        public string ClientCode { get; set; }
+
+        /// <summary>Set when the order follows the call's own flow (an entry, or an exit the check passed).</summary>
+        public bool FLow { get; set; }
+
         int _quantity;
         public int Quantity
         {

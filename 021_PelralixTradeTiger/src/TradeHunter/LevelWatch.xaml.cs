@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             m_levelWatchVMInstance = new LevelWatchVM();
             // Tab changes drive what the grid shows, so this must be wired after
             // InitializeComponent creates tabSelector.
-            tabSelector.tbcSelector.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(tbcSelector_SelectionChanged);
+            tabSelector.tabControl.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(tbcSelector_SelectionChanged);
             DataContext = m_levelWatchVMInstance;
             // Set on construction only; nothing in this control clears it.
             Pelralix.TradeTiger.Global.Constants.IsTradeHunterLevelWatchOpen = true;
@@ -120,17 +120,17 @@ namespace Pelralix.TradeTiger.TradeHunter
                 {
                     TableView view = (TableView)grdLevelWatch.View;
 
-                    string FolderName = Tools.Constants.TradeHunterLevelWatchReport;
+                    string FolderName = StringConstants.TradeHunterLevelWatchReport;
                     // The report folder sits under the module path and is created before the
                     // dialog so InitialDirectory points to a folder that exists.
-                    DirectoryInfo folderInfo = new DirectoryInfo(Path.Combine(AssemblyInfoData.ModuleFilePath, Global.Constants.ReportFolderName, FolderName));
+                    DirectoryInfo folderInfo = new DirectoryInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Global.Constants.ReportFolderName, FolderName));
                     if (!folderInfo.Exists)
                     {
                         folderInfo.Create();
                     }
                     System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
-                    saveFileDialog.Filter = Tools.Constants.ExcelFilterText;
-                    saveFileDialog.InitialDirectory = Path.Combine(AssemblyInfoData.ModuleFilePath, Global.Constants.ReportFolderName, FolderName);
+                    saveFileDialog.Filter = Global.Constants.ExcelFilter;
+                    saveFileDialog.InitialDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Global.Constants.ReportFolderName, FolderName);
                     // DefaultExt and FileName both reuse the report folder name.
                     saveFileDialog.DefaultExt = FolderName;
                     saveFileDialog.FileName = FolderName;
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                                 view.ShowColumnHeaders = false;
                                 view.ExportToXls(saveFileDialog.FileName, new XlsExportOptions() { ShowColumnHeaders = true });
-                                var confirmationFiltering = MessageBox.Show(Global.Constants.ExportToExcelSuccessfull, TradeTiger.Tools.Constants.TradeTigerMessageBoxSuccessNotification, MessageBoxButton.OK, MessageBoxImage.Information);
+                                var confirmationFiltering = MessageBox.Show(Global.Constants.ExportToExcelSuccessfull, Global.Constants.ApplicationTitle, MessageBoxButton.OK, MessageBoxImage.Information);
                                 // Headers come back only after the user closes the success
                                 // message.
                                 view.ShowColumnHeaders = true;
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             try
             {
                 // The segment key here is the tab's position plus one, so the first tab gives 1.
-                var viewInterval = tabSelector.tbcSelector.SelectedIndex + 1;
+                var viewInterval = tabSelector.tabControl.SelectedIndex + 1;
                 grdLevelWatch.ItemsSource = null;
                 // When there are auto square-off details, the first one, trimmed, is added to the
                 // key as "interval/detail".

@@ -55,6 +55,11 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             events.InformationHandler(sender, message);
         }
+
+        internal static void L(GeneralEvents events, string message, Exception exception)
+        {
+            events.ExceptionHandler(message, exception);
+        }
     }
 
     /// <summary>
@@ -80,6 +85,21 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             DateTime date;
             return DateTime.TryParseExact(value, format, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? value : string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// The scrip master's settings the TradeHunter orders read.
+    /// </summary>
+    internal static class ScripMasterIoc
+    {
+        /// <summary>
+        /// Whether orders follow the strategy flow (breakout orders) rather than the TT breakout
+        /// ones; no setting of the program holds it, so it is off.
+        /// </summary>
+        internal static bool hasStrategyFLow()
+        {
+            return false;
         }
     }
 }

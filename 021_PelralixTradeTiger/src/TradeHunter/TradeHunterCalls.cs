@@ -33,6 +33,9 @@ namespace Pelralix.TradeTiger.TradeHunter
         /// the runtime type.
         /// </summary>
         TradeHunterCallWatchVM vm;
+        /// <summary>Whether the typed-search of the grid is on, and whether it goes on past a match.</summary>
+        private bool IsSearching;
+        private bool IsContinueSearching;
         string whereCondStrategy;
         DateTime fromDate, toDate;
         Constants.IgOrderType MyOrderType;
@@ -56,7 +59,6 @@ namespace Pelralix.TradeTiger.TradeHunter
             {
                 vm = new TradeHunterPerformanceVM(null);
 
-                ImageThemeController.SetTheme(vm);
                 gridPerformanceTable.Visibility = Visibility.Visible;
 
                 gsSplit.Visibility = Visibility.Visible;
@@ -71,18 +73,18 @@ namespace Pelralix.TradeTiger.TradeHunter
                 Performance_Loaded();
                 // Lets the business layer re-apply the grid filter and re-enable Show after new
                 // data arrives, without the user clicking Show.
-                TradeHunterBusinessObjects.ShowBtnHandler += MskShowManually;
+                TradeHunterBusinessObjects.OnShowBtn += MskShowManually;
                 vm.OnFilterChanged += Vm_OnFilterChanged;
                 cmbTradeType.Visibility = Visibility.Visible;
                 vm.OnSelectedStartegyTypeChanged = cmbSelectedStrategyTypeChange;
-                List<ChartTimeFrames> lstChartTimeFrames = new List<ChartTimeFrames>(CommonFunctions.GetChartTimeFrames());
+                List<ChartTimeFrames> lstChartTimeFrames = new List<ChartTimeFrames>(TradeHunterBusinessObjects.Reference.GetAllTimeFrame());
 
                 // The placeholder is inserted at index 0 and selected below, so the combo starts
                 // with no real time frame chosen.
-                lstChartTimeFrames.Insert(0, new ChartTimeFrames() { TimeIntervalName = "-- Select --" });
+                lstChartTimeFrames.Insert(0, new ChartTimeFrames() { TimeFrameCaption = "-- Select --" });
                 cmbTimeFrame.ItemsSource = lstChartTimeFrames;
                 vm.selectedChartTimeFrame = lstChartTimeFrames[0];
-                Dictionary<CeveatType, string> lstcevetaType = new Dictionary<CeveatType, string>(CommonFunctions.GetAllCeveats());
+                Dictionary<CeveatType, string> lstcevetaType = new Dictionary<CeveatType, string>(TradeHunterBusinessObjects.Reference.GetTHCaveatType());
                 // Key 0 is the placeholder. OrderBy puts it first, so First() selects it.
                 // Gvtable1_Loding adds a ceveat clause only for keys above 0, so the placeholder
                 // adds no filter.
@@ -102,7 +104,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                 // Ordering from the list is offered only to users who have FNO trading access.
                 // Without it, both the menu entry and the BUY/SELL column are hidden.
-                if (CommonFunctions.HasTradinngAccess(Constants.eAccessModule.FNO))
+                if (UserInfo.HasModuleAccess(Constants.eAccessModule.FNO))
                 {
                     mnuContextPlaceOrder.Visibility = Visibility.Visible;
                     clBuySell.Visible = true;
@@ -128,7 +130,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             // Applies the initial filter before the data context is set, so the first bound rows
             // already come through the filter.
             Gvtable1_Loding();
-            TradeHunterBusinessObjects.SendSubscriptionDataEvent += TradeHunterBusinessObjects_SendSubscriptionDataEvent;
+            TradeHunterBusinessObjects.OnSendSubscriptionCompleted += TradeHunterBusinessObjects_SendSubscriptionDataEvent;
             this.DataContext = vm;
             // The order matters. dtTo first takes dtFrom's value, and then dtFrom is reset to that
             // same day at midnight. Both pickers start on one day, and the from-date has its time
@@ -292,7 +294,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                                 inStyle.Seek(0, SeekOrigin.Begin);
                                 tableView.ShowGroupPanel = false;
                                 tableView.ExportToXls(fileDialog.FileName, new XlsExportOptions { ShowGridLines = true });
-                                MessageBox.MessageBoxResult result = MessageBox.Show("Report saved successfully", Utility.WPFParent, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
+                                MessageBox.MessageBoxResult result = MessageBox.Show("Report saved successfully", Constants.ApplicationTitle, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
                                 tableView.ShowGroupPanel = true;
                                 grd.RestoreLayoutFromStream(inStyle);
                             }
@@ -336,13 +338,13 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                if (vm.SelectedItem != null && (vm.SelectedItem.Status == 1 || vm.SelectedItem.Status == 2))
+                if (vm.SelectedItem != null && (vm.SelectedItem.CallStatus == 1 || vm.SelectedItem.CallStatus == 2))
                 {
                     vm.OpenOrder(isShortcut, orderType, isSAM);
                 }
                 else
                 {
-                    MessageBox.MessageBoxResult result = MessageBox.Show("Do not allow to Perform operation. Kindly refresh your page again", Utility.WPFParent, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
+                    MessageBox.MessageBoxResult result = MessageBox.Show("Do not allow to Perform operation. Kindly refresh your page again", Constants.ApplicationTitle, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
                 }
             }
             catch (Exception Ex)
@@ -369,7 +371,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     }
                     else
                     {
-                        MessageBox.MessageBoxResult result = MessageBox.Show("You cannot add a CLOSED order", Utility.WPFParent, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Warning);
+                        MessageBox.MessageBoxResult result = MessageBox.Show("You cannot add a CLOSED order", Constants.ApplicationTitle, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Warning);
                     }
                 }
             }
@@ -402,19 +404,19 @@ namespace Pelralix.TradeTiger.TradeHunter
             {
                 // The id is looked up for the "Status" entity type regardless of which window this
                 // is.
-                int isoid = CommonFunctions.GetSOIDByEntityType(CommonFunctions.GetMClientInfo(), "Status", TradeHunterCoreType.Status, null);
+                int isoid = TradeHunterBusinessObjects.Reference.GetTradeHunterCoreTypeIDbyName("Status", TradeHunterCoreType.Status, null);
                 var strValues = Convert.ToString(vm.SelectedItem.Exchange) + "|" +
                                     vm.SelectedItem.Token + "|" +
                                     vm.SelectedItem.CallRefNo + "|" +
                                     isoid + "|" +
-                                    vm.SelectedItem.CMP + "|" +
-                                    CommonFunctions.GetClientCode();
+                                    vm.SelectedItem.CurrentMarketPrice + "|" +
+                                    Utility.ClientCode;
 
-                CommonFunctions.SendTradeReqTranPacketToServer(CommonFunctions.GetMClientInfo(), false, Constants.TradeRequestTranCode.DEALER_CLOSE, strValues);
+                TradeHunterBusinessObjects.Reference.RequestforTradeHunter(false, Constants.TradeRequestTranCode.DEALER_CLOSE, strValues);
             }
             else
             {
-                MessageBox.MessageBoxResult result = MessageBox.Show("Only Open or Not Tarded Items are allow for Closed", Utility.WPFParent, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Warning);
+                MessageBox.MessageBoxResult result = MessageBox.Show("Only Open or Not Tarded Items are allow for Closed", Constants.ApplicationTitle, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Warning);
 
             }
         }
@@ -482,9 +484,9 @@ namespace Pelralix.TradeTiger.TradeHunter
                                 {
                                     lstExistingItems.Add(new MarketWatchItem
                                     {
-                                        strExchange = Convert.ToString(row.Exchange),
-                                        iToken = row.Token.ToString(),
-                                        CEType = row.OptionType,
+                                        ExchangeName = Convert.ToString(row.Exchange),
+                                        Token = row.Token.ToString(),
+                                        InstrumentType = row.OptionType,
                                         Exchange = row.Exchange,
                                     });
                                 }
@@ -502,9 +504,9 @@ namespace Pelralix.TradeTiger.TradeHunter
                                 {
                                     lstExistingItems.Add(new MarketWatchItem
                                     {
-                                        strExchange = Convert.ToString(row.Exchange),
-                                        iToken = row.Token.ToString(),
-                                        CEType = row.OptionType,
+                                        ExchangeName = Convert.ToString(row.Exchange),
+                                        Token = row.Token.ToString(),
+                                        InstrumentType = row.OptionType,
                                         Exchange = row.Exchange,
                                     });
                                 }
@@ -524,9 +526,9 @@ namespace Pelralix.TradeTiger.TradeHunter
                             {
                                 subscribe.Add(new MarketWatchItem
                                 {
-                                    strExchange = Convert.ToString(row.Exchange),
-                                    iToken = row.Token.ToString(),
-                                    CEType = row.OptionType,
+                                    ExchangeName = Convert.ToString(row.Exchange),
+                                    Token = row.Token.ToString(),
+                                    InstrumentType = row.OptionType,
                                     Exchange = row.Exchange,
                                 });
                             }
@@ -544,9 +546,9 @@ namespace Pelralix.TradeTiger.TradeHunter
                             {
                                 subscribe.Add(new MarketWatchItem
                                 {
-                                    strExchange = Convert.ToString(row.Exchange),
-                                    iToken = row.Token.ToString(),
-                                    CEType = row.OptionType,
+                                    ExchangeName = Convert.ToString(row.Exchange),
+                                    Token = row.Token.ToString(),
+                                    InstrumentType = row.OptionType,
                                     Exchange = row.Exchange,
                                 });
                             }
@@ -588,7 +590,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                             {
                                 foreach (var item1 in mergedlst)
                                 {
-                                    if (item.Key == item1.iToken)
+                                    if (item.Key == item1.Token)
                                     {
                                         List<string> lstData = new List<string>();
                                         lstData.AddRange(item.Value);
@@ -601,7 +603,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                                         }
                                         else if (lstData.Count <= 1)
                                         {
-                                            symbolExchangeList.Remove(item1.iToken);
+                                            symbolExchangeList.Remove(item1.Token);
                                         }
                                     }
                                 }
@@ -637,15 +639,15 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             if (vm.windowtype == "CallWatch")
             {
-                Constants.MyDashboardCallWatch.DashBoardSubscribeExisting.Clear();
-                if (Constants.MyDashboardCallWatch.lstSubscribe != null)
+                TradeHunterBusinessObjects.Reference.DashBoardSubscribeExisting.Clear();
+                if (TradeHunterBusinessObjects.Reference.lstSubscribe != null)
                 {
-                    Constants.MyDashboardCallWatch.DashBoardSubscribeExisting.AddRange(Constants.MyDashboardCallWatch.lstSubscribe);
+                    TradeHunterBusinessObjects.Reference.DashBoardSubscribeExisting.AddRange(TradeHunterBusinessObjects.Reference.lstSubscribe);
 
                 }
                 // Passes true, so this recomputation skips the token pruning in SubUnSubRows.
-                Constants.MyDashboardCallWatch.lstSubscribe = SubUnSubRows(true);
-                DesignUtilities.CommandCenterService.MakeSubscriptionRequestCallWatch(Constants.MyDashboardCallWatch, true);
+                TradeHunterBusinessObjects.Reference.lstSubscribe = SubUnSubRows(true);
+                TradeHunterBusinessObjects.Reference.ProcessSubUnsubscription(true);
             }
         }
         #endregion
@@ -670,7 +672,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                DesignUtilities.CommandCenterService.MakeSubscriptionRequestCallWatch(Constants.MyDashboardCallWatch, false);
+                TradeHunterBusinessObjects.Reference.ProcessSubUnsubscription(false);
                 vm.OnFilterChanged -= Vm_OnFilterChanged;
             }
             catch (Exception Ex)
@@ -860,12 +862,12 @@ namespace Pelralix.TradeTiger.TradeHunter
                     gvDetailTable.FilterString = sbWhereCondFilter.ToString();
                     // The request is pipe-separated key|value pairs, and the strategy is sent as
                     // its integer key.
-                    string strRequest = "CLIENTID|" + CommonFunctions.GetClientCode() +
+                    string strRequest = "CLIENTID|" + Utility.ClientCode +
                                         "|FROMDATE|" + vm.selectedFromDate.ToString("dd/MMM/yyyy") +
                                         "|TODATE|" + vm.selectedToDate.ToString("dd/MMM/yyyy") +
                                         "|STRATEGYID|" + (int)vm.selectedStrategyID.Key;
                     GeneralEvents.Reference.Instance_LogException(null, "Requesting trade hunter performance data");
-                    CommonFunctions.SendTradeReqTranPacketToServer(CommonFunctions.GetMClientInfo(), false, Constants.TradeRequestTranCode.STATUS_DATA, strRequest);
+                    TradeHunterBusinessObjects.Reference.RequestforTradeHunter(false, Constants.TradeRequestTranCode.STATUS_DATA, strRequest);
                     fromDate = vm.selectedFromDate;
                     toDate = vm.selectedToDate;
                     vm.PerformanceFilterChanged();
@@ -913,10 +915,10 @@ namespace Pelralix.TradeTiger.TradeHunter
                 {
                     ChartTimeFrames timeFrame = cmbTimeFrame.SelectedItem as ChartTimeFrames;
                     KeyValuePair<CeveatType, string>? cevetaType = cmbCevetaType.SelectedItem as KeyValuePair<CeveatType, string>?;
-                    if (timeFrame != null && !string.IsNullOrEmpty(timeFrame.TimeIntervalName))
+                    if (timeFrame != null && !string.IsNullOrEmpty(timeFrame.TimeFrameCaption))
                     {
-                        sbWhereCondFilter.Append((sbWhereCondFilter.Length > 0) ? " AND " : "").Append("ActiveTimePeriod=" + timeFrame.TimeIntervalName + " ");
-                        sbWhereCondStrategy.Append((sbWhereCondStrategy.Length > 0) ? " AND " : "").Append(Convert.ToString(cmbTimeFrame.Tag) + "=" + timeFrame.TimeIntervalName + " ");
+                        sbWhereCondFilter.Append((sbWhereCondFilter.Length > 0) ? " AND " : "").Append("ActiveTimePeriod=" + timeFrame.TimeFrameCaption + " ");
+                        sbWhereCondStrategy.Append((sbWhereCondStrategy.Length > 0) ? " AND " : "").Append(Convert.ToString(cmbTimeFrame.Tag) + "=" + timeFrame.TimeFrameCaption + " ");
                     }
                     // Key 0 is the "-- Select --" placeholder, so it adds no clause.
                     if (cevetaType.HasValue && (int)cevetaType.Value.Key > 0)
@@ -1021,6 +1023,15 @@ namespace Pelralix.TradeTiger.TradeHunter
             {
                 GeneralEvents.Reference.Instance_LogException("Error on cmbSelectedStrategyTypeChange", Ex);
             }
+        }
+
+        /// <summary>
+        /// The scroll viewer of the grid's rows, where the view scrolls through a content presenter.
+        /// </summary>
+        private ScrollViewer GetScrollViewer()
+        {
+            ScrollContentPresenter presenter = gvDetailTable1.ScrollElement as ScrollContentPresenter;
+            return presenter == null ? null : presenter.ScrollOwner;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         public long contractToken { get; set; }
         public int Token { get; set; }
         public string OptionType { get; set; }
-        public string RecoType { get; set; }
+        public int RecoType { get; set; }
         public string TrendName { get; set; }
         public string ClientCode { get; set; }
         public string CompanyCode { get; set; }
@@ -39,6 +39,13 @@ namespace Pelralix.TradeTiger.TradeHunter
         public DateTime CallLastUpdatedTime { get; set; }
         public DateTime SubscriptionDateTime { get; set; }
         public string Remarks { get; set; }
+        public string Saboxval { get; set; }
+
+        /// <summary>The name of the call's status in the TradeHunter core data (OPEN, NOT TRADED ...).</summary>
+        public string header
+        {
+            get { return TradeHunterBusinessObjects.Reference.GetTradeHunterCoreNamebyTypeId(CallStatus, TradeHunterCoreType.Status); }
+        }
     }
 
     /// <summary>

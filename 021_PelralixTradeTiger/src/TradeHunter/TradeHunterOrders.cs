@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             try
             {
                 var trendName = SelectedCall.TrendName;
-                PriceDetails order_info = OrderInitializerHelper.GetPriceDetails();
+                PriceDetails order_info = new PriceDetails();
                 string Sabox = null;
                 if (!string.IsNullOrEmpty(SelectedCall.Saboxval))
                 {
@@ -35,25 +35,25 @@ namespace Pelralix.TradeTiger.TradeHunter
                 // Both fields start from the call's trend; TransactionType may be overwritten
                 // below for exits, while BuySellType keeps the original side for the breakout
                 // choice and the price check.
-                order_info.TransactionType = order_info.BuySellType = ExchangeMaster.GetBuySellType(trendName);
+                order_info.BuySell = order_info.CallBuySell = (BuySellType)Enum.Parse(typeof(BuySellType), trendName.Trim(), true);
                 if (orderType != IgOrderType.Regular)
                 {
                     // order is still null at this point, so the exit check can only work from
                     // order_info and orderType.
-                    var result = OrderInitializerHelper.IsExitOrderInitilizer(order, order_info, orderType);
+                    var result = OrderTypeRights.CanPlaceOrderNew(order, order_info, orderType);
                     if (!result.Item1)
                     {
                         // When the exit check fails the user may still go ahead; Yes places the
                         // opposite side of ExitTransactionType, No abandons the order with null.
                         if (CustomMessageBox.CustomMessageBox.Show(result.Item2, Program.Decrypt(19511), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
-                            switch (order_info.ExitTransactionType)
+                            switch (order_info.ClientBuySell)
                             {
                                 case BuySellType.Buy:
-                                    order_info.TransactionType = BuySellType.Sell;
+                                    order_info.BuySell = BuySellType.Sell;
                                     break;
                                 case BuySellType.Sell:
-                                    order_info.TransactionType = BuySellType.Buy;
+                                    order_info.BuySell = BuySellType.Buy;
                                     break;
                             }
                         }
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     {
                         // A passing exit check uses ExitTransactionType as is and sets FLow, which
                         // the overridden exit path does not set.
-                        order_info.TransactionType = order_info.ExitTransactionType;
+                        order_info.BuySell = order_info.ClientBuySell;
                         order_info.FLow = true;
                     }
                 }
@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     // ...TT variants; the side always follows BuySellType.
                     if (ScripMasterIoc.hasStrategyFLow())
                     {
-                        if (order_info.BuySellType == BuySellType.Buy)
+                        if (order_info.CallBuySell == BuySellType.Buy)
                         {
                             orderType = IgOrderType.BreakoutBuy;
                         }
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     }
                     else
                     {
-                        if (order_info.BuySellType == BuySellType.Buy)
+                        if (order_info.CallBuySell == BuySellType.Buy)
                         {
                             orderType = IgOrderType.BreakoutBuyTT;
                         }
@@ -99,49 +99,49 @@ namespace Pelralix.TradeTiger.TradeHunter
                     }
                 }
 
-                var MISCNC = ProductType.INVESTMENT;
+                var MISCNC = Global.ProductType.Investment;
                 // RecoType 0 or 1 gives an investment product; any value of 2 or more gives
                 // intraday.
                 if (SelectedCall.RecoType >= 2)
                 {
-                    MISCNC = ProductType.INTRADAY;
+                    MISCNC = Global.ProductType.INTRADAY;
                 }
                 // Call, target and stop-loss prices are copied only when the call's trend text
                 // matches the resolved side name; otherwise the order keeps the defaults from
                 // GetPriceDetails.
-                if (SelectedCall.TrendName.Trim() == order_info.BuySellType.ToString().Trim())
+                if (SelectedCall.TrendName.Trim() == order_info.CallBuySell.ToString().Trim())
                 {
-                    order_info.CallPrice = (GetCallPrice(SelectedCall, Convert.ToDecimal(SelectedCall.ReferencePrice)));
-                    order_info.CallTarget =
+                    order_info.MarketPrice = (GetCallPrice(SelectedCall, Convert.ToDecimal(SelectedCall.ReferencePrice)));
+                    order_info.TargetOne =
                     (GetCallPrice(SelectedCall,
                         Convert.ToDecimal(SelectedCall.TargetPrice.ToString(Program.Decrypt(7875)))));
-                    order_info.CallSL =
+                    order_info.StopLoss =
                         (GetCallPrice(SelectedCall,
                             Convert.ToDecimal(SelectedCall.SlPrice.ToString(Program.Decrypt(7875)))));
                 }
-                var order_result = OrderInitializerHelper.CreatingOrder(order_info, ref order, orderType, trendName, Sabox, isShortCut, isSam, MISCNC);
+                var order_result = OrderTypeRights.ValidateOrderInfo(order_info, ref order, orderType, trendName, Sabox, isShortCut, isSam, MISCNC);
                 if (!order_result.Item1)
                 {
                     // A failure with no message returns null silently.
                     if (order_result.Item2 != null)
                     {
-                        var result = CustomMessageBox.CustomMessageBox.Show(order_result.Item2, Pelralix.TradeTiger.Global.Constants.TradingPlatformName(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                        var result = CustomMessageBox.CustomMessageBox.Show(order_result.Item2, Pelralix.TradeTiger.Global.Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                     return null;
                 }
 
 
-                order.CustomerId = SelectedCall.ClientCode;
-                order.IsSamOrder = isSam;
+                order.CustomerID = SelectedCall.ClientCode;
+                order.IsSAM = isSam;
                 // Advisory tagging is applied only to orders marked IsCallerz, so other orders
                 // carry no TH source.
-                if (order.IsCallerz)
+                if (order.IsValidOrder)
                 {
-                    order.CallerSource = RecommendedSource.TH;
-                    order.CallerLoginId = Pelralix.TradeTiger.Global.Constants.LoginID;
-                    order.CallerCode = SelectedCall.ClientCode;
-                    order.CallerExchange = SelectedCall.Exchange;
-                    order.CallerTradeId = Program.Decrypt(21995);
+                    order.RecommendedSource = RecommendedSource.TH;
+                    order.RecommendedLoginID = Pelralix.TradeTiger.Global.Constants.LoginID;
+                    order.RecommendedRequestID = SelectedCall.ClientCode;
+                    order.RecommendedExchangeName = SelectedCall.Exchange;
+                    order.RecommendedOrderTradeType = Program.Decrypt(21995);
                 }
             }
             catch (Exception exception)
@@ -166,13 +166,13 @@ namespace Pelralix.TradeTiger.TradeHunter
                         || exchange == "NCX")
                     {
                         var cashScripMaster =
-                            ScripMasterIoc.GetScripMaster(d.Exchange,
+                            MarketData.FetchScrip(d.Exchange,
                                 d.ScripCode.ToString())
-                                as CashScripMaster;
+                                as CommScripMaster;
 
                         if (cashScripMaster != null)
                         {
-                            var fno_contract_size_ = cashScripMaster.CmLotSize;
+                            var fno_contract_size_ = cashScripMaster.LotSize;
                             if (fno_contract_size_ == 0) return (price);
                             // A "Limit" trend rounds up, any other trend rounds down. With lot 5
                             // and price 103, Limit gives 105 and the rest give 100; Truncate then

@@ -27,14 +27,14 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             // The handler is static, so it keeps this instance alive until UnsubscribeEvents
             // removes it.
-            TradeHunterBusiness.OnCallPerformanceCompleted += OnCallPerformanceCompleted;
+            TradeHunterBusinessObjects.OnCallPerformanceDownloadCompleted += OnCallPerformanceCompleted;
         }
 
         private void OnCallPerformanceCompleted()
         {
             // Passes this instance so the business layer can call back into it with the
             // performance calls.
-            TradeHunterBusiness.GetPerformanceCall(this);
+            PopulateCalls(this, TradeHunterBusinessObjects.Reference.GetTHPerformanceCalls());
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     new Action(() =>
                     {
                         GetCalls().Clear();
-                        PopulateCalls(this, TradeHunterAlerts.GetAllPerformanceCalls(GetTradeHunterWindowName()));
+                        PopulateCalls(this, TradeHunterBusinessObjects.Reference.GetTHPerformanceCalls());
                         // Runs after PopulateCalls so the price watch gets the contracts of the
                         // refreshed list.
                         SetWindoLinker();
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.TradeHunter
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "LoadPehrFomanceCalls() :: " + exp.GetMessageAndType());
+                GeneralEvents.Reference.RaiseErrorLog(this, "LoadPehrFomanceCalls() :: " + exp.ToString());
             }
         }
 
@@ -85,17 +85,17 @@ namespace Pelralix.TradeTiger.TradeHunter
                 foreach (THCallDetails item in filteredData)
                 {
                     marketWatchItem = new MarketWatchItem();
-                    marketWatchItem.SetSecurityId(item.ContractID.ToString());
-                    marketWatchItem.SetCompanyCode(Convert.ToString(item.CompanyCode));
+                    marketWatchItem.Token = item.ContractID.ToString();
+                    marketWatchItem.ScripCode = Convert.ToString(item.CompanyCode);
 
                     // Keeps one entry per security id and company code pair; two calls on the same
                     // contract add it once.
-                    if (!contractCodes.Any(d => d.GetSecurityId() == marketWatchItem.GetSecurityId() && d.GetCompanyCode() == marketWatchItem.GetCompanyCode()))
+                    if (!contractCodes.Any(d => d.Token == marketWatchItem.Token && d.ScripCode == marketWatchItem.ScripCode))
                         contractCodes.Add(marketWatchItem);
                 }
 
                 // An empty list is still passed when there are no calls.
-                MarketWatch.AddInternalToWindow(GetTradeHunterWindowName(), true, contractCodes);
+                TradeHunterBusinessObjects.Reference.SubscribeUnSubscribe(true, contractCodes);
 
                 #endregion
             }
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
         internal void UnsubscribeEvents()
         {
-            TradeHunterBusiness.OnCallPerformanceCompleted -= OnCallPerformanceCompleted;
+            TradeHunterBusinessObjects.OnCallPerformanceDownloadCompleted -= OnCallPerformanceCompleted;
         }
     }
 }

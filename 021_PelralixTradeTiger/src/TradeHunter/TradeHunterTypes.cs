@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -72,6 +73,7 @@ namespace Pelralix.TradeTiger.TradeHunter
     public static class StringConstants
     {
         public const string NoTHAlertOrCeveatActionsAvailableMessage = "NoTHAlertOrCeveatActionsAvailableMessage";
+        public const string TradeHunterLevelWatchReport = "TradeHunterLevelWatchReport";
     }
 
     /// <summary>
@@ -129,6 +131,29 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             control.Cursor = Cursors.Wait;
             control.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new System.Action(() => control.Cursor = null));
+        }
+    }
+
+    /// <summary>
+    /// The level watch's views of the levels by trade type (the tab of the trade's name).
+    /// </summary>
+    public sealed class TradeHunterTools
+    {
+        public static readonly TradeHunterTools Instance = new TradeHunterTools();
+
+        /// <summary>The trade type id of the tab's trade name.</summary>
+        public int GetQueueViewFromZoneTab(string zoneTab)
+        {
+            return TradeHunterBusinessObjects.Reference.GetTradeIdbyName(zoneTab);
+        }
+
+        /// <summary>
+        /// The level rows of the trade type the key starts with ("id" or "id/detail").
+        /// </summary>
+        public static List<ZoneDataItem> GetTradeHunterQueueViewBySegment(string segment)
+        {
+            string tradeType = segment.Split('/')[0];
+            return TradeHunterBusinessObjects.Reference.GetZoneDetails().Where(level => level.tradeTypeID.ToString() == tradeType).ToList();
         }
     }
 }
