@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 // The setter stores the value through the ref argument; assigning scripCode
                 // directly would skip the change notification to bound views.
-                NotifyPropertyChanged(clsObfuscatedStrings.strScripCode, ref scripCode, value);
+                NotifyPropertyChanged(nameof(ScripCode), ref scripCode, value);
             }
         }
         public List<string> ScripNameDetails
@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             set
             {
-                NotifyPropertyChanged(clsObfuscatedStrings.strFutExchange, ref futExchange, value);
+                NotifyPropertyChanged(nameof(FutExchange), ref futExchange, value);
             }
         }
         public float RecoPrice
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             set
             {
-                NotifyPropertyChanged(clsObfuscatedStrings.strRecoPrice, ref recoPrice, value);
+                NotifyPropertyChanged(nameof(RecoPrice), ref recoPrice, value);
             }
         }
         public int RecoLot
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             set
             {
-                NotifyPropertyChanged(clsObfuscatedStrings.strltPrice, ref ltPrice, value);
+                NotifyPropertyChanged(nameof(LtPrice), ref ltPrice, value);
             }
         }
         #endregion PublicProperties

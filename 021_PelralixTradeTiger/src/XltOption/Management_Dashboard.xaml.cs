@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.XltOption
             InitializeComponent();
             // This is a static event, so it holds this control until Window_Closed removes the
             // handler.
-            XltOptBusinessObjects.OnMgtDashboardVMtoView += new XltOptBusinessObjects.OnMgtDashboardVMtoViewHandler(PopulateManagementDashboardOnLoaded);
+            XltOptBusinessObjects.OnMgtDashboardDataComplete += new XltOptBusinessObjects.OnMgtDashboardDataCompleteHandler(PopulateManagementDashboardOnLoaded);
             
         }
 
@@ -69,16 +69,16 @@ namespace Pelralix.TradeTiger.XltOption
                     // The message is semicolon-separated key=value pairs. ".000" is literal, so
                     // milliseconds are always sent as zeros. A QueryType that Convert.ToInt32
                     // cannot convert throws and is reported below.
-                    requestMessage = "WindowsID=" + CommonFunctions.GetLogInUserWindowsId() + ";FromDate=" +objManagementDashboardVM.FromDate.ToString("yyyy-MM-dd HH:mm:ss.000") + ";ToDate=" + objManagementDashboardVM.ToDate.ToString("yyyy-MM-dd HH:mm:ss.000")    +";QueryType="  + Convert.ToInt32(objManagementDashboardVM.QueryType);
+                    requestMessage = "WindowsID=" + Utility.UserId + ";FromDate=" +objManagementDashboardVM.FromDate.ToString("yyyy-MM-dd HH:mm:ss.000") + ";ToDate=" + objManagementDashboardVM.ToDate.ToString("yyyy-MM-dd HH:mm:ss.000")    +";QueryType="  + Convert.ToInt32(objManagementDashboardVM.QueryType);
 
-                    IGTWWrapper.SendToIGTWWrapper(CommonFunctions.GetLogInUserWindowsId(), false, Constants.TradeRequestTranCode.SP_XLT_GET_MANAGEMENT_DASHBOARD, requestMessage);
+                    XltOptBusinessObjects.Reference.RequestforXltOption(false, Constants.TradeRequestTranCode.SP_XLT_GET_MANAGEMENT_DASHBOARD, requestMessage);
                 
                
                 
             }
             catch (Exception ex)
             {
-                XltOptBLManager.DisplayCustomException(GeneralEvents.Reference, "btnShow_Click", ex.Message);
+                GeneralEvents.Reference.RaiseShowMessageBox("btnShow_Click", ex.Message);
             }
 
         }
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             catch (Exception ex)
             {
-                XltOptBLManager.DisplayCustomException(GeneralEvents.Reference, "gvDetail_ShowGridMenu", ex.Message);
+                GeneralEvents.Reference.RaiseShowMessageBox("gvDetail_ShowGridMenu", ex.Message);
             }
         }
 
@@ -122,11 +122,11 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptBusinessObjects.OnMgtDashboardVMtoView -= PopulateManagementDashboardOnLoaded;
+                XltOptBusinessObjects.OnMgtDashboardDataComplete -= PopulateManagementDashboardOnLoaded;
             }
             catch (Exception ex)
             {
-                XltOptBLManager.DisplayCustomException(GeneralEvents.Reference, "gvDetail_ShowGridMenu", ex.Message);
+                GeneralEvents.Reference.RaiseShowMessageBox("gvDetail_ShowGridMenu", ex.Message);
             }
         }
         private void FocusDetailView()

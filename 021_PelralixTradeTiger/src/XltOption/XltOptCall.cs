@@ -213,6 +213,8 @@ namespace Pelralix.TradeTiger.XltOption
         public string CallName { get; set; }
         /// <summary>How the call's last update came (its listeners are told it as text).</summary>
         public string Mode { get; set; }
+        /// <summary>The share of the call's targets met (0 to 1), as the performance summary averages it.</summary>
+        public double CallAccuracy { get; set; }
         public long CallVersion { get; set; }
         public string Remarks {
             get {

@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.XltOption
         /// </summary>
         public ObservableCollection<XltOptionsCore> XltoptStrategyType
         {
-            get { return XltOptCore.Instance.Get(XltOptCoreType.Strategy,true); }
+            get { return XltOptBusinessObjects.Reference.GetXltOptCoreData(XltOptCoreType.Strategy,true); }
             set { NotifyPropertyChanged("XltoptStrategyType", ref xltoptStrategyType, value); }
         }
 
@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.XltOption
                // A new call gets a clone of the status list built with the extra flag, so that
                // list can be changed for this form without touching the shared one; an existing
                // call binds the shared list directly.
-               return this.isNewCall ? XltOptCore.Instance.Get(XltOptCoreType.Status, true,true).Clone() : XltOptCore.Instance.Get(XltOptCoreType.Status,true);
+               return this.isNewCall ? XltOptBusinessObjects.Reference.GetXltOptCoreData_StatusForNewCall(XltOptCoreType.Status, true) : XltOptBusinessObjects.Reference.GetXltOptCoreData(XltOptCoreType.Status,true);
             }
             set { NotifyPropertyChanged("XltoptStatus", ref xltoptStatus, value); }
         }
@@ -48,14 +48,14 @@ namespace Pelralix.TradeTiger.XltOption
 
         public ObservableCollection<XltOptionsCore> XltoptOutlook
         {
-            get { return XltOptCore.Instance.Get(XltOptCoreType.Outlook,true);}
+            get { return XltOptBusinessObjects.Reference.GetXltOptCoreData(XltOptCoreType.Outlook,true);}
             set { NotifyPropertyChanged("XltoptOutlook", ref xltoptOutlook, value); }
         }
         ObservableCollection<XltOptionsCore> xltoptTrend;
 
         public ObservableCollection<XltOptionsCore> XltoptTrend
         {
-            get { return XltOptCore.Instance.Get(XltOptCoreType.Trend,true); }
+            get { return XltOptBusinessObjects.Reference.GetXltOptCoreData(XltOptCoreType.Trend,true); }
             set { NotifyPropertyChanged("XltoptTrend", ref xltoptTrend, value); }
         }
 

@@ -20,12 +20,12 @@ namespace Pelralix.TradeTiger.XltOption
         public XltOptCallPerformanceVM(bool? isActiveCoreData)
             : base(isActiveCoreData)
         {
-            XltOptBusinessObjects.OnCallPerformanceCompleted += OnCallPerformanceCompleted;
+            XltOptBusinessObjects.OnCallPerformanceDownloadCompleted += OnCallPerformanceCompleted;
         }
 
         private void OnCallPerformanceCompleted()
         {
-            XltOptionHandler.OnUpdateTimestampCompleted(this);
+            LoadPerformanceCalls();
         }
         public void LoadPerformanceCalls()
         { 
@@ -37,13 +37,13 @@ namespace Pelralix.TradeTiger.XltOption
             }
             catch(Exception ex)
             {
-                eTraceLogNotifier.PublishTraceLogException(GeneralEvents.Reference, "LoadPerformanceCalls", ex);
+                GeneralEvents.Reference.ExceptionHandler("LoadPerformanceCalls", ex);
             }
         }
 
         internal void UpdatePerformanceCalls()
         {
-            XltOptBusinessObjects.OnCallPerformanceCompleted -= new XltOptBusinessObjects.OnCallPerformanceCompletedArgs(this.OnCallPerformanceCompleted);
+            XltOptBusinessObjects.OnCallPerformanceDownloadCompleted -= new XltOptBusinessObjects.OnCallPerformanceCompletedArgs(this.OnCallPerformanceCompleted);
         }
         /// <summary>
         /// The list is cleared first so stale calls don't remain, the summary needs the loaded
@@ -51,11 +51,11 @@ namespace Pelralix.TradeTiger.XltOption
         /// </summary>
         private void ExecuteSetCallPerformance()
         {
-            PerformanceCalls.Clear();
-            Results = XltOptBusinessObjects.GetXltOptPerfStats(CommonFunctions.GetLogInUserWindowsId());
-            XltOptBusinessObjects.LoadCallPerformance(this);
-            UpdateSummary();
-            DataManager.ApplyCommonCurrentViewFilter(this, System.Convert.ToString(activeFilter.InitiatedBy));
+            XltOptCalls.Clear();
+            foreach (XltOptCall call in XltOptBusinessObjects.Reference.GetPerformanceCalls())
+                XltOptCalls.Add(call);
+            CalculationSummary();
+            SelectedInitiatedBy = System.Convert.ToString(activeFilter.InitiatedBy);
         }
     }
 }

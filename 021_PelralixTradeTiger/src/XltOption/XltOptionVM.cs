@@ -37,20 +37,20 @@ namespace Pelralix.TradeTiger.XltOption
             this.FromDate = Constants.ExchangeTime;
             this.XltOptCalls = new ObservableCollection<XltOptCall>();
             this.XltStrategy =
-                new ObservableCollection<XltOptionsCore>(XltOptBusinessObjects.Instance.GetXltOptionsCores(XltOptCoreType.Strategy, isActiveCoreData));
+                new ObservableCollection<XltOptionsCore>(XltOptBusinessObjects.Reference.GetXltOptCoreData(XltOptCoreType.Strategy, isActiveCoreData));
             // Every filter list starts with an "All" entry with Id 0. Act_FilterCall treats Id 0
             // as matching everything, so this entry must stay at index 0.
-            this.XltStrategy.Insert(0, new XltOptionsCore { Id = 0, Name = "All", CoreTypeId = XltOptCoreType.Strategy, IsActive = true });
+            this.XltStrategy.Insert(0, new XltOptionsCore { Id = 0, Name = "All", TypeId = XltOptCoreType.Strategy, IsActive = true });
 
             this.SelectedStrategyType = this.XltStrategy[0];
 
             this.XltAsset = new List<XltOptAssetType>();
-            this.XltAsset.AddRange(XltOptBusinessObjects.Instance.GetAssetTypes());
-            this.XltAsset.Insert(0, new XltOptAssetType { Id = 0, Name = "All" });
+            this.XltAsset.AddRange(XltOptBusinessObjects.Reference.GetXltOptAssetName());
+            this.XltAsset.Insert(0, new XltOptAssetType { AssetID = 0, AssetName = "All" });
             this.SelectedAsset = this.XltAsset[0];
             this.XltCallStatus =
-                new ObservableCollection<XltOptionsCore>(XltOptBusinessObjects.Instance.GetXltOptionsCores(XltOptCoreType.Status, isActiveCoreData));
-            this.XltCallStatus.Insert(0, new XltOptionsCore { Id = 0, Name = "All", CoreTypeId = XltOptCoreType.Status, IsActive = true });
+                new ObservableCollection<XltOptionsCore>(XltOptBusinessObjects.Reference.GetXltOptCoreData(XltOptCoreType.Status, isActiveCoreData));
+            this.XltCallStatus.Insert(0, new XltOptionsCore { Id = 0, Name = "All", TypeId = XltOptCoreType.Status, IsActive = true });
             this.SelectedCallStatus = this.XltCallStatus[0];
 
             // The summary list must exist before InitXltOptPerCallFieldView locks and fills it.
@@ -58,8 +58,8 @@ namespace Pelralix.TradeTiger.XltOption
             this.InitXltOptPerCallFieldView();
             // These are event subscriptions, so DeinitializeEvents must be called to detach them
             // when the view closes.
-            XltOptBusinessObjects.OnAddRemoveCores += OnAddRemoveCoreTypes;
-            XltOptBusinessObjects.OnListEvent += OnCallWatchCompleted;
+            XltOptBusinessObjects.OnCallWatchCompleted += OnAddRemoveCoreTypes;
+            XltOptBusinessObjects.OnAddRemoveCoreTypes += OnCallWatchCompleted;
         }
 
         public XltOptCall SelectedCall
@@ -153,12 +153,12 @@ namespace Pelralix.TradeTiger.XltOption
                     this.XltCallStatus.Clear();
                     // These are new collections with the "All" entry at index 0. Selecting index 0
                     // resets both filters and raises OnFilterChanged.
-                    this.XltStrategy = XltOptBusinessObjects.Instance.GetXltOptionsCores(XltOptCoreType.Strategy, isActiveCoreData);
-                    this.XltStrategy.Insert(0, new XltOptionsCore { Id = 0, Name = "All", CoreTypeId = XltOptCoreType.Strategy, IsActive = true });
+                    this.XltStrategy = XltOptBusinessObjects.Reference.GetXltOptCoreData(XltOptCoreType.Strategy, isActiveCoreData);
+                    this.XltStrategy.Insert(0, new XltOptionsCore { Id = 0, Name = "All", TypeId = XltOptCoreType.Strategy, IsActive = true });
                     this.SelectedStrategyType = this.XltStrategy[0];
 
-                    this.XltCallStatus = XltOptBusinessObjects.Instance.GetXltOptionsCores(XltOptCoreType.Status, isActiveCoreData);
-                    this.XltCallStatus.Insert(0, new XltOptionsCore { Id = 0, Name = "All", CoreTypeId = XltOptCoreType.Status, IsActive = true });
+                    this.XltCallStatus = XltOptBusinessObjects.Reference.GetXltOptCoreData(XltOptCoreType.Status, isActiveCoreData);
+                    this.XltCallStatus.Insert(0, new XltOptionsCore { Id = 0, Name = "All", TypeId = XltOptCoreType.Status, IsActive = true });
                     this.SelectedCallStatus = this.XltCallStatus[0];
                 }));
         }
@@ -168,9 +168,9 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                // XltOptCallComparer(true) is what makes each initiator appear once. "All" is
+                // Distinct is what makes each initiator appear once. "All" is
                 // inserted at index 0 and selected, which clears the initiator filter.
-                IEnumerable<string> initiators = this.XltOptCalls.Distinct(new XltOptCallComparer(true)).Select(x => x.InitiatedBy);
+                IEnumerable<string> initiators = this.XltOptCalls.Select(x => x.InitiatedBy).Distinct();
                 this.InitiatedBy = new ObservableCollection<string>(initiators);
                 this.InitiatedBy.Insert(0, "All");
                 this.SelectedInitiatedBy = this.InitiatedBy[0];
@@ -232,18 +232,18 @@ namespace Pelralix.TradeTiger.XltOption
         {
             lock (this.XltOptPerCallSummary)
             {
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "No. of Calls", CallValue = "0", ID = 0 });
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "Total Targets", CallValue = "0", ID = 1 });
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "Target Achieved %", CallValue = "0", ID = 2 });
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "Total Pt achieved", CallValue = "0", ID = 3 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "No. of Calls", Value = "0", DescriptionId = 0 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "Total Targets", Value = "0", DescriptionId = 1 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "Target Achieved %", Value = "0", DescriptionId = 2 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "Total Pt achieved", Value = "0", DescriptionId = 3 });
 
 
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "In Watch", CallValue = "0", ID = 4 });
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "Running calls", CallValue = "0", ID = 5 });
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "Closed for profit", CallValue = "0", ID = 6 });
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "Closed for loss", CallValue = "0", ID = 7 });
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "Closed for no entry", CallValue = "0", ID = 8 });
-                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { CallDescription = "Closed for breakeven", CallValue = "0", ID = 9 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "In Watch", Value = "0", DescriptionId = 4 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "Running calls", Value = "0", DescriptionId = 5 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "Closed for profit", Value = "0", DescriptionId = 6 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "Closed for loss", Value = "0", DescriptionId = 7 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "Closed for no entry", Value = "0", DescriptionId = 8 });
+                this.XltOptPerCallSummary.Add(new XltOptPerCallSummary { Description = "Closed for breakeven", Value = "0", DescriptionId = 9 });
             }
         }
 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.XltOption
                 List<XltOptCall> calls = this.XltOptCalls.Where(Act_FilterCall).ToList();
 
                 var groupedCallsByCallStatusId =
-                    calls.GroupBy(u => u.StatusId).Select(cs => new
+                    calls.GroupBy(u => u.CallStatusID).Select(cs => new
                         {
                             CallStatusId = cs.Key,
                             NumOfCalls = cs.Count(),
@@ -270,11 +270,11 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     // Every value is reset to "0" before counting. A status with no calls in this
                     // pass then shows zero instead of keeping an earlier count.
-                    tempXltOptPerCallSummary.CallValue = "0";
+                    tempXltOptPerCallSummary.Value = "0";
                 }
 
                 // Slot 0 counts every call that passes the filter, whatever its status.
-                this.XltOptPerCallSummary[0].CallValue = calls.Count.ToString();
+                this.XltOptPerCallSummary[0].Value = calls.Count.ToString();
 
                 foreach (var each in groupedCallsByCallStatusId)
                 {
@@ -315,21 +315,21 @@ namespace Pelralix.TradeTiger.XltOption
                     // slots 0 and 1.
                     if (_id > -1)
                     {
-                        this.XltOptPerCallSummary[_id].CallValue = each.NumOfCalls.ToString();
+                        this.XltOptPerCallSummary[_id].Value = each.NumOfCalls.ToString();
                     }
                 }
 
-                this.XltOptPerCallSummary[1].CallValue = totalcalls.ToString();
+                this.XltOptPerCallSummary[1].Value = totalcalls.ToString();
 
                 // The zero check avoids dividing by zero when no call passes the filter. In that
                 // case the slot shows the plain text "0".
-                this.XltOptPerCallSummary[2].CallValue = calls.Count != 0 ? ((float)(totalcalls / (float)calls.Count) * 100).ToString("0.00 %") : "0";
+                this.XltOptPerCallSummary[2].Value = calls.Count != 0 ? ((float)(totalcalls / (float)calls.Count) * 100).ToString("0.00 %") : "0";
 
                 // Slot 9 is built from the counts already written into slots 5 and 6 in this pass,
                 // so it has to run after the status loop. For example, "4" and "2" give "4:2".
                 // Convert.ToDecimal parses those strings, which works because every slot is reset
                 // to "0" first and only holds counts.
-                this.XltOptPerCallSummary[9].CallValue = Convert.ToDecimal(this.XltOptPerCallSummary[5].CallValue) + ":" + Convert.ToDecimal(this.XltOptPerCallSummary[6].CallValue);
+                this.XltOptPerCallSummary[9].Value = Convert.ToDecimal(this.XltOptPerCallSummary[5].Value) + ":" + Convert.ToDecimal(this.XltOptPerCallSummary[6].Value);
             }
             catch (Exception ex)
             {
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.XltOption
                         {
                             lock (XltOptCalls)
                             {
-                                XltOptCall movingCall = this.XltOptCalls.FirstOrDefault(x => x.Id == lstCallId[i]);
+                                XltOptCall movingCall = this.XltOptCalls.FirstOrDefault(x => x.CallId == lstCallId[i]);
                                 if (movingCall != null)
                                     this.XltOptCalls.Remove(movingCall);
                             }
@@ -382,13 +382,13 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 // Refresh only adds or replaces calls. A call missing from the new fetch stays in
                 // the list.
-                lstXltOptCall = XltOptBusinessObjects.Instance.GetCalls();
+                lstXltOptCall = XltOptBusinessObjects.Reference.GetXltCalls();
 
                 for (int i = 0; i < lstXltOptCall.Count; i++)
                 {
                     lock (this.XltOptCalls)
                     {
-                        XltOptCall oldCall = this.XltOptCalls.FirstOrDefault(x => x.Id == lstXltOptCall[i].Id);
+                        XltOptCall oldCall = this.XltOptCalls.FirstOrDefault(x => x.CallId == lstXltOptCall[i].CallId);
                         if (oldCall != null)
                         {
                             // Replacing in place instead of removing and adding keeps each call's
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 foreach (long callId in lstCallId)
                 {
-                    XltOptCall movingCall = XltOptBusinessObjects.Instance.GetXltOptCallById(callId);
+                    XltOptCall movingCall = XltOptBusinessObjects.Reference.GetCallbyID(callId);
                     lstOperation.Add(movingCall);
 
                     // The list is bound to the view, so it is changed on the UI dispatcher. Invoke
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.XltOption
                         {
                             lock (this.XltOptCalls)
                             {
-                                XltOptCall oldCall = this.XltOptCalls.FirstOrDefault(x => x.Id == callId);
+                                XltOptCall oldCall = this.XltOptCalls.FirstOrDefault(x => x.CallId == callId);
                                 // A fetched call is merged into the list only for the "CallList"
                                 // window, or for "CallPerformance" while a filter is active.
                                 // Otherwise it is still returned to the caller but not shown.
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.XltOption
                                     if (this.activeFilter != null && this.windowtype == "CallPerformance")
                                     {
                                         this.CalculationSummary();
-                                        IEnumerable<string> initiators = this.XltOptCalls.Distinct(new XltOptCallComparer(true)).Select(x => x.InitiatedBy);
+                                        IEnumerable<string> initiators = this.XltOptCalls.Select(x => x.InitiatedBy).Distinct();
                                         this.InitiatedBy = new ObservableCollection<string>(initiators);
                                         this.InitiatedBy.Insert(0, "All");
                                         this.SelectedInitiatedBy = this.activeFilter.InitiatedBy;
@@ -476,8 +476,8 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 if (SelectedCall != null)
                 {
-                    XltOptCall selectedCall = XltOptBusinessObjects.Instance.GetXltOptCallById(SelectedCall.Id);
-                    XltOptBusinessObjects.Instance.AddXltOptCallByTranRecievedCode(selectedCall, Constants.TradeRequestTranCode.IgniteLiveUpdated);
+                    XltOptCall selectedCall = XltOptBusinessObjects.Reference.GetCallbyID(SelectedCall.CallId);
+                    XltOptBusinessObjects.Reference.RaiseUpdateCallWatch(selectedCall, Constants.TradeRequestTranCode.IgniteLiveUpdated);
                 }
             }
             catch (Exception ex)
@@ -492,14 +492,14 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptBusinessObjects.OnAddRemoveCores -= OnAddRemoveCoreTypes;
-                XltOptBusinessObjects.OnListEvent -= OnCallWatchCompleted;
+                XltOptBusinessObjects.OnCallWatchCompleted -= OnAddRemoveCoreTypes;
+                XltOptBusinessObjects.OnAddRemoveCoreTypes -= OnCallWatchCompleted;
 
                 // The performance view also clears its filter and window type, so later Add events
                 // stop merging into its list.
                 if (this is XltOptCallPerformanceVM)
                 {
-                    ((XltOptCallPerformanceVM) this).DeInit();
+                    ((XltOptCallPerformanceVM) this).UpdatePerformanceCalls();
                     this.activeFilter = null;
                     this.windowtype = "";
                 }
@@ -574,17 +574,17 @@ namespace Pelralix.TradeTiger.XltOption
         /// </summary>
         bool Act_FilterCall(XltOptCall xltCall)
         {
-            if (xltCall.AssetTypeId == this.SelectedAsset.Id || this.SelectedAsset.Id == 0)
+            if (xltCall.AssetID == this.SelectedAsset.AssetID || this.SelectedAsset.AssetID == 0)
             {
-                if (xltCall.StrategyId == this.SelectedStrategyType.Id || this.SelectedStrategyType.Id == 0)
+                if (xltCall.StrategyID == this.SelectedStrategyType.Id || this.SelectedStrategyType.Id == 0)
                 {
                     if (xltCall.InitiatedBy == this.SelectedInitiatedBy || this.SelectedInitiatedBy == "All")
                     {
                         // Full timestamps are compared here, unlike ValidateFromAndToDate. A
                         // ToDate at midnight therefore leaves out later calls on that same day.
-                        if (xltCall.CreatedDate >= this.FromDate)
+                        if (xltCall.InitDateTime >= this.FromDate)
                         {
-                            return xltCall.CreatedDate <= this.ToDate;
+                            return xltCall.InitDateTime <= this.ToDate;
                         }
                     }
                 }
