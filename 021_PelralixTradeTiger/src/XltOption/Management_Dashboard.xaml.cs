@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.XltOption
             InitializeComponent();
             // This is a static event, so it holds this control until Window_Closed removes the
             // handler.
-            XltOptBusinessObjects.OnMgtDashboardDataComplete += new XltOptBusinessObjects.OnMgtDashboardDataCompleteHandler(PopulateManagementDashboardOnLoaded);
+            XltOptBusinessObjects.OnMgtDashboardDataComplete += new XltOptBusinessObjects.OnMgtDashboardVMtoViewHandler(PopulateManagementDashboardOnLoaded);
             
         }
 

@@ -83,6 +83,27 @@ namespace Pelralix.TradeTiger.XltOption
     }
 
     /// <summary>
+    /// Keys of the messages the call list shows; each is its own name.
+    /// </summary>
+    public static class StaticStrings
+    {
+        public static class eMessageStatus
+        {
+            public const string EmptyDashboardMessage = "EmptyDashboardMessage";
+            public const string InvalidActionMessage = "InvalidActionMessage";
+        }
+    }
+
+    /// <summary>
+    /// Parts of the performance filter message the call list sends; no file gives the quoting
+    /// prefix, so it adds nothing.
+    /// </summary>
+    public static class eMessage
+    {
+        public const string QuotedPre = "";
+    }
+
+    /// <summary>
     /// Keys of the texts the dashboard shows in its messages and log lines.
     /// </summary>
     public static class strTheme

@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.XltOption
             
             if (pType == "Performance Calls")
             {
-                objVM = new XltOptCallPerformanceVM();
+                objVM = new XltOptCallPerformanceVM(null);
                 // Only the performance view model raises OnFilterChanged, so only this mode
                 // enables and disables the Show button as the filter changes.
                 objVM.OnFilterChanged += OnFilterChanged;
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.XltOption
                 detailPerformanceIndicator.Visible = true;
             }
 
-            if (ClientConfigurables.CfgModuleAccess(Constants.eAccessModule.PortfolioToPositionSheet))
+            if (UserInfo.HasModuleAccess(Constants.eAccessModule.PortfolioToPositionSheet))
             {
                 mnuAddtoPositionSheet.Visibility = Visibility.Visible;
             }
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             // DataContext is set only after Initialize, so the bindings read initialised filter
             // values.
-            objVM.Initialize();
+            objVM.LoadInitiatedBy();
             this.DataContext = objVM;
             // Both date pickers start on the same day, and the from-date cannot go past that day.
             dtpToDate.EditValue = dtpFromDate.EditValue;
@@ -110,10 +110,10 @@ namespace Pelralix.TradeTiger.XltOption
                     {
                         if (objVM.activeFilter.FromDate != objVM.FromDate
                             || objVM.activeFilter.ToDate != objVM.ToDate
-                            || objVM.activeFilter.InitiatedBy != objVM.InitiatedBy
-                            || objVM.activeFilter.AssetID != (int)objVM.AssetID
-                            || objVM.activeFilter.StatusID != (int)objVM.StatusType
-                            || objVM.activeFilter.StrategyID != (int)objVM.StrategyType)
+                            || objVM.activeFilter.InitiatedBy != objVM.SelectedInitiatedBy
+                            || objVM.activeFilter.AssetID != objVM.SelectedAsset.AssetID
+                            || objVM.activeFilter.StatusID != objVM.SelectedCallStatus.Id
+                            || objVM.activeFilter.StrategyID != objVM.SelectedStrategyType.Id)
                         {
                             btnShow.IsEnabled = true;
                         }
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, Constants.GENERAL_ERROR_MSG, ex);
+                GeneralEvents.Reference.LogError(Constants.GENERAL_ERROR_MSG, ex);
             }
         }
 
@@ -142,19 +142,19 @@ namespace Pelralix.TradeTiger.XltOption
                 StringBuilder whereclause = new StringBuilder();
                 StringBuilder sTemp = new StringBuilder();
 
-                if (objVM.StrategyType > 0 || objVM.StatusType > 0 || objVM.AssetID > 0 || objVM.InitiatedBy != "ALL" )
+                if (objVM.SelectedStrategyType.Id > 0 || objVM.SelectedCallStatus.Id > 0 || objVM.SelectedAsset.AssetID > 0 || objVM.SelectedInitiatedBy != "ALL" )
                 {
-                    whereclause.Append((objVM.StrategyType > 0 ? ((whereclause.Length > 0 ? " and " : "") + " tranrefno = '" + objVM.StrategyType + "'") : ""));
-                    whereclause.Append((objVM.StatusType > 0 ? ((whereclause.Length > 0 ? " and " : "") + " StatusID = '" + objVM.StatusType + "'") : ""));
-                    whereclause.Append((objVM.AssetID > 0 ? ((whereclause.Length > 0 ? " and " : "") + " InstruTypeAssetId = '" + objVM.AssetID + "'") : ""));
-                    whereclause.Append((objVM.InitiatedBy != "ALL" ? ((whereclause.Length > 0 ? " and " : "") + " CalledBy = '" + objVM.InitiatedBy + "'") : ""));
+                    whereclause.Append((objVM.SelectedStrategyType.Id > 0 ? ((whereclause.Length > 0 ? " and " : "") + " tranrefno = '" + objVM.SelectedStrategyType.Id + "'") : ""));
+                    whereclause.Append((objVM.SelectedCallStatus.Id > 0 ? ((whereclause.Length > 0 ? " and " : "") + " StatusID = '" + objVM.SelectedCallStatus.Id + "'") : ""));
+                    whereclause.Append((objVM.SelectedAsset.AssetID > 0 ? ((whereclause.Length > 0 ? " and " : "") + " InstruTypeAssetId = '" + objVM.SelectedAsset.AssetID + "'") : ""));
+                    whereclause.Append((objVM.SelectedInitiatedBy != "ALL" ? ((whereclause.Length > 0 ? " and " : "") + " CalledBy = '" + objVM.SelectedInitiatedBy + "'") : ""));
 
                     // This builds the same clauses, but uses each combo box's Tag as the field
                     // name. It is stored for the dashboard heading and is not applied to the grid.
-                    sTemp.Append((objVM.StrategyType > 0 ? ((sTemp.Length > 0 ? " and " : "") + cboXltOptInstruments.Tag?.ToString() + " = '" + objVM.StrategyType + "'") : ""));
-                    sTemp.Append((objVM.StatusType > 0 ? ((sTemp.Length > 0 ? " and " : "") + cmbStrategyType.Tag?.ToString() + " = '" + objVM.StatusType + "'") : ""));
-                    sTemp.Append((objVM.AssetID > 0 ? ((sTemp.Length > 0 ? " and " : "") + cboResearchAnalyst.Tag?.ToString() + " = '" + objVM.AssetID + "'") : ""));
-                    sTemp.Append((objVM.InitiatedBy != "ALL" ? ((sTemp.Length > 0 ? " and " : "") + cboBranch.Tag?.ToString() + " = '" + objVM.InitiatedBy + "'") : ""));
+                    sTemp.Append((objVM.SelectedStrategyType.Id > 0 ? ((sTemp.Length > 0 ? " and " : "") + cboXltOptInstruments.Tag?.ToString() + " = '" + objVM.SelectedStrategyType.Id + "'") : ""));
+                    sTemp.Append((objVM.SelectedCallStatus.Id > 0 ? ((sTemp.Length > 0 ? " and " : "") + cmbStrategyType.Tag?.ToString() + " = '" + objVM.SelectedCallStatus.Id + "'") : ""));
+                    sTemp.Append((objVM.SelectedAsset.AssetID > 0 ? ((sTemp.Length > 0 ? " and " : "") + cboResearchAnalyst.Tag?.ToString() + " = '" + objVM.SelectedAsset.AssetID + "'") : ""));
+                    sTemp.Append((objVM.SelectedInitiatedBy != "ALL" ? ((sTemp.Length > 0 ? " and " : "") + cboBranch.Tag?.ToString() + " = '" + objVM.SelectedInitiatedBy + "'") : ""));
                 }
 
                 // Applies the filter at once. In performance mode it is applied again below, after
@@ -164,11 +164,11 @@ namespace Pelralix.TradeTiger.XltOption
 
                 if (objVM.windowtype == "Performance Calls")
                 {
-                    objVM.RefreshData();
+                    ((XltOptCallPerformanceVM)objVM).LoadPerformanceCalls();
                     // When the performance data fails to bind, the method stops here, so neither
                     // the date filter nor activeFilter is updated. The finally block still
                     // disables Show.
-                    if (objVM.PFBindingFailed())
+                    if (objVM.XltOptCalls == null)
                     {
                         return;
                     }
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.XltOption
                         String Message = string.Empty;
                         Message = "<pFilter=" + eMessage.QuotedPre + "<pFromDate=" + objVM.FromDate.ToString("dd-MMM-yyyy") + "</pFromDate><pToDate=" + objVM.ToDate.ToString("dd-MMM-yyyy");
 
-                        MessageQueName.SendSingleMessage(GeneralVariables.MainForeGrid, false, Constants.TradeRequestTranCode.TRT_Xlt_Performance_Calls_Filtered, Message);
+                        XltOptBusinessObjects.Reference.RequestforXltOption(false, Constants.TradeRequestTranCode.TRT_Xlt_Performance_Calls_Filtered, Message);
                         fromDateBackup = objVM.FromDate;
                         toDateBackup = objVM.ToDate;
                     }
@@ -198,17 +198,17 @@ namespace Pelralix.TradeTiger.XltOption
                     {
                         FromDate = objVM.FromDate,
                         ToDate = objVM.ToDate,
-                        InitiatedBy = objVM.InitiatedBy,                        
-                        StatusID = (int)objVM.StatusType,
-                        StrategyID = (int)objVM.StrategyType,                      
-                        AssetID = (int)objVM.AssetID
+                        InitiatedBy = objVM.SelectedInitiatedBy,                        
+                        StatusID = objVM.SelectedCallStatus.Id,
+                        StrategyID = objVM.SelectedStrategyType.Id,                      
+                        AssetID = objVM.SelectedAsset.AssetID
                     };
                     
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, "Show click triggered exception.", ex);
+                GeneralEvents.Reference.LogError("Show click triggered exception.", ex);
             }
             finally
             {
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, "Grid menu display triggered exception.", ex);
+                GeneralEvents.Reference.LogError("Grid menu display triggered exception.", ex);
             }
         }
 
@@ -266,20 +266,20 @@ namespace Pelralix.TradeTiger.XltOption
                     InstrumentNamesBackup = InstrumentNamesBackup.Replace(Constants.XLT_Refreshmethods.AssetID.ToString(), "").Replace(Constants.XLT_Refreshmethods.TabType.ToString(), "").Replace("'", "").Replace(Constants.XLT_Refreshmethods.StatusID.ToString(), Constants.XLTOPTIONPENDING);
                     if (objXXlt != null)
                     {
-                        SharedFunctions.EquityDerivitiveWindow(GeneralVariables.MainForeGrid, refresh, InstrumentNamesBackup, objXXlt.CallRefNo);
+                        XltOptBusinessObjects.Reference.SendDataToShowDashboard(refresh, InstrumentNamesBackup, objXXlt.CallId);
 
                     }
                 }
                 else
                 {
-                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowOKOption(StaticStrings.eMessageStatus.EmptyDashboardMessage, GeneralVariables.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StaticStrings.eMessageStatus.EmptyDashboardMessage, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
 
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, "Dashboard link click triggered exception.", ex);
+                GeneralEvents.Reference.LogError("Dashboard link click triggered exception.", ex);
             }
         }
 
@@ -294,13 +294,13 @@ namespace Pelralix.TradeTiger.XltOption
                 XltOptCall objXXlt = grdDetail.CurrentItem as XltOptCall;
                 if (objXXlt != null)
                 {
-                    Pop_upHelper.XltOptCalldit(GeneralVariables.MainForeGrid, refresh, objXXlt.CallRefNo);
+                    XltOptBusinessObjects.Reference.SendDataToShowPopUp(refresh, objXXlt.CallId);
                 }
 
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, "Pop-up mouse double click triggered exception.", ex);
+                GeneralEvents.Reference.LogError("Pop-up mouse double click triggered exception.", ex);
             }
 
         }
@@ -315,13 +315,13 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     // Only calls under watch or pending can be opened for editing; other statuses
                     // show a warning.
-                    if (objVM.activeRec != null && (objVM.activeRec.StatusID == Constants.XLTOPTIONUNDERWATCH || objVM.activeRec.StatusID == Constants.XLTOPTIONPENDING))
+                    if (objVM.SelectedCall != null && (objVM.SelectedCall.DetailCallStatus == Constants.XLTOPTIONUNDERWATCH || objVM.SelectedCall.DetailCallStatus == Constants.XLTOPTIONPENDING))
                     {
-                        Pop_upHelper.XltOptCallAdd(GeneralVariables.MainForeGrid, objVM.activeRec.CallRefNo, objVM.windowtype);
+                        XltOptBusinessObjects.Reference.ShowChart(objVM.SelectedCall.CallId, objVM.windowtype);
                     }
                     else
                     {
-                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowOKOption(StaticStrings.eMessageStatus.InvalidActionMessage, GeneralVariables.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StaticStrings.eMessageStatus.InvalidActionMessage, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
 
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.XltOption
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, "Grid double click triggered exception.", ex);
+                GeneralEvents.Reference.LogError("Grid double click triggered exception.", ex);
             }
         }
         
@@ -340,19 +340,19 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 // The same status rule as the double-click applies here: only calls under watch or
                 // pending can be updated.
-                if (objVM.activeRec != null && (objVM.activeRec.StatusID == Constants.XLTOPTIONUNDERWATCH || objVM.activeRec.StatusID == Constants.XLTOPTIONPENDING))
+                if (objVM.SelectedCall != null && (objVM.SelectedCall.DetailCallStatus == Constants.XLTOPTIONUNDERWATCH || objVM.SelectedCall.DetailCallStatus == Constants.XLTOPTIONPENDING))
                 {
-                    objVM.UpdateCallStatusToSysremove();
+                    objVM.UpdateCall_fromContextmnu();
                 }
                 else
                 {
-                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowOKOption("Selected call cannot be updated.", GeneralVariables.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Selected call cannot be updated.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, "Update call click triggered exception.", ex);
+                GeneralEvents.Reference.LogError("Update call click triggered exception.", ex);
             }
         }
 
@@ -365,11 +365,11 @@ namespace Pelralix.TradeTiger.XltOption
             try
             {
                 objVM.OnFilterChanged -= OnFilterChanged;
-                objVM.Dispose();
+                objVM.DeinitializeEvents();
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, "Window close triggered exception.", ex);
+                GeneralEvents.Reference.LogError("Window close triggered exception.", ex);
             }
         }
     /// <summary>
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.XltOption
         }
         catch (Exception ex)
         {
-            Pelralix.TradeTiger.Global.GeneralEvents.LogError(GeneralEvents.Reference, "Data Refresh Click triggered exception.", ex);
+            Pelralix.TradeTiger.Global.GeneralEvents.Reference.LogError("Data Refresh Click triggered exception.", ex);
             return null;
         }
     }

@@ -29,6 +29,8 @@ namespace Pelralix.TradeTiger.XltOption
 
         private string _SelectedInitiatedBy;
         public string windowtype = "";
+        /// <summary>The call list's mode showing live calls (the other is "Performance Calls").</summary>
+        public const string MODULE_TAB_HEADER = "MODULE_TAB_HEADER";
         public XltOptPerfFileter activeFilter;
 
         public XltOptionVM(bool? isActiveCoreData)
