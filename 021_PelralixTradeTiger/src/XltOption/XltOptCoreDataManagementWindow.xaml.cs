@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.XltOption
             InitializeComponent();
             // Subscribes to a static event; the handler keeps this window alive until
             // Window_Closed removes it.
-            XltOptBusinessObjects.onAddRemoveCoreTypesHandler += OnCallCoreTypeChange;
+            XltOptBusinessObjects.OnAddRemoveCoreTypes += OnCallCoreTypeChange;
         }
 
 
@@ -51,10 +51,10 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 // The list is cleared and filled again from the store, so it shows only the stored
                 // core types, each once per returned segment.
-                obj.CoreTypes.Clear();
-                foreach (XltOptionsCore core in DAOWrapper.GetCoreSegments(FileIO.GetMachineCallObj(), obj.ObservableCollReport, true))
+                obj.ListData.Clear();
+                foreach (XltOptionsCore core in XltOptBusinessObjects.Reference.GetXltOptCoreData(obj.Type, true))
                 {
-                    obj.CoreTypes.Add(core.CoreType);
+                    obj.ListData.Add(core.Name);
                 }
             }
         }
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.XltOption
                 string strvalue = Convert.ToString(txtCoreType.Text);
                 if (strvalue == "")
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mr = CustomMessageBox.CustomMessageBox.Show("!! Please enter core type to be added !!", Utility.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mr = CustomMessageBox.CustomMessageBox.Show("!! Please enter core type to be added !!", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
                 Object xltoptcoreType = DataContext;
@@ -82,11 +82,11 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     // The duplicate check is case-sensitive and against the list in memory, not
                     // the store.
-                    if (obj.CoreTypes.Contains(strvalue) == false)
-                    { DAOWrapper.AddCoreSegment(FileIO.GetMachineCallObj(), obj.ObservableCollReport, strvalue, true, XltOptionAction.Add); }
+                    if (obj.ListData.Contains(strvalue) == false)
+                    { XltOptBusinessObjects.Reference.SendXltOptCoreDataMgtRequest(obj.Type, strvalue, true, XltOptionAction.Add); }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult mr = CustomMessageBox.CustomMessageBox.Show("!! Core Type is already present or associated to another Call !!", Utility.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mr = CustomMessageBox.CustomMessageBox.Show("!! Core Type is already present or associated to another Call !!", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     }
                 }
             }
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 if (lstCoreTypes.SelectedItem == null)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mr = CustomMessageBox.CustomMessageBox.Show("!! Please select Call Type to be removed !!", Utility.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mr = CustomMessageBox.CustomMessageBox.Show("!! Please select Call Type to be removed !!", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
                 else
@@ -115,14 +115,14 @@ namespace Pelralix.TradeTiger.XltOption
                     string strCoreType = Convert.ToString(lstCoreTypes.SelectedItem);
                     // Removal goes ahead only when the user picks OK; Cancel or closing the box
                     // does nothing.
-                    if (CustomMessageBox.CustomMessageBox.Show(TextMessages.CoreTypeRemoveConfirm + strCoreType + "?", Utility.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
+                    if (CustomMessageBox.CustomMessageBox.Show(TextMessages.CoreTypeRemoveConfirm + strCoreType + "?", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
                     {
                         XltOptCoreDataManagementVM obj = DataContext as XltOptCoreDataManagementVM;
                         if (null != obj)
                         {
                             // AddCoreSegment serves for removal as well; the false flag and Delete
                             // action choose it. The list is refreshed through the change event.
-                            DAOWrapper.AddCoreSegment(FileIO.GetMachineCallObj(), obj.ObservableCollReport, strCoreType, false, XltOptionAction.Delete);
+                            XltOptBusinessObjects.Reference.SendXltOptCoreDataMgtRequest(obj.Type, strCoreType, false, XltOptionAction.Delete);
                         }
                     }
                 }
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             // Must match the subscription in the constructor; without it the static event would
             // keep calling a closed window.
-            XltOptBusinessObjects.onAddRemoveCoreTypesHandler -= OnCallCoreTypeChange;
+            XltOptBusinessObjects.OnAddRemoveCoreTypes -= OnCallCoreTypeChange;
         }
     }
 }

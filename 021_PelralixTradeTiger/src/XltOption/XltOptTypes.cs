@@ -95,6 +95,14 @@ namespace Pelralix.TradeTiger.XltOption
     }
 
     /// <summary>
+    /// Keys of the core data window's messages; each is its own name.
+    /// </summary>
+    public static class TextMessages
+    {
+        public const string CoreTypeRemoveConfirm = "CoreTypeRemoveConfirm";
+    }
+
+    /// <summary>
     /// Parts of the performance filter message the call list sends; no file gives the quoting
     /// prefix, so it adds nothing.
     /// </summary>
