@@ -332,12 +332,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // Items are compared by UniqId. Only dashboard items absent from
                                 // the current list are released, so items in both lists are not
                                 // unsubscribed and then resubscribed.
-                                List<MarketWatchItem> except = DashBoardSubscribeExisting.Where(e => !LstSubscribe.Any(ele => ele.UniqId == e.UniqId)).ToList();
+                                List<MarketWatchItem> except = DashBoardSubscribeExisting.Where(e => !LstSubscribe.Any(ele => ele.Token == e.Token)).ToList();
 
                                 foreach (var lst in DashBoardSubscribeExisting)
                                 {
 
-                                    int index = NewLstsubscribe.FindIndex(e => e.UniqId == lst.UniqId);
+                                    int index = NewLstsubscribe.FindIndex(e => e.Token == lst.Token);
                                 }
 
                                 foreach (var lst in except)
@@ -436,8 +436,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     List<RohitScanDataModel> lststk = LstRSCallDetails.Where(stk =>
                     {
                         int scripCode = stk.ScripCode;
-                        return scripCode.ToString() == tick.InstrumentToken
-                                 && stk.InstrumentType == tick.SegmentType;
+                        return scripCode.ToString() == tick.Token
+                                 && stk.InstrumentType == tick.InstrumentType;
                     }).ToList();
 
 
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 var _RequestID = RequestDataString.Append(RequestID).Append(fieldSeparator);
                 var reserved = RequestDataString.Append(Common.Resource.Reference.GetString("Reservedtxt")).Append(fieldSeparator);
                 var userCode = RequestDataString.Append(uspCode).Append(dataSeparator);
-                var filter = RequestDataString.Append(Utility.FillerFlag()).Append(dataSeparator);
+                var filter = RequestDataString.Append(Constants.Constant_ReservedFiller).Append(dataSeparator);
                 var scanCount = RequestDataString.Append(11).Append(dataSeparator);
                 var UserId = RequestDataString.Append(Constants.USPUserID).Append(dataSeparator);
                 var exchangeTime = RequestDataString.Append(Constants.ExchangeTime.ToString(Common.Resource.Reference.GetString("ExchangeTimeFormat"))).Append(dataSeparator);

@@ -34,20 +34,20 @@ namespace Pelralix.TradeTiger.IgniteScanner
         public RohitScannerVM()
         {
             SignalType = new List<Signal>();
-            SignalType.AddRange(TradingTigerViewModel.GetInstance().SignalList);
+            SignalType.AddRange(RohitScannerBusinessObjects.Reference.SignalType);
             // This needs at least one entry in SignalList. With an empty list, the index throws
             // ArgumentOutOfRangeException.
             SelectedSignalType = SignalType[0];
 
             IndicatorType = new List<Indicator>();
-            IndicatorType.AddRange(TradingTigerViewModel.GetInstance().IndicatorList);
+            IndicatorType.AddRange(RohitScannerBusinessObjects.Reference.IndicatorType);
             // IndicatorList needs at least one entry for the same reason.
             SelectedIndicatorType = IndicatorType[0];
 
             // Copies the calls already received so the list starts filled. Later updates go only
             // to this copy.
-            RSCallWatch =new ObservableCollection<RohitScanDataModel>(TradingTigerViewModel.GetInstance().LstRSCallDetails);
-            OnReceiveNewData(item => BindOnUi(item));
+            RSCallWatch =new ObservableCollection<RohitScanDataModel>(RohitScannerBusinessObjects.Reference.LstRSCallDetails);
+            RohitScannerBusinessObjects.OnCallWatchCompleted += BindOnUi;
         }
 
         public ObservableCollection<RohitScanDataModel> RSCallWatch
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // Each call is queued to the UI dispatcher and nothing here waits for it, so
                     // rows appear in the order the dispatcher runs them, after this method
                     // returns.
-                    object objWorker = SISystem.SwitchToUIThread.CurrentUIDispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    object objWorker = Utility.WPFParent.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
                         try
                         {
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (item.symbol == indexgroup.IndexGroup)
                         {
-                            item.Items.Add(new XCashIndexMaster {symbol =indexgroup.symbol  ,indexname = indexgroup.symbol,lastPrice  = indexgroup.lasttradedprice ,pricechange = indexgroup.IndexGroup,IndexGroup = allindexgroup});
+                            item.Items.Add(new XCashIndexMaster {symbol =indexgroup.IndexCode  ,indexname = indexgroup.IndexCode ,pricechange = indexgroup.IndexGroup,IndexGroup = allindexgroup});
                         }
                     }
                 }
@@ -289,12 +289,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // Each scan code is mapped to its continuous scrip code before the duplicate
                     // check, so two calls that map to the same continuous code and series load one
                     // market-watch row.
-                    oMarketWatch.ScripCode = MarketData.GetScripCodeToContinious(ref tempScripCode);
+                    oMarketWatch.ScripCode = tempScripCode.ToString();
                     oMarketWatch.Series = item.Series;
                     if (!listMarketWatch.Any(x => x.ScripCode == oMarketWatch.ScripCode && x.Series == oMarketWatch.Series))
                         listMarketWatch.Add(oMarketWatch);
                 }
-                TradingTigerViewModel.GetInstance().LoadMarketWatch(true, listMarketWatch);
+                RohitScannerBusinessObjects.Reference.SubscribeUnSubscribe(true, listMarketWatch);
             }
             catch (Exception ex) { GeneralEvents.Reference.OnCrash(this, "SwitchSegment() method in RohitScannerVM  " + ex.ToString()); }
         }
