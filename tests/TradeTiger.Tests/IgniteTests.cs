@@ -198,5 +198,29 @@ namespace TradeTiger.Tests
             Assert.Equal(new long[] { 7 }, bo.GetTHPerformanceCalls().Select(c => c.CallID));
             Assert.Equal(7, bo.GetPerfCallbyID(7).CallID);
         }
+
+        // TradeHunter DATR scanner rows received: a row is kept once per series and scrip, later rows update it.
+        [Fact]
+        public void DatrRowsReceivedAreAddedOncePerSeriesAndScripAndTheScannerIsTold()
+        {
+            TradeHunterBusinessObjects bo = TradeHunterBusinessObjects.Reference;
+            bo.lstTHDATRCalls.Clear();
+            Constants.eAccessModule? told = null;
+            TradeHunterBusinessObjects.OnTHScannerDataCompletedArgs handler = module => told = module;
+            TradeHunterBusinessObjects.OnTHScannerDataCompleted += handler;
+            try
+            {
+                bo.AddData(new[] { "RELIANCE|1|NSE|7|2885|100", "INFY|1|NSE|7|1594|50" }, Constants.TradeRequestTranCode.ForwardingDATRRequest);
+                bo.AddData(new[] { "RELIANCE|1|NSE|7|2885|250" }, Constants.TradeRequestTranCode.SPTradeHunterDeltaDownload);
+            }
+            finally
+            {
+                TradeHunterBusinessObjects.OnTHScannerDataCompleted -= handler;
+            }
+
+            Assert.Equal(new[] { "RELIANCE", "INFY" }, bo.GetTHDATRCalls().Select(c => c.Ticker));
+            Assert.Equal(250, bo.GetTHDATRCalls()[0].TotalQuantity);
+            Assert.Equal(Constants.eAccessModule.TradeHunterScanner, told);
+        }
     }
 }
