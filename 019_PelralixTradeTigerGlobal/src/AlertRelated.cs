@@ -711,6 +711,26 @@ namespace Pelralix.TradeTiger.Global
             set { objHeaderDictionary["LocalSysIP"] = value; }
         }
 
+        // The entries of the mentor report request Ignite sends, kept the same way.
+        public string DataObject_TypeName
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("DataObject_TypeName", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["DataObject_TypeName"] = value; }
+        }
+        public void SetStatusFlags(string value) { objHeaderDictionary["StatusFlags"] = value ?? string.Empty; }
+        public void SetStatusFlagMessage(string value) { objHeaderDictionary["StatusFlagMessage"] = value ?? string.Empty; }
+        public void SetAppStatusCode(string value) { objHeaderDictionary["AppStatusCode"] = value ?? string.Empty; }
+        public void SetAppStatusCodeStausMessage(string value) { objHeaderDictionary["AppStatusCodeStausMessage"] = value ?? string.Empty; }
+        public void SetMessage(string value) { objHeaderDictionary["Message"] = value ?? string.Empty; }
+        public void SetIP(string value) { objHeaderDictionary["IP"] = value ?? string.Empty; }
+        public void SetMachineName(string value) { objHeaderDictionary["MachineName"] = value ?? string.Empty; }
+        public void SetWorkStationIP(string value) { objHeaderDictionary["WorkStationIP"] = value ?? string.Empty; }
+        public void SetMessageID(string value) { objHeaderDictionary["MessageID"] = value ?? string.Empty; }
+        public void SetSessionID(string value) { objHeaderDictionary["SessionID"] = value ?? string.Empty; }
+        public void SetRequestData(string value) { objHeaderDictionary["RequestData"] = value ?? string.Empty; }
+        public void SetResponseData(string value) { objHeaderDictionary["ResponseData"] = value ?? string.Empty; }
+        public void SetMessageDateTime(DateTime value) { objHeaderDictionary["MessageDateTime"] = value.ToString(Constants.DateTimeFormat); }
+
         #endregion
 
         #region Methods

@@ -178,8 +178,8 @@ namespace Pelralix.TradeTiger.Ignite
 
                 {
                     Mentor_Name = p.Key,
-                    Date_From = Utilities.ConvertToDate(p.Min(m => m.Req_Id)).ToString("dd/MM/yyyy"),
-                    Date_To = Utilities.ConvertToDate(p.Max(m => m.Req_Id)).ToString("dd/MM/yyyy"),
+                    Date_From = Utility.GetDateFromCimInt(p.Min(m => m.Req_Id).ToString()).ToString("dd/MM/yyyy"),
+                    Date_To = Utility.GetDateFromCimInt(p.Max(m => m.Req_Id).ToString()).ToString("dd/MM/yyyy"),
                     NoOfRequest = p.Sum(m => m.NoOfRequest),
                     NoOfProfit = p.Sum(m => m.NoOfProfit),
                     NoOfLoss = p.Sum(m => m.NoOfLoss),
@@ -214,10 +214,10 @@ namespace Pelralix.TradeTiger.Ignite
                 objOrderReportHeader.SetCustID("MR");
 
                 MessengerHeader MTNHD = new MessengerHeader();
-                MTNHD.DataObject = objOrderReportHeader;
+                MTNHD.Header = objOrderReportHeader;
                 MTNHD.DataObject_TypeName = "RPT";
                 MTNHD.SetStatusFlags(16017.ToString());
-                MTNHD.SetMessageDateTime(Utilities.GetSerevrDateTime());
+                MTNHD.SetMessageDateTime(Constants.ExchangeTime);
                 MTNHD.SetStatusFlagMessage("JPG");
                 MTNHD.SetAppStatusCode("SS");
                 MTNHD.SetAppStatusCodeStausMessage("SS");
@@ -231,11 +231,11 @@ namespace Pelralix.TradeTiger.Ignite
                 MTNHD.SetResponseData(string.Empty);
 
                 IgniteTradePerformance TPP = new IgniteTradePerformance();
-                TPP.SetMessageHeader(MTNHD);
-                TPP.SetFromDate(frmReq.ToString());
-                TPP.SetToDate(toReq.ToString());
+                TPP.Header = MTNHD;
+                TPP.FromDate = frmReq.ToString();
+                TPP.ToDate = toReq.ToString();
                 TPP.SetMessage("OK");
-                TPP.SetMessageDateTime(Utilities.GetSerevrDateTime());
+                TPP.SetMessageDateTime(Constants.ExchangeTime);
 
                 if (SendTradeReq != null)
                 {

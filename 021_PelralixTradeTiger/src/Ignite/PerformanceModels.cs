@@ -45,6 +45,10 @@ namespace Pelralix.TradeTiger.Ignite
         public string CustomerId { get { return _dcXmlDataPair[Constants.TagTerminalCustId]; } set { _dcXmlDataPair[Constants.TagTerminalCustId] = value; } }
         public string LoginId { get { return _dcXmlDataPair[Constants.TagTerminalLoginId]; } set { _dcXmlDataPair[Constants.TagTerminalLoginId] = value; } }
 
+        /// <summary>The request's message and its time, kept beside the four fields under their own names.</summary>
+        public void SetMessage(string value) { _dcXmlDataPair["Message"] = value ?? string.Empty; }
+        public void SetMessageDateTime(DateTime value) { _dcXmlDataPair["MessageDateTime"] = value.ToString(Constants.DateTimeFormat); }
+
         public override string ToString()
         {
             StringBuilder sbMsg = Helper.GetStringBuilder();
