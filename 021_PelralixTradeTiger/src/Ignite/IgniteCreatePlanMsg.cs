@@ -61,11 +61,11 @@ namespace Pelralix.TradeTiger.Ignite
             {
                 // Saving needs both access and edit rights on at least one of FD, TBILL or BOND.
                 // Access alone is not enough.
-                if ((UserInfo.DicModule.IsModuleAccessible(Constants.eAccessModule.Ignite_FD) && UserInfo.DicModule.IsModuleEditable(Constants.eAccessModule.Ignite_FD))
-                    || (UserInfo.DicModule.IsModuleAccessible(Constants.eAccessModule.Ignite_TBILL) && UserInfo.DicModule.IsModuleEditable(Constants.eAccessModule.Ignite_TBILL))
-                    || (UserInfo.DicModule.IsModuleAccessible(Constants.eAccessModule.Ignite_BOND) && UserInfo.DicModule.IsModuleEditable(Constants.eAccessModule.Ignite_BOND)))
+                if ((UserInfo.DicModule.CheckModuleNameDefined(Constants.eAccessModule.Ignite_FD) && UserInfo.DicModule.CheckModuleStatusActive(Constants.eAccessModule.Ignite_FD))
+                    || (UserInfo.DicModule.CheckModuleNameDefined(Constants.eAccessModule.Ignite_TBILL) && UserInfo.DicModule.CheckModuleStatusActive(Constants.eAccessModule.Ignite_TBILL))
+                    || (UserInfo.DicModule.CheckModuleNameDefined(Constants.eAccessModule.Ignite_BOND) && UserInfo.DicModule.CheckModuleStatusActive(Constants.eAccessModule.Ignite_BOND)))
                 {
-                    if (Ignite.CheckIgniteValues.CheckFD().DicIgniteValues.Count() == 0)
+                    if (CmdIgnite.GetInstance().DicIgniteValues.Count() == 0)
                     {
                         canCreatePlan = PlanWindow.Save;
                         // Save closes the dialog with DialogResult false, the same as Cancel, so
@@ -82,9 +82,8 @@ namespace Pelralix.TradeTiger.Ignite
                 else
                 {
                     // When edit rights are missing, the dialog stays open and canCreatePlan keeps
-                    // its earlier value. The warning uses EnglishPerCultureInfo when the current
-                    // UI language has the same two-letter code, and DefaultCultureInfo otherwise.
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(AppModelType.IgniteFD.GetString(2028), (Global.Language.CultureInfo.TwoLetterISOLanguageName == Global.Language.EnglishPerCultureInfo.TwoLetterISOLanguageName) ? Global.Language.EnglishPerCultureInfo : Global.Language.DefaultCultureInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    // its earlier value.
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(A.Program.Decrypt(2028), Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Pelralix.TradeTiger.OrderServices;
+
+namespace Pelralix.TradeTiger.Ignite
+{
+    /// <summary>
+    /// The Ignite plans' risk rows by plan type, which the plan message and the risk analyser read
+    /// and fill.
+    /// </summary>
+    public class CmdIgnite
+    {
+        private static readonly CmdIgnite instance = new CmdIgnite();
+
+        public static CmdIgnite GetInstance()
+        {
+            return instance;
+        }
+
+        public Dictionary<string, List<RiskData>> DicIgniteValues { get; } = new Dictionary<string, List<RiskData>>();
+    }
+}
