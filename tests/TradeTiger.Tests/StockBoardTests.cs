@@ -57,5 +57,25 @@ namespace TradeTiger.Tests
             Assert.Equal(new[] { 4, 4 }, news.GetNewsType(500325));
             Assert.Single(news.GetNewsViewByScripCode(532540));
         }
+
+        // The index view keeps one row per view id; an index offers its active daily trends, and
+        // an inactive trend is neither offered nor found.
+        [Fact]
+        public void IndexViewsReplaceByIdAndOfferTheActiveDailyTrends()
+        {
+            var views = new IndexViews();
+            views.Update(new IndexView { IndexViewId = 1, IndexCode = 17, IndexName = "NIFTY", Exchange = "NC", TrendName = "DAILY", IsActive = 1 });
+            views.Update(new IndexView { IndexViewId = 2, IndexCode = 17, IndexName = "NIFTY", Exchange = "NC", TrendName = "WEEKLY", IsActive = 1 });
+            views.Update(new IndexView { IndexViewId = 3, IndexCode = 17, IndexName = "NIFTY", Exchange = "NC", TrendName = "DAILY TREND", IsActive = 0 });
+            var momentum = new IndexView { IndexViewId = 2, IndexCode = 17, IndexName = "NIFTY", Exchange = "NC", TrendName = "DAILY MOMENTUM", IsActive = 1 };
+            views.Update(momentum);
+
+            Assert.Equal(3, views.Count);
+            Assert.Equal(new[] { "DAILY", "DAILY MOMENTUM" }, views.GetIndexViewTypes(17));
+            Assert.Same(momentum, views.GetIndexViewByScripCode(17, "DAILY MOMENTUM"));
+            Assert.Null(views.GetIndexViewByScripCode(17, "DAILY TREND"));
+            Assert.Equal("NC", views.GetExchangeCode(17));
+            Assert.All(views.GetIndexViewScrips(), scrip => Assert.Equal("NIFTY (NC)", scrip.IndexName));
+        }
     }
 }
