@@ -38,6 +38,21 @@ namespace Pelralix.TradeTiger.Research
             }
         }
 
+        private string _RecommendationGroupId;
+        /// <summary>
+        /// The recommendation group the call belongs to; the research grids show a call's group
+        /// section only while some call of the list shares it.
+        /// </summary>
+        public string RecommendationGroupId
+        {
+            get { return _RecommendationGroupId; }
+            set
+            {
+                _RecommendationGroupId = value;
+                FirePropertyChanged("RecommendationGroupId");
+            }
+        }
+
         private string _ProductType;
         /// <summary>
         /// Type of the product on which this call has been released. Ex. Equity, Option, Futures.. 
