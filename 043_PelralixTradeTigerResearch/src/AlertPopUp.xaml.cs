@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.Research
             // call type under key 4754.
             if (Utility.GetUserType() != Constants.UserType.HNI)
             {
-                if (currentCallType.ToUpper().Trim().Equals(StringTable.Get(4754)))
+                if (currentCallType.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(4754)))
                 {
                     // This Invoke runs on the popup's own dispatcher, so it is synchronous and the
                     // call event is raised before the handler returns.
@@ -98,24 +98,24 @@ namespace Pelralix.TradeTiger.Research
                         // This holds 18 statuses. The view map below holds 19 and adds the 8548
                         // entry, so indices differ between the two maps for the same status.
                         Dictionary<string, int> dictionary = new Dictionary<string, int>(18);
-                        dictionary.Add(StringTable.Get(8229), 0);
-                        dictionary.Add(StringTable.Get(8277), 1);
-                        dictionary.Add(StringTable.Get(8286), 2);
-                        dictionary.Add(StringTable.Get(8353), 3);
-                        dictionary.Add(StringTable.Get(8635), 4);
-                        dictionary.Add(StringTable.Get(8293), 5);
-                        dictionary.Add(StringTable.Get(8684), 6);
-                        dictionary.Add(StringTable.Get(8401), 7);
-                        dictionary.Add(StringTable.Get(8428), 8);
-                        dictionary.Add(StringTable.Get(8453), 9);
-                        dictionary.Add(StringTable.Get(8484), 10);
-                        dictionary.Add(StringTable.Get(8515), 11);
-                        dictionary.Add(StringTable.Get(5586), 12);
-                        dictionary.Add(StringTable.Get(8571), 13);
-                        dictionary.Add(StringTable.Get(5642), 14);
-                        dictionary.Add(StringTable.Get(5103), 15);
-                        dictionary.Add(StringTable.Get(5617), 16);
-                        dictionary.Add(StringTable.Get(8604), 17);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8229), 0);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8277), 1);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8286), 2);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8353), 3);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8635), 4);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8293), 5);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8684), 6);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8401), 7);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8428), 8);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8453), 9);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8484), 10);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8515), 11);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(5586), 12);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8571), 13);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(5642), 14);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(5103), 15);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(5617), 16);
+                        dictionary.Add(global::TradeTiger.StringTable.Get(8604), 17);
                         statusBrushMap = dictionary;
                     }
                     // Only this lookup chooses the inner border brush. A status that is not in the
@@ -125,58 +125,58 @@ namespace Pelralix.TradeTiger.Research
                         switch (iStatus)
                         {
                             case 0:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22418)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22418)) as LinearGradientBrush);
                                 break;
                             case 1:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22445)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22445)) as LinearGradientBrush);
                                 break;
                             case 2:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22464)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22464)) as LinearGradientBrush);
                                 break;
                             case 3:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22481)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22481)) as LinearGradientBrush);
                                 break;
                             case 4:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22508)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22508)) as LinearGradientBrush);
                                 break;
                             case 5:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22525)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22525)) as LinearGradientBrush);
                                 break;
                             case 6:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22556)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22556)) as LinearGradientBrush);
                                 break;
                             case 7:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22593)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22593)) as LinearGradientBrush);
                                 break;
                             case 8:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22628)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22628)) as LinearGradientBrush);
                                 break;
                             case 9:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22671)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22671)) as LinearGradientBrush);
                                 break;
                             case 10:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22708)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22708)) as LinearGradientBrush);
                                 break;
                             case 11:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22745)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22745)) as LinearGradientBrush);
                                 break;
                             case 12:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22784)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22784)) as LinearGradientBrush);
                                 break;
                             case 13:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22823)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22823)) as LinearGradientBrush);
                                 break;
                             case 14:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22866)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22866)) as LinearGradientBrush);
                                 break;
                             case 15:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22911)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22911)) as LinearGradientBrush);
                                 break;
                             case 16:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22952)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22952)) as LinearGradientBrush);
                                 break;
                             case 17:
-                                brShouldFlashColor = (this.FindResource(StringTable.Get(22985)) as LinearGradientBrush);
+                                brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(22985)) as LinearGradientBrush);
                                 break;
                         }
                     }
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Research
                 // brush even if that parse throws.
                 if (brShouldFlashColor == null)
                 {
-                    brShouldFlashColor = (this.FindResource(StringTable.Get(23022)) as LinearGradientBrush);
+                    brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(23022)) as LinearGradientBrush);
                 }
 
                 // Enum.Parse is case-insensitive here and throws when the result text is null,
@@ -196,54 +196,54 @@ namespace Pelralix.TradeTiger.Research
                 // For this call type the outer brush is chosen in order and later steps win. The
                 // flash state picks first, a bold-red alert overrides it, and otherwise a T1 or
                 // SL1 result overrides the flash pick.
-                if (sCallType.ToUpper().Trim().Equals(StringTable.Get(4754)))
+                if (sCallType.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(4754)))
                 {
                     if (bShouldFlash)
-                        brBlueColor = (this.FindResource(StringTable.Get(23047)) as LinearGradientBrush);
+                        brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23047)) as LinearGradientBrush);
                     else
                         brBlueColor = brShouldFlashColor;
 
                     if (isBoldRed)
-                        brBlueColor = (this.FindResource(StringTable.Get(23047)) as LinearGradientBrush);
+                        brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23047)) as LinearGradientBrush);
                     else
                     {
                         if (closeCallStatus == ResearchUtility.CloseCallStatus.T1)
-                            brBlueColor = (this.FindResource(StringTable.Get(23070)) as LinearGradientBrush);
+                            brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23070)) as LinearGradientBrush);
 
                         if (closeCallStatus == ResearchUtility.CloseCallStatus.SL1)
-                            brBlueColor = (this.FindResource(StringTable.Get(23095)) as LinearGradientBrush);
+                            brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23095)) as LinearGradientBrush);
                     }
                 }
-                else if (sCallType.ToUpper().Trim().Equals(StringTable.Get(4763)))
+                else if (sCallType.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(4763)))
                 {
                     switch (closeCallStatus)
                     {
                         case ResearchUtility.CloseCallStatus.T1:
-                            brBlueColor = (this.FindResource(StringTable.Get(23070)) as LinearGradientBrush);
+                            brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23070)) as LinearGradientBrush);
                             break;
 
                         case ResearchUtility.CloseCallStatus.TA:
-                            brBlueColor = (this.FindResource(StringTable.Get(23124)) as LinearGradientBrush);
+                            brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23124)) as LinearGradientBrush);
                             break;
 
                         case ResearchUtility.CloseCallStatus.SL1:
-                            brBlueColor = (this.FindResource(StringTable.Get(23095)) as LinearGradientBrush);
+                            brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23095)) as LinearGradientBrush);
                             break;
 
                         case ResearchUtility.CloseCallStatus.SL:
-                            brBlueColor = (this.FindResource(StringTable.Get(23149)) as LinearGradientBrush);
+                            brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23149)) as LinearGradientBrush);
                             break;
 
                         case ResearchUtility.CloseCallStatus.EX:
-                            brBlueColor = (this.FindResource(StringTable.Get(23178)) as LinearGradientBrush);
+                            brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23178)) as LinearGradientBrush);
                             break;
 
                         case ResearchUtility.CloseCallStatus.OP:
-                            brBlueColor = (this.FindResource(StringTable.Get(23047)) as LinearGradientBrush);
+                            brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23047)) as LinearGradientBrush);
                             break;
 
                         default:
-                            brBlueColor = (this.FindResource(StringTable.Get(23178)) as LinearGradientBrush);
+                            brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23178)) as LinearGradientBrush);
                             break;
 
                     }
@@ -253,11 +253,11 @@ namespace Pelralix.TradeTiger.Research
             {
                 if (brShouldFlashColor == null)
                 {
-                    brShouldFlashColor = (this.FindResource(StringTable.Get(23022)) as LinearGradientBrush);
+                    brShouldFlashColor = (this.FindResource(global::TradeTiger.StringTable.Get(23022)) as LinearGradientBrush);
                 }
                 if (brBlueColor == null)
                 {
-                    brBlueColor = (this.FindResource(StringTable.Get(23022)) as LinearGradientBrush);
+                    brBlueColor = (this.FindResource(global::TradeTiger.StringTable.Get(23022)) as LinearGradientBrush);
                 }
             }
 
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.Research
 
                         // Only one of the three status strips is visible at a time. The order of
                         // checks is call type first, then the flash state.
-                        if (currentItem.CallType.ToUpper().Trim().Equals(StringTable.Get(4763)))
+                        if (currentItem.CallType.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(4763)))
                         {
                             this.txtDerivativeInfo.Visibility = Visibility.Visible;
                             this.txtStatusInfo.Visibility = Visibility.Collapsed;
@@ -305,9 +305,9 @@ namespace Pelralix.TradeTiger.Research
 
                             // For these three statuses the amount label and price are hidden.
                             // Every other status shows the item's Action text in lblAmtPrice.
-                            if (currentItem.CallStatus == StringTable.Get(5642)
-                                || currentItem.CallStatus == StringTable.Get(5617)
-                                || currentItem.CallStatus == StringTable.Get(5103))
+                            if (currentItem.CallStatus == global::TradeTiger.StringTable.Get(5642)
+                                || currentItem.CallStatus == global::TradeTiger.StringTable.Get(5617)
+                                || currentItem.CallStatus == global::TradeTiger.StringTable.Get(5103))
                             {
                                 this.lblAmt.Visibility = Visibility.Collapsed;
                                 this.lblAmtPrice.Visibility = Visibility.Collapsed;
@@ -334,25 +334,25 @@ namespace Pelralix.TradeTiger.Research
                             if (statusViewMap == null)
                             {
                                 Dictionary<string, int> dictionary = new Dictionary<string, int>(19);
-                                dictionary.Add(StringTable.Get(8229), 0);
-                                dictionary.Add(StringTable.Get(8277), 1);
-                                dictionary.Add(StringTable.Get(8286), 2);
-                                dictionary.Add(StringTable.Get(8353), 3);
-                                dictionary.Add(StringTable.Get(8293), 4);
-                                dictionary.Add(StringTable.Get(8571), 5);
-                                dictionary.Add(StringTable.Get(8453), 6);
-                                dictionary.Add(StringTable.Get(8484), 7);
-                                dictionary.Add(StringTable.Get(8515), 8);
-                                dictionary.Add(StringTable.Get(8604), 9);
-                                dictionary.Add(StringTable.Get(8635), 10);
-                                dictionary.Add(StringTable.Get(8684), 11);
-                                dictionary.Add(StringTable.Get(8401), 12);
-                                dictionary.Add(StringTable.Get(8428), 13);
-                                dictionary.Add(StringTable.Get(8548), 14);
-                                dictionary.Add(StringTable.Get(5586), 15);
-                                dictionary.Add(StringTable.Get(5642), 16);
-                                dictionary.Add(StringTable.Get(5103), 17);
-                                dictionary.Add(StringTable.Get(5617), 18);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8229), 0);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8277), 1);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8286), 2);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8353), 3);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8293), 4);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8571), 5);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8453), 6);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8484), 7);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8515), 8);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8604), 9);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8635), 10);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8684), 11);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8401), 12);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8428), 13);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(8548), 14);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(5586), 15);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(5642), 16);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(5103), 17);
+                                dictionary.Add(global::TradeTiger.StringTable.Get(5617), 18);
                                 statusViewMap = dictionary;
                             }
                             // A status that is not in the map leaves the body panels as the
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.Research
 
                         // Convert.ToDateTime parses using the current culture and throws on text
                         // it cannot read. A null CallDate gives DateTime.MinValue.
-                        this.txtAlertDate.Text = DateFormat(Convert.ToDateTime(currentItem.CallDate).Date) + StringTable.Get(2810) + Convert.ToDateTime(currentItem.CallDate).ToString(StringTable.Get(23367));
+                        this.txtAlertDate.Text = DateFormat(Convert.ToDateTime(currentItem.CallDate).Date) + global::TradeTiger.StringTable.Get(2810) + Convert.ToDateTime(currentItem.CallDate).ToString(global::TradeTiger.StringTable.Get(23367));
 
                         // The borders are bold red only when the last updated status equals the
                         // alert status, compared case-insensitively. A null or empty last status
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.Research
                         // The counter is shown one-based, so index 0 of 5 reads as 1, then the
                         // separator, then 5.
                         int displayIndex = alertIndex + 1;
-                        this.txtAlertCount.Text = displayIndex.ToString() + StringTable.Get(21358) + alertCount.ToString();
+                        this.txtAlertCount.Text = displayIndex.ToString() + global::TradeTiger.StringTable.Get(21358) + alertCount.ToString();
 
                         // Previous is off at the first alert and Next is off at the last. With a
                         // count of 1 both are disabled, and with a count of 0 Next is disabled
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.Research
                     }
                     catch (Exception ex)
                     {
-                        MessageOutFeedUtility.PutMessageIntoOutFeed(GeneralEvents.Reference, this, StringTable.Get(23197) + ex.Message + StringTable.Get(2645) + ex.StackTrace);
+                        MessageOutFeedUtility.PutMessageIntoOutFeed(GeneralEvents.Reference, this, global::TradeTiger.StringTable.Get(23197) + ex.Message + global::TradeTiger.StringTable.Get(2645) + ex.StackTrace);
                     }
                 };
 
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex1)
             {
-                MessageOutFeedUtility.PutMessageIntoOutFeed(GeneralEvents.Reference, this, StringTable.Get(23197) + ex1.Message + StringTable.Get(2645) + ex1.StackTrace);
+                MessageOutFeedUtility.PutMessageIntoOutFeed(GeneralEvents.Reference, this, global::TradeTiger.StringTable.Get(23197) + ex1.Message + global::TradeTiger.StringTable.Get(2645) + ex1.StackTrace);
             }
         }
 
@@ -494,12 +494,12 @@ namespace Pelralix.TradeTiger.Research
             vgNoResult.Visibility = System.Windows.Visibility.Visible;
             this.noResultHeading.Text = item.Title;
             // The rationale is prefixed with a fixed caption from the string table.
-            this.noResultRationale.Text = StringTable.Get(23339) + item.Rationale;
+            this.noResultRationale.Text = global::TradeTiger.StringTable.Get(23339) + item.Rationale;
             this.noResultLstRecommendForBuyDetail.ItemsSource = item.Segements;
             // The selection is cleared so that no segment from the previous alert shows as
             // selected.
             this.noResultLstRecommendForBuyDetail.SelectedIndex = -1;
-            this.noResultDate.Text = DateFormat(Convert.ToDateTime(item.CallDate).Date) + StringTable.Get(23360) + Convert.ToDateTime(item.CallDate).ToString(StringTable.Get(23367));
+            this.noResultDate.Text = DateFormat(Convert.ToDateTime(item.CallDate).Date) + global::TradeTiger.StringTable.Get(23360) + Convert.ToDateTime(item.CallDate).ToString(global::TradeTiger.StringTable.Get(23367));
         }
 
         private void ShowEntryDetail(ResearchPopUpItem item)
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger.Research
 
             // Only this call type shows the result and exit-price rows. Others collapse them, so
             // the same panel serves both cases.
-            if (item.CallType.ToUpper().Trim().Equals(StringTable.Get(4763)))
+            if (item.CallType.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(4763)))
             {
                 this.entResult.Visibility = Visibility.Visible;
                 this.entResultCaption.Visibility = Visibility.Visible;
@@ -540,14 +540,14 @@ namespace Pelralix.TradeTiger.Research
 
             // The entry row shows the buy-above price for this one status and the entry price for
             // every other status.
-            if (item.CallStatus == StringTable.Get(8428))
+            if (item.CallStatus == global::TradeTiger.StringTable.Get(8428))
             {
-                this.txtEntryTitle.Text = StringTable.Get(23384);
+                this.txtEntryTitle.Text = global::TradeTiger.StringTable.Get(23384);
                 this.txtEntryValue.Text = item.CallBuyAbove;
             }
             else
             {
-                this.txtEntryTitle.Text = StringTable.Get(307);
+                this.txtEntryTitle.Text = global::TradeTiger.StringTable.Get(307);
                 this.txtEntryValue.Text = item.CallEntryPrice;
             }
 
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger.Research
 
             // Actions matching either key, compared in upper case, are shown in green; any other
             // action is shown in red.
-            if (item.Action.ToUpper().Trim().Equals(StringTable.Get(4738).ToUpper()) || item.Action.ToUpper().Trim().Equals(StringTable.Get(5028).ToUpper()))
+            if (item.Action.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(4738).ToUpper()) || item.Action.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(5028).ToUpper()))
             {
                 this.entAction.Foreground = Brushes.Green;
                 return;
@@ -573,14 +573,14 @@ namespace Pelralix.TradeTiger.Research
             tblNoCall_Call_EnlargedView.Visibility = Visibility.Collapsed;
             vgNoResult.Visibility = Visibility.Collapsed;
 
-            if (item.CallType.ToUpper().Trim().Equals(StringTable.Get(4763)))
+            if (item.CallType.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(4763)))
             {
                 vgResult.Visibility = Visibility.Collapsed;
                 vgBuyOnly.Visibility = Visibility.Visible;
                 this.drvAction.Text = item.Action;
                 this.drvScrip.Text = item.ScripName;
                 this.drvDuration.Text = item.Duration;
-                this.drvCloseDate.Text = DateFormat(Convert.ToDateTime(item.CallCloseDate).Date) + StringTable.Get(23360) + Convert.ToDateTime(item.CallCloseDate).ToString(StringTable.Get(23367));
+                this.drvCloseDate.Text = DateFormat(Convert.ToDateTime(item.CallCloseDate).Date) + global::TradeTiger.StringTable.Get(23360) + Convert.ToDateTime(item.CallCloseDate).ToString(global::TradeTiger.StringTable.Get(23367));
                 this.drvRationale.Text = item.Rationale;
                 this.drvExitPrice.Text = item.ExitPrice;
                 ToolTipService.SetToolTip(this.drvRationale, item.Rationale);
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger.Research
             this.eqRationale.Text = item.Rationale;
             ToolTipService.SetToolTip(this.eqRationale, item.Rationale);
 
-            if (item.Action.ToUpper().Trim().Equals(StringTable.Get(4738).ToUpper()) || item.Action.ToUpper().Trim().Equals(StringTable.Get(5028).ToUpper()))
+            if (item.Action.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(4738).ToUpper()) || item.Action.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(5028).ToUpper()))
             {
                 this.eqAction.Foreground = Brushes.Green;
                 return;
@@ -621,37 +621,37 @@ namespace Pelralix.TradeTiger.Research
             switch (closeCallStatus)
             {
                 case ResearchUtility.CloseCallStatus.T1:
-                    txtBlock.Text = StringTable.Get(2818);
+                    txtBlock.Text = global::TradeTiger.StringTable.Get(2818);
                     txtBlock.Foreground = Brushes.Green;
                     return;
 
                 case ResearchUtility.CloseCallStatus.TA:
-                    txtBlock.Text = StringTable.Get(2853);
+                    txtBlock.Text = global::TradeTiger.StringTable.Get(2853);
                     txtBlock.Foreground = Brushes.Green;
                     return;
 
                 case ResearchUtility.CloseCallStatus.SL1:
-                    txtBlock.Text = StringTable.Get(2921);
+                    txtBlock.Text = global::TradeTiger.StringTable.Get(2921);
                     txtBlock.Foreground = Brushes.Red;
                     return;
 
                 case ResearchUtility.CloseCallStatus.SL:
-                    txtBlock.Text = StringTable.Get(3009);
+                    txtBlock.Text = global::TradeTiger.StringTable.Get(3009);
                     txtBlock.Foreground = Brushes.Red;
                     return;
 
                 case ResearchUtility.CloseCallStatus.EX:
-                    txtBlock.Text = StringTable.Get(3089);
+                    txtBlock.Text = global::TradeTiger.StringTable.Get(3089);
                     txtBlock.Foreground = Brushes.Red;
                     return;
 
                 case ResearchUtility.CloseCallStatus.BP:
-                    txtBlock.Text = StringTable.Get(3173);
+                    txtBlock.Text = global::TradeTiger.StringTable.Get(3173);
                     txtBlock.Foreground = Brushes.Green;
                     return;
 
                 case ResearchUtility.CloseCallStatus.BL:
-                    txtBlock.Text = StringTable.Get(3225);
+                    txtBlock.Text = global::TradeTiger.StringTable.Get(3225);
                     txtBlock.Foreground = Brushes.Red;
                     return;
 
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger.Research
 
                 // Any other parsed value is shown like EX: the same text, in red.
                 default:
-                    txtBlock.Text = StringTable.Get(3089);
+                    txtBlock.Text = global::TradeTiger.StringTable.Get(3089);
                     txtBlock.Foreground = Brushes.Red;
                     break;
             }
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger.Research
         {
             // Format 23405 is used for the date part. The time part is formatted separately by the
             // callers.
-            return disp.ToString(StringTable.Get(23405));
+            return disp.ToString(global::TradeTiger.StringTable.Get(23405));
         }
 
         /// <summary>
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger.Research
             double resultPrice;
             if (double.TryParse(strResultPrice.Trim(), out resultPrice))
             {
-                string strResultValue = string.Format(StringTable.Get(4506), Convert.ToDecimal(resultPrice.ToString()));
+                string strResultValue = string.Format(global::TradeTiger.StringTable.Get(4506), Convert.ToDecimal(resultPrice.ToString()));
                 return strResultValue;
             }
             return strResultPrice.Trim();
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                MessageOutFeedUtility.PutMessageIntoOutFeed(GeneralEvents.Reference, this, StringTable.Get(23563) + ex.Message + StringTable.Get(2645) + ex.StackTrace);
+                MessageOutFeedUtility.PutMessageIntoOutFeed(GeneralEvents.Reference, this, global::TradeTiger.StringTable.Get(23563) + ex.Message + global::TradeTiger.StringTable.Get(2645) + ex.StackTrace);
             }
         }
 

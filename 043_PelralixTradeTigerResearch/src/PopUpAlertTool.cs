@@ -109,11 +109,11 @@ namespace Pelralix.TradeTiger.Research
                             // ResearchPopUp expects elements 1 to 3 to be the item, a bool and a
                             // string. The unboxing cast on element 2 throws if that value is not a
                             // bool.
-                            resAlert.ShowPopUp(array[1] as ResearchPopUpItem, (bool)array[2], array[3] as String);
+                            resAlert.DisplayText(array[1] as ResearchPopUpItem, (bool)array[2], array[3] as String);
                             break;
                         case "UpdateResearchPopUp":
                             NewResPopUpWin();
-                            resAlert.UpdatePopUp(array[1] as ResearchPopUpItem);
+                            resAlert.AddResCall(array[1] as ResearchPopUpItem);
                             break;
                         case "ShowResearchPopUp":
                             NewResPopUpWin();

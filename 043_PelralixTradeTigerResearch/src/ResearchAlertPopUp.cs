@@ -96,10 +96,10 @@ namespace Pelralix.TradeTiger.Research
 					case "ResearchPopUp":
 						// ResearchPopUp and UpdateResearchPopUp do not check resAlert for null. If
 						// creation failed, the error is caught and logged in ShowPopUp.
-						resAlert.ShowPopUp(array[1] as ResearchPopUpItem, (bool)array[2], array[3] as string);
+						resAlert.DisplayText(array[1] as ResearchPopUpItem, (bool)array[2], array[3] as string);
 						break;
 					case "UpdateResearchPopUp":
-						resAlert.UpdatePopUp(array[1] as ResearchPopUpItem);
+						resAlert.AddResCall(array[1] as ResearchPopUpItem);
 						break;
 					case "ShowResearchPopUp":
 						if (resAlert != null)
