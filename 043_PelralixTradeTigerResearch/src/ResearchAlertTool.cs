@@ -266,12 +266,12 @@ namespace Pelralix.TradeTiger.Research
                     AddAndDisplayCall(popUpItem);
                 }
 
-                if (UtilityForPopUp.userSetting.lstBeepList != null && UtilityForPopUp.userSetting.lstBeepList.Count() > 0)
+                if (Global.UserSettings.Reference.lstBeepList != null && Global.UserSettings.Reference.lstBeepList.Count() > 0)
                 {
-                    var objSoundBeep = UtilityForPopUp.userSetting.lstBeepList.FirstOrDefault(e => e.AlertType == "Research" && e.IsChecked);
+                    var objSoundBeep = Global.UserSettings.Reference.lstBeepList.FirstOrDefault(e => e.Type == "Research" && e.IsChecked);
                     if (objSoundBeep != null)
                     {
-                        if (objSoundBeep.ContentName == "System Beep")
+                        if (objSoundBeep.Title == "System Beep")
                         {
                             Console.Beep(500, 500);
                         }
@@ -280,8 +280,8 @@ namespace Pelralix.TradeTiger.Research
                             // The file name is the text after the first underscore, so
                             // "x_ding.wav" plays ding.wav. A ContentName without any underscore
                             // throws here, and the exception is only logged.
-                            string[] fileName = objSoundBeep.ContentName.Split(new char[] { '_' });
-                            string filePath = CommonMethods.ApplicationPath + @"\Sound\Alert\" + fileName[1];
+                            string[] fileName = objSoundBeep.Title.Split(new char[] { '_' });
+                            string filePath = Constants.StartUpApplicationPath + @"\Sound\Alert\" + fileName[1];
                             if (File.Exists(filePath))
                             {
                                 System.Media.SoundPlayer simpleSound = new System.Media.SoundPlayer(filePath);
@@ -423,8 +423,8 @@ namespace Pelralix.TradeTiger.Research
         {
             try
             {
-                int waitInterval = UtilityForPopUp.userSetting.ResAlertDuration;
-                double opacity = UtilityForPopUp.userSetting.ResAlertOpacity;
+                int waitInterval = Global.UserSettings.Reference.ResAlertDuration;
+                double opacity = Global.UserSettings.Reference.ResAlertOpacity;
                 // Below 0.5 opacity the pop-up is raised to 0.5 and durations under 5 seconds are
                 // raised to 5. For example, a setting of 3 becomes a wait of 5000 ms.
                 if (opacity < 0.5)

@@ -50,19 +50,19 @@ namespace Pelralix.TradeTiger.Research
                 CreateWin();
                 SetPopUpConfig(waitInterval, opacity);
                 objResearchPopUp.DisplayTestText();
-                if (UtilityForPopUp.userSetting.lstBeepList != null && UtilityForPopUp.userSetting.lstBeepList.Count() > 0)
+                if (Global.UserSettings.Reference.lstBeepList != null && Global.UserSettings.Reference.lstBeepList.Count() > 0)
                 {
-                    var objSoundBeep = UtilityForPopUp.userSetting.lstBeepList.FirstOrDefault(e => e.AlertType == "Research" && e.IsChecked);
+                    var objSoundBeep = Global.UserSettings.Reference.lstBeepList.FirstOrDefault(e => e.Type == "Research" && e.IsChecked);
                     if (objSoundBeep != null)
                     {
-                        if (objSoundBeep.ContentName == "System Beep")
+                        if (objSoundBeep.Title == "System Beep")
                         {
                             Console.Beep(500, 500);
                         }
                         else
                         {
-                            string[] fileName = objSoundBeep.ContentName.Split(new char[] { '_' });
-                            string filePath = CommonMethods.ApplicationPath + @"\Sound\Alert\" + fileName[1];
+                            string[] fileName = objSoundBeep.Title.Split(new char[] { '_' });
+                            string filePath = Constants.StartUpApplicationPath + @"\Sound\Alert\" + fileName[1];
                             if (File.Exists(filePath))
                             {
                                 System.Media.SoundPlayer simpleSound = new System.Media.SoundPlayer(filePath);
