@@ -222,5 +222,20 @@ namespace TradeTiger.Tests
             Assert.Equal(250, bo.GetTHDATRCalls()[0].TotalQuantity);
             Assert.Equal(Constants.eAccessModule.TradeHunterScanner, told);
         }
+
+        [Fact]
+        public void ACallLookedUpForTheChartIsACopyOfTheStoredCall()
+        {
+            TradeHunterBusinessObjects bo = TradeHunterBusinessObjects.Reference;
+            bo.lstCallDetails.Clear();
+            THCallDetails stored = Call(9, CallStatuses.Open_Ideas);
+            bo.lstCallDetails.Add(stored);
+
+            THCallDetails copy = bo.GetTHCallTradeWise("RELI", 2);
+
+            Assert.NotSame(stored, copy);
+            Assert.Equal(9, copy.CallID);
+            Assert.Null(bo.GetTHCallTradeWise("RELI", 3));
+        }
     }
 }
