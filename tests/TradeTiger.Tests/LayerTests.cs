@@ -97,5 +97,28 @@ namespace TradeTiger.Tests
             Assert.Equal(258, Endian.BigEndian.ToInt32(new byte[] { 9, 0, 0, 1, 2 }, 1));
             Assert.Equal((short)-2, Endian.ToInt16(Endian.GetBytes((short)-2), 0));
         }
+
+        [Fact]
+        public void ABasketOrderTravelsWithEachOfItsOrders()
+        {
+            var first = new BktOrderItem { CustomerID = "C1", ScripToken = "2885", BuySell = "B", OrderQty = 10, OrderPrice = 245050, UpperPrice = 250000, LowerPrice = 240000, ChildSLPrice = 0 };
+            var second = new BktOrderItem { CustomerID = "C1", ScripToken = "11536", BuySell = "S", OrderQty = 5, OrderPrice = 390000, UpperPrice = 0, LowerPrice = 0, ChildSLPrice = 385000 };
+            var basket = new BktOrderRequest { TransCode = 28, RequestId = "B1", OrderCount = 2, Exchange = "NC", OrderType1 = "BKT" };
+            basket.BktOrderItems = new[] { first, second };
+
+            byte[] packet = basket.StructToByte();
+            var back = new BktOrderRequest(packet);
+
+            Assert.Equal(packet.Length, BitConverter.ToInt32(packet, 0));
+            Assert.Equal((short)28, back.TransCode);
+            Assert.Equal(2, back.OrderCount);
+            Assert.Equal("NC", back.Exchange.Trim('\0', ' '));
+            BktOrderItem[] items = back.BktOrderItems;
+            Assert.Equal(2, items.Length);
+            Assert.Equal("11536", items[1].ScripToken.Trim('\0', ' '));
+            Assert.Equal(5, items[1].OrderQty);
+            Assert.Equal(385000, items[1].ChildSLPrice);
+            Assert.Equal(250000, items[0].UpperPrice);
+        }
     }
 }

@@ -72,11 +72,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			try
 			{
 				position=0;
-				dataLength=Marshal.SizeOf(this) + 2 + this.RequestIdLength + this.OrderCountLength + this.ExchangeLength + this.OrderType1Length + this.BktBulkOrderItemsLength + ReservedLength;
+				dataLength=Marshal.SizeOf(this.dataLength) + 2 + this.RequestIdLength + this.OrderCountLength + this.ExchangeLength + this.OrderType1Length + this.BktBulkOrderItemsLength + ReservedLength;
 
 				this.ExchangeStruct=new byte[dataLength];
-				Buffer.BlockCopy(BitConverter.GetBytes(dataLength),0,this.ExchangeStruct,position,Marshal.SizeOf(this));
-				position+=Marshal.SizeOf(this);
+				Buffer.BlockCopy(BitConverter.GetBytes(dataLength),0,this.ExchangeStruct,position,Marshal.SizeOf(this.dataLength));
+				position+=Marshal.SizeOf(this.dataLength);
 				Buffer.BlockCopy(BitConverter.GetBytes(this.TransCode),0,this.ExchangeStruct,position,2);
 				position+=2;
 				if(requestId!=null)
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			{
 				int position=0;
 				dataLength=BitConverter.ToInt32(ByteStructure,position);
-				position+=Marshal.SizeOf(this);
+				position+=Marshal.SizeOf(this.dataLength);
 				this.TransCode=BitConverter.ToInt16(ByteStructure,position);
 				position+=2;
 				this.requestId=APIConstants.GetByteArrayFromStructure(ByteStructure,position,this.RequestIdLength);

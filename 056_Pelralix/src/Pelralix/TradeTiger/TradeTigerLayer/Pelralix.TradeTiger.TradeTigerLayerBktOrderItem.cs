@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 	{
 			public BktOrderItem():base()
 			{
-				this.dataLength=Marshal.SizeOf(this) + OrderIDLength + CustomerIDLength + S2KIDLength + ScripTokenLength + BuySellLength + OrderQtyLength +  OrderPriceLength + TriggerPriceLength + UpperPriceLength + LowerPriceLength + ChildSLPriceLength + DisclosedQtyLength +  ExecutedQtyLength +  RMSCodeLength +  ExecutedPriceLength + AfterHourLength + GTDFlagLength+GTDLength +SubProductIDLength+ ReservedLength;
+				this.dataLength=Marshal.SizeOf(this.dataLength) + OrderIDLength + CustomerIDLength + S2KIDLength + ScripTokenLength + BuySellLength + OrderQtyLength +  OrderPriceLength + TriggerPriceLength + UpperPriceLength + LowerPriceLength + ChildSLPriceLength + DisclosedQtyLength +  ExecutedQtyLength +  RMSCodeLength +  ExecutedPriceLength + AfterHourLength + GTDFlagLength+GTDLength +SubProductIDLength+ ReservedLength;
 			}
 			
 			public BktOrderItem(byte[] data):this()
@@ -85,8 +85,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			int position=0;
 			
 			this.ExchangeStruct=new byte[dataLength];
-			Buffer.BlockCopy(BitConverter.GetBytes(dataLength),0,this.ExchangeStruct,position,Marshal.SizeOf(this));
-			position+=Marshal.SizeOf(this);
+			Buffer.BlockCopy(BitConverter.GetBytes(dataLength),0,this.ExchangeStruct,position,Marshal.SizeOf(this.dataLength));
+			position+=Marshal.SizeOf(this.dataLength);
 			if(orderID!=null)
 			{
 				Buffer.BlockCopy(orderID,0,ExchangeStruct,position,orderID.Length);
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			{
 				int position=0;
 				dataLength=BitConverter.ToInt32(ByteStructure,position);
-				position+=Marshal.SizeOf(this);
+				position+=Marshal.SizeOf(this.dataLength);
 				orderID=APIConstants.GetByteArrayFromStructure(ByteStructure,position,this.OrderIDLength);
 				position+=this.OrderIDLength;
 				customerID=APIConstants.GetByteArrayFromStructure(ByteStructure,position,this.CustomerIDLength);
