@@ -150,5 +150,22 @@ namespace TradeTiger.Tests
             Assert.Equal("MACD,RSI", found.Find(item => item.Exchange == "NC").ScripMF);
             Assert.Equal("", found.Find(item => item.Exchange == "BC").ScripMF);
         }
+        [Fact]
+        public void AWebRequestGoesOutAsJsonAndItsReplyIsReadFromBase64BigEndianFields()
+        {
+            var request = new TTWebRequest { AppRequest = new AppRequest { transCode = "4201", apiKey = "k", reqData = "AQID", reqID = "R9" } };
+            string json = Pelralix.TradeTiger.Global.DFT.JsonParser.ConvertToString(request);
+
+            Assert.Equal("{\"AppRequest\":{\"transCode\":\"4201\",\"apiKey\":\"k\",\"reqData\":\"AQID\",\"reqID\":\"R9\"}}", json);
+            Assert.Equal("R9", Pelralix.TradeTiger.Global.DFT.JsonParser.ConverToObject<TTWebRequest>(json).AppRequest.reqID);
+
+            string reply = "{\"errorCode\":\"AAAAAQ==\",\"transCode\":\"AAAQaQ==\",\"resData\":\"AQID\",\"resType\":\"\"}";
+            TTWebResponse response = Pelralix.TradeTiger.Global.DFT.JsonParser.ConverToObject<TTWebResponse>(reply);
+
+            Assert.Equal("1", response.errorCode);
+            Assert.Equal("4201", response.transCode);
+            Assert.Equal(new byte[] { 1, 2, 3 }, response.ResData);
+            Assert.Null(response.ResType);
+        }
     }
 }
