@@ -48,5 +48,45 @@ namespace TradeTiger.Tests
             Assert.False(comparer.Equals(Keyword("buy", "", SSConstants.SS_Modules.ORDER), null));
             Assert.Throws<NullReferenceException>(() => comparer.GetHashCode(new SearchKeyWord()));
         }
+        [System.ServiceModel.ServiceBehavior(InstanceContextMode = System.ServiceModel.InstanceContextMode.Single)]
+        private sealed class MailService : IMailService
+        {
+            public readonly System.Collections.Generic.List<string> Received = new System.Collections.Generic.List<string>();
+            public void SendAttachments(System.Collections.Generic.Dictionary<string, byte[]> dicData, string mailContent, string Terminal)
+            {
+                foreach (var file in dicData) Received.Add(file.Key + "=" + System.Text.Encoding.ASCII.GetString(file.Value));
+                Received.Add(mailContent + "@" + Terminal);
+            }
+            public void SendAPChangeDetails(string apDetailsData) { Received.Add(apDetailsData); }
+            public void SendFeaturesToFriend(string[] emailId, string senderName, string senderEmailId) { Received.Add(string.Join(";", emailId) + " from " + senderName + " <" + senderEmailId + ">"); }
+            public void SendFeaturesToFriendNew(string[] emailId, string senderName, string senderEmailId, string Version) { Received.Add(Version); }
+        }
+
+        [Fact]
+        public void TheMailClientHandsErrorLogsAndInvitationsToTheMailService()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var address = new System.ServiceModel.EndpointAddress("http://127.0.0.1:" + port + "/MailService");
+            var service = new MailService();
+            var host = new System.ServiceModel.ServiceHost(service);
+            host.AddServiceEndpoint(typeof(IMailService), new System.ServiceModel.BasicHttpBinding(), address.Uri);
+            host.Open();
+            try
+            {
+                var client = new MailServiceClient(new System.ServiceModel.BasicHttpBinding(), address);
+                client.SendAttachments(new System.Collections.Generic.Dictionary<string, byte[]> { { "TT.log", new byte[] { 79, 75 } } }, "crash", "T1");
+                client.SendFeaturesToFriend(new[] { "a@x.in", "b@x.in" }, "Ravi", "r@x.in");
+                client.Close();
+            }
+            finally
+            {
+                host.Close();
+            }
+
+            Assert.Equal(new[] { "TT.log=OK", "crash@T1", "a@x.in;b@x.in from Ravi <r@x.in>" }, service.Received);
+        }
     }
 }
