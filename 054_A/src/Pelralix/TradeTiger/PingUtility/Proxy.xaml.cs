@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.PingUtility
                 GeneralEvents.Reference.RaiseMessageLog(LogFileTypes.Exception, null, CommonResource.GetConstValue(CommonID.EXCEPTION_FORMAT) + ex.Message + CommonResource.GetConstValue(CommonID.STACK_TRACE_MSG) + ex.StackTrace);
             }
 
-            return Pelralix.TradeTiger.DataModel.ProxyData.Reference;
+            return ProxyData.Reference;
         }
 
         /// <summary>

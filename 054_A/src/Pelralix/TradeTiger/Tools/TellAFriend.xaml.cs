@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.Tools
                 // One entry with more than one '@' stops the whole send.
                 if (em.Count(m => (m == '@')) > 1)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR659, Global.Functions.GetMessagingSystemsResources(),
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR659, Global.Utility.GetMessagingSystemsResources(),
                                                   CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     btnTell.IsEnabled = true;
                     return;
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             if (emails.Count() != emails.Distinct().Count())
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR660, Global.Functions.GetMessagingSystemsResources(),
+                CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR660, Global.Utility.GetMessagingSystemsResources(),
                                                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 btnTell.IsEnabled = true;
                 return;
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.Tools
             {
                 if (string.IsNullOrEmpty(emails[0]))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR661, Global.Functions.GetMessagingSystemsResources(),
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR661, Global.Utility.GetMessagingSystemsResources(),
                                                       CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     btnTell.IsEnabled = true;
                     return;
@@ -126,18 +126,18 @@ namespace Pelralix.TradeTiger.Tools
                 MailServiceClient client = null;
                 try
                 {
-                    client = Global.Functions.GetMailServiceClient();
+                    client = Global.Utility.GetMailServiceClient();
                     // The sender name is built from the logged-in user only when the constructor
                     // supplied none. It is stored in the field, so later clicks reuse it.
                     if (string.IsNullOrEmpty(customerName))
                     {
                         if (Global.UserInfo.UserType != Global.Constants.UserType.None)
                         {
-                            customerName = string.Concat(Global.UserInfo.ClientName, Constants.WhiteSpace, Global.UserInfo.ClientCode, Constants.WhiteSpace, Global.UserInfo.TradingSystemClientId); //Set Client name
+                            customerName = string.Concat(Global.UserInfo.ClientCustName, Constants.WhiteSpace, Global.UserInfo.ClientCode, Constants.WhiteSpace, Global.UserInfo.TradingSystemClientId); //Set Client name
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR662, Global.Functions.GetMessagingSystemsResources(),
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR662, Global.Utility.GetMessagingSystemsResources(),
                                                       CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             btnTell.IsEnabled = true;
                             return;
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.Tools
                                 }
                                 else
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR663, Global.Functions.GetMessagingSystemsResources(),
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR663, Global.Utility.GetMessagingSystemsResources(),
                                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                     btnTell.IsEnabled = true;
                                     return;
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.Tools
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR663, Global.Functions.GetMessagingSystemsResources(),
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR663, Global.Utility.GetMessagingSystemsResources(),
                                                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                 btnTell.IsEnabled = true;
                                 return;
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.Tools
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR663, Global.Functions.GetMessagingSystemsResources(),
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR663, Global.Utility.GetMessagingSystemsResources(),
                                                CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             btnTell.IsEnabled = true;
                             return;
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Tools
                     regKey = regKey.OpenSubKey(Constants.InternetSettingRegistryPath);
                     // This path runs only when fetchUserProxySetting is set and the ProxyEnable
                     // value exists under the Internet settings key.
-                    if (ProxyData.Reference.fetchUserProxySetting && (regKey.GetValue(Constants.ProxyEnable)) != null)
+                    if (ProxyData.Reference.IsDefaultProxy && (regKey.GetValue(Constants.ProxyEnable)) != null)
                     {
                         object regKeyValue = regKey.GetValue(Constants.ProxyEnable);
                         if (regKeyValue != null)
@@ -195,9 +195,9 @@ namespace Pelralix.TradeTiger.Tools
                             {
                                 // The proxy dialog opens only when both user id and password are
                                 // empty.
-                                if (string.IsNullOrEmpty(ProxyData.Reference.userId) && string.IsNullOrEmpty(ProxyData.Reference.password))
+                                if (string.IsNullOrEmpty(ProxyData.Reference.UserName) && string.IsNullOrEmpty(ProxyData.Reference.Kadavusol))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR1021, Global.Functions.GetMessagingSystemsResources(),
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR1021, Global.Utility.GetMessagingSystemsResources(),
                                                                              CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
 
                                     proxy = new ProxyWindow();
@@ -206,19 +206,19 @@ namespace Pelralix.TradeTiger.Tools
                                 // Credentials are taken from ProxyData after the dialog closes,
                                 // whatever it returned, and are placed on the existing default
                                 // proxy.
-                                WebRequest.DefaultWebProxy.Credentials = new NetworkCredential(ProxyData.Reference.userId, ProxyData.Reference.password);
+                                WebRequest.DefaultWebProxy.Credentials = new NetworkCredential(ProxyData.Reference.UserName, ProxyData.Reference.Kadavusol);
                             }
                         }
                     }
-                    else if (ProxyData.Reference.proxyByPass)
+                    else if (ProxyData.Reference.IsCustomProxy)
                     {
                         // The dialog is offered only when address, port, user id and password are
                         // all empty.
-                        if (string.IsNullOrEmpty(ProxyData.Reference.address) && ProxyData.Reference.port == 0)
+                        if (string.IsNullOrEmpty(ProxyData.Reference.ProxyAddress) && ProxyData.Reference.ProxyPort == 0)
                         {
-                            if (string.IsNullOrEmpty(ProxyData.Reference.password) && string.IsNullOrEmpty(ProxyData.Reference.userId))
+                            if (string.IsNullOrEmpty(ProxyData.Reference.Kadavusol) && string.IsNullOrEmpty(ProxyData.Reference.UserName))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR1021, Global.Functions.GetMessagingSystemsResources(),
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult cutomResponse = CustomMessageBox.CustomMessageBox.Show(StringResources.COR1021, Global.Utility.GetMessagingSystemsResources(),
                                                                          CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
 
                                 proxy = new ProxyWindow();
@@ -228,52 +228,52 @@ namespace Pelralix.TradeTiger.Tools
                         // The proxy is built from ProxyData on every pass through this branch. It
                         // replaces the process-wide default proxy, which affects all later
                         // WebRequest calls.
-                        WebProxy wp = new WebProxy(ProxyData.Reference.address, ProxyData.Reference.port);
-                        wp.Credentials = new NetworkCredential(ProxyData.Reference.userId, ProxyData.Reference.password);
+                        WebProxy wp = new WebProxy(ProxyData.Reference.ProxyAddress, ProxyData.Reference.ProxyPort);
+                        wp.Credentials = new NetworkCredential(ProxyData.Reference.UserName, ProxyData.Reference.Kadavusol);
                         WebRequest.DefaultWebProxy = wp;
                     }
                     client.SendFeaturesToFriendNew(emails, customerName, emailId, Global.Constants.ApplicationVersion);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR664, Global.Functions.GetMessagingSystemsResources(),
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR664, Global.Utility.GetMessagingSystemsResources(),
                                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information );
                     btnTell.IsEnabled = true;
                     // On success the client is closed here and then again in finally, so
                     // CloseMailServiceClient must accept a client that is already closed.
-                    Global.Functions.CloseMailServiceClient(client);
+                    Global.Utility.CloseMailServiceClient(client);
                     this.Close();
-                    Global.UAT.UATTellAFriend UATObj = Global.UAT.LogUATInfo.LogTellAFriend();
+                    Global.UAT.UATTellAFriend UATObj = new Global.UAT.UATTellAFriend();
                     // The logged text still contains WhiteSpace and is not split, unlike the list
                     // that was sent.
                     UATObj.MailIDs = email;
-                    UAT.UAT.LogUAT(UATObj);
+                    GlobalLogger.LogUAT(UATObj);
                 }
                 catch (EndpointNotFoundException ex)
                 {
                     Global.GeneralEvents.Reference.LogException(this, ex);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Functions.GetMessagingSystemsResources(),
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Utility.GetMessagingSystemsResources(),
                                                  CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
                 catch (CommunicationObjectFaultedException ex)
                 {
                     Global.GeneralEvents.Reference.LogException(this, ex);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Functions.GetMessagingSystemsResources(),
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Utility.GetMessagingSystemsResources(),
                                                                CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
                 catch (TimeoutException ex)
                 {
                     Global.GeneralEvents.Reference.LogException(this, ex);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Functions.GetMessagingSystemsResources(),
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Utility.GetMessagingSystemsResources(),
                                                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
                 catch (ChannelTerminatedException ex)
                 {
                     Global.GeneralEvents.Reference.LogException(this, ex);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Functions.GetMessagingSystemsResources(),
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Utility.GetMessagingSystemsResources(),
                                                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
                 catch (ServerTooBusyException ex)
                 {
                     Global.GeneralEvents.Reference.LogException(this, ex);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Functions.GetMessagingSystemsResources(),
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Utility.GetMessagingSystemsResources(),
                                                                CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
                 catch (ProtocolException ex)
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Tools
                             // Logging is deferred along with the message box, so it also happens
                             // after the finally block.
                             Global.GeneralEvents.Reference.LogException(this, ex);
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Functions.GetMessagingSystemsResources(),
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Utility.GetMessagingSystemsResources(),
                                                       CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             btnTell.IsEnabled = true;
                         }));
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Tools
                 catch (Exception ex)
                 {
                     Global.GeneralEvents.Reference.LogException(this, ex);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Functions.GetMessagingSystemsResources(),
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR665, Global.Utility.GetMessagingSystemsResources(),
                                                                  CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
                 finally
@@ -309,12 +309,12 @@ namespace Pelralix.TradeTiger.Tools
                     // This runs on every exit from the try, including the early returns for a
                     // missing sender name or address, so the button is never left disabled.
                     btnTell.IsEnabled = true;
-                    Global.Functions.CloseMailServiceClient(client);
+                    Global.Utility.CloseMailServiceClient(client);
                 }
             }
             else
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR666, Global.Functions.GetMessagingSystemsResources(),
+                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR666, Global.Utility.GetMessagingSystemsResources(),
                                               CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 btnTell.IsEnabled = true;
             }
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.Tools
         /// </summary>
         private void ShowMessage()
         {
-            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR667, Global.Functions.GetMessagingSystemsResources(),
+            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR667, Global.Utility.GetMessagingSystemsResources(),
                                                          CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
             btnTell.IsEnabled = true;
         }

@@ -1,0 +1,23 @@
+namespace Pelralix.TradeTiger.Tools
+{
+    /// <summary>
+    /// The texts and keys the tell-a-friend screen reads. EmailID is the key UserInfo keeps the
+    /// e-mail address under; no file gives the other texts, so each is its own name (the
+    /// instructions token must not be empty: the screen replaces it in its label).
+    /// </summary>
+    public static class StringResources
+    {
+        public const string EmailID = "EmailID";
+        public const string TellAFriendInstructions = "TellAFriendInstructions";
+        public const string COR659 = "COR659";
+        public const string COR660 = "COR660";
+        public const string COR661 = "COR661";
+        public const string COR662 = "COR662";
+        public const string COR663 = "COR663";
+        public const string COR664 = "COR664";
+        public const string COR665 = "COR665";
+        public const string COR666 = "COR666";
+        public const string COR667 = "COR667";
+        public const string COR1021 = "COR1021";
+    }
+}
