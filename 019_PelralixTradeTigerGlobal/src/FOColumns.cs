@@ -27,15 +27,15 @@ namespace Pelralix.TradeTiger.Global
         {
             orderId = obj[1].GetStringValue();
             buySellType = obj[5].GetStringValue();
-            orderPrice = obj[7].GetStringValue().FormatPrice();
-            orderStatus = obj[10].GetStringValue().FormatPrice();
-            orderTriggerPrice = obj[22].GetStringValue().FormatPrice();
+            orderPrice = obj[7].GetStringValue().ToUpper();
+            orderStatus = obj[10].GetStringValue().ToUpper();
+            orderTriggerPrice = obj[22].GetStringValue().ToUpper();
             parentOrderId = obj[44].GetStringValue();
             upperPrice = obj[47].GetStringValue();
             lowerPrice = obj[48].GetStringValue();
             childSLPrice = obj[49].GetStringValue();
-            isSLExecuted = obj[57].GetStringValue().FormatPrice();
-            trackStatus= obj[51].GetStringValue().FormatPrice();
+            isSLExecuted = obj[57].GetStringValue().ToUpper();
+            trackStatus= obj[51].GetStringValue().ToUpper();
         }
 
     }
