@@ -110,12 +110,12 @@ namespace Pelralix.TradeTiger.Global
                     foreach (var scrip in scripMatser.Values)
                     {
 
-                        if (scrip.Isin == null || isBondRequired || (!scrip.Isin.Contains(Constants.GovernmentOfIndiaIsinString) &&
-                            !scrip.Isin.Contains(Constants.GovernmentOfIndiaIsinString1) &&
-                            !scrip.Isin.Contains(Constants.GovernmentOfIndiaIsinString2)))
+                        if (scrip.IsinCode == null || isBondRequired || (!scrip.IsinCode.Contains(Constants.GovernmentOfIndiaIsinString) &&
+                            !scrip.IsinCode.Contains(Constants.GovernmentOfIndiaIsinString1) &&
+                            !scrip.IsinCode.Contains(Constants.GovernmentOfIndiaIsinString2)))
                         {
 
-                            if (scrip.Instrument != (int)InstrumentType.INDEX)
+                            if (scrip.ScripType != (int)InstrumentType.INDEX)
                             {
                                 //if row corresponds to TradingSymbol, the first in search order (by priority).
                                 if (scrip.TradingSymbol.StartsWith(input))
@@ -148,9 +148,9 @@ namespace Pelralix.TradeTiger.Global
                                             continue;
                                         }
                                     }
-                                    if (scrip.SearchTokens != null)
+                                    if (scrip.AliasName != null)
                                     {
-                                        if (scrip.SearchTokens.Any(e => e.Contains(input)) || scrip.SearchTokens.Any(e => e.Contains(originlInput)))
+                                        if (scrip.AliasName.Any(e => e.Contains(input)) || scrip.AliasName.Any(e => e.Contains(originlInput)))
                                         {
                                             scripList.Add(scrip, 7);
                                             continue;
