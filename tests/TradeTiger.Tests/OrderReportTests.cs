@@ -1,6 +1,7 @@
 using System;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderReport;
+using FOColumns = Pelralix.TradeTiger.OrderReport.FOColumns;
 using Xunit;
 
 namespace TradeTiger.Tests
