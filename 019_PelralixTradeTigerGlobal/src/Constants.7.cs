@@ -1558,7 +1558,7 @@ namespace Pelralix.TradeTiger.Global
             InProcess,
             Completed,
             COMPLETED = Completed, DOWNLOAD_FALIURE, Downloaded, Downloading, DownloadingMaster, INPROGRESS, InProgress = INPROGRESS, LocalMasterCompleted,
-            NotLatest, NotSelected, Processing, Ready, Success, ToDownload
+            NotLatest, NotSelected, Processing, Ready, Success, ToDownload, RetryProcessing
         }
 
         public enum Segement

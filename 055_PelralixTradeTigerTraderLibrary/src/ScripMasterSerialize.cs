@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
     /// including whatever is assigned to the object fields, must itself be serializable.
     /// </summary>
     [Serializable]
-    public class ScripMasterSerialize
+    public partial class ScripMasterSerialize
     {
         public long LocalVersion;
         public long ServerVersion;

@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                DirectoryInfo directory = new DirectoryInfo(FilePath.GetCutomisePath(FoldersPath.Reference));
+                DirectoryInfo directory = new DirectoryInfo(FoldersPath.Reference.MFScripListFolderPath);
                 if (directory.Exists)
                 {
                     foreach (var file in directory.GetFiles())
@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+                GeneralEvents.Reference.Error(ex.ToString());
             }
         }
 
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 RaiseOnLogger("Adding MF Script Master to Repositroy");
-                MasterDownloadStatus = ScripMasterStatus.RetryProcessing;
+                MasterDownloadStatus = Constants.ScripMasterStatus.RetryProcessing;
                 RaiseOnMasterProgress("Script Master Write Lock Aquired for MF");
                 ScripMasterCompletedCount = data.Length;
                 for (int i = 0; i < data.Length; i++)
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger
                         // adds, "4" removes, anything else is only counted.
                         var key = data[i].MFString.Split(new char[] { '|' })[0];
                         string[] values = data[i].MFString.ToString().Split(new char[] { '$' });
-                        MFMaster objScrp = GeneralMethods.GetMFObject(key, values);
+                        MFMaster objScrp = new MFMaster(key, values);
                         if (values[8].Equals("1"))
                         {
                             try
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
 
                 RaiseOnMasterProgress("Adding Script Master Records To In Memeory Dicitionary Completed");
                 lstTempFeed.Clear();
-                MasterDownloadStatus = ScripMasterStatus.Completed;
+                MasterDownloadStatus = Constants.ScripMasterStatus.Completed;
                 // Always writes to the fixed file path; nothing is written while TradeStatus is
                 // NotStarted.
                 SerializeScripMasterData(_serializeFileName);
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger
                     try
                     {
                         string[] values = data[i + 1].Split(new char[] { '$' });
-                        MFMaster objScrp = GeneralMethods.GetMFObject(data[i], values);
+                        MFMaster objScrp = new MFMaster(data[i], values);
                         if (values[8].Equals("1"))
                         {
                             try
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
                         }
                         lstTempFeed.Clear();
 
-                        MasterDownloadStatus = ScripMasterStatus.Completed;
+                        MasterDownloadStatus = Constants.ScripMasterStatus.Completed;
                         SerializeScripMasterData(_serializeFileName);
                         RaiseOnMasterCompleted('S', DicScripMaster.Count, _scripMasterCount.ToString());
                     }
@@ -261,13 +261,13 @@ namespace Pelralix.TradeTiger
             {
                 // Writes with FileMode.Create, so the whole file is replaced. ServerVersion is
                 // given LocalVersion.
-                if (TraderTigerUtilities.TradeStatus != Constants.TradeStatus.NotStarted)
+                if (Constants.Trade_MF != Constants.TradeStatus.NotStarted)
                 {
-                    ScripMasterSerialize data = GetDicSeriliazableObject(DicScripMaster);
-                    data.Version = Constants.ProductVersion.ToString();
-                    data.Exchange = Exchange;
-                    data.LocalVersion = LocalVersion;
-                    data.ServerVersion = LocalVersion;
+                    ScripMasterSerialize data = new ScripMasterSerialize(DicScripMaster);
+                    data.TTVersion = Constants.ProductVersion.ToString();
+                    data.Exchange = ExchangeName;
+                    data.LocalVersion = Version;
+                    data.ServerVersion = Version;
                     using (Stream stream = new FileStream(serializeFilePath, FileMode.Create, FileAccess.Write))
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
                         string[] feedFrameData = scripDetail.DataRow[startIndex].Split(new char[] { '|' });
                         string[] values = feedFrameData[1].Split(new char[] {'$'});
                         var key = feedFrameData[0];
-                        MFMaster objScrp = GeneralMethods.GetMFObject(key, values);
+                        MFMaster objScrp = new MFMaster(key, values);
                         if (values[8].Equals("1"))
                         {
                             try
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger
                         }
                         lstTempFeed.Clear();
 
-                        MasterDownloadStatus = ScripMasterStatus.Completed;
+                        MasterDownloadStatus = Constants.ScripMasterStatus.Completed;
                         SerializeScripMasterData(_serializeFileName);
                         RaiseOnMasterCompleted('S', DicScripMaster.Count, _scripMasterCount.ToString());
                     }

@@ -223,13 +223,13 @@ namespace Pelralix.TradeTiger
             try
             {
                 // The cache is not written when the terminal runs in Nscreener status.
-                if (Settings.Default.Status != Constants.TradeStatus.Nscreener)
+                if (Constants.NSECurrFeedTradeStatus != Constants.TradeStatus.Nscreener)
                 {
                     var scripMasterSerialize = new ScripMasterSerialize(DicScripMaster);
                     scripMasterSerialize.MasterFileName = Constants.ScripMasterFileName.ToString();
                     scripMasterSerialize.Exchange = ExchangeName;
-                    scripMasterSerialize.LocalVersion = SerializeVersion;
-                    scripMasterSerialize.ServerVersion = SerializeVersion;
+                    scripMasterSerialize.LocalVersion = Version;
+                    scripMasterSerialize.ServerVersion = Version;
 
                     // FileMode.Create truncates any existing cache, so a failed Serialize leaves a
                     // partial file behind.
@@ -271,15 +271,14 @@ namespace Pelralix.TradeTiger
                     foreach (var scrip in DicScripMaster)
                     {
                         // Name is the symbol up to the first space. For example, "ABC XYZ" gives
-                        // "ABC", and a symbol with no space is used whole. The cast assumes every
-                        // cached value is a DerScripMaster.
+                        // "ABC", and a symbol with no space is used whole.
                         if (scrip.Value.Token.IndexOf(' ') != -1)
                         {
-                            ((DerScripMaster)scrip.Value).Name = scrip.Value.Token.Substring(0, scrip.Value.Token.IndexOf(' '));
+                            scrip.Value.Name = scrip.Value.Token.Substring(0, scrip.Value.Token.IndexOf(' '));
                         }
                         else
                         {
-                            ((DerScripMaster)scrip.Value).Name = scrip.Value.Token;
+                            scrip.Value.Name = scrip.Value.Token;
                         }
 
                         // The segment is stamped again after loading so every cached contract
@@ -486,7 +485,7 @@ namespace Pelralix.TradeTiger
                         {
                             // Only segment type 'N' builds contracts, and other expiry entries are
                             // skipped.
-                            if (ExpiryDetails.GetDFTTokenSegmentType() == 'N')
+                            if (ExpiryDetails.DelDeactActFlag == 'N')
                             {
                                 // The list alternates code and strike: "c0,s0,c1,d1,c2,d2". The
                                 // first strike is absolute and each later one is added to the
@@ -503,17 +502,17 @@ namespace Pelralix.TradeTiger
                                         Multiplier = scripMaster.Multiplier,
                                         Expiry = ExpiryDate,
                                         TickSize = scripMaster.TickSize.ToString(),
-                                        OptionOpen = (int)expiryStruct.OfType,
-                                        InstrumentName = scripMaster.GetDFTInstrumentType(expiryStruct.InstrumentType),
+                                        Group = scripMaster.GetInstrumentType(expiryStruct.OfType),
+                                        InstrumentName = scripMaster.GetInstrumentType(expiryStruct.InstrumentType),
                                         LotSize = ExpiryDetails.MinLotQty,
-                                        TokenSegment = ExpiryDetails.GetDFTTokenSegmentType(),
+                                        UnderlyingName = ExpiryDetails.DelDeactActFlag,
                                         OptionType =
-                                            scripMaster.GetDFTOptionType(expiryStruct.OptionType),
+                                            scripMaster.GetOptionType(expiryStruct.OptionType),
                                         ScripToken = ArrScripCode[i],
                                         Token = scripMaster.ScripSymbol
                                     };
 
-                                    ((DerScripMaster)scrip).Name = scripMaster.ScripSymbol;
+                                    scrip.Name = scripMaster.ScripSymbol;
 
                                     if (i > 0)
                                     {
@@ -528,11 +527,11 @@ namespace Pelralix.TradeTiger
                                     // zero-padded, for example 00000525.00.
                                     if (scrip.StrikePrice == 0.00f)
                                     {
-                                        scrip.Token = ((DerScripMaster)scrip).Name + "-" + scrip.Expiry;
+                                        scrip.Token = scrip.Name + "-" + scrip.Expiry;
                                     }
                                     else
                                     {
-                                        scrip.Token = ((DerScripMaster)scrip).Name + "-" + ExpiryDate + "-" + scrip.OptionType + "-" + scrip.StrikePrice.ToString("00000000.00");
+                                        scrip.Token = scrip.Name + "-" + ExpiryDate + "-" + scrip.OptionType + "-" + scrip.StrikePrice.ToString("00000000.00");
                                     }
 
                                     scrip.Token = scrip.Token.Trim();
@@ -594,11 +593,11 @@ namespace Pelralix.TradeTiger
                             {
                                 // The match is on name, expiry and option type, so all strikes of
                                 // that series are removed together.
-                                if (((DerScripMaster)scripDetails.Value).Name == scripMaster.ScripSymbol &&
+                                if (scripDetails.Value.Name == scripMaster.ScripSymbol &&
                                     scripDetails.Value.Expiry ==
                                     ExpiryDate &&
                                     scripDetails.Value.OptionType ==
-                                    scripMaster.GetDFTOptionType(expiryStruct.OptionType))
+                                    scripMaster.GetOptionType(expiryStruct.OptionType))
                                 {
                                     lstDelete.Add(scripDetails.Value.ScripToken);
                                     lstDeleteReverse.Add(scripDetails.Value.Token.Trim());
