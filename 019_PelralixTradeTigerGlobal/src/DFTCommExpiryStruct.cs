@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.Global
     /// One commodity expiry. ExpiryDate is milliseconds from Constants.DFTdtPingTime, and Others
     /// holds the code groups for this expiry.
     /// </summary>
-    public class DFTCommExpiryStruct
+    public partial class DFTCommExpiryStruct
     {
         public Int64 ExpiryDate;
         public byte flag;

@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger
                     try
                     {
                         string[] scripDetails = data[i + 1].Split(' ');
-                        CurrencyScripMaster currentScrips = Util.CreateNewCurrencyScrip(Constants.SegmentCash, data[i], scripDetails);
+                        CurrencyScripMaster currentScrips = new CurrencyScripMaster(Constants.SegmentCash, data[i], scripDetails);
                         // The last word of the detail string decides what happens. EQ entries are
                         // staged, HOMESQ entries are removed from the live list, and all others
                         // are only counted.
@@ -129,26 +129,26 @@ namespace Pelralix.TradeTiger
                     // count.
                     if (newsCount == ScripMasterCompletedCount)
                     {
-                        // These entries are cast to DerScripMaster, and their expiry is updated
-                        // using the name followed by a space.
+                        // These entries get their expiry updated using the name followed by a
+                        // space.
                         if (this.DicScripMaster.ContainsKey("PEMAHINDRA-I"))
                         {
-                            Util.UpdateExpiryDate(this.DicScripMaster["PEMAHINDRA-I"], ((DerScripMaster)this.DicScripMaster["PEMAHINDRA-I"]).Name + Constants.Space);
+                            Util.UpdateExpiryDate(this.DicScripMaster["PEMAHINDRA-I"], this.DicScripMaster["PEMAHINDRA-I"].Name + Constants.Space);
                         }
 
                         if (this.DicScripMaster.ContainsKey("PSBIN-I"))
                         {
-                            Util.UpdateExpiryDate(this.DicScripMaster["PSBIN-I"], ((DerScripMaster)this.DicScripMaster["PSBIN-I"]).Name + Constants.Space);
+                            Util.UpdateExpiryDate(this.DicScripMaster["PSBIN-I"], this.DicScripMaster["PSBIN-I"].Name + Constants.Space);
                         }
 
                         if (this.DicScripMaster.ContainsKey("PTATAMOTORS-I"))
                         {
-                            Util.UpdateExpiryDate(this.DicScripMaster["PTATAMOTORS-I"], ((DerScripMaster)this.DicScripMaster["PTATAMOTORS-I"]).Name + Constants.Space);
+                            Util.UpdateExpiryDate(this.DicScripMaster["PTATAMOTORS-I"], this.DicScripMaster["PTATAMOTORS-I"].Name + Constants.Space);
                         }
 
                         if (this.DicScripMaster.ContainsKey("PTATASTEEL-I"))
                         {
-                            Util.UpdateExpiryDate(this.DicScripMaster["PTATASTEEL-I"], ((DerScripMaster)this.DicScripMaster["PTATASTEEL-I"]).Name + Constants.Space);
+                            Util.UpdateExpiryDate(this.DicScripMaster["PTATASTEEL-I"], this.DicScripMaster["PTATASTEEL-I"].Name + Constants.Space);
                         }
 
                         // The reset happens before the merge, so the next download starts counting
@@ -215,20 +215,20 @@ namespace Pelralix.TradeTiger
             try
             {
                 // The file is written only when trading has not started.
-                if (TradeTigerManager.Current.TradeStatus != Constants.TradeStatus.Started)
+                if (Constants.MCXCurrFeedTradeStatus != Constants.TradeStatus.Started)
                 {
                     ScripMasterSerialize objCashMaster = new ScripMasterSerialize(DicScripMaster);
                     // The date is stored as text. Loading compares it with today's date as text,
                     // so a saved list counts as current only on the same day.
                     objCashMaster.LastDownloadedTime = DateTime.Today.ToString();
-                    objCashMaster.Exchange = this.Name;
-                    objCashMaster.LocalVersion = this.ScripMasterLocalVersion;
+                    objCashMaster.Exchange = this.ExchangeName;
+                    objCashMaster.LocalVersion = this.Version;
                     // The server version is saved equal to the local version.
-                    objCashMaster.ServerVersion = this.ScripMasterLocalVersion;
+                    objCashMaster.ServerVersion = this.Version;
                     // FileMode.Create replaces any earlier file.
                     using (Stream stream = File.Open(serializeFilePath, FileMode.Create, FileAccess.Write))
                     {
-                        Formatter.Serialize(stream, objCashMaster);
+                        new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, objCashMaster);
                         stream.Close();
                     }
                 }
@@ -253,14 +253,14 @@ namespace Pelralix.TradeTiger
                 fileName = this.serializeFilePath;
                 using (Stream stream = File.Open(Path.ChangeExtension(fileName, ".ini"), FileMode.Open, FileAccess.Read))
                 {
-                    ScripMasterSerialize objCashMaster = (ScripMasterSerialize)Formatter.Deserialize(stream);
+                    ScripMasterSerialize objCashMaster = (ScripMasterSerialize)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
                     // This swaps the dictionary reference. Anyone holding the previous dictionary
                     // keeps the old contents.
                     this.DicScripMaster = (Dictionary<string, CurrencyScripMaster>)objCashMaster.DicMasterColleciton;
                     foreach (KeyValuePair<string, CurrencyScripMaster> item in this.DicScripMaster)
                     {
                         item.Value.Segment = Constants.SegmentCash;
-                        ((DerScripMaster)item.Value).Name = item.Value.TradingSymbol.Substring(0, item.Value.TradingSymbol.IndexOf(' '));
+                        item.Value.Name = item.Value.TradingSymbol.Substring(0, item.Value.TradingSymbol.IndexOf(' '));
                         // Add throws on a trading symbol already in ReverseScripMaster. That also
                         // ends the load with null.
                         this.ReverseScripMaster.Add(item.Value.TradingSymbol.Trim(), item.Key);
@@ -334,13 +334,13 @@ namespace Pelralix.TradeTiger
                             {
                                 CurrencyScripMaster objCashScrip = new CurrencyScripMaster();
                                 objCashScrip.Segment = Constants.SegmentCash;
-                                ((DerScripMaster)objCashScrip).Name = schema.ScripSymbol;
+                                objCashScrip.Name = schema.ScripSymbol;
                                 objCashScrip.ExpiryDate = strExpiry;
                                 objCashScrip.MinQty = schema.MinlotSize;
                                 objCashScrip.Token = strtoken[i];
-                                objCashScrip.InstrumentType = ParseInstrumentType(schema, dftCommCfsStruct.InstrumentType);
+                                objCashScrip.InstrumentType = schema.GetInstrumentType(dftCommCfsStruct.InstrumentType);
                                 objCashScrip.OrderFlow = dftCommCfsStruct.OfType;
-                                objCashScrip.OptionType = ParseOptionType(schema, dftCommCfsStruct.OptionType);
+                                objCashScrip.OptionType = schema.GetOptionType(dftCommCfsStruct.OptionType);
                                 objCashScrip.StrikePrice = (int)commExpiry.StrikePrice;
                                 objCashScrip.TickSize = schema.TickSize.ToString();
                                 objCashScrip.Multiplier = schema.Multiplier;
@@ -357,11 +357,11 @@ namespace Pelralix.TradeTiger
                                 // example 100 as "100.00".
                                 if (objCashScrip.CumulativeOpenInterest == 0.0F)
                                 {
-                                    objCashScrip.TradingSymbol = ((DerScripMaster)objCashScrip).Name + Constants.Space + objCashScrip.ExpiryDate;
+                                    objCashScrip.TradingSymbol = objCashScrip.Name + Constants.Space + objCashScrip.ExpiryDate;
                                 }
                                 else
                                 {
-                                    objCashScrip.TradingSymbol = ((DerScripMaster)objCashScrip).Name + Constants.Space + strExpiry + Constants.Space + objCashScrip.OptionType + Constants.Space + objCashScrip.CumulativeOpenInterest.ToString("#######0.00");
+                                    objCashScrip.TradingSymbol = objCashScrip.Name + Constants.Space + strExpiry + Constants.Space + objCashScrip.OptionType + Constants.Space + objCashScrip.CumulativeOpenInterest.ToString("#######0.00");
                                 }
 
                                 // Trimming removes the trailing space left when the expiry is
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger
                         string[] scripDetails1 = scripDetail.ContractDetails[i].Split('|');
                         string instrumentToken = scripDetails1[0];
                         string[] scripDetails = scripDetails1[1].Split(' ');
-                        CurrencyScripMaster currentScrips = Util.CreateNewCurrencyScrip(Constants.SegmentCash, instrumentToken, scripDetails);
+                        CurrencyScripMaster currentScrips = new CurrencyScripMaster(Constants.SegmentCash, instrumentToken, scripDetails);
                         if (scripDetails[scripDetails.Length - 1] == "EQ")
                         {
                             try
@@ -459,22 +459,22 @@ namespace Pelralix.TradeTiger
                     {
                         if (this.DicScripMaster.ContainsKey("PEMAHINDRA-I"))
                         {
-                            Util.UpdateExpiryDate(this.DicScripMaster["PEMAHINDRA-I"], ((DerScripMaster)this.DicScripMaster["PEMAHINDRA-I"]).Name + Constants.Space);
+                            Util.UpdateExpiryDate(this.DicScripMaster["PEMAHINDRA-I"], this.DicScripMaster["PEMAHINDRA-I"].Name + Constants.Space);
                         }
 
                         if (this.DicScripMaster.ContainsKey("PSBIN-I"))
                         {
-                            Util.UpdateExpiryDate(this.DicScripMaster["PSBIN-I"], ((DerScripMaster)this.DicScripMaster["PSBIN-I"]).Name + Constants.Space);
+                            Util.UpdateExpiryDate(this.DicScripMaster["PSBIN-I"], this.DicScripMaster["PSBIN-I"].Name + Constants.Space);
                         }
 
                         if (this.DicScripMaster.ContainsKey("PTATAMOTORS-I"))
                         {
-                            Util.UpdateExpiryDate(this.DicScripMaster["PTATAMOTORS-I"], ((DerScripMaster)this.DicScripMaster["PTATAMOTORS-I"]).Name + Constants.Space);
+                            Util.UpdateExpiryDate(this.DicScripMaster["PTATAMOTORS-I"], this.DicScripMaster["PTATAMOTORS-I"].Name + Constants.Space);
                         }
 
                         if (this.DicScripMaster.ContainsKey("PTATASTEEL-I"))
                         {
-                            Util.UpdateExpiryDate(this.DicScripMaster["PTATASTEEL-I"], ((DerScripMaster)this.DicScripMaster["PTATASTEEL-I"]).Name + Constants.Space);
+                            Util.UpdateExpiryDate(this.DicScripMaster["PTATASTEEL-I"], this.DicScripMaster["PTATASTEEL-I"].Name + Constants.Space);
                         }
 
                         ScripMasterCompletedCount = 0;
@@ -555,11 +555,11 @@ namespace Pelralix.TradeTiger
                                 // A contract matches when its name, expiry text and parsed option
                                 // type all agree with the new master. Strike and token are not
                                 // compared.
-                                if (((DerScripMaster)cash.Value).Name == schema.ScripSymbol)
+                                if (cash.Value.Name == schema.ScripSymbol)
                                 {
                                     if (cash.Value.ExpiryDate == strExpiry)
                                     {
-                                        if (cash.Value.OptionType == ParseOptionType(schema, dftCommCfsStruct.OptionType))
+                                        if (cash.Value.OptionType == schema.GetOptionType(dftCommCfsStruct.OptionType))
                                         {
                                             // The same token can be added more than once. A second
                                             // Remove just returns false.

@@ -1,0 +1,11 @@
+namespace Pelralix.TradeTiger.Global
+{
+    public partial class DFTCommExpiryStruct
+    {
+        /// <summary>
+        /// The expiry's strike, which RMExchange copies onto each contract it builds from the expiry (written
+        /// for a gap: no piece held it).
+        /// </summary>
+        public float StrikePrice;
+    }
+}
