@@ -2,7 +2,7 @@ using System;
 namespace Pelralix.TradeTiger.Global
 {
 	[Serializable]
-	public class CashIndexMaster
+	public partial class CashIndexMaster
 	{
 		public string IndexCode
 		{

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
     /// Commodity contract master record parsed from one delimited feed line.
     /// </summary>
     [Serializable]
-    public class CommScripMaster : ScripMaster
+    public partial class CommScripMaster : ScripMaster
     {
         /// <summary>
         /// This overload sets no exchange name; the exchangeName argument is ignored.

@@ -7,5 +7,11 @@ namespace Pelralix.TradeTiger.Global
         /// for a gap: no piece held it).
         /// </summary>
         public float StrikePrice;
+
+        /// <summary>
+        /// The expiry's instrument id, which NXExchange writes as each contract's symbol (written for a gap:
+        /// no piece held it).
+        /// </summary>
+        public long InstrumentID;
     }
 }

@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
                                     // only when the whole download is complete, so DicScripMaster
                                     // does not show a partial list.
                                     _dicScripMasterTemp.Add(data[cnt], scrpMaster);
-                                    _dicSymbolTemp.Add(scrpMaster.ExchScripCode, data[cnt]);
+                                    _dicSymbolTemp.Add(scrpMaster.UnderLyingSymbol, data[cnt]);
                                     _scripMasterCnt++;
                                 }
                             }
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger
                         // The entry keyed by EmptyStrikePrice gets its Ignore text set from its
                         // symbol plus a space before the merge.
                         if (DicScripMaster.ContainsKey(Constants.EmptyStrikePrice))
-                            DicScripMaster[Constants.EmptyStrikePrice].Ignore = DicScripMaster[Constants.EmptyStrikePrice].ScripSymbol + " ";
+                            DicScripMaster[Constants.EmptyStrikePrice].Ignore = DicScripMaster[Constants.EmptyStrikePrice].Symbol + " ";
 
                         ScripMasterCompletedCount = 0;
 
@@ -243,27 +243,27 @@ namespace Pelralix.TradeTiger
                                 CommScripMaster scripMaster = new CommScripMaster();
                                 scripMaster.Exchange = "NX";
                                 scripMaster.ExpiryDate = sExpiryDate;
-                                scripMaster.FactorForPrice = item.TradingUnitFactor;
-                                scripMaster.FactorForQty = item.TradingUnit;
-                                scripMaster.FactorForPriceQuoteunit = item.PriceQuoteUnitFactor;
-                                scripMaster.FactorForQuantity = item.PriceQuoteQuantity;
-                                scripMaster.TickSize = item.TickSize.ToString();
-                                scripMaster.Lotsize = item.Multiplier;
+                                scripMaster.TradingUnitFactor = item.TradingUnitFactor;
+                                scripMaster.TradingUnit = item.TradingUnit;
+                                scripMaster.PriceQuoteUnitFactor = item.PriceQuoteUnitFactor;
+                                scripMaster.PriceQuoteQuantity = item.PriceQuoteQuantity;
+                                scripMaster.PriceTick = item.TickSize.ToString();
+                                scripMaster.LotSize = (long)item.Multiplier;
                                 scripMaster.ScripCode = strike[strikeCnt];
-                                scripMaster.ScripSymbol = Convert.ToString(objExpiry.InstrumentID);
+                                scripMaster.Symbol = Convert.ToString(objExpiry.InstrumentID);
                                 // This overwrites the tick size taken from the item just above, so
                                 // the CFS value is the one kept.
-                                scripMaster.TickSize = objCFS.tickSize.ToString();
+                                scripMaster.PriceTick = objCFS.tickSize.ToString();
                                 if (string.IsNullOrEmpty(scripMaster.ExpiryDate))
                                 {
-                                    scripMaster.DisplaySymbol = item.ScripSymbol;
+                                    scripMaster.ScripName = item.ScripSymbol;
                                 }
                                 else
                                 {
-                                    scripMaster.DisplaySymbol = item.ScripSymbol + " " + scripMaster.ExpiryDate;
+                                    scripMaster.ScripName = item.ScripSymbol + " " + scripMaster.ExpiryDate;
                                 }
 
-                                scripMaster.ExchScripCode = item.ScripSymbol;
+                                scripMaster.UnderLyingSymbol = item.ScripSymbol;
                                 // Strikes are cumulative: each value is added to the previous one,
                                 // so steps 5 and 5 give strikes 5 and 10; the sum restarts at zero
                                 // for each CFS entry.
@@ -276,19 +276,19 @@ namespace Pelralix.TradeTiger
                                 // symbol.
                                 if (objCFS.OptionType == 6)
                                 {
-                                    scripMaster.InstrumentName = "FUTCOM";
+                                    scripMaster.InstrumentType = "FUTCOM";
                                 }
                                 else
                                 {
                                     if (objCFS.OptionType == 2)
                                     {
-                                        scripMaster.InstrumentName = "OPTCOM";
-                                        scripMaster.DisplaySymbol = scripMaster.ExchScripCode + "CE " + scripMaster.StrikePrice.ToString();
+                                        scripMaster.InstrumentType = "OPTCOM";
+                                        scripMaster.ScripName = scripMaster.UnderLyingSymbol + "CE " + scripMaster.StrikePrice.ToString();
                                     }
                                     else if (objCFS.OptionType == 3)
                                     {
-                                        scripMaster.InstrumentName = "OPTCOM";
-                                        scripMaster.DisplaySymbol = scripMaster.ExchScripCode + "PE " + scripMaster.StrikePrice.ToString();
+                                        scripMaster.InstrumentType = "OPTCOM";
+                                        scripMaster.ScripName = scripMaster.UnderLyingSymbol + "PE " + scripMaster.StrikePrice.ToString();
                                     }
                                 }
                                 if (scripMaster != null)
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
                                     // the whole list at the outer catch with status left in
                                     // progress.
                                     DicScripMaster.Add(scripMaster.ScripCode, scripMaster);
-                                    ReverseScripMaster.Add(scripMaster.ExchScripCode, scripMaster.ScripCode);
+                                    ReverseScripMaster.Add(scripMaster.UnderLyingSymbol, scripMaster.ScripCode);
                                 }
 
                             }
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger
                         {
                             // Matching needs both the symbol and the formatted expiry to be equal,
                             // so the expiry text here must be built the same way as in the parser.
-                            if (ScripMasterScrip.Value.ScripSymbol == item.ScripSymbol && ScripMasterScrip.Value.ExpiryDate == sExpiryDate)
+                            if (ScripMasterScrip.Value.Symbol == item.ScripSymbol && ScripMasterScrip.Value.ExpiryDate == sExpiryDate)
                             {
                                 tempDelKey.Add(ScripMasterScrip.Value.ScripCode);
                             }
@@ -372,12 +372,12 @@ namespace Pelralix.TradeTiger
                 ScripMasterSerialize scripMasterSerialize = new ScripMasterSerialize(DicScripMaster);
                 // This timestamp string is what DeSerializeScripMasterData later compares with the
                 // current time.
-                scripMasterSerialize.GeneratedTime = DateTime.Now.ToString();
-                scripMasterSerialize.Exchange = Exchange;
-                scripMasterSerialize.LocalVersion = ScripMasterLocalVersion;
+                scripMasterSerialize.LastDownloadedTime = DateTime.Now.ToString();
+                scripMasterSerialize.Exchange = ExchangeName;
+                scripMasterSerialize.LocalVersion = Version;
                 // ServerVersion is written with the local version, so the file records the two as
                 // equal.
-                scripMasterSerialize.ServerVersion = ScripMasterLocalVersion;
+                scripMasterSerialize.ServerVersion = Version;
                 // FileMode.Create truncates an existing cache file, so a failed write can leave it
                 // empty or partial; the exception is only logged.
                 using (Stream stream = File.Open(serializeFilePath, FileMode.Create, FileAccess.Write))
@@ -411,35 +411,35 @@ namespace Pelralix.TradeTiger
                     ScripMasterSerialize scripMasterSerialize = (ScripMasterSerialize)formatter.ReadObject(stream);                
                     // The loaded dictionary replaces DicScripMaster outright rather than merging,
                     // so anything held before the load is dropped.
-                    DicScripMaster = scripMasterSerialize.DicMasterColleciton;
+                    DicScripMaster = (Dictionary<string, CommScripMaster>)scripMasterSerialize.DicMasterColleciton;
 
                     foreach (KeyValuePair<string, CommScripMaster> scripMaster in DicScripMaster)
                     {
                         scripMaster.Value.Exchange = "NX";
-                        if (!string.IsNullOrEmpty(scripMaster.Value.ExchScripCode))
+                        if (!string.IsNullOrEmpty(scripMaster.Value.UnderLyingSymbol))
                         {
-                            // Only the text before the first space is kept as ExchScripCode, e.g.
+                            // Only the text before the first space is kept as UnderLyingSymbol, e.g.
                             // "ABC 31-01-2025" becomes "ABC"; that trimmed code is the key added
                             // to ReverseScripMaster.
-                            if (scripMaster.Value.ExchScripCode.Contains(' '))
+                            if (scripMaster.Value.UnderLyingSymbol.Contains(' '))
                             {
-                                scripMaster.Value.ExchScripCode = scripMaster.Value.ExchScripCode.Substring(0, scripMaster.Value.ExchScripCode.IndexOf(' '));
+                                scripMaster.Value.UnderLyingSymbol = scripMaster.Value.UnderLyingSymbol.Substring(0, scripMaster.Value.UnderLyingSymbol.IndexOf(' '));
                             }
                             else
                             {
-                                scripMaster.Value.ExchScripCode = scripMaster.Value.ExchScripCode;
+                                scripMaster.Value.UnderLyingSymbol = scripMaster.Value.UnderLyingSymbol;
                             }
                         }
                         // Dictionary.Add throws on a duplicate code, and the outer catch then
                         // returns null, leaving DicScripMaster already swapped but
                         // ReverseScripMaster only partly filled.
-                        ReverseScripMaster.Add(scripMaster.Value.ExchScripCode, scripMaster.Key);
+                        ReverseScripMaster.Add(scripMaster.Value.UnderLyingSymbol, scripMaster.Key);
                     }
 
                     stream.Close();
 
                     //if date changed marked file as nor present
-                    if (string.IsNullOrEmpty(scripMasterSerialize.GeneratedTime) || scripMasterSerialize.GeneratedTime != DateTime.Now.ToString())
+                    if (string.IsNullOrEmpty(scripMasterSerialize.LastDownloadedTime) || scripMasterSerialize.LastDownloadedTime != DateTime.Now.ToString())
                     {
                         // If scrip master not present set local version to zero for download full
                         scripMasterSerialize.LocalVersion = 0;
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger
                                             lock (DicScripMaster)
                                             {
                                                 _dicScripMasterTemp.Add(data1[1], scrpMaster);
-                                                _dicSymbolTemp.Add(scrpMaster.ExchScripCode, data1[1]);
+                                                _dicSymbolTemp.Add(scrpMaster.UnderLyingSymbol, data1[1]);
                                                 _scripMasterCnt++;
                                             }
                                         }
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger
                                 break;
                             case "IND":
                                 {
-                                    CashIndexMaster cashIndexMaster = Tools.Tools.CreateNXCashIndexMaster();
+                                    CashIndexMaster cashIndexMaster = new CashIndexMaster();
                                     CommScripMaster scrpMaster = new CommScripMaster("NX", data1[1], data1[2].Split(' '));
                                     cashIndexMaster.IndexName = data1[1];
                                     cashIndexMaster.TickSize = data1[2].Split(' ')[0];
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger
                     if (CompletedCount == ScripMasterCompletedCount)
                     {
                         if (DicScripMaster.ContainsKey(Constants.EmptyStrikePrice))
-                            DicScripMaster[Constants.EmptyStrikePrice].Ignore = DicScripMaster[Constants.EmptyStrikePrice].ScripSymbol + " ";
+                            DicScripMaster[Constants.EmptyStrikePrice].Ignore = DicScripMaster[Constants.EmptyStrikePrice].Symbol + " ";
 
                         ScripMasterCompletedCount = 0;
 
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger
                                 lock (DicScripMaster)
                                 {
                                     _dicScripMasterTemp.Add(data1[0], scrpMaster);
-                                    _dicSymbolTemp.Add(scrpMaster.ExchScripCode, data1[0]);
+                                    _dicSymbolTemp.Add(scrpMaster.UnderLyingSymbol, data1[0]);
                                     _scripMasterCnt++;
                                 }
                             }
@@ -687,7 +687,7 @@ namespace Pelralix.TradeTiger
                     if (CompletedCount == ScripMasterCompletedCount)
                     {
                         if (DicScripMaster.ContainsKey(Constants.EmptyStrikePrice))
-                            DicScripMaster[Constants.EmptyStrikePrice].Ignore = DicScripMaster[Constants.EmptyStrikePrice].ScripSymbol + " ";
+                            DicScripMaster[Constants.EmptyStrikePrice].Ignore = DicScripMaster[Constants.EmptyStrikePrice].Symbol + " ";
 
                         ScripMasterCompletedCount = 0;
 
