@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Global
         public static string AppData_DirectoryPath = "AppData_DirectoryPath";
         public static string AppMode = "AppMode";
         public static string AppPlatform = "AppPlatform";
-        public static string AppStartDate = "AppStartDate";
+        public static DateTime AppStartDate;
         public static string AppTitle = "AppTitle";
         public static string AppUser = "AppUser";
         public static string AppVersion = "AppVersion";
@@ -1038,7 +1038,7 @@ namespace Pelralix.TradeTiger.Global
         public static string CurrentTerminal = "CurrentTerminal";
         public static string CurrentTools = "CurrentTools";
         public static string CurrentTradeStatus = "CurrentTradeStatus";
-        public static string CurrentUserType = "CurrentUserType";
+        public static UserType CurrentUserType;
         public const string CustDntScanner = "CustDntScanner";
         public static string CustDntScannerTitle = "CustDntScannerTitle";
         public static string CustomAddMenuLoadScript = "CustomAddMenuLoadScript";
@@ -3823,7 +3823,7 @@ namespace Pelralix.TradeTiger.Global
         public static string TT = "TT";
         public static string TTECALERT = "TTECALERT";
         public static string TTID = "TTID";
-        public static string TTProduct = "TTProduct";
+        public static User TTProduct;
         public static string TTReadFormat = "TTReadFormat";
         public static string TT_APEX = "TT_APEX";
         public static string TT_AddScrip_DeleteSelectedRowsFromGrid = "TT_AddScrip_DeleteSelectedRowsFromGrid";
@@ -3878,8 +3878,8 @@ namespace Pelralix.TradeTiger.Global
         public static string TagTerminalFromDate = "TagTerminalFromDate";
         public static string TagTerminalLoginId = "TagTerminalLoginId";
         public static string TagTerminalToDate = "TagTerminalToDate";
-        public static string TagValueSeperator = "|";
-        public static char TagValueSplitChar = '|';
+        public static string TagValueSeperator = "=";
+        public static char TagValueSplitChar = '=';
         public static string TailingandForward = "TailingandForward";
         public static string TargetUnchanged = "TargetUnchanged";
         public static string TargetUnchangedNoComma = "TargetUnchangedNoComma";

@@ -16,13 +16,13 @@ namespace Pelralix.TradeTiger.WpfChart
     using Pelralix.TradeTiger.Tools;
     using Pelralix.TradeTiger.WpfChart.Tools;
     using Pelralix.TradeTiger.WpfChart.PolyLine;
-    using Pelralix.TradeTiger.WpfChart.Line;
+    using Pelralix.TradeTiger.WpfChart.line;
     using Pelralix.TradeTiger.WpfChart.CandleStick;
     using Pelralix.TradeTiger.WpfChart.StockBar;
     using Pelralix.TradeTiger.WpfChart.Bar;
     using Pelralix.TradeTiger.WpfChart.PatternFinder;
 
-    public partial class ChartContainer : UserControl, IComponentConnector
+    public partial class ChartContainer : UserControl
     {
         /// <summary>
         /// to show and hide chart details at left and right corner of grid
