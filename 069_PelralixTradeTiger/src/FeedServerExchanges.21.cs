@@ -29,55 +29,55 @@ namespace Pelralix.TradeTiger
                 switch (EncodingHelper.DecodeExchangeCode(marketWatchVO.A))
                 {
                     case Constants.ExCode.N:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.CASH && NCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && NCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
                             // The DicScripMaster indexer throws if the scrip is in
                             // ScripInMarketWatch but not in the master. The catch below logs that
                             // and drops the tick.
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.D:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.FUTURE && NFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && NFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.U:
                     case Constants.ExCode.Q:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.FUTURE && RNExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && RNExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RNExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RNExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.C:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.CASH && BCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && BCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.M:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && MXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && MXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, MXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, MXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.Z:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && RMExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && RMExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RMExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RMExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.W:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && NXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && NXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.B:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.FUTURE && BFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && BFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                 }
@@ -392,46 +392,46 @@ namespace Pelralix.TradeTiger
                 // The stock board update below runs in either case.
                 if (!activeSessions.Contains(Global.Constants.LayoutWindowType.STOCKBOARD_WINDOW))
                 {
-                    if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow != null)
+                    if (TradeTigerClient.Reference.TickerWindow != null)
                     {
-                        if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.selectedSegment == Constants.Segement.CASH)
+                        if (TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH)
                         {
                             // The exchanges are tried in order and only the first one that watches
                             // the scrip receives the depth. If a code is watched on NC and BC,
                             // only NSE is updated.
                             if (NCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.NSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.NSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (BCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.BSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.BSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
-                        else if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.selectedSegment == Constants.Segement.FUTURE)
+                        else if (TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE)
                         {
                             if (NFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.NSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.NSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (BFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.BSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.BSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (RNExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.NSECDS, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.NSECDS, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
-                        else if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.selectedSegment == Constants.Segement.COMMODITY)
+                        else if (TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY)
                         {
                             if (MXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.MCXSX, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.MCXSX, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (NXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.MFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.MFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
                     }

@@ -1,3 +1,4 @@
+using StringTable = global::TradeTiger.StringTable;
 using System;
 using System.Net.NetworkInformation;
 using ActiproSoftware.Windows.Controls.Docking;

@@ -1,3 +1,4 @@
+using StringTable = global::TradeTiger.StringTable;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;

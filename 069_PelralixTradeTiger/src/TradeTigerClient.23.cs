@@ -66,41 +66,41 @@ namespace Pelralix.TradeTiger
                 {
                     case "NSE":
                         RTTL.CheckScripSubscribedinMarket(
-                            Client.NCExchange.ExchangeType, mktItem.Token, out _tick);
+                            FeedServerExchanges.NCExchange.ExchangeType, mktItem.Token, out _tick);
                         break;
 
                     case "NFO":
                         RTTL.CheckScripSubscribedinMarket(
-                            Client.NFExchange.ExchangeType, mktItem.Token, out _tick);
+                            FeedServerExchanges.NFExchange.ExchangeType, mktItem.Token, out _tick);
                         break;
 
                     case "BSE":
                         RTTL.CheckScripSubscribedinMarket(
-                            Client.BCExchange.ExchangeType, mktItem.Token, out _tick);
+                            FeedServerExchanges.BCExchange.ExchangeType, mktItem.Token, out _tick);
                         break;
 
                     case "BFO":
                         RTTL.CheckScripSubscribedinMarket(
-                            Client.BFExchange.ExchangeType, mktItem.Token, out _tick);
+                            FeedServerExchanges.BFExchange.ExchangeType, mktItem.Token, out _tick);
                         break;
 
                     case "MCX":
                         RTTL.CheckScripSubscribedinMarket(
-                            Client.MXExchange.ExchangeType, mktItem.Token, out _tick);
+                            FeedServerExchanges.MXExchange.ExchangeType, mktItem.Token, out _tick);
                         break;
 
                     case "NCX":
                         RTTL.CheckScripSubscribedinMarket(
-                            Client.NXExchange.ExchangeType, mktItem.Token, out _tick);
+                            FeedServerExchanges.NXExchange.ExchangeType, mktItem.Token, out _tick);
                         break;
                     case "CDS":
                         RTTL.CheckScripSubscribedinMarket(
-                            Client.RNExchange.ExchangeType, mktItem.Token, out _tick);
+                            FeedServerExchanges.RNExchange.ExchangeType, mktItem.Token, out _tick);
                         break;
 
                     case "BCD":
                         RTTL.CheckScripSubscribedinMarket(
-                            Client.RMExchange.ExchangeType, mktItem.Token, out _tick);
+                            FeedServerExchanges.RMExchange.ExchangeType, mktItem.Token, out _tick);
                         break;
 
                     default:
@@ -158,33 +158,33 @@ namespace Pelralix.TradeTiger
                     // NFExchange, unlike every other branch, which reads the size from its own
                     // exchange.
                     case Constants.ExCode.BSE_FUTURE:
-                        Dictionary<string, DerScripMaster> dicBFScrip = Client.BFExchange.DicScripMaster;
-                        iSize = Client.NFExchange.ScripMasterSize;
+                        Dictionary<string, DerScripMaster> dicBFScrip = FeedServerExchanges.BFExchange.DicScripMaster;
+                        iSize = FeedServerExchanges.NFExchange.ScripMasterSize;
                         bool isBFSaved = RTTL.SaveScripMaster(dicBFScrip, iSize.ToString(), Constants.BSEAllScripHeader, null);
-                        AddScripWindow.UpdateScrip(Client.BFExchange.ExchangeName, Client.BFExchange.ScripMaster);
+                        AddScripWindow.UpdateScrip(FeedServerExchanges.BFExchange.ExchangeName, FeedServerExchanges.BFExchange.ScripMaster);
                         break;
 
                     case Constants.ExCode.NSE_FUTURE:
-                        Dictionary<string, DerScripMaster> dicNFScrip = Client.NFExchange.DicScripMaster;
-                        iSize = Client.NFExchange.ScripMasterSize;
+                        Dictionary<string, DerScripMaster> dicNFScrip = FeedServerExchanges.NFExchange.DicScripMaster;
+                        iSize = FeedServerExchanges.NFExchange.ScripMasterSize;
                         bool isNFSaved = RTTL.SaveScripMaster(dicNFScrip, iSize.ToString(), Constants.AllScripHeader, null);
-                        AddScripWindow.UpdateScrip(Client.NFExchange.ExchangeName, Client.NFExchange.ScripMaster);
+                        AddScripWindow.UpdateScrip(FeedServerExchanges.NFExchange.ExchangeName, FeedServerExchanges.NFExchange.ScripMaster);
                         break;
 
                     // NBFO and MCX_SX both refresh the currency master held by RNExchange.
                     case Constants.ExCode.NBFO:
                     case Constants.ExCode.MCX_SX:
-                        Dictionary<string, CurrencyScripMaster> dicRNScrip = Client.RNExchange.DicScripMaster;
-                        iSize = Client.RNExchange.ScripMasterSize;
+                        Dictionary<string, CurrencyScripMaster> dicRNScrip = FeedServerExchanges.RNExchange.DicScripMaster;
+                        iSize = FeedServerExchanges.RNExchange.ScripMasterSize;
                         bool isRNSaved = RTTL.SaveCurrencyScripMaster(dicRNScrip, iSize.ToString(), Constants.CurrAllScripHeader, null);
-                        AddScripWindow.UpdateScrip(Client.RNExchange.ExchangeName, Client.RNExchange.ScripMaster);
+                        AddScripWindow.UpdateScrip(FeedServerExchanges.RNExchange.ExchangeName, FeedServerExchanges.RNExchange.ScripMaster);
                         break;
 
                     case Constants.ExCode.BCD:
-                        Dictionary<string, CurrencyScripMaster> dicRMScrip = Client.RMExchange.DicScripMaster;
-                        iSize = Client.RMExchange.ScripMasterSize;
+                        Dictionary<string, CurrencyScripMaster> dicRMScrip = FeedServerExchanges.RMExchange.DicScripMaster;
+                        iSize = FeedServerExchanges.RMExchange.ScripMasterSize;
                         bool isRMSaved = RTTL.SaveCurrencyScripMaster(dicRMScrip, iSize.ToString(), Constants.BSECurrAllScripHeader, null);
-                        AddScripWindow.UpdateScrip(Client.RMExchange.ExchangeName, Client.RMExchange.ScripMaster);
+                        AddScripWindow.UpdateScrip(FeedServerExchanges.RMExchange.ExchangeName, FeedServerExchanges.RMExchange.ScripMaster);
                         break;
                 }
             }
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger
 
         internal void OpenOrderMFItem()
         {
-            oNormalOrderWindow.UpdateScripList(Client.MFExchange.DicScripMaster);
+            oNormalOrderWindow.UpdateScripList(FeedServerExchanges.MFExchange.DicScripMaster);
         }
         #endregion MF Order
 
@@ -361,64 +361,64 @@ namespace Pelralix.TradeTiger
                 {
                     case Constants.AppIDs.NSEFUTURES:
 
-                        if (Client.NFExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.NFExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.NSEF,
-                                                            Client.NFExchange.ReverseScripMaster
+                                                            FeedServerExchanges.NFExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.BCExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.BCExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.BSEC,
-                                                            Client.BCExchange.ReverseScripMaster
+                                                            FeedServerExchanges.BCExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.NCExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.NCExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.NSEC,
-                                                            Client.NCExchange.ReverseScripMaster
+                                                            FeedServerExchanges.NCExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.BFExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.BFExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.BSEF,
-                                                            Client.BFExchange.ReverseScripMaster
+                                                            FeedServerExchanges.BFExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.RNExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.RNExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.MCXSX,
-                                                            Client.RNExchange.ReverseScripMaster
+                                                            FeedServerExchanges.RNExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.RMExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.RMExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.BCD,
-                                                            Client.RMExchange.ReverseScripMaster
+                                                            FeedServerExchanges.RMExchange.ReverseScripMaster
                                                            );
                         }
-                        if (Client.MXExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.MXExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(Constants.MCX,
-                                                            Client.MXExchange.ReverseScripMaster);
+                                                            FeedServerExchanges.MXExchange.ReverseScripMaster);
                         }
 
-                        if (Client.NXExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.NXExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                            Constants.NCX,
-                                                           Client.NXExchange.ReverseScripMaster
+                                                           FeedServerExchanges.NXExchange.ReverseScripMaster
                                                           );
 
                             // The NCX order entry check only runs after NCX scrips have been
@@ -428,68 +428,68 @@ namespace Pelralix.TradeTiger
                         break;
 
                     case Constants.AppIDs.NSESLBSELB:
-                        if (Client.NFExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.NFExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.NSEF,
-                                                            Client.NFExchange.ReverseScripMaster
+                                                            FeedServerExchanges.NFExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.BCExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.BCExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.BSEC,
-                                                            Client.BCExchange.ReverseScripMaster
+                                                            FeedServerExchanges.BCExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.NCExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.NCExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.NSEC,
-                                                            Client.NCExchange.ReverseScripMaster
+                                                            FeedServerExchanges.NCExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.BFExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.BFExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.BSEF,
-                                                            Client.BFExchange.ReverseScripMaster
+                                                            FeedServerExchanges.BFExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.RNExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.RNExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.MCXSX,
-                                                            Client.RNExchange.ReverseScripMaster
+                                                            FeedServerExchanges.RNExchange.ReverseScripMaster
                                                            );
                         }
 
-                        if (Client.RMExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.RMExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                             Constants.BCD,
-                                                            Client.RMExchange.ReverseScripMaster
+                                                            FeedServerExchanges.RMExchange.ReverseScripMaster
                                                            );
                         }
 
                         break;
 
                     case Constants.AppIDs.RollOver://only MCX & NCX
-                        if (Client.MXExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.MXExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(Constants.MCX,
-                                                            Client.MXExchange.ReverseScripMaster);
+                                                            FeedServerExchanges.MXExchange.ReverseScripMaster);
                         }
 
-                        if (Client.NXExchange.ReverseScripMaster.Count > 0)
+                        if (FeedServerExchanges.NXExchange.ReverseScripMaster.Count > 0)
                         {
                             BulkOrderControl.AddToWareHouse(
                                                            Constants.NCX,
-                                                           Client.NXExchange.ReverseScripMaster
+                                                           FeedServerExchanges.NXExchange.ReverseScripMaster
                                                           );
 
                             BulkOrderControl.CheckNCXOrderEntry();
@@ -525,37 +525,37 @@ namespace Pelralix.TradeTiger
                     case Constants.AppIDs.NSEFUTURES:
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.NSEF,
-                                                        Client.NFExchange.ReverseScripMaster
+                                                        FeedServerExchanges.NFExchange.ReverseScripMaster
                                                        );
 
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.NSEC,
-                                                        Client.NCExchange.ReverseScripMaster
+                                                        FeedServerExchanges.NCExchange.ReverseScripMaster
                                                        );
 
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.BSEC,
-                                                        Client.BCExchange.ReverseScripMaster
+                                                        FeedServerExchanges.BCExchange.ReverseScripMaster
                                                        );
                         BulkOrderWindow.AddToWareHouse(Constants.MCX,
-                                                       Client.MXExchange.ReverseScripMaster);
+                                                       FeedServerExchanges.MXExchange.ReverseScripMaster);
                         BulkOrderWindow.AddToWareHouse(
                                                        Constants.NCX,
-                                                       Client.NXExchange.ReverseScripMaster
+                                                       FeedServerExchanges.NXExchange.ReverseScripMaster
                                                       );
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.BSEF,
-                                                        Client.BFExchange.ReverseScripMaster
+                                                        FeedServerExchanges.BFExchange.ReverseScripMaster
                                                        );
 
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.MCXSX,
-                                                        Client.RNExchange.ReverseScripMaster
+                                                        FeedServerExchanges.RNExchange.ReverseScripMaster
                                                        );
 
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.BCD,
-                                                        Client.RMExchange.ReverseScripMaster
+                                                        FeedServerExchanges.RMExchange.ReverseScripMaster
                                                        );
 
                         break;
@@ -563,43 +563,43 @@ namespace Pelralix.TradeTiger
                     case Constants.AppIDs.NSESLBSELB:
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.NSEF,
-                                                        Client.NFExchange.ReverseScripMaster
+                                                        FeedServerExchanges.NFExchange.ReverseScripMaster
                                                        );
 
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.NSEC,
-                                                        Client.NCExchange.ReverseScripMaster
+                                                        FeedServerExchanges.NCExchange.ReverseScripMaster
                                                        );
 
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.BSEC,
-                                                        Client.BCExchange.ReverseScripMaster
+                                                        FeedServerExchanges.BCExchange.ReverseScripMaster
                                                        );
 
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.BSEF,
-                                                        Client.BFExchange.ReverseScripMaster
+                                                        FeedServerExchanges.BFExchange.ReverseScripMaster
                                                        );
 
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.MCXSX,
-                                                        Client.RNExchange.ReverseScripMaster
+                                                        FeedServerExchanges.RNExchange.ReverseScripMaster
                                                        );
 
                         BulkOrderWindow.AddToWareHouse(
                                                         Constants.BCD,
-                                                        Client.RMExchange.ReverseScripMaster
+                                                        FeedServerExchanges.RMExchange.ReverseScripMaster
                                                        );
 
                         break;
 
                     case Constants.AppIDs.RollOver:
                         BulkOrderWindow.AddToWareHouse(Constants.MCX,
-                                                        Client.MXExchange.ReverseScripMaster);
+                                                        FeedServerExchanges.MXExchange.ReverseScripMaster);
 
                         BulkOrderWindow.AddToWareHouse(
                                                        Constants.NCX,
-                                                       Client.NXExchange.ReverseScripMaster
+                                                       FeedServerExchanges.NXExchange.ReverseScripMaster
                                                       );
 
                         break;

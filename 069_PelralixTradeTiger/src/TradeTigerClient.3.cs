@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error occured during CloseLevelWatch TradeTiger Client ", ex);
+                Logger.Logger.LogWrite("Error occured during CloseLevelWatch TradeTiger Client ", ex);
             }
         }
         /// <summary>
@@ -115,16 +115,16 @@ namespace Pelralix.TradeTiger
                 {                  
                     if (UserInfo.IsFXMasterUser(UserInfo.DicModule, Constants.eAccessModule.TENBA))
                     {
-                        LogFile.Logger.Instance.LogWrite("SubscribeModule: TradeHunter");
+                        Logger.Logger.LogWrite("SubscribeModule: TradeHunter");
                        return true;
                     }
                 }
-                LogFile.Logger.Instance.LogWrite("SubscribeModule: TradeHunter can't be");
+                Logger.Logger.LogWrite("SubscribeModule: TradeHunter can't be");
                 return false;
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
             return false;
         }
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error in CreateLevelWatch in TradeTiger client", ex);
+                Logger.Logger.LogWrite("Error in CreateLevelWatch in TradeTiger client", ex);
             }
         }
         #region Level Watch
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error occured during OnOpenChartFromTHLevelWatch ", ex);
+                Logger.Logger.LogWrite("Error occured during OnOpenChartFromTHLevelWatch ", ex);
             }
         }
 
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error in CreateDATRScanner in TradeTiger client", ex);
+                Logger.Logger.LogWrite("Error in CreateDATRScanner in TradeTiger client", ex);
             }
         }
 
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error in CreateRohitScanner in TradeTiger client", ex);
+                Logger.Logger.LogWrite("Error in CreateRohitScanner in TradeTiger client", ex);
             }
         }
 
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("RohitScanner_OnSetAsTopBar error :", ex);
+                Logger.Logger.LogWrite("RohitScanner_OnSetAsTopBar error :", ex);
             }
         }
 
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            LogFile.Logger.Instance.LogWrite("Error occured during ChartContractSelectionChange:" + ex.ToString());
+                            Logger.Logger.LogWrite("Error occured during ChartContractSelectionChange:" + ex.ToString());
                         }
                         count++;
                         break;
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error occured during ChartContractSelectionChange:" + ex);
+                Logger.Logger.LogWrite("Error occured during ChartContractSelectionChange:" + ex);
             }
 
         }
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("RohitScanner_OnHeatMap error:", ex);
+                Logger.Logger.LogWrite("RohitScanner_OnHeatMap error:", ex);
             }
         }
 
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
 
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(nameof(RohitScanner_OnViewGraph), ex);
+                Logger.Logger.LogWrite(nameof(RohitScanner_OnViewGraph), ex);
             }
         }
 
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(nameof(RohitScanner_OnMktDepth), ex);
+                Logger.Logger.LogWrite(nameof(RohitScanner_OnMktDepth), ex);
             }
         }
 
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex.ToString());
+                Logger.Logger.LogWrite(ex.ToString());
             }
         }
 
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(nameof(RohitScanner_OnSetAsTopBar) + ex);
+                Logger.Logger.LogWrite(nameof(RohitScanner_OnSetAsTopBar) + ex);
             }
         }
         #endregion
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(nameof(RohitScannerBusinessObjects_OnTradeOrderConfiramtion) + ex);
+                Logger.Logger.LogWrite(nameof(RohitScannerBusinessObjects_OnTradeOrderConfiramtion) + ex);
             }
         }
         public bool IsFromAddStudy
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         internal void InitCustomerData()
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         internal void UpdateAppWindows()
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(Utility.GetExceptionMessage(ex));
+                Logger.Logger.LogWrite(Utility.GetExceptionMessage(ex));
             }
         }
 
@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         private void LoadLocalData()
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         private void OpenResearchWindow(string code)
@@ -746,7 +746,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         private void AddScripWindow_OnAddScripMB(string userId, string message)
@@ -757,7 +757,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         internal void OpenSimulatorScripSelectionWindow()
@@ -786,7 +786,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         private void AddStudyFromToolboardMenu(object objnew)

@@ -1,3 +1,4 @@
+using StringTable = global::TradeTiger.StringTable;
 using System;
 using System.Collections.Generic;
 using System.Data;
