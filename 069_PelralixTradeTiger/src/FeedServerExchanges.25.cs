@@ -95,9 +95,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Nothing is updated before the main window exists.
-                if (AppObj.ObjMainWindow != null)
+                if (MainWindow.Reference != null)
                 {
-                    foreach (AlertList eg in AppObj.ObjMainWindow.ObjAlertListControl.AlertToTradeItemsSource)
+                    foreach (AlertList eg in MainWindow.Reference.ObjAlertListControl.AlertToTradeItemsSource)
                     {
                         if (eg.ExCode == Constants.NXExCode && eg.Token == item[2].ToString())
                         {
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger
                     // The previous status is captured before the overwrite so the change test
                     // below compares old with new.
                     string preStatus = Constants.NXMktStatus;
-                    if (AppObj.ObjMainWindow != null)
+                    if (MainWindow.Reference != null)
                     {
                         UpdateMarketStatus.UpdateValues(Constants.GetMainWindows(), exCode, status);
                         // The status is stored only when the main window exists. Until then,
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger
                 try
                 {
                     string preStatus = Constants.MXMktStatus;
-                    if (AppObj.ObjMainWindow != null)
+                    if (MainWindow.Reference != null)
                     {
                         UpdateMarketStatus.UpdateValues(Constants.GetMainWindows(), exCode, status);
                         Constants.MXMktStatus = status;
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
                         bool? isMatch = AppLanguage.IsEqualsLowercaseMatch(objMarketWatchItem.HasDepth, objMarketWatchItem.InstrumentType);
                         if (isMatch == true)
                         {
-                            AppObj.ObjMainWindow.OnTickReceived(objMarketADS);
+                            MainWindow.Reference.OnTickReceived(objMarketADS);
                         }
                     }
                     catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
@@ -403,9 +403,9 @@ namespace Pelralix.TradeTiger
                         bool? isMatch = AppLanguage.IsEqualsLowercaseMatch(objMarketWatchItem.HasDepth, objMarketWatchItem.InstrumentType);
                         if (isMatch == true)
                         {
-                            if (AppObj.ObjMainWindow != null)
+                            if (MainWindow.Reference != null)
                             {
-                                AppObj.ObjMainWindow.OnTickReceived(objMarketADS);
+                                MainWindow.Reference.OnTickReceived(objMarketADS);
                             }
                         }
                     }
@@ -551,11 +551,11 @@ namespace Pelralix.TradeTiger
                     // are the body of the match test.
                     if (AppLanguage.IsEqualsLowercaseMatch(IsBSE, isIndex) == true)
 
-                        if (SharedFunctions.GetObject().IsTTModuleOpen(AppObj.ObjMainWindow.ObjMarketWatchOperations.ObjExchangeWiseView, Constants.TTModules.MarketWatch))
+                        if (SharedFunctions.GetObject().IsTTModuleOpen(MainWindow.Reference.ObjMarketWatchOperations.ObjExchangeWiseView, Constants.TTModules.MarketWatch))
                         {
-                            if (AppObj.ObjMainWindow.ObjMarketWatchOperations.ObjExchangeWiseView != null)
+                            if (MainWindow.Reference.ObjMarketWatchOperations.ObjExchangeWiseView != null)
                             {
-                                AppObj.ObjMainWindow.ObjMarketWatchOperations.ObjExchangeWiseView.OnTickReceived(objMarketADS);
+                                MainWindow.Reference.ObjMarketWatchOperations.ObjExchangeWiseView.OnTickReceived(objMarketADS);
 
                                 // The item is recorded only after the view has received the tick.
                                 // The dictionary key is the exchange token.
@@ -591,11 +591,11 @@ namespace Pelralix.TradeTiger
                     IsBSE = objMarketWatchItem.HasDepth == "0" ? false : true;
                     isIndex = objMarketWatchItem.InstrumentType == "0" ? false : true;
                     if (AppLanguage.IsEqualsLowercaseMatch(IsBSE, isIndex) == true)
-                        if (SharedFunctions.GetObject().IsTTModuleOpen(AppObj.ObjMainWindow.ObjMarketWatchOperations.ObjExchangeWiseView, Constants.TTModules.MarketWatch))
+                        if (SharedFunctions.GetObject().IsTTModuleOpen(MainWindow.Reference.ObjMarketWatchOperations.ObjExchangeWiseView, Constants.TTModules.MarketWatch))
                         {
-                            if (AppObj.ObjMainWindow.ObjMarketWatchOperations.ObjExchangeWiseView != null)
+                            if (MainWindow.Reference.ObjMarketWatchOperations.ObjExchangeWiseView != null)
                             {
-                                AppObj.ObjMainWindow.ObjMarketWatchOperations.ObjExchangeWiseView.OnTickReceived(objMarketADS);
+                                MainWindow.Reference.ObjMarketWatchOperations.ObjExchangeWiseView.OnTickReceived(objMarketADS);
                                 Constants.AddItemToDict(objMarketWatchItem.Exchtoken, objMarketWatchItem, Constants.ExCode.NX, Constants.state);
                             }
                         }
@@ -706,7 +706,7 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        foreach (KeyValuePair<string, GraphContainer> element1 in AppObj.ObjMainWindow.DicGraphCollection)
+                        foreach (KeyValuePair<string, GraphContainer> element1 in MainWindow.Reference.DicGraphCollection)
                         {
                             if (element1.Value.IVDefaultData.Symbol == tickData.Symbol)
                             {
@@ -806,7 +806,7 @@ namespace Pelralix.TradeTiger
                 try
                 {
                     string preStatus = Constants.RMMktStatus;
-                    if (AppObj.ObjMainWindow != null)
+                    if (MainWindow.Reference != null)
                     {
                         UpdateMarketStatus.UpdateValues(Constants.GetMainWindows(), exCode, status);
                         Constants.RMMktStatus = status;

@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow window = MainWindow.INDICT;
+                MainWindow window = MainWindow.Reference;
                 // Each heat map gets its own request id from a shared counter, e.g. "HeatMap_0",
                 // then "HeatMap_1", so open heat maps do not share feed requests.
                 string requestId = "HeatMap_" + FeedServerExchanges.HeatmapCount++;
@@ -415,8 +415,8 @@ namespace Pelralix.TradeTiger
                     Tick tick = RequestTSAndReceiveFeed(this, item.ScripSegment, item.ScripToken, RequestTranCode.CircuitQuantityBook);
                 }
 
-                VoiceHelper.SpeakText(MainWindow.INDICT, "Alert Trade", null, false);
-                bool status = VoiceHelper.CheckSpeechConfigValue(MainWindow.INDICT, "Alert Trade", true);
+                VoiceHelper.SpeakText(MainWindow.Reference, "Alert Trade", null, false);
+                bool status = VoiceHelper.CheckSpeechConfigValue(MainWindow.Reference, "Alert Trade", true);
 
                 // The alert window is filled after the voice prompt, with the segment, token,
                 // display name and the price text found above, which may be empty.
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger
                 {
                     item.LastPrice = LTPIfLessThanHoursin24Hr(marketwatchVO.Ltp);
                 }
-                MainWindow.INDICT.OpenAdvanceOptionChain(item);
+                MainWindow.Reference.OpenAdvanceOptionChain(item);
             }
             catch (Exception ex)
             {
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.INDICT.SetAsTopBar(item);
+                MainWindow.Reference.SetAsTopBar(item);
             }
             catch (Exception ex)
             {
@@ -686,7 +686,7 @@ namespace Pelralix.TradeTiger
                     FeedServerExchanges.DicPortFGreeksWatchCollection = new Dictionary<string, PortfolioGreeksWatchContainer>();
                 if (FeedServerExchanges.DicStgyMarketDepthCollection == null)
                     FeedServerExchanges.DicStgyMarketDepthCollection = new Dictionary<string, MarketDepthContainer>();
-                DispatcherOperationStatus done = MainWindow.INDICT.Dispatcher.BeginInvoke(DispatcherPriority.Send, new ThreadStart(LoadMarketWatchTabs)).Status;
+                DispatcherOperationStatus done = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Send, new ThreadStart(LoadMarketWatchTabs)).Status;
             }
             catch (Exception ex)
             {
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger
             {
                 // Price depth data is loaded at Background priority so it runs after pending UI
                 // work.
-                DispatcherOperation operation = MainWindow.INDICT.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(LoadLocalDataPriceDepth));
+                DispatcherOperation operation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(LoadLocalDataPriceDepth));
             }
             catch (Exception ex)
             {
@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger
         }
         private void OpenResearchWindow(string code)
         {
-            Utility.StartIE(MainWindow.INDICT, Utility.GetResearchURL(code), "Research", Links.WebLinks.OpenSecure);
+            Utility.StartIE(MainWindow.Reference, Utility.GetResearchURL(code), "Research", Links.WebLinks.OpenSecure);
         }
         /// <summary>
         /// Admin analysts get the alerts page keyed by admin info for the code. Otherwise an
@@ -721,16 +721,16 @@ namespace Pelralix.TradeTiger
                 if (analystRole == Constants.AnalystRole.Admin)
                 {
                     AdminUserInfo objAdminUserInfo = MessageBoardControl.GetAdminUserInfo(code);
-                    Utility.StartIE(MainWindow.INDICT, Utility.GetAlertsURL(code, objAdminUserInfo != null ? objAdminUserInfo.InfoForChecksum : null).ToString(), "Alerts", Links.WebLinks.OpenSecure);
+                    Utility.StartIE(MainWindow.Reference, Utility.GetAlertsURL(code, objAdminUserInfo != null ? objAdminUserInfo.InfoForChecksum : null).ToString(), "Alerts", Links.WebLinks.OpenSecure);
                     return;
                 }
             }
             if (IsEnabled)
             {
-                Utility.StartIE(MainWindow.INDICT, Utility.GetAlertsEditURL(new string[] { code }), "Alerts", Links.WebLinks.OpenSecure);
+                Utility.StartIE(MainWindow.Reference, Utility.GetAlertsEditURL(new string[] { code }), "Alerts", Links.WebLinks.OpenSecure);
                 return;
             }
-            Utility.StartIE(MainWindow.INDICT, Utility.GetAlertsURL(new string[] { code }), "Alerts", Links.WebLinks.OpenSecure);
+            Utility.StartIE(MainWindow.Reference, Utility.GetAlertsURL(new string[] { code }), "Alerts", Links.WebLinks.OpenSecure);
         }
         internal void ShowAddScripWindow()
         {
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.INDICT.MessageBoard.Add("AddScrip " + userId + ": " + message);
+                MainWindow.Reference.MessageBoard.Add("AddScrip " + userId + ": " + message);
             }
             catch (Exception ex)
             {
@@ -769,9 +769,9 @@ namespace Pelralix.TradeTiger
         {
             // Called off the UI thread, it runs the welcome screen update there synchronously and
             // returns without building a new screen.
-            if (MainWindow.INDICT.Dispatcher.Thread != Thread.CurrentThread)
+            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
             {
-                object objWindow = MainWindow.INDICT.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(UpdateWelcomeScreen));
+                object objWindow = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(UpdateWelcomeScreen));
                 return;
             }
             SimWelcomeScrn = new WelcomeScreen();
@@ -791,7 +791,7 @@ namespace Pelralix.TradeTiger
         }
         private void AddStudyFromToolboardMenu(object objnew)
         {
-            MainWindow.INDICT.ShowToolboardStatus("Add Study", null, false);
+            MainWindow.Reference.ShowToolboardStatus("Add Study", null, false);
             OpenToolboardWindow("AddStudy");
         }
     }
