@@ -38,11 +38,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException so)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
+                    Logger.Logger.Instance.Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                    Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                 }
             };
             try
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
             }
         }
         private void OnIndicesCompleteUpdate(object sender, MarketIndex mktidx)
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(" :: In OnLTPUpdate method :: " + ex);
+                    Logger.Logger.Instance.Fatal(" :: In OnLTPUpdate method :: " + ex);
                 }
             };
             if (MainWindow.GetMainwindowDispatcher().CheckAccess())
@@ -143,11 +143,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException so)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
+                    Logger.Logger.Instance.Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                    Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                 }
             };
 
@@ -181,11 +181,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException so)
                     {
-                        UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
+                        Logger.Logger.Instance.Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                        Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                     }
                 };
                 if (MainWindow.GetMainwindowDispatcher().CheckAccess())
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Error(ex);
+                    Logger.Logger.Instance.Error(ex);
                 }
                 // Both summary panels are updated unconditionally. A null panel throws into the
                 // outer catch, which only logs it.
@@ -220,13 +220,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
             }
         }
 
         private void OnFacilityUpdate(object sender, string Sym)
         {
-            UtilityLog.getUtilityLogger().Debug(Sym);
+            Logger.Logger.Instance.Debug(Sym);
         }
         #endregion
         /// <summary>
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain022 + ex);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain022 + ex);
             }
         }
         private void OnAllDFTServerResponseCompleted(object sender, object AllServerResponse, string completedmessage)
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(" :: In OnGraphIntradayRequestHandler method :: " + ex.Message + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(" :: In OnGraphIntradayRequestHandler method :: " + ex.Message + ex.StackTrace);
             }
         }
 
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(" :: In OnMasterWindow method :: " + ex);
+                Logger.Logger.Instance.Fatal(" :: In OnMasterWindow method :: " + ex);
             }
         }
 
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain049 + ex);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain049 + ex);
             }
         }
 
@@ -380,12 +380,12 @@ namespace Pelralix.TradeTiger
                 // silent apart from exceptions.
                 if (MFExchange.LoadSchemeReference(path))
                 {
-                    UtilityLog.getUtilityLogger().Debug(Strings.MFDownloader + MFExchange.SchemeReferences.Count);
+                    Logger.Logger.Instance.Debug(Strings.MFDownloader + MFExchange.SchemeReferences.Count);
                 }
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Error(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger
 
                 // The message ends in " in " with nothing appended after it.
                 GlobalMethods.InsertMessage(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
-                UtilityLog.getUtilityLogger().Debug(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
+                Logger.Logger.Instance.Debug(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
                 GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.UpdateMasterLog("MF", Strings.SpanCalCompletedMessageBoardTitle);
                 if (GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow != null)
                 {
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain050 + ex);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain050 + ex);
             }
         }
 
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception exception)
                             {
-                                UtilityLog.getUtilityLogger().Fatal(Strings.OnFeedFOUpdate + exception);
+                                Logger.Logger.Instance.Fatal(Strings.OnFeedFOUpdate + exception);
                             }
                         }
                     }
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain047 + ex);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain047 + ex);
             }
         }
 
@@ -517,11 +517,11 @@ namespace Pelralix.TradeTiger
                         }
                         catch (StackOverflowException ex)
                         {
-                            UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                            Logger.Logger.Instance.Fatal(Strings.PelralixMain055 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                         }
                         catch (Exception ex)
                         {
-                            UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                            Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                         }
                     };
                 if (MainWindow.GetMainwindowDispatcher().CheckAccess())
@@ -549,18 +549,18 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(" :: In OnMFMarketDepthUpdate method :: " + ex);
+                    Logger.Logger.Instance.Fatal(" :: In OnMFMarketDepthUpdate method :: " + ex);
                 }
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
             }
         }
 
         private void OnLoggerUpdate(object sender, string InstrumentID)
         {
-            UtilityLog.getUtilityLogger().Debug(InstrumentID);
+            Logger.Logger.Instance.Debug(InstrumentID);
         }
         private void OnMFIndicesCompleteUpdate(object sender, MarketIndex MarketIndices)
         {
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.MFAddScripMethodException + ex.Message + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(Strings.MFAddScripMethodException + ex.Message + ex.StackTrace);
             }
         }
 

@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("GetMarketWatchScripInTicker" + ex);
+                Logger.Logger.Instance.Error("GetMarketWatchScripInTicker" + ex);
             }
         }
 
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("GetMarketWatchScripInTicker" + ex.StackTrace + ex.Message);
+                Logger.Logger.Instance.Error("GetMarketWatchScripInTicker" + ex.StackTrace + ex.Message);
             }
 
             // On failure this still returns whatever was added before the exception, never null.
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("GetMarketDepthCaption" + ex);
+                Logger.Logger.Instance.Error("GetMarketDepthCaption" + ex);
             }
             return string.Empty;
         }
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("UpdateInexValueToTicker" + ex.ToString());
+                Logger.Logger.Instance.Error("UpdateInexValueToTicker" + ex.ToString());
             }
             // A null return means processing failed. The exception has already been logged.
             return null;
@@ -524,11 +524,11 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                 }
-                LogHelper._log.Debug("SendMarketDepthRequest" + selectedOption);
+                Logger.Logger.Instance.Debug("SendMarketDepthRequest" + selectedOption);
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("SendMarketDepthRequest", ex);
+                Logger.Logger.Instance.Error("SendMarketDepthRequest", ex);
             }
         }
 
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("GetScripList", ex);
+                Logger.Logger.Instance.Error("GetScripList", ex);
                 return null;
             }
             return request.ToString();

@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnAlertListTick: " + ex);
+                Logger.Logger.Instance.Log("OnAlertListTick: " + ex);
             }
         }
 
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    WriteToLogFile.GetObject().Log("CanReplicateReplicateCheckBox: " + ex);
+                    Logger.Logger.Instance.Log("CanReplicateReplicateCheckBox: " + ex);
                 }
             });
         }
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnAlertTradeListTick: " + ex);
+                Logger.Logger.Instance.Log("OnAlertTradeListTick: " + ex);
             }
         }
 
@@ -149,8 +149,8 @@ namespace Pelralix.TradeTiger
                             MessageView.MsgBoardMsg("NX Market Status changed to " + status, Constants.ConnFailPopup());
                     }
                 }
-                catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
-                catch (Exception ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (Exception ex) { Logger.Logger.Instance.Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             });
         }
 
@@ -169,8 +169,8 @@ namespace Pelralix.TradeTiger
                         UpdateMarketSummaryData.UpdateValues(Constants.GetMainWindows(), messageType, lstMarketSummaryData);
                     }
                 }
-                catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
-                catch (Exception ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (Exception ex) { Logger.Logger.Instance.Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             });
         }
 
@@ -189,8 +189,8 @@ namespace Pelralix.TradeTiger
                         UpdateMarketWatchData.UpdateValues(Constants.GetMainWindows(), ScreenNo, IncLevel, Response);
                     }
                 }
-                catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnNXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
-                catch (Exception ex) { WriteToLogFile.GetObject().Log("OnNXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnNXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (Exception ex) { Logger.Logger.Instance.Log("OnNXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             });
         }
 
@@ -226,8 +226,8 @@ namespace Pelralix.TradeTiger
                         }
                     }
                 }
-                catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
-                catch (Exception ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (Exception ex) { Logger.Logger.Instance.Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             });
         }
 
@@ -257,10 +257,10 @@ namespace Pelralix.TradeTiger
                             MessageView.MsgBoardMsg("MX Market Status changed to " + status, Constants.ConnFailPopup());
                     }
                 }
-                catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
                 catch (Exception ex)
                 {
-                    WriteToLogFile.GetObject().Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                    Logger.Logger.Instance.Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace);
                 }
             });
         }
@@ -279,10 +279,10 @@ namespace Pelralix.TradeTiger
                         UpdateMarketSummaryData.UpdateValues(Constants.GetMainWindows(), messageType, lstMarketSummaryData);
                     }
                 }
-                catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
                 catch (Exception ex)
                 {
-                    WriteToLogFile.GetObject().Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                    Logger.Logger.Instance.Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace);
                 }
             });
         }
@@ -300,10 +300,10 @@ namespace Pelralix.TradeTiger
                     UpdateMarketWatchData.UpdateValues(Constants.GetMainWindows(), ScreenNo, IncLevel, Response);
                 }
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnMXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnMXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnMXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnMXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -335,10 +335,10 @@ namespace Pelralix.TradeTiger
                         }
                     }
                 }
-                catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
                 catch (Exception ex)
                 {
-                    WriteToLogFile.GetObject().Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                    Logger.Logger.Instance.Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace);
                 }
             });
         }
@@ -372,14 +372,14 @@ namespace Pelralix.TradeTiger
                             MainWindow.Reference.OnTickReceived(objMarketADS);
                         }
                     }
-                    catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
-                    catch (Exception ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                    catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
                 });
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnNXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnNXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnNXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnNXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -409,14 +409,14 @@ namespace Pelralix.TradeTiger
                             }
                         }
                     }
-                    catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
-                    catch (Exception ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                    catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
                 });
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnMXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnMXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnMXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnMXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -446,8 +446,8 @@ namespace Pelralix.TradeTiger
                 objMarketADS.Token = SplitSafe(item, '~', 12);
                 return objMarketADS;
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("ConvertByteToScripPreSnapDataConv : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
-            catch (Exception ex) { WriteToLogFile.GetObject().Log("ConvertByteToScripPreSnapDataConv : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("ConvertByteToScripPreSnapDataConv : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (Exception ex) { Logger.Logger.Instance.Log("ConvertByteToScripPreSnapDataConv : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             // Reached only when parsing threw, for example on null input. Callers then map or
             // forward a null object, and that failure is caught in the caller.
             return null;
@@ -512,8 +512,8 @@ namespace Pelralix.TradeTiger
                 objMarketWatchItem.InstrumentType = objMarketADS.Type;
                 return objMarketWatchItem;
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("objMarketWatchItemMapping : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
-            catch (Exception ex) { WriteToLogFile.GetObject().Log("objMarketWatchItemMapping : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("objMarketWatchItemMapping : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (Exception ex) { Logger.Logger.Instance.Log("objMarketWatchItemMapping : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             return null;
         }
         /// <summary>
@@ -564,10 +564,10 @@ namespace Pelralix.TradeTiger
                         }
                 });
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnMXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnMXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnMXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnMXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -601,10 +601,10 @@ namespace Pelralix.TradeTiger
                         }
                 });
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnNXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnNXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnNXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnNXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -635,10 +635,10 @@ namespace Pelralix.TradeTiger
                     }
                 }
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnMXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnMXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnMXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnMXMarketADSTick : " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -663,10 +663,10 @@ namespace Pelralix.TradeTiger
                         new Action<OIUpdateData>(SetOiUpdateOptionChain), response);
                 }
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnOptionChainOIUpdate : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnOptionChainOIUpdate : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnOptionChainOIUpdate : " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnOptionChainOIUpdate : " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -721,14 +721,14 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        WriteToLogFile.GetObject().Log(ex);
+                        Logger.Logger.Instance.Log(ex);
                     }
                 });
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnIVGraphTick : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnIVGraphTick : " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnIVGraphTick : " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnIVGraphTick : " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -758,10 +758,10 @@ namespace Pelralix.TradeTiger
                     }
                 });
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnStrategyNSEMarketDepthChanged: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnStrategyNSEMarketDepthChanged: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnStrategyNSEMarketDepthChanged: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnStrategyNSEMarketDepthChanged: " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -788,10 +788,10 @@ namespace Pelralix.TradeTiger
                     }
                 });
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnStrategyMXMarketDepthChanged: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnStrategyMXMarketDepthChanged: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnStrategyMXMarketDepthChanged: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnStrategyMXMarketDepthChanged: " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -820,10 +820,10 @@ namespace Pelralix.TradeTiger
                             MessageView.MsgBoardMsg("RM Market Status changed to " + status, Constants.ConnFailPopup());
                     }
                 }
-                catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+                catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
                 catch (Exception ex)
                 {
-                    WriteToLogFile.GetObject().Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                    Logger.Logger.Instance.Log("FeedServerExchanges: " + ex.Message + " Stack Trace: " + ex.StackTrace);
                 }
             });
         }
@@ -862,10 +862,10 @@ namespace Pelralix.TradeTiger
                         AppObj.ObjStrategyWindow.OnStrategyTickReceived(objMarketADS);
                 }
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnStrategyNXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnStrategyNXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnStrategyNXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnStrategyNXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -902,10 +902,10 @@ namespace Pelralix.TradeTiger
                             AppObj.ObjStrategyWindow.OnStrategyTickReceived(objMarketADS);
                 }
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnStrategyMXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnStrategyMXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnStrategyMXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnStrategyMXTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -940,10 +940,10 @@ namespace Pelralix.TradeTiger
                     }
                 }
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnAdvanceOptionChainTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnAdvanceOptionChainTick: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnAdvanceOptionChainTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnAdvanceOptionChainTick: " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
 
@@ -977,10 +977,10 @@ namespace Pelralix.TradeTiger
                             new Action<OIUpdateData>(AppObj.ObjAdvanceOptionChainWindow.DicAdvanceOptionChainDouble.SetOiUpdateAdvanceOptionChain), response);
                 }
             }
-            catch (StackOverflowException ex) { WriteToLogFile.GetObject().Log("OnAdvanceOptionChainOIUpdate: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
+            catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnAdvanceOptionChainOIUpdate: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
             catch (Exception ex)
             {
-                WriteToLogFile.GetObject().Log("OnAdvanceOptionChainOIUpdate: " + ex.Message + " Stack Trace: " + ex.StackTrace);
+                Logger.Logger.Instance.Log("OnAdvanceOptionChainOIUpdate: " + ex.Message + " Stack Trace: " + ex.StackTrace);
             }
         }
     }

@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger
                     UpdateIndexFromMarketStatus(marketIndex);
                 }
             }
-            catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in Market Status Change ->" + ex); }
+            catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in Market Status Change ->" + ex); }
         }
 
         //FTP Response Sending to WS List
@@ -66,8 +66,8 @@ namespace Pelralix.TradeTiger
                                     OptionsViewHelp.SetWSListData(view, wSList);
                             }
                         }
-                        catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
-                        catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                        catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
+                        catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                     }));
                 }
 
@@ -82,12 +82,12 @@ namespace Pelralix.TradeTiger
                             OptionsViewHelp.SetWSListData(view, wSList);
                         }
                     }
-                    catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
-                    catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                    catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                 }
 
             }
-            catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in OnWSListFTP ->" + ex.Message + ex.StackTrace); }
+            catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in OnWSListFTP ->" + ex.Message + ex.StackTrace); }
 
         }
         private void MXExchange_OnNewsComplete(List<NewsDataStore> newsList)
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    LOGGER.Instance().LogMessage("Exception in Lasttick OnTickDataChanged-->" + ex);
+                    Logger.Logger.Instance.LogMessage("Exception in Lasttick OnTickDataChanged-->" + ex);
                 }
 
             }
@@ -156,8 +156,8 @@ namespace Pelralix.TradeTiger
                             if (TTWindowHelper.MainWindow != null)
                                 TTWindowHelper.MainWindow.GetGraphHeadData(token, headData, histList);
                         }
-                        catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow-------" + ex.Message + "\n" + ex.StackTrace); }
-                        catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in graph head data ->" + ex.Message + "\n" + ex.StackTrace); }
+                        catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow-------" + ex.Message + "\n" + ex.StackTrace); }
+                        catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in graph head data ->" + ex.Message + "\n" + ex.StackTrace); }
                     }));
                 }
 
@@ -168,12 +168,12 @@ namespace Pelralix.TradeTiger
                         if(TTWindowHelper.MainWindow != null)
                         TTWindowHelper.MainWindow.GetGraphHeadData(token, headData, histList);
                     }
-                    catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow-------" + ex.Message + "\n" + ex.StackTrace); }
-                    catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in graph head data ->" + ex.Message + "\n" + ex.StackTrace); }
+                    catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow-------" + ex.Message + "\n" + ex.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in graph head data ->" + ex.Message + "\n" + ex.StackTrace); }
                 }
 
             }
-            catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in OnGraphHeadData ->" + ex.Message + "\n" + ex.StackTrace); }
+            catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in OnGraphHeadData ->" + ex.Message + "\n" + ex.StackTrace); }
         }
         private void MXExchange_OnTickQueryData(object sender, string token, string intradayData, List<MarketSummaryData> data)
         {
@@ -188,8 +188,8 @@ namespace Pelralix.TradeTiger
                             if (TTWindowHelper.MainWindow != null)
                                 TTWindowHelper.MainWindow.GetGraphIntradayData(token, intradayData, data);
                         }
-                        catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
-                        catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in graph intraday data ->" + ex.Message + "\n" + ex.StackTrace); }
+                        catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
+                        catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in graph intraday data ->" + ex.Message + "\n" + ex.StackTrace); }
                     }));
                 }
 
@@ -200,12 +200,12 @@ namespace Pelralix.TradeTiger
                         if(TTWindowHelper.MainWindow != null)
                         TTWindowHelper.MainWindow.GetGraphIntradayData(token, intradayData, data);
                     }
-                    catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
-                    catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in graph intraday data ->" + ex.Message + "\n" + ex.StackTrace); }
+                    catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in graph intraday data ->" + ex.Message + "\n" + ex.StackTrace); }
                 }
 
             }
-            catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in OnTickQueryData ->" + ex.Message + "\n" + ex.StackTrace); }
+            catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in OnTickQueryData ->" + ex.Message + "\n" + ex.StackTrace); }
         }
 
         private void MXExchange_OnALLDFT_Response(object sender, object ReqID, string exChangeName)
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LOGGER.Instance().LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
             // Indices load in a separate try so they still load when any earlier step throws. This
             // path uses the trade date, while the NX path uses GetDate.
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger
             {
                 IndicesView.Load(Global.Exchange.MX, DateTimeHelper.GetTradeDate(), MXExchange.ReverseScripMaster);
             }
-            catch (Exception exp) { LOGGER.Instance().LogException(exp); }
+            catch (Exception exp) { Logger.Logger.Instance.LogException(exp); }
         }
 
 
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
                     return;
                 // RecordDesc is left out of both log lines, which end with an empty "RecordDesc=".
                 LogHelper.LogMessage("flag=" + flag + ",StockCount=" + StockCount + ",RecordDesc=");
-                LOGGER.Instance().LogMessage("flag=" + flag + ",StockCount=" + StockCount + ",RecordDesc=");
+                Logger.Logger.Instance.LogMessage("flag=" + flag + ",StockCount=" + StockCount + ",RecordDesc=");
                 // MasterDownloaderWindow is used without a null check. If that window is absent,
                 // everything after this line, including the save, is skipped, and only the indices
                 // load in the second try still runs.
@@ -314,14 +314,14 @@ namespace Pelralix.TradeTiger
                 Global.MarketData.ReverseNXScripMaster = NXExchange.ReverseScripMaster;
                 SubscriptionForDOCF();
             }
-            catch (Exception exp) { LOGGER.Instance().LogMessage("Exception in Indices Completed ->" + exp); }
+            catch (Exception exp) { Logger.Logger.Instance.LogMessage("Exception in Indices Completed ->" + exp); }
             try
             {
                 // Indices for NX load with GetDate, not the trade date used for MX. The load runs
                 // even if the block above failed.
                 IndicesView.Load(Global.Exchange.NX, DateTimeHelper.GetDate(), NXExchange.ReverseScripMaster);
             }
-            catch (Exception exp) { LOGGER.Instance().LogException(exp); }
+            catch (Exception exp) { Logger.Logger.Instance.LogException(exp); }
         }
 
         /// <summary>
@@ -339,8 +339,8 @@ namespace Pelralix.TradeTiger
                         {
                             if (TTWindowHelper.MainWindow != null) TTWindowHelper.MainWindow.Update_MarketSummary(typ, data);
                         }
-                        catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow----------> " + ex.Message + "\n" + ex.StackTrace); }
-                        catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                        catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow----------> " + ex.Message + "\n" + ex.StackTrace); }
+                        catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                     }));
                 }
                 else
@@ -349,11 +349,11 @@ namespace Pelralix.TradeTiger
                     {
                         if (TTWindowHelper.MainWindow != null) TTWindowHelper.MainWindow.Update_MarketSummary(typ, data);
                     }
-                    catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow----------> " + ex.Message + "\n" + ex.StackTrace); }
-                    catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                    catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow----------> " + ex.Message + "\n" + ex.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                 }
             }
-            catch (Exception excep) { LOGGER.Instance().LogMessage("Exception in Market Summary completed(new) ->" + excep.Message + excep.StackTrace); }
+            catch (Exception excep) { Logger.Logger.Instance.LogMessage("Exception in Market Summary completed(new) ->" + excep.Message + excep.StackTrace); }
         }
 
         private void NXExchange_OnAdvMarketSummaryCompleted(object sender, MarketIndex idata)
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(OnIndicesChanged));
                 }
             }
-            catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in Adv Indices Completed ->" + ex); }
+            catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in Adv Indices Completed ->" + ex); }
         }
 
         /// <summary>
@@ -393,8 +393,8 @@ namespace Pelralix.TradeTiger
                             // none is open, the update is dropped and not replayed later.
                             if (TTWindowHelper.ActiveAddScripWindow != null) ((App)Application.Current).fireOnPredefinedScripsChanged(exchangeCode, scrips);
                         }
-                        catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow--------"+ex.Message + "\n" + ex.StackTrace); }
-                        catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                        catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow--------"+ex.Message + "\n" + ex.StackTrace); }
+                        catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                     }));
                 }
                 else
@@ -403,13 +403,13 @@ namespace Pelralix.TradeTiger
                     {
                         if (TTWindowHelper.ActiveAddScripWindow != null) ((App)Application.Current).fireOnPredefinedScripsChanged(exchangeCode, scrips);
                     }
-                    catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow--------"+ex.Message + "\n" + ex.StackTrace); }
-                    catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                    catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow--------"+ex.Message + "\n" + ex.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                 }
             }
             catch (Exception ex)
             {
-                LOGGER.Instance().LogMessage("Exception in OnPredefinedScripsChanged ->" + ex);
+                Logger.Logger.Instance.LogMessage("Exception in OnPredefinedScripsChanged ->" + ex);
             }
         }
 
@@ -449,8 +449,8 @@ namespace Pelralix.TradeTiger
                                     MarketDepthHelper.SetMarketDepthExchangeValue(DicStgyMarketDepthCollection[mdvo.TouchlineToken], page);
                                 }
                             }
-                            catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
-                            catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                            catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
+                            catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                         }));
                     }
                     else
@@ -469,8 +469,8 @@ namespace Pelralix.TradeTiger
                             }
                            
                         }
-                        catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
-                        catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                        catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
+                        catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                     }
 
                     // Chart notification, the market-watch update and the alert update run on the
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        LOGGER.Instance().LogException(ex);
+                        Logger.Logger.Instance.LogException(ex);
                     }
 
                     // The market watch and alerts are updated even when the chart loop above
@@ -503,18 +503,18 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    LOGGER.Instance().LogMessage("Exception in MarketDepth(inside) ->" + ex.Message + ex.StackTrace);
+                    Logger.Logger.Instance.LogMessage("Exception in MarketDepth(inside) ->" + ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                LOGGER.Instance().LogMessage("Exception in MarketDepth ->" + ex);
+                Logger.Logger.Instance.LogMessage("Exception in MarketDepth ->" + ex);
             }
         }
 
         private void NXExchange_OnLogger(object sender, string logMessage)
         {
-            LOGGER.Instance().LogMessage(logMessage);
+            Logger.Logger.Instance.LogMessage(logMessage);
           
         }
 
@@ -538,8 +538,8 @@ namespace Pelralix.TradeTiger
                             if (TTWindowHelper.MainWindow != null)
                                 TTWindowHelper.MainWindow.SetWSListData(wSList);
                         }
-                        catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
-                        catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                        catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
+                        catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                     }));
                 }
                 else
@@ -549,11 +549,11 @@ namespace Pelralix.TradeTiger
                         if (TTWindowHelper.MainWindow != null)
                             TTWindowHelper.MainWindow.SetWSListData(wSList);
                     }
-                    catch (StackOverflowException ex) { LOGGER.Instance().LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
-                    catch (Exception ex) { LOGGER.Instance().LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
+                    catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
                 }
             }
-            catch (Exception ex) { LOGGER.Instance().LogMessage("Exception in WS list ->" + ex.Message + ex.StackTrace); }
+            catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in WS list ->" + ex.Message + ex.StackTrace); }
         }
 
         #endregion
@@ -629,7 +629,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LOGGER.Instance().LogMessage("Exception in MX exchange initialization ->" + ex);
+                Logger.Logger.Instance.LogMessage("Exception in MX exchange initialization ->" + ex);
             }
         }
 
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LOGGER.Instance().LogMessage("Exception in RefreshApplication ->" + ex);
+                Logger.Logger.Instance.LogMessage("Exception in RefreshApplication ->" + ex);
             }
         }
         #endregion

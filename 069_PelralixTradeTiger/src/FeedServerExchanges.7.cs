@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger
                 Util.WriteLog("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
 
                 logger.D("Master File has been downloaded from the source :" + FileSource + " || Previois Version Found : " + ErrorCode + " || New Version found : ");
-                MasterDownloader.Fun.UpdateStatusMasterDownloader(Session.MainWindow.MasterDownloaderWindow, "MX", "Scrip Master Download Completed");
+                MasterDownloader.Fun.UpdateStatusMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, "MX", "Scrip Master Download Completed");
 
                 // The reverse scrip master is rebuilt from DicScripMaster first, because every
                 // later step and every screen below reads MXExchange.ReverseScripMaster.
@@ -82,16 +82,16 @@ namespace Pelralix.TradeTiger
 
                 // GetCurrentMarketDepth is called twice; a null check on the first call guards a
                 // second call, so both calls are assumed to return the same control.
-                if (Session.MainWindow.GetCurrentMarketDepth() != null)
+                if (MainWindow.Reference.GetCurrentMarketDepth() != null)
                 {
-                    Session.MainWindow.GetCurrentMarketDepth().UpdateScripDetails(MXExchange.ExchangeName, MXExchange.ReverseScripMaster);
+                    MainWindow.Reference.GetCurrentMarketDepth().UpdateScripDetails(MXExchange.ExchangeName, MXExchange.ReverseScripMaster);
                 }
                 
                 // The add-scrip window reloads only if it is open; a window opened later has to
                 // load the master on its own.
-                if (Session.MainWindow.AddScripWindow != null)
+                if (MainWindow.Reference.AddScripWindow != null)
                 {
-                    Session.MainWindow.AddScripWindow.ReLoadScripMaster(Session.ReverseScripMasterExchange(MXExchange), MXExchange.DicScripMaster);
+                    MainWindow.Reference.AddScripWindow.ReLoadScripMaster(Session.ReverseScripMasterExchange(MXExchange), MXExchange.DicScripMaster);
                 }
                 // The global MarketData references are replaced only after the screens are
                 // updated, and GeneratingCommonScripMaster runs after these assignments.
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger
         }
         private void MasterDownloader_ProgressUpdated(object sender, MasterDateItem e, bool UpdateMasterFile)  // Progress Master Downloader
         {
-            MasterDownloader.Fun.UpdatingProgressMasterDownloader(Session.MainWindow.MasterDownloaderWindow, e, UpdateMasterFile);
+            MasterDownloader.Fun.UpdatingProgressMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, e, UpdateMasterFile);
         }
 
         private void DBOrderReports_SendSignRequested(object sender, string exchange)
@@ -228,11 +228,11 @@ namespace Pelralix.TradeTiger
 
             // This same thread check appears in every handler: Dispatcher.CurrentDispatcher on a
             // worker thread is a different dispatcher from the one belonging to the main window.
-            if (Session.MainWindow.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
+            if (MainWindow.Reference.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
             {
                 // BeginInvoke queues the work and returns at once, so the event source is not
                 // blocked. An exception raised later inside Invoke is not caught by this method.
-                DispatcherOperation Result = Session.MainWindow.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeMarqee.Invoke));
+                DispatcherOperation Result = MainWindow.Reference.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeMarqee.Invoke));
             }
             else
             {
@@ -263,13 +263,13 @@ namespace Pelralix.TradeTiger
                 // control or the old one, never both.
                 if (Constants.IsNewOrderControl)
                 {
-                    if (Session.MainWindow.GetCurrentDepthControlNew() != null)
-                        Session.MainWindow.GetCurrentDepthControlNew().UpdateLvcData(e);
+                    if (MainWindow.Reference.GetCurrentDepthControlNew() != null)
+                        MainWindow.Reference.GetCurrentDepthControlNew().UpdateLvcData(e);
                 }
                 else
                 {
-                    if (Session.MainWindow.GetCurrentMarketDepth() != null)
-                        Session.MainWindow.GetCurrentMarketDepth().UpdatelvcData(e);
+                    if (MainWindow.Reference.GetCurrentMarketDepth() != null)
+                        MainWindow.Reference.GetCurrentMarketDepth().UpdatelvcData(e);
                 }
 
                 // In the same way, IsNewFOReport decides which of the two order reports queues the
@@ -288,24 +288,24 @@ namespace Pelralix.TradeTiger
                         Session.SourceFOReport.oFeedQueue.Enqueue(e);
                     }
                 }
-                if (Session.MainWindow.GetMarketWatch() != null)
+                if (MainWindow.Reference.GetMarketWatch() != null)
                 {
-                    Session.MainWindow.GetMarketWatch().LvcUpdate(e);
+                    MainWindow.Reference.GetMarketWatch().LvcUpdate(e);
                 }
-                if (Session.MainWindow.BulkOrderControl != null)
+                if (MainWindow.Reference.BulkOrderControl != null)
                 {
-                    Session.MainWindow.BulkOrderControl.UpdateBulkOrderLVCData(e);
+                    MainWindow.Reference.BulkOrderControl.UpdateBulkOrderLVCData(e);
                 }
                 // The market watch callback queue always gets the tick, even when no market watch
                 // window is open.
                 Global.FeedClient.MarketWatchCallBackMessageQueue.Enqueue(e);
-                if (Session.MainWindow.ScripInfoWindow != null)
+                if (MainWindow.Reference.ScripInfoWindow != null)
                 {
-                    Session.MainWindow.UpdateDataForLTP(e);
+                    MainWindow.Reference.UpdateDataForLTP(e);
                 }
                 // Ponit is used without a null check; if it were ever null, the exception would
                 // land in the catch and only be logged.
-                Session.MainWindow.Ponit.UpdatePointTaggingData(e);
+                MainWindow.Reference.Ponit.UpdatePointTaggingData(e);
 
             }
             catch (Exception ex)
@@ -350,15 +350,15 @@ namespace Pelralix.TradeTiger
         {
             ThreadSafeVolatilityGraphUpdate threadSafeVolatilityGraphUpdate = new ThreadSafeVolatilityGraphUpdate();
             threadSafeVolatilityGraphUpdate.itvickdata = e;
-            if (Session.MainWindow.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
+            if (MainWindow.Reference.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
             {
-                DispatcherOperation Result = Session.MainWindow.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeVolatilityGraphUpdate.Invoke));
+                DispatcherOperation Result = MainWindow.Reference.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeVolatilityGraphUpdate.Invoke));
             }
             else
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> kvp in Session.MainWindow.FeedServer.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> kvp in MainWindow.Reference.FeedServer.DicGraphCollection)
                     {
 
                         if (kvp.Value.ScripInfo.Token == threadSafeVolatilityGraphUpdate.itvickdata.Token)
@@ -390,13 +390,13 @@ namespace Pelralix.TradeTiger
             
             if (Constants.IsNewOrderControl)
             {
-                if (Session.MainWindow.GetCurrentDepthControlNew() != null)
-                    Session.MainWindow.GetCurrentDepthControlNew().UpdateLvcData(e);
+                if (MainWindow.Reference.GetCurrentDepthControlNew() != null)
+                    MainWindow.Reference.GetCurrentDepthControlNew().UpdateLvcData(e);
             }
             else
             {
-                if (Session.MainWindow.GetCurrentMarketDepth() != null)
-                    Session.MainWindow.GetCurrentMarketDepth().UpdatelvcData(e);
+                if (MainWindow.Reference.GetCurrentMarketDepth() != null)
+                    MainWindow.Reference.GetCurrentMarketDepth().UpdatelvcData(e);
             }
 
             if (Constants.IsNewFOReport)
@@ -413,16 +413,16 @@ namespace Pelralix.TradeTiger
                     Session.SourceFOReport.oFeedQueue.Enqueue(e);
                 }
             }
-            if (Session.MainWindow.GetMarketWatch() != null)
+            if (MainWindow.Reference.GetMarketWatch() != null)
             {
-                Session.MainWindow.GetMarketWatch().LvcUpdate(e);
+                MainWindow.Reference.GetMarketWatch().LvcUpdate(e);
             }
             Global.FeedClient.MarketWatchCallBackMessageQueue.Enqueue(e);
-            if (Session.MainWindow.ScripInfoWindow != null)
+            if (MainWindow.Reference.ScripInfoWindow != null)
             {
-                Session.MainWindow.UpdateDataForLTP(e);
+                MainWindow.Reference.UpdateDataForLTP(e);
             }
-            Session.MainWindow.Ponit.UpdatePointTaggingData(e);
+            MainWindow.Reference.Ponit.UpdatePointTaggingData(e);
         }
 
         /// <summary>
@@ -436,17 +436,17 @@ namespace Pelralix.TradeTiger
             marketSummaryData.marketSummaryList = marketSummaryList;
             try
             {
-                if (Session.MainWindow.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
+                if (MainWindow.Reference.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
                 {
-                    DispatcherOperation Result = Session.MainWindow.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(marketSummaryData.Invoke));
+                    DispatcherOperation Result = MainWindow.Reference.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(marketSummaryData.Invoke));
                 }
                 else
                 {
                     try
                     {
-                        if (Session.MainWindow.AdvancedMarketSummaryControl != null)
+                        if (MainWindow.Reference.AdvancedMarketSummaryControl != null)
                         {
-                            Session.MainWindow.AdvancedMarketSummaryControl.Update(marketSummaryData.marketSummaryType, marketSummaryData.marketSummaryList);
+                            MainWindow.Reference.AdvancedMarketSummaryControl.Update(marketSummaryData.marketSummaryType, marketSummaryData.marketSummaryList);
                         }
                     }
                     catch (StackOverflowException ex)
@@ -471,9 +471,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void FeedClient_MarketIndexUpdated(object sender, Global.MarketIndex updatedIndex)
         {
-            if (Session.MainWindow.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
+            if (MainWindow.Reference.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
             {
-                DispatcherOperation Result = Session.MainWindow.Dispatcher.BeginInvoke(((System.Windows.Threading.DispatcherPriority.Normal)), (System.Threading.ThreadStart)(delegate
+                DispatcherOperation Result = MainWindow.Reference.Dispatcher.BeginInvoke(((System.Windows.Threading.DispatcherPriority.Normal)), (System.Threading.ThreadStart)(delegate
                 {
                     foreach (ITicker ticker in Retrive.GetTickerList())
                     {
@@ -489,14 +489,14 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void FeedClient_HomePageIndexUpdated(object sender, Global.MarketIndex updatedIndex)
         {
-            if (Session.MainWindow.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
+            if (MainWindow.Reference.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
             {
-                DispatcherOperation Result = Session.MainWindow.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), (System.Threading.ThreadStart)(delegate
+                DispatcherOperation Result = MainWindow.Reference.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), (System.Threading.ThreadStart)(delegate
                 {
                     Retrive.RefreshHomePageIndices();
                 }));
             }
-            if (Session.MainWindow.HomePageExInfo != null)
+            if (MainWindow.Reference.HomePageExInfo != null)
             {
                 UpdateHomePageData(updatedIndex);
             }
@@ -511,9 +511,9 @@ namespace Pelralix.TradeTiger
             {
                 return;
             }
-            if (Session.MainWindow.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
+            if (MainWindow.Reference.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
             {
-                DispatcherOperation Result = Session.MainWindow.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeMessage.Invoke));
+                DispatcherOperation Result = MainWindow.Reference.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeMessage.Invoke));
             }
             else
             {
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger
                 {
                     // The check is on MarqueeControl, but the message is shown through
                     // MainWindow.Me.
-                    if (Session.MainWindow.MarqueeControl != null)
+                    if (MainWindow.Reference.MarqueeControl != null)
                     {
                         MainWindow.Me.ShowExchangeMessage(threadSafeMessage.exchangeCode, threadSafeMessage.message);
                     }
@@ -559,9 +559,9 @@ namespace Pelralix.TradeTiger
                 mw.Exchange = threadSafeAds.objMarketADS.Exchange;
                 mw.Token = threadSafeAds.objMarketADS.Token;
                 threadSafeAds.objMarketWatchItem = mw;
-                if (Session.MainWindow.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
+                if (MainWindow.Reference.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
                 {
-                    DispatcherOperation Result = Session.MainWindow.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeAds.Invoke));
+                    DispatcherOperation Result = MainWindow.Reference.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeAds.Invoke));
                 }
                 else
                 {
@@ -571,9 +571,9 @@ namespace Pelralix.TradeTiger
                         bool? isAvailable = Retrive.IsScripInTicker(threadSafeAds.objMarketWatchItem.Exchange, threadSafeAds.objMarketWatchItem.Token);
                         if (isAvailable.HasValue && isAvailable.Value)
                         {
-                            if (Session.MainWindow.MarqueeControl != null)
+                            if (MainWindow.Reference.MarqueeControl != null)
                             {
-                                Session.MainWindow.MarqueeControl.UpdateMarketADS(threadSafeAds.objMarketADS);
+                                MainWindow.Reference.MarqueeControl.UpdateMarketADS(threadSafeAds.objMarketADS);
                             }
                         }
                     }
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger
 
         private void MasterDownloader_StatusUpdated(object sender, string message)
         {
-            MasterDownloader.Fun.UpdateStatusMasterDownloader(Session.MainWindow.MasterDownloaderWindow, "MX", message);
+            MasterDownloader.Fun.UpdateStatusMasterDownloader(MainWindow.Reference.MasterDownloaderWindow, "MX", message);
         }
 
         private void FeedClient_MarketWatchUpdated(object sender, MarketWatchVO e)
@@ -622,15 +622,15 @@ namespace Pelralix.TradeTiger
             try
             {
                 threadSafeDepth.depthKey = threadSafeDepth.objMarketDepth.Exchange + threadSafeDepth.objMarketDepth.Token;
-                if (Session.MainWindow.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
+                if (MainWindow.Reference.Dispatcher != System.Windows.Threading.Dispatcher.CurrentDispatcher)
                 {
-                    DispatcherOperation Result = Session.MainWindow.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeDepth.Invoke));
+                    DispatcherOperation Result = MainWindow.Reference.Dispatcher.BeginInvoke((System.Windows.Threading.DispatcherPriority.Normal), new System.Threading.ThreadStart(threadSafeDepth.Invoke));
                 }
                 else
                 {
                     try
                     {
-                        if (Session.MainWindow.DicMarketDepthCollection.ContainsKey(threadSafeDepth.depthKey))
+                        if (MainWindow.Reference.DicMarketDepthCollection.ContainsKey(threadSafeDepth.depthKey))
                         {
                             MarketDepthControl depthControl = Retrive.GetMarketDepthControl(this, threadSafeDepth.objMarketDepth.Exchange, threadSafeDepth.objMarketDepth.Token, threadSafeDepth.depthKey);
                             if (depthControl != null)
@@ -638,10 +638,10 @@ namespace Pelralix.TradeTiger
                                 depthControl.UpdateMarketDepth(threadSafeDepth.objDepthData);
                             }
                         }
-                        // The check is on Session.MainWindow.DicStgyMarketDepth, but the lookup
+                        // The check is on MainWindow.Reference.DicStgyMarketDepth, but the lookup
                         // uses this class's DicStgyMarketDepthCollection, so the two dictionaries
                         // need the same keys.
-                        if (Session.MainWindow.DicStgyMarketDepth.ContainsKey(threadSafeDepth.objMarketDepth.Token))
+                        if (MainWindow.Reference.DicStgyMarketDepth.ContainsKey(threadSafeDepth.objMarketDepth.Token))
                         {
                             DicStgyMarketDepthCollection[threadSafeDepth.objMarketDepth.Token].UpdateMarketDepth(threadSafeDepth.objDepthData);
                         }
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger
                 // calling thread whether or not the dispatcher branch was taken.
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> kvp in Session.MainWindow.FeedServer.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> kvp in MainWindow.Reference.FeedServer.DicGraphCollection)
                     {
                         if (kvp.Value.ScripInfo.Token == threadSafeDepth.objMarketDepth.Token)
                         {
@@ -743,7 +743,7 @@ namespace Pelralix.TradeTiger
         {
             // The sender is cast to DFTCommodityScripMasterNew[]; any other sender type throws
             // InvalidCastException, and nothing here catches it.
-            Session.MainWindow.LoadDFTCommodityScripMaster((DFTCommodityScripMasterNew[])sender);
+            MainWindow.Reference.LoadDFTCommodityScripMaster((DFTCommodityScripMasterNew[])sender);
         }
 
         private void FeedClient_HeckylDataUpdated(List<NewsDataStore> newsData)

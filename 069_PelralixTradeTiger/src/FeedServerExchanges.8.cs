@@ -23,17 +23,17 @@ namespace Pelralix.TradeTiger
                 PopulateSymboldata();
                 PopulateFuturesData();
 
-                if (TraderHelper.GetTrader().CurrencyOptionChainWindow != null)
-                    TraderHelper.PopulateOptions(TraderHelper.GetTrader().CurrencyOptionChainWindow, FeedServerExchangeHelper.GetCurrencyMasterSymbolName(RMExchange), RMExchange.ReverseScripMaster);
+                if (TradeTigerClient.Reference.CurrencyOptionChainWindow != null)
+                    TraderHelper.PopulateOptions(TradeTigerClient.Reference.CurrencyOptionChainWindow, FeedServerExchangeHelper.GetCurrencyMasterSymbolName(RMExchange), RMExchange.ReverseScripMaster);
 
-                if (TraderHelper.GetTrader().AddScripWindow != null)
-                    TraderHelper.PopulateOptions(TraderHelper.GetTrader().AddScripWindow, FeedServerExchangeHelper.GetCurrencyMasterOptionName(RMExchange), RMExchange.DicScripMaster);
+                if (TradeTigerClient.Reference.AddScripWindow != null)
+                    TraderHelper.PopulateOptions(TradeTigerClient.Reference.AddScripWindow, FeedServerExchangeHelper.GetCurrencyMasterOptionName(RMExchange), RMExchange.DicScripMaster);
                 
-                if (TraderHelper.GetTrader().BulkOrderControl != null)
-                    TraderHelper.PopulateOptions(TraderHelper.GetTrader().BulkOrderControl, Constants.CURRENCY, RMExchange.ReverseScripMaster);
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
+                    TraderHelper.PopulateOptions(TradeTigerClient.Reference.BulkOrderControl, Constants.CURRENCY, RMExchange.ReverseScripMaster);
                 
-                if(TraderHelper.GetTrader().AdminReportWindow != null)
-                    TraderHelper.PopulateOptions(TraderHelper.GetTrader().AdminReportWindow, Constants.CURRENCY, RMExchange.ReverseScripMaster);
+                if(TradeTigerClient.Reference.AdminReportWindow != null)
+                    TraderHelper.PopulateOptions(TradeTigerClient.Reference.AdminReportWindow, Constants.CURRENCY, RMExchange.ReverseScripMaster);
 
                 Global.MarketData.RMScripmaster = RMExchange.DicScripMaster;
                 Global.MarketData.ReverseRMScripMaster = RMExchange.ReverseScripMaster;
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TraderHelper.GetTrader().FeedExchanges.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
                     {
                         if (dataGraphContainer.Value.GData.SymToken == ivTickData.ExchToken)
                         {
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger
             }
             try
             {
-                foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TraderHelper.GetTrader().FeedExchanges.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
                 {
                     if (dataGraphContainer.Value.GData.SymToken == ivTickData.ExchToken)
                     {
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger
 
                 TraderHelper.MessageFromThreads("Date Of Download Master : (" + messageDataIndicator.ToString() + ") No.of Instruments Download :" + noOfMessagesRecived.ToString() + ".");
                 LogFile.Instance.DisplayMessageBox((object)("Date Of Download Master : (" + messageDataIndicator.ToString() + ") No.of Instruments Download :" + noOfMessagesRecived.ToString() + "."));
-                TraderHelper.GetTrader().MasterDownloaderWindow.MessageLog(StringConstants.DATE_OF_DOWNLOAD_MASTER_MSG, Constants.SUCCESSFULLY);
+                TradeTigerClient.Reference.MasterDownloaderWindow.MessageLog(StringConstants.DATE_OF_DOWNLOAD_MASTER_MSG, Constants.SUCCESSFULLY);
 
                 Constants.LoadCurrencyStaticMaster(RMExchange.DicScripMaster, RMExchange.ScripMasterVersion.ToString(), Constants.CurrencyMasterFilePath, RMExchange.ReverseScripMaster);
                 
@@ -135,17 +135,17 @@ namespace Pelralix.TradeTiger
                 PopulateFuturesData();
                 PopulateCallsData();
 
-                if (TraderHelper.GetTrader().CurrencyOptionChainWindow != null)
-                    TraderHelper.PopulateOptions(TraderHelper.GetTrader().CurrencyOptionChainWindow, FeedServerExchangeHelper.GetCurrencyMasterSymbolName(RMExchange), RMExchange.ReverseScripMaster);
+                if (TradeTigerClient.Reference.CurrencyOptionChainWindow != null)
+                    TraderHelper.PopulateOptions(TradeTigerClient.Reference.CurrencyOptionChainWindow, FeedServerExchangeHelper.GetCurrencyMasterSymbolName(RMExchange), RMExchange.ReverseScripMaster);
 
-                if(TraderHelper.GetTrader().AddScripWindow != null)
-                    TraderHelper.PopulateOptions(TraderHelper.GetTrader().AddScripWindow, FeedServerExchangeHelper.GetCurrencyMasterOptionName(RMExchange), RMExchange.DicScripMaster);
+                if(TradeTigerClient.Reference.AddScripWindow != null)
+                    TraderHelper.PopulateOptions(TradeTigerClient.Reference.AddScripWindow, FeedServerExchangeHelper.GetCurrencyMasterOptionName(RMExchange), RMExchange.DicScripMaster);
 
-                if (TraderHelper.GetTrader().BulkOrderControl != null)
-                    TraderHelper.PopulateOptions(TraderHelper.GetTrader().BulkOrderControl, Constants.CURRENCY, RMExchange.ReverseScripMaster);
+                if (TradeTigerClient.Reference.BulkOrderControl != null)
+                    TraderHelper.PopulateOptions(TradeTigerClient.Reference.BulkOrderControl, Constants.CURRENCY, RMExchange.ReverseScripMaster);
 
-                if (TraderHelper.GetTrader().AdminReportWindow != null)
-                    TraderHelper.PopulateOptions(TraderHelper.GetTrader().AdminReportWindow, Constants.CURRENCY, RMExchange.ReverseScripMaster);
+                if (TradeTigerClient.Reference.AdminReportWindow != null)
+                    TraderHelper.PopulateOptions(TradeTigerClient.Reference.AdminReportWindow, Constants.CURRENCY, RMExchange.ReverseScripMaster);
 
                 Global.MarketData.RMScripmaster = RMExchange.DicScripMaster;
                 Global.MarketData.ReverseRMScripMaster = RMExchange.ReverseScripMaster;
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger
         }
         void RMExchange_OnMasterDownloadComplete(object sender, MasterDateItem masterDateItem, bool isAll)
         {
-            TraderHelper.GetTrader().MasterDownloaderWindow.AddCSMDateInGrid(masterDateItem, isAll);
+            TradeTigerClient.Reference.MasterDownloaderWindow.AddCSMDateInGrid(masterDateItem, isAll);
         }
         void RMExchange_OnMasterDwnldCompleted(object sender, string symbol)
         {            
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger
         }
         void RMExchange_OnMasterDownloadProgess(object sender, string numberOfScrip)
         {
-            TraderHelper.GetTrader().MasterDownloaderWindow.MessageLog(StringConstants.DATE_OF_DOWNLOAD_MASTER_MSG, numberOfScrip);
+            TradeTigerClient.Reference.MasterDownloaderWindow.MessageLog(StringConstants.DATE_OF_DOWNLOAD_MASTER_MSG, numberOfScrip);
         }
 
         void RMExchange_OnTickQueryData(object sender, MarketWatchVO marketWatchVO)
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    if (TraderHelper.GetTrader().ActionWatchObj != null)
+                    if (TradeTigerClient.Reference.ActionWatchObj != null)
                         DataBank.GetInstance().RefreshActionWatch(ex, message);
                 }
                 catch (StackOverflowException SOexception)
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger
             }
             try
             {
-                if (TraderHelper.GetTrader().ActionWatchObj != null)
+                if (TradeTigerClient.Reference.ActionWatchObj != null)
                     DataBank.GetInstance().RefreshActionWatch(ex, message);
             }
             catch (StackOverflowException SOexception)
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TraderHelper.GetTrader().FeedExchanges.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
                     {
                         if (OIUpdateData != null)
                         {
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
             }
             try
             {
-                foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TraderHelper.GetTrader().FeedExchanges.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
                 {
                     if (OIUpdateData != null)
                     {
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger
 
         void RMExchangeMasterCompleted(object sender, object bfDto, string id)
         {
-            TraderHelper.GetTrader().PopulateScripsToDetails((DFTBFDerivativeScripMaster[])sender);            
+            TradeTigerClient.Reference.PopulateScripsToDetails((DFTBFDerivativeScripMaster[])sender);            
         }
 
         void BFExchange_OnAdvMarketSummaryCompletedByte(object sender, Pelralix.TradeTiger.DataModel.MarketDepthVO marketdepthVO)
@@ -374,10 +374,10 @@ namespace Pelralix.TradeTiger
                     {
                         try
                         {
-                            if (TraderHelper.GetTrader().DicMarketDepthCollection.ContainsKey(depthKey))
+                            if (TradeTigerClient.Reference.DicMarketDepthCollection.ContainsKey(depthKey))
                                 GetMarketDepthControl(marketdepthVO.exc, marketdepthVO.token, depthKey).PaneNumner1 = marketdepthVO;
 
-                            if (TraderHelper.GetTrader().StrategyScripToken.Equals(marketdepthVO.token))
+                            if (TradeTigerClient.Reference.StrategyScripToken.Equals(marketdepthVO.token))
                                 DicStgyMarketDepthCollection[marketdepthVO.token].PaneNumner1 = marketdepthVO;
                         }
                         catch (StackOverflowException SOexception)
@@ -395,10 +395,10 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TraderHelper.GetTrader().DicMarketDepthCollection.ContainsKey(depthKey))
+                        if (TradeTigerClient.Reference.DicMarketDepthCollection.ContainsKey(depthKey))
                             GetMarketDepthControl(marketdepthVO.exc, marketdepthVO.token, depthKey).PaneNumner1 = marketdepthVO;
 
-                        if (TraderHelper.GetTrader().StrategyScripToken.Equals(marketdepthVO.token))
+                        if (TradeTigerClient.Reference.StrategyScripToken.Equals(marketdepthVO.token))
                             DicStgyMarketDepthCollection[marketdepthVO.token].PaneNumner1 = marketdepthVO;
                     }
                     catch (StackOverflowException SOexception)
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger
 
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TraderHelper.GetTrader().FeedExchanges.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
                     {
                         if (dataGraphContainer.Value.GData.SymToken == marketdepthVO.token)
                         {
@@ -447,8 +447,8 @@ namespace Pelralix.TradeTiger
                 {
                     ThreadStart ts = delegate
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     };
                     DispatcherOperation dOperation = dispatcher.BeginInvoke(DispatcherPriority.Normal, ts);
                 }
@@ -456,8 +456,8 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     }
                     catch (StackOverflowException SOexception)
                     {                        
@@ -484,8 +484,8 @@ namespace Pelralix.TradeTiger
                 {
                     ThreadStart ts = delegate
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     };
                     DispatcherOperation dOperation = dispatcher.BeginInvoke(DispatcherPriority.Normal, ts);
                 }
@@ -493,8 +493,8 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     }
                     catch (StackOverflowException SOexception)
                     {                        
@@ -521,8 +521,8 @@ namespace Pelralix.TradeTiger
                 {
                     ThreadStart ts = delegate
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     };
                     DispatcherOperation dOperation = dispatcher.BeginInvoke(DispatcherPriority.Normal, ts);
                 }
@@ -530,8 +530,8 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     }
                     catch (StackOverflowException SOexception)
                     {
@@ -561,8 +561,8 @@ namespace Pelralix.TradeTiger
                 {
                     ThreadStart ts = delegate
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     };
                     DispatcherOperation dOperation = dispatcher.BeginInvoke(DispatcherPriority.Normal, ts);
                 }
@@ -570,8 +570,8 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     }
                     catch (StackOverflowException SOexception)
                     {
@@ -598,8 +598,8 @@ namespace Pelralix.TradeTiger
                 {
                     ThreadStart ts = delegate
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     };
                     DispatcherOperation dOperation = dispatcher.BeginInvoke(DispatcherPriority.Normal, ts);
                 }
@@ -607,8 +607,8 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     }
                     catch (StackOverflowException SOexception)
                     {
@@ -635,8 +635,8 @@ namespace Pelralix.TradeTiger
                 {
                     ThreadStart ts = delegate
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     };
                     DispatcherOperation dOperation = dispatcher.BeginInvoke(DispatcherPriority.Normal, ts);
                 }
@@ -644,8 +644,8 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TraderHelper.GetTrader().LoginErrorWindow != null)
-                            TraderHelper.CloseLoginAndDisplayErrorList(TraderHelper.GetTrader().LoginErrorWindow);
+                        if (TradeTigerClient.Reference.LoginErrorWindow != null)
+                            TraderHelper.CloseLoginAndDisplayErrorList(TradeTigerClient.Reference.LoginErrorWindow);
                     }
                     catch (StackOverflowException SOexception)
                     {

@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var tbExchangeTime = Globals.GetMainWindow().txtExchangeTime;
+                var tbExchangeTime = MainWindow.Reference.txtExchangeTime;
                 // A negative DaysRemaining is shown as 0 so the header never reads a negative
                 // count; ValidityDays is shown unclamped.
                 int daysRemaining = Constants.IgniteLoginData[0].DaysRemaining >= 0 ? Constants.IgniteLoginData[0].DaysRemaining : 0;
@@ -58,15 +58,15 @@ namespace Pelralix.TradeTiger
                 // expiry day itself still counts as valid because the test is strictly less-than.
                 if (ExpiryDate < ServerTime)
                 {
-                    Globals.GetMainWindow().cbShowInactiveClients.IsChecked = false;
+                    MainWindow.Reference.cbShowInactiveClients.IsChecked = false;
                 }
                 else
                 {
-                    Globals.GetMainWindow().cbShowInactiveClients.IsChecked = true;
+                    MainWindow.Reference.cbShowInactiveClients.IsChecked = true;
 
-                    if (Globals.GetMainWindow().mnuShowAllClients.Visibility == Visibility.Collapsed)
+                    if (MainWindow.Reference.mnuShowAllClients.Visibility == Visibility.Collapsed)
                     {
-                        Globals.GetMainWindow().mnuShowAllClients.Visibility = Visibility.Visible;
+                        MainWindow.Reference.mnuShowAllClients.Visibility = Visibility.Visible;
                     }
 
                     // The rights flag is only ever set here, never cleared, so a lapsed
@@ -94,17 +94,17 @@ namespace Pelralix.TradeTiger
                 if (Globals.GetGreeksMsgWindow() != null)
                     Globals.GetGreeksMsgWindow().SetText(customerInfo);
 
-                Globals.GetMainWindow().CallGreeksService(true, false);
+                MainWindow.Reference.CallGreeksService(true, false);
 
-                if (!Globals.GetMainWindow().IsFromInsideRptSelection)
-                    Globals.GetMainWindow().ShowToolWindow("CashOrderPrice", true);
+                if (!MainWindow.Reference.IsFromInsideRptSelection)
+                    MainWindow.Reference.ShowToolWindow("CashOrderPrice", true);
 
                 BroadCastMsgMgr.BroadCastBalanceConfirmation(customerInfo.ToString(), SynchRecords.GetInstance());
 
                 // The header text ends with a closing bracket that pairs with the separator,
                 // giving the name followed by the client code.
                 string strHeader = string.Concat(customerInfo.CustomerName.ToTCItemTitle(), Constants.CLIENT_CODE_SEPARATOR, customerInfo.CustId, "]");
-                Globals.GetMainWindow().SetTCHeaderText(strHeader);
+                MainWindow.Reference.SetTCHeaderText(strHeader);
 
                 if (Globals.GetOptionChainWindow() != null)
                     Globals.GetOptionChainWindow().SetHeader();
@@ -114,19 +114,19 @@ namespace Pelralix.TradeTiger
                     Globals.GetOptionWindow().SetHeader(customerInfo.CustId);
                 }
 
-                if (Globals.GetMainWindow().CashDPSRRptWindow != null)
-                    Globals.GetMainWindow().Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
+                if (MainWindow.Reference.CashDPSRRptWindow != null)
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                     {
-                        Globals.GetMainWindow().CashDPSRRptWindow.CloseWindow();
+                        MainWindow.Reference.CashDPSRRptWindow.CloseWindow();
                     }));
 
-                if (Globals.GetMainWindow().AllCashRptWindow != null)
-                    Globals.GetMainWindow().Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
+                if (MainWindow.Reference.AllCashRptWindow != null)
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                     {
-                        Globals.GetMainWindow().AllCashRptWindow.CloseWindow();
+                        MainWindow.Reference.AllCashRptWindow.CloseWindow();
                     }));
 
-                Globals.GetMainWindow().isLostPbFocusFired = false;
+                MainWindow.Reference.isLostPbFocusFired = false;
                 // Set before the MF request so that MFAddOrEditScrip sees the flag; the inner
                 // assignment repeats it.
                 Constants.IsFrmCustDnt = true;
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger
                 if (!Constants.IsMFPreRequestFlag)
                 {
                     Constants.IsFrmCustDnt = true;
-                    Globals.GetMainWindow().MFAddOrEditScrip();
+                    MainWindow.Reference.MFAddOrEditScrip();
                     Constants.IsMFPreRequestFlag = true;
                 }
 
@@ -144,58 +144,58 @@ namespace Pelralix.TradeTiger
                 // apply only to trader users.
                 if (Globals.CurrentUser == Constants.User.Trader)
                 {
-                    if (Globals.GetMainWindow().ToolWndCashReport != null)
-                        Globals.GetMainWindow().ToolWndCashReport.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
+                    if (MainWindow.Reference.ToolWndCashReport != null)
+                        MainWindow.Reference.ToolWndCashReport.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                         {
-                            Globals.GetMainWindow().ToolWndCashReport.RefreshReport();
+                            MainWindow.Reference.ToolWndCashReport.RefreshReport();
                         }));
 
                     if (Constants.IsNewReport)
                     {
-                        Globals.GetMainWindow().ShowNetBalanceReport();
-                        Globals.GetMainWindow().ShowMarginReport();
+                        MainWindow.Reference.ShowNetBalanceReport();
+                        MainWindow.Reference.ShowMarginReport();
                     }
-                    if (Globals.GetMainWindow().ToolWndFNOReport != null)
-                        Globals.GetMainWindow().ToolWndFNOReport.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
+                    if (MainWindow.Reference.ToolWndFNOReport != null)
+                        MainWindow.Reference.ToolWndFNOReport.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                         {
-                            Globals.GetMainWindow().ToolWndFNOReport.RefreshReport();
+                            MainWindow.Reference.ToolWndFNOReport.RefreshReport();
                         }));
                 }
 
                 // Queued asynchronously so the report alignment runs after the windows above have
                 // been refreshed or closed; the returned operation is not awaited.
-                var wnd = Globals.GetMainWindow().Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate()
+                var wnd = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                 {
                     // Formatted reports are refreshed only when one of the four report windows is
                     // the active one; otherwise each report present in the panel just has its
                     // alignment and refresh button reset.
-                    if(((Globals.GetMainWindow().rptContentPanel.ActiveToolWindow == Globals.GetMainWindow().ToolWndCashReport) || (Globals.GetMainWindow().rptContentPanel.ActiveToolWindow == Globals.GetMainWindow().ToolWndCashOrderReport) || (Globals.GetMainWindow().rptContentPanel.ActiveToolWindow == Globals.GetMainWindow().ToolWndFNOOrderReport) || (Globals.GetMainWindow().rptContentPanel.ActiveToolWindow == Globals.GetMainWindow().ToolWndFNOReport))
-                        && Globals.GetMainWindow().rptContentPanel.ActiveToolWindow != null)
-                        Globals.GetMainWindow().RefreshFormatReports();
+                    if(((MainWindow.Reference.rptContentPanel.ActiveToolWindow == MainWindow.Reference.ToolWndCashReport) || (MainWindow.Reference.rptContentPanel.ActiveToolWindow == MainWindow.Reference.ToolWndCashOrderReport) || (MainWindow.Reference.rptContentPanel.ActiveToolWindow == MainWindow.Reference.ToolWndFNOOrderReport) || (MainWindow.Reference.rptContentPanel.ActiveToolWindow == MainWindow.Reference.ToolWndFNOReport))
+                        && MainWindow.Reference.rptContentPanel.ActiveToolWindow != null)
+                        MainWindow.Reference.RefreshFormatReports();
                     else
                     {
                         ToolWindow toolWindow = null;
-                        toolWindow = Globals.GetMainWindow().rptContentPanel.ToolWindows.Where(i => (i == Globals.GetMainWindow().ToolWndCashReport))?.FirstOrDefault();
+                        toolWindow = MainWindow.Reference.rptContentPanel.ToolWindows.Where(i => (i == MainWindow.Reference.ToolWndCashReport))?.FirstOrDefault();
                         if (toolWindow != null)
                         {
                             ((ReportsCtrl.CashReport)toolWindow.Content).CellReportAlign();
                             ((ReportsCtrl.CashReport)toolWindow.Content).ResetRefreshButton();
                         }
 
-                        toolWindow = Globals.GetMainWindow().rptContentPanel.ToolWindows.Where(i => (i == Globals.GetMainWindow().ToolWndCashOrderReport))?.FirstOrDefault();
+                        toolWindow = MainWindow.Reference.rptContentPanel.ToolWindows.Where(i => (i == MainWindow.Reference.ToolWndCashOrderReport))?.FirstOrDefault();
                         if (toolWindow != null)
                         {
                             ((ReportsCtrl.CashReport)toolWindow.Content).CellReportAlign();
                             ((ReportsCtrl.CashReport)toolWindow.Content).ResetRefreshButton();
                         }
 
-                        toolWindow = Globals.GetMainWindow().rptContentPanel.ToolWindows.Where(i => (i == Globals.GetMainWindow().ToolWndFNOOrderReport))?.FirstOrDefault();
+                        toolWindow = MainWindow.Reference.rptContentPanel.ToolWindows.Where(i => (i == MainWindow.Reference.ToolWndFNOOrderReport))?.FirstOrDefault();
                         if (toolWindow != null)
                         {
                             ((ReportsCtrl.CashReport)toolWindow.Content).CellReportAlign();
                             ((ReportsCtrl.CashReport)toolWindow.Content).ResetRefreshButton();
                         }
-                        toolWindow = Globals.GetMainWindow().rptContentPanel.ToolWindows.Where(i => (i == Globals.GetMainWindow().ToolWndFNOReport))?.FirstOrDefault();
+                        toolWindow = MainWindow.Reference.rptContentPanel.ToolWindows.Where(i => (i == MainWindow.Reference.ToolWndFNOReport))?.FirstOrDefault();
                         if (toolWindow != null)
                         {
                             ((ReportsCtrl.CashReport)toolWindow.Content).CellReportAlign();
@@ -207,9 +207,9 @@ namespace Pelralix.TradeTiger
 
                 // Invoke blocks until the layout pass completes, but it is queued behind the
                 // BeginInvoke above at the same priority, so it runs after the report alignment.
-                Globals.GetMainWindow().Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
+                MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                 {
-                    Globals.GetMainWindow().UpdateLayout();
+                    MainWindow.Reference.UpdateLayout();
                 }));
             }
             catch (Exception ex)
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger
             {
                 // Always reset, even on failure, so the next client change is not treated as
                 // coming from the report selection and again shows the CashOrderPrice window.
-                Globals.GetMainWindow().IsFromInsideRptSelection = false;
+                MainWindow.Reference.IsFromInsideRptSelection = false;
             }
         }
 
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger
                     return;
 
                 if (Globals.CurrentTraderType == Constants.TradeStatus.NRI)
-                    Globals.GetMainWindow().Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
+                    MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                     {
                         Messages.ShowMessageBox(string.Empty, AppResorces.Strings.STR_ShowRiskDisclosureForNRIs, (Constants.MsgBoxButton)MessageBoxButton.OK, (Constants.MsgBoxIcon)MessageBoxImage.Warning);
                     }));
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
             // The header token is set after the values are written, matching the order used for
             // both requests.
             frq.SetHeader(Messages.GetHeaderToken());
-            Globals.GetExchangeHandler(Globals.GetMainWindow()).Send(frq.ToString(), false);
+            Globals.GetExchangeHandler(MainWindow.Reference).Send(frq.ToString(), false);
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger
             var frq = RequestBuffer.CreateFARequest();
             Messages.WriteValues(frq, ord);
             frq.SetHeader(Messages.GetHeaderToken());
-            Globals.GetExchangeHandler(Globals.GetMainWindow()).Send(frq.ToString(), false);
+            Globals.GetExchangeHandler(MainWindow.Reference).Send(frq.ToString(), false);
         }
         #endregion
 

@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception e)
                                         {
-                                            LogHelper.Instance.Log(e);
+                                            Logger.Logger.Instance.Log(e);
 
                                             // Log entry for exception occured while adding data to advance option arraylst.
                                         }
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception e)
                                         {
-                                            LogHelper.Instance.Log(
+                                            Logger.Logger.Instance.Log(
                                                 "Error in ParseData for profile Performance Response" + e);
                                         }
                                     }
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception e)
                                         {
-                                            LogHelper.Instance.Log("Error in ParseData for industry Performance Response" + e);
+                                            Logger.Logger.Instance.Log("Error in ParseData for industry Performance Response" + e);
                                         }
                                     }
                                 }
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception ex)
                                         {
-                                            LogHelper.Instance.Log("Error in ParseData for research trade idea list: " + ex.ToString());
+                                            Logger.Logger.Instance.Log("Error in ParseData for research trade idea list: " + ex.ToString());
                                         }
                                     }
                                 }
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception ex)
                                         {
-                                            LogHelper.Instance.Log("Error in ParseData for research trade idea list SquareOff: ", ex);
+                                            Logger.Logger.Instance.Log("Error in ParseData for research trade idea list SquareOff: ", ex);
                                         }
                                     }
                                 }
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception ex)
                                         {
-                                            LogHelper.Instance.Log("Error in ParseData for research Performance: ", ex);
+                                            Logger.Logger.Instance.Log("Error in ParseData for research Performance: ", ex);
                                         }
                                     }
                                 }
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception ex)
                                         {
-                                            LogHelper.Instance.Log("Error in ParseData for 6340 Stock List: ", ex);
+                                            Logger.Logger.Instance.Log("Error in ParseData for 6340 Stock List: ", ex);
                                         }
                                     }
                                 }
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception ex)
                                         {
-                                            LogHelper.Instance.Log("Error in ParseData for 6341 Stock List: ", ex);
+                                            Logger.Logger.Instance.Log("Error in ParseData for 6341 Stock List: ", ex);
                                         }
                                     }
                                 }
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception ex)
                                         {
-                                            LogHelper.Instance.Log("Error in ParseData for 6342 Stock List: ", ex);
+                                            Logger.Logger.Instance.Log("Error in ParseData for 6342 Stock List: ", ex);
                                         }
                                     }
                                 }
@@ -1727,7 +1727,7 @@ namespace Pelralix.TradeTiger
                                 // lstRiskData and build up across messages.
                                 if (Constants.DynaOrderHeaderReport == null)
                                 {
-                                    LogHelper.Instance.Log(" Constants.DynaOrderHeaderReport is null for position");
+                                    Logger.Logger.Instance.Log(" Constants.DynaOrderHeaderReport is null for position");
                                 }
 
                                 if (Constants.DynaOrderHeaderReport != null)
@@ -1779,7 +1779,7 @@ namespace Pelralix.TradeTiger
                                         Constants.DynaOrderHeaderReport = OrderHeaderReportParser.ParseDSPositionCounts(sArrayResponseSubString);
                                         if (Constants.DynaOrderHeaderReport == null)
                                         {
-                                            LogHelper.Instance.Log("FO_DynaOrderHeaderReport is null for position");
+                                            Logger.Logger.Instance.Log("FO_DynaOrderHeaderReport is null for position");
                                         }
                                     }
                                     intValueIndex++;
@@ -1842,7 +1842,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     catch (Exception e)
                                     {
-                                        LogHelper.Instance.Log(e.StackTrace);
+                                        Logger.Logger.Instance.Log(e.StackTrace);
                                     }
 
                                     MainWindow.TradingManager.ExchangeDataResourceManager.SetOrderHeaderReport(TradeTigerServer.OrderHeaderReport);
@@ -1878,7 +1878,7 @@ namespace Pelralix.TradeTiger
 
                                 if (Constants.DynaOrderHeaderReport == null)
                                 {
-                                    LogHelper.Instance.Log(" Constants.DynaOrderHeaderReport is null for position");
+                                    Logger.Logger.Instance.Log(" Constants.DynaOrderHeaderReport is null for position");
                                 }
 
                                 if (Constants.DynaOrderHeaderReport != null)
@@ -1930,7 +1930,7 @@ namespace Pelralix.TradeTiger
 
                                 if (Constants.DynaOrderHeaderReport == null)
                                 {
-                                    LogHelper.Instance.Log("FO_CashDynaOrderHeaderReportis null for position");
+                                    Logger.Logger.Instance.Log("FO_CashDynaOrderHeaderReportis null for position");
                                 }
 
                                 if (Constants.DynaOrderHeaderReport != null)
@@ -1971,7 +1971,7 @@ namespace Pelralix.TradeTiger
 
                     case TradeRequestTranCode.HeartBeatRequestTransaction:
                         {
-                            LogHelper.Instance.Log(data[0]);
+                            Logger.Logger.Instance.Log(data[0]);
                             break;
                         }
                     case TradeRequestTranCode.SHERU_SignalAlert:
@@ -2102,7 +2102,7 @@ namespace Pelralix.TradeTiger
                                                 if (Constants.IsOpenOrderDataOlder == false && Constants.IsHistoryOrder == false)
                                                 {
                                                     ltary.UpdateOrderControlForFilters(lstOrderReportForGrid.ToList());
-                                                    LogHelper.Instance.Log("yyyyy =>Constants.IsOpenOrderdataOlder && mainWindow.IsHistoryDownloaded=" + Constants.IsHistoryDownloaded);
+                                                    Logger.Logger.Instance.Log("yyyyy =>Constants.IsOpenOrderdataOlder && mainWindow.IsHistoryDownloaded=" + Constants.IsHistoryDownloaded);
                                                     string sTempResp = AppHelper.ConvertBytes2UTF8String(data[0], '^');
                                                     // The raw reply is stored under the current product
                                                     // code, with the ID string in front, as the
@@ -2402,7 +2402,7 @@ namespace Pelralix.TradeTiger
                                 // whichever code completes the count.
                                 if (countOfmessageCount == reportsData.Count)
                                 {
-                                    LogHelper.Instance.Log(tranCode + " |" + reportsData.JoinWith(Constants.RecordDelimiter));
+                                    Logger.Logger.Instance.Log(tranCode + " |" + reportsData.JoinWith(Constants.RecordDelimiter));
                                     switch (tranCode)
                                     {
                                         case TradeRequestTranCode.NRMLPROFITLOSS:
@@ -2420,7 +2420,7 @@ namespace Pelralix.TradeTiger
 
                                         case TradeRequestTranCode.ORDERUPDATED:
                                             MainWindow.TradingManager.ExchangeDataResourceManager.OrderUpdated(reportsData.ToList());
-                                            LogHelper.Instance.Log("Received Order 'Update' Response from server");
+                                            Logger.Logger.Instance.Log("Received Order 'Update' Response from server");
                                             break;
 
                                         case TradeRequestTranCode.BASKETLIST:
@@ -2429,12 +2429,12 @@ namespace Pelralix.TradeTiger
 
                                         case TradeRequestTranCode.LOGQUOTATION:
                                             MainWindow.TradingManager.ExchangeDataResourceManager.LogQuotationResponse(reportsData.ToList());
-                                            LogHelper.Instance.Log("Received LogQuotation response!");
+                                            Logger.Logger.Instance.Log("Received LogQuotation response!");
                                             break;
 
                                         case TradeRequestTranCode.REPORTSDONE:
                                             MainWindow.TradingManager.ExchangeDataResourceManager.ReportsDone(reportsData.ToList());
-                                            LogHelper.Instance.Log("Received Report done response!");
+                                            Logger.Logger.Instance.Log("Received Report done response!");
                                             break;
 
                                         case TradeRequestTranCode.SPANINFORMATION:
@@ -2453,7 +2453,7 @@ namespace Pelralix.TradeTiger
                                             }
                                         case TradeRequestTranCode.CUTSTPMIS:
                                             MainWindow.TradingManager.ExchangeDataResourceManager.RequestTranCutStpMis(reportsData.ToList());
-                                            LogHelper.Instance.Log("Received CutStpMis response!");
+                                            Logger.Logger.Instance.Log("Received CutStpMis response!");
                                             break;
                                     }
                                 }
@@ -2478,7 +2478,7 @@ namespace Pelralix.TradeTiger
                     case TradeRequestTranCode.XPMMoney:
                         {
                             jsonResponse = Convert.ToString(data[0].Substring(9, (data[0].Length - 9)));
-                            LogHelper.Instance.Log("=XPM= Recieved Money Limit Response =" + jsonResponse);
+                            Logger.Logger.Instance.Log("=XPM= Recieved Money Limit Response =" + jsonResponse);
                             PMSDataParser.Instance().StartProcessMoneyResponse(jsonResponse);
                             // The money limit is pushed to the browser when it exists. Otherwise
                             // it is stored in _MoneyLimit to be used later.
@@ -2496,7 +2496,7 @@ namespace Pelralix.TradeTiger
                     case TradeRequestTranCode.XPMRISKPOSITIONS:
                         {
                             jsonResponse = Convert.ToString(data[0].Substring(9, (data[0].Length - 9)));
-                            LogHelper.Instance.Log("==XPM= Recieved Risk Position response =" + jsonResponse);
+                            Logger.Logger.Instance.Log("==XPM= Recieved Risk Position response =" + jsonResponse);
                             PMSDataParser.Instance().StartProcessRiskResponse(jsonResponse);
                             JArray jsonArray = JArray.Parse(jsonResponse);
                             // Each top-level JSON object carries a "Document" field. That field
@@ -2553,7 +2553,7 @@ namespace Pelralix.TradeTiger
                     case TradeRequestTranCode.XPM_SPANHOLD:
                         {
                             jsonResponse = Convert.ToString(data[0].Substring(9, (data[0].Length - 9)));
-                            LogHelper.Instance.Log("==XPM= Recieved SpanHold response =" + jsonResponse);
+                            Logger.Logger.Instance.Log("==XPM= Recieved SpanHold response =" + jsonResponse);
                             PMSDataParser.Instance().StartProcessSpanHoldResponse(jsonResponse);
                             JArray jsonArray = JArray.Parse(jsonResponse);
                             foreach (JObject record in jsonArray.Children<JObject>())
@@ -2613,7 +2613,7 @@ namespace Pelralix.TradeTiger
                     case TradeRequestTranCode.XPM_SPANREQUIRE:
                         {
                             jsonResponse = Convert.ToString(data[0].Substring(9, (data[0].Length - 9)));
-                            LogHelper.Instance.Log("==TT02,XPM= Recieved SpanReq response =" + jsonResponse);
+                            Logger.Logger.Instance.Log("==TT02,XPM= Recieved SpanReq response =" + jsonResponse);
                             PMSDataParser.Instance().StartProcessSpanResponse(jsonResponse);
                             // An empty reply becomes the literal "null", so the script below still
                             // gives the variable a value. Otherwise the JSON is compacted to one
@@ -2631,7 +2631,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Log(ex);
+                Logger.Logger.Instance.Log(ex);
             }
         }
     }

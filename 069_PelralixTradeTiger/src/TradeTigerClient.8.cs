@@ -46,16 +46,16 @@ namespace Pelralix.TradeTiger
         this.cl = false;
         this.cm = false;
         GraphContainer.lstIntervalData = null;
-        App.Reference.DataLogCleaningProcess();
-        App.Reference.ProcessStockViewModule();
+        MainWindow.Reference.DataLogCleaningProcess();
+        MainWindow.Reference.ProcessStockViewModule();
         UserInfo.OnExitProcessUserInfo(TradeTigerClient.Reference);
-        ErrorLogHelperTT.Instance.LogInfo("App.Reference.ProcessStockViewRequest(this, false) logoff");
-        App.Reference.ProcessStockViewRequest(false);
+        ErrorLogHelperTT.Instance.LogInfo("MainWindow.Reference.ProcessStockViewRequest(this, false) logoff");
+        MainWindow.Reference.ProcessStockViewRequest(false);
         ParentPanelOrder.OnExitProcessOrder(this);
         EquityTabViewModel.OnExitProcessTS();
-        if (App.Reference.TradeConfirmationWindow != null)
-          CommonUtility.SetVisibility(App.Reference.TradeConfirmationWindow, Visibility.Collapsed, null, null, null, null);
-        App.Reference.ProcessMarketWatchModule();
+        if (MainWindow.Reference.TradeConfirmationWindow != null)
+          CommonUtility.SetVisibility(MainWindow.Reference.TradeConfirmationWindow, Visibility.Collapsed, null, null, null, null);
+        MainWindow.Reference.ProcessMarketWatchModule();
         Constants.IsTopbarReqSent = false;
         FeedHandler.OnExitProcessMarketWatch(this, TopBarData.lstMarketIndex, false, true);
         RP.OnExitMenuBar(null);
@@ -77,27 +77,27 @@ namespace Pelralix.TradeTiger
         CommonUtility.ClearTabCtrlBinding(this, false);
         // Admin users only.
         if (UserInfo.UserType == Constants.UserType.Admin)
-          App.Reference.ForciblyDisconnect(false);
+          MainWindow.Reference.ForciblyDisconnect(false);
         Constants.IsTerminalLocked = false;
         this.isSaveOnLoggoff = true;
-        CommonUtility.UpdateMarginFloaterDelegate(App.Reference, false);
-        WM.UpdateMarketWatchOnExitProcess(App.Reference, false);
-        App.Reference.CheckToDisplayORHideSBMsgInWorkspace(false);
-        if (App.Reference.BSOrderBookWindow != null)
-          App.Reference.BSOrderBookWindow.Close();
-        if (App.Reference.ChangeMyFeedWindow != null)
-          App.Reference.ChangeMyFeedWindow.Close();
-        if (App.Reference.NewsWindow != null)
-          CommonUtility.CleanUpWindow(App.Reference.NewsWindow);
-        if (App.Reference.PriceAlertWindow != null)
-          App.Reference.PriceAlertWindow.Close();
+        CommonUtility.UpdateMarginFloaterDelegate(MainWindow.Reference, false);
+        WM.UpdateMarketWatchOnExitProcess(MainWindow.Reference, false);
+        MainWindow.Reference.CheckToDisplayORHideSBMsgInWorkspace(false);
+        if (MainWindow.Reference.BSOrderBookWindow != null)
+          MainWindow.Reference.BSOrderBookWindow.Close();
+        if (MainWindow.Reference.ChangeMyFeedWindow != null)
+          MainWindow.Reference.ChangeMyFeedWindow.Close();
+        if (MainWindow.Reference.NewsWindow != null)
+          CommonUtility.CleanUpWindow(MainWindow.Reference.NewsWindow);
+        if (MainWindow.Reference.PriceAlertWindow != null)
+          MainWindow.Reference.PriceAlertWindow.Close();
         if (this.FOTurnOverSummaryWindow != null)
           this.FOTurnOverSummaryWindow.Close();
         // Cleared whether or not the window existed, so the next session never reuses a closed
         // window.
         this.FOTurnOverSummaryWindow = null;
-        App.Reference.RemoveOrderAlertWindows();
-        App.Reference.CleanupClientListButton();
+        MainWindow.Reference.RemoveOrderAlertWindows();
+        MainWindow.Reference.CleanupClientListButton();
         // Admin users only: the user data file is deleted, on top of the save done earlier.
         if (UserInfo.UserType == Constants.UserType.Admin)
           CommonUtility.DeleteFile(Constants.UserDataPath + "");
@@ -106,28 +106,28 @@ namespace Pelralix.TradeTiger
         this.CloseMarketWatchWindows();
         if (TradeTigerClient.Reference.UcOptionSheet != null)
           TradeTigerClient.Reference.UcOptionSheet.ClearControllerView();
-        App.Reference.imageIndex = 329;
-        App.Reference.imageIndexMF = 422;
+        MainWindow.Reference.imageIndex = 329;
+        MainWindow.Reference.imageIndexMF = 422;
         // The dispatcher's thread owns the WPF controls. Off that thread the change is marshalled
         // with the synchronous Invoke, so it has finished before logoff moves on. On that thread
         // it is applied directly.
-        if (App.Reference.Dispatcher.Thread != Thread.CurrentThread)
+        if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
         {
-          App.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => App.Reference.TradeConfirmationWindow.tbdpAlert.Visibility = Visibility.Collapsed));
+          MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => MainWindow.Reference.TradeConfirmationWindow.tbdpAlert.Visibility = Visibility.Collapsed));
         }
         else
         {
-          App.Reference.TradeConfirmationWindow.tbdpAlert.Visibility = Visibility.Collapsed;
+          MainWindow.Reference.TradeConfirmationWindow.tbdpAlert.Visibility = Visibility.Collapsed;
         }
         this.StopUnlockTimer();
-        CommonUtility.CloseWindow(App.Reference.ResearchMessage, true);
+        CommonUtility.CloseWindow(MainWindow.Reference.ResearchMessage, true);
         // Off the UI thread, CloseAddScripWindow does the close. On the UI thread the window is
         // closed and the field is cleared here, so the next session creates a new one.
         if (this.AddScripWindow != null)
         {
-          if (App.Reference.Dispatcher.Thread != Thread.CurrentThread)
+          if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
           {
-            App.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.CloseAddScripWindow));
+            MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.CloseAddScripWindow));
           }
           else
           {
@@ -137,9 +137,9 @@ namespace Pelralix.TradeTiger
         }
         // Uses the synchronous Invoke, so the lock layout is restored before the order window is
         // hidden and the feeds are torn down.
-        if (App.Reference.Dispatcher.Thread != Thread.CurrentThread)
+        if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
         {
-          App.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(TradeTigerClient.ResetLockLayout));
+          MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(TradeTigerClient.ResetLockLayout));
         }
         else
         {
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger
         {
           // Invoke is called without a thread check. On the dispatcher thread, Invoke runs the
           // delegate inline, so both paths work.
-          App.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.HideNormalOrderWindow));
+          MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.HideNormalOrderWindow));
         }
         IndicesView.ResetStaticVariables();
         Constants.IsDynaReq = false;
@@ -192,14 +192,14 @@ namespace Pelralix.TradeTiger
         }
         NVASystemDetails.CleanUp(SystemConfigInfo.Reference);
         IgniteFns.onLogOff(new IgniteCallUpdate(this.OnIgniteLogOff));
-        App.Reference.TabIgnite.Visibility = Visibility.Collapsed;
-        IgniteFns.CleanUpLogoff(App.Reference.TabIgnite.DataContext);
-        IgniteFns.CleanUpLogoff(App.Reference.UC_IgnCashIndices1.DataContext);
-        IgniteFns.CleanUpLogoff(App.Reference.UC_ExchnageIndices1.DataContext);
-        IgniteFns.CleanUpLogoff(App.Reference.UC_IgnVolatility.DataContext);
-        IgniteFns.CleanUpLogoff(App.Reference.IgnAddIndices.DataContext);
-        IgniteFns.CleanUpLogoff(App.Reference.UC_MktMovers.DataContext);
-        IgniteFns.CleanUpLogoff(App.Reference.IgnFnoScanner.DataContext);
+        MainWindow.Reference.TabIgnite.Visibility = Visibility.Collapsed;
+        IgniteFns.CleanUpLogoff(MainWindow.Reference.TabIgnite.DataContext);
+        IgniteFns.CleanUpLogoff(MainWindow.Reference.UC_IgnCashIndices1.DataContext);
+        IgniteFns.CleanUpLogoff(MainWindow.Reference.UC_ExchnageIndices1.DataContext);
+        IgniteFns.CleanUpLogoff(MainWindow.Reference.UC_IgnVolatility.DataContext);
+        IgniteFns.CleanUpLogoff(MainWindow.Reference.IgnAddIndices.DataContext);
+        IgniteFns.CleanUpLogoff(MainWindow.Reference.UC_MktMovers.DataContext);
+        IgniteFns.CleanUpLogoff(MainWindow.Reference.IgnFnoScanner.DataContext);
         // Within each group, the primary and secondary connections are closed first, then the
         // subscriber for each exchange is cleaned. Every item is null-checked because only the
         // exchanges in use were created.
@@ -257,9 +257,9 @@ namespace Pelralix.TradeTiger
           if (this.TradingServerExchanges.GenTradeExchange != null)
             this.TradingServerExchanges.GenTradeExchange.CleanUp();
           // The trade status panel is hidden only when a trade client existed.
-          App.Reference.spTradeStatus.Visibility = Visibility.Collapsed;
+          MainWindow.Reference.spTradeStatus.Visibility = Visibility.Collapsed;
         }
-        App.Reference.DiscConnectionProcess(false, false);
+        MainWindow.Reference.DiscConnectionProcess(false, false);
         // Has its own try so a failure here does not stop the data log sizes from being saved.
         try
         {
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
         // resets the workspace.
         if (this.oClientList != null)
         {
-          App.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.ClearClientList));
+          MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.ClearClientList));
         }
       }
       catch (Exception ex)
@@ -313,14 +313,14 @@ namespace Pelralix.TradeTiger
     /// </summary>
     private static void ResetLockLayout()
     {
-      App.Reference.btnLock.ToolTip = "";
-      App.Reference.btnLock.Content = App.Reference.TryFindResource("");
-      WM.UpdateMarketWatchOnExitProcess(App.Reference, false);
-      if (App.Reference.pnlLockScreen.IsEnabled)
-        App.Reference.pnlLockScreen.IsEnabled = false;
-      CommonUtility.RestoreContent(App.Reference.mainContent, App.Reference.workspaceContent);
-      App.Reference.TradeConfirmationWindow.Activate();
-      App.Reference.TradeConfirmationWindow.tabOrderTradeConfirmation.Focus();
+      MainWindow.Reference.btnLock.ToolTip = "";
+      MainWindow.Reference.btnLock.Content = MainWindow.Reference.TryFindResource("");
+      WM.UpdateMarketWatchOnExitProcess(MainWindow.Reference, false);
+      if (MainWindow.Reference.pnlLockScreen.IsEnabled)
+        MainWindow.Reference.pnlLockScreen.IsEnabled = false;
+      CommonUtility.RestoreContent(MainWindow.Reference.mainContent, MainWindow.Reference.workspaceContent);
+      MainWindow.Reference.TradeConfirmationWindow.Activate();
+      MainWindow.Reference.TradeConfirmationWindow.tabOrderTradeConfirmation.Focus();
     }
 
     /// <summary>
@@ -434,14 +434,14 @@ namespace Pelralix.TradeTiger
     {
       try
       {
-        foreach (AlertWindow alertWindow in App.Reference.lstAlertWindows)
+        foreach (AlertWindow alertWindow in MainWindow.Reference.lstAlertWindows)
         {
           if (alertWindow != null)
             alertWindow.Close();
         }
-        App.Reference.lstAlertWindows.Clear();
-        if (App.Reference.wndTriggerWindow != null)
-          App.Reference.wndTriggerWindow.Close();
+        MainWindow.Reference.lstAlertWindows.Clear();
+        if (MainWindow.Reference.wndTriggerWindow != null)
+          MainWindow.Reference.wndTriggerWindow.Close();
       }
       catch (Exception ex)
       {
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger
       try
       {
         List<Window> windowsToClose = new List<Window>();
-        IEnumerator enumerator = App.Reference.OwnedWindows.GetEnumerator();
+        IEnumerator enumerator = MainWindow.Reference.OwnedWindows.GetEnumerator();
         try
         {
           while (enumerator.MoveNext())
@@ -518,13 +518,13 @@ namespace Pelralix.TradeTiger
           return;
         // BeginInvoke does not wait, so off the UI thread the windows close some time after this
         // method returns.
-        if (App.Reference.Dispatcher.Thread != Thread.CurrentThread)
+        if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
         {
-          App.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+          MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
           {
             foreach (string windowName in windowNames)
             {
-              ToolWindow toolWindow = CommonUtility.FindToolWindow(App.Reference.dockSite.ToolWindows, windowName);
+              ToolWindow toolWindow = CommonUtility.FindToolWindow(MainWindow.Reference.dockSite.ToolWindows, windowName);
               if (toolWindow != null)
                 CommonUtility.CloseToolWindow(toolWindow);
             }
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger
         {
           foreach (string windowName in windowNames)
           {
-            ToolWindow toolWindow = CommonUtility.FindToolWindow(App.Reference.dockSite.ToolWindows, windowName);
+            ToolWindow toolWindow = CommonUtility.FindToolWindow(MainWindow.Reference.dockSite.ToolWindows, windowName);
             if (toolWindow != null)
               CommonUtility.CloseToolWindow(toolWindow);
           }
@@ -554,18 +554,18 @@ namespace Pelralix.TradeTiger
     {
       try
       {
-        if (App.Reference.Dispatcher.Thread != Thread.CurrentThread)
+        if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
         {
-          App.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+          MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
           {
-            App.Reference.btnLock.IsEnabled = false;
-            App.Reference.UnlockTimerTick.IsEnabled = false;
+            MainWindow.Reference.btnLock.IsEnabled = false;
+            MainWindow.Reference.UnlockTimerTick.IsEnabled = false;
           }));
         }
         else
         {
-          App.Reference.btnLock.IsEnabled = false;
-          App.Reference.UnlockTimerTick.IsEnabled = false;
+          MainWindow.Reference.btnLock.IsEnabled = false;
+          MainWindow.Reference.UnlockTimerTick.IsEnabled = false;
         }
       }
       catch (Exception ex)
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger
         this.FeedServerExchanges.NXExchange.SubscriptionModules.Clear();
         if (this.MarketDepthControl != null)
           this.MarketDepthControl.CleanUp();
-        App.Reference.CustId = string.Empty;
+        MainWindow.Reference.CustId = string.Empty;
         UserInfo.RMList.Clear();
         SubscriptionEngine.ResetSubscriptionFlags(true);
         FeedHandler.ClearFeeds(this);
@@ -617,14 +617,14 @@ namespace Pelralix.TradeTiger
         // refills the cleared collections.
         OrderHandler.ResetOrderQueues();
         TradeHandler.ResetTradeQueues();
-        App.Reference.ResetDisplayPanels();
+        MainWindow.Reference.ResetDisplayPanels();
         this.ClearOrderData();
         this.ClearTradeData();
         // Off the UI thread the controls are cleared later by a queued call, which can run after
         // the workspace data and display state below have been reset.
-        if (App.Reference.Dispatcher.Thread != Thread.CurrentThread)
+        if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
         {
-          App.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(this.ClearDisplayControlsOnDispatcher));
+          MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(this.ClearDisplayControlsOnDispatcher));
         }
         else
         {

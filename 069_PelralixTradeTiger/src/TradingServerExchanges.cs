@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger
             object obj = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
                (ThreadStart)(() =>
                {
-                   LogManager.Write(loginStatus + " Initiate login status.");
+                   Logger.Logger.Write(loginStatus + " Initiate login status.");
                    if (string.Equals(loginStatus, Constants.InvalidByLDLoginStatus))
                    {
                        Constants.LDLoginID = " ";
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger
                 // the login button switch are applied either way.
                 if (Constants.IsLDAvailable == true)
                 {
-                    LogManager.Write("TST GenTradeExchange_OnInitiateLogin If LD Available");
+                    Logger.Logger.Write("TST GenTradeExchange_OnInitiateLogin If LD Available");
                     TradeTigerService.ShowLDLogin(UCGlobal.UC);
                 }
                 BtnLogin.SwithLogIname(UCGlobal.UC, true);
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogManager.Write(exp.ToString());
+                Logger.Logger.Write(exp.ToString());
             }
 
             // Kept in its own try so that a failure here neither blocks the status switch below
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogManager.Write(exp.ToString());
+                Logger.Logger.Write(exp.ToString());
             }
 
             try
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception eex)
                         {
-                            LogManager.Write(ExceptionHelper.StackTraceLine(eex));
+                            Logger.Logger.Write(ExceptionHelper.StackTraceLine(eex));
                         }
                         // For RSA the text from the server is replaced. The message is built from
                         // the unique key when one was captured, e.g. "Dear <key>, Your login
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.StayLoginError.Success:
-                        LogManager.Write("SHG2 StackTrace GenTradeExchange_OnInitiateLogin Sucess");
+                        Logger.Logger.Write("SHG2 StackTrace GenTradeExchange_OnInitiateLogin Sucess");
                         break;
 
                     case Constants.StayLoginError.PasswordMissMatch:
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception eex)
                         {
-                            LogManager.Write(ExceptionHelper.StackTraceLine(eex));
+                            Logger.Logger.Write(ExceptionHelper.StackTraceLine(eex));
                         }
                         // As in RSA, the server text is replaced here, and the unique key is
                         // appended only when one was captured.
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
                         {
                             status2 = "Your login session has been expired due to invalid login.";
                         }
-                        LogManager.Write("Login status : " + status2);
+                        Logger.Logger.Write("Login status : " + status2);
                         MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
                         break;
 
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception eex)
                         {
-                            LogManager.Write(ExceptionHelper.StackTraceLine(eex));
+                            Logger.Logger.Write(ExceptionHelper.StackTraceLine(eex));
                         }
                         if (strUniqueID.Length > 0)
                         {
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger
                         {
                             status2 = "Your login session has been expired as someone has logged in using same user id.";
                         }
-                        LogManager.Write("Login status : " + status2);
+                        Logger.Logger.Write("Login status : " + status2);
                         MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
                         break;
 
@@ -536,21 +536,21 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception eex)
                         {
-                            LogManager.Write(ExceptionHelper.StackTraceLine(eex));
+                            Logger.Logger.Write(ExceptionHelper.StackTraceLine(eex));
                         }
                         // CA and the remaining branches show the server's own status2 text
                         // unchanged.
-                        LogManager.Write("Login status : " + status2);
+                        Logger.Logger.Write("Login status : " + status2);
                         MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
                         break;
 
                     case Constants.StayLoginError.RegionNotDetected:
-                        LogManager.Write("Region not detected : " + status2);
+                        Logger.Logger.Write("Region not detected : " + status2);
                         MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
                         break;
 
                     default:
-                        LogManager.Write("Unhandled login status : " + status2);
+                        Logger.Logger.Write("Unhandled login status : " + status2);
                         MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
                         break;
                 }
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogManager.Write("GenTradeExchange_OnInitiateLogin : " + ExceptionHelper.StackTraceLine(exp));
+                Logger.Logger.Write("GenTradeExchange_OnInitiateLogin : " + ExceptionHelper.StackTraceLine(exp));
             }
         }
 
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -688,7 +688,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    LogManager.AppendLog(ex);
+                    Logger.Logger.Log(ex);
                 }
                 // The counter sits outside the try so that it stays aligned with the position in
                 // scripList.
@@ -749,7 +749,7 @@ namespace Pelralix.TradeTiger
 
         private void GenTradeExchange_OnLogger(object sender, string logmsg)
         {
-            LogManager.Write(logmsg);
+            Logger.Logger.Write(logmsg);
         }
 
         /// <summary>
@@ -782,7 +782,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception exp)
                 {
-                    LogManager.Write("SHTT ClientList >>>> " + exp.ToString());
+                    Logger.Logger.Write("SHTT ClientList >>>> " + exp.ToString());
                 }
 
                 DropdownService.RecordAdminClientDetails(UCDashboard.UC, clientList);
@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogManager.AppendLog(exp);
+                Logger.Logger.Log(exp);
             }
         }
 
@@ -844,7 +844,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -921,13 +921,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
         private void NCTradeExchange_OnLogger(object sender, String message)
         {
-            LogManager.Write(message);
+            Logger.Logger.Write(message);
         }
 
         private void NCTradeExchange_OnOrderTradeConfirmation(String clordid, Brush color, bool playTicker)
@@ -973,12 +973,12 @@ namespace Pelralix.TradeTiger
                                 tOrdErrorCode = Convert.ToInt32(tempSdata[2]);
                             }
                             ParseOrderReport.ParseMFNormalOrderReportError(MutualFundService.GetInstance(), adminreport, tOrdErrorCode);
-                            LogManager.Write("MF Normal Order Error No. : " + tOrdErrorCode.ToString());
+                            Logger.Logger.Write("MF Normal Order Error No. : " + tOrdErrorCode.ToString());
                             break;
 
                         case Constants.TradeRequestTranCode.SIPORDERPLACE:
                             ParseOrderReport.ParseMFSIPOrderReportError(MutualFundService.GetInstance(), adminreport);
-                            LogManager.Write("MF SIP Order Error");
+                            Logger.Logger.Write("MF SIP Order Error");
                             break;
                         case Constants.TradeRequestTranCode.STPORDERPLACE:
                             string[] tempSdata1 = aReportHeader.RawDataRcvd.Split('^');
@@ -990,11 +990,11 @@ namespace Pelralix.TradeTiger
                             }
 
                             ParseOrderReport.ParseMFSTPOrderReportError(MutualFundService.GetInstance(), adminreport, tOrdErrorCode1);
-                            LogManager.Write("MF STP Order Error No. : " + tOrdErrorCode1.ToString());
+                            Logger.Logger.Write("MF STP Order Error No. : " + tOrdErrorCode1.ToString());
                             break;
                         case Constants.TradeRequestTranCode.SWPORDERPLACE:
                             ParseOrderReport.ParseMFSWPOrderReportError(MutualFundService.GetInstance(), adminreport);
-                            LogManager.Write("MF SWP Order Error");
+                            Logger.Logger.Write("MF SWP Order Error");
                             break;
 
                         default:
@@ -1012,7 +1012,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogManager.AppendLog(exp);
+                Logger.Logger.Log(exp);
             }
         }
 
@@ -1024,7 +1024,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1036,7 +1036,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1053,7 +1053,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1068,7 +1068,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1083,7 +1083,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1122,7 +1122,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1134,7 +1134,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1163,13 +1163,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
         private void BCTradeExchange_OnLogger(object sender, string message)
         {
-            LogManager.Write(message);
+            Logger.Logger.Write(message);
         }
 
         private void BCTradeExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
@@ -1180,7 +1180,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1200,7 +1200,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1236,13 +1236,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
         private void NFTradeExchange_OnLogger(object sender, string message)
         {
-            LogManager.Write(message);
+            Logger.Logger.Write(message);
         }
 
         private void NFTradeExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
@@ -1253,7 +1253,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1265,7 +1265,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogManager.Write(exp.ToString());
+                Logger.Logger.Write(exp.ToString());
             }
         }
 
@@ -1277,7 +1277,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                LogManager.Write(exp.ToString());
+                Logger.Logger.Write(exp.ToString());
             }
         }
 
@@ -1290,7 +1290,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1314,7 +1314,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1341,13 +1341,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
         private void BFTradeExchange_OnLogger(object sender, string message)
         {
-            LogManager.Write(message);
+            Logger.Logger.Write(message);
         }
 
         private void BFTradeExchange_OnReportErrorHanlder(string sMsg)
@@ -1358,7 +1358,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1379,7 +1379,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1398,7 +1398,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1420,13 +1420,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
         private void NCDEXTradeExchange_OnLogger(object sender, string message)
         {
-            LogManager.Write(message);
+            Logger.Logger.Write(message);
         }
 
         private void NCDEXTradeExchange_BulkOrder_OnBulkOrderResponse(List<TS.Commodity.BulkOrderResponse> bulkOrderResponse, string tranType)
@@ -1445,7 +1445,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1457,7 +1457,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1481,13 +1481,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
         private void MCXTradeExchange_OnLogger(object sender, string message)
         {
-            LogManager.Write(message);
+            Logger.Logger.Write(message);
         }
 
         private void MCXTradeExchange_OnOrderDetailHandler(String tranCode, List<OrderDetails> ordList)
@@ -1514,7 +1514,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1526,7 +1526,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1557,13 +1557,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
         private void MFTExchange_OnLogger(object sender, string message)
         {
-            LogManager.Write(message);
+            Logger.Logger.Write(message);
         }
 
         private void MFTExchange_OnRepNamineeDetailsResponceHandler(List<NamineeDetailsResponce> NamineeDetailsResponseData)
@@ -1576,7 +1576,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1590,7 +1590,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1605,7 +1605,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1617,7 +1617,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1632,7 +1632,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1644,7 +1644,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1656,7 +1656,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1668,7 +1668,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1680,7 +1680,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1692,7 +1692,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1704,7 +1704,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1716,7 +1716,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1740,7 +1740,7 @@ namespace Pelralix.TradeTiger
 
         private void NCCurrTExchange_OnLogger(object sender, string message)
         {
-            LogManager.Write(message);
+            Logger.Logger.Write(message);
         }
 
         private void NCCurrTExchange_BulkOrder_OnBulkOrderResponse(List<TS.Commodity.BulkOrderResponse> bulkOrderResponse, string tranType)
@@ -1754,7 +1754,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1766,7 +1766,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
         #endregion
@@ -1789,7 +1789,7 @@ namespace Pelralix.TradeTiger
 
         private void MXCurrTExchange_OnLogger(object sender, string message)
         {
-            LogManager.Write(message);
+            Logger.Logger.Write(message);
         }
 
         private void MXCurrTExchange_BulkOrder_OnBulkOrderResponse(List<TS.Commodity.BulkOrderResponse> bulkOrderResponse, string tranType)
@@ -1803,7 +1803,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1815,7 +1815,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -1917,7 +1917,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.AppendLog(ex);
+                Logger.Logger.Log(ex);
             }
         }
     }
