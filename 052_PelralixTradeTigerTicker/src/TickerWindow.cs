@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Windows;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Ticker
 {
@@ -7,5 +9,22 @@ namespace Pelralix.TradeTiger.Ticker
     /// </summary>
     public partial class TickerWindow : Window
     {
+        public delegate void AlwaysOnTopTickerHandler(bool isOnTop);
+
+        /// <summary>Raised when the user keeps the ticker above the other windows or releases it; the main window follows it.</summary>
+        public event AlwaysOnTopTickerHandler OnAlwaysOnTopTicker;
+
+        /// <summary>The segment the ticker shows; the feed hands on only ticks of this segment.</summary>
+        public Constants.Segement selectedSegment;
+
+        /// <summary>The segment the main window opens the ticker for.</summary>
+        public Constants.Segement Segment
+        {
+            get { return selectedSegment; }
+            set { selectedSegment = value; }
+        }
+
+        /// <summary>The scrips the ticker shows, keyed by scrip key.</summary>
+        public Dictionary<string, TickerData> TickerScrips { get; set; }
     }
 }

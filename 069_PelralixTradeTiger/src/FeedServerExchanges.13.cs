@@ -44,11 +44,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException sov)
             {
-                TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -93,12 +93,12 @@ namespace Pelralix.TradeTiger
 
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
 
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
                 try
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("NCExchange_OnMarketDepth:" + "\r\n" + ex.Source + ex.StackTrace);
+                TTLogger.Instance.FatalError("NCExchange_OnMarketDepth:" + "\r\n" + ex.Source + ex.StackTrace);
             }
         }
 
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure while connecting or subscribing is logged and swallowed, so the
                 // terminal starts without live feed handlers.
-                TTLogger.Instance.Fatal("InitializeExchanges in FeedServerExchanges.cs::" + ex.Message);
+                TTLogger.Instance.FatalError("InitializeExchanges in FeedServerExchanges.cs::" + ex.Message);
             }
         }
 
@@ -279,18 +279,18 @@ namespace Pelralix.TradeTiger
 
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
 
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception: FillMarketSummarizeIndexData" + "\r\n" + ex.Source + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception: FillMarketSummarizeIndexData" + "\r\n" + ex.Source + ex.StackTrace);
             }
         }
 
@@ -335,17 +335,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -379,18 +379,18 @@ namespace Pelralix.TradeTiger
 
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
 
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -423,17 +423,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -466,18 +466,18 @@ namespace Pelralix.TradeTiger
 
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
 
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -562,17 +562,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -595,11 +595,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException sov)
             {
-                TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Inside NCExchange_OnAddInMasterWindow" + ex.Message);
+                TTLogger.Instance.FatalError("Inside NCExchange_OnAddInMasterWindow" + ex.Message);
             }
         }
 
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("NCExchange_OnExchangeMessage:" + ex.Message);
+                TTLogger.Instance.FatalError("NCExchange_OnExchangeMessage:" + ex.Message);
             }
         }
 
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("NCExchange_OnIVTickDataUpdation:" + ex.Message);
+                TTLogger.Instance.FatalError("NCExchange_OnIVTickDataUpdation:" + ex.Message);
             }
         }
 
@@ -717,7 +717,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception: NCExchange_OnMarketSummaryCompleted::" + ex.Message);
+                TTLogger.Instance.FatalError("Exception: NCExchange_OnMarketSummaryCompleted::" + ex.Message);
             }
         }
 
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("NCExchange_OnIndursoftGraphIntradayRequest Err:" + ex.Source + ex.StackTrace);
+                TTLogger.Instance.FatalError("NCExchange_OnIndursoftGraphIntradayRequest Err:" + ex.Source + ex.StackTrace);
             }
         }
         #endregion

@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger
                 Tick tick = NCExchange.ExchangeToTouchlineVO[tickerData.ScripKey].Tick;
                 float ltp = tick.LTP;
                 tickerData.LTP = ltp.ToString();
-                tickerData.PercentChange = tick.PercentChange;
+                tickerData.PercentChange = tick.PerChange;
             }
             tickerDataMap[tickerData.ScripKey] = tickerData;
         }
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
                 Tick tick = BCExchange.ExchangeToTouchlineVO[tickerData.ScripKey].Tick;
                 float ltp = tick.LTP;
                 tickerData.LTP = ltp.ToString();
-                tickerData.PercentChange = tick.PercentChange;
+                tickerData.PercentChange = tick.PerChange;
             }
             tickerDataMap[tickerData.ScripKey] = tickerData;
         }
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger
                 Tick tick = MXExchange.ExchangeToTouchlineVO[tickerData.ScripKey].Tick;
                 float ltp = tick.LTP;
                 tickerData.LTP = ltp.ToString();
-                tickerData.PercentChange = tick.PercentChange;
+                tickerData.PercentChange = tick.PerChange;
             }
             tickerDataMap[tickerData.ScripKey] = tickerData;
         }
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
                 Tick tick = NXExchange.ExchangeToTouchlineVO[tickerData.ScripKey].Tick;
                 float ltp = tick.LTP;
                 tickerData.LTP = ltp.ToString();
-                tickerData.PercentChange = tick.PercentChange;
+                tickerData.PercentChange = tick.PerChange;
             }
             tickerDataMap[tickerData.ScripKey] = tickerData;
         }
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger
                 Tick tick = NFExchange.ExchangeToTouchlineVO[tickerData.ScripKey].Tick;
                 float ltp = tick.LTP;
                 tickerData.LTP = ltp.ToString();
-                tickerData.PercentChange = tick.PercentChange;
+                tickerData.PercentChange = tick.PerChange;
             }
             tickerDataMap[tickerData.ScripKey] = tickerData;
         }
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger
                 Tick tick = BFExchange.ExchangeToTouchlineVO[tickerData.ScripKey].Tick;
                 float ltp = tick.LTP;
                 tickerData.LTP = ltp.ToString();
-                tickerData.PercentChange = tick.PercentChange;
+                tickerData.PercentChange = tick.PerChange;
             }
             tickerDataMap[tickerData.ScripKey] = tickerData;
         }
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger
                 Tick tick = RNExchange.ExchangeToTouchlineVO[tickerData.ScripKey].Tick;
                 float ltp = tick.LTP;
                 tickerData.LTP = ltp.ToString("0.0000");
-                tickerData.PercentChange = tick.PercentChange;
+                tickerData.PercentChange = tick.PerChange;
             }
             tickerDataMap[tickerData.ScripKey] = tickerData;
         }

@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.GetLogger().Fatal(ex);
+                TTLogger.GetLogger().FatalError(ex);
             }
         }
 
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.GetLogger().Fatal(ex);
+                TTLogger.GetLogger().FatalError(ex);
             }
             
             // The return value comes from the shared flag, not from this call. A download just
