@@ -173,14 +173,14 @@ namespace Pelralix.TradeTiger
                 MarketWatchControl objMarketWatch = null;
 
                 //This method returns the Market watch object whose name is being passed
-                if (this.ClientMemoryBlock.DicMarketWatchCollection.Count > 0)
+                if (this.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                 {
                     // The window key is MARKETWATCHWINDOWTITLEPREFIX plus excCode with "ScripCode"
                     // removed. For excCode "NCScripCode", the key is the prefix followed by "NC".
                     // If no window matches, a new one is created below.
-                    if (this.ClientMemoryBlock.DicMarketWatchCollection.ContainsKey(Constants.MARKETWATCHWINDOWTITLEPREFIX + excCode.Replace("ScripCode", "")))
+                    if (this.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.MARKETWATCHWINDOWTITLEPREFIX + excCode.Replace("ScripCode", "")))
                     {
-                        objMarketWatch = this.ClientMemoryBlock.DicMarketWatchCollection[Constants.MARKETWATCHWINDOWTITLEPREFIX + excCode.Replace("ScripCode", "")];
+                        objMarketWatch = this.FeedServerExchanges.DicMarketWatchCollection[Constants.MARKETWATCHWINDOWTITLEPREFIX + excCode.Replace("ScripCode", "")];
                     }
                 }
                 if (objMarketWatch == null)
@@ -209,18 +209,18 @@ namespace Pelralix.TradeTiger
                     case "ALL":
                         {
                             Dictionary<string, string> reverseScripMaster = null;
-                            lock (this.ClientMemoryBlock.NCExchange.ReverseScripMaster)
+                            lock (this.FeedServerExchanges.NCExchange.ReverseScripMaster)
                             {
                                 // The NC map is copied into a new dictionary while its lock is
                                 // held, so the merge below never changes the shared NC map. The
                                 // window gets a private snapshot that no other thread writes.
-                                reverseScripMaster = new Dictionary<string, string>(this.ClientMemoryBlock.NCExchange.ReverseScripMaster);
+                                reverseScripMaster = new Dictionary<string, string>(this.FeedServerExchanges.NCExchange.ReverseScripMaster);
                             }
                             // Only the BC map is locked while it is enumerated. The NC lock is
                             // already released, and the copy needs no lock.
-                            lock (this.ClientMemoryBlock.BCExchange.ReverseScripMaster)
+                            lock (this.FeedServerExchanges.BCExchange.ReverseScripMaster)
                             {
-                                foreach (KeyValuePair<string, string> item in this.ClientMemoryBlock.BCExchange.ReverseScripMaster)
+                                foreach (KeyValuePair<string, string> item in this.FeedServerExchanges.BCExchange.ReverseScripMaster)
                                 {
                                     try
                                     {
@@ -245,35 +245,35 @@ namespace Pelralix.TradeTiger
                     case "NC":
                         // For a single exchange the shared map itself is passed, not a copy, and
                         // no lock is taken. An exchange code not listed here loads nothing.
-                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.NCExchange.ReverseScripMaster);
+                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.FeedServerExchanges.NCExchange.ReverseScripMaster);
                         break;
 
                     case "NF":
-                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.NFExchange.ReverseScripMaster);
+                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.FeedServerExchanges.NFExchange.ReverseScripMaster);
                         break;
 
                     case "BC":
-                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.BCExchange.ReverseScripMaster);
+                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.FeedServerExchanges.BCExchange.ReverseScripMaster);
                         break;
 
                     case "BF":
-                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.BFExchange.ReverseScripMaster);
+                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.FeedServerExchanges.BFExchange.ReverseScripMaster);
                         break;
 
                     case "MX":
-                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.MXExchange.ReverseScripMaster);
+                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.FeedServerExchanges.MXExchange.ReverseScripMaster);
                         break;
 
                     case "NX":
-                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.NXExchange.ReverseScripMaster);
+                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.FeedServerExchanges.NXExchange.ReverseScripMaster);
                         break;
 
                     case "RN":
-                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.RNExchange.ReverseScripMaster);
+                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.FeedServerExchanges.RNExchange.ReverseScripMaster);
                         break;
 
                     case "RM":
-                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.RMExchange.ReverseScripMaster);
+                        this.AdminReportWindow.LoadReverseScripMaster(exchange, this.FeedServerExchanges.RMExchange.ReverseScripMaster);
                         break;
                 }
             }
@@ -392,34 +392,34 @@ namespace Pelralix.TradeTiger
                 switch (exchange)
                 {
                     case "NC":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.NCExchange.ReverseScripMaster);
+                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.NCExchange.ReverseScripMaster);
                         break;
 
                     case "NF":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.NFExchange.ReverseScripMaster);
+                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.NFExchange.ReverseScripMaster);
                         break;
 
                     case "BC":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.BCExchange.ReverseScripMaster);
+                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.BCExchange.ReverseScripMaster);
                         break;
 
                     case "MX":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.MXExchange.ReverseScripMaster);
+                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.MXExchange.ReverseScripMaster);
                         break;
 
                     case "NX":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.NXExchange.ReverseScripMaster);
+                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.NXExchange.ReverseScripMaster);
                         break;
 
                     case "BF":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.BFExchange.ReverseScripMaster);
+                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.BFExchange.ReverseScripMaster);
                         break;
 
                     case "RN":
                     // "RN" and "RNX" both load the RN master. The bulk-order list has no "RM"
                     // case, while the admin report has one.
                     case "RNX":
-                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.ClientMemoryBlock.RNExchange.ReverseScripMaster);
+                        this.BulkOrderControl.LoadReverseScripMaster(exchange, this.FeedServerExchanges.RNExchange.ReverseScripMaster);
                         break;
                 }
             }
@@ -546,58 +546,58 @@ namespace Pelralix.TradeTiger
                     // lock, so the grid never reads a list while another thread is changing it. An
                     // unmatched value refreshes nothing.
                     case "417825335":
-                        lock (this.MFClientMemoryBlock.MFTExchange.OrderReportList)
+                        lock (this.TradingServerExchanges.MFTExchange.OrderReportList)
                         {
-                            MFOrderTracker.UpdateData(this.MFClientMemoryBlock.MFTExchange.OrderReportList);
+                            MFOrderTracker.UpdateData(this.TradingServerExchanges.MFTExchange.OrderReportList);
                         }
                         break;
 
                     case "3728997763":
-                        lock (this.MFClientMemoryBlock.MFTExchange.PortfolioReportList)
+                        lock (this.TradingServerExchanges.MFTExchange.PortfolioReportList)
                         {
-                            MFPortfolioTracker.UpdateData(this.MFClientMemoryBlock.MFTExchange.PortfolioReportList);
+                            MFPortfolioTracker.UpdateData(this.TradingServerExchanges.MFTExchange.PortfolioReportList);
                         }
                         break;
 
                     case "1158313715":
-                        lock (this.MFClientMemoryBlock.MFTExchange.SIPOrderReportList)
+                        lock (this.TradingServerExchanges.MFTExchange.SIPOrderReportList)
                         {
-                            SIPOrderTracker.UpdateData(this.MFClientMemoryBlock.MFTExchange.SIPOrderReportList);
+                            SIPOrderTracker.UpdateData(this.TradingServerExchanges.MFTExchange.SIPOrderReportList);
                         }
                         break;
 
                     case "3508752557":
-                        lock (this.MFClientMemoryBlock.MFTExchange.SIPOrderHistoryReportList)
+                        lock (this.TradingServerExchanges.MFTExchange.SIPOrderHistoryReportList)
                         {
-                            SIPOrderHistoryTracker.UpdateData(this.MFClientMemoryBlock.MFTExchange.SIPOrderHistoryReportList);
+                            SIPOrderHistoryTracker.UpdateData(this.TradingServerExchanges.MFTExchange.SIPOrderHistoryReportList);
                         }
                         break;
 
                     case "3799987242":
-                        lock (this.MFClientMemoryBlock.MFTExchange.PositionReportResponseList)
+                        lock (this.TradingServerExchanges.MFTExchange.PositionReportResponseList)
                         {
-                            TradeTigerClientLayerPositionManagement.GridUpdateAboutPosition(this.MFClientMemoryBlock.MFTExchange.PositionReportResponseList);
+                            TradeTigerClientLayerPositionManagement.GridUpdateAboutPosition(this.TradingServerExchanges.MFTExchange.PositionReportResponseList);
                         }
                         break;
 
                     case "3633728212":
-                        lock (this.MFClientMemoryBlock.MFTExchange.CashStatmentList)
+                        lock (this.TradingServerExchanges.MFTExchange.CashStatmentList)
                         {
-                            GridDataManager.UpdateListAboutCashStatement(this.MFClientMemoryBlock.MFTExchange.CashStatmentList);
+                            GridDataManager.UpdateListAboutCashStatement(this.TradingServerExchanges.MFTExchange.CashStatmentList);
                         }
                         break;
 
                     case "3440849550":
-                        lock (this.MFClientMemoryBlock.MFTExchange.CustomerProfileResponceList)
+                        lock (this.TradingServerExchanges.MFTExchange.CustomerProfileResponceList)
                         {
-                            GridDataManager.UpdateListAboutCustomerProfile(this.MFClientMemoryBlock.MFTExchange.CustomerProfileResponceList);
+                            GridDataManager.UpdateListAboutCustomerProfile(this.TradingServerExchanges.MFTExchange.CustomerProfileResponceList);
                         }
                         break;
 
                     case "575899834":
-                        lock (this.MFClientMemoryBlock.MFTExchange.NamineeDetialsList)
+                        lock (this.TradingServerExchanges.MFTExchange.NamineeDetialsList)
                         {
-                            GridDataManager.UpdateListAboutNamineeDetailsProfile(this.MFClientMemoryBlock.MFTExchange.NamineeDetialsList);
+                            GridDataManager.UpdateListAboutNamineeDetailsProfile(this.TradingServerExchanges.MFTExchange.NamineeDetialsList);
                         }
                         break;
                 }

@@ -734,54 +734,54 @@ namespace Pelralix.TradeTiger
                 {
                     case Exchange.BSE_CURRENCY:
 
-                        if (this.ScripMasters.BCExchange.ReverseScripMaster.Count > 0)
+                        if (this.FeedServerExchanges.BCExchange.ReverseScripMaster.Count > 0)
                         {
-                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickBSECurrency, this.ScripMasters.BCExchange.ReverseScripMaster);
+                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickBSECurrency, this.FeedServerExchanges.BCExchange.ReverseScripMaster);
                         }
                         break;
                     // MCX uses the BF scrip master and the TickBFuture tick.
                     case Exchange.MCX:
 
-                        if (this.ScripMasters.BFExchange.ReverseScripMaster.Count > 0)
+                        if (this.FeedServerExchanges.BFExchange.ReverseScripMaster.Count > 0)
                         {
-                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickBFuture, this.ScripMasters.BFExchange.ReverseScripMaster);
+                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickBFuture, this.FeedServerExchanges.BFExchange.ReverseScripMaster);
                         }
                         break;
                     case Exchange.MX_CURRENCY:
 
-                        if (this.ScripMasters.MXExchange.ReverseScripMaster.Count > 0)
+                        if (this.FeedServerExchanges.MXExchange.ReverseScripMaster.Count > 0)
                         {
-                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickMXCurrency, this.ScripMasters.MXExchange.ReverseScripMaster);
+                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickMXCurrency, this.FeedServerExchanges.MXExchange.ReverseScripMaster);
                         }
                         break;
                     // NONAME_F is matched with the RM scrip master.
                     case Exchange.NONAME_F:
 
-                        if (this.ScripMasters.RMExchange.ReverseScripMaster.Count > 0)
+                        if (this.FeedServerExchanges.RMExchange.ReverseScripMaster.Count > 0)
                         {
-                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickRMFuture, this.ScripMasters.RMExchange.ReverseScripMaster);
+                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickRMFuture, this.FeedServerExchanges.RMExchange.ReverseScripMaster);
                         }
                         break;
                     case Exchange.NCDEX:
-                        if (this.ScripMasters.NXExchange.ReverseScripMaster.Count > 0)
-                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickNXFuture, this.ScripMasters.NXExchange.ReverseScripMaster);
+                        if (this.FeedServerExchanges.NXExchange.ReverseScripMaster.Count > 0)
+                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickNXFuture, this.FeedServerExchanges.NXExchange.ReverseScripMaster);
                         break;
                     case Exchange.NSE_CURRENCY:
-                        if (this.ScripMasters.NCExchange.ReverseScripMaster.Count > 0)
+                        if (this.FeedServerExchanges.NCExchange.ReverseScripMaster.Count > 0)
                         {
-                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickNSECurrency, this.ScripMasters.NCExchange.ReverseScripMaster);
+                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickNSECurrency, this.FeedServerExchanges.NCExchange.ReverseScripMaster);
                         }
                         break;
                     case Exchange.RACX_CDS:
-                        if (this.ScripMasters.RNExchange.ReverseScripMaster.Count > 0)
+                        if (this.FeedServerExchanges.RNExchange.ReverseScripMaster.Count > 0)
                         {
-                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickRACurrency, this.ScripMasters.RNExchange.ReverseScripMaster);
+                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickRACurrency, this.FeedServerExchanges.RNExchange.ReverseScripMaster);
                         }
                         break;
                     case Exchange.NSE_FO:
-                        if (this.ScripMasters.NFExchange.ReverseScripMaster.Count > 0)
+                        if (this.FeedServerExchanges.NFExchange.ReverseScripMaster.Count > 0)
                         {
-                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickNSEFuture, this.ScripMasters.NFExchange.ReverseScripMaster);
+                            ModifyOriginalTrade(exchange, ModifyOrderControl.TickNSEFuture, this.FeedServerExchanges.NFExchange.ReverseScripMaster);
                         }
                         break;
                 }

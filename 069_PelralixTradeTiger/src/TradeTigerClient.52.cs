@@ -45,12 +45,12 @@ namespace Pelralix.TradeTiger
 							// Dictionary.Add throws if the token is already registered, for
 							// example when the buy and sell tokens are equal. The catch below
 							// would then log it, and no window would be refreshed or titled.
-							this._tradeTigerServices.DicStgyMarketDepthCollection.Add(dual.BuyToken, marketDepthControl);
+							this.FeedServerExchanges.DicStgyMarketDepthCollection.Add(dual.BuyToken, marketDepthControl);
 							key2 = "StgyMarketDepth" + "_" + "Sell" + "_" + exchange2 + "_" + dual.SellToken;
 							marketDepthControl2 = MarketDepthControl.CreateMarketDepthControl(TradeTigerClient.LoadCompleteTradeTiger(), key2, exchange2, dual.SellToken, Constants.TTModules.StgyMarketWatch, null, false);
 							hasOpened = true;
 							marketDepthControl2.registerMarketDepthReqHandler(new MarketDepthControl.OnMarketDepthReqHandler(this.AuthenticateMKWRequest));
-							this._tradeTigerServices.DicStgyMarketDepthCollection.Add(dual.SellToken, marketDepthControl2);
+							this.FeedServerExchanges.DicStgyMarketDepthCollection.Add(dual.SellToken, marketDepthControl2);
 							if (this.dicStgyDepthKey.Count > 1)
 							{
 								foreach (KeyValuePair<string, string> keyValuePair in this.dicStgyDepthKey)
@@ -77,51 +77,51 @@ namespace Pelralix.TradeTiger
 								switch (exchange)
 								{
 								case "NSEEQ":
-									if (this._tradeTigerServices.NCExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.NCExchange.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.NCExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NCExchange[dual.BuyToken]);
 									}
 									break;
 								case "BSEEQ":
-									if (this._tradeTigerServices.BCExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.BCExchange.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.BCExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BCExchange[dual.BuyToken]);
 									}
 									break;
 								case "NSEFNO":
-									if (this._tradeTigerServices.NFExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.NFExchange.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.NFExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NFExchange[dual.BuyToken]);
 									}
 									break;
 								case "MCXCOM":
-									if (this._tradeTigerServices.MXExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.MXExchange.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.MXExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.MXExchange[dual.BuyToken]);
 									}
 									break;
 								case "NSECUR":
-									if (this._tradeTigerServices.NXExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.NXExchange.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.NXExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NXExchange[dual.BuyToken]);
 									}
 									break;
 								case "BSEFNO":
-									if (this._tradeTigerServices.BFExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.BFExchange.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.BFExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BFExchange[dual.BuyToken]);
 									}
 									break;
 								case "MCXSX":
-									if (this._tradeTigerServices.RNExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.RNExchange.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.RNExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RNExchange[dual.BuyToken]);
 									}
 									break;
 								case "MCXAGRI":
-									if (this._tradeTigerServices.RMExchange.ContainsKey(dual.BuyToken))
+									if (this.FeedServerExchanges.RMExchange.ContainsKey(dual.BuyToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.RMExchange[dual.BuyToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RMExchange[dual.BuyToken]);
 									}
 									break;
 								}
@@ -131,51 +131,51 @@ namespace Pelralix.TradeTiger
 								switch (exchange2)
 								{
 								case "NSEEQ":
-									if (this._tradeTigerServices.NCExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.NCExchange.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.NCExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NCExchange[dual.SellToken]);
 									}
 									break;
 								case "BSEEQ":
-									if (this._tradeTigerServices.BCExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.BCExchange.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.BCExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BCExchange[dual.SellToken]);
 									}
 									break;
 								case "NSEFNO":
-									if (this._tradeTigerServices.NFExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.NFExchange.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.NFExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NFExchange[dual.SellToken]);
 									}
 									break;
 								case "MCXCOM":
-									if (this._tradeTigerServices.MXExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.MXExchange.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.MXExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.MXExchange[dual.SellToken]);
 									}
 									break;
 								case "NSECUR":
-									if (this._tradeTigerServices.NXExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.NXExchange.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.NXExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.NXExchange[dual.SellToken]);
 									}
 									break;
 								case "BSEFNO":
-									if (this._tradeTigerServices.BFExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.BFExchange.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.BFExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.BFExchange[dual.SellToken]);
 									}
 									break;
 								case "MCXSX":
-									if (this._tradeTigerServices.RNExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.RNExchange.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.RNExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RNExchange[dual.SellToken]);
 									}
 									break;
 								case "MCXAGRI":
-									if (this._tradeTigerServices.RMExchange.ContainsKey(dual.SellToken))
+									if (this.FeedServerExchanges.RMExchange.ContainsKey(dual.SellToken))
 									{
-										tick = TradeTigerClient.RefreshDepth(this._tradeTigerServices.RMExchange[dual.SellToken]);
+										tick = TradeTigerClient.RefreshDepth(this.FeedServerExchanges.RMExchange[dual.SellToken]);
 									}
 									break;
 								}
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger
 								TradeTigerClient.LogOrders(depthVO, exchange);
 								// The control is read back from the shared collection under the
 								// buy token, so it is the one registered above.
-								marketDepthControl = this._tradeTigerServices.DicStgyMarketDepthCollection[dual.BuyToken];
+								marketDepthControl = this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.BuyToken];
 								marketDepthControl.UpdateDepthtoUI(depthVO);
 								marketDepthControl.UpdateBidAskQty(TradeTigerClient.GetBidAsk(depthVO));
 								marketDepthControl.UpdateScrip(exchange, dual.BuyToken, true);
@@ -214,21 +214,21 @@ namespace Pelralix.TradeTiger
 									// floating, or when it has no stored top-left position yet.
 									if ((hasOpened && toolWindow.State == DockingWindowState.Floating) || toolWindow.TryGetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey, default(Point?)) == null)
 									{
-										if (this._tradeTigerServices.DicStgyMarketDepthCollection.Count > 1)
+										if (this.FeedServerExchanges.DicStgyMarketDepthCollection.Count > 1)
 										{
 											ToolWindow toolWindow2 = null;
 											if (i == 0)
 											{
-												toolWindow2 = (ToolWindow)this._tradeTigerServices.DicStgyMarketDepthCollection[dual.BuyToken].Content;
+												toolWindow2 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.BuyToken].Content;
 											}
 											else
 											{
-												toolWindow2 = (ToolWindow)this._tradeTigerServices.DicStgyMarketDepthCollection[dual.SellToken].Content;
+												toolWindow2 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.SellToken].Content;
 											}
-											if (this._tradeTigerServices.DicStgyMarketDepthCollection.ContainsKey(Constants.RecentlyFocusedMarketDepth) && this._tradeTigerServices.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].Content.ToString().Equals(key))
+											if (this.FeedServerExchanges.DicStgyMarketDepthCollection.ContainsKey(Constants.RecentlyFocusedMarketDepth) && this.FeedServerExchanges.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].Content.ToString().Equals(key))
 											{
 												string key3 = Constants.RecentlyFocusedMarketDepth;
-												ToolWindow toolWindow3 = (ToolWindow)this._tradeTigerServices.DicMarketDepthCollection[key3].Content;
+												ToolWindow toolWindow3 = (ToolWindow)this.FeedServerExchanges.DicMarketDepthCollection[key3].Content;
 												double x = ((Point?)toolWindow3.GetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey)).GetValueOrDefault().X;
 												double y = ((Point?)toolWindow3.GetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey)).GetValueOrDefault().Y;
 												// The new window is offset 20 px from the recently
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger
 								depthVO2.tick = tick;
 								ToolWindow toolWindow4 = null;
 								TradeTigerClient.LogOrders(depthVO2, TradeTigerClient.GetExCodeFromExchange(dual.SellExchangeCode).ToString());
-								marketDepthControl2 = this._tradeTigerServices.DicStgyMarketDepthCollection[dual.SellToken];
+								marketDepthControl2 = this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.SellToken];
 								marketDepthControl2.UpdateDepthtoUI(depthVO2);
 								marketDepthControl2.UpdateBidAskQty(TradeTigerClient.GetBidAsk(depthVO2));
 								marketDepthControl2.UpdateScrip(exchange2, dual.SellToken, true);
@@ -313,21 +313,21 @@ namespace Pelralix.TradeTiger
 								// not yet positioned.
 								if ((hasOpened && toolWindow4.State == DockingWindowState.Floating) || toolWindow4.TryGetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey, default(Point?)) == null)
 								{
-									if (this._tradeTigerServices.DicStgyMarketDepthCollection.Count > 1)
+									if (this.FeedServerExchanges.DicStgyMarketDepthCollection.Count > 1)
 									{
 										ToolWindow toolWindow5 = null;
 										if (i == 0)
 										{
-											toolWindow5 = (ToolWindow)this._tradeTigerServices.DicStgyMarketDepthCollection[dual.BuyToken].Content;
+											toolWindow5 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.BuyToken].Content;
 										}
 										else
 										{
-											toolWindow5 = (ToolWindow)this._tradeTigerServices.DicStgyMarketDepthCollection[dual.SellToken].Content;
+											toolWindow5 = (ToolWindow)this.FeedServerExchanges.DicStgyMarketDepthCollection[dual.SellToken].Content;
 										}
-										if (this._tradeTigerServices.DicStgyMarketDepthCollection.ContainsKey(Constants.RecentlyFocusedMarketDepth) && this._tradeTigerServices.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].Content.ToString().Equals(key))
+										if (this.FeedServerExchanges.DicStgyMarketDepthCollection.ContainsKey(Constants.RecentlyFocusedMarketDepth) && this.FeedServerExchanges.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].Content.ToString().Equals(key))
 										{
 											string key4 = Constants.RecentlyFocusedMarketDepth;
-											ToolWindow toolWindow6 = (ToolWindow)this._tradeTigerServices.DicMarketDepthCollection[key4].Content;
+											ToolWindow toolWindow6 = (ToolWindow)this.FeedServerExchanges.DicMarketDepthCollection[key4].Content;
 											double x2 = ((Point?)toolWindow6.GetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey)).GetValueOrDefault().X;
 											double y2 = ((Point?)toolWindow6.GetValue(FloatingWindowUtility.HostFloatingWindowTopLeftPositionKey)).GetValueOrDefault().Y;
 											// Same 20 px offset rule as the buy leg, based on the
