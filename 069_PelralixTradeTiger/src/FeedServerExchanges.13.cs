@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger
                 {
                     // A graph is filled only when both its token and its exchange segment match,
                     // since a token alone is not unique across segments.
-                    foreach (var kvp in Global.MainWindow.FeedExchanges.DicGraphCollection)
+                    foreach (var kvp in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (kvp.Value.ScripDetails.nToken == obj.nToken)
                         {
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger
                     // The collection is enumerated only on the UI thread.
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        foreach (DOCFView item in Global.MainWindow.FeedExchanges.DOCFCollection.Values)
+                        foreach (DOCFView item in TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection.Values)
                         {
                             if (item != null)
                             {
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        foreach (DOCFView item in Global.MainWindow.FeedExchanges.DOCFCollection.Values)
+                        foreach (DOCFView item in TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection.Values)
                         {
                             if (item != null)
                             {
@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger
                 Global.MarketDataCollection.OnTick(obj);
                 // DOCF views are filled only when at least one is open, which avoids queuing empty
                 // dispatcher work on every tick.
-                if (Global.MainWindow.FeedExchanges.DOCFCollection.Count > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection.Count > 0)
                 {
                     FillMarketSummarizeIndexData(obj.strSymbol, obj.LTP);
                 }

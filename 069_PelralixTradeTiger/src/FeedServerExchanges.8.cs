@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (dataGraphContainer.Value.GData.SymToken == ivTickData.ExchToken)
                         {
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger
             }
             try
             {
-                foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     if (dataGraphContainer.Value.GData.SymToken == ivTickData.ExchToken)
                     {
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (OIUpdateData != null)
                         {
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
             }
             try
             {
-                foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     if (OIUpdateData != null)
                     {
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger
 
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedExchanges.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> dataGraphContainer in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (dataGraphContainer.Value.GData.SymToken == marketdepthVO.token)
                         {

@@ -28,9 +28,9 @@ namespace Pelralix.TradeTiger
                     case "NSECH":
                     case "NC_ALT_1":
                     case "NC_ALT_2":
-                        if (FeedExchanges.NCExchange.ReverseScripMaster.ContainsKey(actionItem.key))
+                        if (FeedServerExchanges.NCExchange.ReverseScripMaster.ContainsKey(actionItem.key))
                         {
-                            scripCode = FeedExchanges.NCExchange.ReverseScripMaster[actionItem.key];
+                            scripCode = FeedServerExchanges.NCExchange.ReverseScripMaster[actionItem.key];
                         }
                         else
                         {
@@ -40,89 +40,89 @@ namespace Pelralix.TradeTiger
                             scripCode = MarketData.IndexValues.Values.FirstOrDefault(new Func<MarketIndex, bool>(index => IndexMatchesNC(index, actionItem))).ScripCode;
                         }
                         exchange = "NSECH";
-                        feedExchange = FeedExchanges.NCExchange;
+                        feedExchange = FeedServerExchanges.NCExchange;
                         break;
                     case "BSECH":
                     case "BC_ALT_1":
                     case "BC_ALT_2":
-                        if (FeedExchanges.BCExchange.ReverseScripMaster.ContainsKey(actionItem.key))
+                        if (FeedServerExchanges.BCExchange.ReverseScripMaster.ContainsKey(actionItem.key))
                         {
-                            scripCode = FeedExchanges.BCExchange.ReverseScripMaster[actionItem.key];
+                            scripCode = FeedServerExchanges.BCExchange.ReverseScripMaster[actionItem.key];
                         }
                         else
                         {
                             scripCode = MarketData.IndexValues.Values.FirstOrDefault(new Func<MarketIndex, bool>(index => IndexMatchesBC(index, actionItem))).ScripCode;
                         }
                         exchange = "BSECH";
-                        feedExchange = FeedExchanges.BCExchange;
+                        feedExchange = FeedServerExchanges.BCExchange;
                         break;
                     case "NSEFO":
                     case "NF_ALT_1":
-                        if (FeedExchanges.NFExchange.ReverseScripMaster.ContainsKey(actionItem.key))
+                        if (FeedServerExchanges.NFExchange.ReverseScripMaster.ContainsKey(actionItem.key))
                         {
-                            scripCode = FeedExchanges.NFExchange.ReverseScripMaster[actionItem.key];
+                            scripCode = FeedServerExchanges.NFExchange.ReverseScripMaster[actionItem.key];
                         }
                         else
                         {
                             scripCode = MarketData.IndexValues.Values.FirstOrDefault(new Func<MarketIndex, bool>(index => IndexMatchesNF(index, actionItem))).ScripCode;
                         }
                         exchange = "NSEFO";
-                        feedExchange = FeedExchanges.NFExchange;
+                        feedExchange = FeedServerExchanges.NFExchange;
                         break;
                     case "BSEFO":
                     case "BF_ALT_1":
-                        if (FeedExchanges.BFExchange.ReverseScripMaster.ContainsKey(actionItem.key))
+                        if (FeedServerExchanges.BFExchange.ReverseScripMaster.ContainsKey(actionItem.key))
                         {
-                            scripCode = FeedExchanges.BFExchange.ReverseScripMaster[actionItem.key];
+                            scripCode = FeedServerExchanges.BFExchange.ReverseScripMaster[actionItem.key];
                         }
                         else
                         {
                             scripCode = MarketData.IndexValues.Values.FirstOrDefault(new Func<MarketIndex, bool>(index => IndexMatchesBF(index, actionItem))).ScripCode;
                         }
                         exchange = "BSEFO";
-                        feedExchange = FeedExchanges.BFExchange;
+                        feedExchange = FeedServerExchanges.BFExchange;
                         break;
                     case "NASECUR":
                     case "RN_ALT_1":
                     case "RN_ALT_2":
-                        if (FeedExchanges.RNExchange.ReverseScripMaster.ContainsKey(actionItem.key))
+                        if (FeedServerExchanges.RNExchange.ReverseScripMaster.ContainsKey(actionItem.key))
                         {
-                            scripCode = FeedExchanges.RNExchange.ReverseScripMaster[actionItem.key];
+                            scripCode = FeedServerExchanges.RNExchange.ReverseScripMaster[actionItem.key];
                         }
                         else
                         {
                             scripCode = MarketData.IndexValues.Values.FirstOrDefault(new Func<MarketIndex, bool>(index => IndexMatchesRN(index, actionItem))).ScripCode;
                         }
                         exchange = "NASECUR";
-                        feedExchange = FeedExchanges.RNExchange;
+                        feedExchange = FeedServerExchanges.RNExchange;
                         break;
                     case "MCXFO":
                     case "MX_ALT_1":
                     case "MX_ALT_2":
-                        if (FeedExchanges.MXExchange.ReverseScripMaster.ContainsKey(actionItem.key))
+                        if (FeedServerExchanges.MXExchange.ReverseScripMaster.ContainsKey(actionItem.key))
                         {
-                            scripCode = FeedExchanges.MXExchange.ReverseScripMaster[actionItem.key];
+                            scripCode = FeedServerExchanges.MXExchange.ReverseScripMaster[actionItem.key];
                         }
                         else
                         {
                             scripCode = MarketData.IndexValues.Values.FirstOrDefault(new Func<MarketIndex, bool>(index => IndexMatchesMX(index, actionItem))).ScripCode;
                         }
                         exchange = "MCXFO";
-                        feedExchange = FeedExchanges.MXExchange;
+                        feedExchange = FeedServerExchanges.MXExchange;
                         break;
                     case "NCDEXFO":
                     case "NX_ALT_1":
                     case "NX_ALT_2":
-                        if (FeedExchanges.NXExchange.ReverseScripMaster.ContainsKey(actionItem.key))
+                        if (FeedServerExchanges.NXExchange.ReverseScripMaster.ContainsKey(actionItem.key))
                         {
-                            scripCode = FeedExchanges.NXExchange.ReverseScripMaster[actionItem.key];
+                            scripCode = FeedServerExchanges.NXExchange.ReverseScripMaster[actionItem.key];
                         }
                         else
                         {
                             scripCode = MarketData.IndexValues.Values.FirstOrDefault(new Func<MarketIndex, bool>(index => IndexMatchesNX(index, actionItem))).ScripCode;
                         }
                         exchange = "NCDEXFO";
-                        feedExchange = FeedExchanges.NXExchange;
+                        feedExchange = FeedServerExchanges.NXExchange;
                         break;
                 }
             }
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger
                     // index does not send a second subscription.
                     if (!feedExchange.SubscribedScripCodes.Contains(scripCode))
                     {
-                        FeedServerExchanges feedServer = FeedExchanges;
+                        FeedServerExchanges feedServer = FeedServerExchanges;
                         MarketWatchItem item = new MarketWatchItem();
                         item.Exchange = exchange;
                         item.ScripCode = scripCode;
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger
                 view.MarketPriceRequestEvent += new DOCFView.MarketPriceRequesthandler(this.OnMarketPriceRequest);
                 // Adding a key that already exists in DOCFCollection throws. The catch then
                 // returns null, even though the view was already created and wired.
-                Instance.FeedExchanges.DOCFCollection.Add(key, view);
+                FeedServerExchanges.DOCFCollection.Add(key, view);
                 return view;
             }
             catch (Exception ex)
@@ -504,28 +504,28 @@ namespace Pelralix.TradeTiger
                 switch (exchange)
                 {
                     case "NSECH":
-                        isSubscribed = FeedExchanges.NCExchange.ScripSubscriptionList.Contains(scripCode);
+                        isSubscribed = FeedServerExchanges.NCExchange.ScripSubscriptionList.Contains(scripCode);
                         break;
                     case "BSECH":
-                        isSubscribed = FeedExchanges.BCExchange.ScripSubscriptionList.Contains(scripCode);
+                        isSubscribed = FeedServerExchanges.BCExchange.ScripSubscriptionList.Contains(scripCode);
                         break;
                     case "NSEFO":
-                        isSubscribed = FeedExchanges.NFExchange.ScripSubscriptionList.Contains(scripCode);
+                        isSubscribed = FeedServerExchanges.NFExchange.ScripSubscriptionList.Contains(scripCode);
                         break;
                     case "BSEFO":
-                        isSubscribed = FeedExchanges.BFExchange.ScripSubscriptionList.Contains(scripCode);
+                        isSubscribed = FeedServerExchanges.BFExchange.ScripSubscriptionList.Contains(scripCode);
                         break;
                     case "MCXFO":
-                        isSubscribed = FeedExchanges.MXExchange.ScripSubscriptionList.Contains(scripCode);
+                        isSubscribed = FeedServerExchanges.MXExchange.ScripSubscriptionList.Contains(scripCode);
                         break;
                     case "NCDEXFO":
-                        isSubscribed = FeedExchanges.NXExchange.ScripSubscriptionList.Contains(scripCode);
+                        isSubscribed = FeedServerExchanges.NXExchange.ScripSubscriptionList.Contains(scripCode);
                         break;
                     case "BASECUR":
-                        isSubscribed = FeedExchanges.RMExchange.ScripSubscriptionList.Contains(scripCode);
+                        isSubscribed = FeedServerExchanges.RMExchange.ScripSubscriptionList.Contains(scripCode);
                         break;
                     case "NASECUR":
-                        isSubscribed = FeedExchanges.RNExchange.ScripSubscriptionList.Contains(scripCode);
+                        isSubscribed = FeedServerExchanges.RNExchange.ScripSubscriptionList.Contains(scripCode);
                         break;
                 }
             }
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger
                 // ignored.
                 if (exchange == "NSEFO")
                 {
-                    FeedExchanges.SubscribeScrips(items, true, Constants.TTModules.New);
+                    FeedServerExchanges.SubscribeScrips(items, true, Constants.TTModules.New);
                 }
             }
         }

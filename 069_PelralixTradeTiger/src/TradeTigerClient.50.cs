@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger
         {
             // The shared performance list is refreshed before the feed subscription, so the chart
             // holds the current list when prices arrive.
-            PerformanceChart.SetPerformanceList(TradeLayer.GenTradeExchange.ResearchPerformanceList);
+            PerformanceChart.SetPerformanceList(TradingServerExchanges.GenTradeExchange.ResearchPerformanceList);
             SubscribePerformanceScrip(scripCode);
         }
 

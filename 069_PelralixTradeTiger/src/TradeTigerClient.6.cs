@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (reqId2XM.Length > 0)
                 {
-                    FeedExchanges.SendQueueCommands(
+                    FeedServerExchanges.SendQueueCommands(
                         true,
                         Constants.TTModules.ExchangeIndices,
                         reqId2XM,
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (reqId2BN.Length > 0)
                 {
-                    FeedExchanges.SendQueueCommands(
+                    FeedServerExchanges.SendQueueCommands(
                         true,
                         Constants.TTModules.ExchangeIndices,
                         reqId2BN,
@@ -694,7 +694,7 @@ namespace Pelralix.TradeTiger
             {
                 indexRequest = Constants.CommodityIndexRequest;
             }
-            FeedServerExchanges feedExchanges = FeedExchanges;
+            FeedServerExchanges feedExchanges = FeedServerExchanges;
             int basicTranCode = 3052;
             feedExchanges.SendQueueCommands(true, Constants.TTModules.ExchangeIndices, new StringBuilder(indexRequest), General.TranCodeIS(ref basicTranCode));
         }
