@@ -645,12 +645,12 @@ namespace Pelralix.TradeTiger
                 // logged.
                 if (scripList.Count > 1)
                 {
-                    List<Global.MarketWatchItem> addedScrips = MainWindow.mainWindow.feedServerExchanges.AddScripsToMarketWatch(scripList, isAdded, module);
+                    List<Global.MarketWatchItem> addedScrips = TradeTigerClient.Reference.FeedServerExchanges.AddScripsToMarketWatch(scripList, isAdded, module);
                 }
                 else
                 {
                     Global.MarketWatchItem scrip = scripList[0];
-                    bool isScripAdded = MainWindow.mainWindow.feedServerExchanges.AddScripToMarketWatch(scrip, isAdded, module);
+                    bool isScripAdded = TradeTigerClient.Reference.FeedServerExchanges.AddScripToMarketWatch(scrip, isAdded, module);
                 }
             }
             catch (Exception ex)
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (source.Equals(Global.Constants.HistoryTradeTag))
                     {
-                        MainWindow.mainWindow.feedServerExchanges.AddRemoveScripsInMarketWatch(scripList, true, Global.Constants.TTModules.HistoryTrade);
+                        TradeTigerClient.Reference.FeedServerExchanges.AddRemoveScripsInMarketWatch(scripList, true, Global.Constants.TTModules.HistoryTrade);
                     }
                 }
             }

@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger
 				// The Contains check keeps a symbol from being subscribed twice to the same feed.
 				if (feedServerExchange != null && !feedServerExchange.SocketExc.Contains(symbol))
 				{
-					FeedServerExchanges feedServerExchanges = GlobalVariableRepository.Instance;
+					FeedServerExchanges feedServerExchanges = TradeTigerClient.Reference.FeedServerExchanges;
 					MarketWatchItem marketWatchItem = new MarketWatchItem();
 					// The item carries the code exactly as received, short or long form.
 					marketWatchItem.Exchange = ConnectedExch;
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger
 		{
 			MainWindow mainWindow = MainWindowRepository.Instance;
 			string text = Sentences.HeatMap;
-			FeedServerExchanges feedServerExchanges = GlobalVariableRepository.Instance;
+			FeedServerExchanges feedServerExchanges = TradeTigerClient.Reference.FeedServerExchanges;
 			int heatmapCount = feedServerExchanges.HeatmapCount;
 			// The counter is bumped before the tab is created, so a failing tab creation still
 			// consumes the number.

@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger
                         if (LoginWindow != null)
                         {
                             MainWindow.mainWindow.IsFromInsideRptSelection = true;
-                            LoginDealerWindow.SelectCustomer(TradeSettings.GenTradeExchange, _custInfoObj);
+                            LoginDealerWindow.SelectCustomer(TradeTigerClient.Reference.TradingServerExchanges.GenTradeExchange, _custInfoObj);
                             // Clearing this marks that no web lookup is pending; the else branch
                             // stores the code so the web response can be matched to the client.
                             ReportData.LastCustomerSelectionClient = string.Empty;
