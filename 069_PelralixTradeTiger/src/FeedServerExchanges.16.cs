@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Charts match on both Symbol and Exchange, since the same symbol can trade on
                     // more than one exchange.
-                    foreach (var item in GlobalMemory.SelectedFeedServerExchanges.DicGraphCollection)
+                    foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (item.Value.Symbol == ticky.Symbol)
                         {
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
             }
             // Unlike the other handlers, UpdateMinMaxInUI runs directly on the calling thread,
             // even when that is not the dispatcher thread.
-            if (GlobalMemory.LevelOneTTMainWindow != null)
+            if (TradeTigerClient.Reference != null)
             {
                 UpdateMinMaxInUI(minMaxData);
             }
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger
                 }
                 try
                 {
-                    foreach (var item in GlobalMemory.SelectedFeedServerExchanges.DicGraphCollection)
+                    foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (item.Value.Symbol == MDVO.Token)
                         {
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger
         {
             // The response array arrives as the sender argument, not as AllServerResponse. A
             // sender of any other type throws InvalidCastException, which is not caught here.
-            GlobalMemory.LevelOneTTMainWindow.UpdateMFMasterResponse((DFTMFMasterResponse[])sender);
+            TradeTigerClient.Reference.UpdateMFMasterResponse((DFTMFMasterResponse[])sender);
         }
         private void OnGraphIntradayRequestHandler(object sender, string InstrumentIdntifier)
         {
@@ -312,13 +312,13 @@ namespace Pelralix.TradeTiger
         {
             // Open scrip pickers are refreshed first, then the shared MarketData references are
             // replaced with the exchange's dictionaries.
-            if (GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow != null)
+            if (TradeTigerClient.Reference.MFAddScripWindow != null)
             {
-                GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                TradeTigerClient.Reference.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
             }
-            if (GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow != null)
+            if (TradeTigerClient.Reference.oNormalOrderWindow != null)
             {
-                GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                TradeTigerClient.Reference.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
             }
             // MarketData holds the MFExchange dictionary references directly rather than copies.
             // Later changes made through MFExchange are visible here.
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.AddInMasterWindow(masterDateItem, isAdd);
+                TradeTigerClient.Reference.MasterDownloaderWindow.AddInMasterWindow(masterDateItem, isAdd);
             }
             catch (Exception ex)
             {
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.UpdateMasterLog("MF", state);
+                TradeTigerClient.Reference.MasterDownloaderWindow.UpdateMasterLog("MF", state);
             }
             catch (Exception ex)
             {
@@ -416,14 +416,14 @@ namespace Pelralix.TradeTiger
                 // The message ends in " in " with nothing appended after it.
                 GlobalMethods.InsertMessage(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
                 Logger.Logger.Instance.Debug(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
-                GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.UpdateMasterLog("MF", Strings.SpanCalCompletedMessageBoardTitle);
-                if (GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow != null)
+                TradeTigerClient.Reference.MasterDownloaderWindow.UpdateMasterLog("MF", Strings.SpanCalCompletedMessageBoardTitle);
+                if (TradeTigerClient.Reference.MFAddScripWindow != null)
                 {
-                    GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                    TradeTigerClient.Reference.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
                 }
-                if (GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow != null)
+                if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                 {
-                    GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                    TradeTigerClient.Reference.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
                 }
                 MarketData.MFScripmaster = MFExchange.DicScripMaster;
                 MarketData.ReverseMFScripMaster = MFExchange.ReverseScripMaster;
@@ -476,14 +476,14 @@ namespace Pelralix.TradeTiger
                 {
                     // Dereferences LevelOneTTMainWindow without a null check. An exception here
                     // lands in the outer catch and is only logged.
-                    if (GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow != null)
+                    if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                     {
-                        GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow.UpdateTicker(MFTickData);
+                        TradeTigerClient.Reference.oNormalOrderWindow.UpdateTicker(MFTickData);
                     }
 
-                    if (GlobalMemory.LevelOneTTMainWindow.oMFOrderReportControl != null)
+                    if (TradeTigerClient.Reference.oMFOrderReportControl != null)
                     {
-                        GlobalMemory.LevelOneTTMainWindow.oMFOrderReportControl.UpdatePrice(MFTickData);
+                        TradeTigerClient.Reference.oMFOrderReportControl.UpdatePrice(MFTickData);
                     }
                 }
             }
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
                 // queued, so they can reach charts before the depth window updates.
                 try
                 {
-                    foreach (var item in GlobalMemory.SelectedFeedServerExchanges.DicGraphCollection)
+                    foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (item.Value.Symbol == pMDepthVO.Token)
                         {
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger
                                     {
                                         TradeHelpers.getTradeHelper().NewCashOrderBook(Constants.CashOrderBook);
                                     }
-                                    ReportBusinessLayer.GetNotificationOrderDate(GlobalMemory.LevelOneTTMainWindow);
+                                    ReportBusinessLayer.GetNotificationOrderDate(TradeTigerClient.Reference);
                                 }
                                 else
                                 {
@@ -624,7 +624,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     TradeHelpers.getTradeHelper().NewCashOrderBook(Constants.CashOrderBook);
                                 }
-                                ReportBusinessLayer.GetNotificationOrderDate(GlobalMemory.LevelOneTTMainWindow);
+                                ReportBusinessLayer.GetNotificationOrderDate(TradeTigerClient.Reference);
                             }
                             else
                             {
@@ -643,7 +643,7 @@ namespace Pelralix.TradeTiger
 
         private void UpdateMinMaxInUI(MarketIndex objMarketIndex)
         {
-            GlobalMemory.LevelOneTTMainWindow.UpdateMinMax(objMarketIndex);
+            TradeTigerClient.Reference.UpdateMinMax(objMarketIndex);
         }
         #endregion
     }

@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger
                                     // This is a second reference to the same object, not a copy.
                                     // Changes made by ChangeMasterDate above are what get written.
                                     MasterDateItem masterDateItemLocal = masterDateItem;
-                                    MasterDownloadService.CreateMasterDateFile(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                                    MasterDownloadService.CreateMasterDateFile(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                         masterDateItemLocal, false);
                                 }
                             }
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger
                                     MasterDateItem masterDateItem = MasterDownloadService.GetSettingMasterDate();
                                     MasterDownloadService.ChangeMasterDate(masterDateItem, Constants.FolderBF);
 
-                                    MasterDownloadService.CreateMasterDateFile(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                                    MasterDownloadService.CreateMasterDateFile(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                         masterDateItem, false);
                                 }
                             }
@@ -158,13 +158,13 @@ namespace Pelralix.TradeTiger
                                     MasterDateItem masterDateItem = MasterDownloadService.GetSettingMasterDate();
                                     MasterDownloadService.ChangeMasterDate(masterDateItem, Constants.FolderMF);
 
-                                    MasterDownloadService.CreateMasterDateFile(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                                    MasterDownloadService.CreateMasterDateFile(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                         masterDateItem, false);
                                 }
                             }
 
                             // below method reload master
-                            if (!MasterDownloadService.ConditionMasterDownload(UserInformationMain.GetMasterDownload.MasterDownloaderWindow))
+                            if (!MasterDownloadService.ConditionMasterDownload(TradeTigerClient.Reference.MasterDownloaderWindow))
                             {
                                 DispatcherOperation dispatcherOpiton =
                                    System.Windows.Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
 
                             // The MCX branch always updates the master date status, whichever of
                             // the paths above ran.
-                            MasterDownloadService.ChangeStatusSettingMasterDate(UserInformationMain.GetMasterDownload.MasterDownloaderWindow);
+                            MasterDownloadService.ChangeStatusSettingMasterDate(TradeTigerClient.Reference.MasterDownloaderWindow);
                             break;
                         }
                     case Constants.ExCode.MCX_SX:
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger
                                     MasterDateItem masterDateItem = MasterDownloadService.GetSettingMasterDate();
                                     MasterDownloadService.ChangeMasterDate(masterDateItem, Constants.FolderMX);
 
-                                    MasterDownloadService.CreateMasterDateFile(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, masterDateItem, false);
+                                    MasterDownloadService.CreateMasterDateFile(TradeTigerClient.Reference.MasterDownloaderWindow, masterDateItem, false);
                                 }
                             }
                             else
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger
                                     MasterDateItem masterDateItem = MasterDownloadService.GetSettingMasterDate();
                                     MasterDownloadService.ChangeMasterDate(masterDateItem, Constants.FolderRM);
 
-                                    MasterDownloadService.CreateMasterDateFile(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                                    MasterDownloadService.CreateMasterDateFile(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                         masterDateItem, false);
                                 }
                             }
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger
                                     MasterDateItem masterDateItem = MasterDownloadService.GetSettingMasterDate();
                                     MasterDownloadService.ChangeMasterDate(masterDateItem, Constants.FolderNX);
 
-                                    MasterDownloadService.CreateMasterDateFile(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                                    MasterDownloadService.CreateMasterDateFile(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                         masterDateItem, false);
                                 }
                             }
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger
                                     MasterDateItem masterDateItem = MasterDownloadService.GetSettingMasterDate();
                                     MasterDownloadService.ChangeMasterDate(masterDateItem, Constants.FolderNC);
 
-                                    MasterDownloadService.CreateMasterDateFile(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                                    MasterDownloadService.CreateMasterDateFile(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                         masterDateItem, false);
                                 }
                             }
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger
                                     MasterDateItem masterDateItem = MasterDownloadService.GetSettingMasterDate();
                                     MasterDownloadService.ChangeMasterDate(masterDateItem, Constants.FolderNF);
 
-                                    MasterDownloadService.CreateMasterDateFile(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                                    MasterDownloadService.CreateMasterDateFile(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                         masterDateItem, false);
                                 }
                             }
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger
                                     MasterDateItem masterDateItem = MasterDownloadService.GetSettingMasterDate();
                                     MasterDownloadService.ChangeMasterDate(masterDateItem, Constants.FolderRN);
 
-                                    MasterDownloadService.CreateMasterDateFile(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                                    MasterDownloadService.CreateMasterDateFile(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                         masterDateItem, false);
                                 }
                             }
@@ -412,28 +412,28 @@ namespace Pelralix.TradeTiger
                 // downloader window exists. Otherwise the append is skipped silently.
                 if (Constants.AppID != Constants.AppIDs.NotAssigned)
                 {
-                    if (UserInformationMain.GetMasterDownload.MasterDownloaderWindow != null)
+                    if (TradeTigerClient.Reference.MasterDownloaderWindow != null)
                     {
                         if (ExCode == Constants.ExCode.CDS)
                         {
                             // A CDS completion appends two items, MCX_CD and CD. NSX appends only
                             // CD, and MCX appends only MCX_CD.
-                            MasterDownloadService.AppendMasterItem(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                            MasterDownloadService.AppendMasterItem(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                 MasterDownloadService.MasterItemIndex.MCX_CD, MasterDownloadService.MasterItemIndex.CD);
                         }
                         else if (ExCode == Constants.ExCode.NSX)
                         {
-                            MasterDownloadService.AppendMasterItem(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                            MasterDownloadService.AppendMasterItem(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                 MasterDownloadService.MasterItemIndex.CD);
                         }
                         else if (ExCode == Constants.ExCode.MCX)
                         {
-                            MasterDownloadService.AppendMasterItem(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                            MasterDownloadService.AppendMasterItem(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                 MasterDownloadService.MasterItemIndex.MCX_CD);
                         }
                         else if (ExCode == Constants.ExCode.MCX_SX)
                         {
-                            MasterDownloadService.AppendMasterItem(UserInformationMain.GetMasterDownload.MasterDownloaderWindow, 
+                            MasterDownloadService.AppendMasterItem(TradeTigerClient.Reference.MasterDownloaderWindow, 
                                 MasterDownloadService.MasterItemIndex.MX);
                         }
                     }
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger
                                System.Windows.Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                                (ThreadStart)delegate
                                {
-                                   foreach (KeyValuePair<string, GraphContainer> kv in UserInformationMain.GetMainWindow.DicGraphCollection)
+                                   foreach (KeyValuePair<string, GraphContainer> kv in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                                    {
                                        if (kv.Value.InfoSymbol.ExCode.Equals(structIVTickData.ExCode))
                                        {
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger
             {
                 // The loop walks DicGraphCollection directly. It runs only on the UI thread, the
                 // same thread as the queued copy above.
-                foreach (KeyValuePair<string, GraphContainer> kv in UserInformationMain.GetMainWindow.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> kv in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     if (kv.Value.InfoSymbol.ExCode.Equals(structIVTickData.ExCode))
                     {

@@ -72,24 +72,24 @@ namespace Pelralix.TradeTiger
                     // MaximumMDCntPerWindow) || Count == 0. An empty collection always creates a
                     // new window, even when isNew is false. Otherwise the most recently opened
                     // window is reused in the else branch.
-                    if (isNew && TradeTigerContainer.DicMarketDepthCollection.Count < Constants.MaximumMDCntPerWindow || TradeTigerContainer.DicMarketDepthCollection.Count == 0)
+                    if (isNew && TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count < Constants.MaximumMDCntPerWindow || TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count == 0)
                     {
                         newKey = key;
                         var depthControl = LayoutManager.LayoutLoader(Application.Current, newKey, exCode, scripCode, ttModule, null, false);
                         depthControl.OnMarketDepthReq += new MarketDepthControl.OnMarketDepthReqHandler(OnMarketDepthReq);
                         // Dictionary.Add throws when newKey is already present. The outer catch
                         // then logs it, and the rest of the setup is skipped.
-                        TradeTigerContainer.DicMarketDepthCollection.Add(newKey, depthControl);
+                        TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Add(newKey, depthControl);
 
-                        if (TradeTigerContainer.DicMarketDepthCollection.Count > 1)
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count > 1)
                         {
-                            var mdWindow = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)(TradeTigerContainer.DicMarketDepthCollection[newKey]).Parent;
-                            for (int i = 0; i < TradeTigerContainer.DicMarketDepthCollection.Count; i++)
+                            var mdWindow = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)(TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[newKey]).Parent;
+                            for (int i = 0; i < TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count; i++)
                             {
-                                if (TradeTigerContainer.DicMarketDepthCollection.ElementAt(i).Key != newKey)
+                                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ElementAt(i).Key != newKey)
                                 {
-                                    var alMarketWatchKey = TradeTigerContainer.DicMarketDepthCollection.ElementAt(i).Key;
-                                    var mdWindow1 = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)(TradeTigerContainer.DicMarketDepthCollection[alMarketWatchKey]).Parent;
+                                    var alMarketWatchKey = TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ElementAt(i).Key;
+                                    var mdWindow1 = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)(TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[alMarketWatchKey]).Parent;
                                 }
                             }
                         }
@@ -106,14 +106,14 @@ namespace Pelralix.TradeTiger
                         MarketDepthReq.ScripCode = recentlyOpened[0].Substring(2);
                         var MarketDepthResponse = CloseToTPWorker(MarketDepthReq, false, Constants.TTModules.MDReq);
                         RemoveInMarketDepthHolder(ttModule, recentlyOpened[0]);
-                        var mdHolder = TradeTigerContainer.DicMarketDepthCollection[recentlyOpened[1]];
-                        var isRemoved = TradeTigerContainer.DicMarketDepthCollection.Remove(recentlyOpened[1]);
+                        var mdHolder = TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[recentlyOpened[1]];
+                        var isRemoved = TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Remove(recentlyOpened[1]);
 
                         // The count is taken after the removal. With two windows left and exchange
                         // 6, scrip 2885, the key is the LiveMarketDepth constant followed by
                         // "_3_6_2885".
-                        newKey = string.Concat(new string[] { newKeyBuilder.Append(Constants.LiveMarketDepth).Append('_').Append(TradeTigerContainer.DicMarketDepthCollection.Count + 1).ToString(), "_", exCode, "_", scripCode });
-                        TradeTigerContainer.DicMarketDepthCollection[newKey] = mdHolder;
+                        newKey = string.Concat(new string[] { newKeyBuilder.Append(Constants.LiveMarketDepth).Append('_').Append(TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count + 1).ToString(), "_", exCode, "_", scripCode });
+                        TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[newKey] = mdHolder;
                     }
 
                     Tick tickVO = null;
@@ -202,10 +202,10 @@ namespace Pelralix.TradeTiger
                     // marked values below still run without one.
                     if (tickVO != null)
                     {
-                        ((MarketDepthControl)(TradeTigerContainer.DicMarketDepthCollection)[newKey]).UpdateMarketDepth(dephVO);
+                        ((MarketDepthControl)(TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection)[newKey]).UpdateMarketDepth(dephVO);
                     }
 
-                    var mDPage = ((MarketDepthControl)(TradeTigerContainer.DicMarketDepthCollection)[newKey]);
+                    var mDPage = ((MarketDepthControl)(TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection)[newKey]);
                     mDPage.LoadMarketDepthDataAndShowMD(exCode, scripCode, true);
                     mDPage.SetMarkedDepthValue(dephVO.ConvertMarketDepthDataToMarkedDepthData());
 
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
                             {
                                 // The match is by substring, so the first window key containing
                                 // the holder key is taken.
-                                var existingKey = TradeTigerContainer.DicMarketDepthCollection.Keys.FirstOrDefault(item => item.Contains(mdKey));
+                                var existingKey = TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Keys.FirstOrDefault(item => item.Contains(mdKey));
                                 if (key != null)
                                 {
                                     var depthControl = LayoutManager.LayoutLoader(Application.Current, key, exCode, scripCode, ttModule, null, false);
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TradeTigerContainer.DicMarketDepthCollection.ContainsKey(mdCollection))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ContainsKey(mdCollection))
                 {
                     var MarketDepthReq = new MarketDepthRequest();
                     // mdHolder is read as a two-character exchange code followed by the scrip
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger
                     MarketDepthReq.ExCode = mdHolder.Substring(0, 2);
                     var MarketDepthResponse = CloseToTPWorker(MarketDepthReq, false, Constants.TTModules.MDReq);
 
-                    bool foundMarketDepth = TradeTigerContainer.DicMarketDepthCollection.Remove(mdCollection);
+                    bool foundMarketDepth = TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Remove(mdCollection);
                 }
                 // The recently-opened record is rebuilt from the last holder entry, so the reuse
                 // branch targets that entry next.

@@ -52,37 +52,37 @@ namespace Pelralix.TradeTiger
 											}
 											else
 											{
-												feedServerExchange = GlobalVariableRepository.Instance.NXExchange;
+												feedServerExchange = TradeTigerClient.Reference.FeedServerExchanges.NXExchange;
 											}
 										}
 										else
 										{
-											feedServerExchange = GlobalVariableRepository.Instance.MXExchange;
+											feedServerExchange = TradeTigerClient.Reference.FeedServerExchanges.MXExchange;
 										}
 									}
 									else
 									{
-										feedServerExchange = GlobalVariableRepository.Instance.RNExchange;
+										feedServerExchange = TradeTigerClient.Reference.FeedServerExchanges.RNExchange;
 									}
 								}
 								else
 								{
-									feedServerExchange = GlobalVariableRepository.Instance.BFExchange;
+									feedServerExchange = TradeTigerClient.Reference.FeedServerExchanges.BFExchange;
 								}
 							}
 							else
 							{
-								feedServerExchange = GlobalVariableRepository.Instance.NFExchange;
+								feedServerExchange = TradeTigerClient.Reference.FeedServerExchanges.NFExchange;
 							}
 						}
 						else
 						{
-							feedServerExchange = GlobalVariableRepository.Instance.BCExchange;
+							feedServerExchange = TradeTigerClient.Reference.FeedServerExchanges.BCExchange;
 						}
 					}
 					else
 					{
-						feedServerExchange = GlobalVariableRepository.Instance.NCExchange;
+						feedServerExchange = TradeTigerClient.Reference.FeedServerExchanges.NCExchange;
 					}
 				}
 			}
@@ -216,45 +216,45 @@ namespace Pelralix.TradeTiger
 				{
 					if (response == "NSE")
 					{
-						if (GlobalVariableRepository.Instance.NFExchange.ReverseScripMaster.Count > 0)
+						if (TradeTigerClient.Reference.FeedServerExchanges.NFExchange.ReverseScripMaster.Count > 0)
 						{
-							ScripListHandler.LoadSymbol("NSE", GlobalVariableRepository.Instance.NFExchange.ReverseScripMaster);
+							ScripListHandler.LoadSymbol("NSE", TradeTigerClient.Reference.FeedServerExchanges.NFExchange.ReverseScripMaster);
 						}
 					}
 					else if (response == "MCX")
 					{
-						if (GlobalVariableRepository.Instance.MXExchange.ReverseScripMaster.Count > 0)
+						if (TradeTigerClient.Reference.FeedServerExchanges.MXExchange.ReverseScripMaster.Count > 0)
 						{
-							ScripListHandler.LoadSymbol("MCX", GlobalVariableRepository.Instance.MXExchange.ReverseScripMaster);
+							ScripListHandler.LoadSymbol("MCX", TradeTigerClient.Reference.FeedServerExchanges.MXExchange.ReverseScripMaster);
 						}
 					}
 					else if (response == "NX")
 					{
-						if (GlobalVariableRepository.Instance.NXExchange.ReverseScripMaster.Count > 0)
+						if (TradeTigerClient.Reference.FeedServerExchanges.NXExchange.ReverseScripMaster.Count > 0)
 						{
-							ScripListHandler.LoadSymbol("NX", GlobalVariableRepository.Instance.NXExchange.ReverseScripMaster);
+							ScripListHandler.LoadSymbol("NX", TradeTigerClient.Reference.FeedServerExchanges.NXExchange.ReverseScripMaster);
 						}
 					}
 					else if (response == "BSE")
 					{
-						if (GlobalVariableRepository.Instance.BFExchange.ReverseScripMaster.Count > 0)
+						if (TradeTigerClient.Reference.FeedServerExchanges.BFExchange.ReverseScripMaster.Count > 0)
 						{
-							ScripListHandler.LoadSymbol("BSE", GlobalVariableRepository.Instance.BFExchange.ReverseScripMaster);
+							ScripListHandler.LoadSymbol("BSE", TradeTigerClient.Reference.FeedServerExchanges.BFExchange.ReverseScripMaster);
 						}
 					}
 					else if (response == "BFO" || response == "RN")
 					{
 						// Both "BFO" and "RN" load under the "BFO" key from the RN feed.
-						if (GlobalVariableRepository.Instance.RNExchange.ReverseScripMaster.Count > 0)
+						if (TradeTigerClient.Reference.FeedServerExchanges.RNExchange.ReverseScripMaster.Count > 0)
 						{
-							ScripListHandler.LoadSymbol("BFO", GlobalVariableRepository.Instance.RNExchange.ReverseScripMaster);
+							ScripListHandler.LoadSymbol("BFO", TradeTigerClient.Reference.FeedServerExchanges.RNExchange.ReverseScripMaster);
 						}
 					}
 					else if (response == "RM")
 					{
-						if (GlobalVariableRepository.Instance.RMExchange.ReverseScripMaster.Count > 0)
+						if (TradeTigerClient.Reference.FeedServerExchanges.RMExchange.ReverseScripMaster.Count > 0)
 						{
-							ScripListHandler.LoadSymbol("RM", GlobalVariableRepository.Instance.RMExchange.ReverseScripMaster);
+							ScripListHandler.LoadSymbol("RM", TradeTigerClient.Reference.FeedServerExchanges.RMExchange.ReverseScripMaster);
 						}
 					}
 				}

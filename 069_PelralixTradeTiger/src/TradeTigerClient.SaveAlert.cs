@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger
             {
                 // Works on a copy, so charts opened or closed during the loop do not invalidate
                 // the enumeration.
-                Dictionary<string, GraphContainer> dicGraphName = new Dictionary<string, GraphContainer>(this.DicGraphCollection);
+                Dictionary<string, GraphContainer> dicGraphName = new Dictionary<string, GraphContainer>(this.FeedServerExchanges.DicGraphCollection);
                 // The alert text is serialized once and shared by every chart.
                 string serializedText = Global.AlertList.SerializedAlerts.ToString();
                 if (dicGraphName.Count > 0)
