@@ -132,10 +132,10 @@ namespace Pelralix.TradeTiger
                 // not found.
                 if (!Constants.RecentlyOpenedGraph.IsNullOrEmpty())
                 {
-                if (this.DicGraphCollection.Count > 0)
+                if (this.FeedServerExchanges.DicGraphCollection.Count > 0)
                 {
                     GraphContainer tempContainer;
-                    tempContainer = this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
+                    tempContainer = this.FeedServerExchanges.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
                     if (tempContainer.IsNotNull())
                     {
                         mode = tempContainer.Mode;
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger
                   // Assumes GraphAddNewTab always registers the new tab under RecentlyOpenedGraph.
                   // A missing entry here throws, because there is no null check and no surrounding
                   // catch.
-                  var tContainer2 = this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
+                  var tContainer2 = this.FeedServerExchanges.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
                 mode = tContainer2.Mode;
                 // Re-applies the container's tool list before the data request, so the drawing
                 // tools match the reopened tab.
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger
                 if (!ChartDays.IsNullOrEmpty())
                     noOfDays = ChartDays.AsInteger();
 
-                foreach (var item in DicGraphCollection)
+                foreach (var item in FeedServerExchanges.DicGraphCollection)
                 {
                     // By operator precedence this reads (access condition && RecordCount > 30) ||
                     // noOfDays < 90. For example, with ChartDays "60", every chart is trimmed

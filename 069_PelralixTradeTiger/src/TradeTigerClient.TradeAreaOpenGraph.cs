@@ -91,10 +91,10 @@ namespace Pelralix.TradeTiger
 
                 if (!Constants.RecentlyOpenedGraph.IsNullOrEmpty() && !isNewGraph)
                 {
-                    ScripUtility.GetCollectionlnMaxCount(this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph), thcalls.Symbol);
+                    ScripUtility.GetCollectionlnMaxCount(this.FeedServerExchanges.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph), thcalls.Symbol);
                 }
                 GraphController.GraphAddNewTab(this, callSegment, thcalls.ScripCode.ToString(), isNewGraph, false, false, false, pType.ToString(), null);
-                GraphContainer tempContainer = this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
+                GraphContainer tempContainer = this.FeedServerExchanges.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
 
                 try
                 {
