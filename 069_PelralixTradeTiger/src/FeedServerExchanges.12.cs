@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger
 
         private void Bcexchnage_OnDOCFCompleted(Tick e)
         {
-            BCExchange.UpdateDOCFStatus(Home.Instance(), e);
+            BCExchange.UpdateDOCFStatus(MainWindow.Reference, e);
         }
 
         private void BCExchange_OnHeckylDataUpdated(List<NewsDataStore> e)
@@ -108,17 +108,17 @@ namespace Pelralix.TradeTiger
                 // Feed events arrive on a non-UI thread; the handler re-posts itself to the Home
                 // dispatcher with the same arguments and returns, so the window update below only
                 // ever runs on the UI thread.
-                if (Home.Instance().Dispatcher.Thread != Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                 {
                     // BeginInvoke does not wait, so the feed thread is not blocked by the screen;
                     // the queued call re-enters this method, finds itself on the dispatcher thread
                     // and takes the else branch.
-                    Home.Instance().Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnBasicMarketSummaryCompletedByte(sender, exchange, marketType, e); });
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnBasicMarketSummaryCompletedByte(sender, exchange, marketType, e); });
                 }
                 else
                 {
                     // The inner try logs failures from the window update itself; the outer catch
-                    // only sees failures in reaching the dispatcher, such as Home.Instance()
+                    // only sees failures in reaching the dispatcher, such as MainWindow.Reference
                     // throwing.
                     try
                     {
@@ -149,9 +149,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Home.Instance().Dispatcher.Thread != Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    Home.Instance().Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnAdvMarketSummaryCompletedByte(sender, exchange, marketType, e); });
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnAdvMarketSummaryCompletedByte(sender, exchange, marketType, e); });
                 }
                 else
                 {
@@ -186,9 +186,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Home.Instance().Dispatcher.Thread != Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    Home.Instance().Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnMarketSummaryCompleted(sender, tpe, e); });
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnMarketSummaryCompleted(sender, tpe, e); });
                 }
                 else
                 {
@@ -328,9 +328,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         void BCExchange_OnIVTickDataUpdation(object sender, IVTickData e)
         {
-            if (Home.Instance().Dispatcher.Thread != Thread.CurrentThread)
+            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
             {
-                Home.Instance().Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnIVTickDataUpdation(sender, e); });
+                MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnIVTickDataUpdation(sender, e); });
                 return;
             }
             try
@@ -362,9 +362,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Home.Instance().Dispatcher.Thread != Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    Home.Instance().Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnADSComplete(sender, ADSArray); });
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnADSComplete(sender, ADSArray); });
                 }
                 else
                 {
@@ -399,9 +399,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Home.Instance().Dispatcher.Thread != Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    Home.Instance().Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnAdvADSComplete(sender, e); });
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnAdvADSComplete(sender, e); });
                 }
                 else
                 {
@@ -429,9 +429,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Home.Instance().Dispatcher.Thread != Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    Home.Instance().Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnIndiciesComplete(sender, e); });
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { BCExchange_OnIndiciesComplete(sender, e); });
                 }
                 else
                 {
@@ -467,9 +467,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         void BCExchange_OnAdvIndiciesComplete(object sender, MarketIndex e)
         {
-            if (Home.Instance().Dispatcher.Thread != Thread.CurrentThread)
+            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
             {
-                Home.Instance().Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { });
+                MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate() { });
             }
         }
 
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger
         {
             // Messages are queued on the message board rather than shown here, so no dispatcher
             // hop is needed in this handler.
-            Home.Instance().MessageBoard.msgQueue.Enqueue(e);
+            MainWindow.Reference.MessageBoard.msgQueue.Enqueue(e);
         }
 
         void BCExchange_OnTickQueryData(object sender, TickQueryData e)
@@ -636,11 +636,11 @@ namespace Pelralix.TradeTiger
                 // Graph references and strategy settings are created on the UI thread. From the
                 // feed thread they are queued at Background priority and run after
                 // CreateOtherReference and the spot request below, not before them.
-                if (Home.Instance().Dispatcher.Thread != Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    Home.Instance().Dispatcher.BeginInvoke(DispatcherPriority.Background, (ThreadStart)delegate()
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Background, (ThreadStart)delegate()
                     {
-                        Home.Instance().GetGraphWindowRefereceContainer();
+                        MainWindow.Reference.GetGraphWindowRefereceContainer();
                         StrategyOrderSetting.CreateStrategySetting();
                         Logger.Logger.Instance.LogInfo(" After check Access!!!");
 
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Home.Instance().GetGraphWindowRefereceContainer();
+                    MainWindow.Reference.GetGraphWindowRefereceContainer();
                     StrategyOrderSetting.CreateStrategySetting();
                     Logger.Logger.Instance.LogInfo(" After check Access and in else paart !!!");
                 }

@@ -363,17 +363,17 @@ namespace Pelralix.TradeTiger
                         // The first argument to UIColorChange names the field whose change decides
                         // the colour. The same field name is passed to both the background and the
                         // foreground call.
-                        Singleton.MainLayoutWindow.textLTP.Background = UIColorChange.GetChangedBackGroundColor("ag", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
-                        Singleton.MainLayoutWindow.textLTP.Foreground = UIColorChange.GetChangedForeGroundColor("ag", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textLTP.Background = UIColorChange.GetChangedBackGroundColor("ag", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textLTP.Foreground = UIColorChange.GetChangedForeGroundColor("ag", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
 
-                        Singleton.MainLayoutWindow.textChng.Background = UIColorChange.GetChangedBackGroundColor("Net", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
-                        Singleton.MainLayoutWindow.textChng.Foreground = UIColorChange.GetChangedForeGroundColor("Net", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textChng.Background = UIColorChange.GetChangedBackGroundColor("Net", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textChng.Foreground = UIColorChange.GetChangedForeGroundColor("Net", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
 
-                        Singleton.MainLayoutWindow.textPerChng.Background = UIColorChange.GetChangedBackGroundColor("PerNet", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
-                        Singleton.MainLayoutWindow.textPerChng.Foreground = UIColorChange.GetChangedForeGroundColor("PerNet", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textPerChng.Background = UIColorChange.GetChangedBackGroundColor("PerNet", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textPerChng.Foreground = UIColorChange.GetChangedForeGroundColor("PerNet", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
 
-                        Singleton.MainLayoutWindow.textLTT.Background = UIColorChange.GetChangedBackGroundColor("ltQ", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
-                        Singleton.MainLayoutWindow.textLTT.Foreground = UIColorChange.GetChangedForeGroundColor("ltQ", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textLTT.Background = UIColorChange.GetChangedBackGroundColor("ltQ", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textLTT.Foreground = UIColorChange.GetChangedForeGroundColor("ltQ", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
                     }
                 }
             }));

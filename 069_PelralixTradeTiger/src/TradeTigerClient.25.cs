@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void IgnitHeatMap_OnHeatMapClick(string StrHeatMapTitle, List<MarketWatchItem> marketWatchItemList)
         {
-            MainWindow mainWindow = UserInfo.GetMainWindow();
+            MainWindow mainWindow = MainWindow.Reference;
             string stockGroupName = "HeatMap" + exchange.HeatmapCount++;
             mainWindow.ShowHeatmap(stockGroupName, StrHeatMapTitle, marketWatchItemList);
         }
@@ -219,9 +219,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void IgniteScaner_OnSubscriptionRequest(object sender, EventArgs e)
         {
-            UserInfo.GetMainWindow().objSubscription = new SubscriptionPopUp(SubscriptionMessage.ScannerMsg, SubscriptionMessage.SubscribeContent, 28);
-            UserInfo.GetMainWindow().objSubscription.OnSubscriptionReq += BuildQueryForSubsRequest;
-            bool? dialogResult = UserInfo.GetMainWindow().objSubscription.ShowDialog();
+            MainWindow.Reference.objSubscription = new SubscriptionPopUp(SubscriptionMessage.ScannerMsg, SubscriptionMessage.SubscribeContent, 28);
+            MainWindow.Reference.objSubscription.OnSubscriptionReq += BuildQueryForSubsRequest;
+            bool? dialogResult = MainWindow.Reference.objSubscription.ShowDialog();
         }
 
         private void TradeTigerClient_OnAddScrip(List<MarketWatchItem> selectedScrip, string stockGroupName)
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger
             // added in either case.
             if (!string.IsNullOrEmpty(stockGroupName))
             {
-                TradeTigerGlobalFunctions.fnShowMarketWatch(UserInfo.GetMainWindow(), stockGroupName, true);
+                TradeTigerGlobalFunctions.fnShowMarketWatch(MainWindow.Reference, stockGroupName, true);
             }
 
             TradeTigerGlobalFunctions.AddScripsToMarketWatch(exchange, selectedScrip, true, Constants.TTModules.IgniteScanner);
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger
             if (oVO != null)
                 optionChainInfo.Token = Convert.ToString(oVO.Token);
 
-            TradeTigerGlobalFunctions.ShowOptionChain(UserInfo.GetMainWindow(), optionChainInfo);
+            TradeTigerGlobalFunctions.ShowOptionChain(MainWindow.Reference, optionChainInfo);
         }
 
         /// <summary>
@@ -564,30 +564,30 @@ namespace Pelralix.TradeTiger
         /// </summary>
         public void OpenOtpPasswordwindow()
         {
-            DispatcherOperation async_docking = UserInfo.GetMainWindow().Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            DispatcherOperation async_docking = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
             {
                 // The window is enabled, made visible and centered before ShowDialog, because
                 // ShowDialog does not return until it is closed.
-                UserInfo.GetMainWindow().OTPWindow.IsEnabled = true;
-                UserInfo.GetMainWindow().OTPWindow.Visibility = Visibility.Visible;
-                UserInfo.GetMainWindow().OTPWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                TradeTigerGlobalFunctions.CenterChildWindowOnParentOnOpen(UserInfo.GetMainWindow(), UserInfo.GetMainWindow().OTPWindow);
-                UserInfo.GetMainWindow().OTPWindow.ShowDialog();
+                MainWindow.Reference.OTPWindow.IsEnabled = true;
+                MainWindow.Reference.OTPWindow.Visibility = Visibility.Visible;
+                MainWindow.Reference.OTPWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                TradeTigerGlobalFunctions.CenterChildWindowOnParentOnOpen(MainWindow.Reference, MainWindow.Reference.OTPWindow);
+                MainWindow.Reference.OTPWindow.ShowDialog();
             }));
         }
 
         public void OpenSmartQ(string question)
         {
-            var async_docking = UserInfo.GetMainWindow().Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            var async_docking = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
             {
-                UserInfo.GetMainWindow().SmartQWindow.IsEnabled = true;
-                UserInfo.GetMainWindow().SmartQWindow.Visibility = Visibility.Visible;
-                UserInfo.GetMainWindow().SmartQWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                TradeTigerGlobalFunctions.CenterChildWindowOnParentOnOpen(UserInfo.GetMainWindow(), UserInfo.GetMainWindow().SmartQWindow);
+                MainWindow.Reference.SmartQWindow.IsEnabled = true;
+                MainWindow.Reference.SmartQWindow.Visibility = Visibility.Visible;
+                MainWindow.Reference.SmartQWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                TradeTigerGlobalFunctions.CenterChildWindowOnParentOnOpen(MainWindow.Reference, MainWindow.Reference.SmartQWindow);
                 // The question is set before ShowDialog so that it is already shown when the modal
                 // dialog opens.
-                UserInfo.GetMainWindow().SmartQWindow.SetSmartQQuestion(question);
-                UserInfo.GetMainWindow().SmartQWindow.ShowDialog();
+                MainWindow.Reference.SmartQWindow.SetSmartQQuestion(question);
+                MainWindow.Reference.SmartQWindow.ShowDialog();
             }));
         }
 

@@ -138,19 +138,19 @@ namespace Pelralix.TradeTiger
                         // Layout work must run on the host window's dispatcher thread. Off that
                         // thread it is marshalled with a blocking Invoke, and on it the same two
                         // steps run directly.
-                        if (HostWindow.Dispatcher.Thread != Thread.CurrentThread)
+                        if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                         {
-                            HostWindow.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshWindowLayout));
+                            MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshWindowLayout));
                         }
                         else
                         {
                             // The window layout is set before the dock layout is refreshed, which
                             // depends on it.
                             SetWindowLayout();
-                            HostWindow.RefreshDockLayout(true, false);
+                            MainWindow.Reference.RefreshDockLayout(true, false);
                         }
 
-                        HostWindow.ToolBarWindow.ApplySettings();
+                        MainWindow.Reference.ToolBarWindow.ApplySettings();
 
                         if (AddScripWindow != null)
                         {
@@ -190,13 +190,13 @@ namespace Pelralix.TradeTiger
                         {
                             // The window key includes a trailing space and must match the key used
                             // in the ToolWindows lookup below exactly.
-                            HostWindow.OpenDockingWindow("frmResearch ", false, "");
+                            MainWindow.Reference.OpenDockingWindow("frmResearch ", false, "");
                         }
                         else
                         {
                             // The indexer can yield no window when research was never opened,
                             // hence the null check.
-                            ToolWindow researchWindow = HostWindow.dpMainWindow.ToolWindows["frmResearch "];
+                            ToolWindow researchWindow = MainWindow.Reference.dpMainWindow.ToolWindows["frmResearch "];
                             if (researchWindow != null)
                             {
                                 researchWindow.Close();
@@ -207,11 +207,11 @@ namespace Pelralix.TradeTiger
                         // state recorded earlier in Constants.IsResearchPreviousState.
                         if (Constants.IsResearchPreviousState != ObjUserSettings.EnableResearch)
                         {
-                            HostWindow.ResetResearchMenu();
+                            MainWindow.Reference.ResetResearchMenu();
                             ApplyResearchSettings();
                         }
 
-                        HostWindow.RefreshResearchToolBar();
+                        MainWindow.Reference.RefreshResearchToolBar();
                         if (Instance.AMSWindow != null)
                         {
                             Instance.AMSWindow.RefreshSettings();
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
                     {
                         // Always marshalled through Invoke, even when already on the dispatcher
                         // thread. The call blocks until the docking layout has refreshed.
-                        HostWindow.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshDockingLayout));
+                        MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshDockingLayout));
                     }
                     catch (Exception ex)
                     {
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
                             && ObjUserSettings.ShowFOTurnOverSummary == true
                             && UserInfo.IsFOTurnOverSummaryEnabled(UserInfo.ClientCode))
                         {
-                            HostWindow.ShowFOTurnOverSummary();
+                            MainWindow.Reference.ShowFOTurnOverSummary();
                         }
                         else
                         {
@@ -272,14 +272,14 @@ namespace Pelralix.TradeTiger
                 case Constants.SettingsFile.WindowClosed:
                     try
                     {
-                        if (HostWindow.Dispatcher.Thread != Thread.CurrentThread)
+                        if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                         {
-                            HostWindow.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshWindowLayoutOnClose));
+                            MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshWindowLayoutOnClose));
                         }
                         else
                         {
                             SetWindowLayout();
-                            HostWindow.RefreshDockLayout(true, false);
+                            MainWindow.Reference.RefreshDockLayout(true, false);
                         }
                     }
                     catch (Exception ex)
@@ -391,11 +391,11 @@ namespace Pelralix.TradeTiger
 
                         if (ObjUserSettings.ShowResearchAlert == true & ObjUserSettings.EnableResearch == true)
                         {
-                            HostWindow.OpenDockingWindow("frmResearch ", false, "");
+                            MainWindow.Reference.OpenDockingWindow("frmResearch ", false, "");
                         }
                         else
                         {
-                            ToolWindow researchWindow = HostWindow.dpMainWindow.ToolWindows["frmResearch "];
+                            ToolWindow researchWindow = MainWindow.Reference.dpMainWindow.ToolWindows["frmResearch "];
                             if (researchWindow != null)
                             {
                                 researchWindow.Close();
@@ -404,11 +404,11 @@ namespace Pelralix.TradeTiger
 
                         if (Constants.IsResearchPreviousState != ObjUserSettings.EnableResearch)
                         {
-                            HostWindow.ResetResearchMenu();
+                            MainWindow.Reference.ResetResearchMenu();
                             ApplyResearchSettings();
                         }
 
-                        HostWindow.RefreshResearchToolBar();
+                        MainWindow.Reference.RefreshResearchToolBar();
                     }
                     catch (Exception ex)
                     {
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger
                             && ObjUserSettings.ShowFOTurnOverSummary == true
                             && UserInfo.IsFOTurnOverSummaryEnabled(UserInfo.ClientCode))
                         {
-                            HostWindow.ShowFOTurnOverSummary();
+                            MainWindow.Reference.ShowFOTurnOverSummary();
                         }
                         else
                         {
@@ -537,8 +537,8 @@ namespace Pelralix.TradeTiger
                             SetIndicesOnTop(ObjUserSettings.IndicesOnTop);
                         }
 
-                        HostWindow.ToolBarWindow.ApplySettings();
-                        HostWindow.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshToolBarLayout));
+                        MainWindow.Reference.ToolBarWindow.ApplySettings();
+                        MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(RefreshToolBarLayout));
 
                         if (AddScripWindow != null)
                         {
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger
                 // No try block here, so an exception from this call propagates to the caller of
                 // the handler.
                 case Constants.SettingsFile.SHOW_RESEARCH_MODULE:
-                    HostWindow.ShowResearchModule();
+                    MainWindow.Reference.ShowResearchModule();
                     break;
 
                 // Refreshes each research report window that currently exists. None of these calls

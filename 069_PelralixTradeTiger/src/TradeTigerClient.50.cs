@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
         private void ShowResearchDetail(string callType, string exchange, string scripCode, int callId, int period)
         {
             // The tool window is shown before the detail is loaded into it.
-            TTMainWindow.Instance.ShowToolWindow("", false);
+            MainWindow.Reference.ShowToolWindow("", false);
             ResearchDetailWindow.LoadResearchDetail(callType, exchange, scripCode, callId, period);
         }
 
@@ -103,23 +103,23 @@ namespace Pelralix.TradeTiger
                 {
                     if (researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "")
                     {
-                        TTMainWindow.Instance.AddResearchToolWindow("");
-                        bool isActivated = TTMainWindow.Instance.ActivateToolWindow("", true);
+                        MainWindow.Reference.AddResearchToolWindow("");
+                        bool isActivated = MainWindow.Reference.ActivateToolWindow("", true);
                         UpdateCloseResearchCallWindow.LoadResearchCall(researchCall);
                     }
                     else
                     {
-                        TTMainWindow.Instance.AddCloseResearchToolWindow("");
+                        MainWindow.Reference.AddCloseResearchToolWindow("");
                         // Here the call is loaded before the window is activated, which is the
                         // reverse of the other branch.
                         CloseResearchCallWindow.LoadResearchCall(researchCall, scripCodes);
-                        bool isActivated = TTMainWindow.Instance.ActivateToolWindow("", true);
+                        bool isActivated = MainWindow.Reference.ActivateToolWindow("", true);
                     }
                 }
                 else
                 {
                     UnlockTerminal("");
-                    if (TTMainWindow.Instance.IsUnlockSucces)
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
                         OpenAdvancedResearchCall(researchCall, scripCodes);
                     }
@@ -143,14 +143,14 @@ namespace Pelralix.TradeTiger
                 {
                     if (researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "")
                     {
-                        TTMainWindow.Instance.AddResearchToolWindow("");
-                        bool isActivated = TTMainWindow.Instance.ActivateToolWindow("", true);
+                        MainWindow.Reference.AddResearchToolWindow("");
+                        bool isActivated = MainWindow.Reference.ActivateToolWindow("", true);
                         UpdateCloseResearchCallWindow.LoadResearchCall(researchCall);
                     }
                     else
                     {
-                        TTMainWindow.Instance.AddToolWindow("", null);
-                        bool isActivated = TTMainWindow.Instance.ActivateToolWindow("", true);
+                        MainWindow.Reference.AddToolWindow("", null);
+                        bool isActivated = MainWindow.Reference.ActivateToolWindow("", true);
                         // researchType is assigned before the call is loaded, because
                         // LoadResearchCall may read it.
                         ResearchWindow.researchType = "";
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     UnlockTerminal("");
-                    if (TTMainWindow.Instance.IsUnlockSucces)
+                    if (MainWindow.Reference.IsUnlockSucces)
                     {
                         OpenResearchCall(researchCall);
                     }
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (ribbonTab.Visibility == Visibility.Visible)
                 {
-                    TTMainWindow.Instance.ribbon.SelectedItem = control.Parent;
+                    MainWindow.Reference.ribbon.SelectedItem = control.Parent;
                 }
             }
             catch (Exception ex)
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                ToolWindow toolWindow = TTMainWindow.Instance.GetToolWindow("");
+                ToolWindow toolWindow = MainWindow.Reference.GetToolWindow("");
             }
             catch (Exception ex)
             {
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger
                 if (MFAddScripWindow == null)
                 {
                     MFAddScripWindow = new MFAddScripControl();
-                    MFAddScripWindow.SchemesAdding += new MFAddScripControl.OnSchemesAdding(TTMainWindow.Instance.MFAddScripControl_OnSchemesAddingHandler);
+                    MFAddScripWindow.SchemesAdding += new MFAddScripControl.OnSchemesAdding(MainWindow.Reference.MFAddScripControl_OnSchemesAddingHandler);
                 }
             }
             catch (Exception ex)
@@ -479,7 +479,7 @@ namespace Pelralix.TradeTiger
                 }
                 if (openSecureLink)
                 {
-                    TTMainWindow.Instance.OpenWebLink(Constants.SecureUrl, "", WebLinks.OpenSecure);
+                    MainWindow.Reference.OpenWebLink(Constants.SecureUrl, "", WebLinks.OpenSecure);
                 }
             }
             catch (Exception ex)
@@ -500,23 +500,23 @@ namespace Pelralix.TradeTiger
                 switch (e.Action)
                 {
                     case 0:
-                        bool isHidden = TTMainWindow.Instance.ActivateToolWindow("", false);
+                        bool isHidden = MainWindow.Reference.ActivateToolWindow("", false);
                         break;
                     case 1:
-                        bool isShown = TTMainWindow.Instance.ActivateToolWindow("", true);
+                        bool isShown = MainWindow.Reference.ActivateToolWindow("", true);
                         break;
                     case 3:
                         // Confirmation is cleared first so that shutdown does not prompt the user
                         // again.
                         Constants.IsConfirmationRequired = false;
-                        TTMainWindow.Instance.canExit = false;
+                        MainWindow.Reference.canExit = false;
                         Application.Current.Shutdown();
                         break;
                     case 4:
                         Constants.IsConfirmationRequired = false;
                         if (TTMessageBox.Show("", Constants.MessageBoxTitle, TTMessageBox.MessageBoxButton.YesNo, TTMessageBox.MessageBoxIcon.Question, TTMessageBox.SetButtonFocus.First) == TTMessageBox.MessageBoxResult.Yes)
                         {
-                            TTMainWindow.Instance.CloseAllWindows();
+                            MainWindow.Reference.CloseAllWindows();
                             // Environment.Exit skips the normal WPF shutdown, so windows are
                             // closed explicitly beforehand.
                             Environment.Exit(0);
@@ -541,9 +541,9 @@ namespace Pelralix.TradeTiger
             {
                 // The downloader may raise this event from a worker thread. The message box must
                 // run on the UI dispatcher, and Invoke blocks the caller until it is dismissed.
-                if (TTMainWindow.Instance.Dispatcher.Thread != Thread.CurrentThread)
+                if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    object result = TTMainWindow.Instance.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    object result = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
                         TTMessageBox.Show(e.Message, Constants.MessageBoxTitle, TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Information, TTMessageBox.SetButtonFocus.First);
                     }));
