@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger
                                 lock (DicScripMaster)
                                 {
                                     _tempDicScripMaster.Add(data[i], cashScripMaster);
-                                    _tempReverseScripMaster.Add(cashScripMaster.ScripSymbol, data[i]);
+                                    _tempReverseScripMaster.Add(cashScripMaster.Symbol, data[i]);
                                     _downloadedSecurityCount++;
                                 }
 
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger
                         foreach (KeyValuePair<string, CashScripMaster> pair in DicScripMaster)
                         {
                             pair.Value.Exchange = Constants.BSE_CASH;
-                            ReverseScripMaster.Add(pair.Value.ScripSymbol, pair.Key);
+                            ReverseScripMaster.Add(pair.Value.Symbol, pair.Key);
                         }
 
                         stream.Close();
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger
                                     lock (_tempDicScripMaster)
                                     {
                                         _tempDicScripMaster.Add(arrFullScripMaster[i].Split('|')[1], objCashScript);
-                                        _tempReverseScripMaster.Add(objCashScript.ScripSymbol, arrFullScripMaster[i].Split('|')[1]);
+                                        _tempReverseScripMaster.Add(objCashScript.Symbol, arrFullScripMaster[i].Split('|')[1]);
                                         _downloadedSecurityCount++;
                                     }
 
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         _tempDicScripMaster.Add(arrFullScripMaster[i].Split('|')[1], objCashScript);
-                                        _tempReverseScripMaster.Add(objCashScript.ScripSymbol, arrFullScripMaster[i].Split('|')[1]);
+                                        _tempReverseScripMaster.Add(objCashScript.Symbol, arrFullScripMaster[i].Split('|')[1]);
                                         _downloadedSecurityCount++;
                                     }
                                 }
@@ -423,13 +423,13 @@ namespace Pelralix.TradeTiger
                             csmObj.ScripCode = dft.ScripCode.ToString();
                             csmObj.Exchange = Constants.BSE_CASH;
                             csmObj.TickSize = Global.Common.ConvertToLong(dft.TickSize);
-                            csmObj.ScripSymbol = Global.Common.FormatString(dft.ScripSymbol);
+                            csmObj.Symbol = Global.Common.FormatString(dft.ScripSymbol);
                             csmObj.ScripUType = dft.InstType;
                             csmObj.CompanyName = string.Empty;
                             csmObj.SurvInd = dft.SurvIndCode;
 
                             DicScripMaster.Add(dft.ScripCode.ToString(), csmObj);
-                            ReverseScripMaster.Add(csmObj.ScripSymbol.ToString(), dft.ScripCode.ToString());
+                            ReverseScripMaster.Add(csmObj.Symbol.ToString(), dft.ScripCode.ToString());
                         }
                         else
                         {
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
 
                     foreach (DFTCompanyMaster cin in arrDFTCompanyMaster)
                     {
-                        CashScripMaster cashScripMaster = DicScripMaster.Values.Where(n => n.ScripSymbol == cin.ScripSymbol).FirstOrDefault();
+                        CashScripMaster cashScripMaster = DicScripMaster.Values.Where(n => n.Symbol == cin.ScripSymbol).FirstOrDefault();
 
                         if (cashScripMaster != null)
                         {
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger
                                 ScripCode = obj.ScripCode.ToString(),
                                 Exchange = Constants.CASH,
                                 TickSize = 0.00M,
-                                ScripSymbol = obj.ScripSymbol,
+                                Symbol = obj.ScripSymbol,
                                 ScripUType = null,
                                 CompanyName = string.Empty,
                             };
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger
                                 csmObj.ScripCode = dft.ScripCode.ToString();
                                 csmObj.Exchange = Constants.CASH;
                                 csmObj.TickSize = Global.Common.ConvertToLong(dft.TickSize);
-                                csmObj.ScripSymbol = Global.Common.FormatString(dft.ScripSymbol);
+                                csmObj.Symbol = Global.Common.FormatString(dft.ScripSymbol);
                                 csmObj.ScripUType = dft.InstType;
                                 csmObj.ScripType = dft.ScripType;
                                 csmObj.CompanyName = string.Empty;
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger
                                 csmObj.SurvInd = dft.SurvIndCode;
 
                                 DicScripMaster.Add(csmObj.ScripCode, csmObj);
-                                ReverseScripMaster.Add(csmObj.ScripSymbol, csmObj.ScripCode);
+                                ReverseScripMaster.Add(csmObj.Symbol, csmObj.ScripCode);
                             }
                             else
                             {
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger
                                     ScripCode = dft.ScripCode.ToString(),
                                     Exchange = Constants.CASH,
                                     TickSize = 0.00M,
-                                    ScripSymbol = Global.Common.FormatString(dft.ScripSymbol),
+                                    Symbol = Global.Common.FormatString(dft.ScripSymbol),
                                     ScripUType = dft.InstType,
                                     ScripType = dft.ScripType,
                                     SurvInd = dft.SurvIndCode,
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger
                                         ListIndexgroup.Add(cio.IndexName);
                                     }
                                     DicScripMaster.Add(IndexScripObj.ScripCode.ToString(), IndexScripObj);
-                                    ReverseScripMaster.Add(IndexScripObj.ScripSymbol, IndexScripObj.ScripCode.ToString());
+                                    ReverseScripMaster.Add(IndexScripObj.Symbol, IndexScripObj.ScripCode.ToString());
                                 }
                             }
                             catch (Exception ex)
@@ -740,7 +740,7 @@ namespace Pelralix.TradeTiger
                                     lock (_tempDicScripMaster)
                                     {
                                         _tempDicScripMaster.Add(fullScripMaster[i].Split('|')[1], objCashScript);
-                                        _tempReverseScripMaster.Add(objCashScript.ScripSymbol, fullScripMaster[i].Split('|')[1]);
+                                        _tempReverseScripMaster.Add(objCashScript.Symbol, fullScripMaster[i].Split('|')[1]);
                                         _downloadedSecurityCount++;
                                     }
 

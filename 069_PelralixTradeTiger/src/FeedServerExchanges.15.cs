@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger
                                 return;
                             }
                             marketWatchVO.Tick.ScripName = cashScrip.ScripName;
-                            marketWatchVO.Tick.InstrumentName = cashScrip.InstrumentName;
+                            marketWatchVO.Tick.InstrumentType = cashScrip.InstrumentName;
                             marketWatchVO.Tick.ShortName = cashScrip.ShortName;
                             marketWatchVO.Tick.TickSize = cashScrip.TickSize.ToString();
                             marketWatchVO.Tick.DisplayName = GeneralMethod.GetDisplayName(marketWatchVO.Tick.ScripName, marketWatchVO.Tick.Exchange);
@@ -95,20 +95,20 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (instrumentName == "FF")
                                     {
-                                        marketWatchVO.Tick.InstrumentName = "FUTIDX";
+                                        marketWatchVO.Tick.InstrumentType = "FUTIDX";
                                     }
                                     else if (instrumentName == "FS")
                                     {
-                                        marketWatchVO.Tick.InstrumentName = "FUTSTK";
+                                        marketWatchVO.Tick.InstrumentType = "FUTSTK";
                                     }
                                     else if (instrumentName == "PS")
                                     {
-                                        marketWatchVO.Tick.InstrumentName = "OPTSTK";
+                                        marketWatchVO.Tick.InstrumentType = "OPTSTK";
                                     }
                                 }
                                 else
                                 {
-                                    marketWatchVO.Tick.InstrumentName = "OPTIDX";
+                                    marketWatchVO.Tick.InstrumentType = "OPTIDX";
                                 }
                             }
                             // The lot size is stored as text because the tick keeps all of these
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger
                     case Constants.ExCode.RB:
                         // For currency scrips the marker is InstrumentName, copied straight from
                         // the master.
-                        if (string.IsNullOrEmpty(marketWatchVO.Tick.InstrumentName))
+                        if (string.IsNullOrEmpty(marketWatchVO.Tick.InstrumentType))
                         {
                             CurrencyScripMaster currencyScrip = null;
                             if (!this.RNExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out currencyScrip))
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
                             }
                             marketWatchVO.Tick.ScripName = currencyScrip.ScripName;
                             marketWatchVO.Tick.Symbol = currencyScrip.Symbol;
-                            marketWatchVO.Tick.InstrumentName = currencyScrip.InstrumentName;
+                            marketWatchVO.Tick.InstrumentType = currencyScrip.InstrumentName;
                             marketWatchVO.Tick.StrikePrice = currencyScrip.StrikePrice;
                             marketWatchVO.Tick.LotSize = currencyScrip.MarketLot.ToString();
                             marketWatchVO.Tick.ExpiryDate = currencyScrip.ExpiryDate;
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger
                                 return;
                             }
                             marketWatchVO.Tick.ScripName = master7.ScripName;
-                            marketWatchVO.Tick.InstrumentName = master7.InstrumentName;
+                            marketWatchVO.Tick.InstrumentType = master7.InstrumentName;
                             marketWatchVO.Tick.ShortName = master7.ShortName;
                             marketWatchVO.Tick.TickSize = master7.TickSize.ToString();
                             marketWatchVO.Tick.DisplayName = GeneralMethod.GetDisplayName(marketWatchVO.Tick.ScripName, marketWatchVO.Tick.Exchange);
@@ -221,20 +221,20 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (bfInstrumentName == "FF")
                                     {
-                                        marketWatchVO.Tick.InstrumentName = "FUTIDX";
+                                        marketWatchVO.Tick.InstrumentType = "FUTIDX";
                                     }
                                     else if (bfInstrumentName == "FS")
                                     {
-                                        marketWatchVO.Tick.InstrumentName = "FUTSTK";
+                                        marketWatchVO.Tick.InstrumentType = "FUTSTK";
                                     }
                                     else if (bfInstrumentName == "PS")
                                     {
-                                        marketWatchVO.Tick.InstrumentName = "OPTSTK";
+                                        marketWatchVO.Tick.InstrumentType = "OPTSTK";
                                     }
                                 }
                                 else
                                 {
-                                    marketWatchVO.Tick.InstrumentName = "OPTIDX";
+                                    marketWatchVO.Tick.InstrumentType = "OPTIDX";
                                 }
                             }
                             marketWatchVO.Tick.StrikePrice = master12.StrikePrice;
@@ -302,11 +302,11 @@ namespace Pelralix.TradeTiger
                                 // Symbol is already set.
                                 if ((mxInstrumentName == "XX") || (mxInstrumentName == "SILVER"))
                                 {
-                                    marketWatchVO.Tick.InstrumentName = "SILVER";
+                                    marketWatchVO.Tick.InstrumentType = "SILVER";
                                 }
                                 else if (mxInstrumentName == "NATURALGAS")
                                 {
-                                    marketWatchVO.Tick.InstrumentName = "NATURALGAS";
+                                    marketWatchVO.Tick.InstrumentType = "NATURALGAS";
                                 }
                             }
                             marketWatchVO.Tick.TickSize = master5.TickSize;
@@ -368,11 +368,11 @@ namespace Pelralix.TradeTiger
                             {
                                 if (nxInstrumentName == "XX")
                                 {
-                                    marketWatchVO.Tick.InstrumentName = "SILVER";
+                                    marketWatchVO.Tick.InstrumentType = "SILVER";
                                 }
                                 else if (nxInstrumentName == "NATURALGAS")
                                 {
-                                    marketWatchVO.Tick.InstrumentName = "NATURALGAS";
+                                    marketWatchVO.Tick.InstrumentType = "NATURALGAS";
                                 }
                             }
                             marketWatchVO.Tick.TickSize = master6.TickSize;
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger
                         break;
 
                     case Constants.ExCode.RM:
-                        if (string.IsNullOrEmpty(marketWatchVO.Tick.InstrumentName))
+                        if (string.IsNullOrEmpty(marketWatchVO.Tick.InstrumentType))
                         {
                             CurrencyScripMaster master3 = null;
                             if (!this.RMExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master3))
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.ExpiryDate = master3.ExpiryDate;
                             marketWatchVO.Tick.LotSize = master3.MarketLot.ToString() + "X" + master3.LotUnit;
                             marketWatchVO.Tick.Symbol = master3.Symbol;
-                            marketWatchVO.Tick.InstrumentName = master3.InstrumentName;
+                            marketWatchVO.Tick.InstrumentType = master3.InstrumentName;
                             marketWatchVO.Tick.TickSize = master3.TickSize;
                             marketWatchVO.Tick.StrikePrice = master3.StrikePrice;
                         }

@@ -118,9 +118,9 @@ namespace Pelralix.TradeTiger
                         {
                             // Past the cap, a token already in this exchange's subscription list
                             // is still let through. Only tokens not yet subscribed are held back.
-                            if (optionChainScripSubscriptionListCount < Constants.MaxFeedScrip || selectedExchange.ScripSubscriptionList.ContainsKey(itemselected.ScripToken))
+                            if (optionChainScripSubscriptionListCount < Constants.MaxFeedScrip || selectedExchange.ScripSubscriptionList.ContainsKey(itemselected.Token))
                             {
-                                this.AddScriptModule(selectedExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                this.AddScriptModule(selectedExchange, itemselected.Token, sender.ToolWindowKey, isAdded);
                             }
                         }
                         // This counts every item, whether added or removed, subscribed or skipped.
@@ -133,25 +133,25 @@ namespace Pelralix.TradeTiger
                             switch (itemselected.Exchange)
                             {
                                 case "NC":
-                                    this.AddScriptModule(this.NCExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    this.AddScriptModule(this.NCExchange, itemselected.Token, sender.ToolWindowKey, isAdded);
                                     break;
                                 case "BC":
-                                    this.AddScriptModule(this.BCExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    this.AddScriptModule(this.BCExchange, itemselected.Token, sender.ToolWindowKey, isAdded);
                                     break;
                                 case "NF":
-                                    this.AddScriptModule(this.NFExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    this.AddScriptModule(this.NFExchange, itemselected.Token, sender.ToolWindowKey, isAdded);
                                     break;
                                 case "MX":
-                                    this.AddScriptModule(this.MXExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    this.AddScriptModule(this.MXExchange, itemselected.Token, sender.ToolWindowKey, isAdded);
                                     break;
                                 case "NX":
-                                    this.AddScriptModule(this.NXExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    this.AddScriptModule(this.NXExchange, itemselected.Token, sender.ToolWindowKey, isAdded);
                                     break;
                                 case "RN":
-                                    this.AddScriptModule(this.RNExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    this.AddScriptModule(this.RNExchange, itemselected.Token, sender.ToolWindowKey, isAdded);
                                     break;
                                 case "RM":
-                                    this.AddScriptModule(this.RMExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    this.AddScriptModule(this.RMExchange, itemselected.Token, sender.ToolWindowKey, isAdded);
                                     break;
                             }
                         }
@@ -171,21 +171,21 @@ namespace Pelralix.TradeTiger
                     // Only tokens that are keys in kcallvcallputpair become call/put rows.
                     // Convert.ToInt32 throws on a non-numeric token. That exception lands in the
                     // outer catch, so AddScript and the refresh are skipped for the whole batch.
-                    if (advanceOptionChainControl.kcallvcallputpair.ContainsKey(Convert.ToInt32(scripList[scripIndex].ScripToken)))
+                    if (advanceOptionChainControl.kcallvcallputpair.ContainsKey(Convert.ToInt32(scripList[scripIndex].Token)))
                     {
                         var dualScrip = new AdvanceOptionChainControl.dualScrip();
                         dualScrip.CallExchange = scripList[scripIndex].Exchange;
-                        dualScrip.CallToken = scripList[scripIndex].ScripToken;
+                        dualScrip.CallToken = scripList[scripIndex].Token;
                         dualScrip.CeScripName = scripList[scripIndex].Name;
                         CallPutPair callPutPair;
                         // ContainsKey above guarantees the key exists, so TryGetValue fills
                         // callPutPair here.
-                        advanceOptionChainControl.kcallvcallputpair.TryGetValue(Convert.ToInt32(scripList[scripIndex].ScripToken), out callPutPair);
+                        advanceOptionChainControl.kcallvcallputpair.TryGetValue(Convert.ToInt32(scripList[scripIndex].Token), out callPutPair);
                         dualScrip.PeScripName = callPutPair.putscripname;
-                        callPutPair = advanceOptionChainControl.kcallvcallputpair[Convert.ToInt32(scripList[scripIndex].ScripToken)];
+                        callPutPair = advanceOptionChainControl.kcallvcallputpair[Convert.ToInt32(scripList[scripIndex].Token)];
                         dualScrip.PutToken = callPutPair.PutToken.ToString();
                         dualScrip.IsFromPortfolio = false;
-                        callPutPair = advanceOptionChainControl.kcallvcallputpair[Convert.ToInt32(scripList[scripIndex].ScripToken)];
+                        callPutPair = advanceOptionChainControl.kcallvcallputpair[Convert.ToInt32(scripList[scripIndex].Token)];
                         dualScrip.StrikePrice = callPutPair.StrikePrice;
                         dualScrips.Add(dualScrip);
                     }

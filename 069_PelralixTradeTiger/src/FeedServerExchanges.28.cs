@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger
             {
                 foreach (KeyValuePair<string, GraphContainer> item in MainWindow.Reference.ChartManager.DicGraphCollection)
                 {
-                    if (item.Value != null && item.Value.ScripDetails.ScripKey == touchlineVO.Tick.ScripKey && item.Value.ScripDetails.Interval == interval)
+                    if (item.Value != null && item.Value.ScripDetails.ScripKey == touchlineVO.Tick.ScripCode && item.Value.ScripDetails.Interval == interval)
                     {
                         bool isLock = false;
                         // Charts that are still loading or are paused receive the tick with isLock
@@ -116,9 +116,9 @@ namespace Pelralix.TradeTiger
                 {
                     case Constants.ExCode.NC:
                         {
-                            if (BCExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripKey))
+                            if (BCExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripCode))
                             {
-                                marketWatchVO = BCExchange.ExchangeToTouchlineVO[foundTick.ScripKey];
+                                marketWatchVO = BCExchange.ExchangeToTouchlineVO[foundTick.ScripCode];
                                 if (marketWatchVO.Tick == null)
                                 {
                                     marketWatchVO.Tick = foundTick;
@@ -130,15 +130,15 @@ namespace Pelralix.TradeTiger
                                 {
                                     marketWatchVO.Tick = foundTick;
                                 }
-                                BCExchange.ExchangeToTouchlineVO[foundTick.ScripKey] = marketWatchVO;
+                                BCExchange.ExchangeToTouchlineVO[foundTick.ScripCode] = marketWatchVO;
                             }
                             break;
                         }
                     case Constants.ExCode.BF:
                         {
-                            if (BFExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripKey))
+                            if (BFExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripCode))
                             {
-                                marketWatchVO = BFExchange.ExchangeToTouchlineVO[foundTick.ScripKey];
+                                marketWatchVO = BFExchange.ExchangeToTouchlineVO[foundTick.ScripCode];
                                 if (marketWatchVO.Tick == null)
                                 {
                                     marketWatchVO.Tick = foundTick;
@@ -150,15 +150,15 @@ namespace Pelralix.TradeTiger
                                 {
                                     marketWatchVO.Tick = foundTick;
                                 }
-                                BFExchange.ExchangeToTouchlineVO[foundTick.ScripKey] = marketWatchVO;
+                                BFExchange.ExchangeToTouchlineVO[foundTick.ScripCode] = marketWatchVO;
                             }
                             break;
                         }
                     case Constants.ExCode.MX:
                         {
-                            if (MXExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripKey))
+                            if (MXExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripCode))
                             {
-                                marketWatchVO = MXExchange.ExchangeToTouchlineVO[foundTick.ScripKey];
+                                marketWatchVO = MXExchange.ExchangeToTouchlineVO[foundTick.ScripCode];
                                 if (marketWatchVO.Tick == null)
                                 {
                                     marketWatchVO.Tick = foundTick;
@@ -170,15 +170,15 @@ namespace Pelralix.TradeTiger
                                 {
                                     marketWatchVO.Tick = foundTick;
                                 }
-                                MXExchange.ExchangeToTouchlineVO[foundTick.ScripKey] = marketWatchVO;
+                                MXExchange.ExchangeToTouchlineVO[foundTick.ScripCode] = marketWatchVO;
                             }
                             break;
                         }
                     case Constants.ExCode.RM:
                         {
-                            if (RMExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripKey))
+                            if (RMExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripCode))
                             {
-                                marketWatchVO = RMExchange.ExchangeToTouchlineVO[foundTick.ScripKey];
+                                marketWatchVO = RMExchange.ExchangeToTouchlineVO[foundTick.ScripCode];
                                 if (marketWatchVO.Tick == null)
                                 {
                                     marketWatchVO.Tick = foundTick;
@@ -190,15 +190,15 @@ namespace Pelralix.TradeTiger
                                 {
                                     marketWatchVO.Tick = foundTick;
                                 }
-                                RMExchange.ExchangeToTouchlineVO[foundTick.ScripKey] = marketWatchVO;
+                                RMExchange.ExchangeToTouchlineVO[foundTick.ScripCode] = marketWatchVO;
                             }
                             break;
                         }
                     case Constants.ExCode.MF:
                         {
-                            if (MFExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripKey))
+                            if (MFExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripCode))
                             {
-                                marketWatchVO = MFExchange.ExchangeToTouchlineVO[foundTick.ScripKey];
+                                marketWatchVO = MFExchange.ExchangeToTouchlineVO[foundTick.ScripCode];
                                 if (marketWatchVO.Tick == null)
                                 {
                                     marketWatchVO.Tick = foundTick;
@@ -210,15 +210,15 @@ namespace Pelralix.TradeTiger
                                 {
                                     marketWatchVO.Tick = foundTick;
                                 }
-                                MFExchange.ExchangeToTouchlineVO[foundTick.ScripKey] = marketWatchVO;
+                                MFExchange.ExchangeToTouchlineVO[foundTick.ScripCode] = marketWatchVO;
                             }
                             break;
                         }
                     case Constants.ExCode.NX:
                         {
-                            if (NXExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripKey))
+                            if (NXExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripCode))
                             {
-                                marketWatchVO = NXExchange.ExchangeToTouchlineVO[foundTick.ScripKey];
+                                marketWatchVO = NXExchange.ExchangeToTouchlineVO[foundTick.ScripCode];
                                 if (marketWatchVO.Tick == null)
                                 {
                                     marketWatchVO.Tick = foundTick;
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     marketWatchVO.Tick = foundTick;
                                 }
-                                NXExchange.ExchangeToTouchlineVO[foundTick.ScripKey] = marketWatchVO;
+                                NXExchange.ExchangeToTouchlineVO[foundTick.ScripCode] = marketWatchVO;
                             }
                             break;
                         }
@@ -238,9 +238,9 @@ namespace Pelralix.TradeTiger
                     case Constants.ExCode.RN:
                     case Constants.ExCode.NF:
                         {
-                            if (RNExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripKey))
+                            if (RNExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripCode))
                             {
-                                marketWatchVO = RNExchange.ExchangeToTouchlineVO[foundTick.ScripKey];
+                                marketWatchVO = RNExchange.ExchangeToTouchlineVO[foundTick.ScripCode];
                                 if (marketWatchVO.Tick == null)
                                 {
                                     marketWatchVO.Tick = foundTick;
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     marketWatchVO.Tick = foundTick;
                                 }
-                                RNExchange.ExchangeToTouchlineVO[foundTick.ScripKey] = marketWatchVO;
+                                RNExchange.ExchangeToTouchlineVO[foundTick.ScripCode] = marketWatchVO;
                             }
                             break;
                         }
@@ -260,9 +260,9 @@ namespace Pelralix.TradeTiger
                     // cache.
                     case Constants.ExCode.NCD:
                         {
-                            if (NCExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripKey))
+                            if (NCExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripCode))
                             {
-                                marketWatchVO = NCExchange.ExchangeToTouchlineVO[foundTick.ScripKey];
+                                marketWatchVO = NCExchange.ExchangeToTouchlineVO[foundTick.ScripCode];
                                 if (marketWatchVO.Tick == null)
                                 {
                                     marketWatchVO.Tick = foundTick;
@@ -274,15 +274,15 @@ namespace Pelralix.TradeTiger
                                 {
                                     marketWatchVO.Tick = foundTick;
                                 }
-                                NCExchange.ExchangeToTouchlineVO[foundTick.ScripKey] = marketWatchVO;
+                                NCExchange.ExchangeToTouchlineVO[foundTick.ScripCode] = marketWatchVO;
                             }
                             break;
                         }
                     case Constants.ExCode.NFO:
                         {
-                            if (NFExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripKey))
+                            if (NFExchange.ExchangeToTouchlineVO.ContainsKey(foundTick.ScripCode))
                             {
-                                marketWatchVO = NFExchange.ExchangeToTouchlineVO[foundTick.ScripKey];
+                                marketWatchVO = NFExchange.ExchangeToTouchlineVO[foundTick.ScripCode];
                                 if (marketWatchVO.Tick == null)
                                 {
                                     marketWatchVO.Tick = foundTick;
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     marketWatchVO.Tick = foundTick;
                                 }
-                                NFExchange.ExchangeToTouchlineVO[foundTick.ScripKey] = marketWatchVO;
+                                NFExchange.ExchangeToTouchlineVO[foundTick.ScripCode] = marketWatchVO;
                             }
                             break;
                         }
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger
 
         private static bool IsTickOfMarketWatchItem(Tick e, MarketWatchItem item)
         {
-            if (e.ScripKey == item.ScripKey)
+            if (e.ScripCode == item.ScripKey)
             {
                 return e.Exchange == item.Exchange;
             }
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger
             {
                 if (MainWindow.Reference.SelectedMarketDepthKey == TouchlineKey)
                 {
-                    MarketDepthControl marketDepthControl = GetMarketDepthControl(touchlineVO.Tick.Exchange, touchlineVO.Tick.ScripKey, TouchlineKey);
+                    MarketDepthControl marketDepthControl = GetMarketDepthControl(touchlineVO.Tick.Exchange, touchlineVO.Tick.ScripCode, TouchlineKey);
                     if (marketDepthControl != null)
                     {
                         marketDepthControl.UpdateTouchline(touchlineVO);
@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private static bool IsFirstItemTick(Tick e, List<MarketWatchItem> mwItems)
         {
-            return e.ScripKey == mwItems[0].ScripKey;
+            return e.ScripCode == mwItems[0].ScripKey;
         }
 
         /// <summary>
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private static bool IsLastItemTick(Tick e, List<MarketWatchItem> mwItems)
         {
-            return e.ScripKey == mwItems[mwItems.Count - 1].ScripKey;
+            return e.ScripCode == mwItems[mwItems.Count - 1].ScripKey;
         }
 
         /// <summary>

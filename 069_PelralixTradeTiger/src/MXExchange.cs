@@ -104,13 +104,13 @@ namespace Pelralix.TradeTiger
                     if (currentCount == ScripMasterCompletedCount)
                     {
                         if (DicScripMaster.ContainsKey("NSE_EQ"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_EQ"], DicScripMaster["NSE_EQ"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_EQ"], DicScripMaster["NSE_EQ"].Symbol + "_");
                         if (DicScripMaster.ContainsKey("NSE_FO"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_FO"], DicScripMaster["NSE_FO"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_FO"], DicScripMaster["NSE_FO"].Symbol + "_");
                         if (DicScripMaster.ContainsKey("NSE_CUR"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_CUR"], DicScripMaster["NSE_CUR"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_CUR"], DicScripMaster["NSE_CUR"].Symbol + "_");
                         if (DicScripMaster.ContainsKey("NSE_COM"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_COM"], DicScripMaster["NSE_COM"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_COM"], DicScripMaster["NSE_COM"].Symbol + "_");
 
                         ScripMasterCompletedCount = 0;
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
                                 else
                                     CommScripMasterObj.ScripName = _DFTCommodityScripMasterNew.ScripSymbol + "_" + CommScripMasterObj.ExpiryDate;
 
-                                CommScripMasterObj.ScripSymbol = _DFTCommodityScripMasterNew.ScripSymbol;
+                                CommScripMasterObj.Symbol = _DFTCommodityScripMasterNew.ScripSymbol;
 
                                 strikeprice = strikeprice + Convert.ToSingle(commodityStrikes[i + 1]);
                                 CommScripMasterObj.StrikePrice = strikeprice;
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger
 
                         foreach (var scripMaster in DicScripMaster)
                         {                                
-                            if (scripMaster.Value.ScripSymbol == _DFTCommodityScripMasterNew.ScripSymbol)
+                            if (scripMaster.Value.Symbol == _DFTCommodityScripMasterNew.ScripSymbol)
                             {
                                 if ((scripMaster.Value.ExpiryDate == strExpiry))
                                 {
@@ -381,11 +381,11 @@ namespace Pelralix.TradeTiger
                         keypair.Value.Exchange = "MX";
                         if (string.IsNullOrEmpty(keypair.Value.ScripName) == false && keypair.Value.ScripName.Contains(' '))
                         {
-                            keypair.Value.ScripSymbol = keypair.Value.ScripName.Substring(0, keypair.Value.ScripName.IndexOf(' '));
+                            keypair.Value.Symbol = keypair.Value.ScripName.Substring(0, keypair.Value.ScripName.IndexOf(' '));
                         }
                         else
                         {
-                            keypair.Value.ScripSymbol = keypair.Value.ScripName;
+                            keypair.Value.Symbol = keypair.Value.ScripName;
                         }
                         ReverseScripMaster.Add(keypair.Value.ScripName, keypair.Key);
                     }
@@ -491,13 +491,13 @@ namespace Pelralix.TradeTiger
                     if (currentCount == ScripMasterCompletedCount)
                     {
                         if (DicScripMaster.ContainsKey("NSE_EQ"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_EQ"], DicScripMaster["NSE_EQ"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_EQ"], DicScripMaster["NSE_EQ"].Symbol + "_");
                         if (DicScripMaster.ContainsKey("NSE_FO"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_FO"], DicScripMaster["NSE_FO"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_FO"], DicScripMaster["NSE_FO"].Symbol + "_");
                         if (DicScripMaster.ContainsKey("NSE_CUR"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_CUR"], DicScripMaster["NSE_CUR"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_CUR"], DicScripMaster["NSE_CUR"].Symbol + "_");
                         if (DicScripMaster.ContainsKey("NSE_COM"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_COM"], DicScripMaster["NSE_COM"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_COM"], DicScripMaster["NSE_COM"].Symbol + "_");
 
                         ScripMasterCompletedCount = 0;
 
@@ -607,13 +607,13 @@ namespace Pelralix.TradeTiger
                     if (currentCount == ScripMasterCompletedCount)
                     {
                         if (DicScripMaster.ContainsKey("NSE_EQ"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_EQ"], DicScripMaster["NSE_EQ"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_EQ"], DicScripMaster["NSE_EQ"].Symbol + "_");
                         if (DicScripMaster.ContainsKey("NSE_FO"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_FO"], DicScripMaster["NSE_FO"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_FO"], DicScripMaster["NSE_FO"].Symbol + "_");
                         if (DicScripMaster.ContainsKey("NSE_CUR"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_CUR"], DicScripMaster["NSE_CUR"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_CUR"], DicScripMaster["NSE_CUR"].Symbol + "_");
                         if (DicScripMaster.ContainsKey("NSE_COM"))
-                            AddScripsToNSEIndexArray(DicScripMaster["NSE_COM"], DicScripMaster["NSE_COM"].ScripSymbol + "_");
+                            AddScripsToNSEIndexArray(DicScripMaster["NSE_COM"], DicScripMaster["NSE_COM"].Symbol + "_");
 
                         ScripMasterCompletedCount = 0;
 

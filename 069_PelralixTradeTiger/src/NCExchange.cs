@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger
                             // ReverseScripMaster is not cleared first. Loading into a non-empty
                             // reverse map throws on the first duplicate symbol, the catch returns
                             // null, and the loop stops part way.
-                            ReverseScripMaster.Add(item.Value.ScripSymbol, item.Key);
+                            ReverseScripMaster.Add(item.Value.Symbol, item.Key);
                         }
                         // A freshly generated Guid never equals the stored Id, so this condition
                         // is always true and LocalVersion is always reported as 0 to the caller.
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger
                             scripMaster.ScripCode = obj.ScripCode.ToString();
                             scripMaster.ScripToken = ScripSimulator.Constants.EQUITY;
                             scripMaster.TickSize = obj.TickSize.ToDecimal();
-                            scripMaster.ScripSymbol = obj.ScripSymbol.Trim();
+                            scripMaster.Symbol = obj.ScripSymbol.Trim();
                             scripMaster.InstType = obj.InstType;
                             scripMaster.CompanyName = string.Empty;
                             scripMaster.SegmentIndicator = obj.SurvIndCode;
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger
                     {
                         // This is a linear scan over all values for each company, so the cost is
                         // shares × companies. A null AliasName throws out of the method.
-                        CashScripMaster cashSriMaster = DicScripMaster.Values.FirstOrDefault<CashScripMaster>(e => e.ScripSymbol == obj.ScripSymbol.Trim());
+                        CashScripMaster cashSriMaster = DicScripMaster.Values.FirstOrDefault<CashScripMaster>(e => e.Symbol == obj.ScripSymbol.Trim());
                         if (cashSriMaster != null)
                         {
                             if (string.IsNullOrEmpty(obj.CompanyName))
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger
                                 scripMaster.ScripCode = obj.ScripCode.ToString();
                                 scripMaster.ScripToken = ScripSimulator.Constants.EQUITY;
                                 scripMaster.TickSize = 0;
-                                scripMaster.ScripSymbol = obj.ScripSymbol.Trim();
+                                scripMaster.Symbol = obj.ScripSymbol.Trim();
                                 scripMaster.InstType = null;
                                 scripMaster.CompanyName = string.Empty;
                                 lock (tempDicIndexMaster)
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger
                                 scripMaster.ScripCode = obj.ScripCode.ToString();
                                 scripMaster.ScripToken = ScripSimulator.Constants.EQUITY;
                                 scripMaster.TickSize = obj.TickSize.ToDecimal();
-                                scripMaster.ScripSymbol = obj.ScripSymbol.Trim();
+                                scripMaster.Symbol = obj.ScripSymbol.Trim();
                                 scripMaster.InstType = obj.InstType;
                                 scripMaster.ScripType = obj.ScripType;
                                 scripMaster.CompanyName = string.Empty;
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger
                                 // is set to Downloaded or completion is reported.
                                 DicScripMaster.Add(tempCash.ScripCode, tempCash);
 
-                                ReverseScripMaster.Add(scripMaster.ScripSymbol, tempCash.ScripCode);
+                                ReverseScripMaster.Add(scripMaster.Symbol, tempCash.ScripCode);
                             }
                             else
                             {
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger
                                 scripMaster.ScripCode = obj.ScripCode.ToString();
                                 scripMaster.ScripToken = ScripSimulator.Constants.EQUITY;
                                 scripMaster.TickSize = 0;
-                                scripMaster.ScripSymbol = obj.ScripSymbol.Trim();
+                                scripMaster.Symbol = obj.ScripSymbol.Trim();
                                 scripMaster.InstType = obj.InstType;
                                 scripMaster.ScripType = obj.ScripType;
                                 scripMaster.SegmentIndicator = obj.SurvIndCode;
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger
                                         ListIndexgroup.Add(indexMaster.GroupName);
 
                                     DicScripMaster.Add(scripMaster.ScripCode, scripMaster);
-                                    ReverseScripMaster.Add(scripMaster.ScripSymbol, scripMaster.ScripCode);
+                                    ReverseScripMaster.Add(scripMaster.Symbol, scripMaster.ScripCode);
                                 }
 
                             }

@@ -359,40 +359,40 @@ namespace Pelralix.TradeTiger
                 MarketWatchVO vo = null;
                 string qty = string.Empty;
                 // Each segment has its own symbol cache; a segment not listed here leaves vo null.
-                string exchange = item.ScripSegment;
+                string exchange = item.Segment;
                 if (exchange != null)
                 {
                     if (exchange == Constants.ExchangeNSE_CASH)
                     {
-                       bool response = FeedServerExchanges.NCExchange.GetSymbol(item.ScripToken, out vo);
+                       bool response = FeedServerExchanges.NCExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeNSE_FO)
                     {
-                       bool response = FeedServerExchanges.NFExchange.GetSymbol(item.ScripToken, out vo);
+                       bool response = FeedServerExchanges.NFExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeBSE_CASH)
                     {
-                      bool response = FeedServerExchanges.BCExchange.GetSymbol(item.ScripToken, out vo);
+                      bool response = FeedServerExchanges.BCExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeBSE_FO)
                     {
-                      bool response = FeedServerExchanges.BFExchange.GetSymbol(item.ScripToken, out vo);
+                      bool response = FeedServerExchanges.BFExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeMCX)
                     {
-                      bool response = FeedServerExchanges.MXExchange.GetSymbol(item.ScripToken, out vo);
+                      bool response = FeedServerExchanges.MXExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeNSE_CUR)
                     {
-                      bool response = FeedServerExchanges.NXExchange.GetSymbol(item.ScripToken, out vo);
+                      bool response = FeedServerExchanges.NXExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeRBI)
                     {
-                       bool response = FeedServerExchanges.RNExchange.GetSymbol(item.ScripToken, out vo);
+                       bool response = FeedServerExchanges.RNExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeMCXSX)
                     {
-                       bool response = FeedServerExchanges.RMExchange.GetSymbol(item.ScripToken, out vo);
+                       bool response = FeedServerExchanges.RMExchange.GetSymbol(item.Token, out vo);
                     }
                 }
 
@@ -407,12 +407,12 @@ namespace Pelralix.TradeTiger
                     // opens with the zero price.
                     if (Convert.ToInt32(Convert.ToDouble(qty)) == 0)
                     {
-                        Tick tick = RequestTSAndReceiveFeed(this, item.ScripSegment, item.ScripToken, RequestTranCode.CircuitQuantityBook);
+                        Tick tick = RequestTSAndReceiveFeed(this, item.Segment, item.Token, RequestTranCode.CircuitQuantityBook);
                     }
                 }
                 else
                 {
-                    Tick tick = RequestTSAndReceiveFeed(this, item.ScripSegment, item.ScripToken, RequestTranCode.CircuitQuantityBook);
+                    Tick tick = RequestTSAndReceiveFeed(this, item.Segment, item.Token, RequestTranCode.CircuitQuantityBook);
                 }
 
                 VoiceHelper.SpeakText(MainWindow.Reference, "Alert Trade", null, false);
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger
 
                 // The alert window is filled after the voice prompt, with the segment, token,
                 // display name and the price text found above, which may be empty.
-                RICAlertWindow.SetScrip(item.ScripSegment, item.ScripToken, item.DisplayName);
+                RICAlertWindow.SetScrip(item.Segment, item.Token, item.DisplayName);
                 RICAlertWindow.SetPrice(qty);
             }
 
@@ -435,8 +435,8 @@ namespace Pelralix.TradeTiger
             try
             {
                 GraphKey passKey = new Global.GraphKey();
-                passKey.Segment = item.ScripSegment;
-                passKey.Token = item.ScripToken;
+                passKey.Segment = item.Segment;
+                passKey.Token = item.Token;
                 passKey.TimeFrame = "DAY";
                 // The chart is opened only when both segment and token are set; the day time frame
                 // is set on the key but not passed on.
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketDepthHandler(this, item.ScripSegment, item.ScripToken, false, null, TTModules.RohitScanner);
+                MarketDepthHandler(this, item.Segment, item.Token, false, null, TTModules.RohitScanner);
             }
             catch (Exception ex)
             {
