@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger
                     case Constants.ExCode.NC:
                         // ShortName acts as the "already filled" marker for cash scrips. Once it
                         // is set, this block is skipped on later calls.
-                        if (string.IsNullOrEmpty(marketWatchVO.Tick.ShortName))
+                        if (string.IsNullOrEmpty(marketWatchVO.Tick.ScripName))
                         {
                             CashScripMaster cashScrip = null;
                             if (!this.NCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out cashScrip))
@@ -37,8 +37,8 @@ namespace Pelralix.TradeTiger
                             }
                             marketWatchVO.Tick.ScripName = cashScrip.ScripName;
                             marketWatchVO.Tick.InstrumentType = cashScrip.InstrumentName;
-                            marketWatchVO.Tick.ShortName = cashScrip.ShortName;
-                            marketWatchVO.Tick.TickSize = cashScrip.TickSize.ToString();
+                            marketWatchVO.Tick.ScripName = cashScrip.ShortName;
+                            marketWatchVO.Tick.PriceTickSize = cashScrip.TickSize.ToString();
                             marketWatchVO.Tick.DisplayName = GeneralMethod.GetDisplayName(marketWatchVO.Tick.ScripName, marketWatchVO.Tick.Exchange);
                         }
                         // The window keys are looked up after the detail block. If the master has
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.StrikePrice = currencyScrip.StrikePrice;
                             marketWatchVO.Tick.LotSize = currencyScrip.MarketLot.ToString();
                             marketWatchVO.Tick.ExpiryDate = currencyScrip.ExpiryDate;
-                            marketWatchVO.Tick.TickSize = currencyScrip.TickSize;
+                            marketWatchVO.Tick.PriceTickSize = currencyScrip.TickSize;
                         }
                         if (this.RNExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
                         {
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger
                         break;
 
                     case Constants.ExCode.BC:
-                        if (string.IsNullOrEmpty(marketWatchVO.Tick.ShortName))
+                        if (string.IsNullOrEmpty(marketWatchVO.Tick.ScripName))
                         {
                             CashScripMaster master7 = null;
                             if (!this.BCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master7))
@@ -177,8 +177,8 @@ namespace Pelralix.TradeTiger
                             }
                             marketWatchVO.Tick.ScripName = master7.ScripName;
                             marketWatchVO.Tick.InstrumentType = master7.InstrumentName;
-                            marketWatchVO.Tick.ShortName = master7.ShortName;
-                            marketWatchVO.Tick.TickSize = master7.TickSize.ToString();
+                            marketWatchVO.Tick.ScripName = master7.ShortName;
+                            marketWatchVO.Tick.PriceTickSize = master7.TickSize.ToString();
                             marketWatchVO.Tick.DisplayName = GeneralMethod.GetDisplayName(marketWatchVO.Tick.ScripName, marketWatchVO.Tick.Exchange);
                         }
                         if (this.BCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
@@ -268,14 +268,14 @@ namespace Pelralix.TradeTiger
                             // Turnover is computed only when both the lot and the last traded
                             // price are positive. Otherwise UPValue keeps whatever value it had
                             // before.
-                            if ((master5.MarketLot > 0L) && (marketWatchVO.Tick.Ltp > 0f))
+                            if ((master5.LotSize > 0L) && (marketWatchVO.Tick.LTP > 0f))
                             {
                                 // Turnover is Ltp x MarketLot x Multiplier x Volume / 100000,
                                 // worked out in float and then converted to decimal. For example,
                                 // Ltp 250, lot 10, multiplier 1 and volume 4000 give
                                 // 250*10*1*4000/100000 = 100. Because the math is done in float,
                                 // large products lose precision before the conversion.
-                                marketWatchVO.Tick.UPValue = Convert.ToDecimal(marketWatchVO.Tick.Ltp * master5.MarketLot * master5.Multiplier * marketWatchVO.Tick.Volume / 100000f);
+                                marketWatchVO.Tick.UPValue = Convert.ToDecimal(marketWatchVO.Tick.LTP * master5.LotSize * master5.Multiplier * marketWatchVO.Tick.Volume / 100000f);
                             }
                             if (master5.DeliveryLot > 0L)
                             {
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.ExpiryDate = master5.ExpiryDate;
                             // The lot size is formatted the same way. A zero MarketLot still
                             // prints as "0X" plus the unit.
-                            marketWatchVO.Tick.LotSize = master5.MarketLot.ToString() + "X" + master5.LotUnit;
+                            marketWatchVO.Tick.LotSize = master5.LotSize.ToString() + "X" + master5.LotUnit;
                             marketWatchVO.Tick.StrikePrice = master5.StrikePrice;
                             marketWatchVO.Tick.Symbol = master5.Symbol;
                             string mxInstrumentName = master5.InstrumentName;
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger
                                     marketWatchVO.Tick.InstrumentType = "NATURALGAS";
                                 }
                             }
-                            marketWatchVO.Tick.TickSize = master5.TickSize;
+                            marketWatchVO.Tick.PriceTickSize = master5.PriceTick;
                         }
                         if (this.MXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
                         {
@@ -335,12 +335,12 @@ namespace Pelralix.TradeTiger
                                 return;
                             }
                             marketWatchVO.Tick.ScripName = master6.ScripName;
-                            if ((master6.MarketLot > 0L) && (marketWatchVO.Tick.Ltp > 0f))
+                            if ((master6.LotSize > 0L) && (marketWatchVO.Tick.LTP > 0f))
                             {
                                 // This branch multiplies by Ltq where the MX branch uses Volume.
                                 // The two exchanges therefore fill UPValue from different
                                 // quantities.
-                                marketWatchVO.Tick.UPValue = Convert.ToDecimal(marketWatchVO.Tick.Ltp * master6.MarketLot * master6.Multiplier * marketWatchVO.Tick.Ltq / 100000f);
+                                marketWatchVO.Tick.UPValue = Convert.ToDecimal(marketWatchVO.Tick.LTP * master6.LotSize * master6.Multiplier * marketWatchVO.Tick.Ltq / 100000f);
                             }
                             if (master6.DeliveryLot > 0L)
                             {
@@ -353,9 +353,9 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.ExpiryDate = master6.ExpiryDate;
                             // Here a zero MarketLot drops the count and shows only the unit, for
                             // example "KG" instead of "0XKG".
-                            if (master6.MarketLot != 0L)
+                            if (master6.LotSize != 0L)
                             {
-                                marketWatchVO.Tick.LotSize = master6.MarketLot.ToString() + "X" + master6.LotUnit;
+                                marketWatchVO.Tick.LotSize = master6.LotSize.ToString() + "X" + master6.LotUnit;
                             }
                             else
                             {
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger
                                     marketWatchVO.Tick.InstrumentType = "NATURALGAS";
                                 }
                             }
-                            marketWatchVO.Tick.TickSize = master6.TickSize;
+                            marketWatchVO.Tick.PriceTickSize = master6.PriceTick;
                         }
                         if (this.NXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
                         {
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.ScripName = master3.ScripName;
                             // Unlike the commodity branches, this turnover has no guard on lot or
                             // price. A zero lot or zero Ltp simply gives 0.
-                            marketWatchVO.Tick.UPValue = Convert.ToDecimal(marketWatchVO.Tick.Ltp * master3.MarketLot * master3.Multiplier * marketWatchVO.Tick.Volume / 100000f);
+                            marketWatchVO.Tick.UPValue = Convert.ToDecimal(marketWatchVO.Tick.LTP * master3.MarketLot * master3.Multiplier * marketWatchVO.Tick.Volume / 100000f);
                             if (master3.DeliveryLot > 0L)
                             {
                                 marketWatchVO.Tick.DeliveryLot = master3.DeliveryLot.ToString() + "X" + master3.DeliveryUnit;
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.LotSize = master3.MarketLot.ToString() + "X" + master3.LotUnit;
                             marketWatchVO.Tick.Symbol = master3.Symbol;
                             marketWatchVO.Tick.InstrumentType = master3.InstrumentName;
-                            marketWatchVO.Tick.TickSize = master3.TickSize;
+                            marketWatchVO.Tick.PriceTickSize = master3.TickSize;
                             marketWatchVO.Tick.StrikePrice = master3.StrikePrice;
                         }
                         if (this.RMExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))

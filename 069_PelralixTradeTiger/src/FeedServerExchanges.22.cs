@@ -442,9 +442,9 @@ namespace Pelralix.TradeTiger
 
                     objScrip.Exchange1 = lmktitem[i].Exchange;
                     objScrip.Exchange2 = lmktitem[i + 1].Exchange;
-                    objScrip.Series1 = lmktitem[i].Instrument;
+                    objScrip.Series1 = lmktitem[i].InstrumentType;
                     objScrip.ScripCode1 = lmktitem[i].Token;
-                    objScrip.Series2 = lmktitem[i + 1].Instrument;
+                    objScrip.Series2 = lmktitem[i + 1].InstrumentType;
                     objScrip.ScripCode2 = lmktitem[i + 1].Token;
                     objScrip.PriceMultiply = false;
                     objScrip.Ratio1 = objcomb.price1ratio;

@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger
                 objMarketWatchItem.ExCode = objMarketADS.ExCode;
                 objMarketWatchItem.expdate = objMarketADS.Expiry;
                 objMarketWatchItem.HasDepth = objMarketADS.HasDepth;
-                objMarketWatchItem.Instrument = objMarketADS.Instrument;
+                objMarketWatchItem.InstrumentType = objMarketADS.Instrument;
                 objMarketWatchItem.BQ = objMarketADS.BQ;
                 objMarketWatchItem.BQ1 = objMarketADS.BQ1;
                 objMarketWatchItem.SQ = objMarketADS.SQ;

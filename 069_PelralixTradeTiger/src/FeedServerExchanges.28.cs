@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger
         {
             if (e.Exchange == item.Exchange)
             {
-                return e.ScripKey == item.ScripKey;
+                return e.ScripCode == item.ScripCode;
             }
             return false;
         }
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private static bool IsIndexOfMarketWatchItem(KeyValuePair<string, MarketIndex> e, MarketWatchItem item)
         {
-            if (e.Key == item.ScripKey)
+            if (e.Key == item.ScripCode)
             {
                 return e.Value.Exchange == item.Exchange.ToUpper();
             }
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger
             ScripMaster scripMaster = NCExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
             tickerData.Exchange = NCExchange.ExchngeName;
-            tickerData.ScripKey = scripMaster.ScripKey;
+            tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             // This NC path checks ScripInMarketWatch but reads ExchangeToTouchlineVO. The scrip
             // must be present in both, and its VO must hold a Tick.
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger
             ScripMaster scripMaster = BCExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
             tickerData.Exchange = BCExchange.ExchngeName;
-            tickerData.ScripKey = scripMaster.ScripKey;
+            tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (BCExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
             {
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger
             ScripMaster scripMaster = MXExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
             tickerData.Exchange = MXExchange.ExchngeName;
-            tickerData.ScripKey = scripMaster.ScripKey;
+            tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (MXExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
             {
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger
             ScripMaster scripMaster = NXExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
             tickerData.Exchange = NXExchange.ExchngeName;
-            tickerData.ScripKey = scripMaster.ScripKey;
+            tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (NXExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
             {
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
             ScripMaster scripMaster = NFExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
             tickerData.Exchange = NFExchange.ExchngeName;
-            tickerData.ScripKey = scripMaster.ScripKey;
+            tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (NFExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
             {
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger
             ScripMaster scripMaster = BFExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
             tickerData.Exchange = BFExchange.ExchngeName;
-            tickerData.ScripKey = scripMaster.ScripKey;
+            tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (BFExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
             {
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger
             ScripMaster scripMaster = RNExchange.DicScripMaster[token];
             TickerData tickerData = TickerData.InitialiseTicker();
             tickerData.Exchange = RNExchange.ExchngeName;
-            tickerData.ScripKey = scripMaster.ScripKey;
+            tickerData.ScripKey = scripMaster.ScripCode;
             tickerData.ScripName = scripMaster.ScripName;
             if (RNExchange.ExchangeToTouchlineVO.ContainsKey(tickerData.ScripKey))
             {

@@ -195,12 +195,12 @@ namespace Pelralix.TradeTiger
                                 CommScripMasterObj.TradingUnit = _DFTCommodityScripMasterNew.TradingUnit;
                                 CommScripMasterObj.PriceQuoteUnitFactor = _DFTCommodityScripMasterNew.PriceQuoteUnitFactor;
                                 CommScripMasterObj.QuotationQuantity = _DFTCommodityScripMasterNew.PriceQuoteQuantity;
-                                CommScripMasterObj.TickSize = _DFTCommodityScripMasterNew.TickSize.ToString();
+                                CommScripMasterObj.PriceTick = _DFTCommodityScripMasterNew.TickSize.ToString();
                                 CommScripMasterObj.Multiplier = _DFTCommodityScripMasterNew.Multiplier;
 
                                 CommScripMasterObj.Token = commodityStrikes[i];
                                 CommScripMasterObj.OptionType = GetOptionType(_DFTCommExpiryStruct);
-                                CommScripMasterObj.TickSize = _DFTCommCFSStruct.tickSize.ToString();
+                                CommScripMasterObj.PriceTick = _DFTCommCFSStruct.tickSize.ToString();
 
                                 if (string.IsNullOrEmpty(CommScripMasterObj.ExpiryDate) == true)
                                     CommScripMasterObj.ScripName = _DFTCommodityScripMasterNew.ScripSymbol;

@@ -69,11 +69,11 @@ namespace Pelralix.TradeTiger
                 orderInfo.OrderStatus = messageData.OrderStatus();
                 messageData.Price = orderInfo.Price();
                 messageData.IsMarketPrice = orderInfo.IsMarketPrice();
-                messageData.Order_trade_type = orderInfo.Order_trade_type();
+                messageData.Order_trade_type = orderInfo.OrderTradeType();
                 messageData.OrderType = orderInfo.OrderType();
 
-                messageData.OrderTotalQty = orderInfo.TotalQty().ToString();
-                messageData.OrderTradedQty = orderInfo.TradedQty().ToString();
+                messageData.OrderTotalQty = orderInfo.Quantity().ToString();
+                messageData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
 
                 // Only a broker session forwards the status for the confirmation message, keyed by
                 // the active user id.
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger
                 messageData.TriggerPrice = orderInfo.TriggerPrice();
                 messageData.PendingID = orderInfo.PendingID();
                 messageData.MarketType = orderInfo.MarketType();
-                messageData.StopLoss = orderInfo.StopLoss();
+                messageData.StopLoss = orderInfo.StopLossPrice();
 
                 // This path shows the confirmation whatever the DoNotShowMsgOrderConfirmation
                 // setting is. The bulk path checks that setting.
@@ -175,15 +175,15 @@ namespace Pelralix.TradeTiger
                 orderInfo.OrderStatus = messageData.OrderStatus();
                 messageData.Price = orderInfo.Price();
                 messageData.IsMarketPrice = orderInfo.IsMarketPrice();
-                messageData.Order_trade_type = orderInfo.Order_trade_type();
+                messageData.Order_trade_type = orderInfo.OrderTradeType();
                 messageData.OrderType = orderInfo.OrderType();
-                messageData.OrderTotalQty = orderInfo.TotalQty().ToString();
+                messageData.OrderTotalQty = orderInfo.Quantity().ToString();
                 messageData.LotSize = orderInfo.Mkt_Lot();
                 messageData.TriggerPrice = orderInfo.TriggerPrice();
                 messageData.PendingID = orderInfo.PendingID();
                 messageData.MarketType = orderInfo.MarketType();
-                messageData.StopLoss = orderInfo.StopLoss();
-                messageData.OrderTradedQty = orderInfo.TradedQty().ToString();
+                messageData.StopLoss = orderInfo.StopLossPrice();
+                messageData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
 
                 // Confirmations in this format are handed to AHCCMS instead of being shown
                 // directly.
@@ -235,15 +235,15 @@ namespace Pelralix.TradeTiger
                         orderInfo.OrderStatus = messageData.OrderStatus();
                         messageData.Price = orderInfo.Price();
                         messageData.IsMarketPrice = orderInfo.IsMarketPrice();
-                        messageData.Order_trade_type = orderInfo.Order_trade_type();
+                        messageData.Order_trade_type = orderInfo.OrderTradeType();
                         messageData.OrderType = orderInfo.OrderType();
-                        messageData.OrderTotalQty = orderInfo.TotalQty().ToString();
+                        messageData.OrderTotalQty = orderInfo.Quantity().ToString();
                         messageData.LotSize = orderInfo.Mkt_Lot();
                         messageData.TriggerPrice = orderInfo.TriggerPrice();
                         messageData.PendingID = orderInfo.PendingID();
                         messageData.MarketType = orderInfo.MarketType();
-                        messageData.StopLoss = orderInfo.StopLoss();
-                        messageData.OrderTradedQty = orderInfo.TradedQty().ToString();
+                        messageData.StopLoss = orderInfo.StopLossPrice();
+                        messageData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
 
                         GenericClass.AHCCMS(messageData.ToString(), messageData.LastModifyPriceDetails());
                         break;
@@ -270,15 +270,15 @@ namespace Pelralix.TradeTiger
                         orderInfo.OrderStatus = AHOrderData.OrderStatus();
                         AHOrderData.Price = orderInfo.Price();
                         AHOrderData.IsMarketPrice = orderInfo.IsMarketPrice();
-                        AHOrderData.Order_trade_type = orderInfo.Order_trade_type();
+                        AHOrderData.Order_trade_type = orderInfo.OrderTradeType();
                         AHOrderData.OrderType = orderInfo.OrderType();
-                        AHOrderData.OrderTotalQty = orderInfo.TotalQty().ToString();
+                        AHOrderData.OrderTotalQty = orderInfo.Quantity().ToString();
                         AHOrderData.LotSize = orderInfo.Mkt_Lot();
                         AHOrderData.TriggerPrice = orderInfo.TriggerPrice();
                         AHOrderData.PendingID = orderInfo.PendingID();
                         AHOrderData.MarketType = orderInfo.MarketType();
-                        AHOrderData.StopLoss = orderInfo.StopLoss();
-                        AHOrderData.OrderTradedQty = orderInfo.TradedQty().ToString();
+                        AHOrderData.StopLoss = orderInfo.StopLossPrice();
+                        AHOrderData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
 
                         GenericClass.AHCCMS(AHOrderData.ToString(), AHOrderData.LastModifyPriceDetails());
 
@@ -304,15 +304,15 @@ namespace Pelralix.TradeTiger
                         orderInfo.OrderStatus = AHOrderData.OrderStatus();
                         AHOrderData.Price = orderInfo.Price();
                         AHOrderData.IsMarketPrice = orderInfo.IsMarketPrice();
-                        AHOrderData.Order_trade_type = orderInfo.Order_trade_type();
+                        AHOrderData.Order_trade_type = orderInfo.OrderTradeType();
                         AHOrderData.OrderType = orderInfo.OrderType();
-                        AHOrderData.OrderTotalQty = orderInfo.TotalQty().ToString();
+                        AHOrderData.OrderTotalQty = orderInfo.Quantity().ToString();
                         AHOrderData.LotSize = orderInfo.Mkt_Lot();
                         AHOrderData.TriggerPrice = orderInfo.TriggerPrice();
                         AHOrderData.PendingID = orderInfo.PendingID();
                         AHOrderData.MarketType = orderInfo.MarketType();
-                        AHOrderData.StopLoss = orderInfo.StopLoss();
-                        AHOrderData.OrderTradedQty = orderInfo.TradedQty().ToString();
+                        AHOrderData.StopLoss = orderInfo.StopLossPrice();
+                        AHOrderData.OrderTradedQty = orderInfo.ExecutedQty().ToString();
 
                         GenericClass.AHCCMS(AHOrderData.ToString(), AHOrderData.LastModifyPriceDetails());
 

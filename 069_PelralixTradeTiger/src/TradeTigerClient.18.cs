@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger
 
                                 // The client id is always taken from the Equity segment of the
                                 // selected account, even when the order is on another segment.
-                                order.ClientId = TradeTigerClient.OrdersHelper.GetClientId(HostApp.SelectedAccount, Constants.SegmentType.Equity);
+                                order.CustomerID = TradeTigerClient.OrdersHelper.GetClientId(HostApp.SelectedAccount, Constants.SegmentType.Equity);
 
                                 if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
                                 {
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
                             if (!TradeTigerClient.BusinessHelper.IsValidOrderInfo(order))
                                 return;
 
-                            order.ClientId = TradeTigerClient.OrdersHelper.GetClientId(HostApp.SelectedAccount, Constants.SegmentType.Equity);
+                            order.CustomerID = TradeTigerClient.OrdersHelper.GetClientId(HostApp.SelectedAccount, Constants.SegmentType.Equity);
 
                             if (TradeTigerClient.PlaceOrderHelper.IsValidToPlaceOrder(this, order))
                             {

@@ -705,8 +705,8 @@ namespace Pelralix.TradeTiger
                 objOrderConf.RequestType = oInfo.RequestType;
                 objOrderConf.StatusType = oInfo.StatusType.ToString();
                 objOrderConf.SyncronizedDate = oInfo.SyncronizedDate;
-                objOrderConf.TotalQty = oInfo.TotalQty;
-                objOrderConf.ClientId = oInfo.ClientId;
+                objOrderConf.TotalQty = oInfo.Quantity;
+                objOrderConf.ClientId = oInfo.CustomerID;
                 objOrderConf.CustomerId = oInfo.CustomerId;
                 objOrderConf.ClientName = oInfo.ClientName;
 
@@ -782,8 +782,8 @@ namespace Pelralix.TradeTiger
                 objOrderConf.RequestType = oInfo.RequestType;
                 objOrderConf.StatusType = oInfo.StatusType.ToString();
                 objOrderConf.SyncronizedDate = oInfo.SyncronizedDate;
-                objOrderConf.TotalQty = oInfo.TotalQty;
-                objOrderConf.ClientId = oInfo.ClientId;
+                objOrderConf.TotalQty = oInfo.Quantity;
+                objOrderConf.ClientId = oInfo.CustomerID;
                 objOrderConf.CustomerId = oInfo.CustomerId;
                 objOrderConf.ClientName = oInfo.ClientName;
                 objOrderConf.ProductType = oInfo.ProductType;
@@ -796,10 +796,10 @@ namespace Pelralix.TradeTiger
                 {
                     if (oInfo.TradeType == Constants.OrderTradeType.Buy || oInfo.TradeType == Constants.OrderTradeType.Cover)
                     {
-                        objOrderConf.Qty = Convert.ToString(oInfo.TotalQty.ToDecimal() - oInfo.RemainingQty.ToDecimal());
+                        objOrderConf.Qty = Convert.ToString(oInfo.Quantity.ToDecimal() - oInfo.RemainingQty.ToDecimal());
                     }
                     else
-                        objOrderConf.Qty = Convert.ToString(oInfo.TotalQty.ToDecimal() + oInfo.RemainingQty.ToDecimal());
+                        objOrderConf.Qty = Convert.ToString(oInfo.Quantity.ToDecimal() + oInfo.RemainingQty.ToDecimal());
 
                     objOrderConf.UserType = oInfo.UserType;
                 }

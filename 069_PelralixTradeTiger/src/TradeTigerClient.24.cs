@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Update the Market Summary or Market watch based on the scrip subscribed
-                if (!fe.ScripSubscriptionList.ContainsKey(mwi.ScripKey))
+                if (!fe.ScripSubscriptionList.ContainsKey(mwi.ScripCode))
                 {
                     // Once size reaches the application limit, an unsubscribed scrip is ignored
                     // and indices are not refreshed.
@@ -525,11 +525,11 @@ namespace Pelralix.TradeTiger
                     }
 
                 }
-                if (fe.ScripTickList.ContainsKey(mwi.ScripKey))
+                if (fe.ScripTickList.ContainsKey(mwi.ScripCode))
                 {
                     // ct first takes the feed's tick; if the scrip is also an index,
                     // PopulateIndices then overwrites ct with index values.
-                    ct = Helpers.ToTick(fe.ScripTickList[mwi.ScripKey]);
+                    ct = Helpers.ToTick(fe.ScripTickList[mwi.ScripCode]);
                 }
                 var item = MarketData.IndexValues.FirstOrDefault(x => x.Value.ToolbarScrip == mwi.ToolbarScripName);
                 var index = item.Value;

@@ -27,12 +27,12 @@ namespace Pelralix.TradeTiger
 				{
 					try
 					{
-						FeedExchange feedExchange = this.scripMaster.GetFeedExchangeFromString(m.Exch);
+						FeedExchange feedExchange = this.scripMaster.GetFeedExchangeFromString(m.Exchange);
 						// An instrument for which MIS order entry is allowed is never registered
 						// here; it falls through to the rejected list like an unknown token, so it
 						// appears in the warning too.
 						flag = this.scripMaster.IsMISOrderEntryAllow(feedExchange, m, 0);
-						string exch = m.Exch;
+						string exch = m.Exchange;
 						// An item with no exchange is skipped silently and is not part of the
 						// warning.
 						if (exch == null)
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								stringBuilder.Append(m.Exch + m.Token + global::A.ADU.A(1418));
+								stringBuilder.Append(m.Exchange + m.Token + global::A.ADU.A(1418));
 							}
 						}
 						else if (exch == global::A.ADU.A(9446))
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								stringBuilder.Append(m.Exch + m.Token + global::A.ADU.A(1418));
+								stringBuilder.Append(m.Exchange + m.Token + global::A.ADU.A(1418));
 							}
 						}
 						else if (exch == global::A.ADU.A(9766))
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								stringBuilder.Append(m.Exch + m.Token + global::A.ADU.A(1418));
+								stringBuilder.Append(m.Exchange + m.Token + global::A.ADU.A(1418));
 							}
 						}
 						else if (exch == global::A.ADU.A(9771))
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								stringBuilder.Append(m.Exch + m.Token + global::A.ADU.A(1418));
+								stringBuilder.Append(m.Exchange + m.Token + global::A.ADU.A(1418));
 							}
 						}
 						else if (exch == global::A.ADU.A(9776))
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								stringBuilder.Append(m.Exch + m.Token + global::A.ADU.A(1418));
+								stringBuilder.Append(m.Exchange + m.Token + global::A.ADU.A(1418));
 							}
 						}
 						else if (exch == global::A.ADU.A(9781))
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								stringBuilder.Append(m.Exch + m.Token + global::A.ADU.A(1418));
+								stringBuilder.Append(m.Exchange + m.Token + global::A.ADU.A(1418));
 							}
 						}
 						else if (exch == global::A.ADU.A(19324) || exch == global::A.ADU.A(18291) || exch == global::A.ADU.A(9786))
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								stringBuilder.Append(m.Exch + m.Token + global::A.ADU.A(1418));
+								stringBuilder.Append(m.Exchange + m.Token + global::A.ADU.A(1418));
 							}
 						}
 						else if (exch == global::A.ADU.A(9791) || exch == global::A.ADU.A(3088))
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger
 							}
 							else
 							{
-								stringBuilder.Append(m.Exch + m.Token + global::A.ADU.A(1418));
+								stringBuilder.Append(m.Exchange + m.Token + global::A.ADU.A(1418));
 							}
 						}
 					}
