@@ -21,11 +21,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.MFExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.MFExchange, MasterResponseCollection, MasterDownloaderWindow);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.MFExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.MFExchange, MasterResponseCollection, MasterDownloaderWindow);
                 // The "_MF" suffix tells this count apart from other entries that share the same
                 // download source text.
-                TTLogger.GetLogger().Info(TradeTigerClient.Reference.MFExchange.MasterDownloadSource + "_MF" + Constants.ScripMasterCount + TradeTigerClient.Reference.MFExchange.DicScripMaster.Count);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.FeedServerExchanges.MFExchange.MasterDownloadSource + "_MF" + Constants.ScripMasterCount + TradeTigerClient.Reference.FeedServerExchanges.MFExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -37,11 +37,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.NXExchange, Constants.MasterWriteLine);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.NXExchange, Constants.MasterWriteLine);
                 // ToList copies the array into a list first. A null array throws here and is
                 // caught below, so nothing is loaded for the segment.
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.NXExchange,MasterResponseCollection.ToList());
-                TTLogger.GetLogger().Info(TradeTigerClient.Reference.NXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.NXExchange.DicScripMaster.Count);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.NXExchange,MasterResponseCollection.ToList());
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.FeedServerExchanges.NXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.FeedServerExchanges.NXExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -53,9 +53,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.MXExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.MXExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.Reference.MXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.MXExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.MXExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.MXExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.FeedServerExchanges.MXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.FeedServerExchanges.MXExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -67,9 +67,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.RMExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.RMExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.Reference.RMExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.RMExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.RMExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.RMExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.FeedServerExchanges.RMExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.FeedServerExchanges.RMExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -81,9 +81,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.RNExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.RNExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.Reference.RNExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.RNExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.RNExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.RNExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.FeedServerExchanges.RNExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.FeedServerExchanges.RNExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -95,9 +95,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.BFExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.BFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.Reference.BFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.BFExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.BFExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.BFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.FeedServerExchanges.BFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.FeedServerExchanges.BFExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -109,9 +109,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.NFExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.NFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.Reference.NFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.NFExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.NFExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.NFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.FeedServerExchanges.NFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -127,8 +127,8 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.NCExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.NCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.NCExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.NCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
             }
             catch (Exception ex)
             {
@@ -140,9 +140,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.BCExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.BCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.Reference.BCExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.BCExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.FeedServerExchanges.BCExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.FeedServerExchanges.BCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.FeedServerExchanges.BCExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.FeedServerExchanges.BCExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -244,37 +244,37 @@ namespace Pelralix.TradeTiger
                 // Off and the user never selected that segment. Every other state blocks, so a
                 // segment that is NotSelected still blocks while trading is on. For example, with
                 // BC Downloaded but NC NotSelected during trading hours, this returns false.
-                if ((!(TradeTigerClient.Reference.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)) && (!(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)) && (!(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
                 // Only the RM segment checks the NSE trading clock here. Every other segment uses
                 // CurrentTimeInTrade, so RM may be excused at a different time from the rest.
-                if ((!(TradeTigerClient.Reference.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
@@ -282,28 +282,28 @@ namespace Pelralix.TradeTiger
             }
             else if (Constants.AppID == Constants.AppIDs.CA)
             {
-                if ((!(TradeTigerClient.Reference.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
                 // RM uses the NSE trading clock here too, matching the DT branch.
-                if ((!(TradeTigerClient.Reference.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
@@ -311,11 +311,11 @@ namespace Pelralix.TradeTiger
             }
             else if (Constants.AppID == Constants.AppIDs.CD)
             {
-                if ((!(TradeTigerClient.Reference.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.Reference.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.FeedServerExchanges.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.FeedServerExchanges.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
@@ -409,31 +409,31 @@ namespace Pelralix.TradeTiger
                 switch (((string)e.RequestParameter[0]))
                 {
                     case "NCMasterRequest":
-                        exchange = TradeTigerClient.Reference.NCExchange;
+                        exchange = TradeTigerClient.Reference.FeedServerExchanges.NCExchange;
                         break;
                     case "BCMasterRequest":
-                        exchange = TradeTigerClient.Reference.BCExchange;
+                        exchange = TradeTigerClient.Reference.FeedServerExchanges.BCExchange;
                         break;
                     case "NFMasterRequest":
-                        exchange = TradeTigerClient.Reference.NFExchange;
+                        exchange = TradeTigerClient.Reference.FeedServerExchanges.NFExchange;
                         break;
                     case "BFMasterRequest":
-                        exchange = TradeTigerClient.Reference.BFExchange;
+                        exchange = TradeTigerClient.Reference.FeedServerExchanges.BFExchange;
                         break;
                     case "RNMasterRequest":
-                        exchange = TradeTigerClient.Reference.RNExchange;
+                        exchange = TradeTigerClient.Reference.FeedServerExchanges.RNExchange;
                         break;
                     case "MXMasterRequest":
-                        exchange = TradeTigerClient.Reference.MXExchange;
+                        exchange = TradeTigerClient.Reference.FeedServerExchanges.MXExchange;
                         break;
                     case "RMMasterRequest":
-                        exchange = TradeTigerClient.Reference.RMExchange;
+                        exchange = TradeTigerClient.Reference.FeedServerExchanges.RMExchange;
                         break;
                     case "NXMasterRequest":
-                        exchange = TradeTigerClient.Reference.NXExchange;
+                        exchange = TradeTigerClient.Reference.FeedServerExchanges.NXExchange;
                         break;
                     case "MFMasterRequest":
-                        exchange = TradeTigerClient.Reference.MFExchange;
+                        exchange = TradeTigerClient.Reference.FeedServerExchanges.MFExchange;
                         break;
                     default:
                         exchange = null;
