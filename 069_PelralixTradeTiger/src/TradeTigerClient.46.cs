@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.Topmost = topmost;
+                MainWindow.Reference.Topmost = topmost;
             }
             catch (Exception ex)
             {

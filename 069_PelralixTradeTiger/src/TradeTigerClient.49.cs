@@ -275,11 +275,11 @@ namespace Pelralix.TradeTiger
             // Distributor events can be raised off the interface thread, so the bulk order is
             // marshalled synchronously with Invoke; the caller blocks until PlaceBulkOrder has run
             // on the interface thread.
-            if (MainWindow.Dispatcher.Thread != Thread.CurrentThread)
+            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
             {
                 // Invoke returns only after the lambda completes, so the early return below never
                 // lets the order be placed twice on the same call.
-                object result = MainWindow.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.PlaceBulkOrder(orderAdd, lstQtyOrders, true, bulkFlag, false, OrderInvoke.None)));
+                object result = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.PlaceBulkOrder(orderAdd, lstQtyOrders, true, bulkFlag, false, OrderInvoke.None)));
                 return;
             }
             this.PlaceBulkOrder(orderAdd, lstQtyOrders, true, bulkFlag, false, OrderInvoke.None);
@@ -299,11 +299,11 @@ namespace Pelralix.TradeTiger
                     case Constants.MarketWatchAction.ModifyMWOrder:
                         // Only buy, sell and modify market watch actions place an order here;
                         // every other action is ignored without a message.
-                        if (MainWindow.Dispatcher.Thread != Thread.CurrentThread)
+                        if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
                         {
                             // Synchronous Invoke keeps the order placement on the interface thread
                             // that owns the order windows.
-                            object obj3 = MainWindow.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.PlaceMWOrder(orderInfo, true)));
+                            object obj3 = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.PlaceMWOrder(orderInfo, true)));
                         }
                         else
                         {
@@ -319,9 +319,9 @@ namespace Pelralix.TradeTiger
             // When called from another thread, the work is re-dispatched to
             // OpenOrderUserSettingsOnUiThread and this call returns after that has run; the lock
             // window and settings selection below run only on the interface thread.
-            if (MainWindow.Dispatcher.Thread != Thread.CurrentThread)
+            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
             {
-                object obj3 = MainWindow.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.OpenOrderUserSettingsOnUiThread));
+                object obj3 = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.OpenOrderUserSettingsOnUiThread));
                 return;
             }
             // Order: the order window lock is shown, its link is recorded as visited, then the
