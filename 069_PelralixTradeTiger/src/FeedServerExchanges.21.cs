@@ -29,62 +29,62 @@ namespace Pelralix.TradeTiger
                 switch (EncodingHelper.DecodeExchangeCode(marketWatchVO.A))
                 {
                     case Constants.ExCode.N:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.CASH && NCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && NCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
                             // The DicScripMaster indexer throws if the scrip is in
                             // ScripInMarketWatch but not in the master. The catch below logs that
                             // and drops the tick.
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.D:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.FUTURE && NFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && NFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.U:
                     case Constants.ExCode.Q:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.FUTURE && RNExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && RNExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RNExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RNExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.C:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.CASH && BCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH && BCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BCExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.M:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && MXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && MXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, MXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, MXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.Z:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && RMExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && RMExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RMExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, RMExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.W:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && NXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY && NXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, NXExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                     case Constants.ExCode.B:
-                        if (Singleton.TickerWindow != null && Singleton.TickerWindow.selectedSegment == Constants.Segement.FUTURE && BFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
+                        if (TradeTigerClient.Reference.TickerWindow != null && TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE && BFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                         {
-                            Singleton.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
+                            TradeTigerClient.Reference.TickerWindow.UpdateTicker(exchange, marketWatchVO.B, BFExchange.DicScripMaster[marketWatchVO.B], marketWatchVO.H, marketWatchVO.I);
                         }
                         break;
                 }
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("GetMarketWatchScripInTicker" + ex);
+                Logger.Logger.Instance.Error("GetMarketWatchScripInTicker" + ex);
             }
         }
 
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("GetMarketWatchScripInTicker" + ex.StackTrace + ex.Message);
+                Logger.Logger.Instance.Error("GetMarketWatchScripInTicker" + ex.StackTrace + ex.Message);
             }
 
             // On failure this still returns whatever was added before the exception, never null.
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("GetMarketDepthCaption" + ex);
+                Logger.Logger.Instance.Error("GetMarketDepthCaption" + ex);
             }
             return string.Empty;
         }
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("UpdateInexValueToTicker" + ex.ToString());
+                Logger.Logger.Instance.Error("UpdateInexValueToTicker" + ex.ToString());
             }
             // A null return means processing failed. The exception has already been logged.
             return null;
@@ -363,17 +363,17 @@ namespace Pelralix.TradeTiger
                         // The first argument to UIColorChange names the field whose change decides
                         // the colour. The same field name is passed to both the background and the
                         // foreground call.
-                        Singleton.MainLayoutWindow.textLTP.Background = UIColorChange.GetChangedBackGroundColor("ag", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
-                        Singleton.MainLayoutWindow.textLTP.Foreground = UIColorChange.GetChangedForeGroundColor("ag", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textLTP.Background = UIColorChange.GetChangedBackGroundColor("ag", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textLTP.Foreground = UIColorChange.GetChangedForeGroundColor("ag", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
 
-                        Singleton.MainLayoutWindow.textChng.Background = UIColorChange.GetChangedBackGroundColor("Net", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
-                        Singleton.MainLayoutWindow.textChng.Foreground = UIColorChange.GetChangedForeGroundColor("Net", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textChng.Background = UIColorChange.GetChangedBackGroundColor("Net", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textChng.Foreground = UIColorChange.GetChangedForeGroundColor("Net", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
 
-                        Singleton.MainLayoutWindow.textPerChng.Background = UIColorChange.GetChangedBackGroundColor("PerNet", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
-                        Singleton.MainLayoutWindow.textPerChng.Foreground = UIColorChange.GetChangedForeGroundColor("PerNet", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textPerChng.Background = UIColorChange.GetChangedBackGroundColor("PerNet", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textPerChng.Foreground = UIColorChange.GetChangedForeGroundColor("PerNet", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
 
-                        Singleton.MainLayoutWindow.textLTT.Background = UIColorChange.GetChangedBackGroundColor("ltQ", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
-                        Singleton.MainLayoutWindow.textLTT.Foreground = UIColorChange.GetChangedForeGroundColor("ltQ", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textLTT.Background = UIColorChange.GetChangedBackGroundColor("ltQ", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
+                        MainWindow.Reference.textLTT.Foreground = UIColorChange.GetChangedForeGroundColor("ltQ", marketWatchVO.B, MarketWatchData.Current.DicMarketWatchScrips[exchangeName]);
                     }
                 }
             }));
@@ -392,46 +392,46 @@ namespace Pelralix.TradeTiger
                 // The stock board update below runs in either case.
                 if (!activeSessions.Contains(Global.Constants.LayoutWindowType.STOCKBOARD_WINDOW))
                 {
-                    if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow != null)
+                    if (TradeTigerClient.Reference.TickerWindow != null)
                     {
-                        if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.selectedSegment == Constants.Segement.CASH)
+                        if (TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.CASH)
                         {
                             // The exchanges are tried in order and only the first one that watches
                             // the scrip receives the depth. If a code is watched on NC and BC,
                             // only NSE is updated.
                             if (NCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.NSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.NSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (BCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.BSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.BSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
-                        else if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.selectedSegment == Constants.Segement.FUTURE)
+                        else if (TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.FUTURE)
                         {
                             if (NFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.NSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.NSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (BFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.BSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.BSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (RNExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.NSECDS, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.NSECDS, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
-                        else if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.selectedSegment == Constants.Segement.COMMODITY)
+                        else if (TradeTigerClient.Reference.TickerWindow.selectedSegment == Constants.Segement.COMMODITY)
                         {
                             if (MXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.MCXSX, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.MCXSX, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (NXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.MFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.TickerWindow.UpdateDepths(Constants.Exchanges.MFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
                     }
@@ -524,11 +524,11 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                 }
-                LogHelper._log.Debug("SendMarketDepthRequest" + selectedOption);
+                Logger.Logger.Instance.Debug("SendMarketDepthRequest" + selectedOption);
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("SendMarketDepthRequest", ex);
+                Logger.Logger.Instance.Error("SendMarketDepthRequest", ex);
             }
         }
 
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper._log.Error("GetScripList", ex);
+                Logger.Logger.Instance.Error("GetScripList", ex);
                 return null;
             }
             return request.ToString();

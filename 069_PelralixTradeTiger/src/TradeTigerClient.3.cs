@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error occured during CloseLevelWatch TradeTiger Client ", ex);
+                Logger.Logger.LogWrite("Error occured during CloseLevelWatch TradeTiger Client ", ex);
             }
         }
         /// <summary>
@@ -115,16 +115,16 @@ namespace Pelralix.TradeTiger
                 {                  
                     if (UserInfo.IsFXMasterUser(UserInfo.DicModule, Constants.eAccessModule.TENBA))
                     {
-                        LogFile.Logger.Instance.LogWrite("SubscribeModule: TradeHunter");
+                        Logger.Logger.LogWrite("SubscribeModule: TradeHunter");
                        return true;
                     }
                 }
-                LogFile.Logger.Instance.LogWrite("SubscribeModule: TradeHunter can't be");
+                Logger.Logger.LogWrite("SubscribeModule: TradeHunter can't be");
                 return false;
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
             return false;
         }
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error in CreateLevelWatch in TradeTiger client", ex);
+                Logger.Logger.LogWrite("Error in CreateLevelWatch in TradeTiger client", ex);
             }
         }
         #region Level Watch
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error occured during OnOpenChartFromTHLevelWatch ", ex);
+                Logger.Logger.LogWrite("Error occured during OnOpenChartFromTHLevelWatch ", ex);
             }
         }
 
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error in CreateDATRScanner in TradeTiger client", ex);
+                Logger.Logger.LogWrite("Error in CreateDATRScanner in TradeTiger client", ex);
             }
         }
 
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error in CreateRohitScanner in TradeTiger client", ex);
+                Logger.Logger.LogWrite("Error in CreateRohitScanner in TradeTiger client", ex);
             }
         }
 
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("RohitScanner_OnSetAsTopBar error :", ex);
+                Logger.Logger.LogWrite("RohitScanner_OnSetAsTopBar error :", ex);
             }
         }
 
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            LogFile.Logger.Instance.LogWrite("Error occured during ChartContractSelectionChange:" + ex.ToString());
+                            Logger.Logger.LogWrite("Error occured during ChartContractSelectionChange:" + ex.ToString());
                         }
                         count++;
                         break;
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("Error occured during ChartContractSelectionChange:" + ex);
+                Logger.Logger.LogWrite("Error occured during ChartContractSelectionChange:" + ex);
             }
 
         }
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow window = MainWindow.INDICT;
+                MainWindow window = MainWindow.Reference;
                 // Each heat map gets its own request id from a shared counter, e.g. "HeatMap_0",
                 // then "HeatMap_1", so open heat maps do not share feed requests.
                 string requestId = "HeatMap_" + FeedServerExchanges.HeatmapCount++;
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite("RohitScanner_OnHeatMap error:", ex);
+                Logger.Logger.LogWrite("RohitScanner_OnHeatMap error:", ex);
             }
         }
 
@@ -359,40 +359,40 @@ namespace Pelralix.TradeTiger
                 MarketWatchVO vo = null;
                 string qty = string.Empty;
                 // Each segment has its own symbol cache; a segment not listed here leaves vo null.
-                string exchange = item.ScripSegment;
+                string exchange = item.Segment;
                 if (exchange != null)
                 {
                     if (exchange == Constants.ExchangeNSE_CASH)
                     {
-                       bool response = FeedServerExchanges.NCExchange.GetSymbol(item.ScripToken, out vo);
+                       bool response = FeedServerExchanges.NCExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeNSE_FO)
                     {
-                       bool response = FeedServerExchanges.NFExchange.GetSymbol(item.ScripToken, out vo);
+                       bool response = FeedServerExchanges.NFExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeBSE_CASH)
                     {
-                      bool response = FeedServerExchanges.BCExchange.GetSymbol(item.ScripToken, out vo);
+                      bool response = FeedServerExchanges.BCExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeBSE_FO)
                     {
-                      bool response = FeedServerExchanges.BFExchange.GetSymbol(item.ScripToken, out vo);
+                      bool response = FeedServerExchanges.BFExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeMCX)
                     {
-                      bool response = FeedServerExchanges.MXExchange.GetSymbol(item.ScripToken, out vo);
+                      bool response = FeedServerExchanges.MXExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeNSE_CUR)
                     {
-                      bool response = FeedServerExchanges.NXExchange.GetSymbol(item.ScripToken, out vo);
+                      bool response = FeedServerExchanges.NXExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeRBI)
                     {
-                       bool response = FeedServerExchanges.RNExchange.GetSymbol(item.ScripToken, out vo);
+                       bool response = FeedServerExchanges.RNExchange.GetSymbol(item.Token, out vo);
                     }
                     else if (exchange == Constants.ExchangeMCXSX)
                     {
-                       bool response = FeedServerExchanges.RMExchange.GetSymbol(item.ScripToken, out vo);
+                       bool response = FeedServerExchanges.RMExchange.GetSymbol(item.Token, out vo);
                     }
                 }
 
@@ -407,26 +407,26 @@ namespace Pelralix.TradeTiger
                     // opens with the zero price.
                     if (Convert.ToInt32(Convert.ToDouble(qty)) == 0)
                     {
-                        Tick tick = RequestTSAndReceiveFeed(this, item.ScripSegment, item.ScripToken, RequestTranCode.CircuitQuantityBook);
+                        Tick tick = RequestTSAndReceiveFeed(this, item.Segment, item.Token, RequestTranCode.CircuitQuantityBook);
                     }
                 }
                 else
                 {
-                    Tick tick = RequestTSAndReceiveFeed(this, item.ScripSegment, item.ScripToken, RequestTranCode.CircuitQuantityBook);
+                    Tick tick = RequestTSAndReceiveFeed(this, item.Segment, item.Token, RequestTranCode.CircuitQuantityBook);
                 }
 
-                VoiceHelper.SpeakText(MainWindow.INDICT, "Alert Trade", null, false);
-                bool status = VoiceHelper.CheckSpeechConfigValue(MainWindow.INDICT, "Alert Trade", true);
+                VoiceHelper.SpeakText(MainWindow.Reference, "Alert Trade", null, false);
+                bool status = VoiceHelper.CheckSpeechConfigValue(MainWindow.Reference, "Alert Trade", true);
 
                 // The alert window is filled after the voice prompt, with the segment, token,
                 // display name and the price text found above, which may be empty.
-                RICAlertWindow.SetScrip(item.ScripSegment, item.ScripToken, item.DisplayName);
+                RICAlertWindow.SetScrip(item.Segment, item.Token, item.DisplayName);
                 RICAlertWindow.SetPrice(qty);
             }
 
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
 
@@ -435,8 +435,8 @@ namespace Pelralix.TradeTiger
             try
             {
                 GraphKey passKey = new Global.GraphKey();
-                passKey.Segment = item.ScripSegment;
-                passKey.Token = item.ScripToken;
+                passKey.Segment = item.Segment;
+                passKey.Token = item.Token;
                 passKey.TimeFrame = "DAY";
                 // The chart is opened only when both segment and token are set; the day time frame
                 // is set on the key but not passed on.
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(nameof(RohitScanner_OnViewGraph), ex);
+                Logger.Logger.LogWrite(nameof(RohitScanner_OnViewGraph), ex);
             }
         }
 
@@ -456,11 +456,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketDepthHandler(this, item.ScripSegment, item.ScripToken, false, null, TTModules.RohitScanner);
+                MarketDepthHandler(this, item.Segment, item.Token, false, null, TTModules.RohitScanner);
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(nameof(RohitScanner_OnMktDepth), ex);
+                Logger.Logger.LogWrite(nameof(RohitScanner_OnMktDepth), ex);
             }
         }
 
@@ -485,11 +485,11 @@ namespace Pelralix.TradeTiger
                 {
                     item.LastPrice = LTPIfLessThanHoursin24Hr(marketwatchVO.Ltp);
                 }
-                MainWindow.INDICT.OpenAdvanceOptionChain(item);
+                MainWindow.Reference.OpenAdvanceOptionChain(item);
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex.ToString());
+                Logger.Logger.LogWrite(ex.ToString());
             }
         }
 
@@ -497,11 +497,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MainWindow.INDICT.SetAsTopBar(item);
+                MainWindow.Reference.SetAsTopBar(item);
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(nameof(RohitScanner_OnSetAsTopBar) + ex);
+                Logger.Logger.LogWrite(nameof(RohitScanner_OnSetAsTopBar) + ex);
             }
         }
         #endregion
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(nameof(RohitScannerBusinessObjects_OnTradeOrderConfiramtion) + ex);
+                Logger.Logger.LogWrite(nameof(RohitScannerBusinessObjects_OnTradeOrderConfiramtion) + ex);
             }
         }
         public bool IsFromAddStudy
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         internal void InitCustomerData()
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         internal void UpdateAppWindows()
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(Utility.GetExceptionMessage(ex));
+                Logger.Logger.LogWrite(Utility.GetExceptionMessage(ex));
             }
         }
 
@@ -686,11 +686,11 @@ namespace Pelralix.TradeTiger
                     FeedServerExchanges.DicPortFGreeksWatchCollection = new Dictionary<string, PortfolioGreeksWatchContainer>();
                 if (FeedServerExchanges.DicStgyMarketDepthCollection == null)
                     FeedServerExchanges.DicStgyMarketDepthCollection = new Dictionary<string, MarketDepthContainer>();
-                DispatcherOperationStatus done = MainWindow.INDICT.Dispatcher.BeginInvoke(DispatcherPriority.Send, new ThreadStart(LoadMarketWatchTabs)).Status;
+                DispatcherOperationStatus done = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Send, new ThreadStart(LoadMarketWatchTabs)).Status;
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         private void LoadLocalData()
@@ -699,16 +699,16 @@ namespace Pelralix.TradeTiger
             {
                 // Price depth data is loaded at Background priority so it runs after pending UI
                 // work.
-                DispatcherOperation operation = MainWindow.INDICT.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(LoadLocalDataPriceDepth));
+                DispatcherOperation operation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(LoadLocalDataPriceDepth));
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         private void OpenResearchWindow(string code)
         {
-            Utility.StartIE(MainWindow.INDICT, Utility.GetResearchURL(code), "Research", Links.WebLinks.OpenSecure);
+            Utility.StartIE(MainWindow.Reference, Utility.GetResearchURL(code), "Research", Links.WebLinks.OpenSecure);
         }
         /// <summary>
         /// Admin analysts get the alerts page keyed by admin info for the code. Otherwise an
@@ -721,16 +721,16 @@ namespace Pelralix.TradeTiger
                 if (analystRole == Constants.AnalystRole.Admin)
                 {
                     AdminUserInfo objAdminUserInfo = MessageBoardControl.GetAdminUserInfo(code);
-                    Utility.StartIE(MainWindow.INDICT, Utility.GetAlertsURL(code, objAdminUserInfo != null ? objAdminUserInfo.InfoForChecksum : null).ToString(), "Alerts", Links.WebLinks.OpenSecure);
+                    Utility.StartIE(MainWindow.Reference, Utility.GetAlertsURL(code, objAdminUserInfo != null ? objAdminUserInfo.InfoForChecksum : null).ToString(), "Alerts", Links.WebLinks.OpenSecure);
                     return;
                 }
             }
             if (IsEnabled)
             {
-                Utility.StartIE(MainWindow.INDICT, Utility.GetAlertsEditURL(new string[] { code }), "Alerts", Links.WebLinks.OpenSecure);
+                Utility.StartIE(MainWindow.Reference, Utility.GetAlertsEditURL(new string[] { code }), "Alerts", Links.WebLinks.OpenSecure);
                 return;
             }
-            Utility.StartIE(MainWindow.INDICT, Utility.GetAlertsURL(new string[] { code }), "Alerts", Links.WebLinks.OpenSecure);
+            Utility.StartIE(MainWindow.Reference, Utility.GetAlertsURL(new string[] { code }), "Alerts", Links.WebLinks.OpenSecure);
         }
         internal void ShowAddScripWindow()
         {
@@ -746,18 +746,18 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         private void AddScripWindow_OnAddScripMB(string userId, string message)
         {
             try
             {
-                MainWindow.INDICT.MessageBoard.Add("AddScrip " + userId + ": " + message);
+                MainWindow.Reference.MessageBoard.Add("AddScrip " + userId + ": " + message);
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         internal void OpenSimulatorScripSelectionWindow()
@@ -769,9 +769,9 @@ namespace Pelralix.TradeTiger
         {
             // Called off the UI thread, it runs the welcome screen update there synchronously and
             // returns without building a new screen.
-            if (MainWindow.INDICT.Dispatcher.Thread != Thread.CurrentThread)
+            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
             {
-                object objWindow = MainWindow.INDICT.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(UpdateWelcomeScreen));
+                object objWindow = MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(UpdateWelcomeScreen));
                 return;
             }
             SimWelcomeScrn = new WelcomeScreen();
@@ -786,12 +786,12 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
         private void AddStudyFromToolboardMenu(object objnew)
         {
-            MainWindow.INDICT.ShowToolboardStatus("Add Study", null, false);
+            MainWindow.Reference.ShowToolboardStatus("Add Study", null, false);
             OpenToolboardWindow("AddStudy");
         }
     }
