@@ -53,5 +53,32 @@ namespace Pelralix.TradeTiger.Global
         {
             return ConfigurationManager.AppSettings["IsInstalledMode"] == "true";
         }
+
+        /// <summary>Brings the window that holds the element to the front of the others and activates it.</summary>
+        public static void ShiftWindowOntop(FrameworkElement element)
+        {
+            Window window = element == null ? null : Window.GetWindow(element);
+            if (window == null)
+                return;
+            window.Topmost = true;
+            window.Topmost = false;
+            window.Activate();
+        }
+
+        /// <summary>A chart window that can still be worked on: made and loaded (not closed).</summary>
+        public static bool IsValidControl(Window window)
+        {
+            return window != null && window.IsLoaded;
+        }
+
+        /// <summary>
+        /// Takes the clip off a chart window when the main window is maximised or restored, so it draws whole in the new
+        /// size; a minimised main window leaves it as it is.
+        /// </summary>
+        public static void removeClip(Window window, WindowState mainWindowState)
+        {
+            if (window != null && mainWindowState != WindowState.Minimized)
+                window.Clip = null;
+        }
     }
 }

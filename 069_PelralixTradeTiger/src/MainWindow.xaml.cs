@@ -695,7 +695,7 @@ namespace Pelralix.TradeTiger
                         #region IsLocationDependent
                         if (!(Global.Constants.IsLDAvailable) && !Global.Constants.IsAutoLoggedIn)
                         {
-                            if ((!TradeTigerClient.Reference.IsProxyAddressPortFilled))
+                            if (!(!string.IsNullOrEmpty(Pelralix.TradeTiger.PingUtility.ProxyData.Reference.ProxyAddress) && Pelralix.TradeTiger.PingUtility.ProxyData.Reference.ProxyPort != 0))
                             {
                                 try
                                 {
@@ -709,8 +709,8 @@ namespace Pelralix.TradeTiger
                                     }
                                     else
                                     {
-                                        if (Constants.DisplayRootForm != null)
-                                            Constants.DisplayRootForm.ServerSelection();
+                                        if (LoginWindow != null)
+                                            LoginWindow.Show();
                                     }
                                 }
                                 catch (Exception exce)
@@ -734,8 +734,8 @@ namespace Pelralix.TradeTiger
                     Constants.Logger.LogInfo("Network Is Not Available");
                     MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard("Market offline", Constants.DisConnectRedCOLOR);
                     this.ModeDisplay("Connecting...", "Market Closed", Constants.DisConnectRedCOLOR);
-                    CleanMultipleConnction(false);
-                    CleanupMarketConnect(false, true);
+                    TradeTigerClient.Reference.TradingServer.Shutdown();
+                    TradeTigerClient.Reference.FeedServer.CloseConnections();
 
                     try
                     {
@@ -766,8 +766,8 @@ namespace Pelralix.TradeTiger
                     Constants.IsNetworkAvailable = false;
                 }
 
-                CleanMultipleConnction(false);
-                CleanupMarketConnect(false, true);
+                TradeTigerClient.Reference.TradingServer.Shutdown();
+                TradeTigerClient.Reference.FeedServer.CloseConnections();
             }
             finally
             {
@@ -936,15 +936,12 @@ namespace Pelralix.TradeTiger
                         // to the front.
                         if (TradeTigerClient.Reference.UcRelativeStrength == null)
                         {
-                            TradeTigerClient.Reference.OpenRelativeStrengthWindow();
+                            TradeTigerClient.Reference.InitializeRelativeStrength();
                         }
                         else
                         {
                             Utility.ShiftWindowOntop(TradeTigerClient.Reference.UcRelativeStrength);
                         }
-                        break;
-                    case Subcription.ModuleID.MktWatchNo:
-
                         break;
                     case Subcription.ModuleID.MarketWatch:
 
@@ -975,7 +972,7 @@ namespace Pelralix.TradeTiger
             {
                 foreach (GraphContainer gba in TradeTigerClient.Reference.DicGraphCollection.Values)
                 {
-                    GraphBaseContainer gb = gba as GraphBaseContainer;
+                    GraphBaseContainer gb = gba.Parent?.Parent?.Parent as GraphBaseContainer;
                     if (gb != null)
                     {
                         if (Utility.IsValidControl(gb.ChartBookControl))
