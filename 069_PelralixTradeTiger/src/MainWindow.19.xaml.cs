@@ -328,11 +328,11 @@ namespace Pelralix.TradeTiger
                     // 2.0, a saved 1.9 is rejected and a saved 2.0 or 2.1 is kept.
                     var SupportedVersion = Version.Parse(AutoBackupConstants.StayLoggedInSupportedVersion);
                     // A file with no saved version is treated as too old and reset as well.
-                    if (LoggedInData.AppVersion == null || SupportedVersion > LoggedInData.AppVersion)
+                    if (LoggedInData.Version == null || SupportedVersion > LoggedInData.Version)
                     {
                         // The stored sign-in is reset before LoggedInData is cleared, so no stale
                         // credentials remain for BuildStaySignInRequest to pick up.
-                        ResetStayLoggedInStatus(true);
+                        ClearStayLoggedIn(true);
 
                         LoggedInData = null;
                         return false;
@@ -422,14 +422,14 @@ namespace Pelralix.TradeTiger
                 // A first sign-in always sends both the trade auto-login and the feed sign-in.
                 if (IsReconnect == false)
                 {
-                    ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
+                    ConnectClient(Global.Constants.TradeRequest.AutoLogin, BuildStaySignInRequest(false).ToString());
                     ConnectClient(Global.Constants.FeedRequest.Signin, StayLoginHelper.BuildStayFeedSignInRequest());
                 }
                 else if (TradeTigerClient.Reference.TradingServer.PrimSClient == null || !TradeTigerClient.Reference.TradingServer.PrimSClient.Connected || TradeTigerClient.Reference.FeedServer.PrimClient == null || !TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                 {
                     if (TradeTigerClient.Reference.TradingServer.PrimSClient == null || !TradeTigerClient.Reference.TradingServer.PrimSClient.Connected)
                     {
-                        ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
+                        ConnectClient(Global.Constants.TradeRequest.AutoLogin, BuildStaySignInRequest(false).ToString());
                     }
 
                     if (TradeTigerClient.Reference.FeedServer.PrimClient == null || !TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
@@ -480,8 +480,8 @@ namespace Pelralix.TradeTiger
 
                 // The saved login ID is used only when saved data exists and IsAutoLoggedIn is
                 // set. Otherwise the terminal login name is sent.
-                loginRequest.UserID = LoggedInData != null && LoggedInData.LoginID != null && Global.Constants.IsAutoLoggedIn
-                    ? LoggedInData.LoginID : Global.Constants.LoginID;
+                loginRequest.UserID = LoggedInData != null && LoggedInData.LoginId != null && Global.Constants.IsAutoLoggedIn
+                    ? LoggedInData.LoginId : Global.Constants.LoginID;
                 // The chosen user ID is also stored globally, so later requests use the same
                 // identity as this sign-in.
                 Global.Constants.LoginID = loginRequest.UserID;
@@ -489,10 +489,10 @@ namespace Pelralix.TradeTiger
                 loginRequest.TransactionType = Global.Constants.BlankValue;
                 loginRequest.BuySell = Global.Constants.Constant_BL;
                 loginRequest.MessagePassword = Global.Constants.BlankValue;
-                loginRequest.LocalIPAddress = Global.Cres.ClientIPAddress;
-                loginRequest.MACAddress = StayLoginHelper.GetMacAddress();
+                loginRequest.LocalIPAddress = Global.Utility.ClientIP();
+                loginRequest.MACAddress = Global.Constants.MacAddress();
                 loginRequest.ClientCode = loginRequest.DefaultClientCode;
-                loginRequest.AppVersionNo = Global.Cres.AppVersionNo;
+                loginRequest.AppVersionNo = Convert.ToString(Global.Constants.tradetigerVersion);
                 loginRequest.RequestTime = DateTime.Now.ToString();
 
                 // Without saved data or the auto-login flag, the default password constant is sent
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger
                 // IsAutoLoggedIn is set.
                 loginRequest.LoginAddress = LoggedInData != null ? LoggedInData.LoginAddress : string.Empty;
                 loginRequest.CompanyID = sessionManager.ClientType;
-                Global.Constants.ClientIP = Global.Cres.ClientIPAddress;
+                Global.Constants.ClientIP = Global.Utility.ClientIP();
 
                 // Exchange segments are replaced only when saved data holds them. Otherwise the
                 // segments already stored globally are left as they are.
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger
             {
                 // Only a fixed message is logged, and the request is returned with whatever fields
                 // were filled before the failure.
-                Logger.Logger.WriteToLogInfo(Global.Cres.Constant_LogManager_StaySignInRequest);
+                Logger.Logger.WriteToLogInfo(Keys.STAYSIGNINREQUESTFAILMSG);
             }
 
             return loginRequest;
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger
 
                 AutoLoginRequest.SessionManager = sessionManager;
                 AutoLoginRequest.UserID = Global.Constants.LoginID;
-                AutoLoginRequest.LoginTime = Global.Cres.CurrentTime;
+                AutoLoginRequest.LoginTime = DateTime.Now.ToString();
                 // A user type not listed here leaves UserRole at whatever value AutoLoginRequest
                 // already held.
                 switch (Global.Constants.CurrentUserType)
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToLogInfo(Global.Cres.Constant_LogManager_Auto_LoggedIn_StayLoggedInRequest + ex.ToString());
+                Logger.Logger.WriteToLogInfo(Keys.AUTOLOGINREQUESTFAILMSG + ex.ToString());
             }
         }
 
@@ -615,12 +615,12 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception)
                 {
-                    loginID = savedData.LoginID;
+                    loginID = savedData.LoginId;
                 }
 
                 // The file and backups are removed only when they belong to a different user than
                 // the one logged in now. A match keeps them and only clears the in-memory state.
-                if (savedData.LoginID != loginID)
+                if (savedData.LoginId != loginID)
                 {
                     if (File.Exists(stayLoggedInFilePath))
                     {
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.Write(ex);
+                Logger.Logger.WriteToLogInfo(ex.ToString());
             }
         }
 
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (!TradeTigerClient.Reference.TradingServer.PrimSClient.Connected)
                         {
-                            ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
+                            ConnectClient(Global.Constants.TradeRequest.AutoLogin, BuildStaySignInRequest(false).ToString());
                         }
                     }
                     else

@@ -8,6 +8,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         internal static class Keys
         {
+            internal const string AUTOLOGINREQUESTFAILMSG = "AUTOLOGINREQUESTFAILMSG";
             internal const string CLEARSTAYLOGGEDINBACKUPSFAILMSG = "CLEARSTAYLOGGEDINBACKUPSFAILMSG";
             internal const string LDSERVERFAILMSG = "LDSERVERFAILMSG";
             internal const string LDSERVERFAILRECONNECTMSG = "LDSERVERFAILRECONNECTMSG";
@@ -17,6 +18,7 @@ namespace Pelralix.TradeTiger
             internal const string LOGINWINDOWREQUESTMSG = "LOGINWINDOWREQUESTMSG";
             internal const string RECONNECTLIMITREACHEDMSG = "RECONNECTLIMITREACHEDMSG";
             internal const string STAYLOGGEDINORDINARYMODE = "STAYLOGGEDINORDINARYMODE";
+            internal const string STAYSIGNINREQUESTFAILMSG = "STAYSIGNINREQUESTFAILMSG";
             internal const string TERMINALAUTOLOGGINGMESSAGE = "TERMINALAUTOLOGGINGMESSAGE";
             internal const string TERMINALLOCKED = "TERMINALLOCKED";
             internal const string TRADESERVERDISCONNECTEDMSG = "TRADESERVERDISCONNECTEDMSG";
