@@ -23,26 +23,20 @@ namespace Pelralix.TradeTiger
 			{
 				// A visible login window means a login is already in progress, so a second click
 				// does nothing.
-				if (LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()) != null && LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()).IsVisible)
+				if (LoginWindow != null && LoginWindow.IsVisible)
 				{
 					return;
 				}
 				// Without network the login window is never prepared; the user only gets a notice.
 				if (!Constants.IsNetworkAvailable)
 				{
-					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_NoInternetConnection"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Notifications_NoInternetConnection", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					return;
 				}
-				SetProperty(this, frmName.frmMdLogin.ToString(), false);
 				// When LD is available the server may be chosen from the LD details and auto
 				// server selection is switched on; otherwise it is forced off.
 				if (Constants.IsLDAvailable)
 				{
-					if (IsLDAsServer(GetfrmLoginWin(frmName.frmMdLogin.ToString())))
-					{
-						WriteLog.WriteLogEntry("LogIn_Click LDServer");
-						NSExchange.ServerDetails(GetfrmLoginWin(frmName.frmMdLogin.ToString()));
-					}
 					Constants.IsAutoServerSelection = true;
 				}
 				else
@@ -53,43 +47,19 @@ namespace Pelralix.TradeTiger
 				// one-time login, no welcome screen and no multiple logins.
 				if (IsWelcomeScreenOff() && !Constants.IsMultipleLogin)
 				{
-					DisableLoginButtons(GetfrmLoginWin(frmName.frmMdLogin.ToString()));
-				}
-				NSBase.IsLoginSucceed(GetfrmLoginWin(frmName.frmMdLogin.ToString()), true);
-				if (GetfrmLoginWin(frmName.frmMdLogin.ToString()) != null)
-				{
-					NSBase.SetLoginWindowActive(GetfrmLoginWin(frmName.frmMdLogin.ToString()), true);
+					btnLogIn.IsEnabled = false;
 				}
 				// The application's main window is reset to this window before the login window is
-				// docked.
+				// shown.
 				Application.Current.MainWindow = this;
-				// The login dock window is filled only while it has no content; an existing login
-				// control is first detached from its old ToolWindow parent so it can be placed
-				// again.
-				if (LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()).Content == null)
+				// The login window is made once and shown again on later clicks; it takes the
+				// server selection mode just set.
+				if (LoginWindow == null)
 				{
-					if (GetfrmLoginWin(frmName.frmMdLogin.ToString()) == null)
-					{
-						KeepTSWindowActive();
-						Loadwise.LoadLayout(GetfrmLoginWin(frmName.frmMdLogin.ToString()), Loadwise.GetLayoutOwner());
-						VisibleDocWindow(LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()), GetfrmLoginWin(frmName.frmMdLogin.ToString()));
-					}
-					else
-					{
-						if (GetfrmLoginWin(frmName.frmMdLogin.ToString()).Parent != null)
-						{
-							ToolWindow parentWindow = GetfrmLoginWin(frmName.frmMdLogin.ToString()).Parent as ToolWindow;
-							if (parentWindow != null)
-							{
-								VisibleDocWindow(parentWindow, null);
-							}
-						}
-						VisibleDocWindow(LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()), GetfrmLoginWin(frmName.frmMdLogin.ToString()));
-					}
+					OpenLoginWindow(null, null);
 				}
-				bool flag3 = Extensions.VisibleWnChangePwd(this, frmName.frmMdLogin.ToString(), true);
-				LayoutDocument.AddLayoutDocument(GetfrmLoginWin(frmName.frmMdLogin.ToString()));
-				LayoutDocument.AddLayoutAnchor(GetfrmLoginWin(frmName.frmMdLogin.ToString()));
+				LoginWindow.IsAutoServerSelection = Constants.IsAutoServerSelection;
+				LoginWindow.Show();
 				// Marks that a login window has been shown for this session.
 				isFirstTime = true;
 			}
@@ -123,7 +93,7 @@ namespace Pelralix.TradeTiger
 				// answer Yes.
 				if (sender != null && sender != (object)Names.onTimeout)
 				{
-					yes = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_ConfirmLogoff"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+					yes = CustomMessageBox.CustomMessageBox.Show("Notifications_ConfirmLogoff", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
 				if (yes == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes || sender == (object)Names.onTimeout)
 				{
@@ -138,18 +108,16 @@ namespace Pelralix.TradeTiger
 					}
 					// Disconnect and feed stop come before the timers are torn down, so no
 					// heartbeat fires against a live connection being closed.
-					NSBase.TradeTigerNSDisconnect(this, false);
-					NSBase.StopFeed(this);
+					TradeTigerClient.Reference.TradingServer.Shutdown();
+					TradeTigerClient.Reference.FeedServer.CloseConnections();
 					WriteLog.WriteLogEntry("LogOut_Click");
 					// The feed user id is read before ClearValues and the other resets below,
 					// because the logoff link is built from it afterwards.
 					string eFeedUserId = GetFeedUserId();
 					// Each heartbeat timer is disposed first and then stopped; the FS counter is
 					// reset to zero so the next session starts counting from zero.
-					NSDataCommonInit.DisposeTimer(TimerTSHeartBeat);
-					NSDataCommonInit.DisposeTimer(TimerFSHeartBeat);
-					Methods.stopHeartBeat(TimerTSHeartBeat, false);
-					Methods.stopHeartBeat(TimerFSHeartBeat, false);
+					StopHeartBeatTS();
+					StopHeartBeatFS();
 					Constants.CounterFSHeartBeat = 0;
 					Methods.WriteClientTypeIntoSBLogdb(GetfrmLoginWin(frmName.frmMdLogin.ToString()));
 					UserSettingsValues.SaveRibbonState(MessageWindow.GetResizeModeByValue(ribbonMain.IsMinimized));
@@ -157,7 +125,7 @@ namespace Pelralix.TradeTiger
 					// sender completes silently.
 					if (sender != null)
 					{
-						CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_LogOff_TaskComplete"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+						CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Notifications_LogOff_TaskComplete", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					}
 					// The broker logoff page opens only when the app is not TradeTigerV3 and a
 					// logoff link is configured.
@@ -167,7 +135,7 @@ namespace Pelralix.TradeTiger
 					}
 					Constants.NpsData = null;
 					Methods.ClearValues();
-					Methods.EnableLoginButton(LBValues.GetLDValues());
+					btnLogIn.IsEnabled = true;
 					Constants.TSBrokerCode = string.Empty;
 					ClearWindows();
 					// The dynamic report panel is unloaded with the same handler it was registered
@@ -180,10 +148,10 @@ namespace Pelralix.TradeTiger
 					}
 					// The UAT session is marked logged out and recorded before the status writer
 					// stops, so this last status row is queued before writing ends.
-					Global.UAT.UATSession uATSession = UAT_Controller.GetUATSession();
+					Global.UAT.UATSession uATSession = new Global.UAT.UATSession();
 					uATSession.IsLogin = false;
-					Status_DB_Writer.Status_Work.AddStatusTableInfo(uATSession);
-					Status_DB_Writer.Stop();
+					Global.UAT.UATLogger.Log(uATSession);
+					Global.UAT.UserActivityTracking.Disconnect();
 				}
 				// Queued on the dispatcher whether or not the user confirmed, so OnLogOffCompleted
 				// also runs after a "No" answer and after a failed teardown step has been logged.
@@ -248,7 +216,7 @@ namespace Pelralix.TradeTiger
 			// notice.
 			if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Graph) && LDValues.GetPropertyBooleanValue(UserInfo.DicModule, Constants.eAccessModule.Graph))
 			{
-				CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_GraphDisable"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+				CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Notifications_GraphDisable", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				return;
 			}
 			Loadwise.ReportFormChangeInTabheader(ribbonMain, aei);
@@ -396,20 +364,20 @@ namespace Pelralix.TradeTiger
 				Themes.RemoveThemeResources("Black Theme");
 				Themes.LoadThemeResources("Black Theme Resources");
 				Themes.CurrentTheme = "DefaultThemeTR625";
-				Themes.WriteThemeLog("Changed Theme Start Black");
+				WriteLog.WriteLogEntry("Changed Theme Start Black");
 				ChangeTheme();
 				// Each theme sets its own pair of ribbon menu items to false and all others to
 				// true.
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lv, false);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(GI, false);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lw, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(HI, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(ly, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(JI, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lx, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(II, true);
+				mniHomeBlack.IsEnabled = false;
+				mniSettingsBlack.IsEnabled = false;
+				mniHomeBlue.IsEnabled = true;
+				mniSettingsBlue.IsEnabled = true;
+				mniHomeSilver.IsEnabled = true;
+				mniSettingsSilver.IsEnabled = true;
+				mniHomeOrange.IsEnabled = true;
+				mniSettingsOrange.IsEnabled = true;
 				ChangeTitleImage("DefaultThemeTR625");
-				Themes.SaveCurrentTheme();
+				Themes.SerializeTheme();
 				// After a theme change the order window is re-fitted and faded in again, using
 				// whichever order control is configured, and only if it is docked in a parent.
 				if (Constants.IsNewOrderControl)
@@ -443,18 +411,18 @@ namespace Pelralix.TradeTiger
 				Themes.RemoveThemeResources("Blue Theme");
 				Themes.LoadThemeResources("Blue Theme Resources");
 				Themes.CurrentTheme = "DefaultThemeBlue";
-				Themes.WriteThemeLog("Changed Theme Start Blue");
+				WriteLog.WriteLogEntry("Changed Theme Start Blue");
 				ChangeTheme();
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lv, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(GI, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lw, false);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(HI, false);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(ly, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(JI, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lx, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(II, true);
+				mniHomeBlack.IsEnabled = true;
+				mniSettingsBlack.IsEnabled = true;
+				mniHomeBlue.IsEnabled = false;
+				mniSettingsBlue.IsEnabled = false;
+				mniHomeSilver.IsEnabled = true;
+				mniSettingsSilver.IsEnabled = true;
+				mniHomeOrange.IsEnabled = true;
+				mniSettingsOrange.IsEnabled = true;
 				ChangeTitleImage("DefaultThemeTR625");
-				Themes.SaveCurrentTheme();
+				Themes.SerializeTheme();
 				if (Constants.IsNewOrderControl)
 				{
 					if (ToolWndOrderNew != null && ToolWndOrderNew.Parent != null)
@@ -481,21 +449,21 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				Themes.WriteThemeLog("Changed Theme Start Orange");
+				WriteLog.WriteLogEntry("Changed Theme Start Orange");
 				Themes.RemoveThemeResources("Orange Theme");
 				Themes.LoadThemeResources("Default Theme Resources");
 				Themes.CurrentTheme = "DefaultThemeOrange";
 				ChangeTheme();
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lv, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(GI, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lw, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(HI, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(ly, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(JI, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lx, false);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(II, false);
+				mniHomeBlack.IsEnabled = true;
+				mniSettingsBlack.IsEnabled = true;
+				mniHomeBlue.IsEnabled = true;
+				mniSettingsBlue.IsEnabled = true;
+				mniHomeSilver.IsEnabled = true;
+				mniSettingsSilver.IsEnabled = true;
+				mniHomeOrange.IsEnabled = false;
+				mniSettingsOrange.IsEnabled = false;
 				ChangeTitleImage("DefaultThem40035");
-				Themes.SaveCurrentTheme();
+				Themes.SerializeTheme();
 				if (Constants.IsNewOrderControl)
 				{
 					if (ToolWndOrderNew != null && ToolWndOrderNew.Parent != null)
@@ -522,21 +490,21 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				Themes.WriteThemeLog("Changed Theme Start Silver");
+				WriteLog.WriteLogEntry("Changed Theme Start Silver");
 				Themes.RemoveThemeResources("Silver Theme");
 				Themes.LoadThemeResources("Default Theme Resources");
 				Themes.CurrentTheme = "DefaultTheme82950";
 				ChangeTheme();
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lv, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(GI, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lw, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(HI, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(ly, false);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(JI, false);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(lx, true);
-				Methods.Initiate_RibbonMenuItem_ThemeChanger(II, true);
+				mniHomeBlack.IsEnabled = true;
+				mniSettingsBlack.IsEnabled = true;
+				mniHomeBlue.IsEnabled = true;
+				mniSettingsBlue.IsEnabled = true;
+				mniHomeSilver.IsEnabled = false;
+				mniSettingsSilver.IsEnabled = false;
+				mniHomeOrange.IsEnabled = true;
+				mniSettingsOrange.IsEnabled = true;
 				ChangeTitleImage("DefaultTheme82950");
-				Themes.SaveCurrentTheme();
+				Themes.SerializeTheme();
 				if (Constants.IsNewOrderControl)
 				{
 					if (ToolWndOrderNew != null && ToolWndOrderNew.Parent != null)

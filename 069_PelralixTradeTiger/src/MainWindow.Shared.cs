@@ -28,6 +28,11 @@ namespace Pelralix.TradeTiger
         DispatcherTimer TimerFSHeartBeat = new DispatcherTimer();
 
         /// <summary>
+        /// The trading and feed server heartbeat threads (made when first started, cleared when stopped).
+        /// </summary>
+        System.Threading.Thread tHeartBeatTS, tHeartBeatFS;
+
+        /// <summary>
         /// Populate to list flag
         /// </summary>
         public bool IsPopulateToList = true;
