@@ -1,6 +1,6 @@
 namespace A
 {
-    internal sealed class ARU
+    internal sealed partial class ARU
     {
         internal static ARU sh;
     }

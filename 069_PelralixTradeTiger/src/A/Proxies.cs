@@ -18,3 +18,33 @@ namespace A
         }
     }
 }
+
+namespace A
+{
+    // Call forwarders of the main window's shortcut labels (MainWindow.77): the shortcut's caption, modifier and key
+    // texts, the string comparisons, replace and joins the label is built with, and the menu item's gesture text.
+    internal static class HVDB { internal static string A(ShortCuts shortCut) { return shortCut.EventCaption; } }
+    internal static class GVDB { internal static string A(ShortCuts shortCut) { return shortCut.ModifierName; } }
+    internal static class FVDB { internal static string A(ShortCuts shortCut) { return shortCut.KeyCaption; } }
+    internal static class DKU { internal static bool A(string left, string right) { return left == right; } }
+    internal static class SKU { internal static bool A(string left, string right) { return left != right; } }
+    internal static class UQW { internal static string A(string text, string oldValue, string newValue) { return text.Replace(oldValue, newValue); } }
+    internal static class YEU { internal static string A(string[] parts) { return string.Concat(parts); } }
+    internal static class LEU { internal static string A(string first, string second, string third) { return string.Concat(first, second, third); } }
+    internal sealed partial class ARU { internal static void A(System.Windows.Controls.MenuItem item, string gestureText) { item.InputGestureText = gestureText; } }
+
+    // The hash a string switch is compiled to (the compiler's ComputeStringHash, 32-bit FNV-1a).
+    internal static class PCU
+    {
+        internal static uint A(string text)
+        {
+            uint hash = 2166136261u;
+            if (text != null)
+            {
+                foreach (char c in text)
+                    hash = (c ^ hash) * 16777619u;
+            }
+            return hash;
+        }
+    }
+}
