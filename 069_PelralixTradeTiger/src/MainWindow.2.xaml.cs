@@ -81,9 +81,8 @@ namespace Pelralix.TradeTiger
             try
             {
                 oDynamicRptControl = new DynamicReportControl();
-                DynamicView.Initialize(this);
-                DynamicView.Reference.OnDynamicReq += new DynamicView.OnDynamicReqHandler(OnReportActivation);
-                DynamicView.Reference.OnDynamicShowTittle += new DynamicView.OnDynamicShowTittleHandler(OnReportTitle);
+                DynamicView.Refference.OnDynamicShowTittle += new DynamicView.OnDynamicShowTittleHandler(OnReportActivation);
+                DynamicView.Refference.OnDynamicReqsend += new DynamicView.OnDynamicReqHandler(OnReportTitle);
             }
             catch (Exception ex)
             {
@@ -412,7 +411,7 @@ namespace Pelralix.TradeTiger
                         // When another copy is running or no user is logged in, server selection
                         // is skipped. Only the message board is shown, plus a background
                         // scrip-master download when ApplicationMode is present and is not 1.
-                        if (IsMultiExeRunning || !this.IsUserLoggedIn())
+                        if (IsMultiExeRunning || !this.IsStayLoggedIn())
                         {
                             if (System.Configuration.ConfigurationManager.AppSettings["ApplicationMode"] != null)
                             {
@@ -423,9 +422,9 @@ namespace Pelralix.TradeTiger
                             }
 
                             CHRestorationManager.SetValue(this, WindowName.ServerSelection, true);
-                            this.GetMessageBoardWindow().Open();
-                            this.GetMessageBoardWindow().IsSelected = true;
-                            this.GetMessageBoardWindow().Activate();
+                            MessageBoardToolwindow.Open();
+                            MessageBoardToolwindow.IsSelected = true;
+                            MessageBoardToolwindow.Activate();
                             break;
                         }
 
@@ -467,7 +466,7 @@ namespace Pelralix.TradeTiger
                                 if (response.Item2.RESULT == "WARNING")
                                 {
                                     TradeTigerLogin.GetInstance.MessageBoard.AddMessage(response.Item2.MESSAGE);
-                                    MessageBoxEx.MessageBoxResult warningResult = MessageBoxEx.Show(response.Item2.MESSAGE, Constants.AppTitle, MessageBoxEx.MessageBoxButton.OK, MessageBoxEx.MessageBoxIcon.Warning, MessageBoxEx.SetButtonFocus.Default);
+                                    MessageBoxEx.MessageBoxResult warningResult = MessageBoxEx.Show(response.Item2.MESSAGE, Constants.AppTitle, MessageBoxEx.MessageBoxButton.OK, MessageBoxEx.MessageBoxIcon.Warning, MessageBoxEx.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -568,9 +567,9 @@ namespace Pelralix.TradeTiger
                 this.ShowHomeNew();
                 ResearchMessage.Visibility = Visibility.Visible;
                 MainWindow.Reference.DiaplayNotification();
-                if (this.GetMessageBoardWindow() != null)
+                if (MessageBoardToolwindow != null)
                 {
-                    this.GetMessageBoardWindow().Activate();
+                    MessageBoardToolwindow.Activate();
                 }
                 IndicesStaticData.Register(MainWindow.Reference);
                 APISettingsControl.Reference.BtnHide.Click += new RoutedEventHandler(BtnHide_Click);
@@ -828,12 +827,12 @@ namespace Pelralix.TradeTiger
                 {
                     File.Move("TradeTiger.exe", "TradeTiger_Backup.exe");
                     File.Move("TradeTiger_Previous.exe", "TradeTiger.exe");
-                    MessageBoxEx.MessageBoxResult revertedResult = MessageBoxEx.Show("The previous version has been restored. Please restart the application.", Constants.AppTitle, MessageBoxEx.MessageBoxButton.OK, MessageBoxEx.MessageBoxIcon.Information, MessageBoxEx.SetButtonFocus.Default);
+                    MessageBoxEx.MessageBoxResult revertedResult = MessageBoxEx.Show("The previous version has been restored. Please restart the application.", Constants.AppTitle, MessageBoxEx.MessageBoxButton.OK, MessageBoxEx.MessageBoxIcon.Information, MessageBoxEx.SetButtonFocus.None);
                     isVersionReverted = true;
                 }
                 else
                 {
-                    MessageBoxEx.MessageBoxResult notFoundResult = MessageBoxEx.Show("The previous version is not available.", Constants.AppTitle, MessageBoxEx.MessageBoxButton.OK, MessageBoxEx.MessageBoxIcon.Information, MessageBoxEx.SetButtonFocus.Default);
+                    MessageBoxEx.MessageBoxResult notFoundResult = MessageBoxEx.Show("The previous version is not available.", Constants.AppTitle, MessageBoxEx.MessageBoxButton.OK, MessageBoxEx.MessageBoxIcon.Information, MessageBoxEx.SetButtonFocus.None);
                 }
                 return;
             }

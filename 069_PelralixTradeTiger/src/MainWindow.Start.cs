@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger
         DockSiteLayoutSerializer dockSiteLayoutSerializer = new DockSiteLayoutSerializer();
 
         /// <summary>Held while this copy of the program runs, so a second copy sees it.</summary>
-        Mutex singleInstanceMutex;
+        static Mutex singleInstanceMutex;
 
         /// <summary>The research message control of the message board tool window, which opens its browser through OnCreateNewHost.</summary>
         internal ResearchMessageControl ResearchMessage;

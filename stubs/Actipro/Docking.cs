@@ -102,6 +102,8 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public bool IsOpen { get; set; }
         public bool IsActive => DockSite != null && DockSite.ActiveWindow == this;
 
+        /// <summary>Opens the window (it shows again in its place) without activating it.</summary>
+        public void Open() { IsOpen = true; }
         public void Activate() => Activate(true);
         public void Activate(bool focus) { IsOpen = true; DockSite?.OnActivated(this); if (focus) Focus(); }
 
