@@ -659,6 +659,78 @@ namespace Pelralix.TradeTiger.Global
             set { objHeaderDictionary["NoOfPackets"] = value; }
         }
 
+        // The entries of the login request XltOption sends through the messenger, kept the same way.
+        public string UserType
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("UserType", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["UserType"] = value; }
+        }
+        public string UserID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("UserID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["UserID"] = value; }
+        }
+        public string Password
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Password", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Password"] = value; }
+        }
+        public string NewPassword
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("NewPassword", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["NewPassword"] = value; }
+        }
+        public string SecPassword
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("SecPassword", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["SecPassword"] = value; }
+        }
+        public string MediaType
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("MediaType", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["MediaType"] = value; }
+        }
+        public string NetType
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("NetType", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["NetType"] = value; }
+        }
+        public string RemoteAddress
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("RemoteAddress", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["RemoteAddress"] = value; }
+        }
+        public string Segment
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Segment", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Segment"] = value; }
+        }
+        public string LocalSysIP
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("LocalSysIP", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["LocalSysIP"] = value; }
+        }
+
+        // The entries of the mentor report request Ignite sends, kept the same way.
+        public string DataObject_TypeName
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("DataObject_TypeName", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["DataObject_TypeName"] = value; }
+        }
+        public void SetStatusFlags(string value) { objHeaderDictionary["StatusFlags"] = value ?? string.Empty; }
+        public void SetStatusFlagMessage(string value) { objHeaderDictionary["StatusFlagMessage"] = value ?? string.Empty; }
+        public void SetAppStatusCode(string value) { objHeaderDictionary["AppStatusCode"] = value ?? string.Empty; }
+        public void SetAppStatusCodeStausMessage(string value) { objHeaderDictionary["AppStatusCodeStausMessage"] = value ?? string.Empty; }
+        public void SetMessage(string value) { objHeaderDictionary["Message"] = value ?? string.Empty; }
+        public void SetIP(string value) { objHeaderDictionary["IP"] = value ?? string.Empty; }
+        public void SetMachineName(string value) { objHeaderDictionary["MachineName"] = value ?? string.Empty; }
+        public void SetWorkStationIP(string value) { objHeaderDictionary["WorkStationIP"] = value ?? string.Empty; }
+        public void SetMessageID(string value) { objHeaderDictionary["MessageID"] = value ?? string.Empty; }
+        public void SetSessionID(string value) { objHeaderDictionary["SessionID"] = value ?? string.Empty; }
+        public void SetRequestData(string value) { objHeaderDictionary["RequestData"] = value ?? string.Empty; }
+        public void SetResponseData(string value) { objHeaderDictionary["ResponseData"] = value ?? string.Empty; }
+        public void SetMessageDateTime(DateTime value) { objHeaderDictionary["MessageDateTime"] = value.ToString(Constants.DateTimeFormat); }
+
         #endregion
 
         #region Methods

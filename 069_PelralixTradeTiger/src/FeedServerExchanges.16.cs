@@ -38,11 +38,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException so)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
+                    Logger.Logger.Instance.Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                    Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                 }
             };
             try
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
             }
         }
         private void OnIndicesCompleteUpdate(object sender, MarketIndex mktidx)
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Charts match on both Symbol and Exchange, since the same symbol can trade on
                     // more than one exchange.
-                    foreach (var item in GlobalMemory.SelectedFeedServerExchanges.DicGraphCollection)
+                    foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (item.Value.Symbol == ticky.Symbol)
                         {
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(" :: In OnLTPUpdate method :: " + ex);
+                    Logger.Logger.Instance.Fatal(" :: In OnLTPUpdate method :: " + ex);
                 }
             };
             if (MainWindow.GetMainwindowDispatcher().CheckAccess())
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
             }
             // Unlike the other handlers, UpdateMinMaxInUI runs directly on the calling thread,
             // even when that is not the dispatcher thread.
-            if (GlobalMemory.LevelOneTTMainWindow != null)
+            if (TradeTigerClient.Reference != null)
             {
                 UpdateMinMaxInUI(minMaxData);
             }
@@ -143,11 +143,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException so)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
+                    Logger.Logger.Instance.Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                    Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                 }
             };
 
@@ -181,11 +181,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException so)
                     {
-                        UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
+                        Logger.Logger.Instance.Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                        Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                     }
                 };
                 if (MainWindow.GetMainwindowDispatcher().CheckAccess())
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger
                 }
                 try
                 {
-                    foreach (var item in GlobalMemory.SelectedFeedServerExchanges.DicGraphCollection)
+                    foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (item.Value.Symbol == MDVO.Token)
                         {
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Error(ex);
+                    Logger.Logger.Instance.Error(ex);
                 }
                 // Both summary panels are updated unconditionally. A null panel throws into the
                 // outer catch, which only logs it.
@@ -220,13 +220,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
             }
         }
 
         private void OnFacilityUpdate(object sender, string Sym)
         {
-            UtilityLog.getUtilityLogger().Debug(Sym);
+            Logger.Logger.Instance.Debug(Sym);
         }
         #endregion
         /// <summary>
@@ -269,14 +269,14 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain022 + ex);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain022 + ex);
             }
         }
         private void OnAllDFTServerResponseCompleted(object sender, object AllServerResponse, string completedmessage)
         {
             // The response array arrives as the sender argument, not as AllServerResponse. A
             // sender of any other type throws InvalidCastException, which is not caught here.
-            GlobalMemory.LevelOneTTMainWindow.UpdateMFMasterResponse((DFTMFMasterResponse[])sender);
+            TradeTigerClient.Reference.UpdateMFMasterResponse((DFTMFMasterResponse[])sender);
         }
         private void OnGraphIntradayRequestHandler(object sender, string InstrumentIdntifier)
         {
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(" :: In OnGraphIntradayRequestHandler method :: " + ex.Message + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(" :: In OnGraphIntradayRequestHandler method :: " + ex.Message + ex.StackTrace);
             }
         }
 
@@ -312,13 +312,13 @@ namespace Pelralix.TradeTiger
         {
             // Open scrip pickers are refreshed first, then the shared MarketData references are
             // replaced with the exchange's dictionaries.
-            if (GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow != null)
+            if (TradeTigerClient.Reference.MFAddScripWindow != null)
             {
-                GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                TradeTigerClient.Reference.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
             }
-            if (GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow != null)
+            if (TradeTigerClient.Reference.oNormalOrderWindow != null)
             {
-                GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                TradeTigerClient.Reference.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
             }
             // MarketData holds the MFExchange dictionary references directly rather than copies.
             // Later changes made through MFExchange are visible here.
@@ -330,11 +330,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.AddInMasterWindow(masterDateItem, isAdd);
+                TradeTigerClient.Reference.MasterDownloaderWindow.AddInMasterWindow(masterDateItem, isAdd);
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(" :: In OnMasterWindow method :: " + ex);
+                Logger.Logger.Instance.Fatal(" :: In OnMasterWindow method :: " + ex);
             }
         }
 
@@ -353,11 +353,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.UpdateMasterLog("MF", state);
+                TradeTigerClient.Reference.MasterDownloaderWindow.UpdateMasterLog("MF", state);
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain049 + ex);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain049 + ex);
             }
         }
 
@@ -380,12 +380,12 @@ namespace Pelralix.TradeTiger
                 // silent apart from exceptions.
                 if (MFExchange.LoadSchemeReference(path))
                 {
-                    UtilityLog.getUtilityLogger().Debug(Strings.MFDownloader + MFExchange.SchemeReferences.Count);
+                    Logger.Logger.Instance.Debug(Strings.MFDownloader + MFExchange.SchemeReferences.Count);
                 }
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Error(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -415,22 +415,22 @@ namespace Pelralix.TradeTiger
 
                 // The message ends in " in " with nothing appended after it.
                 GlobalMethods.InsertMessage(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
-                UtilityLog.getUtilityLogger().Debug(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
-                GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.UpdateMasterLog("MF", Strings.SpanCalCompletedMessageBoardTitle);
-                if (GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow != null)
+                Logger.Logger.Instance.Debug(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
+                TradeTigerClient.Reference.MasterDownloaderWindow.UpdateMasterLog("MF", Strings.SpanCalCompletedMessageBoardTitle);
+                if (TradeTigerClient.Reference.MFAddScripWindow != null)
                 {
-                    GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                    TradeTigerClient.Reference.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
                 }
-                if (GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow != null)
+                if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                 {
-                    GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                    TradeTigerClient.Reference.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
                 }
                 MarketData.MFScripmaster = MFExchange.DicScripMaster;
                 MarketData.ReverseMFScripMaster = MFExchange.ReverseScripMaster;
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain050 + ex);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain050 + ex);
             }
         }
 
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception exception)
                             {
-                                UtilityLog.getUtilityLogger().Fatal(Strings.OnFeedFOUpdate + exception);
+                                Logger.Logger.Instance.Fatal(Strings.OnFeedFOUpdate + exception);
                             }
                         }
                     }
@@ -476,20 +476,20 @@ namespace Pelralix.TradeTiger
                 {
                     // Dereferences LevelOneTTMainWindow without a null check. An exception here
                     // lands in the outer catch and is only logged.
-                    if (GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow != null)
+                    if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                     {
-                        GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow.UpdateTicker(MFTickData);
+                        TradeTigerClient.Reference.oNormalOrderWindow.UpdateTicker(MFTickData);
                     }
 
-                    if (GlobalMemory.LevelOneTTMainWindow.oMFOrderReportControl != null)
+                    if (TradeTigerClient.Reference.oMFOrderReportControl != null)
                     {
-                        GlobalMemory.LevelOneTTMainWindow.oMFOrderReportControl.UpdatePrice(MFTickData);
+                        TradeTigerClient.Reference.oMFOrderReportControl.UpdatePrice(MFTickData);
                     }
                 }
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain047 + ex);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain047 + ex);
             }
         }
 
@@ -517,11 +517,11 @@ namespace Pelralix.TradeTiger
                         }
                         catch (StackOverflowException ex)
                         {
-                            UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                            Logger.Logger.Instance.Fatal(Strings.PelralixMain055 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                         }
                         catch (Exception ex)
                         {
-                            UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                            Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                         }
                     };
                 if (MainWindow.GetMainwindowDispatcher().CheckAccess())
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger
                 // queued, so they can reach charts before the depth window updates.
                 try
                 {
-                    foreach (var item in GlobalMemory.SelectedFeedServerExchanges.DicGraphCollection)
+                    foreach (var item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (item.Value.Symbol == pMDepthVO.Token)
                         {
@@ -549,18 +549,18 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    UtilityLog.getUtilityLogger().Fatal(" :: In OnMFMarketDepthUpdate method :: " + ex);
+                    Logger.Logger.Instance.Fatal(" :: In OnMFMarketDepthUpdate method :: " + ex);
                 }
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
             }
         }
 
         private void OnLoggerUpdate(object sender, string InstrumentID)
         {
-            UtilityLog.getUtilityLogger().Debug(InstrumentID);
+            Logger.Logger.Instance.Debug(InstrumentID);
         }
         private void OnMFIndicesCompleteUpdate(object sender, MarketIndex MarketIndices)
         {
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger
                                     {
                                         TradeHelpers.getTradeHelper().NewCashOrderBook(Constants.CashOrderBook);
                                     }
-                                    ReportBusinessLayer.GetNotificationOrderDate(GlobalMemory.LevelOneTTMainWindow);
+                                    ReportBusinessLayer.GetNotificationOrderDate(TradeTigerClient.Reference);
                                 }
                                 else
                                 {
@@ -624,7 +624,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     TradeHelpers.getTradeHelper().NewCashOrderBook(Constants.CashOrderBook);
                                 }
-                                ReportBusinessLayer.GetNotificationOrderDate(GlobalMemory.LevelOneTTMainWindow);
+                                ReportBusinessLayer.GetNotificationOrderDate(TradeTigerClient.Reference);
                             }
                             else
                             {
@@ -637,13 +637,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                UtilityLog.getUtilityLogger().Fatal(Strings.MFAddScripMethodException + ex.Message + ex.StackTrace);
+                Logger.Logger.Instance.Fatal(Strings.MFAddScripMethodException + ex.Message + ex.StackTrace);
             }
         }
 
         private void UpdateMinMaxInUI(MarketIndex objMarketIndex)
         {
-            GlobalMemory.LevelOneTTMainWindow.UpdateMinMax(objMarketIndex);
+            TradeTigerClient.Reference.UpdateMinMax(objMarketIndex);
         }
         #endregion
     }

@@ -17,6 +17,7 @@ namespace Pelralix.TradeTiger.XltOption
     using static Global.GeneralEvents;
     using static Global.Serializer;
     using static Global.Utility;
+    using static XltOptScripType;
 
     /// <summary>
     /// Initializes code to access core names and types applicable for Xlt Option window
@@ -93,17 +94,17 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                assetTypes.Add(new XltOptAssetType() { ID = 1, Name = "Equity" });
-                assetTypes.Add(new XltOptAssetType() { ID = 2, Name = "Derivatives" });
-                assetTypes.Add(new XltOptAssetType() { ID = 3, Name = "Currency" });
+                assetTypes.Add(new XltOptAssetType() { AssetID = 1, AssetName = "Equity" });
+                assetTypes.Add(new XltOptAssetType() { AssetID = 2, AssetName = "Derivatives" });
+                assetTypes.Add(new XltOptAssetType() { AssetID = 3, AssetName = "Currency" });
 
-                productTypes.Add(new XltOptProductType() { ID = 1, Name = "Indices" });
+                productTypes.Add(new XltOptProductType() { ProductTypeID = 1, ProductName = "Indices" });
 
-                actionTypes.Add(new XltOptActionName() { ID = 1, Name = "Placed" });
-                actionTypes.Add(new XltOptActionName() { ID = 2, Name = "Dropped" });
+                actionTypes.Add(new XltOptActionName() { ActionID = 1, ActionName = "Placed" });
+                actionTypes.Add(new XltOptActionName() { ActionID = 2, ActionName = "Dropped" });
 
-                recommendationTypes.Add(new XltOptRecoType() { ID = 0, Name = "Placed" });
-                recommendationTypes.Add(new XltOptRecoType() { ID = 1, Name = "Dropped" });
+                recommendationTypes.Add(new XltOptRecoType() { RecoID = 0, RecoType = "Placed" });
+                recommendationTypes.Add(new XltOptRecoType() { RecoID = 1, RecoType = "Dropped" });
 
             }
             catch (Exception ex)
@@ -126,15 +127,15 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     SessionId = SessionID.ToString(),
                     MessageID = ((int)transCode).ToString(),
-                    UserID = ClientUserID,
-                    DealerID = ClientUserID,
+                    UserID = ClientLoginID,
+                    DealerID = ClientLoginID,
                     DownloadID = string.Empty,
-                    ClientCode = ClientUserID,
+                    ClientCode = ClientLoginID,
                 };
 
                 if (isTradeServerRequest)
                 {
-                    requestString = TradeServerRequestString(reqHeader);
+                    requestString = reqHeader.ToString();
                     requestString = requestString + actualData + "|";
                     OnRequestHandler(requestString);
                 }
@@ -142,10 +143,10 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     var mgReqHeader = new MessengerHeader
                     {
-                        UserHeader = reqHeader,
+                        Header = reqHeader,
                         UserType = "11",
-                        TranCode = (int)TradeRequestTranCode.Login,
-                        UserID = ClientUserID,
+                        TransCode = ((int)TradeRequestTranCode.Login).ToString(),
+                        UserID = ClientLoginID,
                         Password = Utility.ClientPassword,
                         NewPassword = Utility.ClientPassword,
                         SecPassword = string.Empty,
@@ -156,7 +157,7 @@ namespace Pelralix.TradeTiger.XltOption
                         LocalSysIP = GetLocalAddress()
                     };
 
-                    requestString = TradeServerRequestString(mgReqHeader);
+                    requestString = mgReqHeader.ToString();
                     requestString = requestString + actualData + "|";
                     OnRequestHandler(requestString);
                 }
@@ -193,9 +194,9 @@ namespace Pelralix.TradeTiger.XltOption
         public List<XltOptProductType> GetMentorProducts()
         {
             List<XltOptProductType> lstMentorProducts = new List<XltOptProductType>();
-            if (ChkAccessModule(eAccessModule.MentorChart))
+            if (UserInfo.HasModuleAccess(eAccessModule.MentorChart))
             {
-                lstMentorProducts.Add(new XltOptProductType { ID = 34, Name = "Mentor" });
+                lstMentorProducts.Add(new XltOptProductType { ProductTypeID = 34, ProductName = "Mentor" });
             }
 
             return lstMentorProducts;
@@ -205,7 +206,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return (from v in XltOptCores where (v.CoreTypeID == typeid) && (!isActive.HasValue || v.IsActive == isActive.Value) select v).ToObservableCollection();
+                return new ObservableCollection<XltOptionsCore>(from v in XltOptCores where (v.TypeId == typeid) && (!isActive.HasValue || v.IsActive == isActive.Value) select v);
             }
             catch (Exception ex)
             {
@@ -218,7 +219,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return (from v in XltOptCores where (v.CoreTypeID == typeid) && (v.IsActive == isActive) && (v.CoreName == "CALLED" || v.CoreName == "DROPPED") select v).ToObservableCollection();
+                return new ObservableCollection<XltOptionsCore>(from v in XltOptCores where (v.TypeId == typeid) && (v.IsActive == isActive) && (v.Name == "CALLED" || v.Name == "DROPPED") select v);
             }
             catch (Exception ex)
             {
@@ -232,10 +233,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptAssetType asset = assetTypes.FirstOrDefault(v => v.Name == assetName);
+                XltOptAssetType asset = assetTypes.FirstOrDefault(v => v.AssetName == assetName);
                 if (asset == null)
                     return -1;
-                return asset.ID;
+                return asset.AssetID;
             }
             catch (Exception ex)
             {
@@ -249,10 +250,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptAssetType asset = assetTypes.FirstOrDefault(v => v.ID == assetID);
+                XltOptAssetType asset = assetTypes.FirstOrDefault(v => v.AssetID == assetID);
                 if (asset == null)
                     return null;
-                return asset.Name;
+                return asset.AssetName;
             }
             catch (Exception ex)
             {
@@ -293,10 +294,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptRecoType recoTypes = recommendationTypes.FirstOrDefault(v => v.Index == recoId);
+                XltOptRecoType recoTypes = recommendationTypes.FirstOrDefault(v => v.RecoID == recoId);
                 if (recoTypes == null)
                     return null;
-                return recoTypes.Name;
+                return recoTypes.RecoType;
             }
             catch (Exception ex)
             {
@@ -310,10 +311,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptProductType productType = productTypes.FirstOrDefault(v => v.ID == producttypeId);
+                XltOptProductType productType = productTypes.FirstOrDefault(v => v.ProductTypeID == producttypeId);
                 if (productType == null)
                     return null;
-                return productType.Name;
+                return productType.ProductName;
             }
             catch (Exception ex)
             {
@@ -327,10 +328,10 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptionsCore core = XltOptCores.FirstOrDefault(v => v.CoreTypeID == typeid && (!isActive.HasValue || v.IsActive == isActive.Value) && v.CoreID == id);
+                XltOptionsCore core = XltOptCores.FirstOrDefault(v => v.TypeId == typeid && (!isActive.HasValue || v.IsActive == isActive.Value) && v.Id == id);
                 if (core == null)
                     return null;
-                return core.CoreName;
+                return core.Name;
             }
             catch (Exception ex)
             {
@@ -344,12 +345,12 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptionsCore core = XltOptCores.FirstOrDefault(v => v.CoreTypeID == typeid && (!isActive.HasValue || v.IsActive == isActive.Value) && v.CoreName == name);
+                XltOptionsCore core = XltOptCores.FirstOrDefault(v => v.TypeId == typeid && (!isActive.HasValue || v.IsActive == isActive.Value) && v.Name == name);
                 if(core == null)
                 {
                     return -1; 
                 }
-                return core.CoreID;
+                return core.Id;
             }
             catch (Exception ex)
             {
@@ -368,7 +369,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return XltOptCores.FirstOrDefault(v => v.CoreTypeID == typeid && v.CoreName == name);
+                return XltOptCores.FirstOrDefault(v => v.TypeId == typeid && v.Name == name);
             }
             catch (Exception ex)
             {
@@ -382,7 +383,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return xltOptCalls.FirstOrDefault(v => v.CallID == callID).ZoneDetails.ToList();
+                return xltOptCalls.FirstOrDefault(v => v.CallId == callID).XltOptDSZoneDetail.ToList();
             }
             catch (Exception ex)
             {
@@ -396,7 +397,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return xltOptCalls.FirstOrDefault(v => v.CallID == callId).TradeStrategyDetails.ToList();
+                return xltOptCalls.FirstOrDefault(v => v.CallId == callId).XltOptTradeStrategy.ToList();
             }
             catch (Exception ex)
             {
@@ -410,7 +411,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return xltOptCalls.FirstOrDefault(v => v.CallID == callId).LogDetail.ToList();
+                return xltOptCalls.FirstOrDefault(v => v.CallId == callId).XltOptLogDetail.ToList();
             }
             catch (Exception ex)
             {
@@ -424,7 +425,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                XltOptCall resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == callId);
+                XltOptCall resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == callId);
                 if (resultCall != null)
                     return Clone(resultCall);
                 else
@@ -454,7 +455,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return xltOptCalls.FirstOrDefault(v => v.CallID == CallID);
+                return xltOptCalls.FirstOrDefault(v => v.CallId == CallID);
             }
             catch (Exception ex)
             {
@@ -471,16 +472,16 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 if (calls.ScripName == scripName)
                 {
-                    if (!lstStrategyId.Contains(calls.StrategyCoreId))
+                    if (!lstStrategyId.Contains(calls.StrategyID))
                     {
                         if (calls.AssetName == "Equity" ||calls.AssetName == "Commodity")
                         {
-                            lstStrategyId.Add(calls.StrategyCoreId);
+                            lstStrategyId.Add(calls.StrategyID);
                             lstXltOptionMenuDetails.Add(new XltOptionMenuDetails
                             {
-                                CallId=calls.CallID,
+                                CallId=calls.CallId,
                                 CallName=calls.CallName,
-                               StrategyId= calls.StrategyCoreId,
+                               StrategyId= calls.StrategyID,
                                AssetName= calls.AssetName
                             });
                         }
@@ -494,11 +495,11 @@ namespace Pelralix.TradeTiger.XltOption
 
         public List<XltOptionMenuDetails> GetCallNameByStrategy(int strategyID,string scripName)
         {
-            return xltOptCalls.Where(xltoptCalls => xltoptCalls.StrategyCoreId == strategyID && xltoptCalls.ScripName == scripName && (xltoptCalls.AssetName== "Equity" || xltoptCalls.AssetName== "Commodity")).Select(xltoptCalls =>new XltOptionMenuDetails
+            return xltOptCalls.Where(xltoptCalls => xltoptCalls.StrategyID == strategyID && xltoptCalls.ScripName == scripName && (xltoptCalls.AssetName== "Equity" || xltoptCalls.AssetName== "Commodity")).Select(xltoptCalls =>new XltOptionMenuDetails
             {
-                CallId = xltoptCalls.CallID,
+                CallId = xltoptCalls.CallId,
                 CallName = xltoptCalls.CallName,
-                StrategyId = xltoptCalls.StrategyCoreId,
+                StrategyId = xltoptCalls.StrategyID,
                 AssetName=xltoptCalls.AssetName
             }).ToList();
         }
@@ -511,7 +512,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                return XltOptCoreVersion;
+                return XltOptionsCore.CoreDataVersion;
             }
             catch (Exception ex)
             {
@@ -537,18 +538,18 @@ namespace Pelralix.TradeTiger.XltOption
                     string FromDateTime;
                     string ToDateTime;
 
-                    FromDateTime = xltOptCalls.Count <= 0 ? string.Empty : xltOptCalls.Select(v => v.ExecTime).Max().ToString("dd-MM-yyyy HH:mm:ss");
-                    ToDateTime = xltOptCalls.Count <= 0 ? string.Empty : xltOptCalls.Select(v => v.DroppedTime).Max().ToString("dd-MM-yyyy HH:mm:ss");
+                    FromDateTime = xltOptCalls.Count <= 0 ? string.Empty : xltOptCalls.Select(v => v.InitDateTime).Max().ToString("dd-MM-yyyy HH:mm:ss");
+                    ToDateTime = xltOptCalls.Count <= 0 ? string.Empty : xltOptCalls.Select(v => v.UpdDateTime).Max().ToString("dd-MM-yyyy HH:mm:ss");
                     maxZoneId = 0;
-                    maxZoneId = xltOptCalls.Select(v => v.ZoneDetails.Count <= 0 ? 0 : v.ZoneDetails.Max(d => d.UpdatedDateTime).Ticks).ToArray().Max();
+                    maxZoneId = xltOptCalls.Select(v => v.XltOptDSZoneDetail.Count <= 0 ? 0 : v.XltOptDSZoneDetail.Max(d => d.UpdatedDateTime).Ticks).ToArray().Max();
                     maxTradeStrategyId = 0;
-                    maxTradeStrategyId = xltOptCalls.Select(v => v.TradeStrategyDetails.Count <= 0 ? 0 : v.TradeStrategyDetails.Max(d => d.UpdatedDateTime).Ticks).ToArray().Max();
+                    maxTradeStrategyId = xltOptCalls.Select(v => v.XltOptTradeStrategy.Count <= 0 ? 0 : v.XltOptTradeStrategy.Max(d => d.UpdatedDateTime).Ticks).ToArray().Max();
                     maxLogDTId = new DateTime();
-                    maxLogDTId = xltOptCalls.Select(v => v.LogDetail.Count <= 0 ? maxLogDTId : v.LogDetail.Max(d => d.ExecDateTime)).ToArray().Max();
+                    maxLogDTId = xltOptCalls.Select(v => v.XltOptLogDetail.Count <= 0 ? maxLogDTId : v.XltOptLogDetail.Max(d => d.ExecDateTime)).ToArray().Max();
                     //for FromDateTime and ToDateTime 
-                    return string.Concat(UserId, "|", (int)XltOptProcessHandler.CallRequest, "|", FromDateTime, "|", ToDateTime, "|", maxZoneId, "|", maxTradeStrategyId, "|", maxLogDTId.ToString("dd-MM-yyyy HH:mm:ss")); 
+                    return string.Concat(Utility.UserId, "|", (int)XltOptProcessHandler.CallRequest, "|", FromDateTime, "|", ToDateTime, "|", maxZoneId, "|", maxTradeStrategyId, "|", maxLogDTId.ToString("dd-MM-yyyy HH:mm:ss")); 
                 }
-                return string.Concat(UserId, "|", (int)XltOptProcessHandler.CallRequest, "|EOR");
+                return string.Concat(Utility.UserId, "|", (int)XltOptProcessHandler.CallRequest, "|EOR");
             }
             catch (Exception ex)
             {
@@ -616,7 +617,7 @@ namespace Pelralix.TradeTiger.XltOption
                         case NSE_EQUITY:
                             if (scripCode != null && scripCode is CashScripMaster cash)
                             {
-                                token = cash.Token;
+                                token = Convert.ToInt64(cash.ScripCode);
                             }
                             break;
                         case NSE_OPT:
@@ -625,23 +626,23 @@ namespace Pelralix.TradeTiger.XltOption
                         case BSE_FUT:
                             if (scripCode != null && scripCode is DerScripMaster der)
                             {
-                                token = der.ScripCode;
+                                token = Convert.ToInt64(der.ScripCode);
                             }
                             break;
                         case MCX_OPT:
                         case MCX_FUT:
                             if (scripCode != null && scripCode is CommScripMaster comm)
                             {
-                                token = comm.ScripCode;
+                                token = Convert.ToInt64(comm.ScripCode);
                             }
                             break;
                         case CDS_OPT:
                         case BSE_CURF:
                         case NSE_CURF:
-                        case CURRENCY:
+                        case XltOptScripType.CURRENCY:
                             if (scripCode != null && scripCode is CurrencyScripMaster cur)
                             {
-                                token = cur.ScripCode;
+                                token = Convert.ToInt64(cur.ScripCode);
                             }
                             break;
                         case MCX_STAR:
@@ -650,7 +651,7 @@ namespace Pelralix.TradeTiger.XltOption
                         case CDS_SX:
                             if (scripCode != null && scripCode is CurrencyScripMaster curren)
                             {
-                                token = curren.Token;
+                                token = Convert.ToInt64(curren.ScripCode);
                             }
                             break;
                     }
@@ -696,7 +697,7 @@ namespace Pelralix.TradeTiger.XltOption
                     case CDS_FO:
                     case CDS_OPT:
                     case CDS_SX:
-                    case CURRENCY:
+                    case XltOptScripType.CURRENCY:
                         ExchangeName = CDS;
                         break;
                     default:
@@ -723,14 +724,14 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                var oldData = Serializer.Deserialize<Tuple<int, ObservableCollection<XltOptionsCore>>>(Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
+                var oldData = Global.Serializer.Deserialize<Tuple<int, ObservableCollection<XltOptionsCore>>>(Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
                 if (oldData != null)
                 {
-                    XltOptCoreVersion = oldData.Item1;
+                    XltOptionsCore.CoreDataVersion = oldData.Item1;
                     XltOptCores = new ObservableCollection<XltOptionsCore>(oldData.Item2);
                 }
 
-                var oldCalls = Serializer.Deserialize<ObservableCollectionEx<XltOptCall>>(Path.Combine(dataFolder, FilesPath.XLTOPTCALLAUTOSAVE));
+                var oldCalls = Global.Serializer.Deserialize<ObservableCollectionEx<XltOptCall>>(Path.Combine(dataFolder, FilesPath.XLTOPTCALLAUTOSAVE));
                 if (oldCalls != null)
                 {
                     if (oldCalls.Count > 0)
@@ -754,7 +755,7 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 lock (XltOptCores)
                 {
-                    var result = Serializer.Serialize(XltOptCores, Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
+                    var result = Global.Serializer.Serialize(XltOptCores, Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
                 }
             }
             catch (Exception ex)
@@ -767,7 +768,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                var result = Serializer.Serialize(xltOptCalls, Path.Combine(dataFolder, FilesPath.XLTOPTCALLAUTOSAVE));
+                var result = Global.Serializer.Serialize(xltOptCalls, Path.Combine(dataFolder, FilesPath.XLTOPTCALLAUTOSAVE));
             }
             catch (Exception ex)
             {
@@ -784,7 +785,7 @@ namespace Pelralix.TradeTiger.XltOption
             try
             {
                 var strResult = string.Empty;
-                strResult = string.Concat(UserId, "|", GetXltOptCoreVersions().ToString());
+                strResult = string.Concat(Utility.UserId, "|", GetXltOptCoreVersions().ToString());
                 return strResult;
             }
             catch (Exception ex)
@@ -801,13 +802,13 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                if (ClientUserType == UserType.Sub)
+                if (UserInfo.UserType == UserType.Sub)
                 {
-                    return string.Concat(ClientUserID, "|", UserId, "|", reqData);
+                    return string.Concat(ClientLoginID, "|", Utility.UserId, "|", reqData);
                 }
                 else
                 {
-                    return string.Concat(Constants.RequestMsgLength, "|", UserId, "|", reqData);
+                    return string.Concat(Constants.RequestMsgLength, "|", Utility.UserId, "|", reqData);
                 }
             }
             catch (Exception ex)
@@ -831,18 +832,18 @@ namespace Pelralix.TradeTiger.XltOption
                 switch (action)
                 {
                     case XltOptionAction.Add:
-                        core.CoreName = Name;
+                        core.Name = Name;
                         core.IsActive = true;
-                        core.CoreTypeID = type;
+                        core.TypeId = type;
                         break;
                     case XltOptionAction.Update:
                     case XltOptionAction.Delete:
                         XltOptionsCore result = GetXltOptCoreType(Name, type);
                         if (result == null)
                             return;
-                        core.CoreName = Name;
-                        core.CoreID = result.CoreID;
-                        core.CoreTypeID = type;
+                        core.Name = Name;
+                        core.Id = result.Id;
+                        core.TypeId = type;
                         if (action == XltOptionAction.Update)
                             core.IsActive = true;
                         else
@@ -853,7 +854,7 @@ namespace Pelralix.TradeTiger.XltOption
                 }
                 string requestString = string.Empty;
 
-                requestString = string.Concat(UserId, "|EOM|", TradeServerRequestString(core));
+                requestString = string.Concat(Utility.UserId, "|EOM|", core.ToString());
                 RequestforXltOption(false, TradeRequestTranCode.XltOptionCoreUpdate, requestString);
             }
             catch (Exception ex)
@@ -885,15 +886,15 @@ namespace Pelralix.TradeTiger.XltOption
                         {
                             var coreResult = core.Split("|".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                             XltOptionsCore result1 = new XltOptionsCore();
-                            result1.CoreID = Convert.ToInt32(coreResult[0]);
-                            result1.CoreName = coreResult[1];
-                            result1.CoreTypeID = (XltOptCoreType)Enum.Parse(typeof(XltOptCoreType), coreResult[2]);
-                            result1.IsActive = RawData.ConvertToBoolean(Convert.ToInt16(coreResult[3]));
+                            result1.Id = Convert.ToInt32(coreResult[0]);
+                            result1.Name = coreResult[1];
+                            result1.TypeId = (XltOptCoreType)Enum.Parse(typeof(XltOptCoreType), coreResult[2]);
+                            result1.IsActive = Convert.ToBoolean(Convert.ToInt16(coreResult[3]));
                             XltOptCores.Add(result1);
                         }
                     }
 
-                    bool lastresult = Serializer.Serialize(
+                    bool lastresult = Global.Serializer.Serialize(
                                             new Tuple<int, ObservableCollection<XltOptionsCore>>(
                                                 Convert.ToInt32(Data), this.XltOptCores), Path.Combine(dataFolder, FilesPath.XLTOPTCOREAUTOSAVE));
 
@@ -924,7 +925,7 @@ namespace Pelralix.TradeTiger.XltOption
                 var timeframe = data.Select(a => a.TimeFrame).Distinct().ToList();
                 if (timeframe.Count() == 1)
                 {
-                    TimeFrame = timeframe[0];
+                    TimeFrame = timeframe[0].ToInt32();
                 }
 
                 List<long> lstUpdatedCallIDs = new List<long>();
@@ -933,44 +934,44 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < data.Count; a++)
                     {
-                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == data[a].CallID);
+                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == data[a].CallId);
                         if (resultCall == null)
                         {
                             lock (dszones)
                             {
-                                if (dszones.Any(v => v.CallID == data[a].CallID))
+                                if (dszones.Any(v => v.CallID == data[a].CallId))
                                 {
-                                    data[a].ZoneDetails.AddRange(dszones.Where(v => v.CallID == data[a].CallID));
-                                    int retValue = dszones.RemoveAll(x => x.CallID == data[a].CallID);
+                                    data[a].XltOptDSZoneDetail.AddRange(dszones.Where(v => v.CallID == data[a].CallId));
+                                    int retValue = dszones.RemoveAll(x => x.CallID == data[a].CallId);
                                 }
                             }
                             lock (tradeStrategydetails)
                             {
-                                if (tradeStrategydetails.Any(v => v.CallID == data[a].CallID))
+                                if (tradeStrategydetails.Any(v => v.CallID == data[a].CallId))
                                 {
-                                    data[a].TradeStrategyDetails.AddRange(tradeStrategydetails.Where(v => v.CallID == data[a].CallID));
-                                    int retValue1 = tradeStrategydetails.RemoveAll(x => x.CallID == data[a].CallID);
+                                    data[a].XltOptTradeStrategy.AddRange(tradeStrategydetails.Where(v => v.CallID == data[a].CallId));
+                                    int retValue1 = tradeStrategydetails.RemoveAll(x => x.CallID == data[a].CallId);
                                 }
                             }
                             lock (logDetails)
                             {
-                                if (logDetails.Any(v => v.CallID == data[a].CallID))
+                                if (logDetails.Any(v => v.CallID == data[a].CallId))
                                 {
-                                    data[a].LogDetail.AddRange(logDetails.Where(v => v.CallID == data[a].CallID));
-                                    int retValue2 = logDetails.RemoveAll(x => x.CallID == data[a].CallID);
+                                    data[a].XltOptLogDetail.AddRange(logDetails.Where(v => v.CallID == data[a].CallId));
+                                    int retValue2 = logDetails.RemoveAll(x => x.CallID == data[a].CallId);
                                 }
                             }
                             xltOptCalls.Add(data[a]);
                         }
                         else
                         {
-                            data[a].ZoneDetails.AddRange(resultCall.ZoneDetails.AsEnumerable());
-                            data[a].TradeStrategyDetails.AddRange(resultCall.TradeStrategyDetails.AsEnumerable());
-                            data[a].LogDetail.AddRange(resultCall.LogDetail.AsEnumerable());
+                            data[a].XltOptDSZoneDetail.AddRange(resultCall.XltOptDSZoneDetail.AsEnumerable());
+                            data[a].XltOptTradeStrategy.AddRange(resultCall.XltOptTradeStrategy.AsEnumerable());
+                            data[a].XltOptLogDetail.AddRange(resultCall.XltOptLogDetail.AsEnumerable());
                             xltOptCalls[xltOptCalls.IndexOf(resultCall)] = data[a];
                         }
-                        if (!lstUpdatedCallIDs.Contains(data[a].CallID))
-                            lstUpdatedCallIDs.Add(data[a].CallID);
+                        if (!lstUpdatedCallIDs.Contains(data[a].CallId))
+                            lstUpdatedCallIDs.Add(data[a].CallId);
                     }
                 }
                 if (OnCallWatchCompleted != null)
@@ -979,7 +980,7 @@ namespace Pelralix.TradeTiger.XltOption
                 if (OnDashboardUpdate != null)
                     OnDashboardUpdate(lstUpdatedCallIDs);
 
-                if (GeneralParams.Reference.isDisabledXltOptionPopUp)
+                if (IgniteSettings.Reference.isDisabledXltOptionPopUp)
                     SendDataToShowPopUp(xltOptCalls, lstUpdatedCallIDs.Last());
             }
             catch (Exception ex)
@@ -1002,7 +1003,7 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < data.Count; a++)
                     {
-                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == data[a].CallID);
+                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == data[a].CallID);
                         if (resultCall == null)
                         {
                             lock (dszones)
@@ -1012,11 +1013,11 @@ namespace Pelralix.TradeTiger.XltOption
                         }
                         else
                         {
-                            var result = resultCall.ZoneDetails.FirstOrDefault(v => v.ZoneID == data[a].ZoneID);
+                            var result = resultCall.XltOptDSZoneDetail.FirstOrDefault(v => v.ZoneID == data[a].ZoneID);
                             if (result == null)
-                                resultCall.ZoneDetails.Add(data[a]);
+                                resultCall.XltOptDSZoneDetail.Add(data[a]);
                             else
-                                resultCall.ZoneDetails[resultCall.ZoneDetails.IndexOf(result)] = data[a];
+                                resultCall.XltOptDSZoneDetail[resultCall.XltOptDSZoneDetail.IndexOf(result)] = data[a];
                             if (OnXltOptCallUpdate != null)
                                 OnXltOptCallUpdate(data[a].CallID, data[a].UpdatedDateTime, resultCall.Mode.ToString());
                         }
@@ -1024,7 +1025,7 @@ namespace Pelralix.TradeTiger.XltOption
                             lstUpdatedCallIDs.Add(data[a].CallID);
                     }
 
-                    if (GeneralParams.Reference.isDisabledXltOptionPopUp)
+                    if (IgniteSettings.Reference.isDisabledXltOptionPopUp)
                         SendDataToShowPopUp(xltOptCalls, lstUpdatedCallIDs.Last());
                 }
             }
@@ -1048,7 +1049,7 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < data.Count; a++)
                     {
-                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == data[a].CallID);
+                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == data[a].CallID);
                         if (resultCall == null)
                         {
                             lock (tradeStrategydetails)
@@ -1058,11 +1059,11 @@ namespace Pelralix.TradeTiger.XltOption
                         }
                         else
                         {
-                            var result = resultCall.TradeStrategyDetails.FirstOrDefault(v => v.UpdatedDateTime == data[a].UpdatedDateTime);
+                            var result = resultCall.XltOptTradeStrategy.FirstOrDefault(v => v.UpdatedDateTime == data[a].UpdatedDateTime);
                             if (result == null)
-                                resultCall.TradeStrategyDetails.Add(data[a]);
+                                resultCall.XltOptTradeStrategy.Add(data[a]);
                             else
-                                resultCall.TradeStrategyDetails[resultCall.TradeStrategyDetails.IndexOf(result)] = data[a];
+                                resultCall.XltOptTradeStrategy[resultCall.XltOptTradeStrategy.IndexOf(result)] = data[a];
                         }
 
                         if (!lstUpdatedCallIDs.Contains(data[a].CallID))
@@ -1072,7 +1073,7 @@ namespace Pelralix.TradeTiger.XltOption
                 if (OnDashboardUpdate != null)
                     OnDashboardUpdate(lstUpdatedCallIDs);
 
-                if (GeneralParams.Reference.isDisabledXltOptionPopUp)
+                if (IgniteSettings.Reference.isDisabledXltOptionPopUp)
                     SendDataToShowPopUp(xltOptCalls, lstUpdatedCallIDs.Last());
             }
             catch (Exception ex)
@@ -1095,7 +1096,7 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < data.Count; a++)
                     {
-                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallID == data[a].CallID);
+                        var resultCall = xltOptCalls.FirstOrDefault(v => v.CallId == data[a].CallID);
                         if (resultCall == null)
                         {
                             lock (logDetails)
@@ -1105,9 +1106,9 @@ namespace Pelralix.TradeTiger.XltOption
                         }
                         else
                         {
-                            var result = resultCall.LogDetail.Any(v => v.Log == data[a].Log);
+                            var result = resultCall.XltOptLogDetail.Any(v => v.Log == data[a].Log);
                             if (!result)
-                                resultCall.LogDetail.Add(data[a]);
+                                resultCall.XltOptLogDetail.Add(data[a]);
                         }
                         if (!lstUpdatedCallIDs.Contains(data[a].CallID))
                             lstUpdatedCallIDs.Add(data[a].CallID);
@@ -1133,7 +1134,7 @@ namespace Pelralix.TradeTiger.XltOption
                 lock (xltOptPerformanceCalls)
                 {
                     xltOptPerformanceCalls.Clear();
-                    xltOptPerformanceCalls.AddRangePerf(data);
+                    xltOptPerformanceCalls.AddRange(data);
                 }
                 if (OnCallPerformanceDownloadCompleted != null)
                     OnCallPerformanceDownloadCompleted();
@@ -1198,12 +1199,12 @@ namespace Pelralix.TradeTiger.XltOption
                 else
                 {
                     moduleId = 34; //For Mentor Dashboard
-                    columnNameSec = string.Concat("Year(FilterDate) AS year, ", GetMentorNamebyID(3).Replace(' ', '_'), " AS _", Third.ColumnName, string.Empty);
+                    columnNameSec = string.Concat("Year(FilterDate) AS year, ", GetXltOptCoreNamebyTypeId(3, XltOptCoreType.Status).Replace(' ', '_'), " AS _", Third.ColumnName, string.Empty);
                     var result = data.ElementAt(0).Split('|');
                     for (int a = 1; a < result.Length; a++)
                     {
                         int statusId = Convert.ToInt32(result[a]);
-                        string mentorCore = GetMentorNamebyID(statusId);
+                        string mentorCore = GetXltOptCoreNamebyTypeId(statusId, XltOptCoreType.Status);
                         if (mentorCore != null)
                         {
                             var intMentorId = new DataColumn(mentorCore.Replace(' ', '_'), Type.GetType("System.Int32"));
@@ -1265,8 +1266,8 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     List<XltOptCall> clearAll =
                         xltOptCalls.Where(
-                            v => v.StatusCoreId == (int) XltOptState.Dropped &&
-                                 ExchangeTime.Subtract(v.DroppedTime).TotalDays > 7).ToList();
+                            v => v.CallStatusID == (int) XltOptState.Dropped &&
+                                 ExchangeTime.Subtract(v.UpdDateTime).TotalDays > 7).ToList();
 
                     if (clearAll != null)
                     {
@@ -1366,10 +1367,10 @@ namespace Pelralix.TradeTiger.XltOption
                 {
                     for (int a = 0; a < xltOptPerformanceCalls.Count(); a++)
                     {
-                        if (xltOptPerformanceCalls[a].CallID == data.CallID)
+                        if (xltOptPerformanceCalls[a].CallId == data.CallId)
                         {
-                            data.TradeStrategyDetails.AddRange(TradeStrategydata);
-                            data.LogDetail.AddRange(logDetailData);
+                            data.XltOptTradeStrategy.AddRange(TradeStrategydata);
+                            data.XltOptLogDetail.AddRange(logDetailData);
                             xltOptPerformanceCalls[a] = data;
                             break;
                         }
@@ -1471,14 +1472,14 @@ namespace Pelralix.TradeTiger.XltOption
             {
                 lock (xltOptCalls)
                 {
-                    IEnumerable<XltOptCall> result = xltOptCalls.Where(x => Convert.ToString(x.ScripCode) == Convert.ToString(tick.Token) && Convert.ToString(x.TSODInit.ExchangeSegmentCode) == Convert.ToString(tick.Type));
+                    IEnumerable<XltOptCall> result = xltOptCalls.Where(x => Convert.ToString(x.ScripCode) == Convert.ToString(tick.Token) && Convert.ToString(x.Exchange) == Convert.ToString(tick.Exchange));
                     if (result.Count() > 0)
                     {
                         var operation = Global.Utility.WPFParent.Dispatcher.BeginInvoke(new Action(() =>
                         {
                             foreach (var item in result)
                             {
-                                item.CMP = tick.LTP;
+                                item.LTPrice = tick.LTP;
                             }
                         }));
                     }
@@ -1599,7 +1600,7 @@ namespace Pelralix.TradeTiger.XltOption
                     wndDashboard.Closed += DashBoard_Closed;
                 }
                 DashBoard.IsXltOptCallDashboardOpen = true;
-                wndDashboard.SetUpDashboard(obj, FilterString, callId);
+                wndDashboard.OnInitiateDashboard(obj, FilterString, callId);
                 wndDashboard.Show();
             }
             catch (Exception ex)
@@ -1610,7 +1611,7 @@ namespace Pelralix.TradeTiger.XltOption
 
         public bool IsDashboardFocused()
         {
-            return ((DashBoard.IsXltOptCallDashboardOpen && wndDashboard.IsDashboardFocused()) || wndDashboard.IsActive);
+            return ((DashBoard.IsXltOptCallDashboardOpen && wndDashboard.IsKeyboardFocusWithin) || wndDashboard.IsActive);
         }
         /// <summary>
         /// Raise xltoption data to show popup in gui
@@ -1642,7 +1643,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                PlaceOrderFromSPinTTS(pDetails, buySellType, ordTradeTyp, isSam);
+                Utility.OnOrderPlacementRequired(pDetails, buySellType, ordTradeTyp, isSam);
             }
             catch (Exception ex)
             {
