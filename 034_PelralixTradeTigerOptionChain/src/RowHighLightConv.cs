@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.OptionChain
 				// The match is on text: the parsed float is formatted with the current culture and
 				// compared to StrikePrice, so "100.50" never matches because the float prints as
 				// "100.5".
-				bool flag3 = this.IsRowHighLight && !ValidationUtils.IsNullOrEmpty(this.StrikePrice) && num.ToString() == this.StrikePrice;
+				bool flag3 = this.IsRowHighLight && !string.IsNullOrEmpty(this.StrikePrice) && num.ToString() == this.StrikePrice;
 				Brush brush;
 				if (flag3)
 				{
