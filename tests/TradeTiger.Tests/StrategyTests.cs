@@ -44,6 +44,61 @@ namespace TradeTiger.Tests
         }
     }
 
+    // A pair strategy set up for this login is kept in the strategy file with the position its run leaves, and read back.
+    public class StrategyKeptTests
+    {
+        private static string File => Path.Combine(Pelralix.TradeTiger.Tools.FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml");
+
+        // The folder path is written with '\\': under Mono the XML reader takes it as a URI with '/', the writer as one name.
+        private static void Mirror()
+        {
+            string read = File.Replace('\\', '/');
+            if (read != File) { Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(read))); System.IO.File.WriteAllText(read, System.IO.File.ReadAllText(File)); }
+        }
+
+        private static CStrategyMaster Pair(long id, int customer)
+        {
+            return new CStrategyMaster { StgyMasterId = id, customerid = customer, customer = "C" + customer, StgyName = "Pair", ScripName1 = "NIFTY 27-Jan-2099", ScripName2 = "BANKNIFTY 27-Jan-2099", Scrip1Exchange = "NFO", Scrip2Exchange = "NFO", OrderType = "L", Scrip1Remarks = "", Scrip2Remarks = "", isActive = true };
+        }
+
+        [Fact]
+        public void AStrategyOfThisLoginIsReadBackWithThePositionItsRunLeft()
+        {
+            string login = Pelralix.TradeTiger.Global.UserInfo.LoginID;
+            var holder = CStgyHolder.Reference;
+            try
+            {
+                Pelralix.TradeTiger.Global.UserInfo.LoginID = "12";
+                holder.kStgyidvStrategyMaster.Clear();
+                holder.CreateStgyXMl();
+                Mirror();
+                CStrategyMaster mine = Pair(21, 12);
+                holder.AddStgyXml(mine);
+                Mirror();
+                holder.AddStgyXml(Pair(22, 13));
+                Mirror();
+                mine.Scrip1ExistingQty = 50;
+                mine.Scrip1AvgPrice = 101.25;
+                mine.PL = 125.5;
+                holder.UpdateXMLRecord(mine);
+                Mirror();
+
+                holder.LoadFromXML();
+
+                // Only the strategy of this login is loaded; the other customer's stays in the file.
+                CStrategyMaster kept = holder.kStgyidvStrategyMaster.Values.Single();
+                Assert.Equal(21, kept.StgyMasterId);
+                Assert.Equal(new object[] { 50, 101.25, 125.5, true }, new object[] { kept.Scrip1ExistingQty, kept.Scrip1AvgPrice, kept.PL, kept.isActive });
+                Assert.Contains("<StgyMasterId>22</StgyMasterId>", System.IO.File.ReadAllText(File));
+            }
+            finally
+            {
+                Pelralix.TradeTiger.Global.UserInfo.LoginID = login;
+                holder.kStgyidvStrategyMaster.Clear();
+            }
+        }
+    }
+
     // The AmiBroker plug-in, run against a stand-in of AmiBroker's automation object.
     public class AmiBrokerPlugInTests : IDisposable
     {
