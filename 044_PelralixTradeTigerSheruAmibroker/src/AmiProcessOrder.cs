@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), ex);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), ex);
             }
         }
 
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), ex);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), ex);
             }
         }
 
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception ex)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), ex);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), ex);
             }
         }
 
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
             finally
             {
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 }
                 catch (Exception exe)
                 {
-                    StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                    StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
                 }
             }
         }
@@ -587,7 +587,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -794,7 +794,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -839,7 +839,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -983,7 +983,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
 
             return newOrder;
@@ -1134,7 +1134,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
 
             return newOrder;
@@ -1151,7 +1151,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
                 return null;
             }
         }
@@ -1167,7 +1167,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
                 return null;
             }
         }
@@ -1211,7 +1211,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -1238,7 +1238,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -1271,7 +1271,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -1291,7 +1291,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -1329,7 +1329,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exe)
             {
-                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
             }
         }
 
@@ -1353,7 +1353,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 }
                 catch (Exception exe)
                 {
-                    StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(GlobalConstants.AppName), exe);
+                    StrategyMasterLogger.Reference().LogError(StrategyMasterLogger.GetExceptionInfo(Constants.AppName), exe);
                 }
             }
         }

@@ -426,14 +426,14 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 {
                     if (gridControl.GetCellValue(grdView.FocusedRowHandle, AmiMasterConstants.StgyMasterId) != null)
                     {
-                        if (DSGlobalConstants.kStgyidvStrategyMaster.Count > 0)
+                        if (CAmiStgyHolder.Reference.kStgyidvStrategyMaster.Count > 0)
                         {
-                            if (DSGlobalConstants.kStgyidvStrategyMaster.ContainsKey(Convert.ToInt64(gridControl.GetCellValue(grdView.FocusedRowHandle, AmiMasterConstants.StgyMasterId))))
+                            if (CAmiStgyHolder.Reference.kStgyidvStrategyMaster.ContainsKey(Convert.ToInt64(gridControl.GetCellValue(grdView.FocusedRowHandle, AmiMasterConstants.StgyMasterId))))
                             {
                                 // The object returned is the one held in kStgyidvStrategyMaster,
                                 // so callers that set isActive or IsStoplossHit on it change the
                                 // shared master entry directly.
-                                stgyobj = DSGlobalConstants.kStgyidvStrategyMaster[Convert.ToInt64(gridControl.GetCellValue(grdView.FocusedRowHandle, clmnStrategyid))];
+                                stgyobj = CAmiStgyHolder.Reference.kStgyidvStrategyMaster[Convert.ToInt64(gridControl.GetCellValue(grdView.FocusedRowHandle, clmnStrategyid))];
                             }
                         }
                     }
@@ -460,9 +460,9 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
             try
             {
-                lock (DSGlobalConstants.kStgyidvStrategyMaster)
+                lock (CAmiStgyHolder.Reference.kStgyidvStrategyMaster)
                 {
-                    foreach (var rowlist in DSGlobalConstants.kStgyidvStrategyMaster)
+                    foreach (var rowlist in CAmiStgyHolder.Reference.kStgyidvStrategyMaster)
                     {
                         CAmiStrategyMaster _amiStgyMst = rowlist.Value;
                         _amiStgyMst.isActive = startstop;
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 gridControl.ItemsSource = null;
                 dtAmiStgyMonitor.Rows.Clear();
 
-                foreach (var rowlist1 in DSGlobalConstants.kStgyidvStrategyMaster)
+                foreach (var rowlist1 in CAmiStgyHolder.Reference.kStgyidvStrategyMaster)
                 {
                     string stop = string.Empty;
 
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         {//Raise when # new strategy is created.
             try
             {
-                DSGlobalConstants.UpdateStrategyList(DSGlobalConstants.kStgyidvStrategyMaster,stgyobj.StgyMasterId,stgyobj);
+                DSGlobalConstants.UpdateStrategyList(CAmiStgyHolder.Reference.kStgyidvStrategyMaster,stgyobj.StgyMasterId,stgyobj);
                 DataRow[] rows = dtAmiStgyMonitor.Select(AmiMasterConstants.StgyMasterId + "=" + stgyobj.StgyMasterId);
                 if (rows.Count() > 0)
                 {
@@ -715,7 +715,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
             try
             {
-                bool val = DSGlobalConstants.kStgyidvStrategyMaster.ContainsKey(stgyobj.StgyMasterId);
+                bool val = CAmiStgyHolder.Reference.kStgyidvStrategyMaster.ContainsKey(stgyobj.StgyMasterId);
                 DataRow[] rows = dtAmiStgyMonitor.Select(AmiMasterConstants.StgyMasterId + "=" + stgyobj.StgyMasterId);
                 if (rows.Count() > 0)
                 {

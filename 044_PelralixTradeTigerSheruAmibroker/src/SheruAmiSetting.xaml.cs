@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
                 // Name uniqueness is checked only when creating. In modify mode the name box is
                 // read-only.
-                foreach (KeyValuePair<long, CAmiStrategyMaster> obj in DataManager.GetInstance().kStgyidvStrategyMaster)
+                foreach (KeyValuePair<long, CAmiStrategyMaster> obj in CAmiStgyHolder.Reference.kStgyidvStrategyMaster)
                 {
                     if (this.modifyMode == false)
                     {
