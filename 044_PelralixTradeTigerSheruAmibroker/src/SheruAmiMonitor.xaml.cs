@@ -18,6 +18,7 @@ using Pelralix.TradeTiger.OrderServices;
 using DevExpress.Xpf.Bars;
 using System.IO;
 using Pelralix.TradeTiger.Data;
+using System.Reflection;
 
 namespace Pelralix.TradeTiger.SheruAmibroker
 {
@@ -88,7 +89,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -291,7 +292,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -404,7 +405,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
             return strResponse;
@@ -443,7 +444,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
             return stgyobj;
@@ -474,7 +475,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
 
@@ -494,7 +495,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         // Call This Method very time there is an error in Monitor like a incompatible object send to Monitor
         private void Dispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), e.Exception);
+            Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, e.Exception);
             e.Handled = true;
         }
         /// <summary>
@@ -529,7 +530,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     }
                     catch (Exception generalException)
                     {
-                        SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                        Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
                     }
 
                 }));
@@ -538,7 +539,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -621,7 +622,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -701,7 +702,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -726,7 +727,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
 
@@ -772,7 +773,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
 
@@ -831,7 +832,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -856,7 +857,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -873,7 +874,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -891,7 +892,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -925,7 +926,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
 
@@ -941,7 +942,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -977,7 +978,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -997,7 +998,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -1023,7 +1024,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -1044,7 +1045,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -1076,7 +1077,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             catch (Exception generalException)
             {
 
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
         }
@@ -1312,7 +1313,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception generalException)
             {
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, "Strategy Modify Scrip", generalException);
+                Utilities.ExceptionLog("Strategy Modify Scrip", this.GetType().Name, generalException);
 
             }
 
@@ -1328,7 +1329,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception generalException)
             {
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, TradeTigerUtilities.GetCurrentMethodName(), generalException);
+                Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, generalException);
 
             }
 
@@ -1514,7 +1515,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception generalException)
             {
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, "Strategy Cancel Scrip", generalException);
+                Utilities.ExceptionLog("Strategy Cancel Scrip", this.GetType().Name, generalException);
             }
         }
 
@@ -1526,7 +1527,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception generalException)
             {
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, "Strategy Delete", generalException);
+                Utilities.ExceptionLog("Strategy Delete", this.GetType().Name, generalException);
             }
         }
 
@@ -1538,7 +1539,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception generalException)
             {
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, "Strategy DeleteScripAll", generalException);
+                Utilities.ExceptionLog("Strategy DeleteScripAll", this.GetType().Name, generalException);
             }
         }
 
@@ -1610,7 +1611,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception generalException)
             {
-                SheruAmiTradeLog.SendLog(GlobalConstants.SheruAmiLogger, "Delete selected strategy", generalException);
+                Utilities.ExceptionLog("Delete selected strategy", this.GetType().Name, generalException);
             }
         }
         #endregion
