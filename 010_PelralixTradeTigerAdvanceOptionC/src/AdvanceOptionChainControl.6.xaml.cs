@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // the custom column group, shows in both without setting ItemsSource again.
                 tvConditions.ItemsSource = lstTrends;
                 AutomationProperties.SetAutomationId(tvConditions, "TreeViewColumns");
-                objTreeViewChartControl.ItemsSource = lstTrends;
+                trvStrategy.ItemsSource = lstTrends;
             }
             catch (Exception ex)
             {
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Keeps the tree view instance. The mouse-up handler reads its ItemsSource to
                 // decide column visibility.
-                objTreeViewChartControl = (System.Windows.Controls.TreeView)sender;
+                trvStrategy = (System.Windows.Controls.TreeView)sender;
             }
             catch (Exception ex)
             {
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Keeps the popup instance. The combo drop-down handler focuses it, so it must be
                 // set before the drop-down first opens.
-                objPopup = (System.Windows.Controls.Primitives.Popup)sender;
+                popupper = (System.Windows.Controls.Primitives.Popup)sender;
             }
             catch (Exception ex)
             {
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Column visibility is applied again from the full checklist on each mouse-up, not
                 // only for the item that was clicked.
-                tvConditions.changeVisibilityOfColumn(objTreeViewChartControl.ItemsSource);
+                tvConditions.changeVisibilityOfColumn(trvStrategy.ItemsSource);
             }
             catch (Exception ex)
             {
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         void cmbTrend_DropDownOpened(object sender, EventArgs e)
         {
             // Moves focus into the popup when the combo list opens.
-            objPopup.Focus();
+            popupper.Focus();
         }
         #endregion
 

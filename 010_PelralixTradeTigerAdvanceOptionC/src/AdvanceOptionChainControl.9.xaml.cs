@@ -65,26 +65,26 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // and then the put map to recover the other leg and the pair id. If the token is
                 // in neither map, callToken, putToken and callPutPairId all stay 0. The row update
                 // then goes ahead only if the price map happens to hold key 0.
-                if (this.dataManager.kcalltokenVcallputpair.ContainsKey(token))
+                if (this.comobj.kcalltokenVcallputpair.ContainsKey(token))
                 {
-                    callPutPairId = this.dataManager.KCallTokenVCallputpairId[token];
+                    callPutPairId = this.comobj.KCallTokenVCallputpairId[token];
                     callToken = token;
-                    CallPutPair callPutPair = this.dataManager.kcalltokenVcallputpair[token];
+                    CallPutPair callPutPair = this.comobj.kcalltokenVcallputpair[token];
                     putToken = callPutPair.PutToken;
                 }
-                else if (this.dataManager.KPutTokenVCallputpairId.ContainsKey(token))
+                else if (this.comobj.KPutTokenVCallputpairId.ContainsKey(token))
                 {
-                    callPutPairId = this.dataManager.KPutTokenVCallputpairId[token];
+                    callPutPairId = this.comobj.KPutTokenVCallputpairId[token];
                     putToken = token;
-                    CallPutPair callPutPair = this.dataManager.kputtokenVcallputpair[token];
+                    CallPutPair callPutPair = this.comobj.kputtokenVcallputpair[token];
                     callToken = callPutPair.CallToken;
                 }
 
                 // These three maps are read many times below. Local aliases keep every lookup in
                 // this update on the same map instances.
-                var prices = this.dataManager.KtokenVPricestruct;
-                var greeks = this.dataManager.kTokenvGreeks;
-                var holders = this.dataManager.KcustomstgyidVCustomstgyholder;
+                var prices = this.comobj.KtokenVPricestruct;
+                var greeks = this.comobj.kTokenvGreeks;
+                var holders = this.comobj.KcustomstgyidVCustomstgyholder;
 
                 // Both legs must already be in the price map before the row is touched. This is
                 // what lets the unguarded prices[callToken] and prices[putToken] reads below run
@@ -101,9 +101,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         // Without a strategy master entry for this pair, none of the row's fields
                         // are written, not even the plain call and put prices. A pair that has
                         // quotes but no strategy master keeps showing its last values.
-                        if (this.dataManager.KCallPutPairIdvStgyMaster.ContainsKey(callPutPairId))
+                        if (this.comobj.KCallPutPairIdvStgyMaster.ContainsKey(callPutPairId))
                         {
-                            StgyMaster stgyMaster = this.dataManager.KCallPutPairIdvStgyMaster[callPutPairId];
+                            StgyMaster stgyMaster = this.comobj.KCallPutPairIdvStgyMaster[callPutPairId];
 
                             // Every strategy figure follows the same rule: it is read from the
                             // strategy master only while its grid column is visible, and is

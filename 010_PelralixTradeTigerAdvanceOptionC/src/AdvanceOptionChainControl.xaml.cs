@@ -20,6 +20,19 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		public delegate void OnSendOrderEventHandler(List<OrderInfo> orders, bool isBasket);
 		public delegate void OnMnuClickSendSingleOrderEventHandler(IOrder order);
 
+		// The handler lists behind the events below, and the state the pieces keep under these names.
+		private OnFillExchangeComboEventHandler ba;
+		private OnSingleScripAddedEventHanlder bb;
+		private OnMultipleScripRemovedEventHanlder bc;
+		private OnAddInAdvanceOptionChainEventHandler bd;
+		private OnLoadScripShortCutEventHandler be;
+		private OnLoadAddscripEventHandler bf;
+		private OnSendOrderEventHandler bg;
+		private OnMnuClickSendSingleOrderEventHandler bh;
+		/// <summary>The band of Strikes percent above (aj) and below (ak) the current price.</summary>
+		private double aj, ak;
+		private bool al, am, av;
+
 		/// <summary>
 		/// Each accessor swaps the handler list with Interlocked.CompareExchange in a retry loop,
 		/// so concurrent subscribe and unsubscribe calls on different threads never lose a handler
