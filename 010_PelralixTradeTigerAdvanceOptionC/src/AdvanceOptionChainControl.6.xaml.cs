@@ -124,10 +124,10 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 expandedTreeView.Add(new CStrategies("Bid Rate (L1)", false, expandedTrend));
                 kNameVGridColumn.Add("Bid Rate (L1)", updtdScripXMLColBidRate);
                 
-                expandedTrend.ItemsSource = expandedTreeView;
+                expandedTrend.CStrategy = expandedTreeView;
                 // Group names serve as identifiers as well as labels. The double-click handler
                 // looks for "TreeViewColumnsAdvOpt" and "TreeViewColumnsGreeks" in the row value.
-                expandedTrend.Name = "TreeViewColumnsAdvOpt";
+                expandedTrend.trendValue = "TreeViewColumnsAdvOpt";
                 // Only this first group starts expanded. The groups added after it start
                 // collapsed.
                 expandedTrend.IsExpanded = true;
@@ -197,9 +197,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 kNameVGridColumn.Add("Time Value", updtdScripXMLColCallTimeValue);
                 detailTreeView.Add(new CStrategies("Time Value", false, detailTrend));
                 
-                detailTrend.Name = "TreeViewColumnsGreeks";
+                detailTrend.trendValue = "TreeViewColumnsGreeks";
                 detailTrend.IsExpanded = false;
-                detailTrend.ItemsSource = detailTreeView;
+                detailTrend.CStrategy = detailTreeView;
                 lstTrends.Add(detailTrend);
                 lstComboTrends.Add(detailTrend);
                 #endregion
@@ -255,9 +255,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 strategyTreeView.Add(new CStrategies("Strategy By Score (Seller)", false, strategyTrend));
                 kNameVGridColumn.Add("Strategy By Score (Seller)", updtdScripXMLColCallOptimalPositionSellerScore);
                 
-                strategyTrend.Name = "TreeViewStrategy";
+                strategyTrend.trendValue = "TreeViewStrategy";
                 strategyTrend.IsExpanded = false;
-                strategyTrend.ItemsSource = strategyTreeView;
+                strategyTrend.CStrategy = strategyTreeView;
                 lstTrends.Add(strategyTrend);
                 lstComboTrends.Add(strategyTrend);
                 #endregion
@@ -287,9 +287,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 miscTreeView.Add(new CStrategies("Best Bid Orders (L2)", false, miscTrend));
                 kNameVGridColumn.Add("Best Bid Orders (L2)", updtdScripXMLColCallBestBidOrders2);
 
-                miscTrend.Name = "TreeViewColumnsMisc";
+                miscTrend.trendValue = "TreeViewColumnsMisc";
                 miscTrend.IsExpanded = false;
-                miscTrend.ItemsSource = miscTreeView;
+                miscTrend.CStrategy = miscTreeView;
                 lstTrends.Add(miscTrend);
                 lstComboTrends.Add(miscTrend);
                 #endregion
@@ -364,9 +364,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 depthTreeView.Add(new CStrategies("Total Ask Qty", false, depthTrend));
                 kNameVGridColumn.Add("Total Ask Qty", updtdScripXMLColCallTotalAskQty);
 
-                depthTrend.Name = "TreeViewColumnsDepth";
+                depthTrend.trendValue = "TreeViewColumnsDepth";
                 depthTrend.IsExpanded = false;
-                depthTrend.ItemsSource = depthTreeView;
+                depthTrend.CStrategy = depthTreeView;
                 lstTrends.Add(depthTrend);
                 lstComboTrends.Add(depthTrend);
                 #endregion

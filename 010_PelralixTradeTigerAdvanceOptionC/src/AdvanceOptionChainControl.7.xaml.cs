@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 if (!kNameVGridColumn.ContainsKey(lblTitle))
                 {
-                    trend1.cstgies.Add(InstanceFactory.getCstrategies(lblTitle, true, trend1));
+                    trend1.CStrategy.Add(new CStrategies(lblTitle, true, trend1));
                     if (!SD.Visible)
                     {
                         SD.Header = lblTitle;
@@ -145,13 +145,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     bool containscol = kNameVGridColumn.Remove(Convert.ToString(gridcolumn.Header));
                     bool containsct = comobj.KcustomstgyidVCustomstgyholder.Remove(Convert.ToString(gridcolumn.Header));
                     bool containscfp = dictArrangeTable.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containsobj = trend1.cstgies.Remove(trend1.cstgies.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
+                    bool containsobj = trend1.CStrategy.Remove(trend1.CStrategy.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
 
                     gridcolumn.Header = store.ColumnName;
                     kNameVGridColumn[store.ColumnName] = gridcolumn;
                     dictArrangeTable[store.ColumnName] = store.filepath;
 
-                    trend1.cstgies.Add(InstanceFactory.getCstrategies(store.ColumnName, true, trend1));
+                    trend1.CStrategy.Add(new CStrategies(store.ColumnName, true, trend1));
                     SerializeList(_trendholder.ColumnNames, CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
                     this.LoadCustomStrategy(store.filepath);
                 }
@@ -299,23 +299,23 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             
                                 if (allstrategies.Count == 0)
                                 {
-                                    trend1 = InstanceFactory.getCtrend();
-                                    trend1.Caption = CustomMessage.CustomMessage.GetStringFromResource("CustomStrategyUpper");
+                                    trend1 = new CTrend();
+                                    trend1.trendValue = CustomMessage.CustomMessage.GetStringFromResource("CustomStrategyUpper");
                                     trend1.isRefreshCstgy = false;
-                                    trend1.cstgies = allstrategies;
+                                    trend1.CStrategy = allstrategies;
 
                                     _trend.Add(trend1);
                                     _trendholder.Add(trend1);
                                 }
 
-                                trend1.cstgies.Add(InstanceFactory.getCstrategies(item, true, trend1));
-                                if (trend1.cstgies.Count == 1)
+                                trend1.CStrategy.Add(new CStrategies(item, true, trend1));
+                                if (trend1.CStrategy.Count == 1)
                                 {
                                     SD.Header = item;
                                     SD.Visible = true;
                                     kNameVGridColumn[item] = SD;
                                 }
-                                else if (trend1.cstgies.Count == 2)
+                                else if (trend1.CStrategy.Count == 2)
                                 {
                                     TD.Header = item;
                                     TD.Visible = true;
@@ -364,10 +364,10 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 			{
                 if (allstrategies.Count == 0)
                 {
-                    trend1 = InstanceFactory.getCtrend();
-                    trend1.Caption = CustomMessage.CustomMessage.GetStringFromResource("CustomStrategyUpper");
+                    trend1 = new CTrend();
+                    trend1.trendValue = CustomMessage.CustomMessage.GetStringFromResource("CustomStrategyUpper");
                     trend1.isRefreshCstgy = false;
-                    trend1.cstgies = allstrategies;
+                    trend1.CStrategy = allstrategies;
                     _trend.Add(trend1);
                     _trendholder.Add(trend1);
                 }
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     bool containscol = kNameVGridColumn.Remove(Convert.ToString(gridcolumn.Header));
                     bool containsct = comobj.KcustomstgyidVCustomstgyholder.Remove(Convert.ToString(gridcolumn.Header));
                     bool containscfp = dictArrangeTable.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containsobj = trend1.cstgies.Remove(trend1.cstgies.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
+                    bool containsobj = trend1.CStrategy.Remove(trend1.CStrategy.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
 
 
                 }
