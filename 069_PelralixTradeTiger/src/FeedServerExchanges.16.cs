@@ -47,13 +47,13 @@ namespace Pelralix.TradeTiger
             };
             try
             {
-                if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+                if (MainWindow.Reference.Dispatcher.CheckAccess())
                 {
                     ThrUpdateMarketSummaryinUI();
                 }
                 else
                 {
-                    DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketSummaryinUI);
+                    DispatcherOperation feedback = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketSummaryinUI);
                 }
             }
             catch (Exception ex)
@@ -69,9 +69,9 @@ namespace Pelralix.TradeTiger
 
             // The queued delegate is empty, so this call only posts a no-op when off the UI
             // thread.
-            if (!MainWindow.GetMainwindowDispatcher().CheckAccess())
+            if (!MainWindow.Reference.Dispatcher.CheckAccess())
             {
-                DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketSummaryinUI);
+                DispatcherOperation feedback = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketSummaryinUI);
             }
         }
 
@@ -102,13 +102,13 @@ namespace Pelralix.TradeTiger
                     Logger.Logger.Instance.Fatal(" :: In OnLTPUpdate method :: " + ex);
                 }
             };
-            if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+            if (MainWindow.Reference.Dispatcher.CheckAccess())
             {
                 francky();
             }
             else
             {
-                object feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, francky);
+                object feedback = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, francky);
             }
         }
 
@@ -118,9 +118,9 @@ namespace Pelralix.TradeTiger
             ThreadStart ThrUpdateMinMax = () =>
             {
             };
-            if (!MainWindow.GetMainwindowDispatcher().CheckAccess())
+            if (!MainWindow.Reference.Dispatcher.CheckAccess())
             {
-                DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMinMax);
+                DispatcherOperation feedback = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, ThrUpdateMinMax);
             }
             // Unlike the other handlers, UpdateMinMaxInUI runs directly on the calling thread,
             // even when that is not the dispatcher thread.
@@ -155,13 +155,13 @@ namespace Pelralix.TradeTiger
             if (Constants.AppID == AppIDs.TTIgniteNext)
                 return;
 
-            if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+            if (MainWindow.Reference.Dispatcher.CheckAccess())
             {
                 ThrUpdateMarketWatchinUI();
             }
             else
             {
-                DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketWatchinUI);
+                DispatcherOperation feedback = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketWatchinUI);
             }
         }
 
@@ -188,13 +188,13 @@ namespace Pelralix.TradeTiger
                         Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                     }
                 };
-                if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+                if (MainWindow.Reference.Dispatcher.CheckAccess())
                 {
                     ThrUpdateMarketDeptinUI();
                 }
                 else
                 {
-                    DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketDeptinUI);
+                    DispatcherOperation feedback = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketDeptinUI);
                 }
                 try
                 {
@@ -524,13 +524,13 @@ namespace Pelralix.TradeTiger
                             Logger.Logger.Instance.Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
                         }
                     };
-                if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+                if (MainWindow.Reference.Dispatcher.CheckAccess())
                 {
                     ThrUpdateMarketDeptinUI();
                 }
                 else
                 {
-                    DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketDeptinUI);
+                    DispatcherOperation feedback = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketDeptinUI);
                 }
                 // Chart ticks are pushed on the calling thread straight after the UI work is
                 // queued, so they can reach charts before the depth window updates.

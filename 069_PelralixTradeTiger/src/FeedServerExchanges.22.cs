@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                foreach (var graph in App.getTraderInstance.DicGraphCollection)
+                foreach (var graph in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
 
                     graph.Value.NotifyonOISR(obj);
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger
 
                         // The ticks are changed in place before the charts receive them, so each
                         // chart sees the filled values.
-                        foreach (var graph in App.getTraderInstance.DicGraphCollection)
+                        foreach (var graph in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                         {
                             graph.Value.NotifyScripJoker(ItemTickData);
                         }

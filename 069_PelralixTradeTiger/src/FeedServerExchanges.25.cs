@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger
                     }
 
                     var result = MessageView.TradetigerMsgBox("Scrip " +
-                                                    exchangetoken + " Strategy changed", Constants.GetMainWindows(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                                                    exchangetoken + " Strategy changed", MainWindow.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 catch (Exception ex)
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger
                     string preStatus = Constants.NXMktStatus;
                     if (MainWindow.Reference != null)
                     {
-                        UpdateMarketStatus.UpdateValues(Constants.GetMainWindows(), exCode, status);
+                        UpdateMarketStatus.UpdateValues(MainWindow.Reference, exCode, status);
                         // The status is stored only when the main window exists. Until then,
                         // preStatus keeps the older value.
                         Constants.NXMktStatus = status;
@@ -164,9 +164,9 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    if (Constants.GetMainWindows() != null)
+                    if (MainWindow.Reference != null)
                     {
-                        UpdateMarketSummaryData.UpdateValues(Constants.GetMainWindows(), messageType, lstMarketSummaryData);
+                        UpdateMarketSummaryData.UpdateValues(MainWindow.Reference, messageType, lstMarketSummaryData);
                     }
                 }
                 catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
@@ -184,9 +184,9 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    if (Constants.GetMainWindows() != null)
+                    if (MainWindow.Reference != null)
                     {
-                        UpdateMarketWatchData.UpdateValues(Constants.GetMainWindows(), ScreenNo, IncLevel, Response);
+                        UpdateMarketWatchData.UpdateValues(MainWindow.Reference, ScreenNo, IncLevel, Response);
                     }
                 }
                 catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnNXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger
                     string preStatus = Constants.MXMktStatus;
                     if (MainWindow.Reference != null)
                     {
-                        UpdateMarketStatus.UpdateValues(Constants.GetMainWindows(), exCode, status);
+                        UpdateMarketStatus.UpdateValues(MainWindow.Reference, exCode, status);
                         Constants.MXMktStatus = status;
                     }
                     // && binds tighter than ||. This is the same precedence as in the NX handler.
@@ -274,9 +274,9 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    if (Constants.GetMainWindows() != null)
+                    if (MainWindow.Reference != null)
                     {
-                        UpdateMarketSummaryData.UpdateValues(Constants.GetMainWindows(), messageType, lstMarketSummaryData);
+                        UpdateMarketSummaryData.UpdateValues(MainWindow.Reference, messageType, lstMarketSummaryData);
                     }
                 }
                 catch (StackOverflowException ex) { Logger.Logger.Instance.Log("FeedServerExchanges StackOverflow: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
@@ -295,9 +295,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.GetMainWindows() != null)
+                if (MainWindow.Reference != null)
                 {
-                    UpdateMarketWatchData.UpdateValues(Constants.GetMainWindows(), ScreenNo, IncLevel, Response);
+                    UpdateMarketWatchData.UpdateValues(MainWindow.Reference, ScreenNo, IncLevel, Response);
                 }
             }
             catch (StackOverflowException ex) { Logger.Logger.Instance.Log("OnMXMarketWatchResponse: " + ex.Message + " Stack Trace: " + ex.StackTrace); }
@@ -808,7 +808,7 @@ namespace Pelralix.TradeTiger
                     string preStatus = Constants.RMMktStatus;
                     if (MainWindow.Reference != null)
                     {
-                        UpdateMarketStatus.UpdateValues(Constants.GetMainWindows(), exCode, status);
+                        UpdateMarketStatus.UpdateValues(MainWindow.Reference, exCode, status);
                         Constants.RMMktStatus = status;
                     }
                     if (Constants.RMMkStatusOnMsgBoard == "BF" || Constants.RMMkStatusOnMsgBoard == "PP" && preStatus != status)

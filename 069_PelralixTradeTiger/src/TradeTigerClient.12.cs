@@ -81,10 +81,10 @@ namespace Pelralix.TradeTiger
                         // windows yet. The first depth window is always created, even when isNew
                         // is false. Otherwise, once maxWindowLimit is reached, the last opened
                         // window is reused.
-                        if (isNew && Workspace.DicMarketDepthCollection.Count < Constants.maxWindowLimit || Workspace.DicMarketDepthCollection.Count == 0)
+                        if (isNew && TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count < Constants.maxWindowLimit || TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count == 0)
                         {
                             htmlBuildertest.Remove(0, htmlBuildertest.Length);
-                            lsMdkey = "MarketDepth_" + (Workspace.DicMarketDepthCollection.Count + 1) + "_" + exCode + "_" + scripCode;
+                            lsMdkey = "MarketDepth_" + (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count + 1) + "_" + exCode + "_" + scripCode;
 
                             if (mdWindow == null)
                             {
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger
                             }
                             isReUse = true;
                             mdWindow.OnMarketDepthReq += ChangeInMarketDepthReq;
-                            Workspace.DicMarketDepthCollection.Add(lsMdkey, mdWindow);
+                            TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Add(lsMdkey, mdWindow);
                         }
                         else
                         {
@@ -109,14 +109,14 @@ namespace Pelralix.TradeTiger
                             // The reused window is taken by the key recorded in
                             // RecentlyOpenedMarketDepth. If that key is no longer in the
                             // dictionary, the indexer throws and the catch below logs it.
-                            mdWindow = Workspace.DicMarketDepthCollection[arr[1]];
-                            bool blnResult = Workspace.DicMarketDepthCollection.Remove(arr[1]);
+                            mdWindow = TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[arr[1]];
+                            bool blnResult = TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Remove(arr[1]);
 
                             // After the Remove, Count + 1 equals the old count again, so the
                             // reused window keeps its number and only the exchange and scrip parts
                             // of its key change.
-                            lsMdkey = "MarketDepth_" + (Workspace.DicMarketDepthCollection.Count + 1) + "_" + exCode + "_" + scripCode;
-                            Workspace.DicMarketDepthCollection[lsMdkey] = mdWindow;
+                            lsMdkey = "MarketDepth_" + (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count + 1) + "_" + exCode + "_" + scripCode;
+                            TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[lsMdkey] = mdWindow;
                         }
 
 
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger
 
                         // Both branches leave the window stored under lsMdkey, so reading it back
                         // here gives the same instance either way.
-                        mdWindow = Workspace.DicMarketDepthCollection[lsMdkey];
+                        mdWindow = TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[lsMdkey];
 
                         //initializing the MD data 
                         mdWindow.BuySellDepthData = depth;
@@ -220,9 +220,9 @@ namespace Pelralix.TradeTiger
                             // never been placed. A docked window keeps its place.
                             if ((isReUse && tw.State == DockingWindowState.Floating) || tw.Location == null)
                             {
-                                if (Workspace.DicMarketDepthCollection.Count > 1)
+                                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count > 1)
                                 {
-                                    ToolWindow lolastToolWindow = (ToolWindow)Workspace.DicMarketDepthCollection[lsMdkey].MdWindow;
+                                    ToolWindow lolastToolWindow = (ToolWindow)TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[lsMdkey].MdWindow;
 
 
 
@@ -236,15 +236,15 @@ namespace Pelralix.TradeTiger
                                         }
                                     }
 
-                                    if (Workspace.DicMarketDepthCollection.ContainsKey(Constants.RecentlyFocusedMarketDepth))
+                                    if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.ContainsKey(Constants.RecentlyFocusedMarketDepth))
                                     {
 
                                         // The new window is offset only from a different window,
                                         // never from itself.
-                                        if (Workspace.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].MdWindow.ToString() != lsMdkey)
+                                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[Constants.RecentlyFocusedMarketDepth].MdWindow.ToString() != lsMdkey)
                                         {
                                             String lastToolKey = Constants.RecentlyFocusedMarketDepth;
-                                            ToolWindow lastToolWindow = (ToolWindow)Workspace.DicMarketDepthCollection[lastToolKey].MdWindow;
+                                            ToolWindow lastToolWindow = (ToolWindow)TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection[lastToolKey].MdWindow;
                                             double lastWindow_x = lastToolWindow.Location.Value.X;
                                             double lastWindow_y = lastToolWindow.Location.Value.Y;
                                             // The new window cascades 20 px from the focused one.
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger
 
                             tw.Title = hostFooterMessage.ToString();
                             tw.TabText = hostFooterMessage.ToString();
-                            tw.Name = "MarketDepth_" + (Workspace.DicMarketDepthCollection.Count + 1).ToString() + "_" + exCode + "_" + scripCode;
+                            tw.Name = "MarketDepth_" + (TradeTigerClient.Reference.FeedServerExchanges.DicMarketDepthCollection.Count + 1).ToString() + "_" + exCode + "_" + scripCode;
                         }
 
                         switch(exCode)

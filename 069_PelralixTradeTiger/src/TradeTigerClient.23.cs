@@ -129,8 +129,8 @@ namespace Pelralix.TradeTiger
 
                 // The docking window is opened before scrip and price are set, so
                 // PriceAlertControl exists when AddScrip and SetPrice run.
-                Constants.MainWindows.OpenDockingWindow(Constants.STR_Exe_PriceAlert, null, false);
-                bool isExists = Constants.MainWindows.UpdateTabState(Constants.STR_Exe_PriceAlert, true);
+                MainWindow.Reference.OpenDockingWindow(Constants.STR_Exe_PriceAlert, null, false);
+                bool isExists = MainWindow.Reference.UpdateTabState(Constants.STR_Exe_PriceAlert, true);
                 PriceAlertControl.AddScrip(mktItem.Exchange, mktItem.Token, mktItem.Symbol);
                 PriceAlertControl.SetPrice(strExCode);
             }
@@ -236,9 +236,9 @@ namespace Pelralix.TradeTiger
                             // main window's dispatcher. Invoke blocks the caller until it
                             // finishes, while the pending case below queues with BeginInvoke and
                             // does not wait.
-                            if (Constants.MainWindows.Dispatcher.CheckAccess() == false)
+                            if (MainWindow.Reference.Dispatcher.CheckAccess() == false)
                             {
-                                Constants.MainWindows.Dispatcher.Invoke(
+                                MainWindow.Reference.Dispatcher.Invoke(
                                     DispatcherPriority.Normal,
                                     new ThreadStart(delegate()
                                     {
@@ -256,19 +256,19 @@ namespace Pelralix.TradeTiger
                             // repeated request does not reopen or move it.
                             if (oMFOrderReportControl == null)
                             {
-                                if (Constants.MainWindows.Dispatcher.CheckAccess() == false)
+                                if (MainWindow.Reference.Dispatcher.CheckAccess() == false)
                                 {
-                                    Constants.MainWindows.Dispatcher.Invoke(
+                                    MainWindow.Reference.Dispatcher.Invoke(
                                         DispatcherPriority.Normal,
                                         new ThreadStart(OpenMFOrderReportControl));
                                 }
                                 else
                                 {
-                                    Constants.MainWindows.ShowToolWindow(Constants.STR_Exe_MFOrderReport);
+                                    MainWindow.Reference.ShowToolWindow(Constants.STR_Exe_MFOrderReport);
                                     // The window floats at 850 by 375, offset from the primary
                                     // screen centre. On a 1920 by 1080 screen its top-left corner
                                     // lands at (760, 315).
-                                    Constants.MainWindows.ToolWndMFReport.Float(
+                                    MainWindow.Reference.ToolWndMFReport.Float(
                                         new Point(SystemParameters.PrimaryScreenWidth / 2d - 200d, SystemParameters.PrimaryScreenHeight / 2d - 225d),
                                         new Size(850d, 375d));
                                 }
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger
                 }
                 else if (authHolder.AuthAccepted == MFAuthAccepted.PendingTurn)
                 {
-                    Constants.MainWindows.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                    MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                         new ThreadStart(OpenPendingMFAcceptancePage));
                 }
 
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger
             {
                 NormalOrder();
             }
-            Constants.MainWindows.ShowOrderWindow();
+            MainWindow.Reference.ShowOrderWindow();
         }
         #endregion Normal Order
 
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger
             // dashboard is filled, so AdminReportWindow must exist by the time
             // OpenAdminReportWindow runs.
             SetBulkorderWarehouse();
-            Constants.MainWindows.ShowAdminReportWindow();
+            MainWindow.Reference.ShowAdminReportWindow();
             OpenAdminReportWindow();
         }
 

@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger
 							// user presses OK.
 							CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Load Window first when status would be On.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
-							foreach (ToolWindow toolWindow in CommonFunctions.GetMainWindow().dockSite.ToolWindows)
+							foreach (ToolWindow toolWindow in MainWindow.Reference.dockSite.ToolWindows)
 							{
 								string strContentID = toolWindow.ContentId;
 
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger
 						}
 					};
 
-					Dispatcher dispatcher = CommonFunctions.GetMainWindow().Dispatcher;
+					Dispatcher dispatcher = MainWindow.Reference.Dispatcher;
 					// Tool windows must be touched on the UI thread. BeginInvoke does not wait, so
 					// when this runs on another thread, RunStartupTasks carries on before the
 					// windows are actually closed.
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger
 				{
 					CommonFunctions.SetLoginDetails();
 				}
-				CommonFunctions.SetUserTypeOnWindow(CommonFunctions.GetMainWindow(), Constants.UserType);
+				CommonFunctions.SetUserTypeOnWindow(MainWindow.Reference, Constants.UserType);
 
 				List<AdminUserInfo> lstAdminUserInfo;
 				switch (Constants.UserType)
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger
 							AdminHandler.CloseAdvanceOrderWindow(AdvanceOrderWindow);
 						}
 						CommonFunctions.RemoveRequestFromSupportContainer(this, Constants.TradeRequestTranCode.TT_SWITCOVER_START_REQUEST);
-						CommonFunctions.SetUserText(CommonFunctions.GetMainWindow(), string.Concat(new string[] { UserInfo.Title, UserInfo.LoginID, Constants.UserTextSeparator, UserInfo.ActCode, Constants.VersionSeparator, Constants.AppVersion, Constants.UserTextSuffix }));
+						CommonFunctions.SetUserText(MainWindow.Reference, string.Concat(new string[] { UserInfo.Title, UserInfo.LoginID, Constants.UserTextSeparator, UserInfo.ActCode, Constants.VersionSeparator, Constants.AppVersion, Constants.UserTextSuffix }));
 						break;
 
 					case Constants.User.Admin:
@@ -511,14 +511,14 @@ namespace Pelralix.TradeTiger
 							// shown.
 							if (AppSettings.GetInstance().IsAdvanceOrderEnabled == false && Constants.IsTerminalLocked == false)
 							{
-								AdminHandler.CloseAdvanceModule(CommonFunctions.GetMainWindow());
-								AdminHandler.CloseAllWindowsOfAdvanceOrder(CommonFunctions.GetMainWindow());
+								AdminHandler.CloseAdvanceModule(MainWindow.Reference);
+								AdminHandler.CloseAllWindowsOfAdvanceOrder(MainWindow.Reference);
 								AdminHandler.CloseAllAdminReports(TradeTigerClient.Reference);
 							}
 							else
 							{
-								AdminHandler.OpenSingleClient(CommonFunctions.GetMainWindow());
-								AdminHandler.ShowConnectClientButton(CommonFunctions.GetMainWindow());
+								AdminHandler.OpenSingleClient(MainWindow.Reference);
+								AdminHandler.ShowConnectClientButton(MainWindow.Reference);
 							}
 						}
 
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger
 							{
 								AdminHandler.OpenAdvanceModuleAtTraderLevel(AdvanceOrderWindow, lstAdminUserInfo);
 							}
-							AdminHandler.HideConnectClientButton(CommonFunctions.GetMainWindow(), false);
+							AdminHandler.HideConnectClientButton(MainWindow.Reference, false);
 							if (ClientManagementWindow != null)
 							{
 								AdminHandler.ShowClientOnClientManagement(ClientManagementWindow, lstAdminUserInfo);
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger
 							{
 								AdminHandler.CloseAdvanceOrderWindow(AdvanceOrderWindow);
 							}
-							AdminHandler.HideConnectClientButton(CommonFunctions.GetMainWindow(), true);
+							AdminHandler.HideConnectClientButton(MainWindow.Reference, true);
 						}
 
 						// Client management is refreshed after the show or close decision, so it
