@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Tools.LogManager.Instance.WriteLog(exception.ToString());
+                Logger.Logger.WriteToLogInfo(exception.ToString());
             }
         }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Tools.LogManager.Instance.WriteLog(exception.ToString());
+                Logger.Logger.WriteToLogInfo(exception.ToString());
             }
         }
 
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Tools.LogManager.Instance.WriteLog(e.ToString());
+                Logger.Logger.WriteToLogInfo(e.ToString());
             }
         }
 
@@ -328,11 +328,11 @@ namespace Pelralix.TradeTiger
                     // 2.0, a saved 1.9 is rejected and a saved 2.0 or 2.1 is kept.
                     var SupportedVersion = Version.Parse(AutoBackupConstants.StayLoggedInSupportedVersion);
                     // A file with no saved version is treated as too old and reset as well.
-                    if (LoggedInData.AppVersion == null || SupportedVersion > LoggedInData.AppVersion)
+                    if (LoggedInData.Version == null || SupportedVersion > LoggedInData.Version)
                     {
                         // The stored sign-in is reset before LoggedInData is cleared, so no stale
                         // credentials remain for BuildStaySignInRequest to pick up.
-                        ResetStayLoggedInStatus(true);
+                        ClearStayLoggedIn(true);
 
                         LoggedInData = null;
                         return false;
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.WriteLog(ex.ToString());
+                Logger.Logger.WriteToLogInfo(ex.ToString());
             }
             // Reached only after an exception has been logged, so a corrupt or rejected file
             // behaves like a missing one.
@@ -376,14 +376,14 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation doStatus = (this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                     {
-                        akk.Label = Keys.TERMINALLOCKED;
-                        akk.ToolTip = this.FindResource("MainWindowTerminalLocked");
+                        btnLockUnLock.Label = Keys.TERMINALLOCKED;
+                        btnLockUnLock.ToolTip = this.FindResource("MainWindowTerminalLocked");
                     })));
                 }
                 else
                 {
-                    akk.Label = Keys.TERMINALLOCKED;
-                    akk.ToolTip = this.FindResource("MainWindowTerminalLocked");
+                    btnLockUnLock.Label = Keys.TERMINALLOCKED;
+                    btnLockUnLock.ToolTip = this.FindResource("MainWindowTerminalLocked");
                 }
 
                 IsUnlockSucces = false;
@@ -400,14 +400,14 @@ namespace Pelralix.TradeTiger
 
                     DispatcherOperation loginlabel = (this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
                     {
-                        MainWindow.Reference.akk.Label = Keys.LOGGEDINNAME;
-                        MainWindow.Reference.akk.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
+                        MainWindow.Reference.btnLockUnLock.Label = Keys.LOGGEDINNAME;
+                        MainWindow.Reference.btnLockUnLock.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
                     })));
                 }
                 else
                 {
-                    MainWindow.Reference.akk.Label = Keys.LOGGEDINNAME;
-                    MainWindow.Reference.akk.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
+                    MainWindow.Reference.btnLockUnLock.Label = Keys.LOGGEDINNAME;
+                    MainWindow.Reference.btnLockUnLock.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
                 }
             }
         }
@@ -422,17 +422,17 @@ namespace Pelralix.TradeTiger
                 // A first sign-in always sends both the trade auto-login and the feed sign-in.
                 if (IsReconnect == false)
                 {
-                    ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
+                    ConnectClient(Global.Constants.TradeRequest.AutoLogin, BuildStaySignInRequest(false).ToString());
                     ConnectClient(Global.Constants.FeedRequest.Signin, StayLoginHelper.BuildStayFeedSignInRequest());
                 }
-                else if (Refs.SSClient.PrimSClient == null || !Refs.SSClient.PrimSClient.IsClientConnected || Refs.PushClient.PrimClient == null || !Refs.PushClient.PrimClient.IsClientConnected)
+                else if (TradeTigerClient.Reference.TradingServer.PrimSClient == null || !TradeTigerClient.Reference.TradingServer.PrimSClient.Connected || TradeTigerClient.Reference.FeedServer.PrimClient == null || !TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                 {
-                    if (Refs.SSClient.PrimSClient == null || !Refs.SSClient.PrimSClient.IsClientConnected)
+                    if (TradeTigerClient.Reference.TradingServer.PrimSClient == null || !TradeTigerClient.Reference.TradingServer.PrimSClient.Connected)
                     {
-                        ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
+                        ConnectClient(Global.Constants.TradeRequest.AutoLogin, BuildStaySignInRequest(false).ToString());
                     }
 
-                    if (Refs.PushClient.PrimClient == null || !Refs.PushClient.PrimClient.IsClientConnected)
+                    if (TradeTigerClient.Reference.FeedServer.PrimClient == null || !TradeTigerClient.Reference.FeedServer.PrimClient.IsConnected)
                     {
                         ConnectClient(Global.Constants.FeedRequest.Signin, StayLoginHelper.BuildStayFeedSignInRequest());
                     }
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.WriteLog(ex.ToString());
+                Logger.Logger.WriteToLogInfo(ex.ToString());
             }
         }
         #endregion
@@ -480,8 +480,8 @@ namespace Pelralix.TradeTiger
 
                 // The saved login ID is used only when saved data exists and IsAutoLoggedIn is
                 // set. Otherwise the terminal login name is sent.
-                loginRequest.UserID = LoggedInData != null && LoggedInData.LoginID != null && Global.Constants.IsAutoLoggedIn
-                    ? LoggedInData.LoginID : Refs.TerminalLogName;
+                loginRequest.UserID = LoggedInData != null && LoggedInData.LoginId != null && Global.Constants.IsAutoLoggedIn
+                    ? LoggedInData.LoginId : Global.Constants.LoginID;
                 // The chosen user ID is also stored globally, so later requests use the same
                 // identity as this sign-in.
                 Global.Constants.LoginID = loginRequest.UserID;
@@ -489,10 +489,10 @@ namespace Pelralix.TradeTiger
                 loginRequest.TransactionType = Global.Constants.BlankValue;
                 loginRequest.BuySell = Global.Constants.Constant_BL;
                 loginRequest.MessagePassword = Global.Constants.BlankValue;
-                loginRequest.LocalIPAddress = Global.Cres.ClientIPAddress;
-                loginRequest.MACAddress = StayLoginHelper.GetMacAddress();
+                loginRequest.LocalIPAddress = Global.Utility.ClientIP();
+                loginRequest.MACAddress = Global.Constants.MacAddress();
                 loginRequest.ClientCode = loginRequest.DefaultClientCode;
-                loginRequest.AppVersionNo = Global.Cres.AppVersionNo;
+                loginRequest.AppVersionNo = Convert.ToString(Global.Constants.tradetigerVersion);
                 loginRequest.RequestTime = DateTime.Now.ToString();
 
                 // Without saved data or the auto-login flag, the default password constant is sent
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger
                 // IsAutoLoggedIn is set.
                 loginRequest.LoginAddress = LoggedInData != null ? LoggedInData.LoginAddress : string.Empty;
                 loginRequest.CompanyID = sessionManager.ClientType;
-                Global.Constants.ClientIP = Global.Cres.ClientIPAddress;
+                Global.Constants.ClientIP = Global.Utility.ClientIP();
 
                 // Exchange segments are replaced only when saved data holds them. Otherwise the
                 // segments already stored globally are left as they are.
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger
             {
                 // Only a fixed message is logged, and the request is returned with whatever fields
                 // were filled before the failure.
-                Tools.LogManager.Instance.WriteLog(Global.Cres.Constant_LogManager_StaySignInRequest);
+                Logger.Logger.WriteToLogInfo(Keys.STAYSIGNINREQUESTFAILMSG);
             }
 
             return loginRequest;
@@ -542,8 +542,8 @@ namespace Pelralix.TradeTiger
                 sessionManager.ReservedFiller = Global.Constants.Constant_ReservedFiller;
 
                 AutoLoginRequest.SessionManager = sessionManager;
-                AutoLoginRequest.UserID = Refs.TerminalLogName;
-                AutoLoginRequest.LoginTime = Global.Cres.CurrentTime;
+                AutoLoginRequest.UserID = Global.Constants.LoginID;
+                AutoLoginRequest.LoginTime = DateTime.Now.ToString();
                 // A user type not listed here leaves UserRole at whatever value AutoLoginRequest
                 // already held.
                 switch (Global.Constants.CurrentUserType)
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.WriteLog(Global.Cres.Constant_LogManager_Auto_LoggedIn_StayLoggedInRequest + ex.ToString());
+                Logger.Logger.WriteToLogInfo(Keys.AUTOLOGINREQUESTFAILMSG + ex.ToString());
             }
         }
 
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Tools.LogManager.Instance.WriteLog(ex.ToString());
+                    Logger.Logger.WriteToLogInfo(ex.ToString());
                 }
 
                 string loginID = string.Empty;
@@ -611,16 +611,16 @@ namespace Pelralix.TradeTiger
                 // then match, and the file and backups are kept.
                 try
                 {
-                    loginID = Refs.TerminalLogName;
+                    loginID = Global.Constants.LoginID;
                 }
                 catch (Exception)
                 {
-                    loginID = savedData.LoginID;
+                    loginID = savedData.LoginId;
                 }
 
                 // The file and backups are removed only when they belong to a different user than
                 // the one logged in now. A match keeps them and only clears the in-memory state.
-                if (savedData.LoginID != loginID)
+                if (savedData.LoginId != loginID)
                 {
                     if (File.Exists(stayLoggedInFilePath))
                     {
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.Write(ex);
+                Logger.Logger.WriteToLogInfo(ex.ToString());
             }
         }
 
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Tools.LogManager.Instance.WriteLog(ex.ToString());
+                            Logger.Logger.WriteToLogInfo(ex.ToString());
                         }
                     }
 
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Tools.LogManager.Instance.WriteLog(ex.ToString());
+                            Logger.Logger.WriteToLogInfo(ex.ToString());
                         }
                     }
 
@@ -705,14 +705,14 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Tools.LogManager.Instance.WriteLog(ex.ToString());
+                            Logger.Logger.WriteToLogInfo(ex.ToString());
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Tools.LogManager.Instance.WriteLog(Keys.CLEARSTAYLOGGEDINBACKUPSFAILMSG + ex.ToString());
+                Logger.Logger.WriteToLogInfo(Keys.CLEARSTAYLOGGEDINBACKUPSFAILMSG + ex.ToString());
             }
         }
 
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger
             // failed, so a server is chosen again instead of simply reconnecting.
             if (!IsReConnect)
             {
-                Tools.LogManager.Instance.WriteLog(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
+                Logger.Logger.WriteToLogInfo(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
 
                 if (CounterTSDisconnected > 0)
                 {
@@ -737,25 +737,25 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        Tools.LogManager.Instance.WriteLog(Keys.LDSERVERFAILMSG);
+                        Logger.Logger.WriteToLogInfo(Keys.LDSERVERFAILMSG);
                         ReconnectClient(this, false);
                     }
 
                 }
                 else
                 {
-                    Tools.LogManager.Instance.WriteLog(Keys.STAYLOGGEDINORDINARYMODE);
+                    Logger.Logger.WriteToLogInfo(Keys.STAYLOGGEDINORDINARYMODE);
 
                     // The first attempt only reconnects the primary trade client if it is down.
                     // IsCountAccountable false lets a caller retry without spending an attempt.
-                    if (!(Refs.SSClient.PrimSClient.IsClientConnected))
+                    if (!(TradeTigerClient.Reference.TradingServer.PrimSClient.Connected))
                     {
                         if (IsCountAccountable)
                         {
                             CounterTSDisconnected++;
                         }
 
-                        Refs.SSClient.Connect();
+                        TradeTigerClient.Reference.TradingServer.ConnectPrimary();
                     }
                 }
             }
@@ -767,9 +767,9 @@ namespace Pelralix.TradeTiger
                     // reconnected and the counter is left unchanged.
                     if (StayLoginHelper.IsBestServer(Global.Constants.BestServer.LiveServer))
                     {
-                        if (!Refs.SSClient.PrimSClient.IsClientConnected)
+                        if (!TradeTigerClient.Reference.TradingServer.PrimSClient.Connected)
                         {
-                            Refs.SSClient.Connect(StayLoginHelper.BuildStaySignInRequest());
+                            ConnectClient(Global.Constants.TradeRequest.AutoLogin, BuildStaySignInRequest(false).ToString());
                         }
                     }
                     else
@@ -789,7 +789,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 else
                                 {
-                                    Tools.LogManager.Instance.WriteLog(Keys.LDSERVERFAILRECONNECTMSG);
+                                    Logger.Logger.WriteToLogInfo(Keys.LDSERVERFAILRECONNECTMSG);
                                     ReconnectClient(this, false);
                                 }
                             }
@@ -803,14 +803,14 @@ namespace Pelralix.TradeTiger
                                 }
                                 else
                                 {
-                                    Tools.LogManager.Instance.WriteLog(Keys.RECONNECTLIMITREACHEDMSG + CounterTSDisconnected);
+                                    Logger.Logger.WriteToLogInfo(Keys.RECONNECTLIMITREACHEDMSG + CounterTSDisconnected);
                                     ShowConnectingStatus(false);
                                     SendLoginRequest(false);
                                 }
 
                                 // Both login-window branches end by logging, showing the
                                 // disconnected balloon and updating the logged-status theme flag.
-                                Tools.LogManager.Instance.WriteLog(Keys.LOGINWINDOWREQUESTMSG);
+                                Logger.Logger.WriteToLogInfo(Keys.LOGINWINDOWREQUESTMSG);
                                 System.Diagnostics.Trace.WriteLine("GetLDServerInfo_BackUPServerT専敷拭毎 from SelectBestServerHelper");
                                 ShowBalloonMessage(Keys.TRADESERVERDISCONNECTEDTITLE, Keys.TRADESERVERDISCONNECTEDMSG, DateTime.Now);
                                 bool isFlagUpdated = UserSettings.GeneralHelper.UpdateThemeFlag(this, Global.Constants.TerminalLoggedStatus, true);
@@ -818,32 +818,32 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception e)
                         {
-                            Tools.LogManager.Instance.WriteLog(e.ToString());
+                            Logger.Logger.WriteToLogInfo(e.ToString());
                         }
                     }
                 }
                 else
                 {
-                    Tools.LogManager.Instance.WriteLog(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
+                    Logger.Logger.WriteToLogInfo(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
                     // Without the load distribution server, later attempts reconnect to the same
                     // client with no server selection.
                     if (CounterTSDisconnected > 0)
                     {
-                        Tools.LogManager.Instance.WriteLog(Keys.LDUNAVAILABLEMSG);
+                        Logger.Logger.WriteToLogInfo(Keys.LDUNAVAILABLEMSG);
                         ReconnectClient(this, false);
                     }
                     else
                     {
-                        Tools.LogManager.Instance.WriteLog(Keys.LDUNAVAILABLEORDINARYMODE);
+                        Logger.Logger.WriteToLogInfo(Keys.LDUNAVAILABLEORDINARYMODE);
 
-                        if (!(Refs.SSClient.PrimSClient.IsClientConnected))
+                        if (!(TradeTigerClient.Reference.TradingServer.PrimSClient.Connected))
                         {
                             if (IsCountAccountable)
                             {
                                 CounterTSDisconnected++;
                             }
 
-                            Refs.SSClient.Connect();
+                            TradeTigerClient.Reference.TradingServer.ConnectPrimary();
                         }
                     }
                 }

@@ -576,18 +576,18 @@ namespace Pelralix.TradeTiger
         {
             // Passing null for the sender and event arguments means the called handler must not
             // dereference them.
-            mnuSnapOrder_Click(null, null);
+            mnuItemNewSnapOrder_Click(null, null);
             e.Handled = true;
         }
         private void mnuitmLoadSnapOrder_Click(object sender, RoutedEventArgs e)
         {
             // The Snap-to-Excel window is opened first, then the loader runs with NewSnap set to
             // false, so it loads an existing sheet.
-            UATSnapToExcel_Click(null, null);
+            mnuItemLoadSnapOrder_Click(null, null);
             e.Handled = true;
             Global.UAT.UATSnapToExcel_Open open = new Global.UAT.UATSnapToExcel_Open();
             open.NewSnap = false;
-            open.OpenSnapToExcel();
+            Global.UAT.UATLogger.Log(open);
         }
         #endregion
 
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger
                 if (e.IsAvailable && isMarketDataReceive == true)
                 {
                     Constants.Logger.LogInfo("Network Is Available");
-                    MainWindow.Reference.MessageBoard.AddMessage("Market online", Constants.ConnectGreenCOLOR);
+                    MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard("Market online", Constants.ConnectGreenCOLOR);
                     if (!Global.Constants.IsOneTimeLogin)
                     {
                         MainWindow.Reference.ModeDisplay("Online", "Online", Constants.ConnectGreenCOLOR);
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger
                         else //NormalUser
                         {
                             SubscribeWindowNetworkChange(false);
-                            MainWindow.Reference.MessageBoard.AddMessage("Market online", Constants.ConnectGreenCOLOR);
+                            MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard("Market online", Constants.ConnectGreenCOLOR);
                             this.ModeDisplay("Market online", "Market Open", Constants.ConnectRedCOLOR);
                             OrdersReturn.SwithchMWAndOneTimeLogin(false);
 
@@ -695,7 +695,7 @@ namespace Pelralix.TradeTiger
                         #region IsLocationDependent
                         if (!(Global.Constants.IsLDAvailable) && !Global.Constants.IsAutoLoggedIn)
                         {
-                            if ((!TradeTigerClient.Reference.IsProxyAddressPortFilled))
+                            if (!(!string.IsNullOrEmpty(Pelralix.TradeTiger.PingUtility.ProxyData.Reference.ProxyAddress) && Pelralix.TradeTiger.PingUtility.ProxyData.Reference.ProxyPort != 0))
                             {
                                 try
                                 {
@@ -709,8 +709,8 @@ namespace Pelralix.TradeTiger
                                     }
                                     else
                                     {
-                                        if (Constants.DisplayRootForm != null)
-                                            Constants.DisplayRootForm.ServerSelection();
+                                        if (LoginWindow != null)
+                                            LoginWindow.Show();
                                     }
                                 }
                                 catch (Exception exce)
@@ -732,10 +732,10 @@ namespace Pelralix.TradeTiger
                         OrdersReturn.SwithchMWAndOneTimeLogin(true);
                     }
                     Constants.Logger.LogInfo("Network Is Not Available");
-                    MainWindow.Reference.MessageBoard.AddMessage("Market offline", Constants.DisConnectRedCOLOR);
+                    MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard("Market offline", Constants.DisConnectRedCOLOR);
                     this.ModeDisplay("Connecting...", "Market Closed", Constants.DisConnectRedCOLOR);
-                    CleanMultipleConnction(false);
-                    CleanupMarketConnect(false, true);
+                    TradeTigerClient.Reference.TradingServer.Shutdown();
+                    TradeTigerClient.Reference.FeedServer.CloseConnections();
 
                     try
                     {
@@ -766,8 +766,8 @@ namespace Pelralix.TradeTiger
                     Constants.IsNetworkAvailable = false;
                 }
 
-                CleanMultipleConnction(false);
-                CleanupMarketConnect(false, true);
+                TradeTigerClient.Reference.TradingServer.Shutdown();
+                TradeTigerClient.Reference.FeedServer.CloseConnections();
             }
             finally
             {
@@ -936,15 +936,12 @@ namespace Pelralix.TradeTiger
                         // to the front.
                         if (TradeTigerClient.Reference.UcRelativeStrength == null)
                         {
-                            TradeTigerClient.Reference.OpenRelativeStrengthWindow();
+                            TradeTigerClient.Reference.InitializeRelativeStrength();
                         }
                         else
                         {
                             Utility.ShiftWindowOntop(TradeTigerClient.Reference.UcRelativeStrength);
                         }
-                        break;
-                    case Subcription.ModuleID.MktWatchNo:
-
                         break;
                     case Subcription.ModuleID.MarketWatch:
 
@@ -975,7 +972,7 @@ namespace Pelralix.TradeTiger
             {
                 foreach (GraphContainer gba in TradeTigerClient.Reference.DicGraphCollection.Values)
                 {
-                    GraphBaseContainer gb = gba as GraphBaseContainer;
+                    GraphBaseContainer gb = gba.Parent?.Parent?.Parent as GraphBaseContainer;
                     if (gb != null)
                     {
                         if (Utility.IsValidControl(gb.ChartBookControl))
