@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (InvalidOperationException ex)
                         {
-                            Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
+                            Logger.Logger.Instance.Error("Graph.Dispatcher " + ExceptionUtility.FormatException(ex));
                         }
                     }
                 }
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (InvalidOperationException ex)
                 {
-                    Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
+                    Logger.Logger.Instance.Error("Graph.Dispatcher " + ExceptionUtility.FormatException(ex));
                 }
             }
             else
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (InvalidOperationException ex)
                 {
-                    Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
+                    Logger.Logger.Instance.Error("Graph.Dispatcher " + ExceptionUtility.FormatException(ex));
                 }
             }
             #endregion
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Reference.AppendError("Graph.Reconnect " + ex.ToDetailString());
+                Logger.Logger.Instance.Error("Graph.Reconnect " + ExceptionUtility.FormatException(ex));
             }
         }
     }

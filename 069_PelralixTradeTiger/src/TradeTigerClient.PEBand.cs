@@ -75,8 +75,8 @@ namespace Pelralix.TradeTiger
                     if (returnResponse.ApiResponseData.StatusMessage == "UserInvalidFromFundsDb")
                     {
                         PEBandObjectMaintains.FlushPEBandData();
-                        Log.Reference.AppendDebug("PEBands is null and Some issue in sequence", Constants.eModule.BroadCast, "DFTRequest", Constants.eLogOptions.All);
-                        Log.Reference.AppendDebug("PEBands is null and Some issue in sequence" + returnResponse.ApiResponseData.StatusMessage.ToString(), Constants.eModule.BroadCast, "DFTRequest", Constants.eLogOptions.All);
+                        Logger.Logger.Instance.Debug("PEBands is null and Some issue in sequence", Constants.eModule.BroadCast, "DFTRequest", Constants.eLogOptions.All);
+                        Logger.Logger.Instance.Debug("PEBands is null and Some issue in sequence" + returnResponse.ApiResponseData.StatusMessage.ToString(), Constants.eModule.BroadCast, "DFTRequest", Constants.eLogOptions.All);
                     }
                     return;
                 }
@@ -130,11 +130,11 @@ namespace Pelralix.TradeTiger
             }
             catch (TimeoutException ex)
             {
-                Log.Reference.AppendError(Constants.eModule.BroadCast, "DFTRequest.PEBand.Retrieve.Response", Constants.eCategory.Others, Constants.eLogOptions.All, "Time out error occured in Request - PE Band " + ex.ToDetailString());
+                Logger.Logger.Instance.Error(Constants.eModule.BroadCast, "DFTRequest.PEBand.Retrieve.Response", Constants.eCategory.Others, Constants.eLogOptions.All, "Time out error occured in Request - PE Band " + ExceptionUtility.FormatException(ex));
             }
             catch (Exception ex)
             {
-                Log.Reference.AppendError(Constants.eModule.BroadCast, "DFTRequest.PEBand.Retrieve.Response", Constants.eCategory.Others, Constants.eLogOptions.All, "Exception :: DFTRequest :: PEBandRetrieveRequest " + ex.ToDetailString());
+                Logger.Logger.Instance.Error(Constants.eModule.BroadCast, "DFTRequest.PEBand.Retrieve.Response", Constants.eCategory.Others, Constants.eLogOptions.All, "Exception :: DFTRequest :: PEBandRetrieveRequest " + ExceptionUtility.FormatException(ex));
             }
         }
 

@@ -39,19 +39,19 @@ namespace Pelralix.TradeTiger
             }
             catch (IndexOutOfRangeException ex)
             {
-                Log.Reference.AppendError("UpdateSerializedAlertsToGraph " + ex.ToDetailString());
+                Logger.Logger.Instance.Error("UpdateSerializedAlertsToGraph " + ExceptionUtility.FormatException(ex));
             }
             catch (System.InvalidOperationException ex)
             {
-                Log.Reference.AppendError("UpdateSerializedAlertsToGraph " + ex.ToDetailString());
+                Logger.Logger.Instance.Error("UpdateSerializedAlertsToGraph " + ExceptionUtility.FormatException(ex));
             }
             catch (System.InvalidCastException ex)
             {
-                Log.Reference.AppendError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
             catch (Exception ex)
             {
-                Log.Reference.AppendError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 

@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Reference.AppendError("TradeTigerClient.OpenXltOptionChart.GetCallReply " + ex.ToDetailString());
+                Logger.Logger.Instance.Error("TradeTigerClient.OpenXltOptionChart.GetCallReply " + ExceptionUtility.FormatException(ex));
                 return false;
             }
         }
@@ -107,12 +107,12 @@ namespace Pelralix.TradeTiger
                 }
                 catch (InvalidOperationException ex)
                 {
-                    Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
+                    Logger.Logger.Instance.Error("Graph.Dispatcher " + ExceptionUtility.FormatException(ex));
                 }
             }
             catch (Exception ex)
             {
-                Log.Reference.AppendError("OpenGraph.OnOpenChartFromTHCallWatch " + ex.ToDetailString());
+                Logger.Logger.Instance.Error("OpenGraph.OnOpenChartFromTHCallWatch " + ExceptionUtility.FormatException(ex));
             }
         }
 
