@@ -211,9 +211,9 @@ namespace Pelralix.TradeTiger
 
                         if (tw != null)
                         {
-                            if (!MainWindow.dockSite.ToolWindows.Contains(tw))
+                            if (!MainWindow.dockSiteMain.ToolWindows.Contains(tw))
                             {
-                                MainWindow.dockSite.ToolWindows.Add(tw);
+                                MainWindow.dockSiteMain.ToolWindows.Add(tw);
                             }
 
                             // Positioning runs only for a reused floating window or one that has

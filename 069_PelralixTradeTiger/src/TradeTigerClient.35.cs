@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger {
                     }
                     // The owning tool window is found by its content. It can be null when the
                     // watch is not docked in the dock site, and the pin title is then set on null.
-                    var ownerTWindow = MainWindow.Reference.dockSite.ToolWindows.FirstOrDefault(toolWindow => toolWindow.Content == marketWatch);
+                    var ownerTWindow = MainWindow.Reference.dockSiteMain.ToolWindows.FirstOrDefault(toolWindow => toolWindow.Content == marketWatch);
                     Commons.SetPintitle(ownerTWindow, mwtgId);
                     Core.SubscribeMarketWatchScrips(marketWatch, currentItem.Value, true, false, false);
                     // Data is reloaded after each page's subscription, so every page's scrips are
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger {
                     marketWatch = Others.GetMarketWatchInstance(MainWindow.Reference, mwtgid.Replace(CommonTitle.MarketWatchTitle, CommonTitle.MarketWatch_MarketWatchTitle),
                         strAccId, true, false, null, null, false, false, false);
                 }
-                var ownerTWindow = MainWindow.Reference.dockSite.ToolWindows.FirstOrDefault(toolWindow => toolWindow.Content == marketWatch);
+                var ownerTWindow = MainWindow.Reference.dockSiteMain.ToolWindows.FirstOrDefault(toolWindow => toolWindow.Content == marketWatch);
                 Commons.SetPintitle(ownerTWindow, strAccId);
                 Core.SubscribeMarketWatchScrips(marketWatch, values, true, false, false);
                 marketWatch.LoadMarketWatchData(true);
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger {
             try {
                 // At most five order report windows may be open. A sixth request shows the
                 // release-a-window notice instead.
-                var listToolwindow = MainWindow.Reference.dockSite.ToolWindows.Where(OrderReportCheckWord);
+                var listToolwindow = MainWindow.Reference.dockSiteMain.ToolWindows.Where(OrderReportCheckWord);
                 if(listToolwindow != null) {
                     // Count() re-runs the filter over the current tool windows, so windows closed
                     // since the last call are not counted.
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger {
                 // Cash and F&O reports are counted separately, each with its own limit of five.
                 // Report names outside these five values do nothing.
                 if(eReportName == ReportsName.AllCashOrderList || eReportName == ReportsName.CashOrderHistory || eReportName == ReportsName.AllCashOrderHistory) {
-                    IEnumerable<ToolWindow> listToolwindow = MainWindow.Reference.dockSite.ToolWindows.Where(CashReportCheckWord);
+                    IEnumerable<ToolWindow> listToolwindow = MainWindow.Reference.dockSiteMain.ToolWindows.Where(CashReportCheckWord);
                     if(listToolwindow != null) {
                         if(listToolwindow.Count() < 5) {
                             string strWndTitle = CommonTitle.CashReport_CashOrderList + dtValue[CommonTitle.ReportColumn_Symbol].ToString();
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger {
                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 else if(eReportName == ReportsName.FNOOrderHistory || eReportName == ReportsName.AllFNOOrderHistory) {
-                    IEnumerable<ToolWindow> listToolwindow = MainWindow.Reference.dockSite.ToolWindows.Where(FNOReportCheckWord);
+                    IEnumerable<ToolWindow> listToolwindow = MainWindow.Reference.dockSiteMain.ToolWindows.Where(FNOReportCheckWord);
                     if(listToolwindow != null) {
                         if(listToolwindow.Count() < 5) {
                             string strWndTitle = CommonTitle.FNOReport_FNOOrderList + dtValue[CommonTitle.ReportColumn_Symbol].ToString();
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger {
             // Pledge/unpledge windows have their own count of at most five, matched by
             // CashReportPledgeUnpledgeCheckWord.
             try {
-                var listToolwindow = MainWindow.Reference.dockSite.ToolWindows.Where(CashReportPledgeUnpledgeCheckWord);
+                var listToolwindow = MainWindow.Reference.dockSiteMain.ToolWindows.Where(CashReportPledgeUnpledgeCheckWord);
                 if(listToolwindow != null) {
                     if(listToolwindow.Count() < 5) {
                         // The title uses the pledge/unpledge prefix plus the Symbol column of the
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger {
                 if(Constants.IsNewReport == true) {
                     // ToList takes a snapshot, so a refresh that adds or removes tool windows does
                     // not break the enumeration.
-                    foreach(ToolWindow item in MainWindow.Reference.dockSite.ToolWindows.ToList()) {
+                    foreach(ToolWindow item in MainWindow.Reference.dockSiteMain.ToolWindows.ToList()) {
                         // Each window has its own try/catch, so one failing report does not stop
                         // the refresh of the others.
                         try {

@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger
           {
             foreach (string windowName in windowNames)
             {
-              ToolWindow toolWindow = CommonUtility.FindToolWindow(MainWindow.Reference.dockSite.ToolWindows, windowName);
+              ToolWindow toolWindow = CommonUtility.FindToolWindow(MainWindow.Reference.dockSiteMain.ToolWindows, windowName);
               if (toolWindow != null)
                 CommonUtility.CloseToolWindow(toolWindow);
             }
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger
         {
           foreach (string windowName in windowNames)
           {
-            ToolWindow toolWindow = CommonUtility.FindToolWindow(MainWindow.Reference.dockSite.ToolWindows, windowName);
+            ToolWindow toolWindow = CommonUtility.FindToolWindow(MainWindow.Reference.dockSiteMain.ToolWindows, windowName);
             if (toolWindow != null)
               CommonUtility.CloseToolWindow(toolWindow);
           }

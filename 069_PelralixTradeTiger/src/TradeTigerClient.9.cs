@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger
 							// user presses OK.
 							CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Load Window first when status would be On.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
-							foreach (ToolWindow toolWindow in MainWindow.Reference.dockSite.ToolWindows)
+							foreach (ToolWindow toolWindow in MainWindow.Reference.dockSiteMain.ToolWindows)
 							{
 								string strContentID = toolWindow.ContentId;
 
