@@ -440,18 +440,18 @@ namespace Pelralix.TradeTiger
                     // The order number is quoted and escaped for the Select expression. args[0]
                     // must be present.
                     string Ordersno = "'" + EscapeFilterValue(Convert.ToString(args[0])) + "'";
-                    if (exchange == Constants.Exchange.NSE ||
-                        exchange == Constants.Exchange.BSE)
+                    if (exchange == Global.Exchange.NSE ||
+                        exchange == Global.Exchange.BSE)
                     {
                         // The row count is checked before Select so an empty report table returns
                         // null without running the filter.
                         if (Convert.ToInt32(((ReportServices.PreRequest)GlobalDataModel.ReportServicesRequest.oNCOrder).dtOrderReport.Rows.Count) > 0)
                             dr = ((ReportServices.PreRequest)GlobalDataModel.ReportServicesRequest.oNCOrder).dtOrderReport.Select("Order_number=" + Ordersno + "").FirstOrDefault();
                     }
-                    else if (exchange == Constants.Exchange.NSEFO ||
-                        exchange == Constants.Exchange.BSEFO ||
-                        exchange == Constants.Exchange.NSECURR ||
-                        exchange == Constants.Exchange.MCX)
+                    else if (exchange == Global.Exchange.NSEFO ||
+                        exchange == Global.Exchange.BSEFO ||
+                        exchange == Global.Exchange.NSECURR ||
+                        exchange == Global.Exchange.MCX)
                     {
                         // The flag chooses which report source holds the F&O and currency orders.
                         // Both expose a table with the same name, so the filter text is identical.
@@ -471,12 +471,12 @@ namespace Pelralix.TradeTiger
                     // The NSE and BSE tests are redundant with the list that follows. Only the
                     // listed derivative and commodity exchanges are searched, and any other
                     // exchange returns null.
-                    if (exchange != Constants.Exchange.NSE &&
-                        exchange != Constants.Exchange.BSE &&
-                        (exchange == Constants.Exchange.NSEFO ||
-                        exchange == Constants.Exchange.BSEFO ||
-                        exchange == Constants.Exchange.NSECURR ||
-                        exchange == Constants.Exchange.MCX))
+                    if (exchange != Global.Exchange.NSE &&
+                        exchange != Global.Exchange.BSE &&
+                        (exchange == Global.Exchange.NSEFO ||
+                        exchange == Global.Exchange.BSEFO ||
+                        exchange == Global.Exchange.NSECURR ||
+                        exchange == Global.Exchange.MCX))
                     {
                         if (Constants.IsNewFOReport)
                         {
