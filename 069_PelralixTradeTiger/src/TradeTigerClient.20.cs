@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger
             {
                 // The parameter only controls whether the request is sent. The id put in the
                 // request always comes from GetCustomerId.
-                if (Utils.NullOrEmpty(CustomerId)) { return; }
+                if (string.IsNullOrEmpty(CustomerId)) { return; }
                 CustomerProfileReport request = new CustomerProfileReport();
                 OrderReportHeader reportHeader = new OrderReportHeader();
                 reportHeader.SeesionId = Extensions.GetValue(ref Constants.SessionID);
@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger
             {
                 // An empty id means no position request is sent. The id in the request still comes
                 // from GetCustomerId.
-                if (Utils.NullOrEmpty(CustomerId)) { return; }
+                if (string.IsNullOrEmpty(CustomerId)) { return; }
                 PositionReport request = new PositionReport();
                 OrderReportHeader reportHeader = new OrderReportHeader();
                 reportHeader.SeesionId = Extensions.GetValue(ref Constants.SessionID);
@@ -820,7 +820,7 @@ namespace Pelralix.TradeTiger
             // and the HMAC, with SplitChar after each field except the last.
             outData.Append(reportHeader.ToString()).Append(Singleton<ClientAuthentication>.Instance.MainUstomerCode).Append(Constants.SplitChar);
             outData.Append(Utils.GetCurrentTimeStamp()).Append(Constants.SplitChar);
-            if (!Utils.NullOrEmpty(Constants.MFProfileCustomerCode))
+            if (!string.IsNullOrEmpty(Constants.MFProfileCustomerCode))
             {
                 customerId = Constants.MFProfileCustomerCode;
             }
@@ -851,7 +851,7 @@ namespace Pelralix.TradeTiger
             // As with the profile request, a blank space stands in for a missing position customer
             // code.
             string customerId = Constants.BlankSpace;
-            if (!Utils.NullOrEmpty(Constants.MFPositionCustomerCode))
+            if (!string.IsNullOrEmpty(Constants.MFPositionCustomerCode))
             {
                 customerId = Constants.MFPositionCustomerCode;
             }

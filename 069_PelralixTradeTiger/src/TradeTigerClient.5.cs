@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        Logger.Logger.GetLoggerInstance().LogEvents(Utils.ExMsgWithStkTrace(ex));
+                        Logger.Logger.GetLoggerInstance().LogEvents(ExceptionUtility.FormatException(ex));
                     }
                 }
                 // From here on the steps run on both paths, reconnect and first login.
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.GetLoggerInstance().LogEvents("ShowReKYC" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("ShowReKYC" + ExceptionUtility.FormatException(ex));
             }
             // The message-box parent is reset after the try block, whether or not it succeeded, so
             // later boxes do not attach to the closed popup.
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.GetLoggerInstance().LogEvents("OnReKYCPopupLinkClick" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("OnReKYCPopupLinkClick" + ExceptionUtility.FormatException(ex));
             }
         }
         /// <summary>
@@ -613,7 +613,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.GetLoggerInstance().LogEvents("ProcessKYC" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("ProcessKYC" + ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.GetLoggerInstance().LogEvents("ShowKYCMsg" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("ShowKYCMsg" + ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -693,7 +693,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.GetLoggerInstance().LogEvents("OpenNomineeOnDemand" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("OpenNomineeOnDemand" + ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -718,7 +718,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.GetLoggerInstance().LogEvents("ShowPANAadhaarLinkMsg" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("ShowPANAadhaarLinkMsg" + ExceptionUtility.FormatException(ex));
             }
         }
         #endregion Handling Links
