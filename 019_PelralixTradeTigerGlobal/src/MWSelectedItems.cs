@@ -34,6 +34,8 @@ namespace Pelralix.TradeTiger.Global
         public string Symbol { get; set; }
         public string ExchangeCode { get; set; }
         public string Segment { get; set; }
+        /// <summary>The market watch an item is subscribed for (the watch's MWName).</summary>
+        public string MarketWatchName { get; set; }
         public string ExchangeSegment { get; set; }
         public string InstrumentType { get; set; }
         public string InstrumentIdentifier { get; set; }

@@ -165,11 +165,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     fromRow = -1;
                 }
-                MarketWatchItem mwItem = GetFocusedMWItem();
+                MarketWatchItem mwItem = GetMarketWatchItem(gridControl.GetFocusedRow() as Tick);
 
                 // A synthetic right-button event is passed so the key press follows the same
                 // context-menu path as a mouse right-click.
-                this.ContextMenuOperation(mwItem.InstrumentIdentifier, mwItem.Exchange, false, false, false, true, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Right));
+                this.RaiseMouseUpOnMarketWatch(mwItem.Exchange, mwItem.InstrumentIdentifier, false, false, false, true, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Right));
 
             }
             catch (Exception ex)
@@ -199,17 +199,17 @@ namespace Pelralix.TradeTiger.MarketWatch
             // all others lightened by 40, so the result always stays within 0–255 and
             // Convert.ToByte cannot overflow. For example, R=230 gives 200 and R=100 gives 140.
             byte r = Convert.ToByte(
-                 ((MWClipboard.BiddetailsBrush.BackgroundColor).R > 215) ?
-                 (MWClipboard.BiddetailsBrush.BackgroundColor).R - 30
-                 : (MWClipboard.BiddetailsBrush.BackgroundColor).R + 40);
+                 ((MKTSettings.Reference.BackgroundColor).R > 215) ?
+                 (MKTSettings.Reference.BackgroundColor).R - 30
+                 : (MKTSettings.Reference.BackgroundColor).R + 40);
             byte G = Convert.ToByte(
-                ((MWClipboard.BiddetailsBrush.BackgroundColor).G > 215) ?
-                (MWClipboard.BiddetailsBrush.BackgroundColor).G - 30
-                : (MWClipboard.BiddetailsBrush.BackgroundColor).G + 40);
+                ((MKTSettings.Reference.BackgroundColor).G > 215) ?
+                (MKTSettings.Reference.BackgroundColor).G - 30
+                : (MKTSettings.Reference.BackgroundColor).G + 40);
             byte b = Convert.ToByte(
-                ((MWClipboard.BiddetailsBrush.BackgroundColor).B > 215) ?
-                (MWClipboard.BiddetailsBrush.BackgroundColor).B - 30
-                : (MWClipboard.BiddetailsBrush.BackgroundColor).B + 40);
+                ((MKTSettings.Reference.BackgroundColor).B > 215) ?
+                (MKTSettings.Reference.BackgroundColor).B - 30
+                : (MKTSettings.Reference.BackgroundColor).B + 40);
             // The derived brush is stored on MWClipboard rather than on this control, so every
             // consumer of dynamicSolidColorBrush picks up the new colour.
             MWClipboard.dynamicSolidColorBrush = new SolidColorBrush(Color.FromRgb(r, G, b));
@@ -237,14 +237,14 @@ namespace Pelralix.TradeTiger.MarketWatch
                         return;
 
                     MarketWatchItem objMarketWatchItem = new MarketWatchItem();
-                    objMarketWatchItem.Exchange = tick.Exchange;
-                    objMarketWatchItem.InstrumentType = tick.Series;
+                    objMarketWatchItem.Exchange = tick.ExchangeName;
+                    objMarketWatchItem.InstrumentType = tick.InstrumentType;
                     // This uses the same field mapping as GetMarketWatchItem: Token goes to Symbol
                     // and Symbol goes to InstrumentIdentifier.
                     objMarketWatchItem.Symbol = tick.Token;
-                    objMarketWatchItem.InstrumentIdentifier = tick.Symbol;
+                    objMarketWatchItem.InstrumentIdentifier = tick.ScripCode;
 
-                    if (newsHandler != null)
+                    if (newsNeventsHandler != null)
                     {
                         ContentControl contentControl = editor.Parent as ContentControl;
                         if (contentControl == null)
@@ -255,16 +255,16 @@ namespace Pelralix.TradeTiger.MarketWatch
                         switch (contentControl.Name)
                         {
                             case "NewsHomeCell":
-                                newsHandler(Constants.NewsNeventsModuleType.News, objMarketWatchItem);
+                                newsNeventsHandler(Constants.NewsNeventsModuleType.News, objMarketWatchItem);
                                 break;
                             case "NewsCell":
-                                newsHandler(Constants.NewsNeventsModuleType.MWNews, objMarketWatchItem);
+                                newsNeventsHandler(Constants.NewsNeventsModuleType.MWNews, objMarketWatchItem);
                                 break;
                             case "EventHomeCell":
-                                newsHandler(Constants.NewsNeventsModuleType.Events, objMarketWatchItem);
+                                newsNeventsHandler(Constants.NewsNeventsModuleType.Events, objMarketWatchItem);
                                 break;
                             case "EventCell":
-                                newsHandler(Constants.NewsNeventsModuleType.MWEvents, objMarketWatchItem);
+                                newsNeventsHandler(Constants.NewsNeventsModuleType.MWEvents, objMarketWatchItem);
                                 break;
                         }
                     }
@@ -288,26 +288,26 @@ namespace Pelralix.TradeTiger.MarketWatch
                     // handled by the catch below.
                     var _tick = (Tick)_selItem.DataContext;
                     MarketWatchItem objMarketWatchItem = new MarketWatchItem();
-                    objMarketWatchItem.Exchange = _tick.Exchange;
-                    objMarketWatchItem.InstrumentType = _tick.Series;
+                    objMarketWatchItem.Exchange = _tick.ExchangeName;
+                    objMarketWatchItem.InstrumentType = _tick.InstrumentType;
                     objMarketWatchItem.Symbol = _tick.Token;
-                    objMarketWatchItem.InstrumentIdentifier = _tick.Symbol;
+                    objMarketWatchItem.InstrumentIdentifier = _tick.ScripCode;
 
-                    if (newsHandler != null)
+                    if (newsNeventsHandler != null)
                     {
                         switch (_selItem.Name)
                         {
                             case "NewsHomeCell":
-                                newsHandler(Constants.NewsNeventsModuleType.News, objMarketWatchItem);
+                                newsNeventsHandler(Constants.NewsNeventsModuleType.News, objMarketWatchItem);
                                 break;
                             case "NewsCell":
-                                newsHandler(Constants.NewsNeventsModuleType.MWNews, objMarketWatchItem);
+                                newsNeventsHandler(Constants.NewsNeventsModuleType.MWNews, objMarketWatchItem);
                                 break;
                             case "EventHomeCell":
-                                newsHandler(Constants.NewsNeventsModuleType.Events, objMarketWatchItem);
+                                newsNeventsHandler(Constants.NewsNeventsModuleType.Events, objMarketWatchItem);
                                 break;
                             case "EventCell":
-                                newsHandler(Constants.NewsNeventsModuleType.MWEvents, objMarketWatchItem);
+                                newsNeventsHandler(Constants.NewsNeventsModuleType.MWEvents, objMarketWatchItem);
                                 break;
                         }
                     }
@@ -332,8 +332,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // and a missing row is silently ignored.
                 Tick tick = marketWatchItems.FirstOrDefault(tickData => (
                                                         tickData.Token == mktitem.Symbol &&
-                                                        tickData.Symbol == mktitem.InstrumentIdentifier &&
-                                                        tickData.Exchange == mktitem.Exchange
+                                                        tickData.ScripCode == mktitem.InstrumentIdentifier &&
+                                                        tickData.ExchangeName == mktitem.Exchange
                                                         ));
                 if (tick != null)
                 {
@@ -400,10 +400,10 @@ namespace Pelralix.TradeTiger.MarketWatch
                 return SelectedMWItem;
             }
             MarketWatchItem marketWatchItem = new MarketWatchItem();
-            marketWatchItem.InstrumentType = tick.Series;
-            marketWatchItem.InstrumentIdentifier = tick.Symbol;
+            marketWatchItem.InstrumentType = tick.InstrumentType;
+            marketWatchItem.InstrumentIdentifier = tick.ScripCode;
             marketWatchItem.Symbol = tick.Token;
-            marketWatchItem.Exchange = tick.Exchange;
+            marketWatchItem.Exchange = tick.ExchangeName;
             return marketWatchItem;
         }
 

@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 // Exceptions are published rather than rethrown, and the method then returns the
                 // empty default.
-                GeneralEventsPublisher.Publish(GeneralEvents.Reference, this, ex);
+                GeneralEvents.Reference.Publish(this, ex);
             }
 
             return columnNumber;
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEventsPublisher.Publish(GeneralEvents.Reference, this, ex);
+                GeneralEvents.Reference.Publish(this, ex);
             }
         }
 
@@ -304,14 +304,14 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // range.
                             if ((tempRowHandle > gridControl.View.FocusedRowHandle && (lastRowIndex <= gridControl.View.FocusedRowHandle || i > lastRowIndex)) || (tempRowHandle < gridControl.View.FocusedRowHandle && (lastRowIndex >= gridControl.View.FocusedRowHandle || i < lastRowIndex)))
                             {
-                                SelectedTicks.Remove(SelectedTicks.Where(tick => tick == tempTick).FirstOrDefault());
+                                CheckedList.Remove(CheckedList.Where(tick => tick == tempTick).FirstOrDefault());
                             }
                             else
                             {
                                 // The check keeps SelectedTicks free of duplicate entries when the
                                 // same row is stepped over again.
-                                if (!SelectedTicks.Any(tick => tick == tempTick))
-                                    SelectedTicks.Add(tempTick);
+                                if (!CheckedList.Any(tick => tick == tempTick))
+                                    CheckedList.Add(tempTick);
                             }
 
                             // Every row in the walked range is passed to SelectItem and has
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEventsPublisher.Publish(GeneralEvents.Reference, this, ex);
+                GeneralEvents.Reference.Publish(this, ex);
             }
 
             // This runs outside the try block, so it still runs after a selection failure has been
@@ -397,7 +397,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEventsPublisher.Publish(GeneralEvents.Reference, this, ex);
+                GeneralEvents.Reference.Publish(this, ex);
             }
         }
 
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEventsPublisher.Publish(GeneralEvents.Reference, this, ex);
+                GeneralEvents.Reference.Publish(this, ex);
             }
         }
 
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             // mapping for Delete therefore never reaches the switch below.
             if (e.Key == Key.Delete)
             {
-                DeleteScrip();
+                DeleteRowFromGrid();
                 // After a delete, the row count decides the flag: false when the grid is now
                 // empty, otherwise true with an empty string.
                 if (gp != null)
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             // The action is looked up from the current setting mode, the held modifiers and the
             // key, scoped to the MarketWatch module. The initial default only applies if that
             // lookup could be skipped.
-            keyValue = SetupActions.GetKeyboardActionKey(SetupManager.UserSettingMode, e.KeyboardDevice.Modifiers, e.Key, Constants.TTModules.MarketWatch);
+            keyValue = UserSettings.Reference.FetchActionName(e.KeyboardDevice.Modifiers, e.Key, Constants.TTModules.MarketWatch);
 
             switch (keyValue)
             {
@@ -487,13 +487,13 @@ namespace Pelralix.TradeTiger.MarketWatch
                         return;
                     }
 
-                    PlaceBuy();
+                    mnuItemBuy_Click(this, null);
                     break;
                 case Constants.ActionName.Sell:
-                    PlaceSell();
+                    mnuItemSell_Click(this, null);
                     break;
                 case Constants.ActionName.PlaceOrder:
-                    DeleteScrip();
+                    DeleteRowFromGrid();
                     break;
                 case Constants.ActionName.Buy1:
                     {
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         var tickdata = GetSelectedTickDetails();
                         // A left-button MouseButtonEventArgs with timestamp 0 is built so
                         // PlaceOrder receives the same argument type as a mouse-driven order.
-                        PlaceOrder(tickdata.ExchangeName, tickdata.ScripCode, false, false, false, true, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
+                        RaiseMouseUpOnMarketWatch(tickdata.ExchangeName, tickdata.ScripCode, false, false, false, true, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
                     }
                     break;
                 case Constants.ActionName.QtyMarketOrder:
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             return;
 
                         var tickdata = GetSelectedTickDetails();
-                        PlaceOrder(tickdata.ExchangeName, tickdata.ScripCode, false, false, true, false, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
+                        RaiseMouseUpOnMarketWatch(tickdata.ExchangeName, tickdata.ScripCode, false, false, true, false, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
                     }
                     break;
                 case Constants.ActionName.BuySell1:
@@ -525,10 +525,10 @@ namespace Pelralix.TradeTiger.MarketWatch
                         }
 
                         var tickdata = GetSelectedTickDetails();
-                        PlaceOrder(tickdata.ExchangeName, tickdata.ScripCode, false, false, false, true, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
+                        RaiseMouseUpOnMarketWatch(tickdata.ExchangeName, tickdata.ScripCode, false, false, false, true, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
                         // BuySell1 issues two PlaceOrder calls for the same scrip, in this order.
                         // They differ only in the fifth flag.
-                        PlaceOrder(tickdata.ExchangeName, tickdata.ScripCode, false, false, true, true, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
+                        RaiseMouseUpOnMarketWatch(tickdata.ExchangeName, tickdata.ScripCode, false, false, true, true, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
                     }
                     break;
             }

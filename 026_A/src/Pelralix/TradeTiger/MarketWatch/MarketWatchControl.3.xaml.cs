@@ -43,8 +43,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             if (gg != null)
             {
-                gg(this, new MarketWatchItem(exchange, scripCode, isNew, isWpfChart,
-                    isMouseDoubleClick, isMarketDepth), e);
+                gg(this, new MarketWatchItem { Exchange = exchange, ScripCode = scripCode }, e);
             }
         }
 
@@ -92,9 +91,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
 
                     if (i == (gc.Count) - 1)
-                        sbScripCodes.Append(gc[i].exchange + "~" + gc[i].scripCode);
+                        sbScripCodes.Append(gc[i].ExchangeName + "~" + gc[i].ScripCode);
                     else
-                        sbScripCodes.Append(gc[i].exchange + "~" + gc[i].scripCode + ",");
+                        sbScripCodes.Append(gc[i].ExchangeName + "~" + gc[i].ScripCode + ",");
                 }
 
                 sbRequest.Append("<ST").Append("'");
@@ -137,11 +136,11 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                     if (i == (gb.Count) - 1)
                     {
-                        sbScripCodes.Append(gb[i].exchange + "~" + gb[i].scripCode);
+                        sbScripCodes.Append(gb[i].ExchangeName + "~" + gb[i].ScripCode);
                     }
                     else
                     {
-                        sbScripCodes.Append(gb[i].exchange + "~" + gb[i].scripCode + ",");
+                        sbScripCodes.Append(gb[i].ExchangeName + "~" + gb[i].ScripCode + ",");
                     }
                 }
 
@@ -325,7 +324,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 // orderInfo is a shared field that every menu action overwrites. The catch block below
                 // uses whatever value it holds at that moment.
-                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                orderInfo = FetchOrderInfo(Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
 
                 if (orderInfo.Exchange != null)
                 {
@@ -431,7 +430,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                orderInfo = FetchOrderInfo(Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
                 RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Cancel);
 
             }
@@ -461,7 +460,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 // Pending orders use the stop-loss order type but raise the Cancel action, the
                 // same one the cancel item raises.
-                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.STOP_LOSS, Constants.OrderTradeType.Normal);
+                orderInfo = FetchOrderInfo(Constants.OrderType.STOP_LOSS, Constants.OrderTradeType.Normal);
                 RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Cancel);
             }
             catch (Exception ex)
@@ -479,7 +478,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                orderInfo = FetchOrderInfo(Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
                 if (orderInfo.Exchange != null)
                 {
                     if (orderInfo.Instrument != null)
@@ -529,7 +528,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.STOP_LOSS, Constants.OrderTradeType.Normal);
+                orderInfo = FetchOrderInfo(Constants.OrderType.STOP_LOSS, Constants.OrderTradeType.Normal);
                 RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Modify);
             }
             catch (Exception ex)
@@ -546,7 +545,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                orderInfo = FetchOrderInfo(Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
                 if (orderInfo.Exchange != null)
                 {
                     if (orderInfo.Instrument != null)
@@ -608,7 +607,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!CheckAdvancedLoginAndUcc("Turnover"))
                     return;
 
-                orderInfo = GetMWItemOrderInfo(this, Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
+                orderInfo = FetchOrderInfo(Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
                 string oInstrumentName = orderInfo.Instrument;
                 if (oInstrumentName != null)
                 {

@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // Falls back to 12 when no font is configured, but line 55 still reads TextFont
                 // directly, so a null font ends in the catch block and the row style is never
                 // applied.
-                textFontSize = (Settings.Instance.TextFont != null) ? (int)Settings.Instance.TextFont.Size : 12;
+                textFontSize = (MKTSettings.Reference.TextFont != null) ? (int)MKTSettings.Reference.TextFont.Size : 12;
                 // The new style is based on the current RowStyle, so the setters added below layer
                 // on top of whatever the XAML defined rather than replacing it.
                 customStyle = new Style(typeof(DevExpress.Xpf.Grid.RowControl), grdView.RowStyle);
@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 foregroundSetter.Value = foregroundBinding;
                 customStyle.Setters.Add(foregroundSetter);
 
-                System.Drawing.Font textFont = Settings.Instance.TextFont;
+                System.Drawing.Font textFont = MKTSettings.Reference.TextFont;
                 customStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (double)textFont.Size));
                 customStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new FontFamily(textFont.Name)));
                 // Bold and italic are mapped one at a time, so every combination sets both
@@ -111,8 +111,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // on rows already drawn.
                 grdView.RowStyle = null;
                 grdView.RowStyle = customStyle;
-                grdView.ShowHorizontalLines  = Settings.Instance.GridHorzLines;
-                ShowMenuInMarketWatch = Convert.ToBoolean(Settings.Instance.ShowMenuInMW);
+                grdView.ShowHorizontalLines  = GeneralSettings.Instance.GridHorzLines;
+                ShowMenuInMarketWatch = Convert.ToBoolean(GeneralSettings.Instance.ShowMenuInMW);
                 // Cell templates are only rebound while a row is focused. A negative handle means
                 // no row, or a group row, in the DevExpress grid.
                 if (grdView.FocusedRowHandle >= 0)
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     CC.DisplayTemplate = gridControl.FindResource("NetChange") as ControlTemplate;
                     DC.DisplayTemplate = gridControl.FindResource("NetChange") as ControlTemplate;
                 }
-                if (Settings.Instance.ShowIndicatorInMW)
+                if (GeneralSettings.Instance.ShowIndicatorInMW)
                 {
                     grdView.ShowIndicator = true;
 

@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         Global.Constants.DFTURLERRORMESSAGE))
                     {
                         var urlPopUp = new URLPopUp();
-                        Global.Events.RaiseEvent(Global.GeneralEvents.Reference, null,
+                        Global.GeneralEvents.Reference.RaiseEvent(null,
                             Global.Reference.ReInitializeSKDFT);
                     }
 
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 }
                 catch (Exception ex)
                 {
-                    Global.Events.RaiseEvent(Global.GeneralEvents.Reference, this, Convert.ToString(ex));
+                    Global.GeneralEvents.Reference.RaiseEvent(this, Convert.ToString(ex));
                 }
 
                 string resultValue = null;
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         if (string.IsNullOrEmpty(scripArray[i]))
                         {
                             mkList.Add(GetEmptyMarketWatchItem());
-                            Global.Events.RaiseEvent(Global.GeneralEvents.Reference, this,
+                            Global.GeneralEvents.Reference.RaiseEvent(this,
                                 Global.Reference.InvalidScrip);
                         }
                         else
@@ -259,32 +259,32 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (System.ServiceModel.EndpointNotFoundException ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, null,
+                Global.GeneralEvents.Reference.RaiseEvent(null,
                     Global.Constants.LOADGLOBALMARKETWATCHDETAILERROR + ex.ToString());
             }
             catch (System.ServiceModel.CommunicationObjectAbortedException ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, null,
+                Global.GeneralEvents.Reference.RaiseEvent(null,
                     Global.Constants.LOADGLOBALMARKETWATCHDETAILERROR + ex.ToString());
             }
             catch (System.ServiceModel.CommunicationObjectFaultedException ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, null,
+                Global.GeneralEvents.Reference.RaiseEvent(null,
                     Global.Constants.LOADGLOBALMARKETWATCHDETAILERROR + ex.ToString());
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, null,
+                Global.GeneralEvents.Reference.RaiseEvent(null,
                     Global.Constants.LOADGLOBALMARKETWATCHDETAILERROR + ex.ToString());
             }
             catch (TimeoutException ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, null,
+                Global.GeneralEvents.Reference.RaiseEvent(null,
                     Global.Constants.LOADGLOBALMARKETWATCHDETAILERROR + ex.ToString());
             }
             catch (Exception ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, this, Convert.ToString(ex));
+                Global.GeneralEvents.Reference.RaiseEvent(this, Convert.ToString(ex));
             }
         }
 
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, null,
+                Global.GeneralEvents.Reference.RaiseEvent(null,
                     Global.Constants.UAT_GridColumnWidthError + ex.ToString());
             }
         }
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, "", Convert.ToString(ex));
+                Global.GeneralEvents.Reference.RaiseEvent("", Convert.ToString(ex));
                 return null;
             }
         }
@@ -424,42 +424,42 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 lock (gridControl)
                 {
-                    if (MyGridControl.Count == 0) return;
+                    if (CheckedList.Count == 0) return;
 
                     // With select-all on, the whole list is dropped at once instead of row by row,
                     // and the flag is reset so the next delete uses the checked rows.
-                    if (chkSelectALL == true)
+                    if (IsColumnChecked == true)
                     {
                         allScripsDelete();
-                        MyGridControl.Clear();
-                        chkSelectALL = false;
+                        CheckedList.Clear();
+                        IsColumnChecked = false;
                         RefreshUI(Global.Constants.TT_AddScrip_DeleteSelectedRowsFromGrid);
                         return;
                     }
 
                     var argIndex = 0;
-                    for (; argIndex < MyGridControl.Count;)
+                    for (; argIndex < CheckedList.Count;)
                     {
-                        var selectedRow = MyGridControl[argIndex];
+                        var selectedRow = CheckedList[argIndex];
                         if (selectedRow != null)
                         {
                             // Rows are matched on scrip code and segment together, because the
                             // same scrip code can appear under more than one segment.
                             var matchedItem = marketWatchItems.Where(x =>
                                 ((x.scripCode == selectedRow.scripCode) &&
-                                 (x.segment == selectedRow.segment))).FirstOrDefault();
+                                 (x.SegmentId == selectedRow.segment))).FirstOrDefault();
                             ScripCode = matchedItem.scripCode;
 
                             marketWatchItems.RemoveAt(marketWatchItems.IndexOf(matchedItem));
 
 
-                            PopulateMarketWatch(this, Convert.ToString(selectedRow.exchange), selectedRow.scripCode);
+                            RaiseOnSingleScripRemoved(selectedRow.ExchangeName, selectedRow.ScripCode);
                         }
 
                         argIndex++;
                     }
 
-                    MyGridControl.Clear();
+                    CheckedList.Clear();
 
                     if (!IsAddMode) IsAddMode = true;
 
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, this,
+                Global.GeneralEvents.Reference.RaiseEvent(this,
                     Global.Constants.MWC_DeleteSelectedRowsFromGridError + ex.ToString());
             }
         }
@@ -490,14 +490,14 @@ namespace Pelralix.TradeTiger.MarketWatch
             var checkedListOrderasOnMW = new BindingList<Tick>();
             try
             {
-                if (MyGridControl.Count > 0)
+                if (CheckedList.Count > 0)
                 {
                     var scripsCount = marketWatchItems.Count;
                     for (var j = 0; j < scripsCount;)
                     {
-                        foreach (var tk in MyGridControl)
+                        foreach (var tk in CheckedList)
                             if ((marketWatchItems[j].scripCode == tk.scripCode) &&
-                                (marketWatchItems[j].segment == tk.segment))
+                                (marketWatchItems[j].SegmentId == tk.segment))
                                 checkedListOrderasOnMW.Add(marketWatchItems[j]);
 
                         j++;
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, this, Convert.ToString(ex));
+                Global.GeneralEvents.Reference.RaiseEvent(this, Convert.ToString(ex));
                 return null;
             }
         }
@@ -521,16 +521,16 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                if (MyGridControl.Count > 0)
+                if (CheckedList.Count > 0)
                 {
-                    var checkedTick = MyGridControl.Where(x =>
-                        ((x.scripCode == argRowtick.scripCode) && (x.segment == argRowtick.segment))).FirstOrDefault();
-                    var removed = MyGridControl.Remove(checkedTick);
+                    var checkedTick = CheckedList.Where(x =>
+                        ((x.scripCode == argRowtick.scripCode) && (x.segment == argRowtick.SegmentId))).FirstOrDefault();
+                    var removed = CheckedList.Remove(checkedTick);
                 }
             }
             catch (Exception ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, this, Convert.ToString(ex));
+                Global.GeneralEvents.Reference.RaiseEvent(this, Convert.ToString(ex));
             }
         }
 
@@ -542,9 +542,9 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                if (MyGridControl.Count > 0)
+                if (CheckedList.Count > 0)
                 {
-                    DeleteMultipleScripFromMktWatch();
+                    DeleteSelectedRowsFromGrid();
                 }
                 else
                 {
@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             return;
 
                         // A non-empty cell in hs marks a real scrip, which must also go through
-                        // PopulateMarketWatch. A blank row is only removed from the grid.
+                        // RaiseOnSingleScripRemoved. A blank row is only removed from the grid.
                         if (Convert.ToString(gridControl.GetCellValue(rowHandle, hs)).Length > 0)
                         {
                             var segment = Convert.ToString(gridControl.GetCellValue(rowHandle, hs));
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             ScripCode = segment;
                             grdView.DeleteRow(grdView.FocusedRowHandle);
 
-                            PopulateMarketWatch(this, scripName, segment);
+                            RaiseOnSingleScripRemoved(scripName, segment);
 
                             // The row is unchecked after the grid delete so the checked list never
                             // keeps a tick that is no longer shown.
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                         // Once the list is empty, select-all is turned off so a later delete does
                         // not take the select-all path on new rows.
-                        if (marketWatchItems.Count == 0) chkSelectALL = false;
+                        if (marketWatchItems.Count == 0) IsColumnChecked = false;
                     }
                 }
 
@@ -598,7 +598,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                Global.Events.RaiseEvent(Global.GeneralEvents.Reference, this,
+                Global.GeneralEvents.Reference.RaiseEvent(this,
                     Global.Constants.MWC_DeleteSelectedRowsFromGridError + ex.ToString());
             }
         }

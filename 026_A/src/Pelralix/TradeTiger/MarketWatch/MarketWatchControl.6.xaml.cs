@@ -30,11 +30,11 @@ namespace Pelralix.TradeTiger.MarketWatch
         backgroundSetter.Property = Border.BackgroundProperty;
         // The colour's alpha is copied as well, so a saved translucent or fully transparent colour
         // carries through to the row background.
-        backgroundSetter.Value = new SolidColorBrush(Color.FromArgb(MarketWatchSettings.Reference.BackgroundColor.A, MarketWatchSettings.Reference.BackgroundColor.R, MarketWatchSettings.Reference.BackgroundColor.G, MarketWatchSettings.Reference.BackgroundColor.B));
+        backgroundSetter.Value = new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.BackgroundColor.A, MKTSettings.Reference.BackgroundColor.R, MKTSettings.Reference.BackgroundColor.G, MKTSettings.Reference.BackgroundColor.B));
         style.Setters.Add(backgroundSetter);
         Setter foregroundSetter = new Setter();
         foregroundSetter.Property = TextBlock.ForegroundProperty;
-        foregroundSetter.Value = new SolidColorBrush(Color.FromArgb(MarketWatchSettings.Reference.TextColor.A, MarketWatchSettings.Reference.TextColor.R, MarketWatchSettings.Reference.TextColor.G, MarketWatchSettings.Reference.TextColor.B));
+        foregroundSetter.Value = new SolidColorBrush(Color.FromArgb(MKTSettings.Reference.TextColor.A, MKTSettings.Reference.TextColor.R, MKTSettings.Reference.TextColor.G, MKTSettings.Reference.TextColor.B));
         style.Setters.Add(foregroundSetter);
         Setter fontSizeSetter = new Setter();
         fontSizeSetter.Property = TextElement.FontSizeProperty;
@@ -44,9 +44,9 @@ namespace Pelralix.TradeTiger.MarketWatch
         style.Setters.Add(fontSizeSetter);
         Setter fontFamilySetter = new Setter();
         fontFamilySetter.Property = TextElement.FontFamilyProperty;
-        fontFamilySetter.Value = new FontFamily(MarketWatchSettings.Reference.TextFont.Name);
+        fontFamilySetter.Value = new FontFamily(MKTSettings.Reference.TextFont.Name);
         style.Setters.Add(fontFamilySetter);
-        if (MarketWatchSettings.Reference.TextFont.Bold)
+        if (MKTSettings.Reference.TextFont.Bold)
         {
           Setter boldSetter = new Setter();
           boldSetter.Property = TextElement.FontWeightProperty;
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.MarketWatch
           style.Setters.Add(boldSetter);
           // The bold branch always sets FontStyle explicitly, to Italic or Normal, so the row
           // never inherits a slant from the base style.
-          if (MarketWatchSettings.Reference.TextFont.Italic)
+          if (MKTSettings.Reference.TextFont.Italic)
           {
             Setter italicSetter = new Setter();
             italicSetter.Property = TextElement.FontStyleProperty;
@@ -69,13 +69,13 @@ namespace Pelralix.TradeTiger.MarketWatch
             style.Setters.Add(normalStyleSetter);
           }
         }
-        else if (MarketWatchSettings.Reference.TextFont.Italic)
+        else if (MKTSettings.Reference.TextFont.Italic)
         {
           Setter italicSetter = new Setter();
           italicSetter.Property = TextElement.FontStyleProperty;
           italicSetter.Value = FontStyles.Italic;
           style.Setters.Add(italicSetter);
-          if (MarketWatchSettings.Reference.TextFont.Bold)
+          if (MKTSettings.Reference.TextFont.Bold)
           {
             Setter boldSetter = new Setter();
             boldSetter.Property = TextElement.FontWeightProperty;
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             style.Setters.Add(normalWeightSetter);
           }
         }
-        else if (MarketWatchSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Regular)
+        else if (MKTSettings.Reference.TextFont.Style == System.Drawing.FontStyle.Regular)
         {
           Setter normalWeightSetter = new Setter();
           normalWeightSetter.Property = TextElement.FontWeightProperty;
@@ -100,13 +100,13 @@ namespace Pelralix.TradeTiger.MarketWatch
         // Each decoration is a separate setter on the same property. When both strikeout and
         // underline are on, the later setter is the one that applies, so only one decoration
         // shows.
-        if (MarketWatchSettings.Reference.TextFont.Strikeout)
+        if (MKTSettings.Reference.TextFont.Strikeout)
         {
           Setter strikeoutSetter = new Setter();
           strikeoutSetter.Property = TextBlock.TextDecorationsProperty;
           strikeoutSetter.Value = TextDecorations.Strikethrough;
           style.Setters.Add(strikeoutSetter);
-          if (MarketWatchSettings.Reference.TextFont.Underline)
+          if (MKTSettings.Reference.TextFont.Underline)
           {
             Setter underlineSetter = new Setter();
             underlineSetter.Property = TextBlock.TextDecorationsProperty;
@@ -114,13 +114,13 @@ namespace Pelralix.TradeTiger.MarketWatch
             style.Setters.Add(underlineSetter);
           }
         }
-        else if (MarketWatchSettings.Reference.TextFont.Underline)
+        else if (MKTSettings.Reference.TextFont.Underline)
         {
           Setter underlineSetter = new Setter();
           underlineSetter.Property = TextBlock.TextDecorationsProperty;
           underlineSetter.Value = TextDecorations.Underline;
           style.Setters.Add(underlineSetter);
-          if (MarketWatchSettings.Reference.TextFont.Strikeout)
+          if (MKTSettings.Reference.TextFont.Strikeout)
           {
             Setter strikeoutSetter = new Setter();
             strikeoutSetter.Property = TextBlock.TextDecorationsProperty;
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         // reorder, since the finally block there does one reorder at the end.
         if (this.K)
           return;
-        this.oSnapToExcel.UpdateMarketWatchOrder();
+        this.oSnapToExcel.CheckForColumnUpdates();
       }
       catch (Exception ex)
       {
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.MarketWatch
       // List changes are pushed to the spreadsheet only while an export is attached.
       if (this.oSnapToExcel == null)
         return;
-      this.oSnapToExcel.UpdateMarketWatchSnapToExcel(e, this.ScripCode);
+      this.oSnapToExcel.marketWatchItems_ListChanged(e, this.ScripCode);
     }
 
     /// <summary>
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         }
         this.gridControl.Columns[StringEnum.GetStringValue(MktColumnENUM.COL_SYMBOL)].Visible = true;
         int index = 1;
-        foreach (MktWatchColumn column in MarketWatchSettings.Reference.MktColumnCollection)
+        foreach (MktWatchColumn column in MKTSettings.Reference.MktColumnCollection)
         {
           try
           {
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.MarketWatch
       {
         this.K = false;
         if (this.oSnapToExcel != null)
-          this.oSnapToExcel.UpdateMarketWatchOrder();
+          this.oSnapToExcel.CheckForColumnUpdates();
       }
     }
 

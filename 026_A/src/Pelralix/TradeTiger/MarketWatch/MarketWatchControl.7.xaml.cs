@@ -102,14 +102,14 @@ namespace Pelralix.TradeTiger.MarketWatch
                         for (int i = startIndex; i <= lastIndex; i++)
                         {
                             var tick = (Tick)gridControl.GetRow(i);
-                            if (tick != null && tick.InstrumentIdentifier.Length > 0)
+                            if (tick != null && tick.ScripCode.Length > 0)
                             {
                                 lstExistingMWItems.Add(new MarketWatchItem()
                                 {
-                                    ExchangeType = tick.ExchangeType,
-                                    InstrumentIdentifier = tick.InstrumentIdentifier,
-                                    MarketWatchName = tick.MarketWatchName,
-                                    Symbol = tick.Symbol
+                                    Exchange = tick.ExchangeName,
+                                    InstrumentIdentifier = tick.ScripCode,
+                                    MarketWatchName = MWName,
+                                    Symbol = tick.ScripCode
                                 });
                             }
                         }
@@ -119,14 +119,14 @@ namespace Pelralix.TradeTiger.MarketWatch
                         for (int i = startIndex; i < lastIndex; i++)
                         {
                             var tick = (Tick)gridControl.GetRow(i);
-                            if (tick.InstrumentIdentifier.Length > 0)
+                            if (tick.ScripCode.Length > 0)
                             {
                                 lstExistingMWItems.Add(new MarketWatchItem()
                                 {
-                                    ExchangeType = tick.ExchangeType,
-                                    InstrumentIdentifier = tick.InstrumentIdentifier,
-                                    MarketWatchName = tick.MarketWatchName,
-                                    Symbol = tick.Symbol
+                                    Exchange = tick.ExchangeName,
+                                    InstrumentIdentifier = tick.ScripCode,
+                                    MarketWatchName = MWName,
+                                    Symbol = tick.ScripCode
                                 });
                             }
                         }
@@ -138,16 +138,16 @@ namespace Pelralix.TradeTiger.MarketWatch
                     for (int i = 0; i < gridControl.VisibleRowCount; i++)
                     {
                         var tick = (Tick)gridControl.GetRow(i);
-                        if (tick != null && tick.InstrumentIdentifier.Length > 0)
+                        if (tick != null && tick.ScripCode.Length > 0)
                         {
-                            if (!lstExistingMWItems.Any(mw => mw.Key == tick.InstrumentIdentifier))
+                            if (!lstExistingMWItems.Any(mw => mw.InstrumentIdentifier == tick.ScripCode))
                             {
                                 invisibleItems.Add(new MarketWatchItem()
                                 {
-                                    ExchangeType = tick.ExchangeType,
-                                    InstrumentIdentifier = tick.InstrumentIdentifier,
-                                    MarketWatchName = tick.MarketWatchName,
-                                    Symbol = tick.Symbol
+                                    Exchange = tick.ExchangeName,
+                                    InstrumentIdentifier = tick.ScripCode,
+                                    MarketWatchName = MWName,
+                                    Symbol = tick.ScripCode
                                 });
                             }
                         }
@@ -162,14 +162,14 @@ namespace Pelralix.TradeTiger.MarketWatch
                     for (int i = startIndex; i <= lastIndex; i++)
                     {
                         var tick = (Tick)gridControl.GetRow(i);
-                        if (tick != null && tick.InstrumentIdentifier.Length > 0)
+                        if (tick != null && tick.ScripCode.Length > 0)
                         {
                             itemsToSubscribe.Add(new MarketWatchItem()
                             {
-                                ExchangeType = tick.ExchangeType,
-                                InstrumentIdentifier = tick.InstrumentIdentifier,
-                                MarketWatchName = tick.MarketWatchName,
-                                Symbol = tick.Symbol
+                                Exchange = tick.ExchangeName,
+                                InstrumentIdentifier = tick.ScripCode,
+                                MarketWatchName = MWName,
+                                Symbol = tick.ScripCode
                             });
                         }
                     }
@@ -179,14 +179,14 @@ namespace Pelralix.TradeTiger.MarketWatch
                     for (int i = startIndex; i < lastIndex; i++)
                     {
                         var tick = (Tick)gridControl.GetRow(i);
-                        if (tick.InstrumentIdentifier.Length > 0)
+                        if (tick.ScripCode.Length > 0)
                         {
                             itemsToSubscribe.Add(new MarketWatchItem()
                             {
-                                ExchangeType = tick.ExchangeType,
-                                InstrumentIdentifier = tick.InstrumentIdentifier,
-                                MarketWatchName = tick.MarketWatchName,
-                                Symbol = tick.Symbol
+                                Exchange = tick.ExchangeName,
+                                InstrumentIdentifier = tick.ScripCode,
+                                MarketWatchName = MWName,
+                                Symbol = tick.ScripCode
                             });
                         }
                     }
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         {
                             // subScribe ends up true only when both lists hold exactly the same
                             // keys, that is, when the view has not changed since the last pass.
-                            bool subScribe = lstExistingMWItems.All(mw => itemsToSubscribe.Any(mwItem => mw.Key == mwItem.Key));
+                            bool subScribe = lstExistingMWItems.All(mw => itemsToSubscribe.Any(mwItem => mw.InstrumentIdentifier == mwItem.InstrumentIdentifier));
                             if (subScribe && lstExistingMWItems.Count == itemsToSubscribe.Count)
                                 subScribe = true;
                             else if ((subScribe && lstExistingMWItems.Count != itemsToSubscribe.Count) || !subScribe)
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 // ha is copied before the loop because the loop removes entries
                                 // from it, and changing a Dictionary while enumerating it would
                                 // throw.
-                                foreach (var visibleMwData in ha)
+                                foreach (var visibleMwData in savedLists)
                                 {
                                     tempVisibleMWData.Add(visibleMwData.Key, visibleMwData.Value);
                                 }
@@ -226,22 +226,22 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 {
                                     foreach (var item in tempItems.ToList())
                                     {
-                                        if (item.Key == visibleData.Key)
+                                        if (item.InstrumentIdentifier == visibleData.Key)
                                         {
                                             // Returns at once if any shown key is not tagged with
                                             // this window, leaving ha partly updated and sending
                                             // nothing.
-                                            if (!ha[item.Key].Contains(MWName)) return;
+                                            if (!savedLists[item.InstrumentIdentifier].Contains(MWName)) return;
                                             List<string> tempMW = new List<string>();
                                             tempMW.AddRange(visibleData.Value);
                                             if (tempMW.Count > 1)
                                             {
-                                                ha[item.Key].Remove(MWName);
+                                                savedLists[item.InstrumentIdentifier].Remove(MWName);
                                                 itemsToSubscribe.Remove(item);
                                             }
                                             else if (tempMW.Count <= 1)
                                             {
-                                                if (ha.Remove(item.Key)) { }
+                                                if (savedLists.Remove(item.InstrumentIdentifier)) { }
                                             }
                                         }
                                     }
@@ -271,18 +271,18 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 }
                                 foreach (var itm in lstExistingMWItems)
                                 {
-                                    if (ha.Keys.Contains(itm.Key))
+                                    if (savedLists.Keys.Contains(itm.InstrumentIdentifier))
                                     {
-                                        if (ha[itm.Key].Contains(MWName)) return;
+                                        if (savedLists[itm.InstrumentIdentifier].Contains(MWName)) return;
                                     }
 
-                                    if (ha.Keys.Contains(itm.Key))
+                                    if (savedLists.Keys.Contains(itm.InstrumentIdentifier))
                                     {
-                                        ha[itm.Key].Add(MWName);
+                                        savedLists[itm.InstrumentIdentifier].Add(MWName);
                                     }
                                     else
                                     {
-                                        ha.Add(itm.Key, new List<string> { MWName });
+                                        savedLists.Add(itm.InstrumentIdentifier, new List<string> { MWName });
                                     }
                                 }
                                 return;
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     try
                     {
-                        var finalList = itemsToSubscribe.Where(Check).ToList();
+                        var finalList = itemsToSubscribe.Where(DoesMarketWatchItemExist).ToList();
                         // Contains compares MarketWatchItem instances, so a match here depends on
                         // how MarketWatchItem defines equality, not on Key.
                         var removeList = lstExistingMWItems.Where(i => !itemsToSubscribe.Contains(i)).ToList();
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 }
 
                                 Dictionary<string, List<string>> tempVisibleMWData = new Dictionary<string, List<string>>();
-                                foreach (var visibleMwData in ha)
+                                foreach (var visibleMwData in savedLists)
                                 {
                                     tempVisibleMWData.Add(visibleMwData.Key, visibleMwData.Value);
                                 }
@@ -328,11 +328,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                                     {
                                         if (listItem.Key == visibleData.Key)
                                         {
-                                            ha[visibleData.Key].Add(MWName);
+                                            savedLists[visibleData.Key].Add(MWName);
                                         }
-                                        else if (!ha.ContainsKey(listItem.Key))
+                                        else if (!savedLists.ContainsKey(listItem.Key))
                                         {
-                                            ha.Add(listItem.Key, new List<string> { MWName });
+                                            savedLists.Add(listItem.Key, new List<string> { MWName });
                                         }
                                     }
                                 }
@@ -345,17 +345,17 @@ namespace Pelralix.TradeTiger.MarketWatch
                             {
                                 // Iterates over a copy of ha because keys are removed from ha
                                 // inside the loop.
-                                foreach (KeyValuePair<string, List<string>> visibleData in new Dictionary<string, List<string>>(ha))
+                                foreach (KeyValuePair<string, List<string>> visibleData in new Dictionary<string, List<string>>(savedLists))
                                 {
                                     foreach (var remoItem in removeList)
                                     {
-                                        if (remoItem.Key == visibleData.Key)
+                                        if (remoItem.InstrumentIdentifier == visibleData.Key)
                                         {
                                             List<string> tempMW = new List<string>();
                                             tempMW.AddRange(visibleData.Value);
                                             if (tempMW.Count == 1)
                                             {
-                                                if (ha.Remove(remoItem.Key)) { }
+                                                if (savedLists.Remove(remoItem.InstrumentIdentifier)) { }
                                             }
                                             else if (tempMW.Count > 1)
                                             {
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                 {
                                                     if (s == MWName)
                                                     {
-                                                        if (ha[visibleData.Key].Remove(MWName)) { }
+                                                        if (savedLists[visibleData.Key].Remove(MWName)) { }
                                                     }
                                                 }
                                             }
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 tempFinalList.AddRange(removeList);
                                 foreach (var removeItem in tempFinalList)
                                 {
-                                    if (ha.ContainsKey(removeItem.Key))
+                                    if (savedLists.ContainsKey(removeItem.InstrumentIdentifier))
                                     {
                                         if (removeList.Remove(removeItem)) { }
                                     }
@@ -409,13 +409,13 @@ namespace Pelralix.TradeTiger.MarketWatch
                     J = false;
                     foreach (var remoItem in lstExistingMWItems)
                     {
-                        if (ha.Keys.Contains(remoItem.Key))
+                        if (savedLists.Keys.Contains(remoItem.InstrumentIdentifier))
                         {
-                            ha[remoItem.Key].Add(MWName);
+                            savedLists[remoItem.InstrumentIdentifier].Add(MWName);
                         }
                         else
                         {
-                            ha.Add(remoItem.Key, new List<string> { MWName });
+                            savedLists.Add(remoItem.InstrumentIdentifier, new List<string> { MWName });
                         }
                     }
 
@@ -430,17 +430,17 @@ namespace Pelralix.TradeTiger.MarketWatch
                 }
                 else if (lstExistingMWItems.Count > 0)
                 {
-                    foreach (KeyValuePair<string, List<string>> visibleData in new Dictionary<string, List<string>>(ha))
+                    foreach (KeyValuePair<string, List<string>> visibleData in new Dictionary<string, List<string>>(savedLists))
                     {
                         foreach (var remoItem in lstExistingMWItems)
                         {
-                            if (remoItem.Key == visibleData.Key)
+                            if (remoItem.InstrumentIdentifier == visibleData.Key)
                             {
                                 List<string> tempMW = new List<string>();
                                 tempMW.AddRange(visibleData.Value);
                                 if (tempMW.Count == 1)
                                 {
-                                    if (ha.Remove(remoItem.Key)) { }
+                                    if (savedLists.Remove(remoItem.InstrumentIdentifier)) { }
                                 }
                                 else if (tempMW.Count > 1)
                                 {
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                     {
                                         if (s == MWName)
                                         {
-                                            if (ha[visibleData.Key].Remove(MWName)) { }
+                                            if (savedLists[visibleData.Key].Remove(MWName)) { }
                                         }
                                     }
                                 }
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     tempFinalList.AddRange(lstExistingMWItems);
                     foreach (var removeItem in tempFinalList)
                     {
-                        if (ha.ContainsKey(removeItem.Key))
+                        if (savedLists.ContainsKey(removeItem.InstrumentIdentifier))
                         {
                             if (lstExistingMWItems.Remove(removeItem)) { }
                         }
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     }
                 }
 
-                if (ha.Count == 0)
+                if (savedLists.Count == 0)
                 {
                     return;
                 }
@@ -507,25 +507,25 @@ namespace Pelralix.TradeTiger.MarketWatch
                 var itemsToUnsubscribe = new List<MarketWatchItem>();
 
                 // The keys are collected into a list first, because ha is changed inside the loop.
-                foreach (var item in ha.Where(k => k.Value.Contains(MWName)).Select(i => i.Key).ToList())
+                foreach (var item in savedLists.Where(k => k.Value.Contains(MWName)).Select(i => i.Key).ToList())
                 {
-                    bool flag = ha[item].Remove(MWName);
+                    bool flag = savedLists[item].Remove(MWName);
 
-                    if (ha[item].Count == 0)
+                    if (savedLists[item].Count == 0)
                     {
-                        if (ha.Remove(item)) { }
+                        if (savedLists.Remove(item)) { }
                     }
                     // An instrument is unsubscribed only when this window's marketWatchItems holds
                     // it. The unsubscribe is sent even if another window still holds the key in
                     // ha.
-                    var tickInstance = marketWatchItems.FirstOrDefault(t => t.InstrumentIdentifier == item);
+                    var tickInstance = marketWatchItems.FirstOrDefault(t => t.ScripCode == item);
                     if (tickInstance != null)
                     {
                         itemsToUnsubscribe.Add(new MarketWatchItem()
                         {
-                            ExchangeType = tickInstance.ExchangeType,
-                            InstrumentIdentifier = tickInstance.InstrumentIdentifier,
-                            MarketWatchName = tickInstance.MarketWatchName
+                            Exchange = tickInstance.ExchangeName,
+                            InstrumentIdentifier = tickInstance.ScripCode,
+                            MarketWatchName = MWName
                         });
                     }
                 }
@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             int count = 0;
             try
             {
-                count = marketWatchItems.Where(i => i.InstrumentIdentifier != "").Count();
+                count = marketWatchItems.Where(i => i.ScripCode != "").Count();
             }
             catch (Exception ex)
             {
@@ -581,11 +581,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     for (int i = 0; i < itemsInSnap.Count; i++)
                     {
-                        var key = itemsInSnap[i].Key;
+                        var key = itemsInSnap[i].InstrumentIdentifier;
                         var marketWatchName = itemsInSnap[i].MarketWatchName;
-                        var result = SnappedWatchItems[this].FirstOrDefault(t => t.InstrumentIdentifier == key
-                                && t.MarketWatchName == marketWatchName);
-                        var removeItem = itemsInSnap.FirstOrDefault(m => m.Key == key && m.MarketWatchName == marketWatchName);
+                        var result = SnappedWatchItems[this].FirstOrDefault(t => t.ScripCode == key
+                                && MWName == marketWatchName);
+                        var removeItem = itemsInSnap.FirstOrDefault(m => m.InstrumentIdentifier == key && m.MarketWatchName == marketWatchName);
                         if (result != null)
                         {
                             itemsInSnap.Remove(removeItem);
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                ha.Clear();
+                savedLists.Clear();
             }
             catch (Exception ex)
             {

@@ -251,15 +251,15 @@ namespace Pelralix.TradeTiger.MarketWatch
 				// Control and column setup run before the menu and line settings. Those settings
 				// write into grdView, which must already be configured.
 				this.InitializeControl();
-				this.ApplyColumnSettings();
+				this.SetColumnVisibility();
 				IsMenuVisibleFlag = GeneralSettings.Instance.ShowMenuInMW;
 				this.IsHorizontalLineVisible = GeneralSettings.Instance.GridHorzLines;
-				this.SetMenuVisibility(GeneralSettings.Instance.ShowMenuInMW);
+				this.IsMenuVisible(GeneralSettings.Instance.ShowMenuInMW);
 				// The list handler is attached before the grid is bound, so changes made through
 				// the grid are seen from the start.
 				marketWatchItems.ListChanged += marketWatchItems_ListChanged;
 				// The cast truncates a fractional font size; for example, 11.5 becomes 11.
-				textFontSize = (int)GeneralSettings.Instance.TextFont.Size;
+				textFontSize = (int)MKTSettings.Reference.TextFont.Size;
 				if (GeneralSettings.Instance.ShowDisclaimer) {
 					// Row 2 of grdMenu holds the disclaimer. It is given a height here and may be
 					// removed further down. After that removal the grid has one row fewer, so any
