@@ -882,6 +882,7 @@ namespace Pelralix.TradeTiger.Global
         public static string Cancel = "Cancel";
         public static string CancelEditExceptionOccured = "CancelEditExceptionOccured";
         public static string Cannot_Connect_Order = "Cannot_Connect_Order";
+        public static string CaptionAlert = "CaptionAlert";
         public static string CaptionInfo = "CaptionInfo";
         public static string CaptionTWS = "CaptionTWS";
         public static string CashCCB = "CashCCB";

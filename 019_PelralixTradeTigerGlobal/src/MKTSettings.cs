@@ -28,6 +28,9 @@ namespace Pelralix.TradeTiger.Global
         private static MKTSettings mktRef = TradeTiger.Pool.AppSettingsRepo.GMKTSettings();
         public static MKTSettings Reference { get { return mktRef; } }
 
+        /// <summary>Whether a saved layout has filled the watch's columns; the market watch keeps its EC column hidden until it has.</summary>
+        public static bool LayoutIsFilled;
+
         #region Pivot Colors
 
         private Color pivotResistance3Color;

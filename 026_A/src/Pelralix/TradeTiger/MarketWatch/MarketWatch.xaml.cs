@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
         private void view_ScrollStop(object sender, RoutedEventArgs e)
         {
-            ScrollTick(true);
+            FocusedSubscription(true);
         }
 
         #region Methods
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 options.SheetName = Caption;
                 grdView.ExportToXls(exportToExcelfilename, options);
             }
-            var alertMessage = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Data exported successfully.", Pelralix.TradeTiger.Global.LocalizationHandler.GetLocalisedString("CaptionAlert"), Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+            var alertMessage = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Data exported successfully.", Constants.CaptionAlert, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
             // The logged count is the number of visible rows, so rows hidden by filtering are not
             // counted.
             GeneralEvents.Reference.TraceMessagingCallback(this, "Exported Rows => " + exportToExcelfilename + " ExportedCount =>" + gridControl.VisibleRowCount);

@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         // attached.
         if (value == null)
           return;
-        this.oSnapToExcel.ActualTimeSnapToExcel = Core.FormatLocaleDateTime(ref Constants.ExchangeTime, 2.0);
+        this.oSnapToExcel.ActualTimeSnapToExcel = Constants.ExchangeTime;
       }
     }
 
@@ -255,13 +255,13 @@ namespace Pelralix.TradeTiger.MarketWatch
             // A saved field with no matching grid column is skipped, not treated as an error.
             if (gridColumn != null)
             {
-              if (column.Window)
+              if (column.IsVisible)
               {
                 gridColumn.VisibleIndex = index;
                 gridColumn.ActualWidth = gridColumn.Width;
                 ++index;
               }
-              gridColumn.Visible = column.Window;
+              gridColumn.Visible = column.IsVisible;
             }
             // This app-specific override runs once per saved column, so it is reapplied after each
             // column and always wins over the saved layout.
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             GeneralEvents.Reference.PopulateException(this, ex.ToString());
           }
         }
-        if (!MarketWatchSettings.LayoutIsFilled)
+        if (!MKTSettings.LayoutIsFilled)
           { this.EC.Visible = false; this.EC.AllowEditing = DevExpress.Utils.DefaultBoolean.False; }
       }
       catch (Exception ex)

@@ -326,13 +326,13 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 {
                                     foreach (var listItem in finalList)
                                     {
-                                        if (listItem.Key == visibleData.Key)
+                                        if (listItem.InstrumentIdentifier == visibleData.Key)
                                         {
                                             savedLists[visibleData.Key].Add(MWName);
                                         }
-                                        else if (!savedLists.ContainsKey(listItem.Key))
+                                        else if (!savedLists.ContainsKey(listItem.InstrumentIdentifier))
                                         {
-                                            savedLists.Add(listItem.Key, new List<string> { MWName });
+                                            savedLists.Add(listItem.InstrumentIdentifier, new List<string> { MWName });
                                         }
                                     }
                                 }
@@ -534,9 +534,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     SendMWScroll(this, itemsToUnsubscribe, true);
                 }
-                if (Selector != null)
+                if (CheckedList != null)
                 {
-                    Selector.ClearAll();
+                    CheckedList.Clear();
                 }
                 ucScroller.CleanUp();
             }

@@ -100,6 +100,28 @@ namespace Pelralix.TradeTiger.MarketWatch
             IsModified = isChanged;
         }
 
+        /// <summary>
+        /// The control and grid setup the constructor runs before the column, menu and line
+        /// settings: the side menu's handlers and the grid's appearance.
+        /// </summary>
+        private void InitializeControl()
+        {
+            HookupEvents();
+            SetGridAppearanceSettings();
+        }
+
+        /// <summary>
+        /// Takes a row's tick from the value object that links it to its updates; a tick already
+        /// in the watch is not added twice.
+        /// </summary>
+        private void SetData(MarketWatchVO value)
+        {
+            if (value == null || value.CurrentTick == null)
+                return;
+            if (!marketWatchItems.Contains(value.CurrentTick))
+                marketWatchItems.Add(value.CurrentTick);
+        }
+
         /// <summary>The focused row's tick, or null when no data row is focused.</summary>
         private Tick GetSelectedTickDetails()
         {

@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralFunctions.DisplayMessage(GeneralEvents.Reference, this, ex.ToFullString());
+                GeneralEvents.Reference.DisplayMessage(this, ex.ToString());
             }
         }
 

@@ -1,0 +1,17 @@
+namespace Pelralix.TradeTiger.DataModel
+{
+    /// <summary>
+    /// The row state the market watch keeps on each of its ticks.
+    /// </summary>
+    public abstract partial class Tick
+    {
+        /// <summary>Whether the row is in the watch's Shift range selection.</summary>
+        public bool IsSelected;
+
+        /// <summary>Whether the row takes feed updates; the watch's lock column turns it off and on.</summary>
+        public bool IsTickUpdateEnabled = true;
+
+        /// <summary>The news mark shown on the row; null when the scrip has none.</summary>
+        public string NewsNotify;
+    }
+}
