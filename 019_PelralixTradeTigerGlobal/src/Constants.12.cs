@@ -2134,6 +2134,7 @@ namespace Pelralix.TradeTiger.Global
         public const string LowerBand = "LowerBand";
         public static string LstAdvanceOptionChainResponse = "LstAdvanceOptionChainResponse";
         public const string Ltp = "Ltp";
+        public const string Indicator = "Indicator";
         public static string M = "M";
         public const string MACD = "MACD";
         public const string MACDAlias = "MACDAlias";

@@ -23,6 +23,9 @@ namespace Pelralix.TradeTiger.Global
         public string Symbol { get { return ScripName; } set { ScripName = value; } }
         public string ExpiryDate { get { return Expiry; } set { Expiry = value; } }
         public string Instrument { get; set; }
+        /// <summary>The tick size and option type of the scrip the option chain opens for.</summary>
+        public string TickSize { get; set; }
+        public string OptionType { get; set; }
         public float TradePrice { get; set; }
 
         public static bool IsEnableOptionChain(string exchange, string scripCode)

@@ -7,6 +7,12 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public partial class SessionData
     {
+        /// <summary>
+        /// The client's UCC and advanced-login UCC for the session. Nothing fills them yet, so the
+        /// market watch's order and report actions stay refused for the users that need one.
+        /// </summary>
+        public static string Ucc = string.Empty;
+        public static string AdvancedUcc = string.Empty;
         public static class BCExchange
         {
             public static string Scrips = string.Empty;

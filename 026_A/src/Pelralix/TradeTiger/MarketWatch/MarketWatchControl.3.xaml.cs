@@ -100,8 +100,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                 sbRequest.Append(Constants.SessionID).Append("'");
                 // The transaction code is appended twice on purpose, once as a field and once
                 // before the TYPE attribute. The request text depends on this exact order.
-                sbRequest.Append((int)TransactionCode.SORT_SCRIP).Append("'");
-                sbRequest.Append((int)TransactionCode.SORT_SCRIP + " TYPE='").Append("1").Append("'");
+                sbRequest.Append((int)Constants.RequestTranCode.MWScripAfterSorting).Append("'");
+                sbRequest.Append((int)Constants.RequestTranCode.MWScripAfterSorting + " TYPE='").Append("1").Append("'");
                 sbRequest.Append(" WT='").Append("'");
                 sbRequest.Append(columnNumber).Append(" SORT='");
                 sbRequest.Append(sbScripCodes.ToString()).Append("'");
@@ -146,8 +146,8 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 sbRequest.Append("<ST").Append("'");
                 sbRequest.Append(Constants.SessionID).Append("'");
-                sbRequest.Append((int)TransactionCode.SORT_INDEX).Append("'");
-                sbRequest.Append((int)TransactionCode.SORT_INDEX + " TYPE='").Append("1").Append("'");
+                sbRequest.Append((int)Constants.RequestTranCode.MWIndicesAfterSorting).Append("'");
+                sbRequest.Append((int)Constants.RequestTranCode.MWIndicesAfterSorting + " TYPE='").Append("1").Append("'");
                 sbRequest.Append(" WT='").Append("'");
                 sbRequest.Append(columnNumber).Append(" SORT='");
                 sbRequest.Append(sbScripCodes.ToString()).Append("'");
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 }
 
                 // The new order is saved, so the sorted layout is what gets restored later.
-                SaveMarketWatch(true);
+                ScripListSave();
             }
             catch (Exception exception)
             {
@@ -328,9 +328,9 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 if (orderInfo.Exchange != null)
                 {
-                    if (orderInfo.Instrument != null)
+                    if (orderInfo.InstrumentName != null)
                     {
-                        string oInsType = orderInfo.Instrument;
+                        string oInsType = orderInfo.InstrumentName;
                         if (oInsType != null)
                         {
                             // Currency derivatives, futures and currency options keep the selected
@@ -340,13 +340,13 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 oInsType.Equals(ApplicationData.INSTALL_FUTURES) ||
                                 oInsType.Equals(ApplicationData.INSTALL_OPTIONCURRENCY))
                             {
-                                orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
-                                orderInfo.ScripCode = GetScripCode(orderInfo);
+                                orderInfo.InstrumentName = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                                orderInfo.ScripCode = orderInfo.Token;
                             }
                             else
                             {
                                 orderInfo.ScripCode = "";
-                                orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                                orderInfo.InstrumentName = ApplicationData.INSTALL_CURRENCYDERIVATES;
                                 orderInfo.ScripName = ApplicationData.InstallCurrencyFuture;
                             }
                         }
@@ -354,20 +354,20 @@ namespace Pelralix.TradeTiger.MarketWatch
                     else
                     {
                         orderInfo.ScripCode = "";
-                        orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                        orderInfo.InstrumentName = ApplicationData.INSTALL_CURRENCYDERIVATES;
                     }
                 }
                 else
                 {
                     orderInfo.ScripCode = "";
-                    orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                    orderInfo.InstrumentName = ApplicationData.INSTALL_CURRENCYDERIVATES;
                 }
                 RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.CurrencyTurnover);
             }
             catch (Exception)
             {
                 orderInfo.ScripCode = "";
-                orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                orderInfo.InstrumentName = ApplicationData.INSTALL_CURRENCYDERIVATES;
                 RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.CurrencyTurnover);
             }
         }
@@ -481,9 +481,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                 orderInfo = FetchOrderInfo(Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
                 if (orderInfo.Exchange != null)
                 {
-                    if (orderInfo.Instrument != null)
+                    if (orderInfo.InstrumentName != null)
                     {
-                        string oInsType = orderInfo.Instrument;
+                        string oInsType = orderInfo.InstrumentName;
                         if (oInsType != null)
                         {
                             // Only equity and equity futures keep the selected scrip. Other
@@ -492,12 +492,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                             if (oInsType.Equals(ApplicationData.INSTALL_EQUITY) ||
                                 oInsType.Equals(ApplicationData.INSTALL_EQUITYFUTURES))
                             {
-                                orderInfo.ScripCode = GetScripCode(orderInfo);
+                                orderInfo.ScripCode = orderInfo.Token;
                             }
                             else
                             {
                                 orderInfo.ScripCode = "";
-                                orderInfo.Instrument = "";
+                                orderInfo.InstrumentName = "";
                             }
                         }
                     }
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             catch (Exception)
             {
                 orderInfo.ScripCode = "";
-                orderInfo.Instrument = "";
+                orderInfo.InstrumentName = "";
                 RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.NetPosition);
             }
         }
@@ -548,27 +548,27 @@ namespace Pelralix.TradeTiger.MarketWatch
                 orderInfo = FetchOrderInfo(Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
                 if (orderInfo.Exchange != null)
                 {
-                    if (orderInfo.Instrument != null)
+                    if (orderInfo.InstrumentName != null)
                     {
-                        string oInsType = orderInfo.Instrument;
+                        string oInsType = orderInfo.InstrumentName;
                         if (oInsType != null)
                         {
                             // Equity futures and currency derivatives keep the scrip. Everything
                             // else falls back to equity futures with no scrip.
                             if (oInsType.Equals(ApplicationData.INSTALL_EQUITYFUTURES))
                             {
-                                orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
-                                orderInfo.ScripCode = GetScripCode(orderInfo);
+                                orderInfo.InstrumentName = ApplicationData.INSTALL_EQUITYFUTURES;
+                                orderInfo.ScripCode = orderInfo.Token;
                             }
                             else if (oInsType.Equals(ApplicationData.INSTALL_CURRENCYDERIVATES))
                             {
-                                orderInfo.Instrument = ApplicationData.INSTALL_CURRENCYDERIVATES;
-                                orderInfo.ScripCode = GetScripCode(orderInfo);
+                                orderInfo.InstrumentName = ApplicationData.INSTALL_CURRENCYDERIVATES;
+                                orderInfo.ScripCode = orderInfo.Token;
                             }
                             else
                             {
                                 orderInfo.ScripCode = "";
-                                orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
+                                orderInfo.InstrumentName = ApplicationData.INSTALL_EQUITYFUTURES;
                                 orderInfo.ScripName = ApplicationData.InstallEquityFuture;
                             }
                         }
@@ -576,20 +576,20 @@ namespace Pelralix.TradeTiger.MarketWatch
                     else
                     {
                         orderInfo.ScripCode = "";
-                        orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
+                        orderInfo.InstrumentName = ApplicationData.INSTALL_EQUITYFUTURES;
                     }
                 }
                 else
                 {
                     orderInfo.ScripCode = "";
-                    orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
+                    orderInfo.InstrumentName = ApplicationData.INSTALL_EQUITYFUTURES;
                 }
                 RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Turnover);
             }
             catch (Exception)
             {
                 orderInfo.ScripCode = "";
-                orderInfo.Instrument = ApplicationData.INSTALL_EQUITYFUTURES;
+                orderInfo.InstrumentName = ApplicationData.INSTALL_EQUITYFUTURES;
                 RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.Turnover);
             }
         }
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     return;
 
                 orderInfo = FetchOrderInfo(Constants.OrderType.REGULAR, Constants.OrderTradeType.Normal);
-                string oInstrumentName = orderInfo.Instrument;
+                string oInstrumentName = orderInfo.InstrumentName;
                 if (oInstrumentName != null)
                 {
                     // Commodity and commodity futures map to the commodity futures master.
@@ -617,45 +617,43 @@ namespace Pelralix.TradeTiger.MarketWatch
                     if (oInstrumentName.Equals(ApplicationData.INSTALL_COMMODITIES) ||
                         oInstrumentName.Equals(ApplicationData.INSTALL_COMMODITYFUTURES))
                     {
-                        if (!IsStringEmpty(orderInfo.Exchange))
+                        if (!Utility.ISNullOREmpty(orderInfo.Exchange))
                         {
                             CommScripMaster oCommScripMaster =
-                                    (CommScripMaster)ScripAdaptorFactory.GetScrips(ApplicationData.InstallCommodityFutures,
-                                    orderInfo.Exchange);
+                                    (CommScripMaster)MarketData.FetchScrip(orderInfo.Exchange, orderInfo.Token);
                             if (oCommScripMaster != null)
                             {
-                                orderInfo.ScripCode = GetScripCode(oCommScripMaster);
+                                orderInfo.ScripCode = oCommScripMaster.ScripCode;
                             }
-                            orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
+                            orderInfo.InstrumentName = ApplicationData.INSTALL_COMMODITYFUTURES;
                         }
                     }
                     else if (oInstrumentName.Equals(ApplicationData.INSTALL_COMMODITYOPTIONSFUTURES) ||
                         oInstrumentName.Equals(ApplicationData.INSTALL_COMMODITYOPTIONS))
                     {
-                        if (!IsStringEmpty(orderInfo.Exchange))
+                        if (!Utility.ISNullOREmpty(orderInfo.Exchange))
                         {
                             CommScripMaster oCommScripMaster =
-                                (CommScripMaster)ScripAdaptorFactory.GetScrips(ApplicationData.InstallCommodityOption,
-                                orderInfo.Exchange);
+                                (CommScripMaster)MarketData.FetchScrip(orderInfo.Exchange, orderInfo.Token);
                             if (oCommScripMaster != null)
                             {
-                                orderInfo.ScripCode = GetScripCode(oCommScripMaster);
+                                orderInfo.ScripCode = oCommScripMaster.ScripCode;
                             }
-                            orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYOPTIONSFUTURES;
+                            orderInfo.InstrumentName = ApplicationData.INSTALL_COMMODITYOPTIONSFUTURES;
                         }
 
                     }
                     else
                     {
                         orderInfo.ScripCode = "";
-                        orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
+                        orderInfo.InstrumentName = ApplicationData.INSTALL_COMMODITYFUTURES;
                         orderInfo.ScripName = null;
                     }
                 }
                 else
                 {
                     orderInfo.ScripCode = "";
-                    orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
+                    orderInfo.InstrumentName = ApplicationData.INSTALL_COMMODITYFUTURES;
                     orderInfo.ScripName = null;
                 }
                 RaiseBuySellButtonEvent(orderInfo, Constants.MarketWatchAction.CommodityTurnover);
@@ -664,7 +662,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 GeneralEvents.Reference.RaiseGeneralEvent(this, "MarketWatchControl->MenuItemCOMMTurnOverClick:" + exception + exception.StackTrace);
                 orderInfo.ScripCode = "";
-                orderInfo.Instrument = ApplicationData.INSTALL_COMMODITYFUTURES;
+                orderInfo.InstrumentName = ApplicationData.INSTALL_COMMODITYFUTURES;
             }
         }
 
@@ -675,7 +673,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         /// </summary>
         private static bool CheckAdvancedLoginAndUcc(string action)
         {
-            switch (SessionData.Activeuser)
+            switch (UserInfo.UserId)
             {
                 case Constants.User.TryModeUser:
 
@@ -688,12 +686,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                     // UCC is set.
                     if (!Global.Constants.IsAdvanceOrderEnabled)
                     {
-                        if (IsStringEmpty(SessionData.AdvancedUcc))
+                        if (Utility.ISNullOREmpty(SessionData.AdvancedUcc))
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(
 
                                 "You are inactive with " + action + ". Please fill the advanced login form to submit your UCC.",
-                                MWControlMessageBox.MWMessageBoxTitle(),
+                                Constants.MessageBoxCaption,
                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                 CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
                                 CustomMessageBox.CustomMessageBox.SetButtonFocus.First
@@ -707,13 +705,13 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                     // A real cash user is checked against SessionData.Ucc. An advanced login user
                     // is checked against AdvancedUcc.
-                    if (IsStringEmpty(SessionData.Ucc))
+                    if (Utility.ISNullOREmpty(SessionData.Ucc))
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show
                                                      (
                                                         "You are inactive with " + action + ". Please"
                                                            + " wait for the load balancer to course you to your designated server.",
-                                                        MWControlMessageBox.MWMessageBoxTitle(),
+                                                        Constants.MessageBoxCaption,
                                                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
                                                         CustomMessageBox.CustomMessageBox.SetButtonFocus.First
@@ -725,12 +723,12 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 case Constants.User.AdvancedLoginUser:
 
-                    if (IsStringEmpty(SessionData.AdvancedUcc))
+                    if (Utility.ISNullOREmpty(SessionData.AdvancedUcc))
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show
                                                     (
                                                         "You are inactive with " + action + ". Please fill the advanced login form to submit your UCC.",
-                                                         MWControlMessageBox.MWMessageBoxTitle(),
+                                                         Constants.MessageBoxCaption,
                                                          CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                          CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
                                                          CustomMessageBox.CustomMessageBox.SetButtonFocus.First

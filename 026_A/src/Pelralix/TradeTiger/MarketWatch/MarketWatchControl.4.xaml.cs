@@ -28,12 +28,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // The new style is based on the current RowStyle, so the setters added below layer
                 // on top of whatever the XAML defined rather than replacing it.
                 customStyle = new Style(typeof(DevExpress.Xpf.Grid.RowControl), grdView.RowStyle);
-                SetGridAppearanceForeAndBackColorSelection();
+                InitilizeMarketWatchChangeTab();
 
                 Setter backgroundSetter = new Setter();
                 backgroundSetter.Property = Border.BackgroundProperty;
                 MultiBinding backgroundBinding = new MultiBinding();
-                backgroundBinding.Converter = new RowBackgroundConverter();
+                backgroundBinding.Converter = new Conv();
                 // The row object itself is the first value in the MultiBinding, and its BackColor
                 // is the second; RowBackgroundConverter receives them in that order.
                 backgroundBinding.Bindings.Add(new Binding());
@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 Setter foregroundSetter = new Setter();
                 foregroundSetter.Property = TextBlock.ForegroundProperty;
                 MultiBinding foregroundBinding = new MultiBinding();
-                foregroundBinding.Converter = new RowForegroundConverter();
+                foregroundBinding.Converter = new ForegndConv();
                 // As with the background, the first value is the row object and the second is its
                 // ForeColor, so RowForegroundConverter receives them in that order.
                 foregroundBinding.Bindings.Add(new Binding());
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 grdView.RowStyle = null;
                 grdView.RowStyle = customStyle;
                 grdView.ShowHorizontalLines  = GeneralSettings.Instance.GridHorzLines;
-                ShowMenuInMarketWatch = Convert.ToBoolean(GeneralSettings.Instance.ShowMenuInMW);
+                IsMenuVisibleFlag = Convert.ToBoolean(GeneralSettings.Instance.ShowMenuInMW);
                 // Cell templates are only rebound while a row is focused. A negative handle means
                 // no row, or a group row, in the DevExpress grid.
                 if (grdView.FocusedRowHandle >= 0)
@@ -168,17 +168,17 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     if (gridControl.VisibleRowCount > 0)
                     {
-                        // The cell in column hr holds an exchange-type-segment code, which is
-                        // converted to an exchange before it is compared with the constants below.
-                        optionChainInfo.Exchange = GlobalMethods.GetExchangeFromExchTypeSegment(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr)));
+                        // The cell in column hr holds the exchange (the build keeps an exchange's
+                        // segment under the exchange's own name), compared with the constants below.
+                        optionChainInfo.Exchange = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr));
 
-                        optionChainInfo.Token = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
+                        optionChainInfo.ScripCode = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
                         // Futures take the base symbol when GetBaseSymbol returns one. If it
                         // returns null or an empty string, the raw cell text is kept.
                         if (optionChainInfo.Exchange == Constants.EXCHANGE_NSE_FUTCUR || optionChainInfo.Exchange == Constants.EXCHANGE_NFO_FUTIDX)
                         {
                             optionChainInfo.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv));
-                            string symbol = GlobalMethods.GetBaseSymbol(Convert.ToString(optionChainInfo.Symbol));
+                            string symbol = (MarketData.FetchScrip(optionChainInfo.Exchange, optionChainInfo.ScripCode) as DerScripMaster)?.Symbol;
                             if (!string.IsNullOrEmpty(symbol))
                             {
                                 optionChainInfo.Symbol = symbol;
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // Here the scrip name comes from column hy, but for NFO options below
                             // it comes from EB.
                             optionChainInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy)).Trim();
-                            DerScripMaster derScrip = PelralixCommon.GetScripDetailsByToken(optionChainInfo.Exchange, optionChainInfo.Token) as DerScripMaster;
+                            DerScripMaster derScrip = MarketData.FetchScrip(optionChainInfo.Exchange, optionChainInfo.ScripCode) as DerScripMaster;
                             // TickSize is left unset when the token is missing from the scrip
                             // master or the returned object is a different scrip type.
                             if (derScrip != null && derScrip.TickSize != null)
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // A missing option type becomes an empty string, not null.
                             optionChainInfo.OptionType = (objOT == null) ? string.Empty : Convert.ToString(objOT);
                             optionChainInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, EB)).Trim();
-                            DerScripMaster derScrip = PelralixCommon.GetScripDetailsByToken(optionChainInfo.Exchange, optionChainInfo.Token) as DerScripMaster;
+                            DerScripMaster derScrip = MarketData.FetchScrip(optionChainInfo.Exchange, optionChainInfo.ScripCode) as DerScripMaster;
                             if (derScrip != null && derScrip.TickSize != null)
                             {
                                 optionChainInfo.TickSize = Convert.ToString(derScrip.TickSize);
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             object objOT = gridControl.GetCellValue(grdView.FocusedRowHandle, X);
                             optionChainInfo.OptionType = (objOT == null) ? string.Empty : Convert.ToString(objOT);
                             optionChainInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy)).Trim();
-                            CurrencyScripMaster ncdScrip = PelralixCommon.GetScripDetailsByToken(optionChainInfo.Exchange, optionChainInfo.Token) as CurrencyScripMaster;
+                            CurrencyScripMaster ncdScrip = MarketData.FetchScrip(optionChainInfo.Exchange, optionChainInfo.ScripCode) as CurrencyScripMaster;
                             if (ncdScrip != null && ncdScrip.TickSize != null)
                             {
                                 optionChainInfo.TickSize = Convert.ToString(ncdScrip.TickSize);
@@ -229,19 +229,19 @@ namespace Pelralix.TradeTiger.MarketWatch
                             object objOT = gridControl.GetCellValue(grdView.FocusedRowHandle, X);
                             optionChainInfo.OptionType = (objOT == null) ? string.Empty : Convert.ToString(objOT);
                             optionChainInfo.ScripName = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hy)).Trim();
-                            CommScripMaster scrip = PelralixCommon.GetScripDetailsByToken(optionChainInfo.Exchange, optionChainInfo.Token) as CommScripMaster;
+                            CommScripMaster scrip = MarketData.FetchScrip(optionChainInfo.Exchange, optionChainInfo.ScripCode) as CommScripMaster;
                             if (scrip != null)
                             {
                                 // For MCX, a tick size is only set when the security type matches
                                 // SECURITY_TYPE_OF.
-                                if (scrip.SecurityType.Equals(Constants.SECURITY_TYPE_OF))
+                                if (scrip.InstrumentType.Equals(Constants.SECURITY_TYPE_OF))
                                 {
-                                    optionChainInfo.TickSize = Convert.ToString(scrip.TickSize);
+                                    optionChainInfo.TickSize = Convert.ToString(scrip.PriceTick);
                                 }
                             }
                         }
                         // An exchange that matches none of the branches still returns an
-                        // OptionChainInfo, with only Exchange and Token filled in.
+                        // OptionChainInfo, with only Exchange and ScripCode filled in.
                         return optionChainInfo;
                     }
                 }
@@ -278,12 +278,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                         {
                             // A row whose token is not a positive integer produces an OrderInfo
                             // with nothing filled in.
-                            if (CommFunctions.ConvertToInt(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs))) > 0)
+                            if (Utility.ConvertToInt(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs))) > 0)
                             {
                                 orderInfo.Exchange = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr));
                                 orderInfo.Token = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
                                 orderInfo.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv));
-                                orderInfo.ExchTypeSegment = GlobalMethods.GetExchTypeSegmentFromExchange(orderInfo.Exchange);
+                                orderInfo.ExchangeSegment = orderInfo.Exchange;
                                 orderInfo.OrderType = orderType;
                                 orderInfo.OrderTradeType = orderTradeType;
 
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                     orderInfo.Exchange = tradeStatusText;
                                     orderInfo.OrderType = orderType;
                                     orderInfo.OrderTradeType = orderTradeType;
-                                    orderInfo.OrderPrice = Constants.BUY;
+                                    orderInfo.OrderPrice = Constants.Buy;
                                     break;
                                 }
                             }
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             orderInfo.Exchange = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hr));
                             orderInfo.Token = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hs));
                             orderInfo.Symbol = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hv));
-                            orderInfo.ExchTypeSegment = GlobalMethods.GetExchTypeSegmentFromExchange(orderInfo.Exchange);
+                            orderInfo.ExchangeSegment = orderInfo.Exchange;
                             orderInfo.OrderType = orderType;
                             orderInfo.OrderTradeType = orderTradeType;
                             orderInfo.ScripCode = Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, hq));
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                     orderInfo.Exchange = tradeStatusText;
                                     orderInfo.OrderType = orderType;
                                     orderInfo.OrderTradeType = orderTradeType;
-                                    orderInfo.OrderPrice = Constants.BUY;
+                                    orderInfo.OrderPrice = Constants.Buy;
                                     break;
                                 }
                             }
