@@ -52,13 +52,13 @@ namespace Pelralix.TradeTiger.MarketWatch
             // The handler receives a synthetic left-button event args, not the original mouse
             // event.
             if (OnMouseUpOnMarketWatch != null)
-                OnMouseUpOnMarketWatch(this, new MouseUpOnMarketWatchEventArg(exchange, scripCode, isNew, isWpfChart, isMouseDoubleClick, isMarketDepth), e);
+                OnMouseUpOnMarketWatch(this, new MarketWatchItem { Exchange = exchange, ScripCode = scripCode }, e);
         }
 
         /// <summary>
         /// Occures When Left Mouse Button was Released on a cell in Current MarketWatch Window
         /// </summary>
-        public event MarketWatchControl.MouseUpOnMarketWatchHandler OnMouseUpOnMarketWatch;
+        public event Action<HitMap, MarketWatchItem, MouseButtonEventArgs> OnMouseUpOnMarketWatch;
 
         private void grid_CustomColumnSort(object sender, DevExpress.Xpf.Grid.CustomColumnSortEventArgs e)
         {
@@ -71,19 +71,19 @@ namespace Pelralix.TradeTiger.MarketWatch
             List<float> listOfScripNetChange = new List<float>();
             foreach (Tick t in marketWatchControl.marketWatchItems)
             {
-                listOfScripNetChange.Add(t.NetChangePercentage);
+                listOfScripNetChange.Add(t.PerChange);
             }
             // Max and Min throw InvalidOperationException on an empty watch list, and nothing here
             // catches it.
             MinMaxHolder.max = listOfScripNetChange.Max();
             MinMaxHolder.min = listOfScripNetChange.Min();
-            if (UserSetting.GetInstance().IsHeatMapSpecific)
+            if (GeneralSettings.Instance.IsHeatMapSpecific)
             {
                 // Each call creates and starts another timer without stopping the previous one, so
                 // calling this twice leaves both timers firing.
                 _triggerTimer = new Timer();
                 this._triggerTimer.Elapsed += new ElapsedEventHandler(this._triggerTimer_Elapsed);
-                _triggerTimer.Interval =UserSetting.GetInstance().HeatMapUpdationInterval*1000;
+                _triggerTimer.Interval =GeneralSettings.Instance.HeatMapUpdationInterval*1000;
                 this._triggerTimer.Enabled = true;   
             }
             else
@@ -106,12 +106,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                 _triggerTimer.Stop();
                 
                 UpdateWpfGrid(grid);
-                if (UserSetting.GetInstance().IsHeatMapSpecific)
+                if (GeneralSettings.Instance.IsHeatMapSpecific)
                 {
                    
                     // The setting is in seconds and Interval is in milliseconds; a value of 5
                     // gives 5000.
-                    _triggerTimer.Interval = UserSetting.GetInstance().HeatMapUpdationInterval * 1000;
+                    _triggerTimer.Interval = GeneralSettings.Instance.HeatMapUpdationInterval * 1000;
                 }
                 else
                 {

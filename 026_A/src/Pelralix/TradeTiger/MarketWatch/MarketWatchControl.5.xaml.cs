@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 var url = Global.Constants.RetrieveMarketWatchURL;
 
                 var retMarketWatch = new RetMarketWatch();
-                retMarketWatch.LoginId = Global.Constants.GetClientID();
+                retMarketWatch.LoginId = Global.Constants.DAL.GetUserID();
                 retMarketWatch.MktWatchName = mktWatchName;
                 retMarketWatch.Channelcode = 1001;
                 retMarketWatch.Req = 241;
@@ -37,30 +37,30 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 string transcode = Constants.mwTranscode.ToString();
 
-                string data = Global.DFT.HelperClass.ConvertToString(retMarketWatch);
+                string data = Global.DFT.JsonParser.ConvertToString(retMarketWatch);
                 // Request id is AppID, "TTWS", client id, "213" and the current tick count joined
                 // together. The tick count makes the id differ between calls.
                 string[] array = new[]
-                    {Global.Constants.AppID.ToString(), "TTWS", Global.Constants.GetClientID(), "213", DateTime.Now.Ticks.ToString() };
+                    {Global.Constants.AppID.ToString(), "TTWS", Global.Constants.DAL.GetUserID(), "213", DateTime.Now.Ticks.ToString() };
                 string Reqid = string.Concat(array);
                 var appRequest = new Global.AppRequest();
                 appRequest.transCode = transcode;
                 appRequest.apiKey = "";
                 appRequest.reqData = data;
                 appRequest.reqID = Reqid;
-                var appRequestString = Global.DFT.HelperClass.ConverToString(appRequest);
-                dftRequest.skReq = Global.DFT.HelperClass.Encrypt(Global.DFT.WebServiceRequest.DftAES, appRequestString);
+                var appRequestString = Global.DFT.JsonParser.ConvertToString(appRequest);
+                dftRequest.skReq = Pelralix.PridaNia.Global.DFT.WebServiceRequest.DftAES.Encrypt(appRequestString);
 
-                var requeststring = Global.DFT.HelperClass.ConverToString(
+                var requeststring = Global.DFT.JsonParser.ConvertToString(
                     new Global.DFTRequestParent { DFTRequest = dftRequest });
-                var response = Global.DFT.WebServiceRequest.Request(Global.Constants.GetCertPath(), url, Global.DFT.HttpMethod.POST, Global.Constants.GetAppName(),
+                var response = Global.Constants.HttpAPIs.SendWebRequest(Global.Constants.DAL.GetHttpClient(), url, Global.DFT.HttpMethod.POST, Global.Constants.Const.MediaTypeJson,
                     requeststring);
 
                 // A null response means nothing came back, so the method stops before any
                 // decryption is attempted.
                 if (response == null)
                 {
-                    var msgBoxResult = Global.Common.ShowMessageBox(Global.Constants.LOADGLOBALMARKETWATCHDETAILERROR,
+                    var msgBoxResult = CustomMessageBox.CustomMessageBox.Show(Global.Constants.LOADGLOBALMARKETWATCHDETAILERROR,
                         Global.Constants.TTECALERT, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return;
@@ -68,22 +68,22 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 var jObj = Global.DFT.JsonParser.ConverToObject<Global.DFTResponse>(response);
                 var wsObj = Global.DFT.JsonParser.ConverToObject<Global.DFTWebResponse>(
-                    Global.DFT.HelperClass.Decrypt(Global.DFT.WebServiceRequest.DftAES,
-                        Global.DFT.HelperClass.ConverToString(jObj)));
+                    Pelralix.PridaNia.Global.DFT.WebServiceRequest.DftAES.Decrypt(
+                        jObj.skRes));
                 if (wsObj.ResData == null)
                 {
-                    var msgRes = Global.Common.ShowMessageBox(
+                    var msgRes = CustomMessageBox.CustomMessageBox.Show(
                         Global.Constants.GLOBALMARKETWATCHDETAILRECEIVETERROR +
-                        Global.DFT.HelperClass.ConverToString(wsObj),
+                        Global.DFT.JsonParser.ConvertToString(wsObj),
                         Global.Constants.TTECALERT, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 
-                    if (string.Equals(Global.DFT.HelperClass.ConverToString(wsObj),
+                    if (string.Equals(Global.DFT.JsonParser.ConvertToString(wsObj),
                         Global.Constants.DFTURLERRORMESSAGE))
                     {
                         var urlPopUp = new URLPopUp();
                         Global.GeneralEvents.Reference.RaiseEvent(null,
-                            Global.Reference.ReInitializeSKDFT);
+                            Global.Constants.ReInitializeSKDFT);
                     }
 
                     return;
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         {
                             mkList.Add(GetEmptyMarketWatchItem());
                             Global.GeneralEvents.Reference.RaiseEvent(this,
-                                Global.Reference.InvalidScrip);
+                                Global.Constants.InvalidScrip);
                         }
                         else
                         {
@@ -176,10 +176,10 @@ namespace Pelralix.TradeTiger.MarketWatch
                         case Global.Constants.Seg_OPTIDXL:
                             {
                                 var item1 = (DerScripMaster)Global.Common.GetScripMaster(item.ScripCode, item.Tick);
-                                if (item1 == null || item1.scripCode != item.ScripName)
+                                if (item1 == null || item1.ScripCode != item.ScripName)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.scripCode;
+                                    item.Tick = item1.ScripCode;
                             }
 
                             break;
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 if (item1 == null)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.scripCode;
+                                    item.Tick = item1.ScripCode;
                             }
 
                             break;
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 if (item1 == null)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.scripCode;
+                                    item.Tick = item1.ScripCode;
                             }
 
                             break;
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 if (item1 == null)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.scripCode;
+                                    item.Tick = item1.ScripCode;
                             }
 
                             break;
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 if (item1 == null)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.scripCode;
+                                    item.Tick = item1.ScripCode;
                             }
 
                             break;
@@ -241,9 +241,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // Blank rows, with an empty scripCode, are always added, so several blanks can
                 // appear.
                 foreach (var item1 in marketWatchItems)
-                    if (item1.scripCode.Length > 0)
+                    if (item1.ScripCode.Length > 0)
                     {
-                        if (tempListForCMW.Count(x => x.scripCode == item1.scripCode) == 0)
+                        if (tempListForCMW.Count(x => x.ScripCode == item1.ScripCode) == 0)
                             tempListForCMW.Add(item1);
                     }
                     else
@@ -446,9 +446,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // Rows are matched on scrip code and segment together, because the
                             // same scrip code can appear under more than one segment.
                             var matchedItem = marketWatchItems.Where(x =>
-                                ((x.scripCode == selectedRow.scripCode) &&
-                                 (x.SegmentId == selectedRow.segment))).FirstOrDefault();
-                            ScripCode = matchedItem.scripCode;
+                                ((x.ScripCode == selectedRow.ScripCode) &&
+                                 (x.SegmentId == selectedRow.SegmentId))).FirstOrDefault();
+                            ScripCode = matchedItem.ScripCode;
 
                             marketWatchItems.RemoveAt(marketWatchItems.IndexOf(matchedItem));
 
@@ -496,8 +496,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                     for (var j = 0; j < scripsCount;)
                     {
                         foreach (var tk in CheckedList)
-                            if ((marketWatchItems[j].scripCode == tk.scripCode) &&
-                                (marketWatchItems[j].SegmentId == tk.segment))
+                            if ((marketWatchItems[j].ScripCode == tk.ScripCode) &&
+                                (marketWatchItems[j].SegmentId == tk.SegmentId))
                                 checkedListOrderasOnMW.Add(marketWatchItems[j]);
 
                         j++;
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (CheckedList.Count > 0)
                 {
                     var checkedTick = CheckedList.Where(x =>
-                        ((x.scripCode == argRowtick.scripCode) && (x.segment == argRowtick.SegmentId))).FirstOrDefault();
+                        ((x.ScripCode == argRowtick.ScripCode) && (x.SegmentId == argRowtick.SegmentId))).FirstOrDefault();
                     var removed = CheckedList.Remove(checkedTick);
                 }
             }

@@ -122,6 +122,24 @@ namespace Pelralix.TradeTiger.MarketWatch
                 marketWatchItems.Add(value.CurrentTick);
         }
 
+        /// <summary>
+        /// A click on a row's button in the scrip column: raised to the window as a mouse-up on
+        /// the watch (not on the LTP), at the mouse position.
+        /// </summary>
+        private void ChangeMWStyleAndPopTicker(DevExpress.Xpf.Grid.GridColumn column)
+        {
+            if (onMouseUpOnMarketWatch != null)
+                onMouseUpOnMarketWatch(this, false, Mouse.GetPosition(this));
+        }
+
+        /// <summary>Whether every scrip of the watch was deleted (set by the Delete key's handler).</summary>
+        public bool AllScripsDeleted;
+
+        public void IsAllScripsDelelted(bool value)
+        {
+            AllScripsDeleted = value;
+        }
+
         /// <summary>The focused row's tick, or null when no data row is focused.</summary>
         private Tick GetSelectedTickDetails()
         {
