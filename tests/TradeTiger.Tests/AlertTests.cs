@@ -21,5 +21,26 @@ namespace TradeTiger.Tests
             Assert.Equal(0, new MessageAlertTrade { DisplayInterval = "5 Days" }.Interval);
             Assert.Equal(0, new MessageAlertTrade().Interval);
         }
+
+        // The message board's alert row reads the alert's condition, its tool condition and the
+        // tool it was set on; a part the alert lacks leaves only its space.
+        [Fact]
+        public void TheBoardShowsAnAlertAsItsConditionToolConditionAndTool()
+        {
+            var alert = new MessageAlertTrade { Condition = "Price", ToolCondition = "Above The Tool", Toolkey = "TrendLine_1" };
+            Assert.Equal("Price Above The Tool TrendLine_1", alert.DisplayCondition);
+
+            Assert.Equal("Price  TrendLine_1", new MessageAlertTrade { Condition = "Price", Toolkey = "TrendLine_1" }.DisplayCondition);
+        }
+
+        // A condition of the alert list keeps the time it triggered only once it has triggered.
+        [Fact]
+        public void AnAlertConditionHoldsItsTriggerTimeOnlyOnceTriggered()
+        {
+            var at = new System.DateTime(2026, 12, 18, 10, 15, 0);
+
+            Assert.Equal(at, new MappedAlertList("Above The Tool", "1 Min", "245.10", true, at).TriggeredDate);
+            Assert.Null(new MappedAlertList("Above The Tool", "1 Min", "245.10", false, at).TriggeredDate);
+        }
     }
 }

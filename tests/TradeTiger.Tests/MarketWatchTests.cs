@@ -46,6 +46,24 @@ namespace TradeTiger.Tests
             Assert.Throws<FileNotFoundException>(() => new HeatMapTemplate().Load(file));
         }
 
+        // A watch list holds a scrip once: two items are the same scrip when code and exchange
+        // agree, and the same code on another exchange is another scrip.
+        [Fact]
+        public void AWatchListHoldsAScripOnceByItsCodeAndExchange()
+        {
+            var comparer = new MarketWatchItem();
+            var list = new List<MarketWatchItem>
+            {
+                new MarketWatchItem { Exchange = "NC", ScripCode = "2885", ScripName = "RELIANCE" },
+                new MarketWatchItem { Exchange = "NC", ScripCode = "2885" },
+                new MarketWatchItem { Exchange = "BC", ScripCode = "2885" }
+            };
+
+            var kept = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Distinct(list, comparer));
+
+            Assert.Equal(new[] { "NC-2885", "BC-2885" }, kept.ConvertAll(i => i.Exchange + "-" + i.ScripCode));
+        }
+
         // The quote of a watch scrip comes back with its prices, each in its own field.
         [Fact]
         public void TheQuoteOfAWatchScripComesBackFieldByField()
