@@ -185,5 +185,57 @@ namespace TradeTiger.Tests
 
             Assert.Empty(bo.lstZoneList);
         }
+
+        // A call's performance: the report's calls are replaced as a whole by each download.
+        [Fact]
+        public void PerformanceDownloadReplacesTheReportsCalls()
+        {
+            TradeHunterBusinessObjects bo = TradeHunterBusinessObjects.Reference;
+            bo.AddTradeHunterCallPerformance(new List<THCallDetails> { Call(5, CallStatuses.Closed_for_Profit), Call(6, CallStatuses.Closed_for_Loss) });
+
+            bo.AddTradeHunterCallPerformance(new List<THCallDetails> { Call(7, CallStatuses.Closed_for_No_entry) });
+
+            Assert.Equal(new long[] { 7 }, bo.GetTHPerformanceCalls().Select(c => c.CallID));
+            Assert.Equal(7, bo.GetPerfCallbyID(7).CallID);
+        }
+
+        // TradeHunter DATR scanner rows received: a row is kept once per series and scrip, later rows update it.
+        [Fact]
+        public void DatrRowsReceivedAreAddedOncePerSeriesAndScripAndTheScannerIsTold()
+        {
+            TradeHunterBusinessObjects bo = TradeHunterBusinessObjects.Reference;
+            bo.lstTHDATRCalls.Clear();
+            Constants.eAccessModule? told = null;
+            TradeHunterBusinessObjects.OnTHScannerDataCompletedArgs handler = module => told = module;
+            TradeHunterBusinessObjects.OnTHScannerDataCompleted += handler;
+            try
+            {
+                bo.AddData(new[] { "RELIANCE|1|NSE|7|2885|100", "INFY|1|NSE|7|1594|50" }, Constants.TradeRequestTranCode.ForwardingDATRRequest);
+                bo.AddData(new[] { "RELIANCE|1|NSE|7|2885|250" }, Constants.TradeRequestTranCode.SPTradeHunterDeltaDownload);
+            }
+            finally
+            {
+                TradeHunterBusinessObjects.OnTHScannerDataCompleted -= handler;
+            }
+
+            Assert.Equal(new[] { "RELIANCE", "INFY" }, bo.GetTHDATRCalls().Select(c => c.Ticker));
+            Assert.Equal(250, bo.GetTHDATRCalls()[0].TotalQuantity);
+            Assert.Equal(Constants.eAccessModule.TradeHunterScanner, told);
+        }
+
+        [Fact]
+        public void ACallLookedUpForTheChartIsACopyOfTheStoredCall()
+        {
+            TradeHunterBusinessObjects bo = TradeHunterBusinessObjects.Reference;
+            bo.lstCallDetails.Clear();
+            THCallDetails stored = Call(9, CallStatuses.Open_Ideas);
+            bo.lstCallDetails.Add(stored);
+
+            THCallDetails copy = bo.GetTHCallTradeWise("RELI", 2);
+
+            Assert.NotSame(stored, copy);
+            Assert.Equal(9, copy.CallID);
+            Assert.Null(bo.GetTHCallTradeWise("RELI", 3));
+        }
     }
 }

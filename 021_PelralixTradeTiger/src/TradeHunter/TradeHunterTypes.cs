@@ -1,7 +1,11 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.TradeHunter
 {
@@ -64,6 +68,15 @@ namespace Pelralix.TradeTiger.TradeHunter
     }
 
     /// <summary>
+    /// Keys of the messages TradeHunter's screens show.
+    /// </summary>
+    public static class StringConstants
+    {
+        public const string NoTHAlertOrCeveatActionsAvailableMessage = "NoTHAlertOrCeveatActionsAvailableMessage";
+        public const string TradeHunterLevelWatchReport = "TradeHunterLevelWatchReport";
+    }
+
+    /// <summary>
     /// TradeHunter's reader of the application resources.
     /// </summary>
     public static class AppSettings
@@ -102,6 +115,45 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             foreach (ZoneDataItem closed in levels.Where(level => !level.IsLive).ToList())
                 levels.Remove(closed);
+        }
+    }
+
+    /// <summary>
+    /// The main window's own operations that TradeHunter's screens call.
+    /// </summary>
+    public static class TradeHunterWindowExtensions
+    {
+        /// <summary>
+        /// Shows the wait cursor over the screen until its dispatcher has done the work queued
+        /// now (the screen's loading).
+        /// </summary>
+        public static void SetUserControlInWaitCursor(this Window owner, UserControl control, object sender)
+        {
+            control.Cursor = Cursors.Wait;
+            control.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new System.Action(() => control.Cursor = null));
+        }
+    }
+
+    /// <summary>
+    /// The level watch's views of the levels by trade type (the tab of the trade's name).
+    /// </summary>
+    public sealed class TradeHunterTools
+    {
+        public static readonly TradeHunterTools Instance = new TradeHunterTools();
+
+        /// <summary>The trade type id of the tab's trade name.</summary>
+        public int GetQueueViewFromZoneTab(string zoneTab)
+        {
+            return TradeHunterBusinessObjects.Reference.GetTradeIdbyName(zoneTab);
+        }
+
+        /// <summary>
+        /// The level rows of the trade type the key starts with ("id" or "id/detail").
+        /// </summary>
+        public static List<ZoneDataItem> GetTradeHunterQueueViewBySegment(string segment)
+        {
+            string tradeType = segment.Split('/')[0];
+            return TradeHunterBusinessObjects.Reference.GetZoneDetails().Where(level => level.tradeTypeID.ToString() == tradeType).ToList();
         }
     }
 }

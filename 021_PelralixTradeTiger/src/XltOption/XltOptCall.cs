@@ -211,6 +211,10 @@ namespace Pelralix.TradeTiger.XltOption
             set { this.LongTermTrendID = XltOptionCoreHelper.StaticMapXltOptionCoreName(XltOptions.XltOptionCore, value, XltOptCoreType.Trend); }
         }
         public string CallName { get; set; }
+        /// <summary>How the call's last update came (its listeners are told it as text).</summary>
+        public string Mode { get; set; }
+        /// <summary>The share of the call's targets met (0 to 1), as the performance summary averages it.</summary>
+        public double CallAccuracy { get; set; }
         public long CallVersion { get; set; }
         public string Remarks {
             get {
@@ -254,6 +258,8 @@ namespace Pelralix.TradeTiger.XltOption
         public int ModuleID { get; set; }
         public string LogText { get; set; }
         public ObservableCollectionEx<XltOptTradeStrategy> XltOptTradeStrategy { get; set; }
+        /// <summary>The legs the pop-up shows (those with a sort order).</summary>
+        public ObservableCollectionEx<XltOptTradeStrategy> ActiveTradeStrategies { get; set; }
         public ObservableCollectionEx<XltOptRemark> XltOptRemark { get; set; }
         public ObservableCollectionEx<XltOptDSZoneDetail> XltOptDSZoneDetail { get; set; }
         /// <summary>

@@ -36,6 +36,10 @@ namespace Pelralix.TradeTiger.XltOption
         public int LotQty { get; set; }
         public int ContractLotSize { get; set; }
         public string Status { get; set; }
+        public int SortOrder { get; set; }
+        public float StopLossTrigger { get; set; }
+        public float StrategyPNL { get; set; }
+        public float LTP { get; set; }
     }
 
     /// <summary>
@@ -45,6 +49,7 @@ namespace Pelralix.TradeTiger.XltOption
     {
         public long CallID { get; set; }
         public string Log { get; set; }
+        public DateTime ExecDateTime { get; set; }
     }
 
     /// <summary>

@@ -15,7 +15,6 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Tools;
-    using Pelralix.TradeTiger.Global.DataModels;
     /// <summary>
     /// Interaction logic for StrategySettings.xaml
     /// </summary>
@@ -30,7 +29,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             InitializeComponent();
             this.strategySettingVM = strategySettingsVM;
-            this.strategySettingVM.DisplaySettings = ClientPage.Instance.GetDisplaySettings();
+            this.strategySettingVM.DisplaySetting = ClientPage.Instance.GetDisplaySettings();
 
             LoadFontSettings();
             this.DataContext = this.strategySettingVM;
@@ -55,7 +54,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -75,7 +74,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
 
 
@@ -89,7 +88,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -106,7 +105,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -114,14 +113,14 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             try
             {
-                btnForeground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySettings.HeaderForeA, strategySettingVM.DisplaySettings.HeaderForeR, strategySettingVM.DisplaySettings.HeaderForeG, strategySettingVM.DisplaySettings.HeaderForeB));
-                btnBackground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySettings.HeaderBackA, strategySettingVM.DisplaySettings.HeaderBackR, strategySettingVM.DisplaySettings.HeaderBackG, strategySettingVM.DisplaySettings.HeaderBackB));
+                btnForeground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySetting.ForegroundA, strategySettingVM.DisplaySetting.ForegroundR, strategySettingVM.DisplaySetting.ForegroundG, strategySettingVM.DisplaySetting.ForegroundB));
+                btnBackground.Background = new SolidColorBrush(Color.FromArgb(strategySettingVM.DisplaySetting.BackgroundA, strategySettingVM.DisplaySetting.BackgroundR, strategySettingVM.DisplaySetting.BackgroundG, strategySettingVM.DisplaySetting.BackgroundB));
 
-                tbFontSettings.Text = "Font : " + (strategySettingVM.DisplaySettings.Font == null ? "Verdana" : strategySettingVM.DisplaySettings.Font) + ", Size : " + (strategySettingVM.DisplaySettings.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySettings.FontSize).ToString() + ",  >> Click Here For More Setting. ";
+                tbFontSettings.Text = "Font : " + (strategySettingVM.DisplaySetting.FontFamily == null ? "Verdana" : strategySettingVM.DisplaySetting.FontFamily) + ", Size : " + (strategySettingVM.DisplaySetting.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySetting.FontSize).ToString() + ",  >> Click Here For More Setting. ";
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -132,16 +131,16 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 ColorDialog colorDialog = new ColorDialog();
                 if (colorDialog.ShowDialog() == true)
                 {
-                    btnForeground.Background = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
-                    this.strategySettingVM.DisplaySettings.HeaderForeA = colorDialog.colorPicker.SelectedColor.A;
-                    this.strategySettingVM.DisplaySettings.HeaderForeR = colorDialog.colorPicker.SelectedColor.R;
-                    this.strategySettingVM.DisplaySettings.HeaderForeG = colorDialog.colorPicker.SelectedColor.G;
-                    this.strategySettingVM.DisplaySettings.HeaderForeB = colorDialog.colorPicker.SelectedColor.B;
+                    btnForeground.Background = new SolidColorBrush(colorDialog.clrPicker.SelectedColor);
+                    this.strategySettingVM.DisplaySetting.ForegroundA = colorDialog.clrPicker.SelectedColor.A;
+                    this.strategySettingVM.DisplaySetting.ForegroundR = colorDialog.clrPicker.SelectedColor.R;
+                    this.strategySettingVM.DisplaySetting.ForegroundG = colorDialog.clrPicker.SelectedColor.G;
+                    this.strategySettingVM.DisplaySetting.ForegroundB = colorDialog.clrPicker.SelectedColor.B;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -152,16 +151,16 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 ColorDialog colorDialog = new ColorDialog();
                 if (colorDialog.ShowDialog() == true)
                 {
-                    btnBackground.Background = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
-                    this.strategySettingVM.DisplaySettings.HeaderBackA = colorDialog.colorPicker.SelectedColor.A;
-                    this.strategySettingVM.DisplaySettings.HeaderBackR = colorDialog.colorPicker.SelectedColor.R;
-                    this.strategySettingVM.DisplaySettings.HeaderBackG = colorDialog.colorPicker.SelectedColor.G;
-                    this.strategySettingVM.DisplaySettings.HeaderBackB = colorDialog.colorPicker.SelectedColor.B;
+                    btnBackground.Background = new SolidColorBrush(colorDialog.clrPicker.SelectedColor);
+                    this.strategySettingVM.DisplaySetting.BackgroundA = colorDialog.clrPicker.SelectedColor.A;
+                    this.strategySettingVM.DisplaySetting.BackgroundR = colorDialog.clrPicker.SelectedColor.R;
+                    this.strategySettingVM.DisplaySetting.BackgroundG = colorDialog.clrPicker.SelectedColor.G;
+                    this.strategySettingVM.DisplaySetting.BackgroundB = colorDialog.clrPicker.SelectedColor.B;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -170,10 +169,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             if (e.Key == Key.Space)
             {
-                if (strategySettingVM.SelIndex != null)
+                if (strategySettingVM.SelectedIndex != null)
                 {
 
-                    strategySettingVM.SelIndex.Is_Selected = strategySettingVM.SelIndex.Is_Selected == false;
+                    strategySettingVM.SelectedIndex.Is_Selected = strategySettingVM.SelectedIndex.Is_Selected == false;
 
                 }
             }
@@ -185,10 +184,10 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             if (e.Key == Key.Space)
             {
 
-                if (strategySettingVM.SelScrip != null)
+                if (strategySettingVM.SelectedScrip != null)
                 {
 
-                    strategySettingVM.SelScrip.Is_Selected = strategySettingVM.SelScrip.Is_Selected == false;
+                    strategySettingVM.SelectedScrip.Is_Selected = strategySettingVM.SelectedScrip.Is_Selected == false;
 
                 }
             }
@@ -211,28 +210,28 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             try
             {
                 fontChooser = new FontChooser();
-                fontChooser.FontFamily = new FontFamily(strategySettingVM.DisplaySettings.Font == null ? "Verdana" : strategySettingVM.DisplaySettings.Font);
-                fontChooser.FontSizeText = (strategySettingVM.DisplaySettings.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySettings.FontSize).ToString();
-                fontChooser.FontStyle = ConvertStringToStyle(strategySettingVM.DisplaySettings.FontStyle == null ? FontStyles.Italic.ToString() : strategySettingVM.DisplaySettings.FontStyle);
-                fontChooser.FontWeight = ConvertStringToWeight(strategySettingVM.DisplaySettings.FontWeight);
+                fontChooser.FontFamily = new FontFamily(strategySettingVM.DisplaySetting.FontFamily == null ? "Verdana" : strategySettingVM.DisplaySetting.FontFamily);
+                fontChooser.FontSizeText = (strategySettingVM.DisplaySetting.FontSize == 0.0 ? 9.0 : strategySettingVM.DisplaySetting.FontSize).ToString();
+                fontChooser.FontStyle = ConvertStringToStyle(strategySettingVM.DisplaySetting.FontStyle == null ? FontStyles.Italic.ToString() : strategySettingVM.DisplaySetting.FontStyle);
+                fontChooser.FontWeight = ConvertStringToWeight(strategySettingVM.DisplaySetting.FontWeight);
 
                 fontChooser.Title = "Font";
 
                 Nullable<bool> dc = fontChooser.ShowDialog();
                 if (dc.HasValue && dc.Value)
                 {
-                    this.strategySettingVM.DisplaySettings.Font = fontChooser.FontFamily.ToString();
-                    this.strategySettingVM.DisplaySettings.FontWeight = fontChooser.FontWeight.ToString();
-                    this.strategySettingVM.DisplaySettings.FontStyle = fontChooser.FontStyle.ToString();
-                    this.strategySettingVM.DisplaySettings.FontSizeText = fontChooser.FontSize.ToString();
-                    this.strategySettingVM.DisplaySettings.FontStretch = fontChooser.FontStretch.ToString();
+                    this.strategySettingVM.DisplaySetting.FontFamily = fontChooser.FontFamily.ToString();
+                    this.strategySettingVM.DisplaySetting.FontWeight = fontChooser.FontWeight.ToString();
+                    this.strategySettingVM.DisplaySetting.FontStyle = fontChooser.FontStyle.ToString();
+                    this.strategySettingVM.DisplaySetting.FontSize = fontChooser.FontSize;
+                    this.strategySettingVM.DisplaySetting.FontStretch = fontChooser.FontStretch.ToString();
 
-                    this.tbFontSettings.Text = "Font : " + strategySettingVM.DisplaySettings.Font + ", Size : " + strategySettingVM.DisplaySettings.FontSize + ",  >> Click Here For More Setting. ";
+                    this.tbFontSettings.Text = "Font : " + strategySettingVM.DisplaySetting.FontFamily + ", Size : " + strategySettingVM.DisplaySetting.FontSize + ",  >> Click Here For More Setting. ";
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -248,15 +247,15 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     fontChooser.FontStyle = (FontStyle)fontStyleProperty.GetValue(null, null);
                 }
 
-                if (newFontSettings.Font != null) fontChooser.FontFamily = new FontFamily(newFontSettings.Font);
+                if (newFontSettings.FontFamily != null) fontChooser.FontFamily = new FontFamily(newFontSettings.FontFamily);
 
-                if (newFontSettings.FontSizeText != null) fontChooser.FontSize = this.ConvertFromString(newFontSettings.FontSizeText);
+                if (newFontSettings.FontSize != 0.0) fontChooser.FontSize = newFontSettings.FontSize;
 
                 return fontChooser;
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return null;
             }
         }
@@ -286,14 +285,14 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 setFocus(chkLongShort);
 
                 bool copy = CopyStrategyParams();
-                bool isSaved = Serializer.Serialize<DisplaySettings>(strategySettingVM.DisplaySettings, GlobalData.Instance.GetTessaractDataPath(Constants.DisplaySettingsXMLFileName));
+                bool isSaved = Serializer.Serialize<DisplaySettings>(strategySettingVM.DisplaySetting, GlobalData.Instance.GetTessaractDataPath(Constants.DisplaySettingsXMLFileName));
 
 
                 return status;
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return false;
             }
         }
@@ -307,7 +306,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
@@ -328,7 +327,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return false;
             }
         }
@@ -374,7 +373,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 {
                     letterString = strategySlots.ToString().TrimEnd(Constants.RecordDelimiter[0].ToCharArray());
                 }
-                if (sbStrategies.Length > 0 || letterString.Length > 0 || !strategySettingVM.DisplaySettings.Equals(ClientPage.Instance.DisplaySettings))
+                if (sbStrategies.Length > 0 || letterString.Length > 0 || !strategySettingVM.DisplaySetting.Equals(ClientPage.Instance.DisplaySettings))
                 {
                     if (OnSaveClick != null)
                         OnSaveClick.Invoke(sbStrategies, slots, letterString);
@@ -387,7 +386,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return false;
             }
         }
@@ -438,7 +437,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return default(FontWeight);
             }
 
@@ -509,7 +508,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
                 return default(FontStretch);
             }
 
@@ -559,7 +558,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnDebugMessage(this, ex.ToString());
+                GeneralEvents.Reference.OnDebugMessage(this, ex.ToString());
             }
         }
 
