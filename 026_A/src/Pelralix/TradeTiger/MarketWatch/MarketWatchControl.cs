@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         // Restoring the layout can also bring back a grid line setting, so the
                         // user's current horizontal line setting is applied again after the
                         // restore.
-                        grdView.ShowGridLines = Pelralix.TradeTiger.BMSetting.SettingHelper.Instance.GridHorzLines;
+                        grdView.ShowGridLines = GeneralSettings.Instance.GridHorzLines;
                         if (gridControl.Columns["ColumnName"] != null)
                         {
                             // A restored layout may hold a "ColumnName" column. It is taken out
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 parsedScrips = si.Split(',');
                                 for (int i = 0; i < parsedScrips.Length; i++)
                                 {
-                                    parsedScrips[i] = Common.ParseString(parsedScrips[i]).Trim();
+                                    parsedScrips[i] = Utility.ConvertToString(parsedScrips[i]).Trim();
                                 }
                                 c = string.Empty;
                                 // A line with fewer than two fields counts as one wrong scrip.
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         // code. For example "N", "NF" and "NFO" all become "NFO".
                                         // An unknown code leaves c empty, and the line is then
                                         // counted as wrong.
-                                        switch (Common.ParseString(parsedScrips[0]))
+                                        switch (Utility.ConvertToString(parsedScrips[0]))
                                         {
                                             case "NCO":
                                             case "NC":
@@ -154,9 +154,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                     // A numeric token must also be found in the master
                                                     // for segment c. Otherwise the line is counted as
                                                     // wrong.
-                                                    if (isNumeric && Common.GetScripDefinition(c, parsedScrips[1]) != null)
+                                                    if (isNumeric && MarketData.FetchScrip(c, parsedScrips[1]) != null)
                                                     {
-                                                        scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.ParseString(parsedScrips[1]), Exchange = c });
+                                                        scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Utility.ConvertToString(parsedScrips[1]), Exchange = c });
                                                         // Every successful branch ends with continue. That
                                                         // skips the wrongScripCount++ at the bottom of the
                                                         // loop body, so a matched line is never counted.
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                     wrongScripCount++;
                                                     continue;
                                                 case 3:
-                                                    if (isNumeric && Common.GetScripDefinition(c, parsedScrips[1]) != null)
+                                                    if (isNumeric && MarketData.FetchScrip(c, parsedScrips[1]) != null)
                                                     {
                                                         goto case 2;
                                                     }
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                             }
                                                             if (!string.IsNullOrEmpty(Common.GetTradingSymbol(c, parsedScrips[2])))
                                                             {
-                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetTradingSymbol(c, Common.ParseString(parsedScrips[2])), Series = Common.ParseString(parsedScrips[2]), Exchange = c });
+                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2])), Series = Utility.ConvertToString(parsedScrips[2]), Exchange = c });
                                                                 continue;
                                                             }
                                                             // This fallback runs when the name is not an exact
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                             // "A B". Otherwise only the first part is used, so
                                                             // "A-B" gives "A".
                                                             if (expParts.Length == 3
-                                                                && (Common.ParseString(expParts[2]).Contains("JAN") || Common.ParseString(expParts[2]).Contains("FEB") || Common.ParseString(expParts[2]).Contains("MAR")))
+                                                                && (Utility.ConvertToString(expParts[2]).Contains("JAN") || Utility.ConvertToString(expParts[2]).Contains("FEB") || Utility.ConvertToString(expParts[2]).Contains("MAR")))
                                                             {
                                                                 expiry = expParts[0] + " " + expParts[1];
                                                             }
@@ -220,60 +220,60 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                                 // example "MAR FUT X" matches a scrip with a MAR
                                                                 // expiry whose name contains "X". For each segment,
                                                                 // the first master entry that matches is taken.
-                                                                switch (Common.ParseString(expParts[expParts.Length - 1]))
+                                                                switch (Utility.ConvertToString(expParts[expParts.Length - 1]))
                                                                 {
                                                                     case "JAN":
                                                                         if (c == "NFO")
                                                                         {
-                                                                            scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("JAN"));
+                                                                            scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("JAN"));
                                                                         }
                                                                         else if (c == "BFO")
                                                                         {
-                                                                            scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("JAN"));
+                                                                            scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("JAN"));
                                                                         }
                                                                         else if (c == "CDX-NF")
                                                                         {
-                                                                            scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("JAN"));
+                                                                            scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("JAN"));
                                                                         }
                                                                         else if (c == "CDX-RM")
                                                                         {
-                                                                            scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("JAN"));
+                                                                            scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("JAN"));
                                                                         }
                                                                         break;
                                                                     case "FEB":
                                                                         if (c == "NFO")
                                                                         {
-                                                                            scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("FEB"));
+                                                                            scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("FEB"));
                                                                         }
                                                                         else if (c == "BFO")
                                                                         {
-                                                                            scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("FEB"));
+                                                                            scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("FEB"));
                                                                         }
                                                                         else if (c == "CDX-NF")
                                                                         {
-                                                                            scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("FEB"));
+                                                                            scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("FEB"));
                                                                         }
                                                                         else if (c == "CDX-RM")
                                                                         {
-                                                                            scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("FEB"));
+                                                                            scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("FEB"));
                                                                         }
                                                                         break;
                                                                     case "MAR":
                                                                         if (c == "NFO")
                                                                         {
-                                                                            scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("MAR"));
+                                                                            scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("MAR"));
                                                                         }
                                                                         else if (c == "BFO")
                                                                         {
-                                                                            scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("MAR"));
+                                                                            scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("MAR"));
                                                                         }
                                                                         else if (c == "CDX-NF")
                                                                         {
-                                                                            scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("MAR"));
+                                                                            scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("MAR"));
                                                                         }
                                                                         else if (c == "CDX-RM")
                                                                         {
-                                                                            scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("MAR"));
+                                                                            scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("MAR"));
                                                                         }
                                                                         break;
                                                                     default:
@@ -282,63 +282,63 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                                         // scripDefinition null.
                                                                         spaceParts = expParts[expParts.Length - 1].Split(' ');
                                                                         if (spaceParts.Length == 3
-                                                                            && (Common.ParseString(spaceParts[1]) == "FUT" || Common.ParseString(spaceParts[1]) == "OPT"))
+                                                                            && (Utility.ConvertToString(spaceParts[1]) == "FUT" || Utility.ConvertToString(spaceParts[1]) == "OPT"))
                                                                         {
-                                                                            if (Common.ParseString(spaceParts[0]) == "JAN")
+                                                                            if (Utility.ConvertToString(spaceParts[0]) == "JAN")
                                                                             {
                                                                                 if (c == "NFO")
                                                                                 {
-                                                                                    scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("JAN") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("JAN") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                                 else if (c == "BFO")
                                                                                 {
-                                                                                    scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("JAN") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("JAN") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                                 else if (c == "CDX-NF")
                                                                                 {
-                                                                                    scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("JAN") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("JAN") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                                 else if (c == "CDX-RM")
                                                                                 {
-                                                                                    scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("JAN") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("JAN") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                             }
-                                                                            else if (Common.ParseString(spaceParts[0]) == "FEB")
+                                                                            else if (Utility.ConvertToString(spaceParts[0]) == "FEB")
                                                                             {
                                                                                 if (c == "NFO")
                                                                                 {
-                                                                                    scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("FEB") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("FEB") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                                 else if (c == "BFO")
                                                                                 {
-                                                                                    scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("FEB") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("FEB") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                                 else if (c == "CDX-NF")
                                                                                 {
-                                                                                    scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("FEB") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("FEB") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                                 else if (c == "CDX-RM")
                                                                                 {
-                                                                                    scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("FEB") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("FEB") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                             }
-                                                                            else if (Common.ParseString(spaceParts[0]) == "MAR")
+                                                                            else if (Utility.ConvertToString(spaceParts[0]) == "MAR")
                                                                             {
                                                                                 if (c == "NFO")
                                                                                 {
-                                                                                    scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("MAR") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.NFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("MAR") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                                 else if (c == "BFO")
                                                                                 {
-                                                                                    scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("MAR") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.BFScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("MAR") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                                 else if (c == "CDX-NF")
                                                                                 {
-                                                                                    scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("MAR") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.NRScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("MAR") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                                 else if (c == "CDX-RM")
                                                                                 {
-                                                                                    scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => Common.GetScripName(k).StartsWith(expiry) && Common.ParseString(k.Expiry).ToUpper().Contains("MAR") && Common.GetScripName(k).Contains(spaceParts[2]));
+                                                                                    scripDefinition = MarketData.RMScripmaster.Values.FirstOrDefault(k => k.ScripName.StartsWith(expiry) && Utility.ConvertToString(k.Expiry).ToUpper().Contains("MAR") && k.ScripName.Contains(spaceParts[2]));
                                                                                 }
                                                                             }
                                                                         }
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                                 {
                                                                     // A matched item takes its token and series from the
                                                                     // master entry, not from the text line.
-                                                                    scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetScripCode(scripDefinition), Series = Common.GetScripName(scripDefinition), Exchange = c });
+                                                                    scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = scripDefinition.ScripCode, Series = scripDefinition.ScripName, Exchange = c });
                                                                     continue;
                                                                 }
                                                                 // A name that holds a month but found no master
@@ -358,18 +358,18 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                                     && !parsedScrips[2].Contains("FEB")
                                                                     && !parsedScrips[2].Contains("MAR"))
                                                                 {
-                                                                    if (!string.IsNullOrEmpty(Common.GetTradingSymbol(c, Common.ParseString(parsedScrips[2]))))
+                                                                    if (!string.IsNullOrEmpty(Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2]))))
                                                                     {
-                                                                        scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetTradingSymbol(c, Common.ParseString(parsedScrips[2])), Series = Common.ParseString(parsedScrips[2]), Exchange = c });
+                                                                        scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2])), Series = Utility.ConvertToString(parsedScrips[2]), Exchange = c });
                                                                         continue;
                                                                     }
                                                                 }
                                                                 wrongScripCount++;
                                                                 continue;
                                                             }
-                                                            if (!string.IsNullOrEmpty(Common.GetTradingSymbol(c, Common.ParseString(parsedScrips[2]))))
+                                                            if (!string.IsNullOrEmpty(Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2]))))
                                                             {
-                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetTradingSymbol(c, Common.ParseString(parsedScrips[2])), Series = Common.ParseString(parsedScrips[2]), Exchange = c });
+                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2])), Series = Utility.ConvertToString(parsedScrips[2]), Exchange = c });
                                                                 continue;
                                                             }
                                                             wrongScripCount++;
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                     continue;
                                                 case 4:
                                                 default:
-                                                    if (isNumeric && Common.GetScripDefinition(c, parsedScrips[1]) != null)
+                                                    if (isNumeric && MarketData.FetchScrip(c, parsedScrips[1]) != null)
                                                     {
                                                         goto case 2;
                                                     }
@@ -404,8 +404,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                                 // that is not a number, and the outer catch then
                                                                 // ends the whole load.
                                                                 scripDefinition = MarketData.NCScripmaster.Values.Where(k =>
-                                                                    Common.ParseString(k.Expiry).ToUpper().Contains(Common.ParseString(parsedScrips[2]).ToUpper()) &&
-                                                                    k.ExchangeInstrumentID == Convert.ToInt32(Common.ParseString(parsedScrips[3]))).FirstOrDefault();
+                                                                    Utility.ConvertToString(k.Expiry).ToUpper().Contains(Utility.ConvertToString(parsedScrips[2]).ToUpper()) &&
+                                                                    k.ExchangeInstrumentID == Convert.ToInt32(Utility.ConvertToString(parsedScrips[3]))).FirstOrDefault();
 
                                                                 if (scripDefinition == null)
                                                                 {
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                                     continue;
                                                                 }
 
-                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetScripCode(scripDefinition), Series = Common.GetScripName(scripDefinition), Exchange = c });
+                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = scripDefinition.ScripCode, Series = scripDefinition.ScripName, Exchange = c });
                                                                 continue;
                                                             }
                                                         }
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // matched are still loaded.
                             if (wrongScripCount > 0)
                             {
-                                var mb = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBoxWindow.MessageBoxWindow(string.Concat("There are ", Convert.ToString(wrongScripCount), " scrips in the mentioned file which cannot be loaded. Kindly correct the file and load."), Localization.Resources.BlankString, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                var mb = CustomMessageBox.CustomMessageBox.Show(string.Concat("There are ", Convert.ToString(wrongScripCount), " scrips in the mentioned file which cannot be loaded. Kindly correct the file and load."), string.Empty, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             }
                         }
                     }
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         {
                             case "NCO":
                             case "BCO":
-                                var scripDefinition = (CashScripMaster)Common.GetScripDefinition(s.ExchangeSegment, s.Token);
+                                var scripDefinition = (CashScripMaster)MarketData.FetchScrip(s.ExchangeSegment, s.Token);
                                 if (scripDefinition == null)
                                 {
                                     invalidScrips.Add(s);
@@ -489,78 +489,78 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                                 // The series is refreshed from the current master, and a trading
                                 // symbol is filled in only when the saved item has none.
-                                s.Series = Common.GetScripName(scripDefinition);
-                                if (string.IsNullOrEmpty(s.TradingSymbol))
+                                s.Series = scripDefinition.ScripName;
+                                if (string.IsNullOrEmpty(s.Symbol))
                                 {
-                                    s.TradingSymbol = Common.GetTradingSymbol(scripDefinition);
+                                    s.Symbol = scripDefinition.Symbol;
                                 }
 
                                 continue;
                             case "NMX":
                             case "BMX":
-                                var scripDefinition2 = (CommScripMaster)Common.GetScripDefinition(s.ExchangeSegment, s.Token);
+                                var scripDefinition2 = (CommScripMaster)MarketData.FetchScrip(s.ExchangeSegment, s.Token);
                                 if (scripDefinition2 == null)
                                 {
                                     invalidScrips.Add(s);
                                     continue;
                                 }
 
-                                s.Series = Common.GetScripName(scripDefinition2);
-                                if (string.IsNullOrEmpty(s.TradingSymbol))
+                                s.Series = scripDefinition2.ScripName;
+                                if (string.IsNullOrEmpty(s.Symbol))
                                 {
-                                    s.TradingSymbol = Common.GetTradingSymbol(scripDefinition2);
+                                    s.Symbol = scripDefinition2.Symbol;
                                 }
 
                                 continue;
                             case "NFO":
                             case "BFO":
-                                var scripDefinition3 = (DerScripMaster)Common.GetScripDefinition(s.ExchangeSegment, s.Token);
+                                var scripDefinition3 = (DerScripMaster)MarketData.FetchScrip(s.ExchangeSegment, s.Token);
                                 // A derivative item is also treated as invalid when the master
                                 // name equals the saved series. Other segments do not have this
                                 // check.
-                                if ((scripDefinition3 == null) || Common.GetScripName(scripDefinition3).Equals(s.Series))
+                                if ((scripDefinition3 == null) || scripDefinition3.ScripName.Equals(s.Series))
                                 {
                                     invalidScrips.Add(s);
                                     continue;
                                 }
 
-                                s.Series = Common.GetScripName(scripDefinition3);
-                                if (string.IsNullOrEmpty(s.TradingSymbol))
+                                s.Series = scripDefinition3.ScripName;
+                                if (string.IsNullOrEmpty(s.Symbol))
                                 {
-                                    s.TradingSymbol = Common.GetTradingSymbol(scripDefinition3);
+                                    s.Symbol = scripDefinition3.Symbol;
                                 }
 
                                 continue;
                             // An item whose segment is not one of the listed cases is kept without
                             // any check.
                             case "MF":
-                                var scripDefinition5 = (MFMaster)Common.GetScripDefinition(s.ExchangeSegment, s.Token);
+                                var scripDefinition5 = (MFMaster)MarketData.FetchScrip(s.ExchangeSegment, s.Token);
                                 if (scripDefinition5 == null)
                                 {
                                     invalidScrips.Add(s);
                                     continue;
                                 }
 
-                                s.Series = Common.GetScripName(scripDefinition5);
-                                if (string.IsNullOrEmpty(s.TradingSymbol))
+                                s.Series = scripDefinition5.ScripName;
+                                if (string.IsNullOrEmpty(s.Symbol))
                                 {
-                                    s.TradingSymbol = Common.GetTradingSymbol(scripDefinition5);
+                                    s.Symbol = scripDefinition5.SchemeName;
                                 }
 
                                 continue;
                             case "CDX-NF":
                             case "CDX-RM":
-                                var scripDefinition4 = (CurrencyScripMaster)Common.GetScripDefinition(s.ExchangeSegment, s.Token);
+                                var scripDefinition4 = (CurrencyScripMaster)MarketData.FetchScrip(s.ExchangeSegment, s.Token);
                                 if (scripDefinition4 == null)
                                 {
                                     invalidScrips.Add(s);
                                 }
                                 else
                                 {
-                                    s.Series = Common.GetScripName(scripDefinition4);
-                                    if (string.IsNullOrEmpty(s.TradingSymbol))
+                                    s.Series = scripDefinition4.ScripName;
+                                    if (string.IsNullOrEmpty(s.Symbol))
                                     {
-                                        s.TradingSymbol = Common.GetTradingSymbol(scripDefinition4);
+                                        s.Symbol = scripDefinition4.Symbol;
                                     }
                                 }
                                 break;
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 // The list name shown to the user is the file name without its folder and
                 // extension.
-                LoadMarketwatch(this, scripList, Path.GetFileNameWithoutExtension(fileName));
+                LoadMarketwatch(this, scripList, System.IO.Path.GetFileNameWithoutExtension(fileName));
                 if (IsPreDefinedScrip)
                 {
                     // This runs after the grid has been loaded, so the predefined scrip menu is
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                Common.LogException(GeneralEvents.Reference, this, Common.ParseException(ex));
+                GeneralEvents.Reference.LogException(this, ex.ToString());
             }
         }
 
