@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 // The pick list is about to be replaced, so a select-all state left over from the
                 // previous list would no longer match the new rows.
-                chkSelectAll.IsChecked = false;
+                ChkSelctAllDer.IsChecked = false;
 
                 // This stays null when no contract kind is selected or the segment is not matched
                 // below. Binding null then empties the pick list rather than leaving stale rows.
@@ -454,20 +454,20 @@ namespace Pelralix.TradeTiger.AddScrip
                 // Setting the source to null first forces the control to drop its current items
                 // and rebind. Otherwise, assigning an equal reference could leave the old view in
                 // place.
-                lstScrips.ItemsSource = null;
+                lvwDerivativeScrips.ItemsSource = null;
                 // A deferred query is enumerated here by the control, not earlier. Each
                 // enumeration of such a query creates new MarketWatchItem wrappers, while a
                 // materialised List reuses its items.
-                lstScrips.ItemsSource = list;
+                lvwDerivativeScrips.ItemsSource = list;
                 // With exactly one contract found, it is pre-selected so the user can add it
                 // without clicking it.
-                if (lstScrips.Items.Count == 1)
+                if (lvwDerivativeScrips.Items.Count == 1)
                 {
-                    lstScrips.SelectAll();
+                    lvwDerivativeScrips.SelectAll();
                 }
                 // The search box is cleared after the new list is bound, so a filter typed for the
                 // old list does not apply to the new one.
-                txtSearch.Text = string.Empty;
+                txtShowDer.Text = string.Empty;
 
             }
             catch (ArgumentNullException et)

@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.AddScrip {
         {
            try
             {
-                this.chkSelectAll.IsChecked = false;
+                this.ChkSelectAllCur.IsChecked = false;
                 global::System.Collections.Generic.IEnumerable<MarketWatchItem> tempInstrument = null;
                 if (this.cmbInstrumentCurrency.SelectedIndex != -1)
                 {
@@ -512,13 +512,13 @@ namespace Pelralix.TradeTiger.AddScrip {
                         }
                     }
                 }
-                this.dgCurrencyScrips.ItemsSource = null;
-                this.dgCurrencyScrips.ItemsSource = tempInstrument;
-                if (this.dgCurrencyScrips.Items.Count == 1)
+                this.lvwCurrencyScrips.ItemsSource = null;
+                this.lvwCurrencyScrips.ItemsSource = tempInstrument;
+                if (this.lvwCurrencyScrips.Items.Count == 1)
                 {
-                    this.dgCurrencyScrips.SelectAll();
+                    this.lvwCurrencyScrips.SelectAll();
                 }
-                this.txtSearch.Text = string.Empty;
+                this.txtShowCur.Text = string.Empty;
             }
            catch (global::System.ArgumentOutOfRangeException ex)
            {

@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     tiEquities.Visibility = Visibility.Collapsed;
                     tiBonds.Visibility = Visibility.Collapsed;
                     tbDerivative.Visibility = Visibility.Collapsed;
-                    tbCurrency.Visibility = Visibility.Collapsed;
+                    tiCurrency.Visibility = Visibility.Collapsed;
                     tbCommodity.Visibility = Visibility.Visible;
                     tbIndices.Visibility = Visibility.Collapsed;
                 }
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     tiEquities.Visibility = Visibility.Visible;
                     tiBonds.Visibility = Visibility.Visible;
                     tbDerivative.Visibility = Visibility.Visible;
-                    tbCurrency.Visibility = Visibility.Visible;
+                    tiCurrency.Visibility = Visibility.Visible;
 
                     //Hiding Commodity tab for Demo Clients and Branch users
                     tbCommodity.Visibility = Visibility.Visible;
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     tiEquities.Visibility = Visibility.Visible;
                     tiBonds.Visibility = Visibility.Visible;
                     tbDerivative.Visibility = Visibility.Visible;
-                    tbCurrency.Visibility = Visibility.Visible;
+                    tiCurrency.Visibility = Visibility.Visible;
                     tbCommodity.Visibility = Visibility.Visible;
                     tbIndices.Visibility = Visibility.Visible;
                 }
