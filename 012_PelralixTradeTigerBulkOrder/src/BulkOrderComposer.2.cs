@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("M_L_1660", Constants.M_L_2225, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
                         // Focus moves back to the quantity column so the user can correct it.
-                        gvBulkOrder.FocusedColumn = ay.Columns["spinEditQty"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                         return false;
                     }
                 }
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if ((orderQty * 100 / lotSize) < 10 || (orderQty > lotSize))
                     {
                         CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("M_L_2225", Constants.M_L_2225, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
-                        gvBulkOrder.FocusedColumn = ay.Columns["spinEditQty"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                         return false;
                     }
                 }
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if ((Convert.ToDouble(lotSize) / 4 > orderQty) || (orderQty % multiplier > 0) || (orderQty > lotSize))
                         {
                             CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_1663"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_1664")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
-                            gvBulkOrder.FocusedColumn = ay.Columns["spinEditQty"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                             return false;
                         }
                     }
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if (lotSize / 10 > orderQty || (orderQty % multiplier > 0) || (orderQty > lotSize))
                         {
                             CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2021"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2022")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
-                            gvBulkOrder.FocusedColumn = ay.Columns["spinEditQty"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                             return false;
                         }
                     }
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if (Convert.ToInt32(Convert.ToSingle(lotSize)) / 10d > orderQty || (orderQty % multiplier > 0) || (orderQty > lotSize))
                         {
                             CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2223"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2224")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
-                            gvBulkOrder.FocusedColumn = ay.Columns["spinEditQty"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                             return false;
                         }
                     }
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if (lotSize / 10 > orderQty || (orderQty % multiplier > 0) || (orderQty > lotSize))
                         {
                             CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2223"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2224")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
-                            gvBulkOrder.FocusedColumn = ay.Columns["spinEditQty"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                             return false;
                         }
                     }
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (lotSize / 10 > orderQty || (orderQty % multiplier > 0) || (orderQty > lotSize))
                     {
                         CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2223"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2224")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
-                        gvBulkOrder.FocusedColumn = ay.Columns["spinEditQty"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                         return false;
                     }
                 }
@@ -284,16 +284,16 @@ namespace Pelralix.TradeTiger.BulkOrder
             CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("Invalid row details.", Constants.M_L_2225, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
             // Only the segment cell uses rowHandle. The remaining cells are written to the focused
             // row.
-            ay.SetCellValue(rowHandle, "CmbSegment", string.Empty);
-            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, "CmbOrderType", "");
-            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, "spinEditQty", Pelralix.TradeTiger.Global.Constants.CDefaultQty);
-            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, "spinEditDiscQty", Pelralix.TradeTiger.Global.Constants.CDefaultQty);
-            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, "spinEditTriggPrice", Pelralix.TradeTiger.Global.Constants.CDefaultQty);
-            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, "spinEditPrice", Pelralix.TradeTiger.Global.Constants.CDefaultQty);
-            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, "CmbExpi", string.Empty);
+            gcBulkOrder.SetCellValue(rowHandle, "CmbSegment", string.Empty);
+            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, "CmbOrderType", "");
+            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, "spinEditQty", Pelralix.TradeTiger.Global.Constants.CDefaultQty);
+            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, "spinEditDiscQty", Pelralix.TradeTiger.Global.Constants.CDefaultQty);
+            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, "spinEditTriggPrice", Pelralix.TradeTiger.Global.Constants.CDefaultQty);
+            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, "spinEditPrice", Pelralix.TradeTiger.Global.Constants.CDefaultQty);
+            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, "CmbExpi", string.Empty);
             // Both date cells fall back to the exchange time instead of being cleared.
-            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, "dtpexpiry", Pelralix.TradeTiger.Global.Constants.ExchangeTime);
-            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, "dtpGoodTillDate", Pelralix.TradeTiger.Global.Constants.ExchangeTime);
+            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, "dtpexpiry", Pelralix.TradeTiger.Global.Constants.ExchangeTime);
+            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, "dtpGoodTillDate", Pelralix.TradeTiger.Global.Constants.ExchangeTime);
         }
 
         /// <summary>
@@ -309,11 +309,11 @@ namespace Pelralix.TradeTiger.BulkOrder
                 al = new List<int>();
                 // Only visible rows are scanned, so rows hidden by grouping or filtering are left
                 // out.
-                for (int rowHandle = 0; rowHandle < ay.VisibleRowCount; rowHandle++)
+                for (int rowHandle = 0; rowHandle < gcBulkOrder.VisibleRowCount; rowHandle++)
                 {
                     // The cast unboxes the cell value. A null or non-bool value throws, and the
                     // list then keeps only the rows found before that point.
-                    if ((bool)ay.GetCellValue(rowHandle, "cbSelect") == true)
+                    if ((bool)gcBulkOrder.GetCellValue(rowHandle, "cbSelect") == true)
                     {
                         al.Add(rowHandle);
                     }

@@ -101,9 +101,9 @@ namespace Pelralix.TradeTiger.BulkOrder
             try
             {
                 bool isValid = false;
-                for (int i = 0; i < ay.VisibleRowCount; i++)
+                for (int i = 0; i < gcBulkOrder.VisibleRowCount; i++)
                 {
-                    if (Convert.ToBoolean(ay.GetCellValue(i, "RecordChecked")))
+                    if (Convert.ToBoolean(gcBulkOrder.GetCellValue(i, "RecordChecked")))
                     {
                         switch (ad.ToUpper())
                         {
@@ -209,50 +209,50 @@ namespace Pelralix.TradeTiger.BulkOrder
             {
                 // The focused handle is set to the visible row count, with 1 as the floor. With 0
                 // or 1 visible rows the handle becomes 1.
-                gvBulkOrder.FocusedRowHandle = Math.Max(ay.VisibleRowCount, 1);
+                gvBulkOrder.FocusedRowHandle = Math.Max(gcBulkOrder.VisibleRowCount, 1);
 
                 OrderEntryDataServices orderEntryData = new OrderEntryDataServices();
 
                 // Every cell that is null becomes an empty string, so the validator never sees
                 // null fields. EntryType and TransactionType are also upper-cased so that later
                 // comparisons do not depend on case.
-                orderEntryData.EntryType = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "EntryType") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "EntryType"))).ToUpper() : string.Empty;
+                orderEntryData.EntryType = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "EntryType") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "EntryType"))).ToUpper() : string.Empty;
 
-                orderEntryData.DisclosedQty = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "DiscoQty") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "DiscoQty"))) : string.Empty;
+                orderEntryData.DisclosedQty = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "DiscoQty") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "DiscoQty"))) : string.Empty;
 
-                orderEntryData.MinQty = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "MinQty") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "MinQty"))) : string.Empty;
+                orderEntryData.MinQty = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "MinQty") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "MinQty"))) : string.Empty;
 
-                orderEntryData.SecurityName = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Security") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Security"))) : string.Empty;
+                orderEntryData.SecurityName = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Security") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Security"))) : string.Empty;
 
-                orderEntryData.Exchange = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Exchange") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Exchange"))) : string.Empty;
+                orderEntryData.Exchange = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Exchange") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Exchange"))) : string.Empty;
 
-                orderEntryData.SLTriggerPrice = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "TrigPrice") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "TrigPrice"))) : string.Empty;
+                orderEntryData.SLTriggerPrice = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "TrigPrice") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "TrigPrice"))) : string.Empty;
 
-                orderEntryData.Expiry = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Expiry") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Expiry"))) : string.Empty;
+                orderEntryData.Expiry = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Expiry") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Expiry"))) : string.Empty;
 
-                orderEntryData.Strike = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Strike") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Strike"))) : string.Empty;
+                orderEntryData.Strike = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Strike") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Strike"))) : string.Empty;
 
-                orderEntryData.Side = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Side") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Side"))) : string.Empty;
+                orderEntryData.Side = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Side") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Side"))) : string.Empty;
 
-                orderEntryData.OrderType = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "OrderType") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "OrderType"))) : string.Empty;
+                orderEntryData.OrderType = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "OrderType") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "OrderType"))) : string.Empty;
 
-                orderEntryData.Quantity = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Qty") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Qty"))) : string.Empty;
+                orderEntryData.Quantity = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Qty") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Qty"))) : string.Empty;
 
-                orderEntryData.Price = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Price") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Price"))) : string.Empty;
+                orderEntryData.Price = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Price") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Price"))) : string.Empty;
 
-                orderEntryData.Symbol = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Symbol") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Symbol"))) : string.Empty;
+                orderEntryData.Symbol = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Symbol") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Symbol"))) : string.Empty;
 
-                orderEntryData.Instrument = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Instrument") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Instrument"))) : string.Empty;
+                orderEntryData.Instrument = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Instrument") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Instrument"))) : string.Empty;
 
-                orderEntryData.Option = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Option") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Option"))) : string.Empty;
+                orderEntryData.Option = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Option") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Option"))) : string.Empty;
 
-                orderEntryData.TimeOnOff = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "TimeOn") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "TimeOn"))) : string.Empty;
+                orderEntryData.TimeOnOff = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "TimeOn") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "TimeOn"))) : string.Empty;
 
-                orderEntryData.TimeOnOffStatus = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "TimeOnStatus") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "TimeOnStatus"))) : string.Empty;
+                orderEntryData.TimeOnOffStatus = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "TimeOnStatus") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "TimeOnStatus"))) : string.Empty;
 
-                orderEntryData.TransactionType = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "TransactionType") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "TransactionType"))).ToUpper() : string.Empty;
+                orderEntryData.TransactionType = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "TransactionType") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "TransactionType"))).ToUpper() : string.Empty;
 
-                orderEntryData.Remarks = ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Remarks") != null ? (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Remarks"))) : string.Empty;
+                orderEntryData.Remarks = gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Remarks") != null ? (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Remarks"))) : string.Empty;
 
                 return validateForOrderEntry(orderEntryData);
             }
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 StringBuilder layoutPath = new StringBuilder().Append(FoldersPath.Reference.LayoutPath).Append("\\BulkOrderGridLayout.xml");
                 if (File.Exists(layoutPath.ToString()))
                 {
-                    ay.RestoreLayoutFromXml(layoutPath.ToString());
+                    gcBulkOrder.RestoreLayoutFromXml(layoutPath.ToString());
                 }
             }
             catch (Exception exp)
@@ -423,8 +423,8 @@ namespace Pelralix.TradeTiger.BulkOrder
                 }
                 else
                 {
-                    Instrument = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Instrument"));
-                    SelectedExchange = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, "Exchange"));
+                    Instrument = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Instrument"));
+                    SelectedExchange = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, "Exchange"));
                 }
 
                 switch (SelectedExchange)

@@ -28,19 +28,19 @@ namespace Pelralix.TradeTiger.BulkOrder
                 // rules below. A null value never triggers any rule.
                 if ((e.RowHandle < 0 && e.RowHandle != -999998) || e.Value == null)
                     return;
-                if (e.Column == ay.Columns[UIConstants.Segment])
+                if (e.Column == gcBulkOrder.Columns[UIConstants.Segment])
                 {
                     // A segment change reloads the instruments for that segment and resets the
                     // order type to its not-entered value, because the earlier choice may not
                     // apply to the new segment.
-                    GetInstrumentData(Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment)), gvBulkOrder.FocusedRowHandle);
-                    ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.OrderType, UIConstants.P_NotEntry);
+                    GetInstrumentData(Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment)), gvBulkOrder.FocusedRowHandle);
+                    gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.OrderType, UIConstants.P_NotEntry);
                 }
-                else if (e.Column == ay.Columns[UIConstants.Instrument])
+                else if (e.Column == gcBulkOrder.Columns[UIConstants.Instrument])
                 {
-                    string selectedSegmentText = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
+                    string selectedSegmentText = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
                     string exchangeCode = string.Empty;
-                    string selectedInstrument = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Instrument));
+                    string selectedInstrument = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Instrument));
                     if (selectedInstrument.Length == 0)
                         return;
                     switch (selectedSegmentText)
@@ -75,9 +75,9 @@ namespace Pelralix.TradeTiger.BulkOrder
                     // Only a changed exchange code refreshes the exchange cell and the GTD/GTC
                     // settings. Picking the same scrip again leaves the row as it is. An unlisted
                     // segment leaves exchangeCode empty.
-                    if (exchangeCode != Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Exchange)))
+                    if (exchangeCode != Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Exchange)))
                     {
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Exchange, exchangeCode);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Exchange, exchangeCode);
                         // The flag is set before UpdateGTDGTC, which this branch and the
                         // ProductType branch both call after setting it.
                         ae = true;
@@ -85,22 +85,22 @@ namespace Pelralix.TradeTiger.BulkOrder
                         SetGTD(selectedSegmentText, selectedInstrument);
                     }
                 }
-                else if (e.Column == ay.Columns[UIConstants.BuySell])
+                else if (e.Column == gcBulkOrder.Columns[UIConstants.BuySell])
                 {
                     // Choosing Cover empties MebtType and puts the Warning marker in the SL price,
                     // disclosed quantity and expiry cells.
                     if (Convert.ToString(e.Value).ToLower() == UIStaticDefaultValue.Cover)
                     {
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MebtType, string.Empty);
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.SL_Price, UIStaticDefaultValue.Warning);
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.DisclosedQty, UIStaticDefaultValue.Warning);
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.ExpirySchemaDate, UIStaticDefaultValue.Warning);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MebtType, string.Empty);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.SL_Price, UIStaticDefaultValue.Warning);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.DisclosedQty, UIStaticDefaultValue.Warning);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.ExpirySchemaDate, UIStaticDefaultValue.Warning);
                     }
                 }
-                else if (e.Column == ay.Columns[UIConstants.Exchange])
+                else if (e.Column == gcBulkOrder.Columns[UIConstants.Exchange])
                 {
-                    string orderType = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
-                    string exchange = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Exchange));
+                    string orderType = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
+                    string exchange = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Exchange));
                     string selectedITEM = string.Empty;
                     string originalSegment = orderType;
                     if (exchange.Length == 0) return;
@@ -177,29 +177,29 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (string.IsNullOrEmpty(selectedITEM))
                     {
                         ClearRowDetails(gvBulkOrder.FocusedRowHandle);
-                        if (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment)) != originalSegment)
+                        if (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment)) != originalSegment)
                         {
-                            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment, originalSegment);
+                            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment, originalSegment);
                         }
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Exchange, "");
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.BO_Quantity, UIStaticDefaultValue.Warning);
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.LotSize, UIStaticDefaultValue.Warning);
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.TickSize, UIStaticDefaultValue.Warning);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Exchange, "");
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.BO_Quantity, UIStaticDefaultValue.Warning);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.LotSize, UIStaticDefaultValue.Warning);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.TickSize, UIStaticDefaultValue.Warning);
                     }
-                    else if (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment)) != orderType)
+                    else if (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment)) != orderType)
                     {
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment, orderType);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment, orderType);
                     }
                     // Writing the cell only when the value differs keeps this handler from firing
                     // the Instrument branch again for no change.
-                    if (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Instrument)) != selectedITEM)
+                    if (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Instrument)) != selectedITEM)
                     {
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Instrument, selectedITEM);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Instrument, selectedITEM);
                     }
                 }
-                else if (e.Column == ay.Columns[UIConstants.OrderType])
+                else if (e.Column == gcBulkOrder.Columns[UIConstants.OrderType])
                 {
-                    string orderType = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
+                    string orderType = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
 
                     switch (orderType)
                     {
@@ -212,21 +212,21 @@ namespace Pelralix.TradeTiger.BulkOrder
                             if (Convert.ToString(e.Value).ToLower() == UIStaticDefaultValue.GTDOrder.ToLowerInvariant())
                             {
                                 Tuple<DateTime?, DateTime?> eqTimeFrame = GetExchangeAndServerTimeframe();
-                                ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MinGTDDate,
+                                gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MinGTDDate,
                                     eqTimeFrame.Item1.HasValue ? eqTimeFrame.Item1.Value : DateTime.Now.AddDays(1d));
-                                ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MaxGTDDate,
+                                gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MaxGTDDate,
                                     eqTimeFrame.Item2.HasValue ? eqTimeFrame.Item2.Value : DateTime.Now.AddDays(Constants.EQMYGTDMaxDays));
                                 aa.AcceptChanges();
                             }
                             else
                             {
-                                ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days, string.Empty);
+                                gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days, string.Empty);
                             }
                             break;
                         case UIConstants.MCXComm:
                             if (Convert.ToString(e.Value).ToLower() != UIStaticDefaultValue.GTDOrderText)
                             {
-                                ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days, string.Empty);
+                                gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days, string.Empty);
                                 break;
                             }
                             try
@@ -247,11 +247,11 @@ namespace Pelralix.TradeTiger.BulkOrder
                                         // Days and MinGTDDate both become tomorrow by exchange
                                         // time, with the time part dropped, and MaxGTDDate becomes
                                         // the parsed session end.
-                                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days,
+                                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days,
                                             Convert.ToDateTime(string.Concat(Constants.ExchangeTime.AddDays(1d).Date.ToShortDateString(), ApplicationHelper.DateTimeFormat)).Date);
-                                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MinGTDDate,
+                                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MinGTDDate,
                                             Convert.ToDateTime(string.Concat(Constants.ExchangeTime.AddDays(1d).Date.ToShortDateString(), ApplicationHelper.DateTimeFormat)).Date);
-                                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MaxGTDDate,
+                                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.MaxGTDDate,
                                             DateTime.ParseExact(sessionDetails[1], ApplicationHelper.DateTimeFormat, CultureInfo.InvariantCulture));
                                         aa.AcceptChanges();
                                     }
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         case UIConstants.NCDEXComm:
                             if (Convert.ToString(e.Value).ToLower() != UIStaticDefaultValue.GTDOrderText)
                             {
-                                ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days, string.Empty);
+                                gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days, string.Empty);
                                 break;
                             }
                             try
@@ -302,13 +302,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                         case UIConstants.BSECurrency:
                             break;
                         default:
-                            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days, string.Empty);
+                            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Days, string.Empty);
                             break;
                     }
                 }
-                else if (e.Column == ay.Columns[UIConstants.Days])
+                else if (e.Column == gcBulkOrder.Columns[UIConstants.Days])
                 {
-                    string orderType = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
+                    string orderType = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
                     // Editing Days clears OrderType for every segment except MCX and NCDEX, where
                     // the GTD flow above sets Days itself.
                     switch (orderType)
@@ -317,34 +317,34 @@ namespace Pelralix.TradeTiger.BulkOrder
                         case UIConstants.NSEFuture:
                         case UIConstants.BSEEquity:
                         case UIConstants.BSEFuture:
-                            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.OrderType, string.Empty);
+                            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.OrderType, string.Empty);
                             break;
                         case UIConstants.MCXComm:
                         case UIConstants.NCDEXComm:
                             break;
                         default:
-                            ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.OrderType, string.Empty);
+                            gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.OrderType, string.Empty);
                             break;
                     }
                 }
-                else if (e.Column == ay.Columns[UIConstants.ProductType])
+                else if (e.Column == gcBulkOrder.Columns[UIConstants.ProductType])
                 {
-                    string orderType = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
-                    string instrument = Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Instrument));
+                    string orderType = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Segment));
+                    string instrument = Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.Instrument));
                     ae = true;
                     UpdateGTDGTC(orderType, instrument);
                 }
-                else if (e.Column == ay.Columns[UIConstants.BO_Quantity])
+                else if (e.Column == gcBulkOrder.Columns[UIConstants.BO_Quantity])
                 {
                     // The series cell follows the quantity cell: a Warning quantity marks it not
                     // applicable, any other quantity marks it applicable.
-                    if (Convert.ToString(ay.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.BO_Quantity)) == UIStaticDefaultValue.Warning)
+                    if (Convert.ToString(gcBulkOrder.GetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.BO_Quantity)) == UIStaticDefaultValue.Warning)
                     {
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.SeriesInstrumentType, UIStaticDefaultValue.NotApplicable);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.SeriesInstrumentType, UIStaticDefaultValue.NotApplicable);
                     }
                     else
                     {
-                        ay.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.SeriesInstrumentType, UIStaticDefaultValue.Applicable);
+                        gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, UIConstants.SeriesInstrumentType, UIStaticDefaultValue.Applicable);
                     }
                 }
             }
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 int FocusedRowHandle = e.RowHandle;
                 // Rows whose Status cell is true cannot be edited; the editor is cancelled. A
                 // non-bool Status value throws, and the error is only reported, not shown.
-                if ((bool)ay.GetCellValue(FocusedRowHandle, UIConstants.Status))
+                if ((bool)gcBulkOrder.GetCellValue(FocusedRowHandle, UIConstants.Status))
                 {
                     e.Handled = true;
                 }
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // come from other threads.
                         Dispatcher.Invoke(new Action(delegate
                         {
-                            ay.RefreshData();
+                            gcBulkOrder.RefreshData();
                         }));
                     }
                 }

@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 // below rejects it, and the blocks that test e.E.Length skip it.
                 if (e.E.Length == 0)
                 {
-                    ay.SetCellValue(gvBulkOrder.FocusedRowHandle, "Quantity", "0");
+                    gcBulkOrder.SetCellValue(gvBulkOrder.FocusedRowHandle, "Quantity", "0");
                 }
                 // The explicit length test duplicates what the regex already enforces, because the
                 // pattern needs at least one digit.
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (!g.Contains(e.C))
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                 }
@@ -98,13 +98,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (BCF.A() != Constants.TradeStatus.Allowed)
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_BUY, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     if (!h.Contains(e.C))
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                 }
@@ -113,13 +113,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (ACF.A() != Constants.TradeStatus.Allowed)
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_SELL, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     if (!i.Contains(e.C))
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     // A null lookup result silently skips both the lot-size checks below, so an
@@ -154,13 +154,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (ZBF.A() != Constants.TradeStatus.Allowed)
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_DSX, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     if (!l.Contains(e.C))
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     // The rules here mirror those in the branch above, so a change to one branch
@@ -187,13 +187,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (WBF.A() != Constants.TradeStatus.Allowed)
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_SLX, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     if (!j.Contains(e.C))
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     // For the stop-loss type a trigger price is required, and for any other type
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if (e.S.Length <= 0)
                         {
                             CustomMessageBox.CustomMessageBox.Show(Constants.TRIGGER_PRICE + " Not Entered", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                            gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["TriggerPrice"];
                             return false;
                         }
                     }
@@ -214,13 +214,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if (e.R.ToString().Length <= 0)
                         {
                             CustomMessageBox.CustomMessageBox.Show("Stop Loss Type Not Entered", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                            gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["TriggerPrice"];
                             return false;
                         }
                         if (e.S.ToString().Length > 0)
                         {
                             CustomMessageBox.CustomMessageBox.Show(e.R.Trim().ToString() + " Order does not require Trigger Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                            gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["TriggerPrice"];
                             return false;
                         }
                     }
@@ -238,13 +238,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (VBF.A() != Constants.TradeStatus.Allowed)
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_SLX, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     if (!k.Contains(e.C))
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE_COVER, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     if (e.R == Constants.SL_STOPLOSS)
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if (e.S.Length <= 0)
                         {
                             CustomMessageBox.CustomMessageBox.Show(Constants.TRIGGER_PRICE + " Not Entered for Cover Order", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                            gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["TriggerPrice"];
                             return false;
                         }
                     }
@@ -261,13 +261,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if (e.R.ToString().Length <= 0)
                         {
                             CustomMessageBox.CustomMessageBox.Show("Stop Loss Type Not Entered for Cover Order", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                            gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["TriggerPrice"];
                             return false;
                         }
                         if (e.S.ToString().Length > 0)
                         {
                             CustomMessageBox.CustomMessageBox.Show(e.R.Trim().ToString() + " Order does not require Trigger Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                            gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["TriggerPrice"];
                             return false;
                         }
                     }
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if (Convert.ToInt64(e.F) / 10 > Convert.ToInt64(e.G) || Convert.ToInt32(e.G) % Convert.ToInt64(e.F) > 0 || Convert.ToInt64(e.G) > Convert.ToInt64(e.F))
                         {
                             CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_OPEN_PRICE_FOR_STOPLOSS_MARKET, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                            gvBulkOrder.FocusedColumn = ay.Columns["OpenPrice"];
+                            gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OpenPrice"];
                             return false;
                         }
                     }
@@ -300,13 +300,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (SBF.A() != Constants.TradeStatus.Allowed)
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_SLM, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     if (!m.Contains(e.C))
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE_SLM, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                 }
@@ -315,13 +315,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (RBF.A() != Constants.TradeStatus.Allowed)
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_TRAIL, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                     if (!n.Contains(e.C))
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE_SLM, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OrderType"];
                         return false;
                     }
                 }
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 if (Convert.ToInt64(e.F) == 0L)
                 {
                     CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_EMPTY_ORDERS, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                    gvBulkOrder.FocusedColumn = ay.Columns["TradeLimitPrice"];
+                    gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["TradeLimitPrice"];
                     return false;
                 }
                 // The "EQ" comparison is exact and case-sensitive after trimming.
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     if (e.D.Length == 0 || Convert.ToSingle(e.D) == 0f)
                     {
                         CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_DISC_QUANTITY_ZERO, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                        gvBulkOrder.FocusedColumn = ay.Columns["OpenQuantity"];
+                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["OpenQuantity"];
                         return false;
                     }
                 }
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     if (Convert.ToDecimal(e.E) > Convert.ToDecimal(e.D))
                                     {
                                         CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_QUANTITY, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                                        gvBulkOrder.FocusedColumn = ay.Columns["Quantity"];
+                                        gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["Quantity"];
                                         return false;
                                     }
                                 }
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 if (Convert.ToDecimal(e.E) < Convert.ToDecimal(e.D))
                                 {
                                     CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_QUANTITY_LTZ, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
-                                    gvBulkOrder.FocusedColumn = ay.Columns["Quantity"];
+                                    gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["Quantity"];
                                     return false;
                                 }
                             }
