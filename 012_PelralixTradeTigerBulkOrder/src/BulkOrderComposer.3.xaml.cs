@@ -543,10 +543,10 @@ namespace Pelralix.TradeTiger.BulkOrder
                         }
                         catch (Exception ex)
                         {
-                            WriteErrorLog("msg_NotConvertToString" + ex);
+                            GeneralEvents.Reference.WriteErrorLog("msg_NotConvertToString" + ex);
                         }
-                        WriteErrorLog("msg_NotConvertToString" + stringBuilder);
-                        WriteErrorLog("msg_ExceptionOccured" + exception1);
+                        GeneralEvents.Reference.WriteErrorLog("msg_NotConvertToString" + stringBuilder);
+                        GeneralEvents.Reference.WriteErrorLog("msg_ExceptionOccured" + exception1);
                         CustomMessageBox.CustomMessageBox.Show("Invalid order details in row " + (i + 1) + ".", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception exc)
             {
-                WriteErrorLog("Common_IsAllValidated_ExceptionErrorMsg" + exc.Message);
+                GeneralEvents.Reference.WriteErrorLog("Common_IsAllValidated_ExceptionErrorMsg" + exc.Message);
                 return false;
             }
             return true;

@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             {
                                 if (!Admin.IsValidAssociateId(tokens[11]))
                                 {
-                                    WriteErrorLog("Not a valid FO Username. Please check the file at [" + line + "]");
+                                    GeneralEvents.Reference.WriteErrorLog("Not a valid FO Username. Please check the file at [" + line + "]");
                                     tokens[11] = "NULL";
                                 }
                             }
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             {
                                 if (!Admin.IsValidAccessId(tokens[12]))
                                 {
-                                    WriteErrorLog("Not a valid Access Id. Please check the file at [" + line + "]");
+                                    GeneralEvents.Reference.WriteErrorLog("Not a valid Access Id. Please check the file at [" + line + "]");
                                     tokens[12] = "NULL";
                                 }
                             }
@@ -137,14 +137,14 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         if (tokens[12].Length == 0)
                         {
-                            WriteErrorLog("Both FO Username and Access Id are blank. Please check the file at [" + line + "]");
+                            GeneralEvents.Reference.WriteErrorLog("Both FO Username and Access Id are blank. Please check the file at [" + line + "]");
                             tokens[11] = "NULL";
                             tokens[12] = "NULL";
                         }
                     }
                     if (tokens[3].Length == 0)
                     {
-                        WriteErrorLog("No Quantity found the line [" + line + "]");
+                        GeneralEvents.Reference.WriteErrorLog("No Quantity found the line [" + line + "]");
                         tokens[3] = "NULL";
                     }
                     if (tokens[7].Length != 0)
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 tokens[7] = "PRO-REPAT";
                             if (!orderSources.Contains(tokens[7].Trim()))
                             {
-                                WriteErrorLog("No valid trading Source found in file at the line [" + line + "]");
+                                GeneralEvents.Reference.WriteErrorLog("No valid trading Source found in file at the line [" + line + "]");
                                 tokens[7] = "NULL";
                             }
                         }
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         if (!clientTypes.Contains(tokens[8].Trim()))
                         {
-                            WriteErrorLog("No valid client type found in file at the line [" + line + "]");
+                            GeneralEvents.Reference.WriteErrorLog("No valid client type found in file at the line [" + line + "]");
                             tokens[8] = "NULL";
                         }
                     }
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             if (tokens[2].Length == 0)
                             {
-                                WriteErrorLog("Scrip Id and Scrip Name cant be blank in this line=" + line + "</>");
+                                GeneralEvents.Reference.WriteErrorLog("Scrip Id and Scrip Name cant be blank in this line=" + line + "</>");
                                 tokens[11] = "NULL";
                                 tokens[2] = "NULL";
                             }
@@ -305,12 +305,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     if (unitsSent - mod == 0)
                                     {
-                                        WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                     else
                                     {
-                                        WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                 }
@@ -405,12 +405,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     if (unitsSent - mod == 0)
                                     {
-                                        WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                     else
                                     {
-                                        WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                 }
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                                 var date = Convert.ToDateTime(tokens[17]);
                                                 if (DateTime.Compare(date, validTo) > 0)
                                                 {
-                                                    WriteErrorLog("Forced participant date is greater then product expiry <" + line + ">");
+                                                    GeneralEvents.Reference.WriteErrorLog("Forced participant date is greater then product expiry <" + line + ">");
                                                     tokens[17] = string.Empty;
                                                 }
                                                 else
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                         }
                                         catch (Exception)
                                         {
-                                            WriteErrorLog("Forced participant date is greater then product expiry <" + line + ">");
+                                            GeneralEvents.Reference.WriteErrorLog("Forced participant date is greater then product expiry <" + line + ">");
                                             if (tokens.Length > 17)
                                                 tokens[17] = string.Empty;
                                         }
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 }
                                 else
                                 {
-                                    WriteErrorLog("No valid Forced participant type found in file at the line [" + line + "]");
+                                    GeneralEvents.Reference.WriteErrorLog("No valid Forced participant type found in file at the line [" + line + "]");
                                     tokens[16] = "NULL";
                                     if (tokens.Length > 17)
                                         tokens[17] = string.Empty;
@@ -504,12 +504,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     if (unitsSent - mod == 0)
                                     {
-                                        WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                     else
                                     {
-                                        WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                 }
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                                 var date = DateTime.ParseExact(tokens[17], forcedParticipantDateFormat, CultureInfo.InvariantCulture);
                                                 if (DateTime.Compare(date, validTo) > 0)
                                                 {
-                                                    WriteErrorLog("Forced participant date is greater then product expiry <" + line + ">");
+                                                    GeneralEvents.Reference.WriteErrorLog("Forced participant date is greater then product expiry <" + line + ">");
                                                     tokens[17] = string.Empty;
                                                 }
                                                 else
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                         }
                                         catch (Exception)
                                         {
-                                            WriteErrorLog("Forced participant date is greater then product expiry <" + line + ">");
+                                            GeneralEvents.Reference.WriteErrorLog("Forced participant date is greater then product expiry <" + line + ">");
                                             if (tokens.Length > 17)
                                                 tokens[17] = string.Empty;
                                         }
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 }
                                 else
                                 {
-                                    WriteErrorLog("No valid Forced participant type found in file at the line [" + line + "]");
+                                    GeneralEvents.Reference.WriteErrorLog("No valid Forced participant type found in file at the line [" + line + "]");
                                     tokens[16] = "NULL";
                                     if (tokens.Length > 17)
                                         tokens[17] = string.Empty;
@@ -593,12 +593,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     if (unitsSent - mod == 0)
                                     {
-                                        WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                     else
                                     {
-                                        WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                 }
@@ -635,12 +635,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     if (unitsSent - mod == 0)
                                     {
-                                        WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                     else
                                     {
-                                        WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                 }
@@ -679,12 +679,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     if (unitsSent - mod == 0)
                                     {
-                                        WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order Quantity is less then lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                     else
                                     {
-                                        WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
+                                        GeneralEvents.Reference.WriteErrorLog("Order quantity is not multiple of lot size <" + line + ">");
                                         tokens[5] = "NULL";
                                     }
                                 }
@@ -696,7 +696,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             // A row whose exchange/segment value is not recognised is the only
                             // kind left out of the grid entirely. Its remaining checks never run.
-                            WriteErrorLog("No Valid Contract type found in file at the line [" + line + "]");
+                            GeneralEvents.Reference.WriteErrorLog("No Valid Contract type found in file at the line [" + line + "]");
                             continue;
                         }
                         currentLotSize = lotSize;
@@ -734,25 +734,25 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         // A null-conditional is used on the message, and the offending line is
                         // appended so the log identifies which row failed.
-                        WriteErrorLog(castEx?.Message + ErrorLineSeparator + line);
+                        GeneralEvents.Reference.WriteErrorLog(castEx?.Message + ErrorLineSeparator + line);
                     }
                     catch (IndexOutOfRangeException indexEx)
                     {
-                        WriteErrorLog(indexEx?.Message + ErrorLineSeparator + line);
+                        GeneralEvents.Reference.WriteErrorLog(indexEx?.Message + ErrorLineSeparator + line);
                     }
                     catch (Exception ex)
                     {
-                        WriteErrorLog(ex?.Message + ErrorLineSeparator + line);
+                        GeneralEvents.Reference.WriteErrorLog(ex?.Message + ErrorLineSeparator + line);
                     }
                 }
             }
             catch (FileNotFoundException fnfEx)
             {
-                WriteErrorLog(fnfEx.Message);
+                GeneralEvents.Reference.WriteErrorLog(fnfEx.Message);
             }
             catch (FileLoadException flEx)
             {
-                WriteErrorLog(flEx.Message);
+                GeneralEvents.Reference.WriteErrorLog(flEx.Message);
             }
             catch (System.IO.IOException)
             {
@@ -761,11 +761,11 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (FieldAccessException faEx)
             {
-                WriteErrorLog(faEx.Message);
+                GeneralEvents.Reference.WriteErrorLog(faEx.Message);
             }
             catch (Exception ex)
             {
-                WriteErrorLog(ex.Message);
+                GeneralEvents.Reference.WriteErrorLog(ex.Message);
             }
             finally
             {
