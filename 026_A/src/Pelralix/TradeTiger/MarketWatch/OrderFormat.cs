@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.MarketWatch
     /// RmsConfirm, ExchageConfirmation and TradeConfirm are filled with message text from
     /// Strings.ErrorMgg when a check fails.
     /// </summary>
-    public class OrderFormat
+    public partial class OrderFormat
     {
         private bool _errorFlag = false;
         private string _exchangeName;
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         }
                         else
                         {
-                            myScrip = ((DerScripMaster)ConstantMembers.GetScrip(order.ExchangeName, keyToUse));
+                            myScrip = ((DerScripMaster)MarketData.FetchScrip(order.ExchangeName, keyToUse));
                             // Quantity must be a whole multiple of the board lot. With a lot of
                             // 50, a quantity of 120 leaves 20 and is rejected, while 150 passes.
                             if (((int)order.OrderQty) % myScrip.BOARDLOTQTY != 0)
@@ -409,11 +409,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // UserInfo.ClientList, and duplicate entries only raise the count. Any
                             // other login type never matches, so its orders are always flagged.
                             validSeg = 0;
-                            Constants.User isUserY = ConstantMembers.CheckUserLogin();
+                            Constants.User isUserY = UserInfo.UserId;
                             switch (isUserY)
                             {
                                 case Constants.User.CLIENT:
-                                    if ((ConstantMembers.UserName == order.CustomerID))
+                                    if ((UserInfo.LoginID == order.CustomerID))
                                     {
                                         validSeg++;
                                     }
@@ -549,11 +549,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                         }
 
                         validSeg = 0;
-                        Constants.User isUserOp = ConstantMembers.CheckUserLogin();
+                        Constants.User isUserOp = UserInfo.UserId;
                         switch (isUserOp)
                         {
                             case Constants.User.CLIENT:
-                                if ((ConstantMembers.UserName == order.CustomerID))
+                                if ((UserInfo.LoginID == order.CustomerID))
                                 {
                                     validSeg++;
                                 }
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         }
                         else
                         {
-                            cashScrip = (CommScripMaster)ConstantMembers.GetScrip(order.ExchangeName, keyToUse);
+                            cashScrip = (CommScripMaster)MarketData.FetchScrip(order.ExchangeName, keyToUse);
                             order.TradeConfirm = Strings.ErrorMgg[8108];
                             order.ExcelSheruid = Strings.ErrorMgg[8108];
                             // With a book size of 10, a quantity of 25 leaves 5 and is rejected. A
@@ -609,11 +609,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                             }
 
                             validSeg = 0;
-                            Constants.User isUserC = ConstantMembers.CheckUserLogin();
+                            Constants.User isUserC = UserInfo.UserId;
                             switch (isUserC)
                             {
                                 case Constants.User.CLIENT:
-                                    if ((ConstantMembers.UserName == order.CustomerID))
+                                    if ((UserInfo.LoginID == order.CustomerID))
                                     {
                                         validSeg++;
                                     }

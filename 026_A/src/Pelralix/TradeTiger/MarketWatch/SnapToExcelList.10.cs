@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // recognised, so those rows keep whatever fill they already had.
                 if (Constants.IsSnapColorDisabled) return;
                 if (Helper.GetExchangeID(tick.Exchange) < 0) return;
-                var exchangeRange = new ExchangeRange(ed, iRow);
+                var exchangeRange = new ExchangeRange(worksheet, iRow);
 
                 // Each coloured field is found by its position in eo plus one; for example,
                 // LastTradedPrice at index 2 becomes column 3 for GetColumnName, giving a cell
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             // ChangeListIfRequired can compare them with the new set.
             ex = false;
             eq.Clear();
-            foreach (var tick in dy)
+            foreach (var tick in myWatchItems)
             {
                 eq.Add(tick.Exchange);
             }
@@ -87,10 +87,10 @@ namespace Pelralix.TradeTiger.MarketWatch
             eo.Clear();
             // The grid's "Exchange" column is written to A1 as "Exchange Id", so only the
             // remaining columns are counted here and placed from column B onward.
-            int filedCount = dz.grdView.Columns.Count - 1;
+            int filedCount = marketWatchControl1.grdView.Columns.Count - 1;
             var oPhyResult = new string[filedCount];
-            ed.Range[@"A1".ToString(CultureInfo.InvariantCulture), @"A1".ToString(CultureInfo.InvariantCulture)].Value = "Exchange Id";
-            foreach (var column in dz.grdView.Columns.Where(column => column.FieldName != "Exchange"))
+            worksheet.Range[@"A1".ToString(CultureInfo.InvariantCulture), @"A1".ToString(CultureInfo.InvariantCulture)].Value = "Exchange Id";
+            foreach (var column in marketWatchControl1.grdView.Columns.Where(column => column.FieldName != "Exchange"))
             {
                 // VisibleIndex is shifted down by one on the assumption that "Exchange" holds
                 // visible index 0; a hidden column (VisibleIndex -1) or a different order would
@@ -108,13 +108,13 @@ namespace Pelralix.TradeTiger.MarketWatch
 
         private void Start_Data_Flow()
         {
-            dz._MarketWatchBal.StartDataFlow();
+            marketWatchControl1._MarketWatchBal.StartDataFlow();
         }
 
         #region Stop_Sanping
         private void Stop_Sanping()
         {
-            dz.StopDataFlow();
+            marketWatchControl1.StopDataFlow();
         }
         #endregion
 
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             // Appends without clearing eo, so calling this after Update_Feild_From_Datagrid would
             // give duplicate fields and shift the column mapping.
-            foreach (var column in dz.grdView.Columns.Where(column => column.FieldName != "Exchange"))
+            foreach (var column in marketWatchControl1.grdView.Columns.Where(column => column.FieldName != "Exchange"))
             {
                 eo.Add(column.FieldName);
             }
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         #endregion
         private void Unwire_Live_Data()
         {
-            dz.IsSnapStopped = true;
+            marketWatchControl1.IsSnapStopped = true;
         }
     }
 }

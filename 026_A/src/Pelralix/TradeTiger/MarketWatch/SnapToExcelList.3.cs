@@ -28,25 +28,25 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             // Same hiding as in OpenSheet but against en, which also covers "% Change". IndexOf +
             // 1 converts the list position to a 1-based Excel column.
-            if (en.Contains("Bid Rate"))
+            if (arrColumnName.Contains("Bid Rate"))
             {
-                ef = (Range)ed.Cells[8, (en.ToList().IndexOf("Bid Rate") + 1)];
-                ef.EntireColumn.Hidden = true;
+                range = (Range)worksheet.Cells[8, (arrColumnName.ToList().IndexOf("Bid Rate") + 1)];
+                range.EntireColumn.Hidden = true;
             }
-            if (en.Contains("Scrip Name"))
+            if (arrColumnName.Contains("Scrip Name"))
             {
-                ef = (Range)ed.Cells[8, (en.ToList().IndexOf("Scrip Name") + 1)];
-                ef.EntireColumn.Hidden = true;
+                range = (Range)worksheet.Cells[8, (arrColumnName.ToList().IndexOf("Scrip Name") + 1)];
+                range.EntireColumn.Hidden = true;
             }
-            if (en.Contains("LTP Change"))
+            if (arrColumnName.Contains("LTP Change"))
             {
-                ef = (Range)ed.Cells[8, (en.ToList().IndexOf("LTP Change") + 1)];
-                ef.EntireColumn.Hidden = true;
+                range = (Range)worksheet.Cells[8, (arrColumnName.ToList().IndexOf("LTP Change") + 1)];
+                range.EntireColumn.Hidden = true;
             }
-            if (en.Contains("% Change"))
+            if (arrColumnName.Contains("% Change"))
             {
-                ef = (Range)ed.Cells[8, (en.ToList().IndexOf("% Change") + 1)];
-                ef.EntireColumn.Hidden = true;
+                range = (Range)worksheet.Cells[8, (arrColumnName.ToList().IndexOf("% Change") + 1)];
+                range.EntireColumn.Hidden = true;
             }
         }
 
@@ -55,22 +55,22 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                ed = null;
+                worksheet = null;
                 bool IsNewBook = false;
 
                 try
                 {
                     // Create instace of Excel 
-                    ea = new Application();
+                    excelApp = new Application();
                 }
 
                 catch (System.Exception ex)
                 {
                     // Excel could not be started, inform the user
                     GeneralEvents.Reference.LogEvent(this, ex.Message);
-                    if (this.dz.Dispatcher.CheckAccess() == false)
+                    if (this.marketWatchControl1.Dispatcher.CheckAccess() == false)
                     {
-                        dz.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                        marketWatchControl1.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
                         {
                         });
                     }
@@ -88,19 +88,19 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (!File.Exists(wName))
                 {
                     IsNewBook = true;
-                    ec = ea.Workbooks.Add(1);
-                    eb = ea.Workbooks;
-                    ec.SaveAs(wName, XlFileFormat.xlWorkbookNormal, eh, eh, eh, eh, XlSaveAsAccessMode.xlNoChange, eh, eh, eh, eh, Missing.Value);
+                    workbook = excelApp.Workbooks.Add(1);
+                    workbooks = excelApp.Workbooks;
+                    workbook.SaveAs(wName, XlFileFormat.xlWorkbookNormal, miss, miss, miss, miss, XlSaveAsAccessMode.xlNoChange, miss, miss, miss, miss, Missing.Value);
                 }
                 else
                 {
-                    eb = ea.Workbooks;
-                    ec = eb.Open(wName, eh, eh, eh, eh, eh, eh, eh, eh, eh, eh, eh, eh, eh, Missing.Value, Missing.Value);
+                    workbooks = excelApp.Workbooks;
+                    workbook = workbooks.Open(wName, miss, miss, miss, miss, miss, miss, miss, miss, miss, miss, miss, miss, miss, Missing.Value, Missing.Value);
                 }
 
                 // Guarantees at least one worksheet exists before later code writes cells.
-                if (ec.Worksheets.Count < 1)
-                    ec.Worksheets.Add(System.Reflection.Missing.Value, System.Reflection.Missing.Value, 1, System.Reflection.Missing.Value);
+                if (workbook.Worksheets.Count < 1)
+                    workbook.Worksheets.Add(System.Reflection.Missing.Value, System.Reflection.Missing.Value, 1, System.Reflection.Missing.Value);
                
                 // Only order-sheet snapshots send the "Process" audit record, with NewSnap showing
                 // whether the file was just created.
@@ -134,16 +134,16 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 // VisibleRowCount belongs to a WPF control, so it is read on the dispatcher
                 // thread. Invoke is synchronous, so ordersCount is set before returning.
-                if (this.dz.Dispatcher.CheckAccess() == false)
+                if (this.marketWatchControl1.Dispatcher.CheckAccess() == false)
                 {
-                    dz.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                    marketWatchControl1.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
                     {
-                        ordersCount = dz.grdView.Grid.VisibleRowCount;
+                        ordersCount = marketWatchControl1.grdView.Grid.VisibleRowCount;
                     });
                 }
                 else
                 {
-                    ordersCount = dz.grdView.Grid.VisibleRowCount;
+                    ordersCount = marketWatchControl1.grdView.Grid.VisibleRowCount;
                 }
             }
             catch (System.Exception ex)
@@ -178,23 +178,23 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // only selects the cell; the whole column is hidden.
                 if (ep.Contains("Bid Rate"))
                 {
-                    ef = (Range)ee.Cells[8, (ep.IndexOf("Bid Rate") + 1)];
-                    ef.EntireColumn.Hidden = true;
+                    range = (Range)ee.Cells[8, (ep.IndexOf("Bid Rate") + 1)];
+                    range.EntireColumn.Hidden = true;
                 }
                 if (ep.Contains("Scrip Name"))
                 {
-                    ef = (Range)ee.Cells[8, (ep.IndexOf("Scrip Name") + 1)];
-                    ef.EntireColumn.Hidden = true;
+                    range = (Range)ee.Cells[8, (ep.IndexOf("Scrip Name") + 1)];
+                    range.EntireColumn.Hidden = true;
                 }
                 if (ep.Contains("LTP Change"))
                 {
-                    ef = (Range)ee.Cells[8, (ep.IndexOf("LTP Change") + 1)];
-                    ef.EntireColumn.Hidden = true;
+                    range = (Range)ee.Cells[8, (ep.IndexOf("LTP Change") + 1)];
+                    range.EntireColumn.Hidden = true;
                 }
 
                 // Anchor cell for the data, below row 8 and shifted down by orderCount rows so
                 // market watch rows start after the order rows.
-                eg = (Range)ee.Cells[8 + orderCount, (ep.IndexOf("Scrip Code") + 1)];
+                rg = (Range)ee.Cells[8 + orderCount, (ep.IndexOf("Scrip Code") + 1)];
 
                 int i = 0;
 
@@ -301,9 +301,9 @@ namespace Pelralix.TradeTiger.MarketWatch
             try
             {
                 // False when Excel was never started or is hidden.
-                if (ea != null)
+                if (excelApp != null)
                 {
-                    if (ea.Visible)
+                    if (excelApp.Visible)
                     {
                         return true;
                     }
@@ -327,11 +327,11 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 // Restores a minimized window before showing it, so the workbook comes to the
                 // front at normal size.
-                if (ea.WindowState == XlWindowState.xlMinimized)
+                if (excelApp.WindowState == XlWindowState.xlMinimized)
                 {
-                    ea.WindowState = XlWindowState.xlNormal;
+                    excelApp.WindowState = XlWindowState.xlNormal;
                 }
-                ea.Visible = true;
+                excelApp.Visible = true;
             }
             catch (System.Exception ee)
             {
@@ -393,8 +393,8 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                     // Quits Excel only when no other workbook is open, so a user's own workbooks
                     // stay open.
-                    if (eb.Count <= 1)
-                        ea.Quit();
+                    if (workbooks.Count <= 1)
+                        excelApp.Quit();
 
                     ReleaseExcelObjects();
                     // Collecting and then waiting for finalizers lets the released COM wrappers
@@ -402,20 +402,20 @@ namespace Pelralix.TradeTiger.MarketWatch
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
 
-                    if (dz != null)
+                    if (marketWatchControl1 != null)
                     {
                         //execute in UI thread
-                        if (this.dz.Dispatcher.CheckAccess() == false)
+                        if (this.marketWatchControl1.Dispatcher.CheckAccess() == false)
                         {
-                            dz.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                            marketWatchControl1.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
                             {
-                                dz.SnapToExcelEnable();
+                                marketWatchControl1.SnapToExcelEnable();
                             });
                         }
                         else
                         {
                             //execute in Non-UI thread
-                            dz.SnapToExcelEnable();
+                            marketWatchControl1.SnapToExcelEnable();
                         }
                     }
                 }
@@ -426,24 +426,24 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 // UpdateColumnDataIndex touches the grid, so it is marshalled to the grid's
                 // dispatcher when called from Excel's event thread.
-                if (dz.Dispatcher.CheckAccess() == false)
+                if (marketWatchControl1.Dispatcher.CheckAccess() == false)
                 {
-                    dz.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                    marketWatchControl1.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
                     {
-                        dz.UpdateColumnDataIndex();
+                        marketWatchControl1.UpdateColumnDataIndex();
                     });
                 }
                 else
                 {
                     //execute in Non-UI thread
-                    dz.UpdateColumnDataIndex();
+                    marketWatchControl1.UpdateColumnDataIndex();
                 }
 
                 // Drops this watch from the shared snapped list so it is no longer treated as
                 // snapped.
-                if (MarketWatchControl.SnappedWatchItems.Contains(dz))
+                if (MarketWatchControl.SnappedWatchItems.Contains(marketWatchControl1))
                 {
-                    var count = MarketWatchControl.SnappedWatchItems.Remove(dz);
+                    var count = MarketWatchControl.SnappedWatchItems.Remove(marketWatchControl1);
                 }
             }
             catch (System.Exception ee)
@@ -499,19 +499,19 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 // Created lazily on first access. If construction throws, the error is logged and
                 // null is returned; a later access tries again.
-                if (dv == null)
+                if (instance == null)
                 {
                     try
                     {
-                        dv = new SnapToExcelList();
-                        dv.dy = new BindingList<Tick>();
+                        instance = new SnapToExcelList();
+                        instance.myWatchItems = new BindingList<Tick>();
                     }
                     catch (System.Exception ee)
                     {
-                        GeneralEvents.Reference.LogEvent(dv, ee.Message);
+                        GeneralEvents.Reference.LogEvent(instance, ee.Message);
                     }
                 }
-                return dv;
+                return instance;
             }
         }
         // function to dispose the Excel instance occurrence

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 object _exchinst = null;
                 // Grid columns are counted from 1 to match Excel columns, and the array index is
                 // columnCount - 1.
-                for (int columnCount = 1; columnCount <= dz.grdView.Columns.Count; columnCount++)
+                for (int columnCount = 1; columnCount <= marketWatchControl1.grdView.Columns.Count; columnCount++)
                 {
                     try
                     {
@@ -33,34 +33,34 @@ namespace Pelralix.TradeTiger.MarketWatch
                         // column A.
                         if (rowIndex == 1)
                         {
-                            ef = ee.Range[(_exchinst != null ? _exchinst.ToString() : null) + (rowIndex + 7).ToString(), Missing.Value];
-                            FormatRange(ef);
-                            ef.Font.Bold = true;
-                            ef.Value2 = "Snap" + (_exchinst != null ? _exchinst.ToString() : null) + (rowIndex + 7).ToString();
+                            range = ee.Range[(_exchinst != null ? _exchinst.ToString() : null) + (rowIndex + 7).ToString(), Missing.Value];
+                            FormatRange(range);
+                            range.Font.Bold = true;
+                            range.Value2 = "Snap" + (_exchinst != null ? _exchinst.ToString() : null) + (rowIndex + 7).ToString();
                             object oo = GetExcelColumnName("A", 1);
-                            ef = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 1).ToString(), Missing.Value];
-                            ef.Font.Bold = true;
-                            ef.Value = "General";
+                            range = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 1).ToString(), Missing.Value];
+                            range.Font.Bold = true;
+                            range.Value = "General";
                             oo = GetExcelColumnName("A", 1);
-                            ef = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 2).ToString(), Missing.Value];
-                            FormatCell(ef);
-                            ef.Font.Bold = true;
-                            ef.Value = "HH:MM:SS";
+                            range = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 2).ToString(), Missing.Value];
+                            FormatCell(range);
+                            range.Font.Bold = true;
+                            range.Value = "HH:MM:SS";
                             oo = GetExcelColumnName("A", 1);
-                            ef = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 3).ToString(), Missing.Value];
-                            FormatCell(ef);
-                            ef.Font.Bold = true;
-                            ef.Value = "General";
+                            range = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 3).ToString(), Missing.Value];
+                            FormatCell(range);
+                            range.Font.Bold = true;
+                            range.Value = "General";
                             oo = GetExcelColumnName("A", 1);
-                            ef = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 4).ToString(), Missing.Value];
-                            FormatCell(ef);
-                            ef.Font.Bold = true;
-                            ef.Value = "General";
+                            range = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 4).ToString(), Missing.Value];
+                            FormatCell(range);
+                            range.Font.Bold = true;
+                            range.Value = "General";
                             oo = GetExcelColumnName("A", 1);
-                            ef = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 5).ToString(), Missing.Value];
-                            FormatCell(ef);
-                            ef.Font.Bold = true;
-                            ef.Value = "General";
+                            range = ee.Range[(oo != null ? oo.ToString() : null) + (rowIndex + 5).ToString(), Missing.Value];
+                            FormatCell(range);
+                            range.Font.Bold = true;
+                            range.Value = "General";
                         }
                     }
                     catch (Exception e)
@@ -84,14 +84,14 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 // The same +8 row offset as the export applies, and j is shifted because Excel
                 // columns start at 1.
-                ef = (Excel.Range)ee.Cells[8 + i, j + 1];
-                if (eg.Cells.Value == "General" || eg.Cells.Value == "0")
+                range = (Excel.Range)ee.Cells[8 + i, j + 1];
+                if (rg.Cells.Value == "General" || rg.Cells.Value == "0")
                 {
-                    ef.Cells.NumberFormat = "General";
+                    range.Cells.NumberFormat = "General";
                 }
                 else
                 {
-                    ef.Cells.NumberFormat = "bold";
+                    range.Cells.NumberFormat = "bold";
                 }
             }
             catch (Exception ex)

@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 						SnapToExcelList.dicExcelSheruidvsOrderFormat.Add(orderInfo2.ProgramId.ToString(), orderFormat2);
 						SnapToExcelList.dicExcelidVsTTSheruid.Add(orderInfo2.ProgramId, 0);
 						orderInfoList.Add(orderInfo2);
-						AFLoanCase.RequestToAF(this.dz, orderInfoList);
+						AFLoanCase.RequestToAF(this.marketWatchControl1, orderInfoList);
 						UATOAlertOrders uATOAlertOrders = new UATOAlertOrders();
 						uATOAlertOrders.RequestID = orderFormat2.GetOrderMessage();
 						uATOAlertOrders.ModuleName = TTUserTracking.SnapToExcelEvent;
@@ -293,10 +293,10 @@ namespace Pelralix.TradeTiger.MarketWatch
 		{
 			try
 			{
-				this.el = this.ea;
-				this.ei = this.el.CommandBars["CELL"];
-				this.ej = this.ei.Controls.Add(MsoControlType.msoControlPopup, Type.Missing, Type.Missing, Type.Missing, true);
-				this.ej.Caption = caption;
+				this.applicationn = this.excelApp;
+				this.commandBar = this.applicationn.CommandBars["CELL"];
+				this.cbControl = this.commandBar.Controls.Add(MsoControlType.msoControlPopup, Type.Missing, Type.Missing, Type.Missing, true);
+				this.cbControl.Caption = caption;
 			}
 			catch (Exception ex)
 			{
@@ -433,10 +433,10 @@ namespace Pelralix.TradeTiger.MarketWatch
 		public void ReleaseObjects()
 		{
 			// The objects are released in this order: eb first, then ea.
-			this.Release(this.eb);
-			this.eb = null;
-			this.Release(this.ea);
-			this.ea = null;
+			this.Release(this.workbooks);
+			this.workbooks = null;
+			this.Release(this.excelApp);
+			this.excelApp = null;
 		}
 
 		private static void HightLightBuyTrades(XL.Range cell)

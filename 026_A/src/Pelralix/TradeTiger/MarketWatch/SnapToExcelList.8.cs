@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         eData = excelQueue.Peek();
                         
                         // ey serialises Excel writes between this thread and ProcessDicTicks.
-                        lock (ey)
+                        lock (sync)
                         {
                             ExcelProcessData(eData);
                         }
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     list = fb.Values.ToList();
                     fb.Clear();
                 }
-                lock (ey)
+                lock (sync)
                 {                    
                     foreach (var item in list)
                     {
@@ -224,16 +224,16 @@ namespace Pelralix.TradeTiger.MarketWatch
                     return;
                 // Data rows start at sheet row 9 + rowNo; the coloured cell is the column after
                 // the last data column.
-                ef = (Range)ed.Cells[9 + rowNo, colCount + 1];
+                range = (Range)worksheet.Cells[9 + rowNo, colCount + 1];
                 if (arr[rowNo, 0] == "@\"BUY\"" || arr[rowNo, 0] == "@\"Buy\"")
                 {
 
-                    ef.Interior.Color = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.BurlyWood);
+                    range.Interior.Color = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.BurlyWood);
                 }
                 else
                 {
 
-                    ef.Interior.Color = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Azure);
+                    range.Interior.Color = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Azure);
                 }
 
             }

@@ -312,24 +312,24 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     // ea is checked before any COM call on the sheet. Once that check fails,
                     // nothing is written and false goes back to the caller.
-                    if (ea == null || !Try(ea))
+                    if (excelApp == null || !Try(excelApp))
                     {
                         return false;
                     }
                     // The range covers a single row, columns A through the computed end column, at
                     // the same row offset as above.
-                    ef = ed.Range["A" + (index + 9).ToString(), endCellRange + (index + 9).ToString()];
+                    range = worksheet.Range["A" + (index + 9).ToString(), endCellRange + (index + 9).ToString()];
                     // Row colours are updated before the values are written, and they are updated
                     // even when fc stops the write below.
                     UpdateVolumeChangeColor(drFetchData, index + 9);
                     // ea is checked again because the colour update made further COM calls in
                     // between. When fc is true, the values are not written but the call still
                     // returns true.
-                    if (!fc && ea != null && Try(ea))
+                    if (!fc && excelApp != null && Try(excelApp))
                     {
                         // Assigning the whole array writes the entire row in one COM call instead
                         // of one call per cell.
-                        ef.Value[Type.Missing] = dataToEnter;
+                        range.Value[Type.Missing] = dataToEnter;
                     }
                 }
                 catch (COMException)
