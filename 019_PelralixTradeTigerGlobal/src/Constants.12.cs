@@ -882,6 +882,7 @@ namespace Pelralix.TradeTiger.Global
         public static string Cancel = "Cancel";
         public static string CancelEditExceptionOccured = "CancelEditExceptionOccured";
         public static string Cannot_Connect_Order = "Cannot_Connect_Order";
+        public static string CaptionAlert = "CaptionAlert";
         public static string CaptionInfo = "CaptionInfo";
         public static string CaptionTWS = "CaptionTWS";
         public static string CashCCB = "CashCCB";
@@ -2133,6 +2134,7 @@ namespace Pelralix.TradeTiger.Global
         public const string LowerBand = "LowerBand";
         public static string LstAdvanceOptionChainResponse = "LstAdvanceOptionChainResponse";
         public const string Ltp = "Ltp";
+        public const string Indicator = "Indicator";
         public static string M = "M";
         public const string MACD = "MACD";
         public const string MACDAlias = "MACDAlias";
