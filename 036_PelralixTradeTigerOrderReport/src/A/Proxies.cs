@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using DevExpress.Utils;
+using DevExpress.Xpf.Editors.Settings;
+using DevExpress.Xpf.Grid;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -37,4 +41,39 @@ namespace A
             return CustomMessageBox.Show(text, title, button, icon, focus);
         }
     }
+
+    // The obfuscated call proxies of CashReportWindow.8 and FNOReportWindow.3 (the column layouts of the
+    // report grids): each hands on to the grid member its arguments and use name. CashReportWindow.7
+    // lays out its summary grid with the same steps in readable form (VisibleIndex, Visible forced on and
+    // switched off where shown, Width, Header, AllowEditing/AllowMoving on the first columns, a new
+    // TextEditSettings per column, MinWidth), which names the member behind each proxy.
+    internal sealed class PYGB { internal static GridColumnCollection A(GridControl grid) { return grid.Columns; } }
+    internal sealed class WUHB { internal static int A(GridColumnCollection columns) { return columns.Count; } }
+    internal sealed class OYGB { internal static GridColumn A(GridColumnCollection columns, string fieldName) { return columns[fieldName]; } }
+    // RUHB (cash and order layouts) and VGIB (detail layout) both number the columns in display order.
+    internal sealed class RUHB { internal static void A(GridColumn column, int index) { column.VisibleIndex = index; } }
+    internal sealed class VGIB { internal static void A(GridColumn column, int index) { RUHB.A(column, index); } }
+    internal sealed class KSHB { internal static void A(GridColumn column, bool visible) { column.Visible = visible; } }
+    internal sealed class UYHB { internal static bool A(GridColumn column) { return column.Visible; } }
+    internal sealed class PUHB { internal static void A(GridColumn column, string header) { column.Header = header; } }
+    // The column width: VUHB makes the width value from a number, UUHB sets it.
+    internal sealed class VUHB { internal static double A(double width) { return width; } }
+    internal sealed class UUHB { internal static void A(GridColumn column, double width) { column.Width = width; } }
+    internal sealed class YUHB { internal static void A(GridColumn column, double width) { column.MinWidth = width; } }
+    internal sealed class XUHB { internal static void A(GridColumn column, DefaultBoolean allow) { column.AllowEditing = allow; } }
+    internal sealed class OUHB { internal static void A(GridColumn column, bool allow) { column.AllowMoving = allow ? DefaultBoolean.True : DefaultBoolean.False; } }
+    internal sealed class UGIB { internal static TextEditSettings A() { return new TextEditSettings(); } }
+    internal sealed class WGIB { internal static void A(TextEditSettings settings, string format) { settings.DisplayFormat = format; } }
+    internal sealed class SGIB { internal static void A(GridColumn column, BaseEditSettings settings) { column.EditSettings = settings; } }
+    internal sealed class QUHB { internal static void A(GridColumn column, Style style) { column.CellStyle = style; } }
+    internal sealed class JSHB { internal static object B(FrameworkElement element, object key) { return element.TryFindResource(key); } }
+    internal sealed class JZGB { internal static string A(FrameworkElement element) { return element.Name; } }
+    internal sealed class UFGB { internal static bool A(string first, string second) { return first == second; } }
+    internal sealed class TUHB { internal static IEnumerator<GridColumn> A(GridColumnCollection columns) { return columns.GetEnumerator(); } }
+    internal sealed class SUHB { internal static GridColumn A(IEnumerator<GridColumn> columns) { return columns.Current; } }
+    internal sealed class HKGB { internal static bool A(IEnumerator<GridColumn> columns) { return columns.MoveNext(); } }
+    internal sealed class GKGB { internal static void A(IEnumerator<GridColumn> columns) { columns.Dispose(); } }
+    internal sealed class IFGB { internal static string A(string first, string second, string third) { return string.Concat(first, second, third); } }
+    internal sealed class KFGB { internal static string A(Exception ex) { return ex.Message; } }
+    internal sealed class JFGB { internal static string A(Exception ex) { return ex.StackTrace; } }
 }
