@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Once the combo has items it is only re-selected, never rebound, so the list is
                 // bound once per control.
-                if (nq.Items.Count > 0)
+                if (cmbCustomerList.Items.Count > 0)
                 {
                     SetCustomerListIndex();
                     return;
@@ -40,18 +40,18 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // ItemsSource may only be set on the combo's own dispatcher thread; calls from
                 // other threads are handed to BindClientList there.
-                if (nq.Dispatcher.Thread != Thread.CurrentThread)
+                if (cmbCustomerList.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    nq.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(BindClientList));
+                    cmbCustomerList.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(BindClientList));
                 }
                 else
                 {
                     // Clearing ItemsSource first forces the combo to rebind even if the same
                     // collection instance is assigned again.
-                    nq.ItemsSource = null;
-                    nq.ItemsSource = UserInfo.ClientListObserver;
-                    nq.DisplayMemberPath = Constants.ClientListDisplayMember;
-                    nq.SelectedValuePath = Constants.ClientListValueMember;
+                    cmbCustomerList.ItemsSource = null;
+                    cmbCustomerList.ItemsSource = UserInfo.ClientListObserver;
+                    cmbCustomerList.DisplayMemberPath = Constants.ClientListDisplayMember;
+                    cmbCustomerList.SelectedValuePath = Constants.ClientListValueMember;
                     // With no client chosen yet the first client in the list becomes the default.
                     // An empty ClientListObserver throws here and the exception is only logged.
                     if (UserInfo.SelectedClientInfo == null)
@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         UserInfo.SelectedClientInfo = UserInfo.ClientListObserver[0];
                     }
 
-                    nq.SelectedValue = UserInfo.SelectedClientInfo.CustId;
+                    cmbCustomerList.SelectedValue = UserInfo.SelectedClientInfo.CustId;
                 }
             }
             catch (Exception ex)
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             UserInfo.SelectedClientInfo = UserInfo.ClientListObserver[0];
                         }
 
-                        nq.SelectedValue = UserInfo.SelectedClientInfo.CustId;
+                        cmbCustomerList.SelectedValue = UserInfo.SelectedClientInfo.CustId;
                     }
                 }
             }
@@ -109,8 +109,8 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Existing summary items are cleared and the footer hidden before
                 // UpdateTotalSummary runs, so no stale totals remain if it adds nothing.
-                ui.TotalSummary.Clear();
-                ui.View.ShowTotalSummary = false;
+                gridOtherReports.TotalSummary.Clear();
+                gridOtherReports.View.ShowTotalSummary = false;
                 UpdateTotalSummary();
             }
             catch (Exception exp)
@@ -127,13 +127,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 // other report checks ui instead.
                 if (ReportName == ReportsName.PositionMargin)
                 {
-                    if (um.VisibleRowCount == 0)
+                    if (gridEMFDetails.VisibleRowCount == 0)
                     {
                         return;
                     }
                 }
 
-                if (ui.VisibleRowCount == 0 && ReportName != ReportsName.PositionMargin)
+                if (gridOtherReports.VisibleRowCount == 0 && ReportName != ReportsName.PositionMargin)
                 {
                     return;
                 }
@@ -148,30 +148,30 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch (ReportName)
                 {
                     case ReportsName.TradeBook:
-                        if (ui.ItemsSource == null)
+                        if (gridOtherReports.ItemsSource == null)
                         {
                             return;
                         }
 
                         // Trade and order book summaries are added on the grid's dispatcher thread
                         // because this method can be called from other threads.
-                        ui.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(AddTradeBookSummary));
+                        gridOtherReports.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(AddTradeBookSummary));
                         break;
 
                     case ReportsName.OrderBook:
-                        if (ui.ItemsSource == null)
+                        if (gridOtherReports.ItemsSource == null)
                         {
                             return;
                         }
 
-                        ui.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(AddOrderBookSummary));
+                        gridOtherReports.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(AddOrderBookSummary));
                         break;
 
                     case ReportsName.Limits:
                         // The footer is shown and cleared even when the limit table is empty, so
                         // an empty report shows a blank footer rather than old totals.
-                        ui.View.ShowTotalSummary = true;
-                        ui.TotalSummary.Clear();
+                        gridOtherReports.View.ShowTotalSummary = true;
+                        gridOtherReports.TotalSummary.Clear();
                         // Empty source tables get no sum item, leaving the footer empty instead of
                         // showing a total of zero.
                         if (((PreRequest)ReportWrapper.Reference.oNCIntradayLimit).dtIntradayLimitDetails.Rows.Count == 0)
@@ -179,45 +179,45 @@ namespace Pelralix.TradeTiger.OrderReport
                             break;
                         }
 
-                        ui.TotalSummary.Add(SummaryItemType.Sum, Constants.ColIntradayLimit).DisplayFormat = Constants.SummarySumFormat;
+                        gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Constants.ColIntradayLimit).DisplayFormat = Constants.SummarySumFormat;
                         break;
 
                     case ReportsName.UnSettledPos:
-                        ui.View.ShowTotalSummary = true;
-                        ui.TotalSummary.Clear();
+                        gridOtherReports.View.ShowTotalSummary = true;
+                        gridOtherReports.TotalSummary.Clear();
                         if (((PreRequest)ReportWrapper.Reference.oUnsettledPos).dtUnSettledPos.Rows.Count == 0)
                         {
                             break;
                         }
 
-                        ui.TotalSummary.Add(SummaryItemType.Sum, Constants.ColUnSettledValue).DisplayFormat = Constants.SummarySumFormat;
+                        gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Constants.ColUnSettledValue).DisplayFormat = Constants.SummarySumFormat;
                         break;
 
                     // Both net position views share one summary of buy and sell value.
                     case ReportsName.NetPosition:
                     case ReportsName.NetPositionDetail:
-                        ui.View.ShowTotalSummary = true;
-                        ui.TotalSummary.Clear();
-                        ui.TotalSummary.Add(SummaryItemType.Sum, Constants.ColBuyValue).DisplayFormat = Constants.SummarySumFormat;
-                        ui.TotalSummary.Add(SummaryItemType.Sum, Constants.ColSellValue).DisplayFormat = Constants.SummarySumFormat;
+                        gridOtherReports.View.ShowTotalSummary = true;
+                        gridOtherReports.TotalSummary.Clear();
+                        gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Constants.ColBuyValue).DisplayFormat = Constants.SummarySumFormat;
+                        gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Constants.ColSellValue).DisplayFormat = Constants.SummarySumFormat;
                         break;
 
                     // Position margin uses amount and quantity formats on the um grid and sums
                     // every value, quantity, P and L and margin column.
                     case ReportsName.PositionMargin:
-                        um.View.ShowTotalSummary = true;
-                        um.TotalSummary.Clear();
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColBuyValue).DisplayFormat = Constants.SummaryAmountFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColSellValue).DisplayFormat = Constants.SummaryAmountFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColNetValue).DisplayFormat = Constants.SummaryAmountFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColBuyQty).DisplayFormat = Constants.SummaryQtyFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColSellQty).DisplayFormat = Constants.SummaryQtyFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMtm).DisplayFormat = Constants.SummaryAmountFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColRealizedPL).DisplayFormat = Constants.SummaryAmountFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColUnrealizedPL).DisplayFormat = Constants.SummaryAmountFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMarginRequired).DisplayFormat = Constants.SummaryAmountFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMarginAvailable).DisplayFormat = Constants.SummaryAmountFormat;
-                        um.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMarginShortfall).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.View.ShowTotalSummary = true;
+                        gridEMFDetails.TotalSummary.Clear();
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColBuyValue).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColSellValue).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColNetValue).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColBuyQty).DisplayFormat = Constants.SummaryQtyFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColSellQty).DisplayFormat = Constants.SummaryQtyFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMtm).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColRealizedPL).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColUnrealizedPL).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMarginRequired).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMarginAvailable).DisplayFormat = Constants.SummaryAmountFormat;
+                        gridEMFDetails.TotalSummary.Add(SummaryItemType.Sum, Constants.ColMarginShortfall).DisplayFormat = Constants.SummaryAmountFormat;
                         break;
                 }
             }
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 // Nothing is selected until the combo has been filled with clients.
-                if (nq.Items.Count <= 0)
+                if (cmbCustomerList.Items.Count <= 0)
                 {
                     return;
                 }
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // If no client matches, FirstOrDefault yields null, IndexOf returns -1, and
                 // setting SelectedIndex to -1 clears the selection.
                 int selectedClientRowIndex = UserInfo.ClientListObserver.IndexOf(UserInfo.ClientListObserver.FirstOrDefault(client => client.CustId == CustID));
-                nq.SelectedIndex = selectedClientRowIndex;
+                cmbCustomerList.SelectedIndex = selectedClientRowIndex;
             }
             catch (Exception ex)
             {
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         if ((userValidationForAdmin()) && (SystemInformation.UserSetting.IsAdvanceOrderEnabled))
                         {
-                            return nq.SelectedItem as AdminUserInfo;
+                            return cmbCustomerList.SelectedItem as AdminUserInfo;
                         }
                         else
                         {
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // back to the logged-in client's own id; non-admin users get null.
                             if ((userValidationForAdmin()) && (SystemInformation.UserSetting.IsAdvanceOrderEnabled))
                             {
-                                AdminUserInfo info = nq.SelectedItem as AdminUserInfo;
+                                AdminUserInfo info = cmbCustomerList.SelectedItem as AdminUserInfo;
                                 // An empty combo selection yields null rather than falling back to
                                 // the logged-in client.
                                 if (info == null)
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             if ((userValidationForAdmin()) && (SystemInformation.UserSetting.IsAdvanceOrderEnabled))
                             {
-                                AdminUserInfo info = nq.SelectedItem as AdminUserInfo;
+                                AdminUserInfo info = cmbCustomerList.SelectedItem as AdminUserInfo;
                                 if (info == null)
                                 {
                                     return null;
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         if ((userValidationForAdmin()) && (SystemInformation.UserSetting.IsAdvanceOrderEnabled))
                         {
-                            AdminUserInfo info = nq.SelectedItem as AdminUserInfo;
+                            AdminUserInfo info = cmbCustomerList.SelectedItem as AdminUserInfo;
                             return info == null ? null : info.CustGrpName;
                         }
                         else
@@ -634,10 +634,10 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.HeatMap:
                         // Each style is looked up once from sd and applied to the same column on
                         // all three heat map grids.
-                        Style changeStyle = sd.TryFindResource(Constants.ChangeCellStyle) as Style;
+                        Style changeStyle = grdPending.TryFindResource(Constants.ChangeCellStyle) as Style;
                         if (changeStyle != null)
                         {
-                            foreach (GridControl grid in new[] { sd, sx, tq })
+                            foreach (GridControl grid in new[] { grdPending, grdExecuted, grdOthers })
                             {
                                 GridColumn column = grid.Columns[Constants.ColChange];
                                 // Columns that already have a cell style keep it, so running this
@@ -649,10 +649,10 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                         }
 
-                        Style percentChangeStyle = sd.TryFindResource(Constants.PercentChangeCellStyle) as Style;
+                        Style percentChangeStyle = grdPending.TryFindResource(Constants.PercentChangeCellStyle) as Style;
                         if (percentChangeStyle != null)
                         {
-                            foreach (GridControl grid in new[] { sd, sx, tq })
+                            foreach (GridControl grid in new[] { grdPending, grdExecuted, grdOthers })
                             {
                                 GridColumn column = grid.Columns[Constants.ColPercentChange];
                                 if (column != null && column.CellStyle == null)
@@ -662,10 +662,10 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                         }
 
-                        Style exchangeStyle = sd.TryFindResource(Constants.ExchangeCellStyle) as Style;
+                        Style exchangeStyle = grdPending.TryFindResource(Constants.ExchangeCellStyle) as Style;
                         if (exchangeStyle != null)
                         {
-                            foreach (GridControl grid in new[] { sd, sx, tq })
+                            foreach (GridControl grid in new[] { grdPending, grdExecuted, grdOthers })
                             {
                                 GridColumn column = grid.Columns[TradeBook.ExchCol];
                                 if (column != null && column.CellStyle == null)
@@ -679,12 +679,12 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.Market:
                         // The trend column is only created by populating the columns when na is
                         // false; otherwise a missing column is left missing.
-                        if (ui.Columns[Constants.ColTrend] == null && !na)
+                        if (gridOtherReports.Columns[Constants.ColTrend] == null && !na)
                         {
-                            ui.PopulateColumns();
+                            gridOtherReports.PopulateColumns();
                         }
 
-                        GridColumn trendColumn = ui.Columns[Constants.ColTrend];
+                        GridColumn trendColumn = gridOtherReports.Columns[Constants.ColTrend];
                         // The trend template is only set on a visible trend column that has no
                         // template yet.
                         if (trendColumn != null && trendColumn.Visible && trendColumn.DisplayTemplate == null)
@@ -697,7 +697,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.ClientPositionMargin:
                         // Position margin reports use the um grid, so their styles and templates
                         // are cleared there instead of on ui.
-                        foreach (GridColumn column in um.Columns)
+                        foreach (GridColumn column in gridEMFDetails.Columns)
                         {
                             column.CellStyle = null;
                             column.DisplayTemplate = null;
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     default:
                         // All other reports have their column styles and templates removed so none
                         // carry over from another report.
-                        foreach (GridColumn column in ui.Columns)
+                        foreach (GridColumn column in gridOtherReports.Columns)
                         {
                             column.CellStyle = null;
                             column.DisplayTemplate = null;
@@ -740,7 +740,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 StringBuilder sbLayOutFilePath = new StringBuilder(GeneralMethod.ApplicationData()).Append(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ReportLayoutPath).Append(ReportLayout);
                 // A missing layout file is skipped quietly and the grid keeps its current layout.
                 if (File.Exists(sbLayOutFilePath.ToString()))
-                    ui.RestoreLayoutFromXml(sbLayOutFilePath.ToString());
+                    gridOtherReports.RestoreLayoutFromXml(sbLayOutFilePath.ToString());
             }
             catch (Exception exp)
             {
@@ -775,13 +775,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     LoadMarketWatchSpecificColor(grid, false);
 
-                    Nullable<bool> mIsHeatMapChecked = oe.IsChecked;
+                    Nullable<bool> mIsHeatMapChecked = chkOrderGroup.IsChecked;
                     // Heat map grids sx and tq are coloured only when the heat map option is
                     // checked; a null IsChecked counts as unchecked.
                     if (mIsHeatMapChecked == true)
                     {
-                        LoadMarketWatchSpecificColor(sx, false);
-                        LoadMarketWatchSpecificColor(tq, false);
+                        LoadMarketWatchSpecificColor(grdExecuted, false);
+                        LoadMarketWatchSpecificColor(grdOthers, false);
                         Loadrecord();
                     }
 

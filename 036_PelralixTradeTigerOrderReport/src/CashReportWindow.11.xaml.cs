@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // An empty or null result is treated as connected, and the method returns true
                 // without looking at the report-service messages.
-                string msgInternet = NCConnection.Instance.IsHeartBeat(mk as NCOrderVM);
+                string msgInternet = NCConnection.Instance.IsHeartBeat(objGeneralVM as NCOrderVM);
                 if (!string.IsNullOrEmpty(msgInternet))
                 {
                     if (msgInternet != Constants.UniqueFlagToCheckInternetStatus)
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     case ReportsName.SingleOrderCash:
 
-                        var concVM = mk as NCOrderVM;
+                        var concVM = objGeneralVM as NCOrderVM;
                         if ( concVM != null )
                         {
                             concVM.ExchStrValue = Constants.ALL;
@@ -246,21 +246,21 @@ namespace Pelralix.TradeTiger.OrderReport
                                         concVM.ClientCode = concVM.ClientHelper.selectedBranchCode as SortScrip;
                         }
 
-                        sd.ItemsSource = null;
+                        grdPending.ItemsSource = null;
 
 
                         // The secondary grids are cleared only when oe is checked, which matches
                         // ReArrangeColumn, where they are only touched in that state.
-                        var isAllHideShowOrderSelected = oe.IsChecked;
+                        var isAllHideShowOrderSelected = chkOrderGroup.IsChecked;
                         if ( isAllHideShowOrderSelected.GetValueOrDefault() )
                         {
-                            sx.ItemsSource = null;
-                            tq.ItemsSource = null;
+                            grdExecuted.ItemsSource = null;
+                            grdOthers.ItemsSource = null;
                         }
                         break;
                     case ReportsName.NetPosition:
 
-                        var npVM = mk as NetPositionVM;
+                        var npVM = objGeneralVM as NetPositionVM;
                         if ( npVM != null )
                         {
                             // Index 0 of each list is used as the default entry, so these lists
@@ -273,11 +273,11 @@ namespace Pelralix.TradeTiger.OrderReport
                                     npVM.ClientCode = npVM.ClientHelper.selectedBranchCode as SortScrip;
                         }
 
-                        ui.ItemsSource = null;
+                        gridOtherReports.ItemsSource = null;
                         break;
                     case ReportsName.DPHoldings:
 
-                        var dpVM = mk as DPSRVM;
+                        var dpVM = objGeneralVM as DPSRVM;
                         if ( dpVM != null )
                         {
                             dpVM.AllExch = dpVM.lstExch[0];
@@ -288,11 +288,11 @@ namespace Pelralix.TradeTiger.OrderReport
                                         dpVM.ClientCode = dpVM.ClientHelper.selectedBranchCode as SortScrip;
                         }
 
-                        ui.ItemsSource = null;
+                        gridOtherReports.ItemsSource = null;
 
                         break;
                     default:
-                        ui.ItemsSource = null;
+                        gridOtherReports.ItemsSource = null;
                         break;
                 }
             }
@@ -335,12 +335,12 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 if ( GetReportType(this) == ReportsName.SingleOrderCash )
                 {
-                    if ( se.Grid != null )
-                        se.SetFocusedRow();
-                    if ( sy.Grid != null )
-                        sy.SetFocusedRow();
-                    if ( tr.Grid != null )
-                        tr.SetFocusedRow();
+                    if ( gvPending.Grid != null )
+                        gvPending.SetFocusedRow();
+                    if ( gvExecuted.Grid != null )
+                        gvExecuted.SetFocusedRow();
+                    if ( gvOthers.Grid != null )
+                        gvOthers.SetFocusedRow();
                 }
                 else
                     if ( gvOtherReports.Grid != null )
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                se.SetFocusedRow();
+                gvPending.SetFocusedRow();
             }
             catch ( Exception ex )
             {
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private bool ValidateOrder()
         {
-            if ( sd.ItemsSource != null )
+            if ( grdPending.ItemsSource != null )
             {
                 CustomMessageBox.CustomMessageBox.MessageBoxResult popUpResult = CustomMessageBox.CustomMessageBox.Show("Please Unselect ALL of REVERSE & SELECT ALL ONLY for SQ.OFF in BULK Order Modification", Constants.Error, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 return false;
@@ -516,11 +516,11 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 if ( GetReportType(this) == ReportsName.SingleOrderCash || GetReportType(this) == ReportsName.NetPosition || GetReportType(this) == ReportsName.DPHoldings )
                 {
-                    mk.TimerTemp = TimeSpan.Zero;
-                    mk.OutstandingOrd = 0;
+                    objGeneralVM.TimerTemp = TimeSpan.Zero;
+                    objGeneralVM.OutstandingOrd = 0;
                     if ( GetReportType(this) == ReportsName.SingleOrderCash )
                     {
-                        var concVm = mk as NCOrderVM;
+                        var concVm = objGeneralVM as NCOrderVM;
                         // If mk is not an NCOrderVM, concVm is null, and the queued action throws
                         // later on the dispatcher, outside this try block.
                         Dispatcher.BeginInvoke(new Action(() => concVm.ClearReport()));
@@ -593,42 +593,42 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch ( GetReportType(this) )
                 {
                     case ReportsName.SingleOrderCash:
-                        DisableSort(sd);
-                        var isAllHideShowOrderSelected = oe.IsChecked;
+                        DisableSort(grdPending);
+                        var isAllHideShowOrderSelected = chkOrderGroup.IsChecked;
                         if ( isAllHideShowOrderSelected.GetValueOrDefault() )
                         {
-                            DisableSort(sx);
-                            DisableSort(tq);
+                            DisableSort(grdExecuted);
+                            DisableSort(grdOthers);
                         }
                         break;
                     case ReportsName.NetPosition:
-                        if ( ui.Columns["Open"] != null )
+                        if ( gridOtherReports.Columns["Open"] != null )
                         {
-                            ui.Columns["Open"].Fixed = FixedStyle.Left;
-                            ui.Columns["Open"].AllowSorting = DefaultBoolean.False;
+                            gridOtherReports.Columns["Open"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["Open"].AllowSorting = DefaultBoolean.False;
                         }
-                        if ( ui.Columns["RsDeliveryAlertSqOffDetail"] != null )
+                        if ( gridOtherReports.Columns["RsDeliveryAlertSqOffDetail"] != null )
                         {
-                            ui.Columns["RsDeliveryAlertSqOffDetail"].Fixed = FixedStyle.Left;
-                            ui.Columns["RsDeliveryAlertSqOffDetail"].AllowSorting = DefaultBoolean.False;
+                            gridOtherReports.Columns["RsDeliveryAlertSqOffDetail"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["RsDeliveryAlertSqOffDetail"].AllowSorting = DefaultBoolean.False;
                         }
                         break;
                     case ReportsName.DPHoldings:
                     case ReportsName.MultipleOrderCash:
                     case ReportsName.CFSingleOrder:
 
-                        if ( ui.Columns["Open"] != null )
+                        if ( gridOtherReports.Columns["Open"] != null )
                         {
-                            ui.Columns["Open"].Fixed = FixedStyle.Left;
-                            ui.Columns["Open"].AllowSorting = DefaultBoolean.False;
+                            gridOtherReports.Columns["Open"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["Open"].AllowSorting = DefaultBoolean.False;
                         }
-                        if ( ui.Columns["ReverseOrder"] != null )
+                        if ( gridOtherReports.Columns["ReverseOrder"] != null )
                         {
-                            ui.Columns["ReverseOrder"].Fixed = FixedStyle.Left;
+                            gridOtherReports.Columns["ReverseOrder"].Fixed = FixedStyle.Left;
                             // The reverse order column is also fixed at 120 units wide for these
                             // report types.
-                            ui.Columns["ReverseOrder"].Width = new GridColumnWidth(120);
-                            ui.Columns["ReverseOrder"].AllowSorting = DefaultBoolean.False;
+                            gridOtherReports.Columns["ReverseOrder"].Width = new GridColumnWidth(120);
+                            gridOtherReports.Columns["ReverseOrder"].AllowSorting = DefaultBoolean.False;
                         }
                         break;
                 }
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.SingleOrderCash:
                         if ( !GlobalProperties.Instance.DynamicRep )
                             this._CheckDynamicRepOnViewStateChanged(ReportOptions.DynamicReport);
-                        var concVM = mk as NCOrderVM;
+                        var concVM = objGeneralVM as NCOrderVM;
                         if ( concVM != null )
                         {
                             concVM.ExchStrValue = orderInfo.ExchangeCode;
@@ -668,7 +668,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         break;
                     case ReportsName.NetPosition:
-                        var npVM = mk as NetPositionVM;
+                        var npVM = objGeneralVM as NetPositionVM;
                         if ( npVM != null )
                         {
                             if ( orderInfo.ScripCode != null )

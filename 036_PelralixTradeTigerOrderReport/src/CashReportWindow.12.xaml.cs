@@ -191,9 +191,9 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                ExpandCollapseAllRow(sd, expand);
-                ExpandCollapseAllRow(sx, expand);
-                ExpandCollapseAllRow(tq, expand);
+                ExpandCollapseAllRow(grdPending, expand);
+                ExpandCollapseAllRow(grdExecuted, expand);
+                ExpandCollapseAllRow(grdOthers, expand);
             }
             catch (Exception ex)
             {

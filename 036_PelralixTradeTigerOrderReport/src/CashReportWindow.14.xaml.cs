@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 e.FilterCriteria = null;
                 // If the data context is not an NCOrderVM, the grid stays unfiltered, because the
                 // criteria were already cleared above.
-                NCOrderVM p = (object) this.mk as NCOrderVM;
+                NCOrderVM p = (object) this.objGeneralVM as NCOrderVM;
                 if (p == null)
                 {
                     return;
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The client list handles its own navigation keys first; Ctrl shortcuts and Return
                 // are processed afterwards, even if that handler acted on the key.
-                this.nq.HandleKeyDown(e, false);
+                this.cmbCustomerList.HandleKeyDown(e, false);
                 if (GeneralEvents.IsCtrlKeyPressed(e))
                 {
                     // A WPF Key name is parsed into a Windows Forms Keys value. A name with no
@@ -242,13 +242,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (AppConstants.GetInstance().IsAdvanceOrderEnabled && (this.OnInsideRptCustChanged != null))
                     {
-                        if (this.nq.SelectedItem != null)
+                        if (this.cmbCustomerList.SelectedItem != null)
                         {
                             // Compares by reference, so choosing the same client object again
                             // neither rewrites the preference nor raises the event.
-                            if (!ReferenceEquals(LoginDetails.GetClientPref(), this.nq.SelectedItem))
+                            if (!ReferenceEquals(LoginDetails.GetClientPref(), this.cmbCustomerList.SelectedItem))
                             {
-                                LoginDetails.SetClientPref(this.nq.SelectedItem as AdminUserInfo);
+                                LoginDetails.SetClientPref(this.cmbCustomerList.SelectedItem as AdminUserInfo);
                                 this.OnInsideRptCustChanged(this.ReportName);
                             }
                         }
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.TradeList:
                         // Queued on the grid's dispatcher, so it runs after this handler returns
                         // rather than in line with the steps below.
-                        this.sd.Dispatcher.BeginInvoke(new Action(this.IC));
+                        this.grdPending.Dispatcher.BeginInvoke(new Action(this.IC));
                         this.UpdateRecordCount();
                         // With no rows, the status is set and the method returns early, so layout
                         // restore and BC() are skipped for an empty trade list.
@@ -304,12 +304,12 @@ namespace Pelralix.TradeTiger.OrderReport
                         lock (this.sd)
                         {
                             this.RestoreGridLayout();
-                            NCOrderVM viewModel = (object) this.mk as NCOrderVM;
+                            NCOrderVM viewModel = (object) this.objGeneralVM as NCOrderVM;
                             if (viewModel != null)
                             {
                                 viewModel.UpdateColumnWidths();
                             }
-                            this.sd.Dispatcher.BeginInvoke(new Action(this.JC));
+                            this.grdPending.Dispatcher.BeginInvoke(new Action(this.JC));
                             // After a reconnect, the detail report is cleared and reloaded once.
                             // The flag is reset so later completions do not reload it again.
                             if (Constants.IsLoginReconncet && (this.OnUpdateDetailsReport != null))
@@ -322,21 +322,21 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 this.OnResizeRptWnd(this.ReportName);
                             }
-                            this.sd.Dispatcher.BeginInvoke(new Action(this.KC));
+                            this.grdPending.Dispatcher.BeginInvoke(new Action(this.KC));
                         }
                         break;
 
                     case ReportsName.CDetails:
                         // The items source is cleared before rebinding, so the grid drops rows
                         // from an earlier load.
-                        this.ui.ItemsSource = null;
+                        this.gridOtherReports.ItemsSource = null;
                         this.C(false);
                         this.LB();
                         return;
 
                     case ReportsName.Deliveries:
                     case ReportsName.NetPositionWithCharges:
-                        this.ui.ItemsSource = null;
+                        this.gridOtherReports.ItemsSource = null;
                         this.C(false);
                         this.ShowNoRecordsMessage();
                         this.BB();
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     case ReportsName.NetPosition:
                     case ReportsName.CPnLSummary:
-                        this.ui.ItemsSource = null;
+                        this.gridOtherReports.ItemsSource = null;
                         this.C(false);
                         this.UpdateRecordCount();
                         this.ShowNoRecordsMessage();
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // Rows exist, so focus moves to the first row. TopRowIndex is only reset
                         // for report names other than these two, which never happens inside this
                         // case, so scroll position is kept.
-                        if (this.ui.VisibleRowCount > 0)
+                        if (this.gridOtherReports.VisibleRowCount > 0)
                         {
                             if (this.ReportName != ReportsName.CPnLSummary)
                             {
@@ -374,53 +374,53 @@ namespace Pelralix.TradeTiger.OrderReport
                         break;
 
                     case ReportsName.CashObligation:
-                        this.ui.ItemsSource = ReportsData.GetInstance().cashOblig.lstObligation;
-                        this.ui.RefreshData();
+                        this.gridOtherReports.ItemsSource = ReportsData.GetInstance().cashOblig.lstObligation;
+                        this.gridOtherReports.RefreshData();
                         // Only this case checks that the column exists. The obligation cases below
                         // index PendingAmount directly, and if the column is absent the exception
                         // is logged and BC() is skipped.
-                        if (this.ui.Columns["PendingAmount"] != null)
+                        if (this.gridOtherReports.Columns["PendingAmount"] != null)
                         {
-                            if (this.ui.Columns["PendingAmount"].Visible)
+                            if (this.gridOtherReports.Columns["PendingAmount"].Visible)
                             {
-                                this.ui.Columns["PendingAmount"].Visible = false;
+                                this.gridOtherReports.Columns["PendingAmount"].Visible = false;
                             }
                         }
                         break;
 
                     case ReportsName.ShareObligation:
-                        this.ui.ItemsSource = ReportsData.GetInstance().shareOblig.lstShareObligation;
-                        this.ui.RefreshData();
-                        if (this.ui.Columns["PendingAmount"].Visible)
+                        this.gridOtherReports.ItemsSource = ReportsData.GetInstance().shareOblig.lstShareObligation;
+                        this.gridOtherReports.RefreshData();
+                        if (this.gridOtherReports.Columns["PendingAmount"].Visible)
                         {
-                            this.ui.Columns["PendingAmount"].Visible = false;
+                            this.gridOtherReports.Columns["PendingAmount"].Visible = false;
                         }
                         break;
 
                     case ReportsName.DetailObligation:
-                        this.ui.ItemsSource = ReportsData.GetInstance().srDetail.lstSRDetail;
-                        this.ui.RefreshData();
+                        this.gridOtherReports.ItemsSource = ReportsData.GetInstance().srDetail.lstSRDetail;
+                        this.gridOtherReports.RefreshData();
                         this.BB();
-                        if (this.ui.Columns["PendingAmount"].Visible)
+                        if (this.gridOtherReports.Columns["PendingAmount"].Visible)
                         {
-                            this.ui.Columns["PendingAmount"].Visible = false;
+                            this.gridOtherReports.Columns["PendingAmount"].Visible = false;
                         }
                         break;
 
                     case ReportsName.Inquiry:
-                        this.ui.ItemsSource = ReportsData.GetInstance().dpDetail.LstDPDetail;
-                        this.ui.RefreshData();
+                        this.gridOtherReports.ItemsSource = ReportsData.GetInstance().dpDetail.LstDPDetail;
+                        this.gridOtherReports.RefreshData();
                         this.BB();
-                        if (this.ui.Columns["PendingAmount"].Visible)
+                        if (this.gridOtherReports.Columns["PendingAmount"].Visible)
                         {
-                            this.ui.Columns["PendingAmount"].Visible = false;
+                            this.gridOtherReports.Columns["PendingAmount"].Visible = false;
                         }
                         break;
 
                     case ReportsName.EDISDetails:
                     {
-                        this.um.ItemsSource = ReportsData.GetInstance().emfDetail.LstEMFDetail;
-                        this.um.RefreshData();
+                        this.gridEMFDetails.ItemsSource = ReportsData.GetInstance().emfDetail.LstEMFDetail;
+                        this.gridEMFDetails.RefreshData();
                         ReportsData.GetInstance().UpdateReportStatus(ReportsName.EDISDetails, Constants.ReportStatus.Completed);
                         this.BB();
                         // If no delivery row is checked, every row is checked and select-all is
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail.Remove(key);
                         }
-                        this.um.ItemsSource = ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail;
+                        this.gridEMFDetails.ItemsSource = ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail;
                         if (!enabled)
                         {
                             foreach (EMFToDPDetail drSelectedRow in ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail)
@@ -527,11 +527,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Trade list grids are scrolled to the top. The two extra grids are scrolled
                     // only while that option is checked; calling .Value on an unset check box
                     // would throw.
-                    this.C(this.se, 0.0);
-                    if (this.oe.IsChecked.Value)
+                    this.C(this.gvPending, 0.0);
+                    if (this.chkOrderGroup.IsChecked.Value)
                     {
-                        this.C(this.sy, 0.0);
-                        this.C(this.tr, 0.0);
+                        this.C(this.gvExecuted, 0.0);
+                        this.C(this.gvOthers, 0.0);
                     }
                 }
                 else
@@ -572,11 +572,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     // matching grid is passed.
                     if ((this.ReportName == ReportsName.EDIS2Details) || (this.ReportName == ReportsName.EDISDetails))
                     {
-                        this.N(this.um, false);
+                        this.N(this.gridEMFDetails, false);
                     }
                     else
                     {
-                        this.N(this.ui, false);
+                        this.N(this.gridOtherReports, false);
                     }
                     this.Y();
                     this.J(this.dcc());
@@ -639,7 +639,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 TableView tableView = null;
                 if (this.ReportName == ReportsName.TradeList)
                 {
-                    tableView = this.se;
+                    tableView = this.gvPending;
                 }
                 if (tableView != null)
                 {
@@ -663,13 +663,13 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                this.ExpandRows(this.sd);
+                this.ExpandRows(this.grdPending);
                 // The two extra grids are expanded only while the option is checked, matching
                 // ScrollGridsToTop.
-                if (this.oe.IsChecked.Value)
+                if (this.chkOrderGroup.IsChecked.Value)
                 {
-                    this.ExpandRows(this.sx);
-                    this.ExpandRows(this.tq);
+                    this.ExpandRows(this.grdExecuted);
+                    this.ExpandRows(this.grdOthers);
                 }
             }
             catch (Exception exception)

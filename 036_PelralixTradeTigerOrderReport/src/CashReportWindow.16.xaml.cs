@@ -214,17 +214,17 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (ReportName == ReportsName.Position)
                 {
-                    RestoreLayout(sd, false);
+                    RestoreLayout(grdPending, false);
 
-                    bool? allColumns = oe.IsChecked;
+                    bool? allColumns = chkOrderGroup.IsChecked;
                     // The value is read with .Value, so an indeterminate check box throws here and
                     // the rest of the restore is skipped.
                     if (allColumns.Value)
                     {
                         // With all columns shown, the two lower position grids get their layouts
                         // too and are then synced so the three stacked grids line up.
-                        RestoreLayout(sx, false);
-                        RestoreLayout(tq, false);
+                        RestoreLayout(grdExecuted, false);
+                        RestoreLayout(grdOthers, false);
                         SyncAllColumnsLayout();
                     }
 
@@ -234,14 +234,14 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // The trade report only expands its groups here; its saved layout is not
                     // restored on this path.
-                    ui.ExpandAllGroups();
+                    gridOtherReports.ExpandAllGroups();
                 }
                 else
                 {
-                    RestoreLayout(ui, false);
+                    RestoreLayout(gridOtherReports, false);
                     // Column change watchers are attached after the restore so the restore's own
                     // width changes go through the same handler that enables the window again.
-                    ActualWidthColumns(ui);
+                    ActualWidthColumns(gridOtherReports);
                 }
 
                 WriteBudleXmlParser();
@@ -260,11 +260,11 @@ namespace Pelralix.TradeTiger.OrderReport
             GridControl grid;
             if (ReportName == ReportsName.Position)
             {
-                grid = sd;
+                grid = grdPending;
             }
             else
             {
-                grid = ui;
+                grid = gridOtherReports;
             }
 
             RestoreLayout(grid, false);
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         // The header style comes from the position grid's resources and is applied
                         // to the status column of whichever grid raised the event.
-                        var defaultHead = sd.FindResource("SGColumnDefaultHeader") as Style;
+                        var defaultHead = grdPending.FindResource("SGColumnDefaultHeader") as Style;
 
                         if (grid != null)
                         {
@@ -602,26 +602,26 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (e.Key == Key.Down)
                     {
-                        if (sender == sd)
+                        if (sender == grdPending)
                         {
                             // A jump happens only if the target grid has rows; the focused column
                             // is carried over by field name, so the target grid needs a column
                             // with the same field name.
-                            if (sx.VisibleRowCount > 0)
+                            if (grdExecuted.VisibleRowCount > 0)
                             {
-                                sx.Focus();
-                                sx.View.FocusedRowHandle = 0;
-                                ((TableView)sx.View).FocusedColumn = sx.Columns[((TableView)sd.View).FocusedColumn.FieldName];
+                                grdExecuted.Focus();
+                                grdExecuted.View.FocusedRowHandle = 0;
+                                ((TableView)grdExecuted.View).FocusedColumn = grdExecuted.Columns[((TableView)grdPending.View).FocusedColumn.FieldName];
                                 e.Handled = true;
                             }
                         }
-                        else if (sender == sx)
+                        else if (sender == grdExecuted)
                         {
-                            if (tq.VisibleRowCount > 0)
+                            if (grdOthers.VisibleRowCount > 0)
                             {
-                                tq.Focus();
-                                tq.View.FocusedRowHandle = 0;
-                                ((TableView)tq.View).FocusedColumn = tq.Columns[((TableView)sx.View).FocusedColumn.FieldName];
+                                grdOthers.Focus();
+                                grdOthers.View.FocusedRowHandle = 0;
+                                ((TableView)grdOthers.View).FocusedColumn = grdOthers.Columns[((TableView)grdExecuted.View).FocusedColumn.FieldName];
                                 e.Handled = true;
                             }
 
@@ -629,25 +629,25 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     if (e.Key == Key.Up)
                     {
-                        if (sender == tq)
+                        if (sender == grdOthers)
                         {
-                            if (sx.VisibleRowCount > 0)
+                            if (grdExecuted.VisibleRowCount > 0)
                             {
-                                sx.Focus();
+                                grdExecuted.Focus();
                                 // Moving up lands on the last visible row of the grid above,
                                 // matching where plain Up would continue.
-                                sx.View.FocusedRowHandle = sx.VisibleRowCount - 1;
-                                ((TableView)sx.View).FocusedColumn = sx.Columns[((TableView)tq.View).FocusedColumn.FieldName];
+                                grdExecuted.View.FocusedRowHandle = grdExecuted.VisibleRowCount - 1;
+                                ((TableView)grdExecuted.View).FocusedColumn = grdExecuted.Columns[((TableView)grdOthers.View).FocusedColumn.FieldName];
                                 e.Handled = true;
                             }
                         }
-                        else if (sender == sx)
+                        else if (sender == grdExecuted)
                         {
-                            if (sd.VisibleRowCount > 0)
+                            if (grdPending.VisibleRowCount > 0)
                             {
-                                sd.Focus();
-                                sd.View.FocusedRowHandle = sd.VisibleRowCount - 1;
-                                ((TableView)sd.View).FocusedColumn = sd.Columns[((TableView)sx.View).FocusedColumn.FieldName];
+                                grdPending.Focus();
+                                grdPending.View.FocusedRowHandle = grdPending.VisibleRowCount - 1;
+                                ((TableView)grdPending.View).FocusedColumn = grdPending.Columns[((TableView)grdExecuted.View).FocusedColumn.FieldName];
                                 e.Handled = true;
                             }
                         }
@@ -657,28 +657,28 @@ namespace Pelralix.TradeTiger.OrderReport
                 // its first; other keys fall through to the grid.
                 if (e.Key == Key.Down)
                 {
-                    if (sender == sd)
+                    if (sender == grdPending)
                     {
-                        if (sd.VisibleRowCount - 1 == sd.View.FocusedRowHandle)
+                        if (grdPending.VisibleRowCount - 1 == grdPending.View.FocusedRowHandle)
                         {
-                            if (sx.VisibleRowCount > 0)
+                            if (grdExecuted.VisibleRowCount > 0)
                             {
-                                sx.Focus();
-                                sx.View.FocusedRowHandle = 0;
-                                ((TableView)sx.View).FocusedColumn = sx.Columns[((TableView)sd.View).FocusedColumn.FieldName];
+                                grdExecuted.Focus();
+                                grdExecuted.View.FocusedRowHandle = 0;
+                                ((TableView)grdExecuted.View).FocusedColumn = grdExecuted.Columns[((TableView)grdPending.View).FocusedColumn.FieldName];
                                 e.Handled = true;
                             }
                         }
                     }
-                    else if (sender == sx)
+                    else if (sender == grdExecuted)
                     {
-                        if (sx.VisibleRowCount - 1 == sx.View.FocusedRowHandle)
+                        if (grdExecuted.VisibleRowCount - 1 == grdExecuted.View.FocusedRowHandle)
                         {
-                            if (tq.VisibleRowCount > 0)
+                            if (grdOthers.VisibleRowCount > 0)
                             {
-                                tq.Focus();
-                                tq.View.FocusedRowHandle = 0;
-                                ((TableView)tq.View).FocusedColumn = tq.Columns[((TableView)sx.View).FocusedColumn.FieldName];
+                                grdOthers.Focus();
+                                grdOthers.View.FocusedRowHandle = 0;
+                                ((TableView)grdOthers.View).FocusedColumn = grdOthers.Columns[((TableView)grdExecuted.View).FocusedColumn.FieldName];
                                 e.Handled = true;
                             }
                         }
@@ -686,28 +686,28 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 else if (e.Key == Key.Up)
                 {
-                    if (sender == tq)
+                    if (sender == grdOthers)
                     {
-                        if (tq.View.FocusedRowHandle == 0)
+                        if (grdOthers.View.FocusedRowHandle == 0)
                         {
-                            if (sx.VisibleRowCount > 0)
+                            if (grdExecuted.VisibleRowCount > 0)
                             {
-                                sx.Focus();
-                                sx.View.FocusedRowHandle = sx.VisibleRowCount - 1;
-                                ((TableView)sx.View).FocusedColumn = sx.Columns[((TableView)tq.View).FocusedColumn.FieldName];
+                                grdExecuted.Focus();
+                                grdExecuted.View.FocusedRowHandle = grdExecuted.VisibleRowCount - 1;
+                                ((TableView)grdExecuted.View).FocusedColumn = grdExecuted.Columns[((TableView)grdOthers.View).FocusedColumn.FieldName];
                                 e.Handled = true;
                             }
                         }
                     }
-                    else if (sender == sx)
+                    else if (sender == grdExecuted)
                     {
-                        if (sx.View.FocusedRowHandle == 0)
+                        if (grdExecuted.View.FocusedRowHandle == 0)
                         {
-                            if (sd.VisibleRowCount > 0)
+                            if (grdPending.VisibleRowCount > 0)
                             {
-                                sd.Focus();
-                                sd.View.FocusedRowHandle = sd.VisibleRowCount - 1;
-                                ((TableView)sd.View).FocusedColumn = sd.Columns[((TableView)sx.View).FocusedColumn.FieldName];
+                                grdPending.Focus();
+                                grdPending.View.FocusedRowHandle = grdPending.VisibleRowCount - 1;
+                                ((TableView)grdPending.View).FocusedColumn = grdPending.Columns[((TableView)grdExecuted.View).FocusedColumn.FieldName];
                                 e.Handled = true;
                             }
                         }
@@ -764,14 +764,14 @@ namespace Pelralix.TradeTiger.OrderReport
                         // comparison is always false and the check lets every width through.
                         if (!actualWidth.Equals(double.NaN))
                         {
-                            bool? allColumns = oe.IsChecked;
+                            bool? allColumns = chkOrderGroup.IsChecked;
                             // With all columns shown, each width change in the main position grid
                             // is copied to the same field in the two lower grids, so all three
                             // grids need matching field names.
                             if (allColumns == true)
                             {
-                                sx.Columns[_sender.FieldName].Width = _sender.ActualWidth;
-                                tq.Columns[_sender.FieldName].Width = _sender.ActualWidth;
+                                grdExecuted.Columns[_sender.FieldName].Width = _sender.ActualWidth;
+                                grdOthers.Columns[_sender.FieldName].Width = _sender.ActualWidth;
                             }
                         }
                     }

@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (senderTableView.Name == Global.Constants.OrderBookViewName)
                 {
-                    var checkboxChecked = this.oe.IsChecked;
+                    var checkboxChecked = this.chkOrderGroup.IsChecked;
                     if (checkboxChecked == true)
                     {
                         // While mv is clear, a Time sort on the main grid is not copied to the
@@ -37,12 +37,12 @@ namespace Pelralix.TradeTiger.OrderReport
                         // Status descending instead.
                         if (view.FieldName == "Time" && mv == false)
                         {
-                            if (this.sx.Columns["Time"] != null) this.sx.Columns["Time"].SortOrder = ColumnSortOrder.None;
-                            if (this.sx.Columns["Status"] != null)
+                            if (this.grdExecuted.Columns["Time"] != null) this.grdExecuted.Columns["Time"].SortOrder = ColumnSortOrder.None;
+                            if (this.grdExecuted.Columns["Status"] != null)
                             {
-                                if (this.sx.Columns["Status"].SortOrder != ColumnSortOrder.Descending)
+                                if (this.grdExecuted.Columns["Status"].SortOrder != ColumnSortOrder.Descending)
                                 {
-                                    this.sx.Columns["Status"].SortOrder = ColumnSortOrder.Descending;
+                                    this.grdExecuted.Columns["Status"].SortOrder = ColumnSortOrder.Descending;
                                 }
                             }
                         }
@@ -51,23 +51,23 @@ namespace Pelralix.TradeTiger.OrderReport
                             // For any other column, the forced Status sort is removed first, so
                             // the mirrored column becomes the child grid's sort rather than one
                             // more sort level after Status.
-                            if (this.sx.Columns["Status"] != null)//For order book child order sorting issue
+                            if (this.grdExecuted.Columns["Status"] != null)//For order book child order sorting issue
                             {
-                                if (this.sx.Columns["Status"].SortOrder != ColumnSortOrder.None)
+                                if (this.grdExecuted.Columns["Status"].SortOrder != ColumnSortOrder.None)
                                 {
-                                    this.sx.Columns["Status"].SortOrder = ColumnSortOrder.None;
+                                    this.grdExecuted.Columns["Status"].SortOrder = ColumnSortOrder.None;
                                 }
                             }
-                            if (this.sx.Columns[view.FieldName] != null)
+                            if (this.grdExecuted.Columns[view.FieldName] != null)
                             {
-                                this.sx.Columns[view.FieldName].SortOrder = senderTableView.Columns[view.FieldName].SortOrder;
+                                this.grdExecuted.Columns[view.FieldName].SortOrder = senderTableView.Columns[view.FieldName].SortOrder;
                             }
                         }
                         // The child-pending grid always mirrors the main grid's sort for this
                         // column, with no Status special case.
-                        if (this.tq.Columns[view.FieldName] != null)
+                        if (this.grdOthers.Columns[view.FieldName] != null)
                         {
-                            this.tq.Columns[view.FieldName].SortOrder = senderTableView.Columns[view.FieldName].SortOrder;
+                            this.grdOthers.Columns[view.FieldName].SortOrder = senderTableView.Columns[view.FieldName].SortOrder;
                         }
                     }
                 }
@@ -117,15 +117,15 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (senderTableView.Name == Global.Constants.OrderBookViewName)
                     {
-                        var checkboxChecked = this.oe.IsChecked;
+                        var checkboxChecked = this.chkOrderGroup.IsChecked;
                         if (checkboxChecked == true)
                         {
                             // Visibility is copied before VisibleIndex, because the index only
                             // places a column that is already visible.
-                            this.sx.Columns[view.FieldName].Visible = view.Visible;
-                            this.tq.Columns[view.FieldName].Visible = view.Visible;
-                            this.sx.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
-                            this.tq.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
+                            this.grdExecuted.Columns[view.FieldName].Visible = view.Visible;
+                            this.grdOthers.Columns[view.FieldName].Visible = view.Visible;
+                            this.grdExecuted.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
+                            this.grdOthers.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
                         }
                     }
                     // Pending report columns are refitted on their own grid. Any other grid refits
@@ -161,18 +161,18 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (senderTableView.Name == Global.Constants.OrderBookViewName)
                     {
-                        var checkboxChecked = this.oe.IsChecked;
+                        var checkboxChecked = this.chkOrderGroup.IsChecked;
                         if (checkboxChecked == true)
                         {
                             // Child grids may lack some main-grid columns, so each lookup is
                             // checked before the index is copied.
-                            if (this.sx.Columns[view.FieldName] != null)
+                            if (this.grdExecuted.Columns[view.FieldName] != null)
                             {
-                                this.sx.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
+                                this.grdExecuted.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
                             }
-                            if (this.tq.Columns[view.FieldName] != null)
+                            if (this.grdOthers.Columns[view.FieldName] != null)
                             {
-                                this.tq.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
+                                this.grdOthers.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
                             }
                         }
                     }
@@ -228,15 +228,15 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch (((OrderReportGrids)Enum.Parse(typeof(OrderReportGrids), grdContrl.Name)))
                 {
                     case OrderReportGrids.Executed:
-                        GridRePaint(sd); //DashbBoard Grid
+                        GridRePaint(grdPending); //DashbBoard Grid
                         nl = 2;
                         break;
                     case OrderReportGrids.ChildOrderExecuted:
-                        GridRePaint(sx); // Child Order Grid
+                        GridRePaint(grdExecuted); // Child Order Grid
                         nl = 2;
                         break;
                     case OrderReportGrids.ChildOrderPending:
-                        GridRePaint(tq); // Child Order Pending Grid
+                        GridRePaint(grdOthers); // Child Order Pending Grid
                         nl = 2;
                         break;
 
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // A right-click on the group panel is passed on to the shared column-header
                     // menu handling for the main grid.
-                    Global.EventHandlerInReportsWindow.InvokeHandlingForColumnHeaderMenuEvent(this, this.sd, null);
+                    Global.EventHandlerInReportsWindow.InvokeHandlingForColumnHeaderMenuEvent(this, this.grdPending, null);
                 }
                 else if (e.MenuType == GridMenuType.Column)
                 {
@@ -368,23 +368,23 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch (NameOfReport)
                 {
                     case ReportsName.OrderBook:
-                        this.sd.ClearSorting();
+                        this.grdPending.ClearSorting();
                         // The Order Book defaults to newest first. The other reports default to
                         // oldest first on their date or time column.
-                        if (this.sd.Columns["Time"] != null) this.sd.Columns["Time"].SortOrder = ColumnSortOrder.Descending;
+                        if (this.grdPending.Columns["Time"] != null) this.grdPending.Columns["Time"].SortOrder = ColumnSortOrder.Descending;
                         break;
                     case ReportsName.AllOrdersLog:
-                        this.ui.ClearSorting();
-                        if (this.ui.Columns["OrderDateTime"] != null) this.ui.Columns["OrderDateTime"].SortOrder = ColumnSortOrder.Ascending;
+                        this.gridOtherReports.ClearSorting();
+                        if (this.gridOtherReports.Columns["OrderDateTime"] != null) this.gridOtherReports.Columns["OrderDateTime"].SortOrder = ColumnSortOrder.Ascending;
                         break;
                     case ReportsName.PendingOrders:
-                        this.ui.ClearSorting();
-                        if (this.ui.Columns["Time"] != null) this.ui.Columns["Time"].SortOrder = ColumnSortOrder.Ascending;
+                        this.gridOtherReports.ClearSorting();
+                        if (this.gridOtherReports.Columns["Time"] != null) this.gridOtherReports.Columns["Time"].SortOrder = ColumnSortOrder.Ascending;
                         break;
                     case ReportsName.FundOrderLog:
                     case ReportsName.BankAccountLog:
-                        this.um.ClearSorting();
-                        if (this.um.Columns["OrderDateTime"] != null) this.um.Columns["OrderDateTime"].SortOrder = ColumnSortOrder.Ascending;
+                        this.gridEMFDetails.ClearSorting();
+                        if (this.gridEMFDetails.Columns["OrderDateTime"] != null) this.gridEMFDetails.Columns["OrderDateTime"].SortOrder = ColumnSortOrder.Ascending;
                         break;
                 }
             }
@@ -398,27 +398,27 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                foreach (var column in this.sd.Columns)
+                foreach (var column in this.grdPending.Columns)
                 {
-                    if (this.sx.Columns[column.FieldName] != null)
+                    if (this.grdExecuted.Columns[column.FieldName] != null)
                     {
-                        if (this.tq.Columns[column.FieldName] != null)
+                        if (this.grdOthers.Columns[column.FieldName] != null)
                         {
                             // ActualWidth is the rendered width, so the child columns line up with
                             // what the main grid currently shows, including best-fit results.
-                            this.sx.Columns[column.FieldName].Width = column.ActualWidth;
+                            this.grdExecuted.Columns[column.FieldName].Width = column.ActualWidth;
 
-                            this.tq.Columns[column.FieldName].Width = column.ActualWidth;
+                            this.grdOthers.Columns[column.FieldName].Width = column.ActualWidth;
 
-                            this.sx.Columns[column.FieldName].Visible = column.Visible;
+                            this.grdExecuted.Columns[column.FieldName].Visible = column.Visible;
 
-                            this.tq.Columns[column.FieldName].Visible = column.Visible;
+                            this.grdOthers.Columns[column.FieldName].Visible = column.Visible;
 
-                            this.sx.Columns[column.FieldName].VisibleIndex = column.VisibleIndex;
+                            this.grdExecuted.Columns[column.FieldName].VisibleIndex = column.VisibleIndex;
 
-                            this.tq.Columns[column.FieldName].VisibleIndex = column.VisibleIndex;
+                            this.grdOthers.Columns[column.FieldName].VisibleIndex = column.VisibleIndex;
 
-                            this.tq.Columns[column.FieldName].SortOrder = column.SortOrder;
+                            this.grdOthers.Columns[column.FieldName].SortOrder = column.SortOrder;
 
                             // A descending Time sort with mv clear is not copied to the
                             // child-executed grid. Status descending is applied there instead, and
@@ -427,16 +427,16 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 if (column.SortOrder == ColumnSortOrder.Descending && !mv)
                                 {
-                                    this.sx.Columns["Status"].SortOrder = ColumnSortOrder.Descending;
+                                    this.grdExecuted.Columns["Status"].SortOrder = ColumnSortOrder.Descending;
                                     continue;
                                 }
                             }
                             // An existing Status sort on the child-executed grid is kept unless it
                             // is None or mv is set, so the forced Status order is not overwritten
                             // by the main grid's Status column.
-                            if (column.FieldName != "Status" || this.sx.Columns["Status"].SortOrder == ColumnSortOrder.None || mv)
+                            if (column.FieldName != "Status" || this.grdExecuted.Columns["Status"].SortOrder == ColumnSortOrder.None || mv)
                             {
-                                this.sx.Columns[column.FieldName].SortOrder = column.SortOrder;
+                                this.grdExecuted.Columns[column.FieldName].SortOrder = column.SortOrder;
                             }
                         }
                     }
@@ -452,14 +452,14 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                foreach (var column in this.sd.Columns)
+                foreach (var column in this.grdPending.Columns)
                 {
                     // There is no lookup check here. Every main-grid column is assumed to exist in
                     // both child grids, and the first one that is absent ends the loop through the
                     // catch block.
-                    this.sx.Columns[column.FieldName].Width = column.ActualWidth;
+                    this.grdExecuted.Columns[column.FieldName].Width = column.ActualWidth;
 
-                    this.tq.Columns[column.FieldName].Width = column.ActualWidth;
+                    this.grdOthers.Columns[column.FieldName].Width = column.ActualWidth;
                 }
             }
             catch (Exception ex)
@@ -478,18 +478,18 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (grid.Name == Global.Constants.OrderBookViewName)
                     {
-                        this.sy.FocusedRow = null;
-                        this.tr.FocusedRow = null;
+                        this.gvExecuted.FocusedRow = null;
+                        this.gvOthers.FocusedRow = null;
                     }
                     else if (grid.Name == Global.Constants.ViewPendingOrdersGridName)
                     {
-                        this.se.FocusedRow = null;
-                        this.tr.FocusedRow = null;
+                        this.gvPending.FocusedRow = null;
+                        this.gvOthers.FocusedRow = null;
                     }
                     else
                     {
-                        this.se.FocusedRow = null;
-                        this.sy.FocusedRow = null;
+                        this.gvPending.FocusedRow = null;
+                        this.gvExecuted.FocusedRow = null;
                     }
                 }
             }
@@ -517,14 +517,14 @@ namespace Pelralix.TradeTiger.OrderReport
                     // When the checkbox is unchecked, only the main table view counts. When it is
                     // checked, the order of priority is main, then child-executed, then
                     // child-pending. If none has focus the result is null.
-                    var checkboxChecked = this.oe.IsChecked;
+                    var checkboxChecked = this.chkOrderGroup.IsChecked;
                     if (checkboxChecked != true)
                     {
-                        if (se.FocusedRow != null) activeGrid = se;
+                        if (gvPending.FocusedRow != null) activeGrid = gvPending;
                     }
-                    else if (se.FocusedRow != null) activeGrid = se;
-                    else if (sy.FocusedRow != null) activeGrid = sy;
-                    else if (tr.FocusedRow != null) activeGrid = tr;
+                    else if (gvPending.FocusedRow != null) activeGrid = gvPending;
+                    else if (gvExecuted.FocusedRow != null) activeGrid = gvExecuted;
+                    else if (gvOthers.FocusedRow != null) activeGrid = gvOthers;
                 }
                 else
                 {
@@ -548,14 +548,14 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 if (NameOfReport == ReportsName.OrderBook)
                 {
-                    var checkboxChecked = this.oe.IsChecked;
+                    var checkboxChecked = this.chkOrderGroup.IsChecked;
                     if (checkboxChecked != true)
                     {
-                        if (se.FocusedRow != null) activeGrid = se.FocusedRow;
+                        if (gvPending.FocusedRow != null) activeGrid = gvPending.FocusedRow;
                     }
-                    else if (se.FocusedRow != null) activeGrid = se.FocusedRow;
-                    else if (sy.FocusedRow != null) activeGrid = sy.FocusedRow;
-                    else if (tr.FocusedRow != null) activeGrid = tr.FocusedRow;
+                    else if (gvPending.FocusedRow != null) activeGrid = gvPending.FocusedRow;
+                    else if (gvExecuted.FocusedRow != null) activeGrid = gvExecuted.FocusedRow;
+                    else if (gvOthers.FocusedRow != null) activeGrid = gvOthers.FocusedRow;
                 }
                 else
                 {
@@ -583,14 +583,14 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 if (NameOfReport == ReportsName.OrderBook)
                 {
-                    var checkboxChecked = this.oe.IsChecked;
+                    var checkboxChecked = this.chkOrderGroup.IsChecked;
                     if (checkboxChecked != true)
                     {
-                        if (se.FocusedRow != null) index = se.FocusedRowHandle;
+                        if (gvPending.FocusedRow != null) index = gvPending.FocusedRowHandle;
                     }
-                    else if (se.FocusedRow != null) index = se.FocusedRowHandle;
-                    else if (sy.FocusedRow != null) index = sy.FocusedRowHandle;
-                    else if (tr.FocusedRow != null) index = tr.FocusedRowHandle;
+                    else if (gvPending.FocusedRow != null) index = gvPending.FocusedRowHandle;
+                    else if (gvExecuted.FocusedRow != null) index = gvExecuted.FocusedRowHandle;
+                    else if (gvOthers.FocusedRow != null) index = gvOthers.FocusedRowHandle;
                 }
                 else
                 {
@@ -618,12 +618,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // The total covers the main grid and both child grids. For example, 10 + 3 + 2
                     // gives 15 visible rows.
-                    count = this.sd.VisibleRowCount + this.sx.VisibleRowCount +
-                        this.tq.VisibleRowCount;
+                    count = this.grdPending.VisibleRowCount + this.grdExecuted.VisibleRowCount +
+                        this.grdOthers.VisibleRowCount;
                 }
                 else
                 {
-                    count = this.ui.VisibleRowCount;
+                    count = this.gridOtherReports.VisibleRowCount;
                 }
             }
             catch (Exception ex)
@@ -646,30 +646,30 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 if (NameOfReport == ReportsName.OrderBook)
                 {
-                    if (se.FocusedRow != null)
+                    if (gvPending.FocusedRow != null)
                     {
-                        index = se.FocusedRowHandle;
+                        index = gvPending.FocusedRowHandle;
                         // Negative row handles are skipped, so no cell value is read for them and
                         // null is returned.
-                        if (index >= 0) value = this.sd.GetCellValue(index, fieldName);
+                        if (index >= 0) value = this.grdPending.GetCellValue(index, fieldName);
                     }
-                    else if (sy.FocusedRow != null)
+                    else if (gvExecuted.FocusedRow != null)
                     {
-                        index = sy.FocusedRowHandle;
-                        if (index >= 0) value = this.sx.GetCellValue(index, fieldName);
+                        index = gvExecuted.FocusedRowHandle;
+                        if (index >= 0) value = this.grdExecuted.GetCellValue(index, fieldName);
                     }
                     else
                     {
                         // This falls back to the child-pending grid without checking its focused
                         // row. With no focus anywhere, its focused handle decides the result.
-                        index = tr.FocusedRowHandle;
-                        if (index >= 0) value = this.tq.GetCellValue(index, fieldName);
+                        index = gvOthers.FocusedRowHandle;
+                        if (index >= 0) value = this.grdOthers.GetCellValue(index, fieldName);
                     }
                 }
                 else
                 {
                     index = gvOtherReports.FocusedRowHandle;
-                    if (index >= 0) value = this.ui.GetCellValue(index, fieldName);
+                    if (index >= 0) value = this.gridOtherReports.GetCellValue(index, fieldName);
                 }
             }
             catch (Exception ex)
@@ -691,24 +691,24 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 if (NameOfReport == ReportsName.OrderBook)
                 {
-                    if (se.FocusedRow != null)
+                    if (gvPending.FocusedRow != null)
                     {
                         // The index is passed through unchecked. The grid is chosen by which view
                         // has focus, not by where the index came from.
-                        value = this.sd.GetCellValue(index, fieldName);
+                        value = this.grdPending.GetCellValue(index, fieldName);
                     }
-                    else if (sy.FocusedRow != null)
+                    else if (gvExecuted.FocusedRow != null)
                     {
-                        value = this.sx.GetCellValue(index, fieldName);
+                        value = this.grdExecuted.GetCellValue(index, fieldName);
                     }
                     else
                     {
-                        value = this.tq.GetCellValue(index, fieldName);
+                        value = this.grdOthers.GetCellValue(index, fieldName);
                     }
                 }
                 else
                 {
-                    value = this.ui.GetCellValue(index, fieldName);
+                    value = this.gridOtherReports.GetCellValue(index, fieldName);
                 }
             }
             catch (Exception ex)
@@ -725,7 +725,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Invoke runs the best-fit synchronously on the grid's dispatcher thread, so this
                 // method can be called from any thread and returns only after the columns are
                 // fitted.
-                sd.Dispatcher.Invoke(() =>
+                grdPending.Dispatcher.Invoke(() =>
                 {
                     sd.BestFitColumns();
                 });
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The main view shows its own horizontal scrollbar while the child area is hidden.
                 // ShowBottomProductTabStrip hides it again.
-                this.se.HorizontalScrollbarVisibility = ScrollBarVisibility.Auto;
+                this.gvPending.HorizontalScrollbarVisibility = ScrollBarVisibility.Auto;
                 this.sw.Visibility = Visibility.Collapsed;
                 this.tp.Visibility = Visibility.Collapsed;
                 // MinHeight is zeroed as well, because a non-zero MinHeight would keep the row
@@ -781,7 +781,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // This restores the width that HideBottomProductTabStrip set to 0.
                 sa.Width = new GridLength(22);
                 this.sc.Text = "";
-                this.se.HorizontalScrollbarVisibility = ScrollBarVisibility.Hidden;
+                this.gvPending.HorizontalScrollbarVisibility = ScrollBarVisibility.Hidden;
                 this.rr.Visibility = Visibility.Visible;
             }
             catch (Exception ex)

@@ -25,12 +25,12 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Grouping turns sorting off here, and ungrouping turns it back on. The two
                 // handlers must stay opposite.
-                Ui.Utils.SetSortProperty(se, false);
+                Ui.Utils.SetSortProperty(gvPending, false);
                 CommonMethods.ResetContextMenuOpacity(this);
                 AmendColumn();
-                Ui.Utils.SetGrouppedView(sd, null);
-                Ui.Utils.SetGrouppedView(sx, null);
-                Ui.Utils.SetGrouppedView(tq, null);
+                Ui.Utils.SetGrouppedView(grdPending, null);
+                Ui.Utils.SetGrouppedView(grdExecuted, null);
+                Ui.Utils.SetGrouppedView(grdOthers, null);
                 SetGridsOrderGroup(false);
                 ResetRightClickMenuOnGridsShift();
                 ResetGroupCount();
@@ -57,13 +57,13 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                ResetGroupCount(se, 0);
+                ResetGroupCount(gvPending, 0);
                 // The second and third group counts are reset only while that box is checked.
                 // Otherwise they keep their counts.
-                if (oe.IsChecked.GetValueOrDefault())
+                if (chkOrderGroup.IsChecked.GetValueOrDefault())
                 {
-                    ResetGroupCount(sy, 0);
-                    ResetGroupCount(tr, 0);
+                    ResetGroupCount(gvExecuted, 0);
+                    ResetGroupCount(gvOthers, 0);
                 }
             }
             catch (Exception ex)
@@ -81,15 +81,15 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                Ui.Utils.SetSortProperty(se, true);
+                Ui.Utils.SetSortProperty(gvPending, true);
                 CommonMethods.ResetContextMenuOpacity(this);
                 // The order group is rebuilt before the amended columns are set, so
                 // SetAmendedColumn sees the new grouping.
                 ms = SetOrderGroup();
                 SetAmendedColumn();
-                Ui.Utils.SetGrouppedView(sd, null);
-                Ui.Utils.SetGrouppedView(sx, null);
-                Ui.Utils.SetGrouppedView(tq, null);
+                Ui.Utils.SetGrouppedView(grdPending, null);
+                Ui.Utils.SetGrouppedView(grdExecuted, null);
+                Ui.Utils.SetGrouppedView(grdOthers, null);
                 SetGridsOrderGroup(false);
                 // Here the filter is reset before the group counts. The checked handler resets it
                 // last, after the column show/hide.
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Nothing is done for a click on an empty grid, so the focused-row reads below
                 // never run without a row.
-                if (ui.VisibleRowCount == 0)
+                if (gridOtherReports.VisibleRowCount == 0)
                 {
                     return;
                 }
@@ -132,12 +132,12 @@ namespace Pelralix.TradeTiger.OrderReport
                         case ReportsName.Cancelled:
                             {
                                 // A row without an ORDER_QTY_REMAINING value opens nothing.
-                                if (ui.GetFocusedRowCellValue(Columns.ORDER_QTY_REMAINING) == null)
+                                if (gridOtherReports.GetFocusedRowCellValue(Columns.ORDER_QTY_REMAINING) == null)
                                 {
                                     return;
                                 }
                                 string OrderQtyRemaining = string.Empty;
-                                OrderQtyRemaining = CommonMethods.ObjectToStr(ui.GetFocusedRowCellValue(Columns.ORDER_QTY_REMAINING));
+                                OrderQtyRemaining = CommonMethods.ObjectToStr(gridOtherReports.GetFocusedRowCellValue(Columns.ORDER_QTY_REMAINING));
                                 String valSelectedFilterInOrderView = null;
                                 // The filter value is passed only for this user type with advance
                                 // orders enabled. Everyone else passes null to OnLimitMouseUp.
@@ -307,11 +307,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         // These two paths read STATUS from different row handles: the selected row
                         // here, the focused row of gvOtherReports below.
-                        strSource = CommonMethods.ObjectToStr(ui.GetCellValue(GetSelectedRowHandle(), Columns.STATUS));
+                        strSource = CommonMethods.ObjectToStr(gridOtherReports.GetCellValue(GetSelectedRowHandle(), Columns.STATUS));
                     }
                     else if (user == Constants.User.Preferred_Broker)
                     {
-                        strSource = CommonMethods.ObjectToStr(ui.GetCellValue(gvOtherReports.FocusedRowHandle, Columns.STATUS));
+                        strSource = CommonMethods.ObjectToStr(gridOtherReports.GetCellValue(gvOtherReports.FocusedRowHandle, Columns.STATUS));
                     }
 
                     bool? canAddOrModify = null;
@@ -570,11 +570,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch (orderGroup)
                 {
                     case OrderGroup.ALL_ORDER:
-                        return sd;
+                        return grdPending;
                     case OrderGroup.OPEN_ORDER:
-                        return sx;
+                        return grdExecuted;
                     case OrderGroup.CLOSED_ORDER:
-                        return tq;
+                        return grdOthers;
                     default:
                         return null;
                 }
@@ -604,12 +604,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch (currentReports)
                 {
                     case ReportsName.Advanced_Orders:
-                        return sd;
+                        return grdPending;
                     case ReportsName.SLTP:
                     case ReportsName.AdvanceD:
-                        return um;
+                        return gridEMFDetails;
                     default:
-                        return ui;
+                        return gridOtherReports;
                 }
             }
             catch (Exception ex)
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                NCOrderVM vmNCOrder = this.mk as NCOrderVM;
+                NCOrderVM vmNCOrder = this.objGeneralVM as NCOrderVM;
                 if (vmNCOrder != null)
                 {
                     // The filter is applied only when the view model is an NCOrderVM. The report
@@ -781,7 +781,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (tableViewHitInfo.InRow || tableViewHitInfo.InRowCell)
                 {
                     // This grid is always searched, whichever grid raised the event.
-                    SearchSelectedScrip(ui);
+                    SearchSelectedScrip(gridOtherReports);
                 }
             }
             catch (Exception ex)

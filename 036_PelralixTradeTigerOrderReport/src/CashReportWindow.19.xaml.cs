@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
 						// The companion controls follow the new state only while oe is checked.
 						// Otherwise they keep their current state.
-						if (this.oe.IsChecked == true)
+						if (this.chkOrderGroup.IsChecked == true)
 						{
 							this.tk.IsEnabled = p;
 							this.ud.IsEnabled = p;
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						// This option toggles visibility, where the others toggle IsEnabled.
 						this.st.IsVisible = p;
 
-						if (this.oe.IsChecked == true)
+						if (this.chkOrderGroup.IsChecked == true)
 						{
 							this.tn.IsVisible = p;
 							this.ug.IsVisible = p;
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
 						this.sr.IsEnabled = p;
 
-						if (this.oe.IsChecked == true)
+						if (this.chkOrderGroup.IsChecked == true)
 						{
 							this.tl.IsEnabled = p;
 							this.ue.IsEnabled = p;
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
 							this.ss.IsEnabled = p;
 
-							if (this.oe.IsChecked == true)
+							if (this.chkOrderGroup.IsChecked == true)
 							{
 								this.tm.IsEnabled = p;
 								this.uf.IsEnabled = p;
@@ -176,9 +176,9 @@ namespace Pelralix.TradeTiger.OrderReport
 			try
 			{
 				// clear the filters.
-				this.sd.FilterString = null;
-				this.sx.FilterString = null;
-				this.tq.FilterString = null;
+				this.grdPending.FilterString = null;
+				this.grdExecuted.FilterString = null;
+				this.grdOthers.FilterString = null;
 
 				System.Text.StringBuilder filterString = new System.Text.StringBuilder();
 
@@ -193,11 +193,11 @@ namespace Pelralix.TradeTiger.OrderReport
 				// TrimEnd with a char array strips any trailing run of ' ', 'O' and 'R'
 				// characters, not the literal suffix. For "[ORDER_ID] = '7' OR " this gives
 				// "[ORDER_ID] = '7'", because the closing quote stops the trim.
-				this.sd.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(filterString.ToString().TrimEnd(" OR ".ToCharArray()));
+				this.grdPending.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(filterString.ToString().TrimEnd(" OR ".ToCharArray()));
 
-				this.sx.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(filterString.ToString());
+				this.grdExecuted.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(filterString.ToString());
 
-				this.tq.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(filterString.ToString());
+				this.grdOthers.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(filterString.ToString());
 			}
 			catch (System.Exception ex)
 			{
@@ -215,18 +215,18 @@ namespace Pelralix.TradeTiger.OrderReport
 
 						// BeginInvoke queues the clear on the grid's UI thread and returns at
 						// once, so the grid may still hold rows when this method ends.
-						this.sd.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(LC)/*clearCashReport*/);
+						this.grdPending.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(LC)/*clearCashReport*/);
 						break;
 
 					// Both MCast modify/cancel and exercise reports clear the um grid.
 					case ReportsName.MCastingModifyCancel:
 					case ReportsName.MCastingExercise:
-						this.um.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(MC)/*clearMCastReport*/);
+						this.gridEMFDetails.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(MC)/*clearMCastReport*/);
 						break;
 
 					default:
 						// Every report type not listed clears the ui grid.
-						this.ui.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(NC)/*clearOtherReport*/);
+						this.gridOtherReports.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(NC)/*clearOtherReport*/);
 						break;
 				}
 			}
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.OrderReport
 			try
 			{
 				// Focus is kept exclusive across the bracket grids only while oe is checked.
-				if (this.oe.IsChecked != true)
+				if (this.chkOrderGroup.IsChecked != true)
 					return;
 
 				if (sender is DevExpress.Xpf.Grid.TableView p)
@@ -266,30 +266,30 @@ namespace Pelralix.TradeTiger.OrderReport
 							// at most one row stays focused.
 							case /*ctrlName*/"gridBracketPending":
 
-								if (this.se.Grid != null)
+								if (this.gvPending.Grid != null)
 								{
-									this.sy.FocusedRow = null;
-									this.tr.FocusedRow = null;
+									this.gvExecuted.FocusedRow = null;
+									this.gvOthers.FocusedRow = null;
 								}
 
 								break;
 
 							case /*ctrlName*/"gridBracketInOrder":
 
-								if (this.sy.Grid != null)
+								if (this.gvExecuted.Grid != null)
 								{
-									this.se.FocusedRow = null;
-									this.tr.FocusedRow = null;
+									this.gvPending.FocusedRow = null;
+									this.gvOthers.FocusedRow = null;
 								}
 
 								break;
 
 							default:
 
-								if (this.tr.Grid != null)
+								if (this.gvOthers.Grid != null)
 								{
-									this.se.FocusedRow = null;
-									this.sy.FocusedRow = null;
+									this.gvPending.FocusedRow = null;
+									this.gvExecuted.FocusedRow = null;
 								}
 
 								break;
@@ -314,15 +314,15 @@ namespace Pelralix.TradeTiger.OrderReport
 			{
 				// Queued on the dispatcher, so ScrollIntoView runs after pending layout work. CB
 				// below runs first, synchronously.
-				this.sd.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(
+				this.grdPending.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(
 					delegate
 					{
 						// Only the se view is scrolled. The other bracket views are not touched
 						// here.
-						this.se.ScrollIntoView(dr);
+						this.gvPending.ScrollIntoView(dr);
 
 						System.Windows.RoutedEventArgs re = new System.Windows.RoutedEventArgs();
-						this.gridOrderReport_EndSorting(this.sd, re);
+						this.gridOrderReport_EndSorting(this.grdPending, re);
 					}));
 
 				this.CB();
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						case ReportsName.MCasting:
 						case ReportsName.MCastingCrossTrade:
 							// mk.A is given a zero span before mn starts.
-							this.mk.A(System.TimeSpan.Zero);
+							this.objGeneralVM.A(System.TimeSpan.Zero);
 							this.mn.Start();
 							break;
 					}
@@ -376,21 +376,21 @@ namespace Pelralix.TradeTiger.OrderReport
 			{
 				if (this.ReportsType == ReportsName.DealerBook)
 				{
-					if (this.se.Grid != null)
+					if (this.gvPending.Grid != null)
 					{
 						// Tag records the focused row handle at the moment of lookup.
-						this.se.Tag = this.se.FocusedRowHandle;
-						return this.se;
+						this.gvPending.Tag = this.gvPending.FocusedRowHandle;
+						return this.gvPending;
 					}
-					else if (this.tr.Grid != null)
+					else if (this.gvOthers.Grid != null)
 					{
-						this.tr.Tag = this.tr.FocusedRowHandle;
-						return this.tr;
+						this.gvOthers.Tag = this.gvOthers.FocusedRowHandle;
+						return this.gvOthers;
 					}
-					else if (this.sy.Grid != null)
+					else if (this.gvExecuted.Grid != null)
 					{
-						this.sy.Tag = this.sy.FocusedRowHandle;
-						return this.sy;
+						this.gvExecuted.Tag = this.gvExecuted.FocusedRowHandle;
+						return this.gvExecuted;
 					}
 					else
 						return null;
@@ -446,26 +446,26 @@ namespace Pelralix.TradeTiger.OrderReport
 				switch (e.Name)
 				{
 					case /*ctrlName*/"gridBracketPending":
-						if (this.GetScrollViewer(this.se) is System.Windows.Controls.ScrollViewer p)
+						if (this.GetScrollViewer(this.gvPending) is System.Windows.Controls.ScrollViewer p)
 						{
-							this.ScrollToOffset(this.sy, p.VerticalOffset);
-							this.ScrollToOffset(this.tr, p.VerticalOffset);
+							this.ScrollToOffset(this.gvExecuted, p.VerticalOffset);
+							this.ScrollToOffset(this.gvOthers, p.VerticalOffset);
 						}
 						break;
 
 					case /*ctrlName*/"gridBracketInOrder":
-						if (this.GetScrollViewer(this.sy) is System.Windows.Controls.ScrollViewer s)
+						if (this.GetScrollViewer(this.gvExecuted) is System.Windows.Controls.ScrollViewer s)
 						{
-							this.ScrollToOffset(this.se, s.VerticalOffset);
-							this.ScrollToOffset(this.tr, s.VerticalOffset);
+							this.ScrollToOffset(this.gvPending, s.VerticalOffset);
+							this.ScrollToOffset(this.gvOthers, s.VerticalOffset);
 						}
 						break;
 
 					case /*ctrlName*/"gridBracketTraded":
-						if (this.GetScrollViewer(this.tr) is System.Windows.Controls.ScrollViewer x)
+						if (this.GetScrollViewer(this.gvOthers) is System.Windows.Controls.ScrollViewer x)
 						{
-							this.ScrollToOffset(this.se, x.VerticalOffset);
-							this.ScrollToOffset(this.sy, x.VerticalOffset);
+							this.ScrollToOffset(this.gvPending, x.VerticalOffset);
+							this.ScrollToOffset(this.gvExecuted, x.VerticalOffset);
 						}
 						break;
 
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							if (gc.Columns["TRADING_SYMBOL"] != null)
 								tradeID = System.Convert.ToString(gc.GetCellValue(tv.FocusedRowHandle, "TRADING_SYMBOL"));
 
-							if (this.oe.IsChecked == true)
+							if (this.chkOrderGroup.IsChecked == true)
 							{
 								string orderGroup = System.Convert.ToString(gc.GetCellValue(tv.FocusedRowHandle, "ORDERGROUP"));
 
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							}
 							else
 							{
-								gridMaster = this.sd;
+								gridMaster = this.grdPending;
 							}
 
 							// Scans visible rows in order and focuses the first normal row whose
@@ -646,11 +646,11 @@ namespace Pelralix.TradeTiger.OrderReport
 				// DealerBook saves the sd layout. Every other report saves ui.
 				if (e == ReportsName.DealerBook)
 				{
-					gridCtrl = this.sd;
+					gridCtrl = this.grdPending;
 				}
 				else
 				{
-					gridCtrl = this.ui;
+					gridCtrl = this.gridOtherReports;
 				}
 
 				Xpf.CommonControls.ColumnSettings.SaveSettings(gridCtrl /*gridControl*/, e /*reportName*/);
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// Handle 0 is the first visible row after the sort.
 					this.ms.FocusedRowHandle = 0;
 
-					if (this.oe.IsChecked == true)
+					if (this.chkOrderGroup.IsChecked == true)
 					{
 						if (this.ms.Grid is DevExpress.Xpf.Grid.GridControl gc)
 						{
@@ -727,18 +727,18 @@ namespace Pelralix.TradeTiger.OrderReport
 								case OrderReportGrids.gridBracketPending:
 									// The other two bracket views are reset to the top, to match
 									// the refocused first row.
-									this.C(this.sy, 0d);
-									this.C(this.tr, 0d);
+									this.C(this.gvExecuted, 0d);
+									this.C(this.gvOthers, 0d);
 									break;
 
 								case OrderReportGrids.gridBracketInOrder:
-									this.C(this.se, 0d);
-									this.C(this.tr, 0d);
+									this.C(this.gvPending, 0d);
+									this.C(this.gvOthers, 0d);
 									break;
 
 								case OrderReportGrids.gridBracketTraded:
-									this.C(this.se, 0d);
-									this.C(this.sy, 0d);
+									this.C(this.gvPending, 0d);
+									this.C(this.gvExecuted, 0d);
 									break;
 
 								default:
@@ -751,12 +751,12 @@ namespace Pelralix.TradeTiger.OrderReport
 				{
 					// With no remembered view, the first grid with rows is used, in the order sd,
 					// sx, tq.
-					if (this.sd.VisibleRowCount > 0)
-						this.se.FocusedRowHandle = 0;
-					else if (this.sx.VisibleRowCount > 0)
-						this.sy.FocusedRowHandle = 0;
-					else if (this.tq.VisibleRowCount > 0)
-						this.tr.FocusedRowHandle = 0;
+					if (this.grdPending.VisibleRowCount > 0)
+						this.gvPending.FocusedRowHandle = 0;
+					else if (this.grdExecuted.VisibleRowCount > 0)
+						this.gvExecuted.FocusedRowHandle = 0;
+					else if (this.grdOthers.VisibleRowCount > 0)
+						this.gvOthers.FocusedRowHandle = 0;
 				}
 			}
 			catch (System.Exception ex)
@@ -779,7 +779,7 @@ namespace Pelralix.TradeTiger.OrderReport
 			{
 				// Filtering is turned off for every column currently in ui. Columns added later
 				// keep their own setting.
-				foreach (DevExpress.Xpf.Grid.GridColumn column in this.ui.Columns)
+				foreach (DevExpress.Xpf.Grid.GridColumn column in this.gridOtherReports.Columns)
 				{
 					column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
 				}

@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.EquityOrders:
                         // mk is assigned before the fill check here. The net position and DPSR
                         // branches assign it after their checks.
-                        mk = ReportsHelper.InitializeNCOrderViewModel();
+                        objGeneralVM = ReportsHelper.InitializeNCOrderViewModel();
                         // The alert shows only when the report already has rows, GetFilterCriteria
                         // returns an empty list and the user is Retail. An empty report never
                         // raises it. The same check is repeated for net position, DPSR, intraday
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         // The as-cast yields null for any other view model type, so the alert
                         // control is initialised only for an NCOrderVM.
-                        NCOrderVM oNCOrderVM = mk as NCOrderVM;
+                        NCOrderVM oNCOrderVM = objGeneralVM as NCOrderVM;
                         if (oNCOrderVM != null)
                         {
                             ReportsHelper.InitialAlertControl_Loaded(oNCOrderVM);
@@ -75,13 +75,13 @@ namespace Pelralix.TradeTiger.OrderReport
                         ReportsHelper.CloseReportUsingEsc(this);
 
                         this.IntializeStatusBarGrid();
-                        this.InitializeOrderColumnChooser(sd);
-                        FooterVisiblity.FooterVisiblityReport(this, mk);
+                        this.InitializeOrderColumnChooser(grdPending);
+                        FooterVisiblity.FooterVisiblityReport(this, objGeneralVM);
 
                         // The order status icon is shown only for Retail users.
                         if (GlobalControl.IndustryType == Constants.User.Retail)
                         {
-                            OrderReportSettings.SetShowOrderStatusIcon(se);
+                            OrderReportSettings.SetShowOrderStatusIcon(gvPending);
                         }
 
                         break;
@@ -97,10 +97,10 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         // The record count and footer below rely on the view model assigned here,
                         // so it must be set before them.
-                        mk = ReportsHelper.InitializeNetPositionViewModel();
+                        objGeneralVM = ReportsHelper.InitializeNetPositionViewModel();
                         this.CountRecords();
                         General.TrySetText(re, General.GetLocalizedText(1023));
-                        FooterVisiblity.FooterVisiblityReport(this, mk);
+                        FooterVisiblity.FooterVisiblityReport(this, objGeneralVM);
                         // Passing null here is distinct from the single-argument overload used for
                         // the orders report.
                         ReportsHelper.InitialAlertControl_Loaded(this, ReportsHelper.GetReportTypeIns(this), null);
@@ -116,10 +116,10 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                         }
 
-                        mk = ReportsHelper.InitializeDPSRViewModel();
+                        objGeneralVM = ReportsHelper.InitializeDPSRViewModel();
                         this.CountRecords();
                         General.TrySetText(re, General.GetLocalizedText(1023));
-                        FooterVisiblity.FooterVisiblityReport(this, mk);
+                        FooterVisiblity.FooterVisiblityReport(this, objGeneralVM);
                         ReportsHelper.InitialAlertControl_Loaded(this, ReportsHelper.GetReportTypeIns(this), null);
 
                         this.IntializeChildGrid_Loaded();
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         this.IntializeChildGrid_Loaded();
                         this.InitializeOrderColumnChooserUnSettledPos();
-                        ReportsHelper.InitializeCashUnSettledChildGrid(ui);
+                        ReportsHelper.InitializeCashUnSettledChildGrid(gridOtherReports);
 
                         break;
                     case ReportsName.EquityBondsQuickTrade:
@@ -232,23 +232,23 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // The filter string is set before DynamicCreation, which reads the
                                 // same text when it adds columns. Criteria are cleared afterwards,
                                 // so any filter the user typed is dropped.
-                                General.TrySetGridFilterString(sd, General.GetText(mo));
+                                General.TrySetGridFilterString(grdPending, General.GetText(mo));
                                 this.DynamicCreation();
-                                General.TrySetFilterCriteria(sd, null);
-                                General.TrySetAllowColumnFiltering(sd, false);
-                                General.TrySetClearFilterCritreria(sd);
+                                General.TrySetFilterCriteria(grdPending, null);
+                                General.TrySetAllowColumnFiltering(grdPending, false);
+                                General.TrySetClearFilterCritreria(grdPending);
                                 this.ReplaceColumnFilterEditor();
-                                this.DynamicRep(sd, true);
+                                this.DynamicRep(grdPending, true);
                                 this.GetBuySellSwitchValue();
                                 // The comparison is with true because TryGetIsChecked can return a
                                 // nullable value. A null result counts as unchecked, so the
                                 // buy/sell filter is skipped.
-                                if (General.TryGetIsChecked(oe) == true)
+                                if (General.TryGetIsChecked(chkOrderGroup) == true)
                                 {
                                     this.FilterBasedOnBuySell();
                                 }
 
-                                this.OrderReportGroupby(sd);
+                                this.OrderReportGroupby(grdPending);
                                 this.IntializeStatusBarGrid();
                                 break;
 
@@ -257,17 +257,17 @@ namespace Pelralix.TradeTiger.OrderReport
                             // rows.
                             case ReportsName.EquityPledge:
                             case ReportsName.PledgePoolAccounts:
-                                General.TrySetAllowColumnFiltering(um, false);
-                                General.TrySetFilterCriteria(um, null);
-                                General.TrySetClearFilterCritreria(um);
-                                General.TryBestFitColumns(General.GetView(um));
+                                General.TrySetAllowColumnFiltering(gridEMFDetails, false);
+                                General.TrySetFilterCriteria(gridEMFDetails, null);
+                                General.TrySetClearFilterCritreria(gridEMFDetails);
+                                General.TryBestFitColumns(General.GetView(gridEMFDetails));
                                 if (ReportsHelper.GetReportTypeIns(this) == ReportsName.PledgePoolAccounts)
                                 {
-                                    this.FillPledgePoolGrid(um, true);
+                                    this.FillPledgePoolGrid(gridEMFDetails, true);
                                 }
                                 else
                                 {
-                                    this.FillPledgeGrid(um, true);
+                                    this.FillPledgeGrid(gridEMFDetails, true);
                                 }
 
                                 this.RefreshPledgeTotals();
@@ -282,48 +282,48 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // change.
                                 if (ReportsHelper.GetReportTypeIns(this) == ReportsName.EquityNetPosition && ReportsHelper.IsKeepFilterEnabled())
                                 {
-                                    oCriteria = General.TryGetFilterCriteria(ui);
+                                    oCriteria = General.TryGetFilterCriteria(gridOtherReports);
                                 }
 
-                                General.TrySetAllowColumnFiltering(ui, false);
-                                General.TrySetGridFilterString(ui, General.GetText(mo));
+                                General.TrySetAllowColumnFiltering(gridOtherReports, false);
+                                General.TrySetGridFilterString(gridOtherReports, General.GetText(mo));
                                 this.DynamicCreation();
                                 this.AddDPSRColumn();
-                                General.TrySetFilterCriteria(ui, null);
-                                General.TrySetClearFilterCritreria(ui);
+                                General.TrySetFilterCriteria(gridOtherReports, null);
+                                General.TrySetClearFilterCritreria(gridOtherReports);
                                 // The column filter editors are replaced only when a kept filter
                                 // was restored.
                                 if (oCriteria != null)
                                 {
-                                    General.TrySetFilterCriteria(ui, oCriteria);
+                                    General.TrySetFilterCriteria(gridOtherReports, oCriteria);
                                     this.ReplaceColumnFilterEditor();
                                     oCriteria = null;
                                 }
 
-                                General.TryBestFitColumns(General.GetView(ui));
-                                this.DynamicRep(ui, true);
-                                this.OrderReportGroupby(ui);
+                                General.TryBestFitColumns(General.GetView(gridOtherReports));
+                                this.DynamicRep(gridOtherReports, true);
+                                this.OrderReportGroupby(gridOtherReports);
                                 if (ReportsHelper.GetReportTypeIns(this) == ReportsName.EquityDPSR)
                                 {
                                     // The hidden DPSR column is added only once, matched by its
                                     // localized header. Later date changes find it and skip the
                                     // add.
-                                    if (General.GetColumn(General.GetColumns(ui), General.GetLocalizedText(2661)) == null)
+                                    if (General.GetColumn(General.GetColumns(gridOtherReports), General.GetLocalizedText(2661)) == null)
                                     {
-                                        GridColumnCollection oCollection = General.GetColumns(ui);
+                                        GridColumnCollection oCollection = General.GetColumns(gridOtherReports);
                                         GridColumn oColumn = General.GetColumnDetails();
                                         General.TrySetHeader(oColumn, General.GetLocalizedText(2661));
                                         General.AddColumn(oCollection, oColumn);
-                                        General.GetColumn(General.GetColumns(ui), General.GetLocalizedText(2661)).Visible = false;
+                                        General.GetColumn(General.GetColumns(gridOtherReports), General.GetLocalizedText(2661)).Visible = false;
                                         this.InitializeDPSRColumns();
                                     }
 
                                     // The cell template is applied on every date change, whether
                                     // the column was just added or already there. If the resource
                                     // is missing, the as-cast passes null.
-                                    if (General.GetColumn(General.GetColumns(ui), General.GetLocalizedText(2661)) != null)
+                                    if (General.GetColumn(General.GetColumns(gridOtherReports), General.GetLocalizedText(2661)) != null)
                                     {
-                                        General.TrySetCellTemplate(General.GetColumn(General.GetColumns(ui), General.GetLocalizedText(2661)), this.TryFindResource(General.GetLocalizedText(49505)) as DataTemplate);
+                                        General.TrySetCellTemplate(General.GetColumn(General.GetColumns(gridOtherReports), General.GetLocalizedText(2661)), this.TryFindResource(General.GetLocalizedText(49505)) as DataTemplate);
                                     }
                                 }
 
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 try
                 {
-                    if (General.GetColumn(General.GetColumns(ui), General.GetLocalizedText(65177)) == null)
+                    if (General.GetColumn(General.GetColumns(gridOtherReports), General.GetLocalizedText(65177)) == null)
                     {
                         GridColumn oColumn = General.GetColumnDetails();
                         General.TrySetHeader(oColumn, General.GetLocalizedText(65177));
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         oColumn.Width = 90;
                         oColumn.VisibleIndex = 9;
                         oColumn.Visible = true;
-                        General.AddColumn(General.GetColumns(ui), oColumn);
+                        General.AddColumn(General.GetColumns(gridOtherReports), oColumn);
                     }
                 }
                 catch (Exception err)
@@ -467,9 +467,9 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void FillGrid()
         {
-            if (mk != null)
+            if (objGeneralVM != null)
             {
-                General.TrySetFilterCriteria(mk, 0);
+                General.TrySetFilterCriteria(objGeneralVM, 0);
             }
         }
 
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (General.GetNodeCount(ui) <= 0)
+                if (General.GetNodeCount(gridOtherReports) <= 0)
                 {
                     return;
                 }
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // && binds tighter than ||. So the default text shows for any report with no
                 // focused row (handle below 0), and for net position with more than one visible
                 // column.
-                if (General.GetFocusedRowHandle(this.gvOtherReports) < 0 || General.GetCount(General.GetVisibleColumns(ui)) > 1 && ReportsHelper.GetReportTypeIns(this) == ReportsName.EquityNetPosition)
+                if (General.GetFocusedRowHandle(this.gvOtherReports) < 0 || General.GetCount(General.GetVisibleColumns(gridOtherReports)) > 1 && ReportsHelper.GetReportTypeIns(this) == ReportsName.EquityNetPosition)
                 {
                     General.TrySetText(rf, General.GetLocalizedText(65452));
                     return;
@@ -498,19 +498,19 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (ReportsHelper.GetReportTypeIns(this) == ReportsName.EquityDPSR)
                 {
                     // A null cell gives the default text instead of an empty one.
-                    General.TrySetText(rf, General.GetCellValue(ui, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(2004)) == null ? General.GetLocalizedText(65452) : General.GetText(General.GetCellValue(ui, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(2004))));
+                    General.TrySetText(rf, General.GetCellValue(gridOtherReports, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(2004)) == null ? General.GetLocalizedText(65452) : General.GetText(General.GetCellValue(gridOtherReports, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(2004))));
                 }
                 else if (ReportsHelper.GetReportTypeIns(this) == ReportsName.EquityNetPosition)
                 {
                     // With exactly one visible column, the value is read from the first selected
                     // row, not the focused one. The null check still uses the focused row.
-                    if (General.GetCount(General.GetVisibleColumns(ui)) == 1)
+                    if (General.GetCount(General.GetVisibleColumns(gridOtherReports)) == 1)
                     {
-                        General.TrySetText(rf, General.GetCellValue(ui, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(15337)) == null ? General.GetLocalizedText(65452) : General.GetText(General.GetCellValue(ui, General.GetSelectedRowHandles(ui)[0], General.GetLocalizedText(15337))));
+                        General.TrySetText(rf, General.GetCellValue(gridOtherReports, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(15337)) == null ? General.GetLocalizedText(65452) : General.GetText(General.GetCellValue(gridOtherReports, General.GetSelectedRowHandles(gridOtherReports)[0], General.GetLocalizedText(15337))));
                     }
                     else
                     {
-                        General.TrySetText(rf, General.GetCellValue(ui, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(15337)) == null ? General.GetLocalizedText(65452) : General.GetText(General.GetCellValue(ui, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(15337))));
+                        General.TrySetText(rf, General.GetCellValue(gridOtherReports, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(15337)) == null ? General.GetLocalizedText(65452) : General.GetText(General.GetCellValue(gridOtherReports, General.GetFocusedRowHandle(this.gvOtherReports), General.GetLocalizedText(15337))));
                     }
                 }
             }

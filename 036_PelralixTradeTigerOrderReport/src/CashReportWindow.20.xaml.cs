@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.Order:
                         // mk may hold a different view model than the selected report expects; the
                         // cast then yields null and the case sets no filter fields.
-                        NCOrderVM objOrder = mk as NCOrderVM;
+                        NCOrderVM objOrder = objGeneralVM as NCOrderVM;
                         if (objOrder == null)
                             break;
 
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         break;
                     case ReportsName.NetPosition:
-                        NetPositionVM objNetPosition = mk as NetPositionVM;
+                        NetPositionVM objNetPosition = objGeneralVM as NetPositionVM;
                         if (objNetPosition == null)
                             break;
                         if (isModuleSearch)
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         objNetPosition.TokenNO = token;
                         break;
                     case ReportsName.DPSR:
-                        DPSRVM objDPSR = mk as DPSRVM;
+                        DPSRVM objDPSR = objGeneralVM as DPSRVM;
                         if (objDPSR == null)
                             break;
                         if (isModuleSearch)
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (UserInfo.UserType == Pelralix.TradeTiger.Global.Constants.UserType.BRANCH && UserInfo.User == Pelralix.TradeTiger.Global.Constants.User.Dealer && UserInfo.IsIncentiveUser && UserInfo.IsAdvanceOrderEnabled)
                 {
                     if (OnChangeReportHeader != null)
-                        OnChangeReportHeader(XJSessionReportName, nq.SelectedItem as AdminUserInfo);
+                        OnChangeReportHeader(XJSessionReportName, cmbCustomerList.SelectedItem as AdminUserInfo);
                 }
                 else
                 {
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         GlobalMethod.GetInstance().SelectedCustomerCode = UserInfo.ClientListObserver[0];
                     // Assigning the selection can raise the picker's own change handlers before
                     // the request below is sent.
-                    nq.SelectedItem = GlobalMethod.GetInstance().SelectedCustomerCode;
+                    cmbCustomerList.SelectedItem = GlobalMethod.GetInstance().SelectedCustomerCode;
                     if (isReqToSend)
                         this.RequestForData(ReportOptions.AdvanceOrder);
                 }
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             // With no visible rows nothing is marked, and IsRequiredAllDmatDetails keeps its
             // previous value.
-            if (um.VisibleRowCount > 0)
+            if (gridEMFDetails.VisibleRowCount > 0)
             {
                 try
                 {
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     // This flag is set for any report, not only the two demat ones handled above.
                     IsRequiredAllDmatDetails = chk.IsChecked.GetValueOrDefault();
-                    um.RefreshData();
+                    gridEMFDetails.RefreshData();
                 }
                 catch (Exception ex)
                 {
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Sets every column to unsorted, hidden ones included, so no earlier sort order
                 // survives.
-                List<GridColumn> lstColumnInfo = um.Columns.ToList();
+                List<GridColumn> lstColumnInfo = gridEMFDetails.Columns.ToList();
                 lstColumnInfo.ForEach(x => x.SortOrder = ColumnSortOrder.None);
             }
             catch (Exception ex)

@@ -41,205 +41,205 @@ namespace Pelralix.TradeTiger.OrderReport
                         this.rj.Visibility = Visibility.Collapsed;
                         // Fixed widths and column filtering are turned off for every column before
                         // grouping is applied.
-                        this.um.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
-                        this.um.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
-                        if (this.um.Columns.GetColumnByFieldName(this.uq.Name) != null)
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).SortIndex = 0;
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).GroupIndex = 0;
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.ur.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.ur.Name).SortIndex = 1;
-                            this.um.Columns.GetColumnByFieldName(this.ur.Name).GroupIndex = 1;
-                            this.um.Columns.GetColumnByFieldName(this.ur.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.us.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.us.Name).SortIndex = 2;
-                            this.um.Columns.GetColumnByFieldName(this.us.Name).GroupIndex = 2;
-                            this.um.Columns.GetColumnByFieldName(this.us.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uu.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uu.Name).SortIndex = 3;
-                            this.um.Columns.GetColumnByFieldName(this.uu.Name).GroupIndex = 3;
-                            this.um.Columns.GetColumnByFieldName(this.uu.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.ux.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.ux.Name).SortIndex = 4;
-                            this.um.Columns.GetColumnByFieldName(this.ux.Name).GroupIndex = 4;
-                            this.um.Columns.GetColumnByFieldName(this.ux.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).SortIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).GroupIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.vb.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.vb.Name).SortIndex = 5;
-                            this.um.Columns.GetColumnByFieldName(this.vb.Name).GroupIndex = 5;
-                            this.um.Columns.GetColumnByFieldName(this.vb.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name).SortIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name).GroupIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeReason.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uw.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uw.Name).SortIndex = 6;
-                            this.um.Columns.GetColumnByFieldName(this.uw.Name).GroupIndex = 6;
-                            this.um.Columns.GetColumnByFieldName(this.uw.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).SortIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).GroupIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).Visible = true;
                         }
                         // This call has no null check, unlike the grouping steps above. If the
                         // grid lacks this column, it throws, and the error is logged by the catch
                         // below after the grouping has already been applied.
-                        this.um.Columns.GetColumnByFieldName(this.uo.Name).Visible = false;
+                        this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = false;
                         break;
                     case ReportOptions.AllOrders_Record:
                         this.rj.Visibility = Visibility.Collapsed;
-                        this.um.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
-                        this.um.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
-                        if (this.um.Columns.GetColumnByFieldName(this.uq.Name) != null)
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).SortIndex = 0;
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).GroupIndex = 0;
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.ur.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.ur.Name).SortIndex = 1;
-                            this.um.Columns.GetColumnByFieldName(this.ur.Name).GroupIndex = 1;
-                            this.um.Columns.GetColumnByFieldName(this.ur.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.us.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.us.Name).SortIndex = 2;
-                            this.um.Columns.GetColumnByFieldName(this.us.Name).GroupIndex = 2;
-                            this.um.Columns.GetColumnByFieldName(this.us.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uu.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uu.Name).SortIndex = 3;
-                            this.um.Columns.GetColumnByFieldName(this.uu.Name).GroupIndex = 3;
-                            this.um.Columns.GetColumnByFieldName(this.uu.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldings.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uy.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uy.Name).SortIndex = 4;
-                            this.um.Columns.GetColumnByFieldName(this.uy.Name).GroupIndex = 4;
-                            this.um.Columns.GetColumnByFieldName(this.uy.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).SortIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).GroupIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.va.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.va.Name).SortIndex = 5;
-                            this.um.Columns.GetColumnByFieldName(this.va.Name).GroupIndex = 5;
-                            this.um.Columns.GetColumnByFieldName(this.va.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name).SortIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name).GroupIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colPledgeLender.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uw.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uw.Name).SortIndex = 6;
-                            this.um.Columns.GetColumnByFieldName(this.uw.Name).GroupIndex = 6;
-                            this.um.Columns.GetColumnByFieldName(this.uw.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).SortIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).GroupIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).Visible = true;
                         }
-                        this.um.Columns.GetColumnByFieldName(this.uo.Name).Visible = false;
+                        this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = false;
                         break;
                     // Here the uo column is the first group level, ahead of the nine levels below
                     // it, and rj is shown. The earlier two cases hide both.
                     case ReportOptions.AllOrders_Detailed_WithoutCompanyName:
                         this.rj.Visibility = Visibility.Visible;
-                        this.um.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
-                        this.um.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
-                        if (this.um.Columns.GetColumnByFieldName(this.uo.Name) != null)
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.gridEMFDetails.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uo.Name).SortIndex = 0;
-                            this.um.Columns.GetColumnByFieldName(this.uo.Name).GroupIndex = 0;
-                            this.um.Columns.GetColumnByFieldName(this.uo.Name).Visible = true;
-                            this.um.Columns.GetColumnByFieldName(this.uo.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
                             // The "CompanyName" templates are only assigned when the uo column
                             // exists. If "CompanyName" is not a field in the grid, this throws,
                             // because the lookup result is used without a check.
-                            this.um.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.um.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
-                            this.um.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.um.TryFindResource("CompanyCellTemplate") as DataTemplate;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.gridEMFDetails.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.gridEMFDetails.TryFindResource("CompanyCellTemplate") as DataTemplate;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uq.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).SortIndex = 1;
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).GroupIndex = 1;
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.ur.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.ur.Name).SortIndex = 2;
-                            this.um.Columns.GetColumnByFieldName(this.ur.Name).GroupIndex = 2;
-                            this.um.Columns.GetColumnByFieldName(this.ur.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDateTime.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.us.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.us.Name).SortIndex = 3;
-                            this.um.Columns.GetColumnByFieldName(this.us.Name).GroupIndex = 3;
-                            this.um.Columns.GetColumnByFieldName(this.us.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colTransactionID.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.ut.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.ut.Name).SortIndex = 4;
-                            this.um.Columns.GetColumnByFieldName(this.ut.Name).GroupIndex = 4;
-                            this.um.Columns.GetColumnByFieldName(this.ut.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name).SortIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name).GroupIndex = 4;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colISIN.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uy.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uy.Name).SortIndex = 5;
-                            this.um.Columns.GetColumnByFieldName(this.uy.Name).GroupIndex = 5;
-                            this.um.Columns.GetColumnByFieldName(this.uy.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).SortIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).GroupIndex = 5;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colAllotmentMode.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uz.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uz.Name).SortIndex = 6;
-                            this.um.Columns.GetColumnByFieldName(this.uz.Name).GroupIndex = 6;
-                            this.um.Columns.GetColumnByFieldName(this.uz.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name).SortIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name).GroupIndex = 6;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colQuantity.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.ux.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.ux.Name).SortIndex = 7;
-                            this.um.Columns.GetColumnByFieldName(this.ux.Name).GroupIndex = 7;
-                            this.um.Columns.GetColumnByFieldName(this.ux.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).SortIndex = 7;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).GroupIndex = 7;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colSecurityStatus.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.vc.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.vc.Name).SortIndex = 8;
-                            this.um.Columns.GetColumnByFieldName(this.vc.Name).GroupIndex = 8;
-                            this.um.Columns.GetColumnByFieldName(this.vc.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name).SortIndex = 8;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name).GroupIndex = 8;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colMarginCustomerCode.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uw.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uw.Name).SortIndex = 9;
-                            this.um.Columns.GetColumnByFieldName(this.uw.Name).GroupIndex = 9;
-                            this.um.Columns.GetColumnByFieldName(this.uw.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).SortIndex = 9;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).GroupIndex = 9;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colHoldingValue.Name).Visible = true;
                         }
                         break;
                     // This case leaves rj, FixedWidth and filtering as they were. It only sets
                     // grouping on four columns.
                     case ReportOptions.NotAllowedOrder:
-                        if (this.um.Columns.GetColumnByFieldName(this.uo.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uo.Name).SortIndex = 0;
-                            this.um.Columns.GetColumnByFieldName(this.uo.Name).GroupIndex = 0;
-                            this.um.Columns.GetColumnByFieldName(this.uo.Name).Visible = true;
-                            this.um.Columns.GetColumnByFieldName(this.uo.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
-                            this.um.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.um.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
-                            this.um.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.um.TryFindResource("CompanyCellTemplate") as DataTemplate;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).SortIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).GroupIndex = 0;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colDPID.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.gridEMFDetails.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.gridEMFDetails.TryFindResource("CompanyCellTemplate") as DataTemplate;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.uq.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).SortIndex = 1;
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).GroupIndex = 1;
-                            this.um.Columns.GetColumnByFieldName(this.uq.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).SortIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).GroupIndex = 1;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colImEmEmf.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.vd.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.vd.Name).SortIndex = 2;
-                            this.um.Columns.GetColumnByFieldName(this.vd.Name).GroupIndex = 2;
-                            this.um.Columns.GetColumnByFieldName(this.vd.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name).SortIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name).GroupIndex = 2;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra1.Name).Visible = true;
                         }
-                        if (this.um.Columns.GetColumnByFieldName(this.ve.Name) != null)
+                        if (this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name) != null)
                         {
-                            this.um.Columns.GetColumnByFieldName(this.ve.Name).SortIndex = 3;
-                            this.um.Columns.GetColumnByFieldName(this.ve.Name).GroupIndex = 3;
-                            this.um.Columns.GetColumnByFieldName(this.ve.Name).Visible = true;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name).SortIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name).GroupIndex = 3;
+                            this.gridEMFDetails.Columns.GetColumnByFieldName(this.colEmfExtra2.Name).Visible = true;
                         }
                         break;
                     // Any other report type keeps the column layout left by

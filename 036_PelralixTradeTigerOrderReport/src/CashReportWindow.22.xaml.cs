@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							// RefreshRow below still run.
 							if (ReqManager.GetInstance().emfToDPDetail.LstEMFToDPDetail != null)
 							{
-								EMFToDPDetail eMFToDPDetail = um.CurrentItem as EMFToDPDetail;
+								EMFToDPDetail eMFToDPDetail = gridEMFDetails.CurrentItem as EMFToDPDetail;
 								if (eMFToDPDetail != null)
 								{
 									eMFToDPDetail.IsCheckAll = !eMFToDPDetail.IsCheckAll;
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					else if (ReqManager.GetInstance().emfDetail.LstEMFDetail != null)
 					{
-						EMFDetail eMFDetail = um.CurrentItem as EMFDetail;
+						EMFDetail eMFDetail = gridEMFDetails.CurrentItem as EMFDetail;
 						if (eMFDetail != null)
 						{
 							eMFDetail.IsCheckAll = !eMFDetail.IsCheckAll;
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // AC runs after the toggle and before the row redraw, so the refreshed row
                     // shows the new state.
                     AC();
-                    um.RefreshRow(un.FocusedRowHandle);
+                    gridEMFDetails.RefreshRow(gvEMFDetails.FocusedRowHandle);
                 }
             }
             catch (Exception ex)
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.OrderReport
 				// The summary exists only for the holding report, so the other modes skip it.
 				if (this.DetachReportsFlag == ReportsName.cHoldingWindow)
 				{
-					ui.RefreshData();
+					gridOtherReports.RefreshData();
 				}
             }
             catch (Exception ex)
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Zero or one selected row counts as the single view. Two or more switch the
                     // menu to multi-row mode.
                     bool isSummaryView = true;
-                    if (ui.SelectedItems.Count > 1)
+                    if (gridOtherReports.SelectedItems.Count > 1)
                     {
                         isSummaryView = false;
                     }
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // Toolbar sell buttons follow the same single or multi switch as the menu, but
                     // only on the holding report. Here fewer than two rows count as single.
-                    if (ui.SelectedItems.Count < 2)
+                    if (gridOtherReports.SelectedItems.Count < 2)
                     {
                         oh.Tag = ReportOptions.SellOrder;
                         og.Tag = ReportOptions.SellCredit;
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // applied.
                 if (this.DetachReportsFlag == ReportsName.cHoldingWindow && dbz() >= 0)
                 {
-                    DataRowView dataRowView = ui.CurrentItem as DataRowView;
+                    DataRowView dataRowView = gridOtherReports.CurrentItem as DataRowView;
                     if (dataRowView != null)
                     {
                         priceDetails.Exchange = Convert.ToString(dataRowView[global::A.NEGB.A(20)]);

@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.OrderReport
         private void AddTimeSpanSecond()
         {
             // Each call adds exactly one second, so N calls add N seconds.
-            mk.TimeSpan = mk.TimeSpan.Add(TimeSpan.FromSeconds(1));
+            objGeneralVM.TimeSpan = objGeneralVM.TimeSpan.Add(TimeSpan.FromSeconds(1));
         }
 
         /// <summary>
@@ -52,10 +52,10 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             // Setting the source to null first forces a rebind even when it is the same
             // collection.
-            nq.ItemsSource = null;
-            nq.ItemsSource = UserInfo.ClientListObserver;
-            nq.Title = Utils.GetSafeString(54097);
-            nq.TextBoxTitle = Utils.GetSafeString(41674);
+            cmbCustomerList.ItemsSource = null;
+            cmbCustomerList.ItemsSource = UserInfo.ClientListObserver;
+            cmbCustomerList.Title = Utils.GetSafeString(54097);
+            cmbCustomerList.TextBoxTitle = Utils.GetSafeString(41674);
 
             if (XCoreReportWindow.SelectedRow == null)
             {
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 XCoreReportWindow.SelectedRow = UserInfo.ClientListObserver[0];
             }
 
-            nq.SelectedItem = Utils.GetAdminUserInfo(XCoreReportWindow.SelectedRow);
+            cmbCustomerList.SelectedItem = Utils.GetAdminUserInfo(XCoreReportWindow.SelectedRow);
         }
 
         #endregion
@@ -75,21 +75,21 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void HighlightNetTurnover()
         {
-            lock (ui)
+            lock (gridOtherReports)
             {
 
-                ui.View.ShowTotalSummary = true;
+                gridOtherReports.View.ShowTotalSummary = true;
 
                 // The totals are cleared first so repeated calls do not stack copies. The grid is
                 // left with an empty summary row when the report has no rows.
-                ui.TotalSummary.Clear();
+                gridOtherReports.TotalSummary.Clear();
 
                 if (((PreRequest)XCoreReportWindow.oNetposition).dtNetTurnOverReport.Rows.Count > 0)
                 {
-                    ui.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9543)).DisplayFormat = Utils.GetSafeString(3596);
-                    ui.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9589)).DisplayFormat = Utils.GetSafeString(3596);
-                    ui.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9669)).DisplayFormat = Utils.GetSafeString(3596);
-                    ui.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9637)).DisplayFormat = Utils.GetSafeString(3596);
+                    gridOtherReports.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9543)).DisplayFormat = Utils.GetSafeString(3596);
+                    gridOtherReports.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9589)).DisplayFormat = Utils.GetSafeString(3596);
+                    gridOtherReports.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9669)).DisplayFormat = Utils.GetSafeString(3596);
+                    gridOtherReports.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9637)).DisplayFormat = Utils.GetSafeString(3596);
                 }
 
             }
@@ -100,22 +100,22 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void HighlightDerivativesSummary()
         {
-            lock (ui)
+            lock (gridOtherReports)
             {
 
-                ui.View.ShowTotalSummary = true;
+                gridOtherReports.View.ShowTotalSummary = true;
 
                 // The totals are cleared first so repeated calls do not stack copies. The grid is
                 // left with an empty summary row when the report has no rows.
-                ui.TotalSummary.Clear();
+                gridOtherReports.TotalSummary.Clear();
 
                 if (((PreRequest)XCoreReportWindow.oDPSR).dtDPSRReport.Rows.Count > 0)
                 {
-                    ui.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(2179)).DisplayFormat = Utils.GetSafeString(3596);
-                    ui.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(10466)).DisplayFormat = Utils.GetSafeString(3596);
-                    ui.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(2231)).DisplayFormat = Utils.GetSafeString(3596);
-                    ui.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(2269)).DisplayFormat = Utils.GetSafeString(3596);
-                    ui.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(66862)).DisplayFormat = Utils.GetSafeString(3596);
+                    gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(2179)).DisplayFormat = Utils.GetSafeString(3596);
+                    gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(10466)).DisplayFormat = Utils.GetSafeString(3596);
+                    gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(2231)).DisplayFormat = Utils.GetSafeString(3596);
+                    gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(2269)).DisplayFormat = Utils.GetSafeString(3596);
+                    gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(66862)).DisplayFormat = Utils.GetSafeString(3596);
                 }
 
             }
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void RefreshTotalSumarry()
         {
-            sd.ItemsSource = null;
+            grdPending.ItemsSource = null;
             ApplySyncAndLazyScrolling(false);
         }
 
@@ -135,12 +135,12 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void ClearOrderGrids()
         {
-            sd.ItemsSource = null;
+            grdPending.ItemsSource = null;
             // Value throws when IsChecked is null, as with a three-state checkbox.
-            if (oe.IsChecked.Value)
+            if (chkOrderGroup.IsChecked.Value)
             {
-                sx.ItemsSource = null;
-                tq.ItemsSource = null;
+                grdExecuted.ItemsSource = null;
+                grdOthers.ItemsSource = null;
             }
         }
 
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void ClearReportGrid()
         {
-            um.ItemsSource = null;
+            gridEMFDetails.ItemsSource = null;
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void ClearSummaryGrid()
         {
-            ui.ItemsSource = null;
+            gridOtherReports.ItemsSource = null;
         }
 
         /// <summary>
@@ -165,20 +165,20 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void SelectDeliveryBookedOrders()
         {
-            for (int i = 0; i < sd.VisibleRowCount; i++)
+            for (int i = 0; i < grdPending.VisibleRowCount; i++)
             {
                 try
                 {
-                    string Status = Utils.GetString(sd.GetCellValue(i, Utils.GetSafeString(7894)));
+                    string Status = Utils.GetString(grdPending.GetCellValue(i, Utils.GetSafeString(7894)));
                     // The cell is read before the handle is checked; an invalid handle is caught
                     // and logged below, and the loop moves on.
-                    if (sd.IsValidRowHandle(i))
+                    if (grdPending.IsValidRowHandle(i))
                     {
                         // This selects rows whose status does not match, which is the opposite of
                         // what the summary says.
                         if (Status != Utils.GetSafeString(218))
                         {
-                            sd.SelectItem(i);
+                            grdPending.SelectItem(i);
                         }
                     }
                 }
@@ -202,10 +202,10 @@ namespace Pelralix.TradeTiger.OrderReport
             // selection as it is.
             if (UserInfo.CRMid == Constants.User.Branch)
             {
-                if (sd.VisibleRowCount > 0)
+                if (grdPending.VisibleRowCount > 0)
                 {
-                    se.SelectGridRow(0);
-                    se.FocusedRowHandle = 0;
+                    gvPending.SelectGridRow(0);
+                    gvPending.FocusedRowHandle = 0;
                 }
             }
             else
@@ -405,13 +405,13 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </summary>
         private void ShowOrderWise(bool copyTable)
         {
-            if (oe.IsChecked == false)
+            if (chkOrderGroup.IsChecked == false)
             {
                 // A copy detaches the grid from the shared table, so later changes to the report
                 // table do not show until the grid is bound again.
                 DataView dataView = new DataView(copyTable ? ((PreRequest)XCoreReportWindow.oNCOrder).dtOrderReport.Copy() : ((PreRequest)XCoreReportWindow.oNCOrder).dtOrderReport);
-                sd.ItemsSource = dataView;
-                SortDefaultColumn(sd);
+                grdPending.ItemsSource = dataView;
+                SortDefaultColumn(grdPending);
             }
             else
             {
@@ -420,17 +420,17 @@ namespace Pelralix.TradeTiger.OrderReport
                 DataTable orderTable = copyTable ? ((PreRequest)XCoreReportWindow.oNCOrder).dtOrderReport.Copy() : ((PreRequest)XCoreReportWindow.oNCOrder).dtOrderReport;
                 DataView dataView = new DataView(orderTable);
                 dataView.RowFilter = Utils.GetSafeString(74299);
-                sd.ItemsSource = dataView;
+                grdPending.ItemsSource = dataView;
                 dataView = new DataView(orderTable);
                 dataView.RowFilter = Utils.GetSafeString(74377);
-                sx.ItemsSource = dataView;
+                grdExecuted.ItemsSource = dataView;
                 dataView = new DataView(orderTable);
                 dataView.RowFilter = Utils.GetSafeString(74430);
-                tq.ItemsSource = dataView;
+                grdOthers.ItemsSource = dataView;
 
                 // Only the first grid gets the default sort; the other two keep the order of their
                 // views.
-                SortDefaultColumn(sd);
+                SortDefaultColumn(grdPending);
             }
 
         }

@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 //To Clear all previous menu
-                un.CellMenuCustomizations.Clear();
+                gvEMFDetails.CellMenuCustomizations.Clear();
 
                 mm = new BarButtonItem();
                 // Only PositionSummaryReportSP follows the DynamicRep setting. Every other report
@@ -357,21 +357,21 @@ namespace Pelralix.TradeTiger.OrderReport
                 mm.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
                 // No separator or Refresh entry is added after the previous-day items, so this
                 // menu ends with the previous-day position entry.
-                un.CellMenuCustomizations.Add(mm);
+                gvEMFDetails.CellMenuCustomizations.Add(mm);
 
                 mm = new BarButtonItem();
                 mm.Content = UGXK.XUGXK.k(49903);
                 mm.Tag = ReportOptions.PreviousDayNetPosition;
                 mm.KeyGesture = new KeyGesture(Key.W, ModifierKeys.Alt);
                 mm.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
-                un.CellMenuCustomizations.Add(mm);
+                gvEMFDetails.CellMenuCustomizations.Add(mm);
 
                 mm = new BarButtonItem();
                 mm.Content = UGXK.XUGXK.k(49942);
                 mm.Tag = ReportOptions.PreviousDayPosition;
                 mm.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
                 mm.KeyGesture = new KeyGesture(Key.V, ModifierKeys.Alt);
-                un.CellMenuCustomizations.Add(mm);
+                gvEMFDetails.CellMenuCustomizations.Add(mm);
 
             }
             catch (Exception exc)

@@ -43,14 +43,14 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.Ledger:
                     case ReportsName.MarginLedger:
 
-                        ui.Columns.Clear();
+                        gridOtherReports.Columns.Clear();
 
                         // For a programmatic load, a Copy() of the selected item is bound, so the
                         // grid works on its own table rather than the shared cached one.
                         // User-driven loads bind the shared item directly.
-                        ui.FillGridWithEntity(programmaticLoad ? ReportRequest.GetReferences().GetSelectedItem(this.SelectedReport).Copy() : ReportRequest.GetReferences().GetSelectedItem(this.SelectedReport));
+                        gridOtherReports.FillGridWithEntity(programmaticLoad ? ReportRequest.GetReferences().GetSelectedItem(this.SelectedReport).Copy() : ReportRequest.GetReferences().GetSelectedItem(this.SelectedReport));
 
-                        ui.FillSummaryFooter();
+                        gridOtherReports.FillSummaryFooter();
 
                         break;
 
@@ -58,62 +58,62 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.Security:
                     case ReportsName.MarginPosition:
 
-                        ui.Columns.Clear();
+                        gridOtherReports.Columns.Clear();
 
-                        ui.FillGridWithEntity(ReportRequest.GetReferences().GetSelectedItem(this.SelectedReport));
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().GetSelectedItem(this.SelectedReport));
 
-                        ui.FillSummaryFooter();
+                        gridOtherReports.FillSummaryFooter();
 
                         break;
 
                     case ReportsName.ShareObligation:
 
-                        ui.Columns.Clear();
+                        gridOtherReports.Columns.Clear();
 
-                        ui.FillGridWithEntity(ReportRequest.GetReferences().shareOblig.lstShareObligation);
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().shareOblig.lstShareObligation);
 
-                        ui.FillSummaryFooter();
+                        gridOtherReports.FillSummaryFooter();
 
                         break;
 
                     case ReportsName.CashObligationDate:
 
-                        ui.Columns.Clear();
+                        gridOtherReports.Columns.Clear();
 
-                        ui.FillGridWithEntity(ReportRequest.GetReferences().cashOblig.lstObligation);
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().cashOblig.lstObligation);
 
-                        ui.FillSummaryFooter();
+                        gridOtherReports.FillSummaryFooter();
 
                         break;
 
                     case ReportsName.SRDetails:
 
-                        ui.Columns.Clear();
+                        gridOtherReports.Columns.Clear();
 
-                        ui.FillGridWithEntity(ReportRequest.GetReferences().srDetail.lstSRDetail);
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().srDetail.lstSRDetail);
 
-                        ui.FillSummaryFooter();
+                        gridOtherReports.FillSummaryFooter();
 
                         break;
 
                     case ReportsName.DPDetails:
 
-                        ui.Columns.Clear();
+                        gridOtherReports.Columns.Clear();
 
-                        ui.FillGridWithEntity(ReportRequest.GetReferences().dpDetail.LstDPDetail);
+                        gridOtherReports.FillGridWithEntity(ReportRequest.GetReferences().dpDetail.LstDPDetail);
 
-                        ui.FillSummaryFooter();
+                        gridOtherReports.FillSummaryFooter();
 
                         break;
 
                     case ReportsName.DPReceivable:
 
                         // The DPReceivable and DpToPledge reports use the um grid, not ui.
-                        um.Columns.Clear();
+                        gridEMFDetails.Columns.Clear();
 
-                        um.FillGridWithEntity(ReportRequest.GetReferences().emfDetail.LstEMFDetail);
+                        gridEMFDetails.FillGridWithEntity(ReportRequest.GetReferences().emfDetail.LstEMFDetail);
 
-                        um.FillSummaryFooter();
+                        gridEMFDetails.FillSummaryFooter();
 
                         this.BB();
 
@@ -132,9 +132,9 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         // Unlike the other cases, um's columns are not cleared here. The columns
                         // from an earlier fill stay until FillGridWithEntity rebuilds them.
-                        um.FillGridWithEntity(ReportRequest.GetReferences().emfToDPDetail.LstEMFToDPDetail);
+                        gridEMFDetails.FillGridWithEntity(ReportRequest.GetReferences().emfToDPDetail.LstEMFToDPDetail);
 
-                        um.FillSummaryFooter();
+                        gridEMFDetails.FillSummaryFooter();
 
                         this.IsAllChecked = true;
 
@@ -213,10 +213,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 rd.Visibility = Visibility.Collapsed;
                 rl.Visibility = Visibility.Collapsed;
                 rt.Visibility = Visibility.Collapsed;
-                sd.Visibility = Visibility.Collapsed;
-                ui.Visibility = Visibility.Collapsed;
-                sx.Visibility = Visibility.Collapsed;
-                tq.Visibility = Visibility.Collapsed;
+                grdPending.Visibility = Visibility.Collapsed;
+                gridOtherReports.Visibility = Visibility.Collapsed;
+                grdExecuted.Visibility = Visibility.Collapsed;
+                grdOthers.Visibility = Visibility.Collapsed;
                 qw.Visibility = Visibility.Collapsed;
                 qc.Visibility = Visibility.Collapsed;
                 oz.Visibility = Visibility.Collapsed;
@@ -229,14 +229,14 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The total summary is turned back on here because MarginPosition switches it off.
                 // Without this line, the reports loaded after it would lose their totals.
-                ui.View.ShowTotalSummary = true;
+                gridOtherReports.View.ShowTotalSummary = true;
 
                 pv.Visibility = Visibility.Collapsed;
                 rp.Visibility = Visibility.Collapsed;
                 op.Visibility = Visibility.Collapsed;
                 oa.Visibility = Visibility.Collapsed;
                 rr.Visibility = Visibility.Collapsed;
-                um.Visibility = Visibility.Collapsed;
+                gridEMFDetails.Visibility = Visibility.Collapsed;
                 pr.Visibility = Visibility.Collapsed;
                 pn.Visibility = Visibility.Collapsed;
                 rj.Visibility = Visibility.Collapsed;
@@ -251,14 +251,14 @@ namespace Pelralix.TradeTiger.OrderReport
                 // MarginLedger turn them back on below.
                 gvOtherReports.ShowCheckBoxSelectorColumn = false;
 
-                ui.SelectionMode = DevExpress.Xpf.Grid.MultiSelectMode.None;
+                gridOtherReports.SelectionMode = DevExpress.Xpf.Grid.MultiSelectMode.None;
 
                 // This unhooks the Ledger-only summary handler before the switch. Ledger then
                 // hooks it again with +=. Because -= runs on every reset, repeated Ledger loads
                 // keep only one subscription and never sum twice.
-                ui.CustomSummary -= new DevExpress.Data.CustomSummaryEventHandler(gridOtherReports_CustomSummary);
+                gridOtherReports.CustomSummary -= new DevExpress.Data.CustomSummaryEventHandler(gridOtherReports_CustomSummary);
 
-                uj.Visibility = Visibility.Collapsed;
+                gvOtherReports.Visibility = Visibility.Collapsed;
                 ro.Visibility = Visibility.Collapsed;
 
                 switch (this.SelectedReport)
@@ -268,9 +268,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         rw.Visibility = Visibility.Visible;
                         ns.Visibility = Visibility.Visible;
                         qg.Visibility = Visibility.Visible;
-                        sd.Visibility = Visibility.Visible;
-                        sx.Visibility = Visibility.Visible;
-                        tq.Visibility = Visibility.Visible;
+                        grdPending.Visibility = Visibility.Visible;
+                        grdExecuted.Visibility = Visibility.Visible;
+                        grdOthers.Visibility = Visibility.Visible;
                         rp.Visibility = Visibility.Visible;
 
                         if (LogInDetail.GetLoginUserType() == Constants.User.Remisier)
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             oa.Visibility = Visibility.Collapsed;
                         }
 
-                        if (oe.IsChecked == true)
+                        if (chkOrderGroup.IsChecked == true)
                         {
                             this.UB();
                         }
@@ -304,17 +304,17 @@ namespace Pelralix.TradeTiger.OrderReport
                         qo.Visibility = Visibility.Visible;
                         rd.Visibility = Visibility.Visible;
                         ri.Visibility = Visibility.Visible;
-                        ui.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
                         rp.Visibility = Visibility.Visible;
 
                         gvOtherReports.ShowFixedTotalSummary = true;
                         gvOtherReports.ShowCheckBoxSelectorColumn = true;
 
-                        ui.SelectionMode = DevExpress.Xpf.Grid.MultiSelectMode.MultipleRow;
+                        gridOtherReports.SelectionMode = DevExpress.Xpf.Grid.MultiSelectMode.MultipleRow;
 
-                        ui.CustomSummary += new DevExpress.Data.CustomSummaryEventHandler(gridOtherReports_CustomSummary);
+                        gridOtherReports.CustomSummary += new DevExpress.Data.CustomSummaryEventHandler(gridOtherReports_CustomSummary);
 
-                        uj.Visibility = Visibility.Visible;
+                        gvOtherReports.Visibility = Visibility.Visible;
 
                         break;
 
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         rl.Visibility = Visibility.Visible;
                         rg.Visibility = Visibility.Visible;
                         rh.Visibility = Visibility.Visible;
-                        ui.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
                         rp.Visibility = Visibility.Visible;
 
                         // op shows for BackOffice only when advance orders are disabled, and it
@@ -365,14 +365,14 @@ namespace Pelralix.TradeTiger.OrderReport
                         gvOtherReports.ShowFixedTotalSummary = true;
                         gvOtherReports.ShowCheckBoxSelectorColumn = true;
 
-                        ui.SelectionMode = DevExpress.Xpf.Grid.MultiSelectMode.MultipleRow;
+                        gridOtherReports.SelectionMode = DevExpress.Xpf.Grid.MultiSelectMode.MultipleRow;
 
                         break;
 
                     case ReportsName.Security:
 
                         py.Visibility = Visibility.Visible;
-                        ui.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
 
                         gvOtherReports.ShowFixedTotalSummary = true;
 
@@ -381,13 +381,13 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.MarginPosition:
 
                         oz.Visibility = Visibility.Visible;
-                        ui.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
                         rn.Visibility = Visibility.Visible;
                         rd.Visibility = Visibility.Collapsed;
 
                         gvOtherReports.ShowFixedTotalSummary = false;
 
-                        ui.View.ShowTotalSummary = false;
+                        gridOtherReports.View.ShowTotalSummary = false;
 
                         if (LogInDetail.GetLoginUserType() == Constants.User.Remisier && Constants.IsShowSellCreditMsg)
                         {
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.DPDetails:
 
                         pj.Visibility = Visibility.Visible;
-                        ui.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
 
                         gvOtherReports.ShowFixedTotalSummary = true;
 
@@ -413,10 +413,10 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             pn.Visibility = Visibility.Visible;
 
-                            un.ShowFixedTotalSummary = true;
+                            gvEMFDetails.ShowFixedTotalSummary = true;
 
                             rj.Visibility = Visibility.Visible;
-                            um.Visibility = Visibility.Visible;
+                            gridEMFDetails.Visibility = Visibility.Visible;
                             pr.Visibility = Visibility.Visible;
 
                             // Only the first checked option among PayIn, PayOut and All is
@@ -449,10 +449,10 @@ namespace Pelralix.TradeTiger.OrderReport
                         pj.Visibility = Visibility.Visible;
                         pn.Visibility = Visibility.Collapsed;
 
-                        un.ShowFixedTotalSummary = false;
+                        gvEMFDetails.ShowFixedTotalSummary = false;
 
                         rj.Visibility = Visibility.Visible;
-                        um.Visibility = Visibility.Visible;
+                        gridEMFDetails.Visibility = Visibility.Visible;
                         pr.Visibility = Visibility.Collapsed;
 
                         this.D(ReportOptions.DpToPledge);
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     case ReportsName.ShareObligation:
 
-                        ui.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
                         pe.Visibility = Visibility.Visible;
                         pf.Visibility = Visibility.Visible;
 
@@ -479,7 +479,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         pe.Visibility = Visibility.Visible;
                         pf.Visibility = Visibility.Collapsed;
-                        ui.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
 
                         gvOtherReports.ShowFixedTotalSummary = false;
 
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.RunningLedger:
 
                         qc.Visibility = Visibility.Visible;
-                        ui.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
 
                         gvOtherReports.ShowFixedTotalSummary = true;
 
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.SRDetails:
 
                         pv.Visibility = Visibility.Visible;
-                        ui.Visibility = Visibility.Visible;
+                        gridOtherReports.Visibility = Visibility.Visible;
 
                         gvOtherReports.ShowFixedTotalSummary = true;
 
@@ -534,13 +534,13 @@ namespace Pelralix.TradeTiger.OrderReport
                     // checked. If nothing is selected, or the box is cleared, the total falls back
                     // to all visible rows. For example, with rows of 100, 250 and 50, selecting
                     // only the first two gives 350, and clearing the box gives 400.
-                    if (ui.SelectedItems != null && ui.SelectedItems.Count > 0 && (uk.IsChecked == null || uk.IsChecked == true))
+                    if (gridOtherReports.SelectedItems != null && gridOtherReports.SelectedItems.Count > 0 && (uk.IsChecked == null || uk.IsChecked == true))
                     {
-                        selectedRows = ui.SelectedItems;
+                        selectedRows = gridOtherReports.SelectedItems;
                     }
                     else
                     {
-                        selectedRows = ui.GetVisibleRows();
+                        selectedRows = gridOtherReports.GetVisibleRows();
                     }
 
                     // Every row is cast to DataRowView. A row of any other type throws
@@ -668,9 +668,9 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // With an empty combo, setting SelectedIndex is skipped, so the current selection
                 // is left untouched.
-                if (nq.Items.Count > 0)
+                if (cmbCustomerList.Items.Count > 0)
                 {
-                    nq.SelectedIndex = 0;
+                    cmbCustomerList.SelectedIndex = 0;
                 }
             }
             catch (Exception ex)

@@ -363,43 +363,43 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (ui.Columns.Count > 0)
+                if (gridOtherReports.Columns.Count > 0)
                 {
                     if (!clearGridOnRefresh)
                     {
                         // Particulars is the marker column: once it exists, Amount and BalanceType
                         // are accessed unguarded and must exist too.
-                        if (ui.Columns["Particulars"] == null)
+                        if (gridOtherReports.Columns["Particulars"] == null)
                         {
                             return;
                         }
 
-                        ui.Columns["Particulars"].VisibleIndex = 0;
-                        ui.Columns["Amount"].VisibleIndex = 1;
-                        ui.Columns["BalanceType"].VisibleIndex = 2;
+                        gridOtherReports.Columns["Particulars"].VisibleIndex = 0;
+                        gridOtherReports.Columns["Amount"].VisibleIndex = 1;
+                        gridOtherReports.Columns["BalanceType"].VisibleIndex = 2;
 
-                        ui.Columns["Particulars"].Visible = true;
-                        ui.Columns["Amount"].Visible = true;
-                        ui.Columns["BalanceType"].Visible = true;
+                        gridOtherReports.Columns["Particulars"].Visible = true;
+                        gridOtherReports.Columns["Amount"].Visible = true;
+                        gridOtherReports.Columns["BalanceType"].Visible = true;
 
                         // Column widths are 250 + 120 + 120 = 490 units in total before any border
                         // or indicator width.
-                        ui.Columns["Particulars"].Width = Convert.ToDouble(250);
-                        ui.Columns["Amount"].Width = Convert.ToDouble(120);
-                        ui.Columns["BalanceType"].Width = Convert.ToDouble(120);
+                        gridOtherReports.Columns["Particulars"].Width = Convert.ToDouble(250);
+                        gridOtherReports.Columns["Amount"].Width = Convert.ToDouble(120);
+                        gridOtherReports.Columns["BalanceType"].Width = Convert.ToDouble(120);
                     }
                 }
 
                 // This second check covers the refresh path and an empty column set, which both
                 // skip the first block.
-                if (ui.Columns["Particulars"] == null)
+                if (gridOtherReports.Columns["Particulars"] == null)
                 {
                     return;
                 }
 
-                ui.Columns["Particulars"].Header = "Particulars";
-                ui.Columns["Amount"].Header = "Amount";
-                ui.Columns["BalanceType"].Header = "Balance Type";
+                gridOtherReports.Columns["Particulars"].Header = "Particulars";
+                gridOtherReports.Columns["Amount"].Header = "Amount";
+                gridOtherReports.Columns["BalanceType"].Header = "Balance Type";
             }
             catch (Exception generalException)
             {
