@@ -14,6 +14,6 @@ namespace A
     internal static class KXB { internal static void A(RSScripDetails item, string value) { item.ScripName = value; } }
     internal static class QXB { internal static string A(RSScripDetails item) { return item.ScripName; } }
     internal static class JXB { internal static void A(RSScripDetails item, string value) { item.DisplayText = value; } }
-    internal static class IXB { internal static void A(RSScripDetails item, string value) { item.Description = value; } }
-    internal static class HXB { internal static void A(RSScripDetails item, bool value) { item.IsSelected = value; } }
+    internal static partial class IXB { internal static void A(RSScripDetails item, string value) { item.Description = value; } }
+    internal static partial class HXB { internal static void A(RSScripDetails item, bool value) { item.IsSelected = value; } }
 }
