@@ -96,6 +96,7 @@ namespace Pelralix.TradeTiger.Global
         public static GeneralEvents GetRef { get { return GeneralEvents.Reference; } }
         public static void Log(params object[] args) { GeneralEvents.Reference.Info(args); }
         public static void ExceptionLogging(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void LogEvent(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
     public static class ByteLogger
@@ -240,4 +241,55 @@ namespace Pelralix.TradeTiger.Global
     {
         public static void Write(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
+
+    // The report windows' pieces (036) log a caught failure through these names, each with the events
+    // object, a tag and the message.
+    public static class GeneralLog
+    {
+        public static void LogReport(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class GeneralEventLog
+    {
+        public static class GeneralEvent
+        {
+            public static void SaveGeneralEvent(params object[] args) { GeneralEvents.Reference.Error(args); }
+        }
+    }
+
+    public static class GeneralEventLogs
+    {
+        public static class Helper
+        {
+            public static void objEventLogger(params object[] args) { GeneralEvents.Reference.Error(args); }
+        }
+    }
+
+    public static class ClientLogger
+    {
+        public static void LogInitialized(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class GlobalDataAndMessageHandler
+    {
+        public static void WriteLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class LogWriter
+    {
+        public static void WriteLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    /// <summary>
+    /// The log text of a failure: its message, the separator the caller gives, then its stack trace.
+    /// </summary>
+    public static class LogReport
+    {
+        public static string SetLogInformation(string message, string separator, string stackTrace) { return message + separator + stackTrace; }
+    }
+
+    /// <summary>
+    /// The level a debug log line is written at.
+    /// </summary>
+    public enum DebugLogCap { Error }
 }

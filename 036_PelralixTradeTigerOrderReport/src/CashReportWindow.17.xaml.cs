@@ -1,4 +1,6 @@
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.OrderServices;
 using System;
 using System.Windows;
 using System.Windows.Controls;

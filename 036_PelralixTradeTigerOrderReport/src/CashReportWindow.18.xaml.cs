@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Windows.Interop;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Logger;
 using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.OrderReport

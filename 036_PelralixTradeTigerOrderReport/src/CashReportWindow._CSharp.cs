@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							}
 							else
 							{
-								this.gcOtherReports.ItemsSource = null;
+								this.gridOtherReports.ItemsSource = null;
 								this.PostLoadSortProperty();
 							}
 							// Cached report data is cleared and re-initialised before the new
@@ -229,13 +229,13 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					// When exactly one row is selected that row is used. With zero or several
 					// selected, the focused item is used.
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 					}
 					else
 					{
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					}
 					if (oneSelectedrowview != null)
 					{
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+					oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					if (oneSelectedrowview != null)
 					{
 						string exchange = Utility.GetSafeString(oneSelectedrowview["Exchange"]);
@@ -353,16 +353,16 @@ namespace Pelralix.TradeTiger.OrderReport
 					// Handle 0 is only the initial value. It is always replaced by the single
 					// selected handle or, failing that, by the focused handle.
 					int rowHandle = 0;
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						rowHandle = this.gcOtherReports.GetSelectedRowHandles()[0];
+						rowHandle = this.gridOtherReports.GetSelectedRowHandles()[0];
 					}
 					else
 					{
 						rowHandle = this.gvOtherReports.FocusedRowHandle;
 					}
-					chartBook.Exchange = Convert.ToString(this.gcOtherReports.GetCellValue(rowHandle, "Exchange")).Trim();
-					chartBook.Symbol = Convert.ToString(this.gcOtherReports.GetCellValue(rowHandle, "Scrip"));
+					chartBook.Exchange = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Exchange")).Trim();
+					chartBook.Symbol = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Scrip"));
 					// The selected scrip key is the trimmed exchange followed by the untrimmed
 					// symbol.
 					chartBook.SelectedScrip = string.Concat(chartBook.Exchange, chartBook.Symbol);
@@ -614,9 +614,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					// More than one selected row goes to the bulk path. Zero or one selected row
 					// goes through the single-row window. With zero selected, the current item is
 					// used once DecideRowIndex confirms a valid row.
-					if (this.gcOtherReports.SelectedItems.Count > 1)
+					if (this.gridOtherReports.SelectedItems.Count > 1)
 					{
-						List<DataRow> selectedRows = this.SelectedGridRows(this.gcOtherReports);
+						List<DataRow> selectedRows = this.SelectedGridRows(this.gridOtherReports);
 						if (selectedRows != null)
 						{
 							if (selectedRows.Count > 0)
@@ -627,17 +627,17 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					else
 					{
-						if (this.gcOtherReports.SelectedItems.Count == 0)
+						if (this.gridOtherReports.SelectedItems.Count == 0)
 						{
 							if (this.DecideRowIndex() < 0)
 							{
 								return;
 							}
-							oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 						}
 						else
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 						}
 						if (oneSelectedrowview != null)
 						{
@@ -656,9 +656,9 @@ namespace Pelralix.TradeTiger.OrderReport
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
-					if (this.gcOtherReports.SelectedItems.Count > 1)
+					if (this.gridOtherReports.SelectedItems.Count > 1)
 					{
-						List<DataRow> selectedRows2 = this.SelectedGridRows(this.gcOtherReports);
+						List<DataRow> selectedRows2 = this.SelectedGridRows(this.gridOtherReports);
 						if (selectedRows2 != null)
 						{
 							if (selectedRows2.Count > 0)
@@ -669,17 +669,17 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					else
 					{
-						if (this.gcOtherReports.SelectedItems.Count == 0)
+						if (this.gridOtherReports.SelectedItems.Count == 0)
 						{
 							if (this.DecideRowIndex() < 0)
 							{
 								return;
 							}
-							oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 						}
 						else
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 						}
 						if (oneSelectedrowview != null)
 						{
@@ -698,13 +698,13 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 					}
 					else
 					{
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					}
 					if (oneSelectedrowview != null)
 					{
@@ -733,7 +733,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if (this.gcOtherReports.VisibleRowCount <= 0)
+					if (this.gridOtherReports.VisibleRowCount <= 0)
 					{
 						return;
 					}
@@ -749,11 +749,11 @@ namespace Pelralix.TradeTiger.OrderReport
 					List<DataRow> squareOffRows = new List<DataRow>();
 					// With nothing selected, the list stays empty and the "no selected position"
 					// message is shown. This case never falls back to the focused row.
-					if (this.gcOtherReports.SelectedItems.Count > 0)
+					if (this.gridOtherReports.SelectedItems.Count > 0)
 					{
-						foreach (int rowHandle in this.gcOtherReports.GetSelectedRowHandles())
+						foreach (int rowHandle in this.gridOtherReports.GetSelectedRowHandles())
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(rowHandle) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(rowHandle) as DataRowView);
 							if (oneSelectedrowview != null)
 							{
 								int quantity = Utility.GetSafeInt(Convert.ToString(oneSelectedrowview.Row["Quantity"]));
@@ -780,7 +780,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						squareOffAll.Rows = squareOffRows;
 						// isSquareoffSele tells the pop-up whether the rows came from a user
 						// selection or from the whole view.
-						if (this.gcOtherReports.SelectedItems.Count > 0)
+						if (this.gridOtherReports.SelectedItems.Count > 0)
 						{
 							squareOffAll.isSquareoffSele = true;
 						}
@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if (this.gcOtherReports.VisibleRowCount <= 0)
+					if (this.gridOtherReports.VisibleRowCount <= 0)
 					{
 						return;
 					}
@@ -839,9 +839,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					List<DataRow> allSquareOffRows = new List<DataRow>();
 					// Walks visible row handles 0..VisibleRowCount-1. For example, with 5 visible
 					// rows the handles are 0 to 4, regardless of which rows are selected.
-					for (int rowHandle = 0; rowHandle < this.gcOtherReports.VisibleRowCount; rowHandle++)
+					for (int rowHandle = 0; rowHandle < this.gridOtherReports.VisibleRowCount; rowHandle++)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(rowHandle) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(rowHandle) as DataRowView);
 						if (oneSelectedrowview == null)
 						{
 							continue;
@@ -870,7 +870,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							return;
 						}
 						squareOffAll2.Rows = allSquareOffRows;
-						if (this.gcOtherReports.SelectedItems.Count > 0)
+						if (this.gridOtherReports.SelectedItems.Count > 0)
 						{
 							squareOffAll2.isSquareoffSele = true;
 						}
@@ -913,13 +913,13 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 					}
 					else
 					{
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					}
 					if (oneSelectedrowview != null)
 					{
@@ -980,18 +980,18 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					// Transfer works on exactly one row. Multi-select is rejected with a message
 					// instead of taking the first row.
-					if (this.gcOtherReports.SelectedItems.Count > 1)
+					if (this.gridOtherReports.SelectedItems.Count > 1)
 					{
 						CustomMessageBox.CustomMessageBox.Show("Please select only one record.", Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 					}
 					else
 					{
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					}
 					if (oneSelectedrowview == null)
 					{
@@ -1056,7 +1056,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 						if (oneSelectedrowview == null)
 						{
 							return;
@@ -1192,7 +1192,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+					oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					if (oneSelectedrowview == null)
 					{
 						this.OnReportError("Please select a record to transfer.");
@@ -1311,9 +1311,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					// always use the focused row.
 					if (this.FindOrderType() == ReportsName.Shareholding || this.FindOrderType() == ReportsName.NetPosition)
 					{
-						if (this.gcOtherReports.SelectedItems.Count == 1)
+						if (this.gridOtherReports.SelectedItems.Count == 1)
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 						}
 						else
 						{
@@ -1343,9 +1343,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if (this.FindOrderType() == ReportsName.Shareholding || this.FindOrderType() == ReportsName.NetPosition)
 					{
-						if (this.gcOtherReports.SelectedItems.Count == 1)
+						if (this.gridOtherReports.SelectedItems.Count == 1)
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 						}
 						else
 						{
@@ -1399,7 +1399,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						if (Constants.UserSetting().IsAdvanceOrderEnabled)
 						{
-							DataRowView focusedRowView = this.gcOtherReports.CurrentItem as DataRowView;
+							DataRowView focusedRowView = this.gridOtherReports.CurrentItem as DataRowView;
 							if (focusedRowView != null)
 							{
 								clientCode = Convert.ToString(focusedRowView.Row[ReportConstant.ColClientCode]);

@@ -6,6 +6,8 @@ namespace Pelralix.TradeTiger.OrderServices
     public static class MessageConstants
     {
         public const string PropApprQty = "ApprQty";
+        // The tag the report windows log an unexpected failure under (a key used only in the log).
+        public const string IDS_UnExpected = "IDS_UnExpected";
         public const string PropBigTradeMarginPerc = "BigTradeMarginPerc";
         public const string PropBigTradePlus = "BigTradePlus";
         public const string PropBuyMarginPercentage = "BuyMarginPercentage";

@@ -12,5 +12,13 @@ namespace Pelralix.TradeTiger.Order
         {
             order.IsSAM = isSAM;
         }
+
+        /// <summary>
+        /// A caught failure of the report windows, logged with its tag through the events object given.
+        /// </summary>
+        public static void LogMessage(Global.GeneralEvents events, object sender, object message)
+        {
+            events.ErrorLog(sender, message);
+        }
     }
 }

@@ -29,6 +29,14 @@ namespace Pelralix.TradeTiger.Logger
     {
         public static string GetMessage(Exception ex) { return ex.Message; }
         public static string GetStackTrace(Exception ex) { return ex.StackTrace; }
+        // The message of a failure and of each failure inside it, one after another.
+        public static string Messages(Exception ex)
+        {
+            string text = string.Empty;
+            for (Exception current = ex; current != null; current = current.InnerException)
+                text += (text.Length == 0 ? string.Empty : " ") + current.Message;
+            return text;
+        }
     }
 
     public static class GeneralConstants

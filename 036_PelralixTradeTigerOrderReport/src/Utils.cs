@@ -1,0 +1,15 @@
+using System;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    /// <summary>
+    /// The name CashReportWindow.23 reads its hidden texts and cell values through: GetSafeString(offset)
+    /// is the program's StringTable.Get(offset) (as NEGB.A is), GetString a value as text.
+    /// </summary>
+    internal static class Utils
+    {
+        public static string GetSafeString(int offset) { return global::TradeTiger.StringTable.Get(offset); }
+
+        public static string GetString(object value) { return Convert.ToString(value); }
+    }
+}
