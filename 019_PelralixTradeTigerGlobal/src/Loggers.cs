@@ -292,4 +292,15 @@ namespace Pelralix.TradeTiger.Global
     /// The level a debug log line is written at.
     /// </summary>
     public enum DebugLogCap { Error }
+
+    public static class MyCmLogger
+    {
+        public static void Log(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public class LogHandler
+    {
+        public static LogHandler Reference { get; } = new LogHandler();
+        public void LogWrite(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
 }

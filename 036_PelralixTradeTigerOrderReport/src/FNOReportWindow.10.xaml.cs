@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 var x = sender as GridControl;
-                var vm = hz as NFOrderVM;
+                var vm = xHostObject as NFOrderVM;
 
                 if (vm == null)
                 {
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                var vm = hz as NFOrderVM;
+                var vm = xHostObject as NFOrderVM;
 
                 if (vm == null)
                 {
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (tableHitInfo.RowHandle >= 0)
                     {
-                        GetRowDetails(lw);
+                        GetRowDetails(GCFNOGS);
                     }
                 }
             }
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 // The items source is cleared before the filter is applied.
-                le.ItemsSource = null;
+                GCFNOOrderGS.ItemsSource = null;
                 StringBuilder whrCondition = new StringBuilder();
 
 
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 // TrimEnd removes any trailing run of the characters in spaceOr, not the text as
                 // one unit. This strips the final joining "or" left by the loop.
-                le.FilterString = string.Format(whrCondition.ToString().TrimEnd(OrderReportResources.spaceOr.ToCharArray()));
+                GCFNOOrderGS.FilterString = string.Format(whrCondition.ToString().TrimEnd(OrderReportResources.spaceOr.ToCharArray()));
             }
             catch (Exception ex)
             {
@@ -565,16 +565,16 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // Invoke runs synchronously on the grid's UI thread, so this method can be
                     // called from a non-UI thread.
-                    le.Dispatcher.Invoke(new Action(() =>
+                    GCFNOOrderGS.Dispatcher.Invoke(new Action(() =>
                     {
-                        le.ItemsSource = null;
+                        GCFNOOrderGS.ItemsSource = null;
                     }));
                 }
                 else
                 {
-                    lw.Dispatcher.Invoke(new Action(() =>
+                    GCFNOGS.Dispatcher.Invoke(new Action(() =>
                     {
-                        lw.ItemsSource = null;
+                        GCFNOGS.ItemsSource = null;
                     }));
                 }
             }
@@ -604,12 +604,12 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                le.Dispatcher.Invoke(new Action(() =>
+                GCFNOOrderGS.Dispatcher.Invoke(new Action(() =>
                              {
                                  // The grid is grouped by OrderID3 before expanding. List index 0
                                  // is mapped to its row handle, and that row's group is expanded.
-                                 le.GroupBy("OrderID3", ListSortDirection.Ascending);
-                                 le.View.ExpandGroup(le.GetRowHandleByListIndex(0));
+                                 GCFNOOrderGS.GroupBy("OrderID3", ListSortDirection.Ascending);
+                                 GCFNOOrderGS.View.ExpandGroup(GCFNOOrderGS.GetRowHandleByListIndex(0));
                              }));
                 ScrollHorizontal();
             }
@@ -635,14 +635,14 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (null != ic)
+                if (null != mReqTimer)
                 {
                     // The timer is started only for the three order-style reports. The elapsed
                     // span is reset to zero before each start.
                     if (CurrentReportsName == ReportsName.NFOrders || CurrentReportsName == ReportsName.CommodityOrders || CurrentReportsName == ReportsName.ETradeOrderLog)
                     {
-                        hz.TimeSpanDigi = TimeSpan.Zero;
-                        ic.Start();
+                        xHostObject.TimeSpanDigi = TimeSpan.Zero;
+                        mReqTimer.Start();
                     }
                 }
             }
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // The search always runs over the order grid le, whatever grid was clicked. It
                     // moves the focus to the first visible row awaiting approval whose OrderID3
                     // matches the clicked row.
-                    tempGridControl = le;
+                    tempGridControl = GCFNOOrderGS;
 
                     for (int index = 0; index < tempGridControl.VisibleRowCount; index++)
                     {
@@ -827,9 +827,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // starts it.
                 if (CurrentReportsName == ReportsName.NFOrders || CurrentReportsName == ReportsName.CommodityOrders || CurrentReportsName == ReportsName.ETradeOrderLog)
                 {
-                    if (null != ic)
+                    if (null != mReqTimer)
                     {
-                        ic.Stop();
+                        mReqTimer.Stop();
                     }
                 }
             }
@@ -886,11 +886,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 // NFOrders saves the layout of le. Every other report saves the layout of lw.
                 if (reportsName == ReportsName.NFOrders)
                 {
-                    selecetdGrid = le;
+                    selecetdGrid = GCFNOOrderGS;
                 }
                 else
                 {
-                    selecetdGrid = lw;
+                    selecetdGrid = GCFNOGS;
                 }
 
                 UpdateGridColumnCustomized(selecetdGrid, reportsName);

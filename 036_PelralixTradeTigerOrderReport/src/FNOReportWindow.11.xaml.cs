@@ -26,8 +26,8 @@ namespace Pelralix.TradeTiger.OrderReport
 			// Reads the current interval, adds one second to it, and writes the result back. Each
 			// call therefore moves the timer forward by one more second, for example from 5s to
 			// 6s.
-			TimeSpan interval = hz.tm;
-			global::A.RNHB.B(hz, global::A.XEIB.A(ref interval, global::A.YEIB.A(1.0)));
+			TimeSpan interval = xHostObject.tm;
+			global::A.RNHB.B(xHostObject, global::A.XEIB.A(ref interval, global::A.YEIB.A(1.0)));
 		}
 
 		void PropertyChangedHandler(object s, PropertyChangedEventArgs e)
@@ -92,13 +92,13 @@ namespace Pelralix.TradeTiger.OrderReport
 		private void SetCustomerComboBox()
 		{
 			// erase data name
-			global::A.AYHB.A(this.jd, null);
+			global::A.AYHB.A(this.CBAdminUserInfo, null);
 			// re-set data Name
-			global::A.AYHB.A(this.jd, UserInfo.ClientListObserver);
+			global::A.AYHB.A(this.CBAdminUserInfo, UserInfo.ClientListObserver);
 			// set DataName
-			global::A.ZXHB.A(this.jd, global::A.NEGB.A(54097));
+			global::A.ZXHB.A(this.CBAdminUserInfo, global::A.NEGB.A(54097));
 			// set PropertyName
-			global::A.YXHB.A(this.jd, global::A.NEGB.A(41674));
+			global::A.YXHB.A(this.CBAdminUserInfo, global::A.NEGB.A(41674));
 			// Default value is the first client in the list.
 			if (global::A.VXHB.A() == null)
 			{
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.OrderReport
 				global::A.WXHB.A(global::A.XXHB.A(UserInfo.ClientListObserver, 0));
 			}
 			// set clientname list as ItemsSource
-			global::A.TXHB.A(this.jd, global::A.UXHB.A(global::A.VXHB.A()));
+			global::A.TXHB.A(this.CBAdminUserInfo, global::A.UXHB.A(global::A.VXHB.A()));
 		}
 
 		/// <summary>
@@ -116,29 +116,29 @@ namespace Pelralix.TradeTiger.OrderReport
 		private void SetSummaryGridControl()
 		{
 			// Enable Summary Feature
-			global::A.RTHB.A(global::A.EZGB.A(this.lw), true);
+			global::A.RTHB.A(global::A.EZGB.A(this.GCFNOGS), true);
 			// Clearing Total Summary Info
-			global::A.EYHB.A(global::A.FYHB.A(this.lw));
+			global::A.EYHB.A(global::A.FYHB.A(this.GCFNOGS));
 			// handling empty DataTable
 			if (((PreRequest)global::A.TFGB.A().oNFNetPostion).dtNFNetPostionReport.Rows.Count > 0)
 			{
 				// clear pervious Total Summary in case of group-setting changes
-				global::A.EFIB.A(this.lw);
+				global::A.EFIB.A(this.GCFNOGS);
 				// Adding Grand Summary Feature
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(4304)), global::A.NEGB.A(3596));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(4304)), global::A.NEGB.A(3596));
 				// Every net position total is added as a Custom summary item, so each figure comes
 				// from a custom summary calculation, not from a plain column sum. The same text is
 				// passed to each one through CFIB.
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(4350)), global::A.NEGB.A(3596));
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(14234)), global::A.NEGB.A(3596));
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(20613)), global::A.NEGB.A(3596));
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(20644)), global::A.NEGB.A(3596));
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(14278)), global::A.NEGB.A(3596));
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(14261)), global::A.NEGB.A(3596));
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(9306)), global::A.NEGB.A(3596));
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(9355)), global::A.NEGB.A(3596));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(4350)), global::A.NEGB.A(3596));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(14234)), global::A.NEGB.A(3596));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(20613)), global::A.NEGB.A(3596));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(20644)), global::A.NEGB.A(3596));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(14278)), global::A.NEGB.A(3596));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(14261)), global::A.NEGB.A(3596));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(9306)), global::A.NEGB.A(3596));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Custom, global::A.NEGB.A(9355)), global::A.NEGB.A(3596));
 				// Refresh and display Grand Total
-				global::A.BFIB.A(this.lw);
+				global::A.BFIB.A(this.GCFNOGS);
 			}
 		}
 
@@ -150,23 +150,23 @@ namespace Pelralix.TradeTiger.OrderReport
 		private void SetSummaryMaintainaceGridControl()
 		{
 			// Enable Summary Feature
-			global::A.RTHB.A(global::A.EZGB.A(this.lw), true);
+			global::A.RTHB.A(global::A.EZGB.A(this.GCFNOGS), true);
 			// Clearing Total Summary Info
-			global::A.EYHB.A(global::A.FYHB.A(this.lw));
+			global::A.EYHB.A(global::A.FYHB.A(this.GCFNOGS));
 			// handling empty DataTable
 			if (((PreRequest)global::A.TFGB.A().oNFULWiseMargin).dtNFULWiseMarginReport.Rows.Count > 0)
 			{
 				// clear pervious Total Summary in case of group-setting changes
-				global::A.EFIB.A(this.lw);
+				global::A.EFIB.A(this.GCFNOGS);
 				// Adding Grand Summary Feature
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Sum, global::A.NEGB.A(15069)), global::A.NEGB.A(64465));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Sum, global::A.NEGB.A(15069)), global::A.NEGB.A(64465));
 				// The items are added only when the margin table has rows. With an empty table the
 				// summary list stays cleared and no total row is shown.
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Sum, global::A.NEGB.A(15042)), global::A.NEGB.A(64465));
-				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.lw), global::DevExpress.Data.SummaryItemType.Sum, global::A.NEGB.A(15004)), global::A.NEGB.A(64465));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Sum, global::A.NEGB.A(15042)), global::A.NEGB.A(64465));
+				global::A.CFIB.A(global::A.DFIB.A(global::A.FYHB.A(this.GCFNOGS), global::DevExpress.Data.SummaryItemType.Sum, global::A.NEGB.A(15004)), global::A.NEGB.A(64465));
 
 				// Refresh and display Grand Total
-				global::A.BFIB.A(this.lw);
+				global::A.BFIB.A(this.GCFNOGS);
 			}
 		}
 
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		private void SetOrderReportingComboBox()
 		{
 			// clear the grid's data source
-			global::A.MTHB.A(this.le, null);
+			global::A.MTHB.A(this.GCFNOOrderGS, null);
 			// set Mulitple Columns for combobox selection
 			DataGridView(false);
 		}
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		private void SetGroupsOrderReporting()
 		{
 			//Before populating the group column disable it.
-			for (int index = 0; index < global::A.VVHB.A(this.le); index++)
+			for (int index = 0; index < global::A.VVHB.A(this.GCFNOOrderGS); index++)
 			{
 				// Each row has its own try block, so one failing row is logged and the loop moves
 				// on to the remaining rows.
@@ -197,12 +197,12 @@ namespace Pelralix.TradeTiger.OrderReport
 				{
 					// The visibility value is read as text for each row and compared against a
 					// fixed string. Only rows that pass both checks are cleared through BXHB.
-					string visible = global::A.UEGB.A(global::A.GXHB.A(this.le, index, global::A.NEGB.A(189)));
-					if (global::A.DXHB.A(this.le, index, null))
+					string visible = global::A.UEGB.A(global::A.GXHB.A(this.GCFNOOrderGS, index, global::A.NEGB.A(189)));
+					if (global::A.DXHB.A(this.GCFNOOrderGS, index, null))
 					{
 						if (global::A.ZFGB.A(visible, global::A.NEGB.A(218)))
 						{
-							global::A.BXHB.A(this.le, index, null);
+							global::A.BXHB.A(this.GCFNOOrderGS, index, null);
 						}
 					}
 				}
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		private void SetOrderReportingComboBox_OtherReports()
 		{
 			// clear the grid's data source
-			global::A.MTHB.A(this.lw, null);
+			global::A.MTHB.A(this.GCFNOGS, null);
 		}
 
 		/// <summary>
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		private void SetMarginsOrderReporting()
 		{
 			// clear the grid's data source
-			global::A.MTHB.A(this.le, null);
+			global::A.MTHB.A(this.GCFNOOrderGS, null);
 		}
 		#endregion
 

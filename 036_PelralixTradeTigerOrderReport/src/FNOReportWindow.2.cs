@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch (this.GetCurrForm())
                 {
                     case ReportsName.FNO:
-                        NFOrderVM fnoRptData = this.hz as NFOrderVM;
+                        NFOrderVM fnoRptData = this.xHostObject as NFOrderVM;
                         if (fnoRptData != null)
                         {
                             // An empty or null ix keeps whatever customer the model already holds.
@@ -134,12 +134,12 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         // Clears the FNO grid's own filter; the turnover branch clears no grid
                         // filter, and the default branch clears lw.
-                        this.le.FilterString = null;
+                        this.GCFNOOrderGS.FilterString = null;
 
                         break;
 
                     case ReportsName.UL:
-                        UlMarginVM ulRptData = this.hz as UlMarginVM;
+                        UlMarginVM ulRptData = this.xHostObject as UlMarginVM;
                         if (ulRptData != null)
                         {
                             if (!string.IsNullOrEmpty(this.ix))
@@ -153,11 +153,11 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                         }
 
-                        this.lw.FilterString = null;
+                        this.GCFNOGS.FilterString = null;
                         break;
 
                     case ReportsName.TODAYTRADES:
-                        TurnOverVM turnOverRptData = this.hz as TurnOverVM;
+                        TurnOverVM turnOverRptData = this.xHostObject as TurnOverVM;
                         if (turnOverRptData != null)
                         {
                             if (!string.IsNullOrEmpty(this.ix))
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     default:
                         // Any other report falls back to clearing the lw filter.
-                        this.lw.FilterString = null;
+                        this.GCFNOGS.FilterString = null;
                         break;
                 }
             }
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         // All and None share one path; the Value of IsSelected decides which state
                         // is applied to the grid le.
-                        this.OnAllCheckExecuted(this.le, IsSelected.Value);
+                        this.OnAllCheckExecuted(this.GCFNOOrderGS, IsSelected.Value);
                         break;
                 }
             }
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.OrderReport
         
         private bool IsDataAvailableOnExport()
         {
-            if (this.le.ItemsSource != null)
+            if (this.GCFNOOrderGS.ItemsSource != null)
             {
                 CustomMessageBox.MessageBoxResult ret = CustomMessageBox.Show("No data for export!", "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                 return false;
@@ -452,14 +452,14 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // Zero interval and zero length are applied to the shared model for all three
                     // reports before the FNO-only table clear.
-                    this.hz.SyncInterval = TimeSpan.Zero;
-                    this.hz.ReportsLength = 0;
+                    this.xHostObject.SyncInterval = TimeSpan.Zero;
+                    this.xHostObject.ReportsLength = 0;
 
                     if (GetCurrForm() == ReportsName.FNO)
                     {
                         // If hz is not an NFOrderVM this is null, and the queued clear throws
                         // later on the dispatcher, outside this try block.
-                        NFOrderVM objCellProperties = this.hz as NFOrderVM;
+                        NFOrderVM objCellProperties = this.xHostObject as NFOrderVM;
 
                         // The table is cleared through the dispatcher because it is bound to the
                         // grid, and so must change on the UI thread. The operation is queued, not
@@ -512,68 +512,68 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.FNO:
                         // For FNO, the shared overload pins and locks the columns of grid le. The
                         // other reports adjust lw inline.
-                        this.DisableExportFiles(this.le);
+                        this.DisableExportFiles(this.GCFNOOrderGS);
                         break;
 
                     case ReportsName.TODAYTRADES:
-                        if (this.lw.Columns[0] != null)
+                        if (this.GCFNOGS.Columns[0] != null)
                         {
-                            this.lw.Columns[0].Fixed = FixedStyle.Left;
-                            this.lw.Columns[0].AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            this.GCFNOGS.Columns[0].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[0].AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
                         }
 
-                        if (this.lw.Columns[12692] != null)
+                        if (this.GCFNOGS.Columns[12692] != null)
                         {
-                            this.lw.Columns[12692].Fixed = FixedStyle.Left;
-                            this.lw.Columns[12692].AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            this.GCFNOGS.Columns[12692].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[12692].AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
                         }
 
                         break;
 
                     case ReportsName.UL:
-                        if (this.lw.Columns[0] != null)
+                        if (this.GCFNOGS.Columns[0] != null)
                         {
-                            this.lw.Columns[0].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[0].Fixed = FixedStyle.Left;
                         }
 
-                        if (this.lw.Columns[2004] != null)
+                        if (this.GCFNOGS.Columns[2004] != null)
                         {
-                            this.lw.Columns[2004].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[2004].Fixed = FixedStyle.Left;
                         }
 
-                        if (this.lw.Columns[15004] != null)
+                        if (this.GCFNOGS.Columns[15004] != null)
                         {
-                            this.lw.Columns[15004].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[15004].Fixed = FixedStyle.Left;
                         }
 
-                        if (this.lw.Columns[15025] != null)
+                        if (this.GCFNOGS.Columns[15025] != null)
                         {
-                            this.lw.Columns[15025].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[15025].Fixed = FixedStyle.Left;
                         }
 
-                        if (this.lw.Columns[15042] != null)
+                        if (this.GCFNOGS.Columns[15042] != null)
                         {
-                            this.lw.Columns[15042].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[15042].Fixed = FixedStyle.Left;
                         }
 
-                        if (this.lw.Columns[15069] != null)
+                        if (this.GCFNOGS.Columns[15069] != null)
                         {
-                            this.lw.Columns[15069].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[15069].Fixed = FixedStyle.Left;
                         }
 
-                        if (this.lw.Columns[15094] != null)
+                        if (this.GCFNOGS.Columns[15094] != null)
                         {
-                            this.lw.Columns[15094].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[15094].Fixed = FixedStyle.Left;
                         }
 
-                        if (this.lw.Columns[4272] != null)
+                        if (this.GCFNOGS.Columns[4272] != null)
                         {
-                            this.lw.Columns[4272].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[4272].Fixed = FixedStyle.Left;
                         }
 
-                        if (this.lw.Columns[15109] != null)
+                        if (this.GCFNOGS.Columns[15109] != null)
                         {
-                            this.lw.Columns[15109].Fixed = FixedStyle.Left;
+                            this.GCFNOGS.Columns[15109].Fixed = FixedStyle.Left;
                         }
 
                         break;
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             this.DisplayReport(ReportOptions.Position);
                         }
 
-                        NFOrderVM fnoRptData = this.hz as NFOrderVM;
+                        NFOrderVM fnoRptData = this.xHostObject as NFOrderVM;
                         if (fnoRptData != null)
                         {
                             fnoRptData.CustID = orderInfo.CustId;
@@ -677,7 +677,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                         }
 
-                        TurnOverVM turnOverRptData = this.hz as TurnOverVM;
+                        TurnOverVM turnOverRptData = this.xHostObject as TurnOverVM;
                         if (turnOverRptData != null)
                         {
 
@@ -714,7 +714,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 // An already filled list is not rebuilt; only the selected customer is restored.
-                if (this.jd.Items.Count > 0)
+                if (this.CBAdminUserInfo.Items.Count > 0)
                 {
                     this.SetCustomerListIndex();
                     return;
@@ -722,18 +722,18 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The combo must be filled on its own UI thread. From another thread the work is
                 // marshalled synchronously through FillCustomerListOnDispatcher.
-                if (this.jd.Dispatcher.Thread != Thread.CurrentThread)
+                if (this.CBAdminUserInfo.Dispatcher.Thread != Thread.CurrentThread)
                 {
-                    object op = this.jd.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.FillCustomerListOnDispatcher));
+                    object op = this.CBAdminUserInfo.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.FillCustomerListOnDispatcher));
                 }
                 else
                 {
                     // ItemsSource is set to null first so a reassignment of the same collection is
                     // picked up again.
-                    this.jd.ItemsSource = null;
-                    this.jd.ItemsSource = UserInfo.ClientListObserver;
-                    this.jd.DisplayMemberPath = "DisplayName";
-                    this.jd.SelectedValuePath = "CustId";
+                    this.CBAdminUserInfo.ItemsSource = null;
+                    this.CBAdminUserInfo.ItemsSource = UserInfo.ClientListObserver;
+                    this.CBAdminUserInfo.DisplayMemberPath = "DisplayName";
+                    this.CBAdminUserInfo.SelectedValuePath = "CustId";
 
                     if (UserInfo.SelectedClient == null)
                     {
@@ -744,7 +744,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     // The selected value is the CustId, matching SelectedValuePath, not the
                     // display name.
-                    this.jd.SelectedItemValue = UserInfo.SelectedClient.CustId;
+                    this.CBAdminUserInfo.SelectedItemValue = UserInfo.SelectedClient.CustId;
                 }
             }
             catch (Exception ex)
@@ -771,7 +771,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             UserInfo.SelectedClient = UserInfo.ClientListObserver[0];
                         }
 
-                        this.jd.SelectedItemValue = UserInfo.SelectedClient.CustId;
+                        this.CBAdminUserInfo.SelectedItemValue = UserInfo.SelectedClient.CustId;
                     }
                 }
             }
@@ -787,8 +787,8 @@ namespace Pelralix.TradeTiger.OrderReport
 		    {
 			    // The selection is cleared and editing switched off before the filter refresh, so
 			    // rows hidden by the new filter cannot stay selected or editable.
-			    this.lw.SelectedItems.Clear();
-			    this.lw.View.AllowEditing = false;
+			    this.GCFNOGS.SelectedItems.Clear();
+			    this.GCFNOGS.View.AllowEditing = false;
 			    this.RefreshFilterReports();
 		    }
 		    catch(Exception ex)
@@ -806,7 +806,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Nothing is serialized when no rows are visible or the report's UI status is not
                 // ON.
-                if (this.lw.VisibleRowCount == 0)
+                if (this.GCFNOGS.VisibleRowCount == 0)
                     return;
 
                 if (MyTemplates.GetUIStatus(MyTemplates.ClassTemplate, this.GetCurrForm()) != Constants.ReportStatus.ON)
@@ -819,19 +819,19 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Only the turnover and UL reports are serialized here; FNO falls through
                     // without any action.
                     case ReportsName.TODAYTRADES:
-                        if (this.lw.ItemsSource == null)
+                        if (this.GCFNOGS.ItemsSource == null)
                             return;
 
                         // Serialization runs synchronously on the grid's dispatcher, so this call
                         // blocks until the report is written.
-                        object op = this.lw.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.SerializeTodayTradesReport));
+                        object op = this.GCFNOGS.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.SerializeTodayTradesReport));
                         break;
 
 	                case ReportsName.UL:
-	                    if (this.lw.ItemsSource == null)
+	                    if (this.GCFNOGS.ItemsSource == null)
 	                        return;
 
-	                    object dispat = this.lw.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.SerializeUlReport));
+	                    object dispat = this.GCFNOGS.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.SerializeUlReport));
 	                    break;
                 }
             }
@@ -877,12 +877,12 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Skipped while the combo is still empty, so an id given before the list is filled
                 // is dropped.
-                if (this.jd.Items.Count > 0)
+                if (this.CBAdminUserInfo.Items.Count > 0)
                 {
                     // An unknown id makes FirstOrDefault return null, IndexOf return -1, and the
                     // combo clear its selection.
                     int itemFound = UserInfo.ClientListObserver.IndexOf(UserInfo.ClientListObserver.FirstOrDefault(a => a.CustId == custId));
-                    this.jd.SelectedIndex = itemFound;
+                    this.CBAdminUserInfo.SelectedIndex = itemFound;
                 }
             }
             catch (Exception ex)

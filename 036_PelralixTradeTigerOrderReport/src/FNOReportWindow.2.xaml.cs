@@ -29,34 +29,34 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // ib is reused for each item and ends up pointing at the last one added. All the
                 // items share one click handler and tell themselves apart by Tag.
-                this.ib = new BarButtonItem();
-                this.ib.Content = "Design";
-                this.ib.Tag = ReportOptions.Design;
-                this.ib.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
-                this.gvOtherReports.RowCellMenuCustomizations.Add(this.ib);
+                this.xButtonItem = new BarButtonItem();
+                this.xButtonItem.Content = "Design";
+                this.xButtonItem.Tag = ReportOptions.Design;
+                this.xButtonItem.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
+                this.gvOtherReports.RowCellMenuCustomizations.Add(this.xButtonItem);
 
-                this.ib = new BarButtonItem();
-                this.ib.Content = "Preview";
-                this.ib.Tag = ReportOptions.Preview;
-                this.ib.KeyGesture = new KeyGesture(Key.V, System.Windows.Input.ModifierKeys.Alt);
-                this.ib.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
-                this.gvOtherReports.RowCellMenuCustomizations.Add(this.ib);
+                this.xButtonItem = new BarButtonItem();
+                this.xButtonItem.Content = "Preview";
+                this.xButtonItem.Tag = ReportOptions.Preview;
+                this.xButtonItem.KeyGesture = new KeyGesture(Key.V, System.Windows.Input.ModifierKeys.Alt);
+                this.xButtonItem.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
+                this.gvOtherReports.RowCellMenuCustomizations.Add(this.xButtonItem);
 
                 this.gvOtherReports.RowCellMenuCustomizations.Add(new BarItemLinkSeparator());
 
-                this.ib = new BarButtonItem();
-                this.ib.Name = "HideToShow";
+                this.xButtonItem = new BarButtonItem();
+                this.xButtonItem.Name = "HideToShow";
                 // This caption follows the Dealer rule in LoadReportComboEvents: both duplicate
                 // reports always read "Detail Wise". Other reports depend on DynamicRep only, not
                 // on the user type.
-                this.ib.Content = (((ReportsName != ReportsName.DuplicateConfirmation) && ReportsName != ReportsName.DuplicateSTT ?
+                this.xButtonItem.Content = (((ReportsName != ReportsName.DuplicateConfirmation) && ReportsName != ReportsName.DuplicateSTT ?
                                                                                         ((UserInfo.SettingsPB.DynamicRep) ? "Static Reports" : "Detail Wise")
                                                                                         : ("Detail Wise")
         ));
-                this.ib.Tag = ReportOptions.HideToShow;
-                this.ib.KeyGesture = new KeyGesture(Key.G, System.Windows.Input.ModifierKeys.Alt);
-                this.ib.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
-                this.gvOtherReports.RowCellMenuCustomizations.Add(this.ib);
+                this.xButtonItem.Tag = ReportOptions.HideToShow;
+                this.xButtonItem.KeyGesture = new KeyGesture(Key.G, System.Windows.Input.ModifierKeys.Alt);
+                this.xButtonItem.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
+                this.gvOtherReports.RowCellMenuCustomizations.Add(this.xButtonItem);
 
             }
             catch (Exception ex)
@@ -91,28 +91,28 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             // The source is set to null first so the grid drops its old rows and
                             // columns before the new data is bound.
-                            this.lw.ItemsSource = null;
-                            this.lw.EndInit();
-                            this.lw.ItemsSource = ReportService.GetCashReport(ReportsName);
-                            this.lw.EndInit();
+                            this.GCFNOGS.ItemsSource = null;
+                            this.GCFNOGS.EndInit();
+                            this.GCFNOGS.ItemsSource = ReportService.GetCashReport(ReportsName);
+                            this.GCFNOGS.EndInit();
                             break;
                         }
 
                     case TradeTiger.Global.ReportsName.DuplicateConfirmation:
                         {
-                            this.lw.ItemsSource = null;
-                            this.lw.EndInit();
-                            this.lw.ItemsSource = ReportService.GetDetailSalesTax(ReportsName);
-                            this.lw.EndInit();
+                            this.GCFNOGS.ItemsSource = null;
+                            this.GCFNOGS.EndInit();
+                            this.GCFNOGS.ItemsSource = ReportService.GetDetailSalesTax(ReportsName);
+                            this.GCFNOGS.EndInit();
                             break;
                         }
 
                     case TradeTiger.Global.ReportsName.DuplicateSTT:
                         {
-                            this.lw.ItemsSource = null;
-                            this.lw.EndInit();
-                            this.lw.ItemsSource = ReportService.GetToNetPosition(ReportsName);
-                            this.lw.EndInit();
+                            this.GCFNOGS.ItemsSource = null;
+                            this.GCFNOGS.EndInit();
+                            this.GCFNOGS.ItemsSource = ReportService.GetToNetPosition(ReportsName);
+                            this.GCFNOGS.EndInit();
                             break;
                         }
 
@@ -231,16 +231,16 @@ namespace Pelralix.TradeTiger.OrderReport
                 this.kc.Visibility = Visibility.Collapsed;
                 this.ke.Visibility = Visibility.Collapsed;
                 this.ki.Visibility = Visibility.Collapsed;
-                this.le.Visibility = Visibility.Collapsed;
-                this.lw.Visibility = Visibility.Collapsed;
+                this.GCFNOOrderGS.Visibility = Visibility.Collapsed;
+                this.GCFNOGS.Visibility = Visibility.Collapsed;
                 this.gvOtherReports.AllowGrouping = false;
                 this.lb.Visibility = Visibility.Collapsed;
                 this.gvOtherReports.ShowTotalSummary = false;
-                this.lw.SelectionMode = MultiSelectMode.None;
+                this.GCFNOGS.SelectionMode = MultiSelectMode.None;
                 // The handler is detached here so that only NetPosition4 reattaches it below.
                 // Because the detach comes first, a second run of this method never leaves two
                 // handlers summing the same grid.
-                this.lw.CustomSummary -= new CustomSummaryEventHandler(gridOtherReports_CustomSummary);
+                this.GCFNOGS.CustomSummary -= new CustomSummaryEventHandler(gridOtherReports_CustomSummary);
                 this.lx.Visibility = Visibility.Collapsed;
 
                 switch (ReportsName)
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             this.jf.Visibility = Visibility.Visible;
                             this.km.Visibility = Visibility.Visible;
-                            this.le.Visibility = Visibility.Visible;
+                            this.GCFNOOrderGS.Visibility = Visibility.Visible;
                             this.lb.Visibility = Visibility.Visible;
                             break;
                         }
@@ -265,12 +265,12 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             this.jq.Visibility = Visibility.Visible;
                             this.ks.Visibility = Visibility.Visible;
-                            this.lw.Visibility = Visibility.Visible;
+                            this.GCFNOGS.Visibility = Visibility.Visible;
                             this.lb.Visibility = Visibility.Visible;
                             this.gvOtherReports.AllowGrouping = true;
                             this.gvOtherReports.ShowTotalSummary = true;
-                            this.lw.SelectionMode = MultiSelectMode.MultipleRow;
-                            this.lw.CustomSummary += new CustomSummaryEventHandler(gridOtherReports_CustomSummary);
+                            this.GCFNOGS.SelectionMode = MultiSelectMode.MultipleRow;
+                            this.GCFNOGS.CustomSummary += new CustomSummaryEventHandler(gridOtherReports_CustomSummary);
                             this.lx.Visibility = Visibility.Visible;
                             break;
                         }
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             this.jz.Visibility = Visibility.Visible;
                             this.kx.Visibility = Visibility.Visible;
-                            this.lw.Visibility = Visibility.Visible;
+                            this.GCFNOGS.Visibility = Visibility.Visible;
                             this.gvOtherReports.AllowGrouping = true;
                             break;
                         }
@@ -287,24 +287,24 @@ namespace Pelralix.TradeTiger.OrderReport
                     case TradeTiger.Global.ReportsName.NetPosition5:
                         {
                             this.ke.Visibility = Visibility.Visible;
-                            this.lw.Visibility = Visibility.Visible;
+                            this.GCFNOGS.Visibility = Visibility.Visible;
                             break;
                         }
 
                     case TradeTiger.Global.ReportsName.SettPosition5:
                         {
                             this.ki.Visibility = Visibility.Visible;
-                            this.lw.Visibility = Visibility.Visible;
+                            this.GCFNOGS.Visibility = Visibility.Visible;
                             // Only SettPosition5 sets this. No other case sets it back, so the
                             // grid stays read-only after switching away from this report.
-                            this.lw.View.AllowEditing = false;
+                            this.GCFNOGS.View.AllowEditing = false;
                             break;
                         }
 
                     default:
                         {
                             this.kc.Visibility = Visibility.Visible;
-                            this.lw.Visibility = Visibility.Visible;
+                            this.GCFNOGS.Visibility = Visibility.Visible;
                             this.gvOtherReports.AllowGrouping = true;
                             break;
                         }
@@ -349,8 +349,8 @@ namespace Pelralix.TradeTiger.OrderReport
                     // row in ItemsSource. The cast assumes the grid source is an IList of
                     // DataRowView; any other source type makes the loop throw, and the catch below
                     // leaves the total unset.
-                    IList enumValues = (((this.lw.SelectedItems != null) && ((this.lw.SelectedItems.Count > 0)))
-                                && (!this.ly.IsChecked.HasValue || this.ly.IsChecked.Value)) ? this.lw.SelectedItems : this.lw.ItemsSource as IList;
+                    IList enumValues = (((this.GCFNOGS.SelectedItems != null) && ((this.GCFNOGS.SelectedItems.Count > 0)))
+                                && (!this.ly.IsChecked.HasValue || this.ly.IsChecked.Value)) ? this.GCFNOGS.SelectedItems : this.GCFNOGS.ItemsSource as IList;
                     IEnumerator enumValue = enumValues.GetEnumerator();
                     try
                     {
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // io stays true for the whole load, and the finally block clears it even after an
                 // error. This is the window in which code can detect a load in progress.
-                this.io = true;
+                this.xPageLoad = true;
                 // The layout is set before data is fetched, so the summary handler and selection
                 // mode match the report before rows arrive.
                 LoadReportComboEvents();
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             finally
             {
-                this.io = false;
+                this.xPageLoad = false;
             }
 
         }
@@ -437,9 +437,9 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 // An empty combo is left unselected, since index 0 would be out of range.
-                if (this.jd.Items.Count > 0)
+                if (this.CBAdminUserInfo.Items.Count > 0)
                 {
-                    this.jd.SelectedIndex = 0;
+                    this.CBAdminUserInfo.SelectedIndex = 0;
                 }
 
             }

@@ -30,36 +30,36 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // An empty column collection means the grid has not generated its columns yet, so
                 // the method does nothing. Otherwise a missing name raises an exception below.
-                if (lw.Columns.Count > 0)
+                if (GCFNOGS.Columns.Count > 0)
                 {
-                    lw.Columns["symbol"].Header = "Symbol";
-                    lw.Columns["instrument_name"].Header = "Instrument";
-                    lw.Columns["strike_price"].Header = "Strike Price";
-                    lw.Columns["option_type"].Header = "Option Type";
-                    lw.Columns["expiry_date"].Header = "Expiry Date";
+                    GCFNOGS.Columns["symbol"].Header = "Symbol";
+                    GCFNOGS.Columns["instrument_name"].Header = "Instrument";
+                    GCFNOGS.Columns["strike_price"].Header = "Strike Price";
+                    GCFNOGS.Columns["option_type"].Header = "Option Type";
+                    GCFNOGS.Columns["expiry_date"].Header = "Expiry Date";
                     // Instrument stays pinned. It cannot be dragged, but VisibleIndex can still
                     // place it.
-                    lw.Columns["instrument_name"].AllowMoving = DefaultBoolean.False;
+                    GCFNOGS.Columns["instrument_name"].AllowMoving = DefaultBoolean.False;
                     // When s is true, only the headers and the pinned instrument column are set,
                     // and the current order and visibility stay as they are.
                     if (!s)
                     {
                         // The indexes are assigned in rising order so each column lands in its
                         // slot. For example, instrument_name at 0 pushes symbol to 1.
-                        lw.Columns["instrument_name"].VisibleIndex = 0;
-                        lw.Columns["symbol"].VisibleIndex = 1;
-                        lw.Columns["strike_price"].VisibleIndex = 2;
-                        lw.Columns["option_type"].VisibleIndex = 3;
-                        lw.Columns["expiry_date"].VisibleIndex = 4;
+                        GCFNOGS.Columns["instrument_name"].VisibleIndex = 0;
+                        GCFNOGS.Columns["symbol"].VisibleIndex = 1;
+                        GCFNOGS.Columns["strike_price"].VisibleIndex = 2;
+                        GCFNOGS.Columns["option_type"].VisibleIndex = 3;
+                        GCFNOGS.Columns["expiry_date"].VisibleIndex = 4;
 
-                        lw.Columns["instrument_name"].Visible = true;
-                        lw.Columns["symbol"].Visible = true;
-                        lw.Columns["strike_price"].Visible = true;
-                        lw.Columns["option_type"].Visible = true;
-                        lw.Columns["expiry_date"].Visible = true;
+                        GCFNOGS.Columns["instrument_name"].Visible = true;
+                        GCFNOGS.Columns["symbol"].Visible = true;
+                        GCFNOGS.Columns["strike_price"].Visible = true;
+                        GCFNOGS.Columns["option_type"].Visible = true;
+                        GCFNOGS.Columns["expiry_date"].Visible = true;
                         // The status message column is hidden only on the full setup path. With s
                         // true it keeps its current visibility.
-                        lw.Columns["status_message"].Visible = false;
+                        GCFNOGS.Columns["status_message"].Visible = false;
                     }
                 }
 
@@ -76,37 +76,37 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (lw.Columns.Count > 0)
+                if (GCFNOGS.Columns.Count > 0)
                 {
                     // With s true, the user's column order is kept, but the visibility and headers
                     // below are still reapplied.
                     if (!s)
                     {
-                        lw.Columns["order_id"].VisibleIndex = 0;
-                        lw.Columns["exchange"].VisibleIndex = 1;
-                        lw.Columns["trade_quantity"].VisibleIndex = 2;
-                        lw.Columns["trade_price"].VisibleIndex = 3;
-                        lw.Columns["buy_sell"].VisibleIndex = 4;
-                        lw.Columns["trade_id"].VisibleIndex = 5;
-                        lw.Columns["trade_date_time"].VisibleIndex = 6;
+                        GCFNOGS.Columns["order_id"].VisibleIndex = 0;
+                        GCFNOGS.Columns["exchange"].VisibleIndex = 1;
+                        GCFNOGS.Columns["trade_quantity"].VisibleIndex = 2;
+                        GCFNOGS.Columns["trade_price"].VisibleIndex = 3;
+                        GCFNOGS.Columns["buy_sell"].VisibleIndex = 4;
+                        GCFNOGS.Columns["trade_id"].VisibleIndex = 5;
+                        GCFNOGS.Columns["trade_date_time"].VisibleIndex = 6;
                     }
                     // Unlike Column_Visible, visibility here is reset on every call, whatever s
                     // is.
-                    lw.Columns["status_message"].Visible = false;
-                    lw.Columns["order_id"].Visible = true;
-                    lw.Columns["exchange"].Visible = true;
-                    lw.Columns["trade_quantity"].Visible = true;
-                    lw.Columns["trade_price"].Visible = true;
-                    lw.Columns["buy_sell"].Visible = true;
-                    lw.Columns["trade_id"].Visible = true;
-                    lw.Columns["trade_date_time"].Visible = true;
-                    lw.Columns["order_id"].Header = "Order Id";
-                    lw.Columns["exchange"].Header = "Exchange";
-                    lw.Columns["trade_quantity"].Header = "Trade Qty";
-                    lw.Columns["trade_price"].Header = "Trade Price";
-                    lw.Columns["buy_sell"].Header = "Buy/Sell";
-                    lw.Columns["trade_id"].Header = "Trade Id";
-                    lw.Columns["trade_date_time"].Header = "Trade Time";
+                    GCFNOGS.Columns["status_message"].Visible = false;
+                    GCFNOGS.Columns["order_id"].Visible = true;
+                    GCFNOGS.Columns["exchange"].Visible = true;
+                    GCFNOGS.Columns["trade_quantity"].Visible = true;
+                    GCFNOGS.Columns["trade_price"].Visible = true;
+                    GCFNOGS.Columns["buy_sell"].Visible = true;
+                    GCFNOGS.Columns["trade_id"].Visible = true;
+                    GCFNOGS.Columns["trade_date_time"].Visible = true;
+                    GCFNOGS.Columns["order_id"].Header = "Order Id";
+                    GCFNOGS.Columns["exchange"].Header = "Exchange";
+                    GCFNOGS.Columns["trade_quantity"].Header = "Trade Qty";
+                    GCFNOGS.Columns["trade_price"].Header = "Trade Price";
+                    GCFNOGS.Columns["buy_sell"].Header = "Buy/Sell";
+                    GCFNOGS.Columns["trade_id"].Header = "Trade Id";
+                    GCFNOGS.Columns["trade_date_time"].Header = "Trade Time";
                 }
             }
             catch (Exception ex)

@@ -211,34 +211,34 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (lw.Columns.Count > 0)
+                if (GCFNOGS.Columns.Count > 0)
                 {
                     // As with the FNO grid, a restored layout keeps its own order, width and
                     // visibility.
                     if (!isLayoutRestored)
                     {
-                        if (lw.Columns["gcColTransDate"] != null)
+                        if (GCFNOGS.Columns["gcColTransDate"] != null)
                         {
-                            lw.Columns["gcColTransDate"].VisibleIndex = 0;
-                            lw.Columns["gcColTransDate"].Width = 250;
-                            lw.Columns["gcColTransDate"].Visible = true;
+                            GCFNOGS.Columns["gcColTransDate"].VisibleIndex = 0;
+                            GCFNOGS.Columns["gcColTransDate"].Width = 250;
+                            GCFNOGS.Columns["gcColTransDate"].Visible = true;
                         }
-                        if (lw.Columns["gcColLogTime"] != null)
+                        if (GCFNOGS.Columns["gcColLogTime"] != null)
                         {
-                            lw.Columns["gcColLogTime"].VisibleIndex = 1;
-                            lw.Columns["gcColLogTime"].Width = 120;
-                            lw.Columns["gcColLogTime"].Visible = true;
+                            GCFNOGS.Columns["gcColLogTime"].VisibleIndex = 1;
+                            GCFNOGS.Columns["gcColLogTime"].Width = 120;
+                            GCFNOGS.Columns["gcColLogTime"].Visible = true;
                         }
                     }
                     // Captions are applied whether or not a layout was restored.
-                    if (lw.Columns["gcColTransDate"] != null)
+                    if (GCFNOGS.Columns["gcColTransDate"] != null)
                     {
-                        lw.Columns["gcColTransDate"].ColumnChooserHeaderCaption = "gcColTransDate";
+                        GCFNOGS.Columns["gcColTransDate"].ColumnChooserHeaderCaption = "gcColTransDate";
                     }
 
-                    if (lw.Columns["gcColLogTime"] != null)
+                    if (GCFNOGS.Columns["gcColLogTime"] != null)
                     {
-                        lw.Columns["gcColLogTime"].ColumnChooserHeaderCaption = "gcColLogTime";
+                        GCFNOGS.Columns["gcColLogTime"].ColumnChooserHeaderCaption = "gcColLogTime";
                     }
 
                 }

@@ -122,13 +122,13 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             // Returns quietly if hz is not the view model for this report type, so
                             // the switch depends on hz matching ReportType.
-                            NFOrderVM vm = hz as NFOrderVM;
+                            NFOrderVM vm = xHostObject as NFOrderVM;
                             if (vm == null)
                                 return;
                             if (string.IsNullOrWhiteSpace(scripName))
                             {
                                 vm.ResetFilter();
-                                string result = GetScripNameInConditionsOfSearch(le, "ScripName");
+                                string result = GetScripNameInConditionsOfSearch(GCFNOOrderGS, "ScripName");
                                 if (!string.IsNullOrWhiteSpace(result))
                                     vm.SearchContains = result;
                                 else if (vm.SortScripMasterList.Any())
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         } break;
                     case ReportsName.TurnOverReport:
                         {
-                            TurnOverVM vm = hz as TurnOverVM;
+                            TurnOverVM vm = xHostObject as TurnOverVM;
                             if (vm == null)
                                 return;
                             if (string.IsNullOrWhiteSpace(scripName))
@@ -161,13 +161,13 @@ namespace Pelralix.TradeTiger.OrderReport
                         } break;
                     case ReportsName.UlMargin:
                         {
-                            UlMarginVM vm = hz as UlMarginVM;
+                            UlMarginVM vm = xHostObject as UlMarginVM;
                             if (vm == null)
                                 return;
                             if (string.IsNullOrWhiteSpace(scripName))
                             {
                                 vm.ResetFilter();
-                                string result = GetScripNameInConditionsOfSearch(lw, "Scrip_Name");
+                                string result = GetScripNameInConditionsOfSearch(GCFNOGS, "Scrip_Name");
                                 if (!string.IsNullOrWhiteSpace(result))
                                     vm.SearchContains = result;
                                 else if (vm.SortScripMasterList.Any())
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // With fewer than two rows selected in the turnover grid
                                         // Alt+S requests the day view; with two or more it
                                         // requests the turnover action.
-                                        if (lw.SelectedItems.Count < 2)
+                                        if (GCFNOGS.SelectedItems.Count < 2)
                                             ClickReport6005(ReportOptions.ButtonDay);
                                         else
                                             ClickReport6005(ReportOptions.TurnOver);
@@ -393,9 +393,9 @@ namespace Pelralix.TradeTiger.OrderReport
             // The order report uses grid le; every other report type shares grid lw. The same
             // choice is repeated in ResetToDefaultLayout and ResetCurrentGridColumns.
             if (ReportType == ReportsName.NFOrderReport)
-                grid = le;
+                grid = GCFNOOrderGS;
             else
-                grid = lw;
+                grid = GCFNOGS;
             GridViewExtension.RestoreModelSettings(grid, ReportType);
         }
         /// <summary>
@@ -410,13 +410,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch (reportType)
                 {
                     case ReportsName.NFOrderReport:
-                        if (le.VisibleRowCount > 0)
-                          marketWatchItems.AddRange(CreatingMarketWatchItems(le));
+                        if (GCFNOOrderGS.VisibleRowCount > 0)
+                          marketWatchItems.AddRange(CreatingMarketWatchItems(GCFNOOrderGS));
                         break;
                     case ReportsName.TurnOverReport:
                     case ReportsName.UlMargin:
-                        if (lw.VisibleRowCount > 0)
-                            marketWatchItems.AddRange(CreatingMarketWatchItems(lw));
+                        if (GCFNOGS.VisibleRowCount > 0)
+                            marketWatchItems.AddRange(CreatingMarketWatchItems(GCFNOGS));
                         break;
                 }
             }
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Row handles come from the grid passed in, but rows are read from lw, so this
                     // gives correct rows only when called with lw. Returns null, not an empty
                     // list, on error.
-                    row = ((DataRowView)lw.GetRow(rowHandle)).Row;
+                    row = ((DataRowView)GCFNOGS.GetRow(rowHandle)).Row;
                     if (row != null)
                         selectedRows.Add(row);
                 }
@@ -628,13 +628,13 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Each grid is reset twice: first with false, then with the default argument.
                     // Formats, headers and the view refresh are applied after the columns are
                     // rebuilt.
-                    ResetGridColumns(le, false);
-                    ResetGridColumns(le);
+                    ResetGridColumns(GCFNOOrderGS, false);
+                    ResetGridColumns(GCFNOOrderGS);
                 }
                 else
                 {
-                    ResetGridColumns(lw, false);
-                    ResetGridColumns(lw);
+                    ResetGridColumns(GCFNOGS, false);
+                    ResetGridColumns(GCFNOGS);
                 }
                 SetDisplayFormats();
                 SetColumnHeaders();
@@ -649,9 +649,9 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             GridControl grid;
             if (ReportType == ReportsName.NFOrderReport)
-                grid = le;
+                grid = GCFNOOrderGS;
             else
-                grid = lw;
+                grid = GCFNOGS;
             ResetGridColumns(grid, false);
         }
         #endregion

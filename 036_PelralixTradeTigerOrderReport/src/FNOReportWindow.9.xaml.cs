@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                       // Both bracket trade lists save the layout of lw, not the grid the menu was
                       // opened on. Break still lets Execute run.
-                      SaveGridLayout(lw);
+                      SaveGridLayout(GCFNOGS);
                       break;
                     }
 
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         // Layout changes count as unsaved settings only while io is false.
-        if (!io)
+        if (!xPageLoad)
         {
           this.IsSortingSettingChanged(true);
         }
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.OrderReport
         // false, sort changes are ignored.
         if (il && im)
         {
-          if (!io)
+          if (!xPageLoad)
           {
             this.IsSortingSettingChanged(true);
           }
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger.OrderReport
     {
       try
       {
-        if (!io)
+        if (!xPageLoad)
         {
           this.IsSortingSettingChanged(true);
         }
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.OrderReport
     {
       try
       {
-        if (!this.io)
+        if (!this.xPageLoad)
         {
           this.IsSortingSettingChanged(true);
         }
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.OrderReport
       try
       {
         // Clicks on an empty grid are ignored.
-        if (lw.VisibleRowCount == 0)
+        if (GCFNOGS.VisibleRowCount == 0)
         {
           return;
         }
@@ -478,13 +478,13 @@ namespace Pelralix.TradeTiger.OrderReport
           {
             case ReportsName.Report_Order_List:
               {
-                if (lw.GetColumnValue("OrderForId") == null)
+                if (GCFNOGS.GetColumnValue("OrderForId") == null)
                 {
                   return;
                 }
                 else
                 {
-                  optionType = lw.GetColumnValue("OrderForId").ToString();
+                  optionType = GCFNOGS.GetColumnValue("OrderForId").ToString();
                 }
 
                 // The report key is passed only to super users with advance orders enabled.
@@ -522,13 +522,13 @@ namespace Pelralix.TradeTiger.OrderReport
               break;
             case ReportsName.Report_Trade_List:
               {
-                if (lw.GetColumnValue("OrderForId") == null)
+                if (GCFNOGS.GetColumnValue("OrderForId") == null)
                 {
                   return;
                 }
                 else
                 {
-                  optionType = lw.GetColumnValue("OrderForId").ToString();
+                  optionType = GCFNOGS.GetColumnValue("OrderForId").ToString();
                 }
 
                 if (AppConfigHandler.GetUserType == Constants.User.SuperUser && StaticData.AppConfigCommonSetting.IsAdvanceOrderEnabled)
@@ -672,24 +672,24 @@ namespace Pelralix.TradeTiger.OrderReport
         {
           case ReportsName.Net_Position:
             {
-              this.le.ClearSorting();
-              if (le.Columns["NetPositionSymbol"] != null)
+              this.GCFNOOrderGS.ClearSorting();
+              if (GCFNOOrderGS.Columns["NetPositionSymbol"] != null)
               {
                 // Clearing sorting does not leave the grid unsorted. Net positions go back to
                 // NetPositionSymbol descending, and only when that column exists.
-                le.Columns["NetPositionSymbol"].SortOrder = DevExpress.Data.ColumnSortOrder.Descending;
+                GCFNOOrderGS.Columns["NetPositionSymbol"].SortOrder = DevExpress.Data.ColumnSortOrder.Descending;
               }
               break;
             }
 
           case ReportsName.Report_Bracket_Order_List:
             {
-              this.lw.ClearSorting();
-              if (lw.Columns["GPLSN"] != null)
+              this.GCFNOGS.ClearSorting();
+              if (GCFNOGS.Columns["GPLSN"] != null)
               {
                 // The bracket order list goes back to GPLSN ascending, and only when that column
                 // exists.
-                lw.Columns["GPLSN"].SortOrder = DevExpress.Data.ColumnSortOrder.Ascending;
+                GCFNOGS.Columns["GPLSN"].SortOrder = DevExpress.Data.ColumnSortOrder.Ascending;
               }
               break;
             }
@@ -756,11 +756,11 @@ namespace Pelralix.TradeTiger.OrderReport
         if (ReportType == ReportsName.Net_Position)
         {
           // The row count comes from le for net positions and from lw for every other report.
-          count = le.VisibleRowCount;
+          count = GCFNOOrderGS.VisibleRowCount;
         }
         else
         {
-          count = lw.VisibleRowCount;
+          count = GCFNOGS.VisibleRowCount;
         }
       }
       catch (Exception ex)
@@ -783,7 +783,7 @@ namespace Pelralix.TradeTiger.OrderReport
           // result is null.
           if (selectedRow >= 0)
           {
-            cellValue = le.GetCellValue(selectedRow, colName);
+            cellValue = GCFNOOrderGS.GetCellValue(selectedRow, colName);
           }
         }
         else
@@ -791,7 +791,7 @@ namespace Pelralix.TradeTiger.OrderReport
           selectedRow = gvOtherReports.FocusedRowHandle;
           if (selectedRow >= 0)
           {
-            cellValue = lw.GetCellValue(selectedRow, colName);
+            cellValue = GCFNOGS.GetCellValue(selectedRow, colName);
           }
         }
       }
@@ -813,11 +813,11 @@ namespace Pelralix.TradeTiger.OrderReport
       {
         if (ReportType == ReportsName.Net_Position)
         {
-          cellValue = le.GetCellValue(selectedRow, colName);
+          cellValue = GCFNOOrderGS.GetCellValue(selectedRow, colName);
         }
         else
         {
-          cellValue = lw.GetCellValue(selectedRow, colName);
+          cellValue = GCFNOGS.GetCellValue(selectedRow, colName);
         }
       }
       catch (Exception ex)
