@@ -11,6 +11,24 @@ namespace Pelralix.TradeTiger.Global
         public string PressedKey { get; set; }
         public bool Watermark { get; set; }
 
+        /// <summary>
+        /// The property of a listed item that its entry shows (the "data name" the report windows set).
+        /// </summary>
+        public string Title
+        {
+            get { return DisplayMemberPath; }
+            set { DisplayMemberPath = value; }
+        }
+
+        /// <summary>
+        /// The property of an item that the text box shows and searches on (the report windows' "property name").
+        /// </summary>
+        public string TextBoxTitle
+        {
+            get { return TextSearch.GetTextPath(this); }
+            set { TextSearch.SetTextPath(this, value); }
+        }
+
         private TextBox EditableTextBox
         {
             get { return GetTemplateChild("PART_EditableTextBox") as TextBox; }

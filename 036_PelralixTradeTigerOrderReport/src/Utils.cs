@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
@@ -11,5 +13,14 @@ namespace Pelralix.TradeTiger.OrderReport
         public static string GetSafeString(int offset) { return global::TradeTiger.StringTable.Get(offset); }
 
         public static string GetString(object value) { return Convert.ToString(value); }
+
+        /// <summary>
+        /// The entry of the client list that stands for the given client (null when it is no longer listed),
+        /// which the client box then selects.
+        /// </summary>
+        public static AdminUserInfo GetAdminUserInfo(AdminUserInfo client)
+        {
+            return UserInfo.ClientListObserver.FirstOrDefault(entry => entry == client);
+        }
     }
 }

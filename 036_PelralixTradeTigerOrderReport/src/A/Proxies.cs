@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Controls.Primitives;
+using DevExpress.Data;
+using Pelralix.TradeTiger.OrderServices;
 using DevExpress.Utils;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
@@ -76,4 +80,34 @@ namespace A
     internal sealed class IFGB { internal static string A(string first, string second, string third) { return string.Concat(first, second, third); } }
     internal sealed class KFGB { internal static string A(Exception ex) { return ex.Message; } }
     internal sealed class JFGB { internal static string A(Exception ex) { return ex.StackTrace; } }
+
+    // The obfuscated call proxies of FNOReportWindow.11 (its timer step, pop-up and bulk order events,
+    // client box and total summaries); CashReportWindow.23's InitUI is the readable form of its client box.
+    internal sealed class YEIB { internal static TimeSpan A(double seconds) { return TimeSpan.FromSeconds(seconds); } }
+    internal sealed class XEIB { internal static TimeSpan A(ref TimeSpan interval, TimeSpan step) { return interval.Add(step); } }
+    internal sealed class AFIB { internal static string A(PropertyChangedEventArgs e) { return e.PropertyName; } }
+    internal sealed class ZFGB { internal static bool A(string first, string second) { return UFGB.A(first, second); } }
+    internal sealed class RWHB { internal static void A(Action<IOrder, OrderInvoke> handler, IOrder order, OrderInvoke invoke) { handler(order, invoke); } }
+    internal sealed class EHHB { internal static void A(Action<List<IOrder>, OrderType, OrderInvoke> handler, List<IOrder> orders, OrderType type, OrderInvoke invoke) { handler(orders, type, invoke); } }
+    internal sealed class AYHB { internal static void A(ItemsControl box, System.Collections.IEnumerable items) { box.ItemsSource = items; } }
+    internal sealed class ZXHB { internal static void A(XComboBox box, string title) { box.Title = title; } }
+    internal sealed class YXHB { internal static void A(XComboBox box, string title) { box.TextBoxTitle = title; } }
+    internal sealed class VXHB { internal static AdminUserInfo A() { return XCoreReportWindow.SelectedRow; } }
+    internal sealed class WXHB { internal static void A(AdminUserInfo row) { XCoreReportWindow.SelectedRow = row; } }
+    internal sealed class XXHB { internal static AdminUserInfo A(IList<AdminUserInfo> clients, int index) { return clients[index]; } }
+    internal sealed class UXHB { internal static AdminUserInfo A(AdminUserInfo row) { return Utils.GetAdminUserInfo(row); } }
+    internal sealed class TXHB { internal static void A(Selector box, object item) { box.SelectedItem = item; } }
+    internal sealed class EZGB { internal static DataViewBase A(GridControl grid) { return grid.View; } }
+    internal sealed class RTHB { internal static void A(DataViewBase view, bool show) { view.ShowTotalSummary = show; } }
+    internal sealed class FYHB { internal static GridSummaryItemCollection A(GridControl grid) { return grid.TotalSummary; } }
+    internal sealed class EYHB { internal static void A(GridSummaryItemCollection summary) { summary.Clear(); } }
+    internal sealed class DFIB { internal static GridSummaryItem A(GridSummaryItemCollection summary, SummaryItemType type, string fieldName) { return summary.Add(type, fieldName); } }
+    internal sealed class CFIB { internal static void A(GridSummaryItem item, string format) { item.DisplayFormat = format; } }
+    // "clear previous total summary in case of group-setting changes": the group summaries.
+    internal sealed class EFIB { internal static void A(GridControl grid) { grid.GroupSummary.Clear(); } }
+    // "Refresh and display Grand Total".
+    internal sealed class BFIB { internal static void A(GridControl grid) { grid.RefreshData(); } }
+    internal sealed class MTHB { internal static void A(GridControl grid, object items) { grid.ItemsSource = items; } }
+    internal sealed class VVHB { internal static int A(GridControl grid) { return grid.VisibleRowCount; } }
+    internal sealed class GXHB { internal static object A(GridControl grid, int rowHandle, string fieldName) { return grid.GetCellValue(rowHandle, fieldName); } }
 }
