@@ -38,9 +38,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Report buttons are set up only for Retail and Dealer users, and for
                 // Institutional users who have advance orders enabled or who do not use separate
                 // report windows. Other users keep the default button settings.
-                if (GlobalControl.IndustryType == Constants.User.Retail
-                    || GlobalControl.IndustryType == Constants.User.Dealer
-                    || (GlobalControl.IndustryType == Constants.User.Institutional && (ApplicationControl.soApp.IsAdvanceOrderEnabled || !ApplicationControl.soApp.ShowSeparateReportsWnd)))
+                if (UserInfo.UserId == Constants.User.Retail
+                    || UserInfo.UserId == Constants.User.Dealer
+                    || (UserInfo.UserId == Constants.User.Institutional && (ApplicationControl.soApp.IsAdvanceOrderEnabled || !ApplicationControl.soApp.ShowSeparateReportsWnd)))
                 {
                     this.IntializeReportButtonSettings(false);
                 }
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // and unsettled positions.
                         if (ReportsHelper.FillReport(ApplicationControl.soApp.oNCOrder.dtOrderReport).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oNCOrder.dtOrderReport).Count == 0 && GlobalControl.IndustryType == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oNCOrder.dtOrderReport).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         FooterVisiblity.FooterVisiblityReport(this, objGeneralVM);
 
                         // The order status icon is shown only for Retail users.
-                        if (GlobalControl.IndustryType == Constants.User.Retail)
+                        if (UserInfo.UserId == Constants.User.Retail)
                         {
                             OrderReportSettings.SetShowOrderStatusIcon(gvPending);
                         }
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.EquityNetPosition:
                         if (ReportsHelper.FillReport(ApplicationControl.soApp.oNetposition.dtNetTurnOverReport).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oNetposition.dtNetTurnOverReport).Count == 0 && GlobalControl.IndustryType == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oNetposition.dtNetTurnOverReport).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.EquityDPSR:
                         if (ReportsHelper.FillReport(ApplicationControl.soApp.oDPSR.dtDPSRReport).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oDPSR.dtDPSRReport).Count == 0 && GlobalControl.IndustryType == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oDPSR.dtDPSRReport).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.EquityIntraday:
                         if (ReportsHelper.FillReport(ApplicationControl.soApp.oNCIntradayLimit.dtIntradayLimit).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oNCIntradayLimit.dtIntradayLimit).Count == 0 && GlobalControl.IndustryType == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oNCIntradayLimit.dtIntradayLimit).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.EquityUnsettledPos:
                         if (ReportsHelper.FillReport(ApplicationControl.soApp.oUnsettledPos.dtUnSettledPos).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oUnsettledPos.dtUnSettledPos).Count == 0 && GlobalControl.IndustryType == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oUnsettledPos.dtUnSettledPos).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.EquityPledge:
                         // Only Retail users with the new DP-to-pledge flag get the pledge pool
                         // report. Everyone else gets the ordinary pledge grid.
-                        if (GlobalControl.IndustryType == Constants.User.Retail && Constants.IsNewDpToPledge)
+                        if (UserInfo.UserId == Constants.User.Retail && Constants.IsNewDpToPledge)
                         {
                             InitializePledgePoolReport(true);
                         }

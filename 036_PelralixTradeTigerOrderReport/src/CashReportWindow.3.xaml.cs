@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // This entry is only added for channel partner logins, so other roles see a menu
                 // with one fewer item before the pending collateral entry.
-                if (Constants.LoginPerson == Constants.User.ChannelPartner)
+                if (UserInfo.UserId == Constants.User.ChannelPartner)
                 {
                     mm = new BarButtonItem();
                     mm.Content = UGXK.XUGXK.k(65906);

@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// tablet-without-advance-orders case falls into the second block.
 					if (Constants.LoginUserType == Constants.UserType.Dealer)
 					{
-						if (Constants.LoginUser == Constants.User.Admin)
+						if (UserInfo.UserId == Constants.User.Admin)
 						{
 							if (Constants.IsTablet)
 							{
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if (Constants.LoginUserType == Constants.UserType.Dealer)
 					{
-						if (Constants.LoginUser == Constants.User.Admin)
+						if (UserInfo.UserId == Constants.User.Admin)
 						{
 							if (!Constants.UserSetting().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
 							{
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.OrderReport
 										windowName
 									});
 								}
-								if (Constants.LoginUser != Constants.User.Client)
+								if (UserInfo.UserId != Constants.User.Client)
 								{
 									Constants.GetServiceMapping().ClearReportData(ReportsName.NetPosition);
 									Constants.GetServiceMapping().InitializeReportData(ReportsName.NetPosition);
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					loadWindow.ReportOption = style;
 					// OrderType carries the window name only for admins with advance orders
 					// enabled. For everyone else it stays null.
-					loadWindow.OrderType = (Constants.LoginUser == Constants.User.Admin && Constants.UserSetting().IsAdvanceOrderEnabled) ? windowName : null;
+					loadWindow.OrderType = (UserInfo.UserId == Constants.User.Admin && Constants.UserSetting().IsAdvanceOrderEnabled) ? windowName : null;
 					loadWindow.OnLoadLimitWindow = new Action<ReportOptions, string>(this.ProcessLoadLimitWindow);
 					this.ResetAllRowCount();
 					break;
@@ -1036,7 +1036,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						// Online clients with the new pledge flow bypass the pop-up. Everyone else
 						// online gets the status report through OnLimitMouseUp. Only offline users
 						// get the DPtoMargin pop-up.
-						if (Constants.LoginUser == Constants.User.Client && Constants.IsNewDpToPledge)
+						if (UserInfo.UserId == Constants.User.Client && Constants.IsNewDpToPledge)
 						{
 							this.ProcessNewDPToPledgeTransferRequest(true);
 						}
@@ -1138,7 +1138,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if (Constants.IsClientOnline)
 					{
-						if (Constants.LoginUser == Constants.User.Client && Constants.IsNewDpToPledge)
+						if (UserInfo.UserId == Constants.User.Client && Constants.IsNewDpToPledge)
 						{
 							this.ProcessNewDPToPledgeTransferRequest(false);
 							return;
@@ -1387,15 +1387,15 @@ namespace Pelralix.TradeTiger.OrderReport
 					// The client code depends on who is logged in. An admin with advance orders
 					// uses the focused row's client code, which stays null when nothing is
 					// focused. Other user types leave it null.
-					if (Constants.LoginUser == Constants.User.Client)
+					if (UserInfo.UserId == Constants.User.Client)
 					{
 						clientCode = Constants.GetUserName();
 					}
-					else if (Constants.LoginUser == Constants.User.Dealer)
+					else if (UserInfo.UserId == Constants.User.Dealer)
 					{
 						clientCode = Constants.GetTradingId();
 					}
-					else if (Constants.LoginUser == Constants.User.Admin)
+					else if (UserInfo.UserId == Constants.User.Admin)
 					{
 						if (Constants.UserSetting().IsAdvanceOrderEnabled)
 						{

@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // The RMS host never gets the pledge summary or DP summary entries when the
                     // new DP-to-pledge flow is on. Outside RMS, DP summary also requires Fysad
                     // mode.
-                    if (Constants.ApplicationHost != Constants.User.RMS)
+                    if (UserInfo.UserId != Constants.User.RMS)
                     {
                         int pledgeSummaryNew = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.PledgeSummaryNew));
                         if (Helpers.IsFysadmode())

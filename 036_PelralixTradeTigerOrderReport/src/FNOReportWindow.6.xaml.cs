@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (Constants.Reference != Constants.User.Admin
+                if (UserInfo.UserId != Constants.User.Admin
                     || GstTTExtension.ReportName == ReportsName.TickByTick
                     || GeneralDataTransfer.CurrentDetails == null 
                     || !GeneralDataTransfer.CurrentDetails.IsAdvanceOrderEnabled) return null;
@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 var selectedCustId = GetSelectedCustid();
                 if (!selectedCustId.IsEmptyOrNullString()) return selectedCustId;
 
-                if (Constants.Reference != Constants.User.Admin) return null;
+                if (UserInfo.UserId != Constants.User.Admin) return null;
                 if (GstTTExtension.ReportName != ReportsName.TickByTick)
                 {
                     return Reference.User.CustId;
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // instead of the customer ID.
                 var selectedDay = GetSelectedDay();
                 if (!selectedDay.IsEmptyOrNullString()) return selectedDay;
-                if (Constants.Reference != Constants.User.Admin) return null;
+                if (UserInfo.UserId != Constants.User.Admin) return null;
 
                 if (GstTTExtension.ReportName != ReportsName.TickByTick)
                 {
