@@ -24,5 +24,14 @@ namespace Pelralix.TradeTiger.Global
         {
             return Globals.IsDerivativeOrder(Globals.GetMarginType(exchange, ProductType.None));
         }
+
+        /// <summary>
+        /// The member of T with the given name (the report windows' buttons and menu items are named
+        /// after the report option they stand for); an unknown name throws.
+        /// </summary>
+        public static T Parse<T>(string name) where T : struct
+        {
+            return (T)System.Enum.Parse(typeof(T), name);
+        }
     }
 }

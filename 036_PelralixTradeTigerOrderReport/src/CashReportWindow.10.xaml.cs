@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Only a download clicked while the security report is shown becomes
                     // DownloadSecurityReport; every other button passes its parsed name on
                     // unchanged.
-                    CashReportWindow_Close(_clickName);
+                    ProcessReportOption(_clickName);
                 }
                 else
                 {
@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     if (_radio_check != null)
                     {
                         var _radio_name = EnumHelper.Parse<ReportOptions>(_radio_check.Name);
-                        CashReportWindow_Close(_radio_name);
+                        ProcessReportOption(_radio_name);
                     }
                 }
             }
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (_clickButton != null)
                 {
                     var _clickName = EnumHelper.Parse<ReportOptions>(_clickButton.Name);
-                    CashReportWindow_Close(_clickName);
+                    ProcessReportOption(_clickName);
                 }
             }
             catch (Exception ex)

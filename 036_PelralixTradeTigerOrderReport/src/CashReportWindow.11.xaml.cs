@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch ( GetReportType(this) )
                 {
                     case ReportsName.SingleOrderCash:
-                        if ( !GlobalProperties.Instance.DynamicRep )
+                        if ( !UserSettings.GetInstance().DynamicRep )
                             this._CheckDynamicRepOnViewStateChanged(ReportOptions.DynamicReport);
                         var concVM = objGeneralVM as NCOrderVM;
                         if ( concVM != null )

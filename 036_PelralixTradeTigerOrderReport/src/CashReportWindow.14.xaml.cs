@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // list selection into the stored client preference.
                 if (LoginDetails.GetLoginUserType() == Constants.User.Branch)
                 {
-                    if (AppConstants.GetInstance().IsAdvanceOrderEnabled && (this.OnInsideRptCustChanged != null))
+                    if (UserSettings.GetInstance().IsAdvanceOrderEnabled && (this.OnInsideRptCustChanged != null))
                     {
                         if (this.cmbCustomerList.SelectedItem != null)
                         {

@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							{
 								if (GlobalData.UserAccess == Pelralix.TradeTiger.Global.Constants.User.TT_PLUS)
 								{
-									if (GlobalData.UserDetails.DynamicRep == true)
+									if (UserSettings.GetInstance().DynamicRep == true)
 										item.Content = "Publish Successes" /*strPublishSuccess*/;
 									else
 										item.Content = "Publish Details" /*strPublishDetails*/;

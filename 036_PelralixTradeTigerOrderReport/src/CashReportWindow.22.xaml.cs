@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
 					// Space toggles the check mark on the focused row, but only in the two
 					// fund-transfer report modes. Each mode has its own row type and backing list.
-					ReportsName reportsName = this.DetachReportsFlag;
+					ReportsName reportsName = this.ReportType;
 					if (reportsName != ReportsName.cEMFWindow)
 					{
 						if (reportsName == ReportsName.cEMFDPWindow)
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.OrderReport
         private void UpdateReportsWindowState()
         {
             // This only reads IsLoaded and discards it, so the method has no visible effect.
-            if (!AppSettings.GetInstance().ShowSeparateReportsWnd)
+            if (!UserSettings.GetInstance().ShowSeparateReportsWnd)
             {
                 bool isLoaded = no.IsLoaded;
             }
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
 				// The summary exists only for the holding report, so the other modes skip it.
-				if (this.DetachReportsFlag == ReportsName.cHoldingWindow)
+				if (this.ReportType == ReportsName.cHoldingWindow)
 				{
 					gridOtherReports.RefreshData();
 				}
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (this.DetachReportsFlag == ReportsName.cDPHoldingWindow || this.DetachReportsFlag == ReportsName.cHoldingWindow)
+                if (this.ReportType == ReportsName.cDPHoldingWindow || this.ReportType == ReportsName.cHoldingWindow)
                 {
                     // Zero or one selected row counts as the single view. Two or more switch the
                     // menu to multi-row mode.
@@ -254,9 +254,9 @@ namespace Pelralix.TradeTiger.OrderReport
                             // Dealers see the dynamic caption when the DynamicRep setting is on.
                             if (menuItem.Name == global::A.NEGB.A(49965))
                             {
-                                if (Constants.UserType == Constants.User.Dealer)
+                                if (UserInfo.UserId == Constants.User.Dealer)
                                 {
-                                    if (AppSettings.GetInstance().DynamicRep)
+                                    if (UserSettings.GetInstance().DynamicRep)
                                     {
                                         menuItem.Content = global::A.NEGB.A(50007);
                                     }
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                     }
                 }
-                if (this.DetachReportsFlag == ReportsName.cHoldingWindow)
+                if (this.ReportType == ReportsName.cHoldingWindow)
                 {
                     // Toolbar sell buttons follow the same single or multi switch as the menu, but
                     // only on the holding report. Here fewer than two rows count as single.
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The row is read only when dbz() is not negative. If that row is not a
                 // DataRowView, exchange and scrip stay unset and the exchange fallback is not
                 // applied.
-                if (this.DetachReportsFlag == ReportsName.cHoldingWindow && dbz() >= 0)
+                if (this.ReportType == ReportsName.cHoldingWindow && dbz() >= 0)
                 {
                     DataRowView dataRowView = gridOtherReports.CurrentItem as DataRowView;
                     if (dataRowView != null)

@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 mm.CommandParameter = "G";
                 // The DynamicRep setting only changes the label. The Tag and the Alt+G gesture
                 // stay the same, so the click is handled the same way in both cases.
-                if (Properties.Settings.Default.DynamicRep)
+                if (UserSettings.GetInstance().DynamicRep)
                 {
                     mm.Content = UGXK.XUGXK.k(50007);
                 }
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The same DynamicRep rule as in LoadSampleReports applies here, so both menus
                 // show matching order history labels.
-                if (Properties.Settings.Default.DynamicRep)
+                if (UserSettings.GetInstance().DynamicRep)
                 {
                     mm.Content = UGXK.XUGXK.k(50007);
                 }
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // gets the non-dynamic label on both items set here.
                 if (ReportsName == ReportsName.PositionSummaryReportSP)
                 {
-                    if (Properties.Settings.Default.DynamicRep)
+                    if (UserSettings.GetInstance().DynamicRep)
                     {
                         // nr and mm are always given the same label, so the two stay in step
                         // whatever the setting.

@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     if (Globals.User == Constants.User.External)
                     {
-                        if (Globals.Settings.DynamicRep)
+                        if (UserSettings.GetInstance().DynamicRep)
                         {
                             GridUtils.ChangeDynamicTabImage(lh, "Images/RIBBON_BUTTON/V_DynamicEN.png");
                         }

@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     this.ja.Visibility = Visibility.Visible;
                 }
 
-                if (UserInfo.ApplicationType == TradeTiger.Global.Constants.User.End && UserInfo.SettingsPB.IsAdvanceOrderEnabled)
+                if (UserInfo.ApplicationType == TradeTiger.Global.Constants.User.End && UserSettings.GetInstance().IsAdvanceOrderEnabled)
                 {
                     this.jc.Visibility = Visibility.Visible;
                 }
