@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // rows with an empty GreekSymbol.
                 string GreekSymbol = Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "GreekSymbol"));
 
-                foreach (DataRow dr in DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Select("GreekSymbol='" + GreekSymbol + "'"))
+                foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("GreekSymbol='" + GreekSymbol + "'"))
                 {
                     try
                     {
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                foreach (DataRow dr in DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Select("GreekSymbol='" + inData[13] + "'"))
+                foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("GreekSymbol='" + inData[13] + "'"))
                 {
                     try
                     {
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // breaking the enumeration. Each matching parent's
                                         // identity and pricing fields are copied onto the child
                                         // before the parent row is dropped.
-                                        foreach (DataRow drord in DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Select("OrderID='" + dr["OrderID"] + "'"))
+                                        foreach (DataRow drord in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("OrderID='" + dr["OrderID"] + "'"))
                                         {
                                             dr1["GreekSymbol"] = drord["GreekSymbol"];
                                             dr1["OrderID"] = drord["OrderID"];
@@ -319,10 +319,10 @@ namespace Pelralix.TradeTiger.OrderReport
                                             // and the child row shows the order in its place.
                                             // Anything that still needs this parent's values must
                                             // read them before this line.
-                                            DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Rows.Remove(drord);
+                                            RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows.Remove(drord);
                                             // Accepting changes right after each removal keeps the
                                             // table free of pending deletes for the next Select.
-                                            DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.AcceptChanges();
+                                            RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.AcceptChanges();
                                         }
                                     }
 
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     foreach (DataRow dr1 in dtReportChild.Select("BracketGroupID='" + dr["GreekSymbol"] +
                                                                                  "' and OrderStatus='2'"))
                                     {
-                                        foreach (DataRow drord in DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Select("OrderID='" + dr["OrderID"] + "'"))
+                                        foreach (DataRow drord in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("OrderID='" + dr["OrderID"] + "'"))
                                         {
                                             dr1["GreekSymbol"] = drord["GreekSymbol"];
                                             dr1["OrderID"] = drord["OrderID"];
@@ -358,8 +358,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                             dr1["ProductType"] = drord["ProductType"];
                                             dr1["CompanyName"] = drord["CompanyName"];
 
-                                            DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Rows.Remove(drord);
-                                            DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.AcceptChanges();
+                                            RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows.Remove(drord);
+                                            RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.AcceptChanges();
                                         }
                                     }
 
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Second pass over the same symbol. It runs outside the per-row try, so an
                 // exception here ends the whole update and is logged by the outer handler. Parents
                 // already removed in the first pass are absent from this Select.
-                foreach (DataRow dr in  DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Select("GreekSymbol='" + inData[13] + "'"))
+                foreach (DataRow dr in  RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("GreekSymbol='" + inData[13] + "'"))
                 {
                     if (Convert.ToString(dr["OrderStatus"]) != "Acknowledgement")
                     {
@@ -397,7 +397,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // Same merge as in the first pass, but without copying
                                     // IsWatchOrStrategy. Again, removal is allowed because Select
                                     // returned an array.
-                                    foreach (DataRow drord in DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Select("OrderID='" + dr["OrderID"] + "'"))
+                                    foreach (DataRow drord in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("OrderID='" + dr["OrderID"] + "'"))
                                     {
                                         dr1["GreekSymbol"] = drord["GreekSymbol"];
                                         dr1["StatusIDNeeded"] = drord["StatusIDNeeded"];
@@ -409,8 +409,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                         dr1["Segment"] = drord["Segment"];
                                         dr1["ProductType"] = drord["ProductType"];
 
-                                        DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Rows.Remove(drord);
-                                        DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.AcceptChanges();
+                                        RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows.Remove(drord);
+                                        RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.AcceptChanges();
                                     }
                                 }
 
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 foreach (DataRow dr1 in dtReportChild.Select("BracketGroupID='" + dr["GreekSymbol"] +
                                                                              "' and OrderStatus='2'"))
                                 {
-                                    foreach (DataRow drord in DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Select("OrderID='" + dr["OrderID"] + "'"))
+                                    foreach (DataRow drord in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("OrderID='" + dr["OrderID"] + "'"))
                                     {
                                         dr1["GreekSymbol"] = drord["GreekSymbol"];
                                         dr1["StatusIDNeeded"] = drord["StatusIDNeeded"];
@@ -447,8 +447,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                         dr1["Segment"] = drord["Segment"];
                                         dr1["ProductType"] = drord["ProductType"];
 
-                                        DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Rows.Remove(drord);
-                                        DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.AcceptChanges();
+                                        RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows.Remove(drord);
+                                        RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.AcceptChanges();
                                     }
                                 }
 
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The filter compares the column's string form with 'Visible', which depends on
                 // how the column stores the enum value.
-                foreach (DataRow dr in DataModel.DataModel.GetInstance().oNCOrder.dtOrderReport.Select("Visibility='Visible'"))
+                foreach (DataRow dr in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("Visibility='Visible'"))
                 {
                     try
                     {

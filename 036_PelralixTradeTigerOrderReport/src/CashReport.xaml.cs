@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         gridOtherReports.TotalSummary.Clear();
                         // Empty source tables get no sum item, leaving the footer empty instead of
                         // showing a total of zero.
-                        if (((PreRequest)ReportWrapper.Reference.oNCIntradayLimit).dtIntradayLimitDetails.Rows.Count == 0)
+                        if (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCIntradayLimit).dtIntradayLimitDetails.Rows.Count == 0)
                         {
                             break;
                         }
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.UnSettledPos:
                         gridOtherReports.View.ShowTotalSummary = true;
                         gridOtherReports.TotalSummary.Clear();
-                        if (((PreRequest)ReportWrapper.Reference.oUnsettledPos).dtUnSettledPos.Rows.Count == 0)
+                        if (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oUnsettledPos).dtUnSettledPos.Rows.Count == 0)
                         {
                             break;
                         }

@@ -11,6 +11,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 
@@ -193,7 +194,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Single quotes are doubled so the value stays a literal inside the
                 // DataTable.Select filter. For example, O'1 becomes 'O''1'. A null number is
                 // treated as an empty string.
-                foreach (DataRow drow in ((Pelralix.TradeTiger.ReportServices.PreRequest)Reference.GetReference<IOrderService>().oNCOrder).dtReportChild.Select(Constants.eQty+ " = '" + (nBuyorderno ?? string.Empty).Replace("'", "''") + "'"))
+                foreach (DataRow drow in ((Pelralix.TradeTiger.ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChild.Select(Constants.eQty+ " = '" + (nBuyorderno ?? string.Empty).Replace("'", "''") + "'"))
                 {
                     var iStatus = Constants.GetOrderStatusCode(drow[Constants.orderCurrentStatus].ToString());
                     // Scanning stops at the first TradeConfirmed row. Open rows that come after it

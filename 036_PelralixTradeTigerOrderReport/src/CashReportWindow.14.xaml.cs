@@ -3,6 +3,7 @@ namespace Pelralix.TradeTiger.OrderReport
     using DevExpress.Data.Filtering;
     using DevExpress.Xpf.Grid;
     using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.ReportServices;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.TS.Equity;
     using System;
@@ -419,15 +420,15 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     case ReportsName.EDISDetails:
                     {
-                        this.gridEMFDetails.ItemsSource = ReportsData.GetInstance().emfDetail.LstEMFDetail;
+                        this.gridEMFDetails.ItemsSource = RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail;
                         this.gridEMFDetails.RefreshData();
                         ReportsData.GetInstance().UpdateReportStatus(ReportsName.EDISDetails, Constants.ReportStatus.Completed);
                         this.BB();
                         // If no delivery row is checked, every row is checked and select-all is
                         // set, so a fresh load starts with all rows selected.
-                        if (!ReportsData.GetInstance().emfDetail.LstEMFDetail.Any<EMFDetail>(detail => detail.IsChecked))
+                        if (!RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail.Any<EMFDetail>(detail => detail.IsChecked))
                         {
-                            foreach (EMFDetail detail in ReportsData.GetInstance().emfDetail.LstEMFDetail)
+                            foreach (EMFDetail detail in RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail)
                             {
                                 detail.IsChecked = true;
                             }
@@ -451,9 +452,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The list is locked while it is read to build the subscriptions, and each
                         // item's order key comes from its NERS file name. Subscription happens
                         // after the lock is released.
-                        lock (ReportsData.GetInstance().emfDetail.LstEMFDetail)
+                        lock (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail)
                         {
-                            foreach (EMFDetail current in ReportsData.GetInstance().emfDetail.LstEMFDetail)
+                            foreach (EMFDetail current in RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail)
                             {
                                 string str2 = string.Empty;
                                 str2 = current.NERSFileName;
@@ -475,7 +476,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         List<EMFToDPDetail> list = new List<EMFToDPDetail>();
                         // Rows with DpId 0 are collected first and removed after the loop, because
                         // removing from the list while enumerating it would throw.
-                        foreach (EMFToDPDetail item in ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail)
+                        foreach (EMFToDPDetail item in RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail)
                         {
                             if (item.DpId == 0L)
                             {
@@ -484,15 +485,15 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         // Selection is read before the DpId 0 rows are removed. If only removed
                         // rows were checked, the remaining rows are not auto-selected.
-                        bool enabled = ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail.Any<EMFToDPDetail>(detail => detail.IsChecked);
+                        bool enabled = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.Any<EMFToDPDetail>(detail => detail.IsChecked);
                         foreach (EMFToDPDetail key in list)
                         {
-                            ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail.Remove(key);
+                            RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.Remove(key);
                         }
-                        this.gridEMFDetails.ItemsSource = ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail;
+                        this.gridEMFDetails.ItemsSource = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail;
                         if (!enabled)
                         {
-                            foreach (EMFToDPDetail drSelectedRow in ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail)
+                            foreach (EMFToDPDetail drSelectedRow in RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail)
                             {
                                 drSelectedRow.IsChecked = true;
                             }

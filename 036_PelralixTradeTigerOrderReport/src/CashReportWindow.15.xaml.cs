@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // rows whose scrip code appears in this list get expanded below. Field<int> throws
                 // if that column holds DBNull, and the outer catch then logs the error and skips
                 // the whole grid.
-                List<string> boScripNames = (((PreRequest)Constants.Clone.oNCOrder).dtOrderReport.AsEnumerable().Where
+                List<string> boScripNames = (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.AsEnumerable().Where
                     (x => x.Field<int>(Constants.ReportColumns.ExchangeSegment) == 7)).Select(x =>
                      x.Field<string>(Constants.ReportColumns.Scripcode)).ToList();
                 // Locks on the grid instance so two passes over the same grid cannot interleave
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // checkbox.
                     if ((bool)chkChild.IsChecked)
                     {
-                        DataTable dtOrderBook = ((PreRequest)Constants.Clone.oNCOrder).dtOrderReport;
+                        DataTable dtOrderBook = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
 
                         DataTable dtUpdatedOrderReport;
                         // Clone copies only the schema, so the merges below fill it in filter
@@ -673,13 +673,13 @@ namespace Pelralix.TradeTiger.OrderReport
                     case ReportsName.EMF:
                         if (gridEMF.VisibleRowCount > 0)
                         {
-                            lstNewItems.AddRange(GetMarketWatchItems<EMFDetail>(Constants.Clone.emfDetail.LstEMFDetail));
+                            lstNewItems.AddRange(GetMarketWatchItems<EMFDetail>(RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail));
                         }
                         break;
                     case ReportsName.eMFUnitReport:
                         if (gridEMF.VisibleRowCount > 0)
                         {
-                            lstNewItems.AddRange(GetMarketWatchItems<EMFToDPDetail>(Constants.Clone.emfToDPDetail.LstEMFToDPDetail));
+                            lstNewItems.AddRange(GetMarketWatchItems<EMFToDPDetail>(RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail));
                         }
                         break;
                 }

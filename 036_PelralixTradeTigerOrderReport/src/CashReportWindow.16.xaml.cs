@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // order id, to get the trigger price.
                                         if (strTriggerPrice == "NA")
                                         {
-                                            DataTable dtt = PreRequest.Instance.oNCOrder.dtOrderReport;
+                                            DataTable dtt = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport;
                                             string strcol = "ExchangeOrderId";
                                             object objej = dataRow.Row["KycOrderId"];
                                             string strEo = null;
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // The trigger price text is used as an exchange order id
                                         // to find the child order; with no match the focused row
                                         // is used and the order is not marked pending.
-                                        drc = PreRequest.Instance.oNCOrder.dtReportChildTemp.Select("ExchangeOrderId='" + EscapeFilterValue(strTriggerPrice) + "'");
+                                        drc = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtReportChildTemp.Select("ExchangeOrderId='" + EscapeFilterValue(strTriggerPrice) + "'");
                                         if (drc.Length == 0)
                                         {
                                             modifyCancelExObj.DataRowItemSource = dataRow.Row;

@@ -1,4 +1,5 @@
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.ReportServices;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
@@ -62,7 +63,7 @@ namespace Pelralix.TradeTiger.OrderReport
 			{
 				// Stops at the first row where ORIGINAL is "N" and UCC matches. An empty table
 				// returns false.
-				foreach (System.Data.DataRow p in ((Pelralix.TradeTiger.ReportServices.PreRequest)GlobalData.oMainGeneral.oNCOrder).dtOrderReport.Rows)
+				foreach (System.Data.DataRow p in ((Pelralix.TradeTiger.ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Rows)
 				{
 					if (System.Convert.ToString(p["ORIGINAL"]) == "N" /*NORMAL*/)
 					{
@@ -86,7 +87,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		{
 			try
 			{
-				foreach (System.Data.DataRow p in ((Pelralix.TradeTiger.ReportServices.PreRequest)GlobalData.oMainGeneral.oNCOrder).dtOrderReport.Rows)
+				foreach (System.Data.DataRow p in ((Pelralix.TradeTiger.ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Rows)
 				{
 					if (System.Convert.ToString(p["ORIGINAL"]) == "N" /*NORMAL*/)
 					{

@@ -56,9 +56,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         // returns an empty list and the user is Retail. An empty report never
                         // raises it. The same check is repeated for net position, DPSR, intraday
                         // and unsettled positions.
-                        if (ReportsHelper.FillReport(ApplicationControl.soApp.oNCOrder.dtOrderReport).Count > 0)
+                        if (ReportsHelper.FillReport(RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oNCOrder.dtOrderReport).Count == 0 && UserInfo.UserId == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }
@@ -87,9 +87,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         break;
 
                     case ReportsName.EquityNetPosition:
-                        if (ReportsHelper.FillReport(ApplicationControl.soApp.oNetposition.dtNetTurnOverReport).Count > 0)
+                        if (ReportsHelper.FillReport(RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetTurnOverReport).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oNetposition.dtNetTurnOverReport).Count == 0 && UserInfo.UserId == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetTurnOverReport).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }
@@ -108,9 +108,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         this.OrderReportColumnChooserOption();
                         break;
                     case ReportsName.EquityDPSR:
-                        if (ReportsHelper.FillReport(ApplicationControl.soApp.oDPSR.dtDPSRReport).Count > 0)
+                        if (ReportsHelper.FillReport(RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oDPSR.dtDPSRReport).Count == 0 && UserInfo.UserId == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(RequestUtilityNew.ObjRequestUtilityNew.oDPSR.dtDPSRReport).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }
@@ -126,9 +126,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         this.InitializeOrderColumnChooserDPSR();
                         break;
                     case ReportsName.EquityIntraday:
-                        if (ReportsHelper.FillReport(ApplicationControl.soApp.oNCIntradayLimit.dtIntradayLimit).Count > 0)
+                        if (ReportsHelper.FillReport(RequestUtilityNew.ObjRequestUtilityNew.oNCIntradayLimit.dtIntradayLimit).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oNCIntradayLimit.dtIntradayLimit).Count == 0 && UserInfo.UserId == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(RequestUtilityNew.ObjRequestUtilityNew.oNCIntradayLimit.dtIntradayLimit).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }
@@ -164,9 +164,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         this.InitializeOrderColumnChooserForCommodityTrade();
                         break;
                     case ReportsName.EquityUnsettledPos:
-                        if (ReportsHelper.FillReport(ApplicationControl.soApp.oUnsettledPos.dtUnSettledPos).Count > 0)
+                        if (ReportsHelper.FillReport(RequestUtilityNew.ObjRequestUtilityNew.oUnsettledPos.dtUnSettledPos).Count > 0)
                         {
-                            if (ReportsHelper.GetFilterCriteria(ApplicationControl.soApp.oUnsettledPos.dtUnSettledPos).Count == 0 && UserInfo.UserId == Constants.User.Retail)
+                            if (ReportsHelper.GetFilterCriteria(RequestUtilityNew.ObjRequestUtilityNew.oUnsettledPos.dtUnSettledPos).Count == 0 && UserInfo.UserId == Constants.User.Retail)
                             {
                                 General.ShowErrorAlert(ApplicationControl.soApp, General.GetLocalizedText(49393), BrushColor.Normal);
                             }

@@ -299,9 +299,9 @@ namespace Pelralix.TradeTiger.OrderReport
                         return;
                     if (XJSessionReportName == ReportsName.PhysicalDematDetails)
                     {
-                        if (ScreenManager.screenSession.emfDetail.LstEMFDetail != null)
+                        if (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail != null)
                         {
-                            foreach (EMFDetail item in ScreenManager.screenSession.emfDetail.LstEMFDetail)
+                            foreach (EMFDetail item in RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail)
                             {
                                 // GetValueOrDefault turns an indeterminate (null) check into
                                 // false, so rows are unmarked and never left in a mixed state.
@@ -312,9 +312,9 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     if (XJSessionReportName == ReportsName.TransferToDefaultDPA)
                     {
-                        if (ScreenManager.screenSession.emfToDPDetail.LstEMFToDPDetail != null)
+                        if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail != null)
                         {
-                            foreach (EMFToDPDetail item in ScreenManager.screenSession.emfToDPDetail.LstEMFToDPDetail)
+                            foreach (EMFToDPDetail item in RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail)
                             {
                                 item.IsESigned = chk.IsChecked.GetValueOrDefault();
                             }

@@ -281,15 +281,15 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch (GetreportName())
                 {
                     case ReportsName.AllCashEMF:
-                        if (GlobalHelper.HelperDBInfo().emfDetail.LstEMFDetail != null)
+                        if (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail != null)
                         {
                             // The first test wins. When every entry is "0", the "1"-count check is
                             // never reached.
-                            if (GlobalHelper.HelperDBInfo().emfDetail.LstEMFDetail.Count(emf => emf.Blocked == "0") == GlobalHelper.HelperDBInfo().emfDetail.LstEMFDetail.Count)
+                            if (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail.Count(emf => emf.Blocked == "0") == RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail.Count)
                             {
                                 this.CheckEMF.IsChecked = true;
                             }
-                            else if (GlobalHelper.HelperDBInfo().emfDetail.LstEMFDetail.Count(emf => emf.Blocked == "1") == 0)
+                            else if (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail.Count(emf => emf.Blocked == "1") == 0)
                             {
                                 this.CheckEMF.IsChecked = false;
                             }
@@ -302,13 +302,13 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Applies the same three-state rule to the EMF-to-DP list. Report names other
                     // than these two leave CheckEMF as it is.
                     case ReportsName.AllCashEMFToDP:
-                        if (GlobalHelper.HelperDBInfo().emfToDPDetail.LstEMFToDPDetail != null)
+                        if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail != null)
                         {
-                            if (GlobalHelper.HelperDBInfo().emfToDPDetail.LstEMFToDPDetail.Count(emf => emf.Blocked == "0") == GlobalHelper.HelperDBInfo().emfToDPDetail.LstEMFToDPDetail.Count)
+                            if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.Count(emf => emf.Blocked == "0") == RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.Count)
                             {
                                 this.CheckEMF.IsChecked = true;
                             }
-                            else if (GlobalHelper.HelperDBInfo().emfToDPDetail.LstEMFToDPDetail.Count(emf => emf.Blocked == "1") == 0)
+                            else if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.Count(emf => emf.Blocked == "1") == 0)
                             {
                                 this.CheckEMF.IsChecked = false;
                             }
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // The filter is built by joining the raw OrderID into the
                                 // expression, so a quote character in the value breaks the
                                 // expression.
-                                strGroupID = (((PreRequest)GlobalHelper.HelperDBInfo().oNCOrder).dtOrderReport.Select("GroupID = '" + drCurrentFocusRow["OrderID"].ToString() + "'")[0])["GroupID"].ToString();
+                                strGroupID = (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select("GroupID = '" + drCurrentFocusRow["OrderID"].ToString() + "'")[0])["GroupID"].ToString();
                                 if (strGroupID.Equals("0"))
                                 {
                                     // When the group is still "0", all three entries are disabled,
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             // Only the first child row of the group is used to set the menu. When
                             // no child rows match, the menu keeps the state set above.
-                            datarows = ((PreRequest)GlobalHelper.HelperDBInfo().oNCOrder).dtReportChildTemp.Select("GroupID = '" + strGroupID + "'");
+                            datarows = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select("GroupID = '" + strGroupID + "'");
                             if (datarows.Length > 0)
                             {
                                 var flag = this.SetContextMenuForExtendedAttribute(datarows[0], g);

@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // The filter is built by joining the row's key between two fixed fragments. A
                     // key containing filter syntax would change the expression, and Select would
                     // throw, landing in the catch.
-                    DataRow[] array = ((PreRequest)ReqManager.GetInstance().oNCOrder).dtReportChildTemp.Select(global::A.NEGB.A(7824) + childKey + global::A.NEGB.A(273));
+                    DataRow[] array = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select(global::A.NEGB.A(7824) + childKey + global::A.NEGB.A(273));
                     // Only the first match is read. If there is no child row the grid is left as
                     // it is, and it is disabled only when that value is zero or negative.
                     if (array.Length > 0 && Convert.ToDecimal(Convert.ToString(array[0][global::A.NEGB.A(7429)])) <= 0m)
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							// While the list is still null nothing is toggled, but AC and
 							// RefreshRow below still run.
-							if (ReqManager.GetInstance().emfToDPDetail.LstEMFToDPDetail != null)
+							if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail != null)
 							{
 								EMFToDPDetail eMFToDPDetail = gridEMFDetails.CurrentItem as EMFToDPDetail;
 								if (eMFToDPDetail != null)
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							}
 						}
 					}
-					else if (ReqManager.GetInstance().emfDetail.LstEMFDetail != null)
+					else if (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail != null)
 					{
 						EMFDetail eMFDetail = gridEMFDetails.CurrentItem as EMFDetail;
 						if (eMFDetail != null)

@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The DPReceivable and DpToPledge reports use the um grid, not ui.
                         gridEMFDetails.Columns.Clear();
 
-                        gridEMFDetails.FillGridWithEntity(ReportRequest.GetReferences().emfDetail.LstEMFDetail);
+                        gridEMFDetails.FillGridWithEntity(RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail);
 
                         gridEMFDetails.FillSummaryFooter();
 
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // them.
                         this.IsAllChecked = true;
 
-                        foreach (EMFDetail obj in ReportRequest.GetReferences().emfDetail.LstEMFDetail)
+                        foreach (EMFDetail obj in RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail)
                         {
                             obj.IsChecked = true;
                         }
@@ -132,13 +132,13 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         // Unlike the other cases, um's columns are not cleared here. The columns
                         // from an earlier fill stay until FillGridWithEntity rebuilds them.
-                        gridEMFDetails.FillGridWithEntity(ReportRequest.GetReferences().emfToDPDetail.LstEMFToDPDetail);
+                        gridEMFDetails.FillGridWithEntity(RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail);
 
                         gridEMFDetails.FillSummaryFooter();
 
                         this.IsAllChecked = true;
 
-                        foreach (EMFToDPDetail obj2 in ReportRequest.GetReferences().emfToDPDetail.LstEMFToDPDetail)
+                        foreach (EMFToDPDetail obj2 in RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail)
                         {
                             obj2.IsChecked = true;
                         }

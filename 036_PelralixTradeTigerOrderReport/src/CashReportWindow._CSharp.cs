@@ -1090,14 +1090,14 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					BindingList<EMFDetail> lstEMFDetail = Constants.GetServiceMapping().emfDetail.LstEMFDetail;
+					BindingList<EMFDetail> lstEMFDetail = RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail;
 					List<EMFDetail> lessToMarginList;
 					// Locks on the same BindingList instance that the query enumerates. The
 					// snapshot is taken with ToList inside the lock, so later changes to the
 					// collection do not affect it.
 					lock (lstEMFDetail)
 					{
-						lessToMarginList = Constants.GetServiceMapping().emfDetail.LstEMFDetail.Where((EMFDetail items) => ConstantServices.ToSafeString(items.EMFID) != ConstantHelper.Value44 && items.EMF == Constants.MTF && items.MarginEMFCollateral.LstMarginEMFForLess.Count > 0).ToList<EMFDetail>();
+						lessToMarginList = RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail.Where((EMFDetail items) => ConstantServices.ToSafeString(items.EMFID) != ConstantHelper.Value44 && items.EMF == Constants.MTF && items.MarginEMFCollateral.LstMarginEMFForLess.Count > 0).ToList<EMFDetail>();
 					}
 					// ToList never returns null, so the null test is always true. An empty
 					// snapshot shows the retrieve-error message and stops.
@@ -1150,11 +1150,11 @@ namespace Pelralix.TradeTiger.OrderReport
 							// doing nothing.
 							this.tableViewReport.FocusedRowHandle = this.tableViewReport.FocusedRowHandle - 1;
 							this.tableViewReport.FocusedRowHandle = this.tableViewReport.FocusedRowHandle + 1;
-							BindingList<EMFToDPDetail> lstEMFToDPDetail = Constants.GetServiceMapping().emfToDPDetail.LstEMFToDPDetail;
+							BindingList<EMFToDPDetail> lstEMFToDPDetail = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail;
 							List<EMFToDPDetail> marginToDPList;
 							lock (lstEMFToDPDetail)
 							{
-								marginToDPList = Constants.GetServiceMapping().emfToDPDetail.LstEMFToDPDetail.Where((EMFToDPDetail items) => ConstantServices.ToSafeString(items.EMFToDPID) != ConstantHelper.Value44).ToList<EMFToDPDetail>();
+								marginToDPList = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.Where((EMFToDPDetail items) => ConstantServices.ToSafeString(items.EMFToDPID) != ConstantHelper.Value44).ToList<EMFToDPDetail>();
 							}
 							if (marginToDPList != null && marginToDPList.Count == 0)
 							{
@@ -1265,7 +1265,7 @@ namespace Pelralix.TradeTiger.OrderReport
 									string childOrderNo = Convert.ToString(ordRow["OrderNo"]);
 									// Single quotes are doubled so an order number containing a
 									// quote cannot break the DataTable Select filter expression.
-									DataRow[] childRows = ((PreRequest)Constants.GetServiceMapping().oNCOrder).dtReportChildTemp.Select("OrderNo = '" + childOrderNo.Replace("'", "''") + "'");
+									DataRow[] childRows = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select("OrderNo = '" + childOrderNo.Replace("'", "''") + "'");
 									if (childRows.Length != 0)
 									{
 										if (Convert.ToDecimal(Convert.ToString(childRows[0]["PendingQty"])) == decimal.Zero)

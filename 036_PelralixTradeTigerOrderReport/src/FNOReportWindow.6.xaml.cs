@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 var primaryid =
                     Convert.ToString(senderGrid.GetCellValue(e.RowHandle, TtGlobal.GetMessageWithoutCode(8114)));
                 var dr =
-                    ReportServicesDataTransfer.Reference.oNFOrders.dtNFOrderReport.Select(TtGlobal.GetMessageWithoutCode(225) + primaryid + TtGlobal.GetMessageWithoutCode(273));
+                    RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Select(TtGlobal.GetMessageWithoutCode(225) + primaryid + TtGlobal.GetMessageWithoutCode(273));
 
                 // No match in the order table leaves the table untouched; only the first match is
                 // updated when there are duplicates.
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     var primaryid = Convert.ToString(senderGrid.GetCellValue(e.RowHandle, TtGlobal.GetMessageWithoutCode(8114)));
                     var dr =
-                        ReportServicesDataTransfer.Reference.oNFOrders.dtNFOrderReport.Select(TtGlobal.GetMessageWithoutCode(225) + primaryid + TtGlobal.GetMessageWithoutCode(273));
+                        RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Select(TtGlobal.GetMessageWithoutCode(225) + primaryid + TtGlobal.GetMessageWithoutCode(273));
 
                     if (dr.Length > 0)
                     {

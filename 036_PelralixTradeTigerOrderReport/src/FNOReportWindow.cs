@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The history window's SQLite connection is chosen from the client
                         // available-limit report table before the window opens. The report number
                         // goes along as its integer text.
-                        ReportOptionsMenu.GlobalSqliteCon = ReportOptionsMenu.GetSQLiteMSTorUSER(((PreRequest)GlobalResource.GetLoadwindow().oClientavailLimit).dtClientavalLmtReport);
+                        ReportOptionsMenu.GlobalSqliteCon = ReportOptionsMenu.GetSQLiteMSTorUSER(((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oClientavailLimit).dtClientavalLmtReport);
                         CheckMarketAndOpenMenu(ReportsName.ReportHistoryWindow, new string[]
                         {
                             NFMarketType,

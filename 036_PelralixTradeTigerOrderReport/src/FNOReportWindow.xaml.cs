@@ -241,8 +241,8 @@ namespace Pelralix.TradeTiger.OrderReport {
 					// The handler is attached every time this branch runs with a freshly fetched
 					// host object.
 					this.xHostObject.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(HostObjectPropertyChanged);
-					int myStockOrder = GlobalDataModule.tsDataSetObj.oNFOrders.dtNFOrderReport.Columns.Count;
-					int iStockOrderCount = GlobalDataModule.tsDataSetObj.oNFOrders.dtNFOrderReport.Rows.Count; 
+					int myStockOrder = RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Columns.Count;
+					int iStockOrderCount = RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Rows.Count; 
 					// The table has a schema (columns) but no rows yet. Only the back office user
 					// sees the balloon.
 					if (myStockOrder > 0 && iStockOrderCount == 0) {
@@ -271,8 +271,8 @@ namespace Pelralix.TradeTiger.OrderReport {
 					#region ut
 					// Same pending-data check as NFOrder, but made against the net position table
 					// before the turnover host object is fetched.
-					if (GlobalDataModule.tsDataSetObj.oNFNetPostion.dtNFNetPostionReport.Columns.Count > 0)  {
-						if (GlobalDataModule.tsDataSetObj.oNFNetPostion.dtNFNetPostionReport.Rows.Count == 0) {
+					if (RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Columns.Count > 0)  {
+						if (RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Count == 0) {
 							if (GlobalSettings.CurrentUser == Constants.User.BackOffice) {
 								PresentationControls.ProvideBallonMsg(GlobalDataModule.tsDataSetObj, "Your order is being forwarded to exchange", BrushColor.WrongIndication);
 							}
@@ -301,8 +301,8 @@ namespace Pelralix.TradeTiger.OrderReport {
 					#region ULM
 					// Pending-data check against the UL-wise margin table; the balloon is shown to
 					// back office users only.
-					if (GlobalDataModule.tsDataSetObj.oNFULWiseMargin.dtNFULWiseMarginReport.Columns.Count >  0) { 
-					if (GlobalDataModule.tsDataSetObj.oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Count == 0) {
+					if (RequestUtilityNew.ObjRequestUtilityNew.oNFULWiseMargin.dtNFULWiseMarginReport.Columns.Count >  0) { 
+					if (RequestUtilityNew.ObjRequestUtilityNew.oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Count == 0) {
 						if (GlobalSettings.CurrentUser == Constants.User.BackOffice) {
 						PresentationControls.ProvideBallonMsg(GlobalDataModule.tsDataSetObj, "Your order is being forwarded to exchange", BrushColor.WrongIndication);
 					       }
