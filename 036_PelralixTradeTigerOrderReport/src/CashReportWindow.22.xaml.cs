@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // The filter is built by joining the row's key between two fixed fragments. A
                     // key containing filter syntax would change the expression, and Select would
                     // throw, landing in the catch.
-                    DataRow[] array = ((PreRequest)ReqManager.GetInstance().oNCOrder).dtReportChildTemp.Select(global::A.NEGB.A(7824) + childKey + global::A.NEGB.A(273));
+                    DataRow[] array = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select(global::A.NEGB.A(7824) + childKey + global::A.NEGB.A(273));
                     // Only the first match is read. If there is no child row the grid is left as
                     // it is, and it is disabled only when that value is zero or negative.
                     if (array.Length > 0 && Convert.ToDecimal(Convert.ToString(array[0][global::A.NEGB.A(7429)])) <= 0m)
@@ -114,16 +114,16 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
 					// Space toggles the check mark on the focused row, but only in the two
 					// fund-transfer report modes. Each mode has its own row type and backing list.
-					ReportsName reportsName = this.DetachReportsFlag;
+					ReportsName reportsName = this.ReportType;
 					if (reportsName != ReportsName.cEMFWindow)
 					{
 						if (reportsName == ReportsName.cEMFDPWindow)
 						{
 							// While the list is still null nothing is toggled, but AC and
 							// RefreshRow below still run.
-							if (ReqManager.GetInstance().emfToDPDetail.LstEMFToDPDetail != null)
+							if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail != null)
 							{
-								EMFToDPDetail eMFToDPDetail = um.CurrentItem as EMFToDPDetail;
+								EMFToDPDetail eMFToDPDetail = gridEMFDetails.CurrentItem as EMFToDPDetail;
 								if (eMFToDPDetail != null)
 								{
 									eMFToDPDetail.IsCheckAll = !eMFToDPDetail.IsCheckAll;
@@ -131,9 +131,9 @@ namespace Pelralix.TradeTiger.OrderReport
 							}
 						}
 					}
-					else if (ReqManager.GetInstance().emfDetail.LstEMFDetail != null)
+					else if (RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail != null)
 					{
-						EMFDetail eMFDetail = um.CurrentItem as EMFDetail;
+						EMFDetail eMFDetail = gridEMFDetails.CurrentItem as EMFDetail;
 						if (eMFDetail != null)
 						{
 							eMFDetail.IsCheckAll = !eMFDetail.IsCheckAll;
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // AC runs after the toggle and before the row redraw, so the refreshed row
                     // shows the new state.
                     AC();
-                    um.RefreshRow(un.FocusedRowHandle);
+                    gridEMFDetails.RefreshRow(gvEMFDetails.FocusedRowHandle);
                 }
             }
             catch (Exception ex)
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.OrderReport
         private void UpdateReportsWindowState()
         {
             // This only reads IsLoaded and discards it, so the method has no visible effect.
-            if (!AppSettings.GetInstance().ShowSeparateReportsWnd)
+            if (!UserSettings.GetInstance().ShowSeparateReportsWnd)
             {
                 bool isLoaded = no.IsLoaded;
             }
@@ -204,9 +204,9 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
 				// The summary exists only for the holding report, so the other modes skip it.
-				if (this.DetachReportsFlag == ReportsName.cHoldingWindow)
+				if (this.ReportType == ReportsName.cHoldingWindow)
 				{
-					ui.RefreshData();
+					gridOtherReports.RefreshData();
 				}
             }
             catch (Exception ex)
@@ -236,12 +236,12 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (this.DetachReportsFlag == ReportsName.cDPHoldingWindow || this.DetachReportsFlag == ReportsName.cHoldingWindow)
+                if (this.ReportType == ReportsName.cDPHoldingWindow || this.ReportType == ReportsName.cHoldingWindow)
                 {
                     // Zero or one selected row counts as the single view. Two or more switch the
                     // menu to multi-row mode.
                     bool isSummaryView = true;
-                    if (ui.SelectedItems.Count > 1)
+                    if (gridOtherReports.SelectedItems.Count > 1)
                     {
                         isSummaryView = false;
                     }
@@ -254,9 +254,9 @@ namespace Pelralix.TradeTiger.OrderReport
                             // Dealers see the dynamic caption when the DynamicRep setting is on.
                             if (menuItem.Name == global::A.NEGB.A(49965))
                             {
-                                if (Constants.UserType == Constants.User.Dealer)
+                                if (UserInfo.UserId == Constants.User.Dealer)
                                 {
-                                    if (AppSettings.GetInstance().DynamicRep)
+                                    if (UserSettings.GetInstance().DynamicRep)
                                     {
                                         menuItem.Content = global::A.NEGB.A(50007);
                                     }
@@ -340,11 +340,11 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                     }
                 }
-                if (this.DetachReportsFlag == ReportsName.cHoldingWindow)
+                if (this.ReportType == ReportsName.cHoldingWindow)
                 {
                     // Toolbar sell buttons follow the same single or multi switch as the menu, but
                     // only on the holding report. Here fewer than two rows count as single.
-                    if (ui.SelectedItems.Count < 2)
+                    if (gridOtherReports.SelectedItems.Count < 2)
                     {
                         oh.Tag = ReportOptions.SellOrder;
                         og.Tag = ReportOptions.SellCredit;
@@ -389,9 +389,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The row is read only when dbz() is not negative. If that row is not a
                 // DataRowView, exchange and scrip stay unset and the exchange fallback is not
                 // applied.
-                if (this.DetachReportsFlag == ReportsName.cHoldingWindow && dbz() >= 0)
+                if (this.ReportType == ReportsName.cHoldingWindow && dbz() >= 0)
                 {
-                    DataRowView dataRowView = ui.CurrentItem as DataRowView;
+                    DataRowView dataRowView = gridOtherReports.CurrentItem as DataRowView;
                     if (dataRowView != null)
                     {
                         priceDetails.Exchange = Convert.ToString(dataRowView[global::A.NEGB.A(20)]);

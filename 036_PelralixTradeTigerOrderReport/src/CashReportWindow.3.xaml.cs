@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // This entry is only added for channel partner logins, so other roles see a menu
                 // with one fewer item before the pending collateral entry.
-                if (Constants.LoginPerson == Constants.User.ChannelPartner)
+                if (UserInfo.UserId == Constants.User.ChannelPartner)
                 {
                     mm = new BarButtonItem();
                     mm.Content = UGXK.XUGXK.k(65906);
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 mm.CommandParameter = "G";
                 // The DynamicRep setting only changes the label. The Tag and the Alt+G gesture
                 // stay the same, so the click is handled the same way in both cases.
-                if (Properties.Settings.Default.DynamicRep)
+                if (UserSettings.GetInstance().DynamicRep)
                 {
                     mm.Content = UGXK.XUGXK.k(50007);
                 }
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The same DynamicRep rule as in LoadSampleReports applies here, so both menus
                 // show matching order history labels.
-                if (Properties.Settings.Default.DynamicRep)
+                if (UserSettings.GetInstance().DynamicRep)
                 {
                     mm.Content = UGXK.XUGXK.k(50007);
                 }
@@ -326,14 +326,14 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 //To Clear all previous menu
-                un.CellMenuCustomizations.Clear();
+                gvEMFDetails.CellMenuCustomizations.Clear();
 
                 mm = new BarButtonItem();
                 // Only PositionSummaryReportSP follows the DynamicRep setting. Every other report
                 // gets the non-dynamic label on both items set here.
                 if (ReportsName == ReportsName.PositionSummaryReportSP)
                 {
-                    if (Properties.Settings.Default.DynamicRep)
+                    if (UserSettings.GetInstance().DynamicRep)
                     {
                         // nr and mm are always given the same label, so the two stay in step
                         // whatever the setting.
@@ -357,21 +357,21 @@ namespace Pelralix.TradeTiger.OrderReport
                 mm.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
                 // No separator or Refresh entry is added after the previous-day items, so this
                 // menu ends with the previous-day position entry.
-                un.CellMenuCustomizations.Add(mm);
+                gvEMFDetails.CellMenuCustomizations.Add(mm);
 
                 mm = new BarButtonItem();
                 mm.Content = UGXK.XUGXK.k(49903);
                 mm.Tag = ReportOptions.PreviousDayNetPosition;
                 mm.KeyGesture = new KeyGesture(Key.W, ModifierKeys.Alt);
                 mm.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
-                un.CellMenuCustomizations.Add(mm);
+                gvEMFDetails.CellMenuCustomizations.Add(mm);
 
                 mm = new BarButtonItem();
                 mm.Content = UGXK.XUGXK.k(49942);
                 mm.Tag = ReportOptions.PreviousDayPosition;
                 mm.ItemClick += new ItemClickEventHandler(btnItemClick_Click);
                 mm.KeyGesture = new KeyGesture(Key.V, ModifierKeys.Alt);
-                un.CellMenuCustomizations.Add(mm);
+                gvEMFDetails.CellMenuCustomizations.Add(mm);
 
             }
             catch (Exception exc)

@@ -72,11 +72,11 @@ namespace Pelralix.TradeTiger.OrderReport
 					// tablet-without-advance-orders case falls into the second block.
 					if (Constants.LoginUserType == Constants.UserType.Dealer)
 					{
-						if (Constants.LoginUser == Constants.User.Admin)
+						if (UserInfo.UserId == Constants.User.Admin)
 						{
 							if (Constants.IsTablet)
 							{
-								if (Constants.UserSetting().IsAdvanceOrderEnabled)
+								if (UserSettings.GetInstance().IsAdvanceOrderEnabled)
 								{
 									this.OnChangeReportHeader?.Invoke(this.FindOrderType(), this.adminInfo.oInfo as AdminUserInfo);
 								}
@@ -85,9 +85,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if (Constants.LoginUserType == Constants.UserType.Dealer)
 					{
-						if (Constants.LoginUser == Constants.User.Admin)
+						if (UserInfo.UserId == Constants.User.Admin)
 						{
-							if (!Constants.UserSetting().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
+							if (!UserSettings.GetInstance().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
 							{
 								this.OnChangeReportHeader(this.FindOrderType(), null);
 							}
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							}
 							else
 							{
-								this.gcOtherReports.ItemsSource = null;
+								this.gridOtherReports.ItemsSource = null;
 								this.PostLoadSortProperty();
 							}
 							// Cached report data is cleared and re-initialised before the new
@@ -157,13 +157,13 @@ namespace Pelralix.TradeTiger.OrderReport
 										windowName
 									});
 								}
-								if (Constants.LoginUser != Constants.User.Client)
+								if (UserInfo.UserId != Constants.User.Client)
 								{
 									Constants.GetServiceMapping().ClearReportData(ReportsName.NetPosition);
 									Constants.GetServiceMapping().InitializeReportData(ReportsName.NetPosition);
 									Constants.GetServiceMapping().SetReportRequested(ReportsName.NetPosition, true);
 									Constants.GetServiceMapping().SetReportRequested(ReportsName.OrderStatusFO, true);
-									if (Constants.UserSetting().ShowSeparateReportsWnd)
+									if (UserSettings.GetInstance().ShowSeparateReportsWnd)
 									{
 										CustomMiscPresenter.ShowNetPositionWindow(true);
 									}
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.OrderReport
 									{
 										Constants.GetServiceMapping().ClearReportData(ReportsName.OrderStatusFO);
 										Constants.GetServiceMapping().InitializeReportData(ReportsName.OrderStatusFO);
-										if (Constants.UserSetting().ShowSeparateReportsWnd)
+										if (UserSettings.GetInstance().ShowSeparateReportsWnd)
 										{
 											CustomMiscPresenter.ShowOrderStatusFOWindow(true);
 										}
@@ -229,13 +229,13 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					// When exactly one row is selected that row is used. With zero or several
 					// selected, the focused item is used.
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 					}
 					else
 					{
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					}
 					if (oneSelectedrowview != null)
 					{
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					loadWindow.ReportOption = style;
 					// OrderType carries the window name only for admins with advance orders
 					// enabled. For everyone else it stays null.
-					loadWindow.OrderType = (Constants.LoginUser == Constants.User.Admin && Constants.UserSetting().IsAdvanceOrderEnabled) ? windowName : null;
+					loadWindow.OrderType = (UserInfo.UserId == Constants.User.Admin && UserSettings.GetInstance().IsAdvanceOrderEnabled) ? windowName : null;
 					loadWindow.OnLoadLimitWindow = new Action<ReportOptions, string>(this.ProcessLoadLimitWindow);
 					this.ResetAllRowCount();
 					break;
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+					oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					if (oneSelectedrowview != null)
 					{
 						string exchange = Utility.GetSafeString(oneSelectedrowview["Exchange"]);
@@ -353,16 +353,16 @@ namespace Pelralix.TradeTiger.OrderReport
 					// Handle 0 is only the initial value. It is always replaced by the single
 					// selected handle or, failing that, by the focused handle.
 					int rowHandle = 0;
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						rowHandle = this.gcOtherReports.GetSelectedRowHandles()[0];
+						rowHandle = this.gridOtherReports.GetSelectedRowHandles()[0];
 					}
 					else
 					{
 						rowHandle = this.gvOtherReports.FocusedRowHandle;
 					}
-					chartBook.Exchange = Convert.ToString(this.gcOtherReports.GetCellValue(rowHandle, "Exchange")).Trim();
-					chartBook.Symbol = Convert.ToString(this.gcOtherReports.GetCellValue(rowHandle, "Scrip"));
+					chartBook.Exchange = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Exchange")).Trim();
+					chartBook.Symbol = Convert.ToString(this.gridOtherReports.GetCellValue(rowHandle, "Scrip"));
 					// The selected scrip key is the trimmed exchange followed by the untrimmed
 					// symbol.
 					chartBook.SelectedScrip = string.Concat(chartBook.Exchange, chartBook.Symbol);
@@ -614,9 +614,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					// More than one selected row goes to the bulk path. Zero or one selected row
 					// goes through the single-row window. With zero selected, the current item is
 					// used once DecideRowIndex confirms a valid row.
-					if (this.gcOtherReports.SelectedItems.Count > 1)
+					if (this.gridOtherReports.SelectedItems.Count > 1)
 					{
-						List<DataRow> selectedRows = this.SelectedGridRows(this.gcOtherReports);
+						List<DataRow> selectedRows = this.SelectedGridRows(this.gridOtherReports);
 						if (selectedRows != null)
 						{
 							if (selectedRows.Count > 0)
@@ -627,17 +627,17 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					else
 					{
-						if (this.gcOtherReports.SelectedItems.Count == 0)
+						if (this.gridOtherReports.SelectedItems.Count == 0)
 						{
 							if (this.DecideRowIndex() < 0)
 							{
 								return;
 							}
-							oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 						}
 						else
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 						}
 						if (oneSelectedrowview != null)
 						{
@@ -656,9 +656,9 @@ namespace Pelralix.TradeTiger.OrderReport
 						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
-					if (this.gcOtherReports.SelectedItems.Count > 1)
+					if (this.gridOtherReports.SelectedItems.Count > 1)
 					{
-						List<DataRow> selectedRows2 = this.SelectedGridRows(this.gcOtherReports);
+						List<DataRow> selectedRows2 = this.SelectedGridRows(this.gridOtherReports);
 						if (selectedRows2 != null)
 						{
 							if (selectedRows2.Count > 0)
@@ -669,17 +669,17 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					else
 					{
-						if (this.gcOtherReports.SelectedItems.Count == 0)
+						if (this.gridOtherReports.SelectedItems.Count == 0)
 						{
 							if (this.DecideRowIndex() < 0)
 							{
 								return;
 							}
-							oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 						}
 						else
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 						}
 						if (oneSelectedrowview != null)
 						{
@@ -698,13 +698,13 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 					}
 					else
 					{
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					}
 					if (oneSelectedrowview != null)
 					{
@@ -733,7 +733,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if (this.gcOtherReports.VisibleRowCount <= 0)
+					if (this.gridOtherReports.VisibleRowCount <= 0)
 					{
 						return;
 					}
@@ -749,11 +749,11 @@ namespace Pelralix.TradeTiger.OrderReport
 					List<DataRow> squareOffRows = new List<DataRow>();
 					// With nothing selected, the list stays empty and the "no selected position"
 					// message is shown. This case never falls back to the focused row.
-					if (this.gcOtherReports.SelectedItems.Count > 0)
+					if (this.gridOtherReports.SelectedItems.Count > 0)
 					{
-						foreach (int rowHandle in this.gcOtherReports.GetSelectedRowHandles())
+						foreach (int rowHandle in this.gridOtherReports.GetSelectedRowHandles())
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(rowHandle) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(rowHandle) as DataRowView);
 							if (oneSelectedrowview != null)
 							{
 								int quantity = Utility.GetSafeInt(Convert.ToString(oneSelectedrowview.Row["Quantity"]));
@@ -780,7 +780,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						squareOffAll.Rows = squareOffRows;
 						// isSquareoffSele tells the pop-up whether the rows came from a user
 						// selection or from the whole view.
-						if (this.gcOtherReports.SelectedItems.Count > 0)
+						if (this.gridOtherReports.SelectedItems.Count > 0)
 						{
 							squareOffAll.isSquareoffSele = true;
 						}
@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if (this.gcOtherReports.VisibleRowCount <= 0)
+					if (this.gridOtherReports.VisibleRowCount <= 0)
 					{
 						return;
 					}
@@ -839,9 +839,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					List<DataRow> allSquareOffRows = new List<DataRow>();
 					// Walks visible row handles 0..VisibleRowCount-1. For example, with 5 visible
 					// rows the handles are 0 to 4, regardless of which rows are selected.
-					for (int rowHandle = 0; rowHandle < this.gcOtherReports.VisibleRowCount; rowHandle++)
+					for (int rowHandle = 0; rowHandle < this.gridOtherReports.VisibleRowCount; rowHandle++)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(rowHandle) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(rowHandle) as DataRowView);
 						if (oneSelectedrowview == null)
 						{
 							continue;
@@ -870,7 +870,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							return;
 						}
 						squareOffAll2.Rows = allSquareOffRows;
-						if (this.gcOtherReports.SelectedItems.Count > 0)
+						if (this.gridOtherReports.SelectedItems.Count > 0)
 						{
 							squareOffAll2.isSquareoffSele = true;
 						}
@@ -913,13 +913,13 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 					}
 					else
 					{
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					}
 					if (oneSelectedrowview != null)
 					{
@@ -980,18 +980,18 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					// Transfer works on exactly one row. Multi-select is rejected with a message
 					// instead of taking the first row.
-					if (this.gcOtherReports.SelectedItems.Count > 1)
+					if (this.gridOtherReports.SelectedItems.Count > 1)
 					{
 						CustomMessageBox.CustomMessageBox.Show("Please select only one record.", Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
-					if (this.gcOtherReports.SelectedItems.Count == 1)
+					if (this.gridOtherReports.SelectedItems.Count == 1)
 					{
-						oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 					}
 					else
 					{
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					}
 					if (oneSelectedrowview == null)
 					{
@@ -1036,7 +1036,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						// Online clients with the new pledge flow bypass the pop-up. Everyone else
 						// online gets the status report through OnLimitMouseUp. Only offline users
 						// get the DPtoMargin pop-up.
-						if (Constants.LoginUser == Constants.User.Client && Constants.IsNewDpToPledge)
+						if (UserInfo.UserId == Constants.User.Client && Constants.IsNewDpToPledge)
 						{
 							this.ProcessNewDPToPledgeTransferRequest(true);
 						}
@@ -1056,7 +1056,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							return;
 						}
-						oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+						oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 						if (oneSelectedrowview == null)
 						{
 							return;
@@ -1090,14 +1090,14 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					BindingList<EMFDetail> lstEMFDetail = Constants.GetServiceMapping().emfDetail.LstEMFDetail;
+					BindingList<EMFDetail> lstEMFDetail = RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail;
 					List<EMFDetail> lessToMarginList;
 					// Locks on the same BindingList instance that the query enumerates. The
 					// snapshot is taken with ToList inside the lock, so later changes to the
 					// collection do not affect it.
 					lock (lstEMFDetail)
 					{
-						lessToMarginList = Constants.GetServiceMapping().emfDetail.LstEMFDetail.Where((EMFDetail items) => ConstantServices.ToSafeString(items.EMFID) != ConstantHelper.Value44 && items.EMF == Constants.MTF && items.MarginEMFCollateral.LstMarginEMFForLess.Count > 0).ToList<EMFDetail>();
+						lessToMarginList = RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail.Where((EMFDetail items) => ConstantServices.ToSafeString(items.EMFID) != ConstantHelper.Value44 && items.EMF == Constants.MTF && items.MarginEMFCollateral.LstMarginEMFForLess.Count > 0).ToList<EMFDetail>();
 					}
 					// ToList never returns null, so the null test is always true. An empty
 					// snapshot shows the retrieve-error message and stops.
@@ -1138,7 +1138,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if (Constants.IsClientOnline)
 					{
-						if (Constants.LoginUser == Constants.User.Client && Constants.IsNewDpToPledge)
+						if (UserInfo.UserId == Constants.User.Client && Constants.IsNewDpToPledge)
 						{
 							this.ProcessNewDPToPledgeTransferRequest(false);
 							return;
@@ -1150,11 +1150,11 @@ namespace Pelralix.TradeTiger.OrderReport
 							// doing nothing.
 							this.tableViewReport.FocusedRowHandle = this.tableViewReport.FocusedRowHandle - 1;
 							this.tableViewReport.FocusedRowHandle = this.tableViewReport.FocusedRowHandle + 1;
-							BindingList<EMFToDPDetail> lstEMFToDPDetail = Constants.GetServiceMapping().emfToDPDetail.LstEMFToDPDetail;
+							BindingList<EMFToDPDetail> lstEMFToDPDetail = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail;
 							List<EMFToDPDetail> marginToDPList;
 							lock (lstEMFToDPDetail)
 							{
-								marginToDPList = Constants.GetServiceMapping().emfToDPDetail.LstEMFToDPDetail.Where((EMFToDPDetail items) => ConstantServices.ToSafeString(items.EMFToDPID) != ConstantHelper.Value44).ToList<EMFToDPDetail>();
+								marginToDPList = RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.Where((EMFToDPDetail items) => ConstantServices.ToSafeString(items.EMFToDPID) != ConstantHelper.Value44).ToList<EMFToDPDetail>();
 							}
 							if (marginToDPList != null && marginToDPList.Count == 0)
 							{
@@ -1192,7 +1192,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						return;
 					}
-					oneSelectedrowview = (this.gcOtherReports.CurrentItem as DataRowView);
+					oneSelectedrowview = (this.gridOtherReports.CurrentItem as DataRowView);
 					if (oneSelectedrowview == null)
 					{
 						this.OnReportError("Please select a record to transfer.");
@@ -1265,7 +1265,7 @@ namespace Pelralix.TradeTiger.OrderReport
 									string childOrderNo = Convert.ToString(ordRow["OrderNo"]);
 									// Single quotes are doubled so an order number containing a
 									// quote cannot break the DataTable Select filter expression.
-									DataRow[] childRows = ((PreRequest)Constants.GetServiceMapping().oNCOrder).dtReportChildTemp.Select("OrderNo = '" + childOrderNo.Replace("'", "''") + "'");
+									DataRow[] childRows = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select("OrderNo = '" + childOrderNo.Replace("'", "''") + "'");
 									if (childRows.Length != 0)
 									{
 										if (Convert.ToDecimal(Convert.ToString(childRows[0]["PendingQty"])) == decimal.Zero)
@@ -1311,9 +1311,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					// always use the focused row.
 					if (this.FindOrderType() == ReportsName.Shareholding || this.FindOrderType() == ReportsName.NetPosition)
 					{
-						if (this.gcOtherReports.SelectedItems.Count == 1)
+						if (this.gridOtherReports.SelectedItems.Count == 1)
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 						}
 						else
 						{
@@ -1343,9 +1343,9 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if (this.FindOrderType() == ReportsName.Shareholding || this.FindOrderType() == ReportsName.NetPosition)
 					{
-						if (this.gcOtherReports.SelectedItems.Count == 1)
+						if (this.gridOtherReports.SelectedItems.Count == 1)
 						{
-							oneSelectedrowview = (this.gcOtherReports.GetRow(this.gcOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
+							oneSelectedrowview = (this.gridOtherReports.GetRow(this.gridOtherReports.GetSelectedRowHandles()[0]) as DataRowView);
 						}
 						else
 						{
@@ -1387,19 +1387,19 @@ namespace Pelralix.TradeTiger.OrderReport
 					// The client code depends on who is logged in. An admin with advance orders
 					// uses the focused row's client code, which stays null when nothing is
 					// focused. Other user types leave it null.
-					if (Constants.LoginUser == Constants.User.Client)
+					if (UserInfo.UserId == Constants.User.Client)
 					{
 						clientCode = Constants.GetUserName();
 					}
-					else if (Constants.LoginUser == Constants.User.Dealer)
+					else if (UserInfo.UserId == Constants.User.Dealer)
 					{
 						clientCode = Constants.GetTradingId();
 					}
-					else if (Constants.LoginUser == Constants.User.Admin)
+					else if (UserInfo.UserId == Constants.User.Admin)
 					{
-						if (Constants.UserSetting().IsAdvanceOrderEnabled)
+						if (UserSettings.GetInstance().IsAdvanceOrderEnabled)
 						{
-							DataRowView focusedRowView = this.gcOtherReports.CurrentItem as DataRowView;
+							DataRowView focusedRowView = this.gridOtherReports.CurrentItem as DataRowView;
 							if (focusedRowView != null)
 							{
 								clientCode = Convert.ToString(focusedRowView.Row[ReportConstant.ColClientCode]);

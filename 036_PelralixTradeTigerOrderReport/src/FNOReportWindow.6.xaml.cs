@@ -29,10 +29,10 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (Constants.Reference != Constants.User.Admin
+                if (UserInfo.UserId != Constants.User.Admin
                     || GstTTExtension.ReportName == ReportsName.TickByTick
                     || GeneralDataTransfer.CurrentDetails == null 
-                    || !GeneralDataTransfer.CurrentDetails.IsAdvanceOrderEnabled) return null;
+                    || !UserSettings.GetInstance().IsAdvanceOrderEnabled) return null;
                 
                 return comboUsers.GetSelectedTdSelObj() as AdminUserInfo;
             }
@@ -57,14 +57,14 @@ namespace Pelralix.TradeTiger.OrderReport
                 var selectedCustId = GetSelectedCustid();
                 if (!selectedCustId.IsEmptyOrNullString()) return selectedCustId;
 
-                if (Constants.Reference != Constants.User.Admin) return null;
+                if (UserInfo.UserId != Constants.User.Admin) return null;
                 if (GstTTExtension.ReportName != ReportsName.TickByTick)
                 {
                     return Reference.User.CustId;
                 }
 
                 if (GeneralDataTransfer.CurrentDetails == null 
-                    || !GeneralDataTransfer.CurrentDetails.IsAdvanceOrderEnabled) 
+                    || !UserSettings.GetInstance().IsAdvanceOrderEnabled) 
                         return Reference.User.CustId;
                 
                 var selobj = comboUsers.GetSelectedTdSelObj() as AdminUserInfo;
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // instead of the customer ID.
                 var selectedDay = GetSelectedDay();
                 if (!selectedDay.IsEmptyOrNullString()) return selectedDay;
-                if (Constants.Reference != Constants.User.Admin) return null;
+                if (UserInfo.UserId != Constants.User.Admin) return null;
 
                 if (GstTTExtension.ReportName != ReportsName.TickByTick)
                 {
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
 
                 if (GeneralDataTransfer.CurrentDetails == null 
-                    || !GeneralDataTransfer.CurrentDetails.IsAdvanceOrderEnabled) 
+                    || !UserSettings.GetInstance().IsAdvanceOrderEnabled) 
                     return Reference.User.DayOrGTC;
 
                 var selobj = comboUsers.GetSelectedTdSelObj() as AdminUserInfo;
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 var primaryid =
                     Convert.ToString(senderGrid.GetCellValue(e.RowHandle, TtGlobal.GetMessageWithoutCode(8114)));
                 var dr =
-                    ReportServicesDataTransfer.Reference.oNFOrders.dtNFOrderReport.Select(TtGlobal.GetMessageWithoutCode(225) + primaryid + TtGlobal.GetMessageWithoutCode(273));
+                    RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Select(TtGlobal.GetMessageWithoutCode(225) + primaryid + TtGlobal.GetMessageWithoutCode(273));
 
                 // No match in the order table leaves the table untouched; only the first match is
                 // updated when there are duplicates.
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     var primaryid = Convert.ToString(senderGrid.GetCellValue(e.RowHandle, TtGlobal.GetMessageWithoutCode(8114)));
                     var dr =
-                        ReportServicesDataTransfer.Reference.oNFOrders.dtNFOrderReport.Select(TtGlobal.GetMessageWithoutCode(225) + primaryid + TtGlobal.GetMessageWithoutCode(273));
+                        RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Select(TtGlobal.GetMessageWithoutCode(225) + primaryid + TtGlobal.GetMessageWithoutCode(273));
 
                     if (dr.Length > 0)
                     {

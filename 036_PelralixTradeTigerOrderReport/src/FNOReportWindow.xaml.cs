@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 				// only when advanced orders are enabled or separate report windows are turned off.
 				if (GlobalSettings.CurrentUser == Constants.User.BackOffice || GlobalSettings.CurrentUser == Constants.User.Dealer
 					|| (GlobalSettings.CurrentUser == Constants.User.Client
-					&& (GlobalSettings.ClientInfo.IsAdvanceOrderEnabled || !GlobalSettings.ClientInfo.ShowSeparateReportsWnd))) { this.SegregateControl(false); }
+					&& (UserSettings.GetInstance().IsAdvanceOrderEnabled || !UserSettings.GetInstance().ShowSeparateReportsWnd))) { this.SegregateControl(false); }
 				#endregion cfn
 
 				#region GetReportMode
@@ -241,8 +241,8 @@ namespace Pelralix.TradeTiger.OrderReport {
 					// The handler is attached every time this branch runs with a freshly fetched
 					// host object.
 					this.xHostObject.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(HostObjectPropertyChanged);
-					int myStockOrder = GlobalDataModule.tsDataSetObj.oNFOrders.dtNFOrderReport.Columns.Count;
-					int iStockOrderCount = GlobalDataModule.tsDataSetObj.oNFOrders.dtNFOrderReport.Rows.Count; 
+					int myStockOrder = RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Columns.Count;
+					int iStockOrderCount = RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Rows.Count; 
 					// The table has a schema (columns) but no rows yet. Only the back office user
 					// sees the balloon.
 					if (myStockOrder > 0 && iStockOrderCount == 0) {
@@ -271,8 +271,8 @@ namespace Pelralix.TradeTiger.OrderReport {
 					#region ut
 					// Same pending-data check as NFOrder, but made against the net position table
 					// before the turnover host object is fetched.
-					if (GlobalDataModule.tsDataSetObj.oNFNetPostion.dtNFNetPostionReport.Columns.Count > 0)  {
-						if (GlobalDataModule.tsDataSetObj.oNFNetPostion.dtNFNetPostionReport.Rows.Count == 0) {
+					if (RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Columns.Count > 0)  {
+						if (RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Count == 0) {
 							if (GlobalSettings.CurrentUser == Constants.User.BackOffice) {
 								PresentationControls.ProvideBallonMsg(GlobalDataModule.tsDataSetObj, "Your order is being forwarded to exchange", BrushColor.WrongIndication);
 							}
@@ -301,8 +301,8 @@ namespace Pelralix.TradeTiger.OrderReport {
 					#region ULM
 					// Pending-data check against the UL-wise margin table; the balloon is shown to
 					// back office users only.
-					if (GlobalDataModule.tsDataSetObj.oNFULWiseMargin.dtNFULWiseMarginReport.Columns.Count >  0) { 
-					if (GlobalDataModule.tsDataSetObj.oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Count == 0) {
+					if (RequestUtilityNew.ObjRequestUtilityNew.oNFULWiseMargin.dtNFULWiseMarginReport.Columns.Count >  0) { 
+					if (RequestUtilityNew.ObjRequestUtilityNew.oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Count == 0) {
 						if (GlobalSettings.CurrentUser == Constants.User.BackOffice) {
 						PresentationControls.ProvideBallonMsg(GlobalDataModule.tsDataSetObj, "Your order is being forwarded to exchange", BrushColor.WrongIndication);
 					       }
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 				if (this.ReportType == ReportsName.StatementOfAccount || this.ReportType == ReportsName.TradeAccBook) {
 					xButtonItem.Content = "Show graphs";
 				}
-				else if (GlobalSettings.ClientInfo.DynamicRep) {
+				else if (UserSettings.GetInstance().DynamicRep) {
 					xButtonItem.Content = "Show Dynamic Reports";
 				}
 				else {
