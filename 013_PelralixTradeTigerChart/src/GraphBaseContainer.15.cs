@@ -58,12 +58,12 @@ namespace Pelralix.TradeTiger.Chart
                     key.Scrip = scrip;
                     // Every page inherits the current chart's duration, frequency, time frame,
                     // data type and date range, so only the scrip changes between pages.
-                    key.Duration = this.anz.CurrentKey.Duration;
-                    key.Frequency = this.anz.CurrentKey.Frequency;
-                    key.TimeFrame = this.anz.CurrentKey.TimeFrame;
-                    key.DataType = this.anz.CurrentKey.DataType;
-                    key.FromDate = this.anz.CurrentKey.FromDate;
-                    key.ToDate = this.anz.CurrentKey.ToDate;
+                    key.Duration = this.anz.GraphKey.Duration;
+                    key.Frequency = this.anz.GraphKey.Frequency;
+                    key.TimeFrame = this.anz.GraphKey.TimeFrame;
+                    key.DataType = this.anz.GraphKey.DataType;
+                    key.FromDate = this.anz.GraphKey.FromDate;
+                    key.ToDate = this.anz.GraphKey.ToDate;
 
                     this.anz.lstChartPage.Add(new ChartPage(key, interval, false, 0));
                 }
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.Chart
                             // TimeFrame is carried over.
                             key.Duration = "9998";
                             key.Frequency = 0;
-                            key.TimeFrame = cont.CurrentKey.TimeFrame;
+                            key.TimeFrame = cont.GraphKey.TimeFrame;
                             key.DataType = Constants.GraphDataType.Daily;
                             key.FromDate = 0;
                             key.ToDate = 0;
@@ -276,9 +276,9 @@ namespace Pelralix.TradeTiger.Chart
                         // calls lands on its earliest call date.
                         foreach (ChartPage u in cont.lstStockInvestorChartPage)
                         {
-                            if (u.Key.Scrip == cont.CurrentKey.Scrip)
+                            if (u.Key.Scrip == cont.GraphKey.Scrip)
                             {
-                                if (u.Key.TradeSymbol == cont.CurrentKey.TradeSymbol)
+                                if (u.Key.TradeSymbol == cont.GraphKey.TradeSymbol)
                                 {
                                     this.SetCurrentPage(index);
                                     pageExists = true;
@@ -324,12 +324,12 @@ namespace Pelralix.TradeTiger.Chart
                     var key = new GraphKey();
                     key.CompanyName = companyname;
                     key.Scrip = scrip;
-                    key.Duration = cont.CurrentKey.Duration;
-                    key.Frequency = cont.CurrentKey.Frequency;
-                    key.TimeFrame = cont.CurrentKey.TimeFrame;
-                    key.DataType = cont.CurrentKey.DataType;
-                    key.FromDate = cont.CurrentKey.FromDate;
-                    key.ToDate = cont.CurrentKey.ToDate;
+                    key.Duration = cont.GraphKey.Duration;
+                    key.Frequency = cont.GraphKey.Frequency;
+                    key.TimeFrame = cont.GraphKey.TimeFrame;
+                    key.DataType = cont.GraphKey.DataType;
+                    key.FromDate = cont.GraphKey.FromDate;
+                    key.ToDate = cont.GraphKey.ToDate;
 
                     cont.lstChartPage.Add(new ChartPage(key, ti.TradeSymbol, false, 0));
                 }
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.Chart
                 int index = 0;
                 foreach (ChartPage u in cont.lstChartPage)
                 {
-                    if (u.Key.Scrip == cont.CurrentKey.Scrip && u.Key.TradeSymbol == cont.CurrentKey.TradeSymbol)
+                    if (u.Key.Scrip == cont.GraphKey.Scrip && u.Key.TradeSymbol == cont.GraphKey.TradeSymbol)
                         break;
                     index++;
                 }
@@ -373,12 +373,12 @@ namespace Pelralix.TradeTiger.Chart
                     var key = new GraphKey();
                     key.CompanyName = companyname;
                     key.Scrip = scrip;
-                    key.Duration = cont.CurrentKey.Duration;
-                    key.Frequency = cont.CurrentKey.Frequency;
-                    key.TimeFrame = cont.CurrentKey.TimeFrame;
-                    key.DataType = cont.CurrentKey.DataType;
-                    key.FromDate = cont.CurrentKey.FromDate;
-                    key.ToDate = cont.CurrentKey.ToDate;
+                    key.Duration = cont.GraphKey.Duration;
+                    key.Frequency = cont.GraphKey.Frequency;
+                    key.TimeFrame = cont.GraphKey.TimeFrame;
+                    key.DataType = cont.GraphKey.DataType;
+                    key.FromDate = cont.GraphKey.FromDate;
+                    key.ToDate = cont.GraphKey.ToDate;
 
                     cont.lstChartPage.Add(new ChartPage(key, ti.TradeSymbol, false, 0));
                 }
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Chart
                 int index = 0;
                 foreach (ChartPage u in cont.lstChartPage)
                 {
-                    if (u.Key.Scrip == cont.CurrentKey.Scrip && u.Key.TradeSymbol == cont.CurrentKey.TradeSymbol)
+                    if (u.Key.Scrip == cont.GraphKey.Scrip && u.Key.TradeSymbol == cont.GraphKey.TradeSymbol)
                         break;
                     index++;
                 }
@@ -423,9 +423,9 @@ namespace Pelralix.TradeTiger.Chart
                     // nothing is rebuilt, and with no match the current page is left as it was.
                     foreach (ChartPage u in cont.lstStockInvestorChartPage)
                     {
-                        if (u.Key.Scrip == cont.CurrentKey.Scrip)
+                        if (u.Key.Scrip == cont.GraphKey.Scrip)
                         {
-                            if (u.Key.TradeSymbol == cont.CurrentKey.TradeSymbol)
+                            if (u.Key.TradeSymbol == cont.GraphKey.TradeSymbol)
                             {
                                 this.SetCurrentPage(index);
                                 break;

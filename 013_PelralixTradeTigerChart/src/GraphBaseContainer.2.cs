@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
+using StringTable = global::TradeTiger.StringTable;
 
 namespace Pelralix.TradeTiger.Chart
 {

@@ -12,6 +12,7 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Ignite;
 using System.Collections.Concurrent;
 using Pelralix.TradeTiger.Ignite.Model;
+using StringTable = global::TradeTiger.StringTable;
 
 namespace Pelralix.TradeTiger.Chart
 {

@@ -32,23 +32,23 @@ namespace Pelralix.TradeTiger.Chart
 
                             #region Set ChartBook
                             anz.RemovalDateTime = 0;
-                            anz.ChartGraphKey.instrument =
+                            anz.GraphKey.instrument =
                                 anz.lstStockInvestorChartPage[this.CurrentGraphKeyIndex].GraphKey.instrument;
-                            anz.ChartGraphKey.ScripID =
+                            anz.GraphKey.ScripID =
                                 Convert.ToString(anz.lstStockInvestorChartPage[this.CurrentGraphKeyIndex].GraphKey.ScripID);
-                            anz.ChartGraphKey.TimeFrameString =
+                            anz.GraphKey.TimeFrameString =
                                 anz.lstStockInvestorChartPage[this.CurrentGraphKeyIndex].GraphKey.TimeFrameString;
-                            anz.ChartGraphKey.Level =
+                            anz.GraphKey.Level =
                                 anz.lstStockInvestorChartPage[this.CurrentGraphKeyIndex].GraphKey.Level;
-                            anz.ChartGraphKey.StartDateIST = 0;
-                            anz.ChartGraphKey.EndDateIST = 0;
+                            anz.GraphKey.StartDateIST = 0;
+                            anz.GraphKey.EndDateIST = 0;
 
                             if (source == null || source != WinFormChartConstant.Mode.StockInvestor.ToString())
                             {
                                 anz.Refresh = true;
                             }
 
-                            ControllerCs.SearchFromDatabaseAndAddtoListToViewHistoricalData(this, anz, anz.ChartGraphKey.Level, false);
+                            ControllerCs.SearchFromDatabaseAndAddtoListToViewHistoricalData(this, anz, anz.GraphKey.Level, false);
 
                             anz.SetChartColor();
 
@@ -401,11 +401,11 @@ namespace Pelralix.TradeTiger.Chart
                                 // reloading the same call does not fire it.
                                 if (aof != null)
                                 {
-                                    if (anz.ChartGraphKey.instrument != TempGraphKey.instrument
-                                        || anz.ChartGraphKey.ScripID != TempGraphKey.ScripID
+                                    if (anz.GraphKey.instrument != TempGraphKey.instrument
+                                        || anz.GraphKey.ScripID != TempGraphKey.ScripID
                                         || XLTTrendCall[CurrentXLTCallIndex].EXPIRY_IST != anz.RemovalDateTime)
                                     {
-                                        aof(anz.ChartGraphKey, TempGraphKey, anz);
+                                        aof(anz.GraphKey, TempGraphKey, anz);
                                     }
                                 }
                                 Tuple<Constants.GraphDataType, string> graphLevel = GetGraphLevel(XLTTrendCall[CurrentXLTCallIndex].CANDLE_INTERVAL, XLTTrendCall[CurrentXLTCallIndex].STARTDATE_IST);
@@ -656,23 +656,23 @@ namespace Pelralix.TradeTiger.Chart
                             // receives the old key and the new one.
                             if (aof != null)
                             {
-                                if (anz.ChartGraphKey.instrument != currentGraphkey.instrument
-                                    || anz.ChartGraphKey.ScripID != currentGraphkey.ScripID)
+                                if (anz.GraphKey.instrument != currentGraphkey.instrument
+                                    || anz.GraphKey.ScripID != currentGraphkey.ScripID)
                                 {
-                                    aof(anz.ChartGraphKey, currentGraphkey, anz);
+                                    aof(anz.GraphKey, currentGraphkey, anz);
 
                                 }
                             }
-                            anz.ChartGraphKey.instrument = currentGraphkey.instrument;
-                            anz.ChartGraphKey.ScripID = currentGraphkey.ScripID;
+                            anz.GraphKey.instrument = currentGraphkey.instrument;
+                            anz.GraphKey.ScripID = currentGraphkey.ScripID;
                             // The key was copied from currentGraphkey just above, so this
                             // comparison is always equal and the else branch
                             // (RefreshMyAnalysisData) is the one that runs.
                             anz.Refresh = true;
                             // SetMyAnalysisFilePath would only be reached if the two keys differed
                             // after the assignments above; as written they never do.
-                            if (anz.ChartGraphKey.instrument != currentGraphkey.instrument
-                                || anz.ChartGraphKey.ScripID != currentGraphkey.ScripID)
+                            if (anz.GraphKey.instrument != currentGraphkey.instrument
+                                || anz.GraphKey.ScripID != currentGraphkey.ScripID)
                             {
                                 anz.SetMyAnalysisFilePath(currentGraphkey.instrument);
                             }
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 RefreshMyAnalysisData();
                             }
-                            ControllerCs.SearchFromDatabaseAndAddtoListToViewHistoricalData(this, anz, anz.ChartGraphKey.Level, false);
+                            ControllerCs.SearchFromDatabaseAndAddtoListToViewHistoricalData(this, anz, anz.GraphKey.Level, false);
                             #endregion
                         }
 

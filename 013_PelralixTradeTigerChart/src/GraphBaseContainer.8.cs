@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.Chart
                 graphContainer = (GraphContainer)this.Parent;
                 GeneralMethods.SetFormProperties(this);
                 // The date-range picker only applies to historical data, not to live charts.
-                if (graphContainer.GraphInfo.DataType == Constants.GraphDataType.Historical)
+                if (graphContainer.GraphKey.DataType == Constants.GraphDataType.Historical)
                 {
                     tsDateRangeSub.Visible = true;
                 }

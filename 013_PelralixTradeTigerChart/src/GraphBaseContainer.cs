@@ -159,6 +159,8 @@ namespace Pelralix.TradeTiger.Chart
         public string[] strategyInfoStudyWiseArr = new string[] { };
         public string[] strategyInfoDollorArr = new string[] { };
 
+        /// <summary>The chart container this book works on (the active one, or the one a menu was opened from).</summary>
+        internal GraphContainer anz;
         public ChartBookWindow cbw = new ChartBookWindow();
         public ChartBook ChartBookControl = new ChartBook();
 

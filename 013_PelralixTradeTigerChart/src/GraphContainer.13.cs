@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.Chart
                     // offsets. Other graphs pass the time straight to ConvertBarToX.
                     if (str_Inst_values == GraphKey.GetGraphOne((int)Constants.TickType.Tick))
                     {
-                        if (this.ChartGraphKey.GraphDataType != Constants.GraphDataType.TimeBased)
+                        if (this.GraphKey.GraphDataType != Constants.GraphDataType.TimeBased)
                         {
                             z1 = this.ConvertBarToX(this.ConvertDateTimeToBar(changeScaleTo10Power(tools.StartTime), tools.StartTimeKey) + tools.RectwidthDay);
                             z2 = this.ConvertBarToX(this.ConvertDateTimeToBar(changeScaleTo10Power(tools.EndTime), tools.EndTimeKey) + tools.RectheightDay);
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     else
                     {
-                        if (this.ChartGraphKey.GraphDataType != Constants.GraphDataType.TimeBased)
+                        if (this.GraphKey.GraphDataType != Constants.GraphDataType.TimeBased)
                         {
                             z1 = (int)this.ConvertBarToX(changeScaleTo10Power(tools.StartTime), tools.StartTimeKey);
                             z2 = (int)this.ConvertBarToX(changeScaleTo10Power(tools.EndTime), tools.EndTimeKey);
@@ -404,11 +404,11 @@ namespace Pelralix.TradeTiger.Chart
                                 // the whole paint.
                                 if (((data.UniqueID.Split('$')[0] == "T1") || (data.UniqueID.Split('$')[0] == "T2")) && (this.InstSerialNumber.ToString() == data.UniqueID.Split('$')[15].ToString()))
                                 {
-                                    if (gkey.InstType == this.ChartGraphKey.InstType)
+                                    if (gkey.InstType == this.GraphKey.InstType)
                                     {
-                                        if (gkey.Token == this.ChartGraphKey.Token)
+                                        if (gkey.Token == this.GraphKey.Token)
                                         {
-                                            if (gkey.ChartPeriod == this.ChartGraphKey.ChartPeriod)
+                                            if (gkey.ChartPeriod == this.GraphKey.ChartPeriod)
                                             {
                                                 List<ZoneRectangleNew> triggerlist = new List<ZoneRectangleNew>();
                                                 string[] uniqueIdParts = data.UniqueID.Split('$');
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         }
                                                         sliceOposition = data.AlertDateTime.Value.ToString("HHmm");
 
-                                                        if (this.ChartGraphKey.GraphDataType == Constants.GraphDataType.TimeBased)
+                                                        if (this.GraphKey.GraphDataType == Constants.GraphDataType.TimeBased)
                                                         {
                                                             tempY = this.ConvertBarToX(slice, " : ");
                                                         }

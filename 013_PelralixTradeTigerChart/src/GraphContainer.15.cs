@@ -60,12 +60,12 @@ namespace Pelralix.TradeTiger.Chart
 					// and reads LoadingBaseData[2].
 					loadingIndex = position - (this.ChartBaseData.Count - 1);
 				}
-				if (this.CurrentGraphKey.DataType == Constants.GraphDataType.Intraday)
+				if (this.GraphKey.DataType == Constants.GraphDataType.Intraday)
 				{
 					// For intraday data the first line comes from the graph key's start time plus
 					// the exchange minutes, so it is the same for every bar; only the second line
 					// follows the bar.
-					DateTime ddateTime = this.CurrentGraphKey.StartTime.AddMinutes(Convert.ToInt32(Constants.ExchangeTime.ToString(CommonConstantVariable.EXCHANGE_MINUTE_FORMAT)));
+					DateTime ddateTime = this.GraphKey.StartTime.AddMinutes(Convert.ToInt32(Constants.ExchangeTime.ToString(CommonConstantVariable.EXCHANGE_MINUTE_FORMAT)));
 					cDay = ddateTime.ToString(CommonConstantVariable.DATE_COLUMN_FORMAT);
 					if (position > this.ChartBaseData.Count - 1)
 					{
@@ -115,9 +115,9 @@ namespace Pelralix.TradeTiger.Chart
 					HeikinAshi heikinAshi = graphInstContainer[GetGraphDesigner("data").Name].Indicator as HeikinAshi;
 					if (heikinAshi != null)
 					{
-						if (this.CurrentGraphKey.DataType == Constants.GraphDataType.Intraday)
+						if (this.GraphKey.DataType == Constants.GraphDataType.Intraday)
 						{
-							DateTime ddateTime = this.CurrentGraphKey.StartTime.AddMinutes(Convert.ToInt32(Constants.ExchangeTime.ToString(CommonConstantVariable.EXCHANGE_MINUTE_FORMAT)));
+							DateTime ddateTime = this.GraphKey.StartTime.AddMinutes(Convert.ToInt32(Constants.ExchangeTime.ToString(CommonConstantVariable.EXCHANGE_MINUTE_FORMAT)));
 							cDay = ddateTime.ToString(CommonConstantVariable.DATE_COLUMN_FORMAT);
 							if (position < heikinAshi.Data["openningPrice"].Count)
 							{

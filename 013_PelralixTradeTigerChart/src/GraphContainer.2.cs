@@ -131,6 +131,8 @@ namespace Pelralix.TradeTiger.Chart
         public string indOHLC = "";
         public Dictionary<string, GraphDesigner> graphInstContainer = new Dictionary<string, GraphDesigner>();
         public List<ITool> lstTools = new List<ITool>();
+        /// <summary>The drawing tools of this chart (made in the constructor; day and option trading modes read their lines here).</summary>
+        public LatestToolHolder oToolHolder;
         public ConcurrentDictionary<string, ConcurrentDictionary<string, string>> dicAdvOptions = new ConcurrentDictionary<string, ConcurrentDictionary<string, string>>();
         public List<DeliveryPercentageGraphMaster> lstdpGraphMaster = new List<DeliveryPercentageGraphMaster>();
         public XYChartDataInfo ChartDataInfo = new XYChartDataInfo();

@@ -51,12 +51,12 @@ namespace Pelralix.TradeTiger.Chart
 				}
 				try
 				{
-					string graphDataType = this.CurrentKey.DataType;
+					string graphDataType = this.GraphKey.DataType;
 					if (graphDataType != null)
 					{
 						if (graphDataType == GraphDataHelper.DataType.CASH)
 						{
-							this.CurrentKey.GraphDataType = Constants.GraphDataType.DEFAULT;
+							this.GraphKey.GraphDataType = Constants.GraphDataType.DEFAULT;
 							this.GraphIntervalType = WinFormChartConstant.GraphIntervalType.DAILY;
 						}
 						else if (graphDataType == GraphDataHelper.DataType.BIDASK)
@@ -245,13 +245,13 @@ namespace Pelralix.TradeTiger.Chart
 				// one.
 				if (ChartGlobals.Current.ocLastViewed4TimeFrames == null)
 					ChartGlobals.Current.ocLastViewed4TimeFrames = new List<ChartTimeFrames>();
-				var foundItem = ChartGlobals.Current.ocLastViewed4TimeFrames.FirstOrDefault(x => x.Exchange == this.CurrentKey.Exchange && x.InsCode == this.CurrentKey.InstCode && x.DataProvider == this.CurrentKey.DataProvider && x.Interval == this.CurrentKey.Interval && x.TimeGap == this.CurrentKey.TimeGap);
+				var foundItem = ChartGlobals.Current.ocLastViewed4TimeFrames.FirstOrDefault(x => x.Exchange == this.GraphKey.Exchange && x.InsCode == this.GraphKey.InstCode && x.DataProvider == this.GraphKey.DataProvider && x.Interval == this.GraphKey.Interval && x.TimeGap == this.GraphKey.TimeGap);
 				ChartTimeFrames cTifr = new ChartTimeFrames();
-				cTifr.Exchange = this.CurrentKey.Exchange;
-				cTifr.InsCode = this.CurrentKey.InstCode;
-				cTifr.DataProvider = this.CurrentKey.DataProvider;
-				cTifr.Interval = this.CurrentKey.Interval;
-				cTifr.TimeGap = this.CurrentKey.TimeGap;
+				cTifr.Exchange = this.GraphKey.Exchange;
+				cTifr.InsCode = this.GraphKey.InstCode;
+				cTifr.DataProvider = this.GraphKey.DataProvider;
+				cTifr.Interval = this.GraphKey.Interval;
+				cTifr.TimeGap = this.GraphKey.TimeGap;
 				GraphBaseContainer _gContainer = null;
 				// When called off the UI thread, the parent lookup is queued with BeginInvoke and
 				// not awaited. _gContainer may still be null at the check below, and then the list
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Chart
 						ChartGlobals.Current.ocLastViewed4TimeFrames.Insert(0, cTifr);
 					}
 				}
-				this.UpdateImgTabTimeFrame(this.CurrentKey);
+				this.UpdateImgTabTimeFrame(this.GraphKey);
 			}
 
 			catch (Exception ex)
@@ -399,17 +399,17 @@ namespace Pelralix.TradeTiger.Chart
 				this.Invalidate();
 				this.Refresh();
 				// Cash data is reset to the daily default with cleared instrument identifiers.
-				if (this.CurrentKey.DataType == GraphDataHelper.DataType.CASH)
+				if (this.GraphKey.DataType == GraphDataHelper.DataType.CASH)
 				{
 					this.GraphIntervalType = WinFormChartConstant.GraphIntervalType.DAILY;
-					this.CurrentKey.GraphDataType = Constants.GraphDataType.DEFAULT;
-					this.CurrentKey.Desc = Constants.DefaultGraphDesc;
-					this.CurrentKey.PIN = 0L;
-					this.CurrentKey.InstCode = 0L;
-					this.CurrentKey.SIN = 0;
+					this.GraphKey.GraphDataType = Constants.GraphDataType.DEFAULT;
+					this.GraphKey.Desc = Constants.DefaultGraphDesc;
+					this.GraphKey.PIN = 0L;
+					this.GraphKey.InstCode = 0L;
+					this.GraphKey.SIN = 0;
 				}
 				string exKey = this.GetExchangeKey();
-				this.LoadGraph(this.CurrentKey);
+				this.LoadGraph(this.GraphKey);
 				this.RefreshChartInfo();
 				object baseContainer = this.BaseContainer;
 				// Invoke blocks until UpdateBaseContainer has run on the UI thread.
@@ -432,22 +432,22 @@ namespace Pelralix.TradeTiger.Chart
 				{
 					this.Invalidate();
 					this.Refresh();
-					if (this.CurrentKey.DataType == GraphDataHelper.DataType.CASH)
+					if (this.GraphKey.DataType == GraphDataHelper.DataType.CASH)
 					{
 						this.GraphIntervalType = WinFormChartConstant.GraphIntervalType.DAILY;
-						this.CurrentKey.GraphDataType = Constants.GraphDataType.DEFAULT;
-						this.CurrentKey.Desc = Constants.DefaultGraphDesc;
-						this.CurrentKey.PIN = 0L;
-						this.CurrentKey.InstCode = 0L;
-						this.CurrentKey.SIN = 0;
+						this.GraphKey.GraphDataType = Constants.GraphDataType.DEFAULT;
+						this.GraphKey.Desc = Constants.DefaultGraphDesc;
+						this.GraphKey.PIN = 0L;
+						this.GraphKey.InstCode = 0L;
+						this.GraphKey.SIN = 0;
 					}
 					string exKey = this.GetExchangeKey();
 
 					if (OnChangeScrip != null)
 					{
-						this.OnChangeScrip(this.CurrentKey);
+						this.OnChangeScrip(this.GraphKey);
 					}
-					this.LoadGraph(this.CurrentKey);
+					this.LoadGraph(this.GraphKey);
 				}
 			}
 
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger.Chart
 				{
 					// Daily data with a TimeGap of -1 and no DataProvider falls back to the
 					// default graph, and no instrument data is loaded.
-					if (this.CurrentKey.TimeGap == (-1) && this.CurrentKey.DataProvider == 0L)
+					if (this.GraphKey.TimeGap == (-1) && this.GraphKey.DataProvider == 0L)
 					{
 						this.SetGraphDefault();
 

@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Chart
                     // If the whole value is a DailyIntervals name, it is used as both high and
                     // low. Any other value becomes the high, and the low is NA.
                     zone_Ds_itemHigh = Enum.GetNames(typeof(Constants.DailyIntervals)).Contains(zone_ds_itemHighLow) ? zone_ds_itemHighLow : zoneDsSplitChar.ElementAt(0);
-                    zone_Ds_itemLow = Enum.GetNames(typeof(Constants.DailyIntervals)).Contains(zone_ds_itemHighLow) ? zone_ds_itemHighLow : Strings.NA;
+                    zone_Ds_itemLow = Enum.GetNames(typeof(Constants.DailyIntervals)).Contains(zone_ds_itemHighLow) ? zone_ds_itemHighLow : Constants.NA;
                 }
 
                 // Exact match here, while the hit-list overload uses Contains.
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Chart
                     // extend flags from the RunningHighLow settings, and their label from
                     // RunningHighLowToolIndex + 1. The price difference is rounded to a whole
                     // number, so 105.6 - 100 gives 6.
-                    htool = new ZoneRectangleNew(tagValue, Convert.ToInt64(Constants.ExchangeTime.ToLocalTime().ToString(StaticConstants.DateTimeFormatCustomNew)), zone_Ds_itemLow, Constants.IgniteDrawingFormat + (RunningHighLowToolIndex + 1), ZoneToolSettings.Current.RunningHighLowBorderWidth, ZoneToolSettings.Current.RunningHighLowOpacity, ZoneToolSettings.Current.RunningHighLowColor, true, bar1Position, bar2Position, son.mvalue1, son.mvalue2, Constants.Tool, zone_Ds_itemHigh, zone_Ds_itemLow, Math.Round(son.mvalue1 - son.mvalue2), Math.Round(GetBarValue(bar1Position) - GetBarValue(bar2Position)), bar1DateValue, bar2DateValue, bar1DateTime, bar2DateTime, ZoneToolSettings.Current.RunningHighLowShowHigh, ZoneToolSettings.Current.RunningHighLowShowLow, ZoneToolSettings.Current.RunningHighLowShowDifference, ZoneToolSettings.Current.RunningHighLowShowBarDifference, ZoneToolSettings.Current.RunningHighLowShowDates, ZoneToolSettings.Current.RunningHighLowExtendLeft, ZoneToolSettings.Current.RunningHighLowExtendRight, false, ZoneToolSettings.Current.RunningHighLowLocked, bar1Position, bar2Position, son.mvalue1, son.mvalue2, bar1DateTime, bar2DateTime, bar1DateValue, bar2DateValue, GraphInstance.ToString(), false, Strings.NA, Strings.NA, true);
+                    htool = new ZoneRectangleNew(tagValue, Convert.ToInt64(Constants.ExchangeTime.ToLocalTime().ToString(StaticConstants.DateTimeFormatCustomNew)), zone_Ds_itemLow, Constants.IgniteDrawingFormat + (RunningHighLowToolIndex + 1), ZoneToolSettings.Current.RunningHighLowBorderWidth, ZoneToolSettings.Current.RunningHighLowOpacity, ZoneToolSettings.Current.RunningHighLowColor, true, bar1Position, bar2Position, son.mvalue1, son.mvalue2, Constants.Tool, zone_Ds_itemHigh, zone_Ds_itemLow, Math.Round(son.mvalue1 - son.mvalue2), Math.Round(GetBarValue(bar1Position) - GetBarValue(bar2Position)), bar1DateValue, bar2DateValue, bar1DateTime, bar2DateTime, ZoneToolSettings.Current.RunningHighLowShowHigh, ZoneToolSettings.Current.RunningHighLowShowLow, ZoneToolSettings.Current.RunningHighLowShowDifference, ZoneToolSettings.Current.RunningHighLowShowBarDifference, ZoneToolSettings.Current.RunningHighLowShowDates, ZoneToolSettings.Current.RunningHighLowExtendLeft, ZoneToolSettings.Current.RunningHighLowExtendRight, false, ZoneToolSettings.Current.RunningHighLowLocked, bar1Position, bar2Position, son.mvalue1, son.mvalue2, bar1DateTime, bar2DateTime, bar1DateValue, bar2DateValue, GraphInstance.ToString(), false, Constants.NA, Constants.NA, true);
                     // Alerts is replaced with a new list that starts with the tool's own Id.
                     htool.Alerts = new List<string> { htool.Id };
                     htool.ToolType = Constants.ZoneRectangleNew;
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // Ordinary zones use the Zone settings, label from ZoneToolIndex + 1, and the
                     // chart interval as their type.
-                    htool = new ZoneRectangleNew(tagValue, Convert.ToInt64(Constants.ExchangeTime.ToLocalTime().ToString(StaticConstants.DateTimeFormatCustomNew)), GraphKey.Interval, Constants.IgniteDrawingFormat + (ZoneToolIndex + 1), ZoneToolSettings.Current.ZoneBorderWidth, ZoneToolSettings.Current.ZoneOpacity, ZoneToolSettings.Current.ZoneColor, true, bar1Position, bar2Position, son.mvalue1, son.mvalue2, Constants.Tool, zone_Ds_itemHigh, zone_Ds_itemLow, Math.Round(son.mvalue1 - son.mvalue2), Math.Round(GetBarValue(bar1Position) - GetBarValue(bar2Position)), bar1DateValue, bar2DateValue, bar1DateTime, bar2DateTime, ZoneToolSettings.Current.ZoneShowHigh, ZoneToolSettings.Current.ZoneShowLow, ZoneToolSettings.Current.ZoneShowDifference, ZoneToolSettings.Current.ZoneShowBarDifference, ZoneToolSettings.Current.ZoneShowDates, ZoneToolSettings.Current.ZoneExtendLeft, ZoneToolSettings.Current.ZoneExtendRight, false, ZoneToolSettings.Current.ZoneLocked, bar1Position, bar2Position, son.mvalue1, son.mvalue2, bar1DateTime, bar2DateTime, bar1DateValue, bar2DateValue, GraphInstance.ToString(), false, Strings.NA, Strings.NA, true);
+                    htool = new ZoneRectangleNew(tagValue, Convert.ToInt64(Constants.ExchangeTime.ToLocalTime().ToString(StaticConstants.DateTimeFormatCustomNew)), GraphKey.Interval, Constants.IgniteDrawingFormat + (ZoneToolIndex + 1), ZoneToolSettings.Current.ZoneBorderWidth, ZoneToolSettings.Current.ZoneOpacity, ZoneToolSettings.Current.ZoneColor, true, bar1Position, bar2Position, son.mvalue1, son.mvalue2, Constants.Tool, zone_Ds_itemHigh, zone_Ds_itemLow, Math.Round(son.mvalue1 - son.mvalue2), Math.Round(GetBarValue(bar1Position) - GetBarValue(bar2Position)), bar1DateValue, bar2DateValue, bar1DateTime, bar2DateTime, ZoneToolSettings.Current.ZoneShowHigh, ZoneToolSettings.Current.ZoneShowLow, ZoneToolSettings.Current.ZoneShowDifference, ZoneToolSettings.Current.ZoneShowBarDifference, ZoneToolSettings.Current.ZoneShowDates, ZoneToolSettings.Current.ZoneExtendLeft, ZoneToolSettings.Current.ZoneExtendRight, false, ZoneToolSettings.Current.ZoneLocked, bar1Position, bar2Position, son.mvalue1, son.mvalue2, bar1DateTime, bar2DateTime, bar1DateValue, bar2DateValue, GraphInstance.ToString(), false, Constants.NA, Constants.NA, true);
                     htool.Alerts = new List<string> { htool.Id };
                     htool.ToolType = Constants.ZoneRectangleNew;
                     GraphToolIndex = GraphToolIndex + 1;
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.Chart
                 else
                 {
                     zone_ds_itemHigh = zone_dm_value.Split(new[] { '-' }).ElementAt(0);
-                    zone_ds_itemLow = Strings.NA;
+                    zone_ds_itemLow = Constants.NA;
                     type = zone_ds_itemHigh;
                 }
 
@@ -292,12 +292,12 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // The difference keeps four decimals instead of a whole number, so 105.123456
                     // - 100 gives 5.1235.
-                    htool = new ZoneRectangleNew(tagValue, Convert.ToInt64(Constants.ExchangeTime.ToLocalTime().ToString(StaticConstants.DateTimeFormatCustomNew)), type, Constants.IgniteDrawingFormat + (RunningHighLowToolIndex + 1), ZoneToolSettings.Current.RunningHighLowBorderWidth, ZoneToolSettings.Current.RunningHighLowOpacity, ZoneToolSettings.Current.RunningHighLowColor, true, bar1Position, bar2Position, (float)hit.mvalue1, (float)hit.mvalue2, Constants.Tool, zone_ds_itemHigh, zone_ds_itemLow, (float)Utility.RoundOfUptoFourDecimal(hit.mvalue1 - hit.mvalue2), Math.Round(GetBarValue(bar1Position) - GetBarValue(bar2Position)), bar1DateValue, bar2DateValue, bar1DateTime, bar2DateTime, ZoneToolSettings.Current.RunningHighLowShowHigh, ZoneToolSettings.Current.RunningHighLowShowLow, ZoneToolSettings.Current.RunningHighLowShowDifference, ZoneToolSettings.Current.RunningHighLowShowBarDifference, ZoneToolSettings.Current.RunningHighLowShowDates, ZoneToolSettings.Current.RunningHighLowExtendLeft, ZoneToolSettings.Current.RunningHighLowExtendRight, false, ZoneToolSettings.Current.RunningHighLowLocked, bar1Position, bar2Position, (float)hit.mvalue1, (float)hit.mvalue2, bar1DateTime, bar2DateTime, bar1DateValue, bar2DateValue, GraphInstance.ToString(), false, Strings.NA, Strings.NA, true);
+                    htool = new ZoneRectangleNew(tagValue, Convert.ToInt64(Constants.ExchangeTime.ToLocalTime().ToString(StaticConstants.DateTimeFormatCustomNew)), type, Constants.IgniteDrawingFormat + (RunningHighLowToolIndex + 1), ZoneToolSettings.Current.RunningHighLowBorderWidth, ZoneToolSettings.Current.RunningHighLowOpacity, ZoneToolSettings.Current.RunningHighLowColor, true, bar1Position, bar2Position, (float)hit.mvalue1, (float)hit.mvalue2, Constants.Tool, zone_ds_itemHigh, zone_ds_itemLow, (float)Utility.RoundOfUptoFourDecimal(hit.mvalue1 - hit.mvalue2), Math.Round(GetBarValue(bar1Position) - GetBarValue(bar2Position)), bar1DateValue, bar2DateValue, bar1DateTime, bar2DateTime, ZoneToolSettings.Current.RunningHighLowShowHigh, ZoneToolSettings.Current.RunningHighLowShowLow, ZoneToolSettings.Current.RunningHighLowShowDifference, ZoneToolSettings.Current.RunningHighLowShowBarDifference, ZoneToolSettings.Current.RunningHighLowShowDates, ZoneToolSettings.Current.RunningHighLowExtendLeft, ZoneToolSettings.Current.RunningHighLowExtendRight, false, ZoneToolSettings.Current.RunningHighLowLocked, bar1Position, bar2Position, (float)hit.mvalue1, (float)hit.mvalue2, bar1DateTime, bar2DateTime, bar1DateValue, bar2DateValue, GraphInstance.ToString(), false, Constants.NA, Constants.NA, true);
                     GraphToolIndex = GraphToolIndex + 1;
                 }
                 else
                 {
-                    htool = new ZoneRectangleNew(tagValue, Convert.ToInt64(Constants.ExchangeTime.ToLocalTime().ToString(StaticConstants.DateTimeFormatCustomNew)), type, Constants.IgniteDrawingFormat + (ZoneToolIndex + 1), ZoneToolSettings.Current.ZoneBorderWidth, ZoneToolSettings.Current.ZoneOpacity, ZoneToolSettings.Current.ZoneColor, true, bar1Position, bar2Position, (float)hit.mvalue1, (float)hit.mvalue2, Constants.Tool, zone_ds_itemHigh, zone_ds_itemLow, (float)Utility.RoundOfUptoFourDecimal(hit.mvalue1 - hit.mvalue2), Math.Round(GetBarValue(bar1Position) - GetBarValue(bar2Position)), bar1DateValue, bar2DateValue, bar1DateTime, bar2DateTime, ZoneToolSettings.Current.ZoneShowHigh, ZoneToolSettings.Current.ZoneShowLow, ZoneToolSettings.Current.ZoneShowDifference, ZoneToolSettings.Current.ZoneShowBarDifference, ZoneToolSettings.Current.ZoneShowDates, ZoneToolSettings.Current.ZoneExtendLeft, ZoneToolSettings.Current.ZoneExtendRight, false, ZoneToolSettings.Current.ZoneLocked, bar1Position, bar2Position, (float)hit.mvalue1, (float)hit.mvalue2, bar1DateTime, bar2DateTime, bar1DateValue, bar2DateValue, GraphInstance.ToString(), false, Strings.NA, Strings.NA, true);
+                    htool = new ZoneRectangleNew(tagValue, Convert.ToInt64(Constants.ExchangeTime.ToLocalTime().ToString(StaticConstants.DateTimeFormatCustomNew)), type, Constants.IgniteDrawingFormat + (ZoneToolIndex + 1), ZoneToolSettings.Current.ZoneBorderWidth, ZoneToolSettings.Current.ZoneOpacity, ZoneToolSettings.Current.ZoneColor, true, bar1Position, bar2Position, (float)hit.mvalue1, (float)hit.mvalue2, Constants.Tool, zone_ds_itemHigh, zone_ds_itemLow, (float)Utility.RoundOfUptoFourDecimal(hit.mvalue1 - hit.mvalue2), Math.Round(GetBarValue(bar1Position) - GetBarValue(bar2Position)), bar1DateValue, bar2DateValue, bar1DateTime, bar2DateTime, ZoneToolSettings.Current.ZoneShowHigh, ZoneToolSettings.Current.ZoneShowLow, ZoneToolSettings.Current.ZoneShowDifference, ZoneToolSettings.Current.ZoneShowBarDifference, ZoneToolSettings.Current.ZoneShowDates, ZoneToolSettings.Current.ZoneExtendLeft, ZoneToolSettings.Current.ZoneExtendRight, false, ZoneToolSettings.Current.ZoneLocked, bar1Position, bar2Position, (float)hit.mvalue1, (float)hit.mvalue2, bar1DateTime, bar2DateTime, bar1DateValue, bar2DateValue, GraphInstance.ToString(), false, Constants.NA, Constants.NA, true);
                     GraphToolIndex = GraphToolIndex + 1;
                 }
                 htool.ToolType = Constants.ZoneRectangleNew;
@@ -455,19 +455,19 @@ namespace Pelralix.TradeTiger.Chart
                                 if ((buyTool == null) && (target2tool == null))
                                 {
                                     orderInfo.StopLossTriggerPrice = sellTool.Value.ToString(currencyFormat);
-                                    orderInfo.Target1 = Strings.NA;
-                                    orderInfo.StopLossLimitPrice = Strings.NA;
+                                    orderInfo.Target1 = Constants.NA;
+                                    orderInfo.StopLossLimitPrice = Constants.NA;
                                 }
                                 if ((buyTool != null) && (target2tool == null))
                                 {
                                     if (orderTradeType == OrderTradeType.Buy)
                                     {
                                         orderInfo.Target1 = buyTool.Value.ToString(currencyFormat);
-                                        orderInfo.StopLossLimitPrice = Strings.NA;
+                                        orderInfo.StopLossLimitPrice = Constants.NA;
                                     }
                                     else
                                     {
-                                        orderInfo.Target1 = Strings.NA;
+                                        orderInfo.Target1 = Constants.NA;
                                         orderInfo.StopLossLimitPrice = buyTool.Value.ToString(currencyFormat);
                                     }
                                     orderInfo.StopLossTriggerPrice = sellTool.Value.ToString(currencyFormat);
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.Chart
                                 if ((target2tool != null) && (buyTool == null))
                                 {
                                     orderInfo.StopLossTriggerPrice = sellTool.Value.ToString(currencyFormat);
-                                    orderInfo.Target1 = Strings.NA;
+                                    orderInfo.Target1 = Constants.NA;
                                     orderInfo.Target2 = target2tool.Value.ToString(currencyFormat);
                                 }
 
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                     else
                                     {
-                                        orderInfo.Target1 = Strings.NA;
+                                        orderInfo.Target1 = Constants.NA;
                                         orderInfo.Target2 = target2tool.Value.ToString(currencyFormat);
                                         orderInfo.StopLossLimitPrice = buyTool.Value.ToString(currencyFormat);
                                         orderInfo.StopLossTriggerPrice = sellTool.Value.ToString(currencyFormat);
@@ -504,8 +504,8 @@ namespace Pelralix.TradeTiger.Chart
                             if (target2tool == null && sellTool == null && buyTool == null)
                             {
                                 orderInfo.StopLossTriggerPrice = Convert.ToString(GetSLForRR(orderInfo));
-                                orderInfo.Target1 = Strings.NA;
-                                orderInfo.StopLossLimitPrice = Strings.NA;
+                                orderInfo.Target1 = Constants.NA;
+                                orderInfo.StopLossLimitPrice = Constants.NA;
                             }
 
                             // Runs after the tool mapping and may overwrite its results. When the
@@ -518,18 +518,18 @@ namespace Pelralix.TradeTiger.Chart
                                     if (!CoverOrderEnabled)
                                     {
                                         orderInfo.StopLossTriggerPrice = Convert.ToString(GetSLForRR(orderInfo));
-                                        orderInfo.Target1 = Strings.NA;
-                                        orderInfo.StopLossLimitPrice = Strings.NA;
-                                        orderInfo.Target2 = Strings.NA;
+                                        orderInfo.Target1 = Constants.NA;
+                                        orderInfo.StopLossLimitPrice = Constants.NA;
+                                        orderInfo.Target2 = Constants.NA;
                                     }
                                     break;
                                 case OrderTradeType.ClosePosition:
                                     if (!BuyOrderEnabled)
                                     {
                                         orderInfo.StopLossTriggerPrice = Convert.ToString(GetSLForRR(orderInfo));
-                                        orderInfo.Target1 = Strings.NA;
-                                        orderInfo.StopLossLimitPrice = Strings.NA;
-                                        orderInfo.Target2 = Strings.NA;
+                                        orderInfo.Target1 = Constants.NA;
+                                        orderInfo.StopLossLimitPrice = Constants.NA;
+                                        orderInfo.Target2 = Constants.NA;
                                     }
                                     break;
                                 case OrderTradeType.Buy:

@@ -77,65 +77,65 @@ namespace Pelralix.TradeTiger.Chart
                 if (day != 0 && !IsMultiDayIntradayAllowed())
                     return;
 
-                GraphContainer.instance.SetGraphMode(this, this.GraphInfo, false, null);
-                this.GraphInfo.NoOfDays = day;
+                GraphContainer.instance.SetGraphMode(this, this.GraphKey, false, null);
+                this.GraphKey.NoOfDays = day;
                 // The previous data type is captured before the DAILY check below rewrites it.
                 // This keeps the type that was active before the switch.
-                this.SetPreviousGraphDataType(this.GraphInfo.GraphDataType);
+                this.SetPreviousGraphDataType(this.GraphKey.GraphDataType);
                 this.SetGraphIntervalType(WinFormChartConstant.GraphIntervalType.INTRADAY);
 
-                if (this.GraphInfo.GraphDataType == Constants.GraphDataType.DAILY)
+                if (this.GraphKey.GraphDataType == Constants.GraphDataType.DAILY)
                 {
-                    this.GraphInfo.GraphDataType = Constants.GraphDataType.INTRADAY;
+                    this.GraphKey.GraphDataType = Constants.GraphDataType.INTRADAY;
                     // Coming from a daily chart, IntIn is restored from atm, which holds the last
                     // intraday interval set by SetIntradayInterval. A daily interval string
                     // therefore never reaches GetOffset's float conversion.
-                    this.GraphInfo.IntIn = this.atm;
+                    this.GraphKey.IntIn = this.atm;
                 }
 
                 // Day 0 is a single-session intraday chart. The chart base range is cleared to 0/0
                 // so no stale multi-day window from an earlier view stays on GraphInfo.
                 if (day == 0)
                 {
-                    if (this.GraphInfo.GraphDataType == Constants.GraphDataType.DAILY)
+                    if (this.GraphKey.GraphDataType == Constants.GraphDataType.DAILY)
                     {
-                        this.GraphInfo.GraphDataType = Constants.GraphDataType.INTRADAY;
-                        this.GraphInfo.IntIn = this.atm;
+                        this.GraphKey.GraphDataType = Constants.GraphDataType.INTRADAY;
+                        this.GraphKey.IntIn = this.atm;
                     }
 
-                    this.GraphInfo.GraphDataType = Constants.GraphDataType.INTRADAY;
-                    this.GraphInfo.ChartBase_Bottom = 0;
-                    this.GraphInfo.ChartBase_Top = 0;
-                    this.GraphInfo.NoOfDays = 0;
+                    this.GraphKey.GraphDataType = Constants.GraphDataType.INTRADAY;
+                    this.GraphKey.ChartBase_Bottom = 0;
+                    this.GraphKey.ChartBase_Top = 0;
+                    this.GraphKey.NoOfDays = 0;
                 }
                 else
                 {
-                    if (this.GraphInfo.GraphDataType == Constants.GraphDataType.DAILY)
+                    if (this.GraphKey.GraphDataType == Constants.GraphDataType.DAILY)
                     {
-                        this.GraphInfo.GraphDataType = Constants.GraphDataType.MULTIDAY_INTRADAY;
-                        this.GraphInfo.IntIn = this.atm;
+                        this.GraphKey.GraphDataType = Constants.GraphDataType.MULTIDAY_INTRADAY;
+                        this.GraphKey.IntIn = this.atm;
                     }
 
-                    this.GraphInfo.GraphDataType = Constants.GraphDataType.MULTIDAY_INTRADAY;
+                    this.GraphKey.GraphDataType = Constants.GraphDataType.MULTIDAY_INTRADAY;
                     ChartDataInfo.ValueOfNextBaseDate =
-                        WinFormChartConstant.GetLastTradingDate(this.GraphInfo.Exchange, 1, false);
-                    ChartDataInfo.ValueOfBaseDate = WinFormChartConstant.GetBaseDate(this.GraphInfo.Exchange,
+                        WinFormChartConstant.GetLastTradingDate(this.GraphKey.Exchange, 1, false);
+                    ChartDataInfo.ValueOfBaseDate = WinFormChartConstant.GetBaseDate(this.GraphKey.Exchange,
                         ChartDataInfo.ValueOfNextBaseDate, day);
                     long baseDate = ChartDataInfo.ValueOfBaseDate;
                     GeneralEvents.Reference.OnMsgLogEvent(this, string.Concat(
                         StringConstants.Log_DateChange, baseDate.ToString(),
-                        StringConstants.Log_Exchange, this.GraphInfo.Exchange, this.GraphInfo.ScripCode));
-                    this.GraphInfo.ChartBase_Bottom = ChartDataInfo.ValueOfBaseDate;
-                    this.GraphInfo.ChartBase_Top = ChartDataInfo.ValueOfNextBaseDate;
+                        StringConstants.Log_Exchange, this.GraphKey.Exchange, this.GraphKey.ScripCode));
+                    this.GraphKey.ChartBase_Bottom = ChartDataInfo.ValueOfBaseDate;
+                    this.GraphKey.ChartBase_Top = ChartDataInfo.ValueOfNextBaseDate;
                 }
 
-                this.GraphInfo.ZoomCount = 1;
+                this.GraphKey.ZoomCount = 1;
 
                 // Corporate-action adjustment is forced on for every intraday switch, and the menu
                 // check mark is kept in step with it.
                 this.SetAdjustCorpAction(true);
                 this.mnuGraph_AdjustCorpAction.Checked = true;
-                this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphInfo));
+                this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphKey));
 
                 if (this.CurrentGraph.IsHorizontalLineSet)
                 {
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.Chart
                 // on the new interval.
                 this.SetScrollPosition(-1f);
 
-                this.GetOffset(Convert.ToSingle(this.GraphInfo.IntIn), false, false);
+                this.GetOffset(Convert.ToSingle(this.GraphKey.IntIn), false, false);
 
                 // Study labels are rewritten only while a Renko overlay key is present. A PE Band
                 // study has no intraday meaning, so the first study row is relabelled. A Renko
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.Chart
                 var symName = graphInstContainer.Keys.FirstOrDefault(IsRenkoGraphKey);
                 if (!string.IsNullOrEmpty(symName))
                 {
-                    if (this.GraphInfo.GraphDataType == Constants.GraphDataType.DAILY)
+                    if (this.GraphKey.GraphDataType == Constants.GraphDataType.DAILY)
                     {
                         if (ofrmStudy.dt.AsEnumerable().FirstOrDefault(row =>
                                 row.Field<string>("Study").ToLower().Contains("pe Band".ToLower())) != null)
@@ -191,18 +191,18 @@ namespace Pelralix.TradeTiger.Chart
                 // UATChangeInterval is one shared repository object whose fields are overwritten
                 // before each AddChangeInterval. The values logged are those after the switch.
                 var obj = UserActivity.RepositoryManager.UATChangeInterval;
-                obj.Exchange = this.GraphInfo.Exchange;
-                obj.ScripName = GetScripName(this.GraphInfo);
+                obj.Exchange = this.GraphKey.Exchange;
+                obj.ScripName = GetScripName(this.GraphKey);
                 obj.ChartInvokFrom = invokfrm;
-                obj.Interval = this.GraphInfo.IntIn;
-                obj.NoOfDays = this.GraphInfo.NoOfDays;
+                obj.Interval = this.GraphKey.IntIn;
+                obj.NoOfDays = this.GraphKey.NoOfDays;
                 UserActivity.RepositoryManager.AddChangeInterval(obj);
 
                 // Period linking is pushed to other windows when either the global flag or the
                 // user's "Y" preference is set. The cast expects the parent window to be an
                 // Actipro ToolWindow.
                 if (Constants.isEnabledGraphLinkByPeriod || "Y".Equals(UserInfo.GraphPeroidLink))
-                    this.ApplyGraphPeroidLink(((ToolWindow) this.GetParentWindow()).Title, this.GraphInfo, true);
+                    this.ApplyGraphPeroidLink(((ToolWindow) this.GetParentWindow()).Title, this.GraphKey, true);
 
                 this.EnableDisableZoom(true);
             }
@@ -226,67 +226,67 @@ namespace Pelralix.TradeTiger.Chart
                 if ((FilterTimer.GraphFilterType_ATC == 0))               
                     return;               
 
-                if (this.GraphInfo.IntIn == interval.ToString())
+                if (this.GraphKey.IntIn == interval.ToString())
                     return;
 
                 if (!isIgniteCall)
                     this.ResetButtons();
 
-                GraphContainer.instance.SetGraphMode(this, this.GraphInfo, false, null);
-                this.GraphInfo.IntIn = interval.ToString();
-                this.atm = this.GraphInfo.IntIn;
+                GraphContainer.instance.SetGraphMode(this, this.GraphKey, false, null);
+                this.GraphKey.IntIn = interval.ToString();
+                this.atm = this.GraphKey.IntIn;
 
                 // From a daily chart, ZoomMinutes decides the target view. A value of 0 gives
                 // single-day intraday. Any other value is used as the number of trading days for a
                 // multi-day window ending at the last trading day.
-                if (this.GraphInfo.GraphDataType == Constants.GraphDataType.DAILY)
+                if (this.GraphKey.GraphDataType == Constants.GraphDataType.DAILY)
                 {
                     if (this.ZoomMinutes() == 0)
-                        this.GraphInfo.GraphDataType = Constants.GraphDataType.INTRADAY;
+                        this.GraphKey.GraphDataType = Constants.GraphDataType.INTRADAY;
                     else
                     {
-                        this.GraphInfo.GraphDataType = Constants.GraphDataType.MULTIDAY_INTRADAY;
-                        this.GraphInfo.NoOfDays = this.ZoomMinutes();
+                        this.GraphKey.GraphDataType = Constants.GraphDataType.MULTIDAY_INTRADAY;
+                        this.GraphKey.NoOfDays = this.ZoomMinutes();
                         ChartDataInfo.ValueOfNextBaseDate =
-                            WinFormChartConstant.GetLastTradingDate(this.GraphInfo.Exchange, 1, false);
-                        ChartDataInfo.ValueOfBaseDate = WinFormChartConstant.GetBaseDate(this.GraphInfo.Exchange,
+                            WinFormChartConstant.GetLastTradingDate(this.GraphKey.Exchange, 1, false);
+                        ChartDataInfo.ValueOfBaseDate = WinFormChartConstant.GetBaseDate(this.GraphKey.Exchange,
                             ChartDataInfo.ValueOfNextBaseDate, this.ZoomMinutes());
-                        this.GraphInfo.ChartBase_Bottom = ChartDataInfo.ValueOfBaseDate;
-                        this.GraphInfo.ChartBase_Top = ChartDataInfo.ValueOfNextBaseDate;
+                        this.GraphKey.ChartBase_Bottom = ChartDataInfo.ValueOfBaseDate;
+                        this.GraphKey.ChartBase_Top = ChartDataInfo.ValueOfNextBaseDate;
                     }
                 }
 
-                this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphInfo));
-                this.GetXYGraphDataFromCache(this.GraphInfo);
+                this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphKey));
+                this.GetXYGraphDataFromCache(this.GraphKey);
                 if (this.CurrentGraph.IsHorizontalLineSet)
                     this.HorizontelTrendLine(this.CurrentGraph, false);
 
                 // IntIn is written again after the cache load and the trend-line redraw. The
                 // logged and linked interval therefore stays the requested one.
-                this.GraphInfo.IntIn = interval.ToString();
+                this.GraphKey.IntIn = interval.ToString();
                 // A NoOfDays of -1 rebuilds the chart base data from the maintained history
                 // instead of relying on the cache result.
-                if (this.GraphInfo.NoOfDays == -1)
+                if (this.GraphKey.NoOfDays == -1)
                 {
                     this.ChartBaseData = this.GetMaintenancedDataOnHistory();
                     this.graphData.OnUpDateChartBaseData(false);
                 }
 
-                this.GetOffset(Convert.ToSingle(this.GraphInfo.IntIn), false, false);
+                this.GetOffset(Convert.ToSingle(this.GraphKey.IntIn), false, false);
 
                 this.SetGraphIntervalType(WinFormChartConstant.GraphIntervalType.INTRADAY);
 
                 var obj = UserActivity.RepositoryManager.UATChangeInterval;
-                obj.Exchange = this.GraphInfo.Exchange;
-                obj.ScripName = GetScripName(this.GraphInfo);
+                obj.Exchange = this.GraphKey.Exchange;
+                obj.ScripName = GetScripName(this.GraphKey);
                 obj.ChartInvokFrom = invokfrm;
-                obj.Interval = this.GraphInfo.IntIn;
-                obj.NoOfDays = this.GraphInfo.NoOfDays;
+                obj.Interval = this.GraphKey.IntIn;
+                obj.NoOfDays = this.GraphKey.NoOfDays;
                 UserActivity.RepositoryManager.AddChangeInterval(obj);
 
                 if (Constants.isEnabledGraphLinkByPeriod ||
                     "Y".Equals(UserInfo.GraphPeroidLink))
-                    this.ApplyGraphPeroidLink(((ToolWindow) this.GetParentWindow()).Title, this.GraphInfo, true);
+                    this.ApplyGraphPeroidLink(((ToolWindow) this.GetParentWindow()).Title, this.GraphKey, true);
 
                 this.EnableDisableZoom(true);
             }
@@ -307,12 +307,12 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 ChartDataInfo.ValueOfNextBaseDate =
-                    WinFormChartConstant.GetLastTradingDate(this.GraphInfo.Exchange, 1, false);
+                    WinFormChartConstant.GetLastTradingDate(this.GraphKey.Exchange, 1, false);
                 ChartDataInfo.ValueOfBaseDate = Convert.ToInt64(date.ToString(StringConstants.ChartDateTimeFormat));
 
                 var diffDates =
                     WinFormChartConstant.CalcualteDifferenceInDays(ChartDataInfo.ValueOfBaseDate,
-                        ChartDataInfo.ValueOfNextBaseDate, this.GraphInfo.Exchange) +
+                        ChartDataInfo.ValueOfNextBaseDate, this.GraphKey.Exchange) +
                     1;
                 if (SubscriptionManager.Reference.IsModuleSubscribed(ModuleID.Chart))
                 {
@@ -349,39 +349,39 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
 
-                GraphContainer.instance.SetGraphMode(this, this.GraphInfo, false, null);
+                GraphContainer.instance.SetGraphMode(this, this.GraphKey, false, null);
 
                 if (!isIgniteCall)
                     this.ResetButtons();
-                this.GraphInfo.GraphDataType = Constants.GraphDataType.MULTIDAY_INTRADAY;
+                this.GraphKey.GraphDataType = Constants.GraphDataType.MULTIDAY_INTRADAY;
                 this.SetGraphIntervalType(WinFormChartConstant.GraphIntervalType.INTRADAY);
 
-                this.GraphInfo.IntIn = this.atm;
-                this.GraphInfo.ZoomCount = 1;
+                this.GraphKey.IntIn = this.atm;
+                this.GraphKey.ZoomCount = 1;
 
                 this.mnuGraph_AdjustCorpAction.Checked = true;
 
                 // The base dates are recomputed after SetGraphMode and ResetButtons. This way the
                 // values used below are the ones this method set.
                 ChartDataInfo.ValueOfNextBaseDate =
-                    WinFormChartConstant.GetLastTradingDate(this.GraphInfo.Exchange, 1, false);
+                    WinFormChartConstant.GetLastTradingDate(this.GraphKey.Exchange, 1, false);
                 ChartDataInfo.ValueOfBaseDate = Convert.ToInt64(date.ToString(StringConstants.ChartDateTimeFormat));
 
                 // GraphDataType was set to MULTIDAY_INTRADAY just above, so this condition always
                 // holds.
-                if (this.GraphInfo.GraphDataType == Constants.GraphDataType.MULTIDAY_INTRADAY)
+                if (this.GraphKey.GraphDataType == Constants.GraphDataType.MULTIDAY_INTRADAY)
                     this.CurrentGraph.SetSelectedDate(date.ToString(StringConstants.ChartDateTimeFormat));
 
-                this.GraphInfo.ChartBase_Bottom = ChartDataInfo.ValueOfBaseDate;
-                this.GraphInfo.ChartBase_Top = ChartDataInfo.ValueOfNextBaseDate;
+                this.GraphKey.ChartBase_Bottom = ChartDataInfo.ValueOfBaseDate;
+                this.GraphKey.ChartBase_Top = ChartDataInfo.ValueOfNextBaseDate;
                 // NoOfDays uses the same inclusive count as diffDates, and SetDaysToDownload then
                 // uses it as the download size.
-                this.GraphInfo.NoOfDays =
+                this.GraphKey.NoOfDays =
                     WinFormChartConstant.CalcualteDifferenceInDays(ChartDataInfo.ValueOfBaseDate,
-                        ChartDataInfo.ValueOfNextBaseDate, this.GraphInfo.Exchange) + 1;
+                        ChartDataInfo.ValueOfNextBaseDate, this.GraphKey.Exchange) + 1;
 
-                this.SetDaysToDownload(this.GraphInfo.NoOfDays);
-                this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphInfo));
+                this.SetDaysToDownload(this.GraphKey.NoOfDays);
+                this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphKey));
                 if (this.CurrentGraph.IsHorizontalLineSet)
                     this.HorizontelTrendLine(this.CurrentGraph, false);
 
@@ -392,17 +392,17 @@ namespace Pelralix.TradeTiger.Chart
                 this.SetSetFnX(true);
 
                 var obj = UserActivity.RepositoryManager.UATChangeInterval;
-                obj.Exchange = this.GraphInfo.Exchange;
-                obj.ScripName = GetScripName(this.GraphInfo);
+                obj.Exchange = this.GraphKey.Exchange;
+                obj.ScripName = GetScripName(this.GraphKey);
                 obj.ChartInvokFrom = invokfrm;
-                obj.Interval = this.GraphInfo.IntIn;
-                obj.NoOfDays = this.GraphInfo.NoOfDays;
+                obj.Interval = this.GraphKey.IntIn;
+                obj.NoOfDays = this.GraphKey.NoOfDays;
                 
                 UserActivity.RepositoryManager.AddChangeInterval(obj);
 
                 if (Constants.isEnabledGraphLinkByPeriod ||
                     "Y".Equals(UserInfo.GraphPeroidLink))
-                    this.ApplyGraphPeroidLink(((ToolWindow) this.GetParentWindow()).Title, this.GraphInfo, true);
+                    this.ApplyGraphPeroidLink(((ToolWindow) this.GetParentWindow()).Title, this.GraphKey, true);
             }
             catch (Exception ex)
             {
@@ -432,36 +432,36 @@ namespace Pelralix.TradeTiger.Chart
                 if (!IsSubscribedDailyWeeklyMonthly())
                     return;
 
-                GraphContainer.instance.SetGraphMode(this, this.GraphInfo, false, null);
-                this.GraphInfo.GraphDataType = Constants.GraphDataType.DAILY;
+                GraphContainer.instance.SetGraphMode(this, this.GraphKey, false, null);
+                this.GraphKey.GraphDataType = Constants.GraphDataType.DAILY;
                 this.SetGraphIntervalType(graphInterval_type);
-                this.GraphInfo.IntIn = WinFormChartConstant.GetExchangeStringName(graphInterval_type.ToString(), 0, 1);
-                this.GraphInfo.ZoomCount = 1;
+                this.GraphKey.IntIn = WinFormChartConstant.GetExchangeStringName(graphInterval_type.ToString(), 0, 1);
+                this.GraphKey.ZoomCount = 1;
                 this.SetAdjustCorpAction(true);
                 // Daily views have no base-date window. The base date and chart base range are
                 // zeroed, and only the next base date keeps the last trading day.
                 ChartDataInfo.ValueOfBaseDate = 0;
                 ChartDataInfo.ValueOfNextBaseDate =
-                    WinFormChartConstant.GetLastTradingDate(this.GraphInfo.Exchange, 1, false);
+                    WinFormChartConstant.GetLastTradingDate(this.GraphKey.Exchange, 1, false);
                 this.mnuGraph_AdjustCorpAction.Checked = true;
-                this.GraphInfo.ChartBase_Bottom = 0;
-                this.GraphInfo.ChartBase_Top = 0;
-                this.GraphInfo.NoOfDays = 0;
+                this.GraphKey.ChartBase_Bottom = 0;
+                this.GraphKey.ChartBase_Top = 0;
+                this.GraphKey.NoOfDays = 0;
                 this.SetChartStatus(StringConstants.StrChartStatusNoData);
 
-                this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphInfo));
-                this.GetXYGraphDataFromCache(this.GraphInfo);
+                this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphKey));
+                this.GetXYGraphDataFromCache(this.GraphKey);
                 // Outside exchange hours, aua is raised only after the close time has passed. Time
                 // of day is counted in seconds, for example 15:30:00 gives 55800.
-                if (!WinFormChartConstant.IsExchangeTimeinTheRange(this.GraphInfo.Exchange,
+                if (!WinFormChartConstant.IsExchangeTimeinTheRange(this.GraphKey.Exchange,
                         long.Parse(Constants.ExchangeTime.ToString(StringConstants.ChartDateTimeFormat))))
                 {
                     if (Constants.ExchangeTime.Hour * 3600 + Constants.ExchangeTime.Minute * 60 +
                         Constants.ExchangeTime.Second >
-                        WinFormChartConstant.GetExchangeCloseTime(this.GraphInfo.Exchange,
+                        WinFormChartConstant.GetExchangeCloseTime(this.GraphKey.Exchange,
                             Constants.ExchangeTime.ToString(StringConstants.ChartDateTimeFormat), true) &&
                         aua != null)
-                        aua(this.GraphInfo);
+                        aua(this.GraphKey);
                 }
 
                 if (this.CurrentGraph.IsHorizontalLineSet)
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.Chart
                 var symName = graphInstContainer.Keys.FirstOrDefault(IsRenkoGraphKey);
                 if (symName != null)
                 {
-                    if (this.GraphInfo.GraphDataType == Constants.GraphDataType.DAILY)
+                    if (this.GraphKey.GraphDataType == Constants.GraphDataType.DAILY)
                     {
                         if (ofrmStudy.dt.AsEnumerable().FirstOrDefault(row =>
                                 row.Field<string>("Study").ToLower().Contains("pe Band".ToLower())) != null)
@@ -519,16 +519,16 @@ namespace Pelralix.TradeTiger.Chart
                         foreach (var item in this.CurrentGraph.GraphData.Items)
                             lstDailyDataForPEBand.Add(item.ConvertTo());
                 var obj = UserActivity.RepositoryManager.UATChangeInterval;
-                obj.Exchange = this.GraphInfo.Exchange;
-                obj.ScripName = GetScripName(this.GraphInfo);
+                obj.Exchange = this.GraphKey.Exchange;
+                obj.ScripName = GetScripName(this.GraphKey);
                 obj.ChartInvokFrom = invokfrom;
-                obj.Interval = this.GraphInfo.IntIn;
-                obj.NoOfDays = this.GraphInfo.NoOfDays;
+                obj.Interval = this.GraphKey.IntIn;
+                obj.NoOfDays = this.GraphKey.NoOfDays;
                 UserActivity.RepositoryManager.AddChangeInterval(obj);
 
                 if (Constants.isEnabledGraphLinkByPeriod ||
                     "Y".Equals(UserInfo.GraphPeroidLink))
-                    this.ApplyGraphPeroidLink(((ToolWindow) this.GetParentWindow()).Title, this.GraphInfo, true);
+                    this.ApplyGraphPeroidLink(((ToolWindow) this.GetParentWindow()).Title, this.GraphKey, true);
 
                 this.EnableDisableZoom(true);
                 GeneralEvents.Reference.OnMsgLogEvent(this,

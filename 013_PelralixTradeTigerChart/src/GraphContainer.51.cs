@@ -276,9 +276,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (string.IsNullOrEmpty(bad))
                     {
-                        if (!string.IsNullOrEmpty(this.CurrentGraphKey.CurrentTicker))
+                        if (!string.IsNullOrEmpty(this.GraphKey.CurrentTicker))
                         {
-                            bad = GraphUtils.GetSymbolName(this.CurrentGraphKey.CurrentTicker);
+                            bad = GraphUtils.GetSymbolName(this.GraphKey.CurrentTicker);
                         }
                     }
 
@@ -436,19 +436,19 @@ namespace Pelralix.TradeTiger.Chart
 
                                     oisr.Reset();
 
-                                    if (aws.ContainsKey(string.Format("{0}{1}{2}{3}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)))
+                                    if (aws.ContainsKey(string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)))
                                     {
                                         foreach (var t in lstTOI)
                                         {
                                             if (aws[string.Format("{0}{1}{2}{3}", this.avd.ActiveTicker, this.avd.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Count(X => X.TimeStamp == t.TimeStamp) == 0)
                                             {
-                                                aws[string.Format("{0}{1}{2}{3}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Insert(0, t);
+                                                aws[string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Insert(0, t);
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        aws.Add(string.Format("{0}{1}{2}{3}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice), new List<TotalOIData>(lstTOI));
+                                        aws.Add(string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice), new List<TotalOIData>(lstTOI));
                                     }
 
                                     foreach (var item in aws)
@@ -458,9 +458,9 @@ namespace Pelralix.TradeTiger.Chart
 
                                     Dictionary<string, List<TotalOIData>> dicTempTotalOIForLoadSaveLayout = new Dictionary<string, List<TotalOIData>>();
 
-                                    dicTempTotalOIForLoadSaveLayout.Add(string.Format("{0}{1}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker), aws[string.Format("{0}{1}{2}{3}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)]);
+                                    dicTempTotalOIForLoadSaveLayout.Add(string.Format("{0}{1}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker), aws[string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)]);
 
-                                    SaveStudyDataForTemplate(string.Format("{0}{1}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker), Pelralix.TradeTiger.Global.Constants.GraphDataType.Other, Pelralix.TradeTiger.Global.Constants.StudyType.TrendingOIDataTableKey, dicTempTotalOIForLoadSaveLayout);
+                                    SaveStudyDataForTemplate(string.Format("{0}{1}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker), Pelralix.TradeTiger.Global.Constants.GraphDataType.Other, Pelralix.TradeTiger.Global.Constants.StudyType.TrendingOIDataTableKey, dicTempTotalOIForLoadSaveLayout);
                                     this.UpdateStudyLayoutDataFilePlatform(true);
                                     GraphDesigner.GraphInstance(this).ChartControl.ForceRefreshChart(0, false);
                                 }

@@ -33,10 +33,10 @@ namespace Pelralix.TradeTiger.Chart
 					this.invokefrom = "Chart_Window_Change_Scrip";
 				}
 				UATChangeScrip uATChangeScrip = new UATChangeScrip();
-				uATChangeScrip.Exchange = this.CurrentScrip.Exchange;
-				uATChangeScrip.ScripName = this.CurrentScrip.Symbol;
+				uATChangeScrip.Exchange = this.GraphKey.Exchange;
+				uATChangeScrip.ScripName = this.GraphKey.Symbol;
 				uATChangeScrip.ChartInvokFrom = this.invokefrom;
-				UserActivityLog.Add(uATChangeScrip);
+				Global.UAT.UATLogger.Log(uATChangeScrip);
 			}
 			catch (Exception ex)
 			{

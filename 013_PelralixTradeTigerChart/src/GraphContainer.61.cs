@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.Chart
                     oSaveChartAsFile.InitialDirectory = FoldersPath.Reference.ChartsFolder;
                     // The suggested name is the charts folder path followed by exchange type and
                     // display name, with scrip-name separators removed.
-                    oSaveChartAsFile.FileName = FoldersPath.Reference.ChartsFolder + this.ChartGraphKey.ExchangeType + this.GetScripDisplayName().Replace(MiscConstants.SCRIP_NAME_SEPARATOR, "");
+                    oSaveChartAsFile.FileName = FoldersPath.Reference.ChartsFolder + this.GraphKey.ExchangeType + this.GetScripDisplayName().Replace(MiscConstants.SCRIP_NAME_SEPARATOR, "");
                     oSaveChartAsFile.Filter = "ChartOnly";
                     if (oSaveChartAsFile.ShowDialog() == DialogResult.OK)
                     {
@@ -86,37 +86,37 @@ namespace Pelralix.TradeTiger.Chart
                                                 // The concurrent dictionary is copied into a plain
                                                 // Dictionary, so a snapshot of the options is passed
                                                 // on rather than the live collection.
-                                                App.DbAppData.SaveGraphData(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.EquityDelivery, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.EquityDelivery, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_FNO:
                                             {
-                                                App.DbAppData.SaveGraphData(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.FNO, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.FNO, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_CURR:
                                             {
-                                                App.DbAppData.SaveGraphData(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.Currency, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.Currency, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_AGRI:
                                             {
-                                                App.DbAppData.SaveGraphData(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.Agri, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.Agri, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_seed:
                                             {
-                                                App.DbAppData.SaveGraphData(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Segment, Constants.StudyType.Seed, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Segment, Constants.StudyType.Seed, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_CASH:
                                             {
-                                                App.DbAppData.SaveGraphData(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Segment, Constants.StudyType.CommCash, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Segment, Constants.StudyType.CommCash, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                         case MiscConstants.EX_SERV_CHARGES:
                                             {
-                                                App.DbAppData.SaveGraphData(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Default, Constants.StudyType.ServiceCharges, new Dictionary<string, string>(dic.Value));
+                                                App.DbAppData.SaveGraphData(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Default, Constants.StudyType.ServiceCharges, new Dictionary<string, string>(dic.Value));
                                                 break;
                                             }
                                     }
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // formatted with GRAPH_DATE_FORMAT, the same key used for the
                                 // advanced options above. Saves at different exchange times
                                 // therefore produce separate records.
-                                App.DbAppData.SaveGraphSettingsMaster(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.GraphMaster, lstdpGraphMaster);
+                                App.DbAppData.SaveGraphSettingsMaster(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Exchange, Constants.StudyType.GraphMaster, lstdpGraphMaster);
                             }
 
                             // Save Open Interst Lines Data
@@ -149,8 +149,8 @@ namespace Pelralix.TradeTiger.Chart
                                 // aws. If it is absent, a KeyNotFoundException skips everything
                                 // after this point up to the outermost catch, so no settings file
                                 // or activity record is written.
-                                goss.Add(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode, aws[this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode]);
-                                this.SaveOIValues(this.ChartGraphKey.ExchangeType + this.ChartGraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Default, Constants.StudyType.OIKeyValue, goss);
+                                goss.Add(this.GraphKey.ExchangeType + this.GraphKey.ScripCode, aws[this.GraphKey.ExchangeType + this.GraphKey.ScripCode]);
+                                this.SaveOIValues(this.GraphKey.ExchangeType + this.GraphKey.ScripCode + exchTime.ToString(MiscConstants.GRAPH_DATE_FORMAT), Constants.GraphDataType.Default, Constants.StudyType.OIKeyValue, goss);
                             }
 
                             // scripData is retrieved here but not referenced again in this method.
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The graph counter is stored one higher than GetGraphCounter returns
                             // for the current date range. DockPosition starts as left and may be
                             // changed below.
-                            DataContainer dc = new DataContainer(this.ChartGraphKey.ScripName, this.CandleType, this.ChartGraphKey.Expiry, this.Periodicity, candleInterval, chartStartIndex, chartEndIndex, ChartHelper.GetGraphCounter(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.ChartGraphKey.ExchangeType) + 1, IsLoadChartContainer, App.AppUser.ClientId, this.ChartType, this.PriceType, this.IsIntradayChart(), chkAutoScale.Checked, MiscConstants.DOCK_LEFT, this.ChartTheme, this.ChartFont, this.ChartBackground);
+                            DataContainer dc = new DataContainer(this.GraphKey.ScripName, this.CandleType, this.GraphKey.Expiry, this.Periodicity, candleInterval, chartStartIndex, chartEndIndex, ChartHelper.GetGraphCounter(ChartDataInfo.StartDate, ChartDataInfo.EndDate, this.GraphKey.ExchangeType) + 1, IsLoadChartContainer, App.AppUser.ClientId, this.ChartType, this.PriceType, this.IsIntradayChart(), chkAutoScale.Checked, MiscConstants.DOCK_LEFT, this.ChartTheme, this.ChartFont, this.ChartBackground);
 
                             if (this.InvokeRequired)
                             {
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             foreach (var item in CurrentNewsEventsList)
                                             {
-                                                Newseventextention.AddEvtcolor(new EvtClr(item.Category, item.StockCategory, item.Title, item.Description, item.ExchangeEvent, item.NewsDate), this.ChartGraphKey.ScripCode);
+                                                Newseventextention.AddEvtcolor(new EvtClr(item.Category, item.StockCategory, item.Title, item.Description, item.ExchangeEvent, item.NewsDate), this.GraphKey.ScripCode);
                                                 NewsAndEventsHolder.LstChartNewsAndEvents.Remove(item);
                                             }
                                         }
@@ -358,8 +358,8 @@ namespace Pelralix.TradeTiger.Chart
                                 if (go.HasAdditionalTickBar)
                                 {
                                     GraphKey keyATB = GraphKey.Build();
-                                    keyATB.ExchangeType = this.ChartGraphKey.ExchangeType;
-                                    keyATB.ScripCode = this.ChartGraphKey.ScripCode;
+                                    keyATB.ExchangeType = this.GraphKey.ExchangeType;
+                                    keyATB.ScripCode = this.GraphKey.ScripCode;
                                     keyATB.GraphDataTypeKey = Constants.GraphDataType.Exchange;
                                     keyATB.GraphSettingKey = MiscConstants.ATB_SETTING_KEY;
                                     // The tick-bar values come from the local database under the
@@ -386,17 +386,17 @@ namespace Pelralix.TradeTiger.Chart
                             }
 
                             //UAT Custom File
-                            string _initoverride = this.ChartGraphKey.ScripCode;
+                            string _initoverride = this.GraphKey.ScripCode;
                             // Tool settings are saved under a key made of scrip code + date, so
                             // the scrip code is suffixed only for the duration of these calls. It
                             // must be restored before HandleUATFile, which reads this key again.
-                            this.ChartGraphKey.ScripCode = this.ChartGraphKey.ScripCode + Constants.ExchangeTime.ToString(MiscConstants.GRAPH_DATE_FORMAT);
+                            this.GraphKey.ScripCode = this.GraphKey.ScripCode + Constants.ExchangeTime.ToString(MiscConstants.GRAPH_DATE_FORMAT);
                             // All tools are initialised before any of them saves, and the holder
                             // is updated only after every tool has saved.
                             oToolHolder.ForEach(tool => tool.ToolInitialization());
                             oToolHolder.ForEach(tool => tool.ToolSettingsSave());
                             oToolHolder.UpdatingToolSettings(this);
-                            this.ChartGraphKey.ScripCode = _initoverride;
+                            this.GraphKey.ScripCode = _initoverride;
                             this.HandleUATFile(this, false);
                         }
                         catch (InvalidOperationException ex)
@@ -427,8 +427,8 @@ namespace Pelralix.TradeTiger.Chart
                             // The same transaction code, 10809, is used for both the activity
                             // record and the file submission.
                             UserActivity.UATSaveLoadChart uat = new UserActivity.UATSaveLoadChart(10809);
-                            uat.Exchange = this.ChartGraphKey.ExchangeType;
-                            uat.ScripName = this.GetScripName(this.ChartGraphKey);
+                            uat.Exchange = this.GraphKey.ExchangeType;
+                            uat.ScripName = this.GetScripName(this.GraphKey);
                             uat.ChartInvokFrom = invokefrom;
                             uat.FileName = oSaveChartAsFile.FileName;
                             UserAnalytics.CreateUserActivity(uat);

@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Chart
                     this.lstdpGraphMaster.Clear();
                     var tempdpGraphMaster = new List<DeliveryPercentageGraphMaster>();
                     tempdpGraphMaster = DataProvider.DownloadHistoryDeliveryPercentageDetails(
-                        this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token,
+                        this.GraphKey.Exchange + this.GraphKey.Token,
                         Constants.GraphDataType.CandleData,
                         Constants.StudyType.DeliveryPercentage,
                         isRefresh);
@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         this.lstdpGraphMaster.AddRange(tempdpGraphMaster);
                         var onemore = TradingCalendar.GetTradingDay(
-                            this.CurrentGraphKey.Exchange,
+                            this.GraphKey.Exchange,
                             Constants.ExchangeTime.ToString(ChartConstants.DateFormat).ToDate());
                         // The threshold is one calendar day before the trading day for the current
                         // exchange date, so data ending on or after that day counts as up to date.
@@ -55,8 +55,8 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             DataProvider.AddRequest(
                                 Constants.StudyType.DeliveryPercentage,
-                                this.CurrentGraphKey.Exchange,
-                                this.CurrentGraphKey.Token,
+                                this.GraphKey.Exchange,
+                                this.GraphKey.Token,
                                 tempdpGraphMaster.ElementAt(tempdpGraphMaster.Count - 1).MaxDateTime,
                                 Constants.ExchangeTime.ToString(ChartConstants.DateFormat),
                                 string.Empty, string.Empty, string.Empty);
@@ -69,8 +69,8 @@ namespace Pelralix.TradeTiger.Chart
                         // time.
                         DataProvider.AddRequest(
                             Constants.StudyType.DeliveryPercentage,
-                            this.CurrentGraphKey.Exchange,
-                            this.CurrentGraphKey.Token,
+                            this.GraphKey.Exchange,
+                            this.GraphKey.Token,
                             ChartConstants.DefaultStartDate,
                             DateTime.Now.ToString(ChartConstants.DateFormat),
                             string.Empty, string.Empty, string.Empty);
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // The key is GUID + exchange + token. Once a request has been queued for
                         // this key, later calls skip the download until isRefresh is set.
-                        if (!this.awo.ContainsKey(studyIn.GUID + this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token) || isRefresh)
+                        if (!this.awo.ContainsKey(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token) || isRefresh)
                         {
                             // Clearing the whole map means only the current study and instrument
                             // stays marked.
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.Chart
                             if (studyIn.Name == StudyNames.PutCallRatio)
                             {
                                 this.awp.Clear();
-                                this.awp.Add(studyIn.GUID + this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token, studyIn.Name);
+                                this.awp.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.Name);
                             }
 
                             if (this.dicAdvOptions.ContainsKey(studyIn.GUID))
@@ -105,14 +105,14 @@ namespace Pelralix.TradeTiger.Chart
                             var studyType = (Constants.StudyType)Enum.Parse(typeof(Constants.StudyType), studyIn.GUID);
 
                             var dic = DataProvider.GetAdvOptions(
-                                this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token
+                                this.GraphKey.Exchange + this.GraphKey.Token
                                 + (LoginData.Instance.UseSuffixedOptions ? ChartConstants.AdvOptionsKeySuffix : string.Empty),
-                                this.CurrentGraphKey.GraphDataType, studyType, isRefresh);
+                                this.GraphKey.GraphDataType, studyType, isRefresh);
                             string token = string.Empty;
                             var expiry = string.Empty;
                             var scripName = string.Empty;
                             DerScripMaster ucls = null;
-                            var exchange = this.CurrentGraphKey.Exchange;
+                            var exchange = this.GraphKey.Exchange;
                             // Put/call studies apply only to the two options exchanges. For any
                             // other exchange the method returns after clearing the state above and
                             // fetching dic, and it queues nothing.
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.Chart
                                 return;
                             }
 
-                            ucls = (DerScripMaster)ScripMasterHelper.GetScripByToken(this.CurrentGraphKey.Exchange, this.CurrentGraphKey.Token);
+                            ucls = (DerScripMaster)ScripMasterHelper.GetScripByToken(this.GraphKey.Exchange, this.GraphKey.Token);
                             // When the scrip is not in the scrip master, stored data is cached and
                             // no request is made, because there is no token, expiry or name to
                             // send.
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.Chart
                                 || studyType == Constants.StudyType.PCR_VOLUME)
                             {
                                 dicPCR = DataProvider.GetAdvOptions(
-                                    this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token
+                                    this.GraphKey.Exchange + this.GraphKey.Token
                                     + (LoginData.Instance.UseSuffixedOptions ? ChartConstants.AdvOptionsKeySuffix : string.Empty),
                                     Constants.GraphDataType.IndicatorData, Constants.StudyType.PCR, false);
                             }
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger.Chart
                             if (dic != null && dic.Count > 0)
                             {
                                 var maxDay = TradingCalendar.GetTradingDay(
-                                    this.CurrentGraphKey.Exchange,
+                                    this.GraphKey.Exchange,
                                     Constants.ExchangeTime.ToString(ChartConstants.DateFormat).ToDate());
                                 maxDay = maxDay.AddDays(-1);
                                 var maxDate = maxDay.ToString(ChartConstants.DateFormat);
@@ -210,12 +210,12 @@ namespace Pelralix.TradeTiger.Chart
                                         // The study is marked before the request is queued, so a
                                         // repeated call during the download does not queue it
                                         // twice.
-                                        this.awo.Add(studyIn.GUID + this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token, studyIn.Name);
+                                        this.awo.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.Name);
 
                                         DataProvider.AddRequest(
                                             studyType,
-                                            this.CurrentGraphKey.Exchange,
-                                            this.CurrentGraphKey.Token,
+                                            this.GraphKey.Exchange,
+                                            this.GraphKey.Token,
                                             date,
                                             Constants.ExchangeTime.ToString(ChartConstants.DateFormat),
                                             token,
@@ -229,16 +229,16 @@ namespace Pelralix.TradeTiger.Chart
                                     // is earlier than both the current exchange time and the
                                     // market start. Data stamped after the open is treated as
                                     // current.
-                                    var marketStart = MarketTimings.GetTimings(this.CurrentGraphKey.Exchange).StartTime;
+                                    var marketStart = MarketTimings.GetTimings(this.GraphKey.Exchange).StartTime;
                                     var startTime = Convert.ToInt32(marketStart.ToString(ChartConstants.TimeSpanFormat));
                                     if (Convert.ToInt32(date) < startTime)
                                     {
-                                        this.awo.Add(studyIn.GUID + this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token, studyIn.Name);
+                                        this.awo.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.Name);
 
                                         DataProvider.AddRequest(
                                             studyType,
-                                            this.CurrentGraphKey.Exchange,
-                                            this.CurrentGraphKey.Token,
+                                            this.GraphKey.Exchange,
+                                            this.GraphKey.Token,
                                             date,
                                             Constants.ExchangeTime.ToString(ChartConstants.TimeFormat),
                                             token,
@@ -253,16 +253,16 @@ namespace Pelralix.TradeTiger.Chart
                                 // PCR_VOLUME start from the graph's expiry date, and the others
                                 // start from DefaultStartDate. PCR uses a time rather than a date
                                 // as its end value.
-                                this.awo.Add(studyIn.GUID + this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token, studyIn.Name);
+                                this.awo.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.Name);
 
                                 if (studyType == Constants.StudyType.PCR_OI
                                     || studyType == Constants.StudyType.PCR_VOLUME)
                                 {
                                     DataProvider.AddRequest(
                                         studyType,
-                                        this.CurrentGraphKey.Exchange,
-                                        this.CurrentGraphKey.Token,
-                                        this.CurrentGraphKey.ExpiryDate.ToString(ChartConstants.DateFormat),
+                                        this.GraphKey.Exchange,
+                                        this.GraphKey.Token,
+                                        this.GraphKey.ExpiryDate.ToString(ChartConstants.DateFormat),
                                         Constants.ExchangeTime.ToString(ChartConstants.DateFormat),
                                         token,
                                         DateHelper.FormatDate(expiry, ChartConstants.DateFormat),
@@ -272,8 +272,8 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     DataProvider.AddRequest(
                                         studyType,
-                                        this.CurrentGraphKey.Exchange,
-                                        this.CurrentGraphKey.Token,
+                                        this.GraphKey.Exchange,
+                                        this.GraphKey.Token,
                                         ChartConstants.DefaultStartDate,
                                         Constants.ExchangeTime.ToString(ChartConstants.TimeFormat),
                                         token,
@@ -284,8 +284,8 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     DataProvider.AddRequest(
                                         studyType,
-                                        this.CurrentGraphKey.Exchange,
-                                        this.CurrentGraphKey.Token,
+                                        this.GraphKey.Exchange,
+                                        this.GraphKey.Token,
                                         ChartConstants.DefaultStartDate,
                                         Constants.ExchangeTime.ToString(ChartConstants.DateFormat),
                                         token,
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
 
                                 // The provider's data type is switched only for indicator graphs.
                                 // Candle graphs leave it unchanged.
-                                if (this.CurrentGraphKey.GraphDataType == Constants.GraphDataType.IndicatorData)
+                                if (this.GraphKey.GraphDataType == Constants.GraphDataType.IndicatorData)
                                 {
                                     DataProvider.SetGraphDataType(Constants.GraphDataType.IndicatorData);
                                 }
@@ -335,20 +335,20 @@ namespace Pelralix.TradeTiger.Chart
                     Dictionary<string, string> dictionary = null;
                     // Stored data is kept per exchange + token and reused on later calls. Only
                     // non-empty results are kept, so an empty result is looked up again each time.
-                    if (this.awr.ContainsKey(this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token))
+                    if (this.awr.ContainsKey(this.GraphKey.Exchange + this.GraphKey.Token))
                     {
-                        dictionary = this.awr[this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token];
+                        dictionary = this.awr[this.GraphKey.Exchange + this.GraphKey.Token];
                     }
                     else
                     {
                         dictionary = DataProvider.GetAdvOptions(
-                            this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token,
+                            this.GraphKey.Exchange + this.GraphKey.Token,
                             Constants.GraphDataType.CandleData,
                             indicatorStudyType,
                             false);
                         if (dictionary != null && dictionary.Count > 0)
                         {
-                            this.awr.Add(this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token, dictionary);
+                            this.awr.Add(this.GraphKey.Exchange + this.GraphKey.Token, dictionary);
                         }
                     }
 
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         this.dicAdvOptions.AddOrUpdate(
                             studyIn.Name, dictionary.ToConcurrentDictionary());
-                        var exchange = this.CurrentGraphKey.Exchange;
+                        var exchange = this.GraphKey.Exchange;
                         // This branch subtracts the day first and then resolves the trading day,
                         // which is the reverse of the order used in the other branches. Changing
                         // either order moves the threshold across weekends and holidays.
@@ -371,8 +371,8 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             DataProvider.AddRequest(
                             indicatorStudyType,
-                            this.CurrentGraphKey.Exchange,
-                            this.CurrentGraphKey.Token,
+                            this.GraphKey.Exchange,
+                            this.GraphKey.Token,
                             dictionary.Keys.ElementAt(dictionary.Count - 1),
                             Constants.ExchangeTime.ToString(ChartConstants.DateFormat),
                             string.Empty,
@@ -395,17 +395,17 @@ namespace Pelralix.TradeTiger.Chart
                         // when several calls arrive with no stored data.
                         lock (awi)
                         {
-                            if (!awi.ContainsKey(this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token)
-                                || !awi[this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token])
+                            if (!awi.ContainsKey(this.GraphKey.Exchange + this.GraphKey.Token)
+                                || !awi[this.GraphKey.Exchange + this.GraphKey.Token])
                             {
-                                awi[this.CurrentGraphKey.Exchange + this.CurrentGraphKey.Token] = true;
+                                awi[this.GraphKey.Exchange + this.GraphKey.Token] = true;
 
                                 // Empty start and end dates ask for the whole history. Token,
                                 // expiry and name are not needed for this study.
                                 DataProvider.AddRequest(
                                 indicatorStudyType,
-                                this.CurrentGraphKey.Exchange,
-                                this.CurrentGraphKey.Token,
+                                this.GraphKey.Exchange,
+                                this.GraphKey.Token,
                                 string.Empty,
                                 string.Empty,
                                 string.Empty,

@@ -18,6 +18,11 @@ namespace Pelralix.TradeTiger.Chart
 
         private sealed partial class TVF
         {
+            /// <summary>The line being drawn: its pens, scale and previous point.</summary>
+            internal LineGraphState bnu;
+            /// <summary>The index of the bar the next value is drawn at.</summary>
+            internal int bnt;
+
             /// <summary>
             /// Maps one value to a screen point and draws the segment from the previous point,
             /// clipped vertically between the caption strip bottom and the client area bottom;

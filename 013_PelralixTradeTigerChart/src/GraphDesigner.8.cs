@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.Chart
 
 				var yPosition = 0f;
 				latestRateBrush = new SolidBrush(WinFormChartConstant.LatestRateColor());
-				var toDate = DateTimeUtil.Before(parent.GraphInfo.LastItemTime, WinFormChartConstant.TimeSpanOfExchange());
+				var toDate = DateTimeUtil.Before(parent.GraphKey.LastItemTime, WinFormChartConstant.TimeSpanOfExchange());
 				toDate = toDate.Date;
 				// Both sides are compared as yyyyMMdd integers, so only the calendar day matters
 				// and the time of day is ignored.
@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.Chart
 
 				if (!WinFormChartConstant.IsGraphBlock())
 				{
-					if (parent.GraphInfo.GraphType != Constants.GraphDataType.candle)
+					if (parent.GraphKey.GraphType != Constants.GraphDataType.candle)
 						yPosition = parent.GetGraphItemPoint(closeItemkey);
 				}
 
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.Chart
 			try
 			{
 				index = 0;
-				if (g.GraphInfo.GraphType == Constants.GraphDataType.line)
+				if (g.GraphKey.GraphType == Constants.GraphDataType.line)
 				{
 					xScreenPostionValue = parent.GetGraphItemPoint(parent.ChartBaseData.Count - 1);
 				}

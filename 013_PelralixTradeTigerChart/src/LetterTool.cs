@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
@@ -19,12 +20,12 @@ namespace Pelralix.TradeTiger.Chart
         /// parse in the current culture throws TypeInitializationException on first use of
         /// LetterTool.
         /// </summary>
-        private static Font s_font = new Font(MiscUtil.DefaultSubGraphFont, float.Parse(MiscUtil.DefaultSubGraphFontSize.ToString()), MiscUtil.DefaultSubGraphFontStyle.Style);
+        private static Font s_font = new Font(ChartSettings.Current.FontName, float.Parse(ChartSettings.Current.FontSize.ToString()), ChartSettings.Current.FontWeight);
         /// <summary>
-        /// The foreground colour is read once from MiscUtil when the type initialises. Later
+        /// The foreground colour is read once from ChartSettings when the type initialises. Later
         /// changes to the default style are not picked up.
         /// </summary>
-        private static Color s_ForeColor = MiscUtil.DefaultSubGraphFontStyle.Color;
+        private static Color s_ForeColor = ChartSettings.ForeColor;
         private static Color s_BackColor = SystemColors.Control;
         private static string s_strSymbol;
         private static string s_StartDate;

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
@@ -45,10 +46,10 @@ namespace Pelralix.TradeTiger.Chart
         }
 
         /// <summary>
-        /// The fixed 8-point bold font is built from MiscUtil.DefaultMarginFont when the type is
+        /// The fixed 8-point bold font is built from the chart settings' font name when the type is
         /// first used.
         /// </summary>
-        private static Font s_font = new Font(MiscUtil.DefaultMarginFont, 8, FontStyle.Bold);
+        private static Font s_font = new Font(ChartSettings.Current.FontName, 8, FontStyle.Bold);
         private static Color s_BackColor = SystemColors.Control;
         private static string s_strSymbol;
 

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Tools;
+using StringTable = global::TradeTiger.StringTable;
 
 namespace Pelralix.TradeTiger.Chart
 {

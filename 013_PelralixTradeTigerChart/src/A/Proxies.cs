@@ -1,0 +1,41 @@
+using System;
+using System.Drawing;
+using System.Text;
+using System.Windows.Forms;
+
+namespace A
+{
+    // The call each proxy of the chart part stands for, read off its callers (the study window's
+    // pieces and the chart book's designer).
+
+    // Text of a control, set and read (captions, line styles in combo boxes, parameters as text).
+    internal static class RMG { internal static void A(Control control, string text) { control.Text = text; } }
+    internal static class UNG { internal static string A(Control control) { return control.Text; } }
+
+    // String equality (the chains of else-if on a study or segment name).
+    internal static class QNG { internal static bool A(string left, string right) { return left == right; } }
+
+    // A colour swatch: its back colour, set and read.
+    internal static class MQG { internal static void A(Control control, Color color) { control.BackColor = color; } }
+    internal static class XRG { internal static Color A(Control control) { return control.BackColor; } }
+
+    // Check boxes: Checked, set and read.
+    internal static class ISG { internal static void A(CheckBox box, bool value) { box.Checked = value; } }
+    internal static class JSG { internal static bool A(CheckBox box) { return box.Checked; } }
+
+    // Numeric boxes: Value, set and read, and the decimal read as a float.
+    internal static class VDH { internal static void A(NumericUpDown box, decimal value) { box.Value = value; } }
+    internal static class STG { internal static decimal A(NumericUpDown box) { return box.Value; } }
+    internal static class RTG { internal static float A(decimal value) { return Convert.ToSingle(value); } }
+
+    // Panels and options shown or hidden ("shows only the pivot panel, hides the others").
+    internal static class VQG { internal static void A(Control control, bool visible) { control.Visible = visible; } }
+
+    // Pens of a study line: the colour made opaque, then a pen of that colour (and width).
+    internal static class TTG { internal static Color A(int alpha, Color color) { return Color.FromArgb(alpha, color); } }
+    internal static class QTG { internal static Pen A(Color color, float width) { return new Pen(color, width); } }
+    internal static class NMG { internal static Pen A(Color color) { return new Pen(color); } }
+
+    // The study-parameter text built piece by piece.
+    internal static class VOG { internal static StringBuilder A(StringBuilder builder, string text) { return builder.Append(text); } }
+}

@@ -1,0 +1,21 @@
+namespace Pelralix.TradeTiger.Chart
+{
+    /// <summary>
+    /// Names under which GraphContainer's pieces read the program's string table:
+    /// StringResources.Get(offset), ResourceStrings.Get(offset) and Strings.Get(offset) are the program's StringTable.Get(offset).
+    /// </summary>
+    internal static class StringResources
+    {
+        internal static string Get(int offset) { return global::TradeTiger.StringTable.Get(offset); }
+    }
+
+    internal static class ResourceStrings
+    {
+        internal static string Get(int offset) { return global::TradeTiger.StringTable.Get(offset); }
+    }
+
+    internal static class Strings
+    {
+        internal static string Get(int offset) { return global::TradeTiger.StringTable.Get(offset); }
+    }
+}
