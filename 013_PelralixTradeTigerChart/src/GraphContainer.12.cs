@@ -226,10 +226,10 @@ namespace Pelralix.TradeTiger.Chart
                 // A tool with no symbol is stamped with the instrument on screen and then always
                 // accepted. Only tools that already carry a symbol are checked against the current
                 // instrument.
-                if (string.IsNullOrEmpty(tool.GetSymbol) && avd != null)
+                if (string.IsNullOrEmpty(tool.GetSymbol) && _graphKey != null)
                 {
-                    tool.InstrumentIdentifier = avd.Symbol;
-                    tool.Exchange = avd.Exchange;
+                    tool.InstrumentIdentifier = GraphKey.Symbol;
+                    tool.Exchange = GraphKey.Exchange;
                 }
                 else if (!IsToolofCurrentScrip(tool))
                 {
@@ -349,9 +349,9 @@ namespace Pelralix.TradeTiger.Chart
             {
                 GeneralEvents.Reference.OnException(this, " Error in Adding Tool#9.\n Error: " + ex.Message + "\n StackTrace: " + ex.StackTrace);
             }
-            // This line is reached on mismatch and also after a caught exception. It reads avd, so
-            // a null avd throws here, outside the try.
-            GeneralEvents.Reference.OnLogMessage(this, "Called from Save Layout  Loading Mismatch, Tool Type:: " + tool.Type.ToString() + " Tool Scrip:: " + tool.GetSymbol + " Tool Exchange::" + tool.GetExchange + "  Cur GraphKey.Symbol::" + avd.Symbol + "  Cur GraphKey.Exchange::" + avd.Exchange);
+            // This line is reached on mismatch and also after a caught exception. It reads _graphKey, so
+            // a null _graphKey throws here, outside the try.
+            GeneralEvents.Reference.OnLogMessage(this, "Called from Save Layout  Loading Mismatch, Tool Type:: " + tool.Type.ToString() + " Tool Scrip:: " + tool.GetSymbol + " Tool Exchange::" + tool.GetExchange + "  Cur GraphKey.Symbol::" + GraphKey.Symbol + "  Cur GraphKey.Exchange::" + GraphKey.Exchange);
             return false;
         }
         #region copyalert

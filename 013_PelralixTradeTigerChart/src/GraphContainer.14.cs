@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // first "Index" entry is the base offset.
                                 if (item.GraphType.Contains(IndicatorKey.PEBandE))
                                 {
-                                    if (avd.Interval.Equals("DAY") && avd.GraphDataType == Constants.GraphDataType.EOD)
+                                    if (GraphKey.Interval.Equals("DAY") && GraphKey.GraphDataType == Constants.GraphDataType.EOD)
                                     {
                                         PEBand peb = (PEBand)item.CurrentIndicator;
 

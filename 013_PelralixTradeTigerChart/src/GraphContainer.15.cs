@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Chart
 				}
 				if (X > this.ChartBaseData.Count - 1)
 				{
-					if (this.avd.DataType == Constants.GraphDataType.Intraday && this.LoadingBaseData != null)
+					if (this.GraphKey.DataType == Constants.GraphDataType.Intraday && this.LoadingBaseData != null)
 					{
 						int cTime = this.LoadingBaseData[cPos - 1].DateValue;
 						strData = GraphUIHelper.FormatDateValue(GraphUIHelper.ParseDateValue(cTime.ToString()), CommonConstantVariable.DATE_COLUMN_FORMAT);
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.Chart
 				}
 				else
 				{
-					if (this.avd.DataType == Constants.GraphDataType.Intraday)
+					if (this.GraphKey.DataType == Constants.GraphDataType.Intraday)
 					{
 						int cTime = this.ChartBaseData[X].DateValue;
 						strData = GraphUIHelper.FormatDateValue(GraphUIHelper.ParseDateValue(cTime.ToString()), CommonConstantVariable.DATE_COLUMN_FORMAT);
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Chart
 					// On the PR chart the "data" graph's values are left out of the box.
 					if (ggIdf.Name.StartsWith("data"))
 					{
-						if (avd.ChartName == ObjPlotControl.cPRChart)
+						if (GraphKey.ChartName == ObjPlotControl.cPRChart)
 							return;
 					}
 					// When a "PEData" graph is present, that graph itself adds nothing; every

@@ -394,11 +394,11 @@ namespace Pelralix.TradeTiger.Chart
                     return string.Empty;
                 }
                 string scripShortName = CommonFunctions.GetScripMasterByScripCode(gkey.Exchange, gkey.StrInstrumentCode) != null ? CommonFunctions.GetScripShortName((ScripMaster)CommonFunctions.GetScripMasterByScripCode(gkey.Exchange, gkey.StrInstrumentCode)) : string.Empty;
-                // The override checks this.avd, not gkey, so it depends on the control's current
+                // The override checks this.GraphKey, not gkey, so it depends on the control's current
                 // scrip rather than the key passed in.
-                if (this.avd.Exchange.Equals("NFO"))
+                if (this.GraphKey.Exchange.Equals("NFO"))
                 {
-                    if (this.avd.StrInstrumentCode.Equals("13376"))
+                    if (this.GraphKey.StrInstrumentCode.Equals("13376"))
                     {
                         scripShortName = "NIFTY 50";
                     }

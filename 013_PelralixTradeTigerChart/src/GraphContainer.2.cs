@@ -133,6 +133,28 @@ namespace Pelralix.TradeTiger.Chart
         public List<ITool> lstTools = new List<ITool>();
         /// <summary>The drawing tools of this chart (made in the constructor; day and option trading modes read their lines here).</summary>
         public LatestToolHolder oToolHolder;
+        // Fields the pieces read under their obfuscated names; no piece declares them.
+        /// <summary>Start point of the price-difference drag (avu is the current mouse point).</summary>
+        private Point avt;
+        private Point avu;
+        /// <summary>Font and brush of the price-difference labels (the brush is replaced for each label).</summary>
+        private Font avv;
+        private Brush avw;
+        /// <summary>Font the tool labels are measured with.</summary>
+        private Font aui;
+        /// <summary>Pens of the drawing tools and of the trigger boxes; their colour is set before each use.</summary>
+        private Pen aql = new Pen(Color.Empty);
+        private Pen aqx;
+        /// <summary>The designer the last call worked on.</summary>
+        private GraphDesigner avh;
+        /// <summary>The point of the last click of the data-window selection.</summary>
+        private Point ava;
+        /// <summary>Delivery-percentage rows received so far (lstdpGraphMaster gets all of them).</summary>
+        private List<DeliveryPercentageGraphMaster> avo;
+        /// <summary>Total-OI rows by exchange, scrip, expiry and strikes, each list sorted by strike, highest first.</summary>
+        private Dictionary<string, List<TotalOIData>> aws;
+        /// <summary>Width of one bar in pixels.</summary>
+        private float atl;
         public ConcurrentDictionary<string, ConcurrentDictionary<string, string>> dicAdvOptions = new ConcurrentDictionary<string, ConcurrentDictionary<string, string>>();
         public List<DeliveryPercentageGraphMaster> lstdpGraphMaster = new List<DeliveryPercentageGraphMaster>();
         public XYChartDataInfo ChartDataInfo = new XYChartDataInfo();
@@ -211,7 +233,7 @@ namespace Pelralix.TradeTiger.Chart
         public GraphContainer(string scripCode, string scripName, string exchange, object sender)
         {
             this.InitializeComponent();
-            this.ave = new TickDetail();
+            this.currentTickDetail = new TickDetail();
             this.rcDatr = new Rectangle();
             base.Dock = DockStyle.Fill;
             this.GraphType = WinFormChartConstant.Mode.MyAnalysis;
@@ -295,7 +317,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 this.InitializeComponent();
-                this.ave = new TickDetail();
+                this.currentTickDetail = new TickDetail();
                 base.Dock = DockStyle.Fill;
                 this.GraphType = WinFormChartConstant.Mode.MyAnalysis;
                 IndicatorType = IndicatorType.Select;

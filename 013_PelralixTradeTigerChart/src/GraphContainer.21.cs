@@ -691,11 +691,11 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			get
 			{
-				return avd;
+				return _graphKey;
 			}
 			set
 			{
-				avd = value;
+				_graphKey = value;
 				// The key is always stored. It is applied to the chart only when no container load
 				// is in progress and ScripCode is non-empty.
 				if (!IsLoadChartContainer)

@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Chart
                 IList<string> list2 = this.graphInstContainer.Keys.Where<string>(IsMaxListIchimokuKey).ToList<string>();
                 // This reduces to "at least one key and Period is not "5"". On the "5" period the
                 // property always returns an empty list.
-                if (((list2.Count <= 0) || !(this.avd.Period == "5")) && (list2.Count > 0))
+                if (((list2.Count <= 0) || !(this.GraphKey.Period == "5")) && (list2.Count > 0))
                 {
                     Ichimoku primaryStudy = this.graphInstContainer[list2[0]].PrimaryStudy as Ichimoku;
                     string str = "";

@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.Chart
 				}
 				if (!isStudyUpdate)
 				{
-					if (avd.Interval != ActualPrice.ToString())
+					if (GraphKey.Interval != ActualPrice.ToString())
 					{
 						Updatelabel();
 					}
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.Chart
 							// the exchange has a default band entry.
 							if (Convert.ToInt32((g as PEBand).FixEPS) == 0)
 							{
-								string exc = this.ExCode(avd);
+								string exc = this.ExCode(_graphKey);
 								if ((g as PEBand).CCText.IndexOf("EPS") <= 0)
 								{
 									if (Constants.dicDFTPEBands.ContainsKey(exc))
@@ -208,9 +208,9 @@ namespace Pelralix.TradeTiger.Chart
 					if (graphInstContainer.Count(n => (!(n.Value is ATCLine))) > 0)
 					{
 						string key = graphInstContainer.Keys.FirstOrDefault(n => !string.IsNullOrEmpty(n));
-						if (avd.DataType != GraphDataHelper.DataType.EQUITY)
+						if (GraphKey.DataType != GraphDataHelper.DataType.EQUITY)
 						{
-							if (avd.DataType != GraphDataHelper.DataType.INDEX)
+							if (GraphKey.DataType != GraphDataHelper.DataType.INDEX)
 							{
 								var dr = CustomMessageBox.CustomMessageBox.Show("You are not able see all Studies because Sticky requires higher resolution", AppMessages.MessageCaption);
 								this.RatioSlotAreaObj(key);

@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // For intraday data, any Renko type other than fixed is shown as
                                 // the default type, with exchange, symbol and a formatted brick
                                 // size. The fixed type shows the raw brick-size setting.
-                                if (avd.DataType == GraphDataType.Intraday)
+                                if (GraphKey.DataType == GraphDataType.Intraday)
                                 {
                                     var renkoType = settings[Constants.RENKO_TYPE].ToString();
                                     if (renkoType != Constants.RENKO_FIXED)

@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // Old drawings are cleared before the new set is drawn, so tools are not
                         // stacked on earlier ones.
-                        TimeSeriesBinding.TimeSeriesCleanDrawingIndicators(avd, this);
+                        TimeSeriesBinding.TimeSeriesCleanDrawingIndicators(_graphKey, this);
                         if (LatestToolHolder.liTool != null)
                         {
                             foreach (var tradealert in LatestToolHolder.liTool)

@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.Chart
                     // index becomes 0, and the whole version string is appended again.
                     patCallData.Append(PatternVersion.Substring(PatternVersion.LastIndexOf(ConstantNests.FromAppVersionNumber) + 1)).Append(",");
                     patCallData.Append(Constants.AmiDay).Append(",");
-                    patCallData.Append(Constants.GraphItemCode(avd.Exchange, avd.Symbol)).Append(",");
+                    patCallData.Append(Constants.GraphItemCode(GraphKey.Exchange, GraphKey.Symbol)).Append(",");
                     patCallData.Append(Constants.Patterns_Header);
                     // The line is built even when no handler is attached, so a null bei only drops
                     // the message. It does not raise an error.

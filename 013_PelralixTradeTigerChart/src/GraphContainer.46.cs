@@ -192,9 +192,9 @@ namespace Pelralix.TradeTiger.Chart
               supplyZones.Add(zoneRectangleNew);
           }
           foreach (ZoneRectangleNew zoneRectangleNew in this.lstTools.OfType<ZoneRectangleNew>()) {
-            // Zones drawn on the interval held in avd are not rated here: their label is cleared
+            // Zones drawn on the interval held in _graphKey are not rated here: their label is cleared
             // and their flags are left unchanged.
-            if (zoneRectangleNew.Interval == avd.Interval) {
+            if (zoneRectangleNew.Interval == GraphKey.Interval) {
               zoneRectangleNew.TestText = string.Empty;
             }
             else if (this.CountZoneBreaks(zoneRectangleNew) <= 0) {
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.Chart
                         ++overlapCount;
                         break;
                       }
-                      if (names.Contains<string>(avd.Interval) && names.Contains<string>(otherZone.Interval) && Convert.ToDouble(otherZone.StartDate) <= Convert.ToDouble(zoneRectangleNew.StartDate)) {
+                      if (names.Contains<string>(GraphKey.Interval) && names.Contains<string>(otherZone.Interval) && Convert.ToDouble(otherZone.StartDate) <= Convert.ToDouble(zoneRectangleNew.StartDate)) {
                         ++overlapCount;
                         break;
                       }

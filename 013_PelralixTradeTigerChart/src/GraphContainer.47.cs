@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.Chart
 
             try
             {
-                string chartInterval = avd.Interval;
+                string chartInterval = GraphKey.Interval;
 
                 List<string> higherIntervals = Constants.EODIntervalList();
 

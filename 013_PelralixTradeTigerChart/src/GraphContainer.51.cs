@@ -26,11 +26,11 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                string symbol = this.avd.CurrentTicker;
-                var currTicker = this.GetCurrentTicker(this.avd.ActiveTicker, this.avd.CurrentTicker);
+                string symbol = this.GraphKey.CurrentTicker;
+                var currTicker = this.GetCurrentTicker(this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker);
 
-                ScripData sd = QuickListHelper.GetScripData(this.avd.ActiveTicker, symbol);
-                QuickListHelper.CreateScripDataForFeed(sd, this.GetCurrentTicker(this.avd.ActiveTicker, symbol));
+                ScripData sd = QuickListHelper.GetScripData(this.GraphKey.ActiveTicker, symbol);
+                QuickListHelper.CreateScripDataForFeed(sd, this.GetCurrentTicker(this.GraphKey.ActiveTicker, symbol));
 
                 GeneralEvents.Reference.Info(this, string.Format("[{0}] SearchScrip|OnCrosshairTimeChanged {1}", currTicker, DateTime.Now.TimeOfDay));
                 foreach (var obj in this.graphInstContainer.Values)
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (oisr != null)
                         {
-                            if (!string.IsNullOrEmpty(bab) && bab == this.avd.ActiveTicker && bac == this.avd.CurrentTicker)
+                            if (!string.IsNullOrEmpty(bab) && bab == this.GraphKey.ActiveTicker && bac == this.GraphKey.CurrentTicker)
                             {
                                 oisr.isResetded = false;
                             }
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (this.graphInstContainer.Keys.Count(X => X.Contains(tickerTrendingOI)) > 0)
                 {
-                    if (lstTOI.Count() > 0 && lstTOI[0].ScripData.ScripName == this.avd.ActiveTicker && lstTOI[0].ScripData.Segment == this.avd.CurrentTicker)
+                    if (lstTOI.Count() > 0 && lstTOI[0].ScripData.ScripName == this.GraphKey.ActiveTicker && lstTOI[0].ScripData.Segment == this.GraphKey.CurrentTicker)
                     {
                         foreach (var obj in this.graphInstContainer.Values)
                         {
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         foreach (var t in lstTOI)
                                         {
-                                            if (aws[string.Format("{0}{1}{2}{3}", this.avd.ActiveTicker, this.avd.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Count(X => X.TimeStamp == t.TimeStamp) == 0)
+                                            if (aws[string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Count(X => X.TimeStamp == t.TimeStamp) == 0)
                                             {
                                                 aws[string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Insert(0, t);
                                             }

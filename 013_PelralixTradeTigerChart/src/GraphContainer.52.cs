@@ -20,11 +20,11 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Only the first space-separated token of the padded code is used as the scrip
                 // name. When GraphName is empty, it is also set here as a side effect.
-                string scripName = FillZeroTillNSECode(this.avd.Exchange, this.avd.ScripCode);
+                string scripName = FillZeroTillNSECode(this.GraphKey.Exchange, this.GraphKey.ScripCode);
 
                 if (string.IsNullOrEmpty(this.GraphName))
                 {
-                    this.GraphName = FillZeroTillNSECode(this.avd.Exchange, this.avd.ScripCode);
+                    this.GraphName = FillZeroTillNSECode(this.GraphKey.Exchange, this.GraphKey.ScripCode);
                     scripName = this.GraphName.Split(' ')[0];
                 }
                 else
@@ -59,14 +59,14 @@ namespace Pelralix.TradeTiger.Chart
                                     foreach (TotalOIData toi in lstTOI)
                                     {
                                         // Duplicate detection looks in the entry keyed by
-                                        // avd.Exchange + avd.ScripCode, while the add and update
+                                        // GraphKey.Exchange + GraphKey.ScripCode, while the add and update
                                         // go to the entry keyed by GraphKey. The two keys must
                                         // name the same instrument for this merge to work. An item
                                         // whose d_Time is already present overwrites TotalOI on
                                         // the last stored item only, not on the item with that
                                         // time. So a repeated time is treated as the latest bar
                                         // being updated.
-                                        if (this.aws[this.avd.Exchange + this.avd.ScripCode].Count(n => n.d_Time == toi.d_Time) == 0)
+                                        if (this.aws[this.GraphKey.Exchange + this.GraphKey.ScripCode].Count(n => n.d_Time == toi.d_Time) == 0)
                                             this.aws[this.GraphKey.Exchange + this.GraphKey.ScripCode].Add(toi);
                                         else
                                             this.aws[this.GraphKey.Exchange + this.GraphKey.ScripCode].Last().TotalOI = toi.TotalOI;
@@ -178,12 +178,12 @@ namespace Pelralix.TradeTiger.Chart
                 string scripList = Constants.Instance().Intraday_OI;
                 string fromValue = Constants.OI_TICKS_FROM;
                 string toValue = Constants.OI_TICKS_TO;
-                string exchange = this.avd.Exchange;
-                string scripName = FillZeroTillNSECode(this.avd.Exchange, this.avd.ScripCode);
+                string exchange = this.GraphKey.Exchange;
+                string scripName = FillZeroTillNSECode(this.GraphKey.Exchange, this.GraphKey.ScripCode);
 
                 if (string.IsNullOrEmpty(this.GraphName))
                 {
-                    this.GraphName = FillZeroTillNSECode(this.avd.Exchange, this.avd.ScripCode);
+                    this.GraphName = FillZeroTillNSECode(this.GraphKey.Exchange, this.GraphKey.ScripCode);
                     scripName = this.GraphName.Split(' ')[0];
                 }
                 else
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
 
                 // For BSE and MCX, the exchange sent in the message is replaced by its OI-feed
-                // name. The key still carries avd.Exchange.
+                // name. The key still carries GraphKey.Exchange.
                 if (this.GraphKey.Exchange == Constants.Instance().Exchange_BSE)
                 {
                     exchange = Constants.Instance().OI_Exchange_BSE;
@@ -209,10 +209,10 @@ namespace Pelralix.TradeTiger.Chart
                 msgtoSend.Append(Constants.PA).Append(Constants.C_COMMA);
                 msgtoSend.Append(Constants.SessionID).Append(Constants.C_COMMA);
                 msgtoSend.Append(number).Append(Constants.C_COMMA);
-                // The key field is the request key, then avd.Exchange, then avd.ScripCode, joined
+                // The key field is the request key, then GraphKey.Exchange, then GraphKey.ScripCode, joined
                 // by C_KEY_SEPARATOR. Fields inside the payload are joined by C_FIELD_SEPARATOR,
                 // and top-level parts by C_COMMA. The message ends with C_NEXT.
-                msgtoSend.Append(Utilities.GetRequestKey(number, exchange)).Append(Constants.C_KEY_SEPARATOR).Append(this.avd.Exchange).Append(Constants.C_KEY_SEPARATOR).Append(this.avd.ScripCode).Append(Constants.C_COMMA);
+                msgtoSend.Append(Utilities.GetRequestKey(number, exchange)).Append(Constants.C_KEY_SEPARATOR).Append(this.GraphKey.Exchange).Append(Constants.C_KEY_SEPARATOR).Append(this.GraphKey.ScripCode).Append(Constants.C_COMMA);
                 msgtoSend.Append(Constants.INSTRUMENT_TYPE).Append(Constants.C_COMMA);
                 msgtoSend.Append(exchange.ToLower()).Append(Constants.C_FIELD_SEPARATOR);
                 msgtoSend.Append(Constants.UserId).Append(Constants.C_FIELD_SEPARATOR);
@@ -339,12 +339,12 @@ namespace Pelralix.TradeTiger.Chart
             {
                 int requestNumber = 3082;
                 string number = requestNumber.ToString();
-                string exchange = this.avd.Exchange;
-                string scripName = FillZeroTillNSECode(this.avd.Exchange, this.avd.ScripCode);
+                string exchange = this.GraphKey.Exchange;
+                string scripName = FillZeroTillNSECode(this.GraphKey.Exchange, this.GraphKey.ScripCode);
 
                 if (string.IsNullOrEmpty(this.GraphName))
                 {
-                    this.GraphName = FillZeroTillNSECode(this.avd.Exchange, this.avd.ScripCode);
+                    this.GraphName = FillZeroTillNSECode(this.GraphKey.Exchange, this.GraphKey.ScripCode);
                     scripName = this.GraphName.Split(' ')[0];
                 }
                 else
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.Chart
                 msgtoSend.Append(Constants.PA).Append(Constants.C_COMMA);
                 msgtoSend.Append(Constants.SessionID).Append(Constants.C_COMMA);
                 msgtoSend.Append(number).Append(Constants.C_COMMA);
-                msgtoSend.Append(requestKey).Append(Constants.C_KEY_SEPARATOR).Append(this.avd.Exchange).Append(Constants.C_KEY_SEPARATOR).Append(this.avd.ScripCode).Append(Constants.C_COMMA);
+                msgtoSend.Append(requestKey).Append(Constants.C_KEY_SEPARATOR).Append(this.GraphKey.Exchange).Append(Constants.C_KEY_SEPARATOR).Append(this.GraphKey.ScripCode).Append(Constants.C_COMMA);
                 msgtoSend.Append(Constants.INSTRUMENT_TYPE).Append(Constants.C_COMMA);
                 msgtoSend.Append(exchange.ToLower()).Append(Constants.C_FIELD_SEPARATOR);
                 msgtoSend.Append(this.OIRequestID).Append(Constants.C_FIELD_SEPARATOR);
@@ -450,11 +450,11 @@ namespace Pelralix.TradeTiger.Chart
                     bek(msgtoSend.ToString());
                 }
 
-                // The instrument key added here is avd's, not the exchange and ScripCode
+                // The instrument key added here is _graphKey's, not the exchange and ScripCode
                 // parameters. Contains keeps the entry from being added twice.
-                if (!this.awt.Contains(this.avd.Exchange + this.avd.ScripCode))
+                if (!this.awt.Contains(this.GraphKey.Exchange + this.GraphKey.ScripCode))
                 {
-                    this.awt.Add(this.avd.Exchange + this.avd.ScripCode);
+                    this.awt.Add(this.GraphKey.Exchange + this.GraphKey.ScripCode);
                 }
             }
             catch (Exception ex)
@@ -520,11 +520,11 @@ namespace Pelralix.TradeTiger.Chart
                     bek(msgtoBroadcast.ToString());
                 }
 
-                // Removes the avd instrument key that subscribe added. It is removed even when no
+                // Removes the _graphKey instrument key that subscribe added. It is removed even when no
                 // bek handler sent the message.
-                if (this.awt.Contains(this.avd.Exchange + this.avd.ScripCode))
+                if (this.awt.Contains(this.GraphKey.Exchange + this.GraphKey.ScripCode))
                 {
-                    this.awt.Remove(this.avd.Exchange + this.avd.ScripCode);
+                    this.awt.Remove(this.GraphKey.Exchange + this.GraphKey.ScripCode);
                 }
             }
             catch (Exception ex)

@@ -194,8 +194,8 @@ namespace Pelralix.TradeTiger.Chart
                                 GeneralEvents.Reference.AddGeneralEvent(this, String.Concat(new string[]
                                 {
                                     "Get latest data retrieve set noOfTickToDisp ", GraphKey.Exchange,
-                                    " graphTimingClass.prIntialDataFilter(false) ", avd.ScripName,
-                                    " ", avd.Periodicity,
+                                    " graphTimingClass.prIntialDataFilter(false) ", GraphKey.ScripName,
+                                    " ", GraphKey.Periodicity,
                                     "   No_Tick_OnScreen_Zoom ", this.noOfTickToDisp.ToString()
                                 }));
                             }
@@ -522,11 +522,11 @@ namespace Pelralix.TradeTiger.Chart
                                         String.Concat("Error in prUpdateCompareChartBuffer 3: ", e.ToString()));
                                 }
                             }
-                            else if (avd.GraphDataType == Constants.GraphDataType.Tick)
+                            else if (GraphKey.GraphDataType == Constants.GraphDataType.Tick)
                             {
                                 try
                                 {
-                                    TablesUtilities.prUpdateCompareChartBuffer(chartBuffer, avd);
+                                    TablesUtilities.prUpdateCompareChartBuffer(chartBuffer, _graphKey);
                                     if (graphKey is not null)
                                     {
                                         if (graphKey.ScripName == chartBuffer.GraphKey.ScripName)
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                if (avd.GraphDataType == Constants.GraphDataType.Intraday || avd.GraphDataType == Constants.GraphDataType.Daily)
+                if (GraphKey.GraphDataType == Constants.GraphDataType.Intraday || GraphKey.GraphDataType == Constants.GraphDataType.Daily)
                 {
                     if (this.YesTrader)
                         this.prYesClockPr();

@@ -530,12 +530,12 @@ namespace Pelralix.TradeTiger.Chart
 
                             PriceDetails oPriceDetails = new PriceDetails();
 
-                            oPriceDetails.ScripCode = avd.ScripCode;
+                            oPriceDetails.ScripCode = GraphKey.ScripCode;
                             oPriceDetails.BuySell = buysellType;
 
                             // The order window opens pre-filled with the last traded price of
-                            // avd's scrip.
-                            oPriceDetails.Price = GetLastTradedPrice(avd);
+                            // _graphKey's scrip.
+                            oPriceDetails.Price = GetLastTradedPrice(_graphKey);
 
                             oPriceDetails.OpenOrderWindow(buysellType, odrType, false);
                         }

@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.Chart
                     // product, and any other data type gives Intraday.
                     if (!isShortCut)
                     {
-                        Constants.GraphDataType dataType = this.avd.DataType;
+                        Constants.GraphDataType dataType = this.GraphKey.DataType;
                         if (dataType == Constants.GraphDataType.Eod || dataType == Constants.GraphDataType.Hod)
                         {
                             if (this.Exchange.Equals("MCX") || this.Exchange.Equals("BSECD"))
@@ -322,9 +322,9 @@ namespace Pelralix.TradeTiger.Chart
                         PriceDetails priceDetails = CommonFunctions.GetPriceObject();
                         if (priceDetails != null)
                         {
-                            priceDetails.ExchangeSegment = this.avd.Exchange;
+                            priceDetails.ExchangeSegment = this.GraphKey.Exchange;
                             priceDetails.OrderType = buySellType;
-                            priceDetails.cmCode = this.GetScripCode(this.avd);
+                            priceDetails.cmCode = this.GetScripCode(this.GraphKey);
                             priceDetails.Exchange = graphBaseContainer.oDataHelper.Exchange;
                             priceDetails.RPE = graphBaseContainer.oDataHelper.RPE;
                             priceDetails.isFrmChart = true;

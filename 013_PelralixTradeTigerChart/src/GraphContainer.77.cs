@@ -283,9 +283,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     string date = GraphHelper.ConvertToDateTime(Constants.ExchangeTime).ToString("ddMMyyyyHH:mm:ss");
                     string cmd = string.Empty;
-                    // The ticker comes from avd here, not from GraphKey as in the other delete
+                    // The ticker comes from _graphKey here, not from GraphKey as in the other delete
                     // paths.
-                    cmd = GraphHelper.GetTicker(GraphHelper.GetExchange(avd));
+                    cmd = GraphHelper.GetTicker(GraphHelper.GetExchange(_graphKey));
                     cmd += UserActivity.Delimiter + (int)UserAnalysis.UserAction.TradeCancel + UserActivity.Delimiter;
                     cmd += list.ToolType + UserActivity.Delimiter + date + UserActivity.Delimiter + list.BrokerOrderID + "|LTP;" + "0.00";
                     GeneralErrors.Write(GeneralEvents.Reference, this, GeneralMessage.Inform("SendingTradeCancelUAT", cmd));

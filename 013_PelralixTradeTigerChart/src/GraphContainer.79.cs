@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.Chart
                     // The value chosen by this branch is overwritten just below with the
                     // TemplateName mapping. So for the anchor, the category/time switch has no
                     // effect on the result.
-                    if (avd.CurrGraphDataType == Constants.GraphDataType.category)
+                    if (GraphKey.CurrGraphDataType == Constants.GraphDataType.category)
                     {
                         by = ChangeValueToPixelCoordinateCenter(Convert.ToInt32(a.x0),
                                                                 string.Empty);
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             a.TemplateName);
                     cm = ChangeValueToPixelCoordinateCenter(a.y0, @as);
                     e = new PointF(by, cm);
-                    if (avd.CurrGraphDataType == Constants.GraphDataType.category)
+                    if (GraphKey.CurrGraphDataType == Constants.GraphDataType.category)
                     {
                         by = ChangeValueToPixelCoordinateCenter(Convert.ToInt32(a.x1),
                                                                 string.Empty);
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     cm = ChangeValueToPixelCoordinateCenter(a.y1, @as);
                     x = new PointF(by, cm);
-                    if (avd.CurrGraphDataType == Constants.GraphDataType.category)
+                    if (GraphKey.CurrGraphDataType == Constants.GraphDataType.category)
                     {
                         by = ChangeValueToPixelCoordinateCenter(Convert.ToInt32(a.x2),
                                                                 string.Empty);

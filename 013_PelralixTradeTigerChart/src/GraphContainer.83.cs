@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.Chart
     {
       // Reference comparison: the link is forwarded only when the key is a different object from
       // this chart's own key and a handler is attached.
-      if ((object) this.avd != (object) pGraphLinkKey && this.axn != null)
+      if ((object) this.GraphKey != (object) pGraphLinkKey && this.axn != null)
         this.axn(pGraphLinkKey);
     }
     private void OnGraphLinkByExchange(Pelralix.TradeTiger.Global.GraphKey pGraphLinkKey)

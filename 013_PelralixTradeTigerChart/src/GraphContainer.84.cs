@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                     }
 
-                                    if (avd.DataType == Constants.GraphDataType.TimeFrame)
+                                    if (GraphKey.DataType == Constants.GraphDataType.TimeFrame)
                                     {
                                         ChartBuffer dailyBuffer = this.GetChartBuffer();
                                         DateTime today = DateTime.Now;
@@ -185,9 +185,9 @@ namespace Pelralix.TradeTiger.Chart
                                     // A PE band is kept only for the two exchange values "#XF#"
                                     // and "#XF#-F-". For any other exchange it is unloaded and
                                     // marked as a failed load.
-                                    if (avd.Exchange != "#XF#")
+                                    if (GraphKey.Exchange != "#XF#")
                                     {
-                                        if (avd.Exchange != "#XF#-F-")
+                                        if (GraphKey.Exchange != "#XF#-F-")
                                         {
                                             study.UnloadIndicator();
                                             result = false;
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.Chart
 
                                     // Time-frame charts feed the PE band from the daily buffer
                                     // instead of the live items.
-                                    if (avd.DataType == Constants.GraphDataType.TimeFrame)
+                                    if (GraphKey.DataType == Constants.GraphDataType.TimeFrame)
                                     {
                                         containerGDI = this.GetChartBuffer().ChartData.GraphDataItems;
                                     }
@@ -227,11 +227,11 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 // A PE band with no lastDateItem entries has never
                                                 // been fed. In that case the data is re-read from
-                                                // ChartBuffer, and the result of GetScripCode(avd)
+                                                // ChartBuffer, and the result of GetScripCode(_graphKey)
                                                 // is discarded.
                                                 if (study.lastDateItem.Count == 0)
                                                 {
-                                                    this.GetScripCode(avd);
+                                                    this.GetScripCode(_graphKey);
                                                     containerGDI = this.ChartBuffer.ChartData.GraphDataItems;
                                                 }
                                             }
@@ -430,11 +430,11 @@ namespace Pelralix.TradeTiger.Chart
                                                 return true;
                                             }
 
-                                            if (avd.DataType == Constants.GraphDataType.RealTime || avd.DataType == Constants.GraphDataType.ReplayData)
+                                            if (GraphKey.DataType == Constants.GraphDataType.RealTime || GraphKey.DataType == Constants.GraphDataType.ReplayData)
                                             {
                                                 Pelralix.TradeTiger.Indicators.TrendingOI trendingOI = study as Pelralix.TradeTiger.Indicators.TrendingOI;
-                                                string oiScripCode = this.GetScripCode(avd).Trim();
-                                                string oiInterval = avd.Exchange;
+                                                string oiScripCode = this.GetScripCode(_graphKey).Trim();
+                                                string oiInterval = GraphKey.Exchange;
 
                                                 // The intraday intervals are mapped to the keys the
                                                 // trending OI list uses: "MIN_5" goes to "DAY_1" and
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     {
                                                         if (ichimoku != null)
                                                         {
-                                                            ichimoku.GraphKey = avd;
+                                                            ichimoku.GraphKey = _graphKey;
                                                         }
                                                         study.EnableHandlerForCalculation();
                                                     }
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     Pelralix.TradeTiger.Indicators.Ichimoku ichimoku = study as Pelralix.TradeTiger.Indicators.Ichimoku;
                                                     if (ichimoku != null && this.GraphKey.Interval != "DAY_1")
                                                     {
-                                                        ichimoku.GraphKey = avd;
+                                                        ichimoku.GraphKey = _graphKey;
                                                         ichimoku.ChartBaseData = ChartBaseData;
                                                         study.EnableHandlerForCalculation();
                                                     }
@@ -582,10 +582,10 @@ namespace Pelralix.TradeTiger.Chart
                                                 // and takes only the market type and symbol of the
                                                 // compared scrip. The exchange and scrip code checks
                                                 // that follow therefore read that copy.
-                                                GraphKey compareKey = new GraphKey(avd.ToString());
+                                                GraphKey compareKey = new GraphKey(GraphKey.ToString());
                                                 compareKey.MarketType = compareChart.GraphKey.MarketType;
                                                 compareKey.Symbol = compareChart.GraphKey.Symbol;
-                                                if (compareKey.Exchange == avd.Exchange && compareKey.ScripCode == avd.ScripCode)
+                                                if (compareKey.Exchange == GraphKey.Exchange && compareKey.ScripCode == GraphKey.ScripCode)
                                                 {
                                                     Pelralix.TradeTiger.Indicators.CompareChart loadedChart = compareChart;
                                                     if (loadedChart != null && loadedChart.GraphKey.Symbol == this.GraphKey.ScripCode && loadedChart.GraphKey.MarketType.ToString() == this.GraphKey.Exchange)
@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 {
                                                     if (ichimoku != null)
                                                     {
-                                                        ichimoku.GraphKey = avd;
+                                                        ichimoku.GraphKey = _graphKey;
                                                     }
                                                     study.EnableHandlerForCalculation();
                                                 }

@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Chart
                                                                 // After each tick Ichimoku is given the total count
                                                                 // and its data items are rebuilt, and the candle
                                                                 // plotter is refreshed to show the change.
-                                                                ichimoku.SetTotalCount(avd);
+                                                                ichimoku.SetTotalCount(_graphKey);
                                                                 ichimoku.SetIchimokuDataItems();
                                                             }
                                                             this.RefreshCandlePlotter();

@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // The record window is reset only when the study's mode is realtime, so the
                     // Ichimoku pane starts with room for its forward-shifted lines.
-                    if (avd.Mode == DataModeFields.BSE_MOD_REALTIME)
+                    if (GraphKey.Mode == DataModeFields.BSE_MOD_REALTIME)
                     {
                         SetRecordForIchimokuAdd();
                     }

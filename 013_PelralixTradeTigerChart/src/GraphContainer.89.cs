@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.Chart
                                         Ichimoku curObjIchimoku = curIndicatorObj as Ichimoku;
                                         if (curObjIchimoku != null)
                                         {
-                                            curObjIchimoku.graphType = avd;
+                                            curObjIchimoku.graphType = _graphKey;
                                         }
                                         curIndicatorObj.HouseKeepingWork();
                                         CountryFlag();
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Chart
                                 Ichimoku curObjIchimoku = curIndicatorObj as Ichimoku;
                                 if (curObjIchimoku != null)
                                 {
-                                    curObjIchimoku.graphType = avd;
+                                    curObjIchimoku.graphType = _graphKey;
                                 }
                                 curIndicatorObj.HouseKeepingWork();
                                 this.CountryFlag();

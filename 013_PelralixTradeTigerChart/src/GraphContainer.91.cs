@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.Chart
                     // The data record is released using the TrendingOI's instrument type and its
                     // underlying exchange and scrip, together with this chart's own exchange and
                     // scrip.
-                    DataUpdate.RemoveRecord(this, avd.ExchangeCode, avd.ScripCode,
+                    DataUpdate.RemoveRecord(this, GraphKey.ExchangeCode, GraphKey.ScripCode,
                         trendingOI.InstrumentType,
                     trendingOI.UnderLyingExchange,
                     trendingOI.UnderLyingScrip);

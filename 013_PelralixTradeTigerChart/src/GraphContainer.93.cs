@@ -295,8 +295,8 @@ namespace Pelralix.TradeTiger.Chart
                     else if (data[(BaseKey.Exchange + BaseKey.Scrip + expiry + scripList)].First().BufferTime == time.ToolTimeFloor() &&
                         data[(BaseKey.Exchange + BaseKey.Scrip + expiry + scripList)].First().BarTime == opt)
                     {
-                        // This branch plots with avd's exchange and scrip instead of BaseKey's.
-                        PlotSnapShotData(avd.Exchange, avd.Scrip, expiry, scripList, isOIChange);
+                        // This branch plots with _graphKey's exchange and scrip instead of BaseKey's.
+                        PlotSnapShotData(GraphKey.Exchange, GraphKey.Scrip, expiry, scripList, isOIChange);
                     }
                     else
                     {

@@ -535,9 +535,9 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			// Only company and exchange are compared, so a study matches the current symbol
 			// regardless of any other symbol fields.
-			if (oisrStudyData.Symbol.CompanyShortName == this.avd.CompanyShortName)
+			if (oisrStudyData.Symbol.CompanyShortName == this.GraphKey.CompanyShortName)
 			{
-				return oisrStudyData.Symbol.Exchange == this.avd.Exchange;
+				return oisrStudyData.Symbol.Exchange == this.GraphKey.Exchange;
 			}
 			return false;
 		}

@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The data already reaches the previous trading day, so no download is
                             // needed and a refresh is raised instead. Data newer than that day
                             // triggers neither path.
-                            GraphEvents.FireFullBandRefresh(true, this.avd.Exchange, this.avd.Token);
+                            GraphEvents.FireFullBandRefresh(true, this.GraphKey.Exchange, this.GraphKey.Token);
                         }
                     }
                     else

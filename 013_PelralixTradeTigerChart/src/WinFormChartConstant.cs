@@ -859,7 +859,11 @@ namespace Pelralix.TradeTiger.Chart
             XLTOption,
             TradeHunterCalls,
             TradeHunterLevelCalls,
-            ASTV
+            ASTV,
+            // The drawing panel's own modes (GraphContainer: it starts in Write, with None as the
+            // previous mode until one is recorded).
+            Write,
+            None
         };
 
         #region Enum
