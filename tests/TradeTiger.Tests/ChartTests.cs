@@ -15,6 +15,12 @@ namespace TradeTiger.Tests
     using ChartSettings = Pelralix.TradeTiger.Global.ChartSettings;
     using PFLevelData = Pelralix.TradeTiger.Global.PFLevelData;
     using ToolType = Pelralix.TradeTiger.Global.Constants.ToolType;
+    using GraphTemplate = Pelralix.TradeTiger.Chart.GraphTemplate;
+    using GraphObject = Pelralix.TradeTiger.Chart.GraphObject;
+    using CompSettings = Pelralix.TradeTiger.Chart.CompSettings;
+    using WinFormChartConstant = Pelralix.TradeTiger.Chart.WinFormChartConstant;
+    using ToolMenus = Pelralix.TradeTiger.Global.ToolMenus;
+    using GraphDataType = Pelralix.TradeTiger.Global.Constants.GraphDataType;
 
     public class ChartTests
     {
@@ -133,6 +139,43 @@ namespace TradeTiger.Tests
             Assert.Equal(System.Drawing.Drawing2D.DashStyle.Dot, fork.Style);
             Assert.Equal(2f, fork.Thickness);
             Assert.Equal(new[] { "1 Min", "5 Min" }, fork.IntervalsReplication);
+        }
+
+        // A chart template is saved as the chart builds it and loaded back the way the chart reads
+        // it (binary, as LoadGraphTemplate does): interval, lines, panes and tool menus come back.
+        [Fact]
+        public void AChartTemplateSavedAndLoadedKeepsItsIntervalLinesPanesAndToolMenus()
+        {
+            CompSettings.CompMenuInfo = new System.Collections.ObjectModel.ObservableCollection<ToolMenus>
+            {
+                new ToolMenus { Group = "Lines", Tool = "Trend Line", ToolID = "TL", ToolImageURL = "tl.png" }
+            };
+            GraphTemplate template = new GraphTemplate(GraphDataType.IntraDay, WinFormChartConstant.GraphIntervalType.INTRADAY, "5",
+                true, false, true, false, 30, true, null, IsPrevCloseLineVisible: false, ToolMenudirection: "Left");
+            template.arr_New.Add(new GraphObject("RSI_2", "RSI", false, true, WinFormChartConstant.GraphType.Line, "PRICEBAR_1", null,
+                2, 1, System.Drawing.Color.Green, System.Drawing.Color.Red, true, 1f, 1f, 1, 1, null, 0f, 0));
+
+            // The template holds copies of the shared tool menus: renaming its own leaves the shared list as it was.
+            template.ocToolMenus[0].Tool = "Renamed";
+            Assert.Equal("Trend Line", CompSettings.CompMenuInfo[0].Tool);
+
+            var stream = new System.IO.MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, template);
+            stream.Position = 0;
+            GraphTemplate loaded = (GraphTemplate)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+
+            Assert.Equal(WinFormChartConstant.GraphIntervalType.INTRADAY, loaded.GRAPHInterval_TYPE);
+            Assert.Equal("5", loaded.GraphInterval);
+            Assert.Equal(30, loaded.NOofDaysinXYRange);
+            Assert.True(loaded.IsCorpActRequired);
+            Assert.True(loaded.IsHorzontalLineEnabled);
+            Assert.False(loaded.IsVerticalLineEnabled);
+            Assert.False(loaded.IsPrevCloseLineVisible);
+            Assert.Equal("Left", loaded.ToolMenudirection);
+            Assert.Equal("Renamed", Assert.Single(loaded.ocToolMenus).Tool);
+            GraphObject pane = Assert.Single(loaded.arr_New);
+            Assert.Equal("RSI_2", pane.GraphName);
+            Assert.Equal(System.Drawing.Color.Green, pane.UpColor);
         }
     }
 }

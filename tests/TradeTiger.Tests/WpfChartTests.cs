@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.WpfChart.PatternFinder;
@@ -96,6 +97,67 @@ namespace TradeTiger.Tests
 
             Assert.True(Bullish.GapUp(series, 1, 0));
             Assert.Empty(finder.ResultPatternList);
+        }
+
+        // The symbols drawn on a WPF chart are saved under the chart's name and come back when a
+        // chart of that name opens; a damaged file is dropped, and the chart opens with none.
+        // The program's folder ends with a separator, as the symbol paths expect; the test host's
+        // does not, so the steps run in a domain whose folder is given as the program has it.
+        [Fact]
+        public void TheSymbolsDrawnOnAChartAreSavedUnderItsNameAndComeBackWhenItOpens()
+        {
+            AppDomain domain = ProgramFolderDomain();
+            try
+            {
+                domain.DoCallBack(SaveAndReopenSymbols);
+                Assert.Equal(new object[] { "Buy", "Note" }, (object[])domain.GetData("reopened"));
+                Assert.Equal(0, (int)domain.GetData("other"));
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        [Fact]
+        public void ADamagedSymbolFileIsDeletedAndTheChartOpensWithNoSymbols()
+        {
+            AppDomain domain = ProgramFolderDomain();
+            try
+            {
+                domain.DoCallBack(ReopenDamagedSymbols);
+                Assert.Equal(0, (int)domain.GetData("reopened"));
+                Assert.False((bool)domain.GetData("fileLeft"));
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        private static AppDomain ProgramFolderDomain()
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            return AppDomain.CreateDomain("symbols", null, new AppDomainSetup { ApplicationBase = folder });
+        }
+
+        private static void SaveAndReopenSymbols()
+        {
+            string name = "SymbolsTest" + Guid.NewGuid().ToString("N");
+            var symbols = new Pelralix.TradeTiger.WpfChart.SymbolCollection(name);
+            symbols.DicSymbols["20240102"] = new List<object> { "Buy", "Note" };
+            symbols.SerializeSymbols(name);
+
+            var reopened = new Pelralix.TradeTiger.WpfChart.SymbolCollection(name);
+            AppDomain.CurrentDomain.SetData("reopened", reopened.DicSymbols["20240102"].ToArray());
+            AppDomain.CurrentDomain.SetData("other", new Pelralix.TradeTiger.WpfChart.SymbolCollection(name + "Other").DicSymbols.Count);
+        }
+
+        private static void ReopenDamagedSymbols()
+        {
+            string name = "SymbolsTest" + Guid.NewGuid().ToString("N");
+            var symbols = new Pelralix.TradeTiger.WpfChart.SymbolCollection(name);
+            symbols.DicSymbols["20240102"] = new List<object> { "Buy" };
+            symbols.SerializeSymbols(name);
+            string file = System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*" + name + "*", System.IO.SearchOption.AllDirectories)[0];
+            System.IO.File.WriteAllText(file, "not a symbol file");
+
+            AppDomain.CurrentDomain.SetData("reopened", new Pelralix.TradeTiger.WpfChart.SymbolCollection(name).DicSymbols.Count);
+            AppDomain.CurrentDomain.SetData("fileLeft", System.IO.File.Exists(file));
         }
     }
 }
