@@ -663,17 +663,17 @@ namespace Pelralix.TradeTiger.Chart
 
                             // The first three parameters are ordered as AverageType, Period,
                             // Source. For example, "Simple,14,Close" gives Simple, 14 and Close.
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[2]));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[2]));
                             // Period is passed as raw text, not parsed, so a non-numeric value
                             // fails here. Only the StudyParameter check would stop it; nothing
                             // else in this method does.
-                            bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), strParaArray[1]));
-                            bResult = oStudy.Parameters.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), strParaArray[1]));
+                            bResult = oStudy.Parameter.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
                             // The ADX level lines are fixed at 40 and 20, and are not read from
                             // StudyParam.
-                            bResult = oStudy.Parameters.SetValue("UpperLevel", new StudyParameter(typeof(float), 40));
-                            bResult = oStudy.Parameters.SetValue("LowerLevel", new StudyParameter(typeof(float), 20));
-                            bResult = oStudy.Parameters.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
+                            bResult = oStudy.Parameter.SetValue("UpperLevel", new StudyParameter(typeof(float), 40));
+                            bResult = oStudy.Parameter.SetValue("LowerLevel", new StudyParameter(typeof(float), 20));
+                            bResult = oStudy.Parameter.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -685,11 +685,11 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.DoubleAverage1);
                             oStudy.ChangeProperties(PropertyHolder.Default);
 
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[4]));
-                            bResult = oStudy.Parameters.SetValue("Period1", new StudyParameter(typeof(int), strParaArray[1]));
-                            bResult = oStudy.Parameters.SetValue("AverageType1", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
-                            bResult = oStudy.Parameters.SetValue("Period2", new StudyParameter(typeof(int), strParaArray[3]));
-                            bResult = oStudy.Parameters.SetValue("AverageType2", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[2])));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[4]));
+                            bResult = oStudy.Parameter.SetValue("Period1", new StudyParameter(typeof(int), strParaArray[1]));
+                            bResult = oStudy.Parameter.SetValue("AverageType1", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("Period2", new StudyParameter(typeof(int), strParaArray[3]));
+                            bResult = oStudy.Parameter.SetValue("AverageType2", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[2])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -703,8 +703,8 @@ namespace Pelralix.TradeTiger.Chart
                             oStudy.ChangeProperties(PropertyHolder.Default);
                             // The fields are read in swapped order: Start1 comes from field 1, and
                             // Start2 from field 0.
-                            bool bResult = oStudy.Parameters.SetValue("ParabolicSARStart1", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("ParabolicSARStart2", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
+                            bool bResult = oStudy.Parameter.SetValue("ParabolicSARStart1", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("ParabolicSARStart2", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -715,8 +715,8 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.CCI);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
+                            bool bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -727,9 +727,9 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.ATR);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
+                            bool bResult = oStudy.Parameter.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -742,10 +742,10 @@ namespace Pelralix.TradeTiger.Chart
                             oStudy.ChangeProperties(PropertyHolder.Default);
                             // Supertrend always uses a simple average. The ATR fields come in the
                             // order period, multiplier, source.
-                            bool bResult = oStudy.Parameters.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.AverageType.Simple));
-                            bResult = oStudy.Parameters.SetValue("ATRPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
-                            bResult = oStudy.Parameters.SetValue("ATRMultiplier", new StudyParameter(typeof(float), float.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[2]));
+                            bool bResult = oStudy.Parameter.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.AverageType.Simple));
+                            bResult = oStudy.Parameter.SetValue("ATRPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("ATRMultiplier", new StudyParameter(typeof(float), float.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[2]));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -759,9 +759,9 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.AverageSimple1);
                             oStudy.ChangeProperties(PropertyHolder.Default);
 
-                            bool bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
-                            bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[2]));
+                            bool bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[2]));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -772,12 +772,12 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.AverageSimple1);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
+                            bool bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
                             // PR is built as a simple-average study, then retagged as the PR type.
                             // Its fields are Source, AverageType, Period.
-                            oStudy.StudyType = Constants.StudyType.PR;
+                            oStudy.Study = Constants.StudyType.PR;
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -789,10 +789,10 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.Bollingar);
                             oStudy.ChangeProperties(PropertyHolder.Default);
 
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[3]));
-                            bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
-                            bResult = oStudy.Parameters.SetValue("BandWidth", new StudyParameter(typeof(float), float.Parse(strParaArray[2])));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[3]));
+                            bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("BandWidth", new StudyParameter(typeof(float), float.Parse(strParaArray[2])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -809,13 +809,13 @@ namespace Pelralix.TradeTiger.Chart
                             // KST needs at least seven fields. Field 6 is the source, fields 5 to
                             // 2 are ROC periods 1 to 4, field 1 is Periods, and field 0 is the
                             // smoothing type.
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[6]));
-                            bResult = oStudy.Parameters.SetValue("ROCPeriod1", new StudyParameter(typeof(int), int.Parse(strParaArray[5])));
-                            bResult = oStudy.Parameters.SetValue("ROCPeriod2", new StudyParameter(typeof(int), int.Parse(strParaArray[4])));
-                            bResult = oStudy.Parameters.SetValue("ROCPeriod3", new StudyParameter(typeof(int), int.Parse(strParaArray[3])));
-                            bResult = oStudy.Parameters.SetValue("ROCPeriod4", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[6]));
+                            bResult = oStudy.Parameter.SetValue("ROCPeriod1", new StudyParameter(typeof(int), int.Parse(strParaArray[5])));
+                            bResult = oStudy.Parameter.SetValue("ROCPeriod2", new StudyParameter(typeof(int), int.Parse(strParaArray[4])));
+                            bResult = oStudy.Parameter.SetValue("ROCPeriod3", new StudyParameter(typeof(int), int.Parse(strParaArray[3])));
+                            bResult = oStudy.Parameter.SetValue("ROCPeriod4", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -830,14 +830,14 @@ namespace Pelralix.TradeTiger.Chart
                             // MACD takes seven fields, paired as type then period. For example,
                             // "Exponential,9,Exponential,12,Exponential,26,Close" gives smoothing
                             // 9, fast 12 and slow 26.
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[6]));
-                            bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
-                            bResult = oStudy.Parameters.SetValue("FastPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[3])));
-                            bResult = oStudy.Parameters.SetValue("FastAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("SlowPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[5])));
-                            bResult = oStudy.Parameters.SetValue("SlowAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[4])));
-                            bResult = oStudy.Parameters.SetValue("ShowHistogram", new StudyParameter(typeof(bool), false));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[6]));
+                            bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("FastPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[3])));
+                            bResult = oStudy.Parameter.SetValue("FastAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("SlowPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[5])));
+                            bResult = oStudy.Parameter.SetValue("SlowAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[4])));
+                            bResult = oStudy.Parameter.SetValue("ShowHistogram", new StudyParameter(typeof(bool), false));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -852,13 +852,13 @@ namespace Pelralix.TradeTiger.Chart
                             // MACDHistogram reads its pairs in the reverse order from MACD: the
                             // slow pair is fields 0 and 1, and the smoothing pair is fields 4 and
                             // 5.
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[6]));
-                            bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[5])));
-                            bResult = oStudy.Parameters.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[4])));
-                            bResult = oStudy.Parameters.SetValue("FastPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[3])));
-                            bResult = oStudy.Parameters.SetValue("FastAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("SlowPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("SlowAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[6]));
+                            bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[5])));
+                            bResult = oStudy.Parameter.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[4])));
+                            bResult = oStudy.Parameter.SetValue("FastPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[3])));
+                            bResult = oStudy.Parameter.SetValue("FastAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("SlowPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("SlowAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -872,10 +872,10 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.ROC);
                             oStudy.ChangeProperties(PropertyHolder.Default);
 
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[3]));
-                            bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[3]));
+                            bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -887,15 +887,15 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.RSI);
                             oStudy.ChangeProperties(PropertyHolder.Default);
 
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[3]));
-                            bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[3]));
+                            bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("SmoothingAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[0])));
                             // The level values are boxed doubles, such as 60d, although the
                             // parameter type is float. Other cases pass ints, such as 40 and 20.
-                            bResult = oStudy.Parameters.SetValue("UpperLevel", new StudyParameter(typeof(float), 60d));
-                            bResult = oStudy.Parameters.SetValue("LowerLevel", new StudyParameter(typeof(float), 40d));
-                            bResult = oStudy.Parameters.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
+                            bResult = oStudy.Parameter.SetValue("UpperLevel", new StudyParameter(typeof(float), 60d));
+                            bResult = oStudy.Parameter.SetValue("LowerLevel", new StudyParameter(typeof(float), 40d));
+                            bResult = oStudy.Parameter.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -907,13 +907,13 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.Stochastic);
                             oStudy.ChangeProperties(PropertyHolder.Default);
 
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[3]));
-                            bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("KPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
-                            bResult = oStudy.Parameters.SetValue("UpperLevel", new StudyParameter(typeof(float), 80d));
-                            bResult = oStudy.Parameters.SetValue("LowerLevel", new StudyParameter(typeof(float), 20));
-                            bResult = oStudy.Parameters.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[3]));
+                            bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("KPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("UpperLevel", new StudyParameter(typeof(float), 80d));
+                            bResult = oStudy.Parameter.SetValue("LowerLevel", new StudyParameter(typeof(float), 20));
+                            bResult = oStudy.Parameter.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -924,9 +924,9 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.XLTIVolatile);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
-                            bResult = oStudy.Parameters.SetValue("FastPeriod", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("SlowPeriod", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[2])));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
+                            bResult = oStudy.Parameter.SetValue("FastPeriod", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("SlowPeriod", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[2])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -938,8 +938,8 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.ThreeLevelZZSemafor);
                             oStudy.ChangeProperties(PropertyHolder.Default);
                             // The source is fixed to "Close". Only the depth comes from field 0.
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), "Close"));
-                            bResult = oStudy.Parameters.SetValue("Depth", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), "Close"));
+                            bResult = oStudy.Parameter.SetValue("Depth", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -950,7 +950,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.GannHiLo);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
+                            bool bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -961,8 +961,8 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.KeltnerChannel);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
-                            bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), "Close"));
+                            bool bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), "Close"));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -975,12 +975,12 @@ namespace Pelralix.TradeTiger.Chart
                             oStudy.ChangeProperties(PropertyHolder.Default);
                             // BBMACD needs six fields but reads only 0, 2, 4 and 5. Both averages
                             // are always exponential.
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[5]));
-                            bResult = oStudy.Parameters.SetValue("FastPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[4])));
-                            bResult = oStudy.Parameters.SetValue("FastAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum("Exponential")));
-                            bResult = oStudy.Parameters.SetValue("SlowPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("SlowAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum("Exponential")));
-                            bResult = oStudy.Parameters.SetValue("BandWidth", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[5]));
+                            bResult = oStudy.Parameter.SetValue("FastPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[4])));
+                            bResult = oStudy.Parameter.SetValue("FastAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum("Exponential")));
+                            bResult = oStudy.Parameter.SetValue("SlowPeriod", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("SlowAverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum("Exponential")));
+                            bResult = oStudy.Parameter.SetValue("BandWidth", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -991,11 +991,11 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.CMO);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[1]));
-                            bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
-                            bResult = oStudy.Parameters.SetValue("UpperLevel", new StudyParameter(typeof(float), 50));
-                            bResult = oStudy.Parameters.SetValue("LowerLevel", new StudyParameter(typeof(float), -50));
-                            bResult = oStudy.Parameters.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[1]));
+                            bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("UpperLevel", new StudyParameter(typeof(float), 50));
+                            bResult = oStudy.Parameter.SetValue("LowerLevel", new StudyParameter(typeof(float), -50));
+                            bResult = oStudy.Parameter.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
  
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -1017,12 +1017,12 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.HLMarker);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[4]));
-                            bResult = oStudy.Parameters.SetValue("Depth", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[3])));
-                            bResult = oStudy.Parameters.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("BandWidth", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("Lookback", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
-                            bResult = oStudy.Parameters.SetValue("ShowLabels", new StudyParameter(typeof(bool), false));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[4]));
+                            bResult = oStudy.Parameter.SetValue("Depth", new StudyParameter(typeof(double), Convert.ToDouble(strParaArray[3])));
+                            bResult = oStudy.Parameter.SetValue("Period", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("BandWidth", new StudyParameter(typeof(int), int.Parse(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("Lookback", new StudyParameter(typeof(int), int.Parse(strParaArray[0])));
+                            bResult = oStudy.Parameter.SetValue("ShowLabels", new StudyParameter(typeof(bool), false));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -1033,7 +1033,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.ADV);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -1044,7 +1044,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.OBV);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -1056,8 +1056,8 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.OISupportresistance);
                             oStudy.ChangeProperties(PropertyHolder.Default);
                             // Both scaling parameters take the same field 0.
-                            bool bResult = oStudy.Parameters.SetValue("Scaling", new StudyParameter(typeof(string), strParaArray[0]));
-                            bResult = oStudy.Parameters.SetValue("OIScaling", new StudyParameter(typeof(string), strParaArray[0]));
+                            bool bResult = oStudy.Parameter.SetValue("Scaling", new StudyParameter(typeof(string), strParaArray[0]));
+                            bResult = oStudy.Parameter.SetValue("OIScaling", new StudyParameter(typeof(string), strParaArray[0]));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -1068,10 +1068,10 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.TrendingOI);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Expiry", new StudyParameter(typeof(string), strParaArray[0]));
-                            bResult = oStudy.Parameters.SetValue("Strike", new StudyParameter(typeof(string), strParaArray[1]));
-                            bResult = oStudy.Parameters.SetValue("OptionType", new StudyParameter(typeof(string), strParaArray[2]));
-                            bResult = oStudy.Parameters.SetValue("Interval", new StudyParameter(typeof(string), strParaArray[3]));
+                            bool bResult = oStudy.Parameter.SetValue("Expiry", new StudyParameter(typeof(string), strParaArray[0]));
+                            bResult = oStudy.Parameter.SetValue("Strike", new StudyParameter(typeof(string), strParaArray[1]));
+                            bResult = oStudy.Parameter.SetValue("OptionType", new StudyParameter(typeof(string), strParaArray[2]));
+                            bResult = oStudy.Parameter.SetValue("Interval", new StudyParameter(typeof(string), strParaArray[3]));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -1082,7 +1082,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.PVT);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
+                            bool bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -1093,9 +1093,9 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.EOM);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
+                            bool bResult = oStudy.Parameter.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }
@@ -1106,12 +1106,12 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy oStudy = StudyCalculator.CreateInstance(Constants.StudyType.MFI);
                             oStudy.ChangeProperties(PropertyHolder.Default);
-                            bool bResult = oStudy.Parameters.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
-                            bResult = oStudy.Parameters.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[1])));
-                            bResult = oStudy.Parameters.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
-                            bResult = oStudy.Parameters.SetValue("UpperLevel", new StudyParameter(typeof(float), 70d));
-                            bResult = oStudy.Parameters.SetValue("LowerLevel", new StudyParameter(typeof(float), 30d));
-                            bResult = oStudy.Parameters.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
+                            bool bResult = oStudy.Parameter.SetValue("Periods", new StudyParameter(typeof(int), int.Parse(strParaArray[2])));
+                            bResult = oStudy.Parameter.SetValue("AverageType", new StudyParameter(typeof(Constants.AverageType), Constants.GetAverageTypeEnum(strParaArray[1])));
+                            bResult = oStudy.Parameter.SetValue("Source", new StudyParameter(typeof(string), strParaArray[0]));
+                            bResult = oStudy.Parameter.SetValue("UpperLevel", new StudyParameter(typeof(float), 70d));
+                            bResult = oStudy.Parameter.SetValue("LowerLevel", new StudyParameter(typeof(float), 30d));
+                            bResult = oStudy.Parameter.SetValue("ShowLevels", new StudyParameter(typeof(bool), true));
 
                             if (oStudy.IsOperational) { oCurrStudy = oStudy; }
                         }

@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // A price action study only adds values when the chart has
                                     // price action bars; with none, its columns are filled by the
                                     // padding below.
-                                    if (gd.GraphName != Constants.PriceActionString || this.chart.PriceActionData.Count != 0)
+                                    if (gd.Name != Constants.PriceActionString || this.chart.PriceActionData.Count != 0)
                                     {
                                         IStudy iStudy = (IStudy)gd.GraphObj;
                                         Dictionary<string, List<ResultData>> resultCollection;

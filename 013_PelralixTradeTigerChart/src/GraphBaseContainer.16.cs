@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.Chart
                     // prefixed with the TNS constant, so "X(5)" shows as TNS + "X". If the text
                     // has no '(', IndexOf returns -1 and Substring throws, which abandons the
                     // whole rebuild.
-                    if ((Constants.StudyType)(WinFormChartConstant.lstLastFourStudies[i] as IStudy).StudyType == Constants.StudyType.TnS)
+                    if ((Constants.StudyType)(WinFormChartConstant.lstLastFourStudies[i] as IStudy).Study == Constants.StudyType.TnS)
 
                     {
 
@@ -933,7 +933,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 }
 
-                else if ((Constants.StudyType)param.StudyType == Constants.StudyType.TnS)
+                else if ((Constants.StudyType)param.Study == Constants.StudyType.TnS)
 
                 {
 

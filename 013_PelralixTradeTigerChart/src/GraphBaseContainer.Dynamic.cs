@@ -36,46 +36,46 @@ namespace Pelralix.TradeTiger.Chart
                 tsATCOrderReport.Visible = false;
                 IgniteUpdateCount = 0;
                 tsUpdate.Text = Constants.SPACE;
-                if (_parent.Mode == WinFormChartConstant.Mode.IgniteLevels || _parent.Mode == WinFormChartConstant.Mode.IgniteCalls
-                    || _parent.Mode == WinFormChartConstant.Mode.ATC || _parent.Mode == WinFormChartConstant.Mode.XLTCalls)
+                if (anz.Mode == WinFormChartConstant.Mode.IgniteLevels || anz.Mode == WinFormChartConstant.Mode.IgniteCalls
+                    || anz.Mode == WinFormChartConstant.Mode.ATC || anz.Mode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     // With the market closed, any active timer is released and playback and
                     // favourites are disabled for these call modes.
                     if (App.IsMarketClosed)
                     {
-                        _parent.DischargeAnyActiveTimer(false);
+                        anz.DischargeAnyActiveTimer(false);
                         tsFavoriteMain.Enabled = false;
                         tsPlay.Enabled = false;
                         tsPause.Enabled = false;
                     }
                     // Subscribers receive the instrument currently shown on the parent chart.
                     if (IgniteMenuRefreshed != null)
-                        IgniteMenuRefreshed(this, GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(_parent));
+                        IgniteMenuRefreshed(this, GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(anz));
                 }
                 else
                 {
                     // When the market is closed and the timer exists but is stopped, a checked
                     // Play re-enables playback. DischargeAnyActiveTimer is passed true here,
                     // unlike the call-mode path above.
-                    if (App.IsMarketClosed && _parent.aTimer != null)
+                    if (App.IsMarketClosed && anz.aTimer != null)
                     {
-                        if (!_parent.aTimer.Enabled)
+                        if (!anz.aTimer.Enabled)
                         {
                             if (tsPlay.Checked)
                             {
-                                _parent.DischargeAnyActiveTimer(true);
+                                anz.DischargeAnyActiveTimer(true);
                                 tsFavoriteMain.Enabled = IsMenuItemAccessible(tsFavoriteMain.Text);
                                 tsPlay.Enabled = true;
                                 tsPause.Enabled = true;
                             }
                         }
                     }
-                    if (_parent.Mode == WinFormChartConstant.Mode.MyAnalysis)
+                    if (anz.Mode == WinFormChartConstant.Mode.MyAnalysis)
                         tsFavoriteMain.Visible = true;
                     else
                         tsFavoriteMain.Visible = false;
                 }
-                if (_parent.Mode == WinFormChartConstant.Mode.IgniteLevels)
+                if (anz.Mode == WinFormChartConstant.Mode.IgniteLevels)
                     tsCopyTo.Visible = true;
                 else
                     tsCopyTo.Visible = false;
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     tsRemoveToolsMain.Visible = true;
                     tsIGTools.Visible = true;
-                    if (_parent.Mode == WinFormChartConstant.Mode.XLTCalls)
+                    if (anz.Mode == WinFormChartConstant.Mode.XLTCalls)
                     {
                         tsGenerateXltCall.Enabled = false;
                         tsUpdateXLT.Enabled = true;
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Outside MyAnalysis this hides favourites, even if the IgniteCalls/ATC branch
                 // above left it enabled. The MyAnalysis branch further down shows it again.
-                if (_parent.Mode != WinFormChartConstant.Mode.MyAnalysis)
+                if (anz.Mode != WinFormChartConstant.Mode.MyAnalysis)
                 {
                     tsChartBookSettingsSub.Visible = false;
                     tsLastViewd10ScripsSub.Visible = false;
@@ -128,24 +128,24 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Drawing tools are available only in the analysis and TradeHunter modes. Every
                 // other mode hides the context-menu drawing items and the matching toolbar items.
-                if (_parent.Mode != WinFormChartConstant.Mode.MyAnalysis && _parent.Mode != WinFormChartConstant.Mode.StockInvestor
-                    && _parent.Mode != WinFormChartConstant.Mode.TradeHunterCalls && _parent.Mode != WinFormChartConstant.Mode.TradeHunterLevelCalls)
+                if (anz.Mode != WinFormChartConstant.Mode.MyAnalysis && anz.Mode != WinFormChartConstant.Mode.StockInvestor
+                    && anz.Mode != WinFormChartConstant.Mode.TradeHunterCalls && anz.Mode != WinFormChartConstant.Mode.TradeHunterLevelCalls)
                 {
-                    _parent.mnuGraph_VerticalLine.Visible = false;
-                    _parent.mnuGraph_HorizontalLine.Visible = false;
-                    _parent.mnuGraph_Text.Visible = false;
-                    _parent.mnuGraph_FreeLine.Visible = false;
-                    _parent.mnuGraph_TrendLine.Visible = false;
-                    _parent.mnuGraph_HorizontalLine.Visible = false;
-                    _parent.mnuGraph_Symbol.Visible = false;
-                    _parent.mnuGraph_RetracementLine.Visible = false;
-                    _parent.mnuGraph_FibFan.Visible = false;
-                    _parent.mnuGraph_FibArc.Visible = false;
-                    _parent.mnuGraph_FibTime.Visible = false;
-                    _parent.mnuGraph_MeasureTool.Visible = false;
-                    _parent.fibonacciExtensionToolStripMenuItem.Visible = false;
-                    _parent.mnuGraph_PitchFork.Visible = false;
-                    _parent.hideUnhideToolsToolStripMenuItem.Visible = false;
+                    anz.mnuGraph_VerticalLine.Visible = false;
+                    anz.mnuGraph_HorizontalLine.Visible = false;
+                    anz.mnuGraph_Text.Visible = false;
+                    anz.mnuGraph_FreeLine.Visible = false;
+                    anz.mnuGraph_TrendLine.Visible = false;
+                    anz.mnuGraph_HorizontalLine.Visible = false;
+                    anz.mnuGraph_Symbol.Visible = false;
+                    anz.mnuGraph_RetracementLine.Visible = false;
+                    anz.mnuGraph_FibFan.Visible = false;
+                    anz.mnuGraph_FibArc.Visible = false;
+                    anz.mnuGraph_FibTime.Visible = false;
+                    anz.mnuGraph_MeasureTool.Visible = false;
+                    anz.fibonacciExtensionToolStripMenuItem.Visible = false;
+                    anz.mnuGraph_PitchFork.Visible = false;
+                    anz.hideUnhideToolsToolStripMenuItem.Visible = false;
                     tsNewsSub.Visible = true;
                     VisibleGlobalToolSub(false);
                     tsPitchForkMain.Visible = false;
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.Chart
                     tsTextMain.Visible = false;
                     toolStripRemoveToolsMain.Visible = false;
                     tsFreeHandMain.Visible = false;
-                    _parent.freeHandToolStripMenuItem.Visible = false;
+                    anz.freeHandToolStripMenuItem.Visible = false;
                 }
                 else
                 {
@@ -163,23 +163,23 @@ namespace Pelralix.TradeTiger.Chart
                     tsSymbolMain.Visible = true;
                     tsTextMain.Visible = true;
                     toolStripRemoveToolsMain.Visible = true;
-                    _parent.mnuGraph_VerticalLine.Visible = true;
-                    _parent.mnuGraph_HorizontalLine.Visible = true;
-                    _parent.mnuGraph_Text.Visible = true;
-                    _parent.mnuGraph_FreeLine.Visible = true;
-                    _parent.mnuGraph_TrendLine.Visible = true;
-                    _parent.mnuGraph_HorizontalLine.Visible = true;
-                    _parent.mnuGraph_Symbol.Visible = true;
-                    _parent.mnuGraph_RetracementLine.Visible = true;
-                    _parent.mnuGraph_FibFan.Visible = true;
-                    _parent.mnuGraph_FibArc.Visible = true;
-                    _parent.mnuGraph_FibTime.Visible = true;
-                    _parent.mnuGraph_MeasureTool.Visible = true;
-                    _parent.fibonacciExtensionToolStripMenuItem.Visible = true;
-                    _parent.hideUnhideToolsToolStripMenuItem.Visible = true;
+                    anz.mnuGraph_VerticalLine.Visible = true;
+                    anz.mnuGraph_HorizontalLine.Visible = true;
+                    anz.mnuGraph_Text.Visible = true;
+                    anz.mnuGraph_FreeLine.Visible = true;
+                    anz.mnuGraph_TrendLine.Visible = true;
+                    anz.mnuGraph_HorizontalLine.Visible = true;
+                    anz.mnuGraph_Symbol.Visible = true;
+                    anz.mnuGraph_RetracementLine.Visible = true;
+                    anz.mnuGraph_FibFan.Visible = true;
+                    anz.mnuGraph_FibArc.Visible = true;
+                    anz.mnuGraph_FibTime.Visible = true;
+                    anz.mnuGraph_MeasureTool.Visible = true;
+                    anz.fibonacciExtensionToolStripMenuItem.Visible = true;
+                    anz.hideUnhideToolsToolStripMenuItem.Visible = true;
                     tsChartBookSettingsSub.Visible = true;
                     tsLastViewd10ScripsSub.Visible = true;
-                    if (_parent.Mode == WinFormChartConstant.Mode.StockInvestor)
+                    if (anz.Mode == WinFormChartConstant.Mode.StockInvestor)
                     {
                         tspredefinedMarketWatchToolStripMenuItemSub.Visible = false;
                         tsSavedMarketWatchSub.Visible = false;
@@ -202,21 +202,21 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     // MyAnalysis overrides the access-based favourites visibility set just above,
                     // so favourites show even when IsMenuItemAccessible returns false.
-                    if (_parent.Mode == WinFormChartConstant.Mode.MyAnalysis)
+                    if (anz.Mode == WinFormChartConstant.Mode.MyAnalysis)
                     {
                         VisibleGlobalToolSub(true);
                         tsFavoriteMain.Visible = true;
                     }
 
 
-                    _parent.mnuGraph_PitchFork.Visible = true;
+                    anz.mnuGraph_PitchFork.Visible = true;
                     tsPitchForkMain.Visible = true;
                     tsFreeHandMain.Visible = true;
-                    _parent.freeHandToolStripMenuItem.Visible = true;
+                    anz.freeHandToolStripMenuItem.Visible = true;
                 }
                 // In the Ignite and XLT call modes, the walk-forward band is shown only while the
                 // market is closed.
-                if (_parent.Mode == WinFormChartConstant.Mode.IgniteCalls || _parent.Mode == WinFormChartConstant.Mode.IgniteLevels || _parent.Mode == WinFormChartConstant.Mode.XLTCalls)
+                if (anz.Mode == WinFormChartConstant.Mode.IgniteCalls || anz.Mode == WinFormChartConstant.Mode.IgniteLevels || anz.Mode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     if (App.IsMarketClosed)
                     {
@@ -236,16 +236,16 @@ namespace Pelralix.TradeTiger.Chart
                 // item needs IgniteLevels mode with XLT access. The XLT item needs XLTCalls mode
                 // with NxtTrendXLT access. The earlier assignments to these items in the access
                 // blocks are always overwritten here.
-                if (_parent.Mode != WinFormChartConstant.Mode.IgniteCalls || !App.HasModuleAccess(Constants.eAccessModule.XLT))
+                if (anz.Mode != WinFormChartConstant.Mode.IgniteCalls || !App.HasModuleAccess(Constants.eAccessModule.XLT))
                 {
-                    if (_parent.Mode == WinFormChartConstant.Mode.IgniteLevels)
+                    if (anz.Mode == WinFormChartConstant.Mode.IgniteLevels)
                     {
                         if (App.HasModuleAccess(Constants.eAccessModule.XLT))
                         {
                             tsUpdateIGLevel.Enabled = true;
                         }
                     }
-                    else if (_parent.Mode == WinFormChartConstant.Mode.XLTCalls)
+                    else if (anz.Mode == WinFormChartConstant.Mode.XLTCalls)
                     {
                         if (App.HasModuleAccess(Constants.eAccessModule.NxtTrendXLT))
                         {
@@ -260,8 +260,8 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     tsRemoveToolsMain.Visible = IsMenuItemAccessible(tsRemoveToolsMain.Text);
                 }
-                else if (_parent.Mode == WinFormChartConstant.Mode.MyAnalysis || _parent.Mode == WinFormChartConstant.Mode.StockInvestor
-                    || _parent.Mode == WinFormChartConstant.Mode.TradeHunterCalls || _parent.Mode == WinFormChartConstant.Mode.TradeHunterLevelCalls)
+                else if (anz.Mode == WinFormChartConstant.Mode.MyAnalysis || anz.Mode == WinFormChartConstant.Mode.StockInvestor
+                    || anz.Mode == WinFormChartConstant.Mode.TradeHunterCalls || anz.Mode == WinFormChartConstant.Mode.TradeHunterLevelCalls)
                 {
                     tsRemoveToolsMain.Visible = true;
                     tsDemandZoneMain.Visible = true;
@@ -293,23 +293,23 @@ namespace Pelralix.TradeTiger.Chart
 
                 // The indicator menus are always shown, whatever the mode hid above. Dynamic
                 // indicators are loaded only when a "GRAPH1" graph exists.
-                _parent.mnuGraph_Study.Visible = true;  //load Indicator menu even if otheres are disabled..
-                if (_parent.graphInstContainer.ContainsKey("GRAPH1"))
-                    _parent.LoadDynamicIndicatorsToMenu("GRAPH1");
-                _parent.mnuVolume.Visible = true; //load Indicator menu even if otheres are disabled..
-                _parent.mnuVolumePlus.Visible = true; //load Indicator menu even if otheres are disabled..
-                _parent.mnuGraph_ModifyStudy.Visible = true;
+                anz.mnuGraph_Study.Visible = true;  //load Indicator menu even if otheres are disabled..
+                if (anz.graphInstContainer.ContainsKey("GRAPH1"))
+                    anz.LoadDynamicIndicatorsToMenu("GRAPH1");
+                anz.mnuVolume.Visible = true; //load Indicator menu even if otheres are disabled..
+                anz.mnuVolumePlus.Visible = true; //load Indicator menu even if otheres are disabled..
+                anz.mnuGraph_ModifyStudy.Visible = true;
                 tsStudyMain1.Visible = IsMenuItemAccessible(tsStudyMain1.Text);
                 tsRemoveStudyMain.Visible = IsMenuItemAccessible(tsRemoveStudyMain.Text);
                 tsModifyStudyMain.Visible = IsMenuItemAccessible(tsModifyStudyMain.Text);
-                _parent.mnuGraph_AddStudy.Visible = true;
-                _parent.mnuGraph_RemoveStudy.Visible = true;
-                _parent.mnuGraph_ModifyStudy.Visible = true;
-                _parent.mnuGraph_HideUnHide.Visible = true;
+                anz.mnuGraph_AddStudy.Visible = true;
+                anz.mnuGraph_RemoveStudy.Visible = true;
+                anz.mnuGraph_ModifyStudy.Visible = true;
+                anz.mnuGraph_HideUnHide.Visible = true;
                 // For each graph whose menu entry is not yet in the hide/unhide list and whose
                 // main graph is not disabled, this applies doHideUnHideMethod with false to the
                 // current last entry of the list. It does nothing when the list is empty.
-                foreach (GraphDesigner gdesigner in _parent.graphInstContainer.Values)
+                foreach (GraphDesigner gdesigner in anz.graphInstContainer.Values)
                 {
                     if (!(tsHideUnHide.DropDownItems.Contains(gdesigner.GetGraphicMenu())))
                     {
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 //this Method is added to add the Delta column in all cases {Status-OPEN, CLOSE, SL, IN}..
                 lstTempCalls.Clear();
-                lstTempCalls = Igniteutils.Instance.GetEntireIgniteHistoryForDelta(GeneralUtilities.GetChartViewType(_parent), vtype);
+                lstTempCalls = Igniteutils.Instance.GetEntireIgniteHistoryForDelta(GeneralUtilities.GetChartViewType(anz), vtype);
                 // Excluded calls are removed before the null check. If the history comes back
                 // null, this loop throws, the exception is logged and no command is raised.
                 foreach (IgniteCallTemp r in ExcludedTempCalls)
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Chart
                     sbNewDataString.Append(lstTempCalls[i].ToString());
                 }
 
-                GeneralEvents.RaiseChartCommandEvent(this, sbNewDataString.ToString() + nClick(_parent).ToString());
+                GeneralEvents.RaiseChartCommandEvent(this, sbNewDataString.ToString() + nClick(anz).ToString());
             }
             catch (Exception ex)
             {
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 //this Method is added to add the Delta column in all cases {Status-Target-1, Target-2, Target-3 or SL}.
                 lstTempCalls.Clear();
-                lstTempCalls = Igniteutils.Instance.GetEntireIgniteHitListHistoryForDelta(GeneralUtilities.GetChartViewType(_parent));
+                lstTempCalls = Igniteutils.Instance.GetEntireIgniteHitListHistoryForDelta(GeneralUtilities.GetChartViewType(anz));
 
                 if (lstTempCalls == null || f_oCurrentHitList == null)
                     return;
@@ -420,8 +420,8 @@ namespace Pelralix.TradeTiger.Chart
                 // character is removed. For example, "…|WEEKLY| |" becomes "…|WEEKLY||". The
                 // string needs at least six fields, or the IndexOutOfRange exception is logged and
                 // no command is raised.
-                string customDataString = nClick(_parent).ToString();
-                if (_parent.Mode == WinFormChartConstant.Mode.IgniteLevels)
+                string customDataString = nClick(anz).ToString();
+                if (anz.Mode == WinFormChartConstant.Mode.IgniteLevels)
                 {
                     string[] TempDataStrings = customDataString.Split(new char[] { '|' });
                     if (Enum.GetNames(typeof(Constants.DailyIntervals)).Contains(TempDataStrings[4]))
@@ -445,21 +445,21 @@ namespace Pelralix.TradeTiger.Chart
         /// strings. If an exception is thrown, the instance is returned with whatever fields were
         /// set before it.
         /// </summary>
-        private IgniteCallTemp nClick(GraphContainer _parent)
+        private IgniteCallTemp nClick(GraphContainer anz)
         {
             IgniteCallTemp objtemp = IgniteCallTemp.GetInstance();
             //For Delta to send from toolbar to TT
             try
             {
-                Tuple<string, string> currentPeriod = GetCurrentPeriod(GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(_parent));
+                Tuple<string, string> currentPeriod = GetCurrentPeriod(GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(anz));
                 // GetCurrentPeriod returns the "to" period in Item1 and the "from" period in
                 // Item2.
                 objtemp.FromPeriod = currentPeriod.Item2;
                 objtemp.ToPeriod = currentPeriod.Item1;
-                objtemp.Interval = GeneralUtilities.GetGraphIntervalTypeDesc(GeneralUtilities.GetChartGraphInterval(GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(_parent)));
-                objtemp.Uploadupload = System.Convert.ToInt16(GeneralUtilities.GetChartGraphIntradayInterval(GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(_parent)));
-                objtemp.AddBarrange = GeneralUtilities.GetAddBarRange(_parent, GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(_parent));
-                objtemp.SetViewType = (byte)(GeneralUtilities.GetChartViewType(_parent));   //Price or Volume
+                objtemp.Interval = GeneralUtilities.GetGraphIntervalTypeDesc(GeneralUtilities.GetChartGraphInterval(GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(anz)));
+                objtemp.Uploadupload = System.Convert.ToInt16(GeneralUtilities.GetChartGraphIntradayInterval(GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(anz)));
+                objtemp.AddBarrange = GeneralUtilities.GetAddBarRange(anz, GeneralUtilities.GetNCComInstrumentFromIndiceScripCode(anz));
+                objtemp.SetViewType = (byte)(GeneralUtilities.GetChartViewType(anz));   //Price or Volume
                 return objtemp;
             }
             catch (Exception ex)

@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.Chart
 						this.SetChartValue();
 
 					}
-					if (Constants.CurrentTools == ToolType.DrawAlertLine || Constants.CurrentTools == ToolType.DrawTimeInstrument)
+					if (Constants.CurrentTools == Constants.ToolType.DrawAlertLine || Constants.CurrentTools == Constants.ToolType.DrawTimeInstrument)
 					{
 						if (IndicatorHelper.CurrentIndicatorType == IndicatorType.Move)
 						{

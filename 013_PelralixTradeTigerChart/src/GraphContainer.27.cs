@@ -104,13 +104,13 @@ namespace Pelralix.TradeTiger.Chart
                         IStudy study_Dp = graphInstContainer[strTagDeliveryPercentage].Graph as IStudy;
                         if (study_Dp != null)
                         {
-                            if (study_Dp.Results != null)
+                            if (study_Dp.ResultData != null)
                             {
                                 // Rebinds the study to the freshly loaded base items and rebuilds
                                 // its result list from its current graph items, so rows from the
                                 // previous instrument are dropped.
                                 study_Dp.BaseItemList = BaseStudy.DataProvider.ItemList;
-                                study_Dp.Results[dpResultKey] = study_Dp.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
+                                study_Dp.ResultData[dpResultKey] = study_Dp.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
                                 lstdpGraphMaster.ForEach(dpGraphMaster =>
                                 {
                                 });
@@ -128,10 +128,10 @@ namespace Pelralix.TradeTiger.Chart
                         IStudy study_Dq = graphInstContainer[strTagDeliveryQuantity].Graph as IStudy;
                         if (study_Dq != null)
                         {
-                            if (study_Dq.Results != null)
+                            if (study_Dq.ResultData != null)
                             {
                                 study_Dq.BaseItemList = BaseStudy.DataProvider.ItemList;
-                                study_Dq.Results[dqResultKey] = study_Dq.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
+                                study_Dq.ResultData[dqResultKey] = study_Dq.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
                                 lstdpGraphMaster.ForEach(dpGraphMaster =>
                                 {
                                 });
@@ -153,15 +153,15 @@ namespace Pelralix.TradeTiger.Chart
                     // another key with one of these names still hides the entry.
                     foreach (KeyValuePair<string, GraphDesigner> keyValue7 in graphInstContainer)
                     {
-                        if (keyValue7.Value.GraphName == strTagOI)
+                        if (keyValue7.Value.Name == strTagOI)
                         {
                             mnuGraph_OI.Visible = false;
                         }
-                        else if (keyValue7.Value.GraphName == advTypeVolatilityQoutes)
+                        else if (keyValue7.Value.Name == advTypeVolatilityQoutes)
                         {
                             mnuGraph_Volatility.Visible = false;
                         }
-                        else if (keyValue7.Value.GraphName == strTagPcr)
+                        else if (keyValue7.Value.Name == strTagPcr)
                         {
                             mnuGraph_PutCallRatio.Visible = false;
                         }
@@ -175,22 +175,22 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         foreach (KeyValuePair<string, GraphDesigner> keyValue1 in graphInstContainer)
                         {
-                            if (keyValue1.Value.GraphName == strTagOI) // this is for options graph
+                            if (keyValue1.Value.Name == strTagOI) // this is for options graph
                             {
                                 IStudy studyForOI = this.graphInstContainer[keyValue1.Key].Graph as IStudy;
                                 if (studyForOI != null)
                                 {
                                     this.PriceDifferenceSubTypeManipulation(studyForOI, false);
-                                    if (studyForOI.Results != null)
+                                    if (studyForOI.ResultData != null)
                                     {
                                         studyForOI.BaseItemList = BaseStudy.DataProvider.ItemList;
-                                        studyForOI.Results[studyForOI.StudyName] = studyForOI.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
+                                        studyForOI.ResultData[studyForOI.StudyName] = studyForOI.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
                                         if (dicAdvOptions.ContainsKey(studyForOI.StudyName))
                                         {
                                             // Saved visibility is applied only when the rebuilt
                                             // result list has rows; an empty list keeps the
                                             // defaults.
-                                            if (studyForOI.Results[studyForOI.StudyName].Count > 0)
+                                            if (studyForOI.ResultData[studyForOI.StudyName].Count > 0)
                                             {
                                                 foreach (string indicator in dicAdvOptions[studyForOI.StudyName].Keys)
                                                 {
@@ -216,14 +216,14 @@ namespace Pelralix.TradeTiger.Chart
                                                             // The bound is checked against the ItemKey list but
                                                             // the write goes to the StudyName list; the two
                                                             // lists can differ in length.
-                                                            if (studyForOI.Results[studyForOI.ItemKey].Count > id)
+                                                            if (studyForOI.ResultData[studyForOI.ItemKey].Count > id)
                                                             {
-                                                                if (studyForOI.Results[studyForOI.StudyName].Count > 0)
+                                                                if (studyForOI.ResultData[studyForOI.StudyName].Count > 0)
                                                                 {
                                                                     // Convert.ToBoolean accepts only "True"/"False" text
                                                                     // (any case); any other stored value throws and is
                                                                     // logged per indicator.
-                                                                    studyForOI.Results[studyForOI.StudyName][id].IndicatorVisible = Convert.ToBoolean(dicAdvOptions[studyForOI.StudyName][indicator]);
+                                                                    studyForOI.ResultData[studyForOI.StudyName][id].IndicatorVisible = Convert.ToBoolean(dicAdvOptions[studyForOI.StudyName][indicator]);
                                                                 }
                                                             }
                                                         }
@@ -241,19 +241,19 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             // Volatility and PCR results are rebuilt under ItemKey, unlike open
                             // interest above, which writes under StudyName.
-                            if (keyValue1.Value.GraphName == advTypeVolatilityQoutes) // this is for volatility graoh
+                            if (keyValue1.Value.Name == advTypeVolatilityQoutes) // this is for volatility graoh
                             {
                                 IStudy studyForVolQou = this.graphInstContainer[keyValue1.Key].Graph as IStudy;
                                 if (studyForVolQou != null)
                                 {
                                     this.PriceDifferenceSubTypeManipulation(studyForVolQou, false);
-                                    if (studyForVolQou.Results != null)
+                                    if (studyForVolQou.ResultData != null)
                                     {
                                         studyForVolQou.BaseItemList = BaseStudy.DataProvider.ItemList;
-                                        studyForVolQou.Results[studyForVolQou.ItemKey] = studyForVolQou.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
+                                        studyForVolQou.ResultData[studyForVolQou.ItemKey] = studyForVolQou.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
                                         if (dicAdvOptions.ContainsKey(advTypeVolatilityQoutes))
                                         {
-                                            if (studyForVolQou.Results[studyForVolQou.ItemKey].Count > 0)
+                                            if (studyForVolQou.ResultData[studyForVolQou.ItemKey].Count > 0)
                                             {
                                                 foreach (string indicator in dicAdvOptions[advTypeVolatilityQoutes].Keys)
                                                 {
@@ -265,9 +265,9 @@ namespace Pelralix.TradeTiger.Chart
                                                         {
                                                             // A negative or out-of-range id from the lookup is
                                                             // skipped without logging.
-                                                            if (studyForVolQou.Results[studyForVolQou.ItemKey].Count > id)
+                                                            if (studyForVolQou.ResultData[studyForVolQou.ItemKey].Count > id)
                                                             {
-                                                                studyForVolQou.Results[studyForVolQou.ItemKey][id].IndicatorVisible = Convert.ToBoolean(dicAdvOptions[advTypeVolatilityQoutes][indicator]);
+                                                                studyForVolQou.ResultData[studyForVolQou.ItemKey][id].IndicatorVisible = Convert.ToBoolean(dicAdvOptions[advTypeVolatilityQoutes][indicator]);
                                                             }
                                                         }
                                                     }
@@ -282,19 +282,19 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                 }
                             }
-                            if (keyValue1.Value.GraphName == strTagPcr) // this is for pcr graph
+                            if (keyValue1.Value.Name == strTagPcr) // this is for pcr graph
                             {
                                 IStudy studyForPcr = this.graphInstContainer[keyValue1.Key].Graph as IStudy;//pcr
                                 if (studyForPcr != null)
                                 {
                                     this.PriceDifferenceSubTypeManipulation(studyForPcr, false);
-                                    if (studyForPcr.Results != null)
+                                    if (studyForPcr.ResultData != null)
                                     {
                                         studyForPcr.BaseItemList = BaseStudy.DataProvider.ItemList;
-                                        studyForPcr.Results[studyForPcr.ItemKey] = studyForPcr.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
+                                        studyForPcr.ResultData[studyForPcr.ItemKey] = studyForPcr.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
                                         if (dicAdvOptions.ContainsKey(strTagPcr))
                                         {
-                                            if (studyForPcr.Results[studyForPcr.ItemKey].Count > 0)
+                                            if (studyForPcr.ResultData[studyForPcr.ItemKey].Count > 0)
                                             {
                                                 foreach (string indicator in dicAdvOptions[strTagPcr].Keys)
                                                 {
@@ -303,9 +303,9 @@ namespace Pelralix.TradeTiger.Chart
                                                         int id = GetPriceDiffGraphType(this, indicator.Trim(), string.Empty);
                                                         if (id >= 0)
                                                         {
-                                                            if (studyForPcr.Results[studyForPcr.ItemKey].Count > id)
+                                                            if (studyForPcr.ResultData[studyForPcr.ItemKey].Count > id)
                                                             {
-                                                                studyForPcr.Results[studyForPcr.ItemKey][id].IndicatorVisible = Convert.ToBoolean(dicAdvOptions[strTagPcr][indicator]);
+                                                                studyForPcr.ResultData[studyForPcr.ItemKey][id].IndicatorVisible = Convert.ToBoolean(dicAdvOptions[strTagPcr][indicator]);
                                                             }
                                                         }
                                                     }
@@ -448,18 +448,18 @@ namespace Pelralix.TradeTiger.Chart
             {
                 foreach (var key in graphInstContainer)
                 {
-                    if (key.Value.GraphName == advTypePricediff)
+                    if (key.Value.Name == advTypePricediff)
                     {
                         IStudy study1 = this.graphInstContainer[key.Key].Graph as IStudy;
                         if (study1 != null)
                         {
                             PriceDifferenceSubTypeManipulation(study1, false);
-                            if (study1.Results != null)
+                            if (study1.ResultData != null)
                             {
                                 study1.BaseItemList = BaseStudy.DataProvider.ItemList;
                                 int indicatorIndex = 0;
-                                study1.Results[study1.ItemKey] = study1.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
-                                List<ResultData> resultList = study1.Results[study1.ItemKey];
+                                study1.ResultData[study1.ItemKey] = study1.GraphDataItems.ToList().Select(x => x.ResultData).ToList<ResultData>();
+                                List<ResultData> resultList = study1.ResultData[study1.ItemKey];
                                 // Appends a placeholder row with index 0 and zero values, so the
                                 // list always has at least one row after this.
                                 resultList.Add(new ResultData(indicatorIndex++, study1.ItemKey, 0F, false, 0F));
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // existing index 0 entry. Throws if the advTypePricediff key is
                                 // missing, ending the whole method via the outer catch.
                                 study1.IndexedResults[advTypePricediff].Clear();
-                                foreach (ResultData rd in study1.Results[study1.ItemKey])
+                                foreach (ResultData rd in study1.ResultData[study1.ItemKey])
                                 {
                                     study1.IndexedResults[advTypePricediff][rd.Index] = rd;
                                 }
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.Chart
                                 study1.IndexedResults[study1.ItemKey][indicatorIndex] = new ResultData(indicatorIndex, study1.ItemKey, 0F, false, 0F);
                                 if (dicAdvOptions.ContainsKey(advTypePricediff))
                                 {
-                                    if (study1.Results[study1.ItemKey].Count > 0)
+                                    if (study1.ResultData[study1.ItemKey].Count > 0)
                                     {
                                         ConcurrentDictionary<string, string> priceDiffOptions = dicAdvOptions[advTypePricediff];
                                         // Locks the saved options while enumerating so the
@@ -491,11 +491,11 @@ namespace Pelralix.TradeTiger.Chart
                                                     int id = GetPriceDiffGraphType(this, indicator.Trim(), string.Empty);
                                                     if (id >= 0)
                                                     {
-                                                        if (study1.Results[study1.ItemKey].Count > id)
+                                                        if (study1.ResultData[study1.ItemKey].Count > id)
                                                         {
                                                             if (dicAdvOptions[advTypePricediff].ContainsKey(indicator))
                                                             {
-                                                                study1.Results[study1.ItemKey][id].IndicatorVisible = Convert.ToBoolean(dicAdvOptions[advTypePricediff][indicator]);
+                                                                study1.ResultData[study1.ItemKey][id].IndicatorVisible = Convert.ToBoolean(dicAdvOptions[advTypePricediff][indicator]);
                                                                 if (study1.IndexedResults.ContainsKey(advTypePricediff))
                                                                 {
                                                                     if (study1.IndexedResults[advTypePricediff].ContainsKey(id))

@@ -292,35 +292,35 @@ namespace Pelralix.TradeTiger.Chart
                                 IStudy thisType = this.objGraphTemplate.arr_New[i].Study as IStudy;
                                 if (thisType != null)
                                 {
-                                    if (thisType.StudyType == Constants.StudyType.MA)
+                                    if (thisType.Study == Constants.StudyType.MA)
                                     {
                                         if (thisType.Properties.Version == 5)
                                         {
                                             thisType.Properties.SetPropertyValue("IsDataConfirm", true);
                                         }
                                     }
-                                    if (thisType.StudyType == Constants.StudyType.DMA)
+                                    if (thisType.Study == Constants.StudyType.DMA)
                                     {
                                         if (thisType.Properties.Version == 6)
                                         {
                                             thisType.Properties.SetPropertyValue("IsDataConfirm", true);
                                         }
                                     }
-                                    if (thisType.StudyType == Constants.StudyType.CMA)
+                                    if (thisType.Study == Constants.StudyType.CMA)
                                     {
                                         if (thisType.Properties.Version < 9)
                                         {
                                             thisType.Properties.SetPropertyValue("IsDataConfirm", true);
                                         }
                                     }
-                                    if (thisType.StudyType == Constants.StudyType.Macd)
+                                    if (thisType.Study == Constants.StudyType.Macd)
                                     {
                                         if (thisType.Properties.Version == 7)
                                         {
                                             thisType.Properties.SetPropertyValue("IsDataConfirm", true);
                                         }
                                     }
-                                    if (thisType.StudyType == Constants.StudyType.Representative_Line)
+                                    if (thisType.Study == Constants.StudyType.Representative_Line)
                                     {
                                         if (thisType.Properties.GetPropertyValue("IsAvgEnabled") == null)
                                         {
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.Chart
                                             thisType.Properties.SetPropertyValue("IsAvgEnabled", isShowFill);
                                         }
                                     }
-                                    if (thisType.StudyType == Constants.StudyType.Graph)
+                                    if (thisType.Study == Constants.StudyType.Graph)
                                     {
                                         if (this.objGraphTemplate.arr_New[i].IsNewsEventGraph)
                                         {

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Chart{
                            ||this.Stocks.Exchange=="SEGMENT_3"
                            ||this.Stocks.Exchange=="SEGMENT_4"){
                             GraphDesigner graph_OI=graphInstContainer["OI"];
-                            graph_OI.Visible=false;
+                            graph_OI.IsVisible=false;
                             mnuGraph_OI.Checked=false;
                             // Clears this pane's event invocations after hiding it, so a hidden
                             // pane is left with no handlers under its key.
@@ -39,17 +39,17 @@ namespace Pelralix.TradeTiger.Chart{
                         }
                     }if(graphInstContainer.ContainsKey("V")){
                         GraphDesigner graph_Volatility=graphInstContainer["V"];
-                        graph_Volatility.Visible=false;
+                        graph_Volatility.IsVisible=false;
                         mnuGraph_Volatility.Checked=false;
                         System_Events.ClearEventInvocations(this,"V");
                     }if(graphInstContainer.ContainsKey("PCR")){
                         GraphDesigner graph_PutCallRatio=graphInstContainer["PCR"];
-                        graph_PutCallRatio.Visible=false;
+                        graph_PutCallRatio.IsVisible=false;
                         mnuGraph_PutCallRatio.Checked=false;
                         System_Events.ClearEventInvocations(this,"PCR");
                     }if(graphInstContainer.ContainsKey("WAP")){
                         GraphDesigner graph_WeightedAverage=graphInstContainer["WAP"];
-                        graph_WeightedAverage.Visible=false;
+                        graph_WeightedAverage.IsVisible=false;
                         System_Events.ClearEventInvocations(this,"WAP");
                         // Only the weighted average entry is cleared through CheckState, and only
                         // when it is currently ticked.
@@ -57,14 +57,14 @@ namespace Pelralix.TradeTiger.Chart{
                             mnuGraph_WeightedAverage.CheckState=CheckState.Unchecked;}}
                     if(graphInstContainer.ContainsKey("DP")){
                         GraphDesigner graph_DeliveryPercentage=graphInstContainer["DP"];
-                        graph_DeliveryPercentage.Visible=false;
+                        graph_DeliveryPercentage.IsVisible=false;
                         mnuGraph_DeliveryPercentage.Checked=false;
                         System_Events.ClearEventInvocations(this,"DP");
                     }if(graphInstContainer.ContainsKey("DPercent")){
                         // The "DPercent" pane is paired with the delivery quantity menu item, and
                         // "DP" with delivery percentage; keep these pairings if the keys change.
                         GraphDesigner graph_DeliveryQuantity=graphInstContainer["DPercent"];
-                        graph_DeliveryQuantity.Visible=false;
+                        graph_DeliveryQuantity.IsVisible=false;
                         mnuGraph_DeliveryQuantity.Checked=false;
                         System_Events.ClearEventInvocations(this,"DPercent");
                     }}}catch(Exception ex){
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.Chart{
                             // Signal parameters are saved before the pane is hidden and its events
                             // cleared, so the save still runs against the live pane.
                             graph.SaveSignalParameterMonitor(graph.Stocks);
-                            graph_OI.Visible=false;
+                            graph_OI.IsVisible=false;
                             mnuGraph_OI.Checked=false;
                             System_Events.ClearEventInvocations(this,"OI");
                         }
@@ -107,19 +107,19 @@ namespace Pelralix.TradeTiger.Chart{
                         GraphDesigner graph_Volatility=graphInstContainer["V"];
                         GraphDesigner graph=graph_Volatility as GraphDesigner;
                         graph.SaveSignalParameterMonitor(graph.Stocks);
-                        graph_Volatility.Visible=false;
+                        graph_Volatility.IsVisible=false;
                         mnuGraph_Volatility.Checked=false;
                         System_Events.ClearEventInvocations(this,"V");
                     }if(graphInstContainer.ContainsKey("PCR")){
                         GraphDesigner graph_PutCallRatio=graphInstContainer["PCR"];
                         GraphDesigner graph=graph_PutCallRatio as GraphDesigner;
                         graph.SaveSignalParameterMonitor(graph.Stocks);
-                        graph_PutCallRatio.Visible=false;
+                        graph_PutCallRatio.IsVisible=false;
                         mnuGraph_PutCallRatio.Checked=false;
                         System_Events.ClearEventInvocations(this,"PCR");
                     }if(graphInstContainer.ContainsKey("WAP")){
                         GraphDesigner graph_WeightedAverage=graphInstContainer["WAP"];
-                        graph_WeightedAverage.Visible=false;
+                        graph_WeightedAverage.IsVisible=false;
                         mnuGraph_WeightedAverage.Checked=false;
                         System_Events.ClearEventInvocations(this,"WAP");
                         // Checked was already set to false just above, so this test is false
@@ -131,14 +131,14 @@ namespace Pelralix.TradeTiger.Chart{
                         // data; they hide for any other data type.
                         if(this.Stocks.GraphDataType!=Constants.GraphDataType.Historical){
                             GraphDesigner graph_DeliveryPercentage=graphInstContainer["DP"];
-                            graph_DeliveryPercentage.Visible=false;
+                            graph_DeliveryPercentage.IsVisible=false;
                             mnuGraph_DeliveryPercentage.Checked=false;
                             System_Events.ClearEventInvocations(this,"DP");
                         }
                     }if(graphInstContainer.ContainsKey("DPercent")){
                         if(this.Stocks.GraphDataType!=Constants.GraphDataType.Historical){
                             GraphDesigner graph_DeliveryQuantity=graphInstContainer["DPercent"];
-                            graph_DeliveryQuantity.Visible=false;
+                            graph_DeliveryQuantity.IsVisible=false;
                             mnuGraph_DeliveryQuantity.Checked=false;
                             System_Events.ClearEventInvocations(this,"DPercent");
                         }}}

@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // The designer name is compared with the chart control's current designer
                     // name. It is looked up again for every designer.
-                    if (graph.GraphName == GetGraphDesigner(Constants.ChartControl).GraphName)
+                    if (graph.Name == GetGraphDesigner(Constants.ChartControl).GraphName)
                     {
                         int cnt = 0;
                         while (cnt < objGraphTemplate.arr_New.Count)
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                     // similarly for the volume............
-                    if (graph.GraphName == Constants.VolumeControl)
+                    if (graph.Name == Constants.VolumeControl)
                     {
                         int count = 0;
                         while (count < objGraphTemplate.arr_New.Count)
@@ -414,9 +414,9 @@ namespace Pelralix.TradeTiger.Chart
                 htActiveStudies = new Hashtable();
                 foreach (GraphDesigner graph in graphInstContainer.Values)
                 {
-                    if (graph.GraphName != Constants.ChartControl && graph.GraphName != Constants.VolumeControl && graph.GraphName != Constants.RenkoChart && graph.GraphName != Constants.HeikinAshiChart)
+                    if (graph.Name != Constants.ChartControl && graph.Name != Constants.VolumeControl && graph.Name != Constants.RenkoChart && graph.Name != Constants.HeikinAshiChart)
                     {
-                        arrAvailableStudies.Add(graph.GraphName);
+                        arrAvailableStudies.Add(graph.Name);
                     }
                 }
 
@@ -907,7 +907,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // Traditional VWAP is added only on the Analytical and Wagner watch
                             // exchanges. Elsewhere it is not registered as active.
-                            if (s != null && s.StudyType == Constants.StudyType.VWAPTraditional)
+                            if (s != null && s.Study == Constants.StudyType.VWAPTraditional)
                             {
                                 if ((baseScrip.Exchange == OngMDIAppContainerID.AnalyticalWatch) || (baseScrip.Exchange == OngMDIAppContainerID.WagnerWatch))
                                 {
@@ -1093,7 +1093,7 @@ namespace Pelralix.TradeTiger.Chart
                     ToolbarSelectedChartType(objGraphTemplate.NetGraphSt);
                     CmbScaleToHandler(ScripInfo.Exchange);
                     // Any designer other than price and volume means extra areas need adjusting.
-                    anyAreaAdjustment = graphInstContainer.Values.Any(z => z.GraphName != Constants.VolumeControl && z.GraphName != Constants.ChartControl);
+                    anyAreaAdjustment = graphInstContainer.Values.Any(z => z.Name != Constants.VolumeControl && z.Name != Constants.ChartControl);
                     drawingObjects();
                     RefreshDrawingToolbar();
                     ChartBaseData = GetChartBaseData();

@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.Chart
                             // Starts at the newest bar. Only the OHMM, OHNO and OHCO study types
                             // move the index to the bar that matches the update's time and date.
                             int iListLocation = this.RealTimeGraph.Graph.GraphData.Count - 1;
-                            if (std.StudyType == Constants.INDICATOR_OHMM || std.StudyType == Constants.INDICATOR_OHNO || std.StudyType == Constants.INDICATOR_OHCO)
+                            if (std.Study == Constants.INDICATOR_OHMM || std.Study == Constants.INDICATOR_OHNO || std.Study == Constants.INDICATOR_OHCO)
                             {
 
                                 iListLocation = GetListLocation(Convert.ToInt32(val.nTime), val.nDate);
@@ -193,21 +193,21 @@ namespace Pelralix.TradeTiger.Chart
                                 // The series therefore ends one entry past the current bars. Each
                                 // placeholder is also mirrored in AddedData so both collections
                                 // stay aligned by location.
-                                if (std.Result[std.StudyType].Count <= iListLocation)
+                                if (std.Result[std.Study].Count <= iListLocation)
                                 {
-                                    for (int i = std.Result[std.StudyType].Count; i <= this.RealTimeGraph.Graph.GraphData.Count; i++)
+                                    for (int i = std.Result[std.Study].Count; i <= this.RealTimeGraph.Graph.GraphData.Count; i++)
                                     {
                                         try
                                         {
                                             // The inner try lets one duplicate-key failure be
                                             // logged while the loop goes on filling the remaining
                                             // locations.
-                                            if (std.AddedData.Count == 0 || !std.AddedData[std.StudyType].ContainsKey(i))
+                                            if (std.AddedData.Count == 0 || !std.AddedData[std.Study].ContainsKey(i))
                                             {
-                                                std.AddedData[std.StudyType].Add(i, new ResultData(i, Constants.INDICATOR_OPENINT, 0, false, 0));
+                                                std.AddedData[std.Study].Add(i, new ResultData(i, Constants.INDICATOR_OPENINT, 0, false, 0));
                                             }
 
-                                            std.Result[std.StudyType].Add(new ResultData(i, Constants.INDICATOR_OPENINT, 0, false, 0));
+                                            std.Result[std.Study].Add(new ResultData(i, Constants.INDICATOR_OPENINT, 0, false, 0));
 
                                         }
                                         catch (Exception ex)
@@ -217,36 +217,36 @@ namespace Pelralix.TradeTiger.Chart
                                 // The bounds check guards the indexer. A time that GetListLocation
                                 // cannot place, or an index beyond the padded series, is dropped
                                 // silently.
-                                if (iListLocation >= 0 && iListLocation < std.Result[std.StudyType].Count)
+                                if (iListLocation >= 0 && iListLocation < std.Result[std.Study].Count)
                                 {
-                                    std.Result[std.StudyType][iListLocation].GraphLocation = iListLocation;
-                                    std.Result[std.StudyType][iListLocation].Type = Constants.INDICATOR_OPENINT;
-                                    std.Result[std.StudyType][iListLocation].ResultValue = Convert.ToSingle(val.iOpenInterest);
+                                    std.Result[std.Study][iListLocation].GraphLocation = iListLocation;
+                                    std.Result[std.Study][iListLocation].Type = Constants.INDICATOR_OPENINT;
+                                    std.Result[std.Study][iListLocation].ResultValue = Convert.ToSingle(val.iOpenInterest);
 
                                     // AddedData is keyed by bar location, not by list position.
                                     // When the key is missing and the two collections differ in
                                     // size, keys are filled from AddedData.Count up to
                                     // Result.Count, inclusive, before the write. For example, with
                                     // 3 added and 5 results, keys 3 to 5 are added.
-                                    if (std.AddedData[std.StudyType].ContainsKey(iListLocation))
+                                    if (std.AddedData[std.Study].ContainsKey(iListLocation))
                                     {
-                                        std.AddedData[std.StudyType][iListLocation].ResultValue = Convert.ToSingle(val.iOpenInterest);
+                                        std.AddedData[std.Study][iListLocation].ResultValue = Convert.ToSingle(val.iOpenInterest);
                                     }
-                                    else if (std.AddedData[std.StudyType].Count != std.Result[std.StudyType].Count)
+                                    else if (std.AddedData[std.Study].Count != std.Result[std.Study].Count)
                                     {
-                                        for (int j = std.AddedData[std.StudyType].Count; j <= std.Result[std.StudyType].Count; j++)
+                                        for (int j = std.AddedData[std.Study].Count; j <= std.Result[std.Study].Count; j++)
                                         {
                                             try
                                             {
-                                                if (!std.AddedData[std.StudyType].ContainsKey(j))
+                                                if (!std.AddedData[std.Study].ContainsKey(j))
                                                 {
-                                                    std.AddedData[std.StudyType].Add(j, new ResultData(j, Constants.INDICATOR_OPENINT, 0, false, 0));
+                                                    std.AddedData[std.Study].Add(j, new ResultData(j, Constants.INDICATOR_OPENINT, 0, false, 0));
                                                 }
                                             }
                                             catch (Exception ex)
                                             { Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 3 " + SharedMethods.GetExceptionDetails(ex)); }
                                         }
-                                        std.AddedData[std.StudyType][iListLocation].ResultValue = Convert.ToSingle(val.iOpenInterest);
+                                        std.AddedData[std.Study][iListLocation].ResultValue = Convert.ToSingle(val.iOpenInterest);
                                     }
 
                                 }
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // For the other study types the value only overwrites the newest
                                 // bar. No placeholder is ever appended here, so an empty series
                                 // receives nothing.
-                                if (std.Result[std.StudyType].Count > iListLocation)
+                                if (std.Result[std.Study].Count > iListLocation)
                                 {
                                     std.Result[std.Type][iListLocation].GraphLocation = iListLocation;
                                     std.Result[std.Type][iListLocation].Type = Constants.INDICATOR_OPENINT;
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The visible window covers StartRange.Location to StartRange.Location
                             // + Range - 1. For example, a start of 40 and a range of 60 give
                             // locations 40 to 99.
-                            List<ResultData> Arst = std.Result[std.StudyType].Where(x => x.GraphLocation >= this.RealTimeGraph.Graph.GraphRange.StartRange.Location && x.GraphLocation <= (this.RealTimeGraph.Graph.GraphRange.StartRange.Location + this.RealTimeGraph.Graph.GraphRange.Range - 1)).ToList();
+                            List<ResultData> Arst = std.Result[std.Study].Where(x => x.GraphLocation >= this.RealTimeGraph.Graph.GraphRange.StartRange.Location && x.GraphLocation <= (this.RealTimeGraph.Graph.GraphRange.StartRange.Location + this.RealTimeGraph.Graph.GraphRange.Range - 1)).ToList();
                             if (Arst != null)
                             {
                                 if (Arst.Count > 0)
@@ -275,8 +275,8 @@ namespace Pelralix.TradeTiger.Chart
                                     // The min and max use an inclusive upper bound of Location +
                                     // Range, which is one bar wider than the window used for Arst.
                                     // The same upper bound is used for both values.
-                                    float stValue = std.Result[std.StudyType].Where(Res => Res.GraphLocation >= this.RealTimeGraph.Graph.GraphRange.StartRange.Location && Res.GraphLocation <= (this.RealTimeGraph.Graph.GraphRange.StartRange.Location + this.RealTimeGraph.Graph.GraphRange.Range)).Min(x => x.ResultValue);
-                                    float Value = std.Result[std.StudyType].Where(Res => Res.GraphLocation >= this.RealTimeGraph.Graph.GraphRange.StartRange.Location && Res.GraphLocation <= (this.RealTimeGraph.Graph.GraphRange.StartRange.Location + this.RealTimeGraph.Graph.GraphRange.Range)).Max(x => x.ResultValue);
+                                    float stValue = std.Result[std.Study].Where(Res => Res.GraphLocation >= this.RealTimeGraph.Graph.GraphRange.StartRange.Location && Res.GraphLocation <= (this.RealTimeGraph.Graph.GraphRange.StartRange.Location + this.RealTimeGraph.Graph.GraphRange.Range)).Min(x => x.ResultValue);
+                                    float Value = std.Result[std.Study].Where(Res => Res.GraphLocation >= this.RealTimeGraph.Graph.GraphRange.StartRange.Location && Res.GraphLocation <= (this.RealTimeGraph.Graph.GraphRange.StartRange.Location + this.RealTimeGraph.Graph.GraphRange.Range)).Max(x => x.ResultValue);
 
                                     // A new value at or beyond either visible extreme would draw
                                     // outside the current axis, so the chart is flagged for
@@ -359,9 +359,9 @@ namespace Pelralix.TradeTiger.Chart
                             // OHMM, OHNO and OHCO keep their series under StudyType, while the
                             // other studies use Type. Both Result and AddedData must be indexed
                             // with the matching key.
-                            if (std.StudyType == Constants.INDICATOR_OHMM || std.StudyType == Constants.INDICATOR_OHNO || std.StudyType == Constants.INDICATOR_OHCO)
+                            if (std.Study == Constants.INDICATOR_OHMM || std.Study == Constants.INDICATOR_OHNO || std.Study == Constants.INDICATOR_OHCO)
                             {
-                                std.Result[std.StudyType].Add(new ResultData(iListLocation, Constants.INDICATOR_OPENINT, (float)Convert.ToDouble(val.OpenInterest), false, 0));
+                                std.Result[std.Study].Add(new ResultData(iListLocation, Constants.INDICATOR_OPENINT, (float)Convert.ToDouble(val.OpenInterest), false, 0));
                             }
                             else
                             {
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
 
                         }
-                        if (std.StudyType == Constants.INDICATOR_OHMM || std.StudyType == Constants.INDICATOR_OHNO || std.StudyType == Constants.INDICATOR_OHCO)
+                        if (std.Study == Constants.INDICATOR_OHMM || std.Study == Constants.INDICATOR_OHNO || std.Study == Constants.INDICATOR_OHCO)
                         {
                             DateTime dtNewTick = val.LastTradedDateTime;
                             // For the OHMM, OHNO and OHCO types, the location chosen above is
@@ -379,21 +379,21 @@ namespace Pelralix.TradeTiger.Chart
                             iListLocation = GetListLocation(Convert.ToInt32(dtNewTick.ToString(Constants.TIME_FORMAT_HHMM)), val.tradeDate);
                             iListLocation = ((iListLocation == this.RealTimeGraph.Graph.GraphData.Count) ? (iListLocation - 1) : iListLocation);
 
-                            if (std.Result[std.StudyType].Count <= iListLocation)
+                            if (std.Result[std.Study].Count <= iListLocation)
                             {
                                 // Padding happens only while the series is shorter than the bar
                                 // count. As in UpdateOIData, it runs up to and including
                                 // GraphData.Count, and each padded location also gets an AddedData
                                 // entry.
-                                if (std.Result[std.StudyType].Count < this.RealTimeGraph.Graph.GraphData.Count)
+                                if (std.Result[std.Study].Count < this.RealTimeGraph.Graph.GraphData.Count)
                                 {
-                                    for (int init = std.Result[std.StudyType].Count; init <= this.RealTimeGraph.Graph.GraphData.Count; init++)
+                                    for (int init = std.Result[std.Study].Count; init <= this.RealTimeGraph.Graph.GraphData.Count; init++)
                                     {
-                                        if (!std.AddedData[std.StudyType].ContainsKey(init))
+                                        if (!std.AddedData[std.Study].ContainsKey(init))
                                         {
-                                            std.AddedData[std.StudyType].Add(init, new ResultData(init, Constants.INDICATOR_OPENINT, 0, false, 0));
+                                            std.AddedData[std.Study].Add(init, new ResultData(init, Constants.INDICATOR_OPENINT, 0, false, 0));
                                         }
-                                        std.Result[std.StudyType].Add(new ResultData(init, Constants.INDICATOR_OPENINT, 0, false, 0));
+                                        std.Result[std.Study].Add(new ResultData(init, Constants.INDICATOR_OPENINT, 0, false, 0));
                                     }
                                 }
                             }
@@ -401,32 +401,32 @@ namespace Pelralix.TradeTiger.Chart
                             // Result[StudyType]. Both keys must be present for an update to apply.
                             if (iListLocation >= 0 && std.Result.ContainsKey(std.Type) && iListLocation < std.Result[std.Type].Count)
                             {
-                                std.Result[std.StudyType][iListLocation].GraphLocation = iListLocation;
-                                std.Result[std.StudyType][iListLocation].Type = Constants.INDICATOR_OPENINT;
-                                std.Result[std.StudyType][iListLocation].ResultValue = (float)Convert.ToDouble(val.OpenInterest);
+                                std.Result[std.Study][iListLocation].GraphLocation = iListLocation;
+                                std.Result[std.Study][iListLocation].Type = Constants.INDICATOR_OPENINT;
+                                std.Result[std.Study][iListLocation].ResultValue = (float)Convert.ToDouble(val.OpenInterest);
 
-                                if (std.AddedData[std.StudyType].ContainsKey(iListLocation))
+                                if (std.AddedData[std.Study].ContainsKey(iListLocation))
                                 {
-                                    std.AddedData[std.StudyType][iListLocation].ResultValue = (float)Convert.ToDouble(val.OpenInterest);
+                                    std.AddedData[std.Study][iListLocation].ResultValue = (float)Convert.ToDouble(val.OpenInterest);
                                 }
-                                else if (std.AddedData[std.StudyType].Count != std.Result[std.StudyType].Count)
+                                else if (std.AddedData[std.Study].Count != std.Result[std.Study].Count)
                                 {
                                     // Fills the missing AddedData keys from its current count up
                                     // to Result.Count, inclusive, so that the keyed write below
                                     // finds its location.
-                                    for (int j = std.AddedData[std.StudyType].Count; j <= std.Result[std.StudyType].Count; j++)
+                                    for (int j = std.AddedData[std.Study].Count; j <= std.Result[std.Study].Count; j++)
                                     {
                                         try
                                         {
-                                            if (!std.AddedData[std.StudyType].ContainsKey(j))
+                                            if (!std.AddedData[std.Study].ContainsKey(j))
                                             {
-                                                std.AddedData[std.StudyType].Add(j, new ResultData(j, Constants.INDICATOR_OPENINT, 0, false, 0));
+                                                std.AddedData[std.Study].Add(j, new ResultData(j, Constants.INDICATOR_OPENINT, 0, false, 0));
                                             }
                                         }
                                         catch (Exception ex)
                                         { Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 3 " + SharedMethods.GetExceptionDetails(ex)); }
                                     }
-                                    std.AddedData[std.StudyType][iListLocation].ResultValue = (float)Convert.ToDouble(val.OpenInterest);
+                                    std.AddedData[std.Study][iListLocation].ResultValue = (float)Convert.ToDouble(val.OpenInterest);
                                 }
                             }
                         }

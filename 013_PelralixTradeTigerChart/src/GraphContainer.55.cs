@@ -923,7 +923,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // k is a tenth of the named graph's price range. For
                                         // example, with max 110 and min 90, k = 2, so the copy is
                                         // raised by 2.
-                                        float k = (graphInstContainer[strName].MaxValue - graphInstContainer[strName].MinValue) / 10f;
+                                        float k = (graphInstContainer[strName].YMax - graphInstContainer[strName].YMin) / 10f;
                                         if (ttTrendLine.BARSLAQToolTip == string.Empty)
                                         {
                                             ttTrendLine.XEndPrice = new StringBuilder(ttTrendLine.YStartLevel.Trim());

@@ -525,16 +525,16 @@ namespace Pelralix.TradeTiger.Chart
                             Movelst.Add(g.Alias);
                             // The range is read before either bound changes, so that both bounds
                             // move by the same amount and the span stays the same.
-                            float value = g.MaxValue - g.MinValue;    // by adding the max z pixel price we get the current max price value.
+                            float value = g.YMax - g.YMin;    // by adding the max z pixel price we get the current max price value.
                             if (mouseclick.Y < e.Y)
                             {
-                                g.MinValue = g.MinValue + (value/100f);
-                                g.MaxValue = g.MaxValue + (value/100f);
+                                g.YMin = g.YMin + (value/100f);
+                                g.YMax = g.YMax + (value/100f);
                             }
                             else
                             {
-                                g.MinValue = g.MinValue - (value/100f);
-                                g.MaxValue = g.MaxValue - (value/100f);
+                                g.YMin = g.YMin - (value/100f);
+                                g.YMax = g.YMax - (value/100f);
                             }
                         }
                         

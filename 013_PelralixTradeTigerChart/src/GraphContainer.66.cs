@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -101,7 +102,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.LoadTemplate()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.LoadTemplate()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
 
         }
@@ -155,7 +156,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_ZoomIn_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_ZoomIn_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -180,7 +181,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_ZoomOut_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_ZoomOut_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -219,7 +220,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_FreeHand_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_FreeHand_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -250,7 +251,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_TrendLine_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_TrendLine_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -282,7 +283,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_FreeLine_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_FreeLine_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -311,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_VerticalLine_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_VerticalLine_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -338,7 +339,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_HorizontalLine_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_HorizontalLine_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -365,7 +366,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_RetracementLine_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_RetracementLine_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -399,7 +400,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_FibFan_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_FibFan_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -430,7 +431,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_FibArc_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_FibArc_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -462,7 +463,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_MeasureTool_Click()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.mnuGraph_MeasureTool_Click()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion
@@ -486,7 +487,7 @@ namespace Pelralix.TradeTiger.Chart
                 foreach (ITool tool in lstTools)
                 {
                     string obj = tool.ToString();
-                    obj = "Indicator Type:" + this.GraphKey.EntityName + ", Symbol:" + this.GraphKey.Symbol + Constant.NewLine + obj;
+                    obj = "Indicator Type:" + this.GraphKey.EntityName + ", Symbol:" + this.GraphKey.Symbol + Constants.NEWLINE + obj;
                     LogManager.WriteLog(TraceLevel.Info, GeneralEvents.Reference, this, "removed item:" + obj);
 
                 }
@@ -501,7 +502,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.ClearlstToolsWithoutNewsSymbol()" + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "GraphContainer.ClearlstToolsWithoutNewsSymbol()" + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #region mnuGraph_RemoveLines_Click()
@@ -590,7 +591,7 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         catch (Exception ee)
                                         {
-                                            LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click() while removing alerts: " + ee.Message + Constant.NewLine + ee.StackTrace);
+                                            LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click() while removing alerts: " + ee.Message + Constants.NEWLINE + ee.StackTrace);
                                         }
                                         #endregion
 
@@ -680,11 +681,11 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                     catch (InvalidCastException invalidEx)
                                     {
-                                        LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click(): " + invalidEx.Message + Constant.NewLine + invalidEx.StackTrace);
+                                        LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click(): " + invalidEx.Message + Constants.NEWLINE + invalidEx.StackTrace);
                                     }
                                     catch (Exception ex)
                                     {
-                                        LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click(): " + ex.Message + Constant.NewLine + ex.StackTrace);
+                                        LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click(): " + ex.Message + Constants.NEWLINE + ex.StackTrace);
                                     }
                                 }
                                 #endregion
@@ -692,7 +693,7 @@ namespace Pelralix.TradeTiger.Chart
                             foreach (ITool tool in lstTools)
                             {
                                 string obj = tool.ToString();
-                                obj = "Indicator Type:" + this.GraphKey.EntityName + ", Symbol:" + this.GraphKey.Symbol + Constant.NewLine + obj;
+                                obj = "Indicator Type:" + this.GraphKey.EntityName + ", Symbol:" + this.GraphKey.Symbol + Constants.NEWLINE + obj;
                                 LogManager.WriteLog(TraceLevel.Info, GeneralEvents.Reference, this, "removed item:" + obj);
 
                             }
@@ -736,11 +737,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (InvalidOperationException invalidEx)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click(): " + invalidEx.Message + Constant.NewLine + invalidEx.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click(): " + invalidEx.Message + Constants.NEWLINE + invalidEx.StackTrace);
             }
             catch (Exception ex)
             {
-                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click(): " + ex.Message + Constant.NewLine + ex.StackTrace);
+                LogManager.WriteLog(TraceLevel.Error, GeneralEvents.Reference, this, "Exception in mnuGraph_RemoveLines_Click(): " + ex.Message + Constants.NEWLINE + ex.StackTrace);
             }
         }
         #endregion

@@ -75,9 +75,9 @@ namespace Pelralix.TradeTiger.Chart
 								GeneralEvents.OnReferenced(GeneralEvents.Reference, this, Seperators.PIPE + NameConstants.DELETE_TOOL_ALERT_STATUS + toolIndex);
 							}
 						}
-						else if (this.SelectedTool.ToolType != ToolType.HorizontalLine)
+						else if (this.SelectedTool.ToolType != Constants.ToolType.HorizontalLine)
 						{
-							if (this.SelectedTool.ToolType == ToolType.StopLoss || this.SelectedTool.ToolType == ToolType.Target)
+							if (this.SelectedTool.ToolType == Constants.ToolType.StopLoss || this.SelectedTool.ToolType == Constants.ToolType.Target)
 							{
 								// A positive count means an order is attached to the line. The
 								// tool is removed only if GetLimitValue then succeeds. Otherwise
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Chart
 							ND += 1;
 						}
 
-						if (obj.ToolType != ToolType.HorizontalLine)
+						if (obj.ToolType != Constants.ToolType.HorizontalLine)
 						{
 							scripKeyListt.Add(obj.Owner);
 						}
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Chart
 						{
 							// These three tool types are cast to Target1New, so any tool of these
 							// types must be a Target1New.
-							if (SelectedTool.ToolType == ToolType.HorizontalLine || SelectedTool.ToolType == ToolType.StopLoss || SelectedTool.ToolType == ToolType.Target)
+							if (SelectedTool.ToolType == Constants.ToolType.HorizontalLine || SelectedTool.ToolType == Constants.ToolType.StopLoss || SelectedTool.ToolType == Constants.ToolType.Target)
 							{
 								if (RemoveStopLossOrder((Target1New)this.SelectedTool) > 0)
 								{
@@ -252,9 +252,9 @@ namespace Pelralix.TradeTiger.Chart
 						// The selected tool and its linked lines are removed here only when at
 						// least one stop-loss line exists and the selected tool type is Target1 or
 						// Target2.
-						if (lstTools.Count(item => item.ToolType == ToolType.StopLoss) > 0)
+						if (lstTools.Count(item => item.ToolType == Constants.ToolType.StopLoss) > 0)
 						{
-							if (ToolSettings.SelectedToolType == ToolType.Target1 || ToolSettings.SelectedToolType == ToolType.Target2)
+							if (ToolSettings.SelectedToolType == Constants.ToolType.Target1 || ToolSettings.SelectedToolType == Constants.ToolType.Target2)
 							{
 								RemoveCross();
 								lstTools.Remove(SelectedTool);
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Chart
 								{
 									scripLines.Add(line);
 								}
-								hasLinkedLines = oToolHolder.Count(item => item.ToolType == ToolType.StopLoss) > 0 || oToolHolder.Count(item => item.ToolType == ToolType.Target) > 0;
+								hasLinkedLines = oToolHolder.Count(item => item.ToolType == Constants.ToolType.StopLoss) > 0 || oToolHolder.Count(item => item.ToolType == Constants.ToolType.Target) > 0;
 							}
 							else
 							{
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.Chart
 								{
 									scripLines.Add(line);
 								}
-								hasLinkedLines = lstTools.Count(item => item.ToolType == ToolType.StopLoss) > 0 || lstTools.Count(item => item.ToolType == ToolType.Target) > 0;
+								hasLinkedLines = lstTools.Count(item => item.ToolType == Constants.ToolType.StopLoss) > 0 || lstTools.Count(item => item.ToolType == Constants.ToolType.Target) > 0;
 							}
 							if (hasLinkedLines)
 							{
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Chart
 									// HorizontalLine, StopLoss and Target lines must have their
 									// order handled before they are removed. A failure here leaves
 									// the line in place.
-									if (SelectedTool.ToolType == ToolType.HorizontalLine || SelectedTool.ToolType == ToolType.StopLoss || SelectedTool.ToolType == ToolType.Target)
+									if (SelectedTool.ToolType == Constants.ToolType.HorizontalLine || SelectedTool.ToolType == Constants.ToolType.StopLoss || SelectedTool.ToolType == Constants.ToolType.Target)
 									{
 										if (RemoveStopLossOrder(selectedLine) > 0)
 										{
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Chart
 								// so a failed GetLimitValue returns with the tool already gone
 								// from lstTools.
 								lstTools.Remove(SelectedTool);
-								if (SelectedTool.ToolType == ToolType.Target || SelectedTool.ToolType == ToolType.HorizontalLine || SelectedTool.ToolType == ToolType.StopLoss)
+								if (SelectedTool.ToolType == Constants.ToolType.Target || SelectedTool.ToolType == Constants.ToolType.HorizontalLine || SelectedTool.ToolType == Constants.ToolType.StopLoss)
 								{
 									if (RemoveStopLossOrder(selectedLine) > 0)
 									{
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Chart
 							}
 						}
 					}
-					if (lstTools.Count(item => item.ToolType == ToolType.Order) > 0 || lstTools.Count(item => item.ToolType == ToolType.Alert) > 0 || lstTools.Count(item => item.ToolType == ToolType.Target) > 0)
+					if (lstTools.Count(item => item.ToolType == Constants.ToolType.Order) > 0 || lstTools.Count(item => item.ToolType == Constants.ToolType.Alert) > 0 || lstTools.Count(item => item.ToolType == Constants.ToolType.Target) > 0)
 					{
 						oToolHolder.Clear(this);
 					}
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.Chart
 					oToolHolder.Clear(this);
 					// After a horizontal line is deleted, a tool is added back to the selected
 					// scrip.
-					if (ToolSettings.SelectedToolType == ToolType.HorizontalLine)
+					if (ToolSettings.SelectedToolType == Constants.ToolType.HorizontalLine)
 					{
 						try
 						{

@@ -234,9 +234,9 @@ namespace Pelralix.TradeTiger.Chart
                             // This study type gets one extra column per result group for its
                             // price-relative value, matching the two values added per row in the
                             // export loop.
-                            if (graphinst.GraphName == Constants.IndName)
+                            if (graphinst.Name == Constants.IndName)
                             {
-                                colName = graphinst.GraphName;
+                                colName = graphinst.Name;
                                 colName = colName + Constants.colSplitter + columnCount;
                                 DataColumn dtc_IndName = tmptable.Columns.Add(colName, typeof(string));
                             }
@@ -301,8 +301,8 @@ namespace Pelralix.TradeTiger.Chart
                                         // Picks the value whose Index equals the current row; when
                                         // none matches, the filler text is written so later
                                         // indicator columns stay aligned with their headers.
-                                        List<float> lst_Values = resultCopy[resultgrp].ToList().Where(st_r => st_r.Index == rowIndex).Select(st_r => st_r.Value).ToList();
-                                        if (graphinst.GraphName == Constants.IndName)
+                                        List<float> lst_Values = resultCopy[resultgrp].ToList().Where(st_r => st_r.Index == rowIndex).Select(st_r => st_r.Result).ToList();
+                                        if (graphinst.Name == Constants.IndName)
                                         {
                                             // The price-relative closes are read once, on the
                                             // first row that needs them, and reused for every
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.Chart
 
                                         if (lst_Values.Count > 0)
                                         {
-                                            if (graphinst.GraphName == Constants.IndName)
+                                            if (graphinst.Name == Constants.IndName)
                                             {
                                                 rowValues.Add(lst_Values[0].ToString(Constants.CurrencyFormat));
                                                 // A price-relative series shorter than the chart

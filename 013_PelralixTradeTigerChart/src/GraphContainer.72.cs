@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // tot sums the ratios of the visible, non-blank panes only, matching the
                         // set laid out by AreaAdjustment.
-                        tot += (gd.Visible == true && gd.IsBlankGraph == false) ? gd.IndicatorRatio : 0;
+                        tot += (gd.IsVisible == true && gd.IsBlankGraph == false) ? gd.IndicatorRatio : 0;
                     }
                     float ysizeabove = graphInstContainer[this.aboveGraphName].htGraph;
                     float ysizebelow = graphInstContainer[this.belowGraphName].htGraph;
@@ -248,12 +248,12 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 //to recalculate ratio
-                int total = graphInstContainer.Values.Where(it => it.Visible == true && it.IsBlankGraph == false).Sum(data => data.IndicatorRatio);
+                int total = graphInstContainer.Values.Where(it => it.IsVisible == true && it.IsBlankGraph == false).Sum(data => data.IndicatorRatio);
                 double height = 0;
                 double volumeHeight = 0;
                 foreach (GraphDesigner gd in graphInstContainer.Values.OrderBy(it => it.sequenceNum))
                 {
-                    if (gd.IsBlankGraph == false && gd.Visible == true)
+                    if (gd.IsBlankGraph == false && gd.IsVisible == true)
                     {
                         // Integer division truncates. With Height 601, ratio 1 and total 3, the
                         // nominal height is 200, so one pixel goes unused until the correction
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 foreach (GraphDesigner gd in graphInstContainer.Values)
                 {
-                    tot += (gd.Visible == true && gd.IsBlankGraph == false) ? gd.IndicatorRatio : 0;
+                    tot += (gd.IsVisible == true && gd.IsBlankGraph == false) ? gd.IndicatorRatio : 0;
                 }
                 foreach (GraphDesigner gd in graphInstContainer.Values)
                 {

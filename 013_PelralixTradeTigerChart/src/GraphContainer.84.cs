@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 Pelralix.TradeTiger.Indicators.IStudy study = (Pelralix.TradeTiger.Indicators.IStudy)designer.gInstance;
 
-                                if (study.StudyType == Constants.StudyType.PE_Band)
+                                if (study.Study == Constants.StudyType.PE_Band)
                                 {
                                     Pelralix.TradeTiger.Indicators.PEBand peBand = study as Pelralix.TradeTiger.Indicators.PEBand;
 
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         if (IsLoadChartContainer && study != null)
                                         {
-                                            if (study.StudyType == Constants.StudyType.PE_Band)
+                                            if (study.Study == Constants.StudyType.PE_Band)
                                             {
                                                 // A PE band with no lastDateItem entries has never
                                                 // been fed. In that case the data is re-read from
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.Chart
                                             study.EnableHandlerForCalculation();
                                             continue;
                                         }
-                                        else if (study.StudyType == Constants.StudyType.OpenInterest && isStart == false)
+                                        else if (study.Study == Constants.StudyType.OpenInterest && isStart == false)
                                         {
                                             // The open interest study is unloaded and refilled by
                                             // LoadOIData. The timer is only switched on here,
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 OIDataTimer.Enabled = true;
                                             }
                                         }
-                                        else if (study.StudyType == Constants.StudyType.Trending_OI && isStart == false)
+                                        else if (study.Study == Constants.StudyType.Trending_OI && isStart == false)
                                         {
                                             // During a container load, Trending OI returns true at
                                             // once. Every remaining designer is skipped, and so is
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 // PE bands already enabled their handler in the load
                                                 // step above, so they are skipped here.
-                                                if (study.StudyType != Constants.StudyType.PE_Band)
+                                                if (study.Study != Constants.StudyType.PE_Band)
                                                 {
                                                     study.EnableHandlerForCalculation();
                                                 }

@@ -96,9 +96,9 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if(gd.IsSelfCalling)
                         {
-                            if(gd.Visible)
+                            if(gd.IsVisible)
                             {
-                                gridRow+=(gd.Visible ? gd.TotalSubGraph : 0);
+                                gridRow+=(gd.IsVisible ? gd.TotalSubGraph : 0);
                             }
 
                         }
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.Chart
                 // layout then runs again without them.
                 if (keyStr.ToString().StartsWith(typeof(Pelralix.TradeTiger.Indicators.ImpliedVolatility).ToString()))
                 {
-                    newGraphDesigner.Visible = false;
+                    newGraphDesigner.IsVisible = false;
                     UpdateStudyLayout();
                 }
                 // Repainting is posted to the message queue, so it runs only after the current
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger.Chart
                 studyEntryObj.StudyType = keyStr.ToString();
                 studyEntryObj.IsOwnScaling = isOwnScalling;
                 studyEntryObj.IsSelfGraph = newGraphDesigner.IsSelfCalling;
-                studyEntryObj.isVisible = newGraphDesigner.Visible;
+                studyEntryObj.isVisible = newGraphDesigner.IsVisible;
                 // The parameter string is logged only when the designer holds a study. Otherwise
                 // null is logged.
                 studyEntryObj.Parameter = newGraphDesigner.mStudy != null ? newGraphDesigner.mStudy.ParameterString : null;

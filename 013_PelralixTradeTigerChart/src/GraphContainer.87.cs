@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     PivotData objPivotValue = PivotLevels.DicPivotValues[new GraphKey(this.GraphKey.Exchange, this.GraphKey.ScripName)];
 
-                    if (objInnerStudy.StudyType == Constants.StudyType.DailyAverageTrueRange)
+                    if (objInnerStudy.Study == Constants.StudyType.DailyAverageTrueRange)
                     {
                         objDatr = (DATR)objInnerStudy;
                         bool isATRRoughSet = objDatr.Parameters.SetParameter(DATR.ATRRough, new StudyParameterValue(typeof(float), objPivotValue.ATR));

@@ -1938,27 +1938,27 @@ namespace Pelralix.TradeTiger.Chart
                             switch (ObjGraphObject.objWinFormGraphType)
                             {
                                 case WinFormChartConstant.GraphType.Weighted:
-                                    mnuGraph_WeightedAverage.IsChecked = false;
+                                    mnuGraph_WeightedAverage.Checked = false;
                                     mnuGraph_WeightedAverage_Click(ObjGraphObject, null);
                                     break;
                                 case WinFormChartConstant.GraphType.Volatility:
-                                    mnuGraph_Volatility.IsChecked = false;
+                                    mnuGraph_Volatility.Checked = false;
                                     mnuGraph_Volatility_Click(ObjGraphObject, null);
                                     break;
                                 case WinFormChartConstant.GraphType.PutCallRatio:
-                                    mnuGraph_PutCallRatio.IsChecked = false;
+                                    mnuGraph_PutCallRatio.Checked = false;
                                     mnuGraph_PutCallRatio_Click(ObjGraphObject, null);
                                     break;
                                 case WinFormChartConstant.GraphType.OI:
-                                    mnuGraph_OI.IsChecked = false;
+                                    mnuGraph_OI.Checked = false;
                                     mnuGraph_OI_Click(ObjGraphObject, null);
                                     break;
                                 case WinFormChartConstant.GraphType.DeliveryPercentage:
-                                    mnuGraph_DeliveryPercentage.IsChecked = false;
+                                    mnuGraph_DeliveryPercentage.Checked = false;
                                     mnuGraph_DeliveryPercentage_Click(ObjGraphObject, null);
                                     break;
                                 case WinFormChartConstant.GraphType.DeliveryQuantity:
-                                    mnuGraph_DeliveryQuantity.IsChecked = false;
+                                    mnuGraph_DeliveryQuantity.Checked = false;
                                     mnuGraph_DeliveryQuantity_Click(ObjGraphObject, null);
                                     break;
                             }

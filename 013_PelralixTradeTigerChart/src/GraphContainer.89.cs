@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Chart
                     CurrGraph.GraphNumber = graphInstContainer.Values.Where(x => x.IsSelfScaling == false).ToList().Count + 1;
                     foreach (GraphDesigner gd in graphInstContainer.Values)
                     {
-                        if (gd.GraphName.Equals("VolumeTotal"))
+                        if (gd.Name.Equals("VolumeTotal"))
                         {
                             if (!gd.IsDependsOnOtherGraph)
                             {
@@ -201,13 +201,13 @@ namespace Pelralix.TradeTiger.Chart
                         gr.Caption = curIndicatorObj.ShortTimeStamp;
                         // For these two names, the caption uses the graph name with the
                         // placeholder replaced, overriding the timestamp caption.
-                        if (gr.GraphName.Contains("INSTRUMENT"))
+                        if (gr.Name.Contains("INSTRUMENT"))
                         {
-                            gr.Caption = gr.GraphName.Replace("INSTRUMENT", "Instrument");
+                            gr.Caption = gr.Name.Replace("INSTRUMENT", "Instrument");
                         }
-                        if (gr.GraphName.Contains("VALUE1"))
+                        if (gr.Name.Contains("VALUE1"))
                         {
-                            gr.Caption = gr.GraphName.Replace("VALUE1", "Value");
+                            gr.Caption = gr.Name.Replace("VALUE1", "Value");
                         }
 
                         #region DependencyOnOtherGraphObject
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // User studies keep their own inputs; every other study gets a clone
                             // of the plot data, so it does not share the plot area's holder.
-                            if (curIndicatorObj.StudyType != Constants.StudyType.UserStudy)
+                            if (curIndicatorObj.Study != Constants.StudyType.UserStudy)
                             {
                                 curIndicatorObj.InputsDataHolder1 = GraphDataHolder.GetClonedGDHold(plotArea.graphDataHolder);
                             }
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Chart
                                 curIndicatorObj.HouseKeepingWork();
                                 this.CountryFlag();
                             }
-                            else if (curIndicatorObj.StudyType == Constants.StudyType.UserStudy)
+                            else if (curIndicatorObj.Study == Constants.StudyType.UserStudy)
                             {
                                 string instName = this.StockCode.GetAnalyticsName();
                                 // A user study is recalculated only when P/E band data exists for

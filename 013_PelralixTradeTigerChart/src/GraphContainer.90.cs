@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Chart
                                     AxisVisiblity = true;
                                     ResetCRPMLines();
                                     ResetRoundingLine();
-                                    AdjustGraphContainerHeights(Graph2bModified.GraphName, Graph2bModified.OutputType);
+                                    AdjustGraphContainerHeights(Graph2bModified.Name, Graph2bModified.OutputType);
                                     bool isSmallGrid = StringTool.IsEqual(
                                         StringTool.GetName(GetChartSettingName(this, LocalConstants.STR_STRING_CHARTPROPSETTING)),
                                         LocalConstants.STR_STRING_SMALLGRID
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.Chart
                                 RemoveLastPriceGraph();
                                 AxisVisiblity = true;
                                 ResetRoundingLine();
-                                AdjustGraphContainerHeights(Graph2bModified.GraphName, Graph2bModified.OutputType);
+                                AdjustGraphContainerHeights(Graph2bModified.Name, Graph2bModified.OutputType);
                             }
                             if (StringTool.IsEqual(InsertAtGraphName, LocalConstants.STR_STRING_IGSD))
                             {
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Chart
                                     AxisVisiblity = true;
                                     ResetCRPMLines();
                                     ResetRoundingLine();
-                                    AdjustGraphContainerHeights(Graph2bModified.GraphName, Graph2bModified.OutputType);
+                                    AdjustGraphContainerHeights(Graph2bModified.Name, Graph2bModified.OutputType);
                                     bool isSmallGrid = StringTool.IsEqual(
                                         StringTool.GetName(GetChartSettingName(this, LocalConstants.STR_STRING_CHARTPROPSETTING)),
                                         LocalConstants.STR_STRING_SMALLGRID
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Chart
                     AxisVisiblity = true;
                     ResetCRPMLines();
                     ResetRoundingLine();
-                    AdjustGraphContainerHeights(Graph2bModified.GraphName, Graph2bModified.OutputType);
+                    AdjustGraphContainerHeights(Graph2bModified.Name, Graph2bModified.OutputType);
                 }
                 else
                 {
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (Graph2bModified.Intimation == graphInstContainer[Convert.ToString(inumerator.Current)].Intimation)
                         {
-                            if (StringTool.IsNotEqual(graphInstContainer[Convert.ToString(inumerator.Current)].GraphName, Graph2bModified.GraphName))
+                            if (StringTool.IsNotEqual(graphInstContainer[Convert.ToString(inumerator.Current)].Name, Graph2bModified.Name))
                             {
                                 if (graphInstContainer[Convert.ToString(inumerator.Current)].IsEnabled)
                                 {
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             graphInstContainer[Convert.ToString(inumerator.Current)].OutputType = string.Empty;
                                             graphInstContainer[Convert.ToString(inumerator.Current)].IsSpecialGraph = true;
-                                            graphName = graphInstContainer[Convert.ToString(inumerator.Current)].GraphName;
+                                            graphName = graphInstContainer[Convert.ToString(inumerator.Current)].Name;
                                         }
                                         else
                                         {
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (graphInstContainer[Convert.ToString(igEnum4About.Current)].IsSpecialGraph)
                             {
-                                if (StringTool.IsNotEqual(graphInstContainer[Convert.ToString(igEnum4About.Current)].GraphName, Graph2bModified.GraphName))
+                                if (StringTool.IsNotEqual(graphInstContainer[Convert.ToString(igEnum4About.Current)].Name, Graph2bModified.Name))
                                 {
                                     if (graphInstContainer[Convert.ToString(igEnum4About.Current)].IsEnabled)
                                     {
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     Graph2bModified.OutputType = string.Empty;
                 }
-                if (StringTool.IsEqual(Graph2bModified.GraphName, LocalConstants.STR_STRING_SAME_WINDOW_GRAPH))
+                if (StringTool.IsEqual(Graph2bModified.Name, LocalConstants.STR_STRING_SAME_WINDOW_GRAPH))
                 {
                     // The first graph found at the same slot takes the moved graph's size and area
                     // flags, so the two overlap exactly. The list can contain the moved graph
@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger.Chart
                 AxisVisiblity = true;
                 RemoveTimeSeriesGraph();
                 ResetRoundingLine();
-                AdjustGraphContainerHeights(Graph2bModified.GraphName, Graph2bModified.OutputType);
+                AdjustGraphContainerHeights(Graph2bModified.Name, Graph2bModified.OutputType);
             }
             catch (Exception exGraphContainerModifySubGraph)
             {

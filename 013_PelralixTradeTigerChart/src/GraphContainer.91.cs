@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.Chart
                     // every later name check uses the key.
                     foreach (KeyValuePair<string, GraphDesigner> x in graphInstContainer)
                     {
-                        if (x.Value.GraphName == graphName2Remove)
+                        if (x.Value.Name == graphName2Remove)
                         {
                             graphName2Remove = x.Value.Name;
                             graphInst = graphInstContainer[graphName2Remove];
@@ -330,9 +330,9 @@ namespace Pelralix.TradeTiger.Chart
                         if (graphInst != null)
                         {
 
-                            if (mnuGraph_HideUnHide.DropDownItems.ContainsKey(graphInst.GraphName))
+                            if (mnuGraph_HideUnHide.DropDownItems.ContainsKey(graphInst.Name))
                             {
-                                mnuGraph_HideUnHide.DropDownItems.RemoveByKey(graphInst.GraphName);
+                                mnuGraph_HideUnHide.DropDownItems.RemoveByKey(graphInst.Name);
                             }
                         }
                     });

@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.Chart
                             if (lstdpGraphMaster.Count == 0)
                             {
                                 AttachDeliveryQuantity(indicatorInstance, false);
-                                if (indicatorInstance.Results != null)
+                                if (indicatorInstance.ResultData != null)
                                 {
                                     indicatorInstance.SetDataBuffer(MainGraph.ChartData.Items);
                                     // cntr pairs the n-th chart bar with the n-th avo entry by
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // ArgumentOutOfRangeException on the first read below, before
                                     // the avo.Count check is reached.
                                     int cntr = 0;
-                                    IndicatorHelper.SetStudyData(indicatorInstance.Results, "DeliveryQuantity", Enumerable.ToList
+                                    IndicatorHelper.SetStudyData(indicatorInstance.ResultData, "DeliveryQuantity", Enumerable.ToList
                                     (Enumerable.Select(Enumerable.ToList(indicatorInstance.DataBuffer), (GraphDataItem tempraw) =>
                                     {
                                         decimal? delqty = idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, true);
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.Chart
                                         return new ResultData
                                         {
                                             Date = tempraw.TimeValue,
-                                            Value = (Convert.ToString(delqty) + COMMA + Convert.ToString(delper))
+                                            Result = (Convert.ToString(delqty) + COMMA + Convert.ToString(delper))
                                         };
                                     })));
                                     // After filling, each cached master entry has its delivery
@@ -176,19 +176,19 @@ namespace Pelralix.TradeTiger.Chart
                                     foreach (DeliveryPercentageGraphMaster del in lstdpGraphMaster)
                                         del.DeliveryQty =
                                             (
-                                                (idvalue(indicatorInstance.Results.Find(temp => (del.TradingDate.Subtract(temp.BarTime).Days == 0)),
+                                                (idvalue(indicatorInstance.ResultData.Find(temp => (del.TradingDate.Subtract(temp.BarTime).Days == 0)),
                                                     Convert.ToInt64(del.DeliveryQty.Value), del.DOP, true) == null) ? 0 : Convert.ToInt64(idvalue
-                                                (indicatorInstance.Results.Find(temp => (del.TradingDate.Subtract(temp.BarTime).Days == 0)), Convert.ToInt64(del.DeliveryQty.Value), del.DOP, true))
+                                                (indicatorInstance.ResultData.Find(temp => (del.TradingDate.Subtract(temp.BarTime).Days == 0)), Convert.ToInt64(del.DeliveryQty.Value), del.DOP, true))
                                             );
                                 }
                             }
-                            else if (indicatorInstance.Results != null)
+                            else if (indicatorInstance.ResultData != null)
                             {
                                 if (MainGraph != null)
                                 {
                                     indicatorInstance.SetDataBuffer(MainGraph.ChartData.Items);
                                     int cntr = 0;
-                                    IndicatorHelper.SetStudyData(indicatorInstance.Results, "DeliveryQuantity", Enumerable.ToList(Enumerable.Select(Enumerable.ToList(indicatorInstance.DataBuffer),
+                                    IndicatorHelper.SetStudyData(indicatorInstance.ResultData, "DeliveryQuantity", Enumerable.ToList(Enumerable.Select(Enumerable.ToList(indicatorInstance.DataBuffer),
                                     (GraphDataItem tempraw) =>
                                     {
                                         decimal? delqty = idvalue(tempraw, avo[cntr].DeliveryQty.Value, avo[cntr].DOP, true);
@@ -218,15 +218,15 @@ namespace Pelralix.TradeTiger.Chart
                                         return new ResultData
                                         {
                                             Date = tempraw.TimeValue,
-                                            Value = (Convert.ToString(delqty) + COMMA + Convert.ToString(delper))
+                                            Result = (Convert.ToString(delqty) + COMMA + Convert.ToString(delper))
                                         };
                                     })));
                                     foreach (DeliveryPercentageGraphMaster del in lstdpGraphMaster)
                                         del.DeliveryQty =
                                             (
-                                                (idvalue(indicatorInstance.Results.Find(temp => (del.TradingDate.Subtract(temp.BarTime).Days == 0)),
+                                                (idvalue(indicatorInstance.ResultData.Find(temp => (del.TradingDate.Subtract(temp.BarTime).Days == 0)),
                                                     Convert.ToInt64(del.DeliveryQty.Value), del.DOP, true) == null) ? 0 : Convert.ToInt64(idvalue
-                                            (indicatorInstance.Results.Find(temp => (del.TradingDate.Subtract(temp.BarTime).Days == 0)), Convert.ToInt64(del.DeliveryQty.Value), del.DOP, true))
+                                            (indicatorInstance.ResultData.Find(temp => (del.TradingDate.Subtract(temp.BarTime).Days == 0)), Convert.ToInt64(del.DeliveryQty.Value), del.DOP, true))
                                             );
                                 }
                             }

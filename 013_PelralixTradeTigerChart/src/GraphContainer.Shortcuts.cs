@@ -99,38 +99,38 @@ namespace Pelralix.TradeTiger.Chart
                 // the plain Name.
                 if (demandzone != null && demandzone.Status != 0)
                 {
-                    mnuGraph_DemandZone.Header = string.Concat(demandzone.Status.ToString(), "\t", demandzone.Name);
+                    mnuGraph_DemandZone.Text = string.Concat(demandzone.Status.ToString(), "\t", demandzone.Name);
                     // The header is then replaced by the item's InputGestureText. So whatever that
                     // property holds is what this entry finally shows, in both branches of this
                     // block.
-                    mnuGraph_DemandZone.Header = mnuGraph_DemandZone.InputGestureText;
+                    mnuGraph_DemandZone.Text = mnuGraph_DemandZone.InputGestureText;
                 }
                 else if (demandzone != null)
                 {
-                    mnuGraph_DemandZone.Header = demandzone.Name;
-                    mnuGraph_DemandZone.Header = mnuGraph_DemandZone.InputGestureText;
+                    mnuGraph_DemandZone.Text = demandzone.Name;
+                    mnuGraph_DemandZone.Text = mnuGraph_DemandZone.InputGestureText;
                 }
 
                 if (supplyzone != null && supplyzone.Status != 0)
                 {
-                    mnuGraph_SupplyZone.Header = string.Concat(supplyzone.Status.ToString(), "\t", supplyzone.Name);
-                    mnuGraph_SupplyZone.Header = mnuGraph_SupplyZone.InputGestureText;
+                    mnuGraph_SupplyZone.Text = string.Concat(supplyzone.Status.ToString(), "\t", supplyzone.Name);
+                    mnuGraph_SupplyZone.Text = mnuGraph_SupplyZone.InputGestureText;
                 }
                 else if (supplyzone != null)
                 {
-                    mnuGraph_SupplyZone.Header = supplyzone.Name;
-                    mnuGraph_SupplyZone.Header = mnuGraph_SupplyZone.InputGestureText;
+                    mnuGraph_SupplyZone.Text = supplyzone.Name;
+                    mnuGraph_SupplyZone.Text = mnuGraph_SupplyZone.InputGestureText;
                 }
 
                 if (pitchfork != null && pitchfork.Status != 0)
                 {
-                    mnuGraph_PitchFork.Header = string.Concat(pitchfork.Status.ToString(), "\t", pitchfork.Name);
-                    mnuGraph_PitchFork.Header = mnuGraph_PitchFork.InputGestureText;
+                    mnuGraph_PitchFork.Text = string.Concat(pitchfork.Status.ToString(), "\t", pitchfork.Name);
+                    mnuGraph_PitchFork.Text = mnuGraph_PitchFork.InputGestureText;
                 }
                 else if (pitchfork != null)
                 {
-                    mnuGraph_PitchFork.Header = pitchfork.Name;
-                    mnuGraph_PitchFork.Header = mnuGraph_PitchFork.InputGestureText;
+                    mnuGraph_PitchFork.Text = pitchfork.Name;
+                    mnuGraph_PitchFork.Text = mnuGraph_PitchFork.InputGestureText;
                 }
 
                 // Unlike the drawing-tool entries, this item's gesture text has commas turned into
@@ -138,14 +138,14 @@ namespace Pelralix.TradeTiger.Chart
                 // "Alt+Shift". The plain-name branch does not apply this replacement.
                 if (showtools != null && showtools.Status != 0)
                 {
-                    toolStripShowToolMenu.Header = string.Concat(showtools.Status.ToString(), "\t", showtools.Name);
+                    toolStripShowToolMenu.Text = string.Concat(showtools.Status.ToString(), "\t", showtools.Name);
                     // Replace throws if InputGestureText is null. The catch below would then stop
                     // all remaining items from being relabelled.
-                    toolStripShowToolMenu.Header = toolStripShowToolMenu.InputGestureText.Replace(',', '+');
+                    toolStripShowToolMenu.Text = toolStripShowToolMenu.InputGestureText.Replace(',', '+');
                 }
                 else if (showtools != null)
                 {
-                    toolStripShowToolMenu.Header = showtools.Name;
+                    toolStripShowToolMenu.Text = showtools.Name;
                 }
 
 
@@ -153,23 +153,23 @@ namespace Pelralix.TradeTiger.Chart
                 // show-tools entry. It applies only when a shortcut is active.
                 if (hideunhide != null && hideunhide.Status != 0)
                 {
-                    mnuGraph_HideUnHide.Header = string.Concat(hideunhide.Status.ToString(), "\t", hideunhide.Name);
-                    mnuGraph_HideUnHide.Header = mnuGraph_HideUnHide.InputGestureText.Replace(',', '+');
+                    mnuGraph_HideUnHide.Text = string.Concat(hideunhide.Status.ToString(), "\t", hideunhide.Name);
+                    mnuGraph_HideUnHide.Text = mnuGraph_HideUnHide.InputGestureText.Replace(',', '+');
                 }
                 else if (hideunhide != null)
                 {
-                    mnuGraph_HideUnHide.Header = hideunhide.Name;
+                    mnuGraph_HideUnHide.Text = hideunhide.Name;
                 }
 
                 // From here on, each entry uses the plain Status-tab-Name or Name header. Nothing
                 // reads back from InputGestureText.
                 if (hideunhidetools != null && hideunhidetools.Status != 0)
                 {
-                    hideUnhideToolsToolStripMenuItem.Header = string.Concat(hideunhidetools.Status.ToString(), "\t", hideunhidetools.Name);
+                    hideUnhideToolsToolStripMenuItem.Text = string.Concat(hideunhidetools.Status.ToString(), "\t", hideunhidetools.Name);
                 }
                 else if (hideunhidetools != null)
                 {
-                    hideUnhideToolsToolStripMenuItem.Header = hideunhidetools.Name;
+                    hideUnhideToolsToolStripMenuItem.Text = hideunhidetools.Name;
                 }
 
                 if (cbir != null && cbir.Status != 0)
@@ -261,107 +261,107 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (line != null && line.Status != 0)
                 {
-                    mnuGraph_Line.Header = string.Concat(line.Status.ToString(), "\t", line.Name);
+                    mnuGraph_Line.Text = string.Concat(line.Status.ToString(), "\t", line.Name);
                 }
                 else if (line != null)
                 {
-                    mnuGraph_Line.Header = line.Name;
+                    mnuGraph_Line.Text = line.Name;
                 }
 
                 if (bar != null && bar.Status != 0)
                 {
-                    mnuGraph_Bar.Header = string.Concat(bar.Status.ToString(), "\t", bar.Name);
+                    mnuGraph_Bar.Text = string.Concat(bar.Status.ToString(), "\t", bar.Name);
                 }
                 else if (bar != null)
                 {
-                    mnuGraph_Bar.Header = bar.Name;
+                    mnuGraph_Bar.Text = bar.Name;
                 }
 
                 if (candle != null && candle.Status != 0)
                 {
-                    mnuGraph_CandleStick.Header = string.Concat(candle.Status.ToString(), "\t", candle.Name);
+                    mnuGraph_CandleStick.Text = string.Concat(candle.Status.ToString(), "\t", candle.Name);
                 }
                 else if (candle != null)
                 {
-                    mnuGraph_CandleStick.Header = candle.Name;
+                    mnuGraph_CandleStick.Text = candle.Name;
                 }
 
                 if (remove != null && remove.Status != 0)
                 {
-                    mnuGraph_RemoveLines.Header = string.Concat(remove.Status.ToString(), "\t", remove.Name);
+                    mnuGraph_RemoveLines.Text = string.Concat(remove.Status.ToString(), "\t", remove.Name);
                 }
                 else if (remove != null)
                 {
-                    mnuGraph_RemoveLines.Header = remove.Name;
+                    mnuGraph_RemoveLines.Text = remove.Name;
                 }
                 if (addstudy != null && addstudy.Status != 0)
                 {
-                    mnuGraph_AddStudy.Header = string.Concat(addstudy.Status.ToString(), "\t", addstudy.Name);
+                    mnuGraph_AddStudy.Text = string.Concat(addstudy.Status.ToString(), "\t", addstudy.Name);
                 }
                 else if (addstudy != null)
                 {
-                    mnuGraph_AddStudy.Header = addstudy.Name;
+                    mnuGraph_AddStudy.Text = addstudy.Name;
                 }
 
                 if (removestudy != null && removestudy.Status != 0)
                 {
-                    mnuGraph_RemoveStudy.Header = string.Concat(removestudy.Status.ToString(), "\t", removestudy.Name);
+                    mnuGraph_RemoveStudy.Text = string.Concat(removestudy.Status.ToString(), "\t", removestudy.Name);
                 }
                 else if (removestudy != null)
                 {
-                    mnuGraph_RemoveStudy.Header = removestudy.Name;
+                    mnuGraph_RemoveStudy.Text = removestudy.Name;
                 }
 
                 if (ModifyStudy != null && ModifyStudy.Status != 0)
                 {
-                    mnuGraph_ModifyStudy.Header = string.Concat(ModifyStudy.Status.ToString(), "\t", ModifyStudy.Name);
+                    mnuGraph_ModifyStudy.Text = string.Concat(ModifyStudy.Status.ToString(), "\t", ModifyStudy.Name);
                 }
                 else if (ModifyStudy != null)
                 {
-                    mnuGraph_ModifyStudy.Header = ModifyStudy.Name;
+                    mnuGraph_ModifyStudy.Text = ModifyStudy.Name;
                 }
 
                 if (RetracementLine != null && RetracementLine.Status != 0)
                 {
-                    mnuGraph_RetracementLine.Header = string.Concat(RetracementLine.Status.ToString(), "\t", RetracementLine.Name);
+                    mnuGraph_RetracementLine.Text = string.Concat(RetracementLine.Status.ToString(), "\t", RetracementLine.Name);
                 }
                 else if (RetracementLine != null)
                 {
-                    mnuGraph_RetracementLine.Header = RetracementLine.Name;
+                    mnuGraph_RetracementLine.Text = RetracementLine.Name;
                 }
                 if (fibFan != null && fibFan.Status != 0)
                 {
-                    mnuGraph_FibFan.Header = string.Concat(fibFan.Status.ToString(), "\t", fibFan.Name);
+                    mnuGraph_FibFan.Text = string.Concat(fibFan.Status.ToString(), "\t", fibFan.Name);
                 }
                 else if (fibFan != null)
                 {
-                    mnuGraph_FibFan.Header = fibFan.Name;
+                    mnuGraph_FibFan.Text = fibFan.Name;
                 }
 
                 if (fibArc != null && fibArc.Status != 0)
                 {
-                    mnuGraph_FibArc.Header = string.Concat(fibArc.Status.ToString(), "\t", fibArc.Name);
+                    mnuGraph_FibArc.Text = string.Concat(fibArc.Status.ToString(), "\t", fibArc.Name);
                 }
                 else if (fibArc != null)
                 {
-                    mnuGraph_FibArc.Header = fibArc.Name;
+                    mnuGraph_FibArc.Text = fibArc.Name;
                 }
                 if (fibtime != null && fibtime.Status != 0)
                 {
-                    mnuGraph_FibTime.Header = string.Concat(fibtime.Status.ToString(), "\t", fibtime.Name);
+                    mnuGraph_FibTime.Text = string.Concat(fibtime.Status.ToString(), "\t", fibtime.Name);
                 }
                 else if (fibtime != null)
                 {
-                    mnuGraph_FibTime.Header = fibtime.Name;
+                    mnuGraph_FibTime.Text = fibtime.Name;
                 }
 
                 if (measure != null && measure.Status != 0)
                 {
-                    mnuGraph_MeasureTool.Header = string.Concat(measure.Status.ToString(), "\t", measure.Name);
+                    mnuGraph_MeasureTool.Text = string.Concat(measure.Status.ToString(), "\t", measure.Name);
                 }
                 else if (measure != null)
                 {
-                    mnuGraph_MeasureTool.Header = measure.Name;
+                    mnuGraph_MeasureTool.Text = measure.Name;
                 }
                 if (clearstudy != null && clearstudy.Status != 0)
                 {
@@ -374,56 +374,56 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (trend != null && trend.Status != 0)
                 {
-                    mnuGraph_TrendLine.Header = string.Concat(trend.Status.ToString(), "\t", trend.Name);
+                    mnuGraph_TrendLine.Text = string.Concat(trend.Status.ToString(), "\t", trend.Name);
                 }
                 else if (trend != null)
                 {
-                    mnuGraph_TrendLine.Header = trend.Name;
+                    mnuGraph_TrendLine.Text = trend.Name;
                 }
 
                 if (vertical != null && vertical.Status != 0)
                 {
-                    mnuGraph_VerticalLine.Header = string.Concat(vertical.Status.ToString(), "\t", vertical.Name);
+                    mnuGraph_VerticalLine.Text = string.Concat(vertical.Status.ToString(), "\t", vertical.Name);
                 }
                 else if (vertical != null)
                 {
-                    mnuGraph_VerticalLine.Header = vertical.Name;
+                    mnuGraph_VerticalLine.Text = vertical.Name;
                 }
 
                 if (horizontal != null && horizontal.Status != 0)
                 {
-                    mnuGraph_HorizontalLine.Header = string.Concat(horizontal.Status.ToString(), "\t", horizontal.Name);
+                    mnuGraph_HorizontalLine.Text = string.Concat(horizontal.Status.ToString(), "\t", horizontal.Name);
                 }
                 else if (horizontal != null)
                 {
-                    mnuGraph_HorizontalLine.Header = horizontal.Name;
+                    mnuGraph_HorizontalLine.Text = horizontal.Name;
                 }
 
                 if (free != null && free.Status != 0)
                 {
-                    mnuGraph_FreeLine.Header = string.Concat(free.Status.ToString(), "\t", free.Name);
+                    mnuGraph_FreeLine.Text = string.Concat(free.Status.ToString(), "\t", free.Name);
                 }
                 else if (free != null)
                 {
-                    mnuGraph_FreeLine.Header = free.Name;
+                    mnuGraph_FreeLine.Text = free.Name;
                 }
 
                 if (symbol != null && symbol.Status != 0)
                 {
-                    mnuGraph_Symbol.Header = string.Concat(symbol.Status.ToString(), "\t", symbol.Name);
+                    mnuGraph_Symbol.Text = string.Concat(symbol.Status.ToString(), "\t", symbol.Name);
                 }
                 else if (symbol != null)
                 {
-                    mnuGraph_Symbol.Header = symbol.Name;
+                    mnuGraph_Symbol.Text = symbol.Name;
                 }
 
                 if (text != null && text.Status != 0)
                 {
-                    mnuGraph_Text.Header = string.Concat(text.Status.ToString(), "\t", text.Name);
+                    mnuGraph_Text.Text = string.Concat(text.Status.ToString(), "\t", text.Name);
                 }
                 else if (text != null)
                 {
-                    mnuGraph_Text.Header = text.Name;
+                    mnuGraph_Text.Text = text.Name;
                 }
 
                 if (tocity != null && tocity.Status != 0)
@@ -535,11 +535,11 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 if (backtestadjust != null && backtestadjust.Status != 0)
                 {
-                    mnuGraph_AdjustCorpAction.Header = string.Concat(backtestadjust.Status.ToString(), "\t", backtestadjust.Name);
+                    mnuGraph_AdjustCorpAction.Text = string.Concat(backtestadjust.Status.ToString(), "\t", backtestadjust.Name);
                 }
                 else if (backtestadjust != null)
                 {
-                    mnuGraph_AdjustCorpAction.Header = backtestadjust.Name;
+                    mnuGraph_AdjustCorpAction.Text = backtestadjust.Name;
                 }
 
                 // This entry builds its header from KeyCode rather than Status. For example, it
@@ -574,16 +574,16 @@ namespace Pelralix.TradeTiger.Chart
                         // receives the text. A null on the other item throws and is caught below.
                         if (GeneralMethods.isNotNull(crossHairToolStripMenuItem))
                         {
-                            trackerBallToolStripMenuItem.Header = string.Concat(crosshair.Status.ToString(), "\t", crosshair.Name);
-                            crossHairToolStripMenuItem.Header = "";
+                            trackerBallToolStripMenuItem.Text = string.Concat(crosshair.Status.ToString(), "\t", crosshair.Name);
+                            crossHairToolStripMenuItem.Text = "";
                         }
                     }
                     else
                     {
                         if (GeneralMethods.isNotNull(trackerBallToolStripMenuItem))
                         {
-                            crossHairToolStripMenuItem.Header = string.Concat(crosshair.Status.ToString(), "\t", crosshair.Name);
-                            trackerBallToolStripMenuItem.Header = "";
+                            crossHairToolStripMenuItem.Text = string.Concat(crosshair.Status.ToString(), "\t", crosshair.Name);
+                            trackerBallToolStripMenuItem.Text = "";
                         }
                     }
                 }
@@ -595,45 +595,45 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (GeneralMethods.isNotNull(crossHairToolStripMenuItem))
                         {
-                            trackerBallToolStripMenuItem.Header = crosshair.Name;
-                            crossHairToolStripMenuItem.Header = "";
+                            trackerBallToolStripMenuItem.Text = crosshair.Name;
+                            crossHairToolStripMenuItem.Text = "";
                         }
                     }
                     else
                     {
                         if (GeneralMethods.isNotNull(trackerBallToolStripMenuItem))
                         {
-                            crossHairToolStripMenuItem.Header = crosshair.Name;
-                            trackerBallToolStripMenuItem.Header = "";
+                            crossHairToolStripMenuItem.Text = crosshair.Name;
+                            trackerBallToolStripMenuItem.Text = "";
                         }
                     }
                 }
 
                 if (fibex != null && fibex.Status != 0)
                 {
-                    fibonacciExtensionToolStripMenuItem.Header = string.Concat(fibex.Status.ToString(), "\t", fibex.Name);
+                    fibonacciExtensionToolStripMenuItem.Text = string.Concat(fibex.Status.ToString(), "\t", fibex.Name);
                 }
                 else if (fibex != null)
                 {
-                    fibonacciExtensionToolStripMenuItem.Header = fibex.Name;
+                    fibonacciExtensionToolStripMenuItem.Text = fibex.Name;
                 }
 
                 if (showvol != null && showvol.Status != 0)
                 {
-                    mnuVolume.Header = string.Concat(showvol.Status.ToString(), "\t", showvol.Name);
+                    mnuVolume.Text = string.Concat(showvol.Status.ToString(), "\t", showvol.Name);
                 }
                 else if (showvol != null)
                 {
-                    mnuVolume.Header = showvol.Name;
+                    mnuVolume.Text = showvol.Name;
                 }
 
                 if (showplusvol != null && showplusvol.Status != 0)
                 {
-                    mnuVolumePlus.Header = string.Concat(showplusvol.Status.ToString(), "\t", showplusvol.Name);
+                    mnuVolumePlus.Text = string.Concat(showplusvol.Status.ToString(), "\t", showplusvol.Name);
                 }
                 else if (showplusvol != null)
                 {
-                    mnuVolumePlus.Header = showplusvol.Name;
+                    mnuVolumePlus.Text = showplusvol.Name;
                 }
 
                 // The entries from here to the end are the chart-type variants and the free-hand
@@ -641,39 +641,39 @@ namespace Pelralix.TradeTiger.Chart
                 // far relabelling gets before an exception.
                 if (ashin != null && ashin.Status != 0)
                 {
-                    mnuGraph_HeikinAshi.Header = string.Concat(ashin.Status.ToString(), "\t", ashin.Name);
+                    mnuGraph_HeikinAshi.Text = string.Concat(ashin.Status.ToString(), "\t", ashin.Name);
                 }
                 else if (ashin != null)
                 {
-                    mnuGraph_HeikinAshi.Header = ashin.Name;
+                    mnuGraph_HeikinAshi.Text = ashin.Name;
                 }
 
 
                 if (renko != null && renko.Status != 0)
                 {
-                    mnuGraph_Renko.Header = string.Concat(renko.Status.ToString(), "\t", renko.Name);
+                    mnuGraph_Renko.Text = string.Concat(renko.Status.ToString(), "\t", renko.Name);
                 }
                 else if (renko != null)
                 {
-                    mnuGraph_Renko.Header = renko.Name;
+                    mnuGraph_Renko.Text = renko.Name;
                 }
 
                 if (enhancedcandle != null && enhancedcandle.Status != 0)
                 {
-                    mnuGraph_EnhancedCandleStick.Header = string.Concat(enhancedcandle.Status.ToString(), "\t", enhancedcandle.Name);
+                    mnuGraph_EnhancedCandleStick.Text = string.Concat(enhancedcandle.Status.ToString(), "\t", enhancedcandle.Name);
                 }
                 else if (enhancedcandle != null)
                 {
-                    mnuGraph_EnhancedCandleStick.Header = enhancedcandle.Name;
+                    mnuGraph_EnhancedCandleStick.Text = enhancedcandle.Name;
                 }
 
                 if (freehand != null && freehand.Status != 0)
                 {
-                    freeHandToolStripMenuItem.Header = string.Concat(freehand.Status.ToString(), "\t", freehand.Name);
+                    freeHandToolStripMenuItem.Text = string.Concat(freehand.Status.ToString(), "\t", freehand.Name);
                 }
                 else if (freehand != null)
                 {
-                    freeHandToolStripMenuItem.Header = freehand.Name;
+                    freeHandToolStripMenuItem.Text = freehand.Name;
                 }
 
             }

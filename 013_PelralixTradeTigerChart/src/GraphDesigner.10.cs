@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.Chart
                 if (referenceKey != null)
                 {
                     if(parent.graphInstContainer.ContainsKey(referenceKey))
-                    if (parent.graphInstContainer[referenceKey].Visible)
+                    if (parent.graphInstContainer[referenceKey].IsVisible)
                     {
                         float dLine = Math.Abs(low - plValuePrev);
                         // An exact hit counts as selected before any division happens.
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.Chart
                 if (referenceKey != null)
                 {
                     if (parent.graphInstContainer.ContainsKey(referenceKey))
-                        if (parent.graphInstContainer[referenceKey].Visible)
+                        if (parent.graphInstContainer[referenceKey].IsVisible)
                         {
                             IStudy igd = (IStudy)parent.graphInstContainer[referenceKey];
                             if (igd != null && igd.ResultsCalculated != null && igd.ResultsCalculated.Count > 0)
@@ -164,11 +164,11 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (keyName.Key.Trim().ToLower().Equals(Constants.REFERENCELINE.Trim().ToLower()))
                     {//Line Indicator
-                        if (parent.graphInstContainer[keyName.Key].Visible)
+                        if (parent.graphInstContainer[keyName.Key].IsVisible)
                         {
                             IStudy lInd = (IStudy)parent.graphInstContainer[keyName.Key];
 
-                            if (lInd != null && (lInd.StudyType == Constants.StudyType.LINE))
+                            if (lInd != null && (lInd.Study == Constants.StudyType.LINE))
                             {
                                 if (lInd.ResultsCalculated != null && lInd.ResultsCalculated.Count > 0)
                                 {

@@ -45,9 +45,9 @@ namespace Pelralix.TradeTiger.Chart
                         GraphDesigner mainGraph = GetMainGraphFromName(parent.graphInstContainer, mainGraphName);
                         foreach (GraphDesigner loopSubGraph in otherSubGraphCollection)
                         {
-                            if (loopSubGraph.GraphName != "OvernightIR" && loopSubGraph.GraphName != "MACDHistogram" && loopSubGraph.GraphName != "MACDHistogramPlus"
-                                && loopSubGraph.GraphName != "VolumeAccessDistribution" && loopSubGraph.PriceHilowGraph
-                                && loopSubGraph.GraphName != "AbsoluteStrengthIndicatorHisto" && loopSubGraph.graphType != WinFormChartConstant.GraphType.OISupportResistance)
+                            if (loopSubGraph.Name != "OvernightIR" && loopSubGraph.Name != "MACDHistogram" && loopSubGraph.Name != "MACDHistogramPlus"
+                                && loopSubGraph.Name != "VolumeAccessDistribution" && loopSubGraph.PriceHilowGraph
+                                && loopSubGraph.Name != "AbsoluteStrengthIndicatorHisto" && loopSubGraph.graphType != WinFormChartConstant.GraphType.OISupportResistance)
                             {
                                 // -9999 marks a range with no value. A missing side never widens
                                 // the main range; the overlay just adopts the main chart's bound.

@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Chart
                     tmpResultDataList = tmpResultData[tmpResultData.Keys.First()].ToList();
                 }
 
-                if (studyItem.StudyType == Constants.StudyType.TradersDynamicIndex)
+                if (studyItem.Study == Constants.StudyType.TradersDynamicIndex)
                 {
                     tmpResultDataList = tmpResultData[tmpResultData.Keys.Last()];
                 }
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.Chart
                 // A self-scaled panel draws its own value-range border using its own Max and Min.
                 if (this.isSelfGraph)
                 {
-                    DrawValueRangeBorder(g, false, false, Convert.ToSingle(this.MaxValue.ToString()), Convert.ToSingle(this.MinValue.ToString()));
+                    DrawValueRangeBorder(g, false, false, Convert.ToSingle(this.YMax.ToString()), Convert.ToSingle(this.YMin.ToString()));
                 }
 
                 // The order of the pens is fixed: index 0 up, 1 down, 2 up unchanged, 3 down
@@ -202,14 +202,14 @@ namespace Pelralix.TradeTiger.Chart
 
                 // These recolourings change the shared pen fields themselves, not copies, so they
                 // persist into later draws.
-                if (studyItem.StudyType == Constants.StudyType.TradersDynamicIndex)
+                if (studyItem.Study == Constants.StudyType.TradersDynamicIndex)
                 {
                     upCCPen.Color = ChartSettings.UpColor;
                     downCCPen.Color = ChartSettings.DownColor;
                     this.CloudPen.Color = ChartSettings.LevelLineColor;
                 }
 
-                if (studyItem.StudyType == Constants.StudyType.ChaikinVolatility)
+                if (studyItem.Study == Constants.StudyType.ChaikinVolatility)
                 {
                     upCCPen.Color = this.UpCCColor.Color;
                     downCCPen.Color = downCCColor.Color;
@@ -233,13 +233,13 @@ namespace Pelralix.TradeTiger.Chart
                 int labelColumn = 0;
                 float minValueRounded = 0f;
                 float maxValueRounded = 0f;
-                minValueRounded = Convert.ToSingle(Math.Round(Convert.ToDouble(this.MinValue)).ToString());
-                maxValueRounded = Convert.ToSingle(Math.Round(Convert.ToDouble(this.MaxValue)).ToString());
+                minValueRounded = Convert.ToSingle(Math.Round(Convert.ToDouble(this.YMin)).ToString());
+                maxValueRounded = Convert.ToSingle(Math.Round(Convert.ToDouble(this.YMax)).ToString());
                 // Pixels per value unit. Example: a client height of 220, a label strip of 20 and
                 // a range from -50 to 50 give 200 / 100 = 2 px per unit. If MaxValue equals
                 // MinValue the result is infinite, and the NaN and Infinity checks below skip
                 // drawing.
-                float yAsPerMaxValueForGraph = (this.ClientAreaHeight - this.recClientAreaLabel.Height) / float.Parse((this.MaxValue - this.MinValue).ToString());
+                float yAsPerMaxValueForGraph = (this.ClientAreaHeight - this.recClientAreaLabel.Height) / float.Parse((this.YMax - this.YMin).ToString());
 
                 #region " Lables "
 
@@ -247,13 +247,13 @@ namespace Pelralix.TradeTiger.Chart
                 // zero or below is raised to 0.01 first, so it rounds to 0.
                 if (isGraphing && CheckBoxEditValueGraph() == false && this.BarTypeName == "UNREADABLE_1781")
                 {
-                    float minValue = this.MinValue;
+                    float minValue = this.YMin;
                     if (minValue <= 0f)
                     {
                         minValue = 0.01f;
                     }
                     minValueRounded = Convert.ToSingle(Math.Round(Convert.ToDouble(minValue)).ToString());
-                    maxValueRounded = Convert.ToSingle(Math.Round(Convert.ToDouble(this.MaxValue)).ToString());
+                    maxValueRounded = Convert.ToSingle(Math.Round(Convert.ToDouble(this.YMax)).ToString());
                     yAsPerMaxValueForGraph = (this.ClientAreaHeight - this.recClientAreaLabel.Height) / float.Parse((maxValueRounded - minValueRounded).ToString());
 
                     foreach (string graphName in tmpResultData.Keys)
@@ -273,33 +273,33 @@ namespace Pelralix.TradeTiger.Chart
                                     DottedPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                                     DottedPen.DashPattern = new float[] { 3, 3 };
                                     float yLocation = 0;
-                                    if (this.MaxValue > 0 && this.MinValue < 0)
+                                    if (this.YMax > 0 && this.YMin < 0)
                                     {
                                         // Zero maps to MinValue's distance above the bottom of the
                                         // graph area. Example: top 10, height 200, min -50 at 2 px
                                         // per unit gives 210 - 100 = 110.
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.MinValue) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
                                         g.DrawLine(DottedPen,
                                                     0, yLocation,
                                                     this.recClientArea.Width, yLocation);
                                         g.DrawString("0", fnt, myBrush,
                                                 0, yLocation - 2);
                                     }
-                                    else if (this.MaxValue > 0)
+                                    else if (this.YMax > 0)
                                     {
                                         // With a range entirely above zero this term is always 0,
                                         // so the reference sits at the bottom of the graph area.
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.MinValue - this.MinValue) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMin - this.YMin) * yAsPerMaxValueForGraph;
                                     }
                                     else
                                     {
                                         // With a range entirely at or below zero, the reference
                                         // sits at MaxValue's height.
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.MaxValue - this.MinValue) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMax - this.YMin) * yAsPerMaxValueForGraph;
                                     }
 
                                     float graphDataLine = data.First().value;
-                                    labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (graphDataLine - this.MinValue == 0 ? 0 : (graphDataLine - this.MinValue) * yAsPerMaxValueForGraph);
+                                    labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (graphDataLine - this.YMin == 0 ? 0 : (graphDataLine - this.YMin) * yAsPerMaxValueForGraph);
                                     bool yLocationGreater = true;
 
                                     // When the first point starts left of the view, the code walks
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         // For this node, Traders Dynamic Index keeps every point and does not
                         // filter by the value band.
-                        if (studyItem.StudyType == Constants.StudyType.TradersDynamicIndex)
+                        if (studyItem.Study == Constants.StudyType.TradersDynamicIndex)
                         {
                             if (string.Equals(parent.GraphData.NodeName, "UNREADABLE_39977"))
                             {
@@ -463,26 +463,26 @@ namespace Pelralix.TradeTiger.Chart
                                     DottedPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                                     DottedPen.DashPattern = new float[] { 3, 3 };
                                     float yLocation = 0;
-                                    if (this.MaxValue > 0 && this.MinValue < 0)
+                                    if (this.YMax > 0 && this.YMin < 0)
                                     {
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.MinValue) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
                                         g.DrawLine(DottedPen,
                                                     0, yLocation,
                                                     this.recClientArea.Width, yLocation);
                                         g.DrawString("0", fnt, myBrush,
                                                 0, yLocation - 2);
                                     }
-                                    else if (this.MaxValue > 0)
+                                    else if (this.YMax > 0)
                                     {
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.MinValue - this.MinValue) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMin - this.YMin) * yAsPerMaxValueForGraph;
                                     }
                                     else
                                     {
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.MaxValue - this.MinValue) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMax - this.YMin) * yAsPerMaxValueForGraph;
                                     }
 
                                     float graphDataLine = data.First().value;
-                                    labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (graphDataLine - this.MinValue == 0 ? 0 : (graphDataLine - this.MinValue) * yAsPerMaxValueForGraph);
+                                    labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (graphDataLine - this.YMin == 0 ? 0 : (graphDataLine - this.YMin) * yAsPerMaxValueForGraph);
                                     bool yLocationGreater = true;
 
                                     if (graphData.FirstIndex > data.First().startLevel)
@@ -540,26 +540,26 @@ namespace Pelralix.TradeTiger.Chart
                                 DottedPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                                 DottedPen.DashPattern = new float[] { 3, 3 };
                                 float yLocation = 0;
-                                if (this.MaxValue > 0 && this.MinValue < 0)
+                                if (this.YMax > 0 && this.YMin < 0)
                                 {
-                                    yLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.MinValue) * yAsPerMaxValueForGraph;
+                                    yLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
                                     g.DrawLine(DottedPen,
                                                 0, yLocation,
                                                 this.recClientArea.Width, yLocation);
                                     g.DrawString("0", fnt, myBrush,
                                             0, yLocation - 2);
                                 }
-                                else if (this.MaxValue > 0)
+                                else if (this.YMax > 0)
                                 {
-                                    yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.MinValue - this.MinValue) * yAsPerMaxValueForGraph;
+                                    yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMin - this.YMin) * yAsPerMaxValueForGraph;
                                 }
                                 else
                                 {
-                                    yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.MaxValue - this.MinValue) * yAsPerMaxValueForGraph;
+                                    yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMax - this.YMin) * yAsPerMaxValueForGraph;
                                 }
 
                                 float graphDataLine = data.First().value;
-                                labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (graphDataLine - this.MinValue == 0 ? 0 : (graphDataLine - this.MinValue) * yAsPerMaxValueForGraph);
+                                labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (graphDataLine - this.YMin == 0 ? 0 : (graphDataLine - this.YMin) * yAsPerMaxValueForGraph);
 
                                 int startingPoint = data[0].startLevel;
                                 if (graphData.FirstIndex == 0)
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // the series.
                                 int lastStartLevel = data.Last().startLevel;
                                 float firstValue = data.First().value;
-                                labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (firstValue - float.Parse(this.MinValue.ToString()) != 0 ? (firstValue - float.Parse(this.MinValue.ToString())) * yAsPerMaxValueForGraph : 0);
+                                labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (firstValue - float.Parse(this.YMin.ToString()) != 0 ? (firstValue - float.Parse(this.YMin.ToString())) * yAsPerMaxValueForGraph : 0);
                                 // The scale can be infinite or NaN when Max equals Min, and this
                                 // series is then skipped.
                                 if (float.IsNaN(labelYLocation) || float.IsInfinity(labelYLocation))
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // panel, leaving a 5 px margin. Example: a 505 px width and 100
                                 // points give 5 px per point. This assignment also changes
                                 // barWidth for every later series in the loop.
-                                if (studyItem.StudyType == Constants.StudyType.TradersDynamicIndex)
+                                if (studyItem.Study == Constants.StudyType.TradersDynamicIndex)
                                 {
                                     if (string.Equals(parent.GraphData.NodeName, "UNREADABLE_39977"))
                                     {
@@ -665,9 +665,9 @@ namespace Pelralix.TradeTiger.Chart
                     DottedPen.Color = ChartSettings.Current.LabelColor;
                     DottedPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                     DottedPen.DashPattern = new float[] { 3, 3 };
-                    if (this.MaxValue > 0 && this.MinValue < 0)
+                    if (this.YMax > 0 && this.YMin < 0)
                     {
-                        float zeroLineYLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.MinValue) * yAsPerMaxValueForGraph;
+                        float zeroLineYLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
                         // An infinite position from a zero-height range ends the whole method, and
                         // the level lines are skipped too.
                         if (float.IsInfinity(zeroLineYLocation))
@@ -707,11 +707,11 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // Levels are drawn only strictly inside the visible range, so a level
                             // equal to Min or Max is not drawn.
-                            if (firstLevel < this.MaxValue)
+                            if (firstLevel < this.YMax)
                             {
-                                if (firstLevel > this.MinValue)
+                                if (firstLevel > this.YMin)
                                 {
-                                    float yLocation = this.ClientAreaTop + this.ClientAreaHeight - (firstLevel - this.MinValue) * yAsPerMaxValueForGraph;
+                                    float yLocation = this.ClientAreaTop + this.ClientAreaHeight - (firstLevel - this.YMin) * yAsPerMaxValueForGraph;
                                     DottedPen.Color = ChartSettings.Current.LabelColor;
                                     DottedPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                                     DottedPen.DashPattern = new float[] { 3, 3 };
@@ -730,11 +730,11 @@ namespace Pelralix.TradeTiger.Chart
                             !tmpStr.ToLower().Contains("UNREADABLE_3185") && !tmpStr.ToLower().Contains("UNREADABLE_45792") &&
                             !tmpStr.ToLower().Contains("UNREADABLE_38219"))
                         {
-                            if (secondLevel < this.MaxValue)
+                            if (secondLevel < this.YMax)
                             {
-                                if (secondLevel > this.MinValue)
+                                if (secondLevel > this.YMin)
                                 {
-                                    float yLocation = this.ClientAreaTop + this.ClientAreaHeight - (secondLevel - this.MinValue) * yAsPerMaxValueForGraph;
+                                    float yLocation = this.ClientAreaTop + this.ClientAreaHeight - (secondLevel - this.YMin) * yAsPerMaxValueForGraph;
                                     DottedPen.Color = ChartSettings.Current.LabelColor;
                                     DottedPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                                     DottedPen.DashPattern = new float[] { 3, 3 };
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // Labels for the second and third levels are drawn only more
                                     // than 8 value units above Min, so they do not crowd the
                                     // bottom edge. The study named here is always labelled.
-                                    if (secondLevel > this.MinValue + 8f || tmpStr.Equals("UNREADABLE_39831"))
+                                    if (secondLevel > this.YMin + 8f || tmpStr.Equals("UNREADABLE_39831"))
                                     {
                                         g.DrawString(secondLevel.ToString(), fnt, myBrush, 0, yLocation - 3);
                                     }
@@ -752,16 +752,16 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (showThirdLevel)
                         {
-                            if (thirdLevel < this.MaxValue)
+                            if (thirdLevel < this.YMax)
                             {
-                                if (thirdLevel > this.MinValue)
+                                if (thirdLevel > this.YMin)
                                 {
-                                    float yLocation = this.ClientAreaTop + this.ClientAreaHeight - (thirdLevel - this.MinValue) * yAsPerMaxValueForGraph;
+                                    float yLocation = this.ClientAreaTop + this.ClientAreaHeight - (thirdLevel - this.YMin) * yAsPerMaxValueForGraph;
                                     DottedPen.Color = ChartSettings.Current.LabelColor;
                                     DottedPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                                     DottedPen.DashPattern = new float[] { 3, 3 };
                                     g.DrawLine(DottedPen, 0, yLocation, this.ClientAreaWidth, yLocation);
-                                    if (thirdLevel > this.MinValue + 8f || tmpStr.Equals("UNREADABLE_39831"))
+                                    if (thirdLevel > this.YMin + 8f || tmpStr.Equals("UNREADABLE_39831"))
                                     {
                                         g.DrawString(thirdLevel.ToString(), fnt, myBrush, 0, yLocation - 3);
                                     }

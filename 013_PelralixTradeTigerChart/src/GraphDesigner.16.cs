@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // The study's own price axis is drawn only when it has a panel of its own.
                     // MaxValue and MinValue are round-tripped through strings to become floats.
-                    DrawPriceAxis(graphics, false, false, float.Parse(this.MaxValue.ToString()), float.Parse(this.MinValue.ToString()));
+                    DrawPriceAxis(graphics, false, false, float.Parse(this.YMax.ToString()), float.Parse(this.YMin.ToString()));
                 }
                 List<Pen> pens = new List<Pen>();
                 pens.Add(this.aba);
@@ -80,16 +80,16 @@ namespace Pelralix.TradeTiger.Chart
                 // branch. For example, a 300 px graph with a 20 px label and a range of 90 to 110
                 // gives 280 / 20 = 14 px per unit. If MaxValue equals MinValue, this divides by
                 // zero and gives infinity or NaN.
-                float yScale = (this.GraphHeight - recClientAreaLabel.Height) / Convert.ToSingle((this.MaxValue - this.MinValue).ToString());
+                float yScale = (this.GraphHeight - recClientAreaLabel.Height) / Convert.ToSingle((this.YMax - this.YMin).ToString());
                 if (isLogScale)
                 {
-                    float yMin = this.MinValue;
+                    float yMin = this.YMin;
                     // Log needs a positive argument, so the lower bound is clamped to 0.01 when
                     // the minimum is zero or negative.
                     if (yMin <= 0)
                         yMin = 0.01f;
                     logMin = float.Parse(Math.Log(Convert.ToDouble(yMin)).ToString());
-                    logMax = float.Parse(Math.Log(Convert.ToDouble(this.MaxValue)).ToString());
+                    logMax = float.Parse(Math.Log(Convert.ToDouble(this.YMax)).ToString());
                     // This is pixels per log unit. For example, with a minimum of 10, a maximum of
                     // 100 and 280 px, it gives 280 / ln(10) ≈ 121.6 px per log unit.
                     yScale = (this.GraphHeight - recClientAreaLabel.Height) / Convert.ToSingle((logMax - logMin).ToString());
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
                         // Non-positive values are dropped because the logarithm of zero or a
                         // negative number is not a finite height. Index 0 is dropped because the
                         // close lookup below reads ChartBaseData[Index - 1].
-                        results = results.Where((r) => r.Index > 0 && !r.IsEmpty && !r.IsHidden && r.Value > 0).ToList();
+                        results = results.Where((r) => r.Index > 0 && !r.IsEmpty && !r.IsHidden && r.Result > 0).ToList();
 
                         if (results.Count() > 0)
                         {
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Chart
 
                             // The first point only seeds _oldX and _oldY; it is drawn again by the
                             // loop below, because the loop starts from the same first element.
-                            float firstDiff = float.Parse(Math.Log(Convert.ToDouble(Convert.ToSingle(results.First().Value))).ToString()) - Convert.ToSingle(logMin.ToString());
+                            float firstDiff = float.Parse(Math.Log(Convert.ToDouble(Convert.ToSingle(results.First().Result))).ToString()) - Convert.ToSingle(logMin.ToString());
                             // The Y axis points downward, so a larger value sits higher on the
                             // panel. A zero difference puts the point on the bottom edge of the
                             // plot.
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.Chart
                             // lambda's equivalent of continue.
                             results.ToList().ForEach(delegate(ResultData point)
                             {
-                                float logDiff = float.Parse(Math.Log(Convert.ToDouble(Convert.ToSingle(point.Value))).ToString()) - Convert.ToSingle(logMin.ToString());
+                                float logDiff = float.Parse(Math.Log(Convert.ToDouble(Convert.ToSingle(point.Result))).ToString()) - Convert.ToSingle(logMin.ToString());
                                 float _newY = this.GraphTop + this.PlotHeight - (logDiff != 0 ? logDiff * yScale : 0);
                                 if (!double.IsNaN(_newY))
                                 {
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // At or below the previous bar's close uses the first pen;
                                         // above it uses the second. The whitePen at index 2 is
                                         // never used here.
-                                        if (point.Value <= parent.ChartBaseData[point.Index - 1].Close)
+                                        if (point.Result <= parent.ChartBaseData[point.Index - 1].Close)
                                         {
                                             // The outer square is the sized marker; the fixed 2 px
                                             // square inside it keeps a visible centre when dotSize
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 if (_newX < this.PlotArea.Right)
                                                 {
-                                                    if (point.Value <= parent.ChartBaseData[point.Index - 1].Close)
+                                                    if (point.Result <= parent.ChartBaseData[point.Index - 1].Close)
                                                     {
                                                         graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                         graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 _oldY = recCaptionCross.Bottom;
                                                 if (_newX < this.PlotArea.Right)
                                                 {
-                                                    if (point.Value <= parent.ChartBaseData[point.Index - 1].Close)
+                                                    if (point.Result <= parent.ChartBaseData[point.Index - 1].Close)
                                                     {
                                                         graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                         graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 _oldY = recClientArea.Bottom;
                                                 if (_newX < this.PlotArea.Right)
                                                 {
-                                                    if (point.Value <= parent.ChartBaseData[point.Index - 1].Close)
+                                                    if (point.Result <= parent.ChartBaseData[point.Index - 1].Close)
                                                     {
                                                         graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                         graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         List<ResultData> results = al[parameters].ToList();
 
-                        results = results.Where((r) => r.Index > 0 && !r.IsEmpty && !r.IsHidden && r.Value > 0).ToList();
+                        results = results.Where((r) => r.Index > 0 && !r.IsEmpty && !r.IsHidden && r.Result > 0).ToList();
 
                         if (results.Count() > 0)
                         {
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
 
 
-                            float firstDiff = Convert.ToSingle(results.First().Value) - Convert.ToSingle(this.MinValue.ToString());
+                            float firstDiff = Convert.ToSingle(results.First().Result) - Convert.ToSingle(this.YMin.ToString());
                             _oldY = this.GraphTop + this.PlotHeight - (firstDiff != 0 ? firstDiff * yScale : 0);
                             if (float.IsNaN(_oldY))
                                 continue;
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     float _newX;
                                     float _newY;
-                                    float diff = Convert.ToSingle(c.Value) - Convert.ToSingle(this.MinValue.ToString());
+                                    float diff = Convert.ToSingle(c.Result) - Convert.ToSingle(this.YMin.ToString());
                                     _newY = this.GraphTop + this.PlotHeight - (diff != 0 ? diff * yScale : 0);
                                     if (!double.IsNaN(_newY))
                                     {
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
                                         _newX = this.GraphLeft + index * barWidth - barWidth / 2;
                                         if (parent.VerticalOffset == 0)
                                         {
-                                            if (c.Value <= parent.ChartBaseData[c.Index - 1].Close)
+                                            if (c.Result <= parent.ChartBaseData[c.Index - 1].Close)
                                             {
                                                 graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                 graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 {
                                                     if (_newX < this.PlotArea.Right)
                                                     {
-                                                        if (c.Value <= parent.ChartBaseData[c.Index - 1].Close)
+                                                        if (c.Result <= parent.ChartBaseData[c.Index - 1].Close)
                                                         {
                                                             graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                             graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     _oldY = recCaptionCross.Bottom;
                                                     if (_newX < this.PlotArea.Right)
                                                     {
-                                                        if (c.Value <= parent.ChartBaseData[c.Index - 1].Close)
+                                                        if (c.Result <= parent.ChartBaseData[c.Index - 1].Close)
                                                         {
                                                             graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                             graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     _oldY = recClientArea.Bottom;
                                                     if (_newX < this.PlotArea.Right)
                                                     {
-                                                        if (c.Value <= parent.ChartBaseData[c.Index - 1].Close)
+                                                        if (c.Result <= parent.ChartBaseData[c.Index - 1].Close)
                                                         {
                                                             graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                             graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);

@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Chart
 
                             // NaN means the level cannot be placed on the parent's price axis, so
                             // neither its line nor its label is drawn.
-                            prevY = parent.GetLayerLine(lastResult.Value, chartType);
+                            prevY = parent.GetLayerLine(lastResult.Result, chartType);
                             if (float.IsNaN(prevY))
                             {
                                 continue;
@@ -198,12 +198,12 @@ namespace Pelralix.TradeTiger.Chart
                             // a price label.
                             if (prevY < RectTop + RectHeight)
                             {
-                                var size = drawingContext.MeasureString(lastResult.Value.ToString(currSymbol), drawFont);
+                                var size = drawingContext.MeasureString(lastResult.Result.ToString(currSymbol), drawFont);
                                 drawingContext.DrawLine(pen, 0f, prevY, (float)RectWidth, prevY);
                                 var brush = new SolidBrush(pen.Color);
                                 // The price text is right-aligned 15 px in from the right edge and
                                 // sits 1 px below its line.
-                                drawingContext.DrawString(lastResult.Value.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), prevY + 1f);
+                                drawingContext.DrawString(lastResult.Result.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), prevY + 1f);
                             }
                         }
 
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.Chart
                                 chartType = WinFormChartConstant.ChartType.HeikinAshi.ToString();
                             }
 
-                            labelY = parent.GetLayerLine(lastResult.Value, chartType);
+                            labelY = parent.GetLayerLine(lastResult.Result, chartType);
 
                             // Levels whose criterion text is set are skipped. DrawOIValues applies
                             // the same test to their labels.
@@ -343,10 +343,10 @@ namespace Pelralix.TradeTiger.Chart
 
                             if (labelY < RectTop + RectHeight)
                             {
-                                var size = drawingContext.MeasureString(lastResult.Value.ToString(currSymbol), drawFont);
+                                var size = drawingContext.MeasureString(lastResult.Result.ToString(currSymbol), drawFont);
                                 drawingContext.DrawLine(pen, 0f, labelY, (float)RectWidth, labelY);
                                 var brush = new SolidBrush(pen.Color);
-                                drawingContext.DrawString(lastResult.Value.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), labelY + 1f);
+                                drawingContext.DrawString(lastResult.Result.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), labelY + 1f);
                             }
                         }
 
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                             }
 
-                            float firstValue = visibleResults.First().Value;
+                            float firstValue = visibleResults.First().Result;
                             float lowest = Convert.ToSingle(MinValue.ToString());
                             prevY = TopMarginDueToDesign + GraphHeight - (firstValue - lowest != 0f ? (firstValue - lowest) * yScale : 0f);
 

@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // cloud lines, valuation bands and the phase signal.
                                     if (iVisibleGraphEndIndex >= index && index + 1 >= iVisibleGraphStartIndex)
                                     {
-                                        switch (StudyObj.StudyType)
+                                        switch (StudyObj.Study)
                                         {
                                             case Constants.StudyType.DC:
                                             {
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     continue;
 
                                                 tempDataWndSolidBrush.Color = objColor;
-                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                     fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                 break;
                                             }
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.Chart
 
                                                 tempDataWndSolidBrush.Color = penList[iVideoPos].Color;
 
-                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                     fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                 break;
                                             }
@@ -394,12 +394,12 @@ namespace Pelralix.TradeTiger.Chart
                                                             if (IsIndPanel == 1)
                                                             {
                                                                 tempDataWndSolidBrush.Color = penList[iVideoPos].Color;
-                                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + (fontLabel.Height * 2) + iNoOfLabelsToDraw + GetDataWindowOffset(this));
+                                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + (fontLabel.Height * 2) + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                                 break;
                                                             }
                                                         }
                                                         tempDataWndSolidBrush.Color = penList[iVideoPos].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + iNoOfLabelsToDraw + GetDataWindowOffset(this));
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
                                                     case Constants.MovingAverage:
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             continue;
 
                                                         tempDataWndSolidBrush.Color = penList[iVideoPos].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         // These lines are rounded to two decimals and use
                                                         // the default format rather than the face-value
                                                         // format string.
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + Math.Round(_temp.Value, 2).ToString(),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + Math.Round(_temp.Result, 2).ToString(),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         // the series in slot 2 uses pen 0, and every other
                                                         // slot uses pen 1.
                                                         tempDataWndSolidBrush.Color = (iVideoPos == 2) ? penList[0].Color : penList[1].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             continue;
 
                                                         tempDataWndSolidBrush.Color = penList[iVideoPos].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             if (!(bool)StudyObj.PlottingProperties[Constants.IsColorCodingEnabled])
                                                                 continue;
 
-                                                            string sValue = _temp.Value.ToString(sFaceValue);
+                                                            string sValue = _temp.Result.ToString(sFaceValue);
                                                             // The sign is found from the formatted text, so a
                                                             // value that rounds to zero with a leading minus
                                                             // sign is still drawn with the down-pen colour.
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             break;
                                                         }
 
-                                                        string sChange = _temp.Value.ToString(sFaceValue);
+                                                        string sChange = _temp.Result.ToString(sFaceValue);
                                                         if (sChange.StartsWith(Constants.NegativeSign))
                                                         {
                                                             tempDataWndSolidBrush.Color = penList[1].Color;
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             continue;
 
                                                         tempDataWndSolidBrush.Color = penList[iVideoPos].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + ((long)_temp.Value).ToString(),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + ((long)_temp.Result).ToString(),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -545,7 +545,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             continue;
 
                                                         tempDataWndSolidBrush.Color = penList[iVideoPos].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         // The first stochastic series uses pen 0, and all
                                                         // later ones use pen 1.
                                                         tempDataWndSolidBrush.Color = (iVideoPos == 0) ? penList[0].Color : penList[1].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             continue;
 
                                                         tempDataWndSolidBrush.Color = penList[0].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             continue;
 
                                                         tempDataWndSolidBrush.Color = penList[1].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             continue;
 
                                                         tempDataWndSolidBrush.Color = penList[2].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         // The first Fibonacci level uses pen 0, and every
                                                         // other level uses the neutral pen.
                                                         tempDataWndSolidBrush.Color = (iVideoPos == 0) ? penList[0].Color : penList[2].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -643,7 +643,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             continue;
 
                                                         tempDataWndSolidBrush.Color = penList[2].Color;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -681,7 +681,7 @@ namespace Pelralix.TradeTiger.Chart
                                                                 break;
                                                         }
                                                         tempDataWndSolidBrush.Color = pivotColor;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         if (_temp == null)
                                                             break;
 
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -825,7 +825,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         Color lineColor = GraphDesigner.ToColor(peBand.AvgPELine);
                                                         sDataWindowLabel = sDataWindowLabel + Constants.PELabelSuffix;
                                                         tempDataWndSolidBrush.Color = lineColor;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -860,7 +860,7 @@ namespace Pelralix.TradeTiger.Chart
                                                                 // brush, which is recoloured here rather than
                                                                 // through the shared label brush.
                                                                 sbDataWndBackColor.Color = lineColor;
-                                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                                     fontLabel, sbDataWndBackColor, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                             }
                                                             break;
@@ -895,7 +895,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         sDataWindowLabel = sDataWindowLabel.Replace(Constants.PEKeyMinus, Constants.NegativeSign);
                                                         Color lineColor = GraphDesigner.ToColor(peBand.SDMinusOne);
                                                         tempDataWndSolidBrush.Color = lineColor;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -923,7 +923,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         sDataWindowLabel = sDataWindowLabel.Replace(Constants.PEKeyMinus, Constants.NegativeSign);
                                                         Color lineColor = GraphDesigner.ToColor(peBand.SDMinusTwo);
                                                         tempDataWndSolidBrush.Color = lineColor;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -951,7 +951,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         sDataWindowLabel = sDataWindowLabel.Replace(Constants.PEKeyMinus, Constants.NegativeSign);
                                                         Color lineColor = GraphDesigner.ToColor(peBand.SDPlusTwo);
                                                         tempDataWndSolidBrush.Color = lineColor;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -980,7 +980,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         sDataWindowLabel = sDataWindowLabel + Constants.PELabelSuffix;
                                                         Color lineColor = GraphDesigner.ToColor(peBand.FWPELine);
                                                         tempDataWndSolidBrush.Color = lineColor;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
@@ -1042,11 +1042,11 @@ namespace Pelralix.TradeTiger.Chart
                                                                 {
                                                                     if (IsIndPanel == 1)
                                                                     {
-                                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + (fontLabel.Height * 2) + iNoOfLabelsToDraw + GetDataWindowOffset(this));
+                                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + (fontLabel.Height * 2) + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                                         break;
                                                                     }
                                                                 }
-                                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + iNoOfLabelsToDraw + GetDataWindowOffset(this));
+                                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                                 break;
                                                             }
                                                         }
@@ -1091,12 +1091,12 @@ namespace Pelralix.TradeTiger.Chart
                                                         {
                                                             if (IsIndPanel == 1)
                                                             {
-                                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + (fontLabel.Height * 2) + iNoOfLabelsToDraw + GetDataWindowOffset(this));
+                                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + (fontLabel.Height * 2) + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                                 break;
                                                             }
                                                         }
 
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + iNoOfLabelsToDraw + GetDataWindowOffset(this));
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue), fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, FontSize + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                         break;
                                                     }
                                                 }
@@ -1182,7 +1182,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                                 tempDataWndSolidBrush.Color = objColor;
 
-                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                     fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                 break;
                                             }
@@ -1213,7 +1213,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 sDataWindowLabel = sDataWindowLabel.Replace(Constants.PEKeyMinus, Constants.NegativeSign);
                                                 Color lineColor = GraphDesigner.ToColor(peBand.AvgPELine);
                                                 tempDataWndSolidBrush.Color = lineColor;
-                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                     fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                 break;
                                             }
@@ -1242,7 +1242,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         sDataWindowLabel = sDataWindowLabel.Replace(Constants.PEKeyMinus, Constants.NegativeSign);
                                                         Color lineColor = GraphDesigner.ToColor(peBand.SDPlusOne);
                                                         sbDataWndBackColor.Color = lineColor;
-                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                        dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                             fontLabel, sbDataWndBackColor, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                     }
                                                     break;
@@ -1277,7 +1277,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 sDataWindowLabel = sDataWindowLabel.Replace(Constants.PEKeyMinus, Constants.NegativeSign);
                                                 Color lineColor = GraphDesigner.ToColor(peBand.SDMinusOne);
                                                 tempDataWndSolidBrush.Color = lineColor;
-                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                     fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                 break;
                                             }
@@ -1305,7 +1305,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 sDataWindowLabel = sDataWindowLabel.Replace(Constants.PEKeyMinus, Constants.NegativeSign);
                                                 Color lineColor = GraphDesigner.ToColor(peBand.SDMinusTwo);
                                                 tempDataWndSolidBrush.Color = lineColor;
-                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                     fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                 break;
                                             }
@@ -1333,7 +1333,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 sDataWindowLabel = sDataWindowLabel.Replace(Constants.PEKeyMinus, Constants.NegativeSign);
                                                 Color lineColor = GraphDesigner.ToColor(peBand.SDPlusTwo);
                                                 tempDataWndSolidBrush.Color = lineColor;
-                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                     fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                 break;
                                             }
@@ -1364,7 +1364,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 sDataWindowLabel = sDataWindowLabel.Replace(Constants.PEKeyMinus, Constants.NegativeSign);
                                                 Color lineColor = GraphDesigner.ToColor(peBand.FWPELine);
                                                 tempDataWndSolidBrush.Color = lineColor;
-                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Value.ToString(sFaceValue),
+                                                dc.DrawString(sDataWindowLabel + Constants.DataWindowSeparator + _temp.Result.ToString(sFaceValue),
                                                     fontLabel, tempDataWndSolidBrush, parent.Width - parent.GraphXOffset, x + iNoOfLabelsToDraw + GetDataWindowOffset(this));
                                                 break;
                                             }

@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
                         var klines = cache[validKeys].ToList().Where(p => p.TagIndex < this.graphData.XAxis && p.TagIndex > this.graphData.GraphWidth).ToList();
                         if (validKeys == @"VolumeLine")
                         {
-                            if ((bool)StudyHelper.DeterminePropertyValue(study.Parameters, "ShowZeroVolOnGraph"))
+                            if ((bool)StudyHelper.DeterminePropertyValue(study.Parameter, "ShowZeroVolOnGraph"))
                             {
                                 if (klines.Count() > 0)
                                 {

@@ -62,15 +62,15 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 if (isSelfGraph)
                 {
-                    DrawHorizontalLines(g, false, false, Convert.ToSingle(this.MaxValue.ToString()), Convert.ToSingle(this.MinValue.ToString()));
+                    DrawHorizontalLines(g, false, false, Convert.ToSingle(this.YMax.ToString()), Convert.ToSingle(this.YMin.ToString()));
                 }
                 // The round trip through decimal, double and string gives the float the same value
                 // that MinValue prints as.
-                float minimum = Convert.ToSingle(Convert.ToDouble(Convert.ToDecimal(this.MinValue)).ToString());
+                float minimum = Convert.ToSingle(Convert.ToDouble(Convert.ToDecimal(this.YMin)).ToString());
                 // Pixels per value unit. For example, a Height of 300, a label height of 20 and a
                 // range from 100 to 240 give 280 / 140 = 2 pixels per unit. Equal MaxValue and
                 // MinValue make this Infinity or NaN, not an exception.
-                float scale = (this.Height - this.recClientAreaLabel.Height) / float.Parse((this.MaxValue - this.MinValue).ToString());
+                float scale = (this.Height - this.recClientAreaLabel.Height) / float.Parse((this.YMax - this.YMin).ToString());
                 if (showPriceLabel)
                 {
                     if (!this.IsMasterGraph)
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.Chart
                         // to the default branch and are logged.
                         if (this.GraphType == GraphContainer.LogarithmicGraphType)
                         {
-                            float lowest = this.MinValue;
+                            float lowest = this.YMin;
                             // A log scale cannot take values at or below zero, so the floor is
                             // clamped to 0.01 before the scale is worked out.
                             if (lowest <= 0f)
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.Chart
                                 lowest = 0.01f;
                             }
                             minimum = Convert.ToSingle(Convert.ToDouble(Convert.ToDecimal(lowest)).ToString());
-                            float cm = Convert.ToSingle(Convert.ToDouble(Convert.ToDecimal(this.MaxValue)).ToString());
+                            float cm = Convert.ToSingle(Convert.ToDouble(Convert.ToDecimal(this.YMax)).ToString());
                             // Same pixels-per-unit formula as above, but taken over the clamped
                             // floor and MaxValue.
                             scale = (this.Height - this.recClientAreaLabel.Height) / float.Parse((cm - minimum).ToString());

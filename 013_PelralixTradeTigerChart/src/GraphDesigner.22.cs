@@ -31,14 +31,14 @@ namespace Pelralix.TradeTiger.Chart
             plotState.B = this.parent.BarWidth;
             plotState.bqe = true;
             Indicators.IStudy study = (Indicators.IStudy)this.Study;
-            Dictionary<System.String, System.Collections.Generic.List<ResultData>> results = study.Results;
+            Dictionary<System.String, System.Collections.Generic.List<ResultData>> results = study.ResultData;
             Dictionary<System.String, System.Collections.Generic.List<ResultData>> snapshot;
             // The dictionary is copied under the lock so the series set cannot change while it is
             // enumerated below; the lists inside are not copied here, which is why each one is
             // copied again with ToList.
             lock (results)
             {
-                snapshot = new Dictionary<System.String, System.Collections.Generic.List<ResultData>>(study.Results);
+                snapshot = new Dictionary<System.String, System.Collections.Generic.List<ResultData>>(study.ResultData);
             }
             plotState.H = 0; 
             plotState.G = 0;
@@ -53,11 +53,11 @@ namespace Pelralix.TradeTiger.Chart
             // graphs always get the linear axis with no grid lines.
             if(this.isSelfGraph==true)
             {
-                O(plotState.bqg.bqa, false, false, float.Parse(this.MaxValue.ToString()), float.Parse(this.MinValue.ToString()));
+                O(plotState.bqg.bqa, false, false, float.Parse(this.YMax.ToString()), float.Parse(this.YMin.ToString()));
             }
             else if(logScale)
             {
-                O(plotState.bqg.bqa, false, logScale, float.Parse(this.MaxValue.ToString()), float.Parse(this.MinValue.ToString()));
+                O(plotState.bqg.bqa, false, logScale, float.Parse(this.YMax.ToString()), float.Parse(this.YMin.ToString()));
             }
             // A negative bar width means there is no room to lay out bars, so nothing is plotted.
             if(plotState.B < 0)
@@ -74,10 +74,10 @@ namespace Pelralix.TradeTiger.Chart
             // Linear pixels per unit, for example a 230 px height with a 30 px label strip over a
             // 100 to 200 range gives 2 px per unit. If MaxValue equals MinValue this is infinite
             // or NaN.
-            plotState.E = (this.Height - recClientAreaLabel.Height) / Convert.ToSingle((this.MaxValue - this.MinValue).ToString());
+            plotState.E = (this.Height - recClientAreaLabel.Height) / Convert.ToSingle((this.YMax - this.YMin).ToString());
             if(logScale == true)
             {
-                float minValue = this.MinValue;
+                float minValue = this.YMin;
                 // Log10 is undefined for zero or negative values, so the lower bound is clamped to
                 // 0.01, which gives a log of -2.
                 if(minValue <= 0)
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Chart
                     minValue = 0.01f;
                 }
                 plotState.D = float.Parse(Math.Log10(Convert.ToDouble(minValue)).ToString());
-                plotState.F = float.Parse(Math.Log10(Convert.ToDouble(this.MaxValue)).ToString());
+                plotState.F = float.Parse(Math.Log10(Convert.ToDouble(this.YMax)).ToString());
                 // On the log scale, pixels are spread over the decade span, for example a range
                 // from 10 to 1000 is 2 decades and 200 px gives 100 px per decade.
                 plotState.E = (this.Height - recClientAreaLabel.Height) / Convert.ToSingle((plotState.F - plotState.D).ToString());
@@ -118,9 +118,9 @@ namespace Pelralix.TradeTiger.Chart
                         float offset;
                         // A value equal to the lower bound sits on the bottom edge, so its offset
                         // is forced to 0 instead of multiplying the difference.
-                        if(float.Parse(Math.Log10(Convert.ToDouble(points.First().Value)).ToString()) - Convert.ToSingle(segment.bqi.D.ToString()) != 0)
+                        if(float.Parse(Math.Log10(Convert.ToDouble(points.First().Result)).ToString()) - Convert.ToSingle(segment.bqi.D.ToString()) != 0)
                         {
-                            offset = (float.Parse(Math.Log10(Convert.ToDouble(points.First().Value)).ToString()) - Convert.ToSingle(segment.bqi.D.ToString())) * segment.bqi.E;
+                            offset = (float.Parse(Math.Log10(Convert.ToDouble(points.First().Result)).ToString()) - Convert.ToSingle(segment.bqi.D.ToString())) * segment.bqi.E;
                         }
                         else
                         {
@@ -173,9 +173,9 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 float bottom = this.ClientTop + this.ClientHeight;
                                 float offset;
-                                if(points.First().Value - Convert.ToSingle(this.MinValue.ToString()) != 0)
+                                if(points.First().Result - Convert.ToSingle(this.YMin.ToString()) != 0)
                                 {
-                                    offset = (points.First().Value - Convert.ToSingle(this.MinValue.ToString())) * series.bqk.E;
+                                    offset = (points.First().Result - Convert.ToSingle(this.YMin.ToString())) * series.bqk.E;
                                 }
                                 else
                                 {
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.Chart
                                     series.bqj++;
                                     // E is reset to the linear scale before the remaining points
                                     // are drawn, so the callbacks use this value for every series.
-                                    series.bqk.E = (this.Height - recClientAreaLabel.Height) / (this.MaxValue - this.MinValue);
+                                    series.bqk.E = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
                                     points.Skip(1).ToList().ForEach(series.A); 
                                 }
                             }
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
             Indicators.IStudy e = (Indicators.IStudy)this.Study;
-            Dictionary<System.String, System.Collections.Generic.List<ResultData>> x = e.Results;
+            Dictionary<System.String, System.Collections.Generic.List<ResultData>> x = e.ResultData;
             if(this.isVisible==false) 
             {
                 return;
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.Chart
             Single al, @as;
             Single by = 0;
             int cm = 1;
-            Single ct = (this.Height - recClientAreaLabel.Height) / (this.MaxValue - this.MinValue);
+            Single ct = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
             List<ResultData> cx;
             Dictionary<System.String, System.Collections.Generic.List<ResultData>> cy;
             // This copy is guarded by lockobj, while G locks the Results dictionary itself, so the
@@ -460,12 +460,12 @@ namespace Pelralix.TradeTiger.Chart
                     cm++;
                     // Zero values are not drawn, but the slot counter still advances, so gaps keep
                     // their x spacing.
-                    if(es.Value != 0)
+                    if(es.Result != 0)
                     {
-                        float value = es.Value;
+                        float value = es.Result;
                         by = Convert.ToSingle(value.ToString());
-                        @as = this.ClientTop + this.ClientHeight - (by - this.MinValue == 0 ? 0 : (by - this.MinValue) * ct); 
-                        Rectangle clientArea = this.ClientArea;
+                        @as = this.ClientTop + this.ClientHeight - (by - this.YMin == 0 ? 0 : (by - this.YMin) * ct); 
+                        Rectangle clientArea = this.RecClientArea;
                         // dt is 0 until the first non-zero point is found, so that point only
                         // starts the line. A point with a y of exactly 0 would also start a new
                         // line instead of joining.
@@ -509,9 +509,9 @@ namespace Pelralix.TradeTiger.Chart
             }
             D(macdState.bqp.bqm);
             // -9999 for both bounds marks a range that has not been computed, so nothing is drawn.
-            if(this.MinValue == -9999)
+            if(this.YMin == -9999)
             {
-                if(this.MaxValue == -9999)
+                if(this.YMax == -9999)
                 {
                     return;
                 }
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.Chart
             macdState.C = 0;
             macdState.bqo = 2;
             this.PreviousValue = 0;
-            macdState.E = (this.Height - recClientAreaLabel.Height) / (this.MaxValue - this.MinValue);
+            macdState.E = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
             List<ResultData> al = y["MACD"].ToList().Where(macdState.bqp.A).ToList();
             if(al.Count == 0 || al.Count(c.bkn ?? (c.bkn = new Func<ResultData, Boolean>(c.bjj.E))) == al.Count)
             {

@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Pixels per price unit, with y growing downward from GraphTop + GraphHeight. For
                 // example, a plot span of 400 px over a range of 100 to 110 gives 40 px per unit,
                 // so a price of 105 lands 200 px above the bottom edge.
-                float norm = (this.ClientArea - this.recClientAreaLabel.X) / (this.UpperGraph - this.LowerGraph);
+                float norm = (this.RecClientArea - this.recClientAreaLabel.X) / (this.UpperGraph - this.LowerGraph);
                 int vCount = 1;
                 if (parent.oCandleStick != null)
                 {
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Chart
                     float max = (float)Math.Round((decimal)this.UpperGraph);
                     // The scale is recomputed from the rounded range so that it matches the
                     // rounded values. For example, a range of 99.6 to 110.4 becomes 100 to 110.
-                    norm = (this.ClientArea - this.recClientAreaLabel.X) / (max - min);
+                    norm = (this.RecClientArea - this.recClientAreaLabel.X) / (max - min);
                     Indicators.IStudy study2 = (Indicators.IStudy)this.parent;
                     if (study2.Graphs[key2].Count > 0)
                     {
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.Chart
                 // A parent that is not an IStudy throws InvalidCastException here. That exception
                 // is caught below and reported instead of being drawn.
                 Indicators.IStudy thisStudy = (Indicators.IStudy)thist.parent;
-                if (thisStudy.StudyType == Constants.StudyType.Datr)
+                if (thisStudy.Study == Constants.StudyType.Datr)
                 {
                     GF1 = (Indicators.DATR)thisStudy;
                 }

@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.Chart
                     // The value goes through decimal and then a string round trip to float below;
                     // a value outside the decimal range throws OverflowException, which is caught
                     // and logged, leaving the counter and previous point unchanged.
-                    double value = Convert.ToDouble(Convert.ToDecimal(rd.Value));
+                    double value = Convert.ToDouble(Convert.ToDecimal(rd.Result));
                     float difference = Convert.ToSingle(value.ToString()) - Convert.ToSingle(bnu.MinValue.ToString());
                     float offset;
                     if (difference != 0f)
@@ -79,29 +79,29 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (bnu.PreviousY > designer.recCaptionCross.Bottom && bnu.PreviousY < designer.recClientArea.Bottom)
                         {
-                            if (bnu.YAxis > designer.ClientArea.Bottom)
+                            if (bnu.YAxis > designer.RecClientArea.Bottom)
                             {
                                 bnu.YAxis = designer.recClientArea.Bottom;
                             }
-                            if (bnu.YAxis < designer.ClientArea.Top)
+                            if (bnu.YAxis < designer.RecClientArea.Top)
                             {
                                 bnu.YAxis = designer.recClientArea.Top;
                             }
                             // Skips a zero-length segment pinned at the top of the client area;
                             // segments starting at or past the right edge are never drawn.
-                            if (!(bnu.PreviousY == bnu.YAxis && bnu.PreviousY == designer.ClientArea.Top) && bnu.XAxis < designer.ClientArea.Right)
+                            if (!(bnu.PreviousY == bnu.YAxis && bnu.PreviousY == designer.RecClientArea.Top) && bnu.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(bnu.Pens, bnu.LineFlag ? 0 : 1), bnu.PreviousX, bnu.PreviousY, bnu.XAxis, bnu.YAxis);
                         }
                         else if (bnu.PreviousY < designer.recCaptionCross.Bottom)
                         {
                             bnu.PreviousY = designer.recCaptionCross.Bottom;
-                            if (bnu.XAxis < designer.ClientArea.Right)
+                            if (bnu.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(bnu.Pens, bnu.LineFlag ? 0 : 1), bnu.PreviousX, bnu.PreviousY, bnu.XAxis, bnu.YAxis);
                         }
                         else if (bnu.PreviousY > designer.recClientArea.Bottom)
                         {
                             bnu.PreviousY = designer.recClientArea.Bottom;
-                            if (bnu.XAxis < designer.ClientArea.Right)
+                            if (bnu.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(bnu.Pens, bnu.LineFlag ? 0 : 1), bnu.PreviousX, bnu.PreviousY, bnu.XAxis, bnu.YAxis);
                         }
                     }
@@ -109,12 +109,12 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // The new point is below the band: draw only when the previous point was
                         // not also below, ending the line on the bottom edge.
-                        if (!(bnu.PreviousY > designer.recClientArea.Bottom) && bnu.XAxis < designer.ClientArea.Right)
+                        if (!(bnu.PreviousY > designer.recClientArea.Bottom) && bnu.XAxis < designer.RecClientArea.Right)
                             g.DrawLine(Utilities.GetPenByIndex(bnu.Pens, bnu.LineFlag ? 0 : 1), bnu.PreviousX, bnu.PreviousY, bnu.XAxis, designer.recClientArea.Bottom);
                     }
                     else if (bnu.YAxis < designer.recCaptionCross.Bottom)
                     {
-                        if (!(bnu.PreviousY < designer.recCaptionCross.Bottom) && bnu.XAxis < designer.ClientArea.Right)
+                        if (!(bnu.PreviousY < designer.recCaptionCross.Bottom) && bnu.XAxis < designer.RecClientArea.Right)
                             g.DrawLine(Utilities.GetPenByIndex(bnu.Pens, bnu.LineFlag ? 0 : 1), bnu.PreviousX, bnu.PreviousY, bnu.XAxis, designer.recCaptionCross.Bottom);
                     }
                     // The unclipped YAxis is kept as the previous point, so the next segment can
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Chart
                     GraphDesigner designer = State.Context.Designer;
                     Graphics g = State.Context.Graphics;
                     State.XAxis = designer.LeftMargin + Index * State.BarWidth - State.BarWidth / 2f;
-                    float difference = rd.Value - Convert.ToSingle(designer.MinY.ToString());
+                    float difference = rd.Result - Convert.ToSingle(designer.MinY.ToString());
                     float offset;
                     if (difference != 0f)
                     {
@@ -181,27 +181,27 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (State.PreviousY > designer.recCaptionCross.Bottom && State.PreviousY < designer.recClientArea.Bottom)
                         {
-                            if (State.YAxis > designer.ClientArea.Bottom)
+                            if (State.YAxis > designer.RecClientArea.Bottom)
                             {
                                 State.YAxis = designer.recClientArea.Bottom;
                             }
-                            if (State.YAxis < designer.ClientArea.Top)
+                            if (State.YAxis < designer.RecClientArea.Top)
                             {
                                 State.YAxis = designer.recClientArea.Top;
                             }
-                            if (!(State.PreviousY == State.YAxis && State.PreviousY == designer.ClientArea.Top) && State.XAxis < designer.ClientArea.Right)
+                            if (!(State.PreviousY == State.YAxis && State.PreviousY == designer.RecClientArea.Top) && State.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(State.Pens, State.LineFlag ? 0 : 1), State.PreviousX, State.PreviousY, State.XAxis, State.YAxis);
                         }
                         else if (State.PreviousY < designer.recCaptionCross.Bottom)
                         {
                             State.PreviousY = designer.recCaptionCross.Bottom;
-                            if (State.XAxis < designer.ClientArea.Right)
+                            if (State.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(State.Pens, State.LineFlag ? 0 : 1), State.PreviousX, State.PreviousY, State.XAxis, State.YAxis);
                         }
                         else if (State.PreviousY > designer.recClientArea.Bottom)
                         {
                             State.PreviousY = designer.recClientArea.Bottom;
-                            if (State.XAxis < designer.ClientArea.Right)
+                            if (State.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(State.Pens, State.LineFlag ? 0 : 1), State.PreviousX, State.PreviousY, State.XAxis, State.YAxis);
                         }
                     }
@@ -215,12 +215,12 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         if (State.YAxis > designer.recClientArea.Bottom)
                         {
-                            if (!(State.PreviousY > designer.recClientArea.Bottom) && State.XAxis < designer.ClientArea.Right)
+                            if (!(State.PreviousY > designer.recClientArea.Bottom) && State.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(State.Pens, State.LineFlag ? 0 : 1), State.PreviousX, State.PreviousY, State.XAxis, designer.recClientArea.Bottom);
                         }
                         else if (State.YAxis < designer.recCaptionCross.Bottom)
                         {
-                            if (!(State.PreviousY < designer.recCaptionCross.Bottom) && State.XAxis < designer.ClientArea.Right)
+                            if (!(State.PreviousY < designer.recCaptionCross.Bottom) && State.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(State.Pens, State.LineFlag ? 0 : 1), State.PreviousX, State.PreviousY, State.XAxis, designer.recCaptionCross.Bottom);
                         }
                     }
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     GraphDesigner designer = State.Context.Designer;
                     Graphics g = State.Context.Graphics;
-                    float difference = rd.Value - Convert.ToSingle(designer.MinY.ToString());
+                    float difference = rd.Result - Convert.ToSingle(designer.MinY.ToString());
                     float offset;
                     if (difference != 0f)
                     {
@@ -332,25 +332,25 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (State.PreviousY > designer.recCaptionCross.Bottom && State.PreviousY < designer.recClientArea.Bottom)
                             {
-                                if (State.XAxis < designer.ClientArea.Right)
+                                if (State.XAxis < designer.RecClientArea.Right)
                                     g.DrawLine(Utilities.GetPenByIndex(State.Pens, 0), State.PreviousX, State.PreviousY, State.XAxis, State.YAxis);
                             }
                             else if (State.PreviousY < designer.recCaptionCross.Bottom)
                             {
                                 State.PreviousY = designer.recCaptionCross.Bottom;
-                                if (State.XAxis < designer.ClientArea.Right)
+                                if (State.XAxis < designer.RecClientArea.Right)
                                     g.DrawLine(Utilities.GetPenByIndex(State.Pens, 0), State.PreviousX, State.PreviousY, State.XAxis, State.YAxis);
                             }
                             else if (State.PreviousY > designer.recClientArea.Bottom)
                             {
                                 State.PreviousY = designer.recClientArea.Bottom;
-                                if (State.XAxis < designer.ClientArea.Right)
+                                if (State.XAxis < designer.RecClientArea.Right)
                                     g.DrawLine(Utilities.GetPenByIndex(State.Pens, 0), State.PreviousX, State.PreviousY, State.XAxis, State.YAxis);
                             }
                         }
                         else if (State.YAxis > designer.recClientArea.Bottom)
                         {
-                            if (!(State.PreviousY > designer.recClientArea.Bottom) && State.XAxis < designer.ClientArea.Right)
+                            if (!(State.PreviousY > designer.recClientArea.Bottom) && State.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(State.Pens, 0), State.PreviousX, State.PreviousY, State.XAxis, designer.recClientArea.Bottom);
                         }
                         else if (State.YAxis < designer.recCaptionCross.Bottom)
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 State.PreviousY = designer.recCaptionCross.Bottom;
                             }
-                            if (State.PreviousY != State.YAxis && State.XAxis < designer.ClientArea.Right)
+                            if (State.PreviousY != State.YAxis && State.XAxis < designer.RecClientArea.Right)
                                 g.DrawLine(Utilities.GetPenByIndex(State.Pens, 0), State.PreviousX, State.PreviousY, State.XAxis, designer.recCaptionCross.Bottom);
                         }
                         State.PreviousX = State.XAxis;

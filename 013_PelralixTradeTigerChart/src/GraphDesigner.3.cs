@@ -400,15 +400,15 @@ namespace Pelralix.TradeTiger.Chart
                     // Log10 is undefined for zero or below, so a non-positive minimum is clamped
                     // to 0.01.
                     double logminimum = 0.01;
-                    if (this.MinValue <= 0)
+                    if (this.YMin <= 0)
                         logminimum = 0.01;
                     else
                     {
-                        logminimum = this.MinValue;
+                        logminimum = this.YMin;
                     }
                     logminimum = Math.Log10(logminimum);
                     float logmin = Convert.ToSingle(logminimum);
-                    float logmaximum = Convert.ToSingle(Math.Log10(Convert.ToDouble(this.MaxValue)));
+                    float logmaximum = Convert.ToSingle(Math.Log10(Convert.ToDouble(this.YMax)));
 
                     // Pixels per decade. Example: MinValue 10 and MaxValue 1000 span logs 1 to 3,
                     // so a close of 100, which is log 2, sits halfway up the plot.

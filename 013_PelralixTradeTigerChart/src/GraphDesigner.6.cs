@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Chart
                             - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                         // Points beyond the right edge of the client area still move the previous
                         // position, but they are not drawn.
-                        if (X < this.ClientArea.Right)
+                        if (X < this.RecClientArea.Right)
                         {
                             g.DrawLine(this.PenGraph, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                         }
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.Chart
                         Y = this.Y + this.Height
                         - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
 
-                        if (X < this.ClientArea.Right)
+                        if (X < this.RecClientArea.Right)
                         {
                             g.DrawLine(this.PenGraph, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                         }
@@ -596,7 +596,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (parent.GetLogMode() == 'L')
                     {
-                        if (this.GraphName.Equals(this.parent.GetGraphByName("CandleStick").name))
+                        if (this.Name.Equals(this.parent.GetGraphByName("CandleStick").name))
                         {
                             return true;
                         }
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 // Y is clamped to the graph's vertical bounds, so an out-of-range
                                 // value draws along the edge.
-                                if (Y > this.ClientArea.Bottom)
+                                if (Y > this.RecClientArea.Bottom)
                                 {
                                     Y = recClientArea.Bottom;
                                 }
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // segment running along the top border is therefore not drawn.
                                 if (dPreY != Y || dPreY != this.Y)
                                 {
-                                    if (X < this.ClientArea.Right)
+                                    if (X < this.RecClientArea.Right)
                                     {
                                         g.DrawLine(bUp ? aba : abc, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                                     }
@@ -785,7 +785,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         CheckSelfPoint(i, ref bUp);
                                     }
-                                    if (Y > this.ClientArea.Bottom)
+                                    if (Y > this.RecClientArea.Bottom)
                                     {
                                         Y = recClientArea.Bottom;
                                     }
@@ -795,7 +795,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                     if (dPreY != Y || dPreY != this.Y)
                                     {
-                                        if (X < this.ClientArea.Right)
+                                        if (X < this.RecClientArea.Right)
                                         {
                                             g.DrawLine(bUp ? aba : abc, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                                         }
@@ -812,7 +812,7 @@ namespace Pelralix.TradeTiger.Chart
                             solidbrush.Color = Color.FromArgb(110, AppSettings.ClientInfo.GraphSetting.WinFormChartColors.YAxisText);
                             // The product name is only stamped on the CandleStick graph, about 100
                             // px left of centre and 17 px above the bottom.
-                            if (this.GraphName.Equals("CandleStick"))
+                            if (this.Name.Equals("CandleStick"))
                             {
                                 g.DrawString(Pelralix.TradeTiger.Global.Constants.CompanyName + " " + Pelralix.TradeTiger.Global.Constants.ProductName,
                                              somefont, solidbrush, this.Width / 2f - 100f, recClientArea.Bottom - 17);

@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.Chart
                                       )
                                     )
                                 {
-                                    if (primaryIndicators.StudyType == Constants.StudyType.PEBand)
+                                    if (primaryIndicators.Study == Constants.StudyType.PEBand)
                                     {
                                         // PE band values are shown only on a full chart with a 5m
                                         // or 3m period. Anything else ends the call with nothing
@@ -651,7 +651,7 @@ namespace Pelralix.TradeTiger.Chart
                                                             lastElement = primaryIndicators.ResultParameterList[keys].Last();
                                                             if (((int)lastElement.Key) < goalIndex)
                                                             {
-                                                                if (primaryIndicators.StudyType == Constants.StudyType.VWAP)
+                                                                if (primaryIndicators.Study == Constants.StudyType.VWAP)
                                                                     goalIndex = index;
                                                                 else
                                                                     break;
@@ -726,7 +726,7 @@ namespace Pelralix.TradeTiger.Chart
                             // depends on the study type and on how many parts there are.
                             string[] strValue = recStrValue.Split(new char[] { ',' });
 
-                            if (primaryIndicators.StudyType == Constants.StudyType.PEBand)
+                            if (primaryIndicators.Study == Constants.StudyType.PEBand)
                             {
                                 SizeF spaceSize1 = dc.MeasureString(recStrValue, sbTrackerBallText);
                                 float w1 = 0;
@@ -981,7 +981,7 @@ namespace Pelralix.TradeTiger.Chart
                         // The values from the first XlDataSeriesHighLow study in the chart are
                         // added one bar back, at index - 1. Which one counts as first depends on
                         // the container's enumeration order.
-                        List<GraphDesigner> lstLabel = parent.graphInstContainer.Values.Where(c => ((IStudy)c.param).StudyType == Constants.StudyType.XlDataSeriesHighLow).ToList();
+                        List<GraphDesigner> lstLabel = parent.graphInstContainer.Values.Where(c => ((IStudy)c.param).Study == Constants.StudyType.XlDataSeriesHighLow).ToList();
                         if (lstLabel.Count() >= 1)
                         {
                             XlAna = (IStudy)(parent.graphInstContainer[lstLabel[0].GetHashCode()].param);

@@ -125,22 +125,22 @@ namespace Pelralix.TradeTiger.Chart
                         // `Graphdesign`. Any other type fails the cast and ends in the outer
                         // catch, which returns null.
                         IStudy ist = (IStudy)gr.Graphdesign;
-                        if (ist.ResultDic == null)
+                        if (ist.ResultData == null)
                             return null;
-                        foreach (var item in ist.ResultDic.Keys)
+                        foreach (var item in ist.ResultData.Keys)
                         {
                             try
                             {
-                                if (ist.ResultDic[item] == null) continue;
-                                if (ist.ResultDic[item].Count > 0)
+                                if (ist.ResultData[item] == null) continue;
+                                if (ist.ResultData[item].Count > 0)
                                 {
                                     // These two series are never listed in the crosshair text.
                                     if (item == "MacdDiff" || item == "Upward") continue;
                                     // `Max` and `Min` hold the DateIndex of the last and first
                                     // result and bound the range check below. Some keys replace
                                     // `Max` with a list count instead.
-                                    int Max = ist.ResultDic[item].Last().DateIndex;
-                                    int Min = ist.ResultDic[item].First().DateIndex;
+                                    int Max = ist.ResultData[item].Last().DateIndex;
+                                    int Min = ist.ResultData[item].First().DateIndex;
                                     ResultData res;
 
                                     string start = string.Empty;
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.Chart
                                             // rather than the last DateIndex. That widens or
                                             // narrows the range check to match the direct
                                             // `[index]` lookup made further down.
-                                            Max = ist.ResultDic[item].Count;
+                                            Max = ist.ResultData[item].Count;
                                             start = "KAMA";
                                             break;
                                         case ("Schto"):
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.Chart
                                             start = "β";
                                             break;
                                         case "Volt":
-                                            Max = ist.ResultDic[item].Count;
+                                            Max = ist.ResultData[item].Count;
                                             start = item;
                                             break;
                                         case "MacdSignal":
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Chart
                                             // own series. So the range check follows the main
                                             // series, while the lookup still reads this item's
                                             // list at `[index]`.
-                                            Max = ist.ResultDic[ist.ResultKey].Count;
+                                            Max = ist.ResultData[ist.ResultKey].Count;
                                             // All four keys share the "OIChange" label.
                                             start = "OIChange";
                                             break;
@@ -241,31 +241,31 @@ namespace Pelralix.TradeTiger.Chart
                                                 // The `index - Min + 1` offset treats the list as if
                                                 // it began at DateIndex `Min - 1`. For example, with
                                                 // Min = 20 and index = 25 the item read is [6].
-                                                res = ist.ResultDic[item][index - Min + 1];
+                                                res = ist.ResultData[item][index - Min + 1];
                                                 if (res == null) continue;
                                                 // These keys are shown only when the study has at
                                                 // most three result series and the last result
                                                 // reaches the cursor bar. Other keys that land in
                                                 // this branch are skipped.
-                                                if (ist.ResultDic.Count <= 3 &&
-                                                    ist.ResultDic[item][ist.ResultDic[item].Count - 1].DateIndex >= index)
+                                                if (ist.ResultData.Count <= 3 &&
+                                                    ist.ResultData[item][ist.ResultData[item].Count - 1].DateIndex >= index)
                                                 {
-                                                    str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                    str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                     sb = sb.Append(str);
                                                 }
                                                 break;
 
                                             case "Upper":
                                             case "Lower":
-                                                res = ist.ResultDic[item][index - Min + 1];
+                                                res = ist.ResultData[item][index - Min + 1];
                                                 if (res == null) continue;
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
                                             case "Macd":
                                                 {
-                                                    res = ist.ResultDic[item][index - Min + 1];
+                                                    res = ist.ResultData[item][index - Min + 1];
                                                     if (res == null) continue;
                                                     if (ist.StudyName == "MACD")
                                                     {
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         // the study's "Diff" property is true.
                                                         if (!(bool)ist.Data.GetProperty("Diff")) continue;
                                                     }
-                                                    str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                    str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                     sb = sb.Append(str);
                                                     break;
                                                 }
@@ -284,9 +284,9 @@ namespace Pelralix.TradeTiger.Chart
                                                 // first result, which the range check lets through,
                                                 // has to be rejected here.
                                                 if (index < Min) break;
-                                                res = ist.ResultDic[item][index - Min];
+                                                res = ist.ResultData[item][index - Min];
                                                 if (res == null) continue;
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
@@ -298,11 +298,11 @@ namespace Pelralix.TradeTiger.Chart
                                                 // The list is indexed directly by bar number. This
                                                 // assumes the series holds one entry per bar,
                                                 // starting at bar 0.
-                                                res = ist.ResultDic[item][index];
+                                                res = ist.ResultData[item][index];
                                                 if (res == null) continue;
                                                 // Volume-like values are cut to a whole number, with
                                                 // no currency or "Z" format.
-                                                str = start + ":" + ((long)res.Value).ToString() + Environment.NewLine;
+                                                str = start + ":" + ((long)res.Result).ToString() + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
@@ -318,21 +318,21 @@ namespace Pelralix.TradeTiger.Chart
                                             case "Beta":
                                             case "MacdSignal":
                                             case "Cco":
-                                                res = ist.ResultDic[item][index];
+                                                res = ist.ResultData[item][index];
                                                 if (res == null) continue;
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
                                             case "Std2":
                                             case "StocRsi":
                                             case "StocRsiD":
-                                                res = ist.ResultDic[item][index];
+                                                res = ist.ResultData[item][index];
                                                 if (res == null) continue;
                                                 // The first four bars are never shown for these
                                                 // keys.
                                                 if (index <= 3) break;
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
@@ -342,9 +342,9 @@ namespace Pelralix.TradeTiger.Chart
                                                 // This picks the first result with Part 0 no matter
                                                 // where the cursor is, so the line shows the same
                                                 // value at every bar in range.
-                                                res = ist.ResultDic[item].FirstOrDefault(x => (x.Part == 0));
+                                                res = ist.ResultData[item].FirstOrDefault(x => (x.Part == 0));
                                                 if (res == null) continue;
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
@@ -352,9 +352,9 @@ namespace Pelralix.TradeTiger.Chart
                                             case "Fording":
                                             case "Up":
                                                 // Same as above, but for Part 1.
-                                                res = ist.ResultDic[item].FirstOrDefault(x => (x.Part == 1));
+                                                res = ist.ResultData[item].FirstOrDefault(x => (x.Part == 1));
                                                 if (res == null) continue;
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
@@ -363,9 +363,9 @@ namespace Pelralix.TradeTiger.Chart
                                                 // The value is looked up by DateIndex rather than by
                                                 // position, so gaps in the series do not shift which
                                                 // bar is shown.
-                                                res = ist.ResultDic[item].FirstOrDefault(x => x.DateIndex == index);
+                                                res = ist.ResultData[item].FirstOrDefault(x => x.DateIndex == index);
                                                 if (res == null) continue;
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
@@ -380,18 +380,18 @@ namespace Pelralix.TradeTiger.Chart
                                             case "NegativeVortexIndicator":
                                             case "Trix":
                                             case "Vwap":
-                                                res = ist.ResultDic[item][index - Min + 1];
+                                                res = ist.ResultData[item][index - Min + 1];
                                                 if (res == null) continue;
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
                                             case "Obv":
                                             case "Volume":
                                             case "Pvt":
-                                                res = ist.ResultDic[item][index - Min + 1];
+                                                res = ist.ResultData[item][index - Min + 1];
                                                 if (res == null) continue;
-                                                str = start + ":" + ((long)res.Value).ToString() + Environment.NewLine;
+                                                str = start + ":" + ((long)res.Result).ToString() + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
@@ -407,37 +407,37 @@ namespace Pelralix.TradeTiger.Chart
                                             case "Upward2":
                                                 // In WaitModel these keys add nothing to the text.
                                                 if (parent.ModelDuration == DataModel.Constants.WaitModel) break;
-                                                res = ist.ResultDic[item].Find(x => x.DateIndex == index);
+                                                res = ist.ResultData[item].Find(x => x.DateIndex == index);
                                                 if (res == null)
                                                 {
                                                     // If no result exists at this exact bar, MacdD and
                                                     // the Upward series fall back to their first Part 0
                                                     // result. ElderRay keys instead show nothing.
                                                     if (item == "MacdD" || item == "Upward1" || item == "Upward2")
-                                                        res = ist.ResultDic[item].Find(x => x.Part == 0);
+                                                        res = ist.ResultData[item].Find(x => x.Part == 0);
                                                     if (res == null) continue;
                                                 }
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                                 break;
 
                                             default:
-                                                res = ist.ResultDic[item][index - Min + 1];
+                                                res = ist.ResultData[item][index - Min + 1];
                                                 if (res == null) continue;
-                                                int lastIndex = ist.ResultDic[item][ist.ResultDic[item].Count - 1].DateIndex;
+                                                int lastIndex = ist.ResultData[item][ist.ResultData[item].Count - 1].DateIndex;
                                                 // Ichimoku's SenkouSpanA/B get a line whenever their
                                                 // last result reaches the cursor. If the study also
                                                 // has at most three series, the check below can add
                                                 // the same line a second time.
-                                                if (ist.StudyType == Constants.StudyType.Ichimoku && lastIndex >= index &&
+                                                if (ist.Study == Constants.StudyType.Ichimoku && lastIndex >= index &&
                                                     (item == "SenkouSpanA" || item == "SenkouSpanB"))
                                                 {
-                                                    str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                    str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                     sb = sb.Append(str);
                                                 }
-                                                if (ist.ResultDic.Count <= 3 && lastIndex >= index)
+                                                if (ist.ResultData.Count <= 3 && lastIndex >= index)
                                                 {
-                                                    str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                    str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                     sb = sb.Append(str);
                                                 }
                                                 break;
@@ -454,17 +454,17 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 if (index >= Max)
                                                 {
-                                                    res = ist.ResultDic[item][ist.ResultDic[item].Count - 1];
+                                                    res = ist.ResultData[item][ist.ResultData[item].Count - 1];
                                                 }
                                                 else
                                                 {
                                                     var res1 =
-                                                        ist.ResultDic[item].FirstOrDefault(
+                                                        ist.ResultData[item].FirstOrDefault(
                                                             x => (x.Part == 0));
                                                     res = res1;
                                                 }
                                                 if (res == null) continue;
-                                                str = start + ":" + res.Value.ToString(valueFormat) + Environment.NewLine;
+                                                str = start + ":" + res.Result.ToString(valueFormat) + Environment.NewLine;
                                                 sb = sb.Append(str);
                                             }
                                         }
@@ -473,11 +473,11 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             catch (InvalidOperationException ie)
                             {
-                                GeneralEvents.Reference.TraceError(this, "At Crosshair" + ist.StudyType + " Error in Info\t" + item + "\t" + ie.Message + "\t" + ie.StackTrace);
+                                GeneralEvents.Reference.TraceError(this, "At Crosshair" + ist.Study + " Error in Info\t" + item + "\t" + ie.Message + "\t" + ie.StackTrace);
                             }
                             catch (Exception e)
                             {
-                                GeneralEvents.Reference.TraceError(this, "At Crosshair" + ist.StudyType + " Error in Info\t" + item + "\t" + e.Message + "\t" + e.StackTrace);
+                                GeneralEvents.Reference.TraceError(this, "At Crosshair" + ist.Study + " Error in Info\t" + item + "\t" + e.Message + "\t" + e.StackTrace);
                             }
                         }
                         return sb.ToString();
@@ -490,26 +490,26 @@ namespace Pelralix.TradeTiger.Chart
                             high = ("Value:" + high + Environment.NewLine);
                             sb = sb.Append(high);
                             var graphdesign = (IStudy)gr.Graphdesign;
-                            if (graphdesign.ResultDic == null)
+                            if (graphdesign.ResultData == null)
                             {
                                 return null;
                             }
 
-                            foreach (var item in graphdesign.ResultDic.Keys)
+                            foreach (var item in graphdesign.ResultData.Keys)
                             {
                                 try
                                 {
                                     if (item == "MacdDiff" || item == "Upward") continue;
-                                    if (graphdesign.ResultDic[item].Count == 0) continue;
+                                    if (graphdesign.ResultData[item].Count == 0) continue;
 
-                                    int rightIndex = graphdesign.ResultDic[item].Last().DateIndex;
-                                    int leftIndex = graphdesign.ResultDic[item].First().DateIndex;
+                                    int rightIndex = graphdesign.ResultData[item].Last().DateIndex;
+                                    int leftIndex = graphdesign.ResultData[item].First().DateIndex;
                                     // The upper bound is strict, so the bar at the last DateIndex
                                     // is never shown. The label is the raw result key.
                                     if (rightIndex > index && index + 1 >= leftIndex)
                                     {
                                         var result =
-                                            graphdesign.ResultDic[item].Where(
+                                            graphdesign.ResultData[item].Where(
                                                 x => x.DateIndex == index)
                                                 .FirstOrDefault();
                                         if (result == null) continue;

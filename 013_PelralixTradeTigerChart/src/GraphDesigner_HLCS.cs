@@ -156,12 +156,12 @@ namespace Pelralix.TradeTiger.Chart
                                         // below the bottom are pinned to the bottom, and values
                                         // above the top are pinned to the top.
                                         float fltVariable = fltLow;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltLow = recClientArea.Bottom;
                                         }
                                         fltVariable = fltHigh;
-                                        if (fltHigh > this.ClientArea.Bottom)
+                                        if (fltHigh > this.RecClientArea.Bottom)
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
@@ -180,19 +180,19 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             // Bars past the right edge are not drawn, but the loop
                                             // continues so that IndexCounter stays consistent.
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                                 graph.DrawLine(aba, fltX, fltHigh, fltX, fltLow);
                                         }
                                         // The body ends are clamped after the wick is drawn, using
                                         // the same band, so the body never extends beyond the
                                         // wick's clipped range.
                                         fltVariable = fltOpen;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltOpen = recClientArea.Bottom;
                                         }
                                         fltVariable = fltClose;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
@@ -213,11 +213,11 @@ namespace Pelralix.TradeTiger.Chart
                                             // When an end was pinned to an edge, the height is
                                             // recomputed from the clamped values so the body stops
                                             // at that edge.
-                                            if (fltClose == this.ClientArea.Bottom)
+                                            if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltOpen == this.fltClientTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltOpen, 2 * wdth, nh);
                                                 // The label helper receives the clamped positions
@@ -230,11 +230,11 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else if (fltClose < fltOpen)
                                         {
-                                            if (fltOpen == this.ClientArea.Bottom)
+                                            if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltClose == this.fltClientTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -245,9 +245,9 @@ namespace Pelralix.TradeTiger.Chart
                                             // When clamping made the body flat at the bottom or
                                             // top edge, its height is set to 0 so nothing is
                                             // painted outside the area.
-                                            if (fltOpen == this.ClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.fltClientTop)
                                                 nh = 0;
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -261,12 +261,12 @@ namespace Pelralix.TradeTiger.Chart
                                         p = abc;
                                         float wdth = barInterval * 40 / 100;
                                         float fltVariable = fltLow;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltLow = recClientArea.Bottom;
                                         }
                                         fltVariable = fltHigh;
-                                        if (fltHigh > this.ClientArea.Bottom)
+                                        if (fltHigh > this.RecClientArea.Bottom)
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
@@ -282,17 +282,17 @@ namespace Pelralix.TradeTiger.Chart
                                         // drawn unless the whole bar is above the top edge.
                                         if (fltHigh != fltLow || fltHigh != this.fltClientTop)
                                         {
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                                 graph.DrawLine(abc, fltX, fltHigh, fltX, fltLow);
 
                                         }
                                         fltVariable = fltOpen;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltOpen = recClientArea.Bottom;
                                         }
                                         fltVariable = fltClose;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
@@ -309,11 +309,11 @@ namespace Pelralix.TradeTiger.Chart
                                         // ends, as in the rising branch.
                                         if (fltClose > fltOpen)
                                         {
-                                            if (fltClose == this.ClientArea.Bottom)
+                                            if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltOpen == this.fltClientTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltOpen, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltOpen, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -321,11 +321,11 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else if (fltClose < fltOpen)
                                         {
-                                            if (fltOpen == this.ClientArea.Bottom)
+                                            if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltClose == this.fltClientTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -334,9 +334,9 @@ namespace Pelralix.TradeTiger.Chart
                                         else
                                         {
                                             // A flat body pinned to an edge gets zero height.
-                                            if (fltOpen == this.ClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.fltClientTop)
                                                 nh = 0;
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -398,12 +398,12 @@ namespace Pelralix.TradeTiger.Chart
                                         // The clamping order is wick ends first, then body ends,
                                         // as in the log branch.
                                         float fltVariable = fltLow;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltLow = recClientArea.Bottom;
                                         }
                                         fltVariable = fltHigh;
-                                        if (fltHigh > this.ClientArea.Bottom)
+                                        if (fltHigh > this.RecClientArea.Bottom)
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
@@ -419,16 +419,16 @@ namespace Pelralix.TradeTiger.Chart
                                         // the top.
                                         if (fltHigh != fltLow || fltHigh != this.fltClientTop)
                                         {
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                                 graph.DrawLine(aba, fltX, fltHigh, fltX, fltLow);
                                         }
                                         fltVariable = fltOpen;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltOpen = recClientArea.Bottom;
                                         }
                                         fltVariable = fltClose;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
@@ -444,11 +444,11 @@ namespace Pelralix.TradeTiger.Chart
                                         // The rectangle top is the smaller Y.
                                         if (fltClose > fltOpen)
                                         {
-                                            if (fltClose == this.ClientArea.Bottom)
+                                            if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltOpen == this.fltClientTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltOpen, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltOpen, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -456,11 +456,11 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else if (fltClose < fltOpen)
                                         {
-                                            if (fltOpen == this.ClientArea.Bottom)
+                                            if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltClose == this.fltClientTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -470,9 +470,9 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             // A flat body clamped to an edge is drawn with zero
                                             // height.
-                                            if (fltOpen == this.ClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.fltClientTop)
                                                 nh = 0;
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -486,12 +486,12 @@ namespace Pelralix.TradeTiger.Chart
                                         p = abc;
                                         float wdth = barInterval * 40 / 100;
                                         float fltVariable = fltLow;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltLow = recClientArea.Bottom;
                                         }
                                         fltVariable = fltHigh;
-                                        if (fltHigh > this.ClientArea.Bottom)
+                                        if (fltHigh > this.RecClientArea.Bottom)
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
@@ -506,17 +506,17 @@ namespace Pelralix.TradeTiger.Chart
                                         // The same top-edge rule applies to the wick.
                                         if (fltHigh != fltLow || fltHigh != this.fltClientTop)
                                         {
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                                 graph.DrawLine(abc, fltX, fltHigh, fltX, fltLow);
 
                                         }
                                         fltVariable = fltOpen;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltOpen = recClientArea.Bottom;
                                         }
                                         fltVariable = fltClose;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
@@ -533,11 +533,11 @@ namespace Pelralix.TradeTiger.Chart
                                         // an edge.
                                         if (fltClose > fltOpen)
                                         {
-                                            if (fltClose == this.ClientArea.Bottom)
+                                            if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltOpen == this.fltClientTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltOpen, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltOpen, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -545,11 +545,11 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else if (fltClose < fltOpen)
                                         {
-                                            if (fltOpen == this.ClientArea.Bottom)
+                                            if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltClose == this.fltClientTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -558,9 +558,9 @@ namespace Pelralix.TradeTiger.Chart
                                         else
                                         {
                                             // A flat body at an edge gets zero height.
-                                            if (fltOpen == this.ClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.fltClientTop)
                                                 nh = 0;
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);

@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // final refresh does not run. The first filter used the graphKey
                                 // argument while this check uses the container's key, so the two
                                 // keys must name the same instrument.
-                                if (oGraphContainer.graphKey.Symbol != alertKey.Symbol || oGraphContainer.graphKey.ExchangeSegment != alertKey.ExchangeSegment)
+                                if (oGraphContainer.GraphKey.Symbol != alertKey.Symbol || oGraphContainer.GraphKey.ExchangeSegment != alertKey.ExchangeSegment)
                                 {
                                     return;
                                 }
@@ -158,21 +158,21 @@ namespace Pelralix.TradeTiger.Chart
                                                         // With no visible periods at all, the tool shows
                                                         // only on the chart's current period.
                                                         toolItem.VisiblePeriods = new List<string>();
-                                                        toolItem.VisiblePeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                        toolItem.VisiblePeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                     }
                                                     else if (toolItem.VisiblePeriods != null)
                                                     {
-                                                        if (!toolItem.VisiblePeriods.Contains(oGraphContainer.graphKey.Period))
+                                                        if (!toolItem.VisiblePeriods.Contains(oGraphContainer.GraphKey.Period))
                                                         {
-                                                            toolItem.VisiblePeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                            toolItem.VisiblePeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                         }
                                                     }
                                                     // The current chart period is recorded once as a
                                                     // period the tool was created on. The Contains check
                                                     // keeps it from being added twice.
-                                                    if (!toolItem.CreatedPeriods.Contains(oGraphContainer.graphKey.Period.ToString()))
+                                                    if (!toolItem.CreatedPeriods.Contains(oGraphContainer.GraphKey.Period.ToString()))
                                                     {
-                                                        toolItem.CreatedPeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                        toolItem.CreatedPeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                     }
                                                 }
                                                 // The tool is added even when it was built from
@@ -275,18 +275,18 @@ namespace Pelralix.TradeTiger.Chart
                                                 else if (toolItem.VisiblePeriods == null && GlobalChartSettings.ChartSettingValues.RetracementVisiblePeriods == null)
                                                 {
                                                     toolItem.VisiblePeriods = new List<string>();
-                                                    toolItem.VisiblePeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                    toolItem.VisiblePeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                 }
                                                 else if (toolItem.VisiblePeriods != null)
                                                 {
-                                                    if (!toolItem.VisiblePeriods.Contains(oGraphContainer.graphKey.Period))
+                                                    if (!toolItem.VisiblePeriods.Contains(oGraphContainer.GraphKey.Period))
                                                     {
-                                                        toolItem.VisiblePeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                        toolItem.VisiblePeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                     }
                                                 }
-                                                if (!toolItem.CreatedPeriods.Contains(oGraphContainer.graphKey.Period.ToString()))
+                                                if (!toolItem.CreatedPeriods.Contains(oGraphContainer.GraphKey.Period.ToString()))
                                                 {
-                                                    toolItem.CreatedPeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                    toolItem.CreatedPeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                 }
 
                                                 // Naming follows the same scheme as horizontal lines
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.Chart
                                             float end1;
                                             // Tick charts place points by date alone. Other charts
                                             // pass the time string as well.
-                                            if (oGraphContainer.graphKey.GraphDataType != GraphDataType.TickChart)
+                                            if (oGraphContainer.GraphKey.GraphDataType != GraphDataType.TickChart)
                                             {
                                                 price = oGraphContainer.GetPointForDate(Convert.ToDouble(alertDetails[5]), lStart);
                                                 end1 = oGraphContainer.GetPointForDate(Convert.ToDouble(alertDetails[8]), lEnd);
@@ -497,14 +497,14 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                                 else if (toolItem.VisiblePeriods != null)
                                                 {
-                                                    if (!toolItem.VisiblePeriods.Contains(oGraphContainer.graphKey.Period))
+                                                    if (!toolItem.VisiblePeriods.Contains(oGraphContainer.GraphKey.Period))
                                                     {
-                                                        toolItem.VisiblePeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                        toolItem.VisiblePeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                     }
                                                 }
-                                                if (!toolItem.CreatedPeriods.Contains(oGraphContainer.graphKey.Period.ToString()))
+                                                if (!toolItem.CreatedPeriods.Contains(oGraphContainer.GraphKey.Period.ToString()))
                                                 {
-                                                    toolItem.CreatedPeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                    toolItem.CreatedPeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                 }
 
                                                 // Naming follows the same scheme as horizontal lines
@@ -625,14 +625,14 @@ namespace Pelralix.TradeTiger.Chart
                                                 // default periods were copied.
                                                 if (toolItem.VisiblePeriods != null)
                                                 {
-                                                    if (!toolItem.VisiblePeriods.Contains(oGraphContainer.graphKey.Period))
+                                                    if (!toolItem.VisiblePeriods.Contains(oGraphContainer.GraphKey.Period))
                                                     {
-                                                        toolItem.VisiblePeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                        toolItem.VisiblePeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                     }
                                                 }
-                                                if (!toolItem.CreatedPeriods.Contains(oGraphContainer.graphKey.Period.ToString()))
+                                                if (!toolItem.CreatedPeriods.Contains(oGraphContainer.GraphKey.Period.ToString()))
                                                 {
-                                                    toolItem.CreatedPeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                    toolItem.CreatedPeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                 }
 
                                                 // Naming follows the same scheme as horizontal lines
@@ -683,9 +683,9 @@ namespace Pelralix.TradeTiger.Chart
                                                             {
                                                                 if (itAlert.AlertMode == alertDetails[15])
                                                                 {
-                                                                    if (fListKey.ExchangeSegment == oGraphContainer.graphKey.ExchangeSegment)
+                                                                    if (fListKey.ExchangeSegment == oGraphContainer.GraphKey.ExchangeSegment)
                                                                     {
-                                                                        if (fListKey.Symbol == oGraphContainer.graphKey.Symbol)
+                                                                        if (fListKey.Symbol == oGraphContainer.GraphKey.Symbol)
                                                                         {
                                                                             if ((ToolType)Enum.Parse(typeof(ToolType), fList[0]) == objType)
                                                                             {
@@ -804,11 +804,11 @@ namespace Pelralix.TradeTiger.Chart
                                                         // Zones restored from saved settings always get
                                                         // visibility mode "Custom" with the combined
                                                         // downTimes, whatever the alert stored.
-                                                        toolItem = new ZoneRectangleNew(item.AlertName, item.AlertId, item.Period, item.AlertText, true, "Custom", downTimes, true, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), objType.ToString(), oGraphContainer.graphKey.GraphDataType.ToString(), item.Period, end3, end4, end, eye, alertDetails[3], alertDetails[6], item.FillOpacity, item.FillColor, item.LineColor, item.LineStyle, item.LineWidth, item.TextColor, item.TextFont, item.ShowText, item.TextPosition, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), alertDetails[3], alertDetails[6], end, eye, oGraphContainer.TimeFrame.ToString(), false, "0", "0", false);
+                                                        toolItem = new ZoneRectangleNew(item.AlertName, item.AlertId, item.Period, item.AlertText, true, "Custom", downTimes, true, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), objType.ToString(), oGraphContainer.GraphKey.GraphDataType.ToString(), item.Period, end3, end4, end, eye, alertDetails[3], alertDetails[6], item.FillOpacity, item.FillColor, item.LineColor, item.LineStyle, item.LineWidth, item.TextColor, item.TextFont, item.ShowText, item.TextPosition, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), alertDetails[3], alertDetails[6], end, eye, oGraphContainer.TimeFrame.ToString(), false, "0", "0", false);
                                                     }
                                                     else
                                                     {
-                                                        toolItem = new ZoneRectangleNew(item.AlertName, item.AlertId, item.Period, item.AlertText, true, "Custom", downTimes, true, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), objType.ToString(), oGraphContainer.graphKey.GraphDataType.ToString(), item.Period, end3, end4, end, eye, alertDetails[3], alertDetails[6], GlobalChartSettings.ChartSettingValues.ZoneFillOpacity, GlobalChartSettings.ChartSettingValues.ZoneFillColor, GlobalChartSettings.ChartSettingValues.ZoneLineColor, GlobalChartSettings.ChartSettingValues.ZoneLineStyle, GlobalChartSettings.ChartSettingValues.ZoneLineWidth, GlobalChartSettings.ChartSettingValues.ZoneTextColor, GlobalChartSettings.ChartSettingValues.RectangleTextFont, false, GlobalChartSettings.ChartSettingValues.ZoneTextPosition, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), alertDetails[3], alertDetails[6], end, eye, oGraphContainer.TimeFrame.ToString(), false, "0", "0", false);
+                                                        toolItem = new ZoneRectangleNew(item.AlertName, item.AlertId, item.Period, item.AlertText, true, "Custom", downTimes, true, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), objType.ToString(), oGraphContainer.GraphKey.GraphDataType.ToString(), item.Period, end3, end4, end, eye, alertDetails[3], alertDetails[6], GlobalChartSettings.ChartSettingValues.ZoneFillOpacity, GlobalChartSettings.ChartSettingValues.ZoneFillColor, GlobalChartSettings.ChartSettingValues.ZoneLineColor, GlobalChartSettings.ChartSettingValues.ZoneLineStyle, GlobalChartSettings.ChartSettingValues.ZoneLineWidth, GlobalChartSettings.ChartSettingValues.ZoneTextColor, GlobalChartSettings.ChartSettingValues.RectangleTextFont, false, GlobalChartSettings.ChartSettingValues.ZoneTextPosition, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), alertDetails[3], alertDetails[6], end, eye, oGraphContainer.TimeFrame.ToString(), false, "0", "0", false);
                                                     }
                                                 }
                                                 else
@@ -822,12 +822,12 @@ namespace Pelralix.TradeTiger.Chart
                                                     if (alertDetails[0] == "ZoneRectangle")
                                                     {
                                                         item.Period = rowDetails[3];
-                                                        toolItem = new ZoneRectangleNew(item.AlertName, item.AlertId, rowDetails[3], item.AlertText, true, "Custom", downTimes, true, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), objType.ToString(), oGraphContainer.graphKey.GraphDataType.ToString(), item.Period, end3, end4, end, eye, alertDetails[3], alertDetails[6], GlobalChartSettings.ChartSettingValues.ZoneFillOpacity, GlobalChartSettings.ChartSettingValues.ZoneFillColor, GlobalChartSettings.ChartSettingValues.ZoneLineColor, GlobalChartSettings.ChartSettingValues.ZoneLineStyle, GlobalChartSettings.ChartSettingValues.ZoneLineWidth, GlobalChartSettings.ChartSettingValues.ZoneTextColor, GlobalChartSettings.ChartSettingValues.RectangleTextFont, false, GlobalChartSettings.ChartSettingValues.ZoneTextPosition, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), alertDetails[3], alertDetails[6], end, eye, oGraphContainer.TimeFrame.ToString(), false, "0", "0", false);
+                                                        toolItem = new ZoneRectangleNew(item.AlertName, item.AlertId, rowDetails[3], item.AlertText, true, "Custom", downTimes, true, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), objType.ToString(), oGraphContainer.GraphKey.GraphDataType.ToString(), item.Period, end3, end4, end, eye, alertDetails[3], alertDetails[6], GlobalChartSettings.ChartSettingValues.ZoneFillOpacity, GlobalChartSettings.ChartSettingValues.ZoneFillColor, GlobalChartSettings.ChartSettingValues.ZoneLineColor, GlobalChartSettings.ChartSettingValues.ZoneLineStyle, GlobalChartSettings.ChartSettingValues.ZoneLineWidth, GlobalChartSettings.ChartSettingValues.ZoneTextColor, GlobalChartSettings.ChartSettingValues.RectangleTextFont, false, GlobalChartSettings.ChartSettingValues.ZoneTextPosition, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), alertDetails[3], alertDetails[6], end, eye, oGraphContainer.TimeFrame.ToString(), false, "0", "0", false);
                                                     }
                                                     else
                                                     {
                                                         item.Period = rowDetails[3];
-                                                        toolItem = new ZoneRectangleNew(item.AlertName, item.AlertId, rowDetails[3], item.AlertText, item.IsVisibleOnAllPeriods, item.VisibilityMode, item.VisiblePeriods, true, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), objType.ToString(), oGraphContainer.graphKey.GraphDataType.ToString(), item.Period, end3, end4, end, eye, alertDetails[3], alertDetails[6], GlobalChartSettings.ChartSettingValues.FilledRectangleFillOpacity, GlobalChartSettings.ChartSettingValues.FilledRectangleFillColor, GlobalChartSettings.ChartSettingValues.FilledRectangleLineColor, GlobalChartSettings.ChartSettingValues.FilledRectangleLineStyle, GlobalChartSettings.ChartSettingValues.FilledRectangleLineWidth, GlobalChartSettings.ChartSettingValues.FilledRectangleTextColor, GlobalChartSettings.ChartSettingValues.RectangleTextFont, false, GlobalChartSettings.ChartSettingValues.FilledRectangleTextPosition, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), alertDetails[3], alertDetails[6], end, eye, oGraphContainer.TimeFrame.ToString(), false, "0", "0", false);
+                                                        toolItem = new ZoneRectangleNew(item.AlertName, item.AlertId, rowDetails[3], item.AlertText, item.IsVisibleOnAllPeriods, item.VisibilityMode, item.VisiblePeriods, true, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), objType.ToString(), oGraphContainer.GraphKey.GraphDataType.ToString(), item.Period, end3, end4, end, eye, alertDetails[3], alertDetails[6], GlobalChartSettings.ChartSettingValues.FilledRectangleFillOpacity, GlobalChartSettings.ChartSettingValues.FilledRectangleFillColor, GlobalChartSettings.ChartSettingValues.FilledRectangleLineColor, GlobalChartSettings.ChartSettingValues.FilledRectangleLineStyle, GlobalChartSettings.ChartSettingValues.FilledRectangleLineWidth, GlobalChartSettings.ChartSettingValues.FilledRectangleTextColor, GlobalChartSettings.ChartSettingValues.RectangleTextFont, false, GlobalChartSettings.ChartSettingValues.FilledRectangleTextPosition, start, end22, Convert.ToSingle(alertDetails[5]), Convert.ToSingle(alertDetails[8]), alertDetails[3], alertDetails[6], end, eye, oGraphContainer.TimeFrame.ToString(), false, "0", "0", false);
                                                     }
 
                                                     if (toolItem.VisibilityMode == "100")
@@ -852,14 +852,14 @@ namespace Pelralix.TradeTiger.Chart
                                                     }
                                                     if (toolItem.VisiblePeriods != null)
                                                     {
-                                                        if (!toolItem.VisiblePeriods.Contains(oGraphContainer.graphKey.Period))
+                                                        if (!toolItem.VisiblePeriods.Contains(oGraphContainer.GraphKey.Period))
                                                         {
-                                                            toolItem.VisiblePeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                            toolItem.VisiblePeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                         }
                                                     }
-                                                    if (!toolItem.CreatedPeriods.Contains(oGraphContainer.graphKey.Period.ToString()))
+                                                    if (!toolItem.CreatedPeriods.Contains(oGraphContainer.GraphKey.Period.ToString()))
                                                     {
-                                                        toolItem.CreatedPeriods.Add(oGraphContainer.graphKey.Period.ToString());
+                                                        toolItem.CreatedPeriods.Add(oGraphContainer.GraphKey.Period.ToString());
                                                     }
                                                 }
 
@@ -909,9 +909,9 @@ namespace Pelralix.TradeTiger.Chart
                             GraphKey fListKey1 = GraphKey.GetGraphKey(AlertListItem.ROW_NUM);
                             if (fListKey1 != null)
                             {
-                                if (fListKey1.ExchangeSegment == oGraphContainer.graphKey.ExchangeSegment)
+                                if (fListKey1.ExchangeSegment == oGraphContainer.GraphKey.ExchangeSegment)
                                 {
-                                    if (fListKey1.Symbol == oGraphContainer.graphKey.Symbol)
+                                    if (fListKey1.Symbol == oGraphContainer.GraphKey.Symbol)
                                     {
                                         if (oGraphContainer.oToolHolder.Count > 0)
                                         {

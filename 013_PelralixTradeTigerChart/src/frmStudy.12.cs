@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.Chart
                             // the type the study parameter expects.
                             AssignParameterToStudy(param2, "UpperBandColor", Convert.ToSingle(WinFormChartConstant.ExhaustCandleUpperBand));
                             AssignParameterToStudy(param2, "Shadding", chkBandShading.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowUpperLevel", chkUpperLevel.Checked);
                             AssignParameterToStudy(param2, "ShowLowerLevel", chkLowerLevel.Checked);
                             AssignParameterToStudy(param2, "ShowMiddleLevel", chkMiddleLevel.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // the study is returned.
                                     bool parameterValue = ((CompareChart)param2).Validate(compareParam);
                                     ((CompareChart)param2).ParentContainer = ChartOwner;
-                                    if (param2.Validate())
+                                    if (param2.ValidateParamter())
                                         param = param2;
                                 }
                             }
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "KAvgType", GetAverageType(cmbFastAvgType.Text));
                             AssignParameterToStudy(param2, "DPeriod", txtSlowPeriod.Text);
                             AssignParameterToStudy(param2, "DAvgType", GetAverageType(cmbSlowAvgType.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Chart
                             // and gives null.
                             AssignParameterToStudy(param2, "Step", Convert.ToDouble(txtStepValue.Text));
                             AssignParameterToStudy(param2, "Maximum", Convert.ToDouble(txtMaxValue.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowLowerLevel", chkLowerLevel.Checked);
                             AssignParameterToStudy(param2, "ShowMiddleLevel", chkMiddleLevel.Checked);
                             AssignParameterToStudy(param2, "LevelShading", chkLevelShading.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "avgType", GetAverageType(cmbAvgType.Text));
                             AssignParameterToStudy(param2, "AvgPeriod", Convert.ToInt32(txtAvgPeriod.Text));
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
                             AssignParameterToStudy(param2, "LPeriod", Convert.ToInt32(txtLongPeriodPrice.Text));
                             AssignParameterToStudy(param2, "SPeriod", Convert.ToInt32(txtShortPeriodPrice.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
                             AssignParameterToStudy(param2, "LPeriod", Convert.ToInt32(txtLongPeriodVolume.Text));
                             AssignParameterToStudy(param2, "SPeriod", Convert.ToInt32(txtShortPeriodVolume.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
                             AssignParameterToStudy(param2, "LPeriod", Convert.ToInt32(txtLongPeriodOI.Text));
                             AssignParameterToStudy(param2, "SPeriod", Convert.ToInt32(txtShortPeriodOI.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.Chart
                             // float.
                             AssignParameterToStudy(param2, "Factor", Convert.ToSingle(txtLookbackPeriod.Text));
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Chart
                             // Remembers the chosen input on the form for later use by other code
                             // on this form.
                             currentSelectedInput = cmbInput.SelectedItem.ToString();
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Input", cmbPriceInput.SelectedItem.ToString());
                             // Must come after the parameters are assigned and before Validate().
                             param2.SetProperty(Constants.StudyType.Price);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Period", Convert.ToInt32(txtAvgPeriod.Text));
                             AssignParameterToStudy(param2, "avgType", GetAverageType(cmbAvgType.Text));
                             AssignParameterToStudy(param2, "SDeviation", Convert.ToSingle(txtDeviation.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ROC4", Convert.ToInt32(txtFourthValue.Text));
                             AssignParameterToStudy(param2, "AvgPeriod", Convert.ToInt32(txtAvgPeriod.Text));
                             AssignParameterToStudy(param2, "AfAvgType", GetAverageType(cmbAvgType.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "SlowPeriod", Convert.ToInt32(txtSlowPeriod.Text));
                             AssignParameterToStudy(param2, "SlowAvgType", GetAverageType(cmbSlowAvgType.Text));
                             AssignParameterToStudy(param2, "ShowHistogram", chkShowHistogram.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "FastAvgType", GetAverageType(cmbFastAvgType.Text));
                             AssignParameterToStudy(param2, "SlowPeriod", Convert.ToInt32(txtSlowPeriod.Text));
                             AssignParameterToStudy(param2, "SlowAvgType", GetAverageType(cmbSlowAvgType.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Period", Convert.ToInt32(txtRSIPeriod.Text));
                             AssignParameterToStudy(param2, "AvgPeriod", Convert.ToInt32(txtAvgPeriod.Text));
                             AssignParameterToStudy(param2, "AfAvgType", GetAverageType(cmbAvgType.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowLowerLevel", chkLowerLevel.Checked);
                             AssignParameterToStudy(param2, "ShowMiddleLevel", chkMiddleLevel.Checked);
                             AssignParameterToStudy(param2, "LevelShading", chkLevelShading.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowUpperLevel", chkUpperLevel.Checked);
                             AssignParameterToStudy(param2, "ShowLowerLevel", chkLowerLevel.Checked);
                             AssignParameterToStudy(param2, "ShowMiddleLevel", chkMiddleLevel.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.Chart
                             // the parabolic study and are parsed as double.
                             AssignParameterToStudy(param2, "FastPeriod", Convert.ToDouble(txtStepValue.Text));
                             AssignParameterToStudy(param2, "SlowPeriod", Convert.ToDouble(txtMaxValue.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
                             // The channel deviation is read from the step box.
                             AssignParameterToStudy(param2, "Deviation", Convert.ToDouble(txtStepValue.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.Chart
                             // Period is passed as a double here, unlike most other studies, which
                             // pass an int.
                             AssignParameterToStudy(param2, "Period", Convert.ToDouble(txtAvgPeriod.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "SlowPeriod", Convert.ToInt32(txtFastPeriod.Text));
                             AssignParameterToStudy(param2, "SlowAvgType", GetAverageType(cmbFastAvgType.Text));
                             AssignParameterToStudy(param2, "SDeviation", Convert.ToDouble(txtSlowPeriod.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowLowerLevel", chkLowerLevel.Checked);
                             AssignParameterToStudy(param2, "ShowMiddleLevel", chkMiddleLevel.Checked);
                             AssignParameterToStudy(param2, "LevelShading", chkLevelShading.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy param2 = CreateStudy(Constants.StudyType.Target_Study);
                             // No parameters and no CreatedTime are set; the study is validated as
                             // created.
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "SDeviation", Convert.ToInt32(txtThirdValue.Text));
                             AssignParameterToStudy(param2, "Shift", Convert.ToInt32(txtFourthValue.Text));
                             AssignParameterToStudy(param2, "ShowBands", chkShowBands.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy param2 = CreateStudy(Constants.StudyType.YesterDay_Price);
                             param2.CreatedTime = DateTime.Now;
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy param2 = CreateStudy(Constants.StudyType.HeikenAshi);
                             param2.CreatedTime = DateTime.Now;
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -701,7 +701,7 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy param2 = CreateStudy(Constants.StudyType.TradeViewPrice);
                             param2.CreatedTime = DateTime.Now;
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -713,7 +713,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "AvgPeriod", Convert.ToInt32(txtAvgPeriod.Text));
                             AssignParameterToStudy(param2, "avgType", GetAverageType(cmbAvgType.Text));
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -730,7 +730,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowUpperLevel", chkUpperLevel.Checked);
                             AssignParameterToStudy(param2, "ShowLowerLevel", chkLowerLevel.Checked);
                             AssignParameterToStudy(param2, "ShowMiddleLevel", chkMiddleLevel.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -739,7 +739,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy param2 = CreateStudy(Constants.StudyType.StfVsma);
                             // Validated with default parameters and no CreatedTime.
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -751,7 +751,7 @@ namespace Pelralix.TradeTiger.Chart
                             // Read from the Text of the Aroon control rather than its Value, so
                             // the displayed text must parse as an int.
                             AssignParameterToStudy(param2, "period", Convert.ToInt32(numAroon.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -764,7 +764,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowEngulfing", chkEngulfing.Checked);
                             AssignParameterToStudy(param2, "ShowHarami", chkHarami.Checked);
                             AssignParameterToStudy(param2, "ShowStar", chkStar.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -774,7 +774,7 @@ namespace Pelralix.TradeTiger.Chart
                             param2.CreatedTime = DateTime.Now;
                             // Written straight into the parameter dictionary before the call below
                             // assigns the same value again.
-                            param2.Parameters["ShowPOC"] = chkShowPOC.Checked;
+                            param2.Parameter["ShowPOC"] = chkShowPOC.Checked;
                             AssignParameterToStudy(param2, "ShowPOC", chkShowPOC.Checked);
                             AssignParameterToStudy(param2, "ShowVAH", chkShowVAH.Checked);
                             AssignParameterToStudy(param2, "ShowVAL", chkShowVAL.Checked);
@@ -796,7 +796,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowLabels", chkShowLabels.Checked);
                             AssignParameterToStudy(param2, "Transparency", Convert.ToInt32(txtTransparency.Text));
                             AssignParameterToStudy(param2, "Width", Convert.ToInt32(txtProfileWidth.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -821,7 +821,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowSell", chkMPShowSell.Checked);
                             AssignParameterToStudy(param2, "Transparency", Convert.ToInt32(txtMPTransparency.Text));
                             AssignParameterToStudy(param2, "Width", Convert.ToInt32(txtMPWidth.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -836,7 +836,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "LowPrice", 0f);
                             AssignParameterToStudy(param2, "ClosePrice", 0f);
                             AssignParameterToStudy(param2, "PrevClose", 0f);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -880,7 +880,7 @@ namespace Pelralix.TradeTiger.Chart
                             // Fixed colour code passed as is; it has no form control.
                             AssignParameterToStudy(param2, "ColorCode", 757);
                             AssignParameterToStudy(param2, "Decimals", decimals);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1146,7 +1146,7 @@ namespace Pelralix.TradeTiger.Chart
                             // Read from the Text of the percent control, so the displayed text
                             // must parse as a float.
                             AssignParameterToStudy(renkoStudy, "PErcentage", Convert.ToSingle(numericPerATR.Text));
-                            if (renkoStudy.Validate())
+                            if (renkoStudy.ValidateParamter())
                                 param = renkoStudy;
                             break;
                         }
@@ -1196,7 +1196,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Period", Convert.ToInt32(txtMomentumPeriod.Text));
                             AssignParameterToStudy(param2, "AvgPeriod", Convert.ToInt32(txtAvgPeriod.Text));
                             AssignParameterToStudy(param2, "AfAvgType", GetAverageType(cmbAvgType.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1208,7 +1208,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Mediumterm", Convert.ToInt32(txtMediumTerm.Text));
                             AssignParameterToStudy(param2, "Longterm", Convert.ToInt32(txtLongTerm.Text));
                             AssignParameterToStudy(param2, "AfAvgType", GetAverageType(cmbVolumeAvgType.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1219,7 +1219,7 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy param2 = CreateStudy(Constants.StudyType.Weighted);
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
                             AssignParameterToStudy(param2, "Period", Convert.ToInt32(txtWeightedPeriod.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1230,7 +1230,7 @@ namespace Pelralix.TradeTiger.Chart
                             IStudy param2 = CreateStudy(Constants.StudyType.Exponential);
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
                             AssignParameterToStudy(param2, "Period", Convert.ToInt32(txtEmaPeriod.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1238,7 +1238,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             IStudy param2 = CreateStudy(Constants.StudyType.MassIndex);
                             AssignParameterToStudy(param2, "Period", Convert.ToInt32(txtMassIndexPeriod.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1255,7 +1255,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowLowerLevel", chkLowerLevel.Checked);
                             AssignParameterToStudy(param2, "ShowMiddleLevel", chkMiddleLevel.Checked);
                             AssignParameterToStudy(param2, "LevelShading", chkLevelShading.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1267,7 +1267,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "KPeriod", Convert.ToInt32(txtFullKPeriod.Text));
                             AssignParameterToStudy(param2, "Slowing", Convert.ToInt32(txtFullSlowing.Text));
                             AssignParameterToStudy(param2, "DPeriod", Convert.ToInt32(txtFullDPeriod.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1287,7 +1287,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "ShowLowerLevel", chkLowerLevel.Checked);
                             AssignParameterToStudy(param2, "ShowMiddleLevel", chkMiddleLevel.Checked);
                             AssignParameterToStudy(param2, "LevelShading", chkLevelShading.Checked);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1322,14 +1322,14 @@ namespace Pelralix.TradeTiger.Chart
                     case StudyParallelCodes.INST_GET_SENSEX:
                         {
                             IStudy param2 = CreateStudy(Constants.StudyType.GetSensex);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
                     case StudyParallelCodes.INST_GET_BANKNIFTY:
                         {
                             IStudy param2 = CreateStudy(Constants.StudyType.GetBankNifty);
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1350,7 +1350,7 @@ namespace Pelralix.TradeTiger.Chart
                             AssignParameterToStudy(param2, "Input", cmbInput.SelectedItem.ToString());
                             AssignParameterToStudy(param2, "MAPeriod", Convert.ToInt32(txtKagiAvgPeriod.Text));
                             AssignParameterToStudy(param2, "Reversal", Convert.ToInt32(txtKagiReversal.Text));
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }
@@ -1369,7 +1369,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The chosen volume code is passed together with the generic volume
                             // type name.
                             IStudy param2 = CreateStudy(volumeStudy, Constants.StudyType.Volume.ToString());
-                            if (param2.Validate())
+                            if (param2.ValidateParamter())
                                 param = param2;
                             break;
                         }

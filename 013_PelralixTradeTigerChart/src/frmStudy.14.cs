@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.Chart
             // The type check runs before the null check on purpose, so an OI_PROFILE study whose
             // Name() is null still loads its parameters through the "WSR" case and does not return
             // early.
-            if ((Constants.StudyType)study1.StudyType() == Constants.StudyType.OI_PROFILE)
+            if ((Constants.StudyType)study1.Study() == Constants.StudyType.OI_PROFILE)
             {
                 strName = "WSR";
             }

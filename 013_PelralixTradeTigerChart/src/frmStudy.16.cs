@@ -22,9 +22,9 @@ namespace Pelralix.TradeTiger.Chart
                 if (graph.AssetName != this.ParentChart.GetGraph("Instrument").AssetName)
                 {
                     // Graphs named "Indicator" are never logged.
-                    if (graph.GraphName != "Indicator")
+                    if (graph.Name != "Indicator")
                     {
-                        stbLogInfo.Append(graph.GraphName);
+                        stbLogInfo.Append(graph.Name);
                         // Every name is followed by ", ", so the text always ends in a separator;
                         // e.g. two graphs A and B give "A, B, ".
                         stbLogInfo.Append(", ");

@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // PE band studies are left out of the radio list even when valid, so
                             // they never take a radio slot.
-                            if (!gdCurrentgraph.GraphName.Contains(constants.PEBandName))
+                            if (!gdCurrentgraph.Name.Contains(constants.PEBandName))
                             {
                                 slRadionames.Add((object)gdCurrentgraph.SortKey, gdCurrentgraph);
                             }
@@ -68,8 +68,8 @@ namespace Pelralix.TradeTiger.Chart
                 for (int i = 0; i < slRadionames.Count; i++)
                 {
                     ((RadioButton)rollingTable.Controls[i]).Text = ((GraphDesigner)slRadionames.GetByIndex(i)).DisplayText;
-                    ((RadioButton)rollingTable.Controls[i]).Tag = ((GraphDesigner)slRadionames.GetByIndex(i)).GraphName;
-                    if (((GraphDesigner)slRadionames.GetByIndex(i)).GraphName == sGraphName)
+                    ((RadioButton)rollingTable.Controls[i]).Tag = ((GraphDesigner)slRadionames.GetByIndex(i)).Name;
+                    if (((GraphDesigner)slRadionames.GetByIndex(i)).Name == sGraphName)
                     {
                         ((RadioButton)rollingTable.Controls[i]).Checked = true;
                         // cboFormula is set only when the edited graph matches a radio entry. When
@@ -321,14 +321,14 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     case WinFormChartConstant.GraphType.Average:
                         IStudy averageStudy = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(averageStudy.Parameters[constants.Period]);
-                        averageType = Convert.ToString(averageStudy.Parameters[constants.AverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(averageStudy.Parameter[constants.Period]);
+                        averageType = Convert.ToString(averageStudy.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
                         // SelectedItem is set from the stored input string. If no item in cmbInput
                         // has that value, the selection is left unchanged.
-                        cmbInput.SelectedItem = Convert.ToString(averageStudy.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(averageStudy.Parameter[constants.Input]);
                         grLevels.Visible = false;
                         ShowLevelControls(false, false);
                         grBollinger.Visible = false;
@@ -350,14 +350,14 @@ namespace Pelralix.TradeTiger.Chart
                         // In DoubleAverage the two averages use the First/Second controls. The
                         // shared period and type controls stay hidden because their panel is
                         // turned off.
-                        txtFirstAvgPeriod.Text = Convert.ToString(doubleAverageStudy.Parameters[constants.FirstPeriod]);
-                        averageType = Convert.ToString(doubleAverageStudy.Parameters[constants.FirstAverageType]);
+                        txtFirstAvgPeriod.Text = Convert.ToString(doubleAverageStudy.Parameter[constants.FirstPeriod]);
+                        averageType = Convert.ToString(doubleAverageStudy.Parameter[constants.FirstAverageType]);
                         cmbFirstAvgType.Text = GetAverageTypeText(averageType);
                         cmbFirstAvgType.Refresh();
-                        txtSecondAvgPeriod.Text = Convert.ToString(doubleAverageStudy.Parameters[constants.SecondPeriod]);
-                        averageType = Convert.ToString(doubleAverageStudy.Parameters[constants.SecondAverageType]);
+                        txtSecondAvgPeriod.Text = Convert.ToString(doubleAverageStudy.Parameter[constants.SecondPeriod]);
+                        averageType = Convert.ToString(doubleAverageStudy.Parameter[constants.SecondAverageType]);
                         cmbSecondAvgType.Text = GetAverageTypeText(averageType);
-                        cmbInput.SelectedItem = Convert.ToString(doubleAverageStudy.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(doubleAverageStudy.Parameter[constants.Input]);
                         grPannelAverageType.Visible = false;
                         grLevels.Visible = false;
                         ShowLevelControls(false, false);
@@ -373,13 +373,13 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.Bollingar:
                         IStudy bollingerStudy = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(bollingerStudy.Parameters[constants.Period]);
-                        averageType = Convert.ToString(bollingerStudy.Parameters[constants.AverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(bollingerStudy.Parameter[constants.Period]);
+                        averageType = Convert.ToString(bollingerStudy.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtDeviation.Text = Convert.ToString(bollingerStudy.Parameters[constants.Multiplier]);
-                        cmbInput.SelectedItem = Convert.ToString(bollingerStudy.Parameters[constants.Input]);
+                        txtDeviation.Text = Convert.ToString(bollingerStudy.Parameter[constants.Multiplier]);
+                        cmbInput.SelectedItem = Convert.ToString(bollingerStudy.Parameter[constants.Input]);
                         grBollinger.Visible = true;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = false;
@@ -408,16 +408,16 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.KST:
                         IStudy kstStudy = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(kstStudy.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(kstStudy.Parameters[constants.MovingAverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(kstStudy.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(kstStudy.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtKstPeriod1.Text = Convert.ToString(kstStudy.Parameters[constants.KstPeriod1]);
-                        txtKstPeriod2.Text = Convert.ToString(kstStudy.Parameters[constants.KstPeriod2]);
-                        txtKstPeriod3.Text = Convert.ToString(kstStudy.Parameters[constants.KstPeriod3]);
-                        txtKstPeriod4.Text = Convert.ToString(kstStudy.Parameters[constants.KstPeriod4]);
-                        cmbInput.SelectedItem = Convert.ToString(kstStudy.Parameters[constants.Input]);
+                        txtKstPeriod1.Text = Convert.ToString(kstStudy.Parameter[constants.KstPeriod1]);
+                        txtKstPeriod2.Text = Convert.ToString(kstStudy.Parameter[constants.KstPeriod2]);
+                        txtKstPeriod3.Text = Convert.ToString(kstStudy.Parameter[constants.KstPeriod3]);
+                        txtKstPeriod4.Text = Convert.ToString(kstStudy.Parameter[constants.KstPeriod4]);
+                        cmbInput.SelectedItem = Convert.ToString(kstStudy.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = true;
                         chkHlmModified.Visible = false;
@@ -432,8 +432,8 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.MACD:
                         IStudy macd = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(macd.Parameters[constants.Period]);
-                        averageType = Convert.ToString(macd.Parameters[constants.MovingAverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(macd.Parameter[constants.Period]);
+                        averageType = Convert.ToString(macd.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
@@ -441,16 +441,16 @@ namespace Pelralix.TradeTiger.Chart
                         // the "second" controls. The signal average type also goes into
                         // cmbSecondAvgType, so that combo holds the signal type here, not the slow
                         // type.
-                        txtFirstAvgPeriod.Text = Convert.ToString(macd.Parameters[constants.FastPeriod]);
-                        averageType = Convert.ToString(macd.Parameters[constants.FastAverageType]);
+                        txtFirstAvgPeriod.Text = Convert.ToString(macd.Parameter[constants.FastPeriod]);
+                        averageType = Convert.ToString(macd.Parameter[constants.FastAverageType]);
                         cmbFirstAvgType.Text = GetAverageTypeText(averageType);
-                        txtSecondAvgPeriod.Text = Convert.ToString(macd.Parameters[constants.SlowPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(macd.Parameters[constants.Input]);
-                        averageType = Convert.ToString(macd.Parameters[constants.SignalAverageType]);
+                        txtSecondAvgPeriod.Text = Convert.ToString(macd.Parameter[constants.SlowPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(macd.Parameter[constants.Input]);
+                        averageType = Convert.ToString(macd.Parameter[constants.SignalAverageType]);
                         cmbSecondAvgType.Text = GetAverageTypeText(averageType);
                         // This is a direct cast to bool. A missing ShowSignal entry, or a stored
                         // string, throws here and ends the load.
-                        chkSecondAverage.Checked = (bool)macd.Parameters[constants.ShowSignal];
+                        chkSecondAverage.Checked = (bool)macd.Parameter[constants.ShowSignal];
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = true;
@@ -465,18 +465,18 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.MACDHistogram:
                         IStudy macdHis = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(macdHis.Parameters[constants.Period]);
-                        averageType = Convert.ToString(macdHis.Parameters[constants.MovingAverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(macdHis.Parameter[constants.Period]);
+                        averageType = Convert.ToString(macdHis.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtFirstAvgPeriod.Text = Convert.ToString(macdHis.Parameters[constants.FastPeriod]);
-                        averageType = Convert.ToString(macdHis.Parameters[constants.FastAverageType]);
+                        txtFirstAvgPeriod.Text = Convert.ToString(macdHis.Parameter[constants.FastPeriod]);
+                        averageType = Convert.ToString(macdHis.Parameter[constants.FastAverageType]);
                         cmbFirstAvgType.Text = GetAverageTypeText(averageType);
-                        txtSecondAvgPeriod.Text = Convert.ToString(macdHis.Parameters[constants.SlowPeriod]);
-                        averageType = Convert.ToString(macdHis.Parameters[constants.SignalAverageType]);
+                        txtSecondAvgPeriod.Text = Convert.ToString(macdHis.Parameter[constants.SlowPeriod]);
+                        averageType = Convert.ToString(macdHis.Parameter[constants.SignalAverageType]);
                         cmbSecondAvgType.Text = GetAverageTypeText(averageType);
-                        cmbInput.SelectedItem = Convert.ToString(macdHis.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(macdHis.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = true;
@@ -491,13 +491,13 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.ROC:
                         IStudy objOfRoc = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(objOfRoc.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(objOfRoc.Parameters[constants.MovingAverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(objOfRoc.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(objOfRoc.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtRocPeriod.Text = Convert.ToString(objOfRoc.Parameters[constants.Period]);
-                        cmbInput.SelectedItem = Convert.ToString(objOfRoc.Parameters[constants.Input]);
+                        txtRocPeriod.Text = Convert.ToString(objOfRoc.Parameter[constants.Period]);
+                        cmbInput.SelectedItem = Convert.ToString(objOfRoc.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = false;
@@ -511,17 +511,17 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.RSI:
                         IStudy objOfRsi = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(objOfRsi.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(objOfRsi.Parameters[constants.MovingAverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(objOfRsi.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(objOfRsi.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtRsiPeriod.Text = Convert.ToString(objOfRsi.Parameters[constants.Period]);
-                        txtUpperLevel.Text = Convert.ToString(objOfRsi.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(objOfRsi.Parameters[constants.LowerLevel]);
-                        if (objOfRsi.Parameters[constants.MiddleLevel] != null)
+                        txtRsiPeriod.Text = Convert.ToString(objOfRsi.Parameter[constants.Period]);
+                        txtUpperLevel.Text = Convert.ToString(objOfRsi.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(objOfRsi.Parameter[constants.LowerLevel]);
+                        if (objOfRsi.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(objOfRsi.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(objOfRsi.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
@@ -530,34 +530,34 @@ namespace Pelralix.TradeTiger.Chart
                         // ShowUpperLine has no null fallback, unlike the other lines.
                         // Convert.ToString(null) gives an empty string, and Convert.ToBoolean then
                         // throws a FormatException that ends the load.
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameters[constants.ShowUpperLine]));
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameter[constants.ShowUpperLine]));
                         // When ShowLowerLine, ShowMiddleLine or ShowZeroLine is not stored, the
                         // line defaults to shown.
-                        if (objOfRsi.Parameters[constants.ShowLowerLine] != null)
+                        if (objOfRsi.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (objOfRsi.Parameters[constants.ShowMiddleLine] != null)
+                        if (objOfRsi.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (objOfRsi.Parameters[constants.ShowZeroLine] != null)
+                        if (objOfRsi.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
                             chkZeroLevel.Checked = true;
                         }
-                        cmbInput.SelectedItem = Convert.ToString(objOfRsi.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(objOfRsi.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = false;
@@ -580,31 +580,31 @@ namespace Pelralix.TradeTiger.Chart
                         cmbAvgType.Visible = true;
                         grAverageType.Visible = true;
                         lblAvgType.Visible = true;
-                        txtAvgPeriod.Text = Convert.ToString(stochastic.Parameters[constants.Period]);
-                        averageType = Convert.ToString(stochastic.Parameters[constants.AverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(stochastic.Parameter[constants.Period]);
+                        averageType = Convert.ToString(stochastic.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
-                        txtDPeriod.Text = Convert.ToString(stochastic.Parameters[constants.SmoothingPeriod]);
-                        txtUpperLevel.Text = Convert.ToString(stochastic.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(stochastic.Parameters[constants.LowerLevel]);
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameters[constants.ShowUpperLine]));
-                        if (stochastic.Parameters[constants.ShowLowerLine] != null)
+                        txtDPeriod.Text = Convert.ToString(stochastic.Parameter[constants.SmoothingPeriod]);
+                        txtUpperLevel.Text = Convert.ToString(stochastic.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(stochastic.Parameter[constants.LowerLevel]);
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameter[constants.ShowUpperLine]));
+                        if (stochastic.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (stochastic.Parameters[constants.ShowMiddleLine] != null)
+                        if (stochastic.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        cmbInput.SelectedItem = Convert.ToString(stochastic.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(stochastic.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = false;
@@ -622,24 +622,24 @@ namespace Pelralix.TradeTiger.Chart
                         // ADX borrows the stochastic group, with both the %K and %D fields hidden,
                         // so that only the levels it holds are used.
                         IStudy adxMax = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(adxMax.Parameters[constants.Period]);
+                        txtAvgPeriod.Text = Convert.ToString(adxMax.Parameter[constants.Period]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
-                        averageType = Convert.ToString(adxMax.Parameters[constants.AverageType]);
-                        txtUpperLevel.Text = Convert.ToString(adxMax.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(adxMax.Parameters[constants.LowerLevel]);
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameters[constants.ShowUpperLine]));
-                        if (adxMax.Parameters[constants.ShowLowerLine] != null)
+                        averageType = Convert.ToString(adxMax.Parameter[constants.AverageType]);
+                        txtUpperLevel.Text = Convert.ToString(adxMax.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(adxMax.Parameter[constants.LowerLevel]);
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameter[constants.ShowUpperLine]));
+                        if (adxMax.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (adxMax.Parameters[constants.ShowMiddleLine] != null)
+                        if (adxMax.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger.Chart
                         // The order does not matter, because averageType is a local copy.
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
-                        cmbInput.SelectedItem = Convert.ToString(adxMax.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(adxMax.Parameter[constants.Input]);
                         grAverageType.Visible = true;
                         lblDPeriod.Visible = false;
                         lblKPeriod.Visible = false;
@@ -673,10 +673,10 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = true;
                         lblAcceleration.Visible = true;
                         txtAccelerationMax.Visible = true;
-                        txtAccelerationStep.Text = Convert.ToString(sarStudy.Parameters[constants.AccelerationStep]);
+                        txtAccelerationStep.Text = Convert.ToString(sarStudy.Parameter[constants.AccelerationStep]);
                         txtAccelerationStep.Refresh();
                         txtAccelerationStep.Update();
-                        txtAccelerationMax.Text = Convert.ToString(sarStudy.Parameters[constants.AccelerationMax]);
+                        txtAccelerationMax.Text = Convert.ToString(sarStudy.Parameter[constants.AccelerationMax]);
                         chkUpperLineColor.Visible = false;
                         chkLowerLineColor.Visible = false;
                         numericUpDownUpperline.Visible = false;
@@ -689,19 +689,19 @@ namespace Pelralix.TradeTiger.Chart
                         IStudy ivStudy = (IStudy)currentGraph.Study;
                         lblAcceleration.Visible = true;
                         txtAccelerationMax.Visible = true;
-                        txtAccelerationStep.Text = Convert.ToString(ivStudy.Parameters[constants.FastPeriod]);
+                        txtAccelerationStep.Text = Convert.ToString(ivStudy.Parameter[constants.FastPeriod]);
                         txtAccelerationStep.Refresh();
                         txtAccelerationStep.Update();
-                        txtAccelerationMax.Text = Convert.ToString(ivStudy.Parameters[constants.SlowPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(ivStudy.Parameters[constants.Input]);
+                        txtAccelerationMax.Text = Convert.ToString(ivStudy.Parameter[constants.SlowPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(ivStudy.Parameter[constants.Input]);
                         grPannelAverageType.Visible = false;
                         grParabolicSar.Visible = true;
                         TabControlShowTab(true, true, true, false);
                         break;
                     case WinFormChartConstant.GraphType.CCI:
                         IStudy cciStudy = (IStudy)currentGraph.Study;
-                        txtCciPeriod.Text = Convert.ToString(cciStudy.Parameters[constants.Period]);
-                        txtAvgPeriod.Text = Convert.ToString(cciStudy.Parameters[constants.AveragePeriod]);
+                        txtCciPeriod.Text = Convert.ToString(cciStudy.Parameter[constants.Period]);
+                        txtAvgPeriod.Text = Convert.ToString(cciStudy.Parameter[constants.AveragePeriod]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
                         lblAvgType.Visible = false;
@@ -715,50 +715,50 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(true, true);
                         // Levels missing from older saved studies fall back to CCI-specific
                         // default constants. Only the middle level uses the shared default.
-                        if (cciStudy.Parameters[constants.UpperLevel] != null)
+                        if (cciStudy.Parameter[constants.UpperLevel] != null)
                         {
-                            txtUpperLevel.Text = Convert.ToString(cciStudy.Parameters[constants.UpperLevel]);
+                            txtUpperLevel.Text = Convert.ToString(cciStudy.Parameter[constants.UpperLevel]);
                         }
                         else
                         {
                             txtUpperLevel.Text = constants.DefaultCciUpperLevel;
                         }
-                        if (cciStudy.Parameters[constants.LowerLevel] != null)
+                        if (cciStudy.Parameter[constants.LowerLevel] != null)
                         {
-                            txtLowerLevel.Text = Convert.ToString(cciStudy.Parameters[constants.LowerLevel]);
+                            txtLowerLevel.Text = Convert.ToString(cciStudy.Parameter[constants.LowerLevel]);
                         }
                         else
                         {
                             txtLowerLevel.Text = constants.DefaultCciLowerLevel;
                         }
-                        if (cciStudy.Parameters[constants.MiddleLevel] != null)
+                        if (cciStudy.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(cciStudy.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(cciStudy.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
                             txtMiddleLevel.Text = constants.DefaultMiddleLevel;
                         }
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameters[constants.ShowUpperLine]));
-                        if (cciStudy.Parameters[constants.ShowLowerLine] != null)
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameter[constants.ShowUpperLine]));
+                        if (cciStudy.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (cciStudy.Parameters[constants.ShowMiddleLine] != null)
+                        if (cciStudy.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (cciStudy.Parameters[constants.ShowZeroLine] != null)
+                        if (cciStudy.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
@@ -767,22 +767,22 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.ATR:
                         IStudy atrStudy = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(atrStudy.Parameters[constants.AveragePeriod]);
+                        txtAvgPeriod.Text = Convert.ToString(atrStudy.Parameter[constants.AveragePeriod]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
-                        cmbInput.Text = Convert.ToString(atrStudy.Parameters[constants.Input]);
+                        cmbInput.Text = Convert.ToString(atrStudy.Parameter[constants.Input]);
                         lblAvgType.Visible = false;
                         cmbAvgType.Visible = false;
                         grAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.SuperTrend:
                         IStudy superTrendStudy = (IStudy)currentGraph.Study;
-                        txtCciPeriod.Text = Convert.ToString(superTrendStudy.Parameters[constants.AtrPeriod]);
+                        txtCciPeriod.Text = Convert.ToString(superTrendStudy.Parameter[constants.AtrPeriod]);
                         // SuperTrend puts its ATR period in txtCciPeriod and its multiplier Factor
                         // in the average-period box, and relabels that box with the multiplier
                         // caption.
-                        txtAvgPeriod.Text = Convert.ToString(superTrendStudy.Parameters[constants.Factor]);
-                        cmbInput.Text = Convert.ToString(superTrendStudy.Parameters[constants.Input]);
+                        txtAvgPeriod.Text = Convert.ToString(superTrendStudy.Parameter[constants.Factor]);
+                        cmbInput.Text = Convert.ToString(superTrendStudy.Parameter[constants.Input]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
                         lblParamCaption1.Text = constants.MultiplierCaption;
@@ -809,11 +809,11 @@ namespace Pelralix.TradeTiger.Chart
                         lblAcceleration.Visible = false;
                         // The semafor reversal value goes into the SAR step box. The max box and
                         // its label are hidden.
-                        txtAccelerationStep.Text = Convert.ToString(zzsemafor.Parameters[constants.ReversalValue]);
+                        txtAccelerationStep.Text = Convert.ToString(zzsemafor.Parameter[constants.ReversalValue]);
                         txtAccelerationMax.Visible = false;
                         grParabolicSar.Visible = true;
                         grPannelAverageType.Visible = false;
-                        cmbInput.SelectedItem = Convert.ToString(zzsemafor.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(zzsemafor.Parameter[constants.Input]);
                         numericUpDownUpperline.Visible = false;
                         numericUpDownLowerline.Visible = false;
                         numericUpDownMiddleline.Visible = false;
@@ -873,13 +873,13 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.PR:
                         IStudy prValue = (IStudy)currentGraph.Study;
-                        txtPrAvgPeriod.Text = Convert.ToString(prValue.Parameters[constants.Period]);
+                        txtPrAvgPeriod.Text = Convert.ToString(prValue.Parameter[constants.Period]);
                         txtPrCaption.Text = constants.PrCaption;
                         // Substring(0, 1) keeps only the first character of the stored type. An
                         // empty or missing value throws an ArgumentOutOfRangeException and ends
                         // the load.
-                        txtPrAvgType.Text = Convert.ToString(prValue.Parameters[constants.AverageType]).Substring(0, 1);
-                        txtPrInput.Text = Convert.ToString(prValue.Parameters[constants.Input]);
+                        txtPrAvgType.Text = Convert.ToString(prValue.Parameter[constants.AverageType]).Substring(0, 1);
+                        txtPrInput.Text = Convert.ToString(prValue.Parameter[constants.Input]);
                         // This takes the text after the first '-' in the formula. A formula with
                         // no '-' throws an IndexOutOfRangeException. One with more than one '-'
                         // keeps only the second piece, so "PR - NIFTY - 50" yields "NIFTY".
@@ -903,7 +903,7 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.GannHilo:
                         IStudy gannHilolValue = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(gannHilolValue.Parameters[constants.Period]);
+                        txtAvgPeriod.Text = Convert.ToString(gannHilolValue.Parameter[constants.Period]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
                         tabAlerts.Enabled = false;
@@ -917,7 +917,7 @@ namespace Pelralix.TradeTiger.Chart
                         // BB MACD reuses the double-average fields: the shared period box holds
                         // FastPeriod, first holds SlowPeriod, and second holds the Multiplier. The
                         // captions are relabelled to match.
-                        txtAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameters[constants.FastPeriod]);
+                        txtAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameter[constants.FastPeriod]);
                         cmbAvgType.Visible = false;
                         grAverageType.Visible = false;
                         lblAvgType.Visible = false;
@@ -931,9 +931,9 @@ namespace Pelralix.TradeTiger.Chart
                         lblParamCaption1.Text = constants.AverageTypeCaption;
                         lblParamCaption2.Text = constants.InputCaption;
                         lblParamCaption3.Text = constants.Multiplier;
-                        txtFirstAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameters[constants.SlowPeriod]);
-                        txtSecondAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameters[constants.Multiplier]);
-                        cmbInput.SelectedItem = Convert.ToString(bbMacdGraph.Parameters[constants.Input]);
+                        txtFirstAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameter[constants.SlowPeriod]);
+                        txtSecondAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameter[constants.Multiplier]);
+                        cmbInput.SelectedItem = Convert.ToString(bbMacdGraph.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = true;
@@ -953,45 +953,45 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.CMO:
                         IStudy objOfCMO = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(objOfCMO.Parameters[constants.Period]);
+                        txtAvgPeriod.Text = Convert.ToString(objOfCMO.Parameter[constants.Period]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
-                        txtUpperLevel.Text = Convert.ToString(objOfCMO.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(objOfCMO.Parameters[constants.LowerLevel]);
-                        if (objOfCMO.Parameters[constants.MiddleLevel] != null)
+                        txtUpperLevel.Text = Convert.ToString(objOfCMO.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(objOfCMO.Parameter[constants.LowerLevel]);
+                        if (objOfCMO.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(objOfCMO.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(objOfCMO.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
                             txtMiddleLevel.Text = constants.DefaultMiddleLevel;
                         }
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameters[constants.ShowUpperLine]));
-                        if (objOfCMO.Parameters[constants.ShowLowerLine] != null)
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameter[constants.ShowUpperLine]));
+                        if (objOfCMO.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (objOfCMO.Parameters[constants.ShowMiddleLine] != null)
+                        if (objOfCMO.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (objOfCMO.Parameters[constants.ShowZeroLine] != null)
+                        if (objOfCMO.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
                             chkZeroLevel.Checked = true;
                         }
-                        cmbInput.Text = Convert.ToString(objOfCMO.Parameters[constants.Input]);
+                        cmbInput.Text = Convert.ToString(objOfCMO.Parameter[constants.Input]);
                         grLevels.Visible = true;
                         ShowLevelControls(true, true);
                         lblAvgType.Visible = false;
@@ -1011,12 +1011,12 @@ namespace Pelralix.TradeTiger.Chart
                         lblHLmPeriod.Text = constants.Period;
                         lblHLmMultipler.Text = constants.Multiplier;
                         lblHlmLookBackPriod.Text = constants.LookBackPeriod;
-                        txtKstPeriod1.Text = Convert.ToString(objOfHLMarker.Parameters[constants.ReversalValue]);
-                        txtKstPeriod2.Text = Convert.ToString(objOfHLMarker.Parameters[constants.Period]);
-                        txtKstPeriod3.Text = Convert.ToString(objOfHLMarker.Parameters[constants.Multiplier]);
-                        txtKstPeriod4.Text = Convert.ToString(objOfHLMarker.Parameters[constants.LookBackPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(objOfHLMarker.Parameters[constants.Input]);
-                        chkHlmModified.Checked = (bool)objOfHLMarker.Parameters[constants.Modified];
+                        txtKstPeriod1.Text = Convert.ToString(objOfHLMarker.Parameter[constants.ReversalValue]);
+                        txtKstPeriod2.Text = Convert.ToString(objOfHLMarker.Parameter[constants.Period]);
+                        txtKstPeriod3.Text = Convert.ToString(objOfHLMarker.Parameter[constants.Multiplier]);
+                        txtKstPeriod4.Text = Convert.ToString(objOfHLMarker.Parameter[constants.LookBackPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(objOfHLMarker.Parameter[constants.Input]);
+                        chkHlmModified.Checked = (bool)objOfHLMarker.Parameter[constants.Modified];
                         grBollinger.Visible = false;
                         grKst.Visible = true;
                         grDoubleAverage.Visible = false;
@@ -1049,8 +1049,8 @@ namespace Pelralix.TradeTiger.Chart
                     case WinFormChartConstant.GraphType.EOM:
                         IStudy emoGraph = (IStudy)currentGraph.Study;
                         grPannelAverageType.Visible = true;
-                        txtAvgPeriod.Text = Convert.ToString(emoGraph.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(emoGraph.Parameters[constants.AverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(emoGraph.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(emoGraph.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         TabControlShowTab(true, false, true, false);
@@ -1058,22 +1058,22 @@ namespace Pelralix.TradeTiger.Chart
                     case WinFormChartConstant.GraphType.MFI:
                         IStudy mfiGraph = (IStudy)currentGraph.Study;
                         grPannelAverageType.Visible = true;
-                        txtAvgPeriod.Text = Convert.ToString(mfiGraph.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(mfiGraph.Parameters[constants.AverageType]);
-                        txtUpperLevel.Text = Convert.ToString(mfiGraph.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(mfiGraph.Parameters[constants.LowerLevel]);
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameters[constants.ShowUpperLine]));
-                        if (mfiGraph.Parameters[constants.ShowLowerLine] != null)
+                        txtAvgPeriod.Text = Convert.ToString(mfiGraph.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(mfiGraph.Parameter[constants.AverageType]);
+                        txtUpperLevel.Text = Convert.ToString(mfiGraph.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(mfiGraph.Parameter[constants.LowerLevel]);
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameter[constants.ShowUpperLine]));
+                        if (mfiGraph.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (mfiGraph.Parameters[constants.ShowMiddleLine] != null)
+                        if (mfiGraph.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
@@ -1082,7 +1082,7 @@ namespace Pelralix.TradeTiger.Chart
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        cmbInput.SelectedItem = Convert.ToString(mfiGraph.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(mfiGraph.Parameter[constants.Input]);
                         grLevels.Visible = true;
                         ShowLevelControls(true, false);
                         grBollinger.Visible = false;
@@ -1105,7 +1105,7 @@ namespace Pelralix.TradeTiger.Chart
                         grBoringCandle.Visible = true;
                         tabParameters.Enabled = false;
                         tabAlerts.Enabled = false;
-                        txtBoringCandle.Text = Convert.ToString(boringCandleStudy.Parameters[constants.BoringCandlePeriod]);
+                        txtBoringCandle.Text = Convert.ToString(boringCandleStudy.Parameter[constants.BoringCandlePeriod]);
                         break;
                     case WinFormChartConstant.GraphType.DATR:
                         IStudy datrStudy = (IStudy)currentGraph.Study;
@@ -1115,8 +1115,8 @@ namespace Pelralix.TradeTiger.Chart
                         grDatr.Visible = true;
                         tabParameters.Enabled = false;
                         tabAlerts.Enabled = false;
-                        txtDatrPeriod.Text = Convert.ToString(datrStudy.Parameters[constants.DatrPeriod]);
-                        txtDatrMultiplier.Text = Convert.ToString(datrStudy.Parameters[constants.DatrMultiplier]);
+                        txtDatrPeriod.Text = Convert.ToString(datrStudy.Parameter[constants.DatrPeriod]);
+                        txtDatrMultiplier.Text = Convert.ToString(datrStudy.Parameter[constants.DatrMultiplier]);
                         tabControlTechnicalAnalysis.SelectedTab = tabIndictors;
                         break;
                     case WinFormChartConstant.GraphType.PivotStudy:
@@ -1143,22 +1143,22 @@ namespace Pelralix.TradeTiger.Chart
                             pivotTypes.Add(constants.PivotTypeFour);
                             cmbPivotType.DataSource = pivotTypes;
                         }
-                        cmbPivotType.Text = Convert.ToString(pivostudy.Parameters[constants.PivotType]);
+                        cmbPivotType.Text = Convert.ToString(pivostudy.Parameter[constants.PivotType]);
                         // The four custom pivot parameters apply only to the third pivot type.
                         // PivotParam5 is loaded for every pivot type.
                         if (cmbPivotType.Text == constants.PivotTypeThree)
                         {
                             grPivotCustom.Visible = true;
-                            txtPivotParam1.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam1]);
-                            txtPivotParam2.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam2]);
-                            txtPivotParam3.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam3]);
-                            txtPivotParam4.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam4]);
+                            txtPivotParam1.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam1]);
+                            txtPivotParam2.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam2]);
+                            txtPivotParam3.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam3]);
+                            txtPivotParam4.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam4]);
                         }
                         else
                         {
                             grPivotCustom.Visible = false;
                         }
-                        txtPivotParam5.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam5]);
+                        txtPivotParam5.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam5]);
                         tabControlTechnicalAnalysis.SelectedIndex = 0;
                         // The direct cast means a study that is not a PivotStudy throws here, even
                         // though the IStudy cast above succeeded.
@@ -1171,17 +1171,17 @@ namespace Pelralix.TradeTiger.Chart
                             // Renko's brick style is stored under the AverageType key. Fixed
                             // selects index 1 with a brick size. Anything else selects index 0
                             // with an ATR length, and Convert.ToDecimal(null) gives 0.
-                            if (Convert.ToString(renkoStudy.Parameters[constants.AverageType]) == constants.Fixed)
+                            if (Convert.ToString(renkoStudy.Parameter[constants.AverageType]) == constants.Fixed)
                             {
                                 cmbRenkoStyle.SelectedIndex = 1;
-                                txbRenkoBrickSize.Text = Convert.ToString(renkoStudy.Parameters[constants.BrickSize]);
+                                txbRenkoBrickSize.Text = Convert.ToString(renkoStudy.Parameter[constants.BrickSize]);
                             }
                             else
                             {
                                 cmbRenkoStyle.SelectedIndex = 0;
-                                numericATRlength.Value = Convert.ToDecimal(renkoStudy.Parameters[constants.Period]);
+                                numericATRlength.Value = Convert.ToDecimal(renkoStudy.Parameter[constants.Period]);
                             }
-                            cmbInput.SelectedItem = Convert.ToString(renkoStudy.Parameters[constants.Input]);
+                            cmbInput.SelectedItem = Convert.ToString(renkoStudy.Parameter[constants.Input]);
                             // The per-ATR controls follow the selected row's first column. They do
                             // not follow the stored style, so a combo not bound to DataRowView
                             // always shows the per-range caption.
@@ -1203,7 +1203,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     lblPerATR.Text = constants.PerRange;
                                 }
-                                numericPerATR.Value = Convert.ToDecimal(renkoStudy.Parameters[constants.Percentage]);
+                                numericPerATR.Value = Convert.ToDecimal(renkoStudy.Parameter[constants.Percentage]);
                             }
                             chkUpperLineColor.Visible = false;
                             chkLowerLineColor.Visible = false;
@@ -1388,10 +1388,10 @@ namespace Pelralix.TradeTiger.Chart
                         cmbPivotType.Text = "";
                         tabAlerts.Enabled = false;
                         TabControlShowTab(false, false, false, false);
-                        txtTenkanSen.Text = Convert.ToString(ichimokuStudy.Parameters[constants.TenkanSen]);
-                        txtKijuneSen.Text = Convert.ToString(ichimokuStudy.Parameters[constants.KijunSen]);
-                        txtSenkuSpan.Text = Convert.ToString(ichimokuStudy.Parameters[constants.SenkouSpan]);
-                        txtChickowSpan.Text = Convert.ToString(ichimokuStudy.Parameters[constants.ChikouSpan]);
+                        txtTenkanSen.Text = Convert.ToString(ichimokuStudy.Parameter[constants.TenkanSen]);
+                        txtKijuneSen.Text = Convert.ToString(ichimokuStudy.Parameter[constants.KijunSen]);
+                        txtSenkuSpan.Text = Convert.ToString(ichimokuStudy.Parameter[constants.SenkouSpan]);
+                        txtChickowSpan.Text = Convert.ToString(ichimokuStudy.Parameter[constants.ChikouSpan]);
                         tabControlTechnicalAnalysis.SelectedIndex = 0;
                         ShowStudyFrame(constants.IchimokuFrame, (PivotStudy)null, (Ichimoku)currentGraph.Study, (PEBand)null, (IStudy)null);
                         break;
@@ -1439,8 +1439,8 @@ namespace Pelralix.TradeTiger.Chart
                         // is added only if missing, so a year already present keeps its value.
                         if (!string.IsNullOrEmpty(peBandKey) && Constants.dicDFTPEBands.ContainsKey(peBandKey))
                         {
-                            peValues = (Dictionary<int, float>)peBandStudy.Parameters[constants.PEValues];
-                            peExchange = Convert.ToString(peBandStudy.Parameters[constants.PEExchange]);
+                            peValues = (Dictionary<int, float>)peBandStudy.Parameter[constants.PEValues];
+                            peExchange = Convert.ToString(peBandStudy.Parameter[constants.PEExchange]);
                             peBandExchange = peExchange;
                             foreach (KeyValuePair<int, float> defaultValue in Constants.dicDFTPEBands[peBandKey].dicPEValues)
                             {
@@ -1456,8 +1456,8 @@ namespace Pelralix.TradeTiger.Chart
                             // With no default band, the study's PEValues is set to the form's own
                             // dictionary instance, so later edits to dicPEValues also change the
                             // study. The exchange is reset to the default.
-                            peBandStudy.Parameters[constants.PEValues] = dicPEValues;
-                            peBandStudy.Parameters[constants.PEExchange] = constants.DefaultPEExchange;
+                            peBandStudy.Parameter[constants.PEValues] = dicPEValues;
+                            peBandStudy.Parameter[constants.PEExchange] = constants.DefaultPEExchange;
                         }
                         if (peExchange == constants.SecondPEExchange)
                         {
@@ -1526,7 +1526,7 @@ namespace Pelralix.TradeTiger.Chart
                         tabAlerts.Enabled = false;
                         // bool.Parse accepts only "True"/"False" in any letter case. A missing
                         // value throws and ends the load.
-                        chkExhaustion.Checked = bool.Parse(Convert.ToString(objEC.Parameters[constants.ExhaustionEnabled]));
+                        chkExhaustion.Checked = bool.Parse(Convert.ToString(objEC.Parameter[constants.ExhaustionEnabled]));
                         btExhaustionColor.BackColor = currentGraph.UpperLinePen.Color;
                         break;
                     case WinFormChartConstant.GraphType.HeikinAshi:
@@ -1545,12 +1545,12 @@ namespace Pelralix.TradeTiger.Chart
                         // Own scaling is set from IsPanel, so a study drawn in its own panel shows
                         // as scaled separately.
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        averageType = Convert.ToString(trix.Parameters[constants.MovingAverageType]);
+                        averageType = Convert.ToString(trix.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
-                        cmbInput.SelectedItem = Convert.ToString(trix.Parameters[constants.Input]);
-                        txtAvgPeriod.Text = Convert.ToString(trix.Parameters[constants.AveragePeriod]);
-                        txtTrixPeriod.Text = Convert.ToString(trix.Parameters[constants.Period]);
+                        cmbInput.SelectedItem = Convert.ToString(trix.Parameter[constants.Input]);
+                        txtAvgPeriod.Text = Convert.ToString(trix.Parameter[constants.AveragePeriod]);
+                        txtTrixPeriod.Text = Convert.ToString(trix.Parameter[constants.Period]);
                         break;
                     case WinFormChartConstant.GraphType.MovingAverageHighLow:
                         IStudy objMAH = (IStudy)currentGraph.Study;
@@ -1562,11 +1562,11 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        averageType = Convert.ToString(objMAH.Parameters[constants.MovingAverageType]);
+                        averageType = Convert.ToString(objMAH.Parameter[constants.MovingAverageType]);
                         cmbMahAvgType.Text = GetAverageTypeText(averageType);
                         cmbMahAvgType.Refresh();
-                        txtMahPeriodHigh.Text = Convert.ToString(objMAH.Parameters[constants.HighPeriod]);
-                        txtMahPeriodLow.Text = Convert.ToString(objMAH.Parameters[constants.LowPeriod]);
+                        txtMahPeriodHigh.Text = Convert.ToString(objMAH.Parameter[constants.HighPeriod]);
+                        txtMahPeriodLow.Text = Convert.ToString(objMAH.Parameter[constants.LowPeriod]);
                         break;
                     case WinFormChartConstant.GraphType.ElderRayBull:
                         IStudy eBull = (IStudy)currentGraph.Study;
@@ -1576,8 +1576,8 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = true;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtElderBary.Text = Convert.ToString(eBull.Parameters[constants.Period]);
-                        cmbInput.SelectedItem = Convert.ToString(eBull.Parameters[constants.Input]);
+                        mtxtElderBary.Text = Convert.ToString(eBull.Parameter[constants.Period]);
+                        cmbInput.SelectedItem = Convert.ToString(eBull.Parameter[constants.Input]);
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.ElderRayBear:
@@ -1588,8 +1588,8 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = true;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtElderbarBear.Text = Convert.ToString(eBear.Parameters[constants.Period]);
-                        cmbInput.SelectedItem = Convert.ToString(eBear.Parameters[constants.Input]);
+                        mtxtElderbarBear.Text = Convert.ToString(eBear.Parameter[constants.Period]);
+                        cmbInput.SelectedItem = Convert.ToString(eBear.Parameter[constants.Input]);
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.Vortex:
@@ -1600,7 +1600,7 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtVortex.Text = Convert.ToString(vortexStudy.Parameters[constants.Period]);
+                        mtxtVortex.Text = Convert.ToString(vortexStudy.Parameter[constants.Period]);
                         TabControlShowTab(true, true, true, false);
                         break;
                     case WinFormChartConstant.GraphType.WilliamR:
@@ -1611,52 +1611,52 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(true, true);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtWilliamsMVR.Text = Convert.ToString(wR.Parameters[constants.Period]);
+                        mtxtWilliamsMVR.Text = Convert.ToString(wR.Parameter[constants.Period]);
                         TabControlShowTab(true, false, false, false);
-                        if (wR.Parameters[constants.UpperLevel] != null)
+                        if (wR.Parameter[constants.UpperLevel] != null)
                         {
-                            txtUpperLevel.Text = Convert.ToString(wR.Parameters[constants.UpperLevel]);
+                            txtUpperLevel.Text = Convert.ToString(wR.Parameter[constants.UpperLevel]);
                         }
                         else
                         {
                             txtUpperLevel.Text = constants.WilliamRUpperLevel;
                         }
-                        if (wR.Parameters[constants.LowerLevel] != null)
+                        if (wR.Parameter[constants.LowerLevel] != null)
                         {
-                            txtLowerLevel.Text = Convert.ToString(wR.Parameters[constants.LowerLevel]);
+                            txtLowerLevel.Text = Convert.ToString(wR.Parameter[constants.LowerLevel]);
                         }
                         else
                         {
                             txtLowerLevel.Text = constants.WilliamRLowerLevel;
                         }
-                        if (wR.Parameters[constants.MiddleLevel] != null)
+                        if (wR.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(wR.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(wR.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
                             txtMiddleLevel.Text = constants.WilliamRMiddleLevel;
                         }
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameters[constants.ShowUpperLine]));
-                        if (wR.Parameters[constants.ShowLowerLine] != null)
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameter[constants.ShowUpperLine]));
+                        if (wR.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (wR.Parameters[constants.ShowMiddleLine] != null)
+                        if (wR.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (wR.Parameters[constants.ShowZeroLine] != null)
+                        if (wR.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
@@ -1671,9 +1671,9 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        txtAvgPeriod1UO.Text = Convert.ToString(UltOs.Parameters[constants.FirstPeriod]);
-                        tmdAvgPeriod2UO.Text = Convert.ToString(UltOs.Parameters[constants.UoMiddlePeriod]);
-                        tmdAvgPeriod3UO.Text = Convert.ToString(UltOs.Parameters[constants.SecondPeriod]);
+                        txtAvgPeriod1UO.Text = Convert.ToString(UltOs.Parameter[constants.FirstPeriod]);
+                        tmdAvgPeriod2UO.Text = Convert.ToString(UltOs.Parameter[constants.UoMiddlePeriod]);
+                        tmdAvgPeriod3UO.Text = Convert.ToString(UltOs.Parameter[constants.SecondPeriod]);
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.StochRSI:
@@ -1684,51 +1684,51 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(true, true);
                         TabControlShowTab(true, false, false, false);
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtStochRsiAvgPeriod.Text = Convert.ToString(stochRsi.Parameters[constants.Period]);
-                        if (stochRsi.Parameters[constants.UpperLevel] != null)
+                        mtxtStochRsiAvgPeriod.Text = Convert.ToString(stochRsi.Parameter[constants.Period]);
+                        if (stochRsi.Parameter[constants.UpperLevel] != null)
                         {
-                            txtUpperLevel.Text = Convert.ToString(stochRsi.Parameters[constants.UpperLevel]);
+                            txtUpperLevel.Text = Convert.ToString(stochRsi.Parameter[constants.UpperLevel]);
                         }
                         else
                         {
                             txtUpperLevel.Text = constants.StochRsiUpperLevel;
                         }
-                        if (stochRsi.Parameters[constants.LowerLevel] != null)
+                        if (stochRsi.Parameter[constants.LowerLevel] != null)
                         {
-                            txtLowerLevel.Text = Convert.ToString(stochRsi.Parameters[constants.LowerLevel]);
+                            txtLowerLevel.Text = Convert.ToString(stochRsi.Parameter[constants.LowerLevel]);
                         }
                         else
                         {
                             txtLowerLevel.Text = constants.StochRsiLowerLevel;
                         }
-                        if (stochRsi.Parameters[constants.MiddleLevel] != null)
+                        if (stochRsi.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(stochRsi.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(stochRsi.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
                             txtMiddleLevel.Text = constants.StochRsiMiddleLevel;
                         }
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameters[constants.ShowUpperLine]));
-                        if (stochRsi.Parameters[constants.ShowLowerLine] != null)
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameter[constants.ShowUpperLine]));
+                        if (stochRsi.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (stochRsi.Parameters[constants.ShowMiddleLine] != null)
+                        if (stochRsi.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (stochRsi.Parameters[constants.ShowZeroLine] != null)
+                        if (stochRsi.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
@@ -1747,7 +1747,7 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        txtAvgPeriodDC.Text = Convert.ToString(dc.Parameters[constants.Period]);
+                        txtAvgPeriodDC.Text = Convert.ToString(dc.Parameter[constants.Period]);
                         ShowStudyFrame(constants.DonchianFrame, (PivotStudy)null, (Ichimoku)null, (PEBand)null, dc);
                         grPannelAverageType.Visible = false;
                         grUpperLimit.Visible = false;
@@ -1792,7 +1792,7 @@ namespace Pelralix.TradeTiger.Chart
                         // A cast with (string) returns null for a missing key, which then falls
                         // into the ATR branch. A stored non-string value throws. Fixed bands show
                         // only the multiplier, disable alerts, and switch to the first tab.
-                        if ((string)keltnerStudy.Parameters[constants.KeltnerBandType] == constants.Fixed)
+                        if ((string)keltnerStudy.Parameter[constants.KeltnerBandType] == constants.Fixed)
                         {
                             rbKeltnerFixed.Checked = true;
                             pnlKeltnerMultiplier.Visible = true;
@@ -1809,13 +1809,13 @@ namespace Pelralix.TradeTiger.Chart
                             tabAlerts.Enabled = true;
                         }
                         grKeltner.Visible = true;
-                        txtKeltnerPeriod.Text = Convert.ToString(keltnerStudy.Parameters[constants.Period]);
-                        averageType = Convert.ToString(keltnerStudy.Parameters[constants.MovingAverageType]);
+                        txtKeltnerPeriod.Text = Convert.ToString(keltnerStudy.Parameter[constants.Period]);
+                        averageType = Convert.ToString(keltnerStudy.Parameter[constants.MovingAverageType]);
                         cmbKeltnerAvgType.Text = GetAverageTypeText(averageType);
                         cmbKeltnerAvgType.Refresh();
-                        cmbInput.Text = Convert.ToString(keltnerStudy.Parameters[constants.Input]);
-                        txtKeltnerMultiplier.Text = Convert.ToString(keltnerStudy.Parameters[constants.Factor]);
-                        txtKeltnerAtrPeriod.Text = Convert.ToString(keltnerStudy.Parameters[constants.KeltnerAtrPeriod]);
+                        cmbInput.Text = Convert.ToString(keltnerStudy.Parameter[constants.Input]);
+                        txtKeltnerMultiplier.Text = Convert.ToString(keltnerStudy.Parameter[constants.Factor]);
+                        txtKeltnerAtrPeriod.Text = Convert.ToString(keltnerStudy.Parameter[constants.KeltnerAtrPeriod]);
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = false;
                         grUpperLimit.Visible = false;
@@ -1825,25 +1825,25 @@ namespace Pelralix.TradeTiger.Chart
                         break;
                     case WinFormChartConstant.GraphType.RohitMomentum:
                         IStudy momentumStudy = (IStudy)currentGraph.Study;
-                        txtMomentumPeriod1.Text = Convert.ToString(momentumStudy.Parameters[constants.MomentumShortPeriod]);
-                        txtMomentumPeriod2.Text = Convert.ToString(momentumStudy.Parameters[constants.MomentumLongPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(momentumStudy.Parameters[constants.Input]);
+                        txtMomentumPeriod1.Text = Convert.ToString(momentumStudy.Parameter[constants.MomentumShortPeriod]);
+                        txtMomentumPeriod2.Text = Convert.ToString(momentumStudy.Parameter[constants.MomentumLongPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(momentumStudy.Parameter[constants.Input]);
                         grMomentum.Visible = true;
                         grPannelAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.RohitShortMomentum:
                         IStudy shortMomentumStudy = (IStudy)currentGraph.Study;
-                        txtShortMomentumPeriod1.Text = Convert.ToString(shortMomentumStudy.Parameters[constants.MomentumShortPeriod]);
-                        txtShortMomentumPeriod2.Text = Convert.ToString(shortMomentumStudy.Parameters[constants.MomentumLongPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(shortMomentumStudy.Parameters[constants.Input]);
+                        txtShortMomentumPeriod1.Text = Convert.ToString(shortMomentumStudy.Parameter[constants.MomentumShortPeriod]);
+                        txtShortMomentumPeriod2.Text = Convert.ToString(shortMomentumStudy.Parameter[constants.MomentumLongPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(shortMomentumStudy.Parameter[constants.Input]);
                         grShortMomentum.Visible = true;
                         grPannelAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.RohitLongMomentum:
                         IStudy longMomentumStudy = (IStudy)currentGraph.Study;
-                        txtLongMomentumPeriod1.Text = Convert.ToString(longMomentumStudy.Parameters[constants.MomentumShortPeriod]);
-                        txtLongMomentumPeriod2.Text = Convert.ToString(longMomentumStudy.Parameters[constants.MomentumLongPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(longMomentumStudy.Parameters[constants.Input]);
+                        txtLongMomentumPeriod1.Text = Convert.ToString(longMomentumStudy.Parameter[constants.MomentumShortPeriod]);
+                        txtLongMomentumPeriod2.Text = Convert.ToString(longMomentumStudy.Parameter[constants.MomentumLongPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(longMomentumStudy.Parameter[constants.Input]);
                         grPannelAverageType.Visible = false;
                         grLongMomentum.Visible = true;
                         break;

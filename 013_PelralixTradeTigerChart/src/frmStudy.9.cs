@@ -282,11 +282,11 @@ namespace Pelralix.TradeTiger.Chart
 						if (string.Compare(this.Text, "Add Study") == 0) {
 							foreach (GraphDesigner graph in strategyList) {
 								IStudy withBlock = (IStudy)graph.Study;
-								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameters["Type"])) {
-									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameters["Name"])) {
+								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameter["Type"])) {
+									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameter["Name"])) {
 										// Returning here skips the study-count checks further
 										// down.
-										var result = MessageBoxBase.Show("You cannot give 2 drawings with the same name " + Convert.ToString(withBlock.Parameters["Name"]) + ". Please change the name.", Application.ProductName);
+										var result = MessageBoxBase.Show("You cannot give 2 drawings with the same name " + Convert.ToString(withBlock.Parameter["Name"]) + ". Please change the name.", Application.ProductName);
 										return false;
 									}
 								}
@@ -305,9 +305,9 @@ namespace Pelralix.TradeTiger.Chart
 						foreach (GraphDesigner graph in strategyList) {
 							IStudy withBlock = (IStudy)graph.Study;
 							if (!object.ReferenceEquals(currentGraph, graph)) {
-								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameters["Type"])) {
-									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameters["Name"])) {
-										var result = MessageBoxBase.Show("You cannot give 2 drawings with the same name " + Convert.ToString(withBlock.Parameters["Name"]) + ". Please change the name.", Application.ProductName);
+								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameter["Type"])) {
+									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameter["Name"])) {
+										var result = MessageBoxBase.Show("You cannot give 2 drawings with the same name " + Convert.ToString(withBlock.Parameter["Name"]) + ". Please change the name.", Application.ProductName);
 										return false;
 									}
 								}

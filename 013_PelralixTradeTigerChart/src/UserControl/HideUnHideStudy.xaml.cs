@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                          cb.Name = "chk" + i.ToString();
                                          cb.Content = gd.StudyLegend;
                                          cb.Click += new RoutedEventHandler(chk_Click);
-                                         cb.IsChecked = gd.Visible;
+                                         cb.IsChecked = gd.IsVisible;
                                          // Apply reads the study back from DataContext, so each
                                          // box must carry its GraphDesigner.
                                          cb.DataContext = gd;
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                             {
                                 // ShowStudy runs only for studies that were hidden, so a study
                                 // that is already visible is not drawn twice.
-                                if (!_gd.Visible)
+                                if (!_gd.IsVisible)
                                 {
                                     graphInstance.ShowStudy(_gd);
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                         string stkey = graphInstance.GetRefKey(g2.StudyRefKey);
                                         if (stkey == _gd.GraphReferenceKey)
                                         {
-                                            if (graphInstance.graphInstContainer[stkey].Visible == true)
+                                            if (graphInstance.graphInstContainer[stkey].IsVisible == true)
                                                 graphInstance.HideShowAllOtherStudiesReferncedToRefKey(g2.GraphReferenceKey, stkey, false, g2.StudyLegend);
                                         }
                                     }
