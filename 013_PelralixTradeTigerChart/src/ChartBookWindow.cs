@@ -106,15 +106,15 @@ namespace Pelralix.TradeTiger.Chart
                 // lstTempCalls with the link index. MyAnalysis and StockInvestor use lstChartPage
                 // with the MyAnalysis index. XLTOption uses ChartMode with the XLTOption index.
                 // The other handlers must keep to this same pairing.
-                if ((int)(gcainer.Mode) == 0 || (gcainer.Mode == WinFormChartConstant.Mode.IgniteLevels || gcainer.Mode == WinFormChartConstant.Mode.XLTCalls))
+                if ((int)(gcainer.ChartMode) == 0 || (gcainer.ChartMode == WinFormChartConstant.Mode.IgniteLevels || gcainer.ChartMode == WinFormChartConstant.Mode.XLTCalls))
                 {
                     CalledIDsCount = aBaseContainer.lstTempCalls.Count;
                 }
-                else if (gcainer.Mode == WinFormChartConstant.Mode.MyAnalysis || gcainer.Mode == WinFormChartConstant.Mode.StockInvestor)
+                else if (gcainer.ChartMode == WinFormChartConstant.Mode.MyAnalysis || gcainer.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                 {
                     CalledIDsCount = gcainer.lstChartPage.Count;
                 }
-                else if (gcainer.Mode == WinFormChartConstant.Mode.XLTOption)
+                else if (gcainer.ChartMode == WinFormChartConstant.Mode.XLTOption)
                 {
                     CalledIDsCount = aBaseContainer.ChartMode.Count;
                 }
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    if (gcainer.Mode == WinFormChartConstant.Mode.MyAnalysis || gcainer.Mode == WinFormChartConstant.Mode.StockInvestor)
+                    if (gcainer.ChartMode == WinFormChartConstant.Mode.MyAnalysis || gcainer.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                     {
                         lsBaseContainer.SetChartBookMyAnalysisIndex(lsBaseContainer.GetChartBookMyAnalysisIndex() - 1);
                         // Clamps after the decrement so the index never drops below 0. Example: 0
@@ -297,13 +297,13 @@ namespace Pelralix.TradeTiger.Chart
                         if (lsBaseContainer.GetChartBookMyAnalysisIndex() <= 0)
                             lsBaseContainer.SetChartBookMyAnalysisIndex(0);
                     }
-                    else if ((int)gcainer.Mode == 0 || (gcainer.Mode == WinFormChartConstant.Mode.IgniteLevels || gcainer.Mode == WinFormChartConstant.Mode.XLTCalls))
+                    else if ((int)gcainer.ChartMode == 0 || (gcainer.ChartMode == WinFormChartConstant.Mode.IgniteLevels || gcainer.ChartMode == WinFormChartConstant.Mode.XLTCalls))
                     {
                         lsBaseContainer.SetChartBookLinkIndex(lsBaseContainer.GetChartBookLinkIndex() - 1);
                         if (lsBaseContainer.GetChartBookLinkIndex() <= 0)
                             lsBaseContainer.SetChartBookLinkIndex(0);
                     }
-                    else if (gcainer.Mode == WinFormChartConstant.Mode.XLTOption)
+                    else if (gcainer.ChartMode == WinFormChartConstant.Mode.XLTOption)
                     {
                         lsBaseContainer.SetChartBookXLTOptionIndex(lsBaseContainer.GetChartBookXLTOptionIndex() - 1);
                         if (lsBaseContainer.GetChartBookXLTOptionIndex() <= 0)
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    if (gcainer.Mode == WinFormChartConstant.Mode.MyAnalysis || gcainer.Mode == WinFormChartConstant.Mode.StockInvestor)
+                    if (gcainer.ChartMode == WinFormChartConstant.Mode.MyAnalysis || gcainer.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                     {
                         lsBaseContainer.SetChartBookMyAnalysisIndex(lsBaseContainer.GetChartBookMyAnalysisIndex() + 1);
                         // Clamps to the last entry. Example: with 5 pages, index 4 + 1 = 5 becomes
@@ -381,13 +381,13 @@ namespace Pelralix.TradeTiger.Chart
                         if (lsBaseContainer.GetChartBookMyAnalysisIndex() >= gcainer.lstChartPage.Count - 1)
                             lsBaseContainer.SetChartBookMyAnalysisIndex(gcainer.lstChartPage.Count - 1);
                     }
-                    else if ((int)gcainer.Mode == 0 || (gcainer.Mode == WinFormChartConstant.Mode.IgniteLevels || gcainer.Mode == WinFormChartConstant.Mode.XLTCalls))
+                    else if ((int)gcainer.ChartMode == 0 || (gcainer.ChartMode == WinFormChartConstant.Mode.IgniteLevels || gcainer.ChartMode == WinFormChartConstant.Mode.XLTCalls))
                     {
                         lsBaseContainer.SetChartBookLinkIndex(lsBaseContainer.GetChartBookLinkIndex() + 1);
                         if (lsBaseContainer.GetChartBookLinkIndex() >= lsBaseContainer.lstTempCalls.Count - 1)
                             lsBaseContainer.SetChartBookLinkIndex(lsBaseContainer.lstTempCalls.Count - 1);
                     }
-                    else if (gcainer.Mode == WinFormChartConstant.Mode.XLTOption)
+                    else if (gcainer.ChartMode == WinFormChartConstant.Mode.XLTOption)
                     {
                         lsBaseContainer.SetChartBookXLTOptionIndex(lsBaseContainer.GetChartBookXLTOptionIndex() + 1);
                         if (lsBaseContainer.GetChartBookXLTOptionIndex() >= lsBaseContainer.ChartMode.Count - 1)
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.Chart
 
             // Steps back one entry without clamping. Prev is disabled at index 0 or below, and
             // Next is re-enabled whenever the page list has more than one entry.
-            if (gcainer.Mode == WinFormChartConstant.Mode.StockInvestor || gcainer.Mode == WinFormChartConstant.Mode.MyAnalysis)
+            if (gcainer.ChartMode == WinFormChartConstant.Mode.StockInvestor || gcainer.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
             {
                 lsChartBookContanier.SetChartBookMyAnalysisIndex(lsChartBookContanier.GetChartBookMyAnalysisIndex() - 1);
                 if (lsChartBookContanier.GetChartBookMyAnalysisIndex() <= 0)
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.Chart
                     btnCBNext.IsEnabled = true;
                 }
             }
-            else if ((int)gcainer.Mode == 0 || (gcainer.Mode == WinFormChartConstant.Mode.IgniteLevels || gcainer.Mode == WinFormChartConstant.Mode.XLTCalls))
+            else if ((int)gcainer.ChartMode == 0 || (gcainer.ChartMode == WinFormChartConstant.Mode.IgniteLevels || gcainer.ChartMode == WinFormChartConstant.Mode.XLTCalls))
             {
                 lsChartBookContanier.SetChartBookLinkIndex(lsChartBookContanier.GetChartBookLinkIndex() - 1);
                 if (lsChartBookContanier.GetChartBookLinkIndex() <= 0)
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger.Chart
                     btnCBNext.IsEnabled = true;
                 }
             }
-            else if (gcainer.Mode == WinFormChartConstant.Mode.XLTOption)
+            else if (gcainer.ChartMode == WinFormChartConstant.Mode.XLTOption)
             {
                 lsChartBookContanier.SetChartBookXLTOptionIndex(lsChartBookContanier.GetChartBookXLTOptionIndex() - 1);
                 if (lsChartBookContanier.GetChartBookXLTOptionIndex() <= 0)
@@ -554,15 +554,15 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 int arrayIndex = 0;
-                if ((gcainer.Mode == WinFormChartConstant.Mode.IgniteLevels || ((int)gcainer.Mode == 0 || gcainer.Mode == WinFormChartConstant.Mode.XLTCalls)))
+                if ((gcainer.ChartMode == WinFormChartConstant.Mode.IgniteLevels || ((int)gcainer.ChartMode == 0 || gcainer.ChartMode == WinFormChartConstant.Mode.XLTCalls)))
                 {
                     arrayIndex = lsBaseContainer.GetChartBookLinkIndex();
                 }
-                else if (gcainer.Mode == WinFormChartConstant.Mode.XLTOption)
+                else if (gcainer.ChartMode == WinFormChartConstant.Mode.XLTOption)
                 {
                     arrayIndex = lsBaseContainer.GetChartBookXLTOptionIndex();
                 }
-                else if (gcainer.Mode == WinFormChartConstant.Mode.MyAnalysis || gcainer.Mode == WinFormChartConstant.Mode.StockInvestor)
+                else if (gcainer.ChartMode == WinFormChartConstant.Mode.MyAnalysis || gcainer.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                 {
                     arrayIndex = lsBaseContainer.GetChartBookMyAnalysisIndex();
                 }
@@ -604,17 +604,17 @@ namespace Pelralix.TradeTiger.Chart
                 int arrayIndex = 0;
                 int arrayLength = 0;
 
-                if ((gcainer.Mode == WinFormChartConstant.Mode.IgniteLevels || ((int)gcainer.Mode == 0 || gcainer.Mode == WinFormChartConstant.Mode.XLTCalls)))
+                if ((gcainer.ChartMode == WinFormChartConstant.Mode.IgniteLevels || ((int)gcainer.ChartMode == 0 || gcainer.ChartMode == WinFormChartConstant.Mode.XLTCalls)))
                 {
                     arrayIndex = lsBaseContainer.GetChartBookLinkIndex();
                     arrayLength = lsBaseContainer.lstTempCalls.Count;
                 }
-                else if (gcainer.Mode == WinFormChartConstant.Mode.XLTOption)
+                else if (gcainer.ChartMode == WinFormChartConstant.Mode.XLTOption)
                 {
                     arrayIndex = lsBaseContainer.GetChartBookXLTOptionIndex();
                     arrayLength = lsBaseContainer.ChartMode.Count;
                 }
-                else if (gcainer.Mode == WinFormChartConstant.Mode.MyAnalysis || gcainer.Mode == WinFormChartConstant.Mode.StockInvestor)
+                else if (gcainer.ChartMode == WinFormChartConstant.Mode.MyAnalysis || gcainer.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                 {
                     arrayIndex = lsBaseContainer.GetChartBookMyAnalysisIndex();
                     arrayLength = gcainer.lstChartPage.Count;
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 // Steps forward and clamps at Count - 1, disabling Next at the end. Prev is
                 // enabled whenever the mode's list has more than one entry.
-                if (gcainer.Mode == WinFormChartConstant.Mode.MyAnalysis || gcainer.Mode == WinFormChartConstant.Mode.StockInvestor)
+                if (gcainer.ChartMode == WinFormChartConstant.Mode.MyAnalysis || gcainer.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                 {
                     lsChartBookContainer.SetChartBookMyAnalysisIndex(lsChartBookContainer.GetChartBookMyAnalysisIndex() + 1);
                     if (lsChartBookContainer.GetChartBookMyAnalysisIndex() >= gcainer.lstChartPage.Count - 1)
@@ -675,7 +675,7 @@ namespace Pelralix.TradeTiger.Chart
                         btnCBPrev.IsEnabled = true;
                     }
                 }
-                else if ((int)gcainer.Mode == 0 || (gcainer.Mode == WinFormChartConstant.Mode.IgniteLevels || gcainer.Mode == WinFormChartConstant.Mode.XLTCalls))
+                else if ((int)gcainer.ChartMode == 0 || (gcainer.ChartMode == WinFormChartConstant.Mode.IgniteLevels || gcainer.ChartMode == WinFormChartConstant.Mode.XLTCalls))
                 {
                     lsChartBookContainer.SetChartBookLinkIndex(lsChartBookContainer.GetChartBookLinkIndex() + 1);
                     if (lsChartBookContainer.GetChartBookLinkIndex() >= lsChartBookContainer.lstTempCalls.Count - 1)
@@ -692,7 +692,7 @@ namespace Pelralix.TradeTiger.Chart
                         btnCBPrev.IsEnabled = true;
                     }
                 }
-                else if (gcainer.Mode == WinFormChartConstant.Mode.XLTOption)
+                else if (gcainer.ChartMode == WinFormChartConstant.Mode.XLTOption)
                 {
                     lsChartBookContainer.SetChartBookXLTOptionIndex(lsChartBookContainer.GetChartBookXLTOptionIndex() + 1);
                     if (lsChartBookContainer.GetChartBookXLTOptionIndex() >= lsChartBookContainer.ChartMode.Count - 1)
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger.Chart
                     // On close, the live timer resumes only in MyAnalysis mode, and only if play
                     // was checked and the container is not paused. The toolbar then flips from
                     // play to pause and play mode is turned off.
-                    if (gcainer.Mode == WinFormChartConstant.Mode.MyAnalysis && gcainer.aTimer != null)
+                    if (gcainer.ChartMode == WinFormChartConstant.Mode.MyAnalysis && gcainer.aTimer != null)
                     {
                         if (!gcainer.aTimer.Enabled)
                         {

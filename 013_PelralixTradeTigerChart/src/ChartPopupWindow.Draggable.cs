@@ -190,17 +190,17 @@ namespace Pelralix.TradeTiger.Chart
             if (indexForScreenName < tempList.Count())
             {
                 // Each mode group has its own screen change call; other modes change no screen.
-                if (gc.Mode == WinFormChartConstant.Mode.IgniteLevels
-                        || gc.Mode == WinFormChartConstant.Mode.Graph
-                        || gc.Mode == WinFormChartConstant.Mode.XLTCalls)
+                if (gc.ChartMode == WinFormChartConstant.Mode.IgniteLevels
+                        || gc.ChartMode == WinFormChartConstant.Mode.Graph
+                        || gc.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     gbc.ChangeScreenForScriptCode(indexForScreenName);
                 }
-                else if (gc.Mode == WinFormChartConstant.Mode.XLTOption)
+                else if (gc.ChartMode == WinFormChartConstant.Mode.XLTOption)
                 {
                     gbc.ChangeOptionScreenForScriptCode(indexForScreenName);
                 }
-                else if (gc.Mode == WinFormChartConstant.Mode.StockInvestor || gc.Mode == WinFormChartConstant.Mode.MyAnalysis)
+                else if (gc.ChartMode == WinFormChartConstant.Mode.StockInvestor || gc.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                 {
                     gbc.ChangeFundScreenForScriptCode(indexForScreenName);
                 }

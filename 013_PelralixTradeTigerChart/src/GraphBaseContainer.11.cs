@@ -516,9 +516,9 @@ namespace Pelralix.TradeTiger.Chart
                         anz = (GraphContainer)this.GetTopGraphContainer();
                         // The chart is switched to IgniteLevels mode before the trade ID is set
                         // and generation runs.
-                        if (anz.Mode != WinFormChartConstant.Mode.IgniteLevels)
+                        if (anz.ChartMode != WinFormChartConstant.Mode.IgniteLevels)
                         {
-                            anz.Mode = WinFormChartConstant.Mode.IgniteLevels;
+                            anz.ChartMode = WinFormChartConstant.Mode.IgniteLevels;
                         }
                         Functions.SetTradeIDFromIgniteCall(anz, tradeID);
                         OperateGenerateIGLevel(anz, true);

@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Calls, XLTCalls and XLTOption charts skip the copy. They still get the alert
                 // registration and refresh below.
-                if (anz.Mode == Mode.Calls || anz.Mode == Mode.XLTCalls || anz.Mode == Mode.XLTOption) { }
+                if (anz.ChartMode == Mode.Calls || anz.ChartMode == Mode.XLTCalls || anz.ChartMode == Mode.XLTOption) { }
                 else
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = new CustomMessageBox.CustomMessageBox.MessageBoxResult();

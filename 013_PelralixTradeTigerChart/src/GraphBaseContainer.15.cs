@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Chart
                         // Returning when already in StockInvestor mode leaves the existing page
                         // list and current page as they are, instead of rebuilding it on every
                         // click.
-                        if (cont.CurrentMode == WinFormChartConstant.Mode.StockInvestor)
+                        if (cont.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                             return;
                         this.aoj.Text = sender.ToString();
                         cont.IsStockInvestorMode = true;

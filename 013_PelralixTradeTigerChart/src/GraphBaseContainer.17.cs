@@ -60,10 +60,10 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ATC_Alerts))
                 {
-                    if (gc.WinFormChartMode != WinFormChartConstant.Mode.MyAnalysis)
+                    if (gc.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                     {
                         ti.Add(tsATCOrderReport);
-                        if (gc.WinFormChartMode != WinFormChartConstant.Mode.ATC)
+                        if (gc.ChartMode != WinFormChartConstant.Mode.ATC)
                         {
                             if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ATC_Alerts))
                             {
@@ -136,14 +136,14 @@ namespace Pelralix.TradeTiger.Chart
                                     // In StockInvestor mode, pointer, links and lines items are
                                     // forced visible. In the tab, levels and ATC modes, they are
                                     // hidden when the workspace number is 0 or less.
-                                    if (gc.WinFormChartMode == WinFormChartConstant.Mode.StockInvestor)
+                                    if (gc.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                                     {
                                         if (!currentToolInfo.Visible)
                                         {
                                             currentToolInfo.Visible = true;
                                         }
                                     }
-                                    if (gc.WinFormChartMode == WinFormChartConstant.Mode.AnalysisTab || gc.WinFormChartMode == WinFormChartConstant.Mode.IgniteLevels || gc.WinFormChartMode == WinFormChartConstant.Mode.ATC)
+                                    if (gc.ChartMode == WinFormChartConstant.Mode.AnalysisTab || gc.ChartMode == WinFormChartConstant.Mode.IgniteLevels || gc.ChartMode == WinFormChartConstant.Mode.ATC)
                                     {
                                         if (StaticGlobals.sgIntWorkSpaceNo <= 0)
                                         {
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // In ATC mode, periodicity, range and add-line items keep their
                                 // current visibility. Outside ATC, multiple-timeframe and update
                                 // are shown only in StockInvestor and MyAnalysis.
-                                if (gc.WinFormChartMode != WinFormChartConstant.Mode.ATC)
+                                if (gc.ChartMode != WinFormChartConstant.Mode.ATC)
                                 {
                                     if (tm.Tag == Constants.C_PERIODICITY)
                                         tsi.Visible = true;
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.Chart
                                         tsi.Visible = true;
                                     if (tm.Tag == Constants.C_MULTIPLETIMEFRAME || tm.Tag == Constants.C_UPDATE)
                                     {
-                                        if (gc.WinFormChartMode == WinFormChartConstant.Mode.StockInvestor || gc.WinFormChartMode == WinFormChartConstant.Mode.MyAnalysis)
+                                        if (gc.ChartMode == WinFormChartConstant.Mode.StockInvestor || gc.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                                         {
                                             tsi.Visible = true;
                                         }

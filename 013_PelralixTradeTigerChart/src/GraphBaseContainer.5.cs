@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.Chart
                 // where the mode changed in between.
                 if (RawCacheForLast4TimeFrames.GetInstance().ocLastViewed4TimeFrames != null && anz != null)
                 {
-                    if (anz.chartMode == WinFormChartConstant.Mode.MyAnalysis)
+                    if (anz.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                     {
                         updateLastViewedStockDropDown(true);
                     }
@@ -116,9 +116,9 @@ namespace Pelralix.TradeTiger.Chart
 
                 // The mode must be captured before updateChartMode changes it; both the save call
                 // and the tool reset below depend on the old value.
-                PrevMode = anz.chartMode.ToString();
+                PrevMode = anz.ChartMode.ToString();
 
-                if (anz.chartMode != WinFormChartConstant.Mode.MyAnalysis)
+                if (anz.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                     anz.updateChartMode(WinFormChartConstant.Mode.MyAnalysis);
 
                 // Re-entering MyAnalysis from MyAnalysis saves the current analysis instead of
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (RawCacheForLast4TimeFrames.GetInstance().ocLastViewed4TimeFrames != null)
                 {
-                    if (anz.chartMode == WinFormChartConstant.Mode.MyAnalysis)
+                    if (anz.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                     {
                         updateLastViewedStockDropDown(true);
                     }
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             // Favourite visibility is first set from the toolbar settings and then forced visible,
             // so in MyAnalysis the menu always ends up shown.
-            if (anz.chartMode == WinFormChartConstant.Mode.MyAnalysis && !anz.IsLoadChartContainer)
+            if (anz.ChartMode == WinFormChartConstant.Mode.MyAnalysis && !anz.IsLoadChartContainer)
             {
                 UtilityExt.SetVisibilityOfToolStripMenus(tsFavoriteMain, GetMenuVisibilityAsPerToolBarSettings(tsFavoriteMain.Text));
                 tsFavoriteMain.Visible = true;
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                switch (anz.chartMode)
+                switch (anz.ChartMode)
                 {
                     case WinFormChartConstant.Mode.StockInvestor:
                         stockInvestorCounter--;
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.Chart
                         updateRawDataInGC(false, null, false);
                         break;
                     default:
-                        GeneralEvents.Reference.ReportErrorStatus(this, "Back():unknown mode " + anz.chartMode.ToString());
+                        GeneralEvents.Reference.ReportErrorStatus(this, "Back():unknown mode " + anz.ChartMode.ToString());
                         break;
                 }
             }
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger.Chart
                 string strgrpPublic = string.Empty;
 
                 int callId = 0;
-                switch (anz.chartMode)
+                switch (anz.ChartMode)
                 {
                     case WinFormChartConstant.Mode.IgniteCalls:
                     case WinFormChartConstant.Mode.XLTCalls:
@@ -530,8 +530,8 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Reload is skipped only when no call is selected, the mode is XLTOption and the
                 // user has XLT_TO_UPDATE_CHART access; any other case reloads.
-                if (igcUpdateCall != null || (anz.chartMode != WinFormChartConstant.Mode.XLTOption || !UserInfo.isAccesible(Constants.eAccessModule.XLT_TO_UPDATE_CHART)))
-                    anz.updateRawDataInGC(strStockName, strgrpPublic, callId, anz.chartMode);
+                if (igcUpdateCall != null || (anz.ChartMode != WinFormChartConstant.Mode.XLTOption || !UserInfo.isAccesible(Constants.eAccessModule.XLT_TO_UPDATE_CHART)))
+                    anz.updateRawDataInGC(strStockName, strgrpPublic, callId, anz.ChartMode);
             }
             catch (Exception ex)
             {
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 anz = ((GraphContainer)this.Parent);
-                switch (anz.chartMode)
+                switch (anz.ChartMode)
                 {
                     case WinFormChartConstant.Mode.IgniteCalls:
                     case WinFormChartConstant.Mode.IgniteLevels:
@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger.Chart
                         updateRawDataInGC(false, null, false);
                         break;
                     default:
-                        GeneralEvents.Reference.ReportErrorStatus(this, "GraphBaseContainer - Forward(object sender, EventArgs e) : unknown mode" + anz.chartMode.ToString());
+                        GeneralEvents.Reference.ReportErrorStatus(this, "GraphBaseContainer - Forward(object sender, EventArgs e) : unknown mode" + anz.ChartMode.ToString());
                         break;
                 }
             }

@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 ControllerCs.SetParent(ChartBookControl, this);
 
-                switch (anz.mode)
+                switch (anz.ChartMode)
                 {
                     case WinFormChartConstant.Mode.StockInvestor:
 
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             if ((ControllerCs.GetEdition(Register.TTLicenseKeyString) == (LicenseMode.LicenseSilver)))
                             {
-                                if (anz.mode != WinFormChartConstant.Mode.MyAnalysis)
+                                if (anz.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                                 {
                                     tsPlay.Enabled = false;
                                     tsPause.Enabled = false;
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Chart
                         // this case ends here and skips the chart-book update below.
                         if (source != null)
                         {
-                            if (anz.mode == ControllerCs.GetMode(anz))
+                            if (anz.ChartMode == ControllerCs.GetMode(anz))
                             {
                                 break;
                             }
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // XLT calls keep their expiry-based removal time; the other call modes
                             // clear it.
-                            if (anz.mode != WinFormChartConstant.Mode.XLTCalls)
+                            if (anz.ChartMode != WinFormChartConstant.Mode.XLTCalls)
                             {
                                 anz.RemovalDateTime = 0;
                             }
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.Chart
 
                             // The chart book is updated for a direct call, or when the panel's
                             // mode differs from what GetMode reports.
-                            if (source == null || anz.mode != ControllerCs.GetMode(anz))
+                            if (source == null || anz.ChartMode != ControllerCs.GetMode(anz))
                             {
                                 if (ControllerCs.IsNull(ChartBookControl))
                                 {
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.Chart
                             // check also runs when FromChartBook is false.
                             if ((ControllerCs.GetEdition(Register.TTLicenseKeyString) == (LicenseMode.LicenseSilver)))
                             {
-                                if (anz.mode != WinFormChartConstant.Mode.MyAnalysis)
+                                if (anz.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                                 {
                                     tsPlay.Enabled = false;
                                     tsPause.Enabled = false;
@@ -430,8 +430,8 @@ namespace Pelralix.TradeTiger.Chart
                                 // This case only runs for XLTOption, so the condition is always
                                 // true here. The removal time is set after the key data is
                                 // applied.
-                                if (anz.mode == WinFormChartConstant.Mode.XLTCalls
-                                    || anz.mode == WinFormChartConstant.Mode.XLTOption)
+                                if (anz.ChartMode == WinFormChartConstant.Mode.XLTCalls
+                                    || anz.ChartMode == WinFormChartConstant.Mode.XLTOption)
                                 {
                                     anz.RemovalDateTime = XLTTrendCall[CurrentXLTCallIndex].EXPIRY_IST;
                                 }
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger.Chart
 
                             // Unlike the call modes, an update is skipped when GetMode reports
                             // MyAnalysis.
-                            if (source == null || (anz.mode != ControllerCs.GetMode(anz)
+                            if (source == null || (anz.ChartMode != ControllerCs.GetMode(anz)
                                 && ControllerCs.GetMode(anz) != WinFormChartConstant.Mode.MyAnalysis))
                             {
                                 if (ControllerCs.IsNull(ChartBookControl))
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             if ((ControllerCs.GetEdition(Register.TTLicenseKeyString) == (LicenseMode.LicenseSilver)))
                             {
-                                if (anz.mode != WinFormChartConstant.Mode.MyAnalysis)
+                                if (anz.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                                 {
                                     tsPlay.Enabled = false;
                                     tsPause.Enabled = false;

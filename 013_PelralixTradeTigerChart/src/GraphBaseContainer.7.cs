@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Chart
             List<ChartPage> chartPagelst = new List<ChartPage>();
             try
             {
-                if (gc1.CurrentMode == WinFormChartConstant.Mode.IgniteLevels || gc1.CurrentMode == WinFormChartConstant.Mode.IgniteCalls || gc1.CurrentMode == WinFormChartConstant.Mode.XLTCalls)
+                if (gc1.ChartMode == WinFormChartConstant.Mode.IgniteLevels || gc1.ChartMode == WinFormChartConstant.Mode.IgniteCalls || gc1.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     index = this.tsCBnavigation.SelectedIndex;
                     chartPagelst.Clear();
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                else if (gc1.CurrentMode == WinFormChartConstant.Mode.XLTOption)
+                else if (gc1.ChartMode == WinFormChartConstant.Mode.XLTOption)
                 {
                     index = this.tsXLTOptionNavigation.SelectedIndex;
                     chartPagelst.Clear();
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                else if (gc1.CurrentMode == WinFormChartConstant.Mode.MyAnalysis)
+                else if (gc1.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                 {
                     index = this.IndexCounter;
                     chartPagelst.Clear();
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                else if (gc1.CurrentMode == WinFormChartConstant.Mode.StockInvestor)
+                else if (gc1.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                 {
                     index = this.IndexCounter;
                     chartPagelst.Clear();
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.anz.ExchangeSegment = gKey.ExchangeSegment;
                 // Switching inside StockInvestor mode clears IsLoadChartContainer, so the next
                 // load is not treated as a fresh container load.
-                if (this.anz.CurrentMode.ToString() == Mode.StockInvestor.ToString())
+                if (this.anz.ChartMode.ToString() == Mode.StockInvestor.ToString())
                 {
                     if (this.PrevMode == WinFormChartConstant.Mode.StockInvestor.ToString())
                         this.anz.IsLoadChartContainer = false;
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.Chart
                             int index4Graph = tsIntervalMain.DropDown.Items.Add(iCartinet4Graph);
                             // In MyAnalysis mode the recent entries are hidden as soon as they are
                             // added. Other modes show them again after the whole menu is built.
-                            if (this.anz.CurrentMode == WinFormChartConstant.Mode.MyAnalysis)
+                            if (this.anz.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                             {
                                 this.HideLast4ITems(true);
                             }
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.Chart
                 ToDoItem.Click += tsiMore_Click;
                 int iResult6 = tsIntervalMain.DropDown.Items.Add(ToDoItem);
 
-                if (this.anz.CurrentMode != WinFormChartConstant.Mode.MyAnalysis)
+                if (this.anz.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                 {
                     this.HideLast4ITems(false);
                 }

@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.Chart
                 anz = (GraphContainer)ParentForm;
                 int SetIndexValue = -1;
 
-                if (anz.CurrentMode == WinFormChartConstant.Mode.Default || anz.CurrentMode == WinFormChartConstant.Mode.IgniteLevels || anz.CurrentMode == WinFormChartConstant.Mode.XLTCalls)
+                if (anz.ChartMode == WinFormChartConstant.Mode.Default || anz.ChartMode == WinFormChartConstant.Mode.IgniteLevels || anz.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     int StarOfAllPagesIndex = 0;
                     int NumOfAllPages = 0;
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (SetIndexValue >= 0)
                         SetChartBookControlSelectIndex(SetIndexValue);
                 }
-                else if (anz.CurrentMode == WinFormChartConstant.Mode.XLTOption)
+                else if (anz.ChartMode == WinFormChartConstant.Mode.XLTOption)
                 {
                     int StarOfAllPagesIndex = 0;
                     int NumOfAllPages = 0;
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (SetIndexValue >= 0)
                         SetChartBookIndexXLTOption(SetIndexValue);
                 }
-                else if (anz.CurrentMode == WinFormChartConstant.Mode.StockInvestor)
+                else if (anz.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                 {
                     foreach (var current in anz.lstStockInvestorChartPage)
                     {
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // The mode is switched before the list is rebuilt, so the book selection that
                 // follows uses the stock investor list.
-                if (anz.CurrentMode != WinFormChartConstant.Mode.StockInvestor)
+                if (anz.ChartMode != WinFormChartConstant.Mode.StockInvestor)
                 {
                     anz.SetStockInvestorMode(WinFormChartConstant.Mode.StockInvestor);
                 }
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger.Chart
                 // The window is activated before the charts open, so HandleOpenCharts runs against
                 // the active container and the current mode.
                 anz.GraphContainer_Activated(ResourceHandler.GetString("String3040"));
-                HandleOpenCharts(true, CurrentMode: anz.CurrentMode.ToString());
+                HandleOpenCharts(true, CurrentMode: anz.ChartMode.ToString());
 
             }
             catch (Exception ex)

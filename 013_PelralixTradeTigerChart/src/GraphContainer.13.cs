@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Chart
                     // In these modes the start bar is recomputed from the stored time each paint.
                     // When it has moved, the cached start and end bars are refreshed and a repaint
                     // is queued so the next pass draws with the new bars.
-                    if (this.chartMode == 0 || this.chartMode == WinFormChartConstant.Mode.IgniteLevels || this.chartMode == WinFormChartConstant.Mode.XLTCalls || this.chartMode == WinFormChartConstant.Mode.XLTOption)
+                    if (this.ChartMode == 0 || this.ChartMode == WinFormChartConstant.Mode.IgniteLevels || this.ChartMode == WinFormChartConstant.Mode.XLTCalls || this.ChartMode == WinFormChartConstant.Mode.XLTOption)
                     {
                         int tempY = this.ConvertDateTimeToBar(changeScaleTo10Power(tools.StartTime), tools.StartTimeKey);
                         if (tempY != tools.decimalvalue)

@@ -204,11 +204,11 @@ namespace Pelralix.TradeTiger.Chart
 							case WinFormChartConstant.GraphType.TrendingOI:
 								// These graph types draw their own axis values at the cursor
 								// position; the last argument is true only in ATC mode.
-								GraphUIHelper.DrawAxes(graphInstance, dc, graphInstance, position, this.Mode == WinFormChartConstant.Mode.ATC);
+								GraphUIHelper.DrawAxes(graphInstance, dc, graphInstance, position, this.ChartMode == WinFormChartConstant.Mode.ATC);
 								break;
 							case WinFormChartConstant.GraphType.PEBand:
 								PEBand PEBObj = (PEBand)graphInstance.Indicator;
-								GraphUIHelper.DrawAxes(graphInstance, dc, graphInstance, position, this.Mode == WinFormChartConstant.Mode.ATC);
+								GraphUIHelper.DrawAxes(graphInstance, dc, graphInstance, position, this.ChartMode == WinFormChartConstant.Mode.ATC);
 								break;
 							case WinFormChartConstant.GraphType.PR:
 								// PR draws its close price and then its ribbon.

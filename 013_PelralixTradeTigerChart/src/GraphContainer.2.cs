@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.Chart
             this.currentTickDetail = new TickDetail();
             this.rcDatr = new Rectangle();
             base.Dock = DockStyle.Fill;
-            this.GraphType = WinFormChartConstant.Mode.MyAnalysis;
+            this.ChartMode = WinFormChartConstant.Mode.MyAnalysis;
             this.parent = sender;
             this.BackColor = Color.Black;
             // GraphKey must be filled in before GraphDataHolder is made below, because the holder
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.InitializeComponent();
                 this.currentTickDetail = new TickDetail();
                 base.Dock = DockStyle.Fill;
-                this.GraphType = WinFormChartConstant.Mode.MyAnalysis;
+                this.ChartMode = WinFormChartConstant.Mode.MyAnalysis;
                 IndicatorType = IndicatorType.Select;
                 this.parent = sender;
                 this.GraphKey = graphKey;
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Chart
                 // whether or not the test passes.
                 if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ENV) || UserInfo.IsUserBroker)
                 {
-                    this.GraphType = WinFormChartConstant.Mode.MyAnalysis;
+                    this.ChartMode = WinFormChartConstant.Mode.MyAnalysis;
                 }
                 // Here BlockStudy runs before graphData and the panes exist. In the other
                 // constructor it runs after them.

@@ -14,6 +14,19 @@ namespace Pelralix.TradeTiger.Chart
 {
 	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
+        // Backing fields of the properties below, under the names their accessors read; no piece declares them.
+        private Dictionary<string, ChartBuffer> atj; // CompareScripIndex
+        private Dictionary<string, ChartBuffer> atk; // CompareScrip
+        private string atn; // SubGraphName
+        private string avc; // ActionToPerform
+        private string avf; // TrendingOIDataUniqueID
+        private string avg; // TrendingOISubUniqueID
+        private int avi; // DayCount
+        private string avj; // MWToolWindowKey
+        private long avk; // CurrentXLTCallId
+        private long avl; // CurrentTradeHunterCallId
+        private bool avm; // IsTrendingOIScripChange
+
 		public delegate void OnAddToMWandSaveScripListHandler(Constants.BullBearNames sender, List<MarketWatchItem> e);
 		public delegate void OnGenerateCallHandler(Tuple<IgniteCall, Constants.TradeRequestTranCode> call, Constants.eAccessModule pType);
 		public delegate void OnGenerateHLHandler(Tuple<IgniteHitList, Constants.TradeRequestTranCode> hitList);

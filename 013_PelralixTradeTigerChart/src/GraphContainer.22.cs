@@ -12,6 +12,18 @@ namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
+        // Backing fields of the properties below, under the names their accessors read; no piece declares them.
+        private string avn; // TimeInSec
+        private bool avy; // isCandleStickPatternStudy
+        private string avz; // StudyFromSmartSearch
+        private float avp; // MoveFactor
+        private float avq; // NoteMoveFactor
+        private float avr; // NewsMoveFactor
+        private int avs; // Currentdate
+        private WinFormChartConstant.Mode awl; // PrevChartMode
+        private WinFormChartConstant.Mode awm; // ChartMode
+        private int awn; // IgType
+
         public delegate void OnXltOptGenerateCallHandler(Tuple<XltOption.XltOptCall, Constants.TradeRequestTranCode> call);
         public delegate void OnOpenAddScripHandler();
         public delegate void OnSingleScripDragedHanlder(string symbolName, object token);

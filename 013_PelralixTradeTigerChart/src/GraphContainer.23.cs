@@ -12,6 +12,67 @@ namespace Pelralix.TradeTiger.Chart
 {
 	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
+		// Backing fields of the properties below, under the names their accessors read; no piece declares them.
+		private bool axu; // IsCorpActRequired
+		private WinFormChartConstant.ChartType axv; // ChartType
+		private string axw; // ScripName
+		private string axx; // TWGraphName
+		private long axy; // Date
+		private float axz; // Open
+		private float aya; // High
+		private float ayb; // Low
+		private float ayc; // Close
+		private long ayd; // Qty
+		private float aye; // Bid
+		private long ayf; // BidQty
+		private float ayg; // Offer
+		private long ayh; // OfferQty
+		private string ayi; // Percent
+		private float ayj; // LTP
+		private float ayk; // PrevLTP
+		private long ayl; // LTQ
+		private string aym; // LastTradedTime
+		private float ayn; // PrevClose
+		private float ayo; // PrevOpen
+		private float ayp; // PrevHigh
+		private float ayq; // PrevLow
+		private float ayr; // TickAvg
+		private float ays; // Volume
+		private TTTrendLineNew ayy; // ClipBoardTrend
+		private int ayt; // DataWindowSize
+		private bool ayz; // IsMaximized
+		private int azb; // ZoneGraphObjectIndex
+		private int aza; // GraphObjectIndex
+		private bool azc; // IsDataWindowVisible
+		private bool azd; // IsTickAvg
+		private bool aze; // IsPrevClose
+		private bool azf; // IsPrevLow
+		private bool azg; // IsPrevOpen
+		private bool azh; // IsPrevHigh
+		private bool azi; // IsToolMenu
+		private float azj; // GraphAreaWidth
+		private float azk; // GraphAreaHeight
+		private float azl; // GraphAreaLeft
+		private float azm; // GraphAreaTop
+		private int azn; // CrossHairWidth
+		private int azo; // CrossHairHeigth
+		private int azp; // RectveriValWidth
+		private int azq; // RectveriValHeight
+		private WinFormChartConstant.GraphIntervalType azr; // GraphIntervalType
+		private char atd; // IsScaleLog_Lnr
+		private string atc; // DataCompletedStatus
+		private bool atg; // IsVerticalLineEnabled
+		private bool atf; // IsHorzontalLineEnabled
+		private bool azs; // IsAdjustMarketHours
+		private ChartBuffer azt; // ChartBuffer
+		private bool azu; // ModifyStudy
+		private bool azv; // RemoveStudy
+		private DateTime azw; // StartDate
+		private DateTime azx; // EndDate
+		private int azy; // StartIndex
+		private int azz; // EndIndex
+		private GraphKey awa; // graphKeyPR
+
 		public delegate void OnAddToPriceAlertHandler(string symbol, string exchange);
 		public delegate void SaveAlertHandler(object sender, List<AlertList> alerts, object indicators, GraphKey graphKey);
 		public delegate void OnGraphLinkByScripHandler(GraphKey graphLinkKey);

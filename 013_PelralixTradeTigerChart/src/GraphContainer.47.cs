@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Nothing happens unless the call comes from Resources.DIRECT.
                 if (invokfrom == Resources.DIRECT)
                 {
-                    this.Mode = WinFormChartConstant.Mode.StockInvestor;
+                    this.ChartMode = WinFormChartConstant.Mode.StockInvestor;
                     // GraphBaseContainer is expected three parents up. If it is not there, the
                     // toolbar and menu updates are skipped but the mode is still applied.
                     GraphBaseContainer _graphBaseContainer = this.Parent.Parent.Parent as GraphBaseContainer;
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.Chart
                             this.Invoke(new MethodInvoker(() =>
                             {
                                 _graphBaseContainer.tsCurrentMode.Text = Resources.DIRECT;
-                                _graphBaseContainer.SetSettingContainer(this.Mode);
+                                _graphBaseContainer.SetSettingContainer(this.ChartMode);
                                 _graphBaseContainer.SetAppearenceButton();
                                 _graphBaseContainer.stockInvestorToolStripMenuItem.Checked = true;
                                 _graphBaseContainer.tsUpdate.Checked = false;
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Chart
                         else
                         {
                             _graphBaseContainer.tsCurrentMode.Text = Resources.DIRECT;
-                            _graphBaseContainer.SetSettingContainer(this.Mode);
+                            _graphBaseContainer.SetSettingContainer(this.ChartMode);
                             _graphBaseContainer.SetAppearenceButton();
                             _graphBaseContainer.stockInvestorToolStripMenuItem.Checked = true;
                             _graphBaseContainer.tsUpdate.Checked = false;

@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             if (string.Equals(DataStorage.Reference.StudyoptionShown, "1") &&
                                                 (!cont.ChartBookControl.CheckIsTabLoading()) &&
-                                                this.Mode == WinFormChartConstant.Mode.MyAnalysis && this.aTimer.Enabled == false)
+                                                this.ChartMode == WinFormChartConstant.Mode.MyAnalysis && this.aTimer.Enabled == false)
                                             {
                                                 this.DisplayStudyOptions(true);
                                             }
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         if (string.Equals(DataStorage.Reference.StudyoptionShown, "1") &&
                                             (!cont.ChartBookControl.CheckIsTabLoading()) &&
-                                            this.Mode == WinFormChartConstant.Mode.MyAnalysis && this.aTimer.Enabled == false)
+                                            this.ChartMode == WinFormChartConstant.Mode.MyAnalysis && this.aTimer.Enabled == false)
                                         {
                                             this.DisplayStudyOptions(true);
                                         }

@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.Chart
                 // other mode keeps them in lstTools. Both branches build the same keys from
                 // Segment and Exchange, so a new segment or exchange must be added to all six
                 // lookups here.
-                if (this.Mode != WinFormChartConstant.Mode.MyAnalysis && this.Mode != WinFormChartConstant.Mode.StockInvestor)
+                if (this.ChartMode != WinFormChartConstant.Mode.MyAnalysis && this.ChartMode != WinFormChartConstant.Mode.StockInvestor)
                 {
                     // Any Segment/Exchange pair not listed falls through to the NSE_FO key. For
                     // example, FO on NSECD looks up "Chart_Buy_NSE_FO". FirstOrDefault returns the
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.Chart
                 Control control = this.Parent.Parent.Parent;
                 // These modes build the call from the drawn lines. The XLT and XLTOption modes
                 // take their data from the parent GraphBaseContainer instead.
-                if (this.Mode == WinFormChartConstant.Mode.MyAnalysis || this.Mode == WinFormChartConstant.Mode.IgniteLevels || this.Mode == WinFormChartConstant.Mode.StockInvestor || this.Mode == WinFormChartConstant.Mode.TradeHunterLevelCalls || this.Mode == WinFormChartConstant.Mode.TradeHunterCalls)
+                if (this.ChartMode == WinFormChartConstant.Mode.MyAnalysis || this.ChartMode == WinFormChartConstant.Mode.IgniteLevels || this.ChartMode == WinFormChartConstant.Mode.StockInvestor || this.ChartMode == WinFormChartConstant.Mode.TradeHunterLevelCalls || this.ChartMode == WinFormChartConstant.Mode.TradeHunterCalls)
                 {
                     // A shortcut keeps the product type the caller passed. Otherwise the product
                     // type comes from the chart's data type: Eod or Hod data gives a longer-held
@@ -193,11 +193,11 @@ namespace Pelralix.TradeTiger.Chart
                                 callAndTick.Item1.IOrderType = productType;
                             }
                             // Calls from MyAnalysis are always marked as not recommended.
-                            if (this.Mode == WinFormChartConstant.Mode.MyAnalysis)
+                            if (this.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                             {
                                 callAndTick.Item1.IsRecommended = false;
                             }
-                            if (this.Mode == WinFormChartConstant.Mode.StockInvestor)
+                            if (this.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                             {
                                 // Only a new intraday Buy in StockInvestor mode drops the Ignite,
                                 // SAM and recommendation settings. The validity is then set by
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
                 //XLT
-                else if (this.Mode == WinFormChartConstant.Mode.XLT || this.Mode == WinFormChartConstant.Mode.XLTCalls)
+                else if (this.ChartMode == WinFormChartConstant.Mode.XLT || this.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     // Three levels of Parent are expected to reach the GraphBaseContainer. The
                     // 'as' gives null when it does not, and that leads to the message box below.
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.Chart
                     isActedOnATCCall = true;
                     
                 }
-                else if (this.Mode == WinFormChartConstant.Mode.TradeHunterCalls)
+                else if (this.ChartMode == WinFormChartConstant.Mode.TradeHunterCalls)
                 {
                     // This branch has the same layout as XLT, but the call data comes from
                     // thUpdateCalls on the container.
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
 
 
-                else if (this.Mode == WinFormChartConstant.Mode.XLTOption)
+                else if (this.ChartMode == WinFormChartConstant.Mode.XLTOption)
                 {
                     var graphBaseContainer = this.Parent.Parent.Parent as GraphBaseContainer;
 
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger.Chart
                 Target1New target = null;
                 // Only MyAnalysis reads oToolHolder here. StockInvestor uses lstTools in this
                 // method, unlike in OnIgniteOrderWindowOpenNew.
-                if (this.Mode != WinFormChartConstant.Mode.MyAnalysis)
+                if (this.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                 {
                     buy =
                         (Target1New)
@@ -779,7 +779,7 @@ namespace Pelralix.TradeTiger.Chart
                 Target1New sl = null;
                 Target1New target = null;
                 // As in the Buy check, only MyAnalysis reads from oToolHolder.
-                if (this.Mode != WinFormChartConstant.Mode.MyAnalysis)
+                if (this.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                 {
                     buy =
                         (Target1New)

@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.Chart
                     // In MyAnalysis mode the lines come from the tool holder, otherwise from the
                     // tool list. When several lines of the same type share the token, the last one
                     // wins.
-                    if (this.Mode == WinFormChartConstant.Mode.MyAnalysis)
+                    if (this.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                     {
                         foreach (Target1New target1New in oToolHolder.OfType<Target1New>())
                         {

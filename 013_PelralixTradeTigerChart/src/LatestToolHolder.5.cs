@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			try
 			{
-				if (oGraphcontainer.Mode != WinFormChartConstant.Mode.MyAnalysis || oGraphcontainer.TIADataHistory == null || oGraphcontainer.lstPriceDataFut.Count <= 0)
+				if (oGraphcontainer.ChartMode != WinFormChartConstant.Mode.MyAnalysis || oGraphcontainer.TIADataHistory == null || oGraphcontainer.lstPriceDataFut.Count <= 0)
 				{
 					return;
 				}

@@ -12,6 +12,13 @@ namespace Pelralix.TradeTiger.Chart
 {
 	public partial class frmStudy : global::System.Windows.Forms.Form
 	{
+        // Backing fields of the properties below, under the names their accessors read; no piece declares them.
+        private GraphContainer ew; // GraphContainer
+        private bool ey; // BCombo
+        private bool ez; // IsDualColorCC
+        private ScripData fa; // CompareScripData
+        private bool fi; // IsFromCompareChartAddScrip
+
 		private string[] optionTexts = new string[5];
 
 		private global::System.Data.DataTable studyTable = new global::System.Data.DataTable();

@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Chart.UserControl
 
                                 // In MyAnalysis and StockInvestor modes, stops are counted over
                                 // every tool held. In other modes only drawn tools are counted.
-                                if (oHideUnHide.Mode == WinFormChartConstant.Mode.MyAnalysis || oHideUnHide.Mode == WinFormChartConstant.Mode.StockInvestor)
+                                if (oHideUnHide.ChartMode == WinFormChartConstant.Mode.MyAnalysis || oHideUnHide.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                                 {
                                     foreach (var item in oHideUnHide.oToolHolder)
                                     {
