@@ -44,11 +44,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException sov)
             {
-                TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -93,19 +93,19 @@ namespace Pelralix.TradeTiger
 
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
 
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
                 try
                 {
                     // A graph is filled only when both its token and its exchange segment match,
                     // since a token alone is not unique across segments.
-                    foreach (var kvp in Global.MainWindow.FeedExchanges.DicGraphCollection)
+                    foreach (var kvp in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (kvp.Value.ScripDetails.nToken == obj.nToken)
                         {
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("NCExchange_OnMarketDepth:" + "\r\n" + ex.Source + ex.StackTrace);
+                TTLogger.Instance.FatalError("NCExchange_OnMarketDepth:" + "\r\n" + ex.Source + ex.StackTrace);
             }
         }
 
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure while connecting or subscribing is logged and swallowed, so the
                 // terminal starts without live feed handlers.
-                TTLogger.Instance.Fatal("InitializeExchanges in FeedServerExchanges.cs::" + ex.Message);
+                TTLogger.Instance.FatalError("InitializeExchanges in FeedServerExchanges.cs::" + ex.Message);
             }
         }
 
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger
                     // The collection is enumerated only on the UI thread.
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        foreach (DOCFView item in Global.MainWindow.FeedExchanges.DOCFCollection.Values)
+                        foreach (DOCFView item in TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection.Values)
                         {
                             if (item != null)
                             {
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        foreach (DOCFView item in Global.MainWindow.FeedExchanges.DOCFCollection.Values)
+                        foreach (DOCFView item in TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection.Values)
                         {
                             if (item != null)
                             {
@@ -279,18 +279,18 @@ namespace Pelralix.TradeTiger
 
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
 
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception: FillMarketSummarizeIndexData" + "\r\n" + ex.Source + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception: FillMarketSummarizeIndexData" + "\r\n" + ex.Source + ex.StackTrace);
             }
         }
 
@@ -335,17 +335,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -379,18 +379,18 @@ namespace Pelralix.TradeTiger
 
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
 
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -423,17 +423,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -466,18 +466,18 @@ namespace Pelralix.TradeTiger
 
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
 
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -562,17 +562,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException sov)
                     {
-                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                        TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                        TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -595,11 +595,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException sov)
             {
-                TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                TTLogger.Instance.FatalError("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                TTLogger.Instance.FatalError("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Inside NCExchange_OnAddInMasterWindow" + ex.Message);
+                TTLogger.Instance.FatalError("Inside NCExchange_OnAddInMasterWindow" + ex.Message);
             }
         }
 
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("NCExchange_OnExchangeMessage:" + ex.Message);
+                TTLogger.Instance.FatalError("NCExchange_OnExchangeMessage:" + ex.Message);
             }
         }
 
@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger
                 Global.MarketDataCollection.OnTick(obj);
                 // DOCF views are filled only when at least one is open, which avoids queuing empty
                 // dispatcher work on every tick.
-                if (Global.MainWindow.FeedExchanges.DOCFCollection.Count > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection.Count > 0)
                 {
                     FillMarketSummarizeIndexData(obj.strSymbol, obj.LTP);
                 }
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("NCExchange_OnIVTickDataUpdation:" + ex.Message);
+                TTLogger.Instance.FatalError("NCExchange_OnIVTickDataUpdation:" + ex.Message);
             }
         }
 
@@ -717,7 +717,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("Exception: NCExchange_OnMarketSummaryCompleted::" + ex.Message);
+                TTLogger.Instance.FatalError("Exception: NCExchange_OnMarketSummaryCompleted::" + ex.Message);
             }
         }
 
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Instance.Fatal("NCExchange_OnIndursoftGraphIntradayRequest Err:" + ex.Source + ex.StackTrace);
+                TTLogger.Instance.FatalError("NCExchange_OnIndursoftGraphIntradayRequest Err:" + ex.Source + ex.StackTrace);
             }
         }
         #endregion
