@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                         // Historical chart mode. Each item first gets the enabled and selected
                         // state its counter gives it, and is then disabled at the end of the loop,
                         // so in this mode every item ends up disabled.
-                        if (this.graphcontainer.Mode != WinFormChartConstant.Mode.LIVE)
+                        if (this.graphcontainer.ChartMode != WinFormChartConstant.Mode.LIVE)
                         {
                             foreach (ComboBoxEditItem item in rx.Items)
                             {
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
 
                         }
-                        else if (this.graphcontainer.Mode == WinFormChartConstant.Mode.LIVE)
+                        else if (this.graphcontainer.ChartMode == WinFormChartConstant.Mode.LIVE)
                         {
                             // Live mode disables every condition outright.
                             foreach (ComboBoxEditItem item in rx.Items)

@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                         else
                             if (App.CheckAppOrUpdateNess() == 0)
                             {
-                                if (graphcontainer.Mode == WinFormChartConstant.Mode.Minute || graphcontainer.Mode == WinFormChartConstant.Mode.Hour)
+                                if (graphcontainer.ChartMode == WinFormChartConstant.Mode.Minute || graphcontainer.ChartMode == WinFormChartConstant.Mode.Hour)
                                 {
                                     btnBuySell.Visibility = Visibility.Visible;
                                     // When not logged in, the method returns early. It then skips

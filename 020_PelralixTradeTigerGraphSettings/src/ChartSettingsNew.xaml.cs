@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     Target1New tStop = new Target1New();
                     Target1New tTarget = new Target1New();
                     string idtothisgraph = graphcontainer.GraphKeys;
-                    switch (graphcontainer.Mode)
+                    switch (graphcontainer.ChartMode)
                     {
                         case WinFormChartConstant.Mode.DayTrading:
                         case WinFormChartConstant.Mode.OptionTrading:
