@@ -262,10 +262,10 @@ namespace Pelralix.TradeTiger.Chart
                     List<string> dataitems = new List<string>();
                     dataitems.Add(DataSource[i].DateString.ToString(Constants.DateString));
                     dataitems.Add(DataSource[i].TimeString == null ? Constants.Empty : DataSource[i].TimeString.ToString());
-                    dataitems.Add(DataSource[i].open.ToString(temp));
-                    dataitems.Add(DataSource[i].high.ToString(temp));
-                    dataitems.Add(DataSource[i].low.ToString(temp));
-                    dataitems.Add(DataSource[i].close.ToString(temp));
+                    dataitems.Add(DataSource[i].Open.ToString(temp));
+                    dataitems.Add(DataSource[i].High.ToString(temp));
+                    dataitems.Add(DataSource[i].Low.ToString(temp));
+                    dataitems.Add(DataSource[i].Close.ToString(temp));
                     dataitems.Add(DataSource[i].volume.ToString());
                     dataitems.Add(DataSource[i].oI.ToString(temp));
 
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     // The price relative closes are read once per table
                                                     // build and then reused for every later row.
                                                     if (PriceRelVal.Count == 0)
-                                                        PriceRelVal = this.chart.PriceRelVal.Select(x => x.close).ToList();
+                                                        PriceRelVal = this.chart.PriceRelVal.Select(x => x.Close).ToList();
                                                 }
                                                 if (resultList.Count > 0)
                                                 {

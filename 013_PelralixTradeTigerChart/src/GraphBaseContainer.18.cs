@@ -87,10 +87,10 @@ namespace Pelralix.TradeTiger.Chart
                 // Each marking is looked up by tool type, and only the first tool of each type on
                 // the chart is used. Any of them may be absent, so every later use checks for
                 // null, except the update branch below.
-                Target1New t1New = (Target1New)graphContainer.lstTools.FirstOrDefault(p => p.toolType == Constants.ToolType.TARGET1NEW);
-                Target1New tBuy = (Target1New)graphContainer.lstTools.FirstOrDefault(p => p.toolType == Pelralix.TradeTiger.Global.Constants.ToolType.BUYTARGET);
-                Target1New tSL = (Target1New)graphContainer.lstTools.FirstOrDefault(p => p.toolType == Pelralix.TradeTiger.Global.Constants.ToolType.STOPLOSS);
-                Target1New tOppVal = (Target1New)graphContainer.lstTools.FirstOrDefault(p => p.toolType == Pelralix.TradeTiger.Global.Constants.ToolType.OPPOSITEVALUECONVERTOR);
+                Target1New t1New = (Target1New)graphContainer.lstTools.FirstOrDefault(p => p.ToolType == Constants.ToolType.TARGET1NEW);
+                Target1New tBuy = (Target1New)graphContainer.lstTools.FirstOrDefault(p => p.ToolType == Pelralix.TradeTiger.Global.Constants.ToolType.BUYTARGET);
+                Target1New tSL = (Target1New)graphContainer.lstTools.FirstOrDefault(p => p.ToolType == Pelralix.TradeTiger.Global.Constants.ToolType.STOPLOSS);
+                Target1New tOppVal = (Target1New)graphContainer.lstTools.FirstOrDefault(p => p.ToolType == Pelralix.TradeTiger.Global.Constants.ToolType.OPPOSITEVALUECONVERTOR);
 
                 // This picks the rounding mode passed to Symbol.RoundoffDecimal: "e" for currency
                 // charts and "y" for everything else. The same choice is repeated in LoadXltZones

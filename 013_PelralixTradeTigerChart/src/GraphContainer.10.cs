@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
                 float startYValue = startY;
-                float chartTop = gstate.Top;
+                float chartTop = gstate.ClientAreaTop;
                 graphArea = gstate.GraphArea;
                 // When the start anchor is below the graph area, the base line is cut at the area
                 // boundary before it is drawn.
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     float endYValue = endY;
                     graphArea = gstate.GraphArea;
-                    if (endYValue <= gstate.Top + graphArea.Height)
+                    if (endYValue <= gstate.ClientAreaTop + graphArea.Height)
                     {
                         graphArea = gstate.GraphArea;
                         // When the end anchor lies past the right edge, the line is cut at that
@@ -243,11 +243,11 @@ namespace Pelralix.TradeTiger.Chart
                     graphArea = gstate.GraphArea;
                     // Levels outside the vertical band of the graph area are skipped entirely,
                     // including their label and hover handling.
-                    if (levelY >= gstate.Top + graphArea.Height)
+                    if (levelY >= gstate.ClientAreaTop + graphArea.Height)
                     {
                         continue;
                     }
-                    if (levelY <= gstate.Top)
+                    if (levelY <= gstate.ClientAreaTop)
                     {
                         continue;
                     }
@@ -290,15 +290,15 @@ namespace Pelralix.TradeTiger.Chart
                     // graph, the circle reaches past the right edge, and the end anchor is below
                     // the top.
                     bool clippedRight = false;
-                    if (levelY >= gstate.Top)
+                    if (levelY >= gstate.ClientAreaTop)
                     {
                         graphArea = gstate.GraphArea;
-                        if (levelY <= gstate.Top + graphArea.Height)
+                        if (levelY <= gstate.ClientAreaTop + graphArea.Height)
                         {
                             graphArea = gstate.GraphArea;
                             if (endX + radiusX > graphArea.Right)
                             {
-                                if (endY > gstate.Top)
+                                if (endY > gstate.ClientAreaTop)
                                 {
                                     clippedRight = true;
                                 }
@@ -354,9 +354,9 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         if (startY > endY)
                         {
-                            if (endY < gstate.Top)
+                            if (endY < gstate.ClientAreaTop)
                             {
-                                if (levelY < gstate.Top)
+                                if (levelY < gstate.ClientAreaTop)
                                 {
                                     continue;
                                 }
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // the circle crosses the top edge, for an end anchor above the
                                     // graph. For example, with the anchor 50 px above the top and
                                     // a 100 px radius, it is about 26.6°.
-                                    double topAngle = Math.Atan((gstate.Top - endY) / radiusY) * 180d / Math.PI;
+                                    double topAngle = Math.Atan((gstate.ClientAreaTop - endY) / radiusY) * 180d / Math.PI;
                                     graphArea = gstate.GraphArea;
                                     double sideAngle = Math.Atan((graphArea.Right - endX) / radiusY) * 180d / Math.PI;
                                     arcBounds = new RectangleF(endX - radiusX, endY - radiusY, radiusX * 2f, radiusY * 2f);
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 else
                                 {
-                                    double topAngle = Math.Atan((gstate.Top - endY) / radiusY) * 180d / Math.PI;
+                                    double topAngle = Math.Atan((gstate.ClientAreaTop - endY) / radiusY) * 180d / Math.PI;
                                     arcBounds = new RectangleF(endX - radiusX, endY - radiusY, radiusX * 2f, radiusY * 2f);
                                     // A ratio outside the range Atan accepts, or a zero radius,
                                     // can give NaN. The level is skipped so DrawArc never gets a
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             float endYPosition = endY;
                             graphArea = gstate.GraphArea;
-                            if (endYPosition >= gstate.Top + graphArea.Height)
+                            if (endYPosition >= gstate.ClientAreaTop + graphArea.Height)
                             {
                                 graphArea = gstate.GraphArea;
                                 // This is how far the end anchor lies below the area's height.
@@ -440,9 +440,9 @@ namespace Pelralix.TradeTiger.Chart
                     // width.
                     SizeF labelSize = graphics.MeasureString(labelText, aui);
                     Point labelPoint = default(Point);
-                    if (levelY > gstate.Top)
+                    if (levelY > gstate.ClientAreaTop)
                     {
-                        if (levelY < gstate.Y + gstate.Height)
+                        if (levelY < gstate.Y + gstate.ClientAreaHeight)
                         {
                             if (endPoint.X > 0)
                             {
@@ -479,9 +479,9 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (arc.ShowTimeLabel)
                         {
-                            if (levelY > gstate.Top)
+                            if (levelY > gstate.ClientAreaTop)
                             {
-                                if (levelY < gstate.Y + gstate.Height)
+                                if (levelY < gstate.Y + gstate.ClientAreaHeight)
                                 {
                                     // The time label is placed to the left of the start point with
                                     // a 5 px gap.

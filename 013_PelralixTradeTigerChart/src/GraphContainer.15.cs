@@ -476,41 +476,41 @@ namespace Pelralix.TradeTiger.Chart
 			float slope = -1 * GetSlope(P1.X, P2.X, P1.Y, P2.Y);
 			if (rightExtension)
 			{
-				P2.X = ObjGraph.GraphRectangle.Right;
+				P2.X = ObjGraph.RecClientArea.Right;
 				// Casts to int drop the fraction, so clipped points fall on whole pixels.
 				P2.Y = (int)(P1.Y + slope * (P2.X - P1.X));
 				// If the extended end leaves the panel vertically, it is pulled back along the
 				// line to that edge. In the example above, with Bottom at 250, P2 becomes (250 -
 				// 200) / 0.5 + 100 = 200, giving (200, 250).
-				if (P2.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P2.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Bottom;
+					P2.Y = ObjGraph.RecClientArea.Bottom;
 					P2.X = (int)((P2.Y - P1.Y) / slope) + P1.X;
 				}
-				else if (P2.Y < ObjGraph.GraphRectangle.Top)
+				else if (P2.Y < ObjGraph.RecClientArea.Top)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Top;
+					P2.Y = ObjGraph.RecClientArea.Top;
 					P2.X = (int)((P2.Y - P1.Y) / slope) + P1.X;
 				}
-				if (P1.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P1.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Bottom;
+					P1.Y = ObjGraph.RecClientArea.Bottom;
 					P1.X = (int)((P1.Y - P2.Y) / slope) + P2.X;
 
 				}
-				else if (P1.Y < ObjGraph.GraphRectangle.Top)
+				else if (P1.Y < ObjGraph.RecClientArea.Top)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Top;
+					P1.Y = ObjGraph.RecClientArea.Top;
 					P1.X = (int)((P1.Y - P2.Y) / slope) + P2.X;
 				}
-				if (P1.X > ObjGraph.GraphRectangle.Right)
+				if (P1.X > ObjGraph.RecClientArea.Right)
 				{
-					P1.X = ObjGraph.GraphRectangle.Right;
+					P1.X = ObjGraph.RecClientArea.Right;
 					P1.Y = (int)(-(slope * (P2.X - P1.X) - P2.Y));
 				}
-				if (P2.X > ObjGraph.GraphRectangle.Right)
+				if (P2.X > ObjGraph.RecClientArea.Right)
 				{
-					P2.X = ObjGraph.GraphRectangle.Right;
+					P2.X = ObjGraph.RecClientArea.Right;
 					P1.Y = (int)(slope * (P2.X - P1.X) + P2.Y);
 				}
 
@@ -522,35 +522,35 @@ namespace Pelralix.TradeTiger.Chart
 				// The left extension starts at x = 0, not at GraphRectangle.Left.
 				P1.X = 0;
 				P1.Y = P2.Y - (int)(slope * (P2.X - P1.X));
-				if (P1.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P1.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Bottom;
+					P1.Y = ObjGraph.RecClientArea.Bottom;
 					P1.X = (int)(-((P2.Y - P1.Y) / slope)) + P2.X;
 				}
-				else if (P1.Y < ObjGraph.GraphRectangle.Top)
+				else if (P1.Y < ObjGraph.RecClientArea.Top)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Top;
+					P1.Y = ObjGraph.RecClientArea.Top;
 					P1.X = (int)(-((P2.Y - P1.Y) / slope)) + P2.X;
 				}
-				if (P2.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P2.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Bottom;
+					P2.Y = ObjGraph.RecClientArea.Bottom;
 					P2.X = (int)(-((P1.Y - P2.Y) / slope)) + P1.X;
 				}
 				else
-					if (P2.Y < ObjGraph.GraphRectangle.Top)
+					if (P2.Y < ObjGraph.RecClientArea.Top)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Top;
+					P2.Y = ObjGraph.RecClientArea.Top;
 					P2.X = (int)(-((P1.Y - P2.Y) / slope)) + P1.X;
 				}
-				if (P1.X > ObjGraph.GraphRectangle.Right)
+				if (P1.X > ObjGraph.RecClientArea.Right)
 				{
-					P1.X = ObjGraph.GraphRectangle.Right;
+					P1.X = ObjGraph.RecClientArea.Right;
 					P1.Y = (int)(-(slope * (P2.X - P1.X) - P2.Y));
 				}
-				if (P2.X > ObjGraph.GraphRectangle.Right)
+				if (P2.X > ObjGraph.RecClientArea.Right)
 				{
-					P2.X = ObjGraph.GraphRectangle.Right;
+					P2.X = ObjGraph.RecClientArea.Right;
 					P2.Y = (int)(slope * (P2.X - P1.X) + P1.Y);
 				}
 			}
@@ -558,36 +558,36 @@ namespace Pelralix.TradeTiger.Chart
 			// panel are clipped to its top, bottom or right edge.
 			if (!rightExtension && !leftExtension)
 			{
-				if (P1.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P1.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Bottom;
+					P1.Y = ObjGraph.RecClientArea.Bottom;
 					P1.X = (int)(-((P2.Y - P1.Y) / slope)) + P2.X;
 				}
 				else
-					if (P1.Y < ObjGraph.GraphRectangle.Top)
+					if (P1.Y < ObjGraph.RecClientArea.Top)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Top;
+					P1.Y = ObjGraph.RecClientArea.Top;
 					P1.X = (int)(-((P2.Y - P1.Y) / slope)) + P2.X;
 				}
-				if (P2.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P2.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Bottom;
+					P2.Y = ObjGraph.RecClientArea.Bottom;
 					P2.X = (int)(-((P1.Y - P2.Y) / slope)) + P1.X;
 				}
 				else
-					if (P2.Y < ObjGraph.GraphRectangle.Top)
+					if (P2.Y < ObjGraph.RecClientArea.Top)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Top;
+					P2.Y = ObjGraph.RecClientArea.Top;
 					P2.X = (int)(-((P1.Y - P2.Y) / slope)) + P1.X;
 				}
-				if (P1.X > ObjGraph.GraphRectangle.Right)
+				if (P1.X > ObjGraph.RecClientArea.Right)
 				{
-					P1.X = ObjGraph.GraphRectangle.Right;
+					P1.X = ObjGraph.RecClientArea.Right;
 					P1.Y = (int)(-(slope * (P2.X - P1.X) - P2.Y));
 				}
-				if (P2.X > ObjGraph.GraphRectangle.Right)
+				if (P2.X > ObjGraph.RecClientArea.Right)
 				{
-					P2.X = ObjGraph.GraphRectangle.Right;
+					P2.X = ObjGraph.RecClientArea.Right;
 					P2.Y = (int)(slope * (P2.X - P1.X) + P1.Y);
 				}
 

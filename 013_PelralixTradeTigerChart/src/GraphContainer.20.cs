@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.Chart
 
                             // Zones ending past the right edge of the price pane are skipped
                             // entirely rather than clipped.
-                            if (endX > (int)graphInstContainer["__YAXISR0__"].GraphRectangle.Width)
+                            if (endX > (int)graphInstContainer["__YAXISR0__"].RecClientArea.Width)
                                 continue;
                             //start
                             string startVal;
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Chart
                             // right edge.
                             GetZonePoints(isShowGriddedData, item, out startX, out endX, out _y, out _y2);
 
-                            if (endX > (int)graphInstContainer["__YAXISR0__"].GraphRectangle.Width)
+                            if (endX > (int)graphInstContainer["__YAXISR0__"].RecClientArea.Width)
                                 continue;
                             txtBrush.Color = ColorsHolder.GetGroupColor(ColorsHolder.GetBaseColor());
                             string startVal;
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.Chart
             // stopping at the zone's end time.
             if (inDisplayHalted)
             {
-                y = graphInstContainer["__YAXISR0__"].GraphRectangle.Width;
+                y = graphInstContainer["__YAXISR0__"].RecClientArea.Width;
             }
 
             x2 = GetYPos(item.High, "__YAXISR0__");
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger.Chart
                             // drawn.
                             if (priceYPos < selectedStudy.ChartBoundsRect.Bottom + selectedStudy.ChartBoundsRect.Height && priceYPos > selectedStudy.ChartBoundsRect.Y)
                             {
-                                if (ptStart.X < selectedStudy.GraphRectangle.Width)
+                                if (ptStart.X < selectedStudy.RecClientArea.Width)
                                 {
                                     dc.DrawLine(aql, ptStart.X, priceYPos, ItemWidth * Divider, priceYPos); //HorizontalLine goes from ypos to retrace at the right side
                                 }
@@ -526,7 +526,7 @@ namespace Pelralix.TradeTiger.Chart
                             GetBSEZonePoints(isShowHalted, item, out startX, out endX, out _y, out _y2);
 
                             // BSE zones ending past the right edge of the price pane are skipped.
-                            if (endX > (int)graphInstContainer["__YAXISR0__"].GraphRectangle.Width)
+                            if (endX > (int)graphInstContainer["__YAXISR0__"].RecClientArea.Width)
                                 continue;
                             //start
                             string startVal;

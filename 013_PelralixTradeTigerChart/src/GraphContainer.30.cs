@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.Chart
                         // are skipped, so they never get an extended ray.
                         if (Price >= objGraph.VolumeTop + objGraph.VolumeHeight)
                             continue;
-                        if (Price <= objGraph.GraphTop)
+                        if (Price <= objGraph.ClientAreaTop)
                             continue;
 
                         PointF p2 = PointF.Empty;

@@ -380,15 +380,15 @@ namespace Pelralix.TradeTiger.Chart
                     return -99999f;
                 }
 
-                if (index < this.graphData.StartIndex)
+                if (index < this.graphData.StartRecord)
                 {
                     // This branch is the same formula as the one below, written from the other
                     // side of StartIndex, so bars off the left edge keep even spacing.
-                    return this.Left - ((this.graphData.StartIndex - index) * atl) + (atl / 2);
+                    return this.Left - ((this.graphData.StartRecord - index) * atl) + (atl / 2);
                 }
                 else
                 {
-                    return this.Left + ((index - (this.graphData.StartIndex) + 1) * atl) - (atl / 2);
+                    return this.Left + ((index - (this.graphData.StartRecord) + 1) * atl) - (atl / 2);
                 }
 
             }
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.Chart
                     lTParam = ((lower - upper) / (hVal - lVal));
                     // A value equal to the low maps straight to the bottom. This skips multiplying
                     // zero by a possibly infinite scale.
-                    return grph.Top + grph.Height - ((act - lVal) == 0 ? 0 : (act - lVal) * lTParam);
+                    return grph.ClientAreaTop + grph.ClientAreaHeight - ((act - lVal) == 0 ? 0 : (act - lVal) * lTParam);
                 }
                 return 0;
             }
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.Chart
 
 
                     lTParam = ((lower - upper) / (hVal - lVal));
-                    act = ((graph.Top + graph.Height) - y) / lTParam + lVal;
+                    act = ((graph.ClientAreaTop + graph.ClientAreaHeight) - y) / lTParam + lVal;
 
                     return (float)Math.Exp((act));
                 }
@@ -569,8 +569,8 @@ namespace Pelralix.TradeTiger.Chart
                     // The linear branch scales by the full graph Height, not by GraphBottom -
                     // ClientRectangle.Top. Example: Top=0, Height=200, low=100, high=200, y=100
                     // gives (200-100)/2 + 100 = 150.
-                    lTParam = graph.Height / (graph.DataHighValue - graph.DataLowValue);
-                    act = ((graph.Top + graph.Height) - y) / lTParam + graph.DataLowValue;
+                    lTParam = graph.ClientAreaHeight / (graph.DataHighValue - graph.DataLowValue);
+                    act = ((graph.ClientAreaTop + graph.ClientAreaHeight) - y) / lTParam + graph.DataLowValue;
                     return act;
                 }
 
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                int barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartIndex;
+                int barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartRecord;
                 if (barIndex > 0)
                 {
                     // An unknown or missing sub-graph name is replaced with the candle graph's
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     if (this.SubGraphName == null || this.SubGraphName == "Candle" || this.SubGraphName == "Renko" || this.SubGraphName == "Kagi")
                     {
-                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartIndex;
+                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartRecord;
                         barIndex = barIndex < 0 ? 0 : barIndex;
 
                         if (this.graphGeneralInfo != null)
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         HeikinAshi Ha = graphInstContainer[GetGraphByName("Candle").Name].Tag as HeikinAshi;
 
-                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartIndex;
+                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartRecord;
                         barIndex = barIndex < 0 ? 0 : barIndex;
                         if (this.graphGeneralInfo != null && Ha != null)
                         {
@@ -641,7 +641,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         IStudy ownStudy = (IStudy)graphInstContainer[this.SubGraphName].Tag;
 
-                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartIndex;
+                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartRecord;
                         barIndex = barIndex < 0 ? 0 : barIndex;
                         if ((ownStudy.DrawableOutput.Count) > 0)
                         {
@@ -676,7 +676,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                int barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartIndex;
+                int barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartRecord;
                 if (barIndex > 0)
                 {
                     if (this.SubGraphName == null || !graphInstContainer.ContainsKey(this.SubGraphName))
@@ -685,7 +685,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     if (this.SubGraphName == null || this.SubGraphName == "Candle" || this.SubGraphName == "Renko" || this.SubGraphName == "Kagi")
                     {
-                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartIndex;
+                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartRecord;
                         barIndex = barIndex < 0 ? 0 : barIndex;
 
 
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger.Chart
                     else if (this.ChartType == WinFormChartConstant.ChartType.HeikinAshi)
                     {
                         object HA = graphInstContainer[GetGraphByName("Candle").Name].Tag;
-                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartIndex;
+                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartRecord;
                         barIndex = barIndex < 0 ? 0 : barIndex;
                         // Heikin-Ashi is not clamped in this method, so an index past the last bar
                         // can be returned.
@@ -709,7 +709,7 @@ namespace Pelralix.TradeTiger.Chart
                     else if (this.ChartType == WinFormChartConstant.ChartType.RenkoChart)
                     {
                         RenkoChart renkoChart = graphInstContainer[GetGraphByName("Candle").Name].Tag as RenkoChart;
-                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartIndex;
+                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartRecord;
                         barIndex = barIndex < 0 ? 0 : barIndex;
                         if (renkoChart != null)
                         {
@@ -747,7 +747,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         IStudy ownStudy = (IStudy)graphInstContainer[this.SubGraphName].Tag;
 
-                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartIndex;
+                        barIndex = (int)Math.Floor((x - (this.Left)) / (atl)) + graphData.StartRecord;
                         barIndex = barIndex < 0 ? 0 : barIndex;
                         if ((ownStudy.DrawableOutput.Count) > 0)
                         {

@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.Chart
                                 (graphDesigner.graphType == WinFormChartConstant.GraphType.RenkoChart) ||
                                 (graphDesigner.graphType == WinFormChartConstant.GraphType.HeikinAshi))
                             {
-                                height = (int)(graphDesigner.GraphAreaHeight);
+                                height = (int)(graphDesigner.ClientAreaHeight);
                                 // When future price data exists, the strip is centred one bar
                                 // before the index of the first future point in lstPriceDataFut.
                                 // Otherwise it is centred on the newest bar in ChartBaseData.
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // plus 3 pixels so the line end and its pen width are
                                     // included.
                                     width = x2 - x + 3;
-                                    height = (int) graphDesigner.GraphAreaHeight;
+                                    height = (int) graphDesigner.ClientAreaHeight;
                                     rectArea = new Rectangle(x, y, width, height);
                                     Invalidate(rectArea);
                                 }
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.Chart
                                     case WinFormChartConstant.GraphType.PutCallRatio:
                                     case WinFormChartConstant.GraphType.DeliveryPercentage:
                                     case WinFormChartConstant.GraphType.DeliveryQuantity:
-                                        height = (int) (GI.GraphAreaHeight);
+                                        height = (int) (GI.ClientAreaHeight);
                                         x = (int) GetX(ChartBaseData.Count - 1) -
                                             (CreateGraphics().LabelSize(WidthFinderString).Width/2);
                                         y = (int) (GI.GraphAreaBottom) + GI.recClientAreaLabel.Y;
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.Chart
                                             // The top 20 pixels of each sub-graph are left out: y
                                             // starts 20 below GraphAreaBottom and the height is
                                             // reduced by the same 20.
-                                            height = (int) GI.GraphAreaHeight - 20;
+                                            height = (int) GI.ClientAreaHeight - 20;
                                             rectArea = new Rectangle(x, y, width, height);
                                             Invalidate(rectArea);
                                         }
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 width = x - x2;
                                             }
                                             width += 5;
-                                            height = (int) GI.GraphAreaHeight - 20;
+                                            height = (int) GI.ClientAreaHeight - 20;
                                             rectArea = new Rectangle(x, y, width, height);
                                             Invalidate(rectArea);
                                         }
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 width = x - x2;
                                             }
                                             width += 5;
-                                            height = (int) GI.GraphAreaHeight - 20;
+                                            height = (int) GI.ClientAreaHeight - 20;
                                             rectArea = new Rectangle(x, y, width, height);
                                             Invalidate(rectArea);
                                         }
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Chart
                             // because its newest bar depends on the previous bar's values.
                             if (graphDesigner.graphType == WinFormChartConstant.GraphType.HeikinAshi)
                             {
-                                height = (int) graphDesigner.GraphAreaHeight;
+                                height = (int) graphDesigner.ClientAreaHeight;
                                 x = (int) GetX(ChartBaseData.Count - 1) -
                                     (CreateGraphics().LabelSize(WidthFinderString).Width/2);
                                 y = (int) graphDesigner.GraphAreaBottom + graphDesigner.recClientAreaLabel.Y;
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         width = x - x2;
                                     }
-                                    height = (int) graphDesigner.GraphAreaHeight;
+                                    height = (int) graphDesigner.ClientAreaHeight;
                                     // The segment strip is widened by 3 pixels on the left and 1
                                     // on the right. Its height is the full graph area, not just
                                     // the gap between the two closes.
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.Chart
                                     case WinFormChartConstant.GraphType.PutCallRatio:
                                     case WinFormChartConstant.GraphType.DeliveryPercentage:
                                     case WinFormChartConstant.GraphType.DeliveryQuantity:
-                                        height = (int) (GI.GraphAreaHeight);
+                                        height = (int) (GI.ClientAreaHeight);
                                         x = (int) GetX(ChartBaseData.Count - 1) -
                                             (CreateGraphics().LabelSize(WidthFinderString).Width/2);
                                         y = (int) (GI.GraphAreaBottom) + GI.recClientAreaLabel.Y;
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 width = x - x2;
                                             }
-                                            height = (int) GI.GraphAreaHeight - 20;
+                                            height = (int) GI.ClientAreaHeight - 20;
                                             rectArea = new Rectangle(x, y, width, height);
                                             Invalidate(rectArea);
                                         }
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 width = x - x2;
                                             }
-                                            height = (int) GI.GraphAreaHeight - 20;
+                                            height = (int) GI.ClientAreaHeight - 20;
                                             rectArea = new Rectangle(x, y, width, height);
                                             Invalidate(rectArea);
                                         }

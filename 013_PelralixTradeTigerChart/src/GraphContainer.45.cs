@@ -259,9 +259,9 @@ namespace Pelralix.TradeTiger.Chart
                                 // receives nothing.
                                 if (std.Result[std.Study].Count > iListLocation)
                                 {
-                                    std.Result[std.Type][iListLocation].GraphLocation = iListLocation;
-                                    std.Result[std.Type][iListLocation].Type = Constants.INDICATOR_OPENINT;
-                                    std.Result[std.Type][iListLocation].ResultValue = Convert.ToSingle(val.iOpenInterest);
+                                    std.Result[std.Study][iListLocation].GraphLocation = iListLocation;
+                                    std.Result[std.Study][iListLocation].Type = Constants.INDICATOR_OPENINT;
+                                    std.Result[std.Study][iListLocation].ResultValue = Convert.ToSingle(val.iOpenInterest);
                                 }
                             }
                             // The visible window covers StartRange.Location to StartRange.Location
@@ -316,9 +316,9 @@ namespace Pelralix.TradeTiger.Chart
                         // must already have an entry at GraphData.Count - 1. Otherwise the indexer
                         // throws and the catch below logs it.
                         int iListLocation = this.RealTimeGraph.Graph.GraphData.Count - 1;
-                        std.Result[std.Type][iListLocation].GraphLocation = iListLocation;
-                        std.Result[std.Type][iListLocation].Type = Constants.GDDES_INDICATOR_PCR;
-                        std.Result[std.Type][iListLocation].ResultValue = val;
+                        std.Result[std.Study][iListLocation].GraphLocation = iListLocation;
+                        std.Result[std.Study][iListLocation].Type = Constants.GDDES_INDICATOR_PCR;
+                        std.Result[std.Study][iListLocation].ResultValue = val;
                     }
                 }
             }
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (std != null)
                 {
-                    if (std.Type == Constants.INDICATOR_OPENINT && val != null)
+                    if (std.Study == Constants.INDICATOR_OPENINT && val != null)
                     {
                         int iListLocation = 0;
                         // Maps the exchange clock, as HHmm, to the exchange's local session time.
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             else
                             {
-                                std.Result[std.Type].Add(new ResultData(iListLocation, Constants.INDICATOR_OPENINT, (float)Convert.ToDouble(val.OpenInterest), false, 0));
+                                std.Result[std.Study].Add(new ResultData(iListLocation, Constants.INDICATOR_OPENINT, (float)Convert.ToDouble(val.OpenInterest), false, 0));
                             }
 
                         }
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                             // The range check reads Result[Type], but the writes below use
                             // Result[StudyType]. Both keys must be present for an update to apply.
-                            if (iListLocation >= 0 && std.Result.ContainsKey(std.Type) && iListLocation < std.Result[std.Type].Count)
+                            if (iListLocation >= 0 && std.Result.ContainsKey(std.Study) && iListLocation < std.Result[std.Study].Count)
                             {
                                 std.Result[std.Study][iListLocation].GraphLocation = iListLocation;
                                 std.Result[std.Study][iListLocation].Type = Constants.INDICATOR_OPENINT;
@@ -432,11 +432,11 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else if (iListLocation >= 0)
                         {
-                            if (iListLocation < std.Result[std.Type].Count)
+                            if (iListLocation < std.Result[std.Study].Count)
                             {
-                                std.Result[std.Type][iListLocation].GraphLocation = iListLocation;
-                                std.Result[std.Type][iListLocation].Type = Constants.INDICATOR_OPENINT;
-                                std.Result[std.Type][iListLocation].ResultValue = (float)Convert.ToDouble(val.OpenInterest);
+                                std.Result[std.Study][iListLocation].GraphLocation = iListLocation;
+                                std.Result[std.Study][iListLocation].Type = Constants.INDICATOR_OPENINT;
+                                std.Result[std.Study][iListLocation].ResultValue = (float)Convert.ToDouble(val.OpenInterest);
                             }
                         }
                     }

@@ -64,10 +64,10 @@ namespace Pelralix.TradeTiger.Chart
         // Only the calendar date is kept, so the time of day is dropped. Volume takes the traded
         // value without scaling.
         graphDataItem.date = pivotLevel.TradeDateTime.Date.ToChartDate();
-        graphDataItem.open = this.ScalePrice(pivotLevel.open, this.GraphKey.Segment);
-        graphDataItem.high = this.ScalePrice(pivotLevel.high, this.GraphKey.Segment);
-        graphDataItem.low = this.ScalePrice(pivotLevel.low, this.GraphKey.Segment);
-        graphDataItem.close = this.ScalePrice(pivotLevel.close, this.GraphKey.Segment);
+        graphDataItem.Open = this.ScalePrice(pivotLevel.open, this.GraphKey.Segment);
+        graphDataItem.High = this.ScalePrice(pivotLevel.high, this.GraphKey.Segment);
+        graphDataItem.Low = this.ScalePrice(pivotLevel.low, this.GraphKey.Segment);
+        graphDataItem.Close = this.ScalePrice(pivotLevel.close, this.GraphKey.Segment);
         graphDataItem.volume = pivotLevel.tradedValue;
       }
       catch (Exception ex) {
@@ -207,14 +207,14 @@ namespace Pelralix.TradeTiger.Chart
                     // Each flag is reset whenever its check runs or is turned off, so a value left
                     // over from an earlier pass is never shown.
                     zoneRectangleNew.HasBoringCandles = false;
-                    if (this.ChartBaseData[i].open > this.ChartBaseData[i].close && this.ChartBaseData[i].open > zoneRectangleNew.TopPrice) {
+                    if (this.ChartBaseData[i].Open > this.ChartBaseData[i].Close && this.ChartBaseData[i].Open > zoneRectangleNew.TopPrice) {
                       // A demand zone has basing candles only when the first bearish bar opening
                       // above TopPrice is boring and the bar right after it is also bearish, opens
                       // above TopPrice and is boring. The break stops the scan at that first such
                       // bar, so a later pair is never looked at. Close and open are passed in
                       // swapped order, which makes no difference because only the absolute body
                       // size is used.
-                      zoneRectangleNew.HasBoringCandles = this.IsBoringCandleForXLTZoneMarker(this.ChartBaseData[i].close, this.ChartBaseData[i].high, this.ChartBaseData[i].low, this.ChartBaseData[i].open) && i + 1 < this.ChartBaseData.Count && i + 1 >= startIndex && this.ChartBaseData[i + 1].open > this.ChartBaseData[i + 1].close && this.ChartBaseData[i + 1].open > zoneRectangleNew.TopPrice && this.IsBoringCandleForXLTZoneMarker(this.ChartBaseData[i + 1].close, this.ChartBaseData[i + 1].high, this.ChartBaseData[i + 1].low, this.ChartBaseData[i + 1].open);
+                      zoneRectangleNew.HasBoringCandles = this.IsBoringCandleForXLTZoneMarker(this.ChartBaseData[i].Close, this.ChartBaseData[i].High, this.ChartBaseData[i].Low, this.ChartBaseData[i].Open) && i + 1 < this.ChartBaseData.Count && i + 1 >= startIndex && this.ChartBaseData[i + 1].Open > this.ChartBaseData[i + 1].Close && this.ChartBaseData[i + 1].Open > zoneRectangleNew.TopPrice && this.IsBoringCandleForXLTZoneMarker(this.ChartBaseData[i + 1].Close, this.ChartBaseData[i + 1].High, this.ChartBaseData[i + 1].Low, this.ChartBaseData[i + 1].Open);
                       break;
                     }
                   }
@@ -274,11 +274,11 @@ namespace Pelralix.TradeTiger.Chart
                 if (xltZoneMarker.CheckBoringCandles) {
                   for (int i = startIndex; i < this.ChartBaseData.Count; ++i) {
                     zoneRectangleNew.HasBoringCandles = false;
-                    if (this.ChartBaseData[i].open < this.ChartBaseData[i].close && this.ChartBaseData[i].open < zoneRectangleNew.BottomPrice) {
+                    if (this.ChartBaseData[i].Open < this.ChartBaseData[i].Close && this.ChartBaseData[i].Open < zoneRectangleNew.BottomPrice) {
                       // This mirrors the demand case: the first bullish bar opening below
                       // BottomPrice must be boring, and so must the bullish bar right after it
                       // that also opens below BottomPrice.
-                      zoneRectangleNew.HasBoringCandles = this.IsBoringCandleForXLTZoneMarker(this.ChartBaseData[i].close, this.ChartBaseData[i].high, this.ChartBaseData[i].low, this.ChartBaseData[i].open) && i + 1 < this.ChartBaseData.Count && i + 1 >= startIndex && this.ChartBaseData[i + 1].open < this.ChartBaseData[i + 1].close && this.ChartBaseData[i + 1].open < zoneRectangleNew.BottomPrice && this.IsBoringCandleForXLTZoneMarker(this.ChartBaseData[i + 1].close, this.ChartBaseData[i + 1].high, this.ChartBaseData[i + 1].low, this.ChartBaseData[i + 1].open);
+                      zoneRectangleNew.HasBoringCandles = this.IsBoringCandleForXLTZoneMarker(this.ChartBaseData[i].Close, this.ChartBaseData[i].High, this.ChartBaseData[i].Low, this.ChartBaseData[i].Open) && i + 1 < this.ChartBaseData.Count && i + 1 >= startIndex && this.ChartBaseData[i + 1].Open < this.ChartBaseData[i + 1].Close && this.ChartBaseData[i + 1].Open < zoneRectangleNew.BottomPrice && this.IsBoringCandleForXLTZoneMarker(this.ChartBaseData[i + 1].Close, this.ChartBaseData[i + 1].High, this.ChartBaseData[i + 1].Low, this.ChartBaseData[i + 1].Open);
                       break;
                     }
                   }
@@ -324,13 +324,13 @@ namespace Pelralix.TradeTiger.Chart
                   for (int i = startIndex; i < this.ChartBaseData.Count; ++i) {
                     // For a demand zone, a candle counts when its open, close and low all lie
                     // inside the zone. For a supply zone the high is used instead of the low.
-                    if (this.IsNonOverlappedCandleForXLTZoneMarker(this.ChartBaseData[i].close, this.ChartBaseData[i].high, this.ChartBaseData[i].low, this.ChartBaseData[i].open) && this.ChartBaseData[i].close <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].close >= zoneRectangleNew.BottomPrice && this.ChartBaseData[i].low <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].low >= zoneRectangleNew.BottomPrice && this.ChartBaseData[i].open <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].open >= zoneRectangleNew.BottomPrice)
+                    if (this.IsNonOverlappedCandleForXLTZoneMarker(this.ChartBaseData[i].Close, this.ChartBaseData[i].High, this.ChartBaseData[i].Low, this.ChartBaseData[i].Open) && this.ChartBaseData[i].Close <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].Close >= zoneRectangleNew.BottomPrice && this.ChartBaseData[i].Low <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].Low >= zoneRectangleNew.BottomPrice && this.ChartBaseData[i].Open <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].Open >= zoneRectangleNew.BottomPrice)
                       ++candleCount;
                   }
                 }
                 else {
                   for (int i = startIndex; i < this.ChartBaseData.Count; ++i) {
-                    if (this.IsNonOverlappedCandleForXLTZoneMarker(this.ChartBaseData[i].close, this.ChartBaseData[i].high, this.ChartBaseData[i].low, this.ChartBaseData[i].open) && this.ChartBaseData[i].close <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].close >= zoneRectangleNew.BottomPrice && this.ChartBaseData[i].high <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].high >= zoneRectangleNew.BottomPrice && this.ChartBaseData[i].open <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].open >= zoneRectangleNew.BottomPrice)
+                    if (this.IsNonOverlappedCandleForXLTZoneMarker(this.ChartBaseData[i].Close, this.ChartBaseData[i].High, this.ChartBaseData[i].Low, this.ChartBaseData[i].Open) && this.ChartBaseData[i].Close <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].Close >= zoneRectangleNew.BottomPrice && this.ChartBaseData[i].High <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].High >= zoneRectangleNew.BottomPrice && this.ChartBaseData[i].Open <= zoneRectangleNew.TopPrice && this.ChartBaseData[i].Open >= zoneRectangleNew.BottomPrice)
                       ++candleCount;
                   }
                 }
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.Chart
                   // The zone is left at the first bar that opens beyond it: above TopPrice for
                   // demand, below BottomPrice for supply. Retests are looked for only from the bar
                   // after that one.
-                  if (zoneRectangleNew.Type == Constants.ToolType.DemandZone && zoneRectangleNew.TopPrice < this.ChartBaseData[i].open || zoneRectangleNew.Type == Constants.ToolType.SupplyZone && zoneRectangleNew.BottomPrice > this.ChartBaseData[i].open) {
+                  if (zoneRectangleNew.Type == Constants.ToolType.DemandZone && zoneRectangleNew.TopPrice < this.ChartBaseData[i].Open || zoneRectangleNew.Type == Constants.ToolType.SupplyZone && zoneRectangleNew.BottomPrice > this.ChartBaseData[i].Open) {
                     exitIndex = i + 1;
                     break;
                   }
@@ -361,11 +361,11 @@ namespace Pelralix.TradeTiger.Chart
                   for (int i = exitIndex; i < this.ChartBaseData.Count; ++i) {
                     // A retest is any later bar that reaches back into the zone. One retest is
                     // enough to make the zone not fresh.
-                    if (this.ChartBaseData[i].low <= zoneRectangleNew.TopPrice && zoneRectangleNew.Type == Constants.ToolType.DemandZone) {
+                    if (this.ChartBaseData[i].Low <= zoneRectangleNew.TopPrice && zoneRectangleNew.Type == Constants.ToolType.DemandZone) {
                       ++retestCount;
                       break;
                     }
-                    if (this.ChartBaseData[i].high >= zoneRectangleNew.BottomPrice && zoneRectangleNew.Type == Constants.ToolType.SupplyZone) {
+                    if (this.ChartBaseData[i].High >= zoneRectangleNew.BottomPrice && zoneRectangleNew.Type == Constants.ToolType.SupplyZone) {
                       ++retestCount;
                       break;
                     }
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.Chart
         // exception is raised.
         if (zone.Type == Constants.ToolType.SupplyZone) {
           while (barIndex < this.ChartBaseData.Count) {
-            if (this.ChartBaseData[barIndex].high > zone.TopPrice) {
+            if (this.ChartBaseData[barIndex].High > zone.TopPrice) {
               ++count;
               break;
             }
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.Chart
         }
         else {
           while (barIndex < this.ChartBaseData.Count) {
-            if (this.ChartBaseData[barIndex].low < zone.BottomPrice) {
+            if (this.ChartBaseData[barIndex].Low < zone.BottomPrice) {
               ++count;
               break;
             }

@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.Chart
                         // side edge, or both lie below or both lie above the plot.
                         if (!startInChart && !endInChart)
                         {
-                            if (x1 < graphDesigner.Left && y1 < graphDesigner.Left ||
+                            if (x1 < graphDesigner.ClientAreaLeft && y1 < graphDesigner.ClientAreaLeft ||
                                 x1 > graphDesigner.Right && y1 > graphDesigner.Right)
                                 return;
 
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // Only the end is inside. The start is moved to where the line crosses
                             // the chart edge when it lies below the plot or left of it.
-                            if (startY > graphDesigner.TopOffset + graphDesigner.LowerBound || x1 < graphDesigner.Left)
+                            if (startY > graphDesigner.TopOffset + graphDesigner.LowerBound || x1 < graphDesigner.ClientAreaLeft)
                                 startEdge = GetBoundaryPoint(graphDesigner, new PointF(y1, endY), new PointF(x1, startY), slope, false, false);
                             else
                                 startEdge = new PointF(x1, startY);
@@ -454,8 +454,8 @@ namespace Pelralix.TradeTiger.Chart
 
                             if (startY > graphDesigner.TopOffset + graphDesigner.LowerBound)
                             {
-                                if (x1 < graphDesigner.Left)
-                                    g.FillRectangle(foreBrush, graphDesigner.Left, endY, y1 - graphDesigner.Left, graphDesigner.LowerBound - endY);
+                                if (x1 < graphDesigner.ClientAreaLeft)
+                                    g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, endY, y1 - graphDesigner.ClientAreaLeft, graphDesigner.LowerBound - endY);
                                 else
                                     g.FillRectangle(foreBrush, x1, endY, y1 - x1, graphDesigner.LowerBound - endY);
                             }
@@ -518,16 +518,16 @@ namespace Pelralix.TradeTiger.Chart
 
                             if (startY < graphDesigner.UpperBound)
                             {
-                                if (x1 < graphDesigner.Left)
-                                    g.FillRectangle(foreBrush, graphDesigner.Left, graphDesigner.UpperBound,
-                                        Math.Abs(graphDesigner.Left - y1), Math.Abs(endY - graphDesigner.UpperBound));
+                                if (x1 < graphDesigner.ClientAreaLeft)
+                                    g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, graphDesigner.UpperBound,
+                                        Math.Abs(graphDesigner.ClientAreaLeft - y1), Math.Abs(endY - graphDesigner.UpperBound));
                                 else
                                     g.FillRectangle(foreBrush, x1, graphDesigner.UpperBound,
                                         Math.Abs(x1 - y1), Math.Abs(endY - graphDesigner.UpperBound));
                             }
                             else
                             {
-                                g.FillRectangle(foreBrush, graphDesigner.Left, startY, Math.Abs(graphDesigner.Left - y1), Math.Abs(endY - startY));
+                                g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, startY, Math.Abs(graphDesigner.ClientAreaLeft - y1), Math.Abs(endY - startY));
                             }
 
                             DrawToolLabel(g, graphDesigner, GetPriceLabel(measureTool.EndPrice, strMeasureToolOutTimed),
@@ -551,22 +551,22 @@ namespace Pelralix.TradeTiger.Chart
                         if (startY > graphDesigner.LowerBound || x1 > graphDesigner.Right)
                             startEdge = GetBoundaryPoint(graphDesigner, new PointF(y1, endY), new PointF(x1, startY), slope, true, false);
 
-                        if (endY < graphDesigner.UpperBound || y1 < graphDesigner.Left)
+                        if (endY < graphDesigner.UpperBound || y1 < graphDesigner.ClientAreaLeft)
                             endEdge = GetBoundaryPoint(graphDesigner, new PointF(y1, endY), new PointF(x1, startY), slope, false, true);
 
-                        if (x1 < graphDesigner.Left && y1 < graphDesigner.Left ||
+                        if (x1 < graphDesigner.ClientAreaLeft && y1 < graphDesigner.ClientAreaLeft ||
                             x1 > graphDesigner.Right && y1 > graphDesigner.Right)
                             return;
 
                         // The values are passed to Rectangle in the order y, x, width, height
                         // instead of x, y, width, height; IsInside is given this rectangle.
-                        Rectangle bounds = new Rectangle((int)graphDesigner.UpperBound, (int)graphDesigner.Left,
+                        Rectangle bounds = new Rectangle((int)graphDesigner.UpperBound, (int)graphDesigner.ClientAreaLeft,
                             (int)graphDesigner.Right, (int)graphDesigner.LowerBound);
 
                         if (IsInside(bounds, startEdge.X, startEdge.Y) && IsInside(bounds, endEdge.X, endEdge.Y))
                             g.DrawLine(foreLinePen, startEdge, endEdge);
 
-                        if (y1 < graphDesigner.Left && endY < graphDesigner.LowerBound)
+                        if (y1 < graphDesigner.ClientAreaLeft && endY < graphDesigner.LowerBound)
                         {
                             if (x1 > graphDesigner.Right)
                             {
@@ -574,28 +574,28 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     if (startY > graphDesigner.UpperBound && startY < graphDesigner.LowerBound)
                                     {
-                                        g.FillRectangle(foreBrush, (int)graphDesigner.Left, endY, (int)graphDesigner.Right,
+                                        g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, (int)graphDesigner.Right,
                                             Math.Abs(startY - endY));
                                         return;
                                     }
 
-                                    g.FillRectangle(foreBrush, (int)graphDesigner.Left, endY, (int)graphDesigner.Right,
+                                    g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, (int)graphDesigner.Right,
                                         Math.Abs(graphDesigner.LowerBound - endY));
                                     return;
                                 }
 
-                                g.FillRectangle(foreBrush, graphDesigner.Left, graphDesigner.UpperBound, y1 - graphDesigner.Left, startY - endY);
+                                g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, graphDesigner.UpperBound, y1 - graphDesigner.ClientAreaLeft, startY - endY);
                                 return;
                             }
 
                             if (startY > graphDesigner.LowerBound)
                             {
-                                g.FillRectangle(foreBrush, graphDesigner.Left, endY, Math.Abs(x1 - graphDesigner.Left),
+                                g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, endY, Math.Abs(x1 - graphDesigner.ClientAreaLeft),
                                     Math.Abs(graphDesigner.LowerBound - endY));
                                 return;
                             }
 
-                            g.FillRectangle(foreBrush, (int)graphDesigner.Left, endY, Math.Abs(x1 - graphDesigner.Left),
+                            g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, Math.Abs(x1 - graphDesigner.ClientAreaLeft),
                                 Math.Abs(startY - graphDesigner.UpperBound));
                             return;
                         }
@@ -603,12 +603,12 @@ namespace Pelralix.TradeTiger.Chart
                         // Past this point only the case with the end left of the chart and the
                         // start below the plot is still filled; every other case draws only the
                         // line.
-                        if (!(y1 < graphDesigner.Left) || !(startY > graphDesigner.LowerBound))
+                        if (!(y1 < graphDesigner.ClientAreaLeft) || !(startY > graphDesigner.LowerBound))
                             return;
 
                         if (x1 > graphDesigner.Right)
                         {
-                            g.FillRectangle(foreBrush, (int)graphDesigner.Left, endY, (int)graphDesigner.Right,
+                            g.FillRectangle(foreBrush, (int)graphDesigner.ClientAreaLeft, endY, (int)graphDesigner.Right,
                                 Math.Abs(graphDesigner.LowerBound - endY));
                             return;
                         }
@@ -619,16 +619,16 @@ namespace Pelralix.TradeTiger.Chart
 
                     if (startInChart)
                     {
-                        if (endY < graphDesigner.UpperBound || y1 < graphDesigner.Left)
+                        if (endY < graphDesigner.UpperBound || y1 < graphDesigner.ClientAreaLeft)
                             endEdge = GetBoundaryPoint(graphDesigner, new PointF(y1, endY), new PointF(x1, startY), slope, false, true);
 
                         g.DrawLine(foreLinePen, new Point((int)x1, startY), endEdge);
 
                         if (endY < graphDesigner.UpperBound)
                         {
-                            if (y1 < graphDesigner.Left)
-                                g.FillRectangle(foreBrush, graphDesigner.Left, graphDesigner.UpperBound,
-                                    Math.Abs(graphDesigner.Left - x1), startY - graphDesigner.UpperBound);
+                            if (y1 < graphDesigner.ClientAreaLeft)
+                                g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, graphDesigner.UpperBound,
+                                    Math.Abs(graphDesigner.ClientAreaLeft - x1), startY - graphDesigner.UpperBound);
                             else
                                 g.FillRectangle(foreBrush, y1, graphDesigner.UpperBound, Math.Abs(y1 - x1), startY - graphDesigner.UpperBound);
                         }
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            g.FillRectangle(foreBrush, graphDesigner.Left, endY, x1 - graphDesigner.Left, startY - endY);
+                            g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, endY, x1 - graphDesigner.ClientAreaLeft, startY - endY);
                         }
 
                         DrawToolLabel(g, graphDesigner, GetPriceLabel(measureTool.StartPrice, strMeasureToolInTimed),
@@ -714,16 +714,16 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (startY < graphDesigner.UpperBound)
                         {
-                            if (x1 < graphDesigner.Left)
-                                g.FillRectangle(foreBrush, graphDesigner.Left, graphDesigner.UpperBound,
-                                    Math.Abs(graphDesigner.Left - y1), Math.Abs(endY - graphDesigner.UpperBound));
+                            if (x1 < graphDesigner.ClientAreaLeft)
+                                g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, graphDesigner.UpperBound,
+                                    Math.Abs(graphDesigner.ClientAreaLeft - y1), Math.Abs(endY - graphDesigner.UpperBound));
                             else
                                 g.FillRectangle(foreBrush, y1, graphDesigner.UpperBound,
                                     Math.Abs(x1 - y1), Math.Abs(endY - graphDesigner.UpperBound));
                         }
                         else
                         {
-                            g.FillRectangle(foreBrush, graphDesigner.Left, startY, Math.Abs(graphDesigner.Left - y1), Math.Abs(endY - startY));
+                            g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, startY, Math.Abs(graphDesigner.ClientAreaLeft - y1), Math.Abs(endY - startY));
                         }
 
                         DrawToolLabel(g, graphDesigner, GetPriceLabel(measureTool.EndPrice, strMeasureToolOutTimed),
@@ -764,21 +764,21 @@ namespace Pelralix.TradeTiger.Chart
             PointF startEdge = PointF.Empty;
             PointF endEdge = PointF.Empty;
 
-            if (startY < graphDesigner.UpperBound || x1 < graphDesigner.Left)
+            if (startY < graphDesigner.UpperBound || x1 < graphDesigner.ClientAreaLeft)
                 startEdge = GetBoundaryPoint(graphDesigner, new PointF(x1, startY), new PointF(y1, endY), slope, false, true);
 
             if (endY < graphDesigner.LowerBound || y1 > graphDesigner.Right)
                 endEdge = GetBoundaryPoint(graphDesigner, new PointF(x1, startY), new PointF(y1, endY), slope, true, false);
 
             // Nothing is drawn when both ends lie beyond the same side edge.
-            if (x1 < graphDesigner.Left && y1 < graphDesigner.Left ||
+            if (x1 < graphDesigner.ClientAreaLeft && y1 < graphDesigner.ClientAreaLeft ||
                 x1 > graphDesigner.Right && y1 > graphDesigner.Right)
                 return;
 
             g.DrawLine(foreLinePen, startEdge, endEdge);
 
             // Start left of the chart and inside the plot's height.
-            if (x1 < graphDesigner.Left && startY < graphDesigner.LowerBound && startY > graphDesigner.UpperBound)
+            if (x1 < graphDesigner.ClientAreaLeft && startY < graphDesigner.LowerBound && startY > graphDesigner.UpperBound)
             {
                 if (y1 > graphDesigner.Right)
                 {
@@ -788,22 +788,22 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         g.DrawLines(foreLinePen, new Point[]
                         {
-                            new Point((int)graphDesigner.Left, endY), new Point((int)graphDesigner.Right, endY)
+                            new Point((int)graphDesigner.ClientAreaLeft, endY), new Point((int)graphDesigner.Right, endY)
                         });
                         g.DrawLines(foreLinePen, new Point[]
                         {
-                            new Point((int)graphDesigner.Left, startY), new Point((int)graphDesigner.Right, startY)
+                            new Point((int)graphDesigner.ClientAreaLeft, startY), new Point((int)graphDesigner.Right, startY)
                         });
                         return;
                     }
 
-                    g.FillRectangle(foreBrush, graphDesigner.Left, graphDesigner.UpperBound, y1 - graphDesigner.Left, startY - endY);
+                    g.FillRectangle(foreBrush, graphDesigner.ClientAreaLeft, graphDesigner.UpperBound, y1 - graphDesigner.ClientAreaLeft, startY - endY);
                     return;
                 }
 
                 g.DrawLines(foreLinePen, new Point[]
                 {
-                    new Point((int)graphDesigner.Left, startY), new Point((int)y1, startY)
+                    new Point((int)graphDesigner.ClientAreaLeft, startY), new Point((int)y1, startY)
                 });
                 g.DrawLines(foreLinePen, new Point[]
                 {
@@ -813,13 +813,13 @@ namespace Pelralix.TradeTiger.Chart
             }
 
             // Start left of the chart and below the plot.
-            if (x1 < graphDesigner.Left && startY > graphDesigner.LowerBound)
+            if (x1 < graphDesigner.ClientAreaLeft && startY > graphDesigner.LowerBound)
             {
                 if (y1 > graphDesigner.Right)
                 {
                     g.DrawLines(foreLinePen, new Point[]
                     {
-                        new Point((int)graphDesigner.Left, endY), new Point((int)graphDesigner.Right, endY)
+                        new Point((int)graphDesigner.ClientAreaLeft, endY), new Point((int)graphDesigner.Right, endY)
                     });
                     return;
                 }

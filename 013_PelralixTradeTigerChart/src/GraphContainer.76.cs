@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger.Chart
                     List<ZoneRectangleNew> lstZones = new List<ZoneRectangleNew>();
                     foreach (ITool oItool in lstTools)
                     {
-                        if (oItool.toolType == Constants.ToolType.ROUNDEDRECTANGLE || oItool.toolType == Constants.ToolType.RECTANGLE)
+                        if (oItool.ToolType == Constants.ToolType.ROUNDEDRECTANGLE || oItool.ToolType == Constants.ToolType.RECTANGLE)
                             lstZones.Add((ZoneRectangleNew)oItool);
                     }
 

@@ -370,8 +370,8 @@ namespace Pelralix.TradeTiger.Chart
                     int visibleCount = graphData.TotalCount - graphData.ScrollPosition;
                     if (visibleCount > ChartBaseData.Count)
                     {
-                        graphData.EndIndex = ChartBaseData.Count - 1;
-                        graphData.StartIndex = 0;
+                        graphData.EndRecord = ChartBaseData.Count - 1;
+                        graphData.StartRecord = 0;
                     }
                     else
                     {
@@ -380,8 +380,8 @@ namespace Pelralix.TradeTiger.Chart
                         // visibleCount 120; with 300 Renko bricks the window becomes StartIndex
                         // 179 to EndIndex 299. When more bars were visible than bricks exist, the
                         // branch above shows the whole Renko series from index 0.
-                        graphData.StartIndex = ChartBaseData.Count - 1 - visibleCount;
-                        graphData.EndIndex = ChartBaseData.Count - 1;
+                        graphData.StartRecord = ChartBaseData.Count - 1 - visibleCount;
+                        graphData.EndRecord = ChartBaseData.Count - 1;
                     }
                     UpdateVisibleRange();
 

@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // Unlike the other tools, the top index here is offset from
                                     // graphData.StartIndex rather than the first ChartBaseData
                                     // row.
-                                    fibonacciTime.topDateIndex = Convert.ToSingle(start_dateIndex - this.graphData.StartIndex);
+                                    fibonacciTime.topDateIndex = Convert.ToSingle(start_dateIndex - this.graphData.StartRecord);
                                     fibonacciTime.bottomDateIndex = Convert.ToSingle(end_dateIndex - lastRowIndex);
                                 }
                             }

@@ -62,34 +62,34 @@ namespace Pelralix.TradeTiger.Chart
                 // Heikin Ashi and the ISTool study reuse the key of an existing flagged graph so
                 // they attach to that pane instead of creating a new one; every other study gets
                 // its own key built here.
-                if (objMasterGraph != null && graphInstContainer.ContainsKey(objMasterGraph) && objStudy.Type == WinFormChartConstant.HeikinAshi)
+                if (objMasterGraph != null && graphInstContainer.ContainsKey(objMasterGraph) && objStudy.Study == WinFormChartConstant.HeikinAshi)
                 {
                     sIndex = new StringBuilder().Append(objMasterGraph);
                 }
-                else if (firstAddGraph != null && graphInstContainer.ContainsKey(firstAddGraph) && objStudy.Type == Constants.DtrISTool)
+                else if (firstAddGraph != null && graphInstContainer.ContainsKey(firstAddGraph) && objStudy.Study == Constants.DtrISTool)
                 {
                     sIndex = new StringBuilder().Append(firstAddGraph);
                 }
-                else if (objStudy.Type == Constants.HeikinAshi)
+                else if (objStudy.Study == Constants.HeikinAshi)
                 {
                     // Heikin Ashi without a master graph is keyed by its parameter display string,
                     // so two instances with the same parameters map to the same key.
                     sIndex = new StringBuilder().Append((((HeikinAshi)objStudy)).GetParamDisplayString());
                 }
-                else if (objStudy.Type == WinFormChartConstant.RenkoChart)
+                else if (objStudy.Study == WinFormChartConstant.RenkoChart)
                 {
                     sIndex = new StringBuilder().Append((((RenkoChart)objStudy)).GetParamDisplayString());
                 }
-                else if (objStudy.Type == WinFormChartConstant.IVPlusChart)
+                else if (objStudy.Study == WinFormChartConstant.IVPlusChart)
                 {
-                    sIndex = new StringBuilder().Append(objStudy.Type);
+                    sIndex = new StringBuilder().Append(objStudy.Study);
                 }
-                else if (objStudy.Type == WinFormChartConstant.PSARStudy)
+                else if (objStudy.Study == WinFormChartConstant.PSARStudy)
                 {
                     sIndex = new StringBuilder().Append(WinFormChartConstant.PSARStudy);
                     GCaption = WinFormChartConstant.ParaboloidSARStudy;
                 }
-                else if (objStudy.Type == WinFormChartConstant.ExtendedRei)
+                else if (objStudy.Study == WinFormChartConstant.ExtendedRei)
                 {
                     sIndex = new StringBuilder().Append(WinFormChartConstant.ExtendedRei);
                     GCaption = WinFormChartConstant.ExtendedReiStudy;
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.Chart
                     // The shared counter is incremented atomically so each generic study gets a
                     // distinct key even when several are added from different threads; the first
                     // study of a type gets the suffix one above the counter's current value.
-                    sIndex = new StringBuilder().Append(objStudy.Type).Append(Interlocked.Increment(ref avb).ToString());
+                    sIndex = new StringBuilder().Append(objStudy.Study).Append(Interlocked.Increment(ref avb).ToString());
                 }
 
                 int inInsertGraphHeight = graphInstContainer[InsertAtGraphName].LTy;
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     // EndIndex is set to the last record across base data and buffer; for example
                     // 400 base records and 20 buffered give 419.
-                    graphData.EndIndex = ChartBaseData.Count + this.ChartBuffer.Count - 1;
+                    graphData.EndRecord = ChartBaseData.Count + this.ChartBuffer.Count - 1;
                     graphData.GraphRecordSet = graphData.GraphRecordSet - m_diffColumn;
                     // This guard checks RecordSetNo, not the value just computed, so
                     // GraphRecordSet can still become negative here.
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    graphData.EndIndex = ChartBaseData.Count + this.ChartBuffer.Count - 1;
+                    graphData.EndRecord = ChartBaseData.Count + this.ChartBuffer.Count - 1;
                     // With more than 160 records the start moves back by 150, e.g. 200 becomes 50;
                     // at 160 or fewer it resets to 0 so the start never goes below zero.
                     if (graphData.GraphRecordSet > 160)
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    type = ((IStudy)Params).Type;
+                    type = ((IStudy)Params).Study;
                 }
 
                 // Volume and VolumePlus can each exist only once; a second request returns an

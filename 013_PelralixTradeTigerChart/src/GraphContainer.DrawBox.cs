@@ -472,9 +472,9 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         private bool HasZoneLines()
         {
-            return lstTools.Count(x => x.toolType == Constants.ToolType.ZoneEntryLine) > 0
-                || lstTools.Count(x => x.toolType == Constants.ToolType.ZoneStopLossLine) > 0
-                || lstTools.Count(x => x.toolType == Constants.ToolType.ZoneTargetLine) > 0;
+            return lstTools.Count(x => x.ToolType == Constants.ToolType.ZoneEntryLine) > 0
+                || lstTools.Count(x => x.ToolType == Constants.ToolType.ZoneStopLossLine) > 0
+                || lstTools.Count(x => x.ToolType == Constants.ToolType.ZoneTargetLine) > 0;
         }
 
         /// <summary>

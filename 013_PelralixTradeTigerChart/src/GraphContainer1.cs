@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 ChartLogs.LogIndicatorDownload(studyIn);
 
-                var studyName = studyIn.Name;
+                var studyName = studyIn.StudyName;
                 if (studyName == StudyNames.Delivery
                     || studyName == StudyNames.DeliveryPercentage)
                 {
@@ -89,10 +89,10 @@ namespace Pelralix.TradeTiger.Chart
                             // Clearing the whole map means only the current study and instrument
                             // stays marked.
                             this.awo.Clear();
-                            if (studyIn.Name == StudyNames.PutCallRatio)
+                            if (studyIn.StudyName == StudyNames.PutCallRatio)
                             {
                                 this.awp.Clear();
-                                this.awp.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.Name);
+                                this.awp.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.StudyName);
                             }
 
                             if (this.dicAdvOptions.ContainsKey(studyIn.GUID))
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // The study is marked before the request is queued, so a
                                         // repeated call during the download does not queue it
                                         // twice.
-                                        this.awo.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.Name);
+                                        this.awo.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.StudyName);
 
                                         DataProvider.AddRequest(
                                             studyType,
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.Chart
                                     var startTime = Convert.ToInt32(marketStart.ToString(ChartConstants.TimeSpanFormat));
                                     if (Convert.ToInt32(date) < startTime)
                                     {
-                                        this.awo.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.Name);
+                                        this.awo.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.StudyName);
 
                                         DataProvider.AddRequest(
                                             studyType,
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // PCR_VOLUME start from the graph's expiry date, and the others
                                 // start from DefaultStartDate. PCR uses a time rather than a date
                                 // as its end value.
-                                this.awo.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.Name);
+                                this.awo.Add(studyIn.GUID + this.GraphKey.Exchange + this.GraphKey.Token, studyIn.StudyName);
 
                                 if (studyType == Constants.StudyType.PCR_OI
                                     || studyType == Constants.StudyType.PCR_VOLUME)
@@ -325,13 +325,13 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // The cache for the indicator is keyed by study name here, and by GUID in the
                     // put/call branch.
-                    if (this.dicAdvOptions.ContainsKey(studyIn.Name))
+                    if (this.dicAdvOptions.ContainsKey(studyIn.StudyName))
                     {
-                        this.dicAdvOptions[studyIn.Name].Clear();
+                        this.dicAdvOptions[studyIn.StudyName].Clear();
                     }
 
                     var indicatorStudyType =
-                    (Constants.StudyType)Enum.Parse(typeof(Constants.StudyType), studyIn.Name);
+                    (Constants.StudyType)Enum.Parse(typeof(Constants.StudyType), studyIn.StudyName);
                     Dictionary<string, string> dictionary = null;
                     // Stored data is kept per exchange + token and reused on later calls. Only
                     // non-empty results are kept, so an empty result is looked up again each time.
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (dictionary != null && dictionary.Count > 0)
                     {
                         this.dicAdvOptions.AddOrUpdate(
-                            studyIn.Name, dictionary.ToConcurrentDictionary());
+                            studyIn.StudyName, dictionary.ToConcurrentDictionary());
                         var exchange = this.GraphKey.Exchange;
                         // This branch subtracts the day first and then resolves the trading day,
                         // which is the reverse of the order used in the other branches. Changing

@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.Chart
                 float numStepYLbl = (float)Math.Max(1.0, recClientArea.Height / 50.0);
                 // The step is rounded up to a whole number, so ticks fall on integers. A range of
                 // 100 to 173 over 8 steps gives ceil(9.125) = 10.
-                float nModesYStepLbl = (float)Math.Max(1.0, Math.Ceiling((GraphMax - GraphMin) / numStepYLbl));
+                float nModesYStepLbl = (float)Math.Max(1.0, Math.Ceiling((YMax - YMin) / numStepYLbl));
                 float StepFactor = (float)1.0;
                 // Up to eighteen optional decimals, so small values are not rounded to zero.
                 // Thousands are grouped.
@@ -58,22 +58,22 @@ namespace Pelralix.TradeTiger.Chart
                 if(isLogScaleReq)
                 {
                     // A logarithm needs a positive argument, so a minimum of zero or below is
-                    // clamped to 0.01. GraphMax is not clamped.
+                    // clamped to 0.01. YMax is not clamped.
                     double minValue = 0.01;
-                    if(GraphMin <= 0)
+                    if(YMin <= 0)
                     {
                          minValue = 0.01;
                     }
                     else
-                        minValue = GraphMin;
+                        minValue = YMin;
                     
                     min = (float)Math.Log10(minValue);
-                    max = (float)Math.Log10(GraphMax);
+                    max = (float)Math.Log10(YMax);
                 }
                 else
                 {
-                    min = GraphMin ;
-                    max = GraphMax ;
+                    min = YMin ;
+                    max = YMax ;
                 }
 
                 // Pixels per value unit. For a 400 px area with a 20 px label strip and a range of
@@ -86,8 +86,8 @@ namespace Pelralix.TradeTiger.Chart
 
                 // Tick values run between whole numbers that bracket the raw range, even on a log
                 // scale, because log10 is applied to each tick value and not to the bounds.
-                float numModesYLabelMin = (float)Math.Floor(GraphMin);
-                float numModesYLabelMax = (float)Math.Ceiling(GraphMax);
+                float numModesYLabelMin = (float)Math.Floor(YMin);
+                float numModesYLabelMax = (float)Math.Ceiling(YMax);
                
                 // Large scales are shown in units of ten million or one hundred thousand. A tick
                 // at 25,000,000 is labelled 2.5, and a unit caption is drawn at the top.
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 // If that first visible close is zero, the percent is infinite or
                                 // NaN.
-                                float temp = (float)(pbase.OneVal[pbase.graphData.StartIndex].CLOSE);
+                                float temp = (float)(pbase.OneVal[pbase.graphData.StartRecord].CLOSE);
                                 float yearlyreturns = (nTempMin - temp) / temp * 100;
                                 if (!pbase.iscurrency)
                                     strModesLabel = yearlyreturns < 0 ? "(" + yearlyreturns.ToString("F02") + ")%" : yearlyreturns.ToString("F02") + "%";
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.Chart
                     float numStepYLbl = (float)Math.Max(1.0, recClientArea.Height / 50.0);
                     // The step is not rounded here, so ticks can fall on fractional values. A zero
                     // range gives a step of zero, which the check inside the loop catches.
-                    float nModesYStepLbl = (float)((GraphMax - GraphMin) / numStepYLbl);
+                    float nModesYStepLbl = (float)((YMax - YMin) / numStepYLbl);
                     float StepFactor = (float)1.0;
                     string yLabelFormat = "#,##0.##";
                     modesPen = new Pen(Color.FromArgb(192, 192, 192), 1);
@@ -346,24 +346,24 @@ namespace Pelralix.TradeTiger.Chart
                     modesPen.DashPattern = new float[] { 2, 2 };
                     float min;
                     if(!(isLogScaleReq))
-                        min = GraphMin;
+                        min = YMin;
                     else
                     {
-                        double ydoubleVal = Math.Log10(GraphMin);
+                        double ydoubleVal = Math.Log10(YMin);
                         min = (float)ydoubleVal;
                     }                    
                     float max;
                     if (!(isLogScaleReq))
-                        max = GraphMax;
+                        max = YMax;
                     else
                     {
-                        double ydoubleVal = Math.Log10(GraphMax);
+                        double ydoubleVal = Math.Log10(YMax);
                         max = (float)ydoubleVal;
                     }                     
                     float y_pix_spp = (recClientArea.Height - recClientAreaLabel.Height) / (max - min);
 
-                    float numModesYLabelMin = GraphMin;
-                    float numModesYLabelMax = GraphMax;
+                    float numModesYLabelMin = YMin;
+                    float numModesYLabelMax = YMax;
                     if (numModesYLabelMax >= 10000000)
                     {
                         StepFactor = 10000000;
@@ -421,9 +421,9 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 strModesLabel = "-" + ymin.ToString(yLabelFormat) + "-";
                             }
-                            // The scaled tick value is compared with the unscaled GraphMin, and
+                            // The scaled tick value is compared with the unscaled YMin, and
                             // the label is drawn only above it. The grid line is drawn either way.
-                            if (ymin > GraphMin) //Chart Minimum Level
+                            if (ymin > YMin) //Chart Minimum Level
                             {
                                 dc.DrawString(strModesLabel, fontLabel, aay, parent.Size.Width, modesYPos - 8);
                                 dc.DrawLine(aaz, parent.Size.Width - 2, modesYPos, parent.Size.Width + 2, modesYPos);
@@ -460,27 +460,27 @@ namespace Pelralix.TradeTiger.Chart
 
         #region Helper Fns
         /// <summary>
-        /// Widens GraphMax to take in a and returns the new maximum. It never shrinks the range.
+        /// Widens YMax to take in a and returns the new maximum. It never shrinks the range.
         /// </summary>
         public float GetMax(float a)
         {
-            if (a > GraphMax)
-                GraphMax = a;
-            return GraphMax;
+            if (a > YMax)
+                YMax = a;
+            return YMax;
         }
         /// <summary>
-        /// Widens GraphMin to take in a and returns the new minimum.
+        /// Widens YMin to take in a and returns the new minimum.
         /// </summary>
         public float GetMin(float a)
         {
-            if (a < GraphMin)
-                GraphMin = a;
-            return GraphMin;
+            if (a < YMin)
+                YMin = a;
+            return YMin;
         }
         #endregion
 
         /// <summary>
-        /// Fits GraphMin and GraphMax to the study values across the visible bars, then adds
+        /// Fits YMin and YMax to the study values across the visible bars, then adds
         /// headroom. When control is set and factor is not 1, the range is widened further by
         /// factor fifths of the span.
         /// </summary>
@@ -488,8 +488,8 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                int nStartIndex = parent.graphData.StartIndex;
-                int nEndIndex = parent.graphData.EndIndex;
+                int nStartIndex = parent.graphData.StartRecord;
+                int nEndIndex = parent.graphData.EndRecord;
                 List<float> dat = new List<float>();
                 // If no study is passed in, the study attached to this graph is used.
                 if (study == null)
@@ -499,8 +499,8 @@ namespace Pelralix.TradeTiger.Chart
                     if (study.Plots != null)
                     {
                         // The current range is passed in by ref, so GetPlotsMinMax works from it.
-                        float min1 = GraphMin;
-                        float max1 = GraphMax;
+                        float min1 = YMin;
+                        float max1 = YMax;
                         // For PSAR, the range is taken from the first to the last point of plot
                         // "P", not from the visible window.
                         if (study.IndicatorType == Constants.StudyType.PSAR)
@@ -520,45 +520,45 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (dat.Count > 0)
                             {
-                                var tempGraphMax = GraphMax;
-                                var tempGraphMin = GraphMin;
-                                GraphMin = dat.Min();
-                                GraphMax = dat.Max();
+                                var tempGraphMax = YMax;
+                                var tempGraphMin = YMin;
+                                YMin = dat.Min();
+                                YMax = dat.Max();
                                 // A flat series is spread to plus and minus one, so the scale
                                 // never divides by a zero range.
-                                if (GraphMin == GraphMax)
+                                if (YMin == YMax)
                                 {
-                                    GraphMax = GraphMax + 1;
-                                    GraphMin = GraphMin - 1;
+                                    YMax = YMax + 1;
+                                    YMin = YMin - 1;
                                 }
                                 // MACD gets 20% padding on each side. For a range of 0 to 10, that
                                 // gives -2 to 12. Other studies get 1%, which gives -0.1 to 10.1.
                                 if (study.IndicatorType == Constants.StudyType.MACD)
                                 {
-                                    var sub = GraphMax - GraphMin;
-                                    GraphMax = GraphMax + sub * 0.2f;
-                                    GraphMin = GraphMin - sub * 0.2f;
+                                    var sub = YMax - YMin;
+                                    YMax = YMax + sub * 0.2f;
+                                    YMin = YMin - sub * 0.2f;
                                     if (control && factor != 1)
                                     {
                                         // With factor 2 and a span of 10, each side grows by a
                                         // further 4.
-                                        GraphMin = GraphMin - factor * sub / 5;
-                                        GraphMax = GraphMax + factor * sub / 5;
+                                        YMin = YMin - factor * sub / 5;
+                                        YMax = YMax + factor * sub / 5;
                                     }
                                 }
                                 else
                                 {
-                                    var sub = GraphMax - GraphMin;
-                                    GraphMax = GraphMax + sub * 0.01f;
-                                    GraphMin = GraphMin - sub * 0.01f;
+                                    var sub = YMax - YMin;
+                                    YMax = YMax + sub * 0.01f;
+                                    YMin = YMin - sub * 0.01f;
                                     if (control && factor != 1)
                                     {
-                                        GraphMin = GraphMin - factor * sub / 5;
-                                        GraphMax = GraphMax + factor * sub / 5;
+                                        YMin = YMin - factor * sub / 5;
+                                        YMax = YMax + factor * sub / 5;
                                     }
                                 }
                                 // Flags the parent only when the range actually changed.
-                                if (tempGraphMax != GraphMax || tempGraphMin != GraphMin)
+                                if (tempGraphMax != YMax || tempGraphMin != YMin)
                                 {
                                     parent.IsStudyYMinYMaxChnaged = true;
                                 }
@@ -575,7 +575,7 @@ namespace Pelralix.TradeTiger.Chart
                 // For Heikin-Ashi and Renko, the range found so far is passed on to SetMinMax.
                 if (PlotStyle == WinFormChartConstant.GraphType.HeikinAshi ||PlotStyle == WinFormChartConstant.GraphType.RenkoChart)
                 {
-                    SetMinMax(GraphMin,GraphMax);
+                    SetMinMax(YMin,YMax);
                 }
                 if (PlotStyle == WinFormChartConstant.GraphType.PR || PlotStyle == WinFormChartConstant.GraphType.AveragePR)
                 {

@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // Zero maps to MinValue's distance above the bottom of the
                                         // graph area. Example: top 10, height 200, min -50 at 2 px
                                         // per unit gives 210 - 100 = 110.
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.ClientAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
                                         g.DrawLine(DottedPen,
                                                     0, yLocation,
                                                     this.recClientArea.Width, yLocation);
@@ -289,17 +289,17 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         // With a range entirely above zero this term is always 0,
                                         // so the reference sits at the bottom of the graph area.
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMin - this.YMin) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.ClientAreaHeight - (this.YMin - this.YMin) * yAsPerMaxValueForGraph;
                                     }
                                     else
                                     {
                                         // With a range entirely at or below zero, the reference
                                         // sits at MaxValue's height.
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMax - this.YMin) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.ClientAreaHeight - (this.YMax - this.YMin) * yAsPerMaxValueForGraph;
                                     }
 
                                     float graphDataLine = data.First().value;
-                                    labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (graphDataLine - this.YMin == 0 ? 0 : (graphDataLine - this.YMin) * yAsPerMaxValueForGraph);
+                                    labelYLocation = this.GraphAreaTop + this.ClientAreaHeight - (graphDataLine - this.YMin == 0 ? 0 : (graphDataLine - this.YMin) * yAsPerMaxValueForGraph);
                                     bool yLocationGreater = true;
 
                                     // When the first point starts left of the view, the code walks
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // scale. A NaN position, for example from a 0/0 scale, skips this
                                 // series.
                                 float firstValue = Convert.ToSingle(Math.Round(Convert.ToDouble(data.First().value)).ToString());
-                                labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (firstValue - float.Parse(minValueRounded.ToString()) != 0 ? (firstValue - float.Parse(minValueRounded.ToString())) * yAsPerMaxValueForGraph : 0);
+                                labelYLocation = this.GraphAreaTop + this.ClientAreaHeight - (firstValue - float.Parse(minValueRounded.ToString()) != 0 ? (firstValue - float.Parse(minValueRounded.ToString())) * yAsPerMaxValueForGraph : 0);
                                 if (float.IsNaN(labelYLocation))
                                 {
                                     continue;
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger.Chart
                                     float yLocation = 0;
                                     if (this.YMax > 0 && this.YMin < 0)
                                     {
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.ClientAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
                                         g.DrawLine(DottedPen,
                                                     0, yLocation,
                                                     this.recClientArea.Width, yLocation);
@@ -474,15 +474,15 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                     else if (this.YMax > 0)
                                     {
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMin - this.YMin) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.ClientAreaHeight - (this.YMin - this.YMin) * yAsPerMaxValueForGraph;
                                     }
                                     else
                                     {
-                                        yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMax - this.YMin) * yAsPerMaxValueForGraph;
+                                        yLocation = this.GraphAreaTop + this.ClientAreaHeight - (this.YMax - this.YMin) * yAsPerMaxValueForGraph;
                                     }
 
                                     float graphDataLine = data.First().value;
-                                    labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (graphDataLine - this.YMin == 0 ? 0 : (graphDataLine - this.YMin) * yAsPerMaxValueForGraph);
+                                    labelYLocation = this.GraphAreaTop + this.ClientAreaHeight - (graphDataLine - this.YMin == 0 ? 0 : (graphDataLine - this.YMin) * yAsPerMaxValueForGraph);
                                     bool yLocationGreater = true;
 
                                     if (graphData.FirstIndex > data.First().startLevel)
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger.Chart
                                 float yLocation = 0;
                                 if (this.YMax > 0 && this.YMin < 0)
                                 {
-                                    yLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
+                                    yLocation = this.GraphAreaTop + this.ClientAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
                                     g.DrawLine(DottedPen,
                                                 0, yLocation,
                                                 this.recClientArea.Width, yLocation);
@@ -551,15 +551,15 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 else if (this.YMax > 0)
                                 {
-                                    yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMin - this.YMin) * yAsPerMaxValueForGraph;
+                                    yLocation = this.GraphAreaTop + this.ClientAreaHeight - (this.YMin - this.YMin) * yAsPerMaxValueForGraph;
                                 }
                                 else
                                 {
-                                    yLocation = this.GraphAreaTop + this.GraphAreaHeight - (this.YMax - this.YMin) * yAsPerMaxValueForGraph;
+                                    yLocation = this.GraphAreaTop + this.ClientAreaHeight - (this.YMax - this.YMin) * yAsPerMaxValueForGraph;
                                 }
 
                                 float graphDataLine = data.First().value;
-                                labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (graphDataLine - this.YMin == 0 ? 0 : (graphDataLine - this.YMin) * yAsPerMaxValueForGraph);
+                                labelYLocation = this.GraphAreaTop + this.ClientAreaHeight - (graphDataLine - this.YMin == 0 ? 0 : (graphDataLine - this.YMin) * yAsPerMaxValueForGraph);
 
                                 int startingPoint = data[0].startLevel;
                                 if (graphData.FirstIndex == 0)
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // the series.
                                 int lastStartLevel = data.Last().startLevel;
                                 float firstValue = data.First().value;
-                                labelYLocation = this.GraphAreaTop + this.GraphAreaHeight - (firstValue - float.Parse(this.YMin.ToString()) != 0 ? (firstValue - float.Parse(this.YMin.ToString())) * yAsPerMaxValueForGraph : 0);
+                                labelYLocation = this.GraphAreaTop + this.ClientAreaHeight - (firstValue - float.Parse(this.YMin.ToString()) != 0 ? (firstValue - float.Parse(this.YMin.ToString())) * yAsPerMaxValueForGraph : 0);
                                 // The scale can be infinite or NaN when Max equals Min, and this
                                 // series is then skipped.
                                 if (float.IsNaN(labelYLocation) || float.IsInfinity(labelYLocation))
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     if (string.Equals(parent.GraphData.NodeName, "UNREADABLE_39977"))
                                     {
-                                        barWidth = (this.GraphRectangle.Width - 5f) / data.Count;
+                                        barWidth = (this.RecClientArea.Width - 5f) / data.Count;
                                         startingPoint = 0;
                                     }
                                 }
@@ -667,7 +667,7 @@ namespace Pelralix.TradeTiger.Chart
                     DottedPen.DashPattern = new float[] { 3, 3 };
                     if (this.YMax > 0 && this.YMin < 0)
                     {
-                        float zeroLineYLocation = this.GraphAreaTop + this.GraphAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
+                        float zeroLineYLocation = this.GraphAreaTop + this.ClientAreaHeight - (0 - this.YMin) * yAsPerMaxValueForGraph;
                         // An infinite position from a zero-height range ends the whole method, and
                         // the level lines are skipped too.
                         if (float.IsInfinity(zeroLineYLocation))

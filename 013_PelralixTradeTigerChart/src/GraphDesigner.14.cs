@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         if (pens.Count > listIndex)
                         {
-                            float pivotLine = parent.GetPivotLine(0f, this.Height);
+                            float pivotLine = parent.GetPivotLine(0f, this.ClientAreaHeight);
 
                             Pen levelPivotPen = new Pen(Font.Color);
                             levelPivotPen.DashStyle = DashStyle.Dash;

@@ -42,17 +42,17 @@ namespace Pelralix.TradeTiger.Chart
                 // then the third series are tried before giving up. Only three series are checked
                 // this way, and the drawing loops below still walk every series regardless of
                 // which one passed.
-                if (reslist1.FirstOrDefault().Index > graphData.EndIndex || reslist1.Last().Index < graphData.StartIndex)
+                if (reslist1.FirstOrDefault().Index > graphData.EndRecord || reslist1.Last().Index < graphData.StartRecord)
                 {
                     if (al.Count > 1)
                     {
                         reslist1 = al[al.Keys.ToList().Skip(1).First()];
-                        if (reslist1.First().Index > graphData.EndIndex || reslist1.Last().Index < graphData.StartIndex)
+                        if (reslist1.First().Index > graphData.EndRecord || reslist1.Last().Index < graphData.StartRecord)
                         {
                             if (al.Count > 2)
                             {
                                 reslist1 = al[al.Keys.ToList().Skip(2).First()];
-                                if (reslist1.First().Index > graphData.EndIndex || reslist1.Last().Index < graphData.StartIndex)
+                                if (reslist1.First().Index > graphData.EndRecord || reslist1.Last().Index < graphData.StartRecord)
                                     return;
                             }
                             else return;
@@ -108,13 +108,13 @@ namespace Pelralix.TradeTiger.Chart
                             // the series starts before the visible range, it is pinned to slot 0,
                             // so the points stay in order but are not aligned with their own bars.
                             int index = results.First().Index;
-                            if (graphData.StartIndex == 0)
+                            if (graphData.StartRecord == 0)
                             {
                                 index = results.First().Index;
                             }
-                            else if (graphData.StartIndex < index)
+                            else if (graphData.StartRecord < index)
                             {
-                                index -= graphData.StartIndex;
+                                index -= graphData.StartRecord;
                             }
                             else
                             {
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The Y axis points downward, so a larger value sits higher on the
                             // panel. A zero difference puts the point on the bottom edge of the
                             // plot.
-                            _oldY = this.GraphTop + this.PlotHeight - (firstDiff != 0 ? firstDiff * yScale : 0);
+                            _oldY = this.ClientAreaTop + this.PlotHeight - (firstDiff != 0 ? firstDiff * yScale : 0);
                             if (float.IsNaN(_oldY))
                                 continue;
                             // The marker is centred on the middle of its bar slot, which is half a
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Chart
                             results.ToList().ForEach(delegate(ResultData point)
                             {
                                 float logDiff = float.Parse(Math.Log(Convert.ToDouble(Convert.ToSingle(point.Result))).ToString()) - Convert.ToSingle(logMin.ToString());
-                                float _newY = this.GraphTop + this.PlotHeight - (logDiff != 0 ? logDiff * yScale : 0);
+                                float _newY = this.ClientAreaTop + this.PlotHeight - (logDiff != 0 ? logDiff * yScale : 0);
                                 if (!double.IsNaN(_newY))
                                 {
                                     // Points whose bar is beyond the loaded price data are skipped
@@ -254,13 +254,13 @@ namespace Pelralix.TradeTiger.Chart
                         if (results.Count() > 0)
                         {
                             int index = results.First().Index;
-                            if (graphData.StartIndex == 0)
+                            if (graphData.StartRecord == 0)
                             {
                                 index = results.First().Index;
                             }
-                            else if (graphData.StartIndex < index)
+                            else if (graphData.StartRecord < index)
                             {
-                                index -= graphData.StartIndex;
+                                index -= graphData.StartRecord;
                             }
                             else
                             {
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.Chart
 
 
                             float firstDiff = Convert.ToSingle(results.First().Result) - Convert.ToSingle(this.YMin.ToString());
-                            _oldY = this.GraphTop + this.PlotHeight - (firstDiff != 0 ? firstDiff * yScale : 0);
+                            _oldY = this.ClientAreaTop + this.PlotHeight - (firstDiff != 0 ? firstDiff * yScale : 0);
                             if (float.IsNaN(_oldY))
                                 continue;
                             _oldX = this.GraphLeft + index * barWidth - barWidth / 2;
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.Chart
                                     float _newX;
                                     float _newY;
                                     float diff = Convert.ToSingle(c.Result) - Convert.ToSingle(this.YMin.ToString());
-                                    _newY = this.GraphTop + this.PlotHeight - (diff != 0 ? diff * yScale : 0);
+                                    _newY = this.ClientAreaTop + this.PlotHeight - (diff != 0 ? diff * yScale : 0);
                                     if (!double.IsNaN(_newY))
                                     {
                                         // Points whose bar is past the end of the loaded price

@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         if (string.IsNullOrEmpty(shortname))
                         {
-                            shortname = objIndicator.Name;
+                            shortname = objIndicator.StudyName;
                         }
                         if (opsname.Equals(""))
                         {

@@ -114,11 +114,11 @@ namespace Pelralix.TradeTiger.Chart
                 if (isSelfGraph)
                 {
                     // A self graph always draws a linear scale, even when IsLogScale is set.
-                    DrawScale(drawingContext, false, false, float.Parse(MaxValue.ToString()), float.Parse(MinValue.ToString()));
+                    DrawScale(drawingContext, false, false, float.Parse(MaxValue.ToString()), float.Parse(YMin.ToString()));
                 }
                 else if (isLogScale)
                 {
-                    DrawScale(drawingContext, false, isLogScale, float.Parse(MaxValue.ToString()), float.Parse(MinValue.ToString()));
+                    DrawScale(drawingContext, false, isLogScale, float.Parse(MaxValue.ToString()), float.Parse(YMin.ToString()));
                 }
 
                 // A negative candle width means there is no bar layout to plot against. The border
@@ -140,13 +140,13 @@ namespace Pelralix.TradeTiger.Chart
                 float labelY = 0f;
                 // Linear pixels per unit. Example: RectHeight 200, label height 20, Max 110, Min
                 // 10 gives 180 / 100 = 1.8 px per unit.
-                float yScale = (RectHeight - recClientAreaLabel.Height) / Convert.ToSingle((MaxValue - MinValue).ToString());
+                float yScale = (RectHeight - recClientAreaLabel.Height) / Convert.ToSingle((MaxValue - YMin).ToString());
 
                 if (isLogScale)
                 {
                     // Log10 is undefined for zero or negative values, so the floor is clamped to
                     // 0.01, which gives a log minimum of -2.
-                    float lowest = MinValue;
+                    float lowest = YMin;
                     if (lowest <= 0f)
                     {
                         lowest = 0.01f;
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
 
                             float firstValue = visibleResults.First().Result;
-                            float lowest = Convert.ToSingle(MinValue.ToString());
+                            float lowest = Convert.ToSingle(YMin.ToString());
                             prevY = TopMarginDueToDesign + GraphHeight - (firstValue - lowest != 0f ? (firstValue - lowest) * yScale : 0f);
 
                             if (!float.IsNaN(prevY))
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger.Chart
                                 index++;
                                 // The linear scale is computed again before the points are
                                 // plotted.
-                                yScale = (RectHeight - recClientAreaLabel.Height) / (MaxValue - MinValue);
+                                yScale = (RectHeight - recClientAreaLabel.Height) / (MaxValue - YMin);
 
                                 if (graphType == WinFormChartConstant.GraphType.TrendingOI)
                                 {

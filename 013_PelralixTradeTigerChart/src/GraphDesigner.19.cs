@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     if (source.Count<ResultData>() > 0)
                     {
-                        float baseY = this.Height + this.Top;
+                        float baseY = this.ClientAreaHeight + this.ClientAreaTop;
                         float offset;
                         // Values are measured up from OTMPut, so the bottom edge equals OTMPut.
                         // For example, price 60 with OTMPut -40 and scale 2 sits 200 px above the
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         // Centres the starting point on its strike column by moving half a column
                         // width to the left of the column's right edge.
-                        lastX = (this.Left + (strikeIndex * pixelWidth)) - (pixelWidth / 2f);
+                        lastX = (this.ClientAreaLeft + (strikeIndex * pixelWidth)) - (pixelWidth / 2f);
                         // The first item only sets the starting point. Each remaining item draws
                         // from (lastX, lastY), and DrawLineStrike advances these and strikeIndex
                         // through the ref arguments, so the items must be processed in order.
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.Chart
                 // 80 px above the bottom.
                 if ((this.OTMCall > 0f) && (this.OTMPut < 0f))
                 {
-                    zeroY = this.Height + this.Top - ((0f - this.OTMPut) * scale);
+                    zeroY = this.ClientAreaHeight + this.ClientAreaTop - ((0f - this.OTMPut) * scale);
                     graphics.DrawLine(this.DottedPen, 0f, zeroY, this.recClientArea.Width, zeroY);
                     graphics.DrawString("No relation", font, brush, 0f, zeroY - 2f);
                 }
@@ -307,13 +307,13 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // The whole range is at or above zero, so the baseline is the bottom edge
                     // (OTMPut minus itself is 0).
-                    zeroY = this.Height + this.Top - ((this.OTMPut - this.OTMPut) * scale);
+                    zeroY = this.ClientAreaHeight + this.ClientAreaTop - ((this.OTMPut - this.OTMPut) * scale);
                 }
                 else
                 {
                     // The whole range is at or below zero, so the baseline is the top of the
                     // scaled range, at OTMCall.
-                    zeroY = this.Height + this.Top - ((this.OTMCall - this.OTMPut) * scale);
+                    zeroY = this.ClientAreaHeight + this.ClientAreaTop - ((this.OTMCall - this.OTMPut) * scale);
                 }
                 foreach (string key in results.Keys)
                 {
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.Chart
                         lastPrice = lstItem.First<ResultData>().Price;
                         // Same value-to-y rule as in the line graph, with lastPrice measured up
                         // from OTMPut.
-                        lastY = this.Height + this.Top - (((lastPrice - this.OTMPut) == 0f) ? 0f : ((lastPrice - this.OTMPut) * scale));
+                        lastY = this.ClientAreaHeight + this.ClientAreaTop - (((lastPrice - this.OTMPut) == 0f) ? 0f : ((lastPrice - this.OTMPut) * scale));
                         bool isRising = true;
                         // Sets the starting direction for the bars. When the series starts before
                         // MTMStrike, the list is walked backwards from position OTMCall, skipping

@@ -72,12 +72,12 @@ namespace Pelralix.TradeTiger.Chart
                         _data = GraphDesigner.DecimalDataConvertor(StudyObj.data);
                     }
 
-                    if (!string.IsNullOrEmpty(StudyObj.Name))
+                    if (!string.IsNullOrEmpty(StudyObj.StudyName))
                     {
                         // For this study the palette is replaced with pens taken from the study
                         // itself. This has to happen before the loop so that lines after a skipped
                         // one keep the study's colours.
-                        if (StudyObj.Name.StartsWith(Constants.StudyName.TrendingOI))
+                        if (StudyObj.StudyName.StartsWith(Constants.StudyName.TrendingOI))
                         {
                             var oiStudy = StudyObj as TrendingOI;
                             if (oiStudy != null)
@@ -96,9 +96,9 @@ namespace Pelralix.TradeTiger.Chart
                             // drawn.
                             lock (_data[key])
                             {
-                                if (!string.IsNullOrEmpty(StudyObj.Name))
+                                if (!string.IsNullOrEmpty(StudyObj.StudyName))
                                 {
-                                    if (StudyObj.Name.StartsWith(Constants.StudyName.TrendingOI))
+                                    if (StudyObj.StudyName.StartsWith(Constants.StudyName.TrendingOI))
                                     {
                                         var oiStudy = StudyObj as TrendingOI;
                                         if (oiStudy != null)
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         if (_temp == null)
                                                             continue;
 
-                                                        if (StudyObj.Name == Constants.StudyName.NetChange)
+                                                        if (StudyObj.StudyName == Constants.StudyName.NetChange)
                                                         {
                                                             // When colour coding is off, the net-change study
                                                             // writes nothing for this key and gives up its row.

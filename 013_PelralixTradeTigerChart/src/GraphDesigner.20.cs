@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.Chart
                 if (barSpacing < 0f)
                     return;
                 if (isSelfGraph)
-                    this.DrawCrossLineText1(graphics, false, false, Convert.ToSingle(MaxValue.ToString()), Convert.ToSingle(MinValue.ToString()));
+                    this.DrawCrossLineText1(graphics, false, false, Convert.ToSingle(MaxValue.ToString()), Convert.ToSingle(YMin.ToString()));
                 // Series take these pens in order. lineCount stops at 2, so a fourth or later
                 // series reuses the third pen.
                 var pens = new List<Pen>();
@@ -72,16 +72,16 @@ namespace Pelralix.TradeTiger.Chart
                 int lineCount = 0;
                 float minLog = 0f;
                 float maxLog = 0f;
-                minLog = Convert.ToSingle(Math.Log10(Math.Abs(MinValue)).ToString());
+                minLog = Convert.ToSingle(Math.Log10(Math.Abs(YMin)).ToString());
                 maxLog = Convert.ToSingle(Math.Log10(Math.Abs(MaxValue)).ToString());
                 // The pixels per unit come from the pane height less the label strip, divided by
                 // the value range. For example, a pane 220 high with a 20 label strip and a range
                 // of 50 gives 4 pixels per unit. If MaxValue equals MinValue the division is by
                 // zero.
-                float scale = (PaneHeight - recClientAreaLabel.Height) / float.Parse((MaxValue - MinValue).ToString());
+                float scale = (PaneHeight - recClientAreaLabel.Height) / float.Parse((MaxValue - YMin).ToString());
                 if (individualScaling && !IsLogScaling && Keyname == "SubChartLine")
                 {
-                    float minValue = MinValue;
+                    float minValue = YMin;
                     // Log10 of zero is negative infinity, so a non-positive floor is lifted to
                     // 0.01 (log -2) before the log range is built.
                     if (minValue <= 0f)
@@ -116,22 +116,22 @@ namespace Pelralix.TradeTiger.Chart
                                     // range spans zero. Otherwise the bar base is the bottom of
                                     // the plot for positive ranges and the top for all-negative
                                     // ranges.
-                                    if (MaxValue > 0f && MinValue < 0f)
+                                    if (MaxValue > 0f && YMin < 0f)
                                     {
-                                        zeroLine = PlotTop + PlotOffset - (0f - MinValue) * scale;
+                                        zeroLine = PlotTop + PlotOffset - (0f - YMin) * scale;
                                         graphics.DrawLine(DottedPen, 0f, zeroLine, recClientArea.Right, zeroLine);
                                         graphics.DrawString(Common.GetResourceString("ShareTiger.Chart.Zero_Line"), Graphfont, signalBrush, 0f, zeroLine - 2f);
                                     }
                                     else if (MaxValue > 0f)
-                                        zeroLine = PlotTop + PlotOffset - (MinValue - MinValue) * scale;
+                                        zeroLine = PlotTop + PlotOffset - (YMin - YMin) * scale;
                                     else
-                                        zeroLine = PlotTop + PlotOffset - (MaxValue - MinValue) * scale;
+                                        zeroLine = PlotTop + PlotOffset - (MaxValue - YMin) * scale;
 
                                     var firstValue = 0f;
                                     firstValue = klines.First().Value;
                                     // A value equal to MinValue maps straight to the plot bottom
                                     // without multiplying.
-                                    lastY = PlotTop + PlotOffset - (firstValue - MinValue == 0f ? 0f : (firstValue - MinValue) * scale);
+                                    lastY = PlotTop + PlotOffset - (firstValue - YMin == 0f ? 0f : (firstValue - YMin) * scale);
                                     bool rising = true;
                                     // The starting direction of the volume bars is found by
                                     // walking back from XAxis until a value differs from the first
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.Chart
                         // Linear Y follows the same rule as the log path, with MinValue as the
                         // base. For example, value 30 with MinValue 10 and scale 4 is 80 pixels
                         // above the bottom.
-                        lastY = PlotTop + PlotOffset - (firstValue - float.Parse(MinValue.ToString()) != 0f ? (klines.First().Value - float.Parse(MinValue.ToString())) * scale : 0f);
+                        lastY = PlotTop + PlotOffset - (firstValue - float.Parse(YMin.ToString()) != 0f ? (klines.First().Value - float.Parse(YMin.ToString())) * scale : 0f);
                         if (float.IsInfinity(lastY))
                             continue;
                         lastX = StartX + pointIndex * barSpacing - barSpacing / 2f;
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.Chart
                 float barSpacing = parent.Count;
                 InitializeDrawing(graphics);
                 // -9999 for both bounds marks a study with no computed range, so nothing is drawn.
-                if (MinValue == -9999f && MaxValue == -9999f) return;
+                if (YMin == -9999f && MaxValue == -9999f) return;
 
                 IStudy study = (IStudy)DataContext;
                 Dictionary<string, List<ResultData>> cache;
@@ -336,9 +336,9 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
                 if (isSelfGraph)
-                    this.DrawCrossLineText1(graphics, false, false, Convert.ToSingle(MaxValue.ToString()), Convert.ToSingle(MinValue.ToString()));
+                    this.DrawCrossLineText1(graphics, false, false, Convert.ToSingle(MaxValue.ToString()), Convert.ToSingle(YMin.ToString()));
                 // A flat range (MaxValue equal to MinValue) makes this scale infinite.
-                float scale = (PaneHeight - recClientAreaLabel.Height) / float.Parse((MaxValue - MinValue).ToString());
+                float scale = (PaneHeight - recClientAreaLabel.Height) / float.Parse((MaxValue - YMin).ToString());
 
                 this.DottedPen.Color = Article.Color;
                 this.DottedPen.DashStyle = DashStyle.Dash;
@@ -349,16 +349,16 @@ namespace Pelralix.TradeTiger.Chart
             };
 
                 float zeroLine = 0f;
-                if (MaxValue > 0f && MinValue < 0f)
+                if (MaxValue > 0f && YMin < 0f)
                 {
-                    zeroLine = PlotTop + PlotOffset - (0f - MinValue) * scale;
+                    zeroLine = PlotTop + PlotOffset - (0f - YMin) * scale;
                     graphics.DrawLine(DottedPen, 0f, zeroLine, recClientArea.Right, zeroLine);
                     graphics.DrawString(Common.GetResourceString("ShareTiger.Chart.Zero_Line"), labelFont, signalBrush, 0f, zeroLine - 2f);
                 }
                 else if (MaxValue > 0f)
-                    zeroLine = PlotTop + PlotOffset - (MinValue - MinValue) * scale;
+                    zeroLine = PlotTop + PlotOffset - (YMin - YMin) * scale;
                 else
-                    zeroLine = PlotTop + PlotOffset - (MaxValue - MinValue) * scale;
+                    zeroLine = PlotTop + PlotOffset - (MaxValue - YMin) * scale;
 
 
 

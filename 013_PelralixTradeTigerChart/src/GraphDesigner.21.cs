@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Pixels per value unit. For example, a Height of 300, a label height of 20 and a
                 // range from 100 to 240 give 280 / 140 = 2 pixels per unit. Equal MaxValue and
                 // MinValue make this Infinity or NaN, not an exception.
-                float scale = (this.Height - this.recClientAreaLabel.Height) / float.Parse((this.YMax - this.YMin).ToString());
+                float scale = (this.ClientAreaHeight - this.recClientAreaLabel.Height) / float.Parse((this.YMax - this.YMin).ToString());
                 if (showPriceLabel)
                 {
                     if (!this.IsMasterGraph)
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.Chart
                             float cm = Convert.ToSingle(Convert.ToDouble(Convert.ToDecimal(this.YMax)).ToString());
                             // Same pixels-per-unit formula as above, but taken over the clamped
                             // floor and MaxValue.
-                            scale = (this.Height - this.recClientAreaLabel.Height) / float.Parse((cm - minimum).ToString());
+                            scale = (this.ClientAreaHeight - this.recClientAreaLabel.Height) / float.Parse((cm - minimum).ToString());
                             foreach (string item in dictionary.Keys)
                             {
                                 // IsLogMarkerVisible filters the points, so markers outside the

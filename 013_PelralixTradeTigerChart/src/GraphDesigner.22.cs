@@ -68,13 +68,13 @@ namespace Pelralix.TradeTiger.Chart
             plotState.bqf.Add(this.aba);
             plotState.bqf.Add(this.abc);
             plotState.bqf.Add(new Pen(global::Pelralix.TradeTiger.Global.GlobalChartSettings.windowDetachedButtonNormalBorderColor,1));
-            this.B(graphData.StartIndex, ref plotState.bqe);
+            this.B(graphData.StartRecord, ref plotState.bqe);
             plotState.D = (0);
             plotState.F = (0);
             // Linear pixels per unit, for example a 230 px height with a 30 px label strip over a
             // 100 to 200 range gives 2 px per unit. If MaxValue equals MinValue this is infinite
             // or NaN.
-            plotState.E = (this.Height - recClientAreaLabel.Height) / Convert.ToSingle((this.YMax - this.YMin).ToString());
+            plotState.E = (this.ClientAreaHeight - recClientAreaLabel.Height) / Convert.ToSingle((this.YMax - this.YMin).ToString());
             if(logScale == true)
             {
                 float minValue = this.YMin;
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.Chart
                 plotState.F = float.Parse(Math.Log10(Convert.ToDouble(this.YMax)).ToString());
                 // On the log scale, pixels are spread over the decade span, for example a range
                 // from 10 to 1000 is 2 decades and 200 px gives 100 px per decade.
-                plotState.E = (this.Height - recClientAreaLabel.Height) / Convert.ToSingle((plotState.F - plotState.D).ToString());
+                plotState.E = (this.ClientAreaHeight - recClientAreaLabel.Height) / Convert.ToSingle((plotState.F - plotState.D).ToString());
                 foreach(string key in snapshot.Keys)
                 {
                     List<ResultData> points = new List<ResultData>();
@@ -102,13 +102,13 @@ namespace Pelralix.TradeTiger.Chart
                         // with StartIndex 100 becomes slot 20, and points at or before StartIndex
                         // are pinned to slot 0.
                         segment.bqh = points[0].Index;
-                        if(graphData.StartIndex == 0)
+                        if(graphData.StartRecord == 0)
                         {
                             segment.bqh = points[0].Index;
                         }
-                        else if(graphData.StartIndex < segment.bqh)
+                        else if(graphData.StartRecord < segment.bqh)
                         {
-                            segment.bqh = segment.bqh - graphData.StartIndex;
+                            segment.bqh = segment.bqh - graphData.StartRecord;
                         }
                         else
                         {
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // The x position is the centre of the slot: slot 3 with an 8 px bar is
                             // Left + 24 - 4.
-                            segment.bqi.H = this.Left + segment.bqh * segment.bqi.B - segment.bqi.B / 2f; 
+                            segment.bqi.H = this.ClientAreaLeft + segment.bqh * segment.bqi.B - segment.bqi.B / 2f; 
                             segment.bqh++;
                             // The first point only seeds H/G; the callback draws from it to each
                             // remaining point in order and advances the slot.
@@ -159,13 +159,13 @@ namespace Pelralix.TradeTiger.Chart
                                 QWF series = new QWF();
                                 series.bqk = plotState;
                                 series.bqj = points[0].Index;
-                                if(graphData.StartIndex == 0)
+                                if(graphData.StartRecord == 0)
                                 {
                                     series.bqj = points[0].Index;
                                 }
-                                else if(graphData.StartIndex < series.bqj)
+                                else if(graphData.StartRecord < series.bqj)
                                 {
-                                    series.bqj = series.bqj - graphData.StartIndex;
+                                    series.bqj = series.bqj - graphData.StartRecord;
                                 }
                                 else
                                 {
@@ -184,11 +184,11 @@ namespace Pelralix.TradeTiger.Chart
                                 series.bqk.G = bottom - offset;
                                 if(float.IsNaN(series.bqk.G) == false)
                                 {
-                                    series.bqk.H = this.Left + series.bqj * series.bqk.B - series.bqk.B / 2f;
+                                    series.bqk.H = this.ClientAreaLeft + series.bqj * series.bqk.B - series.bqk.B / 2f;
                                     series.bqj++;
                                     // E is reset to the linear scale before the remaining points
                                     // are drawn, so the callbacks use this value for every series.
-                                    series.bqk.E = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
+                                    series.bqk.E = (this.ClientAreaHeight - recClientAreaLabel.Height) / (this.YMax - this.YMin);
                                     points.Skip(1).ToList().ForEach(series.A); 
                                 }
                             }
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             // The range is split into about one label per 50 px, with at least 1 step; for example
             // 300 px gives 6 steps, and a 0 to 120 range then gives an interval of 20.
-            Single step = (this.Height / 50 < 1 ? 1 : this.Height / 50);
+            Single step = (this.ClientAreaHeight / 50 < 1 ? 1 : this.ClientAreaHeight / 50);
             Single interval = (Single)Math.Ceiling((y - al) / step);
             interval = (interval < 1 ? 1 : interval);
             Single labelValue;
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 topValue = float.Parse(Math.Log10(Convert.ToDouble(y)).ToString());
             } 
-            scale = (this.Height - recClientAreaLabel.Height) / (topValue - bottomValue);
+            scale = (this.ClientAreaHeight - recClientAreaLabel.Height) / (topValue - bottomValue);
             Single firstValue = (Single)Math.Floor(al);
             Single lastValue = (Single)Math.Ceiling(y); 
             // Large axes are labelled in scaled units: a value of 10,000,000 or more is divided by
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Chart
             if(firstValue >= lastValue)
             {
                 labelValue = topValue;
-                Single labelY = this.Top + this.Height - (labelValue - bottomValue == 0 ? 0 : (labelValue - bottomValue) * scale);
+                Single labelY = this.ClientAreaTop + this.ClientAreaHeight - (labelValue - bottomValue == 0 ? 0 : (labelValue - bottomValue) * scale);
                 if(this.StudyName.Contains("zoomlevel"))
                 {
                     labelText = labelValue.ToString("#");
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Chart
                     scaledValue = float.Parse(Math.Log10(Convert.ToDouble(current)).ToString()); 
                 }
                 labelValue = scaledValue;
-                Single gt = this.Top + this.Height - (labelValue - bottomValue) * scale;
+                Single gt = this.ClientAreaTop + this.ClientAreaHeight - (labelValue - bottomValue) * scale;
                 // The position uses the unscaled value, and only the text is divided into lakhs or
                 // millions.
                 labelValue = current / divisor;
@@ -339,12 +339,12 @@ namespace Pelralix.TradeTiger.Chart
             }
             if(divisor == 10000000)
             {
-                Single @if = this.Top;
+                Single @if = this.ClientAreaTop;
                 a.DrawString("x.a million", this.fontLabel, this.aay, this.parent.AxisX - 2 * this.fontLabel.Size, @if);
             }
             else if(divisor == 100000)
             {
-                Single @in = this.Top;
+                Single @in = this.ClientAreaTop;
                 a.DrawString("x.a lakh", this.fontLabel, this.aay, this.parent.AxisX - 2 * this.fontLabel.Size, @in);
             }
             }
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.Chart
             Single al, @as;
             Single by = 0;
             int cm = 1;
-            Single ct = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
+            Single ct = (this.ClientAreaHeight - recClientAreaLabel.Height) / (this.YMax - this.YMin);
             List<ResultData> cx;
             Dictionary<System.String, System.Collections.Generic.List<ResultData>> cy;
             // This copy is guarded by lockobj, while G locks the Results dictionary itself, so the
@@ -436,9 +436,9 @@ namespace Pelralix.TradeTiger.Chart
             {
                 cy = new Dictionary<System.String, System.Collections.Generic.List<ResultData>>(x);
             }
-            if(string.Equals(e.Name, "bearish") || (string.Equals(e.Name, "bearishengulfing") || string.Equals(e.Name, "bullishengulfing")))
+            if(string.Equals(e.StudyName, "bearish") || (string.Equals(e.StudyName, "bearishengulfing") || string.Equals(e.StudyName, "bullishengulfing")))
             {
-                cx = cy[e.Name].ToList().Where(this.A).ToList();
+                cx = cy[e.StudyName].ToList().Where(this.A).ToList();
             }
             else
             {
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.Chart
                 Single ea = 0;
                 foreach(ResultData es in cx) 
                 {
-                    al = this.Left + cm*y-y/2; 
+                    al = this.ClientAreaLeft + cm*y-y/2; 
                     cm++;
                     // Zero values are not drawn, but the slot counter still advances, so gaps keep
                     // their x spacing.
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.Chart
             macdState.C = 0;
             macdState.bqo = 2;
             this.PreviousValue = 0;
-            macdState.E = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
+            macdState.E = (this.ClientAreaHeight - recClientAreaLabel.Height) / (this.YMax - this.YMin);
             List<ResultData> al = y["MACD"].ToList().Where(macdState.bqp.A).ToList();
             if(al.Count == 0 || al.Count(c.bkn ?? (c.bkn = new Func<ResultData, Boolean>(c.bjj.E))) == al.Count)
             {

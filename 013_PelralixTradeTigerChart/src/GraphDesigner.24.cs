@@ -102,14 +102,14 @@ namespace Pelralix.TradeTiger.Chart
                             vCount++;
                             dis = (float)Math.Round((decimal)study2.Graphs[key][i].Result);
                             dis1 = (float)Math.Round((decimal)study2.Graphs[key][i].Result);
-                            ctemp = (this.GraphTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
+                            ctemp = (this.ClientAreaTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
                             dis = (float)Math.Round((decimal)study2.Graphs[key2][i].Result);
-                            cmax = (this.GraphTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
+                            cmax = (this.ClientAreaTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
                             dis = (float)Math.Round((decimal)study2.Graphs[key3][i].Result);
-                            cmin = (this.GraphTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
+                            cmin = (this.ClientAreaTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
                             dis = (float)Math.Round((decimal)study2.Graphs[key4][i].Result);
                             renkoValue = (float)Math.Round((decimal)study2.Graphs[key4][i].Result);
-                            lh = (this.GraphTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
+                            lh = (this.ClientAreaTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
                             // At i == 0 the previous Renko value falls back to the current one,
                             // which keeps the index from going below zero.
                             dis = (float)Math.Round((decimal)study2.Graphs[key4][(i == 0) ? 0 : (i - 1)].Result);
@@ -144,17 +144,17 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 cmin = this.recClientArea.Bottom;
                             }
-                            if (cmax < this.GraphTop)
+                            if (cmax < this.ClientAreaTop)
                             {
-                                cmax = this.GraphTop;
+                                cmax = this.ClientAreaTop;
                             }
-                            if (cmin < this.GraphTop)
+                            if (cmin < this.ClientAreaTop)
                             {
-                                cmin = this.GraphTop;
+                                cmin = this.ClientAreaTop;
                             }
                             // The wick is skipped only when both ends are pinned to GraphTop,
                             // which means the whole high-low range lies above the visible area.
-                            if (cmax != cmin || cmax != this.GraphTop)
+                            if (cmax != cmin || cmax != this.ClientAreaTop)
                             {
                                 // Bars whose centre is at or beyond the right edge of the client
                                 // area are not drawn.
@@ -173,13 +173,13 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 lh = this.recClientArea.Bottom;
                             }
-                            if (ctemp < this.GraphTop)
+                            if (ctemp < this.ClientAreaTop)
                             {
-                                ctemp = this.GraphTop;
+                                ctemp = this.ClientAreaTop;
                             }
-                            if (lh < this.GraphTop)
+                            if (lh < this.ClientAreaTop)
                             {
-                                lh = this.GraphTop;
+                                lh = this.ClientAreaTop;
                             }
                             // A larger y is lower on screen. Here the Renko level sits below the
                             // close, so the body's top edge is at ctemp.
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 }
-                                if (ctemp == this.GraphTop)
+                                if (ctemp == this.ClientAreaTop)
                                 {
                                     tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 }
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 }
-                                if (lh == this.GraphTop)
+                                if (lh == this.ClientAreaTop)
                                 {
                                     tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 }
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 // With equal ends pinned at an edge, the height drops to zero so
                                 // that no 1 px sliver is drawn along the border.
-                                if ((ctemp == this.RecClientArea.Bottom) || (lh == this.GraphTop))
+                                if ((ctemp == this.RecClientArea.Bottom) || (lh == this.ClientAreaTop))
                                 {
                                     tempHigh = 0f;
                                 }
@@ -262,14 +262,14 @@ namespace Pelralix.TradeTiger.Chart
                                 // original norm, not against rounded bounds.
                                 dis = (float)graphs[key][i].Result;
                                 dis1 = (float)graphs[key][i].Result;
-                                ctemp = (this.GraphTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
+                                ctemp = (this.ClientAreaTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
                                 dis = (float)graphs[key2][i].Result;
-                                cmax = (this.GraphTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
+                                cmax = (this.ClientAreaTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
                                 dis = (float)graphs[key3][i].Result;
-                                cmin = (this.GraphTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
+                                cmin = (this.ClientAreaTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
                                 dis = (float)graphs[key4][i].Result;
                                 renkoValue = (float)graphs[key4][i].Result;
-                                lh = (this.GraphTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
+                                lh = (this.ClientAreaTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
                                 dis = (float)graphs[key4][(i == 0) ? 0 : (i - 1)].Result;
                                 // Bricks flagged with a larger count are painted at alpha 120 of
                                 // the pen colour, making them translucent. Other bricks use the
@@ -303,13 +303,13 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         cmax = this.recClientArea.Bottom;
                                     }
-                                    if (cmin < this.GraphTop)
+                                    if (cmin < this.ClientAreaTop)
                                     {
-                                        cmin = this.GraphTop;
+                                        cmin = this.ClientAreaTop;
                                     }
-                                    if (cmax < this.GraphTop)
+                                    if (cmax < this.ClientAreaTop)
                                     {
-                                        cmax = this.GraphTop;
+                                        cmax = this.ClientAreaTop;
                                     }
                                     if (ctemp > this.RecClientArea.Bottom)
                                     {
@@ -319,13 +319,13 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         lh = this.recClientArea.Bottom;
                                     }
-                                    if (ctemp < this.GraphTop)
+                                    if (ctemp < this.ClientAreaTop)
                                     {
-                                        ctemp = this.GraphTop;
+                                        ctemp = this.ClientAreaTop;
                                     }
-                                    if (lh < this.GraphTop)
+                                    if (lh < this.ClientAreaTop)
                                     {
-                                        lh = this.GraphTop;
+                                        lh = this.ClientAreaTop;
                                     }
                                     // The Renko level is below the close, so the brick's top edge
                                     // is at the close.
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
-                                        if (ctemp == this.GraphTop)
+                                        if (ctemp == this.ClientAreaTop)
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
-                                        if (lh == this.GraphTop)
+                                        if (lh == this.ClientAreaTop)
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         // A flat brick pinned to an edge collapses to zero height.
                                         // Otherwise it keeps the 1 px minimum.
-                                        if ((ctemp == this.RecClientArea.Bottom) || (lh == this.GraphTop))
+                                        if ((ctemp == this.RecClientArea.Bottom) || (lh == this.ClientAreaTop))
                                         {
                                             heightt = 0f;
                                         }
@@ -395,13 +395,13 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         cmax = this.recClientArea.Bottom;
                                     }
-                                    if (cmin < this.GraphTop)
+                                    if (cmin < this.ClientAreaTop)
                                     {
-                                        cmin = this.GraphTop;
+                                        cmin = this.ClientAreaTop;
                                     }
-                                    if (cmax < this.GraphTop)
+                                    if (cmax < this.ClientAreaTop)
                                     {
-                                        cmax = this.GraphTop;
+                                        cmax = this.ClientAreaTop;
                                     }
                                     if (ctemp > this.RecClientArea.Bottom)
                                     {
@@ -411,13 +411,13 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         lh = this.recClientArea.Bottom;
                                     }
-                                    if (ctemp < this.GraphTop)
+                                    if (ctemp < this.ClientAreaTop)
                                     {
-                                        ctemp = this.GraphTop;
+                                        ctemp = this.ClientAreaTop;
                                     }
-                                    if (lh < this.GraphTop)
+                                    if (lh < this.ClientAreaTop)
                                     {
-                                        lh = this.GraphTop;
+                                        lh = this.ClientAreaTop;
                                     }
                                     if (lh > ctemp)
                                     {
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
-                                        if (ctemp == this.GraphTop)
+                                        if (ctemp == this.ClientAreaTop)
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
-                                        if (lh == this.GraphTop)
+                                        if (lh == this.ClientAreaTop)
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                     else
                                     {
-                                        if ((ctemp == this.RecClientArea.Bottom) || (lh == this.GraphTop))
+                                        if ((ctemp == this.RecClientArea.Bottom) || (lh == this.ClientAreaTop))
                                         {
                                             heightt = 0f;
                                         }

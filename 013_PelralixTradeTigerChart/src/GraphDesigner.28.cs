@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.Chart
             /// </summary>
             internal bool IsInRange(ResultData rd)
             {
-                return rd.Index >= Designer.graphData.StartIndex && rd.Index <= Designer.graphData.EndIndex + 1;
+                return rd.Index >= Designer.graphData.StartRecord && rd.Index <= Designer.graphData.EndRecord + 1;
             }
         }
 

@@ -75,10 +75,10 @@ namespace Pelralix.TradeTiger.Chart
                 sbtrackerBall.Color = Thumb.Current.ScreenMediumColor;
                 // Pixels per unit of value over the plot height, excluding the label strip.
                 // Example: height 420, label 20, range 0 to 200 gives 2 px per unit.
-                Yratio = (this.Height - recClientAreaLabel.Height) / (MaxValue - Space);
+                Yratio = (this.ClientAreaHeight - recClientAreaLabel.Height) / (MaxValue - Space);
                 // Y grows downward, so the value offset is subtracted from Bottom + Top to move
                 // the ball up as the value rises.
-                float Ring = this.Bottom + this.Top;
+                float Ring = this.Bottom + this.ClientAreaTop;
                 float last;
                 if (ValueOfPoint - Space != 0)
                     last = (ValueOfPoint - Space) * Yratio;
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
                 // The size is measured from the label of the previous call, because this rectangle
                 // paints over the old text. LabelText is updated only afterwards.
                 SizeF size = dc.MeasureString(this.LabelText, fontLabel);
-                PointF PDrawing = new PointF((this.Right + this.Left) / 2f + Message.Length / 2, this.tablehead);
+                PointF PDrawing = new PointF((this.Right + this.ClientAreaLeft) / 2f + Message.Length / 2, this.tablehead);
                 dc.FillRectangle(sbtrackerBall, PDrawing.X, PDrawing.Y + 1, size.Width, size.Height - 2);
                 this.LabelText = Message;
 
@@ -141,8 +141,8 @@ namespace Pelralix.TradeTiger.Chart
                 // With a non-positive maximum nothing is drawn and 0 is returned.
                 if (MaxValue > 0)
                 {
-                    float Yratio = (this.Height - recClientAreaLabel.Height) / (MaxValue - MinValue);
-                    YValue = this.Bottom + this.Top - (ValueOfPoint - MinValue == 0 ? 0 : (ValueOfPoint - MinValue) * Yratio);
+                    float Yratio = (this.ClientAreaHeight - recClientAreaLabel.Height) / (MaxValue - MinValue);
+                    YValue = this.Bottom + this.ClientAreaTop - (ValueOfPoint - MinValue == 0 ? 0 : (ValueOfPoint - MinValue) * Yratio);
                     // A zero range (MaxValue equal to MinValue) makes Yratio infinite or NaN. In
                     // that case the method returns before any restore or capture, so the saved
                     // image and the last ball position stay as they were.
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.Chart
                     Convert.ToInt32(Thumb.Current.TrackerBallSize) + 5, PointOfClick.X - 2,
                     (int)(YValue - 2));
                     SizeF size = dc.MeasureString(this.LabelText, fontLabel);
-                    PDrawing = new PointF((this.Right + this.Left) / 2f + Message.Length / 2, this.tablehead);
+                    PDrawing = new PointF((this.Right + this.ClientAreaLeft) / 2f + Message.Length / 2, this.tablehead);
                     sbBackGround.Color = Thumb.Current.ScreenMediumColor;
                     dc.FillRectangle(sbBackGround, PDrawing.X, PDrawing.Y
                         + 1, size.Width, size.Height
@@ -207,10 +207,10 @@ namespace Pelralix.TradeTiger.Chart
                 // midpoint. It is kept only for the NaN and infinity check.
                 if (MaxValue > 0)
                 {
-                    float Yratio = (this.Height - recClientAreaLabel.Height) / (MaxValue - MinValue);
-                    YValue = this.Bottom + this.Top - (ValueOfPoint - MinValue == 0 ? 0 : (ValueOfPoint - MinValue) * Yratio);
+                    float Yratio = (this.ClientAreaHeight - recClientAreaLabel.Height) / (MaxValue - MinValue);
+                    YValue = this.Bottom + this.ClientAreaTop - (ValueOfPoint - MinValue == 0 ? 0 : (ValueOfPoint - MinValue) * Yratio);
                     // Each band is a fifth of the chart height, stacked down from tablehead.
-                    float height = this.Height / 5;
+                    float height = this.ClientAreaHeight / 5;
                     float value = 0;
                     float hgherValue = this.Bottom;
                     // Every recognised message also appends its pen to the caller's list, so the
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     SizeF size = dc.MeasureString(this.LabelText, fontLabel);
 
-                    PDrawing = new PointF((this.Right + this.Left) / 2f + Message.Length / 2, this.tablehead);
+                    PDrawing = new PointF((this.Right + this.ClientAreaLeft) / 2f + Message.Length / 2, this.tablehead);
                     sbBackGround.Color = Thumb.Current.ScreenMediumColor;
                     dc.FillRectangle(sbBackGround, PDrawing.X, PDrawing.Y
                         + 1, size.Width, size.Height
@@ -412,16 +412,16 @@ namespace Pelralix.TradeTiger.Chart
 
                     // Pixels per decade. Example: MinValue 10 and MaxValue 1000 span logs 1 to 3,
                     // so a close of 100, which is log 2, sits halfway up the plot.
-                    YValue1 = (this.Height - recClientAreaLabel.Height) / (logmaximum - logmin);
+                    YValue1 = (this.ClientAreaHeight - recClientAreaLabel.Height) / (logmaximum - logmin);
                     ValueOfPoint = Convert.ToSingle(Math.Log10(Convert.ToDouble(ValueOfPoint)));
-                    YValue = this.Bottom + this.Top - (ValueOfPoint - logmin == 0 ? 0 : (ValueOfPoint - logmin) * YValue1);
+                    YValue = this.Bottom + this.ClientAreaTop - (ValueOfPoint - logmin == 0 ? 0 : (ValueOfPoint - logmin) * YValue1);
                 }
                 else
                 {
                     // A flat range uses a divisor of 1 to avoid dividing by zero; every point then
                     // sits on the bottom line.
-                    ratio = (this.Height - recClientAreaLabel.Height) / (MaxValue - MinValue == 0 ? 1 : (MaxValue - MinValue));
-                    YValue = this.Bottom + this.Top - (ValueOfPoint - MinValue == 0 ? 0 : (ValueOfPoint - MinValue) * ratio);
+                    ratio = (this.ClientAreaHeight - recClientAreaLabel.Height) / (MaxValue - MinValue == 0 ? 1 : (MaxValue - MinValue));
+                    YValue = this.Bottom + this.ClientAreaTop - (ValueOfPoint - MinValue == 0 ? 0 : (ValueOfPoint - MinValue) * ratio);
                 }
                 trackBallColor.Color = ChartManager.TrackerBallShadeColor;
                 if (this.TrackerBallImage != null)
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.Chart
                 SizeF size = dc.MeasureString(this.LabelText, fontLabel);
                 if (this.LabelText == null)
                     this.LabelText = Message;
-                PDrawing = new PointF((this.Right + this.Left) / 2f + this.LabelText.Length / 2, this.tablehead);
+                PDrawing = new PointF((this.Right + this.ClientAreaLeft) / 2f + this.LabelText.Length / 2, this.tablehead);
                 dc.FillRectangle(sbBack, PDrawing.X
                     , PDrawing.Y - 2, size.Width, size.Height - 2);
                 this.LabelText = Message;
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.Chart
                 dc.DrawEllipse(trackBallColor, PointOfClick.X, YValue, Convert.ToInt32(Thumb.Current.TrackerBallSize), Convert.ToInt32(Thumb.Current.TrackerBallSize));
                 dc.FillEllipse(sbBorder, PointOfClick.X, YValue, Convert.ToInt32(Thumb.Current.TrackerBallSize), Convert.ToInt32(Thumb.Current.TrackerBallSize));
                 Message = Message.Replace(Constants.ValueTopDtypeDecimal, Constants.DecimalFormat);
-                dc.DrawString(Message, this.LabelFont, sbText, (this.Right + this.Left) / 2f + Message.Length / 2, this.tablehead);
+                dc.DrawString(Message, this.LabelFont, sbText, (this.Right + this.ClientAreaLeft) / 2f + Message.Length / 2, this.tablehead);
                 // Stores the ball position so the next call can erase it with the saved image.
                 this.mouseDownPoint = new Point(PointOfClick.X, (int)(YValue - 1));
                 return;

@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (parent.GlobalPlots.SelectedGraphStyle == Constants.GraphDataType.TicksWise || parent.GlobalPlots.SelectedGraphStyle == Constants.GraphDataType.TimeWise)
                         {
                             IStudy iStudy = (IStudy)IndicatorDesigner;
-                            if (iStudy.Name == Language.GetString("RENKO_OVERLAY"))
+                            if (iStudy.StudyName == Language.GetString("RENKO_OVERLAY"))
                             {
                                 string stringPrefix = Language.GetString("VALUE_OPEN");
                                 float double_V = Convert.ToSingle(iStudy.indicatorDataRenko["open"][index]);

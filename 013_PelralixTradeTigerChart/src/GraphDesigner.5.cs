@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Row k is drawn only while k * fontLabel.Height + 8 < Height. For a 12 px
                     // font and a 40 px pane, Close (20 < 40) and High (32 < 40) are drawn, and Low
                     // (44) and Open (56) are not. Each row is tested on its own.
-                    if ((fontLabel.Height) + 8 < this.Height)
+                    if ((fontLabel.Height) + 8 < this.ClientAreaHeight)
                     {
                         // The row takes CloseLineColor only while a trend or retracement line is
                         // being drawn and this field is flagged in indOHLC. Otherwise it uses the
@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (parent.chartBaseData.Count > 0)
                             {
-                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + noOfOHLCLines * fontLabel.Height);
                             }
                             else
                             {
@@ -65,9 +65,9 @@ namespace Pelralix.TradeTiger.Chart
                             // significant digits.
                             xhl = Convert.ToSingle(parent.ChartBaseData[index].Close);
                             if (parent.iscurrency)
-                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + noOfOHLCLines * fontLabel.Height);
                             else
-                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + noOfOHLCLines * fontLabel.Height);
                         }
 
                     }
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Chart
                     #region High
                     // This row is one font line below Close and needs room for two lines plus the
                     // 8 px margin.
-                    if ((2 * fontLabel.Height) + 8 < this.Height)
+                    if ((2 * fontLabel.Height) + 8 < this.ClientAreaHeight)
                     {
                         if (parent.indOHLC["High"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
                         {
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (parent.chartBaseData.Count > 0)
                             {
-                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                             }
                             else
                             {
@@ -106,16 +106,16 @@ namespace Pelralix.TradeTiger.Chart
                             { return; }
                             xhl = Convert.ToSingle(parent.ChartBaseData[index].HighValue);
                             if (parent.iscurrency)
-                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                             else
-                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                         }
 
                     }
                     #endregion
                     #region Low
                     // This row needs room for three lines plus the margin.
-                    if ((3 * fontLabel.Height) + 8 < this.Height)
+                    if ((3 * fontLabel.Height) + 8 < this.ClientAreaHeight)
                     {
                         if (parent.indOHLC["Low"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
                         {
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (parent.chartBaseData.Count > 0)
                             {
-                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                             }
                             else
                             {
@@ -145,9 +145,9 @@ namespace Pelralix.TradeTiger.Chart
                             { return; }
                             xhl = Convert.ToSingle(parent.ChartBaseData[index].LowValue);
                             if (parent.iscurrency)
-                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                             else
-                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                         }
 
                     }
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Chart
                     #region Open
                     // Open is the last row. The empty-data case has no return here, because
                     // nothing follows it.
-                    if ((4 * fontLabel.Height) + 8 < this.Height)
+                    if ((4 * fontLabel.Height) + 8 < this.ClientAreaHeight)
                     {
                         if (parent.indOHLC["Open"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
                         {
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (parent.chartBaseData.Count > 0)
                             {
-                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                             }
                         }
                         else
@@ -180,9 +180,9 @@ namespace Pelralix.TradeTiger.Chart
                             { return; }
                             xhl = Convert.ToSingle(parent.ChartBaseData[index].OpenPrice);
                             if (parent.iscurrency)
-                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                             else
-                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                         }
 
                     }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Chart
                     // In this layout the rows start 8 px below Top with no reserved lines. For a
                     // 12 px font they sit at Top+8, +20, +32 and +44. The height tests match the
                     // other layout, so both show the same number of rows for a given pane.
-                    if ((fontLabel.Height) + 8 < this.Height)
+                    if ((fontLabel.Height) + 8 < this.ClientAreaHeight)
                     {
                         if (parent.indOHLC["Close"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
                             DataWndOHLCbr = FigureDesignerController.CloseLineColor;
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (parent.chartBaseData.Count > 0)
                             {                                
-                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8);
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8);
                             }
                             else
                             {
@@ -220,9 +220,9 @@ namespace Pelralix.TradeTiger.Chart
                             { return; }
                             xhl = Convert.ToSingle(parent.ChartBaseData[index].Close);
                             if (parent.iscurrency)
-                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8);
+                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8);
                             else
-                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8);
+                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8);
                         }
 
                     }
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     #region High
                     // One font line below Close.
-                    if ((2 * fontLabel.Height) + 8 < this.Height)
+                    if ((2 * fontLabel.Height) + 8 < this.ClientAreaHeight)
                     {
                         if (parent.indOHLC["High"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
                         {
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (parent.chartBaseData.Count > 0)
                             {
-                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + fontLabel.Height);
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + fontLabel.Height);
                             }
                             else
                             {
@@ -259,9 +259,9 @@ namespace Pelralix.TradeTiger.Chart
                             { return; }
                             xhl = Convert.ToSingle(parent.ChartBaseData[index].HighValue);
                             if (parent.iscurrency)
-                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + fontLabel.Height);
+                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + fontLabel.Height);
                             else
-                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + fontLabel.Height);
+                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + fontLabel.Height);
                         }
 
                     }
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.Chart
                     
                     #region Low
                     // Two font lines below Close.
-                    if ((3 * fontLabel.Height) + 8 < this.Height)
+                    if ((3 * fontLabel.Height) + 8 < this.ClientAreaHeight)
                     {
                         if (parent.indOHLC["Low"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
                         {
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (parent.chartBaseData.Count > 0)
                             {
-                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 2 * fontLabel.Height);
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + 2 * fontLabel.Height);
                             }
                             else
                             {
@@ -298,9 +298,9 @@ namespace Pelralix.TradeTiger.Chart
                             { return; }
                             xhl = Convert.ToSingle(parent.ChartBaseData[index].LowValue);
                             if (parent.iscurrency)
-                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 2 * fontLabel.Height);
+                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + 2 * fontLabel.Height);
                             else
-                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 2 * fontLabel.Height);
+                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + 2 * fontLabel.Height);
                         }
 
                     } 
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Chart
                     #region Open
                     // Three font lines below Close. This is the last row, so it has no early
                     // return when there is no data.
-                    if ((4 * fontLabel.Height) + 8 < this.Height)
+                    if ((4 * fontLabel.Height) + 8 < this.ClientAreaHeight)
                     {
                         if (parent.indOHLC["Open"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
                         {
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (parent.chartBaseData.Count > 0)
                             {                                
-                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 3 * fontLabel.Height);
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + 3 * fontLabel.Height);
                             }
                         }
                         else
@@ -334,9 +334,9 @@ namespace Pelralix.TradeTiger.Chart
                             { return; }
                             xhl = Convert.ToSingle(parent.ChartBaseData[index].OpenPrice);
                             if (parent.iscurrency)
-                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 3 * fontLabel.Height);
+                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + 3 * fontLabel.Height);
                             else
-                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 3 * fontLabel.Height);
+                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + 3 * fontLabel.Height);
                         }
 
                     }
@@ -381,12 +381,12 @@ namespace Pelralix.TradeTiger.Chart
                 
                 // The value is drawn only if the pane can hold one line plus 2 px. It is written
                 // at Top, which is the line left free above the OHLC rows when position is 1.
-                if ((fontLabel.Height + 2) < this.Height)
+                if ((fontLabel.Height + 2) < this.ClientAreaHeight)
                 {
                     // The brush follows the study pen color and is handed back through
                     // GlobalBrushColors.Dispose in finally.
                     DataWindowIndicatorValueBrush = GlobalBrushColors.GetColorBy(this.StudyPen.Color);
-                    dc.DrawString("PRL :" + xhl.ToString(""), fontLabel, DataWindowIndicatorValueBrush, parent.ChartWidth - parent.BidPanelWidth, this.Top);
+                    dc.DrawString("PRL :" + xhl.ToString(""), fontLabel, DataWindowIndicatorValueBrush, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop);
                 }
             }
             catch (Exception e)
@@ -414,10 +414,10 @@ namespace Pelralix.TradeTiger.Chart
                 //For width we take the parent width
                 this.Width = parent.Width;
                 // This first height is the base for the percentage change on the next line.
-                this.Height = parent.Height * noOfProp / totalNoProp;
+                this.ClientAreaHeight = parent.Height * noOfProp / totalNoProp;
                 // changeInHeight is a percentage of the slot height, taken before the bid panel is
                 // subtracted. A 400 px slot with changeInHeight 10 gains 40 px.
-                float currentChangeInHeight = (float)((double)this.Height * changeInHeight / 100);
+                float currentChangeInHeight = (float)((double)this.ClientAreaHeight * changeInHeight / 100);
 
                 string strIndCurrent;
                 strIndCurrent = parent.getStrIndicator(this.Position);
@@ -432,49 +432,49 @@ namespace Pelralix.TradeTiger.Chart
                         // its full share.
                         if (this.Name == parent.getGraphDesigner(Pelralix.TradeTiger.Global.Constants.CHARVIEW).Name || strIndCurrent == parent.getGraphDesigner(Pelralix.TradeTiger.Global.Constants.CHARVIEW).Name) //For CHARVIEW
                         {
-                            this.Height = parent.Height * noOfProp / totalNoProp - parent.BidPanelHeight;
+                            this.ClientAreaHeight = parent.Height * noOfProp / totalNoProp - parent.BidPanelHeight;
                         }
                         else
                         {
-                            this.Height = parent.Height * noOfProp / totalNoProp;
+                            this.ClientAreaHeight = parent.Height * noOfProp / totalNoProp;
                         }
                     }
                 }
                 #endregion
                 // The user's percentage adjustment is added after the bid panel deduction. The
                 // deduction therefore does not shrink the adjustment.
-                this.Height += currentChangeInHeight;
+                this.ClientAreaHeight += currentChangeInHeight;
                 // When any pane has been resized by hand, a non-main pane takes the height already
                 // stored for its indicator. This overrides everything computed above.
                 if (!this.IsMainPane && parent.anyAreaAdjustment)
                 {
-                    this.Height = parent.graphInstContainer[strIndCurrent].Height;
+                    this.ClientAreaHeight = parent.graphInstContainer[strIndCurrent].ClientAreaHeight;
                 }
                 // The slot top is computed in float so that fractional slot heights do not
                 // accumulate rounding.
-                this.Top = parent.Top + (float)(parent.Height * (placeOfProp - 1)) / totalNoProp;
+                this.ClientAreaTop = parent.Top + (float)(parent.Height * (placeOfProp - 1)) / totalNoProp;
                 totalProp = totalNoProp;
                 // After a manual height change, the even-slot top no longer holds, so the parent
                 // supplies the top based on the panes above this one.
                 if (changeInHeight != 0 || parent.anyAreaAdjustment)
                 { //Add Some mainPanel height to be appended if the user is trying to change height of any charts
-                    this.Top = parent.getTopMostTPBasedOnCurrentPane(this.position);
+                    this.ClientAreaTop = parent.getTopMostTPBasedOnCurrentPane(this.position);
                 }
                 // Only the pane whose place equals its slot count is clipped to the parent's
                 // bottom edge. Other panes may still extend past it.
-                if (this.Top + this.Height > parent.Height)
-                    if (placeOfProp == noOfProp) this.Height = parent.Top + parent.Height - this.Top;
+                if (this.ClientAreaTop + this.ClientAreaHeight > parent.Height)
+                    if (placeOfProp == noOfProp) this.ClientAreaHeight = parent.Top + parent.Height - this.ClientAreaTop;
                 this.Right = parent.getRight;
                 // The client rectangle truncates Top and Height to int. A top of 200.6 becomes
                 // 200.
-                recClientArea = new Rectangle((int)this.Left, (int)this.Top, (int)this.ClientAreaWidth, (int)this.Height); //-set clientarea width
+                recClientArea = new Rectangle((int)this.ClientAreaLeft, (int)this.ClientAreaTop, (int)this.ClientAreaWidth, (int)this.ClientAreaHeight); //-set clientarea width
                 // The label and caption rectangles move to the new top but keep their sizes from
                 // the last layout.
-                recClientAreaLabel = new Rectangle((int)this.Left, (int)this.Top, recClientAreaLabel.Width, recClientAreaLabel.Height);
-                recCaptionCross = new Rectangle(recCaptionCross.Left, (int)this.Top, recCaptionCross.Width, recCaptionCross.Height);
+                recClientAreaLabel = new Rectangle((int)this.ClientAreaLeft, (int)this.ClientAreaTop, recClientAreaLabel.Width, recClientAreaLabel.Height);
+                recCaptionCross = new Rectangle(recCaptionCross.Left, (int)this.ClientAreaTop, recCaptionCross.Width, recCaptionCross.Height);
                 // The label area is the part of the pane below the label strip.
-                this.labelAreaHeight = this.Height - recClientAreaLabel.Height;
-                this.labelAreaTop = this.Top + recClientAreaLabel.Height;
+                this.labelAreaHeight = this.ClientAreaHeight - recClientAreaLabel.Height;
+                this.labelAreaTop = this.ClientAreaTop + recClientAreaLabel.Height;
 
                 if (this.Name == "" || this.Name == "")
                 {

@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Pixels per log unit, with the caption band taken off the height. Example:
                     // Height 300, label 20, YMin 100, YMax 200 gives ln 2 ≈ 0.693, so dScale ≈ 280
                     // / 0.693 ≈ 404.
-                    dScale = (this.Height - recClientAreaLabel.Height) / (dLogMax - dLogMin);
+                    dScale = (this.ClientAreaHeight - recClientAreaLabel.Height) / (dLogMax - dLogMin);
 
                     // dPreX is always 0 here, so the first point only seeds the previous position
                     // and draws nothing.
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.Chart
                         dMin = Math.Log((float)(parent.lstNiftyData[i]));
                         // Screen Y grows downward. A value equal to YMin lands on the bottom edge,
                         // Y + Height, and larger values rise above it.
-                        dPreY = this.Y + this.Height
+                        dPreY = this.Y + this.ClientAreaHeight
                             - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                         i++;
                     }
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Chart
                         X = this.X + Line * lx - lx / 2;
                         Line++;
                         dMin = Math.Log((float)(parent.lstNiftyData[i]));
-                        Y = this.Y + this.Height
+                        Y = this.Y + this.ClientAreaHeight
                             - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                         // A smaller screen Y means the value went up.
                         if (Y < dPreY)
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     // Linear pixels per unit. Example: Height 300, label 20, YMin 100, YMax 200
                     // gives 2.8 px per unit, so 150 maps to Y + 300 − 140.
-                    dScale = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
+                    dScale = (this.ClientAreaHeight - recClientAreaLabel.Height) / (this.YMax - this.YMin);
                     if (dPreX == 0)
                     {
                         X = this.X + Line * lx - lx / 2;
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (((float)(parent.lstNiftyData[i])) != 0)
                         {
                             dMin = (float)(parent.lstNiftyData[i]);
-                            dPreY = this.Y + this.Height
+                            dPreY = this.Y + this.ClientAreaHeight
                                 - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                             dPreX = X;
                         }
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Chart
                             continue;
                         }
                         dMin = (float)(parent.lstNiftyData[i]);
-                        Y = this.Y + this.Height
+                        Y = this.Y + this.ClientAreaHeight
                             - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                         g.DrawLine(this.PenIndexLine, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                         dPreX = X;
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     return;
                 }
-                dScale = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
+                dScale = (this.ClientAreaHeight - recClientAreaLabel.Height) / (this.YMax - this.YMin);
                 if (dPreX == 0)
                 {
                     X = this.X + Line * lx - lx / 2;
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (((float)(parent.lstSensexData[i])) != 0)
                         {
                             dMin = (float)(parent.lstSensexData[i]);
-                            Y = this.Y + this.Height
+                            Y = this.Y + this.ClientAreaHeight
                                 - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                             dPreX = X;
                             dPreY = Y;
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (parent.lstSensexData != null && ((float)(parent.lstSensexData[i])) != 0)
                     {
                         dMin = (float)(parent.lstSensexData[i]);
-                        Y = this.Y + this.Height
+                        Y = this.Y + this.ClientAreaHeight
                         - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                         g.DrawLine(this.PenIndexLine, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                         dPreX = X;
@@ -271,14 +271,14 @@ namespace Pelralix.TradeTiger.Chart
                     double dLogMin = Math.Log(Convert.ToDouble(fValue.ToString()));
                     fValue = this.YMax;
                     double dLogMax = Math.Log(Convert.ToDouble(fValue.ToString()));
-                    dScale = (this.Height - recClientAreaLabel.Height) / (dLogMax - dLogMin);
+                    dScale = (this.ClientAreaHeight - recClientAreaLabel.Height) / (dLogMax - dLogMin);
 
                     if (dPreX == 0)
                     {
                         dPreX = this.X + Line * lx - lx / 2;
                         Line++;
                         dMin = Math.Log((float)(parent.PriceRelVal[i]));
-                        dPreY = this.Y + this.Height
+                        dPreY = this.Y + this.ClientAreaHeight
                             - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                         i++;
                     }
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.Chart
                         X = this.X + Line * lx - lx / 2;
                         Line++;
                         dMin = Math.Log((float)(parent.PriceRelVal[i]));
-                        Y = this.Y + this.Height
+                        Y = this.Y + this.ClientAreaHeight
                             - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                         // Points beyond the right edge of the client area still move the previous
                         // position, but they are not drawn.
@@ -306,13 +306,13 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         return;
                     }
-                    dScale = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
+                    dScale = (this.ClientAreaHeight - recClientAreaLabel.Height) / (this.YMax - this.YMin);
                     if (dPreX == 0)
                     {
                         dPreX = this.X + Line * lx - lx / 2;
                         Line++;
                         dMin = (float)(parent.PriceRelVal[i]);
-                        dPreY = this.Y + this.Height
+                        dPreY = this.Y + this.ClientAreaHeight
                             - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                         i++;
                     }
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
 
                         dMin = (float)(parent.PriceRelVal[i]);
-                        Y = this.Y + this.Height
+                        Y = this.Y + this.ClientAreaHeight
                         - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
 
                         if (X < this.RecClientArea.Right)
@@ -672,14 +672,14 @@ namespace Pelralix.TradeTiger.Chart
                             double dLogMin = Math.Log(dLow);
                             float fMax = this.YMax;
                             double dLogMax = Math.Log(Convert.ToDouble(fMax.ToString()));
-                            dScale = (this.Height - recClientAreaLabel.Height) / (dLogMax - dLogMin);
+                            dScale = (this.ClientAreaHeight - recClientAreaLabel.Height) / (dLogMax - dLogMin);
 
                             if (dPreX == 0)
                             {
                                 dPreX = this.X + Line * lx - lx / 2;
                                 Line++;
                                 dMin = Math.Log((float)(parent.GetSelfGraph().DataHolder.lstPriceRel[i]));
-                                dPreY = this.Y + this.Height
+                                dPreY = this.Y + this.ClientAreaHeight
                                     - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                                 i++;
                             }
@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger.Chart
                                 Line++;
 
                                 dMin = Math.Log((float)(parent.GetSelfGraph().DataHolder.lstPriceRel[i]));
-                                Y = this.Y + this.Height
+                                Y = this.Y + this.ClientAreaHeight
                                     - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
 
                                 if (Y < dPreY)
@@ -734,7 +734,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            dScale = (this.Height - recClientAreaLabel.Height) / (this.YMax - this.YMin);
+                            dScale = (this.ClientAreaHeight - recClientAreaLabel.Height) / (this.YMax - this.YMin);
                             // When YMax equals YMin, the division gives infinity and drawing stops
                             // before any point is placed.
                             if (double.IsInfinity(dScale))
@@ -750,7 +750,7 @@ namespace Pelralix.TradeTiger.Chart
                                     dPreX = this.X + Line * lx - lx / 2;
                                     Line++;
                                     dMin = (float)(parent.GetSelfGraph().DataHolder.lstPriceRel[i]);
-                                    dPreY = this.Y + this.Height
+                                    dPreY = this.Y + this.ClientAreaHeight
                                         - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                                     i++;
                                 }
@@ -770,7 +770,7 @@ namespace Pelralix.TradeTiger.Chart
                                     Line++;
 
                                     dMin = (float)(parent.GetSelfGraph().DataHolder.lstPriceRel[i]);
-                                    Y = this.Y + this.Height
+                                    Y = this.Y + this.ClientAreaHeight
                                     - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
 
                                     if (Y < dPreY)

@@ -354,8 +354,8 @@ namespace Pelralix.TradeTiger.Chart
                                 if (!(keys == Constants.MIN_KEY ||
                                       keys == Constants.MAX_KEY ||
                                       keys == Constants.LEVEL_NEGATIVE_KEY ||
-                                      (primaryIndicators.Name == Constants.ADL_KEY) && !(bool)primaryIndicators.Instrument["Visible"] &&
-                                      (primaryIndicators.Name == Constants.ADL_KEY) && (keys == Constants.LEVEL_KEY)
+                                      (primaryIndicators.StudyName == Constants.ADL_KEY) && !(bool)primaryIndicators.Instrument["Visible"] &&
+                                      (primaryIndicators.StudyName == Constants.ADL_KEY) && (keys == Constants.LEVEL_KEY)
                                       )
                                     )
                                 {
@@ -775,7 +775,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // For ADL, no comma is drawn after the second part when
                                         // the instrument is not visible, since the third part is
                                         // then hidden.
-                                        if (primaryIndicators.Name == Constants.ADL_KEY && i1 == 1)
+                                        if (primaryIndicators.StudyName == Constants.ADL_KEY && i1 == 1)
                                         {
                                             if ((bool)primaryIndicators.Instrument["Visible"])
                                                 strOutValue = strOutValue.Append(Constants.COMMA);
@@ -789,7 +789,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
 
                                     SizeF sValueSize = dc.MeasureString(strValue[i1], sbTrackerBallText);
-                                    if (primaryIndicators.Name == Constants.ADL_KEY)
+                                    if (primaryIndicators.StudyName == Constants.ADL_KEY)
                                     {
                                         if (i1 != 2)
                                         {
@@ -817,7 +817,7 @@ namespace Pelralix.TradeTiger.Chart
 
                                         }
                                     }
-                                    else if (primaryIndicators.Name == Constants.SUPER_TREND_KEY)
+                                    else if (primaryIndicators.StudyName == Constants.SUPER_TREND_KEY)
                                     {
                                         // SuperTrend is coloured by direction in the same way. The
                                         // colour of pen 1 or pen 0 is set just before drawing,
@@ -835,7 +835,7 @@ namespace Pelralix.TradeTiger.Chart
                                           mouser);
                                         }
                                     }
-                                    else if (primaryIndicators.Name == Constants.GANNHILO_KEY)
+                                    else if (primaryIndicators.StudyName == Constants.GANNHILO_KEY)
                                     {
                                         // GannHilo and BBMACD colour the third part with slot 0
                                         // and the rest with slot 1.
@@ -845,14 +845,14 @@ namespace Pelralix.TradeTiger.Chart
 
 
                                     }
-                                    else if (primaryIndicators.Name == Constants.BBMACD_KEY)
+                                    else if (primaryIndicators.StudyName == Constants.BBMACD_KEY)
                                     {
                                         sbTackerBallValueColorPen.Color = (i1 == 2) ? sbLowValueColorPen[0].Color : sbLowValueColorPen[1].Color;
                                         dc.DrawString(strOutValue.ToString(), sbTrackerBallText, sbTackerBallValueColorPen, ((areaRect.Right + areaRect.Left) / 2f) + w + BPHelper.GetLength(recStrValue) / 2,
                                           mouser);
 
                                     }
-                                    else if (primaryIndicators.Name == Constants.KELTNER_CHANNEL)
+                                    else if (primaryIndicators.StudyName == Constants.KELTNER_CHANNEL)
                                     {
                                         sbTackerBallValueColorPen.Color = (i1 == 1) ? sbLowValueColorPen[0].Color : sbLowValueColorPen[1].Color;
                                         // Keltner parts made of only a comma are skipped. No width
@@ -864,7 +864,7 @@ namespace Pelralix.TradeTiger.Chart
                                         dc.DrawString(strOutValue.ToString(), sbTrackerBallText, sbTackerBallValueColorPen, ((areaRect.Right + areaRect.Left) / 2f) + w + BPHelper.GetLength(recStrValue) / 2,
                                           mouser);
                                     }
-                                    else if (primaryIndicators.Name == Constants.ICHIMAKU_KEY)
+                                    else if (primaryIndicators.StudyName == Constants.ICHIMAKU_KEY)
                                     {
                                         // A one-character label is shifted by its length + 1
                                         // rather than half its length, so the text does not sit
@@ -891,7 +891,7 @@ namespace Pelralix.TradeTiger.Chart
 
                             }
                             //vortex
-                            else if (primaryIndicators.Name == Constants.VORTEX_KEY)
+                            else if (primaryIndicators.StudyName == Constants.VORTEX_KEY)
                             {
                                 for (i1 = 0; i1 < strValue.Count(); i1++)
                                 {
@@ -920,7 +920,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // comma comes after every part, including the last. Each part is
                                 // placed by its own measured width, starting from half of the
                                 // first part's length.
-                                if (!string.IsNullOrEmpty(primaryIndicators.Name) && primaryIndicators.Name.Contains(WinFormChartConstant.COMAPRE_KEY))
+                                if (!string.IsNullOrEmpty(primaryIndicators.StudyName) && primaryIndicators.StudyName.Contains(WinFormChartConstant.COMAPRE_KEY))
                                 {
                                     string[] tck = recStrValue.Split(new char[] { ',' });
                                     float point = (areaRect.Right + areaRect.Left) / 2f + BPHelper.GetLength(tck[0]) / 2;

@@ -119,20 +119,20 @@ namespace Pelralix.TradeTiger.Chart
                                     // Screen Y grows downward, so a higher price gives a smaller
                                     // Y. A value equal to MinY maps exactly to the bottom of the
                                     // client area.
-                                    fltOpen = this.fltClientTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
+                                    fltOpen = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
 
                                     scalled = (float)Math.Log10(Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42343)][I]));
 
-                                    fltHigh = this.fltClientTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
+                                    fltHigh = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
 
                                     scalled = (float)Math.Log10(Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42356)][I]));
 
-                                    fltLow = this.fltClientTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
+                                    fltLow = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
 
                                     scalled = (float)Math.Log10(Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I]));
                                     float fltCloseActual = (float)Math.Log10(Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I]));
 
-                                    fltClose = this.fltClientTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
+                                    fltClose = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
 
                                     // This reads the previous close. At index 0 there is no
                                     // earlier bar, so the bar's own close is used.
@@ -165,18 +165,18 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
-                                        if (fltLow < this.fltClientTop)
+                                        if (fltLow < this.ClientAreaTop)
                                         {
-                                            fltLow = this.fltClientTop;
+                                            fltLow = this.ClientAreaTop;
                                         }
-                                        if (fltHigh < this.fltClientTop)
+                                        if (fltHigh < this.ClientAreaTop)
                                         {
-                                            fltHigh = this.fltClientTop;
+                                            fltHigh = this.ClientAreaTop;
                                         }
                                         // The wick is skipped only when both ends are pinned to
                                         // the top edge, which means the whole bar lies above the
                                         // visible area.
-                                        if (fltHigh != fltLow || fltHigh != this.fltClientTop)
+                                        if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
                                             // Bars past the right edge are not drawn, but the loop
                                             // continues so that IndexCounter stays consistent.
@@ -196,13 +196,13 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
-                                        if (fltOpen < this.fltClientTop)
+                                        if (fltOpen < this.ClientAreaTop)
                                         {
-                                            fltOpen = this.fltClientTop;
+                                            fltOpen = this.ClientAreaTop;
                                         }
-                                        if (fltClose < this.fltClientTop)
+                                        if (fltClose < this.ClientAreaTop)
                                         {
-                                            fltClose = this.fltClientTop;
+                                            fltClose = this.ClientAreaTop;
                                         }
 
                                         // The rectangle starts at whichever end has the smaller Y,
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Chart
                                             // at that edge.
                                             if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltOpen == this.fltClientTop)
+                                            if (fltOpen == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltClose == this.fltClientTop)
+                                            if (fltClose == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.Chart
                                             // When clamping made the body flat at the bottom or
                                             // top edge, its height is set to 0 so nothing is
                                             // painted outside the area.
-                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.ClientAreaTop)
                                                 nh = 0;
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -270,17 +270,17 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
-                                        if (fltLow < this.fltClientTop)
+                                        if (fltLow < this.ClientAreaTop)
                                         {
-                                            fltLow = this.fltClientTop;
+                                            fltLow = this.ClientAreaTop;
                                         }
-                                        if (fltHigh < this.fltClientTop)
+                                        if (fltHigh < this.ClientAreaTop)
                                         {
-                                            fltHigh = this.fltClientTop;
+                                            fltHigh = this.ClientAreaTop;
                                         }
                                         // The same rule applies as for rising bars: a wick is
                                         // drawn unless the whole bar is above the top edge.
-                                        if (fltHigh != fltLow || fltHigh != this.fltClientTop)
+                                        if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
                                             if (fltX < this.RecClientArea.Right)
                                                 graph.DrawLine(abc, fltX, fltHigh, fltX, fltLow);
@@ -296,13 +296,13 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
-                                        if (fltOpen < this.fltClientTop)
+                                        if (fltOpen < this.ClientAreaTop)
                                         {
-                                            fltOpen = this.fltClientTop;
+                                            fltOpen = this.ClientAreaTop;
                                         }
-                                        if (fltClose < this.fltClientTop)
+                                        if (fltClose < this.ClientAreaTop)
                                         {
-                                            fltClose = this.fltClientTop;
+                                            fltClose = this.ClientAreaTop;
                                         }
 
                                         // The body is placed by the smaller Y of the two clamped
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltOpen == this.fltClientTop)
+                                            if (fltOpen == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltClose == this.fltClientTop)
+                                            if (fltClose == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.Chart
                                         else
                                         {
                                             // A flat body pinned to an edge gets zero height.
-                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.ClientAreaTop)
                                                 nh = 0;
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -369,17 +369,17 @@ namespace Pelralix.TradeTiger.Chart
                                     // A value at dblMin lands on the bottom of the client area,
                                     // and a value at dblMax lands at the label offset below the
                                     // top.
-                                    fltOpen = this.fltClientTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
+                                    fltOpen = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
 
                                     scalled = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42343)][I]);
-                                    fltHigh = this.fltClientTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
+                                    fltHigh = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
 
                                     scalled = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42356)][I]);
-                                    fltLow = this.fltClientTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
+                                    fltLow = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
 
                                     scalled = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I]);
                                     float fltCloseActual = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I]);
-                                    fltClose = this.fltClientTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
+                                    fltClose = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
 
                                     scalled = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I == 0 ? 0 : I - 1]);
                                     // As in the log branch, the minimum body height is 1 px.
@@ -407,17 +407,17 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
-                                        if (fltLow < this.fltClientTop)
+                                        if (fltLow < this.ClientAreaTop)
                                         {
-                                            fltLow = this.fltClientTop;
+                                            fltLow = this.ClientAreaTop;
                                         }
-                                        if (fltHigh < this.fltClientTop)
+                                        if (fltHigh < this.ClientAreaTop)
                                         {
-                                            fltHigh = this.fltClientTop;
+                                            fltHigh = this.ClientAreaTop;
                                         }
                                         // The wick is skipped only when both ends are pinned to
                                         // the top.
-                                        if (fltHigh != fltLow || fltHigh != this.fltClientTop)
+                                        if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
                                             if (fltX < this.RecClientArea.Right)
                                                 graph.DrawLine(aba, fltX, fltHigh, fltX, fltLow);
@@ -432,13 +432,13 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
-                                        if (fltOpen < this.fltClientTop)
+                                        if (fltOpen < this.ClientAreaTop)
                                         {
-                                            fltOpen = this.fltClientTop;
+                                            fltOpen = this.ClientAreaTop;
                                         }
-                                        if (fltClose < this.fltClientTop)
+                                        if (fltClose < this.ClientAreaTop)
                                         {
-                                            fltClose = this.fltClientTop;
+                                            fltClose = this.ClientAreaTop;
                                         }
 
                                         // The rectangle top is the smaller Y.
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltOpen == this.fltClientTop)
+                                            if (fltOpen == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltClose == this.fltClientTop)
+                                            if (fltClose == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             // A flat body clamped to an edge is drawn with zero
                                             // height.
-                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.ClientAreaTop)
                                                 nh = 0;
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -495,16 +495,16 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
-                                        if (fltLow < this.fltClientTop)
+                                        if (fltLow < this.ClientAreaTop)
                                         {
-                                            fltLow = this.fltClientTop;
+                                            fltLow = this.ClientAreaTop;
                                         }
-                                        if (fltHigh < this.fltClientTop)
+                                        if (fltHigh < this.ClientAreaTop)
                                         {
-                                            fltHigh = this.fltClientTop;
+                                            fltHigh = this.ClientAreaTop;
                                         }
                                         // The same top-edge rule applies to the wick.
-                                        if (fltHigh != fltLow || fltHigh != this.fltClientTop)
+                                        if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
                                             if (fltX < this.RecClientArea.Right)
                                                 graph.DrawLine(abc, fltX, fltHigh, fltX, fltLow);
@@ -520,13 +520,13 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
-                                        if (fltOpen < this.fltClientTop)
+                                        if (fltOpen < this.ClientAreaTop)
                                         {
-                                            fltOpen = this.fltClientTop;
+                                            fltOpen = this.ClientAreaTop;
                                         }
-                                        if (fltClose < this.fltClientTop)
+                                        if (fltClose < this.ClientAreaTop)
                                         {
-                                            fltClose = this.fltClientTop;
+                                            fltClose = this.ClientAreaTop;
                                         }
 
                                         // The height is recomputed only when an end was pinned to
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltOpen == this.fltClientTop)
+                                            if (fltOpen == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltClose == this.fltClientTop)
+                                            if (fltClose == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
                                             if (fltX < this.RecClientArea.Right)
                                             {
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.Chart
                                         else
                                         {
                                             // A flat body at an edge gets zero height.
-                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.ClientAreaTop)
                                                 nh = 0;
                                             if (fltX < this.RecClientArea.Right)
                                             {

@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.Chart
 
 			internal bool IsBuyCompTrendLineOfAlert(ITool tool)
 			{
-				if (tool.toolType == ToolType.BuyCompTrendLine)
+				if (tool.ToolType == ToolType.BuyCompTrendLine)
 				{
 					return tool.alertId == this.alert.id;
 				}
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Chart
 
 			internal bool IsSellCompTrendLineOfAlert(ITool tool)
 			{
-				if (tool.toolType == ToolType.SellCompTrendLine)
+				if (tool.ToolType == ToolType.SellCompTrendLine)
 				{
 					return tool.alertId == this.alert.id;
 				}
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.Chart
 
 			internal bool IsBuySellCompTrendLineOfAlert(ITool tool)
 			{
-				if (tool.toolType == ToolType.BuySellCompTrendLine)
+				if (tool.ToolType == ToolType.BuySellCompTrendLine)
 				{
 					return tool.alertId == this.alert.id;
 				}
@@ -331,17 +331,17 @@ namespace Pelralix.TradeTiger.Chart
 
 			internal bool IsBuyCompTrendLine(ITool tool)
 			{
-				return tool.toolType == ToolType.BuyCompTrendLine;
+				return tool.ToolType == ToolType.BuyCompTrendLine;
 			}
 
 			internal bool IsSellCompTrendLine(ITool tool)
 			{
-				return tool.toolType == ToolType.SellCompTrendLine;
+				return tool.ToolType == ToolType.SellCompTrendLine;
 			}
 
 			internal bool IsBuySellCompTrendLine(ITool tool)
 			{
-				return tool.toolType == ToolType.BuySellCompTrendLine;
+				return tool.ToolType == ToolType.BuySellCompTrendLine;
 			}
 
 			internal void MarkDeleted(ITool tool)
@@ -351,22 +351,22 @@ namespace Pelralix.TradeTiger.Chart
 
 			internal bool IsBuySellCompTrendLineForRemoval(ITool tool)
 			{
-				return tool.toolType == ToolType.BuySellCompTrendLine;
+				return tool.ToolType == ToolType.BuySellCompTrendLine;
 			}
 
 			internal bool IsSellCompTrendLineForRemoval(ITool tool)
 			{
-				return tool.toolType == ToolType.SellCompTrendLine;
+				return tool.ToolType == ToolType.SellCompTrendLine;
 			}
 
 			internal bool IsBuyCompTrendLineForRemoval(ITool tool)
 			{
-				return tool.toolType == ToolType.BuyCompTrendLine;
+				return tool.ToolType == ToolType.BuyCompTrendLine;
 			}
 
 			internal bool IsBuyCompTrendLineForUpdate(ITool tool)
 			{
-				return tool.toolType == ToolType.BuyCompTrendLine;
+				return tool.ToolType == ToolType.BuyCompTrendLine;
 			}
 
 			internal void MarkDeletedForUpdate(ITool tool)
@@ -678,11 +678,11 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				if (tool.GraphIDs != null && tool.GraphIDs.Contains(this.graphContainer.GraphKey.ID.ToString()))
 				{
-					if (tool.toolType != ToolType.BuyCompTrendLine)
+					if (tool.ToolType != ToolType.BuyCompTrendLine)
 					{
-						if (tool.toolType != ToolType.SellCompTrendLine)
+						if (tool.ToolType != ToolType.SellCompTrendLine)
 						{
-							return tool.toolType != ToolType.BuySellCompTrendLine;
+							return tool.ToolType != ToolType.BuySellCompTrendLine;
 						}
 					}
 				}

@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public void IniitializeStudyParams(IStudy study1)
         {
-            String strName = study1.Name();
+            String strName = study1.StudyName();
             // The type check runs before the null check on purpose, so an OI_PROFILE study whose
             // Name() is null still loads its parameters through the "WSR" case and does not return
             // early.

@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 // Other tools only check the login.
                 if (graphcontainer != null && graphcontainer.SelectedTool != null)
                 {
-                    if (graphcontainer.SelectedTool.toolType == Constants.ToolType.CrossCurrenceTool || graphcontainer.SelectedTool.toolType == Constants.ToolType.InstrumentComparisonTool)
+                    if (graphcontainer.SelectedTool.ToolType == Constants.ToolType.CrossCurrenceTool || graphcontainer.SelectedTool.ToolType == Constants.ToolType.InstrumentComparisonTool)
                     {
                         // For non-minute data the alert time window is 15 seconds from exchange
                         // time, and the slider is reset to 0. Minute data allows up to three
