@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.Chart
                     chartPagelst.Clear();
                     foreach (IgniteCallTemp it in lstTempCalls)
                     {
-                        GraphKey graphKey = new GraphKey();
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey();
                         graphKey.ExchangeSegment = ExchangeSegment.GetExchangeSegment(it.ExchangeSegment).ToString();
                         graphKey.Token = it.Token.ToString();
                         var arr = GetTimeFrame(it.BarInterval, it.BarIntervalType);
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Chart
                     // List<XltOptCall>, the cast yields null and the loop throws into the catch.
                     foreach (XltOptCall it in tsXLTOptionNavigation.Tag as List<XltOptCall>)
                     {
-                        GraphKey graphKey = new GraphKey();
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey();
                         graphKey.ExchangeSegment = ExchangeSegment.GetExchangeSegment(it.Exchange).ToString();
                         graphKey.Token = it.TokenNo.ToString();
                         var arr = GetTimeFrame(it.BarInterval, it.BarIntervalType);
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // The key is rebuilt from the stored key's string form, so each returned
                         // page holds its own GraphKey instead of sharing the container's instance.
-                        GraphKey graphKey = new GraphKey(Convert.ToString(chartPage1.chartPage));
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey(Convert.ToString(chartPage1.chartPage));
                         if (chartPagelst.Count(x => x.chartPage == graphKey) == 0)
                         {
                             chartPagelst.Add(new ChartPage(graphKey, chartPage1.linktoken, false, 0));
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.Chart
                     chartPagelst.Clear();
                     foreach (ChartPage NSDTimframe in gc1.lstStockInvestorChartPage)
                     {
-                        GraphKey graphKey = new GraphKey(Convert.ToString(NSDTimframe.chartPage));
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey(Convert.ToString(NSDTimframe.chartPage));
                         if (chartPagelst.Count(x => x.chartPage == graphKey) == 0)
                         {
                             chartPagelst.Add(new ChartPage(graphKey, NSDTimframe.linktoken, false, 0));
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Chart
                 { return; }
 
                 this.anz = (GraphContainer)this.ActiveControl;
-                GraphKey gKey = new GraphKey();
+                Pelralix.TradeTiger.Global.GraphKey gKey = new Pelralix.TradeTiger.Global.GraphKey();
                 gKey.ExchangeSegment = anz.lstChartPage[this.IndexCounter].chartPage.ExchangeSegment;
                 gKey.Token = anz.lstChartPage[this.IndexCounter].chartPage.Token;
                 int index = 0;

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.Chart
     {
       try
       {
-        GraphKey key = WOI.A(SOG.A(MTG.A(container)));
+        Pelralix.TradeTiger.Global.GraphKey key = WOI.A(SOG.A(MTG.A(container)));
         string segment = PMK.A(NTG.A(key));
         IgniteHitList hitList;
         List<IgniteHitListDetail> details;

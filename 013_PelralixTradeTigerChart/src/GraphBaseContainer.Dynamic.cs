@@ -36,8 +36,8 @@ namespace Pelralix.TradeTiger.Chart
                 tsATCOrderReport.Visible = false;
                 IgniteUpdateCount = 0;
                 tsUpdate.Text = Constants.SPACE;
-                if (anz.Mode == WinFormChartConstant.Mode.IgniteLevels || anz.Mode == WinFormChartConstant.Mode.IgniteCalls
-                    || anz.Mode == WinFormChartConstant.Mode.ATC || anz.Mode == WinFormChartConstant.Mode.XLTCalls)
+                if (anz.ChartMode == WinFormChartConstant.Mode.IgniteLevels || anz.ChartMode == WinFormChartConstant.Mode.IgniteCalls
+                    || anz.ChartMode == WinFormChartConstant.Mode.ATC || anz.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     // With the market closed, any active timer is released and playback and
                     // favourites are disabled for these call modes.
@@ -70,12 +70,12 @@ namespace Pelralix.TradeTiger.Chart
                             }
                         }
                     }
-                    if (anz.Mode == WinFormChartConstant.Mode.MyAnalysis)
+                    if (anz.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                         tsFavoriteMain.Visible = true;
                     else
                         tsFavoriteMain.Visible = false;
                 }
-                if (anz.Mode == WinFormChartConstant.Mode.IgniteLevels)
+                if (anz.ChartMode == WinFormChartConstant.Mode.IgniteLevels)
                     tsCopyTo.Visible = true;
                 else
                     tsCopyTo.Visible = false;
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     tsRemoveToolsMain.Visible = true;
                     tsIGTools.Visible = true;
-                    if (anz.Mode == WinFormChartConstant.Mode.XLTCalls)
+                    if (anz.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                     {
                         tsGenerateXltCall.Enabled = false;
                         tsUpdateXLT.Enabled = true;
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Outside MyAnalysis this hides favourites, even if the IgniteCalls/ATC branch
                 // above left it enabled. The MyAnalysis branch further down shows it again.
-                if (anz.Mode != WinFormChartConstant.Mode.MyAnalysis)
+                if (anz.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                 {
                     tsChartBookSettingsSub.Visible = false;
                     tsLastViewd10ScripsSub.Visible = false;
@@ -128,8 +128,8 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Drawing tools are available only in the analysis and TradeHunter modes. Every
                 // other mode hides the context-menu drawing items and the matching toolbar items.
-                if (anz.Mode != WinFormChartConstant.Mode.MyAnalysis && anz.Mode != WinFormChartConstant.Mode.StockInvestor
-                    && anz.Mode != WinFormChartConstant.Mode.TradeHunterCalls && anz.Mode != WinFormChartConstant.Mode.TradeHunterLevelCalls)
+                if (anz.ChartMode != WinFormChartConstant.Mode.MyAnalysis && anz.ChartMode != WinFormChartConstant.Mode.StockInvestor
+                    && anz.ChartMode != WinFormChartConstant.Mode.TradeHunterCalls && anz.ChartMode != WinFormChartConstant.Mode.TradeHunterLevelCalls)
                 {
                     anz.mnuGraph_VerticalLine.Visible = false;
                     anz.mnuGraph_HorizontalLine.Visible = false;
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.Chart
                     anz.hideUnhideToolsToolStripMenuItem.Visible = true;
                     tsChartBookSettingsSub.Visible = true;
                     tsLastViewd10ScripsSub.Visible = true;
-                    if (anz.Mode == WinFormChartConstant.Mode.StockInvestor)
+                    if (anz.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                     {
                         tspredefinedMarketWatchToolStripMenuItemSub.Visible = false;
                         tsSavedMarketWatchSub.Visible = false;
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     // MyAnalysis overrides the access-based favourites visibility set just above,
                     // so favourites show even when IsMenuItemAccessible returns false.
-                    if (anz.Mode == WinFormChartConstant.Mode.MyAnalysis)
+                    if (anz.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                     {
                         VisibleGlobalToolSub(true);
                         tsFavoriteMain.Visible = true;
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // In the Ignite and XLT call modes, the walk-forward band is shown only while the
                 // market is closed.
-                if (anz.Mode == WinFormChartConstant.Mode.IgniteCalls || anz.Mode == WinFormChartConstant.Mode.IgniteLevels || anz.Mode == WinFormChartConstant.Mode.XLTCalls)
+                if (anz.ChartMode == WinFormChartConstant.Mode.IgniteCalls || anz.ChartMode == WinFormChartConstant.Mode.IgniteLevels || anz.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     if (App.IsMarketClosed)
                     {
@@ -236,16 +236,16 @@ namespace Pelralix.TradeTiger.Chart
                 // item needs IgniteLevels mode with XLT access. The XLT item needs XLTCalls mode
                 // with NxtTrendXLT access. The earlier assignments to these items in the access
                 // blocks are always overwritten here.
-                if (anz.Mode != WinFormChartConstant.Mode.IgniteCalls || !App.HasModuleAccess(Constants.eAccessModule.XLT))
+                if (anz.ChartMode != WinFormChartConstant.Mode.IgniteCalls || !App.HasModuleAccess(Constants.eAccessModule.XLT))
                 {
-                    if (anz.Mode == WinFormChartConstant.Mode.IgniteLevels)
+                    if (anz.ChartMode == WinFormChartConstant.Mode.IgniteLevels)
                     {
                         if (App.HasModuleAccess(Constants.eAccessModule.XLT))
                         {
                             tsUpdateIGLevel.Enabled = true;
                         }
                     }
-                    else if (anz.Mode == WinFormChartConstant.Mode.XLTCalls)
+                    else if (anz.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                     {
                         if (App.HasModuleAccess(Constants.eAccessModule.NxtTrendXLT))
                         {
@@ -260,8 +260,8 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     tsRemoveToolsMain.Visible = IsMenuItemAccessible(tsRemoveToolsMain.Text);
                 }
-                else if (anz.Mode == WinFormChartConstant.Mode.MyAnalysis || anz.Mode == WinFormChartConstant.Mode.StockInvestor
-                    || anz.Mode == WinFormChartConstant.Mode.TradeHunterCalls || anz.Mode == WinFormChartConstant.Mode.TradeHunterLevelCalls)
+                else if (anz.ChartMode == WinFormChartConstant.Mode.MyAnalysis || anz.ChartMode == WinFormChartConstant.Mode.StockInvestor
+                    || anz.ChartMode == WinFormChartConstant.Mode.TradeHunterCalls || anz.ChartMode == WinFormChartConstant.Mode.TradeHunterLevelCalls)
                 {
                     tsRemoveToolsMain.Visible = true;
                     tsDemandZoneMain.Visible = true;
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.Chart
                 // string needs at least six fields, or the IndexOutOfRange exception is logged and
                 // no command is raised.
                 string customDataString = nClick(anz).ToString();
-                if (anz.Mode == WinFormChartConstant.Mode.IgniteLevels)
+                if (anz.ChartMode == WinFormChartConstant.Mode.IgniteLevels)
                 {
                     string[] TempDataStrings = customDataString.Split(new char[] { '|' });
                     if (Enum.GetNames(typeof(Constants.DailyIntervals)).Contains(TempDataStrings[4]))

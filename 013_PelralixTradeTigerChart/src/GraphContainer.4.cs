@@ -31,9 +31,9 @@ namespace Pelralix.TradeTiger.Chart
                 int lastDate = ChartBaseData[ChartBaseData.Count - 1].Date;
                 // The running maximum starts at the last loaded bar, not at DateTime.MinValue. A
                 // tool therefore only counts once it lies after the newest bar. Date and time are
-                // joined with the separator from Strings.Get(1008) so that Convert.ToDateTime can
+                // joined with the separator from StringResources.Get(1008) so that Convert.ToDateTime can
                 // parse them as one value.
-                DateTime endDateOfLatestTool = Convert.ToDateTime(string.Concat(lastDate.ToString(), Strings.Get(1008), ChartBaseData[ChartBaseData.Count - 1].Time));
+                DateTime endDateOfLatestTool = Convert.ToDateTime(string.Concat(lastDate.ToString(), StringResources.Get(1008), ChartBaseData[ChartBaseData.Count - 1].Time));
                 int toolIndex = 0;
                 while (toolIndex < tools.Count)
                 {
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // Convert.ToDateTime throws on text it cannot parse. The catch
                                 // below then ends the whole scan, so no data is loaded for any
                                 // tool, including ones already checked.
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = reTracementLineNew1.EndDate;
                                 string str1 = reTracementLineNew1.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = symbolNew.Date;
                                 string str1 = symbolNew.Time;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = letterNew.Date;
                                 string str1 = letterNew.Time;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = verticalLineNew.Date;
                                 string str1 = verticalLineNew.Time;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = extensionLineNew.EndDate;
                                 string str1 = extensionLineNew.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = zoneRectangleNew.EndDate;
                                 string str1 = zoneRectangleNew.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = pitchFork.EndDate;
                                 string str1 = pitchFork.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = fibonacciFan.EndDate;
                                 string str1 = fibonacciFan.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = fibonacciArc.EndDate;
                                 string str1 = fibonacciArc.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = measureTool.EndDate;
                                 string str1 = measureTool.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = fibonacciTime.EndDate;
                                 string str1 = fibonacciTime.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = rectangleBox.EndDate;
                                 string str1 = rectangleBox.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 string date1 = freeHandNew.EndDate;
                                 string str1 = freeHandNew.EndTime;
-                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), Strings.Get(1008), str1));
+                                DateTime dateTime1 = Convert.ToDateTime(string.Concat(date1.ToString(), StringResources.Get(1008), str1));
                                 if (dateTime1 > endDateOfLatestTool)
                                     endDateOfLatestTool = dateTime1;
                             }
@@ -216,10 +216,10 @@ namespace Pelralix.TradeTiger.Chart
                     int lastFutureDate = lstPriceDataFut[lstPriceDataFut.Count - 1].Date;
                     DateTime toolDate = endDateOfLatestTool.Date;
                     // Only the calendar day is compared. Both sides are integers, and the tool's
-                    // day is formatted with Strings.Get(2105) so that it matches the layout of the
+                    // day is formatted with StringResources.Get(2105) so that it matches the layout of the
                     // Date field. The ordering holds only while the two layouts agree. A tool
                     // later on the same day as the last futures bar does not trigger a load.
-                    if (lastFutureDate < Convert.ToInt32(toolDate.ToString(Strings.Get(2105))))
+                    if (lastFutureDate < Convert.ToInt32(toolDate.ToString(StringResources.Get(2105))))
                         A(endDateOfLatestTool);
                 }
             }
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Failures are logged and swallowed, so callers never see an exception from this
                 // check.
-                GeneralEvents.Reference.WriteLog(this, string.Concat(Strings.Get(83575), ex.ToString()));
+                GeneralEvents.Reference.WriteLog(this, string.Concat(StringResources.Get(83575), ex.ToString()));
             }
         }
 
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // The message, separator and stack trace are logged together, and the default or
                 // partial point is returned.
-                GeneralEvents.Reference.WriteLog(this, string.Concat(Strings.Get(83626), ex.Message, Strings.Get(1008), ex.StackTrace));
+                GeneralEvents.Reference.WriteLog(this, string.Concat(StringResources.Get(83626), ex.Message, StringResources.Get(1008), ex.StackTrace));
             }
             return endPoint;
         }

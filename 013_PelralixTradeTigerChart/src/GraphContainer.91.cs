@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.Chart
                         UpdateChartBufferOnTick.UpdateChartBufferForFirstTime(this.GraphKey.GraphDataType, this, ChartBuffer);
                     }
                 }
-                GraphKey graphKey = new GraphKey();
+                Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey();
                 graphKey.ExchangeCode = exchange;
                 graphKey.ScripCode = scripCode;
                 graphKey.GraphDataType = GraphDataType.DEFAULT;

@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
     /// Names under which GraphContainer's pieces read the program's string table:
-    /// StringResources.Get, ResourceStrings.Get, Strings.Get and SharedMethods.GetString(offset) are the program's StringTable.Get(offset).
+    /// StringResources.Get, ResourceStrings.Get and SharedMethods.GetString(offset) are the program's StringTable.Get(offset).
     /// </summary>
     internal static class StringResources
     {
@@ -10,11 +10,6 @@ namespace Pelralix.TradeTiger.Chart
     }
 
     internal static class ResourceStrings
-    {
-        internal static string Get(int offset) { return global::TradeTiger.StringTable.Get(offset); }
-    }
-
-    internal static class Strings
     {
         internal static string Get(int offset) { return global::TradeTiger.StringTable.Get(offset); }
     }
