@@ -155,6 +155,35 @@ namespace Pelralix.TradeTiger.Chart
         private Dictionary<string, List<TotalOIData>> aws;
         /// <summary>Width of one bar in pixels.</summary>
         private float atl;
+        /// <summary>Cells of the depth and expiry strips, the cross-hair's price and date panels and the exchange label, in pixels.</summary>
+        private Rectangle auk, aul, aum, aun, auo, aup, auq, aur, aus, aut, auu, auv, auw, aux, auy;
+        /// <summary>Pens of the arc, fan, pitchfork and retracement tools; their colour, width and style are set before each use.</summary>
+        private Pen art = new Pen(Color.Empty), arn = new Pen(Color.Empty), aqw = new Pen(Color.Empty), aqe = new Pen(Color.Empty), aqt = new Pen(Color.Empty), asp = new Pen(Color.Empty);
+        /// <summary>Pens made or handed in before each use (a line's pen; the up, down and study pens of an OI study).</summary>
+        private Pen asa, beu, bez, bey, bfa;
+        /// <summary>Label brushes of the tools; their colour is set before each use.</summary>
+        private SolidBrush asq = new SolidBrush(Color.Empty), ast = new SolidBrush(Color.Empty), asz = new SolidBrush(Color.Empty);
+        /// <summary>Brush of the depth strip's texts and the fonts of the tool values and trigger signs; no piece gives their values.</summary>
+        private Brush bev;
+        private Font aqb, asd, aqz;
+        private bool auh, ath, avx, bef, bfj, bfi, awg, awh, ate;
+        /// <summary>Ticker pair of the OI chart (bab, bac), the last ticker looked up (bad) and the interval text (atm).</summary>
+        private string bad, bab, bac, atm;
+        /// <summary>Requests sent, by exchange and token or by scrip and expiry.</summary>
+        private Dictionary<string, bool> awi = new Dictionary<string, bool>(), awj = new Dictionary<string, bool>();
+        /// <summary>Studies subscribed, by key, with their names.</summary>
+        private Dictionary<string, string> awo = new Dictionary<string, string>(), awp = new Dictionary<string, string>();
+        /// <summary>Scrips (exchange and code) already subscribed.</summary>
+        private List<string> awt = new List<string>();
+        private List<ScripData> bag;
+        /// <summary>The renko study and the moving average of the price-relative chart.</summary>
+        private IStudy beg, awb;
+        /// <summary>Senders of the OI, pattern and intraday-OI requests.</summary>
+        private Action<string> bek, bei, bej;
+        /// <summary>Index drawn last, pane position of the price-relative chart, and the study counter.</summary>
+        private int ber, awe, avb;
+        /// <summary>Mouse point where the last drag step started.</summary>
+        private Point auz;
         public ConcurrentDictionary<string, ConcurrentDictionary<string, string>> dicAdvOptions = new ConcurrentDictionary<string, ConcurrentDictionary<string, string>>();
         public List<DeliveryPercentageGraphMaster> lstdpGraphMaster = new List<DeliveryPercentageGraphMaster>();
         public XYChartDataInfo ChartDataInfo = new XYChartDataInfo();

@@ -38,17 +38,17 @@ namespace Pelralix.TradeTiger.Chart
 					// terms. The pointer is then checked against that end's x, so a click to its
 					// left is rejected before any edge is worked out.
 					int firstIndex = rectangleBox.startIndex <= rectangleBox.endIndex ? rectangleBox.startIndex : rectangleBox.endIndex;
-					float firstX = this.df(firstIndex);
+					float firstX = this.GetXFromINDEX(firstIndex);
 					// Any pointer left of the drawing's first bar can never be a hit, so the
 					// method returns at once and skips the coordinate conversions.
 					if (location.X < firstX)
 					{
 						return false;
 					}
-					float x1 = this.df(rectangleBox.startIndex);
-					float y1 = this.A(rectangleBox.startValue, tag);
-					float x2 = this.df(rectangleBox.endIndex);
-					float y2 = this.A(rectangleBox.endValue, tag);
+					float x1 = this.GetXFromINDEX(rectangleBox.startIndex);
+					float y1 = this.GetYFromVAL(rectangleBox.startValue, tag);
+					float x2 = this.GetXFromINDEX(rectangleBox.endIndex);
+					float y2 = this.GetYFromVAL(rectangleBox.endValue, tag);
 					// The Rectangle constructor takes x, y, width and height, but this passes the
 					// panel's right and bottom as the width and height. So rect.Right is
 					// ChartPanelLeft + ChartPanelRight, and rect.Bottom is ChartPanelTop +
@@ -65,28 +65,28 @@ namespace Pelralix.TradeTiger.Chart
 							// Both corners lie inside the panel, so all four edges are tested
 							// without clipping. The order is top, left, bottom, then right, and
 							// the first hit wins.
-							if (this.A(rect, x1, y1))
+							if (this.IsEnteredPoint(rect, x1, y1))
 							{
-								if (this.A(rect, x2, y2))
+								if (this.IsEnteredPoint(rect, x2, y2))
 								{
-									if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+									return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 								}
 							}
 							// From here on the start corner is outside the panel. The visible
 							// edges are rebuilt from the panel border instead of from that corner.
-							if (!this.A(rect, x1, y1))
+							if (!this.IsEnteredPoint(rect, x1, y1))
 							{
 								if (y2 < rect.Bottom)
 								{
@@ -98,29 +98,29 @@ namespace Pelralix.TradeTiger.Chart
 											// its left. Only the bottom edge, from the panel's
 											// left border, and the right edge, from the panel's
 											// top border, can be visible.
-											if (this.B(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+											if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 											{
 												return true;
 											}
-											return this.B(new System.Drawing.Point((int)x2, rect.Top), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+											return this.IsContainedOnLine(new System.Drawing.Point((int)x2, rect.Top), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 										}
 										if (x2 > rect.Right)
 										{
-											if (this.B(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+											if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 											{
 												return true;
 											}
-											return this.B(new System.Drawing.Point((int)x1, rect.Top), new System.Drawing.Point((int)x1, (int)y2), location, false, false);
+											return this.IsContainedOnLine(new System.Drawing.Point((int)x1, rect.Top), new System.Drawing.Point((int)x1, (int)y2), location, false, false);
 										}
-										if (this.B(new System.Drawing.Point((int)x1, rect.Top), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, rect.Top), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x2, rect.Top), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, rect.Top), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 										{
 											return true;
 										}
-										return this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+										return this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 									}
 									// When x2 is not left of the panel's right border, this layout
 									// returns a miss without testing any edge.
@@ -128,20 +128,20 @@ namespace Pelralix.TradeTiger.Chart
 									{
 										return false;
 									}
-									if (this.B(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+									return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 								}
 							}
 							// The end corner is outside the panel, but y1 is still above the panel
 							// bottom. This means at least part of the upper edge may be visible.
-							if (!this.A(rect, x2, y2) && y1 < rect.Bottom)
+							if (!this.IsEnteredPoint(rect, x2, y2) && y1 < rect.Bottom)
 							{
 								// The end corner lies below the panel, so the vertical edges are
 								// cut at rect.Bottom.
@@ -149,37 +149,37 @@ namespace Pelralix.TradeTiger.Chart
 								{
 									if (x1 < rect.Left)
 									{
-										if (this.B(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Bottom), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Bottom), location, false, false))
 										{
 											return true;
 										}
 									}
 									else if (x2 > rect.Right)
 									{
-										if (this.B(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Bottom), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Bottom), location, false, false))
 										{
 											return true;
 										}
 									}
 									else
 									{
-										if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Bottom), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Bottom), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Bottom), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Bottom), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 										{
 											return true;
 										}
@@ -190,15 +190,15 @@ namespace Pelralix.TradeTiger.Chart
 									// The end corner is off the panel to the side only. The
 									// horizontal edges are therefore drawn from rect.Right, and
 									// the left edge is kept whole.
-									if (this.B(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 									{
 										return true;
 									}
@@ -210,26 +210,26 @@ namespace Pelralix.TradeTiger.Chart
 							// The start corner is above and left of the end on screen, but the y
 							// order is reversed compared with the branch above. Clipping here uses
 							// rect.Bottom where the other branch used rect.Top, and the reverse.
-							if (this.A(rect, x1, y1))
+							if (this.IsEnteredPoint(rect, x1, y1))
 							{
-								if (this.A(rect, x2, y2))
+								if (this.IsEnteredPoint(rect, x2, y2))
 								{
-									if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+									return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 								}
 							}
-							if (!this.A(rect, x1, y1))
+							if (!this.IsEnteredPoint(rect, x1, y1))
 							{
 								if (y2 < rect.Bottom)
 								{
@@ -237,84 +237,84 @@ namespace Pelralix.TradeTiger.Chart
 									{
 										if (x1 < rect.Left)
 										{
-											if (this.B(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+											if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 											{
 												return true;
 											}
-											return this.B(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+											return this.IsContainedOnLine(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 										}
 										if (x2 > rect.Right)
 										{
-											if (this.B(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+											if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 											{
 												return true;
 											}
-											return this.B(new System.Drawing.Point((int)x1, rect.Bottom), new System.Drawing.Point((int)x1, (int)y2), location, false, false);
+											return this.IsContainedOnLine(new System.Drawing.Point((int)x1, rect.Bottom), new System.Drawing.Point((int)x1, (int)y2), location, false, false);
 										}
-										if (this.B(new System.Drawing.Point((int)x1, rect.Bottom), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, rect.Bottom), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 										{
 											return true;
 										}
-										return this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+										return this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 									}
 									if (!(x2 < rect.Right))
 									{
 										return false;
 									}
-									if (this.B(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+									return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 								}
 							}
 							// This condition is the same as the one in the y1 < y2 branch. It
 							// still requires y1 to be above the panel bottom.
-							if (!this.A(rect, x2, y2) && y1 < rect.Bottom)
+							if (!this.IsEnteredPoint(rect, x2, y2) && y1 < rect.Bottom)
 							{
 								if (y2 < rect.Top)
 								{
 									if (x1 < rect.Left)
 									{
-										if (this.B(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Top), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Top), location, false, false))
 										{
 											return true;
 										}
 									}
 									else if (x2 > rect.Right)
 									{
-										if (this.B(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Top), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Top), location, false, false))
 										{
 											return true;
 										}
 									}
 									else
 									{
-										if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Top), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Top), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Top), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Top), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 										{
 											return true;
 										}
@@ -322,15 +322,15 @@ namespace Pelralix.TradeTiger.Chart
 								}
 								else
 								{
-									if (this.B(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 									{
 										return true;
 									}
@@ -344,93 +344,93 @@ namespace Pelralix.TradeTiger.Chart
 						// branch the end corner is checked with rect.Contains, which applies
 						// Rectangle's rule: left and top are inclusive, right and bottom are
 						// exclusive. The other checks use A(rect, ...).
-						if (this.A(rect, x1, y1))
+						if (this.IsEnteredPoint(rect, x1, y1))
 						{
 							if (rect.Contains((int)x2, (int)y2))
 							{
-								if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 								{
 									return true;
 								}
-								if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 								{
 									return true;
 								}
-								if (this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 								{
 									return true;
 								}
-								return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+								return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 							}
 						}
-						if (!this.A(rect, x1, y1))
+						if (!this.IsEnteredPoint(rect, x1, y1))
 						{
 							if (!rect.Contains((int)x2, (int)y2))
 							{
 								if (x1 < rect.Right)
 								{
-									if (this.B(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									return this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x1, rect.Top), location, false, false);
+									return this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x1, rect.Top), location, false, false);
 								}
 								if (!(y1 < rect.Bottom))
 								{
 									return false;
 								}
-								if (this.B(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 								{
 									return true;
 								}
-								return this.B(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y1), location, false, false);
+								return this.IsContainedOnLine(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y1), location, false, false);
 							}
 						}
 						// When the start corner is outside the panel, these checks run one after
 						// another rather than as else-branches. The first one that returns decides
 						// the result. If none of them applies, control falls through to the final
 						// false.
-						if (!this.A(rect, x1, y1))
+						if (!this.IsEnteredPoint(rect, x1, y1))
 						{
 							if (x1 > rect.Right)
 							{
 								if (y1 < rect.Top)
 								{
-									if (this.B(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									return this.B(new System.Drawing.Point((int)x2, (int)y2), new System.Drawing.Point((int)x2, rect.Top), location, false, false);
+									return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y2), new System.Drawing.Point((int)x2, rect.Top), location, false, false);
 								}
 							}
 							if (x1 > rect.Right)
 							{
 								if (y1 > rect.Top)
 								{
-									if (this.B(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 									{
 										return true;
 									}
-									return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+									return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 								}
 							}
 							// Whenever y2 is greater than rect.Bottom it is also greater than
 							// rect.Top, so this test depends only on the bottom border.
 							if (y2 > rect.Top && y2 > rect.Bottom)
 							{
-								if (this.B(new System.Drawing.Point((int)x2, (int)y2), new System.Drawing.Point((int)x2, rect.Top), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y2), new System.Drawing.Point((int)x2, rect.Top), location, false, false))
 								{
 									return true;
 								}
-								if (this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x1, rect.Top), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x1, rect.Top), location, false, false))
 								{
 									return true;
 								}
-								if (this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 								{
 									return true;
 								}
@@ -442,26 +442,26 @@ namespace Pelralix.TradeTiger.Chart
 							{
 								if (x1 < rect.Right)
 								{
-									if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Bottom), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Bottom), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Bottom), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Bottom), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 									{
 										return true;
 									}
 								}
 								else
 								{
-									if (this.B(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 									{
 										return true;
 									}
-									if (this.B(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+									if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 									{
 										return true;
 									}
@@ -469,11 +469,11 @@ namespace Pelralix.TradeTiger.Chart
 							}
 							else if (y1 < rect.Bottom && y1 > rect.Top)
 							{
-								if (this.B(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
 								{
 									return true;
 								}
-								if (this.B(new System.Drawing.Point((int)x1, rect.Bottom), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, rect.Bottom), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
 								{
 									return true;
 								}
@@ -482,26 +482,26 @@ namespace Pelralix.TradeTiger.Chart
 					}
 					else
 					{
-						if (this.A(rect, x1, y1))
+						if (this.IsEnteredPoint(rect, x1, y1))
 						{
-							if (this.A(rect, x2, y2))
+							if (this.IsEnteredPoint(rect, x2, y2))
 							{
-								if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 								{
 									return true;
 								}
-								if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 								{
 									return true;
 								}
-								if (this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 								{
 									return true;
 								}
-								return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+								return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 							}
 						}
-						if (!this.A(rect, x1, y1))
+						if (!this.IsEnteredPoint(rect, x1, y1))
 						{
 							if (!rect.Contains((int)x2, (int)y2))
 							{
@@ -511,11 +511,11 @@ namespace Pelralix.TradeTiger.Chart
 									{
 										if (y1 > rect.Top)
 										{
-											if (this.B(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+											if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 											{
 												return true;
 											}
-											return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Top), location, false, false);
+											return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Top), location, false, false);
 										}
 									}
 								}
@@ -526,16 +526,16 @@ namespace Pelralix.TradeTiger.Chart
 								{
 									return false;
 								}
-								if (this.B(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 								{
 									return true;
 								}
-								return this.B(new System.Drawing.Point((int)x1, rect.Bottom), new System.Drawing.Point((int)x1, (int)y2), location, false, false);
+								return this.IsContainedOnLine(new System.Drawing.Point((int)x1, rect.Bottom), new System.Drawing.Point((int)x1, (int)y2), location, false, false);
 							}
 						}
-						if (!this.A(rect, x2, y2))
+						if (!this.IsEnteredPoint(rect, x2, y2))
 						{
-							if (this.A(rect, x1, y1))
+							if (this.IsEnteredPoint(rect, x1, y1))
 							{
 								if (x2 < rect.Left)
 								{
@@ -544,26 +544,26 @@ namespace Pelralix.TradeTiger.Chart
 									// border.
 									if (x2 < rect.Top)
 									{
-										if (this.B(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
 										{
 											return true;
 										}
-										return this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Top), location, false, false);
+										return this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Top), location, false, false);
 									}
 								}
 								if (x2 < rect.Left)
 								{
 									if (y2 > rect.Top)
 									{
-										if (this.B(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point(rect.Left, (int)y1), new System.Drawing.Point((int)x1, (int)y1), location, false, false))
 										{
 											return true;
 										}
-										return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+										return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 									}
 								}
 								// When the end corner is off-panel, the upper edge and the
@@ -573,18 +573,18 @@ namespace Pelralix.TradeTiger.Chart
 								{
 									return false;
 								}
-								if (this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Top), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x1, rect.Top), location, false, false))
 								{
 									return true;
 								}
-								if (this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Top), location, false, false))
+								if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, rect.Top), location, false, false))
 								{
 									return true;
 								}
-								return this.B(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false);
+								return this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false);
 							}
 						}
-						if (!this.A(rect, x1, y1))
+						if (!this.IsEnteredPoint(rect, x1, y1))
 						{
 							if (rect.Contains((int)x2, (int)y2))
 							{
@@ -594,15 +594,15 @@ namespace Pelralix.TradeTiger.Chart
 									{
 										if (y1 > rect.Top)
 										{
-											if (this.B(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+											if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 											{
 												return true;
 											}
-											if (this.B(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
+											if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y1), new System.Drawing.Point((int)x2, (int)y1), location, false, false))
 											{
 												return true;
 											}
-											return this.B(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+											return this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y1), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 										}
 									}
 								}
@@ -612,11 +612,11 @@ namespace Pelralix.TradeTiger.Chart
 									{
 										if (y2 > rect.Top)
 										{
-											if (this.B(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
+											if (this.IsContainedOnLine(new System.Drawing.Point(rect.Right, (int)y2), new System.Drawing.Point((int)x2, (int)y2), location, false, false))
 											{
 												return true;
 											}
-											return this.B(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
+											return this.IsContainedOnLine(new System.Drawing.Point((int)x2, rect.Bottom), new System.Drawing.Point((int)x2, (int)y2), location, false, false);
 										}
 									}
 								}
@@ -624,15 +624,15 @@ namespace Pelralix.TradeTiger.Chart
 								{
 									if (y2 > rect.Top)
 									{
-										if (this.B(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x1, rect.Bottom), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x1, (int)y2), new System.Drawing.Point((int)x1, rect.Bottom), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x2, (int)y2), new System.Drawing.Point((int)x2, rect.Bottom), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y2), new System.Drawing.Point((int)x2, rect.Bottom), location, false, false))
 										{
 											return true;
 										}
-										if (this.B(new System.Drawing.Point((int)x2, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
+										if (this.IsContainedOnLine(new System.Drawing.Point((int)x2, (int)y2), new System.Drawing.Point((int)x1, (int)y2), location, false, false))
 										{
 											return true;
 										}
