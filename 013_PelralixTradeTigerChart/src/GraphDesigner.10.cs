@@ -371,16 +371,16 @@ namespace Pelralix.TradeTiger.Chart
                         float zoomGap = visualedge * 40 / 100;
                         Pen p = null;
                         // Screen Y grows downward, so a previous close lower on screen than this
-                        // close means the price fell. That bar uses aba and marks fillStatus true;
-                        // a rise uses abc.
+                        // close means the price fell. That bar uses greenPen and marks fillStatus true;
+                        // a rise uses redPen.
                         if (yPrevClose > yClose)
                         {
-                            p = aba;
+                            p = greenPen;
                             fillStatus = true;
                         }
                         else if (yPrevClose < yClose)
                         {
-                            p = abc;
+                            p = redPen;
                             fillStatus = false;
                         }
                         else
@@ -390,11 +390,11 @@ namespace Pelralix.TradeTiger.Chart
                             fillCorrectInfo(i, ref fillStatus);
                             if (fillStatus)
                             {
-                                p = aba;
+                                p = greenPen;
                             }
                             else
                             {
-                                p = abc;
+                                p = redPen;
                             }
                         }
 
@@ -477,12 +477,12 @@ namespace Pelralix.TradeTiger.Chart
                             if (yPrevClose > yClose)
                             {
                                 //Going Up
-                                p = aba;
+                                p = greenPen;
                             }
                             else if (yPrevClose < yClose)
                             {
                                 //Going Down
-                                p = abc;
+                                p = redPen;
                             }
                             else
                             {
@@ -491,11 +491,11 @@ namespace Pelralix.TradeTiger.Chart
                                 fillCorrectInfo(i, ref fillStatus);
                                 if (fillStatus)
                                 {
-                                    p = aba;
+                                    p = greenPen;
                                 }
                                 else
                                 {
-                                    p = abc;
+                                    p = redPen;
                                 }
                             }
 

@@ -70,8 +70,8 @@ namespace Pelralix.TradeTiger.Chart
                     DrawPriceAxis(graphics, false, false, float.Parse(this.YMax.ToString()), float.Parse(this.YMin.ToString()));
                 }
                 List<Pen> pens = new List<Pen>();
-                pens.Add(this.aba);
-                pens.Add(this.abc);
+                pens.Add(this.greenPen);
+                pens.Add(this.redPen);
                 pens.Add(this.whitePen);
 
                 float logMin = 0;

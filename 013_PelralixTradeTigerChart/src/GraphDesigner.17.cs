@@ -145,8 +145,8 @@ namespace Pelralix.TradeTiger.Chart
                     return;
                 }
                 var drawStyle = EZToolsForm.InitIntArray();
-                EZToolsForm.AssignArr(drawStyle, this.aba);
-                EZToolsForm.AssignArr(drawStyle, this.abc);
+                EZToolsForm.AssignArr(drawStyle, this.greenPen);
+                EZToolsForm.AssignArr(drawStyle, this.redPen);
                 EZToolsForm.AssignArr(drawStyle, MiscFunc.LineType(indicator.Operation._plotStyle));
                 float numZero = 0f;
                 float numZero2 = 0f;
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.Chart
                                 this.itemCount = record.Open;
                                 this.prevItemCount = record.Close;
 
-                                g.DrawLine(aba, startingPos, stratingPosFractional - ((float)this.prevItemCount - numZero) * numZero3, startingPos, stratingPosFractional - ((float)this.itemCount - numZero) * numZero3);
+                                g.DrawLine(greenPen, startingPos, stratingPosFractional - ((float)this.prevItemCount - numZero) * numZero3, startingPos, stratingPosFractional - ((float)this.itemCount - numZero) * numZero3);
 
                                 int num3 = 0;
 
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (drawStyle.Length != 0)
                                 {
-                                    g.DrawLine(this.aba, startingPos, stratingPosFractional - ((float)this.prevItemCount - this.minValue) * numZero3, startingPos, stratingPosFractional - ((this.itemCount) - this.minValue) * numZero3);
+                                    g.DrawLine(this.greenPen, startingPos, stratingPosFractional - ((float)this.prevItemCount - this.minValue) * numZero3, startingPos, stratingPosFractional - ((this.itemCount) - this.minValue) * numZero3);
                                 }
                             }
                             int num4 = ((int)MiscFunc.CalY(this.height, record.Open)) - 10;

@@ -129,8 +129,8 @@ namespace Pelralix.TradeTiger.Chart
                 }
 
                 var pens = new List<Pen>();
-                pens.Add(aba);
-                pens.Add(abc);
+                pens.Add(greenPen);
+                pens.Add(redPen);
                 pens.Add(new Pen(ZColorManager.DefaultLineColor));
 
                 CheckStartPoint(graphData.GraphStartPoint, ref isFirstPoint);
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
 
                     var drawingFont = new System.Drawing.Font(ZConstants.TextFontName, ZConstants.TextFontSize, ZConstants.TextFontStyle);
-                    var brTextColor = new System.Drawing.SolidBrush(aba.Color);
+                    var brTextColor = new System.Drawing.SolidBrush(greenPen.Color);
 
                     // First throws InvalidOperationException when DictResults is empty. The
                     // exception reaches DrawGraph's catch and is reported there.

@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.Chart
                     this.O(graphics, false, false, float.Parse(this.OTMCall.ToString()), float.Parse(this.OTMPut.ToString()));
                 }
                 List<Pen> pens = new List<Pen>();
-                pens.Add(this.abc);
+                pens.Add(this.redPen);
                 // Pixels per unit of value over the drawable height. For example, a height of 300
                 // with a label height of 20, OTMCall 100 and OTMPut -40 gives 280 / 140 = 2 px per
                 // unit. If OTMCall equals OTMPut the divisor is zero, so scale becomes infinity or
@@ -286,8 +286,8 @@ namespace Pelralix.TradeTiger.Chart
                     this.O(graphics, false, false, float.Parse(this.OTMCall.ToString()), float.Parse(this.OTMPut.ToString()));
                 }
                 List<Pen> pens = new List<Pen>();
-                pens.Add(this.aba);
-                pens.Add(this.abc);
+                pens.Add(this.greenPen);
+                pens.Add(this.redPen);
                 pens.Add(GraphPen.Current.Pen);
                 float scale = (this.recClientArea.Height - this.recClientAreaLabel.Height) / Convert.ToSingle((this.OTMCall - this.OTMPut).ToString());
                 this.DottedPen.Color = GraphicsPreviewOptions.Current.DrawingColor;

@@ -66,9 +66,9 @@ namespace Pelralix.TradeTiger.Chart
                 // Series take these pens in order. lineCount stops at 2, so a fourth or later
                 // series reuses the third pen.
                 var pens = new List<Pen>();
-                pens.Add(aba);
-                pens.Add(abc);
-                pens.Add(abd);
+                pens.Add(greenPen);
+                pens.Add(redPen);
+                pens.Add(adxPen);
                 int lineCount = 0;
                 float minLog = 0f;
                 float maxLog = 0f;

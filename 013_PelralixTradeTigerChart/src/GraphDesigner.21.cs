@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // The brush is shared across the loop, so every case must
                                         // set its own colour. In this path nothing resets it, and
                                         // an unknown key keeps the previous key's colour.
-                                        brush.Color = aba.Color;
+                                        brush.Color = greenPen.Color;
                                         // Odd and even sub types share a symbol and colour. The
                                         // odd ones shift the line by about three quarters of the
                                         // font height, and the even ones by one fifth, so the two
@@ -117,31 +117,31 @@ namespace Pelralix.TradeTiger.Chart
                                         break;
                                     case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_2:
                                         text2 = "___";
-                                        brush.Color = aba.Color;
+                                        brush.Color = greenPen.Color;
                                         textOffset = -(drawFont.GetHeight() - drawFont.GetHeight() / 4f);
                                         lineOffset = -(drawFont.Height / 5);
                                         break;
                                     case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_3:
                                         text2 = "_+_";
-                                        brush.Color = abc.Color;
+                                        brush.Color = redPen.Color;
                                         textOffset = -(drawFont15.GetHeight() - drawFont15.GetHeight() / 4f);
                                         lineOffset = -(drawFont15.Height - drawFont15.Height / 4);
                                         break;
                                     case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_4:
                                         text2 = "_+_";
-                                        brush.Color = abc.Color;
+                                        brush.Color = redPen.Color;
                                         textOffset = -(drawFont15.GetHeight() - drawFont15.GetHeight() / 4f);
                                         lineOffset = -(drawFont15.Height / 5);
                                         break;
                                     case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_5:
                                         text2 = "__+__";
-                                        brush.Color = abd.Color;
+                                        brush.Color = adxPen.Color;
                                         textOffset = -(drawFont20.GetHeight() - drawFont20.GetHeight() / 4f);
                                         lineOffset = -(drawFont20.Height - drawFont20.Height / 4);
                                         break;
                                     case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_6:
                                         text2 = "__+__";
-                                        brush.Color = abd.Color;
+                                        brush.Color = adxPen.Color;
                                         textOffset = -(drawFont20.GetHeight() - drawFont20.GetHeight() / 4f);
                                         lineOffset = -(drawFont20.Height / 5);
                                         break;
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         case Pelralix.TradeTiger.Global.GeneralIndicators.OBV:
                             text2 = "OBV";
-                            brush.Color = aba.Color;
+                            brush.Color = greenPen.Color;
                             // OBV sits almost a full drawFont15 height up (minus a tenth) with
                             // only a small line shift. SPK instead shifts the line by four fifths
                             // of the height.
@@ -187,43 +187,43 @@ namespace Pelralix.TradeTiger.Chart
                             break;
                         case Pelralix.TradeTiger.Global.GeneralIndicators.SPK:
                             text2 = "SPK";
-                            brush.Color = abc.Color;
+                            brush.Color = redPen.Color;
                             textOffset = -(drawFont15.GetHeight() - drawFont15.GetHeight() / 8f);
                             lineOffset = -(drawFont15.Height - drawFont15.Height / 5);
                             break;
                         case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_1:
                             text2 = "___";
-                            brush.Color = aba.Color;
+                            brush.Color = greenPen.Color;
                             textOffset = -(drawFont.GetHeight() - drawFont.GetHeight() / 4f);
                             lineOffset = -(drawFont.Height - drawFont.Height / 4);
                             break;
                         case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_2:
                             text2 = "___";
-                            brush.Color = aba.Color;
+                            brush.Color = greenPen.Color;
                             textOffset = -(drawFont.GetHeight() - drawFont.GetHeight() / 4f);
                             lineOffset = -(drawFont.Height / 5);
                             break;
                         case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_3:
                             text2 = "_+_";
-                            brush.Color = abc.Color;
+                            brush.Color = redPen.Color;
                             textOffset = -(drawFont15.GetHeight() - drawFont15.GetHeight() / 4f);
                             lineOffset = -(drawFont15.Height - drawFont15.Height / 4);
                             break;
                         case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_4:
                             text2 = "_+_";
-                            brush.Color = abc.Color;
+                            brush.Color = redPen.Color;
                             textOffset = -(drawFont15.GetHeight() - drawFont15.GetHeight() / 4f);
                             lineOffset = -(drawFont15.Height / 5);
                             break;
                         case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_5:
                             text2 = "__+__";
-                            brush.Color = abd.Color;
+                            brush.Color = adxPen.Color;
                             textOffset = -(drawFont20.GetHeight() - drawFont20.GetHeight() / 4f);
                             lineOffset = -(drawFont20.Height - drawFont20.Height / 4);
                             break;
                         case Pelralix.TradeTiger.Global.GeneralIndicators.ABS_SUB_6:
                             text2 = "__+__";
-                            brush.Color = abd.Color;
+                            brush.Color = adxPen.Color;
                             textOffset = -(drawFont20.GetHeight() - drawFont20.GetHeight() / 4f);
                             lineOffset = -(drawFont20.Height / 5);
                             break;

@@ -65,8 +65,8 @@ namespace Pelralix.TradeTiger.Chart
                 return;
             }
             plotState.bqf = new List<Pen>();
-            plotState.bqf.Add(this.aba);
-            plotState.bqf.Add(this.abc);
+            plotState.bqf.Add(this.greenPen);
+            plotState.bqf.Add(this.redPen);
             plotState.bqf.Add(new Pen(global::Pelralix.TradeTiger.Global.GlobalChartSettings.windowDetachedButtonNormalBorderColor,1));
             this.B(graphData.StartRecord, ref plotState.bqe);
             plotState.D = (0);
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.Chart
                         // line instead of joining.
                         if(al < clientArea.Right && dt > 0)
                         {
-                            a.DrawLine(this.aba, ea, dt, al, @as); 
+                            a.DrawLine(this.greenPen, ea, dt, al, @as); 
                         }
                         ea = al; 
                         dt = @as; 

@@ -42,8 +42,8 @@ namespace Pelralix.TradeTiger.Chart
                     float yVal = 0;
                     float xValPrev = parent.GetHorizontalGridSpacing();
                     // Drawing uses a copy of the shared pen, so any change made to it here leaves
-                    // abc untouched.
-                    Pen linePen = (Pen)abc.Clone();
+                    // redPen untouched.
+                    Pen linePen = (Pen)redPen.Clone();
                     // startPosition must be a valid index into the filtered list, or the catch
                     // blocks below report the failure.
                     yVal = resultToDraw[startPosition].outputValue;
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         float baseY = this.ClientRectangle().Top + this.ClientRectangle().Height;
                         float valueY = baseY - (res.outputValue - this.YAxisMin()) * xScaleFactor;
-                        g.DrawLine(abc, (int)xValPrev, (int)baseY, (int)xValPrev, (int)valueY);
+                        g.DrawLine(redPen, (int)xValPrev, (int)baseY, (int)xValPrev, (int)valueY);
                         xValPrev = xValPrev + barStep;
                         yValPrev = res.outputValue;
                     });
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Chart
                         float baseY = this.ClientRectangle().Top + this.ClientRectangle().Height;
                         float prevY = baseY - (yValPrev - this.YAxisMin()) * xScaleFactor;
                         float currentY = baseY - (res.outputValue - this.YAxisMin()) * xScaleFactor;
-                        g.DrawLine(abc, (int)xValPrev, (int)prevY, (int)(xValPrev + barStep), (int)currentY);
+                        g.DrawLine(redPen, (int)xValPrev, (int)prevY, (int)(xValPrev + barStep), (int)currentY);
                         xValPrev = xValPrev + barStep;
                         yValPrev = res.outputValue;
                     });
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.Chart
                         float baseY = this.ClientRectangle().Top + this.ClientRectangle().Height;
                         float prevY = baseY - (yValPrev - this.YAxisMin()) * xScaleFactor;
                         float currentY = baseY - (res.outputValue - this.YAxisMin()) * xScaleFactor;
-                        g.DrawLine(abc, (int)xValPrev, (int)prevY, (int)(xValPrev + barStep), (int)currentY);
+                        g.DrawLine(redPen, (int)xValPrev, (int)prevY, (int)(xValPrev + barStep), (int)currentY);
                         xValPrev = xValPrev + barStep;
                         yValPrev = res.outputValue;
                     });
@@ -352,8 +352,8 @@ namespace Pelralix.TradeTiger.Chart
                             float currentY = this.ClientRectangle().Top + this.ClientRectangle().Height - (value - yAxisMin == 0 ? 0 : (value - yAxisMin) * xScaleFactorFX);
                             // This is the horizontal run at the previous level. The next call
                             // draws the vertical jump to the current value.
-                            g.DrawLine(abc, (int)xValPrev, (int)yScaleFactorFX, (int)(xValPrev + barStep), (int)yScaleFactorFX);
-                            g.DrawLine(abc, (int)(xValPrev + barStep), (int)yScaleFactorFX, (int)(xValPrev + barStep), (int)currentY);
+                            g.DrawLine(redPen, (int)xValPrev, (int)yScaleFactorFX, (int)(xValPrev + barStep), (int)yScaleFactorFX);
+                            g.DrawLine(redPen, (int)(xValPrev + barStep), (int)yScaleFactorFX, (int)(xValPrev + barStep), (int)currentY);
                             xValPrev = xValPrev + barStep;
                             yScaleFactorFX = currentY;
                             dataValue = value;
@@ -364,8 +364,8 @@ namespace Pelralix.TradeTiger.Chart
                         resultToDraw.Skip(1).ToList().ForEach(x =>
                         {
                             float currentY = this.ClientRectangle().Top + this.ClientRectangle().Height - (x.outputValue - this.YAxisMin() == 0 ? 0 : (x.outputValue - this.YAxisMin()) * xScaleFactorFX);
-                            g.DrawLine(abc, (int)xValPrev, (int)yScaleFactorFX, (int)(xValPrev + barStep), (int)yScaleFactorFX);
-                            g.DrawLine(abc, (int)(xValPrev + barStep), (int)yScaleFactorFX, (int)(xValPrev + barStep), (int)currentY);
+                            g.DrawLine(redPen, (int)xValPrev, (int)yScaleFactorFX, (int)(xValPrev + barStep), (int)yScaleFactorFX);
+                            g.DrawLine(redPen, (int)(xValPrev + barStep), (int)yScaleFactorFX, (int)(xValPrev + barStep), (int)currentY);
                             xValPrev = xValPrev + barStep;
                             yScaleFactorFX = currentY;
                             dataValue = x.outputValue;

@@ -48,10 +48,10 @@ namespace Pelralix.TradeTiger.Chart
                 string key2 = "Max";
                 string key3 = "Min";
                 string key4 = "Renko";
-                brush = new SolidBrush(this.aba.Color);
-                spen = new SolidBrush(this.abc.Color);
+                brush = new SolidBrush(this.greenPen.Color);
+                spen = new SolidBrush(this.redPen.Color);
                 SolidBrush sbrush = brush;
-                Pen pen = this.aba;
+                Pen pen = this.greenPen;
                 // Pixels per price unit, with y growing downward from GraphTop + GraphHeight. For
                 // example, a plot span of 400 px over a range of 100 to 110 gives 40 px per unit,
                 // so a price of 105 lands 200 px above the bottom edge.
@@ -116,17 +116,17 @@ namespace Pelralix.TradeTiger.Chart
                             // The body height is never less than 1 px, so a bar with equal Renko
                             // and close values still shows as a thin line.
                             float tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
-                            // Renko above close uses the aba colours and Renko below close uses
-                            // the abc colours. When they are equal, the pen and brush from the
+                            // Renko above close uses the greenPen colours and Renko below close uses
+                            // the redPen colours. When they are equal, the pen and brush from the
                             // previous bar carry over.
                             if (renkoValue > dis1)
                             {
-                                pen = this.aba;
+                                pen = this.greenPen;
                                 sbrush = brush;
                             }
                             else if (renkoValue < dis1)
                             {
-                                pen = this.abc;
+                                pen = this.redPen;
                                 sbrush = spen;
                             }
                             // The half body width is 40% of the bar width, so a body fills 80% of
@@ -277,10 +277,10 @@ namespace Pelralix.TradeTiger.Chart
                                 isRenkoBrickCountLarger = graphs[key4][i].IsBrickCountLarger;
                                 float heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 // In this mode any Renko value that is not above the close,
-                                // including an equal one, takes the abc colour.
+                                // including an equal one, takes the redPen colour.
                                 if (renkoValue > dis1)
                                 {
-                                    pen = this.aba;
+                                    pen = this.greenPen;
                                     if (isRenkoBrickCountLarger)
                                     {
                                         // RenkoSBrush is shared and recoloured for every brick, so
@@ -375,9 +375,9 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 else
                                 {
-                                    // This branch mirrors the one above but uses the abc pen
+                                    // This branch mirrors the one above but uses the redPen pen
                                     // colour for falling or equal bricks.
-                                    pen = this.abc;
+                                    pen = this.redPen;
                                     if (isRenkoBrickCountLarger)
                                     {
                                         this.RenkoSBrush.Color = Color.FromArgb(120, pen.Color.R, pen.Color.G, pen.Color.B);
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger.Chart
             finally
             {
                 // Only objects created in this method are disposed. sbrush is an alias of brush or
-                // spen, and the aba and abc pens belong to the designer, so none of those are
+                // spen, and the greenPen and redPen pens belong to the designer, so none of those are
                 // freed separately.
                 if (gpen != null)
                 {

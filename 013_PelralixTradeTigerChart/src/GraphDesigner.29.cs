@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Chart
 					// segment starts from this point.
 					if (x < global::A.RAI.A(ref bounds))
 					{
-						global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.aba, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
+						global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.greenPen, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
 					}
 					this.State.Rising = true;
 				}
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.Chart
 						bounds = global::A.RZH.A(this.State.Plot.Owner);
 						if (x < global::A.RAI.A(ref bounds))
 						{
-							global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.aba, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
+							global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.greenPen, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
 						}
 						this.State.Rising = false;
 					}
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.Chart
 							bounds = global::A.RZH.A(this.State.Plot.Owner);
 							if (x < global::A.RAI.A(ref bounds))
 							{
-								global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.aba, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
+								global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.greenPen, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
 							}
 						}
 						else
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Chart
 							bounds = global::A.RZH.A(this.State.Plot.Owner);
 							if (x < global::A.RAI.A(ref bounds))
 							{
-								global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.aba, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
+								global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.greenPen, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
 							}
 						}
 					}
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Chart
 					bounds = global::A.RZH.A(this.State.Plot.Owner);
 					if (x < global::A.RAI.A(ref bounds))
 					{
-						global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.aba, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
+						global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.greenPen, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
 					}
 					this.State.Rising = true;
 				}
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Chart
 						bounds = global::A.RZH.A(this.State.Plot.Owner);
 						if (x < global::A.RAI.A(ref bounds))
 						{
-							global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.aba, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
+							global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.greenPen, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
 						}
 						this.State.Rising = false;
 					}
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.Chart
 							bounds = global::A.RZH.A(this.State.Plot.Owner);
 							if (x < global::A.RAI.A(ref bounds))
 							{
-								global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.aba, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
+								global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.greenPen, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
 							}
 						}
 						else
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.Chart
 							bounds = global::A.RZH.A(this.State.Plot.Owner);
 							if (x < global::A.RAI.A(ref bounds))
 							{
-								global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.aba, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
+								global::A.DMG.A(this.State.Plot.Graphics, this.State.Plot.Owner.greenPen, this.State.PreviousX, this.State.PreviousY, this.State.X, this.State.Y);
 							}
 						}
 					}

@@ -83,9 +83,9 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            // The non-highlighted color comes from aba here. This differs from the
+                            // The non-highlighted color comes from greenPen here. This differs from the
                             // Close and Open rows, which use the label text color.
-                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(aba.Color);
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(greenPen.Color);
                         }
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
@@ -123,8 +123,8 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            // The non-highlighted color comes from abc, as in the other layout.
-                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(abc.Color);
+                            // The non-highlighted color comes from redPen, as in the other layout.
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(redPen.Color);
                         }
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(aba.Color);
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(greenPen.Color);
                         }
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(abc.Color);
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(redPen.Color);
                         }
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync

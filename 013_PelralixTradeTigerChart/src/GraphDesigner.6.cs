@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.Chart
 
         /// <summary>
         /// Draws the self-graph from lstPriceRel starting at iStartPos. Each segment is coloured by
-        /// direction: aba when rising, abc when falling. Nothing is drawn when there is no
+        /// direction: greenPen when rising, redPen when falling. Nothing is drawn when there is no
         /// self-graph or its list is empty.
         /// </summary>
         private void DrawSelfGraph(Graphics g, int iStartPos)
@@ -721,7 +721,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     if (X < this.RecClientArea.Right)
                                     {
-                                        g.DrawLine(bUp ? aba : abc, (float)dPreX, (float)dPreY, (float)X, (float)Y);
+                                        g.DrawLine(bUp ? greenPen : redPen, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                                     }
                                 }
                                 dPreX = X;
@@ -797,7 +797,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         if (X < this.RecClientArea.Right)
                                         {
-                                            g.DrawLine(bUp ? aba : abc, (float)dPreX, (float)dPreY, (float)X, (float)Y);
+                                            g.DrawLine(bUp ? greenPen : redPen, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                                         }
                                     }
                                     dPreX = X;

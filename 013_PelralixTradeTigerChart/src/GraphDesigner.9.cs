@@ -686,12 +686,12 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (YPos > preValue)
                                 {
-                                    currentPen = aba;
+                                    currentPen = greenPen;
                                     current = sldBackBrushLegStrong;
                                 }
                                 else if (YPos < preValue)
                                 {
-                                    currentPen = abc;
+                                    currentPen = redPen;
                                     current = sldBackBrushPeak;
                                 }
                             }

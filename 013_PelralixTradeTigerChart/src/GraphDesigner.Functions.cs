@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     else
                     {
-                        pen = new Pen(aba.Color, aba.Width);
+                        pen = new Pen(greenPen.Color, greenPen.Width);
                         pen.DashStyle = DashStyle.Dash;
                         pen.DashPattern = new float[] { 5f, 17f };
 

@@ -58,10 +58,10 @@ namespace Pelralix.TradeTiger.Chart
                 float scalled_open = 0;
                 float barInterval = parent.intGraphBarInterval;
 
-                brushRed = new SolidBrush(aba.Color);
-                brushGreen = new SolidBrush(abc.Color);
+                brushRed = new SolidBrush(greenPen.Color);
+                brushGreen = new SolidBrush(redPen.Color);
 
-                Pen p = aba;
+                Pen p = greenPen;
                 // This is pixels per price unit for the linear scale. For example, a height of
                 // 400, a label of 20, a max of 110 and a min of 10 give 380 / 100 = 3.8 px per
                 // unit. The log branch replaces this value.
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // branch.
                                     if (fltCloseActual > scalled_open)   //close>open
                                     {
-                                        p = aba;
+                                        p = greenPen;
                                         float wdth = barInterval * 40 / 100;
 
                                         // The wick ends are clamped into the band from
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.Chart
                                             // Bars past the right edge are not drawn, but the loop
                                             // continues so that IndexCounter stays consistent.
                                             if (fltX < this.RecClientArea.Right)
-                                                graph.DrawLine(aba, fltX, fltHigh, fltX, fltLow);
+                                                graph.DrawLine(greenPen, fltX, fltHigh, fltX, fltLow);
                                         }
                                         // The body ends are clamped after the wick is drawn, using
                                         // the same band, so the body never extends beyond the
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         // This branch covers close less than or equal to open,
                                         // including unchanged bars, and uses the other pen.
-                                        p = abc;
+                                        p = redPen;
                                         float wdth = barInterval * 40 / 100;
                                         float fltVariable = fltLow;
                                         if (fltVariable > this.RecClientArea.Bottom)
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Chart
                                         if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
                                             if (fltX < this.RecClientArea.Right)
-                                                graph.DrawLine(abc, fltX, fltHigh, fltX, fltLow);
+                                                graph.DrawLine(redPen, fltX, fltHigh, fltX, fltLow);
 
                                         }
                                         fltVariable = fltOpen;
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // before clamping.
                                     if (fltCloseActual > scalled_open)   //close>open
                                     {
-                                        p = aba;
+                                        p = greenPen;
                                         float wdth = barInterval * 40 / 100;
 
 
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Chart
                                         if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
                                             if (fltX < this.RecClientArea.Right)
-                                                graph.DrawLine(aba, fltX, fltHigh, fltX, fltLow);
+                                                graph.DrawLine(greenPen, fltX, fltHigh, fltX, fltLow);
                                         }
                                         fltVariable = fltOpen;
                                         if (fltVariable > this.RecClientArea.Bottom)
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         // This is the falling or unchanged bar, drawn with the
                                         // second pen.
-                                        p = abc;
+                                        p = redPen;
                                         float wdth = barInterval * 40 / 100;
                                         float fltVariable = fltLow;
                                         if (fltVariable > this.RecClientArea.Bottom)
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.Chart
                                         if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
                                             if (fltX < this.RecClientArea.Right)
-                                                graph.DrawLine(abc, fltX, fltHigh, fltX, fltLow);
+                                                graph.DrawLine(redPen, fltX, fltHigh, fltX, fltLow);
 
                                         }
                                         fltVariable = fltOpen;

@@ -92,6 +92,9 @@ namespace Pelralix.TradeTiger.Chart
         private Pen whitePen = new Pen(Color.Black);
         [NonSerialized]
         private Pen adxPen = new Pen(Color.Black);
+        // Under their obfuscated names in the pieces: the Y-axis text brush (made before each use) and the axis tick pen (no piece gives its colour).
+        private SolidBrush aay;
+        private Pen aaz;
         [NonSerialized]
         private Pen lightGreenPen = new Pen((Color.PaleGreen));
         private Pen lightRedPen = new Pen((Color.Salmon));

@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Chart
         private void DrawNiftySensex(Graphics a, int index)
         {
             //Draws Nifty and Sensex Values on data window 
-            List<Pen> lpen = new List<Pen> { abc, aba };
+            List<Pen> lpen = new List<Pen> { redPen, greenPen };
 
             SolidBrush sbr0 = null;
             SolidBrush sbr1 = null;
