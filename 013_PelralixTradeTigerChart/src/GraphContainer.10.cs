@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger.Chart
                     Point labelPoint = default(Point);
                     if (levelY > gstate.ClientAreaTop)
                     {
-                        if (levelY < gstate.Y + gstate.ClientAreaHeight)
+                        if (levelY < gstate.ClientAreaTop + gstate.ClientAreaHeight)
                         {
                             if (endPoint.X > 0)
                             {
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (levelY > gstate.ClientAreaTop)
                             {
-                                if (levelY < gstate.Y + gstate.ClientAreaHeight)
+                                if (levelY < gstate.ClientAreaTop + gstate.ClientAreaHeight)
                                 {
                                     // The time label is placed to the left of the start point with
                                     // a 5 px gap.

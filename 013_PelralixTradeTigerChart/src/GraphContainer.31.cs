@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger.Chart
                 if (grMain.GraphType == WinFormChartConstant.GraphType.TrendingOI)
                 {
                     GraphDesigner graphDesigner = this.graphInstContainer.Values.FirstOrDefault(data => data.GraphType == WinFormChartConstant.GraphType.VWAP);
-                    Pelralix.TradeTiger.Indicators.TrendingOI trendingOI = grMain.Study as Pelralix.TradeTiger.Indicators.TrendingOI;
+                    Pelralix.TradeTiger.Indicators.TrendingOI trendingOI = grMain.Param as Pelralix.TradeTiger.Indicators.TrendingOI;
                     if (trendingOI != null && graphDesigner != null)
                     {
                         // TrendingOI brings its VWAP line back only when the study's vWapLine

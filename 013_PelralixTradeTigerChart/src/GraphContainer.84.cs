@@ -266,43 +266,43 @@ namespace Pelralix.TradeTiger.Chart
                                         // PR and AveragePR take their data through SyncGraph
                                         // rather than LoadStudy. The empty branches after this one
                                         // leave those chart types untouched on reload.
-                                        if (designer.ChartType == WinFormChartConstant.GraphType.AveragePR || designer.ChartType == WinFormChartConstant.GraphType.PR)
+                                        if (designer.GraphType == WinFormChartConstant.GraphType.AveragePR || designer.GraphType == WinFormChartConstant.GraphType.PR)
                                         {
                                             this.SyncGraph(study, false);
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.DeliveryPercentage)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.DeliveryPercentage)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.DeliveryQuantity)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.DeliveryQuantity)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.OI)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.OI)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.PutCallRatio)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.PutCallRatio)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.Volatility)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.Volatility)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.IV)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.IV)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.RenkoChart)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.RenkoChart)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.HeikinAshi)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.HeikinAshi)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.ThreeLevelZZSemafor || designer.ChartType == WinFormChartConstant.GraphType.HLMarker)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.ThreeLevelZZSemafor || designer.GraphType == WinFormChartConstant.GraphType.HLMarker)
                                         {
                                             // Semafor and HL marker studies are reloaded only on
                                             // intraday intervals. On "DAY_1" they keep their
@@ -315,14 +315,14 @@ namespace Pelralix.TradeTiger.Chart
                                                 LoadSupplyDemand(study);
                                             }
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.DATR && designer.IsLoaded)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.DATR && designer.IsLoaded)
                                         {
                                             // DATR is synced from the designer's own graph key.
                                             // The continue skips the Weighted sync.
                                             SyncDATRGraph(designer.GraphContainerModel.GraphKey, (Pelralix.TradeTiger.Indicators.DATR)study);
                                             continue;
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.PivotStudy && designer.IsLoaded)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.PivotStudy && designer.IsLoaded)
                                         {
                                             // "CPR" is both the default and a sentinel. It stays
                                             // "CPR" only when the study is not a PivotStudy or its
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 study.UnloadIndicator();
                                             }
                                         }
-                                        else if (designer.ChartType != WinFormChartConstant.GraphType.HeikinAshi && this.ChartType == WinFormChartConstant.ChartType.HeikinAshi)
+                                        else if (designer.GraphType != WinFormChartConstant.GraphType.HeikinAshi && this.ChartType == WinFormChartConstant.ChartType.HeikinAshi)
                                         {
                                             // In Heikin Ashi mode, studies are fed the transformed
                                             // candles from the "CandleStick" designer, not the raw
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 study.LoadStudy(heikinAshi.lstHeiknGDI);
                                                 study.RefreshIndicator();
-                                                if (designer.ChartType == WinFormChartConstant.GraphType.Ichimoku)
+                                                if (designer.GraphType == WinFormChartConstant.GraphType.Ichimoku)
                                                 {
                                                     Pelralix.TradeTiger.Indicators.Ichimoku ichimoku = study as Pelralix.TradeTiger.Indicators.Ichimoku;
                                                     // Ichimoku runs only on intraday intervals. On
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                             }
                                         }
-                                        else if (designer.ChartType != WinFormChartConstant.GraphType.RenkoChart && this.GetGraphDesigner("GraphType").Name == "RenkoChart")
+                                        else if (designer.GraphType != WinFormChartConstant.GraphType.RenkoChart && this.GetGraphDesigner("GraphType").Name == "RenkoChart")
                                         {
                                             // In Renko mode, studies are fed the Renko bricks.
                                             // Ichimoku instead gets the graph key and base data
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger.Chart
                                             Pelralix.TradeTiger.Indicators.RenkoChart renkoChart = graphInstContainer["RenkoChart"].gInstance as Pelralix.TradeTiger.Indicators.RenkoChart;
                                             if (renkoChart != null && renkoChart.lstRenkoGDI.Count > 0)
                                             {
-                                                if (designer.ChartType == WinFormChartConstant.GraphType.Ichimoku)
+                                                if (designer.GraphType == WinFormChartConstant.GraphType.Ichimoku)
                                                 {
                                                     Pelralix.TradeTiger.Indicators.Ichimoku ichimoku = study as Pelralix.TradeTiger.Indicators.Ichimoku;
                                                     if (ichimoku != null && this.GraphKey.Interval != "DAY_1")
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                             }
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.VWAPTraditional)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.VWAPTraditional)
                                         {
                                             // Traditional VWAP needs real-time or replay data. On
                                             // any other data type it is unloaded and skipped.
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.Chart
                                             study.RefreshIndicator();
                                             study.EnableHandlerForCalculation();
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.VWAP)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.VWAP)
                                         {
                                             study.LoadStudy(containerGDI);
                                             study.RefreshIndicator();
@@ -575,7 +575,7 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else
                                         {
-                                            if (designer.ChartType == WinFormChartConstant.GraphType.CompareChart)
+                                            if (designer.GraphType == WinFormChartConstant.GraphType.CompareChart)
                                             {
                                                 Pelralix.TradeTiger.Indicators.CompareChart compareChart = designer.gInstance as Pelralix.TradeTiger.Indicators.CompareChart;
                                                 // compareKey starts as a copy of this chart's key
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.Chart
                                             // The zoom control is set after the study is loaded,
                                             // so it reflects the new data.
                                             this.SetZoomControl(designer);
-                                            if (designer.ChartType == WinFormChartConstant.GraphType.Ichimoku)
+                                            if (designer.GraphType == WinFormChartConstant.GraphType.Ichimoku)
                                             {
                                                 Pelralix.TradeTiger.Indicators.Ichimoku ichimoku = study as Pelralix.TradeTiger.Indicators.Ichimoku;
                                                 if (this.GraphKey.Interval != "DAY_1")
@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 // Weighted graphs are resynced after every routing that reaches
                                 // the end of the loop, on both paths.
-                                if (designer.ChartType == WinFormChartConstant.GraphType.Weighted)
+                                if (designer.GraphType == WinFormChartConstant.GraphType.Weighted)
                                 {
                                     this.SyncWeightGraph(designer.gInstance);
                                 }

@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (gr.GraphStudyType != WinFormChartConstant.GraphType.HeikinAshi
                             && ChartType == WinFormChartConstant.ChartType.HeikinAshi)
                         {
-                            HeikinAshi heikinAshi = graphInstContainer["IntraDayPrice"].Study as HeikinAshi;
+                            HeikinAshi heikinAshi = graphInstContainer["IntraDayPrice"].Param as HeikinAshi;
                             if (heikinAshi != null)
                             {
                                 List<GraphDataItem> lstHeiknGDI = heikinAshi.lstHeiknGDI;
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
                         else if (gr.GraphStudyType != WinFormChartConstant.GraphType.RenkoChart
                             && ChartType == WinFormChartConstant.ChartType.RenkoChart)
                         {
-                            RenkoChart renkoChart = graphInstContainer["IntraDayPrice"].Study as RenkoChart;
+                            RenkoChart renkoChart = graphInstContainer["IntraDayPrice"].Param as RenkoChart;
                             if (renkoChart != null)
                             {
                                 List<GraphDataItem> lstRenkoGDI = renkoChart.lstRenkoGDI;

@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Master lines for this study are hidden before the layout changes. The
                     // container is found exactly three parents up, and when it is not there the
                     // step is skipped.
-                    SRCOMTOOLS.MasterLinesHelper.HideMasterLines(GBase, (IStudy)Graph2bModified.Study);
+                    SRCOMTOOLS.MasterLinesHelper.HideMasterLines(GBase, (IStudy)Graph2bModified.Param);
                 }
 
                 if (Graph2bModified.GraphType == WinFormChartConstant.GraphType.CompareChart)
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (ofrmStudy.CompareSettings == null)
                         return;
 
-                    SIND.CompareChart chart = Graph2bModified.Study as SIND.CompareChart;
+                    SIND.CompareChart chart = Graph2bModified.Param as SIND.CompareChart;
                     if (chart != null)
                     {
                         // A change of reference or interval needs fresh comparison data from the
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.Chart
                             GraphDesigner graphToBeModified = this.graphInstContainer[graph2BModifed];
                             if (graphToBeModified != null)
                             {
-                                cChart = graphToBeModified.Study as SIND.CompareChart;
+                                cChart = graphToBeModified.Param as SIND.CompareChart;
                             }
 
                             SRGC.GraphKey compareGKey = StringTool.GetKeyFromGraphName(Convert.ToString(GraphKey));
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (graphInstContainer.ContainsKey(graph2BModifed))
                     {
-                        SIND.TrendingOI toi = graphInstContainer[graph2BModifed].Study as SIND.TrendingOI;
+                        SIND.TrendingOI toi = graphInstContainer[graph2BModifed].Param as SIND.TrendingOI;
                         if (toi != null)
                         {
                             SIND.VWAPTraditional obTraditionalForTOI = new SIND.VWAPTraditional();
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (graph.Value.GraphType == Eval.GraphType.VWAPTraditional)
                                 {
-                                    SIND.VWAPTraditional vp = graph.Value.Study as SIND.VWAPTraditional;
+                                    SIND.VWAPTraditional vp = graph.Value.Param as SIND.VWAPTraditional;
                                     if (vp != null)
                                     {
                                         if (vp.IsInstanceOfGenericEnumObj())
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Chart
                                 isSelfGraph = true;
                                 if (IndicatorCheck.IsGraph2ProcessChart(Graph2bModified.GraphType))
                                 {
-                                    IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Study, Graph2bModified);
+                                    IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Param, Graph2bModified);
                                     RemoveTimeSeriesGraph();
                                     RemoveLastPriceGraph();
                                     bool anyAreaAdjustment = OpenFromStudy(false, null, false, false, false);
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.Chart
                                     ChartBaseData = ChartPropertyXmlOperation.GetChartPropSettings(this);
                                     if (GBase != null)
                                     {
-                                        ResetChartBaseData(GBase, (IStudy)Graph2bModified.Study);
+                                        ResetChartBaseData(GBase, (IStudy)Graph2bModified.Param);
 
                                     }
 
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.Chart
                             isSelfGraph = true;
                             if (IndicatorCheck.IsGraph2ProcessChart(Graph2bModified.GraphType))
                             {
-                                IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Study, Graph2bModified);
+                                IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Param, Graph2bModified);
                                 RemoveLastPriceGraph();
                                 AxisVisiblity = true;
                                 ResetRoundingLine();
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.Chart
                                 isSelfGraph = true;
                                 if (IndicatorCheck.IsGraph2ProcessChart(Graph2bModified.GraphType))
                                 {
-                                    IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Study, Graph2bModified);
+                                    IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Param, Graph2bModified);
                                     RemoveTimeSeriesGraph();
                                     RemoveLastPriceGraph();
                                     AxisVisiblity = true;
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.Chart
                                     ChartBaseData = ChartPropertyXmlOperation.GetChartPropSettings(this);
                                     if (GBase != null)
                                     {
-                                        ResetChartBaseData(GBase, (IStudy)Graph2bModified.Study);
+                                        ResetChartBaseData(GBase, (IStudy)Graph2bModified.Param);
                                     }
                                 }
                                 return;
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Chart
                         isSelfGraph = true;
                         if (IndicatorCheck.IsGraph2ProcessChart(Graph2bModified.GraphType))
                         {
-                            IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Study, Graph2bModified);
+                            IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Param, Graph2bModified);
                         }
                         if (StringTool.IsEqual(InsertAtGraphName, LocalConstants.STR_STRING_IGSD))
                         {
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.Chart
                     || StringTool.IsEqual(graph2BModifed, LocalConstants.STR_STRING_VWAPSTDEV)
                     )
                 {
-                    IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Study, Graph2bModified);
+                    IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Param, Graph2bModified);
                     RemoveTimeSeriesGraph();
                     RemoveLastPriceGraph();
                     AxisVisiblity = true;
@@ -545,10 +545,10 @@ namespace Pelralix.TradeTiger.Chart
                         && StringTool.IsEqual(graph2BModifed, LocalConstants.STR_STRING_MOVING_AVERAGE))
                     {
                         if (StringTool.IsEqual(Convert.ToString(SRCON.CommonMethods.GetMarketMode()), MarketMode.AmiraxDD)
-                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Study).ReferenceID, SRCON.MarketWatchPgTag.IGSD)
-                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Study).ReferenceID, SRCON.MarketWatchPgTag.MARKETWATCH))
+                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Param).ReferenceID, SRCON.MarketWatchPgTag.IGSD)
+                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Param).ReferenceID, SRCON.MarketWatchPgTag.MARKETWATCH))
                         {
-                            movingAvgClickedFrom = ((MovingAverage)Graph2bModified.Study).ReferenceID;
+                            movingAvgClickedFrom = ((MovingAverage)Graph2bModified.Param).ReferenceID;
                             // Substring(0, 1) needs a non-empty ReferenceID. An empty one throws
                             // here and is handled by the outer catch.
                             string movingsalert = movingAvgClickedFrom.Substring(0, 1).ToUpper();
@@ -557,13 +557,13 @@ namespace Pelralix.TradeTiger.Chart
                             // "arketwatch".
                             Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(string.Format(
                                 StockUpdateMessageHelper.SwitchedClickedFromToIGSDIG, movingAvgClickedFrom.Substring(0, 1).ToUpper(), movingAvgClickedFrom.Substring(1), StockUpdateMessageHelper.SwitchedAutomatically));
-                            ((MovingAverage)Graph2bModified.Study).ReferenceID = SRCON.MarketWatchPgTag.IGSD;
+                            ((MovingAverage)Graph2bModified.Param).ReferenceID = SRCON.MarketWatchPgTag.IGSD;
                             AssignValueByIndex(this.ofrmStudy.cmbInput, LocalConstants.STR_STRING_IGSD_INPUT);
                         }
                         else if (StringTool.IsEqual(Convert.ToString(SRCON.CommonMethods.GetMarketMode()), MarketMode.AmiraxDD)
                             && StringTool.IsNotEqual(ofrmStudy.currentSelectedInput, ofrmStudy.LastSelectedInput))
                         {
-                            ((MovingAverage)Graph2bModified.Study).ReferenceID = ofrmStudy.currentSelectedInput;
+                            ((MovingAverage)Graph2bModified.Param).ReferenceID = ofrmStudy.currentSelectedInput;
                             AssignValueByIndex(this.ofrmStudy.cmbInput, ofrmStudy.currentSelectedInput);
                             if (StringTool.IsEqual(ofrmStudy.currentSelectedInput, SRCON.MarketWatchPgTag.IGSD))
                             {
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            ((MovingAverage)Graph2bModified.Study).ReferenceID = SRCON.MarketWatchPgTag.IGSD;
+                            ((MovingAverage)Graph2bModified.Param).ReferenceID = SRCON.MarketWatchPgTag.IGSD;
                             AssignValueByIndex(this.ofrmStudy.cmbInput, LocalConstants.STR_STRING_IGSD_INPUT);
                         }
                     }
@@ -596,23 +596,23 @@ namespace Pelralix.TradeTiger.Chart
                         && StringTool.IsEqual(graph2BModifed, LocalConstants.STR_STRING_MOVING_AVERAGE))
                     {
                         if (StringTool.IsEqual(Convert.ToString(SRCON.CommonMethods.GetMarketMode()), MarketMode.AmiraxDD)
-                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Study).ReferenceID, SRCON.MarketWatchPgTag.IGSD)
-                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Study).ReferenceID, SRCON.MarketWatchPgTag.MARKETWATCH))
+                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Param).ReferenceID, SRCON.MarketWatchPgTag.IGSD)
+                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Param).ReferenceID, SRCON.MarketWatchPgTag.MARKETWATCH))
                         {
-                            movingAvgClickedFrom = ((MovingAverage)Graph2bModified.Study).ReferenceID;
+                            movingAvgClickedFrom = ((MovingAverage)Graph2bModified.Param).ReferenceID;
                             string movingsalert = movingAvgClickedFrom.Substring(0, 1).ToUpper();
                             Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(string.Format(
                                 StockUpdateMessageHelper.SwitchedClickedFromToIGSDIG, movingAvgClickedFrom.Substring(0, 1).ToUpper(), movingAvgClickedFrom.Substring(1), StockUpdateMessageHelper.SwitchedAutomatically));
                             // This assumes the market-watch pane exists, since the lookup here is
                             // not guarded by ContainsKey.
                             Graph2bModified.Intimation = graphInstContainer[LocalConstants.STR_STRING_MARKETWATCH].Intimation;
-                            ((MovingAverage)Graph2bModified.Study).ReferenceID = SRCON.MarketWatchPgTag.MARKETWATCH;
+                            ((MovingAverage)Graph2bModified.Param).ReferenceID = SRCON.MarketWatchPgTag.MARKETWATCH;
                             AssignValueByIndex(this.ofrmStudy.cmbInput, LocalConstants.STR_STRING_MARKETWATCH);
                         }
                         else if (StringTool.IsEqual(Convert.ToString(SRCON.CommonMethods.GetMarketMode()), MarketMode.AmiraxDD)
                             && StringTool.IsNotEqual(ofrmStudy.currentSelectedInput, ofrmStudy.LastSelectedInput))
                         {
-                            ((MovingAverage)Graph2bModified.Study).ReferenceID = ofrmStudy.currentSelectedInput;
+                            ((MovingAverage)Graph2bModified.Param).ReferenceID = ofrmStudy.currentSelectedInput;
                             AssignValueByIndex(this.ofrmStudy.cmbInput, ofrmStudy.currentSelectedInput);
                             // The new input is written to OutputType first. The IGSD and
                             // market-watch branches below overwrite it with the name of the
@@ -641,56 +641,56 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         else
                         {
-                            ((MovingAverage)Graph2bModified.Study).ReferenceID = SRCON.MarketWatchPgTag.MARKETWATCH;
+                            ((MovingAverage)Graph2bModified.Param).ReferenceID = SRCON.MarketWatchPgTag.MARKETWATCH;
                             AssignValueByIndex(this.ofrmStudy.cmbInput, SRCON.MarketWatchPgTag.MARKETWATCH);
                         }
                     }
                     else if (StringTool.IsEqual(GraphInsertedAt, StringTool.GetName(GetChartSettingName(this, LocalConstants.STR_STRING_CHARTPROPSETTING))))
                     {
                         if (StringTool.IsEqual(graph2BModifed, LocalConstants.STR_STRING_MOVING_AVERAGE)
-                            && StringTool.IsEqual(((MovingAverage)Graph2bModified.Study).ReferenceID, SRCON.MarketWatchPgTag.IGSD)
-                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Study).ReferenceID, SRCON.MarketWatchPgTag.MARKETWATCH))
+                            && StringTool.IsEqual(((MovingAverage)Graph2bModified.Param).ReferenceID, SRCON.MarketWatchPgTag.IGSD)
+                            && StringTool.IsNotEqual(((MovingAverage)Graph2bModified.Param).ReferenceID, SRCON.MarketWatchPgTag.MARKETWATCH))
                         {
                             if (StringTool.IsEqual(Convert.ToString(SRCON.CommonMethods.GetMarketMode()), MarketMode.AmiraxDD))
                             {
                                 Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(StockUpdateMessageHelper.MovingAverageIGSDToChart);
-                                ((MovingAverage)Graph2bModified.Study).ReferenceID = ofrmStudy.LastSelectedInput;
+                                ((MovingAverage)Graph2bModified.Param).ReferenceID = ofrmStudy.LastSelectedInput;
                             }
                             else if (StringTool.IsEqual(ofrmStudy.currentSelectedInput, SRCON.MarketWatchPgTag.IGSD) || StringTool.IsEqual(ofrmStudy.currentSelectedInput, SRCON.MarketWatchPgTag.MARKETWATCH) &&
                                 (StringTool.IsEqual(ofrmStudy.LastSelectedInput, SRCON.MarketWatchPgTag.IGSD) || ofrmStudy.LastSelectedInput == null))
                             {
-                                ((MovingAverage)Graph2bModified.Study).ReferenceID = LocalConstants.STR_EMPTY_STRING;
+                                ((MovingAverage)Graph2bModified.Param).ReferenceID = LocalConstants.STR_EMPTY_STRING;
                             }
                             else
                             {
-                                ((MovingAverage)Graph2bModified.Study).ReferenceID = ofrmStudy.currentSelectedInput;
+                                ((MovingAverage)Graph2bModified.Param).ReferenceID = ofrmStudy.currentSelectedInput;
                             }
                         }
                         else if (StringTool.IsEqual(graph2BModifed, LocalConstants.STR_STRING_MOVING_AVERAGE))
                         {
-                            if (StringTool.IsEqual(((MovingAverage)Graph2bModified.Study).ReferenceID, SRCON.MarketWatchPgTag.MARKETWATCH))
+                            if (StringTool.IsEqual(((MovingAverage)Graph2bModified.Param).ReferenceID, SRCON.MarketWatchPgTag.MARKETWATCH))
                             {
                                 if (StringTool.IsEqual(Convert.ToString(SRCON.CommonMethods.GetMarketMode()), MarketMode.AmiraxDD))
                                 {
                                     Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(StockUpdateMessageHelper.MovingAverageMarketWatchToChart
                                         );
-                                    ((MovingAverage)Graph2bModified.Study).ReferenceID = ofrmStudy.LastSelectedInput;
+                                    ((MovingAverage)Graph2bModified.Param).ReferenceID = ofrmStudy.LastSelectedInput;
                                 }
                                 else if (StringTool.IsEqual(ofrmStudy.currentSelectedInput, SRCON.MarketWatchPgTag.MARKETWATCH) || StringTool.IsEqual(ofrmStudy.currentSelectedInput, SRCON.MarketWatchPgTag.IGSD) &&
                                     (StringTool.IsEqual(ofrmStudy.LastSelectedInput, SRCON.MarketWatchPgTag.MARKETWATCH) || StringTool.IsEqual(ofrmStudy.LastSelectedInput, SRCON.MarketWatchPgTag.IGSD) || ofrmStudy.LastSelectedInput == null))
                                 {
-                                    ((MovingAverage)Graph2bModified.Study).ReferenceID = LocalConstants.STR_EMPTY_STRING;
+                                    ((MovingAverage)Graph2bModified.Param).ReferenceID = LocalConstants.STR_EMPTY_STRING;
                                 }
                                 else
                                 {
-                                    ((MovingAverage)Graph2bModified.Study).ReferenceID = ofrmStudy.currentSelectedInput;
+                                    ((MovingAverage)Graph2bModified.Param).ReferenceID = ofrmStudy.currentSelectedInput;
                                 }
                             }
                         }
                     }
                     // The posting check runs after the input is settled, so it sees the final
                     // ReferenceID.
-                    IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Study, Graph2bModified);
+                    IStudy graphStudy = IndicatorCheck.Graph2PostingCheck(this, (IStudy)Graph2bModified.Param, Graph2bModified);
                 }
                 // Inserting next to IGSD clears the last selected date and time, so the selection
                 // is not kept across the move.

@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.Chart
                 // throws KeyNotFoundException, which the outer handler logs.
                 foreach (KeyValuePair<string, GraphDesigner> pair in this.graphInstContainer)
                 {
-                    IStudy indicatorInstance = this.graphInstContainer[Pelralix.TradeTiger.Global.Constants.DELIVERY_QUANTITY.ToString()].Study as IStudy;
+                    IStudy indicatorInstance = this.graphInstContainer[Pelralix.TradeTiger.Global.Constants.DELIVERY_QUANTITY.ToString()].Param as IStudy;
                     if (indicatorInstance != null)
                     {
                         if (String.Equals(pair.Key.Trim(), Pelralix.TradeTiger.Global.Constants.DELIVERY_QUANTITY.ToString()))

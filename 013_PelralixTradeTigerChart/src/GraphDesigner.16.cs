@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     dotSize = 2;
                 }
-                Dictionary<string, List<ResultData>> al = ((IStudy)this.Study).Output.Results;
+                Dictionary<string, List<ResultData>> al = ((IStudy)this.Param).Output.Results;
                 float _oldX = 0;
                 float _oldY = 0;
                 List<ResultData> reslist1 = al[al.Keys.First()];

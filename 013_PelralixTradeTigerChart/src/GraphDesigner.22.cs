@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.Chart
             D(plotState.bqg.bqa);
             plotState.B = this.parent.BarWidth;
             plotState.bqe = true;
-            Indicators.IStudy study = (Indicators.IStudy)this.Study;
+            Indicators.IStudy study = (Indicators.IStudy)this.Param;
             Dictionary<System.String, System.Collections.Generic.List<ResultData>> results = study.ResultData;
             Dictionary<System.String, System.Collections.Generic.List<ResultData>> snapshot;
             // The dictionary is copied under the lock so the series set cannot change while it is
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-            Indicators.IStudy e = (Indicators.IStudy)this.Study;
+            Indicators.IStudy e = (Indicators.IStudy)this.Param;
             Dictionary<System.String, System.Collections.Generic.List<ResultData>> x = e.ResultData;
             if(this.isVisible==false) 
             {
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.Chart
             {
             SWF macdState = new SWF();
             macdState.bqp = drawContext;
-            System.Collections.Generic.Dictionary<System.String, System.Collections.Generic.List<ResultData>> y = ((Indicators.IStudy)this.Study).Results;
+            System.Collections.Generic.Dictionary<System.String, System.Collections.Generic.List<ResultData>> y = ((Indicators.IStudy)this.Param).Results;
             if(false == this.isVisible) 
             {
                 return;

@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.Chart
                         dMin = Math.Log((float)(parent.lstNiftyData[i]));
                         // Screen Y grows downward. A value equal to YMin lands on the bottom edge,
                         // Y + Height, and larger values rise above it.
-                        dPreY = this.Y + this.ClientAreaHeight
+                        dPreY = this.ClientAreaTop + this.ClientAreaHeight
                             - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                         i++;
                     }
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Chart
                         X = this.X + Line * lx - lx / 2;
                         Line++;
                         dMin = Math.Log((float)(parent.lstNiftyData[i]));
-                        Y = this.Y + this.ClientAreaHeight
+                        Y = this.ClientAreaTop + this.ClientAreaHeight
                             - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                         // A smaller screen Y means the value went up.
                         if (Y < dPreY)
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (((float)(parent.lstNiftyData[i])) != 0)
                         {
                             dMin = (float)(parent.lstNiftyData[i]);
-                            dPreY = this.Y + this.ClientAreaHeight
+                            dPreY = this.ClientAreaTop + this.ClientAreaHeight
                                 - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                             dPreX = X;
                         }
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Chart
                             continue;
                         }
                         dMin = (float)(parent.lstNiftyData[i]);
-                        Y = this.Y + this.ClientAreaHeight
+                        Y = this.ClientAreaTop + this.ClientAreaHeight
                             - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                         g.DrawLine(this.PenIndexLine, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                         dPreX = X;
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (((float)(parent.lstSensexData[i])) != 0)
                         {
                             dMin = (float)(parent.lstSensexData[i]);
-                            Y = this.Y + this.ClientAreaHeight
+                            Y = this.ClientAreaTop + this.ClientAreaHeight
                                 - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                             dPreX = X;
                             dPreY = Y;
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (parent.lstSensexData != null && ((float)(parent.lstSensexData[i])) != 0)
                     {
                         dMin = (float)(parent.lstSensexData[i]);
-                        Y = this.Y + this.ClientAreaHeight
+                        Y = this.ClientAreaTop + this.ClientAreaHeight
                         - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                         g.DrawLine(this.PenIndexLine, (float)dPreX, (float)dPreY, (float)X, (float)Y);
                         dPreX = X;
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.Chart
                         dPreX = this.X + Line * lx - lx / 2;
                         Line++;
                         dMin = Math.Log((float)(parent.PriceRelVal[i]));
-                        dPreY = this.Y + this.ClientAreaHeight
+                        dPreY = this.ClientAreaTop + this.ClientAreaHeight
                             - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                         i++;
                     }
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.Chart
                         X = this.X + Line * lx - lx / 2;
                         Line++;
                         dMin = Math.Log((float)(parent.PriceRelVal[i]));
-                        Y = this.Y + this.ClientAreaHeight
+                        Y = this.ClientAreaTop + this.ClientAreaHeight
                             - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                         // Points beyond the right edge of the client area still move the previous
                         // position, but they are not drawn.
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
                         dPreX = this.X + Line * lx - lx / 2;
                         Line++;
                         dMin = (float)(parent.PriceRelVal[i]);
-                        dPreY = this.Y + this.ClientAreaHeight
+                        dPreY = this.ClientAreaTop + this.ClientAreaHeight
                             - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                         i++;
                     }
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
 
                         dMin = (float)(parent.PriceRelVal[i]);
-                        Y = this.Y + this.ClientAreaHeight
+                        Y = this.ClientAreaTop + this.ClientAreaHeight
                         - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
 
                         if (X < this.RecClientArea.Right)
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.Chart
                 // the drawn label.
                 myRec.Height = fontLabel.Height;
                 myRec.Width = 3 * ((int)fontLabel.Size);
-                myRec.Y = (int)this.Y;
+                myRec.Y = (int)this.ClientAreaTop;
                 myRec.X = (int)parent.Width - 3 * ((int)fontLabel.Size);
 
                 g.DrawString(sCaption, fontLabel, aay, myRec.Left,
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 myRec.Height = fontLabel.Height;
                 myRec.Width = 3 * ((int)fontLabel.Size);
-                myRec.Y = (int)this.Y;
+                myRec.Y = (int)this.ClientAreaTop;
                 myRec.X = (int)parent.Width - 3 * ((int)fontLabel.Size);
 
                 return myRec.Contains(point);
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger.Chart
                                 dPreX = this.X + Line * lx - lx / 2;
                                 Line++;
                                 dMin = Math.Log((float)(parent.GetSelfGraph().DataHolder.lstPriceRel[i]));
-                                dPreY = this.Y + this.ClientAreaHeight
+                                dPreY = this.ClientAreaTop + this.ClientAreaHeight
                                     - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
                                 i++;
                             }
@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger.Chart
                                 Line++;
 
                                 dMin = Math.Log((float)(parent.GetSelfGraph().DataHolder.lstPriceRel[i]));
-                                Y = this.Y + this.ClientAreaHeight
+                                Y = this.ClientAreaTop + this.ClientAreaHeight
                                     - (((dMin - dLogMin) == 0) ? 0 : ((dMin - dLogMin) * dScale));
 
                                 if (Y < dPreY)
@@ -711,13 +711,13 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     Y = recClientArea.Bottom;
                                 }
-                                if (Y < this.Y)
+                                if (Y < this.ClientAreaTop)
                                 {
-                                    Y = this.Y;
+                                    Y = this.ClientAreaTop;
                                 }
                                 // This is true unless both ends sit exactly on the top edge. A
                                 // segment running along the top border is therefore not drawn.
-                                if (dPreY != Y || dPreY != this.Y)
+                                if (dPreY != Y || dPreY != this.ClientAreaTop)
                                 {
                                     if (X < this.RecClientArea.Right)
                                     {
@@ -750,7 +750,7 @@ namespace Pelralix.TradeTiger.Chart
                                     dPreX = this.X + Line * lx - lx / 2;
                                     Line++;
                                     dMin = (float)(parent.GetSelfGraph().DataHolder.lstPriceRel[i]);
-                                    dPreY = this.Y + this.ClientAreaHeight
+                                    dPreY = this.ClientAreaTop + this.ClientAreaHeight
                                         - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
                                     i++;
                                 }
@@ -770,7 +770,7 @@ namespace Pelralix.TradeTiger.Chart
                                     Line++;
 
                                     dMin = (float)(parent.GetSelfGraph().DataHolder.lstPriceRel[i]);
-                                    Y = this.Y + this.ClientAreaHeight
+                                    Y = this.ClientAreaTop + this.ClientAreaHeight
                                     - (((dMin - this.YMin) == 0) ? 0 : (((dMin - this.YMin) * dScale)));
 
                                     if (Y < dPreY)
@@ -789,11 +789,11 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         Y = recClientArea.Bottom;
                                     }
-                                    if (Y < this.Y)
+                                    if (Y < this.ClientAreaTop)
                                     {
-                                        Y = this.Y;
+                                        Y = this.ClientAreaTop;
                                     }
-                                    if (dPreY != Y || dPreY != this.Y)
+                                    if (dPreY != Y || dPreY != this.ClientAreaTop)
                                     {
                                         if (X < this.RecClientArea.Right)
                                         {

@@ -580,7 +580,7 @@ namespace Pelralix.TradeTiger.Chart
             // indexer is called with null before the try block is entered, so that failure is not
             // caught here.
             string instrument = instruments.FirstOrDefault((c) => c.Equals(DataPoint.Instrument, StringComparison.OrdinalIgnoreCase) == true);
-            IStudy study = (IStudy)parent.graphInstContainer[instrument].Study;
+            IStudy study = (IStudy)parent.graphInstContainer[instrument].Param;
             TZICandleMarkerPlus IndiPoolObj = null;
             try
             {

@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         tabIndictors.Show();
                     }
-                    objCCI = currentGraph.Study as IStudy;
+                    objCCI = currentGraph.Param as IStudy;
                     if (objCCI != null)
                     {
                         // The middle-line controls and the third tab are shown only when
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger.Chart
                 switch (currentGraph.GraphType)
                 {
                     case WinFormChartConstant.GraphType.Average:
-                        IStudy averageStudy = (IStudy)currentGraph.Study;
+                        IStudy averageStudy = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(averageStudy.Parameter[constants.Period]);
                         averageType = Convert.ToString(averageStudy.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.Chart
                         numericUpDownForcom.Visible = true;
                         break;
                     case WinFormChartConstant.GraphType.DoubleAverage:
-                        IStudy doubleAverageStudy = (IStudy)currentGraph.Study;
+                        IStudy doubleAverageStudy = (IStudy)currentGraph.Param;
                         // In DoubleAverage the two averages use the First/Second controls. The
                         // shared period and type controls stay hidden because their panel is
                         // turned off.
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.Bollingar:
-                        IStudy bollingerStudy = (IStudy)currentGraph.Study;
+                        IStudy bollingerStudy = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(bollingerStudy.Parameter[constants.Period]);
                         averageType = Convert.ToString(bollingerStudy.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
@@ -400,14 +400,14 @@ namespace Pelralix.TradeTiger.Chart
                         tabParameters.Enabled = false;
                         tabAlerts.Enabled = false;
                         tabControlTechnicalAnalysis.SelectedIndex = 0;
-                        CompareChart compareChart = currentGraph.Study as CompareChart;
+                        CompareChart compareChart = currentGraph.Param as CompareChart;
                         if (compareChart != null)
                         {
                             lblCompareScrip.Text = string.Concat(compareChart.CompareInstrument.Symbol, constants.CompareSeparator, compareChart.CompareInstrument.Exchange);
                         }
                         break;
                     case WinFormChartConstant.GraphType.KST:
-                        IStudy kstStudy = (IStudy)currentGraph.Study;
+                        IStudy kstStudy = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(kstStudy.Parameter[constants.AveragePeriod]);
                         averageType = Convert.ToString(kstStudy.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.MACD:
-                        IStudy macd = (IStudy)currentGraph.Study;
+                        IStudy macd = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(macd.Parameter[constants.Period]);
                         averageType = Convert.ToString(macd.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.MACDHistogram:
-                        IStudy macdHis = (IStudy)currentGraph.Study;
+                        IStudy macdHis = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(macdHis.Parameter[constants.Period]);
                         averageType = Convert.ToString(macdHis.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.ROC:
-                        IStudy objOfRoc = (IStudy)currentGraph.Study;
+                        IStudy objOfRoc = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(objOfRoc.Parameter[constants.AveragePeriod]);
                         averageType = Convert.ToString(objOfRoc.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.RSI:
-                        IStudy objOfRsi = (IStudy)currentGraph.Study;
+                        IStudy objOfRsi = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(objOfRsi.Parameter[constants.AveragePeriod]);
                         averageType = Convert.ToString(objOfRsi.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.Stochastic:
-                        IStudy stochastic = (IStudy)currentGraph.Study;
+                        IStudy stochastic = (IStudy)currentGraph.Param;
                         // Stochastic shows only the %D smoothing period. Its main period goes into
                         // the shared average-period box.
                         lblKPeriod.Visible = false;
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger.Chart
                     case WinFormChartConstant.GraphType.ADX:
                         // ADX borrows the stochastic group, with both the %K and %D fields hidden,
                         // so that only the levels it holds are used.
-                        IStudy adxMax = (IStudy)currentGraph.Study;
+                        IStudy adxMax = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(adxMax.Parameter[constants.Period]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
@@ -668,7 +668,7 @@ namespace Pelralix.TradeTiger.Chart
                         lblAvgType.Visible = true;
                         break;
                     case WinFormChartConstant.GraphType.ParabolicSar:
-                        IStudy sarStudy = (IStudy)currentGraph.Study;
+                        IStudy sarStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         grParabolicSar.Visible = true;
                         lblAcceleration.Visible = true;
@@ -686,7 +686,7 @@ namespace Pelralix.TradeTiger.Chart
                     case WinFormChartConstant.GraphType.XLTIVAnalysis:
                         // IV analysis reuses the parabolic SAR fields: the step box holds
                         // FastPeriod and the max box holds SlowPeriod.
-                        IStudy ivStudy = (IStudy)currentGraph.Study;
+                        IStudy ivStudy = (IStudy)currentGraph.Param;
                         lblAcceleration.Visible = true;
                         txtAccelerationMax.Visible = true;
                         txtAccelerationStep.Text = Convert.ToString(ivStudy.Parameter[constants.FastPeriod]);
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, true, true, false);
                         break;
                     case WinFormChartConstant.GraphType.CCI:
-                        IStudy cciStudy = (IStudy)currentGraph.Study;
+                        IStudy cciStudy = (IStudy)currentGraph.Param;
                         txtCciPeriod.Text = Convert.ToString(cciStudy.Parameter[constants.Period]);
                         txtAvgPeriod.Text = Convert.ToString(cciStudy.Parameter[constants.AveragePeriod]);
                         txtAvgPeriod.Refresh();
@@ -766,7 +766,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         break;
                     case WinFormChartConstant.GraphType.ATR:
-                        IStudy atrStudy = (IStudy)currentGraph.Study;
+                        IStudy atrStudy = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(atrStudy.Parameter[constants.AveragePeriod]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
@@ -776,7 +776,7 @@ namespace Pelralix.TradeTiger.Chart
                         grAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.SuperTrend:
-                        IStudy superTrendStudy = (IStudy)currentGraph.Study;
+                        IStudy superTrendStudy = (IStudy)currentGraph.Param;
                         txtCciPeriod.Text = Convert.ToString(superTrendStudy.Parameter[constants.AtrPeriod]);
                         // SuperTrend puts its ATR period in txtCciPeriod and its multiplier Factor
                         // in the average-period box, and relabels that box with the multiplier
@@ -804,7 +804,7 @@ namespace Pelralix.TradeTiger.Chart
                         tabAlerts.Enabled = false;
                         break;
                     case WinFormChartConstant.GraphType.ThreeLevelZZSemafor:
-                        IStudy zzsemafor = (IStudy)currentGraph.Study;
+                        IStudy zzsemafor = (IStudy)currentGraph.Param;
                         lblSignalCaption.Text = constants.SignalCaption;
                         lblAcceleration.Visible = false;
                         // The semafor reversal value goes into the SAR step box. The max box and
@@ -872,7 +872,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(false, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.PR:
-                        IStudy prValue = (IStudy)currentGraph.Study;
+                        IStudy prValue = (IStudy)currentGraph.Param;
                         txtPrAvgPeriod.Text = Convert.ToString(prValue.Parameter[constants.Period]);
                         txtPrCaption.Text = constants.PrCaption;
                         // Substring(0, 1) keeps only the first character of the stored type. An
@@ -902,7 +902,7 @@ namespace Pelralix.TradeTiger.Chart
                         grBoringCandle.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.GannHilo:
-                        IStudy gannHilolValue = (IStudy)currentGraph.Study;
+                        IStudy gannHilolValue = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(gannHilolValue.Parameter[constants.Period]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
@@ -913,7 +913,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.BBMACD:
-                        IStudy bbMacdGraph = (IStudy)currentGraph.Study;
+                        IStudy bbMacdGraph = (IStudy)currentGraph.Param;
                         // BB MACD reuses the double-average fields: the shared period box holds
                         // FastPeriod, first holds SlowPeriod, and second holds the Multiplier. The
                         // captions are relabelled to match.
@@ -952,7 +952,7 @@ namespace Pelralix.TradeTiger.Chart
                         grPannelAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.CMO:
-                        IStudy objOfCMO = (IStudy)currentGraph.Study;
+                        IStudy objOfCMO = (IStudy)currentGraph.Param;
                         txtAvgPeriod.Text = Convert.ToString(objOfCMO.Parameter[constants.Period]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
@@ -1000,7 +1000,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.HLMarker:
-                        IStudy objOfHLMarker = (IStudy)currentGraph.Study;
+                        IStudy objOfHLMarker = (IStudy)currentGraph.Param;
                         lblAvgType.Visible = false;
                         grAverageType.Visible = false;
                         cmbAvgType.Visible = false;
@@ -1033,7 +1033,7 @@ namespace Pelralix.TradeTiger.Chart
                         chkLowerLineColor.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.ADV:
-                        IStudy advStudy = (IStudy)currentGraph.Study;
+                        IStudy advStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         TabControlShowTab(true, false, false, false);
                         break;
@@ -1042,12 +1042,12 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.PVT:
-                        IStudy pvtStudy = (IStudy)currentGraph.Study;
+                        IStudy pvtStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.EOM:
-                        IStudy emoGraph = (IStudy)currentGraph.Study;
+                        IStudy emoGraph = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = true;
                         txtAvgPeriod.Text = Convert.ToString(emoGraph.Parameter[constants.AveragePeriod]);
                         averageType = Convert.ToString(emoGraph.Parameter[constants.AverageType]);
@@ -1056,7 +1056,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, true, false);
                         break;
                     case WinFormChartConstant.GraphType.MFI:
-                        IStudy mfiGraph = (IStudy)currentGraph.Study;
+                        IStudy mfiGraph = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = true;
                         txtAvgPeriod.Text = Convert.ToString(mfiGraph.Parameter[constants.AveragePeriod]);
                         averageType = Convert.ToString(mfiGraph.Parameter[constants.AverageType]);
@@ -1096,7 +1096,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.BoringCandle:
-                        IStudy boringCandleStudy = (IStudy)currentGraph.Study;
+                        IStudy boringCandleStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         chkPanel.Visible = true;
                         // These studies edit their parameters on the indicator tab only, so the
@@ -1108,7 +1108,7 @@ namespace Pelralix.TradeTiger.Chart
                         txtBoringCandle.Text = Convert.ToString(boringCandleStudy.Parameter[constants.BoringCandlePeriod]);
                         break;
                     case WinFormChartConstant.GraphType.DATR:
-                        IStudy datrStudy = (IStudy)currentGraph.Study;
+                        IStudy datrStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         chkPanel.Visible = true;
                         grStudyOptions.Visible = true;
@@ -1120,7 +1120,7 @@ namespace Pelralix.TradeTiger.Chart
                         tabControlTechnicalAnalysis.SelectedTab = tabIndictors;
                         break;
                     case WinFormChartConstant.GraphType.PivotStudy:
-                        IStudy pivostudy = (IStudy)currentGraph.Study;
+                        IStudy pivostudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         chkPanel.Visible = true;
                         grStudyOptions.Visible = true;
@@ -1162,10 +1162,10 @@ namespace Pelralix.TradeTiger.Chart
                         tabControlTechnicalAnalysis.SelectedIndex = 0;
                         // The direct cast means a study that is not a PivotStudy throws here, even
                         // though the IStudy cast above succeeded.
-                        ShowStudyFrame(cmbPivotType.Text, (PivotStudy)currentGraph.Study, (Ichimoku)null, (PEBand)null, (IStudy)null);
+                        ShowStudyFrame(cmbPivotType.Text, (PivotStudy)currentGraph.Param, (Ichimoku)null, (PEBand)null, (IStudy)null);
                         break;
                     case WinFormChartConstant.GraphType.RenkoChart:
-                        IStudy renkoStudy = currentGraph.Study as IStudy;
+                        IStudy renkoStudy = currentGraph.Param as IStudy;
                         if (renkoStudy != null)
                         {
                             // Renko's brick style is stored under the AverageType key. Fixed
@@ -1261,7 +1261,7 @@ namespace Pelralix.TradeTiger.Chart
                             btEfColor.BackColor = globalVariables.GetGraphContainer(this).graphInstContainer[constants.XltZoneKey].LowerLinePen.Color;
                             btDfColor.BackColor = globalVariables.GetGraphContainer(this).graphInstContainer[constants.XltZoneKey].MiddleLinePen.Color;
                             btBalanceColor.BackColor = globalVariables.GetGraphContainer(this).graphInstContainer[constants.XltZoneKey].ZeroLinePen.Color;
-                            XLTZoneMarker XLTZone = (XLTZoneMarker)currentGraph.Study;
+                            XLTZoneMarker XLTZone = (XLTZoneMarker)currentGraph.Param;
                             // The zone flags are read by direct bool casts, so an absent key stops
                             // the remaining checkboxes at that point. The failure is only logged.
                             chkUefZone.Checked = (bool)XLTZone.Parameters[constants.UefZone];
@@ -1332,7 +1332,7 @@ namespace Pelralix.TradeTiger.Chart
                             // TZI Candle and TZI Plus both cast to TZICandleMarkerPlus. A study of
                             // any other type throws, the inner catch logs it, and the form stays
                             // partly filled.
-                            TZICandleMarkerPlus TZICandle = (TZICandleMarkerPlus)currentGraph.Study;
+                            TZICandleMarkerPlus TZICandle = (TZICandleMarkerPlus)currentGraph.Param;
                             txtTzMultipler.Text = Convert.ToString(TZICandle.Parameters[constants.TziMultiplier]);
                             txtTzPeriod.Text = Convert.ToString(TZICandle.Parameters[constants.AveragePeriod]);
                             txtTzPeriod.Refresh();
@@ -1369,7 +1369,7 @@ namespace Pelralix.TradeTiger.Chart
                         tabParameters.Enabled = false;
                         break;
                     case WinFormChartConstant.GraphType.Ichimoku:
-                        IStudy ichimokuStudy = (IStudy)currentGraph.Study;
+                        IStudy ichimokuStudy = (IStudy)currentGraph.Param;
                         stiBDefault.Visible = true;
                         stiBSave.Visible = true;
                         grPannelAverageType.Visible = false;
@@ -1393,10 +1393,10 @@ namespace Pelralix.TradeTiger.Chart
                         txtSenkuSpan.Text = Convert.ToString(ichimokuStudy.Parameter[constants.SenkouSpan]);
                         txtChickowSpan.Text = Convert.ToString(ichimokuStudy.Parameter[constants.ChikouSpan]);
                         tabControlTechnicalAnalysis.SelectedIndex = 0;
-                        ShowStudyFrame(constants.IchimokuFrame, (PivotStudy)null, (Ichimoku)currentGraph.Study, (PEBand)null, (IStudy)null);
+                        ShowStudyFrame(constants.IchimokuFrame, (PivotStudy)null, (Ichimoku)currentGraph.Param, (PEBand)null, (IStudy)null);
                         break;
                     case WinFormChartConstant.GraphType.PEBand:
-                        IStudy peBandStudy = (IStudy)currentGraph.Study;
+                        IStudy peBandStudy = (IStudy)currentGraph.Param;
                         tabControlTechnicalAnalysis.Visible = true;
                         tabIndictors.Visible = true;
                         chkPanel.Visible = true;
@@ -1512,10 +1512,10 @@ namespace Pelralix.TradeTiger.Chart
                             dicPEValues.Add(currentYear, 0f);
                         }
                         UpdatePEBandChart();
-                        ShowStudyFrame(constants.PEBandFrame, (PivotStudy)null, (Ichimoku)null, (PEBand)currentGraph.Study, (IStudy)null);
+                        ShowStudyFrame(constants.PEBandFrame, (PivotStudy)null, (Ichimoku)null, (PEBand)currentGraph.Param, (IStudy)null);
                         break;
                     case WinFormChartConstant.GraphType.ExhaustionCandle:
-                        IStudy objEC = (IStudy)currentGraph.Study;
+                        IStudy objEC = (IStudy)currentGraph.Param;
                         tabControlTechnicalAnalysis.Visible = true;
                         tabIndictors.Visible = true;
                         chkPanel.Visible = true;
@@ -1534,7 +1534,7 @@ namespace Pelralix.TradeTiger.Chart
                         btSecondFillColor.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.Trix:
-                        IStudy trix = (IStudy)currentGraph.Study;
+                        IStudy trix = (IStudy)currentGraph.Param;
                         chkTrix.Visible = true;
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = true;
@@ -1553,7 +1553,7 @@ namespace Pelralix.TradeTiger.Chart
                         txtTrixPeriod.Text = Convert.ToString(trix.Parameter[constants.Period]);
                         break;
                     case WinFormChartConstant.GraphType.MovingAverageHighLow:
-                        IStudy objMAH = (IStudy)currentGraph.Study;
+                        IStudy objMAH = (IStudy)currentGraph.Param;
                         chkMovingAverageHighlow.Visible = true;
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = false;
@@ -1569,7 +1569,7 @@ namespace Pelralix.TradeTiger.Chart
                         txtMahPeriodLow.Text = Convert.ToString(objMAH.Parameter[constants.LowPeriod]);
                         break;
                     case WinFormChartConstant.GraphType.ElderRayBull:
-                        IStudy eBull = (IStudy)currentGraph.Study;
+                        IStudy eBull = (IStudy)currentGraph.Param;
                         chkErBull.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
@@ -1581,7 +1581,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.ElderRayBear:
-                        IStudy eBear = (IStudy)currentGraph.Study;
+                        IStudy eBear = (IStudy)currentGraph.Param;
                         chkErBear.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
@@ -1593,7 +1593,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.Vortex:
-                        IStudy vortexStudy = (IStudy)currentGraph.Study;
+                        IStudy vortexStudy = (IStudy)currentGraph.Param;
                         chkVortex.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
@@ -1604,7 +1604,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, true, true, false);
                         break;
                     case WinFormChartConstant.GraphType.WilliamR:
-                        IStudy wR = (IStudy)currentGraph.Study;
+                        IStudy wR = (IStudy)currentGraph.Param;
                         chkWiliameR.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
@@ -1664,7 +1664,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         break;
                     case WinFormChartConstant.GraphType.UltimateOscillator:
-                        IStudy UltOs = (IStudy)currentGraph.Study;
+                        IStudy UltOs = (IStudy)currentGraph.Param;
                         chkUo.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
@@ -1677,7 +1677,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.StochRSI:
-                        IStudy stochRsi = (IStudy)currentGraph.Study;
+                        IStudy stochRsi = (IStudy)currentGraph.Param;
                         chkStochRSI.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
@@ -1736,7 +1736,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         break;
                     case WinFormChartConstant.GraphType.DonchianChannel:
-                        IStudy dc = (IStudy)currentGraph.Study;
+                        IStudy dc = (IStudy)currentGraph.Param;
                         chkDonchichian.Visible = true;
                         grDonchian.Visible = true;
                         tabParameters.Enabled = true;
@@ -1763,7 +1763,7 @@ namespace Pelralix.TradeTiger.Chart
                         chkShowTable.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.VWAP:
-                        IStudy vwapStudy = (IStudy)currentGraph.Study;
+                        IStudy vwapStudy = (IStudy)currentGraph.Param;
                         chkVwap.Visible = true;
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = false;
@@ -1775,7 +1775,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.VWAPTraditional:
-                        IStudy vwapTraditionalStudy = (IStudy)currentGraph.Study;
+                        IStudy vwapTraditionalStudy = (IStudy)currentGraph.Param;
                         chkVwapTraditional.Visible = true;
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = false;
@@ -1787,7 +1787,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.KeltnerChannel:
-                        IStudy keltnerStudy = (IStudy)currentGraph.Study;
+                        IStudy keltnerStudy = (IStudy)currentGraph.Param;
                         chkKeltner.Visible = true;
                         // A cast with (string) returns null for a missing key, which then falls
                         // into the ATR branch. A stored non-string value throws. Fixed bands show
@@ -1824,7 +1824,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, true, true, false);
                         break;
                     case WinFormChartConstant.GraphType.RohitMomentum:
-                        IStudy momentumStudy = (IStudy)currentGraph.Study;
+                        IStudy momentumStudy = (IStudy)currentGraph.Param;
                         txtMomentumPeriod1.Text = Convert.ToString(momentumStudy.Parameter[constants.MomentumShortPeriod]);
                         txtMomentumPeriod2.Text = Convert.ToString(momentumStudy.Parameter[constants.MomentumLongPeriod]);
                         cmbInput.SelectedItem = Convert.ToString(momentumStudy.Parameter[constants.Input]);
@@ -1832,7 +1832,7 @@ namespace Pelralix.TradeTiger.Chart
                         grPannelAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.RohitShortMomentum:
-                        IStudy shortMomentumStudy = (IStudy)currentGraph.Study;
+                        IStudy shortMomentumStudy = (IStudy)currentGraph.Param;
                         txtShortMomentumPeriod1.Text = Convert.ToString(shortMomentumStudy.Parameter[constants.MomentumShortPeriod]);
                         txtShortMomentumPeriod2.Text = Convert.ToString(shortMomentumStudy.Parameter[constants.MomentumLongPeriod]);
                         cmbInput.SelectedItem = Convert.ToString(shortMomentumStudy.Parameter[constants.Input]);
@@ -1840,7 +1840,7 @@ namespace Pelralix.TradeTiger.Chart
                         grPannelAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.RohitLongMomentum:
-                        IStudy longMomentumStudy = (IStudy)currentGraph.Study;
+                        IStudy longMomentumStudy = (IStudy)currentGraph.Param;
                         txtLongMomentumPeriod1.Text = Convert.ToString(longMomentumStudy.Parameter[constants.MomentumShortPeriod]);
                         txtLongMomentumPeriod2.Text = Convert.ToString(longMomentumStudy.Parameter[constants.MomentumLongPeriod]);
                         cmbInput.SelectedItem = Convert.ToString(longMomentumStudy.Parameter[constants.Input]);
@@ -1872,7 +1872,7 @@ namespace Pelralix.TradeTiger.Chart
                         OISupportResistance ruleOSR;
                         if (oiDesigner != null)
                         {
-                            ruleOSR = oiDesigner.Study as OISupportResistance;
+                            ruleOSR = oiDesigner.Param as OISupportResistance;
                             if (ruleOSR != null)
                             {
                                 btCall1Color.BackColor = ruleOSR.Call1.LineColor;
@@ -1928,7 +1928,7 @@ namespace Pelralix.TradeTiger.Chart
                         TrendingOI objTrendingOi;
                         if (designer != null)
                         {
-                            objTrendingOi = designer.Study as TrendingOI;
+                            objTrendingOi = designer.Param as TrendingOI;
                             if (objTrendingOi != null)
                             {
                                 btCallLineColor.BackColor = objTrendingOi.TotalCallLine.LineColor;

@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Chart
 					if (strategyList.Count > 0) {
 						if (string.Compare(this.Text, "Add Study") == 0) {
 							foreach (GraphDesigner graph in strategyList) {
-								IStudy withBlock = (IStudy)graph.Study;
+								IStudy withBlock = (IStudy)graph.Param;
 								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameter["Type"])) {
 									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameter["Name"])) {
 										// Returning here skips the study-count checks further
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Chart
 						// try block.
 						GraphDesigner currentGraph = m_objcase.graphInstContainer[key];
 						foreach (GraphDesigner graph in strategyList) {
-							IStudy withBlock = (IStudy)graph.Study;
+							IStudy withBlock = (IStudy)graph.Param;
 							if (!object.ReferenceEquals(currentGraph, graph)) {
 								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameter["Type"])) {
 									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameter["Name"])) {
