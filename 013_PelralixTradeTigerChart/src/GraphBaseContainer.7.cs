@@ -143,13 +143,13 @@ namespace Pelralix.TradeTiger.Chart
             List<ChartPage> chartPagelst = new List<ChartPage>();
             try
             {
-                if (gc1.CurrentMode == WinFormChartConstant.Mode.IgniteLevels || gc1.CurrentMode == WinFormChartConstant.Mode.IgniteCalls || gc1.CurrentMode == WinFormChartConstant.Mode.XLTCalls)
+                if (gc1.ChartMode == WinFormChartConstant.Mode.IgniteLevels || gc1.ChartMode == WinFormChartConstant.Mode.IgniteCalls || gc1.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                 {
                     index = this.tsCBnavigation.SelectedIndex;
                     chartPagelst.Clear();
                     foreach (IgniteCallTemp it in lstTempCalls)
                     {
-                        GraphKey graphKey = new GraphKey();
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey();
                         graphKey.ExchangeSegment = ExchangeSegment.GetExchangeSegment(it.ExchangeSegment).ToString();
                         graphKey.Token = it.Token.ToString();
                         var arr = GetTimeFrame(it.BarInterval, it.BarIntervalType);
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                else if (gc1.CurrentMode == WinFormChartConstant.Mode.XLTOption)
+                else if (gc1.ChartMode == WinFormChartConstant.Mode.XLTOption)
                 {
                     index = this.tsXLTOptionNavigation.SelectedIndex;
                     chartPagelst.Clear();
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Chart
                     // List<XltOptCall>, the cast yields null and the loop throws into the catch.
                     foreach (XltOptCall it in tsXLTOptionNavigation.Tag as List<XltOptCall>)
                     {
-                        GraphKey graphKey = new GraphKey();
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey();
                         graphKey.ExchangeSegment = ExchangeSegment.GetExchangeSegment(it.Exchange).ToString();
                         graphKey.Token = it.TokenNo.ToString();
                         var arr = GetTimeFrame(it.BarInterval, it.BarIntervalType);
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                     }
                 }
-                else if (gc1.CurrentMode == WinFormChartConstant.Mode.MyAnalysis)
+                else if (gc1.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                 {
                     index = this.IndexCounter;
                     chartPagelst.Clear();
@@ -217,20 +217,20 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // The key is rebuilt from the stored key's string form, so each returned
                         // page holds its own GraphKey instead of sharing the container's instance.
-                        GraphKey graphKey = new GraphKey(Convert.ToString(chartPage1.chartPage));
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey(Convert.ToString(chartPage1.chartPage));
                         if (chartPagelst.Count(x => x.chartPage == graphKey) == 0)
                         {
                             chartPagelst.Add(new ChartPage(graphKey, chartPage1.linktoken, false, 0));
                         }
                     }
                 }
-                else if (gc1.CurrentMode == WinFormChartConstant.Mode.StockInvestor)
+                else if (gc1.ChartMode == WinFormChartConstant.Mode.StockInvestor)
                 {
                     index = this.IndexCounter;
                     chartPagelst.Clear();
                     foreach (ChartPage NSDTimframe in gc1.lstStockInvestorChartPage)
                     {
-                        GraphKey graphKey = new GraphKey(Convert.ToString(NSDTimframe.chartPage));
+                        Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey(Convert.ToString(NSDTimframe.chartPage));
                         if (chartPagelst.Count(x => x.chartPage == graphKey) == 0)
                         {
                             chartPagelst.Add(new ChartPage(graphKey, NSDTimframe.linktoken, false, 0));
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Chart
                 { return; }
 
                 this.anz = (GraphContainer)this.ActiveControl;
-                GraphKey gKey = new GraphKey();
+                Pelralix.TradeTiger.Global.GraphKey gKey = new Pelralix.TradeTiger.Global.GraphKey();
                 gKey.ExchangeSegment = anz.lstChartPage[this.IndexCounter].chartPage.ExchangeSegment;
                 gKey.Token = anz.lstChartPage[this.IndexCounter].chartPage.Token;
                 int index = 0;
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.anz.ExchangeSegment = gKey.ExchangeSegment;
                 // Switching inside StockInvestor mode clears IsLoadChartContainer, so the next
                 // load is not treated as a fresh container load.
-                if (this.anz.CurrentMode.ToString() == Mode.StockInvestor.ToString())
+                if (this.anz.ChartMode.ToString() == Mode.StockInvestor.ToString())
                 {
                     if (this.PrevMode == WinFormChartConstant.Mode.StockInvestor.ToString())
                         this.anz.IsLoadChartContainer = false;
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.Chart
                             int index4Graph = tsIntervalMain.DropDown.Items.Add(iCartinet4Graph);
                             // In MyAnalysis mode the recent entries are hidden as soon as they are
                             // added. Other modes show them again after the whole menu is built.
-                            if (this.anz.CurrentMode == WinFormChartConstant.Mode.MyAnalysis)
+                            if (this.anz.ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                             {
                                 this.HideLast4ITems(true);
                             }
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.Chart
                 ToDoItem.Click += tsiMore_Click;
                 int iResult6 = tsIntervalMain.DropDown.Items.Add(ToDoItem);
 
-                if (this.anz.CurrentMode != WinFormChartConstant.Mode.MyAnalysis)
+                if (this.anz.ChartMode != WinFormChartConstant.Mode.MyAnalysis)
                 {
                     this.HideLast4ITems(false);
                 }

@@ -60,12 +60,12 @@ namespace Pelralix.TradeTiger.Chart
 					// and reads LoadingBaseData[2].
 					loadingIndex = position - (this.ChartBaseData.Count - 1);
 				}
-				if (this.CurrentGraphKey.DataType == Constants.GraphDataType.Intraday)
+				if (this.GraphKey.DataType == Constants.GraphDataType.Intraday)
 				{
 					// For intraday data the first line comes from the graph key's start time plus
 					// the exchange minutes, so it is the same for every bar; only the second line
 					// follows the bar.
-					DateTime ddateTime = this.CurrentGraphKey.StartTime.AddMinutes(Convert.ToInt32(Constants.ExchangeTime.ToString(CommonConstantVariable.EXCHANGE_MINUTE_FORMAT)));
+					DateTime ddateTime = this.GraphKey.StartTime.AddMinutes(Convert.ToInt32(Constants.ExchangeTime.ToString(CommonConstantVariable.EXCHANGE_MINUTE_FORMAT)));
 					cDay = ddateTime.ToString(CommonConstantVariable.DATE_COLUMN_FORMAT);
 					if (position > this.ChartBaseData.Count - 1)
 					{
@@ -115,9 +115,9 @@ namespace Pelralix.TradeTiger.Chart
 					HeikinAshi heikinAshi = graphInstContainer[GetGraphDesigner("data").Name].Indicator as HeikinAshi;
 					if (heikinAshi != null)
 					{
-						if (this.CurrentGraphKey.DataType == Constants.GraphDataType.Intraday)
+						if (this.GraphKey.DataType == Constants.GraphDataType.Intraday)
 						{
-							DateTime ddateTime = this.CurrentGraphKey.StartTime.AddMinutes(Convert.ToInt32(Constants.ExchangeTime.ToString(CommonConstantVariable.EXCHANGE_MINUTE_FORMAT)));
+							DateTime ddateTime = this.GraphKey.StartTime.AddMinutes(Convert.ToInt32(Constants.ExchangeTime.ToString(CommonConstantVariable.EXCHANGE_MINUTE_FORMAT)));
 							cDay = ddateTime.ToString(CommonConstantVariable.DATE_COLUMN_FORMAT);
 							if (position < heikinAshi.Data["openningPrice"].Count)
 							{
@@ -204,11 +204,11 @@ namespace Pelralix.TradeTiger.Chart
 							case WinFormChartConstant.GraphType.TrendingOI:
 								// These graph types draw their own axis values at the cursor
 								// position; the last argument is true only in ATC mode.
-								GraphUIHelper.DrawAxes(graphInstance, dc, graphInstance, position, this.Mode == WinFormChartConstant.Mode.ATC);
+								GraphUIHelper.DrawAxes(graphInstance, dc, graphInstance, position, this.ChartMode == WinFormChartConstant.Mode.ATC);
 								break;
 							case WinFormChartConstant.GraphType.PEBand:
 								PEBand PEBObj = (PEBand)graphInstance.Indicator;
-								GraphUIHelper.DrawAxes(graphInstance, dc, graphInstance, position, this.Mode == WinFormChartConstant.Mode.ATC);
+								GraphUIHelper.DrawAxes(graphInstance, dc, graphInstance, position, this.ChartMode == WinFormChartConstant.Mode.ATC);
 								break;
 							case WinFormChartConstant.GraphType.PR:
 								// PR draws its close price and then its ribbon.
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Chart
 				}
 				if (X > this.ChartBaseData.Count - 1)
 				{
-					if (this.avd.DataType == Constants.GraphDataType.Intraday && this.LoadingBaseData != null)
+					if (this.GraphKey.DataType == Constants.GraphDataType.Intraday && this.LoadingBaseData != null)
 					{
 						int cTime = this.LoadingBaseData[cPos - 1].DateValue;
 						strData = GraphUIHelper.FormatDateValue(GraphUIHelper.ParseDateValue(cTime.ToString()), CommonConstantVariable.DATE_COLUMN_FORMAT);
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.Chart
 				}
 				else
 				{
-					if (this.avd.DataType == Constants.GraphDataType.Intraday)
+					if (this.GraphKey.DataType == Constants.GraphDataType.Intraday)
 					{
 						int cTime = this.ChartBaseData[X].DateValue;
 						strData = GraphUIHelper.FormatDateValue(GraphUIHelper.ParseDateValue(cTime.ToString()), CommonConstantVariable.DATE_COLUMN_FORMAT);
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Chart
 					// On the PR chart the "data" graph's values are left out of the box.
 					if (ggIdf.Name.StartsWith("data"))
 					{
-						if (avd.ChartName == ObjPlotControl.cPRChart)
+						if (GraphKey.ChartName == ObjPlotControl.cPRChart)
 							return;
 					}
 					// When a "PEData" graph is present, that graph itself adds nothing; every
@@ -476,41 +476,41 @@ namespace Pelralix.TradeTiger.Chart
 			float slope = -1 * GetSlope(P1.X, P2.X, P1.Y, P2.Y);
 			if (rightExtension)
 			{
-				P2.X = ObjGraph.GraphRectangle.Right;
+				P2.X = ObjGraph.RecClientArea.Right;
 				// Casts to int drop the fraction, so clipped points fall on whole pixels.
 				P2.Y = (int)(P1.Y + slope * (P2.X - P1.X));
 				// If the extended end leaves the panel vertically, it is pulled back along the
 				// line to that edge. In the example above, with Bottom at 250, P2 becomes (250 -
 				// 200) / 0.5 + 100 = 200, giving (200, 250).
-				if (P2.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P2.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Bottom;
+					P2.Y = ObjGraph.RecClientArea.Bottom;
 					P2.X = (int)((P2.Y - P1.Y) / slope) + P1.X;
 				}
-				else if (P2.Y < ObjGraph.GraphRectangle.Top)
+				else if (P2.Y < ObjGraph.RecClientArea.Top)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Top;
+					P2.Y = ObjGraph.RecClientArea.Top;
 					P2.X = (int)((P2.Y - P1.Y) / slope) + P1.X;
 				}
-				if (P1.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P1.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Bottom;
+					P1.Y = ObjGraph.RecClientArea.Bottom;
 					P1.X = (int)((P1.Y - P2.Y) / slope) + P2.X;
 
 				}
-				else if (P1.Y < ObjGraph.GraphRectangle.Top)
+				else if (P1.Y < ObjGraph.RecClientArea.Top)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Top;
+					P1.Y = ObjGraph.RecClientArea.Top;
 					P1.X = (int)((P1.Y - P2.Y) / slope) + P2.X;
 				}
-				if (P1.X > ObjGraph.GraphRectangle.Right)
+				if (P1.X > ObjGraph.RecClientArea.Right)
 				{
-					P1.X = ObjGraph.GraphRectangle.Right;
+					P1.X = ObjGraph.RecClientArea.Right;
 					P1.Y = (int)(-(slope * (P2.X - P1.X) - P2.Y));
 				}
-				if (P2.X > ObjGraph.GraphRectangle.Right)
+				if (P2.X > ObjGraph.RecClientArea.Right)
 				{
-					P2.X = ObjGraph.GraphRectangle.Right;
+					P2.X = ObjGraph.RecClientArea.Right;
 					P1.Y = (int)(slope * (P2.X - P1.X) + P2.Y);
 				}
 
@@ -522,35 +522,35 @@ namespace Pelralix.TradeTiger.Chart
 				// The left extension starts at x = 0, not at GraphRectangle.Left.
 				P1.X = 0;
 				P1.Y = P2.Y - (int)(slope * (P2.X - P1.X));
-				if (P1.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P1.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Bottom;
+					P1.Y = ObjGraph.RecClientArea.Bottom;
 					P1.X = (int)(-((P2.Y - P1.Y) / slope)) + P2.X;
 				}
-				else if (P1.Y < ObjGraph.GraphRectangle.Top)
+				else if (P1.Y < ObjGraph.RecClientArea.Top)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Top;
+					P1.Y = ObjGraph.RecClientArea.Top;
 					P1.X = (int)(-((P2.Y - P1.Y) / slope)) + P2.X;
 				}
-				if (P2.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P2.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Bottom;
+					P2.Y = ObjGraph.RecClientArea.Bottom;
 					P2.X = (int)(-((P1.Y - P2.Y) / slope)) + P1.X;
 				}
 				else
-					if (P2.Y < ObjGraph.GraphRectangle.Top)
+					if (P2.Y < ObjGraph.RecClientArea.Top)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Top;
+					P2.Y = ObjGraph.RecClientArea.Top;
 					P2.X = (int)(-((P1.Y - P2.Y) / slope)) + P1.X;
 				}
-				if (P1.X > ObjGraph.GraphRectangle.Right)
+				if (P1.X > ObjGraph.RecClientArea.Right)
 				{
-					P1.X = ObjGraph.GraphRectangle.Right;
+					P1.X = ObjGraph.RecClientArea.Right;
 					P1.Y = (int)(-(slope * (P2.X - P1.X) - P2.Y));
 				}
-				if (P2.X > ObjGraph.GraphRectangle.Right)
+				if (P2.X > ObjGraph.RecClientArea.Right)
 				{
-					P2.X = ObjGraph.GraphRectangle.Right;
+					P2.X = ObjGraph.RecClientArea.Right;
 					P2.Y = (int)(slope * (P2.X - P1.X) + P1.Y);
 				}
 			}
@@ -558,36 +558,36 @@ namespace Pelralix.TradeTiger.Chart
 			// panel are clipped to its top, bottom or right edge.
 			if (!rightExtension && !leftExtension)
 			{
-				if (P1.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P1.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Bottom;
+					P1.Y = ObjGraph.RecClientArea.Bottom;
 					P1.X = (int)(-((P2.Y - P1.Y) / slope)) + P2.X;
 				}
 				else
-					if (P1.Y < ObjGraph.GraphRectangle.Top)
+					if (P1.Y < ObjGraph.RecClientArea.Top)
 				{
-					P1.Y = ObjGraph.GraphRectangle.Top;
+					P1.Y = ObjGraph.RecClientArea.Top;
 					P1.X = (int)(-((P2.Y - P1.Y) / slope)) + P2.X;
 				}
-				if (P2.Y > ObjGraph.GraphRectangle.Bottom)
+				if (P2.Y > ObjGraph.RecClientArea.Bottom)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Bottom;
+					P2.Y = ObjGraph.RecClientArea.Bottom;
 					P2.X = (int)(-((P1.Y - P2.Y) / slope)) + P1.X;
 				}
 				else
-					if (P2.Y < ObjGraph.GraphRectangle.Top)
+					if (P2.Y < ObjGraph.RecClientArea.Top)
 				{
-					P2.Y = ObjGraph.GraphRectangle.Top;
+					P2.Y = ObjGraph.RecClientArea.Top;
 					P2.X = (int)(-((P1.Y - P2.Y) / slope)) + P1.X;
 				}
-				if (P1.X > ObjGraph.GraphRectangle.Right)
+				if (P1.X > ObjGraph.RecClientArea.Right)
 				{
-					P1.X = ObjGraph.GraphRectangle.Right;
+					P1.X = ObjGraph.RecClientArea.Right;
 					P1.Y = (int)(-(slope * (P2.X - P1.X) - P2.Y));
 				}
-				if (P2.X > ObjGraph.GraphRectangle.Right)
+				if (P2.X > ObjGraph.RecClientArea.Right)
 				{
-					P2.X = ObjGraph.GraphRectangle.Right;
+					P2.X = ObjGraph.RecClientArea.Right;
 					P2.Y = (int)(slope * (P2.X - P1.X) + P1.Y);
 				}
 

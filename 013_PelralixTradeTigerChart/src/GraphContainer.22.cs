@@ -12,6 +12,18 @@ namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
+        // Backing fields of the properties below, under the names their accessors read; no piece declares them.
+        private string avn; // TimeInSec
+        private bool avy; // isCandleStickPatternStudy
+        private string avz; // StudyFromSmartSearch
+        private float avp; // MoveFactor
+        private float avq; // NoteMoveFactor
+        private float avr; // NewsMoveFactor
+        private int avs; // Currentdate
+        private WinFormChartConstant.Mode awl; // PrevChartMode
+        private WinFormChartConstant.Mode awm; // ChartMode
+        private int awn; // IgType
+
         public delegate void OnXltOptGenerateCallHandler(Tuple<XltOption.XltOptCall, Constants.TradeRequestTranCode> call);
         public delegate void OnOpenAddScripHandler();
         public delegate void OnSingleScripDragedHanlder(string symbolName, object token);
@@ -105,7 +117,7 @@ namespace Pelralix.TradeTiger.Chart
                 IList<string> list2 = this.graphInstContainer.Keys.Where<string>(IsMaxListIchimokuKey).ToList<string>();
                 // This reduces to "at least one key and Period is not "5"". On the "5" period the
                 // property always returns an empty list.
-                if (((list2.Count <= 0) || !(this.avd.Period == "5")) && (list2.Count > 0))
+                if (((list2.Count <= 0) || !(this.GraphKey.Period == "5")) && (list2.Count > 0))
                 {
                     Ichimoku primaryStudy = this.graphInstContainer[list2[0]].PrimaryStudy as Ichimoku;
                     string str = "";

@@ -26,11 +26,11 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                string symbol = this.avd.CurrentTicker;
-                var currTicker = this.GetCurrentTicker(this.avd.ActiveTicker, this.avd.CurrentTicker);
+                string symbol = this.GraphKey.CurrentTicker;
+                var currTicker = this.GetCurrentTicker(this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker);
 
-                ScripData sd = QuickListHelper.GetScripData(this.avd.ActiveTicker, symbol);
-                QuickListHelper.CreateScripDataForFeed(sd, this.GetCurrentTicker(this.avd.ActiveTicker, symbol));
+                ScripData sd = QuickListHelper.GetScripData(this.GraphKey.ActiveTicker, symbol);
+                QuickListHelper.CreateScripDataForFeed(sd, this.GetCurrentTicker(this.GraphKey.ActiveTicker, symbol));
 
                 GeneralEvents.Reference.Info(this, string.Format("[{0}] SearchScrip|OnCrosshairTimeChanged {1}", currTicker, DateTime.Now.TimeOfDay));
                 foreach (var obj in this.graphInstContainer.Values)
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (oisr != null)
                         {
-                            if (!string.IsNullOrEmpty(bab) && bab == this.avd.ActiveTicker && bac == this.avd.CurrentTicker)
+                            if (!string.IsNullOrEmpty(bab) && bab == this.GraphKey.ActiveTicker && bac == this.GraphKey.CurrentTicker)
                             {
                                 oisr.isResetded = false;
                             }
@@ -276,9 +276,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (string.IsNullOrEmpty(bad))
                     {
-                        if (!string.IsNullOrEmpty(this.CurrentGraphKey.CurrentTicker))
+                        if (!string.IsNullOrEmpty(this.GraphKey.CurrentTicker))
                         {
-                            bad = GraphUtils.GetSymbolName(this.CurrentGraphKey.CurrentTicker);
+                            bad = GraphUtils.GetSymbolName(this.GraphKey.CurrentTicker);
                         }
                     }
 
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (this.graphInstContainer.Keys.Count(X => X.Contains(tickerTrendingOI)) > 0)
                 {
-                    if (lstTOI.Count() > 0 && lstTOI[0].ScripData.ScripName == this.avd.ActiveTicker && lstTOI[0].ScripData.Segment == this.avd.CurrentTicker)
+                    if (lstTOI.Count() > 0 && lstTOI[0].ScripData.ScripName == this.GraphKey.ActiveTicker && lstTOI[0].ScripData.Segment == this.GraphKey.CurrentTicker)
                     {
                         foreach (var obj in this.graphInstContainer.Values)
                         {
@@ -436,19 +436,19 @@ namespace Pelralix.TradeTiger.Chart
 
                                     oisr.Reset();
 
-                                    if (aws.ContainsKey(string.Format("{0}{1}{2}{3}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)))
+                                    if (aws.ContainsKey(string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)))
                                     {
                                         foreach (var t in lstTOI)
                                         {
-                                            if (aws[string.Format("{0}{1}{2}{3}", this.avd.ActiveTicker, this.avd.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Count(X => X.TimeStamp == t.TimeStamp) == 0)
+                                            if (aws[string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Count(X => X.TimeStamp == t.TimeStamp) == 0)
                                             {
-                                                aws[string.Format("{0}{1}{2}{3}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Insert(0, t);
+                                                aws[string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)].Insert(0, t);
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        aws.Add(string.Format("{0}{1}{2}{3}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice), new List<TotalOIData>(lstTOI));
+                                        aws.Add(string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice), new List<TotalOIData>(lstTOI));
                                     }
 
                                     foreach (var item in aws)
@@ -458,9 +458,9 @@ namespace Pelralix.TradeTiger.Chart
 
                                     Dictionary<string, List<TotalOIData>> dicTempTotalOIForLoadSaveLayout = new Dictionary<string, List<TotalOIData>>();
 
-                                    dicTempTotalOIForLoadSaveLayout.Add(string.Format("{0}{1}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker), aws[string.Format("{0}{1}{2}{3}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)]);
+                                    dicTempTotalOIForLoadSaveLayout.Add(string.Format("{0}{1}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker), aws[string.Format("{0}{1}{2}{3}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker, oisr.Underlying, oisr.Strikeprice)]);
 
-                                    SaveStudyDataForTemplate(string.Format("{0}{1}", this.CurrentGraphKey.ActiveTicker, this.CurrentGraphKey.CurrentTicker), Pelralix.TradeTiger.Global.Constants.GraphDataType.Other, Pelralix.TradeTiger.Global.Constants.StudyType.TrendingOIDataTableKey, dicTempTotalOIForLoadSaveLayout);
+                                    SaveStudyDataForTemplate(string.Format("{0}{1}", this.GraphKey.ActiveTicker, this.GraphKey.CurrentTicker), Pelralix.TradeTiger.Global.Constants.GraphDataType.Other, Pelralix.TradeTiger.Global.Constants.StudyType.TrendingOIDataTableKey, dicTempTotalOIForLoadSaveLayout);
                                     this.UpdateStudyLayoutDataFilePlatform(true);
                                     GraphDesigner.GraphInstance(this).ChartControl.ForceRefreshChart(0, false);
                                 }

@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 Pelralix.TradeTiger.Indicators.IStudy study = (Pelralix.TradeTiger.Indicators.IStudy)designer.gInstance;
 
-                                if (study.StudyType == Constants.StudyType.PE_Band)
+                                if (study.Study == Constants.StudyType.PE_Band)
                                 {
                                     Pelralix.TradeTiger.Indicators.PEBand peBand = study as Pelralix.TradeTiger.Indicators.PEBand;
 
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                     }
 
-                                    if (avd.DataType == Constants.GraphDataType.TimeFrame)
+                                    if (GraphKey.DataType == Constants.GraphDataType.TimeFrame)
                                     {
                                         ChartBuffer dailyBuffer = this.GetChartBuffer();
                                         DateTime today = DateTime.Now;
@@ -185,9 +185,9 @@ namespace Pelralix.TradeTiger.Chart
                                     // A PE band is kept only for the two exchange values "#XF#"
                                     // and "#XF#-F-". For any other exchange it is unloaded and
                                     // marked as a failed load.
-                                    if (avd.Exchange != "#XF#")
+                                    if (GraphKey.Exchange != "#XF#")
                                     {
-                                        if (avd.Exchange != "#XF#-F-")
+                                        if (GraphKey.Exchange != "#XF#-F-")
                                         {
                                             study.UnloadIndicator();
                                             result = false;
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.Chart
 
                                     // Time-frame charts feed the PE band from the daily buffer
                                     // instead of the live items.
-                                    if (avd.DataType == Constants.GraphDataType.TimeFrame)
+                                    if (GraphKey.DataType == Constants.GraphDataType.TimeFrame)
                                     {
                                         containerGDI = this.GetChartBuffer().ChartData.GraphDataItems;
                                     }
@@ -223,15 +223,15 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         if (IsLoadChartContainer && study != null)
                                         {
-                                            if (study.StudyType == Constants.StudyType.PE_Band)
+                                            if (study.Study == Constants.StudyType.PE_Band)
                                             {
                                                 // A PE band with no lastDateItem entries has never
                                                 // been fed. In that case the data is re-read from
-                                                // ChartBuffer, and the result of GetScripCode(avd)
+                                                // ChartBuffer, and the result of GetScripCode(_graphKey)
                                                 // is discarded.
                                                 if (study.lastDateItem.Count == 0)
                                                 {
-                                                    this.GetScripCode(avd);
+                                                    this.GetScripCode(_graphKey);
                                                     containerGDI = this.ChartBuffer.ChartData.GraphDataItems;
                                                 }
                                             }
@@ -266,43 +266,43 @@ namespace Pelralix.TradeTiger.Chart
                                         // PR and AveragePR take their data through SyncGraph
                                         // rather than LoadStudy. The empty branches after this one
                                         // leave those chart types untouched on reload.
-                                        if (designer.ChartType == WinFormChartConstant.GraphType.AveragePR || designer.ChartType == WinFormChartConstant.GraphType.PR)
+                                        if (designer.GraphType == WinFormChartConstant.GraphType.AveragePR || designer.GraphType == WinFormChartConstant.GraphType.PR)
                                         {
                                             this.SyncGraph(study, false);
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.DeliveryPercentage)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.DeliveryPercentage)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.DeliveryQuantity)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.DeliveryQuantity)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.OI)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.OI)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.PutCallRatio)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.PutCallRatio)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.Volatility)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.Volatility)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.IV)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.IV)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.RenkoChart)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.RenkoChart)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.HeikinAshi)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.HeikinAshi)
                                         {
 
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.ThreeLevelZZSemafor || designer.ChartType == WinFormChartConstant.GraphType.HLMarker)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.ThreeLevelZZSemafor || designer.GraphType == WinFormChartConstant.GraphType.HLMarker)
                                         {
                                             // Semafor and HL marker studies are reloaded only on
                                             // intraday intervals. On "DAY_1" they keep their
@@ -315,14 +315,14 @@ namespace Pelralix.TradeTiger.Chart
                                                 LoadSupplyDemand(study);
                                             }
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.DATR && designer.IsLoaded)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.DATR && designer.IsLoaded)
                                         {
                                             // DATR is synced from the designer's own graph key.
                                             // The continue skips the Weighted sync.
                                             SyncDATRGraph(designer.GraphContainerModel.GraphKey, (Pelralix.TradeTiger.Indicators.DATR)study);
                                             continue;
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.PivotStudy && designer.IsLoaded)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.PivotStudy && designer.IsLoaded)
                                         {
                                             // "CPR" is both the default and a sentinel. It stays
                                             // "CPR" only when the study is not a PivotStudy or its
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.Chart
                                             study.EnableHandlerForCalculation();
                                             continue;
                                         }
-                                        else if (study.StudyType == Constants.StudyType.OpenInterest && isStart == false)
+                                        else if (study.Study == Constants.StudyType.OpenInterest && isStart == false)
                                         {
                                             // The open interest study is unloaded and refilled by
                                             // LoadOIData. The timer is only switched on here,
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 OIDataTimer.Enabled = true;
                                             }
                                         }
-                                        else if (study.StudyType == Constants.StudyType.Trending_OI && isStart == false)
+                                        else if (study.Study == Constants.StudyType.Trending_OI && isStart == false)
                                         {
                                             // During a container load, Trending OI returns true at
                                             // once. Every remaining designer is skipped, and so is
@@ -430,11 +430,11 @@ namespace Pelralix.TradeTiger.Chart
                                                 return true;
                                             }
 
-                                            if (avd.DataType == Constants.GraphDataType.RealTime || avd.DataType == Constants.GraphDataType.ReplayData)
+                                            if (GraphKey.DataType == Constants.GraphDataType.RealTime || GraphKey.DataType == Constants.GraphDataType.ReplayData)
                                             {
                                                 Pelralix.TradeTiger.Indicators.TrendingOI trendingOI = study as Pelralix.TradeTiger.Indicators.TrendingOI;
-                                                string oiScripCode = this.GetScripCode(avd).Trim();
-                                                string oiInterval = avd.Exchange;
+                                                string oiScripCode = this.GetScripCode(_graphKey).Trim();
+                                                string oiInterval = GraphKey.Exchange;
 
                                                 // The intraday intervals are mapped to the keys the
                                                 // trending OI list uses: "MIN_5" goes to "DAY_1" and
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 study.UnloadIndicator();
                                             }
                                         }
-                                        else if (designer.ChartType != WinFormChartConstant.GraphType.HeikinAshi && this.ChartType == WinFormChartConstant.ChartType.HeikinAshi)
+                                        else if (designer.GraphType != WinFormChartConstant.GraphType.HeikinAshi && this.ChartType == WinFormChartConstant.ChartType.HeikinAshi)
                                         {
                                             // In Heikin Ashi mode, studies are fed the transformed
                                             // candles from the "CandleStick" designer, not the raw
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 study.LoadStudy(heikinAshi.lstHeiknGDI);
                                                 study.RefreshIndicator();
-                                                if (designer.ChartType == WinFormChartConstant.GraphType.Ichimoku)
+                                                if (designer.GraphType == WinFormChartConstant.GraphType.Ichimoku)
                                                 {
                                                     Pelralix.TradeTiger.Indicators.Ichimoku ichimoku = study as Pelralix.TradeTiger.Indicators.Ichimoku;
                                                     // Ichimoku runs only on intraday intervals. On
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     {
                                                         if (ichimoku != null)
                                                         {
-                                                            ichimoku.GraphKey = avd;
+                                                            ichimoku.GraphKey = _graphKey;
                                                         }
                                                         study.EnableHandlerForCalculation();
                                                     }
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                             }
                                         }
-                                        else if (designer.ChartType != WinFormChartConstant.GraphType.RenkoChart && this.GetGraphDesigner("GraphType").Name == "RenkoChart")
+                                        else if (designer.GraphType != WinFormChartConstant.GraphType.RenkoChart && this.GetGraphDesigner("GraphType").Name == "RenkoChart")
                                         {
                                             // In Renko mode, studies are fed the Renko bricks.
                                             // Ichimoku instead gets the graph key and base data
@@ -531,12 +531,12 @@ namespace Pelralix.TradeTiger.Chart
                                             Pelralix.TradeTiger.Indicators.RenkoChart renkoChart = graphInstContainer["RenkoChart"].gInstance as Pelralix.TradeTiger.Indicators.RenkoChart;
                                             if (renkoChart != null && renkoChart.lstRenkoGDI.Count > 0)
                                             {
-                                                if (designer.ChartType == WinFormChartConstant.GraphType.Ichimoku)
+                                                if (designer.GraphType == WinFormChartConstant.GraphType.Ichimoku)
                                                 {
                                                     Pelralix.TradeTiger.Indicators.Ichimoku ichimoku = study as Pelralix.TradeTiger.Indicators.Ichimoku;
                                                     if (ichimoku != null && this.GraphKey.Interval != "DAY_1")
                                                     {
-                                                        ichimoku.GraphKey = avd;
+                                                        ichimoku.GraphKey = _graphKey;
                                                         ichimoku.ChartBaseData = ChartBaseData;
                                                         study.EnableHandlerForCalculation();
                                                     }
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                             }
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.VWAPTraditional)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.VWAPTraditional)
                                         {
                                             // Traditional VWAP needs real-time or replay data. On
                                             // any other data type it is unloaded and skipped.
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.Chart
                                             study.RefreshIndicator();
                                             study.EnableHandlerForCalculation();
                                         }
-                                        else if (designer.ChartType == WinFormChartConstant.GraphType.VWAP)
+                                        else if (designer.GraphType == WinFormChartConstant.GraphType.VWAP)
                                         {
                                             study.LoadStudy(containerGDI);
                                             study.RefreshIndicator();
@@ -575,17 +575,17 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else
                                         {
-                                            if (designer.ChartType == WinFormChartConstant.GraphType.CompareChart)
+                                            if (designer.GraphType == WinFormChartConstant.GraphType.CompareChart)
                                             {
                                                 Pelralix.TradeTiger.Indicators.CompareChart compareChart = designer.gInstance as Pelralix.TradeTiger.Indicators.CompareChart;
                                                 // compareKey starts as a copy of this chart's key
                                                 // and takes only the market type and symbol of the
                                                 // compared scrip. The exchange and scrip code checks
                                                 // that follow therefore read that copy.
-                                                GraphKey compareKey = new GraphKey(avd.ToString());
+                                                GraphKey compareKey = new GraphKey(GraphKey.ToString());
                                                 compareKey.MarketType = compareChart.GraphKey.MarketType;
                                                 compareKey.Symbol = compareChart.GraphKey.Symbol;
-                                                if (compareKey.Exchange == avd.Exchange && compareKey.ScripCode == avd.ScripCode)
+                                                if (compareKey.Exchange == GraphKey.Exchange && compareKey.ScripCode == GraphKey.ScripCode)
                                                 {
                                                     Pelralix.TradeTiger.Indicators.CompareChart loadedChart = compareChart;
                                                     if (loadedChart != null && loadedChart.GraphKey.Symbol == this.GraphKey.ScripCode && loadedChart.GraphKey.MarketType.ToString() == this.GraphKey.Exchange)
@@ -625,14 +625,14 @@ namespace Pelralix.TradeTiger.Chart
                                             // The zoom control is set after the study is loaded,
                                             // so it reflects the new data.
                                             this.SetZoomControl(designer);
-                                            if (designer.ChartType == WinFormChartConstant.GraphType.Ichimoku)
+                                            if (designer.GraphType == WinFormChartConstant.GraphType.Ichimoku)
                                             {
                                                 Pelralix.TradeTiger.Indicators.Ichimoku ichimoku = study as Pelralix.TradeTiger.Indicators.Ichimoku;
                                                 if (this.GraphKey.Interval != "DAY_1")
                                                 {
                                                     if (ichimoku != null)
                                                     {
-                                                        ichimoku.GraphKey = avd;
+                                                        ichimoku.GraphKey = _graphKey;
                                                     }
                                                     study.EnableHandlerForCalculation();
                                                 }
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 // PE bands already enabled their handler in the load
                                                 // step above, so they are skipped here.
-                                                if (study.StudyType != Constants.StudyType.PE_Band)
+                                                if (study.Study != Constants.StudyType.PE_Band)
                                                 {
                                                     study.EnableHandlerForCalculation();
                                                 }
@@ -690,7 +690,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 // Weighted graphs are resynced after every routing that reaches
                                 // the end of the loop, on both paths.
-                                if (designer.ChartType == WinFormChartConstant.GraphType.Weighted)
+                                if (designer.GraphType == WinFormChartConstant.GraphType.Weighted)
                                 {
                                     this.SyncWeightGraph(designer.gInstance);
                                 }

@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Chart
                     CurrGraph.GraphNumber = graphInstContainer.Values.Where(x => x.IsSelfScaling == false).ToList().Count + 1;
                     foreach (GraphDesigner gd in graphInstContainer.Values)
                     {
-                        if (gd.GraphName.Equals("VolumeTotal"))
+                        if (gd.Name.Equals("VolumeTotal"))
                         {
                             if (!gd.IsDependsOnOtherGraph)
                             {
@@ -201,13 +201,13 @@ namespace Pelralix.TradeTiger.Chart
                         gr.Caption = curIndicatorObj.ShortTimeStamp;
                         // For these two names, the caption uses the graph name with the
                         // placeholder replaced, overriding the timestamp caption.
-                        if (gr.GraphName.Contains("INSTRUMENT"))
+                        if (gr.Name.Contains("INSTRUMENT"))
                         {
-                            gr.Caption = gr.GraphName.Replace("INSTRUMENT", "Instrument");
+                            gr.Caption = gr.Name.Replace("INSTRUMENT", "Instrument");
                         }
-                        if (gr.GraphName.Contains("VALUE1"))
+                        if (gr.Name.Contains("VALUE1"))
                         {
-                            gr.Caption = gr.GraphName.Replace("VALUE1", "Value");
+                            gr.Caption = gr.Name.Replace("VALUE1", "Value");
                         }
 
                         #region DependencyOnOtherGraphObject
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Chart
                         if (gr.GraphStudyType != WinFormChartConstant.GraphType.HeikinAshi
                             && ChartType == WinFormChartConstant.ChartType.HeikinAshi)
                         {
-                            HeikinAshi heikinAshi = graphInstContainer["IntraDayPrice"].Study as HeikinAshi;
+                            HeikinAshi heikinAshi = graphInstContainer["IntraDayPrice"].Param as HeikinAshi;
                             if (heikinAshi != null)
                             {
                                 List<GraphDataItem> lstHeiknGDI = heikinAshi.lstHeiknGDI;
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.Chart
                                         Ichimoku curObjIchimoku = curIndicatorObj as Ichimoku;
                                         if (curObjIchimoku != null)
                                         {
-                                            curObjIchimoku.graphType = avd;
+                                            curObjIchimoku.graphType = _graphKey;
                                         }
                                         curIndicatorObj.HouseKeepingWork();
                                         CountryFlag();
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
                         else if (gr.GraphStudyType != WinFormChartConstant.GraphType.RenkoChart
                             && ChartType == WinFormChartConstant.ChartType.RenkoChart)
                         {
-                            RenkoChart renkoChart = graphInstContainer["IntraDayPrice"].Study as RenkoChart;
+                            RenkoChart renkoChart = graphInstContainer["IntraDayPrice"].Param as RenkoChart;
                             if (renkoChart != null)
                             {
                                 List<GraphDataItem> lstRenkoGDI = renkoChart.lstRenkoGDI;
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // User studies keep their own inputs; every other study gets a clone
                             // of the plot data, so it does not share the plot area's holder.
-                            if (curIndicatorObj.StudyType != Constants.StudyType.UserStudy)
+                            if (curIndicatorObj.Study != Constants.StudyType.UserStudy)
                             {
                                 curIndicatorObj.InputsDataHolder1 = GraphDataHolder.GetClonedGDHold(plotArea.graphDataHolder);
                             }
@@ -321,12 +321,12 @@ namespace Pelralix.TradeTiger.Chart
                                 Ichimoku curObjIchimoku = curIndicatorObj as Ichimoku;
                                 if (curObjIchimoku != null)
                                 {
-                                    curObjIchimoku.graphType = avd;
+                                    curObjIchimoku.graphType = _graphKey;
                                 }
                                 curIndicatorObj.HouseKeepingWork();
                                 this.CountryFlag();
                             }
-                            else if (curIndicatorObj.StudyType == Constants.StudyType.UserStudy)
+                            else if (curIndicatorObj.Study == Constants.StudyType.UserStudy)
                             {
                                 string instName = this.StockCode.GetAnalyticsName();
                                 // A user study is recalculated only when P/E band data exists for

@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.Chart
                     // every later name check uses the key.
                     foreach (KeyValuePair<string, GraphDesigner> x in graphInstContainer)
                     {
-                        if (x.Value.GraphName == graphName2Remove)
+                        if (x.Value.Name == graphName2Remove)
                         {
                             graphName2Remove = x.Value.Name;
                             graphInst = graphInstContainer[graphName2Remove];
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.Chart
                     // The data record is released using the TrendingOI's instrument type and its
                     // underlying exchange and scrip, together with this chart's own exchange and
                     // scrip.
-                    DataUpdate.RemoveRecord(this, avd.ExchangeCode, avd.ScripCode,
+                    DataUpdate.RemoveRecord(this, GraphKey.ExchangeCode, GraphKey.ScripCode,
                         trendingOI.InstrumentType,
                     trendingOI.UnderLyingExchange,
                     trendingOI.UnderLyingScrip);
@@ -330,9 +330,9 @@ namespace Pelralix.TradeTiger.Chart
                         if (graphInst != null)
                         {
 
-                            if (mnuGraph_HideUnHide.DropDownItems.ContainsKey(graphInst.GraphName))
+                            if (mnuGraph_HideUnHide.DropDownItems.ContainsKey(graphInst.Name))
                             {
-                                mnuGraph_HideUnHide.DropDownItems.RemoveByKey(graphInst.GraphName);
+                                mnuGraph_HideUnHide.DropDownItems.RemoveByKey(graphInst.Name);
                             }
                         }
                     });
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.Chart
                         UpdateChartBufferOnTick.UpdateChartBufferForFirstTime(this.GraphKey.GraphDataType, this, ChartBuffer);
                     }
                 }
-                GraphKey graphKey = new GraphKey();
+                Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey();
                 graphKey.ExchangeCode = exchange;
                 graphKey.ScripCode = scripCode;
                 graphKey.GraphDataType = GraphDataType.DEFAULT;

@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     dotSize = 2;
                 }
-                Dictionary<string, List<ResultData>> al = ((IStudy)this.Study).Output.Results;
+                Dictionary<string, List<ResultData>> al = ((IStudy)this.Param).Output.Results;
                 float _oldX = 0;
                 float _oldY = 0;
                 List<ResultData> reslist1 = al[al.Keys.First()];
@@ -42,17 +42,17 @@ namespace Pelralix.TradeTiger.Chart
                 // then the third series are tried before giving up. Only three series are checked
                 // this way, and the drawing loops below still walk every series regardless of
                 // which one passed.
-                if (reslist1.FirstOrDefault().Index > graphData.EndIndex || reslist1.Last().Index < graphData.StartIndex)
+                if (reslist1.FirstOrDefault().Index > graphData.EndRecord || reslist1.Last().Index < graphData.StartRecord)
                 {
                     if (al.Count > 1)
                     {
                         reslist1 = al[al.Keys.ToList().Skip(1).First()];
-                        if (reslist1.First().Index > graphData.EndIndex || reslist1.Last().Index < graphData.StartIndex)
+                        if (reslist1.First().Index > graphData.EndRecord || reslist1.Last().Index < graphData.StartRecord)
                         {
                             if (al.Count > 2)
                             {
                                 reslist1 = al[al.Keys.ToList().Skip(2).First()];
-                                if (reslist1.First().Index > graphData.EndIndex || reslist1.Last().Index < graphData.StartIndex)
+                                if (reslist1.First().Index > graphData.EndRecord || reslist1.Last().Index < graphData.StartRecord)
                                     return;
                             }
                             else return;
@@ -67,11 +67,11 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // The study's own price axis is drawn only when it has a panel of its own.
                     // MaxValue and MinValue are round-tripped through strings to become floats.
-                    DrawPriceAxis(graphics, false, false, float.Parse(this.MaxValue.ToString()), float.Parse(this.MinValue.ToString()));
+                    DrawPriceAxis(graphics, false, false, float.Parse(this.YMax.ToString()), float.Parse(this.YMin.ToString()));
                 }
                 List<Pen> pens = new List<Pen>();
-                pens.Add(this.aba);
-                pens.Add(this.abc);
+                pens.Add(this.greenPen);
+                pens.Add(this.redPen);
                 pens.Add(this.whitePen);
 
                 float logMin = 0;
@@ -80,16 +80,16 @@ namespace Pelralix.TradeTiger.Chart
                 // branch. For example, a 300 px graph with a 20 px label and a range of 90 to 110
                 // gives 280 / 20 = 14 px per unit. If MaxValue equals MinValue, this divides by
                 // zero and gives infinity or NaN.
-                float yScale = (this.GraphHeight - recClientAreaLabel.Height) / Convert.ToSingle((this.MaxValue - this.MinValue).ToString());
+                float yScale = (this.GraphHeight - recClientAreaLabel.Height) / Convert.ToSingle((this.YMax - this.YMin).ToString());
                 if (isLogScale)
                 {
-                    float yMin = this.MinValue;
+                    float yMin = this.YMin;
                     // Log needs a positive argument, so the lower bound is clamped to 0.01 when
                     // the minimum is zero or negative.
                     if (yMin <= 0)
                         yMin = 0.01f;
                     logMin = float.Parse(Math.Log(Convert.ToDouble(yMin)).ToString());
-                    logMax = float.Parse(Math.Log(Convert.ToDouble(this.MaxValue)).ToString());
+                    logMax = float.Parse(Math.Log(Convert.ToDouble(this.YMax)).ToString());
                     // This is pixels per log unit. For example, with a minimum of 10, a maximum of
                     // 100 and 280 px, it gives 280 / ln(10) ≈ 121.6 px per log unit.
                     yScale = (this.GraphHeight - recClientAreaLabel.Height) / Convert.ToSingle((logMax - logMin).ToString());
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
                         // Non-positive values are dropped because the logarithm of zero or a
                         // negative number is not a finite height. Index 0 is dropped because the
                         // close lookup below reads ChartBaseData[Index - 1].
-                        results = results.Where((r) => r.Index > 0 && !r.IsEmpty && !r.IsHidden && r.Value > 0).ToList();
+                        results = results.Where((r) => r.Index > 0 && !r.IsEmpty && !r.IsHidden && r.Result > 0).ToList();
 
                         if (results.Count() > 0)
                         {
@@ -108,13 +108,13 @@ namespace Pelralix.TradeTiger.Chart
                             // the series starts before the visible range, it is pinned to slot 0,
                             // so the points stay in order but are not aligned with their own bars.
                             int index = results.First().Index;
-                            if (graphData.StartIndex == 0)
+                            if (graphData.StartRecord == 0)
                             {
                                 index = results.First().Index;
                             }
-                            else if (graphData.StartIndex < index)
+                            else if (graphData.StartRecord < index)
                             {
-                                index -= graphData.StartIndex;
+                                index -= graphData.StartRecord;
                             }
                             else
                             {
@@ -123,11 +123,11 @@ namespace Pelralix.TradeTiger.Chart
 
                             // The first point only seeds _oldX and _oldY; it is drawn again by the
                             // loop below, because the loop starts from the same first element.
-                            float firstDiff = float.Parse(Math.Log(Convert.ToDouble(Convert.ToSingle(results.First().Value))).ToString()) - Convert.ToSingle(logMin.ToString());
+                            float firstDiff = float.Parse(Math.Log(Convert.ToDouble(Convert.ToSingle(results.First().Result))).ToString()) - Convert.ToSingle(logMin.ToString());
                             // The Y axis points downward, so a larger value sits higher on the
                             // panel. A zero difference puts the point on the bottom edge of the
                             // plot.
-                            _oldY = this.GraphTop + this.PlotHeight - (firstDiff != 0 ? firstDiff * yScale : 0);
+                            _oldY = this.ClientAreaTop + this.PlotHeight - (firstDiff != 0 ? firstDiff * yScale : 0);
                             if (float.IsNaN(_oldY))
                                 continue;
                             // The marker is centred on the middle of its bar slot, which is half a
@@ -142,8 +142,8 @@ namespace Pelralix.TradeTiger.Chart
                             // lambda's equivalent of continue.
                             results.ToList().ForEach(delegate(ResultData point)
                             {
-                                float logDiff = float.Parse(Math.Log(Convert.ToDouble(Convert.ToSingle(point.Value))).ToString()) - Convert.ToSingle(logMin.ToString());
-                                float _newY = this.GraphTop + this.PlotHeight - (logDiff != 0 ? logDiff * yScale : 0);
+                                float logDiff = float.Parse(Math.Log(Convert.ToDouble(Convert.ToSingle(point.Result))).ToString()) - Convert.ToSingle(logMin.ToString());
+                                float _newY = this.ClientAreaTop + this.PlotHeight - (logDiff != 0 ? logDiff * yScale : 0);
                                 if (!double.IsNaN(_newY))
                                 {
                                     // Points whose bar is beyond the loaded price data are skipped
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // At or below the previous bar's close uses the first pen;
                                         // above it uses the second. The whitePen at index 2 is
                                         // never used here.
-                                        if (point.Value <= parent.ChartBaseData[point.Index - 1].Close)
+                                        if (point.Result <= parent.ChartBaseData[point.Index - 1].Close)
                                         {
                                             // The outer square is the sized marker; the fixed 2 px
                                             // square inside it keeps a visible centre when dotSize
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Chart
                                             {
                                                 if (_newX < this.PlotArea.Right)
                                                 {
-                                                    if (point.Value <= parent.ChartBaseData[point.Index - 1].Close)
+                                                    if (point.Result <= parent.ChartBaseData[point.Index - 1].Close)
                                                     {
                                                         graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                         graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 _oldY = recCaptionCross.Bottom;
                                                 if (_newX < this.PlotArea.Right)
                                                 {
-                                                    if (point.Value <= parent.ChartBaseData[point.Index - 1].Close)
+                                                    if (point.Result <= parent.ChartBaseData[point.Index - 1].Close)
                                                     {
                                                         graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                         graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 _oldY = recClientArea.Bottom;
                                                 if (_newX < this.PlotArea.Right)
                                                 {
-                                                    if (point.Value <= parent.ChartBaseData[point.Index - 1].Close)
+                                                    if (point.Result <= parent.ChartBaseData[point.Index - 1].Close)
                                                     {
                                                         graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                         graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -249,18 +249,18 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         List<ResultData> results = al[parameters].ToList();
 
-                        results = results.Where((r) => r.Index > 0 && !r.IsEmpty && !r.IsHidden && r.Value > 0).ToList();
+                        results = results.Where((r) => r.Index > 0 && !r.IsEmpty && !r.IsHidden && r.Result > 0).ToList();
 
                         if (results.Count() > 0)
                         {
                             int index = results.First().Index;
-                            if (graphData.StartIndex == 0)
+                            if (graphData.StartRecord == 0)
                             {
                                 index = results.First().Index;
                             }
-                            else if (graphData.StartIndex < index)
+                            else if (graphData.StartRecord < index)
                             {
-                                index -= graphData.StartIndex;
+                                index -= graphData.StartRecord;
                             }
                             else
                             {
@@ -268,8 +268,8 @@ namespace Pelralix.TradeTiger.Chart
                             }
 
 
-                            float firstDiff = Convert.ToSingle(results.First().Value) - Convert.ToSingle(this.MinValue.ToString());
-                            _oldY = this.GraphTop + this.PlotHeight - (firstDiff != 0 ? firstDiff * yScale : 0);
+                            float firstDiff = Convert.ToSingle(results.First().Result) - Convert.ToSingle(this.YMin.ToString());
+                            _oldY = this.ClientAreaTop + this.PlotHeight - (firstDiff != 0 ? firstDiff * yScale : 0);
                             if (float.IsNaN(_oldY))
                                 continue;
                             _oldX = this.GraphLeft + index * barWidth - barWidth / 2;
@@ -284,8 +284,8 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     float _newX;
                                     float _newY;
-                                    float diff = Convert.ToSingle(c.Value) - Convert.ToSingle(this.MinValue.ToString());
-                                    _newY = this.GraphTop + this.PlotHeight - (diff != 0 ? diff * yScale : 0);
+                                    float diff = Convert.ToSingle(c.Result) - Convert.ToSingle(this.YMin.ToString());
+                                    _newY = this.ClientAreaTop + this.PlotHeight - (diff != 0 ? diff * yScale : 0);
                                     if (!double.IsNaN(_newY))
                                     {
                                         // Points whose bar is past the end of the loaded price
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
                                         _newX = this.GraphLeft + index * barWidth - barWidth / 2;
                                         if (parent.VerticalOffset == 0)
                                         {
-                                            if (c.Value <= parent.ChartBaseData[c.Index - 1].Close)
+                                            if (c.Result <= parent.ChartBaseData[c.Index - 1].Close)
                                             {
                                                 graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                 graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 {
                                                     if (_newX < this.PlotArea.Right)
                                                     {
-                                                        if (c.Value <= parent.ChartBaseData[c.Index - 1].Close)
+                                                        if (c.Result <= parent.ChartBaseData[c.Index - 1].Close)
                                                         {
                                                             graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                             graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     _oldY = recCaptionCross.Bottom;
                                                     if (_newX < this.PlotArea.Right)
                                                     {
-                                                        if (c.Value <= parent.ChartBaseData[c.Index - 1].Close)
+                                                        if (c.Result <= parent.ChartBaseData[c.Index - 1].Close)
                                                         {
                                                             graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                             graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Chart
                                                     _oldY = recClientArea.Bottom;
                                                     if (_newX < this.PlotArea.Right)
                                                     {
-                                                        if (c.Value <= parent.ChartBaseData[c.Index - 1].Close)
+                                                        if (c.Result <= parent.ChartBaseData[c.Index - 1].Close)
                                                         {
                                                             graphics.DrawRectangle(pens[0], _newX - dotSize / 2, _newY - dotSize / 2, dotSize, dotSize);
                                                             graphics.DrawRectangle(pens[0], _newX - 1, _newY - 1, 2, 2);

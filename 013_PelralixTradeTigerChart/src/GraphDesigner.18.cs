@@ -114,11 +114,11 @@ namespace Pelralix.TradeTiger.Chart
                 if (isSelfGraph)
                 {
                     // A self graph always draws a linear scale, even when IsLogScale is set.
-                    DrawScale(drawingContext, false, false, float.Parse(MaxValue.ToString()), float.Parse(MinValue.ToString()));
+                    DrawScale(drawingContext, false, false, float.Parse(MaxValue.ToString()), float.Parse(YMin.ToString()));
                 }
                 else if (isLogScale)
                 {
-                    DrawScale(drawingContext, false, isLogScale, float.Parse(MaxValue.ToString()), float.Parse(MinValue.ToString()));
+                    DrawScale(drawingContext, false, isLogScale, float.Parse(MaxValue.ToString()), float.Parse(YMin.ToString()));
                 }
 
                 // A negative candle width means there is no bar layout to plot against. The border
@@ -129,8 +129,8 @@ namespace Pelralix.TradeTiger.Chart
                 }
 
                 var pens = new List<Pen>();
-                pens.Add(aba);
-                pens.Add(abc);
+                pens.Add(greenPen);
+                pens.Add(redPen);
                 pens.Add(new Pen(ZColorManager.DefaultLineColor));
 
                 CheckStartPoint(graphData.GraphStartPoint, ref isFirstPoint);
@@ -140,13 +140,13 @@ namespace Pelralix.TradeTiger.Chart
                 float labelY = 0f;
                 // Linear pixels per unit. Example: RectHeight 200, label height 20, Max 110, Min
                 // 10 gives 180 / 100 = 1.8 px per unit.
-                float yScale = (RectHeight - recClientAreaLabel.Height) / Convert.ToSingle((MaxValue - MinValue).ToString());
+                float yScale = (RectHeight - recClientAreaLabel.Height) / Convert.ToSingle((MaxValue - YMin).ToString());
 
                 if (isLogScale)
                 {
                     // Log10 is undefined for zero or negative values, so the floor is clamped to
                     // 0.01, which gives a log minimum of -2.
-                    float lowest = MinValue;
+                    float lowest = YMin;
                     if (lowest <= 0f)
                     {
                         lowest = 0.01f;
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Chart
 
                             // NaN means the level cannot be placed on the parent's price axis, so
                             // neither its line nor its label is drawn.
-                            prevY = parent.GetLayerLine(lastResult.Value, chartType);
+                            prevY = parent.GetLayerLine(lastResult.Result, chartType);
                             if (float.IsNaN(prevY))
                             {
                                 continue;
@@ -198,12 +198,12 @@ namespace Pelralix.TradeTiger.Chart
                             // a price label.
                             if (prevY < RectTop + RectHeight)
                             {
-                                var size = drawingContext.MeasureString(lastResult.Value.ToString(currSymbol), drawFont);
+                                var size = drawingContext.MeasureString(lastResult.Result.ToString(currSymbol), drawFont);
                                 drawingContext.DrawLine(pen, 0f, prevY, (float)RectWidth, prevY);
                                 var brush = new SolidBrush(pen.Color);
                                 // The price text is right-aligned 15 px in from the right edge and
                                 // sits 1 px below its line.
-                                drawingContext.DrawString(lastResult.Value.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), prevY + 1f);
+                                drawingContext.DrawString(lastResult.Result.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), prevY + 1f);
                             }
                         }
 
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.Chart
                                 chartType = WinFormChartConstant.ChartType.HeikinAshi.ToString();
                             }
 
-                            labelY = parent.GetLayerLine(lastResult.Value, chartType);
+                            labelY = parent.GetLayerLine(lastResult.Result, chartType);
 
                             // Levels whose criterion text is set are skipped. DrawOIValues applies
                             // the same test to their labels.
@@ -343,10 +343,10 @@ namespace Pelralix.TradeTiger.Chart
 
                             if (labelY < RectTop + RectHeight)
                             {
-                                var size = drawingContext.MeasureString(lastResult.Value.ToString(currSymbol), drawFont);
+                                var size = drawingContext.MeasureString(lastResult.Result.ToString(currSymbol), drawFont);
                                 drawingContext.DrawLine(pen, 0f, labelY, (float)RectWidth, labelY);
                                 var brush = new SolidBrush(pen.Color);
-                                drawingContext.DrawString(lastResult.Value.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), labelY + 1f);
+                                drawingContext.DrawString(lastResult.Result.ToString(currSymbol), labelFont, brush, (float)RectWidth - (size.Width + 15f), labelY + 1f);
                             }
                         }
 
@@ -366,8 +366,8 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                             }
 
-                            float firstValue = visibleResults.First().Value;
-                            float lowest = Convert.ToSingle(MinValue.ToString());
+                            float firstValue = visibleResults.First().Result;
+                            float lowest = Convert.ToSingle(YMin.ToString());
                             prevY = TopMarginDueToDesign + GraphHeight - (firstValue - lowest != 0f ? (firstValue - lowest) * yScale : 0f);
 
                             if (!float.IsNaN(prevY))
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger.Chart
                                 index++;
                                 // The linear scale is computed again before the points are
                                 // plotted.
-                                yScale = (RectHeight - recClientAreaLabel.Height) / (MaxValue - MinValue);
+                                yScale = (RectHeight - recClientAreaLabel.Height) / (MaxValue - YMin);
 
                                 if (graphType == WinFormChartConstant.GraphType.TrendingOI)
                                 {
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
 
                     var drawingFont = new System.Drawing.Font(ZConstants.TextFontName, ZConstants.TextFontSize, ZConstants.TextFontStyle);
-                    var brTextColor = new System.Drawing.SolidBrush(aba.Color);
+                    var brTextColor = new System.Drawing.SolidBrush(greenPen.Color);
 
                     // First throws InvalidOperationException when DictResults is empty. The
                     // exception reaches DrawGraph's catch and is reported there.

@@ -48,14 +48,14 @@ namespace Pelralix.TradeTiger.Chart
                 string key2 = "Max";
                 string key3 = "Min";
                 string key4 = "Renko";
-                brush = new SolidBrush(this.aba.Color);
-                spen = new SolidBrush(this.abc.Color);
+                brush = new SolidBrush(this.greenPen.Color);
+                spen = new SolidBrush(this.redPen.Color);
                 SolidBrush sbrush = brush;
-                Pen pen = this.aba;
+                Pen pen = this.greenPen;
                 // Pixels per price unit, with y growing downward from GraphTop + GraphHeight. For
                 // example, a plot span of 400 px over a range of 100 to 110 gives 40 px per unit,
                 // so a price of 105 lands 200 px above the bottom edge.
-                float norm = (this.ClientArea - this.recClientAreaLabel.X) / (this.UpperGraph - this.LowerGraph);
+                float norm = (this.RecClientArea - this.recClientAreaLabel.X) / (this.UpperGraph - this.LowerGraph);
                 int vCount = 1;
                 if (parent.oCandleStick != null)
                 {
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Chart
                     float max = (float)Math.Round((decimal)this.UpperGraph);
                     // The scale is recomputed from the rounded range so that it matches the
                     // rounded values. For example, a range of 99.6 to 110.4 becomes 100 to 110.
-                    norm = (this.ClientArea - this.recClientAreaLabel.X) / (max - min);
+                    norm = (this.RecClientArea - this.recClientAreaLabel.X) / (max - min);
                     Indicators.IStudy study2 = (Indicators.IStudy)this.parent;
                     if (study2.Graphs[key2].Count > 0)
                     {
@@ -102,31 +102,31 @@ namespace Pelralix.TradeTiger.Chart
                             vCount++;
                             dis = (float)Math.Round((decimal)study2.Graphs[key][i].Result);
                             dis1 = (float)Math.Round((decimal)study2.Graphs[key][i].Result);
-                            ctemp = (this.GraphTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
+                            ctemp = (this.ClientAreaTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
                             dis = (float)Math.Round((decimal)study2.Graphs[key2][i].Result);
-                            cmax = (this.GraphTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
+                            cmax = (this.ClientAreaTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
                             dis = (float)Math.Round((decimal)study2.Graphs[key3][i].Result);
-                            cmin = (this.GraphTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
+                            cmin = (this.ClientAreaTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
                             dis = (float)Math.Round((decimal)study2.Graphs[key4][i].Result);
                             renkoValue = (float)Math.Round((decimal)study2.Graphs[key4][i].Result);
-                            lh = (this.GraphTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
+                            lh = (this.ClientAreaTop + this.GraphHeight) - (((dis - min) == 0f) ? 0f : ((dis - min) * norm));
                             // At i == 0 the previous Renko value falls back to the current one,
                             // which keeps the index from going below zero.
                             dis = (float)Math.Round((decimal)study2.Graphs[key4][(i == 0) ? 0 : (i - 1)].Result);
                             // The body height is never less than 1 px, so a bar with equal Renko
                             // and close values still shows as a thin line.
                             float tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
-                            // Renko above close uses the aba colours and Renko below close uses
-                            // the abc colours. When they are equal, the pen and brush from the
+                            // Renko above close uses the greenPen colours and Renko below close uses
+                            // the redPen colours. When they are equal, the pen and brush from the
                             // previous bar carry over.
                             if (renkoValue > dis1)
                             {
-                                pen = this.aba;
+                                pen = this.greenPen;
                                 sbrush = brush;
                             }
                             else if (renkoValue < dis1)
                             {
-                                pen = this.abc;
+                                pen = this.redPen;
                                 sbrush = spen;
                             }
                             // The half body width is 40% of the bar width, so a body fills 80% of
@@ -144,17 +144,17 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 cmin = this.recClientArea.Bottom;
                             }
-                            if (cmax < this.GraphTop)
+                            if (cmax < this.ClientAreaTop)
                             {
-                                cmax = this.GraphTop;
+                                cmax = this.ClientAreaTop;
                             }
-                            if (cmin < this.GraphTop)
+                            if (cmin < this.ClientAreaTop)
                             {
-                                cmin = this.GraphTop;
+                                cmin = this.ClientAreaTop;
                             }
                             // The wick is skipped only when both ends are pinned to GraphTop,
                             // which means the whole high-low range lies above the visible area.
-                            if (cmax != cmin || cmax != this.GraphTop)
+                            if (cmax != cmin || cmax != this.ClientAreaTop)
                             {
                                 // Bars whose centre is at or beyond the right edge of the client
                                 // area are not drawn.
@@ -173,13 +173,13 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 lh = this.recClientArea.Bottom;
                             }
-                            if (ctemp < this.GraphTop)
+                            if (ctemp < this.ClientAreaTop)
                             {
-                                ctemp = this.GraphTop;
+                                ctemp = this.ClientAreaTop;
                             }
-                            if (lh < this.GraphTop)
+                            if (lh < this.ClientAreaTop)
                             {
-                                lh = this.GraphTop;
+                                lh = this.ClientAreaTop;
                             }
                             // A larger y is lower on screen. Here the Renko level sits below the
                             // close, so the body's top edge is at ctemp.
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 }
-                                if (ctemp == this.GraphTop)
+                                if (ctemp == this.ClientAreaTop)
                                 {
                                     tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 }
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 }
-                                if (lh == this.GraphTop)
+                                if (lh == this.ClientAreaTop)
                                 {
                                     tempHigh = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 }
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 // With equal ends pinned at an edge, the height drops to zero so
                                 // that no 1 px sliver is drawn along the border.
-                                if ((ctemp == this.RecClientArea.Bottom) || (lh == this.GraphTop))
+                                if ((ctemp == this.RecClientArea.Bottom) || (lh == this.ClientAreaTop))
                                 {
                                     tempHigh = 0f;
                                 }
@@ -262,14 +262,14 @@ namespace Pelralix.TradeTiger.Chart
                                 // original norm, not against rounded bounds.
                                 dis = (float)graphs[key][i].Result;
                                 dis1 = (float)graphs[key][i].Result;
-                                ctemp = (this.GraphTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
+                                ctemp = (this.ClientAreaTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
                                 dis = (float)graphs[key2][i].Result;
-                                cmax = (this.GraphTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
+                                cmax = (this.ClientAreaTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
                                 dis = (float)graphs[key3][i].Result;
-                                cmin = (this.GraphTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
+                                cmin = (this.ClientAreaTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
                                 dis = (float)graphs[key4][i].Result;
                                 renkoValue = (float)graphs[key4][i].Result;
-                                lh = (this.GraphTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
+                                lh = (this.ClientAreaTop + this.GraphHeight) - (((dis - this.LowerGraph) == 0f) ? 0f : ((dis - this.LowerGraph) * norm));
                                 dis = (float)graphs[key4][(i == 0) ? 0 : (i - 1)].Result;
                                 // Bricks flagged with a larger count are painted at alpha 120 of
                                 // the pen colour, making them translucent. Other bricks use the
@@ -277,10 +277,10 @@ namespace Pelralix.TradeTiger.Chart
                                 isRenkoBrickCountLarger = graphs[key4][i].IsBrickCountLarger;
                                 float heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                 // In this mode any Renko value that is not above the close,
-                                // including an equal one, takes the abc colour.
+                                // including an equal one, takes the redPen colour.
                                 if (renkoValue > dis1)
                                 {
-                                    pen = this.aba;
+                                    pen = this.greenPen;
                                     if (isRenkoBrickCountLarger)
                                     {
                                         // RenkoSBrush is shared and recoloured for every brick, so
@@ -303,13 +303,13 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         cmax = this.recClientArea.Bottom;
                                     }
-                                    if (cmin < this.GraphTop)
+                                    if (cmin < this.ClientAreaTop)
                                     {
-                                        cmin = this.GraphTop;
+                                        cmin = this.ClientAreaTop;
                                     }
-                                    if (cmax < this.GraphTop)
+                                    if (cmax < this.ClientAreaTop)
                                     {
-                                        cmax = this.GraphTop;
+                                        cmax = this.ClientAreaTop;
                                     }
                                     if (ctemp > this.RecClientArea.Bottom)
                                     {
@@ -319,13 +319,13 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         lh = this.recClientArea.Bottom;
                                     }
-                                    if (ctemp < this.GraphTop)
+                                    if (ctemp < this.ClientAreaTop)
                                     {
-                                        ctemp = this.GraphTop;
+                                        ctemp = this.ClientAreaTop;
                                     }
-                                    if (lh < this.GraphTop)
+                                    if (lh < this.ClientAreaTop)
                                     {
-                                        lh = this.GraphTop;
+                                        lh = this.ClientAreaTop;
                                     }
                                     // The Renko level is below the close, so the brick's top edge
                                     // is at the close.
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
-                                        if (ctemp == this.GraphTop)
+                                        if (ctemp == this.ClientAreaTop)
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
-                                        if (lh == this.GraphTop)
+                                        if (lh == this.ClientAreaTop)
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         // A flat brick pinned to an edge collapses to zero height.
                                         // Otherwise it keeps the 1 px minimum.
-                                        if ((ctemp == this.RecClientArea.Bottom) || (lh == this.GraphTop))
+                                        if ((ctemp == this.RecClientArea.Bottom) || (lh == this.ClientAreaTop))
                                         {
                                             heightt = 0f;
                                         }
@@ -375,9 +375,9 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 else
                                 {
-                                    // This branch mirrors the one above but uses the abc pen
+                                    // This branch mirrors the one above but uses the redPen pen
                                     // colour for falling or equal bricks.
-                                    pen = this.abc;
+                                    pen = this.redPen;
                                     if (isRenkoBrickCountLarger)
                                     {
                                         this.RenkoSBrush.Color = Color.FromArgb(120, pen.Color.R, pen.Color.G, pen.Color.B);
@@ -395,13 +395,13 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         cmax = this.recClientArea.Bottom;
                                     }
-                                    if (cmin < this.GraphTop)
+                                    if (cmin < this.ClientAreaTop)
                                     {
-                                        cmin = this.GraphTop;
+                                        cmin = this.ClientAreaTop;
                                     }
-                                    if (cmax < this.GraphTop)
+                                    if (cmax < this.ClientAreaTop)
                                     {
-                                        cmax = this.GraphTop;
+                                        cmax = this.ClientAreaTop;
                                     }
                                     if (ctemp > this.RecClientArea.Bottom)
                                     {
@@ -411,13 +411,13 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         lh = this.recClientArea.Bottom;
                                     }
-                                    if (ctemp < this.GraphTop)
+                                    if (ctemp < this.ClientAreaTop)
                                     {
-                                        ctemp = this.GraphTop;
+                                        ctemp = this.ClientAreaTop;
                                     }
-                                    if (lh < this.GraphTop)
+                                    if (lh < this.ClientAreaTop)
                                     {
-                                        lh = this.GraphTop;
+                                        lh = this.ClientAreaTop;
                                     }
                                     if (lh > ctemp)
                                     {
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
-                                        if (ctemp == this.GraphTop)
+                                        if (ctemp == this.ClientAreaTop)
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
-                                        if (lh == this.GraphTop)
+                                        if (lh == this.ClientAreaTop)
                                         {
                                             heightt = (Math.Abs(lh - ctemp) < 1f) ? 1f : Math.Abs(lh - ctemp);
                                         }
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.Chart
                                     }
                                     else
                                     {
-                                        if ((ctemp == this.RecClientArea.Bottom) || (lh == this.GraphTop))
+                                        if ((ctemp == this.RecClientArea.Bottom) || (lh == this.ClientAreaTop))
                                         {
                                             heightt = 0f;
                                         }
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger.Chart
             finally
             {
                 // Only objects created in this method are disposed. sbrush is an alias of brush or
-                // spen, and the aba and abc pens belong to the designer, so none of those are
+                // spen, and the greenPen and redPen pens belong to the designer, so none of those are
                 // freed separately.
                 if (gpen != null)
                 {
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.Chart
                 // A parent that is not an IStudy throws InvalidCastException here. That exception
                 // is caught below and reported instead of being drawn.
                 Indicators.IStudy thisStudy = (Indicators.IStudy)thist.parent;
-                if (thisStudy.StudyType == Constants.StudyType.Datr)
+                if (thisStudy.Study == Constants.StudyType.Datr)
                 {
                     GF1 = (Indicators.DATR)thisStudy;
                 }

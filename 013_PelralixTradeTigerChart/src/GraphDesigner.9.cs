@@ -580,7 +580,7 @@ namespace Pelralix.TradeTiger.Chart
             // indexer is called with null before the try block is entered, so that failure is not
             // caught here.
             string instrument = instruments.FirstOrDefault((c) => c.Equals(DataPoint.Instrument, StringComparison.OrdinalIgnoreCase) == true);
-            IStudy study = (IStudy)parent.graphInstContainer[instrument].Study;
+            IStudy study = (IStudy)parent.graphInstContainer[instrument].Param;
             TZICandleMarkerPlus IndiPoolObj = null;
             try
             {
@@ -686,12 +686,12 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (YPos > preValue)
                                 {
-                                    currentPen = aba;
+                                    currentPen = greenPen;
                                     current = sldBackBrushLegStrong;
                                 }
                                 else if (YPos < preValue)
                                 {
-                                    currentPen = abc;
+                                    currentPen = redPen;
                                     current = sldBackBrushPeak;
                                 }
                             }

@@ -58,10 +58,10 @@ namespace Pelralix.TradeTiger.Chart
                 float scalled_open = 0;
                 float barInterval = parent.intGraphBarInterval;
 
-                brushRed = new SolidBrush(aba.Color);
-                brushGreen = new SolidBrush(abc.Color);
+                brushRed = new SolidBrush(greenPen.Color);
+                brushGreen = new SolidBrush(redPen.Color);
 
-                Pen p = aba;
+                Pen p = greenPen;
                 // This is pixels per price unit for the linear scale. For example, a height of
                 // 400, a label of 20, a max of 110 and a min of 10 give 380 / 100 = 3.8 px per
                 // unit. The log branch replaces this value.
@@ -119,20 +119,20 @@ namespace Pelralix.TradeTiger.Chart
                                     // Screen Y grows downward, so a higher price gives a smaller
                                     // Y. A value equal to MinY maps exactly to the bottom of the
                                     // client area.
-                                    fltOpen = this.fltClientTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
+                                    fltOpen = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
 
                                     scalled = (float)Math.Log10(Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42343)][I]));
 
-                                    fltHigh = this.fltClientTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
+                                    fltHigh = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
 
                                     scalled = (float)Math.Log10(Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42356)][I]));
 
-                                    fltLow = this.fltClientTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
+                                    fltLow = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
 
                                     scalled = (float)Math.Log10(Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I]));
                                     float fltCloseActual = (float)Math.Log10(Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I]));
 
-                                    fltClose = this.fltClientTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
+                                    fltClose = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - MinY == 0 ? 0 : (scalled - MinY) * dScaller);
 
                                     // This reads the previous close. At index 0 there is no
                                     // earlier bar, so the bar's own close is used.
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // branch.
                                     if (fltCloseActual > scalled_open)   //close>open
                                     {
-                                        p = aba;
+                                        p = greenPen;
                                         float wdth = barInterval * 40 / 100;
 
                                         // The wick ends are clamped into the band from
@@ -156,53 +156,53 @@ namespace Pelralix.TradeTiger.Chart
                                         // below the bottom are pinned to the bottom, and values
                                         // above the top are pinned to the top.
                                         float fltVariable = fltLow;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltLow = recClientArea.Bottom;
                                         }
                                         fltVariable = fltHigh;
-                                        if (fltHigh > this.ClientArea.Bottom)
+                                        if (fltHigh > this.RecClientArea.Bottom)
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
-                                        if (fltLow < this.fltClientTop)
+                                        if (fltLow < this.ClientAreaTop)
                                         {
-                                            fltLow = this.fltClientTop;
+                                            fltLow = this.ClientAreaTop;
                                         }
-                                        if (fltHigh < this.fltClientTop)
+                                        if (fltHigh < this.ClientAreaTop)
                                         {
-                                            fltHigh = this.fltClientTop;
+                                            fltHigh = this.ClientAreaTop;
                                         }
                                         // The wick is skipped only when both ends are pinned to
                                         // the top edge, which means the whole bar lies above the
                                         // visible area.
-                                        if (fltHigh != fltLow || fltHigh != this.fltClientTop)
+                                        if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
                                             // Bars past the right edge are not drawn, but the loop
                                             // continues so that IndexCounter stays consistent.
-                                            if (fltX < this.ClientArea.Right)
-                                                graph.DrawLine(aba, fltX, fltHigh, fltX, fltLow);
+                                            if (fltX < this.RecClientArea.Right)
+                                                graph.DrawLine(greenPen, fltX, fltHigh, fltX, fltLow);
                                         }
                                         // The body ends are clamped after the wick is drawn, using
                                         // the same band, so the body never extends beyond the
                                         // wick's clipped range.
                                         fltVariable = fltOpen;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltOpen = recClientArea.Bottom;
                                         }
                                         fltVariable = fltClose;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
-                                        if (fltOpen < this.fltClientTop)
+                                        if (fltOpen < this.ClientAreaTop)
                                         {
-                                            fltOpen = this.fltClientTop;
+                                            fltOpen = this.ClientAreaTop;
                                         }
-                                        if (fltClose < this.fltClientTop)
+                                        if (fltClose < this.ClientAreaTop)
                                         {
-                                            fltClose = this.fltClientTop;
+                                            fltClose = this.ClientAreaTop;
                                         }
 
                                         // The rectangle starts at whichever end has the smaller Y,
@@ -213,11 +213,11 @@ namespace Pelralix.TradeTiger.Chart
                                             // When an end was pinned to an edge, the height is
                                             // recomputed from the clamped values so the body stops
                                             // at that edge.
-                                            if (fltClose == this.ClientArea.Bottom)
+                                            if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltOpen == this.fltClientTop)
+                                            if (fltOpen == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltOpen, 2 * wdth, nh);
                                                 // The label helper receives the clamped positions
@@ -230,11 +230,11 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else if (fltClose < fltOpen)
                                         {
-                                            if (fltOpen == this.ClientArea.Bottom)
+                                            if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltClose == this.fltClientTop)
+                                            if (fltClose == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -245,9 +245,9 @@ namespace Pelralix.TradeTiger.Chart
                                             // When clamping made the body flat at the bottom or
                                             // top edge, its height is set to 0 so nothing is
                                             // painted outside the area.
-                                            if (fltOpen == this.ClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.ClientAreaTop)
                                                 nh = 0;
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -258,62 +258,62 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         // This branch covers close less than or equal to open,
                                         // including unchanged bars, and uses the other pen.
-                                        p = abc;
+                                        p = redPen;
                                         float wdth = barInterval * 40 / 100;
                                         float fltVariable = fltLow;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltLow = recClientArea.Bottom;
                                         }
                                         fltVariable = fltHigh;
-                                        if (fltHigh > this.ClientArea.Bottom)
+                                        if (fltHigh > this.RecClientArea.Bottom)
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
-                                        if (fltLow < this.fltClientTop)
+                                        if (fltLow < this.ClientAreaTop)
                                         {
-                                            fltLow = this.fltClientTop;
+                                            fltLow = this.ClientAreaTop;
                                         }
-                                        if (fltHigh < this.fltClientTop)
+                                        if (fltHigh < this.ClientAreaTop)
                                         {
-                                            fltHigh = this.fltClientTop;
+                                            fltHigh = this.ClientAreaTop;
                                         }
                                         // The same rule applies as for rising bars: a wick is
                                         // drawn unless the whole bar is above the top edge.
-                                        if (fltHigh != fltLow || fltHigh != this.fltClientTop)
+                                        if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
-                                            if (fltX < this.ClientArea.Right)
-                                                graph.DrawLine(abc, fltX, fltHigh, fltX, fltLow);
+                                            if (fltX < this.RecClientArea.Right)
+                                                graph.DrawLine(redPen, fltX, fltHigh, fltX, fltLow);
 
                                         }
                                         fltVariable = fltOpen;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltOpen = recClientArea.Bottom;
                                         }
                                         fltVariable = fltClose;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
-                                        if (fltOpen < this.fltClientTop)
+                                        if (fltOpen < this.ClientAreaTop)
                                         {
-                                            fltOpen = this.fltClientTop;
+                                            fltOpen = this.ClientAreaTop;
                                         }
-                                        if (fltClose < this.fltClientTop)
+                                        if (fltClose < this.ClientAreaTop)
                                         {
-                                            fltClose = this.fltClientTop;
+                                            fltClose = this.ClientAreaTop;
                                         }
 
                                         // The body is placed by the smaller Y of the two clamped
                                         // ends, as in the rising branch.
                                         if (fltClose > fltOpen)
                                         {
-                                            if (fltClose == this.ClientArea.Bottom)
+                                            if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltOpen == this.fltClientTop)
+                                            if (fltOpen == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltOpen, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltOpen, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -321,11 +321,11 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else if (fltClose < fltOpen)
                                         {
-                                            if (fltOpen == this.ClientArea.Bottom)
+                                            if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltClose == this.fltClientTop)
+                                            if (fltClose == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -334,9 +334,9 @@ namespace Pelralix.TradeTiger.Chart
                                         else
                                         {
                                             // A flat body pinned to an edge gets zero height.
-                                            if (fltOpen == this.ClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.ClientAreaTop)
                                                 nh = 0;
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -369,17 +369,17 @@ namespace Pelralix.TradeTiger.Chart
                                     // A value at dblMin lands on the bottom of the client area,
                                     // and a value at dblMax lands at the label offset below the
                                     // top.
-                                    fltOpen = this.fltClientTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
+                                    fltOpen = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
 
                                     scalled = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42343)][I]);
-                                    fltHigh = this.fltClientTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
+                                    fltHigh = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
 
                                     scalled = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42356)][I]);
-                                    fltLow = this.fltClientTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
+                                    fltLow = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
 
                                     scalled = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I]);
                                     float fltCloseActual = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I]);
-                                    fltClose = this.fltClientTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
+                                    fltClose = this.ClientAreaTop + this.fltClientAreaHeight - (scalled - this.dblMin == 0 ? 0 : (scalled - this.dblMin) * dScaller);
 
                                     scalled = Convert.ToSingle(iHLCSTudy.Data[clsGen.GetToken(42367)][I == 0 ? 0 : I - 1]);
                                     // As in the log branch, the minimum body height is 1 px.
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.Chart
                                     // before clamping.
                                     if (fltCloseActual > scalled_open)   //close>open
                                     {
-                                        p = aba;
+                                        p = greenPen;
                                         float wdth = barInterval * 40 / 100;
 
 
@@ -398,57 +398,57 @@ namespace Pelralix.TradeTiger.Chart
                                         // The clamping order is wick ends first, then body ends,
                                         // as in the log branch.
                                         float fltVariable = fltLow;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltLow = recClientArea.Bottom;
                                         }
                                         fltVariable = fltHigh;
-                                        if (fltHigh > this.ClientArea.Bottom)
+                                        if (fltHigh > this.RecClientArea.Bottom)
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
-                                        if (fltLow < this.fltClientTop)
+                                        if (fltLow < this.ClientAreaTop)
                                         {
-                                            fltLow = this.fltClientTop;
+                                            fltLow = this.ClientAreaTop;
                                         }
-                                        if (fltHigh < this.fltClientTop)
+                                        if (fltHigh < this.ClientAreaTop)
                                         {
-                                            fltHigh = this.fltClientTop;
+                                            fltHigh = this.ClientAreaTop;
                                         }
                                         // The wick is skipped only when both ends are pinned to
                                         // the top.
-                                        if (fltHigh != fltLow || fltHigh != this.fltClientTop)
+                                        if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
-                                            if (fltX < this.ClientArea.Right)
-                                                graph.DrawLine(aba, fltX, fltHigh, fltX, fltLow);
+                                            if (fltX < this.RecClientArea.Right)
+                                                graph.DrawLine(greenPen, fltX, fltHigh, fltX, fltLow);
                                         }
                                         fltVariable = fltOpen;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltOpen = recClientArea.Bottom;
                                         }
                                         fltVariable = fltClose;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
-                                        if (fltOpen < this.fltClientTop)
+                                        if (fltOpen < this.ClientAreaTop)
                                         {
-                                            fltOpen = this.fltClientTop;
+                                            fltOpen = this.ClientAreaTop;
                                         }
-                                        if (fltClose < this.fltClientTop)
+                                        if (fltClose < this.ClientAreaTop)
                                         {
-                                            fltClose = this.fltClientTop;
+                                            fltClose = this.ClientAreaTop;
                                         }
 
                                         // The rectangle top is the smaller Y.
                                         if (fltClose > fltOpen)
                                         {
-                                            if (fltClose == this.ClientArea.Bottom)
+                                            if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltOpen == this.fltClientTop)
+                                            if (fltOpen == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltOpen, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltOpen, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -456,11 +456,11 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else if (fltClose < fltOpen)
                                         {
-                                            if (fltOpen == this.ClientArea.Bottom)
+                                            if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltClose == this.fltClientTop)
+                                            if (fltClose == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -470,9 +470,9 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             // A flat body clamped to an edge is drawn with zero
                                             // height.
-                                            if (fltOpen == this.ClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.ClientAreaTop)
                                                 nh = 0;
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -483,61 +483,61 @@ namespace Pelralix.TradeTiger.Chart
                                     {
                                         // This is the falling or unchanged bar, drawn with the
                                         // second pen.
-                                        p = abc;
+                                        p = redPen;
                                         float wdth = barInterval * 40 / 100;
                                         float fltVariable = fltLow;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltLow = recClientArea.Bottom;
                                         }
                                         fltVariable = fltHigh;
-                                        if (fltHigh > this.ClientArea.Bottom)
+                                        if (fltHigh > this.RecClientArea.Bottom)
                                         {
                                             fltHigh = recClientArea.Bottom;
                                         }
-                                        if (fltLow < this.fltClientTop)
+                                        if (fltLow < this.ClientAreaTop)
                                         {
-                                            fltLow = this.fltClientTop;
+                                            fltLow = this.ClientAreaTop;
                                         }
-                                        if (fltHigh < this.fltClientTop)
+                                        if (fltHigh < this.ClientAreaTop)
                                         {
-                                            fltHigh = this.fltClientTop;
+                                            fltHigh = this.ClientAreaTop;
                                         }
                                         // The same top-edge rule applies to the wick.
-                                        if (fltHigh != fltLow || fltHigh != this.fltClientTop)
+                                        if (fltHigh != fltLow || fltHigh != this.ClientAreaTop)
                                         {
-                                            if (fltX < this.ClientArea.Right)
-                                                graph.DrawLine(abc, fltX, fltHigh, fltX, fltLow);
+                                            if (fltX < this.RecClientArea.Right)
+                                                graph.DrawLine(redPen, fltX, fltHigh, fltX, fltLow);
 
                                         }
                                         fltVariable = fltOpen;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltOpen = recClientArea.Bottom;
                                         }
                                         fltVariable = fltClose;
-                                        if (fltVariable > this.ClientArea.Bottom)
+                                        if (fltVariable > this.RecClientArea.Bottom)
                                         {
                                             fltClose = recClientArea.Bottom;
                                         }
-                                        if (fltOpen < this.fltClientTop)
+                                        if (fltOpen < this.ClientAreaTop)
                                         {
-                                            fltOpen = this.fltClientTop;
+                                            fltOpen = this.ClientAreaTop;
                                         }
-                                        if (fltClose < this.fltClientTop)
+                                        if (fltClose < this.ClientAreaTop)
                                         {
-                                            fltClose = this.fltClientTop;
+                                            fltClose = this.ClientAreaTop;
                                         }
 
                                         // The height is recomputed only when an end was pinned to
                                         // an edge.
                                         if (fltClose > fltOpen)
                                         {
-                                            if (fltClose == this.ClientArea.Bottom)
+                                            if (fltClose == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltOpen == this.fltClientTop)
+                                            if (fltOpen == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltOpen, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltOpen, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -545,11 +545,11 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         else if (fltClose < fltOpen)
                                         {
-                                            if (fltOpen == this.ClientArea.Bottom)
+                                            if (fltOpen == this.RecClientArea.Bottom)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltClose == this.fltClientTop)
+                                            if (fltClose == this.ClientAreaTop)
                                                 nh = Math.Abs((float)(fltClose - fltOpen)) < 1 ? 1 : Math.Abs((float)(fltClose - fltOpen));
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);
@@ -558,9 +558,9 @@ namespace Pelralix.TradeTiger.Chart
                                         else
                                         {
                                             // A flat body at an edge gets zero height.
-                                            if (fltOpen == this.ClientArea.Bottom || fltClose == this.fltClientTop)
+                                            if (fltOpen == this.RecClientArea.Bottom || fltClose == this.ClientAreaTop)
                                                 nh = 0;
-                                            if (fltX < this.ClientArea.Right)
+                                            if (fltX < this.RecClientArea.Right)
                                             {
                                                 graph.FillRectangle(new SolidBrush(p.Color), fltX - wdth, fltClose, 2 * wdth, nh);
                                                 SetLabelToCandleStick(I, graphData.iBarIndex, fltX, fltClose, barInterval * 40 / 100, nh, graph, fltHigh, fltLow, p);

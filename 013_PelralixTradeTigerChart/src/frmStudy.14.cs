@@ -23,11 +23,11 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public void IniitializeStudyParams(IStudy study1)
         {
-            String strName = study1.Name();
+            String strName = study1.StudyName();
             // The type check runs before the null check on purpose, so an OI_PROFILE study whose
             // Name() is null still loads its parameters through the "WSR" case and does not return
             // early.
-            if ((Constants.StudyType)study1.StudyType() == Constants.StudyType.OI_PROFILE)
+            if ((Constants.StudyType)study1.Study() == Constants.StudyType.OI_PROFILE)
             {
                 strName = "WSR";
             }

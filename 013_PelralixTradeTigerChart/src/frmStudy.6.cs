@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             // PE band studies are left out of the radio list even when valid, so
                             // they never take a radio slot.
-                            if (!gdCurrentgraph.GraphName.Contains(constants.PEBandName))
+                            if (!gdCurrentgraph.Name.Contains(constants.PEBandName))
                             {
                                 slRadionames.Add((object)gdCurrentgraph.SortKey, gdCurrentgraph);
                             }
@@ -68,8 +68,8 @@ namespace Pelralix.TradeTiger.Chart
                 for (int i = 0; i < slRadionames.Count; i++)
                 {
                     ((RadioButton)rollingTable.Controls[i]).Text = ((GraphDesigner)slRadionames.GetByIndex(i)).DisplayText;
-                    ((RadioButton)rollingTable.Controls[i]).Tag = ((GraphDesigner)slRadionames.GetByIndex(i)).GraphName;
-                    if (((GraphDesigner)slRadionames.GetByIndex(i)).GraphName == sGraphName)
+                    ((RadioButton)rollingTable.Controls[i]).Tag = ((GraphDesigner)slRadionames.GetByIndex(i)).Name;
+                    if (((GraphDesigner)slRadionames.GetByIndex(i)).Name == sGraphName)
                     {
                         ((RadioButton)rollingTable.Controls[i]).Checked = true;
                         // cboFormula is set only when the edited graph matches a radio entry. When
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         tabIndictors.Show();
                     }
-                    objCCI = currentGraph.Study as IStudy;
+                    objCCI = currentGraph.Param as IStudy;
                     if (objCCI != null)
                     {
                         // The middle-line controls and the third tab are shown only when
@@ -320,15 +320,15 @@ namespace Pelralix.TradeTiger.Chart
                 switch (currentGraph.GraphType)
                 {
                     case WinFormChartConstant.GraphType.Average:
-                        IStudy averageStudy = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(averageStudy.Parameters[constants.Period]);
-                        averageType = Convert.ToString(averageStudy.Parameters[constants.AverageType]);
+                        IStudy averageStudy = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(averageStudy.Parameter[constants.Period]);
+                        averageType = Convert.ToString(averageStudy.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
                         // SelectedItem is set from the stored input string. If no item in cmbInput
                         // has that value, the selection is left unchanged.
-                        cmbInput.SelectedItem = Convert.ToString(averageStudy.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(averageStudy.Parameter[constants.Input]);
                         grLevels.Visible = false;
                         ShowLevelControls(false, false);
                         grBollinger.Visible = false;
@@ -346,18 +346,18 @@ namespace Pelralix.TradeTiger.Chart
                         numericUpDownForcom.Visible = true;
                         break;
                     case WinFormChartConstant.GraphType.DoubleAverage:
-                        IStudy doubleAverageStudy = (IStudy)currentGraph.Study;
+                        IStudy doubleAverageStudy = (IStudy)currentGraph.Param;
                         // In DoubleAverage the two averages use the First/Second controls. The
                         // shared period and type controls stay hidden because their panel is
                         // turned off.
-                        txtFirstAvgPeriod.Text = Convert.ToString(doubleAverageStudy.Parameters[constants.FirstPeriod]);
-                        averageType = Convert.ToString(doubleAverageStudy.Parameters[constants.FirstAverageType]);
+                        txtFirstAvgPeriod.Text = Convert.ToString(doubleAverageStudy.Parameter[constants.FirstPeriod]);
+                        averageType = Convert.ToString(doubleAverageStudy.Parameter[constants.FirstAverageType]);
                         cmbFirstAvgType.Text = GetAverageTypeText(averageType);
                         cmbFirstAvgType.Refresh();
-                        txtSecondAvgPeriod.Text = Convert.ToString(doubleAverageStudy.Parameters[constants.SecondPeriod]);
-                        averageType = Convert.ToString(doubleAverageStudy.Parameters[constants.SecondAverageType]);
+                        txtSecondAvgPeriod.Text = Convert.ToString(doubleAverageStudy.Parameter[constants.SecondPeriod]);
+                        averageType = Convert.ToString(doubleAverageStudy.Parameter[constants.SecondAverageType]);
                         cmbSecondAvgType.Text = GetAverageTypeText(averageType);
-                        cmbInput.SelectedItem = Convert.ToString(doubleAverageStudy.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(doubleAverageStudy.Parameter[constants.Input]);
                         grPannelAverageType.Visible = false;
                         grLevels.Visible = false;
                         ShowLevelControls(false, false);
@@ -372,14 +372,14 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.Bollingar:
-                        IStudy bollingerStudy = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(bollingerStudy.Parameters[constants.Period]);
-                        averageType = Convert.ToString(bollingerStudy.Parameters[constants.AverageType]);
+                        IStudy bollingerStudy = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(bollingerStudy.Parameter[constants.Period]);
+                        averageType = Convert.ToString(bollingerStudy.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtDeviation.Text = Convert.ToString(bollingerStudy.Parameters[constants.Multiplier]);
-                        cmbInput.SelectedItem = Convert.ToString(bollingerStudy.Parameters[constants.Input]);
+                        txtDeviation.Text = Convert.ToString(bollingerStudy.Parameter[constants.Multiplier]);
+                        cmbInput.SelectedItem = Convert.ToString(bollingerStudy.Parameter[constants.Input]);
                         grBollinger.Visible = true;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = false;
@@ -400,24 +400,24 @@ namespace Pelralix.TradeTiger.Chart
                         tabParameters.Enabled = false;
                         tabAlerts.Enabled = false;
                         tabControlTechnicalAnalysis.SelectedIndex = 0;
-                        CompareChart compareChart = currentGraph.Study as CompareChart;
+                        CompareChart compareChart = currentGraph.Param as CompareChart;
                         if (compareChart != null)
                         {
                             lblCompareScrip.Text = string.Concat(compareChart.CompareInstrument.Symbol, constants.CompareSeparator, compareChart.CompareInstrument.Exchange);
                         }
                         break;
                     case WinFormChartConstant.GraphType.KST:
-                        IStudy kstStudy = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(kstStudy.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(kstStudy.Parameters[constants.MovingAverageType]);
+                        IStudy kstStudy = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(kstStudy.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(kstStudy.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtKstPeriod1.Text = Convert.ToString(kstStudy.Parameters[constants.KstPeriod1]);
-                        txtKstPeriod2.Text = Convert.ToString(kstStudy.Parameters[constants.KstPeriod2]);
-                        txtKstPeriod3.Text = Convert.ToString(kstStudy.Parameters[constants.KstPeriod3]);
-                        txtKstPeriod4.Text = Convert.ToString(kstStudy.Parameters[constants.KstPeriod4]);
-                        cmbInput.SelectedItem = Convert.ToString(kstStudy.Parameters[constants.Input]);
+                        txtKstPeriod1.Text = Convert.ToString(kstStudy.Parameter[constants.KstPeriod1]);
+                        txtKstPeriod2.Text = Convert.ToString(kstStudy.Parameter[constants.KstPeriod2]);
+                        txtKstPeriod3.Text = Convert.ToString(kstStudy.Parameter[constants.KstPeriod3]);
+                        txtKstPeriod4.Text = Convert.ToString(kstStudy.Parameter[constants.KstPeriod4]);
+                        cmbInput.SelectedItem = Convert.ToString(kstStudy.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = true;
                         chkHlmModified.Visible = false;
@@ -431,9 +431,9 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.MACD:
-                        IStudy macd = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(macd.Parameters[constants.Period]);
-                        averageType = Convert.ToString(macd.Parameters[constants.MovingAverageType]);
+                        IStudy macd = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(macd.Parameter[constants.Period]);
+                        averageType = Convert.ToString(macd.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
@@ -441,16 +441,16 @@ namespace Pelralix.TradeTiger.Chart
                         // the "second" controls. The signal average type also goes into
                         // cmbSecondAvgType, so that combo holds the signal type here, not the slow
                         // type.
-                        txtFirstAvgPeriod.Text = Convert.ToString(macd.Parameters[constants.FastPeriod]);
-                        averageType = Convert.ToString(macd.Parameters[constants.FastAverageType]);
+                        txtFirstAvgPeriod.Text = Convert.ToString(macd.Parameter[constants.FastPeriod]);
+                        averageType = Convert.ToString(macd.Parameter[constants.FastAverageType]);
                         cmbFirstAvgType.Text = GetAverageTypeText(averageType);
-                        txtSecondAvgPeriod.Text = Convert.ToString(macd.Parameters[constants.SlowPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(macd.Parameters[constants.Input]);
-                        averageType = Convert.ToString(macd.Parameters[constants.SignalAverageType]);
+                        txtSecondAvgPeriod.Text = Convert.ToString(macd.Parameter[constants.SlowPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(macd.Parameter[constants.Input]);
+                        averageType = Convert.ToString(macd.Parameter[constants.SignalAverageType]);
                         cmbSecondAvgType.Text = GetAverageTypeText(averageType);
                         // This is a direct cast to bool. A missing ShowSignal entry, or a stored
                         // string, throws here and ends the load.
-                        chkSecondAverage.Checked = (bool)macd.Parameters[constants.ShowSignal];
+                        chkSecondAverage.Checked = (bool)macd.Parameter[constants.ShowSignal];
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = true;
@@ -464,19 +464,19 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.MACDHistogram:
-                        IStudy macdHis = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(macdHis.Parameters[constants.Period]);
-                        averageType = Convert.ToString(macdHis.Parameters[constants.MovingAverageType]);
+                        IStudy macdHis = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(macdHis.Parameter[constants.Period]);
+                        averageType = Convert.ToString(macdHis.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtFirstAvgPeriod.Text = Convert.ToString(macdHis.Parameters[constants.FastPeriod]);
-                        averageType = Convert.ToString(macdHis.Parameters[constants.FastAverageType]);
+                        txtFirstAvgPeriod.Text = Convert.ToString(macdHis.Parameter[constants.FastPeriod]);
+                        averageType = Convert.ToString(macdHis.Parameter[constants.FastAverageType]);
                         cmbFirstAvgType.Text = GetAverageTypeText(averageType);
-                        txtSecondAvgPeriod.Text = Convert.ToString(macdHis.Parameters[constants.SlowPeriod]);
-                        averageType = Convert.ToString(macdHis.Parameters[constants.SignalAverageType]);
+                        txtSecondAvgPeriod.Text = Convert.ToString(macdHis.Parameter[constants.SlowPeriod]);
+                        averageType = Convert.ToString(macdHis.Parameter[constants.SignalAverageType]);
                         cmbSecondAvgType.Text = GetAverageTypeText(averageType);
-                        cmbInput.SelectedItem = Convert.ToString(macdHis.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(macdHis.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = true;
@@ -490,14 +490,14 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.ROC:
-                        IStudy objOfRoc = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(objOfRoc.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(objOfRoc.Parameters[constants.MovingAverageType]);
+                        IStudy objOfRoc = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(objOfRoc.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(objOfRoc.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtRocPeriod.Text = Convert.ToString(objOfRoc.Parameters[constants.Period]);
-                        cmbInput.SelectedItem = Convert.ToString(objOfRoc.Parameters[constants.Input]);
+                        txtRocPeriod.Text = Convert.ToString(objOfRoc.Parameter[constants.Period]);
+                        cmbInput.SelectedItem = Convert.ToString(objOfRoc.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = false;
@@ -510,18 +510,18 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.RSI:
-                        IStudy objOfRsi = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(objOfRsi.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(objOfRsi.Parameters[constants.MovingAverageType]);
+                        IStudy objOfRsi = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(objOfRsi.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(objOfRsi.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        txtRsiPeriod.Text = Convert.ToString(objOfRsi.Parameters[constants.Period]);
-                        txtUpperLevel.Text = Convert.ToString(objOfRsi.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(objOfRsi.Parameters[constants.LowerLevel]);
-                        if (objOfRsi.Parameters[constants.MiddleLevel] != null)
+                        txtRsiPeriod.Text = Convert.ToString(objOfRsi.Parameter[constants.Period]);
+                        txtUpperLevel.Text = Convert.ToString(objOfRsi.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(objOfRsi.Parameter[constants.LowerLevel]);
+                        if (objOfRsi.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(objOfRsi.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(objOfRsi.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
@@ -530,34 +530,34 @@ namespace Pelralix.TradeTiger.Chart
                         // ShowUpperLine has no null fallback, unlike the other lines.
                         // Convert.ToString(null) gives an empty string, and Convert.ToBoolean then
                         // throws a FormatException that ends the load.
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameters[constants.ShowUpperLine]));
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameter[constants.ShowUpperLine]));
                         // When ShowLowerLine, ShowMiddleLine or ShowZeroLine is not stored, the
                         // line defaults to shown.
-                        if (objOfRsi.Parameters[constants.ShowLowerLine] != null)
+                        if (objOfRsi.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (objOfRsi.Parameters[constants.ShowMiddleLine] != null)
+                        if (objOfRsi.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (objOfRsi.Parameters[constants.ShowZeroLine] != null)
+                        if (objOfRsi.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfRsi.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
                             chkZeroLevel.Checked = true;
                         }
-                        cmbInput.SelectedItem = Convert.ToString(objOfRsi.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(objOfRsi.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = false;
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.Chart
                         grParabolicSar.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.Stochastic:
-                        IStudy stochastic = (IStudy)currentGraph.Study;
+                        IStudy stochastic = (IStudy)currentGraph.Param;
                         // Stochastic shows only the %D smoothing period. Its main period goes into
                         // the shared average-period box.
                         lblKPeriod.Visible = false;
@@ -580,31 +580,31 @@ namespace Pelralix.TradeTiger.Chart
                         cmbAvgType.Visible = true;
                         grAverageType.Visible = true;
                         lblAvgType.Visible = true;
-                        txtAvgPeriod.Text = Convert.ToString(stochastic.Parameters[constants.Period]);
-                        averageType = Convert.ToString(stochastic.Parameters[constants.AverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(stochastic.Parameter[constants.Period]);
+                        averageType = Convert.ToString(stochastic.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
-                        txtDPeriod.Text = Convert.ToString(stochastic.Parameters[constants.SmoothingPeriod]);
-                        txtUpperLevel.Text = Convert.ToString(stochastic.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(stochastic.Parameters[constants.LowerLevel]);
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameters[constants.ShowUpperLine]));
-                        if (stochastic.Parameters[constants.ShowLowerLine] != null)
+                        txtDPeriod.Text = Convert.ToString(stochastic.Parameter[constants.SmoothingPeriod]);
+                        txtUpperLevel.Text = Convert.ToString(stochastic.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(stochastic.Parameter[constants.LowerLevel]);
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameter[constants.ShowUpperLine]));
+                        if (stochastic.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (stochastic.Parameters[constants.ShowMiddleLine] != null)
+                        if (stochastic.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(stochastic.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        cmbInput.SelectedItem = Convert.ToString(stochastic.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(stochastic.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = false;
@@ -621,25 +621,25 @@ namespace Pelralix.TradeTiger.Chart
                     case WinFormChartConstant.GraphType.ADX:
                         // ADX borrows the stochastic group, with both the %K and %D fields hidden,
                         // so that only the levels it holds are used.
-                        IStudy adxMax = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(adxMax.Parameters[constants.Period]);
+                        IStudy adxMax = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(adxMax.Parameter[constants.Period]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
-                        averageType = Convert.ToString(adxMax.Parameters[constants.AverageType]);
-                        txtUpperLevel.Text = Convert.ToString(adxMax.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(adxMax.Parameters[constants.LowerLevel]);
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameters[constants.ShowUpperLine]));
-                        if (adxMax.Parameters[constants.ShowLowerLine] != null)
+                        averageType = Convert.ToString(adxMax.Parameter[constants.AverageType]);
+                        txtUpperLevel.Text = Convert.ToString(adxMax.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(adxMax.Parameter[constants.LowerLevel]);
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameter[constants.ShowUpperLine]));
+                        if (adxMax.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (adxMax.Parameters[constants.ShowMiddleLine] != null)
+                        if (adxMax.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(adxMax.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger.Chart
                         // The order does not matter, because averageType is a local copy.
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
-                        cmbInput.SelectedItem = Convert.ToString(adxMax.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(adxMax.Parameter[constants.Input]);
                         grAverageType.Visible = true;
                         lblDPeriod.Visible = false;
                         lblKPeriod.Visible = false;
@@ -668,15 +668,15 @@ namespace Pelralix.TradeTiger.Chart
                         lblAvgType.Visible = true;
                         break;
                     case WinFormChartConstant.GraphType.ParabolicSar:
-                        IStudy sarStudy = (IStudy)currentGraph.Study;
+                        IStudy sarStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         grParabolicSar.Visible = true;
                         lblAcceleration.Visible = true;
                         txtAccelerationMax.Visible = true;
-                        txtAccelerationStep.Text = Convert.ToString(sarStudy.Parameters[constants.AccelerationStep]);
+                        txtAccelerationStep.Text = Convert.ToString(sarStudy.Parameter[constants.AccelerationStep]);
                         txtAccelerationStep.Refresh();
                         txtAccelerationStep.Update();
-                        txtAccelerationMax.Text = Convert.ToString(sarStudy.Parameters[constants.AccelerationMax]);
+                        txtAccelerationMax.Text = Convert.ToString(sarStudy.Parameter[constants.AccelerationMax]);
                         chkUpperLineColor.Visible = false;
                         chkLowerLineColor.Visible = false;
                         numericUpDownUpperline.Visible = false;
@@ -686,22 +686,22 @@ namespace Pelralix.TradeTiger.Chart
                     case WinFormChartConstant.GraphType.XLTIVAnalysis:
                         // IV analysis reuses the parabolic SAR fields: the step box holds
                         // FastPeriod and the max box holds SlowPeriod.
-                        IStudy ivStudy = (IStudy)currentGraph.Study;
+                        IStudy ivStudy = (IStudy)currentGraph.Param;
                         lblAcceleration.Visible = true;
                         txtAccelerationMax.Visible = true;
-                        txtAccelerationStep.Text = Convert.ToString(ivStudy.Parameters[constants.FastPeriod]);
+                        txtAccelerationStep.Text = Convert.ToString(ivStudy.Parameter[constants.FastPeriod]);
                         txtAccelerationStep.Refresh();
                         txtAccelerationStep.Update();
-                        txtAccelerationMax.Text = Convert.ToString(ivStudy.Parameters[constants.SlowPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(ivStudy.Parameters[constants.Input]);
+                        txtAccelerationMax.Text = Convert.ToString(ivStudy.Parameter[constants.SlowPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(ivStudy.Parameter[constants.Input]);
                         grPannelAverageType.Visible = false;
                         grParabolicSar.Visible = true;
                         TabControlShowTab(true, true, true, false);
                         break;
                     case WinFormChartConstant.GraphType.CCI:
-                        IStudy cciStudy = (IStudy)currentGraph.Study;
-                        txtCciPeriod.Text = Convert.ToString(cciStudy.Parameters[constants.Period]);
-                        txtAvgPeriod.Text = Convert.ToString(cciStudy.Parameters[constants.AveragePeriod]);
+                        IStudy cciStudy = (IStudy)currentGraph.Param;
+                        txtCciPeriod.Text = Convert.ToString(cciStudy.Parameter[constants.Period]);
+                        txtAvgPeriod.Text = Convert.ToString(cciStudy.Parameter[constants.AveragePeriod]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
                         lblAvgType.Visible = false;
@@ -715,50 +715,50 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(true, true);
                         // Levels missing from older saved studies fall back to CCI-specific
                         // default constants. Only the middle level uses the shared default.
-                        if (cciStudy.Parameters[constants.UpperLevel] != null)
+                        if (cciStudy.Parameter[constants.UpperLevel] != null)
                         {
-                            txtUpperLevel.Text = Convert.ToString(cciStudy.Parameters[constants.UpperLevel]);
+                            txtUpperLevel.Text = Convert.ToString(cciStudy.Parameter[constants.UpperLevel]);
                         }
                         else
                         {
                             txtUpperLevel.Text = constants.DefaultCciUpperLevel;
                         }
-                        if (cciStudy.Parameters[constants.LowerLevel] != null)
+                        if (cciStudy.Parameter[constants.LowerLevel] != null)
                         {
-                            txtLowerLevel.Text = Convert.ToString(cciStudy.Parameters[constants.LowerLevel]);
+                            txtLowerLevel.Text = Convert.ToString(cciStudy.Parameter[constants.LowerLevel]);
                         }
                         else
                         {
                             txtLowerLevel.Text = constants.DefaultCciLowerLevel;
                         }
-                        if (cciStudy.Parameters[constants.MiddleLevel] != null)
+                        if (cciStudy.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(cciStudy.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(cciStudy.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
                             txtMiddleLevel.Text = constants.DefaultMiddleLevel;
                         }
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameters[constants.ShowUpperLine]));
-                        if (cciStudy.Parameters[constants.ShowLowerLine] != null)
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameter[constants.ShowUpperLine]));
+                        if (cciStudy.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (cciStudy.Parameters[constants.ShowMiddleLine] != null)
+                        if (cciStudy.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (cciStudy.Parameters[constants.ShowZeroLine] != null)
+                        if (cciStudy.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(cciStudy.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
@@ -766,23 +766,23 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         break;
                     case WinFormChartConstant.GraphType.ATR:
-                        IStudy atrStudy = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(atrStudy.Parameters[constants.AveragePeriod]);
+                        IStudy atrStudy = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(atrStudy.Parameter[constants.AveragePeriod]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
-                        cmbInput.Text = Convert.ToString(atrStudy.Parameters[constants.Input]);
+                        cmbInput.Text = Convert.ToString(atrStudy.Parameter[constants.Input]);
                         lblAvgType.Visible = false;
                         cmbAvgType.Visible = false;
                         grAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.SuperTrend:
-                        IStudy superTrendStudy = (IStudy)currentGraph.Study;
-                        txtCciPeriod.Text = Convert.ToString(superTrendStudy.Parameters[constants.AtrPeriod]);
+                        IStudy superTrendStudy = (IStudy)currentGraph.Param;
+                        txtCciPeriod.Text = Convert.ToString(superTrendStudy.Parameter[constants.AtrPeriod]);
                         // SuperTrend puts its ATR period in txtCciPeriod and its multiplier Factor
                         // in the average-period box, and relabels that box with the multiplier
                         // caption.
-                        txtAvgPeriod.Text = Convert.ToString(superTrendStudy.Parameters[constants.Factor]);
-                        cmbInput.Text = Convert.ToString(superTrendStudy.Parameters[constants.Input]);
+                        txtAvgPeriod.Text = Convert.ToString(superTrendStudy.Parameter[constants.Factor]);
+                        cmbInput.Text = Convert.ToString(superTrendStudy.Parameter[constants.Input]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
                         lblParamCaption1.Text = constants.MultiplierCaption;
@@ -804,16 +804,16 @@ namespace Pelralix.TradeTiger.Chart
                         tabAlerts.Enabled = false;
                         break;
                     case WinFormChartConstant.GraphType.ThreeLevelZZSemafor:
-                        IStudy zzsemafor = (IStudy)currentGraph.Study;
+                        IStudy zzsemafor = (IStudy)currentGraph.Param;
                         lblSignalCaption.Text = constants.SignalCaption;
                         lblAcceleration.Visible = false;
                         // The semafor reversal value goes into the SAR step box. The max box and
                         // its label are hidden.
-                        txtAccelerationStep.Text = Convert.ToString(zzsemafor.Parameters[constants.ReversalValue]);
+                        txtAccelerationStep.Text = Convert.ToString(zzsemafor.Parameter[constants.ReversalValue]);
                         txtAccelerationMax.Visible = false;
                         grParabolicSar.Visible = true;
                         grPannelAverageType.Visible = false;
-                        cmbInput.SelectedItem = Convert.ToString(zzsemafor.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(zzsemafor.Parameter[constants.Input]);
                         numericUpDownUpperline.Visible = false;
                         numericUpDownLowerline.Visible = false;
                         numericUpDownMiddleline.Visible = false;
@@ -872,14 +872,14 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(false, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.PR:
-                        IStudy prValue = (IStudy)currentGraph.Study;
-                        txtPrAvgPeriod.Text = Convert.ToString(prValue.Parameters[constants.Period]);
+                        IStudy prValue = (IStudy)currentGraph.Param;
+                        txtPrAvgPeriod.Text = Convert.ToString(prValue.Parameter[constants.Period]);
                         txtPrCaption.Text = constants.PrCaption;
                         // Substring(0, 1) keeps only the first character of the stored type. An
                         // empty or missing value throws an ArgumentOutOfRangeException and ends
                         // the load.
-                        txtPrAvgType.Text = Convert.ToString(prValue.Parameters[constants.AverageType]).Substring(0, 1);
-                        txtPrInput.Text = Convert.ToString(prValue.Parameters[constants.Input]);
+                        txtPrAvgType.Text = Convert.ToString(prValue.Parameter[constants.AverageType]).Substring(0, 1);
+                        txtPrInput.Text = Convert.ToString(prValue.Parameter[constants.Input]);
                         // This takes the text after the first '-' in the formula. A formula with
                         // no '-' throws an IndexOutOfRangeException. One with more than one '-'
                         // keeps only the second piece, so "PR - NIFTY - 50" yields "NIFTY".
@@ -902,8 +902,8 @@ namespace Pelralix.TradeTiger.Chart
                         grBoringCandle.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.GannHilo:
-                        IStudy gannHilolValue = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(gannHilolValue.Parameters[constants.Period]);
+                        IStudy gannHilolValue = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(gannHilolValue.Parameter[constants.Period]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
                         tabAlerts.Enabled = false;
@@ -913,11 +913,11 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.BBMACD:
-                        IStudy bbMacdGraph = (IStudy)currentGraph.Study;
+                        IStudy bbMacdGraph = (IStudy)currentGraph.Param;
                         // BB MACD reuses the double-average fields: the shared period box holds
                         // FastPeriod, first holds SlowPeriod, and second holds the Multiplier. The
                         // captions are relabelled to match.
-                        txtAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameters[constants.FastPeriod]);
+                        txtAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameter[constants.FastPeriod]);
                         cmbAvgType.Visible = false;
                         grAverageType.Visible = false;
                         lblAvgType.Visible = false;
@@ -931,9 +931,9 @@ namespace Pelralix.TradeTiger.Chart
                         lblParamCaption1.Text = constants.AverageTypeCaption;
                         lblParamCaption2.Text = constants.InputCaption;
                         lblParamCaption3.Text = constants.Multiplier;
-                        txtFirstAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameters[constants.SlowPeriod]);
-                        txtSecondAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameters[constants.Multiplier]);
-                        cmbInput.SelectedItem = Convert.ToString(bbMacdGraph.Parameters[constants.Input]);
+                        txtFirstAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameter[constants.SlowPeriod]);
+                        txtSecondAvgPeriod.Text = Convert.ToString(bbMacdGraph.Parameter[constants.Multiplier]);
+                        cmbInput.SelectedItem = Convert.ToString(bbMacdGraph.Parameter[constants.Input]);
                         grBollinger.Visible = false;
                         grKst.Visible = false;
                         grDoubleAverage.Visible = true;
@@ -952,46 +952,46 @@ namespace Pelralix.TradeTiger.Chart
                         grPannelAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.CMO:
-                        IStudy objOfCMO = (IStudy)currentGraph.Study;
-                        txtAvgPeriod.Text = Convert.ToString(objOfCMO.Parameters[constants.Period]);
+                        IStudy objOfCMO = (IStudy)currentGraph.Param;
+                        txtAvgPeriod.Text = Convert.ToString(objOfCMO.Parameter[constants.Period]);
                         txtAvgPeriod.Refresh();
                         txtAvgPeriod.Update();
-                        txtUpperLevel.Text = Convert.ToString(objOfCMO.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(objOfCMO.Parameters[constants.LowerLevel]);
-                        if (objOfCMO.Parameters[constants.MiddleLevel] != null)
+                        txtUpperLevel.Text = Convert.ToString(objOfCMO.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(objOfCMO.Parameter[constants.LowerLevel]);
+                        if (objOfCMO.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(objOfCMO.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(objOfCMO.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
                             txtMiddleLevel.Text = constants.DefaultMiddleLevel;
                         }
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameters[constants.ShowUpperLine]));
-                        if (objOfCMO.Parameters[constants.ShowLowerLine] != null)
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameter[constants.ShowUpperLine]));
+                        if (objOfCMO.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (objOfCMO.Parameters[constants.ShowMiddleLine] != null)
+                        if (objOfCMO.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (objOfCMO.Parameters[constants.ShowZeroLine] != null)
+                        if (objOfCMO.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(objOfCMO.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
                             chkZeroLevel.Checked = true;
                         }
-                        cmbInput.Text = Convert.ToString(objOfCMO.Parameters[constants.Input]);
+                        cmbInput.Text = Convert.ToString(objOfCMO.Parameter[constants.Input]);
                         grLevels.Visible = true;
                         ShowLevelControls(true, true);
                         lblAvgType.Visible = false;
@@ -1000,7 +1000,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.HLMarker:
-                        IStudy objOfHLMarker = (IStudy)currentGraph.Study;
+                        IStudy objOfHLMarker = (IStudy)currentGraph.Param;
                         lblAvgType.Visible = false;
                         grAverageType.Visible = false;
                         cmbAvgType.Visible = false;
@@ -1011,12 +1011,12 @@ namespace Pelralix.TradeTiger.Chart
                         lblHLmPeriod.Text = constants.Period;
                         lblHLmMultipler.Text = constants.Multiplier;
                         lblHlmLookBackPriod.Text = constants.LookBackPeriod;
-                        txtKstPeriod1.Text = Convert.ToString(objOfHLMarker.Parameters[constants.ReversalValue]);
-                        txtKstPeriod2.Text = Convert.ToString(objOfHLMarker.Parameters[constants.Period]);
-                        txtKstPeriod3.Text = Convert.ToString(objOfHLMarker.Parameters[constants.Multiplier]);
-                        txtKstPeriod4.Text = Convert.ToString(objOfHLMarker.Parameters[constants.LookBackPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(objOfHLMarker.Parameters[constants.Input]);
-                        chkHlmModified.Checked = (bool)objOfHLMarker.Parameters[constants.Modified];
+                        txtKstPeriod1.Text = Convert.ToString(objOfHLMarker.Parameter[constants.ReversalValue]);
+                        txtKstPeriod2.Text = Convert.ToString(objOfHLMarker.Parameter[constants.Period]);
+                        txtKstPeriod3.Text = Convert.ToString(objOfHLMarker.Parameter[constants.Multiplier]);
+                        txtKstPeriod4.Text = Convert.ToString(objOfHLMarker.Parameter[constants.LookBackPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(objOfHLMarker.Parameter[constants.Input]);
+                        chkHlmModified.Checked = (bool)objOfHLMarker.Parameter[constants.Modified];
                         grBollinger.Visible = false;
                         grKst.Visible = true;
                         grDoubleAverage.Visible = false;
@@ -1033,7 +1033,7 @@ namespace Pelralix.TradeTiger.Chart
                         chkLowerLineColor.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.ADV:
-                        IStudy advStudy = (IStudy)currentGraph.Study;
+                        IStudy advStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         TabControlShowTab(true, false, false, false);
                         break;
@@ -1042,38 +1042,38 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.PVT:
-                        IStudy pvtStudy = (IStudy)currentGraph.Study;
+                        IStudy pvtStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.EOM:
-                        IStudy emoGraph = (IStudy)currentGraph.Study;
+                        IStudy emoGraph = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = true;
-                        txtAvgPeriod.Text = Convert.ToString(emoGraph.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(emoGraph.Parameters[constants.AverageType]);
+                        txtAvgPeriod.Text = Convert.ToString(emoGraph.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(emoGraph.Parameter[constants.AverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         TabControlShowTab(true, false, true, false);
                         break;
                     case WinFormChartConstant.GraphType.MFI:
-                        IStudy mfiGraph = (IStudy)currentGraph.Study;
+                        IStudy mfiGraph = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = true;
-                        txtAvgPeriod.Text = Convert.ToString(mfiGraph.Parameters[constants.AveragePeriod]);
-                        averageType = Convert.ToString(mfiGraph.Parameters[constants.AverageType]);
-                        txtUpperLevel.Text = Convert.ToString(mfiGraph.Parameters[constants.UpperLevel]);
-                        txtLowerLevel.Text = Convert.ToString(mfiGraph.Parameters[constants.LowerLevel]);
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameters[constants.ShowUpperLine]));
-                        if (mfiGraph.Parameters[constants.ShowLowerLine] != null)
+                        txtAvgPeriod.Text = Convert.ToString(mfiGraph.Parameter[constants.AveragePeriod]);
+                        averageType = Convert.ToString(mfiGraph.Parameter[constants.AverageType]);
+                        txtUpperLevel.Text = Convert.ToString(mfiGraph.Parameter[constants.UpperLevel]);
+                        txtLowerLevel.Text = Convert.ToString(mfiGraph.Parameter[constants.LowerLevel]);
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameter[constants.ShowUpperLine]));
+                        if (mfiGraph.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (mfiGraph.Parameters[constants.ShowMiddleLine] != null)
+                        if (mfiGraph.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(mfiGraph.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
@@ -1082,7 +1082,7 @@ namespace Pelralix.TradeTiger.Chart
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
                         grAverageType.Visible = true;
-                        cmbInput.SelectedItem = Convert.ToString(mfiGraph.Parameters[constants.Input]);
+                        cmbInput.SelectedItem = Convert.ToString(mfiGraph.Parameter[constants.Input]);
                         grLevels.Visible = true;
                         ShowLevelControls(true, false);
                         grBollinger.Visible = false;
@@ -1096,7 +1096,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.BoringCandle:
-                        IStudy boringCandleStudy = (IStudy)currentGraph.Study;
+                        IStudy boringCandleStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         chkPanel.Visible = true;
                         // These studies edit their parameters on the indicator tab only, so the
@@ -1105,22 +1105,22 @@ namespace Pelralix.TradeTiger.Chart
                         grBoringCandle.Visible = true;
                         tabParameters.Enabled = false;
                         tabAlerts.Enabled = false;
-                        txtBoringCandle.Text = Convert.ToString(boringCandleStudy.Parameters[constants.BoringCandlePeriod]);
+                        txtBoringCandle.Text = Convert.ToString(boringCandleStudy.Parameter[constants.BoringCandlePeriod]);
                         break;
                     case WinFormChartConstant.GraphType.DATR:
-                        IStudy datrStudy = (IStudy)currentGraph.Study;
+                        IStudy datrStudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         chkPanel.Visible = true;
                         grStudyOptions.Visible = true;
                         grDatr.Visible = true;
                         tabParameters.Enabled = false;
                         tabAlerts.Enabled = false;
-                        txtDatrPeriod.Text = Convert.ToString(datrStudy.Parameters[constants.DatrPeriod]);
-                        txtDatrMultiplier.Text = Convert.ToString(datrStudy.Parameters[constants.DatrMultiplier]);
+                        txtDatrPeriod.Text = Convert.ToString(datrStudy.Parameter[constants.DatrPeriod]);
+                        txtDatrMultiplier.Text = Convert.ToString(datrStudy.Parameter[constants.DatrMultiplier]);
                         tabControlTechnicalAnalysis.SelectedTab = tabIndictors;
                         break;
                     case WinFormChartConstant.GraphType.PivotStudy:
-                        IStudy pivostudy = (IStudy)currentGraph.Study;
+                        IStudy pivostudy = (IStudy)currentGraph.Param;
                         grPannelAverageType.Visible = false;
                         chkPanel.Visible = true;
                         grStudyOptions.Visible = true;
@@ -1143,45 +1143,45 @@ namespace Pelralix.TradeTiger.Chart
                             pivotTypes.Add(constants.PivotTypeFour);
                             cmbPivotType.DataSource = pivotTypes;
                         }
-                        cmbPivotType.Text = Convert.ToString(pivostudy.Parameters[constants.PivotType]);
+                        cmbPivotType.Text = Convert.ToString(pivostudy.Parameter[constants.PivotType]);
                         // The four custom pivot parameters apply only to the third pivot type.
                         // PivotParam5 is loaded for every pivot type.
                         if (cmbPivotType.Text == constants.PivotTypeThree)
                         {
                             grPivotCustom.Visible = true;
-                            txtPivotParam1.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam1]);
-                            txtPivotParam2.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam2]);
-                            txtPivotParam3.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam3]);
-                            txtPivotParam4.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam4]);
+                            txtPivotParam1.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam1]);
+                            txtPivotParam2.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam2]);
+                            txtPivotParam3.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam3]);
+                            txtPivotParam4.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam4]);
                         }
                         else
                         {
                             grPivotCustom.Visible = false;
                         }
-                        txtPivotParam5.Text = Convert.ToString(pivostudy.Parameters[constants.PivotParam5]);
+                        txtPivotParam5.Text = Convert.ToString(pivostudy.Parameter[constants.PivotParam5]);
                         tabControlTechnicalAnalysis.SelectedIndex = 0;
                         // The direct cast means a study that is not a PivotStudy throws here, even
                         // though the IStudy cast above succeeded.
-                        ShowStudyFrame(cmbPivotType.Text, (PivotStudy)currentGraph.Study, (Ichimoku)null, (PEBand)null, (IStudy)null);
+                        ShowStudyFrame(cmbPivotType.Text, (PivotStudy)currentGraph.Param, (Ichimoku)null, (PEBand)null, (IStudy)null);
                         break;
                     case WinFormChartConstant.GraphType.RenkoChart:
-                        IStudy renkoStudy = currentGraph.Study as IStudy;
+                        IStudy renkoStudy = currentGraph.Param as IStudy;
                         if (renkoStudy != null)
                         {
                             // Renko's brick style is stored under the AverageType key. Fixed
                             // selects index 1 with a brick size. Anything else selects index 0
                             // with an ATR length, and Convert.ToDecimal(null) gives 0.
-                            if (Convert.ToString(renkoStudy.Parameters[constants.AverageType]) == constants.Fixed)
+                            if (Convert.ToString(renkoStudy.Parameter[constants.AverageType]) == constants.Fixed)
                             {
                                 cmbRenkoStyle.SelectedIndex = 1;
-                                txbRenkoBrickSize.Text = Convert.ToString(renkoStudy.Parameters[constants.BrickSize]);
+                                txbRenkoBrickSize.Text = Convert.ToString(renkoStudy.Parameter[constants.BrickSize]);
                             }
                             else
                             {
                                 cmbRenkoStyle.SelectedIndex = 0;
-                                numericATRlength.Value = Convert.ToDecimal(renkoStudy.Parameters[constants.Period]);
+                                numericATRlength.Value = Convert.ToDecimal(renkoStudy.Parameter[constants.Period]);
                             }
-                            cmbInput.SelectedItem = Convert.ToString(renkoStudy.Parameters[constants.Input]);
+                            cmbInput.SelectedItem = Convert.ToString(renkoStudy.Parameter[constants.Input]);
                             // The per-ATR controls follow the selected row's first column. They do
                             // not follow the stored style, so a combo not bound to DataRowView
                             // always shows the per-range caption.
@@ -1203,7 +1203,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     lblPerATR.Text = constants.PerRange;
                                 }
-                                numericPerATR.Value = Convert.ToDecimal(renkoStudy.Parameters[constants.Percentage]);
+                                numericPerATR.Value = Convert.ToDecimal(renkoStudy.Parameter[constants.Percentage]);
                             }
                             chkUpperLineColor.Visible = false;
                             chkLowerLineColor.Visible = false;
@@ -1261,7 +1261,7 @@ namespace Pelralix.TradeTiger.Chart
                             btEfColor.BackColor = globalVariables.GetGraphContainer(this).graphInstContainer[constants.XltZoneKey].LowerLinePen.Color;
                             btDfColor.BackColor = globalVariables.GetGraphContainer(this).graphInstContainer[constants.XltZoneKey].MiddleLinePen.Color;
                             btBalanceColor.BackColor = globalVariables.GetGraphContainer(this).graphInstContainer[constants.XltZoneKey].ZeroLinePen.Color;
-                            XLTZoneMarker XLTZone = (XLTZoneMarker)currentGraph.Study;
+                            XLTZoneMarker XLTZone = (XLTZoneMarker)currentGraph.Param;
                             // The zone flags are read by direct bool casts, so an absent key stops
                             // the remaining checkboxes at that point. The failure is only logged.
                             chkUefZone.Checked = (bool)XLTZone.Parameters[constants.UefZone];
@@ -1332,7 +1332,7 @@ namespace Pelralix.TradeTiger.Chart
                             // TZI Candle and TZI Plus both cast to TZICandleMarkerPlus. A study of
                             // any other type throws, the inner catch logs it, and the form stays
                             // partly filled.
-                            TZICandleMarkerPlus TZICandle = (TZICandleMarkerPlus)currentGraph.Study;
+                            TZICandleMarkerPlus TZICandle = (TZICandleMarkerPlus)currentGraph.Param;
                             txtTzMultipler.Text = Convert.ToString(TZICandle.Parameters[constants.TziMultiplier]);
                             txtTzPeriod.Text = Convert.ToString(TZICandle.Parameters[constants.AveragePeriod]);
                             txtTzPeriod.Refresh();
@@ -1369,7 +1369,7 @@ namespace Pelralix.TradeTiger.Chart
                         tabParameters.Enabled = false;
                         break;
                     case WinFormChartConstant.GraphType.Ichimoku:
-                        IStudy ichimokuStudy = (IStudy)currentGraph.Study;
+                        IStudy ichimokuStudy = (IStudy)currentGraph.Param;
                         stiBDefault.Visible = true;
                         stiBSave.Visible = true;
                         grPannelAverageType.Visible = false;
@@ -1388,15 +1388,15 @@ namespace Pelralix.TradeTiger.Chart
                         cmbPivotType.Text = "";
                         tabAlerts.Enabled = false;
                         TabControlShowTab(false, false, false, false);
-                        txtTenkanSen.Text = Convert.ToString(ichimokuStudy.Parameters[constants.TenkanSen]);
-                        txtKijuneSen.Text = Convert.ToString(ichimokuStudy.Parameters[constants.KijunSen]);
-                        txtSenkuSpan.Text = Convert.ToString(ichimokuStudy.Parameters[constants.SenkouSpan]);
-                        txtChickowSpan.Text = Convert.ToString(ichimokuStudy.Parameters[constants.ChikouSpan]);
+                        txtTenkanSen.Text = Convert.ToString(ichimokuStudy.Parameter[constants.TenkanSen]);
+                        txtKijuneSen.Text = Convert.ToString(ichimokuStudy.Parameter[constants.KijunSen]);
+                        txtSenkuSpan.Text = Convert.ToString(ichimokuStudy.Parameter[constants.SenkouSpan]);
+                        txtChickowSpan.Text = Convert.ToString(ichimokuStudy.Parameter[constants.ChikouSpan]);
                         tabControlTechnicalAnalysis.SelectedIndex = 0;
-                        ShowStudyFrame(constants.IchimokuFrame, (PivotStudy)null, (Ichimoku)currentGraph.Study, (PEBand)null, (IStudy)null);
+                        ShowStudyFrame(constants.IchimokuFrame, (PivotStudy)null, (Ichimoku)currentGraph.Param, (PEBand)null, (IStudy)null);
                         break;
                     case WinFormChartConstant.GraphType.PEBand:
-                        IStudy peBandStudy = (IStudy)currentGraph.Study;
+                        IStudy peBandStudy = (IStudy)currentGraph.Param;
                         tabControlTechnicalAnalysis.Visible = true;
                         tabIndictors.Visible = true;
                         chkPanel.Visible = true;
@@ -1439,8 +1439,8 @@ namespace Pelralix.TradeTiger.Chart
                         // is added only if missing, so a year already present keeps its value.
                         if (!string.IsNullOrEmpty(peBandKey) && Constants.dicDFTPEBands.ContainsKey(peBandKey))
                         {
-                            peValues = (Dictionary<int, float>)peBandStudy.Parameters[constants.PEValues];
-                            peExchange = Convert.ToString(peBandStudy.Parameters[constants.PEExchange]);
+                            peValues = (Dictionary<int, float>)peBandStudy.Parameter[constants.PEValues];
+                            peExchange = Convert.ToString(peBandStudy.Parameter[constants.PEExchange]);
                             peBandExchange = peExchange;
                             foreach (KeyValuePair<int, float> defaultValue in Constants.dicDFTPEBands[peBandKey].dicPEValues)
                             {
@@ -1456,8 +1456,8 @@ namespace Pelralix.TradeTiger.Chart
                             // With no default band, the study's PEValues is set to the form's own
                             // dictionary instance, so later edits to dicPEValues also change the
                             // study. The exchange is reset to the default.
-                            peBandStudy.Parameters[constants.PEValues] = dicPEValues;
-                            peBandStudy.Parameters[constants.PEExchange] = constants.DefaultPEExchange;
+                            peBandStudy.Parameter[constants.PEValues] = dicPEValues;
+                            peBandStudy.Parameter[constants.PEExchange] = constants.DefaultPEExchange;
                         }
                         if (peExchange == constants.SecondPEExchange)
                         {
@@ -1512,10 +1512,10 @@ namespace Pelralix.TradeTiger.Chart
                             dicPEValues.Add(currentYear, 0f);
                         }
                         UpdatePEBandChart();
-                        ShowStudyFrame(constants.PEBandFrame, (PivotStudy)null, (Ichimoku)null, (PEBand)currentGraph.Study, (IStudy)null);
+                        ShowStudyFrame(constants.PEBandFrame, (PivotStudy)null, (Ichimoku)null, (PEBand)currentGraph.Param, (IStudy)null);
                         break;
                     case WinFormChartConstant.GraphType.ExhaustionCandle:
-                        IStudy objEC = (IStudy)currentGraph.Study;
+                        IStudy objEC = (IStudy)currentGraph.Param;
                         tabControlTechnicalAnalysis.Visible = true;
                         tabIndictors.Visible = true;
                         chkPanel.Visible = true;
@@ -1526,7 +1526,7 @@ namespace Pelralix.TradeTiger.Chart
                         tabAlerts.Enabled = false;
                         // bool.Parse accepts only "True"/"False" in any letter case. A missing
                         // value throws and ends the load.
-                        chkExhaustion.Checked = bool.Parse(Convert.ToString(objEC.Parameters[constants.ExhaustionEnabled]));
+                        chkExhaustion.Checked = bool.Parse(Convert.ToString(objEC.Parameter[constants.ExhaustionEnabled]));
                         btExhaustionColor.BackColor = currentGraph.UpperLinePen.Color;
                         break;
                     case WinFormChartConstant.GraphType.HeikinAshi:
@@ -1534,7 +1534,7 @@ namespace Pelralix.TradeTiger.Chart
                         btSecondFillColor.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.Trix:
-                        IStudy trix = (IStudy)currentGraph.Study;
+                        IStudy trix = (IStudy)currentGraph.Param;
                         chkTrix.Visible = true;
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = true;
@@ -1545,15 +1545,15 @@ namespace Pelralix.TradeTiger.Chart
                         // Own scaling is set from IsPanel, so a study drawn in its own panel shows
                         // as scaled separately.
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        averageType = Convert.ToString(trix.Parameters[constants.MovingAverageType]);
+                        averageType = Convert.ToString(trix.Parameter[constants.MovingAverageType]);
                         cmbAvgType.Text = GetAverageTypeText(averageType);
                         cmbAvgType.Refresh();
-                        cmbInput.SelectedItem = Convert.ToString(trix.Parameters[constants.Input]);
-                        txtAvgPeriod.Text = Convert.ToString(trix.Parameters[constants.AveragePeriod]);
-                        txtTrixPeriod.Text = Convert.ToString(trix.Parameters[constants.Period]);
+                        cmbInput.SelectedItem = Convert.ToString(trix.Parameter[constants.Input]);
+                        txtAvgPeriod.Text = Convert.ToString(trix.Parameter[constants.AveragePeriod]);
+                        txtTrixPeriod.Text = Convert.ToString(trix.Parameter[constants.Period]);
                         break;
                     case WinFormChartConstant.GraphType.MovingAverageHighLow:
-                        IStudy objMAH = (IStudy)currentGraph.Study;
+                        IStudy objMAH = (IStudy)currentGraph.Param;
                         chkMovingAverageHighlow.Visible = true;
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = false;
@@ -1562,101 +1562,101 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        averageType = Convert.ToString(objMAH.Parameters[constants.MovingAverageType]);
+                        averageType = Convert.ToString(objMAH.Parameter[constants.MovingAverageType]);
                         cmbMahAvgType.Text = GetAverageTypeText(averageType);
                         cmbMahAvgType.Refresh();
-                        txtMahPeriodHigh.Text = Convert.ToString(objMAH.Parameters[constants.HighPeriod]);
-                        txtMahPeriodLow.Text = Convert.ToString(objMAH.Parameters[constants.LowPeriod]);
+                        txtMahPeriodHigh.Text = Convert.ToString(objMAH.Parameter[constants.HighPeriod]);
+                        txtMahPeriodLow.Text = Convert.ToString(objMAH.Parameter[constants.LowPeriod]);
                         break;
                     case WinFormChartConstant.GraphType.ElderRayBull:
-                        IStudy eBull = (IStudy)currentGraph.Study;
+                        IStudy eBull = (IStudy)currentGraph.Param;
                         chkErBull.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = true;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtElderBary.Text = Convert.ToString(eBull.Parameters[constants.Period]);
-                        cmbInput.SelectedItem = Convert.ToString(eBull.Parameters[constants.Input]);
+                        mtxtElderBary.Text = Convert.ToString(eBull.Parameter[constants.Period]);
+                        cmbInput.SelectedItem = Convert.ToString(eBull.Parameter[constants.Input]);
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.ElderRayBear:
-                        IStudy eBear = (IStudy)currentGraph.Study;
+                        IStudy eBear = (IStudy)currentGraph.Param;
                         chkErBear.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = true;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtElderbarBear.Text = Convert.ToString(eBear.Parameters[constants.Period]);
-                        cmbInput.SelectedItem = Convert.ToString(eBear.Parameters[constants.Input]);
+                        mtxtElderbarBear.Text = Convert.ToString(eBear.Parameter[constants.Period]);
+                        cmbInput.SelectedItem = Convert.ToString(eBear.Parameter[constants.Input]);
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.Vortex:
-                        IStudy vortexStudy = (IStudy)currentGraph.Study;
+                        IStudy vortexStudy = (IStudy)currentGraph.Param;
                         chkVortex.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtVortex.Text = Convert.ToString(vortexStudy.Parameters[constants.Period]);
+                        mtxtVortex.Text = Convert.ToString(vortexStudy.Parameter[constants.Period]);
                         TabControlShowTab(true, true, true, false);
                         break;
                     case WinFormChartConstant.GraphType.WilliamR:
-                        IStudy wR = (IStudy)currentGraph.Study;
+                        IStudy wR = (IStudy)currentGraph.Param;
                         chkWiliameR.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
                         ShowLevelControls(true, true);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtWilliamsMVR.Text = Convert.ToString(wR.Parameters[constants.Period]);
+                        mtxtWilliamsMVR.Text = Convert.ToString(wR.Parameter[constants.Period]);
                         TabControlShowTab(true, false, false, false);
-                        if (wR.Parameters[constants.UpperLevel] != null)
+                        if (wR.Parameter[constants.UpperLevel] != null)
                         {
-                            txtUpperLevel.Text = Convert.ToString(wR.Parameters[constants.UpperLevel]);
+                            txtUpperLevel.Text = Convert.ToString(wR.Parameter[constants.UpperLevel]);
                         }
                         else
                         {
                             txtUpperLevel.Text = constants.WilliamRUpperLevel;
                         }
-                        if (wR.Parameters[constants.LowerLevel] != null)
+                        if (wR.Parameter[constants.LowerLevel] != null)
                         {
-                            txtLowerLevel.Text = Convert.ToString(wR.Parameters[constants.LowerLevel]);
+                            txtLowerLevel.Text = Convert.ToString(wR.Parameter[constants.LowerLevel]);
                         }
                         else
                         {
                             txtLowerLevel.Text = constants.WilliamRLowerLevel;
                         }
-                        if (wR.Parameters[constants.MiddleLevel] != null)
+                        if (wR.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(wR.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(wR.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
                             txtMiddleLevel.Text = constants.WilliamRMiddleLevel;
                         }
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameters[constants.ShowUpperLine]));
-                        if (wR.Parameters[constants.ShowLowerLine] != null)
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameter[constants.ShowUpperLine]));
+                        if (wR.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (wR.Parameters[constants.ShowMiddleLine] != null)
+                        if (wR.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (wR.Parameters[constants.ShowZeroLine] != null)
+                        if (wR.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(wR.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
@@ -1664,71 +1664,71 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         break;
                     case WinFormChartConstant.GraphType.UltimateOscillator:
-                        IStudy UltOs = (IStudy)currentGraph.Study;
+                        IStudy UltOs = (IStudy)currentGraph.Param;
                         chkUo.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        txtAvgPeriod1UO.Text = Convert.ToString(UltOs.Parameters[constants.FirstPeriod]);
-                        tmdAvgPeriod2UO.Text = Convert.ToString(UltOs.Parameters[constants.UoMiddlePeriod]);
-                        tmdAvgPeriod3UO.Text = Convert.ToString(UltOs.Parameters[constants.SecondPeriod]);
+                        txtAvgPeriod1UO.Text = Convert.ToString(UltOs.Parameter[constants.FirstPeriod]);
+                        tmdAvgPeriod2UO.Text = Convert.ToString(UltOs.Parameter[constants.UoMiddlePeriod]);
+                        tmdAvgPeriod3UO.Text = Convert.ToString(UltOs.Parameter[constants.SecondPeriod]);
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.StochRSI:
-                        IStudy stochRsi = (IStudy)currentGraph.Study;
+                        IStudy stochRsi = (IStudy)currentGraph.Param;
                         chkStochRSI.Visible = true;
                         grPannelAverageType.Visible = false;
                         tabParameters.Enabled = true;
                         ShowLevelControls(true, true);
                         TabControlShowTab(true, false, false, false);
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        mtxtStochRsiAvgPeriod.Text = Convert.ToString(stochRsi.Parameters[constants.Period]);
-                        if (stochRsi.Parameters[constants.UpperLevel] != null)
+                        mtxtStochRsiAvgPeriod.Text = Convert.ToString(stochRsi.Parameter[constants.Period]);
+                        if (stochRsi.Parameter[constants.UpperLevel] != null)
                         {
-                            txtUpperLevel.Text = Convert.ToString(stochRsi.Parameters[constants.UpperLevel]);
+                            txtUpperLevel.Text = Convert.ToString(stochRsi.Parameter[constants.UpperLevel]);
                         }
                         else
                         {
                             txtUpperLevel.Text = constants.StochRsiUpperLevel;
                         }
-                        if (stochRsi.Parameters[constants.LowerLevel] != null)
+                        if (stochRsi.Parameter[constants.LowerLevel] != null)
                         {
-                            txtLowerLevel.Text = Convert.ToString(stochRsi.Parameters[constants.LowerLevel]);
+                            txtLowerLevel.Text = Convert.ToString(stochRsi.Parameter[constants.LowerLevel]);
                         }
                         else
                         {
                             txtLowerLevel.Text = constants.StochRsiLowerLevel;
                         }
-                        if (stochRsi.Parameters[constants.MiddleLevel] != null)
+                        if (stochRsi.Parameter[constants.MiddleLevel] != null)
                         {
-                            txtMiddleLevel.Text = Convert.ToString(stochRsi.Parameters[constants.MiddleLevel]);
+                            txtMiddleLevel.Text = Convert.ToString(stochRsi.Parameter[constants.MiddleLevel]);
                         }
                         else
                         {
                             txtMiddleLevel.Text = constants.StochRsiMiddleLevel;
                         }
-                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameters[constants.ShowUpperLine]));
-                        if (stochRsi.Parameters[constants.ShowLowerLine] != null)
+                        chkUpperLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameter[constants.ShowUpperLine]));
+                        if (stochRsi.Parameter[constants.ShowLowerLine] != null)
                         {
-                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameters[constants.ShowLowerLine]));
+                            chkLowerLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameter[constants.ShowLowerLine]));
                         }
                         else
                         {
                             chkLowerLevel.Checked = true;
                         }
-                        if (stochRsi.Parameters[constants.ShowMiddleLine] != null)
+                        if (stochRsi.Parameter[constants.ShowMiddleLine] != null)
                         {
-                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameters[constants.ShowMiddleLine]));
+                            chkMiddleLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameter[constants.ShowMiddleLine]));
                         }
                         else
                         {
                             chkMiddleLevel.Checked = true;
                         }
-                        if (stochRsi.Parameters[constants.ShowZeroLine] != null)
+                        if (stochRsi.Parameter[constants.ShowZeroLine] != null)
                         {
-                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameters[constants.ShowZeroLine]));
+                            chkZeroLevel.Checked = Convert.ToBoolean(Convert.ToString(stochRsi.Parameter[constants.ShowZeroLine]));
                         }
                         else
                         {
@@ -1736,7 +1736,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         break;
                     case WinFormChartConstant.GraphType.DonchianChannel:
-                        IStudy dc = (IStudy)currentGraph.Study;
+                        IStudy dc = (IStudy)currentGraph.Param;
                         chkDonchichian.Visible = true;
                         grDonchian.Visible = true;
                         tabParameters.Enabled = true;
@@ -1747,7 +1747,7 @@ namespace Pelralix.TradeTiger.Chart
                         ShowLevelControls(false, false);
                         tabAlerts.Enabled = false;
                         chkOwnScaling.Checked = currentGraph.IsPanel;
-                        txtAvgPeriodDC.Text = Convert.ToString(dc.Parameters[constants.Period]);
+                        txtAvgPeriodDC.Text = Convert.ToString(dc.Parameter[constants.Period]);
                         ShowStudyFrame(constants.DonchianFrame, (PivotStudy)null, (Ichimoku)null, (PEBand)null, dc);
                         grPannelAverageType.Visible = false;
                         grUpperLimit.Visible = false;
@@ -1763,7 +1763,7 @@ namespace Pelralix.TradeTiger.Chart
                         chkShowTable.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.VWAP:
-                        IStudy vwapStudy = (IStudy)currentGraph.Study;
+                        IStudy vwapStudy = (IStudy)currentGraph.Param;
                         chkVwap.Visible = true;
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = false;
@@ -1775,7 +1775,7 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.VWAPTraditional:
-                        IStudy vwapTraditionalStudy = (IStudy)currentGraph.Study;
+                        IStudy vwapTraditionalStudy = (IStudy)currentGraph.Param;
                         chkVwapTraditional.Visible = true;
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = false;
@@ -1787,12 +1787,12 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, false, false, false);
                         break;
                     case WinFormChartConstant.GraphType.KeltnerChannel:
-                        IStudy keltnerStudy = (IStudy)currentGraph.Study;
+                        IStudy keltnerStudy = (IStudy)currentGraph.Param;
                         chkKeltner.Visible = true;
                         // A cast with (string) returns null for a missing key, which then falls
                         // into the ATR branch. A stored non-string value throws. Fixed bands show
                         // only the multiplier, disable alerts, and switch to the first tab.
-                        if ((string)keltnerStudy.Parameters[constants.KeltnerBandType] == constants.Fixed)
+                        if ((string)keltnerStudy.Parameter[constants.KeltnerBandType] == constants.Fixed)
                         {
                             rbKeltnerFixed.Checked = true;
                             pnlKeltnerMultiplier.Visible = true;
@@ -1809,13 +1809,13 @@ namespace Pelralix.TradeTiger.Chart
                             tabAlerts.Enabled = true;
                         }
                         grKeltner.Visible = true;
-                        txtKeltnerPeriod.Text = Convert.ToString(keltnerStudy.Parameters[constants.Period]);
-                        averageType = Convert.ToString(keltnerStudy.Parameters[constants.MovingAverageType]);
+                        txtKeltnerPeriod.Text = Convert.ToString(keltnerStudy.Parameter[constants.Period]);
+                        averageType = Convert.ToString(keltnerStudy.Parameter[constants.MovingAverageType]);
                         cmbKeltnerAvgType.Text = GetAverageTypeText(averageType);
                         cmbKeltnerAvgType.Refresh();
-                        cmbInput.Text = Convert.ToString(keltnerStudy.Parameters[constants.Input]);
-                        txtKeltnerMultiplier.Text = Convert.ToString(keltnerStudy.Parameters[constants.Factor]);
-                        txtKeltnerAtrPeriod.Text = Convert.ToString(keltnerStudy.Parameters[constants.KeltnerAtrPeriod]);
+                        cmbInput.Text = Convert.ToString(keltnerStudy.Parameter[constants.Input]);
+                        txtKeltnerMultiplier.Text = Convert.ToString(keltnerStudy.Parameter[constants.Factor]);
+                        txtKeltnerAtrPeriod.Text = Convert.ToString(keltnerStudy.Parameter[constants.KeltnerAtrPeriod]);
                         tabParameters.Enabled = true;
                         grPannelAverageType.Visible = false;
                         grUpperLimit.Visible = false;
@@ -1824,26 +1824,26 @@ namespace Pelralix.TradeTiger.Chart
                         TabControlShowTab(true, true, true, false);
                         break;
                     case WinFormChartConstant.GraphType.RohitMomentum:
-                        IStudy momentumStudy = (IStudy)currentGraph.Study;
-                        txtMomentumPeriod1.Text = Convert.ToString(momentumStudy.Parameters[constants.MomentumShortPeriod]);
-                        txtMomentumPeriod2.Text = Convert.ToString(momentumStudy.Parameters[constants.MomentumLongPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(momentumStudy.Parameters[constants.Input]);
+                        IStudy momentumStudy = (IStudy)currentGraph.Param;
+                        txtMomentumPeriod1.Text = Convert.ToString(momentumStudy.Parameter[constants.MomentumShortPeriod]);
+                        txtMomentumPeriod2.Text = Convert.ToString(momentumStudy.Parameter[constants.MomentumLongPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(momentumStudy.Parameter[constants.Input]);
                         grMomentum.Visible = true;
                         grPannelAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.RohitShortMomentum:
-                        IStudy shortMomentumStudy = (IStudy)currentGraph.Study;
-                        txtShortMomentumPeriod1.Text = Convert.ToString(shortMomentumStudy.Parameters[constants.MomentumShortPeriod]);
-                        txtShortMomentumPeriod2.Text = Convert.ToString(shortMomentumStudy.Parameters[constants.MomentumLongPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(shortMomentumStudy.Parameters[constants.Input]);
+                        IStudy shortMomentumStudy = (IStudy)currentGraph.Param;
+                        txtShortMomentumPeriod1.Text = Convert.ToString(shortMomentumStudy.Parameter[constants.MomentumShortPeriod]);
+                        txtShortMomentumPeriod2.Text = Convert.ToString(shortMomentumStudy.Parameter[constants.MomentumLongPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(shortMomentumStudy.Parameter[constants.Input]);
                         grShortMomentum.Visible = true;
                         grPannelAverageType.Visible = false;
                         break;
                     case WinFormChartConstant.GraphType.RohitLongMomentum:
-                        IStudy longMomentumStudy = (IStudy)currentGraph.Study;
-                        txtLongMomentumPeriod1.Text = Convert.ToString(longMomentumStudy.Parameters[constants.MomentumShortPeriod]);
-                        txtLongMomentumPeriod2.Text = Convert.ToString(longMomentumStudy.Parameters[constants.MomentumLongPeriod]);
-                        cmbInput.SelectedItem = Convert.ToString(longMomentumStudy.Parameters[constants.Input]);
+                        IStudy longMomentumStudy = (IStudy)currentGraph.Param;
+                        txtLongMomentumPeriod1.Text = Convert.ToString(longMomentumStudy.Parameter[constants.MomentumShortPeriod]);
+                        txtLongMomentumPeriod2.Text = Convert.ToString(longMomentumStudy.Parameter[constants.MomentumLongPeriod]);
+                        cmbInput.SelectedItem = Convert.ToString(longMomentumStudy.Parameter[constants.Input]);
                         grPannelAverageType.Visible = false;
                         grLongMomentum.Visible = true;
                         break;
@@ -1872,7 +1872,7 @@ namespace Pelralix.TradeTiger.Chart
                         OISupportResistance ruleOSR;
                         if (oiDesigner != null)
                         {
-                            ruleOSR = oiDesigner.Study as OISupportResistance;
+                            ruleOSR = oiDesigner.Param as OISupportResistance;
                             if (ruleOSR != null)
                             {
                                 btCall1Color.BackColor = ruleOSR.Call1.LineColor;
@@ -1928,7 +1928,7 @@ namespace Pelralix.TradeTiger.Chart
                         TrendingOI objTrendingOi;
                         if (designer != null)
                         {
-                            objTrendingOi = designer.Study as TrendingOI;
+                            objTrendingOi = designer.Param as TrendingOI;
                             if (objTrendingOi != null)
                             {
                                 btCallLineColor.BackColor = objTrendingOi.TotalCallLine.LineColor;

@@ -281,12 +281,12 @@ namespace Pelralix.TradeTiger.Chart
 					if (strategyList.Count > 0) {
 						if (string.Compare(this.Text, "Add Study") == 0) {
 							foreach (GraphDesigner graph in strategyList) {
-								IStudy withBlock = (IStudy)graph.Study;
-								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameters["Type"])) {
-									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameters["Name"])) {
+								IStudy withBlock = (IStudy)graph.Param;
+								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameter["Type"])) {
+									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameter["Name"])) {
 										// Returning here skips the study-count checks further
 										// down.
-										var result = MessageBoxBase.Show("You cannot give 2 drawings with the same name " + Convert.ToString(withBlock.Parameters["Name"]) + ". Please change the name.", Application.ProductName);
+										var result = MessageBoxBase.Show("You cannot give 2 drawings with the same name " + Convert.ToString(withBlock.Parameter["Name"]) + ". Please change the name.", Application.ProductName);
 										return false;
 									}
 								}
@@ -303,11 +303,11 @@ namespace Pelralix.TradeTiger.Chart
 						// try block.
 						GraphDesigner currentGraph = m_objcase.graphInstContainer[key];
 						foreach (GraphDesigner graph in strategyList) {
-							IStudy withBlock = (IStudy)graph.Study;
+							IStudy withBlock = (IStudy)graph.Param;
 							if (!object.ReferenceEquals(currentGraph, graph)) {
-								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameters["Type"])) {
-									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameters["Name"])) {
-										var result = MessageBoxBase.Show("You cannot give 2 drawings with the same name " + Convert.ToString(withBlock.Parameters["Name"]) + ". Please change the name.", Application.ProductName);
+								if (txtStrategyType.Text == Convert.ToString(withBlock.Parameter["Type"])) {
+									if (txtStrategyName.Text == Convert.ToString(withBlock.Parameter["Name"])) {
+										var result = MessageBoxBase.Show("You cannot give 2 drawings with the same name " + Convert.ToString(withBlock.Parameter["Name"]) + ". Please change the name.", Application.ProductName);
 										return false;
 									}
 								}
