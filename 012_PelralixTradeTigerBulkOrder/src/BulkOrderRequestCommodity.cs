@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.BulkOrder
 {
-    public class BulkOrderRequestCommodity : ICloneable
+    public partial class BulkOrderRequestCommodity : ICloneable
     {
         #region class members
 

@@ -17,6 +17,9 @@ namespace Pelralix.TradeTiger.Global
 
 		public List<BulkorderItemComm> Orders;
 
+		/// <summary>The series of the one order an API split basket carries (056 TTAPIBulkOrder); not in ToString.</summary>
+		public string Series { get; set; }
+
 		public BulkOrderRequestCommodity()
 		{
 			// Only six keys are seeded; MsgrSeperator and MsgrData have no key until set, so

@@ -7,6 +7,9 @@ namespace Pelralix.TradeTiger.Global
 {
    public class BulkorderItemComm
     {
+       /// <summary>The order's series, copied onto the basket an API push splits off (056 TTAPIBulkOrder); not in ToString.</summary>
+       public string Series { get; set; }
+
        public BulkorderItemComm()
        {
           

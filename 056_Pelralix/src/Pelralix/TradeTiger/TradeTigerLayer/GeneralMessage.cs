@@ -19,6 +19,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         #region Accessors
 
+        /// <summary>The kind and addressee of a notice (056 TTAPIBulkOrder's cancel notice); not in StructToByte.</summary>
+        public string MessageType { get; set; }
+        public string MessageToType { get; set; }
+
         public GeneralMessage()
         {
             // The message text is a fixed 250-byte field. The setter pads with NULs to this width,

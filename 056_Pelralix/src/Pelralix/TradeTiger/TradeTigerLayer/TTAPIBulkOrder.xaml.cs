@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             // Each split order is recorded under its own number before sending.
                             // TryAdd keeps the existing entry if that number is already recorded.
                             Constants.pushedOrdersComm.TryAdd(cmdty.Header.OrderNo, cmdty.Orders);
-                            TTServer.Reference.Send(this, Constants.Server.Algo, cmdty.ToString());
+                            TTServer.Reference.OnServerDisconnected(this, Constants.Server.Algo, cmdty.ToString());
                         }
 
                         tmpCmty = null;
@@ -155,14 +155,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // returns. If Send throws, the basket stays queued.
                     Constants.pushedOrdersComm.TryAdd(BulkOrderQueue.First().Header.OrderNo, BulkOrderQueue.First().Orders);
                     BulkOrderQueue.First().tag = "Y";
-                    BulkOrderQueue.First().UserId = Convert.ToString(Constants.UserId);
-                    BulkOrderQueue.First().OrderTime = Constants.ExchangeTime.ToString("HH:mm:ss");
+                    BulkOrderQueue.First().ChannelUser = Convert.ToString(Constants.UserId);
+                    BulkOrderQueue.First().DateTime = Constants.ExchangeTime.ToString("HH:mm:ss");
 
-                    if (Constants.allowChange == Constants.UserType.B2CUser)
+                    if (UserInfo.UserType == Constants.UserType.B2CUser)
                     {
                         BulkOrderQueue.First().Segment = Constants.SegmentStatus.CashSegmentStatus.ToString();
                     }
-                    else if (Constants.allowChange == Constants.UserType.SemiB2CUser)
+                    else if (UserInfo.UserType == Constants.UserType.SemiB2CUser)
                     {
                         BulkOrderQueue.First().Segment = Constants.SegmentStatus.CommSegmentStatus.ToString();
                     }
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
 
                     APILogger.Instance.Info("Pushing dequeued order to algo...");
-                    TTServer.Reference.Send(this, Constants.Server.Algo, BulkOrderQueue.First().ToString());
+                    TTServer.Reference.OnServerDisconnected(this, Constants.Server.Algo, BulkOrderQueue.First().ToString());
 
                     Pelralix.TradeTiger.BulkOrder.BulkOrderRequestCommodity tmpValue = BulkOrderQueue.Dequeue();
 
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         gm.Message = "Orders are clear as you have pressed cancel." + " Reference No: " + BulkOrderQueue.First().Header.OrderNo + ".";
                         // The notice goes to the first entry in ConnList. If ConnList is empty,
                         // FirstOrDefault yields null.
-                        TTServer.Reference.ki.Send(TTServer.Reference.ki.ConnList.FirstOrDefault().Value, gm.Serialize());
+                        TTServer.Reference.ServerListener.SendDataToID(TTServer.Reference.ServerListener.ConnList.FirstOrDefault().Key, gm.StructToByte());
 
                         APILogger.Instance.Info("Information:" + gm.Message);
 

@@ -399,20 +399,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     dynaHeader.IA_SrcPort = orderRequest.IA_Port;
                     dynaHeader.DataBodyHandle = orderRequest.Message;
 
-                    kj.Add(oReqHead.RequestID);
+                    AuthClients.Add(oReqHead.RequestID);
                     // Add throws if the same key is already present; the outer catch then logs it
                     // and the request is neither passed to listeners nor logged as sent.
                     QueryStatics.Reference.oReqId.Add(oReqHead.RequestID, response);
-                    km(this, Constants.Server.ORDER, dynaHeader.ToString());
+                    OnDataRequest(this, Constants.Server.ORDER, dynaHeader.ToString());
                     APILogManager.Logger.Log("Sending SubscriptionMessage from Server | " + orderRequest + "_" + dynaHeader.DataString + " | " + dynaHeader.HeaderString);
 
                     // Detail mode tracks the request with the data string; otherwise the
                     // serialized request object is tracked.
-                    if (APITracker.Reference.IsReport && APITracker.Reference != null)
-                        if (APITracker.Reference.IsDetail)
-                            APITracker.Reference.AddDataInAllAPITracker(orderRequest + "_" + dynaHeader.DataString);
+                    if (APISettings.Reference.IsReport && APITracker.Reference != null)
+                        if (APISettings.Reference.IsDetail)
+                            APITracker.Reference.SentData(orderRequest + "_" + dynaHeader.DataString);
                         else
-                            APITracker.Reference.AddDataInAllAPITracker(GlobalUtils.Serialize(orderRequest));
+                            APITracker.Reference.SentData(GlobalUtils.Serialize(orderRequest));
                 }
                 else
                 {
@@ -441,19 +441,19 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             try
             {
-                if (kz.ContainsKey(messageType))
+                if (ReqContractTimeDict.ContainsKey(messageType))
                 {
                     // DateTime.Now is local wall-clock time, so a clock set back makes the
                     // interval negative, which is under 10 and blocks the request until the clock
                     // passes the stored time plus 10 seconds.
-                    TimeSpan interval = DateTime.Now - kz[messageType];
+                    TimeSpan interval = DateTime.Now - ReqContractTimeDict[messageType];
                     if (interval.TotalSeconds < 10d)
                         return true;
                 }
 
                 // Overwrites any older time for this type, so only the most recent accepted
                 // request counts.
-                kz[messageType] = DateTime.Now;
+                ReqContractTimeDict[messageType] = DateTime.Now;
                 return false;
             }
             catch (Exception ex)

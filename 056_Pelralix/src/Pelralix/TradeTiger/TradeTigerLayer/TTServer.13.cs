@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // e[6] is the total record count the back end announced, and it is logged next
                     // to the count received so far.
                     logParts[5] = e[6];
-                    logger.Info(string.Concat(logParts));
+                    APILogger.Instance.Info(string.Concat(logParts));
                     // Throws FormatException if the type part is not numeric. The outer catch then
                     // logs it and the batch stays stored.
                     int mtype = Convert.ToInt32(reqOwner[1]);
@@ -219,26 +219,26 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                                                 // Sends to the first entry of the connection list.
                                                 // If the list is empty, FirstOrDefault gives key 0.
-                                                KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                                socketListener.Send(connection.Key, reportBuffer);
+                                                KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                                ServerListener.SendDataToID(connection.Key, reportBuffer);
 
-                                                APILogger.Instance.Info(Strings.Get(32557) + parentObj.ToSimpleString());
+                                                APILogger.Instance.Info(Strings.Get(32557) + parentObj.GetStructInfo());
                                                 // Tracking happens only when a tracker exists, has
                                                 // settings, and has report tracking enabled.
                                                 // IsSimple chooses the short form.
                                                 if (APITracker.Reference != null)
                                                 {
-                                                    if (APITracker.Settings != null)
+                                                    if (APISettings.Reference != null)
                                                     {
-                                                        if (APITracker.Settings.IsReport)
+                                                        if (APISettings.Reference.IsReport)
                                                         {
-                                                            if (APITracker.Settings.IsSimple)
+                                                            if (APISettings.Reference.IsSimple)
                                                             {
-                                                                APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                                APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                             }
                                                             else
                                                             {
-                                                                APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                                APITracker.Reference.ReceivedData(parentObj.ToString());
                                                             }
                                                         }
                                                     }
@@ -346,23 +346,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                 //Sending Response
                                                 byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                                KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                                socketListener.Send(connection.Key, reportBuffer);
+                                                KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                                ServerListener.SendDataToID(connection.Key, reportBuffer);
 
-                                                APILogger.Instance.Info(Strings.Get(32953) + parentObj.ToSimpleString());
+                                                APILogger.Instance.Info(Strings.Get(32953) + parentObj.GetStructInfo());
                                                 if (APITracker.Reference != null)
                                                 {
-                                                    if (APITracker.Settings != null)
+                                                    if (APISettings.Reference != null)
                                                     {
-                                                        if (APITracker.Settings.IsReport)
+                                                        if (APISettings.Reference.IsReport)
                                                         {
-                                                            if (APITracker.Settings.IsSimple)
+                                                            if (APISettings.Reference.IsSimple)
                                                             {
-                                                                APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                                APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                             }
                                                             else
                                                             {
-                                                                APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                                APITracker.Reference.ReceivedData(parentObj.ToString());
                                                             }
                                                         }
                                                     }
@@ -465,22 +465,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
-                                            APILogger.Instance.Info(Strings.Get(33276) + parentObj.ToSimpleString());
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
+                                            APILogger.Instance.Info(Strings.Get(33276) + parentObj.GetStructInfo());
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }
@@ -611,24 +611,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
 
-                                            APILogger.Instance.Info(Strings.Get(33550) + parentObj.ToSimpleString());
+                                            APILogger.Instance.Info(Strings.Get(33550) + parentObj.GetStructInfo());
 
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }
@@ -752,22 +752,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
-                                            APILogger.Instance.Info(Strings.Get(34092) + parentObj.ToSimpleString());
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
+                                            APILogger.Instance.Info(Strings.Get(34092) + parentObj.GetStructInfo());
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }
@@ -856,24 +856,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
 
-                                            APILogger.Instance.Info(Strings.Get(34489) + parentObj.ToSimpleString());
+                                            APILogger.Instance.Info(Strings.Get(34489) + parentObj.GetStructInfo());
 
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }
@@ -967,24 +967,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
 
-                                            APILogger.Instance.Info(Strings.Get(35110) + parentObj.ToSimpleString());
+                                            APILogger.Instance.Info(Strings.Get(35110) + parentObj.GetStructInfo());
 
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }
@@ -1156,23 +1156,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
 
-                                            APILogger.Instance.Info(strOB + parentObj.ToSimpleString());
+                                            APILogger.Instance.Info(strOB + parentObj.GetStructInfo());
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }
@@ -1333,23 +1333,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
-                                            APILogger.Instance.Info(strOB + parentObj.ToSimpleString());
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
+                                            APILogger.Instance.Info(strOB + parentObj.GetStructInfo());
 
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }
@@ -1475,23 +1475,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
 
-                                            APILogger.Instance.Info(Strings.Get(37643) + parentObj.ToSimpleString());
+                                            APILogger.Instance.Info(Strings.Get(37643) + parentObj.GetStructInfo());
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }
@@ -1597,23 +1597,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
 
-                                            APILogger.Instance.Info(Strings.Get(37859) + parentObj.ToSimpleString());
+                                            APILogger.Instance.Info(Strings.Get(37859) + parentObj.GetStructInfo());
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }
@@ -1741,24 +1741,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                             //Sending Response
                                             byte[] reportBuffer = ReportSerializer.Serialize(parentObj);
 
-                                            KeyValuePair<int, StateObject> connection = socketListener.ConnList.FirstOrDefault();
-                                            socketListener.Send(connection.Key, reportBuffer);
+                                            KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
+                                            ServerListener.SendDataToID(connection.Key, reportBuffer);
 
-                                            APILogger.Instance.Info(Strings.Get(38027) + parentObj.ToSimpleString());
+                                            APILogger.Instance.Info(Strings.Get(38027) + parentObj.GetStructInfo());
 
                                             if (APITracker.Reference != null)
                                             {
-                                                if (APITracker.Settings != null)
+                                                if (APISettings.Reference != null)
                                                 {
-                                                    if (APITracker.Settings.IsReport)
+                                                    if (APISettings.Reference.IsReport)
                                                     {
-                                                        if (APITracker.Settings.IsSimple)
+                                                        if (APISettings.Reference.IsSimple)
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToSimpleString());
+                                                            APITracker.Reference.ReceivedData(parentObj.GetStructInfo());
                                                         }
                                                         else
                                                         {
-                                                            APITracker.Reference.AddToTrackerLog(parentObj.ToString());
+                                                            APITracker.Reference.ReceivedData(parentObj.ToString());
                                                         }
                                                     }
                                                 }

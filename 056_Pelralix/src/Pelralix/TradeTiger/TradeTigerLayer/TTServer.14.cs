@@ -13,16 +13,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
     public partial class TTServer
     {
         /// <summary>
-        /// Only removes the port's entry from kz when one is present; a port with no entry is left
+        /// Only removes the port's entry from ReqContractTimeDict when one is present; a port with no entry is left
         /// alone.
         /// </summary>
         private void CheckAndStartPortTimer(short portNo)
         {
             try
             {
-                if (this.kz.ContainsKey(portNo))
+                if (this.ReqContractTimeDict.ContainsKey(portNo))
                 {
-                    this.kz.Remove(portNo);
+                    this.ReqContractTimeDict.Remove(portNo);
                 }
             }
             catch (Exception)
@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             try
             {
-                this.kf.Remove(portStrNoWithDirection);
+                this.prepaidClients.Remove(portStrNoWithDirection);
             }
             catch (Exception Ex)
             {
@@ -157,24 +157,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     // Every outgoing message in this class goes only to the first entry of
                     // ConnList; any other connections never receive it.
-                    this.ki.Send(this.ki.ConnList.FirstOrDefault().Value, tickResponse.Serialize());
-                    LogTradeTigerCommunication.Reference.LogWithNoLock("Feed Response as -> " + tickResponse.SerializeToString());
+                    this.ServerListener.SendDataToID(this.ServerListener.ConnList.FirstOrDefault().Key, tickResponse.StructToByte());
+                    APILogger.Instance.Info("Feed Response as -> " + tickResponse.GetStructInfo());
                     // Extra tracking log only for a current API user who has IsFeed set. IsSimple
                     // picks the serialized string form over ToString.
                     if (APITracker.Reference != null)
-                        if (APITracker.CurrentAPIUser != null)
-                            if (APITracker.CurrentAPIUser.IsFeed)
+                        if (APISettings.Reference != null)
+                            if (APISettings.Reference.IsFeed)
                             {
-                                if (APITracker.CurrentAPIUser.IsSimple)
-                                    APITracker.Reference.LogWithNoLock(tickResponse.SerializeToString());
+                                if (APISettings.Reference.IsSimple)
+                                    APITracker.Reference.SentData(tickResponse.GetStructInfo());
                                 else
-                                    APITracker.Reference.LogWithNoLock(tickResponse.ToString());
+                                    APITracker.Reference.SentData(tickResponse.ToString());
                             }
                 }
             }
             catch(Exception Ex)
             {
-                TTErrorLogging.Reference.LogWithNoLock(Ex.ToString());
+                APILogger.Instance.Error(Ex.ToString());
             }
         }
 
@@ -214,23 +214,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     // A bad entry is logged and skipped, and the remaining entries are still
                     // processed.
-                    TTErrorLogging.Reference.LogWithNoLock(ex.ToString());
+                    APILogger.Instance.Error(ex.ToString());
                 }
             }
 
             if (exchangeTokenSplittedByHyphen.Count() > 0)
             {
                 var tokenDetails = new StringBuilder();
-                LogTradeTigerCommunication.Reference.LogWithNoLock("Feed response as : Feeds sent to ther client  as already subscribed token request - " + request.SerializeToString());
+                APILogger.Instance.Info("Feed response as : Feeds sent to ther client  as already subscribed token request - " + request.GetStructInfo());
 
                 if ((APITracker.Reference != null))
-                    if (APITracker.CurrentAPIUser != null)
-                        if (APITracker.CurrentAPIUser.IsFeed)
+                    if (APISettings.Reference != null)
+                        if (APISettings.Reference.IsFeed)
                         {
-                            if (APITracker.CurrentAPIUser.IsSimple)
-                                APITracker.Reference.LogWithNoLock(request.SerializeToString());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.SentData(request.GetStructInfo());
                             else
-                                APITracker.Reference.LogWithNoLock(request.ToString());
+                                APITracker.Reference.SentData(request.ToString());
                         }
 
                 // Handlers get false for canUnsubscribe here. RemoveUnInterestedRequest passes
@@ -250,17 +250,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // "sendfeed,push-12345-AB-678-CD".
                 string message = string.Format("{1},push{0}", tokenDetails.ToString(), "sendfeed");
                 generalMessage.StrMessage = message;
-                this.ki.Send(this.ki.ConnList.FirstOrDefault().Value, generalMessage.Serialize());
-                LogTradeTigerCommunication.Reference.LogWithNoLock(message);
+                this.ServerListener.SendDataToID(this.ServerListener.ConnList.FirstOrDefault().Key, generalMessage.StructToByte());
+                APILogger.Instance.Info(message);
 
                 if (APITracker.Reference != null)
-                    if (APITracker.CurrentAPIUser != null)
-                        if (APITracker.CurrentAPIUser.IsGeneral)
+                    if (APISettings.Reference != null)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.CurrentAPIUser.IsSimple)
-                                APITracker.Reference.LogWithNoLock(generalMessage.SerializeToString());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.SentData(generalMessage.GetStructInfo());
                             else
-                                APITracker.Reference.LogWithNoLock(generalMessage.ToString());
+                                APITracker.Reference.SentData(generalMessage.ToString());
                         }
             }
 
@@ -274,16 +274,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Same layout as the sendfeed notice, for example "waitfeed,push-12345-AB".
                 string message = string.Format("{1},push{0}", tokenDetails.ToString(), "waitfeed");
                 generalMessage.StrMessage = message;
-                this.ki.Send(this.ki.ConnList.FirstOrDefault().Value, generalMessage.Serialize());
-                LogTradeTigerCommunication.Reference.LogWithNoLock(message);
+                this.ServerListener.SendDataToID(this.ServerListener.ConnList.FirstOrDefault().Key, generalMessage.StructToByte());
+                APILogger.Instance.Info(message);
                 if (APITracker.Reference != null)
-                    if (APITracker.CurrentAPIUser != null)
-                        if (APITracker.CurrentAPIUser.IsGeneral)
+                    if (APISettings.Reference != null)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.CurrentAPIUser.IsSimple)
-                                APITracker.Reference.LogWithNoLock(generalMessage.SerializeToString());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.SentData(generalMessage.GetStructInfo());
                             else
-                                APITracker.Reference.LogWithNoLock(generalMessage.ToString());
+                                APITracker.Reference.SentData(generalMessage.ToString());
                         }
             }
         }
@@ -291,15 +291,15 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         private void RemoveUnInterestedRequest(byte[] data)
         {
             var request = TickRequest.Deserialize(data);
-            LogTradeTigerCommunication.Reference.LogWithNoLock("Feed request received as -> " + request.SerializeToString());
+            APILogger.Instance.Info("Feed request received as -> " + request.GetStructInfo());
             if (APITracker.Reference != null)
-                if (APITracker.CurrentAPIUser != null)
-                    if (APITracker.CurrentAPIUser.IsFeed)
+                if (APISettings.Reference != null)
+                    if (APISettings.Reference.IsFeed)
                     {
-                        if (APITracker.CurrentAPIUser.IsSimple)
-                            APITracker.Reference.LogWithNoLock(request.SerializeToString());
+                        if (APISettings.Reference.IsSimple)
+                            APITracker.Reference.SentData(request.GetStructInfo());
                         else
-                            APITracker.Reference.LogWithNoLock(request.ToString());
+                            APITracker.Reference.SentData(request.ToString());
                     }
             var exchangeTokenSplittedByHyphen = new List<MarketWatchItem>();
 
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 catch (Exception ex)
                 {
-                    TTErrorLogging.Reference.LogWithNoLock(ex.ToString());
+                    APILogger.Instance.Error(ex.ToString());
                 }
             }
 
@@ -344,17 +344,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             generalMessage.iMessageType = 99;
             generalMessage.Headerlength = 22;
             generalMessage.StrMessage = message;
-            this.ki.Send(this.ki.ConnList.FirstOrDefault().Value, generalMessage.Serialize());
-            LogTradeTigerCommunication.Reference.LogWithNoLock(message);
+            this.ServerListener.SendDataToID(this.ServerListener.ConnList.FirstOrDefault().Key, generalMessage.StructToByte());
+            APILogger.Instance.Info(message);
 
             if (APITracker.Reference != null)
-                if (APITracker.CurrentAPIUser != null)
-                    if (APITracker.CurrentAPIUser.IsGeneral)
+                if (APISettings.Reference != null)
+                    if (APISettings.Reference.IsGeneral)
                     {
-                        if (APITracker.CurrentAPIUser.IsSimple)
-                            APITracker.Reference.LogWithNoLock(generalMessage.SerializeToString());
+                        if (APISettings.Reference.IsSimple)
+                            APITracker.Reference.SentData(generalMessage.GetStructInfo());
                         else
-                            APITracker.Reference.LogWithNoLock(generalMessage.ToString());
+                            APITracker.Reference.SentData(generalMessage.ToString());
                     }
         }
         /// <summary>
@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                TTErrorLogging.Reference.LogWithNoLock(ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
             }
         }
         /// <summary>
@@ -444,40 +444,40 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     bidOrderMsg.bidCount = Convert.ToInt32(messageDetails[11]);
                     bidOrderMsg.offerQty = Convert.ToInt32(messageDetails[13]);
                     bidOrderMsg.offerCount = Convert.ToInt32(messageDetails[14]);
-                    this.ki.Send(this.ki.ConnList.FirstOrDefault().Value, bidOrderMsg.Serialize());
-                    LogTradeTigerCommunication.Reference.LogWithNoLock("Feed response as -> " + bidOrderMsg.SerializeToString());
+                    this.ServerListener.SendDataToID(this.ServerListener.ConnList.FirstOrDefault().Key, bidOrderMsg.StructToByte());
+                    APILogger.Instance.Info("Feed response as -> " + bidOrderMsg.GetStructInfo());
                     if (APITracker.Reference != null)
-                        if (APITracker.CurrentAPIUser != null)
-                            if (APITracker.CurrentAPIUser.IsFeed)
+                        if (APISettings.Reference != null)
+                            if (APISettings.Reference.IsFeed)
                             {
-                                if (APITracker.CurrentAPIUser.IsSimple)
-                                    APITracker.Reference.LogWithNoLock(bidOrderMsg.SerializeToString());
+                                if (APISettings.Reference.IsSimple)
+                                    APITracker.Reference.SentData(bidOrderMsg.GetStructInfo());
                                 else
-                                    APITracker.Reference.LogWithNoLock(bidOrderMsg.ToString());
+                                    APITracker.Reference.SentData(bidOrderMsg.ToString());
                             }
                 }
             }
             catch (Exception ex)
             {
-                TTErrorLogging.Reference.LogWithNoLock(ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
             }
         }
         private void EstablishTTAPIBulkOrderConnection()
         {
-            TTAPIBulkOrder.EstablishConfiguredBulkOrderProgressServerConnection(this.kx);
+            TTAPIBulkOrder.EstablishConfiguredBulkOrderProgressServerConnection(this.ttBulkPlace);
         }
         /// <summary>
-        /// Must run before the other bulk-order methods, since they all use kx set here.
+        /// Must run before the other bulk-order methods, since they all use ttBulkPlace set here.
         /// </summary>
         private void InitiateTTAPIBulkOrder()
         {
-            this.kx = TTAPIBulkOrder.Reference_TTAPIBulk;
+            this.ttBulkPlace = TTAPIBulkOrder.Reference_TTAPIBulk;
         }
         private void RegisterTTAPIBulkOrderEvents()
         {
-            TTDataBufferServices.ConfigTcpSocketEvent(this.kx);
+            TTDataBufferServices.ConfigTcpSocketEvent(this.ttBulkPlace);
             // The returned status is not checked, so a failed start is not reported here.
-            bool? nothing = TTDataBufferServices.StartAllDataBufferWorkerThread(this.kx);
+            bool? nothing = TTDataBufferServices.StartAllDataBufferWorkerThread(this.ttBulkPlace);
         }
     }
 }

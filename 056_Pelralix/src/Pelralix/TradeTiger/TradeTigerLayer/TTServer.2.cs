@@ -61,18 +61,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 objInd.SetIndexconstitu(strarrIndicesdata[decplaces + 13]);
                 objInd.SetIndiceValue(strarrIndicesdata[6]);
                 // The quote goes to the first connection in the list only.
-                ki._SendMessage(ki.ConnList.FirstOrDefault().Key, objInd.ToString());
-                APILogger.Instance.Info("SendIndicesResponse: " + objInd.ToSimpleString());
+                ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, objInd.StructToByte());
+                APILogger.Instance.Info("SendIndicesResponse: " + objInd.GetStructInfo());
                 if (APITracker.Reference != null)
                 {
-                    if (ConfigInfo.Reference != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (ConfigInfo.Reference.IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (ConfigInfo.Reference.IsSimple)
-                                APITracker.Reference.DisplayStatus(objInd.ToSimpleString());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.SentData(objInd.GetStructInfo());
                             else
-                                APITracker.Reference.DisplayStatus(objInd.ToString());
+                                APITracker.Reference.SentData(objInd.ToString());
                         }
                     }
                 }               
@@ -82,29 +82,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 APILogger.Instance.LogException(ex);
             }
         }
-        internal void OnServerDisconnected(object sender, Constants.Server e, string value)
-        {
-            if (km != null)
-            {
-                km(this, e, value);
-            }
-        }
 
         public void UpdateAPIAlgoList(Object aData)
         {
             try
             {
-                kl = null;
+                ConnectXClients = null;
                 // The allowed types come as text separated by '_'. For example, "A_B" gives the
                 // list [A, B].
                 string[] strallowedtype = aData.ToString().Split(new char[] { '_' });
                 // For a Trader, "ALL" as the first token grants the full list even if more tokens
-                // follow. For any server type other than Trader or APIDealer, kl stays null.
+                // follow. For any server type other than Trader or APIDealer, ConnectXClients stays null.
                 if (Constants.apiservertype == Constants.UserType.Trader)
                 {
                     if (strallowedtype[0].Trim().Equals("ALL") == true)
                     {
-                        kl = UserInfo.APIDLLCodeOrderList;
+                        ConnectXClients = UserInfo.APIDLLCodeOrderList;
                     }
                     else
                     {
@@ -113,8 +106,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         {
                             ordertype.Add(strallowedtype[i]);
                         }
-                        kl = UserInfo.APIDLLCodeOrderList;
-                        Utilities.ChangetheDictionary(kl, UserInfo.UserName, ordertype);
+                        ConnectXClients = UserInfo.APIDLLCodeOrderList;
+                        Utilities.ChangetheDictionary(ConnectXClients, UserInfo.UserName, ordertype);
                     }
 
                 }
@@ -122,16 +115,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     // For an APIDealer, "ALL" or NONE count only as a single token. "ALL_X" is
                     // treated as an ordinary list that happens to contain "ALL", and NONE alone
-                    // leaves kl null.
+                    // leaves ConnectXClients null.
                     if (strallowedtype.Length == 1 && (strallowedtype[0].Trim().Equals("ALL") || strallowedtype[0].Trim().Equals(Constants.NONE)))
                     {
                         if (strallowedtype[0].Trim().Equals("ALL") == true)
                         {
-                            kl = UserInfo.APIDLLCodeOrderList;
+                            ConnectXClients = UserInfo.APIDLLCodeOrderList;
                         }
                         else
                         {
-                            kl = null;
+                            ConnectXClients = null;
                         }
                     }
                     else
@@ -141,8 +134,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         {
                             ordertype.Add(strallowedtype[i]);
                         }
-                        kl = UserInfo.APIDLLCodeOrderList;
-                        Utilities.ChangetheDictionary(kl, UserInfo.UserName, ordertype);
+                        ConnectXClients = UserInfo.APIDLLCodeOrderList;
+                        Utilities.ChangetheDictionary(ConnectXClients, UserInfo.UserName, ordertype);
                     }
                 }
             }
@@ -156,7 +149,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             try
             {
-                kk = null;
+                SubBrkClients = null;
                 // This works the same as UpdateAPIAlgoList but splits on every character of
                 // Constants.OrderToken instead of '_'.
                 string[] struserrights = sdata.ToString().Split(Constants.OrderToken.ToCharArray());
@@ -165,7 +158,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     if (struserrights[0].Trim().Equals("ALL") == true)
                     {
-                        kk = UserInfo.APIDLLCodeOrderList;
+                        SubBrkClients = UserInfo.APIDLLCodeOrderList;
                     }
                     else
                     {
@@ -174,8 +167,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         {
                             Userrights.Add(struserrights[i]);
                         }
-                        kk = UserInfo.APIDLLCodeOrderList;
-                        Utilities.ChangetheDictionary(kk, UserInfo.UserName, Userrights);
+                        SubBrkClients = UserInfo.APIDLLCodeOrderList;
+                        Utilities.ChangetheDictionary(SubBrkClients, UserInfo.UserName, Userrights);
                     }
 
                 }
@@ -185,11 +178,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     {
                         if (struserrights[0].Trim().Equals("ALL") == true)
                         {
-                            kk = UserInfo.APIDLLCodeOrderList;
+                            SubBrkClients = UserInfo.APIDLLCodeOrderList;
                         }
                         else
                         {
-                            kk = null;
+                            SubBrkClients = null;
                         }
                     }
                     else
@@ -199,8 +192,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         {
                             Userrights.Add(struserrights[i]);
                         }
-                        kk = UserInfo.APIDLLCodeOrderList;
-                        Utilities.ChangetheDictionary(kk, UserInfo.UserName, Userrights);
+                        SubBrkClients = UserInfo.APIDLLCodeOrderList;
+                        Utilities.ChangetheDictionary(SubBrkClients, UserInfo.UserName, Userrights);
                     }
                 }
             }
@@ -239,11 +232,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public void StartListening()
         {
-            // _StartServer(true) is called only when ki is not already running, so repeated calls
+            // _StartServer(true) is called only when ServerListener is not already running, so repeated calls
             // do nothing.
-            if (ki.IsRunning == false)
+            if (ServerListener.Listening == false)
             {
-                ki._StartServer(true);
+                ServerListener.Listening = true;
             }
         }
         private void _socketlistener__OnOrderRaw(object obj, SocketDataInEventArgs e)
@@ -358,7 +351,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     req.SetResponseMessage(Constants.Successful);
                 }
             }
-            ki._SendMessage(reqID, req.ToString());
+            ServerListener.SendDataToID(reqID, req.StructToByte());
         }
         private void ProcessOrderType(int reqID, byte[] request)
         {
@@ -376,45 +369,46 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     dummylogin.SetMessageType((int)Constants.APIResponseMessage.RequestLogin);
                     // The reply goes to the first entry in the connection list, not to whichever
                     // socket sent the request.
-                    ki._SendMessage(ki.ConnList.FirstOrDefault().Key, dummylogin.ToString());//Pending Login
-                    APILogger.Instance.Info("ProcessOrderType : " + dummylogin.ToSimpleString());
+                    ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, dummylogin.StructToByte());//Pending Login
+                    APILogger.Instance.Info("ProcessOrderType : " + dummylogin.GetStructInfo());
                     if (APITracker.Reference != null)
                     {
-                        if (ConfigInfo.Reference != null)
+                        if (APISettings.Reference != null)
                         {
-                            if (ConfigInfo.Reference.IsGeneral)
+                            if (APISettings.Reference.IsGeneral)
                             {
-                                if (ConfigInfo.Reference.IsSimple)
-                                    APITracker.Reference.DisplayStatus("ProcessOrderType: " + (dummylogin != null ? dummylogin.ToString() : null));
+                                if (APISettings.Reference.IsSimple)
+                                    APITracker.Reference.SentData("ProcessOrderType: " + (dummylogin != null ? dummylogin.ToString() : null));
                                 else
-                                    APITracker.Reference.DisplayStatus("ProcessOrderType: " + (dummylogin != null ? dummylogin.ToString() : null));
+                                    APITracker.Reference.SentData("ProcessOrderType: " + (dummylogin != null ? dummylogin.ToString() : null));
                             }
                         }
                     }
                     return;
                 }
             }
-            // Ids 61-63 share the immediate-cancel handler, and 31-36 and 41-54 share the
-            // broadcast handler. Ids 24 and 25 differ only in the flag passed to
-            // ProcessMarketWatchRequest.
+            // The ids are APIConstants.TransCode's; each goes to the handler the build holds for
+            // it: 61-63 (charts) share the graph handler, and the reports 31-36 and 41-54 share the
+            // report request handler. Ids 24 and 25 differ only in the flag passed to
+            // MarketDepthRequest. The bracket orders 15 and 16 have no handler here.
             switch (reqID)
             {
                 case 1:
-                    processotherdetails(request);
+                    ProcessRequest(request);
                     break;
                 case 2:
-                    ProcessOrderRequest(request);
+                    ProcessLogOff(request);
                     break;
                 case 61:
                 case 62:
                 case 63:
-                    ProcessImmidiateCancelRequest(request);
+                    ProcessGraphRequest(request);
                     break;
                 case 24:
-                    ProcessMarketWatchRequest(request, true);
+                    MarketDepthRequest(request, true);
                     break;
                 case 25:
-                    ProcessMarketWatchRequest(request, false);
+                    MarketDepthRequest(request, false);
                     break;
                 case 31:
                 case 32:
@@ -436,28 +430,25 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 case 52:
                 case 53:
                 case 54:
-                    ProcessBroadCastRequest(request);
+                    OnRequestReceived(request);
                     break;
                 case 11:
-                    ProcessLtpData(request);
+                    POST_REPLY_MESSAGE(request);
                     break;
                 case 15:
-                    ProcessNetPosition(request);
-                    break;
                 case 16:
-                    ProcessPendingOrdersRequest(request);
                     break;
                 case 21:
-                    ProcessBOCOOrderRequest(request);
+                    C(request);
                     break;
                 case 22:
-                    ProcessOrderRequestBO(request);
+                    ReceivedTickRequest(request);
                     break;
                 case 23:
-                    ProcessReport(request);
+                    RemoveUnInterestedRequest(request);
                     break;
                 case 27:
-                    ProcessScripMasterRequest(request);
+                    IndiceRequest(request);
                     break;
             }
 
@@ -467,14 +458,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             try
             {
-                // kd is cleared before the server is stopped, and kk is reset even when the server
+                // kd is cleared before the server is stopped, and SubBrkClients is reset even when the server
                 // was not running.
                 kd = false;
-                if (ki.IsRunning)
+                if (ServerListener.Listening)
                 {
-                    ki._StartServer(false);
+                    ServerListener.Listening = false;
                 }
-                kk = null;
+                SubBrkClients = null;
             }
             catch (Exception ex)
             {
@@ -485,24 +476,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         #region SocketListnerEvents
         internal void _socketlistener__OnServerConnected(object sender, SocketConnectionEventArgs e)
         {
-            GeneralEvents.Reference.DisplayStatus(this, "_socketlistener__OnServerConnected :" + (e != null ? e.connetionID : 0).ToString());
+            GeneralEvents.Reference.DisplayStatus(this, "_socketlistener__OnServerConnected :" + (e != null ? e.ConnectionId : 0).ToString());
             if (sender.ToString().Equals(Constants.ListenerEventHandler))
             {
                 APILogger.Instance.Info("Listener Event Handler Caught");
             }
-            APILogger.Instance.Info("_socketlistener__OnServerConnected :" + (e != null ? e.connetionID : 0).ToString());
+            APILogger.Instance.Info("_socketlistener__OnServerConnected :" + (e != null ? e.ConnectionId : 0).ToString());
             // On a new connection, the feeds left over from the previous session are re-requested
             // first, and only then are their lists cleared. Reversing this order would drop those
             // subscriptions.
             kd = false;
-            if (kf.Count > 0)
+            if (prepaidClients.Count > 0)
             {
-                kf.Clear();
+                prepaidClients.Clear();
             }
             kr.Clear();
-            for (int i = 0; i < ko.Count; i++)
+            for (int i = 0; i < LstRepeatCount.Count; i++)
             {
-                string settostaleonsub = ko[i];
+                string settostaleonsub = LstRepeatCount[i];
                 MarketDepthRequest objMarketDepthRequest = new MarketDepthRequest();
                 // Each stored key is a two-character segment followed by the token, for example
                 // "AB123" splits into segment "AB" and token "123". A key shorter than two
@@ -525,17 +516,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ServerData(consolidatedMWatchItem, false, Constants.TTModules.APIServer);
             }
             FeedSubscribed.Clear();
-            ko.Clear();
-            kj.Clear();
+            LstRepeatCount.Clear();
+            AuthClients.Clear();
             kp = false;
             try
             {
-                if (kx != null)
+                if (ttBulkPlace != null)
                 {
-                    kx.calltoUpdateData();
+                    ttBulkPlace.calltoUpdateData();
                     // This is marshalled through the dispatcher because LooptoSenddata runs on
-                    // kx's UI thread.
-                    kx.Dispatcher.BeginInvoke(new ThreadStart(LooptoSenddata), new object[0]);
+                    // ttBulkPlace's UI thread.
+                    ttBulkPlace.Dispatcher.BeginInvoke(new ThreadStart(LooptoSenddata), new object[0]);
                 }
             }
             catch (Exception ex)
@@ -549,21 +540,21 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         private void _socketlistener__OnServerDisconnected(Object sender, SocketConnectionEventArgs e)
         {
-            GeneralEvents.Reference.DisplayStatus(this, "_socketlistener__OnServerDisconnected :" + e.connetionID.ToString());
-            APILogger.Instance.Info("_socketlistener__OnServerDisconnected :" + e.connetionID.ToString());
+            GeneralEvents.Reference.DisplayStatus(this, "_socketlistener__OnServerDisconnected :" + e.ConnectionId.ToString());
+            APILogger.Instance.Info("_socketlistener__OnServerDisconnected :" + e.ConnectionId.ToString());
             LoginResponse deferlogout = new LoginResponse();
             deferlogout.SetMessageType(0);
             // When more than one connection exists, the one that triggered this event is told it
             // is a multiple login. Its socket is then shut down and removed, and nothing else is
             // updated.
-            if (ki.ConnList.Count > 1)
+            if (ServerListener.ConnList.Count > 1)
             {
                 deferlogout.SetStatusCode(Constants.MultileLogin);
                 deferlogout.SetMessage(Constants.OrderRouterConErr);
-                ki._SendMessage(e.ClientID, deferlogout.ToString());
-                ki.ConnList[e.ClientID].workSocket.Shutdown(SocketShutdown.Both);
-                ki.ConnList[e.ClientID].workSocket.Disconnect(false);
-                bool removeStatus = ki.ConnList.Remove(e.ClientID);
+                ServerListener.SendDataToID(e.ConnectionId, deferlogout.StructToByte());
+                ServerListener.ConnList[e.ConnectionId].workSocket.Shutdown(SocketShutdown.Both);
+                ServerListener.ConnList[e.ConnectionId].workSocket.Disconnect(false);
+                bool removeStatus = ServerListener.ConnList.Remove(e.ConnectionId);
                 APILogger.Instance.Info(Constants.OrderRouterConErr);
                 return;
             }
@@ -572,7 +563,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             deferlogout.SetStatusCode(Constants.MultileLogin);
             deferlogout.SetMessage(Constants.DisConnectedErr);
             APILogger.Instance.Info(Constants.DisConnectedErr);
-            ki._SendMessage(e.ClientID, deferlogout.ToString());
+            ServerListener.SendDataToID(e.ConnectionId, deferlogout.StructToByte());
             APISettingsControl.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => APISettingsControl.Reference.refreshgrid()));
         }
         #endregion SocketListnerEvents

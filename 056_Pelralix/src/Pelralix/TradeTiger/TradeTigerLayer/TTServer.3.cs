@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 // Messages arriving with no connected client are dropped, not buffered.
-                if (ki.ConnList != null && ki.ConnList.Count > 0)
+                if (ServerListener.ConnList != null && ServerListener.ConnList.Count > 0)
                 {
                     OrderReportHeader header = OrderReportHeader.GetHeader(data);
                     // The value read here is treated as the transaction code everywhere below: it
@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // response reaches the client.
                     if (APIUtility.IsEqual(IsHeartBeatPing, ((int)Constants.TradeRequestTranCode.RCV_CODE_TRADE_RMS_LOGIN_ACK).ToString()) && !kd)
                     {
-                        logger.Info("0032:LoginFailed:Connection with the server is ");
+                        APILogger.Instance.Info("0032:LoginFailed:Connection with the server is ");
                         return;
                     }
                     else if (header.GetVersionNumber() == "99" && data.Length >= 9)
@@ -78,24 +78,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         response.SetMessage(data[9]);
                         // The reply always goes to the first entry of ConnList, so only one client
                         // receives it even when several are connected.
-                        KeyValuePair<int, StateObject> current = ki.ConnList.FirstOrDefault();
-                        ki.Send_Data(current.Value, response.GeneralNet());
-                        logger.Info("MSG:Login Response" + response.ToStringDescription());
+                        KeyValuePair<int, StateObject> current = ServerListener.ConnList.FirstOrDefault();
+                        ServerListener.SendDataToID(current.Key, response.StructToByte());
+                        APILogger.Instance.Info("MSG:Login Response" + response.GetStructInfo());
                         // The tracker records the reply only for general transactions. Simple mode
                         // logs the description form, and otherwise the full string is logged.
                         if (APITracker.Reference != null)
                         {
-                            if (Global.API.GetTransaction() != null)
+                            if (APISettings.Reference != null)
                             {
-                                if (Global.API.GetTransaction().IsGeneral)
+                                if (APISettings.Reference.IsGeneral)
                                 {
-                                    if (Global.API.GetTransaction().IsSimple)
+                                    if (APISettings.Reference.IsSimple)
                                     {
-                                        APITracker.Reference.Write(response.ToStringDescription());
+                                        APITracker.Reference.SentData(response.GetStructInfo());
                                     }
                                     else
                                     {
-                                        APITracker.Reference.Write(response.ToString());
+                                        APITracker.Reference.SentData(response.ToString());
                                     }
                                 }
                             }
@@ -143,22 +143,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                     rms_Response.SetMessage("Resource not available");
                                     // Like the login reply, this goes only to the first connection
                                     // in ConnList.
-                                    KeyValuePair<int, StateObject> current1 = ki.ConnList.FirstOrDefault();
-                                    ki.Send_Data(current1.Value, rms_Response.GeneralNet());
-                                    logger.Info("MSG:Login Response" + rms_Response.ToStringDescription());
+                                    KeyValuePair<int, StateObject> current1 = ServerListener.ConnList.FirstOrDefault();
+                                    ServerListener.SendDataToID(current1.Key, rms_Response.StructToByte());
+                                    APILogger.Instance.Info("MSG:Login Response" + rms_Response.GetStructInfo());
                                     if (APITracker.Reference != null)
                                     {
-                                        if (Global.API.GetTransaction() != null)
+                                        if (APISettings.Reference != null)
                                         {
-                                            if (Global.API.GetTransaction().IsGeneral)
+                                            if (APISettings.Reference.IsGeneral)
                                             {
-                                                if (Global.API.GetTransaction().IsSimple)
+                                                if (APISettings.Reference.IsSimple)
                                                 {
-                                                    APITracker.Reference.Write(rms_Response.ToStringDescription());
+                                                    APITracker.Reference.SentData(rms_Response.GetStructInfo());
                                                 }
                                                 else
                                                 {
-                                                    APITracker.Reference.Write(rms_Response.ToString());
+                                                    APITracker.Reference.SentData(rms_Response.ToString());
                                                 }
                                             }
                                         }
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                logger.Error(ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
             }
         }
         public void ProcessTradeTigerFeedServerData(Global.Constants.Server server, String[] data)
@@ -248,15 +248,15 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             try
             {
-                kg = ThreadUtility.Start(ProcessServerTradeData);
-                ThreadUtility.SetThreadName(kg, "TRADEPROCESSQUEUE");
-                ThreadUtility.MarkBackGroungThread(kg, true);
-                ThreadUtility.Resume(kg);
+                TradeMgmtProcesstrhr = ThreadUtility.Start(ProcessServerTradeData);
+                ThreadUtility.SetThreadName(TradeMgmtProcesstrhr, "TRADEPROCESSQUEUE");
+                ThreadUtility.MarkBackGroungThread(TradeMgmtProcesstrhr, true);
+                ThreadUtility.Resume(TradeMgmtProcesstrhr);
 
-                kh = ThreadUtility.Start(ProcessServerFeedData);
-                ThreadUtility.SetThreadName(kh, "FEEDPROCESSQUEUE");
-                ThreadUtility.MarkBackGroungThread(kh, true);
-                ThreadUtility.Resume(kh);
+                FeedMgmtProcesstrhr = ThreadUtility.Start(ProcessServerFeedData);
+                ThreadUtility.SetThreadName(FeedMgmtProcesstrhr, "FEEDPROCESSQUEUE");
+                ThreadUtility.MarkBackGroungThread(FeedMgmtProcesstrhr, true);
+                ThreadUtility.Resume(FeedMgmtProcesstrhr);
             }
             catch (Exception ex)
             {
@@ -274,10 +274,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             try
             {
-                if (kg != null)
-                    ThreadUtility.Stop(kg);
-                if (kh != null)
-                    ThreadUtility.Stop(kh);
+                if (TradeMgmtProcesstrhr != null)
+                    ThreadUtility.Stop(TradeMgmtProcesstrhr);
+                if (FeedMgmtProcesstrhr != null)
+                    ThreadUtility.Stop(FeedMgmtProcesstrhr);
             }
             catch (Exception ex)
             {
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         }
                         catch (Exception ex)
                         {
-                            logger.Error(ex);
+                            APILogger.Instance.LogException(ex);
                         }
                     }
                     response.SetCorporateActions(corporateActions);
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         }
                         catch (Exception ex)
                         {
-                            logger.Error(ex);
+                            APILogger.Instance.LogException(ex);
                         }
                     }
                     response.SetDataItems(dataItems);
@@ -396,22 +396,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             break;
                     }
                     // As with trade replies, only the first connection receives the chart data.
-                    KeyValuePair<int, StateObject> current = ki.ConnList.FirstOrDefault();
-                    ki.Send_Data(current.Value, response.GeneralNet());
-                    logger.Info("MSG:GraphResponse:" + response.ToStringDescription());
+                    KeyValuePair<int, StateObject> current = ServerListener.ConnList.FirstOrDefault();
+                    ServerListener.SendDataToID(current.Key, response.StructToByte());
+                    APILogger.Instance.Info("MSG:GraphResponse:" + response.GetStructInfo());
                     if (APITracker.Reference != null)
                     {
-                        if (Global.API.GetTransaction() != null)
+                        if (APISettings.Reference != null)
                         {
-                            if (Global.API.GetTransaction().IsGeneral)
+                            if (APISettings.Reference.IsGeneral)
                             {
-                                if (Global.API.GetTransaction().IsSimple)
+                                if (APISettings.Reference.IsSimple)
                                 {
-                                    APITracker.Reference.Write(response.ToStringDescription());
+                                    APITracker.Reference.SentData(response.GetStructInfo());
                                 }
                                 else
                                 {
-                                    APITracker.Reference.Write(response.ToString());
+                                    APITracker.Reference.SentData(response.ToString());
                                 }
                             }
                         }
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                logger.Error(ex);
+                APILogger.Instance.LogException(ex);
             }
         }
 
@@ -448,16 +448,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 GraphRequest request = GraphRequest.GetRequestObject(data);
-                logger.Info("MSG:GraohRequest" + request.ToStringDescription());
+                APILogger.Instance.Info("MSG:GraohRequest" + request.GetStructInfo());
                 if (APITracker.Reference != null)
                 {
-                    if (Global.API.GetTransaction() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (Global.API.GetTransaction().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (Global.API.GetTransaction().IsSimple)
+                            if (APISettings.Reference.IsSimple)
                             {
-                                APITracker.Reference.Default(request.ToStringDescription());
+                                APITracker.Reference.Default(request.GetStructInfo());
                             }
                             else
                             {
@@ -505,16 +505,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     kr.Add(chartInfoKey.ToString());
                     ChartBuffer chartInfo = GraphServer.Reference.Subscribe(this, chartInfoKey);
                 }
-                logger.Info("MSG:GraphRequest Processed:" + request.ToStringDescription());
+                APILogger.Instance.Info("MSG:GraphRequest Processed:" + request.GetStructInfo());
                 if (APITracker.Reference != null)
                 {
-                    if (Global.API.GetTransaction() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (Global.API.GetTransaction().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (Global.API.GetTransaction().IsSimple)
+                            if (APISettings.Reference.IsSimple)
                             {
-                                APITracker.Reference.Default(request.ToStringDescription());
+                                APITracker.Reference.Default(request.GetStructInfo());
                             }
                             else
                             {
@@ -526,11 +526,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (KeyNotFoundException ex)
             {
-                logger.Error(ex);
+                APILogger.Instance.LogException(ex);
             }
             catch (Exception ex)
             {
-                logger.Error(ex);
+                APILogger.Instance.LogException(ex);
             }
         }
         #endregion

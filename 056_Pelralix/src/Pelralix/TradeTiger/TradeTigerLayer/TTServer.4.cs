@@ -16,11 +16,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Only a trade village user whose subscription map lists this token, or who has
                 // the client entry named after the terminal user, or any admin, gets the response;
-                // kk must be set for both, otherwise null is returned and nothing is sent.
-                if ((UserInfo.UserType == Constants.UserType.TradeVillageUser && kk != null &&
-                     (kk.Where(i => i.Value.Count(t => t == arrStringData[1]) > 0).Count() > 0 ||
+                // SubBrkClients must be set for both, otherwise null is returned and nothing is sent.
+                if ((UserInfo.UserType == Constants.UserType.TradeVillageUser && SubBrkClients != null &&
+                     (SubBrkClients.Where(i => i.Value.Count(t => t == arrStringData[1]) > 0).Count() > 0 ||
                       UserInfo.ClientList.FirstOrDefault(i => i.User_ID == Constants.TT_USER_NAME.ToTitleCase().Trim()) != null)) ||
-                    (kk != null && UserInfo.UserType == Constants.UserType.Admin))
+                    (SubBrkClients != null && UserInfo.UserType == Constants.UserType.Admin))
                 {
                     // Field 12 selects the layout: each group of codes below reads the same values
                     // from different field positions, so a new code must be added to the group
@@ -166,22 +166,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                     // An ack code that matches no case still reaches here and sends an object with
                     // only default values.
-                    byte[] byteRisport = objRisportResponse.PackData();
+                    byte[] byteRisport = objRisportResponse.StructToByte();
                     // Sends only to the first entry of the connection list; an empty list makes
                     // Value throw, which is caught and logged.
-                    ki.Send(ki.ConnList.FirstOrDefault().Value, byteRisport);
-                    LogManager.WriteLog("Response to user object:" + objRisportResponse.PackDataSSV(), method: "ExchangeResponse");
+                    ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, byteRisport);
+                    LogManager.WriteLog("Response to user object:" + objRisportResponse.GetStructInfo(), method: "ExchangeResponse");
                     // The API subscriber gets the same response only when it asked for order
                     // responses; IsSimple chooses the delimited form over the plain text form.
-                    if (APITracker.Reference != null && APITracker.ResponseParam != null && APITracker.ResponseParam.IsOrder)
+                    if (APITracker.Reference != null && APISettings.Reference != null && APISettings.Reference.IsOrder)
                     {
-                        if (APITracker.ResponseParam.IsSimple)
+                        if (APISettings.Reference.IsSimple)
                         {
-                            APITracker.Reference.ServerResponse(objRisportResponse.PackDataSSV());
+                            APITracker.Reference.SentData(objRisportResponse.GetStructInfo());
                         }
                         else
                         {
-                            APITracker.Reference.ServerResponse(objRisportResponse.ToString());
+                            APITracker.Reference.SentData(objRisportResponse.ToString());
                         }
                     }
                     return byteRisport;
@@ -260,11 +260,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             var dicUserOrderResponse = new Dictionary<int, OrderConfirmationItem>();
 
-            if (ks.Count > 0)
+            if (preParedClientsPending.Count > 0)
             {
-                if (ks.ContainsKey(objOrderConfirmation.Status))
+                if (preParedClientsPending.ContainsKey(objOrderConfirmation.Status))
                 {
-                    bool blnTryRemoveSafeFreshOrderResponse = ks.TryGetValue(objOrderConfirmation.Status, out dicUserOrderResponse);
+                    bool blnTryRemoveSafeFreshOrderResponse = preParedClientsPending.TryGetValue(objOrderConfirmation.Status, out dicUserOrderResponse);
 
                     if (dicUserOrderResponse.Count > 0)
                     {
@@ -278,23 +278,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
                     // The cached entry is consumed once: after this response is built, a later
                     // response with the same status gets no merged items.
-                    bool blnTryRemoveSafeFreshOrderResponse1 = ks.Remove(objOrderConfirmation.Status);
+                    bool blnTryRemoveSafeFreshOrderResponse1 = preParedClientsPending.Remove(objOrderConfirmation.Status);
                 }
             }
 
             objOrderConfirmation.Orders = lstOrderConfirmationItem.ToList();
 
-            ki.Send(ki.ConnList.FirstOrDefault().Value, objOrderConfirmation.PackData());
-            LogManager.WriteLog("Order response sent to client: " + objOrderConfirmation.PackDataSSV(), method: "Responses");
-            if (APITracker.Reference != null && APITracker.ResponseParam != null && APITracker.ResponseParam.IsOrder)
+            ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, objOrderConfirmation.StructToByte());
+            LogManager.WriteLog("Order response sent to client: " + objOrderConfirmation.GetStructInfo(), method: "Responses");
+            if (APITracker.Reference != null && APISettings.Reference != null && APISettings.Reference.IsOrder)
             {
-                if (APITracker.ResponseParam.IsSimple)
+                if (APISettings.Reference.IsSimple)
                 {
-                    APITracker.Reference.ServerResponse(objOrderConfirmation.PackDataSSV());
+                    APITracker.Reference.SentData(objOrderConfirmation.GetStructInfo());
                 }
                 else
                 {
-                    APITracker.Reference.ServerResponse(objOrderConfirmation.ToString());
+                    APITracker.Reference.SentData(objOrderConfirmation.ToString());
                 }
             }
         }
@@ -368,11 +368,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 }
                 var dicUserOrderResponse = new Dictionary<int, OrderConfirmationItem>();
-                if (ks.Count > 0)
+                if (preParedClientsPending.Count > 0)
                 {
-                    if (ks.ContainsKey(objOrderConfirmation.Status))
+                    if (preParedClientsPending.ContainsKey(objOrderConfirmation.Status))
                     {
-                        bool blnTryRemoveSafeFreshOrderResponse = ks.TryGetValue(objOrderConfirmation.Status, out dicUserOrderResponse);
+                        bool blnTryRemoveSafeFreshOrderResponse = preParedClientsPending.TryGetValue(objOrderConfirmation.Status, out dicUserOrderResponse);
                         if (dicUserOrderResponse.Count > 0)
                         {
                             foreach (var ic in dicUserOrderResponse)
@@ -380,22 +380,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                 lstOrderConfirmationItem.Insert(ic.Key, ic.Value);
                             }
                         }
-                        bool blnTryRemoveSafeFreshOrderResponse1 = ks.Remove(objOrderConfirmation.Status);
+                        bool blnTryRemoveSafeFreshOrderResponse1 = preParedClientsPending.Remove(objOrderConfirmation.Status);
                     }
                 }
                 objOrderConfirmation.Orders = lstOrderConfirmationItem.ToList();
-                ki.Send(ki.ConnList.FirstOrDefault().Value, objOrderConfirmation.PackData());
-                LogManager.WriteLog("Tat Client response sent, Request ID : " + objOrderConfirmation.RequestID + " Response : " + objOrderConfirmation.PackDataSSV(), "Tat");
+                ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, objOrderConfirmation.StructToByte());
+                LogManager.WriteLog("Tat Client response sent, Request ID : " + objOrderConfirmation.RequestID + " Response : " + objOrderConfirmation.GetStructInfo(), "Tat");
 
-                if (APITracker.Reference != null && APITracker.ResponseParam != null && APITracker.ResponseParam.IsOrder)
+                if (APITracker.Reference != null && APISettings.Reference != null && APISettings.Reference.IsOrder)
                 {
-                    if (APITracker.ResponseParam.IsSimple)
+                    if (APISettings.Reference.IsSimple)
                     {
-                        APITracker.Reference.ServerResponse(objOrderConfirmation.PackDataSSV());
+                        APITracker.Reference.SentData(objOrderConfirmation.GetStructInfo());
                     }
                     else
                     {
-                        APITracker.Reference.ServerResponse(objOrderConfirmation.ToString());
+                        APITracker.Reference.SentData(objOrderConfirmation.ToString());
                     }
                 }
             }
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Nothing is processed while no client is connected, so data arriving then is
                 // discarded.
-                if (ki.ConnList == null || ki.ConnList.Count == 00) return;
+                if (ServerListener.ConnList == null || ServerListener.ConnList.Count == 00) return;
                 // Field 7 holds the request type, so shorter messages are ignored.
                 if (strData.Length <= 7)
                     return;
@@ -451,18 +451,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // Code 99 marks a general message for the client.
                     objGenaralMessage.TransCode = 99;
                     objGenaralMessage.Message = strData[9];
-                    ki.Send(ki.ConnList.FirstOrDefault().Value, objGenaralMessage.PackData());
-                    LogManager.WriteLog("general messge sent to client: " + objGenaralMessage.PackDataSSV(), method: "Responses");
+                    ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, objGenaralMessage.StructToByte());
+                    LogManager.WriteLog("general messge sent to client: " + objGenaralMessage.GetStructInfo(), method: "Responses");
                     //sent for API
-                    if (APITracker.Reference != null && APITracker.ResponseParam != null && APITracker.ResponseParam.IsGeneral)
+                    if (APITracker.Reference != null && APISettings.Reference != null && APISettings.Reference.IsGeneral)
                     {
-                        if (APITracker.ResponseParam.IsSimple)
+                        if (APISettings.Reference.IsSimple)
                         {
-                            APITracker.Reference.ServerResponse(objGenaralMessage.PackDataSSV());
+                            APITracker.Reference.SentData(objGenaralMessage.GetStructInfo());
                         }
                         else
                         {
-                            APITracker.Reference.ServerResponse(objGenaralMessage.ToString());
+                            APITracker.Reference.SentData(objGenaralMessage.ToString());
                         }
                     }
                 }
@@ -496,8 +496,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             }
                         case Constants.RequestTranCode.MD:
                             // Market depth is forwarded only for a field 5 plus field 9 pair
-                            // listed in ko, the open depth subscriptions.
-                            if (ko.Contains(value: (strData[5] + strData[9])))
+                            // listed in LstRepeatCount, the open depth subscriptions.
+                            if (LstRepeatCount.Contains(value: (strData[5] + strData[9])))
                             {
                                 var response = new MarketDepthVO();
                                 response.depth = strData[5].ToBool();

@@ -283,10 +283,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
           ZIY.A(GeneralEvents.Reference, this, AJY.A(HIY.A(22968), CJY.A(buildException), HIY.A(88), BJY.A(buildException)));
           RMY.A(OJY.A(), AJY.A(HIY.A(22968), CJY.A(buildException), HIY.A(88), BJY.A(buildException)));
         }
-        SocketListener listener = this.ki;
+        SocketListener listener = this.ServerListener;
         // Only the first entry in the connection list receives the reply. On an empty list,
         // FirstOrDefault yields a default pair whose StateObject is null.
-        KeyValuePair<int, StateObject> connection = this.ki.ConnList.FirstOrDefault<KeyValuePair<int, StateObject>>();
+        KeyValuePair<int, StateObject> connection = this.ServerListener.ConnList.FirstOrDefault<KeyValuePair<int, StateObject>>();
         OIAB.B(listener, PIAB.A(ref connection), WIY.A(response));
         MJY.A(OJY.A(), JMY.A(HIY.A(23001), IOAB.A(response)));
         // Traffic is recorded only when a tracker exists, the settings object is present and
@@ -515,8 +515,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         DJZ.B(message, -1);
       }
       JOAB.A(message, msg);
-      SocketListener listener = this.ki;
-      KeyValuePair<int, StateObject> connection = this.ki.ConnList.FirstOrDefault<KeyValuePair<int, StateObject>>();
+      SocketListener listener = this.ServerListener;
+      KeyValuePair<int, StateObject> connection = this.ServerListener.ConnList.FirstOrDefault<KeyValuePair<int, StateObject>>();
       OIAB.B(listener, PIAB.A(ref connection), WIY.A(message));
       MJY.A(OJY.A(), JMY.A(HIY.A(19276), EJZ.B(message)));
       bool flag2 = APITracker.Reference != null;

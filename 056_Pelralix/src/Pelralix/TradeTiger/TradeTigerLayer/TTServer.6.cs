@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         /// <summary>
         /// Handles a login packet: rejects it with a warning when the user or access rights do not
-        /// match, otherwise builds an unlock request and raises it to the host through km.
+        /// match, otherwise builds an unlock request and raises it to the host through OnDataRequest.
         /// </summary>
         private void ProcessRequest(byte[] readBuffer)
         {
@@ -41,8 +41,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // when the names match.
                     if (!Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), login.Username.ToUpper()))
                     {
-                        generalMessage.Message = StringLookup.Lookup(24111);
-                        TTUtility.UpdateErrorLog(StringLookup.Lookup(24315));
+                        generalMessage.Message = Strings.Get(24111);
+                        TTUtility.UpdateErrorLog(Strings.Get(24315));
                     }
 
                     else if (!Utility.GenericUtilities.Compare(TTHelper.GetProductID(), APIConstants.ProductServiceID) ||
@@ -50,20 +50,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             (Data.Authorization.HasProductModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader) &&
                                 !Data.Authorization.HasModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader))))
                     {
-                        generalMessage.Message = StringLookup.Lookup(24410) + login.Username;
+                        generalMessage.Message = Strings.Get(24410) + login.Username;
 
-                        TTUtility.UpdateErrorLog(StringLookup.Lookup(24410) + login.Username);
+                        TTUtility.UpdateErrorLog(Strings.Get(24410) + login.Username);
                     }
 
                     // Replies go to the first entry of ConnList; with no connections
                     // FirstOrDefault yields a default pair whose Key is 0.
-                    ki.SendMessage(ki.ConnList.FirstOrDefault().Key, GetBytes(generalMessage));
-                    TTUtility.UpdateLog(StringLookup.Lookup(19276) + generalMessage.MessageCode);
+                    ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, GetBytes(generalMessage));
+                    TTUtility.UpdateLog(Strings.Get(19276) + generalMessage.MessageCode);
 
                     if (null != APITracker.Reference)
                     {
-                        if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
-                            APITracker.Reference.Write(StringLookup.Lookup(20992) + generalMessage.MessageCode);
+                        if (APISettings.Reference != null && APISettings.Reference.IsGeneral)
+                            APITracker.Reference.SentData(Strings.Get(20992) + generalMessage.MessageCode);
                     }
 
                     // Clearing kd marks the session as not logged in before leaving, so the unlock
@@ -76,20 +76,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // unlock request.
                 orderReport.SessionID = Global.Constants.SessionID.ToString();
 
-                orderReport.Description = StringLookup.Lookup(24507);
+                orderReport.Description = Strings.Get(24507);
 
                 // Appends to whatever Remarks the header already carried rather than replacing it.
-                orderReport.Remarks = orderReport.Remarks + StringLookup.Lookup(24516);
+                orderReport.Remarks = orderReport.Remarks + Strings.Get(24516);
 
-                orderReport.ErrorMessage = StringLookup.Lookup(24521);
+                orderReport.ErrorMessage = Strings.Get(24521);
 
-                orderReport.ErrorCode = StringLookup.Lookup(19092);
+                orderReport.ErrorCode = Strings.Get(19092);
 
-                orderReport.Status = StringLookup.Lookup(19092);
+                orderReport.Status = Strings.Get(19092);
 
                 orderReport.Field1 = string.Empty;
 
-                orderReport.Field2 = StringLookup.Lookup(24516);
+                orderReport.Field2 = Strings.Get(24516);
 
                 UnLockRequest orderReq = API.Backend.Utility.GetAccountInfo();
 
@@ -97,11 +97,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 orderReq.NewPassword = string.Empty;
 
-                orderReq.PageLocation = StringLookup.Lookup(24524);
+                orderReq.PageLocation = Strings.Get(24524);
                 orderReq.UserID = login.Username;
                 orderReq.DealerID = login.DealerID;
                 orderReq.ClientID = login.ClientID;
-                orderReq.ClientName = StringLookup.Lookup(19092);
+                orderReq.ClientName = Strings.Get(19092);
                 // Takes the first address the host resolves to; on a multi-homed machine this may
                 // not be the interface the client uses.
                 orderReq.LocalIP = Dns.GetHostEntry(Dns.GetHostName()).AddressList[0].ToString();
@@ -113,30 +113,30 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 orderReq.Exchange = TTHelper.GetExchange();
                 orderReq.ProductId = Constants.ProductId;
                 orderReq.SegmentId = string.Empty;
-                TTUtility.UpdateLog(StringLookup.Lookup(24529) + login.Username);
+                TTUtility.UpdateLog(Strings.Get(24529) + login.Username);
 
                 if (null != APITracker.Reference)
                 {
-                    if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
-                        APITracker.Reference.WriteRequest(StringLookup.Lookup(24529) + login.Username);
+                    if (APISettings.Reference != null && APISettings.Reference.IsGeneral)
+                        APITracker.Reference.ReceivedData(Strings.Get(24529) + login.Username);
                 }
 
-                // The event is raised and logged before km is called, so listeners see it even if
+                // The event is raised and logged before OnDataRequest is called, so listeners see it even if
                 // the unlock handling then fails.
-                GeneralEvents.Reference.EventInvoke(this, StringLookup.Lookup(24602));
+                GeneralEvents.Reference.EventInvoke(this, Strings.Get(24602));
 
-                TTUtility.UpdateLog(StringLookup.Lookup(24602));
+                TTUtility.UpdateLog(Strings.Get(24602));
 
                 // The unlock request is passed on as its string form, tagged with the UnLocking
                 // code.
-                km(this, Global.Constants.Server.UnLocking, orderReq.ToString());
+                OnDataRequest(this, Global.Constants.Server.UnLocking, orderReq.ToString());
             }
 
             catch (Exception ex)
             {
                 // Any failure, including a malformed buffer, is only logged; the client gets no
                 // reply on this path.
-                TTUtility.Log(StringLookup.Lookup(24647), ex);
+                TTUtility.Log(Strings.Get(24647), ex);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // The password comparison is case-insensitive on the received side because it is
                 // upper-cased before comparing.
-                if (Utility.GenericUtilities.Compare(readData[9].ToUpper(), StringLookup.Lookup(24688)))
+                if (Utility.GenericUtilities.Compare(readData[9].ToUpper(), Strings.Get(24688)))
                 {
                     // kd set here records a successful login for later requests; the failure
                     // branch clears it.
@@ -191,23 +191,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The sent bytes are parsed back only to log the message text as it went out.
                 LoginResponse sentResponse = Common.SerializeLoginResponse(returnBytes);
 
-                SocketListener socketListener = this.ki;
-                KeyValuePair<int, StateObject> firstConnection = this.ki.ConnList.FirstOrDefault();
-                socketListener.SendMessage(firstConnection.Key, returnBytes);
+                SocketListener ServerListener = this.ServerListener;
+                KeyValuePair<int, StateObject> firstConnection = this.ServerListener.ConnList.FirstOrDefault();
+                ServerListener.SendDataToID(firstConnection.Key, returnBytes);
 
-                TTUtility.UpdateLog(StringLookup.Lookup(24703) + sentResponse.Message);
+                TTUtility.UpdateLog(Strings.Get(24703) + sentResponse.Message);
 
                 if (null != APITracker.Reference)
                 {
-                    if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
-                        APITracker.Reference.Write(StringLookup.Lookup(20992) + sentResponse.Message);
+                    if (APISettings.Reference != null && APISettings.Reference.IsGeneral)
+                        APITracker.Reference.SentData(Strings.Get(20992) + sentResponse.Message);
                 }
 
                 return returnBytes;
             }
             catch (Exception ex)
             {
-                TTUtility.Log(StringLookup.Lookup(20992), ex);
+                TTUtility.Log(Strings.Get(20992), ex);
             }
             // Reached only after an exception, in which case null is returned and nothing may have
             // been sent.
@@ -223,12 +223,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             OrderReportHeader orderReport = TTHelper.GetReportHeader();
             LogOff logOff = Common.SerializeLogOff(readBuffer);
 
-            TTUtility.UpdateLog(StringLookup.Lookup(24756) + logOff.ClientId);
+            TTUtility.UpdateLog(Strings.Get(24756) + logOff.ClientId);
 
             if (null != APITracker.Reference)
             {
-                if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
-                    APITracker.Reference.WriteRequest(StringLookup.Lookup(24756) + logOff.ClientId);
+                if (APISettings.Reference != null && APISettings.Reference.IsGeneral)
+                    APITracker.Reference.ReceivedData(Strings.Get(24756) + logOff.ClientId);
             }
 
             GeneralMessage generalMsg = TTHelper.GetGeneralMessage();
@@ -239,37 +239,37 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // The local log-off runs before the confirmation is sent, so the client hears back
                 // only after it has taken effect.
-                Logoff(StringLookup.Lookup(21122), null);
+                Logoff(Strings.Get(21122), null);
 
                 generalMsg.MessageCode = (int)GeneralRequest.MessageCode.SendReport;
                 generalMsg.Type = (int)GeneralRequest.Type.Confirmation;
-                generalMsg.Message = StringLookup.Lookup(24831);
-                KeyValuePair<int, StateObject> connection = ki.ConnList.FirstOrDefault();
+                generalMsg.Message = Strings.Get(24831);
+                KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
 
-                ki.SendMessage(connection.Key, GetBytes(generalMsg));
+                ServerListener.SendDataToID(connection.Key, GetBytes(generalMsg));
 
-                TTUtility.UpdateLog(StringLookup.Lookup(24858));
+                TTUtility.UpdateLog(Strings.Get(24858));
             }
 
             else
             {
                 generalMsg.MessageCode = (int)GeneralRequest.MessageCode.SendReport;
                 generalMsg.Type = (int)GeneralRequest.Type.Confirmation;
-                generalMsg.Message = StringLookup.Lookup(24887);
+                generalMsg.Message = Strings.Get(24887);
 
-                KeyValuePair<int, StateObject> connection = ki.ConnList.FirstOrDefault();
+                KeyValuePair<int, StateObject> connection = ServerListener.ConnList.FirstOrDefault();
 
-                ki.SendMessage(connection.Key, GetBytes(generalMsg));
+                ServerListener.SendDataToID(connection.Key, GetBytes(generalMsg));
 
-                TTUtility.UpdateLog(StringLookup.Lookup(25095));
+                TTUtility.UpdateLog(Strings.Get(25095));
             }
 
             // Unlike the other handlers this one has no try/catch, so parsing or sending errors
             // propagate to the caller.
             if (null != APITracker.Reference)
             {
-                if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
-                    APITracker.Reference.Write(StringLookup.Lookup(25192) + generalMsg.MessageCode);
+                if (APISettings.Reference != null && APISettings.Reference.IsGeneral)
+                    APITracker.Reference.SentData(Strings.Get(25192) + generalMsg.MessageCode);
             }
         }
         #endregion

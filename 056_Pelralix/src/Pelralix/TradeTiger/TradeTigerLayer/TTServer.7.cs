@@ -32,8 +32,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     if (Utility.EnterTradeInfo != null && Utility.EnterTradeInfo.IsOrder)
                     {
-                        if (Utility.EnterTradeInfo.IsSimple) { APITracker.Reference.WriteToLog(APIMessageHandling.TTBoltNewTradeHandling(ReplyType)); }
-                        else { APITracker.Reference.WriteToLog(ReplyType.ToString()); }
+                        if (Utility.EnterTradeInfo.IsSimple) { APITracker.Reference.SentData(APIMessageHandling.TTBoltNewTradeHandling(ReplyType)); }
+                        else { APITracker.Reference.SentData(ReplyType.ToString()); }
                     }
                 }
                 APILogger.Instance.Info("POST_REPLY_MESSAGE Request : " + APIMessageHandling.TTBoltNewTradeHandling(ReplyType));

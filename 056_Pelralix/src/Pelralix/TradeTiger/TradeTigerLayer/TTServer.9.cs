@@ -28,16 +28,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // The timestamp is reset before the buffer is deserialized. A message that then
                 // fails to parse still uses up the interval.
-                if (CommonHelper.IsIntervalElapsed(kw, DateTime.Now))
+                if (CommonHelper.IsIntervalElapsed(timeRef_Added, DateTime.Now))
                 {
-                    kw = DateTime.Now;
+                    timeRef_Added = DateTime.Now;
                     string strMessage = string.Empty;
 
                     OrderBroadcastItem message = Utility.DeserializeOrderBroadcast(pBuffer);
                     // A fresh dictionary is made for each message. OrderUpdateBroadcast always
                     // adds under key 0, so only the first rejection for this message is stored.
                     // Any later Add throws and is caught inside OrderUpdateBroadcast.
-                    ku = new Dictionary<int, OrderConfirmationItem>();
+                    rejPendingOrder = new Dictionary<int, OrderConfirmationItem>();
 
                     GeneralEvents.Reference.HandleMessage(this, "O - pBuffer " + pBuffer.Length);
                     APILogger.Instance.Info("O - pBuffer " + pBuffer.Length);
@@ -49,18 +49,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             {
                                 if (Utility.APISettings.IsSimple)
                                 {
-                                    APITracker.Reference.HandleAPIMessage(Utility.ToSimpleString(message));
+                                    APITracker.Reference.ReceivedData(message.GetStructInfo());
                                 }
                                 else
                                 {
-                                    APITracker.Reference.HandleAPIMessage(message.ToString());
+                                    APITracker.Reference.ReceivedData(message.ToString());
                                 }
                             }
                         }
                     }
 
-                    GeneralEvents.Reference.HandleMessage(this, "O -> " + Utility.ToSimpleString(message));
-                    APILogger.Instance.Info("O -> " + Utility.ToSimpleString(message));
+                    GeneralEvents.Reference.HandleMessage(this, "O -> " + message.GetStructInfo());
+                    APILogger.Instance.Info("O -> " + message.GetStructInfo());
                     // Only the first entry of OrdList is used from here on. An empty list throws,
                     // and the outer catch swallows it after logging.
                     DerScripMaster pDerScripMaster = BroadcastConfirmation.GetDerScripMaster(message.Exchange.ToLower(), message.OrdList[0].Token);
@@ -74,9 +74,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     {
                         bool pValidated = false;
                         // && binds tighter than ||. An Admin passes only if the first order has a
-                        // user id that is found in kk or in UserInfo.ClientList. An IBT user
-                        // passes with any user id, as long as kk is not null.
-                        if (Utility.UserType == Constants.UserType.Admin && (message.OrdList[0].UserId != null && kk != null && (kk.Where(t => t.Value.Contains(message.OrdList[0].UserId)).Count() > 0 || UserInfo.ClientList.FirstOrDefault(t => t.UserId.ToLower() == message.OrdList[0].UserId.ToLower()) != null)) || (kk != null && (Utility.UserType == Constants.UserType.IBT)))
+                        // user id that is found in SubBrkClients or in UserInfo.ClientList. An IBT user
+                        // passes with any user id, as long as SubBrkClients is not null.
+                        if (Utility.UserType == Constants.UserType.Admin && (message.OrdList[0].UserId != null && SubBrkClients != null && (SubBrkClients.Where(t => t.Value.Contains(message.OrdList[0].UserId)).Count() > 0 || UserInfo.ClientList.FirstOrDefault(t => t.UserId.ToLower() == message.OrdList[0].UserId.ToLower()) != null)) || (SubBrkClients != null && (Utility.UserType == Constants.UserType.IBT)))
                         {
                             // If this check fails, its message is what gets recorded below. The
                             // exchange check runs only after this one succeeds.
@@ -160,12 +160,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // order update; the SQR path uses 3.
                     string pLogMessage = HelperTT.FormatUpdateRecord(SendRequestToRepository(message, 1), OrderInvoke.Registration, false);
                     List<BulkorderItemComm> pBulkOrderCommunication = DataManager.GetBulkOrderData();
-                    if (ks.Count > 0)
+                    if (preParedClientsPending.Count > 0)
                     {
-                        // If a rejection was recorded for this order, a report is built and km is
+                        // If a rejection was recorded for this order, a report is built and OnDataRequest is
                         // skipped. Only the order number and exchange are filled into the 12-slot
                         // structure.
-                        if (ks.ContainsKey(message.OrderNo))
+                        if (preParedClientsPending.ContainsKey(message.OrderNo))
                         {
                             string[] pNewMessageStructure = { "", "", "", "OrderNo:" + message.OrderNo, "", "", "", "", message.Exchange.ToLower(), "", "", "" };
                             // "fut" and "fuo" take the derivatives report. Every other exchange
@@ -179,8 +179,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             return;
                         }
                     }
-                    APILogger.Instance.Info("O 18 -> " + Utility.ToSimpleString(message));
-                    km(this, Constants.Server.Order, pLogMessage);
+                    APILogger.Instance.Info("O 18 -> " + message.GetStructInfo());
+                    OnDataRequest(this, Constants.Server.Order, pLogMessage);
                 }
                 else
                 {
@@ -192,8 +192,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     pAcknowledgementMessage.ErrorMsg = "Invalid Request";
                     // The reply goes to the first listed connection only. With no connections,
                     // FirstOrDefault yields a pair whose Value is null.
-                    ki.Send(ki.ConnList.FirstOrDefault().Value, Utility.Serialize(pAcknowledgementMessage));
-                    string strLog = Utility.ToSimpleString(pAcknowledgementMessage);
+                    ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, Utility.Serialize(pAcknowledgementMessage));
+                    string strLog = pAcknowledgementMessage.GetStructInfo();
                     APILogger.Instance.Info("O 19 -> " + strLog);
                     if (APITracker.Reference != null)
                     {
@@ -203,11 +203,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             {
                                 if (Utility.APISettings.IsSimple)
                                 {
-                                    APITracker.Reference.SendToAPIMessage(Utility.ToSimpleString(pAcknowledgementMessage));
+                                    APITracker.Reference.SentData(pAcknowledgementMessage.GetStructInfo());
                                 }
                                 else
                                 {
-                                    APITracker.Reference.SendToAPIMessage(pAcknowledgementMessage.ToString());
+                                    APITracker.Reference.SentData(pAcknowledgementMessage.ToString());
                                 }
                             }
                         }
@@ -260,9 +260,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             try
             {
-                if (CommonHelper.IsIntervalElapsed(kw, DateTime.Now))
+                if (CommonHelper.IsIntervalElapsed(timeRef_Added, DateTime.Now))
                 {
-                    kw = DateTime.Now;
+                    timeRef_Added = DateTime.Now;
                     string strMessage = string.Empty;
 
                     SQROrderBroadcastItem message = Utility.DeserializeSQROrderBroadcast(pBuffer);
@@ -280,18 +280,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             {
                                 if (Utility.APISettings.IsSimple)
                                 {
-                                    APITracker.Reference.HandleAPIMessage(Utility.ToSimpleString(message));
+                                    APITracker.Reference.ReceivedData(message.GetStructInfo());
                                 }
                                 else
                                 {
-                                    APITracker.Reference.HandleAPIMessage(message.ToString());
+                                    APITracker.Reference.ReceivedData(message.ToString());
                                 }
                             }
                         }
                     }
 
-                    GeneralEvents.Reference.HandleMessage(this, "O SQR -> " + Utility.ToSimpleString(message));
-                    APILogger.Instance.Info("O SQR -> " + Utility.ToSimpleString(message));
+                    GeneralEvents.Reference.HandleMessage(this, "O SQR -> " + message.GetStructInfo());
+                    APILogger.Instance.Info("O SQR -> " + message.GetStructInfo());
                     DerScripMaster pDerScripMaster = BroadcastConfirmation.GetDerScripMaster(message.Exchange.ToLower(), message.OrdList[0].Token);
                     strMessage = string.Empty;
                     if (pDerScripMaster == null)
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     else
                     {
                         bool pValidated = false;
-                        if (Utility.UserType == Constants.UserType.Admin && (message.OrdList[0].UserId != null && kk != null && (kk.Where(t => t.Value.Contains(message.OrdList[0].UserId)).Count() > 0 || UserInfo.ClientList.FirstOrDefault(t => t.UserId.ToLower() == message.OrdList[0].UserId.ToLower()) != null)) || (kk != null && (Utility.UserType == Constants.UserType.IBT)))
+                        if (Utility.UserType == Constants.UserType.Admin && (message.OrdList[0].UserId != null && SubBrkClients != null && (SubBrkClients.Where(t => t.Value.Contains(message.OrdList[0].UserId)).Count() > 0 || UserInfo.ClientList.FirstOrDefault(t => t.UserId.ToLower() == message.OrdList[0].UserId.ToLower()) != null)) || (SubBrkClients != null && (Utility.UserType == Constants.UserType.IBT)))
                         {
                             if (ValidateData(out strMessage, message.OrdList[0], message.Exchange.ToLower(), message.InstType.ToLower(), pDerScripMaster))
                             {
@@ -340,9 +340,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                     // Code 3 marks a square-off update for the repository.
                     string pLogMessage = HelperTT.FormatUpdateRecord(SendRequestToRepository(message, 3), OrderInvoke.Registration, false);
-                    if (ks.Count > 0)
+                    if (preParedClientsPending.Count > 0)
                     {
-                        if (ks.ContainsKey(message.OrderNo))
+                        if (preParedClientsPending.ContainsKey(message.OrderNo))
                         {
                             string[] pNewMessageStructure = { "", "", "", "OrderNo:" + message.OrderNo, "", "", "", "", message.Exchange.ToLower(), "", "", "" };
                             if ((message.Exchange.ToLower().Equals("fut")) || (message.Exchange.ToLower().Equals("fuo")))
@@ -354,8 +354,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             return;
                         }
                     }
-                    APILogger.Instance.Info("O SQR 18 -> " + Utility.ToSimpleString(message));
-                    km(this, Constants.Server.Order, pLogMessage);
+                    APILogger.Instance.Info("O SQR 18 -> " + message.GetStructInfo());
+                    OnDataRequest(this, Constants.Server.Order, pLogMessage);
                 }
                 else
                 {
@@ -363,8 +363,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     pAcknowledgementMessage.Type = 99;
                     pAcknowledgementMessage.Response = 16;
                     pAcknowledgementMessage.ErrorMsg = "Invalid SQR Request";
-                    ki.Send(ki.ConnList.FirstOrDefault().Value, Utility.Serialize(pAcknowledgementMessage));
-                    string strLog = Utility.ToSimpleString(pAcknowledgementMessage);
+                    ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, Utility.Serialize(pAcknowledgementMessage));
+                    string strLog = pAcknowledgementMessage.GetStructInfo();
                     APILogger.Instance.Info("O 19 -> " + strLog);
                     if (APITracker.Reference != null)
                     {
@@ -374,11 +374,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             {
                                 if (Utility.APISettings.IsSimple)
                                 {
-                                    APITracker.Reference.SendToAPIMessage(Utility.ToSimpleString(pAcknowledgementMessage));
+                                    APITracker.Reference.SentData(pAcknowledgementMessage.GetStructInfo());
                                 }
                                 else
                                 {
-                                    APITracker.Reference.SendToAPIMessage(pAcknowledgementMessage.ToString());
+                                    APITracker.Reference.SentData(pAcknowledgementMessage.ToString());
                                 }
                             }
                         }
@@ -418,23 +418,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 pOrdConfirmationItem.ErrorMsg = pMessage;
                 // orderBytes is built here but not sent from this method.
                 byte[] orderBytes = Utility.Serialize(pOrdConfirmationItem);
-                if (kt != null)
+                if (cancelPendingOrder != null)
                 {
-                    // Each tag writes its own dictionary into ks. A later tag for the same order
+                    // Each tag writes its own dictionary into preParedClientsPending. A later tag for the same order
                     // number replaces the earlier entry.
                     if (pTag.Equals("CANCEL"))
                     {
-                        kt.Add(pReason, pOrdConfirmationItem);
-                        ks[pOrderNo] = kt;
+                        cancelPendingOrder.Add(pReason, pOrdConfirmationItem);
+                        preParedClientsPending[pOrderNo] = cancelPendingOrder;
                     }
                 }
 
-                if (ku != null)
+                if (rejPendingOrder != null)
                 {
                     if (pTag.Equals("ORDERS"))
                     {
-                        ku.Add(pReason, pOrdConfirmationItem);
-                        ks[pOrderNo] = ku;
+                        rejPendingOrder.Add(pReason, pOrdConfirmationItem);
+                        preParedClientsPending[pOrderNo] = rejPendingOrder;
                     }
                 }
 
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     if (pTag.Equals("CANCEL SQR"))
                     {
                         kv.Add(pReason, pOrdConfirmationItem);
-                        ks[pOrderNo] = kv;
+                        preParedClientsPending[pOrderNo] = kv;
                     }
                 }
             }
@@ -478,11 +478,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         pPelraLixOrderConfirmation.ResultCode = pOrderResponse.ResultCode;
                         pPelraLixOrderConfirmation.PendingQty = pOrderResponse.PendingQty;
                         byte[] orderBytes = Utility.Serialize(pPelraLixOrderConfirmation);
-                        SocketListener pSocketListener = this.ki;
+                        SocketListener pSocketListener = this.ServerListener;
                         // Like the throttled replies, this sends to the first connection only.
-                        KeyValuePair<int, StateObject> strStateObject = this.ki.ConnList.FirstOrDefault();
+                        KeyValuePair<int, StateObject> strStateObject = this.ServerListener.ConnList.FirstOrDefault();
                         pSocketListener.Send(strStateObject.Value, orderBytes);
-                        APILogger.Instance.Info("Received Reply - " + Utility.ToSimpleString(pPelraLixOrderConfirmation));
+                        APILogger.Instance.Info("Received Reply - " + pPelraLixOrderConfirmation.GetStructInfo());
                         if (APITracker.Reference != null)
                         {
                             if (Utility.APISettings != null)
@@ -491,11 +491,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                 {
                                     if (Utility.APISettings.IsSimple)
                                     {
-                                        APITracker.Reference.SendToAPIMessage(Utility.ToSimpleString(pPelraLixOrderConfirmation));
+                                        APITracker.Reference.SentData(pPelraLixOrderConfirmation.GetStructInfo());
                                     }
                                     else
                                     {
-                                        APITracker.Reference.SendToAPIMessage(pPelraLixOrderConfirmation.ToString());
+                                        APITracker.Reference.SentData(pPelraLixOrderConfirmation.ToString());
                                     }
                                 }
                             }
@@ -521,9 +521,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 object pDispatcherObject = Utility.WPFParent.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(showBroadcastSubscription));
                 return;
             }
-            kx.LoadBulkOrders();
+            ttBulkPlace.LoadBulkOrders();
             // ShowDialog blocks the UI thread until the window closes.
-            bool? pBroadcastSubscription = kx.ShowDialog();
+            bool? pBroadcastSubscription = ttBulkPlace.ShowDialog();
         }
     }
 }

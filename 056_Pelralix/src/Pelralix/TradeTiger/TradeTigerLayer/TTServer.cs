@@ -91,9 +91,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
 
                 APILogger.Instance.Info(System.Reflection.Assembly.GetCallingAssembly().FullName + " , Started.. " + DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss") + ".");
-                ServerListener.ConnectionEstablished += ServerListener_ConnectionEstablished;
-                ServerListener.ConnectionLost += ServerListener_ConnectionLost;
-                ServerListener.DataIn += ServerListener_DataIn;
+                ServerListener.ConnectionEvent += _socketlistener__OnServerConnected;
+                ServerListener.DisconnectionEvent += _socketlistener__OnServerDisconnected;
+                ServerListener.DataInEvent += _socketlistener__OnOrderRaw;
                 // Only IPv4 addresses of the local host are considered, and the server binds to
                 // the last one in the list.
                 IPAddress[] addressList = Array.FindAll(Dns.GetHostEntry(string.Empty).AddressList, address => address.AddressFamily == AddressFamily.InterNetwork);
@@ -101,10 +101,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 try
                 {
                     ServerListener.ServerPort = VarXmlServerPort;
-                    ServerListener.Connect(true);
+                    ServerListener.Listening = true;
                     // The established handler is invoked by hand here, straight after Connect,
                     // rather than waiting for the listener to raise it.
-                    ServerListener_ConnectionEstablished();
+                    _socketlistener__OnServerConnected(ServerListener, null);
                 }
                 catch (Exception eAdd)
                 {
@@ -155,20 +155,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 MarketDepthRequest MarketDepthRequest = Tools.FromBytesToType<MarketDepthRequest>(_data);
                 // The request is logged before any tracker checks, so it is recorded even if
                 // tracking is off.
-                APILogger.Instance.Info("MarketDepthRequest = " + MarketDepthRequest.ToJson());
+                APILogger.Instance.Info("MarketDepthRequest = " + MarketDepthRequest.GetStructInfo());
 
                 // Tracker entries are written only when a tracker and its detail exist and
                 // IsGeneral is set. IsSimple selects JSON over the plain ToString form.
                 if (APITracker.Reference != null)
                 {
-                    if (APITracker.GetTrackDetail() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.GetTrackDetail().IsSimple)
-                                APITracker.Reference.AddTrackLog(MarketDepthRequest.ToJson());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.ReceivedData(MarketDepthRequest.GetStructInfo());
                             else
-                                APITracker.Reference.AddTrackLog(MarketDepthRequest.ToString());
+                                APITracker.Reference.ReceivedData(MarketDepthRequest.ToString());
                         }
                     }
                 }
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         }
                         else
                         {
-                            APILogger.Instance.Info("Data Not Found For Token : " + MarketDepthRequest.ToJson());
+                            APILogger.Instance.Info("Data Not Found For Token : " + MarketDepthRequest.GetStructInfo());
                         }
                         APILogger.Instance.Info("Adding market depth to context : " + MarketDepthRequest.exchange + MarketDepthRequest.symbolCode + " Context : " + String.Join(",", LstRepeatCount));
                     }
@@ -221,18 +221,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     modata.ReqType = (short)Enums.DataType.Success;
                     // Replies go to the first entry in ConnList, so the code relies on a single
                     // API client being connected.
-                    ServerListener.Send(ServerListener.ConnList.FirstOrDefault().Key, modata.GetBytes());
+                    ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, modata.StructToByte());
                     APILogger.Instance.Info(modata.Message);
                     if (APITracker.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail() != null)
+                        if (APISettings.Reference != null)
                         {
-                            if (APITracker.GetTrackDetail().IsGeneral)
+                            if (APISettings.Reference.IsGeneral)
                             {
-                                if (APITracker.GetTrackDetail().IsSimple)
-                                    APITracker.Reference.AddResponseTrackLog(modata.ToJson());
+                                if (APISettings.Reference.IsSimple)
+                                    APITracker.Reference.SentData(modata.GetStructInfo());
                                 else
-                                    APITracker.Reference.AddResponseTrackLog(modata.ToString());
+                                    APITracker.Reference.SentData(modata.ToString());
                             }
                         }
                     }
@@ -316,18 +316,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ddresponse.TotalSellOrders = (int)VOUtility.GetTotalSellOrders(response.depth);
                 SocketListener _tcpSvr = ServerListener;
                 KeyValuePair<int, StateObject> _ConnId = ServerListener.ConnList.FirstOrDefault();
-                _tcpSvr.Send(_ConnId.Key, ddresponse.GetBytes());
-                APILogger.Instance.Info("Record found while subscribing market depth: " + ddresponse.ToJson());
+                _tcpSvr.Send(_ConnId.Key, ddresponse.StructToByte());
+                APILogger.Instance.Info("Record found while subscribing market depth: " + ddresponse.GetStructInfo());
                 if (APITracker.Reference != null)
                 {
-                    if (APITracker.GetTrackDetail() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.GetTrackDetail().IsSimple)
-                                APITracker.Reference.AddResponseTrackLog(ddresponse.ToJson());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.SentData(ddresponse.GetStructInfo());
                             else
-                                APITracker.Reference.AddResponseTrackLog(ddresponse.ToString());
+                                APITracker.Reference.SentData(ddresponse.ToString());
                         }
                     }
                 }
@@ -347,18 +347,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 IndiceRequest IndRequest = Tools.FromBytesToType<IndiceRequest>(_data);
-                APILogger.Instance.Info("IndiceRequest = " + IndRequest.ToJson());
+                APILogger.Instance.Info("IndiceRequest = " + IndRequest.GetStructInfo());
 
                 if (APITracker.Reference != null)
                 {
-                    if (APITracker.GetTrackDetail() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.GetTrackDetail().IsSimple)
-                                APITracker.Reference.AddTrackLog(IndRequest.ToJson());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.ReceivedData(IndRequest.GetStructInfo());
                             else
-                                APITracker.Reference.AddTrackLog(IndRequest.ToString());
+                                APITracker.Reference.ReceivedData(IndRequest.ToString());
                         }
                     }
                 }
@@ -436,18 +436,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                 KeyValuePair<int, StateObject> _ConnId = ServerListener.ConnList.FirstOrDefault();
                                                 // Each qualifying index is sent as its own message
                                                 // to the first connection in ConnList.
-                                                _tcpSvr.Send(_ConnId.Key, IndResponse.GetBytes());
-                                                APILogger.Instance.Info("Record found while subscribing indice: " + IndResponse.ToJson());
+                                                _tcpSvr.Send(_ConnId.Key, IndResponse.StructToByte());
+                                                APILogger.Instance.Info("Record found while subscribing indice: " + IndResponse.GetStructInfo());
                                                 if (APITracker.Reference != null)
                                                 {
-                                                    if (APITracker.GetTrackDetail() != null)
+                                                    if (APISettings.Reference != null)
                                                     {
-                                                        if (APITracker.GetTrackDetail().IsGeneral)
+                                                        if (APISettings.Reference.IsGeneral)
                                                         {
-                                                            if (APITracker.GetTrackDetail().IsSimple)
-                                                                APITracker.Reference.AddResponseTrackLog(IndResponse.ToJson());
+                                                            if (APISettings.Reference.IsSimple)
+                                                                APITracker.Reference.SentData(IndResponse.GetStructInfo());
                                                             else
-                                                                APITracker.Reference.AddResponseTrackLog(IndResponse.ToString());
+                                                                APITracker.Reference.SentData(IndResponse.ToString());
                                                         }
                                                     }
                                                 }
@@ -473,17 +473,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 // The request is logged and tracked a second time here, after the responses have
                 // been sent, whether or not it validated.
-                APILogger.Instance.Info("Indice Request found : " + IndRequest.ToJson());
+                APILogger.Instance.Info("Indice Request found : " + IndRequest.GetStructInfo());
                 if (APITracker.Reference != null)
                 {
-                    if (APITracker.GetTrackDetail() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.GetTrackDetail().IsSimple)
-                                APITracker.Reference.AddTrackLog(IndRequest.ToJson());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.ReceivedData(IndRequest.GetStructInfo());
                             else
-                                APITracker.Reference.AddTrackLog(IndRequest.ToString());
+                                APITracker.Reference.ReceivedData(IndRequest.ToString());
                         }
                     }
                 }

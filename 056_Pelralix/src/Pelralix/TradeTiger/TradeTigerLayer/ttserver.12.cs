@@ -21,16 +21,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             if (userId != null && userId.Trim().Length > 0)
             {
-                if (kk == null)
+                if (SubBrkClients == null)
                     return false;
 
-                // Management passes only for its own user ID. Admin passes if any kk entry lists
+                // Management passes only for its own user ID. Admin passes if any SubBrkClients entry lists
                 // userId, or if a client in UserInfo.ClientList has userId as its RMCode.
                 if ((TradeTiger.GetSuperadminOrAdmin() == Constants.UserType.Management &&
                      userId.Equals(TradeTiger.GetLoggedInUserID()))
                     ||
                     (TradeTiger.GetSuperadminOrAdmin() == Constants.UserType.Admin &&
-                     (kk.Where((pair) => (pair.Value != null && pair.Value.Contains(userId))).Count() > 0
+                     (SubBrkClients.Where((pair) => (pair.Value != null && pair.Value.Contains(userId))).Count() > 0
                       || UserInfo.ClientList.FirstOrDefault((a) => a.RMCode.Equals(userId)) != null)))
                 {
                     // With no login identifier, the role check alone decides. A given loginId must
@@ -64,15 +64,15 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 StringBuilder logText = new StringBuilder();
                 logText.Append("a");
-                if (kk == null)
+                if (SubBrkClients == null)
                 {
                     logText.Append("-");
                 }
-                if (kk != null)
+                if (SubBrkClients != null)
                 {
-                    // The indexer throws when the current login has no entry in kk; the catch
+                    // The indexer throws when the current login has no entry in SubBrkClients; the catch
                     // below logs that case.
-                    foreach (string clientId in kk[TT.XIFC.Wrapper_sndata_ViewValue(Login.LoginNSEID)])
+                    foreach (string clientId in SubBrkClients[TT.XIFC.Wrapper_sndata_ViewValue(Login.LoginNSEID)])
                     {
                         logText.Append(clientId);
                         logText.Append(";");
