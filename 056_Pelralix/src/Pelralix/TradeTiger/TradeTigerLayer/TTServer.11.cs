@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             try
             {
-                APILogManager.Logger.Log("OnRequestReceivedTrigger");
+                APILogger.Instance.Info("OnRequestReceivedTrigger");
                 ReportRequest orderRequest = OrderUtils.ToOrderRequest(byteArray);
 
                 DynaPreRequestHeader dynaHeader = ObjectFactory.CreateDynaPreRequestHeader();
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                     msg.Category = 99;
                                     msg.InfoCode = 36;
                                     msg.Description = "Input Client Code";
-                                    APILogManager.Logger.Log("GeneralMessage : " + GlobalUtils.Serialize(msg));
+                                    APILogger.Instance.Info("GeneralMessage : " + GlobalUtils.Serialize(msg));
                                     break;
                                 }
                             }
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // and the request is neither passed to listeners nor logged as sent.
                     QueryStatics.Reference.oReqId.Add(oReqHead.RequestID, response);
                     OnDataRequest(this, Constants.Server.ORDER, dynaHeader.ToString());
-                    APILogManager.Logger.Log("Sending SubscriptionMessage from Server | " + orderRequest + "_" + dynaHeader.DataString + " | " + dynaHeader.HeaderString);
+                    APILogger.Instance.Info("Sending SubscriptionMessage from Server | " + orderRequest + "_" + dynaHeader.DataString + " | " + dynaHeader.HeaderString);
 
                     // Detail mode tracks the request with the data string; otherwise the
                     // serialized request object is tracked.

@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         private void _socketlistener__OnOrderRaw(object obj, SocketDataInEventArgs e)
         {
-            if (e == null || e.Data == null || e.Data.Length < 6)
+            if (e == null || e.TextB == null || e.TextB.Length < 6)
             {
                 APILogger.Instance.Info("_socketlistener__OnOrderRaw: incomplete packet received");
                 return;
@@ -249,22 +249,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // Bytes 4-5 hold the request id as a 16-bit integer in machine byte order, so on
             // little-endian hardware the bytes 0x02, 0x00 give 2, which routes to
             // ProcessOrderRequest.
-            byte[] bpacketsize = new byte[] { e.Data[4], e.Data[5] };
+            byte[] bpacketsize = new byte[] { e.TextB[4], e.TextB[5] };
             int packetsize = BitConverter.ToInt16(bpacketsize, 0);
             try
             {
                 int seqno = 0;
                 // Bytes 0-3 hold a 32-bit sequence number. It is only read for the log line.
-                bpacketsize = new byte[] { e.Data[0], e.Data[1], e.Data[2], e.Data[3] };
+                bpacketsize = new byte[] { e.TextB[0], e.TextB[1], e.TextB[2], e.TextB[3] };
                 int sequenceno = BitConverter.ToInt32(bpacketsize, 0);
                 seqno = seqno + 4;
                 bpacketsize = new byte[10];
                 // This copies ten bytes starting at offset 6, so it needs at least 16 bytes. A
                 // packet of 6 to 15 bytes throws here, the catch only reports it, and routing
                 // below still runs.
-                Buffer.BlockCopy(e.Data, 6, bpacketsize, 0, bpacketsize.Length);
+                Buffer.BlockCopy(e.TextB, 6, bpacketsize, 0, bpacketsize.Length);
                 string startnum = APIEncoding.Reference.GetString(bpacketsize).Trim(new char[] { '\0' });
-                APILogger.Instance.Info("Sequence No: " + e.Data.Length.ToString() + " seqno: " + packetsize.ToString() + " startnum: " + startnum + " packetsize : " + Thread.CurrentThread.ManagedThreadId.ToString());
+                APILogger.Instance.Info("Sequence No: " + e.TextB.Length.ToString() + " seqno: " + packetsize.ToString() + " startnum: " + startnum + " packetsize : " + Thread.CurrentThread.ManagedThreadId.ToString());
             }
             catch (Exception ex)
             {
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // On some app ids, certain algo serial numbers go to the string overload of
                 // ProcessOrderType and return early, skipping the numeric switch. If deserializing
                 // throws, the packet falls through to the switch.
-                ScripMasterReq dummydata = _DeSerializeRequests_Scrip(e.Data);
+                ScripMasterReq dummydata = _DeSerializeRequests_Scrip(e.TextB);
                 if (Constants.AppID == Constants.AppIDs.ODIN)
                 {
                     if (dummydata.SMAlgoTypeSrNo == "15661" || dummydata.SMAlgoTypeSrNo == "15666")
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 case 61:
                 case 62:
                 case 63:
-                    ProcessOrderType(packetsize, e.Data);
+                    ProcessOrderType(packetsize, e.TextB);
                     break;
             }
         }

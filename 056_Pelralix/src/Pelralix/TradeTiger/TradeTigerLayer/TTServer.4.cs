@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     var responseCode = (Constants.ExchangeAckCode)arrStringData[12].ToInt();
                     var objRisportResponse = new EchangeOrderConfirmation();
 
-                    LogManager.WriteLog(TTMessages.ExchangeResponseProcess, method: "ExchangeResponse");
+                    APILogger.Instance.Info(TTMessages.ExchangeResponseProcess);
                     switch (responseCode)
                     {
                         case Constants.ExchangeAckCode.AP_ACCEPTED:
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // Sends only to the first entry of the connection list; an empty list makes
                     // Value throw, which is caught and logged.
                     ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, byteRisport);
-                    LogManager.WriteLog("Response to user object:" + objRisportResponse.GetStructInfo(), method: "ExchangeResponse");
+                    APILogger.Instance.Info("Response to user object:" + objRisportResponse.GetStructInfo());
                     // The API subscriber gets the same response only when it asked for order
                     // responses; IsSimple chooses the delimited form over the plain text form.
                     if (APITracker.Reference != null && APISettings.Reference != null && APISettings.Reference.IsOrder)
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception Ex)
             {
-                LogManager.WriteLog(Ex.ToString(), "ProcessRisportData Method");
+                APILogger.Instance.Info(Ex.ToString());
             }
             return null;
         }
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 catch (Exception Ex)
                 {
-                    LogManager.WriteLog(Ex.ToString(), method: "ConstractOrderandForward-1");
+                    APILogger.Instance.Info(Ex.ToString());
                 }
             }
             var dicUserOrderResponse = new Dictionary<int, OrderConfirmationItem>();
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             objOrderConfirmation.Orders = lstOrderConfirmationItem.ToList();
 
             ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, objOrderConfirmation.StructToByte());
-            LogManager.WriteLog("Order response sent to client: " + objOrderConfirmation.GetStructInfo(), method: "Responses");
+            APILogger.Instance.Info("Order response sent to client: " + objOrderConfirmation.GetStructInfo());
             if (APITracker.Reference != null && APISettings.Reference != null && APISettings.Reference.IsOrder)
             {
                 if (APISettings.Reference.IsSimple)
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
                     catch (Exception Ex)
                     {
-                        LogManager.WriteLog(Ex.ToString(), method: "ConstractOrderandForward-2");
+                        APILogger.Instance.Info(Ex.ToString());
                     }
 
                 }
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 objOrderConfirmation.Orders = lstOrderConfirmationItem.ToList();
                 ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, objOrderConfirmation.StructToByte());
-                LogManager.WriteLog("Tat Client response sent, Request ID : " + objOrderConfirmation.RequestID + " Response : " + objOrderConfirmation.GetStructInfo(), "Tat");
+                APILogger.Instance.Info("Tat Client response sent, Request ID : " + objOrderConfirmation.RequestID + " Response : " + objOrderConfirmation.GetStructInfo());
 
                 if (APITracker.Reference != null && APISettings.Reference != null && APISettings.Reference.IsOrder)
                 {
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     objGenaralMessage.TransCode = 99;
                     objGenaralMessage.Message = strData[9];
                     ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, objGenaralMessage.StructToByte());
-                    LogManager.WriteLog("general messge sent to client: " + objGenaralMessage.GetStructInfo(), method: "Responses");
+                    APILogger.Instance.Info("general messge sent to client: " + objGenaralMessage.GetStructInfo());
                     //sent for API
                     if (APITracker.Reference != null && APISettings.Reference != null && APISettings.Reference.IsGeneral)
                     {
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception Ex)
             {
-                LogManager.WriteLog(Ex, method: "SendtoClient - 1");
+                APILogger.Instance.LogException(Ex);
             }
         }
 

@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     if (!Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), login.Username.ToUpper()))
                     {
                         generalMessage.Message = Strings.Get(24111);
-                        TTUtility.UpdateErrorLog(Strings.Get(24315));
+                        APILogger.Instance.Error(Strings.Get(24315));
                     }
 
                     else if (!Utility.GenericUtilities.Compare(TTHelper.GetProductID(), APIConstants.ProductServiceID) ||
@@ -52,13 +52,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     {
                         generalMessage.Message = Strings.Get(24410) + login.Username;
 
-                        TTUtility.UpdateErrorLog(Strings.Get(24410) + login.Username);
+                        APILogger.Instance.Error(Strings.Get(24410) + login.Username);
                     }
 
                     // Replies go to the first entry of ConnList; with no connections
                     // FirstOrDefault yields a default pair whose Key is 0.
                     ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, GetBytes(generalMessage));
-                    TTUtility.UpdateLog(Strings.Get(19276) + generalMessage.MessageCode);
+                    APILogger.Instance.Info(Strings.Get(19276) + generalMessage.MessageCode);
 
                     if (null != APITracker.Reference)
                     {
@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 orderReq.Exchange = TTHelper.GetExchange();
                 orderReq.ProductId = Constants.ProductId;
                 orderReq.SegmentId = string.Empty;
-                TTUtility.UpdateLog(Strings.Get(24529) + login.Username);
+                APILogger.Instance.Info(Strings.Get(24529) + login.Username);
 
                 if (null != APITracker.Reference)
                 {
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // the unlock handling then fails.
                 GeneralEvents.Reference.EventInvoke(this, Strings.Get(24602));
 
-                TTUtility.UpdateLog(Strings.Get(24602));
+                APILogger.Instance.Info(Strings.Get(24602));
 
                 // The unlock request is passed on as its string form, tagged with the UnLocking
                 // code.
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Any failure, including a malformed buffer, is only logged; the client gets no
                 // reply on this path.
-                TTUtility.Log(Strings.Get(24647), ex);
+                APILogger.Instance.LogException(Strings.Get(24647), ex);
             }
         }
 
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 KeyValuePair<int, StateObject> firstConnection = this.ServerListener.ConnList.FirstOrDefault();
                 ServerListener.SendDataToID(firstConnection.Key, returnBytes);
 
-                TTUtility.UpdateLog(Strings.Get(24703) + sentResponse.Message);
+                APILogger.Instance.Info(Strings.Get(24703) + sentResponse.Message);
 
                 if (null != APITracker.Reference)
                 {
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                TTUtility.Log(Strings.Get(20992), ex);
+                APILogger.Instance.LogException(Strings.Get(20992), ex);
             }
             // Reached only after an exception, in which case null is returned and nothing may have
             // been sent.
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             OrderReportHeader orderReport = TTHelper.GetReportHeader();
             LogOff logOff = Common.SerializeLogOff(readBuffer);
 
-            TTUtility.UpdateLog(Strings.Get(24756) + logOff.ClientId);
+            APILogger.Instance.Info(Strings.Get(24756) + logOff.ClientId);
 
             if (null != APITracker.Reference)
             {
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 ServerListener.SendDataToID(connection.Key, GetBytes(generalMsg));
 
-                TTUtility.UpdateLog(Strings.Get(24858));
+                APILogger.Instance.Info(Strings.Get(24858));
             }
 
             else
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 ServerListener.SendDataToID(connection.Key, GetBytes(generalMsg));
 
-                TTUtility.UpdateLog(Strings.Get(25095));
+                APILogger.Instance.Info(Strings.Get(25095));
             }
 
             // Unlike the other handlers this one has no try/catch, so parsing or sending errors
