@@ -1,12 +1,55 @@
+using System;
 using System.Collections.Generic;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
-    // Fields the pieces read under their obfuscated names that TTServer.cs does not declare, each
-    // typed from its uses.
     public partial class TTServer
     {
+        // The class's fields, moved unchanged from TTServer.cs (still left out).
+        bool BolBruteForceCheck;
+        int VarXmlServerPort;
+        Dictionary<string, List<string>> prepaidClients = new Dictionary<string, List<string>>();
+
+        System.Threading.Thread TradeMgmtProcesstrhr;
+        System.Threading.Thread FeedMgmtProcesstrhr;
+        internal SocketListener ServerListener = new SocketListener();
+        private List<string> AuthClients = new List<string>();
+
+        public CQueue<string[]> ProcessTradeData = new CQueue<string[]>("Processing Trade");
+        public CQueue<string[]> ProcessFeedData = new CQueue<string[]>("Processing Feed");
+
+        Dictionary<string, List<string>> SubBrkClients;
+        Dictionary<string, List<string>> ConnectXClients;
+
+        public static TTServer Reference;
+        public static event OnDataRequestHandler OnDataRequest;
+        public static event OnMarketDepthHandler OnMarketDepth;
+
+        List<string> LstRepeatCount = new List<string>();
+
+        bool LoginTimeLogFlag;
+        bool LoginTimeLogForUpstox;
+
+        Dictionary<string, Dictionary<int, OrderConfirmationItem>> preParedClientsPending = new Dictionary<string, Dictionary<int, OrderConfirmationItem>>();
+        Dictionary<int, OrderConfirmationItem> completePendingOrder;
+        Dictionary<int, OrderConfirmationItem> rejPendingOrder;
+        Dictionary<int, OrderConfirmationItem> cancelPendingOrder;
+
+        DateTime timeRef_Added;
+        TTAPIBulkOrder ttBulkPlace;
+
+        internal List<string> SMSConnectedClient = new List<string>();
+        string Chksum = "0D9DBEC75244655460F6BEECBE0FA237";
+
+        Dictionary<short, DateTime> ReqContractTimeDict = new Dictionary<short, DateTime>();
+
+        public List<string> FeedSubscribed = new List<string>();
+
+        private static SendFeedRequest feedRequestSender;
+
+        // Fields the pieces read under their obfuscated names that the declarations above do
+        // not hold.
         /// <summary>Set once the API client's login is accepted; cleared on connect, log-off and disconnect.</summary>
         bool kd;
         /// <summary>Fresh order responses are forwarded to the API client only while set.</summary>
