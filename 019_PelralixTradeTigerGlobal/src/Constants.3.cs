@@ -479,6 +479,12 @@ namespace Pelralix.TradeTiger.Global
         /// the same Datafiles folder.
         /// </summary>
         public static string AllUsersPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Datafiles");
+
+        /// <summary>The folder the program keeps its data files in (AllUsersPath), ending in a separator so a file name can follow.</summary>
+        public static string GetPelralixDataPath()
+        {
+            return AllUsersPath + Path.DirectorySeparatorChar;
+        }
         public static List<string> MessageList = new List<string>();
 
         public static bool IsIgniteHitListOpen = false;

@@ -25,6 +25,9 @@ namespace Pelralix.TradeTiger.Global
         String lblQty { get; set; }
         String LblName { get; set; }
         Constants.SettingsExchanges SettingExchang { get; set; }
+        String OrderType { get; set; }
+        String ProductType { get; set; }
+        String ValidDays { get; set; }
 
         /// <summary>
         /// Read-only; price bands are changed only through the add, edit, remove and clear methods

@@ -6,6 +6,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using System.Windows;
 using System.ComponentModel;
+using Pelralix.PridaNia.Global;
 namespace Pelralix.TradeTiger.Global
 {
     public class OrderSettingRef
@@ -175,7 +176,7 @@ namespace Pelralix.TradeTiger.Global
                 objectLogList[6] = orderQtyIncrValue;
                 loggerSerializer.Serialize(logSerializationStream, objectLogList);
                 if (equityOrderSetting != null)
-                    GeneralEvents.Reference.Log(null, "EquityOrderSetting.MarketSlice.IsActive ::" + equityOrderSetting.MarketSlice.IsActive.ToString() + " |" + "EquityOrderSetting.LimitSlice.IsActive ::" + equityOrderSetting.LimitSlice.IsActive.ToString());
+                    GeneralEvents.Reference.Log(null, "EquityOrderSetting.IsSellOrder ::" + equityOrderSetting.IsSellOrder.ToString() + " |" + "EquityOrderSetting.IsBuyOrder ::" + equityOrderSetting.IsBuyOrder.ToString());
 
             }
             catch (SerializationException e)
@@ -194,7 +195,7 @@ namespace Pelralix.TradeTiger.Global
 
         /// <summary>
         /// For Equity - Used to calculate quantity based on the slice settings and price.
-        /// If OrderType = Buy then refers to LimitSlice else SellLimitSlice.
+        /// If OrderType = Buy then refers to the buy settings else the sell settings.
         /// </summary>
         public long GetCashQuantity(decimal ltp, OrderTradeType orderType)
         {
@@ -209,28 +210,28 @@ namespace Pelralix.TradeTiger.Global
                     case OrderTradeType.BM:
                     case OrderTradeType.BMP: // BMP
                         {
-                            if (equityOrderSetting.LimitSlice.IsActive)
+                            if (equityOrderSetting.IsBuyOrder)
                             {
-                                if (equityOrderSetting.LimitSlice.IsManual)
+                                if (equityOrderSetting.IsBuyPreQty)
                                 {
-                                    return equityOrderSetting.LimitSlice.Quantity;
+                                    return equityOrderSetting.BuyPreQty;
                                 }
-                                else if (equityOrderSetting.LimitSlice.IsValue)
+                                else if (equityOrderSetting.IsBuyQtyonTradeValue)
                                 {
                                     if (ltp > 0)
                                     {
-                                        return System.Convert.ToInt64(equityOrderSetting.LimitSlice.Amount / ltp);
+                                        return System.Convert.ToInt64(equityOrderSetting.BuyQtyonTradeValue / ltp);
                                     }
                                 }
-                                else if (equityOrderSetting.LimitSlice.IsMultiple)
+                                else if (equityOrderSetting.IsBuyStockPrice)
                                 {
                                     if (ltp > 0)
                                     {
-                                        foreach (OrderStockPrice orderStockPrice in equityOrderSetting.LimitSlice.OrderPriceCollection)
+                                        foreach (OrderStockPrice orderStockPrice in equityOrderSetting.LstBuyStockPrice)
                                         {
-                                            if (ltp >= orderStockPrice.HighPrice && ltp < orderStockPrice.LowPrice)
+                                            if (ltp >= orderStockPrice.LowerPrice && ltp < orderStockPrice.UpperPrice)
                                             {
-                                                return orderStockPrice.Quantity;
+                                                return orderStockPrice.Qty;
                                             }
                                         }
                                     }
@@ -244,26 +245,26 @@ namespace Pelralix.TradeTiger.Global
                     case OrderTradeType.SS:
                     case OrderTradeType.SMP: // SMP
                         {
-                            if (equityOrderSetting.SellLimitSlice.IsManual)
+                            if (equityOrderSetting.IsSellPreQty)
                             {
-                                return equityOrderSetting.SellLimitSlice.Quantity;
+                                return equityOrderSetting.SellPreQty;
                             }
-                            else if (equityOrderSetting.SellLimitSlice.IsValue)
+                            else if (equityOrderSetting.IsSellQtyonTradeValue)
                             {
                                 if (ltp > 0)
                                 {
-                                    return System.Convert.ToInt64(equityOrderSetting.SellLimitSlice.Amount / ltp);
+                                    return System.Convert.ToInt64(equityOrderSetting.SellQtyonTradeValue / ltp);
                                 }
                             }
-                            else if (equityOrderSetting.SellLimitSlice.IsMultiple)
+                            else if (equityOrderSetting.IsSellStockPrice)
                             {
                                 if (ltp > 0)
                                 {
-                                    foreach (OrderStockPrice orderStockPrice in equityOrderSetting.SellLimitSlice.OrderPriceCollection)
+                                    foreach (OrderStockPrice orderStockPrice in equityOrderSetting.LstSellStockPrice)
                                     {
-                                        if (ltp >= orderStockPrice.HighPrice && ltp < orderStockPrice.LowPrice)
+                                        if (ltp >= orderStockPrice.LowerPrice && ltp < orderStockPrice.UpperPrice)
                                         {
-                                            return orderStockPrice.Quantity;
+                                            return orderStockPrice.Qty;
                                         }
                                     }
                                 }
@@ -295,34 +296,34 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (commOrderSetting.LimitSlice.IsActive)
+                        if (commOrderSetting.IsBuyOrder)
                         {
-                            if (commOrderSetting.LimitSlice.IsManual)
-                                return commOrderSetting.LimitSlice.Quantity*minimumLotSize;
-                            else if (commOrderSetting.LimitSlice.IsValue && minimumLotSize > 0)
+                            if (commOrderSetting.IsBuyPreQty)
+                                return commOrderSetting.BuyPreQty*minimumLotSize;
+                            else if (commOrderSetting.IsBuyQtyonTradeValue && minimumLotSize > 0)
                             {
                                 if (ltp > 0)
                                 {
-                                    var quantity = System.Convert.ToInt64(commOrderSetting.LimitSlice.Amount/(multiplier*ltp));
+                                    var quantity = System.Convert.ToInt64(commOrderSetting.BuyQtyonTradeValue/(multiplier*ltp));
                                     if (quantity > minimumLotSize)
                                     {
                                         return quantity - quantity%minimumLotSize;
                                     }
                                 }
                             }
-                            else if (commOrderSetting.LimitSlice.IsMultiple && minimumLotSize > 0)
+                            else if (commOrderSetting.IsBuyStockPrice && minimumLotSize > 0)
                             {
                                 if (ltp > 0)
                                 {
-                                    IOrderStockPrice orderQty = commOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    IOrderStockPrice orderQty = commOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                                                     e =>
-                                                                    e.HighPrice < ltp &&
-                                                                    e.LowPrice >= ltp);
+                                                                    e.LowerPrice < ltp &&
+                                                                    e.UpperPrice >= ltp);
 
                                     if (orderQty == null)
                                         return minimumLotSize;
 
-                                    return orderQty.Quantity*minimumLotSize;
+                                    return orderQty.Qty*minimumLotSize;
                                 }
                             }
                         }
@@ -342,29 +343,29 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (commOrderSetting.SellLimitSlice.IsActive)
+                        if (commOrderSetting.IsSellOrder)
                         {
-                            if (commOrderSetting.SellLimitSlice.IsManual)
-                                return commOrderSetting.SellLimitSlice.Quantity*minimumLotSize;
-                            else if (commOrderSetting.SellLimitSlice.IsValue)
+                            if (commOrderSetting.IsSellPreQty)
+                                return commOrderSetting.SellPreQty*minimumLotSize;
+                            else if (commOrderSetting.IsSellQtyonTradeValue)
                             {
-                                var quantity = System.Convert.ToInt64(commOrderSetting.SellLimitSlice.Amount/(multiplier*ltp));
+                                var quantity = System.Convert.ToInt64(commOrderSetting.SellQtyonTradeValue/(multiplier*ltp));
                                 if (quantity > minimumLotSize)
                                 {
                                     return quantity - quantity%minimumLotSize;
                                 }
                             }
-                            else if (commOrderSetting.SellLimitSlice.IsMultiple)
+                            else if (commOrderSetting.IsSellStockPrice)
                             {
-                                IOrderStockPrice orderQty = commOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                IOrderStockPrice orderQty = commOrderSetting.LstSellStockPrice.FirstOrDefault(
                                                                 e =>
-                                                                e.HighPrice < ltp &&
-                                                                e.LowPrice >= ltp);
+                                                                e.LowerPrice < ltp &&
+                                                                e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return minimumLotSize;
 
-                                return orderQty.Quantity*minimumLotSize;
+                                return orderQty.Qty*minimumLotSize;
                             }
                         }
                     }
@@ -395,35 +396,35 @@ namespace Pelralix.TradeTiger.Global
                     {
                         try
                         {
-                            if (equityFutOrderSetting.LimitSlice.IsActive)
+                            if (equityFutOrderSetting.IsBuyOrder)
                             {
-                                if (equityFutOrderSetting.LimitSlice.IsManual)
-                                    return equityFutOrderSetting.LimitSlice.Quantity * minimumLotSize;
-                                else if (equityFutOrderSetting.LimitSlice.IsValue && minimumLotSize > 0)
+                                if (equityFutOrderSetting.IsBuyPreQty)
+                                    return equityFutOrderSetting.BuyPreQty * minimumLotSize;
+                                else if (equityFutOrderSetting.IsBuyQtyonTradeValue && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
-                                        long quantity = Convert.ToInt64(equityFutOrderSetting.LimitSlice.Amount / ltp);
+                                        long quantity = Convert.ToInt64(equityFutOrderSetting.BuyQtyonTradeValue / ltp);
 
                                         if (quantity <= minimumLotSize)
                                             break;
                                         return quantity - (quantity % minimumLotSize);
                                     }
                                 }
-                                else if (equityFutOrderSetting.LimitSlice.IsMultiple && minimumLotSize > 0)
+                                else if (equityFutOrderSetting.IsBuyStockPrice && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         IOrderStockPrice orderQty =
-                                            equityFutOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                            equityFutOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                                 e =>
-                                                e.HighPrice < ltp &&
-                                                e.LowPrice >= ltp);
+                                                e.LowerPrice < ltp &&
+                                                e.UpperPrice >= ltp);
 
                                         if (orderQty == null)
                                             return minimumLotSize;
 
-                                        return orderQty.Quantity * minimumLotSize;
+                                        return orderQty.Qty * minimumLotSize;
                                     }
                                 }
                             }
@@ -444,34 +445,34 @@ namespace Pelralix.TradeTiger.Global
                     {
                         try
                         {
-                            if (equityFutOrderSetting.SellLimitSlice.IsActive)
+                            if (equityFutOrderSetting.IsSellOrder)
                             {
-                                if (equityFutOrderSetting.SellLimitSlice.IsManual)
-                                    return equityFutOrderSetting.SellLimitSlice.Quantity * minimumLotSize;
-                                else if (equityFutOrderSetting.SellLimitSlice.IsValue && minimumLotSize > 0)
+                                if (equityFutOrderSetting.IsSellPreQty)
+                                    return equityFutOrderSetting.SellPreQty * minimumLotSize;
+                                else if (equityFutOrderSetting.IsSellQtyonTradeValue && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
-                                        long quantity = Convert.ToInt64(equityFutOrderSetting.SellLimitSlice.Amount / ltp);
+                                        long quantity = Convert.ToInt64(equityFutOrderSetting.SellQtyonTradeValue / ltp);
                                         if (quantity <= minimumLotSize)
                                             break;
                                         return quantity - (quantity % minimumLotSize);
                                     }
                                 }
-                                else if (equityFutOrderSetting.SellLimitSlice.IsMultiple && minimumLotSize > 0)
+                                else if (equityFutOrderSetting.IsSellStockPrice && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         IOrderStockPrice orderQty =
-                                            equityFutOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                            equityFutOrderSetting.LstSellStockPrice.FirstOrDefault(
                                                 e =>
-                                                e.HighPrice < ltp &&
-                                                e.LowPrice >= ltp);
+                                                e.LowerPrice < ltp &&
+                                                e.UpperPrice >= ltp);
 
                                         if (orderQty == null)
                                             return minimumLotSize;
 
-                                        return orderQty.Quantity * minimumLotSize;
+                                        return orderQty.Qty * minimumLotSize;
                                     }
                                 }
                             }
@@ -503,15 +504,15 @@ namespace Pelralix.TradeTiger.Global
                     {
                         try
                         {
-                            if (equityOptOrderSetting.LimitSlice.IsActive)
+                            if (equityOptOrderSetting.IsBuyOrder)
                             {
-                                if (equityOptOrderSetting.LimitSlice.IsManual)
-                                    return equityOptOrderSetting.LimitSlice.Quantity * minimumLotSize;
-                                else if (equityOptOrderSetting.LimitSlice.IsValue && minimumLotSize > 0)
+                                if (equityOptOrderSetting.IsBuyPreQty)
+                                    return equityOptOrderSetting.BuyPreQty * minimumLotSize;
+                                else if (equityOptOrderSetting.IsBuyQtyonTradeValue && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
-                                        long quantity = Convert.ToInt64(equityOptOrderSetting.LimitSlice.Amount / ltp);
+                                        long quantity = Convert.ToInt64(equityOptOrderSetting.BuyQtyonTradeValue / ltp);
 
 
                                         if (quantity <= minimumLotSize)
@@ -519,20 +520,20 @@ namespace Pelralix.TradeTiger.Global
                                         return quantity - (quantity % minimumLotSize);
                                     }
                                 }
-                                else if (equityOptOrderSetting.LimitSlice.IsMultiple && minimumLotSize > 0)
+                                else if (equityOptOrderSetting.IsBuyStockPrice && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         IOrderStockPrice orderQty =
-                                            equityOptOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                            equityOptOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                                 e =>
-                                                e.HighPrice < ltp &&
-                                                e.LowPrice >= ltp);
+                                                e.LowerPrice < ltp &&
+                                                e.UpperPrice >= ltp);
 
                                         if (orderQty == null)
                                             return minimumLotSize;
 
-                                        return orderQty.Quantity * minimumLotSize;
+                                        return orderQty.Qty * minimumLotSize;
                                     }
                                 }
                             }
@@ -554,35 +555,35 @@ namespace Pelralix.TradeTiger.Global
                     {
                         try
                         {
-                            if (equityOptOrderSetting.SellLimitSlice.IsActive)
+                            if (equityOptOrderSetting.IsSellOrder)
                             {
-                                if (equityOptOrderSetting.SellLimitSlice.IsManual)
-                                    return equityOptOrderSetting.SellLimitSlice.Quantity * minimumLotSize;
-                                else if (equityOptOrderSetting.SellLimitSlice.IsValue && minimumLotSize > 0)
+                                if (equityOptOrderSetting.IsSellPreQty)
+                                    return equityOptOrderSetting.SellPreQty * minimumLotSize;
+                                else if (equityOptOrderSetting.IsSellQtyonTradeValue && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
-                                        long quantity = Convert.ToInt64(equityOptOrderSetting.SellLimitSlice.Amount / ltp);
+                                        long quantity = Convert.ToInt64(equityOptOrderSetting.SellQtyonTradeValue / ltp);
 
                                         if (quantity <= minimumLotSize)
                                             break;
                                         return quantity - (quantity % minimumLotSize);
                                     }
                                 }
-                                else if (equityOptOrderSetting.SellLimitSlice.IsMultiple && minimumLotSize > 0)
+                                else if (equityOptOrderSetting.IsSellStockPrice && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         IOrderStockPrice orderQty =
-                                            equityOptOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                            equityOptOrderSetting.LstSellStockPrice.FirstOrDefault(
                                                 e =>
-                                                e.HighPrice < ltp &&
-                                                e.LowPrice >= ltp);
+                                                e.LowerPrice < ltp &&
+                                                e.UpperPrice >= ltp);
 
                                         if (orderQty == null)
                                             return minimumLotSize;
 
-                                        return orderQty.Quantity * minimumLotSize;
+                                        return orderQty.Qty * minimumLotSize;
                                     }
                                 }
                             }
@@ -613,35 +614,35 @@ namespace Pelralix.TradeTiger.Global
                     {
                         try
                         {
-                            if (currFutOrderSetting.LimitSlice.IsActive)
+                            if (currFutOrderSetting.IsBuyOrder)
                             {
-                                if (currFutOrderSetting.LimitSlice.IsManual)
-                                    return currFutOrderSetting.LimitSlice.Quantity * minimumLotSize;
-                                else if (currFutOrderSetting.LimitSlice.IsValue && minimumLotSize > 0)
+                                if (currFutOrderSetting.IsBuyPreQty)
+                                    return currFutOrderSetting.BuyPreQty * minimumLotSize;
+                                else if (currFutOrderSetting.IsBuyQtyonTradeValue && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
-                                        long quantity = Convert.ToInt64((currFutOrderSetting.LimitSlice.Amount / ltp));
+                                        long quantity = Convert.ToInt64((currFutOrderSetting.BuyQtyonTradeValue / ltp));
                                         if (quantity > minimumLotSize)
                                         {
                                             return quantity - (quantity % minimumLotSize);
                                         }
                                     }
                                 }
-                                else if (currFutOrderSetting.LimitSlice.IsMultiple && minimumLotSize > 0)
+                                else if (currFutOrderSetting.IsBuyStockPrice && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         IOrderStockPrice orderQty =
-                                            currFutOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                            currFutOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                                 e =>
-                                                e.HighPrice < ltp &&
-                                                e.LowPrice >= ltp);
+                                                e.LowerPrice < ltp &&
+                                                e.UpperPrice >= ltp);
 
                                         if (orderQty == null)
                                             return minimumLotSize;
 
-                                        return orderQty.Quantity * minimumLotSize;
+                                        return orderQty.Qty * minimumLotSize;
                                     }
                                 }
                             }
@@ -662,37 +663,37 @@ namespace Pelralix.TradeTiger.Global
                     {
                         try
                         {
-                            if (currFutOrderSetting.SellLimitSlice.IsActive)
+                            if (currFutOrderSetting.IsSellOrder)
                             {
-                                if (currFutOrderSetting.SellLimitSlice.IsManual)
-                                    return currFutOrderSetting.SellLimitSlice.Quantity * minimumLotSize;
-                                else if (currFutOrderSetting.SellLimitSlice.IsValue && minimumLotSize > 0)
+                                if (currFutOrderSetting.IsSellPreQty)
+                                    return currFutOrderSetting.SellPreQty * minimumLotSize;
+                                else if (currFutOrderSetting.IsSellQtyonTradeValue && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         var quantity =
                                             System.Convert.ToInt64(
-                                                (currFutOrderSetting.SellLimitSlice.Amount / ltp));
+                                                (currFutOrderSetting.SellQtyonTradeValue / ltp));
                                         if (quantity > minimumLotSize)
                                         {
                                             return quantity - (quantity % minimumLotSize);
                                         }
                                     }
                                 }
-                                else if (currFutOrderSetting.SellLimitSlice.IsMultiple && minimumLotSize > 0)
+                                else if (currFutOrderSetting.IsSellStockPrice && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         IOrderStockPrice orderQty =
-                                            currFutOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                            currFutOrderSetting.LstSellStockPrice.FirstOrDefault(
                                                 e =>
-                                                e.HighPrice < ltp &&
-                                                e.LowPrice >= ltp);
+                                                e.LowerPrice < ltp &&
+                                                e.UpperPrice >= ltp);
 
                                         if (orderQty == null)
                                             return minimumLotSize;
 
-                                        return orderQty.Quantity * minimumLotSize;
+                                        return orderQty.Qty * minimumLotSize;
                                     }
                                 }
                             }
@@ -723,36 +724,36 @@ namespace Pelralix.TradeTiger.Global
                     {
                         try
                         {
-                            if (currOptOrderSetting.LimitSlice.IsActive)
+                            if (currOptOrderSetting.IsBuyOrder)
                             {
-                                if (currOptOrderSetting.LimitSlice.IsManual)
-                                    return currOptOrderSetting.LimitSlice.Quantity * minimumLotSize;
-                                else if (currOptOrderSetting.LimitSlice.IsValue && minimumLotSize > 0)
+                                if (currOptOrderSetting.IsBuyPreQty)
+                                    return currOptOrderSetting.BuyPreQty * minimumLotSize;
+                                else if (currOptOrderSetting.IsBuyQtyonTradeValue && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         long quantity =
-                                            Convert.ToInt64((currOptOrderSetting.LimitSlice.Amount / ltp));
+                                            Convert.ToInt64((currOptOrderSetting.BuyQtyonTradeValue / ltp));
                                         if (quantity > minimumLotSize)
                                         {
                                             return quantity - (quantity % minimumLotSize);
                                         }
                                     }
                                 }
-                                else if (currOptOrderSetting.LimitSlice.IsMultiple && minimumLotSize > 0)
+                                else if (currOptOrderSetting.IsBuyStockPrice && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         IOrderStockPrice orderQty =
-                                            currOptOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                            currOptOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                                 e =>
-                                                e.HighPrice < ltp &&
-                                                e.LowPrice >= ltp);
+                                                e.LowerPrice < ltp &&
+                                                e.UpperPrice >= ltp);
 
                                         if (orderQty == null)
                                             return minimumLotSize;
 
-                                        return orderQty.Quantity * minimumLotSize;
+                                        return orderQty.Qty * minimumLotSize;
                                     }
                                 }
                             }
@@ -773,36 +774,36 @@ namespace Pelralix.TradeTiger.Global
                     {
                         try
                         {
-                            if (currOptOrderSetting.SellLimitSlice.IsActive)
+                            if (currOptOrderSetting.IsSellOrder)
                             {
-                                if (currOptOrderSetting.SellLimitSlice.IsManual)
-                                    return currOptOrderSetting.SellLimitSlice.Quantity * minimumLotSize;
-                                else if (currOptOrderSetting.SellLimitSlice.IsValue && minimumLotSize > 0)
+                                if (currOptOrderSetting.IsSellPreQty)
+                                    return currOptOrderSetting.SellPreQty * minimumLotSize;
+                                else if (currOptOrderSetting.IsSellQtyonTradeValue && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         long quantity =
-                                            Convert.ToInt64((currOptOrderSetting.SellLimitSlice.Amount / ltp));
+                                            Convert.ToInt64((currOptOrderSetting.SellQtyonTradeValue / ltp));
                                         if (quantity > minimumLotSize)
                                         {
                                             return quantity - (quantity % minimumLotSize);
                                         }
                                     }
                                 }
-                                else if (currOptOrderSetting.SellLimitSlice.IsMultiple && minimumLotSize > 0)
+                                else if (currOptOrderSetting.IsSellStockPrice && minimumLotSize > 0)
                                 {
                                     if (ltp > 0)
                                     {
                                         IOrderStockPrice orderQty =
-                                            currOptOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                            currOptOrderSetting.LstSellStockPrice.FirstOrDefault(
                                                 e =>
-                                                e.HighPrice < ltp &&
-                                                e.LowPrice >= ltp);
+                                                e.LowerPrice < ltp &&
+                                                e.UpperPrice >= ltp);
 
                                         if (orderQty == null)
                                             return minimumLotSize;
 
-                                        return orderQty.Quantity * minimumLotSize;
+                                        return orderQty.Qty * minimumLotSize;
                                     }
                                 }
                             }
@@ -836,28 +837,27 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (equityOrderSetting.LimitSlice.IsActive)
+                        if (equityOrderSetting.IsBuyOrder)
                         {
-                            if (equityOrderSetting.LimitSlice.IsManual)
+                            if (equityOrderSetting.IsBuyPreQty)
                             {
-                                return equityOrderSetting.LimitSlice.Quantity;
+                                return equityOrderSetting.BuyPreQty;
                             }
-                            else if (equityOrderSetting.LimitSlice.IsValue && ltp > 0)
+                            else if (equityOrderSetting.IsBuyQtyonTradeValue && ltp > 0)
                             {
                                 return
-                                    System.Convert.ToInt64(equityOrderSetting.LimitSlice.Amount /
+                                    System.Convert.ToInt64(equityOrderSetting.BuyQtyonTradeValue /
                                                            ltp);
                             }
-                            else if (equityOrderSetting.LimitSlice.IsMultiple)
+                            else if (equityOrderSetting.IsBuyStockPrice)
                             {
                                 foreach (OrderStockPrice orderStockPrice in equityOrderSetting
-                                                                                   .LimitSlice
-                                                                                   .OrderPriceCollection)
+                                                                                   .LstBuyStockPrice)
                                 {
-                                    if (ltp >= orderStockPrice.HighPrice && ltp < orderStockPrice.LowPrice)
+                                    if (ltp >= orderStockPrice.LowerPrice && ltp < orderStockPrice.UpperPrice)
                                     {
                                         return
-                                            orderStockPrice.Quantity;
+                                            orderStockPrice.Qty;
                                     }
                                 }
                             }
@@ -878,26 +878,26 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (equityOrderSetting.SellLimitSlice.IsManual)
+                        if (equityOrderSetting.IsSellPreQty)
                         {
-                            return equityOrderSetting.SellLimitSlice.Quantity;
+                            return equityOrderSetting.SellPreQty;
                         }
-                        else if (equityOrderSetting.SellLimitSlice.IsValue && ltp > 0)
+                        else if (equityOrderSetting.IsSellQtyonTradeValue && ltp > 0)
                         {
                             return
-                                System.Convert.ToInt64(equityOrderSetting.SellLimitSlice.Amount /
+                                System.Convert.ToInt64(equityOrderSetting.SellQtyonTradeValue /
                                                        ltp);
                         }
-                        else if (equityOrderSetting.SellLimitSlice.IsMultiple)
+                        else if (equityOrderSetting.IsSellStockPrice)
                         {
                             foreach (
-                                OrderStockPrice orderStockPrice in equityOrderSetting.SellLimitSlice.OrderPriceCollection
+                                OrderStockPrice orderStockPrice in equityOrderSetting.LstSellStockPrice
                                 )
                             {
-                                if (ltp >= orderStockPrice.HighPrice && ltp < orderStockPrice.LowPrice)
+                                if (ltp >= orderStockPrice.LowerPrice && ltp < orderStockPrice.UpperPrice)
                                 {
                                     return
-                                        orderStockPrice.Quantity;
+                                        orderStockPrice.Qty;
                                 }
                             }
                         }
@@ -928,31 +928,31 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (commOrderSetting.LimitSlice.IsActive)
+                        if (commOrderSetting.IsBuyOrder)
                         {
-                            if (commOrderSetting.LimitSlice.IsManual)
-                                return commOrderSetting.LimitSlice.Quantity*minimumLotSize;
-                            else if (commOrderSetting.LimitSlice.IsValue && minimumLotSize > 0 && ltp > 0)
+                            if (commOrderSetting.IsBuyPreQty)
+                                return commOrderSetting.BuyPreQty*minimumLotSize;
+                            else if (commOrderSetting.IsBuyQtyonTradeValue && minimumLotSize > 0 && ltp > 0)
                             {
                                 var quantity = System.Convert.ToInt64(
-                                    commOrderSetting.LimitSlice.Amount/(multiplier*ltp));
+                                    commOrderSetting.BuyQtyonTradeValue/(multiplier*ltp));
                                 if (quantity > minimumLotSize)
                                 {
                                     return quantity - (quantity%minimumLotSize);
                                 }
                             }
-                            else if (commOrderSetting.LimitSlice.IsMultiple && minimumLotSize > 0)
+                            else if (commOrderSetting.IsBuyStockPrice && minimumLotSize > 0)
                             {
                                 IOrderStockPrice orderQty =
-                                    commOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    commOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return minimumLotSize;
 
-                                return minimumLotSize*orderQty.Quantity;
+                                return minimumLotSize*orderQty.Qty;
                             }
                         }
                     }
@@ -972,31 +972,31 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (commOrderSetting.SellLimitSlice.IsActive)
+                        if (commOrderSetting.IsSellOrder)
                         {
-                            if (commOrderSetting.SellLimitSlice.IsManual)
-                                return commOrderSetting.SellLimitSlice.Quantity*minimumLotSize;
-                            else if (commOrderSetting.SellLimitSlice.IsValue)
+                            if (commOrderSetting.IsSellPreQty)
+                                return commOrderSetting.SellPreQty*minimumLotSize;
+                            else if (commOrderSetting.IsSellQtyonTradeValue)
                             {
                                 var quantity = System.Convert.ToInt64(
-                                    commOrderSetting.SellLimitSlice.Amount/(multiplier*ltp));
+                                    commOrderSetting.SellQtyonTradeValue/(multiplier*ltp));
                                 if (quantity > minimumLotSize)
                                 {
                                     return quantity - (quantity%minimumLotSize);
                                 }
                             }
-                            else if (commOrderSetting.SellLimitSlice.IsMultiple)
+                            else if (commOrderSetting.IsSellStockPrice)
                             {
                                 IOrderStockPrice orderQty =
-                                    commOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    commOrderSetting.LstSellStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return minimumLotSize;
 
-                                return minimumLotSize*orderQty.Quantity;
+                                return minimumLotSize*orderQty.Qty;
                             }
                         }
                     }
@@ -1027,31 +1027,31 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (equityFutOrderSetting.LimitSlice.IsActive)
+                        if (equityFutOrderSetting.IsBuyOrder)
                         {
-                            if (equityFutOrderSetting.LimitSlice.IsManual)
-                                return equityFutOrderSetting.LimitSlice.Quantity*minimumLotSize;
-                            else if (equityFutOrderSetting.LimitSlice.IsValue && minimumLotSize > 0 && ltp > 0)
+                            if (equityFutOrderSetting.IsBuyPreQty)
+                                return equityFutOrderSetting.BuyPreQty*minimumLotSize;
+                            else if (equityFutOrderSetting.IsBuyQtyonTradeValue && minimumLotSize > 0 && ltp > 0)
                             {
                                 var quantity =
-                                    System.Convert.ToInt64((equityFutOrderSetting.LimitSlice.Amount/ltp));
+                                    System.Convert.ToInt64((equityFutOrderSetting.BuyQtyonTradeValue/ltp));
                                 if (quantity > minimumLotSize)
                                 {
                                     return quantity - (quantity%minimumLotSize);
                                 }
                             }
-                            else if (equityFutOrderSetting.LimitSlice.IsMultiple && minimumLotSize > 0)
+                            else if (equityFutOrderSetting.IsBuyStockPrice && minimumLotSize > 0)
                             {
                                 IOrderStockPrice orderQty =
-                                    equityFutOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    equityFutOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return minimumLotSize;
 
-                                return minimumLotSize*orderQty.Quantity;
+                                return minimumLotSize*orderQty.Qty;
                             }
                         }
                     }
@@ -1070,32 +1070,32 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (equityFutOrderSetting.SellLimitSlice.IsActive)
+                        if (equityFutOrderSetting.IsSellOrder)
                         {
-                            if (equityFutOrderSetting.SellLimitSlice.IsManual)
-                                return equityFutOrderSetting.SellLimitSlice.Quantity*minimumLotSize;
-                            else if (equityFutOrderSetting.SellLimitSlice.IsValue && minimumLotSize > 0 && ltp > 0)
+                            if (equityFutOrderSetting.IsSellPreQty)
+                                return equityFutOrderSetting.SellPreQty*minimumLotSize;
+                            else if (equityFutOrderSetting.IsSellQtyonTradeValue && minimumLotSize > 0 && ltp > 0)
                             {
                                 var quantity =
                                     System.Convert.ToInt64(
-                                        (equityFutOrderSetting.SellLimitSlice.Amount/ltp));
+                                        (equityFutOrderSetting.SellQtyonTradeValue/ltp));
                                 if (quantity > minimumLotSize)
                                 {
                                     return quantity - (quantity%minimumLotSize);
                                 }
                             }
-                            else if (equityFutOrderSetting.SellLimitSlice.IsMultiple && minimumLotSize > 0)
+                            else if (equityFutOrderSetting.IsSellStockPrice && minimumLotSize > 0)
                             {
                                 IOrderStockPrice orderQty =
-                                    equityFutOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    equityFutOrderSetting.LstSellStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return minimumLotSize;
 
-                                return minimumLotSize*orderQty.Quantity;
+                                return minimumLotSize*orderQty.Qty;
                             }
                         }
                     }
@@ -1125,32 +1125,32 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (equityOptOrderSetting.LimitSlice.IsActive)
+                        if (equityOptOrderSetting.IsBuyOrder)
                         {
-                            if (equityOptOrderSetting.LimitSlice.IsManual)
-                                return equityOptOrderSetting.LimitSlice.Quantity*minimumLotSize;
-                            else if (equityOptOrderSetting.LimitSlice.IsValue && minimumLotSize > 0 && ltp > 0)
+                            if (equityOptOrderSetting.IsBuyPreQty)
+                                return equityOptOrderSetting.BuyPreQty*minimumLotSize;
+                            else if (equityOptOrderSetting.IsBuyQtyonTradeValue && minimumLotSize > 0 && ltp > 0)
                             {
                                 var quantity =
                                     System.Convert.ToInt64(
-                                        (equityOptOrderSetting.LimitSlice.Amount/ltp));
+                                        (equityOptOrderSetting.BuyQtyonTradeValue/ltp));
                                 if (quantity > minimumLotSize)
                                 {
                                     return quantity - (quantity%minimumLotSize);
                                 }
                             }
-                            else if (equityOptOrderSetting.LimitSlice.IsMultiple && minimumLotSize > 0)
+                            else if (equityOptOrderSetting.IsBuyStockPrice && minimumLotSize > 0)
                             {
                                 IOrderStockPrice orderQty =
-                                    equityOptOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    equityOptOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return minimumLotSize;
 
-                                return minimumLotSize*orderQty.Quantity;
+                                return minimumLotSize*orderQty.Qty;
                             }
                         }
                     }
@@ -1170,32 +1170,32 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (equityOptOrderSetting.SellLimitSlice.IsActive)
+                        if (equityOptOrderSetting.IsSellOrder)
                         {
-                            if (equityOptOrderSetting.SellLimitSlice.IsManual)
-                                return equityOptOrderSetting.SellLimitSlice.Quantity*minimumLotSize;
-                            else if (equityOptOrderSetting.SellLimitSlice.IsValue && minimumLotSize > 0 && ltp > 0)
+                            if (equityOptOrderSetting.IsSellPreQty)
+                                return equityOptOrderSetting.SellPreQty*minimumLotSize;
+                            else if (equityOptOrderSetting.IsSellQtyonTradeValue && minimumLotSize > 0 && ltp > 0)
                             {
                                 var quantity =
                                     System.Convert.ToInt64(
-                                        (equityOptOrderSetting.SellLimitSlice.Amount/ltp));
+                                        (equityOptOrderSetting.SellQtyonTradeValue/ltp));
                                 if (quantity > minimumLotSize)
                                 {
                                     return quantity - (quantity%minimumLotSize);
                                 }
                             }
-                            else if (equityOptOrderSetting.SellLimitSlice.IsMultiple && minimumLotSize > 0)
+                            else if (equityOptOrderSetting.IsSellStockPrice && minimumLotSize > 0)
                             {
                                 IOrderStockPrice orderQty =
-                                    equityOptOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    equityOptOrderSetting.LstSellStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return minimumLotSize;
 
-                                return minimumLotSize*orderQty.Quantity;
+                                return minimumLotSize*orderQty.Qty;
                             }
                         }
                     }
@@ -1231,22 +1231,22 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (currFutOrderSetting.LimitSlice.IsActive)
+                        if (currFutOrderSetting.IsBuyOrder)
                         {
-                            if (currFutOrderSetting.LimitSlice.IsManual)
-                                return currFutOrderSetting.LimitSlice.Quantity;
-                            else if (!(currFutOrderSetting.LimitSlice.IsValue && ltp > 0) && currFutOrderSetting.LimitSlice.IsMultiple)
+                            if (currFutOrderSetting.IsBuyPreQty)
+                                return currFutOrderSetting.BuyPreQty;
+                            else if (!(currFutOrderSetting.IsBuyQtyonTradeValue && ltp > 0) && currFutOrderSetting.IsBuyStockPrice)
                             {
                                 IOrderStockPrice orderQty =
-                                    currFutOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    currFutOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return 1;
 
-                                return orderQty.Quantity;
+                                return orderQty.Qty;
                             }
                         }
                     }
@@ -1265,22 +1265,22 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (currFutOrderSetting.SellLimitSlice.IsActive)
+                        if (currFutOrderSetting.IsSellOrder)
                         {
-                            if (currFutOrderSetting.SellLimitSlice.IsManual)
-                                return currFutOrderSetting.SellLimitSlice.Quantity;
-                            else if (!(currFutOrderSetting.SellLimitSlice.IsValue && ltp > 0) && currFutOrderSetting.SellLimitSlice.IsMultiple)
+                            if (currFutOrderSetting.IsSellPreQty)
+                                return currFutOrderSetting.SellPreQty;
+                            else if (!(currFutOrderSetting.IsSellQtyonTradeValue && ltp > 0) && currFutOrderSetting.IsSellStockPrice)
                             {
                                 IOrderStockPrice orderQty =
-                                    currFutOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    currFutOrderSetting.LstSellStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return 1;
 
-                                return orderQty.Quantity;
+                                return orderQty.Qty;
                             }
                         }
                     }
@@ -1315,22 +1315,22 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (currOptOrderSetting.LimitSlice.IsActive)
+                        if (currOptOrderSetting.IsBuyOrder)
                         {
-                            if (currOptOrderSetting.LimitSlice.IsManual)
-                                return currOptOrderSetting.LimitSlice.Quantity;
-                            else if (!(currOptOrderSetting.LimitSlice.IsValue && ltp > 0) && currOptOrderSetting.LimitSlice.IsMultiple)
+                            if (currOptOrderSetting.IsBuyPreQty)
+                                return currOptOrderSetting.BuyPreQty;
+                            else if (!(currOptOrderSetting.IsBuyQtyonTradeValue && ltp > 0) && currOptOrderSetting.IsBuyStockPrice)
                             {
                                 IOrderStockPrice orderQty =
-                                    currOptOrderSetting.LimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    currOptOrderSetting.LstBuyStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return 1;
 
-                                return orderQty.Quantity;
+                                return orderQty.Qty;
                             }
                         }
                     }
@@ -1350,22 +1350,22 @@ namespace Pelralix.TradeTiger.Global
                 {
                     try
                     {
-                        if (currOptOrderSetting.SellLimitSlice.IsActive)
+                        if (currOptOrderSetting.IsSellOrder)
                         {
-                            if (currOptOrderSetting.SellLimitSlice.IsManual)
-                                return currOptOrderSetting.SellLimitSlice.Quantity;
-                            else if (!(currOptOrderSetting.SellLimitSlice.IsValue && ltp > 0) && currOptOrderSetting.SellLimitSlice.IsMultiple)
+                            if (currOptOrderSetting.IsSellPreQty)
+                                return currOptOrderSetting.SellPreQty;
+                            else if (!(currOptOrderSetting.IsSellQtyonTradeValue && ltp > 0) && currOptOrderSetting.IsSellStockPrice)
                             {
                                 IOrderStockPrice orderQty =
-                                    currOptOrderSetting.SellLimitSlice.OrderPriceCollection.FirstOrDefault(
+                                    currOptOrderSetting.LstSellStockPrice.FirstOrDefault(
                                         e =>
-                                        e.HighPrice < ltp &&
-                                        e.LowPrice >= ltp);
+                                        e.LowerPrice < ltp &&
+                                        e.UpperPrice >= ltp);
 
                                 if (orderQty == null)
                                     return 1;
 
-                                return orderQty.Quantity;
+                                return orderQty.Qty;
                             }
                         }
                     }
@@ -1438,7 +1438,7 @@ namespace Pelralix.TradeTiger.Global
                 try
                 {
                     if (equityOrderSetting != null)
-                        GeneralEvents.Reference.Log(null, "EquityOrderSetting.MarketSlice.IsActive ::" + equityOrderSetting.MarketSlice.IsActive.ToString() + " |" + "EquityOrderSetting.LimitSlice.IsActive ::" + equityOrderSetting.LimitSlice.IsActive.ToString());
+                        GeneralEvents.Reference.Log(null, "EquityOrderSetting.IsSellOrder ::" + equityOrderSetting.IsSellOrder.ToString() + " |" + "EquityOrderSetting.IsBuyOrder ::" + equityOrderSetting.IsBuyOrder.ToString());
                 }
                 catch (Exception ex)
                 {
@@ -1477,7 +1477,7 @@ namespace Pelralix.TradeTiger.Global
 
         public void InitializeIncrValue()
         {
-            orderQtyIncrValue = new OrderQtyIncrValue();
+            orderQtyIncrValue = new OrderQtyIncreValue();
         }
 
         /// <summary>
@@ -1491,27 +1491,27 @@ namespace Pelralix.TradeTiger.Global
                 {
                     case Constants.SettingsExchanges.Equity:
                         equityOrderSetting = new OrderSetting();
-                        equityOrderSetting.SetDefaultOrderSetting(settingsExchanges);
+                        equityOrderSetting.SettingExchang = settingsExchanges;
                         break;
                     case Constants.SettingsExchanges.EquityFutures:
                         equityFutOrderSetting = new OrderSetting();
-                        equityFutOrderSetting.SetDefaultOrderSetting(settingsExchanges);
+                        equityFutOrderSetting.SettingExchang = settingsExchanges;
                         break;
                     case Constants.SettingsExchanges.EquityOptions:
                         equityOptOrderSetting = new OrderSetting();
-                        equityOptOrderSetting.SetDefaultOrderSetting(settingsExchanges);
+                        equityOptOrderSetting.SettingExchang = settingsExchanges;
                         break;
                     case Constants.SettingsExchanges.Commodities:
                         commOrderSetting = new OrderSetting();
-                        commOrderSetting.SetDefaultOrderSetting(settingsExchanges);
+                        commOrderSetting.SettingExchang = settingsExchanges;
                         break;
                     case Constants.SettingsExchanges.CurrencyFutures:
                         currFutOrderSetting = new OrderSetting();
-                        currFutOrderSetting.SetDefaultOrderSetting(settingsExchanges);
+                        currFutOrderSetting.SettingExchang = settingsExchanges;
                         break;
                     case Constants.SettingsExchanges.CurrencyOptions:
                         currOptOrderSetting = new OrderSetting();
-                        currOptOrderSetting.SetDefaultOrderSetting(settingsExchanges);
+                        currOptOrderSetting.SettingExchang = settingsExchanges;
                         break;
                     default:
                         break;
@@ -1559,25 +1559,25 @@ namespace Pelralix.TradeTiger.Global
             try
             {
                 equityOrderSetting = new OrderSetting();
-                equityOrderSetting.SetDefaultOrderSetting(Constants.SettingsExchanges.Equity);
+                equityOrderSetting.SettingExchang = Constants.SettingsExchanges.Equity;
 
                 equityFutOrderSetting = new OrderSetting();
-                equityFutOrderSetting.SetDefaultOrderSetting(Constants.SettingsExchanges.EquityFutures);
+                equityFutOrderSetting.SettingExchang = Constants.SettingsExchanges.EquityFutures;
 
                 equityOptOrderSetting = new OrderSetting();
-                equityOptOrderSetting.SetDefaultOrderSetting(Constants.SettingsExchanges.EquityOptions);
+                equityOptOrderSetting.SettingExchang = Constants.SettingsExchanges.EquityOptions;
 
                 commOrderSetting = new OrderSetting();
-                commOrderSetting.SetDefaultOrderSetting(Constants.SettingsExchanges.Commodities);
+                commOrderSetting.SettingExchang = Constants.SettingsExchanges.Commodities;
 
                 currFutOrderSetting = new OrderSetting();
-                currFutOrderSetting.SetDefaultOrderSetting(Constants.SettingsExchanges.CurrencyFutures);
+                currFutOrderSetting.SettingExchang = Constants.SettingsExchanges.CurrencyFutures;
 
                 currOptOrderSetting = new OrderSetting();
-                currOptOrderSetting.SetDefaultOrderSetting(Constants.SettingsExchanges.CurrencyOptions);
+                currOptOrderSetting.SettingExchang = Constants.SettingsExchanges.CurrencyOptions;
 
-                orderQtyIncrValue = new OrderQtyIncrValue();
-                orderQtyIncrValue.SetDefaultOrderSetting(Constants.SettingsExchanges.IncrementValue);
+                orderQtyIncrValue = new OrderQtyIncreValue();
+                orderQtyIncrValue.SettingExchang = Constants.SettingsExchanges.IncrementValue;
             }
             catch (Exception ex)
             {

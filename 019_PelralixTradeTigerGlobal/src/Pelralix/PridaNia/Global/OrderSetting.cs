@@ -198,8 +198,8 @@ namespace Pelralix.PridaNia.Global
                         AValue = 0;
                         BuyQtyonTradeValue = Convert.ToDecimal(0);
                         LstBuyStockPrice.Clear();
-                        OrderBuyStockPrice.StockPriceMin = OrderBuyStockPrice.StockPriceMax = Convert.ToDecimal(0);
-                        OrderBuyStockPrice.Qtywhole = Convert.ToInt64(0);
+                        OrderBuyStockPrice.LowerPrice = OrderBuyStockPrice.UpperPrice = Convert.ToDecimal(0);
+                        OrderBuyStockPrice.Qty = Convert.ToInt64(0);
                     }
                     this.NotifyPropertyChanged("IsBuyOrder");
                 }
@@ -222,8 +222,8 @@ namespace Pelralix.PridaNia.Global
                     {
                         this.BuyQtyonTradeValue = Convert.ToDecimal(0);
                         this.LstBuyStockPrice.Clear();
-                        OrderBuyStockPrice.StockPriceMin = OrderBuyStockPrice.StockPriceMax = Convert.ToDecimal(0);
-                        OrderBuyStockPrice.Qtywhole = Convert.ToInt64(0);
+                        OrderBuyStockPrice.LowerPrice = OrderBuyStockPrice.UpperPrice = Convert.ToDecimal(0);
+                        OrderBuyStockPrice.Qty = Convert.ToInt64(0);
                         if (AValue != 0)
                         {
                             AValue = 1;
@@ -264,8 +264,8 @@ namespace Pelralix.PridaNia.Global
                     {
                         AValue = 0;
                         this.LstBuyStockPrice.Clear();
-                        OrderBuyStockPrice.StockPriceMin = OrderBuyStockPrice.StockPriceMax = Convert.ToDecimal(0);
-                        OrderBuyStockPrice.Qtywhole = Convert.ToInt64(0);
+                        OrderBuyStockPrice.LowerPrice = OrderBuyStockPrice.UpperPrice = Convert.ToDecimal(0);
+                        OrderBuyStockPrice.Qty = Convert.ToInt64(0);
                     }
                     this.NotifyPropertyChanged("IsBuyQtyonTradeValue");
                 }
@@ -360,8 +360,8 @@ namespace Pelralix.PridaNia.Global
                         SellQtyonTradeValue = Convert.ToDecimal(0);
                         this.LstSellStockPrice.Clear();
 
-                        this.OrderSellStockPrice.StockPriceMin = this.OrderSellStockPrice.StockPriceMax = Convert.ToDecimal(0);
-                        this.OrderSellStockPrice.Qtywhole = Convert.ToInt64(0);
+                        this.OrderSellStockPrice.LowerPrice = this.OrderSellStockPrice.UpperPrice = Convert.ToDecimal(0);
+                        this.OrderSellStockPrice.Qty = Convert.ToInt64(0);
                     }
                     this.NotifyPropertyChanged("IsSellOrder");
                 }
@@ -383,8 +383,8 @@ namespace Pelralix.PridaNia.Global
                     {
                         this.SellQtyonTradeValue = Convert.ToDecimal(0);
                         this.LstSellStockPrice.Clear();
-                        this.OrderSellStockPrice.StockPriceMin = this.OrderSellStockPrice.StockPriceMax = Convert.ToDecimal(0);
-                        this.OrderSellStockPrice.Qtywhole = Convert.ToInt64(0);
+                        this.OrderSellStockPrice.LowerPrice = this.OrderSellStockPrice.UpperPrice = Convert.ToDecimal(0);
+                        this.OrderSellStockPrice.Qty = Convert.ToInt64(0);
                     }
                     this.NotifyPropertyChanged("IsSellPreQty");
                 }
@@ -419,8 +419,8 @@ namespace Pelralix.PridaNia.Global
                     {
                         BValue = 0;
                         this.LstSellStockPrice.Clear();
-                        this.OrderSellStockPrice.StockPriceMin = this.OrderSellStockPrice.StockPriceMax = Convert.ToDecimal(0);
-                        this.OrderSellStockPrice.Qtywhole = Convert.ToInt64(0);
+                        this.OrderSellStockPrice.LowerPrice = this.OrderSellStockPrice.UpperPrice = Convert.ToDecimal(0);
+                        this.OrderSellStockPrice.Qty = Convert.ToInt64(0);
                     }
                     this.NotifyPropertyChanged("IsSellQtyonTradeValue");
                 }
@@ -532,7 +532,7 @@ namespace Pelralix.PridaNia.Global
                 // OrderBuyStockPrice is zeroed after every successful add, including when the
                 // argument was some other object. This happens during BeginEdit and CancelEdit
                 // too.
-                OrderBuyStockPrice.StockPriceMin = OrderBuyStockPrice.StockPriceMax = OrderBuyStockPrice.Qtywhole = 0;
+                OrderBuyStockPrice.LowerPrice = OrderBuyStockPrice.UpperPrice = OrderBuyStockPrice.Qty = 0;
             }
             else
             {
@@ -540,25 +540,25 @@ namespace Pelralix.PridaNia.Global
                 {
 
 
-                    IsMinExist = IsInRange(orderStockPrice.StockPriceMin, str.StockPriceMin, str.StockPriceMax);
-                    IsMaxExist = IsInRange(orderStockPrice.StockPriceMax, str.StockPriceMin, str.StockPriceMax);
+                    IsMinExist = IsInRange(orderStockPrice.LowerPrice, str.LowerPrice, str.UpperPrice);
+                    IsMaxExist = IsInRange(orderStockPrice.UpperPrice, str.LowerPrice, str.UpperPrice);
                     // Neither endpoint falls inside this band, but the new band can still enclose
                     // it completely, so that case is tested separately.
                     if (!IsMinExist && !IsMaxExist)
                     {
-                        if (orderStockPrice.StockPriceMin <= str.StockPriceMin && orderStockPrice.StockPriceMax >= str.StockPriceMax)
+                        if (orderStockPrice.LowerPrice <= str.LowerPrice && orderStockPrice.UpperPrice >= str.UpperPrice)
                         {
                             IsMinExist = IsMaxExist = true;
 
                             // fn is called without a null check, and this method has no catch, so
                             // with no subscriber the exception reaches the caller.
-                            fn(orderStockPrice.StockPriceMin.ToString() + " & " + orderStockPrice.StockPriceMax.ToString() + " Value is already exist in the list", Constants.MessageBoxIconName.Error);
+                            fn(orderStockPrice.LowerPrice.ToString() + " & " + orderStockPrice.UpperPrice.ToString() + " Value is already exist in the list", Constants.MessageBoxIconName.Error);
                             break;
                         }
                     }
                     else if (IsMinExist || IsMaxExist)
                     {
-                        fn(orderStockPrice.StockPriceMin.ToString() + " & " + orderStockPrice.StockPriceMax.ToString() + " Value is already exist in the list", Constants.MessageBoxIconName.Error);
+                        fn(orderStockPrice.LowerPrice.ToString() + " & " + orderStockPrice.UpperPrice.ToString() + " Value is already exist in the list", Constants.MessageBoxIconName.Error);
                         break;
                     }
                 }
@@ -567,7 +567,7 @@ namespace Pelralix.PridaNia.Global
                 if (!IsMinExist && !IsMaxExist)
                 {
                     lstBuyStockPrice.Add((IOrderStockPrice)orderStockPrice.Clone());
-                    OrderBuyStockPrice.StockPriceMin = OrderBuyStockPrice.StockPriceMax = OrderBuyStockPrice.Qtywhole = 0;
+                    OrderBuyStockPrice.LowerPrice = OrderBuyStockPrice.UpperPrice = OrderBuyStockPrice.Qty = 0;
                 }
             }
         }
@@ -606,7 +606,7 @@ namespace Pelralix.PridaNia.Global
                     if (lstSellStockPrice.Count == 0)
                     {
                         lstSellStockPrice.Add((IOrderStockPrice)orderStockPrice.Clone());
-                        OrderSellStockPrice.StockPriceMin = OrderSellStockPrice.StockPriceMax = OrderSellStockPrice.Qtywhole = 0;
+                        OrderSellStockPrice.LowerPrice = OrderSellStockPrice.UpperPrice = OrderSellStockPrice.Qty = 0;
                     }
                     else
                     {
@@ -614,28 +614,28 @@ namespace Pelralix.PridaNia.Global
                         {
 
 
-                            IsMinExist = IsInRange(orderStockPrice.StockPriceMin, str.StockPriceMin, str.StockPriceMax);
-                            IsMaxExist = IsInRange(orderStockPrice.StockPriceMax, str.StockPriceMin, str.StockPriceMax);
+                            IsMinExist = IsInRange(orderStockPrice.LowerPrice, str.LowerPrice, str.UpperPrice);
+                            IsMaxExist = IsInRange(orderStockPrice.UpperPrice, str.LowerPrice, str.UpperPrice);
                             if (!IsMinExist && !IsMaxExist)
                             {
-                                if (orderStockPrice.StockPriceMin <= str.StockPriceMin && orderStockPrice.StockPriceMax >= str.StockPriceMax)
+                                if (orderStockPrice.LowerPrice <= str.LowerPrice && orderStockPrice.UpperPrice >= str.UpperPrice)
                                 {
                                     IsMinExist = IsMaxExist = true;
 
-                                    fn(orderStockPrice.StockPriceMin.ToString() + " & " + orderStockPrice.StockPriceMax.ToString() + " Value is already exist in the list", Constants.MessageBoxIconName.Error);
+                                    fn(orderStockPrice.LowerPrice.ToString() + " & " + orderStockPrice.UpperPrice.ToString() + " Value is already exist in the list", Constants.MessageBoxIconName.Error);
                                     break;
                                 }
                             }
                             else if (IsMinExist || IsMaxExist)
                             {
-                                fn(orderStockPrice.StockPriceMin.ToString() + " & " + orderStockPrice.StockPriceMax.ToString() + " Value is already exist in the list", Constants.MessageBoxIconName.Error);
+                                fn(orderStockPrice.LowerPrice.ToString() + " & " + orderStockPrice.UpperPrice.ToString() + " Value is already exist in the list", Constants.MessageBoxIconName.Error);
                                 break;
                             }
                         }
                         if (!IsMinExist && !IsMaxExist)
                         {
                             lstSellStockPrice.Add((IOrderStockPrice)orderStockPrice.Clone());
-                            OrderSellStockPrice.StockPriceMin = OrderSellStockPrice.StockPriceMax = OrderSellStockPrice.Qtywhole = 0;
+                            OrderSellStockPrice.LowerPrice = OrderSellStockPrice.UpperPrice = OrderSellStockPrice.Qty = 0;
                         }
 
                     }
@@ -720,9 +720,9 @@ namespace Pelralix.PridaNia.Global
 
             // AddBuyStockPrice below zeroes OrderBuyStockPrice again after each restored band, so
             // these restored values survive only when the backup's buy list is empty.
-            this.OrderBuyStockPrice.StockPriceMin = orderSettingbackUp.OrderBuyStockPrice.StockPriceMin;
-            this.OrderBuyStockPrice.StockPriceMax = orderSettingbackUp.OrderBuyStockPrice.StockPriceMax;
-            this.OrderBuyStockPrice.Qtywhole = orderSettingbackUp.OrderBuyStockPrice.Qtywhole;
+            this.OrderBuyStockPrice.LowerPrice = orderSettingbackUp.OrderBuyStockPrice.LowerPrice;
+            this.OrderBuyStockPrice.UpperPrice = orderSettingbackUp.OrderBuyStockPrice.UpperPrice;
+            this.OrderBuyStockPrice.Qty = orderSettingbackUp.OrderBuyStockPrice.Qty;
 
             this.IsSameAsBuyOrder = orderSettingbackUp.IsSameAsBuyOrder;
             this.BEnabled = orderSettingbackUp.BEnabled;
@@ -731,9 +731,9 @@ namespace Pelralix.PridaNia.Global
             this.SellQtyonTradeValue = orderSettingbackUp.SellQtyonTradeValue;
             this.IsSellPreQty = orderSettingbackUp.IsSellPreQty;
 
-            this.OrderSellStockPrice.StockPriceMin = orderSettingbackUp.OrderSellStockPrice.StockPriceMin;
-            this.OrderSellStockPrice.StockPriceMax = orderSettingbackUp.OrderSellStockPrice.StockPriceMax;
-            this.OrderSellStockPrice.Qtywhole = orderSettingbackUp.OrderSellStockPrice.Qtywhole;
+            this.OrderSellStockPrice.LowerPrice = orderSettingbackUp.OrderSellStockPrice.LowerPrice;
+            this.OrderSellStockPrice.UpperPrice = orderSettingbackUp.OrderSellStockPrice.UpperPrice;
+            this.OrderSellStockPrice.Qty = orderSettingbackUp.OrderSellStockPrice.Qty;
 
             // The backup's band objects are passed in directly and AddBuyStockPrice clones them,
             // so the backup's list is never shared with this instance.
@@ -831,7 +831,7 @@ namespace Pelralix.PridaNia.Global
         #region RelayCommandFunction
 
         /// <summary>
-        /// Each segment resolves to the shared settings instance from SettingsData, not to this
+        /// Each segment resolves to the shared settings instance from OrderSettingRef, not to this
         /// instance. The command handlers therefore act on that object, whichever OrderSetting the
         /// command is bound to. Any other value returns null.
         /// </summary>
@@ -840,17 +840,17 @@ namespace Pelralix.PridaNia.Global
             switch (exchange)
             {
                 case Constants.SettingsExchanges.Equity:
-                    return SettingsData.Instance.EquityOrderSetting;
+                    return OrderSettingRef.OrderSettingReference.EquityOrderSetting;
                 case Constants.SettingsExchanges.EquityFutures:
-                    return SettingsData.Instance.EquityFuturesOrderSetting;
+                    return OrderSettingRef.OrderSettingReference.EquityFutOrderSetting;
                 case Constants.SettingsExchanges.EquityOptions:
-                    return SettingsData.Instance.EquityOptionsOrderSetting;
+                    return OrderSettingRef.OrderSettingReference.EquityOptOrderSetting;
                 case Constants.SettingsExchanges.Commodities:
-                    return SettingsData.Instance.CommoditiesOrderSetting;
+                    return OrderSettingRef.OrderSettingReference.CommOrderSetting;
                 case Constants.SettingsExchanges.CurrencyFutures:
-                    return SettingsData.Instance.CurrencyFuturesOrderSetting;
+                    return OrderSettingRef.OrderSettingReference.CurrFutOrderSetting;
                 case Constants.SettingsExchanges.CurrencyOptions:
-                    return SettingsData.Instance.CurrencyOptionsOrderSetting;
+                    return OrderSettingRef.OrderSettingReference.CurrOptOrderSetting;
                 default:
                     return null;
             }
@@ -922,9 +922,9 @@ namespace Pelralix.PridaNia.Global
             setting.SellQtyonTradeValue = setting.BuyQtyonTradeValue;
             setting.IsSellStockPrice = setting.IsBuyStockPrice;
             setting.IsSellStockPrice = setting.IsBuyStockPrice;
-            setting.OrderSellStockPrice.StockPriceMin = setting.OrderBuyStockPrice.StockPriceMin;
-            setting.OrderSellStockPrice.StockPriceMax = setting.OrderBuyStockPrice.StockPriceMax;
-            setting.OrderSellStockPrice.Qtywhole = setting.OrderBuyStockPrice.Qtywhole;
+            setting.OrderSellStockPrice.LowerPrice = setting.OrderBuyStockPrice.LowerPrice;
+            setting.OrderSellStockPrice.UpperPrice = setting.OrderBuyStockPrice.UpperPrice;
+            setting.OrderSellStockPrice.Qty = setting.OrderBuyStockPrice.Qty;
             // The list is cleared directly rather than through ClearSellStockPrice. Each buy band
             // is cloned here and cloned again inside AddSellStockPrice. Each add also zeroes the
             // sell entry object, undoing the three copies above whenever the buy list is not
@@ -954,9 +954,9 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderSellStockPrice.StockPriceMin < setting.OrderSellStockPrice.StockPriceMax)
+                    if (setting.OrderSellStockPrice.LowerPrice < setting.OrderSellStockPrice.UpperPrice)
                     {
-                        if (setting.OrderSellStockPrice.Qtywhole > 0)
+                        if (setting.OrderSellStockPrice.Qty > 0)
                         {
                             setting.AddSellStockPrice(setting.OrderSellStockPrice);
                         }
@@ -977,9 +977,9 @@ namespace Pelralix.PridaNia.Global
                         fn("SellStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Error);
                         break;
                     }
-                    if (setting.OrderSellStockPrice.StockPriceMin < setting.OrderSellStockPrice.StockPriceMax)
+                    if (setting.OrderSellStockPrice.LowerPrice < setting.OrderSellStockPrice.UpperPrice)
                     {
-                        if (setting.OrderSellStockPrice.Qtywhole > 0)
+                        if (setting.OrderSellStockPrice.Qty > 0)
                         {
                             setting.AddSellStockPrice(setting.OrderSellStockPrice);
                         }
@@ -1000,9 +1000,9 @@ namespace Pelralix.PridaNia.Global
                         fn("SellStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Error);
                         break;
                     }
-                    if (setting.OrderSellStockPrice.StockPriceMin < setting.OrderSellStockPrice.StockPriceMax)
+                    if (setting.OrderSellStockPrice.LowerPrice < setting.OrderSellStockPrice.UpperPrice)
                     {
-                        if (setting.OrderSellStockPrice.Qtywhole > 0)
+                        if (setting.OrderSellStockPrice.Qty > 0)
                         {
                             setting.AddSellStockPrice(setting.OrderSellStockPrice);
                         }
@@ -1016,7 +1016,7 @@ namespace Pelralix.PridaNia.Global
                     {
                         // For the options, commodities and currency cases this message quotes the
                         // buy entry's prices, even though the values tested are the sell entry's.
-                        fn("Stock price " + setting.OrderBuyStockPrice.StockPriceMin.ToString() + " should be less than Maximum price " + setting.OrderBuyStockPrice.StockPriceMax.ToString() + " Please check the values", Constants.MessageBoxIconName.Error);
+                        fn("Stock price " + setting.OrderBuyStockPrice.LowerPrice.ToString() + " should be less than Maximum price " + setting.OrderBuyStockPrice.UpperPrice.ToString() + " Please check the values", Constants.MessageBoxIconName.Error);
                     }
                     break;
                 case Constants.SettingsExchanges.Commodities:
@@ -1026,9 +1026,9 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderSellStockPrice.StockPriceMin < setting.OrderSellStockPrice.StockPriceMax)
+                    if (setting.OrderSellStockPrice.LowerPrice < setting.OrderSellStockPrice.UpperPrice)
                     {
-                        if (setting.OrderSellStockPrice.Qtywhole > 0)
+                        if (setting.OrderSellStockPrice.Qty > 0)
                         {
                             setting.AddSellStockPrice(setting.OrderSellStockPrice);
                         }
@@ -1040,7 +1040,7 @@ namespace Pelralix.PridaNia.Global
                     }
                     else
                     {
-                        fn("Stock price " + setting.OrderBuyStockPrice.StockPriceMin.ToString() + " should be less than Maximum price " + setting.OrderBuyStockPrice.StockPriceMax.ToString() + " Please check the values", Constants.MessageBoxIconName.Error);
+                        fn("Stock price " + setting.OrderBuyStockPrice.LowerPrice.ToString() + " should be less than Maximum price " + setting.OrderBuyStockPrice.UpperPrice.ToString() + " Please check the values", Constants.MessageBoxIconName.Error);
                     }
                     break;
 
@@ -1050,9 +1050,9 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderSellStockPrice.StockPriceMin < setting.OrderSellStockPrice.StockPriceMax)
+                    if (setting.OrderSellStockPrice.LowerPrice < setting.OrderSellStockPrice.UpperPrice)
                     {
-                        if (setting.OrderSellStockPrice.Qtywhole > 0)
+                        if (setting.OrderSellStockPrice.Qty > 0)
                         {
                             setting.AddSellStockPrice(setting.OrderSellStockPrice);
                         }
@@ -1064,7 +1064,7 @@ namespace Pelralix.PridaNia.Global
                     }
                     else
                     {
-                        fn("Stock price " + setting.OrderBuyStockPrice.StockPriceMin.ToString() + " should be less than Maximum price " + setting.OrderBuyStockPrice.StockPriceMax.ToString() + " Please check the values", Constants.MessageBoxIconName.Error);
+                        fn("Stock price " + setting.OrderBuyStockPrice.LowerPrice.ToString() + " should be less than Maximum price " + setting.OrderBuyStockPrice.UpperPrice.ToString() + " Please check the values", Constants.MessageBoxIconName.Error);
                     }
                     break;
                 case Constants.SettingsExchanges.CurrencyOptions:
@@ -1073,9 +1073,9 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderSellStockPrice.StockPriceMin < setting.OrderSellStockPrice.StockPriceMax)
+                    if (setting.OrderSellStockPrice.LowerPrice < setting.OrderSellStockPrice.UpperPrice)
                     {
-                        if (setting.OrderSellStockPrice.Qtywhole > 0)
+                        if (setting.OrderSellStockPrice.Qty > 0)
                         {
                             setting.AddSellStockPrice(setting.OrderSellStockPrice);
                         }
@@ -1087,7 +1087,7 @@ namespace Pelralix.PridaNia.Global
                     }
                     else
                     {
-                        fn("Stock price " + setting.OrderBuyStockPrice.StockPriceMin.ToString() + " should be less than Maximum price " + setting.OrderBuyStockPrice.StockPriceMax.ToString() + " Please check the values", Constants.MessageBoxIconName.Error);
+                        fn("Stock price " + setting.OrderBuyStockPrice.LowerPrice.ToString() + " should be less than Maximum price " + setting.OrderBuyStockPrice.UpperPrice.ToString() + " Please check the values", Constants.MessageBoxIconName.Error);
                     }
                     break;
                 default:
@@ -1113,9 +1113,9 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderBuyStockPrice.StockPriceMin < setting.OrderBuyStockPrice.StockPriceMax)
+                    if (setting.OrderBuyStockPrice.LowerPrice < setting.OrderBuyStockPrice.UpperPrice)
                     {
-                        if (setting.OrderBuyStockPrice.Qtywhole > 0)
+                        if (setting.OrderBuyStockPrice.Qty > 0)
                         {
                             setting.AddBuyStockPrice(setting.OrderBuyStockPrice);
                         }
@@ -1136,9 +1136,9 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderBuyStockPrice.StockPriceMin < setting.OrderBuyStockPrice.StockPriceMax)
+                    if (setting.OrderBuyStockPrice.LowerPrice < setting.OrderBuyStockPrice.UpperPrice)
                     {
-                        if (setting.OrderBuyStockPrice.Qtywhole > 0)
+                        if (setting.OrderBuyStockPrice.Qty > 0)
                         {
                             setting.AddBuyStockPrice(setting.OrderBuyStockPrice);
                         }
@@ -1159,9 +1159,9 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderBuyStockPrice.StockPriceMin < setting.OrderBuyStockPrice.StockPriceMax)
+                    if (setting.OrderBuyStockPrice.LowerPrice < setting.OrderBuyStockPrice.UpperPrice)
                     {
-                        if (setting.OrderBuyStockPrice.Qtywhole > 0)
+                        if (setting.OrderBuyStockPrice.Qty > 0)
                         {
                             setting.AddBuyStockPrice(setting.OrderBuyStockPrice);
                         }
@@ -1182,14 +1182,14 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderBuyStockPrice.StockPriceMin < setting.OrderBuyStockPrice.StockPriceMax)
+                    if (setting.OrderBuyStockPrice.LowerPrice < setting.OrderBuyStockPrice.UpperPrice)
                     {
                         // For Commodities the quantity test is nested twice, so the outer else
                         // raises the message. The inner else is never reached, because the outer
                         // test already guarantees Qtywhole > 0.
-                        if (setting.OrderBuyStockPrice.Qtywhole > 0)
+                        if (setting.OrderBuyStockPrice.Qty > 0)
                         {
-                            if (setting.OrderBuyStockPrice.Qtywhole > 0)
+                            if (setting.OrderBuyStockPrice.Qty > 0)
                             {
                                 setting.AddBuyStockPrice(setting.OrderBuyStockPrice);
                             }
@@ -1215,9 +1215,9 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderBuyStockPrice.StockPriceMin < setting.OrderBuyStockPrice.StockPriceMax)
+                    if (setting.OrderBuyStockPrice.LowerPrice < setting.OrderBuyStockPrice.UpperPrice)
                     {
-                        if (setting.OrderBuyStockPrice.Qtywhole > 0)
+                        if (setting.OrderBuyStockPrice.Qty > 0)
                         {
                             setting.AddBuyStockPrice(setting.OrderBuyStockPrice);
                         }
@@ -1238,9 +1238,9 @@ namespace Pelralix.PridaNia.Global
                         fn("BuyStock Price reached maximum of 5 Please Remove and Add", Constants.MessageBoxIconName.Information);
                         break;
                     }
-                    if (setting.OrderBuyStockPrice.StockPriceMin < setting.OrderBuyStockPrice.StockPriceMax)
+                    if (setting.OrderBuyStockPrice.LowerPrice < setting.OrderBuyStockPrice.UpperPrice)
                     {
-                        if (setting.OrderBuyStockPrice.Qtywhole > 0)
+                        if (setting.OrderBuyStockPrice.Qty > 0)
                         {
                             setting.AddBuyStockPrice(setting.OrderBuyStockPrice);
                         }
