@@ -14,47 +14,6 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 {
     public partial class TTServer
     {
-        bool BolBruteForceCheck;
-        int VarXmlServerPort;
-        Dictionary<string, List<string>> prepaidClients = new Dictionary<string, List<string>>();
-
-        System.Threading.Thread TradeMgmtProcesstrhr;
-        System.Threading.Thread FeedMgmtProcesstrhr;
-        internal SocketListener ServerListener = new SocketListener();
-        private List<string> AuthClients = new List<string>();
-
-        public CQueue<string[]> ProcessTradeData = new CQueue<string[]>("Processing Trade");
-        public CQueue<string[]> ProcessFeedData = new CQueue<string[]>("Processing Feed");
-
-        Dictionary<string, List<string>> SubBrkClients;
-        Dictionary<string, List<string>> ConnectXClients;
-
-        public static TTServer Reference;
-        public static event OnDataRequestHandler OnDataRequest;
-        public static event OnMarketDepthHandler OnMarketDepth;
-
-        List<string> LstRepeatCount = new List<string>();
-
-        bool LoginTimeLogFlag;
-        bool LoginTimeLogForUpstox;
-
-        Dictionary<string, Dictionary<int, OrderConfirmationItem>> preParedClientsPending = new Dictionary<string, Dictionary<int, OrderConfirmationItem>>();
-        Dictionary<int, OrderConfirmationItem> completePendingOrder;
-        Dictionary<int, OrderConfirmationItem> rejPendingOrder;
-        Dictionary<int, OrderConfirmationItem> cancelPendingOrder;
-
-        DateTime timeRef_Added;
-        TTAPIBulkOrder ttBulkPlace;
-
-        internal List<string> SMSConnectedClient = new List<string>();
-        string Chksum = "0D9DBEC75244655460F6BEECBE0FA237";
-
-        Dictionary<short, DateTime> ReqContractTimeDict = new Dictionary<short, DateTime>();
-
-        public List<string> FeedSubscribed = new List<string>();
-
-        private static SendFeedRequest feedRequestSender;
-
         /// <summary>
         /// Binds the socket listener, wires up the feed events and publishes this instance through
         /// Reference.
@@ -91,9 +50,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
 
                 APILogger.Instance.Info(System.Reflection.Assembly.GetCallingAssembly().FullName + " , Started.. " + DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss") + ".");
-                ServerListener.ConnectionEstablished += ServerListener_ConnectionEstablished;
-                ServerListener.ConnectionLost += ServerListener_ConnectionLost;
-                ServerListener.DataIn += ServerListener_DataIn;
+                ServerListener.ConnectionEvent += _socketlistener__OnServerConnected;
+                ServerListener.DisconnectionEvent += _socketlistener__OnServerDisconnected;
+                ServerListener.DataInEvent += _socketlistener__OnOrderRaw;
                 // Only IPv4 addresses of the local host are considered, and the server binds to
                 // the last one in the list.
                 IPAddress[] addressList = Array.FindAll(Dns.GetHostEntry(string.Empty).AddressList, address => address.AddressFamily == AddressFamily.InterNetwork);
@@ -101,10 +60,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 try
                 {
                     ServerListener.ServerPort = VarXmlServerPort;
-                    ServerListener.Connect(true);
+                    ServerListener.Listening = true;
                     // The established handler is invoked by hand here, straight after Connect,
                     // rather than waiting for the listener to raise it.
-                    ServerListener_ConnectionEstablished();
+                    _socketlistener__OnServerConnected(ServerListener, null);
                 }
                 catch (Exception eAdd)
                 {
@@ -155,20 +114,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 MarketDepthRequest MarketDepthRequest = Tools.FromBytesToType<MarketDepthRequest>(_data);
                 // The request is logged before any tracker checks, so it is recorded even if
                 // tracking is off.
-                APILogger.Instance.Info("MarketDepthRequest = " + MarketDepthRequest.ToJson());
+                APILogger.Instance.Info("MarketDepthRequest = " + MarketDepthRequest.GetStructInfo());
 
                 // Tracker entries are written only when a tracker and its detail exist and
                 // IsGeneral is set. IsSimple selects JSON over the plain ToString form.
                 if (APITracker.Reference != null)
                 {
-                    if (APITracker.GetTrackDetail() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.GetTrackDetail().IsSimple)
-                                APITracker.Reference.AddTrackLog(MarketDepthRequest.ToJson());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.ReceivedData(MarketDepthRequest.GetStructInfo());
                             else
-                                APITracker.Reference.AddTrackLog(MarketDepthRequest.ToString());
+                                APITracker.Reference.ReceivedData(MarketDepthRequest.ToString());
                         }
                     }
                 }
@@ -193,7 +152,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         }
                         else
                         {
-                            APILogger.Instance.Info("Data Not Found For Token : " + MarketDepthRequest.ToJson());
+                            APILogger.Instance.Info("Data Not Found For Token : " + MarketDepthRequest.GetStructInfo());
                         }
                         APILogger.Instance.Info("Adding market depth to context : " + MarketDepthRequest.exchange + MarketDepthRequest.symbolCode + " Context : " + String.Join(",", LstRepeatCount));
                     }
@@ -221,18 +180,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     modata.ReqType = (short)Enums.DataType.Success;
                     // Replies go to the first entry in ConnList, so the code relies on a single
                     // API client being connected.
-                    ServerListener.Send(ServerListener.ConnList.FirstOrDefault().Key, modata.GetBytes());
+                    ServerListener.SendDataToID(ServerListener.ConnList.FirstOrDefault().Key, modata.StructToByte());
                     APILogger.Instance.Info(modata.Message);
                     if (APITracker.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail() != null)
+                        if (APISettings.Reference != null)
                         {
-                            if (APITracker.GetTrackDetail().IsGeneral)
+                            if (APISettings.Reference.IsGeneral)
                             {
-                                if (APITracker.GetTrackDetail().IsSimple)
-                                    APITracker.Reference.AddResponseTrackLog(modata.ToJson());
+                                if (APISettings.Reference.IsSimple)
+                                    APITracker.Reference.SentData(modata.GetStructInfo());
                                 else
-                                    APITracker.Reference.AddResponseTrackLog(modata.ToString());
+                                    APITracker.Reference.SentData(modata.ToString());
                             }
                         }
                     }
@@ -316,18 +275,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ddresponse.TotalSellOrders = (int)VOUtility.GetTotalSellOrders(response.depth);
                 SocketListener _tcpSvr = ServerListener;
                 KeyValuePair<int, StateObject> _ConnId = ServerListener.ConnList.FirstOrDefault();
-                _tcpSvr.Send(_ConnId.Key, ddresponse.GetBytes());
-                APILogger.Instance.Info("Record found while subscribing market depth: " + ddresponse.ToJson());
+                _tcpSvr.Send(_ConnId.Key, ddresponse.StructToByte());
+                APILogger.Instance.Info("Record found while subscribing market depth: " + ddresponse.GetStructInfo());
                 if (APITracker.Reference != null)
                 {
-                    if (APITracker.GetTrackDetail() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.GetTrackDetail().IsSimple)
-                                APITracker.Reference.AddResponseTrackLog(ddresponse.ToJson());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.SentData(ddresponse.GetStructInfo());
                             else
-                                APITracker.Reference.AddResponseTrackLog(ddresponse.ToString());
+                                APITracker.Reference.SentData(ddresponse.ToString());
                         }
                     }
                 }
@@ -347,18 +306,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 IndiceRequest IndRequest = Tools.FromBytesToType<IndiceRequest>(_data);
-                APILogger.Instance.Info("IndiceRequest = " + IndRequest.ToJson());
+                APILogger.Instance.Info("IndiceRequest = " + IndRequest.GetStructInfo());
 
                 if (APITracker.Reference != null)
                 {
-                    if (APITracker.GetTrackDetail() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.GetTrackDetail().IsSimple)
-                                APITracker.Reference.AddTrackLog(IndRequest.ToJson());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.ReceivedData(IndRequest.GetStructInfo());
                             else
-                                APITracker.Reference.AddTrackLog(IndRequest.ToString());
+                                APITracker.Reference.ReceivedData(IndRequest.ToString());
                         }
                     }
                 }
@@ -436,18 +395,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                 KeyValuePair<int, StateObject> _ConnId = ServerListener.ConnList.FirstOrDefault();
                                                 // Each qualifying index is sent as its own message
                                                 // to the first connection in ConnList.
-                                                _tcpSvr.Send(_ConnId.Key, IndResponse.GetBytes());
-                                                APILogger.Instance.Info("Record found while subscribing indice: " + IndResponse.ToJson());
+                                                _tcpSvr.Send(_ConnId.Key, IndResponse.StructToByte());
+                                                APILogger.Instance.Info("Record found while subscribing indice: " + IndResponse.GetStructInfo());
                                                 if (APITracker.Reference != null)
                                                 {
-                                                    if (APITracker.GetTrackDetail() != null)
+                                                    if (APISettings.Reference != null)
                                                     {
-                                                        if (APITracker.GetTrackDetail().IsGeneral)
+                                                        if (APISettings.Reference.IsGeneral)
                                                         {
-                                                            if (APITracker.GetTrackDetail().IsSimple)
-                                                                APITracker.Reference.AddResponseTrackLog(IndResponse.ToJson());
+                                                            if (APISettings.Reference.IsSimple)
+                                                                APITracker.Reference.SentData(IndResponse.GetStructInfo());
                                                             else
-                                                                APITracker.Reference.AddResponseTrackLog(IndResponse.ToString());
+                                                                APITracker.Reference.SentData(IndResponse.ToString());
                                                         }
                                                     }
                                                 }
@@ -473,17 +432,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 // The request is logged and tracked a second time here, after the responses have
                 // been sent, whether or not it validated.
-                APILogger.Instance.Info("Indice Request found : " + IndRequest.ToJson());
+                APILogger.Instance.Info("Indice Request found : " + IndRequest.GetStructInfo());
                 if (APITracker.Reference != null)
                 {
-                    if (APITracker.GetTrackDetail() != null)
+                    if (APISettings.Reference != null)
                     {
-                        if (APITracker.GetTrackDetail().IsGeneral)
+                        if (APISettings.Reference.IsGeneral)
                         {
-                            if (APITracker.GetTrackDetail().IsSimple)
-                                APITracker.Reference.AddTrackLog(IndRequest.ToJson());
+                            if (APISettings.Reference.IsSimple)
+                                APITracker.Reference.ReceivedData(IndRequest.GetStructInfo());
                             else
-                                APITracker.Reference.AddTrackLog(IndRequest.ToString());
+                                APITracker.Reference.ReceivedData(IndRequest.ToString());
                         }
                     }
                 }
