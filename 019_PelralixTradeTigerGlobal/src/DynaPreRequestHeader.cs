@@ -125,6 +125,86 @@ public class DynaPreRequestHeader
 		}
 	}
 
+	// The keys below are written into the request only once set (the portfolio market watch's
+	// order report request sets them), so the requests that leave them alone are unchanged.
+	public string RefGuid
+	{
+		get
+		{
+			return Field("RefGuid");
+		}
+		set
+		{
+			fields["RefGuid"] = value;
+		}
+	}
+
+	public string PreRequests
+	{
+		get
+		{
+			return Field("PreRequests");
+		}
+		set
+		{
+			fields["PreRequests"] = value;
+		}
+	}
+
+	public string ClientID
+	{
+		get
+		{
+			return Field("ClientID");
+		}
+		set
+		{
+			fields["ClientID"] = value;
+		}
+	}
+
+	public string Filler
+	{
+		get
+		{
+			return Field("Filler");
+		}
+		set
+		{
+			fields["Filler"] = value;
+		}
+	}
+
+	public string UserSessionID
+	{
+		get
+		{
+			return Field("UserSessionID");
+		}
+		set
+		{
+			fields["UserSessionID"] = value;
+		}
+	}
+
+	public string TransCode
+	{
+		get
+		{
+			return Field("TransCode");
+		}
+		set
+		{
+			fields["TransCode"] = value;
+		}
+	}
+
+	private string Field(string key)
+	{
+		string value;
+		return fields.TryGetValue(key, out value) ? value : string.Empty;
+	}
+
 	public DynaPreRequestHeader()
 	{
 		// Every key is seeded with an empty string here, so a fresh header reads as empty text

@@ -57,6 +57,16 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
+        /// The JSON form of the request (the portfolio summary screen sends it through
+        /// TradeTools.ToJson): its transaction code, the report code and the portfolio named.
+        /// </summary>
+        public string tranCode { get; set; }
+
+        public int tradeReportCode { get; set; }
+
+        public string portfolioName { get; set; }
+
+        /// <summary>
         /// Returns the header followed by every pair joined by '&amp;', with one trailing '&amp;'.
         /// With CustomerID "C1" and PortfolioID "P1" the body is "&lt;custom
         /// key&gt;=C1&amp;&lt;portfolio key&gt;=P1&amp;". Any exception, such as a null Header, is

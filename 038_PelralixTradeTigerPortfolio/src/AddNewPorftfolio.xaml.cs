@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.Portfolio
                     // The old name comes from PortfolioBindData and the new one from the box.
                     // PortfolioBindData must be set when IsEdit is true; otherwise the exception
                     // is logged and the window stays open.
-                    this.OnAddNewportfolioRequest(TradeTools.GetModifyRequest(TradeRequestTranCode.EditPortfolio, PortfolioName, PortfolioBindData.Portfolio_Name, txtPortfolioName.Text));
+                    this.OnAddNewportfolioRequest(TradeTools.GetModifyRequest(TradeRequestTranCode.EditPortfolioName, PortfolioName, PortfolioBindData.Portfolio_Name, txtPortfolioName.Text));
                 }
 
                 this.Close();

@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.Portfolio
             this.DataContext = m_ViewModel;
 
             // ToList makes a copy, so the ALL entry inserted below does not enter the global list.
-            m_ViewModel.PortfolioList = PortfolioData.Reference.GeAlltPortfolio().ToList();
+            m_ViewModel.PortfolioList = ReportServices.PortfolioData.Reference.GeAlltPortfolio().ToList();
 
             // The ALL entry sits at index 0 to match SelectedIndex="0". Its empty name is also
             // sent as a report request on load.
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Portfolio
             // requests.
             foreach (var obj in m_ViewModel.PortfolioList)
             {
-                GetReport(TradeRequestTranCode.PortfolioSummarySingle, obj.Portfolio_Name);
+                GetReport(TradeRequestTranCode.GetEquityMFSummary, obj.Portfolio_Name);
             }
         }
 

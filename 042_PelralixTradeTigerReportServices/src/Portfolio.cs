@@ -27,5 +27,15 @@ namespace Pelralix.TradeTiger.ReportServices
         /// GetCustomPortfolio.
         /// </summary>
         public bool Portfolio_Type { get; set; }
+
+        /// <summary>
+        /// The text a list shows for the entry (the summary's "ALL" entry sets it).
+        /// </summary>
+        public string Description { get; set; }
+
+        /// <summary>
+        /// False for an entry the user may not rename or delete (the summary's "ALL" entry).
+        /// </summary>
+        public bool UserEditable { get; set; }
     }
 }

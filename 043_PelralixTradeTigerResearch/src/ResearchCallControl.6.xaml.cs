@@ -9,6 +9,7 @@ using Pelralix.TradeTiger.Tools;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.ResearchDataTypes;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Research;

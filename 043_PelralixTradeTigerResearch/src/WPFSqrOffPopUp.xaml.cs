@@ -12,6 +12,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.ResearchDataTypes;
 
 namespace Pelralix.TradeTiger.Research
 {

@@ -17,6 +17,24 @@ namespace Pelralix.TradeTiger.UserSettings
     {
         #region Constructor
 
+        /// <summary>
+        /// The settings the pieces of this control load into the panel and save from it: the
+        /// program's user settings (UserSettings.Reference), read under the names each piece
+        /// uses.
+        /// </summary>
+        private static Global.UserSettings currentSettings = Global.UserSettings.Reference;
+        private Global.UserSettings ae;
+        private Global.UserSettings _userSettings;
+        private Global.UserSettings liveSettings;
+        private Global.UserSettings m_UserSettingsLocal;
+        private Global.UserSettings ttsettingsState;
+
+        public UserSettingsControl()
+        {
+            InitializeComponent();
+            ae = _userSettings = liveSettings = m_UserSettingsLocal = ttsettingsState = Global.UserSettings.Reference;
+        }
+
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             ApplyDefaults();

@@ -1,6 +1,7 @@
 #region References
 
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.ResearchDataTypes;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.MenuContainer;
 using Pelralix.TradeTiger.OrderServices;

@@ -14,6 +14,7 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.ResearchDataTypes;
 using Pelralix.TradeTiger.MenuContainer;
 using System.Windows.Documents;
 using Pelralix.TradeTiger.ReportServices;
