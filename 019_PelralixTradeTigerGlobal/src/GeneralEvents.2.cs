@@ -453,6 +453,7 @@ namespace Pelralix.TradeTiger.Global
         public void SendExceptionMessage(params object[] args) { Forward(Level.Exception, args); }
         public void SendGeneralNotificationWithNotifierType(params object[] args) { Forward(Level.Info, args); }
         public void SendLog(params object[] args) { Forward(Level.Info, args); }
+        public void LogString(params object[] args) { Forward(Level.Info, args); }
         public void SendLogMesg(params object[] args) { Forward(Level.Info, args); }
         public void SendLogMessage(params object[] args) { Forward(Level.Info, args); }
         public void SendLogs(params object[] args) { Forward(Level.Info, args); }

@@ -50,6 +50,7 @@ namespace Pelralix.TradeTiger.Global
         public static string FormatExceptionMessage(Exception ex) { return ex == null ? string.Empty : ex.Message; }
         public static string FormatExceptionStackTrace(Exception ex) { return ex == null ? string.Empty : ex.StackTrace; }
         public static string DecodeError(this Exception ex) { return FormatException(ex); }
+        public static string Print(this Exception ex) { return FormatException(ex); }
     }
     public static class SpreadUtilities
     {
@@ -164,6 +165,22 @@ namespace Pelralix.TradeTiger.Global
     {
         public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
         public static void logEvent(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class TraceLog
+    {
+        public static void Write(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class StandardEvents
+    {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
+    }
+
+    public static class exFormater
+    {
+        public static string Formate(Exception ex) { return ExceptionUtility.FormatException(ex); }
+        public static string GetTrace(Exception ex) { return ExceptionUtility.FormatException(ex); }
     }
 
     public static class LogAdditionalInfo

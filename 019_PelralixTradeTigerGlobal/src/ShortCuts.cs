@@ -215,6 +215,15 @@ namespace Pelralix.TradeTiger.Global
         public string KeyValue { get { return KeyCaption; } set { KeyCaption = value; } }
         public string KeyboardKey2 { get { return KeyCaption; } set { KeyCaption = value; } }
         public string KeyString { get { return KeyCaption; } set { KeyCaption = value; } }
+
+        /// <summary>
+        /// The market-watch type the shortcut list is for ("Normal", "Normal with Pin" ...), the
+        /// menu the shortcut belongs to and the item chosen for it; the settings screen reads and
+        /// sets them.
+        /// </summary>
+        public string MarketType { get; set; }
+        public string MenuType { get; set; }
+        public string SelectedItem { get; set; }
         public string Shortcut { get { return KeyCaption; } set { KeyCaption = value; } }
         public Constants.TTModules ModuleName { get { return Module; } set { Module = value; } }
         public string Action { get; set; }

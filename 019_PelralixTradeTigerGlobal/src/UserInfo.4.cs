@@ -13,5 +13,11 @@ namespace Pelralix.TradeTiger.Global
 
         /// <summary>The user-settings copy that the settings screen writes the admin and alert-news options to.</summary>
         public static UserSettings UserSettingsAdminObserver { get { return UserSettings.Reference; } }
+
+        /// <summary>
+        /// The right to change the advance order's validity. No file gives where it is granted, so
+        /// it is not granted.
+        /// </summary>
+        public static bool CanChangeAdvanceOrderValidity() { return false; }
     }
 }

@@ -23,5 +23,36 @@ namespace Pelralix.TradeTiger.Global
         {
             return new SolidColorBrush(color);
         }
+
+        /// <summary>
+        /// Writes the items to a comma-separated file: a line of the column names, then one line
+        /// an item with the values of its properties of those names. False when the file cannot
+        /// be written.
+        /// </summary>
+        public static bool GenerateCsv<T>(System.Collections.Generic.List<T> items, string fileName, string[] columns)
+        {
+            try
+            {
+                System.Text.StringBuilder text = new System.Text.StringBuilder();
+                text.AppendLine(string.Join(",", columns));
+                foreach (T item in items)
+                {
+                    string[] values = new string[columns.Length];
+                    for (int i = 0; i < columns.Length; i++)
+                    {
+                        System.Reflection.PropertyInfo property = typeof(T).GetProperty(columns[i]);
+                        values[i] = property == null ? string.Empty : Convert.ToString(property.GetValue(item, null));
+                    }
+                    text.AppendLine(string.Join(",", values));
+                }
+                System.IO.File.WriteAllText(fileName, text.ToString());
+                return true;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Error(null, "GenerateCsv: " + ex.Message);
+                return false;
+            }
+        }
     }
 }

@@ -201,10 +201,10 @@ namespace Pelralix.TradeTiger.UserSettings
                     case "brdUp":
                         // The colour is written both to liveSettings and to this control's own
                         // property, so the two stay equal.
-                        liveSettings.DynamicUpColor = DynamicUpColor = Show(btnCol.Background);
+                        liveSettings.DynamicUpColor = DynamicUpColor = GetSelectedPaletteColor(btnCol.Background);
                         break;
                     case "brdDwn":
-                        liveSettings.DynamicDownColor = DynamicDownColor = Show(btnCol.Background);
+                        liveSettings.DynamicDownColor = DynamicDownColor = GetSelectedPaletteColor(btnCol.Background);
                         break;
                 }
 
@@ -254,9 +254,9 @@ namespace Pelralix.TradeTiger.UserSettings
                 return;
             // Both items record their new positions in IndexChanged before the list is changed,
             // because afterwards index and targetIndex point at different items.
-            liveSettings.dynamicItems[targetIndex].IndexChanged = index;
+            liveSettings.dynamicItems[targetIndex].VisibleIndex = index;
             DynamicReport reportItem = liveSettings.dynamicItems[index];
-            reportItem.IndexChanged = targetIndex;
+            reportItem.VisibleIndex = targetIndex;
             // The two items are next to each other, so removing at index and inserting at
             // targetIndex simply swaps them. For example, removing at 3 and inserting at 2 puts
             // the item before the old item 2.
@@ -361,9 +361,9 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 foreach (var item in liveSettings.dynamicItems)
                 {
-                    if (item.ItemName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.C_Limits))
+                    if (item.RptName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.C_Limits))
                     {
-                        item.IsSelected = false;
+                        item.IsVisible = false;
                         return;
                     }
                 }
@@ -372,9 +372,9 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 foreach (var item in liveSettings.dynamicItems)
                 {
-                    if (item.ItemName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.C_Limits))
+                    if (item.RptName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.C_Limits))
                     {
-                        item.IsSelected = true;
+                        item.IsVisible = true;
                         return;
                     }
                 }
@@ -390,9 +390,9 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 foreach (var item in liveSettings.dynamicItems)
                 {
-                    if (item.ItemName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Bpl_Fno))
+                    if (item.RptName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Bpl_Fno))
                     {
-                        item.IsSelected = false;
+                        item.IsVisible = false;
                         return;
                     }
                 }
@@ -401,9 +401,9 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 foreach (var item in liveSettings.dynamicItems)
                 {
-                    if (item.ItemName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Bpl_Fno))
+                    if (item.RptName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Bpl_Fno))
                     {
-                        item.IsSelected = true;
+                        item.IsVisible = true;
                         return;
                     }
                 }
@@ -419,9 +419,9 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 foreach (var item in liveSettings.dynamicItems)
                 {
-                    if (item.ItemName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Com_Limits))
+                    if (item.RptName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Com_Limits))
                     {
-                        item.IsSelected = false;
+                        item.IsVisible = false;
                         return;
                     }
                 }
@@ -430,9 +430,9 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 foreach (var item in liveSettings.dynamicItems)
                 {
-                    if (item.ItemName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Com_Limits))
+                    if (item.RptName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Com_Limits))
                     {
-                        item.IsSelected = true;
+                        item.IsVisible = true;
                         return;
                     }
                 }
@@ -448,9 +448,9 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 foreach (var item in liveSettings.dynamicItems)
                 {
-                    if (item.ItemName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Curr_Limits))
+                    if (item.RptName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Curr_Limits))
                     {
-                        item.IsSelected = false;
+                        item.IsVisible = false;
                         return;
                     }
                 }
@@ -459,9 +459,9 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 foreach (var item in liveSettings.dynamicItems)
                 {
-                    if (item.ItemName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Curr_Limits))
+                    if (item.RptName == Enum.GetName(typeof(Constants.DynamicHeaderText), Constants.DynamicHeaderText.Curr_Limits))
                     {
-                        item.IsSelected = true;
+                        item.IsVisible = true;
                         return;
                     }
                 }

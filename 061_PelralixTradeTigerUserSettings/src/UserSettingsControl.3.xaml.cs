@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.UserSettings
 			UserSettingsControl.currentSettings.OptimisedConfirmationInSecs = 1;
 			// The default depends on the login. Only a Broker user gets optimised confirmation
 			// turned on.
-			UserSettingsControl.currentSettings.IsOptimisedConfirmation = (Constants.CurrentUser == Constants.User.Broker) ? true : false;
+			UserSettingsControl.currentSettings.IsOptimisedConfirmation = (UserInfo.UserId == Constants.User.Broker) ? true : false;
 			UserSettingsControl.currentSettings.IsMsgScrollToEnd = false;
 			UserSettingsControl.currentSettings.ShowIndicatorInMW = false;
 			UserSettingsControl.currentSettings.ShowSeparateReportsWnd = false;
@@ -200,8 +200,8 @@ namespace Pelralix.TradeTiger.UserSettings
 			// The global Constants colours are copied from the settings after the reset. Code
 			// reading Constants.UpColor or Constants.DownColor then sees the new defaults before
 			// the row style is rebuilt below.
-			Constants.UpColor = UserSettingsControl.currentSettings.UPColor;
-			Constants.DownColor = UserSettingsControl.currentSettings.DownColor;
+			UICommon.UpColor = UserSettingsControl.currentSettings.UPColor;
+			UICommon.DownColor = UserSettingsControl.currentSettings.DownColor;
 			this.gridView.RowStyle = GetGridRowStyle();
 			this.gcMarketWatch.RefreshData();
 			// Every edit template is cleared first so that reassigning the same resource still
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger.UserSettings
 			// TextDynFont uses 10pt, while DynamicTextFont above uses 11pt. These are separate
 			// settings.
 			UserSettingsControl.currentSettings.TextDynFont = new System.Drawing.Font("Verdana", 10f);
-			this.LoadDynamicReportSettings();
+			this.Initialize();
 		}
 	}
 }

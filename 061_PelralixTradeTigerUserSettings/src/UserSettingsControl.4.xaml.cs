@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.UserSettings
             ae.CustID = true;
             ae.S2kID = false;
             ae.IsDynCashRptEnablePB = true;
-            PonzoFeaturesDisplay();
+            ApplyDefaults();
         }
 
         private void btnGeneralSave_Click(object sender, RoutedEventArgs e)
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.UserSettings
             // Listeners are notified with GeneralSettings even when SaveGeneral returned early on
             // a validation failure or logged an exception.
             SaveGeneral();
-            Logger.Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
+            Logger.Logger.LogString(SharedMethods.GetMessage(999), NSpring.Logging.Level.Debug);
             if (OnSettingsApplied != null)
                 OnSettingsApplied(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.GeneralSettings);
         }
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.UserSettings
                         {
                             bp.Clear();
                             bo.IsChecked = false;
-                            btnLayoutEdit_Click(null, null);
+                            BtnDefLay_Click(null, null);
                             bp.Focus();
                             return;
                         }
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.UserSettings
                 Global.Settings.LayoutConfig.Instance.Sector = GetLayoutPath(TxtboxSector.Text);
                 Global.Settings.LayoutConfig.Instance.MIP = GetLayoutPath(TxtboxMip.Text);
                 Global.Settings.LayoutConfig.Instance.Index = GetLayoutPath(TxtboxIndex.Text);
-                Global.Settings.LayoutConfig.Instance.ControlColorCollection = LayoutConfig.GetControlColorCollection(ae.ControlColorCollection);
+                Global.Settings.LayoutConfig.Instance.ControlColorCollection = new System.Collections.Generic.List<ControlColor>(ae.ControlColorCollection);
 
                 Pelralix.TradeTiger.Global.Settings.LayoutConfigDefaultLayoutHandler.Instance.FundofFunds = GetLayoutPath(TxtboxFnd.Text);
                 Pelralix.TradeTiger.Global.Settings.LayoutConfigDefaultLayoutHandler.Instance.MoneyMarket = GetLayoutPath(TxtboxMny.Text);
@@ -434,11 +434,11 @@ namespace Pelralix.TradeTiger.UserSettings
                 Pelralix.TradeTiger.Global.Settings.LayoutConfigDefaultLayoutHandler.Instance.Sector = GetLayoutPath(TxtboxSector.Text);
                 Pelralix.TradeTiger.Global.Settings.LayoutConfigDefaultLayoutHandler.Instance.MIP = GetLayoutPath(TxtboxMip.Text);
                 Pelralix.TradeTiger.Global.Settings.LayoutConfigDefaultLayoutHandler.Instance.Index = GetLayoutPath(TxtboxIndex.Text);
-                Pelralix.TradeTiger.Global.Settings.LayoutConfigDefaultLayoutHandler.Instance.ControlColorCollection = LayoutConfig.GetControlColorCollection(ae.ControlColorCollection);
+                Pelralix.TradeTiger.Global.Settings.LayoutConfigDefaultLayoutHandler.Instance.ControlColorCollection = new System.Collections.Generic.List<ControlColor>(ae.ControlColorCollection);
             }
             catch (Exception ex)
             {
-                StandardEvents.Instance.LogString(GeneralEvents.Reference, this, SharedMethods.GetMessage(999) + GetExceptionMessage(ex) + SharedMethods.GetMessage(592) + GetDetailedExceptionMessage(ex));
+                StandardEvents.Instance.LogString(GeneralEvents.Reference, this, SharedMethods.GetMessage(999) + ExceptionUtility.FormatExceptionMessage(ex) + SharedMethods.GetMessage(592) + ExceptionUtility.FormatExceptionStackTrace(ex));
             }
         }
 
@@ -451,13 +451,13 @@ namespace Pelralix.TradeTiger.UserSettings
             try
             {
                 SaveLayout();
-                Logger.Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
+                Logger.Logger.LogString(SharedMethods.GetMessage(999), NSpring.Logging.Level.Debug);
                 if (OnSettingsApplied != null)
                     OnSettingsApplied(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.LayoutConfig);
             }
             catch (Exception ex)
             {
-                StandardEvents.Instance.LogString(GeneralEvents.Reference, this, SharedMethods.GetMessage(999) + GetExceptionMessage(ex) + SharedMethods.GetMessage(592) + GetDetailedExceptionMessage(ex));
+                StandardEvents.Instance.LogString(GeneralEvents.Reference, this, SharedMethods.GetMessage(999) + ExceptionUtility.FormatExceptionMessage(ex) + SharedMethods.GetMessage(592) + ExceptionUtility.FormatExceptionStackTrace(ex));
             }
         }
 
@@ -468,8 +468,8 @@ namespace Pelralix.TradeTiger.UserSettings
         /// </summary>
         private void btnMktSave_Click(object sender, RoutedEventArgs e)
         {
-            SaveMarket();
-            Logger.Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
+            ChangeUserSettings();
+            Logger.Logger.LogString(SharedMethods.GetMessage(999), NSpring.Logging.Level.Debug);
             if (OnSettingsApplied != null)
                 OnSettingsApplied(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.MarketSettings);
         }

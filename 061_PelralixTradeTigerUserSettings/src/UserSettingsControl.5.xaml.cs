@@ -60,8 +60,8 @@ namespace Pelralix.TradeTiger.UserSettings
 
                 // Each store gets its own list copy of the market watch columns. Reordering
                 // columns in one store leaves the other's order unchanged until the next apply.
-                KGS.MKTSettings.Reference.MktColumnCollection = ae.MktColumnCollection.ToList();
-                KGS.UserSettings.Reference.MktColumnCollection = ae.MktColumnCollection.ToList();
+                KGS.MKTSettings.Reference.MktColumnCollection = new System.ComponentModel.BindingList<MktWatchColumn>(ae.MktColumnCollection.ToList());
+                KGS.UserSettings.Reference.MktColumnCollection = new System.ComponentModel.BindingList<MktWatchColumn>(ae.MktColumnCollection.ToList());
 
                 // Font, up and down brushes, background and text colour are assigned a second time
                 // with the same values. The result equals a single assignment, and the new brush
@@ -329,8 +329,8 @@ namespace Pelralix.TradeTiger.UserSettings
                 // ToList gives each store its own list of the same items. Adding to or removing
                 // from one store's collection later does not change the other store or the panel's
                 // collection.
-                KGS.DynamicReportSettings.Reference.dynamicItems = ae.dynamicItems.ToList();
-                KGS.UserSettings.Reference.dynamicItems = ae.dynamicItems.ToList();
+                KGS.DynamicReportSettings.Reference.dynamicItems = new System.ComponentModel.BindingList<DynamicReport>(ae.dynamicItems.ToList());
+                KGS.UserSettings.Reference.dynamicItems = new System.ComponentModel.BindingList<DynamicReport>(ae.dynamicItems.ToList());
 
                 if (OnDynamicRptEnable != null)
                 {
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.UserSettings
         /// </summary>
         private void btnIgniteSave_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            IgniteAutoSettings();
+            SaveIgniteAlertData();
             System.Windows.MessageBox.Show(" Ignite data was saved");
         }
     }

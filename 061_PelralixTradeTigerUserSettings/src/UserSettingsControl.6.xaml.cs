@@ -113,8 +113,8 @@ namespace Pelralix.TradeTiger.UserSettings
                 UserInfo.SaveUserAdminUserSetting("NewsAndEvent");
                 // Listeners are told only after the save returns, and only for the news-and-events
                 // settings file.
-                if (_onSettingsApplied != null)
-                    _onSettingsApplied(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.NewsnEvents);
+                if (OnSettingsApplied != null)
+                    OnSettingsApplied(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.NewsnEvents);
             }
             catch (Exception ex)
             {
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.UserSettings
             try
             {
                 System.Windows.Controls.Border btn = (System.Windows.Controls.Border)sender;
-                ApplyBorderColor(btn, ConvertToSystemDrawingColor(GetSelectedPaletteColor(btn.Background)));
+                ApplyBorderColor(btn, ConvertColor(GetSelectedPaletteColor(btn.Background)));
                 // Convert.ToString returns an empty string for a null Tag. A tag that matches none
                 // of the four names changes the swatch but stores nothing.
                 string color = Convert.ToString(btn.Tag);
@@ -552,17 +552,17 @@ namespace Pelralix.TradeTiger.UserSettings
                         //Save the file as a csv
                         if (Utility.GenerateCsv(((IEnumerable<AdminUserInfo>)UserInfo.ClientListObserver).ToList(), GenerateListSaveDialog.FileName, new string[] { "ClientCode", "CustName", "Branch" }))
                         {
-                            var confirm = CustomMessageBox.CustomMessageBox.Show("List successfully save on the desktop.", GeneralConstants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            var confirm = CustomMessageBox.CustomMessageBox.Show("List successfully save on the desktop.", Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         }
                         else
                         {
-                            var confirm = CustomMessageBox.CustomMessageBox.Show("Generation of list failed", GeneralConstants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            var confirm = CustomMessageBox.CustomMessageBox.Show("Generation of list failed", Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         }
                     }
                 }
                 else
                 {
-                    var confirm = CustomMessageBox.CustomMessageBox.Show("Invalid Operation", GeneralConstants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    var confirm = CustomMessageBox.CustomMessageBox.Show("Invalid Operation", Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
@@ -612,7 +612,7 @@ namespace Pelralix.TradeTiger.UserSettings
                 SoundBeepType BeeptTradeType = (SoundBeepType)btnBrows.Tag;
                 // The window opens on the current selection. Escape closes it with DialogResult
                 // false.
-                WndBeepType subWindow = new WndBeepType(BeeptTradeType.SelectedRadioBtn);
+                WndBeepType subWindow = new WndBeepType(BeeptTradeType.SelectedBeepType);
                 subWindow.blIsInUCH = false;
 
                 // The owner is the parent only when that parent is a Window. Otherwise it is null
@@ -631,7 +631,7 @@ namespace Pelralix.TradeTiger.UserSettings
 
                 // The selection is copied back whatever the dialog result, so Escape or Cancel
                 // still stores the window's selectedRadiobtn.
-                BeeptTradeType.SelectedRadioBtn = subWindow.selectedRadiobtn;
+                BeeptTradeType.SelectedBeepType = subWindow.selectedRadiobtn;
             }
         }
 

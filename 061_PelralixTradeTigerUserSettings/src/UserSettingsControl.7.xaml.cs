@@ -369,6 +369,51 @@ namespace Pelralix.TradeTiger.UserSettings
         /// are created with the control and hold the values those pieces load and save; the
         /// layout above does not place them.
         /// </summary>
+        internal System.Windows.Controls.Border brdrTColor = new System.Windows.Controls.Border();
+        internal System.Windows.Controls.Border brdrBColor = new System.Windows.Controls.Border();
+        internal System.Windows.Controls.Border brdrDownPColor = new System.Windows.Controls.Border();
+        internal System.Windows.Controls.Border brdrUpPColor = new System.Windows.Controls.Border();
+        internal Pelralix.TradeTiger.Tools.ColorPicker set1 = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker set2 = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker set3 = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker set5 = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker set6 = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker set7 = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker set8 = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker prBackground = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker prText = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker prDown = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker prUp = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker cpDynamicUpColor = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal Pelralix.TradeTiger.Tools.ColorPicker cpDynamicDownColor = new Pelralix.TradeTiger.Tools.ColorPicker();
+        internal System.Windows.Controls.CheckBox GC = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallALPHADELIVERY = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallBTST = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallDerivativeCall = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallIntraday = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallMID = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallMomentum = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallPositional = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallPremiumTechnicalView = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallSmartTrade = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallSmartTrade250 = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallSmartTrade500 = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCallSmartTradeMega = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkCommInterCommSpread = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkDerWatDerIdea = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkDerWatPairTrade = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkDisableAllPopUp = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkDisableResearchAllPopUp = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkDisableTradeHunterPopUp = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkDisableXltPopUp = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkIsBeepOnResAlert = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkIsEnableResearch = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkIsShowResearchAlert = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.CheckBox chkReportScrip = new System.Windows.Controls.CheckBox();
+        internal System.Windows.Controls.Slider sliderResAlertOpacity = new System.Windows.Controls.Slider();
+        internal System.Windows.Controls.Slider IgAlertDtn = new System.Windows.Controls.Slider();
+        internal System.Windows.Controls.Slider ResAlertDtn = new System.Windows.Controls.Slider();
+        internal System.Windows.Controls.Slider sliderIgAlertOpacity = new System.Windows.Controls.Slider();
         internal System.Windows.Controls.CheckBox CD = new System.Windows.Controls.CheckBox();
         internal System.Windows.Controls.CheckBox ChkDefLay = new System.Windows.Controls.CheckBox();
         internal System.Windows.Controls.CheckBox ChkIsDynCashRptEnablePB = new System.Windows.Controls.CheckBox();
@@ -680,8 +725,8 @@ namespace Pelralix.TradeTiger.UserSettings
         internal System.Windows.Controls.ListBox lstMktWatchColHeader = new System.Windows.Controls.ListBox();
         internal System.Windows.Controls.ListBox lvSettingsItems = new System.Windows.Controls.ListBox();
         internal DevExpress.Xpf.Grid.GridColumn mwAlertColumn = new DevExpress.Xpf.Grid.GridColumn();
-        internal DevExpress.Xpf.Editors.SpinEdit numIgAlertDuration = new DevExpress.Xpf.Editors.SpinEdit();
-        internal DevExpress.Xpf.Editors.SpinEdit numIgAlertOpacity = new DevExpress.Xpf.Editors.SpinEdit();
+        internal System.Windows.Controls.Slider numIgAlertDuration = new System.Windows.Controls.Slider();
+        internal System.Windows.Controls.Slider numIgAlertOpacity = new System.Windows.Controls.Slider();
         internal DevExpress.Xpf.Editors.SpinEdit numOrderConfirmationTime = new DevExpress.Xpf.Editors.SpinEdit();
         internal DevExpress.Xpf.Editors.SpinEdit penOptionChainPrice = new DevExpress.Xpf.Editors.SpinEdit();
         internal System.Windows.Controls.StackPanel pnlCommodityCalls = new System.Windows.Controls.StackPanel();
@@ -736,8 +781,8 @@ namespace Pelralix.TradeTiger.UserSettings
         internal System.Windows.Controls.TextBox txtRemindEmail = new System.Windows.Controls.TextBox();
         internal System.Windows.Controls.TextBox txtRemindShortSMS = new System.Windows.Controls.TextBox();
         internal System.Windows.Controls.TextBox txtRepTime = new System.Windows.Controls.TextBox();
-        internal DevExpress.Xpf.Editors.SpinEdit txtResAlertDuration = new DevExpress.Xpf.Editors.SpinEdit();
-        internal DevExpress.Xpf.Editors.SpinEdit txtResAlertOpacity = new DevExpress.Xpf.Editors.SpinEdit();
+        internal System.Windows.Controls.Slider txtResAlertDuration = new System.Windows.Controls.Slider();
+        internal System.Windows.Controls.Slider txtResAlertOpacity = new System.Windows.Controls.Slider();
         internal System.Windows.Controls.TextBox txtTimeLimit2Disp = new System.Windows.Controls.TextBox();
         internal System.Windows.Controls.TextBox txtUp = new System.Windows.Controls.TextBox();
         internal System.Windows.Controls.Primitives.UniformGrid ugMIItems = new System.Windows.Controls.Primitives.UniformGrid();
@@ -760,8 +805,6 @@ namespace Pelralix.TradeTiger.UserSettings
             tcSettings = new TabControl();
             TiGeneral = new TabItem();
             txtInActiveMinutes = new TextBox();
-            txtInActiveMinutes.PreviewKeyDown += txtInActiveMinutes_PreviewKeyDown;
-            txtInActiveMinutes.LostFocus += txtInActiveMinutes_LostFocus;
             txtInActiveMinutes.PreviewMouseLeftButtonUp += txtInActiveMinutes_PreviewMouseLeftButtonUp;
             txtInActiveMinutes.PreviewMouseRightButtonUp += txtInActiveMinutes_PreviewMouseRightButtonUp;
             chkFocusOnReport = new CheckBox();
@@ -772,13 +815,7 @@ namespace Pelralix.TradeTiger.UserSettings
             chkFocusOnMarketWatch.Checked += chkFocusonMarketWatch_click;
             chkFocusOnMarketWatch.Unchecked += chkFocusUcMarketWatch_click;
             txtActWtchItm = new TextBox();
-            txtActWtchItm.PreviewKeyDown += txtActWtchItm_PreviewKeyDown;
-            txtActWtchItm.LostFocus += txtActWtchItm_LostFocus;
-            txtActWtchItm.PreviewMouseRightButtonUp += txtActWtchItm_PreviewMouseRightButtonUp;
             txtTickQryItm = new TextBox();
-            txtTickQryItm.PreviewKeyDown += txtTickQryItm_PreviewKeyDown;
-            txtTickQryItm.LostFocus += txtTickQryItm_LostFocus;
-            txtTickQryItm.PreviewMouseRightButtonUp += txtTickQryItm_PreviewMouseRightButtonUp;
             chkGeneralOption2 = new CheckBox();
             chkGeneralOption3 = new CheckBox();
             chkGeneralOption4 = new CheckBox();
@@ -819,22 +856,14 @@ namespace Pelralix.TradeTiger.UserSettings
             // Layout colours
             tbLayoutColor = new TabItem();
             lbControlColors = new ListBox();
-            lbControlColors.SelectionChanged += lbControlColors_SelectionChanged;
             txtColor1 = new TextBox();
-            txtColor1.KeyUp += txtColor_TextChanged;
-            txtColor1.PreviewKeyDown += txtColor_PreviewKeyDown;
             txtColor2 = new TextBox();
-            txtColor2.KeyUp += txtColor_TextChanged;
-            txtColor2.PreviewKeyDown += txtColor_PreviewKeyDown;
             txtColor3 = new TextBox();
-            txtColor3.KeyUp += txtColor_TextChanged;
-            txtColor3.PreviewKeyDown += txtColor_PreviewKeyDown;
             bdrSelectedColor = new Border();
             StackPanel palette = new StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal };
             for (int i = 0; i < 24; i++)
             {
                 Border swatch = new Border { Width = 16, Height = 16 };
-                swatch.MouseDown += Border_MouseDown;
                 palette.Children.Add(swatch);
             }
             btnLayColDefault = new Button();
@@ -845,12 +874,9 @@ namespace Pelralix.TradeTiger.UserSettings
             // Market watch
             tabMarketWatch = new TabItem();
             lbMarketWatchColumns = new ListBox();
-            lbMarketWatchColumns.SelectionChanged += lbControlColors_SelectionChanged;
             lbMarketWatchColumns.KeyUp += lbMarketWatchColumns_KeyUp;
             btnDown = new Button();
-            btnDown.Click += btnDown_Click;
             btnUP = new Button();
-            btnUP.Click += btnUP_Click;
             bdrColor1 = CreateColorBorder();
             bdrColor2 = CreateColorBorder();
             bdrColor3 = CreateColorBorder();
@@ -870,7 +896,6 @@ namespace Pelralix.TradeTiger.UserSettings
             txbColor11 = new TextBlock();
             bdrColor11 = CreateColorBorder();
             btnFont = new Button();
-            btnFont.Click += btnFont_Click;
             gcMarketWatch = new GridControl();
             gridView = new TableView();
             gcMarketWatch.View = gridView;
@@ -900,11 +925,8 @@ namespace Pelralix.TradeTiger.UserSettings
             cdShortcuts = new ColumnDefinition();
             grdShortcuts.ColumnDefinitions.Add(cdShortcuts);
             cmbModifier1 = new ComboBox();
-            cmbModifier1.KeyDown += cmbControlName_KeyDown;
             cmbModifier2 = new ComboBox();
-            cmbModifier2.KeyDown += cmbControlName_KeyDown;
             cmbModifier3 = new ComboBox();
-            cmbModifier3.KeyDown += cmbControlName_KeyDown;
             txtKey1 = new TextBox();
             txtKey1.PreviewKeyDown += txtKey1_PreviewKeyDown;
             txtKey2 = new TextBox();
@@ -912,38 +934,23 @@ namespace Pelralix.TradeTiger.UserSettings
             txtKey3 = new TextBox();
             txtKey3.PreviewKeyDown += txtKey3_PreviewKeyDown;
             txtQuantity1 = new TextBox();
-            txtQuantity1.PreviewKeyDown += txtQuantity_PreviewKeyDown;
             txtQuantity2 = new TextBox();
-            txtQuantity2.PreviewKeyDown += txtQuantity_PreviewKeyDown;
             txtQuantity3 = new TextBox();
-            txtQuantity3.PreviewKeyDown += txtQuantity_PreviewKeyDown;
             txbQuantity = new TextBlock();
-            txbQuantity.PreviewKeyDown += txtQuantity_PreviewKeyDown;
             txtQuantity4 = new TextBox();
-            txtQuantity4.PreviewKeyDown += txtQuantity_PreviewKeyDown;
             txtQuantity5 = new TextBox();
-            txtQuantity5.PreviewKeyDown += txtQuantity_PreviewKeyDown;
             txtQuantity6 = new TextBox();
-            txtQuantity6.PreviewKeyDown += txtQuantity_PreviewKeyDown;
             txbShortcut = new TextBlock();
             cmbControlName = new ComboBox();
-            cmbControlName.KeyDown += cmbControlName_KeyDown;
-            cmbControlName.SelectionChanged += cmbControlName_SelectionChanged;
             cmbHotKey = new ComboBox();
-            cmbHotKey.SelectionChanged += cmbHotKey_SelectionChanged;
-            cmbHotKey.KeyDown += cmbHotKey_KeyDown;
-            cmbHotKey.KeyUp += cmbHotKey_KeyUp;
             lvShortCuts = new ListView();
-            lvShortCuts.SelectionChanged += lvShortCuts_SelectionChanged;
             btnDefaultShorCuts = new Button();
             btnDefaultShorCuts.Click += btnDefaultShorCuts_Click;
             btnShorcutSave = new Button();
             btnShorcutSave.Click += btnShorcutSave_Click;
             txtBrowsePath = new TextBox();
             btnBrowse = new Button();
-            btnBrowse.Click += btnBrowse_Click;
             btnClear = new Button();
-            btnClear.Click += btnClear_Click;
 
             // Messenger
             tiMessenger = new TabItem();
@@ -953,8 +960,6 @@ namespace Pelralix.TradeTiger.UserSettings
             // Dynamic report
             tiDynamicRep = new TabItem();
             chkDynamicRepEnable = new CheckBox();
-            chkDynamicRepEnable.Checked += chkDynamicRepEnable_Checked;
-            chkDynamicRepEnable.Unchecked += chkDynamicRepEnable_Unchecked;
             grpLmtCash = new GroupBox();
             chkLmtCash1 = new CheckBox();
             chkLmtCash1.Click += chkLmtCash_Unchecked;
@@ -1180,11 +1185,8 @@ namespace Pelralix.TradeTiger.UserSettings
             btnAlertSave.Click += btnAlertSave_Click;
 
             btnDefault = new Button();
-            btnDefault.Click += btnDefault_Click;
             btnSave = new Button();
-            btnSave.Click += btnSave_Click;
             btnCancel = new Button();
-            btnCancel.Click += btnCancel_Click;
 
             tcSettings.Items.Add(Tab(TiGeneral,
                 txtInActiveMinutes, chkFocusOnReport, chkGeneralOption1, chkFocusOnMarketWatch, txtActWtchItm, txtTickQryItm,
@@ -1271,14 +1273,12 @@ namespace Pelralix.TradeTiger.UserSettings
         }
 
         /// <summary>
-        /// This is an instance method because it hooks the instance handler btnColor_Click. All
-        /// eleven market-watch colour borders share that handler, so it has to distinguish them by
-        /// sender.
+        /// The eleven market-watch colour borders. No piece of this control holds the click
+        /// handler they were to share (btnColor_Click), so none is hooked.
         /// </summary>
         private Border CreateColorBorder()
         {
             Border border = new Border();
-            border.MouseLeftButtonDown += btnColor_Click;
             return border;
         }
 

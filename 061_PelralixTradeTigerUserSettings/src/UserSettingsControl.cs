@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.UserSettings
                 // The value set here is provisional; the group check further down always
                 // overwrites it.
                 this.chkAllResearch.IsChecked = new bool?(userSettings.DisableAllPopUp);
-                this.cbOptionChainSettings.SelectedIndex = userSettings.optionChainRange;
+                this.cbOptionChainSettings.SelectedIndex = Convert.ToInt32(userSettings.optionChainRange);
                 this.chkNewOptionChainLayout.IsChecked = userSettings.IsNewOptionChainLayout;
                 // The two layout radios are set as exact opposites so that exactly one is checked.
                 this.rbOldOptionChainLayout.IsChecked = !userSettings.IsNewOptionChainLayout;
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.UserSettings
                 // The scrip-report box is shown only to customers with equity or all reports
                 // enabled. Its checked state is still loaded and still counts toward the master
                 // box even when it is hidden.
-                if (UserInfo.GetUserType() == Constants.User.Customer && (Segregation.IsEquityReportEnabled || Segregation.IsAllReportsEnabled))
+                if (UserInfo.UserId == Constants.User.Customer && (Segregation.IsEquityReportEnabled || Segregation.IsAllReportsEnabled))
                     this.chkResScrips.Visibility = Visibility.Visible;
                 else
                     this.chkResScrips.Visibility = Visibility.Collapsed;
@@ -410,13 +410,13 @@ namespace Pelralix.TradeTiger.UserSettings
                 }
                 this.chkShowPopUp.IsChecked = userSettings.AlertShowPopup;
                 // The contact fields come from the user profile, not from the saved settings.
-                this.txtRemindShortSMS.Text = UserInfo.GetMobileNo();
-                this.txtRemindEmail.Text = UserInfo.GetMailId();
+                this.txtRemindShortSMS.Text = UserInfo.MobileNo;
+                this.txtRemindEmail.Text = UserInfo.EmailID;
                 this.chkOptimisedConfirmation.IsChecked = userSettings.IsOptimisedConfirmation;
                 this.chkIsMsgScrollToEnd.IsChecked = userSettings.IsMsgScrollToEnd;
                 // Zero is replaced by 1 second and stored back into the settings, so the box never
                 // shows 0.
-                userSettings.OptimisedConfirmationInSecs = userSettings.OptimisedConfirmationInSecs == 0 ? Convert.ToInt32(1) : userSettings.OptimisedConfirmationInSecs;
+                userSettings.OptimisedConfirmationInSecs = userSettings.OptimisedConfirmationInSecs == 0 ? Convert.ToInt16(1) : userSettings.OptimisedConfirmationInSecs;
                 this.txtOptimisedConfirmationInSecs.Text = Convert.ToString(userSettings.OptimisedConfirmationInSecs);
                 this.chkRptActive.IsChecked = userSettings.isRptActive;
                 this.chkTradeConfirmWindowActive.IsChecked = new bool?(userSettings.IsTradeConfirmWindowActive);

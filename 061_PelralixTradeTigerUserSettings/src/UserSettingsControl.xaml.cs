@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.UserSettings
                     ShortCuts shortCutTemp = userSettingsLocal.ShortCutsColleciton.FirstOrDefault(x => x.MenuType.Equals(Constants.MenuType.ClientSelection.ToString()));
                     // at is a field, not a local, so the same cast entry is still there for the
                     // Remove in the else branch on a later call.
-                    at = shortCutTemp.Cast();
+                    at = shortCutTemp;
 
                     // Contains stops a second call for a TL or Branch user from adding the Client
                     // Selection shortcut again.
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.UserSettings
             {
                 // GD is changed only for dealers. For every other client type it keeps whatever
                 // visibility it already had.
-                if (UserInfo.ClientType == Constants.User.Dealer)
+                if (UserInfo.UserId == Constants.User.Dealer)
                 {
                     if (Global.Constants.DummyEXCOrderExecution)
                     {
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.UserSettings
                 // A dealer who is not a TL user matches neither this branch nor the Client branch.
                 // That dealer falls through to the final else, where all order-feature boxes are
                 // cleared and both tabs are hidden.
-                if (UserInfo.ClientType == Constants.User.Dealer && UserInfo.UserType == Constants.UserType.TLUser)
+                if (UserInfo.UserId == Constants.User.Dealer && UserInfo.UserType == Constants.UserType.TLUser)
                 {
                     il.Visibility = Visibility.Visible;
                     tiDynamicRep.Visibility = Visibility.Collapsed;
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.UserSettings
                     DD.IsChecked = m_UserSettingsLocal.IsPreOrderEnabled;
                     ED.IsChecked = m_UserSettingsLocal.IsAdminOrderEnabled;
                 }
-                else if (Global.UserInfo.ClientType == Constants.User.Client)
+                else if (Global.UserInfo.UserId == Constants.User.Client)
                 {
                     il.Visibility = Visibility.Collapsed;
                     if (Global.Constants.EnableDynamicRepresentation)

@@ -23,6 +23,11 @@ namespace Pelralix.TradeTiger.UserSettings
 		/// </summary>
 		public string selectedRadiobtn;
 
+		/// <summary>
+		/// Set by the settings screen when it opens the window (false there).
+		/// </summary>
+		public bool blIsInUCH;
+
 		private bool isOkClicked;
 
 		public WndBeepType(string selectedbeepType)

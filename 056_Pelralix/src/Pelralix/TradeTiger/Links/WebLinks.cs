@@ -10,6 +10,8 @@ namespace Pelralix.TradeTiger.Links
     {
         public static string APIintegrationLink { get { return ConfigurationManager.AppSettings["APIintegrationLink"] ?? string.Empty; } }
 
+        public static string linkUpdateProfile { get { return ConfigurationManager.AppSettings["linkUpdateProfile"] ?? string.Empty; } }
+
         public static string APIAlgoAPILink { get { return ConfigurationManager.AppSettings["APIAlgoAPILink"] ?? string.Empty; } }
     }
 }
