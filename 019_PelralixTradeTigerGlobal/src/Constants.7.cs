@@ -161,25 +161,26 @@ namespace Pelralix.TradeTiger.Global
             BBTPlusTsl,
             SBTPlusTsl,
             BUYMax, BUY_AFTER_MARKET, BUY_BIGTRADEPLUS, BUY_BIGTRADEPLUSTSL, BUY_BRACKET, BUY_EMF, BUY_GTD, BUY_GTD_LIMIT,
-            BUY_IgniteON, BUY_MAX = BUYMax, BUY_VAIBHAV, BUY_VAIBHAV_2L, BUY_VAIBHAV_STP, BigTradePlusBuy, BigTradePlusSell, BigTradePlusWithTSLBuy,
+            BUY_IgniteON, BUY_VAIBHAV, BUY_VAIBHAV_2L, BUY_VAIBHAV_STP, BigTradePlusBuy, BigTradePlusSell, BigTradePlusWithTSLBuy,
             BigTradePlusWithTSLSell, Bracket, BracketBuy, BracketOrderBuy, BracketOrderLimit, BracketOrderLimitOS, BracketOrderSell, BracketOrderStopLoss,
             BracketOrderStopLossOS, BracketQuick, BracketSell, BracketTSLBuy, BracketTSLSell, BracketTrailingSlOrderBuy, BracketTrailingSlOrderSell, BracketWithTSLBuy,
             BracketWithTSLSell, BreakoutBuy, BreakoutBuyTT, BreakoutSell, BreakoutSellTT, BtBuy, BtSell, Buy,
-            BuyBtSpread, BuyBto, BuyEmf = BUY_EMF, BuyNews, BuyTSLBtSpread, CLBO, CLSO, CRBO,
+            BuyBtSpread, BuyBto, BuyNews, BuyTSLBtSpread, CLBO, CLSO, CRBO,
             Call_BTST_BUY, Call_BTST_SELL, Call_Good, Call_Good_SELL, Call_Intraday, Call_Intraday_SELL, Call_Scalping, Call_Scalping_SELL,
             Cover, CoverOrderBuy, CoverOrderLimit, CoverOrderSell, CoverOrderStopLoss, CoverQuick, E, EGBO,
             EGSO, IgAdd0, IgAdd2, IgCancelBreakEven, IgExecuteAfterSqOff, IgExecuteBeforeSqOff, IgExit100, IgExit50,
             IgNewBreakEven, IgNone, IgReBuy, IgReSell, IgniteBuy, IgniteSell, L, LB,
             LS, M, MAXpBuy, MAXpSell, Market, MarketOrder, NEW, NEW_BUY,
-            NEW_SELL, NONE = None, Normal, NormalBuy, NormalOrderLimit, NormalOrderStopLoss, NormalQuick, NormalSell,
+            NEW_SELL, Normal, NormalBuy, NormalOrderLimit, NormalOrderStopLoss, NormalQuick, NormalSell,
             OCOOrderBuy, OCOOrderSell, OTAOTC, OTC, OneCancelsOther, OneCancelsOtherLimit, OneCancelsOtherStopLoss, Order,
             Plan, PlanQuick, Put_BTST_BUY, Put_BTST_SELL, Put_Good, Put_Good_SELL, Put_Intraday, Put_Intraday_SELL,
             Put_Scalping, Put_Scalping_SELL, REGULARLIMIT, REGULAR_LIMIT_ORDER, REGULAR_MARKET_ORDER, Regular, RegularBuy, RegularSell,
             SBO, SELLMax, SELL_AFTER_MARKET, SELL_BIGTRADEPLUS, SELL_BIGTRADEPLUSTSL, SELL_BRACKET, SELL_EMF, SELL_GTD,
-            SELL_GTD_LIMIT, SELL_IgniteON, SELL_MAX = SELLMax, SELL_VAIBHAV, SELL_VAIBHAV_2L, SELL_VAIBHAV_STP, SHORTKEY, SLBO,
-            SLLIMIT, SLSO, Sell, SellBtSpread, SellBto, SellEmf = SELL_EMF, SellNews, SellTSLBtSpread,
+            SELL_GTD_LIMIT, SELL_IgniteON, SELL_VAIBHAV, SELL_VAIBHAV_2L, SELL_VAIBHAV_STP, SHORTKEY, SLBO,
+            SLLIMIT, SLSO, Sell, SellBtSpread, SellBto, SellNews, SellTSLBtSpread,
             SimpleBuy, SimpleBuyCnc, SimpleBuyMis, SimpleBuyNrml, SimpleOrder, SimpleSell, SimpleSellCnc, SimpleSellMis,
-            SimpleSellNrml, SlQuick, SlmQuick, StopLoss, TgtStoplossOrderBuy, TgtStoplossOrderSell
+            SimpleSellNrml, SlQuick, SlmQuick, StopLoss, TgtStoplossOrderBuy, TgtStoplossOrderSell,
+            BUY_MAX = BUYMax, BuyEmf = BUY_EMF, NONE = None, SELL_MAX = SELLMax, SellEmf = SELL_EMF
         }
 
         /// <summary>

@@ -103,6 +103,15 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>Set when the order follows the call's own flow (an entry, or an exit the check passed).</summary>
         public bool FLow { get; set; }
 
+        /// <summary>Set when the trade carries its own stop loss (StopLoss with SLTriggerPrice); the Ignite order rights then put it on the bracket leg.</summary>
+        public bool IsTradePlusSL { get; set; }
+
+        /// <summary>The trigger price of the trade's own stop loss.</summary>
+        public decimal SLTriggerPrice { get; set; }
+
+        /// <summary>The portfolio the order is booked under.</summary>
+        public string Portfolio { get; set; }
+
         int _quantity;
         public int Quantity
         {

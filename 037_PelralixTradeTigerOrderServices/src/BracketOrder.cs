@@ -521,6 +521,12 @@ namespace Pelralix.TradeTiger.OrderServices
         /// <summary>
         /// Gets or sets a value indicating whether to indicate SAM order.
         /// </summary>
+        public bool ValidatePriceFlage { get; set; }
+        public decimal ProfitOrder { get; set; }
+        public bool IsProfitOrder { get; set; }
+        public string ERMode { get; set; }
+        public string PortfolioName { get; set; }
+        
         public bool IsSAM
         {
             get

@@ -43,6 +43,12 @@ namespace Pelralix.TradeTiger.OrderServices
         decimal TriggerPrice { get; set; }
         ProductType ProductType { get; set; }
         bool IsSAM { get; set; }
+        // Set by the Ignite order rights (OrderTypeRights) when an order is built from a call.
+        bool ValidatePriceFlage { get; set; }
+        decimal ProfitOrder { get; set; }
+        bool IsProfitOrder { get; set; }
+        string ERMode { get; set; }
+        string PortfolioName { get; set; }
 
         OrderValidity Validity { get; set; }
         /// <summary>

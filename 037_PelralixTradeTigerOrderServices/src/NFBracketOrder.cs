@@ -254,6 +254,12 @@ namespace Pelralix.TradeTiger.OrderServices
         /// flag was set, and the stored flag is kept so it reappears when the side switches back to
         /// Sell.
         /// </summary>
+        public bool ValidatePriceFlage { get; set; }
+        public decimal ProfitOrder { get; set; }
+        public bool IsProfitOrder { get; set; }
+        public string ERMode { get; set; }
+        public string PortfolioName { get; set; }
+        
         public bool IsSAM
         {
             get

@@ -427,6 +427,12 @@ namespace Pelralix.TradeTiger.OrderServices
         /// <summary>
         /// Gets or sets the IsSAM value (allowed only for sell order).
         /// </summary>
+        public bool ValidatePriceFlage { get; set; }
+        public decimal ProfitOrder { get; set; }
+        public bool IsProfitOrder { get; set; }
+        public string ERMode { get; set; }
+        public string PortfolioName { get; set; }
+        
         public bool IsSAM
         {
             get

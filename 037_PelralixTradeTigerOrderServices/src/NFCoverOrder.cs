@@ -437,6 +437,12 @@ namespace Pelralix.TradeTiger.OrderServices
 		/// SAM applies only to sell orders. A buy always reads false, and so does any value that is
 		/// neither buy nor sell, whatever flag was stored.
 		/// </summary>
+		public bool ValidatePriceFlage { get; set; }
+		public decimal ProfitOrder { get; set; }
+		public bool IsProfitOrder { get; set; }
+		public string ERMode { get; set; }
+		public string PortfolioName { get; set; }
+		
 		public bool IsSAM
 		{
 			get

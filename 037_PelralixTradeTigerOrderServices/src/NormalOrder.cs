@@ -326,6 +326,12 @@ namespace Pelralix.TradeTiger.OrderServices
         /// <summary>
         /// Signifies whether the order is a Spread Order.
         /// </summary>
+        public bool ValidatePriceFlage { get; set; }
+        public decimal ProfitOrder { get; set; }
+        public bool IsProfitOrder { get; set; }
+        public string ERMode { get; set; }
+        public string PortfolioName { get; set; }
+        
         public bool IsSAM
         {
             // The stored flag is kept whatever the side, but it reads as true only while the order

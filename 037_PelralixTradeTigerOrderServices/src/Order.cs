@@ -294,6 +294,12 @@ namespace Pelralix.TradeTiger.OrderServices
 
         private bool isSAM;
 
+        public bool ValidatePriceFlage { get; set; }
+        public decimal ProfitOrder { get; set; }
+        public bool IsProfitOrder { get; set; }
+        public string ERMode { get; set; }
+        public string PortfolioName { get; set; }
+        
         public bool IsSAM
         {
             get {

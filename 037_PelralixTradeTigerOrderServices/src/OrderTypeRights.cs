@@ -1,6 +1,7 @@
 using System;
 using Pelralix.TradeTiger.Global;
 using System.Reflection;
+using Pelralix.TradeTiger.Order;
 namespace Pelralix.TradeTiger.OrderServices
 {
     public partial class OrderTypeRights
@@ -57,7 +58,7 @@ namespace Pelralix.TradeTiger.OrderServices
         {
             if (UserInfo.UserType == Constants.UserType.MT)
             {
-                if (UserInfo.IsIBAUser(false))
+                if (UserInfo.IsIgniteLive)
                 {
                     switch (exchangeName)
                     {
@@ -404,7 +405,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         // check. Every other user gets the combined message.
                         if (UserInfo.UserType == Constants.UserType.MT)
                         {
-                            if (UserInfo.IsIBAUser(false))
+                            if (UserInfo.IsIgniteLive)
                                 return Tuple.Create(true, "");
                         }
                         return Tuple.Create(false, "Scaled Order not Enabled for selected Exchange or IBA Rights Suspended");
@@ -459,22 +460,34 @@ namespace Pelralix.TradeTiger.OrderServices
         }
 
 
+        /// <summary>
+        /// The Ignite plan of a trade style and its window, as IgniteUtility.GetIgnitePlan gives it;
+        /// IgniteUtility sets this once it builds. Until then there is no plan and the plan-based
+        /// order fails with a null message.
+        /// </summary>
+        public static Func<Exchange, string, Tuple<IPlan, PlanWindow>> IgnitePlanLookup;
+
+        private static Tuple<IPlan, PlanWindow> GetBTOBTSTPlanNoSL(Exchange exch, string tradeType)
+        {
+            return IgnitePlanLookup?.Invoke(exch, tradeType);
+        }
+
         public static Tuple<bool, string> ValidateOrderInfo(PriceDetails priceDetails, ref IOrder orderInfoNew, Constants.IgOrderType igOrderType, string recoType, string tradeType, bool isShortCut, bool isSam = false, ProductType pType = ProductType.Margin)
         {
             // The exchange name is parsed once, and the parsed value is used in the checks below.
             // The string form is still passed to the enable checks, which switch on segment names.
-            Exchange exch = Functions.getExchangeType(priceDetails.Exch);
+            Exchange exch = priceDetails.Exchange.GetExchangeById();
 
             if (isSam)
             {
-                if (!Segregation.getIsSAMEnabled(priceDetails.Exch))
+                if (!Segregation.IsSAMEnabled || !IsSAMEnabled(priceDetails.Exchange))
                     return Tuple.Create(false, "Smart Add Order is not Enabled for Selected Exchange");
             }
 
             // In a currency segment a bracket order is rewritten to the matching Nrml type before
             // the switch. The price details are also switched to Margin. The switch therefore
             // takes the Nrml branch, not the bracket branch.
-            if (SAS.IsInCurrency(exch))
+            if (OrderGroupHelper.IsCurrency(exch))
             {
                 if (igOrderType == Constants.IgOrderType.BracketOrderBuy || igOrderType == Constants.IgOrderType.BracketOrderSell)
                 {
@@ -482,7 +495,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         igOrderType = Constants.IgOrderType.SimpleBuyNrml;
                     else
                         igOrderType = Constants.IgOrderType.SimpleSellNrml;
-                    FOBPriceDetails.UpdateObject(priceDetails, ProductType.Margin);
+                    priceDetails.PType = ProductType.Margin;
                 }
             }
 
@@ -495,15 +508,15 @@ namespace Pelralix.TradeTiger.OrderServices
             {
                 case Constants.IgOrderType.BracketOrderBuy:
                 case Constants.IgOrderType.BracketOrderSell:
-                    if (IsBracketOrderEnabled(priceDetails.Exch, priceDetails.ScripCode))
+                    if (IsBracketOrderEnabled(priceDetails.Exchange, priceDetails.ScripCode))
                     {
-                        if (SAS.IsInCurrency(exch))
+                        if (OrderGroupHelper.IsCurrency(exch))
                         {
                             if (SAS.IsDataInsufficient)
                                 return Tuple.Create(false, "Data Insufficient!!\nPlease try again with different parameters");
                         }
                         advOrdType = AdvOrderType.RegularLot;
-                        orderInfoNew = OrderFactory.getOrder(exch, advOrdType, null, ProductType.Delivery);
+                        orderInfoNew = OrderFactory.GetOrderObject(exch, advOrdType, null, ProductType.Delivery);
                     }
                     else
                     {
@@ -514,49 +527,49 @@ namespace Pelralix.TradeTiger.OrderServices
                             return Tuple.Create(false, "Bracket Order not Enabled for Exchange");
                         else
                         {
-                            if (SAS.IsInCurrency(exch))
+                            if (OrderGroupHelper.IsCurrency(exch))
                                 return Tuple.Create(false, "Data Insufficient!!\nPlease try again with different parameters");
-                            orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.None, null, ProductType.Delivery);
+                            orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.None, null, ProductType.Delivery);
                         }
                     }
                     break;
                 case Constants.IgOrderType.CoverOrderBuy:
                 case Constants.IgOrderType.CoverOrderSell:
-                    if (IsBracketTslOrderEnabled(priceDetails.Exch))
+                    if (IsBracketTslOrderEnabled(priceDetails.Exchange))
                     {
                         advOrdType = AdvOrderType.RegularLotTPB;
-                        orderInfoNew = OrderFactory.getOrder(exch, advOrdType, null, ProductType.Delivery);
+                        orderInfoNew = OrderFactory.GetOrderObject(exch, advOrdType, null, ProductType.Delivery);
                     }
                     else
                     {
                         if (isShortCut)
                             return Tuple.Create(false, "Bracket Order with TSL not Enabled for Exchange");
-                        orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.None, null, ProductType.Delivery);
+                        orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.None, null, ProductType.Delivery);
                     }
                     break;
                 case Constants.IgOrderType.SimpleBuyMis:
                 case Constants.IgOrderType.SimpleSellMis:
-                    if (Segregation.IsMISEnabled(priceDetails.Exch))
+                    if (GetProductOrderTypeForExch(priceDetails.Exchange).Item2 == ProductType.Intraday)
                     {
                         advOrdType = AdvOrderType.None;
-                        orderInfoNew = OrderFactory.getOrder(exch, advOrdType, null, ProductType.Delivery);
+                        orderInfoNew = OrderFactory.GetOrderObject(exch, advOrdType, null, ProductType.Delivery);
                     }
                     else
                     {
                         if (isShortCut)
                             return Tuple.Create(false, "MIS Order not Enabled for Exchange");
                         advOrdType = AdvOrderType.None;
-                        orderInfoNew = OrderFactory.getOrder(exch, advOrdType, null, ProductType.Delivery);
+                        orderInfoNew = OrderFactory.GetOrderObject(exch, advOrdType, null, ProductType.Delivery);
                     }
                     break;
                 case Constants.IgOrderType.SimpleBuy:
                 case Constants.IgOrderType.SimpleSell:
                     // Plain Simple orders are plan-based BTO/BTST orders when plans are enabled
                     // for the segment.
-                    Tuple<bool, string> isPlanBTO = Segregation.IsPlanBTOBTSTEnabled(priceDetails.Exch);
+                    Tuple<bool, string> isPlanBTO = IsIgniteOrderEnabled(priceDetails.Exchange);
                     if (isPlanBTO.Item1)
                     {
-                        Tuple<IPlan, PlanWindow> plan = GetBTOBTSTPlanNoSL(Functions.GetSegmentId(), exch, tradeType);
+                        Tuple<IPlan, PlanWindow> plan = GetBTOBTSTPlanNoSL(exch, tradeType);
 
                         // The plan lookup has four outcomes. A null tuple fails with a null
                         // message. A null plan with the window CLOSE builds a plain RegularLot
@@ -577,13 +590,13 @@ namespace Pelralix.TradeTiger.OrderServices
                                 else
                                 {
                                     advOrdType = AdvOrderType.RegularLot;
-                                    orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.RegularLot, null, ProductType.Margin);
+                                    orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.RegularLot, null, ProductType.Margin);
                                 }
                             }
                             else
                             {
                                 advOrdType = AdvOrderType.RegularLot;
-                                orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.RegularLot, plan.Item1, pType);
+                                orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.RegularLot, plan.Item1, pType);
                             }
                         }
                         else
@@ -596,20 +609,20 @@ namespace Pelralix.TradeTiger.OrderServices
                         // order when the exchange allows one, and to a Delivery order otherwise.
                         if (isShortCut)
                             return Tuple.Create(false, isPlanBTO.Item2);
-                        if (IsBracketOrderEnabled(priceDetails.Exch, priceDetails.ScripCode))
+                        if (IsBracketOrderEnabled(priceDetails.Exchange, priceDetails.ScripCode))
                         {
                             advOrdType = AdvOrderType.RegularLot;
-                            orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.RegularLot, null, ProductType.Margin);
+                            orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.RegularLot, null, ProductType.Margin);
                         }
                         else
                         {
-                            orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.None, null, ProductType.Delivery);
+                            orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.None, null, ProductType.Delivery);
                         }
                     }
                     break;
                 case Constants.IgOrderType.SimpleBuyCnc:
                 case Constants.IgOrderType.SimpleSellCnc:
-                    orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.None, null, ProductType.Delivery);
+                    orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.None, null, ProductType.Delivery);
                     break;
                 case Constants.IgOrderType.BuyBto:
                 case Constants.IgOrderType.SellBto:
@@ -617,7 +630,7 @@ namespace Pelralix.TradeTiger.OrderServices
                     // exchanges reach the BTST factory call.
                     if (exch == Exchange.MCX || exch == Exchange.NCDEX || exch == Exchange.BSE || exch == Exchange.NSE)
                         return Tuple.Create(false, "Order Type not Enabled for Exchange");
-                    orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.None, null, ProductType.BTST);
+                    orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.None, null, ProductType.BTST);
                     break;
                 case Constants.IgOrderType.SimpleBuyNrml:
                 case Constants.IgOrderType.SimpleSellNrml:
@@ -626,16 +639,16 @@ namespace Pelralix.TradeTiger.OrderServices
                         // made.
                         if (exch == Exchange.MCX || exch == Exchange.NCDEX)
                             return Tuple.Create(false, "Order Type not Enabled for Exchange");
-                        if (!IsBracketOrderEnabled(priceDetails.Exch, priceDetails.ScripCode))
+                        if (!IsBracketOrderEnabled(priceDetails.Exchange, priceDetails.ScripCode))
                         {
                             if (isShortCut)
                                 return Tuple.Create(false, "Bracket Order not Enabled for Exchange");
-                            orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.None, null, ProductType.Delivery);
+                            orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.None, null, ProductType.Delivery);
                         }
                         // Every Nrml order that gets past the exchange check ends up as a
                         // RegularLot Margin order, because this assignment replaces the one just
                         // above it.
-                        orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.RegularLot, null, ProductType.Margin);
+                        orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.RegularLot, null, ProductType.Margin);
                         IBracketOrder bracketOrder = orderInfoNew as IBracketOrder;
                         // The Nrml stop-loss fields are set as mirror images of each other. For a
                         // buy, INTSLPRICE is cleared to null and MKTSLPRICE is set to 0. For a
@@ -643,21 +656,21 @@ namespace Pelralix.TradeTiger.OrderServices
                         // the block below may overwrite these values.
                         if (bracketOrder != null && igOrderType == Constants.IgOrderType.SimpleBuyNrml)
                         {
-                            bracketOrder.INTSLPRICE = null;
-                            bracketOrder.MKTSLPRICE = 0m;
+                            bracketOrder.UpperPrice = null;
+                            bracketOrder.LowerPrice = 0m;
                             break;
                         }
                         if (bracketOrder == null)
                             break;
-                        bracketOrder.MKTSLPRICE = null;
-                        bracketOrder.INTSLPRICE = 0m;
+                        bracketOrder.LowerPrice = null;
+                        bracketOrder.UpperPrice = 0m;
                         break;
                     }
                 case Constants.IgOrderType.BracketTrailingSlOrderBuy:
                 case Constants.IgOrderType.BracketTrailingSlOrderSell:
-                    if (!IsBracketTslOrderEnabled(priceDetails.Exch))
+                    if (!IsBracketTslOrderEnabled(priceDetails.Exchange))
                         return Tuple.Create(false, "Bracket Order with TSL not Enabled for Exchange");
-                    orderInfoNew = OrderFactory.getOrder(exch, AdvOrderType.RegularLotTPB, null, ProductType.Margin);
+                    orderInfoNew = OrderFactory.GetOrderObject(exch, AdvOrderType.RegularLotTPB, null, ProductType.Margin);
                     break;
                 case Constants.IgOrderType.None:
                     // An IgOrderType.None order builds nothing here, so orderInfoNew keeps
@@ -666,14 +679,14 @@ namespace Pelralix.TradeTiger.OrderServices
                     break;
                 default:
                     // An unexpected order type is only logged, and orderInfoNew is left as it was.
-                    GenericEvents.ExceptionLog(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), igOrderType.ToString());
+                    GeneralEvents.SendExceptionLog(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), igOrderType.ToString());
                     break;
             }
             #endregion
 
-            // The side is taken from PriceFeedType here. PlaceOrder sets BuySell again after
+            // The side is taken from BuySell here. PlaceOrder sets BuySell again after
             // validation, so on that path its buySellType argument is what finally applies.
-            orderInfoNew.BuySell = priceDetails.PriceFeedType;
+            orderInfoNew.BuySell = priceDetails.BuySell;
 
             #region Set properties irrespective of order type
 
@@ -686,7 +699,7 @@ namespace Pelralix.TradeTiger.OrderServices
                 // On BSE and NSE, bracket-family orders always go out as Margin, whatever type was
                 // chosen on screen. On other exchanges, only the Nrml, trailing-SL and plan-based
                 // Simple types are Margin; everything else is Intraday.
-                if (orderInfoNew.Exch == Exchange.BSE || orderInfoNew.Exch == Exchange.NSE)
+                if (orderInfoNew.Exchange == Exchange.BSE || orderInfoNew.Exchange == Exchange.NSE)
                     orderInfoNew.ProductType = ProductType.Margin;
                 else if (igOrderType == Constants.IgOrderType.SimpleBuyNrml || igOrderType == Constants.IgOrderType.SimpleSellNrml
                          || igOrderType == Constants.IgOrderType.BracketTrailingSlOrderBuy || igOrderType == Constants.IgOrderType.BracketTrailingSlOrderSell
@@ -700,22 +713,22 @@ namespace Pelralix.TradeTiger.OrderServices
                 // MKTSLPRICE. Both sides share INTSLTRIGGRPRICE.
                 if (bOrd != null && priceDetails.IsTradePlusSL)
                 {
-                    switch (priceDetails.PriceFeedType)
+                    switch (priceDetails.BuySell)
                     {
                         case BuySellType.Buy:
-                            bOrd.INTSLPRICE = priceDetails.SLPrice;
-                            bOrd.INTSLTRIGGRPRICE = priceDetails.SLTriggerPrice;
+                            bOrd.UpperPrice = priceDetails.StopLoss;
+                            bOrd.ChildSLPrice = priceDetails.SLTriggerPrice;
                             break;
                         case BuySellType.Sell:
-                            bOrd.MKTSLPRICE = priceDetails.SLPrice;
-                            bOrd.INTSLTRIGGRPRICE = priceDetails.SLTriggerPrice;
+                            bOrd.LowerPrice = priceDetails.StopLoss;
+                            bOrd.ChildSLPrice = priceDetails.SLTriggerPrice;
                             break;
                     }
                 }
             }
             else if (igOrderType == Constants.IgOrderType.SimpleBuyMis || igOrderType == Constants.IgOrderType.SimpleSellMis)
             {
-                if (orderInfoNew.Exch == Exchange.BSE || orderInfoNew.Exch == Exchange.NSE)
+                if (orderInfoNew.Exchange == Exchange.BSE || orderInfoNew.Exchange == Exchange.NSE)
                     orderInfoNew.ProductType = ProductType.Margin;
                 else
                     orderInfoNew.ProductType = ProductType.Intraday;
@@ -738,14 +751,14 @@ namespace Pelralix.TradeTiger.OrderServices
             }
 
             // A quantity of zero or less leaves the factory's default quantity in place.
-            if (priceDetails.Qty > 0)
-                orderInfoNew.OrderQty = priceDetails.Qty;
+            if (priceDetails.Quantity > 0)
+                orderInfoNew.Quantity = priceDetails.Quantity;
 
             // A reward price only turns the order into a profit order when it is positive. For
             // example, 0 leaves IsProfitOrder as the factory set it.
-            if (priceDetails.RewardPrice > 0)
+            if (priceDetails.TargetOne > 0)
             {
-                orderInfoNew.ProfitOrder = priceDetails.RewardPrice;
+                orderInfoNew.ProfitOrder = priceDetails.TargetOne;
                 orderInfoNew.IsProfitOrder = true;
             }
 
@@ -799,7 +812,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                GenericEvents.ExceptionLog(GeneralEvents.Reference, "Order Validation Issue", ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, "Order Validation Issue", ex);
                 return Tuple.Create(false, (string)null);
             }
             return Tuple.Create(true, (string)null);
@@ -819,7 +832,7 @@ namespace Pelralix.TradeTiger.OrderServices
                     Orders.UpdateOrderStatus(null, false, "Session is not Active, Unable to fetch Order Rights");
                     return;
                 }
-                if (!OLTSwixClient.IsSocketAlive())
+                if (!Constants.IsTSSessionConnected)
                 {
                     Orders.UpdateOrderStatus(null, false, "Socket Client not Connected. Please Restart Application");
                     return;
@@ -837,21 +850,21 @@ namespace Pelralix.TradeTiger.OrderServices
                     return;
                 }
 
-                orderInfoNew.ScripCode = pDetails.ScripCode;
-                orderInfoNew.ERMode = Orders.getConvertedString(orderInfoNew.Exch.ToString());
+                orderInfoNew.SetScripName(pDetails.ScripName);
+                orderInfoNew.ERMode = Orders.getConvertedString(orderInfoNew.Exchange.ToString());
                 orderInfoNew.BuySell = buySellType;
-                orderInfoNew.IsSmartAddOrder = isSAM;
-                orderInfoNew.ProfitOrder = pDetails.RewardPrice;
+                orderInfoNew.IsSAM = isSAM;
+                orderInfoNew.ProfitOrder = pDetails.TargetOne;
                 orderInfoNew.PortfolioName = pDetails.Portfolio;
                 // The quantity is copied here even when it is zero, overriding the positive-only
                 // rule applied during validation.
-                orderInfoNew.OrderQty = pDetails.Qty;
+                orderInfoNew.Quantity = pDetails.Quantity;
 
                 Orders.UpdateOrderStatus(orderInfoNew, results.Item1, results.Item2);
             }
             catch (Exception exception)
             {
-                GenericEvents.ExceptionLog(GeneralEvents.Reference, null, "Error In Validating Ignite Order. Reason: " + exception.GetInnermostException());
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, null, "Error In Validating Ignite Order. Reason: " + exception.GetBaseException());
             }
         }
 
@@ -865,7 +878,7 @@ namespace Pelralix.TradeTiger.OrderServices
             try
             {
                 bool openAdvanceOrderWindow = false;
-                switch (UserInfo.CurrentUser)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.LeT:
                         // For LeT the reference object must be present, and its segment must count
@@ -906,7 +919,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                GenericEvents.ExceptionLog(GeneralEvents.Reference, null, ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, null, ex);
             }
             return false;
         }

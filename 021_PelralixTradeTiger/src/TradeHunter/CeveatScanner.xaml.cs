@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     // rounded by Convert.ToInt32.
                     pricedetails.IntigerPipUnit = Convert.ToInt32(tHStrategyCallDetails.PriceDivisor);
 
-                    Utility.OnOrderPlacementRequired(pricedetails, buySell, orderType, isSam);
+                    OrderServices.OrderTypeRights.PlaceOrder(pricedetails, buySell, orderType, isSam);
                 }
             }
             catch (Exception ex)

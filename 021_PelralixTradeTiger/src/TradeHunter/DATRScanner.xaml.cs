@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     // Convert.ToInt32 throws if TotalQuantity overflows Int32. The exception is
                     // logged and no order is placed.
                     objPriceDetail.Quantity = Convert.ToInt32(callDetail.TotalQuantity);
-                    Utility.OnOrderPlacementRequired(objPriceDetail, buySell, orderType, isSam);
+                    OrderServices.OrderTypeRights.PlaceOrder(objPriceDetail, buySell, orderType, isSam);
                 }
             }
             catch (Exception ex)

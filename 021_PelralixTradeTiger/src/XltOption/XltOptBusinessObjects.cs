@@ -1643,7 +1643,7 @@ namespace Pelralix.TradeTiger.XltOption
         {
             try
             {
-                Utility.OnOrderPlacementRequired(pDetails, buySellType, ordTradeTyp, isSam);
+                OrderServices.OrderTypeRights.PlaceOrder(pDetails, buySellType, ordTradeTyp, isSam);
             }
             catch (Exception ex)
             {
