@@ -30,5 +30,8 @@ namespace Pelralix.TradeTiger.Global
         public static IgniteSettings Reference { get { return igniteRef; } }
         public static IgniteSettings Instance { get { return igniteRef; } }
 
+        /// <summary>The user's hierarchy the Ignite business objects are made for; set by the login.</summary>
+        public string UserHierarchy { get; set; }
+
     }
 }

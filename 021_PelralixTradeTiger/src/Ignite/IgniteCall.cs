@@ -116,5 +116,14 @@ namespace Pelralix.TradeTiger.Ignite
         public string StrStockName { get; set; }
         public string nCallNumber { get; set; }
         public DateTime nTimeOfCall { get; set; }
+
+        // The call's state (its eCallState name), where it is shown (hot call, tab, strike index)
+        // and whether it is open or a favourite, as the business objects read them.
+        public string sCallState { get; set; }
+        public bool ShowInHotCall { get; set; }
+        public int Tab { get; set; }
+        public int StrikeIndex { get; set; }
+        public bool IsOpenCall { get; set; }
+        public bool IsFavorite { get; set; }
     }
 }

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Ignite.Model;
 using System.Linq;
 
 namespace Pelralix.TradeTiger.Ignite
@@ -17,6 +20,55 @@ namespace Pelralix.TradeTiger.Ignite
         public string TimeFrame { get; set; }
         public byte TradeID { get; set; }
         public int ModuleID { get; set; }
+
+        // The call's fields the Ignite business objects copy into a chart row
+        // (GetIgniteCallTradeWise), under the call's own names.
+        public string LongShort { get; set; }
+        public string ShortLong { get; set; }
+        public string EntryPrice { get; set; }
+        public float ModifyTargetPrice { get; set; }
+        public float StopLoss { get; set; }
+        public float DDSLPrice { get; set; }
+        public string ChannelType { get; set; }
+        public string TransactionType { get; set; }
+        public string Product { get; set; }
+        public string ScripType { get; set; }
+        public string CreatedBy { get; set; }
+        public DateTime CreatedDate { get; set; }
+        public string CallOpenPriceSuggested { get; set; }
+        public float TargetOne { get; set; }
+        public bool AlertFlag { get; set; }
+        public int BuyingPositionSize { get; set; }
+        public int SellingPositionSize { get; set; }
+        public DateTime ModifiedOn { get; set; }
+        public float ClosedPrice { get; set; }
+        public int Quantity { get; set; }
+        public float PML { get; set; }
+        public int GraphQty { get; set; }
+        public int PendingQty { get; set; }
+        public int ClosedQty { get; set; }
+        public bool IsDeleted { get; set; }
+        public string TerminalId { get; set; }
+        public int ParentId { get; set; }
+        public ObservableCollectionEx<IgniteTradeLog> LstTradeLog { get; set; }
+
+        // The hit list's fields copied into a chart row (GetIgniteHtiListTradeWise).
+        public int HitListID { get; set; }
+        public float Level { get; set; }
+        public float UserDepthLossValueRS { get; set; }
+        public float UserDepthLossValuePT { get; set; }
+        public string LatestRemark { get; set; }
+        public bool ShowInHotCall { get; set; }
+        public string ExchangeCode { get; set; }
+        public string ExchangeSegment { get; set; }
+        public float Ltp { get; set; }
+        public string TradeLevel { get; set; }
+        public string Stock_ETFValue { get; set; }
+        public float DSBuyRange_H { get; set; }
+        public float DSBuyRange_L { get; set; }
+        public float DSSellRange_H { get; set; }
+        public float DSSellRange_L { get; set; }
+        public int HitListListAlertTypeId { get; set; }
     }
 
     /// <summary>

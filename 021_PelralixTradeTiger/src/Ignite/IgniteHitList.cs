@@ -60,5 +60,22 @@ namespace Pelralix.TradeTiger.Ignite
         public string LoginId { get; set; }
         public string nCallNumber { get; set; }
         public DateTime nTimeOfCall { get; set; }
+
+        // The hit list's state (its eCallState name), price level tag, levels and ranges, alert
+        // type and where it is shown, as the business objects read them.
+        public string sCallState { get; set; }
+        public int sPriceLevel { get; set; }
+        public float ResSupplyLevel { get; set; }
+        public float StopLoss { get; set; }
+        public float UserDepthLossValueRS { get; set; }
+        public float UserDepthLossValuePT { get; set; }
+        public bool ShowInHotCall { get; set; }
+        public string TradeType { get; set; }
+        public string Stock_ETFValue { get; set; }
+        public float DSBuyRange_H { get; set; }
+        public float DSBuyRange_L { get; set; }
+        public float DSSellRange_H { get; set; }
+        public float DSSellRange_L { get; set; }
+        public int AlertTypeId { get; set; }
     }
 }

@@ -9,6 +9,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
     {
         public string Caption { get; set; }
 
+        /// <summary>The group the summary row is shown under (per asset type, per hit list ...).</summary>
+        public string Title { get; set; }
+
         private string val;
         public string Value
         {

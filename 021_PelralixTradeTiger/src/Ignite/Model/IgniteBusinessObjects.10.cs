@@ -42,12 +42,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 int userActionId = 0;
                 // Key -1 holds the call performance scrip list, as stored by
                 // SendIgniteCallPerformanceSubscription. It stays null when no such entry exists.
-                bool isGlobalUserSubscribed = aoe.TryGetValue(-1, out registeredFeedsUserLevel);
+                bool isGlobalUserSubscribed = marketWatchItemsById.TryGetValue(-1, out registeredFeedsUserLevel);
                 if (Constants.IsIgniteCallsWatchOpen)
                 {
                     // Key 0 holds the call watch list. It is looked up only while that view is
                     // open; otherwise registeredFeedsccMain stays null for every tab below.
-                    bool isCallWatchUserSubscribed = aoe.TryGetValue(0, out registeredFeedsccMain);
+                    bool isCallWatchUserSubscribed = marketWatchItemsById.TryGetValue(0, out registeredFeedsccMain);
                 }
 
                 switch (enumtab)
@@ -60,14 +60,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         {
                             // The user action id is resolved only for a non-empty anv. An id of
                             // zero or below means no hit list entry is looked up.
-                            if (!string.IsNullOrEmpty(FKN.A().anv))
+                            if (!string.IsNullOrEmpty(FKN.A().firstPerformanceKey))
                             {
-                                userActionId = OTQ.B(this, FKN.A().anv);
+                                userActionId = OTQ.B(this, FKN.A().firstPerformanceKey);
                             }
 
                             if (userActionId > 0)
                             {
-                                bool isWatchListUserSubscribed = aoe.TryGetValue(userActionId, out registeredFeedsccFeatures);
+                                bool isWatchListUserSubscribed = marketWatchItemsById.TryGetValue(userActionId, out registeredFeedsccFeatures);
                             }
                         }
 
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
                         // The call watch list is the one compared here. The hit list and
                         // performance lists only feed commonsubscriptions.
-                        registeredFeeds = this.CompareScripts(lstNew, registeredFeedsccMain, commonsubscriptions);
+                        registeredFeeds = this.CompareWatchItems(lstNew, registeredFeedsccMain, commonsubscriptions);
                         break;
                     case eIgnitetabs.IgniteLevelWatch:
                         // Level watch treats the call watch and performance lists as shared, and
@@ -102,31 +102,31 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         }
 
                         // Level watch resolves its id from anw, not anv as the other tabs do.
-                        if (!string.IsNullOrEmpty(FKN.A().anw))
+                        if (!string.IsNullOrEmpty(FKN.A().secondPerformanceKey))
                         {
-                            userActionId = OTQ.B(this, FKN.A().anw);
+                            userActionId = OTQ.B(this, FKN.A().secondPerformanceKey);
                         }
 
                         if (userActionId > 0)
                         {
-                            bool isWatchListUserSubscribed = aoe.TryGetValue(userActionId, out registeredFeedsccFeatures);
+                            bool isWatchListUserSubscribed = marketWatchItemsById.TryGetValue(userActionId, out registeredFeedsccFeatures);
                         }
 
                         // registeredFeedsccFeatures may still be null here when anw is empty or
                         // the id is not positive.
-                        registeredFeeds = this.CompareScripts(lstNew, registeredFeedsccFeatures, commonsubscriptions);
+                        registeredFeeds = this.CompareWatchItems(lstNew, registeredFeedsccFeatures, commonsubscriptions);
                         break;
                     case eIgnitetabs.IgniteCallPerformance:
                         if (Constants.IsIgniteHitListOpen)
                         {
-                            if (!string.IsNullOrEmpty(FKN.A().anv))
+                            if (!string.IsNullOrEmpty(FKN.A().firstPerformanceKey))
                             {
-                                userActionId = OTQ.B(this, FKN.A().anv);
+                                userActionId = OTQ.B(this, FKN.A().firstPerformanceKey);
                             }
 
                             if (userActionId > 0)
                             {
-                                bool isWatchListUserSubscribed = aoe.TryGetValue(userActionId, out registeredFeedsccFeatures);
+                                bool isWatchListUserSubscribed = marketWatchItemsById.TryGetValue(userActionId, out registeredFeedsccFeatures);
                             }
                         }
 
@@ -142,21 +142,21 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
                         // The performance tab compares against the -1 list, with the hit list and
                         // call watch lists as shared.
-                        registeredFeeds = this.CompareScripts(lstNew, registeredFeedsUserLevel, commonsubscriptions);
+                        registeredFeeds = this.CompareWatchItems(lstNew, registeredFeedsUserLevel, commonsubscriptions);
                         break;
                     // This branch uses the same keys as IgniteCallWatch but is gated on
                     // IsXltCallWatchOpen.
                     case eIgnitetabs.XltCallWatch:
                         if (Constants.IsXltCallWatchOpen)
                         {
-                            if (!string.IsNullOrEmpty(FKN.A().anv))
+                            if (!string.IsNullOrEmpty(FKN.A().firstPerformanceKey))
                             {
-                                userActionId = OTQ.B(this, FKN.A().anv);
+                                userActionId = OTQ.B(this, FKN.A().firstPerformanceKey);
                             }
 
                             if (userActionId > 0)
                             {
-                                bool isWatchListUserSubscribed = aoe.TryGetValue(userActionId, out registeredFeedsccFeatures);
+                                bool isWatchListUserSubscribed = marketWatchItemsById.TryGetValue(userActionId, out registeredFeedsccFeatures);
                             }
                         }
 
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             commonsubscriptions.AddRange(registeredFeedsUserLevel);
                         }
 
-                        registeredFeeds = this.CompareScripts(lstNew, registeredFeedsccMain, commonsubscriptions);
+                        registeredFeeds = this.CompareWatchItems(lstNew, registeredFeedsccMain, commonsubscriptions);
                         break;
                 }
 
@@ -217,8 +217,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // null when the key is absent.
                 List<MarketWatchItem> registeredFeeds = new List<MarketWatchItem>();
                 List<MarketWatchItem> feedstosubscribe = new List<MarketWatchItem>();
-                int userActionId = OTQ.B(this, FKN.A().anw);
-                bool isWatchListUserSubscribed = aoe.TryGetValue(userActionId, out registeredFeeds);
+                int userActionId = OTQ.B(this, FKN.A().secondPerformanceKey);
+                bool isWatchListUserSubscribed = marketWatchItemsById.TryGetValue(userActionId, out registeredFeeds);
 
                 if (registeredFeeds != null)
                 {
@@ -328,8 +328,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 // The entry keyed by the id resolved from anw is the one updated and finally
                 // removed.
-                int userActionId = OTQ.B(this, FKN.A().anw);
-                bool isWatchListUserSubscribed = aoe.TryGetValue(userActionId, out registeredFeeds);
+                int userActionId = OTQ.B(this, FKN.A().secondPerformanceKey);
+                bool isWatchListUserSubscribed = marketWatchItemsById.TryGetValue(userActionId, out registeredFeeds);
 
                 if (registeredFeeds != null)
                 {
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
                 // The entry is removed whether or not any scrips were sent above. The next call
                 // finds nothing under this id until something re-adds it.
-                bool isPerformanceUserSubscribed = aoe.Remove(userActionId);
+                bool isPerformanceUserSubscribed = marketWatchItemsById.Remove(userActionId);
             }
             catch (Exception e)
             {
@@ -421,18 +421,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         default:
                             // Duplicates are found by Token alone, ignoring Exchange, so only the
                             // first row for a token is kept.
-                            bool doesInstrumentExist = oIgCallWatchScript.Any(m => m.Token == ((int)fetchData.Token).ToString());
+                            bool doesInstrumentExist = oIgCallWatchScript.Any(m => m.Token == fetchData.Token);
 
                             switch (doesInstrumentExist)
                             {
                                 case false:
                                     feedItem = new MarketWatchItem();
-                                    feedItem.ScriptType = EPQ.A(fetchData.ExchangeSegment);
+                                    feedItem.Segment = EPQ.A(fetchData.ExchangeSegment);
                                     feedItem.Exchange = DON.A(fetchData.ExchangeSegment);
                                     feedItem.Symbol = fetchData.Symbol;
                                     // Token is stored as the string form of the int cast, so
                                     // comparisons elsewhere are string equality on that form.
-                                    feedItem.Token = ((int)fetchData.Token).ToString();
+                                    feedItem.Token = fetchData.Token;
 
                                     oIgCallWatchScript.Add(feedItem);
                                     break;
@@ -460,13 +460,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                ObservableCollectionEx<IgniteHitList> oListCollection = this.ant;
+                ObservableCollectionEx<IgniteHitList> oListCollection = this.hitList;
                 // The lock is taken on the ant collection itself, so other code must lock the same
                 // instance for the filter to see a stable collection.
                 lock (oListCollection)
                 {
                     // The result is a snapshot copy, so later changes to ant do not affect it.
-                    return Enumerable.ToList(Enumerable.Where(ant, element => element.FeedToken == feedtoken));
+                    return Enumerable.ToList(Enumerable.Where(hitList, element => element.FeedToken == feedtoken));
                 }
             }
             catch (Exception e)
@@ -530,14 +530,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 // The dictionary is enumerated through a ToList snapshot because
                                 // aoe[feedToken] is assigned inside the loop. Assigning to a live
                                 // Dictionary while enumerating it throws.
-                                foreach (KeyValuePair<int, List<MarketWatchItem>> existingToken in this.aoe.ToList())
+                                foreach (KeyValuePair<int, List<MarketWatchItem>> existingToken in this.marketWatchItemsById.ToList())
                                 {
                                     // The entry for this feed token loses the scrips being
                                     // removed.
                                     if (existingToken.Key == feedToken)
                                     {
                                         List<MarketWatchItem> registeredItems = null;
-                                        bool isRegisteredUser = aoe.TryGetValue(feedToken, out registeredItems);
+                                        bool isRegisteredUser = marketWatchItemsById.TryGetValue(feedToken, out registeredItems);
                                         if (isRegisteredUser)
                                         {
                                             int index = 0;
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                                 index++;
                                             }
 
-                                            aoe[feedToken] = registeredItems;
+                                            marketWatchItemsById[feedToken] = registeredItems;
                                         }
                                     }
                                     else
@@ -618,15 +618,15 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         // A ToList copy is passed because the comparison may change its argument.
                         // The uncopied list is what gets stored under key -1.
                         List<MarketWatchItem> appendedFeeds = this.AppendSubscribedFeedSubscription(Enumerable.ToList(performancedatatosubscribe), eIgnitetabs.IgniteCallPerformance);
-                        switch (aoe.ContainsKey(-1))
+                        switch (marketWatchItemsById.ContainsKey(-1))
                         {
                             case true:
                                 // Key -1 always holds the latest performance list, which replaces
                                 // any earlier one.
-                                aoe[-1] = performancedatatosubscribe;
+                                marketWatchItemsById[-1] = performancedatatosubscribe;
                                 break;
                             default:
-                                aoe.Add(-1, performancedatatosubscribe);
+                                marketWatchItemsById.Add(-1, performancedatatosubscribe);
                                 break;
                         }
                     }
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         // An empty or null list compares everything registered under -1 against
                         // nothing. The key is then dropped.
                         List<MarketWatchItem> appendedFeeds = this.AppendSubscribedFeedSubscription(new List<MarketWatchItem>(), eIgnitetabs.IgniteCallPerformance);
-                        bool isRemoved = aoe.Remove(-1);
+                        bool isRemoved = marketWatchItemsById.Remove(-1);
                     }
                 }
             }
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 MarketWatchItem feedItem = null;
 
-                foreach (Ignite.ViewModel.IgniteCallPerformanceVM callPerformance in CallPerformanceList)
+                foreach (IgniteCallPerformanceVM callPerformance in CallPerformanceList)
                 {
                     // Rows are filtered and classified using Txt_Perf_NseCode, and
                     // Txt_Perf_Exchange is stored as Symbol.
@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             {
                                 case false:
                                     feedItem = new MarketWatchItem();
-                                    feedItem.ScriptType = EPQ.A(callPerformance.Txt_Perf_NseCode);
+                                    feedItem.Segment = EPQ.A(callPerformance.Txt_Perf_NseCode);
                                     feedItem.Exchange = DON.A(callPerformance.Txt_Perf_NseCode);
                                     feedItem.Symbol = callPerformance.Txt_Perf_Exchange;
                                     feedItem.Token = ((int)callPerformance.Txt_Perf_InstrumentToken).ToString();
@@ -723,7 +723,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 case false:
                                     feedItem = new MarketWatchItem();
 
-                                    feedItem.ScriptType = EPQ.A(call.Symbol);
+                                    feedItem.Segment = EPQ.A(call.Symbol);
                                     feedItem.Exchange = DON.A(call.Symbol);
                                     feedItem.Symbol = call.ExchangeSegment;
 
@@ -763,7 +763,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         subscriptionType = 0;
                         break;
                     case eIgnitetabs.IgniteLevelWatch:
-                        subscriptionType = OTQ.B(this, FKN.A().anv);
+                        subscriptionType = OTQ.B(this, FKN.A().firstPerformanceKey);
                         break;
                     case eIgnitetabs.IgniteCallPerformance:
                         subscriptionType = -1;
@@ -773,7 +773,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 List<MarketWatchItem> feedItems = null;
                 try
                 {
-                    bool isRegisteredUser = aoe.TryGetValue(subscriptionType, out feedItems);
+                    bool isRegisteredUser = marketWatchItemsById.TryGetValue(subscriptionType, out feedItems);
                     switch (feedItems)
                     {
                         case null:
@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                     // aoe is enumerated directly here. This is possible because
                                     // only feedItems is changed inside the loop, and the entry is
                                     // removed after it.
-                                    foreach (KeyValuePair<int, List<MarketWatchItem>> existingToken2 in aoe)
+                                    foreach (KeyValuePair<int, List<MarketWatchItem>> existingToken2 in marketWatchItemsById)
                                     {
                                         if (existingToken2.Key != subscriptionType)
                                         {
@@ -820,7 +820,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                     // together. An empty list after filtering is still sent before
                                     // the entry is removed.
                                     TVO.A(GeneralEvents.Reference, feedItems, false, Constants.TTModules.Ignite);
-                                    bool isRemovedFromList = aoe.Remove(subscriptionType);
+                                    bool isRemovedFromList = marketWatchItemsById.Remove(subscriptionType);
                                     break;
                             }
                             break;

@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 List<MarketWatchItem> lmw = new List<MarketWatchItem>();
                 // Every tab's items are gathered into one list so the feed can be unsubscribed in
                 // a single call. Distinct below drops items that appear under more than one key.
-                foreach (KeyValuePair<int, List<MarketWatchItem>> dicItem in aoe)
+                foreach (KeyValuePair<int, List<MarketWatchItem>> dicItem in marketWatchItemsById)
                 {
                     lmw.AddRange(dicItem.Value);
                 }
@@ -35,12 +35,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 if (lmw.Count > 0)
                 {
                     GeneralExtension.Subscribe(GeneralEvents.Reference, lmw.Distinct().ToList(), false, Constants.TTModules.TradeTigerIgnite);
-                    aoe.Clear();
+                    marketWatchItemsById.Clear();
                 }
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, null, GlobalConstants.General + GlobalConstants.SPACE + "Exce"+"ption Messagg"+"e : " + ex.Message + GlobalConstants.SPACE + "Ex"+"cption Source" + GlobalConstants.COLON
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, null, GlobalConstants.General + GlobalConstants.SPACE + "Exce"+"ption Messagg"+"e : " + ex.Message + GlobalConstants.SPACE + "Ex"+"cption Source" + GlobalConstants.COLON
                     + GlobalConstants.SPACE + ex.StackTrace);
             }
         }
@@ -52,8 +52,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
         public void ClearHitListValues()
         {
-            anv = String.Empty;
-            anw = String.Empty;
+            firstPerformanceKey = String.Empty;
+            secondPerformanceKey = String.Empty;
         }
 
 
@@ -65,11 +65,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             // Key 0 holds the call items and key -1 the performance items, as the two Clear
             // methods show. Remove on a missing key just returns false.
-            bool retStatus = aoe.Remove(0);
+            bool retStatus = marketWatchItemsById.Remove(0);
             if (isLogoff)
             {
                 // Only a logoff resets aof, replacing it with a fresh three-element zero array.
-                aof = new int[3];
+                slotValues = new int[3];
             }
         }
 
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
         public void ClearPerfValues()
         {
-            bool retStatus = aoe.Remove(-1);
+            bool retStatus = marketWatchItemsById.Remove(-1);
         }
 
 
@@ -110,8 +110,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // mapArr[1] throw, and any parse failure drops the whole batch: the method
                     // returns null, not a partial list.
                     mapArr = mappedItem.Split('|');// break into array by separator |
-                    o_IgniteSync.CallNumber = Int32.Parse(mapArr[0]); // first item is call number, integer
-                    o_IgniteSync.SequenceNumber = DateTime.ParseExact(mapArr[1], "", CultureInfo.InvariantCulture); // second item is the call time
+                    o_IgniteSync.IgniteCallId = Int32.Parse(mapArr[0]); // first item is call number, integer
+                    o_IgniteSync.UpdateDateTime = DateTime.ParseExact(mapArr[1], "", CultureInfo.InvariantCulture); // second item is the call time
 
                     // append Ignite Sync to main list
                     if (!igniteSyncObjects.Any(x => x == o_IgniteSync))
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, null, GlobalConstants.General + GlobalConstants.SPACE + "Except" + "ion Message : " + ex.Message
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, null, GlobalConstants.General + GlobalConstants.SPACE + "Except" + "ion Message : " + ex.Message
                     + System.Environment.NewLine + "Excep"+"tion Sou"+"rce" + GlobalConstants.COLON + GlobalConstants.SPACE + ex.StackTrace);
             }
             // Reached only after an exception. Callers then get null, not an empty list.
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // Looping through grid to delete call if call is missing
                 if (igniteSyncList.Count > 0)
                 {
-                    List<IgniteCall> lstCalls = anc.Where(x => x.sCallState == Constants.eCallState.N.ToString()).ToList();
+                    List<IgniteCall> lstCalls = igniteCalls.Where(x => x.sCallState == Constants.eCallState.N.ToString()).ToList();
                     if (lstCalls.Count() > 0)
                     {
                         for (int iCount = 0; iCount < igniteSyncList.Count; iCount++)
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             // Call numbers are compared as integers, so the stored nCallNumber
                             // must convert with Convert.ToInt32. A value that fails to convert
                             // throws and ends the whole sync through the catch below.
-                            IgniteCall iItem = lstCalls.FirstOrDefault(x => Convert.ToInt32(x.nCallNumber) == igniteSyncList[iCount].CallNumber);
+                            IgniteCall iItem = lstCalls.FirstOrDefault(x => Convert.ToInt32(x.nCallNumber) == igniteSyncList[iCount].IgniteCallId);
                             if (null != iItem)
                             {
                                 DateTime callTime = iItem.nTimeOfCall;
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 // exact time match. A time that differs by any amount leaves the
                                 // local call to be dropped and the server call to be requested
                                 // again.
-                                if (DateTime.Compare(callTime, igniteSyncList[iCount].SequenceNumber) == 0)
+                                if (DateTime.Compare(callTime, igniteSyncList[iCount].UpdateDateTime) == 0)
                                 {
                                     // A matched entry is taken out of igniteSyncList and iCount is
                                     // stepped back so the next entry, now shifted into this index,
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     {
                         foreach (IgniteCall item in lstCalls)
                         {
-                            bool bIsExitTrade = anc.Remove(item);
+                            bool bIsExitTrade = igniteCalls.Remove(item);
                         }
 
                     }
@@ -191,12 +191,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // ignGetNdSyncOpenCalls code and a last argument of 0.
                 if (igniteSyncList.Count > 0)
                 {
-                    GeneralExtension.TradeRequest(GeneralEvents.Reference, (Constants.TradeRequestTranCode)Constants.eIgniteSync.ignGetNdSyncOpenCalls, igniteSyncList.Select(x => x.CallNumber.ToString()).ToList(), false, 0);
+                    GeneralExtension.TradeRequest(GeneralEvents.Reference, (Constants.TradeRequestTranCode)Constants.eIgniteSync.ignGetNdSyncOpenCalls, igniteSyncList.Select(x => x.IgniteCallId.ToString()).ToList(), false, 0);
                 }
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, null, GlobalConstants.General + GlobalConstants.SPACE + "Except" + "ion Messa"+"ge : " + ex.Message +
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, null, GlobalConstants.General + GlobalConstants.SPACE + "Except" + "ion Messa"+"ge : " + ex.Message +
                     System.Environment.NewLine + "Exce"+"ption Source" + GlobalConstants.COLON + GlobalConstants.SPACE + ex.StackTrace);
             }
         }
@@ -216,16 +216,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 //  Looping through grid to delete hitlist if hitlist is missing
                 if (igniteSyncList.Count > 0)
                 {
-                    List<IgniteHitList> lstHitLists = ant.Where(x => x.sCallState == Constants.eCallState.N.ToString()).ToList();
+                    List<IgniteHitList> lstHitLists = hitList.Where(x => x.sCallState == Constants.eCallState.N.ToString()).ToList();
                     if (lstHitLists.Count() > 0)
                     {
                         for (int iCount = 0; iCount < igniteSyncList.Count; iCount++)
                         {
-                            IgniteHitList iItem = lstHitLists.FirstOrDefault(x => Convert.ToInt32(x.nCallNumber) == igniteSyncList[iCount].CallNumber);
+                            IgniteHitList iItem = lstHitLists.FirstOrDefault(x => Convert.ToInt32(x.nCallNumber) == igniteSyncList[iCount].IgniteCallId);
                             if (null != iItem)
                             {
                                 DateTime callTime = iItem.nTimeOfCall;
-                                if (DateTime.Compare(callTime, igniteSyncList[iCount].SequenceNumber) == 0)
+                                if (DateTime.Compare(callTime, igniteSyncList[iCount].UpdateDateTime) == 0)
                                 {
                                     // Same pattern as the call sync: step iCount back after
                                     // RemoveAt so the shifted entry is still checked. Leftover
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     {
                         foreach (IgniteHitList item in lstHitLists)
                         {
-                            bool bIsExitTrade = ant.Remove(item);
+                            bool bIsExitTrade = hitList.Remove(item);
                         }
                     }
                 }
@@ -252,12 +252,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // last argument of 1, which differs from the 0 used for calls.
                 if (igniteSyncList.Count > 0)
                 {
-                    GeneralExtension.TradeRequest(GeneralEvents.Reference, (Constants.TradeRequestTranCode)Constants.eIgniteSync.ignGetNdSyncHitlist, igniteSyncList.Select(x => x.CallNumber.ToString()).ToList(), false, 1);
+                    GeneralExtension.TradeRequest(GeneralEvents.Reference, (Constants.TradeRequestTranCode)Constants.eIgniteSync.ignGetNdSyncHitlist, igniteSyncList.Select(x => x.IgniteCallId.ToString()).ToList(), false, 1);
                 }
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, null, GlobalConstants.General + GlobalConstants.SPACE + "Except"+"ion Me"+"ss" + "ag"+"e" + GlobalConstants.SPACE + ": " + ex.Message + 
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, null, GlobalConstants.General + GlobalConstants.SPACE + "Except"+"ion Me"+"ss" + "ag"+"e" + GlobalConstants.SPACE + ": " + ex.Message + 
                     System.Environment.NewLine + "Excepti"+"on Source" + GlobalConstants.COLON + GlobalConstants.SPACE + ex.StackTrace);
             }
         }
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, this, ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, this, ex);
             }
 
             return Constants.TTModules.TradeTigerIgnite;
@@ -313,9 +313,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         List<eIgnitetabs> tabList = null;
                         // The key is the exchange code and TM code joined by an underscore. Each
                         // key maps to the tabs currently using that feed item.
-                        string key = lstNewItems[iCount].nXchgCode.ToString() + GlobalConstants.UNDERSCORE + lstNewItems[iCount].sTMCode;
+                        string key = lstNewItems[iCount].Exchange.ToString() + GlobalConstants.UNDERSCORE + lstNewItems[iCount].ScripCode;
 
-                        if (aog.TryGetValue(key, out tabList))
+                        if (igniteTabsByKey.TryGetValue(key, out tabList))
                         {
                             if (tabList.Count > 0)
                             {
@@ -324,20 +324,20 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 if (!tabList.Any(x => x == eTab))
                                 {
                                     tabList.Add(eTab);
-                                    aog[key] = tabList;
+                                    igniteTabsByKey[key] = tabList;
                                 }
                             }
                             else
                             {
                                 tabList.Add(eTab);
-                                aog[key] = tabList;
+                                igniteTabsByKey[key] = tabList;
                             }
                         }
                         else
                         {
                             tabList = new List<eIgnitetabs>();
                             tabList.Add(eTab);
-                            aog.Add(key, tabList);
+                            igniteTabsByKey.Add(key, tabList);
                         }
                     }
                     if (lstNewItems != null && lstNewItems.Count > 0)
@@ -352,8 +352,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     for (int iCount = 0; iCount < lstNewItems.Count; iCount++)
                     {
                         List<eIgnitetabs> tabList = null;
-                        string key = lstNewItems[iCount].nXchgCode.ToString() + GlobalConstants.UNDERSCORE + lstNewItems[iCount].sTMCode;
-                        if (aog.TryGetValue(key, out tabList))
+                        string key = lstNewItems[iCount].Exchange.ToString() + GlobalConstants.UNDERSCORE + lstNewItems[iCount].ScripCode;
+                        if (igniteTabsByKey.TryGetValue(key, out tabList))
                         {
                             if (tabList.Count > 0)
                             {
@@ -373,11 +373,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 // not found stay in lstNewItems and are still unsubscribed.
                                 if (tabList.Count == 0)
                                 {
-                                    bool retStatus = aog.Remove(key);
+                                    bool retStatus = igniteTabsByKey.Remove(key);
                                 }
                                 else
                                 {
-                                    aog[key] = tabList;
+                                    igniteTabsByKey[key] = tabList;
                                 }
                             }
                         }
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, GlobalConstants.IGNITE_BUSINESS_OBJECTS + GlobalConstants.SPACE, ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, GlobalConstants.IGNITE_BUSINESS_OBJECTS + GlobalConstants.SPACE, ex);
             }
         }
 
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, this, ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, this, ex);
             }
         }
 
@@ -448,9 +448,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 List<MarketWatchItem> lstMarketWatchItemsRem = new List<MarketWatchItem>();
                 List<MarketWatchItem> lstMWRemTotal = new List<MarketWatchItem>();
 
-                var val = IgniteBOExtension.PriceLevel(this, anv);
+                var val = this.GetStrikeTagIndex(firstPerformanceKey);
 
-                List<IgniteHitList> lstHitLists = ant.Where(x => x.sPriceLevel == val).ToList();
+                List<IgniteHitList> lstHitLists = hitList.Where(x => x.sPriceLevel == val).ToList();
                 // lstHitLists comes from ToList and is never null, so this early return is not
                 // reached. An empty match falls through and is still handled below.
                 if (lstHitLists == null && lstHitLists.Count <= 0)
@@ -462,17 +462,17 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // getMarketWatchItemFromIgniteHitlist. The removal set is then built only when anw
                 // holds a previous price level.
                 lstHitLists.Clear();
-                if (!string.IsNullOrEmpty(anw))
+                if (!string.IsNullOrEmpty(secondPerformanceKey))
                 {
-                    var val2 = IgniteBOExtension.PriceLevel(this, anw);
-                    lstHitLists = ant.Where(x => x.sPriceLevel == val2).ToList();
+                    var val2 = this.GetStrikeTagIndex(secondPerformanceKey);
+                    lstHitLists = hitList.Where(x => x.sPriceLevel == val2).ToList();
                     lstMarketWatchItemsRem = getMarketWatchItemFromIgniteHitlist(lstHitLists);
                 }
                 CompareSubscriptionAndUnsubscription(lstMarketWatchItemsAdd, lstMarketWatchItemsRem, eProdType, eTab);
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, this, ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, this, ex);
             }
         }
 
@@ -504,11 +504,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             // unchanged, so that item is still unsubscribed below.
                             for (int k = 0; k < lstMWToSubscribe.Count; k++)
                             {
-                                if (lstOldItems.Any(x=>x.nXchgCode == lstMWToSubscribe[k].nXchgCode
-                                && x.sTMCode == lstMWToSubscribe[k].sTMCode))
+                                if (lstOldItems.Any(x=>x.Exchange == lstMWToSubscribe[k].Exchange
+                                && x.ScripCode == lstMWToSubscribe[k].ScripCode))
                                 {
-                                    int iPos = lstOldItems.FindIndex(x => x.nXchgCode == lstMWToSubscribe[k].nXchgCode
-                                && x.sTMCode == lstMWToSubscribe[k].sTMCode);
+                                    int iPos = lstOldItems.FindIndex(x => x.Exchange == lstMWToSubscribe[k].Exchange
+                                && x.ScripCode == lstMWToSubscribe[k].ScripCode);
                                     lstMWToSubscribe.RemoveAt(k);
                                     k--;
                                 }
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, this, ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, this, ex);
             }
         }
 
@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         break;
                 }
                 Dictionary<String, bool> dict = new Dictionary<string, bool>();
-                foreach (KeyValuePair<String, List<eIgnitetabs>> fItem in aog)
+                foreach (KeyValuePair<String, List<eIgnitetabs>> fItem in igniteTabsByKey)
                 {
                     if (fItem.Value != null)
                     {
@@ -620,17 +620,17 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     // Keys are only removed from aog after the enumeration above has finished.
                     // Removing them while enumerating would throw.
-                    lock (aog) // lock the ignite dictionary
+                    lock (igniteTabsByKey) // lock the ignite dictionary
                     {
                         foreach (var eMW in dict)
                         {
                             // Keys built by AddRemoveSubscription use an underscore. Here the key
                             // is split on '-', and the parts are read as [0] and [1].
                             string[] sSplit = eMW.Key.Split('-');
-                            lmw.Add(new MarketWatchItem() { nXchgCode = XlCall.Global.ToNumber(sSplit[0]), sTMCode = sSplit[0], sEnhancement = sSplit[1] });
+                            lmw.Add(new MarketWatchItem() { Exchange = XlCall.Global.ToNumber(sSplit[0]), ScripCode = sSplit[0], sEnhancement = sSplit[1] });
                             if (eMW.Value)
                             {
-                                bool bStatus = aog.Remove(eMW.Key);
+                                bool bStatus = igniteTabsByKey.Remove(eMW.Key);
                             }
                         }
                     }
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, this, ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, this, ex);
             }
         }
         #endregion
@@ -660,22 +660,22 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     case GlobalConstants._IGNITE_ALERT:
                         // Each cache is locked while it is cleared, so a clear does not run while
                         // other code holds the same lock on it.
-                        lock (anu)
+                        lock (hlAlerts)
                         {
                             //Clearing In-mem data
-                            anu.Clear();
+                            hlAlerts.Clear();
                         }
                         break;
                     case GlobalConstants._IGNITE_HITLIST:
-                        lock (ant)
+                        lock (hitList)
                         {
-                            ant.Clear();
+                            hitList.Clear();
                         }
                         break;
                     case GlobalConstants._IGNITE_CALLS:
-                        lock (anc)
+                        lock (igniteCalls)
                         {
-                            anc.Clear();
+                            igniteCalls.Clear();
                         }
                         break;
                     case GlobalConstants._IGNITE_ALLOCATION:
@@ -684,32 +684,32 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     case GlobalConstants._IGNITE_PERF_ALLOCATION:
                     case GlobalConstants._IGNITE_IGNITE_OPEN_CALL:
                     case GlobalConstants._IGNITE_OPEN_CALL_NEW:
-                        lock (anh)
+                        lock (callTradeTypes)
                         {
                             //Clearing In-mem data
-                            anh.Clear();
+                            callTradeTypes.Clear();
                         }
-                        lock (ani)
+                        lock (hitListTradeTypes)
                         {
                             //Clearing In-mem data
-                            ani.Clear();
+                            hitListTradeTypes.Clear();
                         }
-                        lock (anl)
+                        lock (oddEnhancers)
                         {
                             //Clearing In-mem data
-                            anl.Clear();
+                            oddEnhancers.Clear();
                         }
-                        lock (anm)
+                        lock (otherOddEnhancers)
                         {
                             //Clearing In-mem data
-                            anm.Clear();
+                            otherOddEnhancers.Clear();
                         }
                         break;
                 }
             }
             catch (Exception ex)
             {
-                AppLogger.logException(GeneralEvents.Reference, this, ex);
+                GeneralEvents.SendExceptionLog(GeneralEvents.Reference, this, ex);
             }
         }
     }

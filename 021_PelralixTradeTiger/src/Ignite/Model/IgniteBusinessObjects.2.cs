@@ -13,279 +13,279 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 // The handler is attached on every call, so calling this method twice subscribes
                 // twice and each removal then reaches the remove handler twice.
-                this.hitLists.AddItemsCollectionChanged(new NotifyCollectionChangedEventHandler(this.hitLists_CollectionChanged));
+                this.hitList.CollectionChanged += new NotifyCollectionChangedEventHandler(this.hitLists_CollectionChanged);
                 int app_ID;
-                lock (this.igniteAssetTypes)
+                lock (this.assetTypes)
                 {
                     // Asset types depend on the edition in Constants.AppID. Edition 2 omits Equity
                     // (4), edition 1 has all five, edition 3 has only Equity, and any other value
                     // leaves the set empty.
                     if ((app_ID = (int)Constants.AppID) == 2)
                     {
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 1,
-                            ITEMVALUE = "Stock Futures"
+                            AssetID = 1,
+                            AssetName = "Stock Futures"
                         });
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 2,
-                            ITEMVALUE = "Stock Options"
+                            AssetID = 2,
+                            AssetName = "Stock Options"
                         });
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 3,
-                            ITEMVALUE = "Index Options"
+                            AssetID = 3,
+                            AssetName = "Index Options"
                         });
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 5,
-                            ITEMVALUE = "Commodity Options"
+                            AssetID = 5,
+                            AssetName = "Commodity Options"
                         });
                     }
                     else if (app_ID == 1)
                     {
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 1,
-                            ITEMVALUE = "Stock Futures"
+                            AssetID = 1,
+                            AssetName = "Stock Futures"
                         });
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 2,
-                            ITEMVALUE = "Stock Options"
+                            AssetID = 2,
+                            AssetName = "Stock Options"
                         });
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 3,
-                            ITEMVALUE = "Index Options"
+                            AssetID = 3,
+                            AssetName = "Index Options"
                         });
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 4,
-                            ITEMVALUE = "Equity"
+                            AssetID = 4,
+                            AssetName = "Equity"
                         });
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 5,
-                            ITEMVALUE = "Commodity Options"
+                            AssetID = 5,
+                            AssetName = "Commodity Options"
                         });
                     }
                     else if (app_ID == 3)
                     {
-                        this.igniteAssetTypes.Add(new IgniteAssetType
+                        this.assetTypes.Add(new IgniteAssetType
                         {
-                            ITEMID = 4,
-                            ITEMVALUE = "Equity"
+                            AssetID = 4,
+                            AssetName = "Equity"
                         });
                     }
                 }
-                lock (this.igniteDetailCallStatus)
+                lock (this.detailCallStatuses)
                 {
-                    this.igniteDetailCallStatus.Add(new IgniteDetailCallStatus
+                    this.detailCallStatuses.Add(new IgniteDetailCallStatus
                     {
-                        ITEMID = 1,
-                        ITEMVALUE = "Order Initiated"
+                        CallStatusID = 1,
+                        CallStatus = "Order Initiated"
                     });
-                    this.igniteDetailCallStatus.Add(new IgniteDetailCallStatus
+                    this.detailCallStatuses.Add(new IgniteDetailCallStatus
                     {
-                        ITEMID = 2,
-                        ITEMVALUE = "Pending"
+                        CallStatusID = 2,
+                        CallStatus = "Pending"
                     });
-                    this.igniteDetailCallStatus.Add(new IgniteDetailCallStatus
+                    this.detailCallStatuses.Add(new IgniteDetailCallStatus
                     {
-                        ITEMID = 3,
-                        ITEMVALUE = "Acknowledged"
+                        CallStatusID = 3,
+                        CallStatus = "Acknowledged"
                     });
-                    this.igniteDetailCallStatus.Add(new IgniteDetailCallStatus
+                    this.detailCallStatuses.Add(new IgniteDetailCallStatus
                     {
-                        ITEMID = 4,
-                        ITEMVALUE = "Order Placed"
+                        CallStatusID = 4,
+                        CallStatus = "Order Placed"
                     });
-                    this.igniteDetailCallStatus.Add(new IgniteDetailCallStatus
+                    this.detailCallStatuses.Add(new IgniteDetailCallStatus
                     {
-                        ITEMID = 5,
-                        ITEMVALUE = "Traded Order"
+                        CallStatusID = 5,
+                        CallStatus = "Traded Order"
                     });
-                    this.igniteDetailCallStatus.Add(new IgniteDetailCallStatus
+                    this.detailCallStatuses.Add(new IgniteDetailCallStatus
                     {
-                        ITEMID = 6,
-                        ITEMVALUE = "Rejected"
+                        CallStatusID = 6,
+                        CallStatus = "Rejected"
                     });
                 }
-                lock (this.igniteCallStatus)
+                lock (this.callStatuses)
                 {
                     // Call status ids start at 0, unlike detail status ids, which start at 1.
-                    this.igniteCallStatus.Add(new IgniteCallStatus
+                    this.callStatuses.Add(new IgniteCallStatus
                     {
-                        ITEMID = 0,
-                        ITEMVALUE = "Pending"
+                        CallStatusID = 0,
+                        CallStatus = "Pending"
                     });
-                    this.igniteCallStatus.Add(new IgniteCallStatus
+                    this.callStatuses.Add(new IgniteCallStatus
                     {
-                        ITEMID = 1,
-                        ITEMVALUE = "Closed"
+                        CallStatusID = 1,
+                        CallStatus = "Closed"
                     });
                 }
-                lock (this.dicStoreType)
+                lock (this.keyIndexMap)
                 {
                     // These are Dictionary adds, so a second run of this method throws on the
                     // first duplicate key. The catch then logs it and skips every list that
                     // follows.
-                    this.dicStoreType.Add("Success Ratio", 1);
-                    this.dicStoreType.Add("Performance Graph", 2);
-                    this.dicStoreType.Add("Per Hitlist", 3);
-                    this.dicStoreType.Add("Per Horizon", 4);
+                    this.keyIndexMap.Add("Success Ratio", 1);
+                    this.keyIndexMap.Add("Performance Graph", 2);
+                    this.keyIndexMap.Add("Per Hitlist", 3);
+                    this.keyIndexMap.Add("Per Horizon", 4);
                     // The trailing spaces are part of the key, so a lookup by "Per Asset Type"
                     // without them finds nothing.
-                    this.dicStoreType.Add("Per Asset Type  ", 5);
+                    this.keyIndexMap.Add("Per Asset Type  ", 5);
                 }
-                lock (this.igniteRecoType)
+                lock (this.recoTypes)
                 {
-                    this.igniteRecoType.Add(new IgniteRecoType
+                    this.recoTypes.Add(new IgniteRecoType
                     {
-                        ITEMID = 0,
-                        ITEMVALUE = "Buy"
+                        RecoID = 0,
+                        RecoType = "Buy"
                     });
-                    this.igniteRecoType.Add(new IgniteRecoType
+                    this.recoTypes.Add(new IgniteRecoType
                     {
-                        ITEMID = 1,
-                        ITEMVALUE = "Sell"
+                        RecoID = 1,
+                        RecoType = "Sell"
                     });
                 }
-                lock (this.igniteSummaryPerType)
+                lock (this.callSummaries)
                 {
                     // These ids are not in sequence and differ from the asset type ids above. For
                     // example, "Stock Futures" is 19 here but 1 in igniteAssetTypes, so the two
                     // sets cannot be matched by id.
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 19,
-                        Name = "Stock Futures",
+                        summaryId = 19,
+                        Caption = "Stock Futures",
                         Title = "PER ASSET TYPES"
                     });
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 20,
-                        Name = "Stock Options",
+                        summaryId = 20,
+                        Caption = "Stock Options",
                         Title = "PER ASSET TYPES"
                     });
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 21,
-                        Name = "Index Options",
+                        summaryId = 21,
+                        Caption = "Index Options",
                         Title = "PER ASSET TYPES"
                     });
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 2,
-                        Name = "Cash",
+                        summaryId = 2,
+                        Caption = "Cash",
                         Title = "PER ASSET TYPES"
                     });
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 1,
-                        Name = "Futures",
+                        summaryId = 1,
+                        Caption = "Futures",
                         Title = "PER ASSET TYPES"
                     });
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 3,
-                        Name = "Options",
+                        summaryId = 3,
+                        Caption = "Options",
                         Title = "PER ASSET TYPES"
                     });
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 4,
-                        Name = "BTST",
+                        summaryId = 4,
+                        Caption = "BTST",
                         Title = "PER ASSET TYPES"
                     });
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 6,
-                        Name = "Positional",
+                        summaryId = 6,
+                        Caption = "Positional",
                         Title = "PER ASSET TYPES"
                     });
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 5,
-                        Name = "Intraday",
+                        summaryId = 5,
+                        Caption = "Intraday",
                         Title = "PER ASSET TYPES"
                     });
                     // "Btst" (15) and "BTST" (4) are separate entries. Compare names
                     // case-insensitively and the two collide.
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 15,
-                        Name = "Btst",
+                        summaryId = 15,
+                        Caption = "Btst",
                         Title = "PER ASSET TYPES"
                     });
-                    this.igniteSummaryPerType.Add(new IgPerCallSmmry
+                    this.callSummaries.Add(new IgPerCallSmmry
                     {
-                        ID = 18,
-                        Name = "ADVISORY",
+                        summaryId = 18,
+                        Caption = "ADVISORY",
                         Title = "PER ASSET TYPES"
                     });
                 }
-                lock (this.igniteHLDetailRowColor)
+                lock (this.hlColorTypes)
                 {
                     // Several colour entries share a ColoConditionEnum value, so that value does
                     // not identify an item: Profit and Trigger both use 1, and Reject and Pending
                     // both use 2.
-                    this.igniteHLDetailRowColor.Add(new IgniteHLColorType
+                    this.hlColorTypes.Add(new IgniteHLColorType
                     {
-                        ITEMID = 1,
-                        ITEMVALUE = "System Defined",
-                        ColoConditionEnum = 0
+                        ColorId = 1,
+                        ColorName = "System Defined",
+                        ZoneType = 0
                     });
-                    this.igniteHLDetailRowColor.Add(new IgniteHLColorType
+                    this.hlColorTypes.Add(new IgniteHLColorType
                     {
-                        ITEMID = 2,
-                        ITEMVALUE = "Profit",
-                        ColoConditionEnum = 1
+                        ColorId = 2,
+                        ColorName = "Profit",
+                        ZoneType = 1
                     });
-                    this.igniteHLDetailRowColor.Add(new IgniteHLColorType
+                    this.hlColorTypes.Add(new IgniteHLColorType
                     {
-                        ITEMID = 3,
-                        ITEMVALUE = "Trigger",
-                        ColoConditionEnum = 1
+                        ColorId = 3,
+                        ColorName = "Trigger",
+                        ZoneType = 1
                     });
-                    this.igniteHLDetailRowColor.Add(new IgniteHLColorType
+                    this.hlColorTypes.Add(new IgniteHLColorType
                     {
-                        ITEMID = 4,
-                        ITEMVALUE = "Reject",
-                        ColoConditionEnum = 2
+                        ColorId = 4,
+                        ColorName = "Reject",
+                        ZoneType = 2
                     });
-                    this.igniteHLDetailRowColor.Add(new IgniteHLColorType
+                    this.hlColorTypes.Add(new IgniteHLColorType
                     {
-                        ITEMID = 5,
-                        ITEMVALUE = "Pending",
-                        ColoConditionEnum = 2
+                        ColorId = 5,
+                        ColorName = "Pending",
+                        ZoneType = 2
                     });
                 }
-                lock (this.xltStatus)
+                lock (this.xltTradeStatuses)
                 {
                     // ItemID 0 means no action. Ids 1 and 2 are the bought and sold states, and 3
                     // is square off.
-                    this.xltStatus.Add(new XltTradeStatus
+                    this.xltTradeStatuses.Add(new XltTradeStatus
                     {
-                        ItemID = 0,
-                        ItemValue = "No Action"
+                        TradeStatusId = 0,
+                        TradeStatusName = "No Action"
                     });
-                    this.xltStatus.Add(new XltTradeStatus
+                    this.xltTradeStatuses.Add(new XltTradeStatus
                     {
-                        ItemID = 1,
-                        ItemValue = "Bought (0%)"
+                        TradeStatusId = 1,
+                        TradeStatusName = "Bought (0%)"
                     });
-                    this.xltStatus.Add(new XltTradeStatus
+                    this.xltTradeStatuses.Add(new XltTradeStatus
                     {
-                        ItemID = 2,
-                        ItemValue = "Sold (0%)"
+                        TradeStatusId = 2,
+                        TradeStatusName = "Sold (0%)"
                     });
-                    this.xltStatus.Add(new XltTradeStatus
+                    this.xltTradeStatuses.Add(new XltTradeStatus
                     {
-                        ItemID = 3,
-                        ItemValue = "Square off"
+                        TradeStatusId = 3,
+                        TradeStatusName = "Square off"
                     });
                 }
             }
@@ -304,12 +304,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 switch (e.Action)
                 {
                     case NotifyCollectionChangedAction.Remove:
-                        if (igniteRemoveHLItemCommandHandler != null)
+                        if (igniteRemoveHLItem != null)
                         {
                             // Only the first removed item is passed on. A remove that carries
                             // several items reports just one, and a remove with no old items
                             // throws, which the catch below logs.
-                            igniteRemoveHLItemCommandHandler(e.OldItems[0]);
+                            igniteRemoveHLItem(e.OldItems[0]);
                         }
                         break;
                     case NotifyCollectionChangedAction.Add:
@@ -332,11 +332,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteCallStatus)
+                lock (this.callStatuses)
                 {
                     // Returns the live set, not a copy. The lock only covers handing out the
                     // reference, so callers that enumerate or change it later do so without it.
-                    return this.igniteCallStatus;
+                    return this.callStatuses;
                 }
             }
             catch (Exception eX)
@@ -350,11 +350,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteHitListTradeType)
+                lock (this.hitListTradeTypes)
                 {
                     // Excludes ITEMID 0. GetIgniteHitListTradeType below excludes 5 instead, so
                     // the two methods can return different sets from the same source.
-                    return this.igniteHitListTradeType.Where((IgniteHitListTradeType hitListTradeType) => hitListTradeType.ITEMID != 0).ToHashSet<IgniteHitListTradeType>();
+                    return this.hitListTradeTypes.Where((IgniteHitListTradeType hitListTradeType) => hitListTradeType.TradeTypeID != 0).ToHashSet<IgniteHitListTradeType>();
                 }
             }
             catch (Exception eX)
@@ -373,11 +373,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // Outside the Ignite module the live set is returned unfiltered and without
                     // the lock that the other readers take. For Ignite a filtered copy is built,
                     // again without taking the lock.
-                    return this.igniteAssetTypes;
+                    return this.assetTypes;
                 }
                 // No asset type added above has ITEMID 0, so this filter only matters if such an
                 // item is added elsewhere.
-                return this.igniteAssetTypes.Where((IgniteAssetType assetTypes) => assetTypes.ITEMID != 0).ToHashSet<IgniteAssetType>();
+                return this.assetTypes.Where((IgniteAssetType assetTypes) => assetTypes.AssetID != 0).ToHashSet<IgniteAssetType>();
             }
             catch (Exception eX)
             {
@@ -390,9 +390,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteDetailCallStatus)
+                lock (this.detailCallStatuses)
                 {
-                    return this.igniteDetailCallStatus;
+                    return this.detailCallStatuses;
                 }
             }
             catch (Exception eX)
@@ -406,9 +406,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteHLDetailRowColor)
+                lock (this.hlColorTypes)
                 {
-                    return this.igniteHLDetailRowColor;
+                    return this.hlColorTypes;
                 }
             }
             catch (Exception eX)
@@ -422,9 +422,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteCallTradeType)
+                lock (this.callTradeTypes)
                 {
-                    return this.igniteCallTradeType.Where((IgniteCallTradeType callTradeType) => callTradeType.ITEMID != 0).ToHashSet<IgniteCallTradeType>();
+                    return this.callTradeTypes.Where((IgniteCallTradeType callTradeType) => callTradeType.TradeTypeID != 0).ToHashSet<IgniteCallTradeType>();
                 }
             }
             catch (Exception eX)
@@ -438,11 +438,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteHitListTradeType)
+                lock (this.hitListTradeTypes)
                 {
                     // Here only ITEMID 5 is dropped, so an item with ITEMID 0 stays in this
                     // result.
-                    return this.igniteHitListTradeType.Where((IgniteHitListTradeType hitListTradeType) => hitListTradeType.ITEMID != 5).ToHashSet<IgniteHitListTradeType>();
+                    return this.hitListTradeTypes.Where((IgniteHitListTradeType hitListTradeType) => hitListTradeType.TradeTypeID != 5).ToHashSet<IgniteHitListTradeType>();
                 }
             }
             catch (Exception eX)
@@ -456,16 +456,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteAssetTypes)
+                lock (this.assetTypes)
                 {
                     // If ids repeat, the first match in set enumeration order wins. A missing id
                     // gives null, and so does an exception.
-                    IgniteAssetType igniteAssetType = this.igniteAssetTypes.FirstOrDefault((IgniteAssetType t) => t.ITEMID == assetID);
+                    IgniteAssetType igniteAssetType = this.assetTypes.FirstOrDefault((IgniteAssetType t) => t.AssetID == assetID);
                     if (igniteAssetType == null)
                     {
                         return null;
                     }
-                    return igniteAssetType.ITEMVALUE;
+                    return igniteAssetType.AssetName;
                 }
             }
             catch (Exception eX)
@@ -479,14 +479,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteCallTradeType)
+                lock (this.callTradeTypes)
                 {
-                    IgniteCallTradeType igniteCallTradeType = this.igniteCallTradeType.FirstOrDefault((IgniteCallTradeType t) => t.ITEMID == tradetypeID);
+                    IgniteCallTradeType igniteCallTradeType = this.callTradeTypes.FirstOrDefault((IgniteCallTradeType t) => t.TradeTypeID == tradetypeID);
                     if (igniteCallTradeType == null)
                     {
                         return null;
                     }
-                    return igniteCallTradeType.ITEMVALUE;
+                    return igniteCallTradeType.TradeType;
                 }
             }
             catch (Exception eX)
@@ -500,14 +500,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteHitListTradeType)
+                lock (this.hitListTradeTypes)
                 {
-                    IgniteHitListTradeType igniteHitListTradeType = this.igniteHitListTradeType.FirstOrDefault((IgniteHitListTradeType t) => t.ITEMID == tradetypeID);
+                    IgniteHitListTradeType igniteHitListTradeType = this.hitListTradeTypes.FirstOrDefault((IgniteHitListTradeType t) => t.TradeTypeID == tradetypeID);
                     if (igniteHitListTradeType == null)
                     {
                         return null;
                     }
-                    return igniteHitListTradeType.ITEMVALUE;
+                    return igniteHitListTradeType.TradeType;
                 }
             }
             catch (Exception eX)
@@ -523,16 +523,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteHitListTradeType)
+                lock (this.hitListTradeTypes)
                 {
                     // Names are matched case-insensitively. Both no match and an error return 0,
                     // which cannot be told apart from an item whose ITEMID is 0.
-                    IgniteHitListTradeType igniteHitListTradeType = this.igniteHitListTradeType.FirstOrDefault((IgniteHitListTradeType t) => string.Equals(t.ITEMVALUE, tradeName, StringComparison.OrdinalIgnoreCase));
+                    IgniteHitListTradeType igniteHitListTradeType = this.hitListTradeTypes.FirstOrDefault((IgniteHitListTradeType t) => string.Equals(t.TradeType, tradeName, StringComparison.OrdinalIgnoreCase));
                     if (igniteHitListTradeType == null)
                     {
                         return 0;
                     }
-                    return igniteHitListTradeType.ITEMID;
+                    return igniteHitListTradeType.TradeTypeID;
                 }
             }
             catch (Exception eX)
@@ -546,14 +546,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteRecoType)
+                lock (this.recoTypes)
                 {
-                    IgniteRecoType igniteRecoType = this.igniteRecoType.FirstOrDefault((IgniteRecoType t) => t.ITEMID == recoID);
+                    IgniteRecoType igniteRecoType = this.recoTypes.FirstOrDefault((IgniteRecoType t) => t.RecoID == recoID);
                     if (igniteRecoType == null)
                     {
                         return null;
                     }
-                    return igniteRecoType.ITEMVALUE;
+                    return igniteRecoType.RecoType;
                 }
             }
             catch (Exception eX)
@@ -567,14 +567,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this.igniteDetailCallStatus)
+                lock (this.detailCallStatuses)
                 {
-                    IgniteDetailCallStatus igniteDetailCallStatus = this.igniteDetailCallStatus.FirstOrDefault((IgniteDetailCallStatus t) => t.ITEMID == detailStatusId);
+                    IgniteDetailCallStatus igniteDetailCallStatus = this.detailCallStatuses.FirstOrDefault((IgniteDetailCallStatus t) => t.CallStatusID == detailStatusId);
                     if (igniteDetailCallStatus == null)
                     {
                         return null;
                     }
-                    return igniteDetailCallStatus.ITEMVALUE;
+                    return igniteDetailCallStatus.CallStatus;
                 }
             }
             catch (Exception eX)

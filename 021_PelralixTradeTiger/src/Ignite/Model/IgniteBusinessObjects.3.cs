@@ -19,11 +19,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anf)
+                lock (detailCallStatuses)
                 {
-                    var objIgDetlCallSts = anf.FirstOrDefault(hthi => hthi.ID == callStatusId);
+                    var objIgDetlCallSts = detailCallStatuses.FirstOrDefault(hthi => hthi.CallStatusID == callStatusId);
                     if (objIgDetlCallSts != null)
-                        return objIgDetlCallSts.DSCName;
+                        return objIgDetlCallSts.CallStatus;
                 }
                 return null;
             }
@@ -42,11 +42,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ang)
+                lock (callStatuses)
                 {
-                    var objIgCallStatus = ang.FirstOrDefault(hthi => hthi.ID == callStatusId);
+                    var objIgCallStatus = callStatuses.FirstOrDefault(hthi => hthi.CallStatusID == callStatusId);
                     if (objIgCallStatus != null)
-                        return objIgCallStatus.CSName;
+                        return objIgCallStatus.CallStatus;
                 }
                 return null;
             }
@@ -64,9 +64,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anj)
+                lock (recoTypes)
                 {
-                    return anj;
+                    return recoTypes;
                 }
             }
             catch (Exception err)
@@ -83,11 +83,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ank)
+                lock (xltTradeStatuses)
                 {
-                    var objXltTradeStatus = ank.FirstOrDefault(hthi => hthi.TradeTypeId == tradetypeid);
+                    var objXltTradeStatus = xltTradeStatuses.FirstOrDefault(hthi => hthi.TradeStatusId == tradetypeid);
                     if (objXltTradeStatus != null)
-                        return objXltTradeStatus.TradeTypeDescription;
+                        return objXltTradeStatus.TradeStatusName;
                 }
                 return null;
             }
@@ -106,11 +106,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anc)
+                lock (igniteCalls)
                 {
-                    if (anc.Count > 0)
+                    if (igniteCalls.Count > 0)
                     {
-                        var result = anc.Max(x => (DateTime)x.Created_On);
+                        var result = igniteCalls.Max(x => (DateTime)x.InitDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -131,11 +131,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anc)
+                lock (igniteCalls)
                 {
-                    if (anc.Count > 0)
+                    if (igniteCalls.Count > 0)
                     {
-                        var result = anc.Max(x => (DateTime)x.Updated_On);
+                        var result = igniteCalls.Max(x => (DateTime)x.UpdDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -155,11 +155,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ant)
+                lock (hitList)
                 {
-                    if (ant.Count > 0)
+                    if (hitList.Count > 0)
                     {
-                        var result = ant.Max(x => (DateTime)x.UpdatedOn);
+                        var result = hitList.Max(x => (DateTime)x.UpdDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -179,11 +179,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ant)
+                lock (hitList)
                 {
-                    if (ant.Count > 0)
+                    if (hitList.Count > 0)
                     {
-                        var result = ant.Max(x => (DateTime)x.CreatedOn);
+                        var result = hitList.Max(x => (DateTime)x.InitDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -203,11 +203,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anu)
+                lock (hlAlerts)
                 {
-                    if (anu.Count > 0)
+                    if (hlAlerts.Count > 0)
                     {
-                        var result = anu.Max(x => (DateTime)x.HLAlertDate);
+                        var result = hlAlerts.Max(x => (DateTime)x.UpdateDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -227,11 +227,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ann)
+                lock (callAlerts)
                 {
-                    if (ann.Count > 0)
+                    if (callAlerts.Count > 0)
                     {
-                        var result = ann.Max(x => (DateTime)x.CAlertDate);
+                        var result = callAlerts.Max(x => (DateTime)x.UpdateDateTime);
                         return result.ToString(Constants.StrDateTimeFormat);
                     }
                     return string.Empty;
@@ -254,39 +254,39 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 DateTime? ts = null;
                 DateTime? tslog = null;
-                lock (anc)
+                lock (igniteCalls)
                 {
-                    if (anc.Count > 0)
+                    if (igniteCalls.Count > 0)
                     {
-                        for (int i = 0; i < anc.Count; i++)
+                        for (int i = 0; i < igniteCalls.Count; i++)
                         {
-                            if (anc[i].DSZoneDetail != null)
+                            if (igniteCalls[i].LstIgniteDSDetail != null)
                             {
-                                if (anc[i].DSZoneDetail.Count > 0)
+                                if (igniteCalls[i].LstIgniteDSDetail.Count > 0)
                                 {
                                     // The first call with zone rows seeds ts from Created_DT.
                                     // Later calls compare their Updated_DT maximum against it.
                                     if (ts == null)
-                                        ts = anc[i].DSZoneDetail.Max(x => (DateTime)x.Created_DT);
+                                        ts = igniteCalls[i].LstIgniteDSDetail.Max(x => (DateTime)x.ZoneStartDate);
                                     else
                                     {
-                                        var max = anc[i].DSZoneDetail.Max(x => (DateTime)x.Updated_DT);
+                                        var max = igniteCalls[i].LstIgniteDSDetail.Max(x => (DateTime)x.ZoneUpdateDatetime);
                                         if (max > ts)
                                             ts = max;
                                     }
                                 }
                             }
-                            if (anc[i].TradeDetail != null)
+                            if (igniteCalls[i].LstTradeLog != null)
                             {
-                                if (anc[i].TradeDetail.Count > 0)
+                                if (igniteCalls[i].LstTradeLog.Count > 0)
                                 {
                                     // The first call with trade rows seeds tslog from Update_DT.
                                     // Later calls compare their Updated_On maximum against it.
                                     if (tslog == null)
-                                        tslog = anc[i].TradeDetail.Max(x => (DateTime)x.Update_DT);
+                                        tslog = igniteCalls[i].LstTradeLog.Max(x => (DateTime)x.LogDateTime);
                                     else
                                     {
-                                        var max = anc[i].TradeDetail.Max(x => (DateTime)x.Updated_On);
+                                        var max = igniteCalls[i].LstTradeLog.Max(x => (DateTime)x.LogDateTime);
                                         if (max > tslog)
                                             tslog = max;
                                     }
@@ -316,21 +316,21 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 DateTime? ts = null;
-                lock (ant)
+                lock (hitList)
                 {
-                    if (ant.Count > 0)
+                    if (hitList.Count > 0)
                     {
-                        for (int i = 0; i < ant.Count; i++)
+                        for (int i = 0; i < hitList.Count; i++)
                         {
-                            if (ant[i].HitListDetail != null)
+                            if (hitList[i].LstHitListDetail != null)
                             {
-                                if (ant[i].HitListDetail.Count > 0)
+                                if (hitList[i].LstHitListDetail.Count > 0)
                                 {
                                     if (ts == null)
-                                        ts = ant[i].HitListDetail.Max(x => (DateTime)x.CreatedOn);
+                                        ts = hitList[i].LstHitListDetail.Max(x => (DateTime)x.StartDate);
                                     else
                                     {
-                                        var max = ant[i].HitListDetail.Max(x => (DateTime)x.UpdatedOn);
+                                        var max = hitList[i].LstHitListDetail.Max(x => (DateTime)x.IghdUpdateDateTime);
                                         if (max > ts)
                                             ts = max;
                                     }
@@ -359,13 +359,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
             List<IgniteOddEnhancer> lstIOE = new List<IgniteOddEnhancer>();
             try
             {
-                lock (anl)
+                lock (oddEnhancers)
                 {
-                    for (int i = 0; i < anl.Count; i++)
+                    for (int i = 0; i < oddEnhancers.Count; i++)
                     {
-                        if (anl[i].IsActive)
+                        if (oddEnhancers[i].IsActive)
                         {
-                            lstIOE.Add(anl[i].ShallowCopy());
+                            lstIOE.Add(new IgniteOddEnhancer(oddEnhancers[i]));
                         }
                     }
                     return lstIOE;
@@ -387,13 +387,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
             List<IgniteOddEnhancer> lstXOE = new List<IgniteOddEnhancer>();
             try
             {
-                lock (anm)
+                lock (otherOddEnhancers)
                 {
-                    for (int i = 0; i < anm.Count; i++)
+                    for (int i = 0; i < otherOddEnhancers.Count; i++)
                     {
-                        if (anm[i].IsActive)
+                        if (otherOddEnhancers[i].IsActive)
                         {
-                            lstXOE.Add(anm[i].ShallowCopy());
+                            lstXOE.Add(new IgniteOddEnhancer(otherOddEnhancers[i]));
                         }
                     }
                     return lstXOE;
@@ -413,9 +413,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anq)
+                lock (callSummaries)
                 {
-                    return anq;
+                    return callSummaries;
                 }
             }
             catch (Exception err)
@@ -433,15 +433,15 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                if (aod == null)
+                if (enabledStates == null)
                 {
-                    aod = new Dictionary<int, bool> { { 1, true }, { 2, true } };
+                    enabledStates = new Dictionary<int, bool> { { 1, true }, { 2, true } };
                 }
                 else
                 {
-                    aod.Clear();
-                    aod.Add(1, true);
-                    aod.Add(2, true);
+                    enabledStates.Clear();
+                    enabledStates.Add(1, true);
+                    enabledStates.Add(2, true);
                 }
             }
             catch (Exception err)
@@ -458,76 +458,76 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 int igniteTradeLogId = 0;
                 // igniteTradeLogId is set only when the batch holds exactly one distinct Call_Id.
                 // For example, ids 5,5 give 5, while ids 5,7 leave it at 0.
-                var lstDistCallIds = (from crNew in lstIgcNewCall select (int)crNew.Call_Id).Distinct().ToList();
+                var lstDistCallIds = (from crNew in lstIgcNewCall select (int)crNew.IgniteCallID).Distinct().ToList();
                 if (lstDistCallIds.Count == 1)
                     igniteTradeLogId = lstDistCallIds[0];
 
                 List<int> lstcallid = new List<int>();
 
-                lock (anc)
+                lock (igniteCalls)
                 {
                     for (int i = 0; i < lstIgcNewCall.Count; i++)
                     {
                         // Each incoming call either replaces the stored call with the same Call_Id
                         // or is inserted as a new one.
-                        var igcUpdation = anc.FirstOrDefault(igct => igct.Call_Id == lstIgcNewCall[i].Call_Id);
+                        var igcUpdation = igniteCalls.FirstOrDefault(igct => igct.IgniteCallID == lstIgcNewCall[i].IgniteCallID);
                         if (igcUpdation == null)
                         {
                             // A new call picks up any zone rows buffered in amy for its Call_Id.
                             // They are removed afterwards so the same rows are never attached to
                             // it twice.
-                            lock (amy)
+                            lock (dsZoneDetails)
                             {
-                                if (amy.Any(x => x.Call_Id == lstIgcNewCall[i].Call_Id))
+                                if (dsZoneDetails.Any(x => x.IgniteCallID == lstIgcNewCall[i].IgniteCallID))
                                 {
-                                    lstIgcNewCall[i].DSZoneDetail.AddRange(amy.Where(x => x.Call_Id == lstIgcNewCall[i].Call_Id));
-                                    amy.RemoveAll(x => x.Call_Id == lstIgcNewCall[i].Call_Id);
+                                    lstIgcNewCall[i].LstIgniteDSDetail.AddRange(dsZoneDetails.Where(x => x.IgniteCallID == lstIgcNewCall[i].IgniteCallID));
+                                    dsZoneDetails.RemoveAll(x => x.IgniteCallID == lstIgcNewCall[i].IgniteCallID);
                                 }
                             }
                             // The same applies to trade rows buffered in amz for this Call_Id.
-                            lock (amz)
+                            lock (tradeLogs)
                             {
-                                if (amz.Any(x => x.Call_Id == lstIgcNewCall[i].Call_Id))
+                                if (tradeLogs.Any(x => x.IgniteCallID == lstIgcNewCall[i].IgniteCallID))
                                 {
-                                    lstIgcNewCall[i].TradeDetail.AddRange(amz.Where(x => x.Call_Id == lstIgcNewCall[i].Call_Id));
-                                    amz.RemoveAll(x => x.Call_Id == lstIgcNewCall[i].Call_Id);
+                                    lstIgcNewCall[i].LstTradeLog.AddRange(tradeLogs.Where(x => x.IgniteCallID == lstIgcNewCall[i].IgniteCallID));
+                                    tradeLogs.RemoveAll(x => x.IgniteCallID == lstIgcNewCall[i].IgniteCallID);
                                 }
                             }
 
-                            anc.Insert(lstIgcNewCall[i]);
+                            igniteCalls.Add(lstIgcNewCall[i]);
                             // lstcallid holds each Call_Id once, even when the batch repeats an
                             // id.
-                            if (!lstcallid.Contains(lstIgcNewCall[i].Call_Id))
-                                lstcallid.Add(lstIgcNewCall[i].Call_Id);
+                            if (!lstcallid.Contains(lstIgcNewCall[i].IgniteCallID))
+                                lstcallid.Add(lstIgcNewCall[i].IgniteCallID);
                             continue;
                         }
 
                         // The incoming object does not arrive with the stored history. The
                         // existing zone and trade rows are appended after its own rows so nothing
                         // downloaded earlier is lost.
-                        lstIgcNewCall[i].DSZoneDetail.AddRange(igcUpdation.DSZoneDetail.AsEnumerable());
-                        lstIgcNewCall[i].TradeDetail.AddRange(igcUpdation.TradeDetail.AsEnumerable());
+                        lstIgcNewCall[i].LstIgniteDSDetail.AddRange(igcUpdation.LstIgniteDSDetail.AsEnumerable());
+                        lstIgcNewCall[i].LstTradeLog.AddRange(igcUpdation.LstTradeLog.AsEnumerable());
 
                         // The call is replaced at the same index, so its position in the
                         // collection is kept.
-                        anc.ReplaceAt(anc.IndexOf(igcUpdation), lstIgcNewCall[i]);
+                        igniteCalls[igniteCalls.IndexOf(igcUpdation)] = lstIgcNewCall[i];
 
                         // The update listener is raised only for replaced calls, never for newly
                         // inserted ones.
-                        if (amt != null)
-                            amt.InvokeIgniteCallUpdate(lstIgcNewCall[i].Call_Id, lstIgcNewCall[i].Updated_On, lstIgcNewCall[i].Professional_Call.ToString());
+                        if (igniteCallUpdate != null)
+                            igniteCallUpdate.Invoke(lstIgcNewCall[i].IgniteCallID, lstIgcNewCall[i].UpdDateTime, lstIgcNewCall[i].EntryType.ToString());
 
-                        if (!lstcallid.Contains(lstIgcNewCall[i].Call_Id))
-                            lstcallid.Add(lstIgcNewCall[i].Call_Id);
+                        if (!lstcallid.Contains(lstIgcNewCall[i].IgniteCallID))
+                            lstcallid.Add(lstIgcNewCall[i].IgniteCallID);
                     }
                 }
 
                 // The listener is told about every inserted or replaced id after the anc lock has
                 // been released.
-                if (amq != null)
-                    amq.InvokeNotifyDownloadCompleted(lstcallid, 1, igniteTradeLogId);
+                if (callWatchDownloadCompleted != null)
+                    callWatchDownloadCompleted.Invoke(lstcallid, 1, igniteTradeLogId);
 
-                if (amv != null)
+                if (igniteCallPopUpInitiate != null)
                 {
                     Constants.eAccessModule moduleMemo;
                     // This picks the call with the newest Updated_On. Because the comparison is
@@ -537,22 +537,22 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     var maxCall = lstIgcNewCall[0];
                     foreach (var btcall in lstIgcNewCall)
                     {
-                        if (DateUtils.DateGreaterThanEqualTo(btcall.Updated_On, maxCall.Updated_On))
+                        if (btcall.UpdDateTime >= maxCall.UpdDateTime)
                             maxCall = btcall;
                     }
                     // Call_Category must match the name of an eAccessModule member, or Enum.Parse
                     // throws.
-                    moduleMemo = (Constants.eAccessModule)Enum.Parse(typeof(Constants.eAccessModule), maxCall.Call_Category.ToString());
+                    moduleMemo = (Constants.eAccessModule)Enum.Parse(typeof(Constants.eAccessModule), maxCall.ModuleID.ToString());
 
-                    if (IsValidateCall(moduleMemo))
-                        amv.InvokeIgniteCallPopupInitiate(maxCall.Scrip_Code, maxCall.Call_Type, maxCall.Call_Id, moduleMemo);
+                    if (!IsPopupRestricted(moduleMemo))
+                        igniteCallPopUpInitiate.Invoke(maxCall.Exchange, maxCall.ScripName, maxCall.IgniteCallID, moduleMemo);
                 }
 
                 if (isDeltaDownload)
                 {
                     // This relies on aod having been filled by AdddToSyncDictionary before a delta
                     // download.
-                    if (aod.ContainsKey(1))
+                    if (enabledStates.ContainsKey(1))
                     {
                         GeneralEvents.RaiseDeltaDownloadCompletedEvent(GeneralEvents.Reference, Constants.TradeRequestTranCode.CallWatchRequest, null, true);
                     }
@@ -573,19 +573,19 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anc)
+                lock (igniteCalls)
                 {
-                    var igccur = anc.FirstOrDefault(x => x.Call_Id == igcUpdation.Call_Id);
+                    var igccur = igniteCalls.FirstOrDefault(x => x.IgniteCallID == igcUpdation.IgniteCallID);
 
                     if (igccur == null)
                         return;
 
                     // The stored history is appended to the update so the replacement keeps
                     // earlier rows.
-                    igcUpdation.DSZoneDetail.AddRange(igccur.DSZoneDetail.AsEnumerable());
-                    igcUpdation.TradeDetail.AddRange(igccur.TradeDetail.AsEnumerable());
+                    igcUpdation.LstIgniteDSDetail.AddRange(igccur.LstIgniteDSDetail.AsEnumerable());
+                    igcUpdation.LstTradeLog.AddRange(igccur.LstTradeLog.AsEnumerable());
 
-                    anc.ReplaceAt(anc.IndexOf(igccur), igcUpdation);
+                    igniteCalls[igniteCalls.IndexOf(igccur)] = igcUpdation;
                 }
             }
 

@@ -20,17 +20,17 @@ namespace Pelralix.TradeTiger.Ignite.Model
         { 
             try
             {
-                lock (_lstIgniteCall)
+                lock (igniteCalls)
                 {
                     for (int i = 0; i < lstIgcZoneDetail.Count; i++)
                     {
-                        var igcCall = _lstIgniteCall.FirstOrDefault(x => x.CallID == lstIgcZoneDetail[i].CallId);
+                        var igcCall = igniteCalls.FirstOrDefault(x => x.IgniteCallID == lstIgcZoneDetail[i].IgniteCallID);
 
                         if (igcCall == null)
                         {
-                            lock (_lstIgnieZoneDetail)
+                            lock (dsZoneDetails)
                             {
-                                 _lstIgnieZoneDetail.Add(lstIgcZoneDetail[i]);
+                                 dsZoneDetails.Add(lstIgcZoneDetail[i]);
                                 continue;
                             }
                         }
@@ -45,30 +45,30 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         {
                             igcCall.lstIgnietrnZone.UpdateObj(igcCall.lstIgnietrnZone.Obj(lstIgcZone), lstIgcZoneDetail[i]);
 
-                            if (_igniteCallUpdate != null)
-                                _igniteCallUpdate(lstIgcZoneDetail[i].CallId, lstIgcZoneDetail[i].datetime, igcCall.CallType.ToString());
+                            if (igniteCallUpdate != null)
+                                igniteCallUpdate(lstIgcZoneDetail[i].IgniteCallID, lstIgcZoneDetail[i].ZoneUpdateDatetime, igcCall.CallType.ToString());
 
                         }
                     }
                 }
 
-                if (_igniteCallPopupInitiateArgs == null) return;
+                if (igniteCallPopUpInitiate == null) return;
                 var igcDSZoneDetail = lstIgcZoneDetail[0];
 
                 foreach (IgniteDSZoneDetail temIgcDSZoneDetail in lstIgcZoneDetail)
                 {
-                    if (temIgcDSZoneDetail.datetime > igcDSZoneDetail.datetime)
+                    if (temIgcDSZoneDetail.ZoneUpdateDatetime > igcDSZoneDetail.ZoneUpdateDatetime)
                         igcDSZoneDetail = temIgcDSZoneDetail;
                 }
 
-                var igniteCall = _lstIgniteCall.FirstOrDefault(x => x.CallID == igcDSZoneDetail.CallId);
+                var igniteCall = igniteCalls.FirstOrDefault(x => x.IgniteCallID == igcDSZoneDetail.IgniteCallID);
                 if (igniteCall == null) return;
 
-                var eAccModule = (Constants.eAccessModule)Enum.Parse(typeof(Constants.eAccessModule), igniteCall.CallIdenfrID.ToString());
+                var eAccModule = (Constants.eAccessModule)Enum.Parse(typeof(Constants.eAccessModule), igniteCall.IgniteCallID.ToString());
 
                 if (HasAccessToPopup(eAccModule))
                 {
-                    _igniteCallPopupInitiateArgs(null, null, igcDSZoneDetail.CallId, eAccModule);
+                    igniteCallPopUpInitiate(null, null, igcDSZoneDetail.IgniteCallID, eAccModule);
                 }
             }
             catch (Exception ex)
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                _lstIgnieZoneDetail.AddRange(lstIgcZoneDetail);
+                dsZoneDetails.AddRange(lstIgcZoneDetail);
             }
             catch (Exception ex)
             {
@@ -95,19 +95,19 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (_lstIgniteAlert)
+                lock (callAlerts)
                 {
                     for (int i = 0; i < lstNew.Count; i++)
                     {
-                        var ITAlert = _lstIgniteAlert.FirstOrDefault(x => x.Token == lstNew[i].Token);
+                        var ITAlert = callAlerts.FirstOrDefault(x => x.Token == lstNew[i].Token);
 
                         if (ITAlert == null)
                         {
-                            _lstIgniteAlert.Add(lstNew[i]);
+                            callAlerts.Add(lstNew[i]);
                             continue;
                         }
 
-                        _lstIgniteAlert.UpdateObj(_lstIgniteAlert.Obj(ITAlert), lstNew[i]);
+                        callAlerts.UpdateObj(callAlerts.Obj(ITAlert), lstNew[i]);
                     }
                 }
             }
@@ -121,19 +121,19 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (_lstIgniteHLAlert)
+                lock (hlAlerts)
                 {
                     for (int i = 0; i < lstNew.Count; i++)
                     {
-                        var ITAlert = _lstIgniteHLAlert.FirstOrDefault(x => x.Token == lstNew[i].Token);
+                        var ITAlert = hlAlerts.FirstOrDefault(x => x.Token == lstNew[i].Token);
 
                         if (ITAlert == null)
                         {
-                            _lstIgniteHLAlert.Add(lstNew[i]);
+                            hlAlerts.Add(lstNew[i]);
                             continue;
                         }
 
-                        _lstIgniteHLAlert.UpdateObj(_lstIgniteHLAlert.Obj(ITAlert), lstNew[i]);
+                        hlAlerts.UpdateObj(hlAlerts.Obj(ITAlert), lstNew[i]);
                     }
                 }
             }
@@ -148,45 +148,45 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (_lstIgniteCall)
+                lock (igniteCalls)
                 {
                     for (int i = 0; i < lstIgcTradeLog.Count; i++)
                     {
-                        IgniteCall igcCall = _lstIgniteCall.FirstOrDefault(x => x.CallID == lstIgcTradeLog[i].CallId);
+                        IgniteCall igcCall = igniteCalls.FirstOrDefault(x => x.IgniteCallID == lstIgcTradeLog[i].IgniteCallID);
 
                         if (igcCall == null)
                         {
-                            lock (_lstIgnieTradelog)
+                            lock (tradeLogs)
                             {
-                                _lstIgnieTradelog.Add(lstIgcTradeLog[i]);
+                                tradeLogs.Add(lstIgcTradeLog[i]);
                                 continue;
                             }
                         }
 
-                        IgniteTradeLog IgnieTradelog = igcCall.tradelog.FirstOrDefault(x => (x.TrnType == lstIgcTradeLog[i].TrnType) );
+                        IgniteTradeLog IgnieTradelog = igcCall.LstTradeLog.FirstOrDefault(x => (x.TrnType == lstIgcTradeLog[i].TrnType) );
 
                         if (IgnieTradelog == null)
                         {
-                            igcCall.tradelog.Add(lstIgcTradeLog[i]);
+                            igcCall.LstTradeLog.Add(lstIgcTradeLog[i]);
                         }
                         else
                         {
-                            igcCall.tradelog.UpdateObj(igcCall.tradelog.Obj(IgnieTradelog), lstIgcTradeLog[i]);
+                            igcCall.LstTradeLog.UpdateObj(igcCall.LstTradeLog.Obj(IgnieTradelog), lstIgcTradeLog[i]);
                         }
                     }
 
                 }
 
-                if (_igniteCallPopupInitiateArgs == null) return;
+                if (igniteCallPopUpInitiate == null) return;
                 IgniteTradeLog igcLastTradeLog = lstIgcTradeLog[lstIgcTradeLog.Count - 1];
 
-                IgniteCall igniteCall = _lstIgniteCall.FirstOrDefault(x => x.CallID == igcLastTradeLog.CallId);
+                IgniteCall igniteCall = igniteCalls.FirstOrDefault(x => x.IgniteCallID == igcLastTradeLog.IgniteCallID);
                 if (igniteCall == null) return;
-                var eAccModule = (Constants.eAccessModule)Enum.Parse(typeof(Constants.eAccessModule), igniteCall.CallIdenfrID.ToString());
+                var eAccModule = (Constants.eAccessModule)Enum.Parse(typeof(Constants.eAccessModule), igniteCall.IgniteCallID.ToString());
 
                 if (HasAccessToPopup(eAccModule))
                 {
-                    _igniteCallPopupInitiateArgs(null, null, igcLastTradeLog.CallId, eAccModule);
+                    igniteCallPopUpInitiate(null, null, igcLastTradeLog.IgniteCallID, eAccModule);
                 }
             }
             catch (Exception ex)
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                _lstIgnieTradelog.AddRange(lstIgcTradeLog);
+                tradeLogs.AddRange(lstIgcTradeLog);
             }
             catch (Exception ex)
             {
@@ -214,72 +214,72 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                if (_lstIgniteCall != null)
+                if (igniteCalls != null)
                 {
-                    lock (_lstIgniteCall)
+                    lock (igniteCalls)
                     {
-                        _lstIgniteCall.Clear();
+                        igniteCalls.Clear();
                     }
                 }
 
-                if (_lstIgniteAlert != null)
+                if (callAlerts != null)
                 {
-                    lock (_lstIgniteAlert)
+                    lock (callAlerts)
                     {
-                        _lstIgniteAlert.Clear();
+                        callAlerts.Clear();
                     }
                 }
-                if (_lstIgniteHitList != null)
+                if (hitList != null)
                 {
-                    lock (_lstIgniteHitList)
+                    lock (hitList)
                     {
-                        _lstIgniteHitList.Clear();
+                        hitList.Clear();
                     }
                 }
-                if (_lstIgniteHLAlert != null)
+                if (hlAlerts != null)
                 {
-                    lock (_lstIgniteHLAlert)
+                    lock (hlAlerts)
                     {
-                        _lstIgniteHLAlert.Clear();
+                        hlAlerts.Clear();
                     }
                 }
-                if (_lstIgniteModifiedCallPerformance != null)
+                if (callPerformances != null)
                 {
-                    lock (_lstIgniteModifiedCallPerformance)
+                    lock (callPerformances)
                     {
-                        _lstIgniteModifiedCallPerformance.Clear();
+                        callPerformances.Clear();
                     }
                 }
-                if (_lstIgniteDSModifiedCallPerformance != null)
+                if (otherCallPerformances != null)
                 {
-                    lock (_lstIgniteDSModifiedCallPerformance)
+                    lock (otherCallPerformances)
                     {
-                        _lstIgniteDSModifiedCallPerformance.Clear();
+                        otherCallPerformances.Clear();
                     }
                 }
-                if (_lstIgPerCallSmmry != null)
+                if (callSummaries != null)
                 {
-                    lock (_lstIgPerCallSmmry)
+                    lock (callSummaries)
                     {
-                        foreach (var perCallSmmry in _lstIgPerCallSmmry)
+                        foreach (var perCallSmmry in callSummaries)
                         {
                             perCallSmmry.RemoveItems("lstItgPerTrdTypeSmmry");
                         }
                     }
                 }
 
-                if (_hstIgniteHitListTradeType != null)
+                if (hitListTradeTypes != null)
                 {
-                    lock (_hstIgniteHitListTradeType)
+                    lock (hitListTradeTypes)
                     {
-                        _hstIgniteHitListTradeType.Clear();
+                        hitListTradeTypes.Clear();
                     }
                 }
-                if (_hstIgniteCallTradeType != null)
+                if (callTradeTypes != null)
                 {
-                    lock (_hstIgniteCallTradeType)
+                    lock (callTradeTypes)
                     {
-                        _hstIgniteCallTradeType.Clear();
+                        callTradeTypes.Clear();
                     }
                 }
 
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                string filePath = Directory.GetCurrentDirectory() + "\\" + _clientId.SVM() + "\\" + Constants.DeserializeIgniteCallFileName + "_" + Convert.ToString(Constants.LoginID).SVM() + "." + Constants.CoreNameExtn;
+                string filePath = Directory.GetCurrentDirectory() + "\\" + _clientId.Trim() + "\\" + Constants.DeserializeIgniteCallFileName + "_" + Convert.ToString(Constants.LoginID).Trim() + "." + Constants.CoreNameExtn;
 
                 if (!File.Exists(filePath.Replace("." + Constants.CoreNameExtn, "." + Constants.EncryptedCoreNameExtn))) return;
 
@@ -305,8 +305,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     using (Stream stream = File.Open(filePath, FileMode.Open, FileAccess.Read))
                     {
                         var lstIgniteCall = (ObservableCollectionEx<IgniteCall>)new BinaryFormatter().Deserialize(stream);
-                        _lstIgniteCall = new ObservableCollectionEx<IgniteCall>();
-                        _lstIgniteCall.AddRange(lstIgniteCall);
+                        igniteCalls = new ObservableCollectionEx<IgniteCall>();
+                        igniteCalls.AddRange(lstIgniteCall);
                         stream.Close();
                         File.Delete(filePath);
                     }
@@ -331,17 +331,17 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 ClearAll();
-                DeSerialize(Constants.DeserializeIgniteCallFileName, ref _lstIgniteCall, false);
-                DeSerialize(Constants.DeserializeIgniteHLAlertFileName, ref _lstIgniteHLAlert, true);
-                DeSerialize(Constants.DeserializeIgniteHitListFileName, ref _lstIgniteHitList, false);
-                DeSerialize(Constants.DeserializeIgniteCallTradeTypeFileName, ref _hstIgniteCallTradeType, false);
-                DeSerialize(Constants.DeserializeIgniteHitListTradeTypeFileName, ref _hstIgniteHitListTradeType, false);
+                DeSerialize(Constants.DeserializeIgniteCallFileName, ref igniteCalls, false);
+                DeSerialize(Constants.DeserializeIgniteHLAlertFileName, ref hlAlerts, true);
+                DeSerialize(Constants.DeserializeIgniteHitListFileName, ref hitList, false);
+                DeSerialize(Constants.DeserializeIgniteCallTradeTypeFileName, ref callTradeTypes, false);
+                DeSerialize(Constants.DeserializeIgniteHitListTradeTypeFileName, ref hitListTradeTypes, false);
 
-                _lstIgniteHitList.CollectionChanging += new NotifyCollectionChangedEventHandler(LstIgniteHitListChanged);
-                _lstIgniteHitList.CollectionChanged += new NotifyCollectionChangedEventHandler(LstIgniteHitListChanged);
+                hitList.CollectionChanging += new NotifyCollectionChangedEventHandler(LstIgniteHitListChanged);
+                hitList.CollectionChanged += new NotifyCollectionChangedEventHandler(LstIgniteHitListChanged);
 
-                DeSerialize(Constants.DeserializeIgniteOddLotEnh, ref _lstIgniteOddLotsEnh, false);
-                DeSerialize(Constants.DeserializeIgniteOddLotBoardEnh, ref _lstIgniteOddLotsBoardEnh, false);
+                DeSerialize(Constants.DeserializeIgniteOddLotEnh, ref oddEnhancers, false);
+                DeSerialize(Constants.DeserializeIgniteOddLotBoardEnh, ref otherOddEnhancers, false);
                 bool subscribed = IgniteQuoteEvents.Reference.SubscribeEvents();
             }
             catch (Exception ex)
@@ -362,17 +362,17 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 var dataArr = data.Split("||".ToCharArray());
                 string mainType = dataArr[0];
-                string[] tradeTypeList = dataArr[1].Split(Constants.DollarSeperator[0].Tochar(), StringSplitOptions.RemoveEmptyEntries);
+                string[] tradeTypeList = dataArr[1].Split(Constants.DollarSeperator[0].ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
-                _hstIgniteCallTradeType.Clear();
-                _hstIgniteHitListTradeType.Clear();
-                _lstIgniteOddLotsEnh.Clear();
-                _lstIgniteOddLotsBoardEnh.Clear();
+                callTradeTypes.Clear();
+                hitListTradeTypes.Clear();
+                oddEnhancers.Clear();
+                otherOddEnhancers.Clear();
                 
                 foreach (var igccRM in tradeTypeList[0].Split("~~".ToCharArray(), StringSplitOptions.RemoveEmptyEntries))
                 {
                     char c = '|';
-                    string[] ruleArr = igccRM.Split(c.ToString().Tochar(), StringSplitOptions.RemoveEmptyEntries);
+                    string[] ruleArr = igccRM.Split(c.ToString().ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
                     IgniteCallTradeType callTradeType = new IgniteCallTradeType();
                     callTradeType.TradeType = ruleArr[0].ToUpper();
@@ -380,13 +380,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     callTradeType.ApplicableModule = ruleArr[2].ToLong();
                     callTradeType.Maintype = mainType.ToInt();
 
-                    _hstIgniteCallTradeType.Add(callTradeType);
+                    callTradeTypes.Add(callTradeType);
                 }
 
                 foreach (var igchRM in tradeTypeList[1].Split("~~".ToCharArray(), StringSplitOptions.RemoveEmptyEntries))
                 {
                     char c = '|';
-                    string[] ruleArr = igchRM.Split(c.ToString().Tochar(), StringSplitOptions.RemoveEmptyEntries);
+                    string[] ruleArr = igchRM.Split(c.ToString().ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 						
                     IgniteHitListTradeType hitListTradeType = new IgniteHitListTradeType();
                     hitListTradeType.TradeType = ruleArr[0].ToUpper();
@@ -394,36 +394,36 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     hitListTradeType.ApplicableModule = ruleArr[2].ToLong();
                     hitListTradeType.Maintype = mainType.ToInt();
 
-                    _hstIgniteHitListTradeType.Add(hitListTradeType);
+                    hitListTradeTypes.Add(hitListTradeType);
                 }
 
                 var eventUrlArr = new string[] { tradeTypeList[2], tradeTypeList[3] };
                 IgniteQuoteEvents.Reference.SetEventUrls(eventUrlArr);
 
                 {
-                    lock (_hstIgniteCallTradeType)
+                    lock (callTradeTypes)
                     {
-                        Serialize(Constants.DeserializeIgniteCallTradeTypeFileName, _hstIgniteCallTradeType, false);
+                        Serialize(Constants.DeserializeIgniteCallTradeTypeFileName, callTradeTypes, false);
                     }
-                    lock (_hstIgniteHitListTradeType)
+                    lock (hitListTradeTypes)
                     {
-                        Serialize(Constants.DeserializeIgniteHitListTradeTypeFileName, _hstIgniteHitListTradeType, false);
+                        Serialize(Constants.DeserializeIgniteHitListTradeTypeFileName, hitListTradeTypes, false);
                     }
 
                     foreach (var igcOLE in tradeTypeList[4].Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         var igcArr = igcOLE.Split(new char[] { '|' });
                         IgniteOddEnhancer itgOddEnh = new IgniteOddEnhancer();
-                        itgOddEnh.CheckName = igcArr[0].SVM();
-                        itgOddEnh.Text = igcArr[1].SVM().IsNVNorWS() ? "" : igcArr[1].SVM() + "." + igcArr[2].SVM();
+                        itgOddEnh.CheckName = igcArr[0].Trim();
+                        itgOddEnh.Text = string.IsNullOrWhiteSpace(igcArr[1].Trim()) ? "" : igcArr[1].Trim() + "." + igcArr[2].Trim();
                         itgOddEnh.SqrOff = igcArr[3].ToInt();
                         itgOddEnh.Step = igcArr[4].ToInt();
-                        _lstIgniteOddLotsEnh.Add(itgOddEnh);
+                        oddEnhancers.Add(itgOddEnh);
                     }
 
-                    lock (_lstIgniteOddLotsEnh)
+                    lock (oddEnhancers)
                     {
-                        Serialize(Constants.DeserializeIgniteOddLotEnh, _lstIgniteOddLotsEnh, false);
+                        Serialize(Constants.DeserializeIgniteOddLotEnh, oddEnhancers, false);
                     }
 
                     if (tradeTypeList.Length > 5)
@@ -432,15 +432,15 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         {
                             var igcArr = igcOLE.Split(new char[] { '|' });
                             IgniteOddEnhancer itgOddEnh = new IgniteOddEnhancer();
-                            itgOddEnh.CheckName = igcArr[0].SVM();
-                            itgOddEnh.Text = igcArr[1].SVM().IsNVNorWS() ? "" : igcArr[1].SVM() + "." + igcArr[2].SVM();
+                            itgOddEnh.CheckName = igcArr[0].Trim();
+                            itgOddEnh.Text = string.IsNullOrWhiteSpace(igcArr[1].Trim()) ? "" : igcArr[1].Trim() + "." + igcArr[2].Trim();
                             itgOddEnh.SqrOff = igcArr[3].ToInt();
                             itgOddEnh.Step = igcArr[4].ToInt();
-                            _lstIgniteOddLotsBoardEnh.Add(itgOddEnh);
+                            otherOddEnhancers.Add(itgOddEnh);
                         }
-                        lock (_lstIgniteOddLotsBoardEnh)
+                        lock (otherOddEnhancers)
                         {
-                            Serialize(Constants.DeserializeIgniteOddLotBoardEnh, _lstIgniteOddLotsBoardEnh, false);
+                            Serialize(Constants.DeserializeIgniteOddLotBoardEnh, otherOddEnhancers, false);
                         }
                     }
                 }
@@ -470,31 +470,31 @@ namespace Pelralix.TradeTiger.Ignite.Model
                   List<IgniteCall> closedCalls = null;
                   List<int> commentDic = null;
                   int commentSlipNo = 2;
-                  lock (_lstIgniteCall)
+                  lock (igniteCalls)
                   {
-                      closedCalls = _lstIgniteCall.Where(x => !x.IsOpenCall && !x.IsFavorite).ToList<IgniteCall>();
-                      commentDic = closedCalls.Select(x => x.CallID).Distinct().ToList<int>();
+                      closedCalls = igniteCalls.Where(x => !x.IsOpenCall && !x.IsFavorite).ToList<IgniteCall>();
+                      commentDic = closedCalls.Select(x => x.IgniteCallID).Distinct().ToList<int>();
                       for (int i = 0; i < closedCalls.Count; i++)
                       {
-                          _lstIgniteCall.Remove(_lstIgniteCall.FirstOrDefault(x => x.CallID == closedCalls[i].CallID));
+                          igniteCalls.Remove(igniteCalls.FirstOrDefault(x => x.IgniteCallID == closedCalls[i].IgniteCallID));
                       }
 
                       foreach (var commentarry in commentDic)
                       {
-                          commentList = closedCalls.Where(x => x.CallID == commentarry).Select(x => x.CallID).ToList<int>();
+                          commentList = closedCalls.Where(x => x.IgniteCallID == commentarry).Select(x => x.IgniteCallID).ToList<int>();
 
-                          if (_callWatchDownloadCompletedargs != null)
-                              _callWatchDownloadCompletedargs(commentList, commentSlipNo, commentarry);
+                          if (callWatchDownloadCompleted != null)
+                              callWatchDownloadCompleted(commentList, commentSlipNo, commentarry);
                       }
                   }
-                  lock (_lstIgniteCall)
+                  lock (igniteCalls)
                   {
-                      Serialize(Constants.DeserializeIgniteCallFileName, _lstIgniteCall, false);
+                      Serialize(Constants.DeserializeIgniteCallFileName, igniteCalls, false);
                   }
-                  Serialize(Constants.DeserializeIgniteHLAlertFileName, _lstIgniteHLAlert, true);
-                  lock (_lstIgniteHitList)
+                  Serialize(Constants.DeserializeIgniteHLAlertFileName, hlAlerts, true);
+                  lock (hitList)
                   {
-                      Serialize(Constants.DeserializeIgniteHitListFileName, _lstIgniteHitList, false);
+                      Serialize(Constants.DeserializeIgniteHitListFileName, hitList, false);
                   }
                   Constants.IgniteSceDown = false;
                 }
@@ -521,9 +521,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 string filePath = string.Empty;
 
                 if (isUserwise)
-                    filePath = Directory.GetCurrentDirectory() + "\\" + _clientId.SVM() + "\\" + fileName + "_" + Convert.ToString(Constants.LoginID).SVM() + "." + Constants.CoreNameExtn;
+                    filePath = Directory.GetCurrentDirectory() + "\\" + _clientId.Trim() + "\\" + fileName + "_" + Convert.ToString(Constants.LoginID).Trim() + "." + Constants.CoreNameExtn;
                 else
-                    filePath = Constants.AllUsersPath + "\\" + _clientId.SVM() + "\\" + fileName + "." + Constants.CoreNameExtn;
+                    filePath = Constants.AllUsersPath + "\\" + _clientId.Trim() + "\\" + fileName + "." + Constants.CoreNameExtn;
 
                 if (!File.Exists(filePath.Replace("." + Constants.CoreNameExtn, "." + Constants.EncryptedCoreNameExtn))) return;
 

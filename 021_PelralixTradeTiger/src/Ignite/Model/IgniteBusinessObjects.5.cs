@@ -17,11 +17,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anc)
+                lock (igniteCalls)
                 {
                     // Defaults of "NA" mean only calls stored with "NA" in those fields match when
                     // the caller omits them; the result is a new list and can be empty.
-                    return anc.Where(x => x.ScripName == scripName && x.Exchange == exchange && x.ChartType == chartType && x.TimeFrame == timeFrame).ToList();
+                    return igniteCalls.Where(x => x.ScripName == scripName && x.Exchange == exchange && x.ChartType == chartType && x.TimeFrame == timeFrame).ToList();
                 }
             }
             catch (Exception ex)
@@ -37,11 +37,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ant)
+                lock (hitList)
                 {
                     // The result is a snapshot made under the lock; when no hit list entry
                     // matches, an empty list is returned.
-                    return ant.Where(x => x.ScripName == scripName && x.Exchange == exchange && x.ChartType == chartType).ToList();
+                    return hitList.Where(x => x.ScripName == scripName && x.Exchange == exchange && x.ChartType == chartType).ToList();
                 }
             }
             catch (Exception ex)
@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 // This lookup reads anc without locking it, unlike the other anc lookups in this
                 // file.
-                return anc.Where(x => x.IgniteCallID == igniteCallID).ToList();
+                return igniteCalls.Where(x => x.IgniteCallID == igniteCallID).ToList();
             }
             catch (Exception ex)
             {
@@ -70,9 +70,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ant)
+                lock (hitList)
                 {
-                    return ant.Where(x => x.GenHLNID == igniteHLID).ToList();
+                    return hitList.Where(x => x.HitListID == igniteHLID).ToList();
                 }
             }
             catch (Exception ex)
@@ -87,11 +87,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anc)
+                lock (igniteCalls)
                 {
                     // FirstOrDefault yields null for an unknown id, so reading DSZoneDetails
                     // throws; the catch logs it and the caller gets null, not an empty list.
-                    return anc.FirstOrDefault(x => x.IgniteCallID == igniteCallId).DSZoneDetails.ToList();
+                    return igniteCalls.FirstOrDefault(x => x.IgniteCallID == igniteCallId).LstIgniteDSDetail.ToList();
                 }
             }
             catch (Exception ex)
@@ -109,10 +109,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 IgniteCall callDetail = new IgniteCall();
                 IgniteCall call = null;
-                lock (anc)
+                lock (igniteCalls)
                 {
-                    call = anc.FirstOrDefault(x => x.ScripName == scripName && x.Exchange == exchange 
-                                                             && x.TradeTypeId == tradeTypeId && x.ModuleId == moduleId);
+                    call = igniteCalls.FirstOrDefault(x => x.ScripName == scripName && x.Exchange == exchange 
+                                                             && x.TradeID == tradeTypeId && x.ModuleID == moduleId);
                     if (call != null)
                     {
                         // Clone copies scalar fields only, so the zone details are cloned one by
@@ -122,16 +122,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         List<IgniteDSZoneDetail> dsZoneModifyObject = new List<IgniteDSZoneDetail>();
 
 						// An empty DSZoneDetails simply leaves the copy's zone list empty.
-						if (call.DSZoneDetails.Count > 0) 
+						if (call.LstIgniteDSDetail.Count > 0) 
 						{
-							foreach(var obj in call.DSZoneDetails)
+							foreach(var obj in call.LstIgniteDSDetail)
 								dsZoneModifyObject.Add (CloneDSZone (obj));
 						}
 
-                        callDetail.DSZoneDetails.AddRange(dsZoneModifyObject);
+                        callDetail.LstIgniteDSDetail.AddRange(dsZoneModifyObject);
                         // Trade log entries are added as the same objects, not copies, so changing
                         // an entry still changes the one held in the shared call.
-                        callDetail.TradeLogs.AddRange(call.TradeLogs);
+                        callDetail.LstTradeLog.AddRange(call.LstTradeLog);
                         return callDetail;
                     }
                     return null;
@@ -149,30 +149,30 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anc)
+                lock (igniteCalls)
                 {
                     // Newest first by CreatedDate; TradeLogs is handed over as the same list
                     // reference, while the other fields are copied into the IgniteCallTemp.
-                    return anc.Where(x => x.TradeTypeId == tradeTypeId && x.ModuleId == moduleId).OrderByDescending(y => y.CreatedDate).Select(x => new IgniteCallTemp()
+                    return igniteCalls.Where(x => x.TradeID == tradeTypeId && x.ModuleID == moduleId).OrderByDescending(y => y.CreatedDate).Select(x => new IgniteCallTemp()
                         {                           
                             LongShort = x.LongShort,
                             ShortLong = x.ShortLong,
                             EntryPrice = x.EntryPrice,
                             ModifyTargetPrice = x.ModifyTargetPrice,
-                            StopLossPrice = x.StopLossPrice,
+                            StopLoss = x.StopLoss,
                             DDSLPrice = x.DDSLPrice,
                             IgniteCallID = x.IgniteCallID,
                             ChannelType = x.ChannelType,
                             TransactionType = x.TransactionType,
-                            TradeTypeId = x.TradeTypeId,
+                            TradeID = x.TradeID,
                             Product = x.Product,
                             ScripName = x.ScripName,
-                            Exch = x.Exch,
+                            Exchange = x.Exchange,
                             ScripType = x.ScripType,
                             CreatedBy = x.CreatedBy,
                             CreatedDate = x.CreatedDate,
                             CallOpenPriceSuggested = x.CallOpenPriceSuggested,
-                            TargetPrice = x.TargetPrice,
+                            TargetOne = x.TargetOne,
                             AlertFlag = x.AlertFlag,
                             BuyingPositionSize = x.BuyingPositionSize,
                             SellingPositionSize = x.SellingPositionSize,
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             IsDeleted = x.IsDeleted,
                             TerminalId = x.TerminalId,
                             ParentId = x.ParentId,
-                            TradeLogs = x.TradeLogs
+                            LstTradeLog = x.LstTradeLog
                         }).ToList();
                 }
             }
@@ -215,14 +215,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 objectReturn.CreatedDate = obj.CreatedDate;
                 objectReturn.DDSLPrice = obj.DDSLPrice;
                 objectReturn.EntryPrice = obj.EntryPrice;
-                objectReturn.Exch = obj.Exch;
+                objectReturn.Exchange = obj.Exchange;
                 objectReturn.GraphQty = obj.GraphQty;
                 objectReturn.IgniteCallID = obj.IgniteCallID;
                 objectReturn.IsDeleted = obj.IsDeleted;
                 objectReturn.LongShort = obj.LongShort;
                 objectReturn.ModifiedOn = obj.ModifiedOn;
                 objectReturn.ModifyTargetPrice = obj.ModifyTargetPrice;
-                objectReturn.ModuleId = obj.ModuleId;
+                objectReturn.ModuleID = obj.ModuleID;
                 objectReturn.ParentId = obj.ParentId;
                 objectReturn.PendingQty = obj.PendingQty;
                 objectReturn.PML = obj.PML;
@@ -232,18 +232,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 objectReturn.ScripType = obj.ScripType;
                 objectReturn.SellingPositionSize = obj.SellingPositionSize;
                 objectReturn.ShortLong = obj.ShortLong;
-                objectReturn.StopLossPrice = obj.StopLossPrice;
-                objectReturn.TargetPrice = obj.TargetPrice;
+                objectReturn.StopLoss = obj.StopLoss;
+                objectReturn.TargetOne = obj.TargetOne;
                 objectReturn.TerminalId = obj.TerminalId;
                 objectReturn.TimeFrame = obj.TimeFrame;
-                objectReturn.TradeTypeId = obj.TradeTypeId;
+                objectReturn.TradeID = obj.TradeID;
                 objectReturn.TransactionType = obj.TransactionType;
 
                 return objectReturn;
             }
             catch(Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -252,16 +252,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anc)
+                lock (igniteCalls)
                 {
                     //returns a copy of the collection rather than the reference
-                    return anc.ToList();
+                    return igniteCalls.ToList();
 
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -270,16 +270,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anc)
+                lock (igniteCalls)
                 {
                     // Count() on the collection is an ICollection count, read under the lock so it
                     // does not run during a change.
-                    return anc.Count();
+                    return igniteCalls.Count();
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return 0;
             }
         }
@@ -290,14 +290,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 // The live collection is returned, so the lock only guards the read of the field;
                 // the caller's later reads and enumeration run unlocked.
-                lock (anc)
+                lock (igniteCalls)
                 {
-                    return anc;
+                    return igniteCalls;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -308,14 +308,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 // Returns the live collection itself; any thread-safety after this return is the
                 // caller's job.
-                lock (ant)
+                lock (hitList)
                 {
-                    return ant;
+                    return hitList;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -324,14 +324,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ant)
+                lock (hitList)
                 {
-                    return ant.Count();
+                    return hitList.Count();
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return 0;
             }
         }
@@ -340,11 +340,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anc)
+                lock (igniteCalls)
                 {
                     // An unknown id makes FirstOrDefault return null and the property access
                     // throw, so the caller gets null rather than an empty list.
-                    return anc.FirstOrDefault(x => x.IgniteCallID == igniteCallId).TradeLogs.ToList();
+                    return igniteCalls.FirstOrDefault(x => x.IgniteCallID == igniteCallId).LstTradeLog.ToList();
                 }
             }
             catch (Exception ex)
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
                 // This lookup runs without taking the lock on anc, unlike the scrip-name and
                 // trade-wise lookups.
-                call = anc.FirstOrDefault(x => x.IgniteCallID == callId);
+                call = igniteCalls.FirstOrDefault(x => x.IgniteCallID == callId);
                 if (call != null)
                 {
                     // Same copy steps as the trade-wise lookup: scalar fields through Clone, each
@@ -371,14 +371,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     callDetail = Clone(call);
 
                     List<IgniteDSZoneDetail> dsZoneModifyObject = new List<IgniteDSZoneDetail>();
-                    if (call.DSZoneDetails.Count > 0)
+                    if (call.LstIgniteDSDetail.Count > 0)
                     {
-                        foreach (var callObj in call.DSZoneDetails)
+                        foreach (var callObj in call.LstIgniteDSDetail)
                             dsZoneModifyObject.Add(CloneDSZone(callObj));
                     }
 
-                    callDetail.DSZoneDetails.AddRange(dsZoneModifyObject);
-                    callDetail.TradeLogs.AddRange(call.TradeLogs);
+                    callDetail.LstIgniteDSDetail.AddRange(dsZoneModifyObject);
+                    callDetail.LstTradeLog.AddRange(call.LstTradeLog);
                     return callDetail;
                 }
                 return null;
@@ -399,16 +399,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ann)
+                lock (callAlerts)
                 {
                     // Returns the list object itself rather than a copy, so callers see and can
                     // change the stored alerts without holding the lock.
-                    return ann;
+                    return callAlerts;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -417,14 +417,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ann)
+                lock (callAlerts)
                 {
-                    return ann.FirstOrDefault(x => x.IgniteCallId == igniteCallID);
+                    return callAlerts.FirstOrDefault(x => x.IgcCallID == igniteCallID);
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -433,14 +433,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anu)
+                lock (hlAlerts)
                 {
-                    return anu.FirstOrDefault(x => x.HlId == igniteHitID);
+                    return hlAlerts.FirstOrDefault(x => x.IgcHitListID == igniteHitID);
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }       
@@ -449,20 +449,20 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ann)
+                lock (callAlerts)
                 {
                     // The lookup takes the lock on ann again; the lock is re-entrant on the same
                     // thread, so replace-or-add stays one atomic step. One alert per call id is
                     // kept, and a later alert replaces the earlier one in the same position.
-                    CIgniteCallAlert alert = IgniteCallAlertsbyCallID(igniteCallAlert.IgniteCallId);
+                    CIgniteCallAlert alert = IgniteCallAlertsbyCallID(igniteCallAlert.IgcCallID);
                     if (alert != null)
                     {
-                        int index = ann.IndexOf(alert);
-                        ann[index] = igniteCallAlert;
+                        int index = callAlerts.IndexOf(alert);
+                        callAlerts[index] = igniteCallAlert;
                     }
                     else
                     {
-                        ann.Add(igniteCallAlert);
+                        callAlerts.Add(igniteCallAlert);
                     }
                 }
             }
@@ -476,19 +476,19 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anu)
+                lock (hlAlerts)
                 {
                     // Same re-entrant lookup as for call alerts: at most one alert per HlId, and a
                     // new one replaces the old one where it was.
-                    CIgniteHLAlert alert = IgniteHLAlertsbyCallID(igniteHLAlert.HlId);
+                    CIgniteHLAlert alert = IgniteHLAlertsbyCallID(igniteHLAlert.IgcHitListID);
                     if (alert != null)
                     {
-                        int index = anu.IndexOf(alert);
-                        anu[index] = igniteHLAlert;
+                        int index = hlAlerts.IndexOf(alert);
+                        hlAlerts[index] = igniteHLAlert;
                     }
                     else
                     {
-                        anu.Add(igniteHLAlert);
+                        hlAlerts.Add(igniteHLAlert);
                     }
                 }
             }
@@ -503,11 +503,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ann)
+                lock (callAlerts)
                 {
                     // RemoveAll removes every alert with this call id; if none match, nothing
                     // changes.
-                    ann.RemoveAll(igniA => igniA.IgniteCallId == IgcCallID);
+                    callAlerts.RemoveAll(igniA => igniA.IgcCallID == IgcCallID);
                 }
             }
             catch (Exception ex)
@@ -520,11 +520,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anu)
+                lock (hlAlerts)
                 {
                     // HL alerts are removed by their own Id here, while AddIgniteHLAlert matches
                     // on HlId, so the two keys must not be confused.
-                    anu.RemoveAll(igniA => igniA.Id == alertId);
+                    hlAlerts.RemoveAll(igniA => igniA.IgcHitListID == alertId);
                 }
             }
             catch (Exception ex)
@@ -540,18 +540,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ano)
+                lock (callPerformances)
                 {
                     // The whole list is replaced, not merged; an empty lstData leaves it empty.
                     // The notification is raised after the lock is released so that handlers do
                     // not run while ano is held.
-                    ano.Clear();
-                    ano.AddRange(lstData);
+                    callPerformances.Clear();
+                    callPerformances.AddRange(lstData);
                 }
 
                 // amr is read once before the call; with no subscriber nothing is raised.
-                if (amr != null)
-                    amr(Constants.eAccessModule.Ignite);
+                if (callPerformanceDownloadCompleted != null)
+                    callPerformanceDownloadCompleted(Constants.eAccessModule.Ignite);
                 
             }
             catch (Exception ex)
@@ -568,15 +568,15 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anp)
+                lock (otherCallPerformances)
                 {
                     // Same replace-then-notify order as the Ignite performance list, with the XLT
                     // module passed to the handler.
-                    anp.Clear();
-                    anp.AddRange(lstData);
+                    otherCallPerformances.Clear();
+                    otherCallPerformances.AddRange(lstData);
                 }
-                if (amr != null)
-                    amr(Constants.eAccessModule.XLT);
+                if (callPerformanceDownloadCompleted != null)
+                    callPerformanceDownloadCompleted(Constants.eAccessModule.XLT);
             }
             catch (Exception ex)
             {
@@ -604,16 +604,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ano)
+                lock (callPerformances)
                 {
                     // The live collection is returned, so callers that keep it see each later
                     // Clear and AddRange.
-                    return ano;
+                    return callPerformances;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -622,14 +622,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (anp)
+                lock (otherCallPerformances)
                 {
-                    return anp;
+                    return otherCallPerformances;
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -639,18 +639,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 string ScripName = string.Empty;
-                lock (anp)
+                lock (otherCallPerformances)
                 {
                     // If no performance entry matches callId, FirstOrDefault returns null and the
                     // property read throws; the catch then returns null instead of an empty
                     // string.
-                    ScripName = anp.Where(callPerformanceObj => callPerformanceObj.CallPerformanceObj.Ignitecall.IgniteCallID == callId).FirstOrDefault().ScripName;
+                    ScripName = otherCallPerformances.Where(callPerformanceObj => callPerformanceObj.CallPerformanceObj.Ignitecall.IgniteCallID == callId).FirstOrDefault().ScripName;
                 }
                 return ScripName;
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -662,18 +662,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 string TradeType = string.Empty;
                 int tradeTypeId = 0;
-                lock (anp)
+                lock (otherCallPerformances)
                 {
                     // Same null path as the scrip lookup: an unknown callId ends in the catch and
                     // returns null.
-                    tradeTypeId = anp.Where(callPerformanceObj => callPerformanceObj.CallPerformanceObj.Ignitecall.IgniteCallID == callId).FirstOrDefault().TradeTypeId;
+                    tradeTypeId = otherCallPerformances.Where(callPerformanceObj => callPerformanceObj.CallPerformanceObj.Ignitecall.IgniteCallID == callId).FirstOrDefault().TradeTypeId;
                     TradeType = ExportData.GetTradeType(this, tradeTypeId);
                 }
                 return TradeType;
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }
@@ -682,16 +682,16 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (ant)
+                lock (hitList)
                 {
                     // ToList takes a snapshot inside the lock, so callers may enumerate it while
                     // ant keeps changing.
-                    return ant.ToList();
+                    return hitList.ToList();
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.WriteError(this, TTExtensions.GetStackTrace(ex));
+                GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
         }

@@ -20,9 +20,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this._lstIgniteCallAlert)
+                lock (this.callAlerts)
                 {
-                    return this._lstIgniteCallAlert.Any(alert => alert.IGAlertId == igAlertId);
+                    return this.callAlerts.Any(alert => alert.IGAlertId == igAlertId);
                 }
             }
             catch (Exception ex)
@@ -39,9 +39,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this._lstIgniteHLAlert)
+                lock (this.hlAlerts)
                 {
-                    return this._lstIgniteHLAlert.Any(alert => alert.IGAlertId == igAlertId);
+                    return this.hlAlerts.Any(alert => alert.IGAlertId == igAlertId);
                 }
             }
             catch (Exception ex)
@@ -72,27 +72,27 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // The ids are copied into an array while this lock is held, so the trade type lock
                 // below is taken only after this one is released. This method never holds both
                 // locks at once.
-                lock (this._lstIgnCallData)
+                lock (this.igniteCalls)
                 {
-                    tradeTypeIds = this._lstIgnCallData
+                    tradeTypeIds = this.igniteCalls
                                          .Where(call => call.Exchange == exchange && call.ScripName == scripName
-                                                        && (call.ShowInHotCall || (call.ModuleId == moduleId && call.ModuleId != (int)eAccessModule.HotCall
-                                                            && !(call.AlertTypeId == (byte)IgniteAlertType.Pop && (call.ModuleId == (byte)IgniteAlertType.Popup_Flag_Unsigned))) || (moduleId == (int)eAccessModule.HotCall && call.ModuleId == (int)eAccessModule.Cockpit && call.AlertTypeId != (byte)IgniteAlertType.Pop)
-                                                            || (call.AlertTypeId == (byte)IgniteAlertType.Pop && call.ModuleId == (byte)IgniteAlertType.Popup_Flag_Unsigned)))
+                                                        && (call.ShowInHotCall || (call.ModuleID == moduleId && call.ModuleID != (int)eAccessModule.HotCall
+                                                            && !(call.AlertStatusTypeCode == (byte)IgniteAlertType.Pop && (call.ModuleID == (byte)IgniteAlertType.Popup_Flag_Unsigned))) || (moduleId == (int)eAccessModule.HotCall && call.ModuleID == (int)eAccessModule.Cockpit && call.AlertStatusTypeCode != (byte)IgniteAlertType.Pop)
+                                                            || (call.AlertStatusTypeCode == (byte)IgniteAlertType.Pop && call.ModuleID == (byte)IgniteAlertType.Popup_Flag_Unsigned)))
                                          .Select(call => call.TradeTypeId).ToArray();
                 }
 
                 // With no matching call there is nothing to join, so the caller gets null.
                 if (tradeTypeIds.Length > 0)
                 {
-                    lock (this._lstCallTradeType)
+                    lock (this.callTradeTypes)
                     {
                         // The join yields one row per matching call, so a trade type used by two
                         // calls comes back twice. Id 0, PostSignal trade types and ReSignal
                         // pre-alerts are dropped. For example, ids {3, 3, 0} give trade type 3
                         // twice and nothing for 0.
-                        return this._lstCallTradeType.Join(tradeTypeIds, call => call.TradeTypeId, tradeId => (int)tradeId, (call, tradeTypeId) => new { CIgniteCallTrade = call, TradeTypeId = tradeTypeId })
-                                                     .Where(result => result.TradeTypeId != 0 && result.CIgniteCallTrade.AlertTypeId != (byte)IgniteHitListAlertType.PostSignal && !(result.CIgniteCallTrade.TradeTypeId == (int)eTradeType.ReSignal && result.CIgniteCallTrade.AlertTypeId == (byte)IgniteHitListAlertType.PreAlert))
+                        return this.callTradeTypes.Join(tradeTypeIds, call => call.TradeTypeID, tradeId => (int)tradeId, (call, tradeTypeId) => new { CIgniteCallTrade = call, TradeTypeId = tradeTypeId })
+                                                     .Where(result => result.TradeTypeId != 0 && result.CIgniteCallTrade.AlertTypeId != (byte)IgniteHitListAlertType.PostSignal && !(result.CIgniteCallTrade.TradeTypeID == (int)eTradeType.ReSignal && result.CIgniteCallTrade.AlertTypeId == (byte)IgniteHitListAlertType.PreAlert))
                                                      .Select(result => result.CIgniteCallTrade).ToList();
                     }
                 }
@@ -120,17 +120,17 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 byte[] tradeTypeIds = null;
-                lock (this._lstIgniteHitListData)
+                lock (this.hitList)
                 {
-                    tradeTypeIds = this._lstIgniteHitListData.Where(hitList => hitList.Exchange == exchange && hitList.ScripName == scripName).Select(hitList => hitList.TradeTypeId).ToArray();
+                    tradeTypeIds = this.hitList.Where(hitList => hitList.Exchange == exchange && hitList.ScripName == scripName).Select(hitList => hitList.TradeID).ToArray();
                 }
 
                 if (tradeTypeIds.Length > 0)
                 {
-                    lock (this._lstHLTradeType)
+                    lock (this.hitListTradeTypes)
                     {
-                        return this._lstHLTradeType.Join(tradeTypeIds, hitList => hitList.TradeTypeId, tradeId => (int)tradeId, (hitList, tradeTypeId) => new { IgniteHitListTradeType = hitList, TradeTypeId = tradeTypeId })
-                                                   .Where(result => result.TradeTypeId != 0 && !(result.IgniteHitListTradeType.TradeTypeId == (int)eTradeType.ReSignal && result.IgniteHitListTradeType.AlertTypeId == (byte)IgniteHitListAlertType.PreAlert)).Select(result => result.IgniteHitListTradeType).ToList();
+                        return this.hitListTradeTypes.Join(tradeTypeIds, hitList => hitList.TradeTypeID, tradeId => (int)tradeId, (hitList, tradeTypeId) => new { IgniteHitListTradeType = hitList, TradeTypeId = tradeTypeId })
+                                                   .Where(result => result.TradeTypeId != 0 && !(result.IgniteHitListTradeType.TradeTypeID == (int)eTradeType.ReSignal && result.IgniteHitListTradeType.AlertTypeId == (byte)IgniteHitListAlertType.PreAlert)).Select(result => result.IgniteHitListTradeType).ToList();
                     }
                 }
 
@@ -167,28 +167,28 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this._lstIgniteHitListData)
+                lock (this.hitList)
                 {
                     for (int count = 0; count < lstNewHL.Count; count++)
                     {
-                        if (lstNewHL[count]._DataItemAction == (byte)DataItemAction.Inserted)
+                        if (lstNewHL[count].UpdateFlag == (byte)DataItemAction.Inserted)
                         {
-                            IgniteHitList igniteHitList = this._lstIgniteHitListData.FirstOrDefault(hitList => hitList.HitListId == lstNewHL[count].HitListId);
+                            IgniteHitList igniteHitList = this.hitList.FirstOrDefault(hitList => hitList.HitListID == lstNewHL[count].HitListID);
 
                             if (igniteHitList == null)
                             {
-                                lock (this._lstHitListDetailTemp)
+                                lock (this.hitListDetails)
                                 {
                                     // Detail rows can arrive before their parent hit list and are
                                     // parked in the temp list. They are attached here when the
                                     // parent is inserted.
-                                    if (this._lstHitListDetailTemp.Any(details => details.HitListId == lstNewHL[count].HitListId))
+                                    if (this.hitListDetails.Any(details => details.IhlHitListID == lstNewHL[count].HitListID))
                                     {
-                                        lstNewHL[count].LstHitListDetail.AddRange(this._lstHitListDetailTemp.Where(hitList => hitList.HitListId == lstNewHL[count].HitListId));
-                                        int index = this._lstHitListDetailTemp.FindIndex(hitList => hitList.HitListId == lstNewHL[count].HitListId);
+                                        lstNewHL[count].LstHitListDetail.AddRange(this.hitListDetails.Where(hitList => hitList.IhlHitListID == lstNewHL[count].HitListID));
+                                        int index = this.hitListDetails.FindIndex(hitList => hitList.IhlHitListID == lstNewHL[count].HitListID);
                                     }
                                 }
-                                this._lstIgniteHitListData.Add(lstNewHL[count]);
+                                this.hitList.Add(lstNewHL[count]);
                             }
                             else
                             {
@@ -196,12 +196,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 // before it replaces the old one, so a replacement keeps the
                                 // details already received.
                                 lstNewHL[count].LstHitListDetail.AddRange(igniteHitList.LstHitListDetail);
-                                this._lstIgniteHitListData[this._lstIgniteHitListData.IndexOf(igniteHitList)] = lstNewHL[count];
-                                if (_igniteLevelUpdateDelegate != null)
+                                this.hitList[this.hitList.IndexOf(igniteHitList)] = lstNewHL[count];
+                                if (igniteLevelUpdate != null)
                                 {
                                     // The level update fires only when an existing hit list is
                                     // replaced, never on a first insert.
-                                    _igniteLevelUpdateDelegate(lstNewHL[count].TradeTypeId, lstNewHL[count].CreationDateTime, lstNewHL[count].DataItemAction.ToString());
+                                    igniteLevelUpdate(lstNewHL[count].TradeID, lstNewHL[count].InitDateTime, lstNewHL[count].UpdateFlag.ToString());
                                 }
                             }
                         }
@@ -209,26 +209,26 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         {
                             // Every action other than Inserted is treated as a delete, and an
                             // unknown id is ignored.
-                            IgniteHitList delHitList = this._lstIgniteHitListData.FirstOrDefault(call => call.HitListId == lstNewHL[count].HitListId);
+                            IgniteHitList delHitList = this.hitList.FirstOrDefault(call => call.HitListID == lstNewHL[count].HitListID);
 
                             if (delHitList != null)
                             {
-                                bool isRemove = this._lstIgniteHitListData.Remove(delHitList);
+                                bool isRemove = this.hitList.Remove(delHitList);
 
-                                int ind = this._lstIgniteHLAlert.FindIndex(alerts => alerts.HitListId == delHitList.HitListId);
+                                int ind = this.hlAlerts.FindIndex(alerts => alerts.IgcHitListID == delHitList.HitListID);
 
-                                int detailIndex = this._lstHitListDetailTemp.FindIndex(IgnDetail => IgnDetail.HitListId == delHitList.HitListId);
+                                int detailIndex = this.hitListDetails.FindIndex(IgnDetail => IgnDetail.IhlHitListID == delHitList.HitListID);
                             }
                         }
                     }
                 }
                 // The full batch goes to the listener, including rows that were deleted or not
                 // found.
-                if (_callHitListDownloadCompletedDelegate != null)
+                if (hitListDownloadCompleted != null)
                 {
-                    _callHitListDownloadCompletedDelegate(lstNewHL, null, (int)IgnHitListAction.UpdateHitList);
+                    hitListDownloadCompleted(lstNewHL, null, (int)IgnHitListAction.UpdateHitList);
                 }
-                if (_igniteHLPopupInitiateDelegate != null)
+                if (igniteHLPopupInitiate != null)
                 {
                     // Only the last row of the batch can raise a pop-up. An empty batch makes this
                     // -1, the indexer throws, and the catch logs it after the download
@@ -236,11 +236,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     var lastIndex = lstNewHL.Count - 1;
                     // The pop-up is raised only if the last row is still stored, so a batch ending
                     // in a delete raises none.
-                    if (this._lstIgniteHitListData.Any(hl => hl.HitListId == lstNewHL[lastIndex].HitListId))
+                    if (this.hitList.Any(hl => hl.HitListID == lstNewHL[lastIndex].HitListID))
                     {
                         if (this.IsModuleAccessible(eAccessModule.Ignite))
                         {
-                            _igniteHLPopupInitiateDelegate(lstNewHL[lastIndex].ScripCode, lstNewHL[lastIndex].Exchange, lstNewHL[lastIndex].TradeTypeId);
+                            igniteHLPopupInitiate(lstNewHL[lastIndex].ScripCode, lstNewHL[lastIndex].Exchange, lstNewHL[lastIndex].TradeID);
                         }
                     }
                 }
@@ -248,9 +248,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // On a delta download, entry 2 is removed from the activation status once, and a
                 // single cached subscription status refresh is raised. Later batches skip this
                 // because the key is gone.
-                if (isDeltaDownload && _dicModuleActivationStatus.ContainsKey(2))
+                if (isDeltaDownload && enabledStates.ContainsKey(2))
                 {
-                    bool isRemoved = _dicModuleActivationStatus.Remove(2);
+                    bool isRemoved = enabledStates.Remove(2);
                     GeneralEvents.OnExchangeData(GeneralEvents.Reference, TradeRequestTranCode.ExchangeSubscriptionStatusRefresh, null, saveInCache: true);
                 }
             }
@@ -272,24 +272,24 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // Collects each affected hit list id once, in order of first appearance, for the
                 // listener.
                 var _lstHitListId = CommonServices.GetIntList();
-                lock (this._lstIgniteHitListData)
+                lock (this.hitList)
                 {
                     for (int count = 0; count < lstHLDetail.Count; count++)
                     {
-                        IgniteHitList ignHitList = this._lstIgniteHitListData.FirstOrDefault(hitList => hitList.HitListId == lstHLDetail[count].HitListId);
+                        IgniteHitList ignHitList = this.hitList.FirstOrDefault(hitList => hitList.HitListID == lstHLDetail[count].IhlHitListID);
 
                         // No parent yet, so the row is parked. It is attached only when an insert
                         // for that hit list id arrives.
                         if (ignHitList == null)
                         {
-                            lock (this._lstHitListDetailTemp)
+                            lock (this.hitListDetails)
                             {
-                                this._lstHitListDetailTemp.Add(lstHLDetail[count]);
+                                this.hitListDetails.Add(lstHLDetail[count]);
                             }
                         }
                         else
                         {
-                            IgniteHitListDetail details = ignHitList.LstHitListDetail.FirstOrDefault(hitList => hitList.HitListDetailId == lstHLDetail[count].HitListDetailId);
+                            IgniteHitListDetail details = ignHitList.LstHitListDetail.FirstOrDefault(hitList => hitList.DetailID == lstHLDetail[count].DetailID);
                             if (details == null)
                             {
                                 ignHitList.LstHitListDetail.Add(lstHLDetail[count]);
@@ -299,31 +299,31 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 // The row is replaced in place, so its position in the detail list
                                 // stays the same.
                                 ignHitList.LstHitListDetail[ignHitList.LstHitListDetail.IndexOf(details)] = lstHLDetail[count];
-                                if (_igniteLevelUpdateDelegate != null)
+                                if (igniteLevelUpdate != null)
                                 {
                                     // The level update fires only for a replaced detail row. It
                                     // passes the hit list id and the parent's action.
-                                    _igniteLevelUpdateDelegate(lstHLDetail[count].HitListId, lstHLDetail[count].CreationDateTime, ignHitList.DataItemAction.ToString());
+                                    igniteLevelUpdate(lstHLDetail[count].IhlHitListID, lstHLDetail[count].IghdUpdateDateTime, ignHitList.UpdateFlag.ToString());
                                 }
                             }
                         }
 
-                        if (!_lstHitListId.Contains(lstHLDetail[count].HitListId))
+                        if (!_lstHitListId.Contains(lstHLDetail[count].IhlHitListID))
                         {
-                            _lstHitListId.Add(lstHLDetail[count].HitListId);
+                            _lstHitListId.Add(lstHLDetail[count].IhlHitListID);
                         }
                     }
                 }
-                if (_callHitListDownloadCompletedDelegate != null)
+                if (hitListDownloadCompleted != null)
                 {
-                    _callHitListDownloadCompletedDelegate(null, _lstHitListId, (int)IgnHitListAction.UpdateHitListDetail);
+                    hitListDownloadCompleted(null, _lstHitListId, (int)IgnHitListAction.UpdateHitListDetail);
                 }
                 // As with hit lists, only the last row of the batch decides the pop-up, and an
                 // empty batch ends in the catch.
-                if (_igniteHLPopupInitiateDelegate != null)
+                if (igniteHLPopupInitiate != null)
                 {
                     var lastIndex = lstHLDetail.Count - 1;
-                    var hitList = this._lstIgniteHitListData.FirstOrDefault(hl => hl.HitListId == lstHLDetail[lastIndex].HitListId);
+                    var hitList = this.hitList.FirstOrDefault(hl => hl.HitListID == lstHLDetail[lastIndex].IhlHitListID);
                     if (hitList == null)
                     {
                         // The pop-up is skipped when the last row's parent is unknown, because
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     }
                     if (this.IsModuleAccessible(eAccessModule.Ignite))
                     {
-                        _igniteHLPopupInitiateDelegate(null, null, lstHLDetail[lastIndex].HitListId);
+                        igniteHLPopupInitiate(null, null, lstHLDetail[lastIndex].IhlHitListID);
                     }
                 }
             }
@@ -355,10 +355,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
                 IgniteHitList relevantHitList = null;
 
-                lock (this._lstIgniteHitListData)
+                lock (this.hitList)
                 {
-                    relevantHitList = this._lstIgniteHitListData.Where(hitList => hitList.ScripName == scripName
-                                                                                && hitList.TradeTypeId == tradeTypeId).FirstOrDefault();
+                    relevantHitList = this.hitList.Where(hitList => hitList.ScripName == scripName
+                                                                                && hitList.TradeID == tradeTypeId).FirstOrDefault();
 
                     if (relevantHitList != null)
                     {
@@ -399,18 +399,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 IgniteHitList hitList = new IgniteHitList();
-                hitList.UpdateTradeTypeId(igHitListData.TradeTypeId);
-                hitList.UpdateDataItemAction(igHitListData.DataItemAction);
+                hitList.UpdateTradeTypeId(igHitListData.TradeID);
+                hitList.UpdateDataItemAction(igHitListData.UpdateFlag);
                 hitList.UpdateSerialNo(igHitListData.SerialNo);
-                hitList.UpdateCreationDateTime(igHitListData.CreationDateTime);
-                hitList.UpdateLastUpdatedTime(igHitListData.LastUpdatedTime);
-                hitList.UpdateHitListId(igHitListData.HitListId);
+                hitList.UpdateCreationDateTime(igHitListData.InitDateTime);
+                hitList.UpdateLastUpdatedTime(igHitListData.UpdDateTime);
+                hitList.UpdateHitListId(igHitListData.HitListID);
                 hitList.UpdateScripCode(igHitListData.ScripCode);
-                hitList.UpdateExchangeSegmentCode(igHitListData.ExchangeSegmentCode);
+                hitList.UpdateExchangeSegmentCode(igHitListData.ExchangeSegment);
                 hitList.UpdateScripName(igHitListData.ScripName);
                 hitList.UpdateExchangeCode(igHitListData.ExchangeCode);
                 hitList.UpdateExchange(igHitListData.Exchange);
-                hitList.UpdateStatus(igHitListData.Status);
+                hitList.UpdateStatus(igHitListData.StatusID);
                 hitList.UpdateUserDepthInitial(igHitListData.UserDepthInitial);
                 hitList.UpdateUserDepthTarget(igHitListData.UserDepthTarget);
                 hitList.UpdateUserDepthPost(igHitListData.UserDepthPost);
@@ -433,8 +433,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 IgniteHitListDetail hitListDetail = new IgniteHitListDetail();
-                hitListDetail.UpdateHitListDetailId(igHitListDetailData.HitListDetailId);
-                hitListDetail.UpdateHitListId(igHitListDetailData.HitListId);
+                hitListDetail.UpdateHitListDetailId(igHitListDetailData.DetailID);
+                hitListDetail.UpdateHitListId(igHitListDetailData.IhlHitListID);
                 hitListDetail.UpdateScripCode(igHitListDetailData.ScripCode);
                 hitListDetail.UpdateLatestRemark(igHitListDetailData.LatestRemark);
                 hitListDetail.UpdateExchangeCode(igHitListDetailData.ExchangeCode);
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 hitListDetail.UpdateUserDepthTarget(igHitListDetailData.UserDepthTarget);
                 hitListDetail.UpdateUserDepthStopLoss(igHitListDetailData.UserDepthStopLoss);
                 hitListDetail.UpdateUserDepthExit(igHitListDetailData.UserDepthExit);
-                hitListDetail.UpdateCreationDateTime(igHitListDetailData.CreationDateTime);
+                hitListDetail.UpdateCreationDateTime(igHitListDetailData.IghdUpdateDateTime);
                 hitListDetail.UpdateUserDepthPost(igHitListDetailData.UserDepthPost);
                 return hitListDetail;
             }
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
                 IgniteHitList relevantHitList = null;
 
-                relevantHitList = this._lstIgniteHitListData.Where(hitList => hitList.HitListId == hitListId).FirstOrDefault();
+                relevantHitList = this.hitList.Where(hitList => hitList.HitListID == hitListId).FirstOrDefault();
 
                 if (relevantHitList != null)
                 {
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 IgniteHitList relevantHitList = null;
 
-                relevantHitList = this._lstIgniteHitListData.Where(hitList => hitList.HitListId == hitListId).FirstOrDefault();
+                relevantHitList = this.hitList.Where(hitList => hitList.HitListID == hitListId).FirstOrDefault();
 
                 if (relevantHitList != null)
                 {
@@ -561,9 +561,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this._lstIgniteHitListData)
+                lock (this.hitList)
                 {
-                    return this._lstIgniteHitListData.Where(hitList => hitList.HitListId == hitListId).FirstOrDefault().LstHitListDetail.ToList();
+                    return this.hitList.Where(hitList => hitList.HitListID == hitListId).FirstOrDefault().LstHitListDetail.ToList();
                 }
             }
             catch (Exception ex)
@@ -582,11 +582,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this._lstIgniteHitListData)
+                lock (this.hitList)
                 {
-                    return this._lstIgniteHitListData.Where(hitList => hitList.TradeTypeId == tradeTypeId).OrderByDescending(igCall => igCall.CreationDateTime).Select(tmp => new IgniteCallTemp
+                    return this.hitList.Where(hitList => hitList.TradeID == tradeTypeId).OrderByDescending(igCall => igCall.InitDateTime).Select(tmp => new IgniteCallTemp
                     {
-                        HitListId = tmp.HitListId,
+                        HitListID = tmp.HitListID,
                         Level = tmp.ResSupplyLevel,
                         StopLoss = tmp.StopLoss,
                         UserDepthLossValueRS = tmp.UserDepthLossValueRS,
@@ -596,9 +596,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         ScripName = tmp.ScripName,
                         Exchange = tmp.Exchange,
                         ExchangeCode = tmp.ExchangeCode,
-                        ExchangeSegmentCode = tmp.ExchangeSegmentCode,
-                        Ltp = tmp.Cmp,
-                        TradeTypeId = tmp.TradeTypeId,
+                        ExchangeSegment = tmp.ExchangeSegment,
+                        Ltp = tmp.CMP,
+                        TradeID = tmp.TradeID,
                         TradeLevel = tmp.TradeType,
                         Stock_ETFValue = tmp.Stock_ETFValue,
                         DSBuyRange_H = tmp.DSBuyRange_H,
@@ -625,30 +625,30 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                lock (this._lstIgniteHitListData)
+                lock (this.hitList)
                 {
-                    lock (this._lstIgniteHLAlert)
+                    lock (this.hlAlerts)
                     {
                         for (int count = 0; count < lstNewHL.Count; count++)
                         {
-                            IgniteHitList igniteHitList = this._lstIgniteHitListData.FirstOrDefault(hitList => hitList.HitListId == lstNewHL[count].HitListId);
+                            IgniteHitList igniteHitList = this.hitList.FirstOrDefault(hitList => hitList.HitListID == lstNewHL[count].HitListID);
                             if (igniteHitList != null)
                             {
-                                if (lstNewHL[count]._DataItemAction == (byte)DataItemAction.Deleted)
+                                if (lstNewHL[count].UpdateFlag == (byte)DataItemAction.Deleted)
                                 {
-                                    this._lstIgniteHitListData.RemoveAt(this._lstIgniteHitListData.IndexOf(igniteHitList));
+                                    this.hitList.RemoveAt(this.hitList.IndexOf(igniteHitList));
 
-                                    int alertIndex = this._lstIgniteHLAlert.FindIndex(puAlert => puAlert.HitListId == lstNewHL[count].HitListId);
+                                    int alertIndex = this.hlAlerts.FindIndex(puAlert => puAlert.IgcHitListID == lstNewHL[count].HitListID);
                                 }
                             }
                         }
                     }
                 }
-                if (_callHitListDownloadCompletedDelegate != null)
+                if (hitListDownloadCompleted != null)
                 {
                     // The listener gets the whole batch as a removal, including rows that were not
                     // found or not deleted.
-                    _callHitListDownloadCompletedDelegate(lstNewHL, null, (int)IgnHitListAction.Remove);
+                    hitListDownloadCompleted(lstNewHL, null, (int)IgnHitListAction.Remove);
                 }
             }
             catch (Exception ex)

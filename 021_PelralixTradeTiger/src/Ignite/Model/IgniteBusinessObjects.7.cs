@@ -19,10 +19,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // The lookup, the handler call and all the checks run while holding the lock on
                 // the list. Another thread using the same lock cannot change the list partway
                 // through this sequence.
-                lock (ann)
+                lock (callAlerts)
                 {
                     // Get Ignite Call Alert object which is stored in the list.
-                    CIgniteCallAlert ignArgs = ann.FirstOrDefault(c => c.callId == callId);
+                    CIgniteCallAlert ignArgs = callAlerts.FirstOrDefault(c => c.IgcCallID == callId);
                     // An unknown callId does nothing and raises no error.
                     if (ignArgs != null)
                     {
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                                 // This runs only when all six time checks above
                                                 // returned false. It receives the whole list, which
                                                 // is still under the lock.
-                                                bool agd = isValidateAnalysit(ann, ignArgs);
+                                                bool agd = isValidateAnalysit(callAlerts, ignArgs);
                                             }
                                         }
                                     }
@@ -99,10 +99,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 // This locks the high/low list, not the call-alert list. The two update methods
                 // therefore do not block each other.
-                lock (anu)
+                lock (hlAlerts)
                 {
                     // Get Ignite HL Alert object which is stored in the list.
-                    CIgniteHLAlert ignArgs = anu.FirstOrDefault(c => c.gbsHigLowId == callId);
+                    CIgniteHLAlert ignArgs = hlAlerts.FirstOrDefault(c => c.IgcHitListID == callId);
                     if (ignArgs != null)
                     {
                         // This parse behaves the same as in the call-alert method. An unparsable
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 {
                                     if (!TimeISWithinNonFoBS(ignArgs))
                                     {
-                                        var agf = isValidateHgl(anu, ignArgs);
+                                        var agf = isValidateHgl(hlAlerts, ignArgs);
                                     }
                                 }
                             }
@@ -161,12 +161,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 switch (eTeModuleName)
                 {
                     case Constants.eAccessModule.OrderIgnite:
-                        if (IgniteSettings.Instance().isDisabledAllPopUp)
+                        if (IgniteSettings.Instance.isDisabledAllPopUp)
                             return true;
                         break;
 
                     case Constants.eAccessModule.XltOverlay:
-                        if (IgniteSettings.Instance().isDisabledXltPopUp)
+                        if (IgniteSettings.Instance.isDisabledXltPopUp)
                             return true;
                         break;
                 }
@@ -198,27 +198,27 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         // NSE and NSE_EQ are aliases for the same setting. In the same way,
                         // BSE/BSE_EQ, the three NSE currency names, MCXFO/MCX_FO and
                         // NCDXFO/NCDX_FO each share one setting.
-                        return IgniteSettings.Instance().isIcSwNse;
+                        return IgniteSettings.Instance.isIcSwNse;
                     case ConfigurableAlert.BSE:
                     case ConfigurableAlert.BSE_EQ:
-                        return IgniteSettings.Instance().isIcSwBse;
+                        return IgniteSettings.Instance.isIcSwBse;
                     case ConfigurableAlert.NSEFO:
-                        return IgniteSettings.Instance().isIcSwNsefo;
+                        return IgniteSettings.Instance.isIcSwNsefo;
                     case ConfigurableAlert.NSECURR:
                     case ConfigurableAlert.NSE_CURR:
                     case ConfigurableAlert.NSE_CDS:
-                        return IgniteSettings.Instance().isIcSwNseCurr;
+                        return IgniteSettings.Instance.isIcSwNseCurr;
                     // NSE_COMMODITY always returns true, whatever the user settings are.
                     case ConfigurableAlert.NSE_COMMODITY:
                         return true;
                     case ConfigurableAlert.MCXFO:
                     case ConfigurableAlert.MCX_FO:
-                        return IgniteSettings.Instance().isIcSwMcxfo;
+                        return IgniteSettings.Instance.isIcSwMcxfo;
                     case ConfigurableAlert.MCX_CURR:
-                        return IgniteSettings.Instance().isIcSwMcxCurr;
+                        return IgniteSettings.Instance.isIcSwMcxCurr;
                     case ConfigurableAlert.NCDXFO:
                     case ConfigurableAlert.NCDX_FO:
-                        return IgniteSettings.Instance().isIcSwNcdxfo;
+                        return IgniteSettings.Instance.isIcSwNcdxfo;
                     default: return false;
                 }
             }
@@ -244,27 +244,27 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // IC Setting.
                     case ConfigurableAlert.NSE:
                     case ConfigurableAlert.NSE_EQ:
-                        return IgniteSettings.Instance().isIcInNse;
+                        return IgniteSettings.Instance.isIcInNse;
                     case ConfigurableAlert.BSE:
                     case ConfigurableAlert.BSE_EQ:
-                        return IgniteSettings.Instance().isIcInBse;
+                        return IgniteSettings.Instance.isIcInBse;
                     case ConfigurableAlert.NSEFO:
-                        return IgniteSettings.Instance().isIcInNsefo;
+                        return IgniteSettings.Instance.isIcInNsefo;
                     case ConfigurableAlert.NSECURR:
                     case ConfigurableAlert.NSE_CURR:
                     case ConfigurableAlert.NSE_CDS:
-                        return IgniteSettings.Instance().isIcInNseCurr;
+                        return IgniteSettings.Instance.isIcInNseCurr;
                     // This returns true for NSE_COMMODITY with no setting to turn it off.
                     case ConfigurableAlert.NSE_COMMODITY:
                         return true;
                     case ConfigurableAlert.MCXFO:
                     case ConfigurableAlert.MCX_FO:
-                        return IgniteSettings.Instance().isIcInMcxfo;
+                        return IgniteSettings.Instance.isIcInMcxfo;
                     case ConfigurableAlert.MCX_CURR:
-                        return IgniteSettings.Instance().isIcInMcxCurr;
+                        return IgniteSettings.Instance.isIcInMcxCurr;
                     case ConfigurableAlert.NCDXFO:
                     case ConfigurableAlert.NCDX_FO:
-                        return IgniteSettings.Instance().isIcInNcdxfo;
+                        return IgniteSettings.Instance.isIcInNcdxfo;
                     default: return false;
                 }
             }
@@ -289,27 +289,27 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // IC Setting. 
                     case ConfigurableAlert.NSE:
                     case ConfigurableAlert.NSE_EQ:
-                        return IgniteSettings.Instance().isIpNse;
+                        return IgniteSettings.Instance.isIpNse;
                     case ConfigurableAlert.BSE:
                     case ConfigurableAlert.BSE_EQ:
-                        return IgniteSettings.Instance().isIpBse;
+                        return IgniteSettings.Instance.isIpBse;
                     case ConfigurableAlert.NSEFO:
-                        return IgniteSettings.Instance().isIpNsefo;
+                        return IgniteSettings.Instance.isIpNsefo;
                     case ConfigurableAlert.NSECURR:
                     case ConfigurableAlert.NSE_CURR:
                     case ConfigurableAlert.NSE_CDS:
-                        return IgniteSettings.Instance().isIpNseCurr;
+                        return IgniteSettings.Instance.isIpNseCurr;
                     // This returns true unconditionally, as in the other lookups.
                     case ConfigurableAlert.NSE_COMMODITY:
                         return true;
                     case ConfigurableAlert.MCXFO:
                     case ConfigurableAlert.MCX_FO:
-                        return IgniteSettings.Instance().isIpMcxfo;
+                        return IgniteSettings.Instance.isIpMcxfo;
                     case ConfigurableAlert.MCX_CURR:
-                        return IgniteSettings.Instance().isIpMcxCurr;
+                        return IgniteSettings.Instance.isIpMcxCurr;
                     case ConfigurableAlert.NCDXFO:
                     case ConfigurableAlert.NCDX_FO:
-                        return IgniteSettings.Instance().isIpNcdxfo;
+                        return IgniteSettings.Instance.isIpNcdxfo;
                     default: return false;
                 }
             }
@@ -334,27 +334,27 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // IC Setting.
                     case ConfigurableAlert.NSE:
                     case ConfigurableAlert.NSE_EQ:
-                        return IgniteSettings.Instance().isMoNse;
+                        return IgniteSettings.Instance.isMoNse;
                     case ConfigurableAlert.BSE:
                     case ConfigurableAlert.BSE_EQ:
-                        return IgniteSettings.Instance().isMoBse;
+                        return IgniteSettings.Instance.isMoBse;
                     case ConfigurableAlert.NSEFO:
-                        return IgniteSettings.Instance().isMoNsefo;
+                        return IgniteSettings.Instance.isMoNsefo;
                     case ConfigurableAlert.NSECURR:
                     case ConfigurableAlert.NSE_CURR:
                     case ConfigurableAlert.NSE_CDS:
-                        return IgniteSettings.Instance().isMoNseCurr;
+                        return IgniteSettings.Instance.isMoNseCurr;
                     // This returns true unconditionally, as in the other lookups.
                     case ConfigurableAlert.NSE_COMMODITY:
                         return true;
                     case ConfigurableAlert.MCXFO:
                     case ConfigurableAlert.MCX_FO:
-                        return IgniteSettings.Instance().isMoMcxfo;
+                        return IgniteSettings.Instance.isMoMcxfo;
                     case ConfigurableAlert.MCX_CURR:
-                        return IgniteSettings.Instance().isMoMcxCurr;
+                        return IgniteSettings.Instance.isMoMcxCurr;
                     case ConfigurableAlert.NCDXFO:
                     case ConfigurableAlert.NCDX_FO:
-                        return IgniteSettings.Instance().isMoNcdxfo;
+                        return IgniteSettings.Instance.isMoNcdxfo;
                     default: return false;
                 }
             }
@@ -379,27 +379,27 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // IC Setting. 
                     case ConfigurableAlert.NSE:
                     case ConfigurableAlert.NSE_EQ:
-                        return IgniteSettings.Instance().isIlInNse;
+                        return IgniteSettings.Instance.isIlInNse;
                     case ConfigurableAlert.BSE:
                     case ConfigurableAlert.BSE_EQ:
-                        return IgniteSettings.Instance().isIlInBse;
+                        return IgniteSettings.Instance.isIlInBse;
                     case ConfigurableAlert.NSEFO:
-                        return IgniteSettings.Instance().isIlInNsefo;
+                        return IgniteSettings.Instance.isIlInNsefo;
                     case ConfigurableAlert.NSECURR:
                     case ConfigurableAlert.NSE_CURR:
                     case ConfigurableAlert.NSE_CDS:
-                        return IgniteSettings.Instance().isIlInNseCurr;
+                        return IgniteSettings.Instance.isIlInNseCurr;
                     // This returns true unconditionally, as in the other lookups.
                     case ConfigurableAlert.NSE_COMMODITY:
                         return true;
                     case ConfigurableAlert.MCXFO:
                     case ConfigurableAlert.MCX_FO:
-                        return IgniteSettings.Instance().isIlInMcxfo;
+                        return IgniteSettings.Instance.isIlInMcxfo;
                     case ConfigurableAlert.MCX_CURR:
-                        return IgniteSettings.Instance().isIlInMcxCurr;
+                        return IgniteSettings.Instance.isIlInMcxCurr;
                     case ConfigurableAlert.NCDXFO:
                     case ConfigurableAlert.NCDX_FO:
-                        return IgniteSettings.Instance().isIlInNcdxfo;
+                        return IgniteSettings.Instance.isIlInNcdxfo;
                     default: return false;
                 }
             }
@@ -424,27 +424,27 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // IC Setting. 
                     case ConfigurableAlert.NSE:
                     case ConfigurableAlert.NSE_EQ:
-                        return IgniteSettings.Instance().isIlSwNse;
+                        return IgniteSettings.Instance.isIlSwNse;
                     case ConfigurableAlert.BSE:
                     case ConfigurableAlert.BSE_EQ:
-                        return IgniteSettings.Instance().isIlSwBse;
+                        return IgniteSettings.Instance.isIlSwBse;
                     case ConfigurableAlert.NSEFO:
-                        return IgniteSettings.Instance().isIlSwNsefo;
+                        return IgniteSettings.Instance.isIlSwNsefo;
                     case ConfigurableAlert.NSECURR:
                     case ConfigurableAlert.NSE_CURR:
                     case ConfigurableAlert.NSE_CDS:
-                        return IgniteSettings.Instance().isIlSwNseCurr;
+                        return IgniteSettings.Instance.isIlSwNseCurr;
                     // This returns true unconditionally, as in the other lookups.
                     case ConfigurableAlert.NSE_COMMODITY:
                         return true;
                     case ConfigurableAlert.MCXFO:
                     case ConfigurableAlert.MCX_FO:
-                        return IgniteSettings.Instance().isIlSwMcxfo;
+                        return IgniteSettings.Instance.isIlSwMcxfo;
                     case ConfigurableAlert.MCX_CURR:
-                        return IgniteSettings.Instance().isIlSwMcxCurr;
+                        return IgniteSettings.Instance.isIlSwMcxCurr;
                     case ConfigurableAlert.NCDXFO:
                     case ConfigurableAlert.NCDX_FO:
-                        return IgniteSettings.Instance().isIlSwNcdxfo;
+                        return IgniteSettings.Instance.isIlSwNcdxfo;
                     default: return false;
                 }
             }

@@ -4,6 +4,7 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using System;
+using global::A;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
@@ -73,7 +74,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         #endregion
         public OrderInfo InitilizeOrderInfo(int igniteCallId, object isShortcutUsed)
         {
-            var igniteCall = anc.FirstOrDefault(t => t.IGnumber == igniteCallId);
+            var igniteCall = igniteCalls.FirstOrDefault(t => t.nCallNumber == igniteCallId);
             // An IGnumber not present in anc returns null before any order object is requested.
             if (igniteCall == null) return null;
 
@@ -248,7 +249,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 }
                 else
                 {
-                    var igniteCall = anc.FirstOrDefault(t => t.IGnumber == IgBKTData.Item1);
+                    var igniteCall = igniteCalls.FirstOrDefault(t => t.nCallNumber == IgBKTData.Item1);
                     if (igniteCall == null) return null;
                     igniteInfo = (IgniteCallWatchVM)igniteCall;
 

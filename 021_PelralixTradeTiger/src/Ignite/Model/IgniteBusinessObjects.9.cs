@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 int x = 0;
-                anr.TryGetValue(SelectedTag, out x);
+                keyIndexMap.TryGetValue(SelectedTag, out x);
                 return x;
             }
             catch (Exception ex)
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             return;
 
                         var resultOpen = GetHitListMarketWatchItems(MyList);
-                        if (aoe.TryGetValue(selectedTab, out TMPmyMIlist))
+                        if (marketWatchItemsById.TryGetValue(selectedTab, out TMPmyMIlist))
                         {
                             if (resultOpen.Count > 0)
                             {
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 // the child grids.
                                 for (int i = 0; i < resultOpen.Count; i++)
                                 {
-                                    if (TMPmyMIlist.Any(x => x.StrScripCode == resultOpen[i].StrScripCode && x.StrIssueType == resultOpen[i].StrIssueType))
+                                    if (TMPmyMIlist.Any(x => x.ScripCode == resultOpen[i].StrScripCode && x.InstrumentType == resultOpen[i].StrIssueType))
                                     {
                                         resultOpen.RemoveAt(i);
                                         i -= 1;
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                         TMPmyMIlist.Add(resultOpen[i]);
                                     }
                                 }
-                                aoe[selectedTab] = TMPmyMIlist;
+                                marketWatchItemsById[selectedTab] = TMPmyMIlist;
                             }
                             if (resultOpen.Count > 0)
                             {
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         }
                         else
                         {
-                            aoe.Add(selectedTab, TMPmyMIlist);
+                            marketWatchItemsById.Add(selectedTab, TMPmyMIlist);
                         }
 
                     }
@@ -316,13 +316,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             igniteEntities = new List<MarketWatchItem>();
                         var newOrders = GetMarketWatchItems(igniteEntities.ToList(), eIgnitetabs.IgniteLevelWatch);
 
-                        if (aoe.ContainsKey(selectedTab))
+                        if (marketWatchItemsById.ContainsKey(selectedTab))
                         {
-                            aoe[selectedTab] = igniteEntities;
+                            marketWatchItemsById[selectedTab] = igniteEntities;
                         }
                         else
                         {
-                            aoe.Add(selectedTab, igniteEntities);
+                            marketWatchItemsById.Add(selectedTab, igniteEntities);
                         }
                     }
 
@@ -348,15 +348,15 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 selectedTab = (int)type;
 
                 // This lock is shared with ClearIgniteCallData, so a read never overlaps a clear.
-                lock (anc)
+                lock (igniteCalls)
                 {
                     if (indices == null)
                     {
-                        return anc.Where(x => x.Tab == selectedTab).ToList();
+                        return igniteCalls.Where(x => x.Tab == selectedTab).ToList();
                     }
                     else
                     {
-                        return anc.Join(indices, m => m.StrikeIndex, v => v, (m, v) => new
+                        return igniteCalls.Join(indices, m => m.StrikeIndex, v => v, (m, v) => new
                         {
                             ignitecall = m,
                             index = v
@@ -391,11 +391,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             // The XLT call watch is keyed -2 in the remove path, while the replace
                             // path below always writes key 0.
                             seltab = -2;
-                            lstIgCall = GetIgniteCalls(indices, aof, eAccessModule.XLTCallWatch);
+                            lstIgCall = GetIgniteCalls(indices, slotValues, eAccessModule.XLTCallWatch);
                         }
                         else
                         {
-                            lstIgCall = GetIgniteCalls(indices, aof, eAccessModule.IgniteCall);
+                            lstIgCall = GetIgniteCalls(indices, slotValues, eAccessModule.IgniteCall);
                         }
                     }
 
@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         newOrders = new List<MarketWatchItem>();
                     if (IsRemove)
                     {
-                        if (aoe.TryGetValue(seltab, out TMPmyMIlist))
+                        if (marketWatchItemsById.TryGetValue(seltab, out TMPmyMIlist))
                         {
 
                             if (newOrders.Count > 0)
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                 // grids.
                                 for (int i = 0; i < newOrders.Count; i++)
                                 {
-                                    if (TMPmyMIlist.Any(x => x.StrScripCode == newOrders[i].StrScripCode && x.StrIssueType == newOrders[i].StrIssueType))
+                                    if (TMPmyMIlist.Any(x => x.ScripCode == newOrders[i].StrScripCode && x.InstrumentType == newOrders[i].StrIssueType))
                                     {
                                         newOrders.RemoveAt(i);
                                         i -= 1;
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                         TMPmyMIlist.Add(newOrders[i]);
                                     }
                                 }
-                                aoe[seltab] = TMPmyMIlist;
+                                marketWatchItemsById[seltab] = TMPmyMIlist;
 
                             }
                             if (newOrders.Count > 0)
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         }
                         else
                         {
-                            aoe.Add(seltab, TMPmyMIlist);
+                            marketWatchItemsById.Add(seltab, TMPmyMIlist);
 
                         }
 
@@ -449,13 +449,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     else
                     {
                         var igniteEntities = GetMarketWatchItems(newOrders.ToList(), eIgnitetabs.IgniteCallWatch);
-                        if (aoe.ContainsKey(0))
+                        if (marketWatchItemsById.ContainsKey(0))
                         {
-                            aoe[0] = newOrders;
+                            marketWatchItemsById[0] = newOrders;
                         }
                         else
                         {
-                            aoe.Add(0, newOrders);
+                            marketWatchItemsById.Add(0, newOrders);
                         }
 
                     }
@@ -497,12 +497,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     {
                         if (previousItems != null && previousItems.Count > 0)
                         {
-                            var dd = previousItems.FirstOrDefault(x => x.CurrentMktPrice == watchItems[i].CurrentMktPrice);
+                            var dd = previousItems.FirstOrDefault(x => x.Token == watchItems[i].Token);
                             if (dd == null)
                             {
                                 if ((currentItems != null) && (currentItems.Count > 0))
                                 {
-                                    var ff = currentItems.Any(x => x.CurrentMktPrice == previousItems[i].CurrentMktPrice);
+                                    var ff = currentItems.Any(x => x.Token == previousItems[i].Token);
                                     if (ff)
                                         continue;
                                 }
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
                         if (currentItems != null && currentItems.Count > 0)
                         {
-                            if (!currentItems.Any(x => x.CurrentMktPrice == watchItems[i].CurrentMktPrice))
+                            if (!currentItems.Any(x => x.Token == watchItems[i].Token))
                             {
                                 Nothingtodo.Add(watchItems[i]);
                             }
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             for (int i = 0; i < previousItems.Count; i++)
                             {
 
-                                if (currentItems.FirstOrDefault(x => x.CurrentMktPrice == previousItems[i].CurrentMktPrice) == null)
+                                if (currentItems.FirstOrDefault(x => x.Token == previousItems[i].Token) == null)
                                     previousLS.Add(previousItems[i]);
                             }
                         }
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             for (int i = 0; i < previousItems.Count; i++)
                             {
 
-                                if (currentItems.FirstOrDefault(x => x.CurrentMktPrice == previousItems[i].CurrentMktPrice) == null)
+                                if (currentItems.FirstOrDefault(x => x.Token == previousItems[i].Token) == null)
                                     previousLS.Add(previousItems[i]);
                             }
                         }
@@ -614,9 +614,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
         public void ClearIgniteCallData()
         {
             // This uses the same lock as GetIgniteCalls, so readers never see a half-cleared list.
-            lock (anc)
+            lock (igniteCalls)
             {
-                anc.Clear();
+                igniteCalls.Clear();
             }
         }
     }

@@ -687,7 +687,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 		/// </summary>
 		private IgniteBusinessObjects()
 		{
-			this.userHierarchy = Reference.UserHierarchy;
+			this.userHierarchy = IgniteSettings.Reference.UserHierarchy;
 		}
 
 		static IgniteBusinessObjects()

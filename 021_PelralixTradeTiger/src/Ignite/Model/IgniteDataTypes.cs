@@ -318,6 +318,15 @@ namespace Pelralix.TradeTiger.Ignite.Model
         /// Get or set Ignite Trade Type Version.
         /// </summary>
         public long IgniteTradeTypeVersion { get; set; }
+
+        /// <summary>
+        /// The trade type's display name, the modules it applies to (bit flags), the main type of
+        /// the core data it came with, and its alert type, as the core data rows give them.
+        /// </summary>
+        public string Name { get; set; }
+        public long ApplicableModule { get; set; }
+        public int Maintype { get; set; }
+        public int AlertTypeId { get; set; }
     }
     #endregion
 
@@ -354,6 +363,15 @@ namespace Pelralix.TradeTiger.Ignite.Model
         /// Get or set Ignite Trade Type Version.
         /// </summary>
         public long IgniteTradeTypeVersion { get; set; }
+
+        /// <summary>
+        /// The trade type's display name, the modules it applies to (bit flags), the main type of
+        /// the core data it came with, and its alert type, as the core data rows give them.
+        /// </summary>
+        public string Name { get; set; }
+        public long ApplicableModule { get; set; }
+        public int Maintype { get; set; }
+        public int AlertTypeId { get; set; }
     }
     #endregion
 
@@ -636,6 +654,15 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
         public bool IsEditable { get; set; }
         public bool IsActive { get; set; }
+
+        /// <summary>
+        /// The enhancer's check name, its text, square-off and step values, as a core data row
+        /// of odd lot enhancers gives them (IgniteBusinessObjects.AddIgniteCoredata).
+        /// </summary>
+        public string CheckName { get; set; }
+        public string Text { get; set; }
+        public int SqrOff { get; set; }
+        public int Step { get; set; }
         #endregion
         #region Methods
         /// <summary>
