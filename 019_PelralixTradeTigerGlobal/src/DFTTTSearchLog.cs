@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.Global
             try
             {
                 this.searchid = EmsCommon.GetSearchId();
-                this.loginid = LoginUser.GetLoginId();
+                this.loginid = UserInfo.LoginID;
                 this.category = category;
                 this.keyword = keyword;
                 this.expresult = expresult;

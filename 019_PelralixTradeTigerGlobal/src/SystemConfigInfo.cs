@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.Global
         {
             try
             {
-                string client_version = GetClientVersion().ToString();
+                string client_version = Constants.tradetigerVersion.ToString();
 
                 systemConfigInfo.Add("FeedVersion", Constants.Feed_Version);
 
@@ -306,12 +306,12 @@ namespace Pelralix.TradeTiger.Global
                                 sysInfo = this;
                             FillSystemConfigInfo();
                             GeneralEvents.Reference.Log(this, "SystemConfigInfo.info:SystemConfig info sent to Server is ");
-                            feedServer.ConnectToServer(methodName, systemConfigInfo);
+                            feedServer.SetClientData(methodName, systemConfigInfo);
                             methodName = "SendUsabilityReport";
                             // Reports when the previous send happened, taken from the saved state
                             // before that date is replaced below.
                             usabilityReport["LastUpdatedDate"] = sysInfo.updatedDate.ToString();
-                            feedServer.ConnectToServer(methodName, usabilityReport);
+                            feedServer.SetClientData(methodName, usabilityReport);
                             GeneralEvents.Reference.Log(this, "SystemConfigInfo.info:SystemConfig info sent to Server is completed ");
                             // The fields are cleared and filled again because Add would throw on
                             // the keys left from the first fill.
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Global
                             // After the send, the report is seeded again with the current
                             // versions, so the next report starts from these three keys.
                             usabilityReport["FeedVersion"] = Constants.Feed_Version;
-                            usabilityReport["ClientVersion"] = GetClientVersion().ToString();
+                            usabilityReport["ClientVersion"] = Constants.tradetigerVersion.ToString();
                             usabilityReport["PluginVersion"] = Constants.Plugin_Version;
                             // Truncates before writing. The stream was read from the start, and a
                             // shorter new document must not leave old bytes after it.
