@@ -24,3 +24,13 @@ namespace Pelralix.TradeTiger.Global
         public static string FCMFeedServerIP = "127.0.0.1";
     }
 }
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>The signed-in user the bulk order confirmations name: the program's UserInfo.</summary>
+    public static class GlobalStore
+    {
+        public static Constants.UserType ActiveUserType { get { return UserInfo.UserType; } }
+        public static string ActiveUserName { get { return string.Concat(UserInfo.FirstName, " ", UserInfo.LastName); } }
+    }
+}

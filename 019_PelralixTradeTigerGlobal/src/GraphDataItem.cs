@@ -427,6 +427,10 @@ namespace Pelralix.TradeTiger.Global
         public long Quantity { get; set; }
         public decimal TrdValue { get; set; }
         public float Result { get; set; }
+        /// <summary>A tick's point (TickInfo.GetGraphData): its time and trading date as the tick gives them, and its price.</summary>
+        public double LastTradeTime { get; set; }
+        public string TradingDate { get; set; }
+        public double LastTradedPrice { get; set; }
         /// <summary>
         /// Open Interest
         /// </summary>

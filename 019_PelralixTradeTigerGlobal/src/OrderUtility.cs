@@ -74,70 +74,70 @@ namespace Pelralix.TradeTiger.Global
                     case "NSE":
                     // Duplicate case labels do not compile, so each Constants value differs from
                     // the literal above it. That means both spellings are accepted.
-                    case Constants.NSE:
+                    case string c when c == Constants.NSE:
                         {
                             // The lookup always uses the Constants value, whichever spelling
                             // matched.
-                            CashScripMaster nse = AppScripMasters.GetScripMaster(Constants.NSE, scripCode) as CashScripMaster;
+                            CashScripMaster nse = MarketData.FetchScrip(Constants.NSE, scripCode) as CashScripMaster;
                             if (nse != null) return nse.Symbol;
                             break;
                         }
 
                     case "NFO":
-                    case Constants.NFO:
+                    case string c when c == Constants.NFO:
                         {
                             // Derivative exchanges expect DerScripMaster, commodity ones
                             // CommScripMaster and currency ones CurrencyScripMaster. Any other
                             // type gives null.
-                            DerScripMaster nfo = AppScripMasters.GetScripMaster(Constants.NFO, scripCode) as DerScripMaster;
+                            DerScripMaster nfo = MarketData.FetchScrip(Constants.NFO, scripCode) as DerScripMaster;
                             if (nfo != null) return nfo.Symbol;
                             break;
                         }
 
                     case "BSE":
-                    case Constants.BSE:
+                    case string c when c == Constants.BSE:
                         {
-                            CashScripMaster bse = AppScripMasters.GetScripMaster(Constants.BSE, scripCode) as CashScripMaster;
+                            CashScripMaster bse = MarketData.FetchScrip(Constants.BSE, scripCode) as CashScripMaster;
                             if (bse != null) return bse.Symbol;
                             break;
                         }
 
                     case "BFO":
-                    case Constants.BFO:
+                    case string c when c == Constants.BFO:
                         {
-                            DerScripMaster bfo = AppScripMasters.GetScripMaster(Constants.BFO, scripCode) as DerScripMaster;
+                            DerScripMaster bfo = MarketData.FetchScrip(Constants.BFO, scripCode) as DerScripMaster;
                             if (bfo != null) return bfo.Symbol;
                             break;
                         }
 
                     case "MCX":
-                    case Constants.MCX:
+                    case string c when c == Constants.MCX:
                         {
-                            CommScripMaster mcx = AppScripMasters.GetScripMaster(Constants.MCX, scripCode) as CommScripMaster;
+                            CommScripMaster mcx = MarketData.FetchScrip(Constants.MCX, scripCode) as CommScripMaster;
                             if (mcx != null) return mcx.Symbol;
                             break;
                         }
 
                     case "NCX":
-                    case Constants.NCX:
+                    case string c when c == Constants.NCX:
                         {
-                            CommScripMaster ncx = AppScripMasters.GetScripMaster(Constants.NCX, scripCode) as CommScripMaster;
+                            CommScripMaster ncx = MarketData.FetchScrip(Constants.NCX, scripCode) as CommScripMaster;
                             if (ncx != null) return ncx.Symbol;
                             break;
                         }
 
                     case "NCE":
-                    case Constants.NCE:
+                    case string c when c == Constants.NCE:
                         {
-                            CurrencyScripMaster nce = AppScripMasters.GetScripMaster(Constants.NCE, scripCode) as CurrencyScripMaster;
+                            CurrencyScripMaster nce = MarketData.FetchScrip(Constants.NCE, scripCode) as CurrencyScripMaster;
                             if (nce != null) return nce.Symbol;
                             break;
                         }
 
                     case "BCE":
-                    case Constants.BCE:
+                    case string c when c == Constants.BCE:
                         {
-                            CurrencyScripMaster bce = AppScripMasters.GetScripMaster(Constants.BCE, scripCode) as CurrencyScripMaster;
+                            CurrencyScripMaster bce = MarketData.FetchScrip(Constants.BCE, scripCode) as CurrencyScripMaster;
                             if (bce != null) return bce.Symbol;
                             break;
                         }

@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.Global
                         // display format. Any date that cannot be converted throws and ends
                         // parsing.
                         if (values[0].Trim() == Constants.INITIAL_DATE || values[0].Trim() == Constants.UPDATE_DATE)
-                            responseData[values[0].Trim()] = Convert.ToDateTime(ConvertDateTimeFormat(values[1])).ToString(ApplicationSettings.DisplayDateFormat);
+                            responseData[values[0].Trim()] = Convert.ToDateTime(ConvertDateTimeFormat(values[1])).ToString(Constants.DateFormat);
                         else
                             responseData[values[0].Trim()] = values[1].Trim();
                         // IsParsed becomes true once any pair is stored, even if later pairs are
@@ -112,21 +112,21 @@ namespace Pelralix.TradeTiger.Global
             {
                 switch (responseData[Constants.EXC].ToUpper())
                 {
-                    case Constants.STR_NFO:
+                    case string c when c == Constants.STR_NFO:
                         return Constants.FO;
-                    case Constants.CDS:
+                    case string c when c == Constants.CDS:
                         return Constants.Currency;
-                    case Constants.BSE:
+                    case string c when c == Constants.BSE:
                         return Constants.BSE_TT;
-                    case Constants.NSE:
+                    case string c when c == Constants.NSE:
                         return Constants.NSE_TT;
-                    case Constants.MCX:
+                    case string c when c == Constants.MCX:
                         return Constants.MCX_TT;
-                    case Constants.ICWDM:
+                    case string c when c == Constants.ICWDM:
                         return Constants.WDM;
-                    case Constants.PRECIOUS:
+                    case string c when c == Constants.PRECIOUS:
                         return Constants.Precious;
-                    case Constants.EUROPE:
+                    case string c when c == Constants.EUROPE:
                         return Constants.Commodity_OTR;
                     default:
                         return Constants.NSE_TT;
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.Global
             {
                 // The setter expects a yyyyMMdd string, not a value already in display format, and
                 // stores the display form.
-                responseData[Constants.INITIAL_DATE] = Convert.ToDateTime(ConvertDateTimeFormat(value)).ToString(ApplicationSettings.DisplayDateFormat);
+                responseData[Constants.INITIAL_DATE] = Convert.ToDateTime(ConvertDateTimeFormat(value)).ToString(Constants.DateFormat);
             }
         }
         public string InitPrice
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.Global
             }
             set
             {
-                responseData[Constants.UPDATE_DATE] = Convert.ToDateTime(ConvertDateTimeFormat(value)).ToString(ApplicationSettings.DisplayDateFormat);
+                responseData[Constants.UPDATE_DATE] = Convert.ToDateTime(ConvertDateTimeFormat(value)).ToString(Constants.DateFormat);
             }
         }
         /// <summary>
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Global
                     #endregion
                     switch (responseData[Constants.RECO].ToLower())
                     {
-                        case Constants.string_SELL:
+                        case string c when c == Constants.string_SELL:
                             // SELL is valued as exit minus entry. Example: entry 100, exit 110,
                             // qty 5, multiplier 1 gives 50.
                             if (responseData[Constants.CALL_STATUS].ToLower() == Constants.StrClosed.ToLower())
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.Global
                                 // errors carry into the result.
                                 return (((decimal)CMP - inintPrice) * qty) * multiplier;
                             }
-                        case Constants.string_BUY:
+                        case string c when c == Constants.string_BUY:
                             if (responseData[Constants.CALL_STATUS].ToLower() == Constants.StrClosed.ToLower())
                             {
                                 // BUY is valued as entry minus exit. Example: entry 100, exit 110,
@@ -453,12 +453,12 @@ namespace Pelralix.TradeTiger.Global
                 cmp = value;
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, OperationManager.GenerateEventArg(Constants.STR_CMP));
+                    PropertyChanged(this, new PropertyChangedEventArgs(Constants.STR_CMP));
                 }
 
                 if (PropertyChanged != null)
                 {
-                    PropertyChanged(this, OperationManager.GenerateEventArg(Constants.Str_ProfitLoss));
+                    PropertyChanged(this, new PropertyChangedEventArgs(Constants.Str_ProfitLoss));
                 }
             }
         }
@@ -495,11 +495,11 @@ namespace Pelralix.TradeTiger.Global
                 int day = Convert.ToInt32(strDateTime.Trim().Substring(6, 2));
 
                 DateTime datetime = new DateTime(year, month, day);
-                updatedDateTime = datetime.ToString(ApplicationSettings.DisplayDateFormat);
+                updatedDateTime = datetime.ToString(Constants.DateFormat);
             }
             catch (Exception ex)
             {
-                QLogger.Instance.Fatal(LoggingConstants.LOG_EXCEPTION, "RsrchPerformanceResponse => ConvertDateTimeFormat()", ex);
+                QLogger.Instance.Fatal(LoggingConstants.LOG_EXCEPTION, "RsrchPerformanceResponse => ConvertDateTimeFormat()", ex.ToString());
             }
 
             return updatedDateTime;

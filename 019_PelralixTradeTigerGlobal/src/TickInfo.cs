@@ -455,31 +455,31 @@ namespace Pelralix.TradeTiger.Global
         public GraphDataItem GetGraphData()
         {
             var graphDataItem = new GraphDataItem();
-            graphDataItem.IsValid = false;
+            graphDataItem.IsParsed = false;
             try
             {
                 // The date is formatted with a fixed pattern and parsed as a number. This lets
                 // points be ordered and compared as plain doubles.
-                graphDataItem.LastTradeTime = LTDate.ToString(C.A(20328)).GetDouble();
+                graphDataItem.LastTradeTime = Constants.GetDouble(LTDate.ToString(C.A(20328)));
                 graphDataItem.TradingDate = LTDate.ToString(C.A(81129));
                 // LastTradedPrice is filled from the trading-date string with one fixed substring
                 // removed and then parsed, not from LTPrice. Its value depends on the date format
                 // used on the line before.
-                graphDataItem.LastTradedPrice = graphDataItem.TradingDate.Replace(C.A(7120), "").GetDouble();
+                graphDataItem.LastTradedPrice = Constants.GetDouble(graphDataItem.TradingDate.Replace(C.A(7120), ""));
                 // Seconds since midnight, for example 09:15:30 gives 33330. The cast to int cannot
                 // overflow within a single day.
-                graphDataItem.TimeSpan = (int) LTDate.TimeOfDay.TotalSeconds;
-                graphDataItem.HighPrice = LTPrice;
-                graphDataItem.LowPrice = LTPrice;
+                graphDataItem.TimeInSec = (int) LTDate.TimeOfDay.TotalSeconds;
+                graphDataItem.HPrice = LTPrice;
+                graphDataItem.LPrice = LTPrice;
                 graphDataItem.OpenPrice = LTPrice;
-                graphDataItem.ClosePrice = LTPrice;
-                graphDataItem.TotalTrdQty = LTQty;
-                graphDataItem.AveragePrice = AvgTrdPrice;
+                graphDataItem.CPrice = LTPrice;
+                graphDataItem.Quantity = LTQty;
+                graphDataItem.AvgPrice = AvgTrdPrice;
                 // Turnover is the price times the quantity of this tick only. For example, 250.5
                 // times 40 gives 10020. The float product is cast to decimal, so it keeps float
                 // precision.
-                graphDataItem.Turnover = (decimal) (graphDataItem.ClosePrice * graphDataItem.TotalTrdQty);
-                graphDataItem.IsValid = true;
+                graphDataItem.TrdValue = (decimal) (graphDataItem.CPrice * graphDataItem.Quantity);
+                graphDataItem.IsParsed = true;
             }
             catch (Exception ex)
             {
@@ -497,21 +497,21 @@ namespace Pelralix.TradeTiger.Global
         public GraphDataItem GetDailyGraphData()
         {
             var graphDataItem = new GraphDataItem();
-            graphDataItem.IsValid = false;
+            graphDataItem.IsParsed = false;
 
             try
             {
                 // The same numeric date key as the intraday point, so daily and intraday points
                 // sort the same way. TradingDate and TimeSpan are not set here.
-                graphDataItem.LastTradeTime = LTDate.ToString(C.A(20328)).GetDouble();
-                graphDataItem.HighPrice = High;
-                graphDataItem.LowPrice = Low;
+                graphDataItem.LastTradeTime = Constants.GetDouble(LTDate.ToString(C.A(20328)));
+                graphDataItem.HPrice = High;
+                graphDataItem.LPrice = Low;
                 graphDataItem.OpenPrice = Open;
-                graphDataItem.ClosePrice = LTPrice;
-                graphDataItem.TotalTrdQty = TotalTradedQty;
-                graphDataItem.AveragePrice = AvgTrdPrice;
-                graphDataItem.Turnover = TurnOver;
-                graphDataItem.IsValid = true;
+                graphDataItem.CPrice = LTPrice;
+                graphDataItem.Quantity = TotalTradedQty;
+                graphDataItem.AvgPrice = AvgTrdPrice;
+                graphDataItem.TrdValue = TurnOver;
+                graphDataItem.IsParsed = true;
             }
             catch (Exception ex)
             {
