@@ -16,5 +16,8 @@ namespace Pelralix.TradeTiger.Global
         public static SaveFileDialog InitSaveFileDialog() { return new SaveFileDialog(); }
 
         public static string UpperCaseValue(string value) { return value == null ? null : value.ToUpper(); }
+
+        /// <summary>The scrip's master record, which the raw-data criteria events carry for a clicked tick query row.</summary>
+        public static object GetDBrow(string scripCode, string exchange) { return MarketData.FetchScrip(exchange, scripCode); }
     }
 }

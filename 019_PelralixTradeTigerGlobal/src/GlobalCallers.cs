@@ -34,3 +34,27 @@ namespace Pelralix.TradeTiger.Global
         public static string ActiveUserName { get { return string.Concat(UserInfo.FirstName, " ", UserInfo.LastName); } }
     }
 }
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>The tick query's window and grid notices, handed on to the program's events as its other notices are.</summary>
+    public static partial class Utility
+    {
+        public static void UpdateWindowPos(object window) { GeneralEvents.Reference.A(window, "UpdateWindowPos"); }
+
+        public static void RaiseGridMouseDrag(int state) { GeneralEvents.Reference.A("RaiseGridMouseDrag", state); }
+    }
+}
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>The trouble-shoot tree's folders (054 UCTroubleShoot): the logged user's folder, a node's full path, and closing its window.</summary>
+    public partial class Constants
+    {
+        public static string ZipFolderPath() { return SpecificUserPath; }
+
+        public static string GetAbsouteFolderPath(FolderDetails folderDetails) { return folderDetails.FolderPath; }
+
+        public static void CloseWindow(object window) { ((System.Windows.Window)window).Close(); }
+    }
+}

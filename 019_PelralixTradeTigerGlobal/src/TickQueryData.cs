@@ -97,6 +97,8 @@ namespace Pelralix.TradeTiger.Global
         public float LTP { get { return LastTradedPrice; } set { LastTradedPrice = value; } }
         public float Change { get { return Difference; } set { Difference = value; } }
         public string DateTimeString { get { return LastTradedTime; } set { LastTradedTime = value; } }
+        /// <summary>The interval the tick query list and its export show for a row (0 until set).</summary>
+        public float TimeInterval { get; set; }
 
         /// <summary>
         /// Gets or sets exchange

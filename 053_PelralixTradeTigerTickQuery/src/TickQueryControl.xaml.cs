@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.TickQuery
         /// <param name="e">  arguments of the event that will be passed on to subscribers</param>
         private void grdTikerQuery_MouseMove(object sender, MouseEventArgs e)
         {
-            Tools.Utility.RaiseGridMouseDrag(0);
+            Utility.RaiseGridMouseDrag(0);
         }
 
         /// <summary>
@@ -901,7 +901,7 @@ namespace Pelralix.TradeTiger.TickQuery
                         else
                         {
                             TickQueryData recRow = (TickQueryData)lvwDetails.Items[lvwDetails.SelectedIndex];
-                            mnuOpenOptionchain.IsEnabled = CommonUtility.CheckIfOptionsChainExchange(recRow.ExchangeName, recRow.ScripCode);
+                            mnuOpenOptionchain.IsEnabled = OptionChainInfo.IsEnableOptionChainScripName(recRow.ExchangeName, recRow.ScripName);
                         }
                     }
                     else
