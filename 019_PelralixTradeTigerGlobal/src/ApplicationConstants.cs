@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.Global
         public const string AssetEquity = "Equity", AssetCommodity = "Commodity", AssetCurrency = "Currency", AssetUnknown = "Unknown";
     }
 
-    public static class GlobalMethods
+    public static partial class GlobalMethods
     {
         /// <summary>
         /// The name trimmed, with the separator the masters join names with taken out.

@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.Global
 
                 // A null clientList throws here and is only logged, leaving the previous items in
                 // place.
-                Logins = clientList.Select(x => x.LoginId).ToList();
+                Logins = clientList.Select(x => x.LoginID).ToList();
                 // Clearing ItemsSource first makes the combo box rebind even when the list object
                 // looks unchanged.
                 cmbPBCustID.ItemsSource = null;

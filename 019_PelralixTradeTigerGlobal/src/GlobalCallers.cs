@@ -58,3 +58,12 @@ namespace Pelralix.TradeTiger.Global
         public static void CloseWindow(object window) { ((System.Windows.Window)window).Close(); }
     }
 }
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>The user's last log-in (dd-MM-yyyy, then the time) that the survey counts months from; empty until set.</summary>
+    public static class PELRALIX
+    {
+        public static string LastLoginDate = string.Empty;
+    }
+}

@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.Global
                     // These two user types see the full scheme name, upper-cased. For them a null
                     // SchemeName throws and the whole call returns an empty string. Every other
                     // user gets the name passed through HideClientData with the mask text.
-                    if (SharedData.CurrentUserDetails.UserType == Constants.UserType.DNTExecutive || SharedData.CurrentUserDetails.UserType == Constants.UserType.PowerBroker)
+                    if (UserInfo.UserType == Constants.UserType.DNTExecutive || UserInfo.UserType == Constants.UserType.PowerBroker)
                     {
                         ret.Append("Scheme Name: " + SchemeName.ToUpper() + ",");
                     }
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Global
 
                     // The same masking rule applies to failed orders, so a rejection does not
                     // reveal the scheme name to other user types.
-                    if (SharedData.CurrentUserDetails.UserType == Constants.UserType.DNTExecutive || SharedData.CurrentUserDetails.UserType == Constants.UserType.PowerBroker)
+                    if (UserInfo.UserType == Constants.UserType.DNTExecutive || UserInfo.UserType == Constants.UserType.PowerBroker)
                     {
                         ret.Append("Scheme Name: " + SchemeName.ToUpper() + ",");
                     }
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.Global
                     ret.Append("Fund Name: " + FundName + ", ");
 
                     // The same masking rule as the other two layouts.
-                    if (SharedData.CurrentUserDetails.UserType == Constants.UserType.DNTExecutive || SharedData.CurrentUserDetails.UserType == Constants.UserType.PowerBroker)
+                    if (UserInfo.UserType == Constants.UserType.DNTExecutive || UserInfo.UserType == Constants.UserType.PowerBroker)
                     {
                         ret.Append("Scheme Name: " + SchemeName.ToUpper() + ",");
                     }

@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger.Global
         public short Months;
         public NpsSurveyCustInfo()
         {
-            CustID = Pelralix.TradeTiger.PC.GlobalConstants.TradeTigerExe.UserInfo.GetUserName();
+            CustID = UserInfo.CustomerID;
             Channel = 1001;
             // With no last-login date the month count is 0. Otherwise only the date part before
             // the first space is parsed as dd-MM-yyyy, and any other format throws.
@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.Global
             else
             {
                 DateTime dt = DateTime.ParseExact(PELRALIX.LastLoginDate.Split(' ')[0],
-                    "dd-MM-yyyy", Pelralix.TradeTiger.PC.GlobalConstants.TradeTigerExe.UserInfo.UserCulture);
+                    "dd-MM-yyyy", Utility.CultureInfo);
                 // Months are counted as 30-day blocks of whole days, truncated. Example: 95 days
                 // gives 3.
                 Months = Convert.ToInt16((DateTime.Now - dt).Days / 30);
@@ -60,12 +60,12 @@ namespace Pelralix.TradeTiger.Global
             {
                 #region param
                 SurveyId = 33153;
-                InviteeId = Pelralix.TradeTiger.PC.GlobalConstants.TradeTigerExe.UserInfo.GetUserName();
+                InviteeId = UserInfo.CustomerID;
                 InviteeLanguage = "EN";
                 // Only the date part of DOB before the first space is parsed, and it must be
                 // dd-MM-yyyy.
                 DateTime dt = DateTime.ParseExact(dftInfo.DOB.Split(' ')[0],
-                    "dd-MM-yyyy", Pelralix.TradeTiger.PC.GlobalConstants.TradeTigerExe.UserInfo.UserCulture);
+                    "dd-MM-yyyy", Utility.CultureInfo);
                 InviteeSegments = new NPSSegment[5];
                 #region age
                 NPSSegment segAge = new NPSSegment();
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.Global
                 else
                 {
                     DateTime dtt = DateTime.ParseExact(PELRALIX.LastLoginDate.Split(' ')[0],
-                        "dd-MM-yyyy", Pelralix.TradeTiger.PC.GlobalConstants.TradeTigerExe.UserInfo.UserCulture);
+                        "dd-MM-yyyy", Utility.CultureInfo);
                     segTradingExp.SegmentId = GetTradingExp(dtt);
                 }
                 InviteeSegments[3] = segTradingExp;

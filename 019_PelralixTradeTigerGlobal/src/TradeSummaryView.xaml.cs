@@ -9,6 +9,7 @@ namespace Pelralix.TradeTiger.Global
   using System.Text;
   using System.Windows;
   using System.Windows.Markup;
+  using Global = Pelralix.TradeTiger.Global.Utility;
 
   public class AdminReportRequest
   {
