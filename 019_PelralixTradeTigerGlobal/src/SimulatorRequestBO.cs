@@ -107,6 +107,23 @@ namespace Pelralix.TradeTiger.Global
             }
         }
 
+        /// <summary>
+        /// The cash-balance fields the simulator's welcome screen sends (054 WelcomeScreen); each key holds its
+        /// own name and joins the pairs once set.
+        /// </summary>
+        public string CCB { get { return Field("CCB"); } set { order["CCB"] = value; } }
+        public string CCBDate { get { return Field("CCBDate"); } set { order["CCBDate"] = value; } }
+        public string CCBTime { get { return Field("CCBTime"); } set { order["CCBTime"] = value; } }
+        public string CCBStatus { get { return Field("CCBStatus"); } set { order["CCBStatus"] = value; } }
+        public string DPSR { get { return Field("DPSR"); } set { order["DPSR"] = value; } }
+        public string Message { get { return Field("Message"); } set { order["Message"] = value; } }
+
+        private string Field(string key)
+        {
+            string value;
+            return order.TryGetValue(key, out value) ? value : string.Empty;
+        }
+
         public override string ToString()
         {
             System.Text.StringBuilder retString = new System.Text.StringBuilder();

@@ -59,6 +59,22 @@ namespace Pelralix.TradeTiger.Global
             set { dic[TradeToolKeys.iK] = value; }
         }
 
+        /// <summary>
+        /// The basket and the user the simulator's welcome screen sends (054 WelcomeScreen); each key holds its
+        /// own name and joins the pairs once set.
+        /// </summary>
+        public string Basket
+        {
+            get { return dic.ContainsKey("Basket") ? dic["Basket"] : string.Empty; }
+            set { dic["Basket"] = value; }
+        }
+
+        public string DPSR
+        {
+            get { return dic.ContainsKey("DPSR") ? dic["DPSR"] : string.Empty; }
+            set { dic["DPSR"] = value; }
+        }
+
         #endregion
 
         #region public methods

@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Tools
                         cl.Header = T;
                         cl.Basket = strBasket;
                         // User types not listed here leave DPSR unset.
-                        switch (Constants.UserType)
+                        switch (UserInfo.UserId)
                         {
                             case Constants.User.TradeTiger:
                                 cl.DPSR = Constants.TTID;
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.Tools
                                 break;
                         }
 
-                        cl.ClientID = Constants.DefaultDPSRID;
+                        cl.DPClientID = Constants.DefaultDPSRID;
                         if (this.OnCCBRequest != null)
                         {
                             this.OnCCBRequest(Constants.TradeRequestTranCode.SimulatorUpdateDPSR, cl.ToString());
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.Tools
         {
             try
             {
-                switch (Constants.UserType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.TradeTiger:
                         return Constants.TTID;
