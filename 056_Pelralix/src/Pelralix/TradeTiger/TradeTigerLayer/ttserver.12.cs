@@ -26,10 +26,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // Management passes only for its own user ID. Admin passes if any SubBrkClients entry lists
                 // userId, or if a client in UserInfo.ClientList has userId as its RMCode.
-                if ((TradeTiger.GetSuperadminOrAdmin() == Constants.UserType.Management &&
-                     userId.Equals(TradeTiger.GetLoggedInUserID()))
+                if ((UserInfo.UserType == Constants.UserType.Management &&
+                     userId.Equals(UserInfo.LoginID))
                     ||
-                    (TradeTiger.GetSuperadminOrAdmin() == Constants.UserType.Admin &&
+                    (UserInfo.UserType == Constants.UserType.Admin &&
                      (SubBrkClients.Where((pair) => (pair.Value != null && pair.Value.Contains(userId))).Count() > 0
                       || UserInfo.ClientList.FirstOrDefault((a) => a.RMCode.Equals(userId)) != null)))
                 {
@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // is on the viewed values.
             if (loginId == null || (loginId != null && loginId.Trim().Length > 0 &&
                 (TT.XIFC.Wrapper_sndata_ViewValue(loginId) ==
-                 TT.XIFC.Wrapper_sndata_ViewValue(Login.LoginNSEID))))
+                 TT.XIFC.Wrapper_sndata_ViewValue(UserInfo.LoginID))))
 
             {
                 return true;
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     // The indexer throws when the current login has no entry in SubBrkClients; the catch
                     // below logs that case.
-                    foreach (string clientId in SubBrkClients[TT.XIFC.Wrapper_sndata_ViewValue(Login.LoginNSEID)])
+                    foreach (string clientId in SubBrkClients[TT.XIFC.Wrapper_sndata_ViewValue(UserInfo.LoginID)])
                     {
                         logText.Append(clientId);
                         logText.Append(";");

@@ -1,0 +1,11 @@
+namespace TT
+{
+    /// <summary>
+    /// The view of a login identifier that the API layer compares (ttserver.12's navigation check): the
+    /// identifiers here are plain text, so the view of one is the identifier itself.
+    /// </summary>
+    internal static class XIFC
+    {
+        internal static string Wrapper_sndata_ViewValue(string value) { return value; }
+    }
+}
