@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     SearchWord _ExchWord = _SmartSearchWindow.lstSearchWords.FirstOrDefault(pre => pre.SearchType == SSConstants.KeyWordType.Exchange);
                     if (_ExchWord != null)
-                        this.m_Params.Add(SSConstants.SS_Params.Exchange, Convert.ToString(SSKeywordMap.Exchanges[_ExchWord.Text.ToString()]).ToUpper());
+                        this.m_Params.Add(SSConstants.SS_Params.Exchange, Convert.ToString(Pelralix.TradeTiger.SmartSearch.SearchData.dicExchanges[_ExchWord.Text.ToString()]).ToUpper());
                 }
 
                 // Reached only if the exchange lookup did not throw. Only the first scrip is used.

@@ -32,12 +32,10 @@ namespace Pelralix.TradeTiger.Tools
 
         private List<SearchWord> lstInputWords = new List<SearchWord>();
 
-        public List<SearchWord> lstSearchWords = new List<SearchWord>();
 
 
         private List<SearchKeyWord> lstSearchKeyWords = new List<SearchKeyWord>();
 
-        public Dictionary<SSConstants.SS_Modules, object> ModuleList = new Dictionary<SSConstants.SS_Modules, object>();
 
         public Action<object, ActionCommand> OnSmartSearchAction;
 
