@@ -21,12 +21,12 @@ namespace Pelralix.TradeTiger.Tools
                 this._params.Add(SSConstants.SS_Params.PredefinedMarketWatchName, word.Text.ToString());
             }
             // Only the first Exchange keyword is used; any later ones are ignored.
-            SearchWord exchangeWord = SearchWords.FirstOrDefault<SearchWord>(e => e.SearchWordMappedType == SSConstants.KeyWordType.Exchange);
+            SearchWord exchangeWord = SearchWords.FirstOrDefault<SearchWord>(e => e.SearchType == SSConstants.KeyWordType.Exchange);
             if ((exchangeWord != null) && !this._params.ContainsKey(SSConstants.SS_Params.Exchange))
             {
                 // Enum.Parse is case-sensitive and throws ArgumentException when the text isn't an
                 // EXCHANGE name or number; nothing here catches it.
-                this._params.Add(SSConstants.SS_Params.Exchange, Enum.Parse(typeof(GlobalClass.EXCHANGE), exchangeWord.Value.ToString()));
+                this._params.Add(SSConstants.SS_Params.Exchange, Enum.Parse(typeof(Exchange), exchangeWord.Text.ToString()));
             }
             return this;
         }
