@@ -222,6 +222,9 @@ namespace Pelralix.TradeTiger.Global
     public static class GenericUtilities
     {
         public static void WriteError(params object[] args) { GeneralEvents.Reference.Error(args); }
+
+        /// <summary>Deletes the file (the disclaimer store's plain copies and old archives).</summary>
+        public static void RemoveFile(string path) { System.IO.File.Delete(path); }
     }
 
     public static class GenUtil
