@@ -26,6 +26,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
         }
         private String leftOperandValue;
         public Study LeftOperand { get; set; }
+        public string DisplayName { get; set; }
+        public string Value { get; set; }
+        public object CdnExp { get; set; }
         public String LeftOperandValue
         {
             get

@@ -50,6 +50,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
         }
         public ObservableCollection<ConditionCollection> ConditionList { get; set; }
+        public string Exchange { get; set; }
     }
 
     [Serializable]
@@ -113,6 +114,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
         }
 
         public string ScripCode { get; set; }
+        public string Exchange { get; set; }
+        public bool Merge { get; set; }
         private bool isAllCriteria;
         public bool IsAllCriteria
         {

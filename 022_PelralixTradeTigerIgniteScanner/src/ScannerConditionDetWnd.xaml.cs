@@ -27,7 +27,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
     public partial class ScannerConditionDetWnd : UserControl
     {
 
-        public static IGNITEMain igMain = null;
         public bool IsMentor = false;
         public static Study leftOperations = new Study();
         public static string SelectedIOperator = string.Empty;
