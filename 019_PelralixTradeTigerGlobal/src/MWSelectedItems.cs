@@ -38,6 +38,8 @@ namespace Pelralix.TradeTiger.Global
         public string MarketWatchName { get; set; }
         public string ExchangeSegment { get; set; }
         public string InstrumentType { get; set; }
+        public string StrikePrice { get; set; }
+        public string OptionType { get; set; }
         public string InstrumentIdentifier { get; set; }
         public string Series { get; set; }
         public string Description { get; set; }

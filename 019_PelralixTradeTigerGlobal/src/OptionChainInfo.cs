@@ -26,6 +26,7 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>The tick size and option type of the scrip the option chain opens for.</summary>
         public string TickSize { get; set; }
         public string OptionType { get; set; }
+        public string StrikePrice { get; set; }
         public float TradePrice { get; set; }
 
         public static bool IsEnableOptionChain(string exchange, string scripCode)

@@ -8,6 +8,9 @@ namespace Pelralix.TradeTiger.Global
     public partial class Segregation
     {
         public static bool IsAdvanceOrder_MCXEnabled = false;
+        public static bool IsAdvanceOrder_BSEEnabled = false;
+        public static bool IsAdvanceOrder_NCDEXEnabled = false;
+        public static bool IsAdvanceOrder_CurrencyEnabled = false;
         public static bool IsBBTEnabled = false;
         public static bool IsBracketOrderEnabled = false;
         public static bool IsBracketOrder_BSEFO_ClientEnabled = false;

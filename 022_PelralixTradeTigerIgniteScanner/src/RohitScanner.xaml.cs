@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 this.InitializeComponent();
                 this.vmRohitScanner = new RohitScannerVM();
-                this.grdDetail.ItemsSource = this.vmRohitScanner.lstRohitData;
+                this.grdDetail.ItemsSource = this.vmRohitScanner.RSCallWatch;
                 Constants.IsRohitScannerCallWatchOpen = true;
 
                 // RohitScanner ContextMenu Events.
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 // The static notifier event calls back when fresh data needs re-subscription; it
                 // is not unhooked in WindowClosed.
-                DataNotifier.OnSendSubscription += new RohitScannerBusinessObjects.OnSendSubscriptionArgs(this.GetIgniteData);
+                RohitScannerBusinessObjects.OnSendSubscriptionCompleted += new RohitScannerBusinessObjects.OnSendSubscriptionArgs(this.GetIgniteData);
                 this.DataContext = this.vmRohitScanner;
                 this.showLastUpdateTime.Text = Constants.ExchangeTime.ToString();
                 this.cmbIndex.SelectedIndex = 0;
@@ -144,14 +144,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 // The initial request always uses signal id 1 and the fixed ignite data sources,
                 // whatever the combo boxes show.
-                Utility.DeserializeRohitScanResponse(RohitScannerMain.Reference, this.GetExpression(1),
+                RohitScannerBusinessObjects.Reference.RohitScanner_OnScanRegisterRequest(this.GetExpression(1),
                     TTConstants.RohitScannerXMl, TTConstants.IgniteDataXml, TTConstants.RohitScannerCallsXml,
                     TTConstants.RohitScannerDetailsXml, Constants.ScanUserType.RohitScanner);
 
                 // Both sources of the ready signal invoke the same handler, so whichever arrives
                 // first unlocks the controls.
-                RohitScannerVM.OnShowBtnEnab += new RohitScannerVM.OnRSShowBtnEnabledHandler(this.btnShowEnabledChanged);
-                DataNotifier.OnShowBtnEnabledEventHandler += new RohitScannerBusinessObjects.OnShowBtnEnabledHandler(this.btnShowEnabledChanged);
+                RohitScannerVM.OnShowBtnEnable += new RohitScannerVM.OnRSShowBtnEnabledHandler(this.btnShowEnabledChanged);
+                RohitScannerBusinessObjects.OnShowBtnEnable += new RohitScannerBusinessObjects.OnShowBtnEnabledHandler(this.btnShowEnabledChanged);
                 // Selection controls start disabled and are re-enabled only by the data-ready
                 // callbacks or by UserControl_Loaded.
                 this.btnShowEnabledChanged(false);
@@ -210,30 +210,30 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 this.logoExpand = true;
                 if (this.cmbSignal.Items.Count == 0)
                 {
-                    this.cmbSignal.ItemsSource = this.vmRohitScanner.Signals;
+                    this.cmbSignal.ItemsSource = this.vmRohitScanner.SignalType;
                 }
-                foreach (Signal item in this.vmRohitScanner.Signals)
+                foreach (Signal item in this.vmRohitScanner.SignalType)
                 {
                     if (item.Id == rsObj.signal.Id)
                     {
-                        this.vmRohitScanner.SelectedSignal = item;
+                        this.vmRohitScanner.SelectedSignalType = item;
                     }
                 }
 
                 if (this.cmbIndicator.Items.Count == 0)
                 {
-                    this.cmbIndicator.ItemsSource = this.vmRohitScanner.Indicators;
+                    this.cmbIndicator.ItemsSource = this.vmRohitScanner.IndicatorType;
                 }
-                foreach (Indicator item in this.vmRohitScanner.Indicators)
+                foreach (Indicator item in this.vmRohitScanner.IndicatorType)
                 {
                     if (item.Id == rsObj.indicator.Id)
                     {
-                        this.vmRohitScanner.SelectedIndicator = item;
+                        this.vmRohitScanner.SelectedIndicatorType = item;
                     }
                 }
 
                 this.vmRohitScanner.isReconnect = true;
-                foreach (XCashIndexMaster a in this.vmRohitScanner.ListOfIndices)
+                foreach (XCashIndexMaster a in this.vmRohitScanner.IndexList)
                 {
                     foreach (XCashIndexMaster b in a.StocksList)
                     {
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     }
                 }
                 this.selectedExpression = this.GetExpressionForCommonHeaders();
-                string stockType = Utility.GetStockType((XCashIndexMaster)this.cmbIndex.SelectedItem);
+                string stockType = ((XCashIndexMaster)this.cmbIndex.SelectedItem).ExchListIndexCode;
                 this.btnShow_Click(null, null);
             }
             catch (Exception ex)
@@ -267,10 +267,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
             try
             {
                 /*CLear Previous Column List Value*/
-                this.vmRohitScanner.lstRohitData.Clear();
+                this.vmRohitScanner.RSCallWatch.Clear();
                 // Both the grid rows and the shared call details are cleared before the new
                 // request, so results from the previous selection never mix with the new ones.
-                RohitScannerMain.Reference.LstRSCallDetails.Clear();
+                RohitScannerBusinessObjects.Reference.LstRSCallDetails.Clear();
 
                 /***********************************/
                 object result = System.Windows.Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate
@@ -281,11 +281,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         // The request goes out when any of the indicator, signal or index name is
                         // set, not only when all are set; the controls are then disabled until
                         // data arrives.
-                        if (this.vmRohitScanner.SelectedIndicator.Id > 0 || this.vmRohitScanner.SelectedSignal.Id > 0 || indexName != null)
+                        if (this.vmRohitScanner.SelectedIndicatorType.Id > 0 || this.vmRohitScanner.SelectedSignalType.Id > 0 || indexName != null)
                         {
                             this.selectedExpression = this.GetExpressionForCommonHeaders();
-                            string stockType = Utility.GetStockType((XCashIndexMaster)this.cmbIndex.SelectedItem);
-                            Utility.DeserializeRohitScanResponse(RohitScannerMain.Reference, this.GetExpression(this.vmRohitScanner.SelectedSignal.Id),
+                            string stockType = ((XCashIndexMaster)this.cmbIndex.SelectedItem).ExchListIndexCode;
+                            RohitScannerBusinessObjects.Reference.RohitScanner_OnScanRegisterRequest(this.GetExpression(this.vmRohitScanner.SelectedSignalType.Id),
                                 TTConstants.RohitScannerXMl, stockType, this.selectedExpression,
                                 TTConstants.RohitScannerDetailsXml, Constants.ScanUserType.RohitScanner);
                         }
@@ -301,13 +301,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     this.pbStatus.Visibility = Visibility.Visible;
                 }
                 this.showLastUpdateTime.Text = Constants.ExchangeTime.ToString();
-                UAT.UATRohitScannerDetail uat = new UAT.UATRohitScannerDetail();
+                Global.UAT.UATRohitScannerDetail uat = new Global.UAT.UATRohitScannerDetail();
                 uat.LayoutName = "";
                 uat.ReportType = TTModules.RohitScanner;
-                uat.Signal = this.cmbSignal.SelectedValue;
-                uat.Indicator = this.cmbIndicator.SelectedValue;
-                uat.StockList = this.cmbIndex.SelectedValue;
-                UAT.SaveEachFeatureDetail(uat);
+                uat.Signal = Convert.ToString(this.cmbSignal.SelectedValue);
+                uat.Indicator = Convert.ToString(this.cmbIndicator.SelectedValue);
+                uat.StockList = Convert.ToString(this.cmbIndex.SelectedValue);
+                Global.UAT.UATLogger.Log(uat);
             }
             catch (Exception ex)
             {
@@ -327,15 +327,15 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 StringBuilder sb = new StringBuilder();
                 // Unknown or unset indicators fall back to the LTP versus previous-LTP expression,
                 // in the same way as GetExpressionForCommonHeaders.
-                switch (this.vmRohitScanner.SelectedIndicator.Id)
+                switch (this.vmRohitScanner.SelectedIndicatorType.Id)
                 {
-                    case (int)Constants.Indicator.RS_MNF:
+                    case (int)TTConstants.Indicator.RS_MNF:
                         sb.Append(TTConstants.LTP_PREV_LTP);
                         break;
-                    case (int)Constants.Indicator.RS_Volume:
+                    case (int)TTConstants.Indicator.RS_Volume:
                         sb.Append(TTConstants.VOLUME_RATIO_AVG_VOL);
                         break;
-                    case (int)Constants.Indicator.RS_Yest_Vol:
+                    case (int)TTConstants.Indicator.RS_Yest_Vol:
                         sb.Append(TTConstants.VOLUME_RATIO_YEST_VOLUME);
                         break;
                     default:
@@ -372,15 +372,15 @@ namespace Pelralix.TradeTiger.IgniteScanner
             try
             {
                 string exp = string.Empty;
-                switch (this.vmRohitScanner.SelectedIndicator.Id)
+                switch (this.vmRohitScanner.SelectedIndicatorType.Id)
                 {
-                    case (int)Constants.Indicator.RS_MNF:
+                    case (int)TTConstants.Indicator.RS_MNF:
                         exp = TTConstants.LTP_PREV_LTP;
                         break;
-                    case (int)Constants.Indicator.RS_Volume:
+                    case (int)TTConstants.Indicator.RS_Volume:
                         exp = TTConstants.VOLUME_RATIO_AVG_VOL;
                         break;
-                    case (int)Constants.Indicator.RS_Yest_Vol:
+                    case (int)TTConstants.Indicator.RS_Yest_Vol:
                         exp = TTConstants.VOLUME_RATIO_YEST_VOLUME;
                         break;
                     default:
@@ -403,13 +403,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 this.vmRohitScanner.isReconnect = true;
                 //to shift as first scrip in treeview
-                this.tvConditions.ItemsSource = this.vmRohitScanner.ListOfIndices;
+                this.tvConditions.ItemsSource = this.vmRohitScanner.IndexList;
                 // The default index is applied only when no layout has been restored. The break
                 // exits only the innermost loop, so the outer loops keep scanning.
                 if (!this.logoExpand)
                 {
                     //bydefault nifty future selection
-                    foreach (var outerMarket in this.vmRohitScanner.ListOfIndices)
+                    foreach (var outerMarket in this.vmRohitScanner.IndexList)
                     {
                         foreach (var innerMarket in outerMarket.StocksList)
                         {
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // the scrip code string.
                                     int off = (int)rdata.InstrumentCode;
                                     mktItem.ScripCode = off.ToString();
-                                    mktItem.ExchName = rdata.ExchName;
+                                    mktItem.Exchange = rdata.ExchName;
 
                                     this.lstPreviousSubs.Add(mktItem);
                                 }
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     mktItem.ScripName = rdata.ScripName;
                                     int off = (int)rdata.InstrumentCode;
                                     mktItem.ScripCode = off.ToString();
-                                    mktItem.ExchName = rdata.ExchName;
+                                    mktItem.Exchange = rdata.ExchName;
                                     this.lstPreviousSubs.Add(mktItem);
                                 }
                             }
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     mktItem.ScripName = rdata.ScripName;
                                     int off = (int)rdata.InstrumentCode;
                                     mktItem.ScripCode = off.ToString();
-                                    mktItem.ExchName = rdata.ExchName;
+                                    mktItem.Exchange = rdata.ExchName;
 
                                     rslt.Add(mktItem);
                                 }
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     mktItem.ScripName = rdata.ScripName;
                                     int off = (int)rdata.InstrumentCode;
                                     mktItem.ScripCode = off.ToString();
-                                    mktItem.ExchName = rdata.ExchName;
+                                    mktItem.Exchange = rdata.ExchName;
                                     rslt.Add(mktItem);
                                 }
                             }
@@ -580,7 +580,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         try
                         {
-                            ItemCompare obj = new ItemCompare();
+                            TradeHunter.ItemCompare obj = new TradeHunter.ItemCompare();
                             // allexist means every previously subscribed item is present in the
                             // new visible set under ItemCompare. Different counts then force it to
                             // false, so it is true only when the two sets match in size as well.
@@ -664,14 +664,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
             // The current subscription list is saved as the existing set before the list is
             // rebuilt from the visible rows. The owner then gets both lists when
             // OnButtonClickEventHandler(true) is raised.
-            RohitScannerMain.Reference.DashBoardSubscribeExisting.Clear();
-            if (RohitScannerMain.Reference.LstSubscribe != null)
+            RohitScannerBusinessObjects.Reference.DashBoardSubscribeExisting.Clear();
+            if (RohitScannerBusinessObjects.Reference.LstSubscribe != null)
             {
-                RohitScannerMain.Reference.DashBoardSubscribeExisting.AddRange(RohitScannerMain.Reference.LstSubscribe);
+                RohitScannerBusinessObjects.Reference.DashBoardSubscribeExisting.AddRange(RohitScannerBusinessObjects.Reference.LstSubscribe);
             }
 
-            RohitScannerMain.Reference.LstSubscribe = this.SubUnSubRows(true);
-            RohitScannerMain.Reference.OnButtonClickEventHandler(true);
+            RohitScannerBusinessObjects.Reference.LstSubscribe = this.SubUnSubRows(true);
+            RohitScannerBusinessObjects.Reference.ProcessSubUnsubscription(true);
         }
 
         #region Note Hyperlink
@@ -686,7 +686,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     WebLinks.LinkToRohitIndicator, TTConstants.NEWLINE
                 }));
                 CustomMessageBox.CustomMessageBox messageBox = new CustomMessageBox.CustomMessageBox(TTConstants.RohitScannerDefinition,
-                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, msg);
+                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, msg);
             }
             catch (Exception ex)
             {
@@ -700,7 +700,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                RohitScannerMain.Reference.OnButtonClickEventHandler(false);
+                RohitScannerBusinessObjects.Reference.ProcessSubUnsubscription(false);
                 this.Loaded -= new RoutedEventHandler(this.UserControl_Loaded);
             }
             catch (Exception ex)
@@ -891,7 +891,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                Utility.CheckBtPositionToken(this.pDetails, ProductType.BtPosition);
+                this.pDetails.PType = ProductType.BtPosition;
                 this.PlaceOrder(this.pDetails, BuySellType.SELL, Constants.IgOrderType.SellTSLBtSpread, false);
             }
             catch (Exception ex)
@@ -905,7 +905,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                Utility.CheckBtPositionToken(this.pDetails, ProductType.BtPosition);
+                this.pDetails.PType = ProductType.BtPosition;
                 this.PlaceOrder(this.pDetails, BuySellType.BUY, Constants.IgOrderType.BuyTSLBtSpread, false);
             }
             catch (Exception ex)
@@ -919,7 +919,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                Utility.CheckBtPositionToken(this.pDetails, ProductType.BtPosition);
+                this.pDetails.PType = ProductType.BtPosition;
                 this.PlaceOrder(this.pDetails, BuySellType.BUY, Constants.IgOrderType.BuyBtSpread, false);
             }
             catch (Exception ex)
@@ -933,7 +933,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                Utility.CheckBtPositionToken(this.pDetails, ProductType.BtPosition);
+                this.pDetails.PType = ProductType.BtPosition;
                 this.PlaceOrder(this.pDetails, BuySellType.SELL, Constants.IgOrderType.SellBtSpread, false);
             }
             catch (Exception ex)
@@ -1076,22 +1076,22 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         this.colorChange = grd.GetFocusedRow() as RohitScanDataModel;
                         MarketWatchItem scr = new MarketWatchItem();
                         scr.ScripName = this.colorChange.ScripName;
-                        scr.ExchName = this.colorChange.ExchName;
+                        scr.Exchange = this.colorChange.ExchName;
                         int off = (int)this.colorChange.InstrumentCode;
                         scr.ScripCode = off.ToString();
                         this.opinfo = new OptionChainInfo();
-                        this.opinfo.InstType = scr.InstType;
+                        this.opinfo.Instrument = scr.InstrumentType;
                         this.opinfo.ScripName = scr.ScripName;
                         // InstType is never set on the item built just above, so the strike and
                         // option fields are copied from its default values.
-                        if (this.opinfo.InstType.Contains("FUTIDX"))
+                        if (this.opinfo.Instrument.Contains("FUTIDX"))
                         {
                             this.opinfo.StrikePrice = scr.StrikePrice;
                         }
-                        else if (this.opinfo.InstType.Contains("OPTIDX"))
+                        else if (this.opinfo.Instrument.Contains("OPTIDX"))
                         {
                             this.opinfo.StrikePrice = scr.StrikePrice;
-                            object optionType = Utility.GetOptionType(scr.OptionType);
+                            object optionType = scr.OptionType;
                             this.opinfo.OptionType = optionType == null ? string.Empty : optionType.ToString();
                         }
                     }
@@ -1127,7 +1127,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                             if (this.OnMarketDepthOpen != null)
                             {
-                                this.OnMarketDepthOpen(new MarketWatchItem { ScripName = scripCode, ExchName = exchange, ScripCode = strScripCode });
+                                this.OnMarketDepthOpen(new MarketWatchItem { ScripName = scripCode, Exchange = exchange, ScripCode = strScripCode });
                             }
                         }
                     }
@@ -1160,7 +1160,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             string scripCode = this.colorChange.InstrumentCode.ToString();
                             if (this.OnViewGraph != null)
                             {
-                                this.OnViewGraph(new MarketWatchItem { ScripName = scripName, ExchName = exchName, ScripCode = scripCode });
+                                this.OnViewGraph(new MarketWatchItem { ScripName = scripName, Exchange = exchName, ScripCode = scripCode });
                             }
                         }
                     }
@@ -1193,7 +1193,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             var scripCode = this.colorChange.InstrumentCode.ToString();
                             if (this.OnAddAlert != null)
                             {
-                                this.OnAddAlert(new MarketWatchItem { ScripName = scripName, ExchName = exchName, ScripCode = scripCode });
+                                this.OnAddAlert(new MarketWatchItem { ScripName = scripName, Exchange = exchName, ScripCode = scripCode });
                             }
                         }
                     }
@@ -1227,7 +1227,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         this.ListForHeatMAp.Add(
                                 new MarketWatchItem()
                                 {
-                                    ExchName = rdata.ExchName,
+                                    Exchange = rdata.ExchName,
                                     ScripName = rdata.ScripName,
                                     ScripCode = rdata.InstrumentCode.ToString()
                                 });
@@ -1279,7 +1279,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             this.ListForHeatMAp.Add(
                                   new MarketWatchItem()
                                   {
-                                      ExchName = rdata.ExchName,
+                                      Exchange = rdata.ExchName,
                                       ScripName = rdata.ScripName,
                                       ScripCode = string.Concat(rdata.ScripName, rdata.ExchName)
                                   });
@@ -1313,7 +1313,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         var scripCode = this.colorChange.InstrumentCode.ToString();
                         if (this.OnSetAsTopBarReq != null)
                         {
-                            this.OnSetAsTopBarReq(new MarketWatchItem { ScripName = scripName, ExchName = exchName, ScripCode = scripCode });
+                            this.OnSetAsTopBarReq(new MarketWatchItem { ScripName = scripName, Exchange = exchName, ScripCode = scripCode });
                         }
                     }
                 }
@@ -1366,7 +1366,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         excelOpt.SheetName = TTConstants.RohitScannerXlsExportOptionsSheetName;
 
                         this.gvDetail.ExportToXls(saveFileInfo.FileName.ToString(), excelOpt);
-                        var msg = CustomMessageBox.CustomMessageBox.Show(TTConstants.ExportMenuItemHeaderSaveTofileMsg, Utility.AlertCaption(),
+                        var msg = CustomMessageBox.CustomMessageBox.Show(TTConstants.ExportMenuItemHeaderSaveTofileMsg, Constants.ApplicationTitle,
                                             CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                             CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
                                             CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -1395,8 +1395,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 // The product code overwrites the scrip name set when the context menu opened
                 // before the order request is raised.
-                pDetails.PriceScripName = TTConstants.RohitScannerProductCode;
-                Utility.OrderLockMessage(pDetails, buySellType, ordTradeTyp, isSam);
+                pDetails.ScripName = TTConstants.RohitScannerProductCode;
+                OrderServices.OrderTypeRights.PlaceOrder(pDetails, buySellType, ordTradeTyp, isSam);
             }
             catch (Exception ex)
             {
@@ -1437,12 +1437,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // it as is.
                 if (this.gvDetail.FocusedRowHandle >= 0)
                 {
-                    this.pDetails.ExchName = this.grdDetail.GetFocusedRowCellValue(this.colExch).ToString();
-                    this.pDetails.Scripcode = Convert.ToString(this.grdDetail.GetFocusedRowCellValue(this.colScripCode).ToString());
-                    this.pDetails.PriceScripName = this.grdDetail.GetFocusedRowCellValue(this.colScrip).ToString();
+                    this.pDetails.Exchange = this.grdDetail.GetFocusedRowCellValue(this.colExch).ToString();
+                    this.pDetails.ScripCode = Convert.ToString(this.grdDetail.GetFocusedRowCellValue(this.colScripCode).ToString());
+                    this.pDetails.ScripName = this.grdDetail.GetFocusedRowCellValue(this.colScrip).ToString();
                 }
 
-                this.CMSubDisableRownColum(this.pDetails.ExchName, this.pDetails.PriceScripName);
+                this.CMSubDisableRownColum(this.pDetails.Exchange, this.pDetails.ScripName);
             }
             catch (Exception ex)
             {
@@ -1467,7 +1467,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     case TTConstants.NSEFO:
                         switch (UserInfo.UserType)
                         {
-                            case Constants.User.Dealer:
+                            case Constants.UserType.Dealer:
                                 if (Segregation.IsBracketOrderEnabled && Segregation.IsBracketOrder_NSEFO_DealerEnabled)
                                 {
                                     this.SetBracketOrderVisibility(Visibility.Visible);
@@ -1477,7 +1477,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     this.SetBracketOrderVisibility(Visibility.Collapsed);
                                 }
                                 break;
-                            case Constants.User.Client:
+                            case Constants.UserType.Client:
                                 if (Segregation.IsBracketOrderEnabled && Segregation.IsBracketOrder_NSEFO_ClientEnabled)
                                 {
                                     this.SetBracketOrderVisibility(Visibility.Visible);
@@ -1487,7 +1487,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     this.SetBracketOrderVisibility(Visibility.Collapsed);
                                 }
                                 break;
-                            case Constants.User.SubBroker:
+                            case Constants.UserType.SubBroker:
                                 if (Segregation.IsBracketOrderEnabled && Segregation.IsBracketOrder_NSEFO_SubBrokerEnabled)
                                 {
                                     this.SetBracketOrderVisibility(Visibility.Visible);
@@ -1503,7 +1503,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     case TTConstants.BSEFO:
                         switch (UserInfo.UserType)
                         {
-                            case Constants.User.Dealer:
+                            case Constants.UserType.Dealer:
                                 if (Segregation.IsBracketOrderEnabled && Segregation.IsBracketOrder_BSEFO_DealerEnabled)
                                 {
                                     this.SetBracketOrderVisibility(Visibility.Visible);
@@ -1513,7 +1513,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     this.SetBracketOrderVisibility(Visibility.Collapsed);
                                 }
                                 break;
-                            case Constants.User.Client:
+                            case Constants.UserType.Client:
                                 if (Segregation.IsBracketOrderEnabled && Segregation.IsBracketOrder_BSEFO_ClientEnabled)
                                 {
                                     this.SetBracketOrderVisibility(Visibility.Visible);
@@ -1523,7 +1523,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     this.SetBracketOrderVisibility(Visibility.Collapsed);
                                 }
                                 break;
-                            case Constants.User.SubBroker:
+                            case Constants.UserType.SubBroker:
                                 if (Segregation.IsBracketOrderEnabled && Segregation.IsBracketOrder_BSEFO_SubBrokerEnabled)
                                 {
                                     this.SetBracketOrderVisibility(Visibility.Visible);
@@ -1546,7 +1546,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         this.rohitScannerContextMenu.mnuBuyBigTradePlus.Visibility = Visibility.Collapsed;
                         this.rohitScannerContextMenu.mnuSellBigTradePlus.Visibility = Visibility.Collapsed;
 
-                        if (AppSettings.IsIgniteBigTrade(TTConstants.NSE))
+                        if (NSESetting.Instance.IsBigTradeApplicable)
                         {
                             this.rohitScannerContextMenu.mnuAdvanceOrders.IsEnabled = true;
                             this.rohitScannerContextMenu.mnuBuyMax.Visibility = Visibility.Visible;
@@ -1558,7 +1558,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             this.rohitScannerContextMenu.mnuSellMax.Visibility = Visibility.Collapsed;
                         }
 
-                        if (AppSettings.IsBigTrade(TTConstants.INTERNAL, exchName))
+                        if (ECWatchSetting.Instance.IsBigTradePlusApplicable)
                         {
                             this.rohitScannerContextMenu.mnuAdvanceOrders.IsEnabled = true;
                             this.rohitScannerContextMenu.mnuBuyBigTradePlus.Visibility = Visibility.Visible;
@@ -1627,7 +1627,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 this.rohitScannerContextMenu.mnuAdvanceOrders.IsEnabled = true;
                                 switch (UserInfo.UserType)
                                 {
-                                    case Constants.User.Dealer:
+                                    case Constants.UserType.Dealer:
                                         if (Segregation.IsBracketOrderEnabled)
                                         {
                                             if (Segregation.IsBracketOrder_MCX_DealerEnabled)
@@ -1646,7 +1646,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             this.rohitScannerContextMenu.mnuBracketOrder.Visibility = Visibility.Collapsed;
                                         }
                                         break;
-                                    case Constants.User.Client:
+                                    case Constants.UserType.Client:
                                         if (Segregation.IsBracketOrderEnabled)
                                         {
                                             if (Segregation.IsBracketOrder_MCX_ClientEnabled)
@@ -1665,7 +1665,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             this.rohitScannerContextMenu.mnuBracketOrder.Visibility = Visibility.Collapsed;
                                         }
                                         break;
-                                    case Constants.User.SubBroker:
+                                    case Constants.UserType.SubBroker:
                                         if (Segregation.IsBracketOrderEnabled && Segregation.IsBracketOrder_MCX_SubBrokerEnabled)
                                         {
                                             this.rohitScannerContextMenu.mnuBracketOrder.Visibility = Visibility.Visible;
@@ -1768,16 +1768,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                string exchange = Constants.Exchange.NSE.ToString();
+                string exchange = Exchange.NSE.ToString();
                 DateTime exchangeDate = Constants.ExchangeTime.Date;
                 // The scan can be due only when the exchange time's date is a trading date for NSE
                 // or for BSE; on other days every tick returns false without touching the
                 // counters.
                 if (ExchangeDetails.GetTradingDate(exchange, Convert.ToDateTime(exchangeDate.ToString(TTConstants.ExchangeDateFormat))) == Constants.ExchangeTime.Date
-                    || ExchangeDetails.GetTradingDate(Constants.Exchange.BSE.ToString(), Convert.ToDateTime(Constants.ExchangeTime.Date.ToString(TTConstants.ExchangeDateFormat))) == Constants.ExchangeTime.Date)
+                    || ExchangeDetails.GetTradingDate(Exchange.BSE.ToString(), Convert.ToDateTime(Constants.ExchangeTime.Date.ToString(TTConstants.ExchangeDateFormat))) == Constants.ExchangeTime.Date)
                 {
-                    this.openTimeMin = ExchangeDetails.MinFromMarketOpenTime(Constants.Exchange.NSE.ToString());
-                    this.closeTimeMIn = ExchangeDetails.MinFromMarketcloseTime(Constants.Exchange.NSE.ToString());
+                    this.openTimeMin = ExchangeDetails.MinFromMarketOpenTime(Exchange.NSE.ToString());
+                    this.closeTimeMIn = ExchangeDetails.MinFromMarketcloseTime(Exchange.NSE.ToString());
                     this.totalMinToOpen = (int)Constants.ExchangeTime.TimeOfDay.TotalMinutes;
                     // The window is inclusive at both ends, so a tick in the exact opening minute
                     // or the exact closing minute counts as market hours; only NSE timings are
@@ -1862,7 +1862,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 if (!this.logoExpand)
                 {
                     //bydefault nifty future selection
-                    foreach (var outerMarket in this.vmRohitScanner.ListOfIndices)
+                    foreach (var outerMarket in this.vmRohitScanner.IndexList)
                     {
                         foreach (var innerMarket in outerMarket.StocksList)
                         {
@@ -1925,6 +1925,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
             bool isopen = this.popup.IsOpen;
         }
         #endregion
+        private ScrollViewer GetScrollViewer()
+        {
+            ScrollContentPresenter presenter = this.gvDetail.ScrollElement as ScrollContentPresenter;
+            return presenter == null ? null : presenter.ScrollOwner;
+        }
+
         private void GrdDetail_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             try
@@ -1933,7 +1939,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // ClickCount of 2 and goes to the double-click handler instead.
                 if (e.ClickCount == 1)
                 {
-                    if (AppSettings.DoubleClickActionRohit.ShowBest5Bid)
+                    if (SettingsService.GeneralSettings.ShowBest5Bid)
                     {
                         this.SendScritMessage(Constants.ActionName.LTPDEPTHBROADCAST);
                     }
@@ -1950,7 +1956,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                if (AppSettings.DoubleClickActionRohit.ShowChart)
+                if (SettingsService.GeneralSettings.ShowChart)
                 {
                     this.SendScritMessage(Constants.ActionName.BSEFO_VIEWCHART);
                 }
@@ -1978,7 +1984,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         MarketWatchItem mktItem = new MarketWatchItem();
                         mktItem.ScripName = dataMod.ScripName;
-                        mktItem.ExchName = dataMod.ExchName;
+                        mktItem.Exchange = dataMod.ExchName;
                         // The instrument code is narrowed to int before use as the scrip code
                         // string.
                         int off = (int)dataMod.InstrumentCode;
