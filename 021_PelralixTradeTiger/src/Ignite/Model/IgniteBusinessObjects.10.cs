@@ -661,22 +661,22 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     // Rows are filtered and classified using Txt_Perf_NseCode, and
                     // Txt_Perf_Exchange is stored as Symbol.
-                    switch (FPQ.A(callPerformance.Txt_Perf_NseCode))
+                    switch (FPQ.A(callPerformance.Exchange))
                     {
                         case false:
                             break;
                         default:
                             // Duplicates are detected by instrument token only.
-                            bool doesInstrumentExist = scriptsToSubscribe.Any(m => m.Token == ((int)callPerformance.Txt_Perf_InstrumentToken).ToString());
+                            bool doesInstrumentExist = scriptsToSubscribe.Any(m => m.Token == ((int)callPerformance.ScripCode).ToString());
 
                             switch (doesInstrumentExist)
                             {
                                 case false:
                                     feedItem = new MarketWatchItem();
-                                    feedItem.Segment = EPQ.A(callPerformance.Txt_Perf_NseCode);
-                                    feedItem.Exchange = DON.A(callPerformance.Txt_Perf_NseCode);
-                                    feedItem.Symbol = callPerformance.Txt_Perf_Exchange;
-                                    feedItem.Token = ((int)callPerformance.Txt_Perf_InstrumentToken).ToString();
+                                    feedItem.Segment = EPQ.A(callPerformance.Exchange);
+                                    feedItem.Exchange = DON.A(callPerformance.Exchange);
+                                    feedItem.Symbol = callPerformance.ScripName;
+                                    feedItem.Token = ((int)callPerformance.ScripCode).ToString();
 
                                     scriptsToSubscribe.Add(feedItem);
                                     break;

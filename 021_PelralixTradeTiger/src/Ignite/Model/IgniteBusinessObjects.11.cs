@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // lists, they are left in place.
                 if (lmw.Count > 0)
                 {
-                    GeneralExtension.Subscribe(GeneralEvents.Reference, lmw.Distinct().ToList(), false, Constants.TTModules.TradeTigerIgnite);
+                    GeneralEvents.Reference.SubscribeOrUnSubscribe(lmw.Distinct().ToList(), false, Constants.TTModules.TradeTigerIgnite);
                     marketWatchItemsById.Clear();
                 }
             }
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     {
                         // The feed call gets the full input list, including items that other tabs
                         // already use.
-                        GeneralExtension.Subscribe(GeneralEvents.Reference, lstNewItems, true, GetModuleType(eProdType));
+                        GeneralEvents.Reference.SubscribeOrUnSubscribe(lstNewItems, true, GetModuleType(eProdType));
                     } 
                 }
                 else //if Remove
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // holds only the items to unsubscribe.
                     if (lstNewItems != null && lstNewItems.Count > 0)
                     {
-                        GeneralExtension.Subscribe(GeneralEvents.Reference, lstNewItems, false, GetModuleType(eProdType));
+                        GeneralEvents.Reference.SubscribeOrUnSubscribe(lstNewItems, false, GetModuleType(eProdType));
                     }
                     
                 }
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 /* For Removing Previous Criteria Subscription */
-                List<IgniteCall> lstIgniteCalls = Ignite.GetInstance().GetIgniteCalls((List<int>)null, oldCriteria, eProdType);
+                List<IgniteCall> lstIgniteCalls = GetIgniteCalls((List<int>)null, oldCriteria, eProdType);
                 List<MarketWatchItem> alstMWItems_Del = new List<MarketWatchItem>();
                 List<MarketWatchItem> alstMWItems_Add = new List<MarketWatchItem>();
                 // If either lookup returns null or empty, its list stays empty. With no old calls,
@@ -419,13 +419,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 if (lstIgniteCalls != null)
                 {
                     if (lstIgniteCalls.Count > 0)
-                        alstMWItems_Del = getMarketWatchItemFromIgniteCalls(lstIgniteCalls); // From old criteria Calls generate subscription(Unsubscription here for removed ones) market watch items list
+                        alstMWItems_Del = ResolvePerformanceData(lstIgniteCalls); // From old criteria Calls generate subscription(Unsubscription here for removed ones) market watch items list
                 }
                 /* For Adding New Criteria Subscription */
-                lstIgniteCalls = Ignite.GetInstance().GetIgniteCalls((List<int>)null, newCriteria, eProdType);
+                lstIgniteCalls = GetIgniteCalls((List<int>)null, newCriteria, eProdType);
                 if (lstIgniteCalls != null)
                 {
-                    if (lstIgniteCalls.Count > 0) alstMWItems_Add = getMarketWatchItemFromIgniteCalls(lstIgniteCalls);// From latest criteria Calls generate subscription market watch items list
+                    if (lstIgniteCalls.Count > 0) alstMWItems_Add = ResolvePerformanceData(lstIgniteCalls);// From latest criteria Calls generate subscription market watch items list
                 }
                 CompareSubscriptionAndUnsubscription(alstMWItems_Add, alstMWItems_Del, eProdType, eTab);
             }
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     return;
                 }
-                lstMarketWatchItemsAdd = getMarketWatchItemFromIgniteHitlist(lstHitLists);
+                lstMarketWatchItemsAdd = CreateScripList(lstHitLists);
                 // Clear empties the list that was already passed to
                 // getMarketWatchItemFromIgniteHitlist. The removal set is then built only when anw
                 // holds a previous price level.
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     var val2 = this.GetStrikeTagIndex(secondPerformanceKey);
                     lstHitLists = hitList.Where(x => x.sPriceLevel == val2).ToList();
-                    lstMarketWatchItemsRem = getMarketWatchItemFromIgniteHitlist(lstHitLists);
+                    lstMarketWatchItemsRem = CreateScripList(lstHitLists);
                 }
                 CompareSubscriptionAndUnsubscription(lstMarketWatchItemsAdd, lstMarketWatchItemsRem, eProdType, eTab);
             }
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
                         // New items are subscribed before old ones are unsubscribed. Both lists
                         // are the callers' lists, changed in place.
-                        PerformSubscription(lstMWToSubscribe, eProdType, eTab, true);
+                        AddRemoveSubscription(lstMWToSubscribe, eProdType, eTab, true);
                     }
                 }
                 if (lstMWUnsubscribe != null)
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     if (lstMWUnsubscribe.Count > 0)
                     {
 
-                        PerformSubscription(lstMWUnsubscribe, eProdType, eTab, false);
+                        AddRemoveSubscription(lstMWUnsubscribe, eProdType, eTab, false);
                     }
                 }
 
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         }
                     }
                     if (lmw.Count > 0)
-                        GeneralExtension.Subscribe(GeneralEvents.Reference, lmw, false, eProdType);
+                        GeneralEvents.Reference.SubscribeOrUnSubscribe(lmw, false, eProdType);
                 }
 
 

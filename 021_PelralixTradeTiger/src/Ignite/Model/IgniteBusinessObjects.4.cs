@@ -35,18 +35,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             }
                         }
 
-                        var lstIgcZone = igcCall.lstIgnietrnZone.FirstOrDefault(y => y.token == lstIgcZoneDetail[i].token);
+                        var lstIgcZone = igcCall.LstIgniteDSDetail.FirstOrDefault(y => y.ZoneDetailId == lstIgcZoneDetail[i].ZoneDetailId);
 
                         if (lstIgcZone == null)
                         {
-                            igcCall.lstIgnietrnZone.Add(lstIgcZoneDetail[i]);
+                            igcCall.LstIgniteDSDetail.Add(lstIgcZoneDetail[i]);
                         }
                         else
                         {
-                            igcCall.lstIgnietrnZone.UpdateObj(igcCall.lstIgnietrnZone.Obj(lstIgcZone), lstIgcZoneDetail[i]);
+                            igcCall.LstIgniteDSDetail.UpdateObj(igcCall.LstIgniteDSDetail.Obj(lstIgcZone), lstIgcZoneDetail[i]);
 
                             if (igniteCallUpdate != null)
-                                igniteCallUpdate(lstIgcZoneDetail[i].IgniteCallID, lstIgcZoneDetail[i].ZoneUpdateDatetime, igcCall.CallType.ToString());
+                                igniteCallUpdate(lstIgcZoneDetail[i].IgniteCallID, lstIgcZoneDetail[i].ZoneUpdateDatetime, igcCall.ModuleID.ToString());
 
                         }
                     }
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
                 var eAccModule = (Constants.eAccessModule)Enum.Parse(typeof(Constants.eAccessModule), igniteCall.IgniteCallID.ToString());
 
-                if (HasAccessToPopup(eAccModule))
+                if (!IsPopupRestricted(eAccModule))
                 {
                     igniteCallPopUpInitiate(null, null, igcDSZoneDetail.IgniteCallID, eAccModule);
                 }
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     for (int i = 0; i < lstNew.Count; i++)
                     {
-                        var ITAlert = callAlerts.FirstOrDefault(x => x.Token == lstNew[i].Token);
+                        var ITAlert = callAlerts.FirstOrDefault(x => x.IgcCallID == lstNew[i].IgcCallID);
 
                         if (ITAlert == null)
                         {
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     for (int i = 0; i < lstNew.Count; i++)
                     {
-                        var ITAlert = hlAlerts.FirstOrDefault(x => x.Token == lstNew[i].Token);
+                        var ITAlert = hlAlerts.FirstOrDefault(x => x.IgcHitListID == lstNew[i].IgcHitListID);
 
                         if (ITAlert == null)
                         {
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             }
                         }
 
-                        IgniteTradeLog IgnieTradelog = igcCall.LstTradeLog.FirstOrDefault(x => (x.TrnType == lstIgcTradeLog[i].TrnType) );
+                        IgniteTradeLog IgnieTradelog = igcCall.LstTradeLog.FirstOrDefault(x => (x.LogDetailId == lstIgcTradeLog[i].LogDetailId) );
 
                         if (IgnieTradelog == null)
                         {
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 if (igniteCall == null) return;
                 var eAccModule = (Constants.eAccessModule)Enum.Parse(typeof(Constants.eAccessModule), igniteCall.IgniteCallID.ToString());
 
-                if (HasAccessToPopup(eAccModule))
+                if (!IsPopupRestricted(eAccModule))
                 {
                     igniteCallPopUpInitiate(null, null, igcLastTradeLog.IgniteCallID, eAccModule);
                 }
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         {
             try
             {
-                string filePath = Directory.GetCurrentDirectory() + "\\" + _clientId.Trim() + "\\" + Constants.DeserializeIgniteCallFileName + "_" + Convert.ToString(Constants.LoginID).Trim() + "." + Constants.CoreNameExtn;
+                string filePath = Directory.GetCurrentDirectory() + "\\" + Constants.ClientId.Trim() + "\\" + Constants.DeserializeIgniteCallFileName + "_" + Convert.ToString(Constants.LoginID).Trim() + "." + Constants.CoreNameExtn;
 
                 if (!File.Exists(filePath.Replace("." + Constants.CoreNameExtn, "." + Constants.EncryptedCoreNameExtn))) return;
 
@@ -337,8 +337,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 DeSerialize(Constants.DeserializeIgniteCallTradeTypeFileName, ref callTradeTypes, false);
                 DeSerialize(Constants.DeserializeIgniteHitListTradeTypeFileName, ref hitListTradeTypes, false);
 
-                hitList.CollectionChanging += new NotifyCollectionChangedEventHandler(LstIgniteHitListChanged);
-                hitList.CollectionChanged += new NotifyCollectionChangedEventHandler(LstIgniteHitListChanged);
+                hitList.CollectionChanging += new NotifyCollectionChangedEventHandler(hitLists_CollectionChanged);
+                hitList.CollectionChanged += new NotifyCollectionChangedEventHandler(hitLists_CollectionChanged);
 
                 DeSerialize(Constants.DeserializeIgniteOddLotEnh, ref oddEnhancers, false);
                 DeSerialize(Constants.DeserializeIgniteOddLotBoardEnh, ref otherOddEnhancers, false);
@@ -509,6 +509,24 @@ namespace Pelralix.TradeTiger.Ignite.Model
         }
 
         /// <summary>
+        /// Writes core data to the file DeSerialize reads (userwise or for all users).
+        /// </summary>
+        public void Serialize<T>(string fileName, T lstIgnite, bool isUserwise)
+        {
+            try
+            {
+                string filePath = isUserwise
+                    ? Directory.GetCurrentDirectory() + "\\" + Constants.ClientId.Trim() + "\\" + fileName + "_" + Convert.ToString(Constants.LoginID).Trim() + "." + Constants.CoreNameExtn
+                    : Constants.AllUsersPath + "\\" + Constants.ClientId.Trim() + "\\" + fileName + "." + Constants.CoreNameExtn;
+                Pelralix.TradeTiger.Global.Serializer.Serialize(lstIgnite, filePath);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogErrorMessage("Serialize (fileName , List) : " + fileName + " : ", ex);
+            }
+        }
+
+        /// <summary>
         /// It deserialize the file into core data
         /// </summary>
         /// <param name="fileName">name of the file</param>
@@ -521,9 +539,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 string filePath = string.Empty;
 
                 if (isUserwise)
-                    filePath = Directory.GetCurrentDirectory() + "\\" + _clientId.Trim() + "\\" + fileName + "_" + Convert.ToString(Constants.LoginID).Trim() + "." + Constants.CoreNameExtn;
+                    filePath = Directory.GetCurrentDirectory() + "\\" + Constants.ClientId.Trim() + "\\" + fileName + "_" + Convert.ToString(Constants.LoginID).Trim() + "." + Constants.CoreNameExtn;
                 else
-                    filePath = Constants.AllUsersPath + "\\" + _clientId.Trim() + "\\" + fileName + "." + Constants.CoreNameExtn;
+                    filePath = Constants.AllUsersPath + "\\" + Constants.ClientId.Trim() + "\\" + fileName + "." + Constants.CoreNameExtn;
 
                 if (!File.Exists(filePath.Replace("." + Constants.CoreNameExtn, "." + Constants.EncryptedCoreNameExtn))) return;
 
@@ -536,6 +554,20 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 GeneralEvents.Reference.LogErrorMessage("DeSerialize (fileName , ref List) : " + fileName + " : ", ex);
             }
+        }
+    }
+
+    /// <summary>The position of an item in a list, and the item at a position replaced by a newer copy.</summary>
+    public static class IgniteListExtensions
+    {
+        public static int Obj<T>(this IList<T> list, T item)
+        {
+            return list.IndexOf(item);
+        }
+
+        public static void UpdateObj<T>(this IList<T> list, int index, T item)
+        {
+            list[index] = item;
         }
     }
 }

@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // Logs are forwarded only when at least one entry has a non-zero XltCallID; a list
                 // that is empty or holds only zero ids is dropped.
                 if (lstData.Any(l => l.XltCallID != 0))
-                    GetLogsCallPerformanceCompleted(lstData);
+                    RaiseOnXltCallLog(lstData);
             }
             catch (Exception ex)
             {
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // If no performance entry matches callId, FirstOrDefault returns null and the
                     // property read throws; the catch then returns null instead of an empty
                     // string.
-                    ScripName = otherCallPerformances.Where(callPerformanceObj => callPerformanceObj.CallPerformanceObj.Ignitecall.IgniteCallID == callId).FirstOrDefault().ScripName;
+                    ScripName = otherCallPerformances.Where(callPerformanceObj => callPerformanceObj.IgniteCallID == callId).FirstOrDefault().ScripName;
                 }
                 return ScripName;
             }
@@ -666,8 +666,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     // Same null path as the scrip lookup: an unknown callId ends in the catch and
                     // returns null.
-                    tradeTypeId = otherCallPerformances.Where(callPerformanceObj => callPerformanceObj.CallPerformanceObj.Ignitecall.IgniteCallID == callId).FirstOrDefault().TradeTypeId;
-                    TradeType = ExportData.GetTradeType(this, tradeTypeId);
+                    tradeTypeId = otherCallPerformances.Where(callPerformanceObj => callPerformanceObj.IgniteCallID == callId).FirstOrDefault().TradeID;
+                    TradeType = GetIgniteTradeTypebyID(tradeTypeId);
                 }
                 return TradeType;
             }
@@ -694,6 +694,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 GeneralEvents.Reference.WriteError(this, Utility.ExStackTrace(ex));
                 return null;
             }
+        }
+    
+        /// <summary>A copy of a zone, through the row form its constructor reads and ToString writes.</summary>
+        private IgniteDSZoneDetail CloneDSZone(IgniteDSZoneDetail zone)
+        {
+            return new IgniteDSZoneDetail(zone.ToString().Split('|'));
         }
     }
 }

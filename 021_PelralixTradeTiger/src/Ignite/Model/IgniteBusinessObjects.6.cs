@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 lock (this.callAlerts)
                 {
-                    return this.callAlerts.Any(alert => alert.IGAlertId == igAlertId);
+                    return this.callAlerts.Any(alert => alert.IgcCallID == igAlertId);
                 }
             }
             catch (Exception ex)
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 lock (this.hlAlerts)
                 {
-                    return this.hlAlerts.Any(alert => alert.IGAlertId == igAlertId);
+                    return this.hlAlerts.Any(alert => alert.IgcHitListID == igAlertId);
                 }
             }
             catch (Exception ex)
@@ -399,18 +399,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 IgniteHitList hitList = new IgniteHitList();
-                hitList.UpdateTradeTypeId(igHitListData.TradeID);
-                hitList.UpdateDataItemAction(igHitListData.UpdateFlag);
+                hitList.TradeID = igHitListData.TradeID;
+                hitList.UpdateFlag = igHitListData.UpdateFlag;
                 hitList.UpdateSerialNo(igHitListData.SerialNo);
-                hitList.UpdateCreationDateTime(igHitListData.InitDateTime);
-                hitList.UpdateLastUpdatedTime(igHitListData.UpdDateTime);
-                hitList.UpdateHitListId(igHitListData.HitListID);
-                hitList.UpdateScripCode(igHitListData.ScripCode);
-                hitList.UpdateExchangeSegmentCode(igHitListData.ExchangeSegment);
-                hitList.UpdateScripName(igHitListData.ScripName);
-                hitList.UpdateExchangeCode(igHitListData.ExchangeCode);
-                hitList.UpdateExchange(igHitListData.Exchange);
-                hitList.UpdateStatus(igHitListData.StatusID);
+                hitList.InitDateTime = igHitListData.InitDateTime;
+                hitList.UpdDateTime = igHitListData.UpdDateTime;
+                hitList.HitListID = igHitListData.HitListID;
+                hitList.ScripCode = igHitListData.ScripCode;
+                hitList.ExchangeSegment = igHitListData.ExchangeSegment;
+                hitList.ScripName = igHitListData.ScripName;
+                hitList.ExchangeCode = igHitListData.ExchangeCode;
+                hitList.Exchange = igHitListData.Exchange;
+                hitList.StatusID = igHitListData.StatusID;
                 hitList.UpdateUserDepthInitial(igHitListData.UserDepthInitial);
                 hitList.UpdateUserDepthTarget(igHitListData.UserDepthTarget);
                 hitList.UpdateUserDepthPost(igHitListData.UserDepthPost);
@@ -433,8 +433,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 IgniteHitListDetail hitListDetail = new IgniteHitListDetail();
-                hitListDetail.UpdateHitListDetailId(igHitListDetailData.DetailID);
-                hitListDetail.UpdateHitListId(igHitListDetailData.IhlHitListID);
+                hitListDetail.DetailID = igHitListDetailData.DetailID;
+                hitListDetail.IhlHitListID = igHitListDetailData.IhlHitListID;
                 hitListDetail.UpdateScripCode(igHitListDetailData.ScripCode);
                 hitListDetail.UpdateLatestRemark(igHitListDetailData.LatestRemark);
                 hitListDetail.UpdateExchangeCode(igHitListDetailData.ExchangeCode);
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 hitListDetail.UpdateUserDepthTarget(igHitListDetailData.UserDepthTarget);
                 hitListDetail.UpdateUserDepthStopLoss(igHitListDetailData.UserDepthStopLoss);
                 hitListDetail.UpdateUserDepthExit(igHitListDetailData.UserDepthExit);
-                hitListDetail.UpdateCreationDateTime(igHitListDetailData.IghdUpdateDateTime);
+                hitListDetail.IghdUpdateDateTime = igHitListDetailData.IghdUpdateDateTime;
                 hitListDetail.UpdateUserDepthPost(igHitListDetailData.UserDepthPost);
                 return hitListDetail;
             }
@@ -467,14 +467,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 IgniteDSZoneDetail igniteDSZoneDetail = new IgniteDSZoneDetail();
 
-                igniteDSZoneDetail.UpdateIgDsZnDetId(igHitListDetailData.IgDsZnDetId);
-                igniteDSZoneDetail.UpdateIgDsZnId(igHitListDetailData.IgDsZnId);
+                igniteDSZoneDetail.ZoneDetailId = igHitListDetailData.ZoneDetailId;
+                igniteDSZoneDetail.IgniteCallID = igHitListDetailData.IgniteCallID;
                 igniteDSZoneDetail.UpdateScripCode(igHitListDetailData.ScripCode);
                 igniteDSZoneDetail.UpdateExchangeMarket(igHitListDetailData.ExchangeMarket);
                 igniteDSZoneDetail.UpdateRemark(igHitListDetailData.Remark);
-                igniteDSZoneDetail.UpdateDataItemAction(igHitListDetailData.DataItemAction);
+                igniteDSZoneDetail.UpdateFlag = igHitListDetailData.UpdateFlag;
                 igniteDSZoneDetail.UpdateCreationDateTime(igHitListDetailData.CreationDateTime);
-                igniteDSZoneDetail.UpdateLasUpdatedTime(igHitListDetailData.LasUpdatedTime);
+                igniteDSZoneDetail.ZoneUpdateDatetime = igHitListDetailData.ZoneUpdateDatetime;
                 igniteDSZoneDetail.UpdateStatus(igHitListDetailData.Status);
 
                 return igniteDSZoneDetail;
