@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         /// </summary>
         public DateTime GetDateTime(string actualData)
         {
-            return Convert.ToDateTime(actualData, CommonServices.GetCultureInfo());
+            return Convert.ToDateTime(actualData, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -238,9 +238,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // in a delete raises none.
                     if (this.hitList.Any(hl => hl.HitListID == lstNewHL[lastIndex].HitListID))
                     {
-                        if (this.IsModuleAccessible(eAccessModule.Ignite))
+                        if (UserInfo.HasModuleAccess(eAccessModule.Ignite))
                         {
-                            igniteHLPopupInitiate(lstNewHL[lastIndex].ScripCode, lstNewHL[lastIndex].Exchange, lstNewHL[lastIndex].TradeID);
+                            igniteHLPopupInitiate(lstNewHL[lastIndex].Exchange, lstNewHL[lastIndex].ScripName, lstNewHL[lastIndex].HitListID);
                         }
                     }
                 }
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 // Collects each affected hit list id once, in order of first appearance, for the
                 // listener.
-                var _lstHitListId = CommonServices.GetIntList();
+                var _lstHitListId = new List<int>();
                 lock (this.hitList)
                 {
                     for (int count = 0; count < lstHLDetail.Count; count++)
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         // that row was parked in the temp list.
                         return;
                     }
-                    if (this.IsModuleAccessible(eAccessModule.Ignite))
+                    if (UserInfo.HasModuleAccess(eAccessModule.Ignite))
                     {
                         igniteHLPopupInitiate(null, null, lstHLDetail[lastIndex].IhlHitListID);
                     }
@@ -660,4 +660,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
         #endregion
     }
 
+
+    /// <summary>A row's update flag as the server sends it: inserted, updated or deleted.</summary>
+    public enum DataItemAction : byte { Inserted = 1, Updated = 2, Deleted = 3 }
+
+    /// <summary>What a hit list download asks IgniteHitsVM.LoadHLData to do (its update flag: 0 reload, 1 upsert the rows, 2 upsert the ids, 3 remove the rows).</summary>
+    public enum IgnHitListAction { Load = 0, UpdateHitList = 1, UpdateHitListDetail = 2, Remove = 3 }
 }

@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 if (isDisposing)
                 {
-                    ReleaseResources();
+                    ClearAll();
                 }
             }
             catch (Exception ex)

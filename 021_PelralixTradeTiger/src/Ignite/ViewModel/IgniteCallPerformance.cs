@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 StopLoss = Convert.ToSingle(actualData[13]);
                 // Fields 14 and 15 are joined into one comma-separated value, so two chart types
                 // "A" and "B" become "A,B"; when field 15 is empty only field 14 is kept.
-                ChartType = actualData[15].IsEmpty() ? actualData[14] : actualData[14] + GeneralEvents.Comma + actualData[15];
+                ChartType = string.IsNullOrEmpty(actualData[15]) ? actualData[14] : actualData[14] + GeneralEvents.Comma + actualData[15];
                 // Both timestamps arrive as yyyyMMddHHmmss and are parsed with the invariant
                 // culture, so the user's regional settings do not change them.
                 InitDateTime = ParseDateTime(actualData[16]);
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         {
             get
             {
-                return CommonMethods.GetCurrentDetailStatus(LookUpTables.Instance, DetailStatusID.ToString());
+                return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteDetailStatusbyID(DetailStatusID);
             }
         }
 
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         /// </summary>
         private DateTime ParseDateTime(string dateTimeString)
         {
-            return dateTimeString.StringToDateTime("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+            return DateTime.ParseExact(dateTimeString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

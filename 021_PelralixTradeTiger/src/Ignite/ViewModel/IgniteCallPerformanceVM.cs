@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
 
         private DateTime ParseDateTime(string dateTimeString)
         {
-            return dateTimeString.StringToDateTime("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+            return DateTime.ParseExact(dateTimeString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 TargetOne = Convert.ToSingle(actualData[11]);
                 TargetTwo = Convert.ToSingle(actualData[12]);
                 StopLoss = Convert.ToSingle(actualData[13]);
-                ChartType = actualData[15].IsEmpty() ? actualData[14] : actualData[14] + GeneralEvents.Comma + actualData[15];
+                ChartType = string.IsNullOrEmpty(actualData[15]) ? actualData[14] : actualData[14] + GeneralEvents.Comma + actualData[15];
                 InitDateTime = ParseDateTime(actualData[16]);
                 UpdDateTime = ParseDateTime(actualData[17]);
                 ExitPrice = Convert.ToDecimal(actualData[18]);
@@ -117,13 +117,13 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         /// These display names are looked up on every read and are never raised by the ID setters,
         /// so a bound view refreshes them only when it re-reads the value.
         /// </summary>
-        public string TradeTypeName { get { return CommonMethods.GetTradeType(LookUpTables.Instance, TradeID.ToString()); } }
+        public string TradeTypeName { get { return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteTradeTypebyID(TradeID); } }
 
-        public string AssetName { get { return CommonMethods.GetAsset(LookUpTables.Instance, AssetID.ToString()); } }
+        public string AssetName { get { return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteAssetNamebyID(AssetID); } }
 
-        public string CallStatus { get { return CommonMethods.GetCurrentCallStatus(LookUpTables.Instance, CallStatusID.ToString()); } }
+        public string CallStatus { get { return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCallStatusbyID(CallStatusID); } }
 
-        public string RecoType { get { return CommonMethods.GetCurrentRecommendationType(LookUpTables.Instance, RecoID.ToString()); } }
+        public string RecoType { get { return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteRecoTypebyID(RecoID); } }
 
         public string InitBy
         {
@@ -193,8 +193,8 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 // CMP is the only input whose setter also signals the derived values; changes to
                 // the entry price, exit price or status do not refresh ProfitLoss or Returns.
                 NotifyPropertyChanged("CMP", ref _CMP, value);
-                OnPropertyChanged("ProfitLoss");
-                OnPropertyChanged("Returns");
+                NotifyPropertyChanged("ProfitLoss");
+                NotifyPropertyChanged("Returns");
             }
         }
 
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
 
         public string DetailStatus
         {
-            get { return CommonMethods.GetCurrentDetailStatus(LookUpTables.Instance, DetailStatusID.ToString()); }
+            get { return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteDetailStatusbyID(DetailStatusID); }
         }
     }
 }
