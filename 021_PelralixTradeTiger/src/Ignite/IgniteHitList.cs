@@ -77,5 +77,20 @@ namespace Pelralix.TradeTiger.Ignite
         public float DSSellRange_H { get; set; }
         public float DSSellRange_L { get; set; }
         public int AlertTypeId { get; set; }
+
+        // The serial number and user depth levels that a hit list copy carries over, each with
+        // the setter the business objects call.
+        public int SerialNo { get; set; }
+        public float UserDepthInitial { get; set; }
+        public float UserDepthTarget { get; set; }
+        public float UserDepthPost { get; set; }
+        public float UserDepthStopLoss { get; set; }
+        public float UserDepthExit { get; set; }
+        public void UpdateSerialNo(int value) { SerialNo = value; }
+        public void UpdateUserDepthInitial(float value) { UserDepthInitial = value; }
+        public void UpdateUserDepthTarget(float value) { UserDepthTarget = value; }
+        public void UpdateUserDepthPost(float value) { UserDepthPost = value; }
+        public void UpdateUserDepthStopLoss(float value) { UserDepthStopLoss = value; }
+        public void UpdateUserDepthExit(float value) { UserDepthExit = value; }
     }
 }

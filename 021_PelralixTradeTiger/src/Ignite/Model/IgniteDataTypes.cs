@@ -151,6 +151,19 @@ namespace Pelralix.TradeTiger.Ignite.Model
         public DateTime ZoneUpdateDatetime { get; set; }
         public byte UpdateFlag { get; set; }
 
+        // The scrip, market, remark, creation time and status that a zone copy carries over, each
+        // with the setter the business objects call.
+        public int ScripCode { get; set; }
+        public string ExchangeMarket { get; set; }
+        public string Remark { get; set; }
+        public DateTime CreationDateTime { get; set; }
+        public byte Status { get; set; }
+        public void UpdateScripCode(int value) { ScripCode = value; }
+        public void UpdateExchangeMarket(string value) { ExchangeMarket = value; }
+        public void UpdateRemark(string value) { Remark = value; }
+        public void UpdateCreationDateTime(DateTime value) { CreationDateTime = value; }
+        public void UpdateStatus(byte value) { Status = value; }
+
         /// <summary>
         /// Expects the exact 12-hour pattern with an AM/PM marker, for example "05/03/2021 02:30:00
         /// PM". Any mismatch, and also a null string, returns DateTime.Now.

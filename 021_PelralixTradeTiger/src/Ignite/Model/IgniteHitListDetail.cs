@@ -54,6 +54,35 @@ namespace Pelralix.TradeTiger.Ignite.Model
         public DateTime IghdUpdateDateTime { get; set; }
         public byte IghdUpdateFlag { get; set; }
 
+        // The scrip, trade type, status, remark and user depth levels that a detail copy carries
+        // over, each with the setter the business objects call.
+        public int ScripCode { get; set; }
+        public string ScripName { get; set; }
+        public string Exchange { get; set; }
+        public string ExchangeCode { get; set; }
+        public string ExchangeSegmentCode { get; set; }
+        public int TradeTypeId { get; set; }
+        public byte Status { get; set; }
+        public string LatestRemark { get; set; }
+        public float UserDepthInitial { get; set; }
+        public float UserDepthTarget { get; set; }
+        public float UserDepthPost { get; set; }
+        public float UserDepthStopLoss { get; set; }
+        public float UserDepthExit { get; set; }
+        public void UpdateScripCode(int value) { ScripCode = value; }
+        public void UpdateScripName(string value) { ScripName = value; }
+        public void UpdateExchange(string value) { Exchange = value; }
+        public void UpdateExchangeCode(string value) { ExchangeCode = value; }
+        public void UpdateExchangeSegmentCode(string value) { ExchangeSegmentCode = value; }
+        public void UpdateTradeTypeId(int value) { TradeTypeId = value; }
+        public void UpdateStatus(byte value) { Status = value; }
+        public void UpdateLatestRemark(string value) { LatestRemark = value; }
+        public void UpdateUserDepthInitial(float value) { UserDepthInitial = value; }
+        public void UpdateUserDepthTarget(float value) { UserDepthTarget = value; }
+        public void UpdateUserDepthPost(float value) { UserDepthPost = value; }
+        public void UpdateUserDepthStopLoss(float value) { UserDepthStopLoss = value; }
+        public void UpdateUserDepthExit(float value) { UserDepthExit = value; }
+
         #endregion GetterSetters
 
         /// <summary>
