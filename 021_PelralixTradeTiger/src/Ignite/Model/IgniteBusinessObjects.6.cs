@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 lock (this.callAlerts)
                 {
-                    return this.callAlerts.Any(alert => alert.IGAlertId == igAlertId);
+                    return this.callAlerts.Any(alert => alert.IgcCallID == igAlertId);
                 }
             }
             catch (Exception ex)
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 lock (this.hlAlerts)
                 {
-                    return this.hlAlerts.Any(alert => alert.IGAlertId == igAlertId);
+                    return this.hlAlerts.Any(alert => alert.IgcHitListID == igAlertId);
                 }
             }
             catch (Exception ex)
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
         /// </summary>
         public DateTime GetDateTime(string actualData)
         {
-            return Convert.ToDateTime(actualData, CommonServices.GetCultureInfo());
+            return Convert.ToDateTime(actualData, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -238,9 +238,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // in a delete raises none.
                     if (this.hitList.Any(hl => hl.HitListID == lstNewHL[lastIndex].HitListID))
                     {
-                        if (this.IsModuleAccessible(eAccessModule.Ignite))
+                        if (UserInfo.HasModuleAccess(eAccessModule.Ignite))
                         {
-                            igniteHLPopupInitiate(lstNewHL[lastIndex].ScripCode, lstNewHL[lastIndex].Exchange, lstNewHL[lastIndex].TradeID);
+                            igniteHLPopupInitiate(lstNewHL[lastIndex].Exchange, lstNewHL[lastIndex].ScripName, lstNewHL[lastIndex].HitListID);
                         }
                     }
                 }
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 // Collects each affected hit list id once, in order of first appearance, for the
                 // listener.
-                var _lstHitListId = CommonServices.GetIntList();
+                var _lstHitListId = new List<int>();
                 lock (this.hitList)
                 {
                     for (int count = 0; count < lstHLDetail.Count; count++)
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                         // that row was parked in the temp list.
                         return;
                     }
-                    if (this.IsModuleAccessible(eAccessModule.Ignite))
+                    if (UserInfo.HasModuleAccess(eAccessModule.Ignite))
                     {
                         igniteHLPopupInitiate(null, null, lstHLDetail[lastIndex].IhlHitListID);
                     }
@@ -399,18 +399,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 IgniteHitList hitList = new IgniteHitList();
-                hitList.UpdateTradeTypeId(igHitListData.TradeID);
-                hitList.UpdateDataItemAction(igHitListData.UpdateFlag);
+                hitList.TradeID = igHitListData.TradeID;
+                hitList.UpdateFlag = igHitListData.UpdateFlag;
                 hitList.UpdateSerialNo(igHitListData.SerialNo);
-                hitList.UpdateCreationDateTime(igHitListData.InitDateTime);
-                hitList.UpdateLastUpdatedTime(igHitListData.UpdDateTime);
-                hitList.UpdateHitListId(igHitListData.HitListID);
-                hitList.UpdateScripCode(igHitListData.ScripCode);
-                hitList.UpdateExchangeSegmentCode(igHitListData.ExchangeSegment);
-                hitList.UpdateScripName(igHitListData.ScripName);
-                hitList.UpdateExchangeCode(igHitListData.ExchangeCode);
-                hitList.UpdateExchange(igHitListData.Exchange);
-                hitList.UpdateStatus(igHitListData.StatusID);
+                hitList.InitDateTime = igHitListData.InitDateTime;
+                hitList.UpdDateTime = igHitListData.UpdDateTime;
+                hitList.HitListID = igHitListData.HitListID;
+                hitList.ScripCode = igHitListData.ScripCode;
+                hitList.ExchangeSegment = igHitListData.ExchangeSegment;
+                hitList.ScripName = igHitListData.ScripName;
+                hitList.ExchangeCode = igHitListData.ExchangeCode;
+                hitList.Exchange = igHitListData.Exchange;
+                hitList.StatusID = igHitListData.StatusID;
                 hitList.UpdateUserDepthInitial(igHitListData.UserDepthInitial);
                 hitList.UpdateUserDepthTarget(igHitListData.UserDepthTarget);
                 hitList.UpdateUserDepthPost(igHitListData.UserDepthPost);
@@ -433,8 +433,8 @@ namespace Pelralix.TradeTiger.Ignite.Model
             try
             {
                 IgniteHitListDetail hitListDetail = new IgniteHitListDetail();
-                hitListDetail.UpdateHitListDetailId(igHitListDetailData.DetailID);
-                hitListDetail.UpdateHitListId(igHitListDetailData.IhlHitListID);
+                hitListDetail.DetailID = igHitListDetailData.DetailID;
+                hitListDetail.IhlHitListID = igHitListDetailData.IhlHitListID;
                 hitListDetail.UpdateScripCode(igHitListDetailData.ScripCode);
                 hitListDetail.UpdateLatestRemark(igHitListDetailData.LatestRemark);
                 hitListDetail.UpdateExchangeCode(igHitListDetailData.ExchangeCode);
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 hitListDetail.UpdateUserDepthTarget(igHitListDetailData.UserDepthTarget);
                 hitListDetail.UpdateUserDepthStopLoss(igHitListDetailData.UserDepthStopLoss);
                 hitListDetail.UpdateUserDepthExit(igHitListDetailData.UserDepthExit);
-                hitListDetail.UpdateCreationDateTime(igHitListDetailData.IghdUpdateDateTime);
+                hitListDetail.IghdUpdateDateTime = igHitListDetailData.IghdUpdateDateTime;
                 hitListDetail.UpdateUserDepthPost(igHitListDetailData.UserDepthPost);
                 return hitListDetail;
             }
@@ -467,14 +467,14 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 IgniteDSZoneDetail igniteDSZoneDetail = new IgniteDSZoneDetail();
 
-                igniteDSZoneDetail.UpdateIgDsZnDetId(igHitListDetailData.IgDsZnDetId);
-                igniteDSZoneDetail.UpdateIgDsZnId(igHitListDetailData.IgDsZnId);
+                igniteDSZoneDetail.ZoneDetailId = igHitListDetailData.ZoneDetailId;
+                igniteDSZoneDetail.IgniteCallID = igHitListDetailData.IgniteCallID;
                 igniteDSZoneDetail.UpdateScripCode(igHitListDetailData.ScripCode);
                 igniteDSZoneDetail.UpdateExchangeMarket(igHitListDetailData.ExchangeMarket);
                 igniteDSZoneDetail.UpdateRemark(igHitListDetailData.Remark);
-                igniteDSZoneDetail.UpdateDataItemAction(igHitListDetailData.DataItemAction);
+                igniteDSZoneDetail.UpdateFlag = igHitListDetailData.UpdateFlag;
                 igniteDSZoneDetail.UpdateCreationDateTime(igHitListDetailData.CreationDateTime);
-                igniteDSZoneDetail.UpdateLasUpdatedTime(igHitListDetailData.LasUpdatedTime);
+                igniteDSZoneDetail.ZoneUpdateDatetime = igHitListDetailData.ZoneUpdateDatetime;
                 igniteDSZoneDetail.UpdateStatus(igHitListDetailData.Status);
 
                 return igniteDSZoneDetail;
@@ -660,4 +660,10 @@ namespace Pelralix.TradeTiger.Ignite.Model
         #endregion
     }
 
+
+    /// <summary>A row's update flag as the server sends it: inserted, updated or deleted.</summary>
+    public enum DataItemAction : byte { Inserted = 1, Updated = 2, Deleted = 3 }
+
+    /// <summary>What a hit list download asks IgniteHitsVM.LoadHLData to do (its update flag: 0 reload, 1 upsert the rows, 2 upsert the ids, 3 remove the rows).</summary>
+    public enum IgnHitListAction { Load = 0, UpdateHitList = 1, UpdateHitListDetail = 2, Remove = 3 }
 }
