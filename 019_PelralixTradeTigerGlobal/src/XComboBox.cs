@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace Pelralix.TradeTiger.Global
 {
@@ -53,6 +54,32 @@ namespace Pelralix.TradeTiger.Global
         {
             Text = loginId;
             if (EditableTextBox != null) EditableTextBox.SelectAll();
+        }
+
+        /// <summary>
+        /// Type-ahead on the box's key: a letter or digit joins the typed text (PressedKey) and the
+        /// first item whose shown text starts with it is selected; any other key starts the text over.
+        /// markHandled marks the key handled once an item is found.
+        /// </summary>
+        public void PreviewKeyAccessibleBtn(KeyEventArgs e, bool markHandled)
+        {
+            string key = e.Key >= Key.D0 && e.Key <= Key.D9 ? ((int)(e.Key - Key.D0)).ToString()
+                : e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9 ? ((int)(e.Key - Key.NumPad0)).ToString()
+                : e.Key >= Key.A && e.Key <= Key.Z ? e.Key.ToString() : null;
+            if (key == null) { PressedKey = string.Empty; return; }
+            PressedKey = (PressedKey ?? string.Empty) + key;
+            foreach (object item in Items)
+            {
+                string text = TextSearch.GetTextPath(this) is string path && path.Length > 0 && item != null
+                    ? System.Convert.ToString(item.GetType().GetProperty(path)?.GetValue(item, null))
+                    : System.Convert.ToString(item);
+                if (text != null && text.StartsWith(PressedKey, System.StringComparison.OrdinalIgnoreCase))
+                {
+                    SelectedItem = item;
+                    if (markHandled) e.Handled = true;
+                    return;
+                }
+            }
         }
     }
 }

@@ -67,14 +67,14 @@ namespace Pelralix.TradeTiger.StrategyRepository
             // and the indented lines after it run regardless.
             if (data[7] != string.Empty)
                 this.exitPrice = Convert.ToDouble(data[7]);
-                this.tradeDate = Utility.ConvertToDateTime(Convert.ToInt32(data[8]));
+                this.tradeDate = Utility.ConvertLongTimestampToDateTime(Convert.ToInt32(data[8]));
                 // Empty means no exit yet, and ExitDate is then null. Otherwise it is stored as
                 // formatted text, and the 12-hour "hh" format has no AM/PM marker.
-                if (data[9] != string.Empty) this.ExitDate = Utility.ConvertToDateTime(Convert.ToInt32(data[9])).ToString("dd/MM/yy hh:mm:ss");
+                if (data[9] != string.Empty) this.ExitDate = Utility.ConvertLongTimestampToDateTime(Convert.ToInt32(data[9])).ToString("dd/MM/yy hh:mm:ss");
                 this.reportedProfitLoss = Convert.ToDouble(data[10]);
                 this.reportedReturn = Convert.ToDouble(data[11]);
-                this.timeStamp = Utility.ConvertToDateTime(Convert.ToInt32(data[12]));
-                this.creationTimeStamp = Utility.ConvertToDateTime(Convert.ToInt32(data[13]));
+                this.timeStamp = Utility.ConvertLongTimestampToDateTime(Convert.ToInt32(data[12]));
+                this.creationTimeStamp = Utility.ConvertLongTimestampToDateTime(Convert.ToInt32(data[13]));
                 this.remarkId = Convert.ToInt32(data[14]);
                 // With a zero price, ProfitLoss keeps its default of 0 rather than being computed.
                 // For side "1", entry 100, exit 110 and quantity 50 give (110 - 100) * 50 = 500.

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             // Field 0 is an integer that Utility.ConvertToDateTime turns into the month; a
             // non-numeric value throws FormatException.
-            this.month = Utility.ConvertToDateTime(Convert.ToInt32(data[0]));
+            this.month = Utility.ConvertLongTimestampToDateTime(Convert.ToInt32(data[0]));
             this.netProfitLoss = Convert.ToDouble(data[1]);
             // Only the strategy report list is created here; LstDistributionPL stays null.
             this.LstStrategyReport = new ObservableCollection<StrategyReport>();
