@@ -34,22 +34,22 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // selection or expiry into an empty string rather than throwing.
                     this.tbDataRow.Text = string.Concat(
                         Convert.ToString(this.cbSymbol.SelectedItem),
-                        Constants.Strings.Space,
+                        Constants.BlankSpace,
                         this.currentcashprice.ToString("N2"),
-                        Constants.Strings.Space,
+                        Constants.BlankSpace,
                         Convert.ToString(this.cbSymbol.SelectedItem),
-                        Constants.Strings.Space,
+                        Constants.BlankSpace,
                         Convert.ToString(this.currentfutexpiry),
-                        Constants.Strings.Space,
+                        Constants.BlankSpace,
                         this.currentprice.ToString("N2"));
                 }
                 else
                 {
                     this.tbDataRow.Text = string.Concat(
                         Convert.ToString(this.cbSymbol.SelectedItem),
-                        Constants.Strings.Space,
+                        Constants.BlankSpace,
                         Convert.ToString(this.currentfutexpiry),
-                        Constants.Strings.Space,
+                        Constants.BlankSpace,
                         this.currentprice.ToString("#0.####"));
                 }
 
@@ -111,52 +111,52 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // stale number, and showing a column again shows real data only from
                             // the next tick for that pair. longdiff goes to the ...ProfitRate
                             // field and Shortdiff to the ...Profit field.
-                            item.StraddleProffitRate = this.colStraddle.Visible ? stgyMaster.StgyStraddle.LongDiff() : 0;
-                            item.StraddleProffit = this.colStraddle.Visible ? stgyMaster.StgyStraddle.ShortDiff() : 0;
-                            item.FirstStrangleProfitRate = this.colFirstStrangle.Visible ? stgyMaster.Stgy1stkStrangle.LongDiff() : 0;
-                            item.FirstStrangleProfit = this.colFirstStrangle.Visible ? stgyMaster.Stgy1stkStrangle.ShortDiff() : 0;
-                            item.SecondStrangleProfitRate = this.colSecondStrangle.Visible ? stgyMaster.Stgy2stkStrangle.LongDiff() : 0;
-                            item.SecondStrangleProfit = this.colSecondStrangle.Visible ? stgyMaster.Stgy2stkStrangle.ShortDiff() : 0;
-                            item.ThirdStrangleProfitRate = this.colThirdStrangle.Visible ? stgyMaster.Stgy3stkStrangle.LongDiff() : 0;
-                            item.ThirdStrangleProfit = this.colThirdStrangle.Visible ? stgyMaster.Stgy3stkStrangle.ShortDiff() : 0;
-                            item.FirstGutsProfitRate = this.colFirstGuts.Visible ? stgyMaster.Stgy1stkGuts.LongDiff() : 0;
-                            item.FirstGutsProfit = this.colFirstGuts.Visible ? stgyMaster.Stgy1stkGuts.ShortDiff() : 0;
-                            item.SecondGutsProfitRate = this.colSecondGuts.Visible ? stgyMaster.Stgy2stkGuts.LongDiff() : 0;
-                            item.SecondGutsProfit = this.colSecondGuts.Visible ? stgyMaster.Stgy2stkGuts.ShortDiff() : 0;
-                            item.ThirdGutsProfitRate = this.colThirdGuts.Visible ? stgyMaster.Stgy3stkGuts.LongDiff() : 0;
-                            item.ThirdGutsProfit = this.colThirdGuts.Visible ? stgyMaster.Stgy3stkGuts.ShortDiff() : 0;
-                            item.FirstCallButterflyProfitRate = this.colFirstCallButterfly.Visible ? stgyMaster.Stgy1stkCallButterfly.LongDiff() : 0;
-                            item.FirstCallButterflyProfit = this.colFirstCallButterfly.Visible ? stgyMaster.Stgy1stkCallButterfly.ShortDiff() : 0;
-                            item.SecondCallButterflyProfitRate = this.colSecondCallButterfly.Visible ? stgyMaster.Stgy2stkCallButterfly.LongDiff() : 0;
-                            item.SecondCallButterflyProfit = this.colSecondCallButterfly.Visible ? stgyMaster.Stgy2stkCallButterfly.ShortDiff() : 0;
-                            item.ThirdCallButterflyProfitRate = this.colThirdCallButterfly.Visible ? stgyMaster.Stgy3stkCallButterfly.LongDiff() : 0;
-                            item.ThirdCallButterflyProfit = this.colThirdCallButterfly.Visible ? stgyMaster.Stgy3stkCallButterfly.ShortDiff() : 0;
-                            item.FirstIronButterflyProfitRate = this.colFirstIronButterfly.Visible ? stgyMaster.Stgy1stkIronButterfly.LongDiff() : 0;
-                            item.FirstIronButterflyProfit = this.colFirstIronButterfly.Visible ? stgyMaster.Stgy1stkIronButterfly.ShortDiff() : 0;
-                            item.SecondIronButterflyProfitRate = this.colSecondIronButterfly.Visible ? stgyMaster.Stgy2stkIronButterfly.LongDiff() : 0;
-                            item.SecondIronButterflyProfit = this.colSecondIronButterfly.Visible ? stgyMaster.Stgy2stkIronButterfly.ShortDiff() : 0;
-                            item.ThirdIronButterflyProfitRate = this.colThirdIronButterfly.Visible ? stgyMaster.Stgy3stkIronButterfly.LongDiff() : 0;
-                            item.ThirdIronButterflyProfit = this.colThirdIronButterfly.Visible ? stgyMaster.Stgy3stkIronButterfly.ShortDiff() : 0;
-                            item.FirstCallCondorProfitRate = this.colFirstCallCondor.Visible ? stgyMaster.Stgy1stkCallCondor.LongDiff() : 0;
-                            item.FirstCallCondorProfit = this.colFirstCallCondor.Visible ? stgyMaster.Stgy1stkCallCondor.ShortDiff() : 0;
-                            item.SecondCallCondorProfitRate = this.colSecondCallCondor.Visible ? stgyMaster.Stgy2stkCallCondor.LongDiff() : 0;
-                            item.SecondCallCondorProfit = this.colSecondCallCondor.Visible ? stgyMaster.Stgy2stkCallCondor.ShortDiff() : 0;
-                            item.ThirdCallCondorProfitRate = this.colThirdCallCondor.Visible ? stgyMaster.Stgy3stkCallCondor.LongDiff() : 0;
-                            item.ThirdCallCondorProfit = this.colThirdCallCondor.Visible ? stgyMaster.Stgy3stkCallCondor.ShortDiff() : 0;
-                            item.FirstIronCondorProfitRate = this.colFirstIronCondor.Visible ? stgyMaster.Stgy1stkIronCondor.LongDiff() : 0;
-                            item.FirstIronCondorProfit = this.colFirstIronCondor.Visible ? stgyMaster.Stgy1stkIronCondor.ShortDiff() : 0;
-                            item.SecondIronCondorProfitRate = this.colSecondIronCondor.Visible ? stgyMaster.Stgy2stkIronCondor.LongDiff() : 0;
-                            item.SecondIronCondorProfit = this.colSecondIronCondor.Visible ? stgyMaster.Stgy2stkIronCondor.ShortDiff() : 0;
-                            item.ThirdIronCondorProfitRate = this.colThirdIronCondor.Visible ? stgyMaster.Stgy3stkIronCondor.LongDiff() : 0;
-                            item.ThirdIronCondorProfit = this.colThirdIronCondor.Visible ? stgyMaster.Stgy3stkIronCondor.ShortDiff() : 0;
-                            item.SyntheticCallProfitRate = this.colSyntheticCall.Visible ? stgyMaster.StgySyntheticCall.LongDiff() : 0;
-                            item.SyntheticCallProfit = this.colSyntheticCall.Visible ? stgyMaster.StgySyntheticCall.ShortDiff() : 0;
-                            item.FirstCallSpreadProfitRate = this.colFirstCallSpread.Visible ? stgyMaster.Stgy1stkCallSpread.LongDiff() : 0;
-                            item.FirstCallSpreadProfit = this.colFirstCallSpread.Visible ? stgyMaster.Stgy1stkCallSpread.ShortDiff() : 0;
-                            item.SecondCallSpreadProfitRate = this.colSecondCallSpread.Visible ? stgyMaster.Stgy2stkCallSpread.LongDiff() : 0;
-                            item.SecondCallSpreadProfit = this.colSecondCallSpread.Visible ? stgyMaster.Stgy2stkCallSpread.ShortDiff() : 0;
-                            item.ThirdCallSpreadProfitRate = this.colThirdCallSpread.Visible ? stgyMaster.Stgy3stkCallSpread.LongDiff() : 0;
-                            item.ThirdCallSpreadProfit = this.colThirdCallSpread.Visible ? stgyMaster.Stgy3stkCallSpread.ShortDiff() : 0;
+                            item.LongStraddle = this.colStraddle.Visible ? stgyMaster.StgyStraddle.LongDiff() : 0;
+                            item.ShortStraddle = this.colStraddle.Visible ? stgyMaster.StgyStraddle.ShortDiff() : 0;
+                            item.Long1StrikeStrangle = this.colFirstStrangle.Visible ? stgyMaster.Stgy1stkStrangle.LongDiff() : 0;
+                            item.Short1StrikeStrangle = this.colFirstStrangle.Visible ? stgyMaster.Stgy1stkStrangle.ShortDiff() : 0;
+                            item.Long2StrikeStrangle = this.colSecondStrangle.Visible ? stgyMaster.Stgy2stkStrangle.LongDiff() : 0;
+                            item.Short2StrikeStrangle = this.colSecondStrangle.Visible ? stgyMaster.Stgy2stkStrangle.ShortDiff() : 0;
+                            item.Long3StrikeStrangle = this.colThirdStrangle.Visible ? stgyMaster.Stgy3stkStrangle.LongDiff() : 0;
+                            item.Short3StrikeStrangle = this.colThirdStrangle.Visible ? stgyMaster.Stgy3stkStrangle.ShortDiff() : 0;
+                            item.Long1StrikeGuts = this.colFirstGuts.Visible ? stgyMaster.Stgy1stkGuts.LongDiff() : 0;
+                            item.Short1StrikeGuts = this.colFirstGuts.Visible ? stgyMaster.Stgy1stkGuts.ShortDiff() : 0;
+                            item.Long2StrikeGuts = this.colSecondGuts.Visible ? stgyMaster.Stgy2stkGuts.LongDiff() : 0;
+                            item.Short2StrikeGuts = this.colSecondGuts.Visible ? stgyMaster.Stgy2stkGuts.ShortDiff() : 0;
+                            item.Long3StrikeGuts = this.colThirdGuts.Visible ? stgyMaster.Stgy3stkGuts.LongDiff() : 0;
+                            item.Short3StrikeGuts = this.colThirdGuts.Visible ? stgyMaster.Stgy3stkGuts.ShortDiff() : 0;
+                            item.LongCall1strikeBF = this.colFirstCallButterfly.Visible ? stgyMaster.Stgy1stkCallButterfly.LongDiff() : 0;
+                            item.ShortCall1strikeBF = this.colFirstCallButterfly.Visible ? stgyMaster.Stgy1stkCallButterfly.ShortDiff() : 0;
+                            item.LongCall2strikeBF = this.colSecondCallButterfly.Visible ? stgyMaster.Stgy2stkCallButterfly.LongDiff() : 0;
+                            item.ShortCall2strikeBF = this.colSecondCallButterfly.Visible ? stgyMaster.Stgy2stkCallButterfly.ShortDiff() : 0;
+                            item.LongCall3strikeBF = this.colThirdCallButterfly.Visible ? stgyMaster.Stgy3stkCallButterfly.LongDiff() : 0;
+                            item.ShortCall3strikeBF = this.colThirdCallButterfly.Visible ? stgyMaster.Stgy3stkCallButterfly.ShortDiff() : 0;
+                            item.LongIron1strikeBF = this.colFirstIronButterfly.Visible ? stgyMaster.Stgy1stkIronButterfly.LongDiff() : 0;
+                            item.ShortIron1strikeBF = this.colFirstIronButterfly.Visible ? stgyMaster.Stgy1stkIronButterfly.ShortDiff() : 0;
+                            item.LongIron2strikeBF = this.colSecondIronButterfly.Visible ? stgyMaster.Stgy2stkIronButterfly.LongDiff() : 0;
+                            item.ShortIron2strikeBF = this.colSecondIronButterfly.Visible ? stgyMaster.Stgy2stkIronButterfly.ShortDiff() : 0;
+                            item.LongIron3strikeBF = this.colThirdIronButterfly.Visible ? stgyMaster.Stgy3stkIronButterfly.LongDiff() : 0;
+                            item.ShortIron3strikeBF = this.colThirdIronButterfly.Visible ? stgyMaster.Stgy3stkIronButterfly.ShortDiff() : 0;
+                            item.Longcall1strikeCondor = this.colFirstCallCondor.Visible ? stgyMaster.Stgy1stkCallCondor.LongDiff() : 0;
+                            item.Shortcall1strikeCondor = this.colFirstCallCondor.Visible ? stgyMaster.Stgy1stkCallCondor.ShortDiff() : 0;
+                            item.Longcall2strikeCondor = this.colSecondCallCondor.Visible ? stgyMaster.Stgy2stkCallCondor.LongDiff() : 0;
+                            item.Shortcal12strikeCondor = this.colSecondCallCondor.Visible ? stgyMaster.Stgy2stkCallCondor.ShortDiff() : 0;
+                            item.Longcall3strikeCondor = this.colThirdCallCondor.Visible ? stgyMaster.Stgy3stkCallCondor.LongDiff() : 0;
+                            item.Shortcall3strikeCondor = this.colThirdCallCondor.Visible ? stgyMaster.Stgy3stkCallCondor.ShortDiff() : 0;
+                            item.LongIron1strikeCondor = this.colFirstIronCondor.Visible ? stgyMaster.Stgy1stkIronCondor.LongDiff() : 0;
+                            item.ShortIron1strikeCondor = this.colFirstIronCondor.Visible ? stgyMaster.Stgy1stkIronCondor.ShortDiff() : 0;
+                            item.LongIron2strikeCondor = this.colSecondIronCondor.Visible ? stgyMaster.Stgy2stkIronCondor.LongDiff() : 0;
+                            item.ShortIron2strikeCondor = this.colSecondIronCondor.Visible ? stgyMaster.Stgy2stkIronCondor.ShortDiff() : 0;
+                            item.LongIron3strikeCondor = this.colThirdIronCondor.Visible ? stgyMaster.Stgy3stkIronCondor.LongDiff() : 0;
+                            item.ShortIron3strikeCondor = this.colThirdIronCondor.Visible ? stgyMaster.Stgy3stkIronCondor.ShortDiff() : 0;
+                            item.LongSyntheticCall = this.colSyntheticCall.Visible ? stgyMaster.StgySyntheticCall.LongDiff() : 0;
+                            item.ShortSyntheticCall = this.colSyntheticCall.Visible ? stgyMaster.StgySyntheticCall.ShortDiff() : 0;
+                            item.Long1strikeBullSpread = this.colFirstCallSpread.Visible ? stgyMaster.Stgy1stkCallSpread.LongDiff() : 0;
+                            item.Short1strikeBullSpread = this.colFirstCallSpread.Visible ? stgyMaster.Stgy1stkCallSpread.ShortDiff() : 0;
+                            item.Long2strikeBullSpread = this.colSecondCallSpread.Visible ? stgyMaster.Stgy2stkCallSpread.LongDiff() : 0;
+                            item.Short2strikeBullSpread = this.colSecondCallSpread.Visible ? stgyMaster.Stgy2stkCallSpread.ShortDiff() : 0;
+                            item.Long3strikeBullSpread = this.colThirdCallSpread.Visible ? stgyMaster.Stgy3stkCallSpread.LongDiff() : 0;
+                            item.Short3strikeBullSpread = this.colThirdCallSpread.Visible ? stgyMaster.Stgy3stkCallSpread.ShortDiff() : 0;
 
                             // Open interest, turnover, last traded time, bid/ask and last price
                             // for the call are always copied, whatever the column visibility. The
@@ -204,52 +204,52 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // call-side ones above. Here the ...Profit field is assigned before
                             // the ...Rate field, but each pair still takes Shortdiff and longdiff
                             // respectively.
-                            item.ThirdPutSpreadProfit = this.colThirdPutSpread.Visible ? stgyMaster.Stgy3stkPutSpread.ShortDiff() : 0;
-                            item.ThirdPutSpreadProfitRate = this.colThirdPutSpread.Visible ? stgyMaster.Stgy3stkPutSpread.LongDiff() : 0;
-                            item.SecondPutSpreadProfit = this.colSecondPutSpread.Visible ? stgyMaster.Stgy2stkPutSpread.ShortDiff() : 0;
-                            item.SecondPutSpreadProfitRate = this.colSecondPutSpread.Visible ? stgyMaster.Stgy2stkPutSpread.LongDiff() : 0;
-                            item.FirstPutSpreadProfit = this.colFirstPutSpread.Visible ? stgyMaster.Stgy1stkPutSpread.ShortDiff() : 0;
-                            item.FirstPutSpreadProfitRate = this.colFirstPutSpread.Visible ? stgyMaster.Stgy1stkPutSpread.LongDiff() : 0;
-                            item.SyntheticPutProfit = this.colSyntheticPut.Visible ? stgyMaster.StgySyntheticPut.ShortDiff() : 0;
-                            item.SyntheticPutProfitRate = this.colSyntheticPut.Visible ? stgyMaster.StgySyntheticPut.LongDiff() : 0;
-                            item.ThirdPutCondorProfit = this.colThirdPutCondor.Visible ? stgyMaster.Stgy3stkPutCondor.ShortDiff() : 0;
-                            item.ThirdPutCondorProfitRate = this.colThirdPutCondor.Visible ? stgyMaster.Stgy3stkPutCondor.LongDiff() : 0;
-                            item.SecondPutCondorProfit = this.colSecondPutCondor.Visible ? stgyMaster.Stgy2stkPutCondor.ShortDiff() : 0;
-                            item.SecondPutCondorProfitRate = this.colSecondPutCondor.Visible ? stgyMaster.Stgy2stkPutCondor.LongDiff() : 0;
-                            item.FirstPutCondorProfit = this.colFirstPutCondor.Visible ? stgyMaster.Stgy1stkPutCondor.ShortDiff() : 0;
-                            item.FirstPutCondorProfitRate = this.colFirstPutCondor.Visible ? stgyMaster.Stgy1stkPutCondor.LongDiff() : 0;
-                            item.ThirdPutButterflyProfit = this.colThirdPutButterfly.Visible ? stgyMaster.Stgy3stkPutButterfly.ShortDiff() : 0;
-                            item.ThirdPutButterflyProfitRate = this.colThirdPutButterfly.Visible ? stgyMaster.Stgy3stkPutButterfly.LongDiff() : 0;
-                            item.SecondPutButterflyProfit = this.colSecondPutButterfly.Visible ? stgyMaster.Stgy2stkPutButterfly.ShortDiff() : 0;
-                            item.SecondPutButterflyProfitRate = this.colSecondPutButterfly.Visible ? stgyMaster.Stgy2stkPutButterfly.LongDiff() : 0;
-                            item.FirstPutButterflyProfit = this.colFirstPutButterfly.Visible ? stgyMaster.Stgy1stkPutButterfly.ShortDiff() : 0;
-                            item.FirstPutButterflyProfitRate = this.colFirstPutButterfly.Visible ? stgyMaster.Stgy1stkPutButterfly.LongDiff() : 0;
-                            item.BoxProfit = this.colBox.Visible ? stgyMaster.StgyBox.ShortDiff() : 0;
-                            item.BoxProfitRate = this.colBox.Visible ? stgyMaster.StgyBox.LongDiff() : 0;
-                            item.ConvRevProfitRate = this.colConvRev.Visible ? stgyMaster.StgyConvRevsal.LongDiff() : 0;
-                            item.ConvRevProfit = this.colConvRev.Visible ? stgyMaster.StgyConvRevsal.ShortDiff() : 0;
-                            item.StripProfitRate = this.colStrip.Visible ? stgyMaster.StgyStrip.LongDiff() : 0;
-                            item.StripProfit = this.colStrip.Visible ? stgyMaster.StgyStrip.ShortDiff() : 0;
-                            item.StrapProfitRate = this.colStrap.Visible ? stgyMaster.StgyStrap.LongDiff() : 0;
-                            item.StrapProfit = this.colStrap.Visible ? stgyMaster.StgyStrap.ShortDiff() : 0;
+                            item.Short3strikeBearSpread = this.colThirdPutSpread.Visible ? stgyMaster.Stgy3stkPutSpread.ShortDiff() : 0;
+                            item.Long3strikeBearSpread = this.colThirdPutSpread.Visible ? stgyMaster.Stgy3stkPutSpread.LongDiff() : 0;
+                            item.Short2strikeBearSpread = this.colSecondPutSpread.Visible ? stgyMaster.Stgy2stkPutSpread.ShortDiff() : 0;
+                            item.Long2strikeBearSpread = this.colSecondPutSpread.Visible ? stgyMaster.Stgy2stkPutSpread.LongDiff() : 0;
+                            item.Short1strikeBearSpread = this.colFirstPutSpread.Visible ? stgyMaster.Stgy1stkPutSpread.ShortDiff() : 0;
+                            item.Long1strikeBearSpread = this.colFirstPutSpread.Visible ? stgyMaster.Stgy1stkPutSpread.LongDiff() : 0;
+                            item.ShortSyntheticPut = this.colSyntheticPut.Visible ? stgyMaster.StgySyntheticPut.ShortDiff() : 0;
+                            item.LongSyntheticPut = this.colSyntheticPut.Visible ? stgyMaster.StgySyntheticPut.LongDiff() : 0;
+                            item.Short3strikeCondor = this.colThirdPutCondor.Visible ? stgyMaster.Stgy3stkPutCondor.ShortDiff() : 0;
+                            item.Long3strikeCondor = this.colThirdPutCondor.Visible ? stgyMaster.Stgy3stkPutCondor.LongDiff() : 0;
+                            item.Short2strikeCondor = this.colSecondPutCondor.Visible ? stgyMaster.Stgy2stkPutCondor.ShortDiff() : 0;
+                            item.Long2strikeCondor = this.colSecondPutCondor.Visible ? stgyMaster.Stgy2stkPutCondor.LongDiff() : 0;
+                            item.Short1strikeCondor = this.colFirstPutCondor.Visible ? stgyMaster.Stgy1stkPutCondor.ShortDiff() : 0;
+                            item.Long1strikeCondor = this.colFirstPutCondor.Visible ? stgyMaster.Stgy1stkPutCondor.LongDiff() : 0;
+                            item.Short3strikeBF = this.colThirdPutButterfly.Visible ? stgyMaster.Stgy3stkPutButterfly.ShortDiff() : 0;
+                            item.Long3strikeBF = this.colThirdPutButterfly.Visible ? stgyMaster.Stgy3stkPutButterfly.LongDiff() : 0;
+                            item.Short2strikeBF = this.colSecondPutButterfly.Visible ? stgyMaster.Stgy2stkPutButterfly.ShortDiff() : 0;
+                            item.Long2strikeBF = this.colSecondPutButterfly.Visible ? stgyMaster.Stgy2stkPutButterfly.LongDiff() : 0;
+                            item.Short1strikeBF = this.colFirstPutButterfly.Visible ? stgyMaster.Stgy1stkPutButterfly.ShortDiff() : 0;
+                            item.Long1strikeBF = this.colFirstPutButterfly.Visible ? stgyMaster.Stgy1stkPutButterfly.LongDiff() : 0;
+                            item.ShortBox = this.colBox.Visible ? stgyMaster.StgyBox.ShortDiff() : 0;
+                            item.LongBox = this.colBox.Visible ? stgyMaster.StgyBox.LongDiff() : 0;
+                            item.Conversion = this.colConvRev.Visible ? stgyMaster.StgyConvRevsal.LongDiff() : 0;
+                            item.Reversal = this.colConvRev.Visible ? stgyMaster.StgyConvRevsal.ShortDiff() : 0;
+                            item.LongStrip = this.colStrip.Visible ? stgyMaster.StgyStrip.LongDiff() : 0;
+                            item.ShortStrip = this.colStrip.Visible ? stgyMaster.StgyStrip.ShortDiff() : 0;
+                            item.LongStrap = this.colStrap.Visible ? stgyMaster.StgyStrap.LongDiff() : 0;
+                            item.ShortStrap = this.colStrap.Visible ? stgyMaster.StgyStrap.ShortDiff() : 0;
                             // The three call and put ratio columns map in order to the 1-by-2,
                             // 1-by-3 and 2-by-3 ratio spreads of the strategy master.
-                            item.FirstCallRatioProfitRate = this.colFirstCallRatio.Visible ? stgyMaster.Stgy1by2CallRatioSpread.LongDiff() : 0;
-                            item.FirstCallRatioProfit = this.colFirstCallRatio.Visible ? stgyMaster.Stgy1by2CallRatioSpread.ShortDiff() : 0;
-                            item.SecondCallRatioProfitRate = this.colSecondCallRatio.Visible ? stgyMaster.Stgy1by3CallRatioSpread.LongDiff() : 0;
-                            item.SecondCallRatioProfit = this.colSecondCallRatio.Visible ? stgyMaster.Stgy1by3CallRatioSpread.ShortDiff() : 0;
-                            item.ThirdCallRatioProfitRate = this.colThirdCallRatio.Visible ? stgyMaster.Stgy2by3CallRatioSpread.LongDiff() : 0;
-                            item.ThirdCallRatioProfit = this.colThirdCallRatio.Visible ? stgyMaster.Stgy2by3CallRatioSpread.ShortDiff() : 0;
-                            item.FirstPutRatioProfitRate = this.colFirstPutRatio.Visible ? stgyMaster.Stgy1by2PutRatioSpread.LongDiff() : 0;
-                            item.FirstPutRatioProfit = this.colFirstPutRatio.Visible ? stgyMaster.Stgy1by2PutRatioSpread.ShortDiff() : 0;
-                            item.SecondPutRatioProfitRate = this.colSecondPutRatio.Visible ? stgyMaster.Stgy1by3PutRatioSpread.LongDiff() : 0;
-                            item.SecondPutRatioProfit = this.colSecondPutRatio.Visible ? stgyMaster.Stgy1by3PutRatioSpread.ShortDiff() : 0;
-                            item.ThirdPutRatioProfitRate = this.colThirdPutRatio.Visible ? stgyMaster.Stgy2by3PutRatioSpread.LongDiff() : 0;
-                            item.ThirdPutRatioProfit = this.colThirdPutRatio.Visible ? stgyMaster.Stgy2by3PutRatioSpread.ShortDiff() : 0;
-                            item.CallLadderProfitRate = this.colCallLadder.Visible ? stgyMaster.StgyCallLadder.LongDiff() : 0;
-                            item.CallLadderProfit = this.colCallLadder.Visible ? stgyMaster.StgyCallLadder.ShortDiff() : 0;
-                            item.PutLadderProfitRate = this.colPutLadder.Visible ? stgyMaster.StgyPutLadder.LongDiff() : 0;
-                            item.PutLadderProfit = this.colPutLadder.Visible ? stgyMaster.StgyPutLadder.ShortDiff() : 0;
+                            item.LongCallRatio1by2 = this.colFirstCallRatio.Visible ? stgyMaster.Stgy1by2CallRatioSpread.LongDiff() : 0;
+                            item.ShortCallRatio1by2 = this.colFirstCallRatio.Visible ? stgyMaster.Stgy1by2CallRatioSpread.ShortDiff() : 0;
+                            item.LongCallRatio1by3 = this.colSecondCallRatio.Visible ? stgyMaster.Stgy1by3CallRatioSpread.LongDiff() : 0;
+                            item.ShortCallRatio1by3 = this.colSecondCallRatio.Visible ? stgyMaster.Stgy1by3CallRatioSpread.ShortDiff() : 0;
+                            item.LongCallRatio2by3 = this.colThirdCallRatio.Visible ? stgyMaster.Stgy2by3CallRatioSpread.LongDiff() : 0;
+                            item.ShortCallRatio2by3 = this.colThirdCallRatio.Visible ? stgyMaster.Stgy2by3CallRatioSpread.ShortDiff() : 0;
+                            item.LongPutRatio1by2 = this.colFirstPutRatio.Visible ? stgyMaster.Stgy1by2PutRatioSpread.LongDiff() : 0;
+                            item.ShortPutRatio1by2 = this.colFirstPutRatio.Visible ? stgyMaster.Stgy1by2PutRatioSpread.ShortDiff() : 0;
+                            item.LongPutRatio1by3 = this.colSecondPutRatio.Visible ? stgyMaster.Stgy1by3PutRatioSpread.LongDiff() : 0;
+                            item.ShortPutRatio1by3 = this.colSecondPutRatio.Visible ? stgyMaster.Stgy1by3PutRatioSpread.ShortDiff() : 0;
+                            item.LongPutRatio2by3 = this.colThirdPutRatio.Visible ? stgyMaster.Stgy2by3PutRatioSpread.LongDiff() : 0;
+                            item.ShortPutRatio2by3 = this.colThirdPutRatio.Visible ? stgyMaster.Stgy2by3PutRatioSpread.ShortDiff() : 0;
+                            item.LongCallLadder = this.colCallLadder.Visible ? stgyMaster.StgyCallLadder.LongDiff() : 0;
+                            item.ShortCallLadder = this.colCallLadder.Visible ? stgyMaster.StgyCallLadder.ShortDiff() : 0;
+                            item.LongPutLadder = this.colPutLadder.Visible ? stgyMaster.StgyPutLadder.LongDiff() : 0;
+                            item.ShortPutLadder = this.colPutLadder.Visible ? stgyMaster.StgyPutLadder.ShortDiff() : 0;
 
                             // Put-call ratios are computed only when both sides are positive,
                             // which keeps a zero call value out of the divisor. Otherwise they
@@ -264,12 +264,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // holder has no entry for this call-put pair id. The first column
                             // fills CustomProfit and CustomLossProfit, the second fills the
                             // ...Rate pair, and the third fills the Fourth... pair.
-                            item.CustomProfit = this.colFirstCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colFirstCustomStrategy.Tag)) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].longdiff : 0 : 0 : 0;
-                            item.CustomLossProfit = this.colFirstCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colFirstCustomStrategy.Tag)) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].Shortdiff : 0 : 0 : 0;
-                            item.CustomProfitRate = this.colSecondCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colSecondCustomStrategy.Tag)) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].longdiff : 0 : 0 : 0;
-                            item.CustomLossProfitRate = this.colSecondCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colSecondCustomStrategy.Tag)) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].Shortdiff : 0 : 0 : 0;
-                            item.FourthCustomProfit = this.colThirdCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colThirdCustomStrategy.Tag)) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].longdiff : 0 : 0 : 0;
-                            item.FourthCustomLossProfit = this.colThirdCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colThirdCustomStrategy.Tag)) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].Shortdiff : 0 : 0 : 0;
+                            item.Customcol1Longdiff = this.colFirstCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colFirstCustomStrategy.Tag)) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].longdiff : 0 : 0 : 0;
+                            item.Customcol1Shortdiff = this.colFirstCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colFirstCustomStrategy.Tag)) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].Shortdiff : 0 : 0 : 0;
+                            item.Customcol2Longdiff = this.colSecondCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colSecondCustomStrategy.Tag)) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].longdiff : 0 : 0 : 0;
+                            item.Customcol2Shortdiff = this.colSecondCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colSecondCustomStrategy.Tag)) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].Shortdiff : 0 : 0 : 0;
+                            item.Customcol3Longdiff = this.colThirdCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colThirdCustomStrategy.Tag)) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].longdiff : 0 : 0 : 0;
+                            item.Customcol3Shortdiff = this.colThirdCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colThirdCustomStrategy.Tag)) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].Shortdiff : 0 : 0 : 0;
 
                             // Previous close and previous open interest are copied for both legs
                             // on every update, regardless of which leg triggered it.
