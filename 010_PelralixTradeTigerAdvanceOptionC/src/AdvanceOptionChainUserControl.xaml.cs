@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         /// Changed strikes wait here for the background worker. The capacity of 100000 is passed to
         /// CQueue.
         /// </summary>
-        public CQueue<MarketWatchVO> Qtoken = new CQueue<MarketWatchVO>(100000);
+        public CQueue<MarketWatchVO> Qtoken = new CQueue<MarketWatchVO>();
         /// <summary>
         /// The key is the strike in hundredths; a value of 1 marks a strike that is already waiting
         /// in Qtoken.
@@ -154,32 +154,32 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                if (objMarketWatchVO.Exchange == "FO")
+                if (objMarketWatchVO.Tick.Exchange == Constants.ExCode.NseFNO)
                 {
                     #region Get Futures
 
                     // Only tokens listed in KFutTokenVExpiry are recorded; futures ticks for other
                     // tokens are ignored.
-                    if (comobj.KFutTokenVExpiry.Contains(objMarketWatchVO.TickData.Token))
+                    if (comobj.KFutTokenVExpiry.ContainsKey(Convert.ToInt32(objMarketWatchVO.Tick.Token)))
                     {
-                        comobj.KFuttokenvLTP[objMarketWatchVO.TickData.Token] = objMarketWatchVO.LTP;
+                        comobj.KFuttokenvLTP[Convert.ToInt32(objMarketWatchVO.Tick.Token)] = objMarketWatchVO.Tick.LTP;
                         CCOmmon.pricestruct obpricestruct = new CCOmmon.pricestruct();
-                        obpricestruct.token = objMarketWatchVO.TickData.Token;
-                        obpricestruct.strikeprice = objMarketWatchVO.StrikePrice;
-                        obpricestruct.ltp = objMarketWatchVO.LTP;
-                        obpricestruct.buyerprice = objMarketWatchVO.BuyPrice;
-                        obpricestruct.sellerprice = objMarketWatchVO.SellPrice;
+                        obpricestruct.token = Convert.ToInt32(objMarketWatchVO.Tick.Token);
+                        obpricestruct.strikeprice = objMarketWatchVO.Tick.StrikePrice;
+                        obpricestruct.ltp = objMarketWatchVO.Tick.LTP;
+                        obpricestruct.buyerprice = objMarketWatchVO.Tick.BidPrice1;
+                        obpricestruct.sellerprice = objMarketWatchVO.Tick.OfferPrice1;
                         obpricestruct.ratio = 0;
                         obpricestruct.buysell = 0;
                         obpricestruct.optiontype = "Fut";
-                        obpricestruct.buyerqty = objMarketWatchVO.BuyQty;
-                        obpricestruct.sellerqty = objMarketWatchVO.SellQty;
-                        obpricestruct.OI = objMarketWatchVO.OpenInterest;
-                        obpricestruct.PriceChange = objMarketWatchVO.DayPriceChange;
-                        obpricestruct.TurnOver = objMarketWatchVO.LastPrice;
-                        obpricestruct.LastTradedTime = objMarketWatchVO.LastTradedTime;
-                        obpricestruct.prevltp = objMarketWatchVO.Previousclose;
-                        obpricestruct.prevoi = objMarketWatchVO.Openinterest;
+                        obpricestruct.buyerqty = (int)objMarketWatchVO.Tick.BidQty1;
+                        obpricestruct.sellerqty = (int)objMarketWatchVO.Tick.OfferQty1;
+                        obpricestruct.OI = objMarketWatchVO.Tick.OpenInterest;
+                        obpricestruct.PriceChange = objMarketWatchVO.Tick.PriceChange;
+                        obpricestruct.TurnOver = (double)objMarketWatchVO.Tick.TurnOver;
+                        obpricestruct.LastTradedTime = objMarketWatchVO.Tick.LTTime;
+                        obpricestruct.prevltp = objMarketWatchVO.Tick.PrevDayClose;
+                        obpricestruct.prevoi = objMarketWatchVO.Tick.PrevOI;
                         obpricestruct.prevIV = 0;
                         // The stored entry is replaced as a whole, so every field not set above is
                         // reset on each futures tick.
@@ -196,16 +196,16 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         if (KUnderlyingVFutToken.ContainsKey(undlying))
                         {
                             var v = KUnderlyingVFutToken[undlying];
-                            if (objMarketWatchVO.TickData.Token == v)
+                            if (Convert.ToInt32(objMarketWatchVO.Tick.Token) == v)
                             {
-                                this.currentprice = objMarketWatchVO.LTP;
+                                this.currentprice = objMarketWatchVO.Tick.LTP;
                             }
                         }
                     }
 
                     #endregion
                 }
-                else if (objMarketWatchVO.Exchange == "CC")
+                else if (objMarketWatchVO.Tick.Exchange == Constants.ExCode.NseCash)
                 {
                     #region Get Future
                     try
@@ -221,33 +221,33 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         // symbol map. Any other cash tick is ignored.
                         if (comobj.KCashSNameVSCode.ContainsKey(futundl.Trim()))
                         {
-                            comobj.KCashtokenvLTP[objMarketWatchVO.TickData.Token] = objMarketWatchVO.LTP;
+                            comobj.KCashtokenvLTP[Convert.ToInt32(objMarketWatchVO.Tick.Token)] = objMarketWatchVO.Tick.LTP;
                             // The futures token for the underlying is looked up in
                             // KUnderlyingVFutToken and mapped to its cash token. A missing key
                             // throws, which the inner catch logs as AOC-350, so the cash price
                             // entry for this tick is then not stored.
-                            if (comobj.KFuttokenVCashtoken[KUnderlyingVFutToken[undlying]] == objMarketWatchVO.TickData.Token)
+                            if (comobj.KFuttokenVCashtoken[KUnderlyingVFutToken[undlying]] == Convert.ToInt32(objMarketWatchVO.Tick.Token))
                             {
-                                this.currentcashprice = objMarketWatchVO.LTP;
+                                this.currentcashprice = objMarketWatchVO.Tick.LTP;
                             }
 
                             CCOmmon.pricestruct obpricestruct = new CCOmmon.pricestruct();
-                            obpricestruct.token = objMarketWatchVO.TickData.Token;
-                            obpricestruct.strikeprice = objMarketWatchVO.StrikePrice;
-                            obpricestruct.ltp = objMarketWatchVO.LTP;
-                            obpricestruct.buyerprice = objMarketWatchVO.BuyPrice;
-                            obpricestruct.sellerprice = objMarketWatchVO.SellPrice;
+                            obpricestruct.token = Convert.ToInt32(objMarketWatchVO.Tick.Token);
+                            obpricestruct.strikeprice = objMarketWatchVO.Tick.StrikePrice;
+                            obpricestruct.ltp = objMarketWatchVO.Tick.LTP;
+                            obpricestruct.buyerprice = objMarketWatchVO.Tick.BidPrice1;
+                            obpricestruct.sellerprice = objMarketWatchVO.Tick.OfferPrice1;
                             obpricestruct.ratio = 0;
                             obpricestruct.buysell = 0;
                             obpricestruct.optiontype = "Fut";
-                            obpricestruct.buyerqty = objMarketWatchVO.BuyQty;
-                            obpricestruct.sellerqty = objMarketWatchVO.SellQty;
-                            obpricestruct.OI = objMarketWatchVO.OpenInterest;
-                            obpricestruct.PriceChange = objMarketWatchVO.DayPriceChange;
-                            obpricestruct.TurnOver = objMarketWatchVO.LastPrice;
-                            obpricestruct.LastTradedTime = objMarketWatchVO.LastTradedTime;
-                            obpricestruct.prevltp = objMarketWatchVO.Previousclose;
-                            obpricestruct.prevoi = objMarketWatchVO.Openinterest;
+                            obpricestruct.buyerqty = (int)objMarketWatchVO.Tick.BidQty1;
+                            obpricestruct.sellerqty = (int)objMarketWatchVO.Tick.OfferQty1;
+                            obpricestruct.OI = objMarketWatchVO.Tick.OpenInterest;
+                            obpricestruct.PriceChange = objMarketWatchVO.Tick.PriceChange;
+                            obpricestruct.TurnOver = (double)objMarketWatchVO.Tick.TurnOver;
+                            obpricestruct.LastTradedTime = objMarketWatchVO.Tick.LTTime;
+                            obpricestruct.prevltp = objMarketWatchVO.Tick.PrevDayClose;
+                            obpricestruct.prevoi = objMarketWatchVO.Tick.PrevOI;
                             obpricestruct.prevIV = 0;
                             if (comobj.KtokenVPricestruct.ContainsKey(obpricestruct.token))
                             {
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // stored or calculated for them here.
                     if (bbequity)
                     {
-                        var stringot = objMarketWatchVO.TickData.Token;
+                        var stringot = Convert.ToInt32(objMarketWatchVO.Tick.Token);
                         try
                         {
                             if (comobj.KtokenVPricestruct.ContainsKey(stringot))
@@ -284,18 +284,18 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // back under the same token, so the dictionary ends up holding the
                                 // updated values.
                                 var v = comobj.KtokenVPricestruct[stringot];
-                                v.strikeprice = objMarketWatchVO.StrikePrice;
-                                v.ltp = objMarketWatchVO.LTP;
-                                v.buyerprice = objMarketWatchVO.BuyPrice;
-                                v.sellerprice = objMarketWatchVO.SellPrice;
-                                v.buyerqty = objMarketWatchVO.BuyQty;
-                                v.sellerqty = objMarketWatchVO.SellQty;
-                                v.OI = objMarketWatchVO.OpenInterest;
-                                v.PriceChange = objMarketWatchVO.DayPriceChange;
-                                v.TurnOver = objMarketWatchVO.LastPrice;
-                                v.LastTradedTime = objMarketWatchVO.LastTradedTime;
-                                v.prevltp = objMarketWatchVO.Previousclose;
-                                v.prevoi = objMarketWatchVO.Openinterest;
+                                v.strikeprice = objMarketWatchVO.Tick.StrikePrice;
+                                v.ltp = objMarketWatchVO.Tick.LTP;
+                                v.buyerprice = objMarketWatchVO.Tick.BidPrice1;
+                                v.sellerprice = objMarketWatchVO.Tick.OfferPrice1;
+                                v.buyerqty = (int)objMarketWatchVO.Tick.BidQty1;
+                                v.sellerqty = (int)objMarketWatchVO.Tick.OfferQty1;
+                                v.OI = objMarketWatchVO.Tick.OpenInterest;
+                                v.PriceChange = objMarketWatchVO.Tick.PriceChange;
+                                v.TurnOver = (double)objMarketWatchVO.Tick.TurnOver;
+                                v.LastTradedTime = objMarketWatchVO.Tick.LTTime;
+                                v.prevltp = objMarketWatchVO.Tick.PrevDayClose;
+                                v.prevoi = objMarketWatchVO.Tick.PrevOI;
                                 // prevIV takes the volatility from the greeks computed on the
                                 // previous tick, because the greeks for this tick are only
                                 // recomputed further down. Without an earlier greeks entry it is
@@ -307,23 +307,23 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             else
                             {
                                 CCOmmon.pricestruct obpricestruct = new CCOmmon.pricestruct();
-                                obpricestruct.token = objMarketWatchVO.TickData.Token;
-                                obpricestruct.strikeprice = objMarketWatchVO.StrikePrice;
-                                obpricestruct.ltp = objMarketWatchVO.LTP;
-                                obpricestruct.buyerprice = objMarketWatchVO.BuyPrice;
-                                obpricestruct.sellerprice = objMarketWatchVO.SellPrice;
-                                obpricestruct.buyerqty = objMarketWatchVO.BuyQty;
-                                obpricestruct.sellerqty = objMarketWatchVO.SellQty;
+                                obpricestruct.token = Convert.ToInt32(objMarketWatchVO.Tick.Token);
+                                obpricestruct.strikeprice = objMarketWatchVO.Tick.StrikePrice;
+                                obpricestruct.ltp = objMarketWatchVO.Tick.LTP;
+                                obpricestruct.buyerprice = objMarketWatchVO.Tick.BidPrice1;
+                                obpricestruct.sellerprice = objMarketWatchVO.Tick.OfferPrice1;
+                                obpricestruct.buyerqty = (int)objMarketWatchVO.Tick.BidQty1;
+                                obpricestruct.sellerqty = (int)objMarketWatchVO.Tick.OfferQty1;
                                 obpricestruct.ratio = 0;
                                 // New option entries start with buysell 1, while futures and cash
                                 // entries use 0.
                                 obpricestruct.buysell = 1;
-                                obpricestruct.OI = objMarketWatchVO.OpenInterest;
-                                obpricestruct.PriceChange = objMarketWatchVO.DayPriceChange;
-                                obpricestruct.TurnOver = objMarketWatchVO.LastPrice;
-                                obpricestruct.LastTradedTime = objMarketWatchVO.LastTradedTime;
-                                obpricestruct.prevltp = objMarketWatchVO.Previousclose;
-                                obpricestruct.prevoi = objMarketWatchVO.Openinterest;
+                                obpricestruct.OI = objMarketWatchVO.Tick.OpenInterest;
+                                obpricestruct.PriceChange = objMarketWatchVO.Tick.PriceChange;
+                                obpricestruct.TurnOver = (double)objMarketWatchVO.Tick.TurnOver;
+                                obpricestruct.LastTradedTime = objMarketWatchVO.Tick.LTTime;
+                                obpricestruct.prevltp = objMarketWatchVO.Tick.PrevDayClose;
+                                obpricestruct.prevoi = objMarketWatchVO.Tick.PrevOI;
 
                                 obpricestruct.prevIV = comobj.kTokenvGreeks.ContainsKey(obpricestruct.token) ? comobj.kTokenvGreeks[obpricestruct.token].volatility : 0;
                                 // Any token not found in the call map is labelled "Put", including
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         // last element of lstrike, and only when the entry is
                                         // first created. Later ticks for the same token never
                                         // change it.
-                                        if (lstrike[lstrike.Count - 1] == objMarketWatchVO.StrikePrice)
+                                        if (lstrike[lstrike.Count - 1] == objMarketWatchVO.Tick.StrikePrice)
                                         {
                                             obpricestruct.isLastStrike = true;
                                         }
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                         // Greeks are computed only for tokens that belong to a call/put pair.
                         // Other tokens keep whatever greeks entry they already had.
-                        if (comobj.kcalltokenVcallputpair.ContainsKey(objMarketWatchVO.TickData.Token) || comobj.kputtokenVcallputpair.ContainsKey(objMarketWatchVO.TickData.Token))
+                        if (comobj.kcalltokenVcallputpair.ContainsKey(Convert.ToInt32(objMarketWatchVO.Tick.Token)) || comobj.kputtokenVcallputpair.ContainsKey(Convert.ToInt32(objMarketWatchVO.Tick.Token)))
                         {
                             greek = objgv.GetGreeks(objMarketWatchVO, this.comobj);
                             // Writes to kTokenvGreeks are made under a lock on the dictionary
@@ -407,25 +407,25 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 
                 // Only tokens known as a call or a put of a call/put pair reach the refresh queue;
                 // futures and cash ticks fall through here without being queued.
-                if (comobj.kcalltokenVcallputpair.ContainsKey(objMarketWatchVO.TickData.Token) || comobj.kputtokenVcallputpair.ContainsKey(objMarketWatchVO.TickData.Token))
+                if (comobj.kcalltokenVcallputpair.ContainsKey(Convert.ToInt32(objMarketWatchVO.Tick.Token)) || comobj.kputtokenVcallputpair.ContainsKey(Convert.ToInt32(objMarketWatchVO.Tick.Token)))
                 {
                         // The strike is keyed as an integer in hundredths so fractional strikes
                         // stay distinct, e.g. 152.5 becomes 15250. Convert.ToInt32 rounds to the
                         // nearest integer, so strikes closer together than 0.005 would share one
                         // key.
-                        if (dicStrikeVQueueIn.ContainsKey(Convert.ToInt32(objMarketWatchVO.StrikePrice * 100)))
+                        if (dicStrikeVQueueIn.ContainsKey(Convert.ToInt32(objMarketWatchVO.Tick.StrikePrice * 100)))
                         {
                             // A strike is queued only while its flag is 0 or it has no entry yet.
                             // While the flag stays 1, further ticks for that strike are not
                             // queued, so a fast-moving strike occupies at most one queue slot at a
                             // time.
-                            if (dicStrikeVQueueIn[Convert.ToInt32(objMarketWatchVO.StrikePrice * 100)] == 0)
+                            if (dicStrikeVQueueIn[Convert.ToInt32(objMarketWatchVO.Tick.StrikePrice * 100)] == 0)
                             {
                                 // Only this write takes the lock; the check above and the write
                                 // below for a new key do not.
                                 lock (dicStrikeVQueueIn)
                                 {
-                                    dicStrikeVQueueIn[Convert.ToInt32(objMarketWatchVO.StrikePrice * 100)] = 1;
+                                    dicStrikeVQueueIn[Convert.ToInt32(objMarketWatchVO.Tick.StrikePrice * 100)] = 1;
                                 }
                                 this.Qtoken.Enqueue(objMarketWatchVO);
                             }
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         {
                             // This is the first tick seen for this strike: mark it as queued and
                             // enqueue it.
-                            dicStrikeVQueueIn[Convert.ToInt32(objMarketWatchVO.StrikePrice * 100)] = 1;
+                            dicStrikeVQueueIn[Convert.ToInt32(objMarketWatchVO.Tick.StrikePrice * 100)] = 1;
                             this.Qtoken.Enqueue(objMarketWatchVO);
                         }
                 }

@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.SELECTPRICE, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.SELECTPRICE, Constants.AppName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
                 txtExpression.Text = sbLong.ToString();
                 txtExpression1.Text = sbshort.ToString();
@@ -353,13 +353,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             // add click with no price still counts.
             if (txtcustomstryName.Text == "")
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.ENTER_STRATGEYNAME, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.ENTER_STRATGEYNAME, Constants.AppName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 return;
 
             }
             else if (OperandStack.Count == 0)
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.INCOMPLETE_STRATEGY, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.INCOMPLETE_STRATEGY, Constants.AppName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 return;
             }
             System.Windows.Forms.SaveFileDialog obj = new System.Windows.Forms.SaveFileDialog();
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(ColumnName + StrategyConstants.STRATEGY_ALREADY_EXIST, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(ColumnName + StrategyConstants.STRATEGY_ALREADY_EXIST, Constants.AppName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 }
 
             }
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            ApplyTheme(ApplicationThemeSettings.GetInstance().SelectedThemeResourceDictionary);
+            ApplyTheme(Constants.ThemeData);
         }
 
         public void ApplyTheme(ResourceDictionary themeData)
