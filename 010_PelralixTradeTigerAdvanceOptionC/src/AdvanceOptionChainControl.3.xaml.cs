@@ -236,13 +236,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // The pair id is looked up by the call token, first among the call tokens and
                     // then in the put-token map. If neither holds the token, strtgy keeps its
                     // value from the previous scrip, or 0 for the first scrip.
-                    if (comobj.kcalltokenVcallputpair.Contains(int.Parse(t.CallTokenString)))
+                    if (comobj.kcalltokenVcallputpair.Contains(int.Parse(t.scripCode1)))
                     {
-                        strtgy = comobj.KCallTokenVCallputpairId[int.Parse(t.CallTokenString)];
+                        strtgy = comobj.KCallTokenVCallputpairId[int.Parse(t.scripCode1)];
                     }
-                    else if (comobj.KPutTokenVCallputpairId.ContainsKey(int.Parse(t.CallTokenString)))
+                    else if (comobj.KPutTokenVCallputpairId.ContainsKey(int.Parse(t.scripCode1)))
                     {
-                        strtgy = comobj.KPutTokenVCallputpairId[int.Parse(t.CallTokenString)];
+                        strtgy = comobj.KPutTokenVCallputpairId[int.Parse(t.scripCode1)];
                     }
 
                     // The dictionary indexer throws KeyNotFoundException when no strategy master
@@ -253,31 +253,31 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // AdvanceOptionToken, and that shared value is what ties the three rows of one
                     // strike together. The integer is produced by ToInt, whose rounding is not
                     // shown here.
-                    var advancedOptionChainCallTick = new Tick(Convert.ToDouble(t.StrikePrice))
+                    var advancedOptionChainCallTick = new Tick(Convert.ToDouble(t.strikeprice))
                     {
-                        Token = t.CallTokenString,
+                        Token = t.scripCode1,
                         LineItem = t.CallLineItem,
-                        StrikePrice = t.StrikePrice,
-                        AdvanceOptionToken = t.StrikePrice.ToInt()
+                        StrikePrice = t.strikeprice,
+                        AdvanceOptionToken = t.strikeprice.ToInt()
                     };
 
                     // The call row is added before the put row, so the two appear in this order
                     // for each strike.
                     AdvanceOptionChainItems.Add(advancedOptionChainCallTick);
 
-                    var advancedOptionChainPutTick = new Tick(Convert.ToDouble(t.StrikePrice))
+                    var advancedOptionChainPutTick = new Tick(Convert.ToDouble(t.strikeprice))
                     {
-                        Token = t.PutTokenString,
+                        Token = t.scripCode2,
                         LineItem = t.PutLineItem,
-                        StrikePrice = t.StrikePrice,
-                        AdvanceOptionToken = t.StrikePrice.ToInt()
+                        StrikePrice = t.strikeprice,
+                        AdvanceOptionToken = t.strikeprice.ToInt()
                     };
 
                     AdvanceOptionChainItems.Add(advancedOptionChainPutTick);
 
                     var advanceOptionchainStgy = new CStrategy
                     {
-                        AdvanceOptionToken = t.StrikePrice.ToInt(),
+                        AdvanceOptionToken = t.strikeprice.ToInt(),
                         StrikeRate = Math.Round(t.StrikeRate, 2),
                         StraddleTT = strgymster.StgyStraddle.StrategyTT,
                         StripTT = strgymster.StgyStrip.StrategyTT,
@@ -495,8 +495,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                     // The tokens are parsed again as integers. A non-numeric token throws
                     // FormatException, which is caught and makes the method return false.
-                    advanceOptionchainStgy.CallToken = int.Parse(t.CallTokenString);
-                    advanceOptionchainStgy.PutToken = int.Parse(t.PutTokenString);
+                    advanceOptionchainStgy.CallToken = int.Parse(t.scripCode1);
+                    advanceOptionchainStgy.PutToken = int.Parse(t.scripCode2);
 
                     // The strategy row is added only after all of its fields are set, so the grid
                     // never sees a partly built row.

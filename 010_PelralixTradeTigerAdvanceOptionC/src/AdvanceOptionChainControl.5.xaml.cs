@@ -267,12 +267,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     }
                     if(AdvanceOptionChainItems.Count>0)
                     {
-                        if (state.nostrikes> 0)
+                        if (state.Range> 0)
                         {
                             // When a chain is already loaded and the strike count has changed, all
                             // call/put rows are reset. am is then set so that au is not started
                             // again at the end.
-                            if (state.nostrikes != temp)
+                            if (state.Range != temp)
                             {
                                
                                     if (cmbunderlying.SelectedItem != null)
@@ -285,12 +285,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         }
                     } 
                     bw.Visibility = Visibility.Visible;
-                    state.undName = cmbunderlying.SelectedItem.ToString();
-                    state.expDate = cmbexpiry.SelectedItem.ToString();
-                    state.book = cmbExchange.SelectedItem.ToString();
+                    state.Underlying = cmbunderlying.SelectedItem.ToString();
+                    state.Expiry = cmbexpiry.SelectedItem.ToString();
+                    state.Exchange = cmbExchange.SelectedItem.ToString();
                     // The new strike count is stored only after the comparison above, which needs
                     // the previous value.
-                    state.nostrikes = temp;
+                    state.Range = temp;
                     
 
                     if (state.customstgyID!=null)

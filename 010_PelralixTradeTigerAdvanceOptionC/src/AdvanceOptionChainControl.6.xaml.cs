@@ -555,9 +555,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 if (arrScripMasterCol.Count == 0)
                 {
                     customColumnTrend = new CTrend();
-                    customColumnTrend.Name = "Build Ur Own Column System(Right Click On Column Menu List)";
+                    customColumnTrend.trendValue = "Build Ur Own Column System(Right Click On Column Menu List)";
                     customColumnTrend.IsExpanded = false;
-                    customColumnTrend.ItemsSource = arrScripMasterCol;
+                    customColumnTrend.CStrategy = arrScripMasterCol;
                     lstTrends.Add(customColumnTrend);
                     lstComboTrends.Add(customColumnTrend);
                 }

@@ -286,9 +286,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 {
                     List<string> _list = (List<string>)xmlS.Deserialize(fs);
 
-                    if (state.LoadedColumns != null)
+                    if (state.SelectedColumns != null)
                     {
-                        state.LoadedColumns.Clear();
+                        state.SelectedColumns.Clear();
                     }
                     foreach (string item in _list)
                     {
@@ -332,8 +332,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         }
 
                     }
-                    state.LoadedColumns = CommonFunctions.getCState();
-                    CommonFunctions.setVisibilityToGrdCLS(state.LoadedColumns, _list);
+                    state.SelectedColumns = CommonFunctions.getCState();
+                    CommonFunctions.setVisibilityToGrdCLS(state.SelectedColumns, _list);
                     CommonFunctions.setTrendDetails(_trendholder, _list);
 
                 }

@@ -32,6 +32,14 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		/// <summary>The band of Strikes percent above (aj) and below (ak) the current price.</summary>
 		private double aj, ak;
 		private bool al, am, av;
+		/// <summary>The strike range the chain lists (a bound below zero is open), the band of Strikes percent and the strike count.</summary>
+		private double range_From = -1, range_To = -1, Strikes, totalStrikes;
+		/// <summary>The call and put rows of the chain's scrips, and the column groups of the tree and of the picker.</summary>
+		private List<MarketWatchItem> watchListGrids = new List<MarketWatchItem>();
+		private List<CTrend> lstTrends = new List<CTrend>(), lstComboTrends = new List<CTrend>();
+		/// <summary>The group of the user's own columns (at most three), made with the first of them.</summary>
+		private CTrend customColumnTrend;
+		private System.Collections.ObjectModel.ObservableCollection<CStrategies> arrScripMasterCol = new System.Collections.ObjectModel.ObservableCollection<CStrategies>();
 
 		/// <summary>
 		/// Each accessor swaps the handler list with Interlocked.CompareExchange in a retry loop,
