@@ -91,12 +91,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     // Rebuilds the token-to-expiry map from all stock and index
                                     // options, ordered by expiry. Add is assumed to reject or
                                     // overwrite duplicates the way the list holder defines.
-                                    using (var enumerator = (nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX)).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator())
+                                    using (var enumerator = (nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX)).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator())
                                     {
                                         while (enumerator.MoveNext())
                                         {
                                             var scrip = enumerator.Current;
-                                            comobj.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(scrip.token), HelperStr.ConvertToString(scrip.expiry));
+                                            comobj.KFutTokenVExpiry.Add(Utility.ToInteger(scrip.token), Convert.ToString(scrip.expiry));
                                         }
                                     }
                                 }
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // Distinct works on the anonymous type's value equality, so each
                                 // futures expiry string is listed once, whatever the number of
                                 // contracts.
-                                using (var enumerator = (nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cFUTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cFUTIDX).OrderBy(sm => sm.Value.D_ExpiryDate)).Select(sm => sm.Value).Select(sm => new { expiry = sm.D_ExpiryDate }).Distinct().GetEnumerator())
+                                using (var enumerator = (nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cFUTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cFUTIDX).OrderBy(sm => sm.Value.D_ExpiryDate)).Select(sm => sm.Value).Select(sm => new { expiry = sm.D_ExpiryDate }).Distinct().GetEnumerator())
                                 {
                                     while (enumerator.MoveNext())
                                     {
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // The descending search below relies on this ascending order, so
                                 // the last index holds the latest expiry.
                                 comobj.WeeklyExpiry.Sort();
-                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                 // FirstOrDefault on an anonymous type returns null only when the
                                 // sequence is empty, so this branch runs only when there are no
                                 // stock or index options at all.
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                                 // filter applies only to index options; stock
                                                 // options match on any expiry. The result is ordered
                                                 // by strike, not by expiry.
-                                                nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                                nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                                 decremantList--;
                                             }
                                         }
@@ -170,21 +170,21 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         {
                                              strHigherKey = comobj.WeeklyExpiry[0].ToString(WatchConstants.dateformat4);
                                              this.currentfutexpiry = strHigherKey;
-                                             nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                             nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                              if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey != null)
                                              {
                                                  if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.Count() == 0)
                                                  {
                                                      // Falls back to every index option in no particular
                                                      // order when the single weekly expiry gives nothing.
-                                                     nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX).Select(sm => new { token = sm.Value.Token, expiry = sm.Value.D_ExpiryDate });
+                                                     nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX).Select(sm => new { token = sm.Value.Token, expiry = sm.Value.D_ExpiryDate });
                                                  }
                                              }
                                         }
                                     }
                                     else
                                     {
-                                        nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                        nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                     }
                                     using (var enumerator = (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey).GetEnumerator())
                                     {
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                             var item = enumerator.Current;
                                             strHigherKey = item.expiry.ToString();
                                             this.currentfutexpiry = strHigherKey;
-                                            comobj.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
+                                            comobj.KFutTokenVExpiry.Add(Utility.ToInteger(item.token), Convert.ToString(item.expiry));
                                         }
                                     }
                                 }
@@ -204,8 +204,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         while (enumerator.MoveNext())
                                         {
                                             var item = enumerator.Current;
-                                            this.currentfutexpiry = HelperStr.ConvertToString(item.expiry);
-                                            comobj.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
+                                            this.currentfutexpiry = Convert.ToString(item.expiry);
+                                            comobj.KFutTokenVExpiry.Add(Utility.ToInteger(item.token), Convert.ToString(item.expiry));
                                         }
                                     }
                                 }
@@ -213,8 +213,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // underlying's token. This throws when the query is empty, and Add
                                 // throws when the underlying is already a key in
                                 // KUnderlyingVFutToken; the catch below then only logs it.
-                                this.KUnderlyingVFutToken.Add(this.undlying, HelperInt.ConvertToInt(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.First().token));
-                                string cashscripcode = HelperStr.ConvertToString(this.undlying.ToUpper());
+                                this.KUnderlyingVFutToken.Add(this.undlying, Utility.ToInteger(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.First().token));
+                                string cashscripcode = Convert.ToString(this.undlying.ToUpper());
                                 // The contains check uses the upper-cased underlying, but the
                                 // lookups inside use the combo text as shown. Both forms must
                                 // therefore name the same key.
@@ -223,18 +223,18 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     cashscripcode = this.cmbunderlying.SelectedItem.ToString();
                                     // A futures token is linked to one cash token only. A repeat
                                     // selection leaves the first link in place.
-                                    if (comobj.KFuttokenVCashtoken.ContainsKey(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()])) == false)
+                                    if (comobj.KFuttokenVCashtoken.ContainsKey(Utility.ToInteger(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()])) == false)
                                     {
-                                        comobj.KFuttokenVCashtoken.Add(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()]), comobj.KCashSNameVSCode[cashscripcode]);
+                                        comobj.KFuttokenVCashtoken.Add(Utility.ToInteger(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()]), comobj.KCashSNameVSCode[cashscripcode]);
                                     }
                                 }
                                 else if (!string.IsNullOrEmpty(cashscripcode))
                                 {
                                     if (comobj.KCashSNameVSCode.ContainsKey(cashscripcode))
                                     {
-                                        if (comobj.KFuttokenVCashtoken.ContainsKey(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()])) == false)
+                                        if (comobj.KFuttokenVCashtoken.ContainsKey(Utility.ToInteger(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()])) == false)
                                         {
-                                            comobj.KFuttokenVCashtoken.Add(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()]), comobj.KCashSNameVSCode[cashscripcode]);
+                                            comobj.KFuttokenVCashtoken.Add(Utility.ToInteger(this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()]), comobj.KCashSNameVSCode[cashscripcode]);
                                         }
                                     }
                                 }
@@ -260,24 +260,24 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 if (comobj.KFutTokenVExpiry != null)
                                 {
                                     util.ClearAllEntriesFromListHolder(comobj.KFutTokenVExpiry);
-                                    using (var enumerator = (nfCurrencyScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator()))
+                                    using (var enumerator = (nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator()))
                                     {
                                         while (enumerator.MoveNext())
                                         {
                                             var item = enumerator.Current;
-                                            comobj.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
+                                            comobj.KFutTokenVExpiry.Add(Utility.ToInteger(item.token), Convert.ToString(item.expiry));
                                             System.DateTime curDate = DateTime.ParseExact(item.expiry, WatchConstants.dateformat4, CultureInfo.InvariantCulture);
                                             expiryDates.Add(curDate);
                                         }
                                     }
                                     expiryDates.Sort();
                                 }
-                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                 // With no currency options, the token falls back to the nearest
                                 // currency future.
                                 if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey.FirstOrDefault() == null)
                                 {
-                                    nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cFUTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                    nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cFUTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                 }
                                 if (expiryDates.Count > 0)
                                 {
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 {
                                     // Reached only when KFutTokenVExpiry is null, so no dates were
                                     // gathered. First throws if the fallback query is empty too.
-                                    this.KUnderlyingVFutToken.Add(this.undlying, HelperInt.ConvertToInt(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey.First().token));
+                                    this.KUnderlyingVFutToken.Add(this.undlying, Utility.ToInteger(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey.First().token));
                                 }
                                 if (this.KUnderlyingVFutToken.Count() > 0)
                                 {

@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch(Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
         #endregion
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }   
 
         }
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
         #endregion
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     }
                     catch (Exception ex)
                     {
-                        OpenTubeLog.LogError(Constants.CurrentLogPath, Assembly.GetEntryAssembly().ToString(), ex);
+                        Logger.Logger.LogError(Constants.CurrentLogPath, Assembly.GetEntryAssembly().ToString(), ex);
                     }
                 }
             }

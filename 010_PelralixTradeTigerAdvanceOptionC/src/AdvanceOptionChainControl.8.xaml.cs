@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // Name is read through the DerScripMaster cast, so this relies on
                 // CurrencyScripMaster converting to DerScripMaster; if the conversion fails the
                 // cast throws.
-                if (((DerScripMaster)e).Name.Equals(cmbunderlying.SelectedValue.ToString()))
+                if (e.Name.Equals(cmbunderlying.SelectedValue.ToString()))
                 {
                     if ((cmbexpiry.SelectedIndex == -1) || e.ExpiryDate.Equals(cmbexpiry.Items[cmbexpiry.SelectedIndex].ToString()))
                     {
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             // InCondition(CurrencyScripMaster).
             if (e.InstrumentName.Equals(Constants._optsymbol))
             {
-                if (((DerScripMaster)e).Name.Equals(cmbunderlying.SelectedValue.ToString()))
+                if (e.Name.Equals(cmbunderlying.SelectedValue.ToString()))
                 {
                     if ((cmbexpiry.SelectedIndex == -1) || e.ExpiryDate.Equals(cmbexpiry.Items[cmbexpiry.SelectedIndex].ToString()))
                     {
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             // No trim here either; the name must equal the cash futures symbol exactly.
             if (e.InstrumentName.Equals(Constants._futsymbolcash))
             {
-                if (((DerScripMaster)e).Name.Equals(cmbunderlying.SelectedValue.ToString()))
+                if (e.Name.Equals(cmbunderlying.SelectedValue.ToString()))
                 {
                     if ((cmbexpiry.SelectedIndex == -1) || e.ExpiryDate.Equals(cmbexpiry.Items[cmbexpiry.SelectedIndex].ToString()))
                     {
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         private bool InConditionFutureNew(CurrencyScripMaster e)
         {
             // Underlying and expiry only; instrument type and strike are not checked.
-            if (((DerScripMaster)e).Name.Equals(cmbunderlying.SelectedValue.ToString()))
+            if (e.Name.Equals(cmbunderlying.SelectedValue.ToString()))
             {
                 if ((cmbexpiry.SelectedIndex == -1) || e.ExpiryDate.Equals(cmbexpiry.Items[cmbexpiry.SelectedIndex].ToString()))
                 {
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         /// <returns></returns>
         private bool InConditionFutureNews(CurrencyScripMaster e)
         {
-            if (((DerScripMaster)e).Name.Equals(cmbunderlying.SelectedValue.ToString()))
+            if (e.Name.Equals(cmbunderlying.SelectedValue.ToString()))
             {
                 if ((cmbexpiry.SelectedIndex == -1) || e.ExpiryDate.Equals(cmbexpiry.Items[cmbexpiry.SelectedIndex].ToString()))
                 {
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             // not checked, unlike the derivative overload.
             if (e.InstrumentName.Equals(Constants._futsymbol))
             {
-                return ((DerScripMaster)e).Name.Equals(cmbunderlying.SelectedValue.ToString());
+                return e.Name.Equals(cmbunderlying.SelectedValue.ToString());
             }
             return false;
         }
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             CurrencyScripMaster scrip = first(e);
             if (scrip.InstrumentName.Equals(Constants._optsymbol))
             {
-                if (((DerScripMaster)scrip).Name.Equals(cmbunderlying.SelectedValue.ToString()))
+                if (scrip.Name.Equals(cmbunderlying.SelectedValue.ToString()))
                 {
                     if ((cmbexpiry.SelectedIndex == -1) || scrip.ExpiryDate.Equals(cmbexpiry.Items[cmbexpiry.SelectedIndex].ToString()))
                     {

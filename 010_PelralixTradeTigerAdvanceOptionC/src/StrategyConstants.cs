@@ -42,3 +42,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         public const string PE = "P";
     }
 }
+
+namespace Pelralix.TradeTiger.AdvanceOptionChain
+{
+    /// <summary>The chain's expiry text, as its underlying and expiry pickers write it (ddMMyyyy).</summary>
+    public static class WatchConstants
+    {
+        public const string dateformat4 = "ddMMyyyy";
+    }
+}

@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 catch (Exception ex)
                 {
-                    GeneralExceptions.ExceptionManager.Publish(GeneralEvents.Reference, this, "function BindUndeLying " + ex.Message + "EXCEPTION" + ex.StackTrace);
+                    GeneralExceptions.SendExceptionMsg(GeneralEvents.Reference, this, "function BindUndeLying " + ex.Message + "EXCEPTION" + ex.StackTrace);
                 }
             }
             else
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 catch (Exception ex)
                 {
-                    GeneralExceptions.ExceptionManager.Publish(GeneralEvents.Reference, this, "function BindUndeLying " + ex.Message + "EXCEPTION" + ex.StackTrace);
+                    GeneralExceptions.SendExceptionMsg(GeneralEvents.Reference, this, "function BindUndeLying " + ex.Message + "EXCEPTION" + ex.StackTrace);
                 }
             }
         }
@@ -145,17 +145,17 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             // The cast lets Name be read through DerScripMaster. The currency overloads compare
             // InstrumentName without trimming.
-            return e.InstrumentName == "FUTCUR" && ((DerScripMaster)e).Name == cmbunderlying.SelectedItem.ToString();
+            return e.InstrumentName == "FUTCUR" && e.Name == cmbunderlying.SelectedItem.ToString();
         }
 
         private bool optionFunction2(CurrencyScripMaster e)
         {
-            return e.InstrumentName == "FUTCUR" && ((DerScripMaster)e).Name == undlying;
+            return e.InstrumentName == "FUTCUR" && e.Name == undlying;
         }
 
         private bool optionFunction3(CurrencyScripMaster e)
         {
-            return e.InstrumentName == "FUTCUR" && ((DerScripMaster)e).Name == undlying;
+            return e.InstrumentName == "FUTCUR" && e.Name == undlying;
         }
 
         private bool findScripFunction4(KeyValuePair<int, string> e)
@@ -175,12 +175,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
         private bool OptionFunction6(CurrencyScripMaster e)
         {
-            return e.InstrumentName == "OPTCUR" && ((DerScripMaster)e).Name == cmbunderlying.SelectedItem.ToString() && (cmbexpiry.SelectedIndex == -1 || e.Expiry == cmbexpiry.SelectedItem.ToString());
+            return e.InstrumentName == "OPTCUR" && e.Name == cmbunderlying.SelectedItem.ToString() && (cmbexpiry.SelectedIndex == -1 || e.Expiry == cmbexpiry.SelectedItem.ToString());
         }
 
         private bool OptionFunction7(CurrencyScripMaster e)
         {
-            return ((DerScripMaster)e).Name == cmbunderlying.SelectedItem.ToString() && (e.InstrumentName == "OPTCUR" || e.InstrumentName == "FUTCUR");
+            return e.Name == cmbunderlying.SelectedItem.ToString() && (e.InstrumentName == "OPTCUR" || e.InstrumentName == "FUTCUR");
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
         private bool OptionFunction8(CurrencyScripMaster e)
         {
-            return ((DerScripMaster)e).Name == cmbunderlying.SelectedItem.ToString() && Convert.ToDecimal(gridOptionChain.GetCellValue(grdView1.FocusedRowHandle, cl)) == Convert.ToDecimal(e.StrikePrice) && e.Expiry == cmbexpiry.SelectedItem.ToString();
+            return e.Name == cmbunderlying.SelectedItem.ToString() && Convert.ToDecimal(gridOptionChain.GetCellValue(grdView1.FocusedRowHandle, cl)) == Convert.ToDecimal(e.StrikePrice) && e.Expiry == cmbexpiry.SelectedItem.ToString();
         }
 
         #region Nested type: dualScrip
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 catch (Exception ex)
                 {
-                    GeneralExceptions.ExceptionManager.Publish(Global.GeneralEvents.Reference, AppConstants.CATEGORY.ToString(), ex);
+                    GeneralExceptions.SendExceptionMsg(Global.GeneralEvents.Reference, AppConstants.CATEGORY.ToString(), ex);
                 }
 
             }
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 catch (Exception ex)
                 {
-                    GeneralExceptions.ExceptionManager.Publish(Global.GeneralEvents.Reference, AppConstants.CATEGORY.ToString(), ex);
+                    GeneralExceptions.SendExceptionMsg(Global.GeneralEvents.Reference, AppConstants.CATEGORY.ToString(), ex);
                 }
                 return selectedCols;
             }
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 catch (Exception ex)
                 {
 
-                    GeneralExceptions.ExceptionManager.Publish(Global.GeneralEvents.Reference, AppConstants.CATEGORY.ToString(), ex);
+                    GeneralExceptions.SendExceptionMsg(Global.GeneralEvents.Reference, AppConstants.CATEGORY.ToString(), ex);
                 }
             }
         }
