@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Errors are logged and swallowed, so callers cannot tell whether the combos were
                 // filled.
-                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
+                Logger.Logger.LogWrite(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             catch (Exception ex)
             {
                 // As above, a failure here only leaves the expiry picker empty.
-                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
+                Logger.Logger.LogWrite(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Errors while building the list are logged here. The list is then copied once
                 // more before it is returned.
-                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
+                Logger.Logger.LogWrite(Constants.CurrentLogPath, ex);
             }
             return lstMarketWatchItems.ToList();
         }
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // The pair id is looked up by the call token, first among the call tokens and
                     // then in the put-token map. If neither holds the token, strtgy keeps its
                     // value from the previous scrip, or 0 for the first scrip.
-                    if (comobj.kcalltokenVcallputpair.Contains(int.Parse(t.scripCode1)))
+                    if (comobj.kcalltokenVcallputpair.ContainsKey(int.Parse(t.scripCode1)))
                     {
                         strtgy = comobj.KCallTokenVCallputpairId[int.Parse(t.scripCode1)];
                     }
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception e)
             {
-                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, e);
+                Logger.Logger.LogWrite(Constants.CurrentLogPath, e);
                 return false;
             }
 

@@ -20,5 +20,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             uiElement.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Render, EmptyDelegate);
         }
+
+        /// <summary>
+        /// Sets the value of key, adding it when the dictionary does not hold it yet.
+        /// </summary>
+        public static void AddOrUpdate<TKey, TValue>(this System.Collections.Generic.Dictionary<TKey, TValue> dictionary, TKey key, TValue value)
+        {
+            dictionary[key] = value;
+        }
     }
 }

@@ -233,6 +233,17 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
             #endregion ConstructorRegion
 
+            /// <summary>The names of the shown columns, group by group, and the same as one line each.</summary>
+            public List<string> ColumnNames
+            {
+                get { return this.SelectMany(t => t.CStrategy).Where(c => c.IsDefaultValue).Select(c => c.Name).ToList(); }
+            }
+
+            public string StrategyString
+            {
+                get { return string.Join(Environment.NewLine, ColumnNames); }
+            }
+
 
 
             /// <summary>
@@ -369,6 +380,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             /// List of strategy names that are active
             /// </summary>
             public List<string> SelectedColumns { get; set; }
+
+            /// <summary>
+            /// The custom strategy columns shown with this state, and the text of the shown columns
+            /// (the column tree's StrategyString)
+            /// </summary>
+            public List<string> customstgyID { get; set; }
+            public string TVString { get; set; }
         }
 
         #endregion
