@@ -77,25 +77,25 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                             if (tempCustomStgyHolder.kcallputidvsCustomstgy.ContainsKey(token))
                             {
-                                List<CStrategy> tCstg = StrategyCollection.Where(u => u.CstrTabId == item).ToList<CStrategy>();
+                                List<CStrategy> tCstg = StrategyCollection.Where(u => u.CallToken == item || u.PutToken == item).ToList<CStrategy>();
                                 if (tCstg.Count > 0)
                                 {
                                     foreach (CStrategy _stg in tCstg)
                                     {
                                         if (tempCustomStgyHolder.CustomstgyName == Convert.ToString(SD.Header))
                                         {
-                                            _stg.PriceTT = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyTT;
-                                            _stg.PriceLTT = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyLTT;
+                                            _stg.Customcol1TT = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyTT;
+                                            _stg.Customcol1LTT = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyLTT;
                                         }
                                         else if (tempCustomStgyHolder.CustomstgyName == Convert.ToString(TD.Header))
                                         {
-                                            _stg.PriceTT2 = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyTT;
-                                            _stg.PriceLTT2 = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyLTT;
+                                            _stg.Customcol2TT = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyTT;
+                                            _stg.Customcol2LTT = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyLTT;
                                         }
                                         else if (tempCustomStgyHolder.CustomstgyName == Convert.ToString(UD.Header))
                                         {
-                                            _stg.PriceTT3 = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyTT;
-                                            _stg.PriceLTT3 = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyLTT;
+                                            _stg.Customcol3TT = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyTT;
+                                            _stg.Customcol3LTT = tempCustomStgyHolder.kcallputidvsCustomstgy[token].StrategyLTT;
                                         }
                                     }
                                 }
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     bool containscol = kNameVGridColumn.Remove(Convert.ToString(gridcolumn.Header));
                     bool containsct = comobj.KcustomstgyidVCustomstgyholder.Remove(Convert.ToString(gridcolumn.Header));
                     bool containscfp = dictArrangeTable.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containsobj = trend1.CStrategy.Remove(trend1.CStrategy.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
+                    bool containsobj = trend1.CStrategy.Remove(trend1.CStrategy.Where(s => s.Name == Convert.ToString(gridcolumn.Header)).First());
 
                     gridcolumn.Header = store.ColumnName;
                     kNameVGridColumn[store.ColumnName] = gridcolumn;
@@ -194,25 +194,25 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                                     if (comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy.ContainsKey(token))
                                     {
-                                        List<CStrategy> tCstg = StrategyCollection.Where(u => u.CstrTabId == item).ToList<CStrategy>();
+                                        List<CStrategy> tCstg = StrategyCollection.Where(u => u.CallToken == item || u.PutToken == item).ToList<CStrategy>();
                                         if (tCstg.Count > 0)
                                         {
                                             foreach (CStrategy _stg in tCstg)
                                             {
                                                 if (_loadCustomStgyHolder.CustomstgyName == Convert.ToString(SD.Header))
                                                 {
-                                                    _stg.PriceTT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
-                                                    _stg.PriceLTT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
+                                                    _stg.Customcol1TT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
+                                                    _stg.Customcol1LTT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
                                                 }
                                                 else if (_loadCustomStgyHolder.CustomstgyName == Convert.ToString(TD.Header))
                                                 {
-                                                    _stg.PriceTT2 = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
-                                                    _stg.PriceLTT2 = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
+                                                    _stg.Customcol2TT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
+                                                    _stg.Customcol2LTT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
                                                 }
                                                 else if (_loadCustomStgyHolder.CustomstgyName == Convert.ToString(UD.Header))
                                                 {
-                                                    _stg.PriceTT3 = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
-                                                    _stg.PriceLTT3 = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
+                                                    _stg.Customcol3TT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyTT;
+                                                    _stg.Customcol3LTT = comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy[token].StrategyLTT;
                                                 }
                                             }
                                         }
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     bool containscol = kNameVGridColumn.Remove(Convert.ToString(gridcolumn.Header));
                     bool containsct = comobj.KcustomstgyidVCustomstgyholder.Remove(Convert.ToString(gridcolumn.Header));
                     bool containscfp = dictArrangeTable.Remove(Convert.ToString(gridcolumn.Header));
-                    bool containsobj = trend1.CStrategy.Remove(trend1.CStrategy.Where(s => s.Strategy == Convert.ToString(gridcolumn.Header)).First());
+                    bool containsobj = trend1.CStrategy.Remove(trend1.CStrategy.Where(s => s.Name == Convert.ToString(gridcolumn.Header)).First());
 
 
                 }
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             {
                                 if (grdView1.FocusedRowHandle > -1 || rowhandle == int.MinValue)
                                 {
-                                    List<OrderInfo> oi = getListofOrderObject(grdView1.FocusedRowHandle, true, grdView1.FocusedColumn, Constants.OrderPriceType.Ltt, true);
+                                    List<OrderInfo> oi = ExecuteOptionStgyOrder(grdView1.FocusedRowHandle, true, grdView1.FocusedColumn, Constants.OrderPriceType.Ltt, true);
 
                                     var dragdropeffects = DragDrop.DoDragDrop(grdView1, new object[] { grdView1.FocusedRowHandle, oi, Caption }, DragDropEffects.Copy | DragDropEffects.Move);
                                     av = false;

@@ -161,34 +161,34 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // Open interest, turnover, last traded time, bid/ask and last price
                             // for the call are always copied, whatever the column visibility. The
                             // outer check guarantees the entry exists.
-                            item.CallOpenInterest = prices[callToken].OI;
-                            item.CallTurnOver = prices[callToken].TurnOver;
-                            item.CallLastTradedTime = prices[callToken].LastTradedTime;
+                            item.CallOI = prices[callToken].OI;
+                            item.CallVol = prices[callToken].TurnOver;
+                            item.Calllasttradedtime = prices[callToken].LastTradedTime;
                             // Greeks and volatilities are taken only when the column is visible
                             // and the greeks map has this leg. Otherwise they are 0, so a leg
                             // whose greeks are not yet computed shows zeros rather than throwing.
                             item.CallTheta = this.colCallTheta.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].theta : 0;
                             item.CallVega = this.colCallVega.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].vega : 0;
                             item.CallGamma = this.colCallGamma.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].gamma : 0;
-                            item.CallyDelta = this.colCallDelta.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].delta : 0;
-                            item.CallSellerVolatility = this.colCallSellerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].buyervolatility : 0;
-                            item.CallBuyerVolatility = this.colCallBuyerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].sellervolatility : 0;
-                            item.CallImpliedVolatility = this.colCallImpliedVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].volatility : 0;
+                            item.CallDelta = this.colCallDelta.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].delta : 0;
+                            item.CallSellVolatility = this.colCallSellerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].buyervolatility : 0;
+                            item.CallBuyVolatility = this.colCallBuyerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].sellervolatility : 0;
+                            item.CallLtpVolatility = this.colCallImpliedVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].volatility : 0;
                             item.CallSellerPrice = prices[callToken].sellerprice;
-                            item.CallSellerQuantity = prices[callToken].sellerqty;
+                            item.CallSellerqty = prices[callToken].sellerqty;
                             item.CallBuyerPrice = prices[callToken].buyerprice;
-                            item.CallBuyerQuantity = prices[callToken].buyerqty;
-                            item.CallPriceChange = prices[callToken].PriceChange;
-                            item.CallLastTradedPrice = prices[callToken].ltp;
-                            item.PutLastTradedPrice = prices.ContainsKey(putToken) ? prices[putToken].ltp : 0;
-                            item.PutPriceChange = prices.ContainsKey(putToken) ? prices[putToken].PriceChange : 0;
-                            item.PutBuyerQuantity = prices.ContainsKey(putToken) ? prices[putToken].buyerqty : 0;
+                            item.CallBuyerQty = prices[callToken].buyerqty;
+                            item.CallChange = prices[callToken].PriceChange;
+                            item.CallLTP = prices[callToken].ltp;
+                            item.PutLTP = prices.ContainsKey(putToken) ? prices[putToken].ltp : 0;
+                            item.PutChange = prices.ContainsKey(putToken) ? prices[putToken].PriceChange : 0;
+                            item.PutBuyerQty = prices.ContainsKey(putToken) ? prices[putToken].buyerqty : 0;
                             item.PutBuyerPrice = prices.ContainsKey(putToken) ? prices[putToken].buyerprice : 0;
-                            item.PutSellerQuantity = prices.ContainsKey(putToken) ? prices[putToken].sellerqty : 0;
+                            item.PutSellerqty = prices.ContainsKey(putToken) ? prices[putToken].sellerqty : 0;
                             item.PutSellerPrice = prices.ContainsKey(putToken) ? prices[putToken].sellerprice : 0;
-                            item.PutImpliedVolatility = this.colPutImpliedVolatility.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].volatility : 0;
-                            item.PutBuyerVolatility = this.colPutBuyerVolatility.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].buyervolatility : 0;
-                            item.PutSellerVolatility = this.colPutSellerVolatility.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].sellervolatility : 0;
+                            item.PutLtpVolatility = this.colPutImpliedVolatility.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].volatility : 0;
+                            item.PutBuyVolatility = this.colPutBuyerVolatility.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].buyervolatility : 0;
+                            item.PutSellVolatility = this.colPutSellerVolatility.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].sellervolatility : 0;
                             item.PutDelta = this.colPutDelta.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].delta : 0;
                             item.PutGamma = this.colPutGamma.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].gamma : 0;
                             item.PutVega = this.colPutVega.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].vega : 0;
@@ -196,9 +196,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // This read has no ContainsKey guard, unlike its neighbours. It relies
                             // on the check before the row lookup having already confirmed the put
                             // leg has a price entry.
-                            item.PutLastTradedTime = prices[putToken].LastTradedTime;
-                            item.PutTurnOver = prices.ContainsKey(putToken) ? prices[putToken].TurnOver : 0;
-                            item.PutOpenInterest = prices.ContainsKey(putToken) ? prices[putToken].OI : 0;
+                            item.Putlasttradedtime = prices[putToken].LastTradedTime;
+                            item.PutVol = prices.ContainsKey(putToken) ? prices[putToken].TurnOver : 0;
+                            item.PutOI = prices.ContainsKey(putToken) ? prices[putToken].OI : 0;
 
                             // The put-side strategy figures follow the same visibility rule as the
                             // call-side ones above. Here the ...Profit field is assigned before
@@ -255,8 +255,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // which keeps a zero call value out of the divisor. Otherwise they
                             // show 0. For example, put OI 3000 over call OI 1500 gives 2, while
                             // put OI 3000 with call OI 0 gives 0.
-                            item.PcrOpenInterest = prices[putToken].OI > 0 && prices[callToken].OI > 0 ? prices[putToken].OI / prices[callToken].OI : 0;
-                            item.PcrTurnOver = prices[putToken].TurnOver > 0 && prices[callToken].TurnOver > 0 ? prices[putToken].TurnOver / prices[callToken].TurnOver : 0;
+                            item.PutCallRatioOI = prices[putToken].OI > 0 && prices[callToken].OI > 0 ? prices[putToken].OI / prices[callToken].OI : 0;
+                            item.PutCallRatioVol = prices[putToken].TurnOver > 0 && prices[callToken].TurnOver > 0 ? prices[putToken].TurnOver / prices[callToken].TurnOver : 0;
 
                             // Each custom strategy column reads its figures from the holder keyed
                             // by that column's Tag, converted to a string. The value is 0 when the
@@ -273,10 +273,10 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                             // Previous close and previous open interest are copied for both legs
                             // on every update, regardless of which leg triggered it.
-                            item.CallPrevClosePrice = prices[callToken].prevltp;
-                            item.PutPrevClosePrice = prices[putToken].prevltp;
-                            item.CallPrevOpenInterest = prices[callToken].prevoi;
-                            item.PutPrevOpenInterest = prices[putToken].prevoi;
+                            item.PrevCallLTP = prices[callToken].prevltp;
+                            item.PrevPutLTP = prices[putToken].prevltp;
+                            item.PrevCallOI = prices[callToken].prevoi;
+                            item.PrevPutOI = prices[putToken].prevoi;
                         }
                     }
 

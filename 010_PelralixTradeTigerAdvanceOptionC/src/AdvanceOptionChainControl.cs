@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 // The pair id is read from the hidden KCallTokenVCallputpairId cell of the clicked
                 // row and parsed to an int before it is resolved to a master index.
-                int index = IntegerManipulation.IntegerParsing(gridOptionChain.GetCellValue(rowHandle, "KCallTokenVCallputpairId"));
+                int index = Utility.ToInteger(Convert.ToString(gridOptionChain.GetCellValue(rowHandle, "KCallTokenVCallputpairId")));
                 // num is the position of this row's call/put pair in the strategy master, found
                 // from the pair id stored in the row. Both the standard strategies and the custom
                 // strategy lookup use it as their index.
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // Any failure, such as an index outside the strategy master or a missing custom
                 // strategy entry, is logged and not rethrown. The method then returns whatever
                 // list it holds at that point.
-                AppLogger.Log(LogLevel.Error, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+                Logger.Logger.LogError(Convert.ToString(MethodBase.GetCurrentMethod()), ex);
             }
             // The returned list holds the legs that were built. It is empty when no strategy
             // matched and null only after the lock or row checks.
