@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     // Rebuilds the token-to-expiry map from all stock and index
                                     // options, ordered by expiry. Add is assumed to reject or
                                     // overwrite duplicates the way the list holder defines.
-                                    using (var enumerator = (nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX)).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator())
+                                    using (var enumerator = (nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX)).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator())
                                     {
                                         while (enumerator.MoveNext())
                                         {
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // Distinct works on the anonymous type's value equality, so each
                                 // futures expiry string is listed once, whatever the number of
                                 // contracts.
-                                using (var enumerator = (nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cFUTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cFUTIDX).OrderBy(sm => sm.Value.D_ExpiryDate)).Select(sm => sm.Value).Select(sm => new { expiry = sm.D_ExpiryDate }).Distinct().GetEnumerator())
+                                using (var enumerator = (nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cFUTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cFUTIDX).OrderBy(sm => sm.Value.D_ExpiryDate)).Select(sm => sm.Value).Select(sm => new { expiry = sm.D_ExpiryDate }).Distinct().GetEnumerator())
                                 {
                                     while (enumerator.MoveNext())
                                     {
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // The descending search below relies on this ascending order, so
                                 // the last index holds the latest expiry.
                                 comobj.WeeklyExpiry.Sort();
-                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                 // FirstOrDefault on an anonymous type returns null only when the
                                 // sequence is empty, so this branch runs only when there are no
                                 // stock or index options at all.
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                                 // filter applies only to index options; stock
                                                 // options match on any expiry. The result is ordered
                                                 // by strike, not by expiry.
-                                                nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                                nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                                 decremantList--;
                                             }
                                         }
@@ -170,21 +170,21 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         {
                                              strHigherKey = comobj.WeeklyExpiry[0].ToString(WatchConstants.dateformat4);
                                              this.currentfutexpiry = strHigherKey;
-                                             nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                             nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                              if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey != null)
                                              {
                                                  if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.Count() == 0)
                                                  {
                                                      // Falls back to every index option in no particular
                                                      // order when the single weekly expiry gives nothing.
-                                                     nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX).Select(sm => new { token = sm.Value.Token, expiry = sm.Value.D_ExpiryDate });
+                                                     nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX).Select(sm => new { token = sm.Value.Token, expiry = sm.Value.D_ExpiryDate });
                                                  }
                                              }
                                         }
                                     }
                                     else
                                     {
-                                        nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                        nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                     }
                                     using (var enumerator = (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey).GetEnumerator())
                                     {
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 if (comobj.KFutTokenVExpiry != null)
                                 {
                                     util.ClearAllEntriesFromListHolder(comobj.KFutTokenVExpiry);
-                                    using (var enumerator = (nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator()))
+                                    using (var enumerator = (nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator()))
                                     {
                                         while (enumerator.MoveNext())
                                         {
@@ -272,12 +272,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     }
                                     expiryDates.Sort();
                                 }
-                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                 // With no currency options, the token falls back to the nearest
                                 // currency future.
                                 if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey.FirstOrDefault() == null)
                                 {
-                                    nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == InstrumentType.cFUTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                    nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cFUTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                 }
                                 if (expiryDates.Count > 0)
                                 {
