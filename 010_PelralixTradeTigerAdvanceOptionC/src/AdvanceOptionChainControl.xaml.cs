@@ -34,6 +34,24 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		private bool al, am, av;
 		/// <summary>The strike range the chain lists (a bound below zero is open), the band of Strikes percent and the strike count.</summary>
 		private double range_From = -1, range_To = -1, Strikes, totalStrikes;
+		/// <summary>The underlying's spot price, cleared with the chain.</summary>
+		private double SpotPrice;
+		/// <summary>Refreshdata updates the chain only while this is set; it starts set (no connect event reaches the control).</summary>
+		private bool isConnected = true;
+
+		/// <summary>
+		/// One queued quote handed to the UI thread: Apply refreshes the chain row of the quote's token.
+		/// </summary>
+		private sealed class StrategyFeedUpdate
+		{
+			public AdvanceOptionChainControl Owner;
+			public MarketWatchVO Feed;
+
+			public void Apply()
+			{
+				Owner.Refreshdata(Feed.Tick.Token);
+			}
+		}
 		/// <summary>The call and put rows of the chain's scrips, and the column groups of the tree and of the picker.</summary>
 		private List<MarketWatchItem> watchListGrids = new List<MarketWatchItem>();
 		private List<CTrend> lstTrends = new List<CTrend>(), lstComboTrends = new List<CTrend>();
@@ -413,7 +431,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 						// float conversion can shift the last digit for strikes with more than two
 						// decimals. The entry is reset to 0 once this quote has been handed to the
 						// dispatcher.
-						this.dicStrikeVQueueIn[Convert.ToInt32(Convert.ToSingle(strategyFeedUpdate.Feed.StrikePrice) * 100f)] = 0;
+						this.dicStrikeVQueueIn[Convert.ToInt32(Convert.ToSingle(strategyFeedUpdate.Feed.Tick.StrikePrice) * 100f)] = 0;
 					}
 				}
 				catch (Exception ex)
@@ -441,7 +459,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 						// cleared without a check.
 						this.lstrike.Clear();
 					}
-					this.comobj.Clear();
+					this.comobj.clearCcommon();
 					this.kcallvcallputpair.Clear();
 					this.kputvcallputpair.Clear();
 					this.lstMarketWatchItems1.Clear();

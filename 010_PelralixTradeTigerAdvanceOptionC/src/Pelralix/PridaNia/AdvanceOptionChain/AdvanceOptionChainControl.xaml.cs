@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 catch (Exception ex)
                 {
-                    GeneralExceptions.SendExceptionMsg(Global.GeneralEvents.Reference, AppConstants.CATEGORY.ToString(), ex);
+                    GeneralExceptions.SendExceptionMsg(Global.GeneralEvents.Reference, this, ex);
                 }
 
             }
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 catch (Exception ex)
                 {
-                    GeneralExceptions.SendExceptionMsg(Global.GeneralEvents.Reference, AppConstants.CATEGORY.ToString(), ex);
+                    GeneralExceptions.SendExceptionMsg(Global.GeneralEvents.Reference, this, ex);
                 }
                 return selectedCols;
             }
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 catch (Exception ex)
                 {
 
-                    GeneralExceptions.SendExceptionMsg(Global.GeneralEvents.Reference, AppConstants.CATEGORY.ToString(), ex);
+                    GeneralExceptions.SendExceptionMsg(Global.GeneralEvents.Reference, this, ex);
                 }
             }
         }
