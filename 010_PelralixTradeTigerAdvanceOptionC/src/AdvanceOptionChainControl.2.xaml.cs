@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 totalStrikes = Convert.ToDouble(txtStrikes.Text) + 3;
                             }
 
-                            lstrike = new List<double>();
+                            lstrike = new List<int>();
                             // aj and ak mark a band of Strikes percent around the current price.
                             // Example: price 200 and Strikes 10 give aj 220 and ak 180.
                             aj = currentprice + currentprice * Strikes / 100;
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // runs against it.
                             string earlyExpiry = "";
                             var exp = nfScripMaster.Values.Where(allscripsbyexp =>
-                                    (DateTimeHelperClass.FromLinuxString(Convert.ToInt64(allscripsbyexp.Expiry)).ToString("MM/dd/yy 15:30:00"))
+                                    (Utility.ConvertLongTimestampToDateTime(Convert.ToInt64(allscripsbyexp.Expiry)).ToString("MM/dd/yy 15:30:00"))
                                 == earlyExpiry
                                  ).Select(exp1 => new { exp1.Scripcode });
                             // Chooses which contracts give the near-month token that every option
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     {
                                         earlyExpiry = comobj.WeeklyExpiry[i].ToString("MM/dd/yy 15:30:00");
                                         exp = nfScripMaster.Values.Where(allscripsbyexp =>
-                                                (DateTimeHelperClass.FromLinuxString(Convert.ToInt64(allscripsbyexp.Expiry)).ToString("MM/dd/yy 15:30:00"))
+                                                (Utility.ConvertLongTimestampToDateTime(Convert.ToInt64(allscripsbyexp.Expiry)).ToString("MM/dd/yy 15:30:00"))
                                             == earlyExpiry
                                              ).Select(exp1 => new { exp1.Scripcode });
                                         i--;
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     // linked token.
                                     earlyExpiry = comobj.WeeklyExpiry[0].ToString("MM/dd/yy 15:30:00");
                                     exp = nfScripMaster.Values.Where(allscripsbyexp =>
-                                             (DateTimeHelperClass.FromLinuxString(Convert.ToInt64(allscripsbyexp.Expiry)).ToString("MM/dd/yy 15:30:00"))
+                                             (Utility.ConvertLongTimestampToDateTime(Convert.ToInt64(allscripsbyexp.Expiry)).ToString("MM/dd/yy 15:30:00"))
                                              == earlyExpiry
                                          ).Select(exp1 => new { exp1.Scripcode });
                                     if (exp != null)
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 objCallPutPair.CallToken = callputkeyvalue.CallScripCode;
                                 objCallPutPair.PutToken = callputkeyvalue.PutScripCode;
                                 objCallPutPair.StrikePrice = callputkeyvalue.Strikeprice;
-                                objCallPutPair.Lotsize = callputkeyvalue.QuantityMultiplier;
+                                objCallPutPair.Lotsize = (int)callputkeyvalue.QuantityMultiplier;
                                 objCallPutPair.Symbol = callputkeyvalue.Symbol;
                                 objCallPutPair.Expiry = callputkeyvalue.Expiry;
                                 objCallPutPair.callscripname = callputkeyvalue.callscrip;
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 totalStrikes = Convert.ToDouble(txtStrikes.Text) + 3;
                             }
 
-                            lstrike = new List<double>();
+                            lstrike = new List<int>();
                             aj = currentprice + currentprice * Strikes / 100;
                             ak = currentprice - currentprice * Strikes / 100;
 
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 objCallPutPair.CallToken = callputkeyvalue.CallScripCode;
                                 objCallPutPair.PutToken = callputkeyvalue.PutScripCode;
                                 objCallPutPair.StrikePrice = callputkeyvalue.Strikeprice;
-                                objCallPutPair.Lotsize = callputkeyvalue.QuantityMultiplier;
+                                objCallPutPair.Lotsize = (int)callputkeyvalue.QuantityMultiplier;
                                 objCallPutPair.Symbol = callputkeyvalue.Symbol;
                                 objCallPutPair.Expiry = callputkeyvalue.Expiry;
                                 objCallPutPair.callscripname = callputkeyvalue.callscrip;
@@ -788,7 +788,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Every exception is logged and swallowed. Maps and the watch list keep whatever
                 // was written before the failure.
-                LogHelper.LogError(ApplicationId.WindowsClient, e);
+                Logger.Logger.LogError(e);
             }
         }
 

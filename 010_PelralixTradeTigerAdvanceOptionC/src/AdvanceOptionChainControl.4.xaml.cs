@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                                 // filter applies only to index options; stock
                                                 // options match on any expiry. The result is ordered
                                                 // by strike, not by expiry.
-                                                nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                                nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                                 decremantList--;
                                             }
                                         }
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                         {
                                              strHigherKey = comobj.WeeklyExpiry[0].ToString(WatchConstants.dateformat4);
                                              this.currentfutexpiry = strHigherKey;
-                                             nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                             nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTSTK || Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
                                              if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey != null)
                                              {
                                                  if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.Count() == 0)
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 if (comobj.KFutTokenVExpiry != null)
                                 {
                                     util.ClearAllEntriesFromListHolder(comobj.KFutTokenVExpiry);
-                                    using (var enumerator = (nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator()))
+                                    using (var enumerator = (nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.ExpiryDate }).GetEnumerator()))
                                     {
                                         while (enumerator.MoveNext())
                                         {
@@ -272,12 +272,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     }
                                     expiryDates.Sort();
                                 }
-                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.ExpiryDate });
                                 // With no currency options, the token falls back to the nearest
                                 // currency future.
                                 if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey.FirstOrDefault() == null)
                                 {
-                                    nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cFUTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                    nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cFUTCUR).OrderBy(sm => sm.Value.ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.ExpiryDate });
                                 }
                                 if (expiryDates.Count > 0)
                                 {
