@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         double diffDelta = tdelta / (rowHedgeQty);
                                         foreach (DataRow dr in dthedge.Rows)
                                         {
-                                            if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0)
+                                            if (Utility.ToDecimal(dr["Delta"].ToString()) > 0)
                                             {
                                                 string scriptname = customToken + "_" + dr["Script"].ToString();
                                                 double currentHedgeDelta = 0;
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                             hedgeQtyStrategy = hedgeQtyStrategy + 1;
                                                     }
                                                 }
-                                                int lotSize = ktokenvLotSize[CommonFunctions.ParseInt(dr["Script"].ToString())];
+                                                int lotSize = ktokenvLotSize[Utility.ToInteger(dr["Script"].ToString())];
                                                 // A zero lot count is never left as is. At least one
                                                 // lot is proposed, opposite in sign to the target
                                                 // when the per-lot delta shares its sign.
@@ -193,9 +193,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                 // Price, Delta, quantity, TMBuy, MinQty, MinPrice,
                                                 // eight exposures, then LTP.
                                                 dr.ItemArray = new Object[]{
-                                                    dr["Symbol"], dr["Expiry"].ToString(), CommonFunctions.ParseInt(dr["Script"].ToString()), CommonFunctions.ParseDecimal(dr["SpotPrice"].ToString()),
-                                                    dr["Type"], CommonFunctions.ParseInt(dr["LotSize"].ToString()), CommonFunctions.ParseDecimal(dr["Price"].ToString()), CommonFunctions.ParseDecimal(dr["Delta"].ToString()),
-                                                    qty, dr["TMBuy"].ToString(), CommonFunctions.ParseInt(dr["MinQty"].ToString()), CommonFunctions.ParseDecimal(dr["MinPrice"].ToString()),
+                                                    dr["Symbol"], dr["Expiry"].ToString(), Utility.ToInteger(dr["Script"].ToString()), Utility.ToDecimal(dr["SpotPrice"].ToString()),
+                                                    dr["Type"], Utility.ToInteger(dr["LotSize"].ToString()), Utility.ToDecimal(dr["Price"].ToString()), Utility.ToDecimal(dr["Delta"].ToString()),
+                                                    qty, dr["TMBuy"].ToString(), Utility.ToInteger(dr["MinQty"].ToString()), Utility.ToDecimal(dr["MinPrice"].ToString()),
                                                     exposureDelta,
                                                     qty * g.Gamma,
                                                     qty * g.Theta,
@@ -204,11 +204,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     qty * g.Vanna,
                                                     qty * g.Charm,
                                                     qty * g.Vomma,
-                                                    CommonFunctions.ParseDecimal(dr["LTP"].ToString())};
+                                                    Utility.ToDecimal(dr["LTP"].ToString())};
                                                 // This pushes the new quantity for the script to
                                                 // ctrl, keeping the linked view in step with the
                                                 // row.
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                         }
                                         // Changes are committed before the second pass, which
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         {
                                             string scriptname = customToken + "_" + dr["Script"].ToString();
                                             int Strikeqty = 0;
-                                            if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0)
+                                            if (Utility.ToDecimal(dr["Delta"].ToString()) > 0)
                                             {
                                                 // Rows whose exposure is zero are skipped, which
                                                 // also avoids scaling by a zero-quantity row below.
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     // resized here.
                                                     if (dr["Type"].ToString() != "XX" && kTokenvGreeks.ContainsKey(scriptname))
                                                     {
-                                                        int lotSize = ktokenvLotSize[CommonFunctions.ParseInt(dr["Script"].ToString())];
+                                                        int lotSize = ktokenvLotSize[Utility.ToInteger(dr["Script"].ToString())];
                                                         // Exposure divided by open quantity gives the
                                                         // per-unit delta. Multiplying by lot size gives
                                                         // delta per lot. For example, exposure 500 on 100
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                         {
                                                             qty = Strikeqty * lotSize * -1;
                                                         }
-                                                        int openQty = CommonFunctions.ParseInt(dr["Open Qty"].ToString());
+                                                        int openQty = Utility.ToInteger(dr["Open Qty"].ToString());
                                                         // If the adjustment would close the row out
                                                         // entirely, it is pulled back by one lot so the row
                                                         // keeps a nonzero quantity. This also keeps openQty
@@ -304,9 +304,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                         // old quantity to the new one. For example, exposure
                                                         // 500 at 100 units becomes 750 at 150 units.
                                                         dr.ItemArray = new Object[]{
-                                                            dr["Symbol"], dr["Expiry"].ToString(), CommonFunctions.ParseInt(dr["Script"].ToString()), CommonFunctions.ParseDecimal(dr["SpotPrice"].ToString()),
-                                                            dr["Type"], CommonFunctions.ParseInt(dr["LotSize"].ToString()), CommonFunctions.ParseDecimal(dr["Price"].ToString()), CommonFunctions.ParseDecimal(dr["Delta"].ToString()),
-                                                            qty + openQty, dr["TMBuy"].ToString(), CommonFunctions.ParseInt(dr["MinQty"].ToString()), CommonFunctions.ParseDecimal(dr["MinPrice"].ToString()),
+                                                            dr["Symbol"], dr["Expiry"].ToString(), Utility.ToInteger(dr["Script"].ToString()), Utility.ToDecimal(dr["SpotPrice"].ToString()),
+                                                            dr["Type"], Utility.ToInteger(dr["LotSize"].ToString()), Utility.ToDecimal(dr["Price"].ToString()), Utility.ToDecimal(dr["Delta"].ToString()),
+                                                            qty + openQty, dr["TMBuy"].ToString(), Utility.ToInteger(dr["MinQty"].ToString()), Utility.ToDecimal(dr["MinPrice"].ToString()),
                                                             (qty + openQty) * double.Parse(dr["Exposure Delta"].ToString()) / openQty,
                                                             (qty + openQty) * double.Parse(dr["Exposure Gamma"].ToString()) / openQty,
                                                             (qty + openQty) * double.Parse(dr["Exposure Theta"].ToString()) / openQty,
@@ -315,8 +315,8 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                             (qty + openQty) * double.Parse(dr["Exposure Vanna"].ToString()) / openQty,
                                                             (qty + openQty) * double.Parse(dr["Exposure Charm"].ToString()) / openQty,
                                                             (qty + openQty) * double.Parse(dr["Exposure Vomma"].ToString()) / openQty,
-                                                            CommonFunctions.ParseDecimal(dr["LTP"].ToString())};
-                                                        ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty + openQty);
+                                                            Utility.ToDecimal(dr["LTP"].ToString())};
+                                                        ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty + openQty);
                                                     }
                                                     else
                                                     {
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                             // symbol.
                                             if (dr["Symbol"].ToString() == cmbSymbol.SelectedItem.ToString())
                                             {
-                                                if (CommonFunctions.ParseInt(dr["FutToken"].ToString()) != 0)
+                                                if (Utility.ToInteger(dr["FutToken"].ToString()) != 0)
                                                 {
                                                     hedgeSource = dr;
                                                     break;
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         // Lot size is looked up by the row's own token, not
                                         // FutToken. A token missing from ktokenvLotSize throws and
                                         // is logged.
-                                        int token = CommonFunctions.ParseInt(hedgeSource["Token"].ToString());
+                                        int token = Utility.ToInteger(hedgeSource["Token"].ToString());
                                         string scripExpiry = "";
                                         // When Expiry is NA, the second space-separated part of
                                         // ScripName is used as the expiry.
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         // futures position. OptionType XX marks it as the
                                         // synthetic hedge line, which the other branches skip.
                                         greeks hedgeComb = default(greeks);
-                                        hedgeComb.Token = CommonFunctions.ParseInt(hedgeSource["FutToken"].ToString());
+                                        hedgeComb.Token = Utility.ToInteger(hedgeSource["FutToken"].ToString());
                                         hedgeComb.Strike = 0;
                                         hedgeComb.Qty = qty;
                                         hedgeComb.OpenQty = qty;
@@ -419,10 +419,10 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         hedgeComb.Volatility = CCOmmon.customGreeksSetting.VolInPer;
                                         // Falls back to the row's own token when there is no
                                         // futures token.
-                                        hedgeComb.ScripToken = CommonFunctions.ParseInt(hedgeSource["FutToken"].ToString()) == 0 ? CommonFunctions.ParseInt(hedgeSource["Token"].ToString()) : CommonFunctions.ParseInt(hedgeSource["FutToken"].ToString());
+                                        hedgeComb.ScripToken = Utility.ToInteger(hedgeSource["FutToken"].ToString()) == 0 ? Utility.ToInteger(hedgeSource["Token"].ToString()) : Utility.ToInteger(hedgeSource["FutToken"].ToString());
                                         hedgeComb.SpotPrice = Convert.ToDouble(hedgeSource["LTP"].ToString());
                                         hedgeComb.Expiry = hedgeSource["Expiry"].ToString() == "NA" ? scripExpiry : hedgeSource["Expiry"].ToString();
-                                        hedgeComb.LotSize = CommonFunctions.ParseInt(hedgeSource["LotSize"].ToString());
+                                        hedgeComb.LotSize = Utility.ToInteger(hedgeSource["LotSize"].ToString());
                                         hedgeComb.LTP = Convert.ToDouble(hedgeSource["LTP"].ToString());
                                         hedgeComb.Vomma = 0;
                                         hedgeComb.Premium = 0;
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                         // The indexer here throws if a row's script has no greeks
                                         // entry. The ContainsKey check further down comes too late
                                         // to prevent that.
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Gamma != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Gamma != 0)
                                             rowHedgeQty++;
                                     }
                                     // This splits the gamma target evenly across rows with a
@@ -460,13 +460,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     foreach (DataRow dr in dthedge.Rows)
                                     {
                                         string scriptname = customToken + "_" + dr["Script"].ToString();
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Gamma != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Gamma != 0)
                                         {
                                             if (dr["Type"].ToString() != "XX" && kTokenvGreeks.ContainsKey(scriptname))
                                             {
                                                 int Strikeqty = 0;
                                                 greeks g = kTokenvGreeks[scriptname];
-                                                int lotSize = ktokenvLotSize[CommonFunctions.ParseInt(dr["Script"].ToString())];
+                                                int lotSize = ktokenvLotSize[Utility.ToInteger(dr["Script"].ToString())];
                                                 double value = g.Gamma * lotSize;
                                                 // Unlike delta, the rounding direction follows only
                                                 // the target's sign. Gamma per lot is normally
@@ -514,9 +514,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                 // trade. Exposures use the current per-unit greeks
                                                 // from kTokenvGreeks.
                                                 dr.ItemArray = new Object[]{
-                                                    dr["Symbol"], dr["Expiry"].ToString(), CommonFunctions.ParseInt(dr["Script"].ToString()), CommonFunctions.ParseDecimal(dr["SpotPrice"].ToString()),
-                                                    dr["Type"], CommonFunctions.ParseInt(dr["LotSize"].ToString()), CommonFunctions.ParseDecimal(dr["Price"].ToString()), CommonFunctions.ParseDecimal(dr["Delta"].ToString()),
-                                                    qty, dr["TMBuy"].ToString(), CommonFunctions.ParseInt(dr["MinQty"].ToString()), CommonFunctions.ParseDecimal(dr["MinPrice"].ToString()),
+                                                    dr["Symbol"], dr["Expiry"].ToString(), Utility.ToInteger(dr["Script"].ToString()), Utility.ToDecimal(dr["SpotPrice"].ToString()),
+                                                    dr["Type"], Utility.ToInteger(dr["LotSize"].ToString()), Utility.ToDecimal(dr["Price"].ToString()), Utility.ToDecimal(dr["Delta"].ToString()),
+                                                    qty, dr["TMBuy"].ToString(), Utility.ToInteger(dr["MinQty"].ToString()), Utility.ToDecimal(dr["MinPrice"].ToString()),
                                                     qty * g.Delta,
                                                     qty * g.Gamma,
                                                     qty * g.Theta,
@@ -525,13 +525,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     qty * g.Vanna,
                                                     qty * g.Charm,
                                                     qty * g.Vomma,
-                                                    CommonFunctions.ParseDecimal(dr["LTP"].ToString())};
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                    Utility.ToDecimal(dr["LTP"].ToString())};
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                             else
                                             {
                                                 qty = 0;
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                         }
                                     }
@@ -545,13 +545,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     foreach (DataRow dr in dthedge.Rows)
                                     {
                                         int Strikeqty = 0;
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Gamma"].ToString()) != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Gamma"].ToString()) != 0)
                                         {
                                             string scriptname = customToken + "_" + dr["Script"].ToString();
                                             if (dr["Type"].ToString() != "XX" && kTokenvGreeks.ContainsKey(scriptname))
                                             {
-                                                int openQty = CommonFunctions.ParseInt(dr["Open Qty"].ToString());
-                                                int lotSize = ktokenvLotSize[CommonFunctions.ParseInt(dr["Script"].ToString())];
+                                                int openQty = Utility.ToInteger(dr["Open Qty"].ToString());
+                                                int lotSize = ktokenvLotSize[Utility.ToInteger(dr["Script"].ToString())];
                                                 // Exposure divided by open quantity, times lot size,
                                                 // gives gamma per lot for this row. For example, 2.0
                                                 // over 100 units with lot 50 gives 1.0 per lot.
@@ -607,9 +607,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                 // Exposures scale proportionally from openQty to the
                                                 // new total quantity.
                                                 dr.ItemArray = new Object[]{
-                                                    dr["Symbol"], dr["Expiry"].ToString(), CommonFunctions.ParseInt(dr["Script"].ToString()), CommonFunctions.ParseDecimal(dr["SpotPrice"].ToString()),
-                                                    dr["Type"], CommonFunctions.ParseInt(dr["LotSize"].ToString()), CommonFunctions.ParseDecimal(dr["Price"].ToString()), CommonFunctions.ParseDecimal(dr["Delta"].ToString()),
-                                                    qty + openQty, dr["TMBuy"].ToString(), CommonFunctions.ParseInt(dr["MinQty"].ToString()), CommonFunctions.ParseDecimal(dr["MinPrice"].ToString()),
+                                                    dr["Symbol"], dr["Expiry"].ToString(), Utility.ToInteger(dr["Script"].ToString()), Utility.ToDecimal(dr["SpotPrice"].ToString()),
+                                                    dr["Type"], Utility.ToInteger(dr["LotSize"].ToString()), Utility.ToDecimal(dr["Price"].ToString()), Utility.ToDecimal(dr["Delta"].ToString()),
+                                                    qty + openQty, dr["TMBuy"].ToString(), Utility.ToInteger(dr["MinQty"].ToString()), Utility.ToDecimal(dr["MinPrice"].ToString()),
                                                     (qty + openQty) * double.Parse(dr["Exposure Delta"].ToString()) / openQty,
                                                     (qty + openQty) * double.Parse(dr["Exposure Gamma"].ToString()) / openQty,
                                                     (qty + openQty) * double.Parse(dr["Exposure Theta"].ToString()) / openQty,
@@ -618,13 +618,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     (qty + openQty) * double.Parse(dr["Exposure Vanna"].ToString()) / openQty,
                                                     (qty + openQty) * double.Parse(dr["Exposure Charm"].ToString()) / openQty,
                                                     (qty + openQty) * double.Parse(dr["Exposure Vomma"].ToString()) / openQty,
-                                                    CommonFunctions.ParseDecimal(dr["LTP"].ToString())};
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty + openQty);
+                                                    Utility.ToDecimal(dr["LTP"].ToString())};
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty + openQty);
                                             }
                                             else
                                             {
                                                 qty = 0;
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                         }
                                     }
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     foreach (DataRow dr in dthedge.Rows)
                                     {
                                         string scriptname = customToken + "_" + dr["Script"].ToString();
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Vega != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Vega != 0)
                                             rowHedgeQty++;
                                     }
                                     // The vega target is split evenly across qualifying rows. It
@@ -657,13 +657,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     foreach (DataRow dr in dthedge.Rows)
                                     {
                                         string scriptname = customToken + "_" + dr["Script"].ToString();
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Vega != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Vega != 0)
                                         {
                                             if (dr["Type"].ToString() != "XX" && kTokenvGreeks.ContainsKey(scriptname))
                                             {
                                                 int Strikeqty = 0;
                                                 greeks g = kTokenvGreeks[scriptname];
-                                                int lotSize = ktokenvLotSize[CommonFunctions.ParseInt(dr["Script"].ToString())];
+                                                int lotSize = ktokenvLotSize[Utility.ToInteger(dr["Script"].ToString())];
                                                 // Vega of one lot at the option's current greeks.
                                                 double value = g.Vega * lotSize;
                                                 if (diffVega > 0)
@@ -703,9 +703,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     qty = Strikeqty * lotSize * -1;
                                                 }
                                                 dr.ItemArray = new Object[]{
-                                                    dr["Symbol"], dr["Expiry"].ToString(), CommonFunctions.ParseInt(dr["Script"].ToString()), CommonFunctions.ParseDecimal(dr["SpotPrice"].ToString()),
-                                                    dr["Type"], CommonFunctions.ParseInt(dr["LotSize"].ToString()), CommonFunctions.ParseDecimal(dr["Price"].ToString()), CommonFunctions.ParseDecimal(dr["Delta"].ToString()),
-                                                    qty, dr["TMBuy"].ToString(), CommonFunctions.ParseInt(dr["MinQty"].ToString()), CommonFunctions.ParseDecimal(dr["MinPrice"].ToString()),
+                                                    dr["Symbol"], dr["Expiry"].ToString(), Utility.ToInteger(dr["Script"].ToString()), Utility.ToDecimal(dr["SpotPrice"].ToString()),
+                                                    dr["Type"], Utility.ToInteger(dr["LotSize"].ToString()), Utility.ToDecimal(dr["Price"].ToString()), Utility.ToDecimal(dr["Delta"].ToString()),
+                                                    qty, dr["TMBuy"].ToString(), Utility.ToInteger(dr["MinQty"].ToString()), Utility.ToDecimal(dr["MinPrice"].ToString()),
                                                     qty * g.Delta,
                                                     qty * g.Gamma,
                                                     qty * g.Theta,
@@ -714,13 +714,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     qty * g.Vanna,
                                                     qty * g.Charm,
                                                     qty * g.Vomma,
-                                                    CommonFunctions.ParseDecimal(dr["LTP"].ToString())};
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                    Utility.ToDecimal(dr["LTP"].ToString())};
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                             else
                                             {
                                                 qty = 0;
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                         }
                                     }
@@ -734,13 +734,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     foreach (DataRow dr in dthedge.Rows)
                                     {
                                         int Strikeqty = 0;
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Vega"].ToString()) != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Vega"].ToString()) != 0)
                                         {
                                             string scriptname = customToken + "_" + dr["Script"].ToString();
                                             if (dr["Type"].ToString() != "XX" && kTokenvGreeks.ContainsKey(scriptname))
                                             {
-                                                int openQty = CommonFunctions.ParseInt(dr["Open Qty"].ToString());
-                                                int lotSize = ktokenvLotSize[CommonFunctions.ParseInt(dr["Script"].ToString())];
+                                                int openQty = Utility.ToInteger(dr["Open Qty"].ToString());
+                                                int lotSize = ktokenvLotSize[Utility.ToInteger(dr["Script"].ToString())];
                                                 // Vega per lot, derived from the row's exposure and
                                                 // open quantity.
                                                 double value = double.Parse(dr["Exposure Vega"].ToString()) / openQty * lotSize;
@@ -792,9 +792,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                 // both use the total.
                                                 qty = qty + openQty;
                                                 dr.ItemArray = new Object[]{
-                                                    dr["Symbol"], dr["Expiry"].ToString(), CommonFunctions.ParseInt(dr["Script"].ToString()), CommonFunctions.ParseDecimal(dr["SpotPrice"].ToString()),
-                                                    dr["Type"], CommonFunctions.ParseInt(dr["LotSize"].ToString()), CommonFunctions.ParseDecimal(dr["Price"].ToString()), CommonFunctions.ParseDecimal(dr["Delta"].ToString()),
-                                                    qty, dr["TMBuy"].ToString(), CommonFunctions.ParseInt(dr["MinQty"].ToString()), CommonFunctions.ParseDecimal(dr["MinPrice"].ToString()),
+                                                    dr["Symbol"], dr["Expiry"].ToString(), Utility.ToInteger(dr["Script"].ToString()), Utility.ToDecimal(dr["SpotPrice"].ToString()),
+                                                    dr["Type"], Utility.ToInteger(dr["LotSize"].ToString()), Utility.ToDecimal(dr["Price"].ToString()), Utility.ToDecimal(dr["Delta"].ToString()),
+                                                    qty, dr["TMBuy"].ToString(), Utility.ToInteger(dr["MinQty"].ToString()), Utility.ToDecimal(dr["MinPrice"].ToString()),
                                                     qty * double.Parse(dr["Exposure Delta"].ToString()) / openQty,
                                                     qty * double.Parse(dr["Exposure Gamma"].ToString()) / openQty,
                                                     qty * double.Parse(dr["Exposure Theta"].ToString()) / openQty,
@@ -803,13 +803,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     qty * double.Parse(dr["Exposure Vanna"].ToString()) / openQty,
                                                     qty * double.Parse(dr["Exposure Charm"].ToString()) / openQty,
                                                     qty * double.Parse(dr["Exposure Vomma"].ToString()) / openQty,
-                                                    CommonFunctions.ParseDecimal(dr["LTP"].ToString())};
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                    Utility.ToDecimal(dr["LTP"].ToString())};
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                             else
                                             {
                                                 qty = 0;
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                         }
                                     }
@@ -833,7 +833,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     foreach (DataRow dr in dthedge.Rows)
                                     {
                                         string scriptname = customToken + "_" + dr["Script"].ToString();
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Theta != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Theta != 0)
                                             rowHedgeQty++;
                                     }
                                     // The theta target is split evenly across qualifying rows. It
@@ -842,12 +842,12 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     foreach (DataRow dr in dthedge.Rows)
                                     {
                                         string scriptname = customToken + "_" + dr["Script"].ToString();
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Theta != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && kTokenvGreeks[scriptname].Theta != 0)
                                         {
                                             if (dr["Type"].ToString() != "XX" && kTokenvGreeks.ContainsKey(scriptname))
                                             {
                                                 greeks g = kTokenvGreeks[scriptname];
-                                                int lotSize = ktokenvLotSize[CommonFunctions.ParseInt(dr["Script"].ToString())];
+                                                int lotSize = ktokenvLotSize[Utility.ToInteger(dr["Script"].ToString())];
                                                 double value = g.Theta * lotSize;
                                                 int Strikeqty = 0;
                                                 // Theta per lot is usually negative. A negative
@@ -893,9 +893,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     qty = Strikeqty * lotSize * -1;
                                                 }
                                                 dr.ItemArray = new Object[]{
-                                                    dr["Symbol"], dr["Expiry"].ToString(), CommonFunctions.ParseInt(dr["Script"].ToString()), CommonFunctions.ParseDecimal(dr["SpotPrice"].ToString()),
-                                                    dr["Type"], CommonFunctions.ParseInt(dr["LotSize"].ToString()), CommonFunctions.ParseDecimal(dr["Price"].ToString()), CommonFunctions.ParseDecimal(dr["Delta"].ToString()),
-                                                    qty, dr["TMBuy"].ToString(), CommonFunctions.ParseInt(dr["MinQty"].ToString()), CommonFunctions.ParseDecimal(dr["MinPrice"].ToString()),
+                                                    dr["Symbol"], dr["Expiry"].ToString(), Utility.ToInteger(dr["Script"].ToString()), Utility.ToDecimal(dr["SpotPrice"].ToString()),
+                                                    dr["Type"], Utility.ToInteger(dr["LotSize"].ToString()), Utility.ToDecimal(dr["Price"].ToString()), Utility.ToDecimal(dr["Delta"].ToString()),
+                                                    qty, dr["TMBuy"].ToString(), Utility.ToInteger(dr["MinQty"].ToString()), Utility.ToDecimal(dr["MinPrice"].ToString()),
                                                     qty * g.Delta,
                                                     qty * g.Gamma,
                                                     qty * g.Theta,
@@ -904,13 +904,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     qty * g.Vanna,
                                                     qty * g.Charm,
                                                     qty * g.Vomma,
-                                                    CommonFunctions.ParseDecimal(dr["LTP"].ToString())};
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                    Utility.ToDecimal(dr["LTP"].ToString())};
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                             else
                                             {
                                                 qty = 0;
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                         }
                                     }
@@ -924,13 +924,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                     foreach (DataRow dr in dthedge.Rows)
                                     {
                                         int Strikeqty = 0;
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Theta"].ToString()) != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Theta"].ToString()) != 0)
                                         {
                                             string scriptname = customToken + "_" + dr["Script"].ToString();
                                             if (dr["Type"].ToString() != "XX" && kTokenvGreeks.ContainsKey(scriptname))
                                             {
-                                                int openQty = CommonFunctions.ParseInt(dr["Open Qty"].ToString());
-                                                int lotSize = ktokenvLotSize[CommonFunctions.ParseInt(dr["Script"].ToString())];
+                                                int openQty = Utility.ToInteger(dr["Open Qty"].ToString());
+                                                int lotSize = ktokenvLotSize[Utility.ToInteger(dr["Script"].ToString())];
                                                 // Theta per lot, taken from the row's current
                                                 // exposure and open quantity.
                                                 double value = double.Parse(dr["Exposure Theta"].ToString()) / openQty * lotSize;
@@ -985,9 +985,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                 // used for the rescale and for greekValueRaiser.
                                                 qty = qty + openQty;
                                                 dr.ItemArray = new Object[]{
-                                                    dr["Symbol"], dr["Expiry"].ToString(), CommonFunctions.ParseInt(dr["Script"].ToString()), CommonFunctions.ParseDecimal(dr["SpotPrice"].ToString()),
-                                                    dr["Type"], CommonFunctions.ParseInt(dr["LotSize"].ToString()), CommonFunctions.ParseDecimal(dr["Price"].ToString()), CommonFunctions.ParseDecimal(dr["Delta"].ToString()),
-                                                    qty, dr["TMBuy"].ToString(), CommonFunctions.ParseInt(dr["MinQty"].ToString()), CommonFunctions.ParseDecimal(dr["MinPrice"].ToString()),
+                                                    dr["Symbol"], dr["Expiry"].ToString(), Utility.ToInteger(dr["Script"].ToString()), Utility.ToDecimal(dr["SpotPrice"].ToString()),
+                                                    dr["Type"], Utility.ToInteger(dr["LotSize"].ToString()), Utility.ToDecimal(dr["Price"].ToString()), Utility.ToDecimal(dr["Delta"].ToString()),
+                                                    qty, dr["TMBuy"].ToString(), Utility.ToInteger(dr["MinQty"].ToString()), Utility.ToDecimal(dr["MinPrice"].ToString()),
                                                     qty * double.Parse(dr["Exposure Delta"].ToString()) / openQty,
                                                     qty * double.Parse(dr["Exposure Gamma"].ToString()) / openQty,
                                                     qty * double.Parse(dr["Exposure Theta"].ToString()) / openQty,
@@ -996,13 +996,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                     qty * double.Parse(dr["Exposure Vanna"].ToString()) / openQty,
                                                     qty * double.Parse(dr["Exposure Charm"].ToString()) / openQty,
                                                     qty * double.Parse(dr["Exposure Vomma"].ToString()) / openQty,
-                                                    CommonFunctions.ParseDecimal(dr["LTP"].ToString())};
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                    Utility.ToDecimal(dr["LTP"].ToString())};
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                             else
                                             {
                                                 qty = 0;
-                                                ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                             }
                                         }
                                     }
@@ -1025,7 +1025,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 // uses the row's existing rho exposure rather than kTokenvGreeks.
                                 foreach (DataRow dr in dthedge.Rows)
                                 {
-                                    if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Rho"].ToString()) != 0)
+                                    if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Rho"].ToString()) != 0)
                                         rowHedgeQty++;
                                 }
                                 // The rho target is split evenly across rows with a positive Delta
@@ -1035,12 +1035,12 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 {
                                     foreach (DataRow dr in dthedge.Rows)
                                     {
-                                        if (CommonFunctions.ParseDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Rho"].ToString()) != 0)
+                                        if (Utility.ToDecimal(dr["Delta"].ToString()) > 0 && double.Parse(dr["Exposure Rho"].ToString()) != 0)
                                         {
                                             string scriptname = customToken + "_" + dr["Script"].ToString();
                                             if (dr["Type"].ToString() != "XX" && kTokenvGreeks.ContainsKey(scriptname))
                                             {
-                                                int lotSize = ktokenvLotSize[CommonFunctions.ParseInt(dr["Script"].ToString())];
+                                                int lotSize = ktokenvLotSize[Utility.ToInteger(dr["Script"].ToString())];
                                                 // Rho uses a single pass. Floor of target over rho
                                                 // per lot gives the lot count, and the result
                                                 // replaces the row quantity outright.
@@ -1074,9 +1074,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                             // assignment sits outside the inner if. Exposures are
                                             // rescaled by qty over Open Qty, parsed as a double.
                                             dr.ItemArray = new Object[]{
-                                                dr["Symbol"], dr["Expiry"].ToString(), CommonFunctions.ParseInt(dr["Script"].ToString()), CommonFunctions.ParseDecimal(dr["SpotPrice"].ToString()),
-                                                dr["Type"], CommonFunctions.ParseInt(dr["LotSize"].ToString()), CommonFunctions.ParseDecimal(dr["Price"].ToString()), CommonFunctions.ParseDecimal(dr["Delta"].ToString()),
-                                                qty, dr["TMBuy"].ToString(), CommonFunctions.ParseInt(dr["MinQty"].ToString()), CommonFunctions.ParseDecimal(dr["MinPrice"].ToString()),
+                                                dr["Symbol"], dr["Expiry"].ToString(), Utility.ToInteger(dr["Script"].ToString()), Utility.ToDecimal(dr["SpotPrice"].ToString()),
+                                                dr["Type"], Utility.ToInteger(dr["LotSize"].ToString()), Utility.ToDecimal(dr["Price"].ToString()), Utility.ToDecimal(dr["Delta"].ToString()),
+                                                qty, dr["TMBuy"].ToString(), Utility.ToInteger(dr["MinQty"].ToString()), Utility.ToDecimal(dr["MinPrice"].ToString()),
                                                 qty * double.Parse(dr["Exposure Delta"].ToString()) / double.Parse(dr["Open Qty"].ToString()),
                                                 qty * double.Parse(dr["Exposure Gamma"].ToString()) / double.Parse(dr["Open Qty"].ToString()),
                                                 qty * double.Parse(dr["Exposure Theta"].ToString()) / double.Parse(dr["Open Qty"].ToString()),
@@ -1085,8 +1085,8 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                                 qty * double.Parse(dr["Exposure Vanna"].ToString()) / double.Parse(dr["Open Qty"].ToString()),
                                                 qty * double.Parse(dr["Exposure Charm"].ToString()) / double.Parse(dr["Open Qty"].ToString()),
                                                 qty * double.Parse(dr["Exposure Vomma"].ToString()) / double.Parse(dr["Open Qty"].ToString()),
-                                                CommonFunctions.ParseDecimal(dr["LTP"].ToString())};
-                                            ctrl.greekValueRaiser(CommonFunctions.ParseInt(dr["Script"].ToString()), qty);
+                                                Utility.ToDecimal(dr["LTP"].ToString())};
+                                            ctrl.greekValueRaiser(Utility.ToInteger(dr["Script"].ToString()), qty);
                                         }
                                     }
                                     dthedge.AcceptChanges();
