@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Errors are logged and swallowed, so callers cannot tell whether the combos were
                 // filled.
-                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
+                Logger.Logger.LogWrite(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             catch (Exception ex)
             {
                 // As above, a failure here only leaves the expiry picker empty.
-                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
+                Logger.Logger.LogWrite(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Errors while building the list are logged here. The list is then copied once
                 // more before it is returned.
-                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
+                Logger.Logger.LogWrite(Constants.CurrentLogPath, ex);
             }
             return lstMarketWatchItems.ToList();
         }
@@ -236,13 +236,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // The pair id is looked up by the call token, first among the call tokens and
                     // then in the put-token map. If neither holds the token, strtgy keeps its
                     // value from the previous scrip, or 0 for the first scrip.
-                    if (comobj.kcalltokenVcallputpair.Contains(int.Parse(t.CallTokenString)))
+                    if (comobj.kcalltokenVcallputpair.ContainsKey(int.Parse(t.scripCode1)))
                     {
-                        strtgy = comobj.KCallTokenVCallputpairId[int.Parse(t.CallTokenString)];
+                        strtgy = comobj.KCallTokenVCallputpairId[int.Parse(t.scripCode1)];
                     }
-                    else if (comobj.KPutTokenVCallputpairId.ContainsKey(int.Parse(t.CallTokenString)))
+                    else if (comobj.KPutTokenVCallputpairId.ContainsKey(int.Parse(t.scripCode1)))
                     {
-                        strtgy = comobj.KPutTokenVCallputpairId[int.Parse(t.CallTokenString)];
+                        strtgy = comobj.KPutTokenVCallputpairId[int.Parse(t.scripCode1)];
                     }
 
                     // The dictionary indexer throws KeyNotFoundException when no strategy master
@@ -253,123 +253,123 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     // AdvanceOptionToken, and that shared value is what ties the three rows of one
                     // strike together. The integer is produced by ToInt, whose rounding is not
                     // shown here.
-                    var advancedOptionChainCallTick = new Tick(Convert.ToDouble(t.StrikePrice))
+                    var advancedOptionChainCallTick = new Tick(Convert.ToDouble(t.strikeprice))
                     {
-                        Token = t.CallTokenString,
+                        Token = t.scripCode1,
                         LineItem = t.CallLineItem,
-                        StrikePrice = t.StrikePrice,
-                        AdvanceOptionToken = t.StrikePrice.ToInt()
+                        StrikePrice = t.strikeprice,
+                        AdvanceOptionToken = t.strikeprice.ToInt()
                     };
 
                     // The call row is added before the put row, so the two appear in this order
                     // for each strike.
                     AdvanceOptionChainItems.Add(advancedOptionChainCallTick);
 
-                    var advancedOptionChainPutTick = new Tick(Convert.ToDouble(t.StrikePrice))
+                    var advancedOptionChainPutTick = new Tick(Convert.ToDouble(t.strikeprice))
                     {
-                        Token = t.PutTokenString,
+                        Token = t.scripCode2,
                         LineItem = t.PutLineItem,
-                        StrikePrice = t.StrikePrice,
-                        AdvanceOptionToken = t.StrikePrice.ToInt()
+                        StrikePrice = t.strikeprice,
+                        AdvanceOptionToken = t.strikeprice.ToInt()
                     };
 
                     AdvanceOptionChainItems.Add(advancedOptionChainPutTick);
 
                     var advanceOptionchainStgy = new CStrategy
                     {
-                        AdvanceOptionToken = t.StrikePrice.ToInt(),
+                        AdvanceOptionToken = t.strikeprice.ToInt(),
                         StrikeRate = Math.Round(t.StrikeRate, 2),
-                        Straddle = strgymster.StgyStraddle.ToUpper(),
-                        Strip = strgymster.StgyStrip.ToUpper(),
-                        Strap = strgymster.StgyStrap.ToUpper(),
-                        Strangle1 = strgymster.Stgy1stkStrangle.ToUpper(),
-                        Strangle2 = strgymster.Stgy2stkStrangle.ToUpper(),
-                        Strangle3 = strgymster.Stgy3stkStrangle.ToUpper(),
-                        Gut1 = strgymster.Stgy1stkGuts.ToUpper(),
-                        Gut2 = strgymster.Stgy2stkGuts.ToUpper(),
-                        Gut3 = strgymster.Stgy3stkGuts.ToUpper(),
-                        IronButterfly1 = strgymster.Stgy1stkIronButterfly.ToUpper(),
-                        IronButterfly2 = strgymster.Stgy2stkIronButterfly.ToUpper(),
-                        IronButterfly3 = strgymster.Stgy3stkIronButterfly.ToUpper(),
-                        IronCondor1 = strgymster.Stgy1stkIronCondor.ToUpper(),
-                        IronCondor2 = strgymster.Stgy2stkIronCondor.ToUpper(),
-                        IronCondor3 = strgymster.Stgy3stkIronCondor.ToUpper(),
-                        ConvRevsal = strgymster.StgyConvRevsal.ToUpper(),
-                        Box = strgymster.StgyBox.ToUpper(),
-                        CallButterfly1 = strgymster.Stgy1stkCallButterfly.ToUpper(),
-                        CallButterfly2 = strgymster.Stgy2stkCallButterfly.ToUpper(),
-                        CallButterfly3 = strgymster.Stgy3stkCallButterfly.ToUpper(),
-                        CallCondor1 = strgymster.Stgy1stkCallCondor.ToUpper(),
-                        CallCondor2 = strgymster.Stgy2stkCallCondor.ToUpper(),
-                        CallCondor3 = strgymster.Stgy3stkCallCondor.ToUpper(),
-                        CallLadder = strgymster.StgyCallLadder.ToUpper(),
-                        CallSpread1 = strgymster.Stgy1stkCallSpread.ToUpper(),
-                        CallSpread2 = strgymster.Stgy2stkCallSpread.ToUpper(),
-                        CallSpread3 = strgymster.Stgy3stkCallSpread.ToUpper(),
-                        CallRatioSpread1 = strgymster.Stgy1by2CallRatioSpread.ToUpper(),
-                        CallRatioSpread2 = strgymster.Stgy1by3CallRatioSpread.ToUpper(),
-                        CallRatioSpread3 = strgymster.Stgy2by3CallRatioSpread.ToUpper(),
-                        SyntheticCall = strgymster.StgySyntheticCall.ToUpper(),
-                        PutButterfly1 = strgymster.Stgy1stkPutButterfly.ToUpper(),
-                        PutButterfly2 = strgymster.Stgy2stkPutButterfly.ToUpper(),
-                        PutButterfly3 = strgymster.Stgy3stkPutButterfly.ToUpper(),
-                        PutCondor1 = strgymster.Stgy1stkPutCondor.ToUpper(),
-                        PutCondor2 = strgymster.Stgy2stkPutCondor.ToUpper(),
-                        PutCondor3 = strgymster.Stgy3stkPutCondor.ToUpper(),
-                        PutLadder = strgymster.StgyPutLadder.ToUpper(),
-                        PutSpread1 = strgymster.Stgy1stkPutSpread.ToUpper(),
-                        PutSpread2 = strgymster.Stgy2stkPutSpread.ToUpper(),
-                        PutSpread3 = strgymster.Stgy3stkPutSpread.ToUpper(),
-                        PutRatioSpread1 = strgymster.Stgy1by2PutRatioSpread.ToUpper(),
-                        PutRatioSpread2 = strgymster.Stgy1by3PutRatioSpread.ToUpper(),
-                        PutRatioSpread3 = strgymster.Stgy2by3PutRatioSpread.ToUpper(),
-                        SyntheticPut = strgymster.StgySyntheticPut.ToUpper(),
+                        StraddleTT = strgymster.StgyStraddle.StrategyTT,
+                        StripTT = strgymster.StgyStrip.StrategyTT,
+                        StrapTT = strgymster.StgyStrap.StrategyTT,
+                        Strike1StrangleTT = strgymster.Stgy1stkStrangle.StrategyTT,
+                        Strike2StrangleTT = strgymster.Stgy2stkStrangle.StrategyTT,
+                        Strike3StrangleTT = strgymster.Stgy3stkStrangle.StrategyTT,
+                        Strike1GutsTT = strgymster.Stgy1stkGuts.StrategyTT,
+                        Strike2GutsTT = strgymster.Stgy2stkGuts.StrategyTT,
+                        Strike3GutsTT = strgymster.Stgy3stkGuts.StrategyTT,
+                        Iron1strikeBFTT = strgymster.Stgy1stkIronButterfly.StrategyTT,
+                        Iron2strikeBFTT = strgymster.Stgy2stkIronButterfly.StrategyTT,
+                        Iron3strikeBFTT = strgymster.Stgy3stkIronButterfly.StrategyTT,
+                        Iron1strikeCondorTT = strgymster.Stgy1stkIronCondor.StrategyTT,
+                        Iron2strikeCondorTT = strgymster.Stgy2stkIronCondor.StrategyTT,
+                        Iron3strikeCondorTT = strgymster.Stgy3stkIronCondor.StrategyTT,
+                        ConversionReversalTT = strgymster.StgyConvRevsal.StrategyTT,
+                        BoxTT = strgymster.StgyBox.StrategyTT,
+                        Call1strikeBFTT = strgymster.Stgy1stkCallButterfly.StrategyTT,
+                        Call2strikeBFTT = strgymster.Stgy2stkCallButterfly.StrategyTT,
+                        Call3strikeBFTT = strgymster.Stgy3stkCallButterfly.StrategyTT,
+                        Call1strikeCondorTT = strgymster.Stgy1stkCallCondor.StrategyTT,
+                        Call2strikeCondorTT = strgymster.Stgy2stkCallCondor.StrategyTT,
+                        Call3strikeCondorTT = strgymster.Stgy3stkCallCondor.StrategyTT,
+                        CallLadderTT = strgymster.StgyCallLadder.StrategyTT,
+                        Strike1BullSpreadTT = strgymster.Stgy1stkCallSpread.StrategyTT,
+                        Strike2BullSpreadTT = strgymster.Stgy2stkCallSpread.StrategyTT,
+                        Strike3BullSpreadTT = strgymster.Stgy3stkCallSpread.StrategyTT,
+                        CallRatio1by2TT = strgymster.Stgy1by2CallRatioSpread.StrategyTT,
+                        CallRatio1by3TT = strgymster.Stgy1by3CallRatioSpread.StrategyTT,
+                        CallRatio2by3TT = strgymster.Stgy2by3CallRatioSpread.StrategyTT,
+                        SyntheticCallTT = strgymster.StgySyntheticCall.StrategyTT,
+                        Strike1BFTT = strgymster.Stgy1stkPutButterfly.StrategyTT,
+                        Strike2BFTT = strgymster.Stgy2stkPutButterfly.StrategyTT,
+                        Strike3BFTT = strgymster.Stgy3stkPutButterfly.StrategyTT,
+                        Strike1CondorTT = strgymster.Stgy1stkPutCondor.StrategyTT,
+                        Strike2CondorTT = strgymster.Stgy2stkPutCondor.StrategyTT,
+                        Strike3CondorTT = strgymster.Stgy3stkPutCondor.StrategyTT,
+                        PutLadderTT = strgymster.StgyPutLadder.StrategyTT,
+                        Strike1BearSpreadTT = strgymster.Stgy1stkPutSpread.StrategyTT,
+                        Strike2BearSpreadTT = strgymster.Stgy2stkPutSpread.StrategyTT,
+                        Strike3BearSpreadTT = strgymster.Stgy3stkPutSpread.StrategyTT,
+                        PutRatio1by2TT = strgymster.Stgy1by2PutRatioSpread.StrategyTT,
+                        PutRatio1by3TT = strgymster.Stgy1by3PutRatioSpread.StrategyTT,
+                        PutRatio2by3TT = strgymster.Stgy2by3PutRatioSpread.StrategyTT,
+                        SyntheticPutTT = strgymster.StgySyntheticPut.StrategyTT,
                         #region 
-                        StraddleLTT = strgymster.StgyStraddle.GetLtt(),
-                        StripLTT = strgymster.StgyStrip.GetLtt(),
-                        StrapLTT = strgymster.StgyStrap.GetLtt(),
-                        Strangle1LTT = strgymster.Stgy1stkStrangle.GetLtt(),
-                        Strangle2LTT = strgymster.Stgy2stkStrangle.GetLtt(),
-                        Strangle3LTT = strgymster.Stgy3stkStrangle.GetLtt(),
-                        Gut1LTT = strgymster.Stgy1stkGuts.GetLtt(),
-                        Gut2LTT = strgymster.Stgy2stkGuts.GetLtt(),
-                        Gut3LTT = strgymster.Stgy3stkGuts.GetLtt(),
-                        IronButterfly1LTT = strgymster.Stgy1stkIronButterfly.GetLtt(),
-                        IronButterfly2LTT = strgymster.Stgy2stkIronButterfly.GetLtt(),
-                        IronButterfly3LTT = strgymster.Stgy3stkIronButterfly.GetLtt(),
-                        IronCondor1LTT = strgymster.Stgy1stkIronCondor.GetLtt(),
-                        IronCondor2LTT = strgymster.Stgy2stkIronCondor.GetLtt(),
-                        IronCondor3LTT = strgymster.Stgy3stkIronCondor.GetLtt(),
-                        ConvRevsalLTT = strgymster.StgyConvRevsal.GetLtt(),
-                        BoxLTT = strgymster.StgyBox.GetLtt(),
-                        CallButterfly1LTT = strgymster.Stgy1stkCallButterfly.GetLtt(),
-                        CallButterfly2LTT = strgymster.Stgy2stkCallButterfly.GetLtt(),
-                        CallButterfly3LTT = strgymster.Stgy3stkCallButterfly.GetLtt(),
-                        CallCondor1LTT = strgymster.Stgy1stkCallCondor.GetLtt(),
-                        CallCondor2LTT = strgymster.Stgy2stkCallCondor.GetLtt(),
-                        CallCondor3LTT = strgymster.Stgy3stkCallCondor.GetLtt(),
-                        CallLadderLTT = strgymster.StgyCallLadder.GetLtt(),
-                        CallSpread1LTT = strgymster.Stgy1stkCallSpread.GetLtt(),
-                        CallSpread2LTT = strgymster.Stgy2stkCallSpread.GetLtt(),
-                        CallSpread3LTT = strgymster.Stgy3stkCallSpread.GetLtt(),
-                        CallRatioSpread1LTT = strgymster.Stgy1by2CallRatioSpread.GetLtt(),
-                        CallRatioSpread2LTT = strgymster.Stgy1by3CallRatioSpread.GetLtt(),
-                        CallRatioSpread3LTT = strgymster.Stgy2by3CallRatioSpread.GetLtt(),
-                        SyntheticCallLTT = strgymster.StgySyntheticCall.GetLtt(),
-                        PutButterfly1LTT = strgymster.Stgy1stkPutButterfly.GetLtt(),
-                        PutButterfly2LTT = strgymster.Stgy2stkPutButterfly.GetLtt(),
-                        PutButterfly3LTT = strgymster.Stgy3stkPutButterfly.GetLtt(),
-                        PutCondor1LTT = strgymster.Stgy1stkPutCondor.GetLtt(),
-                        PutCondor2LTT = strgymster.Stgy2stkPutCondor.GetLtt(),
-                        PutCondor3LTT = strgymster.Stgy3stkPutCondor.GetLtt(),
-                        PutLadderLTT = strgymster.StgyPutLadder.GetLtt(),
-                        PutSpread1LTT = strgymster.Stgy1stkPutSpread.GetLtt(),
-                        PutSpread2LTT = strgymster.Stgy2stkPutSpread.GetLtt(),
-                        PutSpread3LTT = strgymster.Stgy3stkPutSpread.GetLtt(),
-                        PutRatioSpread1LTT = strgymster.Stgy1by2PutRatioSpread.GetLtt(),
-                        PutRatioSpread2LTT = strgymster.Stgy1by3PutRatioSpread.GetLtt(),
-                        PutRatioSpread3LTT = strgymster.Stgy2by3PutRatioSpread.GetLtt(),
-                        SyntheticPutLTT = strgymster.StgySyntheticPut.GetLtt()
+                        StraddleLTT = strgymster.StgyStraddle.StrategyLTT,
+                        StripLTT = strgymster.StgyStrip.StrategyLTT,
+                        StrapLTT = strgymster.StgyStrap.StrategyLTT,
+                        Strike1StrangleLTT = strgymster.Stgy1stkStrangle.StrategyLTT,
+                        Strike2StrangleLTT = strgymster.Stgy2stkStrangle.StrategyLTT,
+                        Strike3StrangleLTT = strgymster.Stgy3stkStrangle.StrategyLTT,
+                        Strike1GutsLTT = strgymster.Stgy1stkGuts.StrategyLTT,
+                        Strike2GutsLTT = strgymster.Stgy2stkGuts.StrategyLTT,
+                        Strike3GutsLTT = strgymster.Stgy3stkGuts.StrategyLTT,
+                        Iron1strikeBFLTT = strgymster.Stgy1stkIronButterfly.StrategyLTT,
+                        Iron2strikeBFLTT = strgymster.Stgy2stkIronButterfly.StrategyLTT,
+                        Iron3strikeBFLTT = strgymster.Stgy3stkIronButterfly.StrategyLTT,
+                        Iron1strikeCondorLTT = strgymster.Stgy1stkIronCondor.StrategyLTT,
+                        Iron2strikeCondorLTT = strgymster.Stgy2stkIronCondor.StrategyLTT,
+                        Iron3strikeCondorLTT = strgymster.Stgy3stkIronCondor.StrategyLTT,
+                        ConversionReversalLTT = strgymster.StgyConvRevsal.StrategyLTT,
+                        BoxLTT = strgymster.StgyBox.StrategyLTT,
+                        Call1strikeBFLTT = strgymster.Stgy1stkCallButterfly.StrategyLTT,
+                        Call2strikeBFLTT = strgymster.Stgy2stkCallButterfly.StrategyLTT,
+                        Call3strikeBFLTT = strgymster.Stgy3stkCallButterfly.StrategyLTT,
+                        Call1strikeCondorLTT = strgymster.Stgy1stkCallCondor.StrategyLTT,
+                        Call2strikeCondorLTT = strgymster.Stgy2stkCallCondor.StrategyLTT,
+                        Call3strikeCondorLTT = strgymster.Stgy3stkCallCondor.StrategyLTT,
+                        CallLadderLTT = strgymster.StgyCallLadder.StrategyLTT,
+                        Strike1BullSpreadLTT = strgymster.Stgy1stkCallSpread.StrategyLTT,
+                        Strike2BullSpreadLTT = strgymster.Stgy2stkCallSpread.StrategyLTT,
+                        Strike3BullSpreadLTT = strgymster.Stgy3stkCallSpread.StrategyLTT,
+                        CallRatio1by2LTT = strgymster.Stgy1by2CallRatioSpread.StrategyLTT,
+                        CallRatio1by3LTT = strgymster.Stgy1by3CallRatioSpread.StrategyLTT,
+                        CallRatio2by3LTT = strgymster.Stgy2by3CallRatioSpread.StrategyLTT,
+                        SyntheticCallLTT = strgymster.StgySyntheticCall.StrategyLTT,
+                        Strike1BFLTT = strgymster.Stgy1stkPutButterfly.StrategyLTT,
+                        Strike2BFLTT = strgymster.Stgy2stkPutButterfly.StrategyLTT,
+                        Strike3BFLTT = strgymster.Stgy3stkPutButterfly.StrategyLTT,
+                        Strike1CondorLTT = strgymster.Stgy1stkPutCondor.StrategyLTT,
+                        Strike2CondorLTT = strgymster.Stgy2stkPutCondor.StrategyLTT,
+                        Strike3CondorLTT = strgymster.Stgy3stkPutCondor.StrategyLTT,
+                        PutLadderLTT = strgymster.StgyPutLadder.StrategyLTT,
+                        Strike1BearSpreadLTT = strgymster.Stgy1stkPutSpread.StrategyLTT,
+                        Strike2BearSpreadLTT = strgymster.Stgy2stkPutSpread.StrategyLTT,
+                        Strike3BearSpreadLTT = strgymster.Stgy3stkPutSpread.StrategyLTT,
+                        PutRatio1by2LTT = strgymster.Stgy1by2PutRatioSpread.StrategyLTT,
+                        PutRatio1by3LTT = strgymster.Stgy1by3PutRatioSpread.StrategyLTT,
+                        PutRatio2by3LTT = strgymster.Stgy2by3PutRatioSpread.StrategyLTT,
+                        SyntheticPutLTT = strgymster.StgySyntheticPut.StrategyLTT
                         #endregion
                     };
 
@@ -495,8 +495,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
                     // The tokens are parsed again as integers. A non-numeric token throws
                     // FormatException, which is caught and makes the method return false.
-                    advanceOptionchainStgy.CallToken = int.Parse(t.CallTokenString);
-                    advanceOptionchainStgy.PutToken = int.Parse(t.PutTokenString);
+                    advanceOptionchainStgy.CallToken = int.Parse(t.scripCode1);
+                    advanceOptionchainStgy.PutToken = int.Parse(t.scripCode2);
 
                     // The strategy row is added only after all of its fields are set, so the grid
                     // never sees a partly built row.
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception e)
             {
-                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, e);
+                Logger.Logger.LogWrite(Constants.CurrentLogPath, e);
                 return false;
             }
 

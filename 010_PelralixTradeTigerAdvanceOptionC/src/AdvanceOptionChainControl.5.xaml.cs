@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch(Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
         #endregion
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }   
 
         }
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -267,12 +267,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     }
                     if(AdvanceOptionChainItems.Count>0)
                     {
-                        if (state.nostrikes> 0)
+                        if (state.Range> 0)
                         {
                             // When a chain is already loaded and the strike count has changed, all
                             // call/put rows are reset. am is then set so that au is not started
                             // again at the end.
-                            if (state.nostrikes != temp)
+                            if (state.Range != temp)
                             {
                                
                                     if (cmbunderlying.SelectedItem != null)
@@ -285,12 +285,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         }
                     } 
                     bw.Visibility = Visibility.Visible;
-                    state.undName = cmbunderlying.SelectedItem.ToString();
-                    state.expDate = cmbexpiry.SelectedItem.ToString();
-                    state.book = cmbExchange.SelectedItem.ToString();
+                    state.Underlying = cmbunderlying.SelectedItem.ToString();
+                    state.Expiry = cmbexpiry.SelectedItem.ToString();
+                    state.Exchange = cmbExchange.SelectedItem.ToString();
                     // The new strike count is stored only after the comparison above, which needs
                     // the previous value.
-                    state.nostrikes = temp;
+                    state.Range = temp;
                     
 
                     if (state.customstgyID!=null)
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                OpenTubeLog.LogError(Constants.CurrentLogPath, ex);
+                Logger.Logger.LogError(Constants.CurrentLogPath, ex);
             }
         }
         #endregion
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     }
                     catch (Exception ex)
                     {
-                        OpenTubeLog.LogError(Constants.CurrentLogPath, Assembly.GetEntryAssembly().ToString(), ex);
+                        Logger.Logger.LogError(Constants.CurrentLogPath, Assembly.GetEntryAssembly().ToString(), ex);
                     }
                 }
             }
