@@ -13,5 +13,8 @@ namespace Pelralix.TradeTiger.DataModel
 
         /// <summary>The news mark shown on the row; null when the scrip has none.</summary>
         public string NewsNotify;
+
+        /// <summary>The scrip's series; the snap to Excel counts a code and series once.</summary>
+        public string Series;
     }
 }

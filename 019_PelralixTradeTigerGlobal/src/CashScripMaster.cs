@@ -93,6 +93,8 @@ namespace Pelralix.TradeTiger.Global
 		public string DerivativeType { get; set; }
 
 		public string IsinCode { get; set; }
+		public string Expiry { get; set; }
+		public int ExchangeInstrumentID { get; set; }
 
 		public string SurvIndCode
 		{

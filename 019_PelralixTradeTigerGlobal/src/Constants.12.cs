@@ -883,6 +883,8 @@ namespace Pelralix.TradeTiger.Global
         public static string CancelEditExceptionOccured = "CancelEditExceptionOccured";
         public static string Cannot_Connect_Order = "Cannot_Connect_Order";
         public static string CaptionAlert = "CaptionAlert";
+        public static string ReInitializeSKDFT = "ReInitializeSKDFT";
+        public static string InvalidScrip = "InvalidScrip";
         public static string CaptionInfo = "CaptionInfo";
         public static string CaptionTWS = "CaptionTWS";
         public static string CashCCB = "CashCCB";

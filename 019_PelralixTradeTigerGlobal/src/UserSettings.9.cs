@@ -237,34 +237,6 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
-        /// This overload requires both the key and the modifier to match a stored shortcut, unlike
-        /// the window-name overload above.
-        /// </summary>
-        public Constants.ActionName FetchActionName(ModifierKeys pressedModified, Key pressedKey, Constants.TTModules module)
-        {
-            try
-            {
-                List<ShortCuts> listenshortcuts = ShortCutsColleciton.Where(pressedShortcut => pressedShortcut.Key.Equals(pressedKey) && pressedShortcut.Control.Equals(pressedModified)).ToList();
-                if (listenshortcuts.Count > 0)
-                {
-                    return (Constants.ActionName)(listenshortcuts.ElementAt(0)).ShortCut;
-                }
-                // Escape closes a graph only when no stored shortcut claims Escape with the same
-                // modifiers.
-                if (pressedKey.Equals(Key.Escape) && (module == Constants.TTModules.Graph))
-                {
-                    return Constants.ActionName.Exit_Graph;
-                }
-                return Constants.ActionName.None;
-            }
-            catch
-            {
-                // Failures are reported as None, as in the other overload.
-                return Constants.ActionName.None;
-            }
-        }
-
-        /// <summary>
         /// Saves one settings area, chosen by comparing fileName with each name from VVD.A; the
         /// same name is used as the file name inside Global.UserSettingsFilePath. A null or
         /// unmatched name does nothing. Each branch records success in its own static flag instead

@@ -182,6 +182,8 @@ namespace Microsoft.Office.Interop.Excel
 
         public Range EntireColumn => this;
 
+        public object Hidden { get; set; }
+
         public Range Cells => this;
 
         public Range Columns => this;

@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             // whole load stops.
                             var symbol = scripArray[i].Substring(0, 2);
                             String sValue = scripArray[i].Substring(2, scripArray[i].Length - 2);
-                            symbol = Global.Common.RemoveExtraCharInEachScrip(symbol);
+                            symbol = RemoveExtraCharInEachScrip(symbol);
 
                             resultValue = getSegmentName(symbol);
 
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 ScripCode = symbol,
                                 Segment = resultValue,
                                 ScripName = sValue,
-                                Tick = result
+                                Token = result
                             });
                         }
 
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // Items whose scrip cannot be found in the master for their segment are collected
                 // here and removed after the loop, because removing from mkList while it is being
                 // enumerated would throw. Segment codes with no case below, Seg_CUR2L among them,
-                // are kept without a lookup. Found items get their Tick replaced by the master's
+                // are kept without a lookup. Found items get their Token replaced by the master's
                 // scripCode.
                 var tempList = new List<MarketWatchItem>();
                 foreach (var item in mkList)
@@ -175,54 +175,54 @@ namespace Pelralix.TradeTiger.MarketWatch
                         case Global.Constants.Seg_OPTIDX:
                         case Global.Constants.Seg_OPTIDXL:
                             {
-                                var item1 = (DerScripMaster)Global.Common.GetScripMaster(item.ScripCode, item.Tick);
+                                var item1 = (DerScripMaster)MarketData.FetchScrip(item.ScripCode, item.Token);
                                 if (item1 == null || item1.ScripCode != item.ScripName)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.ScripCode;
+                                    item.Token = item1.ScripCode;
                             }
 
                             break;
                         case Global.Constants.Seg_FUTCOM:
                         case Global.Constants.Seg_FUTCOML:
                             {
-                                var item1 = (CommScripMaster)Global.Common.GetScripMaster(item.ScripCode, item.Tick);
+                                var item1 = (CommScripMaster)MarketData.FetchScrip(item.ScripCode, item.Token);
                                 if (item1 == null)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.ScripCode;
+                                    item.Token = item1.ScripCode;
                             }
 
                             break;
                         case Global.Constants.Seg_CUR:
                         case Global.Constants.Seg_CURL:
                             {
-                                var item1 = (CurrencyScripMaster)Global.Common.GetScripMaster(item.ScripCode, item.Tick);
+                                var item1 = (CurrencyScripMaster)MarketData.FetchScrip(item.ScripCode, item.Token);
                                 if (item1 == null)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.ScripCode;
+                                    item.Token = item1.ScripCode;
                             }
 
                             break;
                         case Global.Constants.Seg_NSE:
                         case Global.Constants.Seg_NSEL:
                             {
-                                var item1 = (CashScripMaster)Global.Common.GetScripMaster(item.ScripCode, item.Tick);
+                                var item1 = (CashScripMaster)MarketData.FetchScrip(item.ScripCode, item.Token);
                                 if (item1 == null)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.ScripCode;
+                                    item.Token = item1.ScripCode;
                             }
 
                             break;
                         case Global.Constants.Seg_CORP:
                             {
-                                var item1 = (MFMaster)Global.Common.GetScripMaster(item.ScripCode, item.Tick);
+                                var item1 = (MFMaster)MarketData.FetchScrip(item.ScripCode, item.Token);
                                 if (item1 == null)
                                     tempList.Add(item);
                                 else
-                                    item.Tick = item1.ScripCode;
+                                    item.Token = item1.ScripCode;
                             }
 
                             break;
@@ -233,9 +233,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                         mkList.Remove(item);
 
                 isUserDefine = true;
-                PopulateMarketWatch(this, mkList, mktWatchName);
+                LoadMarketwatch(this, mkList, mktWatchName);
 
-                if (IsPreDefinedScrip) PopulateMarketWatch(hv, false);
+                if (IsPreDefinedScrip) SetScripDefinition(preDefinedScripMenu, false);
 
                 // Copies the populated rows into tempListForCMW without duplicate scrip codes.
                 // Blank rows, with an empty scripCode, are always added, so several blanks can
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 var uatLoadGlobalMarketWatch = new Global.UAT.UATLoadGlobalMarketWatch();
                 uatLoadGlobalMarketWatch.Caption = mktWatchName;
-                Global.UAT.UAT.LogGlobalMarketWatch(uatLoadGlobalMarketWatch);
+                Global.UAT.UATLogger.Log(uatLoadGlobalMarketWatch);
             }
             catch (System.ServiceModel.EndpointNotFoundException ex)
             {
@@ -386,15 +386,15 @@ namespace Pelralix.TradeTiger.MarketWatch
         /// </summary>
         private void ReInitUI()
         {
-            if (Global.Common.IsSachetSecTypeEnabled())
+            if (IsSachetSecTypeEnabled())
             {
-                if (!gridControl.Columns.Any(x => x.Name == Constants.Segment))
+                if (!gridControl.Columns.Any(x => x.Name == Constants.ReportColumns.Segment))
                 {
                     var clmnSegment = new GridColumn();
-                    clmnSegment.Name = Constants.Segment;
-                    clmnSegment.Header = Constants.Segment;
+                    clmnSegment.Name = Constants.ReportColumns.Segment;
+                    clmnSegment.Header = Constants.ReportColumns.Segment;
                     clmnSegment.Width = 80;
-                    clmnSegment.FieldName = Constants.Segment;
+                    clmnSegment.FieldName = Constants.ReportColumns.Segment;
                     gridControl.Columns.Add(clmnSegment);
                 }
             }

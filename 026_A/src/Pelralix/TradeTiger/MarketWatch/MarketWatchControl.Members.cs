@@ -160,6 +160,131 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             GeneralEvents.Reference.RaiseOnFeedSubUnsubscription(items, !isUnsubscribe, Constants.TTModules.MarketWatch);
         }
+
+        /// <summary>Whether the watch's panel is in add mode; a delete puts it back there.</summary>
+        public bool IsAddMode { get; set; }
+
+        /// <summary>The predefined list the watch was loaded from; empty for a user's own list.</summary>
+        private string preDefinedScripMenu = string.Empty;
+
+        /// <summary>
+        /// Marks the watch as loaded from a predefined list (the menu's name) or from the user's
+        /// own list.
+        /// </summary>
+        private void SetScripDefinition(string menu, bool isUserDefined)
+        {
+            preDefinedScripMenu = menu;
+            isUserDefine = isUserDefined;
+        }
+
+        /// <summary>
+        /// Loads a list into the watch: the list's name becomes the caption and each scrip is handed
+        /// to the watch's owner as an added scrip (its exchange and token), as a scrip added by hand is.
+        /// </summary>
+        private void LoadMarketwatch(MarketWatchControl sender, List<MarketWatchItem> items, string listName)
+        {
+            sender.Caption = listName;
+            foreach (MarketWatchItem item in items)
+                sender.RaiseOnSingleScripAdded(item.Exchange, item.Token);
+        }
+
+        /// <summary>Tells the window that hosts the watch that its caption changed.</summary>
+        private void UpdateCaption()
+        {
+            PropertyChange("Caption");
+        }
+
+        /// <summary>Refreshes the grid's rows after a delete (source names the caller for the log).</summary>
+        private void RefreshUI(string source)
+        {
+            gridControl.RefreshData();
+        }
+
+        /// <summary>
+        /// Drops every row at once (the select-all delete): each scrip is reported removed, then the
+        /// list is emptied.
+        /// </summary>
+        private void allScripsDelete()
+        {
+            foreach (Tick tick in new List<Tick>(marketWatchItems))
+                RaiseOnSingleScripRemoved(tick.ExchangeName, tick.ScripCode);
+            marketWatchItems.Clear();
+        }
+
+        /// <summary>A blank row of a loaded list (an empty entry in the saved list).</summary>
+        private static MarketWatchItem GetEmptyMarketWatchItem()
+        {
+            return new MarketWatchItem { ScripCode = string.Empty };
+        }
+
+        /// <summary>The scrip's token in a saved global list: the text after the segment code.</summary>
+        private static string spotRateFields(string segment, string value)
+        {
+            return value;
+        }
+
+        /// <summary>A segment code as saved, without the spaces around it.</summary>
+        private static string RemoveExtraCharInEachScrip(string symbol)
+        {
+            return symbol.Trim();
+        }
+
+        /// <summary>
+        /// Whether the sachet security type (the watch's segment column) is on; no setting of the
+        /// program holds it, so it is off.
+        /// </summary>
+        private static bool IsSachetSecTypeEnabled()
+        {
+            return false;
+        }
+
+        /// <summary>The file that holds the saved layout of a list: the list's name with the key.</summary>
+        private static string GetIniFilepath(string fileName, string key)
+        {
+            return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName), System.IO.Path.GetFileNameWithoutExtension(fileName) + "_" + key + ".xml");
+        }
+
+        /// <summary>
+        /// The code of the scrip whose trading symbol (or name) is symbol in the exchange's master;
+        /// null when none is.
+        /// </summary>
+        private static string GetTradingSymbol(string exchange, string symbol)
+        {
+            System.Collections.IEnumerable master = null;
+            switch (exchange)
+            {
+                case "NFO": master = MarketData.NFScripmaster.Values; break;
+                case "BFO": master = MarketData.BFScripmaster.Values; break;
+                case "CDX-NF": master = MarketData.NRScripmaster.Values; break;
+                case "CDX-RM": master = MarketData.RMScripmaster.Values; break;
+                default: return null;
+            }
+            foreach (ScripMaster scrip in master)
+                if (string.Equals(scrip.ScripName, symbol, StringComparison.OrdinalIgnoreCase))
+                    return scrip.ScripCode;
+            return null;
+        }
+
+        /// <summary>Whether a loaded item may join the watch: a scrip the watch does not hold yet.</summary>
+        private static bool ContainsItem(MarketWatchControl watch, MarketWatchItem item)
+        {
+            foreach (Tick tick in watch.marketWatchItems)
+                if (tick.ScripCode == item.Token)
+                    return false;
+            return true;
+        }
+
+        /// <summary>After the snap's workbook closes, the watch can be snapped to Excel again.</summary>
+        public void SnapToExcelEnable()
+        {
+            oSnapToExcel = null;
+        }
+
+        /// <summary>Refreshes the grid's column data after the snap's workbook closes.</summary>
+        public void UpdateColumnDataIndex()
+        {
+            gridControl.RefreshData();
+        }
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     // The layout lives in a separate file found under the "SCRIPTHEADER" key for
                     // this list name. When that file is missing, the current layout is kept and
                     // loading goes on.
-                    String schemePath = Common.GetIniFilepath(fileName, "SCRIPTHEADER");
+                    String schemePath = GetIniFilepath(fileName, "SCRIPTHEADER");
                     if (File.Exists(schemePath))
                     {
                         gridControl.RestoreLayoutFromXml(schemePath);
@@ -183,16 +183,16 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                             {
                                                                 continue;
                                                             }
-                                                            if (!string.IsNullOrEmpty(Common.GetTradingSymbol(c, parsedScrips[2])))
+                                                            if (!string.IsNullOrEmpty(GetTradingSymbol(c, parsedScrips[2])))
                                                             {
-                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2])), Series = Utility.ConvertToString(parsedScrips[2]), Exchange = c });
+                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2])), Series = Utility.ConvertToString(parsedScrips[2]), Exchange = c });
                                                                 continue;
                                                             }
                                                             // This fallback runs when the name is not an exact
                                                             // trading symbol. The name is split on '-' to get a
                                                             // prefix, and that prefix must start the master
                                                             // scrip name.
-                                                            DerScripMaster scripDefinition = null;
+                                                            ScripMaster scripDefinition = null;
                                                             var expParts = parsedScrips[2].Split('-');
                                                             string expiry = string.Empty;
                                                             // When there are three parts and the last part holds
@@ -358,18 +358,18 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                                     && !parsedScrips[2].Contains("FEB")
                                                                     && !parsedScrips[2].Contains("MAR"))
                                                                 {
-                                                                    if (!string.IsNullOrEmpty(Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2]))))
+                                                                    if (!string.IsNullOrEmpty(GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2]))))
                                                                     {
-                                                                        scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2])), Series = Utility.ConvertToString(parsedScrips[2]), Exchange = c });
+                                                                        scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2])), Series = Utility.ConvertToString(parsedScrips[2]), Exchange = c });
                                                                         continue;
                                                                     }
                                                                 }
                                                                 wrongScripCount++;
                                                                 continue;
                                                             }
-                                                            if (!string.IsNullOrEmpty(Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2]))))
+                                                            if (!string.IsNullOrEmpty(GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2]))))
                                                             {
-                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = Common.GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2])), Series = Utility.ConvertToString(parsedScrips[2]), Exchange = c });
+                                                                scripList.Add(new MarketWatchItem() { ExchangeSegment = c, Token = GetTradingSymbol(c, Utility.ConvertToString(parsedScrips[2])), Series = Utility.ConvertToString(parsedScrips[2]), Exchange = c });
                                                                 continue;
                                                             }
                                                             wrongScripCount++;
@@ -580,7 +580,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // that item.
                 foreach (MarketWatchItem o in new List<MarketWatchItem>(scripList))
                 {
-                    if (!(Common.ContainsItem(this, o)))
+                    if (!(ContainsItem(this, o)))
                     {
                         bool found = scripList.Remove(o);
                     }

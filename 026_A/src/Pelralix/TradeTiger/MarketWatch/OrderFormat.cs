@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 case Constants.User.BRANCH:
                                     foreach (AdminUserInfo adUserInfo in UserInfo.ClientList)
                                     { 
-                                        if ((adUserInfo.CLIENTCODE == order.CustomerID))
+                                        if ((adUserInfo.CustomerID == order.CustomerID))
                                         {
                                             validSeg++;
                                         }
@@ -562,7 +562,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             case Constants.User.BRANCH:
                                 foreach (AdminUserInfo adUserInfo in UserInfo.ClientList)
                                 { 
-                                    if ((adUserInfo.CLIENTCODE == order.CustomerID))
+                                    if ((adUserInfo.CustomerID == order.CustomerID))
                                     {
                                         validSeg++;
                                     }
@@ -599,9 +599,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                             order.ExcelSheruid = Strings.ErrorMgg[8108];
                             // With a book size of 10, a quantity of 25 leaves 5 and is rejected. A
                             // quantity of 0 passes this test.
-                            if (order.OrderQty % cashScrip.BookSize != 0)
+                            if (order.OrderQty % cashScrip.LotSize != 0)
                             {
-                                order.Error = order.Error + (Strings.ErrorMgg[7561] + cashScrip.BookSize.ToString());
+                                order.Error = order.Error + (Strings.ErrorMgg[7561] + cashScrip.LotSize.ToString());
 
                                 order.OrderQty = 0;
 
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 case Constants.User.BRANCH:
                                     foreach (AdminUserInfo adUserInfo in UserInfo.ClientList)
                                     { 
-                                        if ((adUserInfo.CLIENTCODE == order.CustomerID))
+                                        if ((adUserInfo.CustomerID == order.CustomerID))
                                         {
                                             validSeg++;
                                         }

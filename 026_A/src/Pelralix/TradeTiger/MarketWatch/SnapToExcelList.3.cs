@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     }
                     else
                     {
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Excel sheet not found, Open excel sheet manually!", LocalResourceHelper.ApplicationTitle, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.Default, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);    
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Excel sheet not found, Open excel sheet manually!", Constants.ApplicationTitle, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);    
                     }
 
                     // Returns false when Excel cannot be started, so no workbook fields are set.
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     t.Name = wName;
                     t.Status = "Process";
                     t.NewSnap = IsNewBook ? "Yes" : "No";
-                    SendUATFile(t);
+                    UATLogger.Log(t);
                 }
                 return true;
             }
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             finally
             {
                 // Runs on every exit path, including both failure returns.
-                SystemConfigInfo.Reference.LogEvent("Snap To Excel - Work Book Name", "Snap To Excel");
+                GeneralEvents.Reference.LogEvent("Snap To Excel - Work Book Name", "Snap To Excel");
             }
         }
 
@@ -174,110 +174,110 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                // ep positions are 0-based and Excel columns are 1-based, hence the + 1. Row 8
+                // displayHeaderList positions are 0-based and Excel columns are 1-based, hence the + 1. Row 8
                 // only selects the cell; the whole column is hidden.
-                if (ep.Contains("Bid Rate"))
+                if (displayHeaderList.Contains("Bid Rate"))
                 {
-                    range = (Range)ee.Cells[8, (ep.IndexOf("Bid Rate") + 1)];
+                    range = (Range)worksheet.Cells[8, (displayHeaderList.IndexOf("Bid Rate") + 1)];
                     range.EntireColumn.Hidden = true;
                 }
-                if (ep.Contains("Scrip Name"))
+                if (displayHeaderList.Contains("Scrip Name"))
                 {
-                    range = (Range)ee.Cells[8, (ep.IndexOf("Scrip Name") + 1)];
+                    range = (Range)worksheet.Cells[8, (displayHeaderList.IndexOf("Scrip Name") + 1)];
                     range.EntireColumn.Hidden = true;
                 }
-                if (ep.Contains("LTP Change"))
+                if (displayHeaderList.Contains("LTP Change"))
                 {
-                    range = (Range)ee.Cells[8, (ep.IndexOf("LTP Change") + 1)];
+                    range = (Range)worksheet.Cells[8, (displayHeaderList.IndexOf("LTP Change") + 1)];
                     range.EntireColumn.Hidden = true;
                 }
 
                 // Anchor cell for the data, below row 8 and shifted down by orderCount rows so
                 // market watch rows start after the order rows.
-                rg = (Range)ee.Cells[8 + orderCount, (ep.IndexOf("Scrip Code") + 1)];
+                rg = (Range)worksheet.Cells[8 + orderCount, (displayHeaderList.IndexOf("Scrip Code") + 1)];
 
                 int i = 0;
 
-                // Each recognised column is exported at its own index in ep. Unlisted names fall
+                // Each recognised column is exported at its own index in displayHeaderList. Unlisted names fall
                 // to default and are not exported.
-                while (i < ep.Count)
+                while (i < displayHeaderList.Count)
                 {
-                    switch (ep[i])
+                    switch (displayHeaderList[i])
                     {
                         case "Bid Size": //COLUMN AS PER GRID FOR DATA INSERT
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Bid Size"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Bid Size"));
                             break;
 
                         case "Bid Price":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Bid Price"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Bid Price"));
                             break;
 
                         case "Ask Price":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Ask Price"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Ask Price"));
                             break;
 
                         case "Ask Size":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Ask Size"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Ask Size"));
                             break;
 
                         case "I-Sec":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("I-Sec"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("I-Sec"));
                             break;
 
                         case "Type":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Type"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Type"));
                             break;
 
                         case "Status":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Status"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Status"));
                             break;
 
                         case "Strike Price":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Strike Price"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Strike Price"));
                             break;
 
                         case "Option Type":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Option Type"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Option Type"));
                             break;
 
                         case "Expiry Date":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Expiry Date"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Expiry Date"));
                             break;
 
                         case "Instrument":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Instrument"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Instrument"));
                             break;
 
                         case "TopGainers":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("TopGainers"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("TopGainers"));
                             break;
 
                         case "Top Losers":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Top Losers"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Top Losers"));
                             break;
 
                         case "Bid Rate":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Bid Rate"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Bid Rate"));
                             break;
 
                         case "LTP Change":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("LTP Change"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("LTP Change"));
                             break;
 
                         case "Scrip Name":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Scrip Name"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Scrip Name"));
                             break;
 
                         case "% Change":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("% Change"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("% Change"));
                             break;
 
                         case "Open":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Open"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("Open"));
                             break;
 
                         case "High":
-                            ExportSnapDataToExcel(orderCount, ep.IndexOf("High"));
+                            ExportSnapDataToExcel(orderCount, displayHeaderList.IndexOf("High"));
                             break;
 
                         default:
@@ -345,8 +345,8 @@ namespace Pelralix.TradeTiger.MarketWatch
             try
             {
                 UATSnapToExcel_Close uATSnapToExcel_Close = new UATSnapToExcel_Close();
-                uATSnapToExcel_Close.Name = dw;
-                SendUATFile(uATSnapToExcel_Close);
+                uATSnapToExcel_Close.Name = TCfileName;
+                UATLogger.Log(uATSnapToExcel_Close);
 
                 int i = 0;
                 while (true)
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         // 10-second pauses, for IOException only. Any other exception ends the
                         // loop through the outer catch. This runs on a thread-pool thread, so the
                         // sleeps never stall the UI.
-                        Async.AsyncLogger.Logtofile((String)state, uATFile);
+                        UserActivityTracking.SendFileToServer((String)state, uATFile);
                         break;
                     }
                     catch (IOException)
@@ -382,13 +382,13 @@ namespace Pelralix.TradeTiger.MarketWatch
             try
             {
                 // Matches the closing workbook by the file name in its first window caption.
-                // Teardown below runs only when this is the snapshot workbook (dw); other
+                // Teardown below runs only when this is the snapshot workbook (TCfileName); other
                 // workbooks closing skip it.
                 string closingBookName = Path.GetFileName(workBook.Windows[1].Caption.ToString());
 
-                if (string.Compare(dw, closingBookName) == 0)
+                if (string.Compare(TCfileName, closingBookName) == 0)
                 {
-                    em = false;
+                    evaluateMarketWatch = false;
                     StopSnap();
 
                     // Quits Excel only when no other workbook is open, so a user's own workbooks
@@ -420,8 +420,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                     }
                 }
 
-                // Queued for every workbook close, whether or not it matched dw.
-                bool t = ThreadPool.QueueUserWorkItem(new WaitCallback(CloseActiveSheet), dx);
+                // Queued for every workbook close, whether or not it matched TCfileName.
+                bool t = ThreadPool.QueueUserWorkItem(new WaitCallback(CloseActiveSheet), TCfullPath);
 
 
                 // UpdateColumnDataIndex touches the grid, so it is marshalled to the grid's
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                 // Drops this watch from the shared snapped list so it is no longer treated as
                 // snapped.
-                if (MarketWatchControl.SnappedWatchItems.Contains(marketWatchControl1))
+                if (MarketWatchControl.SnappedWatchItems.ContainsKey(marketWatchControl1))
                 {
                     var count = MarketWatchControl.SnappedWatchItems.Remove(marketWatchControl1);
                 }
@@ -459,9 +459,9 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 Application m_oldexcelapp = new Application();
                 m_oldexcelapp.Visible = true;
-                // Opens the template at dx read-only and saves a copy to path. The Excel instance
+                // Opens the template at TCfullPath read-only and saves a copy to path. The Excel instance
                 // is left visible with the template open.
-                m_oldexcelapp.Workbooks.Open(dx,
+                m_oldexcelapp.Workbooks.Open(TCfullPath,
                               0, true, 5, "", "", true,
                               XlPlatform.xlWindows, "\t",
                               false, false, 0, true, 1, 0).SaveCopyAs(path);
@@ -479,9 +479,9 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 // The menu button toggles snapping. A snapshot is taken only when the toggle turns
                 // on; turning it off just clears the flag.
-                em = !em;
+                evaluateMarketWatch = !evaluateMarketWatch;
 
-                if (em)
+                if (evaluateMarketWatch)
                 {
                     TakeSnap();
                 }
@@ -522,9 +522,9 @@ namespace Pelralix.TradeTiger.MarketWatch
             if (isActiveOrderSheet)
             {
                 UATSnapToExcelWithOrder t = new UATSnapToExcelWithOrder();
-                t.Name = dx;
+                t.Name = TCfullPath;
                 t.Status = "Close";
-                SendUATFile(t);
+                UATLogger.Log(t);
             }
             StopSnap();
             GC.SuppressFinalize(this);

@@ -356,56 +356,6 @@ namespace Pelralix.TradeTiger.MarketWatch
 			return text;
 		}
 
-		/// <summary>
-		/// The result is the column that lies colIndex - 1 places to the right of startColumn. For
-		/// example, "B" with colIndex 17 gives 2 + 16 = 18, which is "R". The startColumn text must
-		/// be upper case with one or two letters.
-		/// </summary>
-		public string GetEndRange(string startColumn, int colIndex)
-		{
-			string result;
-			try
-			{
-				char[] array = startColumn.ToCharArray();
-				int num = 0;
-				num = (int)(array[0] - '@');
-				if (array.Length > 1)
-				{
-					num = num * 26 + (int)(array[1] - '@');
-				}
-				num += colIndex - 1;
-				// The result is empty when it falls outside columns 1 to 256, and null when the
-				// input cannot be read.
-				if (num > 256 || num < 1)
-				{
-					result = string.Empty;
-				}
-				else
-				{
-					string text = string.Empty;
-					int num2 = num % 26;
-					if (num2 == 0)
-					{
-						num2 = 26;
-					}
-					char c = (char)(num2 + 64);
-					text = c.ToString();
-					if (num - num2 > 0)
-					{
-						c = (char)((num - num2) / 26 + 64);
-						text = c.ToString() + text;
-					}
-					result = text;
-				}
-			}
-			catch (Exception ex)
-			{
-				EventsManager.OnSendTTErrorMessage(GeneralEvents.Reference, this, "Function name : GetEndRange() Error Message : " + ex.ToString());
-				result = null;
-			}
-			return result;
-		}
-
 		public void Release(object releaseObject)
 		{
 			try

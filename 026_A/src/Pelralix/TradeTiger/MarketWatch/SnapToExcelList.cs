@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             
             int licenceScripCount = 0;
             //LicenceCheck
-            string scripCount = ModuleManager.Reference.GetParameterValue(ModuleID.MarketWatch, ModuleManager.MarketWatch.ScripCount);
+            string scripCount = ModuleManager.Reference.GetParam(ModuleID.MarketWatch, ModuleManager.MarketWatch.ScripCount);
             // With no licence value the limit stays 0, so any non-empty set of scrips is rejected.
             if (!string.IsNullOrEmpty(scripCount)) licenceScripCount = Convert.ToInt32(scripCount);
 
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
             // Scrips are counted once per distinct code and series pair across every snapped watch
             // plus this watch, so the same stock in two watches uses one licence slot.
-            int totalScripCount = source.GroupBy(x => new { x.MyScripCode, x.Series }).Select(s => s.First()).ToList().Count;
+            int totalScripCount = source.GroupBy(x => new { x.ScripCode, x.Series }).Select(s => s.First()).ToList().Count;
 
             
             // On failure the constructor returns early, leaving excelQueue, the file path and
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 }
                 catch(Exception ex)
                 {
-                    TradeTigerGlobal.AddtoGenLogwhiletm(GeneralEvents.Reference, this, "Message : " + ex.Message);
+                    GeneralEvents.Reference.LogEvent(this, "Message : " + ex.Message);
                 }
                 finally
                 {
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
             catch (Exception ex)
             {
-                TradeTigerGlobal.AddtoGenLogwhiletm(GeneralEvents.Reference, this, "Message : " + ex.Message);
+                GeneralEvents.Reference.LogEvent(this, "Message : " + ex.Message);
             }
         }
         public void marketWatchItems_ListChanged(ListChangedEventArgs e, string myScripCode)
@@ -242,11 +242,11 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (System.Runtime.InteropServices.COMException ex)
             {
-                AddtoGenLogwhiletm(GeneralEvents.Reference, this, "Unable to snap the item....Please Retry. Message : " + ex.Message);
+                GeneralEvents.Reference.LogEvent(this, "Unable to snap the item....Please Retry. Message : " + ex.Message);
             }
             catch (Exception ex)
             {
-                AddtoGenLogwhiletm(GeneralEvents.Reference, this, "Unable to snap the item....Please Retry. Message : " + ex.Message);
+                GeneralEvents.Reference.LogEvent(this, "Unable to snap the item....Please Retry. Message : " + ex.Message);
             }
             #endregion
         }
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 case ListChangedType.ItemAdded:
                     #region ItemAdded
-                    string scripCode = marketWatchControl1.marketWatchItems[e.NewIndex].MyScripCode.ToString();
+                    string scripCode = marketWatchControl1.marketWatchItems[e.NewIndex].ScripCode.ToString();
                     Tick ObjTick = marketWatchControl1.marketWatchItems[e.NewIndex];
                     // LTP is rounded to two decimals on the shared Tick before queueing, so the
                     // grid sees the rounded value too.
@@ -273,14 +273,14 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                     // Append order defines the row order used by the ItemChanged and ItemDeleted
                     // branches.
-                    snappedScripCodes.Add(marketWatchControl1.marketWatchItems[e.NewIndex].MyScripCode.ToString());
+                    snappedScripCodes.Add(marketWatchControl1.marketWatchItems[e.NewIndex].ScripCode.ToString());
                     excelQueue.Enqueue(ObjTick);
 
                     if (isnew)
                     {
                         for (int columnIndex = 1; columnIndex <= marketWatchControl1.grdView.Columns.Count() - 1; columnIndex++)
                         {
-                            object columnName = GetExcelColumnName("A", columnIndex);
+                            object columnName = GetEndRange("A", columnIndex);
                             string columnText = columnName != null ? columnName.ToString() : null;
                             // The new code has just been appended, so Count + 8 is its sheet row;
                             // the third scrip lands on row 11, the same row ItemDeleted computes
@@ -309,9 +309,9 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                     // Before market time, every update for a snapped scrip is queued and the time
                     // check below is skipped.
-                    if (SubscriptionManager.Reference.IsPresent(ModuleID.before_market_time))
+                    if (SubscriptionManager.Reference.IsModuleEnabled(ModuleID.before_market_time))
                     {
-                        if (!snappedScripCodes.Contains(tick.MyScripCode.ToString())) break;
+                        if (!snappedScripCodes.Contains(tick.ScripCode.ToString())) break;
 
                         excelQueue.Enqueue(tick);
                         break;
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     if (ExchangeTime > ActualTimeSnapToExcel)
                     {
                         // Indexing [0] and [1] requires at least two snapped scrips.
-                        if (string.Equals(snappedScripCodes[0], tick.MyScripCode) || string.Equals(snappedScripCodes[1], tick.MyScripCode))
+                        if (string.Equals(snappedScripCodes[0], tick.ScripCode) || string.Equals(snappedScripCodes[1], tick.ScripCode))
                         {
                             excelQueue.Enqueue(tick);
                             break;
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         break;
                     }
 
-                    if (!snappedScripCodes.Contains(tick.MyScripCode.ToString())) break;
+                    if (!snappedScripCodes.Contains(tick.ScripCode.ToString())) break;
 
                     excelQueue.Enqueue(tick);
                     break;
@@ -388,11 +388,11 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (System.Runtime.InteropServices.COMException ex)
             {
-                AddtoGenLogwhiletm(GeneralEvents.Reference, this, "Unable to refresh the columns. Message : " + ex.Message);
+                GeneralEvents.Reference.LogEvent(this, "Unable to refresh the columns. Message : " + ex.Message);
             }
             catch (Exception ex)
             {
-                AddtoGenLogwhiletm(GeneralEvents.Reference, this, "Unable to refresh the columns. Message : " + ex.Message);
+                GeneralEvents.Reference.LogEvent(this, "Unable to refresh the columns. Message : " + ex.Message);
             }
         }
     }

@@ -1,0 +1,13 @@
+using System.Windows;
+
+namespace Pelralix.TradeTiger.MarketWatch
+{
+    /// <summary>
+    /// The pop-up that the global watch load creates when the service answers with the URL error
+    /// (MarketWatchControl.AsyncLoadScripListForCMW). No file holds its content; the caller only
+    /// creates it.
+    /// </summary>
+    public class URLPopUp : Window
+    {
+    }
+}
