@@ -112,42 +112,42 @@ namespace Pelralix.TradeTiger.AddScrip
                 switch (exchange.ToUpper(CultureInfo.CurrentCulture))
                 {
                     case "NSE":
-                        p = (Dictionary<string, CashScripMaster>)dicScrip;
+                        GlobalDictCashListNC = (Dictionary<string, CashScripMaster>)dicScrip;
                         break;
                     case "BSE":
-                        q = (Dictionary<string, CashScripMaster>)dicScrip;
+                        GlobalDictCashList = (Dictionary<string, CashScripMaster>)dicScrip;
                         break;
                     case "NCDX":
-                        r = (Dictionary<string, CommScripMaster>)dicScrip;
+                        GlobalDictCommList = (Dictionary<string, CommScripMaster>)dicScrip;
                         break;
                     case "MCXCOMM":
-                        t = (Dictionary<string, CommScripMaster>)dicScrip;
+                        GlobalDictCommListAll = (Dictionary<string, CommScripMaster>)dicScrip;
                         break;
                     case "NFO":
-                        u = (Dictionary<string, DerScripMaster>)dicScrip;
+                        GlobalDictDerList = (Dictionary<string, DerScripMaster>)dicScrip;
                         break;
                     case "BFO":
-                        v = (Dictionary<string, DerScripMaster>)dicScrip;
+                        GlobalDictFutList = (Dictionary<string, DerScripMaster>)dicScrip;
                         break;
                     case "CURRENCY":
-                        w = (Dictionary<string, CurrencyScripMaster>)dicScrip;
+                        GlobalDictCurList = (Dictionary<string, CurrencyScripMaster>)dicScrip;
                         break;
                     case "MCXSX_CUR":
-                        x = (Dictionary<string, CurrencyScripMaster>)dicScrip;
+                        GlobalDictCurListAll = (Dictionary<string, CurrencyScripMaster>)dicScrip;
                         break;
                 }
 
                 if (exchange.ToUpper(CultureInfo.CurrentCulture) == "NFO")
                 {
-                    B();
+                    LoadDerivativeScrips();
                 }
                 else if (exchange.ToUpper(CultureInfo.CurrentCulture) == "BFO")
                 {
-                    B();
+                    LoadDerivativeScrips();
                 }
                 else if (exchange.ToUpper(CultureInfo.CurrentCulture) == "CURRENCY")
                 {
-                    L();
+                    LoadCurrencyFilters();
                 }
                 else if (exchange.ToUpper(CultureInfo.CurrentCulture) == "NCDX")
                 {

@@ -67,15 +67,15 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (ArgumentNullException ex)
             {
-                Events.Instance.OnLogEntry(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.LogEvent(GeneralEvents.Reference, this, ex.ToString());
             }
             catch (ArgumentException ex)
             {
-                Events.Instance.OnLogEntry(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.LogEvent(GeneralEvents.Reference, this, ex.ToString());
             }
             catch (Exception ex)
             {
-                Events.Instance.OnLogEntry(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.LogEvent(GeneralEvents.Reference, this, ex.ToString());
             }
         }
 
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.AddScrip
             // The exchange change enables the instrument combo and clears lvwCurrencyScrips before raising the
             // scrip controls event.
             cmbInstrumentCurrency.IsEnabled = true;
-            L();
+            LoadCurrencyFilters();
             lvwCurrencyScrips.ItemsSource = null;
             Events.Instance.OnAddControlsOnScrip(this, null);
         }
@@ -94,9 +94,9 @@ namespace Pelralix.TradeTiger.AddScrip
             try
             {
 
-                // If bb has no selection, the exception goes to the general catch and is logged,
+                // If cmbExpiryCurrency has no selection, the exception goes to the general catch and is logged,
                 // and the field states stay as they were.
-                if (bb.SelectedItem.ToString().Equals(Constants.e))
+                if (cmbExpiryCurrency.SelectedItem.ToString().Equals(Constants.e))
                 {
                     bd.IsEnabled = true;
                     be.IsEnabled = true;
@@ -117,11 +117,11 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (ArgumentException ex)
             {
-                Events.Instance.OnLogEntry(GeneralEvents.Reference, this, Constants.gq + ex.Message + Constants.hq + ex.StackTrace);
+                GeneralEvents.LogEvent(GeneralEvents.Reference, this, Constants.gq + ex.Message + Constants.hq + ex.StackTrace);
             }
             catch (Exception ex)
             {
-                Events.Instance.OnLogEntry(GeneralEvents.Reference, this, Constants.gq + ex.Message + Constants.hq + ex.StackTrace);
+                GeneralEvents.LogEvent(GeneralEvents.Reference, this, Constants.gq + ex.Message + Constants.hq + ex.StackTrace);
             }
         }
 
@@ -131,41 +131,41 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 // Cancel has the default focus, and any result other than OK aborts without
                 // reloading.
-                if (CustomMessageBox.CustomMessageBox.Show(Constants.iq, Constants.m, MessageBoxButton.OKCancel, MessageBoxIcon.Warning, SetButtonFocus.Cancel) != MessageBoxResult.OK)
+                if (CustomMessageBox.CustomMessageBox.Show(Constants.iq, Constants.m, MessageBoxButton.OKCancel, MessageBoxIcon.Warning, SetButtonFocus.Second) != MessageBoxResult.OK)
                 {
                     return;
                 }
-                // When ad is unset, nothing is reloaded and no confirmation message is shown.
-                if (ad != null)
+                // When OnRefreshAddScrip is unset, nothing is reloaded and no confirmation message is shown.
+                if (OnRefreshAddScrip != null)
                 {
-                    if (ba.SelectedIndex == 0)
+                    if (cmbExchangeCurrency.SelectedIndex == 0)
                     {
-                        ad(Constants.ExCode.BSE);
+                        OnRefreshAddScrip(Constants.ExCode.BSE);
                         cmbScripCurrency.SelectedIndex = 0;
-                        MessageBoxResult dictStatusMsg = CustomMessageBox.CustomMessageBox.Show(Constants.jq, Constants.m, MessageBoxButton.OK, MessageBoxIcon.Information, SetButtonFocus.Cancel);
+                        MessageBoxResult dictStatusMsg = CustomMessageBox.CustomMessageBox.Show(Constants.jq, Constants.m, MessageBoxButton.OK, MessageBoxIcon.Information, SetButtonFocus.First);
                     }
-                    else if (ba.SelectedIndex == 1)
+                    else if (cmbExchangeCurrency.SelectedIndex == 1)
                     {
-                        ad(Constants.ExCode.NSE);
+                        OnRefreshAddScrip(Constants.ExCode.NSE);
                         cmbScripCurrency.SelectedIndex = 0;
-                        MessageBoxResult dictStatusMsg = CustomMessageBox.CustomMessageBox.Show(Constants.kq, Constants.m, MessageBoxButton.OK, MessageBoxIcon.Information, SetButtonFocus.Cancel);
+                        MessageBoxResult dictStatusMsg = CustomMessageBox.CustomMessageBox.Show(Constants.kq, Constants.m, MessageBoxButton.OK, MessageBoxIcon.Information, SetButtonFocus.First);
                     }
                     else
                     {
-                        ad(Constants.ExCode.BSE);
-                        ad(Constants.ExCode.NSE);
-                        MessageBoxResult dictStatusMsg = CustomMessageBox.CustomMessageBox.Show(Constants.lq, Constants.m, MessageBoxButton.OK, MessageBoxIcon.Information, SetButtonFocus.Cancel);
+                        OnRefreshAddScrip(Constants.ExCode.BSE);
+                        OnRefreshAddScrip(Constants.ExCode.NSE);
+                        MessageBoxResult dictStatusMsg = CustomMessageBox.CustomMessageBox.Show(Constants.lq, Constants.m, MessageBoxButton.OK, MessageBoxIcon.Information, SetButtonFocus.First);
                     }
                 }
             }
             catch (ArgumentException ex)
             {
-                Events.Instance.OnLogEntry(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.LogEvent(GeneralEvents.Reference, this, ex.ToString());
 
             }
             catch (Exception ex)
             {
-                Events.Instance.OnLogEntry(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.LogEvent(GeneralEvents.Reference, this, ex.ToString());
 
             }
         }

@@ -24,9 +24,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 if (lvwCurrencyScrips.ItemsSource == null) return;
 
                 IEnumerable<MarketWatchItem> items = null;
-                if (ba.SelectedIndex == 0)
+                if (cmbExchangeCurrency.SelectedIndex == 0)
                 {
-                    // Which field is matched follows the mode in ba: 0 is SymbolName, 1 is
+                    // Which field is matched follows the mode in cmbExchangeCurrency: 0 is SymbolName, 1 is
                     // UnderLying, 2 is Symbol. Spaces are removed and case is ignored on both
                     // sides. Any other index leaves items null, which empties the list.
                     items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
@@ -35,14 +35,14 @@ namespace Pelralix.TradeTiger.AddScrip
                              orderby r.SymbolName
                              select r);
                 }
-                else if (ba.SelectedIndex == 1)
+                else if (cmbExchangeCurrency.SelectedIndex == 1)
                 {
                     items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
                              where (PubFun.MWIupper(r.UnderLying).StartsWith(bg.Text.Replace(" ", "").ToUpper()))
                              orderby r.UnderLying
                              select r);
                 }
-                else if (ba.SelectedIndex == 2)
+                else if (cmbExchangeCurrency.SelectedIndex == 2)
                 {
                     items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
                              where (r.Symbol.Replace(" ", "").ToUpper().
@@ -205,19 +205,19 @@ namespace Pelralix.TradeTiger.AddScrip
                     {
                         // A missing master for the chosen exchange leaves the list empty, since
                         // the source was cleared just above.
-                        if (p == null) return;
-                        sortbyname = StartSymbolName(p);
+                        if (GlobalDictCashListNC == null) return;
+                        sortbyname = StartSymbolName(GlobalDictCashListNC);
                         lvBond.ItemsSource = sortbyname;
                     }
                     else if (cmbExchangeBd.SelectedIndex == 0)//bse
                     {
-                        if (q == null) return;
-                        sortbyname = StartSymbolName(q);
+                        if (GlobalDictCashList == null) return;
+                        sortbyname = StartSymbolName(GlobalDictCashList);
                         lvBond.ItemsSource = sortbyname;
                     }
                     else if (cmbExchangeBd.SelectedIndex == 2)//both
                     {
-                        sortbyname = CashBondStartSymbolName(p, q);
+                        sortbyname = CashBondStartSymbolName(GlobalDictCashListNC, GlobalDictCashList);
                         lvBond.ItemsSource = sortbyname;
                     }
 

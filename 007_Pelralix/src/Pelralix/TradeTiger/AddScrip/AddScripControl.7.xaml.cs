@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.AddScrip
     public partial class AddScripControl : UserControl
     {
         /// <summary>
-        /// Accepts a scrip whose Currency is USD or JPY and which passes the bb, be and bd
+        /// Accepts a scrip whose Currency is USD or JPY and which passes the cmbExpiryCurrency, be and bd
         /// selections. Any other currency, including null, returns false.
         /// </summary>
         private bool MatchUsdJpyFilter1(CurrencyScripMaster scrip)
@@ -18,22 +18,22 @@ namespace Pelralix.TradeTiger.AddScrip
             // case.
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY"))
             {
-                // Index 0 of bb accepts any UnderType, and short-circuiting means bb.Items is not
+                // Index 0 of cmbExpiryCurrency accepts any UnderType, and short-circuiting means cmbExpiryCurrency.Items is not
                 // indexed then. Any other position needs UnderType to equal the string form of the
                 // selected item exactly, with case counting. A SelectedIndex of -1 is not treated
                 // as match-all.
-                if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                 {
-                    // Index 4 of bb is the only position that switches on the Tag checks below.
+                    // Index 4 of cmbExpiryCurrency is the only position that switches on the Tag checks below.
                     // Every other accepted position, including 0, returns true here and never
                     // reads Tag, so Tag may be null or short for those scrips.
-                    if ((bb.SelectedIndex != 4))
+                    if ((cmbExpiryCurrency.SelectedIndex != 4))
                     {
                         return true;
                     }
                     else
                     {
-                        // Only reached when bb's index is 4. This reads the last four characters
+                        // Only reached when cmbExpiryCurrency's index is 4. This reads the last four characters
                         // of Tag, so Tag must be non-null and at least 4 characters long or
                         // Substring throws. For a 10-character Tag the slice starts at index 6.
                         // Index 0 of be skips this test and accepts any Tag.
@@ -74,9 +74,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY"))
             {
-                if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                 {
-                    if ((bb.SelectedIndex != 4))
+                    if ((cmbExpiryCurrency.SelectedIndex != 4))
                     {
                         return true;
                     }
@@ -113,9 +113,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY"))
             {
-                if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                 {
-                    if ((bb.SelectedIndex != 4))
+                    if ((cmbExpiryCurrency.SelectedIndex != 4))
                     {
                         return true;
                     }
@@ -151,9 +151,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY"))
             {
-                if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                 {
-                    if ((bb.SelectedIndex != 4))
+                    if ((cmbExpiryCurrency.SelectedIndex != 4))
                     {
                         return true;
                     }
@@ -184,8 +184,8 @@ namespace Pelralix.TradeTiger.AddScrip
 
         /// <summary>
         /// Like MatchUsdJpyFilter1, but the scrip's Name must also equal the selected
-        /// cmbScripCurrency entry. That test comes before the bb test, so a Name mismatch returns
-        /// false whatever bb, be and bd hold.
+        /// cmbScripCurrency entry. That test comes before the cmbExpiryCurrency test, so a Name mismatch returns
+        /// false whatever cmbExpiryCurrency, be and bd hold.
         /// </summary>
         private bool MatchUsdJpyCurrencyFilter1(CurrencyScripMaster scrip)
         {
@@ -197,9 +197,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 // match exactly, with case counting.
                 if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                 {
-                    if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        if ((bb.SelectedIndex != 4))
+                        if ((cmbExpiryCurrency.SelectedIndex != 4))
                         {
                             return true;
                         }
@@ -239,9 +239,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 // Same cast and selection requirement as MatchUsdJpyCurrencyFilter1.
                 if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                 {
-                    if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        if ((bb.SelectedIndex != 4))
+                        if ((cmbExpiryCurrency.SelectedIndex != 4))
                         {
                             return true;
                         }
@@ -280,9 +280,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 // Same cast and selection requirement as MatchUsdJpyCurrencyFilter1.
                 if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                 {
-                    if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        if ((bb.SelectedIndex != 4))
+                        if ((cmbExpiryCurrency.SelectedIndex != 4))
                         {
                             return true;
                         }
@@ -321,9 +321,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 // Same cast and selection requirement as MatchUsdJpyCurrencyFilter1.
                 if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                 {
-                    if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        if ((bb.SelectedIndex != 4))
+                        if ((cmbExpiryCurrency.SelectedIndex != 4))
                         {
                             return true;
                         }
@@ -361,9 +361,9 @@ namespace Pelralix.TradeTiger.AddScrip
             // A null Currency fails here. The match ignores case.
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
             {
-                if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                 {
-                    if ((bb.SelectedIndex != 4))
+                    if ((cmbExpiryCurrency.SelectedIndex != 4))
                     {
                         return true;
                     }
@@ -399,9 +399,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
             {
-                if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                 {
-                    if ((bb.SelectedIndex != 4))
+                    if ((cmbExpiryCurrency.SelectedIndex != 4))
                     {
                         return true;
                     }
@@ -436,9 +436,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
             {
-                if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                 {
-                    if ((bb.SelectedIndex != 4))
+                    if ((cmbExpiryCurrency.SelectedIndex != 4))
                     {
                         return true;
                     }
@@ -473,9 +473,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
             {
-                if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                 {
-                    if ((bb.SelectedIndex != 4))
+                    if ((cmbExpiryCurrency.SelectedIndex != 4))
                     {
                         return true;
                     }
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.AddScrip
 
         /// <summary>
         /// Like MatchEurGbpFilter1, plus the scrip's Name must equal the selected cmbScripCurrency
-        /// entry, checked before bb.
+        /// entry, checked before cmbExpiryCurrency.
         /// </summary>
         private bool MatchEurGbpCurrencyFilter1(CurrencyScripMaster scrip)
         {
@@ -518,9 +518,9 @@ namespace Pelralix.TradeTiger.AddScrip
                     // a selected item, because Items is indexed by SelectedIndex directly.
                     if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                     {
-                        if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                        if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
-                            if ((bb.SelectedIndex != 4))
+                            if ((cmbExpiryCurrency.SelectedIndex != 4))
                             {
                                 return true;
                             }
@@ -563,9 +563,9 @@ namespace Pelralix.TradeTiger.AddScrip
                     // Same cast and selection requirement as MatchEurGbpCurrencyFilter1.
                     if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                     {
-                        if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                        if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
-                            if ((bb.SelectedIndex != 4))
+                            if ((cmbExpiryCurrency.SelectedIndex != 4))
                             {
                                 return true;
                             }
@@ -607,9 +607,9 @@ namespace Pelralix.TradeTiger.AddScrip
                     // Same cast and selection requirement as MatchEurGbpCurrencyFilter1.
                     if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                     {
-                        if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                        if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
-                            if ((bb.SelectedIndex != 4))
+                            if ((cmbExpiryCurrency.SelectedIndex != 4))
                             {
                                 return true;
                             }
@@ -651,9 +651,9 @@ namespace Pelralix.TradeTiger.AddScrip
                     // Same cast and selection requirement as MatchEurGbpCurrencyFilter1.
                     if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                     {
-                        if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                        if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
-                            if ((bb.SelectedIndex != 4))
+                            if ((cmbExpiryCurrency.SelectedIndex != 4))
                             {
                                 return true;
                             }
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger.AddScrip
         }
 
         /// <summary>
-        /// Accepts USD, JPY, EUR or GBP, the union of the two pair filters, with the same bb, be
+        /// Accepts USD, JPY, EUR or GBP, the union of the two pair filters, with the same cmbExpiryCurrency, be
         /// and bd rules. There is no Name check, so cmbScripCurrency is not read and no cast is
         /// made.
         /// </summary>
@@ -696,10 +696,10 @@ namespace Pelralix.TradeTiger.AddScrip
                 // All four currency codes are matched regardless of case.
                 if ((scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
                 {
-                    if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        // As in the single-pair filters, only bb index 4 goes on to read Tag.
-                        if ((bb.SelectedIndex != 4))
+                        // As in the single-pair filters, only cmbExpiryCurrency index 4 goes on to read Tag.
+                        if ((cmbExpiryCurrency.SelectedIndex != 4))
                         {
                             return true;
                         }
@@ -726,7 +726,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 }
             }
 
-            // Reached for an unlisted currency or an UnderType that does not match bb's selection.
+            // Reached for an unlisted currency or an UnderType that does not match cmbExpiryCurrency's selection.
             return false;
         }
 
@@ -739,9 +739,9 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if ((scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
                 {
-                    if ((bb.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        if ((bb.SelectedIndex != 4))
+                        if ((cmbExpiryCurrency.SelectedIndex != 4))
                         {
                             return true;
                         }

@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// <summary>
         /// Passes a row only when Ex is one of the listed codes, compared case-insensitively
         /// through ToUpper, and it then passes the combo checks below. A null Ex always rejects the
-        /// row. Index 0 of bb, be and bd means no restriction from that combo.
+        /// row. Index 0 of cmbExpiryCurrency, be and bd means no restriction from that combo.
         /// </summary>
         private bool ScripCategory_Filter_Ex_D(CurrencyScripMaster masterscrip)
         {
@@ -20,11 +20,11 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 // This equality is case-sensitive, unlike the bd check below. Series must match
                 // the combo item's text exactly.
-                if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
-                    // The be and bd checks apply only when bb is at index 4. Any other accepted bb
+                    // The be and bd checks apply only when cmbExpiryCurrency is at index 4. Any other accepted cmbExpiryCurrency
                     // index passes the row here.
-                    if (bb.SelectedIndex != 4)
+                    if (cmbExpiryCurrency.SelectedIndex != 4)
                     {
                         return true;
                     }
@@ -55,9 +55,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D" || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "E") || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "C") || masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D")
             {
-                if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
-                    if (bb.SelectedIndex != 4)
+                    if (cmbExpiryCurrency.SelectedIndex != 4)
                     {
                         return true;
                     }
@@ -90,9 +90,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 // nothing is selected.
                 if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
                 {
-                    if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                    if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                     {
-                        if (bb.SelectedIndex != 4)
+                        if (cmbExpiryCurrency.SelectedIndex != 4)
                         {
                             return true;
                         }
@@ -125,9 +125,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 // Ex_D variant.
                 if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
                 {
-                    if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                    if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                     {
-                        if (bb.SelectedIndex != 4)
+                        if (cmbExpiryCurrency.SelectedIndex != 4)
                         {
                             return true;
                         }
@@ -159,9 +159,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 // SelectedIndex.
                 if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
                 {
-                    if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                    if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                     {
-                        if (bb.SelectedIndex != 4)
+                        if (cmbExpiryCurrency.SelectedIndex != 4)
                         {
                             return true;
                         }
@@ -193,9 +193,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 // SelectedIndex.
                 if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
                 {
-                    if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                    if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                     {
-                        if (bb.SelectedIndex != 4)
+                        if (cmbExpiryCurrency.SelectedIndex != 4)
                         {
                             return true;
                         }
@@ -279,14 +279,14 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCategory_Filter_CurrencyMasters
         /// <summary>
-        /// Applies the bb, be and bd rules of the Ex filters without any Ex check, so rows with a
+        /// Applies the cmbExpiryCurrency, be and bd rules of the Ex filters without any Ex check, so rows with a
         /// null or other Ex code can pass.
         /// </summary>
         private bool ScripCategory_Filter_CurrencyMasters(CurrencyScripMaster masterscrip)
         {
-            if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+            if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
             {
-                if (bb.SelectedIndex != 4)
+                if (cmbExpiryCurrency.SelectedIndex != 4)
                 {
                     return true;
                 }
@@ -306,13 +306,13 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCategory_Filter_IndexMasters
         /// <summary>
-        /// Applies the bb, be and bd rules without any Ex or Name check.
+        /// Applies the cmbExpiryCurrency, be and bd rules without any Ex or Name check.
         /// </summary>
         private bool ScripCategory_Filter_IndexMasters(CurrencyScripMaster masterscrip)
         {
-            if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+            if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
             {
-                if (bb.SelectedIndex != 4)
+                if (cmbExpiryCurrency.SelectedIndex != 4)
                 {
                     return true;
                 }
@@ -332,13 +332,13 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCategory_FutureMasters_Filter
         /// <summary>
-        /// Applies the bb, be and bd rules without any Ex or Name check.
+        /// Applies the cmbExpiryCurrency, be and bd rules without any Ex or Name check.
         /// </summary>
         private bool ScripCategory_FutureMasters_Filter(CurrencyScripMaster masterscrip)
         {
-            if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+            if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
             {
-                if (bb.SelectedIndex != 4)
+                if (cmbExpiryCurrency.SelectedIndex != 4)
                 {
                     return true;
                 }
@@ -358,13 +358,13 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCategory_OptionMasters_Filter
         /// <summary>
-        /// Applies the bb, be and bd rules without any Ex or Name check.
+        /// Applies the cmbExpiryCurrency, be and bd rules without any Ex or Name check.
         /// </summary>
         private bool ScripCategory_OptionMasters_Filter(CurrencyScripMaster masterscrip)
         {
-            if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+            if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
             {
-                if (bb.SelectedIndex != 4)
+                if (cmbExpiryCurrency.SelectedIndex != 4)
                 {
                     return true;
                 }
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCurrency_Filter_CurrencyMasters
         /// <summary>
-        /// Name must match the selected currency, then the bb, be and bd rules apply. Ex is not
+        /// Name must match the selected currency, then the cmbExpiryCurrency, be and bd rules apply. Ex is not
         /// checked.
         /// </summary>
         private bool ScripCurrency_Filter_CurrencyMasters(CurrencyScripMaster masterscrip)
@@ -392,9 +392,9 @@ namespace Pelralix.TradeTiger.AddScrip
             // The row must be a DerScripMaster, and cmbScripCurrency needs a selection.
             if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
-                if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
-                    if (bb.SelectedIndex != 4)
+                    if (cmbExpiryCurrency.SelectedIndex != 4)
                     {
                         return true;
                     }
@@ -415,15 +415,15 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCurrency_Filter_IndexMasters
         /// <summary>
-        /// Name match, then the bb, be and bd rules, as in ScripCurrency_Filter_CurrencyMasters.
+        /// Name match, then the cmbExpiryCurrency, be and bd rules, as in ScripCurrency_Filter_CurrencyMasters.
         /// </summary>
         private bool ScripCurrency_Filter_IndexMasters(CurrencyScripMaster masterscrip)
         {
             if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
-                if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
-                    if (bb.SelectedIndex != 4)
+                    if (cmbExpiryCurrency.SelectedIndex != 4)
                     {
                         return true;
                     }
@@ -444,15 +444,15 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCurrency_Filter_FutureMasters
         /// <summary>
-        /// Name match, then the bb, be and bd rules, as in ScripCurrency_Filter_CurrencyMasters.
+        /// Name match, then the cmbExpiryCurrency, be and bd rules, as in ScripCurrency_Filter_CurrencyMasters.
         /// </summary>
         private bool ScripCurrency_Filter_FutureMasters(CurrencyScripMaster masterscrip)
         {
             if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
-                if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
-                    if (bb.SelectedIndex != 4)
+                    if (cmbExpiryCurrency.SelectedIndex != 4)
                     {
                         return true;
                     }
@@ -473,15 +473,15 @@ namespace Pelralix.TradeTiger.AddScrip
 
         #region Filter: ScripCurrency_Filter_OptionMasters
         /// <summary>
-        /// Name match, then the bb, be and bd rules, as in ScripCurrency_Filter_CurrencyMasters.
+        /// Name match, then the cmbExpiryCurrency, be and bd rules, as in ScripCurrency_Filter_CurrencyMasters.
         /// </summary>
         private bool ScripCurrency_Filter_OptionMasters(CurrencyScripMaster masterscrip)
         {
             if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
-                if (bb.SelectedIndex == 0 || masterscrip.Series == bb.Items.GetItemAt(bb.SelectedIndex).ToString())
+                if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
-                    if (bb.SelectedIndex != 4)
+                    if (cmbExpiryCurrency.SelectedIndex != 4)
                     {
                         return true;
                     }

@@ -211,23 +211,23 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 cmbScripCurrency.ItemsSource = null;
                 List<string> names = new List<string>();
-                // ba index 0 uses only OPTSTK items from w, index 1 uses all of x, and index 2
+                // cmbExchangeCurrency index 0 uses only OPTSTK items from GlobalDictCurList, index 1 uses all of GlobalDictCurListAll, and index 2
                 // uses both. Any other index leaves the list empty, apart from the placeholder.
-                if (ba.SelectedIndex == 0)
+                if (cmbExchangeCurrency.SelectedIndex == 0)
                 {
-                    names = this.w.Values.Where(a => a.ProductType == (int)Enums.ProductType.OPTSTK).Select(a => a.Name).Distinct().ToList<string>();
+                    names = this.GlobalDictCurList.Values.Where(a => a.ProductType == (int)Enums.ProductType.OPTSTK).Select(a => a.Name).Distinct().ToList<string>();
                 }
-                else if (ba.SelectedIndex == 1)
+                else if (cmbExchangeCurrency.SelectedIndex == 1)
                 {
-                    names = this.x.Values.Select(a => a.Name).Distinct().ToList<string>();
+                    names = this.GlobalDictCurListAll.Values.Select(a => a.Name).Distinct().ToList<string>();
                 }
-                else if (ba.SelectedIndex == 2)
+                else if (cmbExchangeCurrency.SelectedIndex == 2)
                 {
-                    names = this.w.Values.Select(a => a.Name).Distinct().ToList<string>();
+                    names = this.GlobalDictCurList.Values.Select(a => a.Name).Distinct().ToList<string>();
                     // Distinct runs on each source separately, so a name found in both w and x
                     // shows up twice.
                     List<string> allNames = new List<string>(names);
-                    names = this.x.Values.Select(a => a.Name).Distinct().ToList<string>();
+                    names = this.GlobalDictCurListAll.Values.Select(a => a.Name).Distinct().ToList<string>();
                     allNames.AddRange(names);
                     names = new List<string>(allNames);
                 }
@@ -242,9 +242,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 cmbScripCurrency.ItemsSource = names;
                 // Line 256 overrides this selection with index 0.
                 cmbScripCurrency.SelectedItem = GeneralMethods.AdSBINE(149);
-                // Expiries always come from OPTSTK items in w, whatever ba says, sorted by the raw
+                // Expiries always come from OPTSTK items in GlobalDictCurList, whatever cmbExchangeCurrency says, sorted by the raw
                 // NormalExpDate string.
-                var expiries = this.w.Values.Where(a => a.ProductType == (int)Enums.ProductType.OPTSTK).OrderBy(a => a.NormalExpDate).Select(a => new { ExpiryDate = a.NormalExpDate }).Distinct();
+                var expiries = this.GlobalDictCurList.Values.Where(a => a.ProductType == (int)Enums.ProductType.OPTSTK).OrderBy(a => a.NormalExpDate).Select(a => new { ExpiryDate = a.NormalExpDate }).Distinct();
                 List<string> months = new List<string>();
                 if (expiries != null)
                 {
@@ -337,8 +337,8 @@ namespace Pelralix.TradeTiger.AddScrip
         }
 
         /// <summary>
-        /// Accepts only items whose upper-cased InstrumentType equals one fixed value. bb index 0
-        /// means any symbol. The expiry year and month filters apply only when bb index 4 is
+        /// Accepts only items whose upper-cased InstrumentType equals one fixed value. cmbExpiryCurrency index 0
+        /// means any symbol. The expiry year and month filters apply only when cmbExpiryCurrency index 4 is
         /// selected; any other index returns true once the symbol matches. Items with a null
         /// InstrumentType never match. The four IsCurrencyScripMatch methods are identical.
         /// </summary>
@@ -348,9 +348,9 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if (e.InstrumentType.ToUpper().Equals(GeneralMethods.AdSBINE(2044)))
                 {
-                    if (bb.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        if (bb.SelectedIndex != 4)
+                        if (cmbExpiryCurrency.SelectedIndex != 4)
                         {
                             return true;
                         }
@@ -380,9 +380,9 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if (e.InstrumentType.ToUpper().Equals(GeneralMethods.AdSBINE(2044)))
                 {
-                    if (bb.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        if (bb.SelectedIndex != 4)
+                        if (cmbExpiryCurrency.SelectedIndex != 4)
                         {
                             return true;
                         }
@@ -408,9 +408,9 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if (e.InstrumentType.ToUpper().Equals(GeneralMethods.AdSBINE(2044)))
                 {
-                    if (bb.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        if (bb.SelectedIndex != 4)
+                        if (cmbExpiryCurrency.SelectedIndex != 4)
                         {
                             return true;
                         }
@@ -436,9 +436,9 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if (e.InstrumentType.ToUpper().Equals(GeneralMethods.AdSBINE(2044)))
                 {
-                    if (bb.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(bb.Items[bb.SelectedIndex])))
+                    if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
-                        if (bb.SelectedIndex != 4)
+                        if (cmbExpiryCurrency.SelectedIndex != 4)
                         {
                             return true;
                         }
@@ -470,9 +470,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 {
                     if (((DerScripMaster)e).Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
                     {
-                        if (bb.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(bb.Items[bb.SelectedIndex])))
+                        if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
-                            if (bb.SelectedIndex != 4)
+                            if (cmbExpiryCurrency.SelectedIndex != 4)
                             {
                                 return true;
                             }
@@ -504,9 +504,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 {
                     if (((DerScripMaster)e).Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
                     {
-                        if (bb.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(bb.Items[bb.SelectedIndex])))
+                        if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
-                            if (bb.SelectedIndex != 4)
+                            if (cmbExpiryCurrency.SelectedIndex != 4)
                             {
                                 return true;
                             }
@@ -538,9 +538,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 {
                     if (((DerScripMaster)e).Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
                     {
-                        if (bb.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(bb.Items[bb.SelectedIndex])))
+                        if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
-                            if (bb.SelectedIndex != 4)
+                            if (cmbExpiryCurrency.SelectedIndex != 4)
                             {
                                 return true;
                             }
@@ -572,9 +572,9 @@ namespace Pelralix.TradeTiger.AddScrip
                 {
                     if (((DerScripMaster)e).Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
                     {
-                        if (bb.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(bb.Items[bb.SelectedIndex])))
+                        if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
-                            if (bb.SelectedIndex != 4)
+                            if (cmbExpiryCurrency.SelectedIndex != 4)
                             {
                                 return true;
                             }

@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                             case "USDINR":
                                 if (this.cmbScripCurrency.SelectedValue.ToString() == "INR")
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                 }
                                 else
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                             case "EURINR":
                                 if (this.cmbScripCurrency.SelectedValue.ToString() == "INR")
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                 }
                                 else
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                             case "JPYINR":
                                 if (this.cmbScripCurrency.SelectedValue.ToString() == "INR")
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                 }
                                 else
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                             case "GBPINR":
                                 if (this.cmbScripCurrency.SelectedValue.ToString() == "INR")
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                 }
                                 else
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                             case "USD":
                                 if (this.cmbScripCurrency.SelectedValue.ToString() == "INR")
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                 }
                                 else
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                             case "INR":
                                 if (this.cmbScripCurrency.SelectedValue.ToString() == "INR")
                                 {
-                                    if (this.cmbExpiryType.SelectedIndex == 0)
+                                    if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 1)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                               select ModifyInstrumentProperties(item));
                                     }
-                                    else if (this.cmbExpiryType.SelectedIndex == 2)
+                                    else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
                                         List<MarketWatchItem> tempWeekly = null;
                                         if (this.currencyScripsPreMonthly != null)
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         }
                                     }
                                 }
-                                else if (this.cmbExpiryType.SelectedIndex == 0)
+                                else if (this.cmbExpiryCurrency.SelectedIndex == 0)
                                 {
                                     if (this.currencyScripsPreMonthly != null)
                                         tempInstrument = (from item in this.currencyScripsPreMonthly.Values
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                           select ModifyInstrumentProperties(item));
                                 }
-                                else if (this.cmbExpiryType.SelectedIndex == 1)
+                                else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                 {
                                     if (this.currencyScrips != null)
                                         tempInstrument = (from item in this.currencyScrips.Values
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
                                                           select ModifyInstrumentProperties(item));
                                 }
-                                else if (this.cmbExpiryType.SelectedIndex == 2)
+                                else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                 {
                                     List<MarketWatchItem> tempWeekly = null;
                                     if (this.currencyScripsPreMonthly != null)

@@ -1,0 +1,15 @@
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.AddScrip
+{
+    /// <summary>
+    /// The helpers the add-scrip pieces of another version call: AdSBINE(offset) reads the
+    /// program's string table (StringTable.Get), ConstructErrorMessage logs through GeneralEvents.
+    /// </summary>
+    internal static class GeneralMethods
+    {
+        internal static string AdSBINE(int offset) { return global::TradeTiger.StringTable.Get(offset); }
+
+        internal static void ConstructErrorMessage(GeneralEvents reference, object sender, string message) { GeneralEvents.LogEvent(reference, sender, message); }
+    }
+}
