@@ -55,13 +55,13 @@ namespace Pelralix.TradeTiger.AddScrip
 			{
 				empty = "key pressed key:" + e.Key.ToString() + "numberpqd pkey" + Keyboard.Modifiers.ToString() + " system key:" + e.SystemKey.ToString();
 			}
-			this.txtScrName_KeyUp(sender, e, empty);
+			this.OnPreviewKeyDown(sender, e, empty);
 		}
 		private void txtScrNameEq_PreviewKeyUp(object sender, KeyEventArgs e)
 		{
 			try
 			{
-				this.txtScrName_KeyUp(sender, e, "PreviewKeyUP");
+				this.OnPreviewKeyDown(sender, e, "PreviewKeyUP");
 			}
 			catch (Exception e2)
 			{
@@ -70,17 +70,17 @@ namespace Pelralix.TradeTiger.AddScrip
 		}
 		private void txtScrNameEq_KeyDown(object sender, KeyEventArgs e)
 		{
-			this.txtScrName_KeyUp(sender, e, "KEY_DOWN");
+			this.OnPreviewKeyDown(sender, e, "KEY_DOWN");
 		}
 		private void txtScrNameEq_KeyUp(object sender, KeyEventArgs e)
 		{
-			this.txtScrName_KeyUp(sender, e, "KEYUP");
+			this.OnPreviewKeyDown(sender, e, "KEYUP");
 		}
 		private void txtScrNameEq_MouseDoubleClick(object sender, MouseButtonEventArgs e)
 		{
 			if (Keyboard.IsKeyDown(Key.F1) && e.ClickCount == 1)
 			{
-				this.isAddScripFocused = !this.isAddScripFocused;
+				isAddScripFocused = !isAddScripFocused;
 			}
 		}
 		public void LoadDerExipreDate(bool isLoadAgain = false)
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.AddScrip
 			{
 				if (base.Dispatcher.Thread != Thread.CurrentThread)
 				{
-					base.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(this.ApplyDerExpirySetting));
+					base.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(this.ApplyDerExipryTypeChange));
 				}
 				else
 				{

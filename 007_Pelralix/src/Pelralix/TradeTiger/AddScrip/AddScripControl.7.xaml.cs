@@ -191,11 +191,10 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY"))
             {
-                // The cast throws InvalidCastException unless the scrip is a DerScripMaster. It
-                // runs only after the currency test passes. cmbScripCurrency must have a
+                // It runs only after the currency test passes. cmbScripCurrency must have a
                 // selection, because its Items are indexed by SelectedIndex directly. Name must
                 // match exactly, with case counting.
-                if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
+                if (scrip.Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                 {
                     if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
@@ -237,7 +236,7 @@ namespace Pelralix.TradeTiger.AddScrip
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY"))
             {
                 // Same cast and selection requirement as MatchUsdJpyCurrencyFilter1.
-                if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
+                if (scrip.Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                 {
                     if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
@@ -278,7 +277,7 @@ namespace Pelralix.TradeTiger.AddScrip
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY"))
             {
                 // Same cast and selection requirement as MatchUsdJpyCurrencyFilter1.
-                if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
+                if (scrip.Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                 {
                     if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
@@ -319,7 +318,7 @@ namespace Pelralix.TradeTiger.AddScrip
             if ((scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "USD") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "JPY"))
             {
                 // Same cast and selection requirement as MatchUsdJpyCurrencyFilter1.
-                if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
+                if (scrip.Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                 {
                     if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                     {
@@ -514,9 +513,9 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if ((scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
                 {
-                    // The cast throws unless the scrip is a DerScripMaster. cmbScripCurrency needs
+                    // cmbScripCurrency needs
                     // a selected item, because Items is indexed by SelectedIndex directly.
-                    if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
+                    if (scrip.Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                     {
                         if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
@@ -561,7 +560,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 if ((scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
                 {
                     // Same cast and selection requirement as MatchEurGbpCurrencyFilter1.
-                    if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
+                    if (scrip.Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                     {
                         if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
@@ -605,7 +604,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 if ((scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
                 {
                     // Same cast and selection requirement as MatchEurGbpCurrencyFilter1.
-                    if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
+                    if (scrip.Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                     {
                         if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
@@ -649,7 +648,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 if ((scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "EUR") || (scrip.Currency != null && scrip.Currency.ToUpper(CultureInfo.CurrentCulture) == "GBP"))
                 {
                     // Same cast and selection requirement as MatchEurGbpCurrencyFilter1.
-                    if (((DerScripMaster)scrip).Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
+                    if (scrip.Name == Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex]))
                     {
                         if ((cmbExpiryCurrency.SelectedIndex == 0 || scrip.UnderType == Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {

@@ -85,10 +85,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D" || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "E") || ((masterscrip.Ex != null) && masterscrip.Ex.ToUpper() == "C") || masterscrip.Ex != null && masterscrip.Ex.ToUpper() == "D")
             {
-                // The cast throws InvalidCastException unless the row is a DerScripMaster.
                 // cmbScripCurrency must have a selection, because GetItemAt(-1) throws when
                 // nothing is selected.
-                if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+                if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
                 {
                     if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                     {
@@ -123,7 +122,7 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 // Requires a DerScripMaster row and a selected cmbScripCurrency item, as in the
                 // Ex_D variant.
-                if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+                if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
                 {
                     if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                     {
@@ -157,7 +156,7 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 // The row must be a DerScripMaster, and the currency combo needs a valid
                 // SelectedIndex.
-                if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+                if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
                 {
                     if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                     {
@@ -191,7 +190,7 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 // The row must be a DerScripMaster, and the currency combo needs a valid
                 // SelectedIndex.
-                if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+                if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
                 {
                     if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                     {
@@ -223,7 +222,7 @@ namespace Pelralix.TradeTiger.AddScrip
         private bool StockModule_Filter_CurrencyMasters(CurrencyScripMaster masterscrip)
         {
             // The cast requires a DerScripMaster row, and cmbScripCurrency must have a selection.
-            if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+            if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
                 // A row with any InstrumentName text is rejected even when its Name matches.
                 return string.IsNullOrEmpty(masterscrip.InstrumentName);
@@ -239,7 +238,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool StockModule_Filter_IndexMasters(CurrencyScripMaster masterscrip)
         {
-            if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+            if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
                 return string.IsNullOrEmpty(masterscrip.InstrumentName);
             }
@@ -254,7 +253,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool StockModule_Filter_FutureMasters(CurrencyScripMaster masterscrip)
         {
-            if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+            if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
                 return string.IsNullOrEmpty(masterscrip.InstrumentName);
             }
@@ -269,7 +268,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool StockModule_Filter_OptionMasters(CurrencyScripMaster masterscrip)
         {
-            if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+            if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
                 return string.IsNullOrEmpty(masterscrip.InstrumentName);
             }
@@ -390,7 +389,7 @@ namespace Pelralix.TradeTiger.AddScrip
         private bool ScripCurrency_Filter_CurrencyMasters(CurrencyScripMaster masterscrip)
         {
             // The row must be a DerScripMaster, and cmbScripCurrency needs a selection.
-            if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+            if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
                 if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
@@ -419,7 +418,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool ScripCurrency_Filter_IndexMasters(CurrencyScripMaster masterscrip)
         {
-            if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+            if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
                 if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
@@ -448,7 +447,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool ScripCurrency_Filter_FutureMasters(CurrencyScripMaster masterscrip)
         {
-            if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+            if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
                 if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {
@@ -477,7 +476,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool ScripCurrency_Filter_OptionMasters(CurrencyScripMaster masterscrip)
         {
-            if (((DerScripMaster)masterscrip).Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
+            if (masterscrip.Name == cmbScripCurrency.Items.GetItemAt(cmbScripCurrency.SelectedIndex).ToString())
             {
                 if (cmbExpiryCurrency.SelectedIndex == 0 || masterscrip.Series == cmbExpiryCurrency.Items.GetItemAt(cmbExpiryCurrency.SelectedIndex).ToString())
                 {

@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if (e.InstrumentType.ToUpper().Equals(GeneralMethods.AdSBINE(2044)))
                 {
-                    if (((DerScripMaster)e).Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
+                    if (e.Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
                     {
                         if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if (e.InstrumentType.ToUpper().Equals(GeneralMethods.AdSBINE(2044)))
                 {
-                    if (((DerScripMaster)e).Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
+                    if (e.Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
                     {
                         if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if (e.InstrumentType.ToUpper().Equals(GeneralMethods.AdSBINE(2044)))
                 {
-                    if (((DerScripMaster)e).Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
+                    if (e.Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
                     {
                         if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 if (e.InstrumentType.ToUpper().Equals(GeneralMethods.AdSBINE(2044)))
                 {
-                    if (((DerScripMaster)e).Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
+                    if (e.Name.Equals(Convert.ToString(cmbScripCurrency.Items[cmbScripCurrency.SelectedIndex])))
                     {
                         if (cmbExpiryCurrency.SelectedIndex == 0 || e.Symbol.Equals(Convert.ToString(cmbExpiryCurrency.Items[cmbExpiryCurrency.SelectedIndex])))
                         {
