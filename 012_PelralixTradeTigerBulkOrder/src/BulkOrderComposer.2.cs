@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     // practice only the lot size itself passes.
                     if (((lotSize) / 4 > orderQty) || (orderQty % lotSize > 0) || (orderQty > lotSize))
                     {
-                        CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("M_L_1660", Constants.M_L_2225, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
+                        CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("M_L_1660", Constants.M_L_2225, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.First);
                         // Focus moves back to the quantity column so the user can correct it.
                         gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                         return false;
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     // division throws.
                     if ((orderQty * 100 / lotSize) < 10 || (orderQty > lotSize))
                     {
-                        CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("M_L_2225", Constants.M_L_2225, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
+                        CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("M_L_2225", Constants.M_L_2225, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.First);
                         gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                         return false;
                     }
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // minimum of 2.5, so 2 fails.
                         if ((Convert.ToDouble(lotSize) / 4 > orderQty) || (orderQty % multiplier > 0) || (orderQty > lotSize))
                         {
-                            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_1663"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_1664")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
+                            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_1663"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_1664")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.First);
                             gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                             return false;
                         }
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // Integer division: a lot size of 25 gives a minimum of 2.
                         if (lotSize / 10 > orderQty || (orderQty % multiplier > 0) || (orderQty > lotSize))
                         {
-                            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2021"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2022")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
+                            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2021"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2022")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.First);
                             gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                             return false;
                         }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // and 2 passes.
                         if (Convert.ToInt32(Convert.ToSingle(lotSize)) / 10d > orderQty || (orderQty % multiplier > 0) || (orderQty > lotSize))
                         {
-                            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2223"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2224")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
+                            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2223"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2224")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.First);
                             gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                             return false;
                         }
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         multiplier = 1;
                         if (lotSize / 10 > orderQty || (orderQty % multiplier > 0) || (orderQty > lotSize))
                         {
-                            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2223"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2224")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
+                            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2223"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2224")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.First);
                             gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                             return false;
                         }
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     multiplier = 1;
                     if (lotSize / 10 > orderQty || (orderQty % multiplier > 0) || (orderQty > lotSize))
                     {
-                        CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2223"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2224")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
+                        CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox(string.Concat(Constants.ResourceManager.GetString("M_L_2223"), Environment.NewLine, Constants.ResourceManager.GetString("M_L_2224")), Constants.M_L_1661, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.First);
                         gvBulkOrder.FocusedColumn = gcBulkOrder.Columns["spinEditQty"];
                         return false;
                     }
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.BulkOrder
         {
             // The user is told first. Afterwards the row's cells are put back to their default
             // values.
-            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("Invalid row details.", Constants.M_L_2225, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
+            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("Invalid row details.", Constants.M_L_2225, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.First);
             // Only the segment cell uses rowHandle. The remaining cells are written to the focused
             // row.
             gcBulkOrder.SetCellValue(rowHandle, "CmbSegment", string.Empty);
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.BulkOrder
         {
             // The text is given as a resource key, in the same way the other calls in this file
             // pass their keys.
-            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("M_L_2239", Constants.MLInformation, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.OK);
+            CustomMsgBox.MessageBoxResult messageBoxResult = resUtil.ShowMessageBox("M_L_2239", Constants.MLInformation, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.First);
         }
 
         /// <summary>

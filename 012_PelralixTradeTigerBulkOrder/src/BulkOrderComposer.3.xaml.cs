@@ -28,12 +28,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                 UpdateModelList();
                 if (selectedOrderList.Count < 1)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please Select atleast one symbol for upload order", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.Show("Please Select atleast one symbol for upload order", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (selectedOrderList.Count > UploadLimitHelper.SelectedOrderUploadLimit())
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Selected orders exceed the allowed upload limit.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.Show("Selected orders exceed the allowed upload limit.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 isAllAuthorized = true;
@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             if (!(bool)BulkOrderList.GetCellValue(i, "chkUpload"))
                             {
-                                CustomMessageBox.CustomMessageBox.Show("You have to select atleast one record for Upload file.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                CustomMessageBox.CustomMessageBox.Show("You have to select atleast one record for Upload file.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                             if (transactionType.Length == 0)
@@ -56,14 +56,14 @@ namespace Pelralix.TradeTiger.BulkOrder
                             {
                                 if (BulkOrderList.GetCellValue(i, "TransactionType").ToString().ToUpper() != transactionType.ToUpper())
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("You can not upload different transaction type order at same time", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                    CustomMessageBox.CustomMessageBox.Show("You can not upload different transaction type order at same time", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 if (BulkOrderList.GetCellValue(i, "Segment").ToString() == "FUTURE")
                                 {
                                     if (transactionType.ToUpper() != "SELL")
                                     {
-                                        CustomMessageBox.CustomMessageBox.Show("Transaction type for F&O order should be 'SELL'", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                        CustomMessageBox.CustomMessageBox.Show("Transaction type for F&O order should be 'SELL'", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return false;
                                     }
                                 }
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                             else if (BulkOrderList.GetCellValue(i, "Exchange").ToString().ToUpper() != exchange)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("You can not upload multiple exchange Segment", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                CustomMessageBox.CustomMessageBox.Show("You can not upload multiple exchange Segment", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                             string selectedProduct = BulkOrderList.GetCellValue(i, "Product").ToString().ToUpper();
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             double.TryParse(BulkOrderList.GetCellValue(i, "Price").ToString(), out marketPrice);
                             if (marketPrice != 0)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Price should be zero for market order.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                CustomMessageBox.CustomMessageBox.Show("Price should be zero for market order.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             double.TryParse(BulkOrderList.GetCellValue(i, "Price").ToString(), out limitPrice);
                             if (limitPrice == 0)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Price should be greater than zero.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                CustomMessageBox.CustomMessageBox.Show("Price should be greater than zero.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
@@ -166,23 +166,23 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             if (transactionType.ToUpper() != "SELL")
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Transaction type for F&O order should be 'SELL'", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                CustomMessageBox.CustomMessageBox.Show("Transaction type for F&O order should be 'SELL'", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
                         if (qty <= 0)
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Quantity should be greater than zero.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                            CustomMessageBox.CustomMessageBox.Show("Quantity should be greater than zero.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         if (!productTypeList.Contains(productType))
                         {
-                            CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InValidExchangeName", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                            CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InValidExchangeName", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         if (!transactionTypeValue.Contains(transactionTypeValue))
                         {
-                            CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InvalidExchange", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                            CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InvalidExchange", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         switch (Common.CurrentClient)
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             case User.Retail:
                                 if (UserInfo.ClientCode != BulkOrderList.GetCellValue(i, "ClientCode").ToString())
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("err_InvalidSeg", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                    CustomMessageBox.CustomMessageBox.Show("err_InvalidSeg", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 break;
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         long disclosedQty = Convert.ToInt64(BulkOrderList.GetCellValue(i, "DisclosedQty").ToString());
                         if (float.Parse(BulkOrderList.GetCellValue(i, "TriggerPrice").ToString()) > 0f && disclosedQty > 0)
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Disclosed quantity is not allowed for stop loss order of " + symbol, Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                            CustomMessageBox.CustomMessageBox.Show("Disclosed quantity is not allowed for stop loss order of " + symbol, Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         if (disclosedQty > 0)
@@ -547,13 +547,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                         }
                         GeneralEvents.Reference.WriteErrorLog("msg_NotConvertToString" + stringBuilder);
                         GeneralEvents.Reference.WriteErrorLog("msg_ExceptionOccured" + exception1);
-                        CustomMessageBox.CustomMessageBox.Show("Invalid order details in row " + (i + 1) + ".", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                        CustomMessageBox.CustomMessageBox.Show("Invalid order details in row " + (i + 1) + ".", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                 }
                 if (!isAllAuthorized)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("You are not authorized for some of the selected orders.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    CustomMessageBox.CustomMessageBox.Show("You are not authorized for some of the selected orders.", Constants.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception exc)

@@ -183,10 +183,10 @@ namespace Pelralix.TradeTiger.BulkOrder
                         if (isValid)
                         {
                             return MsgBox.ShowCusomMsgBox("Bulk Order Upload", LocalResources.Resources.BulkUploadConfirmation,
-                                MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.OK) == MsgBox.MessageBoxResult.Yes;
+                                MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.First) == MsgBox.MessageBoxResult.Yes;
                         }
 
-                        MsgBox.ShowCusomMsgBox("Upload Failed", "Market is closed. Orders cannot be uploaded now.", MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.OK);
+                        MsgBox.ShowCusomMsgBox("Upload Failed", "Market is closed. Orders cannot be uploaded now.", MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Error, MsgBox.SetButtonFocus.First);
                         return false;
                     }
                 }
