@@ -18,6 +18,12 @@ namespace Pelralix.TradeTiger.MarketWatch
         public bool isSortInAction;
 
         /// <summary>
+        /// The order sheet the order threads read orders from and write their states to (row 3
+        /// holds the new orders, columns A to Q the order table); no piece opens it.
+        /// </summary>
+        private Worksheet ew;
+
+        /// <summary>
         /// Empties the snapped rows before the watch rebuilds its list: the sheet is cleared and
         /// its header written again, and no scrip is held until the rows are pumped back.
         /// </summary>
@@ -147,6 +153,18 @@ namespace Pelralix.TradeTiger.MarketWatch
                 result = null;
             }
             return result;
+        }
+    }
+
+    /// <summary>A cell's address from its column number and row ("A" for 1, "Q" for 17, "AA" for 27).</summary>
+    internal static class Letter
+    {
+        internal static string getAddress(int column, int row)
+        {
+            string letters = string.Empty;
+            for (; column > 0; column = (column - 1) / 26)
+                letters = (char)('A' + (column - 1) % 26) + letters;
+            return letters + row;
         }
     }
 }
