@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception e)
             {
-                Reference.LogError(this, "CalculateOrderValues : " + e.Message + " : " + e.StackTrace);
+                GeneralEvents.Reference.LogError(this, "CalculateOrderValues : " + e.Message + " : " + e.StackTrace);
             }
         }
         /// <summary>
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception E)
             {
-                Reference.LogError(this, "GetGtdValidityDate : " + E.Message + " : " + E.StackTrace);
+                GeneralEvents.Reference.LogError(this, "GetGtdValidityDate : " + E.Message + " : " + E.StackTrace);
                 return validityDate;
             }
         }
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception e)
             {
-                Reference.LogError(this, e.ToString());
+                GeneralEvents.Reference.LogError(this, e.ToString());
             }
         }
         /// <summary>
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception E)
             {
-                Reference.LogError(this, "getOrderBookDataForApiOrder : " + E.Message + " : " + E.StackTrace);
+                GeneralEvents.Reference.LogError(this, "getOrderBookDataForApiOrder : " + E.Message + " : " + E.StackTrace);
             }
         }
 
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception E)
             {
-                Reference.LogError(this, "InitilizeOrderBook : " + E.Message + " : " + E.StackTrace);
+                GeneralEvents.Reference.LogError(this, "InitilizeOrderBook : " + E.Message + " : " + E.StackTrace);
                 return false;
             }
         }
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception E)
             {
-                Reference.LogError(this, "InitilizeOrderBookNew : " + E.Message + " : " + E.StackTrace);
+                GeneralEvents.Reference.LogError(this, "InitilizeOrderBookNew : " + E.Message + " : " + E.StackTrace);
                 return false;
             }
             return false;
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception E)
             {
-                Reference.LogError(this, "ResetOrderBook : " + E.Message + " : " + E.StackTrace);
+                GeneralEvents.Reference.LogError(this, "ResetOrderBook : " + E.Message + " : " + E.StackTrace);
             }
         }
 
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception E)
             {
-                Reference.LogError(this, "MessengerOrderInfo : " + E.Message + " : " + E.StackTrace);
+                GeneralEvents.Reference.LogError(this, "MessengerOrderInfo : " + E.Message + " : " + E.StackTrace);
                 orderInfoString = String.Empty;
             }
             return orderInfoString;
