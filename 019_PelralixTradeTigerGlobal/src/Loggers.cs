@@ -222,6 +222,7 @@ namespace Pelralix.TradeTiger.Global
     public static class GenericUtilities
     {
         public static void WriteError(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void RemoveFile(string path) { System.IO.File.Delete(path); }
     }
 
     public static class GenUtil

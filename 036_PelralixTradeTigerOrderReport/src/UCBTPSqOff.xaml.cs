@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.OrderReport
             DataRow[] tempData = BTPSqrOff.Reference.GetOpenBTPPositions();
             if (tempData.Length == 0)
             {
-                CustomMessageBox.CustomMessageBox.Show("No Open BTP found", Common.ModalParent);
+                CustomMessageBox.CustomMessageBox.Show("No Open BTP found", Global.GeneralParameters.ApplicationTitle);
                 return;
             }
             if (OnPlaceOrder != null) OnPlaceOrder();

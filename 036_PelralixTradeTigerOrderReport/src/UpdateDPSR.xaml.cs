@@ -28,13 +28,13 @@ namespace Pelralix.TradeTiger.OrderReport
             // Rejects the untouched placeholder text "Source" as well as blank input.
             if (string.IsNullOrWhiteSpace(txtBoxSource.Text) || txtBoxSource.Text == "Source")
             {
-                CustomMessageBox.CustomMessageBox.Show("Source cannot be empty.", Common.ModalParent);
+                CustomMessageBox.CustomMessageBox.Show("Source cannot be empty.", Global.GeneralParameters.ApplicationTitle);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(txtBoxPurpose.Text))
             {
-                CustomMessageBox.CustomMessageBox.Show("Purpose cannot be empty.", Common.ModalParent);
+                CustomMessageBox.CustomMessageBox.Show("Purpose cannot be empty.", Global.GeneralParameters.ApplicationTitle);
                 return false;
             }
 
@@ -42,20 +42,20 @@ namespace Pelralix.TradeTiger.OrderReport
             // reached.
             if (txtBoxPurpose.Text.Length == 0)
             {
-                CustomMessageBox.CustomMessageBox.Show("Purpose should be atleast 10 character long.", Common.ModalParent);
+                CustomMessageBox.CustomMessageBox.Show("Purpose should be atleast 10 character long.", Global.GeneralParameters.ApplicationTitle);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(txtBoxDescription.Text))
             {
-                CustomMessageBox.CustomMessageBox.Show("Description cannot be empty.", Common.ModalParent);
+                CustomMessageBox.CustomMessageBox.Show("Description cannot be empty.", Global.GeneralParameters.ApplicationTitle);
                 return false;
             }
 
             // Index 0 is the "Select" prompt item, so a real choice needs an index of 1 or more.
             if (cmbBoxClosureType.SelectedIndex < 1 || string.IsNullOrWhiteSpace(cmbBoxClosureType.Text))
             {
-                CustomMessageBox.CustomMessageBox.Show("Select the Closure Type", Common.ModalParent);
+                CustomMessageBox.CustomMessageBox.Show("Select the Closure Type", Global.GeneralParameters.ApplicationTitle);
                 return false;
             }
 

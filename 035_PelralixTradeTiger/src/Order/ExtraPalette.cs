@@ -1,0 +1,11 @@
+namespace Pelralix.TradeTiger.Order
+{
+    /// <summary>
+    /// The disclaimer window's data context (written from OTDisclaimerWin, its one user): it tells
+    /// the window when the session ends, so the window closes with it.
+    /// </summary>
+    public class ExtraPalette
+    {
+        public event System.Action LogEnded;
+    }
+}
