@@ -225,6 +225,11 @@ namespace Pelralix.TradeTiger.Global
         public static void RemoveFile(string path) { System.IO.File.Delete(path); }
     }
 
+    public static class TraceWriter
+    {
+        public static void WriteTrace(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
     public static class GenUtil
     {
         public static void GenericExceptionHandler(params object[] args) { GeneralEvents.Reference.Error(args); }

@@ -15,6 +15,8 @@ namespace Pelralix.TradeTiger.Global
         public static DirectoryInfo CreateDirectory(string path) { return Directory.CreateDirectory(path); }
         public static WebClient GetWebClient() { return new WebClient(); }
         public static string GetUserPath() { return Constants.SpecificUserPath; }
+        /// <summary>True for the equity exchanges, NSE and BSE.</summary>
+        public static bool IsEquityExchange(Exchange exchange) { return exchange == Exchange.NSE || exchange == Exchange.BSE; }
 
         /// <summary>The value of the text, or 0 where it is no unsigned number.</summary>
         public static uint UintTryParse(string text) { uint value; return uint.TryParse(text, out value) ? value : 0; }

@@ -42,6 +42,8 @@ namespace Pelralix.TradeTiger.OrderServices
         /// see it update on its own.
         /// </summary>
         public DateTime LTDate { get { return _lTDate; } set { _lTDate = value; } }
+        /// <summary>The scrip's unique id (the order confirmation's underlying-mismatch check reads it).</summary>
+        public string UniqueID { get; set; }
 
         #region INotifyPropertyChanged Members
         /// <summary>

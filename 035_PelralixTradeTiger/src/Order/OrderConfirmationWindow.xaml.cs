@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.Order
 
             // Only the GalvetroModel user keeps the first mandate row at its XAML Auto height;
             // every other user gets a zero-height row, so nothing placed in that row shows.
-            if (AppData.User != Constants.User.GalvetroModel)
+            if (Constants.MyUser != Constants.User.GalvetroModel)
                 rwPhysicalInternetMandate.Height = new GridLength(0);
         }
 
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.Order
             }
 
             // Dealers never see the disclosed quantity row. Every other user does.
-            if (AppData.User == Constants.User.Dealer)
+            if (Constants.MyUser == Constants.User.Dealer)
             {
                 txtPriceDisclosedQty.Visibility = Visibility.Collapsed;
                 txtPriceDisclosedQtyAmt.Visibility = Visibility.Collapsed;
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(GeneralEvents.Reference, this, EventLog.GetMessage(ex));
+                TraceWriter.WriteTrace(GeneralEvents.Reference, this, Convert.ToString(ex));
             }
 
         }
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(GeneralEvents.Reference, this, EventLog.GetMessage(ex));
+                TraceWriter.WriteTrace(GeneralEvents.Reference, this, Convert.ToString(ex));
             }
 
         }
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(GeneralEvents.Reference, this, EventLog.GetMessage(ex));
+                TraceWriter.WriteTrace(GeneralEvents.Reference, this, Convert.ToString(ex));
             }
         }
 
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.Order
                     if (Orderinvoke != OrderInvoke.Order && Orderinvoke != OrderInvoke.BracketEdit && Orderinvoke != OrderInvoke.OCOEdit)
                     {
                         // New CS or DS orders reserve a 50-unit-high second mandate row.
-                        if (Order.OrderType == OrderType.New && (Order.Product == ProductType.CS || (Order.Product == ProductType.DS)))
+                        if (Order.OrderType == OrderType.New && (Order.ProductType == ProductType.CS || (Order.ProductType == ProductType.DS)))
                         {
                             // Set physical internet mandate visibility
                             wrpPhysicalInternetMandateTwo.Height = new GridLength(50);
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Order
                             // check.
                             if (Order.Exchange == Exchange.NSE || Order.Exchange == Exchange.BSE || Order.Exchange == Exchange.BFO || Order.Exchange == Exchange.NFO)
                             {
-                                tIpManual.Text = "lang_Manual_Check" + Order.Product.ToString() + "lang_underlay_holding" + Environment.NewLine +
+                                tIpManual.Text = "lang_Manual_Check" + Order.ProductType.ToString() + "lang_underlay_holding" + Environment.NewLine +
                                                   "lang_SkipUDId" + Environment.NewLine + "lang_manual_follow";
                                 // IsNullOrEmpty is tested before Trim so that a null UniqueID
                                 // cannot throw.
@@ -376,11 +376,11 @@ namespace Pelralix.TradeTiger.Order
                             }
                             else if (Order.Exchange == Exchange.NSECD)
                             {
-                                tIpManual.Text = "lang_Manual_Check" + Order.Product.ToString() + "lang_underlay_holding" + Environment.NewLine +
+                                tIpManual.Text = "lang_Manual_Check" + Order.ProductType.ToString() + "lang_underlay_holding" + Environment.NewLine +
                                                   "lang_SkipUDId" + Environment.NewLine + "lang_manual_follow";
                             }
                         }
-                        else if (Order.OrderType == OrderType.New && Order.Product == ProductType.MTF && Order.BuySell == BuySellType.Buy)
+                        else if (Order.OrderType == OrderType.New && Order.ProductType == ProductType.MTF && Order.BuySell == BuySellType.Buy)
                         {
                             // MTF buy notes need eight text lines, so the row is 145 high instead
                             // of 50.
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger.Order
                 }
                 catch (Exception ex)
                 {
-                    TraceWriter.WriteTrace(GeneralEvents.Reference, this, EventLog.GetMessage(ex));
+                    TraceWriter.WriteTrace(GeneralEvents.Reference, this, Convert.ToString(ex));
                 }
 
                 #region With IsNewOrderControl
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(GeneralEvents.Reference, this, EventLog.GetMessage(ex));
+                TraceWriter.WriteTrace(GeneralEvents.Reference, this, Convert.ToString(ex));
             }
         }
 
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(GeneralEvents.Reference, this, EventLog.GetMessage(ex));
+                TraceWriter.WriteTrace(GeneralEvents.Reference, this, Convert.ToString(ex));
             }
         }
         #region Assistant Methods
@@ -482,21 +482,21 @@ namespace Pelralix.TradeTiger.Order
             txtTncMsg.Visibility = Visibility.Collapsed;
 
             decimal StopLoss;
-            switch (e.AdvanceOrderType)
+            switch (e.AdvOrderType)
             {
                 case AdvOrderType.Bracket:
                 case AdvOrderType.TSL:
                 case AdvOrderType.BracketSLTP:
                     StopLoss = 0;
-                    if (e.AdvanceOrderType == AdvOrderType.BracketSLTP)
+                    if (e.AdvOrderType == AdvOrderType.BracketSLTP)
                     {
                         var bracketTSLOrder = e as IBracketTSLOrder;
                         // A zero trailing trigger falls back to TrailStartPrice. For example,
                         // trigger 0 with start 105 gives stop loss 105, which shows the price row.
-                        if (bracketTSLOrder != null) StopLoss = bracketTSLOrder.TrailingTriggerPrice == 0 ? TrailStartPrice : bracketTSLOrder.TrailingTriggerPrice;
+                        if (bracketTSLOrder != null) StopLoss = bracketTSLOrder.ChildSLPrice == 0 ? TrailStartPrice : bracketTSLOrder.ChildSLPrice;
                     }
 
-                    if (e.AdvanceOrderType == AdvOrderType.BracketSLTP && StopLoss != 0)
+                    if (e.AdvOrderType == AdvOrderType.BracketSLTP && StopLoss != 0)
                     {
                         txtPrice.Visibility = Visibility.Visible;
                         txtPriceAmt.Visibility = Visibility.Visible;
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger.Order
                         txtTradeDetailsMsg.Visibility = Visibility.Collapsed;
                         txtTradeDetailsMsg1.Visibility = Visibility.Collapsed;
                         txtDiscLiveAmt.Visibility = Visibility.Collapsed;
-                        if (e.AdvanceOrderType == AdvOrderType.TSL)
+                        if (e.AdvOrderType == AdvOrderType.TSL)
                         {
                             txtDiscLive.Visibility = Visibility.Collapsed;
                             txtTrigPrice.Visibility = Visibility.Collapsed;
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger.Order
 
                     // Reads the Order property rather than the parameter e. Both are the same
                     // object when called from Window_Loaded.
-                    if (Utility.IsEquityExchange(Order.Exchange) && Order.Product == ProductType.DS)
+                    if (Utility.IsEquityExchange(Order.Exchange) && Order.ProductType == ProductType.DS)
                     {
                         txtTradeDetailsMsg.Visibility = Visibility.Collapsed;
                         txtTradeDetailsMsg1.Visibility = Visibility.Collapsed;
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger.Order
             }
 
             // Same dealer rule as in UpdateVisibility.
-            if (AppData.User == Constants.User.Dealer)
+            if (Constants.MyUser == Constants.User.Dealer)
             {
                 txtPriceDisclosedQtyAmt.Visibility = Visibility.Collapsed;
                 txtPriceDisclosedQty.Visibility = Visibility.Collapsed;
@@ -650,11 +650,11 @@ namespace Pelralix.TradeTiger.Order
                 var link = sender as Hyperlink;
                 // The Tag is turned into a string through EventLog.GetMessage. Any failure from
                 // Process.Start is logged and not shown to the trader.
-                if (link != null) Process.Start(EventLog.GetMessage(link.Tag));
+                if (link != null) Process.Start(Convert.ToString(link.Tag));
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(GeneralEvents.Reference, this, EventLog.GetMessage(ex));
+                TraceWriter.WriteTrace(GeneralEvents.Reference, this, Convert.ToString(ex));
             }
         }
 

@@ -6,5 +6,8 @@ namespace Pelralix.TradeTiger.Links
         public static string BigTradePlusTnC => Link();
         public static string LnkEMFTNC => Link();
         public static string EarlyPayLink => Link();
+        public static string PhysicalMandateContract => Link();
+        public static string EQTNCLink => Link();
+        public static string TNCLink => Link();
     }
 }
