@@ -7,5 +7,11 @@ namespace Pelralix.TradeTiger.Global
         {
             return Utility.GetExchangeCode(exchange == null ? null : exchange.Trim());
         }
+
+        /// <summary>The exchange code of an exchange name (the order report's market watch items read it so).</summary>
+        public static Constants.ExCode ToExchangeValue(this string exchange) { return GetExCode(exchange); }
+
+        /// <summary>The price quote key of a scrip: its exchange code and scrip code.</summary>
+        public static string PriceKey(this Constants.ExCode exchange, string scripCode) { return exchange.ToString() + "_" + scripCode; }
     }
 }

@@ -26,6 +26,7 @@ namespace Pelralix.TradeTiger.Global
         public string Product { get; set; }
         public string ExchangeToken { get; set; }
         public string PriceQuoteKey { get; set; }
+        public Constants.ExCode ExchangeValue { get; set; }
         public string SegmentName { get; set; }
         public string ScripExchange { get { return Exchange; } set { Exchange = value; } }
         public string ExchangeName { get { return Exchange; } set { Exchange = value; } }
