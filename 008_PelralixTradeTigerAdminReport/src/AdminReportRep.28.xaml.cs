@@ -65,6 +65,7 @@ namespace Pelralix.TradeTiger.AdminReport
 
         private sealed partial class MHB
         {
+            internal AdminReportRep hx;
             private const string ChannelOrderReport = "Report1";
             private const string OrderReportA = "Report2";
             private const string OrderReportB = "Report3";
@@ -93,16 +94,16 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 // Nothing is written unless the save dialog returns OK; hw keeps the chosen path
                 // after this point.
-                if (hv.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                if (hx.hv.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                     return;
-                hw = hv.FileName;
+                hx.hw = hx.hv.FileName;
 
                 try
                 {
                     // Creating and closing the file first tests that it can be opened for writing.
                     // A file held open by another program fails here with IOException, so the user
                     // gets a clear warning before any rows are written.
-                    File.Create(hv.FileName).Close();
+                    File.Create(hx.hv.FileName).Close();
                 }
                 catch (IOException)
                 {
@@ -121,7 +122,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 try
                 {
                     // This opens the same path again and overwrites the empty file made above.
-                    using (StreamWriter writer = new StreamWriter(hv.FileName))
+                    using (StreamWriter writer = new StreamWriter(hx.hv.FileName))
                     {
                         string reportName = hx.bx.Text;
                         // Only the three known report names produce output. Any other report
@@ -155,7 +156,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         // The file opens in whatever program the shell associates with its
                         // extension.
-                        Process.Start(hv.FileName);
+                        Process.Start(hx.hv.FileName);
                     }
                 }
                 catch (Exception ex)
