@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.Chart
         private void SaveTickListToFile(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.InitialDirectory = AppGlobal.TTBaseDir + AppGlobal.FolderSaveTickData + @"\";
+            saveFileDialog1.InitialDirectory = Pelralix.TradeTiger.Tools.FoldersPath.Reference.ExportPath;
             saveFileDialog1.Title = "Save As";
             if (saveFileDialog1.ShowDialog(this) == DialogResult.OK)
             {

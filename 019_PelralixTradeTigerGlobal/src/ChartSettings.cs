@@ -612,6 +612,8 @@ namespace Pelralix.TradeTiger.Global
         public System.Drawing.Color TriggerColor { get; set; }
 
         public object Clone() { return MemberwiseClone(); }
+        /// <summary>The settings' colours changed (the settings dialog's Default button, or an apply that failed): the charts are told through GlobalChartSettings.Raise.</summary>
+        public void ChangeColors() { GlobalChartSettings.Raise(); }
         public static void addToContextMenu(object menuItem, string name) { ContextMenuEntries[name] = menuItem; }
         public static void addToContextMenu(object menuItem, object parent, string name) { ContextMenuEntries[name] = menuItem; }
         public static void SaveLastViewedCharts(List<string> charts) { Current.lstLastViewd10Charts = new List<string>(charts); }

@@ -38,4 +38,10 @@ namespace A
 
     // The study-parameter text built piece by piece.
     internal static class VOG { internal static StringBuilder A(StringBuilder builder, string text) { return builder.Append(text); } }
+
+    // The study window's colour dialog: colour set, full-open set, shown, colour read back.
+    internal static class RMH { internal static void A(ColorDialog dialog, Color color) { dialog.Color = color; } }
+    internal static class QMH { internal static void A(ColorDialog dialog, bool fullOpen) { dialog.FullOpen = fullOpen; } }
+    internal static class PMH { internal static DialogResult A(ColorDialog dialog) { return dialog.ShowDialog(); } }
+    internal static class OMH { internal static Color A(ColorDialog dialog) { return dialog.Color; } }
 }
