@@ -27,14 +27,6 @@ namespace Pelralix.TradeTiger.Chart
         private long avl; // CurrentTradeHunterCallId
         private bool avm; // IsTrendingOIScripChange
 
-		public delegate void OnAddToMWandSaveScripListHandler(Constants.BullBearNames sender, List<MarketWatchItem> e);
-		public delegate void OnGenerateCallHandler(Tuple<IgniteCall, Constants.TradeRequestTranCode> call, Constants.eAccessModule pType);
-		public delegate void OnGenerateHLHandler(Tuple<IgniteHitList, Constants.TradeRequestTranCode> hitList);
-		public delegate void OnOddEnhancerCallHandler(Tuple<bool, string, string> oddEnhancer, Constants.eAccessModule pType);
-		public delegate void OnDetailOpenHandler(string exchange, string scripName, int igniteID, WinFormChartConstant.Mode mode);
-		public delegate void OnATCOrderWindowOpenHandler(OrderInfo order);
-		public delegate void OnATCOrderWindowOpenHandlerNew(Pelralix.TradeTiger.OrderServices.IOrder order, Pelralix.TradeTiger.DataModel.Tick tick, OrderInvoke invokedFrom);
-		public delegate void OnADDCurrentTickDataHandler(object graphInfo);
 
 		private OnAddToMWandSaveScripListHandler atp;
 		private OnGenerateCallHandler atq;

@@ -24,24 +24,6 @@ namespace Pelralix.TradeTiger.Chart
         private WinFormChartConstant.Mode awm; // ChartMode
         private int awn; // IgType
 
-        public delegate void OnXltOptGenerateCallHandler(Tuple<XltOption.XltOptCall, Constants.TradeRequestTranCode> call);
-        public delegate void OnOpenAddScripHandler();
-        public delegate void OnSingleScripDragedHanlder(string symbolName, object token);
-        public delegate void OnOpenGraphSettingsHandler(Constants.ToolType toolType, object id, object tool, GraphContainer container);
-        public delegate void OnRefreshGraphHandler(object baseKey);
-        public delegate void OnInvokeMarketDepthHandler(string exchange, string scripName, bool isFromShortcut);
-        public delegate void OnGraphLinkPeriodChangedHandler(object sender, EventArgs e);
-        public delegate void OnGraphSettingsClickHandler(object sender, EventArgs e);
-        public delegate void OnMultiGraphToolsDrawHandler(GraphContainer container, bool fromChartSettings);
-        public delegate void OnBuySellHanlder(object sender, EventArgs e);
-        public delegate void OnBuySellHanlderNew(object sender, EventArgs e);
-        public delegate void OnIntervalChangeHandler(object sender, EventArgs e);
-        public delegate void OnEntryLineHandler(object sender, EventArgs e);
-        public delegate void OnAlert2GraphReqHandler(object sender, EventArgs e);
-        public delegate void OnDeleteAllAlertListHandler(string request);
-        public delegate void OnDeleteAlertHandler(string request);
-        public delegate bool OnModifyAlertHandler(AlertList alert, object tool, object chartID, decimal price, bool isNew, GraphContainer container);
-        public delegate void OnModifyAlertCompletedHandler(string message);
 
         private OnXltOptGenerateCallHandler awq;
         private OnOpenAddScripHandler awu;

@@ -73,15 +73,6 @@ namespace Pelralix.TradeTiger.Chart
 		private int azz; // EndIndex
 		private GraphKey awa; // graphKeyPR
 
-		public delegate void OnAddToPriceAlertHandler(string symbol, string exchange);
-		public delegate void SaveAlertHandler(object sender, List<AlertList> alerts, object indicators, GraphKey graphKey);
-		public delegate void OnGraphLinkByScripHandler(GraphKey graphLinkKey);
-		public delegate void OnGraphLinkByExchangeHandler(GraphKey graphLinkKey);
-		public delegate void OnSubScriptionHandler(Pelralix.TradeTiger.Global.Subcription.SubscriptionPopUp subscription);
-		public delegate void OnOICurrentTickHandler(object sender, EventArgs e);
-		public delegate void OnCompareChartClosedHandler(object compareParameter);
-		public delegate void OnOISRAddedToChartHandler(object sender, EventArgs e);
-		public delegate void OnOISRMultiFeedToChartHandler(GraphContainer container, List<string> scrips);
 
 		private OnAddToPriceAlertHandler axl;
 		private SaveAlertHandler axm;

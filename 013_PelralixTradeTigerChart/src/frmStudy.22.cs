@@ -13,8 +13,6 @@ namespace Pelralix.TradeTiger.Chart
     {
         #region Variables
 
-        public delegate void OnOpenAddScripHandler();
-        public delegate void onSavePESettingsHandler();
         #endregion
 
         /// <summary>

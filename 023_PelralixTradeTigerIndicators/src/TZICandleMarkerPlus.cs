@@ -1216,7 +1216,7 @@ namespace Pelralix.TradeTiger.Indicators
                         float Diff = Math.Abs(DZPrice - SZPrice);
                         float hlBodyValue;
 
-                        foreach (float item in GlobalCollections.FibonacciSetting.Levels)
+                        foreach (float item in GlobalChartSettings.SelectedFiboSeries)
                         {
                             hlBodyValue = Diff * item / 100f;
                             if (DZDateIndex < SZDateIndex)
@@ -1236,15 +1236,13 @@ namespace Pelralix.TradeTiger.Indicators
                             else
                                 dicFloatFibValue.Add(item, hlBodyValue.ToString());
                         }
-                        RetracementDetails objRetracementDetails = new RetracementDetails(DZPrice, SZPrice,
-                            GlobalCollections.FibonacciSetting.LineColor,
-                            GlobalCollections.FibonacciSetting.LineStyle,
-                            GlobalCollections.FibonacciSetting.Levels,
-                            GlobalCollections.FibonacciSetting.LineWidth,
-                            true,
-                            GlobalCollections.FibonacciSetting.IsLabelVisible,
-                            GlobalCollections.FibonacciSetting.LabelFont,
-                            DZDateIndex, SZDateIndex, DZTimeStampIndex, SZTimeStampIndex);
+                        RetracementDetails objRetracementDetails = new RetracementDetails { EndPrice = SZPrice,
+                            ToolColor = GlobalChartSettings.ChartSettingValues.FiboLineColor,
+                            RetacementFibSeries = GlobalChartSettings.SelectedFiboSeries,
+                            Thickness = GlobalChartSettings.ChartSettingValues.FibRetracementWidth,
+                            IsNewLine = true,
+                            ShowLabel = GlobalChartSettings.FibShowLabel,
+                            StartDate = DZDateIndex, EndDate = SZDateIndex, StartTime = DZTimeStampIndex, EndTime = SZTimeStampIndex };
                         objRetracementDetails.hRTLinePrices = dicFloatFibValue;
                         lock (LstRetracement)
                         {
