@@ -19,10 +19,9 @@ namespace Pelralix.TradeTiger.GraphSettings
         /// </summary>
         private void btnBrowseTemplate_Click(object sender, RoutedEventArgs e)
         {
-            // Passes this window as the owner.
-            try { TemplateBrowser.Browse(this); }
+            try { BrowseTemplatePath(); }
             catch (Exception ex)
-            { ErrorLogger.Log(GeneralEvents.Reference, this, ExceptionFormatter.Format(ex)); }
+            { ErrorLogger.Log(GeneralEvents.Reference, this, ExceptionUtility.FormatException(ex)); }
         }
     }
 }
