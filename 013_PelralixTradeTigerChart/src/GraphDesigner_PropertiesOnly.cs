@@ -220,6 +220,8 @@ namespace Pelralix.TradeTiger.Chart
         }
         #region properties
         public bool IsPercentScale { get; set; }
+        public Pen UpPen { get; set; }
+        public Pen DownPen { get; set; }
 
         public List<GraphDataItem> FutureData
         {
@@ -718,7 +720,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                SmartLogger.Reference.Log(this, LogLevel.DEBUG, "Error in SumOfNonSelfPropotion  :" + CommanFormate.NewFormat(ex));
+                ErrorLogger.LogDebug(this, "Error in SumOfNonSelfPropotion  :" + ExceptionUtility.FormatException(ex));
                 return 0;
             }
         }
@@ -872,7 +874,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Param must be a Studies instance; otherwise the cast throws and the catch
                 // returns 0.
                 case WinFormChartConstant.GraphType.MACD:
-                    if (((Studies)gr.param).GetPREInputInt("ShowHistogram") == 1)
+                    if (Convert.ToInt32(((IStudy)gr.param).Parameter.GetValue("ShowHistogram")) == 1)
                         return font.Height * 3;
                     else
                         return font.Height * 2; 
@@ -885,7 +887,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Any failure is logged at debug level and yields a height of 0, so layout
                 // continues without a caption area for this graph.
-                SmartLogger.Reference.Log(this, LogLevel.DEBUG, "Error in FindHeightgr  :" + CommanFormate.NewFormat(ex));
+                ErrorLogger.LogDebug(this, "Error in FindHeightgr  :" + ExceptionUtility.FormatException(ex));
                 return 0;
             }
             finally

@@ -19,9 +19,9 @@ namespace Pelralix.TradeTiger.Global
         public static string DefaultStartDate = "DefaultStartDate";
         public static string DisplayName = "DisplayName";
         public static System.Drawing.Color GraphBackColor;
-        public static System.Drawing.Font GraphHeadFontFamily;
-        public static System.Drawing.FontStyle GraphHeadFontSize;
-        public static string GraphHeadFontStyle = "GraphHeadFontStyle";
+        public static System.Drawing.FontFamily GraphHeadFontFamily = System.Drawing.FontFamily.GenericSansSerif;
+        public static float GraphHeadFontSize = 8.25f;
+        public static System.Drawing.FontStyle GraphHeadFontStyle = System.Drawing.FontStyle.Regular;
         public static string HeikinAshi = "HeikinAshi";
         public static System.Drawing.Color IchimokuYellow;
         public static string LineChart = "LineChart";
