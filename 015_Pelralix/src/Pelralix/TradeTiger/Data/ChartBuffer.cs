@@ -27,10 +27,10 @@ namespace Pelralix.TradeTiger.Data
             GraphData = new GraphData();
             BaseKey.DataType = graphKey.DataType;
             BaseKey.ScripCode = graphKey.ScripCode;
-            BaseKey.Market = graphKey.Market;
-            BaseKey.PeriodicityResolution = graphKey.PeriodicityResolution;
-            BaseKey.IntervalValue = graphKey.IntervalValue;
-            BaseKey.IntervalEndValue = graphKey.IntervalEndValue;
+            BaseKey.Exchange = graphKey.Exchange;
+            BaseKey.Periodicity = graphKey.Periodicity;
+            BaseKey.StartDate = graphKey.StartDate;
+            BaseKey.EndDate = graphKey.EndDate;
             switch (graphKey.DataType)
             {
                 case Constants.GraphDataType.Daily:
@@ -50,15 +50,15 @@ namespace Pelralix.TradeTiger.Data
                     // With no interval given, pivot history covers the window from 7 days to 1 day
                     // before the trading date. EndPeriod is set first because its setter depends
                     // on startPeriod still being null.
-                    if (graphKey.IntervalValue == 0)
+                    if (graphKey.StartDate == 0)
                     {
                         EndPeriod = (etLive.AddDays(-1)).ToString(Constants.DateFormat);
                         StartPeriod = (etLive.AddDays(-7)).ToString(Constants.DateFormat);
                     }
                     else
                     {
-                        EndPeriod = graphKey.IntervalEndValue.ToString();
-                        StartPeriod = graphKey.IntervalValue.ToString();
+                        EndPeriod = graphKey.EndDate.ToString();
+                        StartPeriod = graphKey.StartDate.ToString();
                     }
                     break;
             }
@@ -362,9 +362,9 @@ namespace Pelralix.TradeTiger.Data
                 {
                     GraphKey chartCorporateAction = new GraphKey();
                     chartCorporateAction.DataType = Constants.GraphDataType.IntraDay;
-                    chartCorporateAction.Market = this.GraphKey.Market;
+                    chartCorporateAction.Exchange = this.GraphKey.Exchange;
                     chartCorporateAction.ScripCode = this.GraphKey.ScripCode;
-                    chartCorporateAction.PeriodicityResolution = chartCorporateAction.PeriodicityResolution;
+                    chartCorporateAction.Periodicity = chartCorporateAction.Periodicity;
                     gdata = new GraphData();
                     // Derived corporate actions for this scrip and market take priority. The
                     // market-wide list is used only when none match.
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.Data
                     }
                     else
                     {
-                        gdata.CorporateActions = CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Market);
+                        gdata.CorporateActions = CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Exchange);
                     }
 
                     if (GeneralLogic.Reference.IsDataForIntraday() && GeneralLogic.Reference.IsTickCalsIntraday())
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Data
                     }
                     else
                     {
-                        gdata.CorporateActions = CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Market);
+                        gdata.CorporateActions = CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Exchange);
                     }
 
                     if (this.GraphKey.DataType == Constants.GraphDataType.IntraDay)
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger.Data
                                 GraphKey gkEOD = Constants.dicChartPivotData.Keys.FirstOrDefault(this.IsSamePivotKey);
                                 if (gkEOD == null)
                                 {
-                                    string endOfDayKey = GraphKey.ScripCode + GraphKey.Market;
+                                    string endOfDayKey = GraphKey.ScripCode + GraphKey.Exchange;
                                     if (GraphKey.Periodicity == "38" && PivotLevels.DicPivotValues.Count > 0 && PivotLevels.DicPivotValues.ContainsKey(endOfDayKey))
                                     {
                                         GraphDataItem gdi = new GraphDataItem();
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.Data
                                 }
                                 else
                                 {
-                                    string endOfDayKey = GraphKey.ScripCode + GraphKey.Market;
+                                    string endOfDayKey = GraphKey.ScripCode + GraphKey.Exchange;
                                     if (GraphKey.Periodicity == "38" && PivotLevels.DicPivotValues.Count > 0 && PivotLevels.DicPivotValues.ContainsKey(endOfDayKey))
                                     {
                                         GraphDataItem gdi = new GraphDataItem();
@@ -792,7 +792,7 @@ namespace Pelralix.TradeTiger.Data
                         // LTT exists, and its volume becomes the baseline for volume differences.
                         if (this.GraphData.Data.Count(d => d.ITime == gp.ITime) == 0)
                         {
-                            this.GraphData.Add(gp);
+                            this.GraphData.Data.Add(gp);
                             this.lastQuantity = gp.Quantity;
                             this.OnDataAdded();
                         }
@@ -805,10 +805,10 @@ namespace Pelralix.TradeTiger.Data
                             // intraday is on.
                             if (gd.Time > KeyHandler.GetCloseTime(this.GraphKey.ScripCode)) return;
                         }
-                        this.GraphData.Add(gd);
+                        this.GraphData.Data.Add(gd);
                         if (Constants.IsDataLogEnabled)
                         {
-                            GeneralEvents.Reference.RaiseDataLog(this, string.Concat(new string[] { "[Tick Added] Market: ", this.GraphKey.Market, " Scrip: ", this.GraphKey.ScripCode, " Close: ", gd.CPrice.ToString() }));
+                            GeneralEvents.Reference.RaiseDataLog(this, string.Concat(new string[] { "[Tick Added] Market: ", this.GraphKey.Exchange, " Scrip: ", this.GraphKey.ScripCode, " Close: ", gd.CPrice.ToString() }));
                         }
                         this.OnDataAdded();
                     }
@@ -817,7 +817,7 @@ namespace Pelralix.TradeTiger.Data
                 {
                     if (Constants.IsDataLogEnabled)
                     {
-                        GeneralEvents.Reference.RaiseDataLog(this, string.Concat(new string[] { "[Tick Merged] Market: ", this.GraphKey.Market, " Scrip: ", this.GraphKey.ScripCode, " Close: ", gd.CPrice.ToString() }));
+                        GeneralEvents.Reference.RaiseDataLog(this, string.Concat(new string[] { "[Tick Merged] Market: ", this.GraphKey.Exchange, " Scrip: ", this.GraphKey.ScripCode, " Close: ", gd.CPrice.ToString() }));
                     }
                     this.CalculateIntradayInMinuteFromRangeOrMinute(gd, gp);
                 }
@@ -840,7 +840,7 @@ namespace Pelralix.TradeTiger.Data
                             gr = this.GraphData.Data.Find(d => d.ITime == gp.ITime);
                             if (gr == null)
                             {
-                                this.GraphData.Add(gp);
+                                this.GraphData.Data.Add(gp);
                                 this.OnDataAdded();
                                 return;
                             }
@@ -850,7 +850,7 @@ namespace Pelralix.TradeTiger.Data
                             this.GraphData.Data.Remove(gr);
                             if (this.GraphData.Data.Count(d => d.ITime == gp.ITime) == 0)
                             {
-                                this.GraphData.Add(gp);
+                                this.GraphData.Data.Add(gp);
                             }
                             break;
                         case Constants.GraphDataType.IntraDay:
@@ -930,7 +930,7 @@ namespace Pelralix.TradeTiger.Data
                                             this.LastDuration = this.LastDuration + Convert.ToInt32(this.GraphKey.Periodicity) * 60;
                                             GraphDataItem added = gd.Copy();
                                             added.Time = this.LastDuration - 1;
-                                            this.GraphData.Add(added);
+                                            this.GraphData.Data.Add(added);
                                             this.OnDataAdded();
                                             return;
                                         }
@@ -944,7 +944,7 @@ namespace Pelralix.TradeTiger.Data
                                             this.SetLastDuration(minutes, first);
                                         }
                                         first.Time = this.LastDuration - 1;
-                                        this.GraphData.Add(first);
+                                        this.GraphData.Data.Add(first);
                                         this.OnDataAdded();
                                         return;
                                     }
@@ -1024,14 +1024,14 @@ namespace Pelralix.TradeTiger.Data
                                         gr = this.GraphData.Data.Find(d => d.ITime == gp.ITime);
                                         if (gr == null)
                                         {
-                                            this.GraphData.Add(gp);
+                                            this.GraphData.Data.Add(gp);
                                             this.OnDataAdded();
                                             return;
                                         }
                                         this.GraphData.Data.Remove(gr);
                                         if (this.GraphData.Data.Count(d => d.ITime == gp.ITime) == 0)
                                         {
-                                            this.GraphData.Add(gp);
+                                            this.GraphData.Data.Add(gp);
                                         }
                                         break;
                                 }
@@ -1060,7 +1060,7 @@ namespace Pelralix.TradeTiger.Data
         {
             if (period == null)
             {
-                this.GraphData.Add(tick);
+                this.GraphData.Data.Add(tick);
                 this.OnDataAdded();
                 return false;
             }
@@ -1202,11 +1202,11 @@ namespace Pelralix.TradeTiger.Data
         }
         private bool IsPivotBaseAction(CorporateActionDerived e)
         {
-            return e.ScripCode == this.BaseKey.ScripCode && e.Market == this.BaseKey.Market;
+            return e.ScripCode == this.BaseKey.ScripCode && e.Market == this.BaseKey.Exchange;
         }
         private bool IsBaseAction(CorporateActionDerived ea)
         {
-            return ea.ScripCode == this.BaseKey.ScripCode && ea.Market == this.BaseKey.Market;
+            return ea.ScripCode == this.BaseKey.ScripCode && ea.Market == this.BaseKey.Exchange;
         }
         private bool IsBeforeSessionEnd(GraphDataItem ta)
         {
@@ -1228,7 +1228,7 @@ namespace Pelralix.TradeTiger.Data
         {
             if (e.ScripCode == this.GraphKey.ScripCode)
             {
-                if (e.Market == this.GraphKey.Market)
+                if (e.Exchange == this.GraphKey.Exchange)
                 {
                     return e.Periodicity == this.GraphKey.Periodicity;
                 }
@@ -1239,7 +1239,7 @@ namespace Pelralix.TradeTiger.Data
         {
             if (e.ScripCode == this.GraphKey.ScripCode)
             {
-                if (e.Market == this.GraphKey.Market)
+                if (e.Exchange == this.GraphKey.Exchange)
                 {
                     return e.Periodicity == this.GraphKey.Periodicity;
                 }
