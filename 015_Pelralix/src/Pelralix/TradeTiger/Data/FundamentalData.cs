@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Data
 								// followed by the chart type name. For example "NSE_22" with
 								// WEEKLY gives "NSE_22WEEKLY". Retrieve must build the same string
 								// to unzip.
-								ZipUtility.Zip(fileName.Replace(".dat", ".zip"), fileName, string.Empty, false, string.Concat(exchangeScrip, chartType.ToString()), EncryptionMethod.WinZipAes);
+								new CXceed().ZipFileWithPassword(fileName.Replace(".dat", ".zip"), fileName, string.Empty, false, string.Concat(exchangeScrip, chartType.ToString()), EncryptionMethod.WinZipAes);
 							}
 							catch (Exception ex)
 							{
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.Data
 						{
 							try
 							{
-								ZipUtility.Zip(fileName.Replace(".dat", ".zip"), fileName, string.Empty, false, string.Concat(exchangeScrip, chartType.ToString()), EncryptionMethod.WinZipAes);
+								new CXceed().ZipFileWithPassword(fileName.Replace(".dat", ".zip"), fileName, string.Empty, false, string.Concat(exchangeScrip, chartType.ToString()), EncryptionMethod.WinZipAes);
 							}
 							catch (Exception ex)
 							{
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.Data
 							// UnZip is given the bare zip file name plus the directory separately.
 							// The key must match the one used when saving: exchangeScrip plus the
 							// chart type name.
-							ZipUtility.Ref.UnZip(string.Concat(Path.GetFileNameWithoutExtension(fileName), ".zip"), Path.GetDirectoryName(fileName), string.Empty, string.Concat(exchangeScrip, chartType.ToString()));
+							new CXceed().Extract(string.Concat(Path.GetFileNameWithoutExtension(fileName), ".zip"), Path.GetDirectoryName(fileName), string.Empty, string.Concat(exchangeScrip, chartType.ToString()));
 						}
 						catch (Exception ex)
 						{
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.Data
                     {
                         try
                         {
-                            ZipUtility.Ref.UnZip(string.Concat(Path.GetFileNameWithoutExtension(fileName), ".zip"), Path.GetDirectoryName(fileName), string.Empty, string.Concat(exchangeScrip, chartType.ToString()));
+                            new CXceed().Extract(string.Concat(Path.GetFileNameWithoutExtension(fileName), ".zip"), Path.GetDirectoryName(fileName), string.Empty, string.Concat(exchangeScrip, chartType.ToString()));
                         }
                         catch (Exception ex)
                         {
