@@ -540,7 +540,8 @@ namespace Pelralix.TradeTiger.Global
         public static string GetMessageFromException(Exception exp) { return exp == null ? string.Empty : exp.ToString(); }
         public static void LogEvent(GeneralEvents reference, object sender, string message) { reference.RaiseOnLogger(sender, message, Level.Info); }
         public static void PublishException(GeneralEvents reference, object sender, string message) { reference.RaiseOnLogger(sender, message, Level.Exception); }
-        public static void GetMethodName(params object[] args) { Reference.Forward(Level.Info, args); }
+        /// <summary>The name of the method that calls it (its only caller logs it with the error it caught).</summary>
+        public static string GetMethodName() { return new System.Diagnostics.StackFrame(1).GetMethod().Name; }
         public static void InvokeEvent(params object[] args) { Reference.Forward(Level.Info, args); }
         public static void InvokeGeneralEventLog(params object[] args) { Reference.Forward(Level.Info, args); }
         public static void InvokeRaiseWindowExceptions(params object[] args) { Reference.Forward(Level.Exception, args); }
