@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                iTools.Color = WPFCommonFunctions.ParseColorFromStringColor(iTools.ToolType, WPFChartConstants.colorSelected, GetBackgroundColor());
+                iTools.Color = WPFCommonFunctions.ParseColorFromStringColor(iTools.toolType, WPFChartConstants.colorSelected, GetBackgroundColor());
                 iTools.SetVisibility = true;
                 iTools.DrawBackground = WPFChartConstants.colorTransparent;
                 iTools.MouseClickedPoint = cordinate.MouseClickedPoint;
@@ -92,12 +92,12 @@ namespace Pelralix.TradeTiger.WpfChart
                 iTools.BeginPoint.MouseEnter += new MouseEventHandler(line_MouseEnter);
                 iTools.BeginPoint.MouseLeave += new MouseEventHandler(line_MouseLeave);
 
-                switch (iTools.ToolType)
+                switch (iTools.toolType)
                 {
                     case WPFChartConstants.ToolTypes.Rectangle:
                     case WPFChartConstants.ToolTypes.Ellipse:
-                        iTools.MiddleRectangle.MouseEnter += new MouseEventHandler(rectangleMiddle_MouseEnter);
-                        iTools.MiddleRectangle.MouseLeave += new MouseEventHandler(rectangleMiddle_MouseLeave);
+                        iTools.rectangleMiddle.MouseEnter += new MouseEventHandler(rectangleMiddle_MouseEnter);
+                        iTools.rectangleMiddle.MouseLeave += new MouseEventHandler(rectangleMiddle_MouseLeave);
                         break;
                     case WPFChartConstants.ToolTypes.Trendline:
                     case WPFChartConstants.ToolTypes.StraightLine:
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         // Retracement tools to the RetracementLine class. The casts throw if the
                         // concrete class differs, and the catch below then stops the remaining
                         // handlers from being attached.
-                        if (iTools.ToolType == WPFChartConstants.ToolTypes.RetracementLine)
+                        if (iTools.toolType == WPFChartConstants.ToolTypes.RetracementLine)
                         {
                             System.Windows.Shapes.Line line;
                             var itemsToCheck = ((FibonacciExtension)iTools).lstFibonacciLines;
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             }
                         }
                         
-                        if (iTools.ToolType == WPFChartConstants.ToolTypes.Retracement)
+                        if (iTools.toolType == WPFChartConstants.ToolTypes.Retracement)
                         {
                             System.Windows.Shapes.Line line;
                             var itemsToCheck = ((Pelralix.TradeTiger.WpfChart.Tools.RetracementLine)iTools).lstRetracementLines;
@@ -132,12 +132,12 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         // All four line-style types share the R1, middle and R3 handle handlers.
                         // Rectangle and Ellipse get only the middle handle.
-                        iTools.R1Rectangle.MouseEnter += new MouseEventHandler(rectangle1_MouseEnter);
-                        iTools.R1Rectangle.MouseLeave += new MouseEventHandler(rectangle1_MouseLeave);
-                        iTools.MiddleRectangle.MouseEnter += new MouseEventHandler(rectangleMiddle_MouseEnter);
-                        iTools.MiddleRectangle.MouseLeave += new MouseEventHandler(rectangleMiddle_MouseLeave);
-                        iTools.R3Rectangle.MouseEnter += new MouseEventHandler(rectangle3_MouseEnter);
-                        iTools.R3Rectangle.MouseLeave += new MouseEventHandler(rectangle3_MouseLeave);
+                        iTools.rectangle1.MouseEnter += new MouseEventHandler(rectangle1_MouseEnter);
+                        iTools.rectangle1.MouseLeave += new MouseEventHandler(rectangle1_MouseLeave);
+                        iTools.rectangleMiddle.MouseEnter += new MouseEventHandler(rectangleMiddle_MouseEnter);
+                        iTools.rectangleMiddle.MouseLeave += new MouseEventHandler(rectangleMiddle_MouseLeave);
+                        iTools.rectangle3.MouseEnter += new MouseEventHandler(rectangle3_MouseEnter);
+                        iTools.rectangle3.MouseLeave += new MouseEventHandler(rectangle3_MouseLeave);
                         break;
 
                 }
@@ -167,19 +167,19 @@ namespace Pelralix.TradeTiger.WpfChart
                 iTools.BeginPoint.MouseEnter -= new MouseEventHandler(line_MouseEnter);
                 iTools.BeginPoint.MouseLeave -= new MouseEventHandler(line_MouseLeave);
 
-                switch (iTools.ToolType)
+                switch (iTools.toolType)
                 {
                     case WPFChartConstants.ToolTypes.Rectangle:
                     case WPFChartConstants.ToolTypes.Ellipse:
-                        iTools.MiddleRectangle.MouseEnter -= new MouseEventHandler(rectangleMiddle_MouseEnter);
-                        iTools.MiddleRectangle.MouseLeave -= new MouseEventHandler(rectangleMiddle_MouseLeave);
+                        iTools.rectangleMiddle.MouseEnter -= new MouseEventHandler(rectangleMiddle_MouseEnter);
+                        iTools.rectangleMiddle.MouseLeave -= new MouseEventHandler(rectangleMiddle_MouseLeave);
                         break;
 
                     case WPFChartConstants.ToolTypes.Trendline:
                     case WPFChartConstants.ToolTypes.StraightLine:
                     case WPFChartConstants.ToolTypes.Retracement:
                     case WPFChartConstants.ToolTypes.RetracementLine:
-                        if (iTools.ToolType == WPFChartConstants.ToolTypes.RetracementLine)
+                        if (iTools.toolType == WPFChartConstants.ToolTypes.RetracementLine)
                         {
                             System.Windows.Shapes.Line line;
                             var itemsToCheck = ((FibonacciExtension)iTools).lstFibonacciLines;
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             }
                         }
 
-                        if (iTools.ToolType == WPFChartConstants.ToolTypes.Retracement)
+                        if (iTools.toolType == WPFChartConstants.ToolTypes.Retracement)
                         {
                             System.Windows.Shapes.Line line;
                             var itemsToCheck = ((Pelralix.TradeTiger.WpfChart.Tools.RetracementLine)iTools).lstRetracementLines;
@@ -202,12 +202,12 @@ namespace Pelralix.TradeTiger.WpfChart
                                 line.MouseLeave -= new MouseEventHandler(line_MouseLeave);
                             }
                         }
-                        iTools.R1Rectangle.MouseEnter -= new MouseEventHandler(rectangle1_MouseEnter);
-                        iTools.R1Rectangle.MouseLeave -= new MouseEventHandler(rectangle1_MouseLeave);
-                        iTools.MiddleRectangle.MouseEnter -= new MouseEventHandler(rectangleMiddle_MouseEnter);
-                        iTools.MiddleRectangle.MouseLeave -= new MouseEventHandler(rectangleMiddle_MouseLeave);
-                        iTools.R3Rectangle.MouseEnter -= new MouseEventHandler(rectangle3_MouseEnter);
-                        iTools.R3Rectangle.MouseLeave -= new MouseEventHandler(rectangle3_MouseLeave);
+                        iTools.rectangle1.MouseEnter -= new MouseEventHandler(rectangle1_MouseEnter);
+                        iTools.rectangle1.MouseLeave -= new MouseEventHandler(rectangle1_MouseLeave);
+                        iTools.rectangleMiddle.MouseEnter -= new MouseEventHandler(rectangleMiddle_MouseEnter);
+                        iTools.rectangleMiddle.MouseLeave -= new MouseEventHandler(rectangleMiddle_MouseLeave);
+                        iTools.rectangle3.MouseEnter -= new MouseEventHandler(rectangle3_MouseEnter);
+                        iTools.rectangle3.MouseLeave -= new MouseEventHandler(rectangle3_MouseLeave);
                         break;
 
                 }
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // Rectangle tools are skipped, so the R2 canvas is finished only for the other
                 // tool types.
-                if (iTools.ToolType == WPFChartConstants.ToolTypes.Rectangle)
+                if (iTools.toolType == WPFChartConstants.ToolTypes.Rectangle)
                     return;
 
                 ITools dummyTool = iTools;

@@ -52,13 +52,13 @@ namespace Pelralix.TradeTiger.WpfChart
                 double _temp_y1;
                 double _temp_y2;
 
-                switch (oITools.ToolType)
+                switch (oITools.toolType)
                 {
                     case WPFChartConstants.ToolTypes.TrendLine:
                     case WPFChartConstants.ToolTypes.Cross:
                     case WPFChartConstants.ToolTypes.RetracementLine:
                     case WPFChartConstants.ToolTypes.FibonacciExtension:
-                        if (oITools.ToolType == WPFChartConstants.ToolTypes.Cross)
+                        if (oITools.toolType == WPFChartConstants.ToolTypes.Cross)
                         {
                             SetLineType(oITools, oITools.Gdi, 2);
                         }
@@ -74,11 +74,11 @@ namespace Pelralix.TradeTiger.WpfChart
                         // Despite the names, _temp_startPrice and _temp_endPrice hold X pixel
                         // positions derived from date and time, while _temp_y1 and _temp_y2 hold
                         // the Y pixels for the prices.
-                        _temp_startPrice = GetXFromDateTime(Convert.ToString(oITools.startDate), Convert.ToString(oITools.startTime), ChartData.MainSeries.GraphDataItems);
-                        _temp_endPrice = GetXFromDateTime(Convert.ToString(oITools.endDate), Convert.ToString(oITools.endTime), ChartData.MainSeries.GraphDataItems);
+                        _temp_startPrice = GetXFromDateTime(Convert.ToString(oITools.StartDate), Convert.ToString(oITools.StartTime), ChartData.MainSeries.GraphDataItems);
+                        _temp_endPrice = GetXFromDateTime(Convert.ToString(oITools.EndDate), Convert.ToString(oITools.EndTime), ChartData.MainSeries.GraphDataItems);
                         _temp_y1 = GetYFromPrice(Convert.ToSingle(oITools.startPrice), actCanvasInfo);
                         _temp_y2 = GetYFromPrice(Convert.ToSingle(oITools.endPrice), actCanvasInfo);
-                        if (oITools.ToolType == WPFChartConstants.ToolTypes.FibonacciExtension)
+                        if (oITools.toolType == WPFChartConstants.ToolTypes.FibonacciExtension)
                         {
                             FibonacciExtension oITools1 = (FibonacciExtension)oITools;
                             oITools1.lstgdi = ChartData.MainSeries.GraphDataItems;
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // and whose X2/Y2 are the third point's coordinates.
                             oITools1.DrawExtension(_temp_startPrice, _temp_y1, _temp_RezLine1);
                         }
-                        if (oITools.ToolType == WPFChartConstants.ToolTypes.RetracementLine)
+                        if (oITools.toolType == WPFChartConstants.ToolTypes.RetracementLine)
                         {
                             ((RetracementLine)oITools).lstgdi = ChartData.MainSeries.GraphDataItems;
                         }

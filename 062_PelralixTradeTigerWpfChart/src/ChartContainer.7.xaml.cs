@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     if (tool != null)
                     {
-                        if (tool.ToolType == WPFChartConstants.ToolTypes.SYMBOL)
+                        if (tool.toolType == WPFChartConstants.ToolTypes.SYMBOL)
                         {
                             // Symbol tools also have a PivotTool in ez, which is removed before
                             // the tool itself.

@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                switch (tool.ToolType)
+                switch (tool.toolType)
                 {
                     case WPFChartConstants.ToolTypes.CURSOR:
                     case WPFChartConstants.ToolTypes.TEXT:

@@ -53,8 +53,8 @@ namespace Pelralix.TradeTiger.WpfChart
                             ((RetracementLine) objTrendLine).lstgdi = m_dtaChartData.List_DataHolder.ToList();
                         }
 
-                        Point p1 = new Point(objTrendLine.ToolLine.X1, objTrendLine.ToolLine.Y1);
-                        Point p2 = new Point(objTrendLine.ToolLine.X2, objTrendLine.ToolLine.Y2);
+                        Point p1 = new Point(objTrendLine.line.X1, objTrendLine.line.Y1);
+                        Point p2 = new Point(objTrendLine.line.X2, objTrendLine.line.Y2);
                         // Half of the line's width and height as drawn; the line is re-centred on
                         // the mouse while keeping this size. Example: ends at (100,200) and
                         // (160,140) give a half-extent of (30,30).
@@ -195,8 +195,8 @@ namespace Pelralix.TradeTiger.WpfChart
                         objFibExtension.IndexX2 = Index;
                     }
 
-                    double X1 = objFibExtension.ToolLine.X1;
-                    double Y1 = objFibExtension.ToolLine.Y1;
+                    double X1 = objFibExtension.line.X1;
+                    double Y1 = objFibExtension.line.Y1;
 
                     EnhanceLine(objFibExtension, objFibExtension.IndexX2, 2);
                     objFibExtension.SetUpLines(objFibExtension.ToolFigure, X1, Y1, mouseX, Y);

@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 _toolObj = tool.Clone();
 
                 pgInputs.SelectedObject = _toolObj;
-                pgStyle.SelectedObject = ((ITools)_toolObj).toolStyles;
+                pgStyle.SelectedObject = ((ITools)_toolObj).oIToolStyles;
 
                 // Order matters. SetPattern normalises the clone's values first, SetProperties
                 // hides grid rows based on them, and ShowToolValues copies the result to the text
@@ -364,8 +364,8 @@ namespace Pelralix.TradeTiger.WpfChart
                         // startTime and endTime must hold integer candle times, for example
                         // "20240115"; int.Parse throws otherwise. Any exception is logged and the
                         // rest of this setup is skipped.
-                        tool.endDate = int.Parse(tool.endTime).CandleToDateTime();
-                        tool.startDate = int.Parse(tool.startTime).CandleToDateTime();
+                        tool.EndDate = int.Parse(tool.EndTime).CandleToDateTime();
+                        tool.StartDate = int.Parse(tool.StartTime).CandleToDateTime();
                         // Math.Round uses banker's rounding by default, so 1.005 rounds to 1.0 and
                         // 1.015 rounds to 1.02, limited by the exact double value.
                         tool.leftValue = Math.Round(tool.leftValue, 2);
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 var tool = (ITools)_toolObj;
                 pgInputs.SelectedObject = tool;
-                pgStyle.SelectedObject = tool.toolStyles;
+                pgStyle.SelectedObject = tool.oIToolStyles;
 
                 SetPattern();
                 SetProperties();
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 previewline.Stroke = tool.line.Stroke;
                 previewline.StrokeThickness = tool.line.StrokeThickness;
                 previewline.StrokeDashArray = tool.line.StrokeDashArray;
-                tool.toolStyles.color = tool.color;
+                tool.oIToolStyles.Color = tool.color;
 
                 if (tool.line.StrokeDashArray != null)
                 {
@@ -474,32 +474,32 @@ namespace Pelralix.TradeTiger.WpfChart
                     string style = tool.line.StrokeDashArray.ToString();
                     if (style == "Solid_1")
                     {
-                        tool.toolStyles.style = WPFChartConstants.lineStyle.Solid_1;
+                        tool.oIToolStyles.LineStyle = WPFChartConstants.lineStyle.Solid_1;
                     }
                     else if (style == "Dash_22")
                     {
-                        tool.toolStyles.style = WPFChartConstants.lineStyle.Dash_22;
+                        tool.oIToolStyles.LineStyle = WPFChartConstants.lineStyle.Dash_22;
                     }
                     else if (style == "Dash_2")
                     {
-                        tool.toolStyles.style = WPFChartConstants.lineStyle.Dash_2;
+                        tool.oIToolStyles.LineStyle = WPFChartConstants.lineStyle.Dash_2;
                     }
                     else if (style == "Dash_4")
                     {
-                        tool.toolStyles.style = WPFChartConstants.lineStyle.Dash_4;
+                        tool.oIToolStyles.LineStyle = WPFChartConstants.lineStyle.Dash_4;
                     }
                     else if (style == "Dash_6")
                     {
-                        tool.toolStyles.style = WPFChartConstants.lineStyle.Dash_6;
+                        tool.oIToolStyles.LineStyle = WPFChartConstants.lineStyle.Dash_6;
                     }
                     else
                     {
-                        tool.toolStyles.style = WPFChartConstants.lineStyle.None;
+                        tool.oIToolStyles.LineStyle = WPFChartConstants.lineStyle.None;
                     }
                 }
                 else
                 {
-                    tool.toolStyles.style = WPFChartConstants.lineStyle.None;
+                    tool.oIToolStyles.LineStyle = WPFChartConstants.lineStyle.None;
                 }
 
                 // StrokeThickness is a double, so ToString() gives digits such as "2" and none of
@@ -509,22 +509,22 @@ namespace Pelralix.TradeTiger.WpfChart
                 switch (length)
                 {
                     case "One":
-                        tool.toolStyles.weight = WPFChartConstants.lineWeight.One;
+                        tool.oIToolStyles.LineWeight = WPFChartConstants.lineWeight.One;
                         break;
                     case "Two":
-                        tool.toolStyles.weight = WPFChartConstants.lineWeight.Two;
+                        tool.oIToolStyles.LineWeight = WPFChartConstants.lineWeight.Two;
                         break;
                     case "Three":
-                        tool.toolStyles.weight = WPFChartConstants.lineWeight.Three;
+                        tool.oIToolStyles.LineWeight = WPFChartConstants.lineWeight.Three;
                         break;
                     case "Four":
-                        tool.toolStyles.weight = WPFChartConstants.lineWeight.Four;
+                        tool.oIToolStyles.LineWeight = WPFChartConstants.lineWeight.Four;
                         break;
                     case "Five":
-                        tool.toolStyles.weight = WPFChartConstants.lineWeight.Five;
+                        tool.oIToolStyles.LineWeight = WPFChartConstants.lineWeight.Five;
                         break;
                     case "Six":
-                        tool.toolStyles.weight = WPFChartConstants.lineWeight.Six;
+                        tool.oIToolStyles.LineWeight = WPFChartConstants.lineWeight.Six;
                         break;
                 }
             }
@@ -752,10 +752,10 @@ namespace Pelralix.TradeTiger.WpfChart
                             // The rollback puts the old date back on the clone and writes the same
                             // time back, so the date and the time string stay in step.
                             vlt.timeInDtFormat = int.Parse(oldTime).CandleToDateTime();
-                            tool.endTime = oldTime;
+                            tool.EndTime = oldTime;
                             break;
                         }
-                        tool.endTime = newTime;
+                        tool.EndTime = newTime;
                     }
                     break;
                 case "endDate":
@@ -763,32 +763,32 @@ namespace Pelralix.TradeTiger.WpfChart
                         // e.OldValue is unboxed as a DateTime and throws if the row held null.
                         DateTime oldDate = (DateTime)e.OldValue;
                         string oldTime = oldDate.Year.ToString() + oldDate.Month.ToString("00") + oldDate.Day.ToString("00");
-                        string newTime = tool.endDate.Year.ToString() + tool.endDate.Month.ToString("00") + tool.endDate.Day.ToString("00");
+                        string newTime = tool.EndDate.Year.ToString() + tool.EndDate.Month.ToString("00") + tool.EndDate.Day.ToString("00");
                         var lstTime = _candleData.Where(x => x.time == int.Parse(newTime)).ToList();
                         if (lstTime.Count == 0)
                         {
                             Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Exceeding Data", "Title");
-                            tool.endDate = int.Parse(oldTime).CandleToDateTime();
-                            tool.endTime = oldTime;
+                            tool.EndDate = int.Parse(oldTime).CandleToDateTime();
+                            tool.EndTime = oldTime;
                             break;
                         }
-                        tool.endTime = newTime;
+                        tool.EndTime = newTime;
                         break;
                     }
                 case "startDate":
                     {
                         DateTime oldDate = (DateTime)e.OldValue;
                         string oldTime = oldDate.Year.ToString() + oldDate.Month.ToString("00") + oldDate.Day.ToString("00");
-                        string newTime = tool.startDate.Year.ToString() + tool.startDate.Month.ToString("00") + tool.startDate.Day.ToString("00");
+                        string newTime = tool.StartDate.Year.ToString() + tool.StartDate.Month.ToString("00") + tool.StartDate.Day.ToString("00");
                         var lstTime = _candleData.Where(x => x.time == int.Parse(newTime)).ToList();
                         if (lstTime.Count == 0)
                         {
                             Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Exceeding Data", "Title");
-                            tool.startDate = int.Parse(oldTime).CandleToDateTime();
-                            tool.startTime = oldTime;
+                            tool.StartDate = int.Parse(oldTime).CandleToDateTime();
+                            tool.StartTime = oldTime;
                             break;
                         }
-                        tool.startTime = newTime;
+                        tool.StartTime = newTime;
                         break;
                     }
                 case "lblDt":
@@ -984,8 +984,8 @@ namespace Pelralix.TradeTiger.WpfChart
                                 }
                                 else
                                 {
-                                    lstTime = _candleData.Where(x => x.time == int.Parse(tool.endTime)).ToList();
-                                    lstTimeSft1 = _candleData.Where(x => x.time == int.Parse(tool.startTime)).ToList();
+                                    lstTime = _candleData.Where(x => x.time == int.Parse(tool.EndTime)).ToList();
+                                    lstTimeSft1 = _candleData.Where(x => x.time == int.Parse(tool.StartTime)).ToList();
                                     if (is_fibext)
                                     {
                                         lstTimeSft2 = _candleData.Where(x => x.time == int.Parse(fibTool.midTime)).ToList();
@@ -1012,7 +1012,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                             _lineE = _chartContainer.GetPricePixel(tool.leftPriceField.ToString(), x);
                                         else
                                             _lineE = _chartContainer.PriceToPixel(x.close, _canvasInfo);
-                                        _lineS = _chartContainer.FindPrice(tool.endTime, tool.fLabel, _candleData);
+                                        _lineS = _chartContainer.FindPrice(tool.EndTime, tool.fLabel, _candleData);
                                     });
                                     lstTimeSft1.ForEach(x =>
                                     {
@@ -1020,7 +1020,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                             _ycord2 = _chartContainer.GetPricePixel(tool.rightPriceField.ToString(), x);
                                         else
                                             _ycord2 = _chartContainer.PriceToPixel(x.close, _canvasInfo);
-                                        _ycord1 = _chartContainer.FindPrice(tool.startTime, tool.sLabel, _candleData);
+                                        _ycord1 = _chartContainer.FindPrice(tool.StartTime, tool.sLabel, _candleData);
                                     });
                                     if (is_fibext)
                                     {
@@ -1038,11 +1038,11 @@ namespace Pelralix.TradeTiger.WpfChart
                                 {
                                     lstTime.ForEach(x =>
                                     {
-                                        _lineS = _chartContainer.FindPrice(tool.endTime, tool.fLabel, _candleData);
+                                        _lineS = _chartContainer.FindPrice(tool.EndTime, tool.fLabel, _candleData);
                                     });
                                     lstTimeSft1.ForEach(x =>
                                     {
-                                        _ycord1 = _chartContainer.FindPrice(tool.startTime, tool.sLabel, _candleData);
+                                        _ycord1 = _chartContainer.FindPrice(tool.StartTime, tool.sLabel, _candleData);
                                     });
                                     _lineE = _chartContainer.PriceToPixel((float)tool.leftPrice, _canvasInfo);
                                     _ycord2 = _chartContainer.PriceToPixel((float)tool.rightPrice, _canvasInfo);
@@ -1081,7 +1081,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         else
                         {
-                            _tool.setStyles(_tool.toolStyles, _lineS, _lineE, _ycord1, _ycord2);
+                            _tool.setStyles(_tool.oIToolStyles, _lineS, _lineE, _ycord1, _ycord2);
                         }
                     }
 

@@ -526,7 +526,7 @@ namespace Pelralix.TradeTiger.WpfChart
             obj.ShowDialog();
 
             // Image tools also push their picture path to the container's toolbar image.
-            if (obj.ToolType() == Global.WPFChartConstants.ToolTypes.ImageTool)
+            if (obj.toolType() == Global.WPFChartConstants.ToolTypes.ImageTool)
             {
                 this.m_ChartContainer.ImgTool.SetToolBarImage(((ImageTool)obj).ImagePath);
             }

@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 var dataItem = this.chartData.ElementAt(index);
 
-                if (referITool.ToolType == WPFChartConstants.ToolTypes.VerticalLine)
+                if (referITool.toolType == WPFChartConstants.ToolTypes.VerticalLine)
                 {
                     VerticalLine vline = (VerticalLine)currentTool;
                     // Both fields are blanked before the time is written, so a minute chart leaves
