@@ -692,6 +692,9 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
+		// The chart's exchange, as its key holds it (the pieces read it as Exchange).
+		public string Exchange { get { return GraphKey.Exchange; } }
+
 		public GraphKey GraphKey
 		{
 			get
