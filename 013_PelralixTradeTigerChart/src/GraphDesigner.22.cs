@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.Chart
             {
             SWF macdState = new SWF();
             macdState.bqp = drawContext;
-            System.Collections.Generic.Dictionary<System.String, System.Collections.Generic.List<ResultData>> y = ((Indicators.IStudy)this.Param).Results;
+            System.Collections.Generic.Dictionary<System.String, System.Collections.Generic.List<ResultData>> y = ((Indicators.IStudy)this.Param).ResultData;
             if(false == this.isVisible) 
             {
                 return;

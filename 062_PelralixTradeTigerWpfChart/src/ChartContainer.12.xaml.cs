@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     return;
                 }
 
-                switch (p.StudyType)
+                switch (p.Study)
                 {
                     case StudyType.DataModifier:
                         this.ocCanvasInfo = ocCanvasInfo;

@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			
 			try
 			{
-				string studyType = study.StudyType.ToString();
+				string studyType = study.Study.ToString();
 				// The post-increment hands out the current counter and then advances it, so every
 				// call spends a number even if the key is thrown away. For example, two moving
 				// averages become "<StudyType>0" and "<StudyType>1".

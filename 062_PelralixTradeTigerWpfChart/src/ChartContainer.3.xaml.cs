@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         if (child.isStudy)
                         {
                             IStudy objStudyChild = DicStudies[child.Resultlist];
-                            if (co.StudyName == objStudyChild.Name)
+                            if (co.StudyName == objStudyChild.StudyName)
                             {
                                 co.lstPositionBtns[child.iCanvasNumber].IsChecked = true;
                             }
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // Appends the study name and a closing parenthesis to the button
                             // caption for every study found, so each opening of the dialog adds to
                             // the caption again.
-                            lblChart.Text = lblChart.Text + objStudyChild.Name + ")";
+                            lblChart.Text = lblChart.Text + objStudyChild.StudyName + ")";
                         }
                     }
                     j = j + 1;
@@ -212,11 +212,11 @@ namespace Pelralix.TradeTiger.WpfChart
                             // On an incremental update only one volume point is appended, numbered
                             // one past the last SrNo. This throws when the volume result list is
                             // empty, and the exception is logged by the catch below.
-                            if (objSelectedStudy.Name == MyConstant.GraphType.Volume.ToString())
+                            if (objSelectedStudy.StudyName == MyConstant.GraphType.Volume.ToString())
                             {
                                 GraphDataItem lastItem = objSelectedStudy.DataItems.Last();
-                                int srNo = objSelectedStudy.ResultCollection[objSelectedStudy.Name].Last().SrNo + 1;
-                                objSelectedStudy.ResultCollection[objSelectedStudy.Name].Add(new ResultData(srNo, objSelectedStudy.Name, lastItem.Volume));
+                                int srNo = objSelectedStudy.ResultCollection[objSelectedStudy.StudyName].Last().SrNo + 1;
+                                objSelectedStudy.ResultCollection[objSelectedStudy.StudyName].Add(new ResultData(srNo, objSelectedStudy.StudyName, lastItem.Volume));
                             }
                             else
                             {

@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     // re-read below. So for a FundamentalIndicator the position
                                     // uses the generic offset, while the readout uses the
                                     // PlottedAt offset.
-                                    Data_Y1 = new Point(pnt.X, currentObj.ActualHeight - (rd.Value - Barsize) * Yratio);
+                                    Data_Y1 = new Point(pnt.X, currentObj.ActualHeight - (rd.Result - Barsize) * Yratio);
                                     if (DicStudies[s.ChartID] is FundamentalIndicator)
                                     {
                                         if (pair.Key.Equals(Constants.PLOT_NAME_OF_EARNINGS))
@@ -445,11 +445,11 @@ namespace Pelralix.TradeTiger.WpfChart
                                     {
                                         if (cz.ContainsKey(pair.Key + s.ChartID))
                                         {
-                                            float plotValue = rd.Value;
+                                            float plotValue = rd.Result;
                                             string strValue = plotValue.ToString("0.00");
                                             if (pair.Key.Equals(Constants.PLOT_NAME_OF_EARNINGS))
                                             {
-                                                float earningValue = rd.Value;
+                                                float earningValue = rd.Result;
                                                 strValue = earningValue.ToString("0.00") + "%";
                                             }
                                             cz[pair.Key + s.ChartID].Data = strValue;
@@ -466,24 +466,24 @@ namespace Pelralix.TradeTiger.WpfChart
                                         if (dicDataWindow.ContainsKey(pair.Key + nKeyTemp))
                                         {
                                             CrossHairData tmp = dicDataWindow[pair.Key + nKeyTemp];
-                                            tmp.Data = rd.Value.ToString("0.00");
+                                            tmp.Data = rd.Result.ToString("0.00");
                                         }
                                         else if (dicDataWindow.ContainsKey(Constants.PLOT_NAME_OF_VOLUME))
                                         {
                                             CrossHairData tmp = dicDataWindow[Constants.PLOT_NAME_OF_VOLUME];
-                                            tmp.Data = rd.Value.ToString("0.00");
+                                            tmp.Data = rd.Result.ToString("0.00");
                                         }
                                         else if (dicDataWindow.ContainsKey(pair.Key))
                                         {
                                             if (string.Equals(pair.Key, "Earning"))
                                             {
                                                 CrossHairData tmp = dicDataWindow[pair.Key];
-                                                tmp.Data = rd.Value.ToString("0");
+                                                tmp.Data = rd.Result.ToString("0");
                                             }
                                             else
                                             {
                                                 CrossHairData tmp = dicDataWindow[pair.Key];
-                                                tmp.Data = rd.Value.ToString("0.00");
+                                                tmp.Data = rd.Result.ToString("0.00");
                                             }
                                         }
                                     }

@@ -551,11 +551,11 @@ namespace Pelralix.TradeTiger.WpfChart
                         double Price = charts.MinPrice + (itemCanvas.Meta_ChartBody.ActualHeight - chartPosition.Y)/charts.CharRatio;
                         // Both rate-of-change pattern studies are listed under their study type
                         // name; all others under their unique key.
-                        if (study.StudyType == Constants.StudyType.PF_OPRateofChangeBubble || study.StudyType == Constants.StudyType.PF_OPRateofChangeSphere)
+                        if (study.Study == Constants.StudyType.PF_OPRateofChangeBubble || study.Study == Constants.StudyType.PF_OPRateofChangeSphere)
                         {
                             cy[study.StoreStudyUniqueKey] = new CrossHairData()
                             {
-                                DisplayHeader = study.StudyType.ToString(),
+                                DisplayHeader = study.Study.ToString(),
                                 DisplayValue = (Price.ToString("F2"))
                             };
                         }

@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // StudyLineColor is read by index, one colour per study line. Bollinger bands swap
                 // the first two entries so the first band line is aqua and the second is red.
                 // Every other study starts with red.
-                if (study.StudyType == Constants.StudyType.BollingerBand)
+                if (study.Study == Constants.StudyType.BollingerBand)
                 {
                     CanvasInfo.StudyLineColor.Add(InstStudyLine1Color);
                     CanvasInfo.StudyLineColor.Add(InstStudyForeGround);
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 this.Check_CurrentLayout(true, false);
                 // Because the new study is already counted, a count above 1 means at least one
                 // study of the same type existed before.
-                var lstSameStudies = DicStudies.Values.Where(p => p.StudyType == study.StudyType).ToList();
+                var lstSameStudies = DicStudies.Values.Where(p => p.Study == study.Study).ToList();
                 if (lstSameStudies.ToList().Count > 1)
                 {
                     if (ExceptionMessage.ShowMessage(Message.CurrentStudyAlreadyExist, Message.DontDisplayCurrentStudy, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)

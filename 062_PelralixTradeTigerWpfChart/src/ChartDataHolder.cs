@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // KeyNotFoundException, which leaves any later panels unscaled.
                             IStudy l_study = this.Container.DicStudies[l_chartcontent.SCName];
 
-                            if (l_study.StudyType == Constants.StudyType.candleSticks)
+                            if (l_study.Study == Constants.StudyType.candleSticks)
                             {
                                 // The slice covers StartRecord to EndRecord inclusive. If
                                 // EndRecord goes past the data, Take simply returns fewer items.
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                         // Volume gets 20% padding on each side, other studies 1%.
                                         // For example, a range from 0 to 1000 becomes -200 to 1200
                                         // for volume, and -10 to 1010 otherwise.
-                                        if (l_study.StudyType == Constants.StudyType.volume)
+                                        if (l_study.Study == Constants.StudyType.volume)
                                         {
                                             l_gridmaxcontent = (float)(l_gridmaxcontent + l_Diff * 0.2);
                                             l_gridmincontent = (float)(l_gridmincontent - l_Diff * 0.2);
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                         IStudy l_chartEngine = this.Container.DicStudies[l_canvasinfo.SCName];
 
-                        if (l_chartEngine.StudyType == Constants.StudyType.candleSticks ||
+                        if (l_chartEngine.Study == Constants.StudyType.candleSticks ||
                             (l_chartEngine.StudyDisplayType == Constants.DisplayType.overlap &&
                             l_canvasinfo.GPlotType.Equals("VB")))
                         {
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // A pivot study with a zero or negative range is padded using a width
                             // of 1, so its bounds still separate. For example, 50 to 50 becomes
                             // 49.99 to 50.01.
-                            if (l_chartEngine.StudyType == Constants.StudyType.pivot)
+                            if (l_chartEngine.Study == Constants.StudyType.pivot)
                             {
                                 l_Diff1 = (l_Diff1 > 0 ? l_Diff1 : 1);
                             }
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             #region New code
                             IStudy l_chartEngine = this.Container.DicStudies[l_chartcontent.SCName];
 
-                            if (l_chartEngine.StudyType == Constants.StudyType.candleSticks)
+                            if (l_chartEngine.Study == Constants.StudyType.candleSticks)
                             {
                                 l_lstMinMaxOL.Add(l_chartcontent.MinChart);
                                 l_lstMinMaxOL.Add(l_chartcontent.MaxChart);
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // Candles, studies without result data, and overlaps whose SCName
                             // contains Constants.vbca_name take the grid range. All others are
                             // padded by 1% of their existing container range.
-                            if (l_chartEngine.StudyType == Constants.StudyType.candleSticks || (l_chartEngine.DefaultPlotType == null || l_chartEngine.DefaultPlotType.ResultData.Count == 0) || (l_chartEngine.StudyDisplayType == Constants.DisplayType.overlap && l_canvasinfo.SCName.Contains(Constants.vbca_name)))
+                            if (l_chartEngine.Study == Constants.StudyType.candleSticks || (l_chartEngine.DefaultPlotType == null || l_chartEngine.DefaultPlotType.ResultData.Count == 0) || (l_chartEngine.StudyDisplayType == Constants.DisplayType.overlap && l_canvasinfo.SCName.Contains(Constants.vbca_name)))
                             {
                                 {
                                     // The adjusted grid bounds carry over to later children in the
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             {
                                 double l_Diff1 = l_canvasinfo.ChartContainerMaxChart - l_canvasinfo.ChartContainerMinChart;
 
-                                if (l_chartEngine.StudyType == Constants.StudyType.pivot)
+                                if (l_chartEngine.Study == Constants.StudyType.pivot)
                                 {
                                     l_Diff1 = (l_Diff1 > 0 ? l_Diff1 : 1);
                                 }

@@ -1011,7 +1011,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                         if (chart_type_is_hollow)
                                             _lineE = _chartContainer.GetPricePixel(tool.leftPriceField.ToString(), x);
                                         else
-                                            _lineE = _chartContainer.PriceToPixel(x.close, _canvasInfo);
+                                            _lineE = _chartContainer.PriceToPixel(x.Close, _canvasInfo);
                                         _lineS = _chartContainer.FindPrice(tool.EndTime, tool.fLabel, _candleData);
                                     });
                                     lstTimeSft1.ForEach(x =>
@@ -1019,7 +1019,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                         if (chart_type_is_hollow)
                                             _ycord2 = _chartContainer.GetPricePixel(tool.rightPriceField.ToString(), x);
                                         else
-                                            _ycord2 = _chartContainer.PriceToPixel(x.close, _canvasInfo);
+                                            _ycord2 = _chartContainer.PriceToPixel(x.Close, _canvasInfo);
                                         _ycord1 = _chartContainer.FindPrice(tool.StartTime, tool.sLabel, _candleData);
                                     });
                                     if (is_fibext)
@@ -1029,7 +1029,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                             if (chart_type_is_hollow)
                                                 _lbry1 = _chartContainer.GetPricePixel(fibTool.midPriceField.ToString(), x);
                                             else
-                                                _lbry1 = _chartContainer.PriceToPixel(x.close, _canvasInfo);
+                                                _lbry1 = _chartContainer.PriceToPixel(x.Close, _canvasInfo);
                                             _lbry2 = _chartContainer.FindPrice(fibTool.midTime, fibTool.tLabel, _candleData);
                                         });
                                     }

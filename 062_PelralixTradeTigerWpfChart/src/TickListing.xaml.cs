@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
 
                 IEnumerable<KeyValuePair<string, IStudy>> lstStudies =
-                _chart.DicStudies.Where(x => x.Value.Name != Common.COL_INDICATOR_VALUE_VOLUME_FLOW && x.Value.Name != Common.COL_INDICATOR_NAME_PIVOT_POINTS_VALUE && x.Value.Name != Common.COL_FIELD_TITLE_SET);
+                _chart.DicStudies.Where(x => x.Value.StudyName != Common.COL_INDICATOR_VALUE_VOLUME_FLOW && x.Value.StudyName != Common.COL_INDICATOR_NAME_PIVOT_POINTS_VALUE && x.Value.StudyName != Common.COL_FIELD_TITLE_SET);
                 foreach (var indicator in lstStudies)
                 {
                     // Takes only the last character of the study key as its number, so keys ending
