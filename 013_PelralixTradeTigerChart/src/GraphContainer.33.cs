@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (tool.IsTradeRequest)
                 {
-                    if (tool.lstToolReplicationIntervals.Contains(GraphKey.Scripcode))
+                    if (tool.lstToolReplicationIntervals.Contains(GraphKey.ScripCode))
                     {
                         return;
                     }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // After this pass only trade-request tools and tools whose Interval equals
                     // this chart's Scripcode remain.
-                    if (!temp.IsTradeRequest && !string.Equals(temp.Interval, GraphKey.Scripcode))
+                    if (!temp.IsTradeRequest && !string.Equals(temp.Interval, GraphKey.ScripCode))
                     {
                         lstTools.Remove(temp);
                     }
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 string _oddEnhancerStream = string.Empty;
-                string fileName = this.GraphKey.Exchange + this.GraphKey.ClientCode + this.GraphKey.Mode.ToString() + ((int)this.GraphKey.IntervalDuration.TotalSeconds).ToString() + this.GraphKey.Scripcode;
+                string fileName = this.GraphKey.Exchange + this.GraphKey.ClientCode + this.GraphKey.Mode.ToString() + ((int)this.GraphKey.IntervalDuration.TotalSeconds).ToString() + this.GraphKey.ScripCode;
                 string folderName = FoldersPath.Reference.ChartSettingDataFolderPath;
                 string filePath = Path.Combine(folderName, Constants.OddEnhacerPath + fileName + "XML");
 
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.Chart
                     if (igc.CallActionType.Split(new char[] { '#' }).Length > 1)
                         sortStr = igc.CallActionType.Split(new char[] { '#' }).ElementAt(1);
                     string enterPrice = igc.EntryPrice.Contains('-') ? igc.EntryPrice.Split('-')[0] : igc.EntryPrice;
-                    lstTools.Add(new Target1New(Constants.CallEnterID + GraphKey.Scripcode, Constants.ExchangeTime.Date.ToSQLString(), GraphKey.Scripcode, Constants.CallEnterID + GraphKey.Scripcode, false, true,
+                    lstTools.Add(new Target1New(Constants.CallEnterID + GraphKey.ScripCode, Constants.ExchangeTime.Date.ToSQLString(), GraphKey.ScripCode, Constants.CallEnterID + GraphKey.ScripCode, false, true,
                         Convert.ToDouble(enterPrice),
                         toolDuration,
                            Convert.ToDouble(enterPrice),
@@ -457,8 +457,8 @@ namespace Pelralix.TradeTiger.Chart
                     startTime = igc.ExitDateTime.Date.ToSQLString();
                     duration = igc.ExitDateTime.TimeOfDay.ToString();
                     toolDuration = ToolID.Next(this, startTime, duration);
-                    lstTools.Add(new Target1New(Constants.CallExitID + GraphKey.Scripcode, Constants.ExchangeTime.Date.ToSQLString(), GraphKey.Scripcode,
-                        Constants.CallExitID + GraphKey.Scripcode, false, true, igc.ExitPrice, toolDuration,
+                    lstTools.Add(new Target1New(Constants.CallExitID + GraphKey.ScripCode, Constants.ExchangeTime.Date.ToSQLString(), GraphKey.ScripCode,
+                        Constants.CallExitID + GraphKey.ScripCode, false, true, igc.ExitPrice, toolDuration,
                           igc.ExitPrice,
                         Constants.IgniterScipID, startTime,
                         duration, true, Constants.ToolType.ExitToolId,
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger.Chart
                         startTime = igc.Target1DateTime.Value.Date.ToSQLString();
                         duration = igc.Target1DateTime.Value.TimeOfDay.ToString();
                         toolDuration = ToolID.Next(this, startTime, duration);
-                        lstTools.Add(new Target1New(Constants.CallTarget1ID + GraphKey.Scripcode, Constants.ExchangeTime.Date.ToSQLString(), GraphKey.Scripcode, Constants.CallTarget1ID + GraphKey.Scripcode, false, true,
+                        lstTools.Add(new Target1New(Constants.CallTarget1ID + GraphKey.ScripCode, Constants.ExchangeTime.Date.ToSQLString(), GraphKey.ScripCode, Constants.CallTarget1ID + GraphKey.ScripCode, false, true,
                             igc.Target1Price,
                             toolDuration,
                                  igc.Target1Price,
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.Chart
                     startTime = igc.SLDateTime.Date.ToSQLString();
                     duration = igc.SLDateTime.TimeOfDay.ToString();
                     toolDuration = ToolID.Next(this, startTime, duration);
-                    lstTools.Add(new Target1New(Constants.CallStopLossID + GraphKey.Scripcode, Constants.ExchangeTime.Date.ToSQLString(), GraphKey.Scripcode, Constants.CallStopLossID + GraphKey.Scripcode, false, true,
+                    lstTools.Add(new Target1New(Constants.CallStopLossID + GraphKey.ScripCode, Constants.ExchangeTime.Date.ToSQLString(), GraphKey.ScripCode, Constants.CallStopLossID + GraphKey.ScripCode, false, true,
                         igc.Stoploss,
                         toolDuration,
                              igc.Stoploss,
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // skipped.
                                         if (!temp.IsTradeRequest)
                                         {
-                                            if (this.GraphKey.ClientCode == gKey.ClientCode && temp.Interval == gKey.Scripcode &&
+                                            if (this.GraphKey.ClientCode == gKey.ClientCode && temp.Interval == gKey.ScripCode &&
                                                 this.Tag.ToString() == alertList.Mode)
                                             {
                                                 oTradeAlert.Add(temp);
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.Chart
                                             // replication intervals rather than its own Interval.
                                             if (this.GraphKey.ClientCode == gKey.ClientCode)
                                             {
-                                                if (temp.lstToolReplicationIntervals.Contains(this.GraphKey.Scripcode))
+                                                if (temp.lstToolReplicationIntervals.Contains(this.GraphKey.ScripCode))
                                                 {
                                                     if (this.Tag.ToString() == alertList.Mode)
                                                     {

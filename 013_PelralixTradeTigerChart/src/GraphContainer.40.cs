@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.Chart
                     return;
 
                 GraphContainer.instance.SetGraphMode(this, this.GraphKey, false, null);
-                this.GraphKey.NoOfDays = day;
+                this.GraphKey.NoofDays = day;
                 // The previous data type is captured before the DAILY check below rewrites it.
                 // This keeps the type that was active before the switch.
                 this.SetPreviousGraphDataType(this.GraphKey.GraphDataType);
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.Chart
                     this.GraphKey.GraphDataType = Constants.GraphDataType.INTRADAY;
                     this.GraphKey.ChartBase_Bottom = 0;
                     this.GraphKey.ChartBase_Top = 0;
-                    this.GraphKey.NoOfDays = 0;
+                    this.GraphKey.NoofDays = 0;
                 }
                 else
                 {
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.Chart
                 obj.ScripName = GetScripName(this.GraphKey);
                 obj.ChartInvokFrom = invokfrm;
                 obj.Interval = this.GraphKey.IntIn;
-                obj.NoOfDays = this.GraphKey.NoOfDays;
+                obj.NoOfDays = this.GraphKey.NoofDays;
                 UserActivity.RepositoryManager.AddChangeInterval(obj);
 
                 // Period linking is pushed to other windows when either the global flag or the
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.Chart
                     else
                     {
                         this.GraphKey.GraphDataType = Constants.GraphDataType.MULTIDAY_INTRADAY;
-                        this.GraphKey.NoOfDays = this.ZoomMinutes();
+                        this.GraphKey.NoofDays = this.ZoomMinutes();
                         ChartDataInfo.ValueOfNextBaseDate =
                             WinFormChartConstant.GetLastTradingDate(this.GraphKey.Exchange, 1, false);
                         ChartDataInfo.ValueOfBaseDate = WinFormChartConstant.GetBaseDate(this.GraphKey.Exchange,
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.GraphKey.IntIn = interval.ToString();
                 // A NoOfDays of -1 rebuilds the chart base data from the maintained history
                 // instead of relying on the cache result.
-                if (this.GraphKey.NoOfDays == -1)
+                if (this.GraphKey.NoofDays == -1)
                 {
                     this.ChartBaseData = this.GetMaintenancedDataOnHistory();
                     this.graphData.OnUpDateChartBaseData(false);
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Chart
                 obj.ScripName = GetScripName(this.GraphKey);
                 obj.ChartInvokFrom = invokfrm;
                 obj.Interval = this.GraphKey.IntIn;
-                obj.NoOfDays = this.GraphKey.NoOfDays;
+                obj.NoOfDays = this.GraphKey.NoofDays;
                 UserActivity.RepositoryManager.AddChangeInterval(obj);
 
                 if (Constants.isEnabledGraphLinkByPeriod ||
@@ -376,11 +376,11 @@ namespace Pelralix.TradeTiger.Chart
                 this.GraphKey.ChartBase_Top = ChartDataInfo.ValueOfNextBaseDate;
                 // NoOfDays uses the same inclusive count as diffDates, and SetDaysToDownload then
                 // uses it as the download size.
-                this.GraphKey.NoOfDays =
+                this.GraphKey.NoofDays =
                     WinFormChartConstant.CalcualteDifferenceInDays(ChartDataInfo.ValueOfBaseDate,
                         ChartDataInfo.ValueOfNextBaseDate, this.GraphKey.Exchange) + 1;
 
-                this.SetDaysToDownload(this.GraphKey.NoOfDays);
+                this.SetDaysToDownload(this.GraphKey.NoofDays);
                 this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphKey));
                 if (this.CurrentGraph.IsHorizontalLineSet)
                     this.HorizontelTrendLine(this.CurrentGraph, false);
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.Chart
                 obj.ScripName = GetScripName(this.GraphKey);
                 obj.ChartInvokFrom = invokfrm;
                 obj.Interval = this.GraphKey.IntIn;
-                obj.NoOfDays = this.GraphKey.NoOfDays;
+                obj.NoOfDays = this.GraphKey.NoofDays;
                 
                 UserActivity.RepositoryManager.AddChangeInterval(obj);
 
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.Chart
                 this.mnuGraph_AdjustCorpAction.Checked = true;
                 this.GraphKey.ChartBase_Bottom = 0;
                 this.GraphKey.ChartBase_Top = 0;
-                this.GraphKey.NoOfDays = 0;
+                this.GraphKey.NoofDays = 0;
                 this.SetChartStatus(StringConstants.StrChartStatusNoData);
 
                 this.SetCorpActionToolTip(GraphContainer.instance.GetCorporateActionDataTooltip(this, this.GraphKey));
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger.Chart
                 obj.ScripName = GetScripName(this.GraphKey);
                 obj.ChartInvokFrom = invokfrom;
                 obj.Interval = this.GraphKey.IntIn;
-                obj.NoOfDays = this.GraphKey.NoOfDays;
+                obj.NoOfDays = this.GraphKey.NoofDays;
                 UserActivity.RepositoryManager.AddChangeInterval(obj);
 
                 if (Constants.isEnabledGraphLinkByPeriod ||

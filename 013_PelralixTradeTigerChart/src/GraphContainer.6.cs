@@ -135,8 +135,8 @@ namespace Pelralix.TradeTiger.Chart
                 // StartIndex and EndIndex are taken back from the pixel positions, so they match
                 // the bars actually under the drawn ends and are used below to index
                 // lstPriceDataFut.
-                measureTool.StartIndex = GetBarIndexFromX((int)x1, false);
-                measureTool.EndIndex = GetBarIndexFromX((int)y1, false);
+                measureTool.Startindex = GetBarIndexFromX((int)x1, false);
+                measureTool.Endindex = GetBarIndexFromX((int)y1, false);
 
                 // Leaving out a tool that lies outside the loaded data.
                 if (lstPriceDataFut.Count > 0)
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     if (GraphStatus.CurrentIndicator == IndicatorType.Move || GraphStatus.CurrentIndicator == IndicatorType.Drag ||
                         (GraphStatus.CurrentIndicator == IndicatorType.Select && Control.MouseButtons != MouseButtons.None &&
-                         measureTool.StartIndex != measureTool.EndIndex))
+                         measureTool.Startindex != measureTool.Endindex))
                     {
                         g.DrawLine(foreLinePen, x1, startY, y1, endY);
                     }
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.Chart
                 brush = new SolidBrush(measureTool.Color);
 
                 // Number of bars between the two points.
-                int barCount = measureTool.EndIndex - measureTool.StartIndex;
+                int barCount = measureTool.Endindex - measureTool.Startindex;
                 // barCount is negative when the end lies left of the start.
                 string strAngleToolTime = barCount.ToString() + Strings.BarCountSuffix;
                 string strMeasureToolInTimed;
@@ -203,10 +203,10 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // The date and the time are joined into one string and parsed back, so the
                     // span covers the time of day as well.
-                    strMeasureToolInTimed = lstPriceDataFut[measureTool.StartIndex].Date.ToString(Strings.DateNumberFormat) +
-                                            Space.S + lstPriceDataFut[measureTool.StartIndex].Time;
-                    strMeasureToolOutTimed = lstPriceDataFut[measureTool.EndIndex].Date.ToString(Strings.DateNumberFormat) +
-                                             Space.S + lstPriceDataFut[measureTool.EndIndex].Time;
+                    strMeasureToolInTimed = lstPriceDataFut[measureTool.Startindex].Date.ToString(Strings.DateNumberFormat) +
+                                            Space.S + lstPriceDataFut[measureTool.Startindex].Time;
+                    strMeasureToolOutTimed = lstPriceDataFut[measureTool.Endindex].Date.ToString(Strings.DateNumberFormat) +
+                                             Space.S + lstPriceDataFut[measureTool.Endindex].Time;
 
                     DateTime endDateTime = Convert.ToDateTime(strMeasureToolOutTimed);
                     TimeSpan tSpan = endDateTime.Subtract(Convert.ToDateTime(strMeasureToolInTimed));
@@ -222,8 +222,8 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    strMeasureToolInTimed = lstPriceDataFut[measureTool.StartIndex].Date.ToString(Strings.DateFormat);
-                    strMeasureToolOutTimed = lstPriceDataFut[measureTool.EndIndex].Date.ToString(Strings.DateFormat);
+                    strMeasureToolInTimed = lstPriceDataFut[measureTool.Startindex].Date.ToString(Strings.DateFormat);
+                    strMeasureToolOutTimed = lstPriceDataFut[measureTool.Endindex].Date.ToString(Strings.DateFormat);
 
                     DateTime endDateTime = Convert.ToDateTime(strMeasureToolOutTimed);
                     TimeSpan tSpan = endDateTime.Subtract(Convert.ToDateTime(strMeasureToolInTimed));
@@ -842,13 +842,13 @@ namespace Pelralix.TradeTiger.Chart
 
             if (GraphSettings.DataType == GraphDataType.RawDataWithoutTimes)
             {
-                strStartText = lstPriceDataFut[measureTool.StartIndex].Date.ToString();
-                strEndText = lstPriceDataFut[measureTool.EndIndex].Date.ToString();
+                strStartText = lstPriceDataFut[measureTool.Startindex].Date.ToString();
+                strEndText = lstPriceDataFut[measureTool.Endindex].Date.ToString();
             }
             else
             {
-                strStartText = lstPriceDataFut[measureTool.StartIndex].Time.ToString();
-                strEndText = lstPriceDataFut[measureTool.EndIndex].Time.ToString();
+                strStartText = lstPriceDataFut[measureTool.Startindex].Time.ToString();
+                strEndText = lstPriceDataFut[measureTool.Endindex].Time.ToString();
             }
 
             DrawToolLabel(g, graphDesigner, GetPriceLabel(measureTool.StartPrice, strStartText), x1, startY + 2, false);

@@ -714,7 +714,7 @@ namespace Pelralix.TradeTiger.Chart
                     ScripName = this.GetScripCode(this.GraphKey),
                     ChartInvokFrom = invokefrom,
                     Interval = this.GraphKey.GraphIntervalType,
-                    NoOfDays = this.GraphKey.NoOfDays
+                    NoOfDays = this.GraphKey.NoofDays
                 };
                 Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.Log.LogUserActivity(args);
                 #endregion

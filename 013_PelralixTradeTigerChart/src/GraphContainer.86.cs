@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 GraphKey peBandGraphKey = new GraphKey();
-                peBandGraphKey.Scripcode  = this.GraphKey.Scripcode;
+                peBandGraphKey.ScripCode  = this.GraphKey.ScripCode;
                 peBandGraphKey.ChartDataType = this.GraphKey.ChartDataType;
                 peBandGraphKey.Expiry = 0;
                 peBandGraphKey.Exchange = this.GraphKey.Exchange;

@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				if (line.startX.ToString() == this.data[3] && line.endX.ToString() == this.data[6])
 				{
-					if (Math.Round(Convert.ToDouble(line.startPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
+					if (Math.Round(Convert.ToDouble(line.StartPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
 						&& Math.Round(Convert.ToDouble(line.endPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[8]), 2).ToString())
 					{
 						return line.toolType == this.toolType;
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				if (line.startX.ToString() == this.data[3] && line.endX.ToString() == this.data[6])
 				{
-					if (Math.Round(Convert.ToDouble(line.startPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
+					if (Math.Round(Convert.ToDouble(line.StartPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
 						&& Math.Round(Convert.ToDouble(line.endPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[8]), 2).ToString())
 					{
 						return line.toolType == this.toolType;
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				if (line.startX.ToString() == this.data[3] && line.endX.ToString() == this.data[6])
 				{
-					if (Math.Round(Convert.ToDouble(line.startPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
+					if (Math.Round(Convert.ToDouble(line.StartPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
 						&& Math.Round(Convert.ToDouble(line.endPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[8]), 2).ToString())
 					{
 						return line.toolType == this.toolType;
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				if (line.startX.ToString() == this.data[3] && line.endX.ToString() == this.data[6])
 				{
-					if (Math.Round(Convert.ToDouble(line.startPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
+					if (Math.Round(Convert.ToDouble(line.StartPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
 						&& Math.Round(Convert.ToDouble(line.endPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[8]), 2).ToString())
 					{
 						return line.toolType == this.toolType;
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.Chart
 				TTTrendLineNew current = (TTTrendLineNew)this.alert;
 				if (line.startX.ToString() == current.startX && line.endX.ToString() == current.endX)
 				{
-					if (Math.Round(Convert.ToDouble(line.startPrice), 2).ToString() == Math.Round(Convert.ToDouble(current.startPrice), 2).ToString())
+					if (Math.Round(Convert.ToDouble(line.StartPrice), 2).ToString() == Math.Round(Convert.ToDouble(current.StartPrice), 2).ToString())
 					{
 						return Math.Round(Convert.ToDouble(line.endPrice), 2).ToString() == Math.Round(Convert.ToDouble(current.endPrice), 2).ToString();
 					}
