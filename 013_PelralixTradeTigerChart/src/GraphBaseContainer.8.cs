@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.Chart
             tsGenerateIGLevel.Visible = false;
             tsUpdateIGLevel.Visible = false;
             tsGenerateXltCall.Visible = false;
-            tsUpdateXltCall.Visible = false;
+            tsUpdateXLTCall.Visible = false;
         }
         #endregion Disable Controls
 
@@ -357,12 +357,12 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     else if (graphContainer.ChartMode == WinFormChartConstant.Mode.XLTCalls)
                     {
-                        tsUpdateXltCall.Visible = true;
+                        tsUpdateXLTCall.Visible = true;
                     }
                     else
                     {
                         tsGenerateXltCall.Visible = false;
-                        tsUpdateXltCall.Visible = false;
+                        tsUpdateXLTCall.Visible = false;
                     }
                 }
                 // The PARAMETERS check is inverted: the mode controls are shown when the module is

@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (currTick != null)
                 {
-                    scripName = currTick.MarketType().ToString();
+                    ScripName = currTick.MarketType().ToString();
                     // The ScripMaster lookup is done only once while a tick is present. After
                     // that, the cached value is kept.
                     if (ScripMaster == null)

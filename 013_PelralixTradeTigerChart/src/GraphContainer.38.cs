@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Chart
                 gdataChrtFormat.MinAxisY = oGraphContainer.MinAxisY.ToString();
                 // MaxAxisY is assigned as is, while the other axis values are stored as strings.
                 gdataChrtFormat.MaxAxisY = oGraphContainer.MaxAxisY;
-                gdataChrtFormat.GRAPHChartData_TYPE = chartType;
+                gdataChrtFormat.GRAPHChartData_TYPE = ChartType;
                 gdataChrtFormat.ChartDataInfo = oGraphContainer.ChartDataInfo;
                 result = gdataChrtFormat;
             }

@@ -1145,7 +1145,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
                         return true;
                     case Constants.ActionName.SaveAnalysis:
-                        if (chartMode == WinFormChartConstant.Mode.MyAnalysis)
+                        if (ChartMode == WinFormChartConstant.Mode.MyAnalysis)
                         {
                             OnSaveAnalysisClick(cSaveAnalysis, null);
                         }

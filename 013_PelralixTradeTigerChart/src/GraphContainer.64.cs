@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Chart
                 ChartType = WinFormChartConstant.ChartType.Line;
                 // The indexer throws when the key is missing; the exception jumps to the log and
                 // skips the designer creation below.
-                graphInstContainer[GetGraphKey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.Line;
+                graphInstContainer[GetGraphkey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.Line;
                 if (!graphInstContainer.ContainsKey(TxtSource(1781)))
                 {
                     AddGraphDesigner(TxtSource(10735));
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                graphInstContainer[GetGraphKey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.Candle;
+                graphInstContainer[GetGraphkey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.Candle;
                 if (!graphInstContainer.ContainsKey(TxtSource(1781)))
                 {
                     AddGraphDesigner(TxtSource(4440));
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                graphInstContainer[GetGraphKey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.EnhancedCandleStick;
+                graphInstContainer[GetGraphkey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.EnhancedCandleStick;
                 if (!graphInstContainer.ContainsKey(TxtSource(1781)))
                 {
                     AddGraphDesigner(TxtSource(4481));
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                graphInstContainer[GetGraphKey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.Bar;
+                graphInstContainer[GetGraphkey(TxtSource(1781)).ToString()].graphType = WinFormChartConstant.GraphType.Bar;
                 if (!graphInstContainer.ContainsKey(TxtSource(1781)))
                 {
                     AddGraphDesigner(TxtSource(37009));

@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Chart
                 int first = 0, second = 0;
                 // For any data type other than Other, each date is mapped with its own start or
                 // end graph key. For Other, both dates are mapped with an empty key.
-                if (GraphData.DataType != Constants.GraphDataType.Other)
+                if (graphData.DataType != Constants.GraphDataType.Other)
                 {
                     first = (int)GetPixelData(Convert.ToDateTime(mdata.StartDate), mdata.StartGraphKey);
                     second = (int)GetPixelData(Convert.ToDateTime(mdata.EndDate), mdata.EndGraphKey);
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Chart
                     return default(Rectangle);
                 }
                 int first = 0, second = 0;
-                if (GraphData.DataType != Constants.GraphDataType.Other)
+                if (graphData.DataType != Constants.GraphDataType.Other)
                 {
                     first = (int)GetPixelData(Convert.ToDateTime(zDat.StartDate), zDat.StartGraphKey);
                     second = (int)GetPixelData(Convert.ToDateTime(zDat.EndDate), zDat.EndGraphKey);

@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Chart
                             // A break in any of the three line blocks leaves the foreach, not just
                             // this try. The remaining lines for this zone and any later zones
                             // under the click are skipped.
-                            if (!IsToolDrawingAllowed && chartMode != WinFormChartConstant.Mode.StockInvestor)
+                            if (!IsToolDrawingAllowed && ChartMode != WinFormChartConstant.Mode.StockInvestor)
                             {
                                 break;
                             }
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Chart
                             // checked across the tool holder. Otherwise only the tools on this
                             // container are checked, so one entry line per toolId is enforced at
                             // that scope.
-                            if (runChartMode == WinFormChartConstant.Mode.MyAnalysis || chartMode == WinFormChartConstant.Mode.StockInvestor)
+                            if (runChartMode == WinFormChartConstant.Mode.MyAnalysis || ChartMode == WinFormChartConstant.Mode.StockInvestor)
                             {
                                 if (oToolHolder.Count(tool => IsSameZoneLine(tool, Constants.ToolType.ZoneEntryLine, toolId)) > 0)
                                 {
@@ -320,11 +320,11 @@ namespace Pelralix.TradeTiger.Chart
                         stopLoss = dualZoneOverlap(stopLoss, baseLevel);
                         try
                         {
-                            if (!IsToolDrawingAllowed && chartMode != WinFormChartConstant.Mode.StockInvestor)
+                            if (!IsToolDrawingAllowed && ChartMode != WinFormChartConstant.Mode.StockInvestor)
                             {
                                 break;
                             }
-                            if (runChartMode == WinFormChartConstant.Mode.MyAnalysis || chartMode == WinFormChartConstant.Mode.StockInvestor)
+                            if (runChartMode == WinFormChartConstant.Mode.MyAnalysis || ChartMode == WinFormChartConstant.Mode.StockInvestor)
                             {
                                 if (oToolHolder.Count(tool => IsSameZoneLine(tool, Constants.ToolType.ZoneStopLossLine, toolId)) > 0)
                                 {
@@ -371,11 +371,11 @@ namespace Pelralix.TradeTiger.Chart
                         Target1New targetLine = new Target1New();
                         try
                         {
-                            if (!IsToolDrawingAllowed && chartMode != WinFormChartConstant.Mode.StockInvestor)
+                            if (!IsToolDrawingAllowed && ChartMode != WinFormChartConstant.Mode.StockInvestor)
                             {
                                 break;
                             }
-                            if (runChartMode == WinFormChartConstant.Mode.MyAnalysis || chartMode == WinFormChartConstant.Mode.StockInvestor)
+                            if (runChartMode == WinFormChartConstant.Mode.MyAnalysis || ChartMode == WinFormChartConstant.Mode.StockInvestor)
                             {
                                 if (oToolHolder.Count(tool => IsSameZoneLine(tool, Constants.ToolType.ZoneTargetLine, toolId)) > 0)
                                 {

@@ -999,7 +999,7 @@ namespace Pelralix.TradeTiger.Chart
                                                         // The y position here ignores iNoOfLabelsToDraw and
                                                         // uses twice the measured text height, so this line
                                                         // always appears at the same place.
-                                                        dc.DrawString(sText, fontLabel, new SolidBrush(DataWindowPen.Color), parent.Width - parent.GraphXOffset, FontSize + textSize.Height * 2f + GetDataWindowOffset(this));
+                                                        dc.DrawString(sText, fontLabel, new SolidBrush(dataWindowPen.Color), parent.Width - parent.GraphXOffset, FontSize + textSize.Height * 2f + GetDataWindowOffset(this));
                                                         break;
                                                     }
                                                     default:

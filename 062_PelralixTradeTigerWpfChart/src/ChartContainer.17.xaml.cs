@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             // CurrentCanvasInfo is set to each tool's own panel before that tool
                             // is placed. After the loop it is left pointing at the panel of the
                             // last tool loaded.
-                            CurrentCanvasInfo = PanelContainer.GetCanvasInfo(iTool.PanelIndex);
+                            currentCanvasInfo = PanelContainer.GetCanvasInfo(iTool.PanelIndex);
                             // Each tool is placed on its panel canvas, recalculated and updated
                             // before it is added to the container. Handlers are attached only
                             // after that, so a tool has a location before it can react to the
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // processed afterwards in every case, including when the container is empty.
                     if (obj.RedrawRequest)
                     {
-                        ReDrawTools(obj);
+                        RedrawTools(obj);
                     }
                 }
                 ProcessPointerTool();

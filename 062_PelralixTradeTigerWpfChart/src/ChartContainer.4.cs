@@ -74,19 +74,19 @@ namespace Pelralix.TradeTiger.WpfChart
                         // Despite the names, _temp_startPrice and _temp_endPrice hold X pixel
                         // positions derived from date and time, while _temp_y1 and _temp_y2 hold
                         // the Y pixels for the prices.
-                        _temp_startPrice = GetXFromDateTime(Convert.ToString(oITools.StartDate), Convert.ToString(oITools.StartTime), ChartData.MainSeries.GraphDataItems);
-                        _temp_endPrice = GetXFromDateTime(Convert.ToString(oITools.EndDate), Convert.ToString(oITools.EndTime), ChartData.MainSeries.GraphDataItems);
+                        _temp_startPrice = GetXFromDateTime(Convert.ToString(oITools.StartDate), Convert.ToString(oITools.StartTime), chartData.MainSeries.GraphDataItems);
+                        _temp_endPrice = GetXFromDateTime(Convert.ToString(oITools.EndDate), Convert.ToString(oITools.EndTime), chartData.MainSeries.GraphDataItems);
                         _temp_y1 = GetYFromPrice(Convert.ToSingle(oITools.startPrice), actCanvasInfo);
                         _temp_y2 = GetYFromPrice(Convert.ToSingle(oITools.endPrice), actCanvasInfo);
                         if (oITools.toolType == WPFChartConstants.ToolTypes.FibonacciExtension)
                         {
                             FibonacciExtension oITools1 = (FibonacciExtension)oITools;
-                            oITools1.lstgdi = ChartData.MainSeries.GraphDataItems;
+                            oITools1.lstgdi = chartData.MainSeries.GraphDataItems;
                             // When dt is set, a Fibonacci extension gets its series list assigned
                             // but is neither drawn nor attached, and the whole method returns
                             // here.
                             if (dt == true) { return; }
-                            double _temp_X3 = GetXFromDateTime(Convert.ToString(oITools1.thirdDate), Convert.ToString(oITools1.thirdTime), ChartData.MainSeries.GraphDataItems);
+                            double _temp_X3 = GetXFromDateTime(Convert.ToString(oITools1.thirdDate), Convert.ToString(oITools1.thirdTime), chartData.MainSeries.GraphDataItems);
                             double _temp_Y3 = GetYFromPrice(Convert.ToSingle(oITools1.thirdPrice), actCanvasInfo);
                             Line _temp_RezLine1 = new Line();
                             _temp_RezLine1.X1 = _temp_endPrice;
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         if (oITools.toolType == WPFChartConstants.ToolTypes.RetracementLine)
                         {
-                            ((RetracementLine)oITools).lstgdi = ChartData.MainSeries.GraphDataItems;
+                            ((RetracementLine)oITools).lstgdi = chartData.MainSeries.GraphDataItems;
                         }
                         // Drawing comes before attaching, so the tool canvas is only added once it
                         // has geometry. The Contains check stops the same ToolCanvas from being
@@ -126,13 +126,13 @@ namespace Pelralix.TradeTiger.WpfChart
                         // they were saved with.
                         vLine.ParentCanvas = dicCanvasInfo[LiteralsEng.MainCanvas].Canvas;
                         vLine.CanvasName = LiteralsEng.MainCanvas;
-                        var vlineprice = GetXFromDateTime(Convert.ToString(vLine.startDate), Convert.ToString(vLine.startTime), ChartData.MainSeries.GraphDataItems);
+                        var vlineprice = GetXFromDateTime(Convert.ToString(vLine.startDate), Convert.ToString(vLine.startTime), chartData.MainSeries.GraphDataItems);
                         // A negative X means the line's date and time were not placed on the
                         // current series. The line is then left as it is, without a label, scale
                         // or position update.
                         if (vlineprice < 0)
                             return;
-                        vLine.lstgdi = ChartData.MainSeries.GraphDataItems;
+                        vLine.lstgdi = chartData.MainSeries.GraphDataItems;
                         vLine.lblShowVLinePrice.Text = vLine.VLineValue.ToString("");
                         // Puts the vertical line 18 pixels below the negative of the centre grid's
                         // height. The NaN check skips this when ActualHeight gives no usable
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         {
                             actCanvasInfo.Canvas.Children.Add(textBlock.Label);
                         }
-                        double ij = GetXFromDateTime(Convert.ToString(textBlock.startDate), Convert.ToString(textBlock.startTime), ChartData.MainSeries.GraphDataItems);
+                        double ij = GetXFromDateTime(Convert.ToString(textBlock.startDate), Convert.ToString(textBlock.startTime), chartData.MainSeries.GraphDataItems);
                         double ii = GetYFromPrice(Convert.ToSingle(textBlock.Price), actCanvasInfo);
                         Canvas.SetLeft(textBlock.Label, ij);
                         Canvas.SetTop(textBlock.Label, ii);
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         // The X pixel from the date is used as Left and the Y pixel from the price
                         // as Top, whatever the variable names suggest.
-                        double _temp_setTop = GetXFromDateTime(Convert.ToString(symbols.startDate), Convert.ToString(symbols.startTime), ChartData.MainSeries.GraphDataItems);
+                        double _temp_setTop = GetXFromDateTime(Convert.ToString(symbols.startDate), Convert.ToString(symbols.startTime), chartData.MainSeries.GraphDataItems);
                         double _temp_setHeight = GetYFromPrice(Convert.ToSingle(symbols.Price), actCanvasInfo);
                         Canvas.SetTop(symbols.Label, _temp_setHeight);
                         Canvas.SetLeft(symbols.Label, _temp_setTop);
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 priceData _temp_priceAt;
                 double userPrice = 0;
 
-                GraphDataItem gdi = ChartData.MainSeries.GraphDataItems[index];
+                GraphDataItem gdi = chartData.MainSeries.GraphDataItems[index];
 
                 float uOpen = gdi.OpenPrice;
                 float uHigh = gdi.HighPrice;
