@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     ObservableCollection<XltOptCall> calls = observableList;
                     int index = calls.IndexOf(xltoptUpdateCall);
-                    ActiveGraphMST.ChangeIntervalfromXltOptOnNextCall(observableList, "", xltoptUpdateCall.description);
+                    ActiveGraphMST.ChangeIntervalfromXltOptOnNextCall(observableList, "", xltoptUpdateCall.Description);
 
                 }
             }
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     // When several calls share a description, only the first one is used. When
                     // none match, the chart is left unchanged.
-                    xltoptReq = lstCalls.FirstOrDefault(t => t.description == callType);
+                    xltoptReq = lstCalls.FirstOrDefault(t => t.Description == callType);
                     if (xltoptReq != null)
                     {
                         // Must run before the price update, or the old call's tools would remain

@@ -299,14 +299,14 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (GetGraphDataType(PericityType) != Global.Constants.GraphDataType.Tick)
                 {
-                    x1 = PricetoY(IndextoPrice(objFreeHand.Start_Index), objFreeHand.Start_Time);
+                    x1 = PricetoY(IndextoPrice(objFreeHand.Startindex), objFreeHand.Start_Time);
 
-                    x2 = PricetoY(IndextoPrice(objFreeHand.End_Index), objFreeHand.End_Time);
+                    x2 = PricetoY(IndextoPrice(objFreeHand.Endindex), objFreeHand.End_Time);
                 }
                 else
                 {
-                    x1 = PricetoY(IndextoPrice(objFreeHand.Start_Index), "");
-                    x2 = PricetoY(IndextoPrice(objFreeHand.End_Index), "");
+                    x1 = PricetoY(IndextoPrice(objFreeHand.Startindex), "");
+                    x2 = PricetoY(IndextoPrice(objFreeHand.Endindex), "");
                 }
 
                 // This hit test also writes the screen bar indices of the start and end back onto

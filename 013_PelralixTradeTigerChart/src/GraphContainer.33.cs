@@ -482,9 +482,9 @@ namespace Pelralix.TradeTiger.Chart
                     duration = igc.SLDateTime.TimeOfDay.ToString();
                     toolDuration = ToolID.Next(this, startTime, duration);
                     lstTools.Add(new Target1New(Constants.CallStopLossID + GraphKey.ScripCode, Constants.ExchangeTime.Date.ToSQLString(), GraphKey.ScripCode, Constants.CallStopLossID + GraphKey.ScripCode, false, true,
-                        igc.Stoploss,
+                        igc.StopLoss,
                         toolDuration,
-                             igc.Stoploss,
+                             igc.StopLoss,
                         Constants.IgniterScipID, startTime, duration, true, Constants.ToolType.StopLossToolId,
                         GlobalChartSettings.IgniteToolSettings.StopLossColor, GlobalChartSettings.IgniteToolSettings.StopLossThickness, GlobalChartSettings.IgniteToolSettings.StopLossDashStyle, ""));
 

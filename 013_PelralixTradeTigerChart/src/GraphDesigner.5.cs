@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Chart
                         // instead of a value, so the row keeps its place.
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
                         {
-                            if (parent.chartBaseData.Count > 0)
+                            if (parent.ChartBaseData.Count > 0)
                             {
                                 dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + noOfOHLCLines * fontLabel.Height);
                             }
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
                         {
-                            if (parent.chartBaseData.Count > 0)
+                            if (parent.ChartBaseData.Count > 0)
                             {
                                 dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                             }
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
                         {
-                            if (parent.chartBaseData.Count > 0)
+                            if (parent.ChartBaseData.Count > 0)
                             {
                                 dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                             }
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
                         {
-                            if (parent.chartBaseData.Count > 0)
+                            if (parent.ChartBaseData.Count > 0)
                             {
                                 dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
                             }
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.Chart
                         // the row position.
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
                         {
-                            if (parent.chartBaseData.Count > 0)
+                            if (parent.ChartBaseData.Count > 0)
                             {                                
                                 dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8);
                             }
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
                         {
-                            if (parent.chartBaseData.Count > 0)
+                            if (parent.ChartBaseData.Count > 0)
                             {
                                 dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + fontLabel.Height);
                             }
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
                         {
-                            if (parent.chartBaseData.Count > 0)
+                            if (parent.ChartBaseData.Count > 0)
                             {
                                 dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + 2 * fontLabel.Height);
                             }
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.Chart
 
                         if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
                         {
-                            if (parent.chartBaseData.Count > 0)
+                            if (parent.ChartBaseData.Count > 0)
                             {                                
                                 dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.ClientAreaTop + 8 + 3 * fontLabel.Height);
                             }

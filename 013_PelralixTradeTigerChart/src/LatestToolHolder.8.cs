@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.Chart
 			/// </summary>
 			internal bool IsSameChartAlert(ITradeAlertNew alert)
 			{
-				if (alert.toolType == this.toolType)
+				if (alert.ToolType == this.toolType)
 				{
 					if (alert.symbol == this.owner.graphContainer.GraphKey.MasterSymbol)
 					{
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.Chart
 				// "10.0" do not match.
 				if (line.startX.ToString() == this.data[5] && line.endX.ToString() == this.data[8])
 				{
-					if (Math.Round(Convert.ToDouble(line.startPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[7]), 2).ToString()
+					if (Math.Round(Convert.ToDouble(line.StartPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[7]), 2).ToString()
 						&& Math.Round(Convert.ToDouble(line.endPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[10]), 2).ToString())
 					{
 						return line.toolType == this.toolType;
@@ -236,8 +236,8 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				if (zone.startX.ToString() == this.data[3] && zone.endX.ToString() == this.data[6])
 				{
-					if (Math.Round(Convert.ToDouble(zone.startPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
-						&& Math.Round(Convert.ToDouble(zone.endPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[8]), 2).ToString())
+					if (Math.Round(Convert.ToDouble(zone.StartPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
+						&& Math.Round(Convert.ToDouble(zone.EndPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[8]), 2).ToString())
 					{
 						if (zone.alertName == this.data[15]
 							&& zone.symbol == this.owner.graphContainer.GraphKey.MasterSymbol
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.Chart
 
 			internal bool IsSameToolType(ITradeAlertNew alert)
 			{
-				return alert.toolType == this.toolType;
+				return alert.ToolType == this.toolType;
 			}
 
 			/// <summary>
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				if (line.startX.ToString() == this.data[5] && line.endX.ToString() == this.data[8])
 				{
-					if (Math.Round(Convert.ToDouble(line.startPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[7]), 2).ToString()
+					if (Math.Round(Convert.ToDouble(line.StartPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[7]), 2).ToString()
 						&& Math.Round(Convert.ToDouble(line.endPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[10]), 2).ToString())
 					{
 						return line.toolType == this.toolType;
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				if (line.startX.ToString() == this.data[4] && line.endX.ToString() == this.data[7])
 				{
-					if (Math.Round(line.startPrice, 2).ToString() == Math.Round(Convert.ToDouble(this.data[6]), 2).ToString()
+					if (Math.Round(line.StartPrice, 2).ToString() == Math.Round(Convert.ToDouble(this.data[6]), 2).ToString()
 						&& Math.Round(line.endPrice, 2).ToString() == Math.Round(Convert.ToDouble(this.data[9]), 2).ToString())
 					{
 						return line.toolType == this.toolType;
@@ -478,8 +478,8 @@ namespace Pelralix.TradeTiger.Chart
 			{
 				if (zone.startX.ToString() == this.data[3] && zone.endX.ToString() == this.data[6])
 				{
-					if (Math.Round(Convert.ToDouble(zone.startPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
-						&& Math.Round(Convert.ToDouble(zone.endPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[8]), 2).ToString()
+					if (Math.Round(Convert.ToDouble(zone.StartPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[5]), 2).ToString()
+						&& Math.Round(Convert.ToDouble(zone.EndPrice.ToString()), 2).ToString() == Math.Round(Convert.ToDouble(this.data[8]), 2).ToString()
 						&& zone.toolType == this.toolType)
 					{
 						return zone.alertName == this.data[15];
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.Chart
 
 			internal bool IsSameToolType(ITradeAlertNew other)
 			{
-				return other.toolType == this.alert.toolType;
+				return other.ToolType == this.alert.ToolType;
 			}
 
 			internal bool MatchesRetracement(ReTracementLineNew line)
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger.Chart
 				ReTracementLineNew current = (ReTracementLineNew)this.alert;
 				if (line.startX.ToString() == current.startX && line.endX.ToString() == current.endX)
 				{
-					if (Math.Round(Convert.ToDouble(line.startPrice), 2).ToString() == Math.Round(Convert.ToDouble(current.startPrice), 2).ToString())
+					if (Math.Round(Convert.ToDouble(line.StartPrice), 2).ToString() == Math.Round(Convert.ToDouble(current.StartPrice), 2).ToString())
 					{
 						return Math.Round(Convert.ToDouble(line.endPrice), 2).ToString() == Math.Round(Convert.ToDouble(current.endPrice), 2).ToString();
 					}
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger.Chart
 				FibonacciExtensionLineNew current = (FibonacciExtensionLineNew)this.alert;
 				if (line.startX.ToString() == current.startX && line.endX.ToString() == current.endX)
 				{
-					if (Math.Round(Convert.ToDouble(line.startPrice), 2).ToString() == Math.Round(Convert.ToDouble(current.startPrice), 2).ToString())
+					if (Math.Round(Convert.ToDouble(line.StartPrice), 2).ToString() == Math.Round(Convert.ToDouble(current.StartPrice), 2).ToString())
 					{
 						return Math.Round(Convert.ToDouble(line.endPrice), 2).ToString() == Math.Round(Convert.ToDouble(current.endPrice), 2).ToString();
 					}

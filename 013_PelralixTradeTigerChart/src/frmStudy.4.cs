@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.Chart
                         // continue stops a strike found in both lists from being added twice.
                         foreach (StrikePriceDetails sp in fe)
                         {
-                            if (fb.Contains(sp.strikePrice.ToString()))
+                            if (fb.Contains(sp.StrikePrice.ToString()))
                             {
                                 if ((sp.option) == "CE")
                                 {
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Chart
                                     continue;
                                 }
                             }
-                            if (fc.Contains(sp.strikePrice.ToString()))
+                            if (fc.Contains(sp.StrikePrice.ToString()))
                             {
                                 if ((sp.option) == "CE")
                                 {
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.Chart
                         // returned.
                         if (spd != null)
                         {
-                            float fSpot = spd.strikePrice;
+                            float fSpot = spd.StrikePrice;
                             // The spot is passed as text, using float.ToString under the current
                             // culture.
                             ff = TWS.GetCompanyDetails(strYear, strMonth, aao.SelectedItem.ToString(), fSpot.ToString(), iStrickPriceRange);

@@ -247,8 +247,8 @@ namespace Pelralix.TradeTiger.WpfChart
                                 if (l_gdi.Count > 0)
                                 {
 
-                                    float l_CSMin = l_gdi.Min<GraphDataItem>(k => k.LOW);
-                                    float l_CSMax = l_gdi.Max<GraphDataItem>(k => k.HIGH);
+                                    float l_CSMin = l_gdi.Min<GraphDataItem>(k => k.Low);
+                                    float l_CSMax = l_gdi.Max<GraphDataItem>(k => k.High);
                                     l_chartcontent.MaxChart = l_CSMax;
                                     l_chartcontent.MinChart = l_CSMin;
                                     l_lstMinMax.Add(l_CSMin);
@@ -427,8 +427,8 @@ namespace Pelralix.TradeTiger.WpfChart
 
                                     if (l_List.Count > 0)
                                     {
-                                        low = l_List.Min(h => h.LOW);
-                                        high = l_List.Max(h => h.HIGH);
+                                        low = l_List.Min(h => h.Low);
+                                        high = l_List.Max(h => h.High);
                                     }
 
                                     // Candle bounds are kept only when some price is positive. An
