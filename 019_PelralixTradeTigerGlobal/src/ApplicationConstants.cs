@@ -30,6 +30,19 @@ namespace Pelralix.TradeTiger.Global
 
         /// <summary>The name of the step that failed, for the log line.</summary>
         public static string GetMethodName(DataRetrivalEvents step) { return step.ToString(); }
+
+        /// <summary>The log text of a failure: its message, where it happened and its stack.</summary>
+        public static string GetExceptionInfo(string message, string source, string stackTrace) { return string.Concat(source, " : ", message, System.Environment.NewLine, stackTrace); }
+
+        /// <summary>Whether the path names a file or folder on disk (the order settings read their folder's path).</summary>
+        public static bool IsFileExist(string path) { return System.IO.File.Exists(path) || System.IO.Directory.Exists(path); }
+
+        private static UAT.UATOrderSettings uatOrderSettings;
+
+        /// <summary>The user-wise order settings access record the order settings screen reads and writes back.</summary>
+        public static UAT.UATOrderSettings GetAccessForUserWiseSettingUAT() { return uatOrderSettings ?? (uatOrderSettings = new UAT.UATOrderSettings()); }
+
+        public static void SetAccessForUserWiseSettingUAT(UAT.UATOrderSettings settings) { uatOrderSettings = settings; }
     }
 
     /// <summary>Steps of reading the Ignite data that a log line names.</summary>

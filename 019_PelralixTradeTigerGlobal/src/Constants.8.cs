@@ -46,7 +46,9 @@ namespace Pelralix.TradeTiger.Global
             CurrencyOptions = 5,
             [System.ComponentModel.Description("IncrementValue")]
             IncrementValue=6,
-            Commodity = 7, Internal = 8
+            Commodity = 7, Internal = 8,
+            // The order settings window's tab names (OrderSettings.SelectFocusedExchangeTab).
+            NSE = 9, BO_NSE = 10, COM = 11, COM_EXPIRY = 12, BSE = 13, BSE_EXPIRY = 14
         }
 
         /// <summary>

@@ -20,6 +20,9 @@ namespace Pelralix.TradeTiger.Global
         private IOrderQtyIncreValue orderQtyIncrValue;
         public List<IEditableObject> lstEditable = new List<IEditableObject>();
 
+        /// <summary>Empties the edit list once the order settings screen has committed it.</summary>
+        public void ClearUnwantedParams() { lstEditable.Clear(); }
+
         #region Constructor
 
         private OrderSettingRef()

@@ -19,5 +19,17 @@ namespace Pelralix.TradeTiger.Global
         /// it is not granted.
         /// </summary>
         public static bool CanChangeAdvanceOrderValidity() { return false; }
+
+        /// <summary>
+        /// Saves the user's settings under the area name that the settings screen gives (its alert and
+        /// news-and-events saves), in the settings folder, as the settings store writes each area.
+        /// </summary>
+        public static void SaveUserAdminUserSetting(string settingName)
+        {
+            string folder = Pelralix.TradeTiger.Tools.FoldersPath.Reference.SettingsFolderPath;
+            System.IO.Directory.CreateDirectory(folder);
+            using (var stream = new System.IO.FileStream(System.IO.Path.Combine(folder, settingName), System.IO.FileMode.Create))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, UserSettingsAdminObserver);
+        }
     }
 }

@@ -20,5 +20,22 @@ namespace Pelralix.TradeTiger.Global
         {
             instance.Dispose();
         }
+
+        /// <summary>The file helpers the trade calculator reads as Utility.Common.FileOperations.</summary>
+        public static class Common
+        {
+            public static class FileOperations
+            {
+                /// <summary>Deletes the file of the folder named prefix + the file's name + extension; false when there is none.</summary>
+                public static bool DeleteFile(string folder, string fileName, string prefix, string extension)
+                {
+                    string path = System.IO.Path.Combine(folder, prefix + System.IO.Path.GetFileNameWithoutExtension(fileName) + extension);
+                    if (!System.IO.File.Exists(path))
+                        return false;
+                    System.IO.File.Delete(path);
+                    return true;
+                }
+            }
+        }
     }
 }

@@ -25,6 +25,13 @@ namespace Pelralix.TradeTiger.RelativeStrength
     /// <summary>
     /// Interaction logic for UCTradeCalculator.xaml
     /// </summary>
+    /// <summary>The calculator's exchange names ("NSE", "NFO", ...) as an order names them.</summary>
+    internal static class TradeCalcExchangeExtensions
+    {
+        internal static string ToExchangeCode(this string exchangeName) { return Utility.GetExchangeNameForOrderNew(exchangeName); }
+        internal static string ToSegment(this string exchange) { return Utility.GetSegmentExchangeWise(exchange); }
+    }
+
     public partial class UCTradeCalculator : UserControl
     {
         #region Delegates
@@ -786,6 +793,13 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
                 GeneralEvents.Reference.OnLogException(this, "ClearAllDetailsFromGrid" + ex);
             }
+        }
+
+        /// <summary>The user's text font on the calculator, as the relative strength converters read it.</summary>
+        private void LookAndFeelAdjustment()
+        {
+            FontFamily = new System.Windows.Media.FontFamily(MKTSettings.Reference.TextFont.Name);
+            FontSize = MKTSettings.Reference.TextFont.Size;
         }
 
         private void LoadExchangeToCombo()

@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.UserSettings
                 OrderSettingRef.OrderSettingReference.lstEditable.Clear();
                 // Books users get tabs only for the exchanges in Constants.lstExchange. Every
                 // other user gets the full fixed set of tabs.
-                if (ApplicationSettings.User == Constants.User.Books)
+                if (Constants.MyUser == Constants.User.Books)
                 {
                     #region Multiuser
                     foreach (Exchange eExchange in Constants.lstExchange)
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.UserSettings
                 if (OrderSettingRef.OrderSettingReference != null)
                     OrderSettingRef.OrderSettingReference.lstEditable.Clear();
 
-                if (ApplicationSettings.User == Constants.User.Books)
+                if (Constants.MyUser == Constants.User.Books)
                 {
                     #region Multiuser
                     foreach (Exchange eExchange in Constants.lstExchange)
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger.UserSettings
             }
 
             // Runs only after every object has had EndEdit, so it sees the committed values.
-            ClassLibrary.GetUser.ClearUnwantedParams();
+            OrderSettingRef.OrderSettingReference.ClearUnwantedParams();
 
             // CloseAction is set by whoever opens the window, and it may be unset.
             if (CloseAction != null)

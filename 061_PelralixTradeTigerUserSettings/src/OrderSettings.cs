@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.UserSettings
 		{
 			try
 			{
-				if (CustomMsgBox.Show(text, MessageInfo.ApplicationTitle + "" + MessageInfo.OrderSetting, CustomMsgBox.MessageBoxButton.OKCancel, CustomMsgBox.MessageBoxIcon.Question, this) == CustomMsgBox.MessageBoxResult.OK)
+				if (CustomMsgBox.Show(text, MessageInfo.ApplicationTitle + "" + MessageInfo.OrderSetting, CustomMsgBox.MessageBoxButton.OKCancel, CustomMsgBox.MessageBoxIcon.Question) == CustomMsgBox.MessageBoxResult.OK)
 				{
 					return true;
 				}
@@ -132,17 +132,17 @@ namespace Pelralix.TradeTiger.UserSettings
 		{
 			switch (iconName)
 			{
-			case MessageBoxIconName.Message:
-				CustomMsgBox.Show(text, "", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Information, this);
+			case MessageBoxIconName.Information:
+				CustomMsgBox.Show(text, "", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Information);
 				break;
 			case MessageBoxIconName.Error:
-				CustomMsgBox.Show(text, "", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Error, this);
+				CustomMsgBox.Show(text, "", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Error);
 				break;
 			case MessageBoxIconName.Warning:
-				CustomMsgBox.Show(text, "", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, this);
+				CustomMsgBox.Show(text, "", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning);
 				break;
 			case MessageBoxIconName.Question:
-				CustomMsgBox.Show(text, "", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Question, this);
+				CustomMsgBox.Show(text, "", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Question);
 				break;
 			}
 		}
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.UserSettings
 		{
 			try
 			{
-				CustomMsgBox.Show(MessageInfo.OrderSettingDisclaimer, MessageInfo.ApplicationTitle + "" + MessageInfo.OrderSetting, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Question, this);
+				CustomMsgBox.Show(MessageInfo.OrderSettingDisclaimer, MessageInfo.ApplicationTitle + "" + MessageInfo.OrderSetting, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Question);
 			}
 			catch (Exception ex)
 			{

@@ -75,6 +75,16 @@ namespace Pelralix.TradeTiger
 
     internal static class GlobalFunctions
     {
+        /// <summary>
+        /// The expiry part of a scrip name (the masters name a contract symbol, then ' ' or '_',
+        /// then its expiry date); "" for a name without one.
+        /// </summary>
+        internal static string return_ScripExpiryDate(string scripName)
+        {
+            int separator = scripName.IndexOfAny(new[] { ' ', '_' });
+            return separator < 0 ? "" : scripName.Substring(separator + 1);
+        }
+
         internal static OrderReportHeader AssignOrderReportHeaderValues(string message, Constants.Server server)
         {
             return OrderReportHeader.Parse(message);
