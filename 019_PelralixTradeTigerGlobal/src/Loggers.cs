@@ -252,6 +252,9 @@ namespace Pelralix.TradeTiger.Global
     public static class GeneralException
     {
         public static void LogError(params object[] args) { GeneralEvents.Reference.Error(args); }
+
+        /// <summary>Logs a failure on the given events with its sender and text (the research close alerts).</summary>
+        public static void Report(GeneralEvents events, object sender, string data) { events.Error(sender, data); }
     }
 
     public static class RuntimeEvents

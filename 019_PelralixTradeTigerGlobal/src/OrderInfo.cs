@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.Global
     /// Order state shared across the terminal. Prices and most quantities are held as strings
     /// exactly as received or entered, so callers parse them and must handle null or empty values.
     /// </summary>
-    public class OrderInfo : ICloneable
+    public partial class OrderInfo : ICloneable
     {
         /// <summary>
         /// Only these four identity strings start as empty; every other string property starts as

@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Global
     /// message and written out as one comma-separated line.
     /// </summary>
     [Serializable]
-    public class ResSqOffData
+    public partial class ResSqOffData
     {
         public bool IsParsed;
         private Dictionary<string, String> data;

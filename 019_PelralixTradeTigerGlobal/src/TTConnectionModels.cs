@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.Global
     /// <summary>
     /// Stores a research call shown in the popup
     /// </summary>
-    public class ResearchPopUpItem
+    public partial class ResearchPopUpItem
     {
         #region Research Data
         public string MasterResearchID

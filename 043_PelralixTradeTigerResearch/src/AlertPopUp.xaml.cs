@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.Research
         {
             // A click on the body opens the call only for users who are not HNI and only for the
             // call type under key 4754.
-            if (Utility.GetUserType() != Constants.UserType.HNI)
+            if (UserInfo.UserType != Constants.UserType.HNI)
             {
                 if (currentCallType.ToUpper().Trim().Equals(global::TradeTiger.StringTable.Get(4754)))
                 {
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Research
                 {
                     try
                     {
-                        this.lblStatus.Text = ResearchUtility.GetCallStatusText(currentItem.CallStatus);
+                        this.lblStatus.Text = ResearchUtility.GetCallStatusText(currentItem.Status);
 
                         // Only one of the three status strips is visible at a time. The order of
                         // checks is call type first, then the flash state.
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Research
                             this.txtDerivativeInfo.Visibility = Visibility.Visible;
                             this.txtStatusInfo.Visibility = Visibility.Collapsed;
                             this.txtFlashInfo.Visibility = Visibility.Collapsed;
-                            this.lblDerivativeStatus.Text = currentItem.CallStatus.ToString();
+                            this.lblDerivativeStatus.Text = currentItem.Status.ToString();
                             this.lblDerivativeResult.Text = currentItem.Result;
                             SetResult(this.lblDerivativeResult, currentItem.Result);
                         }
@@ -301,13 +301,13 @@ namespace Pelralix.TradeTiger.Research
                             this.txtDerivativeInfo.Visibility = Visibility.Collapsed;
                             this.txtStatusInfo.Visibility = Visibility.Visible;
                             this.txtFlashInfo.Visibility = Visibility.Collapsed;
-                            this.lblStatusInfo.Text = currentItem.CallStatus.ToString();
+                            this.lblStatusInfo.Text = currentItem.Status.ToString();
 
                             // For these three statuses the amount label and price are hidden.
                             // Every other status shows the item's Action text in lblAmtPrice.
-                            if (currentItem.CallStatus == global::TradeTiger.StringTable.Get(5642)
-                                || currentItem.CallStatus == global::TradeTiger.StringTable.Get(5617)
-                                || currentItem.CallStatus == global::TradeTiger.StringTable.Get(5103))
+                            if (currentItem.Status == global::TradeTiger.StringTable.Get(5642)
+                                || currentItem.Status == global::TradeTiger.StringTable.Get(5617)
+                                || currentItem.Status == global::TradeTiger.StringTable.Get(5103))
                             {
                                 this.lblAmt.Visibility = Visibility.Collapsed;
                                 this.lblAmtPrice.Visibility = Visibility.Collapsed;
@@ -324,10 +324,10 @@ namespace Pelralix.TradeTiger.Research
                             this.txtDerivativeInfo.Visibility = Visibility.Collapsed;
                             this.txtStatusInfo.Visibility = Visibility.Collapsed;
                             this.txtFlashInfo.Visibility = Visibility.Visible;
-                            this.lblFlashStatus.Text = currentItem.CallStatus.ToString();
+                            this.lblFlashStatus.Text = currentItem.Status.ToString();
                         }
 
-                        string sCallStatus = currentItem.CallStatus;
+                        string sCallStatus = currentItem.Status;
                         int iView;
                         if (sCallStatus != null)
                         {
@@ -394,22 +394,22 @@ namespace Pelralix.TradeTiger.Research
 
                         // Convert.ToDateTime parses using the current culture and throws on text
                         // it cannot read. A null CallDate gives DateTime.MinValue.
-                        this.txtAlertDate.Text = DateFormat(Convert.ToDateTime(currentItem.CallDate).Date) + global::TradeTiger.StringTable.Get(2810) + Convert.ToDateTime(currentItem.CallDate).ToString(global::TradeTiger.StringTable.Get(23367));
+                        this.txtAlertDate.Text = DateFormat(Convert.ToDateTime(currentItem.CreatedDate).Date) + global::TradeTiger.StringTable.Get(2810) + Convert.ToDateTime(currentItem.CreatedDate).ToString(global::TradeTiger.StringTable.Get(23367));
 
                         // The borders are bold red only when the last updated status equals the
                         // alert status, compared case-insensitively. A null or empty last status
                         // is never bold.
                         if (string.IsNullOrEmpty(currentItem.LastUpdatedStatus))
                         {
-                            highlightColor(currentItem.CallStatus.Trim(), currentItem.CallType.Trim(), currentItem.ShouldFlash, currentItem.Result.Trim(), false);
+                            highlightColor(currentItem.Status.Trim(), currentItem.CallType.Trim(), currentItem.ShouldFlash, currentItem.Result.Trim(), false);
                         }
                         else if (currentItem.LastUpdatedStatus.ToUpper() == currentItem.AlertStatus.ToUpper())
                         {
-                            highlightColor(currentItem.CallStatus.Trim(), currentItem.CallType.Trim(), currentItem.ShouldFlash, currentItem.Result.Trim(), true);
+                            highlightColor(currentItem.Status.Trim(), currentItem.CallType.Trim(), currentItem.ShouldFlash, currentItem.Result.Trim(), true);
                         }
                         else
                         {
-                            highlightColor(currentItem.CallStatus.Trim(), currentItem.CallType.Trim(), currentItem.ShouldFlash, currentItem.Result.Trim(), false);
+                            highlightColor(currentItem.Status.Trim(), currentItem.CallType.Trim(), currentItem.ShouldFlash, currentItem.Result.Trim(), false);
                         }
 
                         // The counter is shown one-based, so index 0 of 5 reads as 1, then the
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger.Research
 
                         // These fields are kept for the click handlers, which act on the alert
                         // shown last.
-                        this.currentCallStatus = currentItem.CallStatus;
+                        this.currentCallStatus = currentItem.Status;
                         this.currentCallId = currentItem.CallId;
                         this.currentCallType = currentItem.CallType;
                         this.currentScripCode = currentItem.ScripCode;
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.Research
             // The selection is cleared so that no segment from the previous alert shows as
             // selected.
             this.noResultLstRecommendForBuyDetail.SelectedIndex = -1;
-            this.noResultDate.Text = DateFormat(Convert.ToDateTime(item.CallDate).Date) + global::TradeTiger.StringTable.Get(23360) + Convert.ToDateTime(item.CallDate).ToString(global::TradeTiger.StringTable.Get(23367));
+            this.noResultDate.Text = DateFormat(Convert.ToDateTime(item.CreatedDate).Date) + global::TradeTiger.StringTable.Get(23360) + Convert.ToDateTime(item.CreatedDate).ToString(global::TradeTiger.StringTable.Get(23367));
         }
 
         private void ShowEntryDetail(ResearchPopUpItem item)
@@ -534,13 +534,13 @@ namespace Pelralix.TradeTiger.Research
             this.entTitle.Text = item.Title;
             this.entAction.Text = item.Action;
             this.entScrip.Text = item.ScripName;
-            this.entPrice.Text = SetResultPrice(item.MarketPrice.Trim());
+            this.entPrice.Text = SetResultPrice(item.CMP.Trim());
             this.entDuration.Text = item.Duration;
             this.entExitPrice.Text = item.ExitPrice;
 
             // The entry row shows the buy-above price for this one status and the entry price for
             // every other status.
-            if (item.CallStatus == global::TradeTiger.StringTable.Get(8428))
+            if (item.Status == global::TradeTiger.StringTable.Get(8428))
             {
                 this.txtEntryTitle.Text = global::TradeTiger.StringTable.Get(23384);
                 this.txtEntryValue.Text = item.CallBuyAbove;
@@ -592,11 +592,11 @@ namespace Pelralix.TradeTiger.Research
             vgBuyOnly.Visibility = Visibility.Collapsed;
             // Prices go through SetResultPrice, so numeric text is formatted and other text is
             // shown trimmed. A null price throws on Trim.
-            this.eqPrice.Text = SetResultPrice(item.MarketPrice.Trim());
+            this.eqPrice.Text = SetResultPrice(item.CMP.Trim());
             this.eqDuration.Text = item.Duration;
             this.eqAction.Text = item.Action;
             this.eqScrip.Text = item.ScripName;
-            this.eqStopLoss.Text = SetResultPrice(item.StopLoss.Trim());
+            this.eqStopLoss.Text = SetResultPrice(item.StopLoss1.Trim());
             this.eqTarget1.Text = SetResultPrice(item.Target1.Trim());
             this.eqTarget2.Text = SetResultPrice(item.Target2.Trim());
             this.eqValidity.Text = item.CallEndDate;
@@ -709,7 +709,7 @@ namespace Pelralix.TradeTiger.Research
         private void MainForm_MouseLeave(object sender, MouseEventArgs e)
         {
             // On leave the popup's content goes back to the configured research alert opacity.
-            wndPopUp.Child.Opacity = ResearchUtility.GetResearchResources().ResAlertOpacity;
+            wndPopUp.Child.Opacity = Global.UserSettings.Reference.ResAlertOpacity;
         }
 
         private void CallBackCallEvent()

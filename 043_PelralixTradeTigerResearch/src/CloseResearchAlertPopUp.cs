@@ -97,10 +97,10 @@ namespace Pelralix.TradeTiger.Research
 						// constructor throws on null, and the exception is logged through
 						// ShowPopUp.
 						ObservableCollection<ResSqOffData> sqOffData = new ObservableCollection<ResSqOffData>(array[1] as List<ResSqOffData>);
-						closeResAlert.LoadSqOffData(sqOffData);
+						closeResAlert.DisplayText(sqOffData);
 						break;
 					case "UpdateCloseResearchPopUp":
-						closeResAlert.UpdateSqOffData(new ObservableCollection<ResSqOffData>(array[1] as List<ResSqOffData>));
+						closeResAlert.AddResSqOffCall(new ObservableCollection<ResSqOffData>(array[1] as List<ResSqOffData>));
 						break;
 					case "ClosePopUp":
 						closeResAlert.CloseWindow();

@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Research
                 // empty.
                 if (resSqOffDataList.Count == 1)
                 {
-                    exitPrice = GetBuySellStr( resSqOffDataList[0].SqOffBuyPrice,resSqOffDataList[0].SqOffSellPrice);       
+                    exitPrice = GetBuySellStr( resSqOffDataList[0].ExitPrice,string.Empty);       
                 }
 
                 DisplayText(new ClosePopUpItem()
@@ -217,9 +217,9 @@ namespace Pelralix.TradeTiger.Research
                     ProductType = resSqOffDataList[0].ProductType,
                     Recommendation = resSqOffDataList[0].Recommendation,
                     ScripName = resSqOffDataList[0].ScripName,
-                    BuySellRange = resSqOffDataList[0].BuySellRange,
-                    CreatedDateTime = resSqOffDataList[0].CreatedDateTime,
-                    Result = resSqOffDataList[0].Result,
+                    BuySellRange = GetBuySellStr(resSqOffDataList[0].BuySellRate1, resSqOffDataList[0].BuySellRate2),
+                    CreatedDateTime = resSqOffDataList[0].CreatedDate,
+                    Result = resSqOffDataList[0].CloseCallType,
                     Message = resSqOffDataList[0].Message,
                     Source = resSqOffDataList[0].Source,
                     UpdatedDateTime = "",
@@ -248,9 +248,9 @@ namespace Pelralix.TradeTiger.Research
                     AddAndShowResSqOffCall(popUpItem);
 
                     //Enabling sound for Close Outs
-                    if (ApplicationSettings.Settings.lstBeepList != null && ApplicationSettings.Settings.lstBeepList.Count > 0)
+                    if (Global.UserSettings.Reference.lstBeepList != null && Global.UserSettings.Reference.lstBeepList.Count > 0)
                     {
-                        SoundBeepType objStockUpdate = ApplicationSettings.Settings.lstBeepList.FirstOrDefault(item => item.Name == "ResearchClose" && item.IsEnabled);
+                        SoundBeepType objStockUpdate = Global.UserSettings.Reference.lstBeepList.FirstOrDefault(item => item.Type == "ResearchClose" && item.IsChecked);
 
                         if (objStockUpdate != null)
                         {
@@ -264,12 +264,12 @@ namespace Pelralix.TradeTiger.Research
                             else
                             {
                                 string[] res = objStockUpdate.ToString().Split('_');
-                                string fileName = Global.Utility.ExecutablePath + "\\SoundWavFile\\" + res[1] + ".wav";
+                                string fileName = Global.Utility.ExecutablePath() + "\\SoundWavFile\\" + res[1] + ".wav";
 
                                 // A missing wav file means the alert shows without sound.
                                 if (Utils.FileExists(fileName))
                                 {
-                                    SoundPlayer.PlaySound(new Uri(fileName, UriKind.Relative));
+                                    new System.Media.SoundPlayer(fileName).Play();
                                 }
                             }
                         }
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.Research
                 // As in DisplayText, the exit price is filled only for a single close-out.
                 if (resSqOffDataList.Count == 1)
                 {
-                    exitPrice = GetBuySellStr( resSqOffDataList[0].SqOffBuyPrice,resSqOffDataList[0].SqOffSellPrice);             
+                    exitPrice = GetBuySellStr( resSqOffDataList[0].ExitPrice,string.Empty);             
                 }
 
                 AddResSqOffCall(new ClosePopUpItem()
@@ -369,9 +369,9 @@ namespace Pelralix.TradeTiger.Research
                     ProductType = resSqOffDataList[0].ProductType,
                     Recommendation = resSqOffDataList[0].Recommendation,
                     ScripName = resSqOffDataList[0].ScripName,
-                    BuySellRange = resSqOffDataList[0].BuySellRange,
-                    CreatedDateTime = resSqOffDataList[0].CreatedDateTime,
-                    Result = resSqOffDataList[0].Result,
+                    BuySellRange = GetBuySellStr(resSqOffDataList[0].BuySellRate1, resSqOffDataList[0].BuySellRate2),
+                    CreatedDateTime = resSqOffDataList[0].CreatedDate,
+                    Result = resSqOffDataList[0].CloseCallType,
                     Message = resSqOffDataList[0].Message,
                     Source = resSqOffDataList[0].Source,
                     UpdatedDateTime = "",
@@ -442,8 +442,8 @@ namespace Pelralix.TradeTiger.Research
         public void SetPopUpConfig()
         {
             // Throws if the popup has not been created yet, so call it after InitializeIPO.
-            int intDuration = ApplicationSettings.Settings.ResAlertDuration;
-            double dblOpacity = ApplicationSettings.Settings.ResAlertOpacity;
+            int intDuration = Global.UserSettings.Reference.ResAlertDuration;
+            double dblOpacity = Global.UserSettings.Reference.ResAlertOpacity;
 
             if (dblOpacity < 0.5)
                 dblOpacity = 0.5;
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralException.Report(GeneralEvents.Reference, ExceptionInfo.GetClassAndMethod(), ex);
+                GeneralException.Report(GeneralEvents.Reference, this, Utils.GetExceptionData("CloseWindow", ex, "", ex.Message));
             }
         }
 

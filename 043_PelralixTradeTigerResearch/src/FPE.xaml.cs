@@ -61,25 +61,25 @@ namespace Pelralix.TradeTiger.Research
                         // format still acts on this item, not on the one shown before.
                         this.currentPopupItem = currentItem;
                         this.scripNameText.Text = currentItem.ScripName.ToUpper();
-                        string closeCallStatus = currentItem.CallType.ToString();
+                        string closeCallStatus = currentItem.ProductType.ToString();
                         stringBuilder.Append(YRE.A(23983));
                         // Both dates pass through a string and are parsed with the current
                         // culture. If a date cannot be parsed, the inner catch logs it, F is never
                         // reached, and earlier text fields may already hold the new item's values.
-                        stringBuilder.Append(Convert.ToDateTime(Convert.ToString(currentItem.CallDate)).ToString(YRE.A(24014)) + YRE.A(19290) + Convert.ToString(currentItem.CallPrice));
+                        stringBuilder.Append(Convert.ToDateTime(Convert.ToString(currentItem.CreatedDateTime)).ToString(YRE.A(24014)) + YRE.A(19290) + Convert.ToString(currentItem.BuySellRange));
                         stringBuilder.Append(YRE.A(19287) + Convert.ToString(currentItem.Recommendation));
                         // Convert.ToString maps null remarks to an empty string, so a null value
                         // just skips this line.
-                        if (Convert.ToString(currentItem.Remarks).Length > 0)
+                        if (Convert.ToString(currentItem.Message).Length > 0)
                         {
-                            stringBuilder.Append(YRE.A(24037) + Convert.ToString(currentItem.Remarks));
+                            stringBuilder.Append(YRE.A(24037) + Convert.ToString(currentItem.Message));
                         }
 
                         stringBuilder.Append(YRE.A(19287));
-                        this.closeDateText.Text = Convert.ToDateTime(Convert.ToString(currentItem.CloseDate)).ToString(YRE.A(24014));
+                        this.closeDateText.Text = Convert.ToDateTime(Convert.ToString(currentItem.UpdatedDateTime)).ToString(YRE.A(24014));
                         // The default branch shows the same text and colour as EX. An unrecognised
                         // status and EX look the same to the user.
-                        switch (this.GetCloseCallStatus(currentItem.CloseStatus))
+                        switch (this.GetCloseCallStatus(currentItem.Result))
                         {
 
                             case ResearchUtility.CloseCallStatus.T1:
@@ -269,13 +269,13 @@ namespace Pelralix.TradeTiger.Research
                 // the warning and builds no order.
                 if (Constants.IsTerminalLocked)
                 {
-                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(YRE.A(25055), Pelralix.TradeTiger.ReportServices.Services.GetMessageCaption(), Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(YRE.A(25055), Constants.MessageBoxCaption, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 else
                 {
                     // SIL users get no response to the click: no message and no log.
-                    if (BranchStatus.UserType != Constants.UserType.SIL)
+                    if (UserInfo.UserType != Constants.UserType.SIL)
                     {
                         ClosePopUpItem detailInfo = currentPopupItem;
                         // A null item, a null list and an empty list each write the same log entry
@@ -286,13 +286,13 @@ namespace Pelralix.TradeTiger.Research
                             return;
                         }
 
-                        if (detailInfo.SquareOffItems == null)
+                        if (detailInfo.ResSqOffDataList == null)
                         {
                             GeneralEvents.Reference.WriteLog(this, YRE.A(25108));
                             return;
                         }
 
-                        if (detailInfo.SquareOffItems.Count == 0)
+                        if (detailInfo.ResSqOffDataList.Count == 0)
                         {
                             GeneralEvents.Reference.WriteLog(this, YRE.A(25108));
                             return;
@@ -301,10 +301,10 @@ namespace Pelralix.TradeTiger.Research
                         // With exactly one square-off item, the single-order path is used and the
                         // action follows the call's trade type. With two or more, everything goes
                         // out as one bulk square-off.
-                        if (detailInfo.SquareOffItems.Count == 1)
+                        if (detailInfo.ResSqOffDataList.Count == 1)
                         {
                             ResSqOffData ros = null;
-                            foreach (ResSqOffData o in detailInfo.SquareOffItems)
+                            foreach (ResSqOffData o in detailInfo.ResSqOffDataList)
                             {
                                 ros = o;
                                 break;
@@ -349,8 +349,8 @@ namespace Pelralix.TradeTiger.Research
                             // The head order of the bulk request carries only the first item's
                             // token, with empty names. The actual orders are in the list built
                             // next.
-                            OrderInfo modifyorder = CreateBlankOrderInfo(detailInfo.SquareOffItems[0].StockToken);
-                            ObservableCollection<OrderInfo> ordInfo = this.CreateOrderInfoList(detailInfo.SquareOffItems);
+                            OrderInfo modifyorder = CreateBlankOrderInfo(detailInfo.ResSqOffDataList[0].ScripCode);
+                            ObservableCollection<OrderInfo> ordInfo = this.CreateOrderInfoList(detailInfo.ResSqOffDataList);
                             // CreateBlankOrderInfo never returns null, so this condition holds
                             // even when every item failed to convert and the list is empty.
                             if (modifyorder != null || ordInfo.Count != 0)
@@ -379,20 +379,20 @@ namespace Pelralix.TradeTiger.Research
             double triStrPrice, hitECMlPrice, hitShortPrice, hitLongPrice, aTLPrice;
             try
             {
-                displayName = itemToProcess.ScripDescription.Trim();
+                displayName = itemToProcess.ScripName.Trim();
                 newOIArgs = new OrderInfo();
                 newOIArgs.Symbol = displayName;
-                newOIArgs.WatchListToken = itemToProcess.WatchListToken;
-                newOIArgs.ScripName = itemToProcess.StockName;
-                newOIArgs.Exchange = Functions.Instance.GetExchange(newOIArgs.WatchListToken);
-                newOIArgs.RequestType = Constants.OrderType.New;
-                newOIArgs.OrderTradeType = GetOrderTradeType(itemToProcess.CallType);
-                newOIArgs.ChartCallingDate = Functions.Instance.GetSanitizedDateFromStringOrNow(Convert.ToString(itemToProcess.CallDate));
-                newOIArgs.ChartCallingMsg = itemToProcess.CallMessage;
+                newOIArgs.ScripCode = itemToProcess.ScripCode;
+                newOIArgs.ScripName = itemToProcess.ScripName;
+                newOIArgs.Exchange = itemToProcess.Exchange;
+                newOIArgs.OrderType = Constants.OrderType.New;
+                newOIArgs.OrderTradeType = GetOrderTradeType(itemToProcess.OrderTradeType);
+                newOIArgs.ChartCallingDate = Utils.GetSanitizedDateFromStringOrNow(Convert.ToString(itemToProcess.CreatedDate));
+                newOIArgs.ChartCallingMsg = itemToProcess.Message;
                 // Every price that is missing or unparseable becomes 0, and 0 means "no price" in
                 // the switch below. So a genuine price of 0 can never be used as a limit price and
                 // always falls through to Market.
-                if (!double.TryParse(Convert.ToString(itemToProcess.TargetPrice), out triStrPrice))
+                if (!double.TryParse(Convert.ToString(itemToProcess.Target1), out triStrPrice))
                 {
                     triStrPrice = 0;
                 }
@@ -402,17 +402,17 @@ namespace Pelralix.TradeTiger.Research
                     hitECMlPrice = 0;
                 }
 
-                if (!double.TryParse(Convert.ToString(itemToProcess.StopLossPrice), out hitShortPrice))
+                if (!double.TryParse(Convert.ToString(itemToProcess.StopLoss1), out hitShortPrice))
                 {
                     hitShortPrice = 0;
                 }
 
-                if (!double.TryParse(Convert.ToString(itemToProcess.EntryPrice), out hitLongPrice))
+                if (!double.TryParse(Convert.ToString(itemToProcess.BuySellRate1), out hitLongPrice))
                 {
                     hitLongPrice = 0;
                 }
 
-                if (!double.TryParse(Convert.ToString(itemToProcess.ClosePrice), out aTLPrice))
+                if (!double.TryParse(Convert.ToString(itemToProcess.ExitPrice), out aTLPrice))
                 {
                     aTLPrice = 0;
                 }
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.Research
                 // fields in a fixed order and uses the first non-zero one as a Limit price. If all
                 // of them are zero, the order is left as Market with no price. For example, TA
                 // with close 0, exit 101.5 and target 110 gives Limit 101.5.
-                switch (this.GetCloseCallStatus(itemToProcess.CloseStatus))
+                switch (this.GetCloseCallStatus(itemToProcess.CloseCallType))
                 {
                     case ResearchUtility.CloseCallStatus.T1:
                         if (triStrPrice != 0)
@@ -538,12 +538,12 @@ namespace Pelralix.TradeTiger.Research
                 // CreateBlankOrderInfo uses the same value.
                 newOIArgs.Quantity = 1;
                 newOIArgs.Userid = Constants.LoginID;
-                newOIArgs.StockToken = itemToProcess.StockToken;
-                newOIArgs.StockName = itemToProcess.StockName;
-                newOIArgs.DisplayName = displayName;
+                newOIArgs.ScripCode = itemToProcess.ScripCode;
+                newOIArgs.ScripName = itemToProcess.ScripName;
+                newOIArgs.Symbol = displayName;
                 // This is the trade type's enum name, for example "BUY", "SELL" or "NA". It is not
                 // the raw call type text.
-                newOIArgs.StockType = GetOrderTradeType(itemToProcess.CallType).ToString();
+                newOIArgs.StockType = GetOrderTradeType(itemToProcess.OrderTradeType).ToString();
                 newOIArgs.MarketWatchName = YRE.A(14256);
                 return newOIArgs;
             }
@@ -591,9 +591,9 @@ namespace Pelralix.TradeTiger.Research
             OrderInfo newOIArgs = new OrderInfo();
             newOIArgs.Quantity = 1;
             newOIArgs.Userid = Constants.LoginID;
-            newOIArgs.StockToken = WLToken;
-            newOIArgs.StockName = string.Empty;
-            newOIArgs.DisplayName = string.Empty;
+            newOIArgs.ScripCode = WLToken;
+            newOIArgs.ScripName = string.Empty;
+            newOIArgs.Symbol = string.Empty;
             newOIArgs.StockType = string.Empty;
             newOIArgs.MarketWatchName = YRE.A(14256);
             return newOIArgs;
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger.Research
         {
             // SIL users never raise an order. This repeats the check in PlaceSquareOffOrder, so
             // any other caller of this method is also blocked.
-            if (BranchStatus.UserType == Constants.UserType.SIL)
+            if (UserInfo.UserType == Constants.UserType.SIL)
             {
                 return;
             }
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger.Research
             // CIL users always go through the bulk handler, even for one order. They get a
             // one-item list flagged as square-off, and the buy, sell or square-off action is not
             // passed on.
-            if (BranchStatus.UserType == Constants.UserType.CIL)
+            if (UserInfo.UserType == Constants.UserType.CIL)
             {
                 List<OrderInfo> singleItem = new List<OrderInfo>();
                 singleItem.Add(order);
@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger.Research
         private void RaiseBulkOrder(OrderInfo order, List<OrderInfo> combinedOrdList, bool isSquareOff)
         {
             // This is the same SIL block as RaiseOrder, applied to bulk requests.
-            if (BranchStatus.UserType == Constants.UserType.SIL)
+            if (UserInfo.UserType == Constants.UserType.SIL)
             {
                 return;
             }

@@ -124,11 +124,11 @@ namespace Pelralix.TradeTiger.Research
                             // The list is copied into an ObservableCollection. A null or non-list
                             // element 1 makes the constructor throw, and the error is logged.
                             ObservableCollection<ResSqOffData> sqOffData = new ObservableCollection<ResSqOffData>(array[1] as List<ResSqOffData>);
-                            closeResAlert.LoadSqOffData(sqOffData);
+                            closeResAlert.DisplayText(sqOffData);
                             break;
                         case "UpdateCloseResearchPopUp":
                             NewCloseRestPopUpWin();
-                            closeResAlert.UpdateSqOffData(new ObservableCollection<ResSqOffData>(array[1] as List<ResSqOffData>));
+                            closeResAlert.AddResSqOffCall(new ObservableCollection<ResSqOffData>(array[1] as List<ResSqOffData>));
                             break;
                         case "LiveTest":
                             NewLiveTestPopUpWin();
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.Research
                             // The close window is created if it does not already exist, so
                             // ClosePopUp never closes a null reference.
                             NewCloseRestPopUpWin();
-                            closeResAlert.Close();
+                            closeResAlert.CloseWindow();
                             break;
 
 

@@ -57,6 +57,9 @@ namespace Pelralix.TradeTiger.Research
         }
 
         #region create & close win
+        /// <summary>Shows the research pop-up (the ShowResearchPopUp action of its hosts).</summary>
+        public void ShowWindow() { CreateWin(); }
+
         void CreateWin()
         {
             try
@@ -245,7 +248,7 @@ namespace Pelralix.TradeTiger.Research
                             // positions are taken before the new alert is inserted, so an insert
                             // earlier in the list shifts the later positions by one. Because of
                             // AsParallel, the order of the result is not guaranteed.
-                            List<int> lstSymIndex = lstResearchPopUpText.AsParallel().Where(e => e.Symbol.Equals(scripName.ToString().Trim())).Select(e => lstResearchPopUpText.IndexOf(e)).ToList();
+                            List<int> lstSymIndex = lstResearchPopUpText.AsParallel().Where(e => e.ScripName.Equals(scripName.ToString().Trim())).Select(e => lstResearchPopUpText.IndexOf(e)).ToList();
                             if (lstSymIndex != null)
                             {
                                 symIndexList.AddRange(lstSymIndex);
@@ -319,7 +322,7 @@ namespace Pelralix.TradeTiger.Research
                             // When another alert has the same call date text, the new one is
                             // inserted in front of it. Otherwise it is appended. Either way,
                             // indexCounter ends up pointing at the new item.
-                            var datePreview = lstResearchPopUpText.AsParallel().FirstOrDefault(rpi => rpi.CallPreviewDate.ToString().Trim() == popUpItem.CallPreviewDate.ToString().Trim());
+                            var datePreview = lstResearchPopUpText.AsParallel().FirstOrDefault(rpi => rpi.CreatedDate.ToString().Trim() == popUpItem.CreatedDate.ToString().Trim());
                             if (datePreview == null)
                             {
                                 this.lstResearchPopUpText.Add(popUpItem);
@@ -398,14 +401,14 @@ namespace Pelralix.TradeTiger.Research
                         // Unlike AddAndDisplayCall, a match on the date text here overwrites the
                         // existing alert's text instead of inserting a new item, and the
                         // comparison does not trim.
-                        var datePreview = lstResearchPopUpText.FirstOrDefault(rpi => rpi.CallPreviewDate.ToString() == popUpItem.CallPreviewDate.ToString());
+                        var datePreview = lstResearchPopUpText.FirstOrDefault(rpi => rpi.CreatedDate.ToString() == popUpItem.CreatedDate.ToString());
                         if (datePreview == null)
                         {
                             lstResearchPopUpText.Add(popUpItem);
                         }
                         else
                         {
-                            datePreview.PopUpText = popUpItem.PopUpText;
+                            datePreview.Message = popUpItem.Message;
                         }
                     }
                 }
