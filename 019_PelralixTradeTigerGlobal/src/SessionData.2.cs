@@ -7,6 +7,10 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public partial class SessionData
     {
+        /// <summary>The company/exchange and broker columns of the trading journal's session row.</summary>
+        public string CWCompEx { get; set; }
+        public string Broker { get; set; }
+
         /// <summary>
         /// The client's UCC and advanced-login UCC for the session. Nothing fills them yet, so the
         /// market watch's order and report actions stay refused for the users that need one.

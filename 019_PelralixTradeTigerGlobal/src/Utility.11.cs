@@ -21,6 +21,13 @@ namespace Pelralix.TradeTiger.Global
             instance.Dispose();
         }
 
+        /// <summary>Deletes a working file once its data is kept elsewhere (a zipped copy); nothing when there is none.</summary>
+        public static void DeleteTempFile(string path)
+        {
+            if (System.IO.File.Exists(path))
+                System.IO.File.Delete(path);
+        }
+
         /// <summary>The file helpers the trade calculator reads as Utility.Common.FileOperations.</summary>
         public static class Common
         {

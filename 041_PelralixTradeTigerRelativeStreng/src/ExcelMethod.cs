@@ -231,31 +231,31 @@ namespace Pelralix.TradeTiger.RelativeStrength
         {
             valueArray[i, 0] = row.CWCompEx;
             valueArray[i, 1] = row.Broker;
-            valueArray[i, 2] = this.ConvertToTime(row.EnTime.ToString()).ToString("MM/dd/yyyy");
-            valueArray[i, 4] = row.Symbol;
-            valueArray[i, 5] = this.ConvertToTime(row.EnTime.ToString()).ToString("HH:mm");
+            valueArray[i, 2] = this.ConvertToTime(row.BuyDate.ToString()).ToString("MM/dd/yyyy");
+            valueArray[i, 4] = row.ScripName;
+            valueArray[i, 5] = this.ConvertToTime(row.BuyDate.ToString()).ToString("HH:mm");
 
             // A row with an exit quantity but a zero entry quantity gets no side and no trade
             // figures.
-            if (row.ExTradeQty != 0)
+            if (row.SellQuantity != 0)
             {
-                if (row.EnTradeQty != 0)
+                if (row.BuyQuantity != 0)
                 {
                     valueArray[i, 3] = "S";
-                    valueArray[i, 9] = row.EnTradeQty;
-                    valueArray[i, 10] = row.EnTradePrice;
-                    valueArray[i, 11] = this.ConvertToTime(row.ExTime.ToString()).ToString("MM/dd/yyyy");
-                    valueArray[i, 12] = this.ConvertToTime(row.ExTime.ToString()).ToString("HH:mm");
+                    valueArray[i, 9] = row.BuyQuantity;
+                    valueArray[i, 10] = row.BuyRate;
+                    valueArray[i, 11] = this.ConvertToTime(row.SellDate.ToString()).ToString("MM/dd/yyyy");
+                    valueArray[i, 12] = this.ConvertToTime(row.SellDate.ToString()).ToString("HH:mm");
 
                 }
             }
             else
             {
                 valueArray[i, 3] = "B";
-                valueArray[i, 13] = row.EnTradeQty;
-                valueArray[i, 14] = row.EnTradePrice;
-                valueArray[i, 15] = this.ConvertToTime(row.ExTime.ToString()).ToString("MM/dd/yyyy");
-                valueArray[i, 16] = this.ConvertToTime(row.ExTime.ToString()).ToString("HH:mm");
+                valueArray[i, 13] = row.BuyQuantity;
+                valueArray[i, 14] = row.BuyRate;
+                valueArray[i, 15] = this.ConvertToTime(row.SellDate.ToString()).ToString("MM/dd/yyyy");
+                valueArray[i, 16] = this.ConvertToTime(row.SellDate.ToString()).ToString("HH:mm");
             }
         }
 

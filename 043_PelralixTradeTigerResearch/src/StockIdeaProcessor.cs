@@ -273,20 +273,20 @@ namespace Pelralix.TradeTiger.Research
                     List<ResearchStockIdea> researchStockIdeaAll = null;
                     List<ResearchStockIdea> researchStockIdeaExited = null;
                     List<ResearchStockIdea> researchStockIdeaBooked = null;
-                    var scripToken = dequeuedTick.ExchangeCode;
+                    var scripToken = dequeuedTick.Token;
                     if (scripToken == null)
                     {
                         scripToken = String.Empty;
 
                     }
                     researchStockIdeaAll = StockIdeaAllCalls.Where(item => (item != null && item.TokenNo != null && (item.TokenNo.ToUpper() == scripToken.ToUpper())
-                        && (item.ExchangeName != null && Utility.GetProto(item.ExchangeName.Trim()) == dequeuedTick.Exchange.ToString().Trim()))).ToList();
+                        && (item.ExchangeName != null && Utility.GetExchangeCode(item.ExchangeName.Trim()).ToString() == dequeuedTick.Exchange.ToString().Trim()))).ToList();
 
                     researchStockIdeaExited = StockIdeaUpdates.Where(item => (item != null && item.TokenNo != null && (item.TokenNo.ToUpper() == scripToken.ToUpper())
-                        && (item.ExchangeName != null && Utility.GetProto(item.ExchangeName.Trim()) == dequeuedTick.Exchange.ToString().Trim()))).ToList();
+                        && (item.ExchangeName != null && Utility.GetExchangeCode(item.ExchangeName.Trim()).ToString() == dequeuedTick.Exchange.ToString().Trim()))).ToList();
 
                     researchStockIdeaBooked = StockIdeaBooked.Where(item => (item != null && item.TokenNo != null && (item.TokenNo.ToUpper() == scripToken.ToUpper())
-                        && (item.ExchangeName != null && Utility.GetProto(item.ExchangeName.Trim()) == dequeuedTick.Exchange.ToString().Trim()))).ToList();
+                        && (item.ExchangeName != null && Utility.GetExchangeCode(item.ExchangeName.Trim()).ToString() == dequeuedTick.Exchange.ToString().Trim()))).ToList();
 
                     if (researchStockIdeaAll != null && researchStockIdeaAll.Count > 0)
                     {
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Research
                             {
                                 try
                                 {
-                                    ws.PercentProfitLoss = dequeuedTick.PercentChange;
+                                    ws.PercentProfitLoss = dequeuedTick.PerChange;
                                     ws.CMP = dequeuedTick.LastTradedPrice;
                                 }
                                 catch (Exception ex)
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.Research
                             {
                                 try
                                 {
-                                    ws.PercentProfitLoss = dequeuedTick.PercentChange;
+                                    ws.PercentProfitLoss = dequeuedTick.PerChange;
                                     ws.CMP = dequeuedTick.LastTradedPrice;
                                 }
                                 catch (Exception ex)
@@ -432,17 +432,17 @@ namespace Pelralix.TradeTiger.Research
 
                         try
                         {
-                            if (Utility.GetProto(newWatch.ExchangeName) != null)
+                            if (Utility.GetExchangeCode(newWatch.ExchangeName).ToString() != null)
                             {
-                                item = marketWatchItems.FirstOrDefault(itm => itm.TokenNo == newWatch.TokenNo && itm.ProductType == newWatch.ExchangeName);
+                                item = marketWatchItems.FirstOrDefault(itm => itm.Token == newWatch.TokenNo && itm.Product == newWatch.ExchangeName);
 
                                 if (item == null)
                                 {
                                     item = new MarketWatchItem();
                                     item.Exchange = newWatch.ExchangeName;
-                                    item.ProductType = Utility.GetProto(newWatch.ExchangeName);
-                                    item.Expiry = newWatch.TTiger_Token;
-                                    item.TokenNo = newWatch.TokenNo;
+                                    item.Product = Utility.GetExchangeCode(newWatch.ExchangeName).ToString();
+                                    item.TTScripCode = newWatch.TTiger_Token;
+                                    item.Token = newWatch.TokenNo;
 
                                     marketWatchItems.Add(item);
 
