@@ -1,8 +1,8 @@
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The members of a research pop-up item that the research alert pop-up (MainForm) reads and no
-    /// piece held.
+    /// The members of a research pop-up item that the research alert pop-up (MainForm) and the research task-bar
+    /// notifier read and no piece held.
     /// </summary>
     public partial class ResearchPopUpItem
     {
@@ -38,5 +38,39 @@ namespace Pelralix.TradeTiger.Global
         public string CallEndDate { get; set; }
         /// <summary>The price above which to buy.</summary>
         public string CallBuyAbove { get; set; }
+
+        // Read by the research task-bar notifier.
+        /// <summary>The research code of the call.</summary>
+        public string ResearchCode { get; set; }
+        /// <summary>The note under the pop-up.</summary>
+        public string PopupFooterText { get; set; }
+        /// <summary>Whether the call is a watch-list item.</summary>
+        public bool IsWatchListItem { get; set; }
+        /// <summary>The order price of the call.</summary>
+        public string OrderPrice { get; set; }
+        /// <summary>When the call was made, as shown.</summary>
+        public string CallTime { get; set; }
+        /// <summary>The call's segment.</summary>
+        public string Segment { get; set; }
+        /// <summary>The name the pop-up shows.</summary>
+        public string DisplayName { get; set; }
+        /// <summary>The code of the open call.</summary>
+        public string OpenCallCode { get; set; }
+        /// <summary>The code of the close.</summary>
+        public string CloseCallCode { get; set; }
+        /// <summary>When the call was made.</summary>
+        public System.DateTime CallDateTime { get; set; }
+        /// <summary>When the call was updated.</summary>
+        public System.DateTime UpdateDateTime { get; set; }
+        /// <summary>The result code of a closed call.</summary>
+        public string ResultCode { get; set; }
+        /// <summary>The call's remarks.</summary>
+        public string Remarks { get; set; }
+        /// <summary>The order of the call.</summary>
+        public string OrderID { get; set; }
+        /// <summary>The description lines.</summary>
+        public System.Collections.Generic.List<string> DescriptionItems { get; set; }
+        /// <summary>The booked price.</summary>
+        public string BookedPrice { get; set; }
     }
 }

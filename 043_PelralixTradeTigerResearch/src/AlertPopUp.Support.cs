@@ -69,4 +69,42 @@ namespace Pelralix.TradeTiger.Research
 
         private void G() { HidePopUp(); }
     }
+
+    /// <summary>The research task-bar notifier's show once it is filled ("set popup result").</summary>
+    internal partial class ResearchTaskBarNotifier
+    {
+        private void PopupResult() { ShowPopUp(); }
+    }
+
+    /// <summary>The name and title the notifier shows for a research code: the code as the call names it.</summary>
+    internal static class ResearchCallNames
+    {
+        internal static string GetCallName(string researchCode) { return researchCode; }
+
+        internal static string GetCallTitle(string researchCode) { return researchCode; }
+    }
+
+    /// <summary>Hands the notifier's order click (symbol, result code, order) on to whoever places research orders.</summary>
+    internal sealed class ResearchOrderManager
+    {
+        internal static readonly ResearchOrderManager Reference = new ResearchOrderManager();
+
+        internal event Action<string, string, string> OrderRequested;
+
+        internal void PlaceResearchOrder(string symbol, string resultCode, string orderId)
+        {
+            OrderRequested?.Invoke(symbol, resultCode, orderId);
+        }
+    }
+
+    /// <summary>The research event the notifier's detail list raises on a click.</summary>
+    internal static class ResearchEventSetting
+    {
+        internal static event Action<object, object, EventArgs> Raised;
+
+        internal static void ResearchEvent(object sender, object item, EventArgs e)
+        {
+            Raised?.Invoke(sender, item, e);
+        }
+    }
 }

@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.Research
         {
             // Clicking the pop-up body places an order only for non-Pro clients and only for NSE
             // items. The exchange comparison ignores case and surrounding spaces.
-            if (AppManager.PelralixClient != Pelralix.TradeTiger.Global.Constants.UserType.Pro)
+            if (UserInfo.UserType != Pelralix.TradeTiger.Global.Constants.UserType.Pro)
             {
                 if (_exchange.ToUpper().Trim() == "NSE")
                 {
@@ -479,7 +479,7 @@ namespace Pelralix.TradeTiger.Research
 
             txtNamePos.Text = resRec.DisplayName;
             txtActionPos.Text = resRec.Action;
-            txtSymbolPos.Text = resRec.Symbol;
+            txtSymbolPos.Text = resRec.ScripName;
             txtPricePos.Text = CovertPriceToString(resRec.OrderPrice.Trim());
             txtCallTimePos.Text = resRec.CallTime;
             txtExitPricePos.Text = resRec.ExitPrice;
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger.Research
             else
             {
                 lblTargetPos.Text = "Target : ";
-                txtTargetPos.Text = resRec.TargetPrice;
+                txtTargetPos.Text = resRec.Target1;
             }
 
             txtFooterPos.Text = resRec.PopupFooterText;
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger.Research
                 grdMCXDetails.Visibility = System.Windows.Visibility.Visible;
 
                 txtActionMCX.Text = resRec.Action;
-                txtSymbolMCX.Text = resRec.Symbol;
+                txtSymbolMCX.Text = resRec.ScripName;
                 txtCallTimeMCX.Text = resRec.CallTime;
 
                 DateTime updateTime = resRec.UpdateDateTime.ToLocalTime();
@@ -557,22 +557,22 @@ namespace Pelralix.TradeTiger.Research
 
             txtCallTimeNSE.Text = resRec.CallTime;
             txtActionNSE.Text = resRec.Action;
-            txtSymbolNSE.Text = resRec.Symbol;
+            txtSymbolNSE.Text = resRec.ScripName;
 
             segment = resRec.Segment;
             if (segment == "SEG1" || segment == "SEG2" || segment == "SEG3" || segment == "SEG4" || segment == "SEG5")
             {
                 txtPriceNSE.Text = CovertPriceToPreciseString(resRec.OrderPrice.Trim());
-                txtStopLossNSE.Text = CovertPriceToPreciseString(resRec.SL.Trim());
-                txtTarget1NSE.Text = CovertPriceToPreciseString(resRec.T1.Trim());
-                txtTarget2NSE.Text = CovertPriceToPreciseString(resRec.T2.Trim());
+                txtStopLossNSE.Text = CovertPriceToPreciseString(resRec.StopLoss1.Trim());
+                txtTarget1NSE.Text = CovertPriceToPreciseString(resRec.Target1.Trim());
+                txtTarget2NSE.Text = CovertPriceToPreciseString(resRec.Target2.Trim());
             }
             else
             {
                 txtPriceNSE.Text = CovertPriceToString(resRec.OrderPrice.Trim());
-                txtStopLossNSE.Text = CovertPriceToString(resRec.SL.Trim());
-                txtTarget1NSE.Text = CovertPriceToString(resRec.T1.Trim());
-                txtTarget2NSE.Text = CovertPriceToString(resRec.T2.Trim());
+                txtStopLossNSE.Text = CovertPriceToString(resRec.StopLoss1.Trim());
+                txtTarget1NSE.Text = CovertPriceToString(resRec.Target1.Trim());
+                txtTarget2NSE.Text = CovertPriceToString(resRec.Target2.Trim());
             }
 
             txtRemarksNSE.Text = resRec.Remarks;
@@ -685,7 +685,7 @@ namespace Pelralix.TradeTiger.Research
         {
             // On mouse leave, the content returns to the configured alert opacity; on mouse enter
             // it is shown fully opaque.
-            this.imgStarSettings.Child.Opacity = GlobalWindows.DesignSettings.ResAlertOpacity;
+            this.imgStarSettings.Child.Opacity = Global.UserSettings.Reference.ResAlertOpacity;
         }
 
         void PlaceResearchOrder()

@@ -13,5 +13,7 @@ namespace Pelralix.TradeTiger.Links
         public static string linkUpdateProfile { get { return ConfigurationManager.AppSettings["linkUpdateProfile"] ?? string.Empty; } }
 
         public static string APIAlgoAPILink { get { return ConfigurationManager.AppSettings["APIAlgoAPILink"] ?? string.Empty; } }
+
+        public static string LinkResearchDisclaimer { get { return ConfigurationManager.AppSettings["LinkResearchDisclaimer"] ?? string.Empty; } }
     }
 }
