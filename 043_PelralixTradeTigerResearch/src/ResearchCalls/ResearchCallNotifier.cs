@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.Research.ResearchCalls
                         // Exceptions thrown inside the marshalled delegate are caught here on the
                         // UI thread. They are logged and shown, so they do not propagate back
                         // through Invoke.
-                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, Resources.Resource.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, global::Pelralix.TradeTiger.Research.ResearchCalls.NotifierTexts.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
                     }
                 }));
             }
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Research.ResearchCalls
                 }
                 catch (Exception Ex)
                 {
-                    Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, Resources.Resource.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
+                    Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, global::Pelralix.TradeTiger.Research.ResearchCalls.NotifierTexts.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
                 }
             }
         }
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.Research.ResearchCalls
                         }
                         catch (Exception Ex)
                         {
-                            Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, Resources.Resource.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
+                            Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, global::Pelralix.TradeTiger.Research.ResearchCalls.NotifierTexts.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
                         }
                     }));
                 }
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.Research.ResearchCalls
                     }
                     catch (Exception Ex)
                     {
-                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, Resources.Resource.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, global::Pelralix.TradeTiger.Research.ResearchCalls.NotifierTexts.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
                     }
                 }
             }
@@ -104,8 +104,25 @@ namespace Pelralix.TradeTiger.Research.ResearchCalls
             {
                 // Catches failures of the marshalling itself, such as Invoke throwing, which the
                 // inner handlers cannot see.
-                Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, Resources.Resource.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.SaveLogAndShowException(this, global::Pelralix.TradeTiger.Research.ResearchCalls.NotifierTexts.FailedToLoadContent + Ex.Message + Environment.NewLine + Ex.StackTrace);
             }
         }
+    }
+}
+
+namespace Pelralix.TradeTiger.Research.ResearchCalls
+{
+    /// <summary>The notifier's obfuscated show (F) and hide (G), handed on to the notifier's own.</summary>
+    internal partial class ResearchCallNotifier
+    {
+        private void F() { ShowPopUp(); }
+
+        private void G() { HidePopUp(); }
+    }
+
+    /// <summary>The notifier's resource text (it holds its own name, as Global.Constants' messages do).</summary>
+    internal static class NotifierTexts
+    {
+        internal const string FailedToLoadContent = "FailedToLoadContent";
     }
 }
