@@ -19,6 +19,9 @@ namespace Pelralix.TradeTiger.Global
         }
 
         public string ScripCode { get; set; }
+
+        /// <summary>Whether the order may be copied into a bulk order (the stock ideas screen's orders may not).</summary>
+        public bool CanCopyOnBulk { get; set; }
         public BuySellType BuySell { get; set; }
 
         string _scripName;

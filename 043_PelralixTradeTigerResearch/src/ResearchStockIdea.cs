@@ -10,6 +10,14 @@ namespace Pelralix.TradeTiger
     [Serializable]
     public class ResearchStockIdea : INotifyPropertyChanged
     {
+        /// <summary>The issue and status names the stock ideas screen lists for its filters; the 6340-6342 replies fill neither.</summary>
+        public string IssueName { get; set; }
+        public string StatusDisplay { get; set; }
+
+        public string GetIssueName() { return IssueName; }
+
+        public string GetStatusDisplay() { return StatusDisplay; }
+
         private float cmp;
         private float percentProfitLoss;
 

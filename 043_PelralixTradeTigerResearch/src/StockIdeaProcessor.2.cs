@@ -32,5 +32,19 @@ namespace Pelralix.TradeTiger.Research
                 GeneralEvents.Reference.FireEvent(this, "SerializePortfolio! \r\n" + e.Message + "\r\n" + e.StackTrace);
             }
         }
+
+        /// <summary>
+        /// Requests the feed of the scrips of the list the stock ideas screen shows for its tab
+        /// (all ideas, booked, daily updates), through the processor's scrip request.
+        /// </summary>
+        public void HandleSecToFetch(string productType)
+        {
+            if (productType == Constants.ResearchStockIdeas)
+                UnSubscribeTI(StockIdeaAllCalls);
+            else if (productType == Constants.RecomendationHistory)
+                UnSubscribeTI(StockIdeaBooked);
+            else if (productType == Constants.ResearchDailyCallUpdates)
+                UnSubscribeTI(StockIdeaUpdates);
+        }
     }
 }

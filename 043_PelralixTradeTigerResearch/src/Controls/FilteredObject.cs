@@ -34,6 +34,29 @@ namespace Pelralix.TradeTiger.Research.Controls
             set { _sectorName = value; NotifyPropertyChanged("SectorName"); }
         }
 
+        // The stock ideas screen's filter: the chosen security, exchange and track record.
+        private string _cmbLookUpSecurityId;
+        private string _cmbLookUpExchangeId;
+        private string _txtkBTrackRecord;
+
+        public string CmbLookUpSecurityId
+        {
+            get { return _cmbLookUpSecurityId; }
+            set { _cmbLookUpSecurityId = value; NotifyPropertyChanged("CmbLookUpSecurityId"); }
+        }
+
+        public string CmbLookUpExchangeId
+        {
+            get { return _cmbLookUpExchangeId; }
+            set { _cmbLookUpExchangeId = value; NotifyPropertyChanged("CmbLookUpExchangeId"); }
+        }
+
+        public string TxtkBTrackRecord
+        {
+            get { return _txtkBTrackRecord; }
+            set { _txtkBTrackRecord = value; NotifyPropertyChanged("TxtkBTrackRecord"); }
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         private void NotifyPropertyChanged(string propertyName)

@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 mMenu.mnuItemSaveReport.Click += mnuItemSaveReport_Click;
 
                 stockIdeasSelector.tbcTabControl.SelectionChanged += tbcTabControl_SelectionChanged;
-                StockIdeaProcessor.Reference.NewStockIdeaReceived += Reference_NewStockIdeaReceived;
+                StockIdeaProcessor.OBJStockIdeaHolder.OnLiveDisplayRequest += Reference_NewStockIdeaReceived;
                 gridControl.ContextMenu = cmSearchResult;
                 gridControl.ContextMenu.Opened += ContextMenu_Opened;
                 
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                     currentProductType = ((TabItem)stockIdeasSelector.tbcTabControl.SelectedItem).Tag.ToString();
 
-                    StockIdeaProcessor.Reference.currentProductType = currentProductType;
+                    StockIdeaProcessor.OBJStockIdeaHolder.currentProductType = currentProductType;
 
                     FetchStockIdeas();
                     ReSubscribeDefaultColumnEVENTS();
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         case Constants.ResearchStockIdeas:
                             gridControl.CurrentItem = null;
                             RequestStockIdeas(StockIdeaProcessor.StockIdeaAllCalls);
-                            StockIdeaProcessor.Reference.HandleSecToFetch(Constants.ResearchStockIdeas);
+                            StockIdeaProcessor.OBJStockIdeaHolder.HandleSecToFetch(Constants.ResearchStockIdeas);
 
                             gridControl.ItemsSource = StockIdeaProcessor.StockIdeaAllCalls;
 
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         case Constants.RecomendationHistory:
                             gridControl.CurrentItem = null;
                             RequestStockIdeas(StockIdeaProcessor.StockIdeaBooked);
-                            StockIdeaProcessor.Reference.HandleSecToFetch(Constants.RecomendationHistory);
+                            StockIdeaProcessor.OBJStockIdeaHolder.HandleSecToFetch(Constants.RecomendationHistory);
                             gridControl.ItemsSource = StockIdeaProcessor.StockIdeaBooked;
 
                             break;
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         case Constants.ResearchDailyCallUpdates:
                             gridControl.CurrentItem = null;
                             RequestStockIdeas(StockIdeaProcessor.StockIdeaUpdates);
-                            StockIdeaProcessor.Reference.HandleSecToFetch(Constants.ResearchDailyCallUpdates);
+                            StockIdeaProcessor.OBJStockIdeaHolder.HandleSecToFetch(Constants.ResearchDailyCallUpdates);
                             gridControl.ItemsSource = StockIdeaProcessor.StockIdeaUpdates;
 
                             break;
@@ -665,8 +665,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                         marketWatchItem = new MarketWatchItem();
                         marketWatchItem.Exchange = researchCall.Exchange;
                         marketWatchItem.ExchangeName = researchCall.Exchange.Trim();
-                        marketWatchItem.Symbol = researchCall.Symbol;
-                        marketWatchItem.SecurityId = researchCall.SecurityId;
+                        marketWatchItem.Symbol = researchCall.ScripName;
+                        marketWatchItem.ScripCode = researchCall.ScripCode;
                     }
                 }
                 else if (view != null)
@@ -678,8 +678,8 @@ namespace Pelralix.TradeTiger.Research.Controls
                         marketWatchItem = new MarketWatchItem();
                         marketWatchItem.Exchange = researchCall.Exchange;
                         marketWatchItem.ExchangeName = researchCall.Exchange.Trim();
-                        marketWatchItem.Symbol = researchCall.Symbol;
-                        marketWatchItem.SecurityId = researchCall.SecurityId;
+                        marketWatchItem.Symbol = researchCall.ScripName;
+                        marketWatchItem.ScripCode = researchCall.ScripCode;
                     }
                 }
             }
@@ -713,7 +713,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             marketWatchItem = new MarketWatchItem();
                             marketWatchItem.Exchange = stockIdea.Exchange;
                             marketWatchItem.ExchangeName = stockIdea.Exchange.Trim();
-                            marketWatchItem.SecurityId = stockIdea.SecurityId;
+                            marketWatchItem.ScripCode = stockIdea.SecurityId;
                             marketWatchItem.Symbol = stockIdea.Symbol;
                             marketWatchItems.Add(marketWatchItem);
                         }
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 marketWatchItem = new MarketWatchItem();
                                 marketWatchItem.Exchange = stockIdea.Exchange;
                                 marketWatchItem.ExchangeName = stockIdea.Exchange.Trim();
-                                marketWatchItem.SecurityId = stockIdea.SecurityId;
+                                marketWatchItem.ScripCode = stockIdea.SecurityId;
                                 marketWatchItem.Symbol = stockIdea.Symbol;
                                 marketWatchItems.Add(marketWatchItem);
                             }
@@ -875,10 +875,10 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                 }
                 // Export usage is logged whether or not the dialog was confirmed.
-                UATResearch_Data usageData = UATResearch_Data.GetInstance(0);
+                UATResearch_Data usageData = new UATResearch_Data(0);
                 usageData.IsExport = true;
                 usageData.ReportType = TTModules.ResearchData;
-                usageData.LogUsage();
+                UATLogger.Log(usageData);
             }
             catch (Exception ex)
             {
@@ -1093,6 +1093,26 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
 
+        /// <summary>
+        /// Sorting and grouping are turned off on every column each time the grid menu opens, as
+        /// the research watches' grid menus do.
+        /// </summary>
+        private void gridView_ShowGridMenu(object sender, GridMenuEventArgs e)
+        {
+            try
+            {
+                foreach (var column in gridControl.Columns)
+                {
+                    column.AllowSorting = DevExpress.Utils.DefaultBoolean.False;
+                    column.AllowGrouping = DevExpress.Utils.DefaultBoolean.False;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnInfoLogger(this, "UCStockIdeas: Error on gridView_ShowGridMenu :" + ex.Message + "<StackTrace>" + ex.StackTrace);
+            }
+        }
+
         #region Bulk orders
 
         /// <summary>
@@ -1106,40 +1126,40 @@ namespace Pelralix.TradeTiger.Research.Controls
             try
             {
                 var orders = new PriceDetails();
-                orders.SetOrderType(buy);
+                orders.BuySell = buy;
                 // With no selected idea, this throws and the exception is logged, so no order is
                 // placed.
                 orders.Exchange = SelectedStockIdea.Exchange;
-                orders.SecurityId = SelectedStockIdea.SecurityId;
+                orders.ScripCode = SelectedStockIdea.SecurityId;
                 orders.CanCopyOnBulk = false;
 
                 RibbonTab _MetroWindow = this.Parent as RibbonTab;
                 if (ign == Constants.IgOrderType.SHORTKEY && _MetroWindow != null && _MetroWindow.Header.ToString() == Constants.ResearchPredefinedColumnSeting)
                 {
-                    switch (Constants.GetExchange(orders.Exchange))
+                    switch (Enum.TryParse(Constants.GetExchange(orders.Exchange), out Exchange exchange) ? exchange : (Exchange)(-1))
                     {
                         case Exchange.NSE:
                         case Exchange.NSEWDM:
-                            orders.OrderValidityOrg = OrderValidity.IFF;
+                            orders.Validity = OrderValidity.IFF;
                             break;
 
                         case Exchange.BSE:
                         case Exchange.BSEDE:
-                            orders.OrderValidityOrg = OrderValidity.DAY;
+                            orders.Validity = OrderValidity.DAY;
                             break;
 
                         case Exchange.NCDEX:
                         case Exchange.MCX:
-                            orders.OrderValidityOrg = OrderValidity.GTD;
+                            orders.Validity = OrderValidity.GTD;
                             break;
                     }
                 }
                 else
                 {
-                    orders.OrderValidityOrg = OrderValidity.DAY;
+                    orders.Validity = OrderValidity.DAY;
                 }
 
-                orders.PlaceOrder(buy, ign, isSam);
+                OrderTypeRights.PlaceOrder(orders, buy, ign, isSam);
 
             }
             catch (Exception ex)
