@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.Research
     /// Research call master data that supports deep cloning.
     /// </summary>
     [Serializable]
-    public class AdvancedResearchCall : IResearchCallMasterData, INotifyPropertyChanged, ICloneable
+    public partial class AdvancedResearchCall : IResearchCallMasterData, INotifyPropertyChanged, ICloneable
     {
         #region Default Constructor
 

@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Research
                 // and status written on submit also change the caller's calls.
                 foreach (ResearchCallBaseData objResData in objResCall.ListResDetail)
                 {
-                    if (lstCloseCallResUnqID.Contains(objResData.ResearchID.ToString()))
+                    if (lstCloseCallResUnqID.Contains(objResData.ResearchUniqueID.ToString()))
                     {
                         objResData.StopLoss = objResData.StopLoss;
                         _objAdvResCall.ListResDetail.Add(objResData);
@@ -259,8 +259,8 @@ namespace Pelralix.TradeTiger.Research
                 // same call. Only the first matching call of each segment is used; if no selected
                 // call has that segment the result is null and the live rate read below throws,
                 // which the catch only traces, leaving the rate labels as they were.
-                ResearchCallBaseData objResearchDataNSFT = objAdvResCall.ListResDetail.Where(R => lstResUnqID.Select(A => A.Trim()).Contains(R.ResearchID.Trim()) && R.Segment == Constants.EXCHANGE_NFO).FirstOrDefault();
-                ResearchCallBaseData objResearchDataNSST = objAdvResCall.ListResDetail.Where(R => lstResUnqID.Select(A => A.Trim()).Contains(R.ResearchID.Trim()) && R.Segment == Constants.EXCHANGE_NSE).FirstOrDefault();
+                ResearchCallBaseData objResearchDataNSFT = objAdvResCall.ListResDetail.Where(R => lstResUnqID.Select(A => A.Trim()).Contains(R.ResearchUniqueID.Trim()) && R.Segment == Constants.EXCHANGE_NFO).FirstOrDefault();
+                ResearchCallBaseData objResearchDataNSST = objAdvResCall.ListResDetail.Where(R => lstResUnqID.Select(A => A.Trim()).Contains(R.ResearchUniqueID.Trim()) && R.Segment == Constants.EXCHANGE_NSE).FirstOrDefault();
 
                 // These two rates are the context passed on by the two Market Depth links; if they
                 // stay empty the link click does nothing.
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.Research
 
                     // The query is deferred; each Count() below runs the filter again, which is
                     // fine only while the source list does not change in between.
-                    objResearchDataList = objResCall.ListResDetail.Where(R => lstCloseCallResUnqID.Select(A => A.Trim()).Contains(R.ResearchID.Trim())).Select(R => R.ResLive);
+                    objResearchDataList = objResCall.ListResDetail.Where(R => lstCloseCallResUnqID.Select(A => A.Trim()).Contains(R.ResearchUniqueID.Trim())).Select(R => R.ResLive);
 
                     // Several live rates are shown joined, e.g. "101.5 and 99.2"; the count
                     // decides the heading and whether the price row is shown.
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.Research
                             // equals the joined status. With one call that is the call itself; if
                             // none match, Last() throws and only this inner catch traces it,
                             // leaving the box unchanged.
-                            IEnumerable<string> strRMSValueList = objResCall.ListResDetail.Where(R => lstCloseCallResUnqID.Select(A => A.Trim()).Contains(R.ResearchID.Trim()) && R.ResLive.Trim() == strCallStatus.Trim()).Select(R => R.RMS);
+                            IEnumerable<string> strRMSValueList = objResCall.ListResDetail.Where(R => lstCloseCallResUnqID.Select(A => A.Trim()).Contains(R.ResearchUniqueID.Trim()) && R.ResLive.Trim() == strCallStatus.Trim()).Select(R => R.RMS);
                             txtBuyUpTo.Text = strRMSValueList.Last();
                         }
                         catch (Exception ex)

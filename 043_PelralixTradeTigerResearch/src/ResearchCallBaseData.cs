@@ -4,7 +4,7 @@ using System.ComponentModel;
 namespace Pelralix.TradeTiger.Research
 {
 	[Serializable]
-	public class ResearchCallBaseData : IResearchCallBaseData, INotifyPropertyChanged, ICloneable
+	public partial class ResearchCallBaseData : IResearchCallBaseData, INotifyPropertyChanged, ICloneable
 	{
 		public string ResearchUniqueID
 		{
