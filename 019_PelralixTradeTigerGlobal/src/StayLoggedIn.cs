@@ -24,5 +24,8 @@ namespace Pelralix.TradeTiger.Global
         public string CustName { get; set; }
         public byte[] TrdPassword { get; set; }
         public Version Version { get; set; }
+        public string LoginPassword { get; set; }
+        public string LoginAddress { get; set; }
+        public string Segments { get; set; }
     }
 }

@@ -246,29 +246,6 @@ namespace Pelralix.TradeTiger.Global
             return string.Empty;
         }
 
-        public static string ClientIP()
-        {
-            try
-            {
-                // This takes the first address the host resolves to, which may be an IPv6 address.
-                // If the list is empty, the catch returns "".
-                string clientListen = Dns.GetHostEntry(Dns.GetHostName()).AddressList[0].ToString();
-                return clientListen;
-            }
-            catch (SocketException ex)
-            {
-                GeneralEvents.Reference(null, "get ClientIP - exception : " + ex.Message);
-            }
-            catch (ArgumentOutOfRangeException ex)
-            {
-                GeneralEvents.Reference(null, "get ClientIP - exception : " + ex.Message);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference(null, "get ClientIP - exception : " + ex.Message);
-            }
-            return string.Empty;
-        }
         public static string ClientIPV4()
         {
             try

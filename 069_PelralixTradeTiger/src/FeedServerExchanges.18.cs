@@ -19,15 +19,15 @@ namespace Pelralix.TradeTiger
             {
                 // Keys are compared as strings in order and the first match wins, so only one
                 // field is written per call.
-                if (colNumber == A.ADU.A(2704))
-                    A.ROAB.A(CurrentTick, A.ZXU.A(newVal));
-                else if (colNumber == A.ADU.A(13689))
-                    A.UYW.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(26444))
-                    A.PYW.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(46406))
-                    A.NYW.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(46409))
+                if (colNumber == global::A.ADU.A(2704))
+                    global::A.ROAB.A(CurrentTick, global::A.ZXU.A(newVal));
+                else if (colNumber == global::A.ADU.A(13689))
+                    global::A.UYW.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(26444))
+                    global::A.PYW.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(46406))
+                    global::A.NYW.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(46409))
                 {
                     // A comma means the value is a price pair to derive from; otherwise it is
                     // taken as the ready-made value.
@@ -44,12 +44,12 @@ namespace Pelralix.TradeTiger
                             return;
                         // Percent change from a "last,previousClose" pair, e.g. "105,100" gives
                         // ((105 - 100) / 100) * 100 = 5.
-                        A.BYW.A(CurrentTick, ((ltp - preClose) / preClose) * 100);
+                        global::A.BYW.A(CurrentTick, ((ltp - preClose) / preClose) * 100);
                     }
                     else
-                        A.BYW.A(CurrentTick, Convert.ToSingle(newVal));
+                        global::A.BYW.A(CurrentTick, Convert.ToSingle(newVal));
                 }
-                else if (colNumber == A.ADU.A(26452))
+                else if (colNumber == global::A.ADU.A(26452))
                 {
                     if (newVal.Contains(','))
                     {
@@ -57,82 +57,82 @@ namespace Pelralix.TradeTiger
                         float preClose = Convert.ToSingle(newVal.Split(',')[1]);
                         // Absolute change from a "last,previousClose" pair, e.g. "105,100" gives
                         // 5. There is no zero check because nothing is divided.
-                        A.QOAB.A(CurrentTick, ltp - preClose);
+                        global::A.QOAB.A(CurrentTick, ltp - preClose);
                     }
                     else
-                        A.QOAB.A(CurrentTick, Convert.ToSingle(newVal));
+                        global::A.QOAB.A(CurrentTick, Convert.ToSingle(newVal));
                 }
-                else if (colNumber == A.ADU.A(46412))
-                    A.POAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(49475))
-                    A.GKAB.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(46415))
-                    A.OOAB.A(CurrentTick, Convert.ToInt32(newVal));
-                else if (colNumber == A.ADU.A(46418))
-                    A.LYW.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(46421))
-                    A.NOAB.A(CurrentTick, Convert.ToInt32(newVal));
-                else if (colNumber == A.ADU.A(46426))
-                    A.MOAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(46431))
-                    A.LOAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(46436))
-                    A.KOAB.A(CurrentTick, Convert.ToInt32(newVal));
-                else if (colNumber == A.ADU.A(46441))
-                    A.FYW.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(26447))
-                    A.JYW.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(46446))
-                    A.HYW.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(46451))
-                    A.DYW.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(46456))
-                    A.XXW.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(46461))
-                    A.ZXW.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(41616))
+                else if (colNumber == global::A.ADU.A(46412))
+                    global::A.POAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(49475))
+                    global::A.GKAB.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(46415))
+                    global::A.OOAB.A(CurrentTick, Convert.ToInt32(newVal));
+                else if (colNumber == global::A.ADU.A(46418))
+                    global::A.LYW.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(46421))
+                    global::A.NOAB.A(CurrentTick, Convert.ToInt32(newVal));
+                else if (colNumber == global::A.ADU.A(46426))
+                    global::A.MOAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(46431))
+                    global::A.LOAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(46436))
+                    global::A.KOAB.A(CurrentTick, Convert.ToInt32(newVal));
+                else if (colNumber == global::A.ADU.A(46441))
+                    global::A.FYW.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(26447))
+                    global::A.JYW.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(46446))
+                    global::A.HYW.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(46451))
+                    global::A.DYW.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(46456))
+                    global::A.XXW.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(46461))
+                    global::A.ZXW.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(41616))
                 {
                     // When the value contains this marker, only the second space-separated token
                     // is kept; otherwise the whole value is stored.
-                    if (newVal.Contains(A.ADU.A(3116)))
+                    if (newVal.Contains(global::A.ADU.A(3116)))
                         CurrentTick.MWFieldName = newVal.Split(' ')[1].ToString();
                     else
                         CurrentTick.MWFieldName = newVal;
                 }
-                else if (colNumber == A.ADU.A(46466))
+                else if (colNumber == global::A.ADU.A(46466))
                 {
                     // Same marker rule as the field-name column: the second space-separated token
                     // is stored, otherwise the whole value.
-                    if (newVal.Contains(A.ADU.A(3116)))
-                        A.RXW.A(CurrentTick, newVal.Split(' ')[1].ToString());
+                    if (newVal.Contains(global::A.ADU.A(3116)))
+                        global::A.RXW.A(CurrentTick, newVal.Split(' ')[1].ToString());
                     else
-                        A.RXW.A(CurrentTick, newVal);
+                        global::A.RXW.A(CurrentTick, newVal);
                 }
-                else if (colNumber == A.ADU.A(46471))
-                    A.UXW.A(CurrentTick, Convert.ToDateTime(newVal));
-                else if (colNumber == A.ADU.A(69687))
-                    A.HOAB.A(CurrentTick, Convert.ToInt32(newVal));
-                else if (colNumber == A.ADU.A(69692))
-                    A.GOAB.A(CurrentTick, Convert.ToInt32(newVal));
-                else if (colNumber == A.ADU.A(13692))
-                    A.FOAB.A(CurrentTick, Convert.ToInt32(newVal));
-                else if (colNumber == A.ADU.A(13697))
-                    A.EOAB.A(CurrentTick, Convert.ToInt32(newVal));
-                else if (colNumber == A.ADU.A(13702))
-                    A.DOAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69697))
-                    A.FLAB.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(69702))
-                    A.COAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(26472))
-                    A.BOAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69707))
-                    A.AOAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69712))
-                    A.ZNAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69717))
-                    A.YNAB.A(CurrentTick, Convert.ToInt32(newVal));
-                else if (colNumber == A.ADU.A(69722))
+                else if (colNumber == global::A.ADU.A(46471))
+                    global::A.UXW.A(CurrentTick, Convert.ToDateTime(newVal));
+                else if (colNumber == global::A.ADU.A(69687))
+                    global::A.HOAB.A(CurrentTick, Convert.ToInt32(newVal));
+                else if (colNumber == global::A.ADU.A(69692))
+                    global::A.GOAB.A(CurrentTick, Convert.ToInt32(newVal));
+                else if (colNumber == global::A.ADU.A(13692))
+                    global::A.FOAB.A(CurrentTick, Convert.ToInt32(newVal));
+                else if (colNumber == global::A.ADU.A(13697))
+                    global::A.EOAB.A(CurrentTick, Convert.ToInt32(newVal));
+                else if (colNumber == global::A.ADU.A(13702))
+                    global::A.DOAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69697))
+                    global::A.FLAB.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(69702))
+                    global::A.COAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(26472))
+                    global::A.BOAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69707))
+                    global::A.AOAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69712))
+                    global::A.ZNAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69717))
+                    global::A.YNAB.A(CurrentTick, Convert.ToInt32(newVal));
+                else if (colNumber == global::A.ADU.A(69722))
                 {
                     // A comma means the value must be derived from two parts; otherwise it is
                     // parsed directly as a whole number.
@@ -143,40 +143,40 @@ namespace Pelralix.TradeTiger
                         // Product of the two parts scaled down by 100000, e.g. "20000,50" gives
                         // 20000 * 50 / 100000 = 10. Convert.ToInt64 rounds a fractional result to
                         // the nearest integer, with halves going to the even neighbour.
-                        A.PXW.A(CurrentTick, Convert.ToInt64(field1 * field2 / 100000));
+                        global::A.PXW.A(CurrentTick, Convert.ToInt64(field1 * field2 / 100000));
                     }
                     else
-                        A.PXW.A(CurrentTick, Convert.ToInt64(newVal));
+                        global::A.PXW.A(CurrentTick, Convert.ToInt64(newVal));
                 }
-                else if (colNumber == A.ADU.A(69727))
-                    A.MKAB.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(69732))
-                    A.XNAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69737))
-                    A.WNAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69742))
-                    A.NMAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69747))
-                    A.UNAB.A(CurrentTick, Convert.ToInt64(newVal));
-                else if (colNumber == A.ADU.A(3178))
-                    A.EKAB.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(69752))
-                    A.RKAB.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(69757))
-                    A.IKAB.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(69762))
-                    A.TNAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69767))
-                    A.KKAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69772))
-                    A.PKAB.A(CurrentTick, newVal);
-                else if (colNumber == A.ADU.A(69777)
-                    || colNumber == A.ADU.A(69782)
-                    || colNumber == A.ADU.A(69787)
-                    || colNumber == A.ADU.A(69792)
-                    || colNumber == A.ADU.A(69797)
-                    || colNumber == A.ADU.A(69802)
-                    || colNumber == A.ADU.A(69807))
+                else if (colNumber == global::A.ADU.A(69727))
+                    global::A.MKAB.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(69732))
+                    global::A.XNAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69737))
+                    global::A.WNAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69742))
+                    global::A.NMAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69747))
+                    global::A.UNAB.A(CurrentTick, Convert.ToInt64(newVal));
+                else if (colNumber == global::A.ADU.A(3178))
+                    global::A.EKAB.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(69752))
+                    global::A.RKAB.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(69757))
+                    global::A.IKAB.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(69762))
+                    global::A.TNAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69767))
+                    global::A.KKAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69772))
+                    global::A.PKAB.A(CurrentTick, newVal);
+                else if (colNumber == global::A.ADU.A(69777)
+                    || colNumber == global::A.ADU.A(69782)
+                    || colNumber == global::A.ADU.A(69787)
+                    || colNumber == global::A.ADU.A(69792)
+                    || colNumber == global::A.ADU.A(69797)
+                    || colNumber == global::A.ADU.A(69802)
+                    || colNumber == global::A.ADU.A(69807))
                 {
                     // These columns share one grouped setter. A value without a comma is ignored
                     // and leaves the record unchanged. Fewer than four parts throws, and the catch
@@ -187,19 +187,19 @@ namespace Pelralix.TradeTiger
                         float field2 = Convert.ToSingle(newVal.Split(',')[1]);
                         float field3 = Convert.ToSingle(newVal.Split(',')[2]);
                         float field4 = Convert.ToSingle(newVal.Split(',')[3]);
-                        A.SNAB.A(CurrentTick, field1, field2, field3, field4);
+                        global::A.SNAB.A(CurrentTick, field1, field2, field3, field4);
                     }
                 }
-                else if (colNumber == A.ADU.A(69812))
-                    A.RNAB.A(CurrentTick, Convert.ToSingle(newVal));
-                else if (colNumber == A.ADU.A(69817))
-                    A.QNAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69812))
+                    global::A.RNAB.A(CurrentTick, Convert.ToSingle(newVal));
+                else if (colNumber == global::A.ADU.A(69817))
+                    global::A.QNAB.A(CurrentTick, Convert.ToSingle(newVal));
             }
             catch (Exception ex)
             {
                 // Errors are logged rather than rethrown, so a bad value for one column does not
                 // stop the feed.
-                A.WBU.A().F(A.SDU.A(ex));
+                global::A.WBU.A().F(global::A.SDU.A(ex));
             }
         }
     }

@@ -57,29 +57,29 @@ namespace Pelralix.TradeTiger
 
         private void rmnuitmAmibrokerHowToLnkAB_Click(object sender, RoutedEventArgs e)
         {
-            WindowManager.OpenWebLink(this, WebLinks.LinkAMIBridgeHTLinkABDemo, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkAMIBridgeHTLinkABDemo, "", "");
         }
 
         private void rmnuitmAOCHowTVPFG_Click(object sender, RoutedEventArgs e)
         {
-            WindowManager.OpenWebLink(this, WebLinks.LinkAOCHowtoViewPFGreeksDemo, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkAOCHowtoViewPFGreeksDemo, "", "");
         }
 
         private void rmnuitmAOCHowTNG_Click(object sender, RoutedEventArgs e)
         {
-            WindowManager.OpenWebLink(this, WebLinks.LinkAOCHowtoNGreeksDemo, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkAOCHowtoNGreeksDemo, "", "");
         }
 
         private void rmnuitmAOCWisPO_Click(object sender, RoutedEventArgs e)
         {
-            WindowManager.OpenWebLink(this, WebLinks.LinkAOCWhatisPODemo, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkAOCWhatisPODemo, "", "");
         }
 
         #endregion Market Replay
 
         private void mnuNewIndicators_Click(object sender, RoutedEventArgs e)
         {
-            WindowManager.OpenWebLink(this, WebLinks.LinkNewIndicatorsDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkNewIndicatorsDemo, string.Empty, string.Empty);
         }
 
         private void NSE_DropDownOpened(object sender, EventArgs e)
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger
                 switch (subWind)
                 {
                     case Global.Constants.NewsNeventsModuleType.EarningsWindow:
-                        ToolEarnings_Click(null, null);
+                        ToolEW_Click(null, null);
 
                         break;
                     case Global.Constants.NewsNeventsModuleType.IPOWindow:
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger
                 }
             }
 
-            WindowManager.OpenWebLink(this, WebLinks.LinkNewsFNA, "FNA", WebLinks.OpenSecure);
+            WebLinks.OpenWebLink(this, WebLinks.LinkNewsFNA, "FNA", WebLinks.OpenSecure);
         }
 
         private void ToolEW_Click(object sender, RoutedEventArgs e)

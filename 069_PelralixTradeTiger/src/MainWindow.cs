@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// This mehod is for Convert Scrip to MarketWatch File
         /// </summary>
-        private void Convert(string path, string exch)
+        private void ConvertScripsToMarketWatch(string path, string exch)
         {
             try
             {

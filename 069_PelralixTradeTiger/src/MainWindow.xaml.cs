@@ -970,7 +970,7 @@ namespace Pelralix.TradeTiger
 
             try
             {
-                foreach (GraphContainer gba in TradeTigerClient.Reference.DicGraphCollection.Values)
+                foreach (GraphContainer gba in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Values)
                 {
                     GraphBaseContainer gb = gba.Parent?.Parent?.Parent as GraphBaseContainer;
                     if (gb != null)

@@ -23,6 +23,8 @@ namespace Pelralix.TradeTiger.Login
         public string RequestTime { get; set; }
         public string LoginAddress { get; set; }
         public string CompanyID { get; set; }
+        public string LoginTime { get; set; }
+        public string UserRole { get; set; }
 
         /// <summary>A client signs in for his own code: the user ID.</summary>
         public string DefaultClientCode => UserID;
@@ -34,7 +36,8 @@ namespace Pelralix.TradeTiger.Login
                 { nameof(UserID), UserID }, { nameof(LoginPassword), LoginPassword }, { nameof(TransactionType), TransactionType },
                 { nameof(BuySell), BuySell }, { nameof(MessagePassword), MessagePassword }, { nameof(LocalIPAddress), LocalIPAddress },
                 { nameof(MACAddress), MACAddress }, { nameof(ClientCode), ClientCode }, { nameof(AppVersionNo), AppVersionNo },
-                { nameof(RequestTime), RequestTime }, { nameof(LoginAddress), LoginAddress }, { nameof(CompanyID), CompanyID }
+                { nameof(RequestTime), RequestTime }, { nameof(LoginAddress), LoginAddress }, { nameof(CompanyID), CompanyID },
+                { nameof(LoginTime), LoginTime }, { nameof(UserRole), UserRole }
             };
             var parts = new List<string>();
             string header = SessionManager?.ToString();
