@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger
                 WndFOTurnOverSummary summary = WndFOTurnOverSummary.Instance();
                 // Owner is set before ShowDialog so the modal dialog stays over the active
                 // terminal window.
-                summary.Owner = Global.ReturnActiveTradeTiger();
+                summary.Owner = MainWindow.Reference;
                 bool? nullable = summary.ShowDialog();
             }
             catch (Exception exception)

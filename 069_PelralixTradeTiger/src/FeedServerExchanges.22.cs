@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger
                     // paths end with the same suffix and go to the same queue.
                     strLast = objOrderBook.ToString();
                     strLast = string.Concat(strLast, errMsg, "Update_Order_Book");
-                    App.getTraderInstance.DicThreadCollection[Constants.TTModules.TradeTigerRestServices].Q.add(strLast, false);
+                    TradeTigerClient.Reference.DicThreadCollection[Constants.TTModules.TradeTigerRestServices].Q.add(strLast, false);
                 }
                 else
                 {
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger
 
                     strLast = objMsgHeader.ToString();
                     strLast = string.Concat(strLast, errMsg, "Update_Order_Book");
-                    App.getTraderInstance.DicThreadCollection[Constants.TTModules.TradeTigerRestServices].Q.add(strLast, false);
+                    TradeTigerClient.Reference.DicThreadCollection[Constants.TTModules.TradeTigerRestServices].Q.add(strLast, false);
                 }
             }
             catch (Exception exp)
@@ -147,9 +147,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (sender == TTModules.Basket_Window && App.getTraderInstance.AdvanceBulkOrderWindow != null)
+                if (sender == TTModules.Basket_Window && TradeTigerClient.Reference.AdvanceBulkOrderWindow != null)
                 {
-                    App.getTraderInstance.AdvanceBulkOrderWindow.SubscribeAndAssignLTP(ItemTickData);
+                    TradeTigerClient.Reference.AdvanceBulkOrderWindow.SubscribeAndAssignLTP(ItemTickData);
                 }
                 else if (sender == TTModules.AdvanceChartWindow)
                 {
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                int temp = App.getTraderInstance.StgyMarketWatchScripSubscriptionList.Count;
+                int temp = TradeTigerClient.Reference.StgyMarketWatchScripSubscriptionList.Count;
                 StrategyMarketWatchControl objStgyMarketWatch = sender;
                 List<StrategyMarketWatchControl.dualScrip> lsDualScrip = new List<StrategyMarketWatchControl.dualScrip>();
                 List<MarketWatchItem> lmktitem = objcomb.lmktitem;
@@ -517,17 +517,17 @@ namespace Pelralix.TradeTiger
                 {
                     if (DicStgyMarketWatchCollection.Count == 0)
                     {
-                        App.getTraderInstance.AddLayout();
+                        TradeTigerClient.Reference.AddLayout();
                     }
                 }
                 else
                 {
-                    App.getTraderInstance.AddLayout();
+                    TradeTigerClient.Reference.AddLayout();
                 }
 
                 if (isAdded)
                 {
-                    App.getTraderInstance.AddDefaultWindowBeforeLoadIfNotExists(true);
+                    TradeTigerClient.Reference.AddDefaultWindowBeforeLoadIfNotExists(true);
                 }
 
                 // The indexer throws KeyNotFoundException if the focused key has no window. It is

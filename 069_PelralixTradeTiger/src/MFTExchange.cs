@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger
                 if (responseCartCount != 0 && noOfRecords != 0) { }
                 else
                 {
-                    Tools.Message.ShowMessage("Order report not avaialabe.");
+                    CustomMessageBox.CustomMessageBox.Show("Order report not avaialabe.");
                     ReportData.LastMFRequestID = string.Empty;
                     return;
                 }
@@ -77,14 +77,14 @@ namespace Pelralix.TradeTiger
                 // The first nine fields are header fields. Only data[9..] is rejoined with the
                 // field delimiter to rebuild the payload. If data has fewer than nine entries, the
                 // count goes negative and the outer catch handles the error.
-                var dataStr = StringOperations.Join(MFTConstants.FieldDelimiter, data, 9,
+                var dataStr = string.Join(Constants.FieldSeparator, data, 9,
                     data.Length - 9);
 
                 // The server can send the no-report text as the payload itself, even when the
                 // header counts are non-zero.
                 if (dataStr.Equals("Order report not avaialabe."))
                 {
-                    Tools.Message.ShowMessage("Order report not avaialabe.");
+                    CustomMessageBox.CustomMessageBox.Show("Order report not avaialabe.");
                     ReportData.LastMFRequestID = string.Empty;
                     return;
                 }
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (dataStr.Equals("CLIENT_NOT_FOUND"))
                     {
-                        Tools.Message.ShowMessage("Order report not avaialabe.");
+                        CustomMessageBox.CustomMessageBox.Show("Order report not avaialabe.");
                         ReportData.LastMFRequestID = string.Empty;
                         return;
                     }

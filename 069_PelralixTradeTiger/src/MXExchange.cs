@@ -39,6 +39,25 @@ namespace Pelralix.TradeTiger
         {
         }
 
+        /// <summary>
+        /// The codes of the scrips named under the NSE index masters (NSE_EQ, NSE_FO, NSE_CUR, NSE_COM), gathered
+        /// when a master download completes.
+        /// </summary>
+        public List<string> NSEIndexArray = new List<string>();
+
+        /// <summary>
+        /// Adds to NSEIndexArray the codes of the downloaded scrips whose names begin with the index master's
+        /// prefix (its symbol and "_").
+        /// </summary>
+        private void AddScripsToNSEIndexArray(CommScripMaster indexMaster, string prefix)
+        {
+            foreach (KeyValuePair<string, CommScripMaster> scrip in TempDicScripMaster)
+            {
+                if (scrip.Value.ScripName != null && scrip.Value.ScripName.StartsWith(prefix) && !NSEIndexArray.Contains(scrip.Key))
+                    NSEIndexArray.Add(scrip.Key);
+            }
+        }
+
         #region ScripMaster
         public override void ParseScripMasterData(string[] data)
         {
@@ -56,7 +75,7 @@ namespace Pelralix.TradeTiger
                     try
                     {
                         string[] dataArray = data[index + 1].Split(' ');
-                        CommScripMaster objMaster = CreateCommScripMaster("MX", data[index], dataArray);
+                        CommScripMaster objMaster = new CommScripMaster("MX", data[index], dataArray);
 
                         if (dataArray[dataArray.Length - 1] == "F")
                         {
@@ -194,12 +213,12 @@ namespace Pelralix.TradeTiger
                                 CommScripMasterObj.TradingUnitFactor = _DFTCommExpiryStruct.TradingUnitFactor;
                                 CommScripMasterObj.TradingUnit = _DFTCommodityScripMasterNew.TradingUnit;
                                 CommScripMasterObj.PriceQuoteUnitFactor = _DFTCommodityScripMasterNew.PriceQuoteUnitFactor;
-                                CommScripMasterObj.QuotationQuantity = _DFTCommodityScripMasterNew.PriceQuoteQuantity;
+                                CommScripMasterObj.PriceQuoteQuantity = _DFTCommodityScripMasterNew.PriceQuoteQuantity;
                                 CommScripMasterObj.PriceTick = _DFTCommodityScripMasterNew.TickSize.ToString();
                                 CommScripMasterObj.Multiplier = _DFTCommodityScripMasterNew.Multiplier;
 
-                                CommScripMasterObj.Token = commodityStrikes[i];
-                                CommScripMasterObj.OptionType = GetOptionType(_DFTCommExpiryStruct);
+                                CommScripMasterObj.ScripCode = commodityStrikes[i];
+                                CommScripMasterObj.OptionType = _DFTCommodityScripMasterNew.GetOptionType(_DFTCommCFSStruct.OptionType);
                                 CommScripMasterObj.PriceTick = _DFTCommCFSStruct.tickSize.ToString();
 
                                 if (string.IsNullOrEmpty(CommScripMasterObj.ExpiryDate) == true)
@@ -232,8 +251,8 @@ namespace Pelralix.TradeTiger
                                 }
                                 if (CommScripMasterObj != null)
                                 {
-                                    DicScripMaster.Add(CommScripMasterObj.TokenTS, CommScripMasterObj);
-                                    ReverseScripMaster.Add(CommScripMasterObj.ScripName, CommScripMasterObj.TokenTS);
+                                    DicScripMaster.Add(CommScripMasterObj.ScripCode, CommScripMasterObj);
+                                    ReverseScripMaster.Add(CommScripMasterObj.ScripName, CommScripMasterObj.ScripCode);
                                 }
                             }
                         }
@@ -325,7 +344,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if ((scripMaster.Value.ExpiryDate == strExpiry))
                                 {
-                                    scripNameList.Add(scripMaster.Value.TokenTS);
+                                    scripNameList.Add(scripMaster.Value.ScripCode);
                                 }
                             }
                         }
@@ -349,13 +368,13 @@ namespace Pelralix.TradeTiger
             {
                 ScripMasterSerialize serialize = new ScripMasterSerialize(DicScripMaster);
                 serialize.Id = Guid.NewGuid().ToString();
-                serialize.Exchange = this.Exchange;
-                serialize.LocalVersion = this.ServerVersion;
-                serialize.ServerVersion = this.ServerVersion;
+                serialize.Exchange = this.ExchangeName;
+                serialize.LocalVersion = this.Version;
+                serialize.ServerVersion = this.Version;
 
                 using (Stream stream = File.Open(serializeFilePath, FileMode.Create, FileAccess.Write))
                 {
-                    FeedExchange._BinaryFormat.Serialize(stream, serialize);
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, serialize);
                     stream.Close();
                 }
             }
@@ -373,7 +392,7 @@ namespace Pelralix.TradeTiger
 
                 using (Stream stream = File.Open(fileName + ".db", FileMode.Open, FileAccess.Read))
                 {
-                    ScripMasterSerialize serialize = (ScripMasterSerialize)_BinaryFormat.Deserialize(stream);
+                    ScripMasterSerialize serialize = (ScripMasterSerialize)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
                     DicScripMaster = (Dictionary<string, CommScripMaster>)(object)serialize.DicMasterColleciton;
 
                     foreach (KeyValuePair<string, CommScripMaster> keypair in DicScripMaster)
@@ -429,7 +448,7 @@ namespace Pelralix.TradeTiger
                         if (dataArray[0] == "F")
                         {
                             string[] dataContents = dataArray[2].Split(' ');
-                            CommScripMaster objMaster = CreateCommScripMaster("MX", dataArray[1], dataContents);
+                            CommScripMaster objMaster = new CommScripMaster("MX", dataArray[1], dataContents);
 
                             if (dataContents[dataContents.Length - 1] == "F")
                             {
@@ -463,9 +482,9 @@ namespace Pelralix.TradeTiger
                         {
                             CashIndexMaster objIndex = new CashIndexMaster();
 
-                            CommScripMaster objMaster = CreateCommScripMaster("MX", dataArray[1], dataArray[2].Split(' '));
-                            objIndex.Name = dataArray[1];
-                            objIndex.Description = dataArray[2].Split(' ')[0];
+                            CommScripMaster objMaster = new CommScripMaster("MX", dataArray[1], dataArray[2].Split(' '));
+                            objIndex.IndexName = dataArray[1];
+                            objIndex.TickSize = dataArray[2].Split(' ')[0];
 
                             lock (tempDicMXIndexMaster)
                             {
@@ -561,7 +580,7 @@ namespace Pelralix.TradeTiger
 
                         dataArray = dataArray[1].Split(' ');
 
-                        CommScripMaster objMaster = CreateCommScripMaster("MX", token, dataArray);
+                        CommScripMaster objMaster = new CommScripMaster("MX", token, dataArray);
 
                         if (dataArray[dataArray.Length - 1] == "F")
                         {

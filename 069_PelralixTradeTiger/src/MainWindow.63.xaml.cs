@@ -12,8 +12,8 @@ namespace Pelralix.TradeTiger {
             // Flatten every category's list, keep only BrokerageRpt items and sort their IDs
             // descending, so list[0] is the highest ID. With IDs 7, 12, 12 the list becomes 12, 7.
             list = (from d in values.SelectMany(l => l).ToList().OfType<Pelralix.TradeTiger.Global.BrokerageRpt>()
-                    orderby d.IDBrokerageRpt descending // v2.6.6 Fixed Issue for decending order in report and picking MAX ID
-                    select d.IDBrokerageRpt).Distinct().ToList();
+                    orderby d.Version descending // v2.6.6 Fixed Issue for decending order in report and picking MAX ID
+                    select d.Version).Distinct().ToList();
             // An empty list means no reports are cached, so fall through and report 0 rather than
             // index into it.
             if (list.Count > 0) {
@@ -31,8 +31,8 @@ namespace Pelralix.TradeTiger {
             System.Collections.Generic.List<long> list = new System.Collections.Generic.List<long>();
             System.Collections.Generic.Dictionary<string, System.Collections.ObjectModel.ObservableCollection<Pelralix.TradeTiger.Global.NewsDataStore>>.ValueCollection values = Pelralix.TradeTiger.Global.HeckylDataStore.BCDicNewsData.Values;
             list = (from d in values.SelectMany(l => l).ToList().OfType<Pelralix.TradeTiger.Global.BrokerageRpt>()
-                    orderby d.IDBrokerageRpt descending // v2.6.6 Fixed Issue for decending order in report and picking MAX ID
-                    select d.IDBrokerageRpt).Distinct().ToList();
+                    orderby d.Version descending // v2.6.6 Fixed Issue for decending order in report and picking MAX ID
+                    select d.Version).Distinct().ToList();
             if (list.Count > 0) {
                 Logger.Logger.GetInstance.Info("Request send to TSServer for BC report version as Last BC IDReport Available=" + list[0]);
                 return list[0];

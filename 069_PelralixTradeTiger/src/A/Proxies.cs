@@ -47,4 +47,20 @@ namespace A
             return hash;
         }
     }
+    // TradeTigerClient.63: LHU.B(client).A sends a request on the client's trading link (primary), SDU.A the text of what it is
+    // given (an exception's is its message and stack trace), VQZ.A raises a program event with its sender, name and flag, WQZ.A makes the alert-to-trade view.
+    internal static class LHU
+    {
+        internal static Link B(Pelralix.TradeTiger.TradeTigerClient client) { return new Link(client.TradingServer); }
+
+        internal struct Link
+        {
+            private readonly Pelralix.TradeTiger.TradingServer server;
+            internal Link(Pelralix.TradeTiger.TradingServer server) { this.server = server; }
+            internal void A(string request, bool flag) { server.SendToPrimary(request, flag); }
+        }
+    }
+    internal static class SDU { internal static string A(object value) { return System.Convert.ToString(value); } }
+    internal static class VQZ { internal static void A(GeneralEvents events, object sender, string name, bool flag) { events.Raise(sender, name, flag); } }
+    internal static class WQZ { internal static Pelralix.TradeTiger.AlertToTrade.UCATViewConfirm A() { return new Pelralix.TradeTiger.AlertToTrade.UCATViewConfirm(); } }
 }
