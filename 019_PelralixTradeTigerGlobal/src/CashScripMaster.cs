@@ -94,6 +94,9 @@ namespace Pelralix.TradeTiger.Global
 
 		public string IsinCode { get; set; }
 
+		/// <summary>The scrip's aliases as the company master gives them, for display (069 BCExchange).</summary>
+		public string DisplayAliasInfo { get; set; }
+
 		public string SurvIndCode
 		{
 			get;

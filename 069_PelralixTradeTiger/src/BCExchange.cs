@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger
                     try
                     {
                         string[] innerString = data[i + 1].Split(' ');
-                        CashScripMaster cashScripMaster = Parser.CashScripMasterDetails(Constants.BSE_CASH, data[i], innerString);
+                        CashScripMaster cashScripMaster = new CashScripMaster(Constants.BSE_CASH, data[i], innerString);
 
                         if (innerString[innerString.Length - 1].Equals("k"))
                         {
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger
                         }
                         _tempReverseScripMaster.Clear();
 
-                        MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+                        MasterDownloadStatus = Constants.ScripMasterStatus.COMPLETED;
 
                         SerializeScripMasterData(_fileFullPathScripMaster);
                         RaiseOnMasterCompleted('S', DicScripMaster.Count, _downloadedSecurityCount.ToString());
@@ -155,15 +155,15 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.GlobalTradeStatus != TradeStatus.READONLY)
+                if (Constants.BSEFeedTradeStatus != Constants.TradeStatus.ViewMode)
                 {
                     if (DicScripMaster.Count > 0 && DicCashIndexMaster.Count > 0)
                     {
                         ScripMasterSerialize sMSerializeObj = new ScripMasterSerialize(DicScripMaster);
-                        sMSerializeObj.Token = DateTime.Now.ToString();
-                        sMSerializeObj.Exchange = Exchange;
-                        sMSerializeObj.LocalVersion = LocalVersion;
-                        sMSerializeObj.ServerVersion = LocalVersion;
+                        sMSerializeObj.LastDownloadedTime = DateTime.Now.ToString();
+                        sMSerializeObj.Exchange = ExchangeName;
+                        sMSerializeObj.LocalVersion = Version;
+                        sMSerializeObj.ServerVersion = Version;
                         sMSerializeObj.DicIndexMasterColl = DicCashIndexMaster;
                         sMSerializeObj.DicListIndexgroup = ListIndexgroup;
 
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        Global.Common._TTLog.Debug("Scrip Master Count : " + DicScripMaster.Count + "   Index Count : " + DicCashIndexMaster.Count);
+                        RaiseOnLogger("Scrip Master Count : " + DicScripMaster.Count + "   Index Count : " + DicCashIndexMaster.Count);
                     }
                 }
             }
@@ -224,12 +224,12 @@ namespace Pelralix.TradeTiger
 
                         stream.Close();
 
-                        if (Global.Common.NVL(getFromSerializeObj.Token) || Constants.GlobalIsScripMasterOutdated(getFromSerializeObj.Token, DateTime.Now.ToString()))
+                        if (string.IsNullOrEmpty(getFromSerializeObj.LastDownloadedTime) || getFromSerializeObj.LastDownloadedTime != DateTime.Now.ToString())
                         {
                             getFromSerializeObj.LocalVersion = 0;
                         }
 
-                        Global.Common._TTLog.Debug("After DE-Serialize - Script Master Count : " + getFromSerializeObj.DicIndexMasterColl);
+                        RaiseOnLogger("After DE-Serialize - Script Master Count : " + getFromSerializeObj.DicIndexMasterColl);
                         return getFromSerializeObj;
                     }
                 }
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger
                         _ccount++;
                         if (arrFullScripMaster[i].Split('|')[0] == Constants.CASH)
                         {
-                            CashScripMaster objCashScript = Common.GetCashScripMaster(Constants.BSE_CASH, arrFullScripMaster[i]);
+                            CashScripMaster objCashScript = new CashScripMaster(Constants.BSE_CASH, arrFullScripMaster[i]);
 
                             if (arrFullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("k"))
                             {
@@ -302,8 +302,8 @@ namespace Pelralix.TradeTiger
                             {
                                 try
                                 {
-                                    CashIndexMaster cashIndexObj = Common.GetIndexMaster(arrFullScripMaster[i]);
-                                    CashScripMaster objCashScript = Common.GetCashScripMaster(Constants.BSE_CASH, arrFullScripMaster[i]);
+                                    CashIndexMaster cashIndexObj = new CashIndexMaster(arrFullScripMaster[i]);
+                                    CashScripMaster objCashScript = new CashScripMaster(Constants.BSE_CASH, arrFullScripMaster[i]);
                                     lock (tempDicIndexMaster)
                                     {
                                         DicCashIndexMaster.Add(arrFullScripMaster[i].Split('|')[1], cashIndexObj);
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger
                         }
                         _tempReverseScripMaster.Clear();
 
-                        MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+                        MasterDownloadStatus = Constants.ScripMasterStatus.COMPLETED;
 
                         SerializeScripMasterData(_fileFullPathScripMaster);
                         RaiseOnMasterCompleted('S', DicScripMaster.Count, tOTAL_SCRIPCOUNT.ToString());
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MasterDownloadStatus = ScripMasterStatus.DOWNLOADING;
+                MasterDownloadStatus = Constants.ScripMasterStatus.Downloading;
                 RaiseOnMasterProgress("Custom Script Master File Downloaded.");
 
                 lock (DicScripMaster)
@@ -419,14 +419,14 @@ namespace Pelralix.TradeTiger
                         if (dft.DelDeActFlag == 'N')
                         {
                             CashScripMaster csmObj = new CashScripMaster();
-                            csmObj.IndexString = dft.IndexString;
+                            csmObj.IndexList = dft.IndexString;
                             csmObj.ScripCode = dft.ScripCode.ToString();
                             csmObj.Exchange = Constants.BSE_CASH;
-                            csmObj.TickSize = Global.Common.ConvertToLong(dft.TickSize);
-                            csmObj.Symbol = Global.Common.FormatString(dft.ScripSymbol);
-                            csmObj.ScripUType = dft.InstType;
+                            csmObj.TickSize = Convert.ToInt64(dft.TickSize);
+                            csmObj.Symbol = dft.ScripSymbol.Trim();
+                            csmObj.InstType = dft.InstType;
                             csmObj.CompanyName = string.Empty;
-                            csmObj.SurvInd = dft.SurvIndCode;
+                            csmObj.SurvIndCode = dft.SurvIndCode;
 
                             DicScripMaster.Add(dft.ScripCode.ToString(), csmObj);
                             ReverseScripMaster.Add(csmObj.Symbol.ToString(), dft.ScripCode.ToString());
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger
 
                         if (cashScripMaster != null)
                         {
-                            if (Global.Common.NVL(cin.CompanyName))
+                            if (string.IsNullOrEmpty(cin.CompanyName))
                                 DicScripMaster[cashScripMaster.ScripCode.ToString()].CompanyName = string.Empty;
                             else
                                 DicScripMaster[cashScripMaster.ScripCode.ToString()].CompanyName = cin.CompanyName;
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger
 
                     foreach (DFTIndicesMaster obj in arrDFTInhdicesMaster)
                     {
-                        if (obj.DelDeActFlag == 'Y')
+                        if (obj.DelDeactActFlag == 'Y')
                         {
                             lock (DicCashIndexMaster)
                             {
@@ -479,12 +479,12 @@ namespace Pelralix.TradeTiger
 
                             CashScripMaster IndexScripObj = new CashScripMaster()
                             {
-                                IndexString = Constants.CASH,
+                                IndexList = Constants.CASH,
                                 ScripCode = obj.ScripCode.ToString(),
                                 Exchange = Constants.CASH,
                                 TickSize = 0.00M,
                                 Symbol = obj.ScripSymbol,
-                                ScripUType = null,
+                                InstType = null,
                                 CompanyName = string.Empty,
                             };
                             IndexScripObj.CompanyName = Constants.INDICATOR;
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger
                         }
                     }
 
-                    MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+                    MasterDownloadStatus = Constants.ScripMasterStatus.COMPLETED;
 
                     SerializeScripMasterData(_fileFullPathScripMaster);
                     RaiseOnMasterCompleted('D', DicScripMaster.Count, _downloadedSecurityCount.ToString());
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger
 
                 lock (DicScripMaster)
                 {
-                    MasterDownloadStatus = ScripMasterStatus.DOWNLOADING;
+                    MasterDownloadStatus = Constants.ScripMasterStatus.Downloading;
                     RaiseOnMasterProgress("Custom Script Master File Downloaded.");
 
                     foreach (DFTCashScripMaster dft in arrDFTCashScripMaster)
@@ -539,17 +539,17 @@ namespace Pelralix.TradeTiger
                             if (dft.DelDeActFlag == 'N')
                             {
                                 CashScripMaster csmObj = new CashScripMaster();
-                                csmObj.IndexString = dft.IndexString + "|";
+                                csmObj.IndexList = dft.IndexString + "|";
                                 csmObj.ScripCode = dft.ScripCode.ToString();
                                 csmObj.Exchange = Constants.CASH;
-                                csmObj.TickSize = Global.Common.ConvertToLong(dft.TickSize);
-                                csmObj.Symbol = Global.Common.FormatString(dft.ScripSymbol);
-                                csmObj.ScripUType = dft.InstType;
+                                csmObj.TickSize = Convert.ToInt64(dft.TickSize);
+                                csmObj.Symbol = dft.ScripSymbol.Trim();
+                                csmObj.InstType = dft.InstType;
                                 csmObj.ScripType = dft.ScripType;
                                 csmObj.CompanyName = string.Empty;
                                 csmObj.Sector = dft.Sector;
                                 csmObj.IndexGroup = dft.IndexGroup;
-                                csmObj.SurvInd = dft.SurvIndCode;
+                                csmObj.SurvIndCode = dft.SurvIndCode;
 
                                 DicScripMaster.Add(csmObj.ScripCode, csmObj);
                                 ReverseScripMaster.Add(csmObj.Symbol, csmObj.ScripCode);
@@ -576,20 +576,20 @@ namespace Pelralix.TradeTiger
                                 {
                                     IndexCode = dft.ScripCode.ToString(),
                                     IndexName = dft.GroupName,
-                                    IndexDescription = Global.Common.FormatString(dft.ScripSymbol),
+                                    IndexDescription = dft.ScripSymbol.Trim(),
                                     IndexType = dft.ScripType.ToString()
                                 };
 
                                 CashScripMaster IndexScripObj = new CashScripMaster()
                                 {
-                                    IndexString = Constants.CASH,
+                                    IndexList = Constants.CASH,
                                     ScripCode = dft.ScripCode.ToString(),
                                     Exchange = Constants.CASH,
                                     TickSize = 0.00M,
-                                    Symbol = Global.Common.FormatString(dft.ScripSymbol),
-                                    ScripUType = dft.InstType,
+                                    Symbol = dft.ScripSymbol.Trim(),
+                                    InstType = dft.InstType,
                                     ScripType = dft.ScripType,
-                                    SurvInd = dft.SurvIndCode,
+                                    SurvIndCode = dft.SurvIndCode,
                                     CompanyName = Constants.INDICATOR
                                 };
 
@@ -639,12 +639,12 @@ namespace Pelralix.TradeTiger
                             if (CsmObj == null)
                                 continue;
 
-                            if (Global.Common.NVL(obj.CompanyName))
+                            if (string.IsNullOrEmpty(obj.CompanyName))
                                 CsmObj.CompanyName = string.Empty;
                             else
                                 CsmObj.CompanyName = obj.CompanyName;
 
-                            obj.AliasName = Global.Common.FormatString(obj.AliasName);
+                            obj.AliasName = obj.AliasName.Trim();
                             if (obj.AliasName.Contains(Constants.SQUARE))
                             {
                                 int ind = obj.AliasName.IndexOf(Constants.SQUARE);
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger
                                 alsArr[0] = obj.AliasName.Substring(0, ind);
                                 alsArr[1] = obj.AliasName.Substring(ind + 3);
 
-                                CsmObj.Aliases = alsArr[0].Split(',');
+                                CsmObj.AliasName = alsArr[0].Split(',');
                                 CsmObj.DisplayAliasInfo = obj.AliasName;
                             }
                             else
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (ReverseScripMaster.ContainsKey(obj.ScripSymbol))
                                     {
-                                        DicScripMaster[CsmObj.ScripCode].Aliases = obj.AliasName.Split(',');
+                                        DicScripMaster[CsmObj.ScripCode].AliasName = obj.AliasName.Split(',');
                                     }
                                     else
                                     {
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
 
                     RaiseOnMasterProgress("After Parsing Cin End Time : ");
 
-                    MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+                    MasterDownloadStatus = Constants.ScripMasterStatus.COMPLETED;
 
                     if (arrDFTCashScripMaster.Length > 0 || arrDFTCompanyMaster.Length > 0)
                     {
@@ -731,7 +731,7 @@ namespace Pelralix.TradeTiger
                         _ccount++;
                         if (fullScripMaster[i].Split('|')[0] == Constants.CASH)
                         {
-                            CashScripMaster objCashScript = Common.GetCashScripMaster(Constants.BSE_CASH, scripDetail.Scrips[i]);
+                            CashScripMaster objCashScript = new CashScripMaster(Constants.BSE_CASH, scripDetail.Scrips[i]);
 
                             if (fullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("k"))
                             {
@@ -770,8 +770,8 @@ namespace Pelralix.TradeTiger
                             {
                                 try
                                 {
-                                    CashIndexMaster cashIndexObj = Common.GetIndexMaster(fullScripMaster[i]);
-                                    CashScripMaster objCashScript = Common.GetCashScripMaster(Constants.BSE_CASH, scripDetail.Scrips[i]);
+                                    CashIndexMaster cashIndexObj = new CashIndexMaster(fullScripMaster[i]);
+                                    CashScripMaster objCashScript = new CashScripMaster(Constants.BSE_CASH, scripDetail.Scrips[i]);
                                     lock (tempDicIndexMaster)
                                     {
                                         DicCashIndexMaster.Add(fullScripMaster[i].Split('|')[1], cashIndexObj);
@@ -838,7 +838,7 @@ namespace Pelralix.TradeTiger
                         }
                         _tempReverseScripMaster.Clear();
 
-                        MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+                        MasterDownloadStatus = Constants.ScripMasterStatus.COMPLETED;
 
                         SerializeScripMasterData(_fileFullPathScripMaster);
                         RaiseOnMasterCompleted('S', DicScripMaster.Count, tOTAL_NO_OF_RECORDS.ToString());

@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                OrderReportHeader ordReportheader = ParseHelper.ParseOrderReportHeader(postBackFlags, Constants.Server.Primary);
+                OrderReportHeader ordReportheader = OrderReportHeader.Parse(postBackFlags);
                 StringHelperRef.AddText(PrimClient.CheckSum, postBackFlags);
                 MemoryManager.ProcessTemplateRecievedEvent(GeneralEvents.Reference, Constants.Server.Primary, ordReportheader, postBackFlags);
             }
