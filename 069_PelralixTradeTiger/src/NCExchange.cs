@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger
                     {
                         this.count++;
                         var parameter = data[i + 1].Split(' ');
-                        var scripMaster = FeedExchange.GetCashScripMaster(ScripSimulator.Constants.EQUITY, data[i], parameter);
+                        var scripMaster = new CashScripMaster(ExchangeName, data[i], parameter);
                         // The last parameter is the action flag. "0" stages an add, "3" removes
                         // from the live map at once, and any other value is counted as an error.
                         if (parameter[parameter.Length - 1] == "0")
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger
                                     // symbol is a duplicate, the forward entry stays without a
                                     // reverse one.
                                     Temp_DicScripMaster.Add(data[i], scripMaster);
-                                    Temp_ReverseScripMaster.Add(scripMaster.ScripSymbol, data[i]);
+                                    Temp_ReverseScripMaster.Add(scripMaster.Symbol, data[i]);
                                     // errorCount is also incremented on a successful add, so the
                                     // value passed to MasterDownloadCompleted is a processed count
                                     // rather than a pure failure count.
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger
                         this.RaiseOnMasterCompleted('S', DicScripMaster.Count, errorCount.ToString());
                     }
                     else if (progress < 100)
-                        this.DashboardServer(progress.ToString());
+                        this.RaiseOnMasterProgress(progress.ToString());
                 }
                 catch (DivideByZeroException ex)
                 {
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 // The cache file is written only when Algo is not Disable.
-                if (Global.Business_Logic.Company_Details.Algo != Global.Constants.TradeStatus.Disable)
+                if (Constants.NSEFeedTradeStatus != Constants.TradeStatus.Disable)
                 {
                     // A master with no indices is not saved. This avoids overwriting a good cache
                     // with a list that lacks indices, which DeSerializeScripMasterData would later
@@ -164,11 +164,11 @@ namespace Pelralix.TradeTiger
                     {
                         var scripMasterSerialize = new TraderLibrary.ScripMasterSerialize(DicScripMaster);
                         scripMasterSerialize.Id = Guid.NewGuid().ToString();
-                        scripMasterSerialize.Exchange = this.Exchange;
+                        scripMasterSerialize.Exchange = this.ExchangeName;
                         // LocalVersion and ServerVersion both record the running product version
                         // at save time.
-                        scripMasterSerialize.LocalVersion = this.ProductVersion;
-                        scripMasterSerialize.ServerVersion = this.ProductVersion;
+                        scripMasterSerialize.LocalVersion = this.Version;
+                        scripMasterSerialize.ServerVersion = this.Version;
                         scripMasterSerialize.DicIndexMasterColl = DicCashIndexMaster;
                         scripMasterSerialize.DicListIndexgroup = ListIndexgroup;
                         // FileMode.Create truncates any existing file, so a failed Serialize can
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger
                         }
                     }
                     else
-                        Logs.LogWriter.Instance.WriteLog("Cash Scripmaster not able to serialize correctly... DicScripMaster Count : [" + DicScripMaster.Count.ToString() + "]   DicCashIndexMaster : [" + DicCashIndexMaster.Count.ToString());
+                        RaiseOnLogger("Cash Scripmaster not able to serialize correctly... DicScripMaster Count : [" + DicScripMaster.Count.ToString() + "]   DicCashIndexMaster : [" + DicCashIndexMaster.Count.ToString());
                 }
             }
             catch (Exception ex)
@@ -217,9 +217,9 @@ namespace Pelralix.TradeTiger
                         }
                         foreach (var item in DicScripMaster)
                         {
-                            // ScripToken is reset to EQUITY on every loaded entry, so the cached
+                            // The scrip type code is reset to CASH on every loaded entry, so the cached
                             // value of this field is never trusted.
-                            item.Value.ScripToken = ScripSimulator.Constants.EQUITY;
+                            item.Value.ScripTypeCode = Constants.CASH;
                             // ReverseScripMaster is not cleared first. Loading into a non-empty
                             // reverse map throws on the first duplicate symbol, the catch returns
                             // null, and the loop stops part way.
@@ -260,14 +260,14 @@ namespace Pelralix.TradeTiger
                 var totalCount = int.Parse(data[8]);
                 // Fields from index 10 onward are rejoined with "|" and then split into records on
                 // "^&". This lets a record contain "|" and span several original array elements.
-                string dataSet = Reference.ArrayToString("|", data, 10, data.Length - 10);
+                string dataSet = string.Join("|", data, 10, data.Length - 10);
                 dataSet = dataSet.TrimStart('|');
                 // Any occurrence of "null" anywhere in the batch drops the whole batch, and it
                 // returns before the completion count is updated. That download then never reaches
                 // totalCount.
                 if (dataSet.Contains("null"))
                 {
-                    Logs.LogWriter.Instance.WriteLog("MasterFail:Return a null value from Service");
+                    RaiseOnLogger("MasterFail:Return a null value from Service");
                     return;
                 }
                 string[] setBoxes = dataSet.Split(new string[] { "^&" }, StringSplitOptions.RemoveEmptyEntries);
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger
                         if (setBoxes[i].Split('|')[0] == "MASTER")
                         {
                             #region FutureMaster
-                            var scripMaster = FeedExchange.GetCashScripMaster(ScripSimulator.Constants.EQUITY, setBoxes[i]);
+                            var scripMaster = new CashScripMaster(ExchangeName, setBoxes[i]);
                             if ((setBoxes[i].Split('|')[2].Split(' '))[2] == "0")
                             {
                                 try
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger
                                         // Unlike ParseScripMasterData, the key here is the parsed
                                         // ScripCode rather than the raw feed field.
                                         Temp_DicScripMaster.Add(scripMaster.ScripCode, scripMaster);
-                                        Temp_ReverseScripMaster.Add(scripMaster.ScripSymbol, scripMaster.ScripCode);
+                                        Temp_ReverseScripMaster.Add(scripMaster.Symbol, scripMaster.ScripCode);
                                         errorCount++;
                                     }
                                 }
@@ -320,8 +320,8 @@ namespace Pelralix.TradeTiger
                                 try
                                 {
 
-                                    var indexMaster = AlgoTrader_Entity_Converter.PriceExportEntity.GetIndexMaster(setBoxes[i]);
-                                    var scripMaster = FeedExchange.GetCashScripMaster(ScripSimulator.Constants.EQUITY, setBoxes[i]);
+                                    var indexMaster = new CashIndexMaster(setBoxes[i]);
+                                    var scripMaster = new CashScripMaster(ExchangeName, setBoxes[i]);
                                     // Index adds go straight into DicCashIndexMaster, which is
                                     // live, but the matching share entry is staged in Temp_.
                                     // Indices are therefore visible before their scrip entries are
@@ -330,11 +330,11 @@ namespace Pelralix.TradeTiger
                                     {
                                         // A duplicate IndexToken throws here, before the group or
                                         // scrip entries are added, and is counted in errorCount.
-                                        DicCashIndexMaster.Add(indexMaster.IndexToken, indexMaster);
-                                        if (!ListIndexgroup.Contains(indexMaster.GroupName))
-                                            ListIndexgroup.Add(indexMaster.GroupName);
+                                        DicCashIndexMaster.Add(indexMaster.IndexCode, indexMaster);
+                                        if (!ListIndexgroup.Contains(indexMaster.IndexGroup))
+                                            ListIndexgroup.Add(indexMaster.IndexGroup);
                                         Temp_DicScripMaster.Add(scripMaster.ScripCode, scripMaster);
-                                        Temp_ReverseScripMaster.Add(scripMaster.ScripSymbol, scripMaster.ScripCode);
+                                        Temp_ReverseScripMaster.Add(scripMaster.Symbol, scripMaster.ScripCode);
                                         errorCount++;
                                     }
                                 }
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger
                         this.RaiseOnMasterCompleted('S', DicScripMaster.Count, errorCount.ToString());
                     }
                     else if (progress < 100)
-                        this.DashboardServer(progress.ToString());
+                        this.RaiseOnMasterProgress(progress.ToString());
                 }
                 catch (DivideByZeroException ex)
                 {
@@ -432,14 +432,14 @@ namespace Pelralix.TradeTiger
                         if (obj.DelDeActFlag == 'N')
                         {
                             CashScripMaster scripMaster = new CashScripMaster();
-                            scripMaster.IndexString = obj.IndexString;
+                            scripMaster.IndexList = obj.IndexString;
                             scripMaster.ScripCode = obj.ScripCode.ToString();
-                            scripMaster.ScripToken = ScripSimulator.Constants.EQUITY;
-                            scripMaster.TickSize = obj.TickSize.ToDecimal();
+                            scripMaster.ScripTypeCode = Constants.CASH;
+                            scripMaster.TickSize = Convert.ToDecimal(obj.TickSize);
                             scripMaster.Symbol = obj.ScripSymbol.Trim();
                             scripMaster.InstType = obj.InstType;
                             scripMaster.CompanyName = string.Empty;
-                            scripMaster.SegmentIndicator = obj.SurvIndCode;
+                            scripMaster.SurvIndCode = obj.SurvIndCode;
                             CashScripMaster tempCash = scripMaster;
                             DicScripMaster.Add(obj.ScripCode.ToString(), tempCash);
                             ReverseScripMaster.Add(obj.ScripSymbol, tempCash.ScripCode.ToString());
@@ -462,15 +462,15 @@ namespace Pelralix.TradeTiger
                                 DicScripMaster[cashSriMaster.ScripCode].CompanyName = string.Empty;
                             else
                                 DicScripMaster[cashSriMaster.ScripCode].CompanyName = obj.CompanyName;
-                            DicScripMaster[cashSriMaster.ScripCode].AliasName_List = obj.AliasName.Split(',');
-                            DicScripMaster[cashSriMaster.ScripCode].AliasName_List = obj.AliasName.Split(',');
+                            DicScripMaster[cashSriMaster.ScripCode].AliasName = obj.AliasName.Split(',');
+                            DicScripMaster[cashSriMaster.ScripCode].AliasName = obj.AliasName.Split(',');
                         }
                     }
 
                     foreach (DFTIndicesMaster obj in arrDFTInhdicesMaster)
                     {
                         // For indices only 'Y' deletes. Any other flag, including 'N', adds.
-                        if (obj.DelDeActFlag == 'Y')
+                        if (obj.DelDeactActFlag == 'Y')
                         {
                             lock (DicCashIndexMaster)
                                 DicCashIndexMaster.Remove(obj.ScripCode.ToString());
@@ -481,13 +481,13 @@ namespace Pelralix.TradeTiger
                             try
                             {
                                 CashIndexMaster indexMaster = new CashIndexMaster();
-                                indexMaster.IndexToken = obj.ScripCode.ToString();
-                                indexMaster.GroupName = obj.GroupName;
-                                indexMaster.IndexSymbol = obj.ScripSymbol;
+                                indexMaster.IndexCode = obj.ScripCode.ToString();
+                                indexMaster.IndexGroup = obj.GroupName;
+                                indexMaster.IndexName = obj.ScripSymbol;
                                 CashScripMaster scripMaster = new CashScripMaster();
-                                scripMaster.IndexString = ScripSimulator.Constants.EQUITY;
+                                scripMaster.IndexList = Constants.CASH;
                                 scripMaster.ScripCode = obj.ScripCode.ToString();
-                                scripMaster.ScripToken = ScripSimulator.Constants.EQUITY;
+                                scripMaster.ScripTypeCode = Constants.CASH;
                                 scripMaster.TickSize = 0;
                                 scripMaster.Symbol = obj.ScripSymbol.Trim();
                                 scripMaster.InstType = null;
@@ -501,8 +501,8 @@ namespace Pelralix.TradeTiger
                                     // The group check is case-insensitive here but case-sensitive
                                     // in the other parse methods, so "Sector" and "SECTOR" may
                                     // both appear from those.
-                                    if (ListIndexgroup.Count(e => e.ToUpper() == indexMaster.GroupName.ToUpper()) == 0)
-                                        ListIndexgroup.Add(indexMaster.GroupName);
+                                    if (ListIndexgroup.Count(e => e.ToUpper() == indexMaster.IndexGroup.ToUpper()) == 0)
+                                        ListIndexgroup.Add(indexMaster.IndexGroup);
                                     // No reverse symbol entry is added for indices in this method,
                                     // unlike the overload below.
                                     DicScripMaster.Add(obj.ScripCode.ToString(), scripMaster);
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger
                     #region Master File Download by DFT's 
 
                     MasterDownloadStatus = Global.Constants.ScripMasterStatus.Downloading;
-                    this.DashboardServer("150|0|0");
+                    this.RaiseOnMasterProgress("150|0|0");
                     foreach (DFTCashScripMaster obj in arrDFTCashScripMaster)
                     {
                         // ScripType 1 is a share. Every other value is treated as an index.
@@ -553,17 +553,17 @@ namespace Pelralix.TradeTiger
                                 CashScripMaster scripMaster = new CashScripMaster();
                                 // A trailing comma is appended to IndexString for shares only.
                                 // Indices get EQUITY instead.
-                                scripMaster.IndexString = obj.IndexString + ",";
+                                scripMaster.IndexList = obj.IndexString + ",";
                                 scripMaster.ScripCode = obj.ScripCode.ToString();
-                                scripMaster.ScripToken = ScripSimulator.Constants.EQUITY;
-                                scripMaster.TickSize = obj.TickSize.ToDecimal();
+                                scripMaster.ScripTypeCode = Constants.CASH;
+                                scripMaster.TickSize = Convert.ToDecimal(obj.TickSize);
                                 scripMaster.Symbol = obj.ScripSymbol.Trim();
                                 scripMaster.InstType = obj.InstType;
                                 scripMaster.ScripType = obj.ScripType;
                                 scripMaster.CompanyName = string.Empty;
-                                scripMaster.GroupName = obj.Sector;
+                                scripMaster.Sector = obj.Sector;
                                 scripMaster.IndexGroup = obj.IndexGroup;
-                                scripMaster.SegmentIndicator = obj.SurvIndCode;
+                                scripMaster.SurvIndCode = obj.SurvIndCode;
                                 CashScripMaster tempCash = scripMaster;
 
                                 // A duplicate code throws here. There is no per-item catch in this
@@ -596,27 +596,27 @@ namespace Pelralix.TradeTiger
                             try
                             {
                                 CashIndexMaster indexMaster = new CashIndexMaster();
-                                indexMaster.IndexToken = obj.ScripCode.ToString();
-                                indexMaster.GroupName = obj.GroupName;
-                                indexMaster.IndexSymbol = obj.ScripSymbol.Trim();
-                                indexMaster.ScripType = obj.ScripType.ToString();
+                                indexMaster.IndexCode = obj.ScripCode.ToString();
+                                indexMaster.IndexGroup = obj.GroupName;
+                                indexMaster.IndexName = obj.ScripSymbol.Trim();
+                                indexMaster.IndexType = obj.ScripType.ToString();
 
                                 CashScripMaster scripMaster = new CashScripMaster();
-                                scripMaster.IndexString = ScripSimulator.Constants.EQUITY;
+                                scripMaster.IndexList = Constants.CASH;
                                 scripMaster.ScripCode = obj.ScripCode.ToString();
-                                scripMaster.ScripToken = ScripSimulator.Constants.EQUITY;
+                                scripMaster.ScripTypeCode = Constants.CASH;
                                 scripMaster.TickSize = 0;
                                 scripMaster.Symbol = obj.ScripSymbol.Trim();
                                 scripMaster.InstType = obj.InstType;
                                 scripMaster.ScripType = obj.ScripType;
-                                scripMaster.SegmentIndicator = obj.SurvIndCode;
+                                scripMaster.SurvIndCode = obj.SurvIndCode;
                                 scripMaster.CompanyName = Global.Constants.DefaultIndex;
 
                                 lock (tempDicIndexMaster)
                                 {
                                     DicCashIndexMaster.Add(scripMaster.ScripCode, indexMaster);
-                                    if (!ListIndexgroup.Contains(indexMaster.GroupName))
-                                        ListIndexgroup.Add(indexMaster.GroupName);
+                                    if (!ListIndexgroup.Contains(indexMaster.IndexGroup))
+                                        ListIndexgroup.Add(indexMaster.IndexGroup);
 
                                     DicScripMaster.Add(scripMaster.ScripCode, scripMaster);
                                     ReverseScripMaster.Add(scripMaster.Symbol, scripMaster.ScripCode);
@@ -625,13 +625,13 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception)
                             {
-                                Logs.LogWriter.Instance.WriteErrorLog("Error In Cash Index ...");
+                                RaiseOnLogger("Error In Cash Index ...");
                             }
                             #endregion
                         }
                     }
                     this.RaiseOnLogger("Indices are modify completely ..... Total Count : " + DicCashIndexMaster.Count.ToString());
-                    this.DashboardServer("250|0|0");
+                    this.RaiseOnMasterProgress("250|0|0");
                     foreach (DFTCompanyMaster obj in arrDFTCompanyMaster)
                     {
                         try
@@ -671,15 +671,15 @@ namespace Pelralix.TradeTiger
                                     // "_INDX"[3..]. Only the text before "_IND" becomes the alias
                                     // list, while AliasName_Upper keeps the full string.
                                     string[] AliasNamen = { obj.AliasName.Substring(0, pos), obj.AliasName.Substring(pos + 3) };
-                                    DicScripMaster[ReverseScripMaster[obj.ScripSymbol]].AliasName_List = AliasNamen[0].Split(',');
-                                    DicScripMaster[ReverseScripMaster[obj.ScripSymbol]].AliasName_Upper = obj.AliasName;
+                                    DicScripMaster[ReverseScripMaster[obj.ScripSymbol]].AliasName = AliasNamen[0].Split(',');
+                                    DicScripMaster[ReverseScripMaster[obj.ScripSymbol]].DisplayAliasInfo = obj.AliasName;
                                 }
                                 else
                                 {
                                     try
                                     {
                                         if (ReverseScripMaster.ContainsKey(obj.ScripSymbol))
-                                            DicScripMaster[cashSriMaster.ScripCode].AliasName_List = obj.AliasName.Split(',');
+                                            DicScripMaster[cashSriMaster.ScripCode].AliasName = obj.AliasName.Split(',');
                                         else
                                             RaiseOnLogger("Unable to find ScripSymbol.. . . Details are..... " + obj.AliasName + ",  scripCode .   " + obj.ScripSymbol);
                                     }
@@ -695,7 +695,7 @@ namespace Pelralix.TradeTiger
                                 // This overwrites AliasName_Upper in both branches with the
                                 // trimmed full alias, so the assignment in the "_IND" branch has
                                 // no lasting effect.
-                                DicScripMaster[ReverseScripMaster[obj.ScripSymbol]].AliasName_Upper = obj.AliasName;
+                                DicScripMaster[ReverseScripMaster[obj.ScripSymbol]].DisplayAliasInfo = obj.AliasName;
                             }
                         }
                         catch (KeyNotFoundException ex)
@@ -711,7 +711,7 @@ namespace Pelralix.TradeTiger
                     }
 
                     #endregion
-                    this.DashboardServer("350|0|0");
+                    this.RaiseOnMasterProgress("350|0|0");
 
 
                     MasterDownloadStatus = Global.Constants.ScripMasterStatus.Downloaded;
@@ -720,7 +720,7 @@ namespace Pelralix.TradeTiger
                     // inputs are empty.
                     if (arrDFTCashScripMaster.Length != 0 || arrDFTCompanyMaster.Length != 0)
                         ThreadPool.QueueUserWorkItem(new WaitCallback(ParseDFTCompanyMaster));
-                    this.DashboardServer("450|0|0");
+                    this.RaiseOnMasterProgress("450|0|0");
                     // Completion is reported before the background save finishes, so the cache
                     // file may still be incomplete at that point.
                     this.RaiseOnMasterCompleted('S', DicScripMaster.Count, errorCount.ToString());
@@ -763,7 +763,7 @@ namespace Pelralix.TradeTiger
                         if (scripDetail.AllData[i].Split('|')[0] == "MASTER")
                         {
                             #region FutureMaster
-                            var scripMaster = FeedExchange.GetCashScripMaster(ScripSimulator.Constants.EQUITY, scripDetail.AllData[i]);
+                            var scripMaster = new CashScripMaster(ExchangeName, scripDetail.AllData[i]);
                             if ((scripDetail.AllData[i].Split('|')[2].Split(' '))[2] == "0")
                             {
                                 try
@@ -775,7 +775,7 @@ namespace Pelralix.TradeTiger
                                         // ScripCode. The two must agree for removals to match
                                         // adds.
                                         Temp_DicScripMaster.Add(scripDetail.AllData[i].Split('|')[1], scripMaster);
-                                        Temp_ReverseScripMaster.Add(scripMaster.ScripSymbol, scripDetail.AllData[i].Split('|')[1]);
+                                        Temp_ReverseScripMaster.Add(scripMaster.Symbol, scripDetail.AllData[i].Split('|')[1]);
                                         errorCount++;
                                     }
                                 }
@@ -803,13 +803,13 @@ namespace Pelralix.TradeTiger
                                 try
                                 {
 
-                                    var indexMaster = AlgoTrader_Entity_Converter.PriceExportEntity.GetIndexMaster(scripDetail.AllData[i]);
-                                    var scripMaster = FeedExchange.GetCashScripMaster(ScripSimulator.Constants.EQUITY, scripDetail.AllData[i]);
+                                    var indexMaster = new CashIndexMaster(scripDetail.AllData[i]);
+                                    var scripMaster = new CashScripMaster(ExchangeName, scripDetail.AllData[i]);
                                     lock (tempDicIndexMaster)
                                     {
                                         DicCashIndexMaster.Add(scripDetail.AllData[i].Split('|')[1], indexMaster);
-                                        if (!ListIndexgroup.Contains(indexMaster.GroupName))
-                                            ListIndexgroup.Add(indexMaster.GroupName);
+                                        if (!ListIndexgroup.Contains(indexMaster.IndexGroup))
+                                            ListIndexgroup.Add(indexMaster.IndexGroup);
 
                                         // No reverse symbol entry is staged for indices in this
                                         // variant, so index symbols cannot be looked up through
@@ -869,7 +869,7 @@ namespace Pelralix.TradeTiger
                         this.RaiseOnMasterCompleted('S', DicScripMaster.Count, errorCount.ToString());
                     }
                     else if (progress < 100)
-                        this.DashboardServer(progress.ToString());
+                        this.RaiseOnMasterProgress(progress.ToString());
                 }
                 catch (DivideByZeroException ex)
                 {
