@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.Instance.WriteLog("ProcessBroadcastMessage Exception: " + ex.Message);
+                Logger.Logger.Instance.WriteLog("ProcessBroadcastMessage Exception: " + ex.Message);
             }
         }
 
@@ -298,11 +298,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (KeyNotFoundException keyNotFoundException)
                     {
-                        LogWriter.Instance.WriteLog("AddRemoveScripsInMarketWatch KeyNotFoundException: " + keyNotFoundException?.Message);
+                        Logger.Logger.Instance.WriteLog("AddRemoveScripsInMarketWatch KeyNotFoundException: " + keyNotFoundException?.Message);
                     }
                     catch (Exception exception)
                     {
-                        LogWriter.Instance.WriteLog("AddRemoveScripsInMarketWatch Exception: " + exception?.Message);
+                        Logger.Logger.Instance.WriteLog("AddRemoveScripsInMarketWatch Exception: " + exception?.Message);
                     }
                 }
                 #endregion
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                LogWriter.Instance.WriteLog("AddRemoveScripsInMarketWatch Exception: " + exception.Message);
+                Logger.Logger.Instance.WriteLog("AddRemoveScripsInMarketWatch Exception: " + exception.Message);
             }
         }
         #endregion

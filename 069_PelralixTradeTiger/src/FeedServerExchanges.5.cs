@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger
                     }
                 }));
             }
-            catch (Exception ex) { Global.ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
+            catch (Exception ex) { Global.Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger
                         if (OptionWindow.GetInstance() != null)
                             OptionWindow.GetInstance().InitializeScanner();
                     }
-                    catch (Exception ex) { ExceptionLog.GetInstance().Log(ex.StackTrace + "  " + ex.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.LogException(ex.StackTrace + "  " + ex.StackTrace); }
                 }));
             }
         }
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger
 
 
             }
-            catch (Exception ex) { Global.ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.Message + ex.StackTrace); }
+            catch (Exception ex) { Global.Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + ex.StackTrace); }
         }
         /// <summary>
         /// Sends an exchange message to the current symbol control, always on the UI thread. Calls
@@ -356,29 +356,29 @@ namespace Pelralix.TradeTiger
                     {
                         try
                         {
-                            if (ApplicationData.MainWindow.CurSymbolControl != null)
+                            if (MainWindow.Reference.CurSymbolControl != null)
                             {
-                                ApplicationData.MainWindow.CurSymbolControl.ResponseData(_data);
+                                MainWindow.Reference.CurSymbolControl.ResponseData(_data);
                             }
                         }
-                        catch (StackOverflowException SOExp) { ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + SOExp.Message + " " + SOExp.StackTrace); }
-                        catch (Exception ex) { ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
+                        catch (StackOverflowException SOExp) { Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + SOExp.Message + " " + SOExp.StackTrace); }
+                        catch (Exception ex) { Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
                     }));
                 }
                 else
                 {
                     try
                     {
-                        if (ApplicationData.MainWindow.CurSymbolControl != null)
+                        if (MainWindow.Reference.CurSymbolControl != null)
                         {
-                            ApplicationData.MainWindow.CurSymbolControl.ResponseData(_data);
+                            MainWindow.Reference.CurSymbolControl.ResponseData(_data);
                         }
                     }
-                    catch (StackOverflowException SOExp) { ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + SOExp.Message + " " + SOExp.StackTrace); }
-                    catch (Exception ex) { ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
+                    catch (StackOverflowException SOExp) { Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + SOExp.Message + " " + SOExp.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
                 }
             }
-            catch (Exception ex) { ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.Message + ex.StackTrace); }
+            catch (Exception ex) { Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + ex.StackTrace); }
 
 
 
@@ -413,12 +413,12 @@ namespace Pelralix.TradeTiger
                             // scrips known to be in a watch update the ADS control.
                             if (isInWatch.HasValue && isInWatch.Value)
                             {
-                                if (ApplicationData.MainWindow.ADSControl != null)
-                                    ApplicationData.MainWindow.ADSControl.UpdateADS(_data);
+                                if (MainWindow.Reference.ADSControl != null)
+                                    MainWindow.Reference.ADSControl.UpdateADS(_data);
                             }
                         }
-                        catch (StackOverflowException SOExp) { ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + SOExp.Message + " " + SOExp.StackTrace); }
-                        catch (Exception ex) { ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
+                        catch (StackOverflowException SOExp) { Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + SOExp.Message + " " + SOExp.StackTrace); }
+                        catch (Exception ex) { Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
                     }));
                 }
                 else
@@ -429,17 +429,17 @@ namespace Pelralix.TradeTiger
                         bool? isInWatch = MarketWatchViewModel.IsScripInWatch(item.InstrumentType, item.ScripName);
                         if (isInWatch.HasValue && isInWatch.Value)
                         {
-                            if (ApplicationData.MainWindow.ADSControl != null)
-                                ApplicationData.MainWindow.ADSControl.UpdateADS(_data);
+                            if (MainWindow.Reference.ADSControl != null)
+                                MainWindow.Reference.ADSControl.UpdateADS(_data);
                         }
                     }
-                    catch (StackOverflowException SOExp) { ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + SOExp.Message + " " + SOExp.StackTrace); }
-                    catch (Exception ex) { ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
+                    catch (StackOverflowException SOExp) { Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + SOExp.Message + " " + SOExp.StackTrace); }
+                    catch (Exception ex) { Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + " " + ex.StackTrace); }
                 }
             }
             catch (Exception ex)
             {
-                ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.StackTrace);
+                Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace);
             }
         }
 
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.Message + ex.StackTrace);
+                Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.Message + ex.StackTrace);
             }
 
         }
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.StackTrace);
+                Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace);
             }
 
         }
@@ -502,15 +502,15 @@ namespace Pelralix.TradeTiger
                 // the old one.
                 if (Constants.IsNewOrderControl)
                 {
-                    if (ApplicationData.MainWindow.NOBook != null)
+                    if (MainWindow.Reference.NOBook != null)
                     {
-                        ApplicationData.MainWindow.NOBook.UpdateDataControl(_data);
+                        MainWindow.Reference.NOBook.UpdateDataControl(_data);
                     }
                 }
 
-                else if (ApplicationData.MainWindow.OBook != null)
+                else if (MainWindow.Reference.OBook != null)
                 {
-                    ApplicationData.MainWindow.OBook.UpdateDataControl(_data);
+                    MainWindow.Reference.OBook.UpdateDataControl(_data);
                 }
 
                 // Likewise only one F&O report queue receives the tick, chosen by the flag.
@@ -527,19 +527,19 @@ namespace Pelralix.TradeTiger
                         ApplicationData.MFORW.oFeedQueue.Add(_data);
                 }
 
-                if (ApplicationData.MainWindow.NCMarketView != null)
-                    ApplicationData.MainWindow.NCMarketView.NCMarketWatchControl(_data);
+                if (MainWindow.Reference.NCMarketView != null)
+                    MainWindow.Reference.NCMarketView.NCMarketWatchControl(_data);
 
-                if (ApplicationData.MainWindow.BulkOrderControl != null)
-                    ApplicationData.MainWindow.BulkOrderControl.NCMKT_OnOrderBookTouchlineUpdated(_data);
+                if (MainWindow.Reference.BulkOrderControl != null)
+                    MainWindow.Reference.BulkOrderControl.NCMKT_OnOrderBookTouchlineUpdated(_data);
 
                 // The shared tick queue is filled on every tick whatever UI is open. An exception
                 // in any earlier consumer skips it.
                 Constants.tVars.tickQueue.Add(_data);
 
-                if (ApplicationData.MainWindow.GTTW != null)
+                if (MainWindow.Reference.GTTW != null)
                 {
-                    ApplicationData.MainWindow.UpdateGTTData(_data);
+                    MainWindow.Reference.UpdateGTTData(_data);
                 }
 
                 TradeTigerLayerMain.GetInstance().ShowMTMFordashboard(_data);
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.StackTrace);
+                Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace);
             }
         }
 
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void Exchange_OnCollectUpDate(object sender, MasterDateItem _data, bool bStatus)
         {
-            ApplicationData.MainWindow.MasterDownloaderWindow.UpdateDownloadData(_data, bStatus);
+            MainWindow.Reference.MasterDownloaderWindow.UpdateDownloadData(_data, bStatus);
         }
 
         /// <summary>
@@ -600,16 +600,16 @@ namespace Pelralix.TradeTiger
                 }
 
             }
-            catch (Exception ex) { Global.ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.StackTrace); }
+            catch (Exception ex) { Global.Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace); }
         }
 
         private void Exchange_OnMasterDownloadMessage(object sender, string data)
         {
             try
             {
-                ApplicationData.MainWindow.MasterDownloaderWindow.UpdateStatus(Constant.NE_SCRIP, data);
+                MainWindow.Reference.MasterDownloaderWindow.UpdateStatus(Constant.NE_SCRIP, data);
             }
-            catch (Exception ex) { Global.ExceptionLog.GetInstance().Log(GlobalConstants.STR_EXCEPTION + ex.StackTrace); }
+            catch (Exception ex) { Global.Logger.Logger.Instance.LogException(GlobalConstants.STR_EXCEPTION + ex.StackTrace); }
         }
 
         #endregion
@@ -634,21 +634,21 @@ namespace Pelralix.TradeTiger
                 UpdateMarketWatchScrips();
                 AfterExchangeScripMasterDownloadComplete();
 
-                if (ApplicationData.MainWindow.OBook != null)
+                if (MainWindow.Reference.OBook != null)
                 {
-                    ApplicationData.MainWindow.OBook.UpdateScripMaster(this.NXExchange.DicContractMaster, this.NXExchange.ReverseScripMaster);
+                    MainWindow.Reference.OBook.UpdateScripMaster(this.NXExchange.DicContractMaster, this.NXExchange.ReverseScripMaster);
                 }
 
-                if (ApplicationData.MainWindow.AddScripWindow != null)
+                if (MainWindow.Reference.AddScripWindow != null)
                 {
-                    ApplicationData.MainWindow.AddScripWindow.LoadDynamicConractAndFutExp(MarketData.GetDicOptionContract(NXExchange), NXExchange.DicScripMaster);
+                    MainWindow.Reference.AddScripWindow.LoadDynamicConractAndFutExp(MarketData.GetDicOptionContract(NXExchange), NXExchange.DicScripMaster);
                 }
 
                 MarketData.NXScripmaster = this.NXExchange.DicScripMaster;
                 MarketData.ReverseNXScripMaster = this.NXExchange.ReverseScripMaster;
                 SerializeNXScripMaster();
             }
-            catch (Exception ex) { ExceptionLog.GetInstance().Log(ex); }
+            catch (Exception ex) { Logger.Logger.Instance.LogException(ex); }
 
             try
             {
@@ -656,7 +656,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLog.GetInstance().Log(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger
                                                         if (UserInfo.DicModule.Keys.Contains(Global.Constants.eAccessModule.ACCESS_MODULE_ALERTTOTRADE))
                                                         {
                                                             Constants.IsAlertReqSent = true;
-                                                            AlertListViewModel.AlertListRequest(ApplicationData.MainWindow);
+                                                            AlertListViewModel.AlertListRequest(MainWindow.Reference);
                                                             // Copying the alerts first allows items to be
                                                             // removed from SerializedAlerts while the loops
                                                             // iterate over the copy.
@@ -749,10 +749,10 @@ namespace Pelralix.TradeTiger
                                                             if (AlertList.SerializedAlerts.Count != lstAlert.Count)
                                                                 StorageHandler.SerializeAlert();
 
-                                                            string reqID = ApplicationData.MainWindow.GetAlertReqID();
+                                                            string reqID = MainWindow.Reference.GetAlertReqID();
                                                             string strData = ApplicationData.UniqueInstance.GenerateAlertReqData(reqID);
 
-                                                            ApplicationData.MainWindow.LoginInfo.SendData(strData, false);
+                                                            MainWindow.Reference.LoginInfo.SendData(strData, false);
                                                             ExceptionLog.GetInstance().OnNext(GlobalConstants.LOG_ALERT_TO_TRADE_SERIALIZED + reqID);
 
                                                         }
@@ -760,7 +760,7 @@ namespace Pelralix.TradeTiger
                                                 }
                                                 catch (Exception ex)
                                                 {
-                                                    ExceptionLog.GetInstance().Log(ex);
+                                                    Logger.Logger.Instance.LogException(ex);
                                                 }
                                                 finally
                                                 {
@@ -768,7 +768,7 @@ namespace Pelralix.TradeTiger
                                                     // sending fails, so the critical market-index data
                                                     // is always requested once the alert step is
                                                     // reached.
-                                                    CurSymbolControl.OB_CritiacalData(ApplicationData.MainWindow, TopBarData.lstMarketIndex, true, true);
+                                                    CurSymbolControl.OB_CritiacalData(MainWindow.Reference, TopBarData.lstMarketIndex, true, true);
                                                 }
                                             }
                                         }

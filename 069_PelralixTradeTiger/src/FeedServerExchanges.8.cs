@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception gEx)
                 {
-                    LogFile.Instance.WriteLogMessageToFile("RMExchange_OnIVTickDataUpdation : " + gEx?.ToString());
+                    Logger.Logger.Instance.WriteLog("RMExchange_OnIVTickDataUpdation : " + gEx?.ToString());
                 }
             };
 
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception gEx)
             {
-                LogFile.Instance.WriteLogMessageToFile("RMExchange_OnIVTickDataUpdation : " + gEx?.ToString());
+                Logger.Logger.Instance.WriteLog("RMExchange_OnIVTickDataUpdation : " + gEx?.ToString());
             }
         }
 
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {                                
-                LogFile.Instance.WriteLogMessageToFile("RMExchange_OnMasterCompleted : " + ex?.ToString());
+                Logger.Logger.Instance.WriteLog("RMExchange_OnMasterCompleted : " + ex?.ToString());
             }
 
             try
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger
                 }
             }
             catch (Exception ex) {
-                LogFile.Instance.WriteLogMessageToFile("RMExchange_OnScripMasterVersionUpdate : " + ex?.ToString());
+                Logger.Logger.Instance.WriteLog("RMExchange_OnScripMasterVersionUpdate : " + ex?.ToString());
             }
         }
 
@@ -215,11 +215,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException SOexception)
                 {
-                    LogFile.Instance.WriteLogMessageToFile("StackOverflowException : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                    Logger.Logger.Instance.WriteLog("StackOverflowException : " + SOexception.Message + "\n" + SOexception.StackTrace);
                 }
                 catch (Exception exception)
                 {                    
-                    LogFile.Instance.WriteLogMessageToFile("Exception : " + exception.Message + "\n" + exception.StackTrace);
+                    Logger.Logger.Instance.WriteLog("Exception : " + exception.Message + "\n" + exception.StackTrace);
                 }
             };
 
@@ -239,11 +239,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException SOexception)
             {
-                LogFile.Instance.WriteLogMessageToFile("StackOverflowException : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                Logger.Logger.Instance.WriteLog("StackOverflowException : " + SOexception.Message + "\n" + SOexception.StackTrace);
             }
             catch (Exception exception)
             {
-                LogFile.Instance.WriteLogMessageToFile("Exception : " + exception.Message + "\n" + exception.StackTrace);
+                Logger.Logger.Instance.WriteLog("Exception : " + exception.Message + "\n" + exception.StackTrace);
             }
         }
 
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception gEx)
                 {                    
-                    LogFile.Instance.WriteLogMessageToFile("RMExchange_OnOIDataUpdate : " + gEx?.ToString());
+                    Logger.Logger.Instance.WriteLog("RMExchange_OnOIDataUpdate : " + gEx?.ToString());
                 }
             };
             Dispatcher dispatcher = DataBank.GetInstance().Dispatcher;
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception gEx)
             {                    
-                LogFile.Instance.WriteLogMessageToFile("RMExchange_OnOIDataUpdate : " + gEx?.ToString());
+                Logger.Logger.Instance.WriteLog("RMExchange_OnOIDataUpdate : " + gEx?.ToString());
             }
         }
 
@@ -382,11 +382,11 @@ namespace Pelralix.TradeTiger
                         }
                         catch (StackOverflowException SOexception)
                         {
-                            LogFile.Instance.WriteLogMessageToFile("StackOverflowException : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                            Logger.Logger.Instance.WriteLog("StackOverflowException : " + SOexception.Message + "\n" + SOexception.StackTrace);
                         }
                         catch (Exception ex)
                         {
-                            LogFile.Instance.WriteLogMessageToFile("Exception : " + ex.Message + "\n" + ex.StackTrace);
+                            Logger.Logger.Instance.WriteLog("Exception : " + ex.Message + "\n" + ex.StackTrace);
                         }
                     };
                     DispatcherOperation dOperation = dispatcher.BeginInvoke(DispatcherPriority.Normal, threadStart);
@@ -403,11 +403,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException SOexception)
                     {
-                        LogFile.Instance.WriteLogMessageToFile("StackOverflowException : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                        Logger.Logger.Instance.WriteLog("StackOverflowException : " + SOexception.Message + "\n" + SOexception.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        LogFile.Instance.WriteLogMessageToFile("Exception : " + ex.Message + "\n" + ex.StackTrace);
+                        Logger.Logger.Instance.WriteLog("Exception : " + ex.Message + "\n" + ex.StackTrace);
                     }
                 }
 
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception advmSummExp)
             {
-                LogFile.Instance.WriteLogMessageToFile("BFExchange_OnAdvMarketSummaryCompletedByte : " + advmSummExp.Message + advmSummExp.StackTrace);
+                Logger.Logger.Instance.WriteLog("BFExchange_OnAdvMarketSummaryCompletedByte : " + advmSummExp.Message + advmSummExp.StackTrace);
             }
         }
 
@@ -461,17 +461,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException SOexception)
                     {                        
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromNCServer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromNCServer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
                     }
                     catch (Exception ex)
                     {                        
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromNCServer Inner : " + ex.Message + "\n" + ex.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromNCServer Inner : " + ex.Message + "\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromNCServer : " + ex.Message + "\n" + ex.StackTrace);
+                Logger.Logger.Instance.WriteLog("ErrorMessageFromNCServer : " + ex.Message + "\n" + ex.StackTrace);
             }
         }
 
@@ -498,17 +498,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException SOexception)
                     {                        
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromNCServerUI StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromNCServerUI StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
                     }
                     catch (Exception ex)
                     {                        
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromNCServerUI Inner : " + ex.Message + "\n" + ex.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromNCServerUI Inner : " + ex.Message + "\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromNCServerUI : " + ex.Message + "\n" + ex.StackTrace);
+                Logger.Logger.Instance.WriteLog("ErrorMessageFromNCServerUI : " + ex.Message + "\n" + ex.StackTrace);
             }
         }
 
@@ -535,17 +535,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException SOexception)
                     {
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromNCServerForeDealer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromNCServerForeDealer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
                     }
                     catch (Exception ex)
                     {                        
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromNCServerForeDealer Inner : " + ex.Message + "\n" + ex.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromNCServerForeDealer Inner : " + ex.Message + "\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromNCServerForeDealer : " + ex.Message + "\n" + ex.StackTrace);
+                Logger.Logger.Instance.WriteLog("ErrorMessageFromNCServerForeDealer : " + ex.Message + "\n" + ex.StackTrace);
             }
         }
 
@@ -575,17 +575,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException SOexception)
                     {
-                        LogFile.Instance.WriteLogMessageToFile("CloseLoginAndDisplayErrorListFrmServer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                        Logger.Logger.Instance.WriteLog("CloseLoginAndDisplayErrorListFrmServer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
                     }
                     catch (Exception ex)
                     {                        
-                        LogFile.Instance.WriteLogMessageToFile("CloseLoginAndDisplayErrorListFrmServer Inner : " + ex.Message + "\n" + ex.StackTrace);
+                        Logger.Logger.Instance.WriteLog("CloseLoginAndDisplayErrorListFrmServer Inner : " + ex.Message + "\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogFile.Instance.WriteLogMessageToFile("CloseLoginAndDisplayErrorListFrmServer : " + ex.Message + "\n" + ex.StackTrace);
+                Logger.Logger.Instance.WriteLog("CloseLoginAndDisplayErrorListFrmServer : " + ex.Message + "\n" + ex.StackTrace);
             }
         }
 
@@ -612,17 +612,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException SOexception)
                     {
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromBFServer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromBFServer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromBFServer Inner : " + ex.Message + "\n" + ex.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromBFServer Inner : " + ex.Message + "\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromBFServer : " + ex.Message + "\n" + ex.StackTrace);
+                Logger.Logger.Instance.WriteLog("ErrorMessageFromBFServer : " + ex.Message + "\n" + ex.StackTrace);
             }
         }
 
@@ -649,17 +649,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException SOexception)
                     {
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromRMServer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromRMServer StackOverflow : " + SOexception.Message + "\n" + SOexception.StackTrace);
                     }
                     catch (Exception ex)
                     {
-                        LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromRMServer Inner : " + ex.Message + "\n" + ex.StackTrace);
+                        Logger.Logger.Instance.WriteLog("ErrorMessageFromRMServer Inner : " + ex.Message + "\n" + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogFile.Instance.WriteLogMessageToFile("ErrorMessageFromRMServer : " + ex.Message + "\n" + ex.StackTrace);
+                Logger.Logger.Instance.WriteLog("ErrorMessageFromRMServer : " + ex.Message + "\n" + ex.StackTrace);
             }
         }
         #endregion

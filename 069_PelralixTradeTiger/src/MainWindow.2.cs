@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                App.logger.WriteLogFile("Exception in UpDateMarketStatus : " + ex.Message + " - " + ex.StackTrace);
+                Logger.Logger.WriteLogFile("Exception in UpDateMarketStatus : " + ex.Message + " - " + ex.StackTrace);
             }
         }
 		
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                App.logger.WriteLogFile("Exception in ClearMarketStatus : " + ex.Message + " - " + ex.StackTrace);
+                Logger.Logger.WriteLogFile("Exception in ClearMarketStatus : " + ex.Message + " - " + ex.StackTrace);
             }
         }
         /// <summary>
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                App.logger.WriteLogFile(exc.ToString());
+                Logger.Logger.WriteLogFile(exc.ToString());
             }
 
         }
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                App.logger.WriteLogFile(exc.ToString());
+                Logger.Logger.WriteLogFile(exc.ToString());
             }
         }
 
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                App.logger.LogException("Exception in ChangeUserComboType", exc);
+                Logger.Logger.Instance.LogException("Exception in ChangeUserComboType", exc);
             }
         }
 
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger
                     {
                         // Without a connection no client request can be sent. The message is shown
                         // in the id box and nothing is reset.
-                        if (!App.theClient.GetConnectionFlag())
+                        if (!TradeTigerClient.Reference.GetConnectionFlag())
                         {
                             txtUserID.Text = "Network Connection Interrupted";
                             return;
@@ -393,22 +393,22 @@ namespace Pelralix.TradeTiger
                             }
                             Constants.IsMFPreRequestFlag = false;
 
-                            if (App.theClient.oMFOrderReportControl != null)
+                            if (TradeTigerClient.Reference.oMFOrderReportControl != null)
                             {
-                                App.theClient.oMFOrderReportControl.MFReports_ResetFunds();
+                                TradeTigerClient.Reference.oMFOrderReportControl.MFReports_ResetFunds();
                             }
 
-                            if (App.theClient.oNormalOrderWindow != null)
+                            if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                             {
-                                App.theClient.oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
+                                TradeTigerClient.Reference.oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
                             }
-                            if (App.theClient.GetCorrectClientDataCollection().MFTExchange != null)
+                            if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
                             {
-                                UpdateCustomerProfileOnCustomerChangeFromCombo(App.theClient.GetCorrectClientDataCollection().MFTExchange.CustomerProfileResponceList);
+                                UpdateCustomerProfileOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.CustomerProfileResponceList);
                             }
-                            if (App.theClient.GetCorrectClientDataCollection().MFTExchange != null)
+                            if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
                             {
-                                UpdatePositionReportsOnCustomerChangeFromCombo(App.theClient.GetCorrectClientDataCollection().MFTExchange.PositionReportResponseList);
+                                UpdatePositionReportsOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.PositionReportResponseList);
                             }
                             // Admin selection handling runs before the tool windows refresh and
                             // before the repeat-selection prompt.
@@ -424,24 +424,24 @@ namespace Pelralix.TradeTiger
                                 }
                                 Constants.IsMFPreRequestFlag = false;
 
-                                if (App.theClient.oMFOrderReportControl != null)
+                                if (TradeTigerClient.Reference.oMFOrderReportControl != null)
                                 {
-                                    App.theClient.oMFOrderReportControl.MFReports_ResetFunds();
+                                    TradeTigerClient.Reference.oMFOrderReportControl.MFReports_ResetFunds();
                                 }
 
-                                if (App.theClient.oNormalOrderWindow != null)
+                                if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                                 {
-                                    App.theClient.oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
+                                    TradeTigerClient.Reference.oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
                                 }
 
-                                if (App.theClient.GetCorrectClientDataCollection().MFTExchange != null)
+                                if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
                                 {
-                                    UpdateCustomerProfileOnCustomerChangeFromCombo(App.theClient.GetCorrectClientDataCollection().MFTExchange.CustomerProfileResponceList);
+                                    UpdateCustomerProfileOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.CustomerProfileResponceList);
                                 }
 
-                                if (App.theClient.GetCorrectClientDataCollection().MFTExchange != null)
+                                if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
                                 {
-                                    UpdatePositionReportsOnCustomerChangeFromCombo(App.theClient.GetCorrectClientDataCollection().MFTExchange.PositionReportResponseList);
+                                    UpdatePositionReportsOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.PositionReportResponseList);
                                 }                               
                             }
                             
@@ -467,27 +467,27 @@ namespace Pelralix.TradeTiger
                             CustId = txtUserID.Text;
                             if (ToolWndMFReport != null)
                             {
-                                App.theClient.oMFOrderReportControl.MFReports_ResetFunds();
+                                TradeTigerClient.Reference.oMFOrderReportControl.MFReports_ResetFunds();
                             }
 
-                            if (App.theClient.oMFOrderReportControl != null)
+                            if (TradeTigerClient.Reference.oMFOrderReportControl != null)
                             {
-                                App.theClient.oMFOrderReportControl.MFReports_ResetFunds();
+                                TradeTigerClient.Reference.oMFOrderReportControl.MFReports_ResetFunds();
                             }
 
-                            if (App.theClient.oNormalOrderWindow != null)
+                            if (TradeTigerClient.Reference.oNormalOrderWindow != null)
                             {
-                                App.theClient.oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
+                                TradeTigerClient.Reference.oNormalOrderWindow.ResetValuesOnCustomerSelectionChange();
                             }
 
-                            if (App.theClient.GetCorrectClientDataCollection().MFTExchange != null)
+                            if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
                             {
-                                UpdateCustomerProfileOnCustomerChangeFromCombo(App.theClient.GetCorrectClientDataCollection().MFTExchange.CustomerProfileResponceList);
+                                UpdateCustomerProfileOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.CustomerProfileResponceList);
                             }
 
-                            if (App.theClient.GetCorrectClientDataCollection().MFTExchange != null)
+                            if (TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange != null)
                             {
-                                UpdatePositionReportsOnCustomerChangeFromCombo(App.theClient.GetCorrectClientDataCollection().MFTExchange.PositionReportResponseList);
+                                UpdatePositionReportsOnCustomerChangeFromCombo(TradeTigerClient.Reference.GetCorrectClientDataCollection().MFTExchange.PositionReportResponseList);
                             }
                         }
                         var selectedGroups = new List<ToolWindow>();
@@ -552,13 +552,13 @@ namespace Pelralix.TradeTiger
                                 // travel further once the client is selected.
                                 e.Handled = true;
 
-                                AdminUserInfo.SelectCustomerOnCustomerMarketClientInfoRequest(App.theClient.GetCorrectClientDataCollection().GenTradeExchange, custinfo);
+                                AdminUserInfo.SelectCustomerOnCustomerMarketClientInfoRequest(TradeTigerClient.Reference.GetCorrectClientDataCollection().GenTradeExchange, custinfo);
                                 ReportData.LastCustomerSelectionClient = string.Empty;
-                                App.logger.WriteDebugLog("Selected client " + CustId);
+                                Logger.Logger.Instance.WriteDebugLog("Selected client " + CustId);
 
                                 if (AdminUserInfo.IsSelectedAdminCustomer(custinfo))
                                 {
-                                    App.theClient.ResetValuesOnCustomerSelectionChange();
+                                    TradeTigerClient.Reference.ResetValuesOnCustomerSelectionChange();
                                 }
                             }
                             else
@@ -566,18 +566,18 @@ namespace Pelralix.TradeTiger
                                 // Clients not found in the collection are resolved through code
                                 // sharing. The id is remembered so a repeat entry prompts first.
                                 ReportData.LastCustomerSelectionClient = CustId;
-                                var codeToProcess = AdminUserInfo.GetCustomerIdAndCodeSharing(App.theClient.CodeSharingData, CustId);
-                                ChildWindow.GetSingleChildClass(App.theClient).ProcessingOnNewCodeCD(codeToProcess, false);
-                                App.logger.WriteDebugLog("Last selected client " + CustId);
+                                var codeToProcess = AdminUserInfo.GetCustomerIdAndCodeSharing(TradeTigerClient.Reference.CodeSharingData, CustId);
+                                ChildWindow.GetSingleChildClass(TradeTigerClient.Reference).ProcessingOnNewCodeCD(codeToProcess, false);
+                                Logger.Logger.Instance.WriteDebugLog("Last selected client " + CustId);
                             }
                         }
                         else
                         {
                             // Dealers and customers always go through code sharing.
                             ReportData.LastCustomerSelectionClient = CustId;
-                            var codeToProcess = AdminUserInfo.GetCustomerIdAndCodeSharing(App.theClient.CodeSharingData, CustId);
-                            ChildWindow.GetSingleChildClass(App.theClient).ProcessingOnNewCodeCD(codeToProcess, false);
-                            App.logger.WriteDebugLog("Last selected client " + CustId);
+                            var codeToProcess = AdminUserInfo.GetCustomerIdAndCodeSharing(TradeTigerClient.Reference.CodeSharingData, CustId);
+                            ChildWindow.GetSingleChildClass(TradeTigerClient.Reference).ProcessingOnNewCodeCD(codeToProcess, false);
+                            Logger.Logger.Instance.WriteDebugLog("Last selected client " + CustId);
                         }
                     }
                 }
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                App.logger.WriteLogFile("Exception in cmbPBClientList_KeyDown : " + ex);
+                Logger.Logger.WriteLogFile("Exception in cmbPBClientList_KeyDown : " + ex);
             }
         }
 		
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger
                 // A hidden report gets no request. Only the reports tab is brought forward.
                 if (!isVisible)
                 {
-                    ChildWindow.GetSingleChildClass(App.theClient).BringReportsTabToFront();
+                    ChildWindow.GetSingleChildClass(TradeTigerClient.Reference).BringReportsTabToFront();
                     return;
                 }
 
@@ -638,18 +638,18 @@ namespace Pelralix.TradeTiger
                     // only brings the docked tab forward.
                     if (App.Settings.ShowSeparateReportsWnd)
                     {
-                        SpecifiedReportsViewModel.ShowSpecifiedRptForCustomerSelection(ChildWindow.GetSingleChildClass(App.theClient), crntRptName);
+                        SpecifiedReportsViewModel.ShowSpecifiedRptForCustomerSelection(ChildWindow.GetSingleChildClass(TradeTigerClient.Reference), crntRptName);
                         WindowEventManager.OpenSpecifiedReportsWindow(crntCashReportWindow);
                     }
                     else
                     {
-                        ChildWindow.GetSingleChildClass(App.theClient).BringReportsTabToFront();
+                        ChildWindow.GetSingleChildClass(TradeTigerClient.Reference).BringReportsTabToFront();
                     }
                 }
             }
             catch (Exception ex)
             {
-                App.logger.WriteLogFile("Exception in SendCashReqOnCustSelect : " + ex.Message + " - " + ex.StackTrace);
+                Logger.Logger.WriteLogFile("Exception in SendCashReqOnCustSelect : " + ex.Message + " - " + ex.StackTrace);
             }
         }
 		
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (ToolWndAllCashReport.IsVisible)
                         {
-                            SendCashReqOnCustSelect(ToolWndAllCashReport, App.theClient.AllCashRptWindow, App.CurrentClientInfo, true);
+                            SendCashReqOnCustSelect(ToolWndAllCashReport, TradeTigerClient.Reference.AllCashRptWindow, App.CurrentClientInfo, true);
                         }
                     }
                 }
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                App.logger.WriteLogFile("Exception in SendRptReqOnCustSelection : " + ex.Message + " - " + ex.StackTrace);
+                Logger.Logger.WriteLogFile("Exception in SendRptReqOnCustSelection : " + ex.Message + " - " + ex.StackTrace);
             }
         }
     }

@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     GraphKey graphKeyclient = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph].GraphKey;
-                    exchange = Utility.GetMainWindow().GetExchange(graphKeyclient.ScripName, graphKeyclient.Token);
+                    exchange = MainWindow.Reference.GetExchange(graphKeyclient.ScripName, graphKeyclient.Token);
                 }
                 #endregion
 
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger
                                         Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                         try
                                         {
-                                            Utility.GetMainWindow().LastFocusChart =
+                                            MainWindow.Reference.LastFocusChart =
                                                 Global.Constants.ApplicationDetails.DicGraphCollection[
                                                     Global.Constants.RecentlyOpenedGraph];
                                         }
@@ -162,14 +162,14 @@ namespace Pelralix.TradeTiger
 
                                         if (!string.Equals(Utility.GetChartSettings().ChartProvider, Constants.ExternalChartProvider))
                                         {
-                                            if (Utility.GetMainWindow().LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                            if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
                                             {
-                                                Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                                Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                     isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
                                             }
                                             else
                                             {
-                                                Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                                Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                     isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, null, false, false, null, false);
                                             }
                                         }
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger
                                         {
                                             if (!string.IsNullOrEmpty(graphKeys.Token))
                                             {
-                                                Utility.FreshView(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token, isFreshView, false, false, false, null, null);
+                                                Utility.FreshView(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token, isFreshView, false, false, false, null, null);
                                             }
                                         }
                                     }
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger
                                         Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                         try
                                         {
-                                            Utility.GetMainWindow().LastFocusChart =
+                                            MainWindow.Reference.LastFocusChart =
                                                 Global.Constants.ApplicationDetails.DicGraphCollection[
                                                     Global.Constants.RecentlyOpenedGraph];
                                         }
@@ -226,14 +226,14 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         temp = temp - 1;
-                                        if (Utility.GetMainWindow().LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
                                         {
-                                            Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                            Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
                                         }
                                         else
                                         {
-                                            Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                            Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, null, false, false, null, false);
                                         }
                                     }
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
                                         {
                                             if (!string.IsNullOrEmpty(graphKeys.Token))
                                             {
-                                                Utility.FreshView(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token, isFreshView, false, false, false, null, null);
+                                                Utility.FreshView(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token, isFreshView, false, false, false, null, null);
                                             }
                                         }
                                     }
@@ -292,21 +292,21 @@ namespace Pelralix.TradeTiger
                                         Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                         try
                                         {
-                                            Utility.GetMainWindow().LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                            MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                         }
                                         catch (Exception exception)
                                         {
                                             Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
                                         }
                                         temp -= 1;
-                                        if (Utility.GetMainWindow().LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        if (MainWindow.Reference.LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
                                         {
-                                            Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                            Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, currentGraphKey, null, false, false, false, "4#1", false, false, null, false);
                                         }
                                         else
                                         {
-                                            Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                            Utility.AddGraph(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token,
                                                 isFreshView, Global.Constants.RecentlyOpenedGraph, currentGraphKey, null, false, false, false, null, false, false, null, false);
                                         }
                                     }
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger
                                         {
                                             if (!string.IsNullOrEmpty(graphKeys.Token))
                                             {
-                                                Utility.FreshView(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token, isFreshView,false, false, false, null, null);
+                                                Utility.FreshView(MainWindow.Reference, tgraphKey.ScripName, tgraphKey.Token, isFreshView,false, false, false, null, null);
                                             }
                                         }
                                     }
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
                                     Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                     try
                                     {
-                                        Utility.GetMainWindow().LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                        MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                     }
                                     catch (Exception exception)
                                     {
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger
                                                 Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                                 try
                                                 {
-                                                    Utility.GetMainWindow().LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                                    MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                                 }
                                                 catch (Exception exception)
                                                 {
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger
                                             {
                                                 if (!string.IsNullOrEmpty(tempgraphkeys.Token))
                                                 {
-                                                    Utility.FreshView(Utility.GetMainWindow(), currentGraphKey.ScripName, currentGraphKey.Token, isFreshView, false, false, false, null, null);
+                                                    Utility.FreshView(MainWindow.Reference, currentGraphKey.ScripName, currentGraphKey.Token, isFreshView, false, false, false, null, null);
                                                 }
                                             }
                                             graphcount -= 1;
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger
                                                 Global.Constants.RecentlyOpenedGraph = newGraph.Key;
                                                 try
                                                 {
-                                                    Utility.GetMainWindow().LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                                    MainWindow.Reference.LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
                                                 }
                                                 catch (Exception exception)
                                                 {
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
                                             {
                                                 if (!string.IsNullOrEmpty(tempgraphkeys.Token))
                                                 {
-                                                    Utility.FreshView(Utility.GetMainWindow(), currentGraphKey.ScripName, currentGraphKey.Token, isFreshView, false, false, false, null, null);
+                                                    Utility.FreshView(MainWindow.Reference, currentGraphKey.ScripName, currentGraphKey.Token, isFreshView, false, false, false, null, null);
                                                 }
                                             }
                                             graphcount -= 1;
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger
 						{
 							graph.Value.Minimise();
 						};
-					Utility.GetMainWindow().Dispatcher.Invoke(DispatcherPriority.Normal, resizeWindow);
+					MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, resizeWindow);
 				}
 			}
 			catch (Exception exception)
@@ -567,10 +567,10 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				if (Utility.GetMainWindow().Dispatcher.Thread != Thread.CurrentThread)
+				if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
 				{
 					ThreadStart refreshMediator = delegate { EnableAdminMenusUI(); };
-					Utility.GetMainWindow().Dispatcher.Invoke(DispatcherPriority.Normal, refreshMediator);
+					MainWindow.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, refreshMediator);
 				}
 				else
 				{
@@ -609,13 +609,13 @@ namespace Pelralix.TradeTiger
 					{
 						wy.Visibility = Visibility.Visible;
 						if (Utility.GetLoginDetails().IsAdvanceOrderEnabled)
-							Utility.GetMainWindow().SetAdvanceOrderRestriction(false);
+							MainWindow.Reference.SetAdvanceOrderRestriction(false);
 						else
-							Utility.GetMainWindow().SetAdvanceOrderRestriction(true);
+							MainWindow.Reference.SetAdvanceOrderRestriction(true);
 					}
 					else
 					{
-						Utility.GetMainWindow().SetAdvanceOrderRestriction(true);
+						MainWindow.Reference.SetAdvanceOrderRestriction(true);
 					}
 					break;
 				case Global.Constants.User.ValleNo:

@@ -199,18 +199,18 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.Instance.UCResearchWatch == null)
+                if (TradeTigerClient.Reference.UCResearchWatch == null)
                 {
                     Constants.Instance.CreateResearchWatchControl();
                 }
                 // SetData runs before the new-or-reuse branch, so a reused window is refreshed
                 // with the current ResearchTab as well.
-                Constants.Instance.UCResearchWatch.SetData(this.ResearchTab);
+                TradeTigerClient.Reference.UCResearchWatch.SetData(this.ResearchTab);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
-                    cust.Content = Constants.Instance.UCResearchWatch;
+                    cust.Content = TradeTigerClient.Reference.UCResearchWatch;
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("FormResearchWatch_Title").Replace("&", "_");
-                    cust.Content = Constants.Instance.UCResearchWatch;
+                    cust.Content = TradeTigerClient.Reference.UCResearchWatch;
                 }
                 // The usage record is sent whether a window was created or reused, so each call
                 // counts as one open.
@@ -256,16 +256,16 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.Instance.UCTodaysCall == null)
+                if (TradeTigerClient.Reference.UCTodaysCall == null)
                 {
                     Constants.Instance.CreateTodaysCallWatchControl();
                 }
-                Constants.Instance.UCTodaysCall.SetData(this.ResearchTab);
+                TradeTigerClient.Reference.UCTodaysCall.SetData(this.ResearchTab);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
-                    cust.Content = Constants.Instance.UCTodaysCall;
+                    cust.Content = TradeTigerClient.Reference.UCTodaysCall;
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("FormTodaysCall_Title").Replace("&", "_");
-                    cust.Content = Constants.Instance.UCTodaysCall;
+                    cust.Content = TradeTigerClient.Reference.UCTodaysCall;
                 }
 
                 UATResearch_Open uatinputdata = new UATResearch_Open(0);
@@ -367,16 +367,16 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.Instance.UCStrategyWat == null)
+                if (TradeTigerClient.Reference.UCStrategyWat == null)
                 {
                     Constants.Instance.CreateStrategyWatControl();
                 }
-                Constants.Instance.UCStrategyWat.SetData(this.ResearchTab);
+                TradeTigerClient.Reference.UCStrategyWat.SetData(this.ResearchTab);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
-                    cust.Content = Constants.Instance.UCStrategyWat;
+                    cust.Content = TradeTigerClient.Reference.UCStrategyWat;
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("FormResearchStgyWatch_Title").Replace("&", "_");
-                    cust.Content = Constants.Instance.UCStrategyWat;
+                    cust.Content = TradeTigerClient.Reference.UCStrategyWat;
                 }
 
                 UATResearch_Open uatinputdata = new UATResearch_Open(0);
@@ -419,16 +419,16 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.Instance.UCCommWat == null)
+                if (TradeTigerClient.Reference.UCCommWat == null)
                 {
                     Constants.Instance.CreateCommCallControl();
                 }
-                Constants.Instance.UCCommWat.SetData(this.ResearchTab);
+                TradeTigerClient.Reference.UCCommWat.SetData(this.ResearchTab);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
-                    cust.Content = Constants.Instance.UCCommWat;
+                    cust.Content = TradeTigerClient.Reference.UCCommWat;
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("HKCTRL_COMM_WATCH").Replace("&", "_");
-                    cust.Content = Constants.Instance.UCCommWat;
+                    cust.Content = TradeTigerClient.Reference.UCCommWat;
                 }
 
                 UATResearch_Open uatinputdata = new UATResearch_Open(0);
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger
                     // The flag is set before anything else and is not cleared in this method, so
                     // it stays true even if creating the window fails.
                     Constants.IsPerformanceCallOpen = true;
-                    if (Constants.Instance.UCResearchPerform == null)
+                    if (TradeTigerClient.Reference.UCResearchPerform == null)
                     {
                         Constants.Instance.CreateResearchPerformControl();
                     }
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger
                     {
                         CustomDocumentWindow cust = new CustomDocumentWindow();
                         cust.KeyUp += ToolWindow_KeyUp;
-                        cust.Content = Constants.Instance.UCResearchPerform;
+                        cust.Content = TradeTigerClient.Reference.UCResearchPerform;
                         cust.FloatingWindowResizable = true;
                         cust.IsCloseEnabled = true;
                         cust.IsMaximizeEnabled = true;
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
                     {
                         CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                         cust.Title = LanguageManager.GetMWText("HKCTRL_PERF").Replace("&", "_");
-                        cust.Content = Constants.Instance.UCResearchPerform;
+                        cust.Content = TradeTigerClient.Reference.UCResearchPerform;
                     }
 
                     UATResearch_Open uatinputdata = new UATResearch_Open(0);
@@ -533,17 +533,17 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.Instance.igniteCallAlert == null)
+                if (TradeTigerClient.Reference.igniteCallAlert == null)
                 {
                     Constants.Instance.CreateIgniteCallRalertControl();
                 }
-                Constants.Instance.igniteCallAlert.LoadAlerts(ignCallVM);
+                TradeTigerClient.Reference.igniteCallAlert.LoadAlerts(ignCallVM);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
 
-                    cust.Content = Constants.Instance.igniteCallAlert;
+                    cust.Content = TradeTigerClient.Reference.igniteCallAlert;
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("ignite_call_alerts").Replace("&", "_");
-                    cust.Content = Constants.Instance.igniteCallAlert;
+                    cust.Content = TradeTigerClient.Reference.igniteCallAlert;
                 }
                 // The window is looked up again by key so that a single path floats and activates
                 // it. Each call re-floats it sized to its content, even if it had been docked.
@@ -595,17 +595,17 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.Instance.igniteHitsAlert == null)
+                if (TradeTigerClient.Reference.igniteHitsAlert == null)
                 {
                     Constants.Instance.CreateIgniteHitsRalertControl();
                 }
-                Constants.Instance.igniteHitsAlert.LoadAlerts(ignHLVM);
+                TradeTigerClient.Reference.igniteHitsAlert.LoadAlerts(ignHLVM);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
 
-                    cust.Content = Constants.Instance.igniteHitsAlert;
+                    cust.Content = TradeTigerClient.Reference.igniteHitsAlert;
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -624,7 +624,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("ignite_hits_alert").Replace("&", "_");
-                    cust.Content = Constants.Instance.igniteHitsAlert;
+                    cust.Content = TradeTigerClient.Reference.igniteHitsAlert;
                 }
                 CustomDocumentWindow cust1 = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                 cust1.FloatWindow(FloatSizingBehavior.SizeToContent);
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.Instance.igniteAlert == null)
+                if (TradeTigerClient.Reference.igniteAlert == null)
                 {
                     Constants.Instance.CreateIgniteRalertControl();
                 }
@@ -653,7 +653,7 @@ namespace Pelralix.TradeTiger
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
 
-                    cust.Content = Constants.Instance.igniteAlert;
+                    cust.Content = TradeTigerClient.Reference.igniteAlert;
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -675,7 +675,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
-                    cust.Content = Constants.Instance.igniteAlert;
+                    cust.Content = TradeTigerClient.Reference.igniteAlert;
 
                 }
 
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger
                 }
                 // SetData runs after the title is set and before the window is floated, so the
                 // content is filled in before it appears.
-                Constants.Instance.igniteAlert.SetData(inParams);
+                TradeTigerClient.Reference.igniteAlert.SetData(inParams);
                 CustomDocumentWindow cust1 = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                 cust1.FloatWindow(FloatSizingBehavior.SizeToContent);
                 cust1.Activate();
@@ -721,17 +721,17 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.Instance.UCCurrTechWatch == null)
+                if (TradeTigerClient.Reference.UCCurrTechWatch == null)
                 {
                     Constants.Instance.CreateCurrTechWatchControl();
 
                 }
-                Constants.Instance.UCCurrTechWatch.SetData(this.ResearchTab);
+                TradeTigerClient.Reference.UCCurrTechWatch.SetData(this.ResearchTab);
                 if (!ToolWindowContainerDocuments.Contains(toolWndKey))
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
-                    cust.Content = Constants.Instance.UCCurrTechWatch;
+                    cust.Content = TradeTigerClient.Reference.UCCurrTechWatch;
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -751,7 +751,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("FormResearchCurrTechWatch_Title").Replace("&", "_");
-                    cust.Content = Constants.Instance.UCCurrTechWatch;
+                    cust.Content = TradeTigerClient.Reference.UCCurrTechWatch;
                 }
 
                 UATResearch_Open uatinputdata = new UATResearch_Open(0);
@@ -802,7 +802,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Constants.Instance.UCIgniteClientSummary == null)
+                if (TradeTigerClient.Reference.UCIgniteClientSummary == null)
                 {
                     Constants.Instance.CreateIgniteClientSummaryControl();
                 }
@@ -810,7 +810,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = new CustomDocumentWindow();
                     cust.KeyUp += ToolWindow_KeyUp;
-                    cust.Content = Constants.Instance.UCIgniteClientSummary;
+                    cust.Content = TradeTigerClient.Reference.UCIgniteClientSummary;
                     cust.FloatingWindowResizable = true;
                     cust.IsCloseEnabled = true;
                     cust.IsMaximizeEnabled = true;
@@ -833,7 +833,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
                     cust.Title = LanguageManager.GetMWText("Title_IgniteClientSummary").Replace("&", "_");
-                    cust.Content = Constants.Instance.UCIgniteClientSummary;
+                    cust.Content = TradeTigerClient.Reference.UCIgniteClientSummary;
                     // Show on an existing window re-docks it below the main document area, so any
                     // place the user moved it to is not kept after this call.
                     cust.Show(MainWindowContainerDocument, Direction.Bottom);

@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
         #endregion CreateIgnitePerformanceChart
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
         #endregion
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
 
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
         #endregion CreateIgniteHitListWatchToolWindow
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
 
@@ -504,14 +504,14 @@ namespace Pelralix.TradeTiger
 
                 catch (Exception ex)
                 {
-                    LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                    Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
                 }
                 #endregion
 
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
 
@@ -591,14 +591,14 @@ namespace Pelralix.TradeTiger
 
                 catch (Exception ex)
                 {
-                    LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                    Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
                 }
                 #endregion
 
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
         #endregion CreateOptionChainWindow
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
         #endregion CreateRelativeStrengthToolWindow
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                Logger.Logger.Instance.Log(Constants.MODULE_MAIN_WINDOW, ex);
             }
         }
         #endregion CreateTradeCalculatorToolWindow

@@ -131,7 +131,7 @@ public partial class MainWindow : Window
 		}
 		catch (Exception ex)
 		{
-			LogHandler.GetInstance().LogError("CreateCashDetailTooltWndAdmin:- " + ex.Message + "| StackTrace:- " + ex.StackTrace);
+			Logger.Logger.Instance.LogError("CreateCashDetailTooltWndAdmin:- " + ex.Message + "| StackTrace:- " + ex.StackTrace);
 		}
 	}
 
@@ -190,7 +190,7 @@ public partial class MainWindow : Window
 		}
 		catch (Exception ex)
 		{
-			LogHandler.GetInstance().LogError("CreateDerivativeDetailTooltWnd:- " + ex.Message + "| StackTrace:- " + ex.StackTrace);
+			Logger.Logger.Instance.LogError("CreateDerivativeDetailTooltWnd:- " + ex.Message + "| StackTrace:- " + ex.StackTrace);
 		}
 	}
 
@@ -246,7 +246,7 @@ public partial class MainWindow : Window
 		}
 		catch (Exception ex)
 		{
-			LogHandler.GetInstance().LogError("CreateDerivativeDetailTooltWnd:- " + ex.Message + "| StackTrace:- " + ex.StackTrace);
+			Logger.Logger.Instance.LogError("CreateDerivativeDetailTooltWnd:- " + ex.Message + "| StackTrace:- " + ex.StackTrace);
 		}
 	}
 
@@ -309,7 +309,7 @@ public partial class MainWindow : Window
 		}
 		catch (Exception ex)
 		{
-			LogHandler.GetInstance().LogException("CreateCashNetPositionReportToolWindow:- ", ex);
+			Logger.Logger.Instance.LogException("CreateCashNetPositionReportToolWindow:- ", ex);
 		}
 	}
 
@@ -361,7 +361,7 @@ public partial class MainWindow : Window
 		}
 		catch (Exception ex)
 		{
-			LogHandler.GetInstance().LogException("CreateCashNetPositionReportToolWindow:- ", ex);
+			Logger.Logger.Instance.LogException("CreateCashNetPositionReportToolWindow:- ", ex);
 		}
 	}
 
@@ -414,7 +414,7 @@ public partial class MainWindow : Window
 		}
 		catch (Exception ex)
 		{
-			LogHandler.GetInstance().LogException("CreateCashUnsettledPositionReportToolWindow:- ", ex);
+			Logger.Logger.Instance.LogException("CreateCashUnsettledPositionReportToolWindow:- ", ex);
 		}
 	}
 
@@ -467,7 +467,7 @@ public partial class MainWindow : Window
 		}
 		catch (Exception ex)
 		{
-			LogHandler.GetInstance().LogException("CreateLimitSmtReportToolWindow:- ", ex);
+			Logger.Logger.Instance.LogException("CreateLimitSmtReportToolWindow:- ", ex);
 		}
 	}
 
@@ -519,7 +519,7 @@ public partial class MainWindow : Window
 		}
 		catch (Exception ex)
 		{
-			LogHandler.GetInstance().LogException("CreateCashobligationTooltWindow:- ", ex);
+			Logger.Logger.Instance.LogException("CreateCashobligationTooltWindow:- ", ex);
 		}
 	}
 }

@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Globals.Instance.NETodaysEvents == null)
+                if (TradeTigerClient.Reference.NETodaysEvents == null)
                 {
                     this.populateTodaysEvents();
                     Globals.Instance.ClientManager.ManageFTPReceive(FTPFilePath.GetTodaysEventZip(), false);
@@ -309,26 +309,26 @@ namespace Pelralix.TradeTiger
                     Globals.Instance.ClientManager.ManageFTPReceive(FTPFilePath.GetModifiedListZip(), false);
                 }
 
-                eventdate = Globals.Instance.NewCA == null ? default(DateTime) : Globals.Instance.NewCA.ResponseDt;
-                if (Globals.Instance.NewCA == null || new DateTime(eventdate.Year, eventdate.Month, eventdate.Day, 0, 0, 0) != frmDate)
+                eventdate = TradeTigerClient.Reference.NewCA == null ? default(DateTime) : TradeTigerClient.Reference.NewCA.ResponseDt;
+                if (TradeTigerClient.Reference.NewCA == null || new DateTime(eventdate.Year, eventdate.Month, eventdate.Day, 0, 0, 0) != frmDate)
                 {
                     NewCAListDownload(Constant.DOWNLOAD_CAlIST, "", true);
                     Globals.Instance.ClientManager.ManageFTPReceive(FTPFilePath.GetCAListZip(), false);
                 }
 
-                earningsDate = Globals.Instance.NewEarnings == null ? default(DateTime) : Globals.Instance.NewEarnings.ResponseDt;
-                if (Globals.Instance.NewEarnings == null || new DateTime(earningsDate.Year, earningsDate.Month, earningsDate.Day, 0, 0, 0) != frmDate)
+                earningsDate = TradeTigerClient.Reference.NewEarnings == null ? default(DateTime) : TradeTigerClient.Reference.NewEarnings.ResponseDt;
+                if (TradeTigerClient.Reference.NewEarnings == null || new DateTime(earningsDate.Year, earningsDate.Month, earningsDate.Day, 0, 0, 0) != frmDate)
                 {
                     this.NewEarningsDownload();
                     NewEarningsListDownload(Constant.NEW_EARNINGS_LIST, "", true);
                     Globals.Instance.ClientManager.ManageFTPReceive(FTPFilePath.GetEarningListZip(), false);
                 }
 
-                IpoEventDate = Globals.Instance.NewIpo == null ? default(DateTime) : Globals.Instance.NewIpo.IPOResponseDt;
-                if (Globals.Instance.NewIpo == null || new DateTime(IpoEventDate.Year, IpoEventDate.Month, IpoEventDate.Day, 0, 0, 0) != frmDate)
+                IpoEventDate = TradeTigerClient.Reference.NewIpo == null ? default(DateTime) : TradeTigerClient.Reference.NewIpo.IPOResponseDt;
+                if (TradeTigerClient.Reference.NewIpo == null || new DateTime(IpoEventDate.Year, IpoEventDate.Month, IpoEventDate.Day, 0, 0, 0) != frmDate)
                 {
                     NewIPOListDownload(Constant.DOWNLOAD_IPOLIST, "", true);
-                    Globals.Instance.ClientManager.ManageFTPReceive(FTPFilePath.GetIpoListZip(Globals.Instance.NewIpo, 2).ToString(), false);
+                    Globals.Instance.ClientManager.ManageFTPReceive(FTPFilePath.GetIpoListZip(TradeTigerClient.Reference.NewIpo, 2).ToString(), false);
                 }
             }
             catch (Exception ex)
@@ -415,9 +415,9 @@ namespace Pelralix.TradeTiger
                     {
                         if (ToolWndNewsNEvents.IsOpen)
                         {
-                            if (Globals.Instance.NETodaysEvents != null)
+                            if (TradeTigerClient.Reference.NETodaysEvents != null)
                             {
-                                Globals.Instance.NETodaysEvents.UpdateEvents(true);
+                                TradeTigerClient.Reference.NETodaysEvents.UpdateEvents(true);
                             }
                         }
                     }

@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				ExceptionLogger.Instance.LogException(ex);
+				Logger.Logger.Instance.LogException(ex);
 			}
 		}
 
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				ExceptionLogger.Instance.LogException(ex);
+				Logger.Logger.Instance.LogException(ex);
 			}
 		}
         /// <summary>
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger
             {
                 // This method logs the text through LogMessage, while the other handlers in this
                 // file use LogException.
-                ExceptionLogger.Instance.LogMessage(ex.ToString());
+                Logger.Logger.Instance.LogMessage(ex.ToString());
             }
 		}
 
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger
            }
            catch (Exception ex)
            {
-               ExceptionLogger.Instance.LogException(ex);
+               Logger.Logger.Instance.LogException(ex);
            }
 		}
 
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -624,7 +624,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 

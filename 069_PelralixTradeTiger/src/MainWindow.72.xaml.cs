@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
         #endregion ME
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e1)
             {
-                LogWriter.GetInstance().PrintError(e1);
+                Logger.Logger.Instance.Error(e1);
             }
         }
 
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -715,7 +715,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
      
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.GetInstance().PrintError(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }        
         #endregion

@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger
 		private void als(object sen, EventArgs ee)
 		{
 			lf = null;
-			Constants.Instance.xltoptCallGenerate = null;
+			TradeTigerClient.Reference.xltoptCallGenerate = null;
 		}
 	}
 }

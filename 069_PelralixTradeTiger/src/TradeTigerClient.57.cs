@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.Instance.Write(ex);
+                Logger.Logger.Instance.WriteLog(ex);
             }
         }
 
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.Instance.Write(ex);
+                Logger.Logger.Instance.WriteLog(ex);
             }
         }
 
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogWriter.Instance.Write(ex);
+                Logger.Logger.Instance.WriteLog(ex);
             }
         }
 
@@ -465,12 +465,12 @@ namespace Pelralix.TradeTiger
                     text = text.Replace(sessionId, "****");
                 }
                 // The same masked text is written to both the general log and the data log.
-                LogWriter.Instance.Write((object)("Subscribe Request Sent:" + text));
+                Logger.Logger.Instance.WriteLog((object)("Subscribe Request Sent:" + text));
                 LogWriter.Instance.WriteData((object)("Data Request Sent: " + text));
             }
             catch (Exception ex)
             {
-                LogWriter.Instance.WriteError("Error converting data for log " + ex.ToString());
+                Logger.Logger.Instance.WriteError("Error converting data for log " + ex.ToString());
             }
         }
     }

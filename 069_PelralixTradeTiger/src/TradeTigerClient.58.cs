@@ -899,12 +899,12 @@ namespace Pelralix.TradeTiger
                         // text is written to the Info and Debug logs.
                         alertCommand = alertCommand.Replace(ConstantStrings.AlertCommandToken, ConstantStrings.LogMask);
                         alertCommand = alertCommand.Replace(ConstantStrings.AlertCommandSubToken, ConstantStrings.LogMask);
-                        LogWriter.Instance.Info(ConstantStrings.AlertCommandSaved + alertCommand);
-                        LogWriter.Instance.Debug(ConstantStrings.AlertCommandSavedDebug + alertCommand);
+                        Logger.Logger.Instance.Info(ConstantStrings.AlertCommandSaved + alertCommand);
+                        Logger.Logger.Instance.Debug(ConstantStrings.AlertCommandSavedDebug + alertCommand);
                     }
                     catch (Exception logException)
                     {
-                        LogWriter.Instance.Error(ConstantStrings.ExcSaveAlertCommand + logException.ToString());
+                        Logger.Logger.Instance.Error(ConstantStrings.ExcSaveAlertCommand + logException.ToString());
                     }
                 }
 
@@ -917,11 +917,11 @@ namespace Pelralix.TradeTiger
                 activity.ToolType = toolMatcher.Tool == null ? Constants.ToolType.None : toolMatcher.Tool.ToolType;
 
                 NotifyRegisterUserActivity(activity);
-                LogWriter.Instance.Info(activity.ToString());
+                Logger.Logger.Instance.Info(activity.ToString());
             }
             catch (Exception ex)
             {
-                LogWriter.Instance.Error(ConstantStrings.ExcSaveAlertFunctionInTradeTigerClient + StringUtils.GetDetailInfo(ex));
+                Logger.Logger.Instance.Error(ConstantStrings.ExcSaveAlertFunctionInTradeTigerClient + StringUtils.GetDetailInfo(ex));
             }
 
             return flag;
