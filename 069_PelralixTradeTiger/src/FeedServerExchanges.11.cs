@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    MessageBoardViewModel.GetInstance().Error("Error in OI update: " + ex.Message);
+                    Logger.Logger.Instance.Error("Error in OI update: " + ex.Message);
                 }
             }
 
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    MessageBoardViewModel.GetInstance().Error("Error in IV tick: " + ex.Message);
+                    Logger.Logger.Instance.Error("Error in IV tick: " + ex.Message);
                 }
             }
 
@@ -158,18 +158,18 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Stack overflow in market feed: " + ex.StackTrace + " : " + ex.Message);
+                        Logger.Logger.Instance.Error("Stack overflow in market feed: " + ex.StackTrace + " : " + ex.Message);
                     }
                     catch (Exception ex)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Error in market feed: " + ex.StackTrace + " : " + ex.Message);
+                        Logger.Logger.Instance.Error("Error in market feed: " + ex.StackTrace + " : " + ex.Message);
                     }
                 }
 
             }
             catch(Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error("Error while dispatching market feed: " + ex.StackTrace + " : " + ex.Message);
+                Logger.Logger.Instance.Error("Error while dispatching market feed: " + ex.StackTrace + " : " + ex.Message);
             }
 
         }
@@ -200,18 +200,18 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Stack overflow in market summary feed: " + ex.StackTrace + " : " + ex.Message);
+                        Logger.Logger.Instance.Error("Stack overflow in market summary feed: " + ex.StackTrace + " : " + ex.Message);
                     }
                     catch (Exception ex)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Error in market summary feed: " + ex.StackTrace + " : " + ex.Message);
+                        Logger.Logger.Instance.Error("Error in market summary feed: " + ex.StackTrace + " : " + ex.Message);
                     }
                 }
 
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error("Error while dispatching market summary feed: " + ex.StackTrace + " : " + ex.Message);
+                Logger.Logger.Instance.Error("Error while dispatching market summary feed: " + ex.StackTrace + " : " + ex.Message);
             }
 
         }
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error(ex);
+                Logger.Logger.Instance.Error(ex);
             }
 
             // This separate try block makes sure the completed status is still reported when any
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -302,11 +302,11 @@ namespace Pelralix.TradeTiger
             }
             catch (InvalidOperationException ioe)
             {
-                MessageBoardViewModel.GetInstance().Error(ioe);
+                Logger.Logger.Instance.Error(ioe);
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error("Error in tick: " + ex.Message);
+                Logger.Logger.Instance.Error("Error in tick: " + ex.Message);
             }
         }
 
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error("Error in assigning portfolio: " + ex.StackTrace + ex.Message);
+                Logger.Logger.Instance.Error("Error in assigning portfolio: " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -429,12 +429,12 @@ namespace Pelralix.TradeTiger
                 // The count is logged only when the overwrite was applied.
                 if (NFExchange.ApplyWatchlistOverwrite(WatchlistFilePath))
                 {
-                    MessageBoardViewModel.GetInstance().Debug("FO watchlist count: " + NFExchange.DicFOWatchList.Count);
+                    Logger.Logger.Instance.Debug("FO watchlist count: " + NFExchange.DicFOWatchList.Count);
                 }
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error("Error in assigning FO watchlist: " + ex.Message);
+                Logger.Logger.Instance.Error("Error in assigning FO watchlist: " + ex.Message);
             }
         }
 
@@ -458,11 +458,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    MessageBoardViewModel.GetInstance().Error("Stack overflow: " + ex.StackTrace + " : " + ex.Message);
+                    Logger.Logger.Instance.Error("Stack overflow: " + ex.StackTrace + " : " + ex.Message);
                 }
                 catch (Exception ex)
                 {
-                    MessageBoardViewModel.GetInstance().Error("Error: " + ex.StackTrace + " : " + ex.Message);
+                    Logger.Logger.Instance.Error("Error: " + ex.StackTrace + " : " + ex.Message);
                 }
             }
         }
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
                 var msg = Mapper.AssignOverwrittenScripMasterPaths(disc, token.ToString(), FoldersPath.Reference.SettingsFolderPath, this.NFExchange.ReverseScripMaster);
                 DebugLogger.LogDebugMessage("NF scrip master assigned. Status: " +
                     downloadStatus + " Count: " + NFExchange.DicScripMaster.Count() + ".");
-                MessageBoardViewModel.GetInstance().Debug("NF scrip master assigned. Status: " + downloadStatus
+                Logger.Logger.Instance.Debug("NF scrip master assigned. Status: " + downloadStatus
                     + " Count: " + NFExchange.DicScripMaster.Count() + ".");
                 WindowManager.GetInstance().MasterDownloaderWindow.SetMasterInfo(Constants.EXCHANGE, "Scrip master download completed");
                 if (ApplicationInfoManager.GetInstance().EnableResearch)
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error(ex);
+                Logger.Logger.Instance.Error(ex);
             }
         }
 
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error("Error: " + ex.StackTrace + " : " + ex.Message);
+                Logger.Logger.Instance.Error("Error: " + ex.StackTrace + " : " + ex.Message);
             }
         }
 
@@ -602,11 +602,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    MessageBoardViewModel.GetInstance().Error("Stack overflow: " + ex.StackTrace + " : " + ex.Message);
+                    Logger.Logger.Instance.Error("Stack overflow: " + ex.StackTrace + " : " + ex.Message);
                 }
                 catch (Exception ex)
                 {
-                    MessageBoardViewModel.GetInstance().Error("Error: " + ex.StackTrace + " : " + ex.Message);
+                    Logger.Logger.Instance.Error("Error: " + ex.StackTrace + " : " + ex.Message);
                 }
             }
         }
@@ -649,11 +649,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Stack overflow: " + ex.StackTrace + " : " + ex.Message);
+                        Logger.Logger.Instance.Error("Stack overflow: " + ex.StackTrace + " : " + ex.Message);
                     }
                     catch (Exception ex)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Error: " + ex.StackTrace + " : " + ex.Message);
+                        Logger.Logger.Instance.Error("Error: " + ex.StackTrace + " : " + ex.Message);
                     }
                 }
                 // Charts are matched on both token and exchange, as with open interest.
@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception e)
                 {
-                    MessageBoardViewModel.GetInstance().Error(e);
+                    Logger.Logger.Instance.Error(e);
                 }
 
                 // Buy-back orders are placed before stop-loss/target checks for each depth update.
@@ -683,14 +683,14 @@ namespace Pelralix.TradeTiger
             }
             catch(Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error("Error: " + ex.StackTrace + " : " + ex.Message);
+                Logger.Logger.Instance.Error("Error: " + ex.StackTrace + " : " + ex.Message);
             }
 
         }
 
         private void nfExchange_MessageEvent(object sender, string message)
         {
-            MessageBoardViewModel.GetInstance().Debug(message);
+            Logger.Logger.Instance.Debug(message);
         }
 
         private void on_NsdexMarketStatusEvent(object sender, MarketIndex marketIndex)
@@ -729,17 +729,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException e)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Stack overflow: " + e.StackTrace + " : " + e.Message);
+                        Logger.Logger.Instance.Error("Stack overflow: " + e.StackTrace + " : " + e.Message);
                     }
                     catch (Exception ex)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Error: " + ex.StackTrace + " : " + ex.Message);
+                        Logger.Logger.Instance.Error("Error: " + ex.StackTrace + " : " + ex.Message);
                     }
                 }
             }
             catch(Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error("Error: " + ex.StackTrace + " : " + ex.Message);
+                Logger.Logger.Instance.Error("Error: " + ex.StackTrace + " : " + ex.Message);
             }
         }
         /// <summary>
@@ -768,17 +768,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException e)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Stack overflow in aggregate OI feed: " + e.StackTrace + " : " + e.Message);
+                        Logger.Logger.Instance.Error("Stack overflow in aggregate OI feed: " + e.StackTrace + " : " + e.Message);
                     }
                     catch (Exception ex)
                     {
-                        MessageBoardViewModel.GetInstance().Error("Error in aggregate OI feed: " + ex.StackTrace + " : " + ex.Message);
+                        Logger.Logger.Instance.Error("Error in aggregate OI feed: " + ex.StackTrace + " : " + ex.Message);
                     }
                 }
             }
             catch (Exception ex)
             {
-                MessageBoardViewModel.GetInstance().Error("Error in aggregate OI feed: " + ex.StackTrace + " : " + ex.Message);
+                Logger.Logger.Instance.Error("Error in aggregate OI feed: " + ex.StackTrace + " : " + ex.Message);
             }
         }
 

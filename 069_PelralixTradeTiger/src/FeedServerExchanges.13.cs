@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger
                 {
                     // The status control is checked again inside the queued work because it may be
                     // closed between queuing and running.
-                    if (Global.MainWindow.UcExchangeStatus != null)
+                    if (MainWindow.Reference.UcExchangeStatus != null)
                     {
                         MainWindow.mainWindow.UpdateExchangeStatus(exCode, message);
                     }
@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger
             }
             try
             {
-                if (Global.MainWindow.UcExchangeStatus != null)
+                if (MainWindow.Reference.UcExchangeStatus != null)
                 {
                     MainWindow.mainWindow.UpdateExchangeStatus(exCode, message);
                 }
@@ -65,13 +65,13 @@ namespace Pelralix.TradeTiger
                     {
                         // Only screens that still have a depth window open for this key are
                         // filled; a key that is no longer present is ignored.
-                        if (Global.MainWindow.DicMarketDepthCollection.ContainsKey(strToken))
+                        if (MainWindow.Reference.DicMarketDepthCollection.ContainsKey(strToken))
                         {
                             GetMarketDepthControl(obj.strExchage, obj.nToken, strToken).FillData(obj);
                         }
                         // The strategy depth lookup is keyed by token alone, not by exchange plus
                         // token as the depth windows are.
-                        if (Global.MainWindow.DicStraggySubscribedMarketDepthToken.ContainsKey(obj.nToken))
+                        if (MainWindow.Reference.DicStraggySubscribedMarketDepthToken.ContainsKey(obj.nToken))
                         {
                             DicStgyMarketDepthCollection[obj.nToken].FillData(obj);
                         }
@@ -81,11 +81,11 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (Global.MainWindow.DicMarketDepthCollection.ContainsKey(strToken))
+                        if (MainWindow.Reference.DicMarketDepthCollection.ContainsKey(strToken))
                         {
                             GetMarketDepthControl(obj.strExchage, obj.nToken, strToken).FillData(obj);
                         }
-                        if (Global.MainWindow.DicStraggySubscribedMarketDepthToken.ContainsKey(obj.nToken))
+                        if (MainWindow.Reference.DicStraggySubscribedMarketDepthToken.ContainsKey(obj.nToken))
                         {
                             DicStgyMarketDepthCollection[obj.nToken].FillData(obj);
                         }
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
                 }));
             }
 
-            if (Global.MainWindow.UcExchangeIndices != null)
+            if (MainWindow.Reference.UcExchangeIndices != null)
             {
                 this.FillMarketSummarizeIndexData(obj);
             }
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger
         {
             // The casts fix the event contract: sender must be a cash scrip master array and obj1
             // a company master array, otherwise an InvalidCastException is thrown here.
-            Global.MainWindow.OnFundamentalDataComplete((Global.DFTCashScripMaster[])sender, (Global.DFTCompanyMaster[])obj1);
+            MainWindow.Reference.OnFundamentalDataComplete((Global.DFTCashScripMaster[])sender, (Global.DFTCompanyMaster[])obj1);
         }
 
         /// <summary>
@@ -318,9 +318,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        if (MainWindow.Reference.UcAdvMarketSummary != null)
                         {
-                            Global.MainWindow.UcAdvMarketSummary.FillAdvMarketSummary(strExchange, strIndex, indexdata);
+                            MainWindow.Reference.UcAdvMarketSummary.FillAdvMarketSummary(strExchange, strIndex, indexdata);
                         }
                     }));
                 }
@@ -328,9 +328,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        if (MainWindow.Reference.UcAdvMarketSummary != null)
                         {
-                            Global.MainWindow.UcAdvMarketSummary.FillAdvMarketSummary(strExchange, strIndex, indexdata);
+                            MainWindow.Reference.UcAdvMarketSummary.FillAdvMarketSummary(strExchange, strIndex, indexdata);
                         }
                     }
                     catch (StackOverflowException sov)
@@ -361,9 +361,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (Global.MainWindow.UcRelativeStrength != null)
+                        if (MainWindow.Reference.UcRelativeStrength != null)
                         {
-                            Global.MainWindow.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
+                            MainWindow.Reference.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
                         }
                     }));
                 }
@@ -371,9 +371,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (Global.MainWindow.UcRelativeStrength != null)
+                        if (MainWindow.Reference.UcRelativeStrength != null)
                         {
-                            Global.MainWindow.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
+                            MainWindow.Reference.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
                         }
                     }
 
@@ -406,9 +406,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        if (MainWindow.Reference.UcAdvMarketSummary != null)
                         {
-                            Global.MainWindow.UcAdvMarketSummary.FillBasicMarketSummary(strExchange, strIndex, indexdata);
+                            MainWindow.Reference.UcAdvMarketSummary.FillBasicMarketSummary(strExchange, strIndex, indexdata);
                         }
                     }));
                 }
@@ -416,9 +416,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        if (MainWindow.Reference.UcAdvMarketSummary != null)
                         {
-                            Global.MainWindow.UcAdvMarketSummary.FillBasicMarketSummary(strExchange, strIndex, indexdata);
+                            MainWindow.Reference.UcAdvMarketSummary.FillBasicMarketSummary(strExchange, strIndex, indexdata);
                         }
                     }
                     catch (StackOverflowException sov)
@@ -448,9 +448,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (Global.MainWindow.UcRelativeStrength != null)
+                        if (MainWindow.Reference.UcRelativeStrength != null)
                         {
-                            Global.MainWindow.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
+                            MainWindow.Reference.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
                         }
                     }));
                 }
@@ -458,9 +458,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (Global.MainWindow.UcRelativeStrength != null)
+                        if (MainWindow.Reference.UcRelativeStrength != null)
                         {
-                            Global.MainWindow.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
+                            MainWindow.Reference.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
                         }
                     }
 
@@ -501,18 +501,18 @@ namespace Pelralix.TradeTiger
                 LoadHeckylEarnings();
                 // Open windows receive the fresh masters first; the global market data references
                 // are set after them.
-                if (Global.MainWindow.AddScripWindow != null)
+                if (MainWindow.Reference.AddScripWindow != null)
                 {
-                    Global.MainWindow.AddScripWindow.OnScripMasterComplete(NCExchange.ExCD, NCExchange.DicScripMaster);
+                    MainWindow.Reference.AddScripWindow.OnScripMasterComplete(NCExchange.ExCD, NCExchange.DicScripMaster);
                 }
-                if (Global.MainWindow.FnO_OrderWindow != null)
+                if (MainWindow.Reference.FnO_OrderWindow != null)
                 {
-                    Global.MainWindow.FnO_OrderWindow.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
+                    MainWindow.Reference.FnO_OrderWindow.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
                 }
 
-                if (Global.MainWindow.BulkOrderControl != null)
+                if (MainWindow.Reference.BulkOrderControl != null)
                 {
-                    Global.MainWindow.BulkOrderControl.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
+                    MainWindow.Reference.BulkOrderControl.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
                 }
                 // The global references are set to the feed's own dictionaries, so later lookups
                 // read whatever the feed holds.
@@ -545,9 +545,9 @@ namespace Pelralix.TradeTiger
                 {
                     DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        if (MainWindow.Reference.UcAdvMarketSummary != null)
                         {
-                            Global.MainWindow.UcAdvMarketSummary.FillMarketSummary(obj);
+                            MainWindow.Reference.UcAdvMarketSummary.FillMarketSummary(obj);
                         }
                     }));
                 }
@@ -555,9 +555,9 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        if (MainWindow.Reference.UcAdvMarketSummary != null)
                         {
-                            Global.MainWindow.UcAdvMarketSummary.FillMarketSummary(obj);
+                            MainWindow.Reference.UcAdvMarketSummary.FillMarketSummary(obj);
                         }
                     }
                     catch (StackOverflowException sov)
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Global.MainWindow.MasterDownloaderWindow.UpdateMasterDetails(item, blnExCode);
+                MainWindow.Reference.MasterDownloaderWindow.UpdateMasterDetails(item, blnExCode);
             }
             catch (Exception ex)
             {
@@ -656,21 +656,21 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Global.MainWindow.BulkOrderControl != null)
+                if (MainWindow.Reference.BulkOrderControl != null)
                 {
-                    Global.MainWindow.BulkOrderControl.FetchStrategyUpdates(obj);
+                    MainWindow.Reference.BulkOrderControl.FetchStrategyUpdates(obj);
                 }
                 // The strategy order control is updated only when the new order control is in use.
                 if (Constants.IsNewOrderControl)
                 {
-                    if (Global.MainWindow.FnOStrategyOrderControl != null)
+                    if (MainWindow.Reference.FnOStrategyOrderControl != null)
                     {
-                        Global.MainWindow.FnOStrategyOrderControl.UpdateStrategyLeg(obj);
+                        MainWindow.Reference.FnOStrategyOrderControl.UpdateStrategyLeg(obj);
                     }
                 }
-                if (Global.MainWindow.AdminReportWindow != null)
+                if (MainWindow.Reference.AdminReportWindow != null)
                 {
-                    Global.MainWindow.AdminReportWindow.OnTickUpdtInMW(obj);
+                    MainWindow.Reference.AdminReportWindow.OnTickUpdtInMW(obj);
                 }
                 // The strategy report feed queue is filled only with the new report switched on;
                 // the detail view gets the tick only while the viewer is open.
@@ -683,9 +683,9 @@ namespace Pelralix.TradeTiger
                             Global.FWindowManage.strtgyWdwMng.emfDetail.AddNewRecord(obj);
                     }
                 }
-                if (Global.MainWindow.StrategyOrderBook != null)
+                if (MainWindow.Reference.StrategyOrderBook != null)
                 {
-                    Global.MainWindow.StrategyOrderBook.UpdateBook(obj);
+                    MainWindow.Reference.StrategyOrderBook.UpdateBook(obj);
                 }
                 Global.MarketDataCollection.OnTick(obj);
                 // DOCF views are filled only when at least one is open, which avoids queuing empty
@@ -695,9 +695,9 @@ namespace Pelralix.TradeTiger
                     FillMarketSummarizeIndexData(obj.strSymbol, obj.LTP);
                 }
                 // Alerts are checked only while the price alert screen is open.
-                if (Global.MainWindow.UcPriceAlertCTRL != null)
+                if (MainWindow.Reference.UcPriceAlertCTRL != null)
                 {
-                    Global.MainWindow.CheckForAlerts(obj);
+                    MainWindow.Reference.CheckForAlerts(obj);
                 }
             }
             catch (Exception ex)

@@ -48,11 +48,11 @@ namespace Pelralix.TradeTiger
                     #endregion
                 }
 
-                if (Store.AppWindow.ucScripToBuildUpControl != null)
+                if (MainWindow.Reference.ucScripToBuildUpControl != null)
                 {
                     if (tick.MWItemVO is NCTick || tick.MWItemVO is BCTick)
                     {
-                        Store.AppWindow.ucScripToBuildUpControl.OnTickReceived(tick.MWItemVO);
+                        MainWindow.Reference.ucScripToBuildUpControl.OnTickReceived(tick.MWItemVO);
                     }
                 }
 
@@ -60,11 +60,11 @@ namespace Pelralix.TradeTiger
                 // aggregate open-interest and market-depth updates that follow.
                 try
                 {
-                    if (Store.AppWindow.expanderContrlPriceWatch != null)
+                    if (MainWindow.Reference.expanderContrlPriceWatch != null)
                     {
                         if (tick.MWItemVO is NCTick || tick.MWItemVO is BCTick)
                         {
-                            Store.AppWindow.expanderContrlPriceWatch.OnTickUpdate(tick.MWItemVO);
+                            MainWindow.Reference.expanderContrlPriceWatch.OnTickUpdate(tick.MWItemVO);
                         }
                     }
                 }
@@ -88,9 +88,9 @@ namespace Pelralix.TradeTiger
                     SmartOption.OnTickUpdateSmartOption(tick.MWItemVO);
                 }
 
-                if (Store.AppWindow.UcAggregateOI != null)
+                if (MainWindow.Reference.UcAggregateOI != null)
                 {
-                    Store.AppWindow.UcAggregateOI.OnTickUpdate(tick.MWItemVO);
+                    MainWindow.Reference.UcAggregateOI.OnTickUpdate(tick.MWItemVO);
                 }
 
                 MarketWatchItem marketWatchItem = new MarketWatchItem
@@ -107,23 +107,23 @@ namespace Pelralix.TradeTiger
                 bool? isIndexScrip = Common.IsIndexScrip(marketWatchItem.Exchange, marketWatchItem.Token);
                 if (isIndexScrip.HasValue)
                 {
-                    if (Store.AppWindow.ucAdvanceDeclineControl != null)
+                    if (MainWindow.Reference.ucAdvanceDeclineControl != null)
                     {
                         if (isIndexScrip.Value)
                         {
-                            Store.AppWindow.ucAdvanceDeclineControl.UpdateIndexScrip(tick);
-                            Store.AppWindow.ucAdvanceDeclineControl.UpdateIndexMovers(tick);
+                            MainWindow.Reference.ucAdvanceDeclineControl.UpdateIndexScrip(tick);
+                            MainWindow.Reference.ucAdvanceDeclineControl.UpdateIndexMovers(tick);
                         }
                         else
                         {
-                            Store.AppWindow.ucAdvanceDeclineControl.UpdateOtherScrip(tick);
+                            MainWindow.Reference.ucAdvanceDeclineControl.UpdateOtherScrip(tick);
                         }
                     }
                 }
 
                 // The row refresh is posted to the UI thread and not awaited, so it may run after
                 // the market-depth distribution below.
-                DispatcherOperation dispatcherOperation = Store.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                DispatcherOperation dispatcherOperation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                     new ThreadStart(delegate
                     {
                         Common.RefreshMarketWatchRow(tick);
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger
 
                 if (tick != null)
                 {
-                    Store.MainWindow.OnTickReceived(tick.MWItemVO);
+                    MainWindow.Reference.OnTickReceived(tick.MWItemVO);
                 }
             }
             catch (Exception ex)
@@ -156,16 +156,16 @@ namespace Pelralix.TradeTiger
                     return;
                 }
 
-                Store.AppWindow.ucAdvanceDeclineControl.LoadAdvanceDecline(MarketData.ADS[exCode]);
+                MainWindow.Reference.ucAdvanceDeclineControl.LoadAdvanceDecline(MarketData.ADS[exCode]);
                 // NC also reloads NF, and BC also reloads BF. Both lookups index the table
                 // directly, so a missing NF or BF entry throws and is logged.
                 switch (exCode)
                 {
                     case Constants.ExCode.NC:
-                        Store.AppWindow.ucAdvanceDeclineControl.LoadAdvanceDecline(MarketData.ADS[Constants.ExCode.NF]);
+                        MainWindow.Reference.ucAdvanceDeclineControl.LoadAdvanceDecline(MarketData.ADS[Constants.ExCode.NF]);
                         break;
                     case Constants.ExCode.BC:
-                        Store.AppWindow.ucAdvanceDeclineControl.LoadAdvanceDecline(MarketData.ADS[Constants.ExCode.BF]);
+                        MainWindow.Reference.ucAdvanceDeclineControl.LoadAdvanceDecline(MarketData.ADS[Constants.ExCode.BF]);
                         break;
                 }
             }
@@ -197,66 +197,66 @@ namespace Pelralix.TradeTiger
                         {
                             #region StockView
 
-                            if (Store.AppWindow.UcStockViewDashBoard != null || Store.AppWindow.UCStockViewCompanyDetails != null)
+                            if (MainWindow.Reference.UcStockViewDashBoard != null || MainWindow.Reference.UCStockViewCompanyDetails != null)
                             {
                                 ucStockViewDashBoardControl.Instance.OnTickUpdate(tick.MWItemVO);
                             }
 
                             #endregion StockView
 
-                            if (Store.AppWindow.ucStockBasketWatchControl != null)
+                            if (MainWindow.Reference.ucStockBasketWatchControl != null)
                             {
-                                Store.AppWindow.ucStockBasketWatchControl.OnTickUpdate(tick.MWItemVO);
+                                MainWindow.Reference.ucStockBasketWatchControl.OnTickUpdate(tick.MWItemVO);
                             }
-                            if (Store.AppWindow.ucBasketWatchControl != null)
+                            if (MainWindow.Reference.ucBasketWatchControl != null)
                             {
-                                if (Store.AppWindow.ucBasketWatchControl.IsBasic)
+                                if (MainWindow.Reference.ucBasketWatchControl.IsBasic)
                                 {
-                                    Store.AppWindow.ucBasketWatchControl.OnTickUpdate(tick.MWItemVO.ExchangeSegment, tick.MWItemVO);
+                                    MainWindow.Reference.ucBasketWatchControl.OnTickUpdate(tick.MWItemVO.ExchangeSegment, tick.MWItemVO);
                                 }
                             }
                         }
 
                         StockScanner.Instance.OnTickUpdate(tick);
 
-                        if (Store.AppWindow.UCResearchPerform != null && Constants.IsPerformanceCallOpen)
+                        if (MainWindow.Reference.UCResearchPerform != null && Constants.IsPerformanceCallOpen)
                         {
-                            Store.AppWindow.UCResearchPerform.OnTickUpdate(tick.MWItemVO);
+                            MainWindow.Reference.UCResearchPerform.OnTickUpdate(tick.MWItemVO);
                         }
 
-                        if (Store.AppWindow.UCStockIdeas != null && Constants.IsStockIdeaOpen)
+                        if (MainWindow.Reference.UCStockIdeas != null && Constants.IsStockIdeaOpen)
                         {
                             AvoptionVO.Instance.OnTickUpdate(tick.MWItemVO);
                         }
 
-                        if (Store.AppWindow.UCTodaysCall != null && Constants.IsTodCallOpen)
+                        if (MainWindow.Reference.UCTodaysCall != null && Constants.IsTodCallOpen)
                         {
-                            Store.AppWindow.UCTodaysCall.OnTickUpdate(tick.MWItemVO);
+                            MainWindow.Reference.UCTodaysCall.OnTickUpdate(tick.MWItemVO);
                         }
 
-                        if (Store.AppWindow.igniteCallPerformsVM != null && Constants.IsIgPerformanceOpen)
+                        if (MainWindow.Reference.igniteCallPerformsVM != null && Constants.IsIgPerformanceOpen)
                         {
-                            Store.AppWindow.igniteCallPerformsVM.OnTickUpdate(tick.MWItemVO);
+                            MainWindow.Reference.igniteCallPerformsVM.OnTickUpdate(tick.MWItemVO);
                         }
 
-                        if (Store.AppWindow.igniteCallsVM != null && Constants.IsIgniteCallsWatchOpen)
+                        if (MainWindow.Reference.igniteCallsVM != null && Constants.IsIgniteCallsWatchOpen)
                         {
-                            Store.AppWindow.igniteCallsVM.OnTickUpdate(tick.MWItemVO);
+                            MainWindow.Reference.igniteCallsVM.OnTickUpdate(tick.MWItemVO);
                         }
 
-                        if (Store.AppWindow.igniteHitsVM != null && Constants.IsIgniteHitListOpen)
+                        if (MainWindow.Reference.igniteHitsVM != null && Constants.IsIgniteHitListOpen)
                         {
-                            Store.AppWindow.igniteHitsVM.OnTickUpdate(tick.MWItemVO);
+                            MainWindow.Reference.igniteHitsVM.OnTickUpdate(tick.MWItemVO);
                         }
 
-                        if (Store.AppWindow.xltpicksCallsVM != null && Constants.IsXltCallWatchOpen)
+                        if (MainWindow.Reference.xltpicksCallsVM != null && Constants.IsXltCallWatchOpen)
                         {
-                            Store.AppWindow.xltpicksCallsVM.OnTickUpdate(tick.MWItemVO);
+                            MainWindow.Reference.xltpicksCallsVM.OnTickUpdate(tick.MWItemVO);
                         }
 
-                        if (Store.AppWindow.xltCallPerformsVM != null && Constants.IsXltPerformanceOpen)
+                        if (MainWindow.Reference.xltCallPerformsVM != null && Constants.IsXltPerformanceOpen)
                         {
-                            Store.AppWindow.xltCallPerformsVM.OnTickUpdate(tick.MWItemVO);
+                            MainWindow.Reference.xltCallPerformsVM.OnTickUpdate(tick.MWItemVO);
                         }
 
                         if (DashBoard.IsXltOptCallDashboardOpen)
@@ -292,13 +292,13 @@ namespace Pelralix.TradeTiger
                             RohitSharmaScannerVM.Instance.OnTickUpdate(tick.MWItemVO);
                         }
 
-                        if (Store.AppWindow.expanderContrlPriceWatch != null
-                            || Store.AppWindow.FeedServerExchanges.DicGraphCollection.Count > 0)
+                        if (MainWindow.Reference.expanderContrlPriceWatch != null
+                            || MainWindow.Reference.FeedServerExchanges.DicGraphCollection.Count > 0)
                         {
                             BroadCastTickToGraphs(tick.MWItemVO.ExchangeSegment, tick);
                         }
 
-                        if (Store.AppWindow.ucSpreadChartControl != null)
+                        if (MainWindow.Reference.ucSpreadChartControl != null)
                         {
                             BroadCastTickToSpreadChart(tick.MWItemVO.ExchangeSegment, tick);
                         }
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger
                                             }
 
                                             string nextSymbol = GetNextSymbol(tick.MWItemVO.ExchangeSegment, sDate);
-                                            DataModel.Tick extTick = Store.AppWindow.FindTickByTradingSymbol(tick.MWItemVO.ExchangeSegment, nextSymbol);
+                                            DataModel.Tick extTick = MainWindow.Reference.FindTickByTradingSymbol(tick.MWItemVO.ExchangeSegment, nextSymbol);
 
                                             // If no next-month tick is found, this throws. The
                                             // inner catch logs it, and the greek list is still
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
                         {
                             // Failures in the hit map are caught separately, so they cannot skip
                             // the UI refresh that is posted after this block.
-                            foreach (var item in Store.AppWindow.FeedServerExchanges.HitMapCollection)
+                            foreach (var item in MainWindow.Reference.FeedServerExchanges.HitMapCollection)
                             {
                                 item.Value.PriceUpdate(tick);
                             }
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger
                             Logger.Logger.Instance.Error("Error in hit map price update : " + ex);
                         }
 
-                        DispatcherOperation dispatcherOperation = Store.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                        DispatcherOperation dispatcherOperation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                             new ThreadStart(delegate
                             {
                                 Common.UpdateSelectedMarketWatch();
@@ -487,9 +487,9 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private static void BroadCastTickToGraphs(string exchange, MarketWatchVO tick)
         {
-            if (Store.MainWindow.Dispatcher.Thread != Thread.CurrentThread)
+            if (MainWindow.Reference.Dispatcher.Thread != Thread.CurrentThread)
             {
-                DispatcherOperation dispatcherOperation = Store.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                DispatcherOperation dispatcherOperation = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                     new ThreadStart(delegate
                     {
                         BroadCastTickToGraphs(exchange, tick);
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger
             {
                 // A chart is updated only when both its series token and its exchange match the
                 // tick. The same token on a different exchange is skipped.
-                foreach (KeyValuePair<string, GraphContainer> graph in Store.AppWindow.FeedServerExchanges.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> graph in MainWindow.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     if (graph.Value != null)
                     {

@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger
                 // The tick's ExToken is matched against "curEx:Price_Token" for each chart. Each
                 // matching chart's CurrentBar is replaced with the last trade time and the LTP as
                 // a float.
-                foreach (KeyValuePair<string, GraphContainer> item in ScreenContolVariables.TradeTigerTerminalObj.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     // Convert.ToSingle narrows LTP, so a value like 1234.56789 keeps about seven
                     // significant digits.
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                foreach (KeyValuePair<string, GraphContainer> item in ScreenContolVariables.TradeTigerTerminalObj.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     if (item.Value.curEx + ":" + item.Value.Price_Token == pcrUpdateData.ExchangeToken)
                     {
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                foreach (KeyValuePair<string, GraphContainer> item in ScreenContolVariables.TradeTigerTerminalObj.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     // A null oiUpdateData makes this a no-op, though the chart collection is still
                     // walked.
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger
                 // Every chart is walked on every tick, and one dispatcher callback is queued per
                 // indicator. The work grows with charts times indicators, whichever scrip the tick
                 // is for.
-                foreach (KeyValuePair<String, GraphContainer> item in ScreenContolVariables.TradeTigerTerminalObj.DicGraphCollection)
+                foreach (KeyValuePair<String, GraphContainer> item in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     if (
                         item.Value != null && item.Value.m_technicalIndicatorCollection != null

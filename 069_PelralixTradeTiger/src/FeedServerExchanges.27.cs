@@ -33,11 +33,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in UpdateMarketSummary Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in UpdateMarketSummary Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in UpdateMarketSummary Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in UpdateMarketSummary Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -59,11 +59,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -88,11 +88,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -113,11 +113,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -136,11 +136,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -162,11 +162,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -185,11 +185,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -211,11 +211,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -245,11 +245,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in UpdateMarketStatus Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in UpdateMarketStatus Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in UpdateMarketStatus Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in UpdateMarketStatus Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -271,11 +271,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger
                     // below still runs.
                     if (Avalone2DWindow.AValon.StatusBar != null)
                     {
-                        Avalone2DWindow.ConnectedClient2D.UpdateMarketStatus(ExchangeCode, MarketStatus);
+                        MainWindow.Reference.UpdateMarketStatus(ExchangeCode, MarketStatus);
                         Constants.BCMktStatus = MarketStatus;
                     }
                     // && binds tighter than ||, so a flag of "0" always lets this block run, while
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger
                         // set to Closed, and a second red notice shows the NC status.
                         if (Convert.ToString(Constants.NCMktStatus).ToUpper() == Constants.Status.Closed.ToString().ToUpper() || Convert.ToString(Constants.NCMktStatus).ToUpper() == "POSTCLOSE")
                         {
-                            Avalone2DWindow.ConnectedClient2D.UpdateMarketStatus(ExchangeCode, MarketStatus);
+                            MainWindow.Reference.UpdateMarketStatus(ExchangeCode, MarketStatus);
                             // After this line BCMktStatus holds the NC value rather than the
                             // incoming BC value. The next BC update therefore compares against
                             // that value when it decides whether the status changed.
@@ -347,11 +347,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger
                     // below still runs.
                     if (Avalone2DWindow.AValon.StatusBar != null)
                     {
-                        Avalone2DWindow.ConnectedClient2D.UpdateMarketStatus(ExchangeCode, MarketStatus);
+                        MainWindow.Reference.UpdateMarketStatus(ExchangeCode, MarketStatus);
                         Constants.NCMktStatus = MarketStatus;
                     }
                     // && binds tighter than ||, so a flag of "0" always lets this block run, while
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (Avalone2DWindow.AValon.StatusBar != null)
                                 {
-                                    Avalone2DWindow.ConnectedClient2D.UpdateMarketStatus(ExchangeCode, MarketStatus);
+                                    MainWindow.Reference.UpdateMarketStatus(ExchangeCode, MarketStatus);
                                 }
                                 Constants.BCMktStatus = MarketStatus;
                                 MarketData.MarketStatus[Constants.ExCode.BC] = Constants.Status.Closed;
@@ -414,11 +414,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -472,11 +472,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -505,11 +505,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -538,11 +538,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -575,11 +575,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in UpdateAdvancedMarketSummary Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in UpdateAdvancedMarketSummary Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in UpdateAdvancedMarketSummary Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in UpdateAdvancedMarketSummary Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in UpdateChartIV Method." + ex.Message);
+                    Logger.Logger.Instance.LogException("An error in UpdateChartIV Method." + ex.Message);
                 }
             }
         }
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in UpdateChartLive Method." + ex.Message);
+                    Logger.Logger.Instance.LogException("An error in UpdateChartLive Method." + ex.Message);
                 }
             }
         }
@@ -672,11 +672,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -700,11 +700,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in FeedServerExchanges Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in FeedServerExchanges Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -736,11 +736,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in UpdateRelativeStrength Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in UpdateRelativeStrength Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in UpdateRelativeStrength Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in UpdateRelativeStrength Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -762,11 +762,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    TradeTigerExceptions.LogExceptions("An error in UpdateRelativeStrength Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("An error in UpdateRelativeStrength Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
                 catch (Exception ex)
                 {
-                    TradeTigerExceptions.LogExceptions("Exception in UpdateRelativeStrength Method." + ErrorDetail.ReadException(ex) + ErrorDetail.GetLineNumber(ex));
+                    Logger.Logger.Instance.LogException("Exception in UpdateRelativeStrength Method." + ExceptionUtility.FormatException(ex) + ErrorDetail.GetLineNumber(ex));
                 }
             }
         }
@@ -840,9 +840,9 @@ namespace Pelralix.TradeTiger
                     {
                         // Both the tool window reference and IsOpen are checked, because a created
                         // window that is closed should not be updated.
-                        if (Avalone2DWindow.ConnectedClient2D.ToolWndNewsNEvents != null)
+                        if (MainWindow.Reference.ToolWndNewsNEvents != null)
                         {
-                            if (Avalone2DWindow.ConnectedClient2D.ToolWndNewsNEvents.IsOpen)
+                            if (MainWindow.Reference.ToolWndNewsNEvents.IsOpen)
                             {
                                 NewsNEventsView.Instance.UpdateLTP(MarketWatch.FeedData);
                             }
@@ -851,9 +851,9 @@ namespace Pelralix.TradeTiger
 
                     if (Avalone2DWindow.AValon.NewCA != null)
                     {
-                        if (Avalone2DWindow.ConnectedClient2D.ToolWndCA != null)
+                        if (MainWindow.Reference.ToolWndCA != null)
                         {
-                            if (Avalone2DWindow.ConnectedClient2D.ToolWndCA.IsOpen)
+                            if (MainWindow.Reference.ToolWndCA.IsOpen)
                             {
                                 CorporateActionView.Instance.UpdateLTP(MarketWatch.FeedData);
                             }
@@ -862,9 +862,9 @@ namespace Pelralix.TradeTiger
 
                     if (Avalone2DWindow.AValon.NewEarnings != null)
                     {
-                        if (Avalone2DWindow.ConnectedClient2D.ToolWndEarnings != null)
+                        if (MainWindow.Reference.ToolWndEarnings != null)
                         {
-                            if (Avalone2DWindow.ConnectedClient2D.ToolWndEarnings.IsOpen)
+                            if (MainWindow.Reference.ToolWndEarnings.IsOpen)
                             {
                                 EarningsView.Instance.UpdateLTP(MarketWatch.FeedData);
                             }
@@ -873,9 +873,9 @@ namespace Pelralix.TradeTiger
 
                     if (Avalone2DWindow.AValon.NewIpo != null)
                     {
-                        if (Avalone2DWindow.ConnectedClient2D.ToolWndIPO != null)
+                        if (MainWindow.Reference.ToolWndIPO != null)
                         {
-                            if (Avalone2DWindow.ConnectedClient2D.ToolWndIPO.IsOpen)
+                            if (MainWindow.Reference.ToolWndIPO.IsOpen)
                             {
                                 IPOView.Instance.UpdateLTP(MarketWatch.FeedData);
                             }
@@ -886,7 +886,7 @@ namespace Pelralix.TradeTiger
                 {
                     // A failure in any one panel stops the panels after it for this update, since
                     // all four share a single try block.
-                    TradeTigerExceptions.LogExceptions("An error occured in the updateMarketWatchGlobal method." + ex.Message);
+                    Logger.Logger.Instance.LogException("An error occured in the updateMarketWatchGlobal method." + ex.Message);
                 }
             }
         }

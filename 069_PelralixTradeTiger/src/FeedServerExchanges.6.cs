@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger
                         {
                             // Every open options view receives the same list. Null entries in the
                             // collection are skipped and do not stop the loop.
-                            foreach (DOCFView view in TTWindowHelper.FeedServerExchanges.DOCFCollection.Values)
+                            foreach (DOCFView view in TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection.Values)
                             {
                                 if (view != null)
                                     OptionsViewHelp.SetWSListData(view, wSList);
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger
                     try
                     {
 
-                        foreach (DOCFView view in TTWindowHelper.FeedServerExchanges.DOCFCollection.Values)
+                        foreach (DOCFView view in TradeTigerClient.Reference.FeedServerExchanges.DOCFCollection.Values)
                         {
                             if(view != null)
                             OptionsViewHelp.SetWSListData(view, wSList);
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger
             {
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                 {
-                    foreach (KeyValuePair<string, GraphContainer> KvP in TTWindowHelper.FeedServerExchanges.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> KvP in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         // A chart takes the tick only when both the token and the exchange code
                         // match. The same token on another exchange is ignored.
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger
             {
                 try
                 {
-                    foreach (KeyValuePair<string, GraphContainer> KvP in TTWindowHelper.FeedServerExchanges.DicGraphCollection)
+                    foreach (KeyValuePair<string, GraphContainer> KvP in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                     {
                         if (KvP.Value.GraphView.CurrentToken == tradeAnalysisResult.GetToken())
                         {
@@ -153,8 +153,8 @@ namespace Pelralix.TradeTiger
                     {
                         try
                         {
-                            if (TTWindowHelper.MainWindow != null)
-                                TTWindowHelper.MainWindow.GetGraphHeadData(token, headData, histList);
+                            if (MainWindow.Reference != null)
+                                MainWindow.Reference.GetGraphHeadData(token, headData, histList);
                         }
                         catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow-------" + ex.Message + "\n" + ex.StackTrace); }
                         catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in graph head data ->" + ex.Message + "\n" + ex.StackTrace); }
@@ -165,8 +165,8 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if(TTWindowHelper.MainWindow != null)
-                        TTWindowHelper.MainWindow.GetGraphHeadData(token, headData, histList);
+                        if(MainWindow.Reference != null)
+                        MainWindow.Reference.GetGraphHeadData(token, headData, histList);
                     }
                     catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow-------" + ex.Message + "\n" + ex.StackTrace); }
                     catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in graph head data ->" + ex.Message + "\n" + ex.StackTrace); }
@@ -185,8 +185,8 @@ namespace Pelralix.TradeTiger
                     {
                         try
                         {
-                            if (TTWindowHelper.MainWindow != null)
-                                TTWindowHelper.MainWindow.GetGraphIntradayData(token, intradayData, data);
+                            if (MainWindow.Reference != null)
+                                MainWindow.Reference.GetGraphIntradayData(token, intradayData, data);
                         }
                         catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
                         catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in graph intraday data ->" + ex.Message + "\n" + ex.StackTrace); }
@@ -197,8 +197,8 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if(TTWindowHelper.MainWindow != null)
-                        TTWindowHelper.MainWindow.GetGraphIntradayData(token, intradayData, data);
+                        if(MainWindow.Reference != null)
+                        MainWindow.Reference.GetGraphIntradayData(token, intradayData, data);
                     }
                     catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
                     catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception in graph intraday data ->" + ex.Message + "\n" + ex.StackTrace); }
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger
                     {
                         try
                         {
-                            if (TTWindowHelper.MainWindow != null) TTWindowHelper.MainWindow.Update_MarketSummary(typ, data);
+                            if (MainWindow.Reference != null) MainWindow.Reference.Update_MarketSummary(typ, data);
                         }
                         catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow----------> " + ex.Message + "\n" + ex.StackTrace); }
                         catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TTWindowHelper.MainWindow != null) TTWindowHelper.MainWindow.Update_MarketSummary(typ, data);
+                        if (MainWindow.Reference != null) MainWindow.Reference.Update_MarketSummary(typ, data);
                     }
                     catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow----------> " + ex.Message + "\n" + ex.StackTrace); }
                     catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger
                     // feed thread, not the UI thread. They can run before the posted popup update.
                     try
                     {
-                        foreach (KeyValuePair<string, GraphContainer> KvP in TTWindowHelper.FeedServerExchanges.DicGraphCollection)
+                        foreach (KeyValuePair<string, GraphContainer> KvP in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                         {
                             if (KvP.Value.GraphView.CurrentToken == mdvo.TouchlineToken)
                             {
@@ -535,8 +535,8 @@ namespace Pelralix.TradeTiger
                     {
                         try
                         {
-                            if (TTWindowHelper.MainWindow != null)
-                                TTWindowHelper.MainWindow.SetWSListData(wSList);
+                            if (MainWindow.Reference != null)
+                                MainWindow.Reference.SetWSListData(wSList);
                         }
                         catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
                         catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
@@ -546,8 +546,8 @@ namespace Pelralix.TradeTiger
                 {
                     try
                     {
-                        if (TTWindowHelper.MainWindow != null)
-                            TTWindowHelper.MainWindow.SetWSListData(wSList);
+                        if (MainWindow.Reference != null)
+                            MainWindow.Reference.SetWSListData(wSList);
                     }
                     catch (StackOverflowException ex) { Logger.Logger.Instance.LogMessage("StackOverFlow---------" + ex.Message + "\n" + ex.StackTrace); }
                     catch (Exception ex) { Logger.Logger.Instance.LogMessage("Exception----------> " + ex.Message + "\n" + ex.StackTrace); }
