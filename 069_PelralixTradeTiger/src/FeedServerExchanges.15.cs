@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.ScripName))
                         {
                             CashScripMaster cashScrip = null;
-                            if (!this.NCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out cashScrip))
+                            if (!this.NCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out cashScrip))
                             {
                                 return;
                             }
@@ -44,9 +44,9 @@ namespace Pelralix.TradeTiger
                         // The window keys are looked up after the detail block. If the master has
                         // no entry, the method has already returned above, so keys are only used
                         // for scrips that exist in the master.
-                        if (this.NCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
+                        if (this.NCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.ScripCode))
                         {
-                            shripKeys = this.NCExchange.ScripInMarketWatch[marketWatchVO.Tick.Mdr];
+                            shripKeys = this.NCExchange.ScripInMarketWatch[marketWatchVO.Tick.ScripCode];
                         }
                         // Series is filled separately from the other details. That way a tick
                         // whose details were set elsewhere but whose series is empty still gets
@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Series))
                         {
                             CashScripMaster master = null;
-                            if (!this.NCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master))
+                            if (!this.NCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master))
                             {
                                 return;
                             }
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Symbol))
                         {
                             DerScripMaster derScrip = null;
-                            if (!this.NFExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out derScrip))
+                            if (!this.NFExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out derScrip))
                             {
                                 return;
                             }
@@ -117,14 +117,14 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.LotSize = derScrip.MarketLot.ToString();
                             marketWatchVO.Tick.ExpiryDate = derScrip.ExpiryDate;
                         }
-                        if (this.NFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
+                        if (this.NFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.ScripCode))
                         {
-                            shripKeys = this.NFExchange.ScripInMarketWatch[marketWatchVO.Tick.Mdr];
+                            shripKeys = this.NFExchange.ScripInMarketWatch[marketWatchVO.Tick.ScripCode];
                         }
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Series))
                         {
                             DerScripMaster master4 = null;
-                            if (!this.NFExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master4))
+                            if (!this.NFExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master4))
                             {
                                 return;
                             }
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.InstrumentType))
                         {
                             CurrencyScripMaster currencyScrip = null;
-                            if (!this.RNExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out currencyScrip))
+                            if (!this.RNExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out currencyScrip))
                             {
                                 return;
                             }
@@ -152,14 +152,14 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.ExpiryDate = currencyScrip.ExpiryDate;
                             marketWatchVO.Tick.PriceTickSize = currencyScrip.TickSize;
                         }
-                        if (this.RNExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
+                        if (this.RNExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.ScripCode))
                         {
-                            shripKeys = this.RNExchange.ScripInMarketWatch[marketWatchVO.Tick.Mdr];
+                            shripKeys = this.RNExchange.ScripInMarketWatch[marketWatchVO.Tick.ScripCode];
                         }
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Series))
                         {
                             CurrencyScripMaster master2 = null;
-                            if (!this.RNExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master2))
+                            if (!this.RNExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master2))
                             {
                                 return;
                             }
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.ScripName))
                         {
                             CashScripMaster master7 = null;
-                            if (!this.BCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master7))
+                            if (!this.BCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master7))
                             {
                                 return;
                             }
@@ -181,14 +181,14 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.PriceTickSize = master7.TickSize.ToString();
                             marketWatchVO.Tick.DisplayName = GeneralMethod.GetDisplayName(marketWatchVO.Tick.ScripName, marketWatchVO.Tick.Exchange);
                         }
-                        if (this.BCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
+                        if (this.BCExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.ScripCode))
                         {
-                            shripKeys = this.BCExchange.ScripInMarketWatch[marketWatchVO.Tick.Mdr];
+                            shripKeys = this.BCExchange.ScripInMarketWatch[marketWatchVO.Tick.ScripCode];
                         }
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Series))
                         {
                             CashScripMaster master9 = null;
-                            if (!this.BCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master9))
+                            if (!this.BCExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master9))
                             {
                                 return;
                             }
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Symbol))
                         {
                             DerScripMaster master12 = null;
-                            if (!this.BFExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master12))
+                            if (!this.BFExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master12))
                             {
                                 return;
                             }
@@ -241,14 +241,14 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.LotSize = master12.MarketLot.ToString();
                             marketWatchVO.Tick.ExpiryDate = master12.ExpiryDate;
                         }
-                        if (this.BFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
+                        if (this.BFExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.ScripCode))
                         {
-                            shripKeys = this.BFExchange.ScripInMarketWatch[marketWatchVO.Tick.Mdr];
+                            shripKeys = this.BFExchange.ScripInMarketWatch[marketWatchVO.Tick.ScripCode];
                         }
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Series))
                         {
                             DerScripMaster master10 = null;
-                            if (!this.BFExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master10))
+                            if (!this.BFExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master10))
                             {
                                 return;
                             }
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Symbol))
                         {
                             CommScripMaster master5 = null;
-                            if (!this.MXExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master5))
+                            if (!this.MXExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master5))
                             {
                                 return;
                             }
@@ -311,14 +311,14 @@ namespace Pelralix.TradeTiger
                             }
                             marketWatchVO.Tick.PriceTickSize = master5.PriceTick;
                         }
-                        if (this.MXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
+                        if (this.MXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.ScripCode))
                         {
-                            shripKeys = this.MXExchange.ScripInMarketWatch[marketWatchVO.Tick.Mdr];
+                            shripKeys = this.MXExchange.ScripInMarketWatch[marketWatchVO.Tick.ScripCode];
                         }
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Series))
                         {
                             CommScripMaster master8 = null;
-                            if (!this.MXExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master8))
+                            if (!this.MXExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master8))
                             {
                                 return;
                             }
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Symbol))
                         {
                             CommScripMaster master6 = null;
-                            if (!this.NXExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master6))
+                            if (!this.NXExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master6))
                             {
                                 return;
                             }
@@ -377,14 +377,14 @@ namespace Pelralix.TradeTiger
                             }
                             marketWatchVO.Tick.PriceTickSize = master6.PriceTick;
                         }
-                        if (this.NXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
+                        if (this.NXExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.ScripCode))
                         {
-                            shripKeys = this.NXExchange.ScripInMarketWatch[marketWatchVO.Tick.Mdr];
+                            shripKeys = this.NXExchange.ScripInMarketWatch[marketWatchVO.Tick.ScripCode];
                         }
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Series))
                         {
                             CommScripMaster master11 = null;
-                            if (!this.NXExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master11))
+                            if (!this.NXExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master11))
                             {
                                 return;
                             }
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.InstrumentType))
                         {
                             CurrencyScripMaster master3 = null;
-                            if (!this.RMExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master3))
+                            if (!this.RMExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master3))
                             {
                                 return;
                             }
@@ -419,14 +419,14 @@ namespace Pelralix.TradeTiger
                             marketWatchVO.Tick.PriceTickSize = master3.TickSize;
                             marketWatchVO.Tick.StrikePrice = master3.StrikePrice;
                         }
-                        if (this.RMExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.Mdr))
+                        if (this.RMExchange.ScripInMarketWatch.ContainsKey(marketWatchVO.Tick.ScripCode))
                         {
-                            shripKeys = this.RMExchange.ScripInMarketWatch[marketWatchVO.Tick.Mdr];
+                            shripKeys = this.RMExchange.ScripInMarketWatch[marketWatchVO.Tick.ScripCode];
                         }
                         if (string.IsNullOrEmpty(marketWatchVO.Tick.Series))
                         {
                             CurrencyScripMaster master13 = null;
-                            if (!this.RMExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.Mdr, out master13))
+                            if (!this.RMExchange.DicScripMaster.TryGetValue(marketWatchVO.Tick.ScripCode, out master13))
                             {
                                 return;
                             }
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger
             {
                 // This mainly catches failed indexer lookups. The log entry carries the Mdr and
                 // segment so the missing key can be traced.
-                WriteLog.GetInstance().WriteError(string.Concat(new string[] { "Core.FeedServer.DouUpedateMarketWatch-->", keyException?.Message, "MDR:  ", marketWatchVO.Tick.Mdr, "  Segment: ", marketWatchVO.Tick.Segment }));
+                WriteLog.GetInstance().WriteError(string.Concat(new string[] { "Core.FeedServer.DouUpedateMarketWatch-->", keyException?.Message, "MDR:  ", marketWatchVO.Tick.ScripCode, "  Segment: ", marketWatchVO.Tick.Segment }));
             }
             catch (Exception exception)
             {
