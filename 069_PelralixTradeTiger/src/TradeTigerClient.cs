@@ -198,8 +198,6 @@ namespace Pelralix.TradeTiger
 
         public UserSettingsControl UserSettingsWindow;
 
-        public Pelralix.TradeTiger.AlertToTrade.UCATViewConfirm ucATViewConfirm;
-
         public AdminReportRep AdminReportWindow;
 
         public AdminEventArgs AdminEventArgs;
