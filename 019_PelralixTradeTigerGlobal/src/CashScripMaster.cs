@@ -96,6 +96,9 @@ namespace Pelralix.TradeTiger.Global
 		public string Expiry { get; set; }
 		public int ExchangeInstrumentID { get; set; }
 
+		/// <summary>The scrip's aliases as the company master gives them, for display (069 BCExchange).</summary>
+		public string DisplayAliasInfo { get; set; }
+
 		public string SurvIndCode
 		{
 			get;
