@@ -47,6 +47,11 @@ namespace Pelralix.TradeTiger.Global
 
         public bool isActive { get; set; }
 
+        /// <summary>The order and largest quantity of a one-scrip (AmiBroker) watch item.</summary>
+        public int OrderQuantity { get; set; }
+
+        public int MaxQuantity { get; set; }
+
     }
 
 }

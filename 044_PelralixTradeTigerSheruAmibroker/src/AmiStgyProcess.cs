@@ -14,5 +14,27 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
         /// <summary>The process asks for (or drops) the market depth of a strategy's scrip.</summary>
         public delegate void OnMktDepRequest(MarketDepthRequest mdr, bool subscribe);
+
+        /// <summary>The id of the strategy the monitor last loaded; the setting screen reads it (Interlocked) for a new strategy's id.</summary>
+        public static long StgyID;
+
+        private static readonly AmiStgyProcess instance = new AmiStgyProcess();
+
+        public static AmiStgyProcess GetInstance()
+        {
+            return instance;
+        }
+
+        /// <summary>A strategy edited on the setting screen takes the place of the one the process holds under its id.</summary>
+        public void ModifyStrategy(CAmiStrategyMaster stgy)
+        {
+            CAmiStgyHolder.Reference.kStgyidvStrategyMaster[stgy.StgyMasterId] = stgy;
+        }
+
+        /// <summary>The user's save of a strategy goes to the strategy master log.</summary>
+        public void SetUserActionHistory(CAmiStrategyMaster stgy)
+        {
+            StrategyMasterLogger.StrategyMasterLogInfo("User saved AmiBroker strategy " + stgy.StgyMasterId + " : " + stgy.StgyName);
+        }
     }
 }

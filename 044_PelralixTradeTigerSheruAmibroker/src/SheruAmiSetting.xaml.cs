@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             this.cmbstpby.Items.Add("Diff-Value");
             // The DataContext is set here and again on Loaded, so the bindings use the shared
             // settings instance.
-            this.DataContext = SettingManager.GetInstance();
+            this.DataContext = UserSettings.GetInstance();
             this.EnableDisable();
             this.loadInitialdata();
         }
@@ -156,11 +156,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     {
                         try
                         {
-                            this.cmbCustomer.Items.Add(info.LoginId);
+                            this.cmbCustomer.Items.Add(info.LoginID);
                             // The dictionary rejects a duplicate LoginId. The exception is logged
                             // per client, so the remaining clients are still loaded. The combo
                             // item is added before the map entry.
-                            this.dicClientNm.Add(info.LoginId, info.UserId);
+                            this.dicClientNm.Add(info.LoginID, info.UserId);
                         }
                         catch (Exception ex)
                         {
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     if (UserInfo.ClientList.Count <= 0)
                     {
                         this.cmbCustomer.Items.Add(UserInfo.LoginId);
-                        this.dicClientNm.Add(UserInfo.LoginId, UserInfo.UserId);
+                        this.dicClientNm.Add(UserInfo.LoginId, UserInfo.LoginID);
                     }
                 }
 
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         /// <param name="e">e</param>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            this.DataContext = SettingManager.GetInstance();
+            this.DataContext = UserSettings.GetInstance();
         }
 
         /// <summary>
@@ -262,10 +262,10 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                         this.objMaster.Sqoffby = "Diff-Value";
                         this.objMaster.isStoplossAllowed = Convert.ToBoolean(this.chkbxstoplossallow.IsChecked);
                         this.objMaster.Stoplossby = "Diff-Value";
-                        this.objMaster.SqOffValue = Convert.ToDouble(this.txtsqoffdiffvalue.Text);
-                        this.objMaster.StoplossValue = Convert.ToDouble(this.txtstploss.Text);
+                        this.objMaster.SqOffValue = Convert.ToDecimal(this.txtsqoffdiffvalue.Text);
+                        this.objMaster.StoplossValue = Convert.ToDecimal(this.txtstploss.Text);
                         // An empty tolerance box is saved as 0.
-                        this.objMaster.OrderTol = this.txtOrdTol.Text == string.Empty ? 0f : Convert.ToSingle(this.txtOrdTol.Text);
+                        this.objMaster.OrderTol = this.txtOrdTol.Text == string.Empty ? 0m : Convert.ToDecimal(this.txtOrdTol.Text);
                         this.objMaster.Remarks = string.Empty;
                         this.objMaster.ExistingQty = int.Parse(this.txtExistqty.Text);
                         if (string.IsNullOrEmpty(this.cmbinvestype.Text) == false)
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                             this.objMaster.BSIndicator = Constants.OrderTradeType.Sell;
                         }
 
-                        this.objMaster.AvgPrice = Convert.ToDouble(this.txtavg.Text);
+                        this.objMaster.AvgPrice = Convert.ToDecimal(this.txtavg.Text);
                         // Pending and blocked quantities are always stored as non-negative,
                         // whatever sign was typed.
                         this.objMaster.PendingQty = Math.Abs(int.Parse(this.txtPendingQty.Text));
@@ -319,11 +319,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                         if (this.modifyMode == false)
                         {
                             this.objMaster.IsStoplossHit = false;
-                            DataManager.GetInstance().AddStrategy(this.objMaster);
+                            CAmiStgyHolder.Reference.AddStgyXml(this.objMaster);
                         }
                         else
                         {
-                            DataManager.GetInstance().UpdateStrategy(this.objMaster);
+                            CAmiStgyHolder.Reference.UpdateXMLRecord(this.objMaster);
                             AmiStgyProcess.GetInstance().ModifyStrategy(this.objMaster);
                         }
 
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                         }
 
                         AmiStgyProcess.GetInstance().SetUserActionHistory(this.objMaster);
-                        LogManager.WriteLog(AmiBrokerConstants.ModuleName, this.objMaster.ToString());
+                        StrategyMasterLogger.StrategyMasterLogInfo(AmiBrokerConstants.ModuleName + " : " + this.objMaster.ToString());
                         // After a save the panel returns to new-strategy mode and its defaults.
                         this.modifyMode = false;
                         this.loadInitialdata();
@@ -493,54 +493,54 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             int oldQty = 0;
             try
             {
-                this.objMaster.Exchange = obj.Exchange;
-                this.objMaster.ExchangeShortName = obj.ExchangeShortName;
+                this.objMaster.Exchange = obj.Exchange1;
+                this.objMaster.ExchangeShortName = obj.ExchangeShortName1;
                 // Currency short names map to the long exchange names used by the rest of this
                 // method.
-                if (obj.ExchangeShortName == "BCD")
+                if (obj.ExchangeShortName1 == "BCD")
                 {
                     this.objMaster.Exchange = "BSECurrency";
                 }
-                else if (obj.ExchangeShortName == "NCD")
+                else if (obj.ExchangeShortName1 == "NCD")
                 {
                     this.objMaster.Exchange = "NSECurrency";
                 }
 
                 // When the item has no exchange, commodity short names are mapped to MCX or NCDEX.
-                if (obj.Exchange == null)
+                if (obj.Exchange1 == null)
                 {
-                    if (obj.ExchangeShortName == "MX")
+                    if (obj.ExchangeShortName1 == "MX")
                     {
                         this.objMaster.Exchange = "MCX";
                     }
-                    else if (obj.ExchangeShortName == "NX")
+                    else if (obj.ExchangeShortName1 == "NX")
                     {
                         this.objMaster.Exchange = "NCDEX";
                     }
                 }
 
-                this.objMaster.ScripName = obj.ScripName;
+                this.objMaster.ScripName = obj.ScripName1;
                 // ScripCode must be numeric. It is also the key used to look up the scrip master
                 // below.
-                this.objMaster.Token = int.Parse(obj.ScripCode);
-                this.objMaster.Depth = obj.Depth;
+                this.objMaster.Token = int.Parse(obj.ScripCode1);
+                this.objMaster.Depth = obj.Scrip1Depth;
                 this.cmbexecutiontype.Items.Clear();
                 this.cmbinvestype.Items.Clear();
                 if (this.objMaster.Exchange == "MCX" || this.objMaster.Exchange == "NCDEX")
                 {
                     // Each segment's scrip list holds its own master type, so the cast must match
                     // the exchange branch.
-                    global::Pelralix.TradeTiger.Global.CommScripMaster commScripMaster = (CommScripMaster)ScripMasterManager.GetScripList(this.objMaster.Exchange)[this.objMaster.Token.ToString()];
+                    global::Pelralix.TradeTiger.Global.CommScripMaster commScripMaster = (CommScripMaster)Utility.GetScripMasterBySecurity(this.objMaster.Exchange, this.objMaster.Token.ToString());
                     this.objMaster.LotSize = Convert.ToInt32(commScripMaster.LotSize);
                     int delOrder = this.cmbexecutiontype.Items.Add("Market");
                     int intradayOrder = this.cmbexecutiontype.Items.Add("Limit");
                     int intraday = this.cmbinvestype.Items.Add(AmiBrokerConstants.MDOrderType.Delivery_Order);
-                    this.lblStgyLotSizeInOrderQty.Content = string.Concat(this.objMaster.LotSize.ToString(), " ", commScripMaster.Unit);
-                    this.lblStgyLotSizeInValue.Content = string.Concat(this.objMaster.LotSize.ToString(), " ", commScripMaster.Unit);
+                    this.lblStgyLotSizeInOrderQty.Content = string.Concat(this.objMaster.LotSize.ToString(), " ", commScripMaster.TradingUnit);
+                    this.lblStgyLotSizeInValue.Content = string.Concat(this.objMaster.LotSize.ToString(), " ", commScripMaster.TradingUnit);
                 }
                 else if (this.objMaster.Exchange == "NSEFO" || this.objMaster.Exchange == "BSEFO")
                 {
-                    global::Pelralix.TradeTiger.Global.DerScripMaster derScripMaster = (DerScripMaster)ScripMasterManager.GetScripList(this.objMaster.Exchange)[this.objMaster.Token.ToString()];
+                    global::Pelralix.TradeTiger.Global.DerScripMaster derScripMaster = (DerScripMaster)Utility.GetScripMasterBySecurity(this.objMaster.Exchange, this.objMaster.Token.ToString());
                     this.objMaster.LotSize = Convert.ToInt32(derScripMaster.LotSize);
                     // A strike price of zero allows both Market and Limit. Otherwise only Limit is
                     // offered.
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 }
                 else if (this.objMaster.Exchange == "MCXSX" || this.objMaster.Exchange == "USE")
                 {
-                    global::Pelralix.TradeTiger.Global.CurrencyScripMaster currencyScripmaster = (CurrencyScripMaster)ScripMasterManager.GetScripList(this.objMaster.Exchange)[this.objMaster.Token.ToString()];
+                    global::Pelralix.TradeTiger.Global.CurrencyScripMaster currencyScripmaster = (CurrencyScripMaster)Utility.GetScripMasterBySecurity(this.objMaster.Exchange, this.objMaster.Token.ToString());
                     this.objMaster.LotSize = Convert.ToInt32(currencyScripmaster.LotSize);
                     if (currencyScripmaster.StrikePrice == 0)
                     {
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 }
 
                 this.cmbexecutiontype.SelectedIndex = 0;
-                this.txtScripNm.Text = obj.ScripName;
+                this.txtScripNm.Text = obj.ScripName1;
                 this.txtsqoffdiffvalue.Text = "0";
                 this.txtstploss.Text = "0";
                 this.txtOrdTol.Text = "0";
@@ -687,14 +687,14 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 {
                     if (this.objMaster.Exchange == "MCX" || this.objMaster.Exchange == "NCDEX")
                     {
-                        CommScripMaster commScripMaster = (CommScripMaster)ScripMasterManager.GetScripList(this.objMaster.Exchange)[this.objMaster.Token.ToString()];
+                        CommScripMaster commScripMaster = (CommScripMaster)Utility.GetScripMasterBySecurity(this.objMaster.Exchange, this.objMaster.Token.ToString());
                         this.objMaster.LotSize = Convert.ToInt32(commScripMaster.LotSize);
                         int delIndex = this.cmbexecutiontype.Items.Add("Market");
                         int intraday = this.cmbexecutiontype.Items.Add("Limit");
                     }
                     else if (this.objMaster.Exchange == "NSEFO" || this.objMaster.Exchange == "BSEFO")
                     {
-                        DerScripMaster derScripmaster = (DerScripMaster)ScripMasterManager.GetScripList(this.objMaster.Exchange)[this.objMaster.Token.ToString()];
+                        DerScripMaster derScripmaster = (DerScripMaster)Utility.GetScripMasterBySecurity(this.objMaster.Exchange, this.objMaster.Token.ToString());
                         this.objMaster.LotSize = Convert.ToInt32(derScripmaster.LotSize);
                         if (derScripmaster.StrikePrice == 0)
                         {
@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     }
                     else if (this.objMaster.Exchange == "MCXSX" || this.objMaster.Exchange == "USE")
                     {
-                        DerScripMaster derScripmaster = (DerScripMaster)ScripMasterManager.GetScripList(this.objMaster.Exchange)[this.objMaster.Token.ToString()];
+                        DerScripMaster derScripmaster = (DerScripMaster)Utility.GetScripMasterBySecurity(this.objMaster.Exchange, this.objMaster.Token.ToString());
                         this.objMaster.LotSize = Convert.ToInt32(derScripmaster.LotSize);
                         if (derScripmaster.StrikePrice == 0)
                         {
@@ -801,7 +801,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     {
                         // Stored average prices are shown scaled down by 10^4 for MCXSX or when
                         // NewOrderby is 2. For example, 1234500 is shown as 123.45. Zero stays 0.
-                        expQty = objstratgy.AvgPrice * 0.0001;
+                        expQty = (double)objstratgy.AvgPrice * 0.0001;
                     }
 
                     this.txtavg.Text = expQty.ToString();
@@ -813,7 +813,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     {
                         // Otherwise the stored average price is scaled down by 100. For example,
                         // 12345 is shown as 123.45.
-                        expQty = objstratgy.AvgPrice * 0.01;
+                        expQty = (double)objstratgy.AvgPrice * 0.01;
                     }
 
                     this.txtavg.Text = expQty.ToString();
@@ -981,7 +981,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(txtBox, e, IsnumericOnly);
+                Utility.NumericCheck(txtBox, e);
             }
             catch (Exception ex)
             {
@@ -1004,7 +1004,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(this.txtOrderQty, e, IsnumericOnly);
+                Utility.NumericCheck(this.txtOrderQty, e);
             }
             catch (Exception ex)
             {
@@ -1027,7 +1027,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(this.txtmaxqty, e, IsnumericOnly);
+                Utility.NumericCheck(this.txtmaxqty, e);
             }
             catch (Exception ex)
             {
@@ -1050,7 +1050,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(this.txtsqoffdiffvalue, e, IsnumericOnly);
+                Utility.NumericCheck(this.txtsqoffdiffvalue, e);
             }
             catch (Exception ex)
             {
@@ -1073,7 +1073,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(this.txtstploss, e, IsnumericOnly);
+                Utility.NumericCheck(this.txtstploss, e);
             }
             catch (Exception ex)
             {
@@ -1096,7 +1096,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(this.txtavg, e, IsnumericOnly);
+                Utility.NumericCheck(this.txtavg, e);
             }
             catch (Exception ex)
             {
@@ -1119,7 +1119,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(this.txtExistqty, e, IsnumericOnly);
+                Utility.NumericCheck(this.txtExistqty, e);
             }
             catch (Exception ex)
             {
@@ -1142,7 +1142,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(this.txtblockqty, e, IsnumericOnly);
+                Utility.NumericCheck(this.txtblockqty, e);
             }
             catch (Exception ex)
             {
@@ -1165,7 +1165,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(this.txtOrdTol, e, IsnumericOnly);
+                Utility.NumericCheck(this.txtOrdTol, e);
             }
             catch (Exception ex)
             {
@@ -1189,16 +1189,16 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     while (enumarator.MoveNext())
                     {
                         MarketWatchItem item = enumarator.Current;
-                        objMktwtn.Exchange = item.Exchange;
-                        objMktwtn.ExchangeShortName = item.ExchangeShortName;
-                        objMktwtn.ScripName = item.ScripName;
-                        objMktwtn.ScripCode = item.ScripCode;
+                        objMktwtn.Exchange1 = item.Exchange;
+                        objMktwtn.ExchangeShortName1 = item.ExchangeShortName;
+                        objMktwtn.ScripName1 = item.ScripName;
+                        objMktwtn.ScripCode1 = item.ScripCode;
                     }
                 }
 
                 objMktwtn.OrderQuantity = 1;
-                objMktwtn.IsActive = false;
-                objMktwtn.Depth = int.Parse(this.cmbdepth.Text);
+                objMktwtn.isActive = false;
+                objMktwtn.Scrip1Depth = int.Parse(this.cmbdepth.Text);
                 objMktwtn.MaxQuantity = 1;
             }
             catch (Exception ex)
@@ -1367,7 +1367,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     IsnumericOnly = false;
                 }
 
-                CommonFunctions.NumericValidation(this.txtPendingQty, e, IsnumericOnly);
+                Utility.NumericCheck(this.txtPendingQty, e);
             }
             catch (Exception ex)
             {
