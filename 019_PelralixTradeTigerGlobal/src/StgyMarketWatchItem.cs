@@ -52,6 +52,11 @@ namespace Pelralix.TradeTiger.Global
 
         public int MaxQuantity { get; set; }
 
+        /// <summary>The instrument type of each leg.</summary>
+        public string Instrument1 { get; set; }
+
+        public string Instrument2 { get; set; }
+
     }
 
 }

@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                         // If several instruments share the alias, the last match wins. If none
                         // matches, the exchange and token set by getvalue are kept.
-                        var dt = StgyAddItems.Values.Where(x => x.AliasName == txt1.Text);
+                        var dt = StgyAddItems.Values.Where(x => x.ScripName == txt1.Text);
 
                         foreach (var ax in dt)
                         {
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             objMaster.Token1 = Convert.ToInt32(ax.Token);
                         }
 
-                        var dt1 = StgyAddItems.Values.Where(x => x.AliasName == txt2.Text);
+                        var dt1 = StgyAddItems.Values.Where(x => x.ScripName == txt2.Text);
 
                         foreach (var ax in dt1)
                         {
@@ -313,18 +313,18 @@ namespace Pelralix.TradeTiger.StrategySetting
                         // The registry is keyed by the master id. Writing it before the add or
                         // update calls means Validtion's name check will see this strategy next
                         // time.
-                        if (StgyMaster.Reference.kStgyidvStrategyMaster.ContainsKey(objMaster.StgyMasterId))
-                            StgyMaster.Reference.kStgyidvStrategyMaster[objMaster.StgyMasterId] = objMaster;
+                        if (CStgyHolder.Reference.kStgyidvStrategyMaster.ContainsKey(objMaster.StgyMasterId))
+                            CStgyHolder.Reference.kStgyidvStrategyMaster[objMaster.StgyMasterId] = objMaster;
                         else
-                            StgyMaster.Reference.kStgyidvStrategyMaster.Add(objMaster.StgyMasterId, objMaster);
+                            CStgyHolder.Reference.kStgyidvStrategyMaster.Add(objMaster.StgyMasterId, objMaster);
                         if (!isForEdit)
                         {
-                            StgyMaster.Reference.AddNewItemGenericStg(objMaster);
+                            CStgyHolder.Reference.AddStgyXml(objMaster);
                             Allstrategies.Reference.AddStrategy(objMaster);
                         }
                         else
                         {
-                            StgyMaster.Reference.UpdateStgyMaster(objMaster);
+                            CStgyHolder.Reference.UpdateXMLRecord(objMaster);
                             Allstrategies.Reference.UpdateStrategy(objMaster);
                         }
                         
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                         // Runs after the close event, so listeners act on the saved values before
                         // the order summary is requested.
                         Allstrategies.Reference.GetOrderSummary(objMaster);
-                        CLogger.LogDebug(objMaster);
+                        CLogger.Log(objMaster);
                       
                         // Resets edit mode so that the next use of the control saves as new,
                         // unless EditStrategy runs again.
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // Only new strategies are checked for a duplicate name. An edit keeps its name
                 // because txtstgyname is read-only then. The match is exact and case-sensitive,
                 // while save stores the trimmed name.
-                foreach (var item in StgyMaster.Reference.kStgyidvStrategyMaster)
+                foreach (var item in CStgyHolder.Reference.kStgyidvStrategyMaster)
                 {
                     if (!isForEdit)
                     {
@@ -661,31 +661,31 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 isStrategiesUpdated = true;
                 objMaster.Scrip1Exchange = obj.Exchange1;
-                objMaster.ScripName1 = obj.AliasName1;
-                objMaster.Token1 = Convert.ToInt32(obj.Token1);
-                objMaster.Scrip1Depth = obj.AskDepth1;
+                objMaster.ScripName1 = obj.ScripName1;
+                objMaster.Token1 = Convert.ToInt32(obj.ScripCode1);
+                objMaster.Scrip1Depth = obj.Scrip1Depth;
                 objMaster.Scrip2Exchange = obj.Exchange2;
-                objMaster.ScripName2 = obj.AliasName2;
-                objMaster.Token2 = Convert.ToInt32(obj.Token2);
-                objMaster.Scrip2Depth = obj.AskDepth2;
-                objMaster.Price1Ratio = obj.Ratio1;
-                objMaster.Price2Ratio = obj.Ratio2;
-                objMaster.IsDiffByRatio = obj.IsDiffByRatio;
+                objMaster.ScripName2 = obj.ScripName2;
+                objMaster.Token2 = Convert.ToInt32(obj.ScripCode2);
+                objMaster.Scrip2Depth = obj.Scrip2Depth;
+                objMaster.Price1Ratio = obj.Price1ratio;
+                objMaster.Price2Ratio = obj.Price2ratio;
+                objMaster.IsDiffByRatio = obj.ApplyPr2diff;
                 // The cast type depends on the exchange group. If the scrip master returns a
                 // different type or null, this throws and the rest of the form is left unset.
                 if (objMaster.Scrip1Exchange == Exchange.NSE.ToString() || objMaster.Scrip1Exchange == Exchange.MCX.ToString())
                 {
-                    CommScripMaster _objCommScrip = (CommScripMaster)ScripMaster.GetScripFromTokenWSExchange(ScripMaster.GetExchangeSegment(objMaster.Scrip1Exchange), objMaster.Token1.ToString());
+                    CommScripMaster _objCommScrip = (CommScripMaster)Utility.GetScripMasterBySecurity(objMaster.Scrip1Exchange, objMaster.Token1.ToString());
                     objMaster.Scrip1LotSize = Convert.ToInt32(_objCommScrip.LotSize);
                 }
                 else if (objMaster.Scrip1Exchange == Exchange.NSEFO.ToString() || objMaster.Scrip1Exchange == Exchange.MCXFO.ToString())
                 {
-                    DerScripMaster _objDerScrip = (DerScripMaster)ScripMaster.GetScripFromTokenWSExchange(ScripMaster.GetExchangeSegment(objMaster.Scrip1Exchange), objMaster.Token1.ToString());
+                    DerScripMaster _objDerScrip = (DerScripMaster)Utility.GetScripMasterBySecurity(objMaster.Scrip1Exchange, objMaster.Token1.ToString());
                     objMaster.Scrip1LotSize = Convert.ToInt32(_objDerScrip.LotSize);
                 }
                 else if (objMaster.Scrip1Exchange == Exchange.NSECDS.ToString() || objMaster.Scrip1Exchange == Exchange.BSECURR.ToString())
                 {
-                    DerScripMaster _objCurrScrip = (DerScripMaster)ScripMaster.GetScripFromTokenWSExchange(ScripMaster.GetExchangeSegment(objMaster.Scrip1Exchange), objMaster.Token1.ToString());
+                    DerScripMaster _objCurrScrip = (DerScripMaster)Utility.GetScripMasterBySecurity(objMaster.Scrip1Exchange, objMaster.Token1.ToString());
                     objMaster.Scrip1LotSize = Convert.ToInt32(_objCurrScrip.LotSize);
                 }
                 else
@@ -695,17 +695,17 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
                 if (objMaster.Scrip2Exchange == Exchange.NSE.ToString() || objMaster.Scrip2Exchange == Exchange.MCX.ToString())
                 {
-                    CommScripMaster _objCommScrip1 = (CommScripMaster)ScripMaster.GetScripFromTokenWSExchange(ScripMaster.GetExchangeSegment(objMaster.Scrip2Exchange), objMaster.Token2.ToString());
+                    CommScripMaster _objCommScrip1 = (CommScripMaster)Utility.GetScripMasterBySecurity(objMaster.Scrip2Exchange, objMaster.Token2.ToString());
                     objMaster.Scrip2LotSize = Convert.ToInt32(_objCommScrip1.LotSize);
                 }
                 else if (objMaster.Scrip2Exchange == Exchange.NSEFO.ToString() || objMaster.Scrip2Exchange == Exchange.MCXFO.ToString())
                 {
-                    DerScripMaster _objDerScrip1 = (DerScripMaster)ScripMaster.GetScripFromTokenWSExchange(ScripMaster.GetExchangeSegment(objMaster.Scrip2Exchange), objMaster.Token2.ToString());
+                    DerScripMaster _objDerScrip1 = (DerScripMaster)Utility.GetScripMasterBySecurity(objMaster.Scrip2Exchange, objMaster.Token2.ToString());
                     objMaster.Scrip2LotSize = Convert.ToInt32(_objDerScrip1.LotSize);
                 }
                 else if (objMaster.Scrip2Exchange == Exchange.NSECDS.ToString() || objMaster.Scrip2Exchange == Exchange.BSECURR.ToString())
                 {
-                    CurrencyScripMaster _objCurrScrip = (CurrencyScripMaster)ScripMaster.GetScripFromTokenWSExchange(ScripMaster.GetExchangeSegment(objMaster.Scrip2Exchange), objMaster.Token2.ToString());
+                    CurrencyScripMaster _objCurrScrip = (CurrencyScripMaster)Utility.GetScripMasterBySecurity(objMaster.Scrip2Exchange, objMaster.Token2.ToString());
                     objMaster.Scrip2LotSize = Convert.ToInt32(_objCurrScrip.LotSize);
                 }
                 else
@@ -714,8 +714,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
 
 
-                txt1.Text  = obj.AliasName1;
-                txt2.Text = obj.AliasName2;
+                txt1.Text  = obj.ScripName1;
+                txt2.Text = obj.ScripName2;
                 txtdiffValue.Text = "0";
                 txtsqoffdiffvalue.Text = "0";
                 txtstploss.Text = "0";
@@ -726,12 +726,12 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // The default max and min quantities are one ratio unit: lot size times the leg's
                 // ratio. For example, a lot of 25 at ratio 2 gives 50. This satisfies the
                 // lot-multiple and ratio checks in Validtion.
-                txtscrip1maxqty.Text = Convert.ToString(objMaster.Scrip1LotSize * obj.Ratio1);
+                txtscrip1maxqty.Text = Convert.ToString(objMaster.Scrip1LotSize * obj.Price1ratio);
                 txtscrip1existqty.Text = "0";
                 txtscrip1avg.Text = "0";
                 txtscrip1blockqty.Text = "0";
                 txtscrip1blocksqoffqty.Text = "0";
-                txtscrip2maxqty.Text = Convert.ToString(objMaster.Scrip2LotSize * obj.Ratio2);
+                txtscrip2maxqty.Text = Convert.ToString(objMaster.Scrip2LotSize * obj.Price2ratio);
                 txtscrip2existqty.Text = "0";
                 txtscrip2avg.Text = "0";
                 txtscrip2blockedqty.Text = "0";
@@ -751,8 +751,8 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // Index 1 is Multiple. Its SelectionChanged handler shows the minimum-quantity
                 // panels and forces the number of tries to 0.
                 cmbexecutiontype.SelectedIndex = 1;
-                txtMinqty1.Text = Convert.ToString(objMaster.Scrip1LotSize * obj.Ratio1);
-                txtMinqty2.Text = Convert.ToString(objMaster.Scrip2LotSize * obj.Ratio2);
+                txtMinqty1.Text = Convert.ToString(objMaster.Scrip1LotSize * obj.Price1ratio);
+                txtMinqty2.Text = Convert.ToString(objMaster.Scrip2LotSize * obj.Price2ratio);
                 if (objMaster.Scrip1Exchange == Exchange.NSECDS.ToString())
                 {
                     lblScrip1Lbl.Content = "Strike price";
@@ -994,14 +994,14 @@ namespace Pelralix.TradeTiger.StrategySetting
 
         /// <summary>
         /// Keystroke filters, run before the character reaches the box. The quantity and tries
-        /// boxes share Utility.CheckDecimalValue using the caret position.
+        /// boxes share Utility.NumericCheck (one dot, found in the box's own text).
         /// </summary>
         private void txtscrip1maxqty_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         /// <summary>
@@ -1083,7 +1083,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         private void txtscrip1existqty_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1091,7 +1091,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         private void txtscrip2existqty_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1099,7 +1099,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         private void txtscrip1blockqty_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1107,7 +1107,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         private void txtscrip2blockedqty_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1115,7 +1115,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         private void txtscrip1blocksqoffqty_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1123,7 +1123,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         private void txtscrip2blockedsqoffqty_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1131,7 +1131,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         private void txtnotries_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1139,7 +1139,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         /// <summary>
@@ -1151,7 +1151,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             if (txtordTolscrip2.Text.Contains(CConstants.DOT_STRING))
                 iAllowDot = false;
 
-            Utility.AllowDecimalValueWithoutMax(txtordTolscrip2, e, iAllowDot);
+            Utility.NumericCheck(txtordTolscrip2, e);
         }
 
         private void txtOrdTolscrip1_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1160,7 +1160,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             if (txtOrdTolscrip1.Text.Contains(CConstants.DOT_STRING))
                 iAllowDot = false;
 
-            Utility.AllowDecimalValueWithoutMax(txtOrdTolscrip1, e, iAllowDot);
+            Utility.NumericCheck(txtOrdTolscrip1, e);
         }
 
         private void txtMinqty1_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1168,7 +1168,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
 
         private void txtMinqty2_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1176,7 +1176,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             TextBox tb = sender as TextBox;
 
             if (tb != null)
-                Utility.CheckDecimalValue(tb.Text, tb.SelectionStart, e);
+                Utility.NumericCheck(tb, e);
         }
         /// <summary>
         /// Resets the form to blank and zero defaults for a new strategy. Validtion still requires
@@ -1231,7 +1231,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             if (txtscrip1avg.Text.Contains(CConstants.DOT_STRING))
                 iAllowDot = false;
 
-            Utility.AllowDecimalValueWithoutMax(txtscrip1avg, e, iAllowDot);
+            Utility.NumericCheck(txtscrip1avg, e);
         }
         private void txtscrip2avg_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -1239,12 +1239,12 @@ namespace Pelralix.TradeTiger.StrategySetting
             if (txtscrip2avg.Text.Contains(CConstants.DOT_STRING))
                 iAllowDot = false;
 
-            Utility.AllowDecimalValueWithoutMax(txtscrip2avg, e, iAllowDot);
+            Utility.NumericCheck(txtscrip2avg, e);
         }
 
         /// <summary>
-        /// The stop-loss, sq-off and difference filters decide on the dot from txtscrip1avg's text,
-        /// not from their own box.
+        /// The stop-loss, sq-off and difference filters: Utility.NumericCheck decides on the dot from
+        /// the box's own text.
         /// </summary>
         private void txtstploss_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -1252,7 +1252,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             if (txtscrip1avg.Text.Contains(CConstants.DOT_STRING))
                 iAllowDot = false;
 
-            Utility.AllowDecimalValueInEdit(txtstploss, e, iAllowDot);
+            Utility.NumericCheck(txtstploss, e);
         }
 
         private void txtsqoffdiffvalue_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1261,7 +1261,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             if (txtscrip1avg.Text.Contains(CConstants.DOT_STRING))
                 iAllowDot = false;
 
-            Utility.AllowDecimalValueInEdit(txtsqoffdiffvalue, e, iAllowDot);
+            Utility.NumericCheck(txtsqoffdiffvalue, e);
         }
 
         private void txtdiffvalue_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -1270,7 +1270,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             if (txtscrip1avg.Text.Contains(CConstants.DOT_STRING))
                 iAllowDot = false;
 
-            Utility.AllowDecimalValueInEdit(txtdiffValue, e, iAllowDot);
+            Utility.NumericCheck(txtdiffValue, e);
         }
         /// <summary>
         /// Sends the selected pair to the strategy watch at a 1:1 ratio, with the chosen depths.
@@ -1284,27 +1284,27 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 {
                    StgyMarketWatchItem _objMarketWatchItem = new StgyMarketWatchItem();
-                    foreach (var ax in StgyAddItems.Values.Where(x => x.AliasName == txt1.Text))
+                    foreach (var ax in StgyAddItems.Values.Where(x => x.ScripName == txt1.Text))
                     {
                         _objMarketWatchItem.Exchange1 = ax.Exchange;
-                        _objMarketWatchItem.Token1 = ax.Token;
-                        _objMarketWatchItem.AliasName1 = ax.AliasName;
-                        _objMarketWatchItem.Instrument1= ax.Instrument;
+                        _objMarketWatchItem.ScripCode1 = ax.Token;
+                        _objMarketWatchItem.ScripName1 = ax.ScripName;
+                        _objMarketWatchItem.Instrument1= ax.InstrumentType;
 
                     }
 
-                    foreach (var ax in StgyAddItems.Values.Where(x => x.AliasName == txt2.Text))
+                    foreach (var ax in StgyAddItems.Values.Where(x => x.ScripName == txt2.Text))
                     {
                         _objMarketWatchItem.Exchange2 = ax.Exchange;
-                        _objMarketWatchItem.Token2 = ax.Token;
-                        _objMarketWatchItem.AliasName2 = ax.AliasName;
-                        _objMarketWatchItem.Instrument2 = ax.Instrument;
+                        _objMarketWatchItem.ScripCode2 = ax.Token;
+                        _objMarketWatchItem.ScripName2 = ax.ScripName;
+                        _objMarketWatchItem.Instrument2 = ax.InstrumentType;
                     }
-                    _objMarketWatchItem.Ratio1 = 1;
-                    _objMarketWatchItem.IsDiffByRatio = false;
-                    _objMarketWatchItem.AskDepth1 = Convert.ToInt32(cmbDepth1.Text);
-                    _objMarketWatchItem.Ratio2 = 1;
-                    _objMarketWatchItem.AskDepth2 = Convert.ToInt32(cmbDepth2.Text);
+                    _objMarketWatchItem.Price1ratio = 1;
+                    _objMarketWatchItem.ApplyPr2diff = false;
+                    _objMarketWatchItem.Scrip1Depth = Convert.ToInt32(cmbDepth1.Text);
+                    _objMarketWatchItem.Price2ratio = 1;
+                    _objMarketWatchItem.Scrip2Depth = Convert.ToInt32(cmbDepth2.Text);
                     
                     FireOnAddFromStgyMktwt(_objMarketWatchItem);
                 }
