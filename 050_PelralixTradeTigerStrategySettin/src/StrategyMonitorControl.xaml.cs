@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             dcScrip1AvgPrice,dcScrip2AvgPrice,dcScrip1LotSize,dcScrip2LotSize,dcExecutionType,dcNewOrderby,dcSqoffby,dcStoplossby,dcNooftries,dcCurrDiff,dcM2M,dcScrip1Remarks,dcScrip2Remarks,dcIsRMSRejection,dcIsStoplossHit});
             gridControl.ItemsSource = dtStgyMonitor;
             
-            CAppData.GetInstance.onStgyUpdate += new StgyProcess.onStgyUpdateHandler(onStgyUpdateHndler);
+            StgyProcess.StgyRef.onStgyUpdate += new StgyProcess.onStgyUpdateHandler(onStgyUpdateHndler);
             InsertRowInGrid();
             _prscolPrice1.EditSettings = new DevExpress.Xpf.Editors.Settings.TextEditSettings { DisplayFormat = "F", MaskType = DevExpress.Xpf.Editors.MaskType.Numeric, IsFloatValue = true };
             _prscolPrice2.EditSettings = new DevExpress.Xpf.Editors.Settings.TextEditSettings { DisplayFormat = "F", MaskType = DevExpress.Xpf.Editors.MaskType.Numeric, IsFloatValue = true };
@@ -162,13 +162,13 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
         private void Dispatcher_UnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
-            CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), e.Exception);
+            CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), e.Exception);
             e.Handled = true;
         }
 
@@ -232,13 +232,13 @@ namespace Pelralix.TradeTiger.StrategySetting
                     }
                     catch (Exception ex)
                     {
-                        CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                        CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
                     }
                 }));
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
         public void InsertRowInGrid()
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 gridControl.ItemsSource = null;
                 dtStgyMonitor.Rows.Clear();
-                foreach (var item in CStgyMaster.GetInstance.kStgyidvStrategyMaster)
+                foreach (var item in CStgyHolder.Reference.kStgyidvStrategyMaster)
                 {
                     string strPLCol = string.Empty;
                     CStrategyMaster stgydetail = item.Value;
@@ -304,13 +304,13 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     ,Convert.ToString(stgydetail.Scrip2Remarks)
                                     ,stgydetail.IsRMSRejection.ToString()
                                     ,stgydetail.IsStoplossHit.ToString()});
-                    CAppData.GetInstance.OnStgyUpdate(item.Value);
+                    StgyProcess.StgyRef.RaiseonStgyUpdate(item.Value);
                 }
                 gridControl.ItemsSource = dtStgyMonitor;
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         public System.Data.DataTable Deseriallise(string FileName)
         {
             DataTable dtStgyMonitorFromFile = dtStgyMonitor;
-            string FilesPath = Api.TradeTigerWrapper.CommonUtilities.IniFile.GetInstance.GetCommonPath() + "/" + FileName;
+            string FilesPath = Pelralix.TradeTiger.Tools.FoldersPath.Reference.StgyMasterFolderPath + "/" + FileName;
             FileStream fs = null;
             BinaryFormatter bf = new BinaryFormatter();
             try
@@ -340,11 +340,11 @@ namespace Pelralix.TradeTiger.StrategySetting
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            this.DataContext = CStrategyMaster.GetInstance;
+            this.DataContext = CStgyHolder.Reference;
             UATStatergyMarketWatch UATStg = new UATStatergyMarketWatch();
             UATStg.Status = "Open";
             UATStatergyMarketWatch variable = UATStg;
-            CustomUATStatergyMarketWatch.Add_Request_Response(variable);
+            UATLogger.Log(variable);
         }
         private void btnstartstgy_Click(object sender, System.Windows.RoutedEventArgs e)
         {
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -436,15 +436,15 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 if (grdView.FocusedRowHandle >= 0)
                 {
-                    lock (CStgyMaster.GetInstance.kStgyidvStrategyMaster[Convert.ToInt64(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, colStgyName)))])
+                    lock (CStgyHolder.Reference.kStgyidvStrategyMaster[Convert.ToInt64(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, colStgyName)))])
                     {
-                        objstg = CStgyMaster.GetInstance.kStgyidvStrategyMaster[Convert.ToInt64(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, colStgyName)))];
+                        objstg = CStgyHolder.Reference.kStgyidvStrategyMaster[Convert.ToInt64(Convert.ToString(gridControl.GetCellValue(grdView.FocusedRowHandle, colStgyName)))];
                     }
                 }
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
             return objstg;
         }
@@ -454,9 +454,9 @@ namespace Pelralix.TradeTiger.StrategySetting
             List<CStrategyMaster> m_sl1 = new List<CStrategyMaster>();
             try
             {
-                lock (CStgyMaster.GetInstance.kStgyidvStrategyMaster)
+                lock (CStgyHolder.Reference.kStgyidvStrategyMaster)
                 {
-                    foreach (var item in CStgyMaster.GetInstance.kStgyidvStrategyMaster)
+                    foreach (var item in CStgyHolder.Reference.kStgyidvStrategyMaster)
                     {
                         item.Value.isActive = startstop;
                         m_sl1.Add(item.Value);
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
             return m_sl1;
         }
@@ -476,24 +476,24 @@ namespace Pelralix.TradeTiger.StrategySetting
             try
             {
                 List<StgyMarketWatchItem> m_stgywatchitems = new List<StgyMarketWatchItem>();
-                foreach (var item in CStgyMaster.GetInstance.kStgyidvStrategyMaster)
+                foreach (var item in CStgyHolder.Reference.kStgyidvStrategyMaster)
                 {
                     CStrategyMaster stgydetail = item.Value;
 
                     StgyMarketWatchItem m_watchitem = new StgyMarketWatchItem();
-                    m_watchitem.Token = stgydetail.Scrip1Exchange.ToExchange();
-                    m_watchitem.TokenAlias = stgydetail.Token1.ToString();
-                    m_watchitem.TokenDesc = stgydetail.ScripName1;
-                    m_watchitem.Ratio = stgydetail.Price1Ratio;
-                    m_watchitem.IsDiffBYRatio = stgydetail.IsDiffByRatio;
-                    m_watchitem.Depth = stgydetail.Scrip1Depth;
-                    m_watchitem.TradeAlertExchange = stgydetail.Scrip1Exchange.ToExchange();
-                    m_watchitem.Token1 = stgydetail.Scrip2Exchange.ToExchange();
-                    m_watchitem.Token1Alias = stgydetail.Token2.ToString();
-                    m_watchitem.Token1Desc = stgydetail.ScripName2;
-                    m_watchitem.Ratio1 = stgydetail.Price2Ratio;
-                    m_watchitem.Depth1 = stgydetail.Scrip2Depth;
-                    m_watchitem.TradeAlertExchange1 = stgydetail.Scrip2Exchange.ToExchange();
+                    m_watchitem.Exchange1 = stgydetail.Scrip1Exchange;
+                    m_watchitem.ScripCode1 = stgydetail.Token1.ToString();
+                    m_watchitem.ScripName1 = stgydetail.ScripName1;
+                    m_watchitem.Price1ratio = stgydetail.Price1Ratio;
+                    m_watchitem.ApplyPr2diff = stgydetail.IsDiffByRatio;
+                    m_watchitem.Scrip1Depth = stgydetail.Scrip1Depth;
+                    m_watchitem.ExchangeShortName1 = stgydetail.Scrip1Exchange;
+                    m_watchitem.Exchange2 = stgydetail.Scrip2Exchange;
+                    m_watchitem.ScripCode2 = stgydetail.Token2.ToString();
+                    m_watchitem.ScripName2 = stgydetail.ScripName2;
+                    m_watchitem.Price2ratio = stgydetail.Price2Ratio;
+                    m_watchitem.Scrip2Depth = stgydetail.Scrip2Depth;
+                    m_watchitem.ExchangeShortName2 = stgydetail.Scrip2Exchange;
                     m_stgywatchitems.Add(m_watchitem);
                 }
                 if (m_stgywatchitems.Count > 0)
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -528,16 +528,16 @@ namespace Pelralix.TradeTiger.StrategySetting
                     if (Msgbx == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         #region "Delete Strategy ID"
-                        bool stgy = CStgyMaster.GetInstance.kStgyidvStrategyMaster.Remove(Convert.ToInt64(m_CurrentSetting.StgyMasterId));
-                        bool stgy2leg = CAppData.GetInstance.dic2LegStgys.Remove(Convert.ToInt64(m_CurrentSetting.StgyMasterId));
-                        bool stgycustom = CAppData.GetInstance.dic2LegCustomEntr.Remove(Convert.ToInt64(m_CurrentSetting.StgyMasterId));
-                        if (CAppData.GetInstance.dicTokenVsStgys2Leg.ContainsKey(m_CurrentSetting.Token1))
+                        bool stgy = CStgyHolder.Reference.kStgyidvStrategyMaster.Remove(Convert.ToInt64(m_CurrentSetting.StgyMasterId));
+                        bool stgy2leg = StgyProcess.StgyRef.dic2LegStgys.Remove(Convert.ToInt64(m_CurrentSetting.StgyMasterId));
+                        bool stgycustom = StgyProcess.StgyRef.dic2LegCustomEntr.Remove(Convert.ToInt64(m_CurrentSetting.StgyMasterId));
+                        if (StgyProcess.StgyRef.dicTokenVsStgys2Leg.ContainsKey(m_CurrentSetting.Token1))
                         {
-                            CAppData.GetInstance.dicTokenVsStgys2Leg[m_CurrentSetting.Token1].Remove(m_CurrentSetting.StgyMasterId);
+                            StgyProcess.StgyRef.dicTokenVsStgys2Leg[m_CurrentSetting.Token1].Remove(m_CurrentSetting.StgyMasterId);
                         }
-                        if (CAppData.GetInstance.dicTokenVsStgys2Leg.ContainsKey(m_CurrentSetting.Token2))
+                        if (StgyProcess.StgyRef.dicTokenVsStgys2Leg.ContainsKey(m_CurrentSetting.Token2))
                         {
-                            CAppData.GetInstance.dicTokenVsStgys2Leg[m_CurrentSetting.Token2].Remove(m_CurrentSetting.StgyMasterId);
+                            StgyProcess.StgyRef.dicTokenVsStgys2Leg[m_CurrentSetting.Token2].Remove(m_CurrentSetting.StgyMasterId);
                         }
                         this.InsertRowInGrid();
                         onDeleteStgy(m_CurrentSetting);
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                CLogger.GetInstance.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
+                CLogger.Log(Convert.ToString(MethodInfo.GetCurrentMethod()), ex);
             }
         }
 
@@ -581,7 +581,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             UATStatergyMarketWatch UATStg = new UATStatergyMarketWatch();
             UATStg.Status = "Close";
             UATStatergyMarketWatch variable = UATStg;
-            CustomUATStatergyMarketWatch.Add_Request_Response(variable);
+            UATLogger.Log(variable);
         }
     }
 }
