@@ -309,16 +309,16 @@ namespace Pelralix.TradeTiger.ReportServices
                 fetchDataHdr.LastRecordId = "";
                 fetchDataHdr.NoOfRecord = "1800";
                 DynaPreRequestHeader fetchData = new DynaPreRequestHeader();
-                fetchData.FetchOrderRepHdr = fetchDataHdr;
-                fetchData.ClientCode = String.Empty;
+                fetchData.Header = fetchDataHdr;
+                fetchData.ClientID = String.Empty;
                 fetchData.BranchCode = String.Empty;
-                fetchData.UserId = GlobalUIData.UserID;
-                fetchData.ScripCode = String.Empty;
+                fetchData.PLoginId = Constants.UserID;
+                fetchData.PScrip = String.Empty;
                 fetchData.Segment = String.Empty;
-                fetchData.ReportType = reportType;
+                fetchData.PType = reportType;
                 // Dictionary.Add throws if the same RequestId is already registered; the catch
                 // then logs it and returns an empty request.
-                ReportRequest.Instance.oReqId.Add(fetchDataHdr.RequestId, reportName);
+                RequestUtilityNew.ObjRequestUtilityNew.oReqId.Add(fetchDataHdr.RequestId, reportName);
 
                 return fetchData.ToString();
             }
@@ -1471,7 +1471,7 @@ namespace Pelralix.TradeTiger.ReportServices
             FOColumns foOrderColumns = new FOColumns();
             try
             {
-                foOrderColumns.Parse(inData);
+                foOrderColumns = new FOColumns(inData);
                 string[] buy = new string[inData.Length];
                 Array.Copy(inData, buy, buy.Length);
                 string[] sell = new string[inData.Length];
@@ -1709,7 +1709,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseOnLogger("Confirmation thread error :", ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Confirmation thread error :" + ex);
             }
         }
 
@@ -1723,7 +1723,7 @@ namespace Pelralix.TradeTiger.ReportServices
             FOColumns foOrderColumns = new FOColumns();
             try
             {
-                foOrderColumns.Parse(inData);
+                foOrderColumns = new FOColumns(inData);
                 string[] buy = new string[inData.Length];
                 Array.Copy(inData, buy, buy.Length);
                 string[] sell = new string[inData.Length];
@@ -1812,7 +1812,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseOnLogger("Confirmation thread error :", ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Confirmation thread error :" + ex);
             }
         }
     }

@@ -15,6 +15,7 @@ using NFOrders = Pelralix.TradeTiger.OrderReport.NFOrders;
 using Limitstatement = Pelralix.TradeTiger.OrderReport.Limitstatement;
 using ReportAckQueue = Pelralix.TradeTiger.OrderReport.ReportAckQueue;
 using ReportQueue = Pelralix.TradeTiger.OrderReport.ReportQueue;
+using Resources = Pelralix.TradeTiger.ReportServices.Properties.Resources;
 
 
 namespace Pelralix.TradeTiger.ReportServices
