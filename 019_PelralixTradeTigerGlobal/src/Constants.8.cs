@@ -714,7 +714,7 @@ namespace Pelralix.TradeTiger.Global
             XLTOptGetSimpleCall = 20656, XLTOptGetStrategies = 20657, XLTOptGetSummary = 20658, XLTOptGetTHCallData = 20659, XLTOptGetTHInstantCallData = 20660, XLTOptGetTHPerfData = 20661, XLTOptSimpleUpdateCall = 20662, XLTOptUpdateCall = 20663,
             XPMMoney = 20664, XPMRISKINPUT = 20665, XPMRISKPOSITIONS = 20666, XPM_SPANHOLD = 20667, XPM_SPANREQUIRE = 20668, XltOptCallEntry = 20669, XltOptCallUpload = 20670, XltOptionCallRequest = 20671,
             XltOptionCoreRequest = 20672, XltOptionCoreUpdate = 20673, XltOptionMgtDashboard = 20674, tCurrencyLimitReport = 20675, tDPSRReport = 20676, tFOrderCancel = 20677, tFOrderConfirmation = 20678, tIndexLimitReport = 20679,
-            tLimitReport = 20680, tNFULMarginReport = 20681, tOrderCancel = 20682, tUnSettledPosReport = 20683, tcOrderconfirm = 20684
+            tLimitReport = 20680, tNFULMarginReport = 20681, tOrderCancel = 20682, tUnSettledPosReport = 20683, tcOrderconfirm = 20684, ExchangeSubscriptionStatusRefresh = 20685, ignGetNdSyncOpenCalls = 20686, ignGetNdSyncHitlist = 20687
         }
         /// <summary>
         /// SessionId is 1 and the others follow implicitly, so TranCode is 2 and Count is 9. There

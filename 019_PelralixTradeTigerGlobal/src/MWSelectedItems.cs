@@ -40,6 +40,7 @@ namespace Pelralix.TradeTiger.Global
         public string InstrumentType { get; set; }
         public string StrikePrice { get; set; }
         public string OptionType { get; set; }
+        public string sEnhancement { get; set; }
         public string InstrumentIdentifier { get; set; }
         public string Series { get; set; }
         public string Description { get; set; }

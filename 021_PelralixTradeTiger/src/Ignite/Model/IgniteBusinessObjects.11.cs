@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // ignGetNdSyncOpenCalls code and a last argument of 0.
                 if (igniteSyncList.Count > 0)
                 {
-                    GeneralExtension.TradeRequest(GeneralEvents.Reference, (Constants.TradeRequestTranCode)Constants.eIgniteSync.ignGetNdSyncOpenCalls, igniteSyncList.Select(x => x.IgniteCallId.ToString()).ToList(), false, 0);
+                    GeneralEvents.Reference.RaiseOnSyncIgniteResearch(Constants.TradeRequestTranCode.ignGetNdSyncOpenCalls, igniteSyncList.Select(x => x.IgniteCallId.ToString()).ToList(), false, 0);
                 }
             }
             catch (Exception ex)
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // last argument of 1, which differs from the 0 used for calls.
                 if (igniteSyncList.Count > 0)
                 {
-                    GeneralExtension.TradeRequest(GeneralEvents.Reference, (Constants.TradeRequestTranCode)Constants.eIgniteSync.ignGetNdSyncHitlist, igniteSyncList.Select(x => x.IgniteCallId.ToString()).ToList(), false, 1);
+                    GeneralEvents.Reference.RaiseOnSyncIgniteResearch(Constants.TradeRequestTranCode.ignGetNdSyncHitlist, igniteSyncList.Select(x => x.IgniteCallId.ToString()).ToList(), false, 1);
                 }
             }
             catch (Exception ex)
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                             // Keys built by AddRemoveSubscription use an underscore. Here the key
                             // is split on '-', and the parts are read as [0] and [1].
                             string[] sSplit = eMW.Key.Split('-');
-                            lmw.Add(new MarketWatchItem() { Exchange = XlCall.Global.ToNumber(sSplit[0]), ScripCode = sSplit[0], sEnhancement = sSplit[1] });
+                            lmw.Add(new MarketWatchItem() { Exchange = sSplit[0], ScripCode = sSplit[0], sEnhancement = sSplit[1] });
                             if (eMW.Value)
                             {
                                 bool bStatus = igniteTabsByKey.Remove(eMW.Key);

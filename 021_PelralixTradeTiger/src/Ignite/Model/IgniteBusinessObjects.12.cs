@@ -51,11 +51,6 @@ namespace Pelralix.TradeTiger.Ignite.Model
         public delegate void OnXltCallWatchPopUpHandler(eAccessModule type);
 
         /// <summary>
-        /// event representing the on lost focus of call watch
-        /// </summary>
-        public delegate void OnXltCallWatchLostFocusHandler(IgniteCallWatch callWatch, eAccessModule type);
-
-        /// <summary>
         /// event representing the completion of a download of hit list items
         /// </summary>
         /// <param name="lstHL"></param>

@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                                                         && (call.ShowInHotCall || (call.ModuleID == moduleId && call.ModuleID != (int)eAccessModule.HotCall
                                                             && !(call.AlertStatusTypeCode == (byte)IgniteAlertType.Pop && (call.ModuleID == (byte)IgniteAlertType.Popup_Flag_Unsigned))) || (moduleId == (int)eAccessModule.HotCall && call.ModuleID == (int)eAccessModule.Cockpit && call.AlertStatusTypeCode != (byte)IgniteAlertType.Pop)
                                                             || (call.AlertStatusTypeCode == (byte)IgniteAlertType.Pop && call.ModuleID == (byte)IgniteAlertType.Popup_Flag_Unsigned)))
-                                         .Select(call => call.TradeTypeId).ToArray();
+                                         .Select(call => call.TradeID).ToArray();
                 }
 
                 // With no matching call there is nothing to join, so the caller gets null.
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 if (isDeltaDownload && enabledStates.ContainsKey(2))
                 {
                     bool isRemoved = enabledStates.Remove(2);
-                    GeneralEvents.OnExchangeData(GeneralEvents.Reference, TradeRequestTranCode.ExchangeSubscriptionStatusRefresh, null, saveInCache: true);
+                    GeneralEvents.OnExchangeData(GeneralEvents.Reference, TradeRequestTranCode.ExchangeSubscriptionStatusRefresh, null, true);
                 }
             }
             catch (Exception ex)

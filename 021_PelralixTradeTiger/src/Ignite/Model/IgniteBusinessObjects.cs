@@ -113,8 +113,6 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
 		private static IgniteBusinessObjects.OnXltCallWatchHandler xltCallWatch;
 
-		private static IgniteBusinessObjects.OnXltCallWatchLostFocusHandler xltCallWatchLostFocus;
-
 		private static IgniteBusinessObjects.OnXltCallWatchPopUpHandler xltCallWatchPopUp;
 
 		private static IgniteBusinessObjects.OnCallLogHandler xltCallLog;
@@ -497,46 +495,6 @@ namespace Pelralix.TradeTiger.Ignite.Model
 			if (IgniteBusinessObjects.xltCallWatch != null)
 			{
 				IgniteBusinessObjects.xltCallWatch();
-			}
-		}
-
-		public static event IgniteBusinessObjects.OnXltCallWatchLostFocusHandler OnXltCallWatchLostFocus
-		{
-			add
-			{
-				IgniteBusinessObjects.OnXltCallWatchLostFocusHandler onXltCallWatchLostFocusHandler = IgniteBusinessObjects.xltCallWatchLostFocus;
-				IgniteBusinessObjects.OnXltCallWatchLostFocusHandler onXltCallWatchLostFocusHandler2;
-				do
-				{
-					onXltCallWatchLostFocusHandler2 = onXltCallWatchLostFocusHandler;
-					IgniteBusinessObjects.OnXltCallWatchLostFocusHandler value2 = (IgniteBusinessObjects.OnXltCallWatchLostFocusHandler)Delegate.Combine(onXltCallWatchLostFocusHandler2, value);
-					onXltCallWatchLostFocusHandler = Interlocked.CompareExchange<IgniteBusinessObjects.OnXltCallWatchLostFocusHandler>(ref IgniteBusinessObjects.xltCallWatchLostFocus, value2, onXltCallWatchLostFocusHandler2);
-				}
-				while ((object)onXltCallWatchLostFocusHandler != onXltCallWatchLostFocusHandler2);
-			}
-			remove
-			{
-				IgniteBusinessObjects.OnXltCallWatchLostFocusHandler onXltCallWatchLostFocusHandler = IgniteBusinessObjects.xltCallWatchLostFocus;
-				IgniteBusinessObjects.OnXltCallWatchLostFocusHandler onXltCallWatchLostFocusHandler2;
-				do
-				{
-					onXltCallWatchLostFocusHandler2 = onXltCallWatchLostFocusHandler;
-					IgniteBusinessObjects.OnXltCallWatchLostFocusHandler value2 = (IgniteBusinessObjects.OnXltCallWatchLostFocusHandler)Delegate.Remove(onXltCallWatchLostFocusHandler2, value);
-					onXltCallWatchLostFocusHandler = Interlocked.CompareExchange<IgniteBusinessObjects.OnXltCallWatchLostFocusHandler>(ref IgniteBusinessObjects.xltCallWatchLostFocus, value2, onXltCallWatchLostFocusHandler2);
-				}
-				while ((object)onXltCallWatchLostFocusHandler != onXltCallWatchLostFocusHandler2);
-			}
-		}
-
-		/// <summary>
-		/// The call watch and module type pass straight to every handler. Nothing here checks them
-		/// for null.
-		/// </summary>
-		public void RaiseOnXltCallWatchLostFocus(IgniteCallWatch callWatch, eAccessModule type)
-		{
-			if (IgniteBusinessObjects.xltCallWatchLostFocus != null)
-			{
-				IgniteBusinessObjects.xltCallWatchLostFocus(callWatch, type);
 			}
 		}
 
