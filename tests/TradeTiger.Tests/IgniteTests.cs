@@ -4,6 +4,7 @@ using System.Linq;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.Model;
+using Pelralix.TradeTiger.Ignite.ViewModel;
 using Pelralix.TradeTiger.TradeHunter;
 using Xunit;
 using CallStatuses = Pelralix.TradeTiger.TradeHunter.CallStatuses;
@@ -236,6 +237,16 @@ namespace TradeTiger.Tests
             Assert.NotSame(stored, copy);
             Assert.Equal(9, copy.CallID);
             Assert.Null(bo.GetTHCallTradeWise("RELI", 3));
+        }
+
+        // Ignite call performance row received (IgniteBusinessObjects reads WPF-bound settings, so the row alone): a closed long call gains from its entry to its exit price.
+        [Fact]
+        public void IgnitePerformanceRowOfAClosedLongCallGainsFromEntryToExit()
+        {
+            string[] row = { "11", "1", "1", "2", "1", "NSE", "2885", "RELIANCE", "0", "130", "100-105", "120", "140", "90", "Daily", "", "20240102091500", "20240105153000", "125", "A", "user" };
+            IgniteCallPerformanceVM call = new IgniteCallPerformanceVM(row, Constants.TradeRequestTranCode.TickerSelectedIgniteCallRecord_Response);
+
+            Assert.Equal(25m, call.ProfitLoss);
         }
     }
 }
