@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
@@ -10,7 +11,7 @@ namespace WPFTaskBar_Library
     /// topmost at the bottom corner of the work area, it fades in, stays HideAfter ms (and
     /// TimeBeforeFade more), then fades out and hides.
     /// </summary>
-    public class WPFTaskBarNotifier : Window
+    public class WPFTaskBarNotifier : Window, INotifyPropertyChanged
     {
         private readonly DispatcherTimer hideTimer = new DispatcherTimer();
         private double shownOpacity = 1;
@@ -69,6 +70,14 @@ namespace WPFTaskBar_Library
             BeginAnimation(OpacityProperty, null);
             Opacity = shownOpacity;
             Hide();
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>Tells the popup's bindings that the named property changed (the Ignite call popup's labels read the current call).</summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }

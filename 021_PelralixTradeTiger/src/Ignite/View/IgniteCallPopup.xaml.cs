@@ -10,6 +10,7 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.Ignite.ViewModel;
 using Pelralix.TradeTiger.Tools;
 
@@ -33,7 +34,7 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 		{
 			InitializeComponent();
 			DataContext = this;
-			ObservableCollectionEx<IgniteCall> source = IgniteDataManager.Instance.PopupCalls;
+			ObservableCollectionEx<IgniteCall> source = IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCallslst();
 			callsView = CollectionViewSource.GetDefaultView(source);
 			// The popup, its paging buttons and the ListBox all share this default view, because
 			// the ListBox binds to IgnitePopupCalls with IsSynchronizedWithCurrentItem. Moving the
@@ -81,11 +82,11 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 			IgniteCall target = null;
 			if (ignId == 0)
 			{
-				target = IgniteDataManager.Instance.GetIgniteCalls(scripName, exchange, "[str:58122]", "[str:58122]").FirstOrDefault();
+				target = IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCallScripNameWise(scripName, exchange, "[str:58122]", "[str:58122]").FirstOrDefault();
 			}
 			else
 			{
-				target = IgniteDataManager.Instance.GetIgniteCallById(ignId).FirstOrDefault();
+				target = IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCallbyID(ignId).FirstOrDefault();
 			}
 			if (target != null)
 			{
@@ -100,7 +101,7 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 					{
 						return found;
 					}
-					return call.ModuleId == target.ModuleId;
+					return call.ModuleID == target.ModuleID;
 				};
 				// This fails if the view holds a different instance from the one the lookup
 				// returned. The fallback then matches on trimmed scrip name and exchange instead.
@@ -176,11 +177,11 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 				{
 					// ModuleId goes through its string form to become an eAccessModule. That
 					// module, not the Tag value, is passed to the chart handler.
-					OnIgniteShowChart(Tuple.Create(0, igniteCall, (IgniteHitList)null), (eAccessModule)Enum.Parse(typeof(eAccessModule), igniteCall.ModuleId.ToString()));
+					OnIgniteShowChart(Tuple.Create(0, igniteCall, (IgniteHitList)null), (eAccessModule)Enum.Parse(typeof(eAccessModule), igniteCall.ModuleID.ToString()));
 				}
 				else
 				{
-					CustomMessageBox.CustomMessageBox.Show("[str:58152]", GeneralConstants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+					CustomMessageBox.CustomMessageBox.Show("[str:58152]", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
 			}
 		}
@@ -194,7 +195,7 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 	{
 		try
 		{
-			HidePopup();
+			HidePopUp();
 		}
 		catch (Exception pException)
 		{
@@ -227,7 +228,7 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 			{
 				return string.Empty;
 			}
-			return IgniteDataManager.Instance.GetRecoTypeText(currentCall.RecoTypeId);
+			return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteRecoTypebyID(currentCall.RecoID);
 		}
 	}
 
@@ -240,7 +241,7 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 			{
 				return string.Empty;
 			}
-			return IgniteDataManager.Instance.GetCallStatusText(currentCall.CallStatusId);
+			return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCallStatusbyID(currentCall.CallStatusID);
 		}
 	}
 
@@ -253,7 +254,7 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 			{
 				return string.Empty;
 			}
-			return IgniteDataManager.Instance.GetTradeTypeText(currentCall.TradeTypeId);
+			return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteTradeTypebyID(currentCall.TradeID);
 		}
 	}
 
@@ -267,7 +268,7 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 				return Visibility.Collapsed;
 			}
 			// The exit details are shown only for status ids above 2.
-			if (currentCall.CallStatusId > 2)
+			if (currentCall.CallStatusID > 2)
 			{
 				return Visibility.Visible;
 			}
