@@ -128,18 +128,18 @@ namespace Pelralix.TradeTiger.AlertToTrade
                             // chosen value exactly. When nothing matches, FirstOrDefault gives
                             // null and the order fields stay as they were.
                             item = scripMaster.Values.Where(x => (x.Instrument.ToUpper() == Constants.INST_TYPE_CE || x.Instrument.ToUpper() == Constants.INST_TYPE_CA) && x.StrikePrice == strikePrice && x.Name == this._tradingSymbol && x.ExpiryType.ToUpper() == Constants.NEAR_EXPIRY)
-                                .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TSymbol }).FirstOrDefault();
+                                .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TradingSymbol }).FirstOrDefault();
                             break;
                         case Constants.FutureOptions.PutOption:
                             item = scripMaster.Values.Where(x => (x.Instrument.ToUpper() == Constants.INST_TYPE_PE || x.Instrument.ToUpper() == Constants.INST_TYPE_PA) && x.StrikePrice == strikePrice && x.Name == this._tradingSymbol && x.ExpiryType.ToUpper() == Constants.NEAR_EXPIRY)
-                                .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TSymbol }).FirstOrDefault();
+                                .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TradingSymbol }).FirstOrDefault();
                             break;
                     }
                 }
                 else if (futureOption == Constants.FutureOptions.Future)
                 {
                     item = scripMaster.Values.Where(x => x.Instrument.ToUpper() == Constants.INST_TYPE_OPTSTK && x.Name == this._tradingSymbol && x.ExpiryType.ToUpper() == Constants.NEAR_EXPIRY)
-                        .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TSymbol }).FirstOrDefault();
+                        .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TradingSymbol }).FirstOrDefault();
                 }
                 // The order is only re-pointed when a contract was found. Otherwise it keeps its
                 // earlier exchange and scrip.
@@ -157,8 +157,8 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         orderData.Exchange = item.Exchange;
                         orderData.Segment = item.ScripCode;
                     }
-                    // The trading symbol of the chosen contract is held in ProCliNonPro.
-                    orderData.ProCliNonPro = item.Symbol;
+                    // The trading symbol of the chosen contract is held in Symbol.
+                    orderData.Symbol = item.Symbol;
                 }
             }
             catch (Exception Exc)
@@ -212,18 +212,18 @@ namespace Pelralix.TradeTiger.AlertToTrade
                     {
                         case Constants.FutureOptions.CallOption:
                             item = scripMaster.Values.Where(x => (x.Instrument.ToUpper() == Constants.INST_TYPE_CE || x.Instrument.ToUpper() == Constants.INST_TYPE_CA) && x.StrikePrice == strikePrice && x.Name == this._tradingSymbol && x.ExpiryType.ToUpper() == Constants.NEAR_EXPIRY)
-                                .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TSymbol }).FirstOrDefault();
+                                .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TradingSymbol }).FirstOrDefault();
                             break;
                         case Constants.FutureOptions.PutOption:
                             item = scripMaster.Values.Where(x => (x.Instrument.ToUpper() == Constants.INST_TYPE_PE || x.Instrument.ToUpper() == Constants.INST_TYPE_PA) && x.StrikePrice == strikePrice && x.Name == this._tradingSymbol && x.ExpiryType.ToUpper() == Constants.NEAR_EXPIRY)
-                                .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TSymbol }).FirstOrDefault();
+                                .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TradingSymbol }).FirstOrDefault();
                             break;
                     }
                 }
                 else if (futureOption == Constants.FutureOptions.Future)
                 {
                     item = scripMaster.Values.Where(x => x.Instrument.ToUpper() == Constants.INST_TYPE_OPTSTK && x.Name == this._tradingSymbol && x.ExpiryType.ToUpper() == Constants.NEAR_EXPIRY)
-                        .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TSymbol }).FirstOrDefault();
+                        .Select(x => new MarketWatchItem { ExchangeIndex = AppManager.GetIgniteExchangeName(Constants.EXCH_NSEFO), Exchange = Constants.EXCH_NSEFO, ScripCode = x.ScripCode, Symbol = x.TradingSymbol }).FirstOrDefault();
                 }
                 if (item != null)
                 {
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         // A fresh market delivery order for the resolved contract replaces any
                         // earlier orderNew.
                         orderNew = AppManager.CreateOrder(AppManager.GetExchange(AppManager.GetExchangeCode(item.Exchange)), AdvOrderType.None, null, ProductType.Delivery);
-                        orderNew.ProCliNonPro = item.Symbol;
+                        orderNew.ScripName = item.Symbol;
                         orderNew.OrderType = OrderType.Market;
                     }
                 }
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                 }
                 orderData.Exchange = AppManager.GetExchangeName(_exchange);
                 orderData.Segment = _scripCode;
-                orderData.ProCliNonPro = _tradingSymbol;
+                orderData.Symbol = _tradingSymbol;
                 orderData.OrderType = Constants.OrderType.Market;
                 orderData.OrderTradeType = orderCarrierType;
                 if (_orderSetting == ((int)OrderInformation.FuturesAtCMP).ToString() || _orderSetting == ((int)OrderInformation.OptionsAtCMP).ToString())
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         data = AppManager.OrderBook.GetOrder(Convert.ToInt32(_aoi.OrderId), null);
                         if (data != null && data.OrderTradeType == orderCarrierType)
                         {
-                            data.ProCliNonPro = orderData.ProCliNonPro;
+                            data.Symbol = orderData.Symbol;
                             data.Segment = orderData.Segment;
                             data.Exchange = orderData.Exchange;
                             // This status test reads the exchange field, so the INIT reset depends
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                             // resets the order to INIT, so it can be resubmitted.
                             if (_status == null || !_status.Equals(Constants.ORD_PENDING_CONFIRMATION) && !_status.Equals(Constants.ORD_FAILED))
                             {
-                                data.OrderStatusType = Constants.NewOrderStatus.INIT;
+                                data.OrderStatus = Constants.NewOrderStatus.INIT;
                             }
                             if (data != null && OnOrderClick != null)
                             {
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                         if (OnOrderClick != null && data != null)
                         {
                             // The existing order's unique id is carried onto the new order data.
-                            orderData.IgUniqueOrderID = data.IgUniqueOrderID;
+                            orderData.OrderID = data.OrderID;
                             OnOrderClick(orderData, _aoi);
                             return;
                         }
@@ -439,11 +439,11 @@ namespace Pelralix.TradeTiger.AlertToTrade
                     if (this.orderNew == null)
                     {
                         orderNew = AppManager.CreateOrder(AppManager.GetExchange(this._exchange), AdvOrderType.None, null, ProductType.Delivery);
-                        orderNew.ProCliNonPro = _tradingSymbol;
+                        orderNew.ScripName = _tradingSymbol;
                         orderNew.OrderType = OrderType.Market;
                     }
                     orderNew.BuySell = buySellType;
-                    orderNew.IsShortSell = isShortSell;
+                    orderNew.IsSAM = isShortSell;
                     if (this.OnOrderClickNew != null)
                     {
                         this.OnOrderClickNew(Tuple.Create<IOrder, Tick>(orderNew, null), this._aoi);
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                     this.orderData = AppManager.CreateOrder();
                     this.orderData.Exchange = AppManager.GetExchangeName(_exchange);
                     this.orderData.Segment = _scripCode;
-                    this.orderData.ProCliNonPro = _tradingSymbol;
+                    this.orderData.Symbol = _tradingSymbol;
                     this.orderData.OrderType = Constants.OrderType.Market;
                     this.orderData.OrderTradeType = Constants.OrderTradeType.Intraday;
                 }
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                 this.orderData = AppManager.CreateOrder();
                 this.orderData.Exchange = AppManager.GetExchangeName(_exchange);
                 this.orderData.Segment = _scripCode;
-                this.orderData.ProCliNonPro = _tradingSymbol;
+                this.orderData.Symbol = _tradingSymbol;
                 this.orderData.OrderType = Constants.OrderType.Market;
                 this.orderData.OrderTradeType = Constants.OrderTradeType.Intraday;
             }
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                 // Fields 2, 3 and 7 feed the price lookup, and field 3 is also the action type.
                 this._exchange = _graphKey.Split('_')[0];
                 this._scripCode = _graphKey.Split('_')[1];
-                this._tradingSymbol = AppManager.GetScripMaster(this._exchange, this._scripCode) != null ? ((ScripMaster)AppManager.GetScripMaster(this._exchange, this._scripCode)).TSymbol : string.Empty;
+                this._tradingSymbol = AppManager.GetScripMaster(this._exchange, this._scripCode) != null ? ((ScripMaster)AppManager.GetScripMaster(this._exchange, this._scripCode)).ScripName : string.Empty;
                 string _segment = string.Empty;
                 if (this._exchange == Constants.EXCH_NSEFO || this._exchange == Constants.EXCH_MCXFO)
                 {
@@ -733,17 +733,17 @@ namespace Pelralix.TradeTiger.AlertToTrade
                     float target3Val = 0;
                     foreach (Target1New itm in toolList.OfType<Target1New>())
                     {
-                        if (itm.Tooltype == Constants.ToolType.TargetPriceandVolume1)
+                        if (itm.ToolType == Constants.ToolType.TargetPriceandVolume1)
                         {
-                            target1Val = itm.LineValue;
+                            target1Val = itm.Val;
                         }
-                        if (itm.Tooltype == Constants.ToolType.TargetPriceandVolume3)
+                        if (itm.ToolType == Constants.ToolType.TargetPriceandVolume3)
                         {
-                            target3Val = itm.LineValue;
+                            target3Val = itm.Val;
                         }
-                        if (itm.Tooltype == Constants.ToolType.TargetPriceandVolume2)
+                        if (itm.ToolType == Constants.ToolType.TargetPriceandVolume2)
                         {
-                            target2Val = itm.LineValue;
+                            target2Val = itm.Val;
                         }
                     }
                     _aoi = new AlertOrderInfo();
@@ -765,7 +765,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                     if (_aoi == null)
                     {
                         orderNew = AppManager.CreateOrder(Exchange.NSEFO, AdvOrderType.None, null, ProductType.Delivery);
-                        orderNew.ProCliNonPro = this._tradingSymbol;
+                        orderNew.ScripName = this._tradingSymbol;
                     }
                     else
                     {
@@ -782,7 +782,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                     if (_aoi == null)
                     {
                         orderNew = AppManager.CreateOrder(Exchange.MCXFO, AdvOrderType.None, null, ProductType.Delivery);
-                        orderNew.ProCliNonPro = symbol;
+                        orderNew.ScripName = symbol;
                     }
                     else
                     {
@@ -822,7 +822,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             try
             {
                 IgniteCall callObj = AppManager.CreateIgniteCall();
-                callObj.TradingSymbol = AppManager.GetIgniteScripName(_exch, _scrip);
+                callObj.Symbol = AppManager.GetIgniteScripName(_exch, _scrip);
                 // Convert.ToInt32 throws on a non-numeric scrip, and the catch then returns a null
                 // call.
                 callObj.ScripCode = Convert.ToInt32(_scrip);
@@ -840,7 +840,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                     {
                         callObj.TriggerDir = 0;
                     }
-                    callObj.Target1Price = target;
+                    callObj.TargetOne = target;
                 }
                 if (stopLoss > 0)
                 {
@@ -852,11 +852,11 @@ namespace Pelralix.TradeTiger.AlertToTrade
                     {
                         callObj.TriggerDir = 0;
                     }
-                    callObj.StopLossPrice = stopLoss;
+                    callObj.StopLoss = stopLoss;
                 }
                 else
                 {
-                    callObj.StopLossPrice = 0f;
+                    callObj.StopLoss = 0f;
                 }
 
                 // A non-positive entry makes the limit price the trigger price, which is 0.

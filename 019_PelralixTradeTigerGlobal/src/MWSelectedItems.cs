@@ -14,6 +14,7 @@ namespace Pelralix.TradeTiger.Global
         private string sector = string.Empty;
 
         public string Exchange { get; set; }
+        public string ExchangeIndex { get; set; }
         public string ScripCode { get; set; }
         public string ScripName { get; set; }
         public string IndexCodes { get; set; }
