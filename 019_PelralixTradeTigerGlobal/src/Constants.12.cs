@@ -4634,20 +4634,20 @@ namespace Pelralix.TradeTiger.Global
         }
         public static class BCInstrument
         {
-            public const int CommodityFutures = 1;
-            public const int CommodityOptions = 2;
-            public const int CurrencyFutures = 3;
-            public const int CurrencyOptions = 4;
-            public const int Equity = 5;
-            public const int Futures = 6;
-            public const int Indice = 7;
-            public const int InterestRateFutures = 8;
-            public const int InterestRateOptions = 9;
-            public const int Options = 10;
+            public const string CommodityFutures = "CommodityFutures";
+            public const string CommodityOptions = "CommodityOptions";
+            public const string CurrencyFutures = "CurrencyFutures";
+            public const string CurrencyOptions = "CurrencyOptions";
+            public const string Equity = "Equity";
+            public const string Futures = "Futures";
+            public const string Indice = "Indice";
+            public const string InterestRateFutures = "InterestRateFutures";
+            public const string InterestRateOptions = "InterestRateOptions";
+            public const string Options = "Options";
         }
         public static class BCInstrumentCoupling
         {
-            public const int Units = 1;
+            public const string Units = "Units";
         }
         public static class BFAccessInfo
         {

@@ -13,6 +13,17 @@ namespace Pelralix.TradeTiger.Global
     {
         private string sector = string.Empty;
 
+        public MarketWatchItem() { }
+
+        /// <summary>The watch item of a scrip master: its exchange, code and name (the add-scrip pick lists).</summary>
+        public MarketWatchItem(ScripMaster master)
+        {
+            Exchange = master.Exchange;
+            ScripCode = master.ScripCode;
+            ScripName = master.ScripName;
+            Symbol = master.ScripName;
+        }
+
         public string Exchange { get; set; }
         public string ExchangeIndex { get; set; }
         public string ScripCode { get; set; }

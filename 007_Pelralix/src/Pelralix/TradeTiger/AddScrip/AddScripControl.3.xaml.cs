@@ -63,11 +63,11 @@ namespace Pelralix.TradeTiger.AddScrip
                                     // This is a deferred query. It is not run until the pick list
                                     // enumerates it, so it reflects the dictionary contents at
                                     // bind time, not at click time.
-                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Futures).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Futures).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
-                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Options).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Options).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 2) // both future & Option 
                                 {
@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                     List<MarketWatchItem> listForFuture = null;
                                     if (_processedDerFutScrips != null)
                                     {
-                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Futures).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Futures).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).Select(m => new MarketWatchItem(m));
                                         // ToList runs the query now and snapshots the sorted
                                         // futures. The options appended below come after them, so
                                         // futures always precede options in the combined list.
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                         // The options are sorted on their own, so the combined
                                         // list is two sorted runs, not one merged ordering. For
                                         // example, futures A and B come before options A and B.
-                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Options).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Options).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).Select(m => new MarketWatchItem(m));
                                         if (listForFuture != null)
                                         {
                                             // AddRange enumerates the options query once, so the
@@ -111,12 +111,12 @@ namespace Pelralix.TradeTiger.AddScrip
                                 if (cmbFutureOption.SelectedIndex == 0) // only future select
                                 {
                                     list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Futures).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate).Select(m => new MarketWatchItem(m));
+                                        .ThenBy(m => m.ExpiryDate).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
                                     list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Options).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate).Select(m => new MarketWatchItem(m));
+                                        .ThenBy(m => m.ExpiryDate).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 2) // both future & Option 
                                 {
@@ -124,13 +124,13 @@ namespace Pelralix.TradeTiger.AddScrip
                                     if (_processedDerFutScrips != null)
                                     {
                                         list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Futures).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate).Select(m => new MarketWatchItem(m));
+                                            .ThenBy(m => m.ExpiryDate).Select(m => new MarketWatchItem(m));
                                         listForFuture = list.ToList();
                                     }
                                     if (_processedDerOptScrips != null)
                                     {
                                         list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Options).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate).Select(m => new MarketWatchItem(m));
+                                            .ThenBy(m => m.ExpiryDate).Select(m => new MarketWatchItem(m));
                                         if (listForFuture != null)
                                         {
                                             listForFuture.AddRange(list);
@@ -150,23 +150,23 @@ namespace Pelralix.TradeTiger.AddScrip
                                     // Strike price orders contracts of one name and expiry. For
                                     // example, strikes 100 and 200 on the same expiry appear in
                                     // that order.
-                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Equity).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Equity).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
-                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Indice).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Indice).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 2) // both future & Option 
                                 {
                                     List<MarketWatchItem> listForFuture = null;
                                     if (_processedDerFutScrips != null)
                                     {
-                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Equity).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Equity).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                         listForFuture = list.ToList();
                                     }
                                     if (_processedDerOptScrips != null)
                                     {
-                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Indice).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Indice).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                         if (listForFuture != null)
                                         {
                                             listForFuture.AddRange(list);
@@ -181,13 +181,13 @@ namespace Pelralix.TradeTiger.AddScrip
                                 if (cmbFutureOption.SelectedIndex == 0) // only future select
                                 {
                                     list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Equity).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate)
+                                        .ThenBy(m => m.ExpiryDate)
                                         .ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
                                     list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Indice).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate)
+                                        .ThenBy(m => m.ExpiryDate)
                                         .ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 2) // both future & Option 
@@ -196,14 +196,14 @@ namespace Pelralix.TradeTiger.AddScrip
                                     if (_processedDerFutScrips != null)
                                     {
                                         list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Equity).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate)
+                                            .ThenBy(m => m.ExpiryDate)
                                             .ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                         listForFuture = list.ToList();
                                     }
                                     if (_processedDerOptScrips != null)
                                     {
                                         list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.Indice).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate)
+                                            .ThenBy(m => m.ExpiryDate)
                                             .ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                         if (listForFuture != null)
                                         {
@@ -222,23 +222,23 @@ namespace Pelralix.TradeTiger.AddScrip
                             {
                                 if (cmbFutureOption.SelectedIndex == 0) // only future select
                                 {
-                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
-                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 2) // both future & Option 
                                 {
                                     List<MarketWatchItem> listForCFuture = null;
                                     if (_processedDerFutScrips != null)
                                     {
-                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                         listForCFuture = list.ToList();
                                     }
                                     if (_processedDerOptScrips != null)
                                     {
-                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                         if (listForCFuture != null)
                                         {
                                             listForCFuture.AddRange(list);
@@ -253,13 +253,13 @@ namespace Pelralix.TradeTiger.AddScrip
                                 if (cmbFutureOption.SelectedIndex == 0) // only future select
                                 {
                                     list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityFutures).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate)
+                                        .ThenBy(m => m.ExpiryDate)
                                         .ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
                                     list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityOptions).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate)
+                                        .ThenBy(m => m.ExpiryDate)
                                         .ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 2) // both future & Option 
@@ -268,14 +268,14 @@ namespace Pelralix.TradeTiger.AddScrip
                                     if (_processedDerFutScrips != null)
                                     {
                                         list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityFutures).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate)
+                                            .ThenBy(m => m.ExpiryDate)
                                             .ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                         listForCFuture = list.ToList();
                                     }
                                     if (_processedDerOptScrips != null)
                                     {
                                         list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CommodityOptions).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate)
+                                            .ThenBy(m => m.ExpiryDate)
                                             .ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                         if (listForCFuture != null)
                                         {
@@ -296,23 +296,23 @@ namespace Pelralix.TradeTiger.AddScrip
                                     // The futures side also sorts by strike and option type. Where
                                     // every future shares the same values, those keys leave the
                                     // order unchanged.
-                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
-                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 2) // both future & Option 
                                 {
                                     List<MarketWatchItem> listForCurrFuture = null;
                                     if (_processedDerFutScrips != null)
                                     {
-                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                         listForCurrFuture = list.ToList();
                                     }
                                     if (_processedDerOptScrips != null)
                                     {
-                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                         if (listForCurrFuture != null)
                                         {
                                             listForCurrFuture.AddRange(list);
@@ -327,14 +327,14 @@ namespace Pelralix.TradeTiger.AddScrip
                                 if (cmbFutureOption.SelectedIndex == 0) // only future select
                                 {
                                     list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyFutures).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate)
+                                        .ThenBy(m => m.ExpiryDate)
                                         .ThenBy(m => m.StrikePrice)
                                         .ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
                                     list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyOptions).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate)
+                                        .ThenBy(m => m.ExpiryDate)
                                         .ThenBy(m => m.StrikePrice)
                                         .ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                 }
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                     if (_processedDerFutScrips != null)
                                     {
                                         list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyFutures).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate)
+                                            .ThenBy(m => m.ExpiryDate)
                                             .ThenBy(m => m.StrikePrice)
                                             .ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                         listForCurrFuture = list.ToList();
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                     if (_processedDerOptScrips != null)
                                     {
                                         list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.CurrencyOptions).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate)
+                                            .ThenBy(m => m.ExpiryDate)
                                             .ThenBy(m => m.StrikePrice)
                                             .ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                         if (listForCurrFuture != null)
@@ -374,23 +374,23 @@ namespace Pelralix.TradeTiger.AddScrip
                                     // In this arm only, the futures-only query omits option type
                                     // from the sort, while the combined query below includes it.
                                     // The key sets differ between the two.
-                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
-                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
+                                    list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 2) // both future & Option 
                                 {
                                     List<MarketWatchItem> listForIRFuture = null;
                                     if (_processedDerFutScrips != null)
                                     {
-                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateFutures).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                         listForIRFuture = list.ToList();
                                     }
                                     if (_processedDerOptScrips != null)
                                     {
-                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
+                                        list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateOptions).OrderBy(m => m.Name).ThenBy(m => m.ExpiryDate).ThenBy(m => m.StrikePrice).ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                         if (listForIRFuture != null)
                                         {
                                             listForIRFuture.AddRange(list);
@@ -405,14 +405,14 @@ namespace Pelralix.TradeTiger.AddScrip
                                 if (cmbFutureOption.SelectedIndex == 0) // only future select
                                 {
                                     list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateFutures).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate)
+                                        .ThenBy(m => m.ExpiryDate)
                                         .ThenBy(m => m.StrikePrice)
                                         .ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                 }
                                 else if (cmbFutureOption.SelectedIndex == 1) // only Option select
                                 {
                                     list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateOptions).OrderBy(m => m.Name)
-                                        .ThenBy(m => m.ExpDate)
+                                        .ThenBy(m => m.ExpiryDate)
                                         .ThenBy(m => m.StrikePrice)
                                         .ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                 }
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                     if (_processedDerFutScrips != null)
                                     {
                                         list = _processedDerFutScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateFutures).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate)
+                                            .ThenBy(m => m.ExpiryDate)
                                             .ThenBy(m => m.StrikePrice)
                                             .ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                         listForIRFuture = list.ToList();
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                     if (_processedDerOptScrips != null)
                                     {
                                         list = _processedDerOptScrips.Values.Where(m => m.Instrument == Constants.BCInstrument.InterestRateOptions).OrderBy(m => m.Name)
-                                            .ThenBy(m => m.ExpDate)
+                                            .ThenBy(m => m.ExpiryDate)
                                             .ThenBy(m => m.StrikePrice)
                                             .ThenBy(m => m.OptionType).Select(m => new MarketWatchItem(m));
                                         if (listForIRFuture != null)
@@ -475,14 +475,14 @@ namespace Pelralix.TradeTiger.AddScrip
                 // Argument-null failures are logged with the same subject and layout as every
                 // other failure. The exception text is followed by the separator and then the
                 // inner exception.
-                general.Log(GeneralEvents.Reference, this, string.Concat(Constants.BCGeneralSubject.AddScripBtnShowArgument, et.ToString(), CF.Separator, et.InnerException));
+                Logger.Logger.Log(GeneralEvents.Reference, this, string.Concat(Constants.BCGeneralSubject.AddScripBtnShowArgument, et.ToString(), CF.Separator, et.InnerException));
             }
             catch (Exception et)
             {
                 // Every other failure, including a bad combo index, is logged here and swallowed.
                 // The pick list and search box then keep whatever state they had reached before
                 // the throw.
-                general.Log(GeneralEvents.Reference, this, string.Concat(Constants.BCGeneralSubject.AddScripBtnShowArgument, et.ToString(), CF.Separator, et.InnerException));
+                Logger.Logger.Log(GeneralEvents.Reference, this, string.Concat(Constants.BCGeneralSubject.AddScripBtnShowArgument, et.ToString(), CF.Separator, et.InnerException));
             }
 
         } 
