@@ -371,11 +371,11 @@ namespace Pelralix.TradeTiger.Data
                     List<CorporateAction> chartCASplit = CorporateActionHolder.lstCADerived.Where(this.IsPivotBaseAction).ToList<CorporateAction>();
                     if (chartCASplit != null && chartCASplit.Count > 0)
                     {
-                        gdata.CorporateActions = chartCASplit;
+                        gdata.AddCorporateAction(chartCASplit);
                     }
                     else
                     {
-                        gdata.CorporateActions = CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Exchange);
+                        gdata.AddCorporateAction(CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Exchange));
                     }
 
                     if (GeneralLogic.Reference.IsDataForIntraday() && GeneralLogic.Reference.IsTickCalsIntraday())
@@ -385,18 +385,18 @@ namespace Pelralix.TradeTiger.Data
                     }
                     else if (GeneralLogic.Reference.IsDataForIntraday() && !GeneralLogic.Reference.IsTickCalsIntraday() && (chartCorporateAction.ScripCode == "11" || chartCorporateAction.ScripCode == "16"))
                     {
-                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.Time <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
-                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.Time <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
+                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.TimeInSec <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
+                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.TimeInSec <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
                     }
                     else if (!GeneralLogic.Reference.IsTickCalsIntraday() && (chartCorporateAction.ScripCode == "11" || chartCorporateAction.ScripCode == "16"))
                     {
-                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.Time >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
-                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.Time >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true) && d.Time <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
+                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
+                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true) && d.TimeInSec <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
                     }
                     else
                     {
-                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.Time >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
-                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.Time >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
+                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
+                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
                     }
                 }
                 else
@@ -406,11 +406,11 @@ namespace Pelralix.TradeTiger.Data
                     List<CorporateAction> chartCASplit = CorporateActionHolder.lstCADerived.Where(this.IsBaseAction).ToList<CorporateAction>();
                     if (chartCASplit != null && chartCASplit.Count > 0)
                     {
-                        gdata.CorporateActions = chartCASplit;
+                        gdata.AddCorporateAction(chartCASplit);
                     }
                     else
                     {
-                        gdata.CorporateActions = CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Exchange);
+                        gdata.AddCorporateAction(CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Exchange));
                     }
 
                     if (this.GraphKey.DataType == Constants.GraphDataType.IntraDay)
@@ -688,7 +688,7 @@ namespace Pelralix.TradeTiger.Data
                             // Its high and low are stretched to include that close. nodeps makes
                             // this happen once per date. These bars are changed in place in the
                             // source list.
-                            if (gData[i].Time >= ptime && GeneralLogic.Reference.IsTickCalcAvail() && !nodeps.Contains(gData[i].ITime) && i - 1 >= 0)
+                            if (gData[i].TimeInSec >= ptime && GeneralLogic.Reference.IsTickCalcAvail() && !nodeps.Contains(gData[i].ITime) && i - 1 >= 0)
                             {
                                 GraphDataItem gp = gData[i - 1];
                                 GraphDataItem current = gData[i];
@@ -705,7 +705,7 @@ namespace Pelralix.TradeTiger.Data
                             // into the last bar before them. Its close and range are updated from
                             // each later bar. gMegaPage holds that anchor bar until the run of
                             // late bars ends.
-                            if ((gData[i].Time > nptime || gMegaPage.Count == 1) && GeneralLogic.Reference.IsMegaPage() && i - 1 >= 0)
+                            if ((gData[i].TimeInSec > nptime || gMegaPage.Count == 1) && GeneralLogic.Reference.IsMegaPage() && i - 1 >= 0)
                             {
                                 int previousKey = gData[i - 1].ITime;
                                 if (gMegaPage.Count == 0)
@@ -782,7 +782,7 @@ namespace Pelralix.TradeTiger.Data
                 if (!GeneralLogic.Reference.IsDataForIntraday())
                 {
                     // When intraday data is off, ticks at or before the open time are dropped.
-                    if (gd.Time <= KeyHandler.GetOpenTime(this.GraphKey.ScripCode)) return;
+                    if (gd.TimeInSec <= KeyHandler.GetOpenTime(this.GraphKey.ScripCode)) return;
                 }
                 if (this.GraphKey.Periodicity == this.BaseKey.Periodicity)
                 {
@@ -803,7 +803,7 @@ namespace Pelralix.TradeTiger.Data
                         {
                             // Ticks after the close time are dropped unless tick calculation for
                             // intraday is on.
-                            if (gd.Time > KeyHandler.GetCloseTime(this.GraphKey.ScripCode)) return;
+                            if (gd.TimeInSec > KeyHandler.GetCloseTime(this.GraphKey.ScripCode)) return;
                         }
                         this.GraphData.Data.Add(gd);
                         if (Constants.IsDataLogEnabled)
@@ -897,7 +897,7 @@ namespace Pelralix.TradeTiger.Data
                                         grdi.HPrice = Math.Max(gd.HPrice, grdi.HPrice);
                                         grdi.LPrice = Math.Min(gd.LPrice, grdi.LPrice);
                                         grdi.CPrice = gd.CPrice;
-                                        grdi.Time = this.LastDuration - 1;
+                                        grdi.TimeInSec = this.LastDuration - 1;
                                         grdi.Quantity = gd.Quantity;
                                         grdi.I = gd.I;
                                         grdi.Quantity = grdi.Quantity + gd.Quantity;
@@ -917,7 +917,7 @@ namespace Pelralix.TradeTiger.Data
                                         // stepping one period forward from a stale end. For
                                         // example, with Periodicity "5" the gap limit is 300
                                         // seconds.
-                                        if (gd.Time - this.LastDuration > Convert.ToInt32(this.GraphKey.Periodicity) * 60)
+                                        if (gd.TimeInSec - this.LastDuration > Convert.ToInt32(this.GraphKey.Periodicity) * 60)
                                         {
                                             this.LastDuration = 0;
                                         }
@@ -928,8 +928,8 @@ namespace Pelralix.TradeTiger.Data
                                         if (this.LastDuration > 0)
                                         {
                                             this.LastDuration = this.LastDuration + Convert.ToInt32(this.GraphKey.Periodicity) * 60;
-                                            GraphDataItem added = gd.Copy();
-                                            added.Time = this.LastDuration - 1;
+                                            GraphDataItem added = new GraphDataItem(gd);
+                                            added.TimeInSec = this.LastDuration - 1;
                                             this.GraphData.Data.Add(added);
                                             this.OnDataAdded();
                                             return;
@@ -938,12 +938,12 @@ namespace Pelralix.TradeTiger.Data
                                         // bar. When minutes is zero or less, LastDuration keeps
                                         // its old value, and the bar is stamped from that value.
                                         int minutes = Convert.ToInt32(this.GraphKey.Periodicity);
-                                        GraphDataItem first = gd.Copy();
+                                        GraphDataItem first = new GraphDataItem(gd);
                                         if (minutes > 0)
                                         {
                                             this.SetLastDuration(minutes, first);
                                         }
-                                        first.Time = this.LastDuration - 1;
+                                        first.TimeInSec = this.LastDuration - 1;
                                         this.GraphData.Data.Add(first);
                                         this.OnDataAdded();
                                         return;
@@ -1087,7 +1087,7 @@ namespace Pelralix.TradeTiger.Data
                     // 33300 seconds, a 5 minute period (300 seconds) and a tick at 33950: because
                     // % binds tighter than -, this computes (33950 - 33300 % 300) % 300 = (33950 -
                     // 0) % 300 = 50, so LastDuration becomes 33950 - 50 + 300 = 34200.
-                    recoverLastDuration = (gStart.Time - KeyHandler.GetOpenTime(this.GraphKey.ScripCode) % (ch * 60)) % (ch * 60);
+                    recoverLastDuration = (gStart.TimeInSec - KeyHandler.GetOpenTime(this.GraphKey.ScripCode) % (ch * 60)) % (ch * 60);
                 }
                 else
                 {
@@ -1096,9 +1096,9 @@ namespace Pelralix.TradeTiger.Data
                     // For example, an open of 33300 gives f = 9, so the alignment is to 32400
                     // seconds.
                     int f = Math.DivRem(KeyHandler.GetOpenTime(this.GraphKey.ScripCode), 3600, out r);
-                    recoverLastDuration = (gStart.Time - f * 3600) % (ch * 60);
+                    recoverLastDuration = (gStart.TimeInSec - f * 3600) % (ch * 60);
                 }
-                this.LastDuration = gStart.Time - recoverLastDuration + ch * 60;
+                this.LastDuration = gStart.TimeInSec - recoverLastDuration + ch * 60;
             }
         }
         internal void JoinQueuingCalculation(string status)
@@ -1210,19 +1210,19 @@ namespace Pelralix.TradeTiger.Data
         }
         private bool IsBeforeSessionEnd(GraphDataItem ta)
         {
-            return ta.Time <= KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, ta.ITime.ToString(), true);
+            return ta.TimeInSec <= KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, ta.ITime.ToString(), true);
         }
         private bool IsWithinSession(GraphDataItem ta)
         {
-            if (ta.Time >= KeyHandler.GetSessionStart(this.GraphKey.ScripCode, ta.ITime.ToString(), true))
+            if (ta.TimeInSec >= KeyHandler.GetSessionStart(this.GraphKey.ScripCode, ta.ITime.ToString(), true))
             {
-                return ta.Time <= KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, ta.ITime.ToString(), true);
+                return ta.TimeInSec <= KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, ta.ITime.ToString(), true);
             }
             return false;
         }
         private bool IsAfterSessionStart(GraphDataItem ta)
         {
-            return ta.Time >= KeyHandler.GetSessionStart(this.GraphKey.ScripCode, ta.ITime.ToString(), true);
+            return ta.TimeInSec >= KeyHandler.GetSessionStart(this.GraphKey.ScripCode, ta.ITime.ToString(), true);
         }
         private bool IsSamePivotKey(GraphKey e)
         {
