@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.Global
         public static HashSet<string> TotalMktWatchAddedItems = new HashSet<string>();
 
         public static IDictionary<string, string> dicIgCallUpdates = new Dictionary<string, string>();
-        public static IDictionary<string, string> dicChartPivotData = new Dictionary<string, string>();
+        public static IDictionary<global::Pelralix.TradeTiger.Global.GraphKey, GraphDataItem> dicChartPivotData = new Dictionary<global::Pelralix.TradeTiger.Global.GraphKey, GraphDataItem>();
         public static IDictionary<string, string> dicPcrUpdateData = new Dictionary<string, string>();
         public static IDictionary<string, string> dicDFTPEBands = new Dictionary<string, string>();
 

@@ -19,6 +19,8 @@ namespace Pelralix.TradeTiger.Global
         /// value and whose volume and turnover are zero.
         /// </summary>
         public bool IsDummy;
+        /// <summary>Set by ChartBuffer when a tick is folded into the last bar (its only use).</summary>
+        public bool PIG { get; set; }
         public GraphDataItem()
         {
             this.Result = 0F;

@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.Data
                     }
                     else
                     {
-                        gdata.AddCorporateAction(CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Exchange));
+                        gdata.AddCorporateAction(CorporateActionHolder.GetData(this.BaseKey.Exchange, this.BaseKey.ScripCode));
                     }
 
                     if (GeneralLogic.Reference.IsDataForIntraday() && GeneralLogic.Reference.IsTickCalsIntraday())
@@ -385,18 +385,18 @@ namespace Pelralix.TradeTiger.Data
                     }
                     else if (GeneralLogic.Reference.IsDataForIntraday() && !GeneralLogic.Reference.IsTickCalsIntraday() && (chartCorporateAction.ScripCode == "11" || chartCorporateAction.ScripCode == "16"))
                     {
-                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.TimeInSec <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
-                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.TimeInSec <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
+                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.TimeInSec <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.Date.ToString(), true)));
+                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.TimeInSec <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.Date.ToString(), true)));
                     }
                     else if (!GeneralLogic.Reference.IsTickCalsIntraday() && (chartCorporateAction.ScripCode == "11" || chartCorporateAction.ScripCode == "16"))
                     {
-                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
-                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true) && d.TimeInSec <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
+                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.Date.ToString(), true)));
+                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.Date.ToString(), true) && d.TimeInSec <= KeyHandler.GetSessionEnd(chartCorporateAction.ScripCode, d.Date.ToString(), true)));
                     }
                     else
                     {
-                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
-                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.ITime.ToString(), true)));
+                        gdata.Data.AddRange(this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(chartCorporateAction).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.Date.ToString(), true)));
+                        gdata.Data.InsertRange(0, this.CalculateIntraday(ChartDataHolder.Reference.GetGraphData(this.BaseKey, this.StartPeriod, this.EndPeriod).Data.ToList()).FindAll(d => d.TimeInSec >= KeyHandler.GetSessionStart(chartCorporateAction.ScripCode, d.Date.ToString(), true)));
                     }
                 }
                 else
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Data
                     }
                     else
                     {
-                        gdata.AddCorporateAction(CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Exchange));
+                        gdata.AddCorporateAction(CorporateActionHolder.GetData(this.BaseKey.Exchange, this.BaseKey.ScripCode));
                     }
 
                     if (this.GraphKey.DataType == Constants.GraphDataType.IntraDay)
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.Data
                 }
                 // Adjustment runs only for a nonzero factor. Daily data is adjusted without a key,
                 // and intraday types are adjusted with the chart key.
-                if (this.GraphKey.AdjustmentFactor != 0)
+                if (this.GraphKey.CorpActionAdjusted != 0)
                 {
                     if (this.GraphKey.DataType == Constants.GraphDataType.Daily)
                     {
@@ -484,12 +484,12 @@ namespace Pelralix.TradeTiger.Data
                     // pivot values for scrip plus market override its OHLC when they are present.
                     // An existing entry with the same key fields is overwritten rather than
                     // duplicated.
-                    GraphDataItem gd = this.GraphData.Data.FirstOrDefault(d => d.ITime == previousDate);
+                    GraphDataItem gd = this.GraphData.Data.FirstOrDefault(d => d.Date == previousDate);
                     if (gd != null)
                     {
                         if (GraphKey.Periodicity == "38")//EOD
                         {
-                            if (gd.ITime == previousDate)
+                            if (gd.Date == previousDate)
                             {
                                 GraphKey gkEOD = Constants.dicChartPivotData.Keys.FirstOrDefault(this.IsSamePivotKey);
                                 if (gkEOD == null)
@@ -572,8 +572,8 @@ namespace Pelralix.TradeTiger.Data
                 int elo = 0;
                 // At least two bars are needed. With fewer, the index fails and the exception is
                 // reported through the message event rather than thrown.
-                string lastRecord = this.GraphData.Data[this.GraphData.Data.Count - 1].ITime.ToString();
-                string endOfDayRecord = this.GraphData.Data[this.GraphData.Data.Count - 2].ITime.ToString();
+                string lastRecord = this.GraphData.Data[this.GraphData.Data.Count - 1].Date.ToString();
+                string endOfDayRecord = this.GraphData.Data[this.GraphData.Data.Count - 2].Date.ToString();
                 // LTT is padded to 8 digits so the fixed Substring offsets 2 and 4 always fall in
                 // range. Each value is parsed again after TryParse succeeds, so a failed parse
                 // leaves the TryParse default of 0.
@@ -596,7 +596,7 @@ namespace Pelralix.TradeTiger.Data
                     case "38"://EOD
                         // For EOD and weekly, today's bar is still forming, so the reference bar
                         // is the one before it when the last bar is dated today.
-                        if (this.GraphData.Data.Last().ITime == int.Parse(Constants.ExchangeTime.ToString(Constants.DateFormat)))
+                        if (this.GraphData.Data.Last().Date == int.Parse(Constants.ExchangeTime.ToString(Constants.DateFormat)))
                         {
                             gd = this.GraphData.Data[this.GraphData.Data.Count - 2];
                         }
@@ -681,14 +681,14 @@ namespace Pelralix.TradeTiger.Data
                     {
                         for (int i = 0; i < gData.Count; i++)
                         {
-                            int ptime = KeyHandler.GetSessionStart(this.GraphKey.ScripCode, gData[i].ITime.ToString(), false),
-                                nptime = KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, gData[i].ITime.ToString(), false);
+                            int ptime = KeyHandler.GetSessionStart(this.GraphKey.ScripCode, gData[i].Date.ToString(), false),
+                                nptime = KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, gData[i].Date.ToString(), false);
                             // When tick calculation is on, the first bar at or after the session
                             // start on each LTT has its open replaced by the previous bar's close.
                             // Its high and low are stretched to include that close. nodeps makes
                             // this happen once per date. These bars are changed in place in the
                             // source list.
-                            if (gData[i].TimeInSec >= ptime && GeneralLogic.Reference.IsTickCalcAvail() && !nodeps.Contains(gData[i].ITime) && i - 1 >= 0)
+                            if (gData[i].TimeInSec >= ptime && GeneralLogic.Reference.IsTickCalcAvail() && !nodeps.Contains(gData[i].Date) && i - 1 >= 0)
                             {
                                 GraphDataItem gp = gData[i - 1];
                                 GraphDataItem current = gData[i];
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger.Data
                                 if (gp.CPrice < current.LPrice)
                                     current.LPrice = gp.CPrice;
                                 chartDataList.Add(current);
-                                nodeps.Add(gData[i].ITime);
+                                nodeps.Add(gData[i].Date);
                                 continue;
                             }
                             // When the mega-page mode is on, bars past the session end are folded
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger.Data
                             // late bars ends.
                             if ((gData[i].TimeInSec > nptime || gMegaPage.Count == 1) && GeneralLogic.Reference.IsMegaPage() && i - 1 >= 0)
                             {
-                                int previousKey = gData[i - 1].ITime;
+                                int previousKey = gData[i - 1].Date;
                                 if (gMegaPage.Count == 0)
                                 {
                                     if (!gMegaPage.ContainsKey(previousKey))
@@ -718,13 +718,13 @@ namespace Pelralix.TradeTiger.Data
                                 // The anchor is only closed off when the next bar does not extend
                                 // the run, or when this is the final bar. The later bars
                                 // themselves are still appended unchanged.
-                                if (i + 1 > gData.Count - 1 || !gMegaPage.ContainsKey(gData[i + 1].ITime))
+                                if (i + 1 > gData.Count - 1 || !gMegaPage.ContainsKey(gData[i + 1].Date))
                                 {
                                     if (gMegaPage.ContainsKey(previousKey))
                                     {
                                         if (i + 1 < gData.Count - 1)
                                         {
-                                            if (!gMegaPage.ContainsKey(gData[i + 1].ITime))
+                                            if (!gMegaPage.ContainsKey(gData[i + 1].Date))
                                             {
                                                 gMegaPage[previousKey].CPrice = gData[i].CPrice;
                                                 if (gMegaPage[previousKey].CPrice > gData[i].HPrice)
@@ -790,7 +790,7 @@ namespace Pelralix.TradeTiger.Data
                     {
                         // At the same periodicity, a daily bar is added only when no bar with its
                         // LTT exists, and its volume becomes the baseline for volume differences.
-                        if (this.GraphData.Data.Count(d => d.ITime == gp.ITime) == 0)
+                        if (this.GraphData.Data.Count(d => d.Date == gp.Date) == 0)
                         {
                             this.GraphData.Data.Add(gp);
                             this.lastQuantity = gp.Quantity;
@@ -837,7 +837,7 @@ namespace Pelralix.TradeTiger.Data
                     switch (this.GraphKey.DataType)
                     {
                         case Constants.GraphDataType.Daily:
-                            gr = this.GraphData.Data.Find(d => d.ITime == gp.ITime);
+                            gr = this.GraphData.Data.Find(d => d.Date == gp.Date);
                             if (gr == null)
                             {
                                 this.GraphData.Data.Add(gp);
@@ -848,13 +848,13 @@ namespace Pelralix.TradeTiger.Data
                             // The count check guards against adding a second bar with the same
                             // LTT.
                             this.GraphData.Data.Remove(gr);
-                            if (this.GraphData.Data.Count(d => d.ITime == gp.ITime) == 0)
+                            if (this.GraphData.Data.Count(d => d.Date == gp.Date) == 0)
                             {
                                 this.GraphData.Data.Add(gp);
                             }
                             break;
                         case Constants.GraphDataType.IntraDay:
-                            gr = this.GraphData.Data.Find(d => d.I == gd.I);
+                            gr = this.GraphData.Data.Find(d => d.ITime == gd.ITime);
                             if (gr != null)
                             {
                                 this.GraphData.Data.Remove(gr);
@@ -862,7 +862,7 @@ namespace Pelralix.TradeTiger.Data
                             }
                             break;
                         case Constants.GraphDataType.IntradayPivot:
-                            gr = this.GraphData.Data.Find(d => d.ITime == gd.ITime && d.I == gd.I);
+                            gr = this.GraphData.Data.Find(d => d.Date == gd.Date && d.ITime == gd.ITime);
                             if (gr != null)
                             {
                                 this.GraphData.Data.Remove(gr);
@@ -887,7 +887,7 @@ namespace Pelralix.TradeTiger.Data
                                 // on the data list.
                                 lock (this.GraphData.Data)
                                 {
-                                    if (gd.ITime < this.LastDuration)
+                                    if (gd.TimeInSec < this.LastDuration)
                                     {
                                         if (this.GraphData.Data.Count == 0)
                                         {
@@ -899,7 +899,7 @@ namespace Pelralix.TradeTiger.Data
                                         grdi.CPrice = gd.CPrice;
                                         grdi.TimeInSec = this.LastDuration - 1;
                                         grdi.Quantity = gd.Quantity;
-                                        grdi.I = gd.I;
+                                        grdi.ITime = gd.ITime;
                                         grdi.Quantity = grdi.Quantity + gd.Quantity;
                                         grdi.AvgPrice = gd.AvgPrice;
                                         // Turnover is rebuilt from the accumulated volume times
@@ -971,11 +971,11 @@ namespace Pelralix.TradeTiger.Data
                                         // (4 digits) for annual and year plus month (6 digits) for
                                         // monthly. This relies on LTT being an 8 digit yyyyMMdd
                                         // number with no leading zero.
-                                        gr = this.GraphData.Data.Find(d => d.ITime.ToString().Substring(0, 4) == gp.ITime.ToString().Substring(0, 4));
+                                        gr = this.GraphData.Data.Find(d => d.Date.ToString().Substring(0, 4) == gp.Date.ToString().Substring(0, 4));
                                         if (!this.MergePeriod(gr, gp, lastQ)) return;
                                         break;
                                     case "44"://Monthly
-                                        gr = this.GraphData.Data.Find(d => d.ITime.ToString().Substring(0, 6) == gp.ITime.ToString().Substring(0, 6));
+                                        gr = this.GraphData.Data.Find(d => d.Date.ToString().Substring(0, 6) == gp.Date.ToString().Substring(0, 6));
                                         if (!this.MergePeriod(gr, gp, lastQ)) return;
                                         break;
                                     case "50"://Six Monthly
@@ -984,11 +984,11 @@ namespace Pelralix.TradeTiger.Data
                                         // July to December half.
                                         if (Constants.ExchangeTime.Month > 6)
                                         {
-                                            gr = this.GraphData.Data.Find(d => Convert.ToInt32(d.ITime.ToString().Substring(0, 6)) >= Convert.ToInt32(gp.ITime.ToString().Substring(0, 4) + "07") && Convert.ToInt32(gp.ITime.ToString().Substring(0, 6)) <= Convert.ToInt32(gp.ITime.ToString().Substring(0, 4) + "12"));
+                                            gr = this.GraphData.Data.Find(d => Convert.ToInt32(d.Date.ToString().Substring(0, 6)) >= Convert.ToInt32(gp.Date.ToString().Substring(0, 4) + "07") && Convert.ToInt32(gp.Date.ToString().Substring(0, 6)) <= Convert.ToInt32(gp.Date.ToString().Substring(0, 4) + "12"));
                                         }
                                         else
                                         {
-                                            gr = this.GraphData.Data.Find(d => Convert.ToInt32(d.ITime.ToString().Substring(0, 6)) >= Convert.ToInt32(gp.ITime.ToString().Substring(0, 4) + "01") && Convert.ToInt32(gp.ITime.ToString().Substring(0, 6)) <= Convert.ToInt32(gp.ITime.ToString().Substring(0, 4) + "06"));
+                                            gr = this.GraphData.Data.Find(d => Convert.ToInt32(d.Date.ToString().Substring(0, 6)) >= Convert.ToInt32(gp.Date.ToString().Substring(0, 4) + "01") && Convert.ToInt32(gp.Date.ToString().Substring(0, 6)) <= Convert.ToInt32(gp.Date.ToString().Substring(0, 4) + "06"));
                                         }
                                         if (!this.MergePeriod(gr, gp, lastQ)) return;
                                         break;
@@ -996,7 +996,7 @@ namespace Pelralix.TradeTiger.Data
                                         // The quarter boundaries come from the exchange month. For
                                         // example, month 5 gives (5-1)/3*3+1 = 4 and ((5-1)/3+1)*3
                                         // = 6, which is the April to June range.
-                                        gr = this.GraphData.Data.Find(d => Convert.ToInt32(d.ITime.ToString().Substring(0, 6)) >= Convert.ToInt32(gp.ITime.ToString().Substring(0, 4) + ((Constants.ExchangeTime.Month - 1) / 3 * 3 + 1).ToString("00")) && Convert.ToInt32(gp.ITime.ToString().Substring(0, 6)) <= Convert.ToInt32(gp.ITime.ToString().Substring(0, 4) + (((Constants.ExchangeTime.Month - 1) / 3 + 1) * 3).ToString("00")));
+                                        gr = this.GraphData.Data.Find(d => Convert.ToInt32(d.Date.ToString().Substring(0, 6)) >= Convert.ToInt32(gp.Date.ToString().Substring(0, 4) + ((Constants.ExchangeTime.Month - 1) / 3 * 3 + 1).ToString("00")) && Convert.ToInt32(gp.Date.ToString().Substring(0, 6)) <= Convert.ToInt32(gp.Date.ToString().Substring(0, 4) + (((Constants.ExchangeTime.Month - 1) / 3 + 1) * 3).ToString("00")));
                                         if (!this.MergePeriod(gr, gp, lastQ)) return;
                                         break;
                                     case "41"://Weekly
@@ -1017,11 +1017,11 @@ namespace Pelralix.TradeTiger.Data
                                             weekStart = Convert.ToInt32(Constants.ExchangeTime.AddDays(-Convert.ToInt32(Constants.ExchangeTime.DayOfWeek) + 1).Date.ToString(Constants.DateFormat));
                                             weekEnd = Convert.ToInt32(Constants.ExchangeTime.AddDays(8 - Convert.ToInt32(Constants.ExchangeTime.DayOfWeek)).Date.ToString(Constants.DateFormat));
                                         }
-                                        gr = this.GraphData.Data.Find(d => d.ITime >= weekStart && d.ITime < weekEnd);
+                                        gr = this.GraphData.Data.Find(d => d.Date >= weekStart && d.Date < weekEnd);
                                         if (!this.MergePeriod(gr, gp, lastQ)) return;
                                         break;
                                     default:
-                                        gr = this.GraphData.Data.Find(d => d.ITime == gp.ITime);
+                                        gr = this.GraphData.Data.Find(d => d.Date == gp.Date);
                                         if (gr == null)
                                         {
                                             this.GraphData.Data.Add(gp);
@@ -1029,7 +1029,7 @@ namespace Pelralix.TradeTiger.Data
                                             return;
                                         }
                                         this.GraphData.Data.Remove(gr);
-                                        if (this.GraphData.Data.Count(d => d.ITime == gp.ITime) == 0)
+                                        if (this.GraphData.Data.Count(d => d.Date == gp.Date) == 0)
                                         {
                                             this.GraphData.Data.Add(gp);
                                         }
@@ -1068,7 +1068,7 @@ namespace Pelralix.TradeTiger.Data
             period.HPrice = Math.Max(tick.HPrice, period.HPrice);
             period.LPrice = Math.Min(tick.LPrice, period.LPrice);
             period.AvgPrice = tick.AvgPrice;
-            period.ITime = tick.ITime;
+            period.Date = tick.Date;
             period.Quantity = period.Quantity + lastQ;
             return true;
         }
@@ -1077,7 +1077,7 @@ namespace Pelralix.TradeTiger.Data
         {
             // LastDuration is set only when the bar's LTT equals the current trading date. For an
             // older date, the previous value is kept.
-            if (gStart.ITime == KeyHandler.GetTradingDate(this.GraphKey.ScripCode))
+            if (gStart.Date == KeyHandler.GetTradingDate(this.GraphKey.ScripCode))
             {
                 if (ch <= 0) return;
                 int recoverLastDuration = 0;
@@ -1148,11 +1148,11 @@ namespace Pelralix.TradeTiger.Data
                                 if (cached.Count != 0)
                                 {
                                     this.GraphData.Data.Clear();
-                                    GC.Collect(this.GraphData.Count());
-                                    this.GraphData.AddRange(cached, gd.Count());
+                                    GC.Collect(this.GraphData.Data.Count);
+                                    this.GraphData.Data.AddRange(cached);
                                     // For daily series, LastDuration holds the LTT of the last
                                     // bar, not a time in seconds.
-                                    this.LastDuration = cached.Last().ITime;
+                                    this.LastDuration = cached.Last().Date;
                                 }
                             }
                             break;
@@ -1164,8 +1164,8 @@ namespace Pelralix.TradeTiger.Data
                                 if (cached.Count != 0)
                                 {
                                     this.GraphData.Data.Clear();
-                                    GC.Collect(this.GraphData.Count());
-                                    this.GraphData.AddRange(cached, gd.Count());
+                                    GC.Collect(this.GraphData.Data.Count);
+                                    this.GraphData.Data.AddRange(cached);
                                     int minutes = Convert.ToInt32(this.GraphKey.Periodicity);
                                     // The intraday bucket end is rebuilt from the last cached bar
                                     // so that live ticks continue that bucket.
@@ -1210,19 +1210,19 @@ namespace Pelralix.TradeTiger.Data
         }
         private bool IsBeforeSessionEnd(GraphDataItem ta)
         {
-            return ta.TimeInSec <= KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, ta.ITime.ToString(), true);
+            return ta.TimeInSec <= KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, ta.Date.ToString(), true);
         }
         private bool IsWithinSession(GraphDataItem ta)
         {
-            if (ta.TimeInSec >= KeyHandler.GetSessionStart(this.GraphKey.ScripCode, ta.ITime.ToString(), true))
+            if (ta.TimeInSec >= KeyHandler.GetSessionStart(this.GraphKey.ScripCode, ta.Date.ToString(), true))
             {
-                return ta.TimeInSec <= KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, ta.ITime.ToString(), true);
+                return ta.TimeInSec <= KeyHandler.GetSessionEnd(this.GraphKey.ScripCode, ta.Date.ToString(), true);
             }
             return false;
         }
         private bool IsAfterSessionStart(GraphDataItem ta)
         {
-            return ta.TimeInSec >= KeyHandler.GetSessionStart(this.GraphKey.ScripCode, ta.ITime.ToString(), true);
+            return ta.TimeInSec >= KeyHandler.GetSessionStart(this.GraphKey.ScripCode, ta.Date.ToString(), true);
         }
         private bool IsSamePivotKey(GraphKey e)
         {
