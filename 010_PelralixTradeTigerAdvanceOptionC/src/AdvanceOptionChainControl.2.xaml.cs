@@ -322,18 +322,18 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 MarketWatchItem TokennumberVcallItem = new MarketWatchItem();
                                 // Symbol and Exchange both take the same configuration value. The
                                 // call row and the put row use the same key.
-                                TokennumberVcallItem.Symbol = ConfigurationManager.GetInstance().getConfigDataByKey(12341367);
-                                TokennumberVcallItem.Exchange = ConfigurationManager.GetInstance().getConfigDataByKey(12341367);
+                                TokennumberVcallItem.Symbol = global::TradeTiger.StringTable.Get(12341367);
+                                TokennumberVcallItem.Exchange = global::TradeTiger.StringTable.Get(12341367);
                                 TokennumberVcallItem.Token = item.Value.CallToken.ToString();
-                                TokennumberVcallItem.TokenName = item.Value.callscripname;
+                                TokennumberVcallItem.ScripName = item.Value.callscripname;
 
                                 CallItem = TokennumberVcallItem;
 
                                 MarketWatchItem PutTokennumberVcallItem = new MarketWatchItem();
-                                PutTokennumberVcallItem.Symbol = ConfigurationManager.GetInstance().getConfigDataByKey(12341367);
-                                PutTokennumberVcallItem.Exchange = ConfigurationManager.GetInstance().getConfigDataByKey(12341367);
+                                PutTokennumberVcallItem.Symbol = global::TradeTiger.StringTable.Get(12341367);
+                                PutTokennumberVcallItem.Exchange = global::TradeTiger.StringTable.Get(12341367);
                                 PutTokennumberVcallItem.Token = item.Value.PutToken.ToString();
-                                PutTokennumberVcallItem.TokenName = item.Value.putscripname;
+                                PutTokennumberVcallItem.ScripName = item.Value.putscripname;
 
                                 putitem = PutTokennumberVcallItem;
                                 // The call row is added first and the put row second, so the two
@@ -651,19 +651,19 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 MarketWatchItem TokennumberVcallItem = new MarketWatchItem();
                                 // Currency rows read a different configuration key from the
                                 // derivative rows. Symbol and Exchange share it.
-                                TokennumberVcallItem.Symbol = ConfigurationManager.GetInstance().getConfigDataByKey(12341418);
-                                TokennumberVcallItem.Exchange = ConfigurationManager.GetInstance().getConfigDataByKey(12341418);
+                                TokennumberVcallItem.Symbol = global::TradeTiger.StringTable.Get(12341418);
+                                TokennumberVcallItem.Exchange = global::TradeTiger.StringTable.Get(12341418);
                                 TokennumberVcallItem.Token = item.Value.CallToken.ToString();
-                                TokennumberVcallItem.TokenName = item.Value.callscripname;
+                                TokennumberVcallItem.ScripName = item.Value.callscripname;
 
                                 CallItem = TokennumberVcallItem;
 
 
                                 MarketWatchItem PutTokennumberVcallItem = new MarketWatchItem();
-                                PutTokennumberVcallItem.Symbol = ConfigurationManager.GetInstance().getConfigDataByKey(12341418);
-                                PutTokennumberVcallItem.Exchange = ConfigurationManager.GetInstance().getConfigDataByKey(12341418);
+                                PutTokennumberVcallItem.Symbol = global::TradeTiger.StringTable.Get(12341418);
+                                PutTokennumberVcallItem.Exchange = global::TradeTiger.StringTable.Get(12341418);
                                 PutTokennumberVcallItem.Token = item.Value.PutToken.ToString();
-                                PutTokennumberVcallItem.TokenName = item.Value.putscripname;
+                                PutTokennumberVcallItem.ScripName = item.Value.putscripname;
 
                                 putitem = PutTokennumberVcallItem;
                                 watchListGrids.Add(CallItem);

@@ -45,13 +45,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     {
                         // This is keyed by future token, so when a token appears twice the later
                         // row overwrites the earlier one.
-                        comobj.KFutTokenVExpiry[Convert.ToInt64(j.Value)] = j.Key;
+                        comobj.KFutTokenVExpiry[Convert.ToInt32(j.Value)] = j.Key;
                     }
                     foreach (KeyValuePair<string, string> l in from k in nfCashScripMaster
                                                                orderby k.Value.Symbol
-                                                               select new KeyValuePair<string, string>(k.Value.Symbol, k.Value.Scode))
+                                                               select new KeyValuePair<string, string>(k.Value.Symbol, k.Value.ScripCode))
                     {
-                        comobj.KCashSNameVSCode[Convert.ToInt32(l.Key)] = Convert.ToInt64(l.Value);
+                        comobj.KCashSNameVSCode[l.Key] = Convert.ToInt32(l.Value);
                     }
                     // ParseExact throws on any expiry not in "dd-MMM-yy" form. The whole load then
                     // ends in the catch below, and the expiry combo stays empty because its
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     }
                     // The query orders expiries as text, not as dates, so the parsed dates are
                     // sorted again here before they are shown.
-                    SortDate(templist);
+                    templist.Sort();
                     foreach (DateTime greg in templist)
                     {
                         templist2.Add(greg.ToString("dd-MMM-yy"));
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                                                orderby k.Value.Expiry
                                                                select new KeyValuePair<string, string>(k.Value.Expiry, k.Value.InstCode))
                     {
-                        comobj.KFutTokenVExpiry[Convert.ToInt64(j.Value)] = j.Key;
+                        comobj.KFutTokenVExpiry[Convert.ToInt32(j.Value)] = j.Key;
                     }
                     foreach (DateTime date in from p in (from j in nfCurrencyScripMaster
                                                          where j.Value.Segment == undlying
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             templist.Add(date);
                         }
                     }
-                    SortDate(templist);
+                    templist.Sort();
                     foreach (DateTime greg in templist)
                     {
                         templist2.Add(greg.ToString("dd-MMM-yy"));
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         LoadCustomColumnToolTip();
                         if (lstMarketWatchItems1.Count > 0)
                         {
-                            DisplayAdvanceOptionChain(this, lstMarketWatchItems1, Constants.LastFocusedAdvanceOptionChain);
+                            RaiseOnAddInAdvanceOptionChain(this, lstMarketWatchItems1, Constants.LastFocusedAdvanceOptionChain);
                         }
                         al = true;
                         // au is not started again after a strike-count reset, because am is true
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         {
                             templist = comobj.KPutTokenVCallputpairId[temp];
                         }
-                        comobj.CalculateStgyColumn(j, templist);
+                        comobj.LoadCustomStrategy(j, templist);
                     }
                     catch (Exception ex)
                     {

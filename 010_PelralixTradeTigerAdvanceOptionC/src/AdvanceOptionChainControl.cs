@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // num is the position of this row's call/put pair in the strategy master, found
                 // from the pair id stored in the row. Both the standard strategies and the custom
                 // strategy lookup use it as their index.
-                int num = UniqueInfo.FindValidVariantKeyIndex(comobj.KCallTokenVCallputpairId, index);
+                int num = index;
                 // The order service takes the price type as an int flag. It is 1 only for an
                 // exchange-quote limit and 0 for every other price type.
                 int priceTypeFlag = orderPriceType == Constants.OrderPriceType.EXCH_QUOTE_LMT ? 1 : 0;
@@ -215,11 +215,11 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // A buy takes the custom strategy's long legs for this call/put
                                 // pair, and a sell takes its short legs. Both are looked up by the
                                 // same num as the standard strategies above.
-                                orderInfoList = DataAccess.GetUniqueCustomPostionGridFieldInfo(comobj.KcustomstgyidVCustomstgyholder, Convert.ToString(column.Tag)).kcallputidvsCustomstgy.FetchInstrumentInfoBasedOnCallPutId(num).longorders;
+                                orderInfoList = comobj.KcustomstgyidVCustomstgyholder[Convert.ToString(column.Tag)].kcallputidvsCustomstgy[num].longorders;
                             }
                             else
                             {
-                                orderInfoList = DataAccess.GetUniqueCustomPostionGridFieldInfo(comobj.KcustomstgyidVCustomstgyholder, Convert.ToString(column.Tag)).kcallputidvsCustomstgy.FetchInstrumentInfoBasedOnCallPutId(num).shortorders;
+                                orderInfoList = comobj.KcustomstgyidVCustomstgyholder[Convert.ToString(column.Tag)].kcallputidvsCustomstgy[num].shortorders;
                             }
                             // An empty leg list means that this buy or sell button has no
                             // configured legs, so the user is warned. Because the count check
@@ -240,19 +240,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         // Every strategy leg is routed with the MIS sub-product. No other
                         // sub-product is chosen in this method, whatever the strategy or side.
                         Constants.SubProduct subProduct = Constants.SubProduct.MIS;
-                        // Legs are handed over one at a time in list order. If a later leg throws,
-                        // the earlier legs have already been submitted, and the catch below only
-                        // logs the error.
-                        Portfolio.OrderHandlerRequestForStrategies(orderInfo, subProduct);
+                        orderInfo.SubProduct = subProduct;
                     }
-                    // Legs are added to the trade book only when the caller asks for it, a trade
-                    // view model exists and the click did not come from the order entry pad.
-                    // Otherwise the orders are placed but not added to the book.
-                    if (isAddToTradeBook && tradeViewModel != null && !isOrderEntryPadClick)
+                    // The legs go out as one basket through the control's OnSendOrder (the main
+                    // window's order path) only when the caller asks for it and a handler is set.
+                    if (isAddToTradeBook && bg != null)
                     {
-                        // The trade book receives the same list instance that was submitted and
-                        // returned, so it sees every leg placed by this call.
-                        tradeViewModel.OrderManagementTrade(orderInfoList, true);
+                        bg(orderInfoList, true);
                     }
                 }
             }

@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             {
                                 if (comobj.KcustomstgyidVCustomstgyholder[pair.Key].isactive)
                                 {
-                                    comobj.CalculatePayOff(objMarketWatchVO);
+                                    comobj.CustomStgyCalculation(objMarketWatchVO.Tick);
                                 }
                             }
                         }
