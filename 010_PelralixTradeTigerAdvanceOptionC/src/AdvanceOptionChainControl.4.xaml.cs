@@ -24,34 +24,34 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // The items are wrapped as MarketWatchItem so the watch can drop their
                 // subscriptions before the grid source is cleared.
-                var marketWatch = AdvanceOptionChainItems.Select(x => new MarketWatchItem(x)).ToList();
-                util.WatchRemove(this, marketWatch);
+                var marketWatch = AdvanceOptionChainItems.Select(x => new MarketWatchItem { ExchangeName = x.ExchangeName, ScripCode = x.ScripCode, ScripName = x.ScripName }).ToList();
+                RaiseOnMultipleScripRemoved(marketWatch);
                 // The scrip code is cleared before the grid is cleared and the label is refreshed,
                 // so the label shows no active scrip.
                 ScripCode = "";
-                util.SetScripListGridDataSourceNull(AdvanceOptionChainItems);
+                AdvanceOptionChainItems.Clear();
                 lblUpdateActiveSeletedScript(this);
             }
             catch (IndexOutOfRangeException ex)
             {
-                util.LogEx(MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, ex);
             }
             catch (Exception ex)
             {
-                util.LogEx(MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            util.LoadGridColumnsLayout(this);
-            util.LoadTabsOrder(this, UserControlName.AdvanceOptionChainControl.ToString());
+            Deseriallise(true);
+            DeserializeList(CustomMessage.CustomMessage.GetStringFromResource("ColumnsFileName"));
             // Restores the underlying selection kept in memory, which can fire
             // cmbunderlying_SelectionChanged while loading.
             this.cmbunderlying.SelectedIndex = (int)CMPGlobal.InMemoryVariables.GetUnderlyingNameComboSelectionValue();
             var _AdvanceOptionChainUAT = new UATAdvanceOptionChain();
             _AdvanceOptionChainUAT.Status = "Loaded";
-            data.AddToUAT(_AdvanceOptionChainUAT);
+            UATLogger.Log(_AdvanceOptionChainUAT);
 
         }
 
@@ -63,8 +63,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     {
                         this.bw.Text = "";
                         this.bw.Visibility = Visibility.Collapsed;
-                        util.ChangeMarketWatchWorkerThreadFlag(_thread);
-                        if (data.ScripCount(AdvanceOptionChainItems) > 0)
+                        am = _thread != null && _thread.IsAlive;
+                        if (AdvanceOptionChainItems.Count > 0)
                         {
                             // The grid is cleared only when the expiry actually changes, so
                             // choosing the same expiry again keeps the current scrips.
@@ -74,8 +74,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 // The map is cleared here and cleared again below before it is
                                 // refilled. That second clear only happens when the underlying
                                 // combo has a selection.
-                                util.ClearAllEntriesFromListHolder(comobj.KFutTokenVExpiry);
-                                util.EmptyWatchPackets(comobj.KcustomstgyidVCustomstgyholder);
+                                comobj.KFutTokenVExpiry.Clear();
+                                comobj.KcustomstgyidVCustomstgyholder.Clear();
                             }
                         }
                         if (this.cmbunderlying.SelectedItem != null)
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             {
                                 if (comobj.KFutTokenVExpiry != null)
                                 {
-                                    util.ClearAllEntriesFromListHolder(comobj.KFutTokenVExpiry);
+                                    comobj.KFutTokenVExpiry.Clear();
                                     // Rebuilds the token-to-expiry map from all stock and index
                                     // options, ordered by expiry. Add is assumed to reject or
                                     // overwrite duplicates the way the list holder defines.
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 }
                                 if (comobj.WeeklyExpiry.Count > 0)
                                 {
-                                    util.ClearAllEntriesFromListHolder(comobj.WeeklyExpiry);
+                                    comobj.WeeklyExpiry.Clear();
                                 }
                                 // The selected expiry text must match WatchConstants.dateformat4
                                 // exactly, or ParseExact throws and the whole handler stops at the
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 }
                                 if (this.KUnderlyingVFutToken.Count() > 0)
                                 {
-                                    util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()].ToString());
+                                    RaiseOnSingleScripAdded(Constants.kExchangeNF, this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()].ToString());
                                 }
                                 if (comobj.KCashSNameVSCode != null)
                                 {
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     {
                                         if (comobj.KCashSNameVSCode.ContainsKey(cashscripcode.ToUpper()))
                                         {
-                                            util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, comobj.KCashSNameVSCode[cashscripcode.ToUpper()].ToString());
+                                            RaiseOnSingleScripAdded(Constants.kExchangeNC, comobj.KCashSNameVSCode[cashscripcode.ToUpper()].ToString());
                                         }
                                     }
                                 }
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 List<DateTime> expiryDates = new List<DateTime>();
                                 if (comobj.KFutTokenVExpiry != null)
                                 {
-                                    util.ClearAllEntriesFromListHolder(comobj.KFutTokenVExpiry);
+                                    comobj.KFutTokenVExpiry.Clear();
                                     using (var enumerator = (nfCurrencyScripMaster.Where(sm => Utility.ToInteger(sm.Value.InstType) == (int)InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.ExpiryDate }).GetEnumerator()))
                                     {
                                         while (enumerator.MoveNext())
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                 }
                                 if (this.KUnderlyingVFutToken.Count() > 0)
                                 {
-                                    util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()].ToString());
+                                    RaiseOnSingleScripAdded(Constants.kExchangeRN, this.KUnderlyingVFutToken[this.cmbunderlying.SelectedItem.ToString()].ToString());
                                 }
                             }
                             // Set only when the underlying combo has a selection, after the maps
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                util.LogEx(MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -356,15 +356,15 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     if (state.Underlying != this.cmbunderlying.SelectedItem.ToString())
                     {
                         RemoveAllScrips();
-                        util.EmptyWatchPackets(comobj.KcustomstgyidVCustomstgyholder);
-                        this.RefreshFormData();
+                        comobj.KcustomstgyidVCustomstgyholder.Clear();
+                        this.loadUnderling();
                         al = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-                util.LogEx(MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, ex);
             }
         }
     }

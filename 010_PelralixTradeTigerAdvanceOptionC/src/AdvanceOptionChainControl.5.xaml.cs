@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // them. Otherwise only the matching holder is switched back to active.
                             if (comobj.KcustomstgyidVCustomstgyholder.Count == 0)
                             {
-                                GetTradeVSetting(true);
+                                Deseriallise(true);
                             }
                             else if (comobj.KcustomstgyidVCustomstgyholder.Count > 0)
                             {

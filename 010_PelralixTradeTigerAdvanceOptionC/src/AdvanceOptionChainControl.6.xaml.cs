@@ -35,11 +35,11 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Key handling for the range box is passed to the shared handler. Any error it
                 // raises is logged with the strategy id and product type, not shown to the user.
-                KeyPressHandler.KeyDown(txtrange, e);
+                Utility.NumericCheck(txtrange, e);
             }
             catch (Exception ex)
             {
-                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 catch (Exception ex)
                 {
-                    Logger.Logger.Log(BinderObject.StrategyId, "LoadTreeView", ex);
+                    Logger.Logger.Log(Constants.CurrentLogPath, "LoadTreeView", ex);
                 }
 
                 #region Expanded_Column
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(Constants.CurrentLogPath, ex);
             }
         }
 
@@ -418,11 +418,11 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Column visibility is applied again from the full checklist on each mouse-up, not
                 // only for the item that was clicked.
-                tvConditions.changeVisibilityOfColumn(trvStrategy.ItemsSource);
+                changeVisibilityOfColumn(trvStrategy.ItemsSource);
             }
             catch (Exception ex)
             {
-                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(Constants.CurrentLogPath, ex);
             }
 
         }
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 {
                     {
                         string mySelectedTransaction = grdView1.GetRowHandleByMouseEventArgs(e).ToString();
-                        string strColumn = BinderObject.StrategyId.ToString();
+                        string strColumn = flagCurrency ? "666" : "777";
                         string strScripCode = string.Empty;
                         // A strategy id containing "777" reads from the equity option master and
                         // tags the message "777". Every other id reads from the currency option
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         if (strColumn.Contains("777"))
                         {
                             strColumn = "777";
-                            var listOfToken = nfScripMaster.Values.Where(IsOptionScrip).OrderBy(asd => asd.SymbolRoot).Select(x => new { Scrip = x }).Distinct().ToList();
+                            var listOfToken = nfScripMaster.Values.Where(InCondition).OrderBy(asd => asd.DisplayName).Select(x => new { Scrip = x }).Distinct().ToList();
                             if (listOfToken.Count > 0)
                             {
                                 // These group names are the ones set on the trends in
@@ -473,23 +473,23 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     // must be followed by a space to count. If no scrip matches,
                                     // Find returns null and reading .Scrip throws. The outer catch
                                     // then logs the error and nothing is sent.
-                                    strScripCode = Convert.ToString(listOfToken.Find(xxx => xxx.Scrip.SymbolRoot.Contains("PE ")).Scrip);
+                                    strScripCode = Convert.ToString(listOfToken.Find(xxx => xxx.Scrip.DisplayName.Contains("PE ")).Scrip);
                                 }
                                 else if (mySelectedTransaction.Contains("TreeViewColumnsGreeks"))
                                 {
                                     // Same rule as the put lookup, but for "CE " with a trailing
                                     // space. A miss also ends in the outer catch.
-                                    strScripCode = Convert.ToString(listOfToken.Find(xxx => xxx.Scrip.SymbolRoot.Contains("CE ")).Scrip);
+                                    strScripCode = Convert.ToString(listOfToken.Find(xxx => xxx.Scrip.DisplayName.Contains("CE ")).Scrip);
                                 }
                             }
                         }
                         else
                         {
                             strColumn = "666";
-                            // The currency master is matched on DisplayName, while the equity
-                            // branch matches on SymbolRoot. The "PE " and "CE " tests below apply
+                            // Both masters are matched on DisplayName (the equity piece named it
+                            // SymbolRoot, which no file holds). The "PE " and "CE " tests below apply
                             // to that field.
-                            var listOfToken = nfCurrencyScripMaster.Values.Where(IsCurrencyOptionScrip).OrderBy(asd => asd.DisplayName).Select(x => new { Scrip = x }).Distinct().ToList();
+                            var listOfToken = nfCurrencyScripMaster.Values.Where(InCondition).OrderBy(asd => asd.DisplayName).Select(x => new { Scrip = x }).Distinct().ToList();
                             if (listOfToken.Count > 0)
                             {
                                 if (mySelectedTransaction.Contains("TreeViewColumnsAdvOpt"))
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 
                 // The builder gets the full name-to-column map, so it can offer every column
                 // registered in loadTreeview.
-                CustomStrategybuilder customUI = new CustomStrategybuilder(myGlobalFilePath, kNameVGridColumn, string.Empty);
+                CustomStrategybuilder customUI = new CustomStrategybuilder(comobj, kNameVGridColumn, string.Empty);
                 
                 // The dialog is modal, so IsSaved is read only after it closes.
                 bool? result1 = customUI.ShowDialog();
@@ -579,12 +579,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // The column is added only when the builder reports a save. Cancelling leaves the
                 // grid and the custom group unchanged.
                 if (customUI.IsSaved)
-                    AddColumnInGrid(customUI.filepath, customUI.ColumnName);
+                    AddCustomStrategyColumn(customUI.filepath, customUI.ColumnName);
 
             }
             catch (Exception ex)
             {
-                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(Constants.CurrentLogPath, ex);
             }
             finally
             {

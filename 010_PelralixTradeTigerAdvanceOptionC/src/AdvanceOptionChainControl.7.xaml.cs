@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     if (comobj.KcustomstgyidVCustomstgyholder.Count > 0)
                     {
                         CustomStgyHolder tempCustomStgyHolder = comobj.KcustomstgyidVCustomstgyholder[lblTitle];
-                        CommonFunctions.getObjInstance(tempCustomStgyHolder.kcallputidvsCustomstgy);
+                        tempCustomStgyHolder.kcallputidvsCustomstgy.Clear();
                         tempCustomStgyHolder.isactive = true;
                         foreach (var item in comobj.kcalltokenVcallputpair.Keys)
                         {
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             {
                                 token = comobj.KPutTokenVCallputpairId[item];
                             }
-                            comobj.STGYCalculation(tempCustomStgyHolder, token);
+                            comobj.LoadCustomStrategy(tempCustomStgyHolder, token);
 
                             if (tempCustomStgyHolder.kcallputidvsCustomstgy.ContainsKey(token))
                             {
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             if (_loadCustomStgyHolder != null)
                             {
                                 comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName] = _loadCustomStgyHolder;
-                                CommonFunctions.getObjInstance(comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy);
+                                comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy.Clear();
                                 comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].isactive = true;
                                 foreach (var item in comobj.kcalltokenVcallputpair.Keys)
                                 {
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                                     {
                                         token = comobj.KPutTokenVCallputpairId[item];
                                     }
-                                    comobj.STGYCalculation(comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName], token);
+                                    comobj.LoadCustomStrategy(comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName], token);
 
                                     if (comobj.KcustomstgyidVCustomstgyholder[_loadCustomStgyHolder.CustomstgyName].kcallputidvsCustomstgy.ContainsKey(token))
                                     {
@@ -332,9 +332,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                         }
 
                     }
-                    state.SelectedColumns = CommonFunctions.getCState();
-                    CommonFunctions.setVisibilityToGrdCLS(state.SelectedColumns, _list);
-                    CommonFunctions.setTrendDetails(_trendholder, _list);
+                    state.SelectedColumns = _trendholder.SelectedColumns();
+                    setVisibilityToGrdCLS(state.SelectedColumns, _list);
+                    setTrendDetails(_trendholder, _list);
 
                 }
             }
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 if (dictArrangeTable.ContainsKey(Convert.ToString(grdView1.FocusedColumn.Header)))
                 {
-                    ConfigCompareOI(false);
+                    Deseriallise(false);
                 }
                 else
                 {
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 if (selectedExchange != null && selectedExchange == CustomMessage.CustomMessage.GetStringFromResource("Currency"))
                 {
                     flagCurrency = true;
-                    LoadScripMaster(cmbExchange, CustomMessage.CustomMessage.GetStringFromResource("Currency"));
+                    GetExchangeObject(MarketData.NRScripmaster);
                     nfCurrencyScripMaster = (Dictionary<string, CurrencyScripMaster>)DictObj;
                     this.C();
                     cmbunderlying.Text = CustomMessage.CustomMessage.GetStringFromResource("Futidx");
@@ -486,9 +486,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 else if (selectedExchange != null && selectedExchange == CustomMessage.CustomMessage.GetStringFromResource("NFO"))
                 {
                     flagCurrency = false;
-                    LoadScripMaster(cmbExchange, CustomMessage.CustomMessage.GetStringFromResource("NFO"));
+                    GetExchangeObject(MarketData.NFScripmaster);
                     nfScripMaster = (Dictionary<string, DerScripMaster>)DictObj;
-                    LoadScripMaster(cmbExchange, CustomMessage.CustomMessage.GetStringFromResource("CashExchange"));
+                    GetExchangeObject(MarketData.NCScripmaster);
                     nfCashScripMaster = (Dictionary<string, CashScripMaster>)DictObj;
                     this.C();
                     cmbunderlying.Text = CustomMessage.CustomMessage.GetStringFromResource("Futidx");
@@ -581,7 +581,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 
             UATAdvanceOptionChain uATAdvanceOptionChain = new UATAdvanceOptionChain();
             uATAdvanceOptionChain.Status = CustomMessage.CustomMessage.GetStringFromResource("CloseStatus");
-            _advanceOptionChainService.UATAdvanceOptionChainTerminal(uATAdvanceOptionChain);
+            UATLogger.Log(uATAdvanceOptionChain);
 
 
         }

@@ -6,5 +6,6 @@ namespace Pelralix.TradeTiger.Global
     public static class GeneralFunctions
     {
         public static void TTWriteLog(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void SendMessageToSRM(GeneralEvents events, params object[] args) { events.InfoEvent(args); }
     }
 }
