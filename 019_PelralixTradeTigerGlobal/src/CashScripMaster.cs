@@ -93,6 +93,11 @@ namespace Pelralix.TradeTiger.Global
 		public string DerivativeType { get; set; }
 
 		public string IsinCode { get; set; }
+		public string Expiry { get; set; }
+		public int ExchangeInstrumentID { get; set; }
+
+		/// <summary>The scrip's aliases as the company master gives them, for display (069 BCExchange).</summary>
+		public string DisplayAliasInfo { get; set; }
 
 		public string SurvIndCode
 		{

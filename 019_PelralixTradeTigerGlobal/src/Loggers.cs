@@ -227,6 +227,11 @@ namespace Pelralix.TradeTiger.Global
         public static void RemoveFile(string path) { System.IO.File.Delete(path); }
     }
 
+    public static class TraceWriter
+    {
+        public static void WriteTrace(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
     public static class GenUtil
     {
         public static void GenericExceptionHandler(params object[] args) { GeneralEvents.Reference.Error(args); }
@@ -255,6 +260,9 @@ namespace Pelralix.TradeTiger.Global
     public static class GeneralException
     {
         public static void LogError(params object[] args) { GeneralEvents.Reference.Error(args); }
+
+        /// <summary>Logs a failure on the given events with its sender and text (the research close alerts).</summary>
+        public static void Report(GeneralEvents events, object sender, string data) { events.Error(sender, data); }
     }
 
     public static class RuntimeEvents

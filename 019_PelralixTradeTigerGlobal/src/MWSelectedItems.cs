@@ -13,7 +13,19 @@ namespace Pelralix.TradeTiger.Global
     {
         private string sector = string.Empty;
 
+        public MarketWatchItem() { }
+
+        /// <summary>The watch item of a scrip master: its exchange, code and name (the add-scrip pick lists).</summary>
+        public MarketWatchItem(ScripMaster master)
+        {
+            Exchange = master.Exchange;
+            ScripCode = master.ScripCode;
+            ScripName = master.ScripName;
+            Symbol = master.ScripName;
+        }
+
         public string Exchange { get; set; }
+        public string ExchangeIndex { get; set; }
         public string ScripCode { get; set; }
         public string ScripName { get; set; }
         public string IndexCodes { get; set; }
@@ -26,6 +38,7 @@ namespace Pelralix.TradeTiger.Global
         public string Product { get; set; }
         public string ExchangeToken { get; set; }
         public string PriceQuoteKey { get; set; }
+        public Constants.ExCode ExchangeValue { get; set; }
         public string SegmentName { get; set; }
         public string ScripExchange { get { return Exchange; } set { Exchange = value; } }
         public string ExchangeName { get { return Exchange; } set { Exchange = value; } }
@@ -40,6 +53,7 @@ namespace Pelralix.TradeTiger.Global
         public string InstrumentType { get; set; }
         public string StrikePrice { get; set; }
         public string OptionType { get; set; }
+        public string sEnhancement { get; set; }
         public string InstrumentIdentifier { get; set; }
         public string Series { get; set; }
         public string Description { get; set; }

@@ -47,6 +47,16 @@ namespace Pelralix.TradeTiger.Global
 
         public bool isActive { get; set; }
 
+        /// <summary>The order and largest quantity of a one-scrip (AmiBroker) watch item.</summary>
+        public int OrderQuantity { get; set; }
+
+        public int MaxQuantity { get; set; }
+
+        /// <summary>The instrument type of each leg.</summary>
+        public string Instrument1 { get; set; }
+
+        public string Instrument2 { get; set; }
+
     }
 
 }
