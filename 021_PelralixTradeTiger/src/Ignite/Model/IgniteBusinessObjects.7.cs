@@ -151,38 +151,6 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
 
         /// <summary>
-        /// Only OrderIgnite and XltOverlay can be restricted. Every other module, and any failure,
-        /// returns false, which means not restricted.
-        /// </summary>
-        private bool IsPopupRestricted(Constants.eAccessModule eTeModuleName)
-        {
-            try
-            {
-                switch (eTeModuleName)
-                {
-                    case Constants.eAccessModule.OrderIgnite:
-                        if (IgniteSettings.Instance.isDisabledAllPopUp)
-                            return true;
-                        break;
-
-                    case Constants.eAccessModule.XltOverlay:
-                        if (IgniteSettings.Instance.isDisabledXltPopUp)
-                            return true;
-                        break;
-                }
-                return false;
-            }
-            catch (Exception ex)
-            {
-                // The exception is reported and the method returns false, which means not
-                // restricted. A settings failure therefore still allows the popup.
-                GeneralEvents.Reference.HandleException(this, ErrorHandler.WriteToXml(ex, ErrorHandler.Successful, ErrorHandler.GetCurrentMethodName(ex),
-                    ErrorHandler.GetCurrentLineNumber(ex)));
-                return false;
-            }
-        }
-
-        /// <summary>
         /// Maps an exchange segment string to its per-segment setting. The switch matches exact,
         /// case-sensitive strings. A null or unlisted segment returns false.
         /// </summary>
@@ -458,38 +426,5 @@ namespace Pelralix.TradeTiger.Ignite.Model
 
 
 
-        public void Dispose()
-        {
-            try
-            {
-                // Failures during release are reported by the catch block below and are not
-                // rethrown to the caller.
-                Dispose(true);
-                GC.SuppressFinalize(true);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.HandleException(this, ErrorHandler.WriteToXml(ex));
-            }
-        }
-
-        /// <summary>
-        /// Resources are released only when isDisposing is true. Calling this with false does
-        /// nothing.
-        /// </summary>
-        public void Dispose(bool isDisposing)
-        {
-            try
-            {
-                if (isDisposing)
-                {
-                    ClearAll();
-                }
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.HandleException(this, ErrorHandler.WriteToXml(ex));
-            }
-        }
     }
 }
