@@ -163,6 +163,30 @@ public class DynaPreRequestHeader
 		}
 	}
 
+	public string BranchCode
+	{
+		get
+		{
+			return Field("BranchCode");
+		}
+		set
+		{
+			fields["BranchCode"] = value;
+		}
+	}
+
+	public string Segment
+	{
+		get
+		{
+			return Field("Segment");
+		}
+		set
+		{
+			fields["Segment"] = value;
+		}
+	}
+
 	public string Filler
 	{
 		get
