@@ -16,6 +16,7 @@ using Limitstatement = Pelralix.TradeTiger.OrderReport.Limitstatement;
 using ReportAckQueue = Pelralix.TradeTiger.OrderReport.ReportAckQueue;
 using ReportQueue = Pelralix.TradeTiger.OrderReport.ReportQueue;
 using Resources = Pelralix.TradeTiger.ReportServices.Properties.Resources;
+using static Pelralix.TradeTiger.AdvanceOptionChain.ExtensionMethods;
 
 
 namespace Pelralix.TradeTiger.ReportServices
