@@ -29,5 +29,8 @@ namespace Pelralix.TradeTiger.Global
         }
 
         public static object GetScripfromCode(string scripCode, string exchange) { return FetchScrip(exchange, scripCode); }
+
+        /// <summary>Whether the derivative master already holds an entry under this key.</summary>
+        public static bool IsValueExist(string key) { return key != null && NFScripmaster.ContainsKey(key); }
     }
 }

@@ -732,7 +732,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 {
                     // Only for these trade statuses is the cash scrip of the underlying appended
                     // next to the derivatives.
-                    if (ClientInfo.Instance.TradeStatus == Constants.TradeStatus.OBRITIA || ClientInfo.Instance.TradeStatus == Constants.TradeStatus.EQ)
+                    if (Constants.NSEEQTradeStatus == Constants.TradeStatus.OBRITIA || Constants.NSEEQTradeStatus == Constants.TradeStatus.EQ)
                     {
                         MarketWatchItem obj = null;
                         if (selectedScrip == Constants.CASH_NSE_NIFTY_NAME)
@@ -796,7 +796,7 @@ namespace Pelralix.TradeTiger.OptionChain
         {
             return new MarketWatchItem
             {
-                Exchange = MarketData.GetExchangeName(Constants.EXCHANGE_NFO),
+                Exchange = Utility.GetExchangeNameForOrder(Constants.EXCHANGE_NFO),
                 Segment = Constants.EXCHANGE_NFO,
                 ScripCode = e.InstrumentIdentifier,
                 Symbol = e.Tradingsymbol,
@@ -806,10 +806,10 @@ namespace Pelralix.TradeTiger.OptionChain
         {
             return new MarketWatchItem
             {
-                Exchange = MarketData.GetExchangeName(Constants.CASH_EXCHANGE_NAME),
+                Exchange = Utility.GetExchangeNameForOrder(Constants.CASH_EXCHANGE_NAME),
                 Segment = Constants.CASH_EXCHANGE_NAME,
-                ScripCode = e.InstrumentIdentifier,
-                Symbol = e.Tradingsymbol,
+                ScripCode = e.ScripCode,
+                Symbol = e.ScripName,
             };
         }
         /// <summary>
@@ -817,15 +817,15 @@ namespace Pelralix.TradeTiger.OptionChain
         /// </summary>
         private bool IsNiftyCashScrip(CashScripMaster e)
         {
-            return e.Tradingsymbol == selectedScrip || e.Tradingsymbol == Constants.CASH_NSE_NIFTY_NAME2;
+            return e.ScripName == selectedScrip || e.ScripName == Constants.CASH_NSE_NIFTY_NAME2;
         }
         private bool IsBankNiftyCashScrip(CashScripMaster e)
         {
-            return e.Tradingsymbol == selectedScrip || e.Tradingsymbol == Constants.CASH_NSE_BANKNIFTY_NAME2;
+            return e.ScripName == selectedScrip || e.ScripName == Constants.CASH_NSE_BANKNIFTY_NAME2;
         }
         private bool IsSelectedCashScrip(CashScripMaster e)
         {
-            return e.Tradingsymbol == selectedScrip;
+            return e.ScripName == selectedScrip;
         }
         /// <summary>
         /// The future must be on the NSE exchange code as well as be a future of the selected
@@ -858,7 +858,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 {
                     if (objscriplist.Count() > 0)
                     {
-                        if (ClientInfo.Instance.TradeStatus == Constants.TradeStatus.OBRITIA || ClientInfo.Instance.TradeStatus == Constants.TradeStatus.EQ)
+                        if (Constants.NSEEQTradeStatus == Constants.TradeStatus.OBRITIA || Constants.NSEEQTradeStatus == Constants.TradeStatus.EQ)
                         {
                             if (selectedScrip == Constants.CASH_NSE_NIFTY_NAME)
                             {

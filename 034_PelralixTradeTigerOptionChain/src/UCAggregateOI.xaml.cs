@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 // Ticks are ignored when their price rounds to integer 0, or when they are not for
                 // "OPTSTK". Convert.ToInt32 rounds, so 0.4 is ignored and 0.6 is applied.
-                if (Convert.ToInt32(currentTick.LTPrice) == 0 || currentTick.Exchange != "OPTSTK")
+                if (Convert.ToInt32(currentTick.LTPrice) == 0 || currentTick.ExchangeName != "OPTSTK")
                     return;
 
                 OIData item = lstNFAggregateOI.FirstOrDefault(a => a.Token == currentTick.ScripCode);
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger.OptionChain
                                     OnMuseClickAction(action, new MarketWatchItem()
                                         {
                                             Exchange = exchange,
-                                            DisplayText = instrumentName,
+                                            ScripName = instrumentName,
                                             Token = Convert.ToString(drSelected.Token)
                                         }, null);
                                 }
@@ -693,7 +693,7 @@ namespace Pelralix.TradeTiger.OptionChain
                             lstMarketWatchItems.Add(new MarketWatchItem()
                                 {
                                     Exchange = Exchange.NFO.ToString(),
-                                    DisplayText = Convert.ToString(objSelectedItems.LC),
+                                    ScripName = Convert.ToString(objSelectedItems.LC),
                                     InstrumentType = Exchange.NFO.ToString(),
                                     Token = objSelectedItems.Token
                                 });

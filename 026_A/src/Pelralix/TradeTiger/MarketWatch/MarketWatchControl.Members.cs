@@ -14,6 +14,9 @@ namespace Pelralix.TradeTiger.MarketWatch
     /// </summary>
     public partial class MarketWatchControl
     {
+        /// <summary>Whether the watch is saved as a new one (the option chain clears it when it rebuilds the list).</summary>
+        public bool IsSaveNew { get; set; }
+
         /// <summary>Enables or disables the order actions for the focused row (false when the grid is empty).</summary>
         private Action<bool, object> gp;
 
