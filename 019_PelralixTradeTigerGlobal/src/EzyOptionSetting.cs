@@ -263,6 +263,9 @@ namespace Pelralix.TradeTiger.Global
             }
         }
 
+        /// <summary>Whether the chain centres on the at-the-money strike (the settings window's ATM choice).</summary>
+        public bool IsATM { get; set; }
+
         public int StrikePriceDiff
         {
             get { return strikePriceDiff; }

@@ -19,8 +19,8 @@ namespace Pelralix.TradeTiger.OptionChain
 			{
 				// Edits go to a clone made on Loaded; this original is kept to tell whether OK
 				// changed anything and to supply the previous row count.
-				this.m_EzyOptionSetting = EzyOptionSettingManager.Reference.CurrentSetting();
-				int[] array = EzyOptionSettingManager.Reference.ArrRowCount();
+				this.m_EzyOptionSetting = EzyOptionSettingVM.Instance.EzyOptionSetting;
+				int[] array = EzyOptionSettingVM.Instance.GetStrikePriceDifference();
 				this.cboRow.ItemsSource = array;
 				bool flag = array != null;
 				if (flag)
@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.OptionChain
 						this.cboRow.SelectedValue = array[0];
 					}
 				}
-				AppManager.Reference.ResizeSetWindowSizeAndScreenPos(this, XZBB.A(4916));
+				Utility.UpdateWindowPos(this);
 			}
 			catch (Exception ex)
 			{
@@ -47,22 +47,22 @@ namespace Pelralix.TradeTiger.OptionChain
 				// Binding is cleared and set again so the controls pick up the fresh clone rather
 				// than keep values from an earlier object.
 				this.m_EzyOptionSettingTmp = (this.m_EzyOptionSetting.Clone() as EzyOptionSetting);
-				string[] array = EzyOptionSettingManager.Reference.ScriptCandidates();
+				string[] array = EzyOptionSettingVM.Instance.GetSymbols();
 				this.cboScripName.ItemsSource = array;
 				this.ClearDataContext();
 				this.BindDataContext();
 				// An empty expiry or strike falls back to the first candidate, or stays null when
 				// there are none.
-				bool flag = ValidationUtils.IsNullOrEmpty(this.m_EzyOptionSettingTmp.Expiry);
+				bool flag = string.IsNullOrEmpty(this.m_EzyOptionSettingTmp.Expiry);
 				if (flag)
 				{
-					string[] array2 = EzyOptionSettingManager.Reference.ExpiryCandidates();
+					string[] array2 = EzyOptionSettingVM.Instance.GetExpiryDates();
 					this.m_EzyOptionSettingTmp.Expiry = ((array2 == null || array2.Length == 0) ? null : array2[0]);
 				}
-				bool flag2 = ValidationUtils.IsNullOrEmpty(this.m_EzyOptionSettingTmp.StrikePrice);
+				bool flag2 = string.IsNullOrEmpty(this.m_EzyOptionSettingTmp.StrikePrice);
 				if (flag2)
 				{
-					string[] array3 = EzyOptionSettingManager.Reference.StrikePriceCandidates();
+					string[] array3 = EzyOptionSettingVM.Instance.GetStrikePrices();
 					this.m_EzyOptionSettingTmp.StrikePrice = ((array3 == null || array3.Length == 0) ? null : array3[0]);
 				}
 				this.cboScripName.Focus();
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.OptionChain
 				{
 					// One message covers both spin editors but quotes only the row-count range;
 					// focus then goes to whichever editor is in error, row count first.
-					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(XZBB.A(4220) + this.spRowCount.MinValue.ToString() + XZBB.A(4275) + this.spRowCount.MaxValue.ToString() + XZBB.A(4286), GeneralUI.Reference.Settings() + XZBB.A(4289), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(XZBB.A(4220) + this.spRowCount.MinValue.ToString() + XZBB.A(4275) + this.spRowCount.MaxValue.ToString() + XZBB.A(4286), Constants.AppName + XZBB.A(4289), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					bool flag2 = this.spRowCount.HasValidationError;
 					if (flag2)
 					{
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.OptionChain
 					{
 						// The manager gets its own clone so later edits to this window's object
 						// cannot reach it.
-						EzyOptionSettingManager.Reference.ModifyNSave(this.m_EzyOptionSettingTmp.Clone() as EzyOptionSetting);
+						EzyOptionSettingVM.Instance.InitializeEzyOptionSetting(this.m_EzyOptionSettingTmp.Clone() as EzyOptionSetting);
 						bool saved = Serializer.Serialize<EzyOptionSetting>(this.m_EzyOptionSettingTmp, Path.Combine(new string[]
 						{
 							FoldersPath.Reference.SettingsFolder + XZBB.A(3459)
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.OptionChain
 				if (isATM)
 				{
 					// Under ATM the strike is reset to the first of the default candidates.
-					string[] array = EzyOptionSettingManager.Reference.StrikePriceCandidates();
+					string[] array = EzyOptionSettingVM.Instance.GetStrikePrices();
 					bool flag = array != null;
 					if (flag)
 					{
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.OptionChain
 		{
 			try
 			{
-				this.cboRow.IsEnabled = (this.m_EzyOptionSettingTmp.ScriptName != XZBB.A(3423) && this.chkShowStrikePriDiff.IsChecked.Value);
+				this.cboRow.IsEnabled = (this.m_EzyOptionSettingTmp.Symbol != XZBB.A(3423) && this.chkShowStrikePriDiff.IsChecked.Value);
 			}
 			catch (Exception ex)
 			{
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.OptionChain
 				if (!flag)
 				{
 					string text = Convert.ToString(this.cboScripName.SelectedItem);
-					string[] array = EzyOptionSettingManager.Reference.ExpiryCandidates(text);
+					string[] array = EzyOptionSettingVM.Instance.GetExpiryDates(text);
 					this.cboExpiry.ItemsSource = array;
 					bool flag2 = array != null && array.Length != 0;
 					if (flag2)
@@ -262,13 +262,13 @@ namespace Pelralix.TradeTiger.OptionChain
 						// The previously saved expiry is kept only when the same scrip is
 						// reselected and that expiry is still offered; otherwise the first one is
 						// used.
-						bool flag3 = text == EzyOptionSettingManager.Reference.ScriptName() && !ValidationUtils.IsNullOrEmpty(EzyOptionSettingManager.Reference.ModifyExpiry());
+						bool flag3 = text == EzyOptionSettingVM.Instance.GetSymbol && !string.IsNullOrEmpty(EzyOptionSettingVM.Instance.GetExpiry);
 						if (flag3)
 						{
-							bool flag4 = array.Contains(EzyOptionSettingManager.Reference.ModifyExpiry());
+							bool flag4 = array.Contains(EzyOptionSettingVM.Instance.GetExpiry);
 							if (flag4)
 							{
-								this.m_EzyOptionSettingTmp.Expiry = EzyOptionSettingManager.Reference.ModifyExpiry();
+								this.m_EzyOptionSettingTmp.Expiry = EzyOptionSettingVM.Instance.GetExpiry;
 							}
 							else
 							{
@@ -282,18 +282,18 @@ namespace Pelralix.TradeTiger.OptionChain
 					}
 					// Strikes are loaded for the expiry just chosen above, so the order of these
 					// two steps matters.
-					array = EzyOptionSettingManager.Reference.StrikePriceCandidates(text, this.m_EzyOptionSettingTmp.Expiry);
+					array = EzyOptionSettingVM.Instance.GetStrikePrices(text, this.m_EzyOptionSettingTmp.Expiry);
 					this.cboStrikePrice.ItemsSource = array;
 					bool flag5 = array != null && array.Length != 0;
 					if (flag5)
 					{
-						bool flag6 = text == EzyOptionSettingManager.Reference.ScriptName() && !ValidationUtils.IsNullOrEmpty(EzyOptionSettingManager.Reference.StrikePrice());
+						bool flag6 = text == EzyOptionSettingVM.Instance.GetSymbol && !string.IsNullOrEmpty(EzyOptionSettingVM.Instance.GetStrikePrice);
 						if (flag6)
 						{
-							bool flag7 = array.Contains(EzyOptionSettingManager.Reference.StrikePrice());
+							bool flag7 = array.Contains(EzyOptionSettingVM.Instance.GetStrikePrice);
 							if (flag7)
 							{
-								this.m_EzyOptionSettingTmp.StrikePrice = EzyOptionSettingManager.Reference.StrikePrice();
+								this.m_EzyOptionSettingTmp.StrikePrice = EzyOptionSettingVM.Instance.GetStrikePrice;
 							}
 							else
 							{
@@ -311,31 +311,31 @@ namespace Pelralix.TradeTiger.OptionChain
 					if (flag8)
 					{
 						this.cboRow.IsEnabled = false;
-						this.m_EzyOptionSettingTmp.RowCount = EzyOptionSettingManager.Reference.ArrRowCount()[1];
+						this.m_EzyOptionSettingTmp.StrikePriceDiff = EzyOptionSettingVM.Instance.GetStrikePriceDifference()[1];
 					}
 					else
 					{
-						this.cboRow.IsEnabled = this.m_EzyOptionSettingTmp.ShowStrikePriDiff;
-						bool flag9 = !this.m_EzyOptionSettingTmp.ShowStrikePriDiff;
+						this.cboRow.IsEnabled = this.m_EzyOptionSettingTmp.IsShowStrikePriceDiff;
+						bool flag9 = !this.m_EzyOptionSettingTmp.IsShowStrikePriceDiff;
 						if (flag9)
 						{
-							this.m_EzyOptionSettingTmp.RowCount = EzyOptionSettingManager.Reference.ArrRowCount()[0];
+							this.m_EzyOptionSettingTmp.StrikePriceDiff = EzyOptionSettingVM.Instance.GetStrikePriceDifference()[0];
 						}
-						else if (this.m_EzyOptionSetting.RowCount == 0)
+						else if (this.m_EzyOptionSetting.StrikePriceDiff == 0)
 						{
-							bool flag10 = this.m_EzyOptionSettingTmp.ScriptName == XZBB.A(4789);
+							bool flag10 = this.m_EzyOptionSettingTmp.Symbol == XZBB.A(4789);
 							if (flag10)
 							{
-								this.m_EzyOptionSettingTmp.RowCount = EzyOptionSettingManager.Reference.ArrRowCount()[0];
+								this.m_EzyOptionSettingTmp.StrikePriceDiff = EzyOptionSettingVM.Instance.GetStrikePriceDifference()[0];
 							}
 							else
 							{
-								this.m_EzyOptionSettingTmp.RowCount = EzyOptionSettingManager.Reference.ArrRowCount()[1];
+								this.m_EzyOptionSettingTmp.StrikePriceDiff = EzyOptionSettingVM.Instance.GetStrikePriceDifference()[1];
 							}
 						}
 						else
 						{
-							this.m_EzyOptionSettingTmp.RowCount = this.m_EzyOptionSetting.RowCount;
+							this.m_EzyOptionSettingTmp.StrikePriceDiff = this.m_EzyOptionSetting.StrikePriceDiff;
 						}
 					}
 				}
@@ -362,23 +362,23 @@ namespace Pelralix.TradeTiger.OptionChain
 					{
 						string text = Convert.ToString(this.cboScripName.SelectedItem);
 						string text2 = Convert.ToString(this.cboExpiry.SelectedItem);
-						bool flag3 = ValidationUtils.IsNullOrEmpty(text) || ValidationUtils.IsNullOrEmpty(text2);
+						bool flag3 = string.IsNullOrEmpty(text) || string.IsNullOrEmpty(text2);
 						if (!flag3)
 						{
-							string[] array = EzyOptionSettingManager.Reference.StrikePriceCandidates(text, text2);
+							string[] array = EzyOptionSettingVM.Instance.GetStrikePrices(text, text2);
 							this.cboStrikePrice.ItemsSource = array;
 							bool flag4 = array != null && array.Length != 0;
 							if (flag4)
 							{
 								// The saved strike is restored only when it is still among the
 								// candidates for this scrip and expiry.
-								bool flag5 = text == this.m_EzyOptionSettingTmp.ScriptName && !ValidationUtils.IsNullOrEmpty(EzyOptionSettingManager.Reference.StrikePrice());
+								bool flag5 = text == this.m_EzyOptionSettingTmp.Symbol && !string.IsNullOrEmpty(EzyOptionSettingVM.Instance.GetStrikePrice);
 								if (flag5)
 								{
-									bool flag6 = array.Contains(EzyOptionSettingManager.Reference.StrikePrice());
+									bool flag6 = array.Contains(EzyOptionSettingVM.Instance.GetStrikePrice);
 									if (flag6)
 									{
-										this.m_EzyOptionSettingTmp.StrikePrice = EzyOptionSettingManager.Reference.StrikePrice();
+										this.m_EzyOptionSettingTmp.StrikePrice = EzyOptionSettingVM.Instance.GetStrikePrice;
 									}
 									else
 									{
