@@ -60,6 +60,8 @@ namespace Pelralix.TradeTiger.Global
         public bool IsShowSpot => EzyOptionSetting.IsShowSpot;
         public bool IsShowFuture => EzyOptionSetting.IsShowFuture;
         public bool IsShowStrikePriceDiff => EzyOptionSetting.IsShowStrikePriceDiff;
+        /// <summary>Whether the chain's rows are coloured (the option list is then not sorted the normal way).</summary>
+        public bool RowColorEffectOn { get; set; }
         /// <summary>
         /// A difference of 0 means "not set". The default is then 50 when the symbol is CNXNIFTY
         /// and 100 otherwise.

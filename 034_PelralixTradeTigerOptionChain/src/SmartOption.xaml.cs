@@ -52,19 +52,19 @@ namespace Pelralix.TradeTiger.OptionChain
                 // A setting without data is reset to null. The next line still reads
                 // LastSelectedIndex from GetEzyOptionSetting, so the setter must leave something
                 // non-null behind.
-                if (ModelUiConverter.GetEzyOptionSetting() == null || (ModelUiConverter.GetEzyOptionSetting() != null && !ModelUiConverter.GetEzyOptionSetting().HasData))
+                if (EzyOptionSettingVM.Instance == null || (EzyOptionSettingVM.Instance != null && !(EzyOptionSettingVM.Instance.EzyOptionSetting != null)))
                 {
-                    ModelUiConverter.SetEzyOptionSetting(null);
+                    EzyOptionSettingVM.Instance.InitializeEzyOptionSetting(null);
                 }
 
-                cmbScripName.ItemsSource = ModelUiConverter.GetOption();
-                this.cmbScripName.SelectedValue = ModelUiConverter.GetEzyOptionSetting().LastSelectedIndex;
+                cmbScripName.ItemsSource = EzyOptionSettingVM.Instance.GetSymbols();
+                this.cmbScripName.SelectedValue = EzyOptionSettingVM.Instance.GetSymbol;
 
                 StartThreadTickUpdateChain();
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, this, ex.Message);
+                GeneralEvents.Reference.OnError(this, ex.Message);
             }
         }
 
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 // Only the first priced tick for the current token loads the chain. The handler
                 // then unsubscribes itself, so later ticks reach the chain only through the queue.
-                if (tick.AverageTradePrice > 0 && tick.Token == _scripToken)
+                if (tick.AvgTrdPrice > 0 && tick.Token == _scripToken)
                 {
                     LoadOptionData(tick);
                     // The handler is removed here because every caller adds it again before asking
@@ -111,19 +111,19 @@ namespace Pelralix.TradeTiger.OptionChain
                     // load the chain several times per tick.
                     OnTickUpdateSmartOption -= OnTickUpdate;
 
-                    GeneralEvents.OnEvent(GeneralEvents.Reference, null, string.Format("Unable To Get Tick Data :{0}  {1}  {2}", tick.AverageTradePrice, tick.Token, _scripToken));
+                    GeneralEvents.Reference.OnEvent(null, string.Format("Unable To Get Tick Data :{0}  {1}  {2}", tick.AvgTrdPrice, tick.Token, _scripToken));
                     return;
                 }
 
-                if (tick.AverageTradePrice <= 0)
+                if (tick.AvgTrdPrice <= 0)
                 {
-                    GeneralEvents.OnEvent(GeneralEvents.Reference, null, string.Format("Unable To Get Tick Data :{0}  {1}  {2}", tick.AverageTradePrice, tick.Token, _scripToken));
+                    GeneralEvents.Reference.OnEvent(null, string.Format("Unable To Get Tick Data :{0}  {1}  {2}", tick.AvgTrdPrice, tick.Token, _scripToken));
 
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, null, "OnTickUpdate:" + ex.Message + "\n" + ex.ToString());
+                GeneralEvents.Reference.OnError(null, "OnTickUpdate:" + ex.Message + "\n" + ex.ToString());
             }
         }
 
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, null, "StartThreadTickUpdateChain:" + ex.Message + "\n" + ex.ToString());
+                GeneralEvents.Reference.OnError(null, "StartThreadTickUpdateChain:" + ex.Message + "\n" + ex.ToString());
             }
         }
 
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.OptionChain
         {
             try
             {
-                _objEzyOptionSettingVM = ModelUiConverter.GetEzyOptionSetting();
+                _objEzyOptionSettingVM = EzyOptionSettingVM.Instance;
                 GetRowHighLight();
 
                 if (tick != null)
@@ -154,25 +154,25 @@ namespace Pelralix.TradeTiger.OptionChain
                     _scripToken = tick.Token;
                     // Without a price yet, loading is put off until a priced tick arrives through
                     // OnTickUpdateSmartOption.
-                    if (tick.AverageTradePrice > 0)
+                    if (tick.AvgTrdPrice > 0)
                     {
                         LoadOptionData(tick);
-                        GeneralEvents.OnEvent(GeneralEvents.Reference, null, string.Format("Scrip got data from Tick Update %:{0}  Token:{1}  SR{2}", tick.AverageTradePrice, tick.Token, _scripToken));
+                        GeneralEvents.Reference.OnEvent(null, string.Format("Scrip got data from Tick Update %:{0}  Token:{1}  SR{2}", tick.AvgTrdPrice, tick.Token, _scripToken));
                     }
                     else
                     {
                         OnTickUpdateSmartOption += OnTickUpdate;
                     }
 
-                    if (tick.AverageTradePrice <= 0)
+                    if (tick.AvgTrdPrice <= 0)
                     {
-                        GeneralEvents.OnEvent(GeneralEvents.Reference, null, string.Format("Scrip got data from Tick Update %:{0}  Token:{1}  SR{2}", tick.AverageTradePrice, tick.Token, _scripToken));
+                        GeneralEvents.Reference.OnEvent(null, string.Format("Scrip got data from Tick Update %:{0}  Token:{1}  SR{2}", tick.AvgTrdPrice, tick.Token, _scripToken));
                     }
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, null, "Exception occurred in LoadScrip = " + ex.Message + "\n" + ex.ToString());
+                GeneralEvents.Reference.OnError(null, "Exception occurred in LoadScrip = " + ex.Message + "\n" + ex.ToString());
             }
         }
 
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.OptionChain
                             }
                             catch (Exception ex)
                             {
-                                GeneralEvents.OnError(GeneralEvents.Reference, this, "ThreadForUpdateOption:" + ex.Message + "\n" + ex.ToString());
+                                GeneralEvents.Reference.OnError(this, "ThreadForUpdateOption:" + ex.Message + "\n" + ex.ToString());
                             }
                         }));
                     }
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 }
                 catch (Exception ex)
                 {
-                    GeneralEvents.OnError(GeneralEvents.Reference, this, "ThreadForUpdateOption:" + ex.Message + "\n" + ex.ToString());
+                    GeneralEvents.Reference.OnError(this, "ThreadForUpdateOption:" + ex.Message + "\n" + ex.ToString());
                 }
             }
         }
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.OptionChain
                     // Settings are read again after the dialog, the futures token is resolved, and
                     // a market price is requested. The chain is then rebuilt when that price
                     // arrives through OnTickUpdate.
-                    _objEzyOptionSettingVM = ModelUiConverter.GetEzyOptionSetting();
+                    _objEzyOptionSettingVM = EzyOptionSettingVM.Instance;
                     SetScripToken();
                     OnTickUpdateSmartOption += OnTickUpdate;
                     GetOptionFromMarketWatch("NF", _scripToken);
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, this, "btnEzySetting_Click:" + ex.Message + "\n" + ex.ToString());
+                GeneralEvents.Reference.OnError(this, "btnEzySetting_Click:" + ex.Message + "\n" + ex.ToString());
             }
         }
 
@@ -244,16 +244,16 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 if (_objEzyOptionSettingVM == null)
                 {
-                    _objEzyOptionSettingVM = ModelUiConverter.GetEzyOptionSetting();
+                    _objEzyOptionSettingVM = EzyOptionSettingVM.Instance;
                 }
 
-                cmbScripName.SelectedValue = _objEzyOptionSettingVM.SelectedScrip;
+                cmbScripName.SelectedValue = _objEzyOptionSettingVM.GetSymbol;
 
                 // Rows for the selected scrip match either the selected expiry or, whatever their
                 // expiry, a futures row (option XX with strike 0). They are sorted by strike
                 // because the ATM search below depends on ascending order.
-                var derWatchItemsData = ModelUiConverter.GetDerScrip().Where(a => a.Name == _objEzyOptionSettingVM.SelectedScrip
-                && (a.ExpDate.Trim() == _objEzyOptionSettingVM.SelectedExpiry.Trim() || (a.Option.Trim() == OptionTypeCode.XX.ToString() && a.StrikePrice == 0))).OrderBy(x => x.StrikePrice).ToList();
+                var derWatchItemsData = MarketData.NFScripmaster.Values.Where(a => a.Name == _objEzyOptionSettingVM.GetSymbol
+                && (a.Expiry.Trim() == _objEzyOptionSettingVM.GetExpiry.Trim() || (a.Option.Trim() == OptionTypeCode.XX.ToString() && a.StrikePrice == 0))).OrderBy(x => x.StrikePrice).ToList();
 
                 List<MarketWatchItem> mwiLst = new List<MarketWatchItem>();
 
@@ -262,9 +262,9 @@ namespace Pelralix.TradeTiger.OptionChain
                     // The configured future price is the default centre, and it is parsed with the
                     // current culture. It is kept only when FutureCalculationType is off;
                     // otherwise it is replaced by the strike nearest the tick.
-                    var middlePrice = Convert.ToSingle(_objEzyOptionSettingVM.FuturePrice, CultureInfo.CurrentCulture.NumberFormat);
+                    var middlePrice = Convert.ToSingle(_objEzyOptionSettingVM.GetStrikePrice, CultureInfo.CurrentCulture.NumberFormat);
 
-                    if (_objEzyOptionSettingVM.FutureCalculationType)
+                    if (_objEzyOptionSettingVM.EzyOptionSetting.IsATM)
                     {
                         double lowValue = 0;
                         double highValue = 0;
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.OptionChain
                         // at least 0.
                         foreach (var item in derWatchItemsData)
                         {
-                            if (item.StrikePrice < tk.AverageTradePrice)
+                            if (item.StrikePrice < tk.AvgTrdPrice)
                             {
                                 if (item.StrikePrice > lowValue)
                                 {
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.OptionChain
                                 }
                             }
 
-                            if (item.StrikePrice >= tk.AverageTradePrice)
+                            if (item.StrikePrice >= tk.AvgTrdPrice)
                             {
                                 highValue = item.StrikePrice;
                                 break;
@@ -298,11 +298,11 @@ namespace Pelralix.TradeTiger.OptionChain
                         // from the midpoint up. If every strike is below the tick, high stays 0,
                         // half the gap goes negative, and the upper branch sets the middle price
                         // to 0.
-                        if (tk.AverageTradePrice < (lowValue + per50Value))
+                        if (tk.AvgTrdPrice < (lowValue + per50Value))
                         {
                             middlePrice = (float)lowValue;
                         }
-                        else if (tk.AverageTradePrice >= (lowValue + per50Value))
+                        else if (tk.AvgTrdPrice >= (lowValue + per50Value))
                         {
                             middlePrice = (float)highValue;
                         }
@@ -310,32 +310,32 @@ namespace Pelralix.TradeTiger.OptionChain
 
                     // Worked example: with middle 150, UpBidAskSide 2 and increment 50, the band
                     // top is 250. LowerBidAskSide works the same way below the middle.
-                    var upperBidAskSide = middlePrice + (_objEzyOptionSettingVM.UpBidAskSide * _objEzyOptionSettingVM.IntIncrementAtm);
+                    var upperBidAskSide = middlePrice + (_objEzyOptionSettingVM.GetAboveRange * _objEzyOptionSettingVM.GetStrikePriceDiff);
 
-                    var lowerBidAskSide = middlePrice - (_objEzyOptionSettingVM.LowerBidAskSide * _objEzyOptionSettingVM.IntIncrementAtm);
+                    var lowerBidAskSide = middlePrice - (_objEzyOptionSettingVM.GetBelowRange * _objEzyOptionSettingVM.GetStrikePriceDiff);
 
                     // The spot row is added only during pre-open. It is added before the futures
                     // and option rows, so it heads the list passed to OnFilterMarketWatch.
-                    if (_objEzyOptionSettingVM.SpotOnBifurcation)
+                    if (_objEzyOptionSettingVM.IsShowSpot)
                     {
-                        if (ModelUiConverter.GetTradeStatus() == Constants.TradeStatus.PreOpen || ModelUiConverter.GetTradeStatus() == Constants.TradeStatus.PreOpenContinue)
+                        if (MarketData.OptionTradeStatus == Constants.TradeStatus.PreOpen || MarketData.OptionTradeStatus == Constants.TradeStatus.PreOpenContinue)
                         {
                             MarketWatchItem spotPrice = null;
 
                             // For these two indices the cash row may be listed under the index's
                             // cash name rather than the derivative name, so both names are tried
                             // and the first match wins.
-                            if (_objEzyOptionSettingVM.SelectedScrip == "BANKNIFTY")
+                            if (_objEzyOptionSettingVM.GetSymbol == "BANKNIFTY")
                             {
-                                spotPrice = ModelUiConverter.GetCashScrip().Where(a => a.ScripName == _objEzyOptionSettingVM.SelectedScrip || a.ScripName == "NIFTY BANK").Select(a => new MarketWatchItem { Exchange = ModelUiConverter.GetExchange("NC"), ExchangeSegment = "NC", Token = a.Token, ScripCode = a.ScripName }).FirstOrDefault();
+                                spotPrice = MarketData.NCScripmaster.Values.Where(a => a.ScripName == _objEzyOptionSettingVM.GetSymbol || a.ScripName == "NIFTY BANK").Select(a => new MarketWatchItem { Exchange = Constants.kExchangeNC, ExchangeSegment = "NC", Token = a.ScripCode, ScripCode = a.ScripName }).FirstOrDefault();
                             }
-                            else if (_objEzyOptionSettingVM.SelectedScrip == "NIFTY")
+                            else if (_objEzyOptionSettingVM.GetSymbol == "NIFTY")
                             {
-                                spotPrice = ModelUiConverter.GetCashScrip().Where(a => a.ScripName == _objEzyOptionSettingVM.SelectedScrip || a.ScripName == "NIFTY 50").Select(a => new MarketWatchItem { Exchange = ModelUiConverter.GetExchange("NC"), ExchangeSegment = "NC", Token = a.Token, ScripCode = a.ScripName }).FirstOrDefault();
+                                spotPrice = MarketData.NCScripmaster.Values.Where(a => a.ScripName == _objEzyOptionSettingVM.GetSymbol || a.ScripName == "NIFTY 50").Select(a => new MarketWatchItem { Exchange = Constants.kExchangeNC, ExchangeSegment = "NC", Token = a.ScripCode, ScripCode = a.ScripName }).FirstOrDefault();
                             }
                             else
                             {
-                                spotPrice = ModelUiConverter.GetCashScrip().Where(a => a.ScripName == _objEzyOptionSettingVM.SelectedScrip).Select(a => new MarketWatchItem { Exchange = ModelUiConverter.GetExchange("NC"), ExchangeSegment = "NC", Token = a.Token, ScripCode = a.ScripName }).FirstOrDefault();
+                                spotPrice = MarketData.NCScripmaster.Values.Where(a => a.ScripName == _objEzyOptionSettingVM.GetSymbol).Select(a => new MarketWatchItem { Exchange = Constants.kExchangeNC, ExchangeSegment = "NC", Token = a.ScripCode, ScripCode = a.ScripName }).FirstOrDefault();
                             }
 
                             if (spotPrice != null)
@@ -345,9 +345,9 @@ namespace Pelralix.TradeTiger.OptionChain
                         }
                     }
 
-                    if (_objEzyOptionSettingVM.FuturesOnBifurcation)
+                    if (_objEzyOptionSettingVM.IsShowFuture)
                     {
-                        var futurePrice = derWatchItemsData.Where(a => a.Option.Trim() == OptionTypeCode.XX.ToString() && a.StrikePrice == 0).Select(a => new MarketWatchItem { Exchange = ModelUiConverter.GetExchange("NF"), ExchangeSegment = "NF", Token = a.Token, ScripCode = a.ScripName }).FirstOrDefault();
+                        var futurePrice = derWatchItemsData.Where(a => a.Option.Trim() == OptionTypeCode.XX.ToString() && a.StrikePrice == 0).Select(a => new MarketWatchItem { Exchange = Constants.kExchangeNF, ExchangeSegment = "NF", Token = a.Token, ScripCode = a.ScripName }).FirstOrDefault();
 
                         if (futurePrice != null)
                         {
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.OptionChain
                             // example, with middle 150 and increment 50, strike 175 is dropped and
                             // 200 is kept. If the increment is 0 and the type is integral, the
                             // modulo throws, and the catch below logs it.
-                            if (source.StrikePrice >= lowerBidAskSide && source.StrikePrice <= upperBidAskSide && (source.StrikePrice - middlePrice) % _objEzyOptionSettingVM.IntIncrementAtm == 0)
+                            if (source.StrikePrice >= lowerBidAskSide && source.StrikePrice <= upperBidAskSide && (source.StrikePrice - middlePrice) % _objEzyOptionSettingVM.GetStrikePriceDiff == 0)
                             {
                                 // Strikes below the middle go through the FurtherOutWatch and
                                 // bid-side flags, and strikes above it go through FurtherInWatch
@@ -374,51 +374,51 @@ namespace Pelralix.TradeTiger.OptionChain
                                 // always added, for both CE and PE.
                                 if (source.StrikePrice < middlePrice)
                                 {
-                                    if (_objEzyOptionSettingVM.FurtherOutWatch)
+                                    if (_objEzyOptionSettingVM.IsShowCallPutBelow)
                                     {
                                         if (source.Option.ToString() == OptionTypeCode.CE.ToString())
                                         {
-                                            if (_objEzyOptionSettingVM.BidSideCe)
+                                            if (_objEzyOptionSettingVM.IsShowCallBelow)
                                             {
-                                                mwiLst.Add(new MarketWatchItem { Exchange = ModelUiConverter.GetExchange("NF"), ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
+                                                mwiLst.Add(new MarketWatchItem { Exchange = Constants.kExchangeNF, ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
                                             }
                                         }
 
                                         if (source.Option.ToString() == OptionTypeCode.PE.ToString())
                                         {
-                                            if (_objEzyOptionSettingVM.BidSidePe)
+                                            if (_objEzyOptionSettingVM.IsShowPutBelow)
                                             {
-                                                mwiLst.Add(new MarketWatchItem { Exchange = ModelUiConverter.GetExchange("NF"), ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
+                                                mwiLst.Add(new MarketWatchItem { Exchange = Constants.kExchangeNF, ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
                                             }
                                         }
                                     }
                                 }
                                 else if (source.StrikePrice > middlePrice)
                                 {
-                                    if (_objEzyOptionSettingVM.FurtherInWatch)
+                                    if (_objEzyOptionSettingVM.IsShowCallPutAbove)
                                     {
                                         if (source.Option.ToString() == OptionTypeCode.CE.ToString())
                                         {
                                             // Above the middle, a CE row is gated by AskSidePe and
                                             // a PE row by AskSideCe.
-                                            if (_objEzyOptionSettingVM.AskSidePe)
+                                            if (_objEzyOptionSettingVM.IsShowPutAbove)
                                             {
-                                                mwiLst.Add(new MarketWatchItem { Exchange = ModelUiConverter.GetExchange("NF"), ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
+                                                mwiLst.Add(new MarketWatchItem { Exchange = Constants.kExchangeNF, ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
                                             }
                                         }
 
                                         if (source.Option.ToString() == OptionTypeCode.PE.ToString())
                                         {
-                                            if (_objEzyOptionSettingVM.AskSideCe)
+                                            if (_objEzyOptionSettingVM.IsShowCallAbove)
                                             {
-                                                mwiLst.Add(new MarketWatchItem { Exchange = ModelUiConverter.GetExchange("NF"), ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
+                                                mwiLst.Add(new MarketWatchItem { Exchange = Constants.kExchangeNF, ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
                                             }
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    mwiLst.Add(new MarketWatchItem { Exchange = ModelUiConverter.GetExchange("NF"), ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
+                                    mwiLst.Add(new MarketWatchItem { Exchange = Constants.kExchangeNF, ExchangeSegment = "NF", Token = source.Token, ScripCode = source.ScripName });
                                 }
                             }
                         }
@@ -430,22 +430,22 @@ namespace Pelralix.TradeTiger.OptionChain
                     {
                         if (OnFilterMarketWatch != null)
                         {
-                            OnFilterMarketWatch(Constants.GeneralEvents.Reference, mwiLst, true, !_objEzyOptionSettingVM.RowColorEffectOn);
+                            OnFilterMarketWatch(Convert.ToString(GeneralEvents.Reference), mwiLst, true, !_objEzyOptionSettingVM.RowColorEffectOn);
                         }
 
                         if (_rhlc != null)
                         {
-                            _rhlc.OnNotify(true);
+                            _rhlc.IsRowHighLight = true;
                             // The converter gets the middle price as text, presumably to mark the
                             // ATM row by ScripCode through the style set up in GetRowHighLight.
-                            _rhlc.Values = middlePrice.ToString();
+                            _rhlc.StrikePrice = middlePrice.ToString();
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, null, "Exception from LoadOptionData() = " + ex.Message + "\n" + ex.ToString());
+                GeneralEvents.Reference.OnError(null, "Exception from LoadOptionData() = " + ex.Message + "\n" + ex.ToString());
             }
         }
 
@@ -455,12 +455,12 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 if (OnMarketPriceRequest != null)
                 {
-                    OnMarketPriceRequest(Constants.GeneralEvents.Reference, exchange, scripToken);
+                    OnMarketPriceRequest(GeneralEvents.Reference, exchange, scripToken);
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, this, "GetOptionFromMarketWatch:" + ex.Message + "\n" + ex.ToString());
+                GeneralEvents.Reference.OnError(this, "GetOptionFromMarketWatch:" + ex.Message + "\n" + ex.ToString());
             }
         }
 
@@ -471,10 +471,10 @@ namespace Pelralix.TradeTiger.OptionChain
                 // Runs only after a setting has been loaded. It also ignores the change that
                 // LoadOptionData makes when it sets SelectedValue itself, because that value
                 // equals SelectedScrip.
-                if (_objEzyOptionSettingVM != null && cmbScripName.SelectedValue.ToString() != _objEzyOptionSettingVM.SelectedScrip)
+                if (_objEzyOptionSettingVM != null && cmbScripName.SelectedValue.ToString() != _objEzyOptionSettingVM.GetSymbol)
                 {
                     _scripName = cmbScripName.SelectedValue.ToString();
-                    _objEzyOptionSettingVM = ModelUiConverter.GetEzyOptionSetting(_scripName);
+                    _objEzyOptionSettingVM = EzyOptionSettingVM.Instance.GetSetting(_scripName);
 
                     SetScripToken();
                     OnTickUpdateSmartOption += OnTickUpdate;
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, this, "cmbScripName_SelectionChanged:" + ex.Message + "\n" + ex.ToString());
+                GeneralEvents.Reference.OnError(this, "cmbScripName_SelectionChanged:" + ex.Message + "\n" + ex.ToString());
             }
         }
 
@@ -494,12 +494,12 @@ namespace Pelralix.TradeTiger.OptionChain
                 // The token tracked for price ticks is the first futures row (XX, strike 0) of the
                 // selected scrip. First throws when none exists; that is caught and logged, and
                 // the old token is kept.
-                var itemsSource = ModelUiConverter.GetDerScrip().Where(a => a.Option.Trim() == OptionTypeCode.XX.ToString() && a.Name == _objEzyOptionSettingVM.SelectedScrip && a.StrikePrice == 0).Select(a => a.Token);
+                var itemsSource = MarketData.NFScripmaster.Values.Where(a => a.Option.Trim() == OptionTypeCode.XX.ToString() && a.Name == _objEzyOptionSettingVM.GetSymbol && a.StrikePrice == 0).Select(a => a.Token);
                 _scripToken = itemsSource.First().ToString();
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, this, "SetScripToken:" + ex.Message + "\n" + ex.ToString());
+                GeneralEvents.Reference.OnError(this, "SetScripToken:" + ex.Message + "\n" + ex.ToString());
             }
         }
 
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.OptionChain
 
                 var multiBinding = new MultiBinding();
                 _rhlc = new RowHighLightConv();
-                _rhlc.OnNotify(false);
+                _rhlc.IsRowHighLight = false;
                 multiBinding.Converter = _rhlc;
 
                 var bindingPath = new Binding();
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnError(GeneralEvents.Reference, this, "GetRowHighLight:" + ex.Message + "\n" + ex.ToString());
+                GeneralEvents.Reference.OnError(this, "GetRowHighLight:" + ex.Message + "\n" + ex.ToString());
             }
         }
         #endregion
