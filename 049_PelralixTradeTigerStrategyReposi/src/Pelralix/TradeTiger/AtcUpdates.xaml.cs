@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger
             Reference = this;
             // Subscribes for the lifetime of the program; the handler is never removed in this
             // class.
-            Global.CPVEvents.StrategyCallAddUpdate(StrategyRepositoryPlugIn_CallUpdates);
+            StrategyRepository.StrategyMasterDatas.OnStrategyCallAddUpdate += StrategyRepositoryPlugIn_CallUpdates;
         }
 
         /// <summary>
@@ -61,11 +61,11 @@ namespace Pelralix.TradeTiger
                         // A call counts as new when it has never been modified (CreatedOn equals
                         // ModifiedOn) and was created on the current exchange date. Example:
                         // created and modified both at 09:15 today counts as new.
-                        int NewCount = StrategyRepositoryPlugIn.GetInstance.GetCHMChangedCalls(SelectedCall.ProductId).Count(e => e.CreatedOn == e.ModifiedOn && e.CreatedOn.Date == Constants.ExchangeTime.Date);
+                        int NewCount = StrategyRepositoryPlugIn.GetInstance.GetCHMChangedCalls(SelectedCall.ProductId).Count(e => e.AlertTime == e.DateTimeOfUpdate && e.AlertTime.Date == Constants.ExchangeTime.Date);
                         // A call counts as updated when it was modified after creation and the
                         // modification falls on the current exchange date, so a call made
                         // yesterday and changed today counts here.
-                        int UpdateCount = StrategyRepositoryPlugIn.GetInstance.GetCHMChangedCalls(SelectedCall.ProductId).Count(e => e.CreatedOn != e.ModifiedOn && e.ModifiedOn.Date == Constants.ExchangeTime.Date);
+                        int UpdateCount = StrategyRepositoryPlugIn.GetInstance.GetCHMChangedCalls(SelectedCall.ProductId).Count(e => e.AlertTime != e.DateTimeOfUpdate && e.DateTimeOfUpdate.Date == Constants.ExchangeTime.Date);
                         // If the product has no row yet, UpdateNotification finds nothing and the
                         // exception is caught and logged there.
                         UpdateNotification(SelectedCall.ProductId, NewCount, UpdateCount);
@@ -117,8 +117,8 @@ namespace Pelralix.TradeTiger
                             // The row must be added before UpdateNotification runs, since that
                             // method looks the row up by product id.
                             upadtes.Add(display);
-                            int NewCount = StrategyRepositoryPlugIn.GetInstance.GetCHMChangedCalls(display.ProductId).Count(e => e.CreatedOn == e.ModifiedOn && e.CreatedOn.Date == Constants.ExchangeTime.Date);
-                            int UpdateCount = StrategyRepositoryPlugIn.GetInstance.GetCHMChangedCalls(display.ProductId).Count(e => e.CreatedOn != e.ModifiedOn && e.ModifiedOn.Date == Constants.ExchangeTime.Date);
+                            int NewCount = StrategyRepositoryPlugIn.GetInstance.GetCHMChangedCalls(display.ProductId).Count(e => e.AlertTime == e.DateTimeOfUpdate && e.AlertTime.Date == Constants.ExchangeTime.Date);
+                            int UpdateCount = StrategyRepositoryPlugIn.GetInstance.GetCHMChangedCalls(display.ProductId).Count(e => e.AlertTime != e.DateTimeOfUpdate && e.DateTimeOfUpdate.Date == Constants.ExchangeTime.Date);
                             // The counts are set on the row after it is added, so the displayed
                             // values come from the row properties and not the initializer.
                             UpdateNotification(display.ProductId, NewCount, UpdateCount);
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBoxWindow.Show("Alert" + ((Label)e.Source).Tag);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.CustomMessageBox.Show("Alert" + ((Label)e.Source).Tag);
             }
             catch (Exception ex)
             {
