@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.Utilities
                 if (Constants.SessionValidatorURI.Length ==
                     Constants.SessionValidatorURIBaseLength)
                 {
-                    NetworkHandler.UpdateSessionValidatorURI();
+                    Constants.SessionValidatorURI = Constants.CentralHttpsaddress + Constants.SessionValidatorURIPath;
                 }
 
                 // <= lets one more report through than ExceptionCount: with a limit of 5, counts 0
@@ -30,8 +30,8 @@ namespace Pelralix.TradeTiger.Utilities
                         exceptionLog = new ExceptionLog();
                         exceptionLog.custId = ReportData.LoginId;
                         exceptionLog.loginId = ReportData.UserLoginId;
-                        exceptionLog.macAddress = NetworkHandler.MacAddress;
-                        exceptionLog.ipAddress = NetworkHandler.IPAddress;
+                        exceptionLog.macAddress = Utility.MacAddress();
+                        exceptionLog.ipAddress = Utility.ClientIP();
                         exceptionLog.osVersion = Environment.OSVersion.ToString();
                         exceptionLog.ttVersion = Constants.ApplicationVersion.ToString();
                         exceptionLog.channelCode = Constants.ExceptionChannelCode;
@@ -45,14 +45,14 @@ namespace Pelralix.TradeTiger.Utilities
                         string serverUrl = Constants.ExceptionLogServer;
                         string jsonMessage = string.Empty;
                         TTWebRequest tTWebRequest = new TTWebRequest();
-                        jsonMessage = Encoding.ASCII.GetString(JsonConverter.getANSIBytesFromObject(exceptionLog, true, true, true));
+                        jsonMessage = Encoding.ASCII.GetString(BSConverter.ConvertToByte(exceptionLog, true, true, true));
                         AppRequest appRequest = new AppRequest();
                         appRequest.transCode = channelCode;
                         appRequest.apiKey = "";
                         appRequest.reqData = jsonMessage;
                         tTWebRequest.AppRequest = appRequest;
-                        string postData = AppRequest.getJson(tTWebRequest);
-                        string response = HttpHandler.APIResponse(NetworkHandler.networkHost(), serverUrl,
+                        string postData = JsonParser.ConvertToString(tTWebRequest);
+                        string response = Constants.HttpAPIs.SendWebRequest(Constants.DAL.GetHttpClient(), serverUrl,
                             HttpMethod.POST, "application/json", postData);
                         // An empty reply ends here without counting, so failed posts do not use up
                         // the limit.
