@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.Ignite.View
 
             // The subscription is on a static event, so every call-watch update from the business
             // model reaches this instance and rechecks whether the Type column should show.
-            IgniteBusinessModel.CallWatchHandler += new OnXltCallWatchHandler(IgniteCallWatch_CallWatchHandler);
+            IgniteBusinessObjects.OnXltCallWatch += new OnXltCallWatchHandler(IgniteCallWatch_CallWatchHandler);
 
 		}
 

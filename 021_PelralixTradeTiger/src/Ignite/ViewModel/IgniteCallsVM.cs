@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DevExpress.Xpf.Grid;
 using System.Linq;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
@@ -51,5 +52,68 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 else row.UpdateIgniteCall(call);
             }
         }
+
+        public Visibility PopUpEnable { get; set; } = Visibility.Collapsed;
+        public int CallCountMIS { get; set; }
+        public int CallCountLIS { get; set; }
+        public int CallCountSIS { get; set; }
+
+        /// <summary>
+        /// The selected row's state: the call held for its id (null when none is held) and its
+        /// call status (0 open, 1 closed, as the performance rows read it).
+        /// </summary>
+        public CallIgnite ICallIgnite
+        {
+            get
+            {
+                if (SelectedIgniteCall == null) return null;
+                return new CallIgnite { CallStored = IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCallById(SelectedIgniteCall.IgniteCallID), CallStatus = SelectedIgniteCall.CallStatusID, eOpenCallStr = (eCallType)SelectedIgniteCall.CallStatusID };
+            }
+        }
+
+        /// <summary>
+        /// The exit (or chosen) order of the selected call, against its recommendation
+        /// (RecoID 0 long, 1 short), through the order rights as the other scanner screens.
+        /// </summary>
+        public void GetNewOrderMenu(bool isShortCut, Constants.IgOrderType orderType, bool isSam)
+        {
+            if (SelectedIgniteCall == null) return;
+            PriceDetails pDetails = new PriceDetails { Exchange = SelectedIgniteCall.Exchange, ScripCode = SelectedIgniteCall.ScripCode.ToString(), ScripName = SelectedIgniteCall.ScripName };
+            OrderServices.OrderTypeRights.PlaceOrder(pDetails, SelectedIgniteCall.RecoID == 0 ? BuySellType.SELL : BuySellType.BUY, orderType, isSam);
+        }
+
+        public void PlaceOrder(object obj) { GetNewOrderMenu(false, Constants.IgOrderType.E, false); }
+
+        public void PlaceAlertOrder(object obj)
+        {
+            if (SelectedIgniteCall != null) OnIgniteSetAlert?.Invoke(SelectedIgniteCall.IsAlert ? SetAlert.Modify : SetAlert.Create, SelectedIgniteCall);
+        }
+
+        public void DisplayXltSheetPopUp(object obj, Constants.eAccessModule pType)
+        {
+            if (SelectedIgniteCall != null) OnIgniteShowPopup?.Invoke(SelectedIgniteCall, pType);
+        }
+
+        /// <summary>The selected row takes the call held now for its id.</summary>
+        public void UpdateCall(object obj)
+        {
+            if (SelectedIgniteCall != null) SelectedIgniteCall.UpdateIgniteCall(IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCallById(SelectedIgniteCall.IgniteCallID));
+        }
+
+        public void SaveCall(object obj, Constants.eAccessModule pType) { UpdateCall(obj); }
+
+        /// <summary>The grid's layout is saved under its name, where RestoreGridLayout reads it.</summary>
+        public void SaveGridData(GridControl grid) { grid.SaveLayoutToXml(IgniteGlobalMethods.GridLayoutPath(grid.Name)); }
+    }
+
+    /// <summary>Call types of a call watch row, by its call status id (OP open, CL closed).</summary>
+    public enum eCallType { OP, CL, OC }
+
+    /// <summary>The selected call watch row's held call and status (IgniteCallsVM.ICallIgnite).</summary>
+    public class CallIgnite
+    {
+        public IgniteCall CallStored { get; set; }
+        public int CallStatus { get; set; }
+        public eCallType eOpenCallStr { get; set; }
     }
 }
