@@ -22,5 +22,11 @@ namespace Pelralix.TradeTiger.Global
         {
             RegisteredReports[sessionId] = report;
         }
+
+        /// <summary>Whether a report is switched off. No file lists disabled reports, so none is.</summary>
+        public static bool IsReportDisabled(ReportsName report)
+        {
+            return false;
+        }
     }
 }

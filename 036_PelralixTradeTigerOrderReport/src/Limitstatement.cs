@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Limit Statement Report Builder
     /// </summary>
-    public class Limitstatement : PreRequest
+    public class Limitstatement : ReportServices.PreRequest
     {
 
         private object[] limitItem;
@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// Process Limit report and Reflect the same in Limit report building.
         ///  </summary>
         /// <param name="inData"></param>
-        protected override void ProcessReport(string[] inData)
+        protected override void ProcessReport(string[] inData, ReportsName reportsName = ReportsName.None)
         {
             try
             {
@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // stop waiting, and no rows are built.
                 if (srh.ActionCode.ToString() == "910")  // Failure Response Message for DataColumn(X)
                 {
-                    isRequestDownloaded = isRequest.isRequested;
+                    isRequestDownloaded = ReportRequest.IsRequested;
                     ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
                     return;
                 }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     if (Constants.LoginType == Constants.User.iWebB2B)
                     {
                         ReportData.oSettingData.isFirstLmtUpdate = true;
-                        isRequestDownloaded = isRequest.isRequested;
+                        isRequestDownloaded = ReportRequest.IsRequested;
                         ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
                     }
                 // Subscribers are notified after every successful build, whatever the login type.
@@ -180,13 +180,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (ReportData.BrokerConfig.IsPayInProcees)
                     if (Constants.LoginType == Constants.User.iWebB2B)
                     {
-                        isRequestDownloaded = isRequest.isRequested;
+                        isRequestDownloaded = ReportRequest.IsRequested;
                         ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
                     }
             }
         }
 
-        protected override void ProcessConfirmation(string[] inData)
+        protected override void ProcessConfirmation(string[] inData, ReportsName reportsName = ReportsName.None)
         {
             
             try
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        public override DataTable GetReport(int indx)
+        public override DataTable GetReport(ReportsName reportName)
         {
             return dtLimitReport;
         }

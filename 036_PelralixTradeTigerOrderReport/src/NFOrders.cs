@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// Builds the derivatives order table from paged report messages. Data rows that arrive before
     /// the column header are held in lstNFOrderData and replayed once the header has been read.
     /// </summary>
-    public class NFOrders : PreRequest
+    public class NFOrders : ReportServices.PreRequest
     {
         /// <summary>
         /// True once a header has been processed for the current report, and reset when the report
@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// "13230") and may carry data after it, or carries data rows only. Each row ends at a
         /// token containing "RE".
         /// </summary>
-        protected override void ProcessReport(string[] fetchData)
+        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.None)
         {
             Pelralix.TradeTiger.Global.OrderReportHeader orderReportHeader = null;
             try
@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // system is told before any rows are read.
                 if ("ERR".Equals(Convert.ToString(orderReportHeader.RetValue), System.StringComparison.Ordinal))
                 {
-                    isRequestDownloaded = isRequest.isRequested;
+                    isRequestDownloaded = ReportRequest.IsRequested;
                     ReportServices.Instance.SendAWOStatusResponseToRMS();
                     return;
                 }
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (DPSettings.Instance().TerminalSettings.Role == (int)Constants.User.Administrator)
                     {
-                        isRequestDownloaded = isRequest.isRequested;
+                        isRequestDownloaded = ReportRequest.IsRequested;
                         if (Constants.IsNewReport)
                         {
                             ReportServices.Instance.SendNewAWOStatusResponseToRMS();
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (DPSettings.Instance().TerminalSettings.Role == (int)Constants.User.Administrator)
                     {
-                        isRequestDownloaded = isRequest.isRequested;
+                        isRequestDownloaded = ReportRequest.IsRequested;
                         ReportServices.Instance.SendAWOStatusResponseToRMS();
                     }
                 }
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        protected override void ProcessConfirmation(string[] inData)
+        protected override void ProcessConfirmation(string[] inData, ReportsName reportsName = ReportsName.None)
         {
             try
             {
@@ -520,8 +520,9 @@ namespace Pelralix.TradeTiger.OrderReport
         /// Returns the shared table objects themselves, not copies. Callers see later updates. An
         /// unknown index gets a new empty table.
         /// </summary>
-        public override DataTable GetReport(int indx)
+        public override DataTable GetReport(ReportsName reportName)
         {
+            int indx = Enum.TryParse(reportName.ToString(), out Constants.Reports report) ? (int)report : -1;
             DataTable dataTable = new DataTable();
             switch (indx)
             {

@@ -389,39 +389,39 @@ namespace Pelralix.TradeTiger.ReportServices
         private void ObjectIntializer()
         {
             oNCOrder = new NCOrder();
-            oNCOrder.InitializeTable(ReportsName.CashOrderReport);
+            oNCOrder.Init(ReportsName.CashOrderReport);
             oNetposition = new Netposition();
-            oNetposition.InitializeTable(ReportsName.CashNetPositionReport);
+            oNetposition.Init(ReportsName.CashNetPositionReport);
             oOrderDetails = new NewOrderDetails();
-            oOrderDetails.InitializeTable(ReportsName.OrderDetails);
+            oOrderDetails.Init(ReportsName.OrderDetails);
             oDPSR = new DPSR();
-            oDPSR.InitializeTable(ReportsName.DpsrReport);
+            oDPSR.Init(ReportsName.DpsrReport);
             oLimitstatement = new Limitstatement();
-            oLimitstatement.InitializeTable(ReportsName.LimitReport);
+            oLimitstatement.Init(ReportsName.LimitReport);
             oUnsettledPos = new UnsettledPos();
-            oUnsettledPos.InitializeTable(ReportsName.UnsettledPositionReport);
+            oUnsettledPos.Init(ReportsName.UnsettledPositionReport);
             oNCIntradayLimit = new NCIntradayLimit();
-            oNCIntradayLimit.InitializeTable(ReportsName.IntradayLimitReport);
+            oNCIntradayLimit.Init(ReportsName.IntradayLimitReport);
             oTrailDetails = new TrailDetails();
-            oTrailDetails.InitializeTable(ReportsName.TrailingOrderDetails);
+            oTrailDetails.Init(ReportsName.TrailingOrderDetails);
             oNewTradeDetails = new NewTradeDetails();
-            oNewTradeDetails.InitializeTable(ReportsName.TradeDetailsReport);
+            oNewTradeDetails.Init(ReportsName.TradeDetailsReport);
             oNFOrders = new NFOrders();
-            oNFOrders.InitializeTable(ReportsName.NCFOOrderReport);
+            oNFOrders.Init(ReportsName.NCFOOrderReport);
             oNFNetPostion = new NFNetPostion();
-            oNFNetPostion.InitializeTable(ReportsName.NCFONetPositionRpt);
+            oNFNetPostion.Init(ReportsName.NCFONetPositionRpt);
             oNFULWiseMargin = new NFULWiseMargin();
-            oNFULWiseMargin.InitializeTable(ReportsName.FOULWiseMarginRpt);
+            oNFULWiseMargin.Init(ReportsName.FOULWiseMarginRpt);
             oMXLimitstatement = new MXLimitstatement();
-            oMXLimitstatement.InitializeTable(ReportsName.FOMarginCalcRpt);
+            oMXLimitstatement.Init(ReportsName.FOMarginCalcRpt);
             oDerOrderDetails = new DerOrderDetails();
-            oDerOrderDetails.InitializeTable(ReportsName.NCFODerivativeOrderReport);
+            oDerOrderDetails.Init(ReportsName.NCFODerivativeOrderReport);
             oNewDerTradeDetails = new DerTradeDetails();
-            oNewDerTradeDetails.InitializeTable(ReportsName.NCFODerivativeTradeReport);
+            oNewDerTradeDetails.Init(ReportsName.NCFODerivativeTradeReport);
             oNCCurrencyLimit = new NCCurrencyLimit();
-            oNCCurrencyLimit.InitializeTable(ReportsName.NCCurrencyLimitRpt);
+            oNCCurrencyLimit.Init(ReportsName.NCCurrencyLimitRpt);
             oClientavailLimit = new ClientavailLimit();
-            oClientavailLimit.InitializeTable(ReportsName.CAH);
+            oClientavailLimit.Init(ReportsName.CAH);
             oFeedQueue = new FeedQueue();
             oReportAckQueue = new ReportAckQueue();
             oReportQueue = new ReportQueue();
@@ -547,17 +547,17 @@ namespace Pelralix.TradeTiger.ReportServices
                             // handler, so they are asked by name. Every other report uses the
                             // single downloaded flag on its handler.
                             bool isAnyPendingReq = isLimitReport
-                                ? report.IsAnyPendinReq(item.Key) : report.isRequestDownloaded == ReportRequest.No;
+                                ? report.IsLimitReportRequestPending(item.Key) : report.isRequestDownloaded == ReportRequest.No;
                             if (isAnyPendingReq)
                             {
-                                string strdata = report.GetReportPendingReq(item.Key);
+                                string strdata = report.PreRequestToServer(item.Key);
                                 if (!string.IsNullOrEmpty(strdata))
                                 {
                                     // The report is marked as sent before the request is raised.
                                     // If the send handler throws, that report is not retried by
                                     // this method until its status is reset.
                                     if (isLimitReport)
-                                        report.ResetReqSend(item.Key);
+                                        report.SetLimitReportRequested(item.Key);
                                     else
                                         report.isRequestDownloaded = ReportRequest.Yes;
 
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Two conditions must both hold. Some enabled, non-limit report must still be
                 // undownloaded, and at least one handler must report a pending request. When the
                 // first check fails, the limit reports alone never make this return true.
-                return _dicOfPreRequest.Any(item => item.Value.IsAnyPendinReq());
+                return _dicOfPreRequest.Any(item => item.Value.IsLimitReportRequestPending());
             }
             return false;
         }
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Enum of report name requred for updation of table
                ReportsName reportName = ReportsName.None;
                 // Report header conatins value of different header field packet.
-                OrderReportHeader reportHeader = GenericReportMethod.GetOrderReportHeader(inData);
+                OrderReportHeader reportHeader = new OrderReportHeader(inData);
 
                 string message = reportHeader.Message;
                 // Only headers whose message is "L" or "H" are resolved to a report. Any other
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // A resolved report with no registered handler is ignored. This happens for
                     // the derivative reports when the new FO reports are off.
                     if (preRequest != null)
-                        preRequest.UpdateResponce(inData, reportName);
+                        preRequest.PreRexponceFromServer(inData, reportName);
                 }
             }
             catch (Exception ex)
@@ -692,7 +692,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                DynaOrderHeaderReport reportHeader = TradeConf.GetDynaHeader(inData);
+                OrderReportHeader reportHeader = new OrderReportHeader(inData);
                 // Enum.Parse throws on a transaction code that is not a member of the enum. The
                 // outer catch logs it, so an unknown packet never reaches a report.
                 var confromationCode = (TradeRequestTranCode)Enum.Parse(typeof(TradeRequestTranCode), reportHeader.TransactionCode);
@@ -750,7 +750,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // FO confirmations when IsNewFOReport is false. The catch below logs it and drops
                 // the confirmation.
                 PreRequest preRequest = _dicOfPreRequest[_reportName];
-                preRequest.UpdateTradeConfirmation(inData, _reportName);
+                preRequest.ProcessUpdateReportFromConfirmationRep(inData, _reportName);
             }
             catch (Exception ex)
             {
@@ -780,7 +780,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         // the shared flag.
                         if (item.Key == ReportsName.LimitReport || item.Key == ReportsName.ComLimitReport)
                         {
-                            item.Value.ResetReqStatus(); //to reset is_Req_download
+                            item.Value.ClearLimitReportRequested(); //to reset is_Req_download
                         }
                         else
                         {
@@ -805,14 +805,14 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Ticks from exchanges other than these three are ignored. FNO and commodity ticks
                 // both update the FO position report.
-                switch (tick.ExchangeCode)
+                switch (tick.ExchCode)
                 {
                     case Constants.NCExchangeCode:
-                        oNetposition.UpdateCurrentPrice(tick); // UPDATE Cash Position Report  on arrival tick packet.
+                        oNetposition.ProcessUpdatePriceValue(tick); // UPDATE Cash Position Report  on arrival tick packet.
                         break;
                     case Constants.FNOExchangeCode:
                     case Constants.CommodityExchangeCode:
-                        oNFNetPostion.UpdateCurrentPrice(tick); // Update FNO Position Report  on arrival tick packet.
+                        oNFNetPostion.ProcessUpdatePriceValue(tick); // Update FNO Position Report  on arrival tick packet.
                         break;
                 }
             }
@@ -856,17 +856,17 @@ namespace Pelralix.TradeTiger.ReportServices
                                     item.ExchangeCode = string.IsNullOrWhiteSpace(drNTurnOver[ColumnName.OrderNRNetTurnExchangeCode].ToString())
                                         ? drNTurnOver[ColumnName.OrderNPExchangeCode].ToString()
                                         : Resources.NEXG;
-                                    item.ExchangeType = item.GetExgType(item.ExchangeCode);
-                                    item.ScripId = drNTurnOver[ColumnName.OrderNRNetTurnExchangeCode].ToString();
+                                    item.ExchangeValue = item.ExchangeCode.ToExchangeValue();
+                                    item.InstrumentIdentifier = drNTurnOver[ColumnName.OrderNRNetTurnExchangeCode].ToString();
                                     item.Token = drNTurnOver[ColumnName.NRNetTurnOverScripCode].ToString();
-                                    if (item.BuildField() != null)
+                                    if (item.InstrumentIdentifier != null)
                                     {
                                         // ContainsKey is checked before Add because Dictionary.Add
                                         // throws on a duplicate key. The first scrip id stored for
                                         // a key is kept.
-                                        if (!dicSubscripedList.ContainsKey(item.BuildField()))
+                                        if (!dicSubscripedList.ContainsKey(item.InstrumentIdentifier))
                                         {
-                                            dicSubscripedList.Add(item.BuildField(), item.ScripId);
+                                            dicSubscripedList.Add(item.InstrumentIdentifier, item.InstrumentIdentifier);
                                         }
                                     }
                                     // The item is subscribed even when it built no key. Such items
@@ -896,16 +896,16 @@ namespace Pelralix.TradeTiger.ReportServices
                                     item.ExchangeCode = string.IsNullOrWhiteSpace(drNetPosition[ColumnName.DPSRScripCode].ToString())
                                         ? drNetPosition[ColumnName.OrderDpExchangeCode].ToString()
                                         : Resources.NEXG;
-                                    item.ExchangeType = item.GetExgType(item.ExchangeCode);
-                                    item.ScripId = drNetPosition[ColumnName.DPSRScripCode].ToString();
+                                    item.ExchangeValue = item.ExchangeCode.ToExchangeValue();
+                                    item.InstrumentIdentifier = drNetPosition[ColumnName.DPSRScripCode].ToString();
                                     // The token is looked up from exchange type and scrip id,
                                     // while the cash case reads it from the row.
-                                    item.Token = MarketWatchItem.GetToken(item.ExchangeType, item.ScripId);
-                                    if (item.BuildField() != null)
+                                    item.Token = item.InstrumentIdentifier;
+                                    if (item.InstrumentIdentifier != null)
                                     {
-                                        if (!dicSubscripedList.ContainsKey(item.BuildField()))
+                                        if (!dicSubscripedList.ContainsKey(item.InstrumentIdentifier))
                                         {
-                                            dicSubscripedList.Add(item.BuildField(), item.ScripId);
+                                            dicSubscripedList.Add(item.InstrumentIdentifier, item.InstrumentIdentifier);
                                         }
                                     }
                                     lstAll.Add(item);
@@ -918,15 +918,15 @@ namespace Pelralix.TradeTiger.ReportServices
                                         {
                                             item = new MarketWatchItem();
                                             item.ExchangeCode = Resources.NEXG;
-                                            item.ExchangeType = item.GetExgType(item.ExchangeCode);
-                                            item.ScripId = drNetPosition[ColumnName.DPSRScripCode].ToString();
-                                            item.Token = MarketWatchItem.GetToken(item.ExchangeType, item.ScripId);
+                                            item.ExchangeValue = item.ExchangeCode.ToExchangeValue();
+                                            item.InstrumentIdentifier = drNetPosition[ColumnName.DPSRScripCode].ToString();
+                                            item.Token = item.InstrumentIdentifier;
 
-                                            if (item.BuildField() != null)
+                                            if (item.InstrumentIdentifier != null)
                                             {
-                                                if (!dicSubscripedList.ContainsKey(item.BuildField()))
+                                                if (!dicSubscripedList.ContainsKey(item.InstrumentIdentifier))
                                                 {
-                                                    dicSubscripedList.Add(item.BuildField(), item.ScripId);
+                                                    dicSubscripedList.Add(item.InstrumentIdentifier, item.InstrumentIdentifier);
                                                 }
                                             }
                                             lstAll.Add(item);
@@ -955,16 +955,16 @@ namespace Pelralix.TradeTiger.ReportServices
                                     {
                                         MarketWatchItem item = new MarketWatchItem();
                                         item.ExchangeCode = drFoNetPosition[ColumnName.OrderNFExchangeCode].ToString();
-                                        item.ExchangeType = item.GetExgType(drFoNetPosition[ColumnName.OrderNFExchangeCode].ToString());
+                                        item.ExchangeValue = drFoNetPosition[ColumnName.OrderNFExchangeCode].ToString().ToExchangeValue();
                                         item.Token = drFoNetPosition[ColumnName.NFPositionScripCode].ToString();
-                                        item.ScripId = drFoNetPosition[ColumnName.NFPositionProductType].ToString();
+                                        item.InstrumentIdentifier = drFoNetPosition[ColumnName.NFPositionProductType].ToString();
 
-                                        if (item.BuildField() != null)
+                                        if (item.InstrumentIdentifier != null)
                                         {
                                             // AddOrUpdate lets the latest product type replace an
                                             // earlier value for the same key. The cash and DPSR
                                             // cases keep the first value instead.
-                                            dicSubscripedList.AddOrUpdate(item.BuildField(), item.ScripId);
+                                            dicSubscripedList.AddOrUpdate(item.InstrumentIdentifier, item.InstrumentIdentifier);
                                         }
                                         lstAll.Add(item);
                                     }
@@ -1016,11 +1016,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             try
                             {
-                                if (marketwatchitem.BuildField() != null)
+                                if (marketwatchitem.InstrumentIdentifier != null)
                                 {
-                                    if (!dicSubscripedList.ContainsKey(marketwatchitem.BuildField()))
+                                    if (!dicSubscripedList.ContainsKey(marketwatchitem.InstrumentIdentifier))
                                     {
-                                        dicSubscripedList.Add(marketwatchitem.BuildField(), marketwatchitem.ScripId);
+                                        dicSubscripedList.Add(marketwatchitem.InstrumentIdentifier, marketwatchitem.InstrumentIdentifier);
                                     }
                                 }
                                 lstAll.Add(marketwatchitem);
@@ -1031,19 +1031,19 @@ namespace Pelralix.TradeTiger.ReportServices
                                 {
                                     if (marketwatchitem.ExchangeCode == Resources.NC)
                                     {
-                                        if (MarketWatchItem.IsDualListed(marketwatchitem.ScripId))
+                                        if (MarketWatchItem.IsDualListed(marketwatchitem.InstrumentIdentifier))
                                         {
                                             MarketWatchItem item = new MarketWatchItem();
                                             item.ExchangeCode = Resources.NEXG;
-                                            item.ExchangeType = item.GetExgType(item.ExchangeCode);
-                                            item.Token = MarketWatchItem.GetToken(item.ExchangeType, marketwatchitem.ScripId);
-                                            item.ScripId = marketwatchitem.ScripId;
+                                            item.ExchangeValue = item.ExchangeCode.ToExchangeValue();
+                                            item.Token = marketwatchitem.InstrumentIdentifier;
+                                            item.InstrumentIdentifier = marketwatchitem.InstrumentIdentifier;
 
-                                            if (item.BuildField() != null)
+                                            if (item.InstrumentIdentifier != null)
                                             {
-                                                if (!dicSubscripedList.ContainsKey(item.BuildField()))
+                                                if (!dicSubscripedList.ContainsKey(item.InstrumentIdentifier))
                                                 {
-                                                    dicSubscripedList.Add(item.BuildField(), item.ScripId);
+                                                    dicSubscripedList.Add(item.InstrumentIdentifier, item.InstrumentIdentifier);
                                                 }
                                             }
                                             lstAll.Add(item);
@@ -1096,17 +1096,17 @@ namespace Pelralix.TradeTiger.ReportServices
                                         {
                                             MarketWatchItem item = new MarketWatchItem();
                                             item.ExchangeCode = dr[ColumnName.OrderNPExchangeCode].ToString();
-                                            item.ExchangeType = item.GetExgType(item.ExchangeCode);
-                                            item.Token = MarketWatchItem.GetToken(item.ExchangeType, dr[ColumnName.NetPositionScripCode].ToString());
+                                            item.ExchangeValue = item.ExchangeCode.ToExchangeValue();
+                                            item.Token = dr[ColumnName.NetPositionScripCode].ToString();
                                             // Items without a key are skipped for graphing, unlike
                                             // the subscription path that still sends them.
-                                            if (item.BuildField() == null)
+                                            if (item.InstrumentIdentifier == null)
                                             {
                                                 continue;
                                             }
-                                            if (!dicSubscripedList.ContainsKey(item.BuildField()))
+                                            if (!dicSubscripedList.ContainsKey(item.InstrumentIdentifier))
                                             {
-                                                dicSubscripedList.Add(item.BuildField(), item.ScripId);
+                                                dicSubscripedList.Add(item.InstrumentIdentifier, item.InstrumentIdentifier);
                                             }
                                             lstAll.Add(item);
                                         }
@@ -1134,15 +1134,15 @@ namespace Pelralix.TradeTiger.ReportServices
                                         {
                                             MarketWatchItem item = new MarketWatchItem();
                                             item.ExchangeCode = dr[ColumnName.OrderDpExchangeCode].ToString();
-                                            item.ExchangeType = item.GetExgType(item.ExchangeCode);
-                                            item.Token = MarketWatchItem.GetToken(item.ExchangeType, dr[ColumnName.DPSRScripCode].ToString());
-                                            if (item.BuildField() == null)
+                                            item.ExchangeValue = item.ExchangeCode.ToExchangeValue();
+                                            item.Token = dr[ColumnName.DPSRScripCode].ToString();
+                                            if (item.InstrumentIdentifier == null)
                                             {
                                                 continue;
                                             }
-                                            if (!dicSubscripedList.ContainsKey(item.BuildField()))
+                                            if (!dicSubscripedList.ContainsKey(item.InstrumentIdentifier))
                                             {
-                                                dicSubscripedList.Add(item.BuildField(), item.ScripId);
+                                                dicSubscripedList.Add(item.InstrumentIdentifier, item.InstrumentIdentifier);
                                             }
                                             lstAll.Add(item);
                                         }
@@ -1167,21 +1167,21 @@ namespace Pelralix.TradeTiger.ReportServices
                                     {
                                         MarketWatchItem item = new MarketWatchItem();
                                         item.ExchangeCode = dr[ColumnName.OrderNFExchangeCode].ToString();
-                                        item.ExchangeType = item.GetExgType(dr[ColumnName.OrderNFExchangeCode].ToString());
+                                        item.ExchangeValue = dr[ColumnName.OrderNFExchangeCode].ToString().ToExchangeValue();
                                         item.Token = dr[ColumnName.NFPositionScripCode].ToString();
                                         // For FO rows the product type column is stored as the
                                         // scrip id, and that same value is kept in
                                         // dicSubscripedList.
-                                        item.ScripId = dr[ColumnName.NFPositionProductType].ToString();
-                                        if (item.BuildField() == null)
+                                        item.InstrumentIdentifier = dr[ColumnName.NFPositionProductType].ToString();
+                                        if (item.InstrumentIdentifier == null)
                                         {
                                             continue;
                                         }
-                                        if (!dicSubscripedList.ContainsKey(item.BuildField()))
+                                        if (!dicSubscripedList.ContainsKey(item.InstrumentIdentifier))
                                         {
                                             // ContainsKey is checked first, so AddOrUpdate here
                                             // only ever adds.
-                                            dicSubscripedList.AddOrUpdate(item.BuildField(), item.ScripId);
+                                            dicSubscripedList.AddOrUpdate(item.InstrumentIdentifier, item.InstrumentIdentifier);
                                         }
                                         lstAll.Add(item);
                                     }
@@ -1230,15 +1230,15 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 try
                                 {
-                                    if (marketwatchitem.BuildField() == null)
+                                    if (marketwatchitem.InstrumentIdentifier == null)
                                     {
                                         // A null key returns from the whole method, so no graph
                                         // request is raised for this item.
                                         return;
                                     }
-                                    if (!dicSubscripedList.ContainsKey(marketwatchitem.BuildField()))
+                                    if (!dicSubscripedList.ContainsKey(marketwatchitem.InstrumentIdentifier))
                                     {
-                                        dicSubscripedList.Add(marketwatchitem.BuildField(), marketwatchitem.ScripId);
+                                        dicSubscripedList.Add(marketwatchitem.InstrumentIdentifier, marketwatchitem.InstrumentIdentifier);
                                     }
                                     lstAll.Add(marketwatchitem);
                                 }
@@ -1397,7 +1397,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         srDetail.lstSRDetail.RemoveAll(d => d.ExchangeType == Resources.DefaultExg || d.ExchangeType == Resources.NC || d.ExchangeType == "NE");
                         break;
                     case ReportsName.DPDetail:
-                        dpDetail.LstDPDetail.RemoveAll(d => d.ExchangeType == Resources.DefaultExg || d.ExchangeType == Resources.NC || d.ExchangeType == "NE");
+                        dpDetail.LstDPDetail.RemoveAll(d => d.Exchange == Resources.DefaultExg || d.Exchange == Resources.NC || d.Exchange == "NE");
                         break;
                     case ReportsName.EMFDetail: //EMFDetail reportMaster DataTable structure same as DPSR
                         if (emfDetail != null && emfDetail.LstEMFDetail != null)
@@ -1468,41 +1468,41 @@ namespace Pelralix.TradeTiger.ReportServices
                 switch (reportName)
                 {
                     case ReportsName.CashOrderReport:
-                        return oNCOrder.UpdateDataSource(reportName);
+                        return oNCOrder.GetReport(reportName);
 
                     case ReportsName.UnsettledPositionReport:
-                        return oUnsettledPos.UpdateDataSource(reportName);
+                        return oUnsettledPos.GetReport(reportName);
 
                     case ReportsName.CashNetPositionReport:
-                        return oNetposition.UpdateDataSource(reportName);
+                        return oNetposition.GetReport(reportName);
 
                     case ReportsName.DpsrReport:
-                        return oDPSR.UpdateDataSource(reportName);
+                        return oDPSR.GetReport(reportName);
 
                     case ReportsName.OrderDetails:
-                        return oOrderDetails.UpdateDataSource(reportName);
+                        return oOrderDetails.GetReport(reportName);
 
                     case ReportsName.LimitReport:
-                        return oLimitstatement.UpdateDataSource(reportName);
+                        return oLimitstatement.GetReport(reportName);
 
                     case ReportsName.IntradayLimitReport:
-                        return oNCIntradayLimit.UpdateDataSource(reportName);
+                        return oNCIntradayLimit.GetReport(reportName);
 
                     case ReportsName.NCFONetPositionRpt:
-                        return oNFNetPostion.UpdateDataSource(reportName);
+                        return oNFNetPostion.GetReport(reportName);
 
                     case ReportsName.NCFOOrderReport:
-                        return oNFOrders.UpdateDataSource(reportName);
+                        return oNFOrders.GetReport(reportName);
 
                     case ReportsName.FOULWiseMarginRpt:
-                        return oNFULWiseMargin.UpdateDataSource(reportName);
+                        return oNFULWiseMargin.GetReport(reportName);
                     case ReportsName.NCCurrencyLimitRpt:
-                        return oNCCurrencyLimit.UpdateDataSource(reportName);
+                        return oNCCurrencyLimit.GetReport(reportName);
                     case ReportsName.FOMarginCalcRpt:
-                        return oMXLimitstatement.UpdateDataSource(reportName);
+                        return oMXLimitstatement.GetReport(reportName);
 
                     case ReportsName.NCFODerivativeOrderReport:
-                        return oDerOrderDetails.UpdateDataSource(reportName);
+                        return oDerOrderDetails.GetReport(reportName);
 
                     case ReportsName.TrailingOrderDetails:
                     case ReportsName.NCFOOptExePosRpt:
@@ -1510,7 +1510,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         // These names, and any name not listed, fall through and return null.
                         break;
                     case ReportsName.NCFODerivativeTradeReport:
-                        return oNewDerTradeDetails.UpdateDataSource(reportName);
+                        return oNewDerTradeDetails.GetReport(reportName);
                 }
                 return null;
             }
@@ -1606,7 +1606,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                  if(dpDetail != null)
                 {
-                    dpDetail.LstDPDetail.RemoveAll(d => d.ExchangeType == Resources.DefaultExg || d.ExchangeType == Resources.NC || d.ExchangeType == "NE");
+                    dpDetail.LstDPDetail.RemoveAll(d => d.Exchange == Resources.DefaultExg || d.Exchange == Resources.NC || d.Exchange == "NE");
 
                 }
                 if (oNFOrders != null && oNFOrders.dtNFOrderReport != null)
@@ -1708,7 +1708,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     _dicOfPreRequest[item.Key].isRequestDownloaded = ReportRequest.No;
                     if (item.Key == ReportsName.LimitReport || item.Key == ReportsName.ComLimitReport)
                     {
-                        item.Value.ResetReqStatus(); //to reset is_Req_download
+                        item.Value.ClearLimitReportRequested(); //to reset is_Req_download
                     }
                 }
             }
@@ -1997,7 +1997,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     case ReportsName.DPDetail:
                         if (dpDetail != null)
                         {
-                            dpDetail.LstDPDetail.RemoveAll(d => d.ExchangeType == Resources.DefaultExg || d.ExchangeType == Resources.NC || d.ExchangeType == "NE");
+                            dpDetail.LstDPDetail.RemoveAll(d => d.Exchange == Resources.DefaultExg || d.Exchange == Resources.NC || d.Exchange == "NE");
                         }
                         break;
                     case ReportsName.EMFDetail:

@@ -20,5 +20,11 @@ namespace Pelralix.TradeTiger.TS.Equity
 
         public bool IsSRReportStatus { get; set; }
         public string ReportFlow { get; set; }
+
+        public string ExchangeType
+        {
+            get { return ReportRecord.Get(fields, "ExchangeType"); }
+            set { fields["ExchangeType"] = value; }
+        }
     }
 }
