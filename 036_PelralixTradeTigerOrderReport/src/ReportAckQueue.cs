@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     // Runs on the worker thread, not the UI thread; an exception here is logged
                     // and the loop goes on with the next row.
-                    ReportDownloadNew._repInstance.SendDataToReviever(dataOut);                    
+                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.UpdateConfirmation(dataOut);                    
                 }
                 catch (Exception ex)
                 {

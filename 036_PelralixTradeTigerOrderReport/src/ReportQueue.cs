@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     // Called off the UI thread; a failure is logged and the next row is still
                     // processed.
-                    ReportDownloadNew._repInstance.SendDataToGrid(dataOut);
+                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.UpdateReportResponce(dataOut);
                     
                 }
                 catch (Exception ex)
