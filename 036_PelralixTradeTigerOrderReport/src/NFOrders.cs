@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.OrderReport
             Pelralix.TradeTiger.Global.OrderReportHeader orderReportHeader = null;
             try
             {
-                orderReportHeader = TT_Encryption.Instance.GetOrderReportHeader(fetchData);
+                orderReportHeader = new OrderReportHeader(fetchData);
                 dataColumnNunmberStart = 0;
                 List<string> data = new List<string>();
                 object[] RowData = null;

@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Reset on every call, because this field also tells the trailing record loop
                 // where to start reading.
                 dataColumnNunmberStart = 0;
-                orderReportHeader = GetOrderReportHeaderDetail(fetchData);
+                orderReportHeader = new OrderReportHeader(fetchData);
                 // More than one '$'-separated part marks this page as part of a series. Only a
                 // series with a single part runs the final merge, callback and subscription steps.
                 var totalRecordInSeries = orderReportHeader.RequestId.Split('$');

@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 rowData.Clear();
                 oLimitstate = null;
                 //Get the message identifier.
-                orderDataHeader = GetOrderReportHeader(inData);
+                orderDataHeader = new OrderReportHeader(inData);
 
                 if (!ReportServices.IsReportLogged(ReportsName.MXLimitstatement, GetMessageIdentifier(orderDataHeader)))
                 {

@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 /*Variable Declaration*/
-                OrderReportHeader orderReportHeaderData = IncomingMessageAdapter.GetOrderReportHeader(fetchData);
+                OrderReportHeader orderReportHeaderData = new OrderReportHeader(fetchData);
 
                 // Responses for other reports reach this handler too and are ignored here.
                 if (!WindowStaticInfoAdapter.IsReport(ReportsName.NCIntradayLimit, orderReportHeaderData.ResponseIdentifier))

@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
         protected override void ProcessReport(string[] fetchData, ReportsName reportsName = default(ReportsName))
         {
-            OrderReportHeader orderReportHeader = GetoOrderReportHeader(fetchData);
+            OrderReportHeader orderReportHeader = new OrderReportHeader(fetchData);
 
             try
             {

@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 //Get the message identifier.
-                orderDataHeader = GetOrderReportHeader(fetchData);
+                orderDataHeader = new OrderReportHeader(fetchData);
 
                 // Messages whose identifier is not logged for this report are dropped before any
                 // counter is touched, so they never count toward the total.

@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 dataColumnNunmberStart = 0;
-                OrderReportHeader orderReportHeader = DataSpliter.GetOrderReportHeader(fetchData);
+                OrderReportHeader orderReportHeader = new OrderReportHeader(fetchData);
                 // Messages whose state differs from the active net-position request state belong
                 // to a stale request and are dropped without being counted.
                 if (!ActiveState.GetInstance().REPORT_STATUS[ReportsName.NET_POSITION_REPORTS].Equals(orderReportHeader.State))
