@@ -14,6 +14,10 @@ namespace Pelralix.TradeTiger.Global
         public const string ExchangeNSECurrency = ExchangeNames.NSECurrency, ExchangeBSECurrency = ExchangeNames.BSECurrency, ExchangeMCXCurrency = "MCXCurrency";
         public const string SegmentCashEquity = "CashEquity", SegmentFuture_and_Options = "Future_and_Options";
         public const string AssetEquity = "Equity", AssetCommodity = "Commodity", AssetCurrency = "Currency", AssetUnknown = "Unknown";
+        // The corporate-action feed request and reply (CorporateActionHolder): its fields are split on '|' (the records'
+        // own split), and its dates are yyyyMMdd ints (they are int.Parse'd and compared with CAAnnouncmentDate).
+        public static readonly string strDelimiter = Constants.Delimiter, SerializedDateTimeFormat = Constants.DATE_FORMAT;
+        public const string strFID = "strFID", strValue = "strValue", cCorpAct = "cCorpAct";
     }
 
     public static partial class GlobalMethods

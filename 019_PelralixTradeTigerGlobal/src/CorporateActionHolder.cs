@@ -14,7 +14,7 @@ using System.Text;
 
 namespace Pelralix.TradeTiger.Global
 {
-    public static class CorporateActionHolder
+    public static partial class CorporateActionHolder
     {
         public static List<CorporateActionDerived> lstCADerived = new List<CorporateActionDerived>();
         private static List<CorporateActionDerived> lstServerCorporateActionRecords = new List<CorporateActionDerived>();
@@ -32,54 +32,6 @@ namespace Pelralix.TradeTiger.Global
             }
         }
 
-        public static void SerailizeCorporateActionByte(byte[] data)
-        {
-            CorparateActionFull ca = new CorparateActionFull();
-            CorporateActionSerializer.DesrializeCorporateActionData(ca, data);
-            NoOfRecordDownloaded += ca.NoOfCAData;
-            try
-            {
-                foreach (CAData cds in ca.CADataList)
-                {
-                    CorporateActionDerived cad = new CorporateActionDerived(cds.Exchange, cds.InstrumentType, cds.Details.CoID, cds.Details.NewExdtCmb.ToString(), cds.Details.NewExdtDec.ToString(), cds.Details.NewBCDtFmGdi.ToString(), cds.Details.NewBCDtFmIfk.ToString(), cds.Details.DerivedCAFactor.ToString());
-                    // A record counts as a duplicate when instrument type, announcement date,
-                    // derived book-closure date and exchange all match an entry already held. CoID
-                    // is not compared, so two companies sharing those four values keep only the
-                    // first.
-                    if (lstCADerived.Where(t => (t.InstrumentType == cad.InstrumentType) && (t.CAAnnouncmentDate == cad.CAAnnouncmentDate) && (t.DerivedNewBCDtFmGditIfk == cad.DerivedNewBCDtFmGditIfk) && (t.Exchange == cad.Exchange)).Select(t => t.CoID).ToList().Count == 0)
-                        lstCADerived.Add(cad);
-                    else
-                        NoOfRecordDownloadedWithDuplicate++;
-                }
-            }
-            catch (IndexOutOfRangeException)
-            {
-                // A malformed record stops processing for the rest of this packet. The count added
-                // above still includes the skipped records, so the completion check below can be
-                // missed.
-                Sync += 1;
-            }
-            try
-            {
-                // The cache is written only once the running count reaches the announced total;
-                // partial downloads stay in memory only.
-                if (NoOfRecordDownloaded == ca.noOfCA)
-                {
-                    GeneralEvents.Reference.Message(null, "Serialize ca data" + lstCADerived.Count);
-                    using (Stream fs = new FileStream(Constants.AllUsersPath + @"/AllScripCA" + @"/tmp.dat", FileMode.Create, FileAccess.Write))
-                    {
-                        new DataContractSerializer(typeof(List<CorporateActionDerived>)).WriteObject(fs, lstCADerived);
-                        fs.Close();
-                    }
-                    NoOfRecordDownloaded = 0;
-                }
-            }
-            catch (Exception e1)
-            {
-                GeneralEvents.Reference.Error(null, e1.ToString());
-            }
-        }
-
         public static decimal ReturnFactor(string exchange, string scripName)
         {
             decimal decFactor = 1;
@@ -92,7 +44,7 @@ namespace Pelralix.TradeTiger.Global
 
                 // Multiplies every matching factor together, e.g. factors 0.5 and 0.8 give a
                 // cumulative factor of 0.4.
-                foreach (float decCAFactor in lstServerCorporateActionRecords.Where(i => i.Exchange == exchange && i.CoID == scripName).Select(i => i.DerivedCAFactor))
+                foreach (float decCAFactor in lstServerCorporateActionRecords.Where(i => i.Exchange == exchange && i.CoID == scripName).Select(i => i.DerivedFactor))
                 {
                     decFactor = Convert.ToDecimal(decCAFactor) * decFactor;
                 }
@@ -256,25 +208,25 @@ namespace Pelralix.TradeTiger.Global
                     {
                         case "C":
                         case "D":
-                            CashScripMaster sp = ScripMasterObjectCollection.getScripMasterObject(Exchange, CAScripCode) as CashScripMaster;
+                            CashScripMaster sp = MarketData.FetchScrip(Exchange, CAScripCode) as CashScripMaster;
                             if (sp != null)
                             {
                                 // Matches either by the requested code stored as instrument type
                                 // or by the scrip's company code; Distinct removes repeats
                                 // produced by the two matches.
-                                lstCA = lstCADerived.Where(x => x.Exchange == Exchange && (x.InstrumentType == CAScripCode || x.CoID == sp.ScripCode)).Select(i => new CorporateAction(i.DerivedNewBCDtFmGditIfk.ToString(), i.CAAnnouncmentDate.ToString(), i.DerivedNewExdt.ToString(), i.NewBCDtFm.ToString(), i.CAFactor.ToString(), i.DerivedCAFactor.ToString())).Distinct().ToList();
+                                lstCA = lstCADerived.Where(x => x.Exchange == Exchange && (x.InstrumentType == CAScripCode || x.CoID == sp.ScripCode)).Select(i => new CorporateAction(i.DerivedNewBCDtFmGditIfk.ToString(), i.CAAnnouncmentDate.ToString(), i.exdt.ToString(), i.BookClosureFrom.ToString(), i.Factor.ToString(), i.DerivedFactor.ToString())).Distinct().ToList();
                             }
                             break;
                         case "E":
-                            DerScripMaster dp = (DerScripMaster)ScripMasterObjectCollection.getScripMasterObject(Exchange, CAScripCode);
+                            DerScripMaster dp = (DerScripMaster)MarketData.FetchScrip(Exchange, CAScripCode);
                             if (dp != null)
                             {
                                 // Only index derivatives get actions, and they are looked up under
                                 // exchange "C" by the index name.
-                                if (dp.InstrumentType == ApplicationConstants.Index)
+                                if (dp.InstrumentType == Constants.INDEX)
                                 {
                                     Exchange = "C";
-                                    lstCA = lstCADerived.Where(x => x.Exchange == Exchange && x.CoID == dp.Name).Select(i => new CorporateAction(i.DerivedNewBCDtFmGditIfk.ToString(), i.CAAnnouncmentDate.ToString(), i.DerivedNewExdt.ToString(), i.NewBCDtFm.ToString(), i.CAFactor.ToString(), i.DerivedCAFactor.ToString())).ToList();
+                                    lstCA = lstCADerived.Where(x => x.Exchange == Exchange && x.CoID == dp.Name).Select(i => new CorporateAction(i.DerivedNewBCDtFmGditIfk.ToString(), i.CAAnnouncmentDate.ToString(), i.exdt.ToString(), i.BookClosureFrom.ToString(), i.Factor.ToString(), i.DerivedFactor.ToString())).ToList();
                                 }
                             }
                             break;
@@ -422,7 +374,7 @@ namespace Pelralix.TradeTiger.Global
                                 ex = "O";
                                 break;
                         }
-                        lst.Add(new CorporateActionDerived(ex, Convert.ToInt64(((DateTime)Constants.ExchangeTime).ToString(ApplicationConstants.SerializedDateTimeFormat))));
+                        lst.Add(new CorporateActionDerived(ex, Convert.ToInt32(((DateTime)Constants.ExchangeTime).ToString(ApplicationConstants.SerializedDateTimeFormat))));
 
                     }
                     catch (ArgumentOutOfRangeException e1)
