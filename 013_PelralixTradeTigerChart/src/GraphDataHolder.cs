@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.Chart
 
 
                 // Failures are only logged, and the window may be left half updated.
-                GlobalClass.debug(GeneralEvents.Reference, this, ex.Message + Constants.MethodSeperator_SingleColon + ex.StackTrace);
+                ErrorLogger.LogDebug(GeneralEvents.Reference, this, ex.Message + Constants.MethodSeperator_SingleColon + ex.StackTrace);
             }
 
 
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Errors are logged and swallowed, so callers cannot tell the window failed to
                 // update.
-                GlobalClass.debug(GeneralEvents.Reference, this, ex.Message + Constants.MethodSeperator_SingleColon + ex.StackTrace);
+                ErrorLogger.LogDebug(GeneralEvents.Reference, this, ex.Message + Constants.MethodSeperator_SingleColon + ex.StackTrace);
             }
         }
 
