@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             InitializeComponent();
             this.Chart = Chart;
-            // The parameterless SetControlsStyle overload is not shown in this file; the theme
+            // The parameterless SetControlsStyle merges the current theme; the theme
             // dictionary is merged again at the end of the constructor.
             this.SetControlsStyle();
             for (int i = 0; i <= 10; i++)
@@ -36,8 +36,10 @@ namespace Pelralix.TradeTiger.WpfChart
                       GroupName = Constants.xINDICATOR_MODIFY_WINDOW_POS
                   });
             }
-            SetControlsStyle(ColorChangerClasss.SetTheme());
+            SetControlsStyle(Themes.ResourceDictionary);
         }
+
+        private void SetControlsStyle() { SetControlsStyle(Themes.ResourceDictionary); }
 
         private void SetControlsStyle(ResourceDictionary ControlsColor)
         {
