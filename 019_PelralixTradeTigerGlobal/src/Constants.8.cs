@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger.Global
             GetVirtualEquityDetailsScripwise = 18006, GetVirtualEquityMFSummary = 18007,
             GetVirtualEquityTabAllPosition = 18008, GetVirtualEquityTabOpenPosition = 18009,
             AddNewPortfolio = 18010, AddStocks = 18011, DelEquityTransaction = 18012,
-            DelPortfolio = 18013, DelStock = 18014, EditPortfolioName = 18015, EditStocks = 18016,
+            DelPortfolio = 18013, DelStock = 18014, EditPortfolioName = 18015, EditStocks = 18016, AutoBuyPortfolio = 18017,
             //CMS
             CMSCoreData = 19001, CenMsgDeltaDownload = 19002,
             CustDetailsTurnoverSever = 20003, AdminTurnoverDetails = 20004,

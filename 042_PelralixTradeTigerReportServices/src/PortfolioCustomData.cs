@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
+using System.Web.Script.Serialization;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
@@ -19,9 +20,9 @@ namespace Pelralix.TradeTiger.ReportServices
         public static Action<TradeRequestTranCode, ResponseDelPortfolio> OnCrudStocks;
         private Thread _portfolioThread;
         /// <summary>
-        /// Queue capacity is (10 * 1000) / 30 = 333 entries in integer division.
+        /// The build's CQueue takes no capacity (the (10 * 1000) / 30 = 333 of the code as given); it is named after its item type.
         /// </summary>
-        private CQueue<Tuple<TradeRequestTranCode, string>> _queData = new CQueue<Tuple<TradeRequestTranCode, string>>((10 * 1000) / 30);
+        private CQueue<Tuple<TradeRequestTranCode, string>> _queData = new CQueue<Tuple<TradeRequestTranCode, string>>();
 
         public static event Action OnAllPositionCompleted;
 
@@ -57,26 +58,26 @@ namespace Pelralix.TradeTiger.ReportServices
                     // Transaction codes with no case here are dequeued and dropped without notice.
                     switch (arrResults.Item1)
                     {
-                        case TradeRequestTranCode.VirtualTrade:
+                        case TradeRequestTranCode.GetVirtualEquityDetailsScripwise:
                             DeserializeVirtualEquityDetailsJsonData(arrResults.Item2);
-                            OnVirtualEquityDetailsScripwiseCompleted.InvokeEasy();
+                            OnVirtualEquityDetailsScripwiseCompleted?.Invoke();
                             break;
-                        case TradeRequestTranCode.VirtualPortfolio:
+                        case TradeRequestTranCode.GetVirtualEquityTabAllPosition:
 
                             VirtualEquityTabAllPositionJsonData(arrResults.Item2);
-                            OnAllPositionCompleted.InvokeEasy();
+                            OnAllPositionCompleted?.Invoke();
                             break;
-                        case TradeRequestTranCode.EquityMFAccountSummary:
+                        case TradeRequestTranCode.GetEquityMFSummary:
                             DeserializeEquityMFAccountSummaryJsonData(arrResults.Item2);
-                            OnEquityMFSummaryCompleted.InvokeEasy();
+                            OnEquityMFSummaryCompleted?.Invoke();
                             break;
 
                         // Add and rename replies have the same shape and share OnCrudPortfolio,
                         // and the code passed with them tells them apart.
                         case TradeRequestTranCode.AddNewPortfolio:
-                        case TradeRequestTranCode.RenamePortfolio:
-                            ResponseAddNewPortfolio objResponse = Serializer.Reference.Deserialize<ResponseAddNewPortfolio>(arrResults.Item2);
-                            OnCrudPortfolio.InvokeSafe(arrResults.Item1, objResponse);
+                        case TradeRequestTranCode.EditPortfolioName:
+                            ResponseAddNewPortfolio objResponse = new JavaScriptSerializer().Deserialize<ResponseAddNewPortfolio>(arrResults.Item2);
+                            OnCrudPortfolio?.Invoke(arrResults.Item1, objResponse);
                             break;
 
                         // Every stock and portfolio edit apart from add and rename is read as
@@ -85,14 +86,14 @@ namespace Pelralix.TradeTiger.ReportServices
                         case TradeRequestTranCode.AutoBuyPortfolio:
                         case TradeRequestTranCode.AddStocks:
                         case TradeRequestTranCode.EditStocks:
-                        case TradeRequestTranCode.DelStocks:
-                            ResponseDelPortfolio objResponse2 = Serializer.Reference.Deserialize<ResponseDelPortfolio>(arrResults.Item2);
-                            OnCrudStocks.Raise(arrResults.Item1, objResponse2);
+                        case TradeRequestTranCode.DelStock:
+                            ResponseDelPortfolio objResponse2 = new JavaScriptSerializer().Deserialize<ResponseDelPortfolio>(arrResults.Item2);
+                            OnCrudStocks?.Invoke(arrResults.Item1, objResponse2);
                             break;
                     }
                 }
-                catch (ThreadAbortException) { GeneralEvent.Raise(GeneralEvents.Reference, null, "Portfolio Thread Closing"); }
-                catch (Exception ex) { GeneralEvent.Raise(GeneralEvents.Reference, null, ex.Field() + ex.Description() + "\n\n" + ex.ToStr()); }
+                catch (ThreadAbortException) { GeneralEvents.Reference.OnParseException(null, "Portfolio Thread Closing"); }
+                catch (Exception ex) { GeneralEvents.Reference.OnParseException(null, ex.TargetSite + ": " + ex.Message + "\n\n" + ex.StackTrace); }
             }
         }
         #endregion
@@ -159,12 +160,12 @@ namespace Pelralix.TradeTiger.ReportServices
 
         private void DeserializeVirtualEquityDetailsJsonData(string jsonData)
         {
-            virtualEquityDetailsScrip = Serializer.Reference.Deserialize<VirtualEquityDetailsScrip[]>(jsonData);
+            virtualEquityDetailsScrip = new JavaScriptSerializer().Deserialize<VirtualEquityDetailsScrip[]>(jsonData);
         }
 
         private void DeserializeEquityMFAccountSummaryJsonData(string jsonData)
         {
-            objEquityMFSummary = Serializer.Reference.Deserialize<List<Dictionary<string, object>>>(jsonData);
+            objEquityMFSummary = new JavaScriptSerializer().Deserialize<List<Dictionary<string, object>>>(jsonData);
         }
         
         /// <summary>
@@ -173,7 +174,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         public void Dispose()
         {
-            _portfolioThread.SafeAbort();
+            _portfolioThread.Abort();
             OnCrudPortfolio = null;
             OnCrudStocks = null;
             OnAllPositionCompleted = null;
@@ -203,7 +204,7 @@ namespace Pelralix.TradeTiger.ReportServices
         private void VirtualEquityTabAllPositionJsonData(string jsonData)
         {
             DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(VirtualEquityTabAllPosition[]));
-            using (var mStream = jsonData.ToBytes().ToStream())
+            using (var mStream = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(jsonData)))
             {
                 // Rewinds to the start in case the stream's position was left at the end after it
                 // was written.

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Web.Script.Serialization;
 
 namespace Pelralix.TradeTiger.ReportServices
 {
@@ -181,12 +182,12 @@ namespace Pelralix.TradeTiger.ReportServices
 
         private void ParseScripPortfolio(string jsonData)
         {
-            allPortfolio =  HomeDataMiner.Reference.jsSerializer.Deserialize<Portfolio[]>(jsonData);
+            allPortfolio =  new JavaScriptSerializer().Deserialize<Portfolio[]>(jsonData);
         }
 
         private void ParseEquityDetailsScrip(string JsonData)
         {
-            arrEquityScripDetails = HomeDataMiner.Reference.jsSerializer.Deserialize<EquityDetailsScrip[]>(JsonData);
+            arrEquityScripDetails = new JavaScriptSerializer().Deserialize<EquityDetailsScrip[]>(JsonData);
         }
 
         private void ParseEquityAllPosition(string JsonData)
@@ -213,7 +214,7 @@ typeof(EquityTabAllPosition[]));
 
         private void ParseEquityMFSummary(string JsonData)
         {
-            dicMFData = HomeDataMiner.Reference.jsSerializer.Deserialize<List<Dictionary<string, object>>>(JsonData);
+            dicMFData = new JavaScriptSerializer().Deserialize<List<Dictionary<string, object>>>(JsonData);
         }
 
         #endregion
