@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Global
     /// Stores a research message parsed from key-value fields
     /// </summary>
     [Serializable()]
-    public class ResearchResponse
+    public partial class ResearchResponse
     {
         /// <summary>
         /// Clarifies whether the message passed was successfully parsed

@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     // the top. For update times 10:00, 10:05 and 10:10, the 10:10 call ends up as
                     // the first line. OrderBy is stable, so calls with equal times keep their
                     // batch order.
-                    List<ResearchResponse> lstResponse = response.OrderBy(z => z.CallUpdateTime).ToList();
+                    List<ResearchResponse> lstResponse = response.OrderBy(z => z.UpdatedDateTime).ToList();
 
                     for (int i = 0; i < lstResponse.Count(); i++)
                     {
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         try
                         {
                             //// Do not Publish InductionCalls...and Simple ReportURL (without CALLID)        
-                            string CallType = lstResponse[i].CallType.Trim();
+                            string CallType = lstResponse[i].ProductType.Trim();
                             // These call types are never shown, whatever the category settings
                             // say.
                             if (CallType.Equals(ResearchConstants.INDUCTIONCALL)
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             }
 
                             // Extracting the Current Date of Call...To Filter it...and Only Show Today Calls.    
-                            DateTime CallDate = Convert.ToDateTime(lstResponse[i].CallDate);
+                            DateTime CallDate = Convert.ToDateTime(lstResponse[i].CreatedDateTime);
                             // A call counts as today's if either CallDate or, failing that,
                             // CallUpdateTime falls on the exchange date. Both are compared as
                             // "dd-MM-yyyy" strings against _ExchangeTime, which is fixed once in
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // created with.
                             if (CallDate.ToString("dd-MM-yyyy") != _ExchangeTime)
                             {
-                                CallDate = Convert.ToDateTime(lstResponse[i].CallUpdateTime);
+                                CallDate = Convert.ToDateTime(lstResponse[i].UpdatedDateTime);
                                 if (CallDate.ToString("dd-MM-yyyy") != _ExchangeTime)
                                 {
                                     continue;
@@ -219,19 +219,19 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // shown at once. Otherwise, if MWScrip is on, the host is asked
                             // whether the scrip is in the watchlist and answers through MWScrip().
                             // Only when MWScrip is off is the holdings report checked here.
-                            if (IsAllowedCallType(CallType, lstResponse[i].SegmentID))
+                            if (IsAllowedCallType(CallType, lstResponse[i].Exchange))
                             {
                                 /* Inserting Calls in Banner */
                                 AddCalls(lstResponse[i], CallType);
                             }
-                            else if (ApplicationSettings.GetInstance().MWScrip)
+                            else if (Global.UserSettings.Reference.MWScrip)
                             {
                                 if (OnScripinMW != null)
                                 {
                                     OnScripinMW(CallType, lstResponse[i]);
                                 }
                             }
-                            else if (ApplicationSettings.GetInstance().ReportScrip)
+                            else if (Global.UserSettings.Reference.ReportScrip)
                             {
                                 CheckReportforScrip(CallType, lstResponse[i]);
                             }
@@ -253,31 +253,31 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             // The time shown is CallUpdateTime, not CallTime, so an updated call shows its latest
             // time.
-            string callTime = Convert.ToDateTime(response.CallUpdateTime).ToString("dd-MM-yyyy h:mm:ss");
+            string callTime = Convert.ToDateTime(response.UpdatedDateTime).ToString("dd-MM-yyyy h:mm:ss");
 
             string price = string.Empty;
             // Either price may be missing. For Price "100" and Price2 "105" the result is "100 -
             // 105". If only one is set, it is used alone, and if both are empty, the field is
             // empty.
-            if (string.IsNullOrEmpty(response.Price))
+            if (string.IsNullOrEmpty(response.BuySellRate1))
             {
-                price = response.Price2;
+                price = response.BuySellRate2;
             }
-            else if (string.IsNullOrEmpty(response.Price2))
+            else if (string.IsNullOrEmpty(response.BuySellRate2))
             {
-                price = response.Price;
+                price = response.BuySellRate1;
             }
             else
             {
-                price = response.Price + " - " + response.Price2;
+                price = response.BuySellRate1 + " - " + response.BuySellRate2;
             }
 
             string target2 = string.Empty;
             // Each optional target adds " - value". For TargetPrice1 "120" and TargetPrice2 "125"
             // the text reads "120 - 125".
-            if (!string.IsNullOrEmpty(response.TargetPrice2))
+            if (!string.IsNullOrEmpty(response.Target2))
             {
-                target2 = " - " + response.TargetPrice2;
+                target2 = " - " + response.Target2;
             }
 
             string target3 = string.Empty;
@@ -313,13 +313,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                 // appear.
                 string message = string.Format("<Span xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\">{0} - {1} - {2} - {3} - {4} - {5} - {6} - {7}{8}{9}{10}{11}</Span>",
                     SecurityElement.Escape(callTime),
-                    SecurityElement.Escape(response.CompanyName),
+                    SecurityElement.Escape(response.ScripName),
                     SecurityElement.Escape(GetProductName(response.ProductType, response.Exchange).ToString()),
                     SecurityElement.Escape(pCategoryType),
-                    SecurityElement.Escape(response.ActionType),
-                    SecurityElement.Escape(response.ScriptCode),
+                    SecurityElement.Escape(response.Recommendation),
+                    SecurityElement.Escape(response.ScripCode),
                     SecurityElement.Escape(price),
-                    SecurityElement.Escape(response.TargetPrice1),
+                    SecurityElement.Escape(response.Target1),
                     SecurityElement.Escape(target2),
                     SecurityElement.Escape(target3),
                     SecurityElement.Escape(target4),
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 // The tag holds the category, CallTime and response.ToString(), joined by
                 // IsURLSaperator. h_Click reads parts 1 and 2 from it, so the order must stay as
                 // it is.
-                link.Tag = pCategoryType + Constants.IsURLSaperator + response.CallTime + Constants.IsURLSaperator + response.ToString();
+                link.Tag = pCategoryType + Constants.IsURLSaperator + response.CreatedDateTime + Constants.IsURLSaperator + response.ToString();
 
                 link.Click += new RoutedEventHandler(h_Click);
                 p.Inlines.Add(link);
@@ -405,26 +405,26 @@ namespace Pelralix.TradeTiger.Research.Controls
                     if (pSegmentID == ResearchConstants.EQUITYSEGMENT1 || pSegmentID == ResearchConstants.EQUITYSEGMENT2
                         || pSegmentID == ResearchConstants.EQUITYSEGMENT3 || pSegmentID == ResearchConstants.EQUITYSEGMENT4)
                     {
-                        if (ApplicationSettings.GetInstance().CallIntraday)
+                        if (Global.UserSettings.Reference.CallIntraday)
                         {
                             status = true;
                         }
                     }
-                    else if (ApplicationSettings.GetInstance().CommIntraday)
+                    else if (Global.UserSettings.Reference.CommIntraday)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.BTSTCALLS:
-                    if (ApplicationSettings.GetInstance().CallBTST)
+                    if (Global.UserSettings.Reference.CallBTST)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.COMMDTC:
-                    if (ApplicationSettings.GetInstance().CommDTC)
+                    if (Global.UserSettings.Reference.CommDTC)
                     {
                         status = true;
                     }
@@ -434,12 +434,12 @@ namespace Pelralix.TradeTiger.Research.Controls
                     if (pSegmentID == ResearchConstants.EQUITYSEGMENT1 || pSegmentID == ResearchConstants.EQUITYSEGMENT2
                         || pSegmentID == ResearchConstants.EQUITYSEGMENT3)
                     {
-                        if (ApplicationSettings.GetInstance().CallMomentum)
+                        if (Global.UserSettings.Reference.CallMomentum)
                         {
                             status = true;
                         }
                     }
-                    else if (ApplicationSettings.GetInstance().CommMomentum)
+                    else if (Global.UserSettings.Reference.CommMomentum)
                     {
                         status = true;
                     }
@@ -449,117 +449,117 @@ namespace Pelralix.TradeTiger.Research.Controls
                     if (pSegmentID == ResearchConstants.EQUITYSEGMENT1 || pSegmentID == ResearchConstants.EQUITYSEGMENT2
                         || pSegmentID == ResearchConstants.EQUITYSEGMENT3)
                     {
-                        if (ApplicationSettings.GetInstance().CallPositional)
+                        if (Global.UserSettings.Reference.CallPositional)
                         {
                             status = true;
                         }
                     }
-                    else if (ApplicationSettings.GetInstance().CommPositional)
+                    else if (Global.UserSettings.Reference.CommPositional)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.DELIVERYCALL:
-                    if (ApplicationSettings.GetInstance().CallAlphaDelivery)
+                    if (Global.UserSettings.Reference.CallAlphaDelivery)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.DERIVATIVECALL:
-                    if (ApplicationSettings.GetInstance().CallDerivativeCall)
+                    if (Global.UserSettings.Reference.CallDerivativeCall)
                     {
                         status = true;
                     }
                     break;                
 
                 case ResearchConstants.MIDCALLS:
-                    if (ApplicationSettings.GetInstance().CallMID)
+                    if (Global.UserSettings.Reference.CallMID)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.SMARTTRADE:
-                    if (ApplicationSettings.GetInstance().CallSmartTrade)
+                    if (Global.UserSettings.Reference.CallSmartTrade)
                     {
                         status = true;
                     }                    
                     break;
 
                 case ResearchConstants.SMARTTRADE250:
-                    if (ApplicationSettings.GetInstance().CallSmartTrade250)
+                    if (Global.UserSettings.Reference.CallSmartTrade250)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.SMARTTRADE500:
-                    if (ApplicationSettings.GetInstance().CallSmartTrade500)
+                    if (Global.UserSettings.Reference.CallSmartTrade500)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.SMARTTRADEMEGA:
-                    if (ApplicationSettings.GetInstance().CallSmartTradeMega)
+                    if (Global.UserSettings.Reference.CallSmartTradeMega)
                     {
                         status = true;
                     }
                     break;                
 
                 case ResearchConstants.DERIVIDEALINEAR:
-                    if (ApplicationSettings.GetInstance().DerWatDerIdeaLinear)
+                    if (Global.UserSettings.Reference.DerWatDerIdeaLinear)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.CURRPOSNLCALLS:
-                    if (ApplicationSettings.GetInstance().CurrPositional)
+                    if (Global.UserSettings.Reference.CurrPositional)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.CURRDIRECTIONALCALL:
-                    if (ApplicationSettings.GetInstance().CurrDirectional)
+                    if (Global.UserSettings.Reference.CurrDirectional)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.CURRSPLRESEARCHCALL:
-                    if (ApplicationSettings.GetInstance().CurrSpecialResearch)
+                    if (Global.UserSettings.Reference.CurrSpecialResearch)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.CURROPTIONS:
-                    if (ApplicationSettings.GetInstance().CurrOptions)
+                    if (Global.UserSettings.Reference.CurrOptions)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.CURRCROSSCURRENCY:
-                    if (ApplicationSettings.GetInstance().CurrCrossCurrency)
+                    if (Global.UserSettings.Reference.CurrCrossCurrency)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.CURROPTIONSTRATEGY:
-                    if (ApplicationSettings.GetInstance().CurrOptionsStrategy)
+                    if (Global.UserSettings.Reference.CurrOptionsStrategy)
                     {
                         status = true;
                     }
                     break;
 
                 case ResearchConstants.PREMIUMTECHTV:
-                    if (ApplicationSettings.GetInstance().CallPremiumTechnicalView)
+                    if (Global.UserSettings.Reference.CallPremiumTechnicalView)
                     {
                         status = true;
                     }
@@ -582,14 +582,14 @@ namespace Pelralix.TradeTiger.Research.Controls
             try
             {
                 // An empty holdings report means no scrip can match, so the filter is skipped.
-                if (((PreRequest)WSGlobalOrderBookService.GetInstance().oDPSR).dtDPSRReport.Rows.Count > 0)
+                if (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count > 0)
                 {
                     // Single quotes are doubled so that a quote inside a segment or scrip code
                     // stays inside the DataTable filter literal. Only rows with TransactionType
                     // 'A' and a matching exchange and scrip count.
-                    string expression = "TransactionType = 'A' and ExchangeCode = '" + EscapeFilterValue(response.SegmentID) + "' and ScriptCode = '" + EscapeFilterValue(response.ScriptCode) + "'";
+                    string expression = "TransactionType = 'A' and ExchangeCode = '" + EscapeFilterValue(response.Exchange) + "' and ScriptCode = '" + EscapeFilterValue(response.ScripCode) + "'";
 
-                    DataRow[] drNseCash = ((PreRequest)WSGlobalOrderBookService.GetInstance().oDPSR).dtDPSRReport.Select(expression);
+                    DataRow[] drNseCash = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Select(expression);
                     if (drNseCash.Length > 0)
                     {
                         AddCalls(response, pType);
@@ -629,7 +629,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             else
             {
                 
-                 if (ApplicationSettings.GetInstance().ReportScrip)
+                 if (Global.UserSettings.Reference.ReportScrip)
                         {
                             CheckReportforScrip(pType, rCall);
                         }                
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             // The image path is built from the current working directory, so the banner depends on
             // where the process was started.
             var absoluteUri = Path.Combine(Environment.CurrentDirectory + "\\Images\\WatchTower1.png");
-            if (absoluteUri.IsNotNullOrEmpty())
+            if (!string.IsNullOrEmpty(absoluteUri))
             {
                 var bitmap = new BitmapImage();
                 bitmap.BeginInit();
@@ -670,21 +670,21 @@ namespace Pelralix.TradeTiger.Research.Controls
         /// </summary>
         private static bool IsWatchTowerEnabled()
         {
-            return ApplicationSettings.GetInstance().CallIntraday || ApplicationSettings.GetInstance().CallMID ||
-                   ApplicationSettings.GetInstance().CallBTST || ApplicationSettings.GetInstance().CallMomentum ||
-                   ApplicationSettings.GetInstance().CallPositional || ApplicationSettings.GetInstance().CallAlphaDelivery ||
-                   ApplicationSettings.GetInstance().CallDerivativeCall || ApplicationSettings.GetInstance().CallSmartTrade ||
-                   ApplicationSettings.GetInstance().CallSmartTrade250 || ApplicationSettings.GetInstance().CallSmartTrade500 ||
-                   ApplicationSettings.GetInstance().CallSmartTradeMega || ApplicationSettings.GetInstance().DerWatDerIdea ||
-                   ApplicationSettings.GetInstance().DerWatPairTrade || ApplicationSettings.GetInstance().CommIntraday ||
-                   ApplicationSettings.GetInstance().CommMomentum || ApplicationSettings.GetInstance().CommDTC ||
-                   ApplicationSettings.GetInstance().CommPositional || ApplicationSettings.GetInstance().CommInterCommSpread ||
-                   ApplicationSettings.GetInstance().MWScrip || ApplicationSettings.GetInstance().DerWatDerIdeaLinear ||
-                   ApplicationSettings.GetInstance().CurrPositional || ApplicationSettings.GetInstance().CurrDirectional ||
-                   ApplicationSettings.GetInstance().CurrSpecialResearch || ApplicationSettings.GetInstance().CurrCrossCurrency ||
-                   ApplicationSettings.GetInstance().CurrOptions || ApplicationSettings.GetInstance().CurrOptionsStrategy ||
-                   ApplicationSettings.GetInstance().CurrSmartChart || ApplicationSettings.GetInstance().CurrIntraday ||
-                   ApplicationSettings.GetInstance().CurrMomentum;
+            return Global.UserSettings.Reference.CallIntraday || Global.UserSettings.Reference.CallMID ||
+                   Global.UserSettings.Reference.CallBTST || Global.UserSettings.Reference.CallMomentum ||
+                   Global.UserSettings.Reference.CallPositional || Global.UserSettings.Reference.CallAlphaDelivery ||
+                   Global.UserSettings.Reference.CallDerivativeCall || Global.UserSettings.Reference.CallSmartTrade ||
+                   Global.UserSettings.Reference.CallSmartTrade250 || Global.UserSettings.Reference.CallSmartTrade500 ||
+                   Global.UserSettings.Reference.CallSmartTradeMega || Global.UserSettings.Reference.DerWatDerIdea ||
+                   Global.UserSettings.Reference.DerWatPairTrade || Global.UserSettings.Reference.CommIntraday ||
+                   Global.UserSettings.Reference.CommMomentum || Global.UserSettings.Reference.CommDTC ||
+                   Global.UserSettings.Reference.CommPositional || Global.UserSettings.Reference.CommInterCommSpread ||
+                   Global.UserSettings.Reference.MWScrip || Global.UserSettings.Reference.DerWatDerIdeaLinear ||
+                   Global.UserSettings.Reference.CurrPositional || Global.UserSettings.Reference.CurrDirectional ||
+                   Global.UserSettings.Reference.CurrSpecialResearch || Global.UserSettings.Reference.CurrCrossCurrency ||
+                   Global.UserSettings.Reference.CurrOptions || Global.UserSettings.Reference.CurrOptionsStrategy ||
+                   Global.UserSettings.Reference.CurrSmartChart || Global.UserSettings.Reference.CurrIntraday ||
+                   Global.UserSettings.Reference.CurrMomentum;
         }
 
         #endregion
