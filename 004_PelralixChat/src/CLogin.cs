@@ -10,5 +10,9 @@ namespace Pelralix.Chat
         public string LoginName { get; set; }
         public int AvailableStatus { get; set; }
         public int IsMessengerLogin { get; set; }
+        /// <summary>The chat session the contact and group menus read (users, selection, mode).</summary>
+        public CChat Chat { get; } = new CChat();
+        /// <summary>True when a conference is invited from a group, false from picked contacts.</summary>
+        public bool ConferenceGroup { get; set; }
     }
 }

@@ -154,19 +154,19 @@ namespace Pelralix.Chat
         /// </summary>
         private void mnutvSendOrder_Click(object sender, RoutedEventArgs e)
         {
-            SendMessage_Click(sender, e, true); 
+            BuySellOrder("B"); 
         }
 
         private void mnutvSendOrderSell_Click(object sender, RoutedEventArgs e)
         {
-            SendMessage_Click(sender, e, false); 
+            BuySellOrder("S"); 
         }
 
         private void mnutvwInviteConference_Click(object sender, RoutedEventArgs e)
         {
             // A conference needs a signed-in, visible user. Idle and offline both count as not
             // logged in here.
-            if (login.Status == CStatus.cnIdle || login.Status == CStatus.cnOffline)
+            if (login.AvailableStatus.ToString() == CStatus.cnIdle || login.AvailableStatus.ToString() == CStatus.cnOffline)
             {
                 System.Windows.MessageBox.Show("Please Log in first",CMessageBox._Header, MessageBoxButton.OK);
                 return;
@@ -181,28 +181,28 @@ namespace Pelralix.Chat
             // False marks an ad hoc conference built from contacts. The group menu sets true
             // instead.
             login.ConferenceGroup = false;
-            OnInviteConference(login);
+            de("sski".ToLower(), new System.ComponentModel.BindingList<CContact>((from online in login.Chat.Users where online.Status == CStatus.cnOnline select online).ToList()));
         }
 
         private void mnutvAddContact_Click(object sender, RoutedEventArgs e)
         {
-            OnAddContactClick(login);
+            OnAddContactClick("sski".ToLower(), string.Empty);
         }
 
         private void mnutvAddGroup_Click(object sender, RoutedEventArgs e)
         {
-            OnAddGroupClick(login);
+            OnAddGroupClick("sski".ToLower());
         }
 
         private void mnutvEditGroup_Click(object sender, RoutedEventArgs e)
         {
-            OnRenameGroupClick(login);
+            OnRenameGroupClick(((CGroup)tvwContacts.SelectedItem).ServiceName, ((CGroup)tvwContacts.SelectedItem).GroupName);
 
         }
 
         private void mnutvDeleteGroup_Click(object sender, RoutedEventArgs e)
         {
-            OnDeleteGroupClick(login);
+            OnDeleteGroupClick(((CGroup)tvwContacts.SelectedItem).ServiceName, ((CGroup)tvwContacts.SelectedItem).GroupName);
         }
         
         /// <summary>
@@ -213,7 +213,7 @@ namespace Pelralix.Chat
         {
             if (tvwContacts.SelectedItem != null)
             {
-                OnCopy(tvwContacts.SelectedItem as CGroup);
+                cy((tvwContacts.SelectedItem as CGroup)?.ServiceName, string.Empty, (tvwContacts.SelectedItem as CGroup)?.GroupName);
             }
 
         }
@@ -222,7 +222,7 @@ namespace Pelralix.Chat
         {
             if (tvwContacts.SelectedItem != null)
             {
-                OnMove(tvwContacts.SelectedItem as CGroup);
+                cz((tvwContacts.SelectedItem as CGroup)?.ServiceName, string.Empty, string.Empty, (tvwContacts.SelectedItem as CGroup)?.GroupName);
             }
         }
 
@@ -231,7 +231,7 @@ namespace Pelralix.Chat
             if (login.Chat.SelectedUser != null)
             {
                 login.Chat.SelectedUser.IsSelected = true;
-                OnMsgArchive(login);
+                ct();
             }
         }
 
@@ -247,15 +247,15 @@ namespace Pelralix.Chat
                 // The match is removed from the collection being iterated, so the break directly
                 // after it is required. Without it the next MoveNext would throw because the
                 // collection was modified.
-                foreach (CContact item in contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "BLOCKED CONTACTS").FirstOrDefault().Contacts)
+                foreach (CContact item in login.Chat.UserGroups.Where(group => group.GroupName.ToUpper() == "BLOCKED CONTACTS").FirstOrDefault().Contacts)
                 {
                     if (contact.IM == item.IM)
                     {
-                        contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "BLOCKED CONTACTS").FirstOrDefault().Contacts.Remove(item);
+                        login.Chat.UserGroups.Where(group => group.GroupName.ToUpper() == "BLOCKED CONTACTS").FirstOrDefault().Contacts.Remove(item);
                         // GroupName must change before the contact is added to the other group, so
                         // later block and delete checks see the new state.
                         contact.GroupName = "Contacts";
-                        contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "CONTACTS").FirstOrDefault().Contacts.Add(contact);
+                        login.Chat.UserGroups.Where(group => group.GroupName.ToUpper() == "CONTACTS").FirstOrDefault().Contacts.Add(contact);
                         break;
                     }
                 }
@@ -265,13 +265,13 @@ namespace Pelralix.Chat
                 // Any group name other than blocked is treated as a block request. The contact is
                 // looked for only in "CONTACTS". If it sits in another user group, nothing moves,
                 // but the tree sync below still runs.
-                foreach (CContact item in contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "CONTACTS").FirstOrDefault().Contacts)
+                foreach (CContact item in login.Chat.UserGroups.Where(group => group.GroupName.ToUpper() == "CONTACTS").FirstOrDefault().Contacts)
                 {
                     if (contact.IM == item.IM)
                     {
-                        contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "CONTACTS").FirstOrDefault().Contacts.Remove(item);
+                        login.Chat.UserGroups.Where(group => group.GroupName.ToUpper() == "CONTACTS").FirstOrDefault().Contacts.Remove(item);
                         contact.GroupName = "Blocked Contacts";
-                        contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "BLOCKED CONTACTS").FirstOrDefault().Contacts.Add(contact);
+                        login.Chat.UserGroups.Where(group => group.GroupName.ToUpper() == "BLOCKED CONTACTS").FirstOrDefault().Contacts.Add(contact);
                         break;
                     }
                 }
@@ -283,7 +283,7 @@ namespace Pelralix.Chat
             {
                 foreach (CGroup item in tvwContacts.Items)
                 {
-                    if (item is CGroup && item.Name == contact.GroupName)
+                    if (item is CGroup && item.GroupName == contact.GroupName)
                     {
                         foreach (CContact item1 in item.Contacts)
                         {
@@ -304,7 +304,7 @@ namespace Pelralix.Chat
 
         private void mnuSendOrderSell_Click(object sender, RoutedEventArgs e)
         {
-            SendMessage_Click(sender, e, false); 
+            BuySellOrder("S"); 
         }
 
         private void mnuCopyto_Click(object sender, RoutedEventArgs e)
@@ -313,7 +313,7 @@ namespace Pelralix.Chat
             // login, not the row.
             if (lvwDetails.Items.Count > 0 && lvwDetails.SelectedItem != null)
             {
-                OnCopyContact(login);
+                cw(((CContact)lvwDetails.SelectedItem).IMShortName, ((CContact)lvwDetails.SelectedItem).ContactName, ((CContact)lvwDetails.SelectedItem).GroupName, lvwDetails.SelectedItems.Count);
             }
         }
 
@@ -321,7 +321,7 @@ namespace Pelralix.Chat
         {
             if (lvwDetails.Items.Count > 0 && lvwDetails.SelectedItem != null)
             {
-                OnMoveContact(login);
+                cx(((CContact)lvwDetails.SelectedItem).IMShortName, ((CContact)lvwDetails.SelectedItem).ContactName, ((CContact)lvwDetails.SelectedItem).GroupName, string.Empty, lvwDetails.SelectedItems.Count);
             }
         }
 
@@ -331,17 +331,17 @@ namespace Pelralix.Chat
 
         private void mnuSendGroupOrder_Click(object sender, RoutedEventArgs e)
         {
-            SendMessage_Click(sender, e, true); 
+            BuySellOrder("B"); 
         }
 
         private void mnuSendGroupOrderSell_Click(object sender, RoutedEventArgs e)
         {
-            SendMessage_Click(sender, e, false); 
+            BuySellOrder("S"); 
         }
 
         private void mnulvwInviteConference_Click(object sender, RoutedEventArgs e)
         {
-            if (login.Status == CStatus.cnIdle || login.Status == CStatus.cnOffline)
+            if (login.AvailableStatus.ToString() == CStatus.cnIdle || login.AvailableStatus.ToString() == CStatus.cnOffline)
             {
                 System.Windows.MessageBox.Show("Please Log in first",CMessageBox._Header, MessageBoxButton.OK);
                 return;
@@ -352,17 +352,17 @@ namespace Pelralix.Chat
                 return;
             }
             login.ConferenceGroup = false; 
-            OnInviteConference(login);
+            de("sski".ToLower(), new System.ComponentModel.BindingList<CContact>((from online in login.Chat.Users where online.Status == CStatus.cnOnline select online).ToList()));
         }
 
         private void mnulvwDeleteGroup_Click(object sender, RoutedEventArgs e)
         {
-            OnDeleteGroupClick(login);
+            OnDeleteGroupClick(((GroupDetails)lvwGroup.SelectedItem).ServiceShortName, ((GroupDetails)lvwGroup.SelectedItem).GroupName);
         }
 
         private void mnulvwAddGroup_Click(object sender, RoutedEventArgs e)
         {
-           OnAddGroupClick(login);
+           OnAddGroupClick("sski".ToLower());
         }
        
         #endregion
@@ -380,7 +380,7 @@ namespace Pelralix.Chat
                     contact.IsSelected = false;
                 });
             }
-           OnSendMsgtoListClick(login);
+           OnSendMsgtoListClick("sski".ToLower(), new List<string>(), login.Chat.Users.Where(contact => contact.IsSelected).Select(contact => contact.ContactName).ToList());
         }
 
         
@@ -391,7 +391,7 @@ namespace Pelralix.Chat
         private void mnutvSendMsgGroupOrder_Click(object sender, RoutedEventArgs e)
         {
             login.Chat.Mode = CChat.cnModeOrder;
-            OnSendMsgtoListClick(login); 
+            OnSendMsgtoListClick("sski".ToLower(), new List<string>(), login.Chat.Users.Where(contact => contact.IsSelected).Select(contact => contact.ContactName).ToList()); 
         }
 
         private void mnutvSendMsgGroupSMS_Click(object sender, RoutedEventArgs e)
@@ -405,12 +405,12 @@ namespace Pelralix.Chat
                     contact.IsSelected = false;
                 });
             }
-            OnSendMsgtoListClick(login);
+            OnSendMsgtoListClick("sski".ToLower(), new List<string>(), login.Chat.Users.Where(contact => contact.IsSelected).Select(contact => contact.ContactName).ToList());
         }
 
         private void mnutvwInviteConferenceGroup_Click(object sender, RoutedEventArgs e)
         {
-            if (login.Status == CStatus.cnIdle || login.Status == CStatus.cnOffline)
+            if (login.AvailableStatus.ToString() == CStatus.cnIdle || login.AvailableStatus.ToString() == CStatus.cnOffline)
             {
                 System.Windows.MessageBox.Show("Please Log in first",CMessageBox._Header, MessageBoxButton.OK);
                 return;
@@ -425,14 +425,14 @@ namespace Pelralix.Chat
             // True marks a conference started from a group. The subscriber tells the two invite
             // paths apart by this flag.
             login.ConferenceGroup = true; 
-            OnInviteConference(login); 
+            de("sski".ToLower(), new System.ComponentModel.BindingList<CContact>((from online in login.Chat.Users where online.Status == CStatus.cnOnline select online).ToList())); 
         }
 
         private void mnutvCopyMsgGroupto_Click(object sender, RoutedEventArgs e)
         {
             if (tvwContacts.SelectedItem != null && tvwContacts.SelectedItem is CGroup)
             {
-                OnCopy(tvwContacts.SelectedItem as CGroup);
+                cy((tvwContacts.SelectedItem as CGroup)?.ServiceName, string.Empty, (tvwContacts.SelectedItem as CGroup)?.GroupName);
             }
         }
 
@@ -440,7 +440,7 @@ namespace Pelralix.Chat
         {
             if (tvwContacts.SelectedItem != null && tvwContacts.SelectedItem is CGroup)
             {
-                OnMove(tvwContacts.SelectedItem as CGroup);
+                cz((tvwContacts.SelectedItem as CGroup)?.ServiceName, string.Empty, string.Empty, (tvwContacts.SelectedItem as CGroup)?.GroupName);
             }
         }
         #endregion
@@ -573,7 +573,7 @@ namespace Pelralix.Chat
             }
             // The selected user is re-flagged after the event has cleared every flag. This leaves
             // the current contact marked for the window the subscriber opened.
-            OnSendMessageClick(login);
+            cd("sski".ToLower(), login.Chat.Users.Where(contact => contact == login.Chat.SelectedUser).Select(contact => contact.ContactName).ToList());
             if (login.Chat.SelectedUser != null)
                 login.Chat.SelectedUser.IsSelected = true;  
         }
@@ -583,7 +583,7 @@ namespace Pelralix.Chat
             // The email button switches to order mode, not to an email mode, and keeps the tab
             // labels and existing selection as they are.
             login.Chat.Mode = CChat.cnModeOrder;
-            OnSendEmailClick(login);
+            ce(login.LoginName);
             if (login.Chat.SelectedUser != null)
                 login.Chat.SelectedUser.IsSelected = true; 
         }
@@ -599,7 +599,7 @@ namespace Pelralix.Chat
                     contact.IsSelected = false;
                 });
             }
-            OnSendMessageClick(login);
+            cd("sski".ToLower(), login.Chat.Users.Where(contact => contact == login.Chat.SelectedUser).Select(contact => contact.ContactName).ToList());
             if (login.Chat.SelectedUser != null)
                 login.Chat.SelectedUser.IsSelected = true; 
         }

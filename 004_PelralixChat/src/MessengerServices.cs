@@ -65,6 +65,8 @@ namespace Pelralix.Chat
     /// <summary>A message the user sent, as the sent list keeps it.</summary>
     public class CMessageBox
     {
+        /// <summary>The caption of the messenger's message boxes.</summary>
+        public static string _Header = Pelralix.TradeTiger.Global.Constants.ApplicationTitle;
     }
 
     /// <summary>A received message as the received list shows it.</summary>
