@@ -25,6 +25,11 @@ namespace Pelralix.Chat
         public string Email { get { return email; } set { email = value; Notify("Email"); } }
         public bool IsSelected { get { return isSelected; } set { isSelected = value; Notify("IsSelected"); } }
         public bool ShowOffline { get { return showOffline; } set { showOffline = value; Notify("ShowOffline"); } }
+        public bool Alert { get; set; }
+        public bool IsBlock { get; set; }
+        public bool IsPriority { get; set; }
+        public string UserId { get; set; }
+        public string AccName { get; set; }
 
         /// <summary>The name the list shows: the nick name where one is set, else the contact name.</summary>
         public string CntNickName

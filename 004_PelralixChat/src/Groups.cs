@@ -46,6 +46,10 @@ namespace Pelralix.Chat
                     PropertyChanged(this, new PropertyChangedEventArgs("ServiceName"));
             }
         }
+        /// <summary>Whether the group takes part in the house service (its InvolveTiger flag is "Y").</summary>
+        public bool IsTiger { get; set; }
+        /// <summary>The chat details entry of the service the group was read from.</summary>
+        public IM_Details IMDetails { get; set; }
         public Boolean IsSelected
         {
             get

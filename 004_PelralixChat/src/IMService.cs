@@ -17,6 +17,8 @@ namespace Pelralix.Chat
         public string ServiceShortName { get; set; }
         public string LoginName { get; set; }
         public ObservableCollectionEx<CGroup> ServiceGroup { get; set; }
+        public string YourNickName { get; set; }
+        public string Destination { get; set; }
 
         public string OnlineStatus
         {

@@ -26,12 +26,18 @@ namespace Pelralix.Chat
     {
         List<ServiceStatus> lstMessenger;
         bool _failedLoginIM;
+        bool _isChatLogedin;
+        InviteMembers ivm;
+        List<X_Signin_Headless> status_windows_Mess = new List<X_Signin_Headless>();
+        static ChatUtility chatUtility = new ChatUtility();
+        /// <summary>Raised when the user chooses to log off the chat on exit.</summary>
+        public event Action<Window> EndChatEvent;
         void FirstTimeLoginAlert()
         {
             // Choosing Yes clears the failed-service list and runs the full login again.
             if (MessageBox.Show("Chat Login Failed , Do you wish to try again?", "Login Failed", MessageBoxButton.YesNo, MessageBoxImage.Error, MessageBoxResult.Yes) == MessageBoxResult.Yes)
             {
-                ChatExceptionHandler.lstLoginIM = new List<ServiceStatus>();
+                ChatRealTimeFields.Login_Failed_IM = new System.Collections.ArrayList();
                 _failedLoginIM = false;
                 LoginIntoClient();
                 _isChatLogedin = true;
@@ -162,7 +168,7 @@ namespace Pelralix.Chat
             ServiceStatus serv = (ServiceStatus)mnu.Tag;
             // The service taken from the tag is not used; the priority flag applies to the current
             // Contact.
-            chatUtility.PrioritypersonCheck(mnu.IsChecked, Contact);
+            chatUtility.PrioritypersonCheck(mnu.IsChecked, tvwContacts.SelectedItem as CContact);
 
         }
         bool firstIv;
@@ -323,7 +329,7 @@ namespace Pelralix.Chat
                     }
                     // The service entry is reused if it already exists; its groups are rebuilt
                     // below on every login.
-                    IMService service = chatUtility.ServicesList.Where(x => x.ServiceShortName.Trim().ToLower() == details.ShortName.Trim().ToLower()).FirstOrDefault();
+                    IMService service = ServiceData.Reference.lstServicegrp.Where(x => x.ServiceShortName.Trim().ToLower() == details.ShortName.Trim().ToLower()).FirstOrDefault();
 
                     if (service == null)
                     {
@@ -337,21 +343,21 @@ namespace Pelralix.Chat
                             service.YourNickName = objnickname.CName;
 
                         service.Destination = details.Port;
-                        chatUtility.ServicesList.Add(service);
+                        ServiceData.Reference.lstServicegrp.Add(service);
                     }
 
-                    service.Group = new ObservableCollection<CGroup>();
+                    service.ServiceGroup = new ObservableCollectionEx<CGroup>();
                     if (details.ContactGroup != null)
                     {
                         foreach (ContactGroup grp in details.ContactGroup)
                         {
                             CGroup _grp = new CGroup();
-                            _grp.Contacts = new ObservableCollection<CContact>();
+                            _grp.Contacts = new ObservableCollectionEx<CContact>();
 
                             if (grp.InvolveTiger != null && grp.InvolveTiger.Trim() == "Y") _grp.IsTiger = true;
                             else _grp.IsTiger = false;
 
-                            _grp.ServiceShortName = service.ServiceShortName;
+                            _grp.ServiceName = service.ServiceShortName;
                             _grp.IMDetails = details;
                             _grp.GroupName = grp.ContactGroupName;
 
@@ -366,16 +372,16 @@ namespace Pelralix.Chat
                                     {
                                         if (conference.IM.Trim().ToLower() == details.ShortName.Trim().ToLower())
                                         {
-                                            CContact cont = new CContact(details.ShortName);
+                                            CContact cont = new CContact { IM = details.ShortName };
                                             string contactName = conference.ConfName.Split(chatUtility.ConferenceSeperator)[1];
                                             cont.ContactName = contactName;
-                                            cont.CntNickName = contactName;
+                                            cont.NickName = contactName;
                                             _grp.Contacts.Add(cont);
                                         }
                                     }
 
                                     // The continue skips the Add below, so a conference group is
-                                    // never added to service.Group.
+                                    // never added to service.ServiceGroup.
                                     continue;
                                 }
 
@@ -384,7 +390,7 @@ namespace Pelralix.Chat
 
                                     if (grp != null && existingContact.ContactGroup == grp.ContactGroupName)
                                     {
-                                        CContact cont = new CContact(details.ShortName);
+                                        CContact cont = new CContact { IM = details.ShortName };
                                         string contactName = existingContact.UserID.Trim();
                                         cont.ContactName = contactName.Trim();
 
@@ -394,14 +400,14 @@ namespace Pelralix.Chat
                                                 x.Name != null && x.Name.Trim().ToLower() == contactName.Trim().ToLower()).Select(y => y.NickName).
                                                     FirstOrDefault();
                                             if (nickName == null)
-                                                cont.CntNickName = contactName;
+                                                cont.NickName = contactName;
                                             else if (nickName.Trim().Length < 1)
-                                                cont.CntNickName = contactName;
+                                                cont.NickName = contactName;
                                             else
-                                                cont.CntNickName = nickName;
+                                                cont.NickName = nickName;
                                         }
                                         else
-                                            cont.CntNickName = contactName;
+                                            cont.NickName = contactName;
 
                                         // The alert flag is set only when exactly one alert
                                         // matches the screen name; two or more matching alerts
@@ -439,19 +445,19 @@ namespace Pelralix.Chat
                                     }
                                 }
                             }
-                            service.Group.Add(_grp);
+                            service.ServiceGroup.Add(_grp);
                         }
                     }
 
                     // In Messenger mode a "Pending" group is added for nickname entries that are
                     // not yet contacts, unless a group named pending already exists.
                     if (ChatRealTimeFields.IMtyp.Equals("Messenger") && objnickname.Nicknames.Count > 0)
-                        if (service.Group.Where(x => x.GroupName.Trim().ToLower().Equals("pending")).Count() == 0)
+                        if (service.ServiceGroup.Where(x => x.GroupName.Trim().ToLower().Equals("pending")).Count() == 0)
                         {
                             CGroup _grp = new CGroup();
-                            _grp.Contacts = new ObservableCollection<CContact>();
+                            _grp.Contacts = new ObservableCollectionEx<CContact>();
                             _grp.IsTiger = true;
-                            _grp.ServiceShortName = service.ServiceShortName;
+                            _grp.ServiceName = service.ServiceShortName;
                             _grp.IMDetails = details;
                             _grp.GroupName = "Pending";
 
@@ -462,7 +468,7 @@ namespace Pelralix.Chat
                                 // no contacts throws and is logged by the catch below.
                                 if (details.Contact.Where(x => x.UserID.Trim().ToLower() == contactName.Trim().ToLower()).Count() > 0) continue;
                                 if (nname.Name.Length == 0) continue;
-                                CContact cont = new CContact(details.ShortName);
+                                CContact cont = new CContact { IM = details.ShortName };
                                 cont.ContactName = nname.Name;
 
                                 if (ChatRealTimeFields.IMtyp.Equals("Messenger") && objnickname.Nicknames.Count > 0)
@@ -471,14 +477,14 @@ namespace Pelralix.Chat
                                         x.Name != null && x.Name.Trim().ToLower() == contactName.Trim().ToLower()).Select(y => y.NickName).
                                             FirstOrDefault();
                                     if (nickName == null)
-                                        cont.CntNickName = contactName;
+                                        cont.NickName = contactName;
                                     else if (nickName.Trim().Length < 1)
-                                        cont.CntNickName = contactName;
+                                        cont.NickName = contactName;
                                     else
-                                        cont.CntNickName = nickName;
+                                        cont.NickName = nickName;
                                 }
                                 else
-                                    cont.CntNickName = contactName;
+                                    cont.NickName = contactName;
 
                                 if (ChatRealTimeFields.IMtyp.Equals("Messenger") && Alerts.Count > 0)
                                 {
@@ -509,12 +515,12 @@ namespace Pelralix.Chat
 
                                 _grp.Contacts.Add(cont);
                             }
-                            service.Group.Add(_grp);
+                            service.ServiceGroup.Add(_grp);
                         }
                 }
                 catch (Exception ex)
                 {
-                    ChatUtility.ErrorLog(Helper.ExceptionMessage(ex));
+                    Pelralix.TradeTiger.Global.ExceptionUtility.LogError(Pelralix.TradeTiger.Global.ExceptionUtility.FormatException(ex));
                 }
             }
 
@@ -603,7 +609,7 @@ namespace Pelralix.Chat
             }
             catch (Exception ex)
             {
-                ChatUtility.ErrorLog(Helper.ExceptionMessage(ex));
+                Pelralix.TradeTiger.Global.ExceptionUtility.LogError(Pelralix.TradeTiger.Global.ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -716,8 +722,8 @@ namespace Pelralix.Chat
             }
             catch (Exception ex)
             {
-                ChatUtility.ErrorLog("");
-                ChatUtility.ErrorLog(Helper.ExceptionMessage(ex));
+                Pelralix.TradeTiger.Global.ExceptionUtility.LogError("");
+                Pelralix.TradeTiger.Global.ExceptionUtility.LogError(Pelralix.TradeTiger.Global.ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -728,9 +734,9 @@ namespace Pelralix.Chat
         {
             // All three lookups compare names after trimming and ignoring case, and return the
             // first match or null. GetPerson returns the service that holds the contact.
-            IMService objIM = chatUtility.ServicesList.Where(x => x.ServiceShortName.Trim().ToLower() == IM.Trim().ToLower()).FirstOrDefault();
+            IMService objIM = ServiceData.Reference.lstServicegrp.Where(x => x.ServiceShortName.Trim().ToLower() == IM.Trim().ToLower()).FirstOrDefault();
             if (objIM == null) return null;
-            foreach (CGroup grp in objIM.Group)
+            foreach (CGroup grp in objIM.ServiceGroup)
             {
                 if (grp.GroupName.Trim().ToLower() != groupName.Trim().ToLower()) continue;
                 foreach (CContact cont in grp.Contacts)
@@ -742,9 +748,9 @@ namespace Pelralix.Chat
         public static CContact GetContact(string IM, string groupName, string contactName)
         {
 
-            IMService objIM = chatUtility.ServicesList.Where(x => x.ServiceShortName.Trim().ToLower() == IM.Trim().ToLower()).FirstOrDefault();
+            IMService objIM = ServiceData.Reference.lstServicegrp.Where(x => x.ServiceShortName.Trim().ToLower() == IM.Trim().ToLower()).FirstOrDefault();
             if (objIM == null) return null;
-            foreach (CGroup grp in objIM.Group)
+            foreach (CGroup grp in objIM.ServiceGroup)
             {
                 if (grp.GroupName.Trim().ToLower() != groupName.Trim().ToLower()) continue;
                 foreach (CContact cont in grp.Contacts)
@@ -775,8 +781,8 @@ namespace Pelralix.Chat
                 ListView lv = e.Source as ListView;
                 if (lv != null)
                     if (lv.Name.Trim() == lvwDetails.Name)
-                        grdGroups.IsEnabled = false;
-                    else grdGroups.IsEnabled = true;
+                        lvwGroup.IsEnabled = false;
+                    else lvwGroup.IsEnabled = true;
                 // The selection handler is called by hand with empty added and removed lists, so
                 // it runs again even when the selection did not change.
                 lvwDetails_SelectionChanged(new object(), new SelectionChangedEventArgs(Selector.SelectionChangedEvent, new string[0], new string[0]));

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 namespace Pelralix.Chat
@@ -48,6 +49,15 @@ namespace Pelralix.Chat
     /// <summary>The contact list read from the chat details file.</summary>
     public class CContactList
     {
+        public List<IM_Details> IM { get; set; }
+        public List<NickName> CNickname { get; set; }
+        public List<ContactListAlert> ChatAlerts { get; set; }
+
+        /// <summary>A copy of the list (its own service, nickname and alert lists) for the tree to bind.</summary>
+        public static ObservableCollection<CContactList> Copy(CContactList list)
+        {
+            return new ObservableCollection<CContactList> { new CContactList { IM = list.IM == null ? null : new List<IM_Details>(list.IM), CNickname = list.CNickname == null ? null : new List<NickName>(list.CNickname), ChatAlerts = list.ChatAlerts == null ? null : new List<ContactListAlert>(list.ChatAlerts) } };
+        }
     }
 
     /// <summary>A conference the user takes part in on one service; its name is "owner separator name".</summary>
