@@ -199,21 +199,21 @@ namespace Pelralix.TradeTiger.AddScrip
                             // segment is then chosen per item from its series. An item with
                             // another series keeps the segment of the item before it.
                             strSegment = cmbExchange.SelectedIndex == 0 ? "NSE" : "BSE";
-                            foreach (ScripMaster ScripItemMstr in lvEquity.SelectedItems)
+                            foreach (CashScripMaster ScripItemMstr in lvEquity.SelectedItems)
                             {
                                 if (cmbExchange.SelectedIndex == 2)
                                 {
-                                    if (ScripItemMstr.SCRIP_SERIES == "BE")
+                                    if (ScripItemMstr.Series == "BE")
                                     {
                                         strSegment = "NSE";
                                     }
-                                    else if (ScripItemMstr.SCRIP_SERIES == "DRVTV")
+                                    else if (ScripItemMstr.Series == "DRVTV")
                                     {
                                         strSegment = "BSE";
                                     }
                                 }
 
-                                toReturnList.Add(new MarketWatchItem { Segment = strSegment, Token = ScripItemMstr.TOKEN, Symbol = ScripItemMstr.SCRIPNAME_SYMBOL });
+                                toReturnList.Add(new MarketWatchItem { Segment = strSegment, Token = ScripItemMstr.ScripCode, Symbol = ScripItemMstr.ScripName });
 
                             }
                             break;
@@ -227,13 +227,13 @@ namespace Pelralix.TradeTiger.AddScrip
                             // MarketWatchItem entries, which are passed through unchanged.
                             if (cliSTPIndex.Visibility == Visibility.Collapsed)
                             {
-                                foreach (ScripMaster item in lvwDerivativeScrips.SelectedItems)
+                                foreach (DerScripMaster item in lvwDerivativeScrips.SelectedItems)
                                 {
-                                    toReturnList.Add(new MarketWatchItem { Segment = "NFO", Token = item.TOKEN, Symbol = item.SCRIPNAME_SYMBOL });
+                                    toReturnList.Add(new MarketWatchItem { Segment = "NFO", Token = item.ScripCode, Symbol = item.ScripName });
                                     // The symbol must have at least four underscore-separated
                                     // parts. Fewer parts throw, the general catch logs it, and the
                                     // whole add is dropped.
-                                    var symbolInfo = item.SCRIPNAME_SYMBOL.Split(Convert.ToChar("_"));
+                                    var symbolInfo = item.ScripName.Split(Convert.ToChar("_"));
                                     var symbolName = symbolInfo[0];
                                     var optionType = symbolInfo[1];
                                     var expiry = symbolInfo[2];
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                         expiry = "O";
                                     }
                                     var getCompleteSymbol = string.Concat(symbolName, "_", optionType, "_", expiry, "_", strikePrice);
-                                    var toAddItem = new MarketWatchItem { Series = item.SCRIP_SERIES, Segment = "NFO" };
+                                    var toAddItem = new MarketWatchItem { Series = item.Series, Segment = "NFO" };
                                     // The paired token is assumed to be next to the selected one.
                                     // For example, a selected PE with token 35002 gives a CE with
                                     // token 35001, and a selected CE with token 35001 gives a PE
@@ -267,12 +267,12 @@ namespace Pelralix.TradeTiger.AddScrip
                                     // overflows, throws and the catch logs it.
                                     if (expiry == "CE" || expiry == "O")
                                     {
-                                        token = Convert.ToInt32(item.TOKEN, CultureInfo.CurrentCulture) - 1;
+                                        token = Convert.ToInt32(item.ScripCode, CultureInfo.CurrentCulture) - 1;
                                         toAddItem.Token = token.ToString(CultureInfo.CurrentCulture);
                                     }
                                     else if (expiry == "PE" || expiry == "F")
                                     {
-                                        token = Convert.ToInt32(item.TOKEN, CultureInfo.CurrentCulture) + 1;
+                                        token = Convert.ToInt32(item.ScripCode, CultureInfo.CurrentCulture) + 1;
                                         toAddItem.Token = token.ToString(CultureInfo.CurrentCulture);
                                     }
                                     toAddItem.Symbol = getCompleteSymbol;
@@ -299,10 +299,10 @@ namespace Pelralix.TradeTiger.AddScrip
                             // Same pairing rules as tab 1, applied to the lvwCurrencyScrips list.
                             if (cliDERIndex != null && cliDERIndex.Visibility == Visibility.Collapsed)
                             {
-                                foreach (ScripMaster item in lvwCurrencyScrips.SelectedItems)
+                                foreach (CurrencyScripMaster item in lvwCurrencyScrips.SelectedItems)
                                 {
-                                    toReturnList.Add(new MarketWatchItem { Segment = "CURRENCY", Token = item.TOKEN, Symbol = item.SCRIPNAME_SYMBOL });
-                                    var symbolInfo = item.SCRIPNAME_SYMBOL.Split(Convert.ToChar("_"));
+                                    toReturnList.Add(new MarketWatchItem { Segment = "CURRENCY", Token = item.ScripCode, Symbol = item.ScripName });
+                                    var symbolInfo = item.ScripName.Split(Convert.ToChar("_"));
                                     var symbolName = symbolInfo[0];
                                     var optionType = symbolInfo[1];
                                     var expiry = symbolInfo[2];
@@ -325,15 +325,15 @@ namespace Pelralix.TradeTiger.AddScrip
                                         expiry = "O";
                                     }
                                     var getCompleteSymbol = string.Concat(symbolName, "_", optionType, "_", expiry, "_", strikePrice);
-                                    var toAddItem = new MarketWatchItem { Series = item.SCRIP_SERIES, Segment = "NFO" };
+                                    var toAddItem = new MarketWatchItem { Series = item.Series, Segment = "NFO" };
                                     if (expiry == "CE" || expiry == "O")
                                     {
-                                        token = Convert.ToInt32(item.TOKEN, CultureInfo.CurrentCulture) - 1;
+                                        token = Convert.ToInt32(item.ScripCode, CultureInfo.CurrentCulture) - 1;
                                         toAddItem.Token = token.ToString(CultureInfo.CurrentCulture);
                                     }
                                     else if (expiry == "PE" || expiry == "F")
                                     {
-                                        token = Convert.ToInt32(item.TOKEN, CultureInfo.CurrentCulture) + 1;
+                                        token = Convert.ToInt32(item.ScripCode, CultureInfo.CurrentCulture) + 1;
                                         toAddItem.Token = token.ToString(CultureInfo.CurrentCulture);
                                     }
                                     toAddItem.Symbol = getCompleteSymbol;
@@ -357,9 +357,9 @@ namespace Pelralix.TradeTiger.AddScrip
                             // The starting value is always replaced inside the loop. SERIES_502
                             // gives NCDX and every other series gives MCXCOMM.
                             strSegment = bk.SelectedIndex == 0 ? "NCDX" : "MCXCOMM";
-                            foreach (ScripMaster item in lvCommodity.SelectedItems)
+                            foreach (CommScripMaster item in lvCommodity.SelectedItems)
                             {
-                                if (item.SCRIP_SERIES == "SERIES_502")
+                                if (item.InstrumentType == "SERIES_502")
                                 {
                                     strSegment = "NCDX";
                                 }
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.AddScrip
                                 {
                                     strSegment = "MCXCOMM";
                                 }
-                                toReturnList.Add(new MarketWatchItem { Segment = strSegment, Token = item.TOKEN, Symbol = item.SCRIPNAME_SYMBOL });
+                                toReturnList.Add(new MarketWatchItem { Segment = strSegment, Token = item.ScripCode, Symbol = item.ScripName });
                             }
                             break;
                         case 4:
@@ -375,20 +375,20 @@ namespace Pelralix.TradeTiger.AddScrip
                             // DRVTV series choose the segment per item, and other series keep the
                             // previous value.
                             strSegment = cmbExchangeBd.SelectedIndex == 0 ? "BSE" : "NSE";
-                            foreach (ScripMaster item in lvBond.SelectedItems)
+                            foreach (CashScripMaster item in lvBond.SelectedItems)
                             {
                                 if (cmbExchangeBd.SelectedIndex == 2)
                                 {
-                                    if (item.SCRIP_SERIES == "BE")
+                                    if (item.Series == "BE")
                                     {
                                         strSegment = "NSE";
                                     }
-                                    else if (item.SCRIP_SERIES == "DRVTV")
+                                    else if (item.Series == "DRVTV")
                                     {
                                         strSegment = "BSE";
                                     }
                                 }
-                                toReturnList.Add(new MarketWatchItem { Segment = strSegment, Token = item.TOKEN, Symbol = item.SCRIPNAME_SYMBOL });
+                                toReturnList.Add(new MarketWatchItem { Segment = strSegment, Token = item.ScripCode, Symbol = item.ScripName });
                             }
                             break;
                         case 5:
@@ -396,41 +396,41 @@ namespace Pelralix.TradeTiger.AddScrip
                             // keeps the segment of the item before it, or the one from cmbExchangeIndices for the
                             // first item.
                             strSegment = cmbExchangeIndices.SelectedIndex == 0 ? "BSE" : "NSE";
-                            foreach (ScripMaster item in lvIndices.SelectedItems)
+                            foreach (CashScripMaster item in lvIndices.SelectedItems)
                             {
-                                if (item.SCRIP_SERIES == "BE")
+                                if (item.Series == "BE")
                                 {
                                     strSegment = "NSE";
                                 }
-                                else if (item.SCRIP_SERIES == "DRVTV")
+                                else if (item.Series == "DRVTV")
                                 {
                                     strSegment = "BSE";
                                 }
-                                else if (item.SCRIP_SERIES == "SERIES_309")
+                                else if (item.Series == "SERIES_309")
                                 {
                                     strSegment = "NFO";
                                 }
-                                else if (item.SCRIP_SERIES == "SERIES_320")
+                                else if (item.Series == "SERIES_320")
                                 {
                                     strSegment = "BFO";
                                 }
-                                else if (item.SCRIP_SERIES == "SERIES_502")
+                                else if (item.Series == "SERIES_502")
                                 {
                                     strSegment = "NCDX";
                                 }
-                                else if (item.SCRIP_SERIES == "SERIES_361")
+                                else if (item.Series == "SERIES_361")
                                 {
                                     strSegment = "MCXCOMM";
                                 }
-                                else if (item.SCRIP_SERIES == "SERIES_346")
+                                else if (item.Series == "SERIES_346")
                                 {
                                     strSegment = "MCXSX_CUR";
                                 }
-                                else if (item.SCRIP_SERIES == "SERIES_331")
+                                else if (item.Series == "SERIES_331")
                                 {
                                     strSegment = "CURRENCY";
                                 }
-                                toReturnList.Add(new MarketWatchItem { Segment = strSegment, Token = item.TOKEN, Symbol = item.SCRIPNAME_SYMBOL });
+                                toReturnList.Add(new MarketWatchItem { Segment = strSegment, Token = item.ScripCode, Symbol = item.ScripName });
                             }
                             break;
                     }

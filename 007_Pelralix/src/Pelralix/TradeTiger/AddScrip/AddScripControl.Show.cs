@@ -19,6 +19,21 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             get { return _processedDerFutScrips; }
         }
+
+        /// <summary>
+        /// The currency contracts the currency Show handler lists: the master of the currency exchange
+        /// chosen (index 1 GlobalDictCurListAll, else GlobalDictCurList). No master in the build keeps
+        /// the weekly (pre-monthly) contracts apart, so that list is empty (null, which the handler skips).
+        /// </summary>
+        private Dictionary<string, CurrencyScripMaster> currencyScrips
+        {
+            get { return cmbExchangeCurrency.SelectedIndex == 1 ? GlobalDictCurListAll : GlobalDictCurList; }
+        }
+
+        private Dictionary<string, CurrencyScripMaster> currencyScripsPreMonthly
+        {
+            get { return null; }
+        }
     }
 
     /// <summary>An application error handed to GeneralEvents: its code, message, kind and stack trace.</summary>

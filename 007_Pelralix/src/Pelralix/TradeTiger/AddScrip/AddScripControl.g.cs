@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -51,14 +51,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -90,14 +90,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -131,14 +131,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -170,14 +170,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -211,14 +211,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -250,14 +250,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -291,14 +291,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -330,14 +330,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == "USD"
                                                               orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == "USD"
                                                               orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -371,14 +371,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == "USD"
                                                               orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == "USD"
                                                           orderby item.SecurityName
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -410,14 +410,14 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips != null)
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                             tempInstrument = (from item in this.currencyScrips.Values
                                                               where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
                                                               orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              select new MarketWatchItem(item));
                                             if (tempWeekly != null)
                                             {
                                                 tempWeekly.AddRange(tempInstrument);
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                           where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                 }
                                 else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                 {
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                 }
                                 else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                 {
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         tempInstrument = (from item in this.currencyScripsPreMonthly.Values
                                                           where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         tempWeekly = tempInstrument.ToList();
                                     }
                                     if (this.currencyScrips != null)
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         tempInstrument = (from item in this.currencyScrips.Values
                                                           where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
                                                           orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly != null)
                                         {
                                             tempWeekly.AddRange(tempInstrument);
