@@ -153,16 +153,16 @@ namespace Pelralix.TradeTiger.AddScrip
                 {
                     // Selection changes on bk must run on its dispatcher thread, so calls from
                     // other threads are queued to R instead.
-                    if (bk.Dispatcher.Thread != Thread.CurrentThread)
+                    if (cmbExchangeCommodity.Dispatcher.Thread != Thread.CurrentThread)
                     {
-                        bk.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(R));
+                        cmbExchangeCommodity.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(ResetSelection));
                     }
                     else
                     {
                         // Setting -1 before 0 raises a selection change even when index 0 was
                         // already selected, so the list reloads every time.
-                        bk.SelectedIndex = -1;
-                        bk.SelectedIndex = 0;
+                        cmbExchangeCommodity.SelectedIndex = -1;
+                        cmbExchangeCommodity.SelectedIndex = 0;
                     }
                 }
             }
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.AddScrip
                         case 3:
                             // The starting value is always replaced inside the loop. SERIES_502
                             // gives NCDX and every other series gives MCXCOMM.
-                            strSegment = bk.SelectedIndex == 0 ? "NCDX" : "MCXCOMM";
+                            strSegment = cmbExchangeCommodity.SelectedIndex == 0 ? "NCDX" : "MCXCOMM";
                             foreach (CommScripMaster item in lvCommodity.SelectedItems)
                             {
                                 if (item.InstrumentType == "SERIES_502")

@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.AddScrip
 				{
 					return;
 				}
-				if (Constants.AppID == Constants.AppIDs.TradeTiger && Constants.UserTypeType == Constants.UserType.Advisory && this.tabAddScrip.SelectedItem as TabItem == this.tbCommodity && this.commodityView != null)
+				if (Constants.AppID == Constants.AppIDs.TradeTiger && Constants.UserTypeType == Constants.UserType.Advisory.ToString() && this.tabAddScrip.SelectedItem as TabItem == this.tbCommodity && this.commodityView != null)
 				{
 					this.commodityView.Refresh();
 				}
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.AddScrip
 				{
 				case 0:
 				case 1:
-					dictionary = ((this.cmbInstrumentTypeDerivative.SelectedIndex == 0) ? this.dictNfoFutData : this.dictNfoOptData);
+					dictionary = ((this.cmbInstrumentTypeDerivative.SelectedIndex == 0) ? this._processedDerFutScrips : this._processedDerOptScrips);
 					if (dictionary != null)
 					{
 						source = (from p in dictionary.Values.ToList<DerScripMaster>()
@@ -115,15 +115,15 @@ namespace Pelralix.TradeTiger.AddScrip
 					break;
 				default:
 				{
-					if (this.dictNfoFutData != null)
+					if (this._processedDerFutScrips != null)
 					{
-						source = (from p in this.dictNfoFutData.Values.ToList<DerScripMaster>()
+						source = (from p in this._processedDerFutScrips.Values.ToList<DerScripMaster>()
 						where p.UniqueInstrumentID == uniqueInstrumentID
 						select p.Expiry).Distinct<string>().ToList<string>();
 					}
-					if (this.dictNfoOptData != null)
+					if (this._processedDerOptScrips != null)
 					{
-						List<string> list = (from p in this.dictNfoOptData.Values.ToList<DerScripMaster>()
+						List<string> list = (from p in this._processedDerOptScrips.Values.ToList<DerScripMaster>()
 						where p.UniqueInstrumentID == uniqueInstrumentID
 						select p.Expiry).Distinct<string>().ToList<string>();
 						if (source == null)
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.AddScrip
 		}
 		private void ApplyDerExipryTypeChange()
 		{
-			if (!AppGlobalSettings.GetInstance().IsShowDerExpiryType && this.cmbDerExpiryDate.Visibility == Visibility.Collapsed)
+			if (!GeneralSettings.Instance.IsShowDerExpiryType && this.cmbDerExpiryDate.Visibility == Visibility.Collapsed)
 			{
 				this.cmbDerExpiryDate.Visibility = Visibility.Visible;
 				this.cmbExpiryDerivative.Visibility = Visibility.Collapsed;
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.AddScrip
 			}
 			else
 			{
-				if (AppGlobalSettings.GetInstance().IsShowDerExpiryType && this.cmbExpiryDerivative.Visibility == Visibility.Collapsed)
+				if (GeneralSettings.Instance.IsShowDerExpiryType && this.cmbExpiryDerivative.Visibility == Visibility.Collapsed)
 				{
 					this.cmbDerExpiryDate.Visibility = Visibility.Collapsed;
 					this.cmbExpiryDerivative.Visibility = Visibility.Visible;
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.AddScrip
 		}
 		private bool IsLongCashMatch(CashScripMaster t)
 		{
-			return t.TickerSymbol.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase);
+			return t.Symbol.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase);
 		}
 		private bool IsShortCashMatch(CashScripMaster t)
 		{
@@ -242,15 +242,15 @@ namespace Pelralix.TradeTiger.AddScrip
 		}
 		private bool IsNseLongShortMatch(CashScripMaster t)
 		{
-			return !t.ShortName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase) && t.LongName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase);
+			return !t.ShortName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase) && t.CompanyName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase);
 		}
 		private bool IsBseLongShortMatch(CashScripMaster t)
 		{
-			return !t.ShortName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase) && !t.LongName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase) && (t.LongName.Contains(this.txtScrNameEq.Text) || t.ShortName.Contains(this.txtScrNameEq.Text));
+			return !t.ShortName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase) && !t.CompanyName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase) && (t.CompanyName.Contains(this.txtScrNameEq.Text) || t.ShortName.Contains(this.txtScrNameEq.Text));
 		}
 		private bool IsLongCashMatchList(KeyValuePair<string, CashScripMaster> kvp)
 		{
-			return kvp.Value.TickerSymbol.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase);
+			return kvp.Value.Symbol.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase);
 		}
 		private bool IsShortCashMatchList(KeyValuePair<string, CashScripMaster> kvp)
 		{
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.AddScrip
 		}
 		private bool IsLongShortMatchList(KeyValuePair<string, CashScripMaster> kvp)
 		{
-			return !kvp.Value.ShortName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase) && kvp.Value.LongName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase);
+			return !kvp.Value.ShortName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase) && kvp.Value.CompanyName.StartsWith(this.txtScrNameEq.Text, StringComparison.OrdinalIgnoreCase);
 		}
 	}
 }

@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool MarketWatchScript_Filter(MarketWatchItem marketwatchscrip)
         {
-            return ((marketwatchscrip.StockName).ToUpper().Contains(bg.Text.ToUpper()));
+            return ((marketwatchscrip.ScripName).ToUpper().Contains(bg.Text.ToUpper()));
         }
         #endregion
 
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool MarketWatch_ScriptCode_Filter(MarketWatchItem marketwatchscrip)
         {
-            return ((marketwatchscrip.StockName).ToUpper().Contains(bg.Text.ToUpper()));
+            return ((marketwatchscrip.ScripName).ToUpper().Contains(bg.Text.ToUpper()));
         }
         #endregion
 
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool MarketWatch_ExchangeCode_Filter(MarketWatchItem marketwatchscrip)
         {
-            return ((marketwatchscrip.StockName).ToUpper().Contains(bg.Text.ToUpper()));
+            return ((marketwatchscrip.ScripName).ToUpper().Contains(bg.Text.ToUpper()));
         }
         #endregion
 
@@ -538,7 +538,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool FullStockName_Filter(CashScripMaster indexmasterscrip)
         {
-            if (indexmasterscrip.FullName.StartsWith(txtIndices.Text, StringComparison.OrdinalIgnoreCase))
+            if (indexmasterscrip.CompanyName.StartsWith(txtIndices.Text, StringComparison.OrdinalIgnoreCase))
             {
                 return indexmasterscrip.IN == 0;
             }
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (indexmasterscrip.ScripCode.StartsWith(txtIndices.Text, StringComparison.OrdinalIgnoreCase) == false)
             {
-                if (indexmasterscrip.SymbolName.StartsWith(txtIndices.Text, StringComparison.OrdinalIgnoreCase) == true)
+                if (indexmasterscrip.Symbol.StartsWith(txtIndices.Text, StringComparison.OrdinalIgnoreCase) == true)
                 {
                     return indexmasterscrip.IN == 0;
                 }
@@ -589,11 +589,11 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (!(masterscrip.ScripCode.StartsWith(txtIndices.Text, StringComparison.OrdinalIgnoreCase)))
             {
-                if (!((masterscrip.SymbolName.StartsWith(txtIndices.Text, StringComparison.OrdinalIgnoreCase))))
+                if (!((masterscrip.Symbol.StartsWith(txtIndices.Text, StringComparison.OrdinalIgnoreCase))))
                 {
                     // Contains is ordinal and case-sensitive, unlike the prefix checks above.
                     // "ank" matches "Bank" but not "BANK".
-                    if ((masterscrip.SymbolName.Contains(txtIndices.Text)) || (masterscrip.ScripCode.Contains(txtIndices.Text)))
+                    if ((masterscrip.Symbol.Contains(txtIndices.Text)) || (masterscrip.ScripCode.Contains(txtIndices.Text)))
                     {
                         return masterscrip.IN == 0;
                     }

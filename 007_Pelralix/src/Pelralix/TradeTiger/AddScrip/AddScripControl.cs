@@ -134,8 +134,8 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private void ResetSelection()
         {
-            bk.SelectedIndex = -1;
-            bk.SelectedIndex = 0;
+            cmbExchangeCommodity.SelectedIndex = -1;
+            cmbExchangeCommodity.SelectedIndex = 0;
         }
 
         /// <summary>
@@ -144,17 +144,17 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool IsWatchItemMatch1(MarketWatchItem e)
         {
-            return e.DisplayName.ToUpper().Contains(av.Text.ToUpper());
+            return e.ScripName.ToUpper().Contains(av.Text.ToUpper());
         }
 
         private bool IsWatchItemMatch2(MarketWatchItem e)
         {
-            return e.DisplayName.ToUpper().Contains(av.Text.ToUpper());
+            return e.ScripName.ToUpper().Contains(av.Text.ToUpper());
         }
 
         private bool IsWatchItemMatch3(MarketWatchItem e)
         {
-            return e.DisplayName.ToUpper().Contains(av.Text.ToUpper());
+            return e.ScripName.ToUpper().Contains(av.Text.ToUpper());
         }
 
         private void ClearIndices()

@@ -31,16 +31,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -49,15 +49,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate
+                                                          where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -70,16 +70,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -88,15 +88,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -111,16 +111,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -129,15 +129,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -150,16 +150,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -168,15 +168,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -191,16 +191,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -209,15 +209,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -230,16 +230,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -248,15 +248,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -271,16 +271,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -289,15 +289,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -310,16 +310,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -328,15 +328,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -351,16 +351,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == "USD"
-                                                              orderby item.SecurityName
+                                                              where item.Underlying == "USD"
+                                                              orderby item.ScripName
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == "USD"
-                                                              orderby item.SecurityName
+                                                              where item.Underlying == "USD"
+                                                              orderby item.ScripName
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -369,15 +369,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == "USD"
-                                                              orderby item.SecurityName
+                                                              where item.Underlying == "USD"
+                                                              orderby item.ScripName
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == "USD"
-                                                          orderby item.SecurityName
+                                                          where item.Underlying == "USD"
+                                                          orderby item.ScripName
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -390,16 +390,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -408,15 +408,15 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
@@ -431,16 +431,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -449,16 +449,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips != null)
                                         {
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                               select new MarketWatchItem(item));
                                             if (tempWeekly != null)
                                             {
@@ -472,16 +472,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                 {
                                     if (this.currencyScripsPreMonthly != null)
                                         tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                 }
                                 else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                 {
                                     if (this.currencyScrips != null)
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                 }
                                 else if (this.cmbExpiryCurrency.SelectedIndex == 2)
@@ -490,16 +490,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     if (this.currencyScripsPreMonthly != null)
                                     {
                                         tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                         tempWeekly = tempInstrument.ToList();
                                     }
                                     if (this.currencyScrips != null)
                                     {
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
                                                           select new MarketWatchItem(item));
                                         if (tempWeekly != null)
                                         {

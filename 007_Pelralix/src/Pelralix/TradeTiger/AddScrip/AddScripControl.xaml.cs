@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.AddScrip
 
         private void cmbScripDerivative_LostFocus(object sender, RoutedEventArgs e)
         {
-            CheckAllData(false);
+            LoadDerExipreDate(false);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     tbCommodity.Visibility = Visibility.Visible;
                     // Commodity is set visible first and then collapsed for any user type other
                     // than Client.
-                    if (Constants.AccountName != Constants.UserType.Client)
+                    if (Constants.AccountName != Constants.UserType.Client.ToString())
                         tbCommodity.Visibility = Visibility.Collapsed;
 
                     tbIndices.Visibility = Visibility.Visible;
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     cmbScripDerivative.Text = "Select Scrip";
                     // CheckAllData(true) runs after every refill of the scrip box. Losing focus on
                     // that box calls CheckAllData(false).
-                    CheckAllData(true);
+                    LoadDerExipreDate(true);
                 }
                 catch (Exception ex)
                 {
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.AddScrip
             #region put pending orders via space 30-09-13
             // Pending orders can only be used while trade status is Online, and the state is
             // checked again each time the control loads.
-            if (Constants.tradeStatus == Constants.TradeStatus.Online)
+            if (Constants.tradeStatus == Constants.TradeStatus.Online.ToString())
             {
                 btnPendingOrders.IsEnabled = true;
             }

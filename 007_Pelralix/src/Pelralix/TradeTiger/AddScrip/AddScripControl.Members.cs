@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Windows.Controls;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.AddScrip
+{
+    /// <summary>Members of the add-scrip control that no file holds, written from their callers.</summary>
+    public partial class AddScripControl
+    {
+        /// <summary>The scrip whose expiry dates the expiry box last loaded.</summary>
+        private string PreviousDecUniqueId;
+
+        /// <summary>The commodity list's view, refreshed when the commodity tab opens.</summary>
+        private System.ComponentModel.ICollectionView commodityView;
+
+        /// <summary>Set once the expiry-date box has replaced the expiry-type box.</summary>
+        private bool IsAlreadyPreset;
+
+        /// <summary>A new derivative exchange reloads the derivative scrips.</summary>
+        private void cmbExchangeDerivative_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            LoadDerivativeScrips();
+        }
+
+        // The cash list's four name filters, in the order GetCashScripList applies them (obfuscated
+        // names of the matchers .6 holds): ticker, short name, long name, then the remaining contains-match.
+        private bool F(KeyValuePair<string, CashScripMaster> list) { return IsLongCashMatchList(list); }
+        private bool G(KeyValuePair<string, CashScripMaster> list) { return IsShortCashMatchList(list); }
+        private bool H(KeyValuePair<string, CashScripMaster> list) { return IsLongShortMatchList(list); }
+        private bool I(KeyValuePair<string, CashScripMaster> list) { return IsBseLongShortMatch(list.Value); }
+    }
+
+    /// <summary>Exchange names the underlying list compares with (no file holds them), valued by their names.</summary>
+    public static class Locales
+    {
+        public const string IndiaMCX = "MCX";
+        public const string IndiaNCDEX = "NCDEX";
+        public const string IndiaCDS = "CDS";
+        public const string IndiaCOMEX = "COMEX";
+        public const string IndiaBFO = "BFO";
+        public const string All = "All";
+    }
+}
