@@ -30,15 +30,15 @@ namespace Pelralix.TradeTiger.AddScrip
                     // UnderLying, 2 is Symbol. Spaces are removed and case is ignored on both
                     // sides. Any other index leaves items null, which empties the list.
                     items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
-                             where (r.SymbolName.Replace(" ", "").ToUpper().
-                                StartsWith(bg.Text.Replace(" ", "").ToUpper()))
-                             orderby r.SymbolName
+                             where (r.ScripName.Replace(" ", "").ToUpper().
+                                StartsWith(txtShowCur.Text.Replace(" ", "").ToUpper()))
+                             orderby r.ScripName
                              select r);
                 }
                 else if (cmbExchangeCurrency.SelectedIndex == 1)
                 {
                     items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
-                             where (PubFun.MWIupper(r.UnderLying).StartsWith(bg.Text.Replace(" ", "").ToUpper()))
+                             where (PubFun.MWIupper(r.UnderLying).StartsWith(txtShowCur.Text.Replace(" ", "").ToUpper()))
                              orderby r.UnderLying
                              select r);
                 }
@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 {
                     items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
                              where (r.Symbol.Replace(" ", "").ToUpper().
-                                StartsWith(bg.Text.Replace(" ", "").ToUpper()))
+                                StartsWith(txtShowCur.Text.Replace(" ", "").ToUpper()))
                              orderby r.Symbol
                              select r);
                 }
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 // keeps the selection.
                 if (lvwCurrencyScrips.Items.Count == 1)
                 {
-                    MWBase.SelectAllRecords(lvwCurrencyScrips);
+                    lvwCurrencyScrips.SelectAll();
 
                 }
                 else
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.AddScrip
 
         private void txtShowCur_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            CommonFunctions.TextBoxGotKeyboardFocus(bg);
+            txtShowCur.SelectAll();
         }
         private void lvwCurrencyScrip_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -127,11 +127,11 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (ArgumentException exp)
             {
-                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+                GeneralEvents.Reference.OnError(this, ExceptionUtility.FormatException(exp));
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+                GeneralEvents.Reference.OnError(this, ExceptionUtility.FormatException(exp));
             }
         }
 
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.AddScrip
             if (j)
                 return;
 
-            MWBase.DeSelectAllRecords(lvwCurrencyScrips);
+            lvwCurrencyScrips.UnselectAll();
 
 
         }
@@ -156,19 +156,19 @@ namespace Pelralix.TradeTiger.AddScrip
                 if (j)
                     return;
 
-                MWBase.SelectAllRecords(lvwCurrencyScrips);
+                lvwCurrencyScrips.SelectAll();
             }
             catch (ArgumentException exp)
             {
-                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+                GeneralEvents.Reference.OnError(this, ExceptionUtility.FormatException(exp));
             }
             catch (NotSupportedException exp)
             {
-                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+                GeneralEvents.Reference.OnError(this, ExceptionUtility.FormatException(exp));
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+                GeneralEvents.Reference.OnError(this, ExceptionUtility.FormatException(exp));
             }
         }
 
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.AddScrip
 
         private void txtScrNameBd_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            CommonFunctions.TextBoxGotKeyboardFocus(txtScrNameBd);
+            txtScrNameBd.SelectAll();
         }
 
         #endregion valid symbol
@@ -248,13 +248,13 @@ namespace Pelralix.TradeTiger.AddScrip
                     {
                         // k plays the same role for the bond box as j does for the currency box.
                         k = true;
-                        m.IsChecked = true;
+                        chkSelectAllBond.IsChecked = true;
                         k = false;
                     }
                     else
                     {
                         k = true;
-                        m.IsChecked = false;
+                        chkSelectAllBond.IsChecked = false;
                         k = false;
                     }
                 }
@@ -271,11 +271,11 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (InvalidOperationException exp)
             {
-                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+                GeneralEvents.Reference.OnError(this, ExceptionUtility.FormatException(exp));
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+                GeneralEvents.Reference.OnError(this, ExceptionUtility.FormatException(exp));
             }
         }
 
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+                GeneralEvents.Reference.OnError(this, ExceptionUtility.FormatException(exp));
             }
         }
 
@@ -298,14 +298,14 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (k)
                 return;
-            MWBase.DeSelectAllRecords(lvBond);
+            lvBond.UnselectAll();
         }
 
         private void chkSelectAllBond_Checked(object sender, RoutedEventArgs e)
         {
             if (k)
                 return;
-            MWBase.SelectAllRecords(lvBond);
+            lvBond.SelectAll();
         }
 
         /// <summary>
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnError(this, "Error in lvIndices_SelectionChanged" + ex.Message + "ErrorCode=601" + GeneralFunctions.GetObjectAsStr(ex));
+                GeneralEvents.Reference.OnError(this, "Error in lvIndices_SelectionChanged" + ex.Message + "ErrorCode=601" + ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (l)
                 return;
-            MWBase.DeSelectAllRecords(lvIndices);
+            lvIndices.UnselectAll();
 
         }
 
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (l)
                 return;
-            MWBase.SelectAllRecords(lvIndices);
+            lvIndices.SelectAll();
         }
 
         /// <summary>
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             try
             {
-                MWBase.DeSelectAllRecords(lvIndices);
+                lvIndices.UnselectAll();
                 string exchange = GeneralFunctions.GetObjectAsStr(cmbExchangeIndices.SelectedItem);
                 // Empty text returns here and leaves the current list in place, already
                 // deselected.
@@ -542,19 +542,19 @@ namespace Pelralix.TradeTiger.AddScrip
                 // carry over to the new list, even when the box is then emptied.
                 if (exchange != null)
                 {
-                    if (exchange.EqualTo(Constants.NSE))//nse
+                    if (exchange.EqualsIgnoreCase(Constants.NSE))//nse
                     {
                         lvIndices.ItemsSource = StartSymbolData(p);
                     }
-                    else if (exchange.EqualTo(Constants.BSE))//bse
+                    else if (exchange.EqualsIgnoreCase(Constants.BSE))//bse
                     {
                         lvIndices.ItemsSource = StartSymbolData(q);
                     }
-                    else if (exchange.EqualTo(Constants.BCS))//BCS
+                    else if (exchange.EqualsIgnoreCase(Constants.BCS))//BCS
                     {
                         lvIndices.ItemsSource = StartSymbolData(r);
                     }
-                    else if (exchange.EqualTo(Constants.NCS))//NCS
+                    else if (exchange.EqualsIgnoreCase(Constants.NCS))//NCS
                     {
                         // Only this exchange's results go through Distinct.
                         lvIndices.ItemsSource = StartSymbolData(MarketData.NRScripmaster).Distinct();
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 }
                 if (lvIndices.Items.Count == 1)
                 {
-                    MWBase.SelectAllRecords(lvIndices);
+                    lvIndices.SelectAll();
                 }
                 // An entry whose trimmed, upper-cased symbol equals the typed text is selected.
                 // This is checked after the single-item select, so an exact match sets the
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 int selIndex = -1;
                 foreach (ScripMaster item in lvIndices.Items)
                 {
-                    if ((item.Symbol.Trim().ToUpper()).EqualTo(txtIndices.Text))
+                    if ((item.Symbol.Trim().ToUpper()).EqualsIgnoreCase(txtIndices.Text))
                     {
                         selIndex = lvIndices.Items.IndexOf(item);
                         break;
@@ -585,7 +585,7 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnError(this, ex.Message + "ErrorCode=601" + GeneralFunctions.GetObjectAsStr(ex));
+                GeneralEvents.Reference.OnError(this, ex.Message + "ErrorCode=601" + ExceptionUtility.FormatException(ex));
             }
 
         }

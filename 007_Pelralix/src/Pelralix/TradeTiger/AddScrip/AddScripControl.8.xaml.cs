@@ -502,11 +502,11 @@ namespace Pelralix.TradeTiger.AddScrip
         #region Filter: MarketWatchScript_Filter
         /// <summary>
         /// Substring match on StockName that ignores case by upper-casing both sides. An empty
-        /// bg.Text matches every row. A null StockName throws.
+        /// txtShowCur.Text matches every row. A null StockName throws.
         /// </summary>
         private bool MarketWatchScript_Filter(MarketWatchItem marketwatchscrip)
         {
-            return ((marketwatchscrip.ScripName).ToUpper().Contains(bg.Text.ToUpper()));
+            return ((marketwatchscrip.ScripName).ToUpper().Contains(txtShowCur.Text.ToUpper()));
         }
         #endregion
 
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool MarketWatch_ScriptCode_Filter(MarketWatchItem marketwatchscrip)
         {
-            return ((marketwatchscrip.ScripName).ToUpper().Contains(bg.Text.ToUpper()));
+            return ((marketwatchscrip.ScripName).ToUpper().Contains(txtShowCur.Text.ToUpper()));
         }
         #endregion
 
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool MarketWatch_ExchangeCode_Filter(MarketWatchItem marketwatchscrip)
         {
-            return ((marketwatchscrip.ScripName).ToUpper().Contains(bg.Text.ToUpper()));
+            return ((marketwatchscrip.ScripName).ToUpper().Contains(txtShowCur.Text.ToUpper()));
         }
         #endregion
 

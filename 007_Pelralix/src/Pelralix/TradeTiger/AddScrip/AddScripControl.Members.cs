@@ -16,6 +16,11 @@ namespace Pelralix.TradeTiger.AddScrip
         /// <summary>Set once the expiry-date box has replaced the expiry-type box.</summary>
         private bool IsAlreadyPreset;
 
+        // Obfuscated fields no file holds: j, k, l mark a programmatic change of the currency, bond
+        // and indices select-all boxes; n and o are the bond and indices boxes their Loaded handlers keep.
+        private bool j, k, l;
+        private CheckBox n, o;
+
         /// <summary>A new derivative exchange reloads the derivative scrips.</summary>
         private void cmbExchangeDerivative_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
