@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.AddScrip
             try
             {
                 lvIndices.UnselectAll();
-                string exchange = GeneralFunctions.GetObjectAsStr(cmbExchangeIndices.SelectedItem);
+                string exchange = Convert.ToString(cmbExchangeIndices.SelectedItem);
                 // Empty text returns here and leaves the current list in place, already
                 // deselected.
                 if (string.IsNullOrEmpty(txtIndices.Text)) return;
@@ -544,11 +544,11 @@ namespace Pelralix.TradeTiger.AddScrip
                 {
                     if (exchange.EqualsIgnoreCase(Constants.NSE))//nse
                     {
-                        lvIndices.ItemsSource = StartSymbolData(p);
+                        lvIndices.ItemsSource = StartSymbolData(GlobalDictCashListNC);
                     }
                     else if (exchange.EqualsIgnoreCase(Constants.BSE))//bse
                     {
-                        lvIndices.ItemsSource = StartSymbolData(q);
+                        lvIndices.ItemsSource = StartSymbolData(GlobalDictCashList);
                     }
                     else if (exchange.EqualsIgnoreCase(Constants.BCS))//BCS
                     {
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 // This is checked after the single-item select, so an exact match sets the
                 // selection whatever the count.
                 int selIndex = -1;
-                foreach (ScripMaster item in lvIndices.Items)
+                foreach (CashScripMaster item in lvIndices.Items)
                 {
                     if ((item.Symbol.Trim().ToUpper()).EqualsIgnoreCase(txtIndices.Text))
                     {
