@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
 
@@ -33,6 +36,17 @@ namespace Pelralix.TradeTiger.AddScrip
         private bool G(KeyValuePair<string, CashScripMaster> list) { return IsShortCashMatchList(list); }
         private bool H(KeyValuePair<string, CashScripMaster> list) { return IsLongShortMatchList(list); }
         private bool I(KeyValuePair<string, CashScripMaster> list) { return IsBseLongShortMatch(list.Value); }
+    }
+
+    /// <summary>Conversions the expiry box uses (no file holds them).</summary>
+    public static class Conversion
+    {
+        /// <summary>Expiry dates in date order; text that reads as no date keeps its order after the dates.</summary>
+        public static List<string> SortExpiryDates(List<string> dates)
+        {
+            DateTime date;
+            return dates.OrderBy(x => DateTime.TryParse(x, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date : DateTime.MaxValue).ToList();
+        }
     }
 
     /// <summary>Exchange names the underlying list compares with (no file holds them), valued by their names.</summary>

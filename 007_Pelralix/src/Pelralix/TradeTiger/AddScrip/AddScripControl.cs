@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 // uses both. Any other index leaves the list empty, apart from the placeholder.
                 if (cmbExchangeCurrency.SelectedIndex == 0)
                 {
-                    names = this.GlobalDictCurList.Values.Where(a => a.ProductType == (int)Enums.ProductType.OPTSTK).Select(a => a.Name).Distinct().ToList<string>();
+                    names = this.GlobalDictCurList.Values.Where(a => a.InstrumentType == "OPTSTK").Select(a => a.Name).Distinct().ToList<string>();
                 }
                 else if (cmbExchangeCurrency.SelectedIndex == 1)
                 {
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 cmbScripCurrency.SelectedItem = GeneralMethods.AdSBINE(149);
                 // Expiries always come from OPTSTK items in GlobalDictCurList, whatever cmbExchangeCurrency says, sorted by the raw
                 // NormalExpDate string.
-                var expiries = this.GlobalDictCurList.Values.Where(a => a.ProductType == (int)Enums.ProductType.OPTSTK).OrderBy(a => a.NormalExpDate).Select(a => new { ExpiryDate = a.NormalExpDate }).Distinct();
+                var expiries = this.GlobalDictCurList.Values.Where(a => a.InstrumentType == "OPTSTK").OrderBy(a => a.NormalExpDate).Select(a => new { ExpiryDate = a.NormalExpDate }).Distinct();
                 List<string> months = new List<string>();
                 if (expiries != null)
                 {
