@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.AddScrip
 		}
 		private void ReloadScrips()
 		{
-			this.LoadScrips();
+			this.LoadDerivativeScrips();
 		}
 		private void RemoveCurrencyExchanges()
 		{

@@ -24,6 +24,21 @@ namespace Pelralix.TradeTiger.AddScrip
         private bool j, k, l;
         private CheckBox n, o;
 
+        /// <summary>The bond search: the exchange's cash masters whose symbol starts with the typed text, by symbol.</summary>
+        private List<CashScripMaster> StartSymbolName(Dictionary<string, CashScripMaster> masters)
+        {
+            return masters.Values.Where(x => x.Symbol != null && x.Symbol.StartsWith(txtScrNameBd.Text.Trim(), StringComparison.OrdinalIgnoreCase)).OrderBy(x => x.Symbol).ToList();
+        }
+
+        /// <summary>The bond search over both exchanges (NSE first); an exchange not loaded adds nothing.</summary>
+        private List<CashScripMaster> CashBondStartSymbolName(Dictionary<string, CashScripMaster> nse, Dictionary<string, CashScripMaster> bse)
+        {
+            List<CashScripMaster> list = nse == null ? new List<CashScripMaster>() : StartSymbolName(nse);
+            if (bse != null)
+                list.AddRange(StartSymbolName(bse));
+            return list;
+        }
+
         /// <summary>A new derivative exchange reloads the derivative scrips.</summary>
         private void cmbExchangeDerivative_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {

@@ -144,17 +144,17 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private bool IsWatchItemMatch1(MarketWatchItem e)
         {
-            return e.ScripName.ToUpper().Contains(av.Text.ToUpper());
+            return e.ScripName.ToUpper().Contains(txtShowDer.Text.ToUpper());
         }
 
         private bool IsWatchItemMatch2(MarketWatchItem e)
         {
-            return e.ScripName.ToUpper().Contains(av.Text.ToUpper());
+            return e.ScripName.ToUpper().Contains(txtShowDer.Text.ToUpper());
         }
 
         private bool IsWatchItemMatch3(MarketWatchItem e)
         {
-            return e.ScripName.ToUpper().Contains(av.Text.ToUpper());
+            return e.ScripName.ToUpper().Contains(txtShowDer.Text.ToUpper());
         }
 
         private void ClearIndices()
