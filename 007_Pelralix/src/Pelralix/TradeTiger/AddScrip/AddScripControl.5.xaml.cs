@@ -38,8 +38,8 @@ namespace Pelralix.TradeTiger.AddScrip
                 else if (cmbExchangeCurrency.SelectedIndex == 1)
                 {
                     items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
-                             where (PubFun.MWIupper(r.UnderLying).StartsWith(txtShowCur.Text.Replace(" ", "").ToUpper()))
-                             orderby r.UnderLying
+                             where (r.Product.Replace(" ", "").ToUpper().StartsWith(txtShowCur.Text.Replace(" ", "").ToUpper()))
+                             orderby r.Product
                              select r);
                 }
                 else if (cmbExchangeCurrency.SelectedIndex == 2)
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     }
                     else if (exchange.EqualsIgnoreCase(Constants.BCS))//BCS
                     {
-                        lvIndices.ItemsSource = StartSymbolData(r);
+                        lvIndices.ItemsSource = StartSymbolData(MarketData.BCScripmaster);
                     }
                     else if (exchange.EqualsIgnoreCase(Constants.NCS))//NCS
                     {
@@ -602,8 +602,8 @@ namespace Pelralix.TradeTiger.AddScrip
                                 where (n.Symbol.ToUpper().StartsWith(txtIndices.Text.Trim().ToUpper()))
                                 orderby n.Symbol.ToUpper() select n).ToList();
             objDocuments.AddRange((from n in objDocDict.Values
-                                   where (n.SegmentName.ToUpper().StartsWith(txtIndices.Text.Trim().ToUpper()))
-                                   orderby n.SegmentName.ToUpper() select n).ToList());//for Ticker Association
+                                   where (n.ScripName.ToUpper().StartsWith(txtIndices.Text.Trim().ToUpper()))
+                                   orderby n.ScripName.ToUpper() select n).ToList());//for Ticker Association
             objDocuments.AddRange((from n in objDocDict.Values
                                    where (n.Symbol.Replace(" ", "").ToUpper().StartsWith(txtIndices.Text.Replace(" ", "").Trim().ToUpper()))
                                    orderby n.Symbol.ToUpper() select n).ToList());
