@@ -53,6 +53,20 @@ namespace Pelralix.TradeTiger.AddScrip
         private bool I(KeyValuePair<string, CashScripMaster> list) { return IsBseLongShortMatch(list.Value); }
     }
 
+    /// <summary>The add-scrip events no file holds: a change of the scrip controls, raised to whoever listens.</summary>
+    public class Events
+    {
+        public static readonly Events Instance = new Events();
+
+        public event EventHandler AddControlsOnScrip;
+
+        public void OnAddControlsOnScrip(object sender, EventArgs e)
+        {
+            if (AddControlsOnScrip != null)
+                AddControlsOnScrip(sender, e);
+        }
+    }
+
     /// <summary>Conversions the expiry box uses (no file holds them).</summary>
     public static class Conversion
     {
