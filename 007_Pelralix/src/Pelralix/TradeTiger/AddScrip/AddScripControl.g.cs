@@ -31,17 +31,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -49,16 +49,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -70,17 +70,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -88,16 +88,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -111,17 +111,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -129,16 +129,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -150,17 +150,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -168,16 +168,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -191,17 +191,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -209,16 +209,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -230,17 +230,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -248,16 +248,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -271,17 +271,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -289,16 +289,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -310,17 +310,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -328,16 +328,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -351,17 +351,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == "USD"
-                                                              orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == "USD"
+                                                              orderby item.ScripName
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == "USD"
-                                                              orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == "USD"
+                                                              orderby item.ScripName
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -369,16 +369,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == "USD"
-                                                              orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == "USD"
+                                                              orderby item.ScripName
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == "USD"
-                                                          orderby item.SecurityName
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == "USD"
+                                                          orderby item.ScripName
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -390,17 +390,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -408,16 +408,16 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips == null) break;
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly == null) break;
                                         tempWeekly.AddRange(tempInstrument);
                                         tempInstrument = tempWeekly;
@@ -431,17 +431,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     {
                                         if (this.currencyScripsPreMonthly != null)
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                     {
                                         if (this.currencyScrips != null)
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                     }
                                     else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                     {
@@ -449,17 +449,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                         if (this.currencyScripsPreMonthly != null)
                                         {
                                             tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                             tempWeekly = tempInstrument.ToList();
                                         }
                                         if (this.currencyScrips != null)
                                         {
                                             tempInstrument = (from item in this.currencyScrips.Values
-                                                              where item.Product == this.cmbInstrumentCurrency.SelectedValue.ToString()
-                                                              orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                              select ModifyInstrumentProperties(item));
+                                                              where item.Underlying == this.cmbInstrumentCurrency.SelectedValue.ToString()
+                                                              orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                              select new MarketWatchItem(item));
                                             if (tempWeekly != null)
                                             {
                                                 tempWeekly.AddRange(tempInstrument);
@@ -472,17 +472,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                 {
                                     if (this.currencyScripsPreMonthly != null)
                                         tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                 }
                                 else if (this.cmbExpiryCurrency.SelectedIndex == 1)
                                 {
                                     if (this.currencyScrips != null)
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                 }
                                 else if (this.cmbExpiryCurrency.SelectedIndex == 2)
                                 {
@@ -490,17 +490,17 @@ namespace Pelralix.TradeTiger.AddScrip {
                                     if (this.currencyScripsPreMonthly != null)
                                     {
                                         tempInstrument = (from item in this.currencyScripsPreMonthly.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                         tempWeekly = tempInstrument.ToList();
                                     }
                                     if (this.currencyScrips != null)
                                     {
                                         tempInstrument = (from item in this.currencyScrips.Values
-                                                          where item.Product == this.cmbScripCurrency.SelectedValue.ToString()
-                                                          orderby item.SecurityName, item.ExpiryDate, item.StrikePrice
-                                                          select ModifyInstrumentProperties(item));
+                                                          where item.Underlying == this.cmbScripCurrency.SelectedValue.ToString()
+                                                          orderby item.ScripName, item.ExpiryDate, item.StrikePrice
+                                                          select new MarketWatchItem(item));
                                         if (tempWeekly != null)
                                         {
                                             tempWeekly.AddRange(tempInstrument);

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Controls;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.AddScrip
+{
+    /// <summary>Members of the add-scrip control that no file holds, written from their callers.</summary>
+    public partial class AddScripControl
+    {
+        /// <summary>The scrip whose expiry dates the expiry box last loaded.</summary>
+        private string PreviousDecUniqueId;
+
+        /// <summary>The commodity list's view, refreshed when the commodity tab opens.</summary>
+        private System.ComponentModel.ICollectionView commodityView;
+
+        /// <summary>Set once the expiry-date box has replaced the expiry-type box.</summary>
+        private bool IsAlreadyPreset;
+
+        // Obfuscated fields no file holds: j, k, l mark a programmatic change of the currency, bond
+        // and indices select-all boxes; n and o are the bond and indices boxes their Loaded handlers keep.
+        private bool j, k, l;
+        private CheckBox n, o;
+
+        /// <summary>The bond search: the exchange's cash masters whose symbol starts with the typed text, by symbol.</summary>
+        private List<CashScripMaster> StartSymbolName(Dictionary<string, CashScripMaster> masters)
+        {
+            return masters.Values.Where(x => x.Symbol != null && x.Symbol.StartsWith(txtScrNameBd.Text.Trim(), StringComparison.OrdinalIgnoreCase)).OrderBy(x => x.Symbol).ToList();
+        }
+
+        /// <summary>The bond search over both exchanges (NSE first); an exchange not loaded adds nothing.</summary>
+        private List<CashScripMaster> CashBondStartSymbolName(Dictionary<string, CashScripMaster> nse, Dictionary<string, CashScripMaster> bse)
+        {
+            List<CashScripMaster> list = nse == null ? new List<CashScripMaster>() : StartSymbolName(nse);
+            if (bse != null)
+                list.AddRange(StartSymbolName(bse));
+            return list;
+        }
+
+        /// <summary>A new derivative exchange reloads the derivative scrips.</summary>
+        private void cmbExchangeDerivative_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            LoadDerivativeScrips();
+        }
+
+        // The cash list's four name filters, in the order GetCashScripList applies them (obfuscated
+        // names of the matchers .6 holds): ticker, short name, long name, then the remaining contains-match.
+        private bool F(KeyValuePair<string, CashScripMaster> list) { return IsLongCashMatchList(list); }
+        private bool G(KeyValuePair<string, CashScripMaster> list) { return IsShortCashMatchList(list); }
+        private bool H(KeyValuePair<string, CashScripMaster> list) { return IsLongShortMatchList(list); }
+        private bool I(KeyValuePair<string, CashScripMaster> list) { return IsBseLongShortMatch(list.Value); }
+    }
+
+    /// <summary>The add-scrip events no file holds: a change of the scrip controls, raised to whoever listens.</summary>
+    public class Events
+    {
+        public static readonly Events Instance = new Events();
+
+        public event EventHandler AddControlsOnScrip;
+
+        public void OnAddControlsOnScrip(object sender, EventArgs e)
+        {
+            if (AddControlsOnScrip != null)
+                AddControlsOnScrip(sender, e);
+        }
+    }
+
+    /// <summary>Conversions the expiry box uses (no file holds them).</summary>
+    public static class Conversion
+    {
+        /// <summary>Expiry dates in date order; text that reads as no date keeps its order after the dates.</summary>
+        public static List<string> SortExpiryDates(List<string> dates)
+        {
+            DateTime date;
+            return dates.OrderBy(x => DateTime.TryParse(x, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? date : DateTime.MaxValue).ToList();
+        }
+    }
+
+    /// <summary>Exchange names the underlying list compares with (no file holds them), valued by their names.</summary>
+    public static class Locales
+    {
+        public const string IndiaMCX = "MCX";
+        public const string IndiaNCDEX = "NCDEX";
+        public const string IndiaCDS = "CDS";
+        public const string IndiaCOMEX = "COMEX";
+        public const string IndiaBFO = "BFO";
+        public const string All = "All";
+    }
+}
