@@ -69,8 +69,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         Thread _thread = null;
         Boolean _status = false;
         /// <summary>
-        /// Changed strikes wait here for the background worker. The capacity of 100000 is passed to
-        /// CQueue.
+        /// Changed strikes wait here for the background worker.
         /// </summary>
         public CQueue<MarketWatchVO> Qtoken = new CQueue<MarketWatchVO>();
         /// <summary>
