@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             {
                 foreach (KeyValuePair<int, CIndPayoff> kvalue in kTokenvPayoff)
                 {
-                    kvalue.Value.CalcScriptWisePayoff();
+                    kvalue.Value.calculatePayoff();
                 }
             }
             catch (Exception e)
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             {
                 foreach (KeyValuePair<int, CIndPayoff> kvalue in kTokenvPayoff)
                 {
-                    kvalue.Value.CalcScriptWiseVolPayoff();
+                    kvalue.Value.CalculateVolPayoff();
                 }
             }
             catch (Exception e)
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             {
                 foreach (KeyValuePair<int, CIndPayoff> kvalue in kTokenvPayoff)
                 {
-                    kvalue.Value.CalcSingleScriptPayOff(StrikePrice);
+                    kvalue.Value.calculateSinglePayoff(StrikePrice);
                 }
             }
             catch (Exception e)
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             {
                 foreach (KeyValuePair<int, CIndPayoff> kvalue in kTokenvPayoff)
                 {
-                    kvalue.Value.CalcSingleScriptVolPayOff(StrikePrice);
+                    kvalue.Value.CalculatesingleVolPayoff(StrikePrice);
                 }
             }
             catch (Exception e)
