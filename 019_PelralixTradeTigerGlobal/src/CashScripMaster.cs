@@ -99,6 +99,9 @@ namespace Pelralix.TradeTiger.Global
 		/// <summary>The scrip's aliases as the company master gives them, for display (069 BCExchange).</summary>
 		public string DisplayAliasInfo { get; set; }
 
+		/// <summary>The scrip's statuses, which the add-scrip search matches its text against (underscores aside).</summary>
+		public string[] SCRIP_STATUS { get; set; }
+
 		public string SurvIndCode
 		{
 			get;

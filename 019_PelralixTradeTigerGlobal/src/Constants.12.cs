@@ -4352,6 +4352,8 @@ namespace Pelralix.TradeTiger.Global
         public static string kSpanCalculator = "kSpanCalculator";
         public static string kq = "kq";
         public static string lq = "lq";
+        /// <summary>The add-scrip currency refresh message of the first exchange, which the other version reads as jq (jq here is the private exchange list); valued by that name, as kq and lq are.</summary>
+        public static string jqMessage = "jq";
         public static string lstIgniteMasterPlan = "lstIgniteMasterPlan";
         public static string lstReportsData = "lstReportsData";
         public static string m = "m";

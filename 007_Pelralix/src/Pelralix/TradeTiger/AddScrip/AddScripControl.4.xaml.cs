@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     {
                         OnRefreshAddScrip(Constants.ExCode.BSE);
                         cmbScripCurrency.SelectedIndex = 0;
-                        MessageBoxResult dictStatusMsg = CustomMessageBox.CustomMessageBox.Show(Constants.jq, Constants.m, MessageBoxButton.OK, MessageBoxIcon.Information, SetButtonFocus.First);
+                        MessageBoxResult dictStatusMsg = CustomMessageBox.CustomMessageBox.Show(Constants.jqMessage, Constants.m, MessageBoxButton.OK, MessageBoxIcon.Information, SetButtonFocus.First);
                     }
                     else if (cmbExchangeCurrency.SelectedIndex == 1)
                     {

@@ -39,6 +39,36 @@ namespace Pelralix.TradeTiger.AddScrip
             return list;
         }
 
+        /// <summary>
+        /// The exchange boxes' entries, in the order their handlers read them by index: equities NSE, BSE,
+        /// both (the exchange radio buttons and the add button); bonds BSE, NSE, both; commodities NCDX, MCXCOMM;
+        /// derivatives NFO, BFO (the derivative masters LoadScrip keeps); indices BSE, NSE (the add button's segment).
+        /// </summary>
+        private void InitializeControls()
+        {
+            cmbExchange.ItemsSource = new[] { Constants.NSE, Constants.BSE, Locales.All };
+            cmbExchangeBd.ItemsSource = new[] { Constants.BSE, Constants.NSE, Locales.All };
+            cmbExchangeCommodity.ItemsSource = new[] { "NCDX", "MCXCOMM" };
+            cmbExchangeDerivative.ItemsSource = new[] { "NFO", "BFO" };
+            cmbExchangeIndices.ItemsSource = new[] { Constants.BSE, Constants.NSE };
+        }
+
+        /// <summary>Hands the control the scrip masters MarketData holds (under the exchange names LoadScrip takes), once.</summary>
+        private void PopulateData()
+        {
+            if (isDataPopulated)
+                return;
+            LoadScrip("NSE", MarketData.NCScripmaster);
+            LoadScrip("BSE", MarketData.BCScripmaster);
+            LoadScrip("NCDX", MarketData.NXScripmaster);
+            LoadScrip("MCXCOMM", MarketData.MXScripmaster);
+            LoadScrip("NFO", MarketData.NFScripmaster);
+            LoadScrip("BFO", MarketData.BFScripmaster);
+            LoadScrip("CURRENCY", MarketData.NRScripmaster);
+            LoadScrip("MCXSX_CUR", MarketData.RMScripmaster);
+            isDataPopulated = true;
+        }
+
         /// <summary>A new derivative exchange reloads the derivative scrips.</summary>
         private void cmbExchangeDerivative_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
