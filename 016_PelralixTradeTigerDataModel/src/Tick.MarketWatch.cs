@@ -16,5 +16,8 @@ namespace Pelralix.TradeTiger.DataModel
 
         /// <summary>The scrip's series; the snap to Excel counts a code and series once.</summary>
         public string Series;
+
+        /// <summary>The price conversion factor the snap to Excel's volume cell compares the last price with (ExchangeRange); no feed sets it.</summary>
+        public float PriceConversionFactor;
     }
 }

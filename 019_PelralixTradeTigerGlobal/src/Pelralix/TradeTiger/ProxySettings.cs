@@ -239,11 +239,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (KeyNotFoundException exc)
                 {
-                    GeneralEvents.Reference.DoStatus(this, ProxySettings.Reference.LDISP + "-" + "Problem Fetching the Servers List from Connection Info " + GetExceptionMessage(exc));
+                    GeneralEvents.Reference.DoStatus(this, ProxySettings.Reference.LDISP + "-" + "Problem Fetching the Servers List from Connection Info " + ExceptionUtility.FormatExceptionMessage(exc));
                 }
                 catch (Exception ex)
                 {
-                    GeneralEvents.Reference.DoStatus(this, GetExceptionMessage(ex));
+                    GeneralEvents.Reference.DoStatus(this, ExceptionUtility.FormatExceptionMessage(ex));
                 }
                 if (Constants.IsLDAvailable && Constants.IsAutoServerSelection)
                 {
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.DoStatus(null, GetExceptionMessage(exception));
+                GeneralEvents.Reference.DoStatus(null, ExceptionUtility.FormatExceptionMessage(exception));
             }
         }
 

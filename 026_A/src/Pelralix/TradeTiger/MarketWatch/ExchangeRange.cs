@@ -62,61 +62,61 @@ namespace Pelralix.TradeTiger.MarketWatch
                         // Rising values get the up colour, falling values the down colour, and
                         // equal values the scheme's neutral colour; each case below compares its
                         // value with a different reference field.
-                        if (exchange.LastTradedPrice > exchange.PrevClosePrice)
+                        if (exchange.LastTradedPrice > exchange.PrevDayClose)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.UPColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.UPColor);
                         }
-                        else if (exchange.LastTradedPrice < exchange.PrevClosePrice)
+                        else if (exchange.LastTradedPrice < exchange.PrevDayClose)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.DownColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.DownColor);
                         }
                         else
                         {
                             // ColorTranslator.ToOle converts the colour to the OLE BGR integer
                             // that Excel's Interior.Color expects.
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.GetColor());
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.BackgroundColor);
                         }
                         break;
                     case ValueTypes.NetChageAmount:
-                        if (exchange.NetChageAmount > exchange.ClosePrice)
+                        if (exchange.PriceChange > exchange.ClosePrice)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.UPColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.UPColor);
                         }
-                        else if (exchange.NetChageAmount < exchange.ClosePrice)
+                        else if (exchange.PriceChange < exchange.ClosePrice)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.DownColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.DownColor);
                         }
                         else
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.GetColor());
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.BackgroundColor);
                         }
                         break;
                     case ValueTypes.NetChangePercentage:
-                        if (exchange.NetChagePercentage > exchange.PreOpenInterest)
+                        if (exchange.PerChange > exchange.PrevOI)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.UPColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.UPColor);
                         }
-                        else if (exchange.NetChagePercentage < exchange.PreOpenInterest)
+                        else if (exchange.PerChange < exchange.PrevOI)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.DownColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.DownColor);
                         }
                         else
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.GetColor());
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.BackgroundColor);
                         }
                         break;
                     case ValueTypes.Price:
-                        if (exchange.ClosePrice > exchange.OpenPrice)
+                        if (exchange.ClosePrice > exchange.Open)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.UPColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.UPColor);
                         }
-                        else if (exchange.ClosePrice < exchange.OpenPrice)
+                        else if (exchange.ClosePrice < exchange.Open)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.DownColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.DownColor);
                         }
                         else
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.GetColor());
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.BackgroundColor);
                         }
                         break;
                     case ValueTypes.Volume:
@@ -124,21 +124,21 @@ namespace Pelralix.TradeTiger.MarketWatch
                         // back to the neutral colour, so they never show the opposite colour.
                         if (exchange.LastTradedPrice == exchange.PriceConversionFactor)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.UPColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.UPColor);
                         }
                         else
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.GetColor());
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.BackgroundColor);
                         }
                         break;
                     case ValueTypes.AskPrice:
-                        if (exchange.LastTradedPrice == exchange.BidPrice)
+                        if (exchange.LastTradedPrice == exchange.BidPrice1)
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.Instance.DownColor);
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.DownColor);
                         }
                         else
                         {
-                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(ColorSchemeManager.GetColor());
+                            rangeToExchange.Interior.Color = ColorTranslator.ToOle(MKTSettings.Reference.BackgroundColor);
                         }
                         break;
 

@@ -294,46 +294,46 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     case messages.CASH:
                     case messages.CASH_EXCH:
-                        CashScripMaster cashScripMaster = (CashScripMaster)Demo.RALDEVEX_ScripManager.GetScripMapInfo(exchangeName, scripCode);
+                        CashScripMaster cashScripMaster = (CashScripMaster)MarketData.FetchScrip(exchangeName, scripCode);
                         if (cashScripMaster != null)
                         {
-                            scripName = cashScripMaster.GetName();
+                            scripName = cashScripMaster.ScripName;
                         }
 
                         break;
                     case messages.DERIVATIVE:
                     case messages.DERIVATIVE_EXCH:
-                        DerScripMaster dataScripMaster = (DerScripMaster)Demo.RALDEVEX_ScripManager.GetScripMapInfo(exchangeName, scripCode);
+                        DerScripMaster dataScripMaster = (DerScripMaster)MarketData.FetchScrip(exchangeName, scripCode);
                         if (dataScripMaster != null)
                         {
-                            scripName = dataScripMaster.GetName();
+                            scripName = dataScripMaster.ScripName;
                         }
 
                         break;
                     case messages.COMMODITY:
                     case messages.COMMODITY_EXCH:
-                        CommScripMaster commScripMaster = (CommScripMaster)Demo.RALDEVEX_ScripManager.GetScripMapInfo(exchangeName, scripCode);
+                        CommScripMaster commScripMaster = (CommScripMaster)MarketData.FetchScrip(exchangeName, scripCode);
 
                         if (commScripMaster != null)
                         {
-                            scripName = commScripMaster.GetName();
+                            scripName = commScripMaster.ScripName;
                         }
 
                         break;
                     case messages.CURRENCY:
-                        CurrencyScripMaster currScripMaster = (CurrencyScripMaster)Demo.RALDEVEX_ScripManager.GetScripMapInfo(exchangeName, scripCode);
+                        CurrencyScripMaster currScripMaster = (CurrencyScripMaster)MarketData.FetchScrip(exchangeName, scripCode);
                         if (currScripMaster != null)
                         {
-                            scripName = currScripMaster.GetName();
+                            scripName = currScripMaster.ScripName;
                         }
 
                         break;
                     case messages.BSECURRENCY:
-                        CurrencyScripMaster bseScripMaster = (CurrencyScripMaster)Demo.RALDEVEX_ScripManager.GetScripMapInfo(exchangeName, scripCode);
+                        CurrencyScripMaster bseScripMaster = (CurrencyScripMaster)MarketData.FetchScrip(exchangeName, scripCode);
 
                         if (bseScripMaster != null)
                         {
-                            scripName = bseScripMaster.GetName();
+                            scripName = bseScripMaster.ScripName;
                         }
 
                         break;
@@ -498,17 +498,17 @@ namespace Pelralix.TradeTiger.Tools
                 if (_MyObject.GetType() == typeof(CQueue<string[]>))
                 {
                     CQueue<string[]> _CQue = (CQueue<string[]>)_MyObject;
-                    _CQue.ClearQueue();
+                    _CQue.Clear();
                 }
                 else if (_MyObject.GetType() == typeof(CQueue<string>))
                 {
                     CQueue<string> _CQue = (CQueue<string>)_MyObject;
-                    _CQue.ClearQueue();
+                    _CQue.Clear();
                 }
                 else if (_MyObject.GetType() == typeof(CQueue<Tick>))
                 {
                     CQueue<Tick> _CQue = (CQueue<Tick>)_MyObject;
-                    _CQue.ClearQueue();
+                    _CQue.Clear();
                 }
             }
             catch (Exception ex)
@@ -557,11 +557,11 @@ namespace Pelralix.TradeTiger.Tools
                 if (_MyObject.GetType() == typeof(CQueue<string[]>))
                 {
                     CQueue<string[]> _CQue = (CQueue<string[]>)_MyObject;
-                    if (_CQue.Key.StartsWith(messages.EX_CM))
+                    if (_CQue.QName.StartsWith(messages.EX_CM))
                     {
                         exCode = ExCode.Cash;
                     }
-                    else if (_CQue.Key.StartsWith(messages.EX_DP))
+                    else if (_CQue.QName.StartsWith(messages.EX_DP))
                     {
                         exCode = ExCode.Der;
                     }
@@ -570,11 +570,11 @@ namespace Pelralix.TradeTiger.Tools
                         exCode = ExCode.None;
                     }
 
-                    if (_CQue.Key.EndsWith(messages.MKT_BS))
+                    if (_CQue.QName.EndsWith(messages.MKT_BS))
                     {
                         queueType = QueueType.Big;
                     }
-                    else if (_CQue.Key.EndsWith(messages.MKT_GN))
+                    else if (_CQue.QName.EndsWith(messages.MKT_GN))
                     {
                         queueType = QueueType.Medium;
                     }
@@ -586,11 +586,11 @@ namespace Pelralix.TradeTiger.Tools
                 else if (_MyObject.GetType() == typeof(CQueue<string>))
                 {
                     CQueue<string> _CQue = (CQueue<string>)_MyObject;
-                    if (_CQue.Key.StartsWith(messages.EX_CM))
+                    if (_CQue.QName.StartsWith(messages.EX_CM))
                     {
                         exCode = ExCode.Cash;
                     }
-                    else if (_CQue.Key.StartsWith(messages.EX_DP))
+                    else if (_CQue.QName.StartsWith(messages.EX_DP))
                     {
                         exCode = ExCode.Der;
                     }
@@ -599,11 +599,11 @@ namespace Pelralix.TradeTiger.Tools
                         exCode = ExCode.None;
                     }
 
-                    if (_CQue.Key.EndsWith(messages.MKT_BS))
+                    if (_CQue.QName.EndsWith(messages.MKT_BS))
                     {
                         queueType = QueueType.Big;
                     }
-                    else if (_CQue.Key.EndsWith(messages.MKT_GN))
+                    else if (_CQue.QName.EndsWith(messages.MKT_GN))
                     {
                         queueType = QueueType.Medium;
                     }
@@ -615,11 +615,11 @@ namespace Pelralix.TradeTiger.Tools
                 else if (_MyObject.GetType() == typeof(CQueue<Tick>))
                 {
                     CQueue<Tick> _CQue = (CQueue<Tick>)_MyObject;
-                    if (_CQue.Key.StartsWith(messages.EX_CM))
+                    if (_CQue.QName.StartsWith(messages.EX_CM))
                     {
                         exCode = ExCode.Cash;
                     }
-                    else if (_CQue.Key.StartsWith(messages.EX_DP))
+                    else if (_CQue.QName.StartsWith(messages.EX_DP))
                     {
                         exCode = ExCode.Der;
                     }
@@ -628,11 +628,11 @@ namespace Pelralix.TradeTiger.Tools
                         exCode = ExCode.None;
                     }
 
-                    if (_CQue.Key.EndsWith(messages.MKT_BS))
+                    if (_CQue.QName.EndsWith(messages.MKT_BS))
                     {
                         queueType = QueueType.Big;
                     }
-                    else if (_CQue.Key.EndsWith(messages.MKT_GN))
+                    else if (_CQue.QName.EndsWith(messages.MKT_GN))
                     {
                         queueType = QueueType.Medium;
                     }
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger.Tools
 
         private void mnuItemFlushMemory_Click(object sender, RoutedEventArgs e)
         {
-            Demo.RALDEVEX_TTFactory.FlushingMemory();
+            Constants.FlushMemory();
         }
         #endregion
 
