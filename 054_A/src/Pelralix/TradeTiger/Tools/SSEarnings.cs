@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Tools;
+using StringTable = global::TradeTiger.StringTable;
 
 
 namespace Pelralix.TradeTiger.Tools
@@ -33,25 +34,25 @@ namespace Pelralix.TradeTiger.Tools
             rEarningType = new Dictionary<string, SSConstants.SS_EarningType>();
             // Keys are localized texts and must be upper case, because lookups upper-case the
             // typed word. A duplicate text would make Add throw in the constructor.
-            rEarningType.Add(Language.getmessage(55), SSConstants.SS_EarningType.ALLEARNINGS);
-            rEarningType.Add(Language.getmessage(56), SSConstants.SS_EarningType.ALLEARNINGS);
-            rEarningType.Add(Language.getmessage(57), SSConstants.SS_EarningType.LASTWEEKEARNINGS);
-            rEarningType.Add(Language.getmessage(58), SSConstants.SS_EarningType.LASTWEEKEARNINGS);
-            rEarningType.Add(Language.getmessage(59), SSConstants.SS_EarningType.NEXTWEEKEARNINGS);
+            rEarningType.Add(StringTable.Get(55), SSConstants.SS_EarningType.ALLEARNINGS);
+            rEarningType.Add(StringTable.Get(56), SSConstants.SS_EarningType.ALLEARNINGS);
+            rEarningType.Add(StringTable.Get(57), SSConstants.SS_EarningType.LASTWEEKEARNINGS);
+            rEarningType.Add(StringTable.Get(58), SSConstants.SS_EarningType.LASTWEEKEARNINGS);
+            rEarningType.Add(StringTable.Get(59), SSConstants.SS_EarningType.NEXTWEEKEARNINGS);
             // Message 60 also keys TODAYSEVENTS in SSEvents. Each handler owns its own table, so
             // the same word means different things per search type.
-            rEarningType.Add(Language.getmessage(60), SSConstants.SS_EarningType.TODAYSEARNINGS);
-            rEarningType.Add(Language.getmessage(61), SSConstants.SS_EarningType.TODAYSEARNINGS);
+            rEarningType.Add(StringTable.Get(60), SSConstants.SS_EarningType.TODAYSEARNINGS);
+            rEarningType.Add(StringTable.Get(61), SSConstants.SS_EarningType.TODAYSEARNINGS);
 
             rEarningsIndicator = new Dictionary<string, SSConstants.SS_EarningStatus>();
-            rEarningsIndicator.Add(Language.getmessage(62), SSConstants.SS_EarningStatus.AWAITED);
-            rEarningsIndicator.Add(Language.getmessage(63), SSConstants.SS_EarningStatus.AWAITED);
+            rEarningsIndicator.Add(StringTable.Get(62), SSConstants.SS_EarningStatus.AWAITED);
+            rEarningsIndicator.Add(StringTable.Get(63), SSConstants.SS_EarningStatus.AWAITED);
             // Message 48 is also a news-type key in SSNews; separate dictionaries, so there is no
             // clash.
-            rEarningsIndicator.Add(Language.getmessage(48), SSConstants.SS_EarningStatus.DECLEARED);
-            rEarningsIndicator.Add(Language.getmessage(64), SSConstants.SS_EarningStatus.DECLEARED);
-            rEarningsIndicator.Add(Language.getmessage(65), SSConstants.SS_EarningStatus.AWAITEDANDDECLEARED);
-            rEarningsIndicator.Add(Language.getmessage(66), SSConstants.SS_EarningStatus.AWAITEDANDDECLEARED);
+            rEarningsIndicator.Add(StringTable.Get(48), SSConstants.SS_EarningStatus.DECLEARED);
+            rEarningsIndicator.Add(StringTable.Get(64), SSConstants.SS_EarningStatus.DECLEARED);
+            rEarningsIndicator.Add(StringTable.Get(65), SSConstants.SS_EarningStatus.AWAITEDANDDECLEARED);
+            rEarningsIndicator.Add(StringTable.Get(66), SSConstants.SS_EarningStatus.AWAITEDANDDECLEARED);
 
             #endregion
         }
@@ -79,7 +80,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ExceptionSend(Language.getmessage(67), ex.Message + Language.getmessage(51) + ex.StackTrace);
+                GeneralEvents.Reference.ExceptionSend(StringTable.Get(67), ex.Message + StringTable.Get(51) + ex.StackTrace);
                 return this;
             }
         }
@@ -98,7 +99,7 @@ namespace Pelralix.TradeTiger.Tools
                 // Only the first selected scrip's contract number is used, upper-cased.
                 if (Scrips.Count > 0)
                 {
-                    parameters.Add(SSConstants.SS_Params.ScripName, Scrips.First().ContractNumber.ToUpper());
+                    parameters.Add(SSConstants.SS_Params.ScripName, Scrips.First().ScripName.ToUpper());
                 }
                 if (SearchWords.Count > 0)
                 {
@@ -119,7 +120,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ExceptionSend(Language.getmessage(52), ex.Message + Language.getmessage(51) + ex.StackTrace);
+                GeneralEvents.Reference.ExceptionSend(StringTable.Get(52), ex.Message + StringTable.Get(51) + ex.StackTrace);
             }
         }
 

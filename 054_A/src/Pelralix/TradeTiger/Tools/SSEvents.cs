@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Tools;
+using StringTable = global::TradeTiger.StringTable;
 
 
 namespace Pelralix.TradeTiger.Tools
@@ -36,10 +37,10 @@ namespace Pelralix.TradeTiger.Tools
             rEvents = new Dictionary<string, SSConstants.SS_MacroStatus>();
             // Message 60 is also TODAYSEARNINGS in SSEarnings. This table is separate, so here it
             // means today's events. A duplicate text would make Add throw in the constructor.
-            rEvents.Add(Language.getmessage(68), SSConstants.SS_MacroStatus.TODAYSEVENTS);
-            rEvents.Add(Language.getmessage(60), SSConstants.SS_MacroStatus.TODAYSEVENTS);
-            rEvents.Add(Language.getmessage(69), SSConstants.SS_MacroStatus.NEXTWEEKEVENTS);
-            rEvents.Add(Language.getmessage(70), SSConstants.SS_MacroStatus.LASTWEEKEVENTS);
+            rEvents.Add(StringTable.Get(68), SSConstants.SS_MacroStatus.TODAYSEVENTS);
+            rEvents.Add(StringTable.Get(60), SSConstants.SS_MacroStatus.TODAYSEVENTS);
+            rEvents.Add(StringTable.Get(69), SSConstants.SS_MacroStatus.NEXTWEEKEVENTS);
+            rEvents.Add(StringTable.Get(70), SSConstants.SS_MacroStatus.LASTWEEKEVENTS);
             #endregion
         }
 
@@ -65,7 +66,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ExceptionSend(Language.getmessage(67), ex.Message + Language.getmessage(51) + ex.StackTrace);
+                GeneralEvents.Reference.ExceptionSend(StringTable.Get(67), ex.Message + StringTable.Get(51) + ex.StackTrace);
                 return this;
             }
         }
@@ -84,7 +85,7 @@ namespace Pelralix.TradeTiger.Tools
                 // Only the first selected scrip is used.
                 if (Scrips.Count > 0)
                 {
-                    parameters.Add(SSConstants.SS_Params.ScripName, Scrips.First().ContractNumber.ToUpper());
+                    parameters.Add(SSConstants.SS_Params.ScripName, Scrips.First().ScripName.ToUpper());
                 }
                 if (SearchWords.Count > 0)
                 {
@@ -101,7 +102,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ExceptionSend(Language.getmessage(67), ex.Message + Language.getmessage(51) + ex.StackTrace);
+                GeneralEvents.Reference.ExceptionSend(StringTable.Get(67), ex.Message + StringTable.Get(51) + ex.StackTrace);
             }
         }
 

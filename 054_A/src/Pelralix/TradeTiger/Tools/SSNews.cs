@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Tools;
+using StringTable = global::TradeTiger.StringTable;
 
 namespace Pelralix.TradeTiger.Tools
 {
@@ -35,19 +36,19 @@ namespace Pelralix.TradeTiger.Tools
             rNewsPeriod = new Dictionary<string, SSConstants.SS_NewsPeriod>();
             // Dictionary.Add throws if two message ids yield the same text, which would fail
             // construction. Two messages map to each value so either wording matches.
-            rNewsPeriod.Add(Language.getmessage(39), SSConstants.SS_NewsPeriod.TODAY);
-            rNewsPeriod.Add(Language.getmessage(40), SSConstants.SS_NewsPeriod.TODAY);
-            rNewsPeriod.Add(Language.getmessage(41), SSConstants.SS_NewsPeriod.TWODAY);
-            rNewsPeriod.Add(Language.getmessage(42), SSConstants.SS_NewsPeriod.TWODAY);
-            rNewsPeriod.Add(Language.getmessage(43), SSConstants.SS_NewsPeriod.SEVENDAY);
-            rNewsPeriod.Add(Language.getmessage(44), SSConstants.SS_NewsPeriod.SEVENDAY);
+            rNewsPeriod.Add(StringTable.Get(39), SSConstants.SS_NewsPeriod.TODAY);
+            rNewsPeriod.Add(StringTable.Get(40), SSConstants.SS_NewsPeriod.TODAY);
+            rNewsPeriod.Add(StringTable.Get(41), SSConstants.SS_NewsPeriod.TWODAY);
+            rNewsPeriod.Add(StringTable.Get(42), SSConstants.SS_NewsPeriod.TWODAY);
+            rNewsPeriod.Add(StringTable.Get(43), SSConstants.SS_NewsPeriod.SEVENDAY);
+            rNewsPeriod.Add(StringTable.Get(44), SSConstants.SS_NewsPeriod.SEVENDAY);
 
             rNewsType = new Dictionary<string, SSConstants.SS_NewsType>();
-            rNewsType.Add(Language.getmessage(45), SSConstants.SS_NewsType.ALL);
-            rNewsType.Add(Language.getmessage(46), SSConstants.SS_NewsType.GENERALNEWS);
-            rNewsType.Add(Language.getmessage(47), SSConstants.SS_NewsType.GENERALNEWS);
-            rNewsType.Add(Language.getmessage(48), SSConstants.SS_NewsType.MYDPSTOCKNEWS);
-            rNewsType.Add(Language.getmessage(49), SSConstants.SS_NewsType.MYDPSTOCKNEWS);
+            rNewsType.Add(StringTable.Get(45), SSConstants.SS_NewsType.ALL);
+            rNewsType.Add(StringTable.Get(46), SSConstants.SS_NewsType.GENERALNEWS);
+            rNewsType.Add(StringTable.Get(47), SSConstants.SS_NewsType.GENERALNEWS);
+            rNewsType.Add(StringTable.Get(48), SSConstants.SS_NewsType.MYDPSTOCKNEWS);
+            rNewsType.Add(StringTable.Get(49), SSConstants.SS_NewsType.MYDPSTOCKNEWS);
 
             #endregion
         }
@@ -75,7 +76,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ExceptionSend(Language.getmessage(50), ex.Message + Language.getmessage(51) + ex.StackTrace);
+                GeneralEvents.Reference.ExceptionSend(StringTable.Get(50), ex.Message + StringTable.Get(51) + ex.StackTrace);
                 return this;
             }
         }
@@ -94,7 +95,7 @@ namespace Pelralix.TradeTiger.Tools
                 // Only the first selected scrip is used; the rest are ignored.
                 if (Scrips.Count > 0)
                 {
-                    parameters.Add(SSConstants.SS_Params.ScripName, Scrips.First().ContractNumber.ToUpper());
+                    parameters.Add(SSConstants.SS_Params.ScripName, Scrips.First().ScripName.ToUpper());
                 }
                 if (SearchWords.Count > 0)
                 {
@@ -116,7 +117,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.ExceptionSend(Language.getmessage(52), ex.Message + Language.getmessage(51) + ex.StackTrace);
+                GeneralEvents.Reference.ExceptionSend(StringTable.Get(52), ex.Message + StringTable.Get(51) + ex.StackTrace);
             }
         }
 
