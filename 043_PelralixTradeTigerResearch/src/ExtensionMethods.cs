@@ -26,5 +26,14 @@ namespace Pelralix.TradeTiger.Research
                 GeneralEvents.Reference.Invoke(null, string.Concat("3101", e.Message, "ExtensionMethods", e.StackTrace));
             }
         }
+
+        /// <summary>
+        /// The grid's column bound to the field, or null when the grid has none, so callers test
+        /// it before use.
+        /// </summary>
+        public static DevExpress.Xpf.Grid.GridColumn GetColumnByFieldNameSafe(this DevExpress.Xpf.Grid.GridControl grid, string fieldName)
+        {
+            return grid.Columns.GetColumnByFieldName(fieldName);
+        }
     }
 }
