@@ -71,6 +71,24 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             get { return _intervalType; }
             set { _intervalType = value; }
         }
+
+        // The members below are the condition as the summary panel's own pieces (AdvanceMarketSummary.2,
+        // .4, .6, .7, .8) read and fill it; each has the type those uses give.
+        public string Name { get; set; }
+        public int Id { get; set; }
+        public int ConditionId { get; set; }
+        public int ItemCode { get; set; }
+        public string ItemName { get; set; }
+        public int RowValue { get; set; }
+        public string Condition { get; set; }
+        public string Interval { get; set; }
+        public bool RequireParameter { get; set; }
+        public bool IsJustSubmited { get; set; }
+        public TimeIntervalType TimeInterval { get; set; }
+        public TimeIntervalType TimeInterValUsed { get; set; }
+        public Pelralix.TradeTiger.Global.Constants.MarketSummaryType EnumMarketSummaryType { get; set; }
+        public List<string> LTPFilter { get; set; }
+        public List<string> ConditionButtonImage { get; set; }
         #endregion
     }
 }
