@@ -172,10 +172,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         switch (data)
                         {
                             case 13:
-                                str = headline + CConstants.HYPEN + lstSplitedData[2] + CConstants.EventsListCorporateActions;
+                                str = headline + CConstants.Hyphen + lstSplitedData[2] + CConstants.EventsListCorporateActions;
                                 break;
                             case 2:
-                                str = headline + CConstants.HYPEN + lstSplitedData[2] + CConstants.EventsListCorporateActions;
+                                str = headline + CConstants.Hyphen + lstSplitedData[2] + CConstants.EventsListCorporateActions;
                                 break;
                             case 21:
                             case 22:
@@ -184,19 +184,19 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 str = String.Concat("One Day voilation", headline, CConstants.INVESTOR_GROUP, lstSplitedData[2], CConstants.EventsListCorporateActions);
                                 break;
                             case 9:
-                                str = headline + CConstants.HYPEN + lstSplitedData[2] + CConstants.EventsListCorporateActions;
+                                str = headline + CConstants.Hyphen + lstSplitedData[2] + CConstants.EventsListCorporateActions;
                                 break;
                             case 10:
-                                str = headline + CConstants.HYPEN + lstSplitedData[2] + CConstants.EventsListCorporateActions;
+                                str = headline + CConstants.Hyphen + lstSplitedData[2] + CConstants.EventsListCorporateActions;
                                 break;
                             case 19:
-                                str = headline + CConstants.HYPEN + lstSplitedData[2] + CConstants.EventsListCorporateActions;
+                                str = headline + CConstants.Hyphen + lstSplitedData[2] + CConstants.EventsListCorporateActions;
                                 break;
                             case 26:
-                                str = headline + CConstants.HYPEN + lstSplitedData[2] + CConstants.EventsListCorporateActions;
+                                str = headline + CConstants.Hyphen + lstSplitedData[2] + CConstants.EventsListCorporateActions;
                                 break;
                             default:
-                                str = headline + CConstants.HYPEN + lstSplitedData[2] + CConstants.EventsListCorporateActions;
+                                str = headline + CConstants.Hyphen + lstSplitedData[2] + CConstants.EventsListCorporateActions;
                                 break;
                         }
                         if (NoOfColumns == 0)
