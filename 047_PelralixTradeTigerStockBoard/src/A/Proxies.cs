@@ -18,6 +18,8 @@ namespace A
     internal static class GZN { internal static int A(MarketView view) { return view.ScripCode; } }
     internal static class ZZN { internal static int A(FundamentalView view) { return view.ScripCode; } }
     internal static class DZN { internal static int A(TechnicalView view) { return view.ScripCode; } }
+    // The views' refresh: MarketViewVM and FundamentalViewVM listen for the company data being refreshed.
+    internal static class HKN { internal static void A(OnRefreshCompanyDataHandler handler) { StockViewCoreData.OnRefreshCompanyData += handler; } }
 }
 
 namespace A
