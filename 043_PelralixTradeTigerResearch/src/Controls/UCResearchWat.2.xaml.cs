@@ -291,12 +291,12 @@ namespace Pelralix.TradeTiger.Research.Controls
 
         private void mnuAddAllScripAdvance_Click(object sender, RoutedEventArgs e)
         {
-            AddTradeSuggestions(true, LanguageManager.Reference.GetValue("RESEARCH009"), sender);
+            AddResearch(true, LanguageManager.Reference.GetValue("RESEARCH009"), sender);
         }
 
         private void mnuAddScripAdvance_Click(object sender, RoutedEventArgs e)
         {
-            AddTradeSuggestions(false, LanguageManager.Reference.GetValue("RESEARCH009"), sender);
+            AddResearch(false, LanguageManager.Reference.GetValue("RESEARCH009"), sender);
         }
 
         private void mnuAddAllScrip_Click(object sender, RoutedEventArgs e)
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 return;
             }
-            AddTradeSuggestions(true, LanguageManager.Reference.GetValue("RESEARCH010"), sender);
+            AddResearch(true, LanguageManager.Reference.GetValue("RESEARCH010"), sender);
         }
 
         private void mnuAddScrip_Click(object sender, RoutedEventArgs e)
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 return;
             }
-            AddTradeSuggestions(false, LanguageManager.Reference.GetValue("RESEARCH010"), sender);
+            AddResearch(false, LanguageManager.Reference.GetValue("RESEARCH010"), sender);
         }
 
         private void mnuItemActOnCall_Click(object sender, RoutedEventArgs e)

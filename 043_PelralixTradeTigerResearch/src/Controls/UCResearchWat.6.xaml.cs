@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             // The side is fixed to Buy for every request from this panel.
                             OrderEventArgs orderArgument = new OrderEventArgs(symbol, category, BuySellType.Buy.ToString());
 
-                            if (ta != null) ta(this, orderArgument);
+                            if (OnMarketDepth != null) OnMarketDepth(this, orderArgument);
                         }
                     }
                 }
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
         /// <summary>
-        /// Same guards as the market-depth request, but raised through tb. In this file the
+        /// Same guards as the market-depth request, but raised through OnGraphView. In this file the
         /// category argument is the row's UpdatedToken.
         /// </summary>
         private void RaiseGraphViewDetailsData(string symbol, string category)
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             OrderEventArgs orderArgument = new OrderEventArgs(symbol, category, BuySellType.Buy.ToString());
 
-                            if (tb != null) tb(this, orderArgument);
+                            if (OnGraphView != null) OnGraphView(this, orderArgument);
                         }
                     }
                 }
@@ -409,16 +409,16 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
         /// <summary>
-        /// Invoked whenever td is set. There is no check on researchCall or the click list, so any
+        /// Invoked whenever OnCloseCall is set. There is no check on researchCall or the click list, so any
         /// handler receives them as given.
         /// </summary>
         private void RaiseCloseCall(AdvancedResearchCall researchCall, List<string> researchCallsclick)
         {
             try
             {
-                if (td != null)
+                if (OnCloseCall != null)
                 {
-                    td(researchCall, researchCallsclick);
+                    OnCloseCall(researchCall, researchCallsclick);
                 }
             }
             catch (Exception Ex)
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 if (researchCall.ResearchCallList.Count < 1) return;
 
-                if (tc != null) tc(researchCall);
+                if (OnUpdateCall != null) OnUpdateCall(researchCall);
             }
             catch (Exception Ex)
             {

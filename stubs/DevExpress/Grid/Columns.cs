@@ -83,6 +83,7 @@ namespace DevExpress.Xpf.Grid
         public GridControl GridControl { get; internal set; }
         public DataViewBase View => GridControl?.View;
         public string ColumnChooserHeaderCaption { get; set; }
+        public bool ShowInCustomizationForm { get; set; } = true;
     }
 
     public class GridColumn : ColumnBase
