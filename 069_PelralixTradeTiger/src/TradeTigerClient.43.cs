@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
                 SmartSearch.SSUtility.OnSearchInNews = new Func<bool, bool, SmartSearch.SS_Modules, object[], List<SmartSearch.ISearchResult>>(this.SearchInNews);
                 SmartSearch.SSUtility.OnSendSearchNewsReq = new Action<SmartSearch.SS_Modules, object[]>(this.SendSearchNewsRequest);
                 SmartSearch.SSUtility.OnOpenNewsDetails = new Action<int>(this.OpenNewsDetails);
-                SmartSearch.SSUtility.GetSearchData = new Func<SmartSearch.SS_Modules, Dictionary<SmartSearch.SS_Params, object>, IEnumerable<SmartSearch.ISearchResult>>(this.GetSearchData);
+                SmartSearch.SSUtility.GetSearchData = new Func<SmartSearch.SS_Modules, Dictionary<SmartSearch.SS_Params, object>, IEnumerable<SmartSearch.ISearchResult>>(this.GetSearchResults);
                 SmartSearch.SSUtility.OnWorldIndicesReq = new Action<string>(this.RequestWorldIndices);
                 SmartSearch.SSUtility.GetFNOChildOrder = new Func<string, DataRow[]>(this.GetFNOChildOrders);
 

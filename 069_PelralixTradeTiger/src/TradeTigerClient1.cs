@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger
 						graphContainer.OnDeleteAlert += new GraphContainer.OnDeleteAlertHandler(this.Graph_OnDeleteAlert);
 						graphContainer.OnAlert2GraphReq += new GraphContainer.OnAlert2GraphReqHandler(this.Graph_OnAlert2GraphReq);
 						graphContainer.OnDeleteAllAlertList += new GraphContainer.OnDeleteAllAlertListHandler(this.Graph_OnDeleteAllAlertList);
-						graphContainer.SaveAlert += new GraphContainer.SaveAlertHandler(this.Graph_SaveAlert);
+						graphContainer.SaveAlert += new GraphContainer.SaveAlertHandler(this.SaveAlertToXML);
 						graphContainer.OnGenerateCall += new GraphContainer.OnGenerateCallHandler(this.Graph_OnGenerateCall);
 						graphContainer.OnGenerateHL += new GraphContainer.OnGenerateHLHandler(this.Graph_OnGenerateHL);
 						graphContainer.OnOddEnhancerCall += new GraphContainer.OnOddEnhancerCallHandler(this.Graph_OnOddEnhancerCall);
