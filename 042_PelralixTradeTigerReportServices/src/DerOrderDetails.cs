@@ -271,15 +271,15 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             // The format string has no placeholder, so it ignores the quotient.
                             // The stored value is the constant shown, not the scaled price.
-                            row[10] = CQUtility.ToDecimal(string.Format("255", CQUtility.ToDecimal(Convert.ToString(row[10])) / 10000m));
-                            row[11] = CQUtility.ToDecimal(string.Format("255", CQUtility.ToDecimal(Convert.ToString(row[11])) / 10000m));
-                            row[12] = CQUtility.ToDecimal(string.Format("255", CQUtility.ToDecimal(Convert.ToString(row[12])) / 10000m));
+                            row[10] = Convert.ToDecimal(string.Format("255", Convert.ToDecimal(Convert.ToString(row[10])) / 10000m));
+                            row[11] = Convert.ToDecimal(string.Format("255", Convert.ToDecimal(Convert.ToString(row[11])) / 10000m));
+                            row[12] = Convert.ToDecimal(string.Format("255", Convert.ToDecimal(Convert.ToString(row[12])) / 10000m));
                         }
                         else if (org.Equals("FO"))
                         {
-                            row[10] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[10])) / 100m));
-                            row[11] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[11])) / 100m));
-                            row[12] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[12])) / 100m));
+                            row[10] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[10])) / 100m));
+                            row[11] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[11])) / 100m));
+                            row[12] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[12])) / 100m));
                             // Column 4 is used as the derivative instrument key. When the lookup
                             // fails, column 0 keeps its value from the server.
                             var derScripMaster = (DerScripMaster)CQG.InstrumentLookup(InstrumentType.Derivative, Convert.ToString(row[4]));
@@ -290,16 +290,16 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            row[10] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[10])) / 100m));
-                            row[11] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[11])) / 100m));
-                            row[12] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[12])) / 100m));
+                            row[10] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[10])) / 100m));
+                            row[11] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[11])) / 100m));
+                            row[12] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[12])) / 100m));
                         }
                     }
                     else
                     {
-                        row[10] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[10])) / 100m));
-                        row[11] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[11])) / 100m));
-                        row[12] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[12])) / 100m));
+                        row[10] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[10])) / 100m));
+                        row[11] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[11])) / 100m));
+                        row[12] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[12])) / 100m));
                     }
                 }
                 catch (Exception exception)

@@ -280,11 +280,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             // The format string has no placeholder, so column 13 gets the constant
                             // shown rather than the quotient.
-                            row[13] = CQUtility.ToDecimal(string.Format("255", CQUtility.ToDecimal(Convert.ToString(row[13])) / 10000m));
+                            row[13] = Convert.ToDecimal(string.Format("255", Convert.ToDecimal(Convert.ToString(row[13])) / 10000m));
                             // These divisions are applied in place. Running the rescaling twice on
                             // the same rows would divide the values again.
-                            row[20] = CQUtility.ToDecimal(Convert.ToString(row[20])) / 100m;
-                            row[21] = CQUtility.ToDecimal(Convert.ToString(row[21])) / 100m;
+                            row[20] = Convert.ToDecimal(Convert.ToString(row[20])) / 100m;
+                            row[21] = Convert.ToDecimal(Convert.ToString(row[21])) / 100m;
                         }
                         else if (org.Equals("FO"))
                         {
@@ -295,22 +295,22 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 row[4] = CQUtility.ValueOrEmpty(derScripMaster.ScripData, BitSetColumnName.tradingSymbol, string.Empty);
                             }
-                            row[13] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[13])) / 100m));
-                            row[20] = CQUtility.ToDecimal(Convert.ToString(row[20])) / 100m;
-                            row[21] = CQUtility.ToDecimal(Convert.ToString(row[21])) / 100m;
+                            row[13] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[13])) / 100m));
+                            row[20] = Convert.ToDecimal(Convert.ToString(row[20])) / 100m;
+                            row[21] = Convert.ToDecimal(Convert.ToString(row[21])) / 100m;
                         }
                         else
                         {
-                            row[13] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[13])) / 100m));
-                            row[20] = CQUtility.ToDecimal(Convert.ToString(row[20])) / 100m;
-                            row[21] = CQUtility.ToDecimal(Convert.ToString(row[21])) / 100m;
+                            row[13] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[13])) / 100m));
+                            row[20] = Convert.ToDecimal(Convert.ToString(row[20])) / 100m;
+                            row[21] = Convert.ToDecimal(Convert.ToString(row[21])) / 100m;
                         }
                     }
                     else
                     {
-                        row[13] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[13])) / 100m));
-                        row[20] = CQUtility.ToDecimal(Convert.ToString(row[20])) / 100m;
-                        row[21] = CQUtility.ToDecimal(Convert.ToString(row[21])) / 100m;
+                        row[13] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[13])) / 100m));
+                        row[20] = Convert.ToDecimal(Convert.ToString(row[20])) / 100m;
+                        row[21] = Convert.ToDecimal(Convert.ToString(row[21])) / 100m;
                     }
                 }
                 catch (Exception exception)

@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (k != 2)
                             {
-                                dSum = dSum + Conversion.ToDecimal(Conversion.TrimNull(oLimitstate[k]));
+                                dSum = dSum + Convert.ToDecimal(Conversion.TrimNull(oLimitstate[k]));
                             }
                         }
                         // The row is found by its label text, so renaming the label in the feed
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 {
                                     if (p != 2)
                                     {
-                                        dSum = dSum + Conversion.ToDecimal(Conversion.TrimNull(oLimitstate[p]));
+                                        dSum = dSum + Convert.ToDecimal(Conversion.TrimNull(oLimitstate[p]));
                                     }
                                 }
                             }

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // A record status of "::" means the server has no rows for this request. The
                 // report is marked received, and the screen is refreshed so it can show the empty
                 // state.
-                if (ObjectAdapter.GetString(OrderReportHeaderAdapter.GetRecordStatus(orderReportHeaderData)) == "::")
+                if (Convert.ToString(OrderReportHeaderAdapter.GetRecordStatus(orderReportHeaderData)) == "::")
                 {
                     //--No record .. display msg
                     IncomingMessageAdapter.UpdateIsReportDataReceived(ReportsName.NCIntradayLimit);
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 // The field holding "|" is cut down before being stored as the
                                 // final column name.
-                                string lastColumn = StringAdapter.GetSubstring(fetchData[j], fetchData[j].IndexOf("|"), 3);
+                                string lastColumn = fetchData[j].Remove(fetchData[j].IndexOf("|"), 3);
                                 
                                 ObjectArrayAdapter.AddArrayElement(rowData, lastColumn);
                                 recordcount = recordcount + 1;
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 streamList.Add(fetchData);
                             }
-                            InstructionExecuter.UpdateNotifierInfo(this, "Intraday Limit - NC - Stream message queued until the report is loaded");
+                            RaiseOnLogger("Intraday Limit - NC - Stream message queued until the report is loaded");
                             return;
                         }
 
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 // A field containing "|" closes the current record. It is trimmed
                                 // like the header's last column.
-                                string lastColumn = StringAdapter.GetSubstring(fetchData[j], fetchData[j].IndexOf("|"), 3);
+                                string lastColumn = fetchData[j].Remove(fetchData[j].IndexOf("|"), 3);
 
                                 if (!string.IsNullOrEmpty(lastColumn))
                                 {
@@ -197,9 +197,9 @@ namespace Pelralix.TradeTiger.ReportServices
                                 {
                                     // A row is added only when its first two values are not
                                     // already a key. Repeated records are skipped, not updated.
-                                    if (!(DataTableAdapter.ContainsKey(DataTableAdapter.GetInstance(dtIntradayLimit), new object[] { ObjectAdapter.GetString(dataArray[0]), ObjectAdapter.GetString(dataArray[1]) })))
+                                    if (!(dtIntradayLimit.Rows.Contains(new object[] { Convert.ToString(dataArray[0]), Convert.ToString(dataArray[1]) })))
                                     {
-                                        DataRow oDataRow = DataTableAdapter.AddRow(DataTableAdapter.GetInstance(dtIntradayLimit), dataArray);
+                                        DataRow oDataRow = dtIntradayLimit.Rows.Add(dataArray);
                                     }
                                 }
                             }
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            string lastColumn = StringAdapter.GetSubstring(fetchData[j], fetchData[j].IndexOf("|"), 3);
+                            string lastColumn = fetchData[j].Remove(fetchData[j].IndexOf("|"), 3);
 
                             if (!string.IsNullOrEmpty(lastColumn))
                             {
@@ -251,9 +251,9 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 // Duplicate check on the first two values, the same as in the
                                 // record-only branch.
-                                if (!(DataTableAdapter.ContainsKey(DataTableAdapter.GetInstance(dtIntradayLimit), new object[] { ObjectAdapter.GetString(streamDataArray[0]), ObjectAdapter.GetString(streamDataArray[1]) })))
+                                if (!(dtIntradayLimit.Rows.Contains(new object[] { Convert.ToString(streamDataArray[0]), Convert.ToString(streamDataArray[1]) })))
                                 {
-                                    DataRow oDataRow = DataTableAdapter.AddRow(DataTableAdapter.GetInstance(dtIntradayLimit), streamDataArray);
+                                    DataRow oDataRow = dtIntradayLimit.Rows.Add(streamDataArray);
                                 }
                             }
                         }
@@ -280,63 +280,63 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         // One buffer sized to the summary table's columns, reused for every row
                         // added below.
-                        var values = new object[DataTableAdapter.GetColumnCount(DataTableAdapter.GetColumns(dtIntradayLimitDetails))];
+                        var values = new object[dtIntradayLimitDetails.Columns.Count];
 
                         // Each segment maps to its own client-group constant in the third column.
                         // The same parameter and branch can therefore appear once per segment
                         // without clashing on the key.
-                        foreach (DataRow dr in DataTableAdapter.RowsSelect(dtIntradayLimit, "SegmentName='Truv-Turn'"))
+                        foreach (DataRow dr in dtIntradayLimit.Select("SegmentName='Truv-Turn'"))
                         {
                             try
                             {
-                                values[0] = DataTableAdapter.GetColumnValue(dr, "ParameterName");
-                                values[1] = DataTableAdapter.GetColumnValue(dr, "BranchCode");
+                                values[0] = dr["ParameterName"];
+                                values[1] = dr["BranchCode"];
                                 // The third key column is this constant, not a value read from the
                                 // row.
                                 values[2] = ApplicationConstants.RCVBeanClientGroup;
-                                values[3] = DataTableAdapter.GetColumnValue(dr, "GrossExposureLimit");
-                                values[4] = DataTableAdapter.GetColumnValue(dr, "ExposureAmount");
-                                values[5] = DataTableAdapter.GetColumnValue(dr, "CumExposureAmount");
-                                values[6] = ObjectAdapter.GetString(DataTableAdapter.GetColumnValue(dr, "Status"));
+                                values[3] = dr["GrossExposureLimit"];
+                                values[4] = dr["ExposureAmount"];
+                                values[5] = dr["CumExposureAmount"];
+                                values[6] = Convert.ToString(dr["Status"]);
 
                                 // The key is the first three columns, which SetColumn sets as the
                                 // primary key. A row already present is left unchanged.
-                                if (!(DataTableAdapter.ContainsKey(DataTableAdapter.GetInstance(dtIntradayLimitDetails), new object[] { ObjectAdapter.GetString(values[0]), ObjectAdapter.GetString(values[1]), ObjectAdapter.GetString(values[2]) })))
+                                if (!(dtIntradayLimitDetails.Rows.Contains(new object[] { Convert.ToString(values[0]), Convert.ToString(values[1]), Convert.ToString(values[2]) })))
                                 {
-                                    DataRow addRow = DataTableAdapter.AddRow(DataTableAdapter.GetInstance(dtIntradayLimitDetails), values);
+                                    DataRow addRow = dtIntradayLimitDetails.Rows.Add(values);
                                 }
                             }
                             catch (Exception ex)
                             {
                                 // A failing row is reported and skipped, and the remaining rows
                                 // are still processed.
-                                InstructionExecuter.UpdateNotifierInfo(this, StringAdapter.ConcatinateString("Adding columns to datatable Truv-Turn - Client Group ", ExceptionAdapter.GetMessage(ex), " - ", ExceptionAdapter.GetStackTrace(ex)));
+                                RaiseOnLogger(string.Concat("Adding columns to datatable Truv-Turn - Client Group ", ex.Message, " - ", ex.StackTrace));
                             }
                         }
 
 
                         // Same mapping as above for the share segment, using its own client-group
                         // constant.
-                        foreach (DataRow dr in DataTableAdapter.RowsSelect(dtIntradayLimit, "SegmentName='Truv-Turn-Sh'"))
+                        foreach (DataRow dr in dtIntradayLimit.Select("SegmentName='Truv-Turn-Sh'"))
                         {
                             try
                             {
-                                values[0] = DataTableAdapter.GetColumnValue(dr, "ParameterName");
-                                values[1] = DataTableAdapter.GetColumnValue(dr, "BranchCode");
+                                values[0] = dr["ParameterName"];
+                                values[1] = dr["BranchCode"];
                                 values[2] = ApplicationConstants.RCVBeanClientGroupShare;
-                                values[3] = DataTableAdapter.GetColumnValue(dr, "GrossExposureLimit");
-                                values[4] = DataTableAdapter.GetColumnValue(dr, "ExposureAmount");
-                                values[5] = DataTableAdapter.GetColumnValue(dr, "CumExposureAmount");
-                                values[6] = ObjectAdapter.GetString(DataTableAdapter.GetColumnValue(dr, "Status"));
+                                values[3] = dr["GrossExposureLimit"];
+                                values[4] = dr["ExposureAmount"];
+                                values[5] = dr["CumExposureAmount"];
+                                values[6] = Convert.ToString(dr["Status"]);
 
-                                if (!(DataTableAdapter.ContainsKey(DataTableAdapter.GetInstance(dtIntradayLimitDetails), new object[] { ObjectAdapter.GetString(values[0]), ObjectAdapter.GetString(values[1]), ObjectAdapter.GetString(values[2]) })))
+                                if (!(dtIntradayLimitDetails.Rows.Contains(new object[] { Convert.ToString(values[0]), Convert.ToString(values[1]), Convert.ToString(values[2]) })))
                                 {
-                                    DataRow addRow = DataTableAdapter.AddRow(DataTableAdapter.GetInstance(dtIntradayLimitDetails), values);
+                                    DataRow addRow = dtIntradayLimitDetails.Rows.Add(values);
                                 }
                             }
                             catch (Exception ex)
                             {
-                                InstructionExecuter.UpdateNotifierInfo(this, StringAdapter.ConcatinateString("Adding columns to datatable Truv-Turn-Sh - Client Group ", ExceptionAdapter.GetMessage(ex), " - ", ExceptionAdapter.GetStackTrace(ex)));
+                                RaiseOnLogger(string.Concat("Adding columns to datatable Truv-Turn-Sh - Client Group ", ex.Message, " - ", ex.StackTrace));
                             }
                         }
                     #endregion Populate Detailed Truv-Turn
@@ -345,59 +345,59 @@ namespace Pelralix.TradeTiger.ReportServices
 
                         // The SWAT segments are summarised only when the limit table has one of
                         // the amount columns.
-                        if (DataTableAdapter.ContainsColumn(DataTableAdapter.GetColumns(dtIntradayLimit), "GrossExposureLimit") || DataTableAdapter.ContainsColumn(DataTableAdapter.GetColumns(dtIntradayLimit), "ExposureAmount"))
+                        if (dtIntradayLimit.Columns.Contains("GrossExposureLimit") || dtIntradayLimit.Columns.Contains("ExposureAmount"))
                         {
                             // Rows whose segment is not among the four names selected here never
                             // reach the summary table.
-                            foreach (DataRow dr in DataTableAdapter.RowsSelect(dtIntradayLimit, "SegmentName='SWAT-F'"))
+                            foreach (DataRow dr in dtIntradayLimit.Select("SegmentName='SWAT-F'"))
                             {
                                 try
                                 {
-                                    values[0] = DataTableAdapter.GetColumnValue(dr, "ParameterName");
-                                    values[1] = DataTableAdapter.GetColumnValue(dr, "BranchCode");
+                                    values[0] = dr["ParameterName"];
+                                    values[1] = dr["BranchCode"];
                                     values[2] = ApplicationConstants.RCVBeanClientTruvSWAT;
-                                    values[3] = DataTableAdapter.GetColumnValue(dr, "GrossExposureLimit");
-                                    values[4] = DataTableAdapter.GetColumnValue(dr, "ExposureAmount");
-                                    values[5] = DataTableAdapter.GetColumnValue(dr, "CumExposureAmount");
-                                    values[6] = ObjectAdapter.GetString(DataTableAdapter.GetColumnValue(dr, "Status"));
+                                    values[3] = dr["GrossExposureLimit"];
+                                    values[4] = dr["ExposureAmount"];
+                                    values[5] = dr["CumExposureAmount"];
+                                    values[6] = Convert.ToString(dr["Status"]);
 
-                                    if (!(DataTableAdapter.ContainsKey(DataTableAdapter.GetInstance(dtIntradayLimitDetails), new object[] { ObjectAdapter.GetString(values[0]), ObjectAdapter.GetString(values[1]), ObjectAdapter.GetString(values[2]) })))
+                                    if (!(dtIntradayLimitDetails.Rows.Contains(new object[] { Convert.ToString(values[0]), Convert.ToString(values[1]), Convert.ToString(values[2]) })))
                                     {
-                                        DataRow addRow = DataTableAdapter.AddRow(DataTableAdapter.GetInstance(dtIntradayLimitDetails), values);
+                                        DataRow addRow = dtIntradayLimitDetails.Rows.Add(values);
                                     }
                                 }
                                 catch (Exception ex)
                                 {
                                     // A failing row is reported and skipped, and the loop
                                     // continues.
-                                    InstructionExecuter.UpdateNotifierInfo(this, StringAdapter.ConcatinateString("Adding columns to datatable CLIENT-TURNOVER-SIDEWAYS-ATTRITION - Client Group ", ExceptionAdapter.GetMessage(ex), " - ", ExceptionAdapter.GetStackTrace(ex)));
+                                    RaiseOnLogger(string.Concat("Adding columns to datatable CLIENT-TURNOVER-SIDEWAYS-ATTRITION - Client Group ", ex.Message, " - ", ex.StackTrace));
                                 }
                             }
                         }
 
                         // Same column check as for SWAT-F.
-                        if (DataTableAdapter.ContainsColumn(DataTableAdapter.GetColumns(dtIntradayLimit), "GrossExposureLimit") || DataTableAdapter.ContainsColumn(DataTableAdapter.GetColumns(dtIntradayLimit), "ExposureAmount"))
+                        if (dtIntradayLimit.Columns.Contains("GrossExposureLimit") || dtIntradayLimit.Columns.Contains("ExposureAmount"))
                         {
-                            foreach (DataRow dr in DataTableAdapter.RowsSelect(dtIntradayLimit, "SegmentName='SWAT-SH'"))
+                            foreach (DataRow dr in dtIntradayLimit.Select("SegmentName='SWAT-SH'"))
                             {
                                 try
                                 {
-                                    values[0] = DataTableAdapter.GetColumnValue(dr, "ParameterName");
-                                    values[1] = DataTableAdapter.GetColumnValue(dr, "BranchCode");
+                                    values[0] = dr["ParameterName"];
+                                    values[1] = dr["BranchCode"];
                                     values[2] = ApplicationConstants.RCVBeanClientTruvSWATCatsSh;
-                                    values[3] = DataTableAdapter.GetColumnValue(dr, "GrossExposureLimit");
-                                    values[4] = DataTableAdapter.GetColumnValue(dr, "ExposureAmount");
-                                    values[5] = DataTableAdapter.GetColumnValue(dr, "CumExposureAmount");
-                                    values[6] = ObjectAdapter.GetString(DataTableAdapter.GetColumnValue(dr, "Status"));
+                                    values[3] = dr["GrossExposureLimit"];
+                                    values[4] = dr["ExposureAmount"];
+                                    values[5] = dr["CumExposureAmount"];
+                                    values[6] = Convert.ToString(dr["Status"]);
 
-                                    if (!(DataTableAdapter.ContainsKey(DataTableAdapter.GetInstance(dtIntradayLimitDetails), new object[] { ObjectAdapter.GetString(values[0]), ObjectAdapter.GetString(values[1]), ObjectAdapter.GetString(values[2]) })))
+                                    if (!(dtIntradayLimitDetails.Rows.Contains(new object[] { Convert.ToString(values[0]), Convert.ToString(values[1]), Convert.ToString(values[2]) })))
                                     {
-                                        DataRow addRow = DataTableAdapter.AddRow(DataTableAdapter.GetInstance(dtIntradayLimitDetails), values);
+                                        DataRow addRow = dtIntradayLimitDetails.Rows.Add(values);
                                     }
                                 }
                                 catch (Exception ex)
                                 {
-                                    InstructionExecuter.UpdateNotifierInfo(this, StringAdapter.ConcatinateString("Adding columns to datatable SWAT-SH - Client Group ", ExceptionAdapter.GetMessage(ex), " - ", ExceptionAdapter.GetStackTrace(ex)));
+                                    RaiseOnLogger(string.Concat("Adding columns to datatable SWAT-SH - Client Group ", ex.Message, " - ", ex.StackTrace));
                                 }
                             }
                         }
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception e)
             {
                 //If an error this has to be updated . This is handled in SendInquiry and RequestReport s
-                InstructionExecuter.UpdateNotifierInfo(this, StringAdapter.ConcatinateString("Intraday Limit - NC - Processing Report - ", ExceptionAdapter.GetMessage(e), " - ", ExceptionAdapter.GetStackTrace(e)));
+                RaiseOnLogger(string.Concat("Intraday Limit - NC - Processing Report - ", e.Message, " - ", e.StackTrace));
                 // Any failure in parsing marks the whole request as an error.
                 MetricHandler.Instance.UpdateRequestStatusOnLoading(ReportsName.NCIntradayLimit, Constants.ReportStatus.Error);
                 if (ReportDownloadAdapter.IsDownloadRequested())
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 DataColumn[] keys;
                 for (int i = 0; i < ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance()).Length; i++)
                 {
-                    DataColumn dataColumnDetailsSet = DataTableAdapter.SetDataType(ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance())[i].ToString());
+                    DataColumn dataColumnDetailsSet = new DataColumn(ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance())[i].ToString());
 
                     string requestType = ConvertDataType.ToString(ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance())[i]);
 
@@ -488,9 +488,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         // Columns already present are kept, so repeated header messages do not add
                         // duplicates.
-                        if (!(DataTableAdapter.ContainsColumn(DataTableAdapter.GetColumns(dtIntradayLimitDetails), ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance())[i].ToString())))
+                        if (!(dtIntradayLimitDetails.Columns.Contains(ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance())[i].ToString())))
                         {
-                            DataTableAdapter.AddColumn(DataTableAdapter.GetColumns(dtIntradayLimitDetails), dataColumnDetailsSet);
+                            dtIntradayLimitDetails.Columns.Add(dataColumnDetailsSet);
                         }
                     }
                 }
@@ -498,15 +498,15 @@ namespace Pelralix.TradeTiger.ReportServices
                 // therefore decides which values form the key, and the summary rows must put
                 // parameter, branch and client group first.
                 keys = new DataColumn[3];
-                keys[0] = DataTableAdapter.GetColumnData(DataTableAdapter.GetColumns(dtIntradayLimitDetails), 0);
-                keys[1] = DataTableAdapter.GetColumnData(DataTableAdapter.GetColumns(dtIntradayLimitDetails), 1);
-                keys[2] = DataTableAdapter.GetColumnData(DataTableAdapter.GetColumns(dtIntradayLimitDetails), 2);
-                DataTableAdapter.PrimaryKey(dtIntradayLimitDetails, keys);
+                keys[0] = dtIntradayLimitDetails.Columns[0];
+                keys[1] = dtIntradayLimitDetails.Columns[1];
+                keys[2] = dtIntradayLimitDetails.Columns[2];
+                dtIntradayLimitDetails.PrimaryKey = keys;
             }
             catch (Exception e)
             {
                 //If an error this has to be updated . This is handled in ProcessReport
-                InstructionExecuter.UpdateNotifierInfo(this, StringAdapter.ConcatinateString("NC Intradayl Limit Update Price - ", ExceptionAdapter.GetMessage(e), " - ", ExceptionAdapter.GetStackTrace(e)));
+                RaiseOnLogger(string.Concat("NC Intradayl Limit Update Price - ", e.Message, " - ", e.StackTrace));
             }
         }
 
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 catch (Exception ex)
                 {
                     // One failing message stops the replay of the rest.
-                    InstructionExecuter.UpdateNotifierInfo(this, StringAdapter.ConcatinateString("Intraday Limit - NC - Error Processing Streaming Data - ", ExceptionAdapter.GetMessage(ex), " - ", ExceptionAdapter.GetStackTrace(ex)));
+                    RaiseOnLogger(string.Concat("Intraday Limit - NC - Error Processing Streaming Data - ", ex.Message, " - ", ex.StackTrace));
                 }
                 finally
                 {

@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 // A message type of zero means the server has nothing to send. The recorder is
                 // reset and this request is dropped so it can be asked for again.
-                if (Utilities.Converter.ToString(header.MsgType).Equals(Constants.ServerMessages.Zero))
+                if (Convert.ToString(header.MsgType).Equals(Constants.ServerMessages.Zero))
                 {
                     tcpRecorder.Reset(ReportsName.NFNetPosition);
                     isRequestDownloaded = ReportRequest.Exists;
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                         // already present is not overwritten by a repeated record.
                                         if (!dtNFNetPostionReport.Rows.Contains(new object[] { dataArray[25], dataArray[31] }))
                                         {
-                                            if (SettingsManager.LoginID == Utilities.Converter.ToString(dataArray[0]))
+                                            if (SettingsManager.LoginID == Convert.ToString(dataArray[0]))
                                             {
                                                 DataRow dr = dtNFNetPostionReport.Rows.Add(dataArray);
                                             }
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 case Constants.User.BackOffice:
                                     if (!dtNFNetPostionReport.Rows.Contains(new object[] { rowArray[25], rowArray[31] }))
                                     {
-                                        if (SettingsManager.LoginID == Utilities.Converter.ToString(rowArray[0]))
+                                        if (SettingsManager.LoginID == Convert.ToString(rowArray[0]))
                                         {
                                             DataRow dr = dtNFNetPostionReport.Rows.Add(rowArray);
                                         }
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         try
                         {
-                            string instrument = Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]);
+                            string instrument = Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]);
                             if (instrument != null)
                             {
                                 switch (instrument)
@@ -397,11 +397,11 @@ namespace Pelralix.TradeTiger.ReportServices
                                     case Constants.Instrument.OPTCUR:
                                         // A DBNull value is not null, so it goes to the conversion
                                         // path and is left to the Convert behaviour.
-                                        dataRow[NFNetPositionColumn.StrikePrice] = dataRow[NFNetPositionColumn.StrikePrice] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.StrikePrice])) / 100));
-                                        dataRow[NFNetPositionColumn.CFRate] = dataRow[NFNetPositionColumn.CFRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.CFRate])) / 100));
-                                        dataRow[NFNetPositionColumn.BuyAvgRate] = dataRow[NFNetPositionColumn.BuyAvgRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.BuyAvgRate])) / 100));
-                                        dataRow[NFNetPositionColumn.SellAvgRate] = dataRow[NFNetPositionColumn.SellAvgRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.SellAvgRate])) / 100));
-                                        dataRow[NFNetPositionColumn.OverallBEP] = dataRow[NFNetPositionColumn.OverallBEP] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.OverallBEP])) / 100));
+                                        dataRow[NFNetPositionColumn.StrikePrice] = dataRow[NFNetPositionColumn.StrikePrice] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.StrikePrice])) / 100));
+                                        dataRow[NFNetPositionColumn.CFRate] = dataRow[NFNetPositionColumn.CFRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.CFRate])) / 100));
+                                        dataRow[NFNetPositionColumn.BuyAvgRate] = dataRow[NFNetPositionColumn.BuyAvgRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.BuyAvgRate])) / 100));
+                                        dataRow[NFNetPositionColumn.SellAvgRate] = dataRow[NFNetPositionColumn.SellAvgRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.SellAvgRate])) / 100));
+                                        dataRow[NFNetPositionColumn.OverallBEP] = dataRow[NFNetPositionColumn.OverallBEP] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.OverallBEP])) / 100));
                                         break;
                                     default:
                                         break;
@@ -447,10 +447,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 if (NFDataTables.NetPositionHeader.Columns == null)
                     return;
                 if (SettingsManager.RequestType == Constants.User.BackOffice &&
-                    Utilities.Converter.ToString(inData[12]) == SettingsManager.LoginID ||
+                    Convert.ToString(inData[12]) == SettingsManager.LoginID ||
                     SettingsManager.RequestType == Constants.User.DealerHouse &&
                     !SettingsManager.MarginSettings.IsAdvanceOrderEnabled &&
-                    Utilities.Converter.ToString(inData[12]) == SettingsManager.TerminalID)
+                    Convert.ToString(inData[12]) == SettingsManager.TerminalID)
                 {
                     LoadESession(inData);
                     RejectionReason(this, System.Tuple.Create(inData[14], ReportsName.NFNetPosition));
@@ -490,21 +490,21 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     foreach (DataRow drrr in dtClone.AsEnumerable())
                     {
-                        string instrument = Utilities.Converter.ToString(drrr[NFNetPositionColumn.InstrumentName]);
+                        string instrument = Convert.ToString(drrr[NFNetPositionColumn.InstrumentName]);
                         if (instrument != null)
                         {
                             switch (instrument)
                             {
                                 case Constants.Instrument.FUTCUR:
                                 case Constants.Instrument.OPTCUR:
-                                    drrr[NFNetPositionColumn.StrikePrice] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.StrikePrice])) / 100));
-                                    drrr[NFNetPositionColumn.CFRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.CFRate])) / 100));
-                                    drrr[NFNetPositionColumn.BuyAvgRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.BuyAvgRate])) / 100));
-                                    drrr[NFNetPositionColumn.SellAvgRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.SellAvgRate])) / 100));
-                                    drrr[NFNetPositionColumn.OverallBEP] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.OverallBEP])) / 100));
+                                    drrr[NFNetPositionColumn.StrikePrice] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.StrikePrice])) / 100));
+                                    drrr[NFNetPositionColumn.CFRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.CFRate])) / 100));
+                                    drrr[NFNetPositionColumn.BuyAvgRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.BuyAvgRate])) / 100));
+                                    drrr[NFNetPositionColumn.SellAvgRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.SellAvgRate])) / 100));
+                                    drrr[NFNetPositionColumn.OverallBEP] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.OverallBEP])) / 100));
                                     break;
                                 case Constants.Instrument.FUTSTK:
-                                    DerScripMaster oDerScripMaster = TokenManager.GetScripData(Constants.ServerSegments.NFNet_Future, Utilities.Converter.ToString(drrr[NFNetPositionColumn.ScripCode])) as DerScripMaster;
+                                    DerScripMaster oDerScripMaster = TokenManager.GetScripData(Constants.ServerSegments.NFNet_Future, Convert.ToString(drrr[NFNetPositionColumn.ScripCode])) as DerScripMaster;
                                     if (oDerScripMaster != null)
                                     {
                                         drrr[NFNetPositionColumn.ExpiryDate] = oDerScripMaster.ExpiryDate.Replace(Constants.DateSeperator, "");
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         decimal rowDivisor = decimal.Zero;
                         if (existingRow.Table.Columns.Contains(NFNetPositionColumn.Multiplier))
                         {
-                            rowMultiplier = Convert.ToDecimal(Utilities.Converter.ToString(existingRow[NFNetPositionColumn.Multiplier]));
+                            rowMultiplier = Convert.ToDecimal(Convert.ToString(existingRow[NFNetPositionColumn.Multiplier]));
                         }
                         else
                         {
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         if (existingRow.Table.Columns.Contains(NFNetPositionColumn.Divisor))
                         {
-                            rowDivisor = Convert.ToDecimal(Utilities.Converter.ToString(existingRow[NFNetPositionColumn.Divisor]));
+                            rowDivisor = Convert.ToDecimal(Convert.ToString(existingRow[NFNetPositionColumn.Divisor]));
                         }
                         else
                         {
@@ -571,10 +571,10 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
 
                     watchItem = new MarketWatchItem();
-                    watchItem.InstrumentName = Utilities.Converter.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]);
-                    watchItem.Segment = SharedMethods.GetSegment(Utilities.Converter.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]));
-                    watchItem.ScripCode = Utilities.Converter.ToString(dtClone.Rows[0][NFNetPositionColumn.ScripCode]);
-                    watchItem.ExpiryDate = Utilities.Converter.ToString(dtClone.Rows[0][NFNetPositionColumn.ExpiryDate]);
+                    watchItem.InstrumentName = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]);
+                    watchItem.Segment = SharedMethods.GetSegment(Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]));
+                    watchItem.ScripCode = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.ScripCode]);
+                    watchItem.ExpiryDate = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.ExpiryDate]);
 
                     // This save rule differs from ProcessReport. Here any back-office session
                     // takes the true flag, whether or not it is the server.
@@ -662,18 +662,18 @@ namespace Pelralix.TradeTiger.ReportServices
 
                         foreach (DataRow dataRow in dtNFNetPostionReport.Rows)
                         {
-                            if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTIDX
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTSTK)
+                            if (Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTIDX
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTSTK)
                             {
-                                if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.ProductType]).Trim().ToUpper() == Constants.Product.Delivery)
+                                if (Convert.ToString(dataRow[NFNetPositionColumn.ProductType]).Trim().ToUpper() == Constants.Product.Delivery)
                                 {
                                     // Only losses count toward the unrealized total. For intraday
                                     // rows the net quantity must be non-zero, and for other rows
                                     // it must be negative.
                                     if ((decimal)dataRow[NFNetPositionColumn.UnrealizedPL] < decimal.Zero)
                                     {
-                                        if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] != 0
-                                            || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] < 0)
+                                        if (Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] != 0
+                                            || Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] < 0)
                                         {
                                             totalUnrealizedPL = totalUnrealizedPL + (decimal)dataRow[NFNetPositionColumn.UnrealizedPL];
                                         }
@@ -681,11 +681,11 @@ namespace Pelralix.TradeTiger.ReportServices
                                 }
                             }
 
-                            if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTIDX
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTSTK)
+                            if (Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTIDX
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTSTK)
                             {
-                                if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && Utilities.Converter.ToString(dataRow[NFNetPositionColumn.ProductType]).Trim().ToUpper() == Constants.Product.Margin)
+                                if (Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && Convert.ToString(dataRow[NFNetPositionColumn.ProductType]).Trim().ToUpper() == Constants.Product.Margin)
                                 {
                                     totalRealizedPL = totalRealizedPL + (decimal)dataRow[NFNetPositionColumn.RealizedPL];
                                 }
@@ -729,8 +729,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (isOptionUpdated)
                     {
                         dtNFNetPostionReport.AcceptChanges();
-                        bool callRes = double.TryParse(Utilities.Converter.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.CallExpression, NFNetPositionFilter.CallFilter)), out callValue);
-                        bool putRes = double.TryParse(Utilities.Converter.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.PutExpression, NFNetPositionFilter.PutFilter)), out putValue);
+                        bool callRes = double.TryParse(Convert.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.CallExpression, NFNetPositionFilter.CallFilter)), out callValue);
+                        bool putRes = double.TryParse(Convert.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.PutExpression, NFNetPositionFilter.PutFilter)), out putValue);
                         UpdateLimitStmtForBankNifty(NFClientData.Instance.oMXLimitstatement, callValue, putValue);
                     }
                 }
@@ -779,22 +779,22 @@ namespace Pelralix.TradeTiger.ReportServices
                         dtNFNetPostionReport.AcceptChanges();
                         foreach (DataRow dataRow in dtNFNetPostionReport.Rows)
                         {
-                            if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTCUR
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.OPTCUR)
+                            if (Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTCUR
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.OPTCUR)
                             {
-                                if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] != 0
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] < 0)
+                                if (Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] != 0
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] < 0)
                                 {
-                                    unrealizedValue = unrealizedValue + Convert.ToDouble(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.UnrealizedPL]));
+                                    unrealizedValue = unrealizedValue + Convert.ToDouble(Convert.ToString(dataRow[NFNetPositionColumn.UnrealizedPL]));
                                 }
                             }
 
-                            if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTCUR
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.OPTCUR)
+                            if (Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTCUR
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.OPTCUR)
                             {
-                                if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday)
+                                if (Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday)
                                 {
-                                    realizedValue = realizedValue + Convert.ToDouble(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.RealizedPL]));
+                                    realizedValue = realizedValue + Convert.ToDouble(Convert.ToString(dataRow[NFNetPositionColumn.RealizedPL]));
                                 }
                             }
                         }
@@ -829,14 +829,14 @@ namespace Pelralix.TradeTiger.ReportServices
             decimal lastPrice = 0, closePrice = 0;
             try
             {
-                cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
+                cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                 try
                 {
                     float ft = tick.MinPrice;
                     lastPrice = decimal.Parse(ft.ToString());
                     // When a price multiplier exists, the previous close is scaled by it. The last
                     // price is not scaled.
-                    decimal priceMultiplier = TokenManager.GetPriceMultiplier(Constants.ServerSegments.NFNet_Equity, Utilities.Converter.ToString(row[2]));
+                    decimal priceMultiplier = TokenManager.GetPriceMultiplier(Constants.ServerSegments.NFNet_Equity, Convert.ToString(row[2]));
                     if (priceMultiplier != decimal.Zero)
                     {
                         ft = tick.PrevClose;
@@ -852,14 +852,14 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
-                cfQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFQty]));
-                netQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.NetQty]));
-                buyQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyQty]));
-                sellQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellQty]));
+                cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
+                netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
+                buyQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.BuyQty]));
+                sellQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.SellQty]));
                 ltp = lastPrice;
                 prevClose = closePrice;
-                buyAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
-                sellAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellAvgRate]));
+                buyAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
+                sellAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.SellAvgRate]));
                 row[ColumnIndex(NFNetPositionColumn.LTP)] = ltp;
                 row[ColumnIndex(NFNetPositionColumn.PrevClose)] = closePrice;
                 // The average open price depends on whether today's trades cover the whole net
@@ -941,7 +941,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // combined with the squared-off carry P&L below.
                 mtom = Math.Round(cfOpenPL + realizedPL, 2);
                 row[ColumnIndex(NFNetPositionColumn.MTM)] = mtom.ToString();
-                decimal netUnrealizedPL = Math.Round(Convert.ToDecimal(Utilities.Converter.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2);
+                decimal netUnrealizedPL = Math.Round(Convert.ToDecimal(Convert.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2);
                 row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = netUnrealizedPL.ToString();
                 row[ColumnIndex(NFNetPositionColumn.BuyValue)] = buyQty * buyAvgPrice;
                 row[ColumnIndex(NFNetPositionColumn.SellValue)] = sellQty * sellAvgPrice;
@@ -970,7 +970,7 @@ namespace Pelralix.TradeTiger.ReportServices
             decimal lastPrice = 0, closePrice = 0;
             try
             {
-                cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
+                cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                 CommScripMaster oCommScripMaster;
                 try
                 {
@@ -983,15 +983,15 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
-                cfQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFQty]));
-                netQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.NetQty]));
-                buyQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyQty]));
-                sellQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellQty]));
+                cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
+                netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
+                buyQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.BuyQty]));
+                sellQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.SellQty]));
                 ltp = lastPrice;
-                cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
+                cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                 prevClose = closePrice;
-                buyAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
-                sellAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellAvgRate]));
+                buyAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
+                sellAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.SellAvgRate]));
                 if (ltp != decimal.Zero)
                 {
                     row[ColumnIndex(NFNetPositionColumn.LTP)] = ltp;
@@ -1002,7 +1002,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     ltp = closePrice;
                 }
                 row[ColumnIndex(NFNetPositionColumn.PrevClose)] = closePrice;
-                oCommScripMaster = TokenManager.GetScripData(tick.SegmentValue, Utilities.Converter.ToString(dr[NFNetPositionColumn.ScripCode])) as CommScripMaster;
+                oCommScripMaster = TokenManager.GetScripData(tick.SegmentValue, Convert.ToString(dr[NFNetPositionColumn.ScripCode])) as CommScripMaster;
                 // An early return leaves the row untouched, because the copy is never written
                 // back.
                 if (oCommScripMaster == null)
@@ -1071,7 +1071,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 row[ColumnIndex(NFNetPositionColumn.RealizedPL)] = Math.Round(realizedPL * Convert.ToDecimal(oCommScripMaster.Multiplier.ToString()), 2);
                 mtom = Math.Round(cfOpenPL + Math.Round(realizedPL * Convert.ToDecimal(oCommScripMaster.Multiplier.ToString()), 2), 2);
                 row[ColumnIndex(NFNetPositionColumn.MTM)] = mtom.ToString();
-                decimal netUnrealizedPL = Math.Round(Convert.ToDecimal(Utilities.Converter.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2);
+                decimal netUnrealizedPL = Math.Round(Convert.ToDecimal(Convert.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2);
                 row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = netUnrealizedPL.ToString();
                 row[ColumnIndex(NFNetPositionColumn.BuyValue)] = buyQty * buyAvgPrice * (decimal)oCommScripMaster.Multiplier;
                 row[ColumnIndex(NFNetPositionColumn.SellValue)] = sellQty * sellAvgPrice * (decimal)oCommScripMaster.Multiplier;
@@ -1102,7 +1102,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 decimal realizedValue;
                 try
                 {
-                    cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
+                    cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                     float prcs = currentTick.MinPrice;
                     lastPrice = decimal.Parse(prcs.ToString());
                     prcs = currentTick.PrevClose;
@@ -1112,19 +1112,19 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
-                cfQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFQty]));
-                netQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.NetQty]));
-                buyQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyQty]));
-                sellQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellQty]));
+                cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
+                netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
+                buyQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.BuyQty]));
+                sellQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.SellQty]));
                 ltp = lastPrice;
                 prevClose = closePrice;
-                buyAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
-                sellAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellAvgRate]));
+                buyAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
+                sellAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.SellAvgRate]));
                 row[ColumnIndex(NFNetPositionColumn.LTP)] = string.Format(Constants.DecimalFormat, ltp);
                 row[ColumnIndex(NFNetPositionColumn.PrevClose)] = string.Format(Constants.DecimalFormat, closePrice);
                 if (dr.Table.Columns.Contains(NFNetPositionColumn.Multiplier))
                 {
-                    multiplier = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.Multiplier]));
+                    multiplier = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.Multiplier]));
                 }
                 else
                 {
@@ -1201,7 +1201,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 row[ColumnIndex(NFNetPositionColumn.RealizedPL)] = string.Format(Constants.AmountFormat, realizedValue);
                 mtom = Math.Round(cfOpenPL + realizedValue, 2);
                 row[ColumnIndex(NFNetPositionColumn.MTM)] = string.Format(Constants.AmountFormat, mtom);
-                row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = string.Format(Constants.AmountFormat, Math.Round(Convert.ToDecimal(Utilities.Converter.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2));
+                row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = string.Format(Constants.AmountFormat, Math.Round(Convert.ToDecimal(Convert.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2));
                 row[ColumnIndex(NFNetPositionColumn.BuyValue)] = buyQty * buyAvgPrice * (decimal)oCurrencyScripMaster.Multiplier;
                 row[ColumnIndex(NFNetPositionColumn.SellValue)] = sellQty * sellAvgPrice * (decimal)oCurrencyScripMaster.Multiplier;
                 dr.ItemArray = row;
@@ -1230,7 +1230,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 decimal realizedValue;
                 try
                 {
-                    cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
+                    cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                     float prcs = currentTick.MinPrice;
                     lastPrice = decimal.Parse(prcs.ToString());
                     prcs = currentTick.PrevClose;
@@ -1240,19 +1240,19 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
-                cfQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFQty]));
-                netQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.NetQty]));
-                buyQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyQty]));
-                sellQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellQty]));
+                cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
+                netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
+                buyQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.BuyQty]));
+                sellQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.SellQty]));
                 ltp = lastPrice;
                 prevClose = closePrice;
-                buyAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
-                sellAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellAvgRate]));
+                buyAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
+                sellAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.SellAvgRate]));
                 row[ColumnIndex(NFNetPositionColumn.LTP)] = string.Format(Constants.DecimalFormat, ltp);
                 row[ColumnIndex(NFNetPositionColumn.PrevClose)] = string.Format(Constants.DecimalFormat, closePrice);
                 if (dr.Table.Columns.Contains(NFNetPositionColumn.Multiplier))
                 {
-                    multiplier = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.Multiplier]));
+                    multiplier = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.Multiplier]));
                 }
                 else
                 {
@@ -1327,7 +1327,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 row[ColumnIndex(NFNetPositionColumn.RealizedPL)] = string.Format(Constants.AmountFormat, realizedValue);
                 mtom = Math.Round(cfOpenPL + realizedValue, 2);
                 row[ColumnIndex(NFNetPositionColumn.MTM)] = string.Format(Constants.AmountFormat, mtom);
-                row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = string.Format(Constants.AmountFormat, Math.Round(Convert.ToDecimal(Utilities.Converter.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2));
+                row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = string.Format(Constants.AmountFormat, Math.Round(Convert.ToDecimal(Convert.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2));
                 row[ColumnIndex(NFNetPositionColumn.BuyValue)] = buyQty * buyAvgPrice * (decimal)oOptionScripMaster.Multiplier;
                 row[ColumnIndex(NFNetPositionColumn.SellValue)] = sellQty * sellAvgPrice * (decimal)oOptionScripMaster.Multiplier;
                 dr.ItemArray = row;

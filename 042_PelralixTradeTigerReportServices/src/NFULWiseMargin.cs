@@ -46,8 +46,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 List<string> rowdata;
                 object[] rdata;
                 object[] tempdr;
-                int crntRecordsCount = Conversion.ToInt32(GetNoOfRecords(orderDataHeader));
-                int totalRecordsCount = Conversion.ToInt32(GetTotalNoOfRecords(orderDataHeader));
+                int crntRecordsCount = Convert.ToInt32(GetNoOfRecords(orderDataHeader));
+                int totalRecordsCount = Convert.ToInt32(GetTotalNoOfRecords(orderDataHeader));
 
                 // A no-record information code finishes the request at once; the row tables and
                 // the running count are left untouched.

@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // A "4900" confirmation clears the report and restarts the download timeout. It
                 // returns before the record counter is touched, so this message adds nothing to
                 // the count.
-                if (IsEqual(DataSpliter.StringConversion(orderReportHeader.ConfimationNo), "4900"))
+                if (string.Equals(Convert.ToString(orderReportHeader.ConfimationNo), "4900"))
                 {
                     ReportDataProcessor.ClearReportData(ReportsName.NET_POSITION_REPORTS);
                     isRequestDownloaded = ReportRequest.DOWNLOADING;
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // the first field with '*'. That field's marker (the '*' and the next two
                     // characters) is kept as the last list entry, and data rows follow right after
                     // it.
-                    if (IsEqual(fetchData[9], "4903"))
+                    if (string.Equals(fetchData[9], "4903"))
                     {
                         dataColumnNunmberStart = 9;
                         recordcount = 0;
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (fetchData[s].IndexOf("*") < 0)
                             {
-                                list.Add(StringConversion(fetchData[s]));
+                                list.Add(Convert.ToString(fetchData[s]));
                                 recordcount++;
                             }
                             else
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 if (!IsNullOrEmpty(fetchData[s]))
                                 {
-                                    data[k] = StringConversion(fetchData[s]);
+                                    data[k] = Convert.ToString(fetchData[s]);
                                 }
                                 else
                                 {
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // no time check and trading is not OPEN. This is applied
                                     // before the duplicate check, so the stored key already holds
                                     // the adjusted value.
-                                    data[2] = ReportDataProcessor.IsTimeCheckRequire(StringConversion(data[3])) ? StringConversion(data[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : StringConversion(data[2]);
+                                    data[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(data[3])) ? Convert.ToString(data[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(data[2]);
 
                                     switch (ReportDataProcessor.GetCurrentUserRole())
                                     {
@@ -189,9 +189,9 @@ namespace Pelralix.TradeTiger.ReportServices
                                             // The temp table is keyed on columns 3 and 2.
                                             // Duplicates are skipped, and the ACE role keeps only
                                             // rows whose column 0 is "ForexMarket".
-                                            if (!((dtNetPostionReportTemp).Rows.Contains(new object[] { StringConversion(data[3]), StringConversion(data[2]) })))
+                                            if (!((dtNetPostionReportTemp).Rows.Contains(new object[] { Convert.ToString(data[3]), Convert.ToString(data[2]) })))
                                             {
-                                                if (IsEqual(StringConversion(data[0]), "ForexMarket"))
+                                                if (string.Equals(Convert.ToString(data[0]), "ForexMarket"))
                                                 {
                                                     // Rows.Add copies the values, so reusing the same
                                                     // data array for the next row does not change rows
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                             }
                                             break;
                                         default:
-                                            if (!((dtNetPostionReportTemp).Rows.Contains(new object[] { StringConversion(data[3]), StringConversion(data[2]) })))
+                                            if (!((dtNetPostionReportTemp).Rows.Contains(new object[] { Convert.ToString(data[3]), Convert.ToString(data[2]) })))
                                             {
                                                 DataRow row = (dtNetPostionReportTemp).Rows.Add(data);
                                             }
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (!IsNullOrEmpty(fetchData[j]))
                             {
-                                finalData[i] = StringConversion(fetchData[j]);
+                                finalData[i] = Convert.ToString(fetchData[j]);
                             }
                             else
                             {
@@ -257,21 +257,21 @@ namespace Pelralix.TradeTiger.ReportServices
                             dataColumnNunmberStart += recordcount;
                             lock (dtNetPostionReportTemp)
                             {
-                                finalData[2] = ReportDataProcessor.IsTimeCheckRequire(StringConversion(finalData[3])) ? StringConversion(finalData[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : StringConversion(finalData[2]);
+                                finalData[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(finalData[3])) ? Convert.ToString(finalData[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(finalData[2]);
                                 switch (ReportDataProcessor.GetCurrentUserRole())
                                 {
                                     case Constants.User.ACE:
-                                        if (!((dtNetPostionReportTemp).Rows.Contains(new object[] { StringConversion(finalData[3]), StringConversion(finalData[2]) })))
+                                        if (!((dtNetPostionReportTemp).Rows.Contains(new object[] { Convert.ToString(finalData[3]), Convert.ToString(finalData[2]) })))
                                         {
 
-                                            if (IsEqual(StringConversion(finalData[0]), "ForexMarket"))
+                                            if (string.Equals(Convert.ToString(finalData[0]), "ForexMarket"))
                                             {
                                                 DataRow row = (dtNetPostionReportTemp).Rows.Add(finalData);
                                             }
                                         }
                                         break;
                                     default:
-                                        if (!((dtNetPostionReportTemp).Rows.Contains(new object[] { StringConversion(finalData[3]), StringConversion(finalData[2]) })))
+                                        if (!((dtNetPostionReportTemp).Rows.Contains(new object[] { Convert.ToString(finalData[3]), Convert.ToString(finalData[2]) })))
                                         {
                                             DataRow row = (dtNetPostionReportTemp).Rows.Add(finalData);
                                         }
@@ -384,12 +384,12 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                if (((ReportDataProcessor.GetCurrentUserRole() == Constants.User.ACE) && (IsEqual(StringConversion(inData[12]), "ForexMarket"))) || ((ReportDataProcessor.GetCurrentUserRole() == Constants.User.RE) && (!ApplicationConfig.GetApplicationConfig().UIConfig.IsAdvanceOrderEnabled) && (IsEqual(StringConversion(inData[12]), "F&O"))))
+                if (((ReportDataProcessor.GetCurrentUserRole() == Constants.User.ACE) && (string.Equals(Convert.ToString(inData[12]), "ForexMarket"))) || ((ReportDataProcessor.GetCurrentUserRole() == Constants.User.RE) && (!ApplicationConfig.GetApplicationConfig().UIConfig.IsAdvanceOrderEnabled) && (string.Equals(Convert.ToString(inData[12]), "F&O"))))
                 {
 
                     // The same EOD adjustment used for report rows, so the confirmation's key
                     // matches the stored rows.
-                    inData[2] = ReportDataProcessor.IsTimeCheckRequire(StringConversion(inData[3])) ? StringConversion(inData[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : StringConversion(inData[2]);
+                    inData[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(inData[3])) ? Convert.ToString(inData[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(inData[2]);
                     string exchange = Empty;
                     string scripCode = Empty;
                     var pendingOrderDetails = GetPendingOrderOfNetPositionReport(inData);
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             // The scrip lookup only happens for the NSEFO and BSEFO exchanges. For
                             // any other exchange scripCode stays empty, so the row filter searches
                             // on an empty SecurityCode.
-                            if (IsEqual(tick.Exchange, "NSEFO") || IsEqual(tick.Exchange, "BSEFO"))
+                            if (string.Equals(tick.Exchange, "NSEFO") || string.Equals(tick.Exchange, "BSEFO"))
                             {
                                 cashScripMaster = StaticCache.GetScripByExchangeToken(tick.Exchange, symbol) as CashScripMaster;
                                 if (cashScripMaster != null)
@@ -525,19 +525,19 @@ namespace Pelralix.TradeTiger.ReportServices
 
                         if (columName != null)
                         {
-                            if (IsEqual(columName, "SetteType"))
+                            if (string.Equals(columName, "SetteType"))
                             {
                                 column.Caption = @"Sett Type";
                             }
-                            else if (IsEqual(columName, "BS"))
+                            else if (string.Equals(columName, "BS"))
                             {
                                 column.Caption = @"B / S";
                             }
-                            else if (IsEqual(columName, "ExDate"))
+                            else if (string.Equals(columName, "ExDate"))
                             {
                                 column.Caption = @"Expiry Date";
                             }
-                            else if (IsEqual(columName, "Symbol"))
+                            else if (string.Equals(columName, "Symbol"))
                             {
                                 column.Caption = @"Symbol";
                             }
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     lock (dtNetTurnOverReport)
                     {
-                        if (!((dtNetTurnOverReport).Rows.Contains(new object[] { StringConversion(values[0]), StringConversion(values[1]), StringConversion(values[3]) })))
+                        if (!((dtNetTurnOverReport).Rows.Contains(new object[] { Convert.ToString(values[0]), Convert.ToString(values[1]), Convert.ToString(values[3]) })))
                         {
                             DataRow row2 = (dtNetTurnOverReport).Rows.Add(values);
                         }
@@ -733,7 +733,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     lock (dtNetTurnOverReport)
                     {
-                        if (!((dtNetTurnOverReport).Rows.Contains(new object[] { StringConversion(values[0]), StringConversion(values[1]), StringConversion(values[3]) })))
+                        if (!((dtNetTurnOverReport).Rows.Contains(new object[] { Convert.ToString(values[0]), Convert.ToString(values[1]), Convert.ToString(values[3]) })))
                         {
                             DataRow row2 = (dtNetTurnOverReport).Rows.Add(values);
                         }
@@ -804,7 +804,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     lock (dtNetTurnOverReport)
                     {
-                        if (!((dtNetTurnOverReport).Rows.Contains(new object[] { StringConversion(values[0]), StringConversion(values[1]), StringConversion(values[3]) })))
+                        if (!((dtNetTurnOverReport).Rows.Contains(new object[] { Convert.ToString(values[0]), Convert.ToString(values[1]), Convert.ToString(values[3]) })))
                         {
                             DataRow row2 = (dtNetTurnOverReport).Rows.Add(values);
                         }
@@ -848,8 +848,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     // The row is added inside the lock so that the clone and its schema match the
                     // main table at the same moment.
                     DataRow row = (dtNetPosTemp.Rows).Add(joinedData.Split("|".ToCharArray(), StringSplitOptions.None));
-                    exchange = StringConversion(dtNetPosTemp.Rows[0]["TradingSymbol"]);
-                    scripCode = StringConversion(dtNetPosTemp.Rows[0]["SecurityCode"]);
+                    exchange = Convert.ToString(dtNetPosTemp.Rows[0]["TradingSymbol"]);
+                    scripCode = Convert.ToString(dtNetPosTemp.Rows[0]["SecurityCode"]);
                 }
 
 
@@ -858,8 +858,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 foundRows = dtNetPosTemp.Select("BS='CAPITALMARKET'");
                 if (foundRows.Length != 0)
                 {
-                    column_value_pairs[0] = exchange = StringConversion(foundRows[0]["TradingSymbol"]);
-                    column_value_pairs[1] = scripCode = StringConversion(foundRows[0]["SecurityCode"]);
+                    column_value_pairs[0] = exchange = Convert.ToString(foundRows[0]["TradingSymbol"]);
+                    column_value_pairs[1] = scripCode = Convert.ToString(foundRows[0]["SecurityCode"]);
                     asset = StringForamtWithScripTTModel(scripCode, exchange);
                     if (IsNullOrEmpty(asset))
                     {
@@ -878,19 +878,19 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                     }
                     column_value_pairs[3] = "CAPITALMARKET";
-                    column_value_pairs[4] = StringConversion(foundRows[0]["BQHoldingQty"]);
-                    column_value_pairs[5] = StringConversion(foundRows[0]["BQFreeQty"]);
-                    column_value_pairs[6] = StringConversion(foundRows[0]["BQHoldingPrice"]);
-                    column_value_pairs[7] = StringConversion(foundRows[0]["BQNetPosition"]);
-                    column_value_pairs[8] = StringConversion(foundRows[0]["BQNetOpenPrice"]);
-                    column_value_pairs[9] = StringConversion(foundRows[0]["BQBookedNetPL"]);
-                    column_value_pairs[10] = StringConversion(foundRows[0]["SQHoldingQty"]);
-                    column_value_pairs[11] = StringConversion(foundRows[0]["SQNetPosition"]);
-                    column_value_pairs[12] = StringConversion(foundRows[0]["NetTurnover"]);
-                    column_value_pairs[13] = StringConversion(foundRows[0]["RMS_Allocation"]);
-                    column_value_pairs[14] = StringConversion(foundRows[0]["AdvancedCash"]);
+                    column_value_pairs[4] = Convert.ToString(foundRows[0]["BQHoldingQty"]);
+                    column_value_pairs[5] = Convert.ToString(foundRows[0]["BQFreeQty"]);
+                    column_value_pairs[6] = Convert.ToString(foundRows[0]["BQHoldingPrice"]);
+                    column_value_pairs[7] = Convert.ToString(foundRows[0]["BQNetPosition"]);
+                    column_value_pairs[8] = Convert.ToString(foundRows[0]["BQNetOpenPrice"]);
+                    column_value_pairs[9] = Convert.ToString(foundRows[0]["BQBookedNetPL"]);
+                    column_value_pairs[10] = Convert.ToString(foundRows[0]["SQHoldingQty"]);
+                    column_value_pairs[11] = Convert.ToString(foundRows[0]["SQNetPosition"]);
+                    column_value_pairs[12] = Convert.ToString(foundRows[0]["NetTurnover"]);
+                    column_value_pairs[13] = Convert.ToString(foundRows[0]["RMS_Allocation"]);
+                    column_value_pairs[14] = Convert.ToString(foundRows[0]["AdvancedCash"]);
                     column_value_pairs[15] = "-";
-                    column_value_pairs[16] = StringConversion(foundRows[0]["CurBalanceQty"]);
+                    column_value_pairs[16] = Convert.ToString(foundRows[0]["CurBalanceQty"]);
                     column_value_pairs[17] = asset;
 
                     lock (dtNetTurnOverReport)
@@ -902,22 +902,22 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (turnOverRows.Length != 0)
                         {
                             turnOverRows[0].BeginEdit();
-                            turnOverRows[0]["BQHoldingQty"] = StringConversion(foundRows[0]["BQHoldingQty"]);
+                            turnOverRows[0]["BQHoldingQty"] = Convert.ToString(foundRows[0]["BQHoldingQty"]);
                             // Turnover columns take values from report columns by position (for
                             // example BuyAvgPrice takes BQFreeQty). They follow the 18-value
                             // layout used by the Rows.Add path below.
-                            turnOverRows[0]["BuyAvgPrice"] = StringConversion(foundRows[0]["BQFreeQty"]);
-                            turnOverRows[0]["BuyValue"] = StringConversion(foundRows[0]["BQHoldingPrice"]);
-                            turnOverRows[0]["BQNetPosition"] = StringConversion(foundRows[0]["BQNetPosition"]);
-                            turnOverRows[0]["SellAvgPrice"] = StringConversion(foundRows[0]["BQNetOpenPrice"]);
-                            turnOverRows[0]["SellValue"] = StringConversion(foundRows[0]["BQBookedNetPL"]);
-                            turnOverRows[0]["NetQty"] = StringConversion(foundRows[0]["SQNetPosition"]);
-                            turnOverRows[0]["NetTurnOver"] = StringConversion(foundRows[0]["NetTurnover"]);
-                            turnOverRows[0]["LTP"] = StringConversion(foundRows[0]["RMS_Allocation"]);
-                            turnOverRows[0]["MTM_Position"] = StringConversion(foundRows[0]["AdvancedCash"]);
+                            turnOverRows[0]["BuyAvgPrice"] = Convert.ToString(foundRows[0]["BQFreeQty"]);
+                            turnOverRows[0]["BuyValue"] = Convert.ToString(foundRows[0]["BQHoldingPrice"]);
+                            turnOverRows[0]["BQNetPosition"] = Convert.ToString(foundRows[0]["BQNetPosition"]);
+                            turnOverRows[0]["SellAvgPrice"] = Convert.ToString(foundRows[0]["BQNetOpenPrice"]);
+                            turnOverRows[0]["SellValue"] = Convert.ToString(foundRows[0]["BQBookedNetPL"]);
+                            turnOverRows[0]["NetQty"] = Convert.ToString(foundRows[0]["SQNetPosition"]);
+                            turnOverRows[0]["NetTurnOver"] = Convert.ToString(foundRows[0]["NetTurnover"]);
+                            turnOverRows[0]["LTP"] = Convert.ToString(foundRows[0]["RMS_Allocation"]);
+                            turnOverRows[0]["MTM_Position"] = Convert.ToString(foundRows[0]["AdvancedCash"]);
                             turnOverRows[0]["AutoIntradaySqOff"] = "-";
-                            turnOverRows[0]["SellQty"] = StringConversion(foundRows[0]["SQHoldingQty"]);
-                            turnOverRows[0]["CurBalanceQty"] = StringConversion(foundRows[0]["CurBalanceQty"]);
+                            turnOverRows[0]["SellQty"] = Convert.ToString(foundRows[0]["SQHoldingQty"]);
+                            turnOverRows[0]["CurBalanceQty"] = Convert.ToString(foundRows[0]["CurBalanceQty"]);
                             turnOverRows[0].EndEdit();
                         }
                         else
@@ -968,8 +968,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 foundRows = dtNetPosTemp.Select("BS='FORWARDOPTIONCHANGE'");
                 if (foundRows.Length != 0)
                 {
-                    column_value_pairs[0] = net = StringConversion(foundRows[0]["TradingSymbol"]);
-                    column_value_pairs[1] = scripCode = StringConversion(foundRows[0]["SecurityCode"]);
+                    column_value_pairs[0] = net = Convert.ToString(foundRows[0]["TradingSymbol"]);
+                    column_value_pairs[1] = scripCode = Convert.ToString(foundRows[0]["SecurityCode"]);
                     asset = StringForamtWithScripTTModel(scripCode, net);
 
                     if (IsNullOrEmpty(asset))
@@ -990,19 +990,19 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
 
                     column_value_pairs[3] = "FORWARDOPTIONCHANGE";
-                    column_value_pairs[4] = StringConversion(foundRows[0]["BQHoldingQty"]);
-                    column_value_pairs[5] = StringConversion(foundRows[0]["BQFreeQty"]);
-                    column_value_pairs[6] = StringConversion(foundRows[0]["BQHoldingPrice"]);
-                    column_value_pairs[7] = StringConversion(foundRows[0]["BQNetPosition"]);
-                    column_value_pairs[8] = StringConversion(foundRows[0]["BQNetOpenPrice"]);
-                    column_value_pairs[9] = StringConversion(foundRows[0]["BQBookedNetPL"]);
-                    column_value_pairs[10] = StringConversion(foundRows[0]["SQHoldingQty"]);
-                    column_value_pairs[11] = StringConversion(foundRows[0]["SQNetPosition"]);
-                    column_value_pairs[12] = StringConversion(foundRows[0]["NetTurnover"]);
-                    column_value_pairs[13] = StringConversion(foundRows[0]["RMS_Allocation"]);
-                    column_value_pairs[14] = StringConversion(foundRows[0]["AdvancedCash"]);
-                    column_value_pairs[15] = StringConversion(foundRows[0]["AutoIntradaySqOff"]);
-                    column_value_pairs[16] = StringConversion(foundRows[0]["CurBalanceQty"]);
+                    column_value_pairs[4] = Convert.ToString(foundRows[0]["BQHoldingQty"]);
+                    column_value_pairs[5] = Convert.ToString(foundRows[0]["BQFreeQty"]);
+                    column_value_pairs[6] = Convert.ToString(foundRows[0]["BQHoldingPrice"]);
+                    column_value_pairs[7] = Convert.ToString(foundRows[0]["BQNetPosition"]);
+                    column_value_pairs[8] = Convert.ToString(foundRows[0]["BQNetOpenPrice"]);
+                    column_value_pairs[9] = Convert.ToString(foundRows[0]["BQBookedNetPL"]);
+                    column_value_pairs[10] = Convert.ToString(foundRows[0]["SQHoldingQty"]);
+                    column_value_pairs[11] = Convert.ToString(foundRows[0]["SQNetPosition"]);
+                    column_value_pairs[12] = Convert.ToString(foundRows[0]["NetTurnover"]);
+                    column_value_pairs[13] = Convert.ToString(foundRows[0]["RMS_Allocation"]);
+                    column_value_pairs[14] = Convert.ToString(foundRows[0]["AdvancedCash"]);
+                    column_value_pairs[15] = Convert.ToString(foundRows[0]["AutoIntradaySqOff"]);
+                    column_value_pairs[16] = Convert.ToString(foundRows[0]["CurBalanceQty"]);
                     column_value_pairs[17] = asset;
 
                     lock (dtNetTurnOverReport)
@@ -1011,19 +1011,19 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (turnOverRows.Length != 0)
                         {
                             turnOverRows[0].BeginEdit();
-                            turnOverRows[0]["BQHoldingQty"] = StringConversion(foundRows[0]["BQHoldingQty"]);
-                            turnOverRows[0]["BuyAvgPrice"] = StringConversion(foundRows[0]["BQFreeQty"]);
-                            turnOverRows[0]["BuyValue"] = StringConversion(foundRows[0]["BQHoldingPrice"]);
-                            turnOverRows[0]["BQNetPosition"] = StringConversion(foundRows[0]["BQNetPosition"]);
-                            turnOverRows[0]["SellAvgPrice"] = StringConversion(foundRows[0]["BQNetOpenPrice"]);
-                            turnOverRows[0]["SellValue"] = StringConversion(foundRows[0]["BQBookedNetPL"]);
-                            turnOverRows[0]["NetQty"] = StringConversion(foundRows[0]["SQNetPosition"]);
-                            turnOverRows[0]["NetTurnOver"] = StringConversion(foundRows[0]["NetTurnover"]);
-                            turnOverRows[0]["LTP"] = StringConversion(foundRows[0]["RMS_Allocation"]);
-                            turnOverRows[0]["MTM_Position"] = StringConversion(foundRows[0]["AdvancedCash"]);
-                            turnOverRows[0]["CurBalanceQty"] = StringConversion(foundRows[0]["CurBalanceQty"]);
-                            turnOverRows[0]["AutoIntradaySqOff"] = StringConversion(foundRows[0]["AutoIntradaySqOff"]);
-                            turnOverRows[0]["SellQty"] = StringConversion(foundRows[0]["SQHoldingQty"]);
+                            turnOverRows[0]["BQHoldingQty"] = Convert.ToString(foundRows[0]["BQHoldingQty"]);
+                            turnOverRows[0]["BuyAvgPrice"] = Convert.ToString(foundRows[0]["BQFreeQty"]);
+                            turnOverRows[0]["BuyValue"] = Convert.ToString(foundRows[0]["BQHoldingPrice"]);
+                            turnOverRows[0]["BQNetPosition"] = Convert.ToString(foundRows[0]["BQNetPosition"]);
+                            turnOverRows[0]["SellAvgPrice"] = Convert.ToString(foundRows[0]["BQNetOpenPrice"]);
+                            turnOverRows[0]["SellValue"] = Convert.ToString(foundRows[0]["BQBookedNetPL"]);
+                            turnOverRows[0]["NetQty"] = Convert.ToString(foundRows[0]["SQNetPosition"]);
+                            turnOverRows[0]["NetTurnOver"] = Convert.ToString(foundRows[0]["NetTurnover"]);
+                            turnOverRows[0]["LTP"] = Convert.ToString(foundRows[0]["RMS_Allocation"]);
+                            turnOverRows[0]["MTM_Position"] = Convert.ToString(foundRows[0]["AdvancedCash"]);
+                            turnOverRows[0]["CurBalanceQty"] = Convert.ToString(foundRows[0]["CurBalanceQty"]);
+                            turnOverRows[0]["AutoIntradaySqOff"] = Convert.ToString(foundRows[0]["AutoIntradaySqOff"]);
+                            turnOverRows[0]["SellQty"] = Convert.ToString(foundRows[0]["SQHoldingQty"]);
                             turnOverRows[0].EndEdit();
                         }
                         else
@@ -1083,8 +1083,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 foundRows = dtNetPosTemp.Select("BS='FOREXFORWARD'");
                 if (foundRows.Length != 0)
                 {
-                    column_value_pairs[0] = net = StringConversion(foundRows[0]["TradingSymbol"]);
-                    column_value_pairs[1] = scripCode = StringConversion(foundRows[0]["SecurityCode"]);
+                    column_value_pairs[0] = net = Convert.ToString(foundRows[0]["TradingSymbol"]);
+                    column_value_pairs[1] = scripCode = Convert.ToString(foundRows[0]["SecurityCode"]);
                     asset = StringForamtWithScripTTModel(scripCode, net);
 
                     if (IsNullOrEmpty(asset))
@@ -1105,19 +1105,19 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
 
                     column_value_pairs[3] = "FOREXFORWARD";
-                    column_value_pairs[4] = StringConversion(foundRows[0]["BQHoldingQty"]);
-                    column_value_pairs[5] = StringConversion(foundRows[0]["BQFreeQty"]);
-                    column_value_pairs[6] = StringConversion(foundRows[0]["BQHoldingPrice"]);
-                    column_value_pairs[7] = StringConversion(foundRows[0]["BQNetPosition"]);
-                    column_value_pairs[8] = StringConversion(foundRows[0]["BQNetOpenPrice"]);
-                    column_value_pairs[9] = StringConversion(foundRows[0]["BQBookedNetPL"]);
-                    column_value_pairs[10] = StringConversion(foundRows[0]["SQHoldingQty"]);
-                    column_value_pairs[11] = StringConversion(foundRows[0]["SQNetPosition"]);
-                    column_value_pairs[12] = StringConversion(foundRows[0]["NetTurnover"]);
-                    column_value_pairs[13] = StringConversion(foundRows[0]["RMS_Allocation"]);
-                    column_value_pairs[14] = StringConversion(foundRows[0]["AdvancedCash"]);
+                    column_value_pairs[4] = Convert.ToString(foundRows[0]["BQHoldingQty"]);
+                    column_value_pairs[5] = Convert.ToString(foundRows[0]["BQFreeQty"]);
+                    column_value_pairs[6] = Convert.ToString(foundRows[0]["BQHoldingPrice"]);
+                    column_value_pairs[7] = Convert.ToString(foundRows[0]["BQNetPosition"]);
+                    column_value_pairs[8] = Convert.ToString(foundRows[0]["BQNetOpenPrice"]);
+                    column_value_pairs[9] = Convert.ToString(foundRows[0]["BQBookedNetPL"]);
+                    column_value_pairs[10] = Convert.ToString(foundRows[0]["SQHoldingQty"]);
+                    column_value_pairs[11] = Convert.ToString(foundRows[0]["SQNetPosition"]);
+                    column_value_pairs[12] = Convert.ToString(foundRows[0]["NetTurnover"]);
+                    column_value_pairs[13] = Convert.ToString(foundRows[0]["RMS_Allocation"]);
+                    column_value_pairs[14] = Convert.ToString(foundRows[0]["AdvancedCash"]);
                     column_value_pairs[15] = "-";
-                    column_value_pairs[16] = StringConversion(foundRows[0]["CurBalanceQty"]);
+                    column_value_pairs[16] = Convert.ToString(foundRows[0]["CurBalanceQty"]);
                     column_value_pairs[17] = asset;
 
                     lock (dtNetTurnOverReport)
@@ -1128,19 +1128,19 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (turnOverRows.Length != 0)
                         {
                             turnOverRows[0].BeginEdit();
-                            turnOverRows[0]["BQHoldingQty"] = StringConversion(foundRows[0]["BQHoldingQty"]);
-                            turnOverRows[0]["BuyAvgPrice"] = StringConversion(foundRows[0]["BQFreeQty"]);
-                            turnOverRows[0]["BuyValue"] = StringConversion(foundRows[0]["BQHoldingPrice"]);
-                            turnOverRows[0]["BQNetPosition"] = StringConversion(foundRows[0]["BQNetPosition"]);
-                            turnOverRows[0]["SellAvgPrice"] = StringConversion(foundRows[0]["BQNetOpenPrice"]);
-                            turnOverRows[0]["SellValue"] = StringConversion(foundRows[0]["BQBookedNetPL"]);
-                            turnOverRows[0]["NetQty"] = StringConversion(foundRows[0]["SQNetPosition"]);
-                            turnOverRows[0]["NetTurnOver"] = StringConversion(foundRows[0]["NetTurnover"]);
-                            turnOverRows[0]["LTP"] = StringConversion(foundRows[0]["RMS_Allocation"]);
-                            turnOverRows[0]["MTM_Position"] = StringConversion(foundRows[0]["AdvancedCash"]);
-                            turnOverRows[0]["CurBalanceQty"] = StringConversion(foundRows[0]["CurBalanceQty"]);
+                            turnOverRows[0]["BQHoldingQty"] = Convert.ToString(foundRows[0]["BQHoldingQty"]);
+                            turnOverRows[0]["BuyAvgPrice"] = Convert.ToString(foundRows[0]["BQFreeQty"]);
+                            turnOverRows[0]["BuyValue"] = Convert.ToString(foundRows[0]["BQHoldingPrice"]);
+                            turnOverRows[0]["BQNetPosition"] = Convert.ToString(foundRows[0]["BQNetPosition"]);
+                            turnOverRows[0]["SellAvgPrice"] = Convert.ToString(foundRows[0]["BQNetOpenPrice"]);
+                            turnOverRows[0]["SellValue"] = Convert.ToString(foundRows[0]["BQBookedNetPL"]);
+                            turnOverRows[0]["NetQty"] = Convert.ToString(foundRows[0]["SQNetPosition"]);
+                            turnOverRows[0]["NetTurnOver"] = Convert.ToString(foundRows[0]["NetTurnover"]);
+                            turnOverRows[0]["LTP"] = Convert.ToString(foundRows[0]["RMS_Allocation"]);
+                            turnOverRows[0]["MTM_Position"] = Convert.ToString(foundRows[0]["AdvancedCash"]);
+                            turnOverRows[0]["CurBalanceQty"] = Convert.ToString(foundRows[0]["CurBalanceQty"]);
                             turnOverRows[0]["AutoIntradaySqOff"] = "-";
-                            turnOverRows[0]["SellQty"] = StringConversion(foundRows[0]["SQHoldingQty"]);
+                            turnOverRows[0]["SellQty"] = Convert.ToString(foundRows[0]["SQHoldingQty"]);
                             turnOverRows[0].EndEdit();
                         }
                         else
@@ -1198,8 +1198,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 foundRows = dtNetPosTemp.Select("BS='FUTURE'");
                 if (foundRows.Length != 0)
                 {
-                    column_value_pairs[0] = net = StringConversion(foundRows[0]["TradingSymbol"]);
-                    column_value_pairs[1] = scripCode = StringConversion(foundRows[0]["SecurityCode"]);
+                    column_value_pairs[0] = net = Convert.ToString(foundRows[0]["TradingSymbol"]);
+                    column_value_pairs[1] = scripCode = Convert.ToString(foundRows[0]["SecurityCode"]);
                     asset = StringForamtWithScripTTModel(scripCode, net);
 
                     if (IsNullOrEmpty(asset))
@@ -1220,19 +1220,19 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
 
                     column_value_pairs[3] = "FUTURE";
-                    column_value_pairs[4] = StringConversion(foundRows[0]["BQHoldingQty"]);
-                    column_value_pairs[5] = StringConversion(foundRows[0]["BQFreeQty"]);
-                    column_value_pairs[6] = StringConversion(foundRows[0]["BQHoldingPrice"]);
-                    column_value_pairs[7] = StringConversion(foundRows[0]["BQNetPosition"]);
-                    column_value_pairs[8] = StringConversion(foundRows[0]["BQNetOpenPrice"]);
-                    column_value_pairs[9] = StringConversion(foundRows[0]["BQBookedNetPL"]);
-                    column_value_pairs[10] = StringConversion(foundRows[0]["SQHoldingQty"]);
-                    column_value_pairs[11] = StringConversion(foundRows[0]["SQNetPosition"]);
-                    column_value_pairs[12] = StringConversion(foundRows[0]["NetTurnover"]);
-                    column_value_pairs[13] = StringConversion(foundRows[0]["RMS_Allocation"]);
-                    column_value_pairs[14] = StringConversion(foundRows[0]["AdvancedCash"]);
+                    column_value_pairs[4] = Convert.ToString(foundRows[0]["BQHoldingQty"]);
+                    column_value_pairs[5] = Convert.ToString(foundRows[0]["BQFreeQty"]);
+                    column_value_pairs[6] = Convert.ToString(foundRows[0]["BQHoldingPrice"]);
+                    column_value_pairs[7] = Convert.ToString(foundRows[0]["BQNetPosition"]);
+                    column_value_pairs[8] = Convert.ToString(foundRows[0]["BQNetOpenPrice"]);
+                    column_value_pairs[9] = Convert.ToString(foundRows[0]["BQBookedNetPL"]);
+                    column_value_pairs[10] = Convert.ToString(foundRows[0]["SQHoldingQty"]);
+                    column_value_pairs[11] = Convert.ToString(foundRows[0]["SQNetPosition"]);
+                    column_value_pairs[12] = Convert.ToString(foundRows[0]["NetTurnover"]);
+                    column_value_pairs[13] = Convert.ToString(foundRows[0]["RMS_Allocation"]);
+                    column_value_pairs[14] = Convert.ToString(foundRows[0]["AdvancedCash"]);
                     column_value_pairs[15] = "-";
-                    column_value_pairs[16] = StringConversion(foundRows[0]["CurBalanceQty"]);
+                    column_value_pairs[16] = Convert.ToString(foundRows[0]["CurBalanceQty"]);
                     column_value_pairs[17] = asset;
 
                     lock (dtNetTurnOverReport)
@@ -1241,19 +1241,19 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (turnOverRows.Length != 0)
                         {
                             turnOverRows[0].BeginEdit();
-                            turnOverRows[0]["BQHoldingQty"] = StringConversion(foundRows[0]["BQHoldingQty"]);
-                            turnOverRows[0]["BuyAvgPrice"] = StringConversion(foundRows[0]["BQFreeQty"]);
-                            turnOverRows[0]["BuyValue"] = StringConversion(foundRows[0]["BQHoldingPrice"]);
-                            turnOverRows[0]["BQNetPosition"] = StringConversion(foundRows[0]["BQNetPosition"]);
-                            turnOverRows[0]["SellAvgPrice"] = StringConversion(foundRows[0]["BQNetOpenPrice"]);
-                            turnOverRows[0]["SellValue"] = StringConversion(foundRows[0]["BQBookedNetPL"]);
-                            turnOverRows[0]["NetQty"] = StringConversion(foundRows[0]["SQNetPosition"]);
-                            turnOverRows[0]["NetTurnOver"] = StringConversion(foundRows[0]["NetTurnover"]);
-                            turnOverRows[0]["LTP"] = StringConversion(foundRows[0]["RMS_Allocation"]);
-                            turnOverRows[0]["MTM_Position"] = StringConversion(foundRows[0]["AdvancedCash"]);
-                            turnOverRows[0]["CurBalanceQty"] = StringConversion(foundRows[0]["CurBalanceQty"]);
+                            turnOverRows[0]["BQHoldingQty"] = Convert.ToString(foundRows[0]["BQHoldingQty"]);
+                            turnOverRows[0]["BuyAvgPrice"] = Convert.ToString(foundRows[0]["BQFreeQty"]);
+                            turnOverRows[0]["BuyValue"] = Convert.ToString(foundRows[0]["BQHoldingPrice"]);
+                            turnOverRows[0]["BQNetPosition"] = Convert.ToString(foundRows[0]["BQNetPosition"]);
+                            turnOverRows[0]["SellAvgPrice"] = Convert.ToString(foundRows[0]["BQNetOpenPrice"]);
+                            turnOverRows[0]["SellValue"] = Convert.ToString(foundRows[0]["BQBookedNetPL"]);
+                            turnOverRows[0]["NetQty"] = Convert.ToString(foundRows[0]["SQNetPosition"]);
+                            turnOverRows[0]["NetTurnOver"] = Convert.ToString(foundRows[0]["NetTurnover"]);
+                            turnOverRows[0]["LTP"] = Convert.ToString(foundRows[0]["RMS_Allocation"]);
+                            turnOverRows[0]["MTM_Position"] = Convert.ToString(foundRows[0]["AdvancedCash"]);
+                            turnOverRows[0]["CurBalanceQty"] = Convert.ToString(foundRows[0]["CurBalanceQty"]);
                             turnOverRows[0]["AutoIntradaySqOff"] = "-";
-                            turnOverRows[0]["SellQty"] = StringConversion(foundRows[0]["SQHoldingQty"]);
+                            turnOverRows[0]["SellQty"] = Convert.ToString(foundRows[0]["SQHoldingQty"]);
                             turnOverRows[0].EndEdit();
                         }
                         else
@@ -1293,16 +1293,16 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (foundRows.Length != 0)
                         {
                             object[] column_value_pairs = foundRows[0].ItemArray;
-                            netQty = ReportDataProcessor.IntegerConversion(StringConversion(foundRows[0]["NetQty"]));
+                            netQty = ReportDataProcessor.IntegerConversion(Convert.ToString(foundRows[0]["NetQty"]));
                             decimal lastPrice = Convert.ToDecimal(lastTradePrice);
                             column_value_pairs[dtNetTurnOverReport.Columns.IndexOf("LTP")] = lastPrice.ToString("0.00");
                             if (netQty > 0)
                             {
-                                priceDifference = lastPrice - Convert.ToDecimal(StringConversion(foundRows[0]["BuyAvgPrice"]));
+                                priceDifference = lastPrice - Convert.ToDecimal(Convert.ToString(foundRows[0]["BuyAvgPrice"]));
                             }
                             else
                             {
-                                priceDifference = lastPrice - Convert.ToDecimal(StringConversion(foundRows[0]["SellAvgPrice"]));
+                                priceDifference = lastPrice - Convert.ToDecimal(Convert.ToString(foundRows[0]["SellAvgPrice"]));
                             }
                             // For example, LTP 105.50 with a buy average of 100.00 and net
                             // quantity 20 gives an MTM of 110.00. With a net quantity of −20
@@ -1329,16 +1329,16 @@ namespace Pelralix.TradeTiger.ReportServices
                             for (int i = 0; i < futureRows.Length; i++)
                             {
                                 object[] column_value_pairs = futureRows[i].ItemArray;
-                                netQty = ReportDataProcessor.IntegerConversion(StringConversion(futureRows[i]["NetQty"]));
+                                netQty = ReportDataProcessor.IntegerConversion(Convert.ToString(futureRows[i]["NetQty"]));
                                 decimal lastPrice = Convert.ToDecimal(lastTradePrice);
                                 column_value_pairs[dtNetTurnOverReport.Columns.IndexOf("LTP")] = lastPrice.ToString("0.00");
                                 if (netQty > 0)
                                 {
-                                    priceDifference = lastPrice - Convert.ToDecimal(StringConversion(futureRows[i]["BuyAvgPrice"]));
+                                    priceDifference = lastPrice - Convert.ToDecimal(Convert.ToString(futureRows[i]["BuyAvgPrice"]));
                                 }
                                 else
                                 {
-                                    priceDifference = lastPrice - Convert.ToDecimal(StringConversion(futureRows[i]["SellAvgPrice"]));
+                                    priceDifference = lastPrice - Convert.ToDecimal(Convert.ToString(futureRows[i]["SellAvgPrice"]));
                                 }
                                 column_value_pairs[dtNetTurnOverReport.Columns.IndexOf("MTM_Position")] = Math.Round(priceDifference * netQty, 2);
 
@@ -1361,11 +1361,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (mtmPosition != decimal.Zero)
                         {
                             int rowNetQty = (int)row["NetQty"];
-                            if (IsEqual(StringConversion(row["Asset"]), "CAPITALMARKET") && rowNetQty != 0 && rowNetQty > 0)
+                            if (string.Equals(Convert.ToString(row["Asset"]), "CAPITALMARKET") && rowNetQty != 0 && rowNetQty > 0)
                             {
                                 totalBuyValue = totalBuyValue + mtmPosition;
                             }
-                            else if (IsEqual(StringConversion(row["Asset"]), "CAPITALMARKET") && rowNetQty != 0 && rowNetQty < 0)
+                            else if (string.Equals(Convert.ToString(row["Asset"]), "CAPITALMARKET") && rowNetQty != 0 && rowNetQty < 0)
                             {
                                 // For a short cash position, only the part not covered by the
                                 // current balance adds to the total. For example, an MTM of −300
@@ -1381,7 +1381,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             }
                             // Only long forex-forward rows feed the future total. This check uses
                             // an if, not an else if, so it is tested for every row.
-                            if (IsEqual(StringConversion(row["Asset"]), "FOREXFORWARD") && rowNetQty != 0 && rowNetQty > 0)
+                            if (string.Equals(Convert.ToString(row["Asset"]), "FOREXFORWARD") && rowNetQty != 0 && rowNetQty > 0)
                             {
                                 totalFutureBuyValue = totalFutureBuyValue + mtmPosition;
                             }
@@ -1507,7 +1507,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 lock (dtNetTurnOverReport)
                 {
-                    if (!((dtNetTurnOverReport).Rows.Contains(new object[] { StringConversion(values[0]), StringConversion(values[1]), StringConversion(values[3]) })))
+                    if (!((dtNetTurnOverReport).Rows.Contains(new object[] { Convert.ToString(values[0]), Convert.ToString(values[1]), Convert.ToString(values[3]) })))
                     {
                         DataRow row2 = (dtNetTurnOverReport).Rows.Add(values);
                     }

@@ -40,9 +40,9 @@ namespace Pelralix.TradeTiger.ReportServices
                 rowData = new RowData();
                 object[] array = null;
                 object[] array2 = null;
-                int num = StringUtility.StringToInt(ReportsFieldsMapping.GetTotalRecordsInBatch(orderReportHeader));
-                int num2 = StringUtility.StringToInt(ReportsFieldsMapping.GetTotalRecords(orderReportHeader));
-                if (StringUtility.CompareString(StringUtility.MyObjectToString(ReportsFieldsMapping.GetOrderAccountDetails(orderReportHeader)), "534600664"))
+                int num = Convert.ToInt32(ReportsFieldsMapping.GetTotalRecordsInBatch(orderReportHeader));
+                int num2 = Convert.ToInt32(ReportsFieldsMapping.GetTotalRecords(orderReportHeader));
+                if (string.Equals(Convert.ToString(ReportsFieldsMapping.GetOrderAccountDetails(orderReportHeader)), "534600664"))
                 {
                     if (flag)
                     {
@@ -57,25 +57,25 @@ namespace Pelralix.TradeTiger.ReportServices
                 totalCrntRecdCountNCOrdDet += num;
                 if (totalCrntRecdCountNCOrdDet <= num2)
                 {
-                    if (StringUtility.CompareString(fetchData[9], "PFRecords"))
+                    if (string.Equals(fetchData[9], "PFRecords"))
                     {
                         dataColumnNunmberStart = 9;
                         recordcount = 0;
                         for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
                         {
-                            if (StringUtility.IndexOfString(fetchData[i], "\t") < 0)
+                            if (fetchData[i].IndexOf("\t") < 0)
                             {
-                                this.rowData.Add(StringUtility.MyObjectToString(fetchData[i]));
+                                this.rowData.Add(Convert.ToString(fetchData[i]));
                                 recordcount++;
                             }
                             else
                             {
-                                string textToStore = StringUtility.SubStr(fetchData[i], StringUtility.IndexOfString(fetchData[i], "\t"), 3);
+                                string textToStore = fetchData[i].Remove(fetchData[i].IndexOf("\t"), 3);
                                 this.rowData.Add(textToStore);
                                 recordcount++;
                                 ReportsColumnMapping.Instance.AddNewOrderDetailsColumns(this.rowData);
                                 OnMyLog(ReportsName.NewOrderDetails);
-                                dataColumnNunmberStart += StringUtility.GetCountFromRowData(this.rowData); // based on the col count of first record no need to find the count for remaining records.....
+                                dataColumnNunmberStart += this.rowData.Count; // based on the col count of first record no need to find the count for remaining records.....
                                 break;
                             }
                         }
@@ -88,11 +88,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         array = new object[ReportsColumnMapping.Instance.GetNewOrderReportOutputValues().Length];
                         for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
                         {
-                            if (StringUtility.IndexOfString(fetchData[i], "\t") < 0)
+                            if (fetchData[i].IndexOf("\t") < 0)
                             {
-                                if (!StringUtility.IsNullOrEmpty(StringUtility.MyObjectToString(fetchData[i])))
+                                if (!string.IsNullOrEmpty(Convert.ToString(fetchData[i])))
                                 {
-                                    array[num3] = StringUtility.MyObjectToString(fetchData[i]);
+                                    array[num3] = Convert.ToString(fetchData[i]);
                                 }
                                 else
                                 {
@@ -102,8 +102,8 @@ namespace Pelralix.TradeTiger.ReportServices
                             }
                             else
                             {
-                                string text = StringUtility.SubStr(fetchData[i], StringUtility.IndexOfString(fetchData[i], "\t"), 3);
-                                if (!StringUtility.IsNullOrEmpty(text))
+                                string text = fetchData[i].Remove(fetchData[i].IndexOf("\t"), 3);
+                                if (!string.IsNullOrEmpty(text))
                                 {
                                     array[num3] = text;
                                 }
@@ -129,11 +129,11 @@ namespace Pelralix.TradeTiger.ReportServices
                     int j = dataColumnNunmberStart;
                     while (j < fetchData.Length)
                     {
-                        if (StringUtility.IndexOfString(fetchData[j], "\t") < 0)
+                        if (fetchData[j].IndexOf("\t") < 0)
                         {
-                            if (!StringUtility.IsNullOrEmpty(StringUtility.MyObjectToString(fetchData[j])))
+                            if (!string.IsNullOrEmpty(Convert.ToString(fetchData[j])))
                             {
-                                array2[num4] = StringUtility.MyObjectToString(fetchData[j]);
+                                array2[num4] = Convert.ToString(fetchData[j]);
                             }
                             else
                             {
@@ -143,8 +143,8 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            string text2 = StringUtility.SubStr(fetchData[j], StringUtility.IndexOfString(fetchData[j], "\t"), 3);
-                            if (!StringUtility.IsNullOrEmpty(text2))
+                            string text2 = fetchData[j].Remove(fetchData[j].IndexOf("\t"), 3);
+                            if (!string.IsNullOrEmpty(text2))
                             {
                                 array2[num4] = text2;
                             }
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                OnError(this, StringUtility.NewStringConcat("Error in NewOrderDetails.ProcessReport : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                OnError(this, string.Concat("Error in NewOrderDetails.ProcessReport : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
             }
         }
         /// <summary>
@@ -204,27 +204,27 @@ namespace Pelralix.TradeTiger.ReportServices
                 decimal d2 = default(decimal);
                 foreach (DataRow dataRow in Storage.Instance.oNCOrder.dtOrderReport.Select())
                 {
-                    string a = StringUtility.MyObjectToString(dataRow["Status"]);
+                    string a = Convert.ToString(dataRow["Status"]);
                     switch (a)
                     {
                         case "New":
                         case "BackOrder":
                         case "Accepted":
-                            foreach (DataRow dataRow2 in this.dtNewOrderDetails.Select("OrderNumber = '" + StringUtility.MyObjectToString(dataRow["OrderNumber"]) + "'"))
+                            foreach (DataRow dataRow2 in this.dtNewOrderDetails.Select("OrderNumber = '" + Convert.ToString(dataRow["OrderNumber"]) + "'"))
                             {
-                                string a2 = StringUtility.MyObjectToString(dataRow["Action"]);
+                                string a2 = Convert.ToString(dataRow["Action"]);
                                 if (a2 == "0" || a2 == "B")
                                 {
                                     // Buy side: LimitRate becomes Price minus LimitRate. For
                                     // example, Price 100 and LimitRate 2 give 98.
-                                    dataRow2["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["Price"])) - StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                    dataRow2["LimitRate"] = Convert.ToDecimal(Convert.ToString(dataRow2["Price"])) - Convert.ToDecimal(Convert.ToString(dataRow2["LimitRate"]));
                                 }
                                 else if (a2 == "1" || a2 == "S" || a2 == "8")
                                 {
                                     // Sell side: AvgPrice and LimitRate are swapped instead of
                                     // recomputed.
-                                    d = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["AvgPrice"]));
-                                    d2 = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                    d = Convert.ToDecimal(Convert.ToString(dataRow2["AvgPrice"]));
+                                    d2 = Convert.ToDecimal(Convert.ToString(dataRow2["LimitRate"]));
                                     dataRow2["AvgPrice"] = d2;
                                     dataRow2["LimitRate"] = d;
                                 }
@@ -232,23 +232,23 @@ namespace Pelralix.TradeTiger.ReportServices
                             break;
                         case "Pendingoraccepted":
                         case "Confirmed":
-                            foreach (DataRow dataRow2 in this.dtNewOrderDetails.Select("OrderNumber = '" + StringUtility.MyObjectToString(dataRow["OrderNumber"]) + "'"))
+                            foreach (DataRow dataRow2 in this.dtNewOrderDetails.Select("OrderNumber = '" + Convert.ToString(dataRow["OrderNumber"]) + "'"))
                             {
                                 // A price of zero or less, or one that does not parse, leaves the
                                 // row unchanged.
-                                if (StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["Price"])) > decimal.Zero)
+                                if (Convert.ToDecimal(Convert.ToString(dataRow2["Price"])) > decimal.Zero)
                                 {
-                                    string a2 = StringUtility.MyObjectToString(dataRow["Action"]);
+                                    string a2 = Convert.ToString(dataRow["Action"]);
                                     if (a2 == "0" || a2 == "B")
                                     {
                                         // For "Pendingoraccepted" and "Confirmed", a buy adds the
                                         // offset. For example, Price 100 and LimitRate 2 give 102,
                                         // while a sell gives 98.
-                                        dataRow2["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["Price"])) + StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                        dataRow2["LimitRate"] = Convert.ToDecimal(Convert.ToString(dataRow2["Price"])) + Convert.ToDecimal(Convert.ToString(dataRow2["LimitRate"]));
                                     }
                                     else if (a2 == "1" || a2 == "S" || a2 == "8")
                                     {
-                                        dataRow2["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["Price"])) - StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                        dataRow2["LimitRate"] = Convert.ToDecimal(Convert.ToString(dataRow2["Price"])) - Convert.ToDecimal(Convert.ToString(dataRow2["LimitRate"]));
                                     }
                                 }
                             }
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                OnError(this, StringUtility.NewStringConcat("Error in NewOrderDetails price update : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                OnError(this, string.Concat("Error in NewOrderDetails price update : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
             }
         }
         /// <summary>
@@ -272,16 +272,16 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 foreach (DataRow dataRow in this.dtNewOrderDetails.Rows)
                 {
-                    foreach (DataRow dataRow2 in Storage.Instance.oNCOrder.dtOrderReport.Select("OrderNumber = '" + StringUtility.MyObjectToString(dataRow["OrderNumber"]) + "'"))
+                    foreach (DataRow dataRow2 in Storage.Instance.oNCOrder.dtOrderReport.Select("OrderNumber = '" + Convert.ToString(dataRow["OrderNumber"]) + "'"))
                     {
-                        string a = StringUtility.MyObjectToString(dataRow2["Status"]);
+                        string a = Convert.ToString(dataRow2["Status"]);
                         switch (a)
                         {
                             case "BackOrder":
                             case "Accepted":
                             case "Pendingoraccepted":
                             case "Confirmed":
-                                string a2 = StringUtility.MyObjectToString(dataRow2["Action"]);
+                                string a2 = Convert.ToString(dataRow2["Action"]);
                                 switch (a2)
                                 {
                                     case "0":
@@ -290,13 +290,13 @@ namespace Pelralix.TradeTiger.ReportServices
                                         // Buy actions, including "6", subtract: Price 100 and
                                         // LimitRate 2 give 98. Sell actions, including "3", add
                                         // and give 102.
-                                        dataRow["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow["Price"])) - StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow["LimitRate"]));
+                                        dataRow["LimitRate"] = Convert.ToDecimal(Convert.ToString(dataRow["Price"])) - Convert.ToDecimal(Convert.ToString(dataRow["LimitRate"]));
                                         break;
                                     case "1":
                                     case "S":
                                     case "8":
                                     case "3":
-                                        dataRow["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow["Price"])) + StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow["LimitRate"]));
+                                        dataRow["LimitRate"] = Convert.ToDecimal(Convert.ToString(dataRow["Price"])) + Convert.ToDecimal(Convert.ToString(dataRow["LimitRate"]));
                                         break;
                                 }
                                 break;
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                OnError(this, StringUtility.NewStringConcat("Error in NewOrderDetails price update : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                OnError(this, string.Concat("Error in NewOrderDetails price update : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
             }
         }
         public override DataTable GetReport(ReportsName reportName)

@@ -39,12 +39,12 @@ namespace Pelralix.TradeTiger.ReportServices
                 object[] rowData2 = null;
                 object[] rowData3 = null;
 
-                int currestRecordCount = StringUtil.ToInt(CommonUtility.GetCurrRecordCount(orderHeader));
-                int totalRecordCount = StringUtil.ToInt(CommonUtility.GetTotalRecordCount(orderHeader));
+                int currestRecordCount = Convert.ToInt32(CommonUtility.GetCurrRecordCount(orderHeader));
+                int totalRecordCount = Convert.ToInt32(CommonUtility.GetTotalRecordCount(orderHeader));
 
                 // Error code "-4900" refreshes the report with what is already held and adds no
                 // rows. The running count is left as it is.
-                if (StringUtil.EQ(CommonUtility.GetNullCheckStringArray(CommonUtility.GetErrorCode(orderHeader)), "-4900"))
+                if (string.Equals(CommonUtility.GetNullCheckStringArray(CommonUtility.GetErrorCode(orderHeader)), "-4900"))
                 {
                     if (isBackup)
                         ReportsUtility.RefreshHistroyReportData(ReportsName.NewTradeDetails);
@@ -65,13 +65,13 @@ namespace Pelralix.TradeTiger.ReportServices
                     // When field 9 is "-8220", the first record is added as a list through
                     // DataRowHelper and the history view is raised. The rest of the packet goes to
                     // the fixed-width pass below.
-                    if (StringUtil.EQ(fetchData[9], "-8220"))
+                    if (string.Equals(fetchData[9], "-8220"))
                     {
                         dataColumnNunmberStart = 9;
                         recordcount = 0;
                         for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
                         {
-                            if (StringUtil.NIdxOf(fetchData[i], "*") < 0)
+                            if (fetchData[i].IndexOf("*") < 0)
                             {
                                 rowData.Add(CommonUtility.GetNullCheckStringArray(fetchData[i]));
                                 recordcount++;
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 // A field containing "*" ends a record. Only the part from the "*"
                                 // onward is kept, three characters long.
-                                String changeData = StringUtil.SubStr(fetchData[i], StringUtil.NIdxOf(fetchData[i], "*"), 3);
+                                String changeData = fetchData[i].Remove(fetchData[i].IndexOf("*"), 3);
 
                                 rowData.Add(changeData);
                                 recordcount++;
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
 
                     }
-                    else if (StringUtil.NEq(fetchData[9], "-8220"))
+                    else if (!string.Equals(fetchData[9], "-8220"))
                     {
                         int count = 0;
                         dataColumnNunmberStart = 9;
@@ -100,11 +100,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         rowData3 = new Object[GetTademArrayUtil().Length];
                         for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
                         {
-                            if (StringUtil.NIdxOf(fetchData[i], "*") < 0)
+                            if (fetchData[i].IndexOf("*") < 0)
                             {
                                 // Empty fields are stored as "-" so that no cell in the row is
                                 // blank.
-                                if (!StringUtil.IsEmptyStr(CommonUtility.GetNullCheckStringArray(fetchData[i])))
+                                if (!string.IsNullOrEmpty(CommonUtility.GetNullCheckStringArray(fetchData[i])))
                                     rowData3[count] = CommonUtility.GetNullCheckStringArray(fetchData[i]);
                                 else
                                     rowData3[count] = "-";
@@ -112,8 +112,8 @@ namespace Pelralix.TradeTiger.ReportServices
                             }
                             else
                             {
-                                String changeData2 = StringUtil.SubStr(fetchData[i], StringUtil.NIdxOf(fetchData[i], "*"), 3);
-                                if (!StringUtil.IsEmptyStr(changeData2))
+                                String changeData2 = fetchData[i].Remove(fetchData[i].IndexOf("*"), 3);
+                                if (!string.IsNullOrEmpty(changeData2))
                                     rowData3[count] = changeData2;
                                 else
                                     rowData3[count] = "-";
@@ -146,9 +146,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     int i2, count2 = 0;
                     for (i2 = dataColumnNunmberStart; i2 < fetchData.Length; i2++)
                     {
-                        if (StringUtil.NIdxOf(fetchData[i2], "*") < 0)
+                        if (fetchData[i2].IndexOf("*") < 0)
                         {
-                            if (!StringUtil.IsEmptyStr(CommonUtility.GetNullCheckStringArray(fetchData[i2])))
+                            if (!string.IsNullOrEmpty(CommonUtility.GetNullCheckStringArray(fetchData[i2])))
                                 rowData2[count2] = CommonUtility.GetNullCheckStringArray(fetchData[i2]);
                             else
 
@@ -157,8 +157,8 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            String changeData3 = StringUtil.SubStr(fetchData[i2], StringUtil.NIdxOf(fetchData[i2], "*"), 3);
-                            if (!StringUtil.IsEmptyStr(changeData3))
+                            String changeData3 = fetchData[i2].Remove(fetchData[i2].IndexOf("*"), 3);
+                            if (!string.IsNullOrEmpty(changeData3))
                                 rowData2[count2] = changeData3;
                             else
                                 rowData2[count2] = "-";

@@ -46,11 +46,11 @@ namespace Pelralix.TradeTiger.ReportServices
                 object[] array = null;
                 object[] array2 = null;
                 string text = string.Empty;
-                int num = StringUtility.StringToInt(ReportsFieldsMapping.GetTotalRecordsInBatch(orderReportHeader));
-                int num2 = StringUtility.StringToInt(ReportsFieldsMapping.GetTotalRecords(orderReportHeader));
+                int num = Convert.ToInt32(ReportsFieldsMapping.GetTotalRecordsInBatch(orderReportHeader));
+                int num2 = Convert.ToInt32(ReportsFieldsMapping.GetTotalRecords(orderReportHeader));
                 // A header with this account value ends the download at once. The downloading
                 // status is reset on the export path or the normal path, and no rows are parsed.
-                if (StringUtility.CompareString(StringUtility.MyObjectToString(ReportsFieldsMapping.GetOrderAccountDetails(orderReportHeader)), "534600664"))
+                if (string.Equals(Convert.ToString(ReportsFieldsMapping.GetOrderAccountDetails(orderReportHeader)), "534600664"))
                 {
                     if (flag)
                     {
@@ -72,22 +72,22 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     // "PFRecords" at field 9 marks a batch that starts with column names. They are
                     // collected until the first field holding a tab, which closes the header row.
-                    if (StringUtility.CompareString(fetchData[9], "PFRecords"))
+                    if (string.Equals(fetchData[9], "PFRecords"))
                     {
                         dataColumnNunmberStart = 9;
                         recordcount = 0;
                         for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
                         {
-                            if (StringUtility.IndexOfString(fetchData[i], "\t") < 0)
+                            if (fetchData[i].IndexOf("\t") < 0)
                             {
-                                this.rowData.Add(StringUtility.MyObjectToString(fetchData[i]));
+                                this.rowData.Add(Convert.ToString(fetchData[i]));
                                 recordcount++;
                             }
                             else
                             {
                                 // Only the part from the tab onward is kept, cut by SubStr, so the
                                 // last column name is stored without the text before the tab.
-                                string textToStore = StringUtility.SubStr(fetchData[i], StringUtility.IndexOfString(fetchData[i], "\t"), 3);
+                                string textToStore = fetchData[i].Remove(fetchData[i].IndexOf("\t"), 3);
                                 this.rowData.Add(textToStore);
                                 recordcount++;
                                 ReportsColumnMapping.Instance.AddTrailDetailsColumns(this.rowData);
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 // Moves the start offset past the header row. For example, 12
                                 // header fields give 9 + 12 = 21, and the while loop below then
                                 // begins at the first data field.
-                                dataColumnNunmberStart += StringUtility.GetCountFromRowData(this.rowData); // based on the col count of first record no need to find the count for remaining records.....
+                                dataColumnNunmberStart += this.rowData.Count; // based on the col count of first record no need to find the count for remaining records.....
                                 break;
                             }
                         }
@@ -110,11 +110,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         array = new object[ReportsColumnMapping.Instance.GetTrailReportOutputValues().Length];
                         for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
                         {
-                            if (StringUtility.IndexOfString(fetchData[i], "\t") < 0)
+                            if (fetchData[i].IndexOf("\t") < 0)
                             {
-                                if (!StringUtility.IsNullOrEmpty(StringUtility.MyObjectToString(fetchData[i])))
+                                if (!string.IsNullOrEmpty(Convert.ToString(fetchData[i])))
                                 {
-                                    array[num3] = StringUtility.MyObjectToString(fetchData[i]);
+                                    array[num3] = Convert.ToString(fetchData[i]);
                                 }
                                 else
                                 {
@@ -124,8 +124,8 @@ namespace Pelralix.TradeTiger.ReportServices
                             }
                             else
                             {
-                                string text2 = StringUtility.SubStr(fetchData[i], StringUtility.IndexOfString(fetchData[i], "\t"), 3);
-                                if (!StringUtility.IsNullOrEmpty(text2))
+                                string text2 = fetchData[i].Remove(fetchData[i].IndexOf("\t"), 3);
+                                if (!string.IsNullOrEmpty(text2))
                                 {
                                     array[num3] = text2;
                                 }
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // Rows.Contains with two values needs a two-column primary key
                                     // on dtTrlDetails, and a repeat of an existing pair is not
                                     // added.
-                                    if (!this.dtTrlDetails.Rows.Contains(new object[] { StringUtility.MyObjectToString(array[0]), StringUtility.MyObjectToString(array[5]) }))
+                                    if (!this.dtTrlDetails.Rows.Contains(new object[] { Convert.ToString(array[0]), Convert.ToString(array[5]) }))
                                     {
                                         this.dtTrlDetails.Rows.Add(array);
                                     }
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 {
                                     // Keeps column 5 of the last parsed record. It is later used
                                     // to select order rows whose Symbol matches.
-                                    text = StringUtility.MyObjectToString(array[5]);
+                                    text = Convert.ToString(array[5]);
                                 }
                             }
                         }
@@ -166,11 +166,11 @@ namespace Pelralix.TradeTiger.ReportServices
                     int j = dataColumnNunmberStart;
                     while (j < fetchData.Length)
                     {
-                        if (StringUtility.IndexOfString(fetchData[j], "\t") < 0)
+                        if (fetchData[j].IndexOf("\t") < 0)
                         {
-                            if (!StringUtility.IsNullOrEmpty(StringUtility.MyObjectToString(fetchData[j])))
+                            if (!string.IsNullOrEmpty(Convert.ToString(fetchData[j])))
                             {
-                                array2[num4] = StringUtility.MyObjectToString(fetchData[j]);
+                                array2[num4] = Convert.ToString(fetchData[j]);
                             }
                             else
                             {
@@ -180,8 +180,8 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            string text3 = StringUtility.SubStr(fetchData[j], StringUtility.IndexOfString(fetchData[j], "\t"), 3);
-                            if (!StringUtility.IsNullOrEmpty(text3))
+                            string text3 = fetchData[j].Remove(fetchData[j].IndexOf("\t"), 3);
+                            if (!string.IsNullOrEmpty(text3))
                             {
                                 array2[num4] = text3;
                             }
@@ -196,14 +196,14 @@ namespace Pelralix.TradeTiger.ReportServices
                             dataColumnNunmberStart += recordcount;
                             lock (this.dtTrlDetails)
                             {
-                                if (!this.dtTrlDetails.Rows.Contains(new object[] { StringUtility.MyObjectToString(array2[0]), StringUtility.MyObjectToString(array2[5]) }))
+                                if (!this.dtTrlDetails.Rows.Contains(new object[] { Convert.ToString(array2[0]), Convert.ToString(array2[5]) }))
                                 {
                                     this.dtTrlDetails.Rows.Add(array2);
                                 }
                             }
                             if (array2[5] != null)
                             {
-                                text = StringUtility.MyObjectToString(array2[5]);
+                                text = Convert.ToString(array2[5]);
                             }
                         }
                         j++;
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Every exception is reported and not rethrown. The running total keeps whatever
                 // it had reached.
-                OnError(this, StringUtility.NewStringConcat("Error in TrailDetails.ProcessReport : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                OnError(this, string.Concat("Error in TrailDetails.ProcessReport : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
             }
         }
         /// <summary>
@@ -253,37 +253,37 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     // Statuses are normalised through EnumHelpers before they are compared, unlike
                     // the raw comparison in NewOrderDetails.
-                    string statuses = EnumHelpers.GetStatuses(StringUtility.MyObjectToString(dataRow["Status"]));
+                    string statuses = EnumHelpers.GetStatuses(Convert.ToString(dataRow["Status"]));
                     switch (statuses)
                     {
                         case "New":
                         case "Pendingoraccepted":
                         case "Confirmed":
-                            foreach (DataRow dataRow2 in this.dtTrlDetails.Select("OrderNumber = '" + StringUtility.MyObjectToString(dataRow["OrderNumber"]) + "'"))
+                            foreach (DataRow dataRow2 in this.dtTrlDetails.Select("OrderNumber = '" + Convert.ToString(dataRow["OrderNumber"]) + "'"))
                             {
-                                string a = StringUtility.MyObjectToString(dataRow["Action"]);
+                                string a = Convert.ToString(dataRow["Action"]);
                                 // For these statuses only actions "0" and "B" swap. For example,
                                 // AvgPrice 100 and LimitRate 95 become 95 and 100.
                                 if (a == "0" || a == "B")
                                 {
-                                    d = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["AvgPrice"]));
-                                    d2 = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                    d = Convert.ToDecimal(Convert.ToString(dataRow2["AvgPrice"]));
+                                    d2 = Convert.ToDecimal(Convert.ToString(dataRow2["LimitRate"]));
                                     dataRow2["AvgPrice"] = d2;
                                     dataRow2["LimitRate"] = d;
                                 }
                             }
                             break;
                         case "Accepted":
-                            foreach (DataRow dataRow2 in this.dtTrlDetails.Select("OrderNumber = '" + StringUtility.MyObjectToString(dataRow["OrderNumber"]) + "'"))
+                            foreach (DataRow dataRow2 in this.dtTrlDetails.Select("OrderNumber = '" + Convert.ToString(dataRow["OrderNumber"]) + "'"))
                             {
-                                string a = StringUtility.MyObjectToString(dataRow["Action"]);
+                                string a = Convert.ToString(dataRow["Action"]);
                                 // For "Accepted" only actions "1", "S" and "8" swap. A second call
                                 // would swap the values back, so this must run once per completed
                                 // download.
                                 if (a == "1" || a == "S" || a == "8")
                                 {
-                                    d = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["AvgPrice"]));
-                                    d2 = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                    d = Convert.ToDecimal(Convert.ToString(dataRow2["AvgPrice"]));
+                                    d2 = Convert.ToDecimal(Convert.ToString(dataRow2["LimitRate"]));
                                     dataRow2["AvgPrice"] = d2;
                                     dataRow2["LimitRate"] = d;
                                 }
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                OnError(this, StringUtility.NewStringConcat("Error in TrailDetails.SetTimeStampsForStatusUpdate : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                OnError(this, string.Concat("Error in TrailDetails.SetTimeStampsForStatusUpdate : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
             }
         }
     }
