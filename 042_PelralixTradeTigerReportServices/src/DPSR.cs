@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     showLoader(ReportsName.DPSR);
                     isRequestDownloaded = ReportRequest.InProgress;
-                    ModuleRequestCall(AppConstants.ServiceOrderTag);
+                    ModuleRequestCall(RequestUtilityNew.ObjRequestUtilityNew);
                     return;
                 }
 
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 XMLlist.Add(fetchData);
                             }
-                            LogManager.WriteLog(this, "DPSR data queued until news refresh");
+                            Logger.Logger.WriteLog(this, "DPSR data queued until news refresh");
                             return;
                         }
                         int j = 0;
@@ -200,21 +200,21 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // forced to "NSE" whenever TradeStatus is set. A BSE and an
                                     // NSE line for such a scrip then share one key, and only the
                                     // first one is kept.
-                                    columnValues[3] = AppConstants.IsTSScrip(columnValues[2].TrimEnd())
-                                        ? columnValues[3].TrimEnd()
+                                    columnValues[3] = AppConstants.IsTSScrip(Convert.ToString(columnValues[2]).TrimEnd())
+                                        ? Convert.ToString(columnValues[3]).TrimEnd()
                                         : (AppConstants.TradeStatus != Constants.TradeStatus.None) ? "NSE" : columnValues[3];
-                                    switch (AppConstants.User)
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.BackOffice:
                                             {
                                                 // A row whose key is already in the temporary table
                                                 // is skipped, so a later record never replaces an
                                                 // earlier one.
-                                                if (!dtDPSRReportTemp.Rows.Contains(new object[] { columnValues[2].TrimEnd(), columnValues[3].TrimEnd() }))
+                                                if (!dtDPSRReportTemp.Rows.Contains(new object[] { Convert.ToString(columnValues[2]).TrimEnd(), Convert.ToString(columnValues[3]).TrimEnd() }))
                                                 {
                                                     // For back office users, only records whose first
                                                     // field equals User_ID are kept.
-                                                    if (columnValues[0].TrimEnd() == AppConstants.User_ID)
+                                                    if (Convert.ToString(columnValues[0]).TrimEnd() == Constants.UserID)
                                                     {
                                                         dtDPSRReportTemp.Rows.Add(columnValues);
                                                     }
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                             {
                                                 // All other user types keep every record, whatever
                                                 // owner field it carries.
-                                                if (!dtDPSRReportTemp.Rows.Contains(new object[] { columnValues[2].TrimEnd(), columnValues[3].TrimEnd() }))
+                                                if (!dtDPSRReportTemp.Rows.Contains(new object[] { Convert.ToString(columnValues[2]).TrimEnd(), Convert.ToString(columnValues[3]).TrimEnd() }))
                                                 {
                                                     dtDPSRReportTemp.Rows.Add(columnValues);
                                                 }
@@ -279,15 +279,15 @@ namespace Pelralix.TradeTiger.ReportServices
                             dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                             lock (dtDPSRReportTemp)
                             {
-                                orderValues[3] = AppConstants.IsTSScrip(orderValues[2].TrimEnd()) ? orderValues[3].TrimEnd() :
-                                    (AppConstants.TradeStatus != Constants.TradeStatus.None) ? "NSE" : orderValues[3].TrimEnd();
-                                switch (AppConstants.User)
+                                orderValues[3] = AppConstants.IsTSScrip(Convert.ToString(orderValues[2]).TrimEnd()) ? Convert.ToString(orderValues[3]).TrimEnd() :
+                                    (AppConstants.TradeStatus != Constants.TradeStatus.None) ? "NSE" : Convert.ToString(orderValues[3]).TrimEnd();
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.BackOffice:
                                         {
-                                            if (!dtDPSRReportTemp.Rows.Contains(new object[] { orderValues[2].TrimEnd(), orderValues[3].TrimEnd() }))
+                                            if (!dtDPSRReportTemp.Rows.Contains(new object[] { Convert.ToString(orderValues[2]).TrimEnd(), Convert.ToString(orderValues[3]).TrimEnd() }))
                                             {
-                                                if (orderValues[0].TrimEnd() == AppConstants.User_ID)
+                                                if (Convert.ToString(orderValues[0]).TrimEnd() == Constants.UserID)
                                                 {
                                                     dtDPSRReportTemp.Rows.Add(orderValues);
                                                 }
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     case Constants.User.MobileDP:
                                     default:
                                         {
-                                            if (!dtDPSRReportTemp.Rows.Contains(new object[] { orderValues[2].TrimEnd(), orderValues[3].TrimEnd() }))
+                                            if (!dtDPSRReportTemp.Rows.Contains(new object[] { Convert.ToString(orderValues[2]).TrimEnd(), Convert.ToString(orderValues[3]).TrimEnd() }))
                                             {
                                                 dtDPSRReportTemp.Rows.Add(orderValues);
                                             }
@@ -336,21 +336,21 @@ namespace Pelralix.TradeTiger.ReportServices
                             dtDPSRReportData = dtDPSRReport.Copy();
                         }
                         ReportLoadCompletedCallBack(this, Tuple.Create(dtDPSRReportData, ReportsName.DPSR));
-                        ReportCallBackSchedular(AppConstants.ServiceOrderTag, ReportsName.DPSR, Constants.ReportStatus.Completed);
+                        ReportCallBackSchedular(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, Constants.ReportStatus.Completed);
 
                         DownLoadResultReport(ReportsName.DPSR);
 
                         // Market data is subscribed for back office users, and for branch users
                         // without advance orders whose dynamic cash report flag is true.
-                        if ((AppConstants.User == Constants.User.BackOffice) || ((AppConstants.User == Constants.User.Branch) && Branch.IsAdvanceOrderEnabled == false && Branch.IsDynCashRptEnablePB.HasValue && Branch.IsDynCashRptEnablePB.Value))
+                        if ((UserInfo.UserId == Constants.User.BackOffice) || ((UserInfo.UserId == Constants.User.Branch) && Branch.IsAdvanceOrderEnabled == false && Branch.IsDynCashRptEnablePB.HasValue && Branch.IsDynCashRptEnablePB.Value))
                         {
                             // Bulk subscription only happens up to SubScribeLimitApplicable rows.
                             if (dtDPSRReport.Rows.Count <= AppConstants.SubScribeLimitApplicable)
                             {
-                                SubscribeMarketData(AppConstants.ServiceOrderTag, ReportsName.DPSR, true);
+                                SubscribeMarketData(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, true);
                             }
                         }
-                        DynUpdateUI(AppConstants.ServiceOrderTag);
+                        DynUpdateUI(RequestUtilityNew.ObjRequestUtilityNew);
                     }
 
                     #region Sharing Data
@@ -358,11 +358,11 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         if (AppConstants.IsEMFToDPEnabled)
                         {
-                            if (AppConstants.ServiceOrderTag.emfToDPDetail != null)
+                            if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail != null)
                             {
-                                if (AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail != null)
+                                if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail != null)
                                 {
-                                    ClearEmfToDpList(AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail);
+                                    ClearEmfToDpList(RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail);
                                     DataTable dtDPSRReportfOrSharing = null;
                                     // A single-series download shares the merged table. In a
                                     // multi-part series, the rows still waiting in the temporary
@@ -379,15 +379,15 @@ namespace Pelralix.TradeTiger.ReportServices
                                             // Only rows with a positive PlayerUnits value are
                                             // shared. A value that does not parse is logged per
                                             // row and does not stop the loop.
-                                            if (Convert.ToInt64(dr["PlayerUnits"].TrimEnd()) > 0)
+                                            if (Convert.ToInt64(Convert.ToString(dr["PlayerUnits"]).TrimEnd()) > 0)
                                             {
-                                                EMFToDPDetail emfToDPDetail = GetEMFToDPDetail(dr["ScripCode"].TrimEnd(), dr["ISINCode"].TrimEnd(), dr["PlayerUnits"].TrimEnd());
-                                                BulkSet(AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail, emfToDPDetail);
+                                                EMFToDPDetail emfToDPDetail = GetEMFToDPDetail(Convert.ToString(dr["ScripCode"]).TrimEnd(), Convert.ToString(dr["ISINCode"]).TrimEnd(), Convert.ToString(dr["PlayerUnits"]).TrimEnd());
+                                                BulkSet(RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail, emfToDPDetail);
                                             }
                                         }
                                         catch (Exception ex)
                                         {
-                                            LogManager.WriteLog(this, "- DPSR ProcessReport 1874" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + ex.Message + " " + ex.StackTrace);
+                                            Logger.Logger.WriteLog(this, "- DPSR ProcessReport 1874" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + ex.Message + " " + ex.StackTrace);
                                         }
                                     }
                                     DownLoadResultReport(ReportsName.EMFToDP);
@@ -397,33 +397,33 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     catch (Exception ex)
                     {
-                        LogManager.WriteLog(this, "- DPSR ProcessReport 1948" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + ex.Message + " " + ex.StackTrace);
+                        Logger.Logger.WriteLog(this, "- DPSR ProcessReport 1948" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + ex.Message + " " + ex.StackTrace);
                     }
                     #endregion
                     // Back office users with IsDPsrProcess set re-request the module as soon as a
                     // download ends.
                     if (AppConstants.IsDPsrProcess)
                     {
-                        if (AppConstants.User == Constants.User.BackOffice)
+                        if (UserInfo.UserId == Constants.User.BackOffice)
                         {
                             isRequestDownloaded = ReportRequest.InProgress;
-                            ModuleRequestCall(AppConstants.ServiceOrderTag);
+                            ModuleRequestCall(RequestUtilityNew.ObjRequestUtilityNew);
                         }
                     }
                 }
             }
             catch (Exception err)
             {
-                ReportCallBackSchedular(AppConstants.ServiceOrderTag, ReportsName.DPSR, Constants.ReportStatus.Error);
-                LogManager.WriteLog(this, "- DPSR ProcessReport 2025" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + err.Message + " " + err.StackTrace);
+                ReportCallBackSchedular(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, Constants.ReportStatus.Error);
+                Logger.Logger.WriteLog(this, "- DPSR ProcessReport 2025" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + err.Message + " " + err.StackTrace);
                 // The same re-request happens after an error, so the cycle continues even when a
                 // page fails.
                 if (AppConstants.IsDPsrProcess)
                 {
-                    if (AppConstants.User == Constants.User.BackOffice)
+                    if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.InProgress;
-                        ModuleRequestCall(AppConstants.ServiceOrderTag);
+                        ModuleRequestCall(RequestUtilityNew.ObjRequestUtilityNew);
                     }
                 }
                 // An error resets the page count, so the next download does not add to a
@@ -466,12 +466,12 @@ namespace Pelralix.TradeTiger.ReportServices
                 reportProgressEvent(ReportsName.DPSR, totalCrntRecdCountNCDpsr - 1, totalRecords - 1);
                 // true means the UI side has subscribed already, so only the value recalculation
                 // runs. Otherwise a subscription is built for each row.
-                SendSubscribeRequest((AppConstants.User == Constants.User.BackOffice) && !(dtDPSRReport.Rows.Count > AppConstants.SubScribeLimitApplicable));
+                SendSubscribeRequest((UserInfo.UserId == Constants.User.BackOffice) && !(dtDPSRReport.Rows.Count > AppConstants.SubScribeLimitApplicable));
 
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, "DPSR-WriteOrderInTable()", ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, "DPSR-WriteOrderInTable()", ex.Message + " " + ex.StackTrace);
             }
         }
         #endregion
@@ -491,8 +491,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     return;
                 }
 
-                if (((AppConstants.User == Constants.User.BackOffice) && (inData[12].TrimEnd() == AppConstants.User_ID)) ||
-                    ((AppConstants.User == Constants.User.Branch) && !Branch.IsAdvanceOrderEnabled && (inData[12].TrimEnd() == AppConstants.BranchSource)))
+                if (((UserInfo.UserId == Constants.User.BackOffice) && (inData[12].TrimEnd() == Constants.UserID)) ||
+                    ((UserInfo.UserId == Constants.User.Branch) && !Branch.IsAdvanceOrderEnabled && (inData[12].TrimEnd() == AppConstants.BranchSource)))
                 {
                     UpdateDpsrOrder(inData);
                     ReportsCallBackDynamic(ReportsName.DPSR, "");
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, "DPSR-ProcessConfirmation()", ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, "DPSR-ProcessConfirmation()", ex.Message + " " + ex.StackTrace);
             }
         }
         private void UpdateDpsrOrder(string[] value)
@@ -551,21 +551,21 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     if (AppConstants.IsEMFToDPEnabled)
                     {
-                        if (AppConstants.ServiceOrderTag.emfToDPDetail != null)
+                        if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail != null)
                         {
-                            if (AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail != null)
+                            if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail != null)
                             {
                                 try
                                 {
-                                    foreach (EMFToDPDetail emfToDpItems in AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail)
+                                    foreach (EMFToDPDetail emfToDpItems in RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail)
                                     {
                                         if (emfToDpItems.EMFScriptDisplayName.Trim().Equals(scripcode.Trim()))
                                         {
-                                            emfToDpItems.PlayerUnitsEMF = Convert.ToInt64(dr["PlayerUnits"].TrimEnd());
+                                            emfToDpItems.PlayerUnitsEMF = Convert.ToInt64(Convert.ToString(dr["PlayerUnits"]).TrimEnd());
                                             // ISINCode is converted to Int64 here. A value that is
                                             // not numeric throws and stops the EMF update for
                                             // every remaining item.
-                                            emfToDpItems.PelralixScripCode = Convert.ToInt64(dr["ISINCode"].TrimEnd());
+                                            emfToDpItems.PelralixScripCode = Convert.ToInt64(Convert.ToString(dr["ISINCode"]).TrimEnd());
                                             emfToDpItems.IsDPSRDataReceived = DPsrShareCount(emfToDpItems);
                                         }
 
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 }
                                 catch (Exception ex)
                                 {
-                                    LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-ProcessConfirmation-EMF() " + ex.Message + " " + ex.StackTrace);
+                                    Logger.Logger.WriteException(GeneralEvents.Reference, this, "DPSR-ProcessConfirmation-EMF() " + ex.Message + " " + ex.StackTrace);
                                 }
                             }
                         }
@@ -582,13 +582,13 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "UpdateDpsrOrder- EMFCheck " + ex.Message + " " + ex.StackTrace);
+                    Logger.Logger.WriteException(GeneralEvents.Reference, this, "UpdateDpsrOrder- EMFCheck " + ex.Message + " " + ex.StackTrace);
                 }
 
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "UpdateDpsrOrder " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, this, "UpdateDpsrOrder " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -607,10 +607,10 @@ namespace Pelralix.TradeTiger.ReportServices
                         List<MarketWatchItem> mktItemsDPSR = new List<MarketWatchItem>();
                         string exchange = Convert.ToString(dataRow["Exchange"]);
                         string scripCode = Convert.ToString(dataRow["ScripCode"]);
-                        string exchangeName = AppConstants.GetExchangeName(exchange);
+                        string exchangeName = Utility.GetLongExchangeName(exchange);
                         var item = new MarketWatchItem
                         {
-                            ScripName = AppConstants.GetScripName(exchangeName, scripCode),
+                            ScripName = MarketData.GetScripName(exchangeName, scripCode),
                             ExchangeSht = exchange,
                             ExchangeName = exchangeName,
                             ScripCode = scripCode
@@ -622,28 +622,28 @@ namespace Pelralix.TradeTiger.ReportServices
                             if (!mktItemsDPSR.Contains(item))
                                 mktItemsDPSR.Add(item);
                         }
-                        if ((AppConstants.User == Constants.User.BackOffice) || ((AppConstants.User == Constants.User.Branch) && !Branch.IsAdvanceOrderEnabled && Branch.IsDynCashRptEnablePB.HasValue && Branch.IsDynCashRptEnablePB.Value))
+                        if ((UserInfo.UserId == Constants.User.BackOffice) || ((UserInfo.UserId == Constants.User.Branch) && !Branch.IsAdvanceOrderEnabled && Branch.IsDynCashRptEnablePB.HasValue && Branch.IsDynCashRptEnablePB.Value))
                         {
 
-                            SubscribeMarketData(AppConstants.ServiceOrderTag, ReportsName.DPSR, true, item);
+                            SubscribeMarketData(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, true, item);
                             // Only BSE rows get an extra NSE subscription. An NSE row is already
                             // covered by item.
-                            if (item.ExchangeSht.Equals("BSE") && AppConstants.IsNSEScrip(scripCode))
+                            if (item.ExchangeShortName.Equals("BSE") && AppConstants.IsNSEScrip(scripCode))
                             {
                                 //Subscribe NSE only if BSE Script found in NSEList...
                                 var mktItem = new MarketWatchItem
                                 {
                                     ExchangeSht = "NSE",
                                     ExchangeName = Constants.SWNSEEquity,
-                                    ScripName = AppConstants.GetScripName(Constants.SWNSEEquity, scripCode),
+                                    ScripName = MarketData.GetScripName(Constants.SWNSEEquity, scripCode),
                                     ScripCode = scripCode
                                 };
-                                SubscribeMarketData(AppConstants.ServiceOrderTag, ReportsName.DPSR, true, mktItem);
+                                SubscribeMarketData(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, true, mktItem);
                             }
                         }
                         else
                         {
-                            if (item.ExchangeSht.Equals("BSE"))
+                            if (item.ExchangeShortName.Equals("BSE"))
                             {
                                 if (AppConstants.IsNSEScrip(scripCode))
                                 {
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     {
                                         ExchangeSht = "NSE",
                                         ExchangeName = Constants.SWNSEEquity,
-                                        ScripName = AppConstants.GetScripName(Constants.SWNSEEquity, scripCode),
+                                        ScripName = MarketData.GetScripName(Constants.SWNSEEquity, scripCode),
                                         ScripCode = scripCode
                                     };
                                     if (mktItem != null)
@@ -662,14 +662,14 @@ namespace Pelralix.TradeTiger.ReportServices
                                     }
                                 }
                             }
-                            SubscribeMarketDataNews(AppConstants.ServiceOrderTag, mktItemsDPSR);
+                            SubscribeMarketDataNews(RequestUtilityNew.ObjRequestUtilityNew, mktItemsDPSR);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "UpdateDpsrOrderPB " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, this, "UpdateDpsrOrderPB " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -704,7 +704,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         if (cashMaster == null)
                         {
-                            cashMaster = AppConstants.GetMasterData(exchangeSht, scripCode) as CashScripMaster;
+                            cashMaster = MarketData.FetchScrip(exchangeSht, scripCode) as CashScripMaster;
                         }
                         if (cashMaster != null)
                         {
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR- UpdateDpsrValue() " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, this, "DPSR- UpdateDpsrValue() " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -743,30 +743,30 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (dv.Count > 0)
                         {
                             var dr = dv[0];
-                            double averagePrice = Convert.ToDouble(dr["AveragePrice"].TrimEnd());
-                            double bSECashPriceInPaisa = Convert.ToDouble(dr["BSECashClosePriceinPaisa"].TrimEnd());
+                            double averagePrice = Convert.ToDouble(Convert.ToString(dr["AveragePrice"]).TrimEnd());
+                            double bSECashPriceInPaisa = Convert.ToDouble(Convert.ToString(dr["BSECashClosePriceinPaisa"]).TrimEnd());
                             // LTP is a double, so ToString never returns empty, and this check
                             // always takes the else branch.
                             if (string.IsNullOrEmpty(ltpRate))
                                 dr["CurrentHoldingQty"] = missingValue;
                             else
-                                dr["CurrentHoldingQty"] = Convert.ToDouble(ltpRate).ToString(AppConstants.SelectedNumberFormat);
+                                dr["CurrentHoldingQty"] = Convert.ToDouble(ltpRate).ToString(Constants.DecimalFormat);
                             // The tick's LTP times (BSECashClosePriceinPaisa + AveragePrice). For
                             // example, LTP 100 with 2 and 50 gives 5200.
-                            dr["MarketPositionRs"] = Math.Round(Convert.ToDouble(ltpRate) * (bSECashPriceInPaisa + averagePrice), 2).ToString(AppConstants.SelectedNumberFormat);
+                            dr["MarketPositionRs"] = Math.Round(Convert.ToDouble(ltpRate) * (bSECashPriceInPaisa + averagePrice), 2).ToString(Constants.DecimalFormat);
                             // The same sum times HoldingQty. The difference between this value and
                             // MarketPositionRs is stored in "LTP(BSE Cash)".
-                            dr["MarketPosition"] = Math.Round(Convert.ToSingle(dr["HoldingQty"].TrimEnd()) * (bSECashPriceInPaisa + averagePrice), 2).ToString(AppConstants.SelectedNumberFormat);
-                            dr["LTP(BSE Cash)"] = Math.Round(Convert.ToSingle(dr["MarketPositionRs"].TrimEnd()) - Convert.ToSingle(dr["MarketPosition"].TrimEnd()), 2).ToString(AppConstants.SelectedNumberFormat);
+                            dr["MarketPosition"] = Math.Round(Convert.ToSingle(Convert.ToString(dr["HoldingQty"]).TrimEnd()) * (bSECashPriceInPaisa + averagePrice), 2).ToString(Constants.DecimalFormat);
+                            dr["LTP(BSE Cash)"] = Math.Round(Convert.ToSingle(Convert.ToString(dr["MarketPositionRs"]).TrimEnd()) - Convert.ToSingle(Convert.ToString(dr["MarketPosition"]).TrimEnd()), 2).ToString(Constants.DecimalFormat);
 
                             // Prevents division by zero. Zero and negative positions show
                             // missingValue.
-                            if (Convert.ToSingle(dr["MarketPosition"].TrimEnd()) > 0f)
+                            if (Convert.ToSingle(Convert.ToString(dr["MarketPosition"]).TrimEnd()) > 0f)
                             {
                                 // The difference as a percentage of MarketPosition. For example, a
                                 // difference of 520 on 5200 gives 10.
-                                dr["BSEPositionDelta"] = Math.Round(Convert.ToSingle(dr["LTP(BSE Cash)"].TrimEnd()) * 100f
-                                    / Convert.ToSingle(dr["MarketPosition"].TrimEnd()), 2).ToString(AppConstants.SelectedNumberFormat);
+                                dr["BSEPositionDelta"] = Math.Round(Convert.ToSingle(Convert.ToString(dr["LTP(BSE Cash)"]).TrimEnd()) * 100f
+                                    / Convert.ToSingle(Convert.ToString(dr["MarketPosition"]).TrimEnd()), 2).ToString(Constants.DecimalFormat);
                             }
                             else
                             {
@@ -775,13 +775,13 @@ namespace Pelralix.TradeTiger.ReportServices
                             if (string.IsNullOrEmpty(closePrice.ToString()))
                                 dr["TradePricePaisa"] = missingValue;
                             else
-                                dr["TradePricePaisa"] = closePrice.ToString(AppConstants.SelectedNumberFormat);
+                                dr["TradePricePaisa"] = closePrice.ToString(Constants.DecimalFormat);
                             // A change of 2 from close, with AveragePrice 50, gives 100.
-                            dr["UnrealisedPNLRs"] = Math.Round((ltp - closePrice) * averagePrice, 2).ToString(AppConstants.SelectedNumberFormat);
+                            dr["UnrealisedPNLRs"] = Math.Round((ltp - closePrice) * averagePrice, 2).ToString(Constants.DecimalFormat);
                             // When closePrice is zero the percentage is stored as "0" rather than
                             // dividing. For example, LTP 105 against close 100 gives 5.
-                            dr["UnrealisedPNL"] = closePrice != 0 ? Math.Round((ltp - closePrice) / closePrice * 100, 2).ToString(AppConstants.SelectedNumberFormat) : "0";
-                            dr["UnrealisedPNLExpenses"] = Math.Round((ltp - closePrice) * bSECashPriceInPaisa, 2).ToString(AppConstants.SelectedNumberFormat);
+                            dr["UnrealisedPNL"] = closePrice != 0 ? Math.Round((ltp - closePrice) / closePrice * 100, 2).ToString(Constants.DecimalFormat) : "0";
+                            dr["UnrealisedPNLExpenses"] = Math.Round((ltp - closePrice) * bSECashPriceInPaisa, 2).ToString(Constants.DecimalFormat);
                         }
                     }
                     // An NSE tick also updates "LTP(NSE Cash)" on every row for the scrip,
@@ -790,14 +790,14 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         foreach (DataRow row in dtDPSRReport.Select("ScripCode='" + scripCode + "'"))
                         {
-                            row["LTP(NSE Cash)"] = Convert.ToDouble(ltpRate).ToString(AppConstants.SelectedNumberFormat);
+                            row["LTP(NSE Cash)"] = Convert.ToDouble(ltpRate).ToString(Constants.DecimalFormat);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-PerformCashOperation() " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, this, "DPSR-PerformCashOperation() " + ex.Message + " " + ex.StackTrace);
             }
         }
         #endregion
@@ -821,59 +821,59 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         // Every cell read here must parse as a number. One bad cell throws and
                         // stops the whole pass, including the subscription.
-                        double currentHoldingQty = Convert.ToDouble(dataRow["CurrentHoldingQty"].TrimEnd());
-                        double tradePricePaisa = Convert.ToDouble(dataRow["TradePricePaisa"].TrimEnd());
-                        double averagePrice = Convert.ToDouble(dataRow["AveragePrice"].TrimEnd());
-                        double bSECashPriceInPaisa = Convert.ToDouble(dataRow["BSECashClosePriceinPaisa"].TrimEnd());
-                        dataRow["MarketPositionRs"] = Math.Round(currentHoldingQty * (bSECashPriceInPaisa + averagePrice), 2).ToString(AppConstants.SelectedNumberFormat);
-                        dataRow["MarketPosition"] = Math.Round(Convert.ToSingle(dataRow["HoldingQty"].TrimEnd()) * (bSECashPriceInPaisa + averagePrice), 2).ToString(AppConstants.SelectedNumberFormat);
-                        marketPosition = Convert.ToSingle(dataRow["MarketPosition"].TrimEnd());
-                        dataRow["LTP(BSE Cash)"] = Math.Round(Convert.ToSingle(dataRow["MarketPositionRs"].TrimEnd()) - marketPosition, 2).ToString(AppConstants.SelectedNumberFormat);
+                        double currentHoldingQty = Convert.ToDouble(Convert.ToString(dataRow["CurrentHoldingQty"]).TrimEnd());
+                        double tradePricePaisa = Convert.ToDouble(Convert.ToString(dataRow["TradePricePaisa"]).TrimEnd());
+                        double averagePrice = Convert.ToDouble(Convert.ToString(dataRow["AveragePrice"]).TrimEnd());
+                        double bSECashPriceInPaisa = Convert.ToDouble(Convert.ToString(dataRow["BSECashClosePriceinPaisa"]).TrimEnd());
+                        dataRow["MarketPositionRs"] = Math.Round(currentHoldingQty * (bSECashPriceInPaisa + averagePrice), 2).ToString(Constants.DecimalFormat);
+                        dataRow["MarketPosition"] = Math.Round(Convert.ToSingle(Convert.ToString(dataRow["HoldingQty"]).TrimEnd()) * (bSECashPriceInPaisa + averagePrice), 2).ToString(Constants.DecimalFormat);
+                        marketPosition = Convert.ToSingle(Convert.ToString(dataRow["MarketPosition"]).TrimEnd());
+                        dataRow["LTP(BSE Cash)"] = Math.Round(Convert.ToSingle(Convert.ToString(dataRow["MarketPositionRs"]).TrimEnd()) - marketPosition, 2).ToString(Constants.DecimalFormat);
 
                         if (marketPosition > 0f)
                         {
-                            dataRow["BSEPositionDelta"] = Math.Round(Convert.ToSingle(dataRow["LTP(BSE Cash)"].TrimEnd()) * 100f
-                                / marketPosition, 2).ToString(AppConstants.SelectedNumberFormat);
+                            dataRow["BSEPositionDelta"] = Math.Round(Convert.ToSingle(Convert.ToString(dataRow["LTP(BSE Cash)"]).TrimEnd()) * 100f
+                                / marketPosition, 2).ToString(Constants.DecimalFormat);
                         }
                         else
                         {
                             dataRow["BSEPositionDelta"] = missingValue;
                         }
-                        dataRow["UnrealisedPNLRs"] = Math.Round((currentHoldingQty - tradePricePaisa) * averagePrice, 2).ToString(AppConstants.SelectedNumberFormat);
+                        dataRow["UnrealisedPNLRs"] = Math.Round((currentHoldingQty - tradePricePaisa) * averagePrice, 2).ToString(Constants.DecimalFormat);
                         // Uses the same "0" guard as the tick path when the stored close is zero.
-                        dataRow["UnrealisedPNL"] = tradePricePaisa != 0 ? Math.Round((currentHoldingQty - tradePricePaisa) / tradePricePaisa * 100, 2).ToString(AppConstants.SelectedNumberFormat) : "0";
-                        dataRow["UnrealisedPNLExpenses"] = Math.Round((currentHoldingQty - tradePricePaisa) * bSECashPriceInPaisa, 2).ToString(AppConstants.SelectedNumberFormat);
+                        dataRow["UnrealisedPNL"] = tradePricePaisa != 0 ? Math.Round((currentHoldingQty - tradePricePaisa) / tradePricePaisa * 100, 2).ToString(Constants.DecimalFormat) : "0";
+                        dataRow["UnrealisedPNLExpenses"] = Math.Round((currentHoldingQty - tradePricePaisa) * bSECashPriceInPaisa, 2).ToString(Constants.DecimalFormat);
                         if (!isSubscribed)
                         {
-                            exchange = dataRow["Exchange"].TrimEnd();
-                            scripCode = dataRow["ScripCode"].TrimEnd();
+                            exchange = Convert.ToString(dataRow["Exchange"]).TrimEnd();
+                            scripCode = Convert.ToString(dataRow["ScripCode"]).TrimEnd();
                             item = new MarketWatchItem();
-                            item.ExchangeSht = exchange;
-                            item.ExchangeName = AppConstants.GetExchangeName(exchange);
-                            item.ScripName = AppConstants.GetScripName(item.ExchangeName, scripCode);
+                            item.ExchangeShortName = exchange;
+                            item.ExchangeName = Utility.GetLongExchangeName(exchange);
+                            item.ScripName = MarketData.GetScripName(item.ExchangeName, scripCode);
                             item.ScripCode = scripCode;
                             if (item.ScripName != null)
                             {
                                 // dicSubscripedList is keyed by scrip name and the first entry
                                 // wins. Items whose name is null are still subscribed but never
                                 // recorded.
-                                if (!AppConstants.ServiceOrderTag.dicSubscripedList.ContainsKey(item.ScripName))
-                                    AppConstants.ServiceOrderTag.dicSubscripedList.Add(item.ScripName, item.ScripCode);
+                                if (!RequestUtilityNew.ObjRequestUtilityNew.dicSubscripedList.ContainsKey(item.ScripName))
+                                    RequestUtilityNew.ObjRequestUtilityNew.dicSubscripedList.Add(item.ScripName, item.ScripCode);
                             }
                             mktItem.Add(item);
                             if (exchange != "NSE")
                             {
-                                if (AppConstants.IsNSEScrip(dataRow["ScripCode"].TrimEnd()))
+                                if (AppConstants.IsNSEScrip(Convert.ToString(dataRow["ScripCode"]).TrimEnd()))
                                 {
                                     item = new MarketWatchItem();
-                                    item.ExchangeSht = "NSE";
-                                    item.ExchangeName = AppConstants.GetExchangeName(item.ExchangeSht);
-                                    item.ScripCode = dataRow["ScripCode"].TrimEnd();
-                                    item.ScripName = AppConstants.GetScripName(item.ExchangeName, item.ScripCode);
+                                    item.ExchangeShortName = "NSE";
+                                    item.ExchangeName = Utility.GetLongExchangeName(item.ExchangeShortName);
+                                    item.ScripCode = Convert.ToString(dataRow["ScripCode"]).TrimEnd();
+                                    item.ScripName = MarketData.GetScripName(item.ExchangeName, item.ScripCode);
                                     if (item.ScripName != null)
                                     {
-                                        if (!AppConstants.ServiceOrderTag.dicSubscripedList.ContainsKey(item.ScripName))
-                                            AppConstants.ServiceOrderTag.dicSubscripedList.Add(item.ScripName, item.ScripCode);
+                                        if (!RequestUtilityNew.ObjRequestUtilityNew.dicSubscripedList.ContainsKey(item.ScripName))
+                                            RequestUtilityNew.ObjRequestUtilityNew.dicSubscripedList.Add(item.ScripName, item.ScripCode);
                                     }
                                     mktItem.Add(item);
                                 }
@@ -883,12 +883,12 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 if (mktItem.Count > 0)
                 {
-                    SubscribeMarketDataNews(AppConstants.ServiceOrderTag, mktItem);
+                    SubscribeMarketDataNews(RequestUtilityNew.ObjRequestUtilityNew, mktItem);
                 }
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-SendSubscribeRequest() " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, this, "DPSR-SendSubscribeRequest() " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -929,7 +929,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-SortMktNews() " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, this, "DPSR-SortMktNews() " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -950,20 +950,20 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             foreach (DataRow dataRow in dtDPSRReport.Rows)
                             {
-                                var evetenNDay = GetEvents(dataRow["Exchange"].TrimEnd(), dataRow["ScripCode"].TrimEnd());
+                                var evetenNDay = GetEvents(Convert.ToString(dataRow["Exchange"]).TrimEnd(), Convert.ToString(dataRow["ScripCode"]).TrimEnd());
                                 dataRow["MarketNews"] = evetenNDay;
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-UpdateMKTNews() " + ex.Message + " " + ex.StackTrace);
+                        Logger.Logger.WriteException(GeneralEvents.Reference, this, "DPSR-UpdateMKTNews() " + ex.Message + " " + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-UpdateMKTNews() " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, this, "DPSR-UpdateMKTNews() " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -1021,7 +1021,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, "DPSR-GetEvents() ", ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, "DPSR-GetEvents() ", ex.Message + " " + ex.StackTrace);
                 return null;
             }
         }
@@ -1051,17 +1051,17 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     DataRow[] scripcode = null;
 
-                    scripcode = dtDPSRReport.Select("ScripCode='" + mktItem.ScripCode + "' and Exchange='" + mktItem.ExchangeSht + "'");
+                    scripcode = dtDPSRReport.Select("ScripCode='" + mktItem.ScripCode + "' and Exchange='" + mktItem.ExchangeShortName + "'");
                     if (scripcode.Length > 0)
                     {
-                        var eventDay = GetEvents(scripcode[0]["Exchange"].TrimEnd(), scripcode[0]["ScripCode"].TrimEnd());
+                        var eventDay = GetEvents(Convert.ToString(scripcode[0]["Exchange"]).TrimEnd(), Convert.ToString(scripcode[0]["ScripCode"]).TrimEnd());
                         scripcode[0]["MarketNews"] = eventDay;
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-EventDayMktNews- " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, this, "DPSR-EventDayMktNews- " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -1074,7 +1074,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-DynamicUpdateMKTNews- " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteException(GeneralEvents.Reference, this, "DPSR-DynamicUpdateMKTNews- " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -1106,7 +1106,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogManager.WriteLog(this, "DPSR-ProcessXMLDATA() " + ex.Message + " " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "DPSR-ProcessXMLDATA() " + ex.Message + " " + ex.StackTrace);
                 }
                 finally { if (XMLlist != null) { XMLlist.Clear(); } }
             }

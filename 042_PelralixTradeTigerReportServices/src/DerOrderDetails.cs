@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     ReportsUtility.RemoveFromLogger(ReportsName.DerivativeOrderDetail);
                     ReportsUtility.AppendLogger(ReportsName.DerivativeOrderDetail);
                 }
-                ExceptionMessage.SendMessage(this, CQUtility.JoinWithSeparator(CQCnst.OUTPUT_METHOD, ExceptionUtility.FormatExceptionMessage(exception), "-", ExceptionUtility.FormatExceptionStackTrace(exception)));
+                Logger.Logger.WriteException(this, string.Concat(CQCnst.OUTPUT_METHOD, exception.Message, "-", exception.StackTrace));
             }
         }
 
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     // A failing row is reported and skipped, so the remaining rows are still
                     // processed.
-                    ExceptionMessage.SendMessage(this, CQUtility.JoinWithSeparator(ExceptionMessageEnum.ProcessOrderDetailEx, ExceptionUtility.FormatExceptionMessage(exception), "-", ExceptionUtility.FormatExceptionStackTrace(exception)));
+                    Logger.Logger.WriteException(this, string.Concat(ExceptionMessageEnum.ProcessOrderDetailEx, exception.Message, "-", exception.StackTrace));
                 }
             }
         }

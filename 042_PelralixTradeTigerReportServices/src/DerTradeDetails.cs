@@ -250,9 +250,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     ReportsUtility.RemoveFromLogger(ReportsName.DerivativeTradeDetail);
                     ReportsUtility.AppendLogger(ReportsName.DerivativeTradeDetail);
                 }
-                ExceptionMessage.SendMessage(this, CQUtility
-                    .JoinWithSeparator(CQCnst.OUTPUT_METHOD, ExceptionUtility.FormatExceptionMessage(exception),
-                        "-", ExceptionUtility.FormatExceptionStackTrace(exception)));
+                Logger.Logger.WriteException(this, CQUtility
+                    .JoinWithSeparator(CQCnst.OUTPUT_METHOD, exception.Message,
+                        "-", exception.StackTrace));
             }
         }
 
@@ -316,9 +316,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 catch (Exception exception)
                 {
                     // A failing row is reported and skipped, so the other rows still get rescaled.
-                    ExceptionMessage.SendMessage(this,
-                        CQUtility.JoinWithSeparator(ExceptionMessageEnum.ProcessOrderDetailEx,
-                            ExceptionUtility.FormatExceptionMessage(exception), "-", ExceptionUtility.FormatExceptionStackTrace(exception)));
+                    Logger.Logger.WriteException(this, string.Concat(ExceptionMessageEnum.ProcessOrderDetailEx, exception.Message, "-", exception.StackTrace));
                 }
             }
         }

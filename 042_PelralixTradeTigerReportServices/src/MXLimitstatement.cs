@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                RaiseEvent(Logger.Logger.AppendExceptionMessage(Common.ExcFetchReport, ex.Message, strStackTrace : ex.StackTrace));
+                RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcFetchReport, ex.Message, strStackTrace : ex.StackTrace));
                 if (ReportServices.ReportsCompleted())
                 {
                     if (Common.TradeTigerHosting == Constants.User.BackOffice)
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                RaiseEvent(Logger.Logger.AppendExceptionMessage(Common.ExcCommonULXMessage, ex.Message, strStackTrace : ex.StackTrace));
+                RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcCommonULXMessage, ex.Message, strStackTrace : ex.StackTrace));
             }
         }
 
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                RaiseEvent(Logger.Logger.AppendExceptionMessage(Common.ExcUpdateMTMPricesMX, ex.Message, strStackTrace : ex.StackTrace));
+                RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcUpdateMTMPricesMX, ex.Message, strStackTrace : ex.StackTrace));
             }
         }
         /// <summary>
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                RaiseEvent(Logger.Logger.AppendExceptionMessage(Common.ExcUpdateMTMPricesMX, ex.Message, strStackTrace : ex.StackTrace));
+                RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcUpdateMTMPricesMX, ex.Message, strStackTrace : ex.StackTrace));
             }
             #endregion
         }

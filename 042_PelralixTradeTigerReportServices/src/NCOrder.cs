@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 cachedInData.Add(fetchData);
                             }
-                            WriteEventLog("NCOrder ProcessReport() >> Fetch data cached until reference data is received");
+                            RaiseOnLogger("NCOrder ProcessReport() >> Fetch data cached until reference data is received");
                             return;
                         }
 
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     catch (Exception ex)
                     {
 
-                        WriteEventLog(string.Concat("NCOrder ProcessReport CreatePendingChildRows : ", ex.Message, " StackTrace : ", ex.StackTrace));
+                        RaiseOnLogger(string.Concat("NCOrder ProcessReport CreatePendingChildRows : ", ex.Message, " StackTrace : ", ex.StackTrace));
                     }
 
                     DataTable dataTableCopy = null;
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 totalCrntRecdCountNCOrder = 0;
                 UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
                 clsReportHelpers.NotifyReportTimeTakenToRemoteServer(ReportsName.NCOrder, null);
-                WriteEventLog(string.Concat("NCOrder ProcessReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder ProcessReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
                 if (IsRequestDownloaded())
                 {
                     if (GetUser() == Constants.User.dealer)
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception ex)
             {
 
-                WriteEventLog(string.Concat("NCOrder RECreationTemp() >> Error in NCOrder RECreationTemp : ", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder RECreationTemp() >> Error in NCOrder RECreationTemp : ", ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
 
@@ -609,7 +609,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder UpdateNetValuesInParentTable() >> ", ex.Message, " >> ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder UpdateNetValuesInParentTable() >> ", ex.Message, " >> ", ex.StackTrace));
             }
         }
 
@@ -904,7 +904,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder UpdateValueInParentTable() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder UpdateValueInParentTable() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
 
@@ -1003,7 +1003,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception ex)
             {
 
-                WriteEventLog(string.Concat("NCOrder ProcessConfirmation() >> In NCOrder ProcessConfirmation :", ex.Message, ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder ProcessConfirmation() >> In NCOrder ProcessConfirmation :", ex.Message, ex.StackTrace));
             }
         }
 
@@ -1208,7 +1208,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder CreateBKTRows() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder CreateBKTRows() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
                 return null;
             }
         }
@@ -1375,7 +1375,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception ex)
             {
 
-                WriteEventLog(string.Concat("NCOrder CreatePendingChildRows() >> Error in NCOrder CreatePendingChildRows", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder CreatePendingChildRows() >> Error in NCOrder CreatePendingChildRows", ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
 
@@ -1704,7 +1704,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     // Rows that reach the fallback, such as a bracket with a numeric original id,
                     // are logged and grouped by status alone.
-                    WriteEventLog(string.Concat(new string[]
+                    RaiseOnLogger(string.Concat(new string[]
                     {
                         "NCOrder AddParentRowInTemp() >> Unexpected order, status : ",
                         parentRow[Constants.FIELDCOLTYPE_STATUS].ToString(),
@@ -1723,7 +1723,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder AddParentRowInTemp() >> ", ex.ToString()));
+                RaiseOnLogger(string.Concat("NCOrder AddParentRowInTemp() >> ", ex.ToString()));
             }
         }
 
@@ -1746,7 +1746,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder CreateBracketChildRows() >> ", ex.ToString()));
+                RaiseOnLogger(string.Concat("NCOrder CreateBracketChildRows() >> ", ex.ToString()));
             }
         }
 
@@ -1763,7 +1763,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder AddChildRowInTemp() >> ", ex.ToString()));
+                RaiseOnLogger(string.Concat("NCOrder AddChildRowInTemp() >> ", ex.ToString()));
             }
         }
 
@@ -1784,7 +1784,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    WriteEventLog(string.Concat("NCOrder ProcessCachedReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
+                    RaiseOnLogger(string.Concat("NCOrder ProcessCachedReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
                 }
                 finally
                 {

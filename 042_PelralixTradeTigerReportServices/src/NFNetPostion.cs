@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 eventReports.Add(fetchData);
                             }
-                            LogWriter.Write(this, "Event added to ReportEventList!");
+                            Logger.Logger.WriteLog(this, "Event added to ReportEventList!");
                             return;
                         }
                         int tempRecordCount = 0;
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         // stands.
                         if (NFDataTables.NetPositionHeader.Columns == null)
                         {
-                            LogWriter.Write(this, "Authentication failed!");
+                            Logger.Logger.WriteLog(this, "Authentication failed!");
                             return;
                         }
                         // Every row array is sized to the header column count, so a record with
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 DataProvider.UpdateReceivedRecord(NFClientData.Instance, ReportsName.NFNetPosition, Constants.ReportStatus.ErrorOccured);
                 tcpRecorder.Reset(ReportsName.NFNetPosition);
-                LogWriter.Write(this, "EXCEPTION AT ProcessReport of Net Position " + (header == null ? "" : SharedMethods.ToEMTID(header)) + " Exception: " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT ProcessReport of Net Position " + (header == null ? "" : SharedMethods.ToEMTID(header)) + " Exception: " + ex.Message + " StackTrace: " + ex.StackTrace);
                 if (Constants.IsServer)
                 {
                     if (SettingsManager.RequestType == Constants.User.BackOffice)
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         catch (Exception ee)
                         {
-                            LogWriter.Write(this, "EXCEPTION AT GetDefaultDataTable of Net Position " + ee.Message + " StackTrace: " + ee.StackTrace);
+                            Logger.Logger.WriteLog(this, "EXCEPTION AT GetDefaultDataTable of Net Position " + ee.Message + " StackTrace: " + ee.StackTrace);
 
                         }
                     }
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT GetDefaultDataTable of Net Position " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT GetDefaultDataTable of Net Position " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
             return dtCloned;
         }
@@ -411,14 +411,14 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         catch (Exception ex)
                         {
-                            LogWriter.Write(this, "EXCEPTION IN CALCULATION1 GetCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
+                            Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION1 GetCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION2 GetCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION2 GetCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT ProcessConfirmation of Pending Order " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT ProcessConfirmation of Pending Order " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT LoadESession of  Net Position " + ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT LoadESession of  Net Position " + ex.Message + ex.StackTrace);
             }
         }
         #endregion
@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT ProcessUpdatePrice of Net Position " + ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT ProcessUpdatePrice of Net Position " + ex.Message + ex.StackTrace);
             }
         }
 
@@ -697,7 +697,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT EF_Tick " + ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT EF_Tick " + ex.Message + ex.StackTrace);
             }
         }
 
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION AT OP_Tick " + ex.Message + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION AT OP_Tick " + ex.Message + ex.StackTrace);
                 }
                 finally
                 {
@@ -803,7 +803,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION AT CO_Tick " + ex.Message + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION AT CO_Tick " + ex.Message + ex.StackTrace);
                 }
                 finally
                 {
@@ -850,7 +850,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
                 cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
                 netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
@@ -949,7 +949,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION EF_ProcessCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION EF_ProcessCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -981,7 +981,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
                 cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
                 netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
@@ -1079,7 +1079,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION OP_ProcessCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION OP_ProcessCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -1110,7 +1110,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
                 cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
                 netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
@@ -1208,7 +1208,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION FC_ProcessCalculatedField" + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION FC_ProcessCalculatedField" + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -1238,7 +1238,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
                 cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
                 netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
@@ -1334,7 +1334,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION CO_ProcessCalculatedField" + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION CO_ProcessCalculatedField" + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
         #endregion
@@ -1356,7 +1356,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(GeneralEvents.Reference, "EXCEPTION AT GetReport of Net Position ", ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, "EXCEPTION AT GetReport of Net Position ", ex.Message + " StackTrace: " + ex.StackTrace);
                 return null;
             }
         }
@@ -1381,7 +1381,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION AT UpdateReceivedRecord of Net Position " + ex.Message + " StackTrace: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION AT UpdateReceivedRecord of Net Position " + ex.Message + " StackTrace: " + ex.StackTrace);
                 }
                 finally
                 {

@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             }
                             // Reports this case through the shared event channel; the message
                             // itself waits in the queue.
-                            RaiseEvent(Common.Exception);
+                            RaiseOnLogger(Common.Exception);
 
                             return;
                         }
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // so the next request starts from zero.
                 Common.broadCastReceiver.SaveReportStatus(ReportsName.NFULWiseMargin, Constants.ReportStatus.Failed);
                 ReportServices.ReportFinalize(ReportsName.NFULWiseMargin);
-                RaiseEvent(Logger.Logger.AppendExceptionMessage(Common.ExcFetchReport, ex.Message, strStackTrace : ex.StackTrace));
+                RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcFetchReport, ex.Message, strStackTrace : ex.StackTrace));
                 // MTF & Non MTF Report Download Completed
                 if (ReportServices.ReportsCompleted())
                 {
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                RaiseEvent(Logger.Logger.AppendExceptionMessage(Common.ExcUpdateTurnOverReport, ex.Message, strStackTrace : ex.StackTrace));
+                RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcUpdateTurnOverReport, ex.Message, strStackTrace : ex.StackTrace));
             }
         }
 
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                RaiseEvent(Logger.Logger.AppendExceptionMessage(Common.ExcUpdateNFULWiseMarginReport, ex.Message, strStackTrace : ex.StackTrace));
+                RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcUpdateNFULWiseMarginReport, ex.Message, strStackTrace : ex.StackTrace));
             }
         }
 
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    RaiseEvent(Logger.Logger.AppendExceptionMessage(Common.ExcUpdatePendingConfMsg, ex.Message, strStackTrace: ex.StackTrace));
+                    RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcUpdatePendingConfMsg, ex.Message, strStackTrace: ex.StackTrace));
                 }
                 finally
                 {

@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                OnError(this, string.Concat("Error in NewOrderDetails.ProcessReport : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                RaiseOnLogger(string.Concat("Error in NewOrderDetails.ProcessReport : ", exception.Message, exception.StackTrace));
             }
         }
         /// <summary>
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                OnError(this, string.Concat("Error in NewOrderDetails price update : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                RaiseOnLogger(string.Concat("Error in NewOrderDetails price update : ", exception.Message, exception.StackTrace));
             }
         }
         /// <summary>
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                OnError(this, string.Concat("Error in NewOrderDetails price update : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                RaiseOnLogger(string.Concat("Error in NewOrderDetails price update : ", exception.Message, exception.StackTrace));
             }
         }
         public override DataTable GetReport(ReportsName reportName)

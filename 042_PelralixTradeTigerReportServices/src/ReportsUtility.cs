@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
         #endregion
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + exception.Message + exception.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + exception.Message + exception.StackTrace);
             }
         }
         private static Constants.TradeRequestTranCode GetTLTradeRequestTranCode(ReportsName reportsName)
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + exception.Message + exception.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + exception.Message + exception.StackTrace);
             }
         }
 
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + ex.Message + ex.StackTrace);
             }
             return string.Empty;
         }
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + ex.Message + ex.StackTrace);
             }
             return string.Empty;
         }
@@ -762,8 +762,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "GetMarketWatchItems",
-                                  "Error" + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.RaiseError("GetMarketWatchItems", "Error" + ex.Message + ex.StackTrace);
             }
             return null;
         }
@@ -968,7 +967,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "IsReportExist", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("IsReportExist", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1000,7 +999,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "ClearLastReqDictionary", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("ClearLastReqDictionary", "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -1042,7 +1041,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "GetVisiblility", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("GetVisiblility", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1085,7 +1084,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "GetToolWindowKey", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("GetToolWindowKey", "Error" + e.Message + e.StackTrace);
                 return string.Empty;
             }
         }
@@ -1136,7 +1135,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "RaiseOnGraphInvoke", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("RaiseOnGraphInvoke", "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -1170,7 +1169,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "IsReportExistForCust", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("IsReportExistForCust", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1190,7 +1189,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "SetRptReqStatus", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("SetRptReqStatus", "Error" + e.Message + e.StackTrace);
             }
 
         }
@@ -1308,7 +1307,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -1412,7 +1411,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "IsReportExist", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("IsReportExist", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1462,8 +1461,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "",
-                                  "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1480,8 +1478,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "",
-                                  "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }

@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Every exception is reported and not rethrown. The running total keeps whatever
                 // it had reached.
-                OnError(this, string.Concat("Error in TrailDetails.ProcessReport : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                RaiseOnLogger(string.Concat("Error in TrailDetails.ProcessReport : ", exception.Message, exception.StackTrace));
             }
         }
         /// <summary>
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                OnError(this, string.Concat("Error in TrailDetails.SetTimeStampsForStatusUpdate : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+                RaiseOnLogger(string.Concat("Error in TrailDetails.SetTimeStampsForStatusUpdate : ", exception.Message, exception.StackTrace));
             }
         }
     }

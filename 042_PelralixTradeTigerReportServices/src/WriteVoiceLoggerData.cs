@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception gr)
                 {
-                    GlobalEvent.RaiseError(GeneralEvents.Reference, this, gr);
+                    GeneralEvents.Reference.RaiseError(this, gr);
                 }
             }
         }               //End of ProcessReport Thread
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (System.Exception gf)
             {
-                GlobalEvent.RaiseError(GeneralEvents.Reference, this, gf);
+                GeneralEvents.Reference.RaiseError(this, gf);
             }
         }
 
@@ -322,11 +322,11 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (System.Threading.ThreadAbortException trex)
             {
-                GlobalEvent.RaiseError(GeneralEvents.Reference, this, trex);
+                GeneralEvents.Reference.RaiseError(this, trex);
             }
             catch (System.Exception gr)
             {
-                GlobalEvent.RaiseError(GeneralEvents.Reference, this, gr);
+                GeneralEvents.Reference.RaiseError(this, gr);
             }
         }
 
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception g)
             {
-                GlobalEvent.RaiseError(GeneralEvents.Reference, this, g);
+                GeneralEvents.Reference.RaiseError(this, g);
             }
         }
         public override DataTable GetReport(ReportsName rptName)
