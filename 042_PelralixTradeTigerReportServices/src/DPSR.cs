@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                         // Market data is subscribed for back office users, and for branch users
                         // without advance orders whose dynamic cash report flag is true.
-                        if ((UserInfo.UserId == Constants.User.BackOffice) || ((UserInfo.UserId == Constants.User.Branch) && Branch.IsAdvanceOrderEnabled == false && Branch.IsDynCashRptEnablePB.HasValue && Branch.IsDynCashRptEnablePB.Value))
+                        if ((UserInfo.UserId == Constants.User.BackOffice) || ((UserInfo.UserId == Constants.User.Branch) && AdminSettings.Reference.IsAdvanceOrderEnabled == false && AdminSettings.Reference.IsDynCashRptEnablePB.HasValue && AdminSettings.Reference.IsDynCashRptEnablePB.Value))
                         {
                             // Bulk subscription only happens up to SubScribeLimitApplicable rows.
                             if (dtDPSRReport.Rows.Count <= AppConstants.SubScribeLimitApplicable)
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
 
                 if (((UserInfo.UserId == Constants.User.BackOffice) && (inData[12].TrimEnd() == Constants.UserID)) ||
-                    ((UserInfo.UserId == Constants.User.Branch) && !Branch.IsAdvanceOrderEnabled && (inData[12].TrimEnd() == AppConstants.BranchSource)))
+                    ((UserInfo.UserId == Constants.User.Branch) && !AdminSettings.Reference.IsAdvanceOrderEnabled && (inData[12].TrimEnd() == AppConstants.BranchSource)))
                 {
                     UpdateDpsrOrder(inData);
                     ReportsCallBackDynamic(ReportsName.DPSR, "");
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             if (!mktItemsDPSR.Contains(item))
                                 mktItemsDPSR.Add(item);
                         }
-                        if ((UserInfo.UserId == Constants.User.BackOffice) || ((UserInfo.UserId == Constants.User.Branch) && !Branch.IsAdvanceOrderEnabled && Branch.IsDynCashRptEnablePB.HasValue && Branch.IsDynCashRptEnablePB.Value))
+                        if ((UserInfo.UserId == Constants.User.BackOffice) || ((UserInfo.UserId == Constants.User.Branch) && !AdminSettings.Reference.IsAdvanceOrderEnabled && AdminSettings.Reference.IsDynCashRptEnablePB.HasValue && AdminSettings.Reference.IsDynCashRptEnablePB.Value))
                         {
 
                             SubscribeMarketData(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, true, item);

@@ -48,12 +48,12 @@ namespace Pelralix.TradeTiger.ReportServices
                     return;
                 }
 
-                if (Conversion.TrimNull(GetInformationCode(orderDataHeader)) == Common.NoRecordIC)
+                if (Convert.ToString(GetInformationCode(orderDataHeader)).Trim() == Common.NoRecordIC)
                 {
                     ReportServices.ReportFinalize(ReportsName.MXLimitstatement);
                     isRequestDownloaded = ReportRequest.Completed;
                     // Raise Report event that report request completed
-                    Common.broadCastReceiver.RaiseReportEvent();
+                    RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     return;
                 }
 
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (k != 2)
                             {
-                                dSum = dSum + Convert.ToDecimal(Conversion.TrimNull(oLimitstate[k]));
+                                dSum = dSum + Convert.ToDecimal(Convert.ToString(oLimitstate[k]).Trim());
                             }
                         }
                         // The row is found by its label text, so renaming the label in the feed
@@ -173,17 +173,17 @@ namespace Pelralix.TradeTiger.ReportServices
                 ReportServices.ReportFinalize(ReportsName.MXLimitstatement);
                 if (ReportServices.ReportsCompleted())
                 {
-                    if (Common.TradeTigerHosting == Constants.User.BackOffice)
+                    if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Completed;
                         // Raise Report event that report request completed
-                        Common.broadCastReceiver.RaiseReportEvent();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
                 // Net-position figures are folded in after the statement rows are rebuilt, so
                 // their values are not wiped by the clear above.
                 CalculateNetMargin();
-                Common.broadCastReceiver.UpdateClientNetpostionPnl();
+                RequestUtilityNew.ObjRequestUtilityNew.UpdateClientNetpostionPnl();
                 ReportServices.StopReportTimer(ReportsName.MXLimitstatement);
             }
             catch (Exception ex)
@@ -191,11 +191,11 @@ namespace Pelralix.TradeTiger.ReportServices
                 RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcFetchReport, ex.Message, strStackTrace : ex.StackTrace));
                 if (ReportServices.ReportsCompleted())
                 {
-                    if (Common.TradeTigerHosting == Constants.User.BackOffice)
+                    if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Completed;
                         // Raise Report event that report request completed
-                        Common.broadCastReceiver.RaiseReportEvent();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
             }
@@ -206,9 +206,9 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                if (Common.broadCastReceiver.oNFNetPostion != null)
+                if (RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion != null)
                 {
-                    DataTable dtNetpostion = Common.broadCastReceiver.oNFNetPostion.dtNFNetPostionReport;
+                    DataTable dtNetpostion = RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport;
                     if(dtNetpostion!=null)
                     if (dtNetpostion.Rows.Count > 0)
                     {
@@ -216,8 +216,8 @@ namespace Pelralix.TradeTiger.ReportServices
                         double dUnRealisedpnl = 0; double dMTM = 0;
                         // Compute returns DBNull on an empty column, so a failed parse leaves the
                         // sum at zero.
-                        bool dcv = Double.TryParse(Conversion.TrimNull( dtNetpostion.Compute("Sum(UnRealisedPnL)", Common.CASE_SENSITIVE_NAME)), out dUnRealisedpnl);
-                        bool ss = Double.TryParse(Conversion.TrimNull( dtNetpostion.Compute("Sum(MTM)", Common.CASE_SENSITIVE_NAME)), out dMTM);
+                        bool dcv = Double.TryParse(Convert.ToString(dtNetpostion.Compute("Sum(UnRealisedPnL)", Common.CASE_SENSITIVE_NAME)).Trim(), out dUnRealisedpnl);
+                        bool ss = Double.TryParse(Convert.ToString(dtNetpostion.Compute("Sum(MTM)", Common.CASE_SENSITIVE_NAME)).Trim(), out dMTM);
                         // The unrealised sum goes in as marketValue and the MTM sum as Bpl.
                         ProcessUpdateMTM(dUnRealisedpnl, dMTM);
                     }
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (oLimitstate[0] != null)
                     {
                         // Nothing is updated until slot 1 holds a value.
-                        if (oLimitstate[1] == null || string.IsNullOrEmpty(Conversion.TrimNull(oLimitstate[1])))
+                        if (oLimitstate[1] == null || string.IsNullOrEmpty(Convert.ToString(oLimitstate[1]).Trim()))
                         {
                             return;
                         }
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 {
                                     if (p != 2)
                                     {
-                                        dSum = dSum + Convert.ToDecimal(Conversion.TrimNull(oLimitstate[p]));
+                                        dSum = dSum + Convert.ToDecimal(Convert.ToString(oLimitstate[p]).Trim());
                                     }
                                 }
                             }

@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     isRequestDownloaded = ReportRequest.YES;
                     Tiger.Gateway.Gateway.UpdateReportRequestStatus(ReportsName.NcCurLimit);
-                    Tiger.Gateway.Gateway.Instance.UpdateUserStatus();
+                    RequestUtilityNew.ObjRequestUtilityNew.UpdateUserStatus();
                     return;
                 }
 
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             // displayed value from index 1 on; for values 100, 50, 20 and 30 at
                             // indexes 1 to 4 the payout is 150.
                             if (m != 2)
-                                sumAllocatedValue = sumAllocatedValue + TigerCodeUtility.GetDecimalValue(Convert.ToString(allRowData[m]));
+                                sumAllocatedValue = sumAllocatedValue + Convert.ToDecimal(Convert.ToString(allRowData[m]));
                         }
 
                         // Only the first row matching this filter receives the total; nothing is
@@ -164,16 +164,16 @@ namespace Pelralix.TradeTiger.ReportServices
                 Tiger.Gateway.Gateway.UpdateReportRequestStatus(ReportsName.NcCurLimit);
                 if (Tiger.Gateway.Gateway.IsReportStorageRebuliding())
                 {
-                    if (Tiger.Gateway.Gateway.UserType() == Constants.User.Dealer)
+                    if (UserInfo.UserId == Constants.User.Dealer)
                     {
                         isRequestDownloaded = ReportRequest.YES;
-                        Tiger.Gateway.Gateway.Instance.UpdateUserStatus();
+                        RequestUtilityNew.ObjRequestUtilityNew.UpdateUserStatus();
                     }
                 }
                 // Runs after the table is rebuilt, because it overwrites the market-value and MTM
                 // rows and recomputes the payout from the fresh values.
                 this.ProcessMTMValue();
-                Tiger.Gateway.Gateway.Instance.UpdateClientDisplay();
+                RequestUtilityNew.ObjRequestUtilityNew.UpdateClientDisplay();
                 Tiger.Gateway.Gateway.ProcessPrintRequest(ReportsName.NcCurLimit, null);
             }
             catch (System.Exception ex)
@@ -181,13 +181,13 @@ namespace Pelralix.TradeTiger.ReportServices
                 // On failure the request is still marked updated, so a bad message does not leave
                 // the report waiting.
                 Tiger.Gateway.Gateway.UpdateReportRequestStatus(ReportsName.NcCurLimit);
-                this.QueueApplog(string.Concat(TigerConstants.LABEL_FOR_ERROR_PROCESS_REPORT, TigerCodeUtility.GetInnerException(ex), TigerConstants.NEW_LINE, TigerCodeUtility.GetExceptionTraceString(ex)));
+                RaiseOnLogger(string.Concat(TigerConstants.LABEL_FOR_ERROR_PROCESS_REPORT, ex.Message, Environment.NewLine, ex.StackTrace));
                 if (Tiger.Gateway.Gateway.IsReportStorageRebuliding())
                 {
-                    if (Tiger.Gateway.Gateway.UserType() == Constants.User.Dealer)
+                    if (UserInfo.UserId == Constants.User.Dealer)
                     {
                         isRequestDownloaded = ReportRequest.YES;
-                        Tiger.Gateway.Gateway.Instance.UpdateUserStatus();
+                        RequestUtilityNew.ObjRequestUtilityNew.UpdateUserStatus();
                     }
                 }
             }
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 // Without net-position rows nothing is recalculated and the server values stay.
-                if (0 != Tiger.Gateway.Gateway.Instance.oNFNetPostion.dtNFNetPostionReport.Rows.Count)
+                if (0 != RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Count)
                 {
 
                     double marketValue = 0;
@@ -206,10 +206,10 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     // A sum that fails to parse leaves the value at 0, which is then written into
                     // the table as 0.
-                    var parsedMarketValue = double.TryParse(Convert.ToString(Tiger.Gateway.Gateway.Instance.oNFNetPostion.dtNFNetPostionReport
+                    var parsedMarketValue = double.TryParse(Convert.ToString(RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport
                         .RowValue(TigerConstants.NETPOSITION_BMVALUE_SUM_HEADER_NAME, TigerConstants.SUM_HEADER_VALUE_CELL)), out marketValue);
 
-                    var parsedBPL = double.TryParse(Convert.ToString(Tiger.Gateway.Gateway.Instance.oNFNetPostion.dtNFNetPostionReport
+                    var parsedBPL = double.TryParse(Convert.ToString(RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport
                         .RowValue(TigerConstants.NETPOSITION_BPLVALUE_SUM_HEADER_NAME, TigerConstants.SUM_HEADER_VALUE_CELL)), out bpl);
 
                     this.ProcessUpdateMTMCurr(marketValue, bpl);
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (System.Exception ex)
             {
-                this.QueueApplog(string.Concat(TigerConstants.LABEL_FOR_ERROR_PROCESS_MTM, TigerCodeUtility.GetInnerException(ex), TigerCodeUtility.GetExceptionTraceString(ex)));
+                RaiseOnLogger(string.Concat(TigerConstants.LABEL_FOR_ERROR_PROCESS_MTM, ex.Message, ex.StackTrace));
             }
         }
 
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (System.Exception ex)
             {
-                this.QueueApplog(string.Concat(TigerConstants.LABEL_FOR_UPDATE_MTM_EXCEPTION, TigerCodeUtility.GetInnerException(ex), TigerConstants.NEW_LINE, TigerCodeUtility.GetExceptionTraceString(ex)));
+                RaiseOnLogger(string.Concat(TigerConstants.LABEL_FOR_UPDATE_MTM_EXCEPTION, ex.Message, Environment.NewLine, ex.StackTrace));
             }
         }
 
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                         for (int m = 1; m <= 7; m++)
                                         {
                                             if (m != 2)
-                                                sumAllocatedValue = sumAllocatedValue + TigerCodeUtility.GetDecimalValue(Convert.ToString(allRowData[m]));
+                                                sumAllocatedValue = sumAllocatedValue + Convert.ToDecimal(Convert.ToString(allRowData[m]));
                                         }
                                     }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (System.Exception ex)
             {
-                this.QueueApplog(string.Concat(TigerConstants.EXCEPTION_MTM_PAY_OUT, TigerCodeUtility.GetInnerException(ex), TigerConstants.NEW_LINE, TigerCodeUtility.GetExceptionTraceString(ex)));
+                RaiseOnLogger(string.Concat(TigerConstants.EXCEPTION_MTM_PAY_OUT, ex.Message, Environment.NewLine, ex.StackTrace));
             }
         }
         public override DataTable GetReport(ReportsName reportName)

@@ -38,9 +38,9 @@ namespace Pelralix.TradeTiger.ReportServices
                 object[] innerRowData = null;
                 object[] innerRowData2 = null;
                 // Count received for NC Order
-                int totalcountThis = Common.GetInt(GetReceivedCount(orderReportHeader));
+                int totalcountThis = Convert.ToInt32(GetReceivedCount(orderReportHeader));
 
-                int totalCount = Common.GetInt(GetTotalCount(orderReportHeader));
+                int totalCount = Convert.ToInt32(GetTotalCount(orderReportHeader));
                 if (GetSequenceNumber(orderReportHeader).ToString() == "88888888888888")
                 {
                     UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     switch (GetUser())
                                     {
                                         case Constants.User.dealer:
-                                            if (!Common.DataRowPresentInTable(dtOrderReportTemp.Rows, innerRowData2[1].ToString()))
+                                            if (!dtOrderReportTemp.Rows.Contains(innerRowData2[1].ToString()))
                                             {
                                                 // A dealer sees only the records whose first field
                                                 // matches their own dealer id. Other users take
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                             }
                                             break;
                                         default:
-                                            if (!Common.DataRowPresentInTable(dtOrderReportTemp.Rows, innerRowData2[1].ToString()))
+                                            if (!dtOrderReportTemp.Rows.Contains(innerRowData2[1].ToString()))
                                             {
                                                 RECreationTemp(innerRowData2);
                                             }
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 switch (GetUser())
                                 {
                                     case Constants.User.dealer:
-                                        if (!Common.DataRowPresentInTable(dtOrderReportTemp.Rows, innerRowData[1].ToString()))
+                                        if (!dtOrderReportTemp.Rows.Contains(innerRowData[1].ToString()))
                                         {
                                             if (GetDealerUser() == innerRowData[0].ToString())
                                             {
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                         }
                                         break;
                                     default:
-                                        if (!Common.DataRowPresentInTable(dtOrderReportTemp.Rows, innerRowData[1].ToString()))
+                                        if (!dtOrderReportTemp.Rows.Contains(innerRowData[1].ToString()))
                                         {
                                             RECreationTemp(innerRowData);
                                         }
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // with no legs.
                 if (requestType == Constants.REQUEST_TYPE_SQUARE_OFF
                     || ((requestType == Constants.REQUEST_TYPE_NEW || requestType == Constants.REQUEST_TYPE_PLAIN)
-                        && (Common.GetInt(originalOrderId) == 0 || originalOrderId == "null"))
+                        && (Convert.ToInt32(originalOrderId) == 0 || originalOrderId == "null"))
                     || (requestType == Constants.REQUEST_TYPE_BRACKET && originalOrderId != "null"))
                 {
                     AddParentRowInTemp(newRow);
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // A bracket row with no original order id becomes a parent and also gets its first
                 // and second leg rows at once.
                 if (requestType == Constants.REQUEST_TYPE_BRACKET
-                    && (Common.GetInt(originalOrderId) == 0 || originalOrderId == "null"))
+                    && (Convert.ToInt32(originalOrderId) == 0 || originalOrderId == "null"))
                 {
                     AddParentRowInTemp(newRow);
                     CreateBracketChildRows(newRow);
@@ -747,16 +747,16 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (confirmationRow[Constants.FIELDCOLTYPE_BUY_SELL].ToString() == Constants.REQUEST_TYPE_NEW)
                             {
-                                rollType = Common.GetShort(ncRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                rollType = Convert.ToInt16(ncRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
                             }
                             else
                             {
-                                rollType = Common.GetShort(confirmationRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                rollType = Convert.ToInt16(confirmationRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
                             }
                         }
                         else
                         {
-                            rollType = Common.GetShort(ncRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
+                            rollType = Convert.ToInt16(ncRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
                         }
 
                         // A roll type of 0 means the confirmation updates the first leg, and the
@@ -1247,16 +1247,16 @@ namespace Pelralix.TradeTiger.ReportServices
                                 // for all remaining entries.
                                 if (childRows.Length != 0 && childRows[0][Constants.FIELDCOLTYPE_BUY_SELL].ToString() == Constants.REQUEST_TYPE_NEW)
                                 {
-                                    rollType = Common.GetShort(parentRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                    rollType = Convert.ToInt16(parentRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
                                 }
                                 else
                                 {
-                                    rollType = Common.GetShort(childRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                    rollType = Convert.ToInt16(childRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
                                 }
                             }
                             else
                             {
-                                rollType = Common.GetShort(parentRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                rollType = Convert.ToInt16(parentRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
                             }
 
                             if (rollType == 0)
@@ -1683,7 +1683,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     parentRow[Constants.FIELDCOLNAME_ORDER_GROUP] = GetOrderGroup(parentRow[Constants.FIELDCOLTYPE_STATUS].ToString(), string.Empty);
                 }
                 else if ((requestType == Constants.REQUEST_TYPE_NEW || requestType == Constants.REQUEST_TYPE_PLAIN)
-                    && (Common.GetInt(parentRow[Constants.FIELDCOLNAME_ORIGINAL_ORDERID_ON_RE].ToString()) == 0
+                    && (Convert.ToInt32(parentRow[Constants.FIELDCOLNAME_ORIGINAL_ORDERID_ON_RE].ToString()) == 0
                         || parentRow[Constants.FIELDCOLNAME_ORIGINAL_ORDERID_ON_RE].ToString() == "null"))
                 {
                     parentRow[Constants.FIELDCOLNAME_ORDER_GROUP] = GetOrderGroup(parentRow[Constants.FIELDCOLTYPE_STATUS].ToString(), string.Empty);

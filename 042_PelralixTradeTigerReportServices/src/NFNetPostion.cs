@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     tcpRecorder.Reset(ReportsName.NFNetPosition);
                     isRequestDownloaded = ReportRequest.Exists;
-                    tcpRecorder.Remove(NFClientData.Instance);
+                    tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
                     return;
                 }
 
@@ -185,14 +185,14 @@ namespace Pelralix.TradeTiger.ReportServices
                                 }
                                 // Back-office sessions keep only rows whose first field equals
                                 // their own login. Other request types keep every row.
-                                switch (SettingsManager.RequestType)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.BackOffice:
                                         // Indexes 25 and 31 form the table's primary key, so a row
                                         // already present is not overwritten by a repeated record.
                                         if (!dtNFNetPostionReport.Rows.Contains(new object[] { dataArray[25], dataArray[31] }))
                                         {
-                                            if (SettingsManager.LoginID == Convert.ToString(dataArray[0]))
+                                            if (Constants.UserID == Convert.ToString(dataArray[0]))
                                             {
                                                 DataRow dr = dtNFNetPostionReport.Rows.Add(dataArray);
                                             }
@@ -257,12 +257,12 @@ namespace Pelralix.TradeTiger.ReportServices
                                 rowArray[32] = (avgOpenFlP / avgCloseFlP);
                             }
 
-                            switch (SettingsManager.RequestType)
+                            switch (UserInfo.UserId)
                             {
                                 case Constants.User.BackOffice:
                                     if (!dtNFNetPostionReport.Rows.Contains(new object[] { rowArray[25], rowArray[31] }))
                                     {
-                                        if (SettingsManager.LoginID == Convert.ToString(rowArray[0]))
+                                        if (Constants.UserID == Convert.ToString(rowArray[0]))
                                         {
                                             DataRow dr = dtNFNetPostionReport.Rows.Add(rowArray);
                                         }
@@ -292,46 +292,46 @@ namespace Pelralix.TradeTiger.ReportServices
                     // && binds tighter than ||. The save uses the true flag either for a
                     // back-office server or for a dealer house with advance orders off and the
                     // dynamic cash report flag set to true.
-                    if (Constants.IsServer && SettingsManager.RequestType == Constants.User.BackOffice ||
-                        SettingsManager.RequestType == Constants.User.DealerHouse &&
-                        !SettingsManager.MarginSettings.IsAdvanceOrderEnabled &&
-                        SettingsManager.MarginSettings.IsDynCashRptEnablePB.HasValue &&
-                        SettingsManager.MarginSettings.IsDynCashRptEnablePB.Value)
+                    if (Constants.IsServer && UserInfo.UserId == Constants.User.BackOffice ||
+                        UserInfo.UserId == Constants.User.DealerHouse &&
+                        !AdminSettings.Reference.IsAdvanceOrderEnabled &&
+                        AdminSettings.Reference.IsDynCashRptEnablePB.HasValue &&
+                        AdminSettings.Reference.IsDynCashRptEnablePB.Value)
                     {
-                        DataProvider.SaveLastReport(NFClientData.Instance, ReportsName.NFNetPosition, true);
+                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, true);
                     }
                     else
                     {
-                        DataProvider.SaveLastReport(NFClientData.Instance, ReportsName.NFNetPosition);
+                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition);
                     }
                     // Listeners receive a copy of the table, so their reading does not hold the
                     // table lock or see later tick edits.
                     DataUpdate(this, System.Tuple.Create(GetDefaultDataTable(), ReportsName.NFNetPosition));
-                    DataProvider.UpdateReceivedRecord(NFClientData.Instance, ReportsName.NFNetPosition, Constants.ReportStatus.SearchCompleted);
+                    DataProvider.UpdateReceivedRecord(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, Constants.ReportStatus.SearchCompleted);
                     ReportFill(ReportsName.NFNetPosition, null);
                 }
                 // A back-office server drops its request after every message, whether or not the
                 // report has completed.
                 if (Constants.IsServer)
                 {
-                    if (SettingsManager.RequestType == Constants.User.BackOffice)
+                    if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Exists;
-                        tcpRecorder.Remove(NFClientData.Instance);
+                        tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
                     }
                 }
             }
             catch (Exception ex)
             {
-                DataProvider.UpdateReceivedRecord(NFClientData.Instance, ReportsName.NFNetPosition, Constants.ReportStatus.ErrorOccured);
+                DataProvider.UpdateReceivedRecord(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, Constants.ReportStatus.ErrorOccured);
                 tcpRecorder.Reset(ReportsName.NFNetPosition);
                 Logger.Logger.WriteLog(this, "EXCEPTION AT ProcessReport of Net Position " + (header == null ? "" : SharedMethods.ToEMTID(header)) + " Exception: " + ex.Message + " StackTrace: " + ex.StackTrace);
                 if (Constants.IsServer)
                 {
-                    if (SettingsManager.RequestType == Constants.User.BackOffice)
+                    if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Exists;
-                        tcpRecorder.Remove(NFClientData.Instance);
+                        tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
                     }
                 }
                 totalCrntRecdCountNFNet = 0;
@@ -446,10 +446,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 // to the column count.
                 if (NFDataTables.NetPositionHeader.Columns == null)
                     return;
-                if (SettingsManager.RequestType == Constants.User.BackOffice &&
-                    Convert.ToString(inData[12]) == SettingsManager.LoginID ||
-                    SettingsManager.RequestType == Constants.User.DealerHouse &&
-                    !SettingsManager.MarginSettings.IsAdvanceOrderEnabled &&
+                if (UserInfo.UserId == Constants.User.BackOffice &&
+                    Convert.ToString(inData[12]) == Constants.UserID ||
+                    UserInfo.UserId == Constants.User.DealerHouse &&
+                    !AdminSettings.Reference.IsAdvanceOrderEnabled &&
                     Convert.ToString(inData[12]) == SettingsManager.TerminalID)
                 {
                     LoadESession(inData);
@@ -578,17 +578,17 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     // This save rule differs from ProcessReport. Here any back-office session
                     // takes the true flag, whether or not it is the server.
-                    if (SettingsManager.RequestType == Constants.User.BackOffice ||
-                        SettingsManager.RequestType == Constants.User.DealerHouse &&
-                        !SettingsManager.MarginSettings.IsAdvanceOrderEnabled &&
-                        SettingsManager.MarginSettings.IsDynCashRptEnablePB.HasValue &&
-                        SettingsManager.MarginSettings.IsDynCashRptEnablePB.Value)
+                    if (UserInfo.UserId == Constants.User.BackOffice ||
+                        UserInfo.UserId == Constants.User.DealerHouse &&
+                        !AdminSettings.Reference.IsAdvanceOrderEnabled &&
+                        AdminSettings.Reference.IsDynCashRptEnablePB.HasValue &&
+                        AdminSettings.Reference.IsDynCashRptEnablePB.Value)
                     {
-                        DataProvider.SaveLastReport(NFClientData.Instance, ReportsName.NFNetPosition, true, watchItem);
+                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, true, watchItem);
                     }
                     else
                     {
-                        DataProvider.SaveLastReport(NFClientData.Instance, ReportsName.NFNetPosition, watchItem);
+                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, watchItem);
                     }
                 }
             }
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 }
                             }
                         }
-                        UpdateLimitStmt(NFClientData.Instance.oLimitstatement, Convert.ToDecimal(totalUnrealizedPL.ToString()), TaggingIndex.BankNiftyUsedMLine, totalRealizedPL);
+                        UpdateLimitStmt(RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement, Convert.ToDecimal(totalUnrealizedPL.ToString()), TaggingIndex.BankNiftyUsedMLine, totalRealizedPL);
                     }
                 }
             }
@@ -731,7 +731,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         dtNFNetPostionReport.AcceptChanges();
                         bool callRes = double.TryParse(Convert.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.CallExpression, NFNetPositionFilter.CallFilter)), out callValue);
                         bool putRes = double.TryParse(Convert.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.PutExpression, NFNetPositionFilter.PutFilter)), out putValue);
-                        UpdateLimitStmtForBankNifty(NFClientData.Instance.oMXLimitstatement, callValue, putValue);
+                        UpdateLimitStmtForBankNifty(RequestUtilityNew.ObjRequestUtilityNew.oMXLimitstatement, callValue, putValue);
                     }
                 }
                 catch (Exception ex)
@@ -798,7 +798,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 }
                             }
                         }
-                        UpdateLimitStmtForCurrency(NFClientData.Instance.oNCCurrencyLimit, unrealizedValue, realizedValue);
+                        UpdateLimitStmtForCurrency(RequestUtilityNew.ObjRequestUtilityNew.oNCCurrencyLimit, unrealizedValue, realizedValue);
                     }
                 }
                 catch (Exception ex)

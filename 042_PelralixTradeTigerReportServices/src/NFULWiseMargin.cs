@@ -51,12 +51,12 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 // A no-record information code finishes the request at once; the row tables and
                 // the running count are left untouched.
-                if (Conversion.TrimNull(GetInformationCode(orderDataHeader)) == Common.NoRecordIC)
+                if (Convert.ToString(GetInformationCode(orderDataHeader)).Trim() == Common.NoRecordIC)
                 {
                     ReportServices.ReportFinalize(ReportsName.NFULWiseMargin);
                     isRequestDownloaded = ReportRequest.Completed;
                     // Raise Report event that report request completed
-                    Common.broadCastReceiver.RaiseReportEvent();
+                    RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     return;
                 }
 
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (fetchData[startposition].IndexOf(Common.NoInformation) < 0)
                             {
-                                rowdata.Add(Conversion.TrimNull(fetchData[startposition]));
+                                rowdata.Add(Convert.ToString(fetchData[startposition]).Trim());
                                 recordcount += 1;
                             }
                             else
@@ -144,9 +144,9 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (fetchData[startposition].IndexOf(Common.NoInformation) < 0)
                             {
-                                if (!string.IsNullOrEmpty(Conversion.TrimNull(fetchData[startposition])))
+                                if (!string.IsNullOrEmpty(Convert.ToString(fetchData[startposition]).Trim()))
                                 {
-                                    rdata[index] = Conversion.TrimNull(fetchData[startposition]);
+                                    rdata[index] = Convert.ToString(fetchData[startposition]).Trim();
                                 }
                                 else
                                 {
@@ -175,26 +175,26 @@ namespace Pelralix.TradeTiger.ReportServices
                                 // callers touch the same table.
                                 lock (dtNFULWiseMarginReport)
                                 {
-                                    switch (Common.TradeTigerHosting)
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.BackOffice:
                                             // Fields 0, 1, 7 and 8 form the lookup key, so
                                             // Contains needs a primary key of four columns in the
                                             // same order; a row already in the table is never
                                             // replaced here.
-                                            if (!dtNFULWiseMarginReport.Rows.Contains(new object[4] { Conversion.TrimNull(rdata[0]), Conversion.TrimNull(rdata[1]), Conversion.TrimNull(rdata[7]), Conversion.TrimNull(rdata[8]) }))
+                                            if (!dtNFULWiseMarginReport.Rows.Contains(new object[4] { Convert.ToString(rdata[0]).Trim(), Convert.ToString(rdata[1]).Trim(), Convert.ToString(rdata[7]).Trim(), Convert.ToString(rdata[8]).Trim() }))
                                             {
                                                 // Back-office hosting keeps only rows for the
                                                 // configured client id, while other hosting modes
                                                 // keep every row.
-                                                if (ClientSettings.ClientId == Conversion.TrimNull(rdata[0]))
+                                                if (ClientSettings.ClientId == Convert.ToString(rdata[0]).Trim())
                                                 {
                                                     DataRow newRow = dtNFULWiseMarginReport.Rows.Add(rdata);
                                                 }
                                             }
                                             break;
                                         default:
-                                            if (!dtNFULWiseMarginReport.Rows.Contains(new object[4] { Conversion.TrimNull(rdata[0]), Conversion.TrimNull(rdata[1]), Conversion.TrimNull(rdata[7]), Conversion.TrimNull(rdata[8]) }))
+                                            if (!dtNFULWiseMarginReport.Rows.Contains(new object[4] { Convert.ToString(rdata[0]).Trim(), Convert.ToString(rdata[1]).Trim(), Convert.ToString(rdata[7]).Trim(), Convert.ToString(rdata[8]).Trim() }))
                                             {
                                                 DataRow newRow = dtNFULWiseMarginReport.Rows.Add(rdata);
                                             }
@@ -217,9 +217,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         if (fetchData[startposition].IndexOf(Common.NoInformation) < 0)
                         {
-                            if (!string.IsNullOrEmpty(Conversion.TrimNull(fetchData[startposition])))
+                            if (!string.IsNullOrEmpty(Convert.ToString(fetchData[startposition]).Trim()))
                             {
-                                tempdr[i] = Conversion.TrimNull(fetchData[startposition]);
+                                tempdr[i] = Convert.ToString(fetchData[startposition]).Trim();
                             }
                             else
                             {
@@ -244,19 +244,19 @@ namespace Pelralix.TradeTiger.ReportServices
                             dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                             lock (dtNFULWiseMarginReport)
                             {
-                                switch (Common.TradeTigerHosting)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.BackOffice:
-                                        if (!dtNFULWiseMarginReport.Rows.Contains(new object[4] { Conversion.TrimNull(tempdr[0]), Conversion.TrimNull(tempdr[1]), Conversion.TrimNull(tempdr[7]), Conversion.TrimNull(tempdr[8]) }))
+                                        if (!dtNFULWiseMarginReport.Rows.Contains(new object[4] { Convert.ToString(tempdr[0]).Trim(), Convert.ToString(tempdr[1]).Trim(), Convert.ToString(tempdr[7]).Trim(), Convert.ToString(tempdr[8]).Trim() }))
                                         {
-                                            if (ClientSettings.ClientId == Conversion.TrimNull(tempdr[0]))
+                                            if (ClientSettings.ClientId == Convert.ToString(tempdr[0]).Trim())
                                             {
                                                 DataRow newRow = dtNFULWiseMarginReport.Rows.Add(tempdr);
                                             }
                                         }
                                         break;
                                     default:
-                                        if (!dtNFULWiseMarginReport.Rows.Contains(new object[4] { Conversion.TrimNull(tempdr[0]), Conversion.TrimNull(tempdr[1]), Conversion.TrimNull(tempdr[7]), Conversion.TrimNull(tempdr[8]) }))
+                                        if (!dtNFULWiseMarginReport.Rows.Contains(new object[4] { Convert.ToString(tempdr[0]).Trim(), Convert.ToString(tempdr[1]).Trim(), Convert.ToString(tempdr[7]).Trim(), Convert.ToString(tempdr[8]).Trim() }))
                                         {
                                             DataRow newRow = dtNFULWiseMarginReport.Rows.Add(tempdr);
                                         }
@@ -283,18 +283,18 @@ namespace Pelralix.TradeTiger.ReportServices
                         dtReportCopy = dtNFULWiseMarginReport.Copy();
                     }
                     RaiseReportEvent(Tuple.Create(dtReportCopy, ReportsName.NFULWiseMargin));
-                    Common.broadCastReceiver.SaveReportStatus(ReportsName.NFULWiseMargin, Constants.ReportStatus.Completed);
+                    RequestUtilityNew.ObjRequestUtilityNew.SaveReportStatus(ReportsName.NFULWiseMargin, Constants.ReportStatus.Completed);
                     ReportServices.StopReportTimer(ReportsName.NFULWiseMargin);
                 }
 
                 // MTF & Non MTF Report Download Completed
                 if (ReportServices.ReportsCompleted())
                 {
-                    if (Common.TradeTigerHosting == Constants.User.BackOffice)
+                    if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Completed;
                         // Raise Report event that report request completed
-                        Common.broadCastReceiver.RaiseReportEvent();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
             }
@@ -302,17 +302,17 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // On failure the download is marked failed and finalized, and the count is cleared
                 // so the next request starts from zero.
-                Common.broadCastReceiver.SaveReportStatus(ReportsName.NFULWiseMargin, Constants.ReportStatus.Failed);
+                RequestUtilityNew.ObjRequestUtilityNew.SaveReportStatus(ReportsName.NFULWiseMargin, Constants.ReportStatus.Failed);
                 ReportServices.ReportFinalize(ReportsName.NFULWiseMargin);
                 RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcFetchReport, ex.Message, strStackTrace : ex.StackTrace));
                 // MTF & Non MTF Report Download Completed
                 if (ReportServices.ReportsCompleted())
                 {
-                    if (Common.TradeTigerHosting == Constants.User.BackOffice)
+                    if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Completed;
                         // Raise Report event that report request completed
-                        Common.broadCastReceiver.RaiseReportEvent();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
                 totalCrntRecdCountNFUlwise = 0;
@@ -333,8 +333,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Index 12 holds the client id. Back-office hosting compares it with
                 // ClientSettings, and trader hosting with ClientIdSetting, but only when advance
                 // orders are off.
-                if ((Common.TradeTigerHosting == Constants.User.BackOffice && Conversion.TrimNull(fetchData[12]) == ClientSettings.ClientId)
-                    || (Common.TradeTigerHosting == Constants.User.Trader && !Common.TSMessageSettings.IsAdvanceOrderEnabled && Conversion.TrimNull(fetchData[12]) == ClientIdSetting.ClientId) )
+                if ((UserInfo.UserId == Constants.User.BackOffice && Convert.ToString(fetchData[12]).Trim() == ClientSettings.ClientId)
+                    || (UserInfo.UserId == Constants.User.Trader && !Common.TSMessageSettings.IsAdvanceOrderEnabled && Convert.ToString(fetchData[12]).Trim() == ClientIdSetting.ClientId) )
                 {
                     UpdateNFULWiseMarginReport(fetchData);
                 }

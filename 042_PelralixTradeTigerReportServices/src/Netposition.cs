@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     ReportDataProcessor.ClearReportData(ReportsName.NET_POSITION_REPORTS);
                     isRequestDownloaded = ReportRequest.DOWNLOADING;
-                    ReportDataProcessor.ProcessReportRequestTimeOut(TTClientInfo.GetInstance());
+                    ReportDataProcessor.ProcessReportRequestTimeOut(RequestUtilityNew.ObjRequestUtilityNew);
                     return;
                 }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // the adjusted value.
                                     data[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(data[3])) ? Convert.ToString(data[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(data[2]);
 
-                                    switch (ReportDataProcessor.GetCurrentUserRole())
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.ACE:
                                             // The temp table is keyed on columns 3 and 2.
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             lock (dtNetPostionReportTemp)
                             {
                                 finalData[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(finalData[3])) ? Convert.ToString(finalData[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(finalData[2]);
-                                switch (ReportDataProcessor.GetCurrentUserRole())
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.ACE:
                                         if (!((dtNetPostionReportTemp).Rows.Contains(new object[] { Convert.ToString(finalData[3]), Convert.ToString(finalData[2]) })))
@@ -302,19 +302,19 @@ namespace Pelralix.TradeTiger.ReportServices
                         dtNetPositionReport = ReportDataProcessor.GetReportDataSource(dtNetTurnOverReport);
                     }
                     base.OnPreRequestUpdation(this, Tuple.Create<DataTable, ReportsName>(dtNetPositionReport, ReportsName.NET_POSITION_REPORTS));
-                    ReportDataProcessor.UpdateReportStatus(TTClientInfo.GetInstance(), ReportsName.NET_POSITION_REPORTS, Constants.ReportStatus.DONE);
+                    ReportDataProcessor.UpdateReportStatus(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, Constants.ReportStatus.DONE);
                     ReportDataProcessor.ProcessReportRequestTimeOut(ReportsName.NET_POSITION_REPORTS, null);
                     // The ACE role, or the RE role with advanced orders off and both dynamic-cash
                     // checks passing, refreshes the grid synchronously. All others use the
                     // asynchronous path. The same condition appears in ProcessConfirmation.
-                    if (ReportDataProcessor.GetCurrentUserRole() == Constants.User.ACE || (ReportDataProcessor.GetCurrentUserRole() == Constants.User.RE && ApplicationConfig.GetApplicationConfig().UIConfig.IsAdvanceOrderEnabled == false && OrderPadUtility.DynCashReportPositionBalance(ref ApplicationConfig.GetApplicationConfig().UIConfig.IsDynCashRptEnablePB) && OrderPadUtility.DynCashReportPosition(ref ApplicationConfig.GetApplicationConfig().UIConfig.IsDynCashRptEnablePB)))
+                    if (UserInfo.UserId == Constants.User.ACE || (UserInfo.UserId == Constants.User.RE && AdminSettings.Reference.IsAdvanceOrderEnabled == false && OrderPadUtility.DynCashReportPositionBalance(ref AdminSettings.Reference.IsDynCashRptEnablePB) && OrderPadUtility.DynCashReportPosition(ref AdminSettings.Reference.IsDynCashRptEnablePB)))
                     {
-                        ReceiveDispatcherProcessor.ProcessReportEntryToGridInSync(TTClientInfo.GetInstance(), ReportsName.NET_POSITION_REPORTS, true);
+                        ReceiveDispatcherProcessor.ProcessReportEntryToGridInSync(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, true);
 
                     }
                     else
                     {
-                        ReceiveDispatcherProcessor.ProcessReportEntryToGrid(TTClientInfo.GetInstance(), ReportsName.NET_POSITION_REPORTS);
+                        ReceiveDispatcherProcessor.ProcessReportEntryToGrid(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS);
                     }
                 }
 
@@ -322,23 +322,23 @@ namespace Pelralix.TradeTiger.ReportServices
                 // ACE user's pending download request times out consistently.
                 if (ReportDataProcessor.IsDownloadingRqstGenerated())
                 {
-                    if (ReportDataProcessor.GetCurrentUserRole() == Constants.User.ACE)
+                    if (UserInfo.UserId == Constants.User.ACE)
                     {
                         isRequestDownloaded = ReportRequest.DOWNLOADING;
-                        ReportDataProcessor.ProcessReportRequestTimeOut(TTClientInfo.GetInstance());
+                        ReportDataProcessor.ProcessReportRequestTimeOut(RequestUtilityNew.ObjRequestUtilityNew);
                     }
                 }
             }
             catch (Exception ex)
             {
-                ReportDataProcessor.UpdateReportStatus(TTClientInfo.GetInstance(), ReportsName.NET_POSITION_REPORTS, Constants.ReportStatus.ERROR);
+                ReportDataProcessor.UpdateReportStatus(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, Constants.ReportStatus.ERROR);
                 GlobalLogger.LogWrite(GeneralEvents.Reference, "Netposition::ExecuteProcess()", ex.Message + " " + ex.StackTrace);
                 if (ReportDataProcessor.IsDownloadingRqstGenerated())
                 {
-                    if (ReportDataProcessor.GetCurrentUserRole() == Constants.User.ACE)
+                    if (UserInfo.UserId == Constants.User.ACE)
                     {
                         isRequestDownloaded = ReportRequest.DOWNLOADING;
-                        ReportDataProcessor.ProcessReportRequestTimeOut(TTClientInfo.GetInstance());
+                        ReportDataProcessor.ProcessReportRequestTimeOut(RequestUtilityNew.ObjRequestUtilityNew);
                     }
                 }
             }
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                if (((ReportDataProcessor.GetCurrentUserRole() == Constants.User.ACE) && (string.Equals(Convert.ToString(inData[12]), "ForexMarket"))) || ((ReportDataProcessor.GetCurrentUserRole() == Constants.User.RE) && (!ApplicationConfig.GetApplicationConfig().UIConfig.IsAdvanceOrderEnabled) && (string.Equals(Convert.ToString(inData[12]), "F&O"))))
+                if (((UserInfo.UserId == Constants.User.ACE) && (string.Equals(Convert.ToString(inData[12]), "ForexMarket"))) || ((UserInfo.UserId == Constants.User.RE) && (!AdminSettings.Reference.IsAdvanceOrderEnabled) && (string.Equals(Convert.ToString(inData[12]), "F&O"))))
                 {
 
                     // The same EOD adjustment used for report rows, so the confirmation's key
@@ -441,13 +441,13 @@ namespace Pelralix.TradeTiger.ReportServices
                     item.ScripName = pendingOrderDetails.Item3;
                     item.ScripCode = exchange;
 
-                    if (ReportDataProcessor.GetCurrentUserRole() == Constants.User.ACE || (ReportDataProcessor.GetCurrentUserRole() == Constants.User.RE && ApplicationConfig.GetApplicationConfig().UIConfig.IsAdvanceOrderEnabled == false && OrderPadUtility.DynCashReportPositionBalance(ref ApplicationConfig.GetApplicationConfig().UIConfig.IsDynCashRptEnablePB) && OrderPadUtility.DynCashReportPosition(ref ApplicationConfig.GetApplicationConfig().UIConfig.IsDynCashRptEnablePB)))
+                    if (UserInfo.UserId == Constants.User.ACE || (UserInfo.UserId == Constants.User.RE && AdminSettings.Reference.IsAdvanceOrderEnabled == false && OrderPadUtility.DynCashReportPositionBalance(ref AdminSettings.Reference.IsDynCashRptEnablePB) && OrderPadUtility.DynCashReportPosition(ref AdminSettings.Reference.IsDynCashRptEnablePB)))
                     {
-                        ReceiveDispatcherProcessor.ProcessReportEntryToGridInSync(TTClientInfo.GetInstance(), ReportsName.NET_POSITION_REPORTS, true, item);
+                        ReceiveDispatcherProcessor.ProcessReportEntryToGridInSync(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, true, item);
                     }
                     else
                     {
-                        ReceiveDispatcherProcessor.ProcessReportEntryToGrid(TTClientInfo.GetInstance(), ReportsName.NET_POSITION_REPORTS, item);
+                        ReceiveDispatcherProcessor.ProcessReportEntryToGrid(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, item);
                     }
 
                     #endregion
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             // on an empty SecurityCode.
                             if (string.Equals(tick.Exchange, "NSEFO") || string.Equals(tick.Exchange, "BSEFO"))
                             {
-                                cashScripMaster = StaticCache.GetScripByExchangeToken(tick.Exchange, symbol) as CashScripMaster;
+                                cashScripMaster = MarketData.FetchScrip(tick.Exchange, symbol) as CashScripMaster;
                                 if (cashScripMaster != null)
                                 {
                                     scripCode = cashScripMaster.InstrumentToken;
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         ProcessNetPositionTurnOverReportUpdateMTMPosition(scripCode, exchange, lastTradePrice);
                     }
                 }
-                ReportDataProcessor.ProcessFirad(TTClientInfo.GetInstance().oDPSR, cashScripMaster, symbol, tick, exchange, tick.Exchange);
+                ReportDataProcessor.ProcessFirad(RequestUtilityNew.ObjRequestUtilityNew.oDPSR, cashScripMaster, symbol, tick, exchange, tick.Exchange);
             }
             catch (Exception ex)
             {
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            string BC = Cash_Instruments_Series((CashScripMaster)StaticCache.GetScripByExchangeToken(ExchangeMap.GetExchangeSegment(scripCode), key));
+                            string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key));
                             if (IsNullOrEmpty(BC))
                             {
                                 values[2] = "-";
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            string BC = Cash_Instruments_Series((CashScripMaster)StaticCache.GetScripByExchangeToken(ExchangeMap.GetExchangeSegment(scripCode), key));
+                            string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key));
                             if (IsNullOrEmpty(BC))
                             {
                                 values[2] = "-";
@@ -771,7 +771,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            string BC = Cash_Instruments_Series((CashScripMaster)StaticCache.GetScripByExchangeToken(ExchangeMap.GetExchangeSegment(scripCode), key));
+                            string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key));
                             if (IsNullOrEmpty(BC))
                             {
                                 values[2] = "-";
@@ -867,7 +867,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)StaticCache.GetScripByExchangeToken(ExchangeMap.GetExchangeSegment(scripCode), asset));
+                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset));
                         if (IsNullOrEmpty(BC))
                         {
                             column_value_pairs[2] = "-";
@@ -978,7 +978,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)StaticCache.GetScripByExchangeToken(ExchangeMap.GetExchangeSegment(scripCode), asset));
+                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset));
                         if (IsNullOrEmpty(BC))
                         {
                             column_value_pairs[2] = "-";
@@ -1093,7 +1093,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)StaticCache.GetScripByExchangeToken(ExchangeMap.GetExchangeSegment(scripCode), asset));
+                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset));
                         if (IsNullOrEmpty(BC))
                         {
                             column_value_pairs[2] = "-";
@@ -1208,7 +1208,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)StaticCache.GetScripByExchangeToken(ExchangeMap.GetExchangeSegment(scripCode), asset));
+                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset));
                         if (IsNullOrEmpty(BC))
                         {
                             column_value_pairs[2] = "-";
@@ -1389,7 +1389,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                 }
 
-                ReportDataProcessor.SetUIOrderMargin(TTClientInfo.GetInstance().oLimitstatement, totalBuyValue, "TotalBuyValue", totalFutureBuyValue);
+                ReportDataProcessor.SetUIOrderMargin(RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement, totalBuyValue, "TotalBuyValue", totalFutureBuyValue);
             }
             catch (Exception ex)
             {
@@ -1475,7 +1475,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)StaticCache.GetScripByExchangeToken(ExchangeMap.GetExchangeSegment(scripCode), key));
+                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key));
                         if (IsNullOrEmpty(BC))
                         {
                             values[2] = "-";

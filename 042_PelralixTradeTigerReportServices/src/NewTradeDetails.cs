@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 // Error code "-4900" refreshes the report with what is already held and adds no
                 // rows. The running count is left as it is.
-                if (string.Equals(CommonUtility.GetNullCheckStringArray(CommonUtility.GetErrorCode(orderHeader)), "-4900"))
+                if (string.Equals((CommonUtility.GetErrorCode(orderHeader) ?? string.Empty), "-4900"))
                 {
                     if (isBackup)
                         ReportsUtility.RefreshHistroyReportData(ReportsName.NewTradeDetails);
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (fetchData[i].IndexOf("*") < 0)
                             {
-                                rowData.Add(CommonUtility.GetNullCheckStringArray(fetchData[i]));
+                                rowData.Add((fetchData[i] ?? string.Empty));
                                 recordcount++;
                             }
                             else
@@ -104,8 +104,8 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 // Empty fields are stored as "-" so that no cell in the row is
                                 // blank.
-                                if (!string.IsNullOrEmpty(CommonUtility.GetNullCheckStringArray(fetchData[i])))
-                                    rowData3[count] = CommonUtility.GetNullCheckStringArray(fetchData[i]);
+                                if (!string.IsNullOrEmpty((fetchData[i] ?? string.Empty)))
+                                    rowData3[count] = (fetchData[i] ?? string.Empty);
                                 else
                                     rowData3[count] = "-";
                                 count++;
@@ -148,8 +148,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         if (fetchData[i2].IndexOf("*") < 0)
                         {
-                            if (!string.IsNullOrEmpty(CommonUtility.GetNullCheckStringArray(fetchData[i2])))
-                                rowData2[count2] = CommonUtility.GetNullCheckStringArray(fetchData[i2]);
+                            if (!string.IsNullOrEmpty((fetchData[i2] ?? string.Empty)))
+                                rowData2[count2] = (fetchData[i2] ?? string.Empty);
                             else
 
                                 rowData2[count2] = "-";

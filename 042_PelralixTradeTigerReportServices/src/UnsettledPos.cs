@@ -42,12 +42,12 @@ namespace Pelralix.TradeTiger.ReportServices
                 List<string> ScripCodeList = extensionClass.listString();
                 object[] dtrow1 = null;
                 object[] dtrow2 = null;
-                int tmp1 = orderReportHeader.PageNumber.ConvertToInt();
-                int tmp2 = orderReportHeader.TotalPages.ConvertToInt();
+                int tmp1 = Convert.ToInt32(orderReportHeader.PageNumber);
+                int tmp2 = Convert.ToInt32(orderReportHeader.TotalPages);
 
                 // A "record not found" reply ends the request with no rows, so the report is
                 // dropped and the user marked before any counting.
-                if (fetchData[8].ToString_() == Strings.m_RecordNotFound)
+                if (fetchData[8].ToString() == Strings.m_RecordNotFound)
                 {
                     Process.RemoveReport(ReportsName.UnsettledPos);
                     Process.MarkReport(DataStorage.GetUserDetail());
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (fetchData[i].IndexOf(Strings.align_right) < 0)
                             {
-                                ScripCodeList.Add(fetchData[i].ToString_());
+                                ScripCodeList.Add(fetchData[i].ToString());
                                 recordcount++;
                             }
                             else
@@ -121,9 +121,9 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (fetchData[i].IndexOf(Strings.align_right) < 0)
                             {
-                                if (!fetchData[i].ToString_().IsEmpty())
+                                if (!string.IsNullOrEmpty(fetchData[i].ToString()))
                                 {
-                                    dtrow1[index] = fetchData[i].ToString_();
+                                    dtrow1[index] = fetchData[i].ToString();
                                 }
                                 else
                                 {
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             else
                             {
                                 string str = fetchData[i].Substring(fetchData[i].IndexOf(Strings.align_right), 3);
-                                if (!str.IsEmpty())
+                                if (!string.IsNullOrEmpty(str))
                                 {
                                     dtrow1[index] = str;
                                 }
@@ -149,12 +149,12 @@ namespace Pelralix.TradeTiger.ReportServices
                                 initialValue = initialValue + recordcount;
                                 lock (dtUnSettledPos)
                                 {
-                                    switch (ExchangeInfo.GetUserType())
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.NBFC:
                                             // NBFC users only keep rows whose first column equals
                                             // their own NBFC code.
-                                            if (dtrow1[0].ToString_() == ExchangeInfo.GetNBFCCode())
+                                            if (dtrow1[0].ToString() == ExchangeInfo.GetNBFCCode())
                                             {
                                                 DataRow dr = dtUnSettledPos.Rows.Add(dtrow1);
                                             }
@@ -192,10 +192,10 @@ namespace Pelralix.TradeTiger.ReportServices
                             initialValue = initialValue + recordcount;
                             lock (dtUnSettledPos)
                             {
-                                switch (ExchangeInfo.GetUserType())
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.NBFC:
-                                        if (dtrow2[0].ToString_() == ExchangeInfo.GetNBFCCode())
+                                        if (dtrow2[0].ToString() == ExchangeInfo.GetNBFCCode())
                                         {
                                             DataRow dr = dtUnSettledPos.Rows.Add(dtrow2);
                                         }
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // success or failure.
                 if (ExchangeInfo.GetIsNBFCSuperUser())
                 {
-                    if (ExchangeInfo.GetUserType() == Constants.User.NBFC)
+                    if (UserInfo.UserId == Constants.User.NBFC)
                     {
                         isRequestDownloaded = ReportRequest.NBFC_SuperUser;
                         Process.MarkReport(DataStorage.GetUserDetail());
@@ -240,10 +240,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 DataStorage.UpdateStatus(DataStorage.GetUserDetail(),
                                           ReportsName.UnsettledPos,
                                           Constants.ReportStatus.Failed);
-                LogIt(new DataLogs("MessageId", e.ToStr(), Strings.m_Exception, e.ToString()));
+                LogIt(new DataLogs("MessageId", e.ToString(), Strings.m_Exception, e.ToString()));
                 if (ExchangeInfo.GetIsNBFCSuperUser())
                 {
-                    if (ExchangeInfo.GetUserType() == Constants.User.NBFC)
+                    if (UserInfo.UserId == Constants.User.NBFC)
                     {
                         isRequestDownloaded = ReportRequest.NBFC_SuperUser;
                         Process.MarkReport(DataStorage.GetUserDetail());
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception e)
                 {
-                    LogIt(new DataLogs("DownloadErrMsg", e.ToStr(), Strings.m_Exception, e.ToString()));
+                    LogIt(new DataLogs("DownloadErrMsg", e.ToString(), Strings.m_Exception, e.ToString()));
                 }
                 finally
                 {
