@@ -15,6 +15,12 @@ namespace Pelralix.TradeTiger.Global
 
         public MarketWatchItem() { }
 
+        /// <summary>
+        /// Whether a cash scrip code is listed on BSE too (RequestUtilityNew subscribes an NC holding
+        /// on BC as well, under the same code): the BSE cash master holds the code.
+        /// </summary>
+        public static bool IsDualListed(string scripCode) { return MarketData.FetchScrip("BC", scripCode) != null; }
+
         /// <summary>The watch item of a scrip master: its exchange, code and name (the add-scrip pick lists).</summary>
         public MarketWatchItem(ScripMaster master)
         {

@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // first one is kept.
                                     columnValues[3] = AppConstants.IsTSScrip(Convert.ToString(columnValues[2]).TrimEnd())
                                         ? Convert.ToString(columnValues[3]).TrimEnd()
-                                        : (AppConstants.TradeStatus != Constants.TradeStatus.None) ? "NSE" : columnValues[3];
+                                        : (UserInfo.NCStatus != Constants.TradeStatus.None) ? "NSE" : columnValues[3];
                                     switch (UserInfo.UserId)
                                     {
                                         case Constants.User.BackOffice:
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             lock (dtDPSRReportTemp)
                             {
                                 orderValues[3] = AppConstants.IsTSScrip(Convert.ToString(orderValues[2]).TrimEnd()) ? Convert.ToString(orderValues[3]).TrimEnd() :
-                                    (AppConstants.TradeStatus != Constants.TradeStatus.None) ? "NSE" : Convert.ToString(orderValues[3]).TrimEnd();
+                                    (UserInfo.NCStatus != Constants.TradeStatus.None) ? "NSE" : Convert.ToString(orderValues[3]).TrimEnd();
                                 switch (UserInfo.UserId)
                                 {
                                     case Constants.User.BackOffice:
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // row that the report created.
                 dpsrValue[3] = AppConstants.IsTSScrip(dpsrValue[2].TrimEnd())
                     ? dpsrValue[3].TrimEnd()
-                    : (AppConstants.TradeStatus != Constants.TradeStatus.None) ? "NSE" : dpsrValue[3];
+                    : (UserInfo.NCStatus != Constants.TradeStatus.None) ? "NSE" : dpsrValue[3];
                 DataRow dr = null;
                 lock (dtDPSRReport)
                 {

@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     {                       
                         // Works through the string form, so a fractional previous close fails to
                         // parse, which is caught and logged.
-                        item.intPrevClose = Convert.ToInt32(tick.PrevClose.ToString());
+                        item.intPrevClose = Convert.ToInt32(tick.PrevDayClose.ToString());
                         item.Trades = tick.Trades;
                     }
                 }

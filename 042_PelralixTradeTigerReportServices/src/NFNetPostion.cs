@@ -832,19 +832,19 @@ namespace Pelralix.TradeTiger.ReportServices
                 cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                 try
                 {
-                    float ft = tick.MinPrice;
+                    float ft = tick.LTPrice;
                     lastPrice = decimal.Parse(ft.ToString());
                     // When a price multiplier exists, the previous close is scaled by it. The last
                     // price is not scaled.
                     decimal priceMultiplier = TokenManager.GetPriceMultiplier(Constants.ServerSegments.NFNet_Equity, Convert.ToString(row[2]));
                     if (priceMultiplier != decimal.Zero)
                     {
-                        ft = tick.PrevClose;
+                        ft = tick.PrevDayClose;
                         closePrice = decimal.Parse(ft.ToString()) * priceMultiplier;
                     }
                     else
                     {
-                        ft = tick.PrevClose;
+                        ft = tick.PrevDayClose;
                         closePrice = decimal.Parse(ft.ToString());
                     }
                 }
@@ -974,9 +974,9 @@ namespace Pelralix.TradeTiger.ReportServices
                 CommScripMaster oCommScripMaster;
                 try
                 {
-                    float ft = tick.MinPrice;
+                    float ft = tick.LTPrice;
                     lastPrice = decimal.Parse(ft.ToString());
-                    ft = tick.PrevClose;
+                    ft = tick.PrevDayClose;
                     closePrice = decimal.Parse(ft.ToString());
                 }
                 catch (Exception ex)
@@ -1105,7 +1105,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                     float prcs = currentTick.MinPrice;
                     lastPrice = decimal.Parse(prcs.ToString());
-                    prcs = currentTick.PrevClose;
+                    prcs = currentTick.PrevDayClose;
                     closePrice = decimal.Parse(prcs.ToString());
                 }
                 catch (Exception ex)
@@ -1233,7 +1233,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                     float prcs = currentTick.MinPrice;
                     lastPrice = decimal.Parse(prcs.ToString());
-                    prcs = currentTick.PrevClose;
+                    prcs = currentTick.PrevDayClose;
                     closePrice = decimal.Parse(prcs.ToString());
                 }
                 catch (Exception ex)

@@ -55,9 +55,9 @@ namespace Pelralix.TradeTiger.ReportServices
                 object[] data = null;
                 object[] finalData = null;
 
-                int totalRecordCount = ReportDataProcessor.IntegerConversion(orderReportHeader.TotalRecordCount);
+                int totalRecordCount = Convert.ToInt32(orderReportHeader.TotalRecordCount);
 
-                int incommingRecordCount = ReportDataProcessor.IntegerConversion(orderReportHeader.RecordCountInMessage);
+                int incommingRecordCount = Convert.ToInt32(orderReportHeader.RecordCountInMessage);
 
                 // A "4900" confirmation clears the report and restarts the download timeout. It
                 // returns before the record counter is touched, so this message adds nothing to
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // no time check and trading is not OPEN. This is applied
                                     // before the duplicate check, so the stored key already holds
                                     // the adjusted value.
-                                    data[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(data[3])) ? Convert.ToString(data[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(data[2]);
+                                    data[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(data[3])) ? Convert.ToString(data[2]) : UserInfo.NCStatus != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(data[2]);
 
                                     switch (UserInfo.UserId)
                                     {
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             dataColumnNunmberStart += recordcount;
                             lock (dtNetPostionReportTemp)
                             {
-                                finalData[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(finalData[3])) ? Convert.ToString(finalData[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(finalData[2]);
+                                finalData[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(finalData[3])) ? Convert.ToString(finalData[2]) : UserInfo.NCStatus != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(finalData[2]);
                                 switch (UserInfo.UserId)
                                 {
                                     case Constants.User.ACE:
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     // The same EOD adjustment used for report rows, so the confirmation's key
                     // matches the stored rows.
-                    inData[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(inData[3])) ? Convert.ToString(inData[2]) : ReportDataProcessor.GetCurrentTradeStatus() != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(inData[2]);
+                    inData[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(inData[3])) ? Convert.ToString(inData[2]) : UserInfo.NCStatus != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(inData[2]);
                     string exchange = Empty;
                     string scripCode = Empty;
                     var pendingOrderDetails = GetPendingOrderOfNetPositionReport(inData);
@@ -1293,7 +1293,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (foundRows.Length != 0)
                         {
                             object[] column_value_pairs = foundRows[0].ItemArray;
-                            netQty = ReportDataProcessor.IntegerConversion(Convert.ToString(foundRows[0]["NetQty"]));
+                            netQty = Convert.ToInt32(Convert.ToString(foundRows[0]["NetQty"]));
                             decimal lastPrice = Convert.ToDecimal(lastTradePrice);
                             column_value_pairs[dtNetTurnOverReport.Columns.IndexOf("LTP")] = lastPrice.ToString("0.00");
                             if (netQty > 0)
@@ -1329,7 +1329,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             for (int i = 0; i < futureRows.Length; i++)
                             {
                                 object[] column_value_pairs = futureRows[i].ItemArray;
-                                netQty = ReportDataProcessor.IntegerConversion(Convert.ToString(futureRows[i]["NetQty"]));
+                                netQty = Convert.ToInt32(Convert.ToString(futureRows[i]["NetQty"]));
                                 decimal lastPrice = Convert.ToDecimal(lastTradePrice);
                                 column_value_pairs[dtNetTurnOverReport.Columns.IndexOf("LTP")] = lastPrice.ToString("0.00");
                                 if (netQty > 0)

@@ -136,29 +136,29 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 ReportRequest objReportReq = new ReportRequest();
                 string strpType = GetPType(reportName);
-                objReportReq.SessionID = Constants.SessionID.ToString();
-                objReportReq.TransCode = ((int)Constants.TradeRequestTranCode.ReportWCF).ToString();
+                objReportReq.SessionId = Constants.SessionID.ToString();
+                objReportReq.TranCode = ((int)Constants.TradeRequestTranCode.ReportWCF).ToString();
                 // The ID is the ReportWCF tran code followed by the message-life value, so it is
                 // unique only while that value changes between requests.
-                objReportReq.RequestId = ((int)Constants.TradeRequestTranCode.ReportWCF).ToString() +
+                objReportReq.RequestID = ((int)Constants.TradeRequestTranCode.ReportWCF).ToString() +
                                              Constants.PublishMessagingDetails.MessageLifeInSeconds;
                 objReportReq.CustomerId = "9934";
                 objReportReq.ServerId = Convert.ToInt16(Constants.PublishMessagingDetails.uiId);
                 objReportReq.StatusId = Convert.ToInt16(Constants.PublishMessagingDetails.iRqstStatusId);
                 objReportReq.Source = "REPORTS";
                 objReportReq.ScripCode = "0";
-                objReportReq.OrderId = string.Empty;
+                objReportReq.PORDERID = string.Empty;
                 objReportReq.OrderType = string.Empty;
                 // Parameter order for WCF: 0 is the scrip name, 1 is the customer ID for the admin
                 // reports, and 2 is the exchange code. Missing entries become empty strings.
-                objReportReq.ScripName = parameter.Length == 0 ? string.Empty : parameter[0];
+                objReportReq.PSCRIP = parameter.Length == 0 ? string.Empty : parameter[0];
                 objReportReq.CreatedBy = string.Empty;
                 objReportReq.ModifiedBy = string.Empty;
-                objReportReq.PType = strpType;
+                objReportReq.PTYPE = strpType;
 
                 objReportReq.ServerTimeStampTicks = Common.GetTimeStamp();
 
-                objReportReq.ExchangeCode = (parameter.Length > 2 ? parameter[2] : string.Empty);
+                objReportReq.Exchange = (parameter.Length > 2 ? parameter[2] : string.Empty);
 
                 // In the WCF path the customer ID is parameter[1], and parameter[2] is the
                 // exchange code (set above). The details entry therefore always gets parameter[1],
@@ -168,23 +168,23 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     string strcustID = parameter.Length > 1 ? parameter[1] : string.Empty;
                     objReportReq.CustomerIdToRpt = strcustID;
-                    AddDetailsRptId(objReportReq.RequestId, strcustID);
-                    RptRequestCustIdDict[objReportReq.RequestId] = strcustID;
+                    AddDetailsRptId(objReportReq.RequestID, strcustID);
+                    RptRequestCustIdDict[objReportReq.RequestID] = strcustID;
                 }
                 else
                 {
                     objReportReq.CustomerIdToRpt = string.Empty;
-                    RptRequestCustIdDict[objReportReq.RequestId] = string.Empty;
+                    RptRequestCustIdDict[objReportReq.RequestID] = string.Empty;
                 }
 
                 // The ID is recorded in the portfolio admin tracking and in LastRequestedDict
                 // before the event is raised, so a fast reply can already be matched.
-                Common.AddLastRequestedIDAdmin(Constants.PortfolioData.oReqId, objReportReq.RequestId, reportName);
+                Common.AddLastRequestedIDAdmin(Constants.PortfolioData.oReqId, objReportReq.RequestID, reportName);
 
-                AddLastRequestedID(objReportReq.RequestId, reportName);
+                AddLastRequestedID(objReportReq.RequestID, reportName);
 
                 GeneralEvents.RaiseNtfn(GeneralEvents.Reference, null,
-                                        "Send_to_PA_WCF_RptReq Request Id : " + objReportReq.RequestId +
+                                        "Send_to_PA_WCF_RptReq Request Id : " + objReportReq.RequestID +
                                         " |RPT PType : " + strpType);
 
                 if (OnWCFOrderReportRequest != null)

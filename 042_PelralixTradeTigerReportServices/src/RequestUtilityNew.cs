@@ -1552,7 +1552,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 isLimitUPdateFno = false;
                 ClearTables();
                 // Tables are emptied before the request download state is cleared.
-                PreRequest.ClearRequestDownLoad(false);
+                ResetReqDictionary();
             }
             catch (Exception ex)
             {

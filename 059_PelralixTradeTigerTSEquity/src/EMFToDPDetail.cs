@@ -109,6 +109,12 @@ namespace Pelralix.TradeTiger.TS.Equity
             set { this.data[DataValue.SCRIP_CODE] = value; }
         }
 
+        /// <summary>
+        /// The source of the line; RequestUtilityNew keeps the lines of type EMFType.DPSR when it
+        /// clears the other reports. Null for a line of the EMF-to-DP reply.
+        /// </summary>
+        public string EMFType { get; set; }
+
         public long DPBalanceAC
         {
             get { return BusinessBase.String2Long(this.data[DataValue.DP_BALANCE]); }
