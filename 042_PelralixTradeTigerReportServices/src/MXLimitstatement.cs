@@ -43,14 +43,14 @@ namespace Pelralix.TradeTiger.ReportServices
                 //Get the message identifier.
                 orderDataHeader = new OrderReportHeader(inData);
 
-                if (!ReportServices.IsReportLogged(ReportsName.MXLimitstatement, GetMessageIdentifier(orderDataHeader)))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.MXLimitstatement, orderDataHeader.RequestId))
                 {
                     return;
                 }
 
-                if (Convert.ToString(GetInformationCode(orderDataHeader)).Trim() == Common.NoRecordIC)
+                if (Convert.ToString(orderDataHeader.ErrorCode).Trim() == Common.NoRecordIC)
                 {
-                    ReportServices.ReportFinalize(ReportsName.MXLimitstatement);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.MXLimitstatement);
                     isRequestDownloaded = ReportRequest.Completed;
                     // Raise Report event that report request completed
                     RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
@@ -170,8 +170,8 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                     }
                 }
-                ReportServices.ReportFinalize(ReportsName.MXLimitstatement);
-                if (ReportServices.ReportsCompleted())
+                ReportsUtility.RemoveLastReportReq(ReportsName.MXLimitstatement);
+                if (!ReportsUtility.IsContainsAnyReq())
                 {
                     if (UserInfo.UserId == Constants.User.BackOffice)
                     {
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception ex)
             {
                 RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcFetchReport, ex.Message, strStackTrace : ex.StackTrace));
-                if (ReportServices.ReportsCompleted())
+                if (!ReportsUtility.IsContainsAnyReq())
                 {
                     if (UserInfo.UserId == Constants.User.BackOffice)
                     {

@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 // Messages whose identifier is not logged for this report are dropped before any
                 // counter is touched, so they never count toward the total.
-                if (!ReportServices.IsReportLogged(ReportsName.NFULWiseMargin, GetMessageIdentifier(orderDataHeader)))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.NFULWiseMargin, orderDataHeader.RequestId))
                 {
                     return;
                 }
@@ -46,14 +46,14 @@ namespace Pelralix.TradeTiger.ReportServices
                 List<string> rowdata;
                 object[] rdata;
                 object[] tempdr;
-                int crntRecordsCount = Convert.ToInt32(GetNoOfRecords(orderDataHeader));
-                int totalRecordsCount = Convert.ToInt32(GetTotalNoOfRecords(orderDataHeader));
+                int crntRecordsCount = Convert.ToInt32(orderDataHeader.MemRequestRecords);
+                int totalRecordsCount = Convert.ToInt32(orderDataHeader.TotalRecords);
 
                 // A no-record information code finishes the request at once; the row tables and
                 // the running count are left untouched.
-                if (Convert.ToString(GetInformationCode(orderDataHeader)).Trim() == Common.NoRecordIC)
+                if (Convert.ToString(orderDataHeader.ErrorCode).Trim() == Common.NoRecordIC)
                 {
-                    ReportServices.ReportFinalize(ReportsName.NFULWiseMargin);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NFULWiseMargin);
                     isRequestDownloaded = ReportRequest.Completed;
                     // Raise Report event that report request completed
                     RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // The flag is cleared so the next download queues confirmations again until
                     // its header arrives.
                     isMsgDownloadCompleted = false;
-                    ReportServices.ReportFinalize(ReportsName.NFULWiseMargin);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NFULWiseMargin);
                     totalCrntRecdCountNFUlwise = 0;
                     DataTable dtReportCopy = null;
                     lock (dtNFULWiseMarginReport)
@@ -282,13 +282,13 @@ namespace Pelralix.TradeTiger.ReportServices
                         // live table are not seen through the event.
                         dtReportCopy = dtNFULWiseMarginReport.Copy();
                     }
-                    RaiseReportEvent(Tuple.Create(dtReportCopy, ReportsName.NFULWiseMargin));
+                    ReportsUtility.DataCompleted(ReportsName.NFULWiseMargin, dtReportCopy);
                     RequestUtilityNew.ObjRequestUtilityNew.SaveReportStatus(ReportsName.NFULWiseMargin, Constants.ReportStatus.Completed);
                     ReportServices.StopReportTimer(ReportsName.NFULWiseMargin);
                 }
 
                 // MTF & Non MTF Report Download Completed
-                if (ReportServices.ReportsCompleted())
+                if (!ReportsUtility.IsContainsAnyReq())
                 {
                     if (UserInfo.UserId == Constants.User.BackOffice)
                     {
@@ -303,10 +303,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 // On failure the download is marked failed and finalized, and the count is cleared
                 // so the next request starts from zero.
                 RequestUtilityNew.ObjRequestUtilityNew.SaveReportStatus(ReportsName.NFULWiseMargin, Constants.ReportStatus.Failed);
-                ReportServices.ReportFinalize(ReportsName.NFULWiseMargin);
+                ReportsUtility.RemoveLastReportReq(ReportsName.NFULWiseMargin);
                 RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcFetchReport, ex.Message, strStackTrace : ex.StackTrace));
                 // MTF & Non MTF Report Download Completed
-                if (ReportServices.ReportsCompleted())
+                if (!ReportsUtility.IsContainsAnyReq())
                 {
                     if (UserInfo.UserId == Constants.User.BackOffice)
                     {
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // ClientSettings, and trader hosting with ClientIdSetting, but only when advance
                 // orders are off.
                 if ((UserInfo.UserId == Constants.User.BackOffice && Convert.ToString(fetchData[12]).Trim() == ClientSettings.ClientId)
-                    || (UserInfo.UserId == Constants.User.Trader && !Common.TSMessageSettings.IsAdvanceOrderEnabled && Convert.ToString(fetchData[12]).Trim() == ClientIdSetting.ClientId) )
+                    || (UserInfo.UserId == Constants.User.Trader && !AdminSettings.Reference.IsAdvanceOrderEnabled && Convert.ToString(fetchData[12]).Trim() == ClientSettings.ClientId) )
                 {
                     UpdateNFULWiseMarginReport(fetchData);
                 }
