@@ -47,11 +47,11 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Reset per call so a page without column names is read from its first element
                 // unless a branch below moves the start.
                 dataColumnNunmberStart = 0;
-                orderReportHeader = ServerResponse.ConvertOrderReportHeader(fetchData);
+                orderReportHeader = new OrderReportHeader(fetchData);
 
-                if (ServerResponse.IsResponseType(ReportsName.ClientavalLmt, ServerResponse.GetInternalRequestCode(orderReportHeader)))
+                if (ReportsUtility.IsRptReqIDMatching(ReportsName.ClientavalLmt, orderReportHeader.RequestId))
                 {
-                    string[] arrInternalRequestCode = ServerResponse.GetInternalRequestCode(orderReportHeader).Split('$');
+                    string[] arrInternalRequestCode = orderReportHeader.RequestId.Split('$');
 
                     try
                     {
@@ -68,11 +68,11 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     rowData.Clear();
                     object[] data = null;
-                    int numRecs = Convert.ToInt32(ServerResponse.GetRecordCount(orderReportHeader));
-                    int totRecs = Convert.ToInt32(ServerResponse.GetTotalRecordCount(orderReportHeader));
+                    int numRecs = Convert.ToInt32(orderReportHeader.MemRequestRecords);
+                    int totRecs = Convert.ToInt32(orderReportHeader.TotalRecords);
                     // Error code 900 ends the download at once: the request is marked done and the
                     // error path is raised without touching the counters.
-                    if (ServerResponse.GetErrorCode(orderReportHeader).ToString() == "900")
+                    if (orderReportHeader.ErrorCode.ToString() == "900")
                     {
                         isRequestDownloaded = ReportRequest.YES;
                         TradeAppReports.reportsResponse.ErrorResponse();
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // Builds the table columns from the collected headers before
                                     // any data row is added; dataColumnNunmberStart then skips
                                     // past the header fields.
-                                    this.ProcessReport(ReportsName.ClientavalLmt);
+                                    GridViewFormation(ReportsName.ClientavalLmt);
                                     dataColumnNunmberStart = dataColumnNunmberStart + rowData.Count;
                                     break;
                                 }
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                         dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                                         lock (dtClientavalLmtReport)
                                         {
-                                            switch (GetServerType())
+                                            switch (UserInfo.UserId)
                                             {
                                                 case Constants.User.TSS:
                                                     DataRow dtrow = dtClientavalLmtReport.Rows.Add(data);
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                                 lock (dtClientavalLmtReport)
                                 { 
-                                    switch (GetServerType())
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.TSS:
                                             DataRow dtrow = dtClientavalLmtReport.Rows.Add(data);
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // error path after every page.
                     if (isRequestDownloaded == ReportRequest.NO)
                     {
-                        if (GetServerType() == Constants.User.TSS)
+                        if (UserInfo.UserId == Constants.User.TSS)
                         {
                             isRequestDownloaded = ReportRequest.YES;
                             TradeAppReports.reportsResponse.ErrorResponse();
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 Logger.Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.CLIENTAVALLMT_RESPONSE + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
                 if (isRequestDownloaded == ReportRequest.NO)
                 {
-                    if (GetServerType() == Constants.User.TSS)
+                    if (UserInfo.UserId == Constants.User.TSS)
                     {
                         isRequestDownloaded = ReportRequest.YES;
                         TradeAppReports.reportsResponse.ErrorResponse();

@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // More than one '$'-separated part marks this page as part of a series. Only a
                 // series with a single part runs the final merge, callback and subscription steps.
                 var totalRecordInSeries = orderReportHeader.RequestId.Split('$');
-                if (!IsValidRequest(ReportsName.DPSR, orderReportHeader.RequestId))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.DPSR, orderReportHeader.RequestId))
                 {
                     return;
                 }
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         var item = new MarketWatchItem
                         {
                             ScripName = MarketData.GetScripName(exchangeName, scripCode),
-                            ExchangeSht = exchange,
+                            ExchangeShortName = exchange,
                             ExchangeName = exchangeName,
                             ScripCode = scripCode
                         };
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 //Subscribe NSE only if BSE Script found in NSEList...
                                 var mktItem = new MarketWatchItem
                                 {
-                                    ExchangeSht = "NSE",
+                                    ExchangeShortName = "NSE",
                                     ExchangeName = Constants.SWNSEEquity,
                                     ScripName = MarketData.GetScripName(Constants.SWNSEEquity, scripCode),
                                     ScripCode = scripCode
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     //If BSE script is available in NSE SymbolList... then Subscribing NSE marketItem...
                                     var mktItem = new MarketWatchItem
                                     {
-                                        ExchangeSht = "NSE",
+                                        ExchangeShortName = "NSE",
                                         ExchangeName = Constants.SWNSEEquity,
                                         ScripName = MarketData.GetScripName(Constants.SWNSEEquity, scripCode),
                                         ScripCode = scripCode
@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         if (cashMaster != null)
                         {
-                            DPsrUpdateCashLTP(cashMaster.scripcode, tick, exchange);
+                            DPsrUpdateCashLTP(cashMaster.ScripCode, tick, exchange);
                         }
                     }
 

@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
 
-                    ReportServiceCommObject.Instance.UpdateReportDownloadStatus();
+                    RequestUtilityNew.ObjRequestUtilityNew.SetReportRequestStatus();
 
                     return;
                 }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // and index 0 is compared with the dealer user. A record
                                     // already present in the temp table is skipped, so a repeated
                                     // record adds nothing.
-                                    switch (GetUser())
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.dealer:
                                             if (!dtOrderReportTemp.Rows.Contains(innerRowData2[1].ToString()))
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                                 // A dealer sees only the records whose first field
                                                 // matches their own dealer id. Other users take
                                                 // every record that is not a duplicate.
-                                                if (GetDealerUser() == innerRowData2[0].ToString())
+                                                if (Constants.UserID == innerRowData2[0].ToString())
                                                 {
                                                     RECreationTemp(innerRowData2);
                                                 }
@@ -283,12 +283,12 @@ namespace Pelralix.TradeTiger.ReportServices
                             dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                             lock (dtOrderReportTemp)
                             {
-                                switch (GetUser())
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.dealer:
                                         if (!dtOrderReportTemp.Rows.Contains(innerRowData[1].ToString()))
                                         {
-                                            if (GetDealerUser() == innerRowData[0].ToString())
+                                            if (Constants.UserID == innerRowData[0].ToString())
                                             {
                                                 RECreationTemp(innerRowData);
                                             }
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         // dtOrderReport do not change the table they hold.
                         dataTableCopy = dtOrderReport.Copy();
                     }
-                    NotifySubscribers(this, Tuple.Create(dataTableCopy, ReportsName.NCOrder));
+                    ReportsUtility.DataCompleted(ReportsName.NCOrder, dataTableCopy);
 
                     // Net values are computed after subscribers are notified, so the copy they
                     // received holds the values as they were before this pass.
@@ -348,13 +348,13 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 if (IsRequestDownloaded())
                 {
-                    if (GetUser() == Constants.User.dealer)
+                    if (UserInfo.UserId == Constants.User.dealer)
                     {
                         // For a dealer, finishing the batch also marks the request as generated
                         // and pushes the download status. This is repeated in the error path, so a
                         // failed batch does not leave the request pending.
                         isRequestDownloaded = ReportRequest.Generated;
-                        ReportServiceCommObject.Instance.UpdateReportDownloadStatus();
+                        RequestUtilityNew.ObjRequestUtilityNew.SetReportRequestStatus();
                     }
                 }
             }
@@ -369,10 +369,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 RaiseOnLogger(string.Concat("NCOrder ProcessReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
                 if (IsRequestDownloaded())
                 {
-                    if (GetUser() == Constants.User.dealer)
+                    if (UserInfo.UserId == Constants.User.dealer)
                     {
                         isRequestDownloaded = ReportRequest.Generated;
-                        ReportServiceCommObject.Instance.UpdateReportDownloadStatus();
+                        RequestUtilityNew.ObjRequestUtilityNew.SetReportRequestStatus();
                     }
                 }
             }
@@ -724,7 +724,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // The lookup goes through the shared instance's table rather than this object's
                 // own fields. Only rows that carry an original order id take a leg update from the
                 // confirmation.
-                foreach (DataRow ncRow in ReportServiceCommObject.Instance.oNCOrder.dtOrderReport.Select(string.Concat(Constants.FILTER_RESPONSE_TO_ORDERID, inData[13].ToString(), "'")))
+                foreach (DataRow ncRow in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select(string.Concat(Constants.FILTER_RESPONSE_TO_ORDERID, inData[13].ToString(), "'")))
                 {
                     if (ncRow[Constants.FIELDCOLNAME_ORIGINAL_ORDERID_ON_RE].ToString() != "null")
                     {
@@ -956,18 +956,18 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                if (GetUser() == Constants.User.dealer)
+                if (UserInfo.UserId == Constants.User.dealer)
                 {
                     // Confirmation field 12 holds the placing user or portal. A dealer handles
                     // only their own confirmations. A client handles only confirmations from the
                     // portal, and only when advance orders are off.
-                    if (inData[12].ToString() == GetDealerUser())
+                    if (inData[12].ToString() == Constants.UserID)
                     {
                         // If the confirmation created or replaced a parent row on its own,
                         // subscribers are notified at once and the leg updates are skipped.
                         if (IsCreationOfConfirmationRequired(inData))
                         {
-                            NotifySubscribers(this, Tuple.Create(inData[16], ReportsName.NCOrder));
+                            ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
                             UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                             return;
                         }
@@ -978,16 +978,16 @@ namespace Pelralix.TradeTiger.ReportServices
 
                         // Update value in Parent table
                         UpdateValueInParentTable(inData);
-                        NotifySubscribers(this, Tuple.Create(inData[16], ReportsName.NCOrder));
+                        ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
                         UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                     }
                 }
-                else if (GetUser() == Constants.User.client &&
+                else if (UserInfo.UserId == Constants.User.client &&
                     GetTSNSEconomicTimes().IsAdvanceOrderEnabled == false && inData[12].ToString() == OrderPlacingPortals.TTWX)
                 {
                     if (IsCreationOfConfirmationRequired(inData))
                     {
-                        NotifySubscribers(this, Tuple.Create(inData[16], ReportsName.NCOrder));
+                        ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
                         UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                         return;
                     }
@@ -996,7 +996,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     // Update value in Parent table
                     UpdateValueInParentTable(inData);
-                    NotifySubscribers(this, Tuple.Create(inData[16], ReportsName.NCOrder));
+                    ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
                     UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                 }
             }
