@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         ReportsUtil.CreateBindingCollection(LstEMFDetail, item);
                     // The status is set after the item is added; the list holds the same object,
                     // so the UI still sees the change.
-                    item.StockStatus = OnlineData.IsSelectableInstrument(item.intToken) ? item.StockStatus : OnlineData.TradeStatus == Constants.TradeStatus.Online ? item.StockStatus : ConstantStrings.TradeTigerConstantStrings.FN_OFFLN;
+                    item.Tradeable = OnlineData.IsSelectableInstrument(item.ScripCode) ? item.Tradeable : OnlineData.TradeStatus == Constants.TradeStatus.Online ? item.Tradeable : ConstantStrings.TradeTigerConstantStrings.FN_OFFLN;
                 };
             }
             catch (IndexOutOfRangeException ex)
@@ -54,14 +54,14 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 if (tick == null) return;
-                foreach (EMFDetail item in TradeAppReports.reportsResponse.emfDetail.LstEMFDetail)
+                foreach (EMFDetail item in RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail)
                 {
-                    if (item.intToken == tick.Token)
+                    if (item.ScripCode == tick.Token)
                     {                       
                         // Works through the string form, so a fractional previous close fails to
                         // parse, which is caught and logged.
-                        item.intPrevClose = Convert.ToInt32(tick.PrevDayClose.ToString());
-                        item.Trades = tick.Trades;
+                        item.PrevClose = Convert.ToInt32(tick.PrevDayClose.ToString());
+                        item.Trades = tick.TotalTrades;
                     }
                 }
             }

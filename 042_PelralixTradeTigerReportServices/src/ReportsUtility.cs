@@ -6,6 +6,7 @@ using ReportRequest = ReportServices.ReportRequest;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TS.Equity;
+using static Pelralix.TradeTiger.AdvanceOptionChain.ExtensionMethods;
 
 namespace Pelralix.TradeTiger.ReportServices
 {
@@ -179,7 +180,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 // The ID is recorded in the portfolio admin tracking and in LastRequestedDict
                 // before the event is raised, so a fast reply can already be matched.
-                Common.AddLastRequestedIDAdmin(Constants.PortfolioData.oReqId, objReportReq.RequestID, reportName);
+                RequestUtilityNew.ObjRequestUtilityNew.oReqId.AddOrUpdate(objReportReq.RequestID, reportName);
 
                 AddLastRequestedID(objReportReq.RequestID, reportName);
 
@@ -392,11 +393,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         RptRequestCustIdDict[rptHeader.RequestId] = string.Empty;
                         // Only reports that are not keyed by customer are marked Requested in the
                         // portfolio status.
-                        Constants.PortfolioData.SetReportStatus(reportName, Constants.ReportStatus.Requested);
+                        RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(reportName, Constants.ReportStatus.Requested);
                         break;
                 }
 
-                Common.AddLastRequestedIDAdmin(Constants.PortfolioData.oReqId, rptHeader.RequestId, reportName);
+                RequestUtilityNew.ObjRequestUtilityNew.oReqId.AddOrUpdate(rptHeader.RequestId, reportName);
 
                 // Tracking is recorded before the request is raised, so the reply cannot arrive
                 // ahead of its ID.
@@ -672,7 +673,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                switch (UserInfo.GetUserRole())
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         return Constants.CustomerId;
@@ -686,7 +687,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 if (TradeSettings.IsAdvNAEnabled())
                                 {
-                                    if (TradeSettings.GetSettings().IsAdvanceOrderEnabled)
+                                    if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                                     {
                                         return null;
                                     }
@@ -710,7 +711,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                switch (UserInfo.GetUserRole())
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         return Constants.Client_S2KID;
@@ -724,7 +725,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 if (TradeSettings.IsAdvNAEnabled())
                                 {
-                                    if (TradeSettings.GetSettings().IsAdvanceOrderEnabled)
+                                    if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                                     {
                                         return null;
                                     }
@@ -751,11 +752,11 @@ namespace Pelralix.TradeTiger.ReportServices
                 switch (reportname)
                 {
                     case ReportsName.NetPosition:// ncorderwatch
-                        return Common.GetMarketWatchItems(Constants.PortfolioData.oNCOrder, reportname);
+                        return RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.GetReport(reportname);
                     case ReportsName.BCNetPosition: // nconlinetrading -> netpos
-                        return Common.GetMarketWatchItems(Constants.PortfolioData.oNetposition, reportname);
+                        return RequestUtilityNew.ObjRequestUtilityNew.oNetposition.GetReport(reportname);
                     case ReportsName.DPSR:// session -> Dpsr
-                        return Common.GetMarketWatchItems(Constants.PortfolioData.oDPSR, reportname);
+                        return RequestUtilityNew.ObjRequestUtilityNew.oDPSR.GetReport(reportname);
                     default:// empty datatable
                         return Common.EmptyDataTable();
                 }
@@ -1146,18 +1147,18 @@ namespace Pelralix.TradeTiger.ReportServices
                 DataRow[] rows = null;
                 if (reportType == ReportsName.NetPosition)
                 {
-                    if (Constants.PortfolioData.oNCOrder.dtOrderReport.Rows.Count > 0)
+                    if (RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows.Count > 0)
                     {
                         // Single quotes are doubled so the ID stays one literal in the DataTable
                         // filter expression. A null ID is treated as empty.
-                        rows = Constants.PortfolioData.oNCOrder.dtOrderReport.Select("CustomerId = '" + (custId ?? string.Empty).Replace("'", "''") + "'");
+                        rows = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("CustomerId = '" + (custId ?? string.Empty).Replace("'", "''") + "'");
                     }
                 }
                 else if (reportType == ReportsName.DematHolding)
                 {
-                    if (Constants.PortfolioData.oNFOrders.dtNFOrderReport.Rows.Count > 0)
+                    if (RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Rows.Count > 0)
                     {
-                        rows = Constants.PortfolioData.oNFOrders.dtNFOrderReport.Select("CustomerId = '" + (custId ?? string.Empty).Replace("'", "''") + "'");
+                        rows = RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Select("CustomerId = '" + (custId ?? string.Empty).Replace("'", "''") + "'");
                     }
                 }
                 else
@@ -1285,13 +1286,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         default:
                             DynaRequest.ScripName = string.Empty;
                             RptRequestCustIdDict[rptHeader.RequestId] = string.Empty;
-                            Constants.PortfolioData.SetReportStatus(reportName, Constants.ReportStatus.Requested);
+                            RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(reportName, Constants.ReportStatus.Requested);
                             break;
                     }
 
-                    Common.AddLastRequestedIDAdmin(Constants.PortfolioData.oAdminReqId,
-                                                     rptHeader.RequestId,
-                                                     reportName);
+                    RequestUtilityNew.ObjRequestUtilityNew.oAdminReqId.AddOrUpdate(rptHeader.RequestId, reportName);
 
                     // Admin requests go into LastRequestedAdminDict and oAdminReqId rather than
                     // the normal tracking, so their replies are matched by the admin checks only.
@@ -1455,7 +1454,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Returns false while NC trading is off, without looking at the master. A null
                 // name throws, and the catch returns false.
-                return Constants.TradingClone != Constants.TradeStatus.Off ?
+                return UserInfo.NCStatus != Constants.TradeStatus.Off ?
                     MarketData.ReverseNCScripMaster.ContainsKey(scripName.ToUpper())
                     : false;
             }
@@ -1472,7 +1471,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Returns false while BC trading is off. A null name is caught and also gives
                 // false.
-                return Constants.TradingBC != Constants.TradeStatus.Off ?
+                return UserInfo.BCStatus != Constants.TradeStatus.Off ?
                     MarketData.ReverseBCScripMaster.ContainsKey(scripName.ToUpper())
                     : false;
             }
