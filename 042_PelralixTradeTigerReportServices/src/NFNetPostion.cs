@@ -38,8 +38,8 @@ namespace Pelralix.TradeTiger.ReportServices
             OrderReportHeader header = null;
             try
             {
-                header = MessageBuilder.ReplyHeader(fetchData);
-                if (!SharedMethods.IsReportEMTID(ReportsName.NFNetPosition, SharedMethods.ToEMTID(header)))
+                header = new OrderReportHeader(fetchData);
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.NFNetPosition, header.RequestId))
                     return;
 
                 dataColumnNunmberStart = 0;
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // reset and this request is dropped so it can be asked for again.
                 if (Convert.ToString(header.MsgType).Equals(Constants.ServerMessages.Zero))
                 {
-                    tcpRecorder.Reset(ReportsName.NFNetPosition);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NFNetPosition);
                     isRequestDownloaded = ReportRequest.Exists;
                     tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
                     return;
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     isDtCreated = false;
                     totalCrntRecdCountNFNet = totalRowCount = 0;
-                    tcpRecorder.Reset(ReportsName.NFNetPosition);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NFNetPosition);
                     // Currency rows are scaled once here, at completion. Running it again on the
                     // same table would divide them by 100 a second time.
                     GetCalculatedField();
@@ -306,8 +306,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     // Listeners receive a copy of the table, so their reading does not hold the
                     // table lock or see later tick edits.
-                    DataUpdate(this, System.Tuple.Create(GetDefaultDataTable(), ReportsName.NFNetPosition));
-                    DataProvider.UpdateReceivedRecord(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, Constants.ReportStatus.SearchCompleted);
+                    ReportsUtility.DataCompleted(ReportsName.NFNetPosition, GetDefaultDataTable());
+                    RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NFNetPosition, Constants.ReportStatus.SearchCompleted);
                     ReportFill(ReportsName.NFNetPosition, null);
                 }
                 // A back-office server drops its request after every message, whether or not the
@@ -323,9 +323,9 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                DataProvider.UpdateReceivedRecord(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, Constants.ReportStatus.ErrorOccured);
-                tcpRecorder.Reset(ReportsName.NFNetPosition);
-                Logger.Logger.WriteLog(this, "EXCEPTION AT ProcessReport of Net Position " + (header == null ? "" : SharedMethods.ToEMTID(header)) + " Exception: " + ex.Message + " StackTrace: " + ex.StackTrace);
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NFNetPosition, Constants.ReportStatus.ErrorOccured);
+                ReportsUtility.RemoveLastReportReq(ReportsName.NFNetPosition);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT ProcessReport of Net Position " + (header == null ? "" : header.RequestId) + " Exception: " + ex.Message + " StackTrace: " + ex.StackTrace);
                 if (Constants.IsServer)
                 {
                     if (UserInfo.UserId == Constants.User.BackOffice)
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     drrr[NFNetPositionColumn.OverallBEP] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.OverallBEP])) / 100));
                                     break;
                                 case Constants.Instrument.FUTSTK:
-                                    DerScripMaster oDerScripMaster = TokenManager.GetScripData(Constants.ServerSegments.NFNet_Future, Convert.ToString(drrr[NFNetPositionColumn.ScripCode])) as DerScripMaster;
+                                    DerScripMaster oDerScripMaster = MarketData.FetchScrip(Constants.ServerSegments.NFNet_Future, Convert.ToString(drrr[NFNetPositionColumn.ScripCode])) as DerScripMaster;
                                     if (oDerScripMaster != null)
                                     {
                                         drrr[NFNetPositionColumn.ExpiryDate] = oDerScripMaster.ExpiryDate.Replace(Constants.DateSeperator, "");
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Ticks are ignored until the report holds rows.
                 if (dtNFNetPostionReport.Rows.Count > 0)
                 {
-                    string segment = tick.SegmentValue;
+                    string segment = tick.ExchCode;
                     if (segment != null)
                     {
                         switch (segment)
@@ -1002,7 +1002,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     ltp = closePrice;
                 }
                 row[ColumnIndex(NFNetPositionColumn.PrevClose)] = closePrice;
-                oCommScripMaster = TokenManager.GetScripData(tick.SegmentValue, Convert.ToString(dr[NFNetPositionColumn.ScripCode])) as CommScripMaster;
+                oCommScripMaster = MarketData.FetchScrip(tick.ExchCode, Convert.ToString(dr[NFNetPositionColumn.ScripCode])) as CommScripMaster;
                 // An early return leaves the row untouched, because the copy is never written
                 // back.
                 if (oCommScripMaster == null)
@@ -1103,7 +1103,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 try
                 {
                     cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
-                    float prcs = currentTick.MinPrice;
+                    float prcs = currentTick.LTPrice;
                     lastPrice = decimal.Parse(prcs.ToString());
                     prcs = currentTick.PrevDayClose;
                     closePrice = decimal.Parse(prcs.ToString());
@@ -1132,7 +1132,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 // A direct cast throws if the scrip data is another type, and that is logged by
                 // the catch.
-                oCurrencyScripMaster = (CurrencyScripMaster)TokenManager.GetScripData(currentTick.SegmentValue, currentTick.ScripCode);
+                oCurrencyScripMaster = (CurrencyScripMaster)MarketData.FetchScrip(currentTick.ExchCode, currentTick.ScripCode);
                 if (oCurrencyScripMaster == null)
                     return;
                 if (netQty >= 0)
@@ -1231,7 +1231,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 try
                 {
                     cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
-                    float prcs = currentTick.MinPrice;
+                    float prcs = currentTick.LTPrice;
                     lastPrice = decimal.Parse(prcs.ToString());
                     prcs = currentTick.PrevDayClose;
                     closePrice = decimal.Parse(prcs.ToString());
@@ -1258,7 +1258,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     multiplier = decimal.One;
                 }
-                oOptionScripMaster = (CurrencyScripMaster)TokenManager.GetScripData(currentTick.SegmentValue, currentTick.ScripCode);
+                oOptionScripMaster = (CurrencyScripMaster)MarketData.FetchScrip(currentTick.ExchCode, currentTick.ScripCode);
                 if (oOptionScripMaster == null)
                     return;
                 if (netQty >= 0)
