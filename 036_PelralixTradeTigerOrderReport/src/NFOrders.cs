@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 lstNFOrderData.Add(fetchData);
                             }
 
-                            WriteLog("Added Record(Order)To Pending list");
+                            RaiseOnLogger("Added Record(Order)To Pending list");
 
                             return;
                         }
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // A failure still clears the request ID and answers the risk system, so the
                 // request is not left open.
                 ReportData.LastNseFnoRequestID = string.Empty;
-                WriteLog("N Orders-ProcessReport \n OrderReportHeader=" + (orderReportHeader == null ? string.Empty : orderReportHeader.ToString()) + "\n Message=" + ex.Message + "\n" + ex.StackTrace);
+                RaiseOnLogger("N Orders-ProcessReport \n OrderReportHeader=" + (orderReportHeader == null ? string.Empty : orderReportHeader.ToString()) + "\n Message=" + ex.Message + "\n" + ex.StackTrace);
                 GeneralEvents.Reference.RaiseStatusLoggedEvent("N Orders-ProcessReport", ex);
                 if (ReportServices.CheckAWORecievedByRMS())
                 {
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                WriteLog("N Orders-ProcessConfirmation\n inData=" + ex.Message);
+                RaiseOnLogger("N Orders-ProcessConfirmation\n inData=" + ex.Message);
             }
         }
 
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 catch (Exception ex)
                 {
-                    WriteLog("Error @ UpdateOrderReport \n " + ex.Message + "\n" + ex.StackTrace);
+                    RaiseOnLogger("Error @ UpdateOrderReport \n " + ex.Message + "\n" + ex.StackTrace);
                     GeneralEvents.Reference.RaiseStatusLoggedEvent("N Orders-UpdateOrderReport", ex);
                 }
             }
@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 catch (Exception ex)
                 {
-                    WriteLog("Error @ ProcessConfirmation \n " + ex.Message + "\n" + ex.StackTrace);
+                    RaiseOnLogger("Error @ ProcessConfirmation \n " + ex.Message + "\n" + ex.StackTrace);
                 }
                 finally
                 {

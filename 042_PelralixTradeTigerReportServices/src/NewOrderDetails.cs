@@ -1,6 +1,7 @@
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Links;
 using System;
+using System.Collections.Generic;
 using System.Data;
 namespace Pelralix.TradeTiger.ReportServices
 {
@@ -26,23 +27,23 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 dataColumnNunmberStart = 0;
-                global::Pelralix.TradeTiger.Global.OrderReportHeader orderReportHeader = ReportsFieldsMapping.MapOrderReportHeader(fetchData);
-                bool flag = ReportsUtility.IsSpanExportReport(ReportsName.NewOrderDetails, ReportsFieldsMapping.GetReportType(orderReportHeader));
+                global::Pelralix.TradeTiger.Global.OrderReportHeader orderReportHeader = new OrderReportHeader(fetchData);
+                bool flag = ReportsUtility.IsSpanExportReport(ReportsName.NewOrderDetails, orderReportHeader.RequestId);
                 // Unlike the trail report, a batch also goes on when it is a span export even
                 // though the report-type check fails.
-                if (!ReportsUtility.IsTrailDetailsReport(ReportsName.NewOrderDetails, ReportsFieldsMapping.GetReportType(orderReportHeader)))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.NewOrderDetails, orderReportHeader.RequestId))
                 {
                     if (!flag)
                     {
                         return;
                     }
                 }
-                rowData = new RowData();
+                rowData = new List<string>();
                 object[] array = null;
                 object[] array2 = null;
-                int num = Convert.ToInt32(ReportsFieldsMapping.GetTotalRecordsInBatch(orderReportHeader));
-                int num2 = Convert.ToInt32(ReportsFieldsMapping.GetTotalRecords(orderReportHeader));
-                if (string.Equals(Convert.ToString(ReportsFieldsMapping.GetOrderAccountDetails(orderReportHeader)), "534600664"))
+                int num = Convert.ToInt32(orderReportHeader.MemRequestRecords);
+                int num2 = Convert.ToInt32(orderReportHeader.TotalRecords);
+                if (string.Equals(Convert.ToString(orderReportHeader.ErrorCode), "534600664"))
                 {
                     if (flag)
                     {
@@ -50,7 +51,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        ReportsUtility.ResetDownloadingStatus(ReportsName.NewOrderDetails);
+                        ReportsUtility.RemoveLastReportReq(ReportsName.NewOrderDetails);
                     }
                     return;
                 }
@@ -171,14 +172,14 @@ namespace Pelralix.TradeTiger.ReportServices
                         ReportsUtility.ExportSpanResetDownloadingStatus(ReportsName.NewOrderDetails);
                         // On the export path listeners are told of completion and no prices
                         // change.
-                        ReportsUtility.OnDetailsReport(ReportsFieldsMapping.GetReportType(orderReportHeader), ReportsName.NewOrderDetails, flag);
+                        ReportsUtility.OnDetailsReport(orderReportHeader.RequestId, ReportsName.NewOrderDetails, flag);
                     }
                     else
                     {
-                        ReportsUtility.ResetDownloadingStatus(ReportsName.NewOrderDetails);
+                        ReportsUtility.RemoveLastReportReq(ReportsName.NewOrderDetails);
                         // Listeners are told before the price updates below, so they may read
                         // values that have not been adjusted yet.
-                        ReportsUtility.OnDetailsReport(ReportsFieldsMapping.GetReportType(orderReportHeader), ReportsName.NewOrderDetails, flag);
+                        ReportsUtility.OnDetailsReport(orderReportHeader.RequestId, ReportsName.NewOrderDetails, flag);
                         this.UpdatePriceIfTheOrderPending();
                         // Runs after UpdatePriceIfTheOrderPending and works on LimitRate values
                         // that call may already have changed. Changing the order changes the
@@ -202,7 +203,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 decimal d = default(decimal);
                 decimal d2 = default(decimal);
-                foreach (DataRow dataRow in Storage.Instance.oNCOrder.dtOrderReport.Select())
+                foreach (DataRow dataRow in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select())
                 {
                     string a = Convert.ToString(dataRow["Status"]);
                     switch (a)
@@ -272,7 +273,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 foreach (DataRow dataRow in this.dtNewOrderDetails.Rows)
                 {
-                    foreach (DataRow dataRow2 in Storage.Instance.oNCOrder.dtOrderReport.Select("OrderNumber = '" + Convert.ToString(dataRow["OrderNumber"]) + "'"))
+                    foreach (DataRow dataRow2 in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("OrderNumber = '" + Convert.ToString(dataRow["OrderNumber"]) + "'"))
                     {
                         string a = Convert.ToString(dataRow2["Status"]);
                         switch (a)

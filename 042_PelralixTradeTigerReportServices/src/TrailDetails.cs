@@ -1,6 +1,7 @@
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Links;
 using System;
+using System.Collections.Generic;
 using System.Data;
 namespace Pelralix.TradeTiger.ReportServices
 {
@@ -34,23 +35,23 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Reset on every call, because each batch is parsed from its own field positions
                 // and must not reuse the previous batch's offset.
                 dataColumnNunmberStart = 0;
-                global::Pelralix.TradeTiger.Global.OrderReportHeader orderReportHeader = ReportsFieldsMapping.MapOrderReportHeader(fetchData);
-                bool flag = ReportsUtility.IsSpanExportReport(ReportsName.TrailDetails, ReportsFieldsMapping.GetReportType(orderReportHeader));
+                global::Pelralix.TradeTiger.Global.OrderReportHeader orderReportHeader = new OrderReportHeader(fetchData);
+                bool flag = ReportsUtility.IsSpanExportReport(ReportsName.TrailDetails, orderReportHeader.RequestId);
                 // Batches whose header report type is not trail details are dropped before any
                 // counting, so they never move the running total.
-                if (!ReportsUtility.IsTrailDetailsReport(ReportsName.TrailDetails, ReportsFieldsMapping.GetReportType(orderReportHeader)))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.TrailDetails, orderReportHeader.RequestId))
                 {
                     return;
                 }
-                rowData = new RowData();
+                rowData = new List<string>();
                 object[] array = null;
                 object[] array2 = null;
                 string text = string.Empty;
-                int num = Convert.ToInt32(ReportsFieldsMapping.GetTotalRecordsInBatch(orderReportHeader));
-                int num2 = Convert.ToInt32(ReportsFieldsMapping.GetTotalRecords(orderReportHeader));
+                int num = Convert.ToInt32(orderReportHeader.MemRequestRecords);
+                int num2 = Convert.ToInt32(orderReportHeader.TotalRecords);
                 // A header with this account value ends the download at once. The downloading
                 // status is reset on the export path or the normal path, and no rows are parsed.
-                if (string.Equals(Convert.ToString(ReportsFieldsMapping.GetOrderAccountDetails(orderReportHeader)), "534600664"))
+                if (string.Equals(Convert.ToString(orderReportHeader.ErrorCode), "534600664"))
                 {
                     if (flag)
                     {
@@ -58,7 +59,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        ReportsUtility.ResetDownloadingStatus(ReportsName.TrailDetails);
+                        ReportsUtility.RemoveLastReportReq(ReportsName.TrailDetails);
                     }
                     return;
                 }
@@ -221,14 +222,14 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        ReportsUtility.ResetDownloadingStatus(ReportsName.TrailDetails);
+                        ReportsUtility.RemoveLastReportReq(ReportsName.TrailDetails);
                         // Price adjustment runs only on the normal path. Export requests keep the
                         // values as received.
                         SetTimeStampsForStatusUpdate(text);
                     }
                     // Listeners are told of completion on both paths, and the export flag is
                     // passed along.
-                    ReportsUtility.OnDetailsReport(ReportsFieldsMapping.GetReportType(orderReportHeader), ReportsName.TrailDetails, flag);
+                    ReportsUtility.OnDetailsReport(orderReportHeader.RequestId, ReportsName.TrailDetails, flag);
                 }
             }
             catch (Exception exception)
@@ -249,7 +250,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 decimal d;
                 decimal d2;
-                foreach (DataRow dataRow in Storage.Instance.oNCOrder.dtOrderReport.Select("Symbol = '" + lastTimeStampReceived + "'"))
+                foreach (DataRow dataRow in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("Symbol = '" + lastTimeStampReceived + "'"))
                 {
                     // Statuses are normalised through EnumHelpers before they are compared, unlike
                     // the raw comparison in NewOrderDetails.
