@@ -36,10 +36,10 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 OrderReportHeader orderReportHeader = new OrderReportHeader(fetchData);
                 // Messages for other reports share this entry point and are ignored here.
-                if (ReportsName.UnsettledPos != Process.GetReportName(orderReportHeader)) return;
+                if (ReportsName.UnsettledPos != ReportsUtility.GetReportName(orderReportHeader.RequestId)) return;
 
                 int initialValue = 0;
-                List<string> ScripCodeList = extensionClass.listString();
+                List<string> ScripCodeList = new List<string>();
                 object[] dtrow1 = null;
                 object[] dtrow2 = null;
                 int tmp1 = Convert.ToInt32(orderReportHeader.PageNumber);
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // dropped and the user marked before any counting.
                 if (fetchData[8].ToString() == Strings.m_RecordNotFound)
                 {
-                    Process.RemoveReport(ReportsName.UnsettledPos);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.UnsettledPos);
                     Process.MarkReport(DataStorage.GetUserDetail());
                     return;
                 }
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 DataStorage.GetUnsettledPosHeader().AddRange(ScripCodeList);
                                 // The table is created only after the full header list is stored,
                                 // so its columns match the header count used for every data row.
-                                CreateReportTable(ReportsName.UnsettledPos);
+                                GridViewFormation(ReportsName.UnsettledPos);
                                 initialValue = initialValue + ScripCodeList.Count;
                                 break;
                             }
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 _list.Add(fetchData);
                             }
-                            LogIt("UnsettledPosHeaderPending");
+                            RaiseOnLogger("UnsettledPosHeaderPending");
                             return;
                         }
                         int index = 0;
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                               ReportsName.UnsettledPos,
                                               Constants.ReportStatus.Completed);
                     requestManager.Remove(ReportsName.UnsettledPos, null);
-                    Process.RemoveReport(ReportsName.UnsettledPos);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.UnsettledPos);
                 }
 
                 // For an NBFC super user the request is marked downloaded after every page,
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 DataStorage.UpdateStatus(DataStorage.GetUserDetail(),
                                           ReportsName.UnsettledPos,
                                           Constants.ReportStatus.Failed);
-                LogIt(new DataLogs("MessageId", e.ToString(), Strings.m_Exception, e.ToString()));
+                Logger.Logger.WriteException(this, "MessageId", e.ToString(), Strings.m_Exception, e.ToString());
                 if (ExchangeInfo.GetIsNBFCSuperUser())
                 {
                     if (UserInfo.UserId == Constants.User.NBFC)
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception e)
                 {
-                    LogIt(new DataLogs("DownloadErrMsg", e.ToString(), Strings.m_Exception, e.ToString()));
+                    Logger.Logger.WriteException(this, "DownloadErrMsg", e.ToString(), Strings.m_Exception, e.ToString());
                 }
                 finally
                 {
