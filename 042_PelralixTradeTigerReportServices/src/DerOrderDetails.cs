@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     ReportsUtility.RemoveFromLogger(ReportsName.DerivativeOrderDetail);
                     ReportsUtility.AppendLogger(ReportsName.DerivativeOrderDetail);
                 }
-                ExceptionMessage.SendMessage(this, CQUtility.JoinWithSeparator(CQCnst.OUTPUT_METHOD, ExceptionUtility.FormatExceptionMessage(exception), "-", ExceptionUtility.FormatExceptionStackTrace(exception)));
+                Logger.Logger.WriteException(this, string.Concat(CQCnst.OUTPUT_METHOD, exception.Message, "-", exception.StackTrace));
             }
         }
 
@@ -271,15 +271,15 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             // The format string has no placeholder, so it ignores the quotient.
                             // The stored value is the constant shown, not the scaled price.
-                            row[10] = CQUtility.ToDecimal(string.Format("255", CQUtility.ToDecimal(Convert.ToString(row[10])) / 10000m));
-                            row[11] = CQUtility.ToDecimal(string.Format("255", CQUtility.ToDecimal(Convert.ToString(row[11])) / 10000m));
-                            row[12] = CQUtility.ToDecimal(string.Format("255", CQUtility.ToDecimal(Convert.ToString(row[12])) / 10000m));
+                            row[10] = Convert.ToDecimal(string.Format("255", Convert.ToDecimal(Convert.ToString(row[10])) / 10000m));
+                            row[11] = Convert.ToDecimal(string.Format("255", Convert.ToDecimal(Convert.ToString(row[11])) / 10000m));
+                            row[12] = Convert.ToDecimal(string.Format("255", Convert.ToDecimal(Convert.ToString(row[12])) / 10000m));
                         }
                         else if (org.Equals("FO"))
                         {
-                            row[10] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[10])) / 100m));
-                            row[11] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[11])) / 100m));
-                            row[12] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[12])) / 100m));
+                            row[10] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[10])) / 100m));
+                            row[11] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[11])) / 100m));
+                            row[12] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[12])) / 100m));
                             // Column 4 is used as the derivative instrument key. When the lookup
                             // fails, column 0 keeps its value from the server.
                             var derScripMaster = (DerScripMaster)CQG.InstrumentLookup(InstrumentType.Derivative, Convert.ToString(row[4]));
@@ -290,23 +290,23 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            row[10] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[10])) / 100m));
-                            row[11] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[11])) / 100m));
-                            row[12] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[12])) / 100m));
+                            row[10] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[10])) / 100m));
+                            row[11] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[11])) / 100m));
+                            row[12] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[12])) / 100m));
                         }
                     }
                     else
                     {
-                        row[10] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[10])) / 100m));
-                        row[11] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[11])) / 100m));
-                        row[12] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[12])) / 100m));
+                        row[10] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[10])) / 100m));
+                        row[11] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[11])) / 100m));
+                        row[12] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[12])) / 100m));
                     }
                 }
                 catch (Exception exception)
                 {
                     // A failing row is reported and skipped, so the remaining rows are still
                     // processed.
-                    ExceptionMessage.SendMessage(this, CQUtility.JoinWithSeparator(ExceptionMessageEnum.ProcessOrderDetailEx, ExceptionUtility.FormatExceptionMessage(exception), "-", ExceptionUtility.FormatExceptionStackTrace(exception)));
+                    Logger.Logger.WriteException(this, string.Concat(ExceptionMessageEnum.ProcessOrderDetailEx, exception.Message, "-", exception.StackTrace));
                 }
             }
         }

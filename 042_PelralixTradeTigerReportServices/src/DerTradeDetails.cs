@@ -250,9 +250,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     ReportsUtility.RemoveFromLogger(ReportsName.DerivativeTradeDetail);
                     ReportsUtility.AppendLogger(ReportsName.DerivativeTradeDetail);
                 }
-                ExceptionMessage.SendMessage(this, CQUtility
-                    .JoinWithSeparator(CQCnst.OUTPUT_METHOD, ExceptionUtility.FormatExceptionMessage(exception),
-                        "-", ExceptionUtility.FormatExceptionStackTrace(exception)));
+                Logger.Logger.WriteException(this, CQUtility
+                    .JoinWithSeparator(CQCnst.OUTPUT_METHOD, exception.Message,
+                        "-", exception.StackTrace));
             }
         }
 
@@ -280,11 +280,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             // The format string has no placeholder, so column 13 gets the constant
                             // shown rather than the quotient.
-                            row[13] = CQUtility.ToDecimal(string.Format("255", CQUtility.ToDecimal(Convert.ToString(row[13])) / 10000m));
+                            row[13] = Convert.ToDecimal(string.Format("255", Convert.ToDecimal(Convert.ToString(row[13])) / 10000m));
                             // These divisions are applied in place. Running the rescaling twice on
                             // the same rows would divide the values again.
-                            row[20] = CQUtility.ToDecimal(Convert.ToString(row[20])) / 100m;
-                            row[21] = CQUtility.ToDecimal(Convert.ToString(row[21])) / 100m;
+                            row[20] = Convert.ToDecimal(Convert.ToString(row[20])) / 100m;
+                            row[21] = Convert.ToDecimal(Convert.ToString(row[21])) / 100m;
                         }
                         else if (org.Equals("FO"))
                         {
@@ -295,30 +295,28 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 row[4] = CQUtility.ValueOrEmpty(derScripMaster.ScripData, BitSetColumnName.tradingSymbol, string.Empty);
                             }
-                            row[13] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[13])) / 100m));
-                            row[20] = CQUtility.ToDecimal(Convert.ToString(row[20])) / 100m;
-                            row[21] = CQUtility.ToDecimal(Convert.ToString(row[21])) / 100m;
+                            row[13] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[13])) / 100m));
+                            row[20] = Convert.ToDecimal(Convert.ToString(row[20])) / 100m;
+                            row[21] = Convert.ToDecimal(Convert.ToString(row[21])) / 100m;
                         }
                         else
                         {
-                            row[13] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[13])) / 100m));
-                            row[20] = CQUtility.ToDecimal(Convert.ToString(row[20])) / 100m;
-                            row[21] = CQUtility.ToDecimal(Convert.ToString(row[21])) / 100m;
+                            row[13] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[13])) / 100m));
+                            row[20] = Convert.ToDecimal(Convert.ToString(row[20])) / 100m;
+                            row[21] = Convert.ToDecimal(Convert.ToString(row[21])) / 100m;
                         }
                     }
                     else
                     {
-                        row[13] = CQUtility.ToDecimal(string.Format("65535", CQUtility.ToDecimal(Convert.ToString(row[13])) / 100m));
-                        row[20] = CQUtility.ToDecimal(Convert.ToString(row[20])) / 100m;
-                        row[21] = CQUtility.ToDecimal(Convert.ToString(row[21])) / 100m;
+                        row[13] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[13])) / 100m));
+                        row[20] = Convert.ToDecimal(Convert.ToString(row[20])) / 100m;
+                        row[21] = Convert.ToDecimal(Convert.ToString(row[21])) / 100m;
                     }
                 }
                 catch (Exception exception)
                 {
                     // A failing row is reported and skipped, so the other rows still get rescaled.
-                    ExceptionMessage.SendMessage(this,
-                        CQUtility.JoinWithSeparator(ExceptionMessageEnum.ProcessOrderDetailEx,
-                            ExceptionUtility.FormatExceptionMessage(exception), "-", ExceptionUtility.FormatExceptionStackTrace(exception)));
+                    Logger.Logger.WriteException(this, string.Concat(ExceptionMessageEnum.ProcessOrderDetailEx, exception.Message, "-", exception.StackTrace));
                 }
             }
         }

@@ -38,14 +38,14 @@ namespace Pelralix.TradeTiger.ReportServices
                 object[] innerRowData = null;
                 object[] innerRowData2 = null;
                 // Count received for NC Order
-                int totalcountThis = Common.GetInt(GetReceivedCount(orderReportHeader));
+                int totalcountThis = Convert.ToInt32(GetReceivedCount(orderReportHeader));
 
-                int totalCount = Common.GetInt(GetTotalCount(orderReportHeader));
+                int totalCount = Convert.ToInt32(GetTotalCount(orderReportHeader));
                 if (GetSequenceNumber(orderReportHeader).ToString() == "88888888888888")
                 {
                     UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
 
-                    ReportServiceCommObject.Instance.UpdateReportDownloadStatus();
+                    RequestUtilityNew.ObjRequestUtilityNew.SetReportRequestStatus();
 
                     return;
                 }
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 cachedInData.Add(fetchData);
                             }
-                            WriteEventLog("NCOrder ProcessReport() >> Fetch data cached until reference data is received");
+                            RaiseOnLogger("NCOrder ProcessReport() >> Fetch data cached until reference data is received");
                             return;
                         }
 
@@ -194,22 +194,22 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // and index 0 is compared with the dealer user. A record
                                     // already present in the temp table is skipped, so a repeated
                                     // record adds nothing.
-                                    switch (GetUser())
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.dealer:
-                                            if (!Common.DataRowPresentInTable(dtOrderReportTemp.Rows, innerRowData2[1].ToString()))
+                                            if (!dtOrderReportTemp.Rows.Contains(innerRowData2[1].ToString()))
                                             {
                                                 // A dealer sees only the records whose first field
                                                 // matches their own dealer id. Other users take
                                                 // every record that is not a duplicate.
-                                                if (GetDealerUser() == innerRowData2[0].ToString())
+                                                if (Constants.UserID == innerRowData2[0].ToString())
                                                 {
                                                     RECreationTemp(innerRowData2);
                                                 }
                                             }
                                             break;
                                         default:
-                                            if (!Common.DataRowPresentInTable(dtOrderReportTemp.Rows, innerRowData2[1].ToString()))
+                                            if (!dtOrderReportTemp.Rows.Contains(innerRowData2[1].ToString()))
                                             {
                                                 RECreationTemp(innerRowData2);
                                             }
@@ -283,19 +283,19 @@ namespace Pelralix.TradeTiger.ReportServices
                             dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                             lock (dtOrderReportTemp)
                             {
-                                switch (GetUser())
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.dealer:
-                                        if (!Common.DataRowPresentInTable(dtOrderReportTemp.Rows, innerRowData[1].ToString()))
+                                        if (!dtOrderReportTemp.Rows.Contains(innerRowData[1].ToString()))
                                         {
-                                            if (GetDealerUser() == innerRowData[0].ToString())
+                                            if (Constants.UserID == innerRowData[0].ToString())
                                             {
                                                 RECreationTemp(innerRowData);
                                             }
                                         }
                                         break;
                                     default:
-                                        if (!Common.DataRowPresentInTable(dtOrderReportTemp.Rows, innerRowData[1].ToString()))
+                                        if (!dtOrderReportTemp.Rows.Contains(innerRowData[1].ToString()))
                                         {
                                             RECreationTemp(innerRowData);
                                         }
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     catch (Exception ex)
                     {
 
-                        WriteEventLog(string.Concat("NCOrder ProcessReport CreatePendingChildRows : ", ex.Message, " StackTrace : ", ex.StackTrace));
+                        RaiseOnLogger(string.Concat("NCOrder ProcessReport CreatePendingChildRows : ", ex.Message, " StackTrace : ", ex.StackTrace));
                     }
 
                     DataTable dataTableCopy = null;
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         // dtOrderReport do not change the table they hold.
                         dataTableCopy = dtOrderReport.Copy();
                     }
-                    NotifySubscribers(this, Tuple.Create(dataTableCopy, ReportsName.NCOrder));
+                    ReportsUtility.DataCompleted(ReportsName.NCOrder, dataTableCopy);
 
                     // Net values are computed after subscribers are notified, so the copy they
                     // received holds the values as they were before this pass.
@@ -348,13 +348,13 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 if (IsRequestDownloaded())
                 {
-                    if (GetUser() == Constants.User.dealer)
+                    if (UserInfo.UserId == Constants.User.dealer)
                     {
                         // For a dealer, finishing the batch also marks the request as generated
                         // and pushes the download status. This is repeated in the error path, so a
                         // failed batch does not leave the request pending.
                         isRequestDownloaded = ReportRequest.Generated;
-                        ReportServiceCommObject.Instance.UpdateReportDownloadStatus();
+                        RequestUtilityNew.ObjRequestUtilityNew.SetReportRequestStatus();
                     }
                 }
             }
@@ -366,13 +366,13 @@ namespace Pelralix.TradeTiger.ReportServices
                 totalCrntRecdCountNCOrder = 0;
                 UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
                 clsReportHelpers.NotifyReportTimeTakenToRemoteServer(ReportsName.NCOrder, null);
-                WriteEventLog(string.Concat("NCOrder ProcessReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder ProcessReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
                 if (IsRequestDownloaded())
                 {
-                    if (GetUser() == Constants.User.dealer)
+                    if (UserInfo.UserId == Constants.User.dealer)
                     {
                         isRequestDownloaded = ReportRequest.Generated;
-                        ReportServiceCommObject.Instance.UpdateReportDownloadStatus();
+                        RequestUtilityNew.ObjRequestUtilityNew.SetReportRequestStatus();
                     }
                 }
             }
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // with no legs.
                 if (requestType == Constants.REQUEST_TYPE_SQUARE_OFF
                     || ((requestType == Constants.REQUEST_TYPE_NEW || requestType == Constants.REQUEST_TYPE_PLAIN)
-                        && (Common.GetInt(originalOrderId) == 0 || originalOrderId == "null"))
+                        && (Convert.ToInt32(originalOrderId) == 0 || originalOrderId == "null"))
                     || (requestType == Constants.REQUEST_TYPE_BRACKET && originalOrderId != "null"))
                 {
                     AddParentRowInTemp(newRow);
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // A bracket row with no original order id becomes a parent and also gets its first
                 // and second leg rows at once.
                 if (requestType == Constants.REQUEST_TYPE_BRACKET
-                    && (Common.GetInt(originalOrderId) == 0 || originalOrderId == "null"))
+                    && (Convert.ToInt32(originalOrderId) == 0 || originalOrderId == "null"))
                 {
                     AddParentRowInTemp(newRow);
                     CreateBracketChildRows(newRow);
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception ex)
             {
 
-                WriteEventLog(string.Concat("NCOrder RECreationTemp() >> Error in NCOrder RECreationTemp : ", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder RECreationTemp() >> Error in NCOrder RECreationTemp : ", ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
 
@@ -609,7 +609,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder UpdateNetValuesInParentTable() >> ", ex.Message, " >> ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder UpdateNetValuesInParentTable() >> ", ex.Message, " >> ", ex.StackTrace));
             }
         }
 
@@ -724,7 +724,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // The lookup goes through the shared instance's table rather than this object's
                 // own fields. Only rows that carry an original order id take a leg update from the
                 // confirmation.
-                foreach (DataRow ncRow in ReportServiceCommObject.Instance.oNCOrder.dtOrderReport.Select(string.Concat(Constants.FILTER_RESPONSE_TO_ORDERID, inData[13].ToString(), "'")))
+                foreach (DataRow ncRow in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select(string.Concat(Constants.FILTER_RESPONSE_TO_ORDERID, inData[13].ToString(), "'")))
                 {
                     if (ncRow[Constants.FIELDCOLNAME_ORIGINAL_ORDERID_ON_RE].ToString() != "null")
                     {
@@ -747,16 +747,16 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (confirmationRow[Constants.FIELDCOLTYPE_BUY_SELL].ToString() == Constants.REQUEST_TYPE_NEW)
                             {
-                                rollType = Common.GetShort(ncRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                rollType = Convert.ToInt16(ncRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
                             }
                             else
                             {
-                                rollType = Common.GetShort(confirmationRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                rollType = Convert.ToInt16(confirmationRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
                             }
                         }
                         else
                         {
-                            rollType = Common.GetShort(ncRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
+                            rollType = Convert.ToInt16(ncRow[Constants.FIELDCOLNAME_ROLL_TYPE]);
                         }
 
                         // A roll type of 0 means the confirmation updates the first leg, and the
@@ -904,7 +904,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder UpdateValueInParentTable() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder UpdateValueInParentTable() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
 
@@ -956,18 +956,18 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                if (GetUser() == Constants.User.dealer)
+                if (UserInfo.UserId == Constants.User.dealer)
                 {
                     // Confirmation field 12 holds the placing user or portal. A dealer handles
                     // only their own confirmations. A client handles only confirmations from the
                     // portal, and only when advance orders are off.
-                    if (inData[12].ToString() == GetDealerUser())
+                    if (inData[12].ToString() == Constants.UserID)
                     {
                         // If the confirmation created or replaced a parent row on its own,
                         // subscribers are notified at once and the leg updates are skipped.
                         if (IsCreationOfConfirmationRequired(inData))
                         {
-                            NotifySubscribers(this, Tuple.Create(inData[16], ReportsName.NCOrder));
+                            ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
                             UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                             return;
                         }
@@ -978,16 +978,16 @@ namespace Pelralix.TradeTiger.ReportServices
 
                         // Update value in Parent table
                         UpdateValueInParentTable(inData);
-                        NotifySubscribers(this, Tuple.Create(inData[16], ReportsName.NCOrder));
+                        ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
                         UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                     }
                 }
-                else if (GetUser() == Constants.User.client &&
+                else if (UserInfo.UserId == Constants.User.client &&
                     GetTSNSEconomicTimes().IsAdvanceOrderEnabled == false && inData[12].ToString() == OrderPlacingPortals.TTWX)
                 {
                     if (IsCreationOfConfirmationRequired(inData))
                     {
-                        NotifySubscribers(this, Tuple.Create(inData[16], ReportsName.NCOrder));
+                        ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
                         UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                         return;
                     }
@@ -996,14 +996,14 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     // Update value in Parent table
                     UpdateValueInParentTable(inData);
-                    NotifySubscribers(this, Tuple.Create(inData[16], ReportsName.NCOrder));
+                    ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
                     UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                 }
             }
             catch (Exception ex)
             {
 
-                WriteEventLog(string.Concat("NCOrder ProcessConfirmation() >> In NCOrder ProcessConfirmation :", ex.Message, ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder ProcessConfirmation() >> In NCOrder ProcessConfirmation :", ex.Message, ex.StackTrace));
             }
         }
 
@@ -1208,7 +1208,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder CreateBKTRows() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder CreateBKTRows() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
                 return null;
             }
         }
@@ -1247,16 +1247,16 @@ namespace Pelralix.TradeTiger.ReportServices
                                 // for all remaining entries.
                                 if (childRows.Length != 0 && childRows[0][Constants.FIELDCOLTYPE_BUY_SELL].ToString() == Constants.REQUEST_TYPE_NEW)
                                 {
-                                    rollType = Common.GetShort(parentRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                    rollType = Convert.ToInt16(parentRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
                                 }
                                 else
                                 {
-                                    rollType = Common.GetShort(childRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                    rollType = Convert.ToInt16(childRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
                                 }
                             }
                             else
                             {
-                                rollType = Common.GetShort(parentRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
+                                rollType = Convert.ToInt16(parentRows[0][Constants.FIELDCOLNAME_ROLL_TYPE]);
                             }
 
                             if (rollType == 0)
@@ -1375,7 +1375,7 @@ namespace Pelralix.TradeTiger.ReportServices
             catch (Exception ex)
             {
 
-                WriteEventLog(string.Concat("NCOrder CreatePendingChildRows() >> Error in NCOrder CreatePendingChildRows", ex.Message, " StackTrace : ", ex.StackTrace));
+                RaiseOnLogger(string.Concat("NCOrder CreatePendingChildRows() >> Error in NCOrder CreatePendingChildRows", ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
 
@@ -1683,7 +1683,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     parentRow[Constants.FIELDCOLNAME_ORDER_GROUP] = GetOrderGroup(parentRow[Constants.FIELDCOLTYPE_STATUS].ToString(), string.Empty);
                 }
                 else if ((requestType == Constants.REQUEST_TYPE_NEW || requestType == Constants.REQUEST_TYPE_PLAIN)
-                    && (Common.GetInt(parentRow[Constants.FIELDCOLNAME_ORIGINAL_ORDERID_ON_RE].ToString()) == 0
+                    && (Convert.ToInt32(parentRow[Constants.FIELDCOLNAME_ORIGINAL_ORDERID_ON_RE].ToString()) == 0
                         || parentRow[Constants.FIELDCOLNAME_ORIGINAL_ORDERID_ON_RE].ToString() == "null"))
                 {
                     parentRow[Constants.FIELDCOLNAME_ORDER_GROUP] = GetOrderGroup(parentRow[Constants.FIELDCOLTYPE_STATUS].ToString(), string.Empty);
@@ -1704,7 +1704,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     // Rows that reach the fallback, such as a bracket with a numeric original id,
                     // are logged and grouped by status alone.
-                    WriteEventLog(string.Concat(new string[]
+                    RaiseOnLogger(string.Concat(new string[]
                     {
                         "NCOrder AddParentRowInTemp() >> Unexpected order, status : ",
                         parentRow[Constants.FIELDCOLTYPE_STATUS].ToString(),
@@ -1723,7 +1723,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder AddParentRowInTemp() >> ", ex.ToString()));
+                RaiseOnLogger(string.Concat("NCOrder AddParentRowInTemp() >> ", ex.ToString()));
             }
         }
 
@@ -1746,7 +1746,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder CreateBracketChildRows() >> ", ex.ToString()));
+                RaiseOnLogger(string.Concat("NCOrder CreateBracketChildRows() >> ", ex.ToString()));
             }
         }
 
@@ -1763,7 +1763,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                WriteEventLog(string.Concat("NCOrder AddChildRowInTemp() >> ", ex.ToString()));
+                RaiseOnLogger(string.Concat("NCOrder AddChildRowInTemp() >> ", ex.ToString()));
             }
         }
 
@@ -1784,7 +1784,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    WriteEventLog(string.Concat("NCOrder ProcessCachedReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
+                    RaiseOnLogger(string.Concat("NCOrder ProcessCachedReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
                 }
                 finally
                 {

@@ -38,8 +38,8 @@ namespace Pelralix.TradeTiger.ReportServices
             OrderReportHeader header = null;
             try
             {
-                header = MessageBuilder.ReplyHeader(fetchData);
-                if (!SharedMethods.IsReportEMTID(ReportsName.NFNetPosition, SharedMethods.ToEMTID(header)))
+                header = new OrderReportHeader(fetchData);
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.NFNetPosition, header.RequestId))
                     return;
 
                 dataColumnNunmberStart = 0;
@@ -52,11 +52,11 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 // A message type of zero means the server has nothing to send. The recorder is
                 // reset and this request is dropped so it can be asked for again.
-                if (Utilities.Converter.ToString(header.MsgType).Equals(Constants.ServerMessages.Zero))
+                if (Convert.ToString(header.MsgType).Equals(Constants.ServerMessages.Zero))
                 {
-                    tcpRecorder.Reset(ReportsName.NFNetPosition);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NFNetPosition);
                     isRequestDownloaded = ReportRequest.Exists;
-                    tcpRecorder.Remove(NFClientData.Instance);
+                    tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
                     return;
                 }
 
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 eventReports.Add(fetchData);
                             }
-                            LogWriter.Write(this, "Event added to ReportEventList!");
+                            Logger.Logger.WriteLog(this, "Event added to ReportEventList!");
                             return;
                         }
                         int tempRecordCount = 0;
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         // stands.
                         if (NFDataTables.NetPositionHeader.Columns == null)
                         {
-                            LogWriter.Write(this, "Authentication failed!");
+                            Logger.Logger.WriteLog(this, "Authentication failed!");
                             return;
                         }
                         // Every row array is sized to the header column count, so a record with
@@ -185,14 +185,14 @@ namespace Pelralix.TradeTiger.ReportServices
                                 }
                                 // Back-office sessions keep only rows whose first field equals
                                 // their own login. Other request types keep every row.
-                                switch (SettingsManager.RequestType)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.BackOffice:
                                         // Indexes 25 and 31 form the table's primary key, so a row
                                         // already present is not overwritten by a repeated record.
                                         if (!dtNFNetPostionReport.Rows.Contains(new object[] { dataArray[25], dataArray[31] }))
                                         {
-                                            if (SettingsManager.LoginID == Utilities.Converter.ToString(dataArray[0]))
+                                            if (Constants.UserID == Convert.ToString(dataArray[0]))
                                             {
                                                 DataRow dr = dtNFNetPostionReport.Rows.Add(dataArray);
                                             }
@@ -257,12 +257,12 @@ namespace Pelralix.TradeTiger.ReportServices
                                 rowArray[32] = (avgOpenFlP / avgCloseFlP);
                             }
 
-                            switch (SettingsManager.RequestType)
+                            switch (UserInfo.UserId)
                             {
                                 case Constants.User.BackOffice:
                                     if (!dtNFNetPostionReport.Rows.Contains(new object[] { rowArray[25], rowArray[31] }))
                                     {
-                                        if (SettingsManager.LoginID == Utilities.Converter.ToString(rowArray[0]))
+                                        if (Constants.UserID == Convert.ToString(rowArray[0]))
                                         {
                                             DataRow dr = dtNFNetPostionReport.Rows.Add(rowArray);
                                         }
@@ -285,53 +285,53 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     isDtCreated = false;
                     totalCrntRecdCountNFNet = totalRowCount = 0;
-                    tcpRecorder.Reset(ReportsName.NFNetPosition);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NFNetPosition);
                     // Currency rows are scaled once here, at completion. Running it again on the
                     // same table would divide them by 100 a second time.
                     GetCalculatedField();
                     // && binds tighter than ||. The save uses the true flag either for a
                     // back-office server or for a dealer house with advance orders off and the
                     // dynamic cash report flag set to true.
-                    if (Constants.IsServer && SettingsManager.RequestType == Constants.User.BackOffice ||
-                        SettingsManager.RequestType == Constants.User.DealerHouse &&
-                        !SettingsManager.MarginSettings.IsAdvanceOrderEnabled &&
-                        SettingsManager.MarginSettings.IsDynCashRptEnablePB.HasValue &&
-                        SettingsManager.MarginSettings.IsDynCashRptEnablePB.Value)
+                    if (Constants.IsServer && UserInfo.UserId == Constants.User.BackOffice ||
+                        UserInfo.UserId == Constants.User.DealerHouse &&
+                        !AdminSettings.Reference.IsAdvanceOrderEnabled &&
+                        AdminSettings.Reference.IsDynCashRptEnablePB.HasValue &&
+                        AdminSettings.Reference.IsDynCashRptEnablePB.Value)
                     {
-                        DataProvider.SaveLastReport(NFClientData.Instance, ReportsName.NFNetPosition, true);
+                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, true);
                     }
                     else
                     {
-                        DataProvider.SaveLastReport(NFClientData.Instance, ReportsName.NFNetPosition);
+                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition);
                     }
                     // Listeners receive a copy of the table, so their reading does not hold the
                     // table lock or see later tick edits.
-                    DataUpdate(this, System.Tuple.Create(GetDefaultDataTable(), ReportsName.NFNetPosition));
-                    DataProvider.UpdateReceivedRecord(NFClientData.Instance, ReportsName.NFNetPosition, Constants.ReportStatus.SearchCompleted);
+                    ReportsUtility.DataCompleted(ReportsName.NFNetPosition, GetDefaultDataTable());
+                    RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NFNetPosition, Constants.ReportStatus.SearchCompleted);
                     ReportFill(ReportsName.NFNetPosition, null);
                 }
                 // A back-office server drops its request after every message, whether or not the
                 // report has completed.
                 if (Constants.IsServer)
                 {
-                    if (SettingsManager.RequestType == Constants.User.BackOffice)
+                    if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Exists;
-                        tcpRecorder.Remove(NFClientData.Instance);
+                        tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
                     }
                 }
             }
             catch (Exception ex)
             {
-                DataProvider.UpdateReceivedRecord(NFClientData.Instance, ReportsName.NFNetPosition, Constants.ReportStatus.ErrorOccured);
-                tcpRecorder.Reset(ReportsName.NFNetPosition);
-                LogWriter.Write(this, "EXCEPTION AT ProcessReport of Net Position " + (header == null ? "" : SharedMethods.ToEMTID(header)) + " Exception: " + ex.Message + " StackTrace: " + ex.StackTrace);
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NFNetPosition, Constants.ReportStatus.ErrorOccured);
+                ReportsUtility.RemoveLastReportReq(ReportsName.NFNetPosition);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT ProcessReport of Net Position " + (header == null ? "" : header.RequestId) + " Exception: " + ex.Message + " StackTrace: " + ex.StackTrace);
                 if (Constants.IsServer)
                 {
-                    if (SettingsManager.RequestType == Constants.User.BackOffice)
+                    if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Exists;
-                        tcpRecorder.Remove(NFClientData.Instance);
+                        tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
                     }
                 }
                 totalCrntRecdCountNFNet = 0;
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         catch (Exception ee)
                         {
-                            LogWriter.Write(this, "EXCEPTION AT GetDefaultDataTable of Net Position " + ee.Message + " StackTrace: " + ee.StackTrace);
+                            Logger.Logger.WriteLog(this, "EXCEPTION AT GetDefaultDataTable of Net Position " + ee.Message + " StackTrace: " + ee.StackTrace);
 
                         }
                     }
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT GetDefaultDataTable of Net Position " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT GetDefaultDataTable of Net Position " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
             return dtCloned;
         }
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         try
                         {
-                            string instrument = Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]);
+                            string instrument = Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]);
                             if (instrument != null)
                             {
                                 switch (instrument)
@@ -397,11 +397,11 @@ namespace Pelralix.TradeTiger.ReportServices
                                     case Constants.Instrument.OPTCUR:
                                         // A DBNull value is not null, so it goes to the conversion
                                         // path and is left to the Convert behaviour.
-                                        dataRow[NFNetPositionColumn.StrikePrice] = dataRow[NFNetPositionColumn.StrikePrice] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.StrikePrice])) / 100));
-                                        dataRow[NFNetPositionColumn.CFRate] = dataRow[NFNetPositionColumn.CFRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.CFRate])) / 100));
-                                        dataRow[NFNetPositionColumn.BuyAvgRate] = dataRow[NFNetPositionColumn.BuyAvgRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.BuyAvgRate])) / 100));
-                                        dataRow[NFNetPositionColumn.SellAvgRate] = dataRow[NFNetPositionColumn.SellAvgRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.SellAvgRate])) / 100));
-                                        dataRow[NFNetPositionColumn.OverallBEP] = dataRow[NFNetPositionColumn.OverallBEP] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.OverallBEP])) / 100));
+                                        dataRow[NFNetPositionColumn.StrikePrice] = dataRow[NFNetPositionColumn.StrikePrice] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.StrikePrice])) / 100));
+                                        dataRow[NFNetPositionColumn.CFRate] = dataRow[NFNetPositionColumn.CFRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.CFRate])) / 100));
+                                        dataRow[NFNetPositionColumn.BuyAvgRate] = dataRow[NFNetPositionColumn.BuyAvgRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.BuyAvgRate])) / 100));
+                                        dataRow[NFNetPositionColumn.SellAvgRate] = dataRow[NFNetPositionColumn.SellAvgRate] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.SellAvgRate])) / 100));
+                                        dataRow[NFNetPositionColumn.OverallBEP] = dataRow[NFNetPositionColumn.OverallBEP] == null ? Convert.ToDecimal(string.Format(Constants.DecimalFormat, 0)) : Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(dataRow[NFNetPositionColumn.OverallBEP])) / 100));
                                         break;
                                     default:
                                         break;
@@ -411,14 +411,14 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         catch (Exception ex)
                         {
-                            LogWriter.Write(this, "EXCEPTION IN CALCULATION1 GetCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
+                            Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION1 GetCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION2 GetCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION2 GetCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -446,11 +446,11 @@ namespace Pelralix.TradeTiger.ReportServices
                 // to the column count.
                 if (NFDataTables.NetPositionHeader.Columns == null)
                     return;
-                if (SettingsManager.RequestType == Constants.User.BackOffice &&
-                    Utilities.Converter.ToString(inData[12]) == SettingsManager.LoginID ||
-                    SettingsManager.RequestType == Constants.User.DealerHouse &&
-                    !SettingsManager.MarginSettings.IsAdvanceOrderEnabled &&
-                    Utilities.Converter.ToString(inData[12]) == SettingsManager.TerminalID)
+                if (UserInfo.UserId == Constants.User.BackOffice &&
+                    Convert.ToString(inData[12]) == Constants.UserID ||
+                    UserInfo.UserId == Constants.User.DealerHouse &&
+                    !AdminSettings.Reference.IsAdvanceOrderEnabled &&
+                    Convert.ToString(inData[12]) == SettingsManager.TerminalID)
                 {
                     LoadESession(inData);
                     RejectionReason(this, System.Tuple.Create(inData[14], ReportsName.NFNetPosition));
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT ProcessConfirmation of Pending Order " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT ProcessConfirmation of Pending Order " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -490,21 +490,21 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     foreach (DataRow drrr in dtClone.AsEnumerable())
                     {
-                        string instrument = Utilities.Converter.ToString(drrr[NFNetPositionColumn.InstrumentName]);
+                        string instrument = Convert.ToString(drrr[NFNetPositionColumn.InstrumentName]);
                         if (instrument != null)
                         {
                             switch (instrument)
                             {
                                 case Constants.Instrument.FUTCUR:
                                 case Constants.Instrument.OPTCUR:
-                                    drrr[NFNetPositionColumn.StrikePrice] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.StrikePrice])) / 100));
-                                    drrr[NFNetPositionColumn.CFRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.CFRate])) / 100));
-                                    drrr[NFNetPositionColumn.BuyAvgRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.BuyAvgRate])) / 100));
-                                    drrr[NFNetPositionColumn.SellAvgRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.SellAvgRate])) / 100));
-                                    drrr[NFNetPositionColumn.OverallBEP] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Utilities.Converter.ToString(drrr[NFNetPositionColumn.OverallBEP])) / 100));
+                                    drrr[NFNetPositionColumn.StrikePrice] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.StrikePrice])) / 100));
+                                    drrr[NFNetPositionColumn.CFRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.CFRate])) / 100));
+                                    drrr[NFNetPositionColumn.BuyAvgRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.BuyAvgRate])) / 100));
+                                    drrr[NFNetPositionColumn.SellAvgRate] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.SellAvgRate])) / 100));
+                                    drrr[NFNetPositionColumn.OverallBEP] = Convert.ToDecimal(string.Format(Constants.DecimalFormat, Convert.ToDecimal(Convert.ToString(drrr[NFNetPositionColumn.OverallBEP])) / 100));
                                     break;
                                 case Constants.Instrument.FUTSTK:
-                                    DerScripMaster oDerScripMaster = TokenManager.GetScripData(Constants.ServerSegments.NFNet_Future, Utilities.Converter.ToString(drrr[NFNetPositionColumn.ScripCode])) as DerScripMaster;
+                                    DerScripMaster oDerScripMaster = MarketData.FetchScrip(Constants.ServerSegments.NFNet_Future, Convert.ToString(drrr[NFNetPositionColumn.ScripCode])) as DerScripMaster;
                                     if (oDerScripMaster != null)
                                     {
                                         drrr[NFNetPositionColumn.ExpiryDate] = oDerScripMaster.ExpiryDate.Replace(Constants.DateSeperator, "");
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         decimal rowDivisor = decimal.Zero;
                         if (existingRow.Table.Columns.Contains(NFNetPositionColumn.Multiplier))
                         {
-                            rowMultiplier = Convert.ToDecimal(Utilities.Converter.ToString(existingRow[NFNetPositionColumn.Multiplier]));
+                            rowMultiplier = Convert.ToDecimal(Convert.ToString(existingRow[NFNetPositionColumn.Multiplier]));
                         }
                         else
                         {
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         if (existingRow.Table.Columns.Contains(NFNetPositionColumn.Divisor))
                         {
-                            rowDivisor = Convert.ToDecimal(Utilities.Converter.ToString(existingRow[NFNetPositionColumn.Divisor]));
+                            rowDivisor = Convert.ToDecimal(Convert.ToString(existingRow[NFNetPositionColumn.Divisor]));
                         }
                         else
                         {
@@ -571,30 +571,30 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
 
                     watchItem = new MarketWatchItem();
-                    watchItem.InstrumentName = Utilities.Converter.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]);
-                    watchItem.Segment = SharedMethods.GetSegment(Utilities.Converter.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]));
-                    watchItem.ScripCode = Utilities.Converter.ToString(dtClone.Rows[0][NFNetPositionColumn.ScripCode]);
-                    watchItem.ExpiryDate = Utilities.Converter.ToString(dtClone.Rows[0][NFNetPositionColumn.ExpiryDate]);
+                    watchItem.InstrumentName = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]);
+                    watchItem.Segment = SharedMethods.GetSegment(Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]));
+                    watchItem.ScripCode = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.ScripCode]);
+                    watchItem.ExpiryDate = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.ExpiryDate]);
 
                     // This save rule differs from ProcessReport. Here any back-office session
                     // takes the true flag, whether or not it is the server.
-                    if (SettingsManager.RequestType == Constants.User.BackOffice ||
-                        SettingsManager.RequestType == Constants.User.DealerHouse &&
-                        !SettingsManager.MarginSettings.IsAdvanceOrderEnabled &&
-                        SettingsManager.MarginSettings.IsDynCashRptEnablePB.HasValue &&
-                        SettingsManager.MarginSettings.IsDynCashRptEnablePB.Value)
+                    if (UserInfo.UserId == Constants.User.BackOffice ||
+                        UserInfo.UserId == Constants.User.DealerHouse &&
+                        !AdminSettings.Reference.IsAdvanceOrderEnabled &&
+                        AdminSettings.Reference.IsDynCashRptEnablePB.HasValue &&
+                        AdminSettings.Reference.IsDynCashRptEnablePB.Value)
                     {
-                        DataProvider.SaveLastReport(NFClientData.Instance, ReportsName.NFNetPosition, true, watchItem);
+                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, true, watchItem);
                     }
                     else
                     {
-                        DataProvider.SaveLastReport(NFClientData.Instance, ReportsName.NFNetPosition, watchItem);
+                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, watchItem);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT LoadESession of  Net Position " + ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT LoadESession of  Net Position " + ex.Message + ex.StackTrace);
             }
         }
         #endregion
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Ticks are ignored until the report holds rows.
                 if (dtNFNetPostionReport.Rows.Count > 0)
                 {
-                    string segment = tick.SegmentValue;
+                    string segment = tick.ExchCode;
                     if (segment != null)
                     {
                         switch (segment)
@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT ProcessUpdatePrice of Net Position " + ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT ProcessUpdatePrice of Net Position " + ex.Message + ex.StackTrace);
             }
         }
 
@@ -662,18 +662,18 @@ namespace Pelralix.TradeTiger.ReportServices
 
                         foreach (DataRow dataRow in dtNFNetPostionReport.Rows)
                         {
-                            if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTIDX
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTSTK)
+                            if (Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTIDX
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTSTK)
                             {
-                                if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.ProductType]).Trim().ToUpper() == Constants.Product.Delivery)
+                                if (Convert.ToString(dataRow[NFNetPositionColumn.ProductType]).Trim().ToUpper() == Constants.Product.Delivery)
                                 {
                                     // Only losses count toward the unrealized total. For intraday
                                     // rows the net quantity must be non-zero, and for other rows
                                     // it must be negative.
                                     if ((decimal)dataRow[NFNetPositionColumn.UnrealizedPL] < decimal.Zero)
                                     {
-                                        if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] != 0
-                                            || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] < 0)
+                                        if (Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] != 0
+                                            || Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] < 0)
                                         {
                                             totalUnrealizedPL = totalUnrealizedPL + (decimal)dataRow[NFNetPositionColumn.UnrealizedPL];
                                         }
@@ -681,23 +681,23 @@ namespace Pelralix.TradeTiger.ReportServices
                                 }
                             }
 
-                            if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTIDX
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTSTK)
+                            if (Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTIDX
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTSTK)
                             {
-                                if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && Utilities.Converter.ToString(dataRow[NFNetPositionColumn.ProductType]).Trim().ToUpper() == Constants.Product.Margin)
+                                if (Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && Convert.ToString(dataRow[NFNetPositionColumn.ProductType]).Trim().ToUpper() == Constants.Product.Margin)
                                 {
                                     totalRealizedPL = totalRealizedPL + (decimal)dataRow[NFNetPositionColumn.RealizedPL];
                                 }
                             }
                         }
-                        UpdateLimitStmt(NFClientData.Instance.oLimitstatement, Convert.ToDecimal(totalUnrealizedPL.ToString()), TaggingIndex.BankNiftyUsedMLine, totalRealizedPL);
+                        UpdateLimitStmt(RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement, Convert.ToDecimal(totalUnrealizedPL.ToString()), TaggingIndex.BankNiftyUsedMLine, totalRealizedPL);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION AT EF_Tick " + ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION AT EF_Tick " + ex.Message + ex.StackTrace);
             }
         }
 
@@ -729,14 +729,14 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (isOptionUpdated)
                     {
                         dtNFNetPostionReport.AcceptChanges();
-                        bool callRes = double.TryParse(Utilities.Converter.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.CallExpression, NFNetPositionFilter.CallFilter)), out callValue);
-                        bool putRes = double.TryParse(Utilities.Converter.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.PutExpression, NFNetPositionFilter.PutFilter)), out putValue);
-                        UpdateLimitStmtForBankNifty(NFClientData.Instance.oMXLimitstatement, callValue, putValue);
+                        bool callRes = double.TryParse(Convert.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.CallExpression, NFNetPositionFilter.CallFilter)), out callValue);
+                        bool putRes = double.TryParse(Convert.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.PutExpression, NFNetPositionFilter.PutFilter)), out putValue);
+                        UpdateLimitStmtForBankNifty(RequestUtilityNew.ObjRequestUtilityNew.oMXLimitstatement, callValue, putValue);
                     }
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION AT OP_Tick " + ex.Message + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION AT OP_Tick " + ex.Message + ex.StackTrace);
                 }
                 finally
                 {
@@ -779,31 +779,31 @@ namespace Pelralix.TradeTiger.ReportServices
                         dtNFNetPostionReport.AcceptChanges();
                         foreach (DataRow dataRow in dtNFNetPostionReport.Rows)
                         {
-                            if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTCUR
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.OPTCUR)
+                            if (Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTCUR
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.OPTCUR)
                             {
-                                if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] != 0
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] < 0)
+                                if (Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] != 0
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) != Constants.PositionType.Intraday && (int)dataRow[NFNetPositionColumn.NetQty] < 0)
                                 {
-                                    unrealizedValue = unrealizedValue + Convert.ToDouble(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.UnrealizedPL]));
+                                    unrealizedValue = unrealizedValue + Convert.ToDouble(Convert.ToString(dataRow[NFNetPositionColumn.UnrealizedPL]));
                                 }
                             }
 
-                            if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTCUR
-                                    || Utilities.Converter.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.OPTCUR)
+                            if (Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.FUTCUR
+                                    || Convert.ToString(dataRow[NFNetPositionColumn.InstrumentName]) == Constants.Instrument.OPTCUR)
                             {
-                                if (Utilities.Converter.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday)
+                                if (Convert.ToString(dataRow[NFNetPositionColumn.PositionType]) == Constants.PositionType.Intraday)
                                 {
-                                    realizedValue = realizedValue + Convert.ToDouble(Utilities.Converter.ToString(dataRow[NFNetPositionColumn.RealizedPL]));
+                                    realizedValue = realizedValue + Convert.ToDouble(Convert.ToString(dataRow[NFNetPositionColumn.RealizedPL]));
                                 }
                             }
                         }
-                        UpdateLimitStmtForCurrency(NFClientData.Instance.oNCCurrencyLimit, unrealizedValue, realizedValue);
+                        UpdateLimitStmtForCurrency(RequestUtilityNew.ObjRequestUtilityNew.oNCCurrencyLimit, unrealizedValue, realizedValue);
                     }
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION AT CO_Tick " + ex.Message + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION AT CO_Tick " + ex.Message + ex.StackTrace);
                 }
                 finally
                 {
@@ -829,37 +829,37 @@ namespace Pelralix.TradeTiger.ReportServices
             decimal lastPrice = 0, closePrice = 0;
             try
             {
-                cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
+                cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                 try
                 {
-                    float ft = tick.MinPrice;
+                    float ft = tick.LTPrice;
                     lastPrice = decimal.Parse(ft.ToString());
                     // When a price multiplier exists, the previous close is scaled by it. The last
                     // price is not scaled.
-                    decimal priceMultiplier = TokenManager.GetPriceMultiplier(Constants.ServerSegments.NFNet_Equity, Utilities.Converter.ToString(row[2]));
+                    decimal priceMultiplier = TokenManager.GetPriceMultiplier(Constants.ServerSegments.NFNet_Equity, Convert.ToString(row[2]));
                     if (priceMultiplier != decimal.Zero)
                     {
-                        ft = tick.PrevClose;
+                        ft = tick.PrevDayClose;
                         closePrice = decimal.Parse(ft.ToString()) * priceMultiplier;
                     }
                     else
                     {
-                        ft = tick.PrevClose;
+                        ft = tick.PrevDayClose;
                         closePrice = decimal.Parse(ft.ToString());
                     }
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
-                cfQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFQty]));
-                netQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.NetQty]));
-                buyQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyQty]));
-                sellQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellQty]));
+                cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
+                netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
+                buyQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.BuyQty]));
+                sellQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.SellQty]));
                 ltp = lastPrice;
                 prevClose = closePrice;
-                buyAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
-                sellAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellAvgRate]));
+                buyAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
+                sellAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.SellAvgRate]));
                 row[ColumnIndex(NFNetPositionColumn.LTP)] = ltp;
                 row[ColumnIndex(NFNetPositionColumn.PrevClose)] = closePrice;
                 // The average open price depends on whether today's trades cover the whole net
@@ -941,7 +941,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // combined with the squared-off carry P&L below.
                 mtom = Math.Round(cfOpenPL + realizedPL, 2);
                 row[ColumnIndex(NFNetPositionColumn.MTM)] = mtom.ToString();
-                decimal netUnrealizedPL = Math.Round(Convert.ToDecimal(Utilities.Converter.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2);
+                decimal netUnrealizedPL = Math.Round(Convert.ToDecimal(Convert.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2);
                 row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = netUnrealizedPL.ToString();
                 row[ColumnIndex(NFNetPositionColumn.BuyValue)] = buyQty * buyAvgPrice;
                 row[ColumnIndex(NFNetPositionColumn.SellValue)] = sellQty * sellAvgPrice;
@@ -949,7 +949,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION EF_ProcessCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION EF_ProcessCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -970,28 +970,28 @@ namespace Pelralix.TradeTiger.ReportServices
             decimal lastPrice = 0, closePrice = 0;
             try
             {
-                cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
+                cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                 CommScripMaster oCommScripMaster;
                 try
                 {
-                    float ft = tick.MinPrice;
+                    float ft = tick.LTPrice;
                     lastPrice = decimal.Parse(ft.ToString());
-                    ft = tick.PrevClose;
+                    ft = tick.PrevDayClose;
                     closePrice = decimal.Parse(ft.ToString());
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
-                cfQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFQty]));
-                netQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.NetQty]));
-                buyQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyQty]));
-                sellQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellQty]));
+                cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
+                netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
+                buyQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.BuyQty]));
+                sellQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.SellQty]));
                 ltp = lastPrice;
-                cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
+                cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
                 prevClose = closePrice;
-                buyAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
-                sellAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellAvgRate]));
+                buyAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
+                sellAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.SellAvgRate]));
                 if (ltp != decimal.Zero)
                 {
                     row[ColumnIndex(NFNetPositionColumn.LTP)] = ltp;
@@ -1002,7 +1002,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     ltp = closePrice;
                 }
                 row[ColumnIndex(NFNetPositionColumn.PrevClose)] = closePrice;
-                oCommScripMaster = TokenManager.GetScripData(tick.SegmentValue, Utilities.Converter.ToString(dr[NFNetPositionColumn.ScripCode])) as CommScripMaster;
+                oCommScripMaster = MarketData.FetchScrip(tick.ExchCode, Convert.ToString(dr[NFNetPositionColumn.ScripCode])) as CommScripMaster;
                 // An early return leaves the row untouched, because the copy is never written
                 // back.
                 if (oCommScripMaster == null)
@@ -1071,7 +1071,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 row[ColumnIndex(NFNetPositionColumn.RealizedPL)] = Math.Round(realizedPL * Convert.ToDecimal(oCommScripMaster.Multiplier.ToString()), 2);
                 mtom = Math.Round(cfOpenPL + Math.Round(realizedPL * Convert.ToDecimal(oCommScripMaster.Multiplier.ToString()), 2), 2);
                 row[ColumnIndex(NFNetPositionColumn.MTM)] = mtom.ToString();
-                decimal netUnrealizedPL = Math.Round(Convert.ToDecimal(Utilities.Converter.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2);
+                decimal netUnrealizedPL = Math.Round(Convert.ToDecimal(Convert.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2);
                 row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = netUnrealizedPL.ToString();
                 row[ColumnIndex(NFNetPositionColumn.BuyValue)] = buyQty * buyAvgPrice * (decimal)oCommScripMaster.Multiplier;
                 row[ColumnIndex(NFNetPositionColumn.SellValue)] = sellQty * sellAvgPrice * (decimal)oCommScripMaster.Multiplier;
@@ -1079,7 +1079,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION OP_ProcessCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION OP_ProcessCalculatedField " + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -1102,29 +1102,29 @@ namespace Pelralix.TradeTiger.ReportServices
                 decimal realizedValue;
                 try
                 {
-                    cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
-                    float prcs = currentTick.MinPrice;
+                    cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
+                    float prcs = currentTick.LTPrice;
                     lastPrice = decimal.Parse(prcs.ToString());
-                    prcs = currentTick.PrevClose;
+                    prcs = currentTick.PrevDayClose;
                     closePrice = decimal.Parse(prcs.ToString());
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
-                cfQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFQty]));
-                netQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.NetQty]));
-                buyQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyQty]));
-                sellQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellQty]));
+                cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
+                netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
+                buyQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.BuyQty]));
+                sellQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.SellQty]));
                 ltp = lastPrice;
                 prevClose = closePrice;
-                buyAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
-                sellAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellAvgRate]));
+                buyAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
+                sellAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.SellAvgRate]));
                 row[ColumnIndex(NFNetPositionColumn.LTP)] = string.Format(Constants.DecimalFormat, ltp);
                 row[ColumnIndex(NFNetPositionColumn.PrevClose)] = string.Format(Constants.DecimalFormat, closePrice);
                 if (dr.Table.Columns.Contains(NFNetPositionColumn.Multiplier))
                 {
-                    multiplier = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.Multiplier]));
+                    multiplier = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.Multiplier]));
                 }
                 else
                 {
@@ -1132,7 +1132,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 // A direct cast throws if the scrip data is another type, and that is logged by
                 // the catch.
-                oCurrencyScripMaster = (CurrencyScripMaster)TokenManager.GetScripData(currentTick.SegmentValue, currentTick.ScripCode);
+                oCurrencyScripMaster = (CurrencyScripMaster)MarketData.FetchScrip(currentTick.ExchCode, currentTick.ScripCode);
                 if (oCurrencyScripMaster == null)
                     return;
                 if (netQty >= 0)
@@ -1201,14 +1201,14 @@ namespace Pelralix.TradeTiger.ReportServices
                 row[ColumnIndex(NFNetPositionColumn.RealizedPL)] = string.Format(Constants.AmountFormat, realizedValue);
                 mtom = Math.Round(cfOpenPL + realizedValue, 2);
                 row[ColumnIndex(NFNetPositionColumn.MTM)] = string.Format(Constants.AmountFormat, mtom);
-                row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = string.Format(Constants.AmountFormat, Math.Round(Convert.ToDecimal(Utilities.Converter.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2));
+                row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = string.Format(Constants.AmountFormat, Math.Round(Convert.ToDecimal(Convert.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2));
                 row[ColumnIndex(NFNetPositionColumn.BuyValue)] = buyQty * buyAvgPrice * (decimal)oCurrencyScripMaster.Multiplier;
                 row[ColumnIndex(NFNetPositionColumn.SellValue)] = sellQty * sellAvgPrice * (decimal)oCurrencyScripMaster.Multiplier;
                 dr.ItemArray = row;
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION FC_ProcessCalculatedField" + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION FC_ProcessCalculatedField" + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
 
@@ -1230,35 +1230,35 @@ namespace Pelralix.TradeTiger.ReportServices
                 decimal realizedValue;
                 try
                 {
-                    cfPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFRate]));
-                    float prcs = currentTick.MinPrice;
+                    cfPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.CFRate]));
+                    float prcs = currentTick.LTPrice;
                     lastPrice = decimal.Parse(prcs.ToString());
-                    prcs = currentTick.PrevClose;
+                    prcs = currentTick.PrevDayClose;
                     closePrice = decimal.Parse(prcs.ToString());
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION TickToDecimal " + ex.Message + " Exception: " + ex.StackTrace);
                 }
-                cfQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.CFQty]));
-                netQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.NetQty]));
-                buyQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyQty]));
-                sellQty = Convert.ToInt64(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellQty]));
+                cfQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.CFQty]));
+                netQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.NetQty]));
+                buyQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.BuyQty]));
+                sellQty = Convert.ToInt64(Convert.ToString(dr[NFNetPositionColumn.SellQty]));
                 ltp = lastPrice;
                 prevClose = closePrice;
-                buyAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
-                sellAvgPrice = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.SellAvgRate]));
+                buyAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.BuyAvgRate]));
+                sellAvgPrice = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.SellAvgRate]));
                 row[ColumnIndex(NFNetPositionColumn.LTP)] = string.Format(Constants.DecimalFormat, ltp);
                 row[ColumnIndex(NFNetPositionColumn.PrevClose)] = string.Format(Constants.DecimalFormat, closePrice);
                 if (dr.Table.Columns.Contains(NFNetPositionColumn.Multiplier))
                 {
-                    multiplier = Convert.ToDecimal(Utilities.Converter.ToString(dr[NFNetPositionColumn.Multiplier]));
+                    multiplier = Convert.ToDecimal(Convert.ToString(dr[NFNetPositionColumn.Multiplier]));
                 }
                 else
                 {
                     multiplier = decimal.One;
                 }
-                oOptionScripMaster = (CurrencyScripMaster)TokenManager.GetScripData(currentTick.SegmentValue, currentTick.ScripCode);
+                oOptionScripMaster = (CurrencyScripMaster)MarketData.FetchScrip(currentTick.ExchCode, currentTick.ScripCode);
                 if (oOptionScripMaster == null)
                     return;
                 if (netQty >= 0)
@@ -1327,14 +1327,14 @@ namespace Pelralix.TradeTiger.ReportServices
                 row[ColumnIndex(NFNetPositionColumn.RealizedPL)] = string.Format(Constants.AmountFormat, realizedValue);
                 mtom = Math.Round(cfOpenPL + realizedValue, 2);
                 row[ColumnIndex(NFNetPositionColumn.MTM)] = string.Format(Constants.AmountFormat, mtom);
-                row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = string.Format(Constants.AmountFormat, Math.Round(Convert.ToDecimal(Utilities.Converter.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2));
+                row[ColumnIndex(NFNetPositionColumn.NetUnrealizedPL)] = string.Format(Constants.AmountFormat, Math.Round(Convert.ToDecimal(Convert.ToString(row[ColumnIndex(NFNetPositionColumn.UnrealizedPL)])) + cfSquareOffPL, 2));
                 row[ColumnIndex(NFNetPositionColumn.BuyValue)] = buyQty * buyAvgPrice * (decimal)oOptionScripMaster.Multiplier;
                 row[ColumnIndex(NFNetPositionColumn.SellValue)] = sellQty * sellAvgPrice * (decimal)oOptionScripMaster.Multiplier;
                 dr.ItemArray = row;
             }
             catch (Exception ex)
             {
-                LogWriter.Write(this, "EXCEPTION IN CALCULATION CO_ProcessCalculatedField" + ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(this, "EXCEPTION IN CALCULATION CO_ProcessCalculatedField" + ex.Message + " StackTrace: " + ex.StackTrace);
             }
         }
         #endregion
@@ -1356,7 +1356,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                LogWriter.Write(GeneralEvents.Reference, "EXCEPTION AT GetReport of Net Position ", ex.Message + " StackTrace: " + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, "EXCEPTION AT GetReport of Net Position ", ex.Message + " StackTrace: " + ex.StackTrace);
                 return null;
             }
         }
@@ -1381,7 +1381,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.Write(this, "EXCEPTION AT UpdateReceivedRecord of Net Position " + ex.Message + " StackTrace: " + ex.StackTrace);
+                    Logger.Logger.WriteLog(this, "EXCEPTION AT UpdateReceivedRecord of Net Position " + ex.Message + " StackTrace: " + ex.StackTrace);
                 }
                 finally
                 {

@@ -6,6 +6,7 @@ using ReportRequest = ReportServices.ReportRequest;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TS.Equity;
+using static Pelralix.TradeTiger.AdvanceOptionChain.ExtensionMethods;
 
 namespace Pelralix.TradeTiger.ReportServices
 {
@@ -136,29 +137,29 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 ReportRequest objReportReq = new ReportRequest();
                 string strpType = GetPType(reportName);
-                objReportReq.SessionID = Constants.SessionID.ToString();
-                objReportReq.TransCode = ((int)Constants.TradeRequestTranCode.ReportWCF).ToString();
+                objReportReq.SessionId = Constants.SessionID.ToString();
+                objReportReq.TranCode = ((int)Constants.TradeRequestTranCode.ReportWCF).ToString();
                 // The ID is the ReportWCF tran code followed by the message-life value, so it is
                 // unique only while that value changes between requests.
-                objReportReq.RequestId = ((int)Constants.TradeRequestTranCode.ReportWCF).ToString() +
+                objReportReq.RequestID = ((int)Constants.TradeRequestTranCode.ReportWCF).ToString() +
                                              Constants.PublishMessagingDetails.MessageLifeInSeconds;
                 objReportReq.CustomerId = "9934";
                 objReportReq.ServerId = Convert.ToInt16(Constants.PublishMessagingDetails.uiId);
                 objReportReq.StatusId = Convert.ToInt16(Constants.PublishMessagingDetails.iRqstStatusId);
                 objReportReq.Source = "REPORTS";
                 objReportReq.ScripCode = "0";
-                objReportReq.OrderId = string.Empty;
+                objReportReq.PORDERID = string.Empty;
                 objReportReq.OrderType = string.Empty;
                 // Parameter order for WCF: 0 is the scrip name, 1 is the customer ID for the admin
                 // reports, and 2 is the exchange code. Missing entries become empty strings.
-                objReportReq.ScripName = parameter.Length == 0 ? string.Empty : parameter[0];
+                objReportReq.PSCRIP = parameter.Length == 0 ? string.Empty : parameter[0];
                 objReportReq.CreatedBy = string.Empty;
                 objReportReq.ModifiedBy = string.Empty;
-                objReportReq.PType = strpType;
+                objReportReq.PTYPE = strpType;
 
                 objReportReq.ServerTimeStampTicks = Common.GetTimeStamp();
 
-                objReportReq.ExchangeCode = (parameter.Length > 2 ? parameter[2] : string.Empty);
+                objReportReq.Exchange = (parameter.Length > 2 ? parameter[2] : string.Empty);
 
                 // In the WCF path the customer ID is parameter[1], and parameter[2] is the
                 // exchange code (set above). The details entry therefore always gets parameter[1],
@@ -168,23 +169,23 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     string strcustID = parameter.Length > 1 ? parameter[1] : string.Empty;
                     objReportReq.CustomerIdToRpt = strcustID;
-                    AddDetailsRptId(objReportReq.RequestId, strcustID);
-                    RptRequestCustIdDict[objReportReq.RequestId] = strcustID;
+                    AddDetailsRptId(objReportReq.RequestID, strcustID);
+                    RptRequestCustIdDict[objReportReq.RequestID] = strcustID;
                 }
                 else
                 {
                     objReportReq.CustomerIdToRpt = string.Empty;
-                    RptRequestCustIdDict[objReportReq.RequestId] = string.Empty;
+                    RptRequestCustIdDict[objReportReq.RequestID] = string.Empty;
                 }
 
                 // The ID is recorded in the portfolio admin tracking and in LastRequestedDict
                 // before the event is raised, so a fast reply can already be matched.
-                Common.AddLastRequestedIDAdmin(Constants.PortfolioData.oReqId, objReportReq.RequestId, reportName);
+                RequestUtilityNew.ObjRequestUtilityNew.oReqId.AddOrUpdate(objReportReq.RequestID, reportName);
 
-                AddLastRequestedID(objReportReq.RequestId, reportName);
+                AddLastRequestedID(objReportReq.RequestID, reportName);
 
                 GeneralEvents.RaiseNtfn(GeneralEvents.Reference, null,
-                                        "Send_to_PA_WCF_RptReq Request Id : " + objReportReq.RequestId +
+                                        "Send_to_PA_WCF_RptReq Request Id : " + objReportReq.RequestID +
                                         " |RPT PType : " + strpType);
 
                 if (OnWCFOrderReportRequest != null)
@@ -192,7 +193,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -221,7 +222,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -392,11 +393,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         RptRequestCustIdDict[rptHeader.RequestId] = string.Empty;
                         // Only reports that are not keyed by customer are marked Requested in the
                         // portfolio status.
-                        Constants.PortfolioData.SetReportStatus(reportName, Constants.ReportStatus.Requested);
+                        RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(reportName, Constants.ReportStatus.Requested);
                         break;
                 }
 
-                Common.AddLastRequestedIDAdmin(Constants.PortfolioData.oReqId, rptHeader.RequestId, reportName);
+                RequestUtilityNew.ObjRequestUtilityNew.oReqId.AddOrUpdate(rptHeader.RequestId, reportName);
 
                 // Tracking is recorded before the request is raised, so the reply cannot arrive
                 // ahead of its ID.
@@ -409,7 +410,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
         #endregion
@@ -439,7 +440,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -504,7 +505,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + exception.Message + exception.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + exception.Message + exception.StackTrace);
             }
         }
         private static Constants.TradeRequestTranCode GetTLTradeRequestTranCode(ReportsName reportsName)
@@ -567,7 +568,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception exception)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + exception.Message + exception.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + exception.Message + exception.StackTrace);
             }
         }
 
@@ -672,7 +673,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                switch (UserInfo.GetUserRole())
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         return Constants.CustomerId;
@@ -686,7 +687,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 if (TradeSettings.IsAdvNAEnabled())
                                 {
-                                    if (TradeSettings.GetSettings().IsAdvanceOrderEnabled)
+                                    if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                                     {
                                         return null;
                                     }
@@ -698,7 +699,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + ex.Message + ex.StackTrace);
             }
             return string.Empty;
         }
@@ -710,7 +711,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                switch (UserInfo.GetUserRole())
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.Admin:
                         return Constants.Client_S2KID;
@@ -724,7 +725,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 if (TradeSettings.IsAdvNAEnabled())
                                 {
-                                    if (TradeSettings.GetSettings().IsAdvanceOrderEnabled)
+                                    if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                                     {
                                         return null;
                                     }
@@ -736,7 +737,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + ex.Message + ex.StackTrace);
             }
             return string.Empty;
         }
@@ -751,19 +752,18 @@ namespace Pelralix.TradeTiger.ReportServices
                 switch (reportname)
                 {
                     case ReportsName.NetPosition:// ncorderwatch
-                        return Common.GetMarketWatchItems(Constants.PortfolioData.oNCOrder, reportname);
+                        return RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.GetReport(reportname);
                     case ReportsName.BCNetPosition: // nconlinetrading -> netpos
-                        return Common.GetMarketWatchItems(Constants.PortfolioData.oNetposition, reportname);
+                        return RequestUtilityNew.ObjRequestUtilityNew.oNetposition.GetReport(reportname);
                     case ReportsName.DPSR:// session -> Dpsr
-                        return Common.GetMarketWatchItems(Constants.PortfolioData.oDPSR, reportname);
+                        return RequestUtilityNew.ObjRequestUtilityNew.oDPSR.GetReport(reportname);
                     default:// empty datatable
                         return Common.EmptyDataTable();
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "GetMarketWatchItems",
-                                  "Error" + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.RaiseError("GetMarketWatchItems", "Error" + ex.Message + ex.StackTrace);
             }
             return null;
         }
@@ -968,7 +968,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "IsReportExist", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("IsReportExist", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1000,7 +1000,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "ClearLastReqDictionary", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("ClearLastReqDictionary", "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -1042,7 +1042,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "GetVisiblility", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("GetVisiblility", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1085,7 +1085,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "GetToolWindowKey", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("GetToolWindowKey", "Error" + e.Message + e.StackTrace);
                 return string.Empty;
             }
         }
@@ -1136,7 +1136,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "RaiseOnGraphInvoke", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("RaiseOnGraphInvoke", "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -1147,18 +1147,18 @@ namespace Pelralix.TradeTiger.ReportServices
                 DataRow[] rows = null;
                 if (reportType == ReportsName.NetPosition)
                 {
-                    if (Constants.PortfolioData.oNCOrder.dtOrderReport.Rows.Count > 0)
+                    if (RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Rows.Count > 0)
                     {
                         // Single quotes are doubled so the ID stays one literal in the DataTable
                         // filter expression. A null ID is treated as empty.
-                        rows = Constants.PortfolioData.oNCOrder.dtOrderReport.Select("CustomerId = '" + (custId ?? string.Empty).Replace("'", "''") + "'");
+                        rows = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("CustomerId = '" + (custId ?? string.Empty).Replace("'", "''") + "'");
                     }
                 }
                 else if (reportType == ReportsName.DematHolding)
                 {
-                    if (Constants.PortfolioData.oNFOrders.dtNFOrderReport.Rows.Count > 0)
+                    if (RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Rows.Count > 0)
                     {
-                        rows = Constants.PortfolioData.oNFOrders.dtNFOrderReport.Select("CustomerId = '" + (custId ?? string.Empty).Replace("'", "''") + "'");
+                        rows = RequestUtilityNew.ObjRequestUtilityNew.oNFOrders.dtNFOrderReport.Select("CustomerId = '" + (custId ?? string.Empty).Replace("'", "''") + "'");
                     }
                 }
                 else
@@ -1170,7 +1170,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "IsReportExistForCust", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("IsReportExistForCust", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1190,7 +1190,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "SetRptReqStatus", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("SetRptReqStatus", "Error" + e.Message + e.StackTrace);
             }
 
         }
@@ -1286,13 +1286,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         default:
                             DynaRequest.ScripName = string.Empty;
                             RptRequestCustIdDict[rptHeader.RequestId] = string.Empty;
-                            Constants.PortfolioData.SetReportStatus(reportName, Constants.ReportStatus.Requested);
+                            RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(reportName, Constants.ReportStatus.Requested);
                             break;
                     }
 
-                    Common.AddLastRequestedIDAdmin(Constants.PortfolioData.oAdminReqId,
-                                                     rptHeader.RequestId,
-                                                     reportName);
+                    RequestUtilityNew.ObjRequestUtilityNew.oAdminReqId.AddOrUpdate(rptHeader.RequestId, reportName);
 
                     // Admin requests go into LastRequestedAdminDict and oAdminReqId rather than
                     // the normal tracking, so their replies are matched by the admin checks only.
@@ -1308,7 +1306,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, null, "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError(null, "Error" + e.Message + e.StackTrace);
             }
         }
 
@@ -1412,7 +1410,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "IsReportExist", "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("IsReportExist", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1456,14 +1454,13 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Returns false while NC trading is off, without looking at the master. A null
                 // name throws, and the catch returns false.
-                return Constants.TradingClone != Constants.TradeStatus.Off ?
+                return UserInfo.NCStatus != Constants.TradeStatus.Off ?
                     MarketData.ReverseNCScripMaster.ContainsKey(scripName.ToUpper())
                     : false;
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "",
-                                  "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }
@@ -1474,14 +1471,13 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Returns false while BC trading is off. A null name is caught and also gives
                 // false.
-                return Constants.TradingBC != Constants.TradeStatus.Off ?
+                return UserInfo.BCStatus != Constants.TradeStatus.Off ?
                     MarketData.ReverseBCScripMaster.ContainsKey(scripName.ToUpper())
                     : false;
             }
             catch (Exception e)
             {
-                GeneralEvents.RaiseError(GeneralEvents.Reference, "",
-                                  "Error" + e.Message + e.StackTrace);
+                GeneralEvents.Reference.RaiseError("", "Error" + e.Message + e.StackTrace);
                 return false;
             }
         }

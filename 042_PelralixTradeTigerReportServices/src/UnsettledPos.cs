@@ -36,20 +36,20 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 OrderReportHeader orderReportHeader = new OrderReportHeader(fetchData);
                 // Messages for other reports share this entry point and are ignored here.
-                if (ReportsName.UnsettledPos != Process.GetReportName(orderReportHeader)) return;
+                if (ReportsName.UnsettledPos != ReportsUtility.GetReportName(orderReportHeader.RequestId)) return;
 
                 int initialValue = 0;
-                List<string> ScripCodeList = extensionClass.listString();
+                List<string> ScripCodeList = new List<string>();
                 object[] dtrow1 = null;
                 object[] dtrow2 = null;
-                int tmp1 = orderReportHeader.PageNumber.ConvertToInt();
-                int tmp2 = orderReportHeader.TotalPages.ConvertToInt();
+                int tmp1 = Convert.ToInt32(orderReportHeader.PageNumber);
+                int tmp2 = Convert.ToInt32(orderReportHeader.TotalPages);
 
                 // A "record not found" reply ends the request with no rows, so the report is
                 // dropped and the user marked before any counting.
-                if (fetchData[8].ToString_() == Strings.m_RecordNotFound)
+                if (fetchData[8].ToString() == Strings.m_RecordNotFound)
                 {
-                    Process.RemoveReport(ReportsName.UnsettledPos);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.UnsettledPos);
                     Process.MarkReport(DataStorage.GetUserDetail());
                     return;
                 }
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (fetchData[i].IndexOf(Strings.align_right) < 0)
                             {
-                                ScripCodeList.Add(fetchData[i].ToString_());
+                                ScripCodeList.Add(fetchData[i].ToString());
                                 recordcount++;
                             }
                             else
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 DataStorage.GetUnsettledPosHeader().AddRange(ScripCodeList);
                                 // The table is created only after the full header list is stored,
                                 // so its columns match the header count used for every data row.
-                                CreateReportTable(ReportsName.UnsettledPos);
+                                GridViewFormation(ReportsName.UnsettledPos);
                                 initialValue = initialValue + ScripCodeList.Count;
                                 break;
                             }
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 _list.Add(fetchData);
                             }
-                            LogIt("UnsettledPosHeaderPending");
+                            RaiseOnLogger("UnsettledPosHeaderPending");
                             return;
                         }
                         int index = 0;
@@ -121,9 +121,9 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             if (fetchData[i].IndexOf(Strings.align_right) < 0)
                             {
-                                if (!fetchData[i].ToString_().IsEmpty())
+                                if (!string.IsNullOrEmpty(fetchData[i].ToString()))
                                 {
-                                    dtrow1[index] = fetchData[i].ToString_();
+                                    dtrow1[index] = fetchData[i].ToString();
                                 }
                                 else
                                 {
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             else
                             {
                                 string str = fetchData[i].Substring(fetchData[i].IndexOf(Strings.align_right), 3);
-                                if (!str.IsEmpty())
+                                if (!string.IsNullOrEmpty(str))
                                 {
                                     dtrow1[index] = str;
                                 }
@@ -149,12 +149,12 @@ namespace Pelralix.TradeTiger.ReportServices
                                 initialValue = initialValue + recordcount;
                                 lock (dtUnSettledPos)
                                 {
-                                    switch (ExchangeInfo.GetUserType())
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.NBFC:
                                             // NBFC users only keep rows whose first column equals
                                             // their own NBFC code.
-                                            if (dtrow1[0].ToString_() == ExchangeInfo.GetNBFCCode())
+                                            if (dtrow1[0].ToString() == ExchangeInfo.GetNBFCCode())
                                             {
                                                 DataRow dr = dtUnSettledPos.Rows.Add(dtrow1);
                                             }
@@ -192,10 +192,10 @@ namespace Pelralix.TradeTiger.ReportServices
                             initialValue = initialValue + recordcount;
                             lock (dtUnSettledPos)
                             {
-                                switch (ExchangeInfo.GetUserType())
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.NBFC:
-                                        if (dtrow2[0].ToString_() == ExchangeInfo.GetNBFCCode())
+                                        if (dtrow2[0].ToString() == ExchangeInfo.GetNBFCCode())
                                         {
                                             DataRow dr = dtUnSettledPos.Rows.Add(dtrow2);
                                         }
@@ -220,14 +220,14 @@ namespace Pelralix.TradeTiger.ReportServices
                                               ReportsName.UnsettledPos,
                                               Constants.ReportStatus.Completed);
                     requestManager.Remove(ReportsName.UnsettledPos, null);
-                    Process.RemoveReport(ReportsName.UnsettledPos);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.UnsettledPos);
                 }
 
                 // For an NBFC super user the request is marked downloaded after every page,
                 // success or failure.
                 if (ExchangeInfo.GetIsNBFCSuperUser())
                 {
-                    if (ExchangeInfo.GetUserType() == Constants.User.NBFC)
+                    if (UserInfo.UserId == Constants.User.NBFC)
                     {
                         isRequestDownloaded = ReportRequest.NBFC_SuperUser;
                         Process.MarkReport(DataStorage.GetUserDetail());
@@ -240,10 +240,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 DataStorage.UpdateStatus(DataStorage.GetUserDetail(),
                                           ReportsName.UnsettledPos,
                                           Constants.ReportStatus.Failed);
-                LogIt(new DataLogs("MessageId", e.ToStr(), Strings.m_Exception, e.ToString()));
+                Logger.Logger.WriteException(this, "MessageId", e.ToString(), Strings.m_Exception, e.ToString());
                 if (ExchangeInfo.GetIsNBFCSuperUser())
                 {
-                    if (ExchangeInfo.GetUserType() == Constants.User.NBFC)
+                    if (UserInfo.UserId == Constants.User.NBFC)
                     {
                         isRequestDownloaded = ReportRequest.NBFC_SuperUser;
                         Process.MarkReport(DataStorage.GetUserDetail());
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception e)
                 {
-                    LogIt(new DataLogs("DownloadErrMsg", e.ToStr(), Strings.m_Exception, e.ToString()));
+                    Logger.Logger.WriteException(this, "DownloadErrMsg", e.ToString(), Strings.m_Exception, e.ToString());
                 }
                 finally
                 {
