@@ -256,16 +256,16 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             // price used as the spot. The shared greeks object is replaced on
                             // every step, so after the loop it holds the values for the last grid
                             // point.
-                            OptionGreeksCalculator v = new OptionGreeksCalculator();
+                            GreeksCalculator v = new GreeksCalculator();
                             greeks.spotprice = range;
-                            greeks = v.Calculate(greeks);
+                            greeks = v.CallCalculate(greeks);
                             if (kStrikevVolPayoff.ContainsKey(range))
                             {
                                 // Unlike the Delta branch, Netqty scales only the premium term
-                                // here and not volatility*normprice.
-                                kStrikevVolPayoff[range] = Math.Pow(greeks.volatility * greeks.normprice - this.Netpremium * this.Netqty, 2);
+                                // here and not volatility*Ltp.
+                                kStrikevVolPayoff[range] = Math.Pow(greeks.volatility * greeks.Ltp - this.Netpremium * this.Netqty, 2);
                             }
-                            else { kStrikevVolPayoff.Add(range, Math.Pow(greeks.volatility * greeks.normprice - this.Netpremium * this.Netqty, 2)); }
+                            else { kStrikevVolPayoff.Add(range, Math.Pow(greeks.volatility * greeks.Ltp - this.Netpremium * this.Netqty, 2)); }
 
                         }
 
@@ -421,14 +421,14 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 }
                 else
                 {
-                    OptionGreeksCalculator v = new OptionGreeksCalculator();
+                    GreeksCalculator v = new GreeksCalculator();
                     greeks.spotprice = StrikePrice;
-                    greeks = v.Calculate(greeks);
+                    greeks = v.CallCalculate(greeks);
                     if (kStrikevVolPayoff.ContainsKey(StrikePrice))
                     {
-                        kStrikevVolPayoff[StrikePrice] = Math.Pow(greeks.volatility * greeks.normprice - this.Netpremium * this.Netqty, 2);
+                        kStrikevVolPayoff[StrikePrice] = Math.Pow(greeks.volatility * greeks.Ltp - this.Netpremium * this.Netqty, 2);
                     }
-                    else { kStrikevVolPayoff.Add(StrikePrice, Math.Pow(greeks.volatility * greeks.normprice - this.Netpremium * this.Netqty, 2)); }
+                    else { kStrikevVolPayoff.Add(StrikePrice, Math.Pow(greeks.volatility * greeks.Ltp - this.Netpremium * this.Netqty, 2)); }
 
                 }
             }

@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             catch (Exception e)
             {
                 // A failure in one scrip stops the remaining scrips from being calculated.
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception e)
             {
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception e)
             {
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception e)
             {
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -239,11 +239,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (InvalidCastException e)
             {
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
             catch (Exception e)
             {
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
 
             return kStrikevPayoff;
@@ -327,11 +327,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (InvalidCastException e)
             {
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
             catch (Exception e)
             {
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -349,16 +349,16 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     foreach (int temp1 in LBEP)
                     {
                         // A scrip whose token is the volatility broadcast is valued as (strike -
-                        // cliPrice) * Quantity; for example 104 - 100 with quantity 50 gives 200.
+                        // Netpremium) * Netqty; for example 104 - 100 with quantity 50 gives 200.
                         if (valuePair.Value.greeks.token.Equals((uint)ISharedDataStore.eT_BCAST.VOLATILITY))
                         {
                             if (valuePair.Value.kStrikevVolPayoff.ContainsKey(temp1))
                             {
-                                valuePair.Value.kStrikevVolPayoff[temp1] = Math.Round(((temp1 - (valuePair.Value.cliPrice)) * (valuePair.Value.Quantity)), 2);
+                                valuePair.Value.kStrikevVolPayoff[temp1] = Math.Round(((temp1 - (valuePair.Value.Netpremium)) * (valuePair.Value.Netqty)), 2);
                             }
                             else
                             {
-                                valuePair.Value.kStrikevVolPayoff.Add(temp1, Math.Round(((temp1 - (valuePair.Value.cliPrice)) * (valuePair.Value.Quantity)), 2));
+                                valuePair.Value.kStrikevVolPayoff.Add(temp1, Math.Round(((temp1 - (valuePair.Value.Netpremium)) * (valuePair.Value.Netqty)), 2));
                             }
                         }
                         else
@@ -374,13 +374,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                             if (valuePair.Value.kStrikevVolPayoff.ContainsKey(temp1))
                             {
-                                // The payoff is greeks.S times greeks.avgPrice less Quantity times
-                                // cliPrice, rounded to two places.
-                                valuePair.Value.kStrikevVolPayoff[temp1] = Math.Round(((valuePair.Value.greeks.S * valuePair.Value.greeks.avgPrice) - ((valuePair.Value.Quantity) * (valuePair.Value.cliPrice))), 2);
+                                // The payoff is greeks.S times greeks.avgPrice less Netqty times
+                                // Netpremium, rounded to two places.
+                                valuePair.Value.kStrikevVolPayoff[temp1] = Math.Round(((valuePair.Value.greeks.S * valuePair.Value.greeks.avgPrice) - ((valuePair.Value.Netqty) * (valuePair.Value.Netpremium))), 2);
                             }
                             else
                             {
-                                valuePair.Value.kStrikevVolPayoff.Add(temp1, Math.Round(((valuePair.Value.greeks.S * valuePair.Value.greeks.avgPrice) - ((valuePair.Value.Quantity) * (valuePair.Value.cliPrice))), 2));
+                                valuePair.Value.kStrikevVolPayoff.Add(temp1, Math.Round(((valuePair.Value.greeks.S * valuePair.Value.greeks.avgPrice) - ((valuePair.Value.Netqty) * (valuePair.Value.Netpremium))), 2));
                             }
                         }
                     }
@@ -442,11 +442,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (InvalidCastException e)
             {
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
             catch (Exception e)
             {
-                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Constants.eModuleName.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
 
             return kStrikevVolPayoff;

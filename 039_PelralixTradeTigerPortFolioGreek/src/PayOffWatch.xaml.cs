@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                GlobalClass.LogException(MethodInfo.GetCurrentMethod().DeclaringType, MethodInfo.GetCurrentMethod().Name, ex);
+                GlobalLogger.LogException(MethodInfo.GetCurrentMethod().DeclaringType, MethodInfo.GetCurrentMethod().Name, ex);
             }
             finally
             {
@@ -171,14 +171,14 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             try
             {
                 // The folder is created so the dialog can open in it as its initial directory.
-                DirectoryInfo folder = new DirectoryInfo(GlobalClass.GetFolderPath(Pelralix.TradeTiger.Tools.FoldersPath.Reference));
+                DirectoryInfo folder = new DirectoryInfo(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ApplicationDataPath);
                 if (!folder.Exists)
                 {
                     folder.Create();
                 }
                 System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
                 dialog.DefaultExt = "*.csv";
-                dialog.InitialDirectory = GlobalClass.GetFolderPath(Pelralix.TradeTiger.Tools.FoldersPath.Reference);
+                dialog.InitialDirectory = Pelralix.TradeTiger.Tools.FoldersPath.Reference.ApplicationDataPath;
                 dialog.FileName =  title + ".csv";
                 dialog.Filter = "CSV File (*.csv)|*.csv";
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     FileInfo fileExist = new FileInfo(dialog.FileName);
                     if (IsFileLocked(fileExist))
                     {
-                        MessageBoxResult messageBoxResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult("Please close excel file where you have saved. and try again.");
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please close excel file where you have saved. and try again.");
                     }
                     else
                     {
@@ -239,13 +239,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             // exits.
             td.IsBackground = true;
             td.Start();
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult("Export has been completed. The file has been saved as \r\n" + dialog.FileName, "Export");
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Export has been completed. The file has been saved as \r\n" + dialog.FileName, "Export");
                     }
                 }
             }
             catch (Exception ex)
             {
-                GlobalClass.LogException(MethodInfo.GetCurrentMethod().DeclaringType, MethodInfo.GetCurrentMethod().Name, ex);
+                GlobalLogger.LogException(MethodInfo.GetCurrentMethod().DeclaringType, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 

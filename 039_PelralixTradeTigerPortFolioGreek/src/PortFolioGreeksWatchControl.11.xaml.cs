@@ -67,6 +67,8 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             public  double deltaPut     { get; set; }
             public  double gammaPut     { get; set; }
             public  string currency     { get; set; }
+            /// <summary>The greek a volatility payoff is drawn for (CIndPayoff: "Delta" draws the linear payoff squared).</summary>
+            public  string greekname     { get; set; }
         }
 
         [Serializable]

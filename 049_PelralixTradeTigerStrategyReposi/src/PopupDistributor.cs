@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             // The static event keeps a reference to this instance for as long as the subscription
             // stands.
-            GeneralEvents.OnStrategyCallAddUpdate += new OnStrategyCallAddUpdateArgs(PopupDistributor_OnStrategyCallAddUpdate);
+            StrategyMasterDatas.OnStrategyCallAddUpdate += new OnStrategyCallAddUpdateArgs(PopupDistributor_OnStrategyCallAddUpdate);
             InitializePopup();
 
             if ((st != null) && (st != null) && showPopup) ShowPopup();
@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         }
 
         /// <summary>
-        /// Creates the popup if needed, then shows it only when UpdateCall reports that the call
+        /// Creates the popup if needed, then shows it only when AddUpdateCall reports that the call
         /// changed it. This lock is taken on the popup instance, not on stMutex.
         /// </summary>
         void PopupDistributor_OnStrategyCallAddUpdate(Constants.eCRUD eventType, StrategyCall tempCall)
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // The ref flag lets the finally release the lock only when Enter actually took
                     // it.
                     Monitor.Enter(tempSt, ref mgenTaken);
-                    if (st.UpdateCall(tempCall))
+                    if (st.AddUpdateCall(tempCall))
                     {
                         ShowPopup();
                     }
@@ -103,11 +103,11 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 try
                 {
                     Monitor.Enter(stMutex, ref mgenTaken);
-                    st.WindowStartUpLocationX = 2000;
-                    st.WindowStartUpLocationY = 2000;
+                    st.Left = 2000;
+                    st.Top = 2000;
                     // Width is scaled by 1000, so the default of 40 gives 40000.
                     st.Width = popUpWidth * 1000;
-                    st.WindowOpacity = tempOpacity;
+                    st.Opacity = tempOpacity;
                     st.AllRefresh = true;
                 }
                 finally
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     Monitor.Enter(stMutex, ref mgenTaken);
                     if (st == null)
                     {
-                        IList<StrategyCall> tempCallList = (new StrategyRepositoryEngine()).LoadCalls(1);
+                        IList<StrategyCall> tempCallList = StrategyMasterDatas.Reference.GetProductCalls(1);
                         // With no calls, st stays null and InitializeProps is skipped, because the
                         // return also leaves the outer try.
                         if (tempCallList.Count == 0) return;
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             Object mytimingThread1 = Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
             {
-                st.ShowPopup();
+                st.ShowPopUp();
             }));
         }
         #endregion

@@ -50,6 +50,14 @@ namespace Pelralix.TradeTiger.StrategyRepository
         public TradeMaster StrategyTrade { get; set; }
         public string StrategyTradeName { get; set; }
         public StrategyCallHistory CallHistory { get; set; }
+        /// <summary>The call's segment category ("Index", "Index Future", "Index Option" …), read by StrategyPopup.CanOpenPopCall.</summary>
+        public string SubCategory { get; set; }
+        /// <summary>The call's category, one of Constants.CallCategory, read by StrategyPopup.CanOpenPopCall.</summary>
+        public string SubCallCategory { get; set; }
+        public int StrategyCode { get; set; }
+        /// <summary>StrategyPopup shows Exit for a call above 2 that is published (PublishBy above 0).</summary>
+        public int StatusID { get; set; }
+        public int PublishBy { get; set; }
 
         /// <summary>
         /// The values the call held before the last update of an already subscribed call.

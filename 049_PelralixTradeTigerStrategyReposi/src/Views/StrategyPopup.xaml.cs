@@ -86,6 +86,12 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         }
 
         /// <summary>
+        /// Set by PopupDistributor with the popup's place, width and opacity when it builds the
+        /// popup; nothing here reads it.
+        /// </summary>
+        public bool AllRefresh { get; set; }
+
+        /// <summary>
         /// Adds the call, or replaces the one with the same ProductId so each product shows once,
         /// then brings it into view if its segment and scheme allow it. Returns false when it is
         /// filtered out or on error; the collection is updated either way.
@@ -159,17 +165,17 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     // All three index sub-categories depend on the Derivative segment alone.
                     if (subCatg.EqualsIgnoreCase("Index"))
                     {
-                        if (!Constants.Segment.Derivative.IsHideInUI())
+                        if (!Constants.SegmentType.Derivatives.IsHideInUI())
                             return false;
                     }
                     else if (subCatg.EqualsIgnoreCase("Index Future"))
                     {
-                        if (!Constants.Segment.Derivative.IsHideInUI())
+                        if (!Constants.SegmentType.Derivatives.IsHideInUI())
                             return false;
                     }
                     else if (subCatg.EqualsIgnoreCase("Index Option"))
                     {
-                        if (!Constants.Segment.Derivative.IsHideInUI())
+                        if (!Constants.SegmentType.Derivatives.IsHideInUI())
                             return false;
                     }
 
@@ -288,7 +294,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         }
 
         /// <summary>
-        /// Exit shows only for a call with StatusId above 2 and PublishBy above 0; nothing is shown
+        /// Exit shows only for a call with StatusID above 2 and PublishBy above 0; nothing is shown
         /// when there is no current call.
         /// </summary>
         public System.Windows.Visibility VisibileExit
@@ -298,7 +304,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 // The getter also caches the current call in strategyCalls.
                 strategyCalls = _strategyPopupcv.CurrentItem as StrategyCall;
                 if (strategyCalls == null) return System.Windows.Visibility.Collapsed;
-                else if (strategyCalls.StatusId > 2 && strategyCalls.PublishBy > 0)
+                else if (strategyCalls.StatusID > 2 && strategyCalls.PublishBy > 0)
                     return System.Windows.Visibility.Visible;
                 else return System.Windows.Visibility.Collapsed;
             }
