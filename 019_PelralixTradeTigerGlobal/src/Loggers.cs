@@ -155,6 +155,7 @@ namespace Pelralix.TradeTiger.Global
     public static class Logs
     {
         public static GeneralEvents Log { get { return GeneralEvents.Reference; } }
+        public static void WriteLogLine(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
 
     public static class GlobalConstant

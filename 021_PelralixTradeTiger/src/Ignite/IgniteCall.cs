@@ -125,5 +125,14 @@ namespace Pelralix.TradeTiger.Ignite
         public int StrikeIndex { get; set; }
         public bool IsOpenCall { get; set; }
         public bool IsFavorite { get; set; }
+
+        /// <summary>
+        /// The trade plan types that the performance chart offers, from the configured comma-separated
+        /// list, as the client summary reads it.
+        /// </summary>
+        public static string[] GetTradePlanType()
+        {
+            return Constants.TradePlanType.Split(Convert.ToChar(Constants.Comma));
+        }
     }
 }

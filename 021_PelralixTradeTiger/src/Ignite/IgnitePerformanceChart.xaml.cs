@@ -175,10 +175,10 @@ namespace Pelralix.TradeTiger.Ignite
                             // Amounts of exactly zero count as neither gain nor loss. Example:
                             // amounts 100, 50, 0 and -30 give TotalGain 150, TotalLoss -30, Net
                             // 120, AvgGain 75 and AvgLoss -30.
-                            gainerscount = lstIgnitData.Count(p => p.Profit_Loss_Amount > 0);
-                            loserscount = lstIgnitData.Count(p => p.Profit_Loss_Amount < 0);
-                            TotalGain = lstIgnitData.Where(p => p.Profit_Loss_Amount > 0).Select(p => p.Profit_Loss_Amount).ToList().Sum();
-                            TotalLoss = lstIgnitData.Where(p => p.Profit_Loss_Amount < 0).Select(p => p.Profit_Loss_Amount).ToList().Sum();
+                            gainerscount = lstIgnitData.Count(p => p.ProfitLoss > 0);
+                            loserscount = lstIgnitData.Count(p => p.ProfitLoss < 0);
+                            TotalGain = lstIgnitData.Where(p => p.ProfitLoss > 0).Select(p => p.ProfitLoss).ToList().Sum();
+                            TotalLoss = lstIgnitData.Where(p => p.ProfitLoss < 0).Select(p => p.ProfitLoss).ToList().Sum();
                             Net = TotalGain + TotalLoss;
 
                             // The count check guards the division. With no positive amounts,
@@ -199,8 +199,8 @@ namespace Pelralix.TradeTiger.Ignite
                         {
                             // Only gains are summed here, so TotalLoss and Net keep whatever an
                             // earlier call left in them.
-                            gainerscount = lstIgnitData.Count(p => p.Profit_Loss_Amount > 0);
-                            TotalGain = lstIgnitData.Where(p => p.Profit_Loss_Amount > 0).Select(p => p.Profit_Loss_Amount).ToList().Sum();
+                            gainerscount = lstIgnitData.Count(p => p.ProfitLoss > 0);
+                            TotalGain = lstIgnitData.Where(p => p.ProfitLoss > 0).Select(p => p.ProfitLoss).ToList().Sum();
 
                             // Returns empty when there are no positive amounts, even if losses
                             // exist.
@@ -216,8 +216,8 @@ namespace Pelralix.TradeTiger.Ignite
                         {
                             // Only losses are summed here. TotalGain and AvgGain come from an
                             // earlier call.
-                            loserscount = lstIgnitData.Count(p => p.Profit_Loss_Amount < 0);
-                            TotalLoss = lstIgnitData.Where(p => p.Profit_Loss_Amount < 0).Select(p => p.Profit_Loss_Amount).ToList().Sum();
+                            loserscount = lstIgnitData.Count(p => p.ProfitLoss < 0);
+                            TotalLoss = lstIgnitData.Where(p => p.ProfitLoss < 0).Select(p => p.ProfitLoss).ToList().Sum();
 
                             if ((TotalLoss < 0) && (loserscount > 0))
                             {
@@ -330,6 +330,15 @@ namespace Pelralix.TradeTiger.Ignite
             // Without this, the popup would stay open once the pointer leaves the chart, because
             // MouseMove no longer fires.
             toolTipForSelectedPerformance.IsOpen = false;
+        }
+
+        /// <summary>
+        /// Turns the chart between vertical and horizontal bars.
+        /// </summary>
+        private void btnRotate_Click(object sender, RoutedEventArgs e)
+        {
+            XYDiagram2D diagram = (XYDiagram2D)chartControl1.Diagram;
+            diagram.Rotated = !diagram.Rotated;
         }
 
         private void btnGetData_Click(object sender, RoutedEventArgs e)

@@ -54,6 +54,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
         public DateTime IghdUpdateDateTime { get; set; }
         public byte IghdUpdateFlag { get; set; }
 
+        // The level a detail row stands for and its disclosed quantity and price, which the hit
+        // list update screen shows as "quantity price" for each of its four levels.
+        public string HyperLinkId { get; set; }
+        public int DisClosedQty { get; set; }
+        public decimal DisClosedPrice { get; set; }
+
         // The scrip, trade type, status, remark and user depth levels that a detail copy carries
         // over, each with the setter the business objects call.
         public int ScripCode { get; set; }

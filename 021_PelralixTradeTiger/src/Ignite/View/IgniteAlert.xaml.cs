@@ -97,29 +97,29 @@ namespace Pelralix.TradeTiger.Ignite.View
             try
             {
                 int actionTypeCode = mIgniteCall.ActionTypeCode;
-                // ActionTypeCode values other than 0 or 1 leave BuySell at its default value.
+                // ActionTypeCode values other than 0 or 1 leave TradeType at its default value.
                 switch (actionTypeCode)
                 {
                     case 0:
-                        Ignite_alert_orderInfo.BuySell = BuySell.Buy;
+                        Ignite_alert_orderInfo.TradeType = Constants.OrderTradeType.B;
                         break;
                     case 1:
-                        Ignite_alert_orderInfo.BuySell = BuySell.Sell;
+                        Ignite_alert_orderInfo.TradeType = Constants.OrderTradeType.S;
                         break;
                 }
-                Ignite_alert_orderInfo.TradingAccountID = mIgniteCall.ClientCode.ToString();
+                Ignite_alert_orderInfo.CustomerID = mIgniteCall.ClientCode.ToString();
                 Ignite_alert_orderInfo.ExchangeCode = mIgniteCall.ExchangeCode;
-                Ignite_alert_orderInfo.ScripCode = mIgniteCall.ScripCode;
-                Ignite_alert_orderInfo.Exchange = Ignite_alert_orderInfo.ExchangeCode.GetExchangeType();
+                Ignite_alert_orderInfo.ScripCode = mIgniteCall.ScripCode.ToString();
+                Ignite_alert_orderInfo.Exchange = Constants.GetExchange(Ignite_alert_orderInfo.ExchangeCode);
                 Ignite_alert_orderInfo.OrderType = 0;
                 Ignite_alert_orderInfo.PriceType = Constants.OrderPriceType.Market;
                 Ignite_alert_orderInfo.Quantity = 1;
-                Ignite_alert_orderInfo.EnteredBy = Constants.LoginID;
+                Ignite_alert_orderInfo.RecommendedLoginID = Constants.LoginID;
                 Ignite_alert_orderInfo.Remarks = Constants.REMARKS_CONST;
                 // The template status follows the alert status rather than the buy/sell side: an
                 // Active alert gets OrderTemplateBuy even on a sell call, and any other status
                 // gets OrderTemplateSell.
-                if ((IgniteStatus)mIgniteCall.AlertStatusTypeCode == IgniteStatus.Active)
+                if ((CallStatuses)mIgniteCall.AlertStatusTypeCode == CallStatuses.Activated)
                 {
                     Ignite_alert_orderInfo.Status = Constants.NewOrderStatus.OrderTemplateBuy;
                 }
@@ -142,17 +142,17 @@ namespace Pelralix.TradeTiger.Ignite.View
             IOrder orbIgniteAlert = null;
             try
             {
-                orbIgniteAlert = OrderFactory.GetOrder(mIgniteCall.ExchangeCode.ToString(), AdvOrderType.None, null, ProductType.Intraday);
+                orbIgniteAlert = OrderFactory.GetOrderObject(AlertToTrade.AppManager.GetExchange(mIgniteCall.Exchange), AdvOrderType.None, null, ProductType.Intraday);
 
-                orbIgniteAlert.ScripCode = mIgniteCall.ScripCode;
+                orbIgniteAlert.SetScripName(mIgniteCall.ScripName);
                 // Unlike the old-screen builder, any nonzero ActionTypeCode becomes Sell here.
-                orbIgniteAlert.BuySell = mIgniteCall.ActionTypeCode == 0 ? BuySell.Buy : BuySell.Sell;
-                orbIgniteAlert.EnteredBy = Constants.LoginID;
-                orbIgniteAlert.Remarks = Constants.REMARKS_CONST;
+                orbIgniteAlert.BuySell = mIgniteCall.ActionTypeCode == 0 ? BuySellType.Buy : BuySellType.Sell;
+                orbIgniteAlert.RecommendedLoginID = Constants.LoginID;
+                orbIgniteAlert.OrderNote = Constants.REMARKS_CONST;
 
                 // Only an Active alert is marked with the IgniteBuy recommended source; every
                 // other status gets None.
-                if ((IgniteStatus)mIgniteCall.AlertStatusTypeCode == IgniteStatus.Active)
+                if ((CallStatuses)mIgniteCall.AlertStatusTypeCode == CallStatuses.Activated)
                 {
                     orbIgniteAlert.RecommendedSource = RecommendedSource.IgniteBuy;
                 }
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Ignite.View
                     }
                 }
             }
-            catch (Exception ex) { GeneralEvents.Reference.Error(this, ex.ToGeneralPayload()); }
+            catch (Exception ex) { GeneralEvents.Reference.Error(this, ExceptionUtility.FormatException(ex)); }
         }
 
         private void btnViewConfirmation_Click(object sender, RoutedEventArgs e)

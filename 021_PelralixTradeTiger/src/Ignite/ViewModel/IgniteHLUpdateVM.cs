@@ -31,8 +31,8 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             // applies to all of them.
             _IgniteHLCalls = CollectionViewSource.GetDefaultView(_obserablehl);
             _IgniteHLCalls.Filter = new Predicate<object>(Filter);
-            // Lets removals raised elsewhere through AppEnv reach this list.
-            AppEnv.IgniteRemoveHLItem += new IgniteRemoveHLItemArgs(RemoveListItem);
+            // Lets removals raised elsewhere through IgniteBusinessObjects reach this list.
+            IgniteBusinessObjects.OnIgniteRemoveHLItemArgs += new IgniteRemoveHLItemArgs(RemoveListItem);
         }
 
         IgniteHLUpDelAgrs IgniteHLUpDelArgsHandler;
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             try
             {
                 IIgniteHitList objIIgniteHitList = d as IIgniteHitList;
-                IgniteHLs _hlcall = _obserablehl.FirstOrDefault(o => o.Id == objIIgniteHitList.GetId);
+                IgniteHLs _hlcall = _obserablehl.FirstOrDefault(o => o.HitListID == objIIgniteHitList.HitListID);
                 // The lookup runs on the calling thread, but the removal is queued asynchronously
                 // on the UI thread. This method returns before the row is gone.
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate
@@ -117,19 +117,19 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                         lock (_obserablehl)
                         {
                             // Header fields come from the incoming item. Price levels come from
-                            // the matching entry in AppEnv.HitList, and stay null when no such
+                            // the matching entry in the hit list store, and stay null when no such
                             // entry exists.
-                            IgniteHitList d = AppEnv.HitList.GetAll().FirstOrDefault(o => o.HitListId == item.HitListId);
+                            IgniteHitList d = IgcBusinessObjects.GetIgniteHitList().FirstOrDefault(o => o.HitListID == item.HitListID);
 
-                            IgniteHLs repHL = _obserablehl.FirstOrDefault(o => o.Id == item.HitListId);
+                            IgniteHLs repHL = _obserablehl.FirstOrDefault(o => o.HitListID == item.HitListID);
 
                             if (repHL == null)
                             {
                                 IgniteHLs _hlcall = new IgniteHLs();
-                                _hlcall.Id = item.HitListId;
-                                _hlcall.SymbolOcc = item.SymbolOcc;
-                                _hlcall.TabIndex = item.HLTypeId;
-                                _hlcall.HitListDate = item.HitListDate;
+                                _hlcall.HitListID = item.HitListID;
+                                _hlcall.ScripName = item.SymbolOcc;
+                                _hlcall.TradeID = item.HLTypeId;
+                                _hlcall.Date = item.HitListDate;
                                 repHL = _hlcall;
 
                                 if (d != null)
@@ -138,23 +138,23 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                                     // formatted as "quantity price". For example, qty 100 and
                                     // price 250.5 give "100 250.5". With no matching row the level
                                     // is null.
-                                    _hlcall.FirstPrice = d.Details.Where(o => o.HyperLinkId == "50466").Select(o =>
+                                    _hlcall.DemandPriceOne = d.LstHitListDetail.Where(o => o.HyperLinkId == "50466").Select(o =>
                                         (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault();
 
-                                    _hlcall.SecondPrice = d.Details.Where(o => o.HyperLinkId == "50487").Select(o =>
+                                    _hlcall.DemandPriceTwo = d.LstHitListDetail.Where(o => o.HyperLinkId == "50487").Select(o =>
                                           (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault();
 
-                                    _hlcall.ThirdPrice = d.Details.Where(o => o.HyperLinkId == "50508").Select(o =>
+                                    _hlcall.SupplyPriceOne = d.LstHitListDetail.Where(o => o.HyperLinkId == "50508").Select(o =>
                                         (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault();
 
-                                    _hlcall.FourthPrice = d.Details.Where(o => o.HyperLinkId == "50529").Select(o =>
+                                    _hlcall.SupplyPriceTwo = d.LstHitListDetail.Where(o => o.HyperLinkId == "50529").Select(o =>
                                        (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault();
 
                                 }
                                 _obserablehl.Add(_hlcall);
                             }
                             else
-                                _obserablehl.Replace(_obserablehl.IndexOf(repHL), repHL);
+                                _obserablehl[_obserablehl.IndexOf(repHL)] = repHL;
                         }
                     }
                     catch (Exception ex)
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             }
         }
         /// <summary>
-        /// Ids are resolved through AppEnv.HitList before each UI-thread update.
+        /// Ids are resolved through the hit list store before each UI-thread update.
         /// </summary>
         public void UpdateListItem(List<int> updateItems)
         {
@@ -173,40 +173,40 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             {
                 foreach (var item in updateItems)
                 {
-                    IgniteHitList _list = AppEnv.HitList.GetItem(item);
+                    IgniteHitList _list = IgcBusinessObjects.GetIgniteHitListById(item);
                     object access = Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate
                     {
                         try
                         {
                             lock (_obserablehl)
                             {
-                                IgniteHitList d = AppEnv.HitList.GetAll().FirstOrDefault(o => o.HitListId == _list.HitListId);
-                                IgniteHLs _hlcall = _obserablehl.FirstOrDefault(o => o.Id == _list.HitListId);
+                                IgniteHitList d = IgcBusinessObjects.GetIgniteHitList().FirstOrDefault(o => o.HitListID == _list.HitListID);
+                                IgniteHLs _hlcall = _obserablehl.FirstOrDefault(o => o.HitListID == _list.HitListID);
                                 if (d != null)
                                 {
                                     // When the entry has no detail rows, the existing price levels
                                     // are left as they were.
-                                    if (d.Details.Count > 0)
+                                    if (d.LstHitListDetail.Count > 0)
                                     {
                                         // Unlike the add path, rows with Status 2 are skipped
                                         // here, so a level whose only row has that status becomes
                                         // null.
-                                        _hlcall.FirstPrice = d.Details.Where(o => o.HyperLinkId == "50466" && o.Status != 2).Select(o =>
+                                        _hlcall.DemandPriceOne = d.LstHitListDetail.Where(o => o.HyperLinkId == "50466" && o.Status != 2).Select(o =>
                                             (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault();
 
-                                        _hlcall.SecondPrice = d.Details.Where(o => o.HyperLinkId == "50487" && o.Status != 2).Select(o =>
+                                        _hlcall.DemandPriceTwo = d.LstHitListDetail.Where(o => o.HyperLinkId == "50487" && o.Status != 2).Select(o =>
                                               (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault();
 
-                                        _hlcall.ThirdPrice = d.Details.Where(o => o.HyperLinkId == "50508" && o.Status != 2).Select(o =>
+                                        _hlcall.SupplyPriceOne = d.LstHitListDetail.Where(o => o.HyperLinkId == "50508" && o.Status != 2).Select(o =>
                                             (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault();
 
-                                        _hlcall.FourthPrice = d.Details.Where(o => o.HyperLinkId == "50529" && o.Status != 2).Select(o =>
+                                        _hlcall.SupplyPriceTwo = d.LstHitListDetail.Where(o => o.HyperLinkId == "50529" && o.Status != 2).Select(o =>
                                            (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault();
                                     }
                                 }
                                 // Re-inserts the item at its own index so bound rows pick up the
                                 // changed prices.
-                                _obserablehl.Replace(_obserablehl.IndexOf(_hlcall), _hlcall);
+                                _obserablehl[_obserablehl.IndexOf(_hlcall)] = _hlcall;
                             }
                         }
                         catch (Exception ex)
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             {
                 // TabIndex is 1-based while SelectedTabIx is 0-based, so tab 0 shows calls whose
                 // TabIndex is 1, tab 1 shows TabIndex 2, and so on.
-                isTrue = hlitem.TabIndex == (_SelectedTabIx + 1);
+                isTrue = hlitem.TradeID == (_SelectedTabIx + 1);
 
             }
             catch (Exception e)
@@ -276,6 +276,11 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         {
             get { return _IgniteHLCalls; }
         }
+
+        /// <summary>
+        /// The hit list row picked for deletion on the update screen; null while none is picked.
+        /// </summary>
+        public IgniteHLs HitListTrade { get; set; }
 
         int _SelectedTabIx;
         public int SelectedTabIx
@@ -296,18 +301,18 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         {
             try
             {
-                // Clears and rebuilds from AppEnv.HitList. Every call is marked New and IsAutoHL
+                // Clears and rebuilds from the hit list store. Every call is marked New and IsAutoHL
                 // false, whatever it was before.
                 _obserablehl.Clear();
-                List<IgniteHitList> lstHL = AppEnv.HitList.GetAll();
+                List<IgniteHitList> lstHL = IgcBusinessObjects.GetIgniteHitList();
                 var groupedList = lstHL.Select(o =>
                                 new
                                 {
-                                    Id = o.HitListId,
+                                    Id = o.HitListID,
                                     HitListTypeId = o.HLTypeId,
                                     SymbolOcc = o.SymbolOcc,
                                     HitListDate = o.HitListDate,
-                                    Details = o.Details
+                                    Details = o.LstHitListDetail
                                 });
 
                 int rowcount = groupedList.Count();
@@ -318,18 +323,18 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     _obserablehl.Add(new IgniteHLs()
                     {
                         IsAutoHL = false,
-                        Remarks = HitListUpdateRemark.New,
-                        Id = groupedList.ElementAt(i).Id,
-                        TabIndex = groupedList.ElementAt(i).HitListTypeId,
-                        HitListDate = groupedList.ElementAt(i).HitListDate,
-                        SymbolOcc = groupedList.ElementAt(i).SymbolOcc,
-                        FirstPrice = groupedList.ElementAt(i).Details.Where(o => o.HyperLinkId == "50466").Select(o =>
+                        Remark = HitListUpdateRemark.New,
+                        HitListID = groupedList.ElementAt(i).Id,
+                        TradeID = groupedList.ElementAt(i).HitListTypeId,
+                        Date = groupedList.ElementAt(i).HitListDate,
+                        ScripName = groupedList.ElementAt(i).SymbolOcc,
+                        DemandPriceOne = groupedList.ElementAt(i).Details.Where(o => o.HyperLinkId == "50466").Select(o =>
                                               (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault(),
-                        SecondPrice = groupedList.ElementAt(i).Details.Where(o => o.HyperLinkId == "50487").Select(o =>
+                        DemandPriceTwo = groupedList.ElementAt(i).Details.Where(o => o.HyperLinkId == "50487").Select(o =>
                                               (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault(),
-                        ThirdPrice = groupedList.ElementAt(i).Details.Where(o => o.HyperLinkId == "50508").Select(o =>
+                        SupplyPriceOne = groupedList.ElementAt(i).Details.Where(o => o.HyperLinkId == "50508").Select(o =>
                                               (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault(),
-                        FourthPrice = groupedList.ElementAt(i).Details.Where(o => o.HyperLinkId == "50529").Select(o =>
+                        SupplyPriceTwo = groupedList.ElementAt(i).Details.Where(o => o.HyperLinkId == "50529").Select(o =>
                                               (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault(),
 
 
@@ -359,18 +364,18 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                             _obserablehl.Add(new IgniteHLs()
                             {
                                 IsAutoHL = false,
-                                Id = objIgniteHLData.HitListId,
-                                Remarks = HitListUpdateRemark.New,
-                                HitListDate = objIgniteHLData.HitListDate,
-                                TabIndex = objIgniteHLData.HLTypeId,
-                                SymbolOcc = objIgniteHLData.SymbolOcc,
-                                FirstPrice = objIgniteHLData.Details.Where(o => o.HyperLinkId == "50466").Select(o =>
+                                HitListID = objIgniteHLData.HitListID,
+                                Remark = HitListUpdateRemark.New,
+                                Date = objIgniteHLData.HitListDate,
+                                TradeID = objIgniteHLData.HLTypeId,
+                                ScripName = objIgniteHLData.SymbolOcc,
+                                DemandPriceOne = objIgniteHLData.LstHitListDetail.Where(o => o.HyperLinkId == "50466").Select(o =>
                                               (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault(),
-                                SecondPrice = objIgniteHLData.Details.Where(o => o.HyperLinkId == "50487").Select(o =>
+                                DemandPriceTwo = objIgniteHLData.LstHitListDetail.Where(o => o.HyperLinkId == "50487").Select(o =>
                                               (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault(),
-                                ThirdPrice = objIgniteHLData.Details.Where(o => o.HyperLinkId == "50508").Select(o =>
+                                SupplyPriceOne = objIgniteHLData.LstHitListDetail.Where(o => o.HyperLinkId == "50508").Select(o =>
                                               (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault(),
-                                FourthPrice = objIgniteHLData.Details.Where(o => o.HyperLinkId == "50529").Select(o =>
+                                SupplyPriceTwo = objIgniteHLData.LstHitListDetail.Where(o => o.HyperLinkId == "50529").Select(o =>
                                               (o.DisClosedQty + " " + o.DisClosedPrice)).FirstOrDefault(),
                             });
                         }
@@ -385,7 +390,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         {
             // Updating is allowed only on the first tab, and only when at least one call on any
             // tab is checked.
-            if (_obserablehl.Count(o => o.IsChecked) > 0)
+            if (_obserablehl.Count(o => o.IsCheck) > 0)
             {
                 return SelectedTabIx == 0;
             }
@@ -401,7 +406,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         {
             // Only checked calls on the currently selected tab count. Checked calls on other tabs
             // do not enable the command.
-            return _obserablehl.Count(o => (o.IsChecked && o.TabIndex == (SelectedTabIx + 1))) > 0;
+            return _obserablehl.Count(o => (o.IsCheck && o.TradeID == (SelectedTabIx + 1))) > 0;
         }
         private void Update(object d)
         {
@@ -409,7 +414,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             {
                 // The Where is lazy, so the checked/tab test runs when the handler enumerates it,
                 // not here. Items checked or added before that point are included.
-                IgniteHLUpDelArgsHandler(CRUD.Update, true, _obserablehl.Where(o => (o.IsChecked && o.TabIndex == (SelectedTabIx + 1))));
+                IgniteHLUpDelArgsHandler(CRUD.Update, true, _obserablehl.Where(o => (o.IsCheck && o.TradeID == (SelectedTabIx + 1))));
             }
         }
         public void Remove(object obj)
@@ -418,14 +423,14 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             {
                 // Delete requests are sent with the flag false. Update sends true, and DeleteHL
                 // sends Update with false.
-                IgniteHLUpDelArgsHandler(CRUD.Delete, false, _obserablehl.Where(o => (o.IsChecked && o.TabIndex == (SelectedTabIx + 1))));
+                IgniteHLUpDelArgsHandler(CRUD.Delete, false, _obserablehl.Where(o => (o.IsCheck && o.TradeID == (SelectedTabIx + 1))));
             }
         }
         private void DeleteHL(object d)
         {
             if (IgniteHLUpDelArgsHandler != null)
             {
-                IgniteHLUpDelArgsHandler(CRUD.Update, false, _obserablehl.Where(o => (o.IsChecked && o.TabIndex == (SelectedTabIx + 1))));
+                IgniteHLUpDelArgsHandler(CRUD.Update, false, _obserablehl.Where(o => (o.IsCheck && o.TradeID == (SelectedTabIx + 1))));
             }
         }
     }

@@ -35,6 +35,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         private string _supplyPriceTwo;
         private string _action;
         private HitListUpdateRemark _remark;
+        private bool _isAutoHL;
 
         #endregion
 
@@ -116,6 +117,15 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         {
             get { return _remark; }
             set { NotifyPropertyChanged(nameof(Remark), ref _remark, value); }
+        }
+
+        /// <summary>
+        /// Whether the hit list was made automatically; the update screen lists every row as false.
+        /// </summary>
+        public bool IsAutoHL
+        {
+            get { return _isAutoHL; }
+            set { NotifyPropertyChanged(nameof(IsAutoHL), ref _isAutoHL, value); }
         }
 
         #endregion
