@@ -513,16 +513,16 @@ namespace Pelralix.TradeTiger.Ignite
                     WinLossRatio = Math.Round(TotalLossFactor / TotalReward);
                 }
 
-                Perf.Add(new PerfSummary { Title = "Total Trades :", Days = TotalTrades.ToString() });
-                Perf.Add(new PerfSummary { Title = "Win Trades :", Days = TotalWinTrades.ToString() });
-                Perf.Add(new PerfSummary { Title = "Loss Trades :", Days = TotalLossTrades.ToString() });
-                Perf.Add(new PerfSummary { Title = "Hit %", Days = Math.Round(WinPer, 2).ToString() });
-                Perf.Add(new PerfSummary { Title = "Miss %", Days = Math.Round(LossPer, 2).ToString() });
-                Perf.Add(new PerfSummary { Title = "P/L Ratio :", Days = Math.Round(TotalLossProfit, 2).ToString() });
-                Perf.Add(new PerfSummary { Title = "Win Trades Loss :", Days = Math.Round(TotalLossFactor, 2).ToString() });
-                Perf.Add(new PerfSummary { Title = "Loss Trades  Profit :", Days = Math.Round(TotalReward, 2).ToString() });
-                Perf.Add(new PerfSummary { Title = "Win/Loss Ratio :", Days = Math.Round(WinLossRatio, 2).ToString() });
-                Perf.Add(new PerfSummary { Title = "Book Profit/Loss :", Days = BookProfitLoss.ToString() });
+                Perf.Add(new PerfSummary { Caption = "Total Trades :", All = TotalTrades.ToString() });
+                Perf.Add(new PerfSummary { Caption = "Win Trades :", All = TotalWinTrades.ToString() });
+                Perf.Add(new PerfSummary { Caption = "Loss Trades :", All = TotalLossTrades.ToString() });
+                Perf.Add(new PerfSummary { Caption = "Hit %", All = Math.Round(WinPer, 2).ToString() });
+                Perf.Add(new PerfSummary { Caption = "Miss %", All = Math.Round(LossPer, 2).ToString() });
+                Perf.Add(new PerfSummary { Caption = "P/L Ratio :", All = Math.Round(TotalLossProfit, 2).ToString() });
+                Perf.Add(new PerfSummary { Caption = "Win Trades Loss :", All = Math.Round(TotalLossFactor, 2).ToString() });
+                Perf.Add(new PerfSummary { Caption = "Loss Trades  Profit :", All = Math.Round(TotalReward, 2).ToString() });
+                Perf.Add(new PerfSummary { Caption = "Win/Loss Ratio :", All = Math.Round(WinLossRatio, 2).ToString() });
+                Perf.Add(new PerfSummary { Caption = "Book Profit/Loss :", All = BookProfitLoss.ToString() });
 
                 if (Dispatcher.Thread != Thread.CurrentThread)
                     Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>

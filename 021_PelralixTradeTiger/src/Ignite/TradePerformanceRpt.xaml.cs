@@ -319,14 +319,14 @@ namespace Pelralix.TradeTiger.Ignite
                         // For example, 3 wins out of 8 trades gives 37.5%, where integer division
                         // would give 0.
                         totTrades = lstData.Count();
-                        wins = lstData.Count(x => x.GrossPL > 0);
-                        // Trades with GrossPL of exactly zero count as neither wins nor losses, so
+                        wins = lstData.Count(x => x.ProfitLoss > 0);
+                        // Trades with ProfitLoss of exactly zero count as neither wins nor losses, so
                         // % Wins plus % Losses can come to less than 100.
-                        losses = lstData.Count(x => x.GrossPL < 0);
+                        losses = lstData.Count(x => x.ProfitLoss < 0);
                         winP = (wins / totTrades) * 100;
                         lossP = (losses / totTrades) * 100;
-                        netPL = lstData.Sum(x => x.GrossPL);
-                        var getWins = lstData.Where(x => x.GrossPL > 0).Select(p => p.GrossPL);
+                        netPL = lstData.Sum(x => x.ProfitLoss);
+                        var getWins = lstData.Where(x => x.ProfitLoss > 0).Select(p => p.ProfitLoss);
                         if (getWins.Count() > 0)
                         {
                             // decimal.Round with no digit count rounds to a whole number using
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.Ignite
                             // therefore always shows .00.
                             avgWin = decimal.Round(getWins.Average());
                         }
-                        var getLosses = lstData.Where(x => x.GrossPL < 0).Select(p => p.GrossPL);
+                        var getLosses = lstData.Where(x => x.ProfitLoss < 0).Select(p => p.ProfitLoss);
                         if (getLosses.Count() > 0)
                         {
                             avgLoss = decimal.Round(getLosses.Average());
@@ -351,15 +351,15 @@ namespace Pelralix.TradeTiger.Ignite
                             }
                         }
 
-                        lstPerfSummary.Add(new PerfSummary() { Name = "Total Trades", Value = totTrades.ToString() });
-                        lstPerfSummary.Add(new PerfSummary() { Name = "Wins", Value = wins.ToString() });
-                        lstPerfSummary.Add(new PerfSummary() { Name = "Losses", Value = losses.ToString() });
-                        lstPerfSummary.Add(new PerfSummary() { Name = "% Wins", Value = decimal.Round(winP, 2).ToString() });
-                        lstPerfSummary.Add(new PerfSummary() { Name = "% Losses", Value = decimal.Round(lossP, 2).ToString() });
-                        lstPerfSummary.Add(new PerfSummary() { Name = "Net P/L", Value = decimal.Round(netPL, 2).ToString() });
-                        lstPerfSummary.Add(new PerfSummary() { Name = "Avg Win", Value = decimal.Round(avgWin, 2).ToString() });
-                        lstPerfSummary.Add(new PerfSummary() { Name = "Avg Loss", Value = decimal.Round(avgLoss, 2).ToString() });
-                        lstPerfSummary.Add(new PerfSummary() { Name = "Expected N/1", Value = decimal.Round(expectedN1, 2).ToString() });
+                        lstPerfSummary.Add(new PerfSummary() { Caption = "Total Trades", All = totTrades.ToString() });
+                        lstPerfSummary.Add(new PerfSummary() { Caption = "Wins", All = wins.ToString() });
+                        lstPerfSummary.Add(new PerfSummary() { Caption = "Losses", All = losses.ToString() });
+                        lstPerfSummary.Add(new PerfSummary() { Caption = "% Wins", All = decimal.Round(winP, 2).ToString() });
+                        lstPerfSummary.Add(new PerfSummary() { Caption = "% Losses", All = decimal.Round(lossP, 2).ToString() });
+                        lstPerfSummary.Add(new PerfSummary() { Caption = "Net P/L", All = decimal.Round(netPL, 2).ToString() });
+                        lstPerfSummary.Add(new PerfSummary() { Caption = "Avg Win", All = decimal.Round(avgWin, 2).ToString() });
+                        lstPerfSummary.Add(new PerfSummary() { Caption = "Avg Loss", All = decimal.Round(avgLoss, 2).ToString() });
+                        lstPerfSummary.Add(new PerfSummary() { Caption = "Expected N/1", All = decimal.Round(expectedN1, 2).ToString() });
 
                         // This method can run on the UI thread from BindTradePerformanceData. The
                         // dispatcher branch covers calls made from other threads.
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.Ignite
             {
                 var v = new object[] { 
                     item.symbol, item.intTradeDate, item.dtOpenTime, item.dtCloseTime, item.contractType, item.strategy, item.openPosition, 
-                    item.pnlThroughRR, item.GrossPL, item.PLPer, item.TotalBuyQty, item.TotalSellQty, item.tradeType, item.chartlink };
+                    item.pnlThroughRR, item.ProfitLoss, item.PLPer, item.TotalBuyQty, item.TotalSellQty, item.tradeType, item.chartlink };
                 DataRow rw1 = csvPosition.Rows.Add(v);
             }
 
