@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         if (!IsValidMemberSchemeConnected())
                             return;
-                        if (this.DgAdminReport.VisibleRowCount > 0)
+                        if (this.dy.VisibleRowCount > 0)
                         {
                             // User and broker password checks run only when the grid has visible
                             // rows, so an empty grid never triggers a prompt.
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         if (!IsordermanagementPassvalidated())
                             return;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected != null)
                         {
                             DataRow drCurrGrdRow = drSelected.ToDataRow();
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         {
                             if (SettingsHandler.GetSettings().IsAdvanceOrderEnabled)
                             {
-                                drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                                drSelected = this.dy.GetFocusedRow() as DataRowView;
                                 if (drSelected != null)
                                     strClientCode = drSelected.ToDataRow()[MCon._str_colClientCode].ToString();
                             }
@@ -172,9 +172,9 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         if (!IsValidMemberSchemeConnected())
                             return;
-                        if (this.DgAdminReport.VisibleRowCount <= 0)
+                        if (this.dy.VisibleRowCount <= 0)
                             return;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                         {
                             // No item is selected in Report
@@ -202,23 +202,23 @@ namespace Pelralix.TradeTiger.AdminReport
                     case ReportOptions.Esc:
                         if (IsReportBusy())
                             return;
-                        if (this.DgAdminReport == null)
+                        if (this.dy == null)
                             return;
                         // If the layout folder does not exist, Esc leaves the filter popup open
                         // and focus stays where it is.
                         if (!Directory.Exists(System.IO.Path.GetDirectoryName(FoldersPath.Reference.LayoutPath)))
                             break;
                         this.popupFilter.Close();
-                        this.DgAdminReport.Focus();
+                        this.dy.Focus();
                         break;
                     case ReportOptions.Modify:
                         if (IsReportBusy())
                             return;
                         if (!IsValidMemberSchemeConnected())
                             return;
-                        if (this.DgAdminReport.VisibleRowCount <= 0)
+                        if (this.dy.VisibleRowCount <= 0)
                             break;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                             break;
                         // Ordinary modify is checked against the order number, while the GTD
@@ -238,9 +238,9 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         if (!IsValidMemberSchemeConnected())
                             return;
-                        if (this.DgAdminReport.VisibleRowCount <= 0)
+                        if (this.dy.VisibleRowCount <= 0)
                             break;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                             break;
                         if (!OrderValidator.IsOrderActionAllowed(Convert.ToString(drSelected[MCon._str_colAdvanceOrderNo]), reportOption))
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         if (!IsValidMemberSchemeConnected())
                             return;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                             break;
                         // NSE and BSE rows go through online placement, and every other exchange
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         if (!IsValidMemberSchemeConnected())
                             return;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                             break;
                         if (!IsClientValid(drSelected.ToDataRow()[MCon._str_colClientId].ToString()))
@@ -314,14 +314,14 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         if (!IsBrokerPassValidated(null))
                             return;
-                        if (this.DgAdminReport.VisibleRowCount <= 0)
+                        if (this.dy.VisibleRowCount <= 0)
                             break;
                         // Every visible row is gathered in display order before anything is
                         // placed, so filtered-out rows are never sent.
-                        DataRow[] arrRows = new DataRow[this.DgAdminReport.VisibleRowCount];
-                        for (int intRow = 0; intRow < this.DgAdminReport.VisibleRowCount; intRow++)
+                        DataRow[] arrRows = new DataRow[this.dy.VisibleRowCount];
+                        for (int intRow = 0; intRow < this.dy.VisibleRowCount; intRow++)
                         {
-                            arrRows[intRow] = ((DataRowView)this.DgAdminReport.GetRow(intRow)).ToDataRow();
+                            arrRows[intRow] = ((DataRowView)this.dy.GetRow(intRow)).ToDataRow();
                         }
                         strExchange = Convert.ToString(this.cmbExchange.SelectedItem);
                         // The exchange combo decides between equity and derivative placement for
@@ -342,9 +342,9 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         // This check is never true because VisibleRowCount cannot be negative, so
                         // an empty grid continues on to the null-focus check.
-                        if (this.DgAdminReport.VisibleRowCount < 0)
+                        if (this.dy.VisibleRowCount < 0)
                             return;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                             break;
                         if (drSelected[MCon._str_colExchange].ToString() == Constants.NSE || drSelected[MCon._str_colExchange].ToString() == Constants.BSE)
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         if (!IsValidMemberSchemeConnected())
                             return;
-                        if (this.DgAdminReport.VisibleRowCount <= 0)
+                        if (this.dy.VisibleRowCount <= 0)
                             return;
                         string strCancelExchange = null;
                         // Cancel-all limited to NSE or BSE validates the broker password for that
@@ -378,9 +378,9 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         List<DataRow> lstCancelRows = new List<DataRow>();
                         bool blnMtfFound = false;
-                        for (int intIndex = 0; intIndex < this.DgAdminReport.VisibleRowCount; intIndex++)
+                        for (int intIndex = 0; intIndex < this.dy.VisibleRowCount; intIndex++)
                         {
-                            drSelected = this.DgAdminReport.GetRow(intIndex) as DataRowView;
+                            drSelected = this.dy.GetRow(intIndex) as DataRowView;
                             if (drSelected == null)
                                 continue;
                             // The MTF scan runs only in segment index 1 and stops scanning once
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     case ReportOptions.ScripInfo:
                         if (IsReportBusy())
                             return;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                             break;
                         // The token must be non-null, non-empty and not equal to Constants.Zero
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     case ReportOptions.MarketPicture:
                         if (IsReportBusy())
                             return;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                             break;
                         string strScripCode;
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             this.DisplayReport(ReportsName.MarketPictureDerivativeReport, drSelected.ToDataRow(), true);
                         break;
                     case ReportOptions.OrderDetails:
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                             break;
                         // Empty or external sell rows need an exchange order number other than
@@ -507,9 +507,9 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         if (!IsValidMemberSchemeConnected())
                             return;
-                        if (this.DgAdminReport.VisibleRowCount <= 0)
+                        if (this.dy.VisibleRowCount <= 0)
                             return;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected == null)
                             break;
                         ReportsName enReportName = ReportsName.ConvertEquityReport;
@@ -570,9 +570,9 @@ namespace Pelralix.TradeTiger.AdminReport
                         string strClientId = string.Empty;
                         // This check never returns because the count cannot be negative. With no
                         // focused row, an empty client id is passed on.
-                        if (this.DgAdminReport.VisibleRowCount < 0)
+                        if (this.dy.VisibleRowCount < 0)
                             return;
-                        drSelected = this.DgAdminReport.GetFocusedRow() as DataRowView;
+                        drSelected = this.dy.GetFocusedRow() as DataRowView;
                         if (drSelected != null)
                             strClientId = drSelected.ToDataRow()[MCon._str_colClientId].ToString();
                         // The client id is passed only when a subscriber exists. Without one,

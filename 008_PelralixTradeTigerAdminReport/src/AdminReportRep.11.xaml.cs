@@ -24,13 +24,13 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
                 // Only one of the two ID columns is shown. CustID wins when both settings are on.
                 // When neither is on, both columns keep whatever visibility they already had.
-                if (ReportSettings.Instance.CustID)
+                if (Global.UserSettings.Reference.CustID)
                 {
                     dy.Columns["GridColumnCustID"].Header = "User Name";
                     dy.Columns["GridColumnCustID"].Visible = true;
                     dy.Columns["GridColumnS2kID"].Visible = false;
                 }
-                else if (ReportSettings.Instance.S2kID)
+                else if (Global.UserSettings.Reference.S2kID)
                 {
                     dy.Columns["GridColumnS2kID"].Header = "S2KID";
                     dy.Columns["GridColumnCustID"].Visible = false;
@@ -107,13 +107,13 @@ namespace Pelralix.TradeTiger.AdminReport
                 dy.Columns["GridColumnUserName"].VisibleIndex = 3;
                 // Whichever ID column is chosen takes slot 4, between user name and user group.
                 // With neither setting on, slot 4 is not assigned here.
-                if (ReportSettings.Instance.CustID)
+                if (Global.UserSettings.Reference.CustID)
                 {
                     dy.Columns["GridColumnCustID"].VisibleIndex = 4;
                     dy.Columns["GridColumnCustID"].Visible = true;
                     dy.Columns["GridColumnS2kID"].Visible = false;
                 }
-                else if (ReportSettings.Instance.S2kID)
+                else if (Global.UserSettings.Reference.S2kID)
                 {
                     dy.Columns["GridColumnS2kID"].VisibleIndex = 4;
                     dy.Columns["GridColumnCustID"].Visible = false;
@@ -219,11 +219,11 @@ namespace Pelralix.TradeTiger.AdminReport
                 dy.Columns["GridColumnUserName"].Header = "User Name";
                 // Only the ID column selected by the settings gets a caption here. The other keeps
                 // its earlier caption.
-                if (ReportSettings.Instance.CustID)
+                if (Global.UserSettings.Reference.CustID)
                 {
                     dy.Columns["GridColumnCustID"].Header = "User Name";
                 }
-                else if (ReportSettings.Instance.S2kID)
+                else if (Global.UserSettings.Reference.S2kID)
                 {
                     dy.Columns["GridColumnS2kID"].Header = "S2KID";
                 }
@@ -286,13 +286,13 @@ namespace Pelralix.TradeTiger.AdminReport
                 dy.Columns["GridColumn5221"].VisibleIndex = 1;
                 // The selected ID column takes slot 2. With neither setting on, no column is
                 // placed at 2 by this method.
-                if (ReportSettings.Instance.CustID)
+                if (Global.UserSettings.Reference.CustID)
                 {
                     dy.Columns["GridColumnCustID"].VisibleIndex = 2;
                     dy.Columns["GridColumnCustID"].Visible = true;
                     dy.Columns["GridColumnS2kID"].Visible = false;
                 }
-                else if (ReportSettings.Instance.S2kID)
+                else if (Global.UserSettings.Reference.S2kID)
                 {
                     dy.Columns["GridColumnS2kID"].VisibleIndex = 2;
                     dy.Columns["GridColumnCustID"].Visible = false;
@@ -331,11 +331,11 @@ namespace Pelralix.TradeTiger.AdminReport
         {
             try
             {
-                if (ReportSettings.Instance.CustID)
+                if (Global.UserSettings.Reference.CustID)
                 {
                     dy.Columns["GridColumnCustID"].Header = "User Name";
                 }
-                else if (ReportSettings.Instance.S2kID)
+                else if (Global.UserSettings.Reference.S2kID)
                 {
                     dy.Columns["GridColumnS2kID"].Header = "S2KID";
                 }

@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.AdminReport
             streamWriter.Close();
           }
           // The file is opened with its associated application only on Yes.
-          if (System.Windows.Forms.MessageBox.Show(Constants.M_OPENFILE, Takeprod.Utility, System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes)
+          if (System.Windows.Forms.MessageBox.Show(Constants.M_OPENFILE, Constants.MessageBoxTitle, System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes)
             return;
           System.Diagnostics.Process.Start(saveFileDialog.FileName);
         }
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.AdminReport
     {
       get
       {
-        return this.gridControl;
+        return this.dy;
       }
     }
 

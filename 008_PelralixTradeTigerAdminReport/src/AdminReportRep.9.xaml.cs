@@ -520,9 +520,9 @@ namespace Pelralix.TradeTiger.AdminReport
                 // that is not the final one sets isColumnsLoaded.
                 if (!isColumnsLoaded)
                 {
-                    // Column creation and rebinding lock on dataGrid, so they cannot interleave
+                    // Column creation and rebinding lock on dy, so they cannot interleave
                     // with other code that locks the same grid.
-                    lock (dataGrid)
+                    lock (dy)
                     {
                         if (tranCode == Constants.TradeRequestTranCode.AdminAuditTrailRequestCode)
                         {
@@ -543,14 +543,14 @@ namespace Pelralix.TradeTiger.AdminReport
                 noOfRecords += Convert.ToInt32(reportType.RecordCount);
                 if (noOfRecords.ToString() == reportType.TotalRecords)
                 {
-                    lock (dataGrid)
+                    lock (dy)
                     {
                         ClearAdminReportGroupRows();
                         // ItemsSource is set to null before the table is assigned again, so the
                         // grid rebinds even though the same dtReport instance is given back.
-                        dataGrid.ItemsSource = null;
-                        dataGrid.ItemsSource = dtReport;
-                        dataGrid.RefreshData();
+                        dy.ItemsSource = null;
+                        dy.ItemsSource = dtReport;
+                        dy.RefreshData();
                     }
                     // The saved layout file name comes from the selected report type. The
                     // pending-order and segment-based reports add the combo text to the name, so
@@ -563,11 +563,11 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         if (File.Exists(layoutPath.ToString()))
                         {
-                            dataGrid.RestoreLayoutFromXml(layoutPath.ToString());
+                            dy.RestoreLayoutFromXml(layoutPath.ToString());
                             // A restored layout can bring back the Show column, so it is hidden
                             // again and also removed from the column chooser.
-                            dataGrid.Columns[Constants.KeyReportShow].Visible = false;
-                            dataGrid.Columns[Constants.KeyReportShow].ShowInColumnChooser = false;
+                            dy.Columns[Constants.KeyReportShow].Visible = false;
+                            dy.Columns[Constants.KeyReportShow].ShowInColumnChooser = false;
                         }
                         else
                         {
@@ -579,9 +579,9 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         if (File.Exists(layoutPath.ToString()))
                         {
-                            dataGrid.RestoreLayoutFromXml(layoutPath.ToString());
-                            dataGrid.Columns[Constants.KeyReportShow].Visible = false;
-                            dataGrid.Columns[Constants.KeyReportShow].ShowInColumnChooser = false;
+                            dy.RestoreLayoutFromXml(layoutPath.ToString());
+                            dy.Columns[Constants.KeyReportShow].Visible = false;
+                            dy.Columns[Constants.KeyReportShow].ShowInColumnChooser = false;
                         }
                         FormatDealerColumns();
                     }
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         layoutPath = new StringBuilder().Append(FoldersPath.Reference.ReportPath).Append(layoutFile);
                         if (File.Exists(layoutPath.ToString()))
                         {
-                            dataGrid.RestoreLayoutFromXml(layoutPath.ToString());
+                            dy.RestoreLayoutFromXml(layoutPath.ToString());
                         }
                         else if (IsAllOrderSelected())
                         {
@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         if (File.Exists(layoutPath.ToString()))
                         {
-                            dataGrid.RestoreLayoutFromXml(layoutPath.ToString());
+                            dy.RestoreLayoutFromXml(layoutPath.ToString());
                         }
                         else
                         {
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         if (File.Exists(layoutPath.ToString()))
                         {
-                            dataGrid.RestoreLayoutFromXml(layoutPath.ToString());
+                            dy.RestoreLayoutFromXml(layoutPath.ToString());
                         }
                         else
                         {
@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     }
                     else if (selectedReport == Constants.KeyReportOrderDetail)
                     {
-                        lblRecordCount.Text = string.Concat(dataGrid.VisibleRowCount.ToString(), Constants.KeyRecordOf, dtReport.Rows.Count.ToString());
+                        lblRecordCount.Text = string.Concat(dy.VisibleRowCount.ToString(), Constants.KeyRecordOf, dtReport.Rows.Count.ToString());
                         string segment = cmbSegment.SelectedItem.ToString();
                         // Spaces are stripped from the segment name before it becomes part of the
                         // layout file name.
@@ -669,10 +669,10 @@ namespace Pelralix.TradeTiger.AdminReport
                             HideUnusedColumns();
                             SetGroupSummary();
                             SetTotalSummary();
-                            lblRecordCount.Text = string.Concat(dataGrid.VisibleRowCount.ToString(), Constants.KeyRecordOf, dtReport.Rows.Count.ToString());
+                            lblRecordCount.Text = string.Concat(dy.VisibleRowCount.ToString(), Constants.KeyRecordOf, dtReport.Rows.Count.ToString());
                             if (File.Exists(layoutPath.ToString()))
                             {
-                                dataGrid.RestoreLayoutFromXml(layoutPath.ToString());
+                                dy.RestoreLayoutFromXml(layoutPath.ToString());
                             }
                             else
                             {
@@ -683,7 +683,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         {
                             if (File.Exists(layoutPath.ToString()))
                             {
-                                dataGrid.RestoreLayoutFromXml(layoutPath.ToString());
+                                dy.RestoreLayoutFromXml(layoutPath.ToString());
                             }
                             else
                             {
@@ -703,11 +703,11 @@ namespace Pelralix.TradeTiger.AdminReport
                         layoutPath = new StringBuilder().Append(FoldersPath.Reference.ReportPath).Append(layoutFile);
                         if (File.Exists(layoutPath.ToString()))
                         {
-                            dataGrid.RestoreLayoutFromXml(layoutPath.ToString());
+                            dy.RestoreLayoutFromXml(layoutPath.ToString());
                             if (isCashSegment)
                             {
-                                dataGrid.Columns[Constants.KeyReportShow].Visible = false;
-                                dataGrid.Columns[Constants.KeyReportShow].ShowInColumnChooser = false;
+                                dy.Columns[Constants.KeyReportShow].Visible = false;
+                                dy.Columns[Constants.KeyReportShow].ShowInColumnChooser = false;
                             }
                         }
                         else if (isCashSegment)
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     ApplyColumnSettings();
                     SetColumnOrder(reportColumns);
                     tableView.Focus();
-                    if (dataGrid.VisibleRowCount > 0)
+                    if (dy.VisibleRowCount > 0)
                     {
                         tableView.FocusedRowHandle = 0;
                     }
@@ -746,7 +746,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         this.UpdateLayout();
                     }
-                    if (dataGrid.VisibleRowCount <= 0)
+                    if (dy.VisibleRowCount <= 0)
                     {
                         MessageBox.Show(Application.Current.MainWindow, Constants.KeyNoRecordFound, Constants.ApplicationTitle);
                     }
@@ -770,7 +770,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 // Shows visible rows against total table rows, for example "120 of 150" when a
                 // filter hides 30. On a batch that is not the final one, this replaces the loading
                 // text.
-                lblRecordCount.Text = string.Concat(dataGrid.VisibleRowCount.ToString(), Constants.KeyRecordOf, dtReport.Rows.Count.ToString());
+                lblRecordCount.Text = string.Concat(dy.VisibleRowCount.ToString(), Constants.KeyRecordOf, dtReport.Rows.Count.ToString());
             }
             catch (Exception exception16)
             {

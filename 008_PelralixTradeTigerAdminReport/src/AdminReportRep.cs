@@ -34,16 +34,16 @@ namespace Pelralix.TradeTiger.AdminReport
 					referenceFolder.Create();
 				}
 				System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
-				saveFileDialog.Title = true.SemCheck(5056);
+				saveFileDialog.Title = global::A.ZHB.A(5056);
 				saveFileDialog.InitialDirectory = FoldersPath.Reference.ExportPath;
-				saveFileDialog.FileName = string.Concat(FoldersPath.Reference.ExportPath, reportName, true.SemCheck(5153), Constants.ExchangeTime.ToString(true.SemCheck(5156)));
-				saveFileDialog.DefaultExt = true.SemCheck(5187);
+				saveFileDialog.FileName = string.Concat(FoldersPath.Reference.ExportPath, reportName, global::A.ZHB.A(5153), Constants.ExchangeTime.ToString(global::A.ZHB.A(5156)));
+				saveFileDialog.DefaultExt = global::A.ZHB.A(5187);
 				if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 				{
 					PrintableControlLink printableControlLink = new PrintableControlLink((TableView)this.dy.View);
 					// Only an IndexOf result above zero takes this branch, so a match at position
 					// zero or no match at all falls through to the grid view export below.
-					if (saveFileDialog.FileName.IndexOf(true.SemCheck(5212)) > 0)
+					if (saveFileDialog.FileName.IndexOf(global::A.ZHB.A(5212)) > 0)
 					{
 						printableControlLink.ExportToXls(saveFileDialog.FileName);
 					}
@@ -56,17 +56,17 @@ namespace Pelralix.TradeTiger.AdminReport
 							// Cell templates are cleared before the layout is saved, so the saved
 							// layout and the exported sheet carry plain cell values; each column
 							// is checked for null because it may not exist in the current report.
-							if (this.dy.Columns[true.SemCheck(4581)] != null)
+							if (this.dy.Columns[global::A.ZHB.A(4581)] != null)
 							{
-								this.dy.Columns[true.SemCheck(4581)].CellTemplate = null;
+								this.dy.Columns[global::A.ZHB.A(4581)].CellTemplate = null;
 							}
-							if (this.dy.Columns[true.SemCheck(4598)] != null)
+							if (this.dy.Columns[global::A.ZHB.A(4598)] != null)
 							{
-								this.dy.Columns[true.SemCheck(4598)].CellTemplate = null;
+								this.dy.Columns[global::A.ZHB.A(4598)].CellTemplate = null;
 							}
-							if (this.dy.Columns[true.SemCheck(5221)] != null)
+							if (this.dy.Columns[global::A.ZHB.A(5221)] != null)
 							{
-								this.dy.Columns[true.SemCheck(5221)].CellTemplate = null;
+								this.dy.Columns[global::A.ZHB.A(5221)].CellTemplate = null;
 							}
 							this.dy.SaveLayoutToStream(memoryStream);
 							// The stream must be rewound after saving, or RestoreLayoutFromStream
@@ -86,22 +86,22 @@ namespace Pelralix.TradeTiger.AdminReport
 							// Templates and styles are put back only for the first tab and the
 							// listed report kinds; other reports keep their columns without
 							// templates after the export.
-							if (this.bv.SelectedIndex == 0 && (this.bx.Text == true.SemCheck(1222) || this.bx.Text == true.SemCheck(1237) || this.bx.Text == true.SemCheck(1244)))
+							if (this.bv.SelectedIndex == 0 && (this.bx.Text == global::A.ZHB.A(1222) || this.bx.Text == global::A.ZHB.A(1237) || this.bx.Text == global::A.ZHB.A(1244)))
 							{
-								this.dy.Columns[true.SemCheck(4581)].CellTemplate = base.FindResource(true.SemCheck(5240)) as DataTemplate;
-								Style style = this.dy.FindResource(true.SemCheck(5259)) as Style;
+								this.dy.Columns[global::A.ZHB.A(4581)].CellTemplate = base.FindResource(global::A.ZHB.A(5240)) as DataTemplate;
+								Style style = this.dy.FindResource(global::A.ZHB.A(5259)) as Style;
 								if (style != null)
 								{
-									this.dy.Columns[true.SemCheck(4581)].CellStyle = style;
+									this.dy.Columns[global::A.ZHB.A(4581)].CellStyle = style;
 								}
 								// The column checked here and the column that receives the style
 								// are looked up by different keys.
-								if (this.dy.Columns[true.SemCheck(1273)] != null)
+								if (this.dy.Columns[global::A.ZHB.A(1273)] != null)
 								{
-									Style style2 = this.dy.FindResource(true.SemCheck(5266)) as Style;
+									Style style2 = this.dy.FindResource(global::A.ZHB.A(5266)) as Style;
 									if (style2 != null)
 									{
-										this.dy.Columns[true.SemCheck(5285)].CellStyle = style2;
+										this.dy.Columns[global::A.ZHB.A(5285)].CellStyle = style2;
 									}
 								}
 							}
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(true.SemCheck(5304) + ex.Message + true.SemCheck(253) + ex.StackTrace);
+				this.WriteLog(global::A.ZHB.A(5304) + ex.Message + global::A.ZHB.A(253) + ex.StackTrace);
 			}
 		}
 
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(true.SemCheck(5343) + ex.Message);
+				this.WriteLog(global::A.ZHB.A(5343) + ex.Message);
 			}
 		}
 
@@ -154,43 +154,43 @@ namespace Pelralix.TradeTiger.AdminReport
 					// Empty values get a default text so the grid never shows blanks.
 					if (records[i].ToString().IsNull())
 					{
-						records[i] = true.SemCheck(4908);
+						records[i] = global::A.ZHB.A(4908);
 					}
 					else
 					{
 						string text = records[i].ToString();
-						if (text == true.SemCheck(5398))
+						if (text == global::A.ZHB.A(5398))
 						{
-							records[i] = true.SemCheck(5606);
+							records[i] = global::A.ZHB.A(5606);
 						}
-						else if (text == true.SemCheck(5441))
+						else if (text == global::A.ZHB.A(5441))
 						{
-							records[i] = true.SemCheck(5621);
+							records[i] = global::A.ZHB.A(5621);
 						}
-						else if (text == true.SemCheck(5462))
+						else if (text == global::A.ZHB.A(5462))
 						{
-							records[i] = true.SemCheck(3711);
+							records[i] = global::A.ZHB.A(3711);
 						}
-						else if (text == true.SemCheck(5497) || text == true.SemCheck(5526))
+						else if (text == global::A.ZHB.A(5497) || text == global::A.ZHB.A(5526))
 						{
 							// Several raw codes fold into one shown text, so a code that is
 							// already the shown text maps to itself.
-							records[i] = true.SemCheck(5526);
+							records[i] = global::A.ZHB.A(5526);
 						}
-						else if (text == true.SemCheck(5557) || text == true.SemCheck(5574) || text == true.SemCheck(3777))
+						else if (text == global::A.ZHB.A(5557) || text == global::A.ZHB.A(5574) || text == global::A.ZHB.A(3777))
 						{
-							records[i] = true.SemCheck(3777);
+							records[i] = global::A.ZHB.A(3777);
 						}
-						else if (text == true.SemCheck(5601))
+						else if (text == global::A.ZHB.A(5601))
 						{
-							records[i] = true.SemCheck(5642);
+							records[i] = global::A.ZHB.A(5642);
 						}
-						else if (text == true.SemCheck(3851))
+						else if (text == global::A.ZHB.A(3851))
 						{
 							// When this marker is found, field 5 is rewritten, not the current
 							// field; the record must therefore have at least six fields. Only the
 							// two-way outcome depends on field 5's old text.
-							records[5] = (records[5].ToString() == true.SemCheck(5649)) ? true.SemCheck(5663) : true.SemCheck(5652);
+							records[5] = (records[5].ToString() == global::A.ZHB.A(5649)) ? global::A.ZHB.A(5663) : global::A.ZHB.A(5652);
 						}
 					}
 				}
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(true.SemCheck(5674) + ex.Message + ex.StackTrace);
+				this.WriteLog(global::A.ZHB.A(5674) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -215,38 +215,38 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					if (records[i].ToString().IsNull())
 					{
-						records[i] = true.SemCheck(4908);
+						records[i] = global::A.ZHB.A(4908);
 					}
 					else
 					{
 						string text = records[i].ToString();
-						if (text == true.SemCheck(5398))
+						if (text == global::A.ZHB.A(5398))
 						{
-							records[i] = true.SemCheck(5606);
+							records[i] = global::A.ZHB.A(5606);
 						}
-						else if (text == true.SemCheck(5441))
+						else if (text == global::A.ZHB.A(5441))
 						{
-							records[i] = true.SemCheck(5621);
+							records[i] = global::A.ZHB.A(5621);
 						}
-						else if (text == true.SemCheck(5462))
+						else if (text == global::A.ZHB.A(5462))
 						{
-							records[i] = true.SemCheck(3711);
+							records[i] = global::A.ZHB.A(3711);
 						}
-						else if (text == true.SemCheck(5497) || text == true.SemCheck(5526))
+						else if (text == global::A.ZHB.A(5497) || text == global::A.ZHB.A(5526))
 						{
-							records[i] = true.SemCheck(5526);
+							records[i] = global::A.ZHB.A(5526);
 						}
-						else if (text == true.SemCheck(5557) || text == true.SemCheck(5574) || text == true.SemCheck(3777))
+						else if (text == global::A.ZHB.A(5557) || text == global::A.ZHB.A(5574) || text == global::A.ZHB.A(3777))
 						{
-							records[i] = true.SemCheck(3777);
+							records[i] = global::A.ZHB.A(3777);
 						}
-						else if (text == true.SemCheck(5601))
+						else if (text == global::A.ZHB.A(5601))
 						{
-							records[i] = true.SemCheck(5642);
+							records[i] = global::A.ZHB.A(5642);
 						}
-						else if (text == true.SemCheck(3851))
+						else if (text == global::A.ZHB.A(3851))
 						{
-							records[5] = (records[5].ToString() == true.SemCheck(5649)) ? true.SemCheck(5663) : true.SemCheck(5652);
+							records[5] = (records[5].ToString() == global::A.ZHB.A(5649)) ? global::A.ZHB.A(5663) : global::A.ZHB.A(5652);
 						}
 					}
 					// This runs after the mapping, so mapped texts are also passed through Admin.
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.AdminReport
 				string logonUser = string.Empty;
 				// The row just added is the last one, so its client id is read from there to look
 				// up the logon user.
-				clientId = this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(5762)].ToString();
+				clientId = this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(5762)].ToString();
 				List<AdminUserInfo> clientList = UserInfo.ClientList;
 				// The shared client list is locked while it is searched so other threads cannot
 				// change it mid-scan; the first match wins and no match leaves the user empty.
@@ -275,11 +275,11 @@ namespace Pelralix.TradeTiger.AdminReport
 						}
 					}
 				}
-				this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(1328)] = logonUser;
+				this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(1328)] = logonUser;
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(true.SemCheck(5783) + ex.Message + ex.StackTrace);
+				this.WriteLog(global::A.ZHB.A(5783) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					if (records[i].ToString().IsNull())
 					{
-						records[i] = true.SemCheck(4908);
+						records[i] = global::A.ZHB.A(4908);
 					}
 					if (records[i].GetType() == typeof(string))
 					{
@@ -301,11 +301,11 @@ namespace Pelralix.TradeTiger.AdminReport
 				}
 				// When field 3 is empty and a sire trade status is set, field 2 shows the fixed
 				// status text instead of its own value.
-				records[2] = records[3].ToString().NotNull() ? records[2].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? true.SemCheck(1244) : records[2].ToString());
+				records[2] = records[3].ToString().NotNull() ? records[2].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? global::A.ZHB.A(1244) : records[2].ToString());
 				this.ag.Rows.Add(records);
 				string clientId = string.Empty;
 				string logonUser = string.Empty;
-				clientId = this.ag.Rows[this.ag.Rows.Count - 1][true.SemCheck(5762)].ToString();
+				clientId = this.ag.Rows[this.ag.Rows.Count - 1][global::A.ZHB.A(5762)].ToString();
 				List<AdminUserInfo> clientList = UserInfo.ClientList;
 				lock (clientList)
 				{
@@ -318,11 +318,11 @@ namespace Pelralix.TradeTiger.AdminReport
 						}
 					}
 				}
-				this.ag.Rows[this.ag.Rows.Count - 1][true.SemCheck(1328)] = logonUser;
+				this.ag.Rows[this.ag.Rows.Count - 1][global::A.ZHB.A(1328)] = logonUser;
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(true.SemCheck(5862) + ex.Message + ex.StackTrace);
+				this.WriteLog(global::A.ZHB.A(5862) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -335,30 +335,30 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					if (records[i].ToString().IsNull())
 					{
-						records[i] = true.SemCheck(4908);
+						records[i] = global::A.ZHB.A(4908);
 					}
 					else
 					{
 						string text = records[i].ToString();
-						if (text == true.SemCheck(5398))
+						if (text == global::A.ZHB.A(5398))
 						{
-							records[i] = true.SemCheck(5606);
+							records[i] = global::A.ZHB.A(5606);
 						}
-						else if (text == true.SemCheck(5441))
+						else if (text == global::A.ZHB.A(5441))
 						{
-							records[i] = true.SemCheck(5621);
+							records[i] = global::A.ZHB.A(5621);
 						}
-						else if (text == true.SemCheck(5462))
+						else if (text == global::A.ZHB.A(5462))
 						{
-							records[i] = true.SemCheck(3711);
+							records[i] = global::A.ZHB.A(3711);
 						}
-						else if (text == true.SemCheck(5497))
+						else if (text == global::A.ZHB.A(5497))
 						{
-							records[i] = true.SemCheck(5526);
+							records[i] = global::A.ZHB.A(5526);
 						}
-						else if (text == true.SemCheck(5557) || text == true.SemCheck(5574) || text == true.SemCheck(3777))
+						else if (text == global::A.ZHB.A(5557) || text == global::A.ZHB.A(5574) || text == global::A.ZHB.A(3777))
 						{
-							records[i] = true.SemCheck(3777);
+							records[i] = global::A.ZHB.A(3777);
 						}
 					}
 					if (records[i].GetType() == typeof(string))
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.AdminReport
 				// Field 52 is read only for records with more than 44 fields; a record with 45 to
 				// 52 fields throws here, and the exception is logged with no row added.
 				bool flag = records.Count<object>() > 44;
-				if (flag && records[52].ToString().ToLower() == true.SemCheck(5947))
+				if (flag && records[52].ToString().ToLower() == global::A.ZHB.A(5947))
 				{
 					// InsertRecord may not put the record at the end, yet the logon user below is
 					// still written to the last row.
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.AdminReport
 				}
 				string clientId = string.Empty;
 				string logonUser = string.Empty;
-				clientId = this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(5762)].ToString();
+				clientId = this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(5762)].ToString();
 				List<AdminUserInfo> clientList = UserInfo.ClientList;
 				lock (clientList)
 				{
@@ -396,14 +396,14 @@ namespace Pelralix.TradeTiger.AdminReport
 				}
 				// This report's table may have no logon user column, so it is checked before
 				// writing.
-				if (this.aa.Columns[true.SemCheck(1328)] != null)
+				if (this.aa.Columns[global::A.ZHB.A(1328)] != null)
 				{
-					this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(1328)] = logonUser;
+					this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(1328)] = logonUser;
 				}
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(true.SemCheck(5954) + ex.Message + ex.StackTrace);
+				this.WriteLog(global::A.ZHB.A(5954) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -419,13 +419,13 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					if (records[i].ToString().IsNull())
 					{
-						records[i] = true.SemCheck(4908);
+						records[i] = global::A.ZHB.A(4908);
 					}
 				}
 				this.aa.Rows.Add(records);
 				string clientId = string.Empty;
 				string logonUser = string.Empty;
-				clientId = this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(5762)].ToString();
+				clientId = this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(5762)].ToString();
 				List<AdminUserInfo> clientList = UserInfo.ClientList;
 				lock (clientList)
 				{
@@ -438,11 +438,11 @@ namespace Pelralix.TradeTiger.AdminReport
 						}
 					}
 				}
-				this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(1328)] = logonUser;
+				this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(1328)] = logonUser;
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(true.SemCheck(6031) + ex.Message + ex.StackTrace);
+				this.WriteLog(global::A.ZHB.A(6031) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -455,16 +455,16 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					if (records[i].ToString().IsNull())
 					{
-						records[i] = true.SemCheck(4908);
+						records[i] = global::A.ZHB.A(4908);
 					}
 				}
 				// Mirrors the trade record rule with the fields swapped: field 3 takes the fixed
 				// status text when field 2 is empty and a sire trade status is set.
-				records[3] = records[2].ToString().NotNull() ? records[3].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? true.SemCheck(1244) : records[3]);
+				records[3] = records[2].ToString().NotNull() ? records[3].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? global::A.ZHB.A(1244) : records[3]);
 				this.aa.Rows.Add(records);
 				string clientId = string.Empty;
 				string logonUser = string.Empty;
-				clientId = this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(5762)].ToString();
+				clientId = this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(5762)].ToString();
 				List<AdminUserInfo> clientList = UserInfo.ClientList;
 				lock (clientList)
 				{
@@ -477,11 +477,11 @@ namespace Pelralix.TradeTiger.AdminReport
 						}
 					}
 				}
-				this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(1328)] = logonUser;
+				this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(1328)] = logonUser;
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(true.SemCheck(6112) + ex.Message + ex.StackTrace);
+				this.WriteLog(global::A.ZHB.A(6112) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -494,14 +494,14 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					if (records[i].ToString().IsNull())
 					{
-						records[i] = true.SemCheck(4908);
+						records[i] = global::A.ZHB.A(4908);
 					}
 				}
-				records[3] = records[2].ToString().NotNull() ? records[3].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? true.SemCheck(1244) : records[3]);
+				records[3] = records[2].ToString().NotNull() ? records[3].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? global::A.ZHB.A(1244) : records[3]);
 				this.aa.Rows.Add(records);
 				string clientId = string.Empty;
 				string logonUser = string.Empty;
-				clientId = this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(5762)].ToString();
+				clientId = this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(5762)].ToString();
 				List<AdminUserInfo> clientList = UserInfo.ClientList;
 				lock (clientList)
 				{
@@ -514,11 +514,11 @@ namespace Pelralix.TradeTiger.AdminReport
 						}
 					}
 				}
-				this.aa.Rows[this.aa.Rows.Count - 1][true.SemCheck(1328)] = logonUser;
+				this.aa.Rows[this.aa.Rows.Count - 1][global::A.ZHB.A(1328)] = logonUser;
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(true.SemCheck(6179) + ex.Message + ex.StackTrace);
+				this.WriteLog(global::A.ZHB.A(6179) + ex.Message + ex.StackTrace);
 			}
 		}
 	}

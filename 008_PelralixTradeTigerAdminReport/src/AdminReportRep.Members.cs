@@ -1,0 +1,30 @@
+using System;
+using System.Windows;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.AdminReport
+{
+    /// <summary>
+    /// Members of AdminReportRep that its pieces call and that no piece declares, written from their
+    /// callers.
+    /// </summary>
+    public partial class AdminReportRep
+    {
+        /// <summary>
+        /// The last step of a load that UpdatePregressBar reported: the bar is hidden again, on its
+        /// own thread as UpdatePregressBar sets it.
+        /// </summary>
+        private void FinalStep()
+        {
+            fl.Dispatcher.Invoke(new Action(() => fl.Visibility = Visibility.Hidden));
+        }
+
+        /// <summary>
+        /// Writes a failure of one of the report's steps to the program's log.
+        /// </summary>
+        private void LogError(string message)
+        {
+            GeneralEvents.Reference.LogError(this, message);
+        }
+    }
+}

@@ -1,0 +1,107 @@
+namespace Pelralix.TradeTiger.Data
+{
+    /// <summary>
+    /// The column names (REPORT_…) of the admin report's rows; no file gives them, so each holds its own name.
+    /// </summary>
+    public static class ReportTitle
+    {
+        public const string CAPTION_Brokerage_Interstate = "CAPTION_Brokerage_Interstate";
+        public const string CAPTION_Brokerage_Intrastate = "CAPTION_Brokerage_Intrastate";
+        public const string CAPTION_CGST = "CAPTION_CGST";
+        public const string CAPTION_ClientID = "CAPTION_ClientID";
+        public const string CAPTION_ColourCode = "CAPTION_ColourCode";
+        public const string CAPTION_IGST = "CAPTION_IGST";
+        public const string CAPTION_S2kID = "CAPTION_S2kID";
+        public const string CAPTION_SGST = "CAPTION_SGST";
+        public const string CAPTION_STT = "CAPTION_STT";
+        public const string CAPTION_TransactionCharges = "CAPTION_TransactionCharges";
+        public const string REPORT_AvgPrice = "REPORT_AvgPrice";
+        public const string REPORT_Branch = "REPORT_Branch";
+        public const string REPORT_Brokerage = "REPORT_Brokerage";
+        public const string REPORT_BrokerageAmount = "REPORT_BrokerageAmount";
+        public const string REPORT_BuyQty = "REPORT_BuyQty";
+        public const string REPORT_BuySell = "REPORT_BuySell";
+        public const string REPORT_BuyValue = "REPORT_BuyValue";
+        public const string REPORT_CGST = "REPORT_CGST";
+        public const string REPORT_CancelledQty = "REPORT_CancelledQty";
+        public const string REPORT_ChangeProp = "REPORT_ChangeProp";
+        public const string REPORT_ClientID = "REPORT_ClientID";
+        public const string REPORT_ClientName = "REPORT_ClientName";
+        public const string REPORT_ColourCode = "REPORT_ColourCode";
+        public const string REPORT_ContractNoteNo = "REPORT_ContractNoteNo";
+        public const string REPORT_ContractValue = "REPORT_ContractValue";
+        public const string REPORT_Count = "REPORT_Count";
+        public const string REPORT_Dealer = "REPORT_Dealer";
+        public const string REPORT_Decimal = "REPORT_Decimal";
+        public const string REPORT_DisclosedQty = "REPORT_DisclosedQty";
+        public const string REPORT_Exchange = "REPORT_Exchange";
+        public const string REPORT_ExpiredQty = "REPORT_ExpiredQty";
+        public const string REPORT_ExpiryDate = "REPORT_ExpiryDate";
+        public const string REPORT_F_QtyRedeemedCancel = "REPORT_F_QtyRedeemedCancel";
+        public const string REPORT_FilledQty = "REPORT_FilledQty";
+        public const string REPORT_Flag = "REPORT_Flag";
+        public const string REPORT_GstAmount = "REPORT_GstAmount";
+        public const string REPORT_IGST = "REPORT_IGST";
+        public const string REPORT_InstrumentType = "REPORT_InstrumentType";
+        public const string REPORT_Int = "REPORT_Int";
+        public const string REPORT_LimitPrice = "REPORT_LimitPrice";
+        public const string REPORT_LotQty = "REPORT_LotQty";
+        public const string REPORT_LotSize = "REPORT_LotSize";
+        public const string REPORT_MarketType = "REPORT_MarketType";
+        public const string REPORT_ModifiedQty = "REPORT_ModifiedQty";
+        public const string REPORT_NetAmount = "REPORT_NetAmount";
+        public const string REPORT_NetQty = "REPORT_NetQty";
+        public const string REPORT_NetValue = "REPORT_NetValue";
+        public const string REPORT_OpenPrice = "REPORT_OpenPrice";
+        public const string REPORT_OpenQty = "REPORT_OpenQty";
+        public const string REPORT_OptionType = "REPORT_OptionType";
+        public const string REPORT_OrderCount = "REPORT_OrderCount";
+        public const string REPORT_OrderNo = "REPORT_OrderNo";
+        public const string REPORT_OrderTime = "REPORT_OrderTime";
+        public const string REPORT_OtherChargesAmount = "REPORT_OtherChargesAmount";
+        public const string REPORT_PendingQty = "REPORT_PendingQty";
+        public const string REPORT_Price = "REPORT_Price";
+        public const string REPORT_PrizeCode = "REPORT_PrizeCode";
+        public const string REPORT_ProductType = "REPORT_ProductType";
+        public const string REPORT_Qty = "REPORT_Qty";
+        public const string REPORT_RejectedQty = "REPORT_RejectedQty";
+        public const string REPORT_Remarks = "REPORT_Remarks";
+        public const string REPORT_S2kID = "REPORT_S2kID";
+        public const string REPORT_SGST = "REPORT_SGST";
+        public const string REPORT_STT = "REPORT_STT";
+        public const string REPORT_ScripCode = "REPORT_ScripCode";
+        public const string REPORT_ScripId = "REPORT_ScripId";
+        public const string REPORT_ScripToken = "REPORT_ScripToken";
+        public const string REPORT_SebiCharges = "REPORT_SebiCharges";
+        public const string REPORT_SebiFees = "REPORT_SebiFees";
+        public const string REPORT_Segment = "REPORT_Segment";
+        public const string REPORT_SellQty = "REPORT_SellQty";
+        public const string REPORT_SellValue = "REPORT_SellValue";
+        public const string REPORT_Series = "REPORT_Series";
+        public const string REPORT_Settlement = "REPORT_Settlement";
+        public const string REPORT_StampCharges = "REPORT_StampCharges";
+        public const string REPORT_StampDuty = "REPORT_StampDuty";
+        public const string REPORT_StrikePrice = "REPORT_StrikePrice";
+        public const string REPORT_SttAmount = "REPORT_SttAmount";
+        public const string REPORT_Symbol = "REPORT_Symbol";
+        public const string REPORT_Terminal = "REPORT_Terminal";
+        public const string REPORT_Token = "REPORT_Token";
+        public const string REPORT_Total = "REPORT_Total";
+        public const string REPORT_TotalAmount = "REPORT_TotalAmount";
+        public const string REPORT_TotalCharges = "REPORT_TotalCharges";
+        public const string REPORT_TradeCount = "REPORT_TradeCount";
+        public const string REPORT_TradeNo = "REPORT_TradeNo";
+        public const string REPORT_TradePrice = "REPORT_TradePrice";
+        public const string REPORT_TradeQty = "REPORT_TradeQty";
+        public const string REPORT_TradeTime = "REPORT_TradeTime";
+        public const string REPORT_TradeValue = "REPORT_TradeValue";
+        public const string REPORT_TradedQty = "REPORT_TradedQty";
+        public const string REPORT_TransactionCharges = "REPORT_TransactionCharges";
+        public const string REPORT_TriggerPrice = "REPORT_TriggerPrice";
+        public const string REPORT_TurnOver = "REPORT_TurnOver";
+        public const string REPORT_TurnoverCharges = "REPORT_TurnoverCharges";
+        public const string REPORT_UnderlyingAssets = "REPORT_UnderlyingAssets";
+        public const string REPORT_UserID = "REPORT_UserID";
+        public const string REPORT_UserName = "REPORT_UserName";
+    }
+}
