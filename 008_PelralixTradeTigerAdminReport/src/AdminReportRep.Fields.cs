@@ -19,6 +19,8 @@ namespace Pelralix.TradeTiger.AdminReport
         DataTable ae;
         DataTable af;
         DataTable ag = new DataTable();
+        // The data set of the report's tables, which ClearReportTables empties.
+        DataSet z = new DataSet();
         DataTable ah = new DataTable();
         // The scrips the report's menu adds to a market watch.
         List<MarketWatchItem> ai = new List<MarketWatchItem>();

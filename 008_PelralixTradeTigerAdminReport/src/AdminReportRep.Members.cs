@@ -26,5 +26,14 @@ namespace Pelralix.TradeTiger.AdminReport
         {
             GeneralEvents.Reference.LogError(this, message);
         }
+
+        /// <summary>
+        /// The obfuscated pieces' name for the same log step: a failure with the method name and
+        /// stack trace, written to the program's log.
+        /// </summary>
+        private void L(string message)
+        {
+            LogError(message);
+        }
     }
 }

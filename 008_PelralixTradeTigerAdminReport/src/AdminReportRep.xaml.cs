@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         // still added.
                         try
                         {
-                            ao.Add(user.ClientCode, user.ClientName);
+                            ao.Add(user.CustomerID, user.CustomerName);
                         }
                         catch (Exception ex)
                         {
@@ -552,9 +552,9 @@ namespace Pelralix.TradeTiger.AdminReport
                 cc.ItemsSource = null;
 
                 List<AdminUserInfo> lstClients = new List<AdminUserInfo>(UserInfo.ClientList);
-                // Only ClientCode is set on this entry. Its other fields keep their defaults.
+                // Only CustomerID (the client code) is set on this entry. Its other fields keep their defaults.
                 AdminUserInfo allClients = new AdminUserInfo();
-                allClients.ClientCode = clsVariables.GetMyResouceString("MAXSTRING3598");
+                allClients.CustomerID = clsVariables.GetMyResouceString("MAXSTRING3598");
                 lstClients.Insert(0, allClients);
 
                 cc.ItemsSource = lstClients;

@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteLog(GeneralEvents.Reference, ":SetOrderProperty(IOrder orginalorder, IOrder order, bool ismodify)", ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, ":SetOrderProperty(OrderServices.IOrder orginalorder, OrderServices.IOrder order, bool ismodify)", ex.Message + ex.StackTrace);
             }
         }
         /// <summary>
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteLog(GeneralEvents.Reference, ":Product_Type(IOrder theOrder, Exchange exch, AdvOrderType OrderType)", ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, ":Product_Type(OrderServices.IOrder theOrder, Exchange exch, AdvOrderType OrderType)", ex.Message + ex.StackTrace);
             }
             return productype;
         }

@@ -38,25 +38,25 @@ namespace Pelralix.TradeTiger.Order
                 }
 
                 CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes;
-                Tuple<bool, string, string> isExposureFlag = IsExposureFlag(Orderx.Exchange, Orderx.Symbol, Orderx.OrderType);
+                Tuple<bool, string, string> isExposureFlag = IsExposureFlag(CurrentOrder.Exchange, CurrentOrder.Symbol, CurrentOrder.OrderType);
                 if (isExposureFlag.Item1)
                 {
                     result = CustomMessageBox.CustomMessageBox.Show(isExposureFlag.Item2, "MoneyTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
 
                 int orderValue = 0;
-                if (Orderx.OrderType != OrderType.GTD && Orderx.OrderType != OrderType.GTT)
+                if (CurrentOrder.OrderType != OrderType.GTD && CurrentOrder.OrderType != OrderType.GTT)
                 {
-                    orderValue = GetMaxOrderValue(Orderx.Exchange.ToString(), Orderx.ScripCode);
+                    orderValue = GetMaxOrderValue(CurrentOrder.Exchange.ToString(), CurrentOrder.ScripCode);
                 }
 
                 // A limit of zero or less means no limit applies. GTD and GTT orders keep
                 // orderValue at 0 and so never get this alert. The alert is only a warning:
                 // answering Yes carries on with the order.
-                if (Orderx.OrderValue > orderValue && orderValue > 0)
+                if (CurrentOrder.OrderValue > orderValue && orderValue > 0)
                 {
                     int lotQty = 0;
-                    int rlt = CalculateOrderValue(Orderx.OrderValue, orderValue, ref lotQty);
+                    int rlt = CalculateOrderValue(CurrentOrder.OrderValue, orderValue, ref lotQty);
 
                     if (CustomMessageBox.CustomMessageBox.Show("We are alerting you since your order value of " + rlt + " exceeds the maximum  A/C. configured value of " + orderValue + (lotQty > 0 ? "(" + lotQty + " lots)" : "") + Environment.NewLine + Environment.NewLine + "Click YES to proceed or NO to modify the order configuration.", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
@@ -71,15 +71,15 @@ namespace Pelralix.TradeTiger.Order
                 {
                     // Item3 of the exposure tuple is stored on the order whichever branch follows,
                     // so repeat, bulk and single orders all carry it.
-                    Orderx.ExposureFlag = isExposureFlag.Item3;
+                    CurrentOrder.ExposureFlag = isExposureFlag.Item3;
                     if (InvokeType == OrderInvoke.RepeatOrder)
                     {
-                        Tuple<List<OrderServices.IOrder>, List<string>, string> repeatOrder = GetSplitOrders(Orderx, orderValue, ax, false);
+                        Tuple<List<OrderServices.IOrder>, List<string>, string> repeatOrder = GetSplitOrders(CurrentOrder, orderValue, ax, false);
                         // After a repeat order the control goes back to timer-order mode and the
                         // repeat flag is cleared, so the next click is handled as a normal order.
                         // This happens whether or not the repeat succeeded.
                         InvokeType = OrderInvoke.PlaceTimerOrder;
-                        Orderx.IsRepeat = false;
+                        CurrentOrder.IsRepeat = false;
 
                         // If any split order's tag contains ORDER_FAILED, the whole repeat run is
                         // reported as stopped, and none of the tags get a notification.
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                     else
                     {
-                        Tuple<List<OrderServices.IOrder>, List<string>, string> orders = GetSplitOrders(Orderx, orderValue, ax, true);
+                        Tuple<List<OrderServices.IOrder>, List<string>, string> orders = GetSplitOrders(CurrentOrder, orderValue, ax, true);
                         // A non-zero bq sends the split orders to the bulk-order handler instead
                         // of the confirmation flow. The entry is then reset and the backup order
                         // control is reloaded.
@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.Order
                                 OnPushToBulkOrder(orders.Item1, bq);
 
                             InvokeType = OrderInvoke.PlaceTimerOrder;
-                            Orderx.IsRepeat = false;
+                            CurrentOrder.IsRepeat = false;
                             Constants.IgniteQty = 0;
                             ba = 0;
                             GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, this, "LoadOrderControlBackup", false);
@@ -125,9 +125,9 @@ namespace Pelralix.TradeTiger.Order
                             // Pro-advanced orders from Prime users without that subscription are
                             // passed to af and leave here. No confirmation, fund check or ban
                             // check runs for them in this method.
-                            if (Constants.CurrentUserType == Constants.UserType.Prime && Utilities.IsProAdvEnabled() && Orderx.OrderType == OrderType.REGULAR && ((Utilities.IsCMOrder(Orderx.Exchange) && Orderx.Product == ProductType.NORMAL) || Utilities.IsNCDEX(Orderx.Exchange)) && Orderx.AdvOrderType == AdvOrderType.ProAdv && !Utilities.IsProAdvSubscribed() && af != null)
+                            if (Constants.CurrentUserType == Constants.UserType.Prime && Utilities.IsProAdvEnabled() && CurrentOrder.OrderType == OrderType.REGULAR && ((Utilities.IsCMOrder(CurrentOrder.Exchange) && CurrentOrder.Product == ProductType.NORMAL) || Utilities.IsNCDEX(CurrentOrder.Exchange)) && CurrentOrder.AdvOrderType == AdvOrderType.ProAdv && !Utilities.IsProAdvSubscribed() && af != null)
                             {
-                                af(Orderx.Product, orders);
+                                af(CurrentOrder.Product, orders);
                                 return;
                             }
 
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Order
                 }
 
                 List<string> tags = new List<string>();
-                string opType = Orderx.OperationType;
+                string opType = CurrentOrder.OperationType;
 
                 // The fund check can change opType by reference. That value is written back to the
                 // order only after the user confirms, so a cancelled order keeps its original
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.Order
                 // is saved through the SaveLastMsgInfo event.
                 if (!Constants.LastMsgInfo.IsShowFOAMOOrderMsg)
                 {
-                    if (Orderx.Exchange == Exchange.NSE && Orderx.OrderType == OrderType.REGULAR && MarketData.MarketStatus.ContainsKey(Constants.ExCode.NSE) && MarketData.MarketStatus[Constants.ExCode.NSE] == Constants.Status.Closed)
+                    if (CurrentOrder.Exchange == Exchange.NSE && CurrentOrder.OrderType == OrderType.REGULAR && MarketData.MarketStatus.ContainsKey(Constants.ExCode.NSE) && MarketData.MarketStatus[Constants.ExCode.NSE] == Constants.Status.Closed)
                     {
                         CustomMsg FOAMOOrderReport = Constants.GenerateExtInfo("Select message to proceed - <" + Constants.FOAMOOrderMsg + ">,");
                         CustomMessageBox.CustomMessageBox customMessageBox = new CustomMessageBox.CustomMessageBox(Constants.AppTitle + "Dear Customer", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, FOAMOOrderReport);
@@ -183,17 +183,17 @@ namespace Pelralix.TradeTiger.Order
                 // parses to zero, is replaced by the selected client's code, or by an empty string
                 // if none is selected. A non-numeric client ID throws here and is logged by the
                 // catch below.
-                if (Constants.GlobalUserType == Constants.User.Admin && (Orderx.ClientId == null || Convert.ToInt32(Orderx.ClientId.Trim()) == 0))
+                if (Constants.GlobalUserType == Constants.User.Admin && (CurrentOrder.ClientId == null || Convert.ToInt32(CurrentOrder.ClientId.Trim()) == 0))
                 {
                     AdminUserInfo adminUserInfo = UserInfo.ClientList.FirstOrDefault(IsSelectedClient);
-                    Orderx.ClientId = adminUserInfo == null ? "" : adminUserInfo.ClientCode;
+                    CurrentOrder.ClientId = adminUserInfo == null ? "" : adminUserInfo.ClientCode;
                 }
 
-                if (Orderx.OrderType != OrderType.GTD)
+                if (CurrentOrder.OrderType != OrderType.GTD)
                 {
-                    Exchange ex = Orderx.Exchange;
+                    Exchange ex = CurrentOrder.Exchange;
                     // The ban lookup uses only the part of the scrip code before the first '|'.
-                    if (Utilities.IsSecurityBanned(Utilities.GetExchangeCode(ex.ToString()), Orderx.ScripCode.Split("|".ToCharArray())[0]))
+                    if (Utilities.IsSecurityBanned(Utilities.GetExchangeCode(ex.ToString()), CurrentOrder.ScripCode.Split("|".ToCharArray())[0]))
                     {
                         // A banned security only triggers a warning. Answering Yes still places
                         // the order.
@@ -209,13 +209,13 @@ namespace Pelralix.TradeTiger.Order
                 {
                     if ((Constants.GlobalUserType == Constants.User.User && !Constants.LastMsgInfo.IsShowSellCreditMsg))
                     {
-                        if (Utilities.IsCMOrder(Orderx.Exchange))
+                        if (Utilities.IsCMOrder(CurrentOrder.Exchange))
                         {
-                            if (Orderx.OrderType == OrderType.REGULAR && Orderx.BuySell == BuySellType.SELL)
+                            if (CurrentOrder.OrderType == OrderType.REGULAR && CurrentOrder.BuySell == BuySellType.SELL)
                             {
-                                if (Orderx.Product == ProductType.DELIVERY)
+                                if (CurrentOrder.Product == ProductType.DELIVERY)
                                 {
-                                    if (!Orderx.IsMarginTrade)
+                                    if (!CurrentOrder.IsMarginTrade)
                                     {
                                         var isCustomQtyConfig = Constants.GenerateExtInfo("Select message to proceed - <" + Utilities.GetUrl(WebLinks.EarlyPayLink) + ">,");
                                         CustomMessageBox.CustomMessageBox dialogResult = new CustomMessageBox.CustomMessageBox(Constants.AppTitle + "Are you sure to Sell your holding stock " + MessageInfo.SellCreditTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.Custom13, isCustomQtyConfig);
@@ -250,14 +250,14 @@ namespace Pelralix.TradeTiger.Order
                 if (!Convert.ToBoolean(Constants.UserSettings.SkipOrderConfirmation))
                 {
                     GenerateConfirmWindowOrder(splitOrders.Item3);
-                    aq.Order = Orderx;
+                    aq.Order = CurrentOrder;
                     aq.OrderDetail = GetOrderDetail();
                 }
 
                 if (Convert.ToBoolean(Constants.UserSettings.SkipOrderConfirmation) || aq.ShowDialog() == true)
                 {
-                    Orderx.OperationType = opType;
-                    ap = Orderx.ProductCode;
+                    CurrentOrder.OperationType = opType;
+                    ap = CurrentOrder.ProductCode;
                     // More than one split order goes through the background bulk path. A single
                     // order is placed synchronously on this thread.
                     if (splitOrders.Item1.Count > 1)
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Order
                         // Resetting to timer-order mode and clearing the repeat and ignite
                         // counters gets the control ready for the next order.
                         InvokeType = OrderInvoke.PlaceTimerOrder;
-                        Orderx.IsRepeat = false;
+                        CurrentOrder.IsRepeat = false;
                         CallFunction();
                         Constants.IgniteQty = 0;
                         ba = 0;
@@ -425,9 +425,9 @@ namespace Pelralix.TradeTiger.Order
                 {
                     // With confirmation skipped, regular orders clear the entry in place instead
                     // of reloading the backup control.
-                    if (Orderx.OrderType == OrderType.REGULAR)
+                    if (CurrentOrder.OrderType == OrderType.REGULAR)
                     {
-                        ClearOrderEntry(Orderx, null);
+                        ClearOrderEntry(CurrentOrder, null);
                         return;
                     }
                 }
@@ -444,59 +444,59 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if (Orderx != null)
+                if (CurrentOrder != null)
                 {
-                    if (!string.IsNullOrEmpty(Orderx.RecoId))
+                    if (!string.IsNullOrEmpty(CurrentOrder.RecoId))
                     {
                         // Only orders tied to a research recommendation with a positive numeric
                         // ID, and matching that recommendation's exchange and scrip code, are
                         // squared off here. A non-numeric ID throws and is logged.
-                        if (Convert.ToInt32(Orderx.RecoId.Trim()) > 0)
+                        if (Convert.ToInt32(CurrentOrder.RecoId.Trim()) > 0)
                         {
-                            if (Utilities.TrimAndUpper(Orderx.RecoExchange) == Utilities.TrimAndUpper(Orderx.Exchange.ToString()))
+                            if (Utilities.TrimAndUpper(CurrentOrder.RecoExchange) == Utilities.TrimAndUpper(CurrentOrder.Exchange.ToString()))
                             {
-                                if (Utilities.TrimAndUpper(Orderx.RecoScripCode) == Utilities.TrimAndUpper(Orderx.ScripCode))
+                                if (Utilities.TrimAndUpper(CurrentOrder.RecoScripCode) == Utilities.TrimAndUpper(CurrentOrder.ScripCode))
                                 {
-                                    switch (Orderx.BuySell)
+                                    switch (CurrentOrder.BuySell)
                                     {
                                         case BuySellType.BUY:
-                                            if (Orderx.TradedOrder != null)
+                                            if (CurrentOrder.TradedOrder != null)
                                             {
                                                 // Buy orders mark the traded order closed only when
                                                 // they are a buy cover or a buy liquidate.
-                                                if (!(Utilities.TrimAndUpper(Orderx.TradedOrder.ToString()) ==
+                                                if (!(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
                                                         Utilities.TrimAndUpper(Constants.OrderTradeType.BUYCOVER.ToString())) &&
-                                                    !(Utilities.TrimAndUpper(Orderx.TradedOrder.ToString()) ==
+                                                    !(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
                                                         Utilities.TrimAndUpper(Constants.OrderTradeType.BUYLIQUIDATE.ToString())))
                                                     break;
                                                 else
                                                     Utilities.UpdateOrderStatus(Constants.GlobalOrderObservableCollection,
-                                                        Orderx.TradedOrderId, true);
+                                                        CurrentOrder.TradedOrderId, true);
                                             }
 
                                             break;
 
                                         case BuySellType.SELL:
 
-                                            if (Orderx.TradedOrder != null)
+                                            if (CurrentOrder.TradedOrder != null)
                                             {
                                                 // Sell orders are considered only when they are
                                                 // intraday or margin trades. They then mark the
                                                 // traded order closed for sell cover, sell liquidate
                                                 // or sell margin.
-                                                if ((Orderx.Product != ProductType.INTRADAY) &&
-                                                    !Orderx.IsMarginTrade)
+                                                if ((CurrentOrder.Product != ProductType.INTRADAY) &&
+                                                    !CurrentOrder.IsMarginTrade)
                                                     break;
-                                                if (!(Utilities.TrimAndUpper(Orderx.TradedOrder.ToString()) ==
+                                                if (!(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
                                                         Utilities.TrimAndUpper(Constants.OrderTradeType.SELLCOVER.ToString())) &&
-                                                    !(Utilities.TrimAndUpper(Orderx.TradedOrder.ToString()) ==
+                                                    !(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
                                                         Utilities.TrimAndUpper(Constants.OrderTradeType.SELLLIQUIDATE.ToString())) &&
-                                                    !(Utilities.TrimAndUpper(Orderx.TradedOrder.ToString()) ==
+                                                    !(Utilities.TrimAndUpper(CurrentOrder.TradedOrder.ToString()) ==
                                                         Utilities.TrimAndUpper(Constants.OrderTradeType.SELLMARGIN.ToString())))
                                                     break;
                                                 else
                                                     Utilities.UpdateOrderStatus(Constants.GlobalOrderObservableCollection,
-                                                        Orderx.TradedOrderId, true);
+                                                        CurrentOrder.TradedOrderId, true);
                                             }
 
                                             break;
@@ -504,9 +504,9 @@ namespace Pelralix.TradeTiger.Order
 
                                     // The recommendation callback runs for RECO-sourced orders
                                     // after the status update, whichever switch branch was taken.
-                                    if (Orderx.RecommendedSource == RecommendedSource.RECO && ad != null)
-                                        ad(Utilities.TrimAndUpper(Orderx.ScripCode), Utilities.TrimAndUpper(Orderx.Symbol),
-                                            Utilities.TrimAndUpper(Orderx.Exchange.ToString()), Orderx.TradedOrderId);
+                                    if (CurrentOrder.RecommendedSource == RecommendedSource.RECO && ad != null)
+                                        ad(Utilities.TrimAndUpper(CurrentOrder.ScripCode), Utilities.TrimAndUpper(CurrentOrder.Symbol),
+                                            Utilities.TrimAndUpper(CurrentOrder.Exchange.ToString()), CurrentOrder.TradedOrderId);
                                 }
                             }
                         }
@@ -529,22 +529,22 @@ namespace Pelralix.TradeTiger.Order
                 SendServiceDetailOPS(opType);
                 StringBuilder stringBuilder = new StringBuilder();
 
-                if (Orderx != null)
+                if (CurrentOrder != null)
                 {
                     if (Constants.CurrentUserType == Constants.UserType.Prime)
                     {
-                        bool? isIgniteOrder = Orderx.IsIgniteOrder;
-                        string productName = Orderx.ProductName.ToString();
+                        bool? isIgniteOrder = CurrentOrder.IsIgniteOrder;
+                        string productName = CurrentOrder.ProductName.ToString();
 
-                        if (Orderx.Product == ProductType.COMMODITYOPTION)
+                        if (CurrentOrder.Product == ProductType.COMMODITYOPTION)
                         {
                             // For commodity options the label shown is NRML on buys and MIS on
                             // sells, in place of the product name.
-                            productName = (Orderx.BuySell == BuySellType.BUY ? "NRML" : "MIS");
+                            productName = (CurrentOrder.BuySell == BuySellType.BUY ? "NRML" : "MIS");
                         }
 
 
-                        stringBuilder.Append("ClientDetail").Append("|").Append(Orderx.Exchange).Append(",").Append(Orderx.ScripCode).Append(",").Append(productName).Append(",").Append(Orderx.AdvOrderType.ToString());
+                        stringBuilder.Append("ClientDetail").Append("|").Append(CurrentOrder.Exchange).Append(",").Append(CurrentOrder.ScripCode).Append(",").Append(productName).Append(",").Append(CurrentOrder.AdvOrderType.ToString());
                         if (isIgniteOrder == true)
                         {
                             stringBuilder.Append("IgniteOrder");
@@ -556,12 +556,12 @@ namespace Pelralix.TradeTiger.Order
                     }
                     else
                     {
-                        stringBuilder.Append("ClientDetail").Append("|").Append(Orderx.Exchange).Append(",").Append(Orderx.ScripCode).Append(":").Append(Orderx.ProductCode).Append("\",\"TIF\":\"").Append(Orderx.Tif);
+                        stringBuilder.Append("ClientDetail").Append("|").Append(CurrentOrder.Exchange).Append(",").Append(CurrentOrder.ScripCode).Append(":").Append(CurrentOrder.ProductCode).Append("\",\"TIF\":\"").Append(CurrentOrder.Tif);
                     }
 
                     // The notification colour follows the order side: buy orders use the buy
                     // colour, and all other orders use the sell colour.
-                    if (Orderx.BuySell == BuySellType.BUY)
+                    if (CurrentOrder.BuySell == BuySellType.BUY)
                     {
                         ShowOrderNotification(stringBuilder.ToString(), Constants.BuyOrderColor);
                     }

@@ -28,13 +28,13 @@ namespace Pelralix.TradeTiger.Order
             try
             {
                 OrderPrice orderPrice = new OrderPrice();
-                orderPrice.FilterPrice = OrderObj.FilterPrice;
-                orderPrice.LimitPrice = OrderObj.LimitPrice;
+                orderPrice.FilterPrice = CurrentOrder.FilterPrice;
+                orderPrice.LimitPrice = CurrentOrder.LimitPrice;
 
-                IBracketOrder bracketOrder = OrderObj as IBracketOrder;
+                IBracketOrder bracketOrder = CurrentOrder as IBracketOrder;
                 if (bracketOrder != null)
                 {
-                    if (OrderObj.BuySell == BuySellType.Buy)
+                    if (CurrentOrder.BuySell == BuySellType.Buy)
                     {
                         orderPrice.StopLossTrigger = bracketOrder.StopLossTrigger ?? 0;
                         orderPrice.Target = bracketOrder.Target;
@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Order
                         orderPrice.Target = bracketOrder.Target;
                     }
                 }
-                if (OrderObj.FilterPrice == 0)
+                if (CurrentOrder.FilterPrice == 0)
                 {
                     // When no filter price is entered, the last traded price from ar stands in for
                     // the order price.
@@ -56,9 +56,9 @@ namespace Pelralix.TradeTiger.Order
                 }
                 else
                 {
-                    orderPrice.Price = OrderObj.FilterPrice;
+                    orderPrice.Price = CurrentOrder.FilterPrice;
                 }
-                orderPrice.Quantity = Convert.ToDecimal(OrderObj.OrderDetail.Quantity);
+                orderPrice.Quantity = Convert.ToDecimal(CurrentOrder.OrderDetail.Quantity);
                 decimal triggerPriceValue = 0;
                 // The percentage is worked out only when there is a reference price and a target;
                 // otherwise the trigger stays 0 and that 0 is still written back below.
@@ -67,17 +67,17 @@ namespace Pelralix.TradeTiger.Order
                     triggerPriceValue = OrderPrice.GetTriggerPricePercentage(orderPrice);
                 }
 
-                if (OrderObj.OrderDetail != null)
+                if (CurrentOrder.OrderDetail != null)
                 {
-                    orderPrice.Quantity = OrderObj.OrderDetail.Quantity;
-                    OrderObj.OrderDetail.TriggerPercentage = Convert.ToString(triggerPriceValue);
+                    orderPrice.Quantity = CurrentOrder.OrderDetail.Quantity;
+                    CurrentOrder.OrderDetail.TriggerPercentage = Convert.ToString(triggerPriceValue);
                 }
 
                 // An AMO keeps the trigger price it already has; only the detail's
                 // TriggerPercentage text is refreshed for it.
-                if (OrderObj.OrderType != OrderType.AMO)
+                if (CurrentOrder.OrderType != OrderType.AMO)
                 {
-                    OrderObj.TriggerPrice = triggerPriceValue;
+                    CurrentOrder.TriggerPrice = triggerPriceValue;
                 }
             }
             catch (Exception ex)
@@ -91,24 +91,24 @@ namespace Pelralix.TradeTiger.Order
             try
             {
                 decimal profitValue = 0, lossValue = 0;
-                IBracketOrder bracketOrder = OrderObj as IBracketOrder;
+                IBracketOrder bracketOrder = CurrentOrder as IBracketOrder;
                 if (bracketOrder != null)
                 {
                     // The reference price is picked in order: filter price, then limit price, then
                     // ar.ltp. The same order is used for both the profit and the loss leg, so the
                     // two always share one base.
-                    if (OrderObj.FilterPrice != 0)
+                    if (CurrentOrder.FilterPrice != 0)
                     {
                         if (bracketOrder.Target > 0)
                         {
-                            profitValue = OrderPrice.GetPLP(OrderObj.FilterPrice, bracketOrder.Target);
+                            profitValue = OrderPrice.GetPLP(CurrentOrder.FilterPrice, bracketOrder.Target);
                         }
                     }
-                    else if (OrderObj.LimitPrice != 0)
+                    else if (CurrentOrder.LimitPrice != 0)
                     {
                         if (bracketOrder.Target > 0)
                         {
-                            profitValue = OrderPrice.GetPLP(OrderObj.LimitPrice, bracketOrder.Target);
+                            profitValue = OrderPrice.GetPLP(CurrentOrder.LimitPrice, bracketOrder.Target);
                         }
                     }
                     else if (bracketOrder.Target > 0)
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Order
                         profitValue = OrderPrice.GetPLP(ar.ltp, bracketOrder.Target);
                     }
                     decimal stoplossValue = 0;
-                    if (OrderObj.BuySell == BuySellType.Buy)
+                    if (CurrentOrder.BuySell == BuySellType.Buy)
                     {
                         stoplossValue = bracketOrder.StopLossTrigger.GetValueOrDefault();
                     }
@@ -124,21 +124,21 @@ namespace Pelralix.TradeTiger.Order
                     {
                         stoplossValue = bracketOrder.TargetSLTrigger.GetValueOrDefault();
                     }
-                    if (OrderObj.FilterPrice != 0)
+                    if (CurrentOrder.FilterPrice != 0)
                     {
                         if (stoplossValue > 0)
                         {
                             // The argument order is swapped compared with the profit leg:
                             // stop-loss first and the price second, where profit took the price
                             // first and then the target.
-                            lossValue = OrderPrice.GetPLP(stoplossValue, OrderObj.FilterPrice);
+                            lossValue = OrderPrice.GetPLP(stoplossValue, CurrentOrder.FilterPrice);
                         }
                     }
-                    else if (OrderObj.LimitPrice != 0)
+                    else if (CurrentOrder.LimitPrice != 0)
                     {
                         if (stoplossValue > 0)
                         {
-                            lossValue = OrderPrice.GetPLP(stoplossValue, OrderObj.LimitPrice);
+                            lossValue = OrderPrice.GetPLP(stoplossValue, CurrentOrder.LimitPrice);
                         }
                     }
                     else if (stoplossValue > 0)
@@ -147,17 +147,17 @@ namespace Pelralix.TradeTiger.Order
                     }
                 }
 
-                if (OrderObj.OrderDetail != null)
+                if (CurrentOrder.OrderDetail != null)
                 {
                     // A zero on either leg shows "0" rather than dividing, which also rules out
                     // division by zero. For example, a loss of 2 and a profit of 4 give "0.5".
                     if (lossValue == 0 || profitValue == 0)
                     {
-                        OrderObj.OrderDetail.RiskRewardRatio = "0";
+                        CurrentOrder.OrderDetail.RiskRewardRatio = "0";
                     }
                     else
                     {
-                        OrderObj.OrderDetail.RiskRewardRatio = Convert.ToString(Math.Round(lossValue / profitValue, 2));
+                        CurrentOrder.OrderDetail.RiskRewardRatio = Convert.ToString(Math.Round(lossValue / profitValue, 2));
                     }
                 }
             }
@@ -180,24 +180,24 @@ namespace Pelralix.TradeTiger.Order
                 // result lands at midnight and the picker bounds compare whole days.
                 DateTime currenttime = new DateTime(Constants.ExchangeTime.Year, Constants.ExchangeTime.Month, Constants.ExchangeTime.Day);
 
-                switch (OrderObj.Exchange)
+                switch (CurrentOrder.Exchange)
                 {
                     case Exchange.NSE:
                     case Exchange.BSE:
-                        if (OrderObj.Validity == OrderValidity.GTD)
+                        if (CurrentOrder.Validity == OrderValidity.GTD)
                         {
                             DateTime tempdate = currenttime.AddDays(1);
-                            if (OrderObj.OrderType == OrderType.AMO)
+                            if (CurrentOrder.OrderType == OrderType.AMO)
                             {
                                 // A modification of an AMO that already exists may keep today as
                                 // its earliest date, but a new AMO starts from tomorrow.
-                                if (!string.IsNullOrEmpty(OrderObj.OrderID)) tempdate = currenttime;
+                                if (!string.IsNullOrEmpty(CurrentOrder.OrderID)) tempdate = currenttime;
                             }
                             DateTime res = new DateTime(tempdate.Year, tempdate.Month, tempdate.Day, 0, 0, 0);
 
                             DtPicker.MinValue = res;
 
-                            if (OrderObj.OrderType == OrderType.AMO)
+                            if (CurrentOrder.OrderType == OrderType.AMO)
                             {
                                 // An AMO's minimum can be today when it already has an order ID,
                                 // so it gets the full EQMYGTDMaxDays span, while other orders
@@ -212,35 +212,35 @@ namespace Pelralix.TradeTiger.Order
 
                             if (bq == 0)
                             {
-                                if (!string.IsNullOrEmpty(OrderObj.OrderID))
+                                if (!string.IsNullOrEmpty(CurrentOrder.OrderID))
                                 {
                                     // A non-zero order ID marks an existing order, so its saved
                                     // validity date is kept and the rest of the NSE/BSE handling
                                     // is skipped.
-                                    if (OrderObj.OrderID != "0") break;
+                                    if (CurrentOrder.OrderID != "0") break;
                                 }
                                 // A new order defaults to the latest allowed date, and tempdate is
                                 // used only when the picker has no maximum.
-                                OrderObj.ValidityDate = DtPicker.MaxValue.HasValue ? DtPicker.MaxValue.Value.ToString() : tempdate.ToString();
+                                CurrentOrder.ValidityDate = DtPicker.MaxValue.HasValue ? DtPicker.MaxValue.Value.ToString() : tempdate.ToString();
                             }
                         }
                         else
                         {
-                            OrderObj.ValidityDate = string.Empty;
+                            CurrentOrder.ValidityDate = string.Empty;
                         }
                         break;
                     case Exchange.NCDEX:
-                        if (OrderObj.Validity == OrderValidity.GTC)
+                        if (CurrentOrder.Validity == OrderValidity.GTC)
                         {
 
                             DtPicker.MinValue = currenttime.AddDays(1);
                             // On NCDEX the date is reset to tomorrow when bq is 0 or the order has
                             // no ID yet.
-                            if (bq == 0 || string.IsNullOrEmpty(OrderObj.OrderID))
+                            if (bq == 0 || string.IsNullOrEmpty(CurrentOrder.OrderID))
                             {
-                                OrderObj.ValidityDate = (currenttime.AddDays(1)).ToString();
+                                CurrentOrder.ValidityDate = (currenttime.AddDays(1)).ToString();
                             }
-                            string[] lastDays = OrderObj.ValidityDays.Split(' ');
+                            string[] lastDays = CurrentOrder.ValidityDays.Split(' ');
                             if (lastDays.Length > 1)
                             {
                                 // The second space-separated token of ValidityDays is read as a
@@ -254,12 +254,12 @@ namespace Pelralix.TradeTiger.Order
                         }
                         else
                         {
-                            OrderObj.ValidityDate = string.Empty;
+                            CurrentOrder.ValidityDate = string.Empty;
                         }
                         break;
 
                     case Exchange.MCX:
-                        if (OrderObj.Validity != OrderValidity.GTD && OrderObj.Validity != OrderValidity.GTC)
+                        if (CurrentOrder.Validity != OrderValidity.GTD && CurrentOrder.Validity != OrderValidity.GTC)
                         {
                             break;
                         }
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Order
                         // marker at index 1 only when some text comes before it; a single-element
                         // result makes index 1 throw, and the failure is reported through the
                         // catch below.
-                        string[] splitvalidity = OrderObj.ValidityDays.Split(new String[] { "GTD " }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] splitvalidity = CurrentOrder.ValidityDays.Split(new String[] { "GTD " }, StringSplitOptions.RemoveEmptyEntries);
                         if (splitvalidity.Length != 0)
                         {
                             myvalidity = splitvalidity[1];
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.Order
                             DateTime newtime = Constants.ExchangeTime.Date;
                             DateTime ToDate = newtime.AddDays(180);
                             DateTime expiryDate = FromDate;
-                            string[] split = string.IsNullOrEmpty(OrderObj.Expiry) ? null : OrderObj.Expiry.Split(' ');
+                            string[] split = string.IsNullOrEmpty(CurrentOrder.Expiry) ? null : CurrentOrder.Expiry.Split(' ');
                             if (split != null && split.Length > 1)
                             {
                                 newtime = DateTime.ParseExact(split[1], "dd/MM/yyyy", CultureInfo.CurrentUICulture);
@@ -318,9 +318,9 @@ namespace Pelralix.TradeTiger.Order
                             // expiry 25 Jan the maximum is 25 Jan; with no parsable expiry,
                             // expiryDate stays at today, so both minimum and maximum become today.
                             DateTime validityDate = new DateTime(Math.Min(expiryDate.Ticks, ToDate.Ticks));
-                            if (bq == 0 || string.IsNullOrEmpty(OrderObj.OrderID))
+                            if (bq == 0 || string.IsNullOrEmpty(CurrentOrder.OrderID))
                             {
-                                OrderObj.ValidityDate = validityDate.ToString();
+                                CurrentOrder.ValidityDate = validityDate.ToString();
                             }
 
                             DtPicker.MinValue = FromDate;
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Order
                         }
                         else
                         {
-                            OrderObj.ValidityDate = string.Empty;
+                            CurrentOrder.ValidityDate = string.Empty;
                         }
                         break;
 
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.Order
             try
             {
                 string DisplayQty = null;
-                string[] DisclosedSplit = OrderObj.ValidityDays.Split(new String[] { "GTD " }, StringSplitOptions.RemoveEmptyEntries);
+                string[] DisclosedSplit = CurrentOrder.ValidityDays.Split(new String[] { "GTD " }, StringSplitOptions.RemoveEmptyEntries);
 
                 if (DisclosedSplit.Length != 0)
                 {
@@ -463,16 +463,16 @@ namespace Pelralix.TradeTiger.Order
             try
             {
                 // A pending FATCA declaration only shows a notice; the order still goes on.
-                if (FatcaSelfData.IsFatcaPending(OrderObj.ClientCode))
+                if (FatcaSelfData.IsFatcaPending(CurrentOrder.ClientCode))
                 {
                     Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(WebLinks.FatcaMsg, Constants.MessageCaption, null);
                 }
 
                 // Failed KYC blocks sending only when bq is 0; otherwise the checks go on.
-                if (!FatcaSelfData.GetKYCStatus(OrderObj.ClientCode, false, TTModules.OrderEntry).IsValid && bq == 0)
+                if (!FatcaSelfData.GetKYCStatus(CurrentOrder.ClientCode, false, TTModules.OrderEntry).IsValid && bq == 0)
                 {
                     if (OnShowKYCMsg != null)
-                        OnShowKYCMsg(OrderObj.ClientCode);
+                        OnShowKYCMsg(CurrentOrder.ClientCode);
 
                     return;
                 }
@@ -522,20 +522,20 @@ namespace Pelralix.TradeTiger.Order
             try
             {
                 // Market orders carry no price to check against the circuit bands.
-                if (OrderObj.OrderType == OrderType.Market)
+                if (CurrentOrder.OrderType == OrderType.Market)
                 {
                     return;
                 }
 
-                if (CommonUtils.IsCashExchange(OrderObj.Exchange) || CommonUtils.IsFOExchange(OrderObj.Exchange))
+                if (CommonUtils.IsCashExchange(CurrentOrder.Exchange) || CommonUtils.IsFOExchange(CurrentOrder.Exchange))
                 {
-                    if (OrderObj.FilterPrice > 0 && ar != null)
+                    if (CurrentOrder.FilterPrice > 0 && ar != null)
                     {
                         // The band check runs only when both limits are known, meaning greater
                         // than zero.
                         if (ar.LowerCircuit > 0 && ar.UpperCircuit > 0)
                         {
-                            if (OrderObj.FilterPrice < ar.LowerCircuit || OrderObj.FilterPrice > ar.UpperCircuit)
+                            if (CurrentOrder.FilterPrice < ar.LowerCircuit || CurrentOrder.FilterPrice > ar.UpperCircuit)
                             {
                                 // All circuit warnings are only informational; the order is still
                                 // placed with the values as entered.
@@ -545,9 +545,9 @@ namespace Pelralix.TradeTiger.Order
                         }
                     }
 
-                    IBracketOrder bracketOrder = OrderObj as IBracketOrder;
+                    IBracketOrder bracketOrder = CurrentOrder as IBracketOrder;
                     // Cash-segment GTD orders skip the target and stop-loss band warnings.
-                    if (OrderObj.Validity == OrderValidity.GTD && CommonUtils.IsCashExchange(OrderObj.Exchange))
+                    if (CurrentOrder.Validity == OrderValidity.GTD && CommonUtils.IsCashExchange(CurrentOrder.Exchange))
                     {
                         return;
                     }
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger.Order
                         }
                     }
 
-                    if (OrderObj.BuySell == BuySellType.Buy)
+                    if (CurrentOrder.BuySell == BuySellType.Buy)
                     {
                         if (bracketOrder != null && bracketOrder.StopLossTrigger > 0 && ar.LowerCircuit > 0)
                         {

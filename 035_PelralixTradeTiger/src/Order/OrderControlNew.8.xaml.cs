@@ -21,9 +21,9 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if (OrderBean.DisclosedQuantity > 0)
+                if (CurrentOrder.DisclosedQuantity > 0)
                 {
-                    switch (OrderBean.ExCode)
+                    switch (CurrentOrder.ExCode)
                     {
                         case Exchange.NF:
                         case Exchange.BF:
@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Order
                             // quantity of 2 or more passes this bound. Disclosed quantity must
                             // also be a whole multiple of LotSize and must not exceed Quantity.
                             // Any one failure rejects the order.
-                            if (OrderBean.Quantity / 10 > OrderBean.DisclosedQuantity || (OrderBean.DisclosedQuantity % LotSize) > 0 || OrderBean.DisclosedQuantity > OrderBean.Quantity)
+                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQuantity || (CurrentOrder.DisclosedQuantity % LotSize) > 0 || CurrentOrder.DisclosedQuantity > CurrentOrder.Quantity)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.WarnCheckOrderQtyMsg, Environment.NewLine), cf);
                             }
@@ -40,8 +40,8 @@ namespace Pelralix.TradeTiger.Order
                             // Both quantities are converted to double, so the quarter is not
                             // truncated. Quantity 10 gives 2.5, so the disclosed quantity must be
                             // at least 3 and not 2.
-                            double mamart_price = Convert.ToDouble(OrderBean.Quantity.ToString()) / 4d;
-                            if (mamart_price > Convert.ToDouble(OrderBean.DisclosedQuantity.ToString()) || OrderBean.DisclosedQuantity % LotSize > 0 || OrderBean.DisclosedQuantity > OrderBean.Quantity)
+                            double mamart_price = Convert.ToDouble(CurrentOrder.Quantity.ToString()) / 4d;
+                            if (mamart_price > Convert.ToDouble(CurrentOrder.DisclosedQuantity.ToString()) || CurrentOrder.DisclosedQuantity % LotSize > 0 || CurrentOrder.DisclosedQuantity > CurrentOrder.Quantity)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.WarnCheckOrderLotSizeMsg, Environment.NewLine), cf);
                             }
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Order
                                 // The date is formatted with Constants.HolidayDateFormat and
                                 // upper-cased before the lookup. Any other format or casing would
                                 // not match the holiday key.
-                                if (CommonFunctions.IsHoliday(OrderBean.ExCode.ToString(), dtToday.ToString(Constants.HolidayDateFormat).ToUpper()))
+                                if (CommonFunctions.IsHoliday(CurrentOrder.ExCode.ToString(), dtToday.ToString(Constants.HolidayDateFormat).ToUpper()))
                                 {
                                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.DateExpiryWeekWarn, DtPicker);
                                 }
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.Order
                         // same one-tenth, lot-multiple and not-above-quantity rules, with the
                         // equity message.
                         default:
-                            if (OrderBean.Quantity / 10 > OrderBean.DisclosedQuantity || (OrderBean.DisclosedQuantity % LotSize) > 0 || OrderBean.DisclosedQuantity > OrderBean.Quantity)
+                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQuantity || (CurrentOrder.DisclosedQuantity % LotSize) > 0 || CurrentOrder.DisclosedQuantity > CurrentOrder.Quantity)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.WarnCheckOrderQtyEquityMsg, Environment.NewLine), cf);
                             }
@@ -97,72 +97,72 @@ namespace Pelralix.TradeTiger.Order
                 {
                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckPriceMsg, cg);
                 }
-                if ((Exchange.NF == OrderBean.ExCode) || (Exchange.BF == OrderBean.ExCode))
+                if ((Exchange.NF == CurrentOrder.ExCode) || (Exchange.BF == CurrentOrder.ExCode))
                 {
 
                     // For Exchange.NF and Exchange.BF, only immediate advanced orders are checked
                     // here. Any stop-loss, profit/trail, trailing step or direction value above
                     // zero counts as advanced.
-                    if (OrderBean.AdvOrderType == AdvOrderType.Immed)
+                    if (CurrentOrder.AdvOrderType == AdvOrderType.Immed)
                     {
-                        if (OrderBean.StopLoss > 0
-                             || OrderBean.Profit_TrailValue > 0
-                             || OrderBean.TrailingStep > 0
-                             || OrderBean.TrailingDirection > 0)
+                        if (CurrentOrder.StopLoss > 0
+                             || CurrentOrder.Profit_TrailValue > 0
+                             || CurrentOrder.TrailingStep > 0
+                             || CurrentOrder.TrailingDirection > 0)
                         {
                             // Advanced values are refused when
                             // CommonFunctions.IsAdvanceOrderAllowed says no. Focus goes to the NF
                             // or BF scrip lookup matching the exchange.
                             if (!CommonFunctions.IsAdvanceOrderAllowed())
                             {
-                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderTimeMsg, OrderBean.ExCode == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
+                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderTimeMsg, CurrentOrder.ExCode == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
                             }
                         }
-                        bool hasAdvanceValues = OrderBean.StopLoss > 0
-                             || OrderBean.Profit_TrailValue > 0
-                             || OrderBean.TrailingStep > 0
-                             || OrderBean.TrailingDirection > 0;
+                        bool hasAdvanceValues = CurrentOrder.StopLoss > 0
+                             || CurrentOrder.Profit_TrailValue > 0
+                             || CurrentOrder.TrailingStep > 0
+                             || CurrentOrder.TrailingDirection > 0;
                         // The scrip lookup result is cast and then dereferenced only when no
                         // advanced values are set. A plain immediate order whose scrip is not
                         // IsValid is rejected with the stop-loss/target range message.
-                        ScripMaster tempObj = (ScripMaster)SM.GetScripInfoByToken(OrderBean.ExCode.ToString(), OrderBean.Token);
+                        ScripMaster tempObj = (ScripMaster)SM.GetScripInfoByToken(CurrentOrder.ExCode.ToString(), CurrentOrder.Token);
                         if (!hasAdvanceValues)
                         {
                             if (!tempObj.IsValid)
                             {
-                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnNFOOrderSlTgRange, OrderBean.ExCode == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
+                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnNFOOrderSlTgRange, CurrentOrder.ExCode == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
                             }
                         }
                     }
                 }
                 // On commodity exchanges, a profit/trail or trailing direction value needs a
                 // positive price.
-                if (Exchange.NCOMM == OrderBean.ExCode || Exchange.BCOMM == OrderBean.ExCode)
+                if (Exchange.NCOMM == CurrentOrder.ExCode || Exchange.BCOMM == CurrentOrder.ExCode)
                 {
-                    if (OrderBean.Profit_TrailValue > 0 || OrderBean.TrailingDirection > 0)
+                    if (CurrentOrder.Profit_TrailValue > 0 || CurrentOrder.TrailingDirection > 0)
                     {
-                        if (OrderBean.Price <= 0m)
+                        if (CurrentOrder.Price <= 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderPriceMsg, cg);
                         }
                     }
                 }
-                if (Exchange.NCOMM == OrderBean.ExCode || Exchange.BCOMM == OrderBean.ExCode)
+                if (Exchange.NCOMM == CurrentOrder.ExCode || Exchange.BCOMM == CurrentOrder.ExCode)
                 {
-                    if (OrderBean.StopLoss > 0
-                         || OrderBean.Profit_TrailValue > 0
-                         || OrderBean.TrailingStep > 0
-                         || OrderBean.TrailingDirection > 0)
+                    if (CurrentOrder.StopLoss > 0
+                         || CurrentOrder.Profit_TrailValue > 0
+                         || CurrentOrder.TrailingStep > 0
+                         || CurrentOrder.TrailingDirection > 0)
                     {
                         // On commodity exchanges, advanced values are refused outright for
                         // ProductType.LE.
-                        if (OrderBean.ProductType == ProductType.LE)
+                        if (CurrentOrder.ProductType == ProductType.LE)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnDayOrderSlTgRange, cg);
                         }
                     }
                 }
-                if (OrderBean.ExCode == Exchange.NF)
+                if (CurrentOrder.ExCode == Exchange.NF)
                 {
                     // The pre-open rule applies only when Exchange.NF has a market status entry.
                     // If the key is absent, the check is skipped instead of failing.
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (MarketData.MarketStatus[Constants.ExCode.NF] == Constants.Status.PreOpen)
                         {
-                            if (OrderBean.Price <= 0m)
+                            if (CurrentOrder.Price <= 0m)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnPreOpenPriceMsg, cg);
                             }
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                 }
                 Tuple<bool, UIElement> tickResult;
-                switch (OrderBean.ExCode)
+                switch (CurrentOrder.ExCode)
                 {
                     case Exchange.NSE:
                     case Exchange.BSE:
@@ -203,11 +203,11 @@ namespace Pelralix.TradeTiger.Order
                         // 0.05. Both price and trigger must be whole multiples of that step.
                         // Decimal % gives an exact zero for true multiples, which double would
                         // not.
-                        if (OrderBean.Price % (ar.TickSize / 100m) != 0m)
+                        if (CurrentOrder.Price % (ar.TickSize / 100m) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, cg);
                         }
-                        if (OrderBean.TriggerValue % (ar.TickSize / 100m) != 0m)
+                        if (CurrentOrder.TriggerValue % (ar.TickSize / 100m) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, ch);
                         }
@@ -216,29 +216,29 @@ namespace Pelralix.TradeTiger.Order
                     case Exchange.BCD:
                         // Currency ticks are scaled by 1/10000, so a TickSize of 25 means 0.0025.
                         // Both price and trigger must be exact multiples.
-                        if (OrderBean.Price % (ar.TickSize / 10000m) != 0m)
+                        if (CurrentOrder.Price % (ar.TickSize / 10000m) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, cg);
                         }
-                        if (OrderBean.TriggerValue % (ar.TickSize / 10000m) != 0m)
+                        if (CurrentOrder.TriggerValue % (ar.TickSize / 10000m) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, ch);
                         }
                         // Currency stop-loss orders (trigger above zero) may not carry a disclosed
                         // quantity. ValidateSLTGValues repeats this rule for every exchange.
-                        if (OrderBean.TriggerValue > 0m)
+                        if (CurrentOrder.TriggerValue > 0m)
                         {
-                            if (OrderBean.DisclosedQuantity > 0)
+                            if (CurrentOrder.DisclosedQuantity > 0)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckDisclosedQtySLMsg, cf);
                             }
                         }
-                        if (OrderBean.StopLoss > 0
-                             || OrderBean.Profit_TrailValue > 0
-                             || OrderBean.TrailingStep > 0
-                             || OrderBean.TrailingDirection > 0)
+                        if (CurrentOrder.StopLoss > 0
+                             || CurrentOrder.Profit_TrailValue > 0
+                             || CurrentOrder.TrailingStep > 0
+                             || CurrentOrder.TrailingDirection > 0)
                         {
-                            if (OrderBean.Price <= 0m)
+                            if (CurrentOrder.Price <= 0m)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderPriceMsg, cg);
                             }
@@ -265,11 +265,11 @@ namespace Pelralix.TradeTiger.Order
                         // Limit-style orders must also sit on the default tick. This applies on
                         // top of any exchange tick checked above, so both steps must divide the
                         // price.
-                        if (OrderBean.Price % Convert.ToDecimal(Constants.DefaultTickSize) != 0m)
+                        if (CurrentOrder.Price % Convert.ToDecimal(Constants.DefaultTickSize) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, cg);
                         }
-                        if (OrderBean.TriggerValue % Convert.ToDecimal(Constants.DefaultTickSize) != 0m)
+                        if (CurrentOrder.TriggerValue % Convert.ToDecimal(Constants.DefaultTickSize) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, ch);
                         }
@@ -292,20 +292,20 @@ namespace Pelralix.TradeTiger.Order
                 // A zero trigger or a zero price skips the side check. Otherwise a buy needs price
                 // at or above the trigger, and a sell needs price at or below it. For example, buy
                 // trigger 100 with price 99 fails, and sell trigger 100 with price 101 fails.
-                if (OrderBean.TriggerValue != 0m)
+                if (CurrentOrder.TriggerValue != 0m)
                 {
-                    if (OrderBean.Price != 0m)
+                    if (CurrentOrder.Price != 0m)
                     {
-                        switch (OrderBean.BuySellType)
+                        switch (CurrentOrder.BuySellType)
                         {
                             case BuySellType.Buy:
-                                if (OrderBean.Price < OrderBean.TriggerValue)
+                                if (CurrentOrder.Price < CurrentOrder.TriggerValue)
                                 {
                                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnSlStopLossMsg, ch);
                                 }
                                 break;
                             case BuySellType.Sell:
-                                if (OrderBean.Price > OrderBean.TriggerValue)
+                                if (CurrentOrder.Price > CurrentOrder.TriggerValue)
                                 {
                                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnSlSellTriggerMsg, ch);
                                 }
@@ -313,25 +313,25 @@ namespace Pelralix.TradeTiger.Order
                         }
                     }
                 }
-                if (OrderBean.TriggerValue > 0m)
+                if (CurrentOrder.TriggerValue > 0m)
                 {
-                    if (OrderBean.DisclosedQuantity > 0)
+                    if (CurrentOrder.DisclosedQuantity > 0)
                     {
                         return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckDisclosedQtySLMsg, cf);
                     }
                 }
                 // A stop-loss order with no price, on a derivative exchange, cannot also carry
                 // advanced values.
-                if (OrderBean.TriggerValue > 0m)
+                if (CurrentOrder.TriggerValue > 0m)
                 {
-                    if (OrderBean.Price <= 0m)
+                    if (CurrentOrder.Price <= 0m)
                     {
-                        if (CommonFunctions.IsDerivativeExchange(OrderBean.ExCode))
+                        if (CommonFunctions.IsDerivativeExchange(CurrentOrder.ExCode))
                         {
-                            if (OrderBean.StopLoss > 0
-                                 || OrderBean.Profit_TrailValue > 0
-                                 || OrderBean.TrailingStep > 0
-                                 || OrderBean.TrailingDirection > 0)
+                            if (CurrentOrder.StopLoss > 0
+                                 || CurrentOrder.Profit_TrailValue > 0
+                                 || CurrentOrder.TrailingStep > 0
+                                 || CurrentOrder.TrailingDirection > 0)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderTriggerMsg, ch);
                             }
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.Order
             try
             {
                 DateTime dt_selDate;
-                switch (OrderBean.OrderValidity)
+                switch (CurrentOrder.OrderValidity)
                 {
                     case OrderValidity.Date:
                         if (DtPicker.HasValidationError)
@@ -367,13 +367,13 @@ namespace Pelralix.TradeTiger.Order
                         {
                             return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.InvalidMsgValidity, OrderValidity.Date.ToString()), DtPicker);
                         }
-                        if (OrderBean.ProductType == ProductType.LE)
+                        if (CurrentOrder.ProductType == ProductType.LE)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckOBValidity, cu);
                         }
 
                         dt_selDate = Convert.ToDateTime(DtPicker.EditValue);
-                        if (CommonFunctions.IsHoliday(OrderBean.ExCode.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
+                        if (CommonFunctions.IsHoliday(CurrentOrder.ExCode.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckValidityDate, DtPicker);
                         }
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.Order
                     default:
                         // BCOMM with BI validity only needs a selection in cv. Once one is chosen,
                         // the date picker checks are skipped entirely.
-                        if ((OrderBean.ExCode == Exchange.BCOMM) && (OrderBean.OrderValidity == OrderValidity.BI))
+                        if ((CurrentOrder.ExCode == Exchange.BCOMM) && (CurrentOrder.OrderValidity == OrderValidity.BI))
                         {
                             if (cv.SelectedIndex >= 0)
                             {
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.Order
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.InvalidValidityDate, DtPicker);
                             }
                             dt_selDate = Convert.ToDateTime(DtPicker.EditValue);
-                            if (CommonFunctions.IsHoliday(OrderBean.ExCode.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
+                            if (CommonFunctions.IsHoliday(CurrentOrder.ExCode.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.DateExpiryWeekWarn, DtPicker);
                             }
@@ -427,14 +427,14 @@ namespace Pelralix.TradeTiger.Order
                 if ((UserPreferences.IsLoaded && UserPreferences.Current.IsAdvanceOrderEnabled)
                     || (Constants.CurrentUserType == Constants.User.Dealer && bq != 0))
                 {
-                    if (string.IsNullOrEmpty(OrderBean.ClientCode))
+                    if (string.IsNullOrEmpty(CurrentOrder.ClientCode))
                     {
                         return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnEmptySelectionMsg, cr);
                     }
                 }
-                else if (string.IsNullOrEmpty(OrderBean.DematAccount))
+                else if (string.IsNullOrEmpty(CurrentOrder.DematAccount))
                 {
-                    if (OrderBean.ExCode == Exchange.NSE || OrderBean.ExCode == Exchange.BSE)
+                    if (CurrentOrder.ExCode == Exchange.NSE || CurrentOrder.ExCode == Exchange.BSE)
                     {
                         return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnEmptySelectionMsg, cq);
                     }

@@ -1,0 +1,14 @@
+namespace Pelralix.TradeTiger.Order
+{
+    /// <summary>
+    /// Fields of OrderControlNew that its pieces read and that no piece declares; each has the type
+    /// its uses give.
+    /// </summary>
+    public partial class OrderControlNew
+    {
+        // The order the window shows and sends: NewOrderControl sets it from the order it opens
+        // with; the pieces read its exchange, scrip, side, quantity and prices (the obfuscated
+        // pieces through UCEB; some pieces name it Orderx, OrderObj or OrderBean).
+        public OrderServices.IOrder CurrentOrder;
+    }
+}
