@@ -5386,6 +5386,10 @@ namespace Pelralix.TradeTiger.Global
             public static string MwselToOrderWin = "MwselToOrderWin";
             public static string TradeDashboardWindow = "TradeDashboardWindow";
             public static string UserAlertWindow = "UserAlertWindow";
+            // The start-up piece (069 MainWindow.2) switches on these names, so they are constants.
+            public const string DynamicRep = "DynamicRep";
+            public const string FillsView = "FillsView";
+            public const string ServerSelection = "ServerSelection";
         }
         public static class XLT_Refreshmethods
         {

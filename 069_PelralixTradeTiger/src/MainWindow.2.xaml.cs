@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger
                 {
                     switch (repName)
                     {
-                        case WindowName.DynamicRep:
+                        case Constants.WindowName.DynamicRep:
                             CHRestorationManager.Register(this, "tiDynamicRep");
                             bool IsrestoreDynamicRepVisible = CHRestorationManager.GetValue(this, "tiDynamicRep", true);
                             bool IsDynamicRepVisible = Ticker.Restoration.RestoringDynamicReportView(MainWindow.Reference.UserSettingsWindow.tiDynamicRep);
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     switch (repName)
                                     {
-                                        case WindowName.FillsView:
+                                        case Constants.WindowName.FillsView:
                                             Ticker.RestorationHandler.ActivateFOReportTool(this, ReportsName.FOFillsViewReport, null);
                                             break;
                                         case "Details View":
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
                     // After the unlock prompt, the F&O categories go through OrderReportEngine
                     // instead of the report-tool activation used on the unlocked path, and the
                     // trade closure categories are not handled here.
-                    MainWindow.Reference.DisplayUnlockWindow(MessageCategory.UnlockTheTerminal);
+                    TradeTigerClient.Reference.UnlockProcess(MessageCategory.UnlockTheTerminal);
                     if (IsUnlockSucces && strSM != null)
                     {
                         switch (strSM)
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger
             {
                 bool result = ThreadPool.QueueUserWorkItem(new WaitCallback(LaunchApplication));
 
-                OnDownloadFile += new Action<string, string>(TO_Button_ClickEvent_Download_Processing);
+                OnDownloadFile += new Action<string, string>(DownloadAddOnonNavigatedTo);
                 Gecko.LauncherDialog.Download += new EventHandler<Gecko.LauncherDialogEvent>(LauncherDialog_Download);
 
                 if (Gecko.Xpcom.IsInitialized)
@@ -368,11 +368,11 @@ namespace Pelralix.TradeTiger
 
                     if ((Constants.AppID == Constants.AppIDs.NewHome) || (Constants.AppID == Constants.AppIDs.TradeTiger))
                     {
-                        CurrentLDs = TTConnectionInfo.NewHomeNetworkInfo;
+                        CurrentLDs = TTConnectionInfo.TTConnectionInfo.NewHomeNetworkInfo;
                     }
                     else if (Constants.AppID == Constants.AppIDs.RichBlue)
                     {
-                        CurrentLDs = TTConnectionInfo.RichBlueNetworkInfo;
+                        CurrentLDs = TTConnectionInfo.TTConnectionInfo.RichBlueNetworkInfo;
                     }
 
                     if (CurrentLDs != null)
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger
                                 }
                             }
 
-                            CHRestorationManager.SetValue(this, WindowName.ServerSelection, true);
+                            CHRestorationManager.SetValue(this, Constants.WindowName.ServerSelection, true);
                             MessageBoardToolwindow.Open();
                             MessageBoardToolwindow.IsSelected = true;
                             MessageBoardToolwindow.Activate();
@@ -463,10 +463,10 @@ namespace Pelralix.TradeTiger
                                 // A WARNING result is reported to the user and ends startup here.
                                 // The return still runs the finally block, so the layout setup
                                 // below it is skipped.
-                                if (response.Item2.RESULT == "WARNING")
+                                if (response.Item2.ErrorCode == "WARNING")
                                 {
-                                    TradeTigerLogin.GetInstance.MessageBoard.AddMessage(response.Item2.MESSAGE);
-                                    MessageBoxEx.MessageBoxResult warningResult = MessageBoxEx.Show(response.Item2.MESSAGE, Constants.AppTitle, MessageBoxEx.MessageBoxButton.OK, MessageBoxEx.MessageBoxIcon.Warning, MessageBoxEx.SetButtonFocus.None);
+                                    MainWindow.Reference.MessageBoard.InsertInOrderConfirmationBoard(response.Item2.Data);
+                                    MessageBoxEx.MessageBoxResult warningResult = MessageBoxEx.Show(response.Item2.Data, Constants.AppTitle, MessageBoxEx.MessageBoxButton.OK, MessageBoxEx.MessageBoxIcon.Warning, MessageBoxEx.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -479,7 +479,7 @@ namespace Pelralix.TradeTiger
                                 // This branch switches to the default distributor only while the
                                 // current one is not the default. Once the default has been tried,
                                 // it shows server selection with automatic selection turned off.
-                                if (response.Item2.RESULT != "DOWN")
+                                if (response.Item2.ErrorCode != "DOWN")
                                 {
                                     if (currentLDToSelect != Constants.MeghaLoadDistributer)
                                     {
@@ -491,14 +491,14 @@ namespace Pelralix.TradeTiger
 
                                     Logger.Logger.LogWrite("Process Failed via default LD");
                                     Constants.AppLogger.Info("Process Failed via default LD, showing server selection");
-                                    this.ShowLoginTaskBar("Warning", "Connectivity issue...!", Brushes.Red);
-                                    if (MainWindow.Reference.GetServerSelectionWindow() == null)
+                                    this.ModeDisplay("Warning", "Connectivity issue...!", Brushes.Red);
+                                    if (MainWindow.Reference.LoginWindow == null)
                                     {
-                                        this.CreateServerSelectionWindow(null, null);
+                                        this.OpenLoginWindow(null, null);
                                     }
                                     Constants.IsAutoServerSelection = false;
-                                    MainWindow.Reference.GetServerSelectionWindow().SetAutoServerSelection(false);
-                                    bool isServerSelectionVisible = CHRestorationManager.GetValue(this, WindowName.ServerSelection, true);
+                                    MainWindow.Reference.LoginWindow.IsAutoServerSelection = false;
+                                    bool isServerSelectionVisible = CHRestorationManager.GetValue(this, Constants.WindowName.ServerSelection, true);
                                     break;
                                 }
                             }
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger
                             if (((Constants.IsLDAvailable) && response != null && response.Item2 != null) || Constants.IsLDAvailable == false)
                             {
                                 Store.ActiveUser = EncryptionModule.GetWebKeyID(LoggedInData);
-                                LoginError.CheckLogin(this, false);
+                                SendStayLoggedInRequest(false);
                                 break;
                             }
 
@@ -602,8 +602,8 @@ namespace Pelralix.TradeTiger
                 WebAppDataFiles.Initialize(MainWindow.Reference);
                 CreateDynamicReportTool();
                 this.LayoutSampleApplication();
-                MainWindow.Reference.SetIndicesOnTop(Utilities.ActiPro.UserSettings.IndicesOnTop);
-                string Path = DirectoryExtension.GetFiles(FoldersPath.Reference);
+                MainWindow.Reference.SetIndicesOnTop(Constants.UserSettings.IndicesOnTop);
+                string Path = FoldersPath.Reference.MarketWatchLayoutsPath;
                 Boolean HasLayout = false;
                 if (Directory.Exists(Path))
                 {
@@ -641,23 +641,23 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (MainWindow.Reference.GetServerSelectionWindow() == null)
+                if (MainWindow.Reference.LoginWindow == null)
                 {
-                    this.CreateServerSelectionWindow(null, null);
+                    this.OpenLoginWindow(null, null);
                 }
                 if (Constants.IsLDAvailable)
                 {
                     Constants.IsAutoServerSelection = true;
                 }
-                if (MainWindow.Reference.GetServerSelectionWindow() != null)
+                if (MainWindow.Reference.LoginWindow != null)
                 {
-                    MainWindow.Reference.GetServerSelectionWindow().SetAutoServerSelection(true);
+                    MainWindow.Reference.LoginWindow.IsAutoServerSelection = true;
                 }
                 else
                 {
                     Logger.Logger.LogWrite("Server selection window is not available");
                 }
-                bool isServerSelectionVisible = CHRestorationManager.GetValue(this, WindowName.ServerSelection, true);
+                bool isServerSelectionVisible = CHRestorationManager.GetValue(this, Constants.WindowName.ServerSelection, true);
                 Logger.Logger.LogWrite("Server selection shown after connection failure");
             }
             catch (Exception)
@@ -732,11 +732,11 @@ namespace Pelralix.TradeTiger
                 {
                     if (Constants.AppID == Constants.AppIDs.RichBlue)
                     {
-                        lbLoginTime.Text = "wWOW " + UniversalControlLoader.LoginDateTime();
+                        lbLoginTime.Text = "wWOW " + PELRALIX.LastLoginDate;
                     }
                     else
                     {
-                        lbLoginTime.Text = "Last login: " + UniversalControlLoader.LoginDateTime();
+                        lbLoginTime.Text = "Last login: " + PELRALIX.LastLoginDate;
                     }
                 }
 

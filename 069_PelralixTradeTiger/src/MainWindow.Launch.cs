@@ -1,0 +1,57 @@
+using System;
+using System.Windows;
+using Pelralix.TradeTiger.UserSettings;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Members the start-up piece (MainWindow.2.xaml.cs) and its neighbours read that no piece declares, written from
+    /// their calls.
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>The report tool, docked in toolWndDynamicRep or floated in toolWndDynamicRepRun.</summary>
+        DynamicReportControl oDynamicRptControl;
+
+        /// <summary>The user settings screen (061), made when the settings tool window first opens; null until then.</summary>
+        public UserSettingsControl UserSettingsWindow;
+
+        /// <summary>Raised with a download link and the path to save it to (the add-on and runtime downloads).</summary>
+        public event Action<string, string> OnDownloadFile;
+
+        /// <summary>Hides the log-in window, when there is one.</summary>
+        internal void HideLoginwindow()
+        {
+            if (LoginWindow != null)
+                LoginWindow.Hide();
+        }
+
+        /// <summary>Enables or disables the ribbon, which the start-up keeps off until the log-in.</summary>
+        internal void IsUIEnabled(bool isEnabled)
+        {
+            ribbonMain.IsEnabled = isEnabled;
+        }
+
+        /// <summary>Enables or disables the ribbon's home tab.</summary>
+        internal void EnableHomeTabs(bool isEnabled)
+        {
+            tabHome.IsEnabled = isEnabled;
+        }
+
+        /// <summary>Shows the ribbon's home tab.</summary>
+        internal void ShowHomeNew()
+        {
+            tabHome.IsSelected = true;
+        }
+
+        /// <summary>
+        /// The end of a version revert: once the previous version is restored (the user is told to restart), the
+        /// program closes.
+        /// </summary>
+        private void CompleteVersionRevert(bool isVersionReverted)
+        {
+            if (isVersionReverted)
+                Application.Current.Shutdown();
+        }
+    }
+}
