@@ -17,6 +17,20 @@ namespace Pelralix.TradeTiger.Global
 
         public static void ApplyGridTheme(string name) { ApplyPart(name); }
 
+        /// <summary>Merges the theme resources of the name given (the theme menu's choice), as the parts above.</summary>
+        public static void LoadThemeResources(string name) { ApplyPart(name); }
+
+        /// <summary>Takes the theme of the name given out of the application's resources, where it was merged.</summary>
+        public static void RemoveThemeResources(string name)
+        {
+            string file = Path.GetFullPath(Path.Combine(ThemePath, name + ".xaml"));
+            foreach (ResourceDictionary merged in new System.Collections.Generic.List<ResourceDictionary>(Application.Current.Resources.MergedDictionaries))
+            {
+                if (merged.Source != null && merged.Source.IsAbsoluteUri && string.Equals(merged.Source.LocalPath, file, StringComparison.OrdinalIgnoreCase))
+                    Application.Current.Resources.MergedDictionaries.Remove(merged);
+            }
+        }
+
         private static void ApplyPart(string name)
         {
             string file = Path.Combine(ThemePath, name + ".xaml");

@@ -269,13 +269,13 @@ namespace Pelralix.TradeTiger
                 // The control is registered under its key before the tool window is created.
                 // Dictionary.Add throws on a duplicate key, so each key must be unique.
                 // AdvOptionChainIndex supplies that uniqueness.
-                DataCollection.GetInstance().FeedServerExchanges.DicAdvOptionChainCollection.Add(key, advOptionChainControl);
+                TradeTigerClient.Reference.FeedServerExchanges.DicAdvOptionChainCollection.Add(key, advOptionChainControl);
                 // AdvOptionChain_Excahnge builds a fresh list on every call and returns null on
                 // error. A null result here throws on Count and is caught below.
                 if (AdvOptionChain_Excahnge().Count != 0)
                 {
                     ArrayList exchangeList = AdvOptionChain_Excahnge();
-                    advOptionChainControl.SetExchangeList(exchangeList);
+                    advOptionChainControl.FillExchange(exchangeList);
                 }
                 // If window creation fails, CreateAdvanceOptionChainToolWindow returns null.
                 // Setting the caption then throws, and null is returned even though the control
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                FeedServerExchanges feedServerExchanges = DataCollection.GetInstance().FeedServerExchanges;
+                FeedServerExchanges feedServerExchanges = TradeTigerClient.Reference.FeedServerExchanges;
                 List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>
                 {
                     new MarketWatchItem { ExchangeCode = exchange, ScripCode = scripCode }
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger
             {
                 // A single order from the chain's context menu is sent with default invocation and
                 // no secondary argument.
-                DataCollection.GetInstance().SendOrder(order, null, OrderInvoke.Default, 0);
+                TradeTigerClient.Reference.SendOrder(order, null, OrderInvoke.Default, 0);
             }
             catch (Exception ex)
             {
@@ -330,13 +330,13 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Only exchanges whose scrip master has loaded are offered. If neither RN nor NF
-                // has scrips, the list is empty, and callers skip SetExchangeList in that case.
+                // has scrips, the list is empty, and callers skip FillExchange in that case.
                 ArrayList exchangeList = new ArrayList();
-                if (DataCollection.GetInstance().FeedServerExchanges.RNExchange.DicScripMaster.Count != 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.RNExchange.DicScripMaster.Count != 0)
                 {
                     exchangeList.Add(Constants.kExchangeRN);
                 }
-                if (DataCollection.GetInstance().FeedServerExchanges.NFExchange.DicScripMaster.Count != 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster.Count != 0)
                 {
                     exchangeList.Add(Constants.kExchangeNF);
                 }
@@ -358,18 +358,18 @@ namespace Pelralix.TradeTiger
                 // Constants.LastFocusedAdvanceOptionChain, so that key must point at a registered
                 // chain. Otherwise the dictionary indexer throws and the exception is only logged.
                 // NC is handled here although AdvOptionChain_Excahnge never offers it.
-                AdvanceOptionChainControl advOptionChainControl = DataCollection.GetInstance().FeedServerExchanges.DicAdvOptionChainCollection[Constants.LastFocusedAdvanceOptionChain];
+                AdvanceOptionChainControl advOptionChainControl = TradeTigerClient.Reference.FeedServerExchanges.DicAdvOptionChainCollection[Constants.LastFocusedAdvanceOptionChain];
                 if (exchange == Constants.kExchangeRN)
                 {
-                    advOptionChainControl.LoadSymbols(DataCollection.GetInstance().FeedServerExchanges.RNExchange.DicScripMaster);
+                    advOptionChainControl.GetExchangeObject(TradeTigerClient.Reference.FeedServerExchanges.RNExchange.DicScripMaster);
                 }
                 else if (exchange == Constants.kExchangeNF)
                 {
-                    advOptionChainControl.LoadSymbols(DataCollection.GetInstance().FeedServerExchanges.NFExchange.DicScripMaster);
+                    advOptionChainControl.GetExchangeObject(TradeTigerClient.Reference.FeedServerExchanges.NFExchange.DicScripMaster);
                 }
                 else if (exchange == Constants.kExchangeNC)
                 {
-                    advOptionChainControl.LoadSymbols(DataCollection.GetInstance().FeedServerExchanges.NCExchange.DicScripMaster);
+                    advOptionChainControl.GetExchangeObject(TradeTigerClient.Reference.FeedServerExchanges.NCExchange.DicScripMaster);
                 }
             }
             catch (Exception ex)
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger
             {
                 // The first order in the list is passed as the lead order. An empty list throws
                 // ArgumentOutOfRangeException, which is logged and nothing is sent.
-                DataCollection.GetInstance().SendOrders(orders[0], orders, isBasket, false, false, OrderInvoke.Default);
+                TradeTigerClient.Reference.SendOrders(orders[0], orders, isBasket, false, false, OrderInvoke.Default);
             }
             catch (Exception ex)
             {
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger
             {
                 // Scrips are added to the chain before the caption changes. That way the window
                 // title only reflects a chain that has already been populated.
-                DataCollection.GetInstance().FeedServerExchanges.AddScripsInAdvanceOptionChain(advOptionChainControl, marketWatchItems, true);
+                TradeTigerClient.Reference.FeedServerExchanges.AddScripsInAdvanceOptionChain(advOptionChainControl, marketWatchItems, true);
                 // Tool window properties may only be set from the dispatcher thread. This handler
                 // can be raised from a feed or worker thread, so the thread is checked first.
                 if (Thread.CurrentThread == this.Dispatcher.Thread)
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Unsubscribing is tagged with the AdvanceOptionChain module, and the result
                     // is not used.
-                    List<MarketWatchItem> unsubscribedItems = DataCollection.GetInstance().FeedServerExchanges.UnsubscribeScrips(removedItems, false, Constants.TTModules.AdvanceOptionChain);
+                    List<MarketWatchItem> unsubscribedItems = TradeTigerClient.Reference.FeedServerExchanges.UnsubscribeScrips(removedItems, false, Constants.TTModules.AdvanceOptionChain);
                 }
             }
             catch (ArgumentOutOfRangeException ex)
@@ -515,12 +515,12 @@ namespace Pelralix.TradeTiger
             {
 
                 ToolWindow stgyAddscripToolWindow = null;
-                // The add-strategy-scrip control is created once and kept in DataCollection.
+                // The add-strategy-scrip control is created once and kept on the client.
                 // Reopening the window reuses it, so its state carries over.
-                if (DataCollection.GetInstance().AddStgyScripWindow == null)
+                if (TradeTigerClient.Reference.AddStgyScripWindow == null)
                 {
-                    DataCollection.GetInstance().AddStgyScripWindow = new AddStgyScripControl();
-                    DataCollection.GetInstance().AddStgyScripWindow.PreviewKeyDown += ToolWindow_KeyUp;
+                    TradeTigerClient.Reference.AddStgyScripWindow = new AddStgyScripControl();
+                    TradeTigerClient.Reference.AddStgyScripWindow.PreviewKeyDown += ToolWindow_KeyUp;
                 }
                 if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
                 {
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger
                     // cannot be docked, dragged or attached. CanAttach is set twice, and the later
                     // false value is the one that applies.
                     stgyAddscripToolWindow.Visibility = Visibility.Collapsed;
-                    stgyAddscripToolWindow.Content = DataCollection.GetInstance().AddStgyScripWindow;
+                    stgyAddscripToolWindow.Content = TradeTigerClient.Reference.AddStgyScripWindow;
                     stgyAddscripToolWindow.CanAttach = true;
                     stgyAddscripToolWindow.CanAutoHide = false;
                     stgyAddscripToolWindow.CanBecomeDocument = false;
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     stgyAddscripToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-                    stgyAddscripToolWindow.Content = DataCollection.GetInstance().AddStgyScripWindow;
+                    stgyAddscripToolWindow.Content = TradeTigerClient.Reference.AddStgyScripWindow;
                     stgyAddscripToolWindow.Focus();
                 }
             }
@@ -572,10 +572,10 @@ namespace Pelralix.TradeTiger
             try
             {
                 ToolWindow stgysettingToolWindow = null;
-                if (DataCollection.GetInstance().StgySettingWindow == null)
+                if (TradeTigerClient.Reference.StgySettingWindow == null)
                 {
-                    DataCollection.GetInstance().StgySettingWindow = new StrategySettingControl();
-                    DataCollection.GetInstance().StgySettingWindow.PreviewKeyDown += ToolWindow_KeyUp;
+                    TradeTigerClient.Reference.StgySettingWindow = new StrategySettingControl();
+                    TradeTigerClient.Reference.StgySettingWindow.PreviewKeyDown += ToolWindow_KeyUp;
                 }
                 if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
                 {
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger
 
                     stgysettingToolWindow.PreviewKeyDown += ToolWindow_KeyUp;
                     stgysettingToolWindow.Visibility = Visibility.Collapsed;
-                    stgysettingToolWindow.Content = DataCollection.GetInstance().StgySettingWindow;
+                    stgysettingToolWindow.Content = TradeTigerClient.Reference.StgySettingWindow;
                     stgysettingToolWindow.CanAttach = true;
                     stgysettingToolWindow.CanAutoHide = false;
                     stgysettingToolWindow.CanBecomeDocument = false;
@@ -603,14 +603,14 @@ namespace Pelralix.TradeTiger
                     stgysettingToolWindow.Focus();
                     // Menus are rebuilt every time the window is shown, whether it was just
                     // created or already open.
-                    DataCollection.GetInstance().StgySettingWindow.CreateMenus();
+                    TradeTigerClient.Reference.StgySettingWindow.CreateMenus();
                 }
                 else
                 {
                     stgysettingToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-                    stgysettingToolWindow.Content = DataCollection.GetInstance().StgySettingWindow;
+                    stgysettingToolWindow.Content = TradeTigerClient.Reference.StgySettingWindow;
                     stgysettingToolWindow.Focus();
-                    DataCollection.GetInstance().StgySettingWindow.CreateMenus();
+                    TradeTigerClient.Reference.StgySettingWindow.CreateMenus();
                 }
             }
             catch (Exception ex)
@@ -725,9 +725,9 @@ namespace Pelralix.TradeTiger
 
                 // Setting the index to -1 and then 0 forces a selection change even when 0 was
                 // already selected, so the exchange-dependent view is refreshed.
-                DataCollection.GetInstance().spanControl.cmbExchange.SelectedIndex = -1;
-                DataCollection.GetInstance().spanControl.cmbExchange.SelectedIndex = 0;
-                DataCollection.GetInstance().spanControl.UpdateSpanCalculatorVisiblity();
+                TradeTigerClient.Reference.spanControl.cmbExchange.SelectedIndex = -1;
+                TradeTigerClient.Reference.spanControl.cmbExchange.SelectedIndex = 0;
+                TradeTigerClient.Reference.spanControl.UpdateSpanCalculatorVisiblity();
             }
             catch (Exception ex)
             {
@@ -761,16 +761,16 @@ namespace Pelralix.TradeTiger
                 ToolWindow greeksSettingsToolWindow = null;
                 // The greeks settings control is created once, and its close handler is attached
                 // only at that time, so the handler is never attached twice.
-                if (DataCollection.GetInstance().greeksSettings == null)
+                if (TradeTigerClient.Reference.greeksSettings == null)
                 {
-                    DataCollection.GetInstance().greeksSettings = new GreeksSettingControl();
-                    DataCollection.GetInstance().greeksSettings.OnCloseAction += GreeksSettingControlOnCloseAction;
+                    TradeTigerClient.Reference.greeksSettings = new GreeksSettingControl();
+                    TradeTigerClient.Reference.greeksSettings.OnCloseAction += GreeksSettingControlOnCloseAction;
                 }
                 if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
                 {
                     greeksSettingsToolWindow = new ToolWindow();
                     greeksSettingsToolWindow.Visibility = Visibility.Collapsed;
-                    greeksSettingsToolWindow.Content = DataCollection.GetInstance().greeksSettings;
+                    greeksSettingsToolWindow.Content = TradeTigerClient.Reference.greeksSettings;
                     greeksSettingsToolWindow.CanAttach = true;
                     greeksSettingsToolWindow.CanAutoHide = false;
                     greeksSettingsToolWindow.CanBecomeDocument = false;
@@ -792,7 +792,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     greeksSettingsToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
-                    greeksSettingsToolWindow.Content = DataCollection.GetInstance().greeksSettings;
+                    greeksSettingsToolWindow.Content = TradeTigerClient.Reference.greeksSettings;
                     greeksSettingsToolWindow.Focus();
                 }
             }

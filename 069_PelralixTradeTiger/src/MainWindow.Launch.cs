@@ -19,6 +19,12 @@ namespace Pelralix.TradeTiger
         /// <summary>Raised with a download link and the path to save it to (the add-on and runtime downloads).</summary>
         public event Action<string, string> OnDownloadFile;
 
+        /// <summary>The window's log, which the advance option chain host (.67) writes its errors to.</summary>
+        private static readonly Logger.Logger _log = Logger.Logger.GetInstance;
+
+        /// <summary>The number the next advance option chain's key and caption take (raised as each is made).</summary>
+        private int AdvOptionChainIndex;
+
         /// <summary>Hides the log-in window, when there is one.</summary>
         internal void HideLoginwindow()
         {
