@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger
                                 dp.Children.Add(hs);
 
                                 BrowserOptions bo3 = new BrowserOptions();
-                                bo3.PathToOtherWebPage = path;
+                                bo3.Url = path;
                                 bo3.Title = Constants.FundTransfer;
                                 var fundTransferBrowser = WebBrowserHelper.CreateBrowser(this, bo3);
                                 ToolFundTransferWindow.Tag = fundTransferBrowser.Host.Child;
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger
                                 dp.Children.Add(hs);
 
                                 BrowserOptions bo4 = new BrowserOptions();
-                                bo4.PathToOtherWebPage = path;
+                                bo4.Url = path;
                                 bo4.Title = Constants.EMF;
                                 var otherBrowser = WebBrowserHelper.CreateBrowser(this, bo4);
                                 ToolEMFDashBoard.Tag = otherBrowser.Host.Child;
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger
                                     string ID = Path.Combine(Constants.spDirectory, Constants.UserType == Constants.User.Client ? Constants.UserId : Constants.TLMFPath);
 
                                     BrowserOptions bo = new BrowserOptions();
-                                    bo.PathToOtherWebPage = path;
+                                    bo.Url = path;
                                     bo.UserDir = ID;
                                     bo.Title = "MF_" + title;
                                     var otherBrowser = WebBrowserHelper.CreateBrowser(this, bo);
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger
                                     if (ToolMFBrowserWindow.Tag is WebBrowserHelper mfWebBrowser)
                                     {
                                         BrowserOptions bo = new BrowserOptions();
-                                        bo.PathToOtherWebPage = path;
+                                        bo.Url = path;
 
                                         mfWebBrowser.Navigate(bo);
                                     }
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger
                     return;
 
                 BrowserOptions bo = new BrowserOptions();
-                bo.PathToOtherWebPage = url;
+                bo.Url = url;
 
                 geckoBrowser.Navigate(bo);
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using System.Windows.Controls;
 using Pelralix.TradeTiger.UserSettings;
 
 namespace Pelralix.TradeTiger
@@ -24,6 +25,12 @@ namespace Pelralix.TradeTiger
 
         /// <summary>The number the next advance option chain's key and caption take (raised as each is made).</summary>
         private int AdvOptionChainIndex;
+
+        /// <summary>
+        /// The text lines the browser pages' panels show above the page (.9, .21, .22): hs the page's status line and
+        /// ho the advisory line (Constants.AdvisoryMsg).
+        /// </summary>
+        TextBlock hs, ho;
 
         /// <summary>Hides the log-in window, when there is one.</summary>
         internal void HideLoginwindow()

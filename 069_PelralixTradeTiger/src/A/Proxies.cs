@@ -8,6 +8,9 @@ namespace A
     internal static class TWD { internal static bool IsAssemblyx86(Assembly assembly) { return assembly.GetName().ProcessorArchitecture == ProcessorArchitecture.X86; } }
     internal static class A4B { internal static string B() { return Constants.ProductName; } }
     internal static class WB5Log { internal static void Reference(string message) { GeneralEvents.Reference.LogEvent(message); } }
+    // The main window's menu items and buttons switched on and off (the theme menu's pairs in .33, the layout load's busy
+    // item in .28, the closure of .80): the element's IsEnabled.
+    internal static class YQU { internal static void A(System.Windows.UIElement element, bool isStay) { element.IsEnabled = isStay; } }
     internal sealed class CSR
     {
         internal static readonly CSR Instance = new CSR();
