@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.UserSettings;
 
 namespace Pelralix.TradeTiger
@@ -31,6 +32,15 @@ namespace Pelralix.TradeTiger
         /// ho the advisory line (Constants.AdvisoryMsg).
         /// </summary>
         TextBlock hs, ho;
+
+        /// <summary>
+        /// The scrip the menu and ribbon actions act on (.3, .4, .8, .44 ...): the focused market watch's selected item,
+        /// or one made from the chosen exchange and scrip.
+        /// </summary>
+        MarketWatchItem it;
+
+        /// <summary>The alert window last opened (.81 makes one per alert and keeps each in lstAlertWindows).</summary>
+        AlertToTrade.AlertWindow wndAlertWindow;
 
         /// <summary>Hides the log-in window, when there is one.</summary>
         internal void HideLoginwindow()
