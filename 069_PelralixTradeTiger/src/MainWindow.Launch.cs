@@ -42,6 +42,15 @@ namespace Pelralix.TradeTiger
         /// <summary>The alert window last opened (.81 makes one per alert and keeps each in lstAlertWindows).</summary>
         AlertToTrade.AlertWindow wndAlertWindow;
 
+        /// <summary>The next column (0-2) and the current row of the group grid being filled (.13, .16, .SprialParser).</summary>
+        int gq, gs;
+
+        /// <summary>The market watch whose scrip list is saved for the multi-chart (.41, the menu's sender).</summary>
+        MarketWatch.MarketWatchControl mkt;
+
+        /// <summary>The portfolio greeks watch the ribbon opens (one at a time).</summary>
+        PortFolioGreeksWatch.PortFolioGreeksWatchControl portfwatchControl;
+
         /// <summary>Hides the log-in window, when there is one.</summary>
         internal void HideLoginwindow()
         {
