@@ -12,9 +12,6 @@ namespace Pelralix.TradeTiger
     /// </summary>
     public partial class MainWindow
     {
-        /// <summary>The report tool, docked in toolWndDynamicRep or floated in toolWndDynamicRepRun.</summary>
-        DynamicReportControl oDynamicRptControl;
-
         /// <summary>The user settings screen (061), made when the settings tool window first opens; null until then.</summary>
         public UserSettingsControl UserSettingsWindow;
 

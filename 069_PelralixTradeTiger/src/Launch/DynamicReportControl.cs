@@ -15,6 +15,12 @@ namespace Pelralix.TradeTiger
         }
     }
 
+    public partial class MainWindow
+    {
+        /// <summary>The report tool, docked in toolWndDynamicRep or floated in toolWndDynamicRepRun.</summary>
+        DynamicReportControl oDynamicRptControl;
+    }
+
     /// <summary>The order report the unlock prompt opens for the F&amp;O categories: the derivative orders.</summary>
     public static class OrderReportEngine
     {
