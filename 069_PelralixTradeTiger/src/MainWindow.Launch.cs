@@ -1,0 +1,86 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.UserSettings;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Members the start-up piece (MainWindow.2.xaml.cs) and its neighbours read that no piece declares, written from
+    /// their calls.
+    /// </summary>
+    public partial class MainWindow
+    {
+        /// <summary>The user settings screen (061), made when the settings tool window first opens; null until then.</summary>
+        public UserSettingsControl UserSettingsWindow;
+
+        /// <summary>Raised with a download link and the path to save it to (the add-on and runtime downloads).</summary>
+        public event Action<string, string> OnDownloadFile;
+
+        /// <summary>The window's log, which the advance option chain host (.67) writes its errors to.</summary>
+        private static readonly Logger.Logger _log = Logger.Logger.GetInstance;
+
+        /// <summary>The number the next advance option chain's key and caption take (raised as each is made).</summary>
+        private int AdvOptionChainIndex;
+
+        /// <summary>
+        /// The text lines the browser pages' panels show above the page (.9, .21, .22): hs the page's status line and
+        /// ho the advisory line (Constants.AdvisoryMsg).
+        /// </summary>
+        TextBlock hs, ho;
+
+        /// <summary>
+        /// The scrip the menu and ribbon actions act on (.3, .4, .8, .44 ...): the focused market watch's selected item,
+        /// or one made from the chosen exchange and scrip.
+        /// </summary>
+        MarketWatchItem it;
+
+        /// <summary>The alert window last opened (.81 makes one per alert and keeps each in lstAlertWindows).</summary>
+        AlertToTrade.AlertWindow wndAlertWindow;
+
+        /// <summary>The next column (0-2) and the current row of the group grid being filled (.13, .16, .SprialParser).</summary>
+        int gq, gs;
+
+        /// <summary>The market watch whose scrip list is saved for the multi-chart (.41, the menu's sender).</summary>
+        MarketWatch.MarketWatchControl mkt;
+
+        /// <summary>The portfolio greeks watch the ribbon opens (one at a time).</summary>
+        PortFolioGreeksWatch.PortFolioGreeksWatchControl portfwatchControl;
+
+        /// <summary>Hides the log-in window, when there is one.</summary>
+        internal void HideLoginwindow()
+        {
+            if (LoginWindow != null)
+                LoginWindow.Hide();
+        }
+
+        /// <summary>Enables or disables the ribbon, which the start-up keeps off until the log-in.</summary>
+        internal void IsUIEnabled(bool isEnabled)
+        {
+            ribbonMain.IsEnabled = isEnabled;
+        }
+
+        /// <summary>Enables or disables the ribbon's home tab.</summary>
+        internal void EnableHomeTabs(bool isEnabled)
+        {
+            tabHome.IsEnabled = isEnabled;
+        }
+
+        /// <summary>Shows the ribbon's home tab.</summary>
+        internal void ShowHomeNew()
+        {
+            tabHome.IsSelected = true;
+        }
+
+        /// <summary>
+        /// The end of a version revert: once the previous version is restored (the user is told to restart), the
+        /// program closes.
+        /// </summary>
+        private void CompleteVersionRevert(bool isVersionReverted)
+        {
+            if (isVersionReverted)
+                Application.Current.Shutdown();
+        }
+    }
+}
