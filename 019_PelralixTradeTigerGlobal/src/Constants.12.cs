@@ -1429,7 +1429,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ErrOccurred = "ErrOccurred";
         public static string Error = "Error";
         public static string ErrorIGLevelNotFound = "ErrorIGLevelNotFound";
-        public static string ErrorImageFormat = "ErrorImageFormat";
+        public static System.Drawing.Imaging.ImageFormat ErrorImageFormat = System.Drawing.Imaging.ImageFormat.Jpeg;
         public static string ErrorInorderSettingVMPopulateDefaultTabs = "ErrorInorderSettingVMPopulateDefaultTabs";
         public static string ErrorInorderSettingVMPoupulateTabs = "ErrorInorderSettingVMPoupulateTabs";
         public static string ErrorInorderSettingVMselectTemplate = "ErrorInorderSettingVMselectTemplate";

@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.Tools
                     // The instrument is always "OPTIDX"; only the exchange comes from the chosen
                     // scrip.
                     this.OptnChainInfo.Instrument = "OPTIDX";
-                    this.OptnChainInfo.Exchange = _oScripDetail.ExchangeType.ToString();
+                    this.OptnChainInfo.Exchange = _oScripDetail.Exchange;
                     this._params.Add(SSConstants.SS_Params.OptionChainInfo, this.OptnChainInfo);
                 }
             }
@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Tools
             {
                 // Failures are shown to the user instead of thrown, and this is still returned
                 // with whatever Params held.
-                GeneralEvents.Reference.ShowMessageBoxError("SSG_OptionChain", GlobalErrorHandler.FormatFriendlyErrorMsg(Tools.GetErrorNo(exception), "SSG_OptionChain", Tools.GetErrorMsg(exception)));
+                GeneralEvents.Reference.ShowMessageBoxError("SSG_OptionChain", ExceptionUtility.FormatExceptionMessage(exception));
             }
             return this;
         }

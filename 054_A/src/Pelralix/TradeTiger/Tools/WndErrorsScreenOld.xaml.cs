@@ -18,6 +18,7 @@ using System.Net;
 using System.Threading;
 using Microsoft.Win32;
 using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Tools
 {
@@ -43,7 +44,7 @@ namespace Pelralix.TradeTiger.Tools
                 FocusFirstElementInWindow.SetFocusToFirstChild(this);
                 // This runs alongside the KeyDown handler set in XAML, and both see every key.
                 this.KeyDown += new KeyEventHandler(WndErrorsScreen_KeyDown);
-                ProxyData proxydata = new ProxyData();
+                ProxyData proxydata = ProxyData.Reference;
             }
             catch (Exception ex)
             {
@@ -338,13 +339,13 @@ namespace Pelralix.TradeTiger.Tools
                 tableHTML = new TextRange(rtbMsg.Document.ContentStart, rtbMsg.Document.ContentEnd).Text;
                 if (isValid)
                 {
-                    if (GeneralInfo.UserType == Constants.UserType.ADVISOR)
+                    if (UserInfo.UserType == Constants.UserType.ADVISOR)
                     {
-                        stringbuild.Append(AdvID.Advid).Append("|").Append(GeneralInfo.ClientCode).Append("|").Append(GeneralInfo.UserId).Append("|").Append(AdvID.DPID).Append("|");
+                        stringbuild.Append(UserInfo.LoginID).Append("|").Append(UserInfo.ClientCode).Append("|").Append(UserInfo.LoginID).Append("|").Append(UserInfo.AdminClientInfo.DPId).Append("|");
                     }
                     else
                     {
-                        stringbuild.Append(GeneralInfo.UserName).Append("|").Append(GeneralInfo.ClientCode).Append("|").Append(GeneralInfo.UserId).Append("|").Append(AdvID.DPID).Append("|");
+                        stringbuild.Append(UserInfo.ClientCustName).Append("|").Append(UserInfo.ClientCode).Append("|").Append(UserInfo.LoginID).Append("|").Append(UserInfo.AdminClientInfo.DPId).Append("|");
                     }
                 }
                 else
@@ -391,7 +392,7 @@ namespace Pelralix.TradeTiger.Tools
                 // With auto proxy on, the system default proxy and the logged-on user's
                 // credentials are used only when ProxyEnable under this key reads "0". Otherwise
                 // no proxy is set here, and the manual settings are not consulted.
-                if (ProxyData.Reference.IsAutoProxyEnabled == true && rKey.GetValue("ProxyEnable") != null)
+                if (ProxyData.Reference.IsDefaultProxy == true && rKey.GetValue("ProxyEnable") != null)
                 {
                     object proxyEnable = rKey.GetValue("ProxyEnable");
                     if (proxyEnable != null && Convert.ToString(proxyEnable) == "0")
@@ -400,10 +401,10 @@ namespace Pelralix.TradeTiger.Tools
                         wr.Proxy.Credentials = CredentialCache.DefaultCredentials;
                     }
                 }
-                else if (ProxyData.Reference.UseProxy == true)
+                else if (ProxyData.Reference.IsCustomProxy == true)
                 {
-                    wr.Proxy = new WebProxy(ProxyData.Reference.Server, ProxyData.Reference.Port);
-                    wr.Proxy.Credentials = new NetworkCredential(ProxyData.Reference.ProxyUserName, ProxyData.Reference.ProxyPassword);
+                    wr.Proxy = new WebProxy(ProxyData.Reference.ProxyAddress, ProxyData.Reference.ProxyPort);
+                    wr.Proxy.Credentials = new NetworkCredential(ProxyData.Reference.UserName, ProxyData.Reference.Kadavusol);
                 }
 
                 wr.ContentType = "text/html";
@@ -472,7 +473,7 @@ namespace Pelralix.TradeTiger.Tools
                         {
                             // The proxy hint appears only when a manual proxy is on and a server
                             // or port has been entered.
-                            if (ProxyData.Reference.UseProxy == true && (ProxyData.Reference.Server.Length > 0 || ProxyData.Reference.Port > 0))
+                            if (ProxyData.Reference.IsCustomProxy == true && (ProxyData.Reference.ProxyAddress.Length > 0 || ProxyData.Reference.ProxyPort > 0))
                             {
                                 CustomMessageBox.CustomMessageBox.Show("Mail sending Failed - Not able to connect server. Please check the proxy settings.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             }
@@ -531,7 +532,7 @@ namespace Pelralix.TradeTiger.Tools
         }
         void hlproxySettings_Click(object sender, RoutedEventArgs e)
         {
-            bool? showProxySettings = ProxySettings.Instance().ShowDialog();
+            bool? showProxySettings = new ProxyWindow().ShowDialog();
         }
         public void ApplyTheme(ResourceDictionary themeData)
         {
