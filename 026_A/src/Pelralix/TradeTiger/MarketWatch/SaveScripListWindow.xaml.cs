@@ -13,6 +13,8 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.DFT;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global.UAT;
+using Pelralix.PridaNia.Global.DFT;
+using Newtonsoft.Json;
 using MsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 
 namespace Pelralix.TradeTiger.MarketWatch
@@ -276,7 +278,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     if (isShow == true)
                         this.DialogResult = false;
-                    var res = MsgBox.Show(ExceptionMsg.ReceiveMessageErrorMW + " Error Code: " + createMWData.ResCode, "Share Khan", MsgBox.MessageBoxButton.OK);
+                    var res = MsgBox.Show(ExceptionMsg.ReceiveMessageErrorMW + " Error Code: " + createMWData.errorCode, "Share Khan", MsgBox.MessageBoxButton.OK);
                     return false;
                 }
 
@@ -300,7 +302,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         Models.SaveButtonDisableChanges(this, mkTWatchName);
                         UATSaveGlobalMarketWatch uatSave = new UATSaveGlobalMarketWatch();
                         uatSave.Caption = mkTWatchName;
-                        uatSave.UATGlobalMarketWatch();
+                        UserActivityTracking.SendToServer(uatSave);
                         this.DialogResult = false;
                         return true;
                     }
@@ -332,7 +334,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     Models.SaveButtonDisableChanges(this, mkTWatchName);
                     UATSaveGlobalMarketWatch uatSave = new UATSaveGlobalMarketWatch();
                     uatSave.Caption = mkTWatchName;
-                    uatSave.UATGlobalMarketWatch();
+                    UserActivityTracking.SendToServer(uatSave);
                     // The dialog is closed only when the name box still has text.
                     if (!string.IsNullOrEmpty(txtMktWatch.Text))
                     {
@@ -346,32 +348,32 @@ namespace Pelralix.TradeTiger.MarketWatch
 
             catch (EndpointNotFoundException ex)
             {
-                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + ExceptionUtility.FormatExceptionMessage(ex));
                 return false;
             }
             catch (CommunicationObjectAbortedException ex)
             {
-                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + ExceptionUtility.FormatExceptionMessage(ex));
                 return false;
             }
             catch (CommunicationObjectFaultedException ex)
             {
-                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + ExceptionUtility.FormatExceptionMessage(ex));
                 return false;
             }
             catch (CommunicationException ex)
             {
-                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + ExceptionUtility.FormatExceptionMessage(ex));
                 return false;
             }
             catch (TimeoutException ex)
             {
-                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogMessage(this, "TradeTiger.MarketWatch.SaveScripListWindow.SaveScripListForCMW - " + ExceptionUtility.FormatExceptionMessage(ex));
                 return false;
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.LogMessage(this, CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogMessage(this, ExceptionUtility.FormatExceptionMessage(ex));
                 return false;
             }
         }
@@ -385,8 +387,8 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             var createMW = new CreateMarketWatch
             {
-                CustomerID = int.Parse(ClientCodeDetails.GetClientCode()),
-                LoginId = ClientCodeDetails.GetUserId(),
+                CustomerID = int.Parse(Global.UserInfo.ClientCode),
+                LoginId = Global.UserInfo.LoginID,
                 MktWatchName = mktWatchname,
                 ScripList = CMWScrip,
                 ScripListCount = (short)CMWScripList.Count,
@@ -410,11 +412,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                 var funCode = "GBMW";
                 // The request id is made of five parts joined with "-": the request type, the app
                 // name, the user id, the subscription scope number and the value from TODString.
-                string[] reqIdArr = { Enum.GetName(typeof(DFTReq), DFTReq.TT), Enum.GetName(typeof(AppName), AppName.MarketWatch), ClientCodeDetails.GetUserId(), Convert.ToInt32(SCOPE.MdUDPSubscribe).ToString(), DFTReq.TOD1.TODString() };
+                string[] reqIdArr = { Enum.GetName(typeof(DFTReq), DFTReq.TT), Enum.GetName(typeof(AppName), AppName.MarketWatch), Global.UserInfo.LoginID, Convert.ToInt32(SCOPE.MdUDPSubscribe).ToString(), DFTReq.TOD1.TODString() };
                 var reqId = string.Join("-", reqIdArr);
                 // The market watch is serialized to JSON and placed inside reqData, and the whole
                 // AppRequest is serialized again. The server therefore receives nested JSON.
-                var reqData = UserInfo.ToJson(markAllPublicAsPropery: true);
+                var reqData = JsonConvert.SerializeObject(UserInfo);
                 var appReq = new AppRequest()
                 {
                     transCode = funCode,
@@ -422,22 +424,22 @@ namespace Pelralix.TradeTiger.MarketWatch
                     reqData = reqData,
                     reqID = reqId
                 };
-                var dftjsonData = appReq.ToJson();
+                var dftjsonData = JsonConvert.SerializeObject(appReq);
                 // Only the serialized AppRequest is encrypted. The DFTRequestParent wrapper is
                 // sent as plain JSON around the skReq field.
-                var encReqData = dftjsonData.EncryptedString(WebServiceRequest.DftAES);
+                var encReqData = WebServiceRequest.DftAES.Encrypt(dftjsonData);
                 var objDftRequestParent = new DFTRequestParent { DFTRequest = new DFTRequest { skReq = encReqData } };
                 return objDftRequestParent;
             }
             catch (System.Net.WebException ex)
             {
                 GeneralEvents.Reference.LogMessage(null,
-                    "CreateWebRequest" + " - Exception - " + CommonFuncs.GetErrorLog(ex));
+                    "CreateWebRequest" + " - Exception - " + ExceptionUtility.FormatExceptionMessage(ex));
                 return null;
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.LogException(null, CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogException(null, ExceptionUtility.FormatExceptionMessage(ex));
                 return null;
             }
         }
@@ -446,10 +448,10 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                var json = requestBody.ToJson();
+                var json = JsonConvert.SerializeObject(requestBody);
                 // A null reply from the post shows a message box. A reply with no DFTResponseData,
                 // handled below, returns null without one.
-                var result = WebServiceRequest.Post(ClientCodeDetails.DftAppSetting(), strUrl, HttpMethod.Post, contentType: ScTT_WebRequest.ContentType_JSON, requestBody: json);
+                var result = new WebServiceRequest().Send(strUrl, HttpMethod.POST, ContentType.Text_Json, json);
                 if (result==null)
                 {
                     var res = MsgBox.Show("Incorrect de-serialized data of JSON", "Share Khan", MsgBox.MessageBoxButton.OK);
@@ -457,7 +459,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 }
 
                 var parentRes = JsonParser.ConverToObject<DFTResponse>(result);
-                if (parentRes?.DFTResponseData == null)
+                if (parentRes?.skRes == null)
                 {
                     return null;
                 }
@@ -465,12 +467,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     // The reply's skRes is decrypted with the same AES helper used to encrypt the
                     // request, and is then parsed as a DFTWebResponse.
-                    var dftResponse = JsonParser.ConverToObject<DFTWebResponse>(WebServiceRequest.DftAES.DecryptedString(parentRes.DFTResponseData.skRes));
+                    var dftResponse = JsonParser.ConverToObject<DFTWebResponse>(WebServiceRequest.DftAES.Decrypt(parentRes.skRes));
                     // A reply that has no ResData shows its ResCode to the user and returns null.
                     // The caller then closes the dialog only when isShow is set.
                     if (dftResponse.ResData == null)
                     {
-                        var res = MsgBox.Show(ExceptionMsg.ReceiveMessageErrorMW + " Error Code: " + dftResponse.ResCode, "Share Khan", MsgBox.MessageBoxButton.OK);
+                        var res = MsgBox.Show(ExceptionMsg.ReceiveMessageErrorMW + " Error Code: " + dftResponse.errorCode, "Share Khan", MsgBox.MessageBoxButton.OK);
                         return null;
                     }
                     return dftResponse;
@@ -478,32 +480,32 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (EndpointNotFoundException ex)
             {
-                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + ExceptionUtility.FormatExceptionMessage(ex));
                 return null;
             }
             catch (CommunicationObjectAbortedException ex)
             {
-                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + ExceptionUtility.FormatExceptionMessage(ex));
                 return null;
             }
             catch (CommunicationObjectFaultedException ex)
             {
-                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + ExceptionUtility.FormatExceptionMessage(ex));
                 return null;
             }
             catch (CommunicationException ex)
             {
-                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + ExceptionUtility.FormatExceptionMessage(ex));
                 return null;
             }
             catch (TimeoutException ex)
             {
-                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogException(null, ExceptionMsg.ReceiveMessageErrorMW + " - Error: Internet Connection error while calling webservice." + ExceptionUtility.FormatExceptionMessage(ex));
                 return null;
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.LogException(null, CommonFuncs.GetErrorLog(ex));
+                GeneralEvents.Reference.LogException(null, ExceptionUtility.FormatExceptionMessage(ex));
                 return null;
             }
         }
