@@ -3,6 +3,7 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.PingUtility;
+using Pelralix.TradeTiger.Links;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -93,7 +94,7 @@ namespace Pelralix.TradeTiger.Tools
             obj = (XceedCompression)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid(FeelItSayItConstants.XceedKey)));
             InitializeLayout();
             this.KeyDown += (FeelItSayIt_KeyDown);
-            ProxyData objProxyData = ProxyData.getInstance();
+            ProxyData objProxyData = ProxyData.Reference;
 
             chkAttachScreenShot.IsChecked = true;
 
@@ -396,7 +397,7 @@ namespace Pelralix.TradeTiger.Tools
 
         private static void DisplayMessageStating_Send_Response_Not_Working()
         {
-            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResLogWindow.Error2, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResLogWindow.Error2, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 
         }
         #region Compress
@@ -598,7 +599,7 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     if (cmbFeedBackCategory.SelectedValue.ToString() == "--Select Feedback Type--")
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.ERROR_STR, App.sWndCaption,
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.ERROR_STR, Constants.CaptionInfo,
                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         bool focused = cmbFeedBackCategory.Focus();
                         return;
@@ -653,37 +654,37 @@ namespace Pelralix.TradeTiger.Tools
                                             }
                                             if (sValErrors != null && sValErrors.Length > 0)
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error6 + "\n\n" + sValErrors, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error6 + "\n\n" + sValErrors, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                                 return;
                                             }
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                             return;
                                         }
                                     }
                                     else
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
                                 else
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
@@ -712,20 +713,20 @@ namespace Pelralix.TradeTiger.Tools
                             }
                             if (sValErrors != null && sValErrors.Length > 0)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error6 + "\n\n" + sValErrors, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error6 + "\n\n" + sValErrors, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error5, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error5, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
 
                     if (csComment.Length <= 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error1, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error1, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
 
@@ -737,7 +738,7 @@ namespace Pelralix.TradeTiger.Tools
                         // An issue report cannot be sent without the screenshot box checked.
                         if (chkAttachScreenShot.IsChecked == false)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Please attach the screenshot to report an issue.", App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Please attach the screenshot to report an issue.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
@@ -747,7 +748,7 @@ namespace Pelralix.TradeTiger.Tools
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Please rate your experience before submitting.", App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Please rate your experience before submitting.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
@@ -801,7 +802,7 @@ namespace Pelralix.TradeTiger.Tools
                                 }
                                 else
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     // Returning inside the try still runs the finally below, which
                                     // closes the writer and releases the file.
                                     return;
@@ -824,7 +825,7 @@ namespace Pelralix.TradeTiger.Tools
                                 }
                                 else
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -862,7 +863,7 @@ namespace Pelralix.TradeTiger.Tools
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(ResFeelItSayIt.Error3, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
                         }
@@ -1025,7 +1026,7 @@ namespace Pelralix.TradeTiger.Tools
                     registryKey = registryKey.OpenSubKey(FeelItSayItConstants.InternetSettingsPath);
                     string strServiceUri;
                     bool bProxyApplied = false;
-                    if (ProxyData.Reference.IsAutoProxy)
+                    if (ProxyData.Reference.IsDefaultProxy)
                     {
                         if (registryKey.GetValue(FeelItSayItConstants.ProxyEnable) != null)
                         {
@@ -1034,18 +1035,18 @@ namespace Pelralix.TradeTiger.Tools
                             {
                                 // The prompt appears only when both user ID and password are
                                 // empty. A single filled field is sent as it stands.
-                                if (string.IsNullOrEmpty(ProxyData.Reference.UserId))
+                                if (string.IsNullOrEmpty(ProxyData.Reference.UserName))
                                 {
-                                    if (string.IsNullOrEmpty(ProxyData.Reference.Password))
+                                    if (string.IsNullOrEmpty(ProxyData.Reference.Kadavusol))
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Enter UserName/Password", App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Enter UserName/Password", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         m_WndProxy = new ProxyWindow();
                                         bool? result = m_WndProxy.ShowDialog();
                                     }
                                 }
                                 // The credentials are read from ProxyData after the dialog closes.
                                 // Values entered in the dialog are therefore the ones applied.
-                                WebRequest.DefaultWebProxy.Credentials = new NetworkCredential(ProxyData.Reference.UserId, ProxyData.Reference.Password);
+                                WebRequest.DefaultWebProxy.Credentials = new NetworkCredential(ProxyData.Reference.UserName, ProxyData.Reference.Kadavusol);
                             }
                             // This is set whenever the ProxyEnable value exists, even when it
                             // doesn't equal the enabled value. In that case the manual proxy block
@@ -1053,28 +1054,28 @@ namespace Pelralix.TradeTiger.Tools
                             bProxyApplied = true;
                         }
                     }
-                    if (!bProxyApplied && ProxyData.Reference.EnableProxy)
+                    if (!bProxyApplied && ProxyData.Reference.IsCustomProxy)
                     {
-                        if (string.IsNullOrEmpty(ProxyData.Reference.DomainAddrress))
+                        if (string.IsNullOrEmpty(ProxyData.Reference.ProxyAddress))
                         {
                             // The prompt needs every check to pass: no domain, port 0, no
                             // password, no user ID. The WebProxy below is built whether or not the
                             // dialog was shown.
                             if (ProxyData.Reference.ProxyPort == 0)
                             {
-                                if (string.IsNullOrEmpty(ProxyData.Reference.Password))
+                                if (string.IsNullOrEmpty(ProxyData.Reference.Kadavusol))
                                 {
-                                    if (string.IsNullOrEmpty(ProxyData.Reference.UserId))
+                                    if (string.IsNullOrEmpty(ProxyData.Reference.UserName))
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Enter UserName/Password", App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Enter UserName/Password", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         m_WndProxy = new ProxyWindow();
                                         bool? result = m_WndProxy.ShowDialog();
                                     }
                                 }
                             }
                         }
-                        WebProxy webProxy = new WebProxy(ProxyData.Reference.DomainAddrress, ProxyData.Reference.ProxyPort);
-                        webProxy.Credentials = new NetworkCredential(ProxyData.Reference.UserId, ProxyData.Reference.Password);
+                        WebProxy webProxy = new WebProxy(ProxyData.Reference.ProxyAddress, ProxyData.Reference.ProxyPort);
+                        webProxy.Credentials = new NetworkCredential(ProxyData.Reference.UserName, ProxyData.Reference.Kadavusol);
                         // DefaultWebProxy is process-wide, so this proxy and its credentials apply
                         // to every later web request in the application, not only this send.
                         WebRequest.DefaultWebProxy = webProxy;
@@ -1133,10 +1134,10 @@ namespace Pelralix.TradeTiger.Tools
                         Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                         {
                             GeneralEvents.Reference.publishInfoEvents(this, WindowName.CancelError);
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(WindowName.CancelError, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(WindowName.CancelError, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             // The proxy is switched on before the settings dialog opens, so the
                             // next submit goes through the manual proxy branch.
-                            ProxyData.Reference.EnableProxy = true;
+                            ProxyData.Reference.IsCustomProxy = true;
                             m_WndProxy = new ProxyWindow();
                             bool? result = m_WndProxy.ShowDialog();
                             btnSubmit.IsEnabled = true;
@@ -1164,14 +1165,14 @@ namespace Pelralix.TradeTiger.Tools
                             // With a proxy already configured, only the warning is shown.
                             // Otherwise the proxy is switched on. The settings dialog opens in
                             // both cases.
-                            if (ProxyData.Reference.EnableProxy && (ProxyData.Reference.DomainAddrress.Length > 0 || ProxyData.Reference.ProxyPort > 0))
+                            if (ProxyData.Reference.IsCustomProxy && (ProxyData.Reference.ProxyAddress.Length > 0 || ProxyData.Reference.ProxyPort > 0))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Unable to connect through the configured proxy. Please verify the proxy settings.", App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Unable to connect through the configured proxy. Please verify the proxy settings.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(WindowName.CancelError, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                                ProxyData.Reference.EnableProxy = true;
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(WindowName.CancelError, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                ProxyData.Reference.IsCustomProxy = true;
                             }
                             m_WndProxy = new ProxyWindow();
                             bool? result = m_WndProxy.ShowDialog();
@@ -1196,14 +1197,14 @@ namespace Pelralix.TradeTiger.Tools
                     {
                         Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                         {
-                            if (ProxyData.Reference.EnableProxy && (ProxyData.Reference.DomainAddrress.Length > 0 || ProxyData.Reference.ProxyPort > 0))
+                            if (ProxyData.Reference.IsCustomProxy && (ProxyData.Reference.ProxyAddress.Length > 0 || ProxyData.Reference.ProxyPort > 0))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Unable to connect through the configured proxy. Please verify the proxy settings.", App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Unable to connect through the configured proxy. Please verify the proxy settings.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(WindowName.CancelError, App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                                ProxyData.Reference.EnableProxy = true;
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(WindowName.CancelError, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                ProxyData.Reference.IsCustomProxy = true;
                             }
                             m_WndProxy = new ProxyWindow();
                             bool? result = m_WndProxy.ShowDialog();
@@ -1232,15 +1233,15 @@ namespace Pelralix.TradeTiger.Tools
                 // no message, and the window still closes.
                 if (currentWindowSelection.Contains(FeelItSayItEnum.itsatTT))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Thank you for rating the application.", App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Thank you for rating the application.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 else if (currentWindowSelection.Contains(FeelItSayItEnum.itsatWEB))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Thank you for rating the web site.", App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Thank you for rating the web site.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 else if (currentWindowSelection.Contains(FeelItSayItEnum.isit))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Your issue has been reported successfully.", App.sWndCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Your issue has been reported successfully.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 // Closing leaves the control objects in memory, so the fields below still hold the
                 // entered values.
@@ -1349,7 +1350,7 @@ namespace Pelralix.TradeTiger.Tools
                         {
                             if (txtName.Text.Length > 0)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Please enter a valid E-mail ID.", App.sWndCaption,
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Please enter a valid E-mail ID.", Constants.CaptionInfo,
                                      CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
@@ -1383,7 +1384,7 @@ namespace Pelralix.TradeTiger.Tools
                                 sErrMess = ResFeelItSayIt.Error9;
                             }
                         }
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(sErrMess, App.sWndCaption,
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(sErrMess, Constants.CaptionInfo,
                             CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
@@ -1534,8 +1535,8 @@ namespace Pelralix.TradeTiger.Tools
             {
                 if (LoginUser == true)
                 {
-                    txtLoginId.Text = TTWindowHelper.GetLoginID();
-                    txtCustomerId.Text = LoginSession.GetClientID();
+                    txtLoginId.Text = UserInfo.LoginID;
+                    txtCustomerId.Text = UserInfo.ClientCode;
                     // An empty middle name leaves two spaces, e.g. "A  B".
                     txtName.Text = string.Concat(new string[] { UserInfo.FirstName, " ", UserInfo.MiddleName, " ", UserInfo.LastName });
                     if (mb_IsBackOfficeUser)
@@ -1698,13 +1699,13 @@ namespace Pelralix.TradeTiger.Tools
                 // Static; shows its own success or failure message and does not involve this
                 // window's controls.
                 proxy.SendAPChangeDetails(objXceed.Compress(UserInfo.GetAPChangeDetails()));
-                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Details sent successfully.", App.sWndCaption);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Details sent successfully.", Constants.CaptionInfo);
                 GeneralEvents.Reference.publishInfoEvents("WndErrorsScreen", "Details sent successfully.");
             }
             catch (Exception ex)
             {
                 GeneralEvents.Reference.publishGeneralEvents("WndErrorsScreen", "SendAPChangeDetails() :" + ex.Message + ":" + ex.StackTrace);
-                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Unable to send the details. Please try again later.", App.sWndCaption);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show("Unable to send the details. Please try again later.", Constants.CaptionInfo);
             }
         }
 
