@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 var view = sender as GridColumn; if (view == null) return;
                 var senderTableView = (GridControl)view.Parent; if (senderTableView == null) return;
 
-                if (NameOfReport == ReportsName.OrderBook)
+                if (ReportName == ReportsName.OrderBook)
                 {
                     if (senderTableView.Name == Global.Constants.OrderBookViewName)
                     {
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 var view = sender as GridColumn; if (view == null) return;
                 var senderTableView = (GridControl)view.Parent; if (senderTableView == null) return;
 
-                if (NameOfReport == ReportsName.OrderBook)
+                if (ReportName == ReportsName.OrderBook)
                 {
                     if (senderTableView.Name == Global.Constants.OrderBookViewName)
                     {
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                         }
                         // The fund and bank account logs also hide the auto-filter row entry.
-                        if (NameOfReport == ReportsName.FundOrderLog || NameOfReport == ReportsName.BankAccountLog)
+                        if (ReportName == ReportsName.FundOrderLog || ReportName == ReportsName.BankAccountLog)
                         {
                             if (e.Items[i].Name == "AutoFilter Row")
                             {
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                     }
                 }
-                else if (NameOfReport == ReportsName.AllOrdersLog)
+                else if (ReportName == ReportsName.AllOrdersLog)
                 {
                     if (e.MenuType == GridMenuType.TotalSummary)
                     {
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // takes its default path, where a Time sort on the main grid turns into a
                 // Status-descending sort on the child-executed grid.
                 mv = false;
-                switch (NameOfReport)
+                switch (ReportName)
                 {
                     case ReportsName.OrderBook:
                         this.grdPending.ClearSorting();
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Only one of the three Order Book grids keeps a focused row. The GetActive
                 // methods rely on this, because they pick the first grid that has focus.
-                if (NameOfReport == ReportsName.OrderBook)
+                if (ReportName == ReportsName.OrderBook)
                 {
                     if (grid.Name == Global.Constants.OrderBookViewName)
                     {
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger.OrderReport
             TableView activeGrid = null;
             try
             {
-                if (NameOfReport == ReportsName.OrderBook)
+                if (ReportName == ReportsName.OrderBook)
                 {
                     // When the checkbox is unchecked, only the main table view counts. When it is
                     // checked, the order of priority is main, then child-executed, then
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.OrderReport
             object activeGrid = null;
             try
             {
-                if (NameOfReport == ReportsName.OrderBook)
+                if (ReportName == ReportsName.OrderBook)
                 {
                     var checkboxChecked = this.chkOrderGroup.IsChecked;
                     if (checkboxChecked != true)
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.OrderReport
             var index = int.MinValue;
             try
             {
-                if (NameOfReport == ReportsName.OrderBook)
+                if (ReportName == ReportsName.OrderBook)
                 {
                     var checkboxChecked = this.chkOrderGroup.IsChecked;
                     if (checkboxChecked != true)
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger.OrderReport
             var count = 0;
             try
             {
-                if (NameOfReport == ReportsName.OrderBook)
+                if (ReportName == ReportsName.OrderBook)
                 {
                     // The total covers the main grid and both child grids. For example, 10 + 3 + 2
                     // gives 15 visible rows.
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger.OrderReport
             object value = null;
             try
             {
-                if (NameOfReport == ReportsName.OrderBook)
+                if (ReportName == ReportsName.OrderBook)
                 {
                     if (gvPending.FocusedRow != null)
                     {
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger.OrderReport
             object value = null;
             try
             {
-                if (NameOfReport == ReportsName.OrderBook)
+                if (ReportName == ReportsName.OrderBook)
                 {
                     if (gvPending.FocusedRow != null)
                     {

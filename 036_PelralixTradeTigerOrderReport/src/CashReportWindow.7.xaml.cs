@@ -330,8 +330,8 @@ namespace Pelralix.TradeTiger.OrderReport
 						// another position, even when the user reorders the other columns.
 						grid.Columns["ClientLogin"].AllowEditing = DefaultBoolean.False;
 						grid.Columns["ThirdLastOrderTime"].AllowEditing = DefaultBoolean.False;
-						grid.Columns["ClientLogin"].AllowMoving = false;
-						grid.Columns["ThirdLastOrderTime"].AllowMoving = false;
+						grid.Columns["ClientLogin"].AllowMoving = DefaultBoolean.False;
+						grid.Columns["ThirdLastOrderTime"].AllowMoving = DefaultBoolean.False;
 						GridColumn buyBrokerageColumn = grid.Columns["IntradayBuyBrokerage"];
 						// Each column gets its own new TextEditSettings, whose only role here is
 						// to left-align the content. Assigning EditSettings replaces any editor

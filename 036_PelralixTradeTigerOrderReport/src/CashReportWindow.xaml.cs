@@ -131,10 +131,10 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Entries are added in display order, and the returned indexes follow that order.
                 // Any code that selects by position depends on this exact sequence, including the
                 // conditional pledge entries below.
-                int tbSharewise = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.TradeBookSharewise));
-                int tbNet = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.TradeBookNet));
-                int tradeBook = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.TradeBook));
-                int tbDetailed = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.TradeBookDetailed));
+                int tbSharewise = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBookSharewise));
+                int tbNet = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBookNet));
+                int tradeBook = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBook));
+                int tbDetailed = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBookDetailed));
                 //----------------------------Other Report ToolBar----------------------
                 if (Pelralix.TradeTiger.Global.Constants.IsNewDpToPledge)
                 {
@@ -143,25 +143,25 @@ namespace Pelralix.TradeTiger.OrderReport
                     // mode.
                     if (UserInfo.UserId != Constants.User.RMS)
                     {
-                        int pledgeSummaryNew = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.PledgeSummaryNew));
+                        int pledgeSummaryNew = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.PledgeSummaryNew));
                         if (Helpers.IsFysadmode())
                         {
-                            int dpSummary = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.DpSummary));
+                            int dpSummary = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.DpSummary));
                         }
                     }
                 }
                 else if (Helpers.IsFysadmode())
                 {
-                    int pledgeSummaryNew = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.PledgeSummaryNew));
-                    int dpSummary = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.DpSummary));
+                    int pledgeSummaryNew = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.PledgeSummaryNew));
+                    int dpSummary = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.DpSummary));
                 }
                 //-------------Other Report ToolBar-------------------
-                int holding = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.Holding));
-                int marginSold = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.MarginSold));
-                int pledgeDepositHistory = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.PledgeDepositHistory));
-                int marginSummary = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.MarginSummary));
-                int ledger = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.Ledger));
-                int collateral = cmbTradeBook.Items.Add(Helpers.GetDescription(ReportsName.Collateral));
+                int holding = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.Holding));
+                int marginSold = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.MarginSold));
+                int pledgeDepositHistory = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.PledgeDepositHistory));
+                int marginSummary = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.MarginSummary));
+                int ledger = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.Ledger));
+                int collateral = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.Collateral));
             }
             catch (Exception ex)
             {

@@ -180,11 +180,11 @@ namespace Pelralix.TradeTiger.OrderReport
 
         /// <summary>
         /// This default is evaluated once, when the type is initialised. It falls back to Arial
-        /// only if AppSettings is still null then, and later settings changes do not alter it. A
-        /// non-null AppSettings is expected to carry DynamicTextFont.
+        /// only if UserSettings is still null then, and later settings changes do not alter it. A
+        /// non-null UserSettings is expected to carry DynamicTextFont.
         /// </summary>
         public static readonly DependencyProperty FontFamilyProperty =
-                    DependencyProperty.Register("FontFamily", typeof(FontFamily), typeof(DynamicRpt), new UIPropertyMetadata(new FontFamily(Pelralix.TradeTiger.Global.Constants.AppSettings == null ? "Arial" : Global.Constants.AppSettings.DynamicTextFont.FontFamily.Name)));
+                    DependencyProperty.Register("FontFamily", typeof(FontFamily), typeof(DynamicRpt), new UIPropertyMetadata(new FontFamily(Pelralix.TradeTiger.Global.Constants.UserSettings == null ? "Arial" : Global.Constants.UserSettings.DynamicTextFont.FontFamily.Name)));
 
         /// <summary>
         /// This is taken once at type initialisation, in the same way as the font family, with 11
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// float and not a double.
         /// </summary>
         public static readonly DependencyProperty FontSizeProperty =
-           DependencyProperty.Register("FontSize", typeof(float), typeof(DynamicRpt), new UIPropertyMetadata(Global.Constants.AppSettings == null ? 11f : Global.Constants.AppSettings.DynamicTextFont.Size));
+           DependencyProperty.Register("FontSize", typeof(float), typeof(DynamicRpt), new UIPropertyMetadata(Global.Constants.UserSettings == null ? 11f : Global.Constants.UserSettings.DynamicTextFont.Size));
 
         /// <summary>
         /// This starts the refresh thread at most once per instance. The field is never cleared, so
@@ -222,10 +222,9 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 try
                 {
-                    // The snapshot reference is read on the worker thread and captured by the
-                    // lambda, so every field in one pass comes from the same RepGlobal object,
-                    // even if GlobalData.RepGlobal is replaced meanwhile.
-                    RepGlobalEnum repGlobal = GlobalData.RepGlobal;
+                    // The snapshot is built on the worker thread and captured by the lambda, so
+                    // every field in one pass comes from the same RepGlobalEnum value.
+                    RepGlobalEnum repGlobal = RequestUtility.GetClientPosDetails();
                     // The loop ends once the WPF application is gone, since there is no dispatcher
                     // left to post to. The finally block still sleeps one last second before the
                     // thread exits.

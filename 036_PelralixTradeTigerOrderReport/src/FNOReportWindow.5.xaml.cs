@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // logged below. The Tag text must match a ReportOptions member name,
                     // case-sensitively, or be a numeric value.
                     ReportOptions selectOption = (ReportOptions)Enum.Parse(typeof(ReportOptions), btn.Tag + "");
-                    GeneratePeriodicReport(selectOption);
+                    OpenMenu(selectOption);
                 }
             }
             catch (Exception ex)
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // A missing or misspelled Tag throws here and is logged, and then no report is
                     // started.
                     ReportOptions selectOption = (ReportOptions)Enum.Parse(typeof(ReportOptions), btn.Tag + "");
-                    GeneratePeriodicReport(selectOption);
+                    OpenMenu(selectOption);
                 }
             }
             catch (Exception ex)

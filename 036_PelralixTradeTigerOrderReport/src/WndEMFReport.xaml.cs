@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     foreach (PropertyInfo p in typeof(EMFHoldingResponseStructure).GetProperties())
                     {
                         var dataColumn = GetHoldingColumns(p.Name);
-                        var filterColumn = new DevExpress.Xpf.Grid.GridColumn { FieldName = p.Name, Width = 120, Header = dataColumn.Item1, AllowHide = dataColumn.Item3, AllowColumnFiltering = dataColumn.Item2 };
+                        var filterColumn = new DevExpress.Xpf.Grid.GridColumn { FieldName = p.Name, Width = 120, Header = dataColumn.Item1, AllowHide = dataColumn.Item3, AllowColumnFiltering = dataColumn.Item2 ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False };
                         gridEMFReportData.Columns.Add(filterColumn);
                     }
                 }
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     foreach (PropertyInfo p in typeof(EMFColateralResponseStructure).GetProperties())
                     {
                         var dataColumn = GetColateralColumns(p.Name);
-                        var filterColumn = new DevExpress.Xpf.Grid.GridColumn { FieldName = p.Name, Width = 120, Header = dataColumn.Item1, AllowHide = dataColumn.Item3, AllowColumnFiltering = dataColumn.Item2 };
+                        var filterColumn = new DevExpress.Xpf.Grid.GridColumn { FieldName = p.Name, Width = 120, Header = dataColumn.Item1, AllowHide = dataColumn.Item3, AllowColumnFiltering = dataColumn.Item2 ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False };
                         gridEMFReportData.Columns.Add(filterColumn);
                     }
                 }
