@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // enabled; for everyone else the combo is left as it is.
                 if (currentlyLoggedInUserTag == User.AdminUser)
                 {
-                    if (UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                     {
                         // Same default-to-first rule as LoadClientList; an empty client list
                         // throws and is only logged.
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (userValidationForAdmin())
                     {
-                        if ((userValidationForAdmin()) && (UserSettings.GetInstance().IsAdvanceOrderEnabled))
+                        if ((userValidationForAdmin()) && (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled))
                         {
                             return cmbCustomerList.SelectedItem as AdminUserInfo;
                         }
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             // Admins without advance order enabled, or failing validation, fall
                             // back to the logged-in client's own id; non-admin users get null.
-                            if ((userValidationForAdmin()) && (UserSettings.GetInstance().IsAdvanceOrderEnabled))
+                            if ((userValidationForAdmin()) && (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled))
                             {
                                 AdminUserInfo info = cmbCustomerList.SelectedItem as AdminUserInfo;
                                 // An empty combo selection yields null rather than falling back to
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         if (userValidationForAdmin())
                         {
-                            if ((userValidationForAdmin()) && (UserSettings.GetInstance().IsAdvanceOrderEnabled))
+                            if ((userValidationForAdmin()) && (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled))
                             {
                                 AdminUserInfo info = cmbCustomerList.SelectedItem as AdminUserInfo;
                                 if (info == null)
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (userValidationForAdmin())
                     {
-                        if ((userValidationForAdmin()) && (UserSettings.GetInstance().IsAdvanceOrderEnabled))
+                        if ((userValidationForAdmin()) && (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled))
                         {
                             AdminUserInfo info = cmbCustomerList.SelectedItem as AdminUserInfo;
                             return info == null ? null : info.CustGrpName;

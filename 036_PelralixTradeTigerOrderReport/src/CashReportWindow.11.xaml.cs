@@ -651,7 +651,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 switch ( GetReportType(this) )
                 {
                     case ReportsName.SingleOrderCash:
-                        if ( !UserSettings.GetInstance().DynamicRep )
+                        if ( !Global.UserSettings.GetInstance().DynamicRep )
                             this._CheckDynamicRepOnViewStateChanged(ReportOptions.DynamicReport);
                         var concVM = objGeneralVM as NCOrderVM;
                         if ( concVM != null )

@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // The setting decides whether the report opens as its own control or the
                     // existing category is told to change.
-                    if (UserSettings.GetInstance().ShowSeparateReportsWnd)
+                    if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
                     {
                         SelectedReportView.Helper.AddReportControl(View.Common.Constants.GvmReport, ActiveReportType());
                     }

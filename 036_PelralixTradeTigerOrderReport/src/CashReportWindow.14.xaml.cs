@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // list selection into the stored client preference.
                 if (LoginDetails.GetLoginUserType() == Constants.User.Branch)
                 {
-                    if (UserSettings.GetInstance().IsAdvanceOrderEnabled && (this.OnInsideRptCustChanged != null))
+                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && (this.OnInsideRptCustChanged != null))
                     {
                         if (this.cmbCustomerList.SelectedItem != null)
                         {

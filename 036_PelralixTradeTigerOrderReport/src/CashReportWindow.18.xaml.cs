@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 String valSelectedFilterInOrderView = null;
                                 // The filter value is passed only for this user type with advance
                                 // orders enabled. Everyone else passes null to OnLimitMouseUp.
-                                if (Constants.MyUser == User.Preferred_Broker && UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                                if (Constants.MyUser == User.Preferred_Broker && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                                 {
                                     valSelectedFilterInOrderView = getRperortModificationFilterValue();
                                 }
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // always sees the switch label.
                         if (Constants.MyUser == User.RBI)
                         {
-                            if (UserSettings.GetInstance().DynamicRep)
+                            if (Global.UserSettings.GetInstance().DynamicRep)
                             {
                                 sg.Content = Properties.Resources.Dynamic_Report;
                                 ta.Content = Properties.Resources.Dynamic_Report;

@@ -681,7 +681,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							{
 								if (GlobalData.UserAccess == Pelralix.TradeTiger.Global.Constants.User.TT_PLUS)
 								{
-									if (UserSettings.GetInstance().DynamicRep == true)
+									if (Global.UserSettings.GetInstance().DynamicRep == true)
 										item.Content = "Publish Successes" /*strPublishSuccess*/;
 									else
 										item.Content = "Publish Details" /*strPublishDetails*/;

@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // report windows. Other users keep the default button settings.
                 if (UserInfo.UserId == Constants.User.Retail
                     || UserInfo.UserId == Constants.User.Dealer
-                    || (UserInfo.UserId == Constants.User.Institutional && (UserSettings.GetInstance().IsAdvanceOrderEnabled || !UserSettings.GetInstance().ShowSeparateReportsWnd)))
+                    || (UserInfo.UserId == Constants.User.Institutional && (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled || !Global.UserSettings.GetInstance().ShowSeparateReportsWnd)))
                 {
                     this.IntializeReportButtonSettings(false);
                 }
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 General.SetControlPropertyName(mm, General.GetLocalizedText(49965));
                 // The label depends on whether DynamicRep is exactly true. Any other value gets
                 // the other label.
-                if (UserSettings.GetInstance().DynamicRep == true)
+                if (Global.UserSettings.GetInstance().DynamicRep == true)
                 {
                     General.SetBarButtonName(mm, General.GetLocalizedText(50007));
                 }

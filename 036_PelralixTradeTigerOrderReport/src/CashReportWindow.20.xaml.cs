@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // Only branch dealers who are incentive users with advance orders enabled pass the
                 // selected customer to the header handler. Everyone else passes null.
-                if (UserInfo.UserType == Pelralix.TradeTiger.Global.Constants.UserType.BRANCH && UserInfo.User == Pelralix.TradeTiger.Global.Constants.User.Dealer && UserInfo.IsIncentiveUser && UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                if (UserInfo.UserType == Pelralix.TradeTiger.Global.Constants.UserType.BRANCH && UserInfo.User == Pelralix.TradeTiger.Global.Constants.User.Dealer && UserInfo.IsIncentiveUser && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                 {
                     if (OnChangeReportHeader != null)
                         OnChangeReportHeader(XJSessionReportName, cmbCustomerList.SelectedItem as AdminUserInfo);

@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.OrderReport
         private void UpdateReportsWindowState()
         {
             // This only reads IsLoaded and discards it, so the method has no visible effect.
-            if (!UserSettings.GetInstance().ShowSeparateReportsWnd)
+            if (!Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
             {
                 bool isLoaded = no.IsLoaded;
             }
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 if (UserInfo.UserId == Constants.User.Dealer)
                                 {
-                                    if (UserSettings.GetInstance().DynamicRep)
+                                    if (Global.UserSettings.GetInstance().DynamicRep)
                                     {
                                         menuItem.Content = global::A.NEGB.A(50007);
                                     }

@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 mm.CommandParameter = "G";
                 // The DynamicRep setting only changes the label. The Tag and the Alt+G gesture
                 // stay the same, so the click is handled the same way in both cases.
-                if (UserSettings.GetInstance().DynamicRep)
+                if (Global.UserSettings.GetInstance().DynamicRep)
                 {
                     mm.Content = UGXK.XUGXK.k(50007);
                 }
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The same DynamicRep rule as in LoadSampleReports applies here, so both menus
                 // show matching order history labels.
-                if (UserSettings.GetInstance().DynamicRep)
+                if (Global.UserSettings.GetInstance().DynamicRep)
                 {
                     mm.Content = UGXK.XUGXK.k(50007);
                 }
@@ -331,9 +331,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 mm = new BarButtonItem();
                 // Only PositionSummaryReportSP follows the DynamicRep setting. Every other report
                 // gets the non-dynamic label on both items set here.
-                if (ReportsName == ReportsName.PositionSummaryReportSP)
+                if (ReportName == ReportsName.PositionSummaryReportSP)
                 {
-                    if (UserSettings.GetInstance().DynamicRep)
+                    if (Global.UserSettings.GetInstance().DynamicRep)
                     {
                         // nr and mm are always given the same label, so the two stay in step
                         // whatever the setting.

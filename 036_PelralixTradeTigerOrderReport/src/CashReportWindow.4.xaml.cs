@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (UserSettings.GetInstance().ShowSeparateReportsWnd)
+                if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
                 {
                     nn.Visibility = Visibility.Collapsed;
                 }
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     nn.Visibility = Visibility.Visible;
                 }
 
-                if (LogInDetail.GetLoginUserType() == Constants.User.BackOffice && UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                if (LogInDetail.GetLoginUserType() == Constants.User.BackOffice && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                 {
                     np.Visibility = Visibility.Visible;
                 }
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (LogInDetail.GetLoginUserType() == Constants.User.Remisier)
                 {
-                    if (UserSettings.GetInstance().DynamicRep)
+                    if (Global.UserSettings.GetInstance().DynamicRep)
                     {
                         nr.Content = Strings.Get(Labels.ReportButtonDynamic);
                     }
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // op shows for BackOffice only when advance orders are disabled, and it
                         // always shows for Dealer. No branch collapses it here; the reset above
                         // does that.
-                        if ((LogInDetail.GetLoginUserType() == Constants.User.BackOffice && !UserSettings.GetInstance().IsAdvanceOrderEnabled) || LogInDetail.GetLoginUserType() == Constants.User.Dealer)
+                        if ((LogInDetail.GetLoginUserType() == Constants.User.BackOffice && !Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) || LogInDetail.GetLoginUserType() == Constants.User.Dealer)
                         {
                             op.Visibility = Visibility.Visible;
                         }
@@ -593,7 +593,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // goes back to its first item.
                 if (LogInDetail.GetLoginUserType() == Constants.User.BackOffice)
                 {
-                    if (UserSettings.GetInstance().IsAdvanceOrderEnabled == true)
+                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled == true)
                     {
                         this.Z();
                     }

@@ -10,6 +10,8 @@ namespace Pelralix.TradeTiger.OrderReport
     {
         // The menu item being built: .2 and .3 make each cell-menu entry in it before adding it.
         BarButtonItem mm;
+        // The second net-position cell-menu item (.3): given the same label as mm.
+        BarButtonItem nr;
         // The two-step handshake of the sort events (.17): set while a sort is being copied between grids.
         bool mv;
         bool mw;

@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							if (Constants.IsTablet)
 							{
-								if (UserSettings.GetInstance().IsAdvanceOrderEnabled)
+								if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
 								{
 									this.OnChangeReportHeader?.Invoke(this.FindOrderType(), this.adminInfo.oInfo as AdminUserInfo);
 								}
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					{
 						if (UserInfo.UserId == Constants.User.Admin)
 						{
-							if (!UserSettings.GetInstance().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
+							if (!Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
 							{
 								this.OnChangeReportHeader(this.FindOrderType(), null);
 							}
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.OrderReport
 									Constants.GetServiceMapping().InitializeReportData(ReportsName.NetPosition);
 									Constants.GetServiceMapping().SetReportRequested(ReportsName.NetPosition, true);
 									Constants.GetServiceMapping().SetReportRequested(ReportsName.OrderStatusFO, true);
-									if (UserSettings.GetInstance().ShowSeparateReportsWnd)
+									if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
 									{
 										CustomMiscPresenter.ShowNetPositionWindow(true);
 									}
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.OrderReport
 									{
 										Constants.GetServiceMapping().ClearReportData(ReportsName.OrderStatusFO);
 										Constants.GetServiceMapping().InitializeReportData(ReportsName.OrderStatusFO);
-										if (UserSettings.GetInstance().ShowSeparateReportsWnd)
+										if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
 										{
 											CustomMiscPresenter.ShowOrderStatusFOWindow(true);
 										}
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					loadWindow.ReportOption = style;
 					// OrderType carries the window name only for admins with advance orders
 					// enabled. For everyone else it stays null.
-					loadWindow.OrderType = (UserInfo.UserId == Constants.User.Admin && UserSettings.GetInstance().IsAdvanceOrderEnabled) ? windowName : null;
+					loadWindow.OrderType = (UserInfo.UserId == Constants.User.Admin && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) ? windowName : null;
 					loadWindow.OnLoadLimitWindow = new Action<ReportOptions, string>(this.ProcessLoadLimitWindow);
 					this.ResetAllRowCount();
 					break;
@@ -1397,7 +1397,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					else if (UserInfo.UserId == Constants.User.Admin)
 					{
-						if (UserSettings.GetInstance().IsAdvanceOrderEnabled)
+						if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
 						{
 							DataRowView focusedRowView = this.gridOtherReports.CurrentItem as DataRowView;
 							if (focusedRowView != null)

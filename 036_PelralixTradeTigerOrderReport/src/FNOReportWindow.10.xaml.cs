@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     if (Globals.User == Constants.User.External)
                     {
-                        if (UserSettings.GetInstance().DynamicRep)
+                        if (Global.UserSettings.GetInstance().DynamicRep)
                         {
                             GridUtils.ChangeDynamicTabImage(lh, "Images/RIBBON_BUTTON/V_DynamicEN.png");
                         }

@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                         // Unless dynamic reports are on, the position report is displayed first so
                         // the model is loaded before the filters below are set.
-                        if (!UserSettings.GetInstance().DynamicRep)
+                        if (!Global.UserSettings.GetInstance().DynamicRep)
                         {
                             this.DisplayReport(ReportOptions.Position);
                         }
@@ -764,7 +764,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // anyone else the combo is left as it is.
                 if (Global.UserInfo.User == Constants.User.Admin)
                 {
-                    if (UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                     {
                         if (UserInfo.SelectedClient == null)
                         {

@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // This caption follows the Dealer rule in LoadReportComboEvents: both duplicate
                 // reports always read "Detail Wise". Other reports depend on DynamicRep only, not
                 // on the user type.
-                this.xButtonItem.Content = (((ReportsName != ReportsName.DuplicateConfirmation) && ReportsName != ReportsName.DuplicateSTT ?
+                this.xButtonItem.Content = (((ReportType != ReportsName.DuplicateConfirmation) && ReportType != ReportsName.DuplicateSTT ?
                                                                                         ((UserInfo.SettingsPB.DynamicRep) ? "Static Reports" : "Detail Wise")
                                                                                         : ("Detail Wise")
         ));
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     return;
                 }
 
-                switch (ReportsName)
+                switch (ReportType)
                 {
                     // Sauda loads its own data. Report types not listed here load nothing.
                     case TradeTiger.Global.ReportsName.Sauda:
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // columns before the new data is bound.
                             this.GCFNOGS.ItemsSource = null;
                             this.GCFNOGS.EndInit();
-                            this.GCFNOGS.ItemsSource = ReportService.GetCashReport(ReportsName);
+                            this.GCFNOGS.ItemsSource = ReportService.GetCashReport(ReportType);
                             this.GCFNOGS.EndInit();
                             break;
                         }
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             this.GCFNOGS.ItemsSource = null;
                             this.GCFNOGS.EndInit();
-                            this.GCFNOGS.ItemsSource = ReportService.GetDetailSalesTax(ReportsName);
+                            this.GCFNOGS.ItemsSource = ReportService.GetDetailSalesTax(ReportType);
                             this.GCFNOGS.EndInit();
                             break;
                         }
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             this.GCFNOGS.ItemsSource = null;
                             this.GCFNOGS.EndInit();
-                            this.GCFNOGS.ItemsSource = ReportService.GetToNetPosition(ReportsName);
+                            this.GCFNOGS.ItemsSource = ReportService.GetToNetPosition(ReportType);
                             this.GCFNOGS.EndInit();
                             break;
                         }
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     this.ja.Visibility = Visibility.Visible;
                 }
 
-                if (UserInfo.ApplicationType == TradeTiger.Global.Constants.User.End && UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                if (UserInfo.ApplicationType == TradeTiger.Global.Constants.User.End && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                 {
                     this.jc.Visibility = Visibility.Visible;
                 }
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // dynamic-report settings.
                 if (UserInfo.ApplicationType == TradeTiger.Global.Constants.User.Dealer)
                 {
-                    if (ReportsName == ReportsName.DuplicateConfirmation || ReportsName == ReportsName.DuplicateSTT)
+                    if (ReportType == ReportsName.DuplicateConfirmation || ReportType == ReportsName.DuplicateSTT)
                     {
                         this.je.Content = "Detail Wise";
                     }
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     // This check runs after the setting-based choice so that it wins for both
                     // duplicate reports.
-                    if (ReportsName == ReportsName.DuplicateConfirmation || ReportsName == ReportsName.DuplicateSTT)
+                    if (ReportType == ReportsName.DuplicateConfirmation || ReportType == ReportsName.DuplicateSTT)
                     {
                         this.je.Content = "Detail Wise";
                     }
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 this.GCFNOGS.CustomSummary -= new CustomSummaryEventHandler(gridOtherReports_CustomSummary);
                 this.lx.Visibility = Visibility.Collapsed;
 
-                switch (ReportsName)
+                switch (ReportType)
                 {
                     case TradeTiger.Global.ReportsName.Sauda:
                         {

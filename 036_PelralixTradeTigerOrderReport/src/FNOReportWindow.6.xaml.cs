@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (UserInfo.UserId != Constants.User.Admin
                     || GstTTExtension.ReportName == ReportsName.TickByTick
                     || GeneralDataTransfer.CurrentDetails == null 
-                    || !UserSettings.GetInstance().IsAdvanceOrderEnabled) return null;
+                    || !Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) return null;
                 
                 return comboUsers.GetSelectedTdSelObj() as AdminUserInfo;
             }
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
 
                 if (GeneralDataTransfer.CurrentDetails == null 
-                    || !UserSettings.GetInstance().IsAdvanceOrderEnabled) 
+                    || !Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) 
                         return Reference.User.CustId;
                 
                 var selobj = comboUsers.GetSelectedTdSelObj() as AdminUserInfo;
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
 
                 if (GeneralDataTransfer.CurrentDetails == null 
-                    || !UserSettings.GetInstance().IsAdvanceOrderEnabled) 
+                    || !Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) 
                     return Reference.User.DayOrGTC;
 
                 var selobj = comboUsers.GetSelectedTdSelObj() as AdminUserInfo;

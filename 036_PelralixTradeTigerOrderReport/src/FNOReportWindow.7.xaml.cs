@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // A null selection, as when the list is cleared, triggers no reload.
                 if (cmbCustomerList.SelectedItem != null)
                 {
-                    if (UserSettings.GetInstance().ShowSeparateReportsWnd)
+                    if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
                     {
                         GeneralController.LoadCustomerReport(MainWindow.Instance, ReportName);
                     }
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // window owner.
                 if (Constants.CurrentUserType == Constants.User.ADMIN)
                 {
-                    if (UserSettings.GetInstance().IsAdvanceOrderEnabled && OnInsideRptCustChanged != null)
+                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && OnInsideRptCustChanged != null)
                     {
                         if (cmbCustomerList.SelectedItem != null)
                         {

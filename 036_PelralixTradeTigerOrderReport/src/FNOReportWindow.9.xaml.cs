@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The report key is passed only to super users with advance orders enabled.
                 // Everyone else gets a null key.
-                if (AppConfigHandler.GetUserType == Constants.User.SuperUser && UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                if (AppConfigHandler.GetUserType == Constants.User.SuperUser && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                 {
                   hashKey = OrderReport;
                 }
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger.OrderReport
                   optionType = GCFNOGS.GetColumnValue("OrderForId").ToString();
                 }
 
-                if (AppConfigHandler.GetUserType == Constants.User.SuperUser && UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                if (AppConfigHandler.GetUserType == Constants.User.SuperUser && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                 {
                   hashKey = OrderReport;
                 }

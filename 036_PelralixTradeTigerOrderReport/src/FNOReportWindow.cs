@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             // A data source is passed only to a master login with advance orders
                             // enabled. Every other user gets null.
-                            Obj.SetDataSource((UserInfo.UserId == Constants.User.Master && UserSettings.GetInstance().IsAdvanceOrderEnabled) ? NFMarketType : null);
+                            Obj.SetDataSource((UserInfo.UserId == Constants.User.Master && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled) ? NFMarketType : null);
                             // Both callbacks send the limit window's follow-up requests back into
                             // OpenMenu overloads on this window.
                             Obj.OnLoadLimitWindow = new Action<ReportOptions, string>(this.OpenMenu);
@@ -495,14 +495,14 @@ namespace Pelralix.TradeTiger.OrderReport
                             // Master dealers with SOS services and advance orders get a header for
                             // the chosen admin user. Without advance orders, the header is reset
                             // with no user.
-                            if (Constants.UserCategory == Constants.UserType.Dealer && UserInfo.UserId == Constants.User.Master && Constants.IsSOSServicesAvailable && UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                            if (Constants.UserCategory == Constants.UserType.Dealer && UserInfo.UserId == Constants.User.Master && Constants.IsSOSServicesAvailable && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                             {
                                 if (this.OnChangeReportHeader != null)
                                 {
                                     this.OnChangeReportHeader(this.IReport, this.CBAdminUserInfo.SelectedItem as AdminUserInfo);
                                 }
                             }
-                            else if (Constants.UserCategory == Constants.UserType.Dealer && UserInfo.UserId == Constants.User.Master && !UserSettings.GetInstance().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
+                            else if (Constants.UserCategory == Constants.UserType.Dealer && UserInfo.UserId == Constants.User.Master && !Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
                             {
                                 this.OnChangeReportHeader(this.IReport, null);
                             }
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         ReportsUtil.OnExecuteQuery(GlobalResource.GetLoadwindow(), ReportsName.Portfolio);
                                         // With separate report windows, the NF window state is
                                         // marked before the portfolio opens.
-                                        if (UserSettings.GetInstance().ShowSeparateReportsWnd)
+                                        if (Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
                                         {
                                             SetNFWindowsStatus(true);
                                         }

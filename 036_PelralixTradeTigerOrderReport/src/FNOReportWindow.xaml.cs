@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 				// only when advanced orders are enabled or separate report windows are turned off.
 				if (GlobalSettings.CurrentUser == Constants.User.BackOffice || GlobalSettings.CurrentUser == Constants.User.Dealer
 					|| (GlobalSettings.CurrentUser == Constants.User.Client
-					&& (UserSettings.GetInstance().IsAdvanceOrderEnabled || !UserSettings.GetInstance().ShowSeparateReportsWnd))) { this.SegregateControl(false); }
+					&& (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled || !Global.UserSettings.GetInstance().ShowSeparateReportsWnd))) { this.SegregateControl(false); }
 				#endregion cfn
 
 				#region GetReportMode
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 				if (this.ReportType == ReportsName.StatementOfAccount || this.ReportType == ReportsName.TradeAccBook) {
 					xButtonItem.Content = "Show graphs";
 				}
-				else if (UserSettings.GetInstance().DynamicRep) {
+				else if (Global.UserSettings.GetInstance().DynamicRep) {
 					xButtonItem.Content = "Show Dynamic Reports";
 				}
 				else {
