@@ -659,6 +659,145 @@ namespace Pelralix.TradeTiger.Global
             set { objHeaderDictionary["NoOfPackets"] = value; }
         }
 
+        // The entries of the Ignite trade performance request (021 TradePerformanceRpt), kept the same way.
+        public string Date
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Date", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Date"] = value; }
+        }
+        public string Time
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Time", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Time"] = value; }
+        }
+        public string AdapterID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("AdapterID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["AdapterID"] = value; }
+        }
+        public string RouterID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("RouterID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["RouterID"] = value; }
+        }
+        public string BranchID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("BranchID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["BranchID"] = value; }
+        }
+        public string RemoteID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("RemoteID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["RemoteID"] = value; }
+        }
+        public string FileNumber
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("FileNumber", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["FileNumber"] = value; }
+        }
+        public string Reserved1
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Reserved1", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Reserved1"] = value; }
+        }
+        public string Reserved2
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Reserved2", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Reserved2"] = value; }
+        }
+        public string Reserved3
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Reserved3", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Reserved3"] = value; }
+        }
+        public string Reserved4
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Reserved4", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Reserved4"] = value; }
+        }
+        public string Reserved5
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Reserved5", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Reserved5"] = value; }
+        }
+        public string Reserved6
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("Reserved6", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["Reserved6"] = value; }
+        }
+
+        // The entries of the Ignite client summary request (021 IgniteClientSummary), kept the same way.
+        public string MessageType
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("MessageType", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["MessageType"] = value; }
+        }
+        public string LogID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("LogID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["LogID"] = value; }
+        }
+        public string MsgSeq
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("MsgSeq", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["MsgSeq"] = value; }
+        }
+        public string ToUserID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("ToUserID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["ToUserID"] = value; }
+        }
+        public string ExchangeOrderID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("ExchangeOrderID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["ExchangeOrderID"] = value; }
+        }
+        public string OrderID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("OrderID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["OrderID"] = value; }
+        }
+        public string RequestID
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("RequestID", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["RequestID"] = value; }
+        }
+        public string ScripCode
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("ScripCode", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["ScripCode"] = value; }
+        }
+        public string FromDate
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("FromDate", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["FromDate"] = value; }
+        }
+        public string FromTime
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("FromTime", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["FromTime"] = value; }
+        }
+        public string ToDate
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("ToDate", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["ToDate"] = value; }
+        }
+        public string ToTime
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("ToTime", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["ToTime"] = value; }
+        }
+        public string ChartFlag
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("ChartFlag", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["ChartFlag"] = value; }
+        }
+        public string ScripGroup
+        {
+            get { string value; return objHeaderDictionary.TryGetValue("ScripGroup", out value) ? value : string.Empty; }
+            set { objHeaderDictionary["ScripGroup"] = value; }
+        }
+
         // The entries of the login request XltOption sends through the messenger, kept the same way.
         public string UserType
         {

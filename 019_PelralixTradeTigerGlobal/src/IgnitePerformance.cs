@@ -121,6 +121,19 @@ namespace Pelralix.TradeTiger.Global
             set { igomSqOffDateTime = value; }
         }
 
+        // The trade performance report's export columns (021 TradePerformanceRpt) that no other
+        // member gives: open position, N/1 reward to risk, bought and sold quantities and the
+        // charting link.
+        public int openPosition { get; set; }
+
+        public decimal pnlThroughRR { get; set; }
+
+        public int TotalBuyQty { get; set; }
+
+        public int TotalSellQty { get; set; }
+
+        public string chartlink { get; set; }
+
         /// <summary>
         /// Maps exchange and segment to an asset class; any exchange not listed yields
         /// AssetUnknown.

@@ -71,5 +71,26 @@ namespace Pelralix.TradeTiger.Global
 
         public int TradeInNoProNoLoss { get; set; }
 
+        // The brokerage summary's counts, brokerages and last traded day (yyyyMMdd) that
+        // IgnitePerfData's client summary report totals per customer.
+        public int NumberOfCFE { get; set; }
+
+        public int NumberOfInstru { get; set; }
+
+        public int NumberOfFNO { get; set; }
+
+        public decimal CFEBrokerage { get; set; }
+
+        public decimal CFInstrBrokerage { get; set; }
+
+        public decimal FNOBrokerage { get; set; }
+
+        public int LastTradedDate { get; set; }
+
+        public int Traded { get; set; }
+
+        // The profit per lot the Ignite client summary screen totals per customer.
+        public decimal ProfitPerLot { get; set; }
+
     }
 }

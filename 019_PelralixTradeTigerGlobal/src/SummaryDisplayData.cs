@@ -32,5 +32,25 @@ namespace Pelralix.TradeTiger.Global
         public string ExpiryDate { get; set; }
 
         public int TradeInNoProNoLoss { get; set; }
+
+        // IgnitePerfData's client summary report: the customer's totals and last traded day.
+        public int NoOfCFe { get; set; }
+
+        public int NoOfInstr { get; set; }
+
+        public int NoOfFnO { get; set; }
+
+        public decimal CfeBrokerage { get; set; }
+
+        public decimal CfInstrBrokerage { get; set; }
+
+        public decimal FnOBrokerage { get; set; }
+
+        public string MaxEntryDate { get; set; }
+
+        public int TradedDays { get; set; }
+
+        // The Ignite client summary screen's total of the customer's profit per lot.
+        public decimal ProfitPerLot { get; set; }
     }
 }

@@ -248,5 +248,32 @@ namespace TradeTiger.Tests
 
             Assert.Equal(25m, call.ProfitLoss);
         }
+
+        // Ignite trade performance (the report and its chart share IgnitePerfData): a customer's trades of one plan in the date range, by order date.
+        [Fact]
+        public void PerformanceStoreGivesTheCustomersTradesOfThePlanInTheRangeByDate()
+        {
+            IgnitePerfData store = IgnitePerfData.RefIgnitePerformance;
+            store.ClearIgnitePerformanceData();
+            store.AddPerformanceData(new List<IgnitePerformance>
+            {
+                Trade("C1", "Intraday", 20240305, 110m),
+                Trade("C1", "Intraday", 20240301, 90m),
+                Trade("C1", "Positional", 20240302, 120m),
+                Trade("C2", "Intraday", 20240303, 130m),
+                Trade("C1", "Intraday", 20240410, 140m),
+            });
+
+            List<IgnitePerformance> rows = store.GetSpecificCustomerPerfData("C1", "Intraday", "All", 20240301, 20240331);
+            store.ClearIgnitePerformanceData();
+
+            Assert.Equal(new[] { 20240301, 20240305 }, rows.Select(r => r.IgomSKOrderDate));
+            Assert.Equal(new[] { -100m, 100m }, rows.Select(r => r.ProfitLoss));
+        }
+
+        private static IgnitePerformance Trade(string customer, string plan, int orderDate, decimal exitPrice)
+        {
+            return new IgnitePerformance { IgomCustomerId = customer, IgtTradeType = plan, IgomSKOrderDate = orderDate, IgomBuySell = "B", IgomExecPrice = 100m, IgomSqOffPrice = exitPrice, IgomExecQty = 10, IgomExchange = "NSE" };
+        }
     }
 }

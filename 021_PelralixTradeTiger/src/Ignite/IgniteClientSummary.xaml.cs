@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.Ignite
 
                 // Setting SelectedIndex fires SelectionChanged, which writes the shown item back
                 // into TradeCustId.
-                if (TradeCustId.IsBlank())
+                if (Utility.IsNullOrEmpty(TradeCustId))
                 {
                     cmbCustId.SelectedIndex = 0;
                 }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.Ignite
                 header.OrderStatus = string.Empty;
                 header.RequestCollection = Constants.Not;
                 MessengerHeader messenger = new MessengerHeader();
-                messenger.ClientMessageHeader = header;
+                messenger.Header = header;
                 messenger.MessageType = Constants.T15007;
                 messenger.LogID = Convert.ToString(16017);
                 messenger.MsgSeq = Constants.LoginId;
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Ignite
                 tradePerformance.FromDate = frmCustId;
                 tradePerformance.ToDate = toCustId;
                 tradePerformance.EndPoint = Convert.ToString(Constants.mentorDateEndPoint);
-                tradePerformance.UserId = Constants.LoginId;
+                tradePerformance.LoginId = Constants.LoginId;
                 if (SendTradeReq != null)
                 {
                     SendTradeReq(tradePerformance.ToString());
@@ -195,8 +195,8 @@ namespace Pelralix.TradeTiger.Ignite
                 // the cache and sends nothing.
                 GhostState.PrevFromDate = FromDate;
                 GhostState.PrevToDate = ToDate;
-                GhostState.PrevTradeCustId = TradeCustId;
-                GhostState.PrevTradeType = TradeName;
+                GhostState.PrevCustomerID = TradeCustId;
+                GhostState.PrevPlan = TradeName;
             }
             catch (Exception ex)
             {
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Ignite
                             // Each branch clears the pending queue before sending, so replies
                             // still due from an earlier Show no longer hold back the redraw.
                             lstSelecetedOrder.Clear();
-                            DateTime dt = ExchangeDate.GetDateTime(mentorEndDate);
+                            DateTime dt = Utility.ConvertDate(mentorEndDate);
                             dt = dt.AddDays(1);
                             int from = Convert.ToInt32(dt.ToString(Constants.FormatDate));
                             SendTradeRequest(from, ToDate);
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger.Ignite
                         else if (ToDate < mentorStartDate)
                         {
                             lstSelecetedOrder.Clear();
-                            DateTime dt = ExchangeDate.GetDateTime(mentorStartDate);
+                            DateTime dt = Utility.ConvertDate(mentorStartDate);
                             dt = dt.AddDays(-1);
                             int to = Convert.ToInt32(dt.ToString(Constants.FormatDate));
                             SendTradeRequest(FromDate, to);
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Ignite
                         else if (FromDate < mentorStartDate && ToDate <= mentorEndDate)
                         {
                             lstSelecetedOrder.Clear();
-                            DateTime dt = ExchangeDate.GetDateTime(mentorStartDate);
+                            DateTime dt = Utility.ConvertDate(mentorStartDate);
                             dt = dt.AddDays(-1);
                             int to = Convert.ToInt32(dt.ToString(Constants.FormatDate));
                             SendTradeRequest(FromDate, to);
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.Ignite
                         else if (FromDate >= mentorStartDate && ToDate > mentorEndDate)
                         {
                             lstSelecetedOrder.Clear();
-                            DateTime dt = ExchangeDate.GetDateTime(mentorEndDate);
+                            DateTime dt = Utility.ConvertDate(mentorEndDate);
                             dt = dt.AddDays(1);
                             int from = Convert.ToInt32(dt.ToString(Constants.FormatDate));
                             SendTradeRequest(from, ToDate);
@@ -325,10 +325,10 @@ namespace Pelralix.TradeTiger.Ignite
                         else if (FromDate < mentorStartDate && ToDate > mentorEndDate)
                         {
                             lstSelecetedOrder.Clear();
-                            DateTime dt = ExchangeDate.GetDateTime(mentorStartDate);
+                            DateTime dt = Utility.ConvertDate(mentorStartDate);
                             dt = dt.AddDays(-1);
                             int to = Convert.ToInt32(dt.ToString(Constants.FormatDate));
-                            DateTime dt1 = ExchangeDate.GetDateTime(mentorEndDate);
+                            DateTime dt1 = Utility.ConvertDate(mentorEndDate);
                             dt1 = dt1.AddDays(1);
                             int from = Convert.ToInt32(dt1.ToString(Constants.FormatDate));
                             SendTradeRequest(FromDate, to);
@@ -384,21 +384,21 @@ namespace Pelralix.TradeTiger.Ignite
         {
             try
             {
-                var tradesByCustomer = lstAllData.Where(item => (item.TradeDate >= FromDate) && (item.TradeDate <= ToDate) &&
+                var tradesByCustomer = lstAllData.Where(item => (item.StartDate >= FromDate) && (item.StartDate <= ToDate) &&
                                                      (item.CustomerID == TradeCustId || TradeCustId == Constants.AllMenu)).GroupBy(x => x.CustomerID);
 
                 var grandTotalData = tradesByCustomer.Select(drSingle => new SummaryDisplayData
                 {
-                    CustomerId = drSingle.Key,
-                    DateFrom = ExchangeDate.GetDateTime(drSingle.Min(t => t.TradeDate)).ToString(Constants.SummaryDate),
-                    DateTo = ExchangeDate.GetDateTime(drSingle.Max(t => t.TradeDate)).ToString(Constants.SummaryDate),
-                    TotalTrades = drSingle.Sum(x => x.TotalTrades),
-                    WinTrades = drSingle.Sum(x => x.WinTrades),
-                    LossTrades = drSingle.Sum(x => x.LossTrades),
-                    TotalBookProfit = drSingle.Sum(x => x.TotalBookProfit),
-                    BookProfitPer = drSingle.Sum(x => x.BookProfitPer),
-                    BookLossPer = drSingle.Sum(x => x.BookLossPer),
-                    ExitDate = ExchangeDate.GetDateTime(drSingle.Max(x => x.ExitDate)).ToString(Constants.SummaryDate),
+                    CustomerID = drSingle.Key,
+                    StartDate = Utility.ConvertDate(drSingle.Min(t => t.StartDate)).ToString(Constants.SummaryDate),
+                    EndDate = Utility.ConvertDate(drSingle.Max(t => t.StartDate)).ToString(Constants.SummaryDate),
+                    NoTrade = drSingle.Sum(x => x.NoTrade),
+                    TradeInProfit = drSingle.Sum(x => x.TradeInProfit),
+                    TradeInLoss = drSingle.Sum(x => x.TradeInLoss),
+                    Net = drSingle.Sum(x => x.Net),
+                    ProfitAmount = drSingle.Sum(x => x.ProfitAmount),
+                    LossAmount = drSingle.Sum(x => x.LossAmount),
+                    ExpiryDate = Utility.ConvertDate(drSingle.Max(x => x.ExpiryDate)).ToString(Constants.SummaryDate),
                     ProfitPerLot = drSingle.Sum(x => x.ProfitPerLot),
                 }).ToList();
 
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.Ignite
                                 this.grdClientSummary.ItemsSource = null;
                                 grdSummary.ItemsSource = null;
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                                    CustomMessageBox.CustomMessageBox.Show(Messages.Message(Messages.NoRecordFound), Messages.Message(11364));
+                                    CustomMessageBox.CustomMessageBox.Show(Constants.NoRecordsFound, Messages.Message(11364));
                             }
                             catch (Exception ex)
                             {
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.Ignite
                         this.grdClientSummary.ItemsSource = null;
                         grdSummary.ItemsSource = null;
                         CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                            CustomMessageBox.CustomMessageBox.Show(Messages.Message(Messages.NoRecordFound), Messages.Message(11364));
+                            CustomMessageBox.CustomMessageBox.Show(Constants.NoRecordsFound, Messages.Message(11364));
                     }
                 }
             }
@@ -490,20 +490,20 @@ namespace Pelralix.TradeTiger.Ignite
                 decimal LossPer = 0;
                 decimal WinLossRatio = 0;
                 decimal BookProfitLoss = 0;
-                TotalTrades = grandTotalData.Sum(x => x.TotalTrades);
-                TotalLossTrades = grandTotalData.Select(x => x.LossTrades).Sum();
-                TotalWinTrades = grandTotalData.Sum(x => x.WinTrades);
+                TotalTrades = grandTotalData.Sum(x => x.NoTrade);
+                TotalLossTrades = grandTotalData.Select(x => x.TradeInLoss).Sum();
+                TotalWinTrades = grandTotalData.Sum(x => x.TradeInProfit);
 
                 WinPer = (TotalWinTrades / TotalTrades) * 100;
                 LossPer = (TotalLossTrades / TotalTrades) * 100;
                 // Counts the trades that are neither a win nor a loss. For example, 40 - (30 + 8)
                 // = 2.
                 BookProfitLoss = TotalTrades - (TotalWinTrades + TotalLossTrades);
-                var TotalLossProfit = grandTotalData.Sum(x => x.TotalBookProfit);
+                var TotalLossProfit = grandTotalData.Sum(x => x.Net);
                 // These are averages of the per-customer sums, not sums over all trades, so every
                 // customer counts equally whatever its trade count.
-                var TotalLossFactor = grandTotalData.Average(x => x.BookProfitPer);
-                var TotalReward = Math.Abs(grandTotalData.Average(x => x.BookLossPer));
+                var TotalLossFactor = grandTotalData.Average(x => x.ProfitAmount);
+                var TotalReward = Math.Abs(grandTotalData.Average(x => x.LossAmount));
 
                 // The ratio stays 0 unless both averages are positive. This avoids dividing by
                 // zero. Because Math.Round is applied here, the ratio is already a whole number,
@@ -590,11 +590,11 @@ namespace Pelralix.TradeTiger.Ignite
                 if (ent != null)
                 {
                     int custdate = CalenderConvert(
-                        DateTime.ParseExact(ent.DateFrom, Constants.SummaryDate, System.Globalization.CultureInfo.InvariantCulture));
+                        DateTime.ParseExact(ent.StartDate, Constants.SummaryDate, System.Globalization.CultureInfo.InvariantCulture));
                     int enddate = CalenderConvert(
-                        DateTime.ParseExact(ent.DateTo, Constants.SummaryDate, System.Globalization.CultureInfo.InvariantCulture));
+                        DateTime.ParseExact(ent.EndDate, Constants.SummaryDate, System.Globalization.CultureInfo.InvariantCulture));
 
-                    ShowTradePerformace(ent.CustomerId, TradeName, Constants.Equity, custdate, enddate);
+                    ShowTradePerformace(ent.CustomerID, TradeName, Constants.Equity, custdate, enddate);
                 }
             }
             catch (Exception ex)

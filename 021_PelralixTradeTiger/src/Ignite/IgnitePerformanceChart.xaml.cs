@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.OrderServices;
 using System.Windows.Threading;
 using System.Data;
@@ -102,7 +103,7 @@ namespace Pelralix.TradeTiger.Ignite
             }
             catch (Exception ex)
             {
-                EventsReference.TrackEvent(GeneralEvents.Reference, this, "Exception occured while fetching Trade Plan Type " + ex.Message + " - " + ex.StackTrace);
+                ExceptionUtility.LogMessage(GeneralEvents.Reference, this, "Exception occured while fetching Trade Plan Type " + ex.Message + " - " + ex.StackTrace);
             }
         }
 
@@ -137,13 +138,50 @@ namespace Pelralix.TradeTiger.Ignite
 
         }
 
+        /// <summary>
+        /// Draws the customer's trades of that trade plan and asset type between the two dates
+        /// (yyyyMMdd) from the shared performance store, one bar a trade, each carrying its
+        /// SeriesTag, and shows the summary of the selected distribution as the chart's title.
+        /// </summary>
+        private void LoadTradePortfolio(string tradePlan, string assetType, int fromDate, int toDate)
+        {
+            try
+            {
+                List<IgnitePerformance> lstIgnitData = IgnitePerfData.RefIgnitePerformance.GetSpecificCustomerPerfData(custID, tradePlan, assetType, fromDate, toDate);
+                barSeries.Points.Clear();
+                foreach (IgnitePerformance perf in lstIgnitData)
+                {
+                    SeriesPoint point = new SeriesPoint();
+                    point.Argument = perf.DisplayOrderDate;
+                    point.Value = Convert.ToDouble(perf.ProfitLoss);
+                    point.Tag = new SeriesTag
+                    {
+                        ScripName = perf.IgomScripName,
+                        TradePlan = perf.IgtTradeType,
+                        AssetType = perf.AssetType,
+                        EntryPrice = Convert.ToString(perf.IgomExecPrice),
+                        ExitPrice = Convert.ToString(perf.IgomSqOffPrice),
+                        Qty = Convert.ToString(perf.IgomExecQty),
+                        ProfitLoss = Convert.ToString(perf.ProfitLoss),
+                        OrderDate = perf.DisplayOrderDate
+                    };
+                    barSeries.Points.Add(point);
+                }
+                chartTitle.Content = SetDiplayName(lstIgnitData);
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogMessage(GeneralEvents.Reference, "Exception occurred while loading trade portfolio", ex);
+            }
+        }
+
         private void HandleEsc(object sender, KeyEventArgs e)
         {
             try
             {
                 if (e.Key == Key.Escape)
                 {
-                    ApplicationUtility.ApplicationManager(GeneralEvents.Reference, this, "isEscPressed", false);
+                    GeneralEvents.Reference.RaiseCloseWindowHandler(this, "isEscPressed", false);
                 }
             }
             catch (Exception ex)
@@ -193,7 +231,7 @@ namespace Pelralix.TradeTiger.Ignite
                                 AvgLoss = Math.Round(decimal.Divide(TotalLoss, Convert.ToDecimal(loserscount)), 2);
                             }
 
-                            return string.Format("Tot.Prof: [ +{0} ] , Tot.Loss: [ {1} ] , Net.Prof: [ {2} ] , Avg.Prof: [ +{3} ] , Avg.Loss: [ {4} ]", Utility.RoundValue(ref TotalGain), Utility.RoundValue(ref TotalLoss), Utility.RoundValue(ref Net), Utility.RoundValue(ref AvgGain), Utility.RoundValue(ref AvgLoss));
+                            return string.Format("Tot.Prof: [ +{0} ] , Tot.Loss: [ {1} ] , Net.Prof: [ {2} ] , Avg.Prof: [ +{3} ] , Avg.Loss: [ {4} ]", Utility.Round(ref TotalGain, "#.##"), Utility.Round(ref TotalLoss, "#.##"), Utility.Round(ref Net, "#.##"), Utility.Round(ref AvgGain, "#.##"), Utility.Round(ref AvgLoss, "#.##"));
                         }
                     case "Weekly":
                         {
@@ -207,7 +245,7 @@ namespace Pelralix.TradeTiger.Ignite
                             if ((TotalGain > 0) && (gainerscount > 0))
                             {
                                 AvgGain = Math.Round(decimal.Divide(TotalGain, Convert.ToDecimal(gainerscount)), 2);
-                                return string.Format("Total Profit: [ +{0} ] , Avg. Profit: [ +{1} ] ", Utility.RoundValue(ref TotalGain), Utility.RoundValue(ref AvgGain));
+                                return string.Format("Total Profit: [ +{0} ] , Avg. Profit: [ +{1} ] ", Utility.Round(ref TotalGain, "#.##"), Utility.Round(ref AvgGain, "#.##"));
                             }
 
                             return string.Empty;
@@ -222,7 +260,7 @@ namespace Pelralix.TradeTiger.Ignite
                             if ((TotalLoss < 0) && (loserscount > 0))
                             {
                                 AvgLoss = Math.Round(decimal.Divide(TotalLoss, Convert.ToDecimal(loserscount)), 2);
-                                return string.Format("Total Profit: [ +{0} ] , Avg. Profit: [ +{1} ] ", Utility.RoundValue(ref TotalGain), Utility.RoundValue(ref AvgGain));
+                                return string.Format("Total Profit: [ +{0} ] , Avg. Profit: [ +{1} ] ", Utility.Round(ref TotalGain, "#.##"), Utility.Round(ref AvgGain, "#.##"));
                             }
 
                             return string.Empty;
@@ -321,7 +359,7 @@ namespace Pelralix.TradeTiger.Ignite
             }
             catch (Exception ec)
             {
-                EventsReference.TrackEvent(GeneralEvents.Reference, this, "Exception occured while IgnitePerformanceChart.CustomChart1_MouseMove with details::" + ec.Message + " - " + ec.StackTrace);
+                ExceptionUtility.LogMessage(GeneralEvents.Reference, this, "Exception occured while IgnitePerformanceChart.CustomChart1_MouseMove with details::" + ec.Message + " - " + ec.StackTrace);
             }
         }
 
@@ -350,7 +388,7 @@ namespace Pelralix.TradeTiger.Ignite
                 if (cmbTradePlan.Items.Count <= 0)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please select Trade Type.",
-                                                                                                                       Resource.APP_MESSAGE,
+                                                                                                                       Constants.ApplicationTitle,
                                                                                                                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                                                                                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
@@ -358,7 +396,7 @@ namespace Pelralix.TradeTiger.Ignite
                 if (cmbAssetType.Items.Count <= 0)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please select Asset Type.",
-                                                                                                                            Resource.APP_MESSAGE,
+                                                                                                                            Constants.ApplicationTitle,
                                                                                                                             CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                                                                                             CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;

@@ -46,6 +46,8 @@ namespace Pelralix.TradeTiger.Ignite
         public string LoginId { get { return _dcXmlDataPair[Constants.TagTerminalLoginId]; } set { _dcXmlDataPair[Constants.TagTerminalLoginId] = value; } }
 
         /// <summary>The request's message and its time, kept beside the four fields under their own names.</summary>
+        /// <summary>The client summary request's end point (IgniteClientSummary), kept under its own name.</summary>
+        public string EndPoint { get { string value; return _dcXmlDataPair.TryGetValue("EndPoint", out value) ? value : string.Empty; } set { _dcXmlDataPair["EndPoint"] = value; } }
         public void SetMessage(string value) { _dcXmlDataPair["Message"] = value ?? string.Empty; }
         public void SetMessageDateTime(DateTime value) { _dcXmlDataPair["MessageDateTime"] = value.ToString(Constants.DateTimeFormat); }
 

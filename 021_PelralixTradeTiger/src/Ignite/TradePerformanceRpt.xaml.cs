@@ -14,6 +14,7 @@ using System.Diagnostics;
 using System.Windows.Threading;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.OrderServices;
@@ -65,7 +66,7 @@ namespace Pelralix.TradeTiger.Ignite
 
             // Escape raises a close-window request for this panel under the name
             // "TradePerformanceRpt".
-            this.SetupEvents(new System.Windows.Input.KeyEventHandler(HandleEsc));
+            this.KeyDown += new System.Windows.Input.KeyEventHandler(HandleEsc);
 
             this.DataContext = this;
             _custId = Constants.CustomerID;
@@ -126,7 +127,7 @@ namespace Pelralix.TradeTiger.Ignite
         {
             try
             {
-                String[] getAssetClass = ConstantFileLoader.GetInstance().AssetClass;
+                String[] getAssetClass = IgniteCall.GetTradePlanType();
 
                 if ((getAssetClass != null) && (getAssetClass.Length > 0))
                 {
@@ -207,7 +208,7 @@ namespace Pelralix.TradeTiger.Ignite
                         // ExchangeService.ArrIgniteTradePerformance list. They are filtered by
                         // customer, trade type, asset class and dates only later, in
                         // BindTradePerformanceData.
-                        ExchangeService.ArrIgniteTradePerformance.AddRange(lstNewData);
+                        IgnitePerfData.RefIgnitePerformance.AddPerformanceData(lstNewData);
                     }
 
                     // A reply that arrives while the list is already empty still leads to a
@@ -234,7 +235,7 @@ namespace Pelralix.TradeTiger.Ignite
             {
                 // Filters with the values last captured by btnShow_Click or
                 // LoadDataFromMentorReport, not with the values currently shown in the controls.
-                List<IgnitePerformance> lstData = BusinessLogic.CommonFunctions.GetTradePerformanceData(ExchangeService.ArrIgniteTradePerformance, _custId, _tradeType, _assetClass, _frmDate, _toDate);
+                List<IgnitePerformance> lstData = IgnitePerfData.RefIgnitePerformance.GetSpecificCustomerPerfData(_custId, _tradeType, _assetClass, _frmDate, _toDate);
                 if (lstData != null && lstData.Count > 0)
                 {
                     // Replies can arrive on a thread other than the UI thread. Grid updates are
@@ -406,8 +407,8 @@ namespace Pelralix.TradeTiger.Ignite
             foreach (var item in lstData)
             {
                 var v = new object[] { 
-                    item.symbol, item.intTradeDate, item.dtOpenTime, item.dtCloseTime, item.contractType, item.strategy, item.openPosition, 
-                    item.pnlThroughRR, item.ProfitLoss, item.PLPer, item.TotalBuyQty, item.TotalSellQty, item.tradeType, item.chartlink };
+                    item.IgomScripName, item.IgomSKOrderDate, item.DisplayOrderDate, item.DisplaySqOffDate, item.AssetType, item.IgtTradeType, item.openPosition, 
+                    item.pnlThroughRR, item.ProfitLoss, item.Returns, item.TotalBuyQty, item.TotalSellQty, item.IgomBuySell, item.chartlink };
                 DataRow rw1 = csvPosition.Rows.Add(v);
             }
 
@@ -577,11 +578,11 @@ namespace Pelralix.TradeTiger.Ignite
                 messageHeader.Reserved6 = string.Empty;
 
                 IgniteTradePerformance orderRpt = new IgniteTradePerformance();
-                orderRpt.MessageHeader = messageHeader;
+                orderRpt.Header = messageHeader;
                 orderRpt.FromDate = frmDate.ToString();
                 orderRpt.ToDate = toDate.ToString();
-                orderRpt.ClientId = custId.ToString();
-                orderRpt.Segment = Pelralix.TradeTiger.Global.Constants.ClientID;
+                orderRpt.CustomerId = custId.ToString();
+                orderRpt.LoginId = Pelralix.TradeTiger.Global.Constants.ClientID;
 
                 if (SendTradeReq != null)
                 {
@@ -608,7 +609,7 @@ namespace Pelralix.TradeTiger.Ignite
                 // Clear here runs without taking the lock that ProcessData and
                 // SendTradeReportRequest use.
                 tradePerfHeaderIDs.Clear();
-                ExchangeService.LoadOrderData(this, _frmDate, _toDate, _custId);
+                SendTradeReportRequest(_frmDate, _toDate, _custId);
             }
             catch (Exception ex)
             {

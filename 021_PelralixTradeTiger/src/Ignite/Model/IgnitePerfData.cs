@@ -56,13 +56,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // Incoming rows are appended as-is: a customer/date pair already in the store
                     // is kept alongside the new rows, so totals over a range count both copies. A
                     // null list throws inside the try and is logged, adding nothing.
-                    var dates = lstNewData.Select(ign => ign.FromDate).Distinct().ToArray();
-                    var customerIds = lstNewData.Select(ign => ign.CustomerID).Distinct().ToArray();
+                    var dates = lstNewData.Select(ign => ign.IgomSKOrderDate).Distinct().ToArray();
+                    var customerIds = lstNewData.Select(ign => ign.IgomCustomerId).Distinct().ToArray();
                     for (int i = 0; i < customerIds.Length; i++)
                     {
                         for (int j = 0; j < dates.Length; j++)
                         {
-                            int index = _lstIgnitePerformance.FindIndex(ign => ign.CustomerID == customerIds[i] && ign.FromDate == dates[j]);
+                            int index = _lstIgnitePerformance.FindIndex(ign => ign.IgomCustomerId == customerIds[i] && ign.IgomSKOrderDate == dates[j]);
                         }
                     }
                     _lstIgnitePerformance.AddRange(lstNewData);
@@ -83,9 +83,9 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 // result is a new list, so callers can enumerate it after the lock is released.
                 return (from rows in _lstIgnitePerformance
                         where
-                         ((rows.TradeTypeID == tradeTypeID) || tradeTypeID == "All") && ((rows.AssetType == assetType) || assetType == "All")
-                         && rows.CustomerID == customerId && rows.FromDate >= fromDate && rows.FromDate <= toDate
-                        orderby rows.FromDate
+                         ((rows.IgtTradeType == tradeTypeID) || tradeTypeID == "All") && ((rows.AssetType == assetType) || assetType == "All")
+                         && rows.IgomCustomerId == customerId && rows.IgomSKOrderDate >= fromDate && rows.IgomSKOrderDate <= toDate
+                        orderby rows.IgomSKOrderDate
                         select rows).ToList();
             }
         }
@@ -96,11 +96,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 lock (_lstIgnitePerformance)
                 {
-                    if (_lstIgnitePerformance.Any(d => d.CustomerID == customerID))
+                    if (_lstIgnitePerformance.Any(d => d.IgomCustomerId == customerID))
                     {
                         // Any() is checked first because Max() over an empty sequence throws; a
                         // customer with no rows yields 0 rather than an exception.
-                        return _lstIgnitePerformance.Where(d => d.CustomerID == customerID).Select(d => d.FromDate).Max();
+                        return _lstIgnitePerformance.Where(d => d.IgomCustomerId == customerID).Select(d => d.IgomSKOrderDate).Max();
                     }
                     return 0;
                 }
@@ -119,11 +119,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
             {
                 lock (_lstIgnitePerformance)
                 {
-                    if (_lstIgnitePerformance.Any(d => d.CustomerID == customerID))
+                    if (_lstIgnitePerformance.Any(d => d.IgomCustomerId == customerID))
                     {
                         // The earliest date is taken from ToDate, whereas GetMaxDate and the range
                         // filter use FromDate.
-                        return _lstIgnitePerformance.Where(d => d.CustomerID == customerID).Select(d => d.ToDate).Min();
+                        return _lstIgnitePerformance.Where(d => d.IgomCustomerId == customerID).Select(d => d.IgomSqOffOrderDate).Min();
                     }
                     return 0;
                 }
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // means "no summary data".
                     if (_lstIgniteSummaryData.Count > 0)
                     {
-                        return _lstIgniteSummaryData.Select(d => d.EntryDate).Max();
+                        return _lstIgniteSummaryData.Select(d => d.StartDate).Max();
                     }
                     return 0;
                 }
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     if (_lstIgniteSummaryData.Count > 0)
                     {
-                        return _lstIgniteSummaryData.Select(d => d.CustomerId).Distinct().ToArray();
+                        return _lstIgniteSummaryData.Select(d => d.CustomerID).Distinct().ToArray();
                     }
                     // Callers get null, not an empty array, when no summary rows exist or when an
                     // error is logged.
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     if (_lstIgniteSummaryData.Count > 0)
                     {
-                        return _lstIgniteSummaryData.Select(d => d.EntryDate).Min();
+                        return _lstIgniteSummaryData.Select(d => d.StartDate).Min();
                     }
                     return 0;
                 }
@@ -252,18 +252,18 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // brokerages and Traded are plain sums, so duplicate rows added by
                     // AddClientSummaryData are counted twice. Customers with no rows in range are
                     // left out, and null is returned on any exception.
-                    return _lstIgniteSummaryData.Where(d => d.EntryDate >= frmDate && d.EntryDate <= toDate).GroupBy(d => d.CustomerId).Select(d => new SummaryDisplayData
+                    return _lstIgniteSummaryData.Where(d => d.StartDate >= frmDate && d.StartDate <= toDate).GroupBy(d => d.CustomerID).Select(d => new SummaryDisplayData
                    {
                        CustomerID = d.Key,
-                       FromDate = GeneralMethods.ConvertIntToDate(d.Min(m => m.EntryDate)).ToString(DisplayDateFormat),
-                       ToDate = GeneralMethods.ConvertIntToDate(d.Max(m => m.EntryDate)).ToString(DisplayDateFormat),
+                       StartDate = Utility.ConvertDate(d.Min(m => m.StartDate)).ToString(DisplayDateFormat),
+                       EndDate = Utility.ConvertDate(d.Max(m => m.StartDate)).ToString(DisplayDateFormat),
                        NoOfCFe = d.Sum(m => m.NumberOfCFE),
                        NoOfInstr = d.Sum(m => m.NumberOfInstru),
                        NoOfFnO = d.Sum(m => m.NumberOfFNO),
                        CfeBrokerage = d.Sum(m => m.CFEBrokerage),
                        CfInstrBrokerage = d.Sum(m => m.CFInstrBrokerage),
                        FnOBrokerage = d.Sum(m => m.FNOBrokerage),
-                       MaxEntryDate = GeneralMethods.ConvertIntToDate(d.Max(m => m.LastTradedDate)).ToString(DisplayDateFormat),
+                       MaxEntryDate = Utility.ConvertDate(d.Max(m => m.LastTradedDate)).ToString(DisplayDateFormat),
                        TradedDays = d.Sum(m => m.Traded)
                    }).ToList();
                 }
@@ -283,13 +283,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 {
                     // As with performance data, rows for an existing customer/EntryDate pair are
                     // appended rather than replaced.
-                    var dates = lstNewData.Select(ign => ign.EntryDate).Distinct().ToArray();
-                    var customerIds = lstNewData.Select(ign => ign.CustomerId).Distinct().ToArray();
+                    var dates = lstNewData.Select(ign => ign.StartDate).Distinct().ToArray();
+                    var customerIds = lstNewData.Select(ign => ign.CustomerID).Distinct().ToArray();
                     for (int i = 0; i < customerIds.Length; i++)
                     {
                         for (int j = 0; j < dates.Length; j++)
                         {
-                            int index = _lstIgniteSummaryData.FindIndex(ign => ign.CustomerId == customerIds[i] && ign.EntryDate == dates[j]);
+                            int index = _lstIgniteSummaryData.FindIndex(ign => ign.CustomerID == customerIds[i] && ign.StartDate == dates[j]);
                         }
                     }
                     _lstIgniteSummaryData.AddRange(lstNewData);
