@@ -49,8 +49,6 @@ namespace Pelralix.TradeTiger.AdminReport
         private OnTransferHandler onTransferHandler;
         private OnPopUpAdminOrdHandler onPopUpAdminOrder;
         private DpTransfer objDpTransfer;
-        private DataSet dtAdminReportSet;
-        private DataTable dtAdminReport;
         /// <summary>
         /// Static, so it is shared by every AdminReportRep instance and lives as long as the
         /// process.
@@ -71,12 +69,12 @@ namespace Pelralix.TradeTiger.AdminReport
         /// Static and filled when the type is first used, so every instance shares the same child
         /// table; a change made by one screen is seen by all.
         /// </summary>
-        public static DataTable dtReportChild = Pelralix.TradeTiger.Global.CommonReport.GetReportChild();
+        public static DataTable dtReportChild = Pelralix.TradeTiger.Global.Utility.CreateDataTable("dtReportChild");
         /// <summary>
         /// Built by the same call as dtReportChild but as a separate static field, so it can be
         /// reworked on its own.
         /// </summary>
-        public static DataTable dtReportChildTemp = Pelralix.TradeTiger.Global.CommonReport.GetReportChild();
+        public static DataTable dtReportChildTemp = Pelralix.TradeTiger.Global.Utility.CreateDataTable("dtReportChildTemp");
 
         private Dictionary<String, HoldAdminReportInfo> dHoldRptInfo;
         private HoldAdminReportInfo AdminReportInfo;
@@ -169,20 +167,20 @@ namespace Pelralix.TradeTiger.AdminReport
 
                 ignoreClientCollateralColumns = new List<string>();
                 dctstreamrpttype = new Dictionary<string, string>();
-                dtAdminReportSet = new DataSet("AdminReport");
-                dtAdminReport = new DataTable("dtReport");
+                z = new DataSet("AdminReport");
+                aa = new DataTable("dtReport");
                 // The handler is attached before the table gets any columns or rows, so every
                 // column change made later, including during loading, goes through
                 // dtAdminReport_ColumnChanged.
-                dtAdminReport.ColumnChanged += new DataColumnChangeEventHandler(dtAdminReport_ColumnChanged);
+                aa.ColumnChanged += new DataColumnChangeEventHandler(dtAdminReport_ColumnChanged);
                 dtReportGroupOrder = new DataTable();
                 dtReportChild1 = new DataTable();
                 dtReportLevel = new DataTable();
 
-                // dtAdminReport must be in dtAdminReportSet before InitializeReportView runs; a
+                // aa must be in z before InitializeReportView runs; a
                 // DataTable can belong to only one DataSet, so adding it to another set would
                 // throw.
-                dtAdminReportSet.Tables.Add(dtAdminReport);
+                z.Tables.Add(aa);
                 dHoldRptInfo = new Dictionary<string, HoldAdminReportInfo>();
                 dctReportSettings = new Dictionary<string, string>();
 

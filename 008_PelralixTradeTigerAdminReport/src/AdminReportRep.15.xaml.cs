@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         // The inner handler logs the failure and lets the loop continue with the
                         // next source row.
-                        WriteLog(global::A.ZHB.A(24934) + ex.Message + ex.StackTrace);
+                        L(global::A.ZHB.A(24934) + ex.Message + ex.StackTrace);
                     }
                 }
             }
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 // The outer handler catches only failures outside the per-row handler, such as the
                 // first Select call.
-                WriteLog(global::A.ZHB.A(24934) + ex.Message + ex.StackTrace);
+                L(global::A.ZHB.A(24934) + ex.Message + ex.StackTrace);
 
             }
         }
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(global::A.ZHB.A(25983), ex);
+                GeneralEvents.Reference.OnException(global::A.ZHB.A(25983), ex);
                 return string.Empty;
             }
         }
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 // Failures are logged and swallowed, so RefreshPendingOrder continues with
                 // AddPendingCounterOrder even after an error here.
-                WriteLog(global::A.ZHB.A(26030) + ex.Message + ex.StackTrace);
+                L(global::A.ZHB.A(26030) + ex.Message + ex.StackTrace);
             }
         }
         /// <summary>
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                WriteLog(global::A.ZHB.A(26030) + ex.Message + ex.StackTrace);
+                L(global::A.ZHB.A(26030) + ex.Message + ex.StackTrace);
             }
         }
     }

@@ -130,16 +130,16 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					try
 					{
-						// The indexer adds or overwrites, so a repeated TraderID keeps the last
+						// The indexer adds or overwrites, so a repeated CustomerID keeps the last
 						// description.
-						this.ao[current.TraderID] = current.TraderDescription;
+						this.ao[current.CustomerID] = current.CustomerName;
 					}
 					catch (Exception ex)
 					{
-						EventBroker.EBroker.EmitEvent(GeneralEvents.Reference, this, ResourceManager.GetString("B3858") + ex.Message + ResourceManager.GetString("B253") + ex.StackTrace);
+						GeneralEvents.OnExceptionWriteToLog(GeneralEvents.Reference, this, ResourceManager.GetString("B3858") + ex.Message + ResourceManager.GetString("B253") + ex.StackTrace);
 					}
 				}
-				this.FillTraderCombo();
+				this.LoadClientList();
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.AdminReport
 		{
 			try
 			{
-				object result = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.StopBarVisibility_));
+				object result = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.FinalStep));
 			}
 			catch (Exception ex)
 			{
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.AdminReport
 				// dispatcher has run it.
 				if (this.Dispatcher.Thread != Thread.CurrentThread)
 				{
-					object result = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.GraphRequest));
+					object result = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(this.RequestGraphMarketPrice));
 				}
 				else
 				{
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.AdminReport
 		}
 
 		/// <summary>
-		/// Builds the unique subscription list from the report rows and hands it to q; ai and bs
+		/// Builds the unique subscription list from the report rows and hands it to OnGraphMarketPriceRequest; ai and bs
 		/// are rebuilt from scratch each time.
 		/// </summary>
 		private void RequestGraphMarketPrice()
@@ -240,20 +240,20 @@ namespace Pelralix.TradeTiger.AdminReport
 							}
 							catch (Exception ex)
 							{
-								EventBroker.EBroker.EmitEvent(GeneralEvents.Reference, this, ResourceManager.GetString("B4617") + ex.Message + ex.StackTrace);
+								GeneralEvents.OnExceptionWriteToLog(GeneralEvents.Reference, this, ResourceManager.GetString("B4617") + ex.Message + ex.StackTrace);
 							}
 						}
 					}
 				}
-				// q is called only when at least one item was built and a handler is attached.
-				if (this.ai.Count > 0 && this.q != null)
+				// OnGraphMarketPriceRequest is raised only when at least one item was built and a handler is attached.
+				if (this.ai.Count > 0 && this.OnGraphMarketPriceRequest != null)
 				{
-					this.q(this.ai);
+					this.OnGraphMarketPriceRequest(this.ai);
 				}
 			}
 			catch (Exception ex2)
 			{
-				EventBroker.EBroker.EmitEvent(GeneralEvents.Reference, this, ResourceManager.GetString("B4617") + ex2.Message + ex2.StackTrace);
+				GeneralEvents.OnExceptionWriteToLog(GeneralEvents.Reference, this, ResourceManager.GetString("B4617") + ex2.Message + ex2.StackTrace);
 			}
 		}
 
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				EventBroker.EBroker.EmitEvent(GeneralEvents.Reference, this, ResourceManager.GetString("B4670") + ex.Message + ResourceManager.GetString("B253") + ex.StackTrace);
+				GeneralEvents.OnExceptionWriteToLog(GeneralEvents.Reference, this, ResourceManager.GetString("B4670") + ex.Message + ResourceManager.GetString("B253") + ex.StackTrace);
 			}
 		}
 
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex2)
 			{
-				EventBroker.EBroker.EmitEvent(GeneralEvents.Reference, this, ResourceManager.GetString("B4757") + ex2.Message + ex2.StackTrace);
+				GeneralEvents.OnExceptionWriteToLog(GeneralEvents.Reference, this, ResourceManager.GetString("B4757") + ex2.Message + ex2.StackTrace);
 			}
 		}
 
@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger.AdminReport
 								}
 								catch (Exception ex)
 								{
-									EventBroker.EBroker.EmitEvent(GeneralEvents.Reference, this, "Problem in UpdateMarketTicker()" + ex.Message + ex.StackTrace);
+									GeneralEvents.OnExceptionWriteToLog(GeneralEvents.Reference, this, "Problem in UpdateMarketTicker()" + ex.Message + ex.StackTrace);
 								}
 							}
 						}
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex2)
 			{
-				EventBroker.EBroker.EmitEvent(GeneralEvents.Reference, this, "Problem in UpdateMarketTicker()" + ex2.Message + ResourceManager.GetString("B253") + ex2.StackTrace);
+				GeneralEvents.OnExceptionWriteToLog(GeneralEvents.Reference, this, "Problem in UpdateMarketTicker()" + ex2.Message + ResourceManager.GetString("B253") + ex2.StackTrace);
 			}
 		}
 

@@ -10,8 +10,8 @@ namespace Pelralix.TradeTiger.AdminReport
     /// </summary>
     public partial class AdminReportRep
     {
-        // The report's tables: aa the report itself (rows, columns, Select, AcceptChanges), the others
-        // the detail tables the pieces clear, select from and fill.
+        // The report's tables: aa the report itself (rows, columns, Select, AcceptChanges; made in the
+        // constructor), the others the detail tables the pieces clear, select from and fill.
         DataTable aa;
         DataTable ab;
         DataTable ac;
@@ -19,14 +19,18 @@ namespace Pelralix.TradeTiger.AdminReport
         DataTable ae;
         DataTable af;
         DataTable ag = new DataTable();
-        // The data set of the report's tables, which ClearReportTables empties.
-        DataSet z = new DataSet();
+        // The data set of the report's tables (made in the constructor), which ClearReportTables empties.
+        DataSet z;
         DataTable ah = new DataTable();
         // The scrips the report's menu adds to a market watch.
         List<MarketWatchItem> ai = new List<MarketWatchItem>();
+        // The rows RefreshPendingOrder moves into the pending parent, counter and child rows.
+        DataTable resultTable;
         // Trader ID to trader description (ao), and the report options list (ap).
         Dictionary<string, string> ao = new Dictionary<string, string>();
         Dictionary<string, string> ap = new Dictionary<string, string>();
+        // The values LookupValue reads by key.
+        Dictionary<string, string> an = new Dictionary<string, string>();
         // Strike price and segment to scrip code of the option rows already added.
         Dictionary<string, string> bs = new Dictionary<string, string>();
         // The sorted scrip lists of the filters.

@@ -482,8 +482,8 @@ namespace Pelralix.TradeTiger.AdminReport
                 cn.SelectedIndex = 0;
 
                 bv.SelectedIndex = 0;
-                // H is called after bv has its selection and before bx is given one.
-                H(string.Empty);
+                // The exchange list is filled after bv has its selection and before bx is given one.
+                FillExchangeCombo(string.Empty);
                 bx.SelectedIndex = 0;
 
                 ca.Items.Clear();

@@ -46,5 +46,21 @@ namespace Pelralix.TradeTiger
                 AppLogger.Instance.LogException(e);
             }
         }
+
+        /// <summary>
+        /// Removes the theme dictionaries merged into an element's own resources.
+        /// </summary>
+        public static void ClearCustomTheme(DependencyObject element)
+        {
+            ((FrameworkElement)element).Resources.MergedDictionaries.Clear();
+        }
+
+        /// <summary>
+        /// Merges a theme dictionary into an element's own resources.
+        /// </summary>
+        public static void ApplyCustomTheme(DependencyObject element, ResourceDictionary themeData)
+        {
+            ((FrameworkElement)element).Resources.MergedDictionaries.Add(themeData);
+        }
     }
 }
