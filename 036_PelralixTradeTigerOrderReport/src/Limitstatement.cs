@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 rowData.Clear();
                 updatelimitItem = null;
                 decimal Total = 0;
-                OrderReportHeader srh = GetAciontCode(inData); //get action type
+                OrderReportHeader srh = new OrderReportHeader(inData); //get action type
                 dataColumnNunmberStart = 0; // Data Column index setting 
                 // Action code 910 is a failure response: the request is marked complete so callers
                 // stop waiting, and no rows are built.
@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // after the field that held the separator.
                             dataColumnNunmberStart += recordcount;
                             ReportData.LimitHeader.Add(rowData);
-                            OnLogFireMessage(this, "End   ");
+                            RaiseOnLogger("End   ");
                             break;
                         }
                     }
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 lock (dtLimitReport)
                 {
                     dtLimitReport.Rows.Clear();
-                    switch (Constants.LoginType)
+                    switch (UserInfo.UserId)
                     {
                         case Constants.User.iWebB2B:
                             // Row 0 of the header is skipped, so grid row k shows header item k+1,
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 HandleLimitNetTurnOverRpt();
 
                 if (ReportData.BrokerConfig.IsPayInProcees)
-                    if (Constants.LoginType == Constants.User.iWebB2B)
+                    if (UserInfo.UserId == Constants.User.iWebB2B)
                     {
                         ReportData.oSettingData.isFirstLmtUpdate = true;
                         isRequestDownloaded = ReportRequest.IsRequested;
@@ -174,11 +174,11 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x00118" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                RaiseOnLogger("0x00118" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
                 // In pay-in mode for iWebB2B, the request is still marked complete after a
                 // failure, so the caller is not left waiting.
                 if (ReportData.BrokerConfig.IsPayInProcees)
-                    if (Constants.LoginType == Constants.User.iWebB2B)
+                    if (UserInfo.UserId == Constants.User.iWebB2B)
                     {
                         isRequestDownloaded = ReportRequest.IsRequested;
                         ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x00121" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                RaiseOnLogger("0x00121" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
             }
         }
 
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x00194" + "\t" + ex.Message + ex.StackTrace);
+                RaiseOnLogger("0x00194" + "\t" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }                
             catch (Exception ex)
             {
-                RptStatus(this, "0x00191" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                RaiseOnLogger("0x00191" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
             }
         }
 
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x000211" + "\t" + ex.Message + ex.StackTrace);
+                RaiseOnLogger("0x000211" + "\t" + ex.Message + ex.StackTrace);
             }
 
         }
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "Limit Net Turnover" + "\t" + ex.Message + ex.StackTrace);
+                RaiseOnLogger("Limit Net Turnover" + "\t" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ATParams.ATTools.PushErrorLog(GeneralEvents.Reference, null, "0x00191" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "0x00191" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
             }
         }
 
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x00197" + "\t" + ex.Message + ex.StackTrace);
+                RaiseOnLogger("0x00197" + "\t" + ex.Message + ex.StackTrace);
             }
 
         }
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     j++;
                 }
                 Total = 0;
-                switch (Constants.LoginType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.iWebB2B:
                         // For iWebB2B the grid is rebuilt only for a pay-in row; otherwise it
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ATParams.ATTools.PushErrorLog(GeneralEvents.Reference, null, "0x00190" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "0x00190" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
             }
         }
 

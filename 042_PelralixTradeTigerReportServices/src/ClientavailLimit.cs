@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (orderReportHeader.ErrorCode.ToString() == "900")
                     {
                         isRequestDownloaded = ReportRequest.YES;
-                        TradeAppReports.reportsResponse.ErrorResponse();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                         return;
                     }
 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         IsLastReceived = false;
                         totalCrntRecdCountClientavalLmt = 0;
-                        TradeAppReports.UpdateReportSync(ReportsName.ClientavalLmt);
+                        ReportsUtility.RemoveLastReportReq(ReportsName.ClientavalLmt);
                         EventNotifier.DataNotifierNotify(ReportsName.ClientavalLmt, reportsCurName);
                     }
 
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (UserInfo.UserId == Constants.User.TSS)
                         {
                             isRequestDownloaded = ReportRequest.YES;
-                            TradeAppReports.reportsResponse.ErrorResponse();
+                            RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                         }
                     }
 
@@ -278,14 +278,14 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Any failure unblocks report sync and resets the counter, so the next request
                 // starts from zero, and the screen is still notified.
-                TradeAppReports.UpdateReportSync(ReportsName.ClientavalLmt);
+                ReportsUtility.RemoveLastReportReq(ReportsName.ClientavalLmt);
                 Logger.Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.CLIENTAVALLMT_RESPONSE + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
                 if (isRequestDownloaded == ReportRequest.NO)
                 {
                     if (UserInfo.UserId == Constants.User.TSS)
                     {
                         isRequestDownloaded = ReportRequest.YES;
-                        TradeAppReports.reportsResponse.ErrorResponse();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
                 totalCrntRecdCountClientavalLmt = 0;

@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             recordcount += 1;
                             dataColumnNunmberStart += recordcount;
                             ReportsManager.SetMXLimitStatementReports(rowData);
-                            RaiseReportEvent(ReportsName.MXLimitstatement);
+                            ReportsUtility.DataCompleted(ReportsName.MXLimitstatement);
                             break;
                         }
                         startposition++;
@@ -183,8 +183,6 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Net-position figures are folded in after the statement rows are rebuilt, so
                 // their values are not wiped by the clear above.
                 CalculateNetMargin();
-                RequestUtilityNew.ObjRequestUtilityNew.UpdateClientNetpostionPnl();
-                ReportServices.StopReportTimer(ReportsName.MXLimitstatement);
             }
             catch (Exception ex)
             {
@@ -256,7 +254,7 @@ namespace Pelralix.TradeTiger.ReportServices
         protected override void ProcessUpdatePrice(Tick tick)
         {
             // Tick prices do not apply to this report, and calling this method always throws.
-            throw new PelralixException();
+            throw new NotSupportedException();
         }
         /// <summary>
         /// To update the MTM.

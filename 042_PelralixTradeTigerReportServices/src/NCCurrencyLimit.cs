@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     isRequestDownloaded = ReportRequest.YES;
                     Tiger.Gateway.Gateway.UpdateReportRequestStatus(ReportsName.NcCurLimit);
-                    RequestUtilityNew.ObjRequestUtilityNew.UpdateUserStatus();
+                    RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     return;
                 }
 
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (UserInfo.UserId == Constants.User.Dealer)
                     {
                         isRequestDownloaded = ReportRequest.YES;
-                        RequestUtilityNew.ObjRequestUtilityNew.UpdateUserStatus();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
                 // Runs after the table is rebuilt, because it overwrites the market-value and MTM
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (UserInfo.UserId == Constants.User.Dealer)
                     {
                         isRequestDownloaded = ReportRequest.YES;
-                        RequestUtilityNew.ObjRequestUtilityNew.UpdateUserStatus();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
             }

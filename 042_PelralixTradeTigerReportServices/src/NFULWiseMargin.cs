@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 // The column list is published as soon as the first marker closes
                                 // it, and the scan stops there.
                                 ReportsManager.SetNFULWiseReports(rowdata);
-                                RaiseReportEvent(ReportsName.NFULWiseMargin);
+                                ReportsUtility.DataCompleted(ReportsName.NFULWiseMargin);
                                 // This moves the start index past the header fields, so the
                                 // collective-information pass below reads only the fields that
                                 // follow them.
@@ -283,8 +283,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         dtReportCopy = dtNFULWiseMarginReport.Copy();
                     }
                     ReportsUtility.DataCompleted(ReportsName.NFULWiseMargin, dtReportCopy);
-                    RequestUtilityNew.ObjRequestUtilityNew.SaveReportStatus(ReportsName.NFULWiseMargin, Constants.ReportStatus.Completed);
-                    ReportServices.StopReportTimer(ReportsName.NFULWiseMargin);
+                    RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NFULWiseMargin, Constants.ReportStatus.Completed);
                 }
 
                 // MTF & Non MTF Report Download Completed
@@ -302,7 +301,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // On failure the download is marked failed and finalized, and the count is cleared
                 // so the next request starts from zero.
-                RequestUtilityNew.ObjRequestUtilityNew.SaveReportStatus(ReportsName.NFULWiseMargin, Constants.ReportStatus.Failed);
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NFULWiseMargin, Constants.ReportStatus.Failed);
                 ReportsUtility.RemoveLastReportReq(ReportsName.NFULWiseMargin);
                 RaiseOnLogger(Logger.Logger.AppendExceptionMessage(Common.ExcFetchReport, ex.Message, strStackTrace : ex.StackTrace));
                 // MTF & Non MTF Report Download Completed
@@ -354,7 +353,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     // Collects as many fields from index 12 as the report has columns, joined with
                     // the column delimiter.
-                    string limitvalue = Common.GetCollectiveInformation(Common.COLUMN_DELIMITER, confirmData, 12, ReportsManager.NFULWisereports.Length);
+                    string limitvalue = string.Join(Common.COLUMN_DELIMITER, confirmData, 12, ReportsManager.NFULWisereports.Length);
                     // A one-row clone is merged so that the merge can match the table's primary
                     // key and update that row in place instead of adding a duplicate.
                     DataTable dtTemp = dtNFULWiseMarginReport.Clone();

@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 this.rowData.Add(textToStore);
                                 recordcount++;
                                 ReportsColumnMapping.Instance.AddNewOrderDetailsColumns(this.rowData);
-                                OnMyLog(ReportsName.NewOrderDetails);
+                                GridViewFormation(ReportsName.NewOrderDetails);
                                 dataColumnNunmberStart += this.rowData.Count; // based on the col count of first record no need to find the count for remaining records.....
                                 break;
                             }

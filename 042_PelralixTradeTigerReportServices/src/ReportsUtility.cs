@@ -679,13 +679,13 @@ namespace Pelralix.TradeTiger.ReportServices
                         return Constants.CustomerId;
 
                     case Constants.User.BranchManager:
-                        return UserInfo.GetCustomerID();
+                        return UserInfo.ClientCustId;
 
                     case Constants.User.DealerRole:
                         {
-                            if (TradeSettings.IsAdvNAEnabled())
+                            if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (TradeSettings.IsAdvNAEnabled())
+                                if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                                 {
                                     if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                                     {
@@ -717,13 +717,13 @@ namespace Pelralix.TradeTiger.ReportServices
                         return Constants.Client_S2KID;
 
                     case Constants.User.BranchManager:
-                        return UserInfo.GetLoginID();
+                        return UserInfo.LoginId;
 
                     case Constants.User.DealerRole:
                         {
-                            if (TradeSettings.IsAdvNAEnabled())
+                            if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                             {
-                                if (TradeSettings.IsAdvNAEnabled())
+                                if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                                 {
                                     if (AdminSettings.Reference.IsAdvanceOrderEnabled)
                                     {
@@ -758,7 +758,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     case ReportsName.DPSR:// session -> Dpsr
                         return RequestUtilityNew.ObjRequestUtilityNew.oDPSR.GetReport(reportname);
                     default:// empty datatable
-                        return Common.EmptyDataTable();
+                        return new DataTable();
                 }
             }
             catch (Exception ex)
@@ -855,6 +855,29 @@ namespace Pelralix.TradeTiger.ReportServices
                         return;
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// The details reports (order and trailing order details) requested for a span export, by
+        /// report with the request id; a reply is taken as the export's when its id is the one
+        /// held, and the entry goes once that download ends.
+        /// </summary>
+        private static Dictionary<ReportsName, String> SpanExportDict = new Dictionary<ReportsName, String>();
+
+        public static bool IsSpanExportReport(ReportsName reportsName, string requestID)
+        {
+            lock (SpanExportDict)
+            {
+                return SpanExportDict.ContainsKey(reportsName) && SpanExportDict[reportsName] == requestID;
+            }
+        }
+
+        public static void ExportSpanResetDownloadingStatus(ReportsName reportsName)
+        {
+            lock (SpanExportDict)
+            {
+                SpanExportDict.Remove(reportsName);
             }
         }
 

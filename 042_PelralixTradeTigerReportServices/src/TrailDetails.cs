@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 this.rowData.Add(textToStore);
                                 recordcount++;
                                 ReportsColumnMapping.Instance.AddTrailDetailsColumns(this.rowData);
-                                OnMyLog(ReportsName.TrailDetails);
+                                GridViewFormation(ReportsName.TrailDetails);
                                 // Moves the start offset past the header row. For example, 12
                                 // header fields give 9 + 12 = 21, and the while loop below then
                                 // begins at the first data field.
@@ -252,9 +252,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 decimal d2;
                 foreach (DataRow dataRow in RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.Select("Symbol = '" + lastTimeStampReceived + "'"))
                 {
-                    // Statuses are normalised through EnumHelpers before they are compared, unlike
-                    // the raw comparison in NewOrderDetails.
-                    string statuses = EnumHelpers.GetStatuses(Convert.ToString(dataRow["Status"]));
+                    // The status text is compared as the order report holds it, as in NewOrderDetails.
+                    string statuses = Convert.ToString(dataRow["Status"]);
                     switch (statuses)
                     {
                         case "New":

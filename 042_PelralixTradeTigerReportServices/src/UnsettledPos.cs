@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 if (fetchData[8].ToString() == Strings.m_RecordNotFound)
                 {
                     ReportsUtility.RemoveLastReportReq(ReportsName.UnsettledPos);
-                    Process.MarkReport(DataStorage.GetUserDetail());
+                    RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     return;
                 }
 
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                         case Constants.User.NBFC:
                                             // NBFC users only keep rows whose first column equals
                                             // their own NBFC code.
-                                            if (dtrow1[0].ToString() == ExchangeInfo.GetNBFCCode())
+                                            if (dtrow1[0].ToString() == Constants.UserID)
                                             {
                                                 DataRow dr = dtUnSettledPos.Rows.Add(dtrow1);
                                             }
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 switch (UserInfo.UserId)
                                 {
                                     case Constants.User.NBFC:
-                                        if (dtrow2[0].ToString() == ExchangeInfo.GetNBFCCode())
+                                        if (dtrow2[0].ToString() == Constants.UserID)
                                         {
                                             DataRow dr = dtUnSettledPos.Rows.Add(dtrow2);
                                         }
@@ -216,10 +216,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     _headerStatus = false;
                     totalCrntRecdCountNCUnset = 0;
                     recordcount = 0;
-                    DataStorage.UpdateStatus(DataStorage.GetUserDetail(),
-                                              ReportsName.UnsettledPos,
+                    RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.UnsettledPos,
                                               Constants.ReportStatus.Completed);
-                    requestManager.Remove(ReportsName.UnsettledPos, null);
                     ReportsUtility.RemoveLastReportReq(ReportsName.UnsettledPos);
                 }
 
@@ -230,15 +228,14 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (UserInfo.UserId == Constants.User.NBFC)
                     {
                         isRequestDownloaded = ReportRequest.NBFC_SuperUser;
-                        Process.MarkReport(DataStorage.GetUserDetail());
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
             }
             catch (Exception e)
             {
                 // Any parse error marks the whole report Failed, not just this page.
-                DataStorage.UpdateStatus(DataStorage.GetUserDetail(),
-                                          ReportsName.UnsettledPos,
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.UnsettledPos,
                                           Constants.ReportStatus.Failed);
                 Logger.Logger.WriteException(this, "MessageId", e.ToString(), Strings.m_Exception, e.ToString());
                 if (ExchangeInfo.GetIsNBFCSuperUser())
@@ -246,7 +243,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (UserInfo.UserId == Constants.User.NBFC)
                     {
                         isRequestDownloaded = ReportRequest.NBFC_SuperUser;
-                        Process.MarkReport(DataStorage.GetUserDetail());
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
             }
