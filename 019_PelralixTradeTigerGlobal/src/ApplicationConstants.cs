@@ -18,6 +18,8 @@ namespace Pelralix.TradeTiger.Global
         // own split), and its dates are yyyyMMdd ints (they are int.Parse'd and compared with CAAnnouncmentDate).
         public static readonly string strDelimiter = Constants.Delimiter, SerializedDateTimeFormat = Constants.DATE_FORMAT;
         public const string strFID = "strFID", strValue = "strValue", cCorpAct = "cCorpAct";
+        // The client-group marks NCIntradayLimit puts in the third key column of its limit rows; each its own name.
+        public const string RCVBeanClientGroup = "RCVBeanClientGroup", RCVBeanClientGroupShare = "RCVBeanClientGroupShare", RCVBeanClientTruvSWAT = "RCVBeanClientTruvSWAT", RCVBeanClientTruvSWATCatsSh = "RCVBeanClientTruvSWATCatsSh";
     }
 
     public static partial class GlobalMethods

@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // NFOrderReportColumnName.
                                 ReportData.Instance.SetNFOrderReportColumnName(data);
 
-                                CreateReportTable("NFOrders");
+                                GridViewFormation(ReportsName.FOrder);
 
                                 // Moves the start index past the header so the loop from line 171
                                 // begins with the first data token on this same page.
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                 lock (dtNFOrderReport)
                                 {
-                                    switch (DPSettings.Instance().TerminalSettings.Role)
+                                    switch ((int)UserInfo.UserId)
                                     {
                                         case (int)Constants.User.Administrator:
                                             // Contains looks up the table's primary key with
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                                 // An administrator terminal keeps only rows whose
                                                 // column 0 matches the logged-in name. Rows of 51 or
                                                 // more columns are not added in either branch.
-                                                if (CRM.GetCurrentInstance().GetLogiName() == Convert.ToString(RowData[0]) && RowData.Length < 51)
+                                                if (UserInfo.LoginId == Convert.ToString(RowData[0]) && RowData.Length < 51)
                                                 {
                                                     DataRow dataRowA = dtNFOrderReport.Rows.Add(RowData);
                                                 }
@@ -266,12 +266,12 @@ namespace Pelralix.TradeTiger.OrderReport
 
                             lock (dtNFOrderReport)
                             {
-                                switch (DPSettings.Instance().TerminalSettings.Role)
+                                switch ((int)UserInfo.UserId)
                                 {
                                     case (int)Constants.User.Administrator:
                                         if (!dtNFOrderReport.Rows.Contains(new object[] { Convert.ToString(RowDataOrderDetail[1]) }))
                                         {
-                                            if (CRM.GetCurrentInstance().GetLogiName() == Convert.ToString(RowDataOrderDetail[0]) && RowDataOrderDetail.Length < 51)
+                                            if (UserInfo.LoginId == Convert.ToString(RowDataOrderDetail[0]) && RowDataOrderDetail.Length < 51)
                                             {
                                                 DataRow dataRowA = dtNFOrderReport.Rows.Add(RowDataOrderDetail);
                                             }
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // has received the AWO. Constants.IsNewReport chooses the message format.
                 if (ReportServices.CheckAWORecievedByRMS())
                 {
-                    if (DPSettings.Instance().TerminalSettings.Role == (int)Constants.User.Administrator)
+                    if ((int)UserInfo.UserId == (int)Constants.User.Administrator)
                     {
                         isRequestDownloaded = ReportRequest.IsRequested;
                         if (Constants.IsNewReport)
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 GeneralEvents.Reference.RaiseStatusLoggedEvent("N Orders-ProcessReport", ex);
                 if (ReportServices.CheckAWORecievedByRMS())
                 {
-                    if (DPSettings.Instance().TerminalSettings.Role == (int)Constants.User.Administrator)
+                    if ((int)UserInfo.UserId == (int)Constants.User.Administrator)
                     {
                         isRequestDownloaded = ReportRequest.IsRequested;
                         ReportServices.Instance.SendAWOStatusResponseToRMS();
@@ -452,11 +452,11 @@ namespace Pelralix.TradeTiger.OrderReport
                         cnt++;
                     }
 
-                    if (DPSettings.Instance().TerminalSettings.Role == (int)Constants.User.Administrator)
+                    if ((int)UserInfo.UserId == (int)Constants.User.Administrator)
                     {
                         // Only an administrator's own orders are merged. Confirmations from any
                         // other role, or for another login, leave the table unchanged.
-                        if (Convert.ToString(RowData[0]) == CRM.GetCurrentInstance().GetLogiName())
+                        if (Convert.ToString(RowData[0]) == UserInfo.LoginId)
                         {
 
                             DataRow newDataRow = dtCancelledOrder.Rows.Add(RowData);

@@ -42,30 +42,30 @@ namespace Pelralix.TradeTiger.ReportServices
                 OrderReportHeader orderReportHeaderData = new OrderReportHeader(fetchData);
 
                 // Responses for other reports reach this handler too and are ignored here.
-                if (!WindowStaticInfoAdapter.IsReport(ReportsName.NCIntradayLimit, orderReportHeaderData.ResponseIdentifier))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.NCIntradayLimit, orderReportHeaderData.RequestId))
                     return;
 
                 // Reset so each message is scanned from its own start. The header branch moves it
                 // past the column names so the record loop below begins at the first data field.
                 dataColumnNunmberStart = 0;  //--store when we have multiple record
-                rowData = ObjectArrayAdapter.GetInstance();
+                rowData = new List<string>();
                 object[] dataArray = null;
                 object[] streamDataArray = null;
 
                 // The current count is added to a running total kept across messages. The total
                 // count is what the whole report should reach.
-                int currentRecordCount = Convert.ToInt32(OrderReportHeaderAdapter.GetCurrentRecordCount(orderReportHeaderData));
+                int currentRecordCount = Convert.ToInt32(orderReportHeaderData.MemRequestRecords);
 
-                int totalRecordCount = Convert.ToInt32(OrderReportHeaderAdapter.GetTotalRecordCount(orderReportHeaderData));
+                int totalRecordCount = Convert.ToInt32(orderReportHeaderData.TotalRecords);
 
                 // A record status of "::" means the server has no rows for this request. The
                 // report is marked received, and the screen is refreshed so it can show the empty
                 // state.
-                if (Convert.ToString(OrderReportHeaderAdapter.GetRecordStatus(orderReportHeaderData)) == "::")
+                if (Convert.ToString(orderReportHeaderData.ErrorCode) == "::")
                 {
                     //--No record .. display msg
-                    IncomingMessageAdapter.UpdateIsReportDataReceived(ReportsName.NCIntradayLimit);
-                    MetricHandler.Instance.UpdateReportUI();
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NCIntradayLimit);
+                    RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     return;
                 }
 
@@ -86,11 +86,11 @@ namespace Pelralix.TradeTiger.ReportServices
 
                         // Column names are read one per field. The first field containing "|" is
                         // the last column of the header.
-                        for (int j = dataColumnNunmberStart; j < ConvertDataType.StringArrayLength(fetchData); j++)
+                        for (int j = dataColumnNunmberStart; j < fetchData.Length; j++)
                         {
                             if ((fetchData[j].IndexOf("|") < 0))
                             {
-                                ObjectArrayAdapter.AddArrayElement(rowData, StringAdapter.CheckForNull(fetchData[j]));
+                                rowData.Add((fetchData[j] ?? string.Empty));
                                 recordcount = recordcount + 1;
                             }
                             else
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 // final column name.
                                 string lastColumn = fetchData[j].Remove(fetchData[j].IndexOf("|"), 3);
                                 
-                                ObjectArrayAdapter.AddArrayElement(rowData, lastColumn);
+                                rowData.Add(lastColumn);
                                 recordcount = recordcount + 1;
 
                                 // Column names are set before the table columns are built.
@@ -107,13 +107,13 @@ namespace Pelralix.TradeTiger.ReportServices
                                 // key.
                                 ListIntradayLimitAdapter.SetColumns(ListIntradayLimitAdapter.GetInstance(), rowData);
 
-                                InstructionExecuter.UpdateParentWPFWindowsContentEventList(this, ReportsName.NCIntradayLimit);
+                                ReportsUtility.DataCompleted(ReportsName.NCIntradayLimit);
 
                                 SetColumn();
 
                                 // Skips past the header fields, so the shared record loop below
                                 // starts at the first data value in this same message.
-                                dataColumnNunmberStart = dataColumnNunmberStart + ObjectArrayAdapter.GetArrayLength(rowData);
+                                dataColumnNunmberStart = dataColumnNunmberStart + rowData.Count;
 
                                 break;
                             }
@@ -153,13 +153,13 @@ namespace Pelralix.TradeTiger.ReportServices
                         // sized to hold exactly one record.
                         recordcount = ListIntradayLimitAdapter.GetRecordFields(ListIntradayLimitAdapter.GetInstance()).Length;
                         dataArray = new object[recordcount];
-                        for (int j = dataColumnNunmberStart; j < ConvertDataType.StringArrayLength(fetchData); j = j + 1)
+                        for (int j = dataColumnNunmberStart; j < fetchData.Length; j = j + 1)
                         {
                             if ((fetchData[j].IndexOf("|") < 0))
                             {
-                                if (!string.IsNullOrEmpty(StringAdapter.CheckForNull(fetchData[j])))
+                                if (!string.IsNullOrEmpty((fetchData[j] ?? string.Empty)))
                                 {
-                                    dataArray[k] = StringAdapter.CheckForNull(fetchData[j]);
+                                    dataArray[k] = (fetchData[j] ?? string.Empty);
                                 }
                                 else
                                 {
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // branch.
                     streamDataArray = new object[recordcount];
                     int i = 0;
-                    for (int j = dataColumnNunmberStart; j < ConvertDataType.StringArrayLength(fetchData); j = j + 1)
+                    for (int j = dataColumnNunmberStart; j < fetchData.Length; j = j + 1)
                     {
                         if ((fetchData[j].IndexOf("|") < 0))
                         {
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     #region Populate Detailed Truv-Turn
 
                     // Flags the report as received before the summary rows are built.
-                    IncomingMessageAdapter.UpdateIsReportDataReceived(ReportsName.NCIntradayLimit);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NCIntradayLimit);
 
                     lock (dtIntradayLimit)
                     {
@@ -409,18 +409,18 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     // The status is recorded only after a complete load. A partial load leaves it
                     // unchanged.
-                    MetricHandler.Instance.UpdateRequestStatusOnLoading(ReportsName.NCIntradayLimit, Constants.ReportStatus.Successful);
-                    GenericReportOpearation.UpdateStatus(ReportsName.NCIntradayLimit);
+                    RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NCIntradayLimit, Constants.ReportStatus.Successful);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NCIntradayLimit);
                 }
                 #endregion Responses for Intraday Limit are not received in continous stream. 
 
                 // Download completion is signalled only for dealer users.
-                if (ReportDownloadAdapter.IsDownloadRequested())
+                if (isRequestDownloaded == ReportRequest.No)
                 {
-                    if (UserInfoAdapter.GetUserType() == Constants.User.Dealer)
+                    if (UserInfo.UserId == Constants.User.Dealer)
                     {
                         isRequestDownloaded = ReportRequest.Downloaded;
-                        MetricHandler.Instance.UpdateReportUI();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
             }
@@ -429,13 +429,13 @@ namespace Pelralix.TradeTiger.ReportServices
                 //If an error this has to be updated . This is handled in SendInquiry and RequestReport s
                 RaiseOnLogger(string.Concat("Intraday Limit - NC - Processing Report - ", e.Message, " - ", e.StackTrace));
                 // Any failure in parsing marks the whole request as an error.
-                MetricHandler.Instance.UpdateRequestStatusOnLoading(ReportsName.NCIntradayLimit, Constants.ReportStatus.Error);
-                if (ReportDownloadAdapter.IsDownloadRequested())
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NCIntradayLimit, Constants.ReportStatus.Error);
+                if (isRequestDownloaded == ReportRequest.No)
                 {
-                    if (UserInfoAdapter.GetUserType() == Constants.User.Dealer)
+                    if (UserInfo.UserId == Constants.User.Dealer)
                     {
                         isRequestDownloaded = ReportRequest.Downloaded;
-                        MetricHandler.Instance.UpdateReportUI();
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
             }
@@ -454,14 +454,13 @@ namespace Pelralix.TradeTiger.ReportServices
             // used by the duplicate checks.
             try
             {
-                ListIntradayLimitAdapter.SetDataTableColumns(ListIntradayLimitAdapter.GetInstance());
 
                 DataColumn[] keys;
                 for (int i = 0; i < ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance()).Length; i++)
                 {
                     DataColumn dataColumnDetailsSet = new DataColumn(ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance())[i].ToString());
 
-                    string requestType = ConvertDataType.ToString(ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance())[i]);
+                    string requestType = Convert.ToString(ListIntradayLimitAdapter.GetColumns(ListIntradayLimitAdapter.GetInstance())[i]);
 
                     // Amount fields become decimal so they sort and compare as numbers. All other
                     // fields keep the type returned by SetDataType.
