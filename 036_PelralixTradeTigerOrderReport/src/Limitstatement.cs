@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (srh.ActionCode.ToString() == "910")  // Failure Response Message for DataColumn(X)
                 {
                     isRequestDownloaded = ReportRequest.IsRequested;
-                    ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
+                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     return;
                 }
                 // The "F&o" marker at index 9 means this response carries a header block. Fields
@@ -129,11 +129,11 @@ namespace Pelralix.TradeTiger.OrderReport
                                 dataRow = dtLimitReport.Rows[rowData.Count - 2];
                                 dataRow[1] = Decimal.Round(Total, 2).ToString();
                                 dtLimitReport.AcceptChanges();
-                                ReportData.oSettingData.cashLmt = updatelimitItem[1].ToString();
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.cashLmt = updatelimitItem[1].ToString();
                             }
-                            if (string.IsNullOrEmpty(ReportData.oSettingData.cashLmt))
+                            if (string.IsNullOrEmpty(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.cashLmt))
                             {
-                                ReportData.oSettingData.cashLmt = Constants.NotAvailable;
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.cashLmt = Constants.NotAvailable;
                             }
                             break;
                         default:
@@ -165,12 +165,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 if (ReportData.BrokerConfig.IsPayInProcees)
                     if (UserInfo.UserId == Constants.User.iWebB2B)
                     {
-                        ReportData.oSettingData.isFirstLmtUpdate = true;
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.isFirstLmtUpdate = true;
                         isRequestDownloaded = ReportRequest.IsRequested;
-                        ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 // Subscribers are notified after every successful build, whatever the login type.
-                ReportData.NotifyLimitStatement(ReportData.oSettingData);
+                ReportServices.ReportsUtility.DataCompleted(ReportsName.LimitReport);
             }
             catch (Exception ex)
             {
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     if (UserInfo.UserId == Constants.User.iWebB2B)
                     {
                         isRequestDownloaded = ReportRequest.IsRequested;
-                        ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
             }
         }
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (ReportData.OrderReportManager.oNFNetPostion.dtNFNetPostionReport.Rows.Count != 0)
+                if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Count != 0)
                 {
 
                     UpdateFNONet();
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                int rowCount = ReportData.OrderReportManager.oNetposition.dtNetTurnOverReport.Rows.Count;
+                int rowCount = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetTurnOverReport.Rows.Count;
             }
             catch (Exception ex)
             {
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             decimal NetValue = 0;
             decimal BplNetValue = 0;
-            foreach (DataRow row in ReportData.OrderReportManager.oNFNetPostion.GetDataReport(7).Rows)
+            foreach (DataRow row in ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.GetDataReport(7).Rows)
             {
                 // Only option rows (OPTSTK or OPTIDX) with buffer "C" and a nonzero amount count
                 // toward MTM. Buy rows count when the net quantity is nonzero; other rows count
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             drLimitrow[0][1] = marketValue.ToString();
                             updatelimitItem[5] = marketValue.ToString();
-                            ReportData.oSettingData.isLimitUPdate = true;
+                            ReportServices.RequestUtilityNew.ObjRequestUtilityNew.isLimitUPdate = true;
                         }
                         else
                         {
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 if (marketValue != 0) 
                                 {
                                     updatelimitItem[9] = marketValue.ToString();
-                                    ReportData.oSettingData.isLimitUPdateFno = true;
+                                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.isLimitUPdateFno = true;
                                 }
                                 else
                                     updatelimitItem[9] = Constants.NotAvailable;

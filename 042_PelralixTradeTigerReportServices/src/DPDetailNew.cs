@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     // Items whose token is not selectable show FN_OFFLN when trading status is not
                     // Online; selectable ones always keep the server status.
-                    item.Tradeable = OnlineData.IsSelectableInstrument(item.ScripCode) ? item.Tradeable : OnlineData.TradeStatus == Constants.TradeStatus.Online ? item.Tradeable : ConstantStrings.TradeTigerConstantStrings.FN_OFFLN;
+                    item.Tradeable = OnlineData.IsSelectableInstrument(item.ScripCode) ? item.Tradeable : UserInfo.NCStatus == Constants.TradeStatus.Online ? item.Tradeable : ConstantStrings.TradeTigerConstantStrings.FN_OFFLN;
                     ReportsUtil.CreateBindingCollection(LstDPDetail, item);
                 });
             }

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         ReportsUtil.CreateBindingCollection(LstEMFDetail, item);
                     // The status is set after the item is added; the list holds the same object,
                     // so the UI still sees the change.
-                    item.Tradeable = OnlineData.IsSelectableInstrument(item.ScripCode) ? item.Tradeable : OnlineData.TradeStatus == Constants.TradeStatus.Online ? item.Tradeable : ConstantStrings.TradeTigerConstantStrings.FN_OFFLN;
+                    item.Tradeable = OnlineData.IsSelectableInstrument(item.ScripCode) ? item.Tradeable : UserInfo.NCStatus == Constants.TradeStatus.Online ? item.Tradeable : ConstantStrings.TradeTigerConstantStrings.FN_OFFLN;
                 };
             }
             catch (IndexOutOfRangeException ex)

@@ -23,9 +23,9 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 this.rowData.Clear();
                 allRowData = null;
-                this.orderReportHeader = InitializeHeader(inData);
+                this.orderReportHeader = new OrderReportHeader(inData);
 
-                if (false == IsResponseSuccess(ReportsName.NcCurLimit, FetchResponseCode(this.orderReportHeader)))
+                if (false == ReportsUtility.IsRptReqIDMatching(ReportsName.NcCurLimit, this.orderReportHeader.RequestId))
                 {
                     return;
                 }
@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 if (TigerConstants.INITMSG_ACCESS_DENIED == Convert.ToString(this.orderReportHeader.MessagePhase))
                 {
                     isRequestDownloaded = ReportRequest.YES;
-                    Tiger.Gateway.Gateway.UpdateReportRequestStatus(ReportsName.NcCurLimit);
+                    RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NcCurLimit, Constants.ReportStatus.Successful);
                     RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     return;
                 }
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             this.dataColumnNunmberStart += this.recordcount;
                             // store the collected headers
                             ReportHeadersStorageUtility.NcCurrencyLimitReportHeader.StoreHeader(this.rowData);
-                            this.UpdateReportRequestStatus(ReportsName.NcCurLimit);
+                            RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NcCurLimit, Constants.ReportStatus.Successful);
                             // collection done, fetch the data
                             break;
                         }
@@ -114,7 +114,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 var loadImmediatelyOrder = false;
                 try
                 {
-                    Tiger.Gateway.Gateway.SetupTableForStorage(workTableOrder, ref loadImmediatelyOrder);
+                    workTableOrder.BeginLoadData();
+                    loadImmediatelyOrder = true;
                     this.dtNCCurLimitStatement.Rows.Clear();
 
                     // loop from the index 1 on wards
@@ -152,17 +153,17 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 finally
                 {
-                    // EndLoadData runs only if SetupTableForStorage left the table in load mode,
-                    // and it runs even when filling the table throws.
+                    // EndLoadData ends the load mode begun above, and it runs even when filling
+                    // the table throws.
                     if (loadImmediatelyOrder)
                     {
                         workTableOrder.EndLoadData();
                     }
                 }
-                Tiger.Gateway.Gateway.UpdateReportRequestStatus(ReportsName.NcCurLimit);
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NcCurLimit, Constants.ReportStatus.Successful);
 
-                Tiger.Gateway.Gateway.UpdateReportRequestStatus(ReportsName.NcCurLimit);
-                if (Tiger.Gateway.Gateway.IsReportStorageRebuliding())
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NcCurLimit, Constants.ReportStatus.Successful);
+                if (isRequestDownloaded == ReportRequest.No)
                 {
                     if (UserInfo.UserId == Constants.User.Dealer)
                     {
@@ -180,9 +181,9 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // On failure the request is still marked updated, so a bad message does not leave
                 // the report waiting.
-                Tiger.Gateway.Gateway.UpdateReportRequestStatus(ReportsName.NcCurLimit);
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NcCurLimit, Constants.ReportStatus.Successful);
                 RaiseOnLogger(string.Concat(TigerConstants.LABEL_FOR_ERROR_PROCESS_REPORT, ex.Message, Environment.NewLine, ex.StackTrace));
-                if (Tiger.Gateway.Gateway.IsReportStorageRebuliding())
+                if (isRequestDownloaded == ReportRequest.No)
                 {
                     if (UserInfo.UserId == Constants.User.Dealer)
                     {
@@ -252,7 +253,8 @@ namespace Pelralix.TradeTiger.ReportServices
                             try
                             {
 
-                                Tiger.Gateway.Gateway.SetupTableForStorage(workNcCurrencyLimit, ref loadImmediatelyFund);
+                                workNcCurrencyLimit.BeginLoadData();
+                                loadImmediatelyFund = true;
 
                                 DataRow[] dataRowMarketValue = this.dtNCCurLimitStatement.Select(TigerConstants.TABLE_HEADER_MARKET_VALUE);
                                 DataRow[] dataRowMTM = this.dtNCCurLimitStatement.Select(TigerConstants.TABLE_HEADER_MTM_PAYOUT);

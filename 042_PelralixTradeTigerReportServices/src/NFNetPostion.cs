@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     ReportsUtility.RemoveLastReportReq(ReportsName.NFNetPosition);
                     isRequestDownloaded = ReportRequest.Exists;
-                    tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
+                    RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     return;
                 }
 
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             // The header message is expected to carry exactly one record of column
                             // names.
                             NFDataTables.NetPositionHeader.SetColumns(columnList);
-                            ProcedureCallIncomingData(this, ReportsName.NFNetPosition);
+                            GridViewFormation(ReportsName.NFNetPosition);
                             // The next data start is moved past the header record, so the loop at
                             // the shared row parser below begins at the first data field in the
                             // same message.
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Exists;
-                        tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
             }
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.Exists;
-                        tcpRecorder.Remove(RequestUtilityNew.ObjRequestUtilityNew);
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 }
                 totalCrntRecdCountNFNet = 0;

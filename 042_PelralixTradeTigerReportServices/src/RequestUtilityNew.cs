@@ -254,6 +254,8 @@ namespace Pelralix.TradeTiger.ReportServices
         public bool isLimitUPdateFno = false;
 
         public string cashLmt;
+        // Set when the cash limit statement completes a pay-in download (036 Limitstatement).
+        public bool isFirstLmtUpdate;
         public string EMFLmt;
         #endregion
 
