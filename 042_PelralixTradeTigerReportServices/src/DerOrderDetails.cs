@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // The expire flag is read before the registration check so that an expiring
                 // request can still be processed after its registration is gone.
                 var expires = ReportsUtility.IsExpireFlag(ReportsName.DerivativeOrderDetail, orderReportHeaders.RECIEVER);
-                if (!ReportsUtility.IsReportsNameFound(ReportsName.DerivativeOrderDetail, orderReportHeaders.RECIEVER))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.DerivativeOrderDetail, orderReportHeaders.RECIEVER))
                 {
                     if (expires == false)
                     {
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     lock (this.dtNFOrderDetail)
                                     {
                                         // Every user type adds the row in the same way.
-                                        switch (CQUtility.GetUserTypeFromID())
+                                        switch (UserInfo.UserId)
                                         {
                                             case Constants.User.CONN:
                                                 {
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 this.dataColumnNunmberStart = this.dataColumnNunmberStart + this.recordcount;
                                 lock (this.dtNFOrderDetail)
                                 {
-                                    switch (CQUtility.GetUserTypeFromID())
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.CONN:
                                             {
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         this.totalCrntRecdCountNFOrdDet = 0;
                         ReportsUtility.AppendLogger(ReportsName.DerivativeOrderDetail);
-                        CQUtility.OnDetailsReport(ReportsUtility.OnDetailsReport, orderReportHeaders.RECIEVER, ReportsName.DerivativeOrderDetail, expires);
+                        ReportsUtility.OnDetailsReport(orderReportHeaders.RECIEVER, ReportsName.DerivativeOrderDetail, expires);
                         // Rescaling runs after the completion notice, so the prices are still
                         // unscaled at the moment the notice is raised.
                         this.NFOrderDetailManupulation();
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // no report name to log against.
                 if (orderReportHeaders != null)
                 {
-                    ReportsUtility.RemoveFromLogger(ReportsName.DerivativeOrderDetail);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.DerivativeOrderDetail);
                     ReportsUtility.AppendLogger(ReportsName.DerivativeOrderDetail);
                 }
                 Logger.Logger.WriteException(this, string.Concat(CQCnst.OUTPUT_METHOD, exception.Message, "-", exception.StackTrace));

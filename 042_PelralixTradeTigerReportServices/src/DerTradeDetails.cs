@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 var expires = ReportsUtility.IsExpireFlag(ReportsName.DerivativeTradeDetail, orderReportHeaders.RECIEVER);
                 // Unlike order details, an unregistered receiver is always ignored, even when the
                 // request is flagged as expiring.
-                if (!ReportsUtility.IsReportsNameFound(ReportsName.DerivativeTradeDetail, orderReportHeaders.RECIEVER))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.DerivativeTradeDetail, orderReportHeaders.RECIEVER))
                 {
                     return;
                 }
@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     if (expires)
                     {
-                        ReportsUtility.RemoveFromLogger(ReportsName.DerivativeOrderDetail);
+                        ReportsUtility.RemoveLastReportReq(ReportsName.DerivativeOrderDetail);
                     }
                     else
                     {
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     this.dataColumnNunmberStart = this.dataColumnNunmberStart + this.recordcount;
                                     lock (this.dtNFTradeDetail)
                                     {
-                                        switch (CQUtility.GetUserTypeFromID())
+                                        switch (UserInfo.UserId)
                                         {
                                             case Constants.User.CONN:
                                                 {
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                                     // the table needs a key on the trade id in column 4,
                                                     // or this throws. CONN users also keep only trades
                                                     // whose column 7 matches their own user id.
-                                                    if (!this.dtNFTradeDetail.Rows.Contains(new object[] { Convert.ToString(firstRowValues[4]) }) && CQUtility.GetUserID().Equals(Convert.ToString(firstRowValues[7])))
+                                                    if (!this.dtNFTradeDetail.Rows.Contains(new object[] { Convert.ToString(firstRowValues[4]) }) && Constants.UserID.Equals(Convert.ToString(firstRowValues[7])))
                                                     {
                                                         this.dtNFTradeDetail.Rows.Add(firstRowValues);
                                                     }
@@ -196,11 +196,11 @@ namespace Pelralix.TradeTiger.ReportServices
                                 this.dataColumnNunmberStart = this.dataColumnNunmberStart + this.recordcount;
                                 lock (this.dtNFTradeDetail)
                                 {
-                                    switch (CQUtility.GetUserTypeFromID())
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.CONN:
                                             {
-                                                if (!this.dtNFTradeDetail.Rows.Contains(new object[] { Convert.ToString(rowValues[4]) }) && CQUtility.GetUserID().Equals(Convert.ToString(rowValues[7])))
+                                                if (!this.dtNFTradeDetail.Rows.Contains(new object[] { Convert.ToString(rowValues[4]) }) && Constants.UserID.Equals(Convert.ToString(rowValues[7])))
                                                 {
                                                     this.dtNFTradeDetail.Rows.Add(rowValues);
                                                 }
@@ -229,14 +229,14 @@ namespace Pelralix.TradeTiger.ReportServices
                         this.totalCrntRecdCountNFTradeDet = 0;
                         if (expires)
                         {
-                            ReportsUtility.RemoveFromLogger(ReportsName.DerivativeTradeDetail);
+                            ReportsUtility.RemoveLastReportReq(ReportsName.DerivativeTradeDetail);
                         }
                         else
                         {
                             ReportsUtility.AppendLogger(ReportsName.DerivativeTradeDetail);
                             this.NFTradeDetailManupulation();
                         }
-                        CQUtility.OnDetailsReport(ReportsUtility.OnDetailsReport, orderReportHeaders.RECIEVER,
+                        ReportsUtility.OnDetailsReport(orderReportHeaders.RECIEVER,
                             ReportsName.DerivativeTradeDetail, expires);
                     }
                 }
@@ -247,11 +247,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 // context exists.
                 if (orderReportHeaders != null)
                 {
-                    ReportsUtility.RemoveFromLogger(ReportsName.DerivativeTradeDetail);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.DerivativeTradeDetail);
                     ReportsUtility.AppendLogger(ReportsName.DerivativeTradeDetail);
                 }
-                Logger.Logger.WriteException(this, CQUtility
-                    .JoinWithSeparator(CQCnst.OUTPUT_METHOD, exception.Message,
+                Logger.Logger.WriteException(this, string.Concat(CQCnst.OUTPUT_METHOD, exception.Message,
                         "-", exception.StackTrace));
             }
         }

@@ -25,13 +25,13 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Data fields start at index 9. Index 9 is read before any length check, so a
                 // shorter array ends in the catch below.
                 dataColumnNunmberStart = 0;
-                OrderReportHeader orderHeader = GetHeaderContent(fetchData);
+                OrderReportHeader orderHeader = new OrderReportHeader(fetchData);
 
-                bool isBackup = ReportsUtility.IsOfflineData(ReportsName.NewTradeDetails, CommonUtility.GetTimeStampOfReport(orderHeader));
+                bool isBackup = ReportsUtility.IsOfflineData(ReportsName.NewTradeDetails, orderHeader.RequestId);
 
                 // Headers whose timestamp is not wanted for this report are ignored before any
                 // count or row is touched.
-                if (!ReportsUtility.IsGetDataForReportHeader(ReportsName.NewTradeDetails, CommonUtility.GetTimeStampOfReport(orderHeader)))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.NewTradeDetails, orderHeader.RequestId))
                     return;
 
 
@@ -39,12 +39,12 @@ namespace Pelralix.TradeTiger.ReportServices
                 object[] rowData2 = null;
                 object[] rowData3 = null;
 
-                int currestRecordCount = Convert.ToInt32(CommonUtility.GetCurrRecordCount(orderHeader));
-                int totalRecordCount = Convert.ToInt32(CommonUtility.GetTotalRecordCount(orderHeader));
+                int currestRecordCount = Convert.ToInt32(orderHeader.MemRequestRecords);
+                int totalRecordCount = Convert.ToInt32(orderHeader.TotalRecords);
 
                 // Error code "-4900" refreshes the report with what is already held and adds no
                 // rows. The running count is left as it is.
-                if (string.Equals((CommonUtility.GetErrorCode(orderHeader) ?? string.Empty), "-4900"))
+                if (string.Equals((Convert.ToString(orderHeader.ErrorCode) ?? string.Empty), "-4900"))
                 {
                     if (isBackup)
                         ReportsUtility.RefreshHistroyReportData(ReportsName.NewTradeDetails);
@@ -84,8 +84,8 @@ namespace Pelralix.TradeTiger.ReportServices
 
                                 rowData.Add(changeData);
                                 recordcount++;
-                                DataRowHelper.AddRecord(GetTadeBooKUtil(), rowData);
-                                ReportsUtility.ShowHistoryDataForWhichReport(this, ReportsName.NewTradeDetails);
+                                ReportsColumnMapping.Instance.AddTradeDetailsColumns(rowData);
+                                GridViewFormation(ReportsName.NewTradeDetails);
                                 dataColumnNunmberStart = dataColumnNunmberStart + rowData.Count;
                                 break;
                             }
@@ -96,8 +96,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         int count = 0;
                         dataColumnNunmberStart = 9;
-                        recordcount = GetTademArrayUtil().Length;
-                        rowData3 = new Object[GetTademArrayUtil().Length];
+                        recordcount = ReportsColumnMapping.Instance.GetTradeReportOutputValues().Length;
+                        rowData3 = new Object[ReportsColumnMapping.Instance.GetTradeReportOutputValues().Length];
                         for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
                         {
                             if (fetchData[i].IndexOf("*") < 0)
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 count = 0;
                                 // The scan start advances by a full row width, not by the fields
                                 // seen. It only tracks the data when every record has exactly
-                                // GetTademArrayUtil().Length fields.
+                                // ReportsColumnMapping.Instance.GetTradeReportOutputValues().Length fields.
                                 dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                                 // Adding rows is locked on dtTradeDetail because other code may
                                 // read or write the same table.
@@ -141,8 +141,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     // This pass begins where the branch above stopped. After the -8220 branch that
                     // is the field right after the first record, so the rest of the packet becomes
                     // fixed-width rows.
-                    recordcount = GetTademArrayUtil().Length;
-                    rowData2 = new Object[GetTademArrayUtil().Length];
+                    recordcount = ReportsColumnMapping.Instance.GetTradeReportOutputValues().Length;
+                    rowData2 = new Object[ReportsColumnMapping.Instance.GetTradeReportOutputValues().Length];
                     int i2, count2 = 0;
                     for (i2 = dataColumnNunmberStart; i2 < fetchData.Length; i2++)
                     {
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     else
                         ReportsUtility.RefreshReportData(ReportsName.NewTradeDetails);
 
-                    ReportsUtility.OnNotyfiedNonFatalErrorOfDomain(ReportsUtility.OnDetailsReport, CommonUtility.GetTimeStampOfReport(orderHeader), ReportsName.NewTradeDetails, isBackup);
+                    ReportsUtility.OnNotyfiedNonFatalErrorOfDomain(ReportsUtility.OnDetailsReport, orderHeader.RequestId, ReportsName.NewTradeDetails, isBackup);
 
                 }
 
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Any failure is logged and the packet is dropped. The running count keeps
                 // whatever was added before the failure.
-                LogDisplay(this, new AlertEventArgs("SSO_STR_Message1", e.Message, e.StackTrace));
+                Logger.Logger.WriteException(this, "SSO_STR_Message1", e.Message, e.StackTrace);
             }
 
         }

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// The column names that the header message of the order details and of the trailing order
-    /// details report carries; NewOrderDetails and TrailDetails size each row by them. Written
-    /// from their callers; null until a header has come.
+    /// The column names that the header message of the order details, trailing order details and
+    /// trade details reports carries; NewOrderDetails, TrailDetails and NewTradeDetails size each
+    /// row by them. Written from their callers; null until a header has come.
     /// </summary>
     public class ReportsColumnMapping
     {
@@ -14,6 +14,8 @@ namespace Pelralix.TradeTiger.ReportServices
         private string[] newOrderReportOutputValues;
 
         private string[] trailReportOutputValues;
+
+        private string[] tradeReportOutputValues;
 
         public void AddNewOrderDetailsColumns(List<string> columns)
         {
@@ -33,6 +35,16 @@ namespace Pelralix.TradeTiger.ReportServices
         public string[] GetTrailReportOutputValues()
         {
             return trailReportOutputValues;
+        }
+
+        public void AddTradeDetailsColumns(List<string> columns)
+        {
+            tradeReportOutputValues = columns.ToArray();
+        }
+
+        public string[] GetTradeReportOutputValues()
+        {
+            return tradeReportOutputValues;
         }
     }
 }
