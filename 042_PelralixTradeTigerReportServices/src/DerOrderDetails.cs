@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // The format is stored before the table is built, since the
                                     // table and every later row array are sized from it.
                                     ReportsUtility.SetDerivativeOrderDetailFormat(columnNames);
-                                    this.InitializeDataTable(ReportsName.DerivativeOrderDetail);
+                                    this.GridViewFormation(ReportsName.DerivativeOrderDetail);
                                     // This moves past the names just read. A packet that holds
                                     // both header and data then has its rows read by the loop
                                     // below.
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         private void NFOrderDetailManupulation()
         {
-            DataRow[] rows = ReportsUtility.GetDataTableColumn(this.dtNFOrderDetail);
+            DataRow[] rows = this.dtNFOrderDetail.Select();
             for (int i = 0; i < rows.Length; i++)
             {
                 DataRow row = rows[i];
@@ -282,10 +282,10 @@ namespace Pelralix.TradeTiger.ReportServices
                             row[12] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[12])) / 100m));
                             // Column 4 is used as the derivative instrument key. When the lookup
                             // fails, column 0 keeps its value from the server.
-                            var derScripMaster = (DerScripMaster)CQG.InstrumentLookup(InstrumentType.Derivative, Convert.ToString(row[4]));
+                            var derScripMaster = (DerScripMaster)MarketData.FetchScrip("NF", Convert.ToString(row[4]));
                             if (derScripMaster != null)
                             {
-                                row[0] = CQUtility.ValueOrEmpty(derScripMaster.ScripData, BitSetColumnName.tradingSymbol, string.Empty);
+                                row[0] = derScripMaster.TradingSymbol ?? string.Empty;
                             }
                         }
                         else

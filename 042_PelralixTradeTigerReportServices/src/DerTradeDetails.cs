@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // The format must be stored before the table is built, because
                                     // the row arrays and duplicate checks depend on its width.
                                     ReportsUtility.SetDerivativeTradeDetailFormat(columnNames);
-                                    this.InitializeDataTable(ReportsName.DerivativeTradeDetail);
+                                    this.GridViewFormation(ReportsName.DerivativeTradeDetail);
                                     // After the header, the loop below starts reading data rows at
                                     // the first field past the names.
                                     this.dataColumnNunmberStart = this.dataColumnNunmberStart + columnNames.Count;
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         private void NFTradeDetailManupulation()
         {
-            DataRow[] rows = ReportsUtility.GetDataTableColumn(this.dtNFTradeDetail);
+            DataRow[] rows = this.dtNFTradeDetail.Select();
             for (int i = 0; i < rows.Length; i++)
             {
                 DataRow row = rows[i];
@@ -289,10 +289,10 @@ namespace Pelralix.TradeTiger.ReportServices
                         {
                             // Column 4 is overwritten with the trading symbol after the duplicate
                             // checks have used it as the key, and only when the lookup succeeds.
-                            var derScripMaster = (DerScripMaster)CQG.InstrumentLookup(InstrumentType.Derivative, Convert.ToString(row[14]));
+                            var derScripMaster = (DerScripMaster)MarketData.FetchScrip("NF", Convert.ToString(row[14]));
                             if (derScripMaster != null)
                             {
-                                row[4] = CQUtility.ValueOrEmpty(derScripMaster.ScripData, BitSetColumnName.tradingSymbol, string.Empty);
+                                row[4] = derScripMaster.TradingSymbol ?? string.Empty;
                             }
                             row[13] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[13])) / 100m));
                             row[20] = Convert.ToDecimal(Convert.ToString(row[20])) / 100m;

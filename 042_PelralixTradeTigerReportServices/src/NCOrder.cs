@@ -31,17 +31,17 @@ namespace Pelralix.TradeTiger.ReportServices
 
             try
             {
-                if (!IsFetchDataForNCOrder(ReportsName.NCOrder, GetFetchDataBaseOrderType(orderReportHeader))) { return; }
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.NCOrder, orderReportHeader.RequestId)) { return; }
 
                 dataColumnNunmberStart = 0;
-                rowData = GetArrayInstance();
+                rowData = new List<string>();
                 object[] innerRowData = null;
                 object[] innerRowData2 = null;
                 // Count received for NC Order
-                int totalcountThis = Convert.ToInt32(GetReceivedCount(orderReportHeader));
+                int totalcountThis = Convert.ToInt32(orderReportHeader.MemRequestRecords);
 
-                int totalCount = Convert.ToInt32(GetTotalCount(orderReportHeader));
-                if (GetSequenceNumber(orderReportHeader).ToString() == "88888888888888")
+                int totalCount = Convert.ToInt32(orderReportHeader.TotalRecords);
+                if (Convert.ToString(orderReportHeader.SequenceNumber) == "88888888888888")
                 {
                     UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
 
@@ -87,8 +87,8 @@ namespace Pelralix.TradeTiger.ReportServices
                                 // The header row gathered so far defines both the field list and
                                 // the confirmation field list. CmtObjFields.Length then fixes the
                                 // record width used to slice every data batch.
-                                GetReportHeaders().SetCmtObjFields(rowData);
-                                GetReportHeaders().SetCmtObjConfFields(rowData);
+                                ReportsColumnMapping.Instance.SetCmtObjFields(rowData);
+                                ReportsColumnMapping.Instance.SetCmtObjConfFields(rowData);
                                 AddEntryInReportIndit(ReportsName.NCOrder);
 
                                 // CreateBKTRows rebuilds the child tables from dtOrderReport's
@@ -135,11 +135,11 @@ namespace Pelralix.TradeTiger.ReportServices
                         dataColumnNunmberStart = 9;
                         // Record width equals the header field count. For example, with 40 header
                         // fields, records start at columns 9, 49, 89 and so on.
-                        recordcount = GetReportHeaders().CmtObjFields.Length;
+                        recordcount = ReportsColumnMapping.Instance.CmtObjFields.Length;
                         // One buffer is reused for every record in the batch. RECreationTemp
                         // copies it into a new DataRow through ItemArray, so overwriting it for
                         // the next record does not change rows already added.
-                        innerRowData2 = new object[GetReportHeaders().CmtObjFields.Length];
+                        innerRowData2 = new object[ReportsColumnMapping.Instance.CmtObjFields.Length];
                         for (int i = dataColumnNunmberStart; i < fetchData.GetLength(0); i++)
                         {
                             if (fetchData[i].IndexOf("RE_Reason") < 0)
@@ -235,8 +235,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     // This second pass parses records left after the header batch's break, or left
                     // after the data loop above. It shares the same normalisation and duplicate
                     // rules.
-                    recordcount = GetReportHeaders().CmtObjFields.Length;
-                    innerRowData = new object[GetReportHeaders().CmtObjFields.Length];
+                    recordcount = ReportsColumnMapping.Instance.CmtObjFields.Length;
+                    innerRowData = new object[ReportsColumnMapping.Instance.CmtObjFields.Length];
                     int innerJcounter = 0;
 
                     for (int k = dataColumnNunmberStart; k < fetchData.GetLength(0); k++)
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     CalculateNetValues();
                     clsReportHelpers.NotifyReportTimeTakenToRemoteServer(ReportsName.NCOrder, null);
                 }
-                if (IsRequestDownloaded())
+                if (isRequestDownloaded == ReportRequest.No)
                 {
                     if (UserInfo.UserId == Constants.User.dealer)
                     {
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
                 clsReportHelpers.NotifyReportTimeTakenToRemoteServer(ReportsName.NCOrder, null);
                 RaiseOnLogger(string.Concat("NCOrder ProcessReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
-                if (IsRequestDownloaded())
+                if (isRequestDownloaded == ReportRequest.No)
                 {
                     if (UserInfo.UserId == Constants.User.dealer)
                     {
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Without the confirmation field list from a "C" batch, a confirmation cannot be
                 // split into columns, so nothing is updated.
-                if (GetReportHeaders().CmtObjConfFields == null)
+                if (ReportsColumnMapping.Instance.CmtObjConfFields == null)
                 {
                     return;
                 }
@@ -733,7 +733,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         // count. They are joined and split again to form a row shaped like the
                         // child table. If any field contains the separator, the value count
                         // shifts.
-                        string joinedData = string.Join(Constants.DATA_SEPARATOR, inData, 12, GetReportHeaders().CmtObjConfFields.Length);
+                        string joinedData = string.Join(Constants.DATA_SEPARATOR, inData, 12, ReportsColumnMapping.Instance.CmtObjConfFields.Length);
                         object[] values = joinedData.Split(Constants.DATA_SEPARATOR.ToCharArray());
                         confirmationRow.ItemArray = values;
 
@@ -1013,14 +1013,14 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 lock (dtOrderReport)
                 {
-                    if (GetReportHeaders().CmtObjConfFields == null)
+                    if (ReportsColumnMapping.Instance.CmtObjConfFields == null)
                     {
                         return true;
                     }
 
                     // The confirmation is split into a clone of dtOrderReport so that its columns
                     // can be read by name. The clone never joins the live table.
-                    string joinedData = string.Join(Constants.DATA_SEPARATOR, inData, 12, GetReportHeaders().CmtObjConfFields.Length);
+                    string joinedData = string.Join(Constants.DATA_SEPARATOR, inData, 12, ReportsColumnMapping.Instance.CmtObjConfFields.Length);
                     DataTable clonedTable = dtOrderReport.Clone();
                     object[] values = joinedData.Split(Constants.DATA_SEPARATOR.ToCharArray());
                     clonedTable.Rows.Add(values);

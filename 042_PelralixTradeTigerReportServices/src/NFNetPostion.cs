@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             // Columns are set only when the first record terminator is reached.
                             // The header message is expected to carry exactly one record of column
                             // names.
-                            NFDataTables.NetPositionHeader.SetColumns(columnList);
+                            ReportHeadersStorageUtility.NFNetPositionReportHeader.StoreHeader(columnList);
                             GridViewFormation(ReportsName.NFNetPosition);
                             // The next data start is moved past the header record, so the loop at
                             // the shared row parser below begins at the first data field in the
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         dataColumnNunmberStart = 9;
                         // Data cannot be mapped without header columns. The log text is kept as it
                         // stands.
-                        if (NFDataTables.NetPositionHeader.Columns == null)
+                        if (ReportHeadersStorageUtility.NFNetPositionReportHeader.Header == null)
                         {
                             Logger.Logger.WriteLog(this, "Authentication failed!");
                             return;
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         // Every row array is sized to the header column count, so a record with
                         // more fields than columns throws IndexOutOfRangeException and ends up in
                         // the outer catch.
-                        recordcount = NFDataTables.NetPositionHeader.Columns.Length;
+                        recordcount = ReportHeadersStorageUtility.NFNetPositionReportHeader.Header.Length;
                         dataArray = new object[recordcount];
                         for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
                         {
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // This loop parses records that start at dataColumnNunmberStart. After the
                     // header branch that is the first record following the column names. After the
                     // data branch it is whatever remains past the records already consumed.
-                    recordcount = NFDataTables.NetPositionHeader.Columns.Length;
+                    recordcount = ReportHeadersStorageUtility.NFNetPositionReportHeader.Header.Length;
 
                     rowArray = new object[recordcount];
                     int dataCol = 0;
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Updates are ignored until the header columns are known, because the row is cut
                 // to the column count.
-                if (NFDataTables.NetPositionHeader.Columns == null)
+                if (ReportHeadersStorageUtility.NFNetPositionReportHeader.Header == null)
                     return;
                 if (UserInfo.UserId == Constants.User.BackOffice &&
                     Convert.ToString(inData[12]) == Constants.UserID ||
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     DataTable dtClone = Tables.CreateSortedPendingBookReport();
                     // The joined text is split back on the first separator character, so a field
                     // that contains that character would shift every later column.
-                    string eSessionData = string.Join(Constants.Seperator, inData, 12, NFDataTables.NetPositionHeader.Columns.Length - 2);
+                    string eSessionData = string.Join(Constants.Seperator, inData, 12, ReportHeadersStorageUtility.NFNetPositionReportHeader.Header.Length - 2);
                     // The table returned by CreateSortedPendingBookReport is replaced at once.
                     // Only the clone of the report schema is used.
                     dtClone = dtNFNetPostionReport.Clone();

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>
-    /// The column names that the header message of the order details, trailing order details and
-    /// trade details reports carries; NewOrderDetails, TrailDetails and NewTradeDetails size each
-    /// row by them. Written from their callers; null until a header has come.
+    /// The column names that the header message of the order details, trailing order details,
+    /// trade details and NC order reports carries; NewOrderDetails, TrailDetails, NewTradeDetails
+    /// and NCOrder size each row by them. Written from their callers; null until a header has come.
     /// </summary>
     public class ReportsColumnMapping
     {
@@ -45,6 +45,24 @@ namespace Pelralix.TradeTiger.ReportServices
         public string[] GetTradeReportOutputValues()
         {
             return tradeReportOutputValues;
+        }
+
+        /// <summary>
+        /// The NC order report's field list and confirmation field list, both set from its
+        /// header row (NCOrder).
+        /// </summary>
+        public string[] CmtObjFields { get; private set; }
+
+        public string[] CmtObjConfFields { get; private set; }
+
+        public void SetCmtObjFields(List<string> columns)
+        {
+            CmtObjFields = columns.ToArray();
+        }
+
+        public void SetCmtObjConfFields(List<string> columns)
+        {
+            CmtObjConfFields = columns.ToArray();
         }
     }
 }

@@ -859,6 +859,25 @@ namespace Pelralix.TradeTiger.ReportServices
         }
 
         /// <summary>
+        /// The column names that the header packet of the derivative order and trade details
+        /// reports carries; DerOrderDetails and DerTradeDetails size each row by them. Null until
+        /// a header has come.
+        /// </summary>
+        public static string[] DerivativeOrderDetailFormat { get; private set; }
+
+        public static string[] DerivativeTradeDetailFormat { get; private set; }
+
+        public static void SetDerivativeOrderDetailFormat(List<string> columns)
+        {
+            DerivativeOrderDetailFormat = columns.ToArray();
+        }
+
+        public static void SetDerivativeTradeDetailFormat(List<string> columns)
+        {
+            DerivativeTradeDetailFormat = columns.ToArray();
+        }
+
+        /// <summary>
         /// The details reports (order and trailing order details) requested for a span export, by
         /// report with the request id; a reply is taken as the export's when its id is the one
         /// held, and the entry goes once that download ends.
