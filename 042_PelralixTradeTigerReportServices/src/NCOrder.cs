@@ -983,7 +983,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                 }
                 else if (UserInfo.UserId == Constants.User.client &&
-                    GetTSNSEconomicTimes().IsAdvanceOrderEnabled == false && inData[12].ToString() == OrderPlacingPortals.TTWX)
+                    AdminSettings.Reference.IsAdvanceOrderEnabled == false && inData[12].ToString() == OrderPlacingPortals.TTWX)
                 {
                     if (IsCreationOfConfirmationRequired(inData))
                     {

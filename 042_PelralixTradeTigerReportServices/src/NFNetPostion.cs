@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
 
                     watchItem = new MarketWatchItem();
-                    watchItem.InstrumentName = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]);
+                    watchItem.InstrumentType = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]);
                     watchItem.Segment = SharedMethods.GetSegment(Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]));
                     watchItem.ScripCode = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.ScripCode]);
                     watchItem.ExpiryDate = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.ExpiryDate]);

@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 listnobrack.Add(rep);
                             }
-                            DebugWrite("This Order Discard Bt URL ----->:");
+                            RaiseOnLogger("This Order Discard Bt URL ----->:");
                             return;
                         }
                         else
@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (System.Exception g35)
                 {
-                    DebugWrite("Error:" + g35.Message + " At:" + g35.StackTrace);
+                    RaiseOnLogger("Error:" + g35.Message + " At:" + g35.StackTrace);
                 }
                 finally
                 {
