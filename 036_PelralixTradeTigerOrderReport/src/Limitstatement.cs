@@ -29,14 +29,14 @@ namespace Pelralix.TradeTiger.OrderReport
                 rowData.Clear();
                 updatelimitItem = null;
                 decimal Total = 0;
-                OrderReportHeader srh = GetAciontCode(inData); //get action type
+                OrderReportHeader srh = new OrderReportHeader(inData); //get action type
                 dataColumnNunmberStart = 0; // Data Column index setting 
                 // Action code 910 is a failure response: the request is marked complete so callers
                 // stop waiting, and no rows are built.
                 if (srh.ActionCode.ToString() == "910")  // Failure Response Message for DataColumn(X)
                 {
                     isRequestDownloaded = ReportRequest.IsRequested;
-                    ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
+                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     return;
                 }
                 // The "F&o" marker at index 9 means this response carries a header block. Fields
@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // after the field that held the separator.
                             dataColumnNunmberStart += recordcount;
                             ReportData.LimitHeader.Add(rowData);
-                            OnLogFireMessage(this, "End   ");
+                            RaiseOnLogger("End   ");
                             break;
                         }
                     }
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 lock (dtLimitReport)
                 {
                     dtLimitReport.Rows.Clear();
-                    switch (Constants.LoginType)
+                    switch (UserInfo.UserId)
                     {
                         case Constants.User.iWebB2B:
                             // Row 0 of the header is skipped, so grid row k shows header item k+1,
@@ -129,11 +129,11 @@ namespace Pelralix.TradeTiger.OrderReport
                                 dataRow = dtLimitReport.Rows[rowData.Count - 2];
                                 dataRow[1] = Decimal.Round(Total, 2).ToString();
                                 dtLimitReport.AcceptChanges();
-                                ReportData.oSettingData.cashLmt = updatelimitItem[1].ToString();
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.cashLmt = updatelimitItem[1].ToString();
                             }
-                            if (string.IsNullOrEmpty(ReportData.oSettingData.cashLmt))
+                            if (string.IsNullOrEmpty(ReportServices.RequestUtilityNew.ObjRequestUtilityNew.cashLmt))
                             {
-                                ReportData.oSettingData.cashLmt = Constants.NotAvailable;
+                                ReportServices.RequestUtilityNew.ObjRequestUtilityNew.cashLmt = Constants.NotAvailable;
                             }
                             break;
                         default:
@@ -163,25 +163,25 @@ namespace Pelralix.TradeTiger.OrderReport
                 HandleLimitNetTurnOverRpt();
 
                 if (ReportData.BrokerConfig.IsPayInProcees)
-                    if (Constants.LoginType == Constants.User.iWebB2B)
+                    if (UserInfo.UserId == Constants.User.iWebB2B)
                     {
-                        ReportData.oSettingData.isFirstLmtUpdate = true;
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.isFirstLmtUpdate = true;
                         isRequestDownloaded = ReportRequest.IsRequested;
-                        ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
                 // Subscribers are notified after every successful build, whatever the login type.
-                ReportData.NotifyLimitStatement(ReportData.oSettingData);
+                ReportServices.ReportsUtility.DataCompleted(ReportsName.LimitReport);
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x00118" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                RaiseOnLogger("0x00118" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
                 // In pay-in mode for iWebB2B, the request is still marked complete after a
                 // failure, so the caller is not left waiting.
                 if (ReportData.BrokerConfig.IsPayInProcees)
-                    if (Constants.LoginType == Constants.User.iWebB2B)
+                    if (UserInfo.UserId == Constants.User.iWebB2B)
                     {
                         isRequestDownloaded = ReportRequest.IsRequested;
-                        ReportData.LimitIsRequestCompleted(ReportData.oSettingData);
+                        ReportServices.RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     }
             }
         }
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x00121" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                RaiseOnLogger("0x00121" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
             }
         }
 
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x00194" + "\t" + ex.Message + ex.StackTrace);
+                RaiseOnLogger("0x00194" + "\t" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }                
             catch (Exception ex)
             {
-                RptStatus(this, "0x00191" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                RaiseOnLogger("0x00191" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
             }
         }
 
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (ReportData.OrderReportManager.oNFNetPostion.dtNFNetPostionReport.Rows.Count != 0)
+                if (ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Count != 0)
                 {
 
                     UpdateFNONet();
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x000211" + "\t" + ex.Message + ex.StackTrace);
+                RaiseOnLogger("0x000211" + "\t" + ex.Message + ex.StackTrace);
             }
 
         }
@@ -303,11 +303,11 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                int rowCount = ReportData.OrderReportManager.oNetposition.dtNetTurnOverReport.Rows.Count;
+                int rowCount = ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNetposition.dtNetTurnOverReport.Rows.Count;
             }
             catch (Exception ex)
             {
-                RptStatus(this, "Limit Net Turnover" + "\t" + ex.Message + ex.StackTrace);
+                RaiseOnLogger("Limit Net Turnover" + "\t" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             decimal NetValue = 0;
             decimal BplNetValue = 0;
-            foreach (DataRow row in ReportData.OrderReportManager.oNFNetPostion.GetDataReport(7).Rows)
+            foreach (DataRow row in ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.GetDataReport(7).Rows)
             {
                 // Only option rows (OPTSTK or OPTIDX) with buffer "C" and a nonzero amount count
                 // toward MTM. Buy rows count when the net quantity is nonzero; other rows count
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             drLimitrow[0][1] = marketValue.ToString();
                             updatelimitItem[5] = marketValue.ToString();
-                            ReportData.oSettingData.isLimitUPdate = true;
+                            ReportServices.RequestUtilityNew.ObjRequestUtilityNew.isLimitUPdate = true;
                         }
                         else
                         {
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ATParams.ATTools.PushErrorLog(GeneralEvents.Reference, null, "0x00191" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "0x00191" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
             }
         }
 
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 if (marketValue != 0) 
                                 {
                                     updatelimitItem[9] = marketValue.ToString();
-                                    ReportData.oSettingData.isLimitUPdateFno = true;
+                                    ReportServices.RequestUtilityNew.ObjRequestUtilityNew.isLimitUPdateFno = true;
                                 }
                                 else
                                     updatelimitItem[9] = Constants.NotAvailable;
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                RptStatus(this, "0x00197" + "\t" + ex.Message + ex.StackTrace);
+                RaiseOnLogger("0x00197" + "\t" + ex.Message + ex.StackTrace);
             }
 
         }
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     j++;
                 }
                 Total = 0;
-                switch (Constants.LoginType)
+                switch (UserInfo.UserId)
                 {
                     case Constants.User.iWebB2B:
                         // For iWebB2B the grid is rebuilt only for a pay-in row; otherwise it
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ATParams.ATTools.PushErrorLog(GeneralEvents.Reference, null, "0x00190" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "0x00190" + "\t" + ex.Message + "\t\n" + ex.StackTrace);
             }
         }
 

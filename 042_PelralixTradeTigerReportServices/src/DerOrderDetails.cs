@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // The expire flag is read before the registration check so that an expiring
                 // request can still be processed after its registration is gone.
                 var expires = ReportsUtility.IsExpireFlag(ReportsName.DerivativeOrderDetail, orderReportHeaders.RECIEVER);
-                if (!ReportsUtility.IsReportsNameFound(ReportsName.DerivativeOrderDetail, orderReportHeaders.RECIEVER))
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.DerivativeOrderDetail, orderReportHeaders.RECIEVER))
                 {
                     if (expires == false)
                     {
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // The format is stored before the table is built, since the
                                     // table and every later row array are sized from it.
                                     ReportsUtility.SetDerivativeOrderDetailFormat(columnNames);
-                                    this.InitializeDataTable(ReportsName.DerivativeOrderDetail);
+                                    this.GridViewFormation(ReportsName.DerivativeOrderDetail);
                                     // This moves past the names just read. A packet that holds
                                     // both header and data then has its rows read by the loop
                                     // below.
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     lock (this.dtNFOrderDetail)
                                     {
                                         // Every user type adds the row in the same way.
-                                        switch (CQUtility.GetUserTypeFromID())
+                                        switch (UserInfo.UserId)
                                         {
                                             case Constants.User.CONN:
                                                 {
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 this.dataColumnNunmberStart = this.dataColumnNunmberStart + this.recordcount;
                                 lock (this.dtNFOrderDetail)
                                 {
-                                    switch (CQUtility.GetUserTypeFromID())
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.CONN:
                                             {
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         this.totalCrntRecdCountNFOrdDet = 0;
                         ReportsUtility.AppendLogger(ReportsName.DerivativeOrderDetail);
-                        CQUtility.OnDetailsReport(ReportsUtility.OnDetailsReport, orderReportHeaders.RECIEVER, ReportsName.DerivativeOrderDetail, expires);
+                        ReportsUtility.OnDetailsReport(orderReportHeaders.RECIEVER, ReportsName.DerivativeOrderDetail, expires);
                         // Rescaling runs after the completion notice, so the prices are still
                         // unscaled at the moment the notice is raised.
                         this.NFOrderDetailManupulation();
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // no report name to log against.
                 if (orderReportHeaders != null)
                 {
-                    ReportsUtility.RemoveFromLogger(ReportsName.DerivativeOrderDetail);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.DerivativeOrderDetail);
                     ReportsUtility.AppendLogger(ReportsName.DerivativeOrderDetail);
                 }
                 Logger.Logger.WriteException(this, string.Concat(CQCnst.OUTPUT_METHOD, exception.Message, "-", exception.StackTrace));
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         private void NFOrderDetailManupulation()
         {
-            DataRow[] rows = ReportsUtility.GetDataTableColumn(this.dtNFOrderDetail);
+            DataRow[] rows = this.dtNFOrderDetail.Select();
             for (int i = 0; i < rows.Length; i++)
             {
                 DataRow row = rows[i];
@@ -282,10 +282,10 @@ namespace Pelralix.TradeTiger.ReportServices
                             row[12] = Convert.ToDecimal(string.Format("65535", Convert.ToDecimal(Convert.ToString(row[12])) / 100m));
                             // Column 4 is used as the derivative instrument key. When the lookup
                             // fails, column 0 keeps its value from the server.
-                            var derScripMaster = (DerScripMaster)CQG.InstrumentLookup(InstrumentType.Derivative, Convert.ToString(row[4]));
+                            var derScripMaster = (DerScripMaster)MarketData.FetchScrip("NF", Convert.ToString(row[4]));
                             if (derScripMaster != null)
                             {
-                                row[0] = CQUtility.ValueOrEmpty(derScripMaster.ScripData, BitSetColumnName.tradingSymbol, string.Empty);
+                                row[0] = derScripMaster.TradingSymbol ?? string.Empty;
                             }
                         }
                         else
