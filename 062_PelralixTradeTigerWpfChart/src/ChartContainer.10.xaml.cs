@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
         #region Date Conversion
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                     catch (ArgumentOutOfRangeException aoorEx)
                     {
-                        GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, aoorEx);
+                        GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, aoorEx);
 
                         // Retries with the last two digits as the month and the middle two as the
                         // day, so 20241503 becomes 3 March... wait, it reads month from the last
@@ -347,12 +347,12 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                     catch (ArgumentException argEx)
                     {
-                        GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, argEx);
+                        GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, argEx);
                         return new DateTime();
                     }
                     catch (Exception ex)
                     {
-                        GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                        GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
                         return new DateTime();
                     }
                 }
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
                 return new DateTime();
             }
         }
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
         
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
 
         }
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
         #endregion
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
                 return false;
             }
         }
@@ -681,7 +681,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
                 return false;
             }
         }
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -721,7 +721,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -773,7 +773,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
         #endregion

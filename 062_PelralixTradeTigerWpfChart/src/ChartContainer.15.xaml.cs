@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 this.Cursor = GetCursor(WPFChartConstants.ToolTypes.eDrawText);
 
             }
-            catch (Exception e) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, e); }
+            catch (Exception e) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, e); }
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 }
                 objAddSymbol.Show();
             }
-            catch (Exception e) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, e); }
+            catch (Exception e) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, e); }
         }
         #endregion
 
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 FitGrdCenterCanvas();
                 UpdateGraphHeight();
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     DicCaptionStackPanel[EndKey].Children.Add(objData.TopCaption);
                 }
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         FitGrdCenterCanvas(true, false);
                     }
                 }
-                catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+                catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
                 finally
                 {
                     // This cleanup runs even when an action throws, so the drag state never
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     ChartContainer.BringSplitterToFront(this);
                 }
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             cCanvasInfo CanvasInfoTag = SPCurMTag.Tag as cCanvasInfo;
                             ucCanvasEnd = CanvasInfoTag.Canvas;
                         }
-                        catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+                        catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
                     }
                     else if (element is Polyline)
                     {
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                 }
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 grdCenter.Width = (e.NewSize).Width;
                 grdCenter.Height = (e.NewSize).Height;
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
         #endregion
 
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 objAddSymbol = null;
                 bIsAddSymbol = false;
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                 sSymbol = Convert.ToString((sender as Button).Content, CultureInfo.InvariantCulture);
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
         #endregion
 
@@ -631,7 +631,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     oTextBlock.Tag = GraphProperty.IsSelectedPattern;
                 }
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 bisTextRclick = false;
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
 
@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 //Marks the clicked symbol as selected
                 (sender as TextBlock).Tag = GraphProperty.IsSelectedPattern;
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
         /// <summary>
@@ -687,7 +687,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 bIsSymbolsMove = false;
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
 
 
@@ -726,7 +726,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     DoUserTextEntered();
                 }
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
         #endregion
 
@@ -777,7 +777,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // never shows an empty gap between the two.
                 SPText.Children.Remove(txtInsertText);
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
         /// <summary>
         /// Invokes MarketDepth
@@ -793,7 +793,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     OnInvokeMarketDepth(GetCtrlOverAddedCanvasInSP().Exchange, GetCtrlOverAddedCanvasInSP().ScripCode, false);
                 }
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
         /// <summary>
         /// To get the name of the chart
@@ -811,7 +811,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 strChartName = strChartName.Append(ContainerName).Append("-");
                 return strChartName.ToString();
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); return string.Empty; }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); return string.Empty; }
         }
         /// <summary>
         /// To set the name of the stackpanel cards named toolname window.
@@ -824,7 +824,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 // from another thread, and only after pending work at higher priority has run.
                 Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(loadGraphToolWindowName));
             }
-            catch (Exception ex) { clsLog.WriteLogAndConsole(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
+            catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
         }
     }
 }

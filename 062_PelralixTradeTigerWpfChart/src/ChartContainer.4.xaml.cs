@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception err)
             {
-                ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
             }
         }
 
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception err)
             {
-                ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
             }
         }
 
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception err)
             {
-                ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
             }
         }
 
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception err)
             {
-                ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
             }
         }
 
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception err)
             {
-                ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
             }
         }
 
@@ -247,14 +247,14 @@ namespace Pelralix.TradeTiger.WpfChart
                         }
                         catch (Exception err)
                         {
-                            ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                            GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
                         }
                     }
                 }
             }
             catch (Exception err)
             {
-                ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
             }
         }
 
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception err)
             {
-                ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
             }
         }
 
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 }
                                 catch (Exception err)
                                 {
-                                    ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                                    GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
                                 }
                             }
                         }
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception err)
             {
-                ErrorHandling.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
+                GeneralEvents.Reference.NotifyError(GeneralEvents.Reference, System.Reflection.MethodInfo.GetCurrentMethod().Name, err);
             }
         }
         #endregion

@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralErrorHandler.Process(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
+                GeneralEvents.Reference.HandleError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().Name, exception);
             }
         }
     }

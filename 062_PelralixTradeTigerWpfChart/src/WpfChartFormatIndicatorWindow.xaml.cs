@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // The chart's click handler is called with a null event argument, so that handler
                 // must not use its EventArgs.
-                Chart.MyEvent_Click(sender, null);
+                Chart.btnModifyStudyOK_Click(sender, null);
             }
         }
     }
