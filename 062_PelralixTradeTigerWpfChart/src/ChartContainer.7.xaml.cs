@@ -120,25 +120,25 @@ namespace Pelralix.TradeTiger.WpfChart
                 switch (this.chartData.GraphDataType)
                 {
                     case GraphDataType.DATA_EOD:
-                        dic.Add("Date", new CrossHairData { data = "Date", value = "" });
+                        dic.Add("Date", new CrossHairData { Field = "Date", Value = "" });
                         break;
                     case GraphDataType.DATA_TICK:
-                        dic.Add("Time", new CrossHairData { data = "Time", value = "" });
+                        dic.Add("Time", new CrossHairData { Field = "Time", Value = "" });
                         break;
                     case GraphDataType.DATA_INTRADAY:
-                        dic.Add("Time", new CrossHairData { data = "Time", value = "" });
-                        dic.Add("Date", new CrossHairData { data = "Date", value = "" });
+                        dic.Add("Time", new CrossHairData { Field = "Time", Value = "" });
+                        dic.Add("Date", new CrossHairData { Field = "Date", Value = "" });
                         break;
                     default:
                         break;
                 }
 
-                dic.Add("Open", new CrossHairData { data = "Open", value = "" });
-                dic.Add("High", new CrossHairData { data = "High", value = "" });
-                dic.Add("Low", new CrossHairData { data = "Low", value = "" });
+                dic.Add("Open", new CrossHairData { Field = "Open", Value = "" });
+                dic.Add("High", new CrossHairData { Field = "High", Value = "" });
+                dic.Add("Low", new CrossHairData { Field = "Low", Value = "" });
 
-                dic.Add("Close", new CrossHairData { data = "Close", value = "" });
-                dic.Add("Volume", new CrossHairData { data = "Volume", value = "" });
+                dic.Add("Close", new CrossHairData { Field = "Close", Value = "" });
+                dic.Add("Volume", new CrossHairData { Field = "Volume", Value = "" });
             }
             catch (Exception ex)
             {
@@ -159,14 +159,14 @@ namespace Pelralix.TradeTiger.WpfChart
                 switch (this.chartData.GraphDataType)
                 {
                     case GraphDataType.DATA_EOD:
-                        dic.Add("Date", new CrossHairData { data = "Date", value = "" });
+                        dic.Add("Date", new CrossHairData { Field = "Date", Value = "" });
                         break;
                     case GraphDataType.DATA_TICK:
-                        dic.Add("Time", new CrossHairData { data = "Time", value = "" });
+                        dic.Add("Time", new CrossHairData { Field = "Time", Value = "" });
                         break;
                     case GraphDataType.DATA_INTRADAY:
-                        dic.Add("Time", new CrossHairData { data = "Time", value = "" });
-                        dic.Add("Date", new CrossHairData { data = "Date", value = "" });
+                        dic.Add("Time", new CrossHairData { Field = "Time", Value = "" });
+                        dic.Add("Date", new CrossHairData { Field = "Date", Value = "" });
                         break;
                     case GraphDataType.EVENT_BAR:
                         break;
@@ -176,12 +176,12 @@ namespace Pelralix.TradeTiger.WpfChart
                         break;
                 }
 
-                dic.Add("Open", new CrossHairData { data = "Open", value = "" });
-                dic.Add("High", new CrossHairData { data = "High", value = "" });
-                dic.Add("Low", new CrossHairData { data = "Low", value = "" });
+                dic.Add("Open", new CrossHairData { Field = "Open", Value = "" });
+                dic.Add("High", new CrossHairData { Field = "High", Value = "" });
+                dic.Add("Low", new CrossHairData { Field = "Low", Value = "" });
 
-                dic.Add("Close", new CrossHairData { data = "Close", value = "" });
-                dic.Add("Volume", new CrossHairData { data = "Volume", value = "" });
+                dic.Add("Close", new CrossHairData { Field = "Close", Value = "" });
+                dic.Add("Volume", new CrossHairData { Field = "Volume", Value = "" });
 
                 foreach (KeyValuePair<string, IStudy> kvp in this.DicStudies)
                 {
@@ -208,12 +208,12 @@ namespace Pelralix.TradeTiger.WpfChart
                                     {
                                         if (!dic.ContainsKey("Line :"))
                                         {
-                                            dic.Add("Line :", new CrossHairData { data = "Line :", value = "", head = key + suffix });
+                                            dic.Add("Line :", new CrossHairData { Field = "Line :", Value = "", ActualKey = key + suffix });
                                         }
                                     }
                                     else if (!dic.ContainsKey(key))
                                     {
-                                        dic.Add(key, new CrossHairData { data = key, value = "", head = key + suffix });
+                                        dic.Add(key, new CrossHairData { Field = key, Value = "", ActualKey = key + suffix });
                                     }
                                 }
                                 else
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     // studies produce the same key and suffix.
                                     if (!dic.ContainsKey(key + suffix))
                                     {
-                                        dic.Add(key + suffix, new CrossHairData { data = key + " " + suffix, value = "", head = key + suffix });
+                                        dic.Add(key + suffix, new CrossHairData { Field = key + " " + suffix, Value = "", ActualKey = key + suffix });
                                     }
                                 }
                             }

@@ -555,16 +555,16 @@ namespace Pelralix.TradeTiger.WpfChart
                         {
                             cy[study.StoreStudyUniqueKey] = new CrossHairData()
                             {
-                                DisplayHeader = study.Study.ToString(),
-                                DisplayValue = (Price.ToString("F2"))
+                                Field = study.Study.ToString(),
+                                Value = (Price.ToString("F2"))
                             };
                         }
                         else
                         {
                             cy[study.StoreStudyUniqueKey] = new CrossHairData()
                             {
-                                DisplayHeader = study.StoreStudyUniqueKey,
-                                DisplayValue = (Price.ToString("F2"))
+                                Field = study.StoreStudyUniqueKey,
+                                Value = (Price.ToString("F2"))
                             };
                         }
 

@@ -8,7 +8,9 @@ namespace Pelralix.TradeTiger.Data
     {
         public enum GraphType
         {
-            FUNDAMENTAL, ADRBUYSELL, MACDBUYSELL, SRSIBUYSELL, CCIBUYSELL
+            FUNDAMENTAL, ADRBUYSELL, MACDBUYSELL, SRSIBUYSELL, CCIBUYSELL,
+            Area, Bar, BusinessClock, CandleStick, CorporateAction, DELIVERYPERCENTAGEGRAPH, DPCandleStick, GraphicExplorer, HLOC, Line, LineGraph,
+            NewsWindow, OPENINTERESTGRAPH, OtherNewsWindow, PUTCALLRATIOGRAPH, PolyLine, Sar, ScreenerList, StockBar, VOLATILITYGRAPH, Volume, WEIGHTEDAVERAGEGRAPH
         }
 
         /// <summary>
