@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     // A null variable is passed only to carry its type. The
                                     // returned tool is cast to the concrete class, so a mismatched
                                     // ToolType would throw here.
-                                    fibonacciExtensionTool = (FibonacciExtension)CreateNewTool(fibonacciExtensionTool, ToolType.FIBBONNACCIEXTENSION, structCanvas);
+                                    fibonacciExtensionTool = (FibonacciExtension)CreateNewTool(fibonacciExtensionTool, ToolType.FibonacciExtension, structCanvas);
 
                                     fibonacciExtensionTool.LineColor = ParentContainer.FibonacciExtensionLineColor;
                                     fibonacciExtensionTool.ExtendLeft = ParentContainer.FibonacciExtensionExtendLeft;
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 {
                                     if (checkCreationPanel(structCanvas.Name)) return;
                                     FreeLine freeLine = null;
-                                    freeLine = (FreeLine)CreateNewTool(freeLine, ToolType.FREELINE, structCanvas);
+                                    freeLine = (FreeLine)CreateNewTool(freeLine, ToolType.FreeLine, structCanvas);
 
                                     freeLine.LineColor = ParentContainer.FreeLineColor;
                                     freeLine.ExtendLeft = ParentContainer.FreeLineExtendLeft;
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 {
                                     if (checkCreationPanel(structCanvas.Name)) return;
                                     RetracementLine retracementTool = null;
-                                    retracementTool = (RetracementLine)CreateNewTool(retracementTool, ToolType.RETRACEMENT, structCanvas);
+                                    retracementTool = (RetracementLine)CreateNewTool(retracementTool, ToolType.RetracementLine, structCanvas);
 
                                     retracementTool.LineColor = ParentContainer.RetracementLineColor;
                                     retracementTool.ExtendLeft = ParentContainer.RetracementExtendLeft;
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 {
                                     if (checkCreationPanel(structCanvas.Name)) return;
                                     TrendLine trendTool = null;
-                                    trendTool = (TrendLine)CreateNewTool(trendTool, ToolType.TREND, structCanvas);
+                                    trendTool = (TrendLine)CreateNewTool(trendTool, ToolType.TrendLine, structCanvas);
                                     trendTool.LineColor = ParentContainer.TrendLineColor;
                                     trendTool.ExtendLeft = ParentContainer.TrendLineExtendLeft;
                                     trendTool.ExtendRight = ParentContainer.TrendLineExtendRight;

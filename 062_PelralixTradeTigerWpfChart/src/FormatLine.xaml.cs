@@ -337,13 +337,13 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                switch (_tool.type)
+                switch (_tool.toolType)
                 {
                     case WPFChartConstants.ToolTypes.TrendLine:
                     case WPFChartConstants.ToolTypes.FreeLine:
                     case WPFChartConstants.ToolTypes.RayLine:
                     case WPFChartConstants.ToolTypes.FibonacciExtension:
-                        if (_tool.type == WPFChartConstants.ToolTypes.TrendLine)
+                        if (_tool.toolType == WPFChartConstants.ToolTypes.TrendLine)
                         {
                             // Rays snap the preview to the canvas edges. Before layout,
                             // ActualWidth is 0, so a right ray would put X2 at 0.
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.WpfChart
                             if (((TrendLine)_tool).isRaysOnRight)
                                 previewline.X2 = canvasFormatLine.ActualWidth;
                         }
-                        if (_tool.type == WPFChartConstants.ToolTypes.FreeLine)
+                        if (_tool.toolType == WPFChartConstants.ToolTypes.FreeLine)
                         {
                             if (((FreeLine)_tool).isRaysOnLeft)
                                 previewline.X1 = 0;
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         if (string.IsNullOrEmpty(tool.sLabel))
                             tool.sLabel = DefaultText;
 
-                        if (_tool.type == WPFChartConstants.ToolTypes.FibonacciExtension)
+                        if (_tool.toolType == WPFChartConstants.ToolTypes.FibonacciExtension)
                         {
                             var ftool = (FibonacciExtension)_toolObj;
                             ftool.lblDt = int.Parse(ftool.midTime).CandleToDateTime();
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.WpfChart
             try
             {
                 ITools tool = (ITools)_toolObj;
-                this.Title = tool.type.ToString();
+                this.Title = tool.toolType.ToString();
                 tbxTlineLeftValue.Text = tool.leftText;
                 tbxTlineRightValue.Text = tool.rightText;
                 tbxTlineTime.Text = tool.time;
@@ -552,8 +552,8 @@ namespace Pelralix.TradeTiger.WpfChart
             bool time_is_date = false;
             try
             {
-                if (tool.type != WPFChartConstants.ToolTypes.VerticalLine &&
-                    tool.type != WPFChartConstants.ToolTypes.HorizontalLine)
+                if (tool.toolType != WPFChartConstants.ToolTypes.VerticalLine &&
+                    tool.toolType != WPFChartConstants.ToolTypes.HorizontalLine)
                 {
                     if (_graphType == Constants.GraphDataType.Stockdata)
                         time_is_date = true;
@@ -705,7 +705,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     SetProperties();
                     break;
                 case "Extend points":
-                    if (tool.type == WPFChartConstants.ToolTypes.HorizontalLine)
+                    if (tool.toolType == WPFChartConstants.ToolTypes.HorizontalLine)
                     {
                         var htl = tool as HorizontalLine;
                         // The Y value must lie between the panel's low and high, inclusive. OnOk
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         break;
                     }
                 case "X value":
-                    if (tool.type == WPFChartConstants.ToolTypes.VerticalLine)
+                    if (tool.toolType == WPFChartConstants.ToolTypes.VerticalLine)
                     {
                         var vlt = tool as VerticalLine;
                         DateTime oldDate = (DateTime)e.OldValue;
@@ -886,13 +886,13 @@ namespace Pelralix.TradeTiger.WpfChart
 
                     FibonacciExtension fibTool = null;
                     bool is_fibext = false;
-                    if (tool.type == WPFChartConstants.ToolTypes.FibonacciExtension)
+                    if (tool.toolType == WPFChartConstants.ToolTypes.FibonacciExtension)
                     {
                         is_fibext = true;
                         fibTool = tool as FibonacciExtension;
                     }
 
-                    switch (tool.type)
+                    switch (tool.toolType)
                     {
                         case WPFChartConstants.ToolTypes.HorizontalLine:
                             var htl = tool as HorizontalLine;
@@ -1074,8 +1074,8 @@ namespace Pelralix.TradeTiger.WpfChart
                     // Lines that carry no coordinates use the overload that takes no arguments.
                     if (_tool.isModified(tool, pStyles))
                     {
-                        if (_tool.type == WPFChartConstants.ToolTypes.HorizontalLine ||
-                            _tool.type == WPFChartConstants.ToolTypes.VerticalLine)
+                        if (_tool.toolType == WPFChartConstants.ToolTypes.HorizontalLine ||
+                            _tool.toolType == WPFChartConstants.ToolTypes.VerticalLine)
                         {
                             _tool.setStyles();
                         }
