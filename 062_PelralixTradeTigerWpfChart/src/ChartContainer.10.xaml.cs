@@ -51,14 +51,14 @@ namespace Pelralix.TradeTiger.WpfChart
                 // the canvases beneath show through.
                 if (!ocCanvasInfo.IsMainCanvas)
                 {
-                    ocCanvasInfo.ocCanvas.Background = Brushes.Transparent;
+                    ocCanvasInfo.ChartCanvas.Background = Brushes.Transparent;
                 }
                 else
                 {
                     // The main canvas shares one cloned brush with the top panel and fa. This lets
                     // their background be changed later without touching the brush the side axes
                     // use.
-                    ocCanvasInfo.ocCanvas.Background = cnvsTop.Background = fa.Background = GetBrush(this.BGColorOfBorderAndTopPanel).Clone();
+                    ocCanvasInfo.ChartCanvas.Background = cnvsTop.Background = fa.Background = GetBrush(this.BGColorOfBorderAndTopPanel).Clone();
                     cnvsLeft.Background = cnvsRight.Background = GetBrush(this.BGColorOfBorderAndTopPanel);
                 }
 
@@ -752,7 +752,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         Line line = new Line();
                         line.X1 = 0;
                         line.Y1 = level;
-                        line.X2 = ocLineCanvasInfo.ocCanvas.Width;
+                        line.X2 = ocLineCanvasInfo.ChartCanvas.Width;
                         line.Y2 = level;
                         line.Stroke = System.Windows.Media.Brushes.MediumVioletRed;
                         DoubleCollection collection = new DoubleCollection();
@@ -761,13 +761,13 @@ namespace Pelralix.TradeTiger.WpfChart
                         // Each line is kept in da so that a later call can remove it. New lines
                         // are added on top of any that are already there.
                         this.da.Add(line);
-                        ocLineCanvasInfo.ocCanvas.Children.Add(line);
+                        ocLineCanvasInfo.ChartCanvas.Children.Add(line);
                     }
                 }
                 else
                 {
                     // Removed lines stay in da after they come off the canvas.
-                    Action<Line> fnRemove = (oLine) => ocLineCanvasInfo.ocCanvas.Children.Remove(oLine);
+                    Action<Line> fnRemove = (oLine) => ocLineCanvasInfo.ChartCanvas.Children.Remove(oLine);
                     HelperMethods.ManageUIUpdates(this.da, fnRemove);
                 }
             }

@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.WpfChart
         {
             try
             {
-                cCanvas.cCanvas.Children.Clear();
+                cCanvas.ChartCanvas.Children.Clear();
                 ICharts cGraphObject = null;
                 string _sIndicatorID = cCanvas.ConnectedIndicator;
                 // Throws KeyNotFoundException if the canvas's indicator has no entry in
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.WpfChart
                 //Clear the canvas of each graph
                 foreach (KeyValuePair<string, cCanvasInfo> _kvStudy in this.DicCanvasInfo)
                 {
-                    _kvStudy.Value.cCanvas.Children.Clear();
+                    _kvStudy.Value.ChartCanvas.Children.Clear();
                 }
                 if (this.el != null)
                 {
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     // The hit element is assumed to be a TextBlock whose Tag is a cCanvasInfo. A
                     // click anywhere else causes a cast failure, which is logged, and cw keeps its
                     // previous value.
-                    cw = ((cCanvasInfo)((TextBlock)hitelement).Tag).cCanvas;
+                    cw = ((cCanvasInfo)((TextBlock)hitelement).Tag).ChartCanvas;
                 }
             }
             catch (Exception _ex)

@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.WpfChart
 
                             StackPanel SPCurMTag = elementObj as StackPanel;
                             cCanvasInfo CanvasInfoTag = SPCurMTag.Tag as cCanvasInfo;
-                            ucCanvasEnd = CanvasInfoTag.Canvas;
+                            ucCanvasEnd = CanvasInfoTag.ChartCanvas;
                         }
                         catch (Exception ex) { GeneralEvents.Reference.ErrorEvent(System.Reflection.MethodBase.GetCurrentMethod().Name, ex); }
                     }

@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         iTools.EndLocation = GetPointXY(Canvas.GetLeft(cordinate.Rectangle) + (cordinate.Rectangle.Width / 2d), cordinate);
                     else
                     {
-                        Point endPoint = Mouse.GetPosition(cordinate.Canvas);
+                        Point endPoint = Mouse.GetPosition(cordinate.ChartCanvas);
                         iTools.EndLocation = GetPointXY(endPoint.X, cordinate);
                     }
                 }

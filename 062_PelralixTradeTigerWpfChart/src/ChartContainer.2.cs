@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     case Global.WPFChartConstants.ChartTypes.CandleStick:
                                         break;
                                     case Global.WPFChartConstants.ChartTypes.BarChart:
-                                        DrawPattern(kVP.Value.Canvas);
+                                        DrawPattern(kVP.Value.ChartCanvas);
                                         break;
                                     case Global.WPFChartConstants.ChartTypes.StockBar:
                                         break;
@@ -307,12 +307,12 @@ namespace Pelralix.TradeTiger.WpfChart
                 CheckChartTypes();
                 // The target canvas is read from grdMain.Tag, not from CanvasCollection.
                 cCanvasInfo canvasInfo = (cCanvasInfo)grdMain.Tag;
-                Pelralix.TradeTiger.WpfChart.Tools.HorizontalLine hzTool = new Pelralix.TradeTiger.WpfChart.Tools.HorizontalLine(canvasInfo.Canvas);
+                Pelralix.TradeTiger.WpfChart.Tools.HorizontalLine hzTool = new Pelralix.TradeTiger.WpfChart.Tools.HorizontalLine(canvasInfo.ChartCanvas);
                 // The line starts at the left edge and spans the full canvas width at the mouse Y
                 // taken relative to grdCenter.
                 hzTool.StartPointY = 0;
                 hzTool.PointY = Mouse.GetPosition(grdCenter).Y;
-                hzTool.LineLength = canvasInfo.Canvas.ActualWidth;
+                hzTool.LineLength = canvasInfo.ChartCanvas.ActualWidth;
                 hzTool.EndPointY = Mouse.GetPosition(grdCenter).Y;
                 this.SetPopup(hzTool);
                 hzTool.UniqueId = hzTool.ToolType + Properties.Resources.HTool + NextToolNumber();
@@ -493,10 +493,10 @@ namespace Pelralix.TradeTiger.WpfChart
                     // Canvases other than the centre canvas are always black. The centre canvas,
                     // cnvsTop and fa share one cloned brush of the centre back colour.
                     if (!kVP.Value.IsCenterCanvas)
-                        kVP.Value.Canvas.Background = Brushes.Black;
+                        kVP.Value.ChartCanvas.Background = Brushes.Black;
                     else
                     {
-                        Canvas cnv = kVP.Value.Canvas;
+                        Canvas cnv = kVP.Value.ChartCanvas;
                         cnv.Background = this.cnvsTop.Background = this.fa.Background = this.ConvertBrushString(this.ChartProperties.CenterChartBackColor).Clone();
                     }
                     kVP.Value.LabelXGridForeground = this.ConvertBrushString(this.ChartProperties.XAxisTextColor);

@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     // one, or the Add throws.
                                     structCanvasInfo[objSymbol.IndicatorName].canvas.Children.Remove(objSymbol.sprite);
                                     objSymbol.IndicatorName = structCanvas.Name;
-                                    structCanvas.canvas.Children.Add(objSymbol.sprite);
+                                    structCanvas.ChartCanvas.Children.Add(objSymbol.sprite);
                                     // Just after switching panels, any top under 30 is snapped to
                                     // 0. Within the same panel only negative tops are clamped. For
                                     // example, a top of 25 becomes 0 on entering a panel but stays
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                         symbolTop = 0;
                                     }
                                 }
-                                objSymbol.sprite.Tag = structCanvas.canvas;
+                                objSymbol.sprite.Tag = structCanvas.ChartCanvas;
                                 objSymbol.IndicatorName = structCanvas.Name;
                                 Canvas.SetLeft(objSymbol.sprite, Mouse.GetPosition(myCanvas).X - 8);
                                 Canvas.SetTop(objSymbol.sprite, symbolTop);
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 {
                                     structCanvasInfo[objText.IndicatorName].canvas.Children.Remove(objText.sprite);
                                     objText.IndicatorName = structCanvas.Name;
-                                    structCanvas.canvas.Children.Add(objText.sprite);
+                                    structCanvas.ChartCanvas.Children.Add(objText.sprite);
                                     if (textTop < 30)
                                     {
                                         textTop = 0;
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                     }
                                 }
 
-                                objText.sprite.Tag = structCanvas.canvas;
+                                objText.sprite.Tag = structCanvas.ChartCanvas;
                                 objText.IndicatorName = structCanvas.Name;
                                 Canvas.SetLeft(objText.sprite, Mouse.GetPosition(myCanvas).X - 10);
                                 Canvas.SetTop(objText.sprite, textTop);
