@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -51,14 +51,14 @@ namespace Pelralix.TradeTiger.WpfChart
                 // the canvases beneath show through.
                 if (!ocCanvasInfo.IsMainCanvas)
                 {
-                    ocCanvasInfo.ocCanvas.Background = Brushes.Transparent;
+                    ocCanvasInfo.ChartCanvas.Background = Brushes.Transparent;
                 }
                 else
                 {
                     // The main canvas shares one cloned brush with the top panel and fa. This lets
                     // their background be changed later without touching the brush the side axes
                     // use.
-                    ocCanvasInfo.ocCanvas.Background = cnvsTop.Background = fa.Background = GetBrush(this.BGColorOfBorderAndTopPanel).Clone();
+                    ocCanvasInfo.ChartCanvas.Background = cnvsTop.Background = fa.Background = GetBrush(this.BGColorOfBorderAndTopPanel).Clone();
                     cnvsLeft.Background = cnvsRight.Background = GetBrush(this.BGColorOfBorderAndTopPanel);
                 }
 
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
         #region Date Conversion
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                     catch (ArgumentOutOfRangeException aoorEx)
                     {
-                        GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, aoorEx);
+                        GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, aoorEx);
 
                         // Retries with the last two digits as the month and the middle two as the
                         // day, so 20241503 becomes 3 March... wait, it reads month from the last
@@ -347,12 +347,12 @@ namespace Pelralix.TradeTiger.WpfChart
                     }
                     catch (ArgumentException argEx)
                     {
-                        GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, argEx);
+                        GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, argEx);
                         return new DateTime();
                     }
                     catch (Exception ex)
                     {
-                        GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                        GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
                         return new DateTime();
                     }
                 }
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
                 return new DateTime();
             }
         }
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
         
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
 
         }
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
         #endregion
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
                 return false;
             }
         }
@@ -681,7 +681,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
                 return false;
             }
         }
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -721,7 +721,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -752,7 +752,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         Line line = new Line();
                         line.X1 = 0;
                         line.Y1 = level;
-                        line.X2 = ocLineCanvasInfo.ocCanvas.Width;
+                        line.X2 = ocLineCanvasInfo.ChartCanvas.Width;
                         line.Y2 = level;
                         line.Stroke = System.Windows.Media.Brushes.MediumVioletRed;
                         DoubleCollection collection = new DoubleCollection();
@@ -761,19 +761,19 @@ namespace Pelralix.TradeTiger.WpfChart
                         // Each line is kept in da so that a later call can remove it. New lines
                         // are added on top of any that are already there.
                         this.da.Add(line);
-                        ocLineCanvasInfo.ocCanvas.Children.Add(line);
+                        ocLineCanvasInfo.ChartCanvas.Children.Add(line);
                     }
                 }
                 else
                 {
                     // Removed lines stay in da after they come off the canvas.
-                    Action<Line> fnRemove = (oLine) => ocLineCanvasInfo.ocCanvas.Children.Remove(oLine);
+                    Action<Line> fnRemove = (oLine) => ocLineCanvasInfo.ChartCanvas.Children.Remove(oLine);
                     HelperMethods.ManageUIUpdates(this.da, fnRemove);
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
+                GeneralEvents.Reference.LogError(GeneralEvents.Reference, MethodInfo.GetCurrentMethod().Name, ex);
             }
         }
         #endregion
