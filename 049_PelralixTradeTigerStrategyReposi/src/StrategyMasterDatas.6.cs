@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         Tuple<bool, string> collatralValue = GeneralMethods.GetCollatralValue(strategyCall.Exchange);
                         if (!(GeneralMethods.AreEnoughCollateralValues(strategyCall.Exchange, strategyCall.ScripCode) || GeneralMethods.IsRedirectionURINullOrEmpty(collatralValue)))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult strResult = GeneralMethods.ShowCustomMessageBox(IsIgnite ? Resources.TT_Ignite_Moving_too_many_calls_from_Recomm_state_to_Hand_Order_tab : advOrderType == AdvOrderType.BuyBackAtExit ? Resources.TT_BBAO_Moving_too_many_calls_from_Recomm_state_BB_to_execute_tab : Resources.TT_TrgEnrty_Moving_too_many_calls_from_Recomm_state_Trg_to_execute_tab, GeneralMethods.GetWarning(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult strResult = CustomMessageBox.CustomMessageBox.Show(IsIgnite ? Resources.TT_Ignite_Moving_too_many_calls_from_Recomm_state_to_Hand_Order_tab : advOrderType == AdvOrderType.BuyBackAtExit ? Resources.TT_BBAO_Moving_too_many_calls_from_Recomm_state_BB_to_execute_tab : Resources.TT_TrgEnrty_Moving_too_many_calls_from_Recomm_state_Trg_to_execute_tab, GeneralMethods.GetWarning(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                             // Returns with no message after the warning, so a call with more than
                             // two lots using BuyBackAtExit, TargetEntry or Ignite goes no further
                             // unless collateral is enough or the redirection URI check on the
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                             return null;
                         }
                     }
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult processResult = GeneralMethods.ShowCustomMessageBox(Resources.DASHBOARD_Warning_Execute, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult processResult = CustomMessageBox.CustomMessageBox.Show(Resources.DASHBOARD_Warning_Execute, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     if (processResult != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         return null;
                 }
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     isShortStockMapped = GeneralMethods.IsShortStockMapped(strategyCall.Exchange);
                     if (!isShortStockMapped)
                     {
-                        result = GeneralMethods.ShowCustomMessageBox(Resources.DASHBOARD_ShortStock_NotMapped, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        result = CustomMessageBox.CustomMessageBox.Show(Resources.DASHBOARD_ShortStock_NotMapped, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                         switch (result)
                         {
                             case CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes:
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // expects Regular).
                     if (strategyCall.ProdType != buySellType || isSAM || ((strategyCall.Action == 1 && advOrderType != AdvOrderType.BuyBackAtExit) || (strategyCall.Action == 2 && advOrderType != AdvOrderType.Regular)))
                     {
-                        executionResult = GeneralMethods.ShowCustomMessageBox(Resources.DASHBOARD_Warning_Execute, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        executionResult = CustomMessageBox.CustomMessageBox.Show(Resources.DASHBOARD_Warning_Execute, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                         switch (executionResult)
                         {
                             case CustomMessageBox.CustomMessageBox.MessageBoxResult.OK:
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     else
                         if (productType == ProductType.Delivery && advOrderType == AdvOrderType.Regular && isShortStockMapped)
                     {
-                        executionResult = GeneralMethods.ShowCustomMessageBox(Resources.DASHBOARD_Warning_Execute, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        executionResult = CustomMessageBox.CustomMessageBox.Show(Resources.DASHBOARD_Warning_Execute, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                         switch (executionResult)
                         {
                             case CustomMessageBox.CustomMessageBox.MessageBoxResult.OK:
@@ -293,12 +293,12 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // warning, whatever the lot count or collateral.
                     if (advOrderType == AdvOrderType.BuyBackAtExit || advOrderType == AdvOrderType.TargetEntry || IsIgnite)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult strResult = GeneralMethods.ShowCustomMessageBox(IsIgnite ? Resources.TT_Ignite_Moving_too_many_calls_from_Recomm_state_to_Hand_Order_tab : advOrderType == AdvOrderType.BuyBackAtExit ? Resources.TT_BBAO_Moving_too_many_calls_from_Recomm_state_BB_to_execute_tab : Resources.TT_TrgEnrty_Moving_too_many_calls_from_Recomm_state_Trg_to_execute_tab, GeneralMethods.GetWarning(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult strResult = CustomMessageBox.CustomMessageBox.Show(IsIgnite ? Resources.TT_Ignite_Moving_too_many_calls_from_Recomm_state_to_Hand_Order_tab : advOrderType == AdvOrderType.BuyBackAtExit ? Resources.TT_BBAO_Moving_too_many_calls_from_Recomm_state_BB_to_execute_tab : Resources.TT_TrgEnrty_Moving_too_many_calls_from_Recomm_state_Trg_to_execute_tab, GeneralMethods.GetWarning(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                         return null;
                     }
                     if (strategyCall.ProdType != buySellType || isSAM)
                     {
-                        executionResult = GeneralMethods.ShowCustomMessageBox(Resources.DASHBOARD_Warning_Execute, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        executionResult = CustomMessageBox.CustomMessageBox.Show(Resources.DASHBOARD_Warning_Execute, Resources.MENUITEM_STRATEGYORDERMEHOD_MakeTrade_Caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                         switch (executionResult)
                         {
                             case CustomMessageBox.CustomMessageBox.MessageBoxResult.OK:

@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 {
                     // SubscribedCallsCount counts every subscribed call for this module, before
                     // filtering. ReloadDatas instead sets it to the filtered count.
-                    IEnumerable<StrategyCall> _TempStratCalls = new ObservableCollection<StrategyCall>(GeneralMethods.Reference.GetAllStrategyCalls(ProductID));
+                    IEnumerable<StrategyCall> _TempStratCalls = new ObservableCollection<StrategyCall>(StrategyMasterDatas.Reference.GetStrategyData(ProductID));
                     SubscribedCallsCount = _TempStratCalls.Count();
 
                     IEnumerable<int> Status = CMBStrategyStatus.SelectedItems.Select(obj => (obj as StrategyStatusMaster).EnumType);
@@ -653,7 +653,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 }
                 else if (TabItem2.IsSelected)
                 {
-                    IEnumerable<StrategyCall> _TempStratCalls = new ObservableCollection<StrategyCall>(GeneralMethods.Reference.GetAllActedCalls(ProductID));
+                    IEnumerable<StrategyCall> _TempStratCalls = new ObservableCollection<StrategyCall>(StrategyMasterDatas.Reference.GetActedStrategyCalls(ProductID));
 
                     IEnumerable<int> Status = cmbChkStateAlert.SelectedItems.Select(obj => (obj as StrategyStatusMaster).EnumType);
                     IEnumerable<int> Segments = cmbChkExchangeAlert.SelectedItems.Select(obj => (obj as SubscribedStrategy).SegmentID);
@@ -688,27 +688,27 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 {
                     // One array is shared by both tabs' combos, so each tab keeps its own checked
                     // set over the same items.
-                    cmbChkStateAlert.ItemsSource = CMBStrategyStatus.ItemsSource = GeneralMethods.Reference.GetStrategyStatusMasters().ToArray();
+                    cmbChkStateAlert.ItemsSource = CMBStrategyStatus.ItemsSource = StrategyMasterDatas.Reference.GetStrategyStatusues().ToArray();
                     cmbChkStateAlert.SelectAllItems();
                     CMBStrategyStatus.SelectAllItems();
-                    cmbChkSrategyAlert.ItemsSource = cmbChkProducts.ItemsSource = GeneralMethods.Reference.GetTradeMasters().ToArray();
+                    cmbChkSrategyAlert.ItemsSource = cmbChkProducts.ItemsSource = StrategyMasterDatas.Reference.GetTradeMaster().ToArray();
                     cmbChkSrategyAlert.SelectAllItems();
                     cmbChkProducts.SelectAllItems();
-                    cmbChkClassAlert.ItemsSource = cmbChkAssetClasses.ItemsSource = GeneralMethods.Reference.GetAssets().ToArray();
+                    cmbChkClassAlert.ItemsSource = cmbChkAssetClasses.ItemsSource = StrategyMasterDatas.Reference.GetSegment().ToArray();
                     cmbChkClassAlert.SelectAllItems();
                     cmbChkAssetClasses.SelectAllItems();
                 }
-                cmbChkExchangeAlert.ItemsSource = cmbChkExchange.ItemsSource = GeneralMethods.Reference.GetSubscribedStrategies(ProductID).ToArray();
+                cmbChkExchangeAlert.ItemsSource = cmbChkExchange.ItemsSource = StrategyMasterDatas.Reference.GetSubscribedStrategy(ProductID).ToArray();
                 cmbChkExchangeAlert.SelectAllItems();
                 cmbChkExchange.SelectAllItems();
 
-                IEnumerable<StrategyCall> _TempStrategyCalls = new ObservableCollection<StrategyCall>(GeneralMethods.Reference.GetAllStrategyCalls(ProductID));
+                IEnumerable<StrategyCall> _TempStrategyCalls = new ObservableCollection<StrategyCall>(StrategyMasterDatas.Reference.GetStrategyData(ProductID));
                 // This initial load skips the exchange and segment filters, which are all selected
                 // just before, so checking them would change nothing.
                 _AlertWatchCallsClass = new ObservableCollection<StrategyCall>(_TempStrategyCalls.Where(call => CMBStrategyStatus.SelectedItems.Any(obj => ((StrategyStatusMaster)obj).EnumType == call.StatusID) && cmbChkAssetClasses.SelectedItems.Any(obj => ((Asset)obj).EnumType == GeneralMethods.Reference.GetAssetID(call.Exchange, call.SegmentCode)) && cmbChkProducts.SelectedItems.Any(obj => (obj as TradeMaster).EnumType == call.ProductTick) && ((GeneralMethods.Reference.ATCSettings.ShowDeskCalls && call.OrginatorCode == "DESK") || (GeneralMethods.Reference.ATCSettings.ShowBranchCalls && call.OrginatorCode == "BRANCH"))).ToList());
                 SubscribedCallsCount = _AlertWatchCallsClass.Count;
                 gcAlertWatch.ItemsSource = _AlertWatchCallsClass;
-                _ActedStrategyCallsClass = new ObservableCollection<StrategyCall>(GeneralMethods.Reference.GetAllActedCalls(ProductID));
+                _ActedStrategyCallsClass = new ObservableCollection<StrategyCall>(StrategyMasterDatas.Reference.GetActedStrategyCalls(ProductID));
                 gcOpenPositions.ItemsSource = _ActedStrategyCallsClass;
                 // Acted calls are sent to CMP subscribers as a copy, so they cannot change the
                 // grid's list.
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     _OnCMPrequestHandler(true, _ActedStrategyCallsClass.ToList());
 
                 //Initiliaze the Quick Filter for the AlertWatch
-                _MasExchanges = new ObservableCollection<string>(GeneralMethods.Reference.GetAllStrategyCalls(ProductID).Select(P => P.SegmentCode).Distinct());
+                _MasExchanges = new ObservableCollection<string>(StrategyMasterDatas.Reference.GetStrategyData(ProductID).Select(P => P.SegmentCode).Distinct());
                 // Sorting by an empty property name sorts the strings by their own value.
                 ICollectionView SubStragySource = CollectionViewSource.GetDefaultView(_MasExchanges);
                 SubStragySource.SortDescriptions.Add(new System.ComponentModel.SortDescription("", System.ComponentModel.ListSortDirection.Ascending));
@@ -724,7 +724,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 cmbChkSegment.SelectAllItems();
 
                 //Initiliaze the Quick Filter for the Open Positions Window
-                _MasActedSegments = new ObservableCollection<string>(GeneralMethods.Reference.GetAllActedCalls(ProductID).Select(P => P.SegmentCode).Distinct());
+                _MasActedSegments = new ObservableCollection<string>(StrategyMasterDatas.Reference.GetActedStrategyCalls(ProductID).Select(P => P.SegmentCode).Distinct());
                 ICollectionView SubStragyCodesSource = CollectionViewSource.GetDefaultView(_MasActedSegments);
                 SubStragyCodesSource.SortDescriptions.Add(new System.ComponentModel.SortDescription("", System.ComponentModel.ListSortDirection.Ascending));
                 cmbChkSegmentAlert.ItemsSource = SubStragyCodesSource;
@@ -763,7 +763,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             try
             {
-                if (GeneralMethods.Reference.ATCSettings.FontName != null)
+                if (StrategyMasterDatas.Reference.StrategyDisplaySettings.FontFamily != null)
                 {
                     #region Row Text Settings
 
@@ -771,24 +771,24 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     // style on top of the last.
                     Style alertWatchWindowsStyle = new Style(typeof(GridRowContent), tblView.RowStyle);
 
-                    alertWatchWindowsStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new FontFamily(GeneralMethods.Reference.ATCSettings.FontName)));
-                    alertWatchWindowsStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (Double)GeneralMethods.Reference.ATCSettings.FontSize));
-                    alertWatchWindowsStyle.Setters.Add(new Setter(TextElement.ForegroundProperty, new SolidColorBrush(Color.FromArgb(GeneralMethods.Reference.ATCSettings.ForeColorA, GeneralMethods.Reference.ATCSettings.ForeColorR, GeneralMethods.Reference.ATCSettings.ForeColorG, GeneralMethods.Reference.ATCSettings.ForeColorB))));
-                    alertWatchWindowsStyle.Setters.Add(new Setter(Border.BackgroundProperty, new SolidColorBrush(Color.FromArgb(GeneralMethods.Reference.ATCSettings.BackColorA, GeneralMethods.Reference.ATCSettings.BackColorR, GeneralMethods.Reference.ATCSettings.BackColorG, GeneralMethods.Reference.ATCSettings.BackColorB))));
+                    alertWatchWindowsStyle.Setters.Add(new Setter(TextElement.FontFamilyProperty, new FontFamily(StrategyMasterDatas.Reference.StrategyDisplaySettings.FontFamily)));
+                    alertWatchWindowsStyle.Setters.Add(new Setter(TextElement.FontSizeProperty, (Double)StrategyMasterDatas.Reference.StrategyDisplaySettings.FontSize));
+                    alertWatchWindowsStyle.Setters.Add(new Setter(TextElement.ForegroundProperty, new SolidColorBrush(Color.FromArgb(StrategyMasterDatas.Reference.StrategyDisplaySettings.ForegroundA, StrategyMasterDatas.Reference.StrategyDisplaySettings.ForegroundR, StrategyMasterDatas.Reference.StrategyDisplaySettings.ForegroundG, StrategyMasterDatas.Reference.StrategyDisplaySettings.ForegroundB))));
+                    alertWatchWindowsStyle.Setters.Add(new Setter(Border.BackgroundProperty, new SolidColorBrush(Color.FromArgb(StrategyMasterDatas.Reference.StrategyDisplaySettings.BackgroundA, StrategyMasterDatas.Reference.StrategyDisplaySettings.BackgroundR, StrategyMasterDatas.Reference.StrategyDisplaySettings.BackgroundG, StrategyMasterDatas.Reference.StrategyDisplaySettings.BackgroundB))));
 
-                    if (GeneralMethods.Reference.ATCSettings.FontWeight == "Bold")
+                    if (StrategyMasterDatas.Reference.StrategyDisplaySettings.FontWeight == "Bold")
                     {
                         alertWatchWindowsStyle.Setters.Add(new Setter { Property = TextElement.FontWeightProperty, Value = FontWeights.Bold });
                     }
 
-                    if (GeneralMethods.Reference.ATCSettings.FontStyle == "Italic")
+                    if (StrategyMasterDatas.Reference.StrategyDisplaySettings.FontStyle == "Italic")
                     {
                         alertWatchWindowsStyle.Setters.Add(new Setter { Property = TextElement.FontStyleProperty, Value = FontStyles.Italic });
                     }
 
                     // "Regular" resets both style and weight to normal. Any other value leaves the
                     // italic or bold setters above in place.
-                    if (GeneralMethods.Reference.ATCSettings.FontStyle == "Regular")
+                    if (StrategyMasterDatas.Reference.StrategyDisplaySettings.FontStyle == "Regular")
                     {
                         alertWatchWindowsStyle.Setters.Add(new Setter { Property = TextElement.FontStyleProperty, Value = FontStyles.Normal });
                         alertWatchWindowsStyle.Setters.Add(new Setter { Property = TextElement.FontWeightProperty, Value = FontWeights.Normal });
@@ -838,7 +838,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     StrategyCall _strategyCall = gcAlertWatch.CurrentItem as StrategyCall;
                     if (_strategyCall == null)
                         return;
-                    _OrderTickInfo = GeneralMethods.Reference.CreateOrderRequestObject(_strategyCall, advOrderType, buySellType, productType, IsIgnite, isSAM);
+                    _OrderTickInfo = StrategyMasterDatas.Reference.InitilizeNewShortOrderInfo(_strategyCall, advOrderType, buySellType, productType, IsIgnite, isSAM);
                 }
 
                 if (_OrderTickInfo != null)
@@ -914,7 +914,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     {
                         if (_OnShowOrderWindowHandlerNew != null)
                             {
-                                Tuple<IOrder, Tick> _OrderTickInfo = GeneralMethods.Reference.CreateOrderRequestObject(_strategyCall);
+                                Tuple<IOrder, Tick> _OrderTickInfo = StrategyMasterDatas.Reference.InitilizeOrderInfoNew(_strategyCall);
                                 if (_OrderTickInfo != null)
                                     _OnShowOrderWindowHandlerNew(_OrderTickInfo.Item1, _OrderTickInfo.Item2);
                             }  

@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         case 0:
                             foreach (var item in notifications)
                             {
-                                this.activity.Summaries.Add(StrategyReportFunctions.FeedSummary(item.Split(infrastructureConstants.pipe)));
+                                this.activity.Summaries.Add(StrategyReportFunctions.FeedSummary(item.Split(FeedStructures.Constants.CharSeperator)));
                                 // The first-column format depends on the period mode at the time
                                 // the reply arrives, not when it was sent.
                                 if (this.cboPeriod.SelectedIndex is 0)
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         case 1:
                             foreach (var item in notifications)
                             {
-                                StrategyReport data = StrategyReportFunctions.FeedStrategyReport(item.Split(infrastructureConstants.pipe));
+                                StrategyReport data = StrategyReportFunctions.FeedStrategyReport(item.Split(FeedStructures.Constants.CharSeperator));
                                 // Report rows take their date from the parent summary, because the
                                 // month or day range of the next level is built from it.
                                 data.SummaryDate = summary.SummaryDate;
@@ -241,13 +241,13 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                             break;
                         case 2:
                             foreach (var item in notifications)
-                                this.strategyrpt.Calls.Add(StrategyReportFunctions.FeedCall(item.Split(infrastructureConstants.pipe)));
+                                this.strategyrpt.Calls.Add(StrategyReportFunctions.FeedCall(item.Split(FeedStructures.Constants.CharSeperator)));
                             this.strategyrpt = null;
 
                             break;
                         case 3:
                             foreach (var item in notifications)
-                                this.calls.StrategyCalls.Add(StrategyReportFunctions.FeedStrategyCall(item.Split(infrastructureConstants.pipe)));
+                                this.calls.StrategyCalls.Add(StrategyReportFunctions.FeedStrategyCall(item.Split(FeedStructures.Constants.CharSeperator)));
                             this.calls = null;
                             break;
                     }
@@ -315,14 +315,14 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                             return;
                         // Level 2 also needs the expanded report's own strategy, appended after
                         // the common fields.
-                        data = this.GetConditions1(2) + infrastructureConstants.pipeSep + this.strategyrpt.StrategyID;
+                        data = this.GetConditions1(2) + FeedStructures.Constants.PipeSeperator + this.strategyrpt.StrategyID;
                         requestLevel = 2;
                         break;
                 }
 
                 if (this.OnDetailRequest != null)
                 {
-                    string[] parameter = data.Split(infrastructureConstants.pipe);
+                    string[] parameter = data.Split(FeedStructures.Constants.CharSeperator);
                     // Field 5 is the end date of the range. A request ending today is moved back
                     // to yesterday, matching the editors' MaxValue of yesterday. In month mode
                     // this field is yyyyMM31 and may not parse, in which case the exception is
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     if (datetmn == DateHelper.CurrentDate.Date)
                     {
                         parameter[5] = DateHelper.CurrentDate.Date.AddDays(-1).ToString("dd/MM/yyyy");
-                        data = string.Join(infrastructureConstants.pipeSep, parameter);
+                        data = string.Join(FeedStructures.Constants.PipeSeperator, parameter);
                     }
                     // The request is raised before the audit is written, so a failing audit does
                     // not stop the request.
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     {
                         // A Calls report adds the chosen strategy as an extra field after those
                         // GetConditions1 builds, just as a level-2 drill-down does.
-                        data = data + infrastructureConstants.pipeSep + this.cboStrategy.SelectedValue;
+                        data = data + FeedStructures.Constants.PipeSeperator + this.cboStrategy.SelectedValue;
                         this.requestLevel = 2;
                     }
                     else
@@ -414,12 +414,12 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                         this.strategyrpt = this.activity.StrategyReport;
 
 
-                    string[] parameter = data.Split(infrastructureConstants.pipe);
+                    string[] parameter = data.Split(FeedStructures.Constants.CharSeperator);
                     DateTime datetmn = DateTime.Parse(parameter[5]).Date;
                     if (datetmn == DateHelper.CurrentDate.Date)
                     {
                         parameter[5] = DateHelper.CurrentDate.Date.AddDays(-1).ToString("dd/MM/yyyy");
-                        data = string.Join(infrastructureConstants.pipeSep, parameter);
+                        data = string.Join(FeedStructures.Constants.PipeSeperator, parameter);
                     }
 
                     this.OnDetailRequest(data);
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         {
             try
             {
-                string data = ClientInfoManager.LoginID + infrastructureConstants.pipeSep + ClientInfoManager.ClientCode + ":" + ProductID + infrastructureConstants.pipeSep + cboPeriod.SelectedIndex.ToString() + infrastructureConstants.pipeSep + level + infrastructureConstants.pipeSep;
+                string data = ClientInfoManager.LoginID + FeedStructures.Constants.PipeSeperator + ClientInfoManager.ClientCode + ":" + ProductID + FeedStructures.Constants.PipeSeperator + cboPeriod.SelectedIndex.ToString() + FeedStructures.Constants.PipeSeperator + level + FeedStructures.Constants.PipeSeperator;
 
                 // Top-level requests, and every Calls report, use the range from the filter
                 // controls. Drill-downs instead use the date of the expanded row.
@@ -466,26 +466,26 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                     }
                     else
                     {
-                        data += this.txtFromDate.DateTime.ToString("dd/MM/yyyy") + infrastructureConstants.pipeSep + this.txtToDate.DateTime.ToString("dd/MM/yyyy");
+                        data += this.txtFromDate.DateTime.ToString("dd/MM/yyyy") + FeedStructures.Constants.PipeSeperator + this.txtToDate.DateTime.ToString("dd/MM/yyyy");
                     }
                 }
                 else if (level is 1)
                 {
                     if (this.cboPeriod.SelectedIndex is 0)
-                        data += this.summary.SummaryDate.ToString("dd/MM/yyyy") + infrastructureConstants.pipeSep + this.summary.SummaryDate.AddMonths(1).AddDays(-1).ToString("dd/MM/yyyy");
+                        data += this.summary.SummaryDate.ToString("dd/MM/yyyy") + FeedStructures.Constants.PipeSeperator + this.summary.SummaryDate.AddMonths(1).AddDays(-1).ToString("dd/MM/yyyy");
                     else
-                        data += this.summary.SummaryDate.ToString("dd/MM/yyyy") + infrastructureConstants.pipeSep + this.summary.SummaryDate.ToString("dd/MM/yyyy");
+                        data += this.summary.SummaryDate.ToString("dd/MM/yyyy") + FeedStructures.Constants.PipeSeperator + this.summary.SummaryDate.ToString("dd/MM/yyyy");
                 }
                 else
                 {
                     if (this.cboPeriod.SelectedIndex is 0)
-                        data += this.strategyrpt.SummaryDate.ToString("dd/MM/yyyy") + infrastructureConstants.pipeSep + this.strategyrpt.SummaryDate.AddMonths(1).AddDays(-1).ToString("dd/MM/yyyy");
+                        data += this.strategyrpt.SummaryDate.ToString("dd/MM/yyyy") + FeedStructures.Constants.PipeSeperator + this.strategyrpt.SummaryDate.AddMonths(1).AddDays(-1).ToString("dd/MM/yyyy");
                     else
-                        data += this.strategyrpt.SummaryDate.ToString("dd/MM/yyyy") + infrastructureConstants.pipeSep + this.strategyrpt.SummaryDate.ToString("dd/MM/yyyy");
+                        data += this.strategyrpt.SummaryDate.ToString("dd/MM/yyyy") + FeedStructures.Constants.PipeSeperator + this.strategyrpt.SummaryDate.ToString("dd/MM/yyyy");
                 }
                 int[] callArray = StrategyManager.Instance.GetCallTypes(Convert.ToInt32(cboCalltype.SelectedValue));
                 // If the selected call type maps to no types, "0" is sent in their place.
-                data = data + infrastructureConstants.pipeSep + (callArray.Length == 0 ? "0" : string.Join(",", callArray)) + infrastructureConstants.pipeSep + this.cboStrategy.SelectedValue;
+                data = data + FeedStructures.Constants.PipeSeperator + (callArray.Length == 0 ? "0" : string.Join(",", callArray)) + FeedStructures.Constants.PipeSeperator + this.cboStrategy.SelectedValue;
                 return data;
             }
             catch (Exception ex)

@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
                 {
                     if (OnShowOrderWindowHandlerNew != null && strategyCalls != null)
                     {
-                        var orderTick = Invoke.GetOrder(DataAccessLayer.DataAccessMgr.DataAccessInstance, strategyCalls);
+                        var orderTick = StrategyMasterDatas.Reference.InitilizeOrderInfoNew(strategyCalls);
                         // GetOrder may return null, and then no window is raised.
                         if (orderTick != null) OnShowOrderWindowHandlerNew(orderTick.Item1, orderTick.Item2);
                     }
