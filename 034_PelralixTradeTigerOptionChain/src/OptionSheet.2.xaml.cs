@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.OptionChain
             try
             {
                 double scrollbarsWidth = 0;
-                var contentPresenter = hb.TreeViewDataCellPresenter as ScrollContentPresenter;
+                var contentPresenter = grdViewOptionChainCall.TreeViewDataCellPresenter as ScrollContentPresenter;
                 if (contentPresenter == null)
                 {
                     return;
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 // A vertical scrollbar is assumed when fewer rows fit in the viewport than the
                 // grid holds; its width is then taken out of the space shared by the two resized
                 // columns.
-                if ((int)(contentPresenter.ActualWidth / hb.RowMinHeight) < hx.VisibleRowCount)
+                if ((int)(contentPresenter.ActualWidth / grdViewOptionChainCall.RowMinHeight) < grdOptionChainPuts.VisibleRowCount)
                 {
                     scrollbarsWidth = VerticalScrollBar.ActualWidth;
                 }
@@ -322,10 +322,10 @@ namespace Pelralix.TradeTiger.OptionChain
                 switch (sortedColumns[0].SortOrder)
                 {
                     case ListSortDirection.Ascending:
-                        ha.SortBy(hc, ColumnSortOrder.Ascending);
+                        grdOptionChain.SortBy(hc, ColumnSortOrder.Ascending);
                         break;
                     case ListSortDirection.Descending:
-                        ha.SortBy(hc, ColumnSortOrder.Descending);
+                        grdOptionChain.SortBy(hc, ColumnSortOrder.Descending);
                         break;
                 }
             }
@@ -344,17 +344,17 @@ namespace Pelralix.TradeTiger.OptionChain
                 {
                     // Only one grid may hold a selection; focusing one grid clears the other, so
                     // GetCurrentData has no ambiguity.
-                    if ((this.hx != null) && (this.hx.SelectedItem != null) &&
-                        (this.ha.SelectedItem != null))
+                    if ((this.grdOptionChainPuts != null) && (this.grdOptionChainPuts.SelectedItem != null) &&
+                        (this.grdOptionChain.SelectedItem != null))
                     {
-                        this.hx.SelectedItem = null;
+                        this.grdOptionChainPuts.SelectedItem = null;
                     }
                 }
-                else if (this.ha != null && this.ha.SelectedItem != null)
+                else if (this.grdOptionChain != null && this.grdOptionChain.SelectedItem != null)
                 {
-                    if (this.hx.SelectedItem != null)
+                    if (this.grdOptionChainPuts.SelectedItem != null)
                     {
-                        this.ha.SelectedItem = null;
+                        this.grdOptionChain.SelectedItem = null;
                     }
                 }
             }
@@ -467,13 +467,13 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 DerivativeOptionChain derivativeOptionChain = null;
                 // Calls take precedence when both grids have a selection.
-                if (ha.SelectedItem != null)
+                if (grdOptionChain.SelectedItem != null)
                 {
-                    derivativeOptionChain = ha.CurrentItem as DerivativeOptionChain;
+                    derivativeOptionChain = grdOptionChain.CurrentItem as DerivativeOptionChain;
                 }
-                else if (hx.SelectedItem != null)
+                else if (grdOptionChainPuts.SelectedItem != null)
                 {
-                    derivativeOptionChain = hx.CurrentItem as DerivativeOptionChain;
+                    derivativeOptionChain = grdOptionChainPuts.CurrentItem as DerivativeOptionChain;
                 }
 
                 if (derivativeOptionChain != null)
@@ -515,17 +515,17 @@ namespace Pelralix.TradeTiger.OptionChain
         {
             try
             {
-                if (ha.SelectedItem != null)
+                if (grdOptionChain.SelectedItem != null)
                 {
-                    var derivativeOptionChain = ha.GetFocusedRow() as DerivativeOptionChain;
+                    var derivativeOptionChain = grdOptionChain.GetFocusedRow() as DerivativeOptionChain;
                     if (derivativeOptionChain != null)
                     {
                         return derivativeOptionChain.Calls;
                     }
                 }
-                else if (hx.SelectedItem != null)
+                else if (grdOptionChainPuts.SelectedItem != null)
                 {
-                    var derivativeOptionChain = hx.GetFocusedRow() as DerivativeOptionChain;
+                    var derivativeOptionChain = grdOptionChainPuts.GetFocusedRow() as DerivativeOptionChain;
                     if (derivativeOptionChain != null)
                     {
                         return derivativeOptionChain.Puts;

@@ -182,12 +182,12 @@ namespace Pelralix.TradeTiger.OptionChain
                     if (System.Windows.Forms.Control.ModifierKeys == System.Windows.Forms.Keys.Control)
                         isCtrlDown = true;
 
-                    // Which grid was hit decides the leg: the grid ha caches the call scrip and
-                    // the grid hx caches the put scrip. Grid names are compared without regard to
+                    // Which grid was hit decides the leg: the call grid (grdOptionChain) caches the call scrip and
+                    // the put grid (grdOptionChainPuts) caches the put scrip. Grid names are compared without regard to
                     // case.
-                    if (string.Compare(grdChain.Name, ha.Name, true) == 0)
+                    if (string.Compare(grdChain.Name, grdOptionChain.Name, true) == 0)
                     {
-                        fb = ha.GetFocusedRow() as DerivativeOptionChain;
+                        fb = grdOptionChain.GetFocusedRow() as DerivativeOptionChain;
 
                         if (fb != null)
                         {
@@ -200,9 +200,9 @@ namespace Pelralix.TradeTiger.OptionChain
                                                                  fb.CallScrip.ScripCode, isCtrlDown, scrip);
                         }
                     }
-                    else if (string.Compare(grdChain.Name, hx.Name, true) == 0)
+                    else if (string.Compare(grdChain.Name, grdOptionChainPuts.Name, true) == 0)
                     {
-                        fb = hx.GetFocusedRow() as DerivativeOptionChain;
+                        fb = grdOptionChainPuts.GetFocusedRow() as DerivativeOptionChain;
 
                         if (fb != null)
                         {
@@ -298,9 +298,9 @@ namespace Pelralix.TradeTiger.OptionChain
         {
             try
             {
-                // Falls back to hy when the menu cannot be traced back to the grid it was opened
+                // Falls back to the put view (grdViewOptionChainPuts) when the menu cannot be traced back to the grid it was opened
                 // on.
-                TableView grid = hy;
+                TableView grid = grdViewOptionChainPuts;
                 MenuItem menuItem = sender as MenuItem;
                 if (menuItem != null)
                 {
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 }
 
                 if (grid == null)
-                    hy.ShowColumnChooser();
+                    grdViewOptionChainPuts.ShowColumnChooser();
                 else
                     grid.ShowColumnChooser();
             }
@@ -505,21 +505,21 @@ namespace Pelralix.TradeTiger.OptionChain
                 ToggleTotalRowVisibility(true);
 
                 // Begin/EndDataUpdate groups the changes so each grid refreshes once.
-                ha.BeginDataUpdate();
+                grdOptionChain.BeginDataUpdate();
 
                 SetTotalRowVisibility(true);
 
                 // The grid's built-in total summary is turned off while the separate total row is
                 // shown.
-                hb.ShowTotalSummary = false;
+                grdViewOptionChainCall.ShowTotalSummary = false;
 
-                ha.EndDataUpdate();
+                grdOptionChain.EndDataUpdate();
 
-                hx.BeginDataUpdate();
+                grdOptionChainPuts.BeginDataUpdate();
 
-                hy.ShowTotalSummary = false;
+                grdViewOptionChainPuts.ShowTotalSummary = false;
 
-                hx.EndDataUpdate();
+                grdOptionChainPuts.EndDataUpdate();
             }
             catch (Exception ex)
             {
@@ -533,19 +533,19 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 gm = false;
 
-                ha.BeginDataUpdate();
+                grdOptionChain.BeginDataUpdate();
 
                 SetTotalRowVisibility(false);
 
-                hb.ShowTotalSummary = true;
+                grdViewOptionChainCall.ShowTotalSummary = true;
 
-                ha.EndDataUpdate();
+                grdOptionChain.EndDataUpdate();
 
-                hx.BeginDataUpdate();
+                grdOptionChainPuts.BeginDataUpdate();
 
-                hy.ShowTotalSummary = true;
+                grdViewOptionChainPuts.ShowTotalSummary = true;
 
-                hx.EndDataUpdate();
+                grdOptionChainPuts.EndDataUpdate();
             }
             catch (Exception ex)
             {
@@ -585,10 +585,10 @@ namespace Pelralix.TradeTiger.OptionChain
                     Directory.CreateDirectory(folder);
 
                 // The chain settings and the grid layout are written to two files in the same
-                // folder; only the grid ha saves its layout.
+                // folder; only the call grid saves its layout.
                 Serializer.Serialize(obj, Path.Combine(folder, Constants.OPTIONCHAIN_FILENAME));
 
-               ha.SaveLayoutToXml(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME));
+               grdOptionChain.SaveLayoutToXml(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME));
             }
             catch (Exception ex)
             {
@@ -607,33 +607,33 @@ namespace Pelralix.TradeTiger.OptionChain
 
                 // With no saved layout file, the grid keeps its default columns.
                 if (File.Exists(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME)))
-                    ha.RestoreLayoutFromXml(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME));
+                    grdOptionChain.RestoreLayoutFromXml(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME));
 
                 //show total row
-                hb.ShowTotalSummary = true;
+                grdViewOptionChainCall.ShowTotalSummary = true;
 
-                hb.TotalSummaryStyle = ha.TryFindResource(Constants.GRIDSTYLE_TOTALSUMMARY_KEY) as Style;
+                grdViewOptionChainCall.TotalSummaryStyle = grdOptionChain.TryFindResource(Constants.GRIDSTYLE_TOTALSUMMARY_KEY) as Style;
 
                 // Sum summaries are added only when none exist, so a restored layout or a repeated
                 // call does not duplicate them. The first two use the decimal format and the third
                 // the plain format.
-                if (ha.TotalSummary.Count == 0)
+                if (grdOptionChain.TotalSummary.Count == 0)
                 {
-                    ha.TotalSummary.Add(new GridSummaryItem
+                    grdOptionChain.TotalSummary.Add(new GridSummaryItem
                     {
                         FieldName = hk.FieldName,
                         SummaryType = DevExpress.Data.SummaryItemType.Sum,
                         DisplayFormat = Constants.GRIDTOTALSUMMARYDECIMALFORMAT
                     });
 
-                    ha.TotalSummary.Add(new GridSummaryItem
+                    grdOptionChain.TotalSummary.Add(new GridSummaryItem
                     {
                         FieldName = ho.FieldName,
                         SummaryType = DevExpress.Data.SummaryItemType.Sum,
                         DisplayFormat = Constants.GRIDTOTALSUMMARYDECIMALFORMAT
                     });
 
-                    ha.TotalSummary.Add(new GridSummaryItem
+                    grdOptionChain.TotalSummary.Add(new GridSummaryItem
                     {
                         FieldName = hu.FieldName,
                         SummaryType = DevExpress.Data.SummaryItemType.Sum,
@@ -663,9 +663,9 @@ namespace Pelralix.TradeTiger.OptionChain
                 // The call grid is used whenever it has a current column; the put grid is tried
                 // only otherwise. If neither grid has a usable row, the order window opens with
                 // the default price details.
-                if (ha.CurrentColumn != null)
+                if (grdOptionChain.CurrentColumn != null)
                 {
-                    DerivativeOptionChain derOptionChain = ha.GetFocusedRow() as DerivativeOptionChain;
+                    DerivativeOptionChain derOptionChain = grdOptionChain.GetFocusedRow() as DerivativeOptionChain;
                     if (derOptionChain != null)
                     {
                         if (!CheckAccessRights(derOptionChain, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
@@ -679,9 +679,9 @@ namespace Pelralix.TradeTiger.OptionChain
                             ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.CallScrip.SellTradeType);
                     }
                 }
-                else if (hx.CurrentColumn != null)
+                else if (grdOptionChainPuts.CurrentColumn != null)
                 {
-                    DerivativeOptionChain derOptionChain = hx.GetFocusedRow() as DerivativeOptionChain;
+                    DerivativeOptionChain derOptionChain = grdOptionChainPuts.GetFocusedRow() as DerivativeOptionChain;
                     if (derOptionChain != null)
                     {
                         if (!CheckAccessRights(derOptionChain, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))

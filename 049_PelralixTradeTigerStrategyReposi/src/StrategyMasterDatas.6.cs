@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnAppError(this, ex.GetDetailedException());
+                GeneralEvents.Reference.OnAppError(this, ex.GetFullException());
                 return null;
             }
         }

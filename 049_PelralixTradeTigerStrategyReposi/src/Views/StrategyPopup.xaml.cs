@@ -294,6 +294,15 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
         }
 
         /// <summary>
+        /// The close button's action: the popup is hidden at once, as the other call popups close
+        /// (ForceHidden); its calls stay for the next AddUpdateCall.
+        /// </summary>
+        private void IsCloseCall()
+        {
+            ForceHidden();
+        }
+
+        /// <summary>
         /// Exit shows only for a call with StatusID above 2 and PublishBy above 0; nothing is shown
         /// when there is no current call.
         /// </summary>
