@@ -43,5 +43,14 @@ namespace Pelralix.TradeTiger.OptionChain
         /// <summary>The figures of the option pricing and greeks (Black-Scholes): rates, time, volatility, d1/d2 and their normal distributions, price.</summary>
         private double fh, fi, fj, fk, fl, fm, fn, fo, fp, fq;
         private double K, L, M, N, O, P, Q, R, S, T;
+        /// <summary>The chain's segment, underlying and expiry as the user chose them, and its strike range (sent with the UAT record and the greeks filter).</summary>
+        private string segment, headSecurityName, selectedExpiryDate;
+        private int selectedRange;
+        /// <summary>The market-watch keys collected for the selected expiry (emptied before each collection).</summary>
+        private List<string> MKList;
+        /// <summary>Set when chain data has come in since the last check.</summary>
+        private bool isDataReceived;
+        /// <summary>The chain's refresh timer (IsEnabled/Stop/Start).</summary>
+        private DispatcherTimer optionChainTimer;
     }
 }
