@@ -93,19 +93,19 @@ namespace Pelralix.TradeTiger.OptionChain
                     case "MO":
                         // ToArray takes a snapshot of the scrip master before filtering. A null
                         // Name or UnderLying throws; the exception is logged and null is returned.
-                        fd = MarketData.NFScripmaster.ToArray().Where(derScrip => (derScrip.Name.ToUpper() == optionChainFilterCriteria.UnderLying.ToUpper() &&
+                        fd = MarketData.NFScripmaster.ToArray().Where(derScrip => (derScrip.Name.ToUpper() == optionChainFilterCriteria.ScripName.ToUpper() &&
                                                                                                                                    derScrip.StrikePrice >= FromRange &&
                                                                                                                                    derScrip.StrikePrice <= ToRange &&
-                                                                                                                                   derScrip.ExpiryDate == optionChainFilterCriteria.ExpiryDate)).ToList();
+                                                                                                                                   derScrip.ExpiryDate == optionChainFilterCriteria.Expiry)).ToList();
 
                         return fd;
                     case "BF":
                     case "NO":
                     case "MM":
-                        fd = MarketData.BFScripmaster.ToArray().Where(derScrip => (derScrip.Name.ToUpper() == optionChainFilterCriteria.UnderLying.ToUpper() &&
+                        fd = MarketData.BFScripmaster.ToArray().Where(derScrip => (derScrip.Name.ToUpper() == optionChainFilterCriteria.ScripName.ToUpper() &&
                                                                                                                                    derScrip.StrikePrice >= FromRange &&
                                                                                                                                    derScrip.StrikePrice <= ToRange &&
-                                                                                                                                   derScrip.ExpiryDate == optionChainFilterCriteria.ExpiryDate)).ToList();
+                                                                                                                                   derScrip.ExpiryDate == optionChainFilterCriteria.Expiry)).ToList();
 
                         return fd;
                 }
@@ -138,11 +138,11 @@ namespace Pelralix.TradeTiger.OptionChain
                 // list null.
                 if (optionChainFilterCriteria.Exchange.Equals(GetExchangeCode("NR")))
                 {
-                    currencyScripMasterList = MarketData.NRScripmaster.ToArray().Where(curScrips => (curScrips.Name.ToUpper() == optionChainFilterCriteria.UnderLying.ToUpper() && curScrips.StrikePrice >= FromRange && curScrips.StrikePrice <= ToRange && curScrips.ExpiryDate == optionChainFilterCriteria.ExpiryDate)).ToList();
+                    currencyScripMasterList = MarketData.NRScripmaster.ToArray().Where(curScrips => (curScrips.Name.ToUpper() == optionChainFilterCriteria.ScripName.ToUpper() && curScrips.StrikePrice >= FromRange && curScrips.StrikePrice <= ToRange && curScrips.ExpiryDate == optionChainFilterCriteria.Expiry)).ToList();
                 }
                 else if (optionChainFilterCriteria.Exchange.Equals(GetExchangeCode("RM")))
                 {
-                    currencyScripMasterList = MarketData.RMScripmaster.ToArray().Where(currencyScripMaster => currencyScripMaster.Name.ToUpper() == optionChainFilterCriteria.UnderLying.ToUpper() && currencyScripMaster.StrikePrice >= FromRange && currencyScripMaster.StrikePrice <= ToRange && currencyScripMaster.ExpiryDate == optionChainFilterCriteria.ExpiryDate).ToList();
+                    currencyScripMasterList = MarketData.RMScripmaster.ToArray().Where(currencyScripMaster => currencyScripMaster.Name.ToUpper() == optionChainFilterCriteria.ScripName.ToUpper() && currencyScripMaster.StrikePrice >= FromRange && currencyScripMaster.StrikePrice <= ToRange && currencyScripMaster.ExpiryDate == optionChainFilterCriteria.Expiry).ToList();
                 }
 
                 return currencyScripMasterList;
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 #endregion
 
                 // NM and MX are both read from the MX master.
-                return MarketData.MXScripmaster.ToArray().Where(currencyScripMaster => currencyScripMaster.Name.ToUpper() == optionChainFilterCriteria.UnderLying.ToUpper() && currencyScripMaster.StrikePrice >= FromRange && currencyScripMaster.StrikePrice <= ToRange && currencyScripMaster.ExpiryDate == optionChainFilterCriteria.ExpiryDate).ToList();
+                return MarketData.MXScripmaster.ToArray().Where(currencyScripMaster => currencyScripMaster.Name.ToUpper() == optionChainFilterCriteria.ScripName.ToUpper() && currencyScripMaster.StrikePrice >= FromRange && currencyScripMaster.StrikePrice <= ToRange && currencyScripMaster.ExpiryDate == optionChainFilterCriteria.Expiry).ToList();
             }
             catch (Exception ex)
             {
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.OptionChain
                     // is case-sensitive, unlike the filters. It comes after the market watch items
                     // are built, so the appended scrips never reach AddtoMarketWatch.
                     if (!derScripMasterList.Any(dlist => dlist.StrikePrice <= 0))
-                        derScripMasterList.AddRange(MarketData.NFScripmaster.ToArray().Where(s => s.Name == optionChainFilterCriteria.UnderLying));
+                        derScripMasterList.AddRange(MarketData.NFScripmaster.ToArray().Where(s => s.Name == optionChainFilterCriteria.ScripName));
 
                     // The issue code joins the exchange segment and the segment with no separator.
                     // For example, "NF" and "ABC" give "NFABC". An empty segment gives just "NF".

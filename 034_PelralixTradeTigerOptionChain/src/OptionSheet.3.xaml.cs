@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.OptionChain
                         OptionChainFilterCriteria criteria = new OptionChainFilterCriteria();
                         criteria.Segment = this.segment;
                         criteria.ScripName = this.headSecurityName;
-                        criteria.ExpiryDate = this.selectedExpiryDate;
+                        criteria.Expiry = this.selectedExpiryDate;
                         criteria.Range = this.selectedRange;
                         criteria.ForFilterQuote = true;
                         criteria.PreviousTabModule = this.GetTTModule().ToString();

@@ -81,6 +81,20 @@ namespace Pelralix.TradeTiger.OptionChain
         /// True when only Range changed, so the other fields match the previous request.
         /// </summary>
         public bool IsOnlyRangeChange { get; set; }
+        /// <summary>
+        /// The expiry of the after-market (AMO) series, filled from the first expiry listed when
+        /// none is set.
+        /// </summary>
+        public string AmoExpiry { get; set; }
+        /// <summary>
+        /// The segment of the underlying (compared upper-case), which decides the scrip master the
+        /// chain is read from.
+        /// </summary>
+        public string UnderLyingSegment { get; set; }
+        /// <summary>
+        /// True when the chain's instruments are to be loaded.
+        /// </summary>
+        public bool LoadInstruments { get; set; }
     }
 
     /// <summary>

@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.OptionChain
             try
             {
                 // A null or empty segment leaves every control untouched.
-                if ((data == null) || string.IsNullOrEmpty(data.ExchangeSegment))
+                if ((data == null) || string.IsNullOrEmpty(data.Exchange))
                 {
                     return;
                 }
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 // the list empty and no expiry is picked.
                 UIHelper.BindCombobox<string>(this.gq, null);
                 string segment = null;
-                string exchangeSegment = data.ExchangeSegment.ToString();
+                string exchangeSegment = data.Exchange.ToString();
                 if ((exchangeSegment == "NSE-FO") || (exchangeSegment == "NSE-Future") || (exchangeSegment == "NSEFO"))
                 {
                     items = (from g in MarketData.NFScripmaster.Values.ToList<DerScripMaster>() select g.ExpiryDate).Distinct<string>().ToList<string>();
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.OptionChain
             List<string> items = null;
             try
             {
-                if ((data == null) || (data.ExchangeSegment == null) || string.IsNullOrEmpty(data.Expiry))
+                if ((data == null) || (data.Exchange == null) || string.IsNullOrEmpty(data.Expiry))
                 {
                     return;
                 }
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 {
                     UIHelper.BindCombobox<string>(this.gr, null);
                 }
-                string exchangeSegment = data.ExchangeSegment.ToString();
+                string exchangeSegment = data.Exchange.ToString();
                 if ((exchangeSegment == "NSE-FO") || (exchangeSegment == "NSE-Future") || (exchangeSegment == "NSEFO"))
                 {
                     // For the FO segments, scrips whose names contain "SP" are left out before the
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.OptionChain
                         return;
                     }
                 }
-                GeneralEvents.Reference.Exception(this, "Amoexpiry items is Empty - " + data.Expiry + ", data.ExchangeSegment = " + data.ExchangeSegment);
+                GeneralEvents.Reference.Exception(this, "Amoexpiry items is Empty - " + data.Expiry + ", data.ExchangeSegment = " + data.Exchange);
             }
             catch (Exception exception)
             {
