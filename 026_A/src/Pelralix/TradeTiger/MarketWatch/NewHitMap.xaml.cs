@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_CTOR-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_CTOR-> ", ex.ToString()));
             }
         }
 
@@ -207,11 +207,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                 }
                 catch (ArgumentException aex)
                 {
-                    GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, String.Concat("TimeExchange-> ", aex.ToString()));
+                    GeneralEvents.Reference.LogError(this, String.Concat("TimeExchange-> ", aex.ToString()));
                 }
                 catch (Exception ex)
                 {
-                    GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, String.Concat("TimeExchange-> ", ex.ToString()));
+                    GeneralEvents.Reference.LogError(this, String.Concat("TimeExchange-> ", ex.ToString()));
                 }
             }
         }
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 List<string> lstComboIndices = MarketData.GetCashIndices();
 
                 /// Getting Indices list from Scripmaster files based on Indices from Index Master.  
-                IEnumerable<string> lstNCIndex = MarketData.NCScripmaster.Values.Select(x => x.NSEIndexCode).Distinct();
+                IEnumerable<string> lstNCIndex = MarketData.NCScripmaster.Values.Select(x => x.IndexList).Distinct();
                 foreach (var item in lstNCIndex.ToList())
                 {
                     // Index codes on scrips are comma-separated lists; each code is added once to
@@ -324,12 +324,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                 // scrip code without a matching index.
                 lstTotalIndices = (from m in MarketData.NCIndexMaster.Values
                                    join i in lstComboIndices
-                                   on m.IndexToken equals i
-                                   select new IndexCodeName { IndexCode = m.IndexToken, IndexName = m.ExchListIndexCode }).Distinct().ToList();
+                                   on m.IndexCode equals i
+                                   select new IndexCodeName { IndexCode = m.IndexCode, IndexName = m.IndexName }).Distinct().ToList();
 
                 /// Getting Indices from BC Exchanges.
                 List<IndexCodeName> lstBCIndices = (from m in MarketData.BCIndexMaster.Values
-                                                    select new IndexCodeName { IndexCode = m.IndexToken, IndexName = m.ExchListIndexCode }).Distinct().ToList();
+                                                    select new IndexCodeName { IndexCode = m.IndexCode, IndexName = m.IndexName }).Distinct().ToList();
 
                 /// Merging indices
                 if (lstTotalIndices != null)
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("GetIndexCodeName-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("GetIndexCodeName-> ", ex.ToString()));
             }
         }
 
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("HeatMap_RebindGrid-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("HeatMap_RebindGrid-> ", ex.ToString()));
             }
         }
 
@@ -397,29 +397,29 @@ namespace Pelralix.TradeTiger.MarketWatch
 
             if (Constants.AppID == Constants.AppIDs.HeatMap)
             {
-                if (Constants.NCTradeStatus != Constants.TradeStatus.None)
+                if (Constants.NseCashStatus != Constants.TradeStatus.None)
                     lstIndexes.Add("Cash");
-                if (Constants.BCTradeStatus != Constants.TradeStatus.None)
+                if (Constants.BseCashStatus != Constants.TradeStatus.None)
                     lstIndexes.Add("BSE");
-                if (Constants.MXTradeStatus != Constants.TradeStatus.None)
+                if (Constants.McxStatus != Constants.TradeStatus.None)
                     lstIndexes.Add("Commodity");
-                if (Constants.MCTradeStatus != Constants.TradeStatus.None)
+                if (Constants.CurrencyStatus != Constants.TradeStatus.None)
                     lstIndexes.Add("Currency");
-                if (Constants.NFTradeStatus != Constants.TradeStatus.None)
+                if (Constants.NseFoStatus != Constants.TradeStatus.None)
                     lstIndexes.Add("Derivative");
             }
             else
             {
-                if (Constants.NCTradeStatus != Constants.TradeStatus.None && Constants.AppID == Constants.AppIDs.TradeTiger)
+                if (Constants.NseCashStatus != Constants.TradeStatus.None && Constants.AppID == Constants.AppIDs.TradeTiger)
                     lstIndexes.Add("Cash");
-                if (Constants.BCTradeStatus != Constants.TradeStatus.None && Constants.AppID == Constants.AppIDs.TradeTiger)
+                if (Constants.BseCashStatus != Constants.TradeStatus.None && Constants.AppID == Constants.AppIDs.TradeTiger)
                     lstIndexes.Add("BSE");
-                if (Constants.MXTradeStatus != Constants.TradeStatus.None && Constants.AppID == Constants.AppIDs.TradeTigerForBanking)
+                if (Constants.McxStatus != Constants.TradeStatus.None && Constants.AppID == Constants.AppIDs.TradeTigerForBanking)
                     lstIndexes.Add("Commodity");
-                if (Constants.MCTradeStatus != Constants.TradeStatus.None && Constants.AppID == Constants.AppIDs.TradeTigerForBanking)
+                if (Constants.CurrencyStatus != Constants.TradeStatus.None && Constants.AppID == Constants.AppIDs.TradeTigerForBanking)
                     lstIndexes.Add("Currency");
 
-                if (Constants.NFTradeStatus != Constants.TradeStatus.None)
+                if (Constants.NseFoStatus != Constants.TradeStatus.None)
                     lstIndexes.Add("Derivative");
             }
             cmbMarSeg.ItemsSource = lstIndexes;
@@ -450,11 +450,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     // Removes the items this application edition does not show from the saved
                     // layout list before it is used.
-                    int i = objTemp.lstSerMKT.RemoveAll(mf => mf.ScripCode != "Commodity" && mf.ScripCode != "Currency");
+                    int i = objTemp.lstSerMKT.RemoveAll(mf => mf.Segment != "Commodity" && mf.Segment != "Currency");
                 }
                 else if (Constants.AppID == Constants.AppIDs.TradeTiger)
                 {
-                    int i = objTemp.lstSerMKT.RemoveAll(mf => mf.ScripCode == "Commodity" || mf.ScripCode == "Currency");
+                    int i = objTemp.lstSerMKT.RemoveAll(mf => mf.Segment == "Commodity" || mf.Segment == "Currency");
                 }
 
                 foreach (var item in cmbMarSeg.Items)
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_AddItemsInHitmap-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_AddItemsInHitmap-> ", ex.ToString()));
             }
         }
         /// <summary>
@@ -483,11 +483,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                 foreach (Tick tk in marketWatchControl.marketWatchItems)
                 {
                     HeatMap ordMB = new HeatMap();
-                    ordMB.Script = tk.Description;
-                    ordMB.Exc_Code = tk.ScripCode.ToString();
-                    ordMB.Token = tk.ScripToken;
-                    ordMB.percentChange = tk.PerCh;
-                    ordMB.TradedPrice = tk.TradedPrice;
+                    ordMB.Script = tk.ScripName;
+                    ordMB.Exc_Code = tk.ExchCode;
+                    ordMB.Token = tk.ScripCode;
+                    ordMB.percentChange = tk.PerChange;
+                    ordMB.TradedPrice = tk.LTPrice;
                     ordMB.ColorSetter = ColorSet(ordMB.percentChange);
                     ordMB.ViewModel = this.DataContext as NewHitMapVM;
                     lstMap.Add(ordMB);
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_AddItemsInHitmap-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_AddItemsInHitmap-> ", ex.ToString()));
             }
         }
 
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         /// <param name="marketWatchItems"></param>
         public void AddItemsInHitmap(List<MarketWatchItem> marketWatchItems)
         {
-            GeneralEvents.Reference.RaiseEvents(Events.UserLogEventType, this, "AddItemsinHeatmap hit the point count : " + marketWatchItems.Count.ToString());
+            GeneralEvents.Reference.LogUserActivity(this, "AddItemsinHeatmap hit the point count : " + marketWatchItems.Count.ToString());
             bool status = ThreadPool.QueueUserWorkItem(new WaitCallback(AddItemsInHistMap), marketWatchItems);
         }
 
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     // the list cannot interleave with UpdatePrice.
                     this.Dispatcher.Invoke(new Action(delegate
                     {
-                        GeneralEvents.Reference.RaiseEvents(Events.UserLogEventType, this, "Start lock in Addingitemsinhistmap. items points : " + marketWatchItems.Count.ToString());
+                        GeneralEvents.Reference.LogUserActivity(this, "Start lock in Addingitemsinhistmap. items points : " + marketWatchItems.Count.ToString());
                         if (marketWatchItems == null)
                         {
                             return;
@@ -534,8 +534,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                         List<MarketWatchItem> subscribedItems = (from HeatMap mktitem in lstMap
                                                                  select new MarketWatchItem
                                                                  {
-                                                                     ScripToken = mktitem.Token,
-                                                                     Exc_Code = mktitem.Exc_Code
+                                                                     ScripCode = mktitem.Token,
+                                                                     Exchange = mktitem.Exc_Code
                                                                  }).ToList();
 
                         if (OnScripSubscription != null)
@@ -553,11 +553,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                         // changes the caller's list in place.
                         if (Constants.AppID == Constants.AppIDs.TradeTigerForBanking)
                         {
-                            int i = marketWatchItems.RemoveAll(mf => mf.Exc_Code != "MX" && mf.Exc_Code != "MC");
+                            int i = marketWatchItems.RemoveAll(mf => mf.Exchange != "MX" && mf.Exchange != "MC");
                         }
                         else if (Constants.AppID == Constants.AppIDs.TradeTiger)
                         {
-                            int i = marketWatchItems.RemoveAll(mf => mf.Exc_Code == "MX" || mf.Exc_Code == "MC");
+                            int i = marketWatchItems.RemoveAll(mf => mf.Exchange == "MX" || mf.Exchange == "MC");
                         }
 
                         if (dtgrid.ItemsSource != null)
@@ -577,8 +577,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                         {
                             HeatMap ordMB = new HeatMap();
                             ordMB.Script = item.Description;
-                            ordMB.Exc_Code = item.Exc_Code;
-                            ordMB.Token = item.ScripToken;
+                            ordMB.Exc_Code = item.Exchange;
+                            ordMB.Token = item.ScripCode;
                             // percentChange is still zero at this point, so every new tile starts
                             // with the zero colour until its first price arrives.
                             ordMB.ColorSetter = ColorSet(ordMB.percentChange);
@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         // Keeps only items whose token is a key in IndexValues. For "- All -" just
                         // these are subscribed, and only while the toolbar is visible.
                         List<MarketWatchItem> lstMatket = marketWatchItems.Join(MarketData.IndexValues,
-                                                                                x => x.ScripToken,
+                                                                                x => x.ScripCode,
                                                                                 y => y.Key,
                                                                                 (a1, b1) => a1).ToList();
 
@@ -612,7 +612,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_AddItemsInHitMap(List<MarketWatchItem>)-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_AddItemsInHitMap(List<MarketWatchItem>)-> ", ex.ToString()));
             }
         }
 
@@ -626,8 +626,8 @@ namespace Pelralix.TradeTiger.MarketWatch
             return (from HeatMap mktItem in mktItems
                     select new MarketWatchItem
                     {
-                        ScripToken = mktItem.Token,
-                        Exc_Code = mktItem.Exc_Code
+                        ScripCode = mktItem.Token,
+                        Exchange = mktItem.Exc_Code
                     }).ToList<MarketWatchItem>();
         }
         /// <summary>
@@ -646,8 +646,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                     // foreach would fail after a removal.
                     for (int i = 0; i < lstMap.Count; i++)
                     {
-                        if (newList.FirstOrDefault(p => p.Exc_Code == lstMap[i].Exc_Code
-                            && p.ScripToken == lstMap[i].Token) == null)
+                        if (newList.FirstOrDefault(p => p.Exchange == lstMap[i].Exc_Code
+                            && p.ScripCode == lstMap[i].Token) == null)
                         {
                             lstMap.RemoveAt(i);
                             i--;
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_SubscribeAddItemsInHitmap-> ", e.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_SubscribeAddItemsInHitmap-> ", e.ToString()));
             }
         }
 
@@ -675,8 +675,8 @@ namespace Pelralix.TradeTiger.MarketWatch
             lstSerMkt = (from HeatMap mktItem in mktItems
                          select new MarketWatchItem
                          {
-                             Exc_Code = mktItem.Exc_Code,
-                             ScripToken = mktItem.Token,
+                             Exchange = mktItem.Exc_Code,
+                             ScripCode = mktItem.Token,
                              Description = mktItem.Script
                          }).ToList();
 
@@ -705,24 +705,24 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     // Writes the whole control with the shared formatter. The events are marked
                     // NonSerialized so their subscribers are not written.
-                    Constants.bFormatter.Serialize(stream, this);
+                    new BinaryFormatter().Serialize(stream, this);
                 }
             }
             catch (ArgumentNullException e)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, e.ToString());
+                GeneralEvents.Reference.LogError(this, e.ToString());
             }
             catch (System.Runtime.Serialization.SerializationException e)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, e.ToString());
+                GeneralEvents.Reference.LogError(this, e.ToString());
             }
             catch (System.Security.SecurityException e)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, e.ToString());
+                GeneralEvents.Reference.LogError(this, e.ToString());
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, e.ToString());
+                GeneralEvents.Reference.LogError(this, e.ToString());
             }
         }
 
@@ -817,7 +817,7 @@ namespace Pelralix.TradeTiger.MarketWatch
 
                     catch (Exception ex)
                     {
-                        GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("SortTradePrice", ex.ToString()));
+                        GeneralEvents.Reference.LogError(this, string.Concat("SortTradePrice", ex.ToString()));
                     }
                 }));
             }
@@ -954,7 +954,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
                 // Ticks can arrive before the list exists; missing pieces are skipped silently
                 // rather than treated as errors.
-                if (objSyncContext == null || lstMap == null || objMarketWatchVO == null || objMarketWatchVO.marketWatch == null)
+                if (objSyncContext == null || lstMap == null || objMarketWatchVO == null || objMarketWatchVO.CurrentTick == null)
                 {
                     return;
                 }
@@ -970,63 +970,63 @@ namespace Pelralix.TradeTiger.MarketWatch
                         {
                             continue;
                         }
-                        if (heatMAP.Exc_Code.Trim() == objMarketWatchVO.marketWatch.ScripCode)
+                        if (heatMAP.Exc_Code.Trim() == objMarketWatchVO.CurrentTick.ExchCode)
                         {
-                            if (heatMAP.Token == objMarketWatchVO.marketWatch.ScripToken)
+                            if (heatMAP.Token == objMarketWatchVO.CurrentTick.ScripCode)
                             {
                                 try
                                 {
-                                    if (objMarketWatchVO.marketWatch.TradedPrice > 0)
+                                    if (objMarketWatchVO.CurrentTick.LTPrice > 0)
                                     {
                                         hModelnew.Exc_Code = heatMAP.Exc_Code;
                                         hModelnew.ExchangeCode = Global.Utility.GetExchangeStringByEnum(hModelnew.Exc_Code);
                                         hModelnew.Script = heatMAP.Script;
                                         hModelnew.Token = heatMAP.Token;
                                         hModelnew.ExTime = heatMAP.ExTime;
-                                        hModelnew.TradedPrice = objMarketWatchVO.marketWatch.TradedPrice;
-                                        hModelnew.LastTradedPrice = objMarketWatchVO.marketWatch.LastTradedPrice;
-                                        hModelnew.LowerCircuit = objMarketWatchVO.marketWatch.LowerCircuit;
-                                        hModelnew.BestSellPrice = objMarketWatchVO.marketWatch.BestSellPrice;
-                                        hModelnew.UpperCircuit = objMarketWatchVO.marketWatch.UpperCircuit;
-                                        hModelnew.BestBuyPrice = objMarketWatchVO.marketWatch.BestBuyPrice;
-                                        hModelnew.ChangeAverageTradePercentage = objMarketWatchVO.marketWatch.ChangeAverageTradePercentage;
+                                        hModelnew.TradedPrice = objMarketWatchVO.CurrentTick.LTPrice;
+                                        hModelnew.LastTradedPrice = objMarketWatchVO.CurrentTick.LastTradedPrice;
+                                        hModelnew.LowerCircuit = objMarketWatchVO.CurrentTick.LowerCkt;
+                                        hModelnew.BestSellPrice = objMarketWatchVO.CurrentTick.OfferPrice1;
+                                        hModelnew.UpperCircuit = objMarketWatchVO.CurrentTick.UpperCkt;
+                                        hModelnew.BestBuyPrice = objMarketWatchVO.CurrentTick.BidPrice1;
+                                        hModelnew.ChangeAverageTradePercentage = objMarketWatchVO.CurrentTick.ChangeAverageTradePercentage;
                                         hModelnew.SetWeight(heatMAP.Weight);
 
                                         if (hModelnew.ExchangeCode == "Derivative")
                                         {
-                                            hModelnew.TotalTradedQuantity = objMarketWatchVO.marketWatch.TotalTradedQuantity;
+                                            hModelnew.TotalTradedQuantity = objMarketWatchVO.CurrentTick.TotalTradedQty;
                                         }
 
                                         float prvW = heatMAP.percentChange;
                                         if (SelecetdSortIndex == 0)
                                         {
-                                            hModelnew.ColorSetter = ColorSet(objMarketWatchVO.marketWatch.PerCh);
+                                            hModelnew.ColorSetter = ColorSet(objMarketWatchVO.CurrentTick.PerChange);
                                         }
                                         else if (SelecetdSortIndex == 1)
                                         {
-                                            hModelnew.ColorSetter = ColorSet(objMarketWatchVO.marketWatch.ChangeAverageTradePercentage);
+                                            hModelnew.ColorSetter = ColorSet(objMarketWatchVO.CurrentTick.ChangeAverageTradePercentage);
                                         }
                                         else if (SelecetdSortIndex == 2)
                                         {
                                             if (PrevSelecetdSortIndex == 1)
                                             {
-                                                hModelnew.ColorSetter = ColorSet(objMarketWatchVO.marketWatch.ChangeAverageTradePercentage);
+                                                hModelnew.ColorSetter = ColorSet(objMarketWatchVO.CurrentTick.ChangeAverageTradePercentage);
                                             }
                                             else if (PrevSelecetdSortIndex == 0)
                                             {
-                                                hModelnew.ColorSetter = ColorSet(objMarketWatchVO.marketWatch.PerCh);
+                                                hModelnew.ColorSetter = ColorSet(objMarketWatchVO.CurrentTick.PerChange);
                                             }
                                         }
-                                        hModelnew.percentChange = objMarketWatchVO.marketWatch.PerCh;
+                                        hModelnew.percentChange = objMarketWatchVO.CurrentTick.PerChange;
 
                                         hModelnew.ActivityTime = string.Empty;
                                         hModelnew.LastTradeTime = string.Empty;
 
                                         // Locked-at-lower-circuit case: best sell price and last
                                         // traded price both equal the lower circuit.
-                                        if (objMarketWatchVO.marketWatch.LowerCircuit == objMarketWatchVO.marketWatch.BestSellPrice)
+                                        if (objMarketWatchVO.CurrentTick.LowerCkt == objMarketWatchVO.CurrentTick.OfferPrice1)
                                         {
-                                            if (objMarketWatchVO.marketWatch.LowerCircuit == objMarketWatchVO.marketWatch.LastTradedPrice)
+                                            if (objMarketWatchVO.CurrentTick.LowerCkt == objMarketWatchVO.CurrentTick.LastTradedPrice)
                                             {
                                                 hModelnew.ActivityTime = string.Empty;
                                                 hModelnew.LastTradeTime = string.Empty;
@@ -1035,7 +1035,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                     string prevTime = heatMAP.UpdateTime == null ? string.Empty : heatMAP.UpdateTime.ToString();
                                                     if (hModelnew.UpdateTime != null && prevTime != hModelnew.UpdateTime.ToString())
                                                     {
-                                                        hModelnew.upDown = objMarketWatchVO.marketWatch.PerCh > prvW;
+                                                        hModelnew.upDown = objMarketWatchVO.CurrentTick.PerChange > prvW;
                                                         hModelnew.ExTime = Global.Utility.GetFormattedExchangeTimeToSeconds(ref Constants.ExchangeTime, 10);
                                                     }
                                                     // hModelnew holds the new tile values and is handed
@@ -1062,7 +1062,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         // most once.
                                         if (Constants.ImagesColors[0].IsLowerCircuit)
                                         {
-                                            if (objMarketWatchVO.marketWatch.LastTradedPrice == objMarketWatchVO.marketWatch.LowerCircuit)
+                                            if (objMarketWatchVO.CurrentTick.LastTradedPrice == objMarketWatchVO.CurrentTick.LowerCkt)
                                             {
                                                 if (!hModelnew.ActivityTime.Contains("L"))
                                                 {
@@ -1072,7 +1072,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         }
                                         if (Constants.ImagesColors[0].IsSellerAtLowerCircuit)
                                         {
-                                            if (objMarketWatchVO.marketWatch.LastTradedPrice == objMarketWatchVO.marketWatch.BestSellPrice)
+                                            if (objMarketWatchVO.CurrentTick.LastTradedPrice == objMarketWatchVO.CurrentTick.OfferPrice1)
                                             {
                                                 if (!hModelnew.ActivityTime.Contains("SLL"))
                                                 {
@@ -1082,9 +1082,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         }
                                         if (Constants.ImagesColors[0].IsCloseToLowerCircuit)
                                         {
-                                            if (objMarketWatchVO.marketWatch.BestBuyQuantity > 0f)
+                                            if (objMarketWatchVO.CurrentTick.BidQty1 > 0f)
                                             {
-                                                if (objMarketWatchVO.marketWatch.TradedPrice >= objMarketWatchVO.marketWatch.LowerCircuit)
+                                                if (objMarketWatchVO.CurrentTick.LTPrice >= objMarketWatchVO.CurrentTick.LowerCkt)
                                                 {
                                                     if (!hModelnew.LastTradeTime.Contains("CLL"))
                                                     {
@@ -1095,9 +1095,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         }
                                         if (Constants.ImagesColors[0].IsSellerLimit)
                                         {
-                                            if (objMarketWatchVO.marketWatch.BestSellQuantity > 0f)
+                                            if (objMarketWatchVO.CurrentTick.OfferQty1 > 0f)
                                             {
-                                                if (objMarketWatchVO.marketWatch.TradedPrice <= objMarketWatchVO.marketWatch.BestSellPrice)
+                                                if (objMarketWatchVO.CurrentTick.LTPrice <= objMarketWatchVO.CurrentTick.OfferPrice1)
                                                 {
                                                     if (!hModelnew.LastTradeTime.Contains("SSL"))
                                                     {
@@ -1108,15 +1108,15 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         }
                                         if (Constants.ImagesColors[0].IsCloseToUpperCircuit)
                                         {
-                                            if (objMarketWatchVO.marketWatch.UpperCktLimit > 0f)
+                                            if (objMarketWatchVO.CurrentTick.UpperCktLimit > 0f)
                                             {
-                                                if (objMarketWatchVO.marketWatch.TradedPrice >= objMarketWatchVO.marketWatch.UpperCktLimit)
+                                                if (objMarketWatchVO.CurrentTick.LTPrice >= objMarketWatchVO.CurrentTick.UpperCktLimit)
                                                 {
-                                                    if (objMarketWatchVO.marketWatch.TradedPrice >= objMarketWatchVO.marketWatch.LowerCircuit)
+                                                    if (objMarketWatchVO.CurrentTick.LTPrice >= objMarketWatchVO.CurrentTick.LowerCkt)
                                                     {
-                                                        if (objMarketWatchVO.marketWatch.ExCode != Constants.ExCode.NF)
+                                                        if (objMarketWatchVO.CurrentTick.Exchange != Constants.ExCode.NF)
                                                         {
-                                                            if (objMarketWatchVO.marketWatch.ExCode != Constants.ExCode.BF)
+                                                            if (objMarketWatchVO.CurrentTick.Exchange != Constants.ExCode.BF)
                                                             {
                                                                 if (!hModelnew.LastTradeTime.Contains("CUL,"))
                                                                 {
@@ -1130,17 +1130,17 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         }
                                         if (Constants.ImagesColors[0].IsBuyerLimit)
                                         {
-                                            if (objMarketWatchVO.marketWatch.LowerCktLimit > 0f)
+                                            if (objMarketWatchVO.CurrentTick.LowerCktLimit > 0f)
                                             {
-                                                if (objMarketWatchVO.marketWatch.TradedPrice <= objMarketWatchVO.marketWatch.LowerCktLimit)
+                                                if (objMarketWatchVO.CurrentTick.LTPrice <= objMarketWatchVO.CurrentTick.LowerCktLimit)
                                                 {
-                                                    if (objMarketWatchVO.marketWatch.TradedPrice <= objMarketWatchVO.marketWatch.BestSellPrice)
+                                                    if (objMarketWatchVO.CurrentTick.LTPrice <= objMarketWatchVO.CurrentTick.OfferPrice1)
                                                     {
                                                         if (!hModelnew.LastTradeTime.Contains("CBL,"))
                                                         {
-                                                            if (objMarketWatchVO.marketWatch.ExCode != Constants.ExCode.NF)
+                                                            if (objMarketWatchVO.CurrentTick.Exchange != Constants.ExCode.NF)
                                                             {
-                                                                if (objMarketWatchVO.marketWatch.ExCode != Constants.ExCode.BF)
+                                                                if (objMarketWatchVO.CurrentTick.Exchange != Constants.ExCode.BF)
                                                                 {
                                                                     hModelnew.LastTradeTime = hModelnew.LastTradeTime + "CBL,";
                                                                 }
@@ -1178,7 +1178,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                             string prevTime = heatMAP.UpdateTime == null ? string.Empty : heatMAP.UpdateTime.ToString();
                                             if (hModelnew.UpdateTime != null && prevTime != hModelnew.UpdateTime.ToString())
                                             {
-                                                hModelnew.upDown = objMarketWatchVO.marketWatch.PerCh > prvW;
+                                                hModelnew.upDown = objMarketWatchVO.CurrentTick.PerChange > prvW;
                                                 hModelnew.ExTime = Global.Utility.GetFormattedExchangeTimeToSeconds(ref Constants.ExchangeTime, 10);
                                             }
                                             lstMap.ReplaceItem(heatMAP, hModelnew, i);
@@ -1195,7 +1195,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 }
                                 catch (Exception ex)
                                 {
-                                    GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, ex.ToString());
+                                    GeneralEvents.Reference.LogError(this, ex.ToString());
                                     break;
                                 }
                             }
@@ -1205,11 +1205,11 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (IndexOutOfRangeException ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, ex.ToString());
+                GeneralEvents.Reference.LogError(this, ex.ToString());
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, ex.ToString());
+                GeneralEvents.Reference.LogError(this, ex.ToString());
             }
         }
         /// <summary>
@@ -1252,7 +1252,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, ex.ToString());
+                GeneralEvents.Reference.LogError(this, ex.ToString());
             }
         }
         #endregion
@@ -1347,8 +1347,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                             string strCode = cm.IndexToken;
 
                             MarketWatchItem mkt = new MarketWatchItem();
-                            mkt.ScripToken = strCode;
-                            mkt.Exc_Code = Global.Utility.GetExchangeEnumByString(cmbMarSeg.Text);
+                            mkt.ScripCode = strCode;
+                            mkt.Exchange = Global.Utility.GetExchangeEnumByString(cmbMarSeg.Text);
                             mktItemClicked = mkt;
                             GetIndexCode();
 
@@ -1366,7 +1366,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                 // For "- All -", the index rows with IndexType "Y"
                                                 // become tiles; "-2" and "-3" mark cash and BSE
                                                 // index rows.
-                                                scripList.Add(new MarketWatchItem() { ScripToken = item.Key, ScripCode = "-2", Description = item.Value.ExchListIndexCode, Exc_Code = "NC" });
+                                                scripList.Add(new MarketWatchItem() { ScripCode = item.Key, Segment = "-2", Description = item.Value.IndexName, Exchange = "NC" });
                                             }
                                         }
                                     }
@@ -1377,7 +1377,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 }
                                 catch (Exception ex)
                                 {
-                                    GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, "Pelralix.TradeTiger.MarketWatch-NewHitMap-btnShow_Click-NC-" + ex.ToString());
+                                    GeneralEvents.Reference.LogError(this, "Pelralix.TradeTiger.MarketWatch-NewHitMap-btnShow_Click-NC-" + ex.ToString());
                                 }
                             }
                             else if (cmbMarSeg.Text == "BSE")
@@ -1391,7 +1391,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         {
                                             if (item.Value.IndexType == "Y")
                                             {
-                                                scripList.Add(new MarketWatchItem() { ScripToken = item.Key, ScripCode = "-3", Description = item.Value.ExchListIndexCode, Exc_Code = "BC" });
+                                                scripList.Add(new MarketWatchItem() { ScripCode = item.Key, Segment = "-3", Description = item.Value.IndexName, Exchange = "BC" });
                                             }
                                         }
                                     }
@@ -1402,7 +1402,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 }
                                 catch (Exception ex)
                                 {
-                                    GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, "Pelralix.TradeTiger.MarketWatch-btnShow_Click-BC-" + ex.ToString());
+                                    GeneralEvents.Reference.LogError(this, "Pelralix.TradeTiger.MarketWatch-btnShow_Click-BC-" + ex.ToString());
                                 }
                             }
                             else
@@ -1416,13 +1416,13 @@ namespace Pelralix.TradeTiger.MarketWatch
                                     // A scrip belongs to the selected index when its
                                     // comma-separated NSEIndexCode contains the index token.
                                     // Results are ordered by name.
-                                    scripList = (from m in objHMScripMaster.Values.Where(x => x.NSEIndexCode.Split(Constants.Comma.ToCharArray()).Contains(strCode))
+                                    scripList = (from m in objHMScripMaster.Values.Where(x => x.IndexList.Split(Constants.Comma.ToCharArray()).Contains(strCode))
                                                  orderby m.ScripName
                                                  select new MarketWatchItem
                                                  {
                                                      Description = m.ScripName,
-                                                     Exc_Code = Global.Utility.GetExchangeEnumByString(m.ScripCode),
-                                                     ScripToken = m.ScripToken
+                                                     Exchange = m.Exchange,
+                                                     ScripCode = m.ScripCode
                                                  }).ToList();
                                 }
                             }
@@ -1440,7 +1440,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 }
                                 catch (Exception ex)
                                 {
-                                    GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, "Pelralix.TradeTiger.MarkerWatch-btnShow_Click-" + ex.ToString());
+                                    GeneralEvents.Reference.LogError(this, "Pelralix.TradeTiger.MarkerWatch-btnShow_Click-" + ex.ToString());
                                 }
                             }
                             AddItemsInHitmap(scripList);
@@ -1457,17 +1457,17 @@ namespace Pelralix.TradeTiger.MarketWatch
                         for (int i = 0; i < arrScripNames.Length; i++)
                         {
                             string scripName = arrScripNames[i];
-                            List<MarketWatchItem> lstItems = (from m in MarketData.MXScripmaster.Values.Where(x => x.ScripName.Contains(scripName, StringComparison.OrdinalIgnoreCase) && x.Instrument != "CE" && x.Instrument != "PE")
+                            List<MarketWatchItem> lstItems = (from m in MarketData.MXScripmaster.Values.Where(x => x.ScripName.Contains(scripName, StringComparison.OrdinalIgnoreCase) && x.InstrumentType != "CE" && x.InstrumentType != "PE")
                                                               select new MarketWatchItem
                                                               {
-                                                                  ScripCode = "Commodity",
+                                                                  Segment = "Commodity",
                                                                   Description = m.ScripName,
-                                                                  ScripToken = m.ScripToken,
-                                                                  Exc_Code = "MX"
+                                                                  ScripCode = m.ScripCode,
+                                                                  Exchange = "MX"
                                                               }).ToList();
                             lstCommItems.AddRange(lstItems);
                         }
-                        List<MarketWatchItem> lstDistinct = lstCommItems.Distinct(Global.Utility.GetComparer()).ToList();
+                        List<MarketWatchItem> lstDistinct = lstCommItems.Distinct(new MarketWatchItem()).ToList();
                         AddItemsInHitmap(lstDistinct);
                     }
                     else if (cmbMarSeg.Text == "Currency")
@@ -1490,14 +1490,14 @@ namespace Pelralix.TradeTiger.MarketWatch
                             List<MarketWatchItem> lstItems = (from m in MarketData.NXScripmaster.Values.Where(x => x.ScripName.Contains(scripName, StringComparison.OrdinalIgnoreCase))
                                                               select new MarketWatchItem
                                                               {
-                                                                  ScripCode = "Currency",
+                                                                  Segment = "Currency",
                                                                   Description = m.ScripName,
-                                                                  ScripToken = m.ScripToken,
-                                                                  Exc_Code = "MC"
+                                                                  ScripCode = m.ScripCode,
+                                                                  Exchange = "MC"
                                                               }).ToList();
                             lstCurrItems.AddRange(lstItems);
                         }
-                        List<MarketWatchItem> lstDistinct = lstCurrItems.Distinct(Global.Utility.GetComparer()).ToList();
+                        List<MarketWatchItem> lstDistinct = lstCurrItems.Distinct(new MarketWatchItem()).ToList();
                         AddItemsInHitmap(lstDistinct);
                     }
                 }
@@ -1515,19 +1515,19 @@ namespace Pelralix.TradeTiger.MarketWatch
                     Global.UAT.UATHeatMap objUat = new Global.UAT.UATHeatMap();
                     objUat.Exchange = cmbMarSeg.Text;
                     objUat.Index = cmbIndex.Text;
-                    Global.Utility.PublishUATLogs(objUat);
+                    Global.UAT.UATLogger.Log(objUat);
                 }
                 else
                 {
                     Global.UAT.UATHeatMap objUat = new Global.UAT.UATHeatMap();
                     objUat.lstMKTItems = Global.Utility.GetMktWatchItemInfo(scripList);
-                    Global.Utility.PublishUATLogs(objUat);
+                    Global.UAT.UATLogger.Log(objUat);
                 }
             }
 
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_ButtonShowClick-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_ButtonShowClick-> ", ex.ToString()));
             }
         }
         /// <summary>
@@ -1552,19 +1552,19 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, ex.ToString());
+                GeneralEvents.Reference.LogError(this, ex.ToString());
             }
 
         }
 
         private bool IsIndexFound(IndexCodeName index)
         {
-            return index.IndexCode == mktItemClicked.ScripToken;
+            return index.IndexCode == mktItemClicked.ScripCode;
         }
 
         private bool IsItemFound(IndexCodeName index)
         {
-            return index.IndexCode == mktWatchItem.ScripToken;
+            return index.IndexCode == mktWatchItem.ScripCode;
         }
 
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -1582,21 +1582,21 @@ namespace Pelralix.TradeTiger.MarketWatch
                     return;
                 }
 
-                mktWatchItem.ScripToken = hmSelected.Token;
+                mktWatchItem.ScripCode = hmSelected.Token;
                 mktWatchItem.Description = hmSelected.Script;
-                mktWatchItem.Exc_Code = hmSelected.Exc_Code;
+                mktWatchItem.Exchange = hmSelected.Exc_Code;
 
                 // ClickCount 1 fires on the first press of a double-click too, so a double-click
                 // raises both OnClick and OnDoubleClick.
                 if (e.ClickCount == 1 && OnClick != null)
                 {
-                    OnClick(new MarketWatchItem { Exc_Code = mktWatchItem.Exc_Code, ScripToken = mktWatchItem.ScripToken });
+                    OnClick(new MarketWatchItem { Exchange = mktWatchItem.Exchange, ScripCode = mktWatchItem.ScripCode });
                 }
                 else if (e.ClickCount == 2)
                 {
                     mktItemClicked = new MarketWatchItem();
-                    mktItemClicked.Exc_Code = mktWatchItem.Exc_Code;
-                    mktItemClicked.ScripToken = mktWatchItem.ScripToken;
+                    mktItemClicked.Exchange = mktWatchItem.Exchange;
+                    mktItemClicked.ScripCode = mktWatchItem.ScripCode;
                     GetIndexCode();
 
                     // Raised without a null check; a double-click with no subscriber throws and is
@@ -1604,14 +1604,14 @@ namespace Pelralix.TradeTiger.MarketWatch
                     OnDoubleClick(mktItemClicked);
 
                     string indextoken = string.Empty;
-                    if (mktWatchItem != null && mktWatchItem.Exc_Code == "BC")
+                    if (mktWatchItem != null && mktWatchItem.Exchange == "BC")
                     {
                         if (cmbMarSeg != null)
                         {
                             cmbMarSeg.SelectedIndex = 1;
                         }
                     }
-                    else if (mktWatchItem != null && mktWatchItem.Exc_Code == "NC" && cmbMarSeg != null)
+                    else if (mktWatchItem != null && mktWatchItem.Exchange == "NC" && cmbMarSeg != null)
                     {
                         cmbMarSeg.SelectedIndex = 0;
                     }
@@ -1622,9 +1622,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                     {
                         indextoken = ((XCashIndexMaster)item).IndexToken;
 
-                        if (!string.IsNullOrEmpty(indextoken) && !string.IsNullOrEmpty(mktWatchItem.ScripToken))
+                        if (!string.IsNullOrEmpty(indextoken) && !string.IsNullOrEmpty(mktWatchItem.ScripCode))
                         {
-                            if (indextoken == mktWatchItem.ScripToken)
+                            if (indextoken == mktWatchItem.ScripCode)
                             {
                                 cmbIndex.SelectedItem = item;
                                 btnShow_Click(null, null);
@@ -1636,7 +1636,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_MarketWatchControl_Click-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_MarketWatchControl_Click-> ", ex.ToString()));
             }
         }
 
@@ -1653,7 +1653,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     // The order is built from the last tile clicked with either button, which is
                     // held in mktWatchItem.
-                    IOrder objIOrder = Global.Utility.GetOrderInstance(Global.Utility.GetExchangeByCode(mktWatchItem.Exc_Code), AdvOrderType.None, null, ProductType.Normal);
+                    IOrder objIOrder = Global.Utility.GetOrderInstance(Global.Utility.GetExchangeByCode(mktWatchItem.Exchange), AdvOrderType.None, null, ProductType.Normal);
                     objIOrder.OrderTradeType = Global.Utility.GetOrderTradeType(e.ToString());
                     objIOrder.Description = mktWatchItem.Description;
                     objIOrder.IsSellAgMrgn = IsSellAgMrgn;
@@ -1663,7 +1663,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_RaiseBuySell-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_RaiseBuySell-> ", ex.ToString()));
             }
         }
 
@@ -1684,25 +1684,25 @@ namespace Pelralix.TradeTiger.MarketWatch
 
         private void mnuShMrktDpthHM_Click(object sender, RoutedEventArgs e)
         {
-            OnClick(new MarketWatchItem { Exc_Code = mktWatchItem.Exc_Code, ScripToken = mktWatchItem.ScripToken });
+            OnClick(new MarketWatchItem { Exchange = mktWatchItem.Exchange, ScripCode = mktWatchItem.ScripCode });
         }
 
         private void mnuShChrtHM_Click(object sender, RoutedEventArgs e)
         {
-            OnDoubleClick(new MarketWatchItem { Exc_Code = mktWatchItem.Exc_Code, ScripToken = mktWatchItem.ScripToken });
+            OnDoubleClick(new MarketWatchItem { Exchange = mktWatchItem.Exchange, ScripCode = mktWatchItem.ScripCode });
         }
 
         private void mnuAd2MktWtchHM_Click(object sender, RoutedEventArgs e)
         {
             List<MarketWatchItem> lstSerMkt = new List<MarketWatchItem>();
-            lstSerMkt.Add(new MarketWatchItem { Exc_Code = mktWatchItem.Exc_Code, ScripToken = mktWatchItem.ScripToken });
+            lstSerMkt.Add(new MarketWatchItem { Exchange = mktWatchItem.Exchange, ScripCode = mktWatchItem.ScripCode });
             OnAddToMktWatchClick("", lstSerMkt);
         }
 
         private void mnuAdall2MktWtchHM_Click(object sender, RoutedEventArgs e)
         {
             HeatMapList mktItems = this.lstMap;
-            List<MarketWatchItem> lstSerMkt = Global.Utility.GetMktWatchItemInfo(mktItems.Select(x => new MarketWatchItem { Exc_Code = x.Exc_Code, ScripToken = x.Token }).ToList());
+            List<MarketWatchItem> lstSerMkt = Global.Utility.GetMktWatchItemInfo(mktItems.Select(x => new MarketWatchItem { Exchange = x.Exc_Code, ScripCode = x.Token }).ToList());
             OnAddToMktWatchClick("- All -", lstSerMkt);
         }
 
@@ -1717,9 +1717,9 @@ namespace Pelralix.TradeTiger.MarketWatch
             hmSelected = brd.DataContext as HeatMap;
             if (hmSelected != null)
             {
-                mktWatchItem.ScripToken = hmSelected.Token;
+                mktWatchItem.ScripCode = hmSelected.Token;
                 mktWatchItem.Description = hmSelected.Script;
-                mktWatchItem.Exc_Code = hmSelected.Exc_Code;
+                mktWatchItem.Exchange = hmSelected.Exc_Code;
             }
         }
 
@@ -1759,7 +1759,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_CmbSortChange-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_CmbSortChange-> ", ex.ToString()));
             }
         }
         private void ContextMenu_Opened(object sender, RoutedEventArgs e)
@@ -1811,8 +1811,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                     }
                     else if (cmbMarSeg.SelectedItem == (object)"Commodity"
                         || cmbMarSeg.SelectedItem == (object)"Currency"
-                        || mktWatchItem.Exc_Code == "MX"
-                        || mktWatchItem.Exc_Code == "MC")
+                        || mktWatchItem.Exchange == "MX"
+                        || mktWatchItem.Exchange == "MC")
                     {
                         menuItem.Visibility = Visibility.Collapsed;
                     }
@@ -1825,7 +1825,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("NewHitmap_ContextMenuOpened-> ", ex.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("NewHitmap_ContextMenuOpened-> ", ex.ToString()));
             }
         }
 
@@ -1846,7 +1846,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, ex.ToString());
+                GeneralEvents.Reference.LogError(this, ex.ToString());
             }
         }
 
@@ -1924,7 +1924,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, ex.ToString());
+                GeneralEvents.Reference.LogError(this, ex.ToString());
             }
         }
 
@@ -2026,17 +2026,17 @@ namespace Pelralix.TradeTiger.MarketWatch
                                       orderby scrip.Name, Convert.ToDateTime(scrip.ExpirationDate), scrip.StrikePrice
                                       select new MarketWatchItem()
                                       {
-                                          ScripCode = Global.Utility.GetExchangeStringByEnum("NF"),
-                                          Exc_Code = "NF",
-                                          ScripToken = scrip.ScripToken,
+                                          Segment = Global.Utility.GetExchangeStringByEnum("NF"),
+                                          Exchange = "NF",
+                                          ScripCode = scrip.ScripCode,
                                           Description = scrip.ScripName
                                       };
                     foreach (var item in scripmaster)
                     {
                         MarketWatchItem obj = new MarketWatchItem();
+                        obj.Segment = item.Segment;
+                        obj.Exchange = Global.Utility.GetExchangeEnumByString(item.Segment);
                         obj.ScripCode = item.ScripCode;
-                        obj.Exc_Code = Global.Utility.GetExchangeEnumByString(item.ScripCode);
-                        obj.ScripToken = item.ScripToken;
                         obj.Description = item.Description;
                         penItem.Add(obj);
                     }
@@ -2045,7 +2045,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     // First throws when the index is not in FOIndexMaster. The caught error
                     // returns null.
-                    string indexToken = MarketData.FOIndexMaster.Values.Where(x => x.ExchListIndexCode.ToUpper() == strIndx.ToUpper()).First().IndexToken;
+                    string indexToken = MarketData.FOIndexMaster.Values.Where(x => x.IndexName.ToUpper() == strIndx.ToUpper()).First().IndexCode;
                     var scripOptions = from scop in MarketData.NFScripmaster.Values
                                        where scop.Underlying != null && scop.Underlying.Split(',').Contains(indexToken)
                                        orderby scop.ScripName
@@ -2057,9 +2057,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                         foreach (var scop in scripOptions)
                         {
                             MarketWatchItem obj = new MarketWatchItem();
+                            obj.Segment = Global.Utility.GetExchangeStringByEnum("NF");
+                            obj.Exchange = "NF";
                             obj.ScripCode = scop.ScripCode;
-                            obj.Exc_Code = Global.Utility.GetExchangeEnumByString(scop.ScripCode);
-                            obj.ScripToken = scop.ScripToken;
                             obj.Description = scop.ScripName;
                             penItem.Add(obj);
                         }
@@ -2070,7 +2070,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseEvents(Events.GeneralExceptionEventType, this, string.Concat("Pelralix.TradeTiger.MarketWatch-GetScripForDer->", e.ToString()));
+                GeneralEvents.Reference.LogError(this, string.Concat("Pelralix.TradeTiger.MarketWatch-GetScripForDer->", e.ToString()));
                 return null;
             }
         }
