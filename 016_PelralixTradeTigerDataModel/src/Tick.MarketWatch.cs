@@ -19,5 +19,11 @@ namespace Pelralix.TradeTiger.DataModel
 
         /// <summary>The price conversion factor the snap to Excel's volume cell compares the last price with (ExchangeRange); no feed sets it.</summary>
         public float PriceConversionFactor;
+
+        /// <summary>The last price's change from the average traded price, in percent (the heat map's Conditions colour scale).</summary>
+        public float ChangeAverageTradePercentage
+        {
+            get { return (LTPrice - AvgTrdPrice) / AvgTrdPrice * 100f; }
+        }
     }
 }

@@ -982,7 +982,7 @@ namespace Pelralix.TradeTiger.Global
         public static string CompressedRequestFlag = "CompressedRequestFlag";
         public static string Con_1day = "Con_1day";
         public static string ConcatenateString = "ConcatenateString";
-        public static System.Collections.IEnumerable ConditionsColors;
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting> ConditionsColors = new System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting>();
         public static System.Windows.Media.Brush ConnectGreenCOLOR;
         public static System.Windows.Media.Brush ConnectRedCOLOR;
         public static string ConnectedExchange = "ConnectedExchange";
@@ -1879,7 +1879,7 @@ namespace Pelralix.TradeTiger.Global
         public static string IgniteSysCode = "IgniteSysCode";
         public static string IgniterScipID = "IgniterScipID";
         public static string IlliquidState = "IlliquidState";
-        public static System.Collections.IEnumerable ImagesColors;
+        public static System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting> ImagesColors = new System.Collections.Generic.List<Pelralix.TradeTiger.MarketWatch.ColorSetting>();
         public static string InValidId = "InValidId";
         public static string IndName = "IndName";
         public static string Index = "Index";

@@ -12,7 +12,7 @@ using System.Windows.Media;
 namespace Pelralix.TradeTiger.MarketWatch
 {
     [Serializable]
-    public class ColorSetting : INotifyPropertyChanged
+    public partial class ColorSetting : INotifyPropertyChanged
     {
         #region Declaration
         public const int Range = 5;
