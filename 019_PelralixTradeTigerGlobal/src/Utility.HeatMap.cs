@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Pelralix.TradeTiger.Global
 {
@@ -47,6 +48,40 @@ namespace Pelralix.TradeTiger.Global
         {
             DateTime time = new DateTime(exchangeTime.Year, exchangeTime.Month, exchangeTime.Day, exchangeTime.Hour, exchangeTime.Minute, exchangeTime.Second);
             return time.AddSeconds(seconds);
+        }
+
+        /// <summary>
+        /// The exchange of an exchange code (NC, BC, NF …), as the alert-to-trade's AppManager.GetExchange reads it.
+        /// </summary>
+        public static Exchange GetExchangeByCode(string exchangeCode)
+        {
+            Exchange result;
+            Enum.TryParse(exchangeCode, true, out result);
+            return result;
+        }
+
+        /// <summary>
+        /// The watch items of the given scrips with their names from the scrip masters (the heat map's
+        /// tiles added to a market watch and its activity log).
+        /// </summary>
+        public static List<MarketWatchItem> GetMktWatchItemInfo(List<MarketWatchItem> items)
+        {
+            List<MarketWatchItem> lstItems = new List<MarketWatchItem>();
+            foreach (MarketWatchItem item in items)
+            {
+                string name = MarketData.GetScripNameFromScripCode(item.ScripCode);
+                lstItems.Add(new MarketWatchItem { Exchange = item.Exchange, ScripCode = item.ScripCode, ScripName = name, Description = name });
+            }
+            return lstItems;
+        }
+
+        /// <summary>
+        /// Whether a derivative contract's expiry date has passed.
+        /// </summary>
+        public static bool IsOptionExpired(string exchangeCode, string scripCode)
+        {
+            DerScripMaster scrip = MarketData.FetchScrip(exchangeCode, scripCode) as DerScripMaster;
+            return scrip != null && scrip.ExpirationDate.Date < DateTime.Today;
         }
     }
 }

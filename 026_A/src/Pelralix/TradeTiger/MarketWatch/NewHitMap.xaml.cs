@@ -1653,11 +1653,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     // The order is built from the last tile clicked with either button, which is
                     // held in mktWatchItem.
-                    IOrder objIOrder = Global.Utility.GetOrderInstance(Global.Utility.GetExchangeByCode(mktWatchItem.Exchange), AdvOrderType.None, null, ProductType.Normal);
-                    objIOrder.OrderTradeType = Global.Utility.GetOrderTradeType(e.ToString());
-                    objIOrder.Description = mktWatchItem.Description;
-                    objIOrder.IsSellAgMrgn = IsSellAgMrgn;
-                    objIOrder.OrderTradeType = Global.Utility.GetOrderTradeType(e.ToString());
+                    IOrder objIOrder = OrderFactory.GetOrderObject(Global.Utility.GetExchangeByCode(mktWatchItem.Exchange), AdvOrderType.None, null, ProductType.Normal);
+                    objIOrder.BuySell = e == Constants.OrderTradeType.B ? BuySellType.Buy : BuySellType.Sell;
+                    objIOrder.ScripName = mktWatchItem.Description;
+                    objIOrder.IsSAM = IsSellAgMrgn;
+                    objIOrder.BuySell = e == Constants.OrderTradeType.B ? BuySellType.Buy : BuySellType.Sell;
                     OnBuySellClick(objIOrder);
                 }
             }
