@@ -1108,9 +1108,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         }
                                         if (Constants.ImagesColors[0].IsCloseToUpperCircuit)
                                         {
-                                            if (objMarketWatchVO.CurrentTick.UpperCktLimit > 0f)
+                                            if (objMarketWatchVO.CurrentTick.UpperCkt > 0f)
                                             {
-                                                if (objMarketWatchVO.CurrentTick.LTPrice >= objMarketWatchVO.CurrentTick.UpperCktLimit)
+                                                if (objMarketWatchVO.CurrentTick.LTPrice >= objMarketWatchVO.CurrentTick.UpperCkt)
                                                 {
                                                     if (objMarketWatchVO.CurrentTick.LTPrice >= objMarketWatchVO.CurrentTick.LowerCkt)
                                                     {
@@ -1130,9 +1130,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                                         }
                                         if (Constants.ImagesColors[0].IsBuyerLimit)
                                         {
-                                            if (objMarketWatchVO.CurrentTick.LowerCktLimit > 0f)
+                                            if (objMarketWatchVO.CurrentTick.LowerCkt > 0f)
                                             {
-                                                if (objMarketWatchVO.CurrentTick.LTPrice <= objMarketWatchVO.CurrentTick.LowerCktLimit)
+                                                if (objMarketWatchVO.CurrentTick.LTPrice <= objMarketWatchVO.CurrentTick.LowerCkt)
                                                 {
                                                     if (objMarketWatchVO.CurrentTick.LTPrice <= objMarketWatchVO.CurrentTick.OfferPrice1)
                                                     {
