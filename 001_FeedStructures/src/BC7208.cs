@@ -9,7 +9,7 @@ namespace FeedStructures
     /// To broadcast market picture details of a scrip
     /// </summary>
     [Serializable]
-    public class BC7208 : I7208, IStruct, IStructBase
+    public partial class BC7208 : I7208, IStruct, IStructBase
     {
         #region Members
 

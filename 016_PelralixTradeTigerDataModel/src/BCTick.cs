@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.DataModel
             {
                 // Cleared first so that a throw anywhere below leaves the tick flagged as
                 // incomplete.
-                IsParsingComplete = false;                
+                IsParsed = false;                
 
                 switch (data[7].Trim())
                 {
@@ -28,50 +28,50 @@ namespace Pelralix.TradeTiger.DataModel
                     case FeedType.TICK_WITH_RESEND_ALL_DATA:
                     case FeedType.TICK_WITH_RESEND_RESEND_SELECTED_DATA:
                         {
-                            ExchangeCode = Constants.ExCode.BCM;
+                            Exchange = Constants.ExCode.BCM;
                             ExchangeType =Constants.EX;
                             _strScheme = Constants.FT;
                             // Formatted with "hh", a 12-hour clock, so 14:05:09 is shown as
                             // 02:05:09.
-                            LastTradeTime = CTP.DateFunctions.FromBCEx(data[6]).ToString("hh:mm:ss"); 
-                            TokenNo = data[8];
-                            BidPrice = data[9].ToSingle();
+                            LastTradeTime = Helper.GetDateTime(data[6]).ToString("hh:mm:ss"); 
+                            Token = data[8];
+                            BidPrice1 = data[9].ToSingle();
                             ClosePrice = data[10].ToSingle();
-                            OfferPrice = data[11].ToSingle();
+                            OfferPrice1 = data[11].ToSingle();
                             Open = data[12].ToSingle();
-                            NetChangeIndicator = data[13].ToInteger();
-                            TotalQtyTraded = data[14].ToInteger();
-                            // TotalAmount is overwritten further down from quantity and average
+                            NetChangeIndicator = data[13].ToInt32();
+                            TotalTradedQty = data[14].ToInt32();
+                            // TurnOver is overwritten further down from quantity and average
                             // price, so this feed value never survives.
-                            TotalAmount = data[15].ToFloat();
-                            NetChange = data[16].ToInteger();
+                            TurnOver = data[15].ToDecimal();
+                            NetChange = data[16].ToInt32();
                             LastTradePrice = data[17].ToSingle();
-                            TotalBuyQty = data[18].ToInteger();
-                            TotalSellQty = data[19].ToInteger();
+                            TotalBuyQty = data[18].ToInt32();
+                            TotalSellQty = data[19].ToInt32();
                             Precision = data[20];
                             AboveUpSwingRange = data[21];
                             BelowLowSwingRange = data[22];
                             HighPriceRange = data[23];
-                            UpperCktLimit = data[24].ToSingle();
-                            LowerCktLimit = data[25].ToSingle();
-                            AvgTradePrice = data[26].ToSingle();
+                            UpperCkt = data[24].ToSingle();
+                            LowerCkt = data[25].ToSingle();
+                            AvgTrdPrice = data[26].ToSingle();
                             Low = data[27].ToSingle();
-                            Week52High = data[28].ToInteger();
-                            Week52Low = data[29].ToSingle();
-                            LTQ = data[30].ToInteger();
+                            YearlyHigh = data[28].ToInt32();
+                            YearlyLow = data[29].ToSingle();
+                            LTQty = data[30].ToInt32();
                             High = data[32].ToSingle();
                             OpenInterest = data[33].ToSingle();                                
 
-                            // An empty update-time field keeps whatever PingTime the tick already
+                            // An empty update-time field keeps whatever LTDate the tick already
                             // held, and LTT below is then taken from that earlier value.
-                            if (!data[31].IsEmpty())
-                                PingTime = CTP.DateFunctions.FromBCEx(data[31]); // Set to last update time from server if it comes in the feed
+                            if (!data[31].IsNullOrEmpty())
+                                LTDate = Helper.GetDateTime(data[31]); // Set to last update time from server if it comes in the feed
                             
-                            LTT = PingTime.ToString("hh:mm:ss");
+                            LTTime = LTDate.ToString("hh:mm:ss");
                             // Turnover is put in lakhs: 2,000 shares at an average of 500 give
                             // 1,000,000 / 100000 = 10. The arithmetic is done in float before
                             // converting to decimal.
-                            TotalAmount = Convert.ToDecimal(TotalQtyTraded * AvgTradePrice / 100000f);
+                            TurnOver = Convert.ToDecimal(TotalTradedQty * AvgTrdPrice / 100000f);
 
                             TickDirection = 0;	// We don't want to color the tick change as we don't know whether we got a positive tick or a negative one
                             Threshold = 1;
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.DataModel
                             // This uses the upper circuit limit, not the last price; a close of
                             // 100 and an upper limit of 120 give -20. A close of zero gives a
                             // float infinity or NaN, not an exception.
-                            ChangePercentage = (ClosePrice - UpperCktLimit) * 100f / ClosePrice;
+                            CktPercentage = (ClosePrice - UpperCkt) * 100f / ClosePrice;
 
                             BasePriceIndex = 0;
                             BasePrice = 0;
@@ -94,60 +94,60 @@ namespace Pelralix.TradeTiger.DataModel
 
 
                             // The change fields sit at 37 and 38, so they are read only when index
-                            // 38 exists; otherwise LTPChg and LTPChgP keep their earlier values.
+                            // 38 exists; otherwise PriceChange and PerChange keep their earlier values.
                             if (data.Length > 38)  //update ptice change and change percentage
                             {
-                                LTPChgP = data[38].ToSingle();
-                                LTPChg = data[37].ToSingle();
+                                PerChange = data[38].ToSingle();
+                                PriceChange = data[37].ToSingle();
                             }
 
-                            SymbolName = "";
+                            ScripName = "";
                             // With 36 or more fields, LUT and OI change come from their own slots;
                             // with fewer, they fall back to the update time and the net-change
                             // field.
                             if (data.Length > 35) //green flag
                             {
-                                LUT = data[34];
-                                OIChg = data[35].ToInteger();
+                                LUTime = data[34];
+                                OIDifference = data[35].ToInt32();
                             }
                             else
                             {
-                                LUT = data[31];
-                                OIChg = data[16].ToInteger();
+                                LUTime = data[31];
+                                OIDifference = data[16].ToInt32();
                             }
 
                             // OIChgPer is not reset on short messages, so a value from an earlier
                             // tick carries over.
                             if (data.Length > 36)
                             {
-                                OIChgPer = data[36].ToSingle();
+                                OIDiffPercentage = data[36].ToSingle();
                             }
 
-                            IsParsingComplete = true;
+                            IsParsed = true;
 
                         }
                         break;
                     // Feed types other than the three tick types are accepted as parsed without
                     // touching any field.
                     default:
-                        IsParsingComplete = true;
+                        IsParsed = true;
                         break;
                 }
             }
             catch (IndexOutOfRangeException ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, "BCTick Index Exception at Token " + this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "BCTick Index Exception at Token " + this.Exchange.ToString() + ". " + ex.ToString());
             }
             catch (InvalidCastException ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, "BCTick InvalidCast Exception at Token " + this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "BCTick InvalidCast Exception at Token " + this.Exchange.ToString() + ". " + ex.ToString());
             }
             catch (Exception ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, "Exception in BCTick Parse Feed ::  Token :: " + this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "Exception in BCTick Parse Feed ::  Token :: " + this.Exchange.ToString() + ". " + ex.ToString());
             }
         }
 
@@ -159,49 +159,49 @@ namespace Pelralix.TradeTiger.DataModel
             try
             {
                 FeedStructures.BC7208 bc = new FeedStructures.BC7208();
-                // IsParsingComplete is cleared only after the structure is built, so an exception
+                // IsParsed is cleared only after the structure is built, so an exception
                 // thrown by that conversion leaves the previous flag value in place until the
                 // catch sets it false.
-                bc.ConvertByteToStructure(bdata);
-                IsParsingComplete = false;
+                bc.ByteToStruct(bdata);
+                IsParsed = false;
 
-                ExchangeCode = Constants.ExCode.BCM;
-                ExchangeType = Constants.EX;
+                Exchange = Constants.ExCode.BCM;
+                ExchangeShort = Constants.EX;
                 _strScheme = Constants.FT;
-                TokenNo = bc.TokenNo.ToString();
-                BidPrice = bc.BSEBestBuyRate/100f;
-                ClosePrice = bc.BSEClosingPrice/100f;
-                OfferPrice = bc.BSEBestSellRate/100f;
-                Open = bc.BSEOpenPrice/100f;
+                Token = bc.ScripCode.ToString();
+                BidPrice1 = bc.BestBuyRate/100f;
+                ClosePrice = bc.ClosePrice/100f;
+                OfferPrice1 = bc.BestSellRate1/100f;
+                Open = bc.OpenPrice/100f;
                 NetChange = bc.BSEPriceChange;
-                LastTradePrice = bc.BSELTP/100f;
-                TotalBuyQty = (long)bc.BSETotBuyQty;
-                TotalSellQty = (long)bc.BSETotSellQty;
+                LastTradePrice = bc.LastTradePrice/100f;
+                TotalBuyQty = (long)bc.TotalBuyQuantity;
+                TotalSellQty = (long)bc.TotalSellQuantity;
                 Precision = bc.Precision;
                 AboveUpSwingRange = bc.AboveUpSwingRange;
                 BelowLowSwingRange = bc.BelowLowSwingRange;
                 HighPriceRange = bc.HighPriceRange;
-                UpperCktLimit = bc.UpperCktLimit/100f;
-                LowerCktLimit = bc.LowerCktLimit/100f;
-                High = bc.BSEHighPrice/100f;
+                UpperCkt = bc.UpperCktLimit/100f;
+                LowerCkt = bc.LowerCktLimit/100f;
+                High = bc.HighPrice/100f;
                 OpenInterest = bc.OpenInterest/100f;
 
-                // bc.LTT is taken as a count of seconds added to the base time
+                // bc.LastTradedTime is taken as a count of seconds added to the base time
                 // Constants.dtPingTime.
-                PingTime = Constants.dtPingTime.AddSeconds(bc.LTT);
+                LTDate = Constants.dtPingTime.AddSeconds(bc.LastTradedTime);
                 
-                LTT = PingTime.TimeOfDay.ToString();
-                // TotalQtyTraded and AvgTradePrice are not set from the binary message, so this
+                LTTime = LTDate.TimeOfDay.ToString();
+                // TotalTradedQty and AvgTrdPrice are not set from the binary message, so this
                 // turnover uses whatever values the tick already held.
-                TotalAmount = Convert.ToDecimal(TotalQtyTraded * AvgTradePrice / 100000f);
+                TurnOver = Convert.ToDecimal(TotalTradedQty * AvgTrdPrice / 100000f);
                 // A zero closing price gives infinity or NaN here, not an exception.
-                LTPChgP = (LastTradePrice - ClosePrice) / ClosePrice * 100f;
+                PerChange = (LastTradePrice - ClosePrice) / ClosePrice * 100f;
 
                 TickDirection = 0;	// We don't want to color the tick change as we don't know whether we got a positive tick or a negative one
                 Threshold = 1;
                 StrValue = "";
 
-                ChangePercentage = (ClosePrice - UpperCktLimit) * 100f / ClosePrice;
+                CktPercentage = (ClosePrice - UpperCkt) * 100f / ClosePrice;
 
                 BasePriceIndex = 0;
                 BasePrice = 0;
@@ -213,21 +213,21 @@ namespace Pelralix.TradeTiger.DataModel
                 BFormat = new decimal(0, 0, 0, false, 2);
                 SFormat = new decimal(0, 0, 0, false, 2);
 
-                LTPChg = LastTradePrice - ClosePrice;
+                PriceChange = LastTradePrice - ClosePrice;
 
-                SymbolName = "";
+                ScripName = "";
                 
-                LUT = Constants.dtPingTime.AddSeconds(bc.LUT).TimeOfDay.ToString();
+                LUTime = Constants.dtPingTime.AddSeconds(bc.LUT).TimeOfDay.ToString();
                 // OIChg is filled from the price-change field of the binary record, not from an
                 // open-interest field.
-                OIChg = bc.BSEPriceChange;
+                OIDifference = bc.BSEPriceChange;
 
-                IsParsingComplete = true;
+                IsParsed = true;
             }
             catch (Exception ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, this.Exchange.ToString() + ". " + ex.ToString());
             }
         }
 

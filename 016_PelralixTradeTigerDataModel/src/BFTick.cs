@@ -15,54 +15,54 @@ namespace Pelralix.TradeTiger.DataModel
             // Cleared before parsing so that any failure leaves the tick flagged incomplete.
             // Unlike the cash tick, there is no feed-type switch; every message is parsed as a
             // tick.
-            IsParsingComplete = false;
+            IsParsed = false;
 
             try
             {
                 {
-                    ExchangeCode = Constants.ExCode.BFO;
-                    ExchangeType = Constants.EX;
+                    Exchange = Constants.ExCode.BFO;
+                    ExchangeShort = Constants.EX;
                     _strScheme = Constants.BF;
-                    LastTradeTime = CTP.DateFunctions.FromBCEx(data[6]).ToString("hh:mm:ss");
-                    TokenNo = data[8];
-                    BidPrice = data[9].ToSingle();
+                    LastTradeTime = Helper.GetDateTime(data[6]).ToString("hh:mm:ss");
+                    Token = data[8];
+                    BidPrice1 = data[9].ToSingle();
                     ClosePrice = data[10].ToSingle();
-                    OfferPrice = data[11].ToSingle();
+                    OfferPrice1 = data[11].ToSingle();
                     Open = data[12].ToSingle();
-                    NetChangeIndicator = data[13].ToInteger();
-                    TotalQtyTraded = data[14].ToInteger();
-                    TotalAmount = data[15].ToFloat();
-                    NetChange = data[16].ToInteger();
+                    NetChangeIndicator = data[13].ToInt32();
+                    TotalTradedQty = data[14].ToInt32();
+                    TurnOver = data[15].ToDecimal();
+                    NetChange = data[16].ToInt32();
                     LastTradePrice = data[17].ToSingle();
-                    TotalBuyQty = data[18].ToInteger();
-                    TotalSellQty = data[19].ToInteger();
+                    TotalBuyQty = data[18].ToInt32();
+                    TotalSellQty = data[19].ToInt32();
                     Precision = data[20];
                     AboveUpSwingRange = data[21];
                     BelowLowSwingRange = data[22];
                     HighPriceRange = data[23];
-                    UpperCktLimit = data[24].ToSingle();
-                    LowerCktLimit = data[25].ToSingle();
-                    AvgTradePrice = data[26].ToSingle();
+                    UpperCkt = data[24].ToSingle();
+                    LowerCkt = data[25].ToSingle();
+                    AvgTrdPrice = data[26].ToSingle();
                     Low = data[27].ToSingle();
-                    Week52High = data[28].ToInteger();
-                    Week52Low = data[29].ToSingle();
-                    LTQ = data[30].ToInteger();
+                    YearlyHigh = data[28].ToInt32();
+                    YearlyLow = data[29].ToSingle();
+                    LTQty = data[30].ToInt32();
                     High = data[32].ToSingle();
                     OpenInterest = data[33].ToSingle();
                     // This is read unconditionally, so an empty update-time field goes straight to
                     // the date parser.
-                    PingTime = CTP.DateFunctions.FromBCEx(data[31]);
+                    LTDate = Helper.GetDateTime(data[31]);
 
-                    LTT = PingTime.ToString("hh:mm:ss");
+                    LTTime = LTDate.ToString("hh:mm:ss");
                     // Multiplier is added to the price before scaling, and the divisor is
                     // 10,000,000 rather than the 100,000 used by the binary path.
-                    TotalAmount = Convert.ToDecimal(TotalQtyTraded * (AvgTradePrice + Multiplier) / 10000000f);
+                    TurnOver = Convert.ToDecimal(TotalTradedQty * (AvgTrdPrice + Multiplier) / 10000000f);
 
                     TickDirection = 0;	// We don't want to color the tick change as we don't know whether we got a positive tick or a negative one
                     Threshold = 1;
                     StrValue = "";
 
-                    ChangePercentage = 0;
+                    CktPercentage = 0;
 
                     // Base price fields are used only when both 40 and 41 are present; otherwise
                     // both are reset to zero.
@@ -83,13 +83,11 @@ namespace Pelralix.TradeTiger.DataModel
                     if (data.Length > 48)
                     {
                         S2LTP = data[42];
-                        // These assignments give the decimal properties a float value, so the
-                        // field is kept only to float precision.
-                        LTPExFormat = data[43].ToFloat();
-                        BFormat = data[44].ToFloat();
-                        SFormat = data[45].ToFloat();
-                        FeedSeqNo = data[46].ToInteger();
-                        InstrumentSeqNo = data[47].ToInteger();
+                        LTPExFormat = data[43].ToDecimal();
+                        BFormat = data[44].ToDecimal();
+                        SFormat = data[45].ToDecimal();
+                        FeedSeqNo = data[46].ToInt32();
+                        InstrumentSeqNo = data[47].ToInt32();
                         Executable = data[48].ToSingle();
                     }else
                     {
@@ -102,44 +100,44 @@ namespace Pelralix.TradeTiger.DataModel
 
                     if (data.Length > 38) //update ptice change and change percentage
                     {
-                        LTPChgP = data[38].ToSingle();
-                        LTPChg = data[37].ToSingle();
+                        PerChange = data[38].ToSingle();
+                        PriceChange = data[37].ToSingle();
                     }
 
-                    SymbolName = "";
+                    ScripName = "";
                     if (data.Length > 35) //green flag
                     {
-                        LUT = data[34];
-                        OIChg = data[35].ToInteger();
+                        LUTime = data[34];
+                        OIDifference = data[35].ToInt32();
                     }
                     else
                     {
-                        LUT = data[31];
-                        OIChg = data[16].ToInteger();
+                        LUTime = data[31];
+                        OIDifference = data[16].ToInt32();
                     }
 
                     if (data.Length > 36)
                     {
-                        OIChgPer = data[36].ToSingle();
+                        OIDiffPercentage = data[36].ToSingle();
                     }
                     
-                    IsParsingComplete = true;
+                    IsParsed = true;
                 }
             }
             catch (IndexOutOfRangeException ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, "BFTick Index Exception at Token " + this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "BFTick Index Exception at Token " + this.Exchange.ToString() + ". " + ex.ToString());
             }
             catch (InvalidCastException ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, "BFTick InvalidCast Exception at Token " + this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "BFTick InvalidCast Exception at Token " + this.Exchange.ToString() + ". " + ex.ToString());
             }
             catch (Exception ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, "Exception in BFTick Parse Feed ::  Token :: " + this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "Exception in BFTick Parse Feed ::  Token :: " + this.Exchange.ToString() + ". " + ex.ToString());
             }
         }
 
@@ -150,43 +148,43 @@ namespace Pelralix.TradeTiger.DataModel
                 // The binary derivatives message is read with the same BC7208 layout as the cash
                 // segment.
                 FeedStructures.BC7208 bc = new FeedStructures.BC7208();
-                bc.ConvertByteToStructure(bdata);
-                IsParsingComplete = false;
+                bc.ByteToStruct(bdata);
+                IsParsed = false;
 
-                ExchangeCode = Constants.ExCode.BFO;
-                ExchangeType = Constants.EX;
+                Exchange = Constants.ExCode.BFO;
+                ExchangeShort = Constants.EX;
                 _strScheme = Constants.BF;
-                TokenNo = bc.TokenNo.ToString();
-                BidPrice = bc.BSEBestBuyRate/100f;
-                ClosePrice = bc.BSEClosingPrice/100f;
-                OfferPrice = bc.BSEBestSellRate/100f;
-                Open = bc.BSEOpenPrice/100f;
+                Token = bc.ScripCode.ToString();
+                BidPrice1 = bc.BestBuyRate/100f;
+                ClosePrice = bc.ClosePrice/100f;
+                OfferPrice1 = bc.BestSellRate1/100f;
+                Open = bc.OpenPrice/100f;
                 NetChange = bc.BSEPriceChange;
-                LastTradePrice = bc.BSELTP/100f;
-                TotalBuyQty = (long)bc.BSETotBuyQty;
-                TotalSellQty = (long)bc.BSETotSellQty;
+                LastTradePrice = bc.LastTradePrice/100f;
+                TotalBuyQty = (long)bc.TotalBuyQuantity;
+                TotalSellQty = (long)bc.TotalSellQuantity;
                 Precision = bc.Precision;
                 AboveUpSwingRange = bc.AboveUpSwingRange;
                 BelowLowSwingRange = bc.BelowLowSwingRange;
                 HighPriceRange = bc.HighPriceRange;
-                UpperCktLimit = bc.UpperCktLimit/100f;
-                LowerCktLimit = bc.LowerCktLimit/100f;
-                High = bc.BSEHighPrice/100f;
+                UpperCkt = bc.UpperCktLimit/100f;
+                LowerCkt = bc.LowerCktLimit/100f;
+                High = bc.HighPrice/100f;
                 OpenInterest = bc.OpenInterest/100f;
 
-                PingTime = Constants.dtPingTime.AddSeconds(bc.LTT);
+                LTDate = Constants.dtPingTime.AddSeconds(bc.LastTradedTime);
                 
-                LTT = PingTime.TimeOfDay.ToString();
-                // TotalQtyTraded and AvgTradePrice are not read from the binary record, so this
+                LTTime = LTDate.TimeOfDay.ToString();
+                // TotalTradedQty and AvgTrdPrice are not read from the binary record, so this
                 // uses stale or default values.
-                TotalAmount = Convert.ToDecimal(TotalQtyTraded * AvgTradePrice / 100000f);
-                LTPChgP = (LastTradePrice - ClosePrice) / ClosePrice * 100f;
+                TurnOver = Convert.ToDecimal(TotalTradedQty * AvgTrdPrice / 100000f);
+                PerChange = (LastTradePrice - ClosePrice) / ClosePrice * 100f;
 
                 TickDirection = 0;	// We don't want to color the tick change as we don't know whether we got a positive tick or a negative one
                 Threshold = 1;
                 StrValue = "";
 
-                ChangePercentage = 0;
+                CktPercentage = 0;
 
                 BasePriceIndex = 0;
                 BasePrice = 0;
@@ -198,21 +196,21 @@ namespace Pelralix.TradeTiger.DataModel
                 BFormat = new decimal(0, 0, 0, false, 2);
                 SFormat = new decimal(0, 0, 0, false, 2);
 
-                LTPChg = LastTradePrice - ClosePrice;
+                PriceChange = LastTradePrice - ClosePrice;
 
-                SymbolName = "";
+                ScripName = "";
 
-                LUT = Constants.dtPingTime.AddSeconds(bc.LUT).TimeOfDay.ToString();
+                LUTime = Constants.dtPingTime.AddSeconds(bc.LUT).TimeOfDay.ToString();
                 // Here OI change comes from the OIChange field, whereas the cash parser uses the
                 // price-change field.
-                OIChg = bc.OIChange;
+                OIDifference = bc.OIChange;
 
-                IsParsingComplete = true;
+                IsParsed = true;
             }
             catch (Exception ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, this.Exchange.ToString() + ". " + ex.ToString());
             }
         }
 

@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.DataModel
     /// <summary>
     /// MCX futures quote parsed from either a text field array or a binary packet.
     /// </summary>
-    public class MXTick : Tick
+    public partial class MXTick : Tick
     {
         public MXTick() : base() { }
 
@@ -20,37 +20,37 @@ namespace Pelralix.TradeTiger.DataModel
         public override void ParseFeed(string[] data)
         {
             // Cleared before parsing so any exception leaves the tick marked unparsed.
-            _isParsed = false;
+            IsParsed = false;
             try
             {
                 string feedType;
                 feedType = Ideal.ConvertLongCodeToShortCode(data[7]);
                 // Ping, index and scrip records are parsed; other feed types leave all fields
                 // untouched but still set IsParsed true.
-                if (feedType == EnumHandler.GetDescription(EnFeedType.PING_RESPONSE) || feedType == EnumHandler.GetDescription(EnFeedType.FULL_MARKET_INDEX) || feedType == EnumHandler.GetDescription(EnFeedType.FULL_MARKET_SCRIP))
+                if (feedType == EnFeedType.PING_RESPONSE.GetDescription() || feedType == EnFeedType.FULL_MARKET_INDEX.GetDescription() || feedType == EnFeedType.FULL_MARKET_SCRIP.GetDescription())
                 {
-                    Exchange = Constants.ExCode.MCX_FO;
-                    ExchCode = EnumHandler.GetDescription(Constants.ExCode.MCX_FO);
-                    FeedType = EnumHandler.GetDescription(EnFeedType.FULL_MARKET_BY_SCRIP);
-                    PingTime = Ideal.GetGivenFormattedDateTime(data[6]).ToString("yyyy MMM dd HH:mm:ss"); 
+                    Exchange = Constants.ExCode.MCXFO;
+                    ExchCode = Constants.ExCode.MCXFO.GetDescription();
+                    FeedType = EnFeedType.FULL_MARKET_BY_SCRIP.GetDescription();
+                    LUTime = Helper.GetDateTime(data[6]).ToString("yyyy MMM dd HH:mm:ss"); 
                     ScripCode = data[8];
                     ScripName = data[9];
-                    BestBidPrice = ideal.SafeCastToLong(data[20]);
-                    BestBidQunatity = ideal.SafeParseToLong(data[12]);
-                    BestOfferQunatity = ideal.SafeParseToLong(data[22]);
-                    BestOfferPrice = ideal.SafeCastToLong(data[13]);
-                    PreviousClose = ideal.SafeParseToLong(data[21]);
-                    Open = ideal.SafeCastToLong(data[29]);
-                    PreviousOpen = ideal.SafeParseToLong(data[28]);
-                    High = ideal.SafeCastToLong(data[31]);
-                    PreviousHigh = ideal.SafeParseToLong(data[30]);
-                    Bid1 = ideal.SafeParseToLong(data[16]);
-                    Bid2 = ideal.SafeParseToLong(data[17]);
-                    Bid3 = ideal.SafeParseToLong(data[18]);
-                    Bid4 = ideal.SafeParseToLong(data[19]);
-                    Offer1 = ideal.SafeParseToLong(data[25]);
-                    Offer2 = ideal.SafeParseToLong(data[26]);
-                    LastTradePrice = ideal.SafeCastToDecimal(data[23]);
+                    BidPrice1 = data[20].ToLong();
+                    BidQty1 = data[12].ToLong();
+                    OfferQty1 = data[22].ToLong();
+                    OfferPrice1 = data[13].ToLong();
+                    PrevDayClose = data[21].ToLong();
+                    Open = data[29].ToLong();
+                    PrevDayOpen = data[28].ToLong();
+                    High = data[31].ToLong();
+                    PrevDayHigh = data[30].ToLong();
+                    Bid1 = data[16].ToLong();
+                    Bid2 = data[17].ToLong();
+                    Bid3 = data[18].ToLong();
+                    Bid4 = data[19].ToLong();
+                    Offer1 = data[25].ToLong();
+                    Offer2 = data[26].ToLong();
+                    LastTradePrice = data[23].ToSingle();
                     try
                     {
                         // Field 24 holds change value, percent and optional third part joined by
@@ -58,12 +58,12 @@ namespace Pelralix.TradeTiger.DataModel
                         string[] arrLTPChg = data[24].Split(':');
                         if (arrLTPChg.Length > 1)
                         {
-                            _ltpChgPer = ideal.SafeParseToLong(arrLTPChg[1]);
+                            _ltpChgPer = arrLTPChg[1].ToLong();
                         }
-                        _ltpChgValue = ideal.SafeParseToLong(arrLTPChg[0]);
+                        _ltpChgValue = arrLTPChg[0].ToLong();
                         if (arrLTPChg.Length >= 3)
                         {
-                            _ltpChgPercent = ideal.SafeParseToLong(arrLTPChg[2]);
+                            _ltpChgPercent = arrLTPChg[2].ToLong();
                         }
                         else
                         {
@@ -78,40 +78,40 @@ namespace Pelralix.TradeTiger.DataModel
                         _ltpChgPer = 0;
                         _ltpChgValue = 0;
                         _ltpChgPercent = 0;
-                        EventsHub.Instance.NotifyMessageUpdate(GeneralEvents.Reference, this, ex.ToString());
+                        GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, ex.ToString());
                     }
-                    LastTradeTime = Ideal.GetGivenFormattedDateTime(data[11]);
-                    TimeTick = LastTradeTime.ToString("yyyy MMM dd HH:mm:ss");
+                    LTDate = Helper.GetDateTime(data[11]);
+                    LTTime = LTDate.ToString("yyyy MMM dd HH:mm:ss");
                     // Product divided by 100000 in long arithmetic, e.g. 300000 * 50 / 100000
                     // gives 150; fractions are dropped.
-                    LastTradeQunatity = ideal.SafeParseToLong(BestBidPrice * PreviousClose / 100000);
+                    LTQty = (long)(BidPrice1 * PrevDayClose / 100000);
                     /// Check For Bid Price And Qty and Offer Price and Qty
                     if (data.Length > 33)
                     {
                         BestBidTime = data[32];
-                        BestOfferTime = ideal.SafeCastToLong(data[33]);
+                        BestOfferTime = data[33].ToLong();
                     }
                     else
                     {
                         BestBidTime = data[11];
-                        BestOfferTime = ideal.SafeCastToLong(data[13]);
+                        BestOfferTime = data[13].ToLong();
                     }
                     // Yearly high and low data are read only when more than 40 fields exist, so
                     // index 40 is present.
                     if (data.Length > 40)
                     {
-                        _week52High = ideal.SafeCastToDecimal(data[35]);
-                        _week52Low = ideal.SafeCastToDecimal(data[36]);
+                        YearlyHigh = data[35].ToSingle();
+                        YearlyLow = data[36].ToSingle();
                         _yearlyHighTime = data[34];
-                        _yearlyHighDate = ideal.SafeCastToLong(data[38]);
-                        _yearlyHighQty = ideal.SafeParseToLong(data[39]);
-                        _yearlyLowDate = ideal.SafeCastToLong(data[37]);
-                        _yearlyLowQty = ideal.SafeParseToLong(data[40]);
+                        _yearlyHighDate = data[38].ToLong();
+                        _yearlyHighQty = data[39].ToLong();
+                        _yearlyLowDate = data[37].ToLong();
+                        _yearlyLowQty = data[40].ToLong();
                     }
-                    TotalBidQuantity = 0;   /// So That it will not behave a invalid var for binding
+                    TotalBuyQty = 0;   /// So That it will not behave a invalid var for binding
                     // Kept at one because, per the existing note, a zero here hides the row in the
                     // display.
-                    TotalOfferQuantity = 1;   /// If Zero Then Not DIsplay          /// So That it will not behave a invalid var for binding
+                    TotalSellQty = 1;   /// If Zero Then Not DIsplay          /// So That it will not behave a invalid var for binding
                     strReasonCode = "";
                     Bid1Orders = "";
                     Bid2Orders = "";
@@ -121,40 +121,40 @@ namespace Pelralix.TradeTiger.DataModel
                     // values stay.
                     if (data.Length > 15)
                     {
-                        NetChange = ideal.SafeCastToLong(data[14]);
-                        NetChangePercent = ideal.SafeCastToLong(data[15]);
+                        PriceChange = data[14].ToLong();
+                        PerChange = data[15].ToLong();
                     }
-                    ValueTraded = 0F;              /// So That it can not behave as a Inv Bind
-                    _volumeTraded = 0F;            /// So That it can not behave as a Inv Bind
-                    _avgTradedPrice = 0F;          /// So That it can not behave as a Inv Bind
+                    TurnOver = 0;              /// So That it can not behave as a Inv Bind
+                    TotalTradedQty = 0;            /// So That it can not behave as a Inv Bind
+                    AvgTrdPrice = 0F;          /// So That it can not behave as a Inv Bind
                     // Open interest needs index 42, so it is guarded on more than 42 fields.
                     if (data.Length > 42)
                     {
-                        _openInt = ideal.SafeParseToLong(data[42]);
-                        _prevOpenInt = ideal.SafeParseToLong(data[41]);
+                        OpenInterest = data[42].ToLong();
+                        PrevOI = data[41].ToLong();
                     }
 
-                    _isParsed = true;
+                    IsParsed = true;
                 }
                 else
                 {
-                    _isParsed = true;
+                    IsParsed = true;
                 }
             }
             catch (IndexOutOfRangeException ex)
             {
-                _isParsed = false;
-                EventsHub.Instance.NotifyMessageUpdate(GeneralEvents.Reference, this, Exchange + " :: " + ex);
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, Exchange + " :: " + ex);
             }
             catch (InvalidCastException ex)
             {
-                _isParsed = false;
-                EventsHub.Instance.NotifyMessageUpdate(GeneralEvents.Reference, this, Exchange + " :: " + ex);
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, Exchange + " :: " + ex);
             }
             catch (Exception ex)
             {
-                _isParsed = false;
-                EventsHub.Instance.NotifyMessageUpdate(GeneralEvents.Reference, this, Exchange + " :: " + ex);
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, Exchange + " :: " + ex);
             }
         }
 
@@ -171,17 +171,17 @@ namespace Pelralix.TradeTiger.DataModel
 
                 // Cleared after unpacking, so an unpack failure leaves the earlier IsParsed value
                 // in place.
-                _isParsed = false;
+                IsParsed = false;
 
-                Exchange = Constants.ExCode.MCX_FO;
-                ExchCode = EnumHandler.GetDescription(Constants.ExCode.MCX_FO);
-                FeedType = EnumHandler.GetDescription(EnFeedType.FULL_MARKET_BY_SCRIP);
-                ScripCode = ((int)mxStruct.MX_Scripcode).ToString();
-                ScripName = ((int)mxStruct.MX_ScripName).ToString();
-                BestBidPrice = FeedStructures.FeedStructureHandler.FlipBid(mxStruct);
-                BestBidQunatity = FeedStructures.FeedStructureHandler.FlipBidQty(mxStruct) / 100;
-                BestOfferPrice = FeedStructures.FeedStructureHandler.FlipOffer(mxStruct);
-                PreviousClose = FeedStructures.FeedStructureHandler.FlipPrevClose(mxStruct) / 100;
+                Exchange = Constants.ExCode.MCXFO;
+                ExchCode = Constants.ExCode.MCXFO.GetDescription();
+                FeedType = EnFeedType.FULL_MARKET_BY_SCRIP.GetDescription();
+                ScripCode = ((int)mxStruct.ScripCode).ToString();
+                ScripName = ((int)mxStruct.ScripCode).ToString();
+                BidPrice1 = FeedStructures.FeedStructureHandler.FlipBid(mxStruct);
+                BidQty1 = FeedStructures.FeedStructureHandler.FlipBidQty(mxStruct) / 100;
+                OfferPrice1 = FeedStructures.FeedStructureHandler.FlipOffer(mxStruct);
+                PrevDayClose = FeedStructures.FeedStructureHandler.FlipPrevClose(mxStruct) / 100;
 
                 Bid1 = FeedStructures.FeedStructureHandler.FlipBid1(mxStruct) / 100;
                 Bid2 = FeedStructures.FeedStructureHandler.FlipBid2(mxStruct) / 100;
@@ -203,42 +203,42 @@ namespace Pelralix.TradeTiger.DataModel
                     _ltpChgPer = 0;
                     _ltpChgValue = 0;
                     _ltpChgPercent = 0;
-                    EventsHub.Instance.NotifyMessageUpdate(GeneralEvents.Reference, this, ex.ToString());
+                    GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, ex.ToString());
                 }
 
-                // LastTradeTime is not set from the packet, so this uses whatever value the tick
+                // LTDate is not set from the packet, so this uses whatever value the tick
                 // already held.
-                TimeTick = LastTradeTime.TimeOfDay.ToString();
-                LastTradeQunatity = ideal.SafeParseToLong(BestBidPrice * PreviousClose / 100000);
+                LTTime = LTDate.TimeOfDay.ToString();
+                LTQty = (long)(BidPrice1 * PrevDayClose / 100000);
                 // Long division runs before multiplying by 100, so any change smaller than Bid1
                 // yields zero; Bid1 of zero throws to the outer catch.
-                _openInt = (BestBidQunatity - Bid1) / Bid1 * 100;
+                OpenInterest = (BidQty1 - Bid1) / Bid1 * 100;
 
                 // Packet times are seconds offset from the shared ping time.
                 BestBidTime = Constants.dtPingTime.AddSeconds(FeedStructures.FeedStructureHandler.FlipBid_QTime(mxStruct)).TimeOfDay.ToString();
                 BestOfferTime = FeedStructures.FeedStructureHandler.FlipOffer_QTime(mxStruct);
-                TotalBidQuantity = 0;   /// So That it will not behave a invalid var for binding
-                TotalOfferQuantity = 1;   /// If Zero Then Not DIsplay          /// So That it will not behave a invalid var for binding
+                TotalBuyQty = 0;   /// So That it will not behave a invalid var for binding
+                TotalSellQty = 1;   /// If Zero Then Not DIsplay          /// So That it will not behave a invalid var for binding
                 strReasonCode = "";
                 Bid1Orders = "";
                 Bid2Orders = "";
                 Bid3Orders = "";
                 Bid4Orders = "";
-                NetChange = (long)FeedStructures.FeedStructureHandler.FlipValueChange(mxStruct);
-                NetChangePercent = (long)FeedStructures.FeedStructureHandler.FlipPerChange(mxStruct);
-                ValueTraded = 0F;              /// So That it can not behave as a Inv Bind
-                _volumeTraded = 0F;            /// So That it can not behave as a Inv Bind
-                _avgTradedPrice = 0F;
+                PriceChange = (long)FeedStructures.FeedStructureHandler.FlipValueChange(mxStruct);
+                PerChange = (long)FeedStructures.FeedStructureHandler.FlipPerChange(mxStruct);
+                TurnOver = 0;              /// So That it can not behave as a Inv Bind
+                TotalTradedQty = 0;            /// So That it can not behave as a Inv Bind
+                AvgTrdPrice = 0F;
                 _yearlyHighTime = "";
-                _week52High = 0.00M;
-                _week52Low = 0.00M;
-                _prevOpenInt = BestBidQunatity - Bid1;
-                _isParsed = true;
+                YearlyHigh = 0.00F;
+                YearlyLow = 0.00F;
+                PrevOI = BidQty1 - Bid1;
+                IsParsed = true;
             }
             catch (Exception ex)
             {
-                _isParsed = false;
-                EventsHub.Instance.NotifyMessageUpdate(GeneralEvents.Reference, this, Exchange + " :: " + ex);
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, Exchange + " :: " + ex);
             }
         }
     }

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.DataModel
         /// </summary>
         public override void ParseFeed(string[] data)
         {
-            IsParsingComplete = false;
+            IsParsed = false;
 
             try
             {
@@ -21,67 +21,67 @@ namespace Pelralix.TradeTiger.DataModel
                     case FeedType.TICKS_AT_EVERY_TRADE:
                     case FeedType.TICK_WITH_RESEND_ALL_DATA:
                     case FeedType.TICK_WITH_RESEND_RESEND_SELECTED_DATA:
-                        ExchangeCode = Constants.ExCode.RM; // RM
-                        ExchangeType = Constants.EX;
+                        Exchange = Constants.ExCode.RM; // RM
+                        ExchangeShort = Constants.EX;
                         _strScheme = Constants.FT;
-                        LastTradeTime = CTP.DateFunctions.FromBCEx(data[6]).ToString("hh:mm:ss");
-                        SymbolName = data[8];
-                        TokenNo = data[9];
-                        TotalQtyTraded = data[20].ToInteger();
+                        LastTradeTime = Helper.GetDateTime(data[6]).ToString("hh:mm:ss");
+                        ScripName = data[8];
+                        Token = data[9];
+                        TotalTradedQty = data[20].ToInt32();
                         LastTradePrice = data[12].ToSingle();
                         ValueInLakhs = data[22].ToSingle();
-                        NetChange = data[13].ToInteger();
-                        AvgTradePrice = data[21].ToSingle();
-                        Week52High = data[29].ToInteger();
+                        NetChange = data[13].ToInt32();
+                        AvgTrdPrice = data[21].ToSingle();
+                        YearlyHigh = data[29].ToInt32();
                         Low = data[28].ToSingle();
-                        LTQ = data[31].ToInteger();
-                        Week52Low = data[30].ToSingle();
+                        LTQty = data[31].ToInt32();
+                        YearlyLow = data[30].ToSingle();
                         ClosePrice = data[16].ToSingle();
-                        BidPrice = data[17].ToSingle();
-                        OfferPrice = data[18].ToSingle();
+                        BidPrice1 = data[17].ToSingle();
+                        OfferPrice1 = data[18].ToSingle();
                         Open = data[19].ToSingle();
                         High = data[25].ToSingle();
                         OpenInterest = data[26].ToSingle();
-                        LTPExFormat = data[23].ToFloat();
+                        LTPExFormat = data[23].ToDecimal();
 
                         // The circuit field holds "upper|lower" with an optional third part for
                         // the percentage. A missing part zeroes all three values and reports the
                         // error without failing the tick.
                         try
                         {
-                            string[] id = data[24].Split(CTP.CommonStrings.VBarArray);
+                            string[] id = data[24].Split(FeedStructures.Constants.PipeSymbol);
                             // The lower limit is read first, so a field with no bar throws before
                             // UpperCktLimit is assigned.
-                            LowerCktLimit = id[1].ToSingle();
-                            UpperCktLimit = id[0].ToSingle();
+                            LowerCkt = id[1].ToSingle();
+                            UpperCkt = id[0].ToSingle();
                             if (id.Length >= 3)
-                                ChangePercentage = id[2].ToSingle();
+                                CktPercentage = id[2].ToSingle();
                             else
-                                ChangePercentage = (ClosePrice - UpperCktLimit) * 100f / ClosePrice;                                
+                                CktPercentage = (ClosePrice - UpperCkt) * 100f / ClosePrice;                                
                         }
                         catch(Exception ex)
                         {
-                            LowerCktLimit=0;
-                            UpperCktLimit = 0;
-                            ChangePercentage = 0;
-                            GeneralEvents.Reference.RaiseError(this, ex.ToString());
+                            LowerCkt=0;
+                            UpperCkt = 0;
+                            CktPercentage = 0;
+                            GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, ex.ToString());
                         }
 
                         // Both LTT and the fallback LUT come from field 11, the update time.
-                        PingTime = CTP.DateFunctions.FromBCEx(data[11]);
-                        LTT = PingTime.ToString("hh:mm:ss");
+                        LTDate = Helper.GetDateTime(data[11]);
+                        LTTime = LTDate.ToString("hh:mm:ss");
 
-                        TotalAmount = Convert.ToDecimal(TotalQtyTraded * AvgTradePrice / 100000f);
+                        TurnOver = Convert.ToDecimal(TotalTradedQty * AvgTrdPrice / 100000f);
                         if (data.Length > 33) //green flag
                         {
-                            LUT = data[32];
-                            OIChg = data[33].ToInteger();
+                            LUTime = data[32];
+                            OIDifference = data[33].ToInt32();
 
                         }
                         else
                         {
-                            LUT = data[11];
-                            OIChg = data[13].ToInteger();
+                            LUTime = data[11];
+                            OIDifference = data[13].ToInt32();
 
                         }
 
@@ -98,13 +98,13 @@ namespace Pelralix.TradeTiger.DataModel
                         // earlier values stay.
                         if (data.Length > 15)
                         {
-                            TotalBuyQty = data[14].ToInteger();
-                            TotalSellQty = data[15].ToInteger();
+                            TotalBuyQty = data[14].ToInt32();
+                            TotalSellQty = data[15].ToInt32();
                         }
 
                         if (data.Length > 40)
                         {
-                            OIChgPer = data[40].ToSingle();
+                            OIDiffPercentage = data[40].ToSingle();
                         }
 
                         BasePriceIndex = 0;
@@ -119,36 +119,36 @@ namespace Pelralix.TradeTiger.DataModel
                         // in the other segments.
                         if (data.Length > 42)
                         {
-                            LTPChgP = data[42].ToSingle();
-                            LTPChg = data[41].ToSingle();
+                            PerChange = data[42].ToSingle();
+                            PriceChange = data[41].ToSingle();
                         }
 
-                        IsParsingComplete = true;
+                        IsParsed = true;
                         break;
                     // An end-of-data marker is treated as a successfully parsed tick, with no
                     // fields updated.
                     case FeedType.END_OF_DATA:
-                        IsParsingComplete = true;
+                        IsParsed = true;
                         break;
                     default:
-                        IsParsingComplete = true;
+                        IsParsed = true;
                         break;
                 }
             }
             catch (IndexOutOfRangeException ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, "RMTick Index Exception at Token " + this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "RMTick Index Exception at Token " + this.Exchange.ToString() + ". " + ex.ToString());
             }
             catch (InvalidCastException ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, "RMTick InvalidCast Exception at Token " + this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "RMTick InvalidCast Exception at Token " + this.Exchange.ToString() + ". " + ex.ToString());
             }
             catch (Exception ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, "Exception in RMTick Parse Feed ::  Token :: " + this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, "Exception in RMTick Parse Feed ::  Token :: " + this.Exchange.ToString() + ". " + ex.ToString());
             }
         }
 
@@ -158,25 +158,25 @@ namespace Pelralix.TradeTiger.DataModel
             {
                 FeedStructures.RM7208 rm = new FeedStructures.RM7208();
                 rm.ConvertByteToStructure(bdata);
-                IsParsingComplete = false;
+                IsParsed = false;
 
-                ExchangeCode = Constants.ExCode.RM; // RM
-                ExchangeType = Constants.EX;
+                Exchange = Constants.ExCode.RM; // RM
+                ExchangeShort = Constants.EX;
                 _strScheme = Constants.FT;
 
-                SymbolName = rm.SymbolName.ToString();
-                TokenNo = rm.TokenNo.ToString();
+                ScripName = rm.SymbolName.ToString();
+                Token = rm.TokenNo.ToString();
 
-                TotalQtyTraded = rm.Volume;
+                TotalTradedQty = rm.Volume;
                 // Binary prices for this segment are in ten-thousandths, so 1234500 becomes
                 // 123.45.
                 LastTradePrice = rm.LastTradePrice / 10000f;
                 ValueInLakhs = rm.VolMEQ / 10000f;
                 NetChange = rm.NetChange;
-                AvgTradePrice = rm.ATP / 10000f;
+                AvgTrdPrice = rm.ATP / 10000f;
                 ClosePrice = rm.ClosePrice / 10000f;
-                BidPrice = rm.BestBuyRate / 10000f;
-                OfferPrice = rm.BestSellRate / 10000f;
+                BidPrice1 = rm.BestBuyRate / 10000f;
+                OfferPrice1 = rm.BestSellRate / 10000f;
                 Open = rm.Open / 10000f;
                 High = rm.HighPrice / 10000f;
                 OpenInterest = rm.OpenInterest / 10000f;
@@ -187,26 +187,26 @@ namespace Pelralix.TradeTiger.DataModel
                 // out-of-range value.
                 try
                 {
-                    LowerCktLimit = rm.LowerCktLimit / 10000f;
-                    UpperCktLimit = rm.UpperCktLimit / 10000f;
-                    ChangePercentage = (ClosePrice - UpperCktLimit) * 100f / ClosePrice;
+                    LowerCkt = rm.LowerCktLimit / 10000f;
+                    UpperCkt = rm.UpperCktLimit / 10000f;
+                    CktPercentage = (ClosePrice - UpperCkt) * 100f / ClosePrice;
                 }
                 catch (Exception ex)
                 {
-                    LowerCktLimit = 0;
-                    UpperCktLimit = 0;
-                    ChangePercentage = 0;
-                    GeneralEvents.Reference.RaiseError(this, ex.ToString());
+                    LowerCkt = 0;
+                    UpperCkt = 0;
+                    CktPercentage = 0;
+                    GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, ex.ToString());
                 }
 
-                // PingTime is not set from the binary message, so LTT shows the time left from an
+                // LTDate is not set from the binary message, so LTTime shows the time left from an
                 // earlier tick.
-                LTT = PingTime.TimeOfDay.ToString();
-                TotalAmount = Convert.ToDecimal(TotalQtyTraded * AvgTradePrice / 100000f);
-                LTPChgP = (LastTradePrice - ClosePrice) / ClosePrice * 100f;
+                LTTime = LTDate.TimeOfDay.ToString();
+                TurnOver = Convert.ToDecimal(TotalTradedQty * AvgTrdPrice / 100000f);
+                PerChange = (LastTradePrice - ClosePrice) / ClosePrice * 100f;
 
-                LUT = Constants.dtPingTime.AddSeconds(rm.PingTime).TimeOfDay.ToString();
-                OIChg = rm.OIChange;
+                LUTime = Constants.dtPingTime.AddSeconds(rm.PingTime).TimeOfDay.ToString();
+                OIDifference = rm.OIChange;
 
                 TickDirection = 0;	// We don't want to color the tick change as we don't know whether we got a positive tick or a negative one
                 Threshold = 1;
@@ -229,14 +229,14 @@ namespace Pelralix.TradeTiger.DataModel
                 BFormat = new decimal(0, 0, 0, false, 2);
                 SFormat = new decimal(0, 0, 0, false, 2);
 
-                LTPChg = LastTradePrice - ClosePrice;
+                PriceChange = LastTradePrice - ClosePrice;
 
-                IsParsingComplete = true;
+                IsParsed = true;
             }
             catch (Exception ex)
             {
-                IsParsingComplete = false;
-                GeneralEvents.Reference.RaiseError(this, this.ExchangeCode.ToString() + ". " + ex.ToString());
+                IsParsed = false;
+                GeneralEvents.MsgGenFunc(GeneralEvents.Reference, this, this.Exchange.ToString() + ". " + ex.ToString());
             }
         }
     }
