@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.DataModel
                     case FeedType.TICK_WITH_RESEND_RESEND_SELECTED_DATA:
                         {
                             Exchange = Constants.ExCode.BCM;
-                            ExchangeType =Constants.EX;
+                            ExchangeShort =Constants.EX;
                             _strScheme = Constants.FT;
                             // Formatted with "hh", a 12-hour clock, so 14:05:09 is shown as
                             // 02:05:09.
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.DataModel
                             OpenInterest = data[33].ToSingle();                                
 
                             // An empty update-time field keeps whatever LTDate the tick already
-                            // held, and LTT below is then taken from that earlier value.
+                            // held, and LTTime below is then taken from that earlier value.
                             if (!data[31].IsNullOrEmpty())
                                 LTDate = Helper.GetDateTime(data[31]); // Set to last update time from server if it comes in the feed
                             

@@ -66,5 +66,7 @@ namespace Pelralix.TradeTiger.DataModel
         public int FeedSeqNo;
         public int InstrumentSeqNo;
         public float Executable;
+        /// <summary>The traded value in lakhs the currency tick (RMTick) reads from its record.</summary>
+        public float ValueInLakhs;
     }
 }
