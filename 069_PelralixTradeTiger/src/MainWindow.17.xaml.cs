@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log("MainWindow.xaml.cs ReconnectLDFeed : " + Constants.LoginID + " > " + ex.GetDetailedException());
+                TTLogger.Log("MainWindow.xaml.cs ReconnectLDFeed : " + Constants.LoginID + " > " + ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log(ex.GetDetailedException());
+                TTLogger.Log(ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log(ex.GetDetailedException());
+                TTLogger.Log(ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log(ex.GetDetailedException());
+                TTLogger.Log(ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log(ex.GetDetailedException());
+                TTLogger.Log(ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -524,11 +524,11 @@ namespace Pelralix.TradeTiger
             }
             catch (OutOfMemoryException ex)
             {
-                TTLogger.Log("[Exception Log] StartHeartBeatTS() OutOfMemoryException> " + ex.GetDetailedException());
+                TTLogger.Log("[Exception Log] StartHeartBeatTS() OutOfMemoryException> " + ExceptionUtility.FormatException(ex));
             }
             catch (Exception ex)
             {
-                TTLogger.Log("[Exception Log] StartHeartBeatTS() Exception> " + ex.GetDetailedException());
+                TTLogger.Log("[Exception Log] StartHeartBeatTS() Exception> " + ExceptionUtility.FormatException(ex));
             }
         }
         public void StartHeartBeatFS()
@@ -555,11 +555,11 @@ namespace Pelralix.TradeTiger
             }
             catch (OutOfMemoryException ex)
             {
-                TTLogger.Log("[Exception Log] StartHeartBeatFS() OutOfMemoryException> " + ex.GetDetailedException());
+                TTLogger.Log("[Exception Log] StartHeartBeatFS() OutOfMemoryException> " + ExceptionUtility.FormatException(ex));
             }
             catch (Exception ex)
             {
-                TTLogger.Log("[Exception Log] StartHeartBeatFS() Exception> " + ex.GetDetailedException());
+                TTLogger.Log("[Exception Log] StartHeartBeatFS() Exception> " + ExceptionUtility.FormatException(ex));
             }
         }
         public void StopHeartBeatTS()
@@ -655,7 +655,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        TTLogger.Log("[Exception Log] HeartBeatTSLoop() Exception" + ex.GetDetailedException());
+                        TTLogger.Log("[Exception Log] HeartBeatTSLoop() Exception" + ExceptionUtility.FormatException(ex));
                     }
                   
                 }
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {                       
-                        TTLogger.Log("[Exception Log] HeartBeatFSLoop() Exception" + ex.GetDetailedException());
+                        TTLogger.Log("[Exception Log] HeartBeatFSLoop() Exception" + ExceptionUtility.FormatException(ex));
                     }
                 }
             }

@@ -54,111 +54,111 @@ namespace Pelralix.TradeTiger
     {
         private void mnuPreMark_Click(object sender, RoutedEventArgs e)
         {
-            ProcessStart.StartUsingUri(this, WebLinks.LinkPreMark, null, null);
+            WebLinks.OpenWebLink(this, WebLinks.LinkPreMark, null, null);
         }
         private void mnuMarkUpdate_Click(object sender, RoutedEventArgs e)
         {
-            ProcessStart.StartUsingUri(this, WebLinks.LinkMarketUpdate, null, null);
+            WebLinks.OpenWebLink(this, WebLinks.LinkMarketUpdate, null, null);
         }
         private void mnuMakOutlook_Click(object sender, RoutedEventArgs e)
         {
-            ProcessStart.StartUsingUri(this, WebLinks.LinkMarketOutlook, null, null);
+            WebLinks.OpenWebLink(this, WebLinks.LinkMarketOutlook, null, null);
         }
         private void mnuComCurUpdate_Click(object sender, RoutedEventArgs e)
         {
-            ProcessStart.StartUsingUri(this, WebLinks.LinkCmtyCurUpdate, null, null);
+            WebLinks.OpenWebLink(this, WebLinks.LinkCmtyCurUpdate, null, null);
         }
         public void mnuLayandScriplstDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkLayScripListDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkLayScripListDemo, string.Empty, string.Empty);
         }
         public void mnuTickQryDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkTickQryDEmo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkTickQryDEmo, string.Empty, string.Empty);
         }
         public void mnuActnWatchDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkActionWatchDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkActionWatchDemo, string.Empty, string.Empty);
         }
         public void mnuOptnCalcDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkOptonCalcDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkOptonCalcDemo, string.Empty, string.Empty);
         }
         public void mnuSpanCalcDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkSpanCalcDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkSpanCalcDemo, string.Empty, string.Empty);
         }
         public void mnuTickerDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkTickerDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkTickerDemo, string.Empty, string.Empty);
         }
         public void mnuOrderbookPstnDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkOrderBookPstnDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkOrderBookPstnDemo, string.Empty, string.Empty);
         }
         public void mnuModifyCancelDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkModifyCancelDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkModifyCancelDemo, string.Empty, string.Empty);
         }
         public void mnuTypsRprt_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkTypsOfRprtDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkTypsOfRprtDemo, string.Empty, string.Empty);
         }
         public void mnuUSrStngsDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkUsrStngsDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkUsrStngsDemo, string.Empty, string.Empty);
         }
         public void mnuGrphStngsDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkGrphStngs, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkGrphStngs, string.Empty, string.Empty);
         }
         public void mnuShortcutsDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkShortcutDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkShortcutDemo, string.Empty, string.Empty);
         }
         public void mnuBktOrdrStpLossDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkBktOrdrStpLossDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkBktOrdrStpLossDemo, string.Empty, string.Empty);
         }
         public void mnuGTDOrderDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkGTDOrderDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkGTDOrderDemo, string.Empty, string.Empty);
         }
         public void mnuPreDefOrdrQtyDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkPreDefOrdrQtyDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkPreDefOrdrQtyDemo, string.Empty, string.Empty);
         }
         public void mnuHeatMapDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkHeatMapDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkHeatMapDemo, string.Empty, string.Empty);
         }
         public void mnuDOCFDemo_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkDOCFDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkDOCFDemo, string.Empty, string.Empty);
         }
         public void mnuTrdFrmMSEx_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkTrdFrmMSExDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkTrdFrmMSExDemo, string.Empty, string.Empty);
         }
         public void mnuPreDfndOrdrQty_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkPreDefOrdrQtyDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkPreDefOrdrQtyDemo, string.Empty, string.Empty);
         }
         public void mnuTrdngFrmChrts_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkTrdngFrmChrtsDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkTrdngFrmChrtsDemo, string.Empty, string.Empty);
         }
         public void mnuChrtngTols_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkChrtngTolsDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkChrtngTolsDemo, string.Empty, string.Empty);
         }
         public void mnuChrtBook_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkChrtBookDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkChrtBookDemo, string.Empty, string.Empty);
         }
         public void mnuAlrtToTrade_Click(object sender, RoutedEventArgs e)
         {
-            Global.ProcessStart.StartUsingUri(this, WebLinks.LinkAlrtToTradeDemo, string.Empty, string.Empty);
+            WebLinks.OpenWebLink(this, WebLinks.LinkAlrtToTradeDemo, string.Empty, string.Empty);
         }
         private void rbDownload_Click(object sender, RoutedEventArgs e)
         {

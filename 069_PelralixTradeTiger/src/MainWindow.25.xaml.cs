@@ -32,17 +32,17 @@ namespace Pelralix.TradeTiger
                 if (controlName == StringConstants.Mw)
                 {
                     // Nothing is prompted or saved here while isSaveOnLoggoff is set.
-                    if (!SingletonClass.Instance.isSaveOnLoggoff)
+                    if (!TradeTigerClient.Reference.isSaveOnLoggoff)
                     {
                         // A market watch window whose name is not a key in the collection was
                         // never loaded; it is saved as a starter, using the key of the entry whose
                         // DiffMWName matches the window name, or null when none does.
-                        if (!SingletonDictionary.Instance.DicMarketWatchCollection.ContainsKey(window.Name))
+                        if (!TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(window.Name))
                         {
                             if (window.Name.Contains(StringConstants.Mw))//To Check if market watch was not loaded and it was floated, save as starter.
                             {
                                 string key = null;
-                                foreach (KeyValuePair<string, MarketWatchControl> mktcollection in SingletonDictionary.Instance.DicMarketWatchCollection)
+                                foreach (KeyValuePair<string, MarketWatchControl> mktcollection in TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection)
                                 {
                                     if (mktcollection.Value.DiffMWName == window.Name)
                                     {
@@ -55,9 +55,9 @@ namespace Pelralix.TradeTiger
                         }
                         // Checked again after SaveMWAsStarter, so a window that call adds under
                         // its own name goes on to the save prompt below.
-                        if (SingletonDictionary.Instance.DicMarketWatchCollection.ContainsKey(window.Name))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(window.Name))
                         {
-                            var value = SingletonDictionary.Instance.DicMarketWatchCollection[window.Name];
+                            var value = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[window.Name];
                             if (value.DiffMWName == StringConstants.Mw)
                             {
                                 // Only starters with at least one item prompt; other windows with
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger
                                 if (value.isStarter && value.marketWatchItems.Count > 0)
                                 {
                                     var result =
-                                        Message.Show("Do you want to save Market Watch \"" + value.Caption + "\" to local machine ?", "Save Market Watch?");
+                                        Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show("Do you want to save Market Watch \"" + value.Caption + "\" to local machine ?", "Save Market Watch?");
                                     if (result == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                     {
                                         SaveMarketWatch(this, value, null);
@@ -81,9 +81,9 @@ namespace Pelralix.TradeTiger
                                     else if (result == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel || result == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.None)
                                     {
                                         // Cancel, or a dismissed box, keeps the window open only
-                                        // while SingletonClass.Instance.isCancel is set; otherwise
+                                        // while TradeTigerClient.Reference.isCancel is set; otherwise
                                         // the close proceeds.
-                                        if (!SingletonClass.Instance.isCancel)
+                                        if (!TradeTigerClient.Reference.isCancel)
                                             e.Cancel = false;
                                         else
                                             e.Cancel = true;
@@ -103,11 +103,11 @@ namespace Pelralix.TradeTiger
                 }
                 else if (controlName == StringConstants.AdMw)
                 {
-                    if (!SingletonClass.Instance.isSaveOnLoggoff)
+                    if (!TradeTigerClient.Reference.isSaveOnLoggoff)
                     {
-                        if (SingletonDictionary.Instance.DicMarketWatchCollection.ContainsKey(window.Name))
+                        if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(window.Name))
                         {
-                            var value = SingletonDictionary.Instance.DicMarketWatchCollection[window.Name];
+                            var value = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[window.Name];
                             if (value.DiffMWName == StringConstants.AdMw)
                             {
                                 if (value.isStarter && value.marketWatchItems.Count > 0)
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger
                                     // The question depends on cloudLimitForAMw: when set, a
                                     // Yes/No/Cancel box asks about saving locally; otherwise the
                                     // message names the tab caption that saving would overwrite.
-                                    var result = value.cloudLimitForAMw ? Message.Show("Would you like to save the Advanced Market Watch to local machine or cannot be saved more in local", "TradeTiger", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel) : Message.Show("You have already saved a maximum of 2 Market Watch in Cloud" + "\r\n" + "You can overwrite the existing file - " + ReferenceStore.AddMwTab(window)?.Caption + " by Saving.", "TradeTiger");
+                                    var result = value.cloudLimitForAMw ? Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show("Would you like to save the Advanced Market Watch to local machine or cannot be saved more in local", "TradeTiger", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel) : Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show("You have already saved a maximum of 2 Market Watch in Cloud" + "\r\n" + "You can overwrite the existing file - " + ReferenceStore.AddMwTab(window)?.Caption + " by Saving.", "TradeTiger");
 
                                     if (result == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                     {
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     else if (result == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel || result == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.None)
                                     {
-                                        if (!SingletonClass.Instance.isCancel)
+                                        if (!TradeTigerClient.Reference.isCancel)
                                             e.Cancel = false;
                                         else
                                             e.Cancel = true;

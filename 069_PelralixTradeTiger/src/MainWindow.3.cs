@@ -218,9 +218,9 @@ namespace Pelralix.TradeTiger
                 // The selection is taken from the last focused market watch. This lookup throws if
                 // that key is not in the collection, and the catch below then ends the click with
                 // no chart.
-                if (UIUnits.Instance.DicMarketWatchCollection.Count > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                 {
-                    it = UIUnits.Instance.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedItem;
+                    it = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedItem;
                 }
 
                 // With no usable selection (null item, or a blank exchange or scrip code), a fixed
@@ -235,10 +235,10 @@ namespace Pelralix.TradeTiger
                 }
 
                 #endregion
-                if (UIUnits.Instance.DicMarketWatchCollection.Count > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                 {
 
-                    WindowsFunction.Instance.CreateGraphWindow(UIUnits.Instance, it.Exchange, it.ScripCode, true, false, false, false, null, null);
+                    WindowsFunction.Instance.CreateGraphWindow(TradeTigerClient.Reference, it.Exchange, it.ScripCode, true, false, false, false, null, null);
                 }
                 else
                 {
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger
                     // graph key, not from the fallback item above.
                     Pelralix.TradeTiger.Global.GraphKey graphKey = new Pelralix.TradeTiger.Global.GraphKey();
                     SetDefaultGraphKey(graphKey);
-                    WindowsFunction.Instance.CreateGraphWindow(UIUnits.Instance, graphKey.Exchange, graphKey.ScripCode, true, false, false, false, null, null);
+                    WindowsFunction.Instance.CreateGraphWindow(TradeTigerClient.Reference, graphKey.Exchange, graphKey.ScripCode, true, false, false, false, null, null);
                 }
 
             }
@@ -284,9 +284,9 @@ namespace Pelralix.TradeTiger
                 {
                     il = new DXWindow();
                     il.Owner = this;
-                    if (UIUnits.Instance.IgnCallGenerate == null)
-                        UIUnits.Instance.InitiateIgniteCallGenerateView();
-                    il.Content = UIUnits.Instance.IgnCallGenerate;
+                    if (TradeTigerClient.Reference.IgnCallGenerate == null)
+                        TradeTigerClient.Reference.InitiateIgniteCallGenerateView();
+                    il.Content = TradeTigerClient.Reference.IgnCallGenerate;
                     il.SizeToContent = SizeToContent.WidthAndHeight;
                     il.WindowStyle = WindowStyle.ToolWindow;
                     il.ShowInTaskbar = false;
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger
                         break;
                 }
                 // LoadData runs on every call, so a reused dialog shows the new call's data.
-                UIUnits.Instance.IgnCallGenerate.LoadData(inParams);
+                TradeTigerClient.Reference.IgnCallGenerate.LoadData(inParams);
                 il.Show();
 
             }
@@ -326,15 +326,15 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UIUnits.Instance.UcIgniteHitListGenerate == null)
+                if (TradeTigerClient.Reference.UcIgniteHitListGenerate == null)
                 {
-                    UIUnits.Instance.InitiateIgniteHitListGenerateView();
+                    TradeTigerClient.Reference.InitiateIgniteHitListGenerateView();
                 }
                 /* Check whether the tool window is already open; if yes then it will not open up another window. */
                 if (!this.dockSiteMain.FloatingWindows.Contains(toolWndKey))
                 {
                     im = new ToolWindow();
-                    im.Content = UIUnits.Instance.UcIgniteHitListGenerate;
+                    im.Content = TradeTigerClient.Reference.UcIgniteHitListGenerate;
                     im.CanClose = true;
                     im.CanActivate = true;
                     im.CanAutoHide = true;
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     im = dockSiteMain.FloatingWindows[toolWndKey];
-                    im.Content = UIUnits.Instance.UcIgniteHitListGenerate;
+                    im.Content = TradeTigerClient.Reference.UcIgniteHitListGenerate;
                 }
                 switch (inParams.Item2)
                 {
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger
                         im.Title = "Ignite HitList Modification";
                         break;
                 }
-                UIUnits.Instance.UcIgniteHitListGenerate.LoadData(inParams);
+                TradeTigerClient.Reference.UcIgniteHitListGenerate.LoadData(inParams);
                 im.Show();
             }
             catch (Exception ex)
@@ -393,18 +393,18 @@ namespace Pelralix.TradeTiger
         private void LaunchScanner()
         {
             // The mentor object is created on first use. The scanner opens in non-mentor mode.
-            if (UIUnits.Instance.MentorObject == null)
+            if (TradeTigerClient.Reference.MentorObject == null)
             {
-                UIUnits.Instance.InitializeMentor();
+                TradeTigerClient.Reference.InitializeMentor();
             }
-            UIUnits.Instance.MentorObject.IsMentor = false;
+            TradeTigerClient.Reference.MentorObject.IsMentor = false;
 
             Login.MiniPanel3.ShowIgnScannerStats(this, UIStringResources.mnuScannerKey, false, false, null, false);
             // WriteModulesOpened and WriteModulesClosed bracket the focus call, so the modules are
             // recorded around it.
-            AlphaScreenModuleHelper.WriteModulesOpened(UIUnits.Instance.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.MentorObject);
             bool blnResult = RibbonUtility.SetFocusToolWindow(this, UIStringResources.mnuScannerKey, true);
-            AlphaScreenModuleHelper.WriteModulesClosed(UIUnits.Instance.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesClosed(TradeTigerClient.Reference.MentorObject);
         }
 
         private void rbMenuEdit_Click(object sender, RoutedEventArgs e)
@@ -416,20 +416,20 @@ namespace Pelralix.TradeTiger
         private void MenuEdit_Click(RoutedEventArgs e)
         {
             // End-of-day tool windows are closed before the scanner opens in edit mode.
-            WindowsFunction.Instance.CloseAllToolWindow(UIUnits.Instance, Constants.AlphaScreenModules.EODC, false);
+            WindowsFunction.Instance.CloseAllToolWindow(TradeTigerClient.Reference, Constants.AlphaScreenModules.EODC, false);
 
-            if (UIUnits.Instance.MentorObject == null)
+            if (TradeTigerClient.Reference.MentorObject == null)
             {
-                UIUnits.Instance.InitializeMentor();
+                TradeTigerClient.Reference.InitializeMentor();
             }
-            UIUnits.Instance.MentorObject.IsMentor = false;
+            TradeTigerClient.Reference.MentorObject.IsMentor = false;
 
             Login.MiniPanel3.ShowIgnScannerStats(this, UIStringResources.mnuScannerKey, false, false, null, false);
 
-            AlphaScreenModuleHelper.WriteModulesOpened(UIUnits.Instance.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.MentorObject);
 
             bool blnResult = RibbonUtility.SetFocusToolWindow(this, UIStringResources.mnuScannerKey, true);
-            AlphaScreenModuleHelper.WriteModulesClosed(UIUnits.Instance.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesClosed(TradeTigerClient.Reference.MentorObject);
 
             // Marks the event handled so the ribbon does not route it further.
             e.Handled = true;
@@ -437,20 +437,20 @@ namespace Pelralix.TradeTiger
 
         private void rbMentor_Click(object sender, RoutedEventArgs e)
         {
-            if (UIUnits.Instance.MentorObject == null)
+            if (TradeTigerClient.Reference.MentorObject == null)
             {
-                UIUnits.Instance.InitializeMentor();
+                TradeTigerClient.Reference.InitializeMentor();
             }
             // IsMentor is set before InitializeMentor is called again. Moving this line changes
             // what that call sees.
-            UIUnits.Instance.MentorObject.IsMentor = true;
+            TradeTigerClient.Reference.MentorObject.IsMentor = true;
 
-            UIUnits.Instance.InitializeMentor();
+            TradeTigerClient.Reference.InitializeMentor();
             // The fourth argument is true here, unlike in the scanner and edit-mode paths, which
             // pass false.
             Login.MiniPanel3.ShowIgnScannerStats(this, UIStringResources.mnuScannerKey, false, true, null, false);
 
-            AlphaScreenModuleHelper.WriteModulesOpened(UIUnits.Instance.MentorObject);
+            AlphaScreenModuleHelper.WriteModulesOpened(TradeTigerClient.Reference.MentorObject);
             bool blnResult = RibbonUtility.SetFocusToolWindow(this, UIStringResources.mnuScannerKey, true);
         }
 
@@ -508,19 +508,19 @@ namespace Pelralix.TradeTiger
                 jd = Exchange;
                 je = ScripCode;
                 WriteToFile.Instance.Debug("Entering Search Exchange = " + Exchange + " " + ScripCode);
-                var matchingOpenGraph = UIUnits.Instance.DicGraphCollection.Where(graph => graph.Value.OpenedStatus).Select(graph => graph.Key);
+                var matchingOpenGraph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Where(graph => graph.Value.OpenedStatus).Select(graph => graph.Key);
 
                 // First throws when no graph is open. The catch below then logs the error, and no
                 // graph is reloaded or focused.
                 string firstOpenGraphKey = matchingOpenGraph.ToList().First();
 
-                foreach (KeyValuePair<string, GraphContainer> graph in UIUnits.Instance.DicGraphCollection)
+                foreach (KeyValuePair<string, GraphContainer> graph in TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection)
                 {
                     // A graph is reloaded when either its exchange or its scrip code matches; both
                     // do not need to match.
                     if ((graph.Value.GetGraphKey().Exchange == Exchange) || (graph.Value.GetGraphKey().ScripCode == ScripCode))
                     {
-                        WindowsFunction.Instance.LoadGraphData(UIUnits.Instance, Exchange, ScripCode, false, graph.Key, graph.Value.GetGraphKey(), graph.Value.ChartDataInfo, false, false, false, "Link Graph By Scrip", false, false, null, false);
+                        WindowsFunction.Instance.LoadGraphData(TradeTigerClient.Reference, Exchange, ScripCode, false, graph.Key, graph.Value.GetGraphKey(), graph.Value.ChartDataInfo, false, false, false, "Link Graph By Scrip", false, false, null, false);
                     }
                 }
 
@@ -555,20 +555,20 @@ namespace Pelralix.TradeTiger
             {
                 // Any existing ticker is closed and replaced, so only one ticker window exists at
                 // a time.
-                if (UIUnits.Instance.TickerWindow != null)
+                if (TradeTigerClient.Reference.TickerWindow != null)
                 {
-                    UIUnits.Instance.TickerWindow.Close();
-                    UIUnits.Instance.TickerWindow = null;
+                    TradeTigerClient.Reference.TickerWindow.Close();
+                    TradeTigerClient.Reference.TickerWindow = null;
                 }
-                UIUnits.Instance.TickerWindow = new TickerWindow();
-                UIUnits.Instance.TickerWindow.Owner = System.Windows.Application.Current.MainWindow;
-                UIUnits.Instance.TickerWindow.OnAlwaysOnTopTicker += new TickerWindow.AlwaysOnTopTickerHandler(OnAlwaysOnTopTicker);
-                UIUnits.Instance.TickerWindow.Segment = segment;
+                TradeTigerClient.Reference.TickerWindow = new TickerWindow();
+                TradeTigerClient.Reference.TickerWindow.Owner = System.Windows.Application.Current.MainWindow;
+                TradeTigerClient.Reference.TickerWindow.OnAlwaysOnTopTicker += new TickerWindow.AlwaysOnTopTickerHandler(OnAlwaysOnTopTicker);
+                TradeTigerClient.Reference.TickerWindow.Segment = segment;
                 // Ticker scrips are filled only when at least one market watch exists; otherwise
                 // the ticker starts without scrips.
-                if (UIUnits.Instance.DicMarketWatchCollection.Count > 0)
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.Count > 0)
                 {
-                    UIUnits.Instance.TickerWindow.TickerScrips = UIUnits.Instance.GetTickerScrips(segment);
+                    TradeTigerClient.Reference.TickerWindow.TickerScrips = TradeTigerClient.Reference.GetTickerScrips(segment);
                 }
             }
             catch (ThreadAbortException ex)
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger
                     return WindowsFunction.Instance.CreateMarketWatch(this, toolWndKey, caption, isColumnVisibilitySet, false, null, null, false, false, false);
                 }
                 bool blnResult = RibbonUtility.SetFocusToolWindow(this, toolWndKey, true);
-                return UIUnits.Instance.DicMarketWatchCollection[toolWndKey];
+                return TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[toolWndKey];
             }
             catch (Exception ex)
             {
@@ -779,35 +779,35 @@ namespace Pelralix.TradeTiger
                     switch (marketWatchScrip.Exchange)
                     {
                         case NSEOptionChain.ExchangeKey:
-                            currentExchange = UIUnits.Instance.NCExchange;
+                            currentExchange = TradeTigerClient.Reference.FeedServerExchanges.NCExchange;
                             break;
 
                         case BSEOptionChain.ExchangeKey:
-                            currentExchange = UIUnits.Instance.BCExchange;
+                            currentExchange = TradeTigerClient.Reference.FeedServerExchanges.BCExchange;
                             break;
 
                         case "NFX":
-                            currentExchange = UIUnits.Instance.NFExchange;
+                            currentExchange = TradeTigerClient.Reference.FeedServerExchanges.NFExchange;
                             break;
 
                         case "RNG":
-                            currentExchange = UIUnits.Instance.RNExchange;
+                            currentExchange = TradeTigerClient.Reference.FeedServerExchanges.RNExchange;
                             break;
 
                         case "BFX":
-                            currentExchange = UIUnits.Instance.BFExchange;
+                            currentExchange = TradeTigerClient.Reference.FeedServerExchanges.BFExchange;
                             break;
 
                         case "MCX":
-                            currentExchange = UIUnits.Instance.MXExchange;
+                            currentExchange = TradeTigerClient.Reference.FeedServerExchanges.MXExchange;
                             break;
 
                         case "RMG":
-                            currentExchange = UIUnits.Instance.RMExchange;
+                            currentExchange = TradeTigerClient.Reference.FeedServerExchanges.RMExchange;
                             break;
 
                         case "NCX":
-                            currentExchange = UIUnits.Instance.NXExchange;
+                            currentExchange = TradeTigerClient.Reference.FeedServerExchanges.NXExchange;
                             break;
                     }
 

@@ -34,9 +34,9 @@ namespace Pelralix.TradeTiger
                 // IsVoiceLoggerClick and VLSelectedXchange are set before the request is sent.
                 // Whatever processes the response reads them from the shared data model, so they
                 // must be in place first.
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSEBSE";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSEBSE";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
                 // The envelope is passed to FetchVoiceLogger as its string form, built through
                 // ToString, together with false. A new Decoder is created over the shared data
                 // model for each click.
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
@@ -83,9 +83,9 @@ namespace Pelralix.TradeTiger
             try
             {
               #region "nsebse"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSE";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSE";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
@@ -119,9 +119,9 @@ namespace Pelralix.TradeTiger
             try
             {
               #region nsebse"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSE";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSE";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
@@ -159,9 +159,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "nsefo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSEFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSEFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
@@ -199,9 +199,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "mcx ncdex fo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "MCXNCDEXFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "MCXNCDEXFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
@@ -235,9 +235,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region MCXFO
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "MCXFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "MCXFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
@@ -271,9 +271,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "ncdex fo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NCDEXFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NCDEXFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
@@ -311,9 +311,9 @@ namespace Pelralix.TradeTiger
             try
             {
              #region "nsefobsefo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSEFOBSEFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSEFOBSEFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
@@ -347,9 +347,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region " bsefo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "BSEFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "BSEFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
@@ -387,9 +387,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "nsemcxcurrfo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSEMCXCURRFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSEMCXCURRFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
@@ -423,9 +423,9 @@ namespace Pelralix.TradeTiger
             try
             {
                #region "nsecurrfo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSECURRFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSECURRFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
@@ -459,9 +459,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "mcxcurrfo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "MCXCURRFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "MCXCURRFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)

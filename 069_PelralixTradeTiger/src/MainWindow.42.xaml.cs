@@ -68,12 +68,12 @@ namespace Pelralix.TradeTiger
             // The dictionary indexer throws KeyNotFoundException if the last-focused key is
             // missing, and this lookup sits outside the try block, so that exception reaches the
             // caller.
-            MarketWatchControl oMktWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+            MarketWatchControl oMktWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
             oMktWatch.Tag = this;
             // The caption is captured before the title change below so the window can still be
             // matched by its old title.
             jk = oMktWatch.Caption;
-            string lastFocusedMarketWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].MarketWatchName;
+            string lastFocusedMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].MarketWatchName;
 
             try
             {
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger
         /// <param name="e"></param>
         private void mnuItemShowGridLine_Click(object sender, RoutedEventArgs e)
         {
-            MarketWatchControl selectedMarketWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+            MarketWatchControl selectedMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
             if (selectedMarketWatch != null)
             {
                 // The menu item's Tag, not its Header, holds the current state; any Tag other than
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
         {
             if (Convert.ToString(contextMenu.mnuItemShowMenu.Tag) == "Show Menu")
             {
-                Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ShowOrHideMenu(true);
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ShowOrHideMenu(true);
                 // The choice is also stored in application data, so it outlives this watch; the
                 // other state lives only on the menu item.
                 ApplicationData.Instance().ShowMenuInMW = true;
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger
             }
             else if (Convert.ToString(contextMenu.mnuItemShowMenu.Tag) == "Hide Menu")
             {
-                Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ShowOrHideMenu(false);
+                TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ShowOrHideMenu(false);
                 ApplicationData.Instance().ShowMenuInMW = false;
                 contextMenu.mnuItemShowMenu.Header = "Show Menu";
                 contextMenu.mnuItemShowMenu.Tag = "Show Menu";
@@ -194,9 +194,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (Reference.TraderControlData.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
                 {
-                    Tick tick = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedTick;
+                    Tick tick = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedTick;
 
                     // With no selected tick, the alert window is opened empty instead of
                     // prefilled.
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger
         {
             // This handler has no try block and reads SelectedMarketWatchItem without a null
             // check.
-            MarketWatchItem selectedObject = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMarketWatchItem;
+            MarketWatchItem selectedObject = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMarketWatchItem;
             GraphKey selectedItemKey = new GraphKey();
             selectedItemKey.Token = selectedObject.Token;
             selectedItemKey.Exchange = selectedObject.Exchange;
@@ -257,9 +257,9 @@ namespace Pelralix.TradeTiger
         }
         private void mnuItemViewMarketDepth_Click(object sender, RoutedEventArgs e)
         {
-            if (Reference.TraderControlData.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
             {
-                MarketWatchItem SelectedObject = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMarketWatchItem;
+                MarketWatchItem SelectedObject = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SelectedMarketWatchItem;
 
                 ModuleCommunicationHelper.OpenMarketDepthWindow(Reference, SelectedObject.Token, SelectedObject.Exchange, false, null, Constants.TTModules.WATCH);
             }
@@ -275,11 +275,11 @@ namespace Pelralix.TradeTiger
         {
             // If this watch already has an open snapshot, it is activated and no file dialog is
             // shown.
-            if (Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel != null)
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel != null)
             {
-                if (Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsOpen())
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsOpen())
                 {
-                    Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.Activate();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.Activate();
                     return;
                 }
             }
@@ -309,11 +309,11 @@ namespace Pelralix.TradeTiger
         /// <param name="e"></param>
         void mnuItemNewSnap_Click(object sender, RoutedEventArgs e)
         {
-            if (Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel != null)
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel != null)
             {
-                if (Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsOpen())
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsOpen())
                 {
-                    Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.Activate();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.Activate();
                     return;
                 }
             }
@@ -400,19 +400,19 @@ namespace Pelralix.TradeTiger
                 // A new snapshot is created only when none exists or the existing one reports it
                 // is no longer open; otherwise the open one is brought forward and the chosen file
                 // is ignored.
-                if (Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel == null || (!Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsOpen()))
+                if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel == null || (!TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.IsOpen()))
                 {
 
 
-                    Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance = new SnapToExcel(Convert.ToString(filePath), Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance = new SnapToExcel(Convert.ToString(filePath), TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
 
-                    Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance.isnew = jl;
-                    Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance.isActiveOrderSheet = jm;
-                    Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance.Start();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance.isnew = jl;
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance.isActiveOrderSheet = jm;
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].SnapToExcelInstance.Start();
                 }
                 else
                 {
-                    Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.Activate();
+                    TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].oSnapToExcel.Activate();
                 }
             }
             catch (Exception ex)
@@ -458,9 +458,9 @@ namespace Pelralix.TradeTiger
         /// <param name="e"></param>
         void mnuItemSaveSchemeList_Click(object sender, RoutedEventArgs e)
         {
-            if (Reference.TraderControlData.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
             {
-                string caption = Reference.TraderControlData.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].Caption;
+                string caption = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].Caption;
                 // The tool window is matched by its Name equalling the last-focused fund watch
                 // key; the save runs after its title and tab text are set to the caption.
                 ToolWindow searchMarketWatchToolWindow = dockSiteMain.ToolWindows.FirstOrDefault(tw => tw.Name == Constants.LastFocusedMFMarketWatch);
@@ -478,9 +478,9 @@ namespace Pelralix.TradeTiger
         /// <param name="e"></param>
         void mnuItemRemoveAllScheme_Click(object sender, RoutedEventArgs e)
         {
-            if (Reference.TraderControlData.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
             {
-                MFMarketWatchControl mfMarketWatch = Reference.TraderControlData.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
+                MFMarketWatchControl mfMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
                 // Remove-all runs only on a non-empty grid; the menu state is then set from the
                 // row count either way.
                 if (mfMarketWatch.gridControl1.VisibleRowCount != 0)
@@ -502,9 +502,9 @@ namespace Pelralix.TradeTiger
 
         void mnuItemRemoveScheme_Click(object sender, RoutedEventArgs e)
         {
-            if (Reference.TraderControlData.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+            if (TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
             {
-                MFMarketWatchControl mfMarketWatch = Reference.TraderControlData.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
+                MFMarketWatchControl mfMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
                 mfMarketWatch.RemoveSelectedScheme();
                 if (mfMarketWatch.gridControl1.VisibleRowCount == 0)
                 {
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketWatchControl currentTabMarketWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                MarketWatchControl currentTabMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
 
                 currentTabMarketWatch.CopyScrips();
 
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketWatchControl currentTabMarketWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                MarketWatchControl currentTabMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                 if (currentTabMarketWatch != null)
                 {
                     // The permission check comes after the watch lookup but before any order info
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketWatchControl currentTabMarketWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                MarketWatchControl currentTabMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                 if (currentTabMarketWatch != null)
                 {
                     if (mnuOrder())
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketWatchControl currentTabMarketWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                MarketWatchControl currentTabMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
                 // Schemes are added only when rows are selected; a null or empty selection does
                 // nothing.
                 if (currentTabMarketWatch.SelectedRows != null)
@@ -641,7 +641,7 @@ namespace Pelralix.TradeTiger
                         // name before it is handed to the fund watch.
                         List<MarketWatchItem> addedScripsForMF = currentTabMarketWatch.SelectedTicks.Select(tick => new MarketWatchItem { Token = tick.Token, Symbol = tick.Symbol, Exchange = tick.Exchange, InstrumentName = tick.InstrumentName }).ToList();
 
-                        Reference.TraderControlData.AddSchemes(addedScripsForMF, true, Constants.TTModules.WATCH);
+                        TradeTigerClient.Reference.FeedServerExchanges.AddSchemes(addedScripsForMF, true, Constants.TTModules.WATCH);
 
                         if (currentTabMarketWatch.gridControl.VisibleRowCount == 0)
                         {
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketWatchControl currentTabMarketWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                MarketWatchControl currentTabMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
 
                 currentTabMarketWatch.PasteScrips();
 
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketWatchControl currentTabMarketWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                MarketWatchControl currentTabMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
 
                 currentTabMarketWatch.PasteScripList();
 
@@ -728,7 +728,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketWatchControl currentTabMarketWatch = Reference.TraderControlData.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                MarketWatchControl currentTabMarketWatch = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
 
                 // Clearing the selection does not change the row count, so the menu items stay
                 // enabled whenever rows remain.

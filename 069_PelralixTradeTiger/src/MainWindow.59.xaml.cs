@@ -167,8 +167,8 @@ namespace Pelralix.TradeTiger
                             // value.
                             try
                             {
-                                Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.LastFocusChart
-                                = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).DicGraphCollection[
+                                TradeTigerClient.Reference.LastFocusChart
+                                = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicGraphCollection[
                                 Pelralix.TradeTiger.Global.Constants.RecentlyOpenedGraph];
                             }
                             catch (Exception ex)
@@ -181,8 +181,8 @@ namespace Pelralix.TradeTiger
                             Pelralix.TradeTiger.Global.Constants.RecentlyOpenedGraph = toolWindowName;
                             try
                             {
-                                Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.LastFocusChart
-                                = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).DicGraphCollection[
+                                TradeTigerClient.Reference.LastFocusChart
+                                = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicGraphCollection[
                                 Pelralix.TradeTiger.Global.Constants.RecentlyOpenedGraph];
                             }
                             catch (Exception ex)
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger
                                         // Keys the chart does not use stay unhandled and move on
                                         // to normal WPF routing.
                                         if (chartAction != Constants.ActionName.None)
-                                            e.Handled = Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.LastFocusChart.ExecuteHotKeyAction(chartAction);
+                                            e.Handled = TradeTigerClient.Reference.LastFocusChart.ExecuteHotKeyAction(chartAction);
                                     }
                                 }
                             }
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger
                 // early keep it handled, and only the None case and the default path below clear
                 // it. When orders cannot be sent, Handled stays false, and the cases that stop on
                 // CanOrderBeSent leave the key to normal routing.
-                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                 {
                     e.Handled = true;
                 }
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger
                     // Close, order entry, ShowNotifications, Search and others) work even when
                     // orders cannot be sent.
                     case Constants.ActionName.OrderBook:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         OrderBook_Click(null, null);
                         // Focus moves to the order book only if OrderBook_Click made the panel
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger
                     // PushOntoStack. This does not depend on IsAdvanceOrderAllowed, while cases
                     // like OptionChain and OptionCalculator also require that flag.
                     case Constants.ActionName.OpenMarketDepthWindow:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled)
                         {
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger
                         TileVerticalDock_Click(null, null);
                         return;
                     case Constants.ActionName.Quote:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // This follows the same advance-order redirect and visible-scrip rule as
                         // the depth window case.
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.ScripInfo:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // This follows the same advance-order redirect and visible-scrip rule as
                         // the depth window case.
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.SnapQuote:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // This follows the same advance-order redirect and visible-scrip rule as
                         // the depth window case.
@@ -485,22 +485,22 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Ticker:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         TickerView_Click(null, null);
                         return;
                     case Constants.ActionName.NewOrderStatus:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         this.OrderReport_Click(null, null);
                         return;
                     case Constants.ActionName.NetPosition:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         NetPosition_Click(null, null);
                         return;
                     case Constants.ActionName.TradeReport:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         TradeReport_Click(null, null);
                         return;
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger
                     // is set. The advance order window opens directly and nothing is pushed onto
                     // the stack.
                     case Constants.ActionName.NewExitAdvanceOrderDepth:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.GetCurrentUserType() != Constants.User.PARENT_USER ||
                             !Pelralix.TradeTiger.Global.Constants.IsInternational2MarketServiceEnabled)
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger
                     case Constants.ActionName.SearchClient:
                         try
                         {
-                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                                 return;
                             // SelectAll lets the next characters typed replace the previous search
                             // text.
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger
                         }
                         return;
                     case Constants.ActionName.OptionChain:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // The redirect to the advance order window here also requires
                         // IsAdvanceOrderAllowed, unlike the depth and quote cases.
@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.News:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // When the advance-order conditions hold for a parent user, this key does
                         // nothing and returns silently. Nothing is opened and no message is shown.
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Research:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // This returns silently for a parent user with advance orders allowed and
                         // enabled, the same as News.
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger
                         if (IsMarketWatchScripVisible())
                         {
                             // CanOrderBeSent is tested a second time, just before Research opens.
-                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                                 return;
                             Research_Click(null, null);
                             return;
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.CorporateAction:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // There is no advance-order rule here, only the visible-scrip check.
                         if (IsMarketWatchScripVisible())
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.TimeAndSales:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // This returns silently for parent users with advance orders allowed and
                         // enabled.
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.SpreadOrder:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // Parent users with advance orders enabled get the advance order window.
                         // The spread order does not require a visible scrip.
@@ -656,7 +656,7 @@ namespace Pelralix.TradeTiger
                     // Despite its name, this action opens the same order report as NewOrderStatus,
                     // but only when a scrip is visible.
                     case Constants.ActionName.ScripOrderStatus:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed)
                         {
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.HistoricalData:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (IsMarketWatchScripVisible())
                         {
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.PriceAlert:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (IsMarketWatchScripVisible())
                         {
@@ -696,7 +696,7 @@ namespace Pelralix.TradeTiger
                     // Basket and snap orders exist only inside the advance order window. If any of
                     // the three conditions fails, the key does nothing.
                     case Constants.ActionName.BasketOrder:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed ||
                             !Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled ||
@@ -706,7 +706,7 @@ namespace Pelralix.TradeTiger
                         this.PushOntoStack(hotKeyAction, e);
                         return;
                     case Constants.ActionName.SnapOrder:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsAdvanceOrderAllowed ||
                             !Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsAdvanceOrderEnabled ||
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger
                         this.PushOntoStack(hotKeyAction, e);
                         return;
                     case Constants.ActionName.AdvancedMarketSummary:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         OpenMarketSummary(null, null);
                         return;
@@ -726,12 +726,12 @@ namespace Pelralix.TradeTiger
                         e.Handled = false;
                         return;
                     case Constants.ActionName.TradeBook:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         TradeBook_Click(null, null);
                         return;
                     case Constants.ActionName.OptionCalculator:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // This follows the same advance-order redirect as OptionChain, including
                         // the IsAdvanceOrderAllowed condition.
@@ -755,7 +755,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Fundamentals:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // This returns silently for parent users with advance orders allowed and
                         // enabled.
@@ -775,7 +775,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.PeerComparison:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // This returns silently for parent users with advance orders allowed and
                         // enabled. CanOrderBeSent is checked again before the window opens.
@@ -789,7 +789,7 @@ namespace Pelralix.TradeTiger
                         }
                         if (IsMarketWatchScripVisible())
                         {
-                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                                 return;
                             PeerComparison_Click(null, null);
                             return;
@@ -797,7 +797,7 @@ namespace Pelralix.TradeTiger
                         Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Holdings:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         Holdings_Click(null, null);
                         return;
@@ -807,34 +807,34 @@ namespace Pelralix.TradeTiger
                         ExitApplication();
                         return;
                     case Constants.ActionName.ColorPreferences:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // Preferences_Click receives a non-null RoutedEventArgs, unlike the other
                         // handlers that are called here with null arguments.
                         Preferences_Click(null, new RoutedEventArgs(null, null));
                         return;
                     case Constants.ActionName.FontSetting:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         FontSettingTab_Click(null, null);
                         return;
                     case Constants.ActionName.ToolTipSetting:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         ToolTipSettingTab_Click(null, null);
                         return;
                     case Constants.ActionName.GlobalChartSetting:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         GlobalChartSetting_Click(null, null);
                         return;
                     case Constants.ActionName.Properties:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         PropertyTab_Click(null, null);
                         return;
                     case Constants.ActionName.AddScrip:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // Predefined market watches cannot have scrips added.
                         if (string.Equals(graphWindowName, Strings.WndPredefinedMarketWatch) || string.Equals(toolWindowName, Strings.WndPredefinedMarketWatch))
@@ -846,7 +846,7 @@ namespace Pelralix.TradeTiger
                             toolWindowName == Strings.WndMarketWatch || graphWindowName == Strings.WndFnO || toolWindowName == Strings.WndFnO)
                         {
                             // Nothing happens if the client has no market watch to add to.
-                            if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).TotalMarketWatch <= 0)
+                            if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).TotalMarketWatch <= 0)
                                 return;
                             if (!dockSiteMain.ToolWindows.Contains(Strings.WndAddScrip))
                             {
@@ -854,24 +854,24 @@ namespace Pelralix.TradeTiger
                             }
                             if (graphWindowName == Strings.WndMarketWatch || toolWindowName == Strings.WndMarketWatch)
                             {
-                                Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.SetAddScripTarget(Strings.WndMarketWatch);
+                                TradeTigerClient.Reference.SetAddScripTarget(Strings.WndMarketWatch);
                                 return;
                             }
                             if (graphWindowName == Strings.WndGlobalMarketWatch)
                             {
-                                Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.SetAddScripTarget(Strings.WndGlobalMarketWatch);
+                                TradeTigerClient.Reference.SetAddScripTarget(Strings.WndGlobalMarketWatch);
                                 return;
                             }
                             // Only the F&O panel reaches this point, because the three names in
                             // the enclosing test are handled above it.
-                            Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.SetAddScripTarget(Strings.WndFnO);
+                            TradeTigerClient.Reference.SetAddScripTarget(Strings.WndFnO);
                             return;
                         }
                         // The portfolio add dialog is closed and reopened so it starts fresh for
                         // the active portfolio. This runs only when at least one portfolio exists.
                         if (graphWindowName == Strings.WndPortfolio || toolWindowName == Strings.WndPortfolio)
                         {
-                            if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).TotalPortfolio <= 0)
+                            if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).TotalPortfolio <= 0)
                                 return;
                             CloseTab(Strings.WndAddPortfolioScrip);
                             ShowTab(Strings.WndAddPortfolioScrip, true);
@@ -882,7 +882,7 @@ namespace Pelralix.TradeTiger
                         if (string.Equals(graphWindowName, Strings.WndScanner) || string.Equals(toolWindowName, Strings.WndScanner) ||
                             (!string.Equals(graphWindowName, Strings.WndStrategyWatch) && !string.Equals(toolWindowName, Strings.WndStrategyWatch)))
                             return;
-                        Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.SetAddScripTarget(Strings.WndStrategyWatch);
+                        TradeTigerClient.Reference.SetAddScripTarget(Strings.WndStrategyWatch);
                         return;
                     // IsNewOrderControl picks between the two order-entry implementations. Each
                     // branch gets its own enum family for the same order.
@@ -932,21 +932,21 @@ namespace Pelralix.TradeTiger
                     // GTD orders exist only in the new order control. With the older control, the
                     // key does nothing.
                     case Constants.ActionName.NewBuyAdvanceOrder_GTD_Limit:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                             return;
                         CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_GTD_LIMIT, Global.AdvOrderType.LIMIT, Global.ProductType.GTD, false);
                         return;
                     case Constants.ActionName.NewSellAdvanceOrder_GTD_Limit:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                             return;
                         CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_GTD_LIMIT, Global.AdvOrderType.LIMIT, Global.ProductType.GTD, false);
                         return;
                     case Constants.ActionName.NewBuyAdvanceOrder_GTD:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                             return;
@@ -955,7 +955,7 @@ namespace Pelralix.TradeTiger
                         CreateNewOrder(graphWindowName, toolWindowName, false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_GTD, Global.AdvOrderType.STOP_LOSS, Global.ProductType.GTD, false);
                         return;
                     case Constants.ActionName.NewSellAdvanceOrder_GTD:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                             return;
@@ -1013,7 +1013,7 @@ namespace Pelralix.TradeTiger
                     // Bracket orders are passed STOP_LOSS with the NORMAL product in the new
                     // control, and Product_Bracket in the older one.
                     case Constants.ActionName.NewBuyOrder_Bracket:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
@@ -1023,7 +1023,7 @@ namespace Pelralix.TradeTiger
                         CreateOrderControl(graphWindowName, toolWindowName, false, Constants.OrderTradeType.BUY, Constants.IgOrderType.BUY_BRACKET, Constants.NewOrderStatus.Product_Bracket);
                         return;
                     case Constants.ActionName.NewSellOrder_Bracket:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (Pelralix.TradeTiger.Global.Constants.IsNewOrderControl)
                         {
@@ -1064,15 +1064,15 @@ namespace Pelralix.TradeTiger
                                     return;
                                 if (UCOptionChain.IsIntegratedInTT)
                                 {
-                                    if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.UCOptionChainCntrl != null)
+                                    if (TradeTigerClient.Reference.UCOptionChainCntrl != null)
                                     {
-                                        Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.UCOptionChainCntrl.ExecuteHotKey(Strings.OptionChainGraphAction);
+                                        TradeTigerClient.Reference.UCOptionChainCntrl.ExecuteHotKey(Strings.OptionChainGraphAction);
                                         return;
                                     }
                                 }
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.UcOptionSheet == null)
+                                if (TradeTigerClient.Reference.UcOptionSheet == null)
                                     return;
-                                string exchange = Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.UcOptionSheet.SelectedScrip.Exchange;
+                                string exchange = TradeTigerClient.Reference.UcOptionSheet.SelectedScrip.Exchange;
                                 // The option sheet's exchange code is mapped to the one the chart
                                 // expects. For example, a scrip whose exchange equals
                                 // OptionSheetExchange opens its chart under ChartExchange.
@@ -1080,27 +1080,27 @@ namespace Pelralix.TradeTiger
                                 {
                                     exchange = Strings.ChartExchange;
                                 }
-                                CallsNPuts callsNPuts = Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.UcOptionSheet.SelectedCallsNPuts;
+                                CallsNPuts callsNPuts = TradeTigerClient.Reference.UcOptionSheet.SelectedCallsNPuts;
                                 int scripCode = callsNPuts.ScripCode;
-                                Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.OpenChart(exchange, scripCode.ToString(), false, false, false, true, null, null);
+                                TradeTigerClient.Reference.OpenChart(exchange, scripCode.ToString(), false, false, false, true, null, null);
                                 return;
                             }
                             // Outside the option chain, charts open only from a market watch or
                             // global market watch that is the last focused one in
                             // DicMarketWatchCollection.
                             if ((dockSiteMain.ActiveWindow.ToString() != Strings.WndMarketWatch && dockSiteMain.ActiveWindow.ToString() != Strings.WndGlobalMarketWatch) ||
-                                !Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).DicMarketWatchCollection.ContainsKey(Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch))
+                                !Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicMarketWatchCollection.ContainsKey(Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch))
                                 return;
-                            Pelralix.TradeTiger.Global.MarketWatchItem selectedItem = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).DicMarketWatchCollection[Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch].SelectedItem;
+                            Pelralix.TradeTiger.Global.MarketWatchItem selectedItem = Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicMarketWatchCollection[Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch].SelectedItem;
                             // A selected row without an exchange or scrip code opens no chart.
                             if (selectedItem.Exchange == null || selectedItem.ScripCode == null)
                                 return;
-                            Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.OpenChart(selectedItem.Exchange, selectedItem.ScripCode, false, false, false, true, null, null);
+                            TradeTigerClient.Reference.OpenChart(selectedItem.Exchange, selectedItem.ScripCode, false, false, false, true, null, null);
                             return;
                         }
                     case Constants.ActionName.MarketDepth:
                         {
-                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                            if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                                 return;
                             // In the option chain with the new layout, the option sheet takes
                             // priority for depth. The integrated control is used only when there
@@ -1110,14 +1110,14 @@ namespace Pelralix.TradeTiger
                                 bool? isNewOptionChainLayout = Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentUser.IsNewOptionChainLayout;
                                 if (isNewOptionChainLayout != true)
                                     return;
-                                if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.UcOptionSheet != null)
+                                if (TradeTigerClient.Reference.UcOptionSheet != null)
                                 {
-                                    Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.UcOptionSheet.OpenMarketDepth();
+                                    TradeTigerClient.Reference.UcOptionSheet.OpenMarketDepth();
                                     return;
                                 }
                                 if (!UCOptionChain.IsIntegratedInTT)
                                     return;
-                                Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.UCOptionChainCntrl.ExecuteHotKey(Strings.OptionChainDepthAction);
+                                TradeTigerClient.Reference.UCOptionChainCntrl.ExecuteHotKey(Strings.OptionChainDepthAction);
                                 return;
                             }
                             // Other panels pass the original sender and key event to
@@ -1126,7 +1126,7 @@ namespace Pelralix.TradeTiger
                             return;
                         }
                     case Constants.ActionName.Open:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         // Predefined watches and the scanner have no Open. Portfolio panels open
                         // the portfolio picker, matched by name prefix.
@@ -1145,8 +1145,8 @@ namespace Pelralix.TradeTiger
                             // choosing nothing, opens nothing.
                             if (graphWindowName.StartsWith(Strings.WndGlobalMarketWatch) || toolWindowName.StartsWith(Strings.WndGlobalMarketWatch))
                             {
-                                if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).DicMarketWatchCollection.Count > 0 &&
-                                    Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient).DicMarketWatchCollection.ContainsKey(graphWindowName))
+                                if (Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicMarketWatchCollection.Count > 0 &&
+                                    Pelralix.TradeTiger.DataModel.DMTradeTigerClient.GetInstance(TradeTigerClient.Reference).DicMarketWatchCollection.ContainsKey(graphWindowName))
                                 {
                                     string selectedWatchList = string.Empty;
                                     if (Pelralix.TradeTiger.Global.Constants.listForGMWData.Count > 0)
@@ -1183,7 +1183,7 @@ namespace Pelralix.TradeTiger
                         }
                         return;
                     case Constants.ActionName.New:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (string.Equals(graphWindowName, Strings.WndPredefinedMarketWatch) || string.Equals(toolWindowName, Strings.WndPredefinedMarketWatch))
                             return;
@@ -1226,7 +1226,7 @@ namespace Pelralix.TradeTiger
                             return;
                         if (!Pelralix.TradeTiger.Global.Constants.IsNetworkAvailable)
                         {
-                            Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.ShowStatusMessage(Strings.NETWORK_UNAVAILABLE_MSG);
+                            TradeTigerClient.Reference.ShowStatusMessage(Strings.NETWORK_UNAVAILABLE_MSG);
                             return;
                         }
                         if (ComboLbxScripList.Visibility != System.Windows.Visibility.Collapsed)
@@ -1234,7 +1234,7 @@ namespace Pelralix.TradeTiger
                             CloseScripComboLbxList(null, null);
                             return;
                         }
-                        if (Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient.IsScripMasterLoaded)
+                        if (TradeTigerClient.Reference.IsScripMasterLoaded)
                         {
                             OpenScripComboLbxList(this, null);
                         }
@@ -1242,7 +1242,7 @@ namespace Pelralix.TradeTiger
                     // The move-scrip keys act only in market watch and F&O panels, matched by name
                     // prefix. Elsewhere they are consumed without effect.
                     case Constants.ActionName.MoveScripToTop:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (graphWindowName.StartsWith(Strings.WndMarketWatch) || toolWindowName.StartsWith(Strings.WndMarketWatch) ||
                             graphWindowName.StartsWith(Strings.WndFnO) || toolWindowName.StartsWith(Strings.WndFnO))
@@ -1251,7 +1251,7 @@ namespace Pelralix.TradeTiger
                         }
                         return;
                     case Constants.ActionName.MoveScripUp:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (graphWindowName.StartsWith(Strings.WndMarketWatch) || toolWindowName.StartsWith(Strings.WndMarketWatch) ||
                             graphWindowName.StartsWith(Strings.WndFnO) || toolWindowName.StartsWith(Strings.WndFnO))
@@ -1260,7 +1260,7 @@ namespace Pelralix.TradeTiger
                         }
                         return;
                     case Constants.ActionName.MoveScripDown:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (graphWindowName.StartsWith(Strings.WndMarketWatch) || toolWindowName.StartsWith(Strings.WndMarketWatch) ||
                             graphWindowName.StartsWith(Strings.WndFnO) || toolWindowName.StartsWith(Strings.WndFnO))
@@ -1269,7 +1269,7 @@ namespace Pelralix.TradeTiger
                         }
                         return;
                     case Constants.ActionName.MoveScripToBottom:
-                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
+                        if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(TradeTigerClient.Reference))
                             return;
                         if (graphWindowName.StartsWith(Strings.WndMarketWatch) || toolWindowName.StartsWith(Strings.WndMarketWatch) ||
                             graphWindowName.StartsWith(Strings.WndFnO) || toolWindowName.StartsWith(Strings.WndFnO))

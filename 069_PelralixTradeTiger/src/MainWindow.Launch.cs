@@ -25,6 +25,12 @@ namespace Pelralix.TradeTiger
         private int AdvOptionChainIndex;
 
         /// <summary>
+        /// Raised by the title bar's maximise and restore (.3) around the queued resize; while it is set the dock
+        /// site's WindowClosing handler (.25) cancels a tool window's close.
+        /// </summary>
+        bool IsMaximisedOrRestore;
+
+        /// <summary>
         /// The text lines the browser pages' panels show above the page (.9, .21, .22): hs the page's status line and
         /// ho the advisory line (Constants.AdvisoryMsg).
         /// </summary>
