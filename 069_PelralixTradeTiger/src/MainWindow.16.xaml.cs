@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     // A failure on one index is logged and skipped, and the
                                     // remaining items are still placed.
-                                    DebugLogger.GlobalLogger.LogException(itemEx);
+                                    Logger.Logger.LogException(itemEx);
                                 }
                             }
 
@@ -228,14 +228,14 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (System.Exception itemEx)
                                 {
-                                    DebugLogger.GlobalLogger.LogException(itemEx);
+                                    Logger.Logger.LogException(itemEx);
                                 }
                             }
                         }
                     }
                     catch (System.Exception s)
                     {
-                        DebugLogger.GlobalLogger.LogException(s);
+                        Logger.Logger.LogException(s);
                     }
                 }
                 #endregion
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger
             }
             catch (System.Exception ex)
             {
-                DebugLogger.GlobalLogger.LogException(ex);
+                Logger.Logger.LogException(ex);
             }
         }
         /// <summary>
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger
             }
             catch (System.Exception ex)
             {
-                DebugLogger.GlobalLogger.LogException(ex);
+                Logger.Logger.LogException(ex);
             }
         }
         /// <summary>
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger
             }
             catch (System.Exception ex)
             {
-                DebugLogger.GlobalLogger.LogException(ex, "[ShowIndicesWindow");
+                Logger.Logger.LogException(ex, "[ShowIndicesWindow");
             }
         }
         
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger
             }
             catch (System.Exception ex)
             {
-                DebugLogger.GlobalLogger.LogException(ex);
+                Logger.Logger.LogException(ex);
             }
             #endregion
         }
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger
             if (!IsReConnect)
             {
 
-                DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: CounterFSDisconnected = " + CounterFSDisconnected.ToString());
+                Logger.Logger.LogInfo("Reconnect status, Feed socket: CounterFSDisconnected = " + CounterFSDisconnected.ToString());
                 // With IsLDAvailable the limit drops to zero, so any counter above 0 skips the
                 // direct retry and goes to server selection or ServerUnavailable.
                 if (Constants.IsLDAvailable)
@@ -662,13 +662,13 @@ namespace Pelralix.TradeTiger
                         GetBestFeedServer();
                     else
                     {
-                        DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: All servers are disconnected");
+                        Logger.Logger.LogInfo("Reconnect status, Feed socket: All servers are disconnected");
                         ServerUnavailable(false);
                     }
                 }
                 else
                 {
-                    DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: Connect to FS");
+                    Logger.Logger.LogInfo("Reconnect status, Feed socket: Connect to FS");
                     // A new connection is only started when PrimClient is false, and the counter
                     // is only raised in that case as well.
                     if (!_tradeTiger.PrimClient)
@@ -712,7 +712,7 @@ namespace Pelralix.TradeTiger
                                     GetBestFeedServer();
                                 else
                                 {
-                                    DebugLogger.GlobalLogger.LogStatus("Feed server is disconnected.");
+                                    Logger.Logger.LogInfo("Feed server is disconnected.");
                                     ServerUnavailable(false);
                                 }
                             }
@@ -732,7 +732,7 @@ namespace Pelralix.TradeTiger
                                     UpdateMsgDesk(false);
                                     GetFS(false);
                                 }
-                                DebugLogger.GlobalLogger.LogStatus("Disconnecting from Feed Server");
+                                Logger.Logger.LogInfo("Disconnecting from Feed Server");
 
                                 // The reloader is closed first and the downloader is shown
                                 // afterwards, with the two QHUVUD texts and ServerDT.
@@ -743,7 +743,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (System.Exception ex)
                         {
-                            DebugLogger.GlobalLogger.LogException(ex);
+                            Logger.Logger.LogException(ex);
                         }
                     }
                 }
@@ -753,12 +753,12 @@ namespace Pelralix.TradeTiger
                     // stays at 2 because IsLDAvailable is false in this branch.
                     if (CounterFSDisconnected > maxReconnectAttempts)
                     {
-                        DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: All servers are disconnected");
+                        Logger.Logger.LogInfo("Reconnect status, Feed socket: All servers are disconnected");
                         ServerUnavailable(false);
                     }
                     else
                     {
-                        DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: Connect to FS");
+                        Logger.Logger.LogInfo("Reconnect status, Feed socket: Connect to FS");
                         if (!_tradeTiger.PrimClient)
                         {
                             if (IsCountAccountable)

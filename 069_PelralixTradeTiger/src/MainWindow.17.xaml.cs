@@ -193,12 +193,12 @@ namespace Pelralix.TradeTiger
 
         private void rbtnOTA_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LinkOTAMicrosite, "Open Trading Academy", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkOTAMicrosite, "Open Trading Academy", "");
         }
 
         private void mnuSpVideo_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LinkSpVideo, "SP VIDEO", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkSpVideo, "SP VIDEO", "");
         }
 
         private void mnuChartDateRange_Click(object sender, RoutedEventArgs e)
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
                     break;
             }
             // The client id in the query string comes from the user's proxy mapping for LoginID.
-            WebBrowserManager.ShowWebBrower(this, "http://capg.tradingportal.example/?cid=" + TTUserProxiesHelper.GetUserProxies(Constants.LoginID), Resource_CapitalGain.titleName, WebLinks.OpenSecure);
+            WebLinks.OpenWebLink(this, "http://capg.tradingportal.example/?cid=" + TTUserProxiesHelper.GetUserProxies(Constants.LoginID), Resource_CapitalGain.titleName, WebLinks.OpenSecure);
         }
 
         private void rmiSamplePlans_Click(object sender, RoutedEventArgs e)
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger
 
         private void rmiLessonFromPros_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LinkIgniteLessonfromPros, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkIgniteLessonfromPros, "", "");
         }
 
         public void InitializeAlertWindow(string[] data)
@@ -469,22 +469,22 @@ namespace Pelralix.TradeTiger
 
         private void rmiOTCoreStrategyRev_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteOTAStragReview, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LnkIgniteOTAStragReview, "", "");
         }
 
         private void rmiATTLiveSession_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteATTLiveSession, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LnkIgniteATTLiveSession, "", "");
         }
 
         private void rmiViewRecordedClass_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteViewRecordedClassRoom, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LnkIgniteViewRecordedClassRoom, "", "");
         }
 
         private void rmiOtaRefMaterial_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteOTARefMaterial, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LnkIgniteOTARefMaterial, "", "");
         }
         private void chkIsControlEnvironment_Click(object sender, RoutedEventArgs e)
         {
@@ -784,7 +784,7 @@ namespace Pelralix.TradeTiger
                 GlobalMethods.UsedByAction(this, Global.Resource.watchList_add_action);
                 bool ans = GlobalMethods.ManageWindowState(this, Global.Resource.watchList_add_action, true);
 
-                DataCenter.Reference.ucATViewConfirm.UpdateSelectedStockForWatchlist(tradingSymbol, exchange,comment);
+                TradeTigerClient.Reference.ucATViewConfirm.UpdateSelectedStockForWatchlist(tradingSymbol, exchange,comment);
             }
             else if (e == Constants.ViewDetail.Add_order)
             {

@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
 
-                TraceLogger.Reference.Log(ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Log(ex.Message + " : " + ex.StackTrace);
             }
         }
         #endregion
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
 
-                TraceLogger.Reference.Log(Constants.Cannot_Connect_Order + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Log(Constants.Cannot_Connect_Order + ex.Message + " : " + ex.StackTrace);
             }
         }
         #endregion
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
 
-                TraceLogger.Reference.Log(ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Log(ex.Message + " : " + ex.StackTrace);
             }
         }
         #endregion
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Log(ex.Message + " : " + ex.StackTrace);
             }
         }
         #endregion
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Log(ex.Message + " : " + ex.StackTrace);
             }
         }
         #endregion
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex);
+                Logger.Logger.Log(ex);
             }
         }
         #endregion
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex);
+                Logger.Logger.Log(ex);
             }
         }
         #endregion
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex);
+                Logger.Logger.Log(ex);
             }
         }
         #endregion
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
 
-                TraceLogger.Reference.Log(ex);
+                Logger.Logger.Log(ex);
             }
         }
         #endregion
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log("Error Happeneded while hiding Marketwatch" + ex);
+                Logger.Logger.Log("Error Happeneded while hiding Marketwatch" + ex);
             }
         }
         #endregion
@@ -738,7 +738,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            TraceLogger.Reference.Log("Error Happeneded while creating Marketwatch to Focus" + ex);
+                            Logger.Logger.Log("Error Happeneded while creating Marketwatch to Focus" + ex);
                         }
 
                     }
@@ -746,7 +746,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log("Error Happeneded while creating Marketwatch to Focus" + ex);
+                Logger.Logger.Log("Error Happeneded while creating Marketwatch to Focus" + ex);
             }
         }
 
@@ -773,7 +773,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -788,7 +788,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex);
+                Logger.Logger.Log(ex);
             }
         }
         private void AMealABridgeActivation()
@@ -799,7 +799,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex);
+                Logger.Logger.Log(ex);
             }
         }
 
@@ -812,7 +812,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                TraceLogger.Reference.Log(ex);
+                Logger.Logger.Log(ex);
             }
         }
         #endregion

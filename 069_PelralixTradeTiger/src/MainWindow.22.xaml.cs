@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
                                 BrowserOptions bo3 = new BrowserOptions();
                                 bo3.Url = path;
                                 bo3.Title = Constants.FundTransfer;
-                                var fundTransferBrowser = WebBrowserHelper.CreateBrowser(this, bo3);
+                                var fundTransferBrowser = Utility.OpenActiveXControl(this, bo3);
                                 ToolFundTransferWindow.Tag = fundTransferBrowser.Host.Child;
                                 dp.Children.Add(fundTransferBrowser.Host);
                                 ToolFundTransferWindow.Content = dp;
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
                                 BrowserOptions bo4 = new BrowserOptions();
                                 bo4.Url = path;
                                 bo4.Title = Constants.EMF;
-                                var otherBrowser = WebBrowserHelper.CreateBrowser(this, bo4);
+                                var otherBrowser = Utility.OpenActiveXControl(this, bo4);
                                 ToolEMFDashBoard.Tag = otherBrowser.Host.Child;
                                 dp.Children.Add(otherBrowser.Host);
                                 ToolEMFDashBoard.Content = dp;
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger
                                     bo.Url = path;
                                     bo.UserDir = ID;
                                     bo.Title = "MF_" + title;
-                                    var otherBrowser = WebBrowserHelper.CreateBrowser(this, bo);
+                                    var otherBrowser = Utility.OpenActiveXControl(this, bo);
 
                                     if (ToolMFBrowserWindow == null)
                                     {
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger
         {
             if (browser is WebBrowserHelper geckoBrowser)
             {
-                string url = geckoBrowser.Address;
+                string url = geckoBrowser.GetUrl();
                 if (string.IsNullOrEmpty(url))
                     return;
 
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger
                     ToolMFBrowserWindow.TabText = MFUrl_String;
                 }
 
-                if (string.IsNullOrEmpty(geckoBrowser.CurrentUrl))
+                if (string.IsNullOrEmpty(geckoBrowser.GetUrl()))
                     return;
 
                 BrowserOptions bo = new BrowserOptions();

@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
 
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
 
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
         #endregion
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
 
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
         /// <summary>
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
         /// <summary>
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
         #endregion
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
 
@@ -669,7 +669,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
 		/// <summary>
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.Error(ex);
+                Logger.Logger.Error(ex);
             }
         }
 
@@ -725,7 +725,7 @@ namespace Pelralix.TradeTiger
             {
                 // Only the exception message is logged here, without the stack trace that the
                 // other handlers in this file record.
-                LogHelper.Instance.Error(ex.Message);
+                Logger.Logger.Error(ex.Message);
             }
         }
     }

@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Log.Instance.WriteLog("Error while Updating Order Form title - " + ex);
+                    Logger.Logger.WriteLog("Error while Updating Order Form title - " + ex);
                 }
 
                 // Thread.Sleep(0) only yields the rest of this thread's time slice to other ready
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ee)
                     {
-                        Log.Instance.WriteLog("Error while calling Focus from Dock Window " + ee);
+                        Logger.Logger.WriteLog("Error while calling Focus from Dock Window " + ee);
                     }
                     if (title != null)
                     {
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     catch (Exception ex)
                                     {
-                                        Log.Instance.WriteLog("Error in Focus Marketwatch - " + ex);
+                                        Logger.Logger.WriteLog("Error in Focus Marketwatch - " + ex);
                                     }
                                 }
                                 break;
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception ex)
                                 {
-                                    Log.Instance.WriteLog("Error in NEws and Events - " + ex);
+                                    Logger.Logger.WriteLog("Error in NEws and Events - " + ex);
                                 }
                                 break;
                             case Constants.Ticker:
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception ex)
                                 {
-                                    Log.Instance.WriteLog("Error in Top Gainer - " + ex);
+                                    Logger.Logger.WriteLog("Error in Top Gainer - " + ex);
                                 }
                                 break;
                             case Constants.HistoryReport:
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any other failure is logged with its message and stack trace, and activation
                 // goes on without it.
-                Log.Instance.WriteLog(ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(ex.Message + ex.StackTrace);
             }
 
         }
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Instance.WriteLog("Error in Focus MF Marketwatch - " + ex);
+                Logger.Logger.WriteLog("Error in Focus MF Marketwatch - " + ex);
             }
         }
 

@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger
             {
                 // The full exception text, including the stack trace, is shown to the user. Some
                 // handlers instead pass the exception to HandleException.
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmVoiceLoggerNSE_Click(object sender, RoutedEventArgs e)
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmVoiceLoggerBSE_Click(object sender, RoutedEventArgs e)
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.HandleException(ex);
+                Logger.Logger.HandleException(ex);
             }
         }
         /// <summary>
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         /// <summary>
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmMCXFo_Click(object sender, RoutedEventArgs e)
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmNCDEXFo_Click(object sender, RoutedEventArgs e)
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.HandleException(ex);
+                Logger.Logger.HandleException(ex);
             }
         }
         /// <summary>
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbmmnuItmBSEFO_Click(object sender, RoutedEventArgs e)
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.HandleException(ex);
+                Logger.Logger.HandleException(ex);
             }
         }
         /// <summary>
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmNSECURR_Click(object sender, RoutedEventArgs e)
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmMCXCURR_Click(object sender, RoutedEventArgs e)
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void btnClose_Click(object sender, RoutedEventArgs e)
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void btnMinimize_Click(object sender, RoutedEventArgs e)
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void TitleBar_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -538,11 +538,11 @@ namespace Pelralix.TradeTiger
             {
                 // InvalidOperationException is caught on its own, but it is shown in the same way
                 // as every other exception: message followed by stack trace.
-                ExceptionManager.Instance.ShowMessageBoxError(ex.Message + ex.StackTrace);
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.Message + ex.StackTrace);
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.Message + ex.StackTrace);
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.Message + ex.StackTrace);
             }
         }
         private void btnMaximize_Click(object sender, RoutedEventArgs e)
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void btnRestore_Click(object sender, RoutedEventArgs e)
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
     }

@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Error(ex);
+                Logger.Logger.Error(ex);
                 return null;
             }
 
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Error(ex);
+                Logger.Logger.Error(ex);
             }
 
         }
@@ -434,19 +434,19 @@ namespace Pelralix.TradeTiger
                     }
                 }
 
-                LogFile.Info("Layout Serialization Start");
+                Logger.Logger.Info("Layout Serialization Start");
                 GraphLayout graphLayout = new GraphLayout();
 
                 foreach (var v in CTSGlobal.ViewModelMain.DicGraphCollection)
                 {
                     if (!CommonFunctions.IsKeyContains(v.Key))
                     {
-                        LogFile.Info("Writing Graph : " + v.Value.GraphType.ToString() + " layout");
+                        Logger.Logger.Info("Writing Graph : " + v.Value.GraphType.ToString() + " layout");
                         var g = new XGraphTemplate();
                         g.TransparencyColor = Serializer.GetColor(v.Value.Information.BkgClr);
                         if (g.TransparencyColor == null)
                         {
-                            LogFile.Info("color null");
+                            Logger.Logger.Info("color null");
                         }
 
                         g.chartDataInfo = v.Value.ChartDataInfo;
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger
                     bformatter.Serialize(fs, graphLayout);
                     fs.Close();
                 }
-                LogFile.Info("Layout Serialization Ends");
+                Logger.Logger.Info("Layout Serialization Ends");
 
                 string finalpath = Path.Combine(AppStartupPath, final + ".layout");
                
@@ -508,23 +508,23 @@ namespace Pelralix.TradeTiger
             }
             catch (ArgumentNullException ex)
             {
-                LogFile.Error("Failed because: " + ex);
+                Logger.Logger.Error("Failed because: " + ex);
             }
             catch (UnauthorizedAccessException ex)
             {
-                LogFile.Error("Failed because: " + ex);
+                Logger.Logger.Error("Failed because: " + ex);
             }
             catch (System.IO.IOException ex)
             {
-                LogFile.Error("Failed because: " + ex);
+                Logger.Logger.Error("Failed because: " + ex);
             }
             catch (NotSupportedException ex)
             {
-                LogFile.Error("Failed because: " + ex);
+                Logger.Logger.Error("Failed because: " + ex);
             }
             catch (Exception ex)
             {
-                LogFile.Error("Failed because: " + ex);
+                Logger.Logger.Error("Failed because: " + ex);
             }
 
         }
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger
             DirectoryInfo dir = new DirectoryInfo(sourceDirName);
             if (!dir.Exists)
             {
-                LogFile.Error(@"Source directory does not exist or could not be found: "
+                Logger.Logger.Error(@"Source directory does not exist or could not be found: "
                     + sourceDirName);
             }
 

@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
                 return false;
             }
         }
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
                 return false;
             }
         }
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error("Error while validating customer: " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.Error("Error while validating customer: " + ex.Message + " " + ex.StackTrace);
                 return false;
             }
         }
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
                 return null;
             }
             return tradeTigerMFMarketWatch;
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
 
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
 
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
 
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
 
@@ -516,7 +516,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
 
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error("Error while adding multiple scrips!" + ex.Message + ex.StackTrace);
+                Logger.Logger.Error("Error while adding multiple scrips!" + ex.Message + ex.StackTrace);
             }
         }
         /// <summary>
@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                HCTLogger.Logger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
         /// <summary>
@@ -623,11 +623,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (ArgumentOutOfRangeException ae)
                 {
-                    HCTLogger.Logger.Instance.Error("Error while Removing multiple scrips!" + ae.ToString());
+                    Logger.Logger.Error("Error while Removing multiple scrips!" + ae.ToString());
                 }
                 catch (Exception ex)
                 {
-                    HCTLogger.Logger.Instance.Error("Error while Removing multiple scrips!" + ex.ToString());
+                    Logger.Logger.Error("Error while Removing multiple scrips!" + ex.ToString());
                 }
             }
             else
@@ -646,11 +646,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (ArgumentOutOfRangeException ae)
                 {
-                    HCTLogger.Logger.Instance.Error("Error while Removing multiple scrips!" + ae.ToString());
+                    Logger.Logger.Error("Error while Removing multiple scrips!" + ae.ToString());
                 }
                 catch (Exception ex)
                 {
-                    HCTLogger.Logger.Instance.Error("Error while Removing multiple scrips!" + ex.ToString());
+                    Logger.Logger.Error("Error while Removing multiple scrips!" + ex.ToString());
                 }
             }
         }

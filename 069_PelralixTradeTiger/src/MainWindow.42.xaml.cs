@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Write(ex);
+                _log.Error(ex);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Write(ex);
+                _log.Error(ex);
             }
         }
 
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.Write(ex);
+                _log.Error(ex);
             }
         }
         private void mnuItemViewGraph_Click(object sender, RoutedEventArgs e)
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteAppError(Convert.ToString(ex));
+                _log.Error(Convert.ToString(ex));
             }
         }
 
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteAppError("Copy Exception Error! - " + ex.Message);
+                _log.Error("Copy Exception Error! - " + ex.Message);
             }
 
         }
@@ -593,7 +593,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteAppError("Buy Exception Error! - " + Convert.ToString(ex));
+                _log.Error("Buy Exception Error! - " + Convert.ToString(ex));
             }
         }
 
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteAppError("Sell Exception Error! - " + Convert.ToString(ex));
+                _log.Error("Sell Exception Error! - " + Convert.ToString(ex));
             }
         }
 
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteAppError("AddSchemeMenuItem_Click Exception" + Convert.ToString(ex));
+                _log.Error("AddSchemeMenuItem_Click Exception" + Convert.ToString(ex));
             }
         }
 
@@ -686,7 +686,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteAppError("MarketWatch Paste Exception - " + Convert.ToString(ex));
+                _log.Error("MarketWatch Paste Exception - " + Convert.ToString(ex));
             }
         }
 
@@ -715,7 +715,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteAppError("Scrip Pasting Exception - " + ex.Message);
+                _log.Error("Scrip Pasting Exception - " + ex.Message);
             }
         }
 
@@ -746,7 +746,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteAppError("Unselect All Exception - " + Convert.ToString(ex));
+                _log.Error("Unselect All Exception - " + Convert.ToString(ex));
             }
         }
 

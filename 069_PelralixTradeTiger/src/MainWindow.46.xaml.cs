@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure is logged and swallowed, so a broken shortcut table never stops the
                 // caller.
-                WTLogging.Instance.LogError(HandleException.SetException(Ex));
+                Logger.Logger.LogError(HandleException.SetException(Ex));
             }
         }
 
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger
                 // The error is logged with the "MWTMsg_MarketWatchImport" message text. Many
                 // methods in this file share that text, so the message alone does not tell you
                 // which window failed.
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), Ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), Ex);
             }
         }
 
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
             }
         }
 
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
             }
         }
 
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
             }
 
         }
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
             }
         }
 
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
             }
 
         }
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
             }
         }
 
@@ -516,12 +516,12 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+                    Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
                 }
             }
             catch (Exception Ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), Ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), Ex);
             }
         }
 
@@ -582,7 +582,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
             }
 
         }
@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
             }
         }
 
@@ -709,7 +709,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
             }
         }
 
@@ -761,7 +761,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
             }
         }
 
@@ -842,7 +842,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
+                Logger.Logger.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
             }
         }
     }

@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteLog("mnuItemSetAsTopBar_Click() Exception in getting MarketData : " + ex.Message + "   " + ex.StackTrace);
+                _log.Info("mnuItemSetAsTopBar_Click() Exception in getting MarketData : " + ex.Message + "   " + ex.StackTrace);
             }
         }
 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         catch (Exception ex)
                                         {
-                                            LogManager.Instance.WriteLog("Exception while Getting LastFocusChart:" + ex?.ToString());
+                                            _log.Info("Exception while Getting LastFocusChart:" + ex?.ToString());
                                         }
                                         counter++;
                                         break;
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogManager.Instance.WriteLog("mnuItemAddToChartBook_Click() Exception in getting MarketData : " + ex.Message);
+                _log.Info("mnuItemAddToChartBook_Click() Exception in getting MarketData : " + ex.Message);
             }
         }
 
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Any failure while docking or restoring is logged, not shown to the user.
-                LogManager.Instance.LogException(ex);
+                _log.Error(ex);
             }
         }
 

@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
             return;
         }
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex);
+                Logger.Logger.Write(ex);
             }
         }
 
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
             return;
         }
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
             return;
         }
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(string.Concat("Fun:OpenDeriOrderReport() ", ex.Message, " -Error:", ex.StackTrace));
+                Logger.Logger.Write(string.Concat("Fun:OpenDeriOrderReport() ", ex.Message, " -Error:", ex.StackTrace));
             }
         }
 
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 
@@ -775,7 +775,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(string.Concat("Fun:OpenNcCurrencyLimitStatementReport() ", ex.ToString()));
+                Logger.Logger.Write(string.Concat("Fun:OpenNcCurrencyLimitStatementReport() ", ex.ToString()));
             }
         }
 
@@ -829,7 +829,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(string.Concat("Fun:OpenCommLimitReport() ", ex.ToString()));
+                Logger.Logger.Write(string.Concat("Fun:OpenCommLimitReport() ", ex.ToString()));
             }
         }
 
@@ -884,7 +884,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Log.Write(ex.ToString());
+                Logger.Logger.Write(ex.ToString());
             }
         }
 

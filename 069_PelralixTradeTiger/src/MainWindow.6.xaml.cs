@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
                     }                    
                 }
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void InvokePositionAnalysis(string toolName, RoutedEventArgs e, string exchange)
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger
                     OpenDeriReports(ReportsName.AllOrders, StringResources.NCDName);
                 }
             }
-            catch(Exception ex) { log.Fatal(ex.ToString()); }
+            catch(Exception ex) { _log.Fatal(ex.ToString()); }
 
         }
 
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger
                     OpenDeriReports(ReportsName.TurnOverDetail, StringResources.NCDName);
                 }
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void RCUtiliseMargin_Click(object sender, RoutedEventArgs e)
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger
                     OpenDeriReports(ReportsName.UtilizeDetail, StringResources.NCDName);
                 }
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void RCLimitStatement_Click(object sender, RoutedEventArgs e)
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
                     OpenDeriReports(ReportsName.LimitStatement, StringResources.NCDName);
                 }
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void ToolsPriceAlert_Click(object sender, RoutedEventArgs e)
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger
                 PriceAlertWindow.ApplicationViewModel(Application.Current).LTP = strTickString;
 
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
 
         }
 
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger
                 // applies to the first exchange rather than to an empty selection.
                 SPANCalc.ApplicationViewModel(Application.Current).ResetMargin();
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void ToolsTickQuery_Click(object sender, RoutedEventArgs e)
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger
                 TickQuery.TickQuery.OpenTickQuery(this, sender, e);
 
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void SUserSettings_Click(object sender, RoutedEventArgs e)
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger
                 bool tradeResult = Utility.Activate(this, StringResources.userSettings);
                 bool tradeRes = ((App)Application.Current).UserSettingsWindow.TiGeneral.Focus();
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void SShortCuts_Click(object sender, RoutedEventArgs e)
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger
                 bool tradeResult = Utility.Activate(this, StringResources.userSettings);
                 bool tradeRes = ((App)Application.Current).UserSettingsWindow.tiShortcuts.Focus();
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void SGraphSettings_Click(object sender, RoutedEventArgs e)
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void SScripMaster_Click(object sender, RoutedEventArgs e)
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger
                 Constants.isScripMasterManuallyDownloaded = true;
                 ScripMaster.Show(this);
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         private void ToolsEquity_Click(object sender, RoutedEventArgs e)
@@ -538,7 +538,7 @@ namespace Pelralix.TradeTiger
                     CustomMessageBox.CustomMessageBox.MessageBoxResult _result = CustomMessageBox.CustomMessageBox.Show(StringResources.CMMarketWatch, Constants.productName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 }
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         /// <summary>
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
             }
-            catch (Exception ex) { log.Fatal(ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(ex.ToString()); }
         }
 
         /// <summary>
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger
                     
                 }
             }
-            catch (Exception ex) { log.Fatal(StringResources.DNLDevoloperMsg + ex.Message + " Error Location : " + ex.Source); }
+            catch (Exception ex) { _log.Fatal(StringResources.DNLDevoloperMsg + ex.Message + " Error Location : " + ex.Source); }
         }
 
         public void OpenCashNetPositionReport(string custID, bool isFromLayout = false)
@@ -762,7 +762,7 @@ namespace Pelralix.TradeTiger
                     
                 }
             }
-            catch (Exception ex) { log.Fatal(StringResources.DNLDevoloperMsg + ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(StringResources.DNLDevoloperMsg + ex.ToString()); }
         }
 
         public void OpenCashDpsrReport(string custID, bool isFromLayout = false)
@@ -808,7 +808,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
             }
-            catch (Exception ex) { log.Fatal(StringResources.DNLDevoloperMsg + ex.ToString()); }
+            catch (Exception ex) { _log.Fatal(StringResources.DNLDevoloperMsg + ex.ToString()); }
         }
     }
 

@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error("MainWindow-->RLimitStatement_Click..." + ex.Message);
+        _log.Error("MainWindow-->RLimitStatement_Click..." + ex.Message);
       }
     }
 
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error(ex.Message);
+        _log.Error(ex.Message);
       }
     }
 
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error(ex.Message);
+        _log.Error(ex.Message);
       }
     }
 
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error("MainWindow-->RDPDetails_Click..." + ex.Message);
+        _log.Error("MainWindow-->RDPDetails_Click..." + ex.Message);
       }
     }
 
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error("MainWindow-->REMFToDPDetails_Click..." + ex.Message);
+        _log.Error("MainWindow-->REMFToDPDetails_Click..." + ex.Message);
       }
     }
 
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error("MainWindow-->REMFDetails_Click..." + ex.Message);
+        _log.Error("MainWindow-->REMFDetails_Click..." + ex.Message);
       }
     }
 
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error("MainWindow-->OpenDPtoPledgeLink..." + ex.Message);
+        _log.Error("MainWindow-->OpenDPtoPledgeLink..." + ex.Message);
       }
     }
 
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error("MainWindow-->RSRDetails_Click..." + ex.Message);
+        _log.Error("MainWindow-->RSRDetails_Click..." + ex.Message);
       }
     }
 
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error("MainWindow-->RIntradayLimit_Click..." + ex.Message);
+        _log.Error("MainWindow-->RIntradayLimit_Click..." + ex.Message);
       }
     }
 
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error("MainWindow-->RUnsettledPosition_Click..." + ex.Message);
+        _log.Error("MainWindow-->RUnsettledPosition_Click..." + ex.Message);
       }
     }
 
@@ -683,7 +683,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error(ex.Message);
+        _log.Error(ex.Message);
 
       }
     }
@@ -722,7 +722,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error(ex.Message);
+        _log.Error(ex.Message);
         return pageName;
       }
     }
@@ -778,7 +778,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error(ex.Message);
+        _log.Error(ex.Message);
 
       }
     }
@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger
       }
       catch (Exception ex)
       {
-        MyLog.getInstance().Error(ex.Message);
+        _log.Error(ex.Message);
 
       }
     }

@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger
 				{
 					// Any exception ends the rebuild and is only logged, so the menus keep
 					// whatever was added before the failure.
-					Log.Instance.Fatal("MainWindow" + ex);
+					Logger.Logger.LogFatal("MainWindow" + ex);
 				}
 			}
 		}
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception ex)
 			{
-				Log.Instance.Fatal("MainWindow" + ex);
+				Logger.Logger.LogFatal("MainWindow" + ex);
 			}
 			// The stop-side lists are resynced outside the try. They run even when the start-side
 			// pass failed, and they are not gated on module access. An exception here is not

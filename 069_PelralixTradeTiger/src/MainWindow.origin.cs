@@ -72,14 +72,14 @@ namespace Pelralix.TradeTiger
                         // If the module is absent, or the tooltip window spec is off, the result
                         // is the same as view status true: menuItemIndices is hidden and the
                         // show/hide button is shown.
-                        if (UserInfo.DicModule.IsKeyExist(Constants.eAccessModule.IndicesLimitOrder))
+                        if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.IndicesLimitOrder))
                         {
                             if (Specifications.IsToolTipWindowVisible())
                             {
                                 // GetViewStatus(...) == false shows the open entry and hides its
                                 // hide counterpart. Otherwise the pair is swapped. The same
                                 // pattern repeats for SnapToExcel, StockBoard and TS below.
-                                if (GetViewStatus(UserInfo.DicModule.GetValue(Constants.eAccessModule.IndicesLimitOrder)) == false)
+                                if (GetViewStatus(UserInfo.DicModule[Constants.eAccessModule.IndicesLimitOrder]) == false)
                                 {
                                     menuItemIndices.Visibility = Visibility.Visible;
                                     ribbonBtnShowHide.Visibility = Visibility.Collapsed;
@@ -105,9 +105,9 @@ namespace Pelralix.TradeTiger
 
                     if (UserInfo.UserType != Constants.UserType.BranchUser)
                     {
-                        if (UserInfo.DicModule.IsKeyExist(Constants.eAccessModule.SnapToExcel))
+                        if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.SnapToExcel))
                         {
-                            if (GetViewStatus(UserInfo.DicModule.GetValue(Constants.eAccessModule.SnapToExcel)) == false)
+                            if (GetViewStatus(UserInfo.DicModule[Constants.eAccessModule.SnapToExcel]) == false)
                             {
                                 menuItemMFOrder.Visibility = Visibility.Visible;
                                 menuItemHideMFOrderWindow.Visibility = Visibility.Collapsed;
@@ -125,9 +125,9 @@ namespace Pelralix.TradeTiger
                         }
 
 
-                        if (UserInfo.DicModule.IsKeyExist(Constants.eAccessModule.StockBoard))
+                        if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.StockBoard))
                         {
-                            if (GetViewStatus(UserInfo.DicModule.GetValue(Constants.eAccessModule.StockBoard)) == false)
+                            if (GetViewStatus(UserInfo.DicModule[Constants.eAccessModule.StockBoard]) == false)
                             {
                                 menuItemStockBoard.Visibility = Visibility.Visible;
                                 menuItemHideStockBoardWindow.Visibility = Visibility.Collapsed;
@@ -148,9 +148,9 @@ namespace Pelralix.TradeTiger
 
                     // This TS check also runs for branch users, unlike the Indices, SnapToExcel
                     // and StockBoard checks above.
-                    if (UserInfo.DicModule.IsKeyExist(Constants.eAccessModule.TS))
+                    if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TS))
                     {
-                        if (GetViewStatus(UserInfo.DicModule.GetValue(Constants.eAccessModule.TS)) == false)
+                        if (GetViewStatus(UserInfo.DicModule[Constants.eAccessModule.TS]) == false)
                         {
                             ToolTradeWisely.Visibility = Visibility.Visible;
                             MenuTradeWisely.Visibility = Visibility.Collapsed;
@@ -313,14 +313,14 @@ namespace Pelralix.TradeTiger
                 ChangeCopyWindowVisibility(isVisible);
                 // Unlike the blocks above, this uses GetValue without IsKeyExist. It relies on
                 // DicModule returning a value for these keys.
-                Tools.Visibility = UserInfo.DicModule.GetValue(Constants.eAccessModule.MF) ? Visibility.Visible : Visibility.Collapsed;
-                ribbonBtnQuotes.Visibility = UserInfo.DicModule.GetValue(Constants.eAccessModule.TS) ? Visibility.Visible : Visibility.Collapsed;
-                ribbonBtnChart.Visibility = UserInfo.DicModule.GetValue(Constants.eAccessModule.StockBoard) ? Visibility.Visible : Visibility.Collapsed;
-                contextMenu.mnuItemSnapToExcelOrder.Visibility = UserInfo.DicModule.GetValue(Constants.eAccessModule.SnapToExcel) ? Visibility.Visible : Visibility.Collapsed;
-                ribbonSnapToExcel.Visibility = UserInfo.DicModule.GetValue(Constants.eAccessModule.SnapToExcel) ? Visibility.Visible : Visibility.Collapsed;
+                Tools.Visibility = UserInfo.DicModule[Constants.eAccessModule.MF] ? Visibility.Visible : Visibility.Collapsed;
+                ribbonBtnQuotes.Visibility = UserInfo.DicModule[Constants.eAccessModule.TS] ? Visibility.Visible : Visibility.Collapsed;
+                ribbonBtnChart.Visibility = UserInfo.DicModule[Constants.eAccessModule.StockBoard] ? Visibility.Visible : Visibility.Collapsed;
+                contextMenu.mnuItemSnapToExcelOrder.Visibility = UserInfo.DicModule[Constants.eAccessModule.SnapToExcel] ? Visibility.Visible : Visibility.Collapsed;
+                ribbonSnapToExcel.Visibility = UserInfo.DicModule[Constants.eAccessModule.SnapToExcel] ? Visibility.Visible : Visibility.Collapsed;
                 // The Excel button is the inverse of the SnapToExcel right: it is visible when the
                 // right is absent, and also when signed out.
-                Excel.Visibility = UserInfo.DicModule.GetValue(Constants.eAccessModule.SnapToExcel) ? Visibility.Collapsed : Visibility.Visible;
+                Excel.Visibility = UserInfo.DicModule[Constants.eAccessModule.SnapToExcel] ? Visibility.Collapsed : Visibility.Visible;
 
             }
             else
@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MFLogger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
 
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MFLogger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
         /// <summary>
@@ -643,7 +643,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MFLogger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
                 return string.Empty;
             }
         }
@@ -683,7 +683,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MFLogger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
                 return string.Empty;
             }
 
@@ -704,7 +704,7 @@ namespace Pelralix.TradeTiger
                     // has to restart the timer.
                     TimerFSHeartBeat.Stop();
                     TimerFSHeartBeat.Enabled = false;
-                    MFLogger.Instance.Info("Lost FS Connection" + Constants.UserInfo.IsLoggedIn().ToString());
+                    Logger.Logger.Info("Lost FS Connection" + Constants.UserInfo.IsLoggedIn().ToString());
                     // This flag is cleared before DoFSDisconnectActivity runs, so that routine
                     // sees the disconnection marked as not valid.
                     Constants.UserInfo.IsValidFSDisconnection = false;
@@ -720,7 +720,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MFLogger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
 
@@ -786,7 +786,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                MFLogger.Instance.Error(ex.ToString());
+                Logger.Logger.Error(ex.ToString());
             }
         }
 
