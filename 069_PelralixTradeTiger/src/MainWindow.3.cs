@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
 
         }
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
         }
 
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
         }
         /// <summary>
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
         }
         public void btnNewChart_Click(object sender, RoutedEventArgs e)
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex);
+                Logger.Logger.Write(ex);
             }
         }
 
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex);
+                Logger.Logger.Write(ex);
             }
         }
         #region [ Ignite Window Creation]
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write("Error while creating ignite call", ex);
+                Logger.Logger.Write("Error while creating ignite call", ex);
             }
         }
         /// <summary>
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write("Error while creating ignite hitlist generation window", ex);
+                Logger.Logger.Write("Error while creating ignite hitlist generation window", ex);
             }
         }
 
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write("Error while creating default screener doc window", ex);
+                Logger.Logger.Write("Error while creating default screener doc window", ex);
             }
         }
 
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger
                 // The last linked exchange and scrip are kept in jd and je.
                 jd = Exchange;
                 je = ScripCode;
-                WriteToFile.Instance.Debug("Entering Search Exchange = " + Exchange + " " + ScripCode);
+                _log.Debug("Entering Search Exchange = " + Exchange + " " + ScripCode);
                 var matchingOpenGraph = TradeTigerClient.Reference.FeedServerExchanges.DicGraphCollection.Where(graph => graph.Value.OpenedStatus).Select(graph => graph.Key);
 
                 // First throws when no graph is open. The catch below then logs the error, and no
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write("Error on Link Graph By Scrip : " + WriteToFile.GetExceptionDetails(ex));
+                Logger.Logger.Write("Error on Link Graph By Scrip : " + Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -541,7 +541,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
         }
 
@@ -573,19 +573,19 @@ namespace Pelralix.TradeTiger
             }
             catch (ThreadAbortException ex)
             {
-                WriteToFile.Instance.Write("Error while opening ticker window : " + WriteToFile.GetExceptionDetails(ex));
+                Logger.Logger.Write("Error while opening ticker window : " + Logger.Logger.GetExceptionDetails(ex));
             }
             catch (ThreadInterruptedException ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
             catch (ThreadStateException ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
         }
 
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
         }
 
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
             return null;
         }
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
             return null;
         }
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
             return null;
         }
@@ -755,7 +755,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
             return null;
         }
@@ -828,7 +828,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                WriteToFile.Instance.Write(ex.StackTrace);
+                Logger.Logger.Write(ex.StackTrace);
             }
         }
     }

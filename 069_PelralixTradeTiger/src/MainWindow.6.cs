@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                PelralixMessageTrapper.GetInstance().SendMessageToErrorLog("Watermarkbasedonsize :" + ex);
+                Logger.Logger.WriteErrorLog("Watermarkbasedonsize :" + ex);
             }
         }
         private void SetWaterMarkImageWithSize()
@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                PelralixMessageTrapper.GetInstance().SendMessageToErrorLog("Watermarkbasedonsize :" + ex);
+                Logger.Logger.WriteErrorLog("Watermarkbasedonsize :" + ex);
             }
         }
         private void mnuItemWindows_SubItemClicked(object sender, RoutedEventArgs e)
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger
                 this.FtpButtonEvent(null, null);
             }
             Globals.Instance.FtpWindow.ShowInTaskbar = false;
-            PelralixMessageTrapper.GetInstance().SendMessageToMessageLog("Btn FTP");
+            Logger.Logger.LogMessage("Btn FTP");
             Globals.UpdateStatusBar("Btn FTP End");
             this.RetriveValue(Constant.SETTINGS_MODE, Constant.XML_FTP_XML_FILEPATH, Globals.UserID);
             bool isActivated = this.ActivateToolWindow("FTP", true);
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                PelralixMessageTrapper.GetInstance().SendMessageToErrorLog("TTProducts : S - btnCalendar_Click : " + ex);
+                Logger.Logger.WriteErrorLog("TTProducts : S - btnCalendar_Click : " + ex);
             }
         }
 
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                PelralixMessageTrapper.GetInstance().SendMessageToErrorLog(ex.ToString());
+                Logger.Logger.WriteErrorLog(ex.ToString());
             }
         }
 
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
             Globals.Instance.FtpWindow.Activate();
             Globals.Instance.FtpWindow.ShowInTaskbar = false;
             bool isActivated = this.ActivateToolWindow("FTP", true);
-            PelralixMessageTrapper.GetInstance().SendMessageToMessageLog("Menu FTP");
+            Logger.Logger.LogMessage("Menu FTP");
             Globals.UpdateStatusBar("Btn FTP End");
             this.RetriveValue(Constant.SETTINGS_MODE, Constant.XML_FTP_XML_FILEPATH, Globals.UserID);
         }
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
             bool isActivated = this.ActivateToolWindow("FTP", true);
             Globals.UpdateStatusBar("Btn FTP End");
             this.RetriveValue(Constant.SETTINGS_MODE, Constant.XML_FTP_XML_FILEPATH, Globals.UserID);
-            PelralixMessageTrapper.GetInstance().SendMessageToMessageLog("Shortcut FTP");
+            Logger.Logger.LogMessage("Shortcut FTP");
         }
 
         #region Members
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception Ex)
             {
-                PelralixMessageTrapper.GetInstance().SendMessageToErrorLog("MainWindow_MarketIndicesChangeEvent " + Ex);
+                Logger.Logger.WriteErrorLog("MainWindow_MarketIndicesChangeEvent " + Ex);
             }
         }
 
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                PelralixMessageTrapper.GetInstance().SendMessageToErrorAndMessageLogModuleWise(ex);
+                Logger.Logger.WriteErrorLog(ex);
             }
         }
 
@@ -485,13 +485,13 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    PelralixMessageTrapper.GetInstance().SendMessageToMessageLog("Download is in Progress. Please wait..");
+                    Logger.Logger.LogMessage("Download is in Progress. Please wait..");
                     CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Download is in Progress. Please wait..", Constants.MASTER_PELRALIX_APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)
             {
-                PelralixMessageTrapper.GetInstance().SendMessageToErrorAndMessageLogModuleWise("GlobalNGComponentDownload : ", ex);
+                Logger.Logger.WriteErrorLog("GlobalNGComponentDownload : ", ex);
             }
         }
 
@@ -516,12 +516,12 @@ namespace Pelralix.TradeTiger
                     return;
                 }
                 Globals.ShowErrorMessage(MessageInfo.AnnualUploadErrorMsg + " Please try again later.", Globals.ApplicationTitle);
-                PelralixMessageTrapper.GetInstance().SendMessageToMessageLog(MessageInfo.AnnualUploadErrorMsg + " Please try again later.");
+                Logger.Logger.LogMessage(MessageInfo.AnnualUploadErrorMsg + " Please try again later.");
                 return;
             }
             string errorMessage = string.IsNullOrEmpty(result.Item3) ? MessageInfo.AnnualUploadErrorMsg : result.Item3;
             Globals.ShowErrorMessage(errorMessage, Globals.ApplicationTitle);
-            PelralixMessageTrapper.GetInstance().SendMessageToMessageLog(MessageInfo.AnnualUploadErrorMsg + " : " + errorMessage);
+            Logger.Logger.LogMessage(MessageInfo.AnnualUploadErrorMsg + " : " + errorMessage);
         }
 
         private void ResetChartSettings()
@@ -541,7 +541,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                PelralixMessageTrapper.GetInstance().SendMessageToErrorLog("UpdateExchangeTime : " + ex);
+                Logger.Logger.WriteErrorLog("UpdateExchangeTime : " + ex);
             }
         }
 
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                PelralixMessageTrapper.GetInstance().SendMessageToErrorLog("ResetMarketStatus : " + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog("ResetMarketStatus : " + ex.Message + " " + ex.StackTrace);
             }
         }
     }
