@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Log(LanguageConstant.SetVisibilityAvailableFromLicenceFile + ex.ToString());
+                Logger.Logger.Log(LanguageConstant.SetVisibilityAvailableFromLicenceFile + ex.ToString());
             }
         }
         /// <summary>
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                LogFile.Logger.Log(e.ToString());
+                Logger.Logger.Log(e.ToString());
             }
         }
 
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Log(LanguageConstant.EnableDisableMarketWatchMenusExceptionMsg + ex.ToString());
+                Logger.Logger.Log(LanguageConstant.EnableDisableMarketWatchMenusExceptionMsg + ex.ToString());
             }
 
         }
@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Log(LanguageConstant.EnableDisableStrategyWatchMenusExceptionMessage + ex.ToString());
+                Logger.Logger.Log(LanguageConstant.EnableDisableStrategyWatchMenusExceptionMessage + ex.ToString());
             }
         }
 
@@ -628,7 +628,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Log(LanguageConstant.CreateAddscripToolWindow, ex);
+                Logger.Logger.Log(LanguageConstant.CreateAddscripToolWindow, ex);
 
             }
         }
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Log(LanguageConstant.IstoolWindowOpenCatch + ex.Message + LanguageConstant.LogSeparator + ex.StackTrace);
+                Logger.Logger.Log(LanguageConstant.IstoolWindowOpenCatch + ex.Message + LanguageConstant.LogSeparator + ex.StackTrace);
             }
             return false;
         }
@@ -710,7 +710,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Log(LanguageConstant.CreateAddscripToolWindow, ex);
+                Logger.Logger.Log(LanguageConstant.CreateAddscripToolWindow, ex);
 
             }
         }

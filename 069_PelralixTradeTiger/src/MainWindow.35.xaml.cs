@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception exFileIO)
                             {
-                                LogFile.Logger.Instance.LogInfo("Exception while saving marketwatch layout :");
+                                Logger.Logger.LogInfo("Exception while saving marketwatch layout :");
                                 LogFile.Logger.Instance.SaveLogs(exFileIO.StackTrace);
                                 // If the restore fails, the .lay file is renamed, so the existence
                                 // check above fails on later opens and the broken layout is not
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                LogFile.Logger.Instance.LogException(ex);
+                Logger.Logger.LogException(ex);
             }
         }
 

@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ULogger.GetLogger("Main").Error(LanguageConstant.MSG_EXCEPTION, ex);
+                _log.Error(LanguageConstant.MSG_EXCEPTION, ex);
             }
         }
 
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ULogger.GetLogger("Main").Error(LanguageConstant.MSG_EXCEPTION, ex);
+                _log.Error(LanguageConstant.MSG_EXCEPTION, ex);
             }
         }
 
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ULogger.GetLogger("Main").Error(LanguageConstant.MSG_EXCEPTION, ex);
+                _log.Error(LanguageConstant.MSG_EXCEPTION, ex);
             }
         }
 
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ULogger.GetLogger("Main").Error(LanguageConstant.MSG_EXCEPTION, ex);
+                _log.Error(LanguageConstant.MSG_EXCEPTION, ex);
             }
         }
 
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ULogger.GetLogger("Main").Error(LanguageConstant.MSG_EXCEPTION, ex);
+                _log.Error(LanguageConstant.MSG_EXCEPTION, ex);
             }
         }
 
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ULogger.GetLogger("Main").Error(LanguageConstant.MSG_EXCEPTION, ex);
+                _log.Error(LanguageConstant.MSG_EXCEPTION, ex);
             }
         }
 
@@ -348,13 +348,13 @@ namespace Pelralix.TradeTiger
 
                         docfView.WindowName = WindowName;
                         DOCFUtils.CopyDOCFData(((DOCFViewModel)docfView.DataContext).DOCFDataObj, DOCFDataObj);
-                        ULogger.GetLogger("MWLayoutView_MainWindow_Update").Info("ActionWatch_" + Path.GetFileNameWithoutExtension(filename) + "_Started");
+                        _log.Info("ActionWatch_" + Path.GetFileNameWithoutExtension(filename) + "_Started");
 
                         foreach (var setting in DOCFUtils.UpdateSelectedGXSettingDOCF(DOCFDataObj))
                         {
                             DOCFUtils.UpdateDOCFTableCheckBox(docfView, setting, docfView.ActionWatchGrid, DOCFConstants.ACTIONWATCH);
                         }
-                        ULogger.GetLogger("MWLayoutView_MainWindow_Update").Info("ActionWatch_" + Path.GetFileNameWithoutExtension(filename) + "_Completed");
+                        _log.Info("ActionWatch_" + Path.GetFileNameWithoutExtension(filename) + "_Completed");
                     }
                     else if (filename != null)
                     {
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (filename != null)
                     {
-                        ULogger.GetLogger("MWLayoutView_MainWindow_Update").Info("DOCFLayoutName_" + Path.GetFileNameWithoutExtension(filename) + "_Started");
+                        _log.Info("DOCFLayoutName_" + Path.GetFileNameWithoutExtension(filename) + "_Started");
                     }
                     // When no layout is given, the checkboxes are synced from the view's own view
                     // model, not from passed-in data.
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger
                         }
                         if (filename != null)
                         {
-                            ULogger.GetLogger("MWLayoutView_MainWindow_Update").Info("DOCFLayoutName_" + Path.GetFileNameWithoutExtension(filename) + "_Completed");
+                            _log.Info("DOCFLayoutName_" + Path.GetFileNameWithoutExtension(filename) + "_Completed");
                         }
                         Format.SetSelectedIndexTabControl(docfView.DOCFTabControl, 1);
                     }
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ULogger.GetLogger("Main").Error(LanguageConstant.MSG_EXCPTN_WHILE_LOADING, ex);
+                _log.Error(LanguageConstant.MSG_EXCPTN_WHILE_LOADING, ex);
             }
             return ToolWndDOCF;
         }
@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ULogger.GetLogger("Main").Error(LanguageConstant.MSG_EXCEPTION, ex);
+                _log.Error(LanguageConstant.MSG_EXCEPTION, ex);
             }
 
         }

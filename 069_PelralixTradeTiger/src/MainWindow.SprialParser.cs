@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        Logging.LogException(EXCEPTION_FOLDER, EXCEPTION_LOG_PATH, CLASS_NAME, "CreateNiftyMajorPredefinedScrip", ex);
+                        Logger.Logger.LogException(EXCEPTION_FOLDER, EXCEPTION_LOG_PATH, CLASS_NAME, "CreateNiftyMajorPredefinedScrip", ex);
                         Logging.TTtoLogString("Exception Occureded in : " + CLASS_NAME + " Method : CreateNiftyMajorPredefinedScrip - " + ex);
                     }
                 });
