@@ -48,17 +48,17 @@ namespace Pelralix.TradeTiger
                     Constants.SetToolWindowKey(Constants.GetReportWindows().ULWiseRptWindow, toolWndKey);
                     
                     UIHelper.SetToolTipLabel(ToolWndULWiseReport, Constants.GetReportWindows().ULWiseRptWindow);
-                    UIHelper.SetCanFloat(ToolWndULWiseReport, false);
-                    UIHelper.SetCanDrag(ToolWndULWiseReport, true);
-                    UIHelper.SetCanMove(ToolWndULWiseReport, true);
+                    ToolWndULWiseReport.CanFloat = false;
+                    ToolWndULWiseReport.CanDrag = true;
+                    ToolWndULWiseReport.CanMove = true;
                     UIHelper.SetCanClose(ToolWndULWiseReport, true);
-                    UIHelper.SetCanMaximize(ToolWndULWiseReport, true);
+                    ToolWndULWiseReport.CanMaximize = true;
                     UIHelper.SetCanMinimize(ToolWndULWiseReport, true);
                     UIHelper.SetCanAutoHide(ToolWndULWiseReport, true);
-                    UIHelper.SetCanAttach(ToolWndULWiseReport, true);
-                    UIHelper.SetCanBecomeDocument(ToolWndULWiseReport, true);
+                    ToolWndULWiseReport.CanAttach = true;
+                    ToolWndULWiseReport.CanBecomeDocument = true;
                     UIHelper.SetImageKey(ToolWndULWiseReport, toolWndKey);
-                    UIHelper.SetName(ToolWndULWiseReport, toolWndKey);
+                    ToolWndULWiseReport.Name = toolWndKey;
                     UIHelper.SetToolWindowTabID(ToolWndULWiseReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
@@ -75,18 +75,18 @@ namespace Pelralix.TradeTiger
                     ToolWndULWiseReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     // An existing panel also has floating switched off before its tab is selected,
                     // matching the order used for a new panel.
-                    UIHelper.SetCanFloat(ToolWndULWiseReport, false);
+                    ToolWndULWiseReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndULWiseReport, Constants.GetReportWindows().ULWiseRptWindow);
                 }
 
                 // The tab is selected first, and only then is floating allowed again.
                 UIHelper.SelectTabByKey(ToolWndULWiseReport);
-                UIHelper.SetCanFloat(ToolWndULWiseReport, true);
+                ToolWndULWiseReport.CanFloat = true;
                 // A default title is applied only when the panel has none, so a title set earlier
                 // on a reused panel is kept.
                 if (Utilities.isNull(UIHelper.GetTitle(ToolWndULWiseReport)))
                 {
-                    UIHelper.SetTitle(ToolWndULWiseReport, "ul.Common.ULWiseRpt");
+                    ToolWndULWiseReport.Title = "ul.Common.ULWiseRpt";
                 }
 
                 UIHelper.SetDocumentTab(Constants.GetReportWindows().ULWiseRptWindow);
@@ -124,17 +124,17 @@ namespace Pelralix.TradeTiger
                     Constants.SetToolWindowKey(Constants.GetReportWindows().currencyLimitstmtRptWindow, toolWndKey);
 
                     UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, Constants.GetReportWindows().currencyLimitstmtRptWindow);
-                    UIHelper.SetCanFloat(ToolWndcurrencyLimitstmtReport, false);
-                    UIHelper.SetCanDrag(ToolWndcurrencyLimitstmtReport, true);
-                    UIHelper.SetCanMove(ToolWndcurrencyLimitstmtReport, true);
+                    ToolWndcurrencyLimitstmtReport.CanFloat = false;
+                    ToolWndcurrencyLimitstmtReport.CanDrag = true;
+                    ToolWndcurrencyLimitstmtReport.CanMove = true;
                     UIHelper.SetCanClose(ToolWndcurrencyLimitstmtReport, true);
-                    UIHelper.SetCanMaximize(ToolWndcurrencyLimitstmtReport, true);
+                    ToolWndcurrencyLimitstmtReport.CanMaximize = true;
                     UIHelper.SetCanMinimize(ToolWndcurrencyLimitstmtReport, true);
                     UIHelper.SetCanAutoHide(ToolWndcurrencyLimitstmtReport, true);
-                    UIHelper.SetCanAttach(ToolWndcurrencyLimitstmtReport, true);
-                    UIHelper.SetCanBecomeDocument(ToolWndcurrencyLimitstmtReport, true);
+                    ToolWndcurrencyLimitstmtReport.CanAttach = true;
+                    ToolWndcurrencyLimitstmtReport.CanBecomeDocument = true;
                     UIHelper.SetImageKey(ToolWndcurrencyLimitstmtReport, toolWndKey);
-                    UIHelper.SetName(ToolWndcurrencyLimitstmtReport, toolWndKey);
+                    ToolWndcurrencyLimitstmtReport.Name = toolWndKey;
                     UIHelper.SetToolWindowTabID(ToolWndcurrencyLimitstmtReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
@@ -148,15 +148,15 @@ namespace Pelralix.TradeTiger
                 {
                     //get toolwindow with key toolWndKey
                     ToolWndcurrencyLimitstmtReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
-                    UIHelper.SetCanFloat(ToolWndcurrencyLimitstmtReport, false);
+                    ToolWndcurrencyLimitstmtReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, Constants.GetReportWindows().currencyLimitstmtRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndcurrencyLimitstmtReport);
-                UIHelper.SetCanFloat(ToolWndcurrencyLimitstmtReport, true);
+                ToolWndcurrencyLimitstmtReport.CanFloat = true;
                 if (Utilities.isNull(UIHelper.GetTitle(ToolWndcurrencyLimitstmtReport)))
                 {
-                    UIHelper.SetTitle(ToolWndcurrencyLimitstmtReport, "currencyLimitstmt.Common.RepClimitstmt");
+                    ToolWndcurrencyLimitstmtReport.Title = "currencyLimitstmt.Common.RepClimitstmt";
                 }
 
                 UIHelper.SetDocumentTab(Constants.GetReportWindows().currencyLimitstmtRptWindow);
@@ -191,17 +191,17 @@ namespace Pelralix.TradeTiger
                     Constants.SetToolWindowKey(Constants.GetReportWindows().CommLimitRptWindow, toolWndKey);
 
                     UIHelper.SetToolTipLabel(ToolWndCommLimitReport, Constants.GetReportWindows().CommLimitRptWindow);
-                    UIHelper.SetCanFloat(ToolWndCommLimitReport, false);
-                    UIHelper.SetCanDrag(ToolWndCommLimitReport, true);
-                    UIHelper.SetCanMove(ToolWndCommLimitReport, true);
+                    ToolWndCommLimitReport.CanFloat = false;
+                    ToolWndCommLimitReport.CanDrag = true;
+                    ToolWndCommLimitReport.CanMove = true;
                     UIHelper.SetCanClose(ToolWndCommLimitReport, true);
-                    UIHelper.SetCanMaximize(ToolWndCommLimitReport, true);
+                    ToolWndCommLimitReport.CanMaximize = true;
                     UIHelper.SetCanMinimize(ToolWndCommLimitReport, true);
                     UIHelper.SetCanAutoHide(ToolWndCommLimitReport, true);
-                    UIHelper.SetCanAttach(ToolWndCommLimitReport, true);
-                    UIHelper.SetCanBecomeDocument(ToolWndCommLimitReport, true);
+                    ToolWndCommLimitReport.CanAttach = true;
+                    ToolWndCommLimitReport.CanBecomeDocument = true;
                     UIHelper.SetImageKey(ToolWndCommLimitReport, toolWndKey);
-                    UIHelper.SetName(ToolWndCommLimitReport, toolWndKey);
+                    ToolWndCommLimitReport.Name = toolWndKey;
                     UIHelper.SetToolWindowTabID(ToolWndCommLimitReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
@@ -215,15 +215,15 @@ namespace Pelralix.TradeTiger
                 {
                     //get toolwindow with key toolWndKey
                     ToolWndCommLimitReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
-                    UIHelper.SetCanFloat(ToolWndCommLimitReport, false);
+                    ToolWndCommLimitReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndCommLimitReport, Constants.GetReportWindows().CommLimitRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndCommLimitReport);
-                UIHelper.SetCanFloat(ToolWndCommLimitReport, true);
+                ToolWndCommLimitReport.CanFloat = true;
                 if (Utilities.isNull(UIHelper.GetTitle(ToolWndCommLimitReport)))
                 {
-                    UIHelper.SetTitle(ToolWndCommLimitReport, "CommLimitRpt.Common.RepClimitstmt");
+                    ToolWndCommLimitReport.Title = "CommLimitRpt.Common.RepClimitstmt";
                 }
 
                 UIHelper.SetDocumentTab(Constants.GetReportWindows().CommLimitRptWindow);
@@ -258,17 +258,17 @@ namespace Pelralix.TradeTiger
                     Constants.SetToolWindowKey(Constants.GetReportWindows().ExcerciseAssignRptwindow, toolWndKey);
 
                     UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, Constants.GetReportWindows().ExcerciseAssignRptwindow);
-                    UIHelper.SetCanFloat(ToolWndExcerciseAssignReport, false);
-                    UIHelper.SetCanDrag(ToolWndExcerciseAssignReport, true);
-                    UIHelper.SetCanMove(ToolWndExcerciseAssignReport, true);
+                    ToolWndExcerciseAssignReport.CanFloat = false;
+                    ToolWndExcerciseAssignReport.CanDrag = true;
+                    ToolWndExcerciseAssignReport.CanMove = true;
                     UIHelper.SetCanClose(ToolWndExcerciseAssignReport, true);
-                    UIHelper.SetCanMaximize(ToolWndExcerciseAssignReport, true);
+                    ToolWndExcerciseAssignReport.CanMaximize = true;
                     UIHelper.SetCanMinimize(ToolWndExcerciseAssignReport, true);
                     UIHelper.SetCanAutoHide(ToolWndExcerciseAssignReport, true);
-                    UIHelper.SetCanAttach(ToolWndExcerciseAssignReport, true);
-                    UIHelper.SetCanBecomeDocument(ToolWndExcerciseAssignReport, true);
+                    ToolWndExcerciseAssignReport.CanAttach = true;
+                    ToolWndExcerciseAssignReport.CanBecomeDocument = true;
                     UIHelper.SetImageKey(ToolWndExcerciseAssignReport, toolWndKey);
-                    UIHelper.SetName(ToolWndExcerciseAssignReport, toolWndKey);
+                    ToolWndExcerciseAssignReport.Name = toolWndKey;
                     UIHelper.SetToolWindowTabID(ToolWndExcerciseAssignReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
@@ -282,15 +282,15 @@ namespace Pelralix.TradeTiger
                 {
                     //get toolwindow with key toolWndKey
                     ToolWndExcerciseAssignReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
-                    UIHelper.SetCanFloat(ToolWndExcerciseAssignReport, false);
+                    ToolWndExcerciseAssignReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, Constants.GetReportWindows().ExcerciseAssignRptwindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndExcerciseAssignReport);
-                UIHelper.SetCanFloat(ToolWndExcerciseAssignReport, true);
+                ToolWndExcerciseAssignReport.CanFloat = true;
                 if (Utilities.isNull(UIHelper.GetTitle(ToolWndExcerciseAssignReport)))
                 {
-                    UIHelper.SetTitle(ToolWndExcerciseAssignReport, "ExcerciseAssign.Common.ExcerciseAssignRpt");
+                    ToolWndExcerciseAssignReport.Title = "ExcerciseAssign.Common.ExcerciseAssignRpt";
                 }
 
                 UIHelper.SetDocumentTab(Constants.GetReportWindows().ExcerciseAssignRptwindow);
@@ -328,17 +328,17 @@ namespace Pelralix.TradeTiger
                     Constants.SetToolWindowKey(Constants.GetReportWindows().PositionAnalysisRptWindow, toolWndKey);
 
                     UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, Constants.GetReportWindows().PositionAnalysisRptWindow);
-                    UIHelper.SetCanFloat(ToolWndPositionAnalysisReport, false);
-                    UIHelper.SetCanDrag(ToolWndPositionAnalysisReport, true);
-                    UIHelper.SetCanMove(ToolWndPositionAnalysisReport, true);
+                    ToolWndPositionAnalysisReport.CanFloat = false;
+                    ToolWndPositionAnalysisReport.CanDrag = true;
+                    ToolWndPositionAnalysisReport.CanMove = true;
                     UIHelper.SetCanClose(ToolWndPositionAnalysisReport, true);
-                    UIHelper.SetCanMaximize(ToolWndPositionAnalysisReport, true);
+                    ToolWndPositionAnalysisReport.CanMaximize = true;
                     UIHelper.SetCanMinimize(ToolWndPositionAnalysisReport, true);
                     UIHelper.SetCanAutoHide(ToolWndPositionAnalysisReport, true);
-                    UIHelper.SetCanAttach(ToolWndPositionAnalysisReport, true);
-                    UIHelper.SetCanBecomeDocument(ToolWndPositionAnalysisReport, true);
+                    ToolWndPositionAnalysisReport.CanAttach = true;
+                    ToolWndPositionAnalysisReport.CanBecomeDocument = true;
                     UIHelper.SetImageKey(ToolWndPositionAnalysisReport, toolWndKey);
-                    UIHelper.SetName(ToolWndPositionAnalysisReport, toolWndKey);
+                    ToolWndPositionAnalysisReport.Name = toolWndKey;
                     UIHelper.SetToolWindowTabID(ToolWndPositionAnalysisReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
@@ -352,15 +352,15 @@ namespace Pelralix.TradeTiger
                 {
                     //get toolwindow with key toolWndKey
                     ToolWndPositionAnalysisReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
-                    UIHelper.SetCanFloat(ToolWndPositionAnalysisReport, false);
+                    ToolWndPositionAnalysisReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, Constants.GetReportWindows().PositionAnalysisRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndPositionAnalysisReport);
-                UIHelper.SetCanFloat(ToolWndPositionAnalysisReport, true);
+                ToolWndPositionAnalysisReport.CanFloat = true;
                 if (Utilities.isNull(UIHelper.GetTitle(ToolWndPositionAnalysisReport)))
                 {
-                    UIHelper.SetTitle(ToolWndPositionAnalysisReport, "Position Analysis");
+                    ToolWndPositionAnalysisReport.Title = "Position Analysis";
                 }
 
                 UIHelper.SetDocumentTab(Constants.GetReportWindows().PositionAnalysisRptWindow);
@@ -397,17 +397,17 @@ namespace Pelralix.TradeTiger
                     Constants.PrefixToolWindowKey(Constants.GetReportWindows().AllCashRptWindow, toolWndKey);
                     
                     UIHelper.SetToolTipLabel(ToolWndAllCashReport, Constants.GetReportWindows().AllCashRptWindow);
-                    UIHelper.SetCanFloat(ToolWndAllCashReport, false);
-                    UIHelper.SetCanDrag(ToolWndAllCashReport, true);
-                    UIHelper.SetCanMove(ToolWndAllCashReport, true);
+                    ToolWndAllCashReport.CanFloat = false;
+                    ToolWndAllCashReport.CanDrag = true;
+                    ToolWndAllCashReport.CanMove = true;
                     UIHelper.SetCanClose(ToolWndAllCashReport, true);
-                    UIHelper.SetCanMaximize(ToolWndAllCashReport, true);
+                    ToolWndAllCashReport.CanMaximize = true;
                     UIHelper.SetCanMinimize(ToolWndAllCashReport, true);
                     UIHelper.SetCanAutoHide(ToolWndAllCashReport, true);
-                    UIHelper.SetCanAttach(ToolWndAllCashReport, true);
-                    UIHelper.SetCanBecomeDocument(ToolWndAllCashReport, true);
+                    ToolWndAllCashReport.CanAttach = true;
+                    ToolWndAllCashReport.CanBecomeDocument = true;
                     UIHelper.SetImageKey(ToolWndAllCashReport, toolWndKey);
-                    UIHelper.SetName(ToolWndAllCashReport, toolWndKey);
+                    ToolWndAllCashReport.Name = toolWndKey;
                     UIHelper.SetToolWindowTabID(ToolWndAllCashReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
@@ -420,15 +420,15 @@ namespace Pelralix.TradeTiger
                 {
                     //get toolwindow with key toolWndKey
                     ToolWndAllCashReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
-                    UIHelper.SetCanFloat(ToolWndAllCashReport, false);
+                    ToolWndAllCashReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndAllCashReport, Constants.GetReportWindows().AllCashRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndAllCashReport);
-                UIHelper.SetCanFloat(ToolWndAllCashReport, true);
+                ToolWndAllCashReport.CanFloat = true;
                 if (Utilities.isNull(UIHelper.GetTitle(ToolWndAllCashReport)))
                 {
-                    UIHelper.SetTitle(ToolWndAllCashReport, "Margin.Common.AllCashRpt");
+                    ToolWndAllCashReport.Title = "Margin.Common.AllCashRpt";
                 }
 
                 // The cash reports use SetDocumentTabReport instead of SetDocumentTab.
@@ -464,17 +464,17 @@ namespace Pelralix.TradeTiger
                     Constants.PrefixToolWindowKey(Constants.GetReportWindows().CashOrderRptWindow, toolWndKey);
                     
                     UIHelper.SetToolTipLabel(ToolWndCashOrderReport, Constants.GetReportWindows().CashOrderRptWindow);
-                    UIHelper.SetCanFloat(ToolWndCashOrderReport, false);
-                    UIHelper.SetCanDrag(ToolWndCashOrderReport, true);
-                    UIHelper.SetCanMove(ToolWndCashOrderReport, true);
+                    ToolWndCashOrderReport.CanFloat = false;
+                    ToolWndCashOrderReport.CanDrag = true;
+                    ToolWndCashOrderReport.CanMove = true;
                     UIHelper.SetCanClose(ToolWndCashOrderReport, true);
-                    UIHelper.SetCanMaximize(ToolWndCashOrderReport, true);
+                    ToolWndCashOrderReport.CanMaximize = true;
                     UIHelper.SetCanMinimize(ToolWndCashOrderReport, true);
                     UIHelper.SetCanAutoHide(ToolWndCashOrderReport, true);
-                    UIHelper.SetCanAttach(ToolWndCashOrderReport, true);
-                    UIHelper.SetCanBecomeDocument(ToolWndCashOrderReport, true);
+                    ToolWndCashOrderReport.CanAttach = true;
+                    ToolWndCashOrderReport.CanBecomeDocument = true;
                     UIHelper.SetImageKey(ToolWndCashOrderReport, toolWndKey);
-                    UIHelper.SetName(ToolWndCashOrderReport, toolWndKey);
+                    ToolWndCashOrderReport.Name = toolWndKey;
                     UIHelper.SetToolWindowTabID(ToolWndCashOrderReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
@@ -488,15 +488,15 @@ namespace Pelralix.TradeTiger
                 {
                     //get toolwindow with key toolWndKey
                     ToolWndCashOrderReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
-                    UIHelper.SetCanFloat(ToolWndCashOrderReport, false);
+                    ToolWndCashOrderReport.CanFloat = false;
                     UIHelper.SetToolTipLabel(ToolWndCashOrderReport, Constants.GetReportWindows().CashOrderRptWindow);
                 }
 
                 UIHelper.SelectTabByKey(ToolWndCashOrderReport);
-                UIHelper.SetCanFloat(ToolWndCashOrderReport, true);
+                ToolWndCashOrderReport.CanFloat = true;
                 if (Utilities.isNull(UIHelper.GetTitle(ToolWndCashOrderReport)))
                 {
-                    UIHelper.SetTitle(ToolWndCashOrderReport, "Order.Common.CashRpt");
+                    ToolWndCashOrderReport.Title = "Order.Common.CashRpt";
                 }
 
                 UIHelper.SetDocumentTabReport(Constants.GetReportWindows().CashOrderRptWindow);
@@ -538,17 +538,17 @@ namespace Pelralix.TradeTiger
                     
                     // Unlike the report panels, detail panels can float from the start, and they
                     // get no tooltip label or window-key registration.
-                    UIHelper.SetCanFloat(ToolCashOrderRptDetails, true);
-                    UIHelper.SetCanDrag(ToolCashOrderRptDetails, true);
-                    UIHelper.SetCanMove(ToolCashOrderRptDetails, true);
+                    ToolCashOrderRptDetails.CanFloat = true;
+                    ToolCashOrderRptDetails.CanDrag = true;
+                    ToolCashOrderRptDetails.CanMove = true;
                     UIHelper.SetCanClose(ToolCashOrderRptDetails, true);
-                    UIHelper.SetCanMaximize(ToolCashOrderRptDetails, true);
+                    ToolCashOrderRptDetails.CanMaximize = true;
                     UIHelper.SetCanMinimize(ToolCashOrderRptDetails, true);
                     UIHelper.SetCanAutoHide(ToolCashOrderRptDetails, true);
-                    UIHelper.SetCanAttach(ToolCashOrderRptDetails, true);
-                    UIHelper.SetCanBecomeDocument(ToolCashOrderRptDetails, true);
+                    ToolCashOrderRptDetails.CanAttach = true;
+                    ToolCashOrderRptDetails.CanBecomeDocument = true;
                     UIHelper.SetImageKey(ToolCashOrderRptDetails, toolWndKey);
-                    UIHelper.SetName(ToolCashOrderRptDetails, toolWndKey);
+                    ToolCashOrderRptDetails.Name = toolWndKey;
 
                     // An order type of BSE adds the type to the title after a dot. Any other order
                     // type, an empty one, or a missing one gives the details title with only the
@@ -557,16 +557,16 @@ namespace Pelralix.TradeTiger
                     {
                         if (CHelper.IsEqual(CHelper.ToSafeString(dr[Constants.MfOrderType]), Constants.BSE))
                         {
-                            UIHelper.SetTitle(ToolCashOrderRptDetails, "OrderDetails.Common.Details" + CHelper.ToSafeString(dr[Constants.TradingSymbolCol]) + Constants.Dot + CHelper.ToSafeString(dr[Constants.MfOrderType]));
+                            ToolCashOrderRptDetails.Title = "OrderDetails.Common.Details" + CHelper.ToSafeString(dr[Constants.TradingSymbolCol]) + Constants.Dot + CHelper.ToSafeString(dr[Constants.MfOrderType]);
                         }
                         else
                         {
-                            UIHelper.SetTitle(ToolCashOrderRptDetails, "OrderDetails.Common.Details" + CHelper.ToSafeString(dr[Constants.TradingSymbolCol]));
+                            ToolCashOrderRptDetails.Title = "OrderDetails.Common.Details" + CHelper.ToSafeString(dr[Constants.TradingSymbolCol]);
                         }
                     }
                     else
                     {
-                        UIHelper.SetTitle(ToolCashOrderRptDetails, "OrderDetails.Common.Details" + CHelper.ToSafeString(dr[Constants.TradingSymbolCol]));
+                        ToolCashOrderRptDetails.Title = "OrderDetails.Common.Details" + CHelper.ToSafeString(dr[Constants.TradingSymbolCol]);
                     }
 
                     UIHelper.SetToolWindowTabID(ToolCashOrderRptDetails, 0);
