@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log("MainWindow.xaml.cs ReconnectLDFeed : " + Constants.LoginID + " > " + ex.GetDetailedException());
+                TTLogger.Log("MainWindow.xaml.cs ReconnectLDFeed : " + Constants.LoginID + " > " + ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -187,18 +187,18 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log(ex.GetDetailedException());
+                TTLogger.Log(ExceptionUtility.FormatException(ex));
             }
         }
 
         private void rbtnOTA_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LinkOTAMicrosite, "Open Trading Academy", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkOTAMicrosite, "Open Trading Academy", "");
         }
 
         private void mnuSpVideo_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LinkSpVideo, "SP VIDEO", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkSpVideo, "SP VIDEO", "");
         }
 
         private void mnuChartDateRange_Click(object sender, RoutedEventArgs e)
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log(ex.GetDetailedException());
+                TTLogger.Log(ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger
                     break;
             }
             // The client id in the query string comes from the user's proxy mapping for LoginID.
-            WebBrowserManager.ShowWebBrower(this, "http://capg.tradingportal.example/?cid=" + TTUserProxiesHelper.GetUserProxies(Constants.LoginID), Resource_CapitalGain.titleName, WebLinks.OpenSecure);
+            WebLinks.OpenWebLink(this, "http://capg.tradingportal.example/?cid=" + TTUserProxiesHelper.GetUserProxies(Constants.LoginID), Resource_CapitalGain.titleName, WebLinks.OpenSecure);
         }
 
         private void rmiSamplePlans_Click(object sender, RoutedEventArgs e)
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger
 
         private void rmiLessonFromPros_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LinkIgniteLessonfromPros, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LinkIgniteLessonfromPros, "", "");
         }
 
         public void InitializeAlertWindow(string[] data)
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log(ex.GetDetailedException());
+                TTLogger.Log(ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -463,28 +463,28 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                TTLogger.Log(ex.GetDetailedException());
+                TTLogger.Log(ExceptionUtility.FormatException(ex));
             }
         }
 
         private void rmiOTCoreStrategyRev_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteOTAStragReview, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LnkIgniteOTAStragReview, "", "");
         }
 
         private void rmiATTLiveSession_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteATTLiveSession, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LnkIgniteATTLiveSession, "", "");
         }
 
         private void rmiViewRecordedClass_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteViewRecordedClassRoom, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LnkIgniteViewRecordedClassRoom, "", "");
         }
 
         private void rmiOtaRefMaterial_Click(object sender, RoutedEventArgs e)
         {
-            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteOTARefMaterial, "", "");
+            WebLinks.OpenWebLink(this, WebLinks.LnkIgniteOTARefMaterial, "", "");
         }
         private void chkIsControlEnvironment_Click(object sender, RoutedEventArgs e)
         {
@@ -524,11 +524,11 @@ namespace Pelralix.TradeTiger
             }
             catch (OutOfMemoryException ex)
             {
-                TTLogger.Log("[Exception Log] StartHeartBeatTS() OutOfMemoryException> " + ex.GetDetailedException());
+                TTLogger.Log("[Exception Log] StartHeartBeatTS() OutOfMemoryException> " + ExceptionUtility.FormatException(ex));
             }
             catch (Exception ex)
             {
-                TTLogger.Log("[Exception Log] StartHeartBeatTS() Exception> " + ex.GetDetailedException());
+                TTLogger.Log("[Exception Log] StartHeartBeatTS() Exception> " + ExceptionUtility.FormatException(ex));
             }
         }
         public void StartHeartBeatFS()
@@ -555,11 +555,11 @@ namespace Pelralix.TradeTiger
             }
             catch (OutOfMemoryException ex)
             {
-                TTLogger.Log("[Exception Log] StartHeartBeatFS() OutOfMemoryException> " + ex.GetDetailedException());
+                TTLogger.Log("[Exception Log] StartHeartBeatFS() OutOfMemoryException> " + ExceptionUtility.FormatException(ex));
             }
             catch (Exception ex)
             {
-                TTLogger.Log("[Exception Log] StartHeartBeatFS() Exception> " + ex.GetDetailedException());
+                TTLogger.Log("[Exception Log] StartHeartBeatFS() Exception> " + ExceptionUtility.FormatException(ex));
             }
         }
         public void StopHeartBeatTS()
@@ -655,7 +655,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        TTLogger.Log("[Exception Log] HeartBeatTSLoop() Exception" + ex.GetDetailedException());
+                        TTLogger.Log("[Exception Log] HeartBeatTSLoop() Exception" + ExceptionUtility.FormatException(ex));
                     }
                   
                 }
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {                       
-                        TTLogger.Log("[Exception Log] HeartBeatFSLoop() Exception" + ex.GetDetailedException());
+                        TTLogger.Log("[Exception Log] HeartBeatFSLoop() Exception" + ExceptionUtility.FormatException(ex));
                     }
                 }
             }
@@ -784,7 +784,7 @@ namespace Pelralix.TradeTiger
                 GlobalMethods.UsedByAction(this, Global.Resource.watchList_add_action);
                 bool ans = GlobalMethods.ManageWindowState(this, Global.Resource.watchList_add_action, true);
 
-                DataCenter.Reference.ucATViewConfirm.UpdateSelectedStockForWatchlist(tradingSymbol, exchange,comment);
+                TradeTigerClient.Reference.ucATViewConfirm.UpdateSelectedStockForWatchlist(tradingSymbol, exchange,comment);
             }
             else if (e == Constants.ViewDetail.Add_order)
             {

@@ -34,9 +34,9 @@ namespace Pelralix.TradeTiger
                 // IsVoiceLoggerClick and VLSelectedXchange are set before the request is sent.
                 // Whatever processes the response reads them from the shared data model, so they
                 // must be in place first.
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSEBSE";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSEBSE";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -68,14 +68,14 @@ namespace Pelralix.TradeTiger
                 // The envelope is passed to FetchVoiceLogger as its string form, built through
                 // ToString, together with false. A new Decoder is created over the shared data
                 // model for each click.
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
             {
                 // The full exception text, including the stack trace, is shown to the user. Some
                 // handlers instead pass the exception to HandleException.
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmVoiceLoggerNSE_Click(object sender, RoutedEventArgs e)
@@ -83,9 +83,9 @@ namespace Pelralix.TradeTiger
             try
             {
               #region "nsebse"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSE";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSE";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -106,12 +106,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmVoiceLoggerBSE_Click(object sender, RoutedEventArgs e)
@@ -119,9 +119,9 @@ namespace Pelralix.TradeTiger
             try
             {
               #region nsebse"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSE";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSE";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -142,12 +142,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.HandleException(ex);
+                Logger.Logger.HandleException(ex);
             }
         }
         /// <summary>
@@ -159,9 +159,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "nsefo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSEFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSEFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -182,12 +182,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         /// <summary>
@@ -199,9 +199,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "mcx ncdex fo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "MCXNCDEXFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "MCXNCDEXFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -222,12 +222,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmMCXFo_Click(object sender, RoutedEventArgs e)
@@ -235,9 +235,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region MCXFO
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "MCXFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "MCXFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -258,12 +258,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmNCDEXFo_Click(object sender, RoutedEventArgs e)
@@ -271,9 +271,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "ncdex fo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NCDEXFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NCDEXFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -294,12 +294,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.HandleException(ex);
+                Logger.Logger.HandleException(ex);
             }
         }
         /// <summary>
@@ -311,9 +311,9 @@ namespace Pelralix.TradeTiger
             try
             {
              #region "nsefobsefo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSEFOBSEFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSEFOBSEFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -334,12 +334,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbmmnuItmBSEFO_Click(object sender, RoutedEventArgs e)
@@ -347,9 +347,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region " bsefo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "BSEFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "BSEFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -370,12 +370,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.HandleException(ex);
+                Logger.Logger.HandleException(ex);
             }
         }
         /// <summary>
@@ -387,9 +387,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "nsemcxcurrfo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSEMCXCURRFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSEMCXCURRFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -410,12 +410,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmNSECURR_Click(object sender, RoutedEventArgs e)
@@ -423,9 +423,9 @@ namespace Pelralix.TradeTiger
             try
             {
                #region "nsecurrfo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "NSECURRFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "NSECURRFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -446,12 +446,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
               #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void RbnmnuItmMCXCURR_Click(object sender, RoutedEventArgs e)
@@ -459,9 +459,9 @@ namespace Pelralix.TradeTiger
             try
             {
                 #region "mcxcurrfo"
-                DataModule.DataModelReference.Instance.IsVoiceLoggerClick = true;
-                DataModule.DataModelReference.Instance.VLSelectedXchange = "MCXCURRFO";
-                ((PreRequest)DataModule.DataModelReference.Instance.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
+                TradeTigerClient.Reference.IsVoiceLoggerClick = true;
+                TradeTigerClient.Reference.VLSelectedXchange = "MCXCURRFO";
+                ((PreRequest)RequestUtility.OBJRequestMastyerHolder.oWriteVoiceLoggerData).totalCrntRecdCountNCOrder = 0;
                 OrderReportHeader _RChartHeader ;
                 _RChartHeader = GetOrderReportHeader();
                 _RChartHeader.SessionID = (Constants.SessionID.ToString());
@@ -482,12 +482,12 @@ namespace Pelralix.TradeTiger
                 oDPR.responseData = (string.Empty);
                 oDPR.action = (string.Empty);
                 oDPR.responseType = "voiceloggerreport";
-                new Decoder(DataModule.DataModelReference.Instance).FetchVoiceLogger(oDPR.ToString(), false);
+                new Decoder(TradeTigerClient.Reference).FetchVoiceLogger(oDPR.ToString(), false);
                 #endregion
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void btnClose_Click(object sender, RoutedEventArgs e)
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void btnMinimize_Click(object sender, RoutedEventArgs e)
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void TitleBar_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -538,11 +538,11 @@ namespace Pelralix.TradeTiger
             {
                 // InvalidOperationException is caught on its own, but it is shown in the same way
                 // as every other exception: message followed by stack trace.
-                ExceptionManager.Instance.ShowMessageBoxError(ex.Message + ex.StackTrace);
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.Message + ex.StackTrace);
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.Message + ex.StackTrace);
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.Message + ex.StackTrace);
             }
         }
         private void btnMaximize_Click(object sender, RoutedEventArgs e)
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
         private void btnRestore_Click(object sender, RoutedEventArgs e)
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                ExceptionManager.Instance.ShowMessageBoxError(ex.ToString());
+                Pelralix.TradeTiger.CustomMessageBox.TradeTigerMessageBox.Show(ex.ToString());
             }
         }
     }
