@@ -3,12 +3,14 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// Texts the commodity limit statement and the UL-wise margin report read: the header markers
     /// (TimeStamp, NoInformation, NoRecordIC, COLUMN_DELIMITER), the Compute filter and the log
-    /// labels. Written from their callers; no file gives the texts, so each holds its own name.
+    /// labels. Written from their callers; no file gives the texts, so each holds its own name, but
+    /// the column delimiter, which joins and splits a row's fields: the '|' of the report replies
+    /// (as FOTurnOverDataStorage splits them).
     /// </summary>
     public static class Common
     {
         public const string CASE_SENSITIVE_NAME = "CASE_SENSITIVE_NAME";
-        public const string COLUMN_DELIMITER = "COLUMN_DELIMITER";
+        public const string COLUMN_DELIMITER = "|";
         public const string ExcCommonULXMessage = "ExcCommonULXMessage";
         public const string ExcFetchReport = "ExcFetchReport";
         public const string ExcUpdateMTMPricesMX = "ExcUpdateMTMPricesMX";
