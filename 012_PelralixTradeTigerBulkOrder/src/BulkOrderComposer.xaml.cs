@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             {
                 // A failure while building the screen is reported through GeneralEvents instead of
                 // thrown, so the control can still appear, even if only partly set up.
-                GeneralEvents.GetIndication(GeneralEvents.Reference, this, Main.ExceptionFormat(ex));
+                GeneralEvents.GetIndication(GeneralEvents.Reference, this, ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -149,13 +149,13 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                GeneralEvents.GetIndication(GeneralEvents.Reference, this, Main.ExceptionFormat(ex));
+                GeneralEvents.GetIndication(GeneralEvents.Reference, this, ExceptionUtility.FormatException(ex));
             }
         }
 
         private void Dispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            LoggerHandling(Main.ExceptionFormat(e));
+            LoggerHandling(ExceptionUtility.FormatException(e.Exception));
         }
 
         private void UserControl_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                LoggerHandling(Main.ExceptionFormat(ex));
+                LoggerHandling(ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                LoggerHandling(Main.ExceptionFormat(ex));
+                LoggerHandling(ExceptionUtility.FormatException(ex));
             }
         }
 
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                LoggerHandling(Main.ExceptionFormat(ex));
+                LoggerHandling(ExceptionUtility.FormatException(ex));
             }
         }
 
