@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, Convert.ToString(ex));
+                GeneralEvents.Reference.LogException(this, Convert.ToString(ex));
             }
         }
 
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, "DispalyCashBulkOrder" + Convert.ToString(ex));
+                GeneralEvents.Reference.LogException(this, "DispalyCashBulkOrder" + Convert.ToString(ex));
             }
         }
         public void UpdateBulkOrderStatus(string[] inData)
@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger.BulkOrder
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, Convert.ToString(ex));
+                GeneralEvents.Reference.LogException(this, Convert.ToString(ex));
             }
         }
     }
