@@ -139,9 +139,9 @@ namespace Pelralix.TradeTiger.StrategySetting
         private StgyProcess()
         {
             objProcess = new ProcessOrder();
-            objProcess.Order1LegResp += new ProcessOrder.Order1LegRespHandler(Handle_Order1LgResp);
-            objProcess.Order2LegResp += new ProcessOrder.Order2LegRespHandler(Handle_Order2LgResp);
-            objProcess.OnInfo += new ProcessOrder.OnInfoHandler(Handle_OnInfo);
+            objProcess.Order1LResponse += new ProcessOrder.Order1LegRespHandler(Handle_Order1LgResp);
+            objProcess.Order2LResponse += new ProcessOrder.Order2LegRespHandler(Handle_Order2LgResp);
+            objProcess.Oninfo += new ProcessOrder.OnInfoHandler(Handle_OnInfo);
             objProcess.OnException += new ProcessOrder.OnExceptionHandler(Handle_OnException);
 
             // Threads start before the timer, so the first timer log runs with the queues already
