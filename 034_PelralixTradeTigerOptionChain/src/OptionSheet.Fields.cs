@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
@@ -20,8 +19,6 @@ namespace Pelralix.TradeTiger.OptionChain
         private TableViewHitInfo fc;
         /// <summary>The rows of the chain, one a strike (FirstOrDefault/Add/Remove/Clear).</summary>
         private List<DerivativeOptionChain> es = new List<DerivativeOptionChain>();
-        /// <summary>The derivative scrips of the chain's underlying, expiry and strike band (FilterNFMWMONO).</summary>
-        private List<DerScripMaster> fd;
         /// <summary>The at-the-money row (FindATMStrike), cached for the greeks.</summary>
         private DerivativeOptionChain fx;
         /// <summary>The filter the chain was last loaded with (SyncGetAmoExpiryFilterList).</summary>
@@ -32,14 +29,10 @@ namespace Pelralix.TradeTiger.OptionChain
         private string gh, gi, gk;
         /// <summary>The strike range (GeneralSettings.Instance.optionChainRange as Int32).</summary>
         private int gj;
-        /// <summary>The key (symbol and token) of the tick last applied to the chain.</summary>
-        private string et;
-        /// <summary>gm: the total row is on; gc: open interest or volume moved since the last refresh.</summary>
-        private bool gm, gc;
+        /// <summary>The total row is on.</summary>
+        private bool gm;
         /// <summary>The timer the sheet stops when the chain is cleared (IsEnabled/Stop).</summary>
         private DispatcherTimer fr;
-        /// <summary>The "Option Chain Thread" that applies queued ticks.</summary>
-        private Thread fz;
         /// <summary>The figures of the option pricing and greeks (Black-Scholes): rates, time, volatility, d1/d2 and their normal distributions, price.</summary>
         private double fh, fi, fj, fk, fl, fm, fn, fo, fp, fq;
         private double K, L, M, N, O, P, Q, R, S, T;
