@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Pelralix.TradeTiger.Global
 {
@@ -20,9 +22,27 @@ namespace Pelralix.TradeTiger.Global
         {
             public static bool IsPayInProcees = false;
         }
+        /// <summary>
+        /// The limit statement's header columns, one for each header field of the reply (the row
+        /// type first); empty until a header comes.
+        /// </summary>
         public static class LimitHeader
         {
-            public static string ar_OutMessage = string.Empty;
+            public static LimitHeaderColumn[] ar_OutMessage = new LimitHeaderColumn[0];
+
+            public static void Add(List<string> fields)
+            {
+                ar_OutMessage = fields.Select(field => new LimitHeaderColumn { Key = field, Description = field }).ToArray();
+            }
+        }
+        /// <summary>
+        /// One header column of the limit statement: the field as the reply names it (Key, which the
+        /// segment highlight is chosen by) and as the grid shows it (Description).
+        /// </summary>
+        public class LimitHeaderColumn
+        {
+            public string Key { get; set; }
+            public string Description { get; set; }
         }
         public static class oOrderData
         {

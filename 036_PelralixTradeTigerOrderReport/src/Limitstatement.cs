@@ -48,14 +48,14 @@ namespace Pelralix.TradeTiger.OrderReport
                     recordcount = 0;
                     for (int i = dataColumnNunmberStart; i < inData.GetUpperBound(0); i++)
                     {
-                        if (inData[i].IndexOf(((char)ar_Separator[2])) < 0)
+                        if (inData[i].IndexOf(ReportServices.Common.COLUMN_DELIMITER) < 0)
                         {
                             rowData.Add(inData[i].ToString());
                             recordcount++;
                         }
                         else
                         {
-                            string str = inData[i].Remove(inData[i].IndexOf(((char)ar_Separator[2])), 3);
+                            string str = inData[i].Remove(inData[i].IndexOf(ReportServices.Common.COLUMN_DELIMITER), 3);
                             rowData.Add(str);
                             recordcount++;
                             // recordcount counts the header fields, so the data scan starts right
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 updatelimitItem = new object[recordcount];
                 for (int i = dataColumnNunmberStart; i < inData.GetUpperBound(0); i++)
                 {
-                    if (inData[i].IndexOf(((char)ar_Separator[2])) < 0)
+                    if (inData[i].IndexOf(ReportServices.Common.COLUMN_DELIMITER) < 0)
                     {
                         // An empty field or the literal "F&O" is stored as NotAvailable, so each
                         // slot keeps its position and the header descriptions stay aligned.
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     {
                         // The field holding the separator is trimmed of three characters. Here j
                         // is not advanced, so the next field overwrites this slot.
-                        string str = inData[i].Remove(inData[i].IndexOf(((char)ar_Separator[2])), 3);
+                        string str = inData[i].Remove(inData[i].IndexOf(ReportServices.Common.COLUMN_DELIMITER), 3);
                         if (!string.IsNullOrEmpty(str) && str == "F&O")
                             updatelimitItem[j] = str;
                         else
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             decimal NetValue = 0;
             decimal BplNetValue = 0;
-            foreach (DataRow row in ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.GetDataReport(7).Rows)
+            foreach (DataRow row in ReportServices.RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows)
             {
                 // Only option rows (OPTSTK or OPTIDX) with buffer "C" and a nonzero amount count
                 // toward MTM. Buy rows count when the net quantity is nonzero; other rows count

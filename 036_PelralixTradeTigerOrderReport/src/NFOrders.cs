@@ -371,12 +371,12 @@ namespace Pelralix.TradeTiger.OrderReport
                         newOrderDataRow["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(newOrderDataRow["TriggerPrice"])) / 100));
                         break;
                     case "FUT":
-                        derScripMaster = (DerScripMaster)CRM.GetCurrentInstance().GetScripMaster().GetScripObject("NF", Convert.ToString(newOrderDataRow["DerScripToken"]));
+                        derScripMaster = (DerScripMaster)MarketData.FetchScrip("NF", Convert.ToString(newOrderDataRow["DerScripToken"]));
                         // If the token is not found in the scrip master, Expirydate is left as
                         // received.
                         if (derScripMaster != null)
                         {
-                            newOrderDataRow["Expirydate"] = TT_Encryption.Instance.Convert_dd_MM_yyyy_Date(derScripMaster.ExpiryDate,"", "");
+                            newOrderDataRow["Expirydate"] = Convert.ToDateTime(derScripMaster.ExpiryDate).ToString("ddMMyyyy");
                         }
                         break;
                 }
@@ -474,10 +474,10 @@ namespace Pelralix.TradeTiger.OrderReport
                                         newOrderDataRow["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(newOrderDataRow["TriggerPrice"])) / 100));
                                         break;
                                     case "FUT":
-                                        DerScripMaster derScripMaster = (DerScripMaster)CRM.GetCurrentInstance().GetScripMaster().GetScripObject("NF", Convert.ToString(newOrderDataRow["DerScripToken"]));
+                                        DerScripMaster derScripMaster = (DerScripMaster)MarketData.FetchScrip("NF", Convert.ToString(newOrderDataRow["DerScripToken"]));
                                         if (derScripMaster != null)
                                         {
-                                            newOrderDataRow["Expirydate"] = TT_Encryption.Instance.Convert_dd_MM_yyyy_Date(derScripMaster.ExpiryDate, "", "");
+                                            newOrderDataRow["Expirydate"] = Convert.ToDateTime(derScripMaster.ExpiryDate).ToString("ddMMyyyy");
                                         }
                                         break;
                                 }

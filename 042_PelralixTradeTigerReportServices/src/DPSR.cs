@@ -25,6 +25,11 @@ namespace Pelralix.TradeTiger.ReportServices
         /// single-series download completes. While it is false, data pages are queued in XMLlist
         /// rather than parsed, since the column layout is not known yet.
         /// </summary>
+        /// <summary>
+        /// The mark that ends a record (and the header) in a DPSR reply, with the two characters
+        /// after it; 036's DPSR reads the same reply with (char)17.
+        /// </summary>
+        private const char StatusCode = (char)17;
         private bool newsRefreshed;
         /// <summary>
         /// Holds data pages that arrived before the header page. ProcessXMLDATA replays them
@@ -47,7 +52,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             get
             {
-                return LstDPSRCMList.AsEnumerable();
+                return GetDPSRScripList().AsEnumerable();
             }
         }
 
@@ -85,9 +90,9 @@ namespace Pelralix.TradeTiger.ReportServices
                 // counted toward the total.
                 if (orderReportHeader.ErrorCode.TrimEnd().Equals("4900"))
                 {
-                    showLoader(ReportsName.DPSR);
+                    RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     isRequestDownloaded = ReportRequest.InProgress;
-                    ModuleRequestCall(RequestUtilityNew.ObjRequestUtilityNew);
+                    RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
                     return;
                 }
 
@@ -122,8 +127,8 @@ namespace Pelralix.TradeTiger.ReportServices
                                 recordcount++;
                                 // Registers the columns before any record is parsed.
                                 // GetColumns().Length sets the record width for every later page.
-                                AppConstants.DPSRHeaders.SetColumns(rowData);
-                                GetdicOrderModuleData(this, ReportsName.DPSR);
+                                ReportsColumnMapping.Instance.SetDPSRColumns(rowData);
+                                GridViewFormation(ReportsName.DPSR);
                                 // Moves the start past the header fields. Any records that follow
                                 // on the same page are then read by the trailing loop.
                                 dataColumnNunmberStart = dataColumnNunmberStart + rowData.Count();
@@ -163,19 +168,19 @@ namespace Pelralix.TradeTiger.ReportServices
                         // Every record holds exactly as many fields as there are header columns.
                         // If a record has more fields before its StatusCode marker, writing to
                         // columnValues[j] throws.
-                        recordcount = AppConstants.DPSRHeaders.GetColumns().Length;
-                        columnValues = new object[AppConstants.DPSRHeaders.GetColumns().Length];
+                        recordcount = ReportsColumnMapping.Instance.DPSRColumns.Length;
+                        columnValues = new object[ReportsColumnMapping.Instance.DPSRColumns.Length];
 
                         for (var cnt = dataColumnNunmberStart; cnt < fetchData.Length; cnt++)
                         {
                             if (fetchData[cnt].IndexOf(StatusCode) < 0)
                             {
-                                // Blank fields get missingValue, so later TrimEnd and Convert
+                                // Blank fields get Constants.NotAvailable, so later TrimEnd and Convert
                                 // calls never see an empty cell.
                                 if (!string.IsNullOrEmpty(fetchData[cnt].TrimEnd()))
                                     columnValues[j] = fetchData[cnt].TrimEnd();
                                 else
-                                    columnValues[j] = missingValue;
+                                    columnValues[j] = Constants.NotAvailable;
                                 j++;
 
                             }
@@ -185,7 +190,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 if (!string.IsNullOrEmpty(strValueData))
                                     columnValues[j] = strValueData.TrimEnd();
                                 else
-                                    columnValues[j] = missingValue;
+                                    columnValues[j] = Constants.NotAvailable;
                                 j++;
                                 // The record is complete, so the field index starts again at 0 for
                                 // the next record.
@@ -200,7 +205,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     // forced to "NSE" whenever TradeStatus is set. A BSE and an
                                     // NSE line for such a scrip then share one key, and only the
                                     // first one is kept.
-                                    columnValues[3] = AppConstants.IsTSScrip(Convert.ToString(columnValues[2]).TrimEnd())
+                                    columnValues[3] = MarketWatchItem.IsDualListed(Convert.ToString(columnValues[2]).TrimEnd())
                                         ? Convert.ToString(columnValues[3]).TrimEnd()
                                         : (UserInfo.NCStatus != Constants.TradeStatus.None) ? "NSE" : columnValues[3];
                                     switch (UserInfo.UserId)
@@ -250,8 +255,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     // Reads records that follow the header fields on a header page. On a data page
                     // the loop above has already moved dataColumnNunmberStart past the end, so
                     // this loop does nothing.
-                    recordcount = AppConstants.DPSRHeaders.GetColumns().Length;
-                    orderValues = new object[AppConstants.DPSRHeaders.GetColumns().Length];
+                    recordcount = ReportsColumnMapping.Instance.DPSRColumns.Length;
+                    orderValues = new object[ReportsColumnMapping.Instance.DPSRColumns.Length];
                     int i = 0;
 
                     // The same record parsing and key rules as above. Changes to one copy need to
@@ -263,7 +268,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             if (!string.IsNullOrEmpty(fetchData[cnt].TrimEnd()))
                                 orderValues[i] = fetchData[cnt].TrimEnd();
                             else
-                                orderValues[i] = missingValue;
+                                orderValues[i] = Constants.NotAvailable;
                             i++;
 
                         }
@@ -273,13 +278,13 @@ namespace Pelralix.TradeTiger.ReportServices
                             if (!string.IsNullOrEmpty(strValueData))
                                 orderValues[i] = strValueData.TrimEnd();
                             else
-                                orderValues[i] = missingValue;
+                                orderValues[i] = Constants.NotAvailable;
                             i++;
                             i = 0;
                             dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                             lock (dtDPSRReportTemp)
                             {
-                                orderValues[3] = AppConstants.IsTSScrip(Convert.ToString(orderValues[2]).TrimEnd()) ? Convert.ToString(orderValues[3]).TrimEnd() :
+                                orderValues[3] = MarketWatchItem.IsDualListed(Convert.ToString(orderValues[2]).TrimEnd()) ? Convert.ToString(orderValues[3]).TrimEnd() :
                                     (UserInfo.NCStatus != Constants.TradeStatus.None) ? "NSE" : Convert.ToString(orderValues[3]).TrimEnd();
                                 switch (UserInfo.UserId)
                                 {
@@ -316,7 +321,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // pages, completion never fires here.
                 if (totalCrntRecdCountNCDpsr == totalRecords)
                 {
-                    showLoader(ReportsName.DPSR);
+                    RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
                     // Both counters go back to zero, so the next report request starts fresh.
                     totalCrntRecdCountNCDpsr = TemptotalCrntRecdCountDpsr = 0;
 
@@ -335,34 +340,34 @@ namespace Pelralix.TradeTiger.ReportServices
                             // confirmations then do not change the table the consumer is reading.
                             dtDPSRReportData = dtDPSRReport.Copy();
                         }
-                        ReportLoadCompletedCallBack(this, Tuple.Create(dtDPSRReportData, ReportsName.DPSR));
-                        ReportCallBackSchedular(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, Constants.ReportStatus.Completed);
+                        ReportsUtility.DataCompleted(ReportsName.DPSR, dtDPSRReportData);
+                        RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.DPSR, Constants.ReportStatus.Completed);
 
-                        DownLoadResultReport(ReportsName.DPSR);
+                        ReportsUtility.RemoveLastReportReq(ReportsName.DPSR);
 
                         // Market data is subscribed for back office users, and for branch users
                         // without advance orders whose dynamic cash report flag is true.
                         if ((UserInfo.UserId == Constants.User.BackOffice) || ((UserInfo.UserId == Constants.User.Branch) && AdminSettings.Reference.IsAdvanceOrderEnabled == false && AdminSettings.Reference.IsDynCashRptEnablePB.HasValue && AdminSettings.Reference.IsDynCashRptEnablePB.Value))
                         {
                             // Bulk subscription only happens up to SubScribeLimitApplicable rows.
-                            if (dtDPSRReport.Rows.Count <= AppConstants.SubScribeLimitApplicable)
+                            if (dtDPSRReport.Rows.Count <= Constants.MarketWatchScripLimit)
                             {
-                                SubscribeMarketData(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, true);
+                                RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.DPSR, true);
                             }
                         }
-                        DynUpdateUI(RequestUtilityNew.ObjRequestUtilityNew);
+                        RequestUtilityNew.ObjRequestUtilityNew.RaiseOnDynaColo();
                     }
 
                     #region Sharing Data
                     try
                     {
-                        if (AppConstants.IsEMFToDPEnabled)
+                        if (Segregation.IsEMFEnabled)
                         {
                             if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail != null)
                             {
                                 if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail != null)
                                 {
-                                    ClearEmfToDpList(RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail);
+                                    RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail.RemoveAll(x => x.EMFType == EMFType.DPSR);
                                     DataTable dtDPSRReportfOrSharing = null;
                                     // A single-series download shares the merged table. In a
                                     // multi-part series, the rows still waiting in the temporary
@@ -382,7 +387,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                             if (Convert.ToInt64(Convert.ToString(dr["PlayerUnits"]).TrimEnd()) > 0)
                                             {
                                                 EMFToDPDetail emfToDPDetail = GetEMFToDPDetail(Convert.ToString(dr["ScripCode"]).TrimEnd(), Convert.ToString(dr["ISINCode"]).TrimEnd(), Convert.ToString(dr["PlayerUnits"]).TrimEnd());
-                                                BulkSet(RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail, emfToDPDetail);
+                                                ReportsUtil.CreateBindingCollection(RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail, emfToDPDetail);
                                             }
                                         }
                                         catch (Exception ex)
@@ -390,7 +395,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                             Logger.Logger.WriteLog(this, "- DPSR ProcessReport 1874" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + ex.Message + " " + ex.StackTrace);
                                         }
                                     }
-                                    DownLoadResultReport(ReportsName.EMFToDP);
+                                    ReportsUtility.RemoveLastReportReq(ReportsName.EMFToDP);
                                 }
                             }
                         }
@@ -407,14 +412,14 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (UserInfo.UserId == Constants.User.BackOffice)
                         {
                             isRequestDownloaded = ReportRequest.InProgress;
-                            ModuleRequestCall(RequestUtilityNew.ObjRequestUtilityNew);
+                            RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
                         }
                     }
                 }
             }
             catch (Exception err)
             {
-                ReportCallBackSchedular(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, Constants.ReportStatus.Error);
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.DPSR, Constants.ReportStatus.Error);
                 Logger.Logger.WriteLog(this, "- DPSR ProcessReport 2025" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + err.Message + " " + err.StackTrace);
                 // The same re-request happens after an error, so the cycle continues even when a
                 // page fails.
@@ -423,7 +428,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (UserInfo.UserId == Constants.User.BackOffice)
                     {
                         isRequestDownloaded = ReportRequest.InProgress;
-                        ModuleRequestCall(RequestUtilityNew.ObjRequestUtilityNew);
+                        RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
                     }
                 }
                 // An error resets the page count, so the next download does not add to a
@@ -454,7 +459,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     lock (dtDPSRReport)
                     {
-                        RemoveDuplicatesandAddDataToCollectionDPSR(dtDPSRReport);
+                        UpdateScripList(Tuple.Create(temptable, ReportsName.DPSR));
                         dtDPSRReport.Merge(temptable);
                         // Runs after the merge, so rows brought in by this batch are handled by
                         // RemovePositionZeroCondition too.
@@ -463,10 +468,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 // Both values are reduced by one before they are passed on. For example, 50 of 200
                 // records is reported as 49 and 199.
-                reportProgressEvent(ReportsName.DPSR, totalCrntRecdCountNCDpsr - 1, totalRecords - 1);
+                ReportsUtility.UpdateReports(ReportsName.DPSR, totalCrntRecdCountNCDpsr - 1, totalRecords - 1);
                 // true means the UI side has subscribed already, so only the value recalculation
                 // runs. Otherwise a subscription is built for each row.
-                SendSubscribeRequest((UserInfo.UserId == Constants.User.BackOffice) && !(dtDPSRReport.Rows.Count > AppConstants.SubScribeLimitApplicable));
+                SendSubscribeRequest((UserInfo.UserId == Constants.User.BackOffice) && !(dtDPSRReport.Rows.Count > Constants.MarketWatchScripLimit));
 
             }
             catch (Exception ex)
@@ -486,16 +491,16 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                if (AppConstants.DPSRHeaders.GetColumns() == null)
+                if (ReportsColumnMapping.Instance.DPSRColumns == null)
                 {
                     return;
                 }
 
                 if (((UserInfo.UserId == Constants.User.BackOffice) && (inData[12].TrimEnd() == Constants.UserID)) ||
-                    ((UserInfo.UserId == Constants.User.Branch) && !AdminSettings.Reference.IsAdvanceOrderEnabled && (inData[12].TrimEnd() == AppConstants.BranchSource)))
+                    ((UserInfo.UserId == Constants.User.Branch) && !AdminSettings.Reference.IsAdvanceOrderEnabled && (inData[12].TrimEnd() == OrderPlacingPortals.TTWX)))
                 {
                     UpdateDpsrOrder(inData);
-                    ReportsCallBackDynamic(ReportsName.DPSR, "");
+                    ReportsUtility.MultiCastDataCompleted(ReportsName.DPSR, "");
                 }
             }
             catch (Exception ex)
@@ -507,7 +512,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                if (AppConstants.DPSRHeaders.GetColumns().Length == 0)
+                if (ReportsColumnMapping.Instance.DPSRColumns.Length == 0)
                 {
                     return;
                 }
@@ -519,7 +524,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 var scripcode = dpsrValue[2].TrimEnd();
                 // Uses the same exchange normalisation as report loading, so the lookup hits the
                 // row that the report created.
-                dpsrValue[3] = AppConstants.IsTSScrip(dpsrValue[2].TrimEnd())
+                dpsrValue[3] = MarketWatchItem.IsDualListed(dpsrValue[2].TrimEnd())
                     ? dpsrValue[3].TrimEnd()
                     : (UserInfo.NCStatus != Constants.TradeStatus.None) ? "NSE" : dpsrValue[3];
                 DataRow dr = null;
@@ -545,11 +550,11 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 // Raised after the lock is released, so handlers can read the table without
                 // deadlocking on it.
-                ReportUpdatedCallBack(this, Tuple.Create(scripcode, ReportsName.DPSR));
+                ReportsUtility.DataCompleted(ReportsName.DPSR, scripcode);
                 UpdateDpsrOrderPB(dr);
                 try
                 {
-                    if (AppConstants.IsEMFToDPEnabled)
+                    if (Segregation.IsEMFEnabled)
                     {
                         if (RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail != null)
                         {
@@ -570,7 +575,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                         }
 
                                     }
-                                    DownLoadResultReport(ReportsName.EMFToDP);
+                                    ReportsUtility.RemoveLastReportReq(ReportsName.EMFToDP);
                                 }
                                 catch (Exception ex)
                                 {
@@ -625,10 +630,10 @@ namespace Pelralix.TradeTiger.ReportServices
                         if ((UserInfo.UserId == Constants.User.BackOffice) || ((UserInfo.UserId == Constants.User.Branch) && !AdminSettings.Reference.IsAdvanceOrderEnabled && AdminSettings.Reference.IsDynCashRptEnablePB.HasValue && AdminSettings.Reference.IsDynCashRptEnablePB.Value))
                         {
 
-                            SubscribeMarketData(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, true, item);
+                            RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.DPSR, true, item);
                             // Only BSE rows get an extra NSE subscription. An NSE row is already
                             // covered by item.
-                            if (item.ExchangeShortName.Equals("BSE") && AppConstants.IsNSEScrip(scripCode))
+                            if (item.ExchangeShortName.Equals("BSE") && (MarketData.FetchScrip("NC", scripCode) != null))
                             {
                                 //Subscribe NSE only if BSE Script found in NSEList...
                                 var mktItem = new MarketWatchItem
@@ -638,14 +643,14 @@ namespace Pelralix.TradeTiger.ReportServices
                                     ScripName = MarketData.GetScripName(Constants.SWNSEEquity, scripCode),
                                     ScripCode = scripCode
                                 };
-                                SubscribeMarketData(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.DPSR, true, mktItem);
+                                RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.DPSR, true, mktItem);
                             }
                         }
                         else
                         {
                             if (item.ExchangeShortName.Equals("BSE"))
                             {
-                                if (AppConstants.IsNSEScrip(scripCode))
+                                if (MarketData.FetchScrip("NC", scripCode) != null)
                                 {
                                     //If BSE script is available in NSE SymbolList... then Subscribing NSE marketItem...
                                     var mktItem = new MarketWatchItem
@@ -662,7 +667,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     }
                                 }
                             }
-                            SubscribeMarketDataNews(RequestUtilityNew.ObjRequestUtilityNew, mktItemsDPSR);
+                            RequestUtilityNew.ObjRequestUtilityNew.OnScripReq?.Invoke(mktItemsDPSR, true);
                         }
                     }
                 }
@@ -748,7 +753,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             // LTP is a double, so ToString never returns empty, and this check
                             // always takes the else branch.
                             if (string.IsNullOrEmpty(ltpRate))
-                                dr["CurrentHoldingQty"] = missingValue;
+                                dr["CurrentHoldingQty"] = Constants.NotAvailable;
                             else
                                 dr["CurrentHoldingQty"] = Convert.ToDouble(ltpRate).ToString(Constants.DecimalFormat);
                             // The tick's LTP times (BSECashClosePriceinPaisa + AveragePrice). For
@@ -760,7 +765,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             dr["LTP(BSE Cash)"] = Math.Round(Convert.ToSingle(Convert.ToString(dr["MarketPositionRs"]).TrimEnd()) - Convert.ToSingle(Convert.ToString(dr["MarketPosition"]).TrimEnd()), 2).ToString(Constants.DecimalFormat);
 
                             // Prevents division by zero. Zero and negative positions show
-                            // missingValue.
+                            // Constants.NotAvailable.
                             if (Convert.ToSingle(Convert.ToString(dr["MarketPosition"]).TrimEnd()) > 0f)
                             {
                                 // The difference as a percentage of MarketPosition. For example, a
@@ -770,10 +775,10 @@ namespace Pelralix.TradeTiger.ReportServices
                             }
                             else
                             {
-                                dr["BSEPositionDelta"] = missingValue;
+                                dr["BSEPositionDelta"] = Constants.NotAvailable;
                             }
                             if (string.IsNullOrEmpty(closePrice.ToString()))
-                                dr["TradePricePaisa"] = missingValue;
+                                dr["TradePricePaisa"] = Constants.NotAvailable;
                             else
                                 dr["TradePricePaisa"] = closePrice.ToString(Constants.DecimalFormat);
                             // A change of 2 from close, with AveragePrice 50, gives 100.
@@ -837,7 +842,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            dataRow["BSEPositionDelta"] = missingValue;
+                            dataRow["BSEPositionDelta"] = Constants.NotAvailable;
                         }
                         dataRow["UnrealisedPNLRs"] = Math.Round((currentHoldingQty - tradePricePaisa) * averagePrice, 2).ToString(Constants.DecimalFormat);
                         // Uses the same "0" guard as the tick path when the stored close is zero.
@@ -863,7 +868,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             mktItem.Add(item);
                             if (exchange != "NSE")
                             {
-                                if (AppConstants.IsNSEScrip(Convert.ToString(dataRow["ScripCode"]).TrimEnd()))
+                                if (MarketData.FetchScrip("NC", Convert.ToString(dataRow["ScripCode"]).TrimEnd()) != null)
                                 {
                                     item = new MarketWatchItem();
                                     item.ExchangeShortName = "NSE";
@@ -883,7 +888,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 if (mktItem.Count > 0)
                 {
-                    SubscribeMarketDataNews(RequestUtilityNew.ObjRequestUtilityNew, mktItem);
+                    RequestUtilityNew.ObjRequestUtilityNew.OnScripReq?.Invoke(mktItem, true);
                 }
             }
             catch (Exception ex)

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 orderReportHeaders = OrderReportHeader.ParseOrderReportHeader(fetchData);
                 // The expire flag is read before the registration check so that an expiring
                 // request can still be processed after its registration is gone.
-                var expires = ReportsUtility.IsExpireFlag(ReportsName.DerivativeOrderDetail, orderReportHeaders.RECIEVER);
+                var expires = ReportsUtility.IsSpanExportReport(ReportsName.DerivativeOrderDetail, orderReportHeaders.RECIEVER);
                 if (!ReportsUtility.IsRptReqIDMatching(ReportsName.DerivativeOrderDetail, orderReportHeaders.RECIEVER))
                 {
                     if (expires == false)
@@ -51,9 +51,9 @@ namespace Pelralix.TradeTiger.ReportServices
                 // report is logged, marked as downloaded, and the next queued request is sent.
                 if (Convert.ToString(orderReportHeaders.STATUS).Equals("O&଄ଌ\u0D7D"))
                 {
-                    ReportsUtility.AppendLogger(ReportsName.DerivativeOrderDetail);
+                    this.RaiseOnLogger(Convert.ToString(ReportsName.DerivativeOrderDetail));
                     this.isRequestDownloaded = ReportRequest.Yes;
-                    CQBitTransmitter.SendSingleRequest(ReportsUtility.GetNextRequest());
+                    RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
                     return;
                 }
                 else
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (this.totalCrntRecdCountNFOrdDet == totalRecordCount)
                     {
                         this.totalCrntRecdCountNFOrdDet = 0;
-                        ReportsUtility.AppendLogger(ReportsName.DerivativeOrderDetail);
+                        this.RaiseOnLogger(Convert.ToString(ReportsName.DerivativeOrderDetail));
                         ReportsUtility.OnDetailsReport(orderReportHeaders.RECIEVER, ReportsName.DerivativeOrderDetail, expires);
                         // Rescaling runs after the completion notice, so the prices are still
                         // unscaled at the moment the notice is raised.
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 if (orderReportHeaders != null)
                 {
                     ReportsUtility.RemoveLastReportReq(ReportsName.DerivativeOrderDetail);
-                    ReportsUtility.AppendLogger(ReportsName.DerivativeOrderDetail);
+                    this.RaiseOnLogger(Convert.ToString(ReportsName.DerivativeOrderDetail));
                 }
                 Logger.Logger.WriteException(this, string.Concat(CQCnst.OUTPUT_METHOD, exception.Message, "-", exception.StackTrace));
             }

@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 orderReportHeaders = OrderReportHeader.ParseOrderReportHeader(fetchData);
-                var expires = ReportsUtility.IsExpireFlag(ReportsName.DerivativeTradeDetail, orderReportHeaders.RECIEVER);
+                var expires = ReportsUtility.IsSpanExportReport(ReportsName.DerivativeTradeDetail, orderReportHeaders.RECIEVER);
                 // Unlike order details, an unregistered receiver is always ignored, even when the
                 // request is flagged as expiring.
                 if (!ReportsUtility.IsRptReqIDMatching(ReportsName.DerivativeTradeDetail, orderReportHeaders.RECIEVER))
@@ -46,10 +46,10 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        ReportsUtility.AppendLogger(ReportsName.DerivativeTradeDetail);
+                        this.RaiseOnLogger(Convert.ToString(ReportsName.DerivativeTradeDetail));
                     }
                     this.isRequestDownloaded = ReportRequest.Yes;
-                    CQBitTransmitter.SendSingleRequest(ReportsUtility.GetNextRequest());
+                    RequestUtilityNew.ObjRequestUtilityNew.UpdateExchangeRequest();
                     return;
                 }
                 else
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            ReportsUtility.AppendLogger(ReportsName.DerivativeTradeDetail);
+                            this.RaiseOnLogger(Convert.ToString(ReportsName.DerivativeTradeDetail));
                             this.NFTradeDetailManupulation();
                         }
                         ReportsUtility.OnDetailsReport(orderReportHeaders.RECIEVER,
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 if (orderReportHeaders != null)
                 {
                     ReportsUtility.RemoveLastReportReq(ReportsName.DerivativeTradeDetail);
-                    ReportsUtility.AppendLogger(ReportsName.DerivativeTradeDetail);
+                    this.RaiseOnLogger(Convert.ToString(ReportsName.DerivativeTradeDetail));
                 }
                 Logger.Logger.WriteException(this, string.Concat(CQCnst.OUTPUT_METHOD, exception.Message,
                         "-", exception.StackTrace));

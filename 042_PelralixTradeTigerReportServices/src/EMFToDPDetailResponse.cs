@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// For EMF->DP (ToHoldDP) requests
     /// </summary>
-    public class EMFToDPDetailResponse
+    public partial class EMFToDPDetailResponse
     {
         /// <summary>
         /// Unlike the other lists this one is never cleared, so each response adds to what is
@@ -17,30 +17,5 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         public BindingList<EMFToDPDetail> LstEMFToDPDetail = new BindingList<EMFToDPDetail>();
 
-        public void EMFDeatilsResponse(List<EMFToDPDetail> EMFToDP)
-        {
-            try
-            {                
-                // Only EMF_TO_DP requests with a positive lot size are kept; a null input list
-                // throws and is logged, and EMFToDPRpt is still raised.
-                foreach (EMFToDPDetail item in EMFToDP)
-                {
-                    if (item.dblFMLotSize > 0)
-                    {
-                        if(item.ReqType == ConstantStrings.TradeTigerConstantStrings.EMF_TO_DP)
-                        ReportsUtil.CreateBindingCollection(LstEMFToDPDetail, item);
-                    }
-                };
-            }
-            catch (IndexOutOfRangeException ex)
-            {
-                Logger.Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_TO_DP_REQUEST);
-            }
-            catch (Exception ex)
-            {
-                Logger.Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_TO_DP_REQUEST);
-            }
-            EventNotifier.DataNotifierNotify(ReportsName.EMFToDPRpt, null);
-        }
     }
 }

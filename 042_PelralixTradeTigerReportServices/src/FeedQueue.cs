@@ -17,10 +17,10 @@ namespace Pelralix.TradeTiger.ReportServices
 
         public FeedQueue()
         {
-            // The sentinel tick carries the queue name as its Symbol, which FeedRequest checks to
-            // exit.
-            Tick tickAbort = new Tick(Constants.ExCode.MCX);
-            tickAbort.Symbol = "TT_FD_FEEDQUEUE";
+            // The sentinel tick carries the queue name as its ScripCode, which FeedRequest checks
+            // to exit.
+            Tick tickAbort = new MXTick { Exchange = Constants.ExCode.MCX };
+            tickAbort.ScripCode = "TT_FD_FEEDQUEUE";
             _objQueue.ThreadAbortString = tickAbort;
             _thread = new Thread(FeedRequest);
             _thread.CurrentCulture = Constants.AppCulterInfo;
@@ -52,12 +52,12 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (obj == null) return;
 
                         oTick = (Tick)obj;
-                        // A tick whose Symbol matches the queue name is the sentinel set as
+                        // A tick whose ScripCode matches the queue name is the sentinel set as
                         // ThreadAbortString; it ends the loop, so a real instrument with that
                         // symbol would stop the worker.
-                        if (oTick.Symbol == "TT_FD_FEEDQUEUE") break;
+                        if (oTick.ScripCode == "TT_FD_FEEDQUEUE") break;
 
-                        LiveFeedData.Instance().Insert(oTick);
+                        RequestUtilityNew.ObjRequestUtilityNew.UpdateCurrentPrice(oTick);
                     }
                     catch (Exception ex)
                     {
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     // Ticks for instruments not in the subscribed list are dropped here and never
                     // reach the queue.
-                    if (LiveFeedData.Instance().dicSubscripedList.ContainsKey(oTick.GetKey))
+                    if (RequestUtilityNew.ObjRequestUtilityNew.dicSubscripedList.ContainsKey(oTick.ScripCode))
                         _objQueue.Enqueue(oTick);
                 }
             }

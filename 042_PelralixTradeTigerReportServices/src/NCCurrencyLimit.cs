@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // loop from the index 1 on wards
                     for (int i = 1; i < allRowData.Length; i++)
                     {
-                        DataRow row = this.dtNCCurLimitStatement.Rows.Add(new object[] { TigerFormattingUtility.InitialCaseToLowerCase(ReportHeadersStorageUtility.NcCurrencyLimitReportHeader.Header[i]), allRowData[i] });
+                        DataRow row = this.dtNCCurLimitStatement.Rows.Add(new object[] { System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(Convert.ToString(ReportHeadersStorageUtility.NcCurrencyLimitReportHeader.Header[i]).ToLower()), allRowData[i] });
                     }
 
                     // A missing first value means no data was parsed, so the payout total is left
@@ -174,8 +174,8 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Runs after the table is rebuilt, because it overwrites the market-value and MTM
                 // rows and recomputes the payout from the fresh values.
                 this.ProcessMTMValue();
-                RequestUtilityNew.ObjRequestUtilityNew.UpdateClientDisplay();
-                Tiger.Gateway.Gateway.ProcessPrintRequest(ReportsName.NcCurLimit, null);
+                RequestUtilityNew.ObjRequestUtilityNew.RaiseOnRepCompleted();
+                ReportsUtility.DataCompleted(ReportsName.NcCurLimit, null);
             }
             catch (System.Exception ex)
             {
@@ -208,10 +208,10 @@ namespace Pelralix.TradeTiger.ReportServices
                     // A sum that fails to parse leaves the value at 0, which is then written into
                     // the table as 0.
                     var parsedMarketValue = double.TryParse(Convert.ToString(RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport
-                        .RowValue(TigerConstants.NETPOSITION_BMVALUE_SUM_HEADER_NAME, TigerConstants.SUM_HEADER_VALUE_CELL)), out marketValue);
+                        .Rows.Find(TigerConstants.NETPOSITION_BMVALUE_SUM_HEADER_NAME)[TigerConstants.SUM_HEADER_VALUE_CELL]), out marketValue);
 
                     var parsedBPL = double.TryParse(Convert.ToString(RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport
-                        .RowValue(TigerConstants.NETPOSITION_BPLVALUE_SUM_HEADER_NAME, TigerConstants.SUM_HEADER_VALUE_CELL)), out bpl);
+                        .Rows.Find(TigerConstants.NETPOSITION_BPLVALUE_SUM_HEADER_NAME)[TigerConstants.SUM_HEADER_VALUE_CELL]), out bpl);
 
                     this.ProcessUpdateMTMCurr(marketValue, bpl);
                 }

@@ -453,8 +453,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     Convert.ToString(inData[12]) == SettingsManager.TerminalID)
                 {
                     LoadESession(inData);
-                    RejectionReason(this, System.Tuple.Create(inData[14], ReportsName.NFNetPosition));
-                    ConfirmationUpdate(ReportsName.NFNetPosition, "");
+                    ReportsUtility.DataCompleted(ReportsName.NFNetPosition, inData[14]);
+                    ReportsUtility.MultiCastDataCompleted(ReportsName.NFNetPosition, "");
                 }
             }
             catch (Exception ex)
@@ -475,11 +475,10 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 lock (dtNFNetPostionReport)
                 {
-                    DataTable dtClone = Tables.CreateSortedPendingBookReport();
+                    DataTable dtClone;
                     // The joined text is split back on the first separator character, so a field
                     // that contains that character would shift every later column.
                     string eSessionData = string.Join(Constants.Seperator, inData, 12, ReportHeadersStorageUtility.NFNetPositionReportHeader.Header.Length - 2);
-                    // The table returned by CreateSortedPendingBookReport is replaced at once.
                     // Only the clone of the report schema is used.
                     dtClone = dtNFNetPostionReport.Clone();
                     DataRowCollection dr = dtClone.Rows;
@@ -691,7 +690,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 }
                             }
                         }
-                        UpdateLimitStmt(RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement, Convert.ToDecimal(totalUnrealizedPL.ToString()), TaggingIndex.BankNiftyUsedMLine, totalRealizedPL);
+                        RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement.ProcessUpdateMTM(Convert.ToDecimal(totalUnrealizedPL.ToString()), Constants.NOTFNO, totalRealizedPL);
                     }
                 }
             }
@@ -731,7 +730,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         dtNFNetPostionReport.AcceptChanges();
                         bool callRes = double.TryParse(Convert.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.CallExpression, NFNetPositionFilter.CallFilter)), out callValue);
                         bool putRes = double.TryParse(Convert.ToString(dtNFNetPostionReport.Compute(NFNetPositionFilter.PutExpression, NFNetPositionFilter.PutFilter)), out putValue);
-                        UpdateLimitStmtForBankNifty(RequestUtilityNew.ObjRequestUtilityNew.oMXLimitstatement, callValue, putValue);
+                        RequestUtilityNew.ObjRequestUtilityNew.oMXLimitstatement.ProcessUpdateMTM(callValue, putValue);
                     }
                 }
                 catch (Exception ex)
@@ -798,7 +797,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 }
                             }
                         }
-                        UpdateLimitStmtForCurrency(RequestUtilityNew.ObjRequestUtilityNew.oNCCurrencyLimit, unrealizedValue, realizedValue);
+                        RequestUtilityNew.ObjRequestUtilityNew.oNCCurrencyLimit.ProcessUpdateMTMCurr(unrealizedValue, realizedValue);
                     }
                 }
                 catch (Exception ex)

@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 dataColumnNunmberStart = 0;
                 OrderReportHeader orderHeader = new OrderReportHeader(fetchData);
 
-                bool isBackup = ReportsUtility.IsOfflineData(ReportsName.NewTradeDetails, orderHeader.RequestId);
+                bool isBackup = ReportsUtility.IsSpanExportReport(ReportsName.NewTradeDetails, orderHeader.RequestId);
 
                 // Headers whose timestamp is not wanted for this report are ignored before any
                 // count or row is touched.
@@ -47,9 +47,9 @@ namespace Pelralix.TradeTiger.ReportServices
                 if (string.Equals((Convert.ToString(orderHeader.ErrorCode) ?? string.Empty), "-4900"))
                 {
                     if (isBackup)
-                        ReportsUtility.RefreshHistroyReportData(ReportsName.NewTradeDetails);
+                        ReportsUtility.ExportSpanResetDownloadingStatus(ReportsName.NewTradeDetails);
                     else
-                        ReportsUtility.RefreshReportData(ReportsName.NewTradeDetails);
+                        ReportsUtility.RemoveLastReportReq(ReportsName.NewTradeDetails);
 
                     return;
                 }
@@ -182,11 +182,11 @@ namespace Pelralix.TradeTiger.ReportServices
                     totalCrntRecdCountNCTradeDet = 0;
 
                     if (isBackup)
-                        ReportsUtility.RefreshHistroyReportData(ReportsName.NewTradeDetails);
+                        ReportsUtility.ExportSpanResetDownloadingStatus(ReportsName.NewTradeDetails);
                     else
-                        ReportsUtility.RefreshReportData(ReportsName.NewTradeDetails);
+                        ReportsUtility.RemoveLastReportReq(ReportsName.NewTradeDetails);
 
-                    ReportsUtility.OnNotyfiedNonFatalErrorOfDomain(ReportsUtility.OnDetailsReport, orderHeader.RequestId, ReportsName.NewTradeDetails, isBackup);
+                    ReportsUtility.OnDetailsReport(orderHeader.RequestId, ReportsName.NewTradeDetails, isBackup);
 
                 }
 

@@ -64,5 +64,16 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             CmtObjConfFields = columns.ToArray();
         }
+
+        /// <summary>
+        /// The DPSR report's column names, set from its header page (DPSR); they fix the width of
+        /// every record.
+        /// </summary>
+        public string[] DPSRColumns { get; private set; }
+
+        public void SetDPSRColumns(List<string> columns)
+        {
+            DPSRColumns = columns.ToArray();
+        }
     }
 }

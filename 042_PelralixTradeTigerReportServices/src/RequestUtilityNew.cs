@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.ReportServices
     /// <summary>
     /// It contains the various function and property for updation of various New Report .
     /// </summary>
-    public class RequestUtilityNew
+    public partial class RequestUtilityNew
     {
         #region Delegate
 
@@ -207,13 +207,6 @@ namespace Pelralix.TradeTiger.ReportServices
         /// EMF to DP detail variable
         /// </summary>
         public EMFToDPDetailResponse emfToDPDetail;
-
-        /// <summary>
-        /// 
-        /// Holds for voice time stamp recording.        
-        /// </summary>
-        public WriteVoiceLoggerData oWriteVoiceLoggerData;
-
 
         /// <summary>
         /// 

@@ -221,9 +221,9 @@ namespace Pelralix.TradeTiger.ReportServices
                     ReportsUtility.RemoveLastReportReq(ReportsName.UnsettledPos);
                 }
 
-                // For an NBFC super user the request is marked downloaded after every page,
+                // For an NBFC user the request is marked downloaded after every page,
                 // success or failure.
-                if (ExchangeInfo.GetIsNBFCSuperUser())
+                if (UserInfo.UserId == Constants.User.NBFC)
                 {
                     if (UserInfo.UserId == Constants.User.NBFC)
                     {
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.UnsettledPos,
                                           Constants.ReportStatus.Failed);
                 Logger.Logger.WriteException(this, "MessageId", e.ToString(), Strings.m_Exception, e.ToString());
-                if (ExchangeInfo.GetIsNBFCSuperUser())
+                if (UserInfo.UserId == Constants.User.NBFC)
                 {
                     if (UserInfo.UserId == Constants.User.NBFC)
                     {

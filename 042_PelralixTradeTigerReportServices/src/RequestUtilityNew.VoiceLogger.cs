@@ -1,0 +1,11 @@
+namespace Pelralix.TradeTiger.ReportServices
+{
+    public partial class RequestUtilityNew
+    {
+        /// <summary>
+        /// 
+        /// Holds for voice time stamp recording.        
+        /// </summary>
+        public WriteVoiceLoggerData oWriteVoiceLoggerData;
+    }
+}
