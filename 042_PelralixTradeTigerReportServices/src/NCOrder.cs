@@ -930,10 +930,10 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     dtOrderReportTemp.Dispose();
                 }
-                // Lead time is passed as the running count minus 1 and the total minus 2. For
+                // Progress is passed as the running count minus 1 and the total minus 2. For
                 // example, with 502 received and 1000 announced, the values passed are 501 and
                 // 998.
-                clsReportHelpers.Calculate_LeadTime(ReportsName.NCOrder,
+                ReportsUtility.UpdateReports(ReportsName.NCOrder,
                     (totalCrntRecdCountNCOrder - 1),
                     (count - 2));
             }

@@ -46,12 +46,12 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 dataColumnNunmberStart = 0;
                 OrderReportHeader orderReportHeader = new OrderReportHeader(fetchData);
-                // Messages whose state differs from the active net-position request state belong
-                // to a stale request and are dropped without being counted.
-                if (!ActiveState.GetInstance().REPORT_STATUS[ReportsName.NET_POSITION_REPORTS].Equals(orderReportHeader.State))
+                // Messages of a request this report is not waiting for belong to a stale request
+                // and are dropped without being counted.
+                if (!ReportsUtility.IsRptReqIDMatching(ReportsName.NET_POSITION_REPORTS, orderReportHeader.RequestId))
                     return;
 
-                List<string> list = Util.Util.ListPool.Get();
+                List<string> list = new List<string>();
                 object[] data = null;
                 object[] finalData = null;
 
@@ -59,14 +59,13 @@ namespace Pelralix.TradeTiger.ReportServices
 
                 int incommingRecordCount = Convert.ToInt32(orderReportHeader.RecordCountInMessage);
 
-                // A "4900" confirmation clears the report and restarts the download timeout. It
+                // A "4900" confirmation ends the report's request and marks it downloading. It
                 // returns before the record counter is touched, so this message adds nothing to
                 // the count.
                 if (string.Equals(Convert.ToString(orderReportHeader.ConfimationNo), "4900"))
                 {
-                    ReportDataProcessor.ClearReportData(ReportsName.NET_POSITION_REPORTS);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NET_POSITION_REPORTS);
                     isRequestDownloaded = ReportRequest.DOWNLOADING;
-                    ReportDataProcessor.ProcessReportRequestTimeOut(RequestUtilityNew.ObjRequestUtilityNew);
                     return;
                 }
 
@@ -102,8 +101,8 @@ namespace Pelralix.TradeTiger.ReportServices
                                 list.Add(str);
                                 recordcount++;
 
-                                ReportDataProcessor.SetCompressionLevel(ReportsName.NET_POSITION_REPORTS, list);
-                                ReportsBase.GetInstance().ProcessReportRequest(this, ReportsName.NET_POSITION_REPORTS);
+                                ReportsColumnMapping.Instance.SetNetPositionColumns(list);
+                                GridViewFormation(ReportsName.NET_POSITION_REPORTS);
                                 CreateColumnInTurnOverReport();
 
                                 // Moves the start index past the header fields so the shared loop
@@ -132,7 +131,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             {
                                 requestData.Add(fetchData);
                             }
-                            ProcessReportRequestTimeOut("Please wait still we are loading...!");
+                            RaiseOnLogger("Please wait still we are loading...!");
                             return;
                         }
 
@@ -141,8 +140,8 @@ namespace Pelralix.TradeTiger.ReportServices
                         // Every row has exactly this many fields, the last of which ends in '*'.
                         // Stepping the start index by this value keeps it aligned with the next
                         // row.
-                        recordcount = NetPositionReportData.GetColumns().Length;
-                        data = new object[NetPositionReportData.GetColumns().Length];
+                        recordcount = ReportsColumnMapping.Instance.NetPositionColumns.Length;
+                        data = new object[ReportsColumnMapping.Instance.NetPositionColumns.Length];
 
                         for (int s = dataColumnNunmberStart; s < fetchData.GetLength(0); s++)
                         {
@@ -221,8 +220,8 @@ namespace Pelralix.TradeTiger.ReportServices
                     // The second loop runs for both header and data messages. It resumes at
                     // dataColumnNunmberStart, which by now points past whatever the block above
                     // already consumed.
-                    recordcount = NetPositionReportData.GetColumns().Length;
-                    finalData = new object[NetPositionReportData.GetColumns().Length];
+                    recordcount = ReportsColumnMapping.Instance.NetPositionColumns.Length;
+                    finalData = new object[ReportsColumnMapping.Instance.NetPositionColumns.Length];
                     int i = 0;
                     for (int j = dataColumnNunmberStart; j < fetchData.GetLength(0); j++)
                     {
@@ -290,7 +289,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // starts a fresh download.
                     processStatus = false;
                     totalCrntRecdCountNCNet = TemptotalCrntRecdCountNetPos = 0;
-                    ReportDataProcessor.ClearReportData(ReportsName.NET_POSITION_REPORTS);
+                    ReportsUtility.RemoveLastReportReq(ReportsName.NET_POSITION_REPORTS);
 
                     // Moves any rows still in the temp table into the main table and rebuilds the
                     // turnover rows before the grid is refreshed.
@@ -299,15 +298,14 @@ namespace Pelralix.TradeTiger.ReportServices
                     DataTable dtNetPositionReport = null;
                     lock (dtNetTurnOverReport)
                     {
-                        dtNetPositionReport = ReportDataProcessor.GetReportDataSource(dtNetTurnOverReport);
+                        dtNetPositionReport = dtNetTurnOverReport.Copy();
                     }
-                    base.OnPreRequestUpdation(this, Tuple.Create<DataTable, ReportsName>(dtNetPositionReport, ReportsName.NET_POSITION_REPORTS));
-                    ReportDataProcessor.UpdateReportStatus(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, Constants.ReportStatus.DONE);
-                    ReportDataProcessor.ProcessReportRequestTimeOut(ReportsName.NET_POSITION_REPORTS, null);
+                    ReportsUtility.DataCompleted(ReportsName.NET_POSITION_REPORTS, dtNetPositionReport);
+                    RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NET_POSITION_REPORTS, Constants.ReportStatus.DONE);
                     // The ACE role, or the RE role with advanced orders off and both dynamic-cash
                     // checks passing, refreshes the grid synchronously. All others use the
                     // asynchronous path. The same condition appears in ProcessConfirmation.
-                    if (UserInfo.UserId == Constants.User.ACE || (UserInfo.UserId == Constants.User.RE && AdminSettings.Reference.IsAdvanceOrderEnabled == false && OrderPadUtility.DynCashReportPositionBalance(ref AdminSettings.Reference.IsDynCashRptEnablePB) && OrderPadUtility.DynCashReportPosition(ref AdminSettings.Reference.IsDynCashRptEnablePB)))
+                    if (UserInfo.UserId == Constants.User.ACE || (UserInfo.UserId == Constants.User.RE && AdminSettings.Reference.IsAdvanceOrderEnabled == false && AdminSettings.Reference.IsDynCashRptEnablePB.HasValue && AdminSettings.Reference.IsDynCashRptEnablePB.Value))
                     {
                         ReceiveDispatcherProcessor.ProcessReportEntryToGridInSync(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, true);
 
@@ -319,26 +317,24 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
 
                 // Runs after every message, including failed ones in the catch block, so that an
-                // ACE user's pending download request times out consistently.
-                if (ReportDataProcessor.IsDownloadingRqstGenerated())
+                // ACE user's pending download request is marked downloading consistently.
+                if (isRequestDownloaded == ReportRequest.No)
                 {
                     if (UserInfo.UserId == Constants.User.ACE)
                     {
                         isRequestDownloaded = ReportRequest.DOWNLOADING;
-                        ReportDataProcessor.ProcessReportRequestTimeOut(RequestUtilityNew.ObjRequestUtilityNew);
                     }
                 }
             }
             catch (Exception ex)
             {
-                ReportDataProcessor.UpdateReportStatus(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, Constants.ReportStatus.ERROR);
+                RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NET_POSITION_REPORTS, Constants.ReportStatus.ERROR);
                 GlobalLogger.LogWrite(GeneralEvents.Reference, "Netposition::ExecuteProcess()", ex.Message + " " + ex.StackTrace);
-                if (ReportDataProcessor.IsDownloadingRqstGenerated())
+                if (isRequestDownloaded == ReportRequest.No)
                 {
                     if (UserInfo.UserId == Constants.User.ACE)
                     {
                         isRequestDownloaded = ReportRequest.DOWNLOADING;
-                        ReportDataProcessor.ProcessReportRequestTimeOut(RequestUtilityNew.ObjRequestUtilityNew);
                     }
                 }
             }
@@ -356,17 +352,17 @@ namespace Pelralix.TradeTiger.ReportServices
                 TemptotalCrntRecdCountNetPos = 0;
                 lock (dtNetPostionReportTemp)
                 {
-                    ReportDataProcessor.RemoveAllItemFromDataTable(dtNetPostionReport);
+                    dtNetPostionReport.Clear();
                     dtNetPostionReport.Merge(dtNetPostionReportTemp);
                     dtNetPostionReport.AcceptChanges();
                     // This must run before the truncation below, because it reads the segment rows
                     // from dtNetPostionReportTemp, not from the merged table.
                     ProcessDefaultListData();
-                    ReportDataProcessor.TrucatedDataTable(dtNetPostionReportTemp);
+                    dtNetPostionReportTemp.Clear();
                 }
                 // Both counts are passed minus one to the UI progress update. For example, 150
                 // received out of 300 is shown as 149 of 299.
-                ReportDataProcessor.UpdateUIRecordReceivedCount(ReportsName.NET_POSITION_REPORTS, totalCrntRecdCountNCNet - 1, totalCount - 1);
+                ReportsUtility.UpdateReports(ReportsName.NET_POSITION_REPORTS, totalCrntRecdCountNCNet - 1, totalCount - 1);
             }
             catch (Exception ex)
             {
@@ -425,13 +421,13 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     if (!IsNullOrEmpty(scripCode))
                     {
-                        OnPreRequestUpdation(this, Tuple.Create<string, ReportsName>(scripCode, ReportsName.NET_POSITION_REPORTS));
+                        ReportsUtility.DataCompleted(ReportsName.NET_POSITION_REPORTS, scripCode);
                     }
 
                     #region FIRADPROCESSING
                     ReportDataProcessor.AddOrUpdateScripCodeAndSegmentKey(ReportsName.NET_POSITION_REPORTS, "");
 
-                    MarketWatchItem item = GRWReports4Mkt.GetInstance().GetDeskOrderParameter();
+                    MarketWatchItem item = new MarketWatchItem();
 
                     // The tuple items are assigned crosswise. Item2 (the security code) goes to
                     // Exchange, and the local named exchange (the trading symbol) goes to
@@ -441,7 +437,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     item.ScripName = pendingOrderDetails.Item3;
                     item.ScripCode = exchange;
 
-                    if (UserInfo.UserId == Constants.User.ACE || (UserInfo.UserId == Constants.User.RE && AdminSettings.Reference.IsAdvanceOrderEnabled == false && OrderPadUtility.DynCashReportPositionBalance(ref AdminSettings.Reference.IsDynCashRptEnablePB) && OrderPadUtility.DynCashReportPosition(ref AdminSettings.Reference.IsDynCashRptEnablePB)))
+                    if (UserInfo.UserId == Constants.User.ACE || (UserInfo.UserId == Constants.User.RE && AdminSettings.Reference.IsAdvanceOrderEnabled == false && AdminSettings.Reference.IsDynCashRptEnablePB.HasValue && AdminSettings.Reference.IsDynCashRptEnablePB.Value))
                     {
                         ReceiveDispatcherProcessor.ProcessReportEntryToGridInSync(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, true, item);
                     }
@@ -467,12 +463,12 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             try
             {
-                string symbol = tick.Symbol;
+                string symbol = tick.ScripCode;
                 float fltp = tick.LTP;
                 // The string form of the LTP is what is later parsed with Convert.ToDecimal. A
                 // value that doesn't parse makes that segment's update fail and get logged.
-                string lastTradePrice = ReportDataProcessor.IsValidLTP(ref fltp);
-                string exchange = ReportDataProcessor.GetExchangeFromExchType(tick.ExchType);
+                string lastTradePrice = Convert.ToString(fltp);
+                string exchange = tick.ExchangeShort;
                 string scripCode = Empty;
                 CashScripMaster cashScripMaster = null;
 
@@ -487,10 +483,10 @@ namespace Pelralix.TradeTiger.ReportServices
                             // on an empty SecurityCode.
                             if (string.Equals(tick.Exchange, "NSEFO") || string.Equals(tick.Exchange, "BSEFO"))
                             {
-                                cashScripMaster = MarketData.FetchScrip(tick.Exchange, symbol) as CashScripMaster;
+                                cashScripMaster = MarketData.FetchScrip(tick.ExchCode, symbol) as CashScripMaster;
                                 if (cashScripMaster != null)
                                 {
-                                    scripCode = cashScripMaster.InstrumentToken;
+                                    scripCode = cashScripMaster.ScripCode;
                                 }
                             }
                         }
@@ -518,10 +514,10 @@ namespace Pelralix.TradeTiger.ReportServices
                 DataTable dt = dtNetTurnOverReport;
                 lock (dtNetTurnOverReport)
                 {
-                    for (int i = 0; i < NetPositionReportData.GetColumns().Length; i++)
+                    for (int i = 0; i < ReportsColumnMapping.Instance.NetPositionColumns.Length; i++)
                     {
-                        DataColumn column = MakeColumns(NetPositionReportData.GetColumns()[i].Column);
-                        string columName = NetPositionReportData.GetColumns()[i].Column;
+                        DataColumn column = new DataColumn(ReportsColumnMapping.Instance.NetPositionColumns[i]);
+                        string columName = ReportsColumnMapping.Instance.NetPositionColumns[i];
 
                         if (columName != null)
                         {
@@ -544,7 +540,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         // Columns are only added when missing, so repeated header messages do not
                         // throw a duplicate-column error.
-                        if (!(dt.Columns.Contains(NetPositionReportData.GetColumns()[i].Column)))
+                        if (!(dt.Columns.Contains(ReportsColumnMapping.Instance.NetPositionColumns[i])))
                         {
                             dt.Columns.Add(column);
                         }
@@ -625,7 +621,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key));
+                            string BC = ((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key))?.Series;
                             if (IsNullOrEmpty(BC))
                             {
                                 values[2] = "-";
@@ -698,7 +694,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key));
+                            string BC = ((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key))?.Series;
                             if (IsNullOrEmpty(BC))
                             {
                                 values[2] = "-";
@@ -771,7 +767,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         else
                         {
-                            string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key));
+                            string BC = ((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key))?.Series;
                             if (IsNullOrEmpty(BC))
                             {
                                 values[2] = "-";
@@ -825,7 +821,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         private Tuple<string, string, string> GetPendingOrderOfNetPositionReport(string[] inData)
         {
-            if (NetPositionReportData.GetColumns() == null)
+            if (ReportsColumnMapping.Instance.NetPositionColumns == null)
             {
                 return null;
             }
@@ -838,7 +834,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 DataTable dtNetPosTemp = new DataTable();
                 // Join throws when inData has fewer than 12 plus the column count elements. The
                 // catch then returns whatever was set before the failure.
-                string joinedData = Join("|", inData, 12, NetPositionReportData.GetColumns().Length);
+                string joinedData = Join("|", inData, 12, ReportsColumnMapping.Instance.NetPositionColumns.Length);
                 object[] column_value_pairs;
                 DataRow[] foundRows;
 
@@ -867,7 +863,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset));
+                        string BC = ((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset))?.Series;
                         if (IsNullOrEmpty(BC))
                         {
                             column_value_pairs[2] = "-";
@@ -942,7 +938,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         private Tuple<string, string> ForwardOptionchangeOrderOfNetPositionReport(string[] inData)
         {
-            if (NetPositionReportData.GetColumns() == null)
+            if (ReportsColumnMapping.Instance.NetPositionColumns == null)
             {
                 return null;
             }
@@ -953,7 +949,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 DataTable dtNetPosTemp = new DataTable();
-                string joinedData = Join("|", inData, 12, NetPositionReportData.GetColumns().Length);
+                string joinedData = Join("|", inData, 12, ReportsColumnMapping.Instance.NetPositionColumns.Length);
                 object[] column_value_pairs;
                 DataRow[] foundRows;
 
@@ -978,7 +974,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset));
+                        string BC = ((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset))?.Series;
                         if (IsNullOrEmpty(BC))
                         {
                             column_value_pairs[2] = "-";
@@ -1052,7 +1048,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 return null;
             }
 
-            if (NetPositionReportData.GetColumns() == null)
+            if (ReportsColumnMapping.Instance.NetPositionColumns == null)
             {
                 return null;
             }
@@ -1063,7 +1059,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 DataTable dtNetPosTemp = new DataTable();
-                string joinedData = Join("|", inData, 12, NetPositionReportData.GetColumns().Length);
+                string joinedData = Join("|", inData, 12, ReportsColumnMapping.Instance.NetPositionColumns.Length);
                 object[] column_value_pairs;
                 DataRow[] foundRows;
 
@@ -1093,7 +1089,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset));
+                        string BC = ((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset))?.Series;
                         if (IsNullOrEmpty(BC))
                         {
                             column_value_pairs[2] = "-";
@@ -1168,7 +1164,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 return null;
             }
 
-            if (NetPositionReportData.GetColumns() == null)
+            if (ReportsColumnMapping.Instance.NetPositionColumns == null)
             {
                 return null;
             }
@@ -1179,7 +1175,7 @@ namespace Pelralix.TradeTiger.ReportServices
             try
             {
                 DataTable dtNetPosTemp = new DataTable();
-                string joinedData = Join("|", inData, 12, NetPositionReportData.GetColumns().Length);
+                string joinedData = Join("|", inData, 12, ReportsColumnMapping.Instance.NetPositionColumns.Length);
                 object[] column_value_pairs;
                 DataRow[] foundRows;
 
@@ -1208,7 +1204,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset));
+                        string BC = ((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), asset))?.Series;
                         if (IsNullOrEmpty(BC))
                         {
                             column_value_pairs[2] = "-";
@@ -1439,7 +1435,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    ProcessReportRequestTimeOut("Netposition::ProcessPendingConfirmationFirstTime()" + ex.Message + " " + ex.StackTrace);
+                    RaiseOnLogger("Netposition::ProcessPendingConfirmationFirstTime()" + ex.Message + " " + ex.StackTrace);
                 }
                 finally
                 {
@@ -1475,7 +1471,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     else
                     {
-                        string BC = Cash_Instruments_Series((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key));
+                        string BC = ((CashScripMaster)MarketData.FetchScrip(ExchangeMap.GetExchangeSegment(scripCode), key))?.Series;
                         if (IsNullOrEmpty(BC))
                         {
                             values[2] = "-";

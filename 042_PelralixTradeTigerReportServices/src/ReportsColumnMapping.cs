@@ -75,5 +75,16 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             DPSRColumns = columns.ToArray();
         }
+
+        /// <summary>
+        /// The net position report's column names, set from its "4903" header message
+        /// (Netposition); they fix the width of every row and the turnover table's columns.
+        /// </summary>
+        public string[] NetPositionColumns { get; private set; }
+
+        public void SetNetPositionColumns(List<string> columns)
+        {
+            NetPositionColumns = columns.ToArray();
+        }
     }
 }
