@@ -64,5 +64,27 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             CmtObjConfFields = columns.ToArray();
         }
+
+        /// <summary>
+        /// The DPSR report's column names, set from its header page (DPSR); they fix the width of
+        /// every record.
+        /// </summary>
+        public string[] DPSRColumns { get; private set; }
+
+        public void SetDPSRColumns(List<string> columns)
+        {
+            DPSRColumns = columns.ToArray();
+        }
+
+        /// <summary>
+        /// The net position report's column names, set from its "4903" header message
+        /// (Netposition); they fix the width of every row and the turnover table's columns.
+        /// </summary>
+        public string[] NetPositionColumns { get; private set; }
+
+        public void SetNetPositionColumns(List<string> columns)
+        {
+            NetPositionColumns = columns.ToArray();
+        }
     }
 }
