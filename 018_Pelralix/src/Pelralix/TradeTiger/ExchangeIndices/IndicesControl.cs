@@ -64,36 +64,36 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 // follow InitializeComponent. Before it those fields are null.
                 Alignment();
 
-                NCIndexControl.Indexname.SetValue(TextBlock.TextProperty, NCIndexCaption);
-                NCIndexControlpopUp.tblSelectedIndex.SetValue(TextBlock.TextProperty, NCIndexCaption);
+                NCIndexControl.tbHeader.SetValue(TextBlock.TextProperty, NCIndexCaption);
+                NCIndexControlpopUp.tbIndexName.SetValue(TextBlock.TextProperty, NCIndexCaption);
                 // The advance/decline captions are blanked with a space. BC blanks only cAGR, and
                 // NX keeps both because Alignment hides them.
-                NCIndexControlpopUp.cADS.SetValue(TextBlock.TextProperty, Constants.STR_SPACE);
+                NCIndexControlpopUp.tbAdsLabel.SetValue(TextBlock.TextProperty, Constants.STR_SPACE);
                 NCIndexControlpopUp.cAGR.SetValue(TextBlock.TextProperty, Constants.STR_SPACE);
                 NCIndexControl.MouseDoubleClick += NCIndexControl_MouseDoubleClick;
 
-                RNIndexControl.IndexName_Currency.SetValue(TextBlock.TextProperty, RNIndexCaption);
-                RNIndexControlpopUp.GR.IndexName_Currency.SetValue(TextBlock.TextProperty, GRIndexCaption);
-                RNIndexControlpopUp.Gc.IndexName_Currency.SetValue(TextBlock.TextProperty, GcIndexCaption);
-                RNIndexControlpopUp.Sr.IndexName_Currency.SetValue(TextBlock.TextProperty, SrIndexCaption);
+                RNIndexControl.tbIndexName.SetValue(TextBlock.TextProperty, RNIndexCaption);
+                RNIndexControlpopUp.currIndex1.tbIndexName.SetValue(TextBlock.TextProperty, GRIndexCaption);
+                RNIndexControlpopUp.currIndex2.tbIndexName.SetValue(TextBlock.TextProperty, GcIndexCaption);
+                RNIndexControlpopUp.currIndex3.tbIndexName.SetValue(TextBlock.TextProperty, SrIndexCaption);
                 RNIndexControl.MouseDoubleClick += RNIndexControl_MouseDoubleClick;
 
-                BCIndexControl.Indexname.SetValue(TextBlock.TextProperty, BCIndexCaption);
-                BCIndexControlpopUp.tblSelectedIndex.SetValue(TextBlock.TextProperty, BCIndexCaption);
+                BCIndexControl.tbHeader.SetValue(TextBlock.TextProperty, BCIndexCaption);
+                BCIndexControlpopUp.tbIndexName.SetValue(TextBlock.TextProperty, BCIndexCaption);
                 BCIndexControlpopUp.cAGR.SetValue(TextBlock.TextProperty, Constants.STR_SPACE);
                 BCIndexControl.MouseDoubleClick += BCIndexControl_MouseDoubleClick;
 
-                MXIndexControl.Indexname.SetValue(TextBlock.TextProperty, MXIndexCaption);
-                MXIndexControlpopUp.tblSelectedIndex.SetValue(TextBlock.TextProperty, MXIndexCaption);
-                MXIndexControlpopUp.cADS.SetValue(TextBlock.TextProperty, Constants.STR_SPACE);
+                MXIndexControl.tbHeader.SetValue(TextBlock.TextProperty, MXIndexCaption);
+                MXIndexControlpopUp.tbIndexName.SetValue(TextBlock.TextProperty, MXIndexCaption);
+                MXIndexControlpopUp.tbAdsLabel.SetValue(TextBlock.TextProperty, Constants.STR_SPACE);
                 MXIndexControlpopUp.cAGR.SetValue(TextBlock.TextProperty, Constants.STR_SPACE);
                 MXIndexControl.MouseDoubleClick += MXIndexControl_MouseDoubleClick;
 
-                NXIndexControl.Indexname.SetValue(TextBlock.TextProperty, NXIndexCaption);
-                NXIndexControlpopUp.tblSelectedIndex.SetValue(TextBlock.TextProperty, NXIndexCaption);
+                NXIndexControl.tbHeader.SetValue(TextBlock.TextProperty, NXIndexCaption);
+                NXIndexControlpopUp.tbIndexName.SetValue(TextBlock.TextProperty, NXIndexCaption);
                 // The NX tile's value text starts as a space until ValueChange or live data sets
                 // it.
-                NXIndexControl.Indexvalue.SetValue(TextBlock.TextProperty, Constants.STR_SPACE);
+                NXIndexControl.tbPoints.SetValue(TextBlock.TextProperty, Constants.STR_SPACE);
                 NXIndexControl.MouseDoubleClick += NXIndexControl_MouseDoubleClick;
 
                 // White is applied after the captions are set. It covers the five tiles and the
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
 
                 //NSEFNO
                 NXIndexControlpopUp.cAGR.Visibility = Visibility.Hidden;
-                NXIndexControlpopUp.cADS.Visibility = Visibility.Hidden;
+                NXIndexControlpopUp.tbAdsLabel.Visibility = Visibility.Hidden;
                 NXIndexControlpopUp.grid1.Visibility = Visibility.Hidden;
                 NXIndexControlpopUp.grdSubMinus.Visibility = Visibility.Hidden;
             }
@@ -276,10 +276,10 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 this.RNIndexControl.ApplyForeColor(brush);
 
 
-                this.NCIndexControlpopUp.ApplyForeColor(brush);
-                this.BCIndexControlpopUp.ApplyForeColor(brush);
-                this.MXIndexControlpopUp.ApplyForeColor(brush);
-                this.NXIndexControlpopUp.ApplyForeColor(brush);
+                this.NCIndexControlpopUp.ApplyForeColorPop(brush);
+                this.BCIndexControlpopUp.ApplyForeColorPop(brush);
+                this.MXIndexControlpopUp.ApplyForeColorPop(brush);
+                this.NXIndexControlpopUp.ApplyForeColorPop(brush);
             }
 
             catch (Exception exp)
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                                 {
                                     mk.ChgIndicator = value.ToString(AppGlobal.StrNSEFIX);
                                 }
-                                RNIndexControl.SetIndexValueData(mk);
+                                RNIndexControl.SetIdxNameValue(mk);
                             }
                             else if (mk.IndexName == Constants.IndexPartitions.SXMUS)
                             {
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                                 {
                                     mk.ChgIndicator = value.ToString(AppGlobal.StrNSEFIX);
                                 }
-                                RNIndexControlpopUp.GR.SetIndexValueData(mk);
+                                RNIndexControlpopUp.currIndex1.SetIdxNameValue(mk);
                             }
                             else if (mk.IndexName == Constants.IndexPartitions.GCMUS)
                             {
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                                 {
                                     mk.ChgIndicator = value.ToString(AppGlobal.StrNSEFIX);
                                 }
-                                RNIndexControlpopUp.Gc.SetIndexValueData(mk);
+                                RNIndexControlpopUp.currIndex2.SetIdxNameValue(mk);
                             }
                             else if (mk.IndexName == Constants.IndexPartitions.SRMUS)
                             {
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                                 {
                                     mk.ChgIndicator = value.ToString(AppGlobal.StrNSEFIX);
                                 }
-                                RNIndexControlpopUp.Sr.SetIndexValueData(mk);
+                                RNIndexControlpopUp.currIndex3.SetIdxNameValue(mk);
                             }
                         }
                         catch (Exception e)
@@ -432,8 +432,8 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                             {
                                 mk.ChgIndicator = Constants.STR_PLUS_SYMBOL + Constants.CalculateIndexChangeValue(mk);
                             }
-                            NCIndexControl.SetIndexValueData(mk);
-                            NCIndexControlpopUp.SetIndexValueData(mk);
+                            NCIndexControl.SetIdxNameValue(mk);
+                            NCIndexControlpopUp.SetIdxNameValue(mk);
                         }
                         break;
                     case Constants.ExCode.BSE_EQ:
@@ -445,8 +445,8 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                                 {
                                     mk.ChgIndicator = Constants.STR_PLUS_SYMBOL + Constants.CalculateIndexChangeValue(mk);
                                 }
-                                BCIndexControl.SetIndexValueData(mk);
-                                BCIndexControlpopUp.SetIndexValueData(mk);
+                                BCIndexControl.SetIdxNameValue(mk);
+                                BCIndexControlpopUp.SetIdxNameValue(mk);
 
                             }
                             break;
@@ -460,8 +460,8 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                                 {
                                     mk.ChgIndicator = Constants.STR_PLUS_SYMBOL + Constants.CalculateIndexChangeValue(mk);
                                 }
-                                MXIndexControl.SetIndexValueData(mk);
-                                MXIndexControlpopUp.SetIndexValueData(mk);
+                                MXIndexControl.SetIdxNameValue(mk);
+                                MXIndexControlpopUp.SetIdxNameValue(mk);
 
                             }
                             break;
@@ -475,8 +475,8 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                                 {
                                     mk.ChgIndicator = Constants.STR_PLUS_SYMBOL + Constants.CalculateIndexChangeValue(mk);
                                 }
-                                NXIndexControl.SetIndexValueData(mk);
-                                NXIndexControlpopUp.SetIndexValueData(mk);
+                                NXIndexControl.SetIdxNameValue(mk);
+                                NXIndexControlpopUp.SetIdxNameValue(mk);
 
                             }
                             break;
@@ -506,16 +506,16 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 switch (ex)
                 {
                     case Constants.ExCode.BSE_EQ:
-                        BCIndexControlpopUp.SetIndexADSData(mk);
+                        BCIndexControlpopUp.SetMarketADS(mk);
                         break;
                     case Constants.ExCode.NSE_MIBEX:
-                        MXIndexControlpopUp.SetIndexADSData(mk);
+                        MXIndexControlpopUp.SetMarketADS(mk);
                         break;
                     case Constants.ExCode.NSE_FUTIDX:
-                        NXIndexControlpopUp.SetIndexADSData(mk);
+                        NXIndexControlpopUp.SetMarketADS(mk);
                         break;
                     case Constants.ExCode.NSE_EQ:
-                        NCIndexControlpopUp.SetIndexADSData(mk);
+                        NCIndexControlpopUp.SetMarketADS(mk);
                         break;
                 }
 
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
         #region SetIndexStatusData
 
         /// <summary>
-        /// Equity-side codes set MarketStatus and derivative-side codes set ClosingStat on the same
+        /// Equity-side codes set the equity status and derivative-side codes the F&O status on the same
         /// tile and popup pair. NCDEX_CURR feeds the MX pair and BSE_FO feeds the BC pair.
         /// </summary>
         public void SetIndexStatusData(Constants.ExCode ex, string status)
@@ -540,38 +540,38 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 switch (ex)
                 {
                     case Constants.ExCode.BSE_EQ:
-                        BCIndexControl.MarketStatus = status;
-                        BCIndexControlpopUp.MarketStatus = status;
+                        BCIndexControl.UpdateEQMarketStatus(status);
+                        BCIndexControlpopUp.UpdateEQMarketStatus(status);
                         break;
                     case Constants.ExCode.BSE_FO:
-                        BCIndexControl.ClosingStat = status;
-                        BCIndexControlpopUp.ClosingStat = status;
+                        BCIndexControl.UpdateFOMarketStatus(status);
+                        BCIndexControlpopUp.UpdateFOMarketStatus(status);
                         break;
                     case Constants.ExCode.NSE_MIBEX:
-                        MXIndexControl.MarketStatus = status;
-                        MXIndexControlpopUp.MarketStatus = status;
+                        MXIndexControl.UpdateEQMarketStatus(status);
+                        MXIndexControlpopUp.UpdateEQMarketStatus(status);
                         break;
                     case Constants.ExCode.NCDEX_CURR:
-                        MXIndexControl.ClosingStat = status;
-                        MXIndexControlpopUp.ClosingStat = status;
+                        MXIndexControl.UpdateFOMarketStatus(status);
+                        MXIndexControlpopUp.UpdateFOMarketStatus(status);
                         break;
                     case Constants.ExCode.NSE_FUTIDX:
-                        NXIndexControl.MarketStatus = status;
-                        NXIndexControlpopUp.MarketStatus = status;
+                        NXIndexControl.UpdateEQMarketStatus(status);
+                        NXIndexControlpopUp.UpdateEQMarketStatus(status);
                         break;
                     case Constants.ExCode.NSE_EQ:
-                        NCIndexControl.MarketStatus = status;
-                        NCIndexControlpopUp.MarketStatus = status;
+                        NCIndexControl.UpdateEQMarketStatus(status);
+                        NCIndexControlpopUp.UpdateEQMarketStatus(status);
                         break;
                     case Constants.ExCode.NSE_FO:
-                        NCIndexControl.ClosingStat = status;
-                        NCIndexControlpopUp.ClosingStat = status;
+                        NCIndexControl.UpdateFOMarketStatus(status);
+                        NCIndexControlpopUp.UpdateFOMarketStatus(status);
                         break;
                     case Constants.ExCode.NCE_CDS_FUTURES:
                     case Constants.ExCode.NCE_CDS_OPTIONS:
                         // Currency status reaches only the RN tile; its popup has no status field
                         // here.
-                        RNIndexControl.MarketStatus = status;
+                        RNIndexControl.UpdateMarketStatus(status);
                         break;
 
                 }
@@ -598,16 +598,16 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 switch (ex)
                 {
                     case Constants.ExCode.BSE_EQ:
-                        BCIndexControlpopUp.SetIndexTOData(mk);
+                        BCIndexControlpopUp.SetMarketEQTO(mk);
                         break;
                     case Constants.ExCode.NSE_MIBEX:
-                        MXIndexControlpopUp.SetIndexTOData(mk);
+                        MXIndexControlpopUp.SetMarketEQTO(mk);
                         break;
                     case Constants.ExCode.NSE_FUTIDX:
-                        NXIndexControlpopUp.SetIndexTOData(mk);
+                        NXIndexControlpopUp.SetMarketEQTO(mk);
                         break;
                     case Constants.ExCode.NSE_EQ:
-                        NCIndexControlpopUp.SetIndexTOData(mk);
+                        NCIndexControlpopUp.SetMarketEQTO(mk);
                         break;
                 }
 
@@ -633,13 +633,13 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 switch (ex)
                 {
                     case Constants.ExCode.BSE_FO:
-                        BCIndexControlpopUp.SetIndexFOData(mk);
+                        BCIndexControlpopUp.SetMarketFOTO(mk);
                         break;
                     case Constants.ExCode.NCDEX_CURR:
-                        MXIndexControlpopUp.SetIndexFOData(mk);
+                        MXIndexControlpopUp.SetMarketFOTO(mk);
                         break;
                     case Constants.ExCode.NSE_FO:
-                        NCIndexControlpopUp.SetIndexFOData(mk);
+                        NCIndexControlpopUp.SetMarketFOTO(mk);
                         break;
 
 
@@ -712,7 +712,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.Raise_LogSendMsgs(ExchangeIndices, GeneralEvents.MessageType.Error, "SetInitialIndexNameValueData Error" + exp.Message + exp.StackTrace);
+                GeneralEvents.Reference.Raise_LogSendMsgs(ExchangeIndices, "SetInitialIndexNameValueData Error" + exp.Message + exp.StackTrace);
             }
         }
         /// <summary>
@@ -739,21 +739,21 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 md.ChgIndicator = "-0.00";
                 md.LTP = 0f;
                 MarketIndex ml = md;
-                NCIndexControl.SetIndexValueData(mk);
+                NCIndexControl.SetIdxNameValue(mk);
 
-                RNIndexControl.SetIndexValueData(ml);
-                RNIndexControlpopUp.GR.SetIndexValueData(ml);
-                RNIndexControlpopUp.Sr.SetIndexValueData(ml);
-                RNIndexControlpopUp.Gc.SetIndexValueData(ml);
+                RNIndexControl.SetIdxNameValue(ml);
+                RNIndexControlpopUp.currIndex1.SetIdxNameValue(ml);
+                RNIndexControlpopUp.currIndex3.SetIdxNameValue(ml);
+                RNIndexControlpopUp.currIndex2.SetIdxNameValue(ml);
 
-                BCIndexControl.SetIndexValueData(mk);
-                MXIndexControl.SetIndexValueData(mk);
-                NXIndexControl.SetIndexValueData(mk);
+                BCIndexControl.SetIdxNameValue(mk);
+                MXIndexControl.SetIdxNameValue(mk);
+                NXIndexControl.SetIdxNameValue(mk);
 
-                NCIndexControlpopUp.SetIndexValueData(mk);
-                BCIndexControlpopUp.SetIndexValueData(mk);
-                MXIndexControlpopUp.SetIndexValueData(mk);
-                NXIndexControlpopUp.SetIndexValueData(mk);
+                NCIndexControlpopUp.SetIdxNameValue(mk);
+                BCIndexControlpopUp.SetIdxNameValue(mk);
+                MXIndexControlpopUp.SetIdxNameValue(mk);
+                NXIndexControlpopUp.SetIdxNameValue(mk);
 
 
                 // These count fields are set to the literal strings shown, and the same object
@@ -763,18 +763,18 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 ma.rfCount = "refCount";
                 ma.ncCount = "refCount";
                 MarketADS mb = ma;
-                NCIndexControlpopUp.SetIndexADSData(mb);
-                BCIndexControlpopUp.SetIndexADSData(mb);
-                MXIndexControlpopUp.SetIndexADSData(mb);
-                NXIndexControlpopUp.SetIndexADSData(mb);
+                NCIndexControlpopUp.SetMarketADS(mb);
+                BCIndexControlpopUp.SetMarketADS(mb);
+                MXIndexControlpopUp.SetMarketADS(mb);
+                NXIndexControlpopUp.SetMarketADS(mb);
 
                 MarketIndex mc = new MarketIndex();
                 mc.LTP = 0f;
                 MarketIndex md1 = mc;
-                NCIndexControlpopUp.SetIndexTOData(md1);
-                BCIndexControlpopUp.SetIndexTOData(md1);
-                MXIndexControlpopUp.SetIndexTOData(md1);
-                NXIndexControlpopUp.SetIndexTOData(md1);
+                NCIndexControlpopUp.SetMarketEQTO(md1);
+                BCIndexControlpopUp.SetMarketEQTO(md1);
+                MXIndexControlpopUp.SetMarketEQTO(md1);
+                NXIndexControlpopUp.SetMarketEQTO(md1);
 
                 MarketADS me = new MarketADS();
                 me.TurnOver = 0f;
@@ -782,25 +782,25 @@ namespace Pelralix.TradeTiger.ExchangeIndices
 
                 // Only three popups get initial derivatives data, matching the three codes routed
                 // in SetIndexFOData.
-                NCIndexControlpopUp.SetIndexFOData(mf);
-                BCIndexControlpopUp.SetIndexFOData(mf);
-                MXIndexControlpopUp.SetIndexFOData(mf);
+                NCIndexControlpopUp.SetMarketFOTO(mf);
+                BCIndexControlpopUp.SetMarketFOTO(mf);
+                MXIndexControlpopUp.SetMarketFOTO(mf);
 
                 // Status texts are reset to a space, not left empty. Only the NC pair also resets
-                // ClosingStat, and the RN popup gets no status.
-                NCIndexControl.MarketStatus = Constants.STR_SPACE;
-                NCIndexControl.ClosingStat = Constants.STR_SPACE;
-                BCIndexControl.MarketStatus = Constants.STR_SPACE;
-                MXIndexControl.MarketStatus = Constants.STR_SPACE;
-                NXIndexControl.MarketStatus = Constants.STR_SPACE;
+                // the F&O status, and the RN popup gets no status.
+                NCIndexControl.UpdateEQMarketStatus(Constants.STR_SPACE);
+                NCIndexControl.UpdateFOMarketStatus(Constants.STR_SPACE);
+                BCIndexControl.UpdateEQMarketStatus(Constants.STR_SPACE);
+                MXIndexControl.UpdateEQMarketStatus(Constants.STR_SPACE);
+                NXIndexControl.UpdateEQMarketStatus(Constants.STR_SPACE);
 
-                NCIndexControlpopUp.MarketStatus = Constants.STR_SPACE;
-                NCIndexControlpopUp.ClosingStat = Constants.STR_SPACE;
-                BCIndexControlpopUp.MarketStatus = Constants.STR_SPACE;
-                MXIndexControlpopUp.MarketStatus = Constants.STR_SPACE;
-                NXIndexControlpopUp.MarketStatus = Constants.STR_SPACE;
+                NCIndexControlpopUp.UpdateEQMarketStatus(Constants.STR_SPACE);
+                NCIndexControlpopUp.UpdateFOMarketStatus(Constants.STR_SPACE);
+                BCIndexControlpopUp.UpdateEQMarketStatus(Constants.STR_SPACE);
+                MXIndexControlpopUp.UpdateEQMarketStatus(Constants.STR_SPACE);
+                NXIndexControlpopUp.UpdateEQMarketStatus(Constants.STR_SPACE);
 
-                RNIndexControl.MarketStatus = Constants.STR_SPACE;
+                RNIndexControl.UpdateMarketStatus(Constants.STR_SPACE);
             }
             catch (Exception exp)
             {

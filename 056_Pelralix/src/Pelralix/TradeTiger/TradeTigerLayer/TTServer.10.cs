@@ -20,14 +20,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 outMessage = String.Empty;
-                if (OrderItem.GetDisclosedQty(orderItem) == 0)
-                    OrderItem.SetDisclosedQty(orderItem, 0);
+                if (orderItem.DisclosedQty == 0)
+                    orderItem.DisclosedQty = 0;
 
                 // A session ID of zero means there is no logged-in session, so nothing further is
                 // checked.
                 if (Pelralix.TradeTiger.Global.Constants.SessionID == 0)
                 {
-                    outMessage = Utility.GetMessage(27975);
+                    outMessage = global::TradeTiger.StringTable.Get(27975);
                     return false;
                 }
 
@@ -44,19 +44,19 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             // allowed through, and every other exchange is rejected.
                             if((Utility.GetExchangeCode(Instrument) != Pelralix.TradeTiger.Global.Constants.ExCode.NSECM)) {
                                 if((Utility.GetExchangeCode(Instrument) != Pelralix.TradeTiger.Global.Constants.ExCode.NSECOMDEX)) {
-                                    outMessage = Utility.GetMessage(28034);
+                                    outMessage = global::TradeTiger.StringTable.Get(28034);
                                     return false;
                                 }
                             }
 
                             break;
                         case Pelralix.TradeTiger.Global.Constants.Status.CLOSE:
-                            outMessage = Utility.GetMessage(28034);
+                            outMessage = global::TradeTiger.StringTable.Get(28034);
                             return false;
                         case Pelralix.TradeTiger.Global.Constants.Status.HOLIDAY:
                             if((Utility.GetExchangeCode(Instrument) != Pelralix.TradeTiger.Global.Constants.ExCode.NSECM)) {
                                 if((Utility.GetExchangeCode(Instrument) != Pelralix.TradeTiger.Global.Constants.ExCode.NSECOMDEX)) {
-                                    outMessage = Utility.GetMessage(28034);
+                                    outMessage = global::TradeTiger.StringTable.Get(28034);
                                     return false;
                                 }
                             }
@@ -64,16 +64,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             break;
                         // Any status value not handled above is treated like CLOSE.
                         default:
-                            outMessage = Utility.GetMessage(28034);
+                            outMessage = global::TradeTiger.StringTable.Get(28034);
                             return false;
                     }
                 }
 
                 // A zero quantity is rejected here. This means the later checks always see a
                 // nonzero quantity.
-                if (OrderItem.GetQuantity(orderItem) == 0)
+                if (orderItem.OrderQty == 0)
                 {
-                    outMessage = Utility.GetMessage(28139);
+                    outMessage = global::TradeTiger.StringTable.Get(28139);
                     return false;
                 }
 
@@ -83,80 +83,80 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Each segment can be matched either by its display name from the message table or
                 // by its literal code. Each one has its own trading-hours check and its own
                 // failure message.
-                if (Instrument == "NSECM" || Instrument == Utility.GetMessage(19478))
+                if (Instrument == "NSECM" || Instrument == global::TradeTiger.StringTable.Get(19478))
                 {
                     if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_NSECM())
                     {
                     }
                     else
                     {
-                        outMessage = Utility.GetMessage(28210);
+                        outMessage = global::TradeTiger.StringTable.Get(28210);
                         return false;
                     }
                 }
-                else if (Instrument == Utility.GetMessage(19485) || Instrument == "BSECM")
+                else if (Instrument == global::TradeTiger.StringTable.Get(19485) || Instrument == "BSECM")
                 {
                     if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_NSEFO())
                     {
                     }
                     else
                     {
-                        outMessage = Utility.GetMessage(28358);
+                        outMessage = global::TradeTiger.StringTable.Get(28358);
                         return false;
                     }
                 }
-                else if (Instrument == Utility.GetMessage(19492) || Instrument == "NSEFO")
+                else if (Instrument == global::TradeTiger.StringTable.Get(19492) || Instrument == "NSEFO")
                 {
                     if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_NSNCOMDX())
                     {
                     }
                     else
                     {
-                        outMessage = Utility.GetMessage(28506);
+                        outMessage = global::TradeTiger.StringTable.Get(28506);
                         return false;
                     }
                 }
-                else if (Instrument == Utility.GetMessage(28192) || Instrument == "NSECDX")
+                else if (Instrument == global::TradeTiger.StringTable.Get(28192) || Instrument == "NSECDX")
                 {
                     if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_NSECDX())
                     {
                     }
                     else
                     {
-                        outMessage = Utility.GetMessage(28650);
+                        outMessage = global::TradeTiger.StringTable.Get(28650);
                         return false;
                     }
                 }
-                else if (Instrument == Utility.GetMessage(28199) || Instrument == "BSECOMDEX")
+                else if (Instrument == global::TradeTiger.StringTable.Get(28199) || Instrument == "BSECOMDEX")
                 {
                     if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_IDEX())
                     {
                     }
                     else
                     {
-                        outMessage = Utility.GetMessage(28806);
+                        outMessage = global::TradeTiger.StringTable.Get(28806);
                         return false;
                     }
                 }
-                else if (Instrument == Utility.GetMessage(19531) || Instrument == "MCXCOMM")
+                else if (Instrument == global::TradeTiger.StringTable.Get(19531) || Instrument == "MCXCOMM")
                 {
                     if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_MCXCOMM())
                     {
                     }
                     else
                     {
-                        outMessage = Utility.GetMessage(28966);
+                        outMessage = global::TradeTiger.StringTable.Get(28966);
                         return false;
                     }
                 }
-                else if (Instrument == Utility.GetMessage(19518) || Instrument == Utility.GetMessage(19503) || Instrument == "NCDEX")
+                else if (Instrument == global::TradeTiger.StringTable.Get(19518) || Instrument == global::TradeTiger.StringTable.Get(19503) || Instrument == "NCDEX")
                 {
                     if (Pelralix.TradeTiger.Global.Constants.TradeStatus.OPEN == CheckTradeValidity_NCDEX())
                     {
                     }
                     else
                     {
-                        outMessage = Utility.GetMessage(29132);
+                        outMessage = global::TradeTiger.StringTable.Get(29132);
                         return false;
                     }
                 }
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     // An unrecognised segment is rejected, and the message begins with the
                     // instrument text.
-                    outMessage = Instrument + Utility.GetMessage(22919);
+                    outMessage = Instrument + global::TradeTiger.StringTable.Get(22919);
                     return false;
                 }
 
@@ -193,24 +193,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 else
                 {
-                    outMessage = Utility.GetMessage(29298);
+                    outMessage = global::TradeTiger.StringTable.Get(29298);
                     return false;
                 }
 
-                if ((OrderItem.GetQuantity(orderItem) != 0))
+                if ((orderItem.OrderQty != 0))
                 {
                     // A disclosed quantity of zero means nothing is disclosed and skips the check.
                     // A nonzero value must be at least one tenth of the order quantity: quantity
                     // 100 needs disclosed of 10 or more.
-                    if ((OrderItem.GetDisclosedQty(orderItem) != 0) && (OrderItem.GetQuantity(orderItem) / 10 > OrderItem.GetDisclosedQty(orderItem)))
+                    if ((orderItem.DisclosedQty != 0) && (orderItem.OrderQty / 10 > orderItem.DisclosedQty))
                     {
-                        outMessage = Utility.GetMessage(29385);
+                        outMessage = global::TradeTiger.StringTable.Get(29385);
                         return false;
                     }
                 }
                 if ((obDerScripMaster != null))
                 {
-                    if ((OrderItem.GetQuantity(orderItem) != 0))
+                    if ((orderItem.OrderQty != 0))
                     {
                         if ((string.Compare(Convert.ToString(Instrument), "NSEFO", true) == 0))
                         {
@@ -219,29 +219,29 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             // and no more than the order quantity. For example, with quantity 500
                             // and board lot 50, disclosed 50 passes, while 40 (below 500/10) and
                             // 75 (not a multiple of 50) are rejected.
-                            if ((OrderItem.GetDisclosedQty(orderItem) != 0) && ((OrderItem.GetQuantity(orderItem) / 10 > OrderItem.GetDisclosedQty(orderItem)) || (OrderItem.GetDisclosedQty(orderItem) % obDerScripMaster.BoardLot > 0) || (OrderItem.GetDisclosedQty(orderItem) > OrderItem.GetQuantity(orderItem))))
+                            if ((orderItem.DisclosedQty != 0) && ((orderItem.OrderQty / 10 > orderItem.DisclosedQty) || (orderItem.DisclosedQty % obDerScripMaster.BoardLot > 0) || (orderItem.DisclosedQty > orderItem.OrderQty)))
                             {
-                                outMessage = Utility.GetMessage(29498);
+                                outMessage = global::TradeTiger.StringTable.Get(29498);
                                 return false;
                             }
                         }
                     }
                 }
 
-                if ((OrderItem.GetQuantity(orderItem) != 0))
+                if ((orderItem.OrderQty != 0))
                 {
                     // This applies to every segment. Disclosed must lie between a tenth of the
                     // quantity and the full quantity, so for quantity 100 any value from 10 to 100
                     // passes.
-                    if ((OrderItem.GetDisclosedQty(orderItem) != 0) && ((OrderItem.GetQuantity(orderItem) / 10 > OrderItem.GetDisclosedQty(orderItem)) || (OrderItem.GetDisclosedQty(orderItem) > OrderItem.GetQuantity(orderItem))))
+                    if ((orderItem.DisclosedQty != 0) && ((orderItem.OrderQty / 10 > orderItem.DisclosedQty) || (orderItem.DisclosedQty > orderItem.OrderQty)))
                     {
-                        outMessage = Utility.GetMessage(29724);
+                        outMessage = global::TradeTiger.StringTable.Get(29724);
                         return false;
                     }
                 }
 
 
-                if ((OrderItem.GetQuantity(orderItem) != 0))
+                if ((orderItem.OrderQty != 0))
                 {
                     if (((string.Compare(Convert.ToString(Instrument), "BSECOMDEX", true) == 0)) || ((string.Compare(Convert.ToString(Instrument), "NSECDX", true) == 0)))
                     {
@@ -250,9 +250,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             // For currency and BSECOMDEX contracts the quantity must be a whole
                             // multiple of the contract's order quantity. The failure message has
                             // that multiple appended to it.
-                            if (OrderItem.GetQuantity(orderItem) % Utility.GetOrderQty(obCommScripMaster) != 0)
+                            if (orderItem.OrderQty % Utility.GetOrderQty(obCommScripMaster) != 0)
                             {
-                                outMessage = Utility.GetMessage(29888) + Convert.ToString((Utility.GetOrderQty(obCommScripMaster)));
+                                outMessage = global::TradeTiger.StringTable.Get(29888) + Convert.ToString((Utility.GetOrderQty(obCommScripMaster)));
                                 return false;
                             }
                         }
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             {
                                 if ((OrderItem.GetProRataQty(orderItem) < OrderItem.GetMinimumFillQty(orderItem)))
                                 {
-                                    outMessage = Utility.GetMessage(29989);
+                                    outMessage = global::TradeTiger.StringTable.Get(29989);
                                     return false;
                                 }
                             }
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             {
                                 if ((OrderItem.GetProRataQty(orderItem) > OrderItem.GetMinimumFillQty(orderItem)))
                                 {
-                                    outMessage = Utility.GetMessage(30132);
+                                    outMessage = global::TradeTiger.StringTable.Get(30132);
                                     return false;
                                 }
                             }
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                         if (Utility.CheckBoolExpired(Convert.ToString(Instrument), Convert.ToDouble(strDteExpdt)))
                         {
-                            outMessage = Utility.GetMessage(30286);
+                            outMessage = global::TradeTiger.StringTable.Get(30286);
                             return false;
                         }
                     }
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception er)
             {
                 Util.LogError(Util.CreateLogMessage(), Util.CreateLogMessage(er));
-                outMessage = Utility.GetMessage(30413);
+                outMessage = global::TradeTiger.StringTable.Get(30413);
                 return false;
             }
         }
