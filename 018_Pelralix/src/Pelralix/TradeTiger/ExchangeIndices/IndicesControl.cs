@@ -759,9 +759,9 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 // These count fields are set to the literal strings shown, and the same object
                 // goes to all four popups.
                 MarketADS ma = new MarketADS();
-                ma.reCount = "reCount";
-                ma.rfCount = "refCount";
-                ma.ncCount = "refCount";
+                ma.Advance = "reCount";
+                ma.Decline = "refCount";
+                ma.Same = "refCount";
                 MarketADS mb = ma;
                 NCIndexControlpopUp.SetMarketADS(mb);
                 BCIndexControlpopUp.SetMarketADS(mb);
