@@ -1017,7 +1017,7 @@ namespace Pelralix.TradeTiger.Tools
                 proxy = null;
                 try
                 {
-                    proxy = Global.Functions.GetMailServiceClient();
+                    proxy = Global.Utility.GetMailServiceClient();
                     XmlDocument xmlDocument = new XmlDocument();
                     // The file is loaded back so its whole text can be sent as one processed
                     // string.
@@ -1226,7 +1226,7 @@ namespace Pelralix.TradeTiger.Tools
                     //Instatanious enabling of submit button.(Might me required if we go for re-sending option in future).
                     btnSubmit.IsEnabled = true;
                     // proxy is still null here when GetMailServiceClient threw.
-                    Global.Functions.CloseMailServiceClient(proxy);
+                    Global.Utility.CloseMailServiceClient(proxy);
                 }
 
                 // The message follows the selection. A selection matching none of the three gets
@@ -1694,7 +1694,7 @@ namespace Pelralix.TradeTiger.Tools
         {
             try
             {
-                MailServiceClient proxy = Global.Functions.GetMailServiceClient();
+                MailServiceClient proxy = Global.Utility.GetMailServiceClient();
                 CXceed objXceed = new CXceed();
                 // Static; shows its own success or failure message and does not involve this
                 // window's controls.
