@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 List<string> enterdIndexCodes = new List<string>();
 
                 var indexCodes = (from scripMaster in Pelralix.TradeTiger.Global.MarketData.NCScripmaster.Values
-                                  select scripMaster.IndexCode).Distinct();
+                                  select scripMaster.IndexList).Distinct();
 
                 foreach (var code in indexCodes.ToList<string>())
                 {
