@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.RaiseLogEvent(this, exception.TraceInformation());
+                GeneralEvents.Reference.RaiseLogEvent(this, exception.GetFullException());
                 return null;
             }
         }
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseLogEvent(this, "Exception in  Add Option Chain " + ex.TraceInformation());
+                GeneralEvents.Reference.RaiseLogEvent(this, "Exception in  Add Option Chain " + ex.GetFullException());
             }
         }
 
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseLogEvent(this, ex.TraceInformation());
+                GeneralEvents.Reference.RaiseLogEvent(this, ex.GetFullException());
             }
         }
 
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseLogEvent(this, ex.TraceInformation());
+                GeneralEvents.Reference.RaiseLogEvent(this, ex.GetFullException());
             }
         }
 

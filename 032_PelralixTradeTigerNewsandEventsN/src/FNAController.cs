@@ -9,6 +9,7 @@ using Pelralix.TradeTiger.DataModel;
 using System.Collections;
 using mwGlobal = Pelralix.TradeTiger.Global.MarketWatchItem;
 using System.IO;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.NewsandEventsNew
 {
@@ -70,7 +71,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.Log(this, ex.ExceptionToString());
+                Global.GeneralEvents.Reference.Log(this, ex.GetFullException());
             }
         }
 
@@ -159,7 +160,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.Log(this, ex.ExceptionToString());
+                Global.GeneralEvents.Reference.Log(this, ex.GetFullException());
             }
         }
 
@@ -214,7 +215,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.Log(this, ex.ExceptionToString());
+                Global.GeneralEvents.Reference.Log(this, ex.GetFullException());
             }
         }
         #endregion
@@ -240,7 +241,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.Log(this, ex.ExceptionToString());
+                Global.GeneralEvents.Reference.Log(this, ex.GetFullException());
             }
         }
         #endregion
@@ -364,7 +365,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.Log(this, ex.ExceptionToString());
+                Global.GeneralEvents.Reference.Log(this, ex.GetFullException());
             }
             // The query returned is lazy unless the CustomSearch branch ran, so enumerating it
             // again repeats the filtering.
@@ -389,7 +390,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.Log(this, ex.ExceptionToString());
+                Global.GeneralEvents.Reference.Log(this, ex.GetFullException());
             }
             return lFnaData;
         }
@@ -464,7 +465,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.Log(this, ex.ExceptionToString());
+                Global.GeneralEvents.Reference.Log(this, ex.GetFullException());
             }
             finally
             {

@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
         /// <summary>
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             {
                                 startindex = LastSucessfullIndex + 4;
                             }
-                            Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                            Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
                         }
                     }
                     // Counts records across packets until the batch is complete. For example, with
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
         private void SendMacroConROrdRequest()
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
         /// <summary>
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
         public void ApplyMAcroSettings()
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
         /// <summary>
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
         /// <summary>
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
         /// <summary>
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
 
         }
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
         /// <summary>
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.PublishErrorLog(this, new ExceptionFormat("[SetDateRange]", ex.Message, "GetDateRange", ex.Format()));
+                GeneralEvents.Reference.PublishErrorLog(this, new ExceptionFormat("[SetDateRange]", ex.Message, "GetDateRange", ex.GetFullException()));
                 startDate = endDate = CConstants.DefaultDate;
             }
         }
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
         /// <summary>
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
         }
 
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog(this, ex.GetFullException());
             }
 
         }
@@ -667,7 +667,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog("MacroEvents.GetDataForSmartSearch", ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog("MacroEvents.GetDataForSmartSearch", ex.GetFullException());
                 return null;
             }
         }
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.PublishErrorLog("MacroEvents.FiletrNewsFromSmartSearch", ex.Format());
+                Global.GeneralEvents.Reference.PublishErrorLog("MacroEvents.FiletrNewsFromSmartSearch", ex.GetFullException());
             }
         }
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
+using InstrumentType = Pelralix.TradeTiger.Global.InstrumentType;
 using System.Linq;
 using Pelralix.TradeTiger.ReportServices;
 using System.Collections.Generic;

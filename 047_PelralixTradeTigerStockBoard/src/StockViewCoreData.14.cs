@@ -97,13 +97,13 @@ namespace Pelralix.TradeTiger.StockBoard
                     if (indexView == null)
                         indexView = new IndexView();
                     indexView.IndexCode = indexCode;
-                    indexView.IndexId = values[1].ToInteger();
+                    indexView.IndexId = values[1].ToInt32();
                     indexView.IndexCategory = values[2];
                     // The decimal is truncated toward zero before formatting, so for example
                     // 123.75 becomes 123.
                     indexView.Ltp = FormatPrice((int)Convert.ToDecimal(values[3]));
-                    indexView.LTPNumber = values[4].ToInteger();
-                    indexView.Ltp1 = GetExchange(values[4].ToInteger()).ToString();
+                    indexView.LTPNumber = values[4].ToInt32();
+                    indexView.Ltp1 = GetExchange(values[4].ToInt32()).ToString();
                     indexView.LTQ = FormatValue((int)Convert.ToDecimal(values[5]));
                     indexView.ChangePerc = values[6].ToDecimal();
                     indexView.PreviousClose = values[7].ToDecimal();
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // The scrip code comes from field 1. Unsubscribed items are skipped before the
                     // rest is parsed. A subscribed item needs at least 16 fields because field 15
                     // is read.
-                    var scripCode = item.Split('|')[1].ToInteger();
+                    var scripCode = item.Split('|')[1].ToInt32();
                     if (!IsSubscribed(scripCode, ""))
                         continue;
                     var values = item.Split('|');
@@ -149,10 +149,10 @@ namespace Pelralix.TradeTiger.StockBoard
                     var gdt = Convert.ToInt64(values[0]);
                     technicalView.ScripCode = scripCode;
                     technicalView.ExchSegment = values[2];
-                    technicalView.Exchange = values[3].ToInteger();
-                    technicalView.StrikePrice = values[4].ToInteger();
+                    technicalView.Exchange = values[3].ToInt32();
+                    technicalView.StrikePrice = values[4].ToInt32();
                     technicalView.ExchangeType = GetExchange(technicalView.Exchange);
-                    technicalView.Option = FormatValue(values[4].ToInteger());
+                    technicalView.Option = FormatValue(values[4].ToInt32());
                     technicalView.Ltp = values[5].ToDecimal1();
                     technicalView.LTPT = values[6].ToDecimal1();
                     technicalView.LTP = values[7].ToDecimal1();
@@ -276,17 +276,17 @@ namespace Pelralix.TradeTiger.StockBoard
                     var values = item.Split('|');
                     // Unsubscribed scrips are skipped before a MarketView is built, so they are
                     // never added to MarketViews.
-                    var scripCode = values[1].ToInteger();
+                    var scripCode = values[1].ToInt32();
                     if (!IsSubscribed(scripCode, ""))
                         continue;
                     var marketView = new MarketView();
                     byte oldStatus = Convert.ToByte(values[12]);
                     var gdt = Convert.ToInt64(values[0]);
                     marketView.MarketGDT = gdt;
-                    marketView.ScripCode = values[1].ToInteger();
+                    marketView.ScripCode = values[1].ToInt32();
                     marketView.ExchSegment = values[2];
                     marketView.ScripName = values[3];
-                    marketView.Exchange = values[4].ToInteger();
+                    marketView.Exchange = values[4].ToInt32();
                     // Ltp comes from the exchange number, not from the feed. The feed price in
                     // field 5 goes to Ltp1.
                     marketView.Ltp = GetMarketPrices(marketView.Exchange);

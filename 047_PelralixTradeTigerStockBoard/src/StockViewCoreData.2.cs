@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
 
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
 
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
             return false;
         }
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return 0;
             }
         }
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return null;
             }
         }
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return null;
             }
         }
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return null;
             }
         }
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return null;
             }
         }
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return null;
             }
         }
@@ -234,7 +234,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return null;
             }
         }
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return null;
             }
         }
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return 0;
             }
         }
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
                 return null;
             }
         }
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
 
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
 
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
 
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, exception.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, exception.GetFullException());
             }
         }
         #endregion
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
         #endregion
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
         #endregion
@@ -581,7 +581,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, exception.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, exception.GetFullException());
             }
         }
         #endregion
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
         #endregion
@@ -805,7 +805,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
         private void ActivateIsDashBoard(int oldCode, int ScripCode)
@@ -956,7 +956,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
         #endregion
@@ -1039,7 +1039,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.GetFullException());
             }
         }
         #endregion

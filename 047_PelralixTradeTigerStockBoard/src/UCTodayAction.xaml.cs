@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.StockBoard
             todaysCueList = new List<string>();
             todaysCueList = LoadTodayCue();
             // Handler for later cue updates, which rebuild the ticker text on the UI thread.
-            TickerControl.OnTodaysCueUpdate += new OnTodaysCueUpdateHandler(OnTodaysCueUpdate);
+            StockViewCoreData.OnTodaysCueUpdate += new OnTodaysCueUpdateHandler(OnTodaysCueUpdate);
         }
         #endregion *** Constructor ***
         #region *** Controls Events ***
