@@ -12,6 +12,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
     using Global;
     using static Global.Constants;
+    using Serializer = Global.Serializer;
 
     using Tools;
     #endregion

@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, "Resubscribe ", ex);
+                GeneralEvents.Reference.OnExceptionLog("Resubscribe ", ex);
             }
 
         }
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
         }
 
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
         }
 
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
         }
 
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
 
         }
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
         }
         private void mnuItemBulkOrdersContractInfo_Click(object sender, RoutedEventArgs e)
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
         }
         /// <summary>
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (System.Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
+                GeneralEvents.Reference.OnExceptionLog(this, "Exception:: " + ex.Message + "Stack Trace:" + ex.StackTrace);
             }
         }
         #endregion
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
         }
 
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
         }
 
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
             return null;
         }
@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
 
         }
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
 
         }
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
         }
 
@@ -874,7 +874,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         }
                         catch (Exception ex)
                         {
-                            GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                            GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
                         }
                     }
                 }
@@ -882,7 +882,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
             return null;
         }
@@ -990,7 +990,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
                 return null;
             }
         }
@@ -1032,7 +1032,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, "Clear popup queue ", ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog("Clear popup queue ", ex.ToString());
             }
         }
         /// <summary>
@@ -1046,7 +1046,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
         }
         #endregion
