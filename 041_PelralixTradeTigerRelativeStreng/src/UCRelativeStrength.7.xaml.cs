@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     if (!cy.Any(IsSymbolIndexMatch))
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show(MZKC.JXKC.MexZKC(9420), MZKC.JXKC.MexZKC(316), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                        GeneralEvents.ExceptionLog(GeneralEvents.Reference, this, string.Concat(new string[] { MZKC.JXKC.MexZKC(9511), CStore.SelectedIndex, MZKC.JXKC.MexZKC(6236), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(9602) }));
+                        GeneralEvents.Reference.ExceptionLog(this, string.Concat(new string[] { MZKC.JXKC.MexZKC(9511), CStore.SelectedIndex, MZKC.JXKC.MexZKC(6236), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(9602) }));
                         EnableDisableHideShowSelectorBox(true);
                         return;
                     }
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
             catch (Exception ex)
             {
-                GeneralEvents.ExceptionLog(GeneralEvents.Reference, MZKC.JXKC.MexZKC(9698), ex);
+                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(9698), ex);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
             catch (Exception ex)
             {
-                GeneralEvents.ExceptionLog(GeneralEvents.Reference, MZKC.JXKC.MexZKC(9868), ex);
+                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(9868), ex);
             }
         }
 
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
             catch (Exception ex)
             {
-                GeneralEvents.ExceptionLog(GeneralEvents.Reference, MZKC.JXKC.MexZKC(9919), ex);
+                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(9919), ex);
             }
         }
 
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
             catch (Exception ex)
             {
-                GeneralEvents.ExceptionLog(GeneralEvents.Reference, MZKC.JXKC.MexZKC(10020), ex);
+                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(10020), ex);
             }
         }
 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     if (!cy.Any(IsAllPeriodSymbolIndexMatch))
                     {
                         CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show(MZKC.JXKC.MexZKC(9420), MZKC.JXKC.MexZKC(316), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                        GeneralEvents.ExceptionLog(GeneralEvents.Reference, this, string.Concat(new string[] { MZKC.JXKC.MexZKC(10083), CStore.SelectedIndex, MZKC.JXKC.MexZKC(6236), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(6236), CStore.SelectedTimeFrame, MZKC.JXKC.MexZKC(9602) }));
+                        GeneralEvents.Reference.ExceptionLog(this, string.Concat(new string[] { MZKC.JXKC.MexZKC(10083), CStore.SelectedIndex, MZKC.JXKC.MexZKC(6236), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(6236), CStore.SelectedTimeFrame, MZKC.JXKC.MexZKC(9602) }));
                         EnableDisableHideShowSelectorBox(true);
                         return;
                     }
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             if (dtScripData.Count <= 0)
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(string.Concat(MZKC.JXKC.MexZKC(5887), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(10217), defaultTimeFrame), MZKC.JXKC.MexZKC(316), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                                GeneralEvents.ExceptionLog(GeneralEvents.Reference, this, string.Concat(new string[] { MZKC.JXKC.MexZKC(10083), CStore.SelectedIndex, MZKC.JXKC.MexZKC(6236), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(6236), CStore.SelectedTimeFrame }));
+                                GeneralEvents.Reference.ExceptionLog(this, string.Concat(new string[] { MZKC.JXKC.MexZKC(10083), CStore.SelectedIndex, MZKC.JXKC.MexZKC(6236), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(6236), CStore.SelectedTimeFrame }));
                                 EnableDisableHideShowSelectorBox(true);
                                 return;
                             }
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                             if (bw.Count <= 0)
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(string.Concat(MZKC.JXKC.MexZKC(5887), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(5906), defaultTimeFrame), MZKC.JXKC.MexZKC(316), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
-                                GeneralEvents.ExceptionLog(GeneralEvents.Reference, this, string.Concat(new string[] { MZKC.JXKC.MexZKC(10083), CStore.SelectedIndex, MZKC.JXKC.MexZKC(6236), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(6236), CStore.SelectedTimeFrame }));
+                                GeneralEvents.Reference.ExceptionLog(this, string.Concat(new string[] { MZKC.JXKC.MexZKC(10083), CStore.SelectedIndex, MZKC.JXKC.MexZKC(6236), CStore.SelectedSymbol, MZKC.JXKC.MexZKC(6236), CStore.SelectedTimeFrame }));
                                 EnableDisableHideShowSelectorBox(true);
                                 return;
                             }
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
             catch (Exception ex)
             {
-                GeneralEvents.ExceptionLog(GeneralEvents.Reference, MZKC.JXKC.MexZKC(10279), ex);
+                GeneralEvents.Reference.ExceptionLog(MZKC.JXKC.MexZKC(10279), ex);
             }
         }
 

@@ -3,6 +3,7 @@ namespace Pelralix.TradeTiger.Research
 	using Pelralix.TradeTiger;
 	using Pelralix.TradeTiger.Global;
 	using static Pelralix.TradeTiger.Global.Constants;
+	using InstrumentType = Pelralix.TradeTiger.Global.InstrumentType;
 	using Pelralix.TradeTiger.Research.Classes.Core;
 	using System;
 	using System.Collections.Generic;

@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 // Errors are logged and not rethrown, so callers cannot tell whether the removal
                 // happened.
-                GeneralEvents.PublishErrorLog(GeneralEvents.Reference, null, "ResearchMaster" + ".RemoveSqrOffData" + ex.Message + "\n " + ex.StackTrace);
+                GeneralEvents.Reference.PublishErrorLog(null, "ResearchMaster" + ".RemoveSqrOffData" + ex.Message + "\n " + ex.StackTrace);
 
             }
         }
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralEvents.PublishErrorLog(GeneralEvents.Reference, null, "ResearchMaster" + ".DisposeSqrOffData" + ex.Message + "\n " + ex.StackTrace);
+                GeneralEvents.Reference.PublishErrorLog(null, "ResearchMaster" + ".DisposeSqrOffData" + ex.Message + "\n " + ex.StackTrace);
 
             }
         }
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralEvents.PublishErrorLog(GeneralEvents.Reference, this, "ResearchMaster" + ".ProcessSubscripUnSubscription" + ex.Message + "\n " + ex.StackTrace);
+                GeneralEvents.Reference.PublishErrorLog(this, "ResearchMaster" + ".ProcessSubscripUnSubscription" + ex.Message + "\n " + ex.StackTrace);
 
             }
         }
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralEvents.PublishErrorLog(GeneralEvents.Reference, this, "ResearchMaster" + ".ProcessSubscripUnSubscription" + ex.Message + "\n " + ex.StackTrace);
+                GeneralEvents.Reference.PublishErrorLog(this, "ResearchMaster" + ".ProcessSubscripUnSubscription" + ex.Message + "\n " + ex.StackTrace);
 
             }
         }
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger.Research
             catch (Exception ex)
             {
 
-                GeneralEvents.PublishErrorLog(GeneralEvents.Reference, this, "ResearchMaster" + ".SendSubscriptionForStockIdeas" + ex.Message + "\n " + ex.StackTrace);
+                GeneralEvents.Reference.PublishErrorLog(this, "ResearchMaster" + ".SendSubscriptionForStockIdeas" + ex.Message + "\n " + ex.StackTrace);
 
             }
         }
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralEvents.PublishErrorLog(GeneralEvents.Reference, null, "ResearchMaster" + "SerializeResearchData" + ex.Message + "\n " + ex.StackTrace);
+                GeneralEvents.Reference.PublishErrorLog(null, "ResearchMaster" + "SerializeResearchData" + ex.Message + "\n " + ex.StackTrace);
 
             }
         }
@@ -595,7 +595,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                GeneralEvents.PublishErrorLog(GeneralEvents.Reference, null, "ResearchMaster" + "DeleteResearchData" + ex.Message + "\n " + ex.StackTrace);
+                GeneralEvents.Reference.PublishErrorLog(null, "ResearchMaster" + "DeleteResearchData" + ex.Message + "\n " + ex.StackTrace);
 
             }
         }

@@ -2,6 +2,7 @@ namespace Pelralix.TradeTiger.Research
 {
     using Global;
     using static Pelralix.TradeTiger.Global.Constants;
+    using InstrumentType = Pelralix.TradeTiger.Global.InstrumentType;
     using OrderServices;
     using System;
     public partial class ResearchMaster

@@ -3,6 +3,7 @@ using System.Linq;
 using Pelralix.TradeTiger.Global;
 using System.Collections.ObjectModel;
 using static Pelralix.TradeTiger.Global.Constants;
+using InstrumentType = Pelralix.TradeTiger.Global.InstrumentType;
 using Pelralix.TradeTiger.OrderServices;
 
 namespace Pelralix.TradeTiger.Research
