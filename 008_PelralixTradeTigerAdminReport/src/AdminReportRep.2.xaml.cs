@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.AdminReport
 		{
 			try
 			{
-				object result = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.ApplyRowUpdate(first, second, third)));
+				object result = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => this.UpdatePregressBar(first, second, third)));
 			}
 			catch (Exception ex)
 			{
@@ -446,9 +446,9 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					// Only ticks for scrips registered by RequestGraphMarketPrice are handled; the
 					// key joins the tick's two identifying fields in the same order as there.
-					if (this.bs.ContainsKey(string.Concat(tick.BuyerAccountId, tick.TickerId)))
+					if (this.bs.ContainsKey(string.Concat(tick.ExchangeName, tick.ScripCode)))
 					{
-						text = ((ScripMaster)GeneralParams.GetScripMaster(tick.BuyerAccountId, tick.TickerId)).Symbol;
+						text = ((ScripMaster)MarketData.FetchScrip(tick.ExchangeName, tick.ScripCode)).ShortName;
 						// The symbol goes into a DataTable.Select filter, so each single quote is
 						// doubled to keep the expression valid.
 						foreach (DataRow dataRow in this.aa.Select(string.Concat(new string[]
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.AdminReport
 						})))
 						{
 							float num2 = tick.LTP;
-							if (Extensions.IsBlankString(num2.ToString()))
+							if (string.IsNullOrWhiteSpace(num2.ToString()))
 							{
 								dataRow["Buy/Sell"] = "Sell";
 							}
