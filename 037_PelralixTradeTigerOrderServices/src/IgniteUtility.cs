@@ -960,11 +960,11 @@ namespace Pelralix.TradeTiger.OrderServices
                 }
                 if ((orderInfo.TargetPrice == 0) && (orderInfo.StoplossPrice == 0))
                 {
-                    actualrisk = Math.Abs(Convert.ToDecimal(orderInfo.Price) - nLoss);
-                    actualtarget = Math.Abs(nTarget - Convert.ToDecimal(orderInfo.Price));
+                    actualrisk = Math.Abs(Convert.ToDecimal(orderInfo.OrderPrice) - nLoss);
+                    actualtarget = Math.Abs(nTarget - Convert.ToDecimal(orderInfo.OrderPrice));
                     if (idbOrder != null)
                     {
-                        idbOrder.TrailingOrProfitPct = Math.Abs(Math.Floor(125 / (Convert.ToDecimal(orderInfo.Price) - nLoss))).ToString();
+                        idbOrder.TrailingOrProfitPct = Math.Abs(Math.Floor(125 / (Convert.ToDecimal(orderInfo.OrderPrice) - nLoss))).ToString();
                     }
                 }
                 else if (orderInfo.StoplossPrice != 0)

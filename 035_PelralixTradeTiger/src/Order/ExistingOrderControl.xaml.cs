@@ -26,11 +26,11 @@ namespace Pelralix.TradeTiger.Order
                     case Constants.BSEFNO:
                         jc.Focus();
                         break;
-                    case Constants.BSE:
-                    case Constants.NSE:
+                    case string bse when bse == Constants.BSE:
+                    case string nse when nse == Constants.NSE:
                     case Constants.NCDEX:
                     case Constants.NCDEXFNO:
-                    case Constants.MCX:
+                    case string mcx when mcx == Constants.MCX:
                     case Constants.MCXFNO:
                         ja.Focus();
                         break;
@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Log(this, "Function CmbSymbol1_RegToPIChngEvntHndlr : " + exception.ToString());
+                RaiseOnLogger(this, "Function CmbSymbol1_RegToPIChngEvntHndlr : " + exception.ToString());
             }
         }
 
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Log(this, "Function CmbSymbol_RegToPIChngEvntHndlr : " + exception.ToString());
+                RaiseOnLogger(this, "Function CmbSymbol_RegToPIChngEvntHndlr : " + exception.ToString());
             }
         }
 
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Log(this, "Function SetOrderSymbol : " + exception.ToString());
+                RaiseOnLogger(this, "Function SetOrderSymbol : " + exception.ToString());
             }
         }
 
@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 switch (exchange)
                 {
-                    case Constants.NSE:
+                    case string nse when nse == Constants.NSE:
                         // For this exchange an empty symbol falls back to the text already in ja,
                         // but only an exact entry in the list restores it; no prefix matching is
                         // done here.
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.Order
                         if (gy.Contains(symbol))
                             ja.EditValue = symbol;
                         break;
-                    case Constants.BSE:
+                    case string bse when bse == Constants.BSE:
                         if (string.IsNullOrEmpty(symbol))
                         {
                             if (ja.EditValue != null)
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.Order
                         if (hc.Contains(symbol))
                             ja.EditValue = symbol;
                         break;
-                    case Constants.MCX:
+                    case string mcx when mcx == Constants.MCX:
                     case Constants.MCXFNO:
                         if (string.IsNullOrEmpty(symbol))
                         {
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Log(this, "Function SetOrderSymbol : " + exception.Message + " " + exception.StackTrace);
+                RaiseOnLogger(this, "Function SetOrderSymbol : " + exception.Message + " " + exception.StackTrace);
             }
         }
 
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Order
 
                 switch (exchange)
                 {
-                    case Constants.NSE:
+                    case string nse when nse == Constants.NSE:
                         // Dealers on NSE and BSE get their items from BindTagsForDealer, which
                         // depends on order type and status. For other users on these segments only
                         // IsGTDAllowed decides.
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.Order
                         }
                         jn.Items.Add("Starts with");
                         break;
-                    case Constants.BSE:
+                    case string bse when bse == Constants.BSE:
                         if (UserInfo.UserType == Constants.UserType.Dealer)
                         {
                             BindTagsForDealer(UserInfo.IsGTDAllowedBSE);
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Order
                         jm.Visibility = Visibility.Collapsed;
                         jn.Visibility = Visibility.Collapsed;
                         break;
-                    case Constants.MCX:
+                    case string mcx when mcx == Constants.MCX:
                     case Constants.MCXFNO:
                         if (UserInfo.dicUserOption.ContainsKey(Constants.GTDOptionMCX))
                         {
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Log(this, "Function BindSymbols : " + exception.Message + " " + exception.StackTrace);
+                RaiseOnLogger(this, "Function BindSymbols : " + exception.Message + " " + exception.StackTrace);
             }
         }
 
@@ -453,14 +453,14 @@ namespace Pelralix.TradeTiger.Order
                         // three '-' parts are written in reverse order. For example "A-B-C"
                         // becomes "C" + DateSeparator + "B" + DateSeparator + "A". Fewer than
                         // three parts throws and is logged.
-                        string validityDate = gw.ValidityDate.Split(Constants.DateTimeSeparator.ToCharArray())[0];
+                        string validityDate = gw.GTDDate.Split(Constants.DateTimeSeparator.ToCharArray())[0];
                         jt.Text = validityDate.Split(new char[] { '-' })[2] + Constants.DateSeparator + validityDate.Split(new char[] { '-' })[1] + Constants.DateSeparator + validityDate.Split(new char[] { '-' })[0];
                     }
                 }
             }
             catch (Exception exception)
             {
-                Log(this, "Function BindGTDDates : " + exception.Message + " " + exception.StackTrace);
+                RaiseOnLogger(this, "Function BindGTDDates : " + exception.Message + " " + exception.StackTrace);
             }
         }
 
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Log(this, "Function BindGTDDates : " + exception.Message + " " + exception.StackTrace);
+                RaiseOnLogger(this, "Function BindGTDDates : " + exception.Message + " " + exception.StackTrace);
             }
         }
 
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Log(this, "Function AddRecentSymbols : " + exception.Message + exception.StackTrace);
+                RaiseOnLogger(this, "Function AddRecentSymbols : " + exception.Message + exception.StackTrace);
             }
         }
 
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Log(this, "Function AddRecentSymbolsEx : " + exception.Message + exception.StackTrace);
+                RaiseOnLogger(this, "Function AddRecentSymbolsEx : " + exception.Message + exception.StackTrace);
             }
         }
 

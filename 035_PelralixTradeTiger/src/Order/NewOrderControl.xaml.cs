@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Order
                 // it.
                 if (CurrentOrder.Exchange == Exchange.BFO || CurrentOrder.Exchange == Exchange.NFO)
                 {
-                    CurrentOrder.DisclosedQuantity = 0;
+                    CurrentOrder.DisclosedQty = 0;
                     cf.IsEnabled = false;
                 }
                 QB();
@@ -458,8 +458,8 @@ namespace Pelralix.TradeTiger.Order
                             order.Exchange = orgOrder.Exchange;
                             order.Symbol = orgOrder.Symbol;
                             order.Quantity = orgOrder.Quantity;
-                            order.DisclosedQuantity = orgOrder.DisclosedQuantity;
-                            order.Price = orgOrder.Price;
+                            order.DisclosedQty = orgOrder.DisclosedQty;
+                            order.OrderPrice = orgOrder.OrderPrice;
                             order.TriggerPrice = orgOrder.TriggerPrice;
                             order.ClientCode = orgOrder.ClientCode;
                             order.ClientName = orgOrder.ClientName;

@@ -30,16 +30,16 @@ namespace Pelralix.TradeTiger.Order
             try
             {
                 OrderPrice orderprice = new OrderPrice();
-                orderprice.RiskRatio = ConversionExtensions.ConvertZeroIfNaN(jg.Text);
-                orderprice.Points = ConversionExtensions.ConvertZeroIfNaN(jj.Text);
-                orderprice.TpPoints = ConversionExtensions.ConvertZeroIfNaN(kn.Text);
-                orderprice.MaxLoss = ConversionExtensions.ConvertZeroIfNaN(ko.Text);
+                orderprice.RiskRatio = ConversionExtensions.ToDecimal(jg.Text);
+                orderprice.Points = ConversionExtensions.ToDecimal(jj.Text);
+                orderprice.TpPoints = ConversionExtensions.ToDecimal(kn.Text);
+                orderprice.MaxLoss = ConversionExtensions.ToDecimal(ko.Text);
                 orderprice.OneLotQtyVal = hs;
-                orderprice.QuantityOnLot = ConversionExtensions.ConvertZeroIfNaN(iv.Text);
+                orderprice.QuantityOnLot = ConversionExtensions.ToDecimal(iv.Text);
                 decimal totalqty = 0;
                 if (orderprice.RiskRatio != 0)
                 {
-                    if (ConversionExtensions.ConvertZeroIfNaN(ko.Text) != 0)
+                    if (ConversionExtensions.ToDecimal(ko.Text) != 0)
                     {
                         totalqty = OrderValueCalculation.CalculateClipRiskQty(orderprice);
                     }
@@ -78,44 +78,44 @@ namespace Pelralix.TradeTiger.Order
             {
                 decimal StopLossPoints = 0;
                 decimal TargetPoints = 0;
-                if (ConversionExtensions.ConvertZeroIfNaN(jg.Text) != 0)
+                if (ConversionExtensions.ToDecimal(jg.Text) != 0)
                 {
                     // A stop-loss leg is formed only when ko is above 0. Without it the stop stays
                     // 0 and the ratio falls back to the default text.
-                    if (ConversionExtensions.ConvertZeroIfNaN(ko.Text) > 0)
+                    if (ConversionExtensions.ToDecimal(ko.Text) > 0)
                     {
-                        StopLossPoints = ConversionExtensions.ConvertZeroIfNaN(jg.Text) - ConversionExtensions.ConvertZeroIfNaN(ko.Text);
+                        StopLossPoints = ConversionExtensions.ToDecimal(jg.Text) - ConversionExtensions.ToDecimal(ko.Text);
                     }
                 }
-                else if (ConversionExtensions.ConvertZeroIfNaN(jj.Text) != 0)
+                else if (ConversionExtensions.ToDecimal(jj.Text) != 0)
                 {
-                    if (ConversionExtensions.ConvertZeroIfNaN(ko.Text) > 0)
+                    if (ConversionExtensions.ToDecimal(ko.Text) > 0)
                     {
-                        StopLossPoints = ConversionExtensions.ConvertZeroIfNaN(jj.Text) - ConversionExtensions.ConvertZeroIfNaN(ko.Text);
+                        StopLossPoints = ConversionExtensions.ToDecimal(jj.Text) - ConversionExtensions.ToDecimal(ko.Text);
                     }
                 }
-                else if (ConversionExtensions.ConvertZeroIfNaN(ko.Text) > 0)
+                else if (ConversionExtensions.ToDecimal(ko.Text) > 0)
                 {
-                    StopLossPoints = hs - ConversionExtensions.ConvertZeroIfNaN(ko.Text);
+                    StopLossPoints = hs - ConversionExtensions.ToDecimal(ko.Text);
                 }
 
-                if (ConversionExtensions.ConvertZeroIfNaN(jg.Text) != 0)
+                if (ConversionExtensions.ToDecimal(jg.Text) != 0)
                 {
-                    if (ConversionExtensions.ConvertZeroIfNaN(kn.Text) > 0)
+                    if (ConversionExtensions.ToDecimal(kn.Text) > 0)
                     {
-                        TargetPoints = ConversionExtensions.ConvertZeroIfNaN(kn.Text) - ConversionExtensions.ConvertZeroIfNaN(jg.Text);
+                        TargetPoints = ConversionExtensions.ToDecimal(kn.Text) - ConversionExtensions.ToDecimal(jg.Text);
                     }
                 }
-                else if (ConversionExtensions.ConvertZeroIfNaN(jj.Text) != 0)
+                else if (ConversionExtensions.ToDecimal(jj.Text) != 0)
                 {
-                    if (ConversionExtensions.ConvertZeroIfNaN(kn.Text) > 0)
+                    if (ConversionExtensions.ToDecimal(kn.Text) > 0)
                     {
-                        TargetPoints = ConversionExtensions.ConvertZeroIfNaN(kn.Text) - ConversionExtensions.ConvertZeroIfNaN(jj.Text);
+                        TargetPoints = ConversionExtensions.ToDecimal(kn.Text) - ConversionExtensions.ToDecimal(jj.Text);
                     }
                 }
-                else if (ConversionExtensions.ConvertZeroIfNaN(kn.Text) > 0)
+                else if (ConversionExtensions.ToDecimal(kn.Text) > 0)
                 {
-                    TargetPoints = ConversionExtensions.ConvertZeroIfNaN(kn.Text) - hs;
+                    TargetPoints = ConversionExtensions.ToDecimal(kn.Text) - hs;
                 }
 
                 // A zero leg on either side shows the default text and also avoids dividing by
@@ -147,8 +147,8 @@ namespace Pelralix.TradeTiger.Order
             // or quantity is rejected.
             try
             {
-                decimal _buyLimitRate =ConversionExtensions.ConvertZeroIfNaN( gw.SLPoints);
-                decimal _stopLimitRate =ConversionExtensions.ConvertZeroIfNaN( gw.TPPoints);
+                decimal _buyLimitRate =ConversionExtensions.ToDecimal( gw.SLPoints);
+                decimal _stopLimitRate =ConversionExtensions.ToDecimal( gw.TPPoints);
                 decimal StopLossPoints = 0;
                 decimal TargetPoints = 0;
                 decimal RiskRatio = 0;
@@ -163,27 +163,27 @@ namespace Pelralix.TradeTiger.Order
                 {
                     if (!string.IsNullOrEmpty(gw.ModuleType))
                     {
-                        if (_stopLimitRate < ConversionExtensions.ConvertZeroIfNaN(je.Text))
+                        if (_stopLimitRate < ConversionExtensions.ToDecimal(je.Text))
                         {
                             OrderSupport.ErrorMessage(MessageCollections.RiskPositionMaxQuantityMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             je.Focus();
                             return false;
                         }
                     }
-                    else if (_stopLimitRate < ConversionExtensions.ConvertZeroIfNaN(je.Text))
+                    else if (_stopLimitRate < ConversionExtensions.ToDecimal(je.Text))
                     {
                         OrderSupport.ErrorMessage(MessageCollections.RiskPositionMaxQuantityMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         je.Focus();
                         return false;
                     }
 
-                    if (ConversionExtensions.ConvertZeroIfNaN(jg.Text) != 0)
+                    if (ConversionExtensions.ToDecimal(jg.Text) != 0)
                     {
                         // The loss is the gap between the reference and ko, times the quantity in
                         // je, rounded to 2 places and made positive. Example: reference 100, ko
                         // 98, je 50 gives a loss of 100, which is compared with the SLPoints cap.
-                        decimal LossValue = Math.Abs(Math.Round((ConversionExtensions.ConvertZeroIfNaN(jg.Text) - ConversionExtensions.ConvertZeroIfNaN(ko.Text)) * ConversionExtensions.ConvertZeroIfNaN(je.Text), 2));
-                        StopLossPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(jg.Text) - ConversionExtensions.ConvertZeroIfNaN(ko.Text));
+                        decimal LossValue = Math.Abs(Math.Round((ConversionExtensions.ToDecimal(jg.Text) - ConversionExtensions.ToDecimal(ko.Text)) * ConversionExtensions.ToDecimal(je.Text), 2));
+                        StopLossPoints = Math.Abs(ConversionExtensions.ToDecimal(jg.Text) - ConversionExtensions.ToDecimal(ko.Text));
                         // In the jg branch the loss cap applies only while jg is enabled. The jj
                         // branch applies it unconditionally.
                         if (LossValue > _buyLimitRate && jg.IsEnabled)
@@ -193,10 +193,10 @@ namespace Pelralix.TradeTiger.Order
                             return false;
                         }
                     }
-                    else if (ConversionExtensions.ConvertZeroIfNaN(jj.Text) != 0)
+                    else if (ConversionExtensions.ToDecimal(jj.Text) != 0)
                     {
-                        decimal LossValue = Math.Abs(Math.Round((ConversionExtensions.ConvertZeroIfNaN(jj.Text) - ConversionExtensions.ConvertZeroIfNaN(ko.Text)) * ConversionExtensions.ConvertZeroIfNaN(je.Text), 2));
-                        StopLossPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(jj.Text) - ConversionExtensions.ConvertZeroIfNaN(ko.Text));
+                        decimal LossValue = Math.Abs(Math.Round((ConversionExtensions.ToDecimal(jj.Text) - ConversionExtensions.ToDecimal(ko.Text)) * ConversionExtensions.ToDecimal(je.Text), 2));
+                        StopLossPoints = Math.Abs(ConversionExtensions.ToDecimal(jj.Text) - ConversionExtensions.ToDecimal(ko.Text));
                         if (LossValue > _buyLimitRate)
                         {
                             OrderSupport.ErrorMessage(MessageCollections.ConformationMessageMaxMarginCHKTMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -209,8 +209,8 @@ namespace Pelralix.TradeTiger.Order
                         // When neither jg nor jj is set, hs is the reference. A loss over the cap
                         // blocks the order only while jg is enabled, and the focus then goes to kn
                         // instead of ko.
-                        decimal LossValue = Math.Abs(Math.Round((hs - ConversionExtensions.ConvertZeroIfNaN(ko.Text)) * ConversionExtensions.ConvertZeroIfNaN(je.Text), 2));
-                        StopLossPoints = Math.Abs(hs - ConversionExtensions.ConvertZeroIfNaN(ko.Text));
+                        decimal LossValue = Math.Abs(Math.Round((hs - ConversionExtensions.ToDecimal(ko.Text)) * ConversionExtensions.ToDecimal(je.Text), 2));
+                        StopLossPoints = Math.Abs(hs - ConversionExtensions.ToDecimal(ko.Text));
                         if (LossValue > _buyLimitRate)
                         {
                             if (jg.IsEnabled)
@@ -222,17 +222,17 @@ namespace Pelralix.TradeTiger.Order
                         }
                     }
 
-                    if (ConversionExtensions.ConvertZeroIfNaN(jg.Text) != 0)
+                    if (ConversionExtensions.ToDecimal(jg.Text) != 0)
                     {
-                        TargetPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(kn.Text) - ConversionExtensions.ConvertZeroIfNaN(jg.Text));
+                        TargetPoints = Math.Abs(ConversionExtensions.ToDecimal(kn.Text) - ConversionExtensions.ToDecimal(jg.Text));
                     }
-                    else if (ConversionExtensions.ConvertZeroIfNaN(jj.Text) != 0)
+                    else if (ConversionExtensions.ToDecimal(jj.Text) != 0)
                     {
-                        TargetPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(kn.Text) - ConversionExtensions.ConvertZeroIfNaN(jj.Text));
+                        TargetPoints = Math.Abs(ConversionExtensions.ToDecimal(kn.Text) - ConversionExtensions.ToDecimal(jj.Text));
                     }
                     else
                     {
-                        TargetPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(kn.Text) - hs);
+                        TargetPoints = Math.Abs(ConversionExtensions.ToDecimal(kn.Text) - hs);
                     }
                     // RiskRatio stays 0 when either leg is 0, so a missing stop or target always
                     // fails the minimum-ratio test below.
@@ -272,30 +272,30 @@ namespace Pelralix.TradeTiger.Order
                     }
                     // This recomputes the same legs as the Ignite branch, but only to prompt. Loss
                     // caps are not applied on this path.
-                    if (ConversionExtensions.ConvertZeroIfNaN(jg.Text) != 0)
+                    if (ConversionExtensions.ToDecimal(jg.Text) != 0)
                     {
-                        StopLossPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(jg.Text) - ConversionExtensions.ConvertZeroIfNaN(ko.Text));
+                        StopLossPoints = Math.Abs(ConversionExtensions.ToDecimal(jg.Text) - ConversionExtensions.ToDecimal(ko.Text));
                     }
-                    else if (ConversionExtensions.ConvertZeroIfNaN(jj.Text) != 0)
+                    else if (ConversionExtensions.ToDecimal(jj.Text) != 0)
                     {
-                        StopLossPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(jj.Text) - ConversionExtensions.ConvertZeroIfNaN(ko.Text));
+                        StopLossPoints = Math.Abs(ConversionExtensions.ToDecimal(jj.Text) - ConversionExtensions.ToDecimal(ko.Text));
                     }
                     else
                     {
-                        StopLossPoints = Math.Abs(hs - ConversionExtensions.ConvertZeroIfNaN(ko.Text));
+                        StopLossPoints = Math.Abs(hs - ConversionExtensions.ToDecimal(ko.Text));
                     }
 
-                    if (ConversionExtensions.ConvertZeroIfNaN(jg.Text) != 0)
+                    if (ConversionExtensions.ToDecimal(jg.Text) != 0)
                     {
-                        TargetPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(kn.Text) - ConversionExtensions.ConvertZeroIfNaN(jg.Text));
+                        TargetPoints = Math.Abs(ConversionExtensions.ToDecimal(kn.Text) - ConversionExtensions.ToDecimal(jg.Text));
                     }
-                    else if (ConversionExtensions.ConvertZeroIfNaN(jj.Text) != 0)
+                    else if (ConversionExtensions.ToDecimal(jj.Text) != 0)
                     {
-                        TargetPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(kn.Text) - ConversionExtensions.ConvertZeroIfNaN(jj.Text));
+                        TargetPoints = Math.Abs(ConversionExtensions.ToDecimal(kn.Text) - ConversionExtensions.ToDecimal(jj.Text));
                     }
                     else
                     {
-                        TargetPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(kn.Text) - hs);
+                        TargetPoints = Math.Abs(ConversionExtensions.ToDecimal(kn.Text) - hs);
                     }
                     if (StopLossPoints != 0)
                     {

@@ -56,13 +56,13 @@ namespace Pelralix.TradeTiger.Order
                                 jc.IsEnabled = false;
                                 break;
 
-                            case Constants.MCX:
-                            case Constants.COM:
+                            case string mcx when mcx == Constants.MCX:
+                            case string com when com == Constants.COM:
                             case Constants.OCD:
                             case Constants.NCDEX:
                             case Constants.BCD:
-                            case Constants.NSE:
-                            case Constants.BSE:
+                            case string nse when nse == Constants.NSE:
+                            case string bse when bse == Constants.BSE:
                             case Constants.NSECCA:
                                 ja.IsEnabled = false;
                                 break;
@@ -157,13 +157,13 @@ namespace Pelralix.TradeTiger.Order
                                 jb.IsEnabled = false;
                                 break;
 
-                            case Constants.MCX:
-                            case Constants.COM:
+                            case string mcx when mcx == Constants.MCX:
+                            case string com when com == Constants.COM:
                             case Constants.OCD:
                             case Constants.NCDEX:
                             case Constants.BCD:
-                            case Constants.NSE:
-                            case Constants.BSE:
+                            case string nse when nse == Constants.NSE:
+                            case string bse when bse == Constants.BSE:
                             case Constants.NSECCA:
                                 ja.IsEnabled = false;
                                 break;
@@ -259,13 +259,13 @@ namespace Pelralix.TradeTiger.Order
                                     jc.IsEnabled = false;
                                     break;
 
-                                case Constants.MCX:
-                                case Constants.COM:
+                                case string mcx when mcx == Constants.MCX:
+                                case string com when com == Constants.COM:
                                 case Constants.OCD:
                                 case Constants.NCDEX:
                                 case Constants.BCD:
-                                case Constants.NSE:
-                                case Constants.BSE:
+                                case string nse when nse == Constants.NSE:
+                                case string bse when bse == Constants.BSE:
                                 case Constants.NSECCA:
                                     ja.IsEnabled = false;
                                     break;

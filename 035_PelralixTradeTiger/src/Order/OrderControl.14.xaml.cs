@@ -164,8 +164,8 @@ namespace Pelralix.TradeTiger.Order
         /// <param name="msg">message to log</param>
         private void RaiseOnLogger(object sender, string msg)
         {
-            if (ij != null)
-                ij(this, msg);
+            if (OnLogger != null)
+                OnLogger(this, msg);
         }
 
         /// <summary>
@@ -175,8 +175,8 @@ namespace Pelralix.TradeTiger.Order
         /// <param name="brushes">Message color</param>
         private void RaiseOnTradeConfirmation(string orderStatus, Brush brushes)
         {
-            if (ie != null)
-                ie(orderStatus, brushes);
+            if (OnOrderTradeConfirmation != null)
+                OnOrderTradeConfirmation(orderStatus, brushes);
         }
 
         /// <summary>
@@ -185,8 +185,8 @@ namespace Pelralix.TradeTiger.Order
         /// <param name="exchange">updated Exchange value</param>
         private void RaiseOnReqPrice(string exchange)
         {
-            if (ic != null)
-                ic(this, exchange);
+            if (OnReqForOrder != null)
+                OnReqForOrder(this, exchange);
         }
 
         /// <summary>
@@ -247,12 +247,12 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if (id != null)
+                if (OnTickReqForOrder != null)
                 {
                     // gw.ScripKey is updated only when a subscriber exists, so with no listener
                     // the stored key keeps its previous value.
                     gw.ScripKey = exchange + scripCode;
-                    id(this, exchange, gw.ScripKey);
+                    OnTickReqForOrder(this, exchange, gw.ScripKey);
                 }
             }
             catch (Exception ex)
@@ -267,20 +267,20 @@ namespace Pelralix.TradeTiger.Order
         /// <param name="symbol">updated symbol</param>
         private void RaiseOnLoadscript(object sender, string symbol)
         {
-            if (ib != null)
-                ib(sender, symbol);
+            if (OnLoadScripForOrder != null)
+                OnLoadScripForOrder(sender, symbol);
         }
 
         private void RaiseOnAction(object sender, OrderEventArgs e)
         {
-            if (ig != null)
-                ig(sender, e);
+            if (OnAction != null)
+                OnAction(sender, e);
         }
 
         private void tbBktLink_Click(object sender, RoutedEventArgs e)
         {
-            if (ik != null)
-                ik(Constants.LinkName.Explanation, Constants.BrowserOption.ContentFrame);
+            if (OnOpenLink != null)
+                OnOpenLink(Constants.LinkName.Explanation, Constants.BrowserOption.ContentFrame);
         }
         private void cmbProductType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {

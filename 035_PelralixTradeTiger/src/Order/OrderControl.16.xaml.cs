@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     // NSE is checked against the fixed NSE_TICK_SIZE, while the NSECD and BSECD
                     // cases use the tick price of the selected scrip.
-                    case Constants.NSE:
+                    case string nse when nse == Constants.NSE:
                         CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtTrailByAmt.Text), Convert.ToDecimal(Constants.NSE_TICK_SIZE));
                         break;
                     case Constants.NSECD:
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.Order
 
 			switch (Convert.ToString(cmbExchange.SelectedValue))
 			{
-				case Constants.NSE:
+				case string nse when nse == Constants.NSE:
 					CheckTickSizeValidationForNSECurrencyContracts(Convert.ToDecimal(txtBktTslPrice.Text), Convert.ToDecimal(Constants.NSE_TICK_SIZE));
 					break;
 				case Constants.NSECD:

@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Any failure here is logged through C and not rethrown, so the control may be
                 // only partly set up.
-                this.C(this, "OrderControl : " + exception.Message + " : " + exception.StackTrace);
+                this.RaiseOnLogger(this, "OrderControl : " + exception.Message + " : " + exception.StackTrace);
             }
         }
 
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                this.C(this, "InitializePreOrdersWindow : " + exception.Message + " : " + exception.StackTrace);
+                this.RaiseOnLogger(this, "InitializePreOrdersWindow : " + exception.Message + " : " + exception.StackTrace);
             }
         }
 
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                this.C(this, "SqaureMsg : " + ((exception != null) ? exception.ToString() : null));
+                this.RaiseOnLogger(this, "SqaureMsg : " + ((exception != null) ? exception.ToString() : null));
             }
         }
 
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                this.C(this, "ApplyTheme : " + ((exception != null) ? exception.ToString() : null));
+                this.RaiseOnLogger(this, "ApplyTheme : " + ((exception != null) ? exception.ToString() : null));
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                this.C(this, "cmbPBCustID_SelectionChanged : " + exception.Message + " : " + exception.StackTrace);
+                this.RaiseOnLogger(this, "cmbPBCustID_SelectionChanged : " + exception.Message + " : " + exception.StackTrace);
             }
         }
 
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Errors while switching segment are logged and not rethrown, so the labels may
                 // keep the previous segment's values.
-                this.C(this, "cmbExchange_SelectionChanged : " + exception.Message + exception.StackTrace);
+                this.RaiseOnLogger(this, "cmbExchange_SelectionChanged : " + exception.Message + exception.StackTrace);
             }
         }
 

@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         // A zero limit with a positive trigger is rejected before any bracket
                         // points are read, and focus goes to cg.
-                        if (CurrentOrder.LimitPrice == decimal.Zero && CurrentOrder.TriggerPrice > decimal.Zero)
+                        if (CurrentOrder.OrderPrice == decimal.Zero && CurrentOrder.TriggerPrice > decimal.Zero)
                             return Tuple.Create(false, "AMO Trigger Price / AMO Limit Price cannot be zero.",
                                 (UIElement)cg);
 
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.Order
                         }
 
                         if (newOrder != null)
-                            if (CurrentOrder.LimitPrice == decimal.Zero)
+                            if (CurrentOrder.OrderPrice == decimal.Zero)
                             {
                                 // This runs only for a market-style entry (zero limit). A
                                 // stop-loss or target equal to the last traded tick would fire at
@@ -142,8 +142,8 @@ namespace Pelralix.TradeTiger.Order
                                 CurrentOrder.TriggerPrice > decimal.Zero)
                             {
                                 if (stopLossPoint >= CurrentOrder.TriggerPrice ||
-                                    (CurrentOrder.LimitPrice > decimal.Zero &&
-                                     stopLossPoint >= CurrentOrder.LimitPrice))
+                                    (CurrentOrder.OrderPrice > decimal.Zero &&
+                                     stopLossPoint >= CurrentOrder.OrderPrice))
                                     return Tuple.Create(false,
                                         CNCMessages.Bracket_StopLossCanNotBeLessThanLimitPriceOrTriggerPriceForBuy,
                                         (UIElement)this.FindChild<TextEdit>("TxtStopLossPoint"));
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.Order
                                 // When the limit is zero, targetPoint <= LimitPrice is false for
                                 // any positive target, so only the trigger comparison applies.
                                 if (targetPoint > decimal.Zero &&
-                                    (targetPoint <= CurrentOrder.TriggerPrice || targetPoint <= CurrentOrder.LimitPrice))
+                                    (targetPoint <= CurrentOrder.TriggerPrice || targetPoint <= CurrentOrder.OrderPrice))
                                     return Tuple.Create(false,
                                         CNCMessages.Bracket_TargetCanNotBeLessThanLimitPriceOrTriggerPriceForBuy,
                                         (UIElement)this.FindChild<TextEdit>("TxtTargetPoint"));
@@ -169,9 +169,9 @@ namespace Pelralix.TradeTiger.Order
 
                                 if (newOrder != null)
                                     if (!CurrentOrder.IsSimpleBBO)
-                                        if (CurrentOrder.LimitPrice != decimal.Zero)
+                                        if (CurrentOrder.OrderPrice != decimal.Zero)
                                         {
-                                            if (stopLossPoint > CurrentOrder.LimitPrice)
+                                            if (stopLossPoint > CurrentOrder.OrderPrice)
                                                 return Tuple.Create(false,
                                                     CNCMessages.Bracket_StopLossCanNotBeLessThanLimitPriceForBuy,
                                                     (UIElement)this.FindChild<TextEdit>("TxtStopLossPoint"));
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.Order
                                 if (newOrder != null)
                                     if (!CurrentOrder.IsSimpleBBO)
                                         if (targetPoint > decimal.Zero)
-                                            if (CurrentOrder.LimitPrice == decimal.Zero)
+                                            if (CurrentOrder.OrderPrice == decimal.Zero)
                                             {
                                                 if (targetPoint < ar.LastTradedPrice)
                                                     return Tuple.Create(false,
@@ -191,9 +191,9 @@ namespace Pelralix.TradeTiger.Order
                                 if (newOrder != null)
                                     if (!CurrentOrder.IsSimpleBBO)
                                         if (targetPoint > decimal.Zero)
-                                            if (CurrentOrder.LimitPrice > decimal.Zero)
+                                            if (CurrentOrder.OrderPrice > decimal.Zero)
                                             {
-                                                if (targetPoint < CurrentOrder.LimitPrice)
+                                                if (targetPoint < CurrentOrder.OrderPrice)
                                                     return Tuple.Create(false,
                                                         CNCMessages.Bracket_TargetCanNotBeLessThanLimitPriceForBuy,
                                                         (UIElement)this.FindChild<TextEdit>("TxtTargetPoint"));
@@ -218,10 +218,10 @@ namespace Pelralix.TradeTiger.Order
                                     // stop-loss or the target. For a limit order this is skipped
                                     // when IsSimpleBBO is set. Other order types are not rejected
                                     // here.
-                                    if (CurrentOrder.LimitPrice != decimal.Zero)
+                                    if (CurrentOrder.OrderPrice != decimal.Zero)
                                     {
-                                        if (CurrentOrder.LimitPrice == stopLossPoint ||
-                                            CurrentOrder.LimitPrice == targetPoint)
+                                        if (CurrentOrder.OrderPrice == stopLossPoint ||
+                                            CurrentOrder.OrderPrice == targetPoint)
                                         {
                                             if (CurrentOrder.OrderType == OrderType.Market ||
                                                 (CurrentOrder.OrderType == OrderType.Limit &&
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.Order
                                             {
                                                 // The focus picks the stop-loss when the limit
                                                 // equals it. Otherwise the target matched.
-                                                bool isAmoAmo = CurrentOrder.LimitPrice == stopLossPoint;
+                                                bool isAmoAmo = CurrentOrder.OrderPrice == stopLossPoint;
                                                 return Tuple.Create(false,
                                                     CNCMessages.OrderValidity_AMO_CNC_LimitPriceShouldbeGreaterStopLoss,
                                                     isAmoAmo
@@ -239,10 +239,10 @@ namespace Pelralix.TradeTiger.Order
                                         }
                                     }
 
-                                    if (CurrentOrder.LimitPrice != decimal.Zero)
+                                    if (CurrentOrder.OrderPrice != decimal.Zero)
                                         if (!CurrentOrder.IsSimpleBBO)
                                             if (targetPoint > decimal.Zero)
-                                                if (targetPoint < CurrentOrder.LimitPrice)
+                                                if (targetPoint < CurrentOrder.OrderPrice)
                                                     return Tuple.Create(false,
                                                         NSEMessages
                                                             .OrderValidity_Exchange_TargetPricecannotbelessthanLimitPrice,
@@ -268,8 +268,8 @@ namespace Pelralix.TradeTiger.Order
 
                                     if (!CurrentOrder.IsSimpleBBO)
                                     {
-                                        if (CurrentOrder.LimitPrice != decimal.Zero)
-                                            if (bractor.TrailingValue < CurrentOrder.LimitPrice)
+                                        if (CurrentOrder.OrderPrice != decimal.Zero)
+                                            if (bractor.TrailingValue < CurrentOrder.OrderPrice)
                                                 return Tuple.Create(false,
                                                     CNCMessages.TrailingValueIsLessThanLimitPrice(
                                                         bractor.TrailingType.GetText()),
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Order
 
                                         // With no limit price, the trailing value must be strictly
                                         // above the market.
-                                        if (CurrentOrder.LimitPrice == decimal.Zero &&
+                                        if (CurrentOrder.OrderPrice == decimal.Zero &&
                                             bractor.TrailingValue <= ar.LastTradedPrice)
                                             return Tuple.Create(false,
                                                 CNCMessages.TrailingValueIsLessorEqualThanMarketPrice(
@@ -309,8 +309,8 @@ namespace Pelralix.TradeTiger.Order
                                 if (newOrder != null)
                                 {
                                     if (stopLossPoint <= CurrentOrder.TriggerPrice ||
-                                        (CurrentOrder.LimitPrice > decimal.Zero &&
-                                         stopLossPoint <= CurrentOrder.LimitPrice))
+                                        (CurrentOrder.OrderPrice > decimal.Zero &&
+                                         stopLossPoint <= CurrentOrder.OrderPrice))
                                         return Tuple.Create(false,
                                             CNCMessages
                                                 .Bracket_StopLossCanNotBeLessThanLimitPriceOrTriggerPriceForSell,
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger.Order
                                 // This target check runs even when newOrder is null. targetPoint
                                 // is then zero, so the check is skipped.
                                 if (targetPoint > decimal.Zero &&
-                                    (targetPoint >= CurrentOrder.TriggerPrice || targetPoint >= CurrentOrder.LimitPrice))
+                                    (targetPoint >= CurrentOrder.TriggerPrice || targetPoint >= CurrentOrder.OrderPrice))
                                     return Tuple.Create(false,
                                         CNCMessages.Bracket_TargetCanNotBeGreaterThanLimitPriceOrTriggerPriceForSell,
                                         (UIElement)this.FindChild<TextEdit>("TxtTargetPoint"));
@@ -336,9 +336,9 @@ namespace Pelralix.TradeTiger.Order
                                             (UIElement)this.FindChild<TextEdit>("TxtStopLossPoint"));
 
                                 if (!CurrentOrder.IsSimpleBBO)
-                                    if (CurrentOrder.LimitPrice != decimal.Zero)
+                                    if (CurrentOrder.OrderPrice != decimal.Zero)
                                     {
-                                        if (stopLossPoint < CurrentOrder.LimitPrice)
+                                        if (stopLossPoint < CurrentOrder.OrderPrice)
                                             return Tuple.Create(false,
                                                 CNCMessages.Bracket_StopLossCanNotBeLessThanLimitPriceForSell,
                                                 (UIElement)this.FindChild<TextEdit>("TxtStopLossPoint"));
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.Order
 
                                 if (!CurrentOrder.IsSimpleBBO)
                                     if (targetPoint > decimal.Zero)
-                                        if (CurrentOrder.LimitPrice == decimal.Zero)
+                                        if (CurrentOrder.OrderPrice == decimal.Zero)
                                         {
                                             if (targetPoint > ar.LastTradedPrice)
                                                 return Tuple.Create(false,
@@ -356,9 +356,9 @@ namespace Pelralix.TradeTiger.Order
 
                                 if (!CurrentOrder.IsSimpleBBO)
                                     if (targetPoint > decimal.Zero)
-                                        if (CurrentOrder.LimitPrice > decimal.Zero)
+                                        if (CurrentOrder.OrderPrice > decimal.Zero)
                                         {
-                                            if (targetPoint > CurrentOrder.LimitPrice)
+                                            if (targetPoint > CurrentOrder.OrderPrice)
                                                 return Tuple.Create(false,
                                                     CNCMessages.Bracket_TargetCanNotBeGreaterThanLimitPriceForSell,
                                                     (UIElement)this.FindChild<TextEdit>("TxtTargetPoint"));
@@ -379,16 +379,16 @@ namespace Pelralix.TradeTiger.Order
                             if (newOrder != null)
                                 if (CurrentOrder.Exchange.IsNSECurr() || CurrentOrder.Exchange.IsMCX())
                                 {
-                                    if (CurrentOrder.LimitPrice != decimal.Zero)
+                                    if (CurrentOrder.OrderPrice != decimal.Zero)
                                     {
-                                        if (CurrentOrder.LimitPrice == stopLossPoint ||
-                                            CurrentOrder.LimitPrice == targetPoint)
+                                        if (CurrentOrder.OrderPrice == stopLossPoint ||
+                                            CurrentOrder.OrderPrice == targetPoint)
                                         {
                                             if (CurrentOrder.OrderType == OrderType.Market ||
                                                 (CurrentOrder.OrderType == OrderType.Limit &&
                                                  !CurrentOrder.IsSimpleBBO))
                                             {
-                                                bool isAmoAmo = CurrentOrder.LimitPrice == stopLossPoint;
+                                                bool isAmoAmo = CurrentOrder.OrderPrice == stopLossPoint;
                                                 return Tuple.Create(false,
                                                     CNCMessages.OrderValidity_AMO_CNC_LimitPriceShouldbeGreaterStopLoss,
                                                     isAmoAmo
@@ -400,10 +400,10 @@ namespace Pelralix.TradeTiger.Order
 
                                     // For a sell with a limit on NSE currency or MCX, the target
                                     // may not be above the limit.
-                                    if (CurrentOrder.LimitPrice != decimal.Zero)
+                                    if (CurrentOrder.OrderPrice != decimal.Zero)
                                         if (!CurrentOrder.IsSimpleBBO)
                                             if (targetPoint > decimal.Zero)
-                                                if (targetPoint > CurrentOrder.LimitPrice)
+                                                if (targetPoint > CurrentOrder.OrderPrice)
                                                     return Tuple.Create(false,
                                                         NSEMessages
                                                             .OrderValidity_Exchange_TargetPricecannotbeGreaterthanLimitPrice,
@@ -436,8 +436,8 @@ namespace Pelralix.TradeTiger.Order
 
                                         if (!CurrentOrder.IsSimpleBBO)
                                         {
-                                            if (CurrentOrder.LimitPrice != decimal.Zero)
-                                                if (bractor.TrailingValue > CurrentOrder.LimitPrice)
+                                            if (CurrentOrder.OrderPrice != decimal.Zero)
+                                                if (bractor.TrailingValue > CurrentOrder.OrderPrice)
                                                     return Tuple.Create(false,
                                                         CNCMessages.TrailingValueIsMoreThanLimitPrice(
                                                             bractor.TrailingType.GetText()),
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.Order
 
                                             // With no limit, the sell trailing value must be
                                             // strictly below the market.
-                                            if (CurrentOrder.LimitPrice == decimal.Zero)
+                                            if (CurrentOrder.OrderPrice == decimal.Zero)
                                                 if (bractor.TrailingValue >= ar.LastTradedPrice)
                                                     return Tuple.Create(false,
                                                         CNCMessages.TrailingValueIsEqualorMoreThanMarketPrice(

@@ -63,11 +63,11 @@ namespace Pelralix.TradeTiger.Order
                     // A nonzero Price equal to the target or trigger is rejected only for new
                     // orders; a modified order falls through and skips the two branches below,
                     // because this chain is an if/else-if.
-                    if (currentOrder != null && this.CurrentOrder.Price != 0M && (this.CurrentOrder.Price == currentOrder.TargetPrice || this.CurrentOrder.Price == triggerPrice))
+                    if (currentOrder != null && this.CurrentOrder.OrderPrice != 0M && (this.CurrentOrder.OrderPrice == currentOrder.TargetPrice || this.CurrentOrder.OrderPrice == triggerPrice))
                     {
                         if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
                         {
-                            bool isTargetPrice = this.CurrentOrder.Price == currentOrder.TargetPrice;
+                            bool isTargetPrice = this.CurrentOrder.OrderPrice == currentOrder.TargetPrice;
                             return Tuple.Create(false, "Target Price cannot be same as Price", (UIElement)(isTargetPrice ? this.GetElement("RemItemPriceT") : this.GetElement("RemItemPrice")));
                         }
                     }
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.Order
                         bool isFullMarket = this.CurrentOrder.TriggerPrice == currentOrder.TargetPrice;
                         return Tuple.Create(false, "Trigger Price cannot be same as Target Price/SL/Trail SL Trigger Price", (UIElement)(isFullMarket ? this.GetElement("RemItemPriceT") : this.ch));
                     }
-                    else if (currentOrder != null && this.CurrentOrder.Price == 0M && (this.LatestTick.LTP == currentOrder.TargetPrice || this.LatestTick.LTP == triggerPrice) && this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                    else if (currentOrder != null && this.CurrentOrder.OrderPrice == 0M && (this.LatestTick.LTP == currentOrder.TargetPrice || this.LatestTick.LTP == triggerPrice) && this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
                     {
                         bool isTargetLtp = this.LatestTick.LTP == currentOrder.TargetPrice;
                         return Tuple.Create(false, "Target Price cannot be same as SLTP/Price", (UIElement)(isTargetLtp ? this.GetElement("RemItemPriceT") : this.GetElement("RemItemPrice")));
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.Order
                         // price, which is the market price when both Price and TriggerPrice are
                         // zero, otherwise TriggerPrice, otherwise Price.
                         case Pelralix.TradeTiger.Global.BuySellType.B:
-                            if (currentOrder != null && this.CurrentOrder.Price == 0M && this.CurrentOrder.TriggerPrice == 0M)
+                            if (currentOrder != null && this.CurrentOrder.OrderPrice == 0M && this.CurrentOrder.TriggerPrice == 0M)
                             {
                                 // For a market buy, HighPrice must not be below the market price
                                 // of the instrument. Modified orders skip this check.
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Order
                                 // Price and market checks that follow do not.
                                 if (currentOrder.HighPrice < this.CurrentOrder.TriggerPrice)
                                     return Tuple.Create(false, "Target Price cannot be Less than Trigger Price", (UIElement)this.GetElement("RemItemPrice"));
-                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && currentOrder.HighPrice < this.CurrentOrder.Price)
+                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && currentOrder.HighPrice < this.CurrentOrder.OrderPrice)
                                     return Tuple.Create(false, "Target Price cannot be Less than Price", (UIElement)this.GetElement("RemItemPrice"));
                                 if (currentOrder.HighPrice < this.ar.LTP && this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
                                     return Tuple.Create(false, "LTP cannot be Less than Chart Instrument Price/SL Price", (UIElement)this.GetElement("RemItemPrice"));
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.Order
                                 // A limit buy with no trigger: HighPrice at or above Price and at
                                 // or above TargetPrice. Example: Price 100, TargetPrice 98,
                                 // HighPrice 99 fails the second check.
-                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && currentOrder.HighPrice < this.CurrentOrder.Price)
+                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && currentOrder.HighPrice < this.CurrentOrder.OrderPrice)
                                     return Tuple.Create(false, "Target Price cannot be Less than Price", (UIElement)this.GetElement("RemItemPrice"));
                                 if (currentOrder != null && currentOrder.HighPrice < currentOrder.TargetPrice)
                                     return Tuple.Create(false, "Target Price cannot be Less than SL / Trail SL", (UIElement)this.GetElement("RemItemPrice"));
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.Order
                             // rejected.
                             if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
                             {
-                                if (this.CurrentOrder.Price == 0M && this.CurrentOrder.TriggerPrice == 0M)
+                                if (this.CurrentOrder.OrderPrice == 0M && this.CurrentOrder.TriggerPrice == 0M)
                                 {
                                     if (currentOrder != null && currentOrder.TargetPrice > this.ar.LTP)
                                         return Tuple.Create(false, "SL Price cannot be Greater than Futures or Target Price/SL Price", (UIElement)this.GetElement("RemItemPriceT"));
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.Order
                                     if (currentOrder != null && currentOrder.TargetPrice > this.CurrentOrder.TriggerPrice)
                                         return Tuple.Create(false, "Trigger Price cannot be Greater than SL Trigger Price/Trail SL Trigger Price", (UIElement)this.GetElement("RemItemPriceT"));
                                 }
-                                else if (currentOrder != null && currentOrder.TargetPrice > this.CurrentOrder.Price)
+                                else if (currentOrder != null && currentOrder.TargetPrice > this.CurrentOrder.OrderPrice)
                                     return Tuple.Create(false, "SL Trigger Price cannot be Greater than Futures or Target Price/SL Price", (UIElement)this.GetElement("RemItemPriceT"));
                             }
                             if (currentOrder != null)
@@ -167,9 +167,9 @@ namespace Pelralix.TradeTiger.Order
                                             return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Less than Trigger Price", (UIElement)this.GetElement("RemSLPriceT"));
                                         // Against Price equality is allowed (strict <), unlike the
                                         // trigger and market checks that use <=.
-                                        if (this.CurrentOrder.Price != 0M && bracketTslOrder.TrailSLTriggerPrice < this.CurrentOrder.Price)
+                                        if (this.CurrentOrder.OrderPrice != 0M && bracketTslOrder.TrailSLTriggerPrice < this.CurrentOrder.OrderPrice)
                                             return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Less than Price", (UIElement)this.GetElement("RemSLPriceT"));
-                                        if (this.CurrentOrder.Price == 0M && bracketTslOrder.TrailSLTriggerPrice <= this.ar.LTP)
+                                        if (this.CurrentOrder.OrderPrice == 0M && bracketTslOrder.TrailSLTriggerPrice <= this.ar.LTP)
                                             return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Less than LTP", (UIElement)this.GetElement("RemSLPriceT"));
                                     }
                                 }
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Order
                                 return Tuple.Create(false, "Price Mandatory for Sell Transactions", (UIElement)this.GetElement("RemItemPrice"));
                             if (triggerPrice < 0M)
                                 return Tuple.Create(false, "Target Price cannot be Less than Zero", (UIElement)this.GetElement("RemItemPrice"));
-                            if (this.CurrentOrder.Price == 0M && this.CurrentOrder.TriggerPrice == 0M)
+                            if (this.CurrentOrder.OrderPrice == 0M && this.CurrentOrder.TriggerPrice == 0M)
                             {
                                 if (triggerPrice > this.ar.LTP && this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
                                     return Tuple.Create(false, "Target Price cannot be less than Chart Instrument price", (UIElement)this.GetElement("RemItemPrice"));
@@ -193,10 +193,10 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && triggerPrice > this.CurrentOrder.TriggerPrice)
                                     return Tuple.Create(false, "Target Price cannot be Greater than Trigger Price", (UIElement)this.GetElement("RemItemPrice"));
-                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && triggerPrice > this.CurrentOrder.Price)
+                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && triggerPrice > this.CurrentOrder.OrderPrice)
                                     return Tuple.Create(false, "Target Price cannot be Greater than Price", (UIElement)this.GetElement("RemItemPrice"));
                             }
-                            else if (triggerPrice > this.CurrentOrder.Price)
+                            else if (triggerPrice > this.CurrentOrder.OrderPrice)
                             {
                                 if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
                                     return Tuple.Create(false, "Target Price cannot be Greater than Price", (UIElement)this.GetElement("RemItemPrice"));
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.Order
                                 return Tuple.Create(false, "Target Price cannot be Greater than SL Trigger Price", (UIElement)this.GetElement("RemItemPrice"));
                             if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
                             {
-                                if (this.CurrentOrder.Price == 0M && this.CurrentOrder.TriggerPrice == 0M)
+                                if (this.CurrentOrder.OrderPrice == 0M && this.CurrentOrder.TriggerPrice == 0M)
                                 {
                                     // Unlike the buy side, currentOrder is not null-checked here;
                                     // it was already proven non-null at the cast.
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Order
                                     if (currentOrder.TargetPrice < this.CurrentOrder.TriggerPrice)
                                         return Tuple.Create(false, "SL Trigger Price cannot be Less than Trigger Price", (UIElement)this.GetElement("RemItemPriceT"));
                                 }
-                                else if (currentOrder.TargetPrice < this.CurrentOrder.Price)
+                                else if (currentOrder.TargetPrice < this.CurrentOrder.OrderPrice)
                                     return Tuple.Create(false, "SL Trigger Price cannot be Less than Price", (UIElement)this.GetElement("RemItemPriceT"));
                             }
                             if (currentOrder.TargetPrice <= 0M)
@@ -245,9 +245,9 @@ namespace Pelralix.TradeTiger.Order
                                     {
                                         if (this.CurrentOrder.TriggerPrice != 0M && bracketTslOrder.TrailSLTriggerPrice >= this.CurrentOrder.TriggerPrice)
                                             return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Greater than Trigger Price", (UIElement)this.GetElement("RemSLPriceT"));
-                                        if (this.CurrentOrder.Price != 0M && bracketTslOrder.TrailSLTriggerPrice > this.CurrentOrder.Price)
+                                        if (this.CurrentOrder.OrderPrice != 0M && bracketTslOrder.TrailSLTriggerPrice > this.CurrentOrder.OrderPrice)
                                             return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Greater than Price", (UIElement)this.GetElement("RemSLPriceT"));
-                                        if (this.CurrentOrder.Price == 0M && bracketTslOrder.TrailSLTriggerPrice >= this.ar.LTP)
+                                        if (this.CurrentOrder.OrderPrice == 0M && bracketTslOrder.TrailSLTriggerPrice >= this.ar.LTP)
                                             return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Greater than LTP", (UIElement)this.GetElement("RemSLPriceT"));
                                     }
                                 }

@@ -54,14 +54,14 @@ namespace Pelralix.TradeTiger.Order
 						// Cash segments: Item1 is a default quantity worked out from last traded
 						// price and order price; Item2 is the spin step, taken straight from the
 						// configured cash quantity with no lot size.
-						tuple = Tuple.Create<long, long>(LotCalculator.GetCashQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, this.Order.Price), (long)Global.QuantitySettings.Defaults.CashQuantity);
+						tuple = Tuple.Create<long, long>(LotCalculator.GetCashQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, this.Order.OrderPrice), (long)Global.QuantitySettings.Defaults.CashQuantity);
 						break;
 					case Exchange.MCXSX:
 					case Exchange.MCX:
 						// Commodity segments also pass the price multiplier. The step is lot size
 						// times the lot multiplier, for example a lot of 100 with a multiplier of
 						// 2 gives a step of 200.
-						tuple = Tuple.Create<long, long>(LotCalculator.GetCommodityQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.Price, this.MarketPrice.PriceMultiplier), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
+						tuple = Tuple.Create<long, long>(LotCalculator.GetCommodityQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.OrderPrice, this.MarketPrice.PriceMultiplier), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
 						break;
 					case Exchange.NDX:
 					case Exchange.NCX:
@@ -72,13 +72,13 @@ namespace Pelralix.TradeTiger.Order
 						{
 							if (this.Order.ScripName.ToUpper().Contains("_OPTCUR"))
 							{
-								tuple = Tuple.Create<long, long>(LotCalculator.GetCurrencyOptionQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.Price), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
+								tuple = Tuple.Create<long, long>(LotCalculator.GetCurrencyOptionQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.OrderPrice), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
 								// This break leaves the switch, so the currency rule below does
 								// not overwrite the option tuple.
 								break;
 							}
 						}
-						tuple = Tuple.Create<long, long>(LotCalculator.GetCurrencyQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.Price), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
+						tuple = Tuple.Create<long, long>(LotCalculator.GetCurrencyQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.OrderPrice), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
 						break;
 					case Exchange.NFO:
 					case Exchange.NBFO:
@@ -88,11 +88,11 @@ namespace Pelralix.TradeTiger.Order
 						{
 							if (this.Order.ScripName.ToUpper().Contains("_OPTCUR"))
 							{
-								tuple = Tuple.Create<long, long>(LotCalculator.GetOptionQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.Price), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
+								tuple = Tuple.Create<long, long>(LotCalculator.GetOptionQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.OrderPrice), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
 								break;
 							}
 						}
-						tuple = Tuple.Create<long, long>(LotCalculator.GetFutureQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.Price), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
+						tuple = Tuple.Create<long, long>(LotCalculator.GetFutureQuantity(Global.QuantitySettings, this.MarketPrice.LastTradedPrice, (long)this.MarketPrice.LotSize, this.Order.OrderPrice), (long)this.MarketPrice.LotSize * Global.QuantitySettings.Defaults.LotMultiplier);
 						break;
 				}
 				// For an exchange not listed above, tuple stays null, so quantity and spin step
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Order
 							{
 								if (!this.Order.IsPriceModified)
 								{
-									this.Order.Price = 0m;
+									this.Order.OrderPrice = 0m;
 								}
 							}
 						}

@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if (this.order == null)
+                if (this.CurrentOrder == null)
                 {
                     return;
                 }
@@ -92,23 +92,23 @@ namespace Pelralix.TradeTiger.Order
                 {
                     flag = true;
                 }
-                if (!string.IsNullOrEmpty(this.order.ScripCode) && (this.order.ScripCode != this.ao))
+                if (!string.IsNullOrEmpty(this.CurrentOrder.ScripCode) && (this.CurrentOrder.ScripCode != this.ao))
                 {
-                    this.ao = this.order.ScripCode;
+                    this.ao = this.CurrentOrder.ScripCode;
                     // au stays true only while the colours are recalculated and is cleared again
                     // before the advanced-order-type change runs; an exception in between skips
                     // the reset, leaving it true.
                     this.au = true;
                     if (!flag)
                     {
-                        this.order.Quantity = 0;
+                        this.CurrentOrder.Quantity = 0;
                     }
                     this.SetForeColor();
                     this.au = false;
                     this.OnAdvOrderTypeChange();
                     // Validity is forced back to DAY after every scrip change, after the
                     // advanced-order-type change has run.
-                    this.order.Validity = OrderValidity.DAY;
+                    this.CurrentOrder.Validity = OrderValidity.DAY;
                 }
             }
             catch (Exception exception)
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // For a modify, edits feed OnDataChange and SetOrderPrice unless at is set;
                 // validation runs on every change regardless.
-                if (this.order.IsModify)
+                if (this.CurrentOrder.IsModify)
                 {
                     if (!this.at)
                     {
@@ -150,9 +150,9 @@ namespace Pelralix.TradeTiger.Order
                     return;
                 }
                 // For a rejected order only the price is re-applied and OnDataChange is skipped.
-                if (this.order.IsModify && !this.at)
+                if (this.CurrentOrder.IsModify && !this.at)
                 {
-                    if (this.order.OrderStatus == OrderCurrentStatus.Rejected)
+                    if (this.CurrentOrder.OrderStatus == OrderCurrentStatus.Rejected)
                     {
                         this.SetOrderPrice();
                         return;
@@ -177,9 +177,9 @@ namespace Pelralix.TradeTiger.Order
                 }
                 // Unlike the order-price handler, this one does not check at, so a trigger-price
                 // edit on a modify always goes through.
-                if (this.order.IsModify)
+                if (this.CurrentOrder.IsModify)
                 {
-                    if (this.order.OrderStatus == OrderCurrentStatus.Rejected)
+                    if (this.CurrentOrder.OrderStatus == OrderCurrentStatus.Rejected)
                     {
                         this.SetOrderPrice();
                         return;
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Order
                     return;
                 }
                 this.OrderInvokeType = OrderInvoke.CallByNormal;
-                if (this.order != null)
+                if (this.CurrentOrder != null)
                 {
                     // aw is held true for the whole reset and always cleared in finally, even on
                     // the early return or an exception.
@@ -215,15 +215,15 @@ namespace Pelralix.TradeTiger.Order
                     // The preview is reset before the fields are blanked because the cache keys
                     // are built from the order's current exchange, scrip, side and product type.
                     this.ResetPreview();
-                    this.order.Remarks = string.Empty;
-                    this.order.ExchangeOrderNo = string.Empty;
-                    this.order.OrderNo = string.Empty;
-                    this.order.Quantity = 0;
-                    this.order.Premium = 0M;
-                    this.order.DisclosedQuantity = 0;
-                    this.order.TriggerPrice = 0M;
-                    this.order.Status = this.order.Message = string.Empty;
-                    this.order.IsAfterMarket = false;
+                    this.CurrentOrder.Remarks = string.Empty;
+                    this.CurrentOrder.ExchangeOrderNo = string.Empty;
+                    this.CurrentOrder.OrderNo = string.Empty;
+                    this.CurrentOrder.Quantity = 0;
+                    this.CurrentOrder.Premium = 0M;
+                    this.CurrentOrder.DisclosedQuantity = 0;
+                    this.CurrentOrder.TriggerPrice = 0M;
+                    this.CurrentOrder.Status = this.CurrentOrder.Message = string.Empty;
+                    this.CurrentOrder.IsAfterMarket = false;
                     this.SetProfitNLoss();
                     return;
                 }
@@ -247,12 +247,12 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if ((this.order.Exchange == Exchange.NSE_EQUITY) || (this.order.Exchange == Exchange.BSE_EQUITY))
+                if ((this.CurrentOrder.Exchange == Exchange.NSE_EQUITY) || (this.CurrentOrder.Exchange == Exchange.BSE_EQUITY))
                 {
                     CashMarginScrip key = new CashMarginScrip();
                     key.CurrentExchange = this.GetCurrentExchange();
-                    key.Exchange = this.order.Exchange;
-                    key.ScripCode = this.order.ScripCode;
+                    key.Exchange = this.CurrentOrder.Exchange;
+                    key.ScripCode = this.CurrentOrder.ScripCode;
                     if (this.bk.ContainsKey(key))
                     {
                         // The cached entry is cleared before it is removed from bk.
@@ -260,23 +260,23 @@ namespace Pelralix.TradeTiger.Order
                         this.bk.Remove(key);
                     }
                 }
-                else if ((this.order.Exchange == Exchange.NSE_CURRENCY) || (this.order.Exchange == Exchange.BSE_CURRENCY))
+                else if ((this.CurrentOrder.Exchange == Exchange.NSE_CURRENCY) || (this.CurrentOrder.Exchange == Exchange.BSE_CURRENCY))
                 {
                     // For currency, the displayed margin and charges on the order are zeroed as
                     // well as the cache entry being removed.
-                    this.order.MarginCalc.TotalMargin = 0M;
-                    this.order.MarginCalc.Charges = 0M;
-                    IDerivativeMarginCalc calc = this.order.MarginCalc as IDerivativeMarginCalc;
+                    this.CurrentOrder.MarginCalc.TotalMargin = 0M;
+                    this.CurrentOrder.MarginCalc.Charges = 0M;
+                    IDerivativeMarginCalc calc = this.CurrentOrder.MarginCalc as IDerivativeMarginCalc;
                     if (calc != null)
                     {
                         calc.LotQuantity = 0;
                     }
                     RMDB key = new RMDB();
-                    key.BuySell = this.order.BuySell;
+                    key.BuySell = this.CurrentOrder.BuySell;
                     key.CurrentExchange = this.GetCurrentExchange();
-                    key.Exchange = this.order.Exchange;
-                    key.ProductType = this.order.ProductType;
-                    key.ScripCode = this.order.ScripCode;
+                    key.Exchange = this.CurrentOrder.Exchange;
+                    key.ProductType = this.CurrentOrder.ProductType;
+                    key.ScripCode = this.CurrentOrder.ScripCode;
                     if (this.bj.ContainsKey(key))
                     {
                         this.bj.Remove(key);
@@ -298,9 +298,9 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if ((this.order.AdvOrderType == AdvOrderType.SL) || (this.order.AdvOrderType == AdvOrderType.BO))
+                if ((this.CurrentOrder.AdvOrderType == AdvOrderType.SL) || (this.CurrentOrder.AdvOrderType == AdvOrderType.BO))
                 {
-                    IBracketOrder bracketOrder = this.order as IBracketOrder;
+                    IBracketOrder bracketOrder = this.CurrentOrder as IBracketOrder;
                     if (bracketOrder != null)
                     {
                         bracketOrder.SquareOffValue = 0M;
@@ -309,9 +309,9 @@ namespace Pelralix.TradeTiger.Order
                         // For BracketForward one of the two legs is set to null rather than zero,
                         // depending on side: a buy keeps only the target, a sell keeps only the
                         // stop loss.
-                        if (this.order.ProductType == ProductType.BracketForward)
+                        if (this.CurrentOrder.ProductType == ProductType.BracketForward)
                         {
-                            if (this.order.BuySell == BuySellType.BUY)
+                            if (this.CurrentOrder.BuySell == BuySellType.BUY)
                             {
                                 bracketOrder.TargetPrice = 0M;
                                 bracketOrder.StopLossPrice = null;
@@ -324,9 +324,9 @@ namespace Pelralix.TradeTiger.Order
                         }
                     }
                 }
-                if (this.order.AdvOrderType == AdvOrderType.BOCO)
+                if (this.CurrentOrder.AdvOrderType == AdvOrderType.BOCO)
                 {
-                    IBracketTSLOrder bracketTslOrder = this.order as IBracketTSLOrder;
+                    IBracketTSLOrder bracketTslOrder = this.CurrentOrder as IBracketTSLOrder;
                     if (bracketTslOrder != null)
                     {
                         bracketTslOrder.SquareOffValue = 0M;
@@ -335,9 +335,9 @@ namespace Pelralix.TradeTiger.Order
                         bracketTslOrder.StopLossPrice = 0M;
                     }
                 }
-                if (this.order.AdvOrderType == AdvOrderType.TSL)
+                if (this.CurrentOrder.AdvOrderType == AdvOrderType.TSL)
                 {
-                    ITSLOrder tslOrder = this.order as ITSLOrder;
+                    ITSLOrder tslOrder = this.CurrentOrder as ITSLOrder;
                     if (tslOrder != null)
                     {
                         tslOrder.TrailingStopLoss = 0M;
@@ -374,15 +374,15 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Only MCX shows the premium total; for any other exchange cj keeps whatever text
                 // it had.
-                if (this.order.Exchange != Exchange.MCX)
+                if (this.CurrentOrder.Exchange != Exchange.MCX)
                 {
                     return;
                 }
                 // cj is the quantity times the premium, for example 5 lots at 120.50 gives 602.50.
                 // If either is zero or negative, a fixed placeholder is shown.
-                if ((this.order.Quantity > 0) && (this.Scrip.Premium > 0M))
+                if ((this.CurrentOrder.Quantity > 0) && (this.Scrip.Premium > 0M))
                 {
-                    this.cj.Text = (this.order.Quantity * this.Scrip.Premium).ToString();
+                    this.cj.Text = (this.CurrentOrder.Quantity * this.Scrip.Premium).ToString();
                 }
                 else
                 {
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.Order
                                 this.cmbLookUpEditScripBF.Focus();
                                 return;
                             }
-                            this.order.BuySell = BuySellType.BUY;
+                            this.CurrentOrder.BuySell = BuySellType.BUY;
                             break;
                         }
                         case Key.Subtract:
@@ -478,15 +478,15 @@ namespace Pelralix.TradeTiger.Order
                                 this.cmbLookUpEditScripBF.Focus();
                                 return;
                             }
-                            this.order.BuySell = BuySellType.SELL;
+                            this.CurrentOrder.BuySell = BuySellType.SELL;
                             break;
                         }
                         case Key.F1:
-                            this.order.BuySell = BuySellType.BUY;
+                            this.CurrentOrder.BuySell = BuySellType.BUY;
                             break;
 
                         case Key.F2:
-                            this.order.BuySell = BuySellType.SELL;
+                            this.CurrentOrder.BuySell = BuySellType.SELL;
                             break;
                     }
                 }
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             break;
                         }
-                        if (((AdvOrderType) current.Tag) == this.order.AdvOrderType)
+                        if (((AdvOrderType) current.Tag) == this.CurrentOrder.AdvOrderType)
                         {
                             if (num == 0)
                             {
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if (this.order.IsModify)
+                if (this.CurrentOrder.IsModify)
                 {
                     if (!this.at)
                     {
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if (this.order.IsModify)
+                if (this.CurrentOrder.IsModify)
                 {
                     if (!this.at)
                     {
@@ -755,7 +755,7 @@ namespace Pelralix.TradeTiger.Order
                 // skipping the current one. Keys that select nothing are swallowed except Tab and
                 // Return. A container that has not been generated yet gives null, which throws
                 // into the catch.
-                ComboBoxItem selectedItem = (ComboBoxItem) this.cs.ItemContainerGenerator.ContainerFromItem(this.order.ProductType);
+                ComboBoxItem selectedItem = (ComboBoxItem) this.cs.ItemContainerGenerator.ContainerFromItem(this.CurrentOrder.ProductType);
                 string str = e.Key.ToString();
                 for (int i = 0; i < this.cs.Items.Count; i++)
                 {
@@ -766,7 +766,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             // The tag is parsed back case-insensitively, so it must spell a
                             // ProductType member.
-                            this.order.ProductType = (ProductType) Enum.Parse(typeof(ProductType), item2.Tag.ToString(), true);
+                            this.CurrentOrder.ProductType = (ProductType) Enum.Parse(typeof(ProductType), item2.Tag.ToString(), true);
                             return;
                         }
                     }

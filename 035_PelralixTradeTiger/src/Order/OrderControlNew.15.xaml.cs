@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.Order
                 if (!ScripHelper.IsScripAllowed(Order.Exchange, scrip))
                 {
                     MessageBoxDialog.Show("Selected scrip is not valid.", "Alert", MessageBoxDialog.MessageBoxButton.OK, MessageBoxDialog.MessageBoxIcon.Warning, MessageBoxDialog.SetButtonFocus.Button1);
-                    Order.Price = 0;
+                    Order.OrderPrice = 0;
                     Order.ScripCode = string.Empty;
                     an = string.Empty;
                 }

@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                     // Without a tick, or with a zero price, the live prices are not copied. IB
                     // runs instead, followed by a fixed 30 ms block of the calling thread.
-                    if ((this.Order.Price == decimal.Zero) || (tick == null))
+                    if ((this.Order.OrderPrice == decimal.Zero) || (tick == null))
                     {
                         this.IB();
                         Thread.Sleep(30);

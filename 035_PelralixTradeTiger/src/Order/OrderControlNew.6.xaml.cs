@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 OrderPrice orderPrice = new OrderPrice();
                 orderPrice.FilterPrice = CurrentOrder.FilterPrice;
-                orderPrice.LimitPrice = CurrentOrder.LimitPrice;
+                orderPrice.LimitPrice = CurrentOrder.OrderPrice;
 
                 IBracketOrder bracketOrder = CurrentOrder as IBracketOrder;
                 if (bracketOrder != null)
@@ -104,11 +104,11 @@ namespace Pelralix.TradeTiger.Order
                             profitValue = OrderPrice.GetPLP(CurrentOrder.FilterPrice, bracketOrder.Target);
                         }
                     }
-                    else if (CurrentOrder.LimitPrice != 0)
+                    else if (CurrentOrder.OrderPrice != 0)
                     {
                         if (bracketOrder.Target > 0)
                         {
-                            profitValue = OrderPrice.GetPLP(CurrentOrder.LimitPrice, bracketOrder.Target);
+                            profitValue = OrderPrice.GetPLP(CurrentOrder.OrderPrice, bracketOrder.Target);
                         }
                     }
                     else if (bracketOrder.Target > 0)
@@ -134,11 +134,11 @@ namespace Pelralix.TradeTiger.Order
                             lossValue = OrderPrice.GetPLP(stoplossValue, CurrentOrder.FilterPrice);
                         }
                     }
-                    else if (CurrentOrder.LimitPrice != 0)
+                    else if (CurrentOrder.OrderPrice != 0)
                     {
                         if (stoplossValue > 0)
                         {
-                            lossValue = OrderPrice.GetPLP(stoplossValue, CurrentOrder.LimitPrice);
+                            lossValue = OrderPrice.GetPLP(stoplossValue, CurrentOrder.OrderPrice);
                         }
                     }
                     else if (stoplossValue > 0)

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if (CurrentOrder.DisclosedQuantity > 0)
+                if (CurrentOrder.DisclosedQty > 0)
                 {
                     switch (CurrentOrder.ExCode)
                     {
@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Order
                             // quantity of 2 or more passes this bound. Disclosed quantity must
                             // also be a whole multiple of LotSize and must not exceed Quantity.
                             // Any one failure rejects the order.
-                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQuantity || (CurrentOrder.DisclosedQuantity % LotSize) > 0 || CurrentOrder.DisclosedQuantity > CurrentOrder.Quantity)
+                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQty || (CurrentOrder.DisclosedQty % LotSize) > 0 || CurrentOrder.DisclosedQty > CurrentOrder.Quantity)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.WarnCheckOrderQtyMsg, Environment.NewLine), cf);
                             }
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Order
                             // truncated. Quantity 10 gives 2.5, so the disclosed quantity must be
                             // at least 3 and not 2.
                             double mamart_price = Convert.ToDouble(CurrentOrder.Quantity.ToString()) / 4d;
-                            if (mamart_price > Convert.ToDouble(CurrentOrder.DisclosedQuantity.ToString()) || CurrentOrder.DisclosedQuantity % LotSize > 0 || CurrentOrder.DisclosedQuantity > CurrentOrder.Quantity)
+                            if (mamart_price > Convert.ToDouble(CurrentOrder.DisclosedQty.ToString()) || CurrentOrder.DisclosedQty % LotSize > 0 || CurrentOrder.DisclosedQty > CurrentOrder.Quantity)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.WarnCheckOrderLotSizeMsg, Environment.NewLine), cf);
                             }
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.Order
                         // same one-tenth, lot-multiple and not-above-quantity rules, with the
                         // equity message.
                         default:
-                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQuantity || (CurrentOrder.DisclosedQuantity % LotSize) > 0 || CurrentOrder.DisclosedQuantity > CurrentOrder.Quantity)
+                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQty || (CurrentOrder.DisclosedQty % LotSize) > 0 || CurrentOrder.DisclosedQty > CurrentOrder.Quantity)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.WarnCheckOrderQtyEquityMsg, Environment.NewLine), cf);
                             }
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     if (CurrentOrder.Profit_TrailValue > 0 || CurrentOrder.TrailingDirection > 0)
                     {
-                        if (CurrentOrder.Price <= 0m)
+                        if (CurrentOrder.OrderPrice <= 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderPriceMsg, cg);
                         }
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (MarketData.MarketStatus[Constants.ExCode.NF] == Constants.Status.PreOpen)
                         {
-                            if (CurrentOrder.Price <= 0m)
+                            if (CurrentOrder.OrderPrice <= 0m)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnPreOpenPriceMsg, cg);
                             }
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Order
                         // 0.05. Both price and trigger must be whole multiples of that step.
                         // Decimal % gives an exact zero for true multiples, which double would
                         // not.
-                        if (CurrentOrder.Price % (ar.TickSize / 100m) != 0m)
+                        if (CurrentOrder.OrderPrice % (ar.TickSize / 100m) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, cg);
                         }
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.Order
                     case Exchange.BCD:
                         // Currency ticks are scaled by 1/10000, so a TickSize of 25 means 0.0025.
                         // Both price and trigger must be exact multiples.
-                        if (CurrentOrder.Price % (ar.TickSize / 10000m) != 0m)
+                        if (CurrentOrder.OrderPrice % (ar.TickSize / 10000m) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, cg);
                         }
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.Order
                         // quantity. ValidateSLTGValues repeats this rule for every exchange.
                         if (CurrentOrder.TriggerValue > 0m)
                         {
-                            if (CurrentOrder.DisclosedQuantity > 0)
+                            if (CurrentOrder.DisclosedQty > 0)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckDisclosedQtySLMsg, cf);
                             }
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.Order
                              || CurrentOrder.TrailingStep > 0
                              || CurrentOrder.TrailingDirection > 0)
                         {
-                            if (CurrentOrder.Price <= 0m)
+                            if (CurrentOrder.OrderPrice <= 0m)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderPriceMsg, cg);
                             }
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Order
                         // Limit-style orders must also sit on the default tick. This applies on
                         // top of any exchange tick checked above, so both steps must divide the
                         // price.
-                        if (CurrentOrder.Price % Convert.ToDecimal(Constants.DefaultTickSize) != 0m)
+                        if (CurrentOrder.OrderPrice % Convert.ToDecimal(Constants.DefaultTickSize) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, cg);
                         }
@@ -294,18 +294,18 @@ namespace Pelralix.TradeTiger.Order
                 // trigger 100 with price 99 fails, and sell trigger 100 with price 101 fails.
                 if (CurrentOrder.TriggerValue != 0m)
                 {
-                    if (CurrentOrder.Price != 0m)
+                    if (CurrentOrder.OrderPrice != 0m)
                     {
                         switch (CurrentOrder.BuySellType)
                         {
                             case BuySellType.Buy:
-                                if (CurrentOrder.Price < CurrentOrder.TriggerValue)
+                                if (CurrentOrder.OrderPrice < CurrentOrder.TriggerValue)
                                 {
                                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnSlStopLossMsg, ch);
                                 }
                                 break;
                             case BuySellType.Sell:
-                                if (CurrentOrder.Price > CurrentOrder.TriggerValue)
+                                if (CurrentOrder.OrderPrice > CurrentOrder.TriggerValue)
                                 {
                                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnSlSellTriggerMsg, ch);
                                 }
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.Order
                 }
                 if (CurrentOrder.TriggerValue > 0m)
                 {
-                    if (CurrentOrder.DisclosedQuantity > 0)
+                    if (CurrentOrder.DisclosedQty > 0)
                     {
                         return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckDisclosedQtySLMsg, cf);
                     }
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Order
                 // advanced values.
                 if (CurrentOrder.TriggerValue > 0m)
                 {
-                    if (CurrentOrder.Price <= 0m)
+                    if (CurrentOrder.OrderPrice <= 0m)
                     {
                         if (CommonFunctions.IsDerivativeExchange(CurrentOrder.ExCode))
                         {

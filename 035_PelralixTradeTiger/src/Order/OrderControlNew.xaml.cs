@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "btnClear_Click", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "btnClear_Click", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "btnClear_Click", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "btnClear_Click", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "cmbValiditity_SelectionChanged : Problem occured in combobox selection changed event", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "cmbValiditity_SelectionChanged : Problem occured in combobox selection changed event", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "cmbProducttype_SelectionChanged : Problem occured in producttype combobox selection changed event", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "cmbProducttype_SelectionChanged : Problem occured in producttype combobox selection changed event", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "RecallAndSetPosition", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "RecallAndSetPosition", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "hyperMktDepth_Click", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "hyperMktDepth_Click", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "mkPreLod_PreviewKeyDown", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "mkPreLod_PreviewKeyDown", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "hyperMktDepth_PreviewKeyDown", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "hyperMktDepth_PreviewKeyDown", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "txtMktDepth_MouseDown", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "txtMktDepth_MouseDown", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.Order
 
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "tbNoteLink_Click", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "tbNoteLink_Click", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "tbNoteMargin_Click", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "tbNoteMargin_Click", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, null, ex);
+                ErrorLogger.Log(GeneralEvents.Reference, null, ex);
             }
         }
 
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "cmbPBCustID_KeyDown", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "cmbPBCustID_KeyDown", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -612,7 +612,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "RefreshOrderWindow", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "RefreshOrderWindow", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -669,7 +669,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "SpecificExchangeChange", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "SpecificExchangeChange", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Log.Write(GeneralEvents.Reference, "SquareOffBKTCOVOrder", ex.Message + "  --  " + ex.StackTrace);
+                ErrorLogger.Log(GeneralEvents.Reference, "SquareOffBKTCOVOrder", ex.Message + "  --  " + ex.StackTrace);
             }
         }
 
