@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.Order
                     // because this chain is an if/else-if.
                     if (currentOrder != null && this.CurrentOrder.OrderPrice != 0M && (this.CurrentOrder.OrderPrice == currentOrder.TargetPrice || this.CurrentOrder.OrderPrice == triggerPrice))
                     {
-                        if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                        if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                         {
                             bool isTargetPrice = this.CurrentOrder.OrderPrice == currentOrder.TargetPrice;
                             return Tuple.Create(false, "Target Price cannot be same as Price", (UIElement)(isTargetPrice ? this.GetElement("RemItemPriceT") : this.GetElement("RemItemPrice")));
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.Order
                         bool isFullMarket = this.CurrentOrder.TriggerPrice == currentOrder.TargetPrice;
                         return Tuple.Create(false, "Trigger Price cannot be same as Target Price/SL/Trail SL Trigger Price", (UIElement)(isFullMarket ? this.GetElement("RemItemPriceT") : this.ch));
                     }
-                    else if (currentOrder != null && this.CurrentOrder.OrderPrice == 0M && (this.LatestTick.LTP == currentOrder.TargetPrice || this.LatestTick.LTP == triggerPrice) && this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                    else if (currentOrder != null && this.CurrentOrder.OrderPrice == 0M && (this.LatestTick.LTP == currentOrder.TargetPrice || this.LatestTick.LTP == triggerPrice) && this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                     {
                         bool isTargetLtp = this.LatestTick.LTP == currentOrder.TargetPrice;
                         return Tuple.Create(false, "Target Price cannot be same as SLTP/Price", (UIElement)(isTargetLtp ? this.GetElement("RemItemPriceT") : this.GetElement("RemItemPrice")));
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 // For a market buy, HighPrice must not be below the market price
                                 // of the instrument. Modified orders skip this check.
-                                if (currentOrder.HighPrice < this.ar.LTP && this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                                if (currentOrder.HighPrice < this.ar.LTP && this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                                     return Tuple.Create(false, "LTP cannot be Less than Chart Instrument Price/SL Price", (UIElement)this.GetElement("RemItemPrice"));
                             }
                             else if (currentOrder != null && this.CurrentOrder.TriggerPrice > 0M)
@@ -104,9 +104,9 @@ namespace Pelralix.TradeTiger.Order
                                 // Price and market checks that follow do not.
                                 if (currentOrder.HighPrice < this.CurrentOrder.TriggerPrice)
                                     return Tuple.Create(false, "Target Price cannot be Less than Trigger Price", (UIElement)this.GetElement("RemItemPrice"));
-                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && currentOrder.HighPrice < this.CurrentOrder.OrderPrice)
+                                if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified && currentOrder.HighPrice < this.CurrentOrder.OrderPrice)
                                     return Tuple.Create(false, "Target Price cannot be Less than Price", (UIElement)this.GetElement("RemItemPrice"));
-                                if (currentOrder.HighPrice < this.ar.LTP && this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                                if (currentOrder.HighPrice < this.ar.LTP && this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                                     return Tuple.Create(false, "LTP cannot be Less than Chart Instrument Price/SL Price", (UIElement)this.GetElement("RemItemPrice"));
                             }
                             else
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.Order
                                 // A limit buy with no trigger: HighPrice at or above Price and at
                                 // or above TargetPrice. Example: Price 100, TargetPrice 98,
                                 // HighPrice 99 fails the second check.
-                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && currentOrder.HighPrice < this.CurrentOrder.OrderPrice)
+                                if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified && currentOrder.HighPrice < this.CurrentOrder.OrderPrice)
                                     return Tuple.Create(false, "Target Price cannot be Less than Price", (UIElement)this.GetElement("RemItemPrice"));
                                 if (currentOrder != null && currentOrder.HighPrice < currentOrder.TargetPrice)
                                     return Tuple.Create(false, "Target Price cannot be Less than SL / Trail SL", (UIElement)this.GetElement("RemItemPrice"));
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.Order
                             // The TargetPrice leg of a new buy must not be above its reference
                             // price. Example: a trigger buy at 100 with TargetPrice 101 is
                             // rejected.
-                            if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                            if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                             {
                                 if (this.CurrentOrder.OrderPrice == 0M && this.CurrentOrder.TriggerPrice == 0M)
                                 {
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.Order
                                     // strictly above TargetPrice for a buy.
                                     if (bracketTslOrder.TrailSLTriggerPrice <= bracketTslOrder.TargetPrice)
                                         return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Less than Target Price", (UIElement)this.GetElement("RemIP"));
-                                    if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                                    if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                                     {
                                         if (this.CurrentOrder.TriggerPrice != 0M && bracketTslOrder.TrailSLTriggerPrice <= this.CurrentOrder.TriggerPrice)
                                             return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Less than Trigger Price", (UIElement)this.GetElement("RemSLPriceT"));
@@ -186,24 +186,24 @@ namespace Pelralix.TradeTiger.Order
                                 return Tuple.Create(false, "Target Price cannot be Less than Zero", (UIElement)this.GetElement("RemItemPrice"));
                             if (this.CurrentOrder.OrderPrice == 0M && this.CurrentOrder.TriggerPrice == 0M)
                             {
-                                if (triggerPrice > this.ar.LTP && this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                                if (triggerPrice > this.ar.LTP && this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                                     return Tuple.Create(false, "Target Price cannot be less than Chart Instrument price", (UIElement)this.GetElement("RemItemPrice"));
                             }
                             else if (this.CurrentOrder.TriggerPrice > 0M)
                             {
-                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && triggerPrice > this.CurrentOrder.TriggerPrice)
+                                if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified && triggerPrice > this.CurrentOrder.TriggerPrice)
                                     return Tuple.Create(false, "Target Price cannot be Greater than Trigger Price", (UIElement)this.GetElement("RemItemPrice"));
-                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified && triggerPrice > this.CurrentOrder.OrderPrice)
+                                if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified && triggerPrice > this.CurrentOrder.OrderPrice)
                                     return Tuple.Create(false, "Target Price cannot be Greater than Price", (UIElement)this.GetElement("RemItemPrice"));
                             }
                             else if (triggerPrice > this.CurrentOrder.OrderPrice)
                             {
-                                if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                                if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                                     return Tuple.Create(false, "Target Price cannot be Greater than Price", (UIElement)this.GetElement("RemItemPrice"));
                             }
                             else if (triggerPrice > currentOrder.TargetPrice)
                                 return Tuple.Create(false, "Target Price cannot be Greater than SL Trigger Price", (UIElement)this.GetElement("RemItemPrice"));
-                            if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                            if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                             {
                                 if (this.CurrentOrder.OrderPrice == 0M && this.CurrentOrder.TriggerPrice == 0M)
                                 {
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Order
                                     // also strict, while the check against Price allows equality.
                                     if (bracketTslOrder.TrailSLTriggerPrice >= bracketTslOrder.TargetPrice)
                                         return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Greater than Target Price", (UIElement)this.GetElement("RemSLPriceT"));
-                                    if (this.CurrentOrder.CurrentOrderStatus != OrderCurrentStatus.Modified)
+                                    if (this.CurrentOrder.CurrentStatus != OrderCurrentStatus.Modified)
                                     {
                                         if (this.CurrentOrder.TriggerPrice != 0M && bracketTslOrder.TrailSLTriggerPrice >= this.CurrentOrder.TriggerPrice)
                                             return Tuple.Create(false, "SL Stratergy(" + bracketTslOrder.TSLStatergy.ToString() + ") SL Trail Price cannot be Greater than Trigger Price", (UIElement)this.GetElement("RemSLPriceT"));
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.Order
                 // modify check below fails first.
                 if (this.CurrentOrder.IsStockReadAllow)
                 {
-                    if (this.CurrentOrder.CurrentOrderStatus == OrderCurrentStatus.Modified)
+                    if (this.CurrentOrder.CurrentStatus == OrderCurrentStatus.Modified)
                     {
                         // Only a modified order whose remaining quantity is not covered by the
                         // available stock must respect the counter value in ba against

@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 if (CurrentOrder.DisclosedQty > 0)
                 {
-                    switch (CurrentOrder.ExCode)
+                    switch (CurrentOrder.Exchange)
                     {
                         case Exchange.NF:
                         case Exchange.BF:
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Order
                                 // The date is formatted with Constants.HolidayDateFormat and
                                 // upper-cased before the lookup. Any other format or casing would
                                 // not match the holiday key.
-                                if (CommonFunctions.IsHoliday(CurrentOrder.ExCode.ToString(), dtToday.ToString(Constants.HolidayDateFormat).ToUpper()))
+                                if (CommonFunctions.IsHoliday(CurrentOrder.Exchange.ToString(), dtToday.ToString(Constants.HolidayDateFormat).ToUpper()))
                                 {
                                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.DateExpiryWeekWarn, DtPicker);
                                 }
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckPriceMsg, cg);
                 }
-                if ((Exchange.NF == CurrentOrder.ExCode) || (Exchange.BF == CurrentOrder.ExCode))
+                if ((Exchange.NF == CurrentOrder.Exchange) || (Exchange.BF == CurrentOrder.Exchange))
                 {
 
                     // For Exchange.NF and Exchange.BF, only immediate advanced orders are checked
@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.Order
                             // or BF scrip lookup matching the exchange.
                             if (!CommonFunctions.IsAdvanceOrderAllowed())
                             {
-                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderTimeMsg, CurrentOrder.ExCode == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
+                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderTimeMsg, CurrentOrder.Exchange == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
                             }
                         }
                         bool hasAdvanceValues = CurrentOrder.StopLoss > 0
@@ -125,19 +125,19 @@ namespace Pelralix.TradeTiger.Order
                         // The scrip lookup result is cast and then dereferenced only when no
                         // advanced values are set. A plain immediate order whose scrip is not
                         // IsValid is rejected with the stop-loss/target range message.
-                        ScripMaster tempObj = (ScripMaster)SM.GetScripInfoByToken(CurrentOrder.ExCode.ToString(), CurrentOrder.Token);
+                        ScripMaster tempObj = (ScripMaster)SM.GetScripInfoByToken(CurrentOrder.Exchange.ToString(), CurrentOrder.Token);
                         if (!hasAdvanceValues)
                         {
                             if (!tempObj.IsValid)
                             {
-                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnNFOOrderSlTgRange, CurrentOrder.ExCode == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
+                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnNFOOrderSlTgRange, CurrentOrder.Exchange == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
                             }
                         }
                     }
                 }
                 // On commodity exchanges, a profit/trail or trailing direction value needs a
                 // positive price.
-                if (Exchange.NCOMM == CurrentOrder.ExCode || Exchange.BCOMM == CurrentOrder.ExCode)
+                if (Exchange.NCOMM == CurrentOrder.Exchange || Exchange.BCOMM == CurrentOrder.Exchange)
                 {
                     if (CurrentOrder.Profit_TrailValue > 0 || CurrentOrder.TrailingDirection > 0)
                     {
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.Order
                         }
                     }
                 }
-                if (Exchange.NCOMM == CurrentOrder.ExCode || Exchange.BCOMM == CurrentOrder.ExCode)
+                if (Exchange.NCOMM == CurrentOrder.Exchange || Exchange.BCOMM == CurrentOrder.Exchange)
                 {
                     if (CurrentOrder.StopLoss > 0
                          || CurrentOrder.Profit_TrailValue > 0
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Order
                         }
                     }
                 }
-                if (CurrentOrder.ExCode == Exchange.NF)
+                if (CurrentOrder.Exchange == Exchange.NF)
                 {
                     // The pre-open rule applies only when Exchange.NF has a market status entry.
                     // If the key is absent, the check is skipped instead of failing.
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                 }
                 Tuple<bool, UIElement> tickResult;
-                switch (CurrentOrder.ExCode)
+                switch (CurrentOrder.Exchange)
                 {
                     case Exchange.NSE:
                     case Exchange.BSE:
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     if (CurrentOrder.OrderPrice <= 0m)
                     {
-                        if (CommonFunctions.IsDerivativeExchange(CurrentOrder.ExCode))
+                        if (CommonFunctions.IsDerivativeExchange(CurrentOrder.Exchange))
                         {
                             if (CurrentOrder.StopLoss > 0
                                  || CurrentOrder.Profit_TrailValue > 0
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.Order
                         }
 
                         dt_selDate = Convert.ToDateTime(DtPicker.EditValue);
-                        if (CommonFunctions.IsHoliday(CurrentOrder.ExCode.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
+                        if (CommonFunctions.IsHoliday(CurrentOrder.Exchange.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckValidityDate, DtPicker);
                         }
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.Order
                     default:
                         // BCOMM with BI validity only needs a selection in cv. Once one is chosen,
                         // the date picker checks are skipped entirely.
-                        if ((CurrentOrder.ExCode == Exchange.BCOMM) && (CurrentOrder.OrderValidity == OrderValidity.BI))
+                        if ((CurrentOrder.Exchange == Exchange.BCOMM) && (CurrentOrder.OrderValidity == OrderValidity.BI))
                         {
                             if (cv.SelectedIndex >= 0)
                             {
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.Order
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.InvalidValidityDate, DtPicker);
                             }
                             dt_selDate = Convert.ToDateTime(DtPicker.EditValue);
-                            if (CommonFunctions.IsHoliday(CurrentOrder.ExCode.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
+                            if (CommonFunctions.IsHoliday(CurrentOrder.Exchange.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.DateExpiryWeekWarn, DtPicker);
                             }
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.Order
                 }
                 else if (string.IsNullOrEmpty(CurrentOrder.DematAccount))
                 {
-                    if (CurrentOrder.ExCode == Exchange.NSE || CurrentOrder.ExCode == Exchange.BSE)
+                    if (CurrentOrder.Exchange == Exchange.NSE || CurrentOrder.Exchange == Exchange.BSE)
                     {
                         return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnEmptySelectionMsg, cq);
                     }
