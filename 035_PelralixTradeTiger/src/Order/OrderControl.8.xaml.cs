@@ -389,8 +389,8 @@ namespace Pelralix.TradeTiger.Order
                             SelectedSegment = Utilities.GetScripSegment(exchange);
                             if (cashObj != null)
                             {
-                                gw.InstrumentType = cashObj.Series;
-                                jd.Text = gw.InstrumentType;
+                                gw.InstrumentName = cashObj.Series;
+                                jd.Text = gw.InstrumentName;
                             }
                             else
                             {
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.Order
                         if (derObj != null)
                         {
                             gu = derObj.ContractGID;
-                            gw.InstrumentType = Constants.DERIVATIVE_SERIES;
+                            gw.InstrumentName = Constants.DERIVATIVE_SERIES;
                             gw.Series = Constants.DERIVATIVE_SERIES;
                             jd.Text = derObj.Series;
                             if (Utilities.GetInstrumentName(derObj) == "CELEB")
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.Order
                         if (derScrip != null)
                         {
                             gu = derScrip.ContractGID;
-                            gw.InstrumentType = Constants.DERIVATIVE_SERIES;
+                            gw.InstrumentName = Constants.DERIVATIVE_SERIES;
                             gw.Series = Constants.DERIVATIVE_SERIES;
                             jd.Text = derScrip.Series;
                             if (Utilities.GetInstrumentName(derScrip) == "CELEB")
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger.Order
                         if (commScripMaster != null)
                         {
                             gu = commScripMaster.ContractGID;
-                            gw.InstrumentType = Constants.COMMODITY_SERIES;
+                            gw.InstrumentName = Constants.COMMODITY_SERIES;
                             gw.Series = Constants.COMMODITY_SERIES;
                             ht = commScripMaster.QuantityUnit;
                             jd.Text = Constants.UNIT_PREFIX + commScripMaster.PriceUnit + Constants.UNIT_SUFFIX;
@@ -521,8 +521,8 @@ namespace Pelralix.TradeTiger.Order
                         }
                         else
                         {
-                            gw.InstrumentType = Constants.COMMODITY_INSTRUMENT_TYPE;
-                            jd.Text = gw.InstrumentType;
+                            gw.InstrumentName = Constants.COMMODITY_INSTRUMENT_TYPE;
+                            jd.Text = gw.InstrumentName;
                         }
 
                         if (gu > 0)
@@ -550,15 +550,15 @@ namespace Pelralix.TradeTiger.Order
                         if (currencyScripMaster != null)
                         {
                             gu = currencyScripMaster.ContractGID;
-                            gw.InstrumentType = Constants.CURRENCY_INSTRUMENT_TYPE;
+                            gw.InstrumentName = Constants.CURRENCY_INSTRUMENT_TYPE;
                             gw.Series = Constants.CURRENCY_INSTRUMENT_TYPE;
                             jd.Text = currencyScripMaster.Series;
                             ht = currencyScripMaster.QuantityUnit;
                         }
                         else
                         {
-                            gw.InstrumentType = Constants.CURRENCY_INSTRUMENT_TYPE;
-                            jd.Text = gw.InstrumentType;
+                            gw.InstrumentName = Constants.CURRENCY_INSTRUMENT_TYPE;
+                            jd.Text = gw.InstrumentName;
                         }
 
                         if (gu > 0)
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger.Order
                             if (usnseScripMaster != null)
                             {
                                 gu = usnseScripMaster.Token;
-                                gw.InstrumentType = Constants.CURRENCY_INSTRUMENT_TYPE;
+                                gw.InstrumentName = Constants.CURRENCY_INSTRUMENT_TYPE;
                                 gw.Series = Constants.CURRENCY_INSTRUMENT_TYPE;
                                 // The field shows the derivative instrument type here even though
                                 // the stored series is the currency type.
@@ -595,8 +595,8 @@ namespace Pelralix.TradeTiger.Order
                             }
                             else
                             {
-                                gw.InstrumentType = Constants.CURRENCY_INSTRUMENT_TYPE;
-                                jd.Text = gw.InstrumentType;
+                                gw.InstrumentName = Constants.CURRENCY_INSTRUMENT_TYPE;
+                                jd.Text = gw.InstrumentName;
                             }
 
                             if (gu > 0)

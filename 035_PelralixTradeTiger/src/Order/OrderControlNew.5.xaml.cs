@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.Order
                             CurrentOrder.IsRepeat = false;
                             Constants.IgniteQty = 0;
                             ba = 0;
-                            GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, this, "LoadOrderControlBackup", false);
+                            GeneralEvents.Reference.RaiseGeneralEvent(this, "LoadOrderControlBackup", false);
                         }
                         else
                         {
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception err)
             {
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, "OnOrder", err.Message + " StackTrace : " + err.StackTrace);
+                GeneralEvents.Reference.RaiseGeneralEvent("OnOrder", err.Message + " StackTrace : " + err.StackTrace);
             }
         }
 
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.Order
                         if (Convert.ToBoolean(customMessageBox.customMsg))
                         {
                             Constants.LastMsgInfo.IsShowFOAMOOrderMsg = Convert.ToBoolean(customMessageBox.customMsg);
-                            GeneralEvents.RaiseGeneralEvent("SaveLastMsgInfo");
+                            GeneralEvents.Reference.RaiseGeneralEvent("SaveLastMsgInfo");
                         }
                     }
                 }
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.Order
                                         if (Convert.ToBoolean(dialogResult.customMsg))
                                         {
                                             Constants.LastMsgInfo.IsShowSellCreditMsg = Convert.ToBoolean(dialogResult.customMsg);
-                                            GeneralEvents.RaiseGeneralEvent("SaveLastMsgInfo");
+                                            GeneralEvents.Reference.RaiseGeneralEvent("SaveLastMsgInfo");
                                         }
                                         // Custom12 opens the early-pay link in the same browser
                                         // and reloads the backup order control instead of placing
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.Order
                                         {
                                             if (ah != null)
                                                 ah(Constants.LinkName.ESBLink, Constants.BrowserOption.SAME);
-                                            GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, this, "LoadOrderControlBackup", false);
+                                            GeneralEvents.Reference.RaiseGeneralEvent(this, "LoadOrderControlBackup", false);
                                             return;
                                         }
                                     }
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.Order
                             }
                             else
                             {
-                                GeneralEvents.RaiseLogEvent(GeneralEvents.Reference, "ConfirmSriramOrders:order is not sent", "Manual reset event didnt resets after 1 minute");
+                                GeneralEvents.Reference.RaiseLogEvent("ConfirmSriramOrders:order is not sent", "Manual reset event didnt resets after 1 minute");
                                 ConfirmBulkOrders(splitOrders.Item1, null, false);
                             }
                         }
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, "ShowConfirm", ex.Message + " StackTrace : " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseGeneralEvent("ShowConfirm", ex.Message + " StackTrace : " + ex.StackTrace);
             }
         }
 
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, "callBackOnExceptionHandler", ex.Message + " StackTrace : " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseGeneralEvent("callBackOnExceptionHandler", ex.Message + " StackTrace : " + ex.StackTrace);
             }
         }
 
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, "GenerateServiceDetailReport", ex.Message + " StackTrace : " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseGeneralEvent("GenerateServiceDetailReport", ex.Message + " StackTrace : " + ex.StackTrace);
                 return string.Empty;
             }
         }
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, "CreateNewOrderEmailHeader", ex.Message + " StackTrace : " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseGeneralEvent("CreateNewOrderEmailHeader", ex.Message + " StackTrace : " + ex.StackTrace);
             }
 
             // Callers receive null if building the header threw.
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, "OrderControlNew:GenerateConfirmWindowOrder", ex.Message + " StackTrace : " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseGeneralEvent("OrderControlNew:GenerateConfirmWindowOrder", ex.Message + " StackTrace : " + ex.StackTrace);
             }
         }
 
@@ -432,11 +432,11 @@ namespace Pelralix.TradeTiger.Order
                     }
                 }
 
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, this, "LoadOrderControlBackup", false);
+                GeneralEvents.Reference.RaiseGeneralEvent(this, "LoadOrderControlBackup", false);
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, "CallFunction", ex.Message + " StackTrace : " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseGeneralEvent("CallFunction", ex.Message + " StackTrace : " + ex.StackTrace);
             }
         }
 
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, "CloseConfirmOrderMsg",
+                GeneralEvents.Reference.RaiseGeneralEvent("CloseConfirmOrderMsg",
                     ex.Message + " StackTrace : " + ex.StackTrace);
             }
         }
@@ -572,12 +572,12 @@ namespace Pelralix.TradeTiger.Order
                 }
                 else
                 {
-                    GeneralEvents.RaiseLogEvent(GeneralEvents.Reference, "ConfirmOrder", "ConfirmOrder() : OrderControlNew order is null");
+                    GeneralEvents.Reference.RaiseLogEvent("ConfirmOrder", "ConfirmOrder() : OrderControlNew order is null");
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseGeneralEvent(GeneralEvents.Reference, "ConfirmOrder",
+                GeneralEvents.Reference.RaiseGeneralEvent("ConfirmOrder",
                     ex.Message + " StackTrace : " + ex.StackTrace);
             }
         }
