@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Tracer.WriteLog(GeneralEvents.Reference, "AdminReportRep : private string FindOrderType", ex);
+                ErrorLogger.Log(GeneralEvents.Reference, "AdminReportRep : private string FindOrderType", ex);
                 return OrderGroup.Client.ToString();
             }
         }

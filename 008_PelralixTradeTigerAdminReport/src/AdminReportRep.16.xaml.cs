@@ -219,13 +219,13 @@ namespace Pelralix.TradeTiger.AdminReport
             gridControl.Columns["ExgName"].VisibleIndex = 3;
             // CustID takes precedence over S2kID when both flags are set. When neither is set,
             // both columns keep their current visibility and index 4 is left unassigned.
-            if (ProductInformation.Instance.CustID)
+            if (Global.UserSettings.Reference.CustID)
             {
               gridControl.Columns["CustID"].VisibleIndex = 4;
               gridControl.Columns["CustID"].Visible = true;
               gridControl.Columns["S2KID"].Visible = false;
             }
-            else if (ProductInformation.Instance.S2kID)
+            else if (Global.UserSettings.Reference.S2kID)
             {
               gridControl.Columns["S2KID"].VisibleIndex = 4;
               gridControl.Columns["S2KID"].Visible = true;
