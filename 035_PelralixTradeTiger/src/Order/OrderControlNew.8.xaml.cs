@@ -21,9 +21,9 @@ namespace Pelralix.TradeTiger.Order
         {
             try
             {
-                if (CurrentOrder.DisclosedQuantity > 0)
+                if (CurrentOrder.DisclosedQty > 0)
                 {
-                    switch (CurrentOrder.ExCode)
+                    switch (CurrentOrder.Exchange)
                     {
                         case Exchange.NF:
                         case Exchange.BF:
@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Order
                             // quantity of 2 or more passes this bound. Disclosed quantity must
                             // also be a whole multiple of LotSize and must not exceed Quantity.
                             // Any one failure rejects the order.
-                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQuantity || (CurrentOrder.DisclosedQuantity % LotSize) > 0 || CurrentOrder.DisclosedQuantity > CurrentOrder.Quantity)
+                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQty || (CurrentOrder.DisclosedQty % LotSize) > 0 || CurrentOrder.DisclosedQty > CurrentOrder.Quantity)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.WarnCheckOrderQtyMsg, Environment.NewLine), cf);
                             }
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Order
                             // truncated. Quantity 10 gives 2.5, so the disclosed quantity must be
                             // at least 3 and not 2.
                             double mamart_price = Convert.ToDouble(CurrentOrder.Quantity.ToString()) / 4d;
-                            if (mamart_price > Convert.ToDouble(CurrentOrder.DisclosedQuantity.ToString()) || CurrentOrder.DisclosedQuantity % LotSize > 0 || CurrentOrder.DisclosedQuantity > CurrentOrder.Quantity)
+                            if (mamart_price > Convert.ToDouble(CurrentOrder.DisclosedQty.ToString()) || CurrentOrder.DisclosedQty % LotSize > 0 || CurrentOrder.DisclosedQty > CurrentOrder.Quantity)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.WarnCheckOrderLotSizeMsg, Environment.NewLine), cf);
                             }
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Order
                                 // The date is formatted with Constants.HolidayDateFormat and
                                 // upper-cased before the lookup. Any other format or casing would
                                 // not match the holiday key.
-                                if (CommonFunctions.IsHoliday(CurrentOrder.ExCode.ToString(), dtToday.ToString(Constants.HolidayDateFormat).ToUpper()))
+                                if (CommonFunctions.IsHoliday(CurrentOrder.Exchange.ToString(), dtToday.ToString(Constants.HolidayDateFormat).ToUpper()))
                                 {
                                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.DateExpiryWeekWarn, DtPicker);
                                 }
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.Order
                         // same one-tenth, lot-multiple and not-above-quantity rules, with the
                         // equity message.
                         default:
-                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQuantity || (CurrentOrder.DisclosedQuantity % LotSize) > 0 || CurrentOrder.DisclosedQuantity > CurrentOrder.Quantity)
+                            if (CurrentOrder.Quantity / 10 > CurrentOrder.DisclosedQty || (CurrentOrder.DisclosedQty % LotSize) > 0 || CurrentOrder.DisclosedQty > CurrentOrder.Quantity)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, string.Format(String_Resources.WarnCheckOrderQtyEquityMsg, Environment.NewLine), cf);
                             }
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckPriceMsg, cg);
                 }
-                if ((Exchange.NF == CurrentOrder.ExCode) || (Exchange.BF == CurrentOrder.ExCode))
+                if ((Exchange.NF == CurrentOrder.Exchange) || (Exchange.BF == CurrentOrder.Exchange))
                 {
 
                     // For Exchange.NF and Exchange.BF, only immediate advanced orders are checked
@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.Order
                             // or BF scrip lookup matching the exchange.
                             if (!CommonFunctions.IsAdvanceOrderAllowed())
                             {
-                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderTimeMsg, CurrentOrder.ExCode == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
+                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderTimeMsg, CurrentOrder.Exchange == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
                             }
                         }
                         bool hasAdvanceValues = CurrentOrder.StopLoss > 0
@@ -125,29 +125,29 @@ namespace Pelralix.TradeTiger.Order
                         // The scrip lookup result is cast and then dereferenced only when no
                         // advanced values are set. A plain immediate order whose scrip is not
                         // IsValid is rejected with the stop-loss/target range message.
-                        ScripMaster tempObj = (ScripMaster)SM.GetScripInfoByToken(CurrentOrder.ExCode.ToString(), CurrentOrder.Token);
+                        ScripMaster tempObj = (ScripMaster)SM.GetScripInfoByToken(CurrentOrder.Exchange.ToString(), CurrentOrder.Token);
                         if (!hasAdvanceValues)
                         {
                             if (!tempObj.IsValid)
                             {
-                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnNFOOrderSlTgRange, CurrentOrder.ExCode == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
+                                return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnNFOOrderSlTgRange, CurrentOrder.Exchange == Exchange.NF ? cmbLookUpEditScripNF : cmbLookUpEditScripBF);
                             }
                         }
                     }
                 }
                 // On commodity exchanges, a profit/trail or trailing direction value needs a
                 // positive price.
-                if (Exchange.NCOMM == CurrentOrder.ExCode || Exchange.BCOMM == CurrentOrder.ExCode)
+                if (Exchange.NCOMM == CurrentOrder.Exchange || Exchange.BCOMM == CurrentOrder.Exchange)
                 {
                     if (CurrentOrder.Profit_TrailValue > 0 || CurrentOrder.TrailingDirection > 0)
                     {
-                        if (CurrentOrder.Price <= 0m)
+                        if (CurrentOrder.OrderPrice <= 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderPriceMsg, cg);
                         }
                     }
                 }
-                if (Exchange.NCOMM == CurrentOrder.ExCode || Exchange.BCOMM == CurrentOrder.ExCode)
+                if (Exchange.NCOMM == CurrentOrder.Exchange || Exchange.BCOMM == CurrentOrder.Exchange)
                 {
                     if (CurrentOrder.StopLoss > 0
                          || CurrentOrder.Profit_TrailValue > 0
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Order
                         }
                     }
                 }
-                if (CurrentOrder.ExCode == Exchange.NF)
+                if (CurrentOrder.Exchange == Exchange.NF)
                 {
                     // The pre-open rule applies only when Exchange.NF has a market status entry.
                     // If the key is absent, the check is skipped instead of failing.
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (MarketData.MarketStatus[Constants.ExCode.NF] == Constants.Status.PreOpen)
                         {
-                            if (CurrentOrder.Price <= 0m)
+                            if (CurrentOrder.OrderPrice <= 0m)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnPreOpenPriceMsg, cg);
                             }
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                 }
                 Tuple<bool, UIElement> tickResult;
-                switch (CurrentOrder.ExCode)
+                switch (CurrentOrder.Exchange)
                 {
                     case Exchange.NSE:
                     case Exchange.BSE:
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Order
                         // 0.05. Both price and trigger must be whole multiples of that step.
                         // Decimal % gives an exact zero for true multiples, which double would
                         // not.
-                        if (CurrentOrder.Price % (ar.TickSize / 100m) != 0m)
+                        if (CurrentOrder.OrderPrice % (ar.TickSize / 100m) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, cg);
                         }
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.Order
                     case Exchange.BCD:
                         // Currency ticks are scaled by 1/10000, so a TickSize of 25 means 0.0025.
                         // Both price and trigger must be exact multiples.
-                        if (CurrentOrder.Price % (ar.TickSize / 10000m) != 0m)
+                        if (CurrentOrder.OrderPrice % (ar.TickSize / 10000m) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, cg);
                         }
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.Order
                         // quantity. ValidateSLTGValues repeats this rule for every exchange.
                         if (CurrentOrder.TriggerValue > 0m)
                         {
-                            if (CurrentOrder.DisclosedQuantity > 0)
+                            if (CurrentOrder.DisclosedQty > 0)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckDisclosedQtySLMsg, cf);
                             }
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.Order
                              || CurrentOrder.TrailingStep > 0
                              || CurrentOrder.TrailingDirection > 0)
                         {
-                            if (CurrentOrder.Price <= 0m)
+                            if (CurrentOrder.OrderPrice <= 0m)
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnAdvOrderPriceMsg, cg);
                             }
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Order
                         // Limit-style orders must also sit on the default tick. This applies on
                         // top of any exchange tick checked above, so both steps must divide the
                         // price.
-                        if (CurrentOrder.Price % Convert.ToDecimal(Constants.DefaultTickSize) != 0m)
+                        if (CurrentOrder.OrderPrice % Convert.ToDecimal(Constants.DefaultTickSize) != 0m)
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckTickerValueMsg, cg);
                         }
@@ -294,18 +294,18 @@ namespace Pelralix.TradeTiger.Order
                 // trigger 100 with price 99 fails, and sell trigger 100 with price 101 fails.
                 if (CurrentOrder.TriggerValue != 0m)
                 {
-                    if (CurrentOrder.Price != 0m)
+                    if (CurrentOrder.OrderPrice != 0m)
                     {
                         switch (CurrentOrder.BuySellType)
                         {
                             case BuySellType.Buy:
-                                if (CurrentOrder.Price < CurrentOrder.TriggerValue)
+                                if (CurrentOrder.OrderPrice < CurrentOrder.TriggerValue)
                                 {
                                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnSlStopLossMsg, ch);
                                 }
                                 break;
                             case BuySellType.Sell:
-                                if (CurrentOrder.Price > CurrentOrder.TriggerValue)
+                                if (CurrentOrder.OrderPrice > CurrentOrder.TriggerValue)
                                 {
                                     return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnSlSellTriggerMsg, ch);
                                 }
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.Order
                 }
                 if (CurrentOrder.TriggerValue > 0m)
                 {
-                    if (CurrentOrder.DisclosedQuantity > 0)
+                    if (CurrentOrder.DisclosedQty > 0)
                     {
                         return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckDisclosedQtySLMsg, cf);
                     }
@@ -324,9 +324,9 @@ namespace Pelralix.TradeTiger.Order
                 // advanced values.
                 if (CurrentOrder.TriggerValue > 0m)
                 {
-                    if (CurrentOrder.Price <= 0m)
+                    if (CurrentOrder.OrderPrice <= 0m)
                     {
-                        if (CommonFunctions.IsDerivativeExchange(CurrentOrder.ExCode))
+                        if (CommonFunctions.IsDerivativeExchange(CurrentOrder.Exchange))
                         {
                             if (CurrentOrder.StopLoss > 0
                                  || CurrentOrder.Profit_TrailValue > 0
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.Order
                         }
 
                         dt_selDate = Convert.ToDateTime(DtPicker.EditValue);
-                        if (CommonFunctions.IsHoliday(CurrentOrder.ExCode.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
+                        if (CommonFunctions.IsHoliday(CurrentOrder.Exchange.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
                         {
                             return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnCheckValidityDate, DtPicker);
                         }
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.Order
                     default:
                         // BCOMM with BI validity only needs a selection in cv. Once one is chosen,
                         // the date picker checks are skipped entirely.
-                        if ((CurrentOrder.ExCode == Exchange.BCOMM) && (CurrentOrder.OrderValidity == OrderValidity.BI))
+                        if ((CurrentOrder.Exchange == Exchange.BCOMM) && (CurrentOrder.OrderValidity == OrderValidity.BI))
                         {
                             if (cv.SelectedIndex >= 0)
                             {
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.Order
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.InvalidValidityDate, DtPicker);
                             }
                             dt_selDate = Convert.ToDateTime(DtPicker.EditValue);
-                            if (CommonFunctions.IsHoliday(CurrentOrder.ExCode.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
+                            if (CommonFunctions.IsHoliday(CurrentOrder.Exchange.ToString(), dt_selDate.ToString(Constants.HolidayDateFormat).ToUpper()))
                             {
                                 return Tuple.Create<bool, string, UIElement>(false, String_Resources.DateExpiryWeekWarn, DtPicker);
                             }
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.Order
                 }
                 else if (string.IsNullOrEmpty(CurrentOrder.DematAccount))
                 {
-                    if (CurrentOrder.ExCode == Exchange.NSE || CurrentOrder.ExCode == Exchange.BSE)
+                    if (CurrentOrder.Exchange == Exchange.NSE || CurrentOrder.Exchange == Exchange.BSE)
                     {
                         return Tuple.Create<bool, string, UIElement>(false, String_Resources.WarnEmptySelectionMsg, cq);
                     }
