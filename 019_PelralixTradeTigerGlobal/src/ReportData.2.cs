@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Pelralix.TradeTiger.Global
 {
@@ -24,13 +25,32 @@ namespace Pelralix.TradeTiger.Global
         {
             public static string ar_OutMessage = string.Empty;
         }
+        /// <summary>
+        /// The order report utility's (RequestUtility) report handlers by the numeric slot it registers
+        /// each under (0 cash orders, 1 cash net position, 2 limit statement, 7 F&amp;O net position, 9 MX
+        /// limit statement, 22 currency limit …), which oOrderData reads.
+        /// </summary>
+        public static readonly Dictionary<int, object> PreReqInstances = new Dictionary<int, object>();
+
+        public static void AddPreReqInstance(object preRequest, int slot)
+        {
+            PreReqInstances[slot] = preRequest;
+        }
+
+        private static object PreReqInstance(int slot)
+        {
+            object preRequest;
+            PreReqInstances.TryGetValue(slot, out preRequest);
+            return preRequest;
+        }
+
         public static class oOrderData
         {
-            public static string oLimitstatement = string.Empty;
-            public static string oMXLimitstatement = string.Empty;
-            public static string oNCCurrencyLimit = string.Empty;
-            public static string oNFNetPostion = string.Empty;
-            public static string oNetposition = string.Empty;
+            public static object oLimitstatement { get { return PreReqInstance(2); } }
+            public static object oMXLimitstatement { get { return PreReqInstance(9); } }
+            public static object oNCCurrencyLimit { get { return PreReqInstance(22); } }
+            public static object oNFNetPostion { get { return PreReqInstance(7); } }
+            public static object oNetposition { get { return PreReqInstance(1); } }
         }
     }
 }

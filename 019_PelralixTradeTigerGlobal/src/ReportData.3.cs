@@ -3,10 +3,10 @@ using System;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>
-    /// The pre-requests the report services keep by key, read through ReportData.
+    /// The pre-requests the order report utility (RequestUtility) keeps by key, read through ReportData.
     /// </summary>
     public partial class ReportData
     {
-        public static System.Collections.Generic.Dictionary<string, Pelralix.TradeTiger.ReportServices.PreRequest> PreRequestDictionary = new System.Collections.Generic.Dictionary<string, Pelralix.TradeTiger.ReportServices.PreRequest>();
+        public static System.Collections.Generic.Dictionary<string, Pelralix.TradeTiger.OrderReport.PreRequest> PreRequestDictionary = new System.Collections.Generic.Dictionary<string, Pelralix.TradeTiger.OrderReport.PreRequest>();
     }
 }

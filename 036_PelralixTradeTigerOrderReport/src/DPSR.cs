@@ -14,6 +14,11 @@ namespace Pelralix.TradeTiger.OrderReport
     public class DPSR : PreRequest
     {
         /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly DPSR OBJDPSrmasterholder = new DPSR();
+
+        /// <summary>
         /// The four news lists stay null until UpdateNewsHash receives a matching key.
         /// CheckNewsModule treats a null list as contributing no letter.
         /// </summary>

@@ -12,6 +12,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class DerOrderDetails : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly DerOrderDetails OBJNFOrderDetaiHolder = new DerOrderDetails();
+
         public DerOrderDetails()
         {
         }

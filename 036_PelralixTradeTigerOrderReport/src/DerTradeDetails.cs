@@ -12,6 +12,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class DerTradeDetails : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly DerTradeDetails OBJNFTradeDetailsHolder = new DerTradeDetails();
+
         public DerTradeDetails()
         {
         }

@@ -11,6 +11,11 @@ namespace Pelralix.TradeTiger.OrderReport
     public class FeedQueue
     {
         /// <summary>
+        /// The one queue of this kind that the order report utility (RequestUtility) takes.
+        /// </summary>
+        public static readonly FeedQueue OBJFeedQueue = new FeedQueue();
+
+        /// <summary>
         /// back ground thread for Fetching feed data
         /// </summary>
         Thread t;

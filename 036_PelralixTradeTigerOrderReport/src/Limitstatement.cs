@@ -10,6 +10,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class Limitstatement : ReportServices.PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly Limitstatement OBJLimitMasterHolder = new Limitstatement();
+
 
         private object[] limitItem;
         private object[] updatelimitItem;

@@ -12,6 +12,16 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class MXLimitstatement : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly MXLimitstatement OBJMXLimitMasterHolder = new MXLimitstatement();
+        /// <summary>
+        /// The key this report is registered under in the order report utility (RequestUtility
+        /// .ProcessAddIntoHashtablePreRequest).
+        /// </summary>
+        public static string strReportKey = "RnCMXLimitstatement";
+
         DataRow[] rlNetPosition;
         /// <summary>
         /// Static, so every instance shares the last parsed values, and UpdateMTM reads whatever

@@ -12,6 +12,16 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class NCCurrencyLimit : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NCCurrencyLimit OBJNCUtilityMasterHolder = new NCCurrencyLimit();
+        /// <summary>
+        /// The key this report is registered under in the order report utility (RequestUtility
+        /// .ProcessAddIntoHashtablePreRequest).
+        /// </summary>
+        public static string strReportKey = "RnCNCCurrencyLimitstatement";
+
         private DataRow[] rlNetPosition;
         /// <summary>
         /// Static and shared across instances. It is reset to null at the start of each report.

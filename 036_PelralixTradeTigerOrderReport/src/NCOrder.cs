@@ -17,6 +17,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class NCOrder : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NCOrder OBJOrdermasterholder = new NCOrder();
+
         
         public NCOrder()
         {

@@ -16,6 +16,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class NFNetPostion : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NFNetPostion OBJNFNetPostionHolder = new NFNetPostion();
+
         long broughtForwardQty = 0;
         long netQuantity = 0;
         long overAllBuyQty = 0;

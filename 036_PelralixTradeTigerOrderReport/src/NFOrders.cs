@@ -14,6 +14,11 @@ namespace Pelralix.TradeTiger.OrderReport
     public class NFOrders : ReportServices.PreRequest
     {
         /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NFOrders OBJNFOrdersHolder = new NFOrders();
+
+        /// <summary>
         /// True once a header has been processed for the current report, and reset when the report
         /// completes. While it is false, data rows are queued instead of parsed.
         /// </summary>

@@ -19,6 +19,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class Netposition : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly Netposition OBJNetPostionMasterHolder = new Netposition();
+
         public Netposition()
             : base()
         {

@@ -12,6 +12,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class NewOrderDetails : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NewOrderDetails OBJNewOrderDetailsholder = new NewOrderDetails();
+
 
         /// <summary>
         /// Fields before index 9 belong to the reply header. A record ends in the field that holds

@@ -13,6 +13,11 @@ namespace Pelralix.TradeTiger.OrderReport
     public class NewTradeDetails : PreRequest
     {
         /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NewTradeDetails OBJNewTradeDetailholder = new NewTradeDetails();
+
+        /// <summary>
         /// Fields from index 9 hold either header names or data. The field that holds cNEWLINE ends
         /// each record.
         /// </summary>

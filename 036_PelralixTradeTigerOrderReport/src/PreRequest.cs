@@ -76,5 +76,24 @@ namespace Pelralix.TradeTiger.OrderReport
         protected abstract void ProcessUpdatePrice(Tick tick);
 
         public abstract DataTable GetReport(int indx);
+
+        /// <summary>
+        /// The entry points the order report utility (RequestUtility) calls: a report reply packet,
+        /// an order or trade confirmation, and a live price, each handed to the report's own handler.
+        /// </summary>
+        public void setMemberVariables(string[] fetchData)
+        {
+            ProcessReport(fetchData);
+        }
+
+        public void UpdateConfirmation(string[] inData)
+        {
+            ProcessConfirmation(inData);
+        }
+
+        public void UpdateCurrentRate(Tick tick)
+        {
+            ProcessUpdatePrice(tick);
+        }
     }
 }

@@ -252,6 +252,28 @@ namespace Pelralix.TradeTiger.OrderReport
                 _COMOPOS = value;
             }
         }
+
+        /// <summary>
+        /// The figures GetClientPosDetails (RequestUtility) fills for the dynamic report: the cash limits
+        /// per exchange, the F&amp;O open position counts and broker-wise margins, and the net turnover
+        /// totals; "--" where the report has no rows.
+        /// </summary>
+        public string NSE { get; set; }
+        public string BSE { get; set; }
+        public string NCDEX { get; set; }
+        public string MCX { get; set; }
+        public string BrokerFUTIDX { get; set; }
+        public string BrokerFUTSTK { get; set; }
+        public string BrokerOPTIDX { get; set; }
+        public string BrokerMIS { get; set; }
+        public string BrokerNRML { get; set; }
+        public string FUTIDX { get; set; }
+        public string FUTIDX1 { get; set; }
+        public string FUTSTK { get; set; }
+        public string FUTSTK1 { get; set; }
+        public string NetTurnOverGrossExposer { get; set; }
+        public string TotalTurnoverValue { get; set; }
+        public string NetTurnOverTotalBuySell { get; set; }
     }
     
 }

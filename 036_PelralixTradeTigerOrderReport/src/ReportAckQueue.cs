@@ -11,6 +11,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class ReportAckQueue
     {
+        /// <summary>
+        /// The one queue of this kind that the order report utility (RequestUtility) takes.
+        /// </summary>
+        public static readonly ReportAckQueue OBJReportAckQueue = new ReportAckQueue();
+
 
         #region Declarations
         /// <summary>

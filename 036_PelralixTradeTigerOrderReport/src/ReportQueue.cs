@@ -11,6 +11,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class ReportQueue
     {
+        /// <summary>
+        /// The one queue of this kind that the order report utility (RequestUtility) takes.
+        /// </summary>
+        public static readonly ReportQueue OBJReportQueue = new ReportQueue();
+
 
         #region Declarations
         /// <summary>

@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                var hdr = ReportsMessageParser.ParseResponseHeader(inData);
+                var hdr = new OrderReportHeader(inData);
 
                 if (hdr.TranCode == ReportText(26415))
                 {
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // report name behind.
                 confirmReportsName = string.Empty;
                 var dynaHeaderConfirn =
-                    DynaOrderPositionMessageParser.ParseMarginUtilisationReportResponseHeader(inData);
+                    new OrderReportHeader(inData);
                 var reportsName =
                     (Constants.TradeRequestTranCode)Enum.Parse(typeof(Constants.TradeRequestTranCode),
                         dynaHeaderConfirn.reportName);
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                var exchange = tick.Exchange.ToUpper();
+                var exchange = tick.ExchCode.ToUpper();
 
                 if (exchange == ReportText(2096) || exchange == "NFO" || exchange == ReportText(26687) ||
                     exchange == ReportText(26702) || exchange == "BFO" || exchange == ReportText(2101))
@@ -634,15 +634,15 @@ namespace Pelralix.TradeTiger.OrderReport
                                             lis.ExchangeCode = dr[ReportText(20)].ToString();
                                             lis.ExchangeSegment =
                                                 GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
-                                            lis.TouchlineExchangeSegment = dr[ReportText(15337)].ToString();
-                                            lis.TouchlineToken = dr[ReportText(2004)].ToString();
+                                            lis.Segment = dr[ReportText(15337)].ToString();
+                                            lis.Token = dr[ReportText(2004)].ToString();
                                             // dicSubscripedList keeps the first segment seen for a
                                             // token. The item is still added to the outgoing list
                                             // even when its token is already known.
-                                            if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                            if (!dicSubscripedList.ContainsKey(lis.Token))
                                             {
-                                                dicSubscripedList.Add(lis.TouchlineToken,
-                                                    lis.TouchlineExchangeSegment);
+                                                dicSubscripedList.Add(lis.Token,
+                                                    lis.Segment);
                                             }
                                             oSubscripList.Add(lis);
                                         }
@@ -670,16 +670,16 @@ namespace Pelralix.TradeTiger.OrderReport
                                             lis.ExchangeCode = dr[ReportText(20)].ToString();
                                             lis.ExchangeSegment =
                                                 GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
-                                            lis.TouchlineExchangeSegment = dr[ReportText(2004)].ToString();
+                                            lis.Segment = dr[ReportText(2004)].ToString();
                                             // For DPSR the token is the exchange segment followed
                                             // by the row value, for example segment "1" and value
                                             // "22" give "122". The net turnover and F&O cases read
                                             // the token straight from a column instead.
-                                            lis.TouchlineToken = lis.ExchangeSegment + lis.TouchlineExchangeSegment;
-                                            if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                            lis.Token = lis.ExchangeSegment + lis.Segment;
+                                            if (!dicSubscripedList.ContainsKey(lis.Token))
                                             {
-                                                dicSubscripedList.Add(lis.TouchlineToken,
-                                                    lis.TouchlineExchangeSegment);
+                                                dicSubscripedList.Add(lis.Token,
+                                                    lis.Segment);
                                             }
                                             oSubscripList.Add(lis);
                                         }
@@ -710,12 +710,12 @@ namespace Pelralix.TradeTiger.OrderReport
                                             lis.ExchangeCode = dr[ReportText(20)].ToString();
                                             lis.ExchangeSegment =
                                                 GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
-                                            lis.TouchlineToken = dr[ReportText(14427)].ToString();
-                                            lis.TouchlineExchangeSegment = dr[ReportText(12692)].ToString();
-                                            if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                            lis.Token = dr[ReportText(14427)].ToString();
+                                            lis.Segment = dr[ReportText(12692)].ToString();
+                                            if (!dicSubscripedList.ContainsKey(lis.Token))
                                             {
-                                                dicSubscripedList.Add(lis.TouchlineToken,
-                                                    lis.TouchlineExchangeSegment);
+                                                dicSubscripedList.Add(lis.Token,
+                                                    lis.Segment);
                                             }
                                             oSubscripList.Add(lis);
                                         }
@@ -766,19 +766,19 @@ namespace Pelralix.TradeTiger.OrderReport
                                     {
                                         var lis = new MarketWatchItem();
                                         // The token here is always the segment followed by the row
-                                        // value, and TouchlineExchangeSegment is left unset on
+                                        // value, and Segment is left unset on
                                         // these items. As a result, dicSubscripedList entries
                                         // added from this method carry a null segment.
-                                        lis.TouchlineToken =
+                                        lis.Token =
                                             GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString()) +
                                             dr[ReportText(2004)].ToString();
                                         lis.ExchangeCode = dr[ReportText(20)].ToString();
                                         lis.ExchangeSegment =
                                             GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
-                                        if (lis.TouchlineToken == null) continue;
-                                        if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                        if (lis.Token == null) continue;
+                                        if (!dicSubscripedList.ContainsKey(lis.Token))
                                         {
-                                            dicSubscripedList.Add(lis.TouchlineToken, lis.TouchlineExchangeSegment);
+                                            dicSubscripedList.Add(lis.Token, lis.Segment);
                                         }
                                         oSubscripList.Add(lis);
                                     }
@@ -800,16 +800,16 @@ namespace Pelralix.TradeTiger.OrderReport
                                     try
                                     {
                                         var lis = new MarketWatchItem();
-                                        lis.TouchlineToken =
+                                        lis.Token =
                                             GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString()) +
                                             dr[ReportText(2004)].ToString();
                                         lis.ExchangeCode = dr[ReportText(20)].ToString();
                                         lis.ExchangeSegment =
                                             GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
-                                        if (lis.TouchlineToken == null) continue;
-                                        if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                        if (lis.Token == null) continue;
+                                        if (!dicSubscripedList.ContainsKey(lis.Token))
                                         {
-                                            dicSubscripedList.Add(lis.TouchlineToken, lis.TouchlineExchangeSegment);
+                                            dicSubscripedList.Add(lis.Token, lis.Segment);
                                         }
                                         oSubscripList.Add(lis);
                                     }
@@ -832,14 +832,14 @@ namespace Pelralix.TradeTiger.OrderReport
                                     try
                                     {
                                         var lis = new MarketWatchItem();
-                                        lis.TouchlineToken = dr[ReportText(14427)].ToString();
+                                        lis.Token = dr[ReportText(14427)].ToString();
                                         lis.ExchangeCode = dr[ReportText(20)].ToString();
                                         lis.ExchangeSegment =
                                             GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
-                                        if (lis.TouchlineToken == null) continue;
-                                        if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                        if (lis.Token == null) continue;
+                                        if (!dicSubscripedList.ContainsKey(lis.Token))
                                         {
-                                            dicSubscripedList.Add(lis.TouchlineToken, lis.TouchlineExchangeSegment);
+                                            dicSubscripedList.Add(lis.Token, lis.Segment);
                                         }
                                         oSubscripList.Add(lis);
                                     }
@@ -965,7 +965,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 oWriteVoiceLoggerData.Data = data;
-                oWriteVoiceLoggerData.Exchange = xchange;
+                oWriteVoiceLoggerData.XChange = xchange;
                 oWriteVoiceLoggerData.FileName = fileName;
             }
             catch (Exception ex)

@@ -12,6 +12,11 @@ namespace Pelralix.TradeTiger.OrderReport
     public class TradeReport : PreRequest
     {
         /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly TradeReport OBJTradeMastyerHolder = new TradeReport();
+
+        /// <summary>
         /// default constructor
         /// </summary>
         public TradeReport()

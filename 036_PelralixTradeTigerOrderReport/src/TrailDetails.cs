@@ -14,6 +14,11 @@ namespace Pelralix.TradeTiger.OrderReport
     public class TrailDetails : PreRequest
     {
         /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly TrailDetails OBJTrailDetails = new TrailDetails();
+
+        /// <summary>
         /// Fields before index 9 belong to the reply header. Each record ends in the field that
         /// holds cNEWLINE, and the columns of one record are the fields from the previous record
         /// end up to and including that field.

@@ -12,6 +12,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class UnsettledPos : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly UnsettledPos OBJUnSettledPosholder = new UnsettledPos();
+
         #region default constructor
         /// <summary>
         /// default constructor

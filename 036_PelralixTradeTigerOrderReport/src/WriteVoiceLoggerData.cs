@@ -16,6 +16,11 @@ namespace Pelralix.TradeTiger.OrderReport
   public class WriteVoiceLoggerData : PreRequest
   {
     /// <summary>
+    /// The one handler of this report that the order report utility (RequestUtility) registers.
+    /// </summary>
+    public static readonly WriteVoiceLoggerData OBJWriteVoiceLoggerData = new WriteVoiceLoggerData();
+
+    /// <summary>
     /// The crnt data
     /// </summary>
     private string[] _currentData;

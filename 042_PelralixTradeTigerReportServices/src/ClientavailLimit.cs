@@ -16,6 +16,11 @@ namespace Pelralix.TradeTiger.ReportServices
     /// </summary>
     public class ClientavailLimit : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly ClientavailLimit OBJNCClientAvailHolder = new ClientavailLimit();
+
         OrderReportHeader orderReportHeader;
         /// <summary>
         /// Set once the column-header page has been handled; until then later pages are queued in

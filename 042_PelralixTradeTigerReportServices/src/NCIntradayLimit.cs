@@ -12,6 +12,11 @@ namespace Pelralix.TradeTiger.ReportServices
     public class NCIntradayLimit : PreRequest
     {
         /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NCIntradayLimit OBJNCIntradayLimitHolder = new NCIntradayLimit();
+
+        /// <summary>
         /// Used to denote whether this is the first message. This is done to identify whether this is the first message or the value is true we will clear the table otherwise we will not clear the value.
         /// </summary>
         private bool isFirstMessage = false;

@@ -11,6 +11,16 @@ namespace Pelralix.TradeTiger.ReportServices
     /// </summary>
     public class NFULWiseMargin : PreRequest 
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NFULWiseMargin OBJNFULWiseMarginHolder = new NFULWiseMargin();
+        /// <summary>
+        /// The key this report is registered under in the order report utility (RequestUtility
+        /// .ProcessAddIntoHashtablePreRequest).
+        /// </summary>
+        public static string strReportKey = "RnfULWiseMarginReport";
+
         #region Private Members
         private OrderReportHeader orderDataHeader;
        
