@@ -957,6 +957,18 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
+        /// Drops the columns of the client-wise table last taken for a view (dtDataSource), after
+        /// ClearDynamicValue has emptied the report rows.
+        /// </summary>
+        private void ClearDynamicDatasourceColumns()
+        {
+            if (dtDataSource != null)
+            {
+                dtDataSource.Columns.Clear();
+            }
+        }
+
+        /// <summary>
         /// Only stores the data, exchange and file name on the shared logger object. Whatever
         /// writing happens is left to that object.
         /// </summary>

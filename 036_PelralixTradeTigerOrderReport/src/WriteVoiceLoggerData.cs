@@ -108,6 +108,16 @@ namespace Pelralix.TradeTiger.OrderReport
     }
 
     /// <summary>
+    /// Empties the queued voice logger records and the records table (RequestUtility.ClearDynamicValue,
+    /// when every report's data is cleared).
+    /// </summary>
+    public void ClearAllCollections()
+    {
+      QueueReport.Clear();
+      dtmXLimitStatement.Rows.Clear();
+    }
+
+    /// <summary>
     /// Delegates this instance.
     /// </summary>
     private void Delegate()
