@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 sTrailingData = fetchData[i].Remove(fetchData[i].IndexOf(cNEWLINE), 3);
                                 rowData.Add(sTrailingData);
                                 recordcount += 1;
-                                lstEquityResponseString.Add(rowData);
+                                lstEquityResponseString.Add(rowData.ToArray());
                                 RaiseCatcherCancelledEvent(cEQRES_NEWORDDETREQID);
                                 // Data begins just after the header. With 10 names, it starts at 9
                                 // + 10 = 19.

@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 sTrailingData = fetchData[i].Remove(fetchData[i].IndexOf(cNEWLINE), 3);
                                 rowData.Add(sTrailingData);
                                 recordcount += 1;
-                                lstEquityResponseString.Add(rowData);
+                                lstEquityResponseString.Add(rowData.ToArray());
                                 RaiseCatcherCancelledEvent(cEQRES_NEWTRDDETREQID);
                                 // For 8 columns, data starts at 9 + 8 = 17.
                                 dataColumnNunmberStart += rowData.Count();

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
@@ -95,5 +97,77 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             ProcessUpdatePrice(tick);
         }
+
+        #region Reply parsing of the order, trade and trailing order detail reports
+
+        /// <summary>
+        /// The field that ends a record: the unit separator (character 31), which the trade book and
+        /// unsettled position replies mark a record's last field with; the three characters from it
+        /// are dropped.
+        /// </summary>
+        protected static readonly string cNEWLINE = ((char)31).ToString();
+
+        /// <summary>What an empty field is stored as.</summary>
+        protected const string cSTRING_NULL = "";
+
+        /// <summary>The reply error code that ends a reply without rows (2002, as the trade book reads it).</summary>
+        protected const string cEQRES_FAILURE = "2002";
+
+        /// <summary>
+        /// The first column name of each detail report's header reply and the request id each raises
+        /// once its header is stored; no file gives their values, so each holds its own name.
+        /// </summary>
+        protected const string cRPT_NEWORDDETHDR = "cRPT_NEWORDDETHDR";
+        protected const string cRPT_NEWTRDDETHDR = "cRPT_NEWTRDDETHDR";
+        protected const string cRPT_TRLDETHDR = "cRPT_TRLDETHDR";
+        protected const string cEQRES_NEWORDDETREQID = "cEQRES_NEWORDDETREQID";
+        protected const string cEQRES_NEWTRDDETREQID = "cEQRES_NEWTRDDETREQID";
+        protected const string cEQRES_TRLDETREQID = "cEQRES_TRLDETREQID";
+
+        /// <summary>The header column lists received; a data row is as wide as the first.</summary>
+        protected List<string[]> lstEquityResponseString = new List<string[]>();
+
+        /// <summary>Raised with a report's request id once its header columns are stored.</summary>
+        public event Action<string> OnCatcherCancelled;
+
+        protected OrderReportHeader GetResponseHeaderWithRecordCount(string[] fetchData)
+        {
+            return new OrderReportHeader(fetchData);
+        }
+
+        protected string GetRecordCountInCurrentResponse(OrderReportHeader header)
+        {
+            return header.MemRequestRecords;
+        }
+
+        protected int GetTotalRecordCount(OrderReportHeader header)
+        {
+            return header.TotalRecords;
+        }
+
+        protected string GetResponseResult(OrderReportHeader header)
+        {
+            return header.ErrorCode;
+        }
+
+        protected static bool IsStringEmpty(string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
+        protected void RaiseCatcherCancelledEvent(string requestId)
+        {
+            if (OnCatcherCancelled != null)
+            {
+                OnCatcherCancelled.Invoke(requestId);
+            }
+        }
+
+        protected void RaiseExceptionEvent(string message)
+        {
+            GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, message);
+        }
+
+        #endregion
     }
 }

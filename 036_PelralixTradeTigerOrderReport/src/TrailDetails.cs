@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 sTrailingData = fetchData[i].Remove(fetchData[i].IndexOf(cNEWLINE), 3);
                                 rowData.Add(sTrailingData);
                                 recordcount += 1;
-                                lstEquityResponseString.Add(rowData);
+                                lstEquityResponseString.Add(rowData.ToArray());
                                 RaiseCatcherCancelledEvent(cEQRES_TRLDETREQID);
                                 // Moves the start past the header. With 7 column names, data
                                 // begins at 9 + 7 = 16.
