@@ -35,12 +35,12 @@ namespace Pelralix.TradeTiger.OrderReport
             {
 
                 dataColumnNunmberStart = 0;
-                var orderReportHeader = FetchHeaderValue(fetchData);
+                var orderReportHeader = new OrderReportHeader(fetchData);
                 rowData = new List<string>();
                 object[] rowValues = null, arrRecord = null;
 
-                int isEnd = int.Parse(orderReportHeader.IsEnd);
-                int totalRecd = int.Parse(orderReportHeader.TotalRecords);
+                int isEnd = int.Parse(orderReportHeader.MemRequestRecords);
+                int totalRecd = orderReportHeader.TotalRecords;
 
                 // Error code 2002 ends processing of this reply here, before the running record
                 // count is advanced, so the reply adds nothing to the count.
@@ -49,8 +49,8 @@ namespace Pelralix.TradeTiger.OrderReport
                     return;
                 }
 
-                // The running count is kept across replies and grows by the header's IsEnd value
-                // on each one, for example 0, then 25, then 50 when IsEnd is 25 each time; once it
+                // The running count is kept across replies and grows by the header's record count (MemRequestRecords)
+                // on each one, for example 0, then 25, then 50 when it is 25 each time; once it
                 // passes TotalRecords the rows of this reply are not parsed.
                 totalCrntRecdCountNCTradeDet = totalCrntRecdCountNCTradeDet + isEnd;
                 if (totalCrntRecdCountNCTradeDet <= totalRecd)
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     {
                                         // Only trades whose column 6 matches the signed-in user
                                         // are kept.
-                                        if (AppGlobal.PatrdtUId == MyUtility.SRtrim(rowValues[6]))
+                                        if (Constants.UserID == MyUtility.SRtrim(rowValues[6]))
                                         {
                                             DataRow row = dtNCTradeReport.Rows.Add(rowValues);
                                         }
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 if (!dtNCTradeReport.Rows.Contains(new object[] { MyUtility.RtrmStr(rowValues[1]) }))
                                 {
-                                    if (AppGlobal.PatrdtUId == MyUtility.SRtrim(rowValues[6]))
+                                    if (Constants.UserID == MyUtility.SRtrim(rowValues[6]))
                                     {
                                         DataRow row = dtNCTradeReport.Rows.Add(rowValues);
                                     }
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Any parse error is sent on as a message and is not thrown further; rows added
                 // before the error stay in the table.
-                ReportData.CashErrorMessage(this, "Trade book - " + ex.Message + ex.StackTrace);
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, "Trade book - " + ex.Message + ex.StackTrace);
             }
         }
 
