@@ -29,18 +29,18 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                OrderReportHeader OrdHeader = OrderHeaderNseFnO(fetchData);
+                OrderReportHeader OrdHeader = new OrderReportHeader(fetchData);
                 dataColumnNunmberStart = 0;
                 List<string> headerParameter = new List<string>();
                 object[] columnValue1 = null;
                 object[] columnValue2 = null;
 
-                int count = Common.CNumberToInt(OrdHeader.Recordcount);
-                int totalcount = Common.CNumberToInt(OrdHeader.TotalNumberOfRecord);
+                int count = Convert.ToInt32(OrdHeader.Recordcount);
+                int totalcount = Convert.ToInt32(OrdHeader.TotalNumberOfRecord);
 
                 // Error code 1221 is acknowledged and ends processing before the running count
                 // changes.
-                if (Common.CToString(OrdHeader.ErrorCode) == "1221")
+                if (Convert.ToString(OrdHeader.ErrorCode) == "1221")
                 {
                     isRequestDownloaded = isRequest.isRequested;
                     AckForReport(NewApp.GetSetupname());
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 {
                                     // Both branches add every row without checking for duplicates,
                                     // so an order repeated in the stream gets a second row.
-                                    switch (Common.GetSetupType)
+                                    switch (UserInfo.UserId)
                                     {
                                         case Constants.User.BOSetup:
                                             dtNFOrderDetail.Rows.Add(columnValue1);
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                             lock (dtNFOrderDetail)
                             {
-                                switch (Common.GetSetupType)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.BOSetup:
                                         dtNFOrderDetail.Rows.Add(columnValue2);
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // acknowledgement when Constants.IsNewReport is set.
                 if (Common.SendAckToServer())
                 {
-                    if (Common.GetSetupType == Constants.User.BOSetup)
+                    if (UserInfo.UserId == Constants.User.BOSetup)
                     {
                         isRequestDownloaded = isRequest.isRequested;
 
@@ -225,11 +225,11 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                LoggerW.ProcessLogv6(this, LoggerPrefix.Error + "ProcessReport() - " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, "ProcessReport() - " + ex.Message + Environment.NewLine + ex.StackTrace);
 
                 if (Common.SendAckToServer())
                 {
-                    if (Common.GetSetupType == Constants.User.BOSetup)
+                    if (UserInfo.UserId == Constants.User.BOSetup)
                     {
                         isRequestDownloaded = isRequest.isRequested;
                         AckForReport(NewApp.GetSetupname());
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 try
                 {
                     DerScripMaster derScripMaster;
-                    string SegmentType = Common.CToString(dr["SegmentType"]);
+                    string SegmentType = Convert.ToString(dr["SegmentType"]);
                     if (SegmentType != null)
                     {
                         switch (SegmentType)
@@ -259,44 +259,44 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // RF and RO use four implied decimals, for example 250000 becomes
                                 // 25.0000. All other segments use two, for example 250000 becomes
                                 // 2500.00.
-                                dr["OrderPrice"] = Convert.ToDecimal(string.Format("{0:0.0000}", Convert.ToDecimal(Common.CToString(dr["OrderPrice"])) / 10000m));
-                                dr["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.0000}", Convert.ToDecimal(Common.CToString(dr["TriggerPrice"])) / 10000m));
-                                dr["LimitPrice"] = Convert.ToDecimal(string.Format("{0:0.0000}", Convert.ToDecimal(Common.CToString(dr["LimitPrice"])) / 10000m));
+                                dr["OrderPrice"] = Convert.ToDecimal(string.Format("{0:0.0000}", Convert.ToDecimal(Convert.ToString(dr["OrderPrice"])) / 10000m));
+                                dr["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.0000}", Convert.ToDecimal(Convert.ToString(dr["TriggerPrice"])) / 10000m));
+                                dr["LimitPrice"] = Convert.ToDecimal(string.Format("{0:0.0000}", Convert.ToDecimal(Convert.ToString(dr["LimitPrice"])) / 10000m));
                                 break;
                             case "NF":
                                 {
-                                    dr["OrderPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["OrderPrice"])) / 100m));
-                                    dr["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["TriggerPrice"])) / 100m));
-                                    dr["LimitPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["LimitPrice"])) / 100m));
+                                    dr["OrderPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["OrderPrice"])) / 100m));
+                                    dr["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["TriggerPrice"])) / 100m));
+                                    dr["LimitPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["LimitPrice"])) / 100m));
 
                                     // Order rows look up the symbol by ScripToken, whereas trade
                                     // rows use ScripCode. If no entry is found, the name already
                                     // in the row is kept.
-                                    derScripMaster = (DerScripMaster)HashScripMasterToken.GetTokenValue(Symbols.NSENFO, Common.CToString(dr["ScripToken"]));
+                                    derScripMaster = (DerScripMaster)MarketData.FetchScrip("NF", Convert.ToString(dr["ScripToken"]));
 
                                     if (derScripMaster != null)
                                     {
-                                        dr["ScripName"] = Common.CToString(derScripMaster.GetValue(ScripMaster.Symbol), "");
+                                        dr["ScripName"] = (derScripMaster.TradingSymbol ?? "");
                                     }
                                 }
                                 break;
                             default:
-                                dr["OrderPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["OrderPrice"])) / 100m));
-                                dr["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["TriggerPrice"])) / 100m));
-                                dr["LimitPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["LimitPrice"])) / 100m));
+                                dr["OrderPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["OrderPrice"])) / 100m));
+                                dr["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["TriggerPrice"])) / 100m));
+                                dr["LimitPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["LimitPrice"])) / 100m));
                                 break;
                         }
                     }
                     else
                     {
-                        dr["OrderPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["OrderPrice"])) / 100m));
-                        dr["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["TriggerPrice"])) / 100m));
-                        dr["LimitPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["LimitPrice"])) / 100m));
+                        dr["OrderPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["OrderPrice"])) / 100m));
+                        dr["TriggerPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["TriggerPrice"])) / 100m));
+                        dr["LimitPrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["LimitPrice"])) / 100m));
                     }
                 }
                 catch (Exception ex)
                 {
-                    LoggerW.ProcessLogv6(this, LoggerPrefix.Error + "SymbolNameConvert() - " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, "SymbolNameConvert() - " + ex.Message + Environment.NewLine + ex.StackTrace);
 
                 }
             }

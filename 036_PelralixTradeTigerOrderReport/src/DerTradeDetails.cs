@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                OrderReportHeader OrdHeader = OrderHeaderNseFnO(fetchData);
+                OrderReportHeader OrdHeader = new OrderReportHeader(fetchData);
                 dataColumnNunmberStart = 0;
                 List<string> headerParameter = new List<string>();
                 object[] columnValue1 = null;
@@ -38,12 +38,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Recordcount is the number of records in this message and TotalNumberOfRecord is
                 // the total for the whole report; the running sum of the first is compared against
                 // the second.
-                int count = Common.CNumberToInt(OrdHeader.Recordcount);
-                int totalcount = Common.CNumberToInt(OrdHeader.TotalNumberOfRecord);
+                int count = Convert.ToInt32(OrdHeader.Recordcount);
+                int totalcount = Convert.ToInt32(OrdHeader.TotalNumberOfRecord);
 
                 // On error code 1221 the request is marked done and acknowledged at once, without
                 // adding any rows or touching the running count.
-                if (Common.CToString(OrdHeader.ErrorCode) == "1221")
+                if (Convert.ToString(OrdHeader.ErrorCode) == "1221")
                 {
                     isRequestDownloaded = isRequest.isRequested;
                     AckForReport(NewApp.GetSetupname());
@@ -137,14 +137,14 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // Index 4 is checked against the table's primary key, so a
                                     // trade that arrives again in a later message is not added
                                     // twice.
-                                    switch (Common.GetSetupType)
+                                    switch (UserInfo.UserId)
                                     {
                                         // Back-office setups also keep only rows whose field 7
                                         // equals Constants.GrossorAveragePrice; rows with any
                                         // other value are dropped.
                                         case Constants.User.BOSetup:
-                                            if (!dtNFTradeDetail.Rows.Contains(new object[] { Common.CToString(columnValue1[4]) }))
-                                                if (Constants.GrossorAveragePrice == Common.CToString(columnValue1[7]))
+                                            if (!dtNFTradeDetail.Rows.Contains(new object[] { Convert.ToString(columnValue1[4]) }))
+                                                if (Constants.GrossorAveragePrice == Convert.ToString(columnValue1[7]))
                                                 {
                                                     dtNFTradeDetail.Rows.Add(columnValue1);
                                                 }
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                         case Constants.User.DemoSetup:
                                         default:
-                                            if (!dtNFTradeDetail.Rows.Contains(new object[] { Common.CToString(columnValue1[4]) }))
+                                            if (!dtNFTradeDetail.Rows.Contains(new object[] { Convert.ToString(columnValue1[4]) }))
                                                 dtNFTradeDetail.Rows.Add(columnValue1);
                                             break;
                                     }
@@ -204,11 +204,11 @@ namespace Pelralix.TradeTiger.OrderReport
                             dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
                             lock (dtNFTradeDetail)
                             {
-                                switch (Common.GetSetupType)
+                                switch (UserInfo.UserId)
                                 {
                                     case Constants.User.BOSetup:
-                                        if (!dtNFTradeDetail.Rows.Contains(new object[] { Common.CToString(columnValue2[4]) }))
-                                            if (Constants.GrossorAveragePrice == Common.CToString(columnValue2[7]))
+                                        if (!dtNFTradeDetail.Rows.Contains(new object[] { Convert.ToString(columnValue2[4]) }))
+                                            if (Constants.GrossorAveragePrice == Convert.ToString(columnValue2[7]))
                                             {
                                                 dtNFTradeDetail.Rows.Add(columnValue2);
                                             }
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                                     case Constants.User.DemoSetup:
                                     default:
-                                        if (!dtNFTradeDetail.Rows.Contains(new object[] { Common.CToString(columnValue2[4]) }))
+                                        if (!dtNFTradeDetail.Rows.Contains(new object[] { Convert.ToString(columnValue2[4]) }))
                                             dtNFTradeDetail.Rows.Add(columnValue2);
 
                                         break;
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // back-office setups and only when SendAckToServer allows it.
                 if (Common.SendAckToServer())
                 {
-                    if (Common.GetSetupType == Constants.User.BOSetup)
+                    if (UserInfo.UserId == Constants.User.BOSetup)
                     {
                         isRequestDownloaded = isRequest.isRequested;
 
@@ -259,11 +259,11 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                LoggerW.ProcessLogv6(this, LoggerPrefix.Error + "ProcessReport() - " + ex.Message + Environment.NewLine + ex.StackTrace);
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, "ProcessReport() - " + ex.Message + Environment.NewLine + ex.StackTrace);
 
                 if (Common.SendAckToServer())
                 {
-                    if (Common.GetSetupType == Constants.User.BOSetup)
+                    if (UserInfo.UserId == Constants.User.BOSetup)
                     {
                         isRequestDownloaded = isRequest.isRequested;
                         AckForReport(NewApp.GetSetupname());
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 try
                 {
                     DerScripMaster derScripMaster;
-                    string SegmentType = Common.CToString(dr["SegmentType"]);
+                    string SegmentType = Convert.ToString(dr["SegmentType"]);
                     if (SegmentType != null)
                     {
                         switch (SegmentType)
@@ -295,43 +295,43 @@ namespace Pelralix.TradeTiger.OrderReport
                             // becomes 123.45.
                             case "RF":
                             case "RO":
-                                dr["TradePrice"] = Convert.ToDecimal(string.Format("{0:0.0000}", Convert.ToDecimal(Common.CToString(dr["TradePrice"])) / 10000m));
-                                dr["StrikePrice"] = Convert.ToDecimal(Common.CToString(dr["StrikePrice"])) / 100m;
+                                dr["TradePrice"] = Convert.ToDecimal(string.Format("{0:0.0000}", Convert.ToDecimal(Convert.ToString(dr["TradePrice"])) / 10000m));
+                                dr["StrikePrice"] = Convert.ToDecimal(Convert.ToString(dr["StrikePrice"])) / 100m;
                                 // Quantity is divided by 100 as well, for example 500 becomes 5.
-                                dr["Quantity"] = Convert.ToDecimal(Common.CToString(dr["Quantity"])) / 100m;
+                                dr["Quantity"] = Convert.ToDecimal(Convert.ToString(dr["Quantity"])) / 100m;
                                 break;
                             case "NF":
                                 {
                                     // The NF symbol is looked up by ScripCode. If no entry is
                                     // found, the name sent in the report is kept.
-                                    derScripMaster = (DerScripMaster)HashScripMasterToken.GetTokenValue(Symbols.NSENFO, Common.CToString(dr["ScripCode"]));
+                                    derScripMaster = (DerScripMaster)MarketData.FetchScrip("NF", Convert.ToString(dr["ScripCode"]));
 
                                     if (derScripMaster != null)
                                     {
-                                        dr["ScripName"] = Common.CToString(derScripMaster.GetValue(ScripMaster.Symbol), "");
+                                        dr["ScripName"] = (derScripMaster.TradingSymbol ?? "");
                                     }
 
-                                    dr["TradePrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["TradePrice"])) / 100m));
-                                    dr["StrikePrice"] = Convert.ToDecimal(Common.CToString(dr["StrikePrice"])) / 100m;
-                                    dr["Quantity"] = Convert.ToDecimal(Common.CToString(dr["Quantity"])) / 100m;
+                                    dr["TradePrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["TradePrice"])) / 100m));
+                                    dr["StrikePrice"] = Convert.ToDecimal(Convert.ToString(dr["StrikePrice"])) / 100m;
+                                    dr["Quantity"] = Convert.ToDecimal(Convert.ToString(dr["Quantity"])) / 100m;
                                 }
                                 break;
-                            default: dr["TradePrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["TradePrice"])) / 100m));
-                                dr["StrikePrice"] = Convert.ToDecimal(Common.CToString(dr["StrikePrice"])) / 100m;
-                                dr["Quantity"] = Convert.ToDecimal(Common.CToString(dr["Quantity"])) / 100m;
+                            default: dr["TradePrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["TradePrice"])) / 100m));
+                                dr["StrikePrice"] = Convert.ToDecimal(Convert.ToString(dr["StrikePrice"])) / 100m;
+                                dr["Quantity"] = Convert.ToDecimal(Convert.ToString(dr["Quantity"])) / 100m;
                                 break;
                         }
                     }
                     else
                     {
-                        dr["TradePrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Common.CToString(dr["TradePrice"])) / 100m));
-                        dr["StrikePrice"] = Convert.ToDecimal(Common.CToString(dr["StrikePrice"])) / 100m;
-                        dr["Quantity"] = Convert.ToDecimal(Common.CToString(dr["Quantity"])) / 100m;
+                        dr["TradePrice"] = Convert.ToDecimal(string.Format("{0:0.00}", Convert.ToDecimal(Convert.ToString(dr["TradePrice"])) / 100m));
+                        dr["StrikePrice"] = Convert.ToDecimal(Convert.ToString(dr["StrikePrice"])) / 100m;
+                        dr["Quantity"] = Convert.ToDecimal(Convert.ToString(dr["Quantity"])) / 100m;
                     }
                 }
                 catch (Exception ex)
                 {
-                    LoggerW.ProcessLogv6(this, LoggerPrefix.Error + "SymbolNameConvert() - " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, "SymbolNameConvert() - " + ex.Message + Environment.NewLine + ex.StackTrace);
 
                 }
             }
