@@ -12,6 +12,11 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public class NewOrderDetails : PreRequest
     {
+        /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NewOrderDetails OBJNewOrderDetailsholder = new NewOrderDetails();
+
 
         /// <summary>
         /// Fields before index 9 belong to the reply header. A record ends in the field that holds
@@ -57,7 +62,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 sTrailingData = fetchData[i].Remove(fetchData[i].IndexOf(cNEWLINE), 3);
                                 rowData.Add(sTrailingData);
                                 recordcount += 1;
-                                lstEquityResponseString.Add(rowData);
+                                lstEquityResponseString.Add(rowData.ToArray());
                                 RaiseCatcherCancelledEvent(cEQRES_NEWORDDETREQID);
                                 // Data begins just after the header. With 10 names, it starts at 9
                                 // + 10 = 19.

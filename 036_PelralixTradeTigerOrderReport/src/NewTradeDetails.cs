@@ -13,6 +13,11 @@ namespace Pelralix.TradeTiger.OrderReport
     public class NewTradeDetails : PreRequest
     {
         /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly NewTradeDetails OBJNewTradeDetailholder = new NewTradeDetails();
+
+        /// <summary>
         /// Fields from index 9 hold either header names or data. The field that holds cNEWLINE ends
         /// each record.
         /// </summary>
@@ -55,7 +60,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 sTrailingData = fetchData[i].Remove(fetchData[i].IndexOf(cNEWLINE), 3);
                                 rowData.Add(sTrailingData);
                                 recordcount += 1;
-                                lstEquityResponseString.Add(rowData);
+                                lstEquityResponseString.Add(rowData.ToArray());
                                 RaiseCatcherCancelledEvent(cEQRES_NEWTRDDETREQID);
                                 // For 8 columns, data starts at 9 + 8 = 17.
                                 dataColumnNunmberStart += rowData.Count();

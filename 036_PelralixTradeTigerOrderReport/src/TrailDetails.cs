@@ -14,6 +14,11 @@ namespace Pelralix.TradeTiger.OrderReport
     public class TrailDetails : PreRequest
     {
         /// <summary>
+        /// The one handler of this report that the order report utility (RequestUtility) registers.
+        /// </summary>
+        public static readonly TrailDetails OBJTrailDetails = new TrailDetails();
+
+        /// <summary>
         /// Fields before index 9 belong to the reply header. Each record ends in the field that
         /// holds cNEWLINE, and the columns of one record are the fields from the previous record
         /// end up to and including that field.
@@ -64,7 +69,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 sTrailingData = fetchData[i].Remove(fetchData[i].IndexOf(cNEWLINE), 3);
                                 rowData.Add(sTrailingData);
                                 recordcount += 1;
-                                lstEquityResponseString.Add(rowData);
+                                lstEquityResponseString.Add(rowData.ToArray());
                                 RaiseCatcherCancelledEvent(cEQRES_TRLDETREQID);
                                 // Moves the start past the header. With 7 column names, data
                                 // begins at 9 + 7 = 16.

@@ -16,6 +16,11 @@ namespace Pelralix.TradeTiger.OrderReport
   public class WriteVoiceLoggerData : PreRequest
   {
     /// <summary>
+    /// The one handler of this report that the order report utility (RequestUtility) registers.
+    /// </summary>
+    public static readonly WriteVoiceLoggerData OBJWriteVoiceLoggerData = new WriteVoiceLoggerData();
+
+    /// <summary>
     /// The crnt data
     /// </summary>
     private string[] _currentData;
@@ -100,6 +105,16 @@ namespace Pelralix.TradeTiger.OrderReport
     {
       get { return _fileName; }
       set { _fileName = value; }
+    }
+
+    /// <summary>
+    /// Empties the queued voice logger records and the records table (RequestUtility.ClearDynamicValue,
+    /// when every report's data is cleared).
+    /// </summary>
+    public void ClearAllCollections()
+    {
+      QueueReport.Clear();
+      dtmXLimitStatement.Rows.Clear();
     }
 
     /// <summary>
