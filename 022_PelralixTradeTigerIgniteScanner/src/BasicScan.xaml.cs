@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 	public partial class ScannerConditionDetWnd : UserControl
 	{
 		/// <summary>
-		/// Reads the timeframe from the control held in en and converts it to the enum. Intraday is
+		/// Reads the timeframe from the control held in cmbBarFromDateAxis and converts it to the enum. Intraday is
 		/// the fallback when the text can't be turned into an enum value; the failure is logged and
 		/// the caller still gets a usable timeframe.
 		/// </summary>
@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			Constants.IgniteScannerTimeFrame result = Constants.IgniteScannerTimeFrame.Intraday;
 			try
 			{
-				result = Utility.GetEnumValue<Constants.IgniteScannerTimeFrame>(BVR.A(GZR.A(this.en)));
+				result = Utility.GetEnumValue<Constants.IgniteScannerTimeFrame>(BVR.A(GZR.A(this.cmbBarFromDateAxis)));
 			}
 			catch (Exception ex)
 			{
@@ -41,8 +41,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			return result;
 		}
 		/// <summary>
-		/// Builds a comma-joined list of the index codes picked in em. The starting value is
-		/// returned unchanged when VMS.A() is true, when em's display text matches the compared
+		/// Builds a comma-joined list of the index codes picked in chkCmbIndices. The starting value is
+		/// returned unchanged when VMS.A() is true, when chkCmbIndices's display text matches the compared
 		/// value, or when building the list throws.
 		/// </summary>
 		private string GetSelectedIndexNames()
@@ -52,9 +52,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			{
 				if (!VMS.A())
 				{
-					if (QUR.A(POS.A(this.em), USR.A(16354)))
+					if (QUR.A(POS.A(this.chkCmbIndices), USR.A(16354)))
 					{
-						result = OOS.A(USR.A(16361), ((IEnumerable)ALS.A(this.em)).OfType<Pelralix.TradeTiger.Global.IndexCode>().Select(new Func<Pelralix.TradeTiger.Global.IndexCode, string>(c.hs.A)));
+						result = OOS.A(USR.A(16361), ((IEnumerable)ALS.A(this.chkCmbIndices)).OfType<Pelralix.TradeTiger.Global.IndexCode>().Select(new Func<Pelralix.TradeTiger.Global.IndexCode, string>(c.hs.A)));
 					}
 				}
 			}
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 		}
 		/// <summary>
 		/// Saves a scan on the UI dispatcher and then refreshes igMain. For non-mentor users it
-		/// also runs a second dispatched step, updates dg, and sends a usage record. The usage
+		/// also runs a second dispatched step, updates OnScanRunRequest, and sends a usage record. The usage
 		/// record has its own try block, so a tracking failure never loses the saved set that is
 		/// returned.
 		/// </summary>
@@ -175,9 +175,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 				if (!this.IsMentor)
 				{
 					object obj2 = JDS.A(CYR.B(this), DispatcherPriority.Normal, new ThreadStart(request.lk.A));
-					if (this.dg != null)
+					if (this.OnScanRunRequest != null)
 					{
-						SOS.A(this.dg, request.lk.lh, OTR.B(this.dk), NNS.A(this.dk));
+						SOS.A(this.OnScanRunRequest, request.lk.lh, OTR.B(this.dk), NNS.A(this.dk));
 					}
 					try
 					{
@@ -240,21 +240,21 @@ namespace Pelralix.TradeTiger.IgniteScanner
 		/// <summary>
 		/// Clears mentor mode before any other step, so the rest of the screen treats this run as a
 		/// normal user scan. The background worker is started only when it is idle; if a scan is
-		/// already running, no second run is queued, but dg is still updated and usage is still
+		/// already running, no second run is queued, but OnScanRunRequest is still updated and usage is still
 		/// reported.
 		/// </summary>
 		public void RunScan(string scanID, string scanName, string tradeType)
 		{
 			this.IsMentor = false;
 			this.fk.IsSelected = true;
-			if (!this.dt.IsBusy)
+			if (!this.backgroundWorker1.IsBusy)
 			{
-				this.dt.RunWorkerAsync();
+				this.backgroundWorker1.RunWorkerAsync();
 				this.ge.Visibility = Visibility.Visible;
 			}
-			if (this.dg != null)
+			if (this.OnScanRunRequest != null)
 			{
-				SOS.A(this.dg, scanID, scanName, tradeType);
+				SOS.A(this.OnScanRunRequest, scanID, scanName, tradeType);
 			}
 			UATScanner_Data uATScanner_Data = KNS.A();
 			uATScanner_Data.ScanID = scanID;
@@ -329,11 +329,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			try
 			{
 				this.ge.Visibility = Visibility.Collapsed;
-				if (this.dt.IsBusy)
+				if (this.backgroundWorker1.IsBusy)
 				{
 					// Cancels any scan that is still running, so its results can't land on a
 					// selection that has since changed.
-					this.dt.CancelAsync();
+					this.backgroundWorker1.CancelAsync();
 				}
 				IEnumerator<Condition> enumerator;
 				if (e != null && e.NewValue != null)
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						}
 						else
 						{
-							CPS.A(this.en, ROS.A(selection.ll));
+							CPS.A(this.cmbBarFromDateAxis, ROS.A(selection.ll));
 						}
 						try
 						{
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 		}
 		/// <summary>
-		/// Converts a comma-separated list of index codes into selections, then rebinds em's and
+		/// Converts a comma-separated list of index codes into selections, then rebinds chkCmbIndices's and
 		/// gh's EditValue two-way to that selection. Codes with no match in dv are added as null.
 		/// The existing binding is cleared first, so the rebind starts from the new list.
 		/// </summary>
@@ -541,22 +541,22 @@ namespace Pelralix.TradeTiger.IgniteScanner
 					selection.lo = 0;
 					while (selection.lo < selection.ln.Length)
 					{
-						OPS.A(PPS.A(this), this.dv.FirstOrDefault(new Func<Pelralix.TradeTiger.Global.IndexCode, bool>(selection.A)));
+						OPS.A(PPS.A(this), this.lstIndices.FirstOrDefault(new Func<Pelralix.TradeTiger.Global.IndexCode, bool>(selection.A)));
 						selection.lo++;
 					}
-					NPS.A(this.em, BaseEdit.EditValueProperty);
+					NPS.A(this.chkCmbIndices, BaseEdit.EditValueProperty);
 					Binding binding = MPS.A();
 					KPS.A(binding, LPS.A(this));
 					IPS.A(binding, JPS.A(USR.A(20436), new object[0]));
 					HPS.A(binding, BindingMode.TwoWay);
 					GPS.A(binding, UpdateSourceTrigger.PropertyChanged);
-					BindingExpressionBase bindingExpressionBase = FPS.A(this.em, BaseEdit.EditValueProperty, binding);
-					BindingExpressionBase bindingExpressionBase2 = FPS.A(this.gh, BaseEdit.EditValueProperty, binding);
+					BindingExpressionBase bindingExpressionBase = FPS.A(this.chkCmbIndices, BaseEdit.EditValueProperty, binding);
+					BindingExpressionBase bindingExpressionBase2 = FPS.A(this.chkCmbIndicesFilter, BaseEdit.EditValueProperty, binding);
 				}
 				else
 				{
-					QNS.A(this.em);
-					PNS.A(this.em);
+					QNS.A(this.chkCmbIndices);
+					PNS.A(this.chkCmbIndices);
 				}
 			}
 			catch (Exception ex)
@@ -575,7 +575,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 		/// </summary>
 		public void BuildNew()
 		{
-			this.dm = false;
+			this.isModify = false;
 			if (FYR.A(this.fj) && !this.IsMentor && ((ANS.A(this.fi) != null && STR.A((ObservableCollection<Condition>)ANS.A(this.fi)) > 0) || (!FVR.A(HOS.A(this.eq)) || UAS.A(this.ep) >= 0)))
 			{
 				CustomMessageBox.MessageBoxResult messageBoxResult = OZR.A(USR.A(20482), OVR.A(USR.A(20605), PZR.A()), CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.None);
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			PMS.A(this.fj, true);
 			DYR.A(this.fj, true);
 			// Item index 7 of en is the timeframe used for a new scan.
-			YWR.A(this.en, 7);
+			YWR.A(this.cmbBarFromDateAxis, 7);
 			IMS.A(this.eq, string.Empty);
 			DYR.A(this.eq, true);
 			DYR.A(this.ei, true);
@@ -611,8 +611,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			YOS.A();
 			this.ClearConditions();
 			DYR.A(this.ew, false);
-			QNS.A(this.em);
-			PNS.A(this.em);
+			QNS.A(this.chkCmbIndices);
+			PNS.A(this.chkCmbIndices);
 		}
 		private void ClearConditions()
 		{
@@ -663,14 +663,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
 								this.ey.IsEnabled = true;
 								this.ew.IsEnabled = true;
 								this.ez.IsEnabled = true;
-								this.dm = true;
+								this.isModify = true;
 								if (!FVR.A(ROS.A(cond)))
 								{
-									HMS.A(this.en, ROS.A(cond));
+									HMS.A(this.cmbBarFromDateAxis, ROS.A(cond));
 								}
 								else
 								{
-									HMS.A(this.en, USR.A(17895));
+									HMS.A(this.cmbBarFromDateAxis, USR.A(17895));
 								}
 							}
 							else

@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 								// When dm is set, the loop stops at the first match without
 								// selecting it or refreshing the grid, because the collection is
 								// rebuilt from the form below.
-								if (this.lg.la.dm)
+								if (this.lg.la.isModify)
 								{
 									break;
 								}
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 							BUR.A(enumerator);
 						}
 					}
-					if (this.lg.la.dm)
+					if (this.lg.la.isModify)
 					{
 						// This is the joiner appended after every condition. It is switched to the
 						// other value when eu is checked, so all conditions use one joiner.
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 								}
 								// C can replace the builder, so its return value has to be used
 								// and not the old reference.
-								stringBuilder = ScannerConditionDetWnd.C(current2, stringBuilder);
+								stringBuilder = ScannerConditionDetWnd.AppendOperatorText(current2, stringBuilder);
 							}
 						}
 						finally
@@ -229,9 +229,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						// dk is set before cv is invoked, so that the handler and the later save
 						// of the collection see the rebuilt collection.
 						this.lg.la.dk = conditionCollection2;
-						if (this.lg.la.cv != null)
+						if (this.lg.la.OnScanRegisterRequest != null)
 						{
-							this.lg.la.cv(BVR.A(stringBuilder), OTR.B(conditionCollection2), NNS.A(conditionCollection2), MNS.A(conditionCollection2), this.lg.la.IsMentor ? Constants.ScanUserType.IGNITE_MENTOR : Constants.ScanUserType.IGNITE_MENTEE, igniteScannerTimeFrame);
+							this.lg.la.OnScanRegisterRequest(BVR.A(stringBuilder), OTR.B(conditionCollection2), NNS.A(conditionCollection2), MNS.A(conditionCollection2), this.lg.la.IsMentor ? Constants.ScanUserType.IGNITE_MENTOR : Constants.ScanUserType.IGNITE_MENTEE, igniteScannerTimeFrame);
 						}
 						// A second pass over the grid copies the new COS value into the matching
 						// stored collection, and the grid is refreshed so that the change shows.
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						}
 						// dm is cleared before the buttons are toggled, which takes the form out
 						// of build mode. Only fa and eh stay enabled.
-						this.lg.la.dm = false;
+						this.lg.la.isModify = false;
 						DYR.A(this.lg.la.fc, false);
 						DYR.A(this.lg.la.fj, false);
 						PMS.A(this.lg.la.fj, false);

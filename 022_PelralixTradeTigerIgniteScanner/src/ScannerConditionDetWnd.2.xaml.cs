@@ -30,19 +30,19 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
         /// <summary>
         /// Runs on the worker thread and only reports progress. A sweep goes 0, 2, ... 100 at 100
-        /// ms per step, about five seconds. It repeats until dt is asked to cancel, so the caller
+        /// ms per step, about five seconds. It repeats until backgroundWorker1 is asked to cancel, so the caller
         /// must call CancelAsync to end it.
         /// </summary>
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
             for (int i = 0; i <= 100; i += 2)
             {
-                if (dt.CancellationPending == true) // stop when cancellation was requested
+                if (backgroundWorker1.CancellationPending == true) // stop when cancellation was requested
                 {
                     break;
                 }
 
-                dt.ReportProgress(i);
+                backgroundWorker1.ReportProgress(i);
 
                 System.Threading.Thread.Sleep(100);
 
@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         }
 
         /// <summary>
-        /// Raised on the thread that started dt, so ge can be set directly without a dispatcher.
+        /// Raised on the thread that started backgroundWorker1, so ge can be set directly without a dispatcher.
         /// </summary>
         private void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
@@ -69,25 +69,25 @@ namespace Pelralix.TradeTiger.IgniteScanner
         #region Methods
 
         /// <summary>
-        /// Passes the order on only when something has subscribed to dd. With no handler, the
+        /// Passes the order on only when something has subscribed to OnMarketWatchAction. With no handler, the
         /// request is dropped silently.
         /// </summary>
         private void OnOrderRequest(Pelralix.TradeTiger.Global.OrderInfo orderInfo)
         {
-            if (dd != null)
+            if (OnMarketWatchAction != null)
             {
-                dd(orderInfo);
+                OnMarketWatchAction(orderInfo);
             }
         }
 
         /// <summary>
-        /// Same as OnOrderRequest, but for IOrder requests through de.
+        /// Same as OnOrderRequest, but for IOrder requests through OnMarketWatchActionNew.
         /// </summary>
         private void OnOrderRequestNew(IOrder orderInfo)
         {
-            if (de != null)
+            if (OnMarketWatchActionNew != null)
             {
-                de(orderInfo);
+                OnMarketWatchActionNew(orderInfo);
             }
         }
 

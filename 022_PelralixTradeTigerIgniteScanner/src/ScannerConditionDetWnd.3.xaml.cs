@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 fa.IsEnabled = false;
                 ew.IsEnabled = true;
-                dm = true;
+                isModify = true;
                 // Used to open New Scan from existing for edit 
                 if (eh.SelectedItem != null || dx != null)
                 {
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             // On the Yes path the existing logic is loaded here and then loaded
                             // again below, and dm is reset to false in between.
                             btnnLoadExistingLogic_Click(this, null);
-                            dm = false;
+                            isModify = false;
                         }
                     }
 

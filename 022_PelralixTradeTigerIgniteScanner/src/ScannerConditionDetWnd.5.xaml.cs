@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         }
                     }
                 }
-                List<string> categories = en.ItemsSource as List<string>;
+                List<string> categories = cmbBarFromDateAxis.ItemsSource as List<string>;
                 // The selected operator is applied at once for PE band studies, or when en has no
                 // list or at most one entry.
                 if ((leftOperations != null && leftOperations.GetStudyCategory() == StudyType.PeBand) || ((categories == null) || (categories != null && categories.Count <= 1)))

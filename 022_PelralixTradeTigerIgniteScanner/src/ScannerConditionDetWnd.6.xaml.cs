@@ -112,8 +112,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         // BackgroundWorker check keeps the run from starting twice.
                         fk.IsSelected = true;
 
-                        if (dg != null)
-                            dg(Colln1.ScanID, Colln1.Predefined, Colln1.ConditionName);
+                        if (OnScanRunRequest != null)
+                            OnScanRunRequest(Colln1.ScanID, Colln1.Predefined, Colln1.ConditionName);
 
                         Pelralix.TradeTiger.Global.UAT.UATScanner_Data UATScannerData = new Pelralix.TradeTiger.Global.UAT.UATScanner_Data();
                         UATScannerData.ScanID = Colln1.ScanID;
@@ -123,12 +123,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         UATScannerData.Status = "Accessed";
                         UATScannerData.IsIgniteUser = (UserResourceManager.IsAccessAllow() || UserInfo.DicModule.ContainsKey(eAccessModule.IgniteScanner)) ? true : false;
 
-                        if (!dt.IsBusy)
+                        if (!backgroundWorker1.IsBusy)
                         {
                             // A busy worker means a run is already in progress; the click then
                             // only refreshes the selection and the callback, and the progress bar
                             // stays as it was.
-                            dt.RunWorkerAsync();//call backthread
+                            backgroundWorker1.RunWorkerAsync();//call backthread
                             //progress bar
                             ge.Visibility = Visibility.Visible;
                         }

@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 if (ccCol != null)
                 {
-                    dm = false;
+                    isModify = false;
 
                     if (cw != null)
                     {

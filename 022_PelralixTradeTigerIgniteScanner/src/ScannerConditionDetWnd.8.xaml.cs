@@ -367,9 +367,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 					orderInfo = new OrderInfo();
 					// The selected item must be a MarketWatchItem. Anything else throws
 					// InvalidCastException, which the catch below logs, and no order is placed.
-					orderInfo.ItemData = ((MarketWatchItem)fl.SelectedItem).ItemData;
-					orderInfo.InstrumentInfo = ((MarketWatchItem)fl.SelectedItem).Instrument;
-					orderInfo.SelectedInstrument = ((MarketWatchItem)fl.SelectedItem).Instrument;
+					orderInfo.ItemData = ((MarketWatchItem)lvScrips.SelectedItem).ItemData;
+					orderInfo.InstrumentInfo = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
+					orderInfo.SelectedInstrument = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
 					orderInfo.DisplaySymbolName = orderInfo.InstrumentInfo.DisplaySymbol;
 					orderInfo.OrderType = Constants.OrderType.Normal;
 					orderInfo.TradeType = Constants.OrderTradeType.BuyFreshSingle;
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			IOrder result = null;
 			try
 			{
-				Exchange exchange = ((MarketWatchItem)fl.SelectedItem).ItemData.Exchange;
+				Exchange exchange = ((MarketWatchItem)lvScrips.SelectedItem).ItemData.Exchange;
 				AdvOrderType advOrderType = gtdtype;
 				IPlan plan;
 				if (!planOrder)
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 					plan = OrderManager.Reference.CreatePlan(exchange);
 				}
 				result = OrderManager.CreateNewOrder(exchange, advOrderType, plan, ProductType.Cash);
-				result.Instrument = ((MarketWatchItem)fl.SelectedItem).Instrument;
+				result.Instrument = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
 				result.BuyOrSell = bstype;
 			}
 			catch (Exception ex)
@@ -467,9 +467,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 				else
 				{
 					orderInfo = new OrderInfo();
-					orderInfo.ItemData = ((MarketWatchItem)fl.SelectedItem).ItemData;
-					orderInfo.InstrumentInfo = ((MarketWatchItem)fl.SelectedItem).Instrument;
-					orderInfo.SelectedInstrument = ((MarketWatchItem)fl.SelectedItem).Instrument;
+					orderInfo.ItemData = ((MarketWatchItem)lvScrips.SelectedItem).ItemData;
+					orderInfo.InstrumentInfo = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
+					orderInfo.SelectedInstrument = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
 					orderInfo.DisplaySymbolName = orderInfo.InstrumentInfo.DisplaySymbol;
 					orderInfo.OrderType = Constants.OrderType.Normal;
 					orderInfo.TradeType = Constants.OrderTradeType.SellFreshSingle;
@@ -498,9 +498,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 				return;
 			}
 			orderInfo = new OrderInfo();
-			orderInfo.ItemData = ((MarketWatchItem)fl.SelectedItem).ItemData;
-			orderInfo.InstrumentInfo = ((MarketWatchItem)fl.SelectedItem).Instrument;
-			orderInfo.SelectedInstrument = ((MarketWatchItem)fl.SelectedItem).Instrument;
+			orderInfo.ItemData = ((MarketWatchItem)lvScrips.SelectedItem).ItemData;
+			orderInfo.InstrumentInfo = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
+			orderInfo.SelectedInstrument = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
 			orderInfo.DisplaySymbolName = orderInfo.InstrumentInfo.DisplaySymbol;
 			orderInfo.OrderType = Constants.OrderType.Normal;
 			orderInfo.TradeType = Constants.OrderTradeType.Sell;
@@ -555,9 +555,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 				else
 				{
 					orderInfo = new OrderInfo();
-					orderInfo.ItemData = ((MarketWatchItem)fl.SelectedItem).ItemData;
-					orderInfo.InstrumentInfo = ((MarketWatchItem)fl.SelectedItem).Instrument;
-					orderInfo.SelectedInstrument = ((MarketWatchItem)fl.SelectedItem).Instrument;
+					orderInfo.ItemData = ((MarketWatchItem)lvScrips.SelectedItem).ItemData;
+					orderInfo.InstrumentInfo = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
+					orderInfo.SelectedInstrument = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
 					orderInfo.DisplaySymbolName = orderInfo.InstrumentInfo.DisplaySymbol;
 					orderInfo.OrderType = Constants.OrderType.Normal;
 					orderInfo.TradeType = Constants.OrderTradeType.BuyMkt;
@@ -587,9 +587,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 				else
 				{
 					orderInfo = new OrderInfo();
-					orderInfo.ItemData = ((MarketWatchItem)fl.SelectedItem).ItemData;
-					orderInfo.InstrumentInfo = ((MarketWatchItem)fl.SelectedItem).Instrument;
-					orderInfo.SelectedInstrument = ((MarketWatchItem)fl.SelectedItem).Instrument;
+					orderInfo.ItemData = ((MarketWatchItem)lvScrips.SelectedItem).ItemData;
+					orderInfo.InstrumentInfo = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
+					orderInfo.SelectedInstrument = ((MarketWatchItem)lvScrips.SelectedItem).Instrument;
 					orderInfo.DisplaySymbolName = orderInfo.InstrumentInfo.DisplaySymbol;
 					orderInfo.OrderType = Constants.OrderType.Normal;
 					orderInfo.TradeType = Constants.OrderTradeType.SellMkt;

@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     // Each comma-separated token must parse as an Int32. A non-numeric or empty
                     // token throws, is reported, and makes the method return an empty string.
-                    IndexCode indexcode = dv.FirstOrDefault(item => item.ScripCode == Convert.ToInt32(arrTempData[i]));
+                    IndexCode indexcode = lstIndices.FirstOrDefault(item => item.ScripCode == Convert.ToInt32(arrTempData[i]));
                     if (indexcode != null)
                     {
                         strInstrument.Append(MarketWatchExtensions.FormMarketWatchItem(indexcode));

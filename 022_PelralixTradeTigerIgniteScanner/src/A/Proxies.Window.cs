@@ -1,0 +1,9 @@
+// The scanner window's own members read through proxies (kept apart from Proxies.cs: they build with the window's pieces).
+using System.Collections.Generic;
+using Pelralix.TradeTiger.IgniteScanner;
+
+namespace A
+{
+    // The window's list of picked indices (SelectedIndices), which QPS clears and OPS adds to.
+    internal static class PPS { internal static List<object> A(ScannerConditionDetWnd window) { return window.SelectedIndices; } }
+}
