@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			Constants.IgniteScannerTimeFrame result = Constants.IgniteScannerTimeFrame.Intraday;
 			try
 			{
-				result = Utility.GetEnumValue<Constants.IgniteScannerTimeFrame>(BVR.A(GZR.A(this.cmbBarFromDateAxis)));
+				result = Utility.ParseEnumValue<Constants.IgniteScannerTimeFrame>(BVR.A(GZR.A(this.cmbBarFromDateAxis)), false);
 			}
 			catch (Exception ex)
 			{
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						DYR.A(this.fa, true);
 						DYR.A(this.ew, false);
 						DYR.A(this.fb, false);
-						this.C(true);
+						this.EnableButton(true);
 						DYR.A(this.fc, false);
 						PMS.A(this.fj, false);
 						DYR.A(this.fj, false);
@@ -589,7 +589,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			this.ex.Visibility = Visibility.Collapsed;
 			DYR.A(this.ey, false);
 			this.fa.Visibility = Visibility.Collapsed;
-			this.C(true);
+			this.EnableButton(true);
 			DYR.A(this.fc, true);
 			PMS.A(this.fj, true);
 			DYR.A(this.fj, true);

@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						}
 						EOS.A(conditionCollection2, this.lg.la.et.IsChecked == true);
 						DOS.A(conditionCollection2, this.lg.la.IsMentor ? USR.A(19267) : USR.A(19252));
-						COS.A(conditionCollection2, this.lg.la.avp());
+						COS.A(conditionCollection2, this.lg.la.GetSelectedIndexNames());
 						// With premium access, DOS is set a second time from ep, which overrides
 						// the role-based value set two lines above.
 						if (VMS.A() || ZVR.A(UserInfo.DicModule, Constants.eAccessModule.IGNITE_PREMIUM))

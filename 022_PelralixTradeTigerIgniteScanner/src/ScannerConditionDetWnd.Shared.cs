@@ -3,5 +3,32 @@ namespace Pelralix.TradeTiger.IgniteScanner
     public partial class ScannerConditionDetWnd
     {
         public static IGNITEMain igMain = null;
+
+        // The window's fields that its obfuscated pieces (BasicScan, .12) read and that no file declares.
+        /// <summary>The scan last built from the form and saved (its name, trade type, time frame, criteria and conditions go into the usage record).</summary>
+        private ConditionCollection dk;
+        /// <summary>The scan picked in the tree, whose edit (BeginEdit) the form works on.</summary>
+        private static ConditionCollection dr;
+        /// <summary>The picked or saved scan's id, name and trade type.</summary>
+        private static string dh;
+        private static string di;
+        private static string dj;
+
+        // DeleteScan's (BasicScan) closures: the scan it names (CRR) and the step it runs on the dispatcher (DRR, whose
+        // method stands in .12), which hands back the set the scan was removed from.
+        private sealed partial class DRR
+        {
+            public ScannerConditionDetWnd.CRR lg;
+            public ConditionSet lf;
+        }
+        private sealed partial class CRR
+        {
+            /// <summary>DeleteScan's scanId, updatedTime, tradeType and scanName, and the window.</summary>
+            public string kw;
+            public string kx;
+            public string ky;
+            public string kz;
+            public ScannerConditionDetWnd la;
+        }
     }
 }

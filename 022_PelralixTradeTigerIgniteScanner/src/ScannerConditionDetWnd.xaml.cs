@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
             catch (Exception exc)
             {
-                NotificationCenter.Instance.TriggerOnDebugAction(GeneralEvents.Reference, this, "Exception: " + exc.Message + " StackTrace:" + exc.StackTrace);
+                Pelralix.TradeTiger.Logger.Logger.GetInstance.LogAppException4(GeneralEvents.Reference, this, "Exception: " + exc.Message + " StackTrace:" + exc.StackTrace);
             }
         }
 
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
             catch (Exception exc)
             {
-                NotificationCenter.Instance.TriggerOnDebugAction(GeneralEvents.Reference, this, "Exception: " + exc.Message + " StackTrace:" + exc.StackTrace);
+                Pelralix.TradeTiger.Logger.Logger.GetInstance.LogAppException4(GeneralEvents.Reference, this, "Exception: " + exc.Message + " StackTrace:" + exc.StackTrace);
             }
         }
         private void DatePeriod()
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // the time frames offered in every panel. A PeBand study gets only the Ever
                     // time frame; every other study gets all values of IgniteScannerTimeFrame in
                     // enum order.
-                    if (leftOperations != null && leftOperations.Type == StudyType.PeBand)
+                    if (leftOperations != null && leftOperations.studyType == StudyType.PeBand)
                     {
                         lst.Add(Constants.IgniteScannerTimeFrame.Ever.ToString());
                     }
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
             catch (Exception exc)
             {
-                NotificationCenter.Instance.TriggerOnDebugAction(GeneralEvents.Reference, this,
+                Pelralix.TradeTiger.Logger.Logger.GetInstance.LogAppException4(GeneralEvents.Reference, this,
                                                                     "Exception: " + exc.Message + " StackTrace:" + exc.StackTrace);
             }
         }
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             }
             catch (Exception exc)
             {
-                NotificationCenter.Instance.TriggerOnDebugAction(GeneralEvents.Reference, this, exc.ToString());
+                Pelralix.TradeTiger.Logger.Logger.GetInstance.LogAppException4(GeneralEvents.Reference, this, exc.ToString());
             }
         }
     }

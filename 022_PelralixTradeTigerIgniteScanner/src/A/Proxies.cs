@@ -152,7 +152,7 @@ namespace A
     internal static class GZR { internal static object A(Selector selector) { return selector.SelectedItem; } }
     internal static class LBS { internal static void A(Selector selector, object value) { selector.SelectedItem = value; } }
     internal static class CPS { internal static void A(Selector selector, object value) { selector.SelectedItem = value; } }
-    internal static class RCS { internal static object A(Selector selector) { return selector.SelectedValue; } }
+    internal static class RCS { internal static string A(ComboBox comboBox) { return comboBox.Text; } }
     internal static class HMS { internal static void A(ComboBox comboBox, string value) { comboBox.Text = value; } }
     internal static class HOS { internal static string A(TextBox textBox) { return textBox.Text; } }
     internal static class IMS { internal static void A(TextBox textBox, string value) { textBox.Text = value; } }
@@ -171,4 +171,18 @@ namespace A
     // The window's list of picked indices (SelectedIndices): clear and add.
     internal static class QPS { internal static void A(List<object> list) { list.Clear(); } }
     internal static class OPS { internal static void A(List<object> list, object item) { list.Add(item); } }
+
+    // The conditions grid (a GridControl with a TableView) and the index picker (a checked ComboBoxEdit).
+    internal static class ANS { internal static object A(DevExpress.Xpf.Grid.GridControl grid) { return grid.ItemsSource; } }
+    internal static class FXR { internal static void A(FrameworkElement element, object value) { element.DataContext = value; } }
+    internal static class FYR { internal static bool A(DevExpress.Xpf.Grid.TableView view) { return view.AllowEditing; } }
+    internal static class PMS { internal static void A(DevExpress.Xpf.Grid.TableView view, bool value) { view.AllowEditing = value; } }
+    internal static class ALS { internal static object A(DevExpress.Xpf.Editors.ComboBoxEdit editor) { return editor.SelectedItems; } }
+
+    // The run request (OnScanRunRequest) raised with the scan's id, name and trade type.
+    internal static class SOS { internal static void A(ScannerConditionDetWnd.OnScanRunRequestHandler handler, string scanId, string scanName, string tradeType) { handler(scanId, scanName, tradeType); } }
+
+    // The box a key went to (the event's OriginalSource, read as a TextBox as ScannerConditionDetWnd.7 reads it); an index's code.
+    internal static class RAS { internal static object A(RoutedEventArgs e) { return e.OriginalSource; } }
+    internal static class PTS { internal static string A(IndexCode index) { return index.Code; } }
 }
