@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // The match is exact and case sensitive. If no study has this name, leftOperations
                 // keeps the study from an earlier call. The list is then rebuilt for that earlier
                 // study.
-                Study firstOrDefault = ConditionManager.ConditionList.FirstOrDefault(study => study.StudyName.Equals(strStudyPlotName));
+                Study firstOrDefault = ConditionManager.ConditionList.FirstOrDefault(study => study.DisplayName.Equals(strStudyPlotName));
 
                 //Locate the study from the condition list.
                 if (firstOrDefault != null)
@@ -140,29 +140,29 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 if (leftOperations != null)
                 {
-                    if (leftOperations.StudyName != null)
+                    if (leftOperations.DisplayName != null)
                     {
                         // The name checks trim and upper-case first, so " null_na " counts the
                         // same as "NULL_NA".
-                        if (leftOperations.StudyName.Trim().ToUpper() != "NULL_NA")
+                        if (leftOperations.DisplayName.Trim().ToUpper() != "NULL_NA")
                         {
-                            if (leftOperations.StudyName.Trim().ToUpper() != "NULL_CSN")
+                            if (leftOperations.DisplayName.Trim().ToUpper() != "NULL_CSN")
                             {
-                                if (leftOperations.StudyName.Trim().ToUpper() != "NULL_NSO")
+                                if (leftOperations.DisplayName.Trim().ToUpper() != "NULL_NSO")
                                 {
-                                    if (leftOperations.StudyName.Trim().ToUpper() != "NULL_DI")
+                                    if (leftOperations.DisplayName.Trim().ToUpper() != "NULL_DI")
                                     {
                                         // The base candidates are every general study except the
                                         // GannHilo, Structure, ParabolicSar, Pattern and Ichimoku
                                         // types. Those types are added back only through the rules
                                         // below.
-                                        List<Study> lstLeftOperators = ConditionManager.GeneralList.Where(study => study.StudyType != StudyType.GannHilo && study.StudyType != StudyType.Structure && study.StudyType != StudyType.ParabolicSar && study.StudyType != StudyType.Pattern && study.StudyType != StudyType.Ichimoku).ToList();
+                                        List<Study> lstLeftOperators = ConditionManager.GeneralList.Where(study => study.studyType != StudyType.GannHilo && study.studyType != StudyType.Structure && study.studyType != StudyType.ParabolicSar && study.studyType != StudyType.Pattern && study.studyType != StudyType.Ichimoku).ToList();
 
                                         // For a PeBand study, High and Low are also left out of
                                         // the base candidates.
-                                        if (leftOperations.StudyType == StudyType.PeBand)
+                                        if (leftOperations.studyType == StudyType.PeBand)
                                         {
-                                            lstLeftOperators = ConditionManager.GeneralList.Where(study => study.StudyName != "High" && study.StudyName != "Low" && study.StudyType != StudyType.GannHilo && study.StudyType != StudyType.Structure && study.StudyType != StudyType.ParabolicSar && study.StudyType != StudyType.Pattern && study.StudyType != StudyType.Ichimoku).ToList();
+                                            lstLeftOperators = ConditionManager.GeneralList.Where(study => study.DisplayName != "High" && study.DisplayName != "Low" && study.studyType != StudyType.GannHilo && study.studyType != StudyType.Structure && study.studyType != StudyType.ParabolicSar && study.studyType != StudyType.Pattern && study.studyType != StudyType.Ichimoku).ToList();
                                         }
 
                                         // With the Inside operator none of the base candidates are
@@ -176,11 +176,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             // appears as its own operand.
                                             if (ConditionManager.LstGannHiLowStudy.Count(study => study.Parameters == General.GannPlotting) > 0)
                                             {
-                                                if (leftOperations.StudyType == StudyType.GannHilo)
+                                                if (leftOperations.studyType == StudyType.GannHilo)
                                                 {
                                                     foreach (var item in ConditionManager.LstGannHiLowStudy)
                                                     {
-                                                        if (item.StudyName != leftOperations.StudyName && lstLeftOperators.Count(study => study.StudyName == item.StudyName) == 0)
+                                                        if (item.StudyName != leftOperations.DisplayName && lstLeftOperators.Count(study => study.DisplayName == item.StudyName) == 0)
                                                         {
                                                             // A Gann entry named "High" is added only when the
                                                             // Inside study list holds an All entry. Other names
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             {
                                                 // Names stay unique in OperatorList. When two
                                                 // candidates share a StudyName, the first one wins.
-                                                if (ConditionEngine.OperatorList.FirstOrDefault(study => study.StudyName == operatorItem.StudyName)
+                                                if (ConditionEngine.OperatorList.FirstOrDefault(study => study.StudyName == operatorItem.DisplayName)
                                                     == null)
                                                 {
                                                     ConditionEngine.OperatorList.Add(operatorItem);
@@ -221,20 +221,20 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             && SelectedIOperator != ScannerConstant.HigherLow
                                             && SelectedIOperator != ScannerConstant.LowerHigh
                                             && SelectedIOperator != ScannerConstant.HigherHighChannel
-                                            && !leftOperations.StudyName.Contains(General.GannPlotting)
-                                            && !leftOperations.StudyName.Contains(General.TrendPlotting))
+                                            && !leftOperations.DisplayName.Contains(General.GannPlotting)
+                                            && !leftOperations.DisplayName.Contains(General.TrendPlotting))
                                         {
                                             // High is added only if it is not already present, so
                                             // the list keeps unique names.
                                             if (ConditionManager.LstInsideOperatorStudy.Count(study => study.StudyName == ScannerConstant.All) > 0 && ConditionEngine.OperatorList.Count(study => study.StudyName == "High") == 0)
                                             {
-                                                var gannHiloItem = ConditionManager.GeneralList.Where(study => study.StudyName == "High").FirstOrDefault();
+                                                var gannHiloItem = ConditionManager.GeneralList.Where(study => study.DisplayName == "High").FirstOrDefault();
                                                 ConditionEngine.OperatorList.Add(gannHiloItem);
                                             }
                                         }
                                         else
                                         {
-                                            Study firstOrDefault2 = ConditionManager.GeneralList.Where(study => study.StudyName == ScannerConstant.Custom).FirstOrDefault();
+                                            Study firstOrDefault2 = ConditionManager.GeneralList.Where(study => study.DisplayName == ScannerConstant.Custom).FirstOrDefault();
                                             // Remove matches the Custom study object from
                                             // GeneralList. It returns false when that object is
                                             // not in the list, which is harmless.
@@ -242,17 +242,17 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         }
 
                                         //Copying in another list to avoid double study
-                                        List<Study> lstStudy = ConditionManager.GeneralList.Where(study => study.StudyName == ScannerConstant.High || study.StudyName == ScannerConstant.Low).ToList<Study>();
+                                        List<Study> lstStudy = ConditionManager.GeneralList.Where(study => study.DisplayName == ScannerConstant.High || study.DisplayName == ScannerConstant.Low).ToList<Study>();
                                         // The price and volume style studies also get High and Low
                                         // as operands, except with Inside. Each is added only if
                                         // its name is absent.
-                                        if (leftOperations.StudyName.Trim().ToUpper() == "NULL_PSAR" || leftOperations.StudyName.Trim().ToUpper() == "NULL_1" || leftOperations.StudyName.Trim().ToUpper() == "NULL_LTP" || leftOperations.StudyName.Trim().ToUpper() == "NULL_ATP" || leftOperations.StudyName.Trim().ToUpper() == "NULL_OPN" || leftOperations.StudyName.Trim().ToUpper() == "NULL_HGP" || leftOperations.StudyName.Trim().ToUpper() == "NULL_LWP" || leftOperations.StudyName.Trim().ToUpper() == "NULL_V")
+                                        if (leftOperations.DisplayName.Trim().ToUpper() == "NULL_PSAR" || leftOperations.DisplayName.Trim().ToUpper() == "NULL_1" || leftOperations.DisplayName.Trim().ToUpper() == "NULL_LTP" || leftOperations.DisplayName.Trim().ToUpper() == "NULL_ATP" || leftOperations.DisplayName.Trim().ToUpper() == "NULL_OPN" || leftOperations.DisplayName.Trim().ToUpper() == "NULL_HGP" || leftOperations.DisplayName.Trim().ToUpper() == "NULL_LWP" || leftOperations.DisplayName.Trim().ToUpper() == "NULL_V")
                                         {
                                             if (SelectedIOperator != ScannerConstant.Inside)
                                             {
                                                 foreach (var item in lstStudy)
                                                 {
-                                                    if (ConditionEngine.OperatorList.Count(study => study.StudyName == item.StudyName) == 0)
+                                                    if (ConditionEngine.OperatorList.Count(study => study.StudyName == item.DisplayName) == 0)
                                                     {
                                                         ConditionEngine.OperatorList.Add(item);
                                                     }
@@ -267,11 +267,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         // operator is Inside.
                                         if (ConditionManager.LstGannHiLowStudy.Count(study => study.Parameters == General.GannPlotting || study.Parameters == General.TrendPlotting) > 0)
                                         {
-                                            if (leftOperations.StudyType == StudyType.GannHilo)
+                                            if (leftOperations.studyType == StudyType.GannHilo)
                                             {
                                                 foreach (var item in ConditionManager.LstGannHiLowStudy)
                                                 {
-                                                    if (item.StudyName != leftOperations.StudyName && ConditionEngine.OperatorList.Count(study => study.StudyName == item.StudyName) == 0)
+                                                    if (item.StudyName != leftOperations.DisplayName && ConditionEngine.OperatorList.Count(study => study.StudyName == item.StudyName) == 0)
                                                     {
                                                         if (SelectedIOperator != ScannerConstant.Inside)
                                                         {
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             {
                                                 foreach (var item in ConditionManager.LstGannHiLowStudy)
                                                 {
-                                                    if (item.StudyName != leftOperations.StudyName && ConditionEngine.OperatorList.Count(study => study.StudyName == item.StudyName) == 0)
+                                                    if (item.StudyName != leftOperations.DisplayName && ConditionEngine.OperatorList.Count(study => study.StudyName == item.StudyName) == 0)
                                                     {
                                                         if (SelectedIOperator != ScannerConstant.Inside)
                                                         {
@@ -328,13 +328,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (study != null)
                     {
-                        if (study.StudyName != null)
+                        if (study.DisplayName != null)
                         {
                             if (item.StudyInstance != null)
                             {
                                 // The list is rebuilt only for the study of the current row, so
                                 // events from another row do not change it.
-                                if (study.StudyName == item.StudyInstance.StudyName)
+                                if (study.DisplayName == item.StudyInstance.StudyName)
                                 {
                                     // The right-side list is shared and rebuilt from empty on
                                     // every call.
@@ -342,11 +342,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                                     // The base set and the PeBand rule are the same as on the left
                                     // side.
-                                    List<Study> lstRightOperators = (ConditionManager.GeneralList.Where(Study => Study.StudyType != StudyType.GannHilo && Study.StudyType != StudyType.Structure && Study.StudyType != StudyType.ParabolicSar && Study.StudyType != StudyType.Pattern && Study.StudyType != StudyType.Ichimoku)).ToList<Study>();
+                                    List<Study> lstRightOperators = (ConditionManager.GeneralList.Where(Study => Study.studyType != StudyType.GannHilo && Study.studyType != StudyType.Structure && Study.studyType != StudyType.ParabolicSar && Study.studyType != StudyType.Pattern && Study.studyType != StudyType.Ichimoku)).ToList<Study>();
 
-                                    if (study.StudyType == StudyType.PeBand)
+                                    if (study.studyType == StudyType.PeBand)
                                     {
-                                        lstRightOperators = (ConditionManager.GeneralList.Where(Study => Study.StudyName != "High" && Study.StudyName != "Low" && Study.StudyType != StudyType.GannHilo && Study.StudyType != StudyType.Structure && Study.StudyType != StudyType.ParabolicSar && Study.StudyType != StudyType.Pattern && Study.StudyType != StudyType.Ichimoku)).ToList<Study>();
+                                        lstRightOperators = (ConditionManager.GeneralList.Where(Study => Study.DisplayName != "High" && Study.DisplayName != "Low" && Study.studyType != StudyType.GannHilo && Study.studyType != StudyType.Structure && Study.studyType != StudyType.ParabolicSar && Study.studyType != StudyType.Pattern && Study.studyType != StudyType.Ichimoku)).ToList<Study>();
                                     }
 
                                     // For Inside, AddOperatorsCustom receives the candidate list
@@ -365,16 +365,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     {
                                         if (item.Operator != ScannerConstant.Inside)
                                         {
-                                            if (leftOperations.StudyType == StudyType.GannHilo)
+                                            if (leftOperations.studyType == StudyType.GannHilo)
                                             {
                                                 //Copying in another list to avoid double study
                                                 if (item.Operator != ScannerConstant.Inside)
                                                 {
                                                     foreach (var item1 in ConditionManager.LstGannHiLowStudy)
                                                     {
-                                                        if (item1.StudyName != leftOperations.StudyName)
+                                                        if (item1.StudyName != leftOperations.DisplayName)
                                                         {
-                                                            if (lstRightOperators.Count(item2 => item2.StudyName == item1.StudyName) == 0)
+                                                            if (lstRightOperators.Count(item2 => item2.DisplayName == item1.StudyName) == 0)
                                                             {
                                                                 lstRightOperators.Add(item1);
                                                             }
@@ -389,9 +389,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                 {
                                                     if (item1.StudyType == StudyType.GannHilo)
                                                     {
-                                                        if (item1.StudyName != leftOperations.StudyName)
+                                                        if (item1.StudyName != leftOperations.DisplayName)
                                                         {
-                                                            if (lstRightOperators.Count(item2 => item2.StudyName == item1.StudyName) == 0)
+                                                            if (lstRightOperators.Count(item2 => item2.DisplayName == item1.StudyName) == 0)
                                                             {
                                                                 if (SelectedIOperator != ScannerConstant.Inside)
                                                                 {
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                                     // Inside is offered as an operator only for studies in the
                                     // Inside list. It is added once and never removed here.
-                                    if (ConditionManager.LstInsideOperatorStudy.Count(item1 => item1.StudyName == study.StudyName) > 0)
+                                    if (ConditionManager.LstInsideOperatorStudy.Count(item1 => item1.StudyName == study.DisplayName) > 0)
                                     {
                                         if (!ConditionManager.ComparisionOperator.Contains(ScannerConstant.Inside))
                                         {
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // High and skips the Custom removal at the end of the body.
                                     foreach (Study operatorItem in lstRightOperators)
                                     {
-                                        var isAlreadyExist = ConditionManager.FilteredOperands.Where(study1 => study1.StudyName == operatorItem.StudyName).FirstOrDefault();
+                                        var isAlreadyExist = ConditionManager.FilteredOperands.Where(study1 => study1.StudyName == operatorItem.DisplayName).FirstOrDefault();
 
                                         if (isAlreadyExist == null)
                                         {
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                                 // than once.
                                                                 if (ConditionManager.LstInsideOperatorStudy.Count(item1 => item1.StudyName == item.InputParameters.StudyName) > 0)
                                                                 {
-                                                                    var isTrue = ConditionManager.GeneralList.Where(Study => Study.StudyName == ScannerConstant.High).FirstOrDefault();
+                                                                    var isTrue = ConditionManager.GeneralList.Where(Study => Study.DisplayName == ScannerConstant.High).FirstOrDefault();
                                                                     ConditionManager.FilteredOperands.Add(isTrue);
                                                                     continue;
                                                                 }
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                                 {
                                                                     // Remove returns false when High is absent, so this
                                                                     // is fine to repeat on every pass.
-                                                                    var isHighRemoved = ConditionManager.FilteredOperands.Remove(ConditionManager.GeneralList.Where(Study => Study.StudyName == ScannerConstant.High).FirstOrDefault());
+                                                                    var isHighRemoved = ConditionManager.FilteredOperands.Remove(ConditionManager.GeneralList.Where(Study => Study.DisplayName == ScannerConstant.High).FirstOrDefault());
                                                                     continue;
                                                                 }
                                                             }
@@ -480,10 +480,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         // This is reached only for the stretching operators or
                                         // Gann and trend studies, and takes Custom out of the
                                         // list.
-                                        var isCustomRemoved = ConditionManager.FilteredOperands.Remove(ConditionManager.GeneralList.Where(Study => Study.StudyName == ScannerConstant.Custom).FirstOrDefault());
+                                        var isCustomRemoved = ConditionManager.FilteredOperands.Remove(ConditionManager.GeneralList.Where(Study => Study.DisplayName == ScannerConstant.Custom).FirstOrDefault());
                                     }
 
-                                    List<Study> lstOfGannStudy = (ConditionManager.GeneralList.Where(Study => Study.StudyType == StudyType.GannHilo)).ToList<Study>();
+                                    List<Study> lstOfGannStudy = (ConditionManager.GeneralList.Where(Study => Study.studyType == StudyType.GannHilo)).ToList<Study>();
 
                                     // For the price and volume studies and for Ichimoku, the right
                                     // side gets every GannHilo study, each added once by name.
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                 {
                                                     foreach (var item1 in lstOfGannStudy)
                                                     {
-                                                        var isTrue = ConditionManager.FilteredOperands.Where(item3 => item3.StudyName == item1.StudyName).FirstOrDefault();
+                                                        var isTrue = ConditionManager.FilteredOperands.Where(item3 => item3.StudyName == item1.DisplayName).FirstOrDefault();
 
                                                         if (isTrue == null)
                                                         {
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                 }
                                                 else
                                                 {
-                                                    var customStudy = ConditionManager.GeneralList.Where(Study => Study.StudyName == ScannerConstant.Custom).FirstOrDefault();
+                                                    var customStudy = ConditionManager.GeneralList.Where(Study => Study.DisplayName == ScannerConstant.Custom).FirstOrDefault();
                                                     ConditionManager.FilteredOperands.Add(customStudy);
                                                     item.Input = customStudy.StudyName;
                                                 }

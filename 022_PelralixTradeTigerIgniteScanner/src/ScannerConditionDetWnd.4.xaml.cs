@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 if (condition.OperatorName.StartsWith("Previous Close"))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // equals the static-max string.
                                 if (txtPortfolio.Text != Constants.PEBandStaticMaxString)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("This condition is not supported with Static_Max operator.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("This condition is not supported with Static_Max operator.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 if (condition.OperatorName.StartsWith("Previous Close"))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // operator, so any shift operator is rejected.
                                 if (condition.ConvertedComparisionOperator != default(ComparisionOperator))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported with Shift Operator Period " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported with Shift Operator Period " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // also equal the right study's plot type.
                                 if (!ConditionManager.ComparisionOperatorForPEBand.Contains(condition.OperatorName) || condition.OperatorName != condition.thirdStudy.PlotType)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // therefore expect at least one row.
                     if (objConditionsCollection.Count == 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Add Conditions first.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Add Conditions first.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (string.IsNullOrWhiteSpace(txtRptScanName.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Enter Scan Name.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Enter Scan Name.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         txtRptScanName.Focus();
                         return;
                     }
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // cleared so the user can type it again.
                     if (!ScannerConstant.RegexScanName.IsMatch(txtRptScanName.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Enter Valid Scan Name.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Enter Valid Scan Name.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         Utility.SetTextInReadOnlyTextBox(txtRptScanName, string.Empty);
                         txtRptScanName.Focus();
                         return;
@@ -138,13 +138,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (string.IsNullOrWhiteSpace(mentorTxtReportScanName.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_SCAN_NAME, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_SCAN_NAME, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
                 else if (string.IsNullOrWhiteSpace(txtReportScanName.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_SCAN_NAME, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_SCAN_NAME, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
                     txtReportScanName.Focus();
                     return;
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (rbAnd.IsChecked != true && rbOr.IsChecked != true)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_SELECT_AND_OR, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_SELECT_AND_OR, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         rbAnd.Focus();
                         return;
                     }
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // This pattern check applies to the main scan-name box for every account type.
                 if (!ScannerConstant.RegexScanName.IsMatch(txtReportScanName.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Enter Valid Scan Name.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Enter Valid Scan Name.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
                     txtReportScanName.Focus();
                     return;
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                         if (item.firstStudy == null || item.thirdStudy == null || string.IsNullOrEmpty(item.OperatorName))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Select Study , Condition may be not saved properly.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Select Study , Condition may be not saved properly.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
 
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 if (item.ConvertedComparisionOperator.ToString() == "Crossover" || item.ConvertedComparisionOperator.ToString() == "Crossunder"
                                     || ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.firstStudy.uid) == 0)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -224,14 +224,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             if ((ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.firstStudy.uid) == 0 && item.OperatorName == ScannerConstant.OutsideOperator)
                                 || ((item.OperatorName == "Crossover" || item.OperatorName == "Crossunder") && item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
-                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
+                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
 
                             if (item.thirdStudy == null || string.IsNullOrEmpty(item.thirdStudy.StudyName))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_COND_NO_VALUE);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_COND_NO_VALUE);
                                 return;
                             }
                         }
@@ -243,8 +243,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             if ((item.thirdStudy.StudyType == StudyType.Candlestick && item.firstStudy.StudyType != StudyType.Candlestick)
                                 || (item.thirdStudy.StudyType != StudyType.Candlestick && item.firstStudy.StudyType == StudyType.Candlestick))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
-                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
+                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
                         }
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             if (item.thirdStudy.StudyName.Contains("Average"))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Volume is invalid with average aggregate function", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Volume is invalid with average aggregate function", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
                         }
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 && cond.thirdStudy.StudyName == item.thirdStudy.StudyName
                                 && cond.ComparisionOperator == item.ComparisionOperator).ToList().Count > 1)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Same condition is added more than once, please remove it and save scan again.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Same condition is added more than once, please remove it and save scan again.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
@@ -370,8 +370,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     if (condition.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType || condition.OperatorName.ToString() == ScannerConstant.OutsideOperator)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " _ " + condition.GetSetThirdStudy.ToString()
-                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " _ " + condition.GetSetThirdStudy.ToString()
+                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     if (condition.ConvertedComparisionOperator.ToString() == "Crossover" || condition.ConvertedComparisionOperator.ToString() == "Crossunder")
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
@@ -394,8 +394,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
                         txtReportScanName.Focus();
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("You can not add more than one User Scan with same name." +
-                            "\nPlease change scan name and click on save button again", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("You can not add more than one User Scan with same name." +
+                            "\nPlease change scan name and click on save button again", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
 
@@ -414,8 +414,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
                             txtReportScanName.Focus();
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("You can not add more than one User Scan with same name." +
-                                "\nPlease change scan name and click on save button again", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("You can not add more than one User Scan with same name." +
+                                "\nPlease change scan name and click on save button again", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (item.firstStudy == null || item.thirdStudy == null || string.IsNullOrEmpty(item.OperatorName))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Select Study , Condition may be not saved properly.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Select Study , Condition may be not saved properly.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             // the report marker.
                             if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_REPORT_SCAN_NAME, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_REPORT_SCAN_NAME, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
                         }
@@ -529,8 +529,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         {
                                             if (item.ConvertedComparisionOperator.ToString() == "Crossover" || item.ConvertedComparisionOperator.ToString() == "Crossunder")
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
-                                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
+                                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                                 return;
                                             }
                                         }
@@ -541,8 +541,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     if (item.ConvertedComparisionOperator.ToString() == ScannerConstant.OutsideOperator)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + item.firstStudy.StudyName + " of condition " + item.thirdStudy.StudyName
-                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + item.firstStudy.StudyName + " of condition " + item.thirdStudy.StudyName
+                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_CONTACT_SUPPORT, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_CONTACT_SUPPORT, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }

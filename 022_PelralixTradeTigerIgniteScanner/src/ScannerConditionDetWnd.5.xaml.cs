@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 if (!string.IsNullOrEmpty(fd.Text) && !string.IsNullOrEmpty(fe.Text) && (fg.SelectedIndex > 0 || fg.Text.Trim() != cy))
                 {
                     //Check for General list study
-                    List<Study> genList = ConditionManager.ConditionList.Where(s => Equals(s.name, (((Study)(fd.SelectedItem)).name))).ToList();
+                    List<Study> genList = ConditionManager.ConditionList.Where(s => Equals(s.DisplayName, (((Study)(fd.SelectedItem)).DisplayName))).ToList();
                     List<Study> addList = ConditionManager.RightOperandList.Where(s => Equals(s.name, fg.Text)).ToList();
                     // The left text must name a study in ConditionList unless it equals
                     // ScannerConstant.go. Otherwise the add stops before any control or grid state
@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (!Equals(ScannerConstant.go, fd.Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(Refresource.StrInvalidScanParam, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             return;
                         }
                     }
@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (!Equals(ScannerConstant.go, fg.Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(Refresource.StrInvalidScanParam, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             return;
                         }
                     }
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 if (Convert.ToDouble(fg.Text) > 100)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtCoparisionforP_ECondition, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(Refresource.TxtCoparisionforP_ECondition, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                     this.fg.Focus();
                                     return;
                                 }
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (Equals(fe.Text, Refresource.StrNearest_Resistence))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(((String.Format(Refresource.TxtCrossOver_CrossUnder_NotApplied, item.LeftOperand.GetStudyName()))).Trim(), System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(((String.Format(Refresource.TxtCrossOver_CrossUnder_NotApplied, item.LeftOperand.GetStudyName()))).Trim(), Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             this.fg.Focus();
                             return;
                         }
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             if (Equals(fe.Text, Refresource.StrNearest_Resistence))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(((String.Format(Refresource.TxtCrossOver_CrossUnder_NotApplied, item.RightOperand.GetStudyName()))).Trim(), System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(((String.Format(Refresource.TxtCrossOver_CrossUnder_NotApplied, item.RightOperand.GetStudyName()))).Trim(), Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                 this.fg.Focus();
                                 return;
                             }
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     {
                                         if (Equals(fg.Text, Refresource.strVolume_1_weeks_low))
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtCommIndSelect, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(Refresource.TxtCommIndSelect, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                             this.fg.Focus();
                                             return;
                                         }
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 if (Equals(fg.Text, Refresource.strDivide_By))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtDividerDoesNot_Apply, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(Refresource.TxtDividerDoesNot_Apply, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                     this.fg.Focus();
                                     return;
                                 }
@@ -187,16 +187,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         foreach (Condition c in itemList)
                         {
                             //if condition and operator added in grid will check in between operator remove then it will allow to add
-                            if (Convert.ToString(c.LeftOperand.name) == Convert.ToString(item.LeftOperand.name))
+                            if (Convert.ToString(c.LeftOperand.DisplayName) == Convert.ToString(item.LeftOperand.DisplayName))
                             {
                                 if ((Convert.ToString(c.Operator) == Convert.ToString(item.Operator)))
                                 {
                                     // The reference test on the left operand is true whenever the
                                     // same Study object was picked again, whatever the right
                                     // operand is.
-                                    if ((c.LeftOperand == item.LeftOperand) || (Convert.ToString(c.RightOperand.name) == Convert.ToString(item.RightOperand.name)))
+                                    if ((c.LeftOperand == item.LeftOperand) || (Convert.ToString(c.RightOperand.DisplayName) == Convert.ToString(item.RightOperand.DisplayName)))
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtInvalidLeftOpValue, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(Refresource.TxtInvalidLeftOpValue, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                         return;
                                     }
 
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtSelect_ViewGrid_InClientBase, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(Refresource.TxtSelect_ViewGrid_InClientBase, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     if (string.IsNullOrEmpty(fd.Text))
                     {
                         fd.Focus();
@@ -267,13 +267,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     // The assignment stores the looked-up study in leftOperations even when it is
                     // null. Code after this block and ApplySelectedOperator see that null.
-                    if (Equals(leftOperations = ConditionManager.ConditionList.FirstOrDefault(s => Equals(s.name, tx.Text)), null))
+                    if (Equals(leftOperations = ConditionManager.ConditionList.FirstOrDefault(s => Equals(s.DisplayName, tx.Text)), null))
                     {
                         if (!string.IsNullOrEmpty(tx.Text))
                         {
                             if (!Equals(ScannerConstant.go, tx.Text))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(Refresource.StrInvalidScanParam, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                 // Unknown left text is cleared and focus is returned, except for
                                 // an empty text or one equal to ScannerConstant.go.
                                 tx.Text = string.Empty;
@@ -299,14 +299,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     List<Study> studyList = ConditionManager.GeneralList.Where(s => Equals(s.studyCategory.ToLower(), Refresource.strGeneral.ToLower())).ToList();
                                     foreach (Study study in studyList)
                                     {
-                                        Study study1 = ConditionManager.RightOperandList.Where(st => Equals(st.name.ToLower(), study.name.ToLower())).FirstOrDefault();
+                                        Study study1 = ConditionManager.RightOperandList.Where(st => Equals(st.name.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
                                         if (study1 != null)
                                         {
                                             if (Equals(study1.parameters, Refresource.strClose))
                                             {
-                                                if (!Equals(study1.name, Refresource.strToday_Low))
+                                                if (!Equals(study1.DisplayName, Refresource.strToday_Low))
                                                 {
-                                                    if (!Equals(study1.name, Refresource.strToday_High))
+                                                    if (!Equals(study1.DisplayName, Refresource.strToday_High))
                                                     {
                                                         ConditionManager.RightOperandList.Add(study);
                                                     }
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             // LstInsideOperatorStudy, and Contains keeps it from being added
                             // twice. For other studies it is removed and both fe and ff are reset
                             // to Please Select.
-                            if (ConditionManager.LstInsideOperatorStudy.Count(s => Equals(s.name, leftOperations.name)) > 0)
+                            if (ConditionManager.LstInsideOperatorStudy.Count(s => Equals(s.name, leftOperations.DisplayName)) > 0)
                             {
                                 if (!ConditionManager.ComparisionOperator.Contains(Refresource.strRanges))
                                 {
@@ -331,9 +331,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // right-hand choices, skipping any name already present.
                                 if (Equals(fe.Text.ToLower(), Refresource.strRanges.ToLower()))
                                 {
-                                    foreach (Study stud in ConditionManager.GeneralList.Where(s => Equals(s.name.ToLower(), Refresource.strGreen.ToLower()) || Equals(s.name.ToLower(), Refresource.strRed.ToLower())).ToList())
+                                    foreach (Study stud in ConditionManager.GeneralList.Where(s => Equals(s.DisplayName.ToLower(), Refresource.strGreen.ToLower()) || Equals(s.DisplayName.ToLower(), Refresource.strRed.ToLower())).ToList())
                                     {
-                                        if (ConditionManager.RightOperandList.Where(st => Equals(st.name.ToLower(), stud.name.ToLower())).FirstOrDefault() == null)
+                                        if (ConditionManager.RightOperandList.Where(st => Equals(st.name.ToLower(), stud.DisplayName.ToLower())).FirstOrDefault() == null)
                                         {
                                             ConditionManager.RightOperandList.Add(stud);
                                         }
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         {
                                             if (ConditionManager.LstInsideOperatorStudy.Count(s => Equals(s.name.ToLower(), Refresource.strRanges.ToLower())) > 0)
                                             {
-                                                Study strValue = ConditionManager.GeneralList.Where(s => Equals(s.name.ToLower(), Refresource.strNumber.ToLower())).FirstOrDefault();
+                                                Study strValue = ConditionManager.GeneralList.Where(s => Equals(s.DisplayName.ToLower(), Refresource.strNumber.ToLower())).FirstOrDefault();
                                                 ConditionManager.RightOperandList.Add(strValue);
                                             }
                                         }
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     foreach (Study study1 in ConditionManager.LstGannHiLowStudy)
                                     {
-                                        if (ConditionManager.RightOperandList.Where(s => s.name == study1.name).FirstOrDefault() == null)
+                                        if (ConditionManager.RightOperandList.Where(s => s.name == study1.DisplayName).FirstOrDefault() == null)
                                         {
                                             if (leftOperations.parameters != study1.parameters)
                                             {
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     {
                                         if (study1.parameters != leftOperations.parameters)
                                         {
-                                            if (ConditionManager.RightOperandList.Where(s => s.name == study1.name).Count() == 0)
+                                            if (ConditionManager.RightOperandList.Where(s => s.name == study1.DisplayName).Count() == 0)
                                             {
                                                 if (!Equals(SelectedIOperator, Refresource.strRanges))
                                                 {
@@ -472,9 +472,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // and the key is marked handled.
                     if (!Equals(e.OriginalSource as TextBox, null))
                     {
-                        if (Equals(ConditionManager.ConditionList.FirstOrDefault(s => Equals(s.name, ((TextBox)(e.OriginalSource)).Text)), null) && !string.IsNullOrEmpty(((TextBox)(e.OriginalSource)).Text) && !Equals(ScannerConstant.go, ((TextBox)(e.OriginalSource)).Text))
+                        if (Equals(ConditionManager.ConditionList.FirstOrDefault(s => Equals(s.DisplayName, ((TextBox)(e.OriginalSource)).Text)), null) && !string.IsNullOrEmpty(((TextBox)(e.OriginalSource)).Text) && !Equals(ScannerConstant.go, ((TextBox)(e.OriginalSource)).Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.Show(Refresource.StrInvalidScanParam, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             if (!Equals(tx, null))
                             {
                                 tx.Text = string.Empty;
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     foreach (Study study in ConditionManager.GeneralList.Where(s => Equals(s.studyCategory.ToLower(), Refresource.strGeneral.ToLower())).ToList())
                                     {
-                                        Study study1 = ConditionManager.RightOperandList.Where(st => Equals(st.name.ToLower(), study.name.ToLower())).FirstOrDefault();
+                                        Study study1 = ConditionManager.RightOperandList.Where(st => Equals(st.name.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
                                         if (study1 == null)
                                         {
                                             ConditionManager.RightOperandList.Add(study);

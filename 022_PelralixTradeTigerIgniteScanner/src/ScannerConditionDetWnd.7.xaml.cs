@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     if (SelectedCondition.GetCondition().Length > 100)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Restricted only 100 characters", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Restricted only 100 characters", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         SelectedCondition.ESExpression = string.Empty;
                                         str = string.Empty;
                                         return false;
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 if (SelectedCondition.GetCondition().IsEqualTo("null"))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Big order should not be zero", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Big order should not be zero", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     SelectedCondition.ESExpression = string.Empty;
                                     str = string.Empty;
                                     return false;
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 if (SelectedCondition.GetCondition().IsEqualTo("0"))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Volume should not be zero", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Volume should not be zero", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     SelectedCondition.ESExpression = string.Empty;
                                     str = string.Empty;
                                     return false;
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     }
                                     if (st != null)
                                     {
-                                        if (st.StudyType != StudyType.Ichimoku)
+                                        if (st.studyType != StudyType.Ichimoku)
                                         {
                                             e.Handled = true;
                                         }
@@ -360,12 +360,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // Double.MinValue. An unparsable str leaves 0 here.
                                     if (db1 == Double.MinValue)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Please Enter valid value", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Please Enter valid value", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         ((TextBox)e.OriginalSource).Text = string.Empty;
                                     }
                                     else if (db1 > 1000000000)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Value to be entered is beyond permitted range", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Value to be entered is beyond permitted range", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         ((TextBox)e.OriginalSource).Text = string.Empty;
                                         return;
                                     }
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     bool alreadyInputParsed = Double.TryParse(str, out db1);
                                     if (db1 == Double.MinValue)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Please Enter valid value", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Please Enter valid value", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         ((TextBox)e.OriginalSource).Text = string.Empty;
                                         return;
                                     }
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // pending operand.
                                     if (db1 > 100000)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Value to be entered is beyond permitted range", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Value to be entered is beyond permitted range", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         ((TextBox)e.OriginalSource).Text = string.Empty;
                                         str = string.Empty;
                                         return;
@@ -427,13 +427,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             // untagged token.
                             if (ConditionManager.FilteredOperands.Where(m => m.Code.IsEqualTo(str)).FirstOrDefault() == null)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Please enter valid token which is already tagged", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Please enter valid token which is already tagged", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 ((TextBox)e.OriginalSource).Text = string.Empty;
                                 str = string.Empty;
                                 // When the right operand is Ichimoku, the left operand set above
                                 // is reset to an empty study, so the rejected code does not stay
                                 // on the condition.
-                                if (SelectedCondition.RightOperand.StudyType == StudyType.Ichimoku)
+                                if (SelectedCondition.RightOperand.studyType == StudyType.Ichimoku)
                                 {
                                     SelectedCondition.LeftOperand = Study.Get(string.Empty);
                                 }
@@ -481,14 +481,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 bool alreadyInputParsed = Double.TryParse(str, out db1);
                                 if (db1 == Double.MinValue)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Please Enter valid value", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Please Enter valid value", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     enteredotherval = string.Empty;
                                     bval = false;
                                     return bval;
                                 }
                                 else if (db1 > 1000000000)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Value to be entered is beyond permitted range", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Value to be entered is beyond permitted range", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     enteredotherval = string.Empty;
                                     bval = false;
                                     return bval;
@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 bool alreadyInputParsed = Double.TryParse(str, out db1);
                                 if (db1 == Double.MinValue)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Please Enter valid value", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Please Enter valid value", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     enteredotherval = string.Empty;
                                     bval = false;
                                     return bval;
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // operand below.
                                 if (db1 > 100000)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Value to be entered is beyond permitted range", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Value to be entered is beyond permitted range", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     enteredotherval = string.Empty;
                                     str = string.Empty;
                                     bval = false;
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (ConditionManager.FilteredOperands.Where(m => m.Code.IsEqualTo(str)).FirstOrDefault() == null)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Please enter valid token which is already tagged", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Please enter valid token which is already tagged", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             enteredotherval = string.Empty;
                             bval = false;
                             return bval;
@@ -595,7 +595,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         private void btnDelete_Click_1(object sender, RoutedEventArgs e)
         {
 
-            CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.CustomMessageBox.ShowInformation("Do you want to Delete Scan?", GeneralEvents.Reference, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.CustomMessageBox.Show("Do you want to Delete Scan?", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
             if (result1 == CustomMessageBox.CustomMessageBox.MessageBoxResult.No || result1 == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
             {

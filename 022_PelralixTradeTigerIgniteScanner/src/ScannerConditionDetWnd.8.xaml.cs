@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 					{
 						foreach (Study current in xComboBox.Items)
 						{
-							if (current.StudyName.Equals(value + text, StringComparison.OrdinalIgnoreCase))
+							if (current.DisplayName.Equals(value + text, StringComparison.OrdinalIgnoreCase))
 							{
 								// An exact match on a study selects it at once, and the key still
 								// reaches the editor.
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 		}
 
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(null, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(null, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 		}
 
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(null, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(null, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 		}
 
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 		}
 
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 			return result;
 		}
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 		}
 
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 		}
 
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 		}
 
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 		}
 
@@ -598,7 +598,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ex.GetFullDetails());
+				GeneralEvents.Reference.OnErrorLog(this, StringResources.Exception + ExceptionUtility.FormatException(ex));
 			}
 		}
 	}

@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(worker_DoWork);
                 backgroundWorker1.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(backgroundWorker1_ProgressChanged);
                 chkCmbIndices.CustomDisplayText += new CustomDisplayTextEventHandler(chkCmbIndices_CustomDisplayText);
-                chkCmbIndicesFilter.CustomDisplayText += new CustomDisplayTextEventHandler(chkCmbIndicesFilter_CustomDisplayText);
+                chkCmbIndicesFilter.CustomDisplayText += new CustomDisplayTextEventHandler(chkCmbIndices_CustomDisplayText);
 
                 // This list is created before DatePeriod and the Orders registration, so handlers
                 // raised from them find a non-null selection.
