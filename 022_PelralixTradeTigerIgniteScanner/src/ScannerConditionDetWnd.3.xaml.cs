@@ -48,13 +48,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         // This loop dereferences igMain before the null check below, so a null
                         // igMain on this path goes to the catch and returns null.
-                        foreach (ConditionSet cs in igMain.ConditionSets)
+                        foreach (ConditionSet cs in igMain.AllConditions)
                         {
                             // Removals are gathered first and applied after the loop, because
                             // removing from cs.ConditionCollections while iterating it would throw
                             // from the enumerator.
                             List<ConditionCollection> lstClonedConditionCollection = new List<ConditionCollection>();
-                            foreach (ConditionCollection cc in cs.ConditionCollections)
+                            foreach (ConditionCollection cc in cs.ConditionList)
                             {
                                 // Only collections whose Logic equals BULLRUN, compared
                                 // upper-cased, survive for a user who has neither the scan module
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                             foreach (ConditionCollection cc in lstClonedConditionCollection)
                             {
-                                cs.ConditionCollections.Remove(cc);
+                                cs.ConditionList.Remove(cc);
                             }
                         }
                     }
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         IgniteDataProvider.AddConditionSetCollections(igMain, conditionSetData);
 
 
-                        OpenScanDetails(igMain.ConditionSets); 
+                        OpenScanDetails(igMain.AllConditions); 
 
                     }));
 
@@ -251,23 +251,23 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 fj.IsEnabled = false;
                 // A null ConditionSets is bound as-is and never seeded. A null igMain makes this
                 // line throw, and the layout is then left half-applied, with only the log entry.
-                eh.DataContext = igMain.ConditionSets;
-                if (igMain.ConditionSets != null)
+                eh.DataContext = igMain.AllConditions;
+                if (igMain.AllConditions != null)
                 {
                     // An empty list is seeded with two placeholder sets, SCANED then SCANS, in
                     // that order, so the selector always has entries.
-                    if (igMain.ConditionSets.Count <= 0)
+                    if (igMain.AllConditions.Count <= 0)
                     {
                         ConditionSet newSet = new ConditionSet();
                         newSet.Description = Constants.SCANED;
                         ConditionSet ScanSet = new ConditionSet();
                         ScanSet.Description = Constants.SCANS;
 
-                        igMain.ConditionSets.Add(newSet);
-                        igMain.ConditionSets.Add(ScanSet);
+                        igMain.AllConditions.Add(newSet);
+                        igMain.AllConditions.Add(ScanSet);
                     }
                 }
-                ep.DataContext = igMain.ConditionSets;
+                ep.DataContext = igMain.AllConditions;
                 ep.IsEditable = false;
                 ep.DisplayMemberPath = Constants.NEW_SCAN;
                 eg.Visibility = Visibility.Visible;
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 es.Content = Constants.IMPORT;
                 er.Text = string.Empty;
-                ep.DataContext = igMain.ConditionSets;
+                ep.DataContext = igMain.AllConditions;
                 ep.DisplayMemberPath = Constants.NEW_SCAN;
                 ey.Visibility = Visibility.Visible;
                 ep.IsEnabled = true;
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 // Each set with a match overwrites the radio state, so the last matching set
                 // decides whether et or eu is checked.
-                foreach (ConditionSet condSet in igMain.ConditionSets)
+                foreach (ConditionSet condSet in igMain.AllConditions)
                 {                   
                     
                     ConditionCollection con = null;
@@ -380,18 +380,18 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // else looks for CashWave first, then Purple.
                     if (UserInfo.IsMentor || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Elite))
                     {
-                        con = condSet.ConditionCollections.Where(x => IsBullRunConditions(x)).FirstOrDefault();
+                        con = condSet.ConditionList.Where(x => IsBullRunConditions(x)).FirstOrDefault();
                         if (con == null)
                         {
-                            con = condSet.ConditionCollections.Where(x => IsGroverConditions(x)).FirstOrDefault();
+                            con = condSet.ConditionList.Where(x => IsGroverConditions(x)).FirstOrDefault();
                         }
                     }
                     else
                     {
-                        con = condSet.ConditionCollections.Where(x => IsCashWaveConditions(x)).FirstOrDefault();
+                        con = condSet.ConditionList.Where(x => IsCashWaveConditions(x)).FirstOrDefault();
                         if (con == null)
                         {
-                            con = condSet.ConditionCollections.Where(x => IsPurpleConditions(x)).FirstOrDefault();
+                            con = condSet.ConditionList.Where(x => IsPurpleConditions(x)).FirstOrDefault();
                         }
                     }
                     if (con != null)

@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     ConditionSet condSet = igMain.MapList.Where(s => s.MapDate.IsEqualTo(ep.SelectedItem.ToString())).FirstOrDefault();
                                     if (condSet != null)
                                     {
-                                        foreach (ConditionCollection cc in condSet.ConditionCollections)
+                                        foreach (ConditionCollection cc in condSet.ConditionList)
                                         {
                                             // Here an owner 32 collection counts only when
                                             // IsBasedCult or the ALGO module holds. ROOT
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             }
                             if (condSet != null)
                             {
-                                foreach (ConditionCollection cc in condSet.ConditionCollections)
+                                foreach (ConditionCollection cc in condSet.ConditionList)
                                 {
                                     // Owner 32 or ROOT collections become preset scanner names
                                     // here, with no access-module condition.
@@ -613,11 +613,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     // For IsBasedCult or ALGO users, a collection owned by the user's own RMS ID
                     // is skipped. The custom scanner ID is never deleted here.
-                    ccCol = condSet.ConditionCollections.Where(c => c.CollectionName.IsEqualTo(cmbTemplate.Text) && c.CollectionID.IsNotEqualTo(ScannerConstant.CustomScannerid) && c.OwnerToken.IsNotEqualTo(UserInfo.RMSID)).FirstOrDefault();
+                    ccCol = condSet.ConditionList.Where(c => c.CollectionName.IsEqualTo(cmbTemplate.Text) && c.CollectionID.IsNotEqualTo(ScannerConstant.CustomScannerid) && c.OwnerToken.IsNotEqualTo(UserInfo.RMSID)).FirstOrDefault();
                 }
                 else
                 {
-                    ccCol = condSet.ConditionCollections.Where(c => c.CollectionName.IsEqualTo(cmbTemplate.Text) && c.CollectionID.IsNotEqualTo(ScannerConstant.CustomScannerid)).FirstOrDefault();
+                    ccCol = condSet.ConditionList.Where(c => c.CollectionName.IsEqualTo(cmbTemplate.Text) && c.CollectionID.IsNotEqualTo(ScannerConstant.CustomScannerid)).FirstOrDefault();
                 }
 
                 if (ccCol != null)

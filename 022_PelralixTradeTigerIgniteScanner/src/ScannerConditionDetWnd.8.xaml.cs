@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						}
 						// Text longer than 25 characters is blocked unless it equals cy or the
 						// study is Ichimoku.
-						if (((TextBox)e.OriginalSource).Text != cy && ((TextBox)e.OriginalSource).Text.Length > 25 && condition.Study != null && condition.Study.StudyType != StudyType.Ichimoku)
+						if (((TextBox)e.OriginalSource).Text != cy && ((TextBox)e.OriginalSource).Text.Length > 25 && condition.LeftOperand != null && condition.LeftOperand.studyType != StudyType.Ichimoku)
 						{
 							e.Handled = true;
 						}
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						if (e.AddedItems.Count > 0)
 						{
 							string op = fe.Text;
-							if (condition.Study.StudyName.Trim().ToUpper() == StringResources.Price && !string.IsNullOrWhiteSpace(condition.Operand) && ScannerConstant.BelowValueIndicatorPrice.Contains(condition.Operand) && (op == StringResources.Cross || op == StringResources.CrossOver) && Convert.ToDouble(condition.Operand) > 100)
+							if (condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.Price && !string.IsNullOrWhiteSpace(condition.Operand) && ScannerConstant.BelowValueIndicatorPrice.Contains(condition.Operand) && (op == StringResources.Cross || op == StringResources.CrossOver) && Convert.ToDouble(condition.Operand) > 100)
 							{
 								CustomMessageBox.CustomMessageBox.Show(StringResources.WrongPriceOperand, ScannerResources.GetBuildTradeTiger_Title, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 								// Clearing OperandData1 undoes the invalid choice. The early
@@ -242,13 +242,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
 							}
 							// Studies other than the filtered operand, Price and PEBand may not
 							// take LastTradedPrice as their operand.
-							if (!condition.Study.StudyName.Equals(StringResources.FilteredOperand) && condition.Study.StudyName.Trim().ToUpper() != StringResources.Price && condition.Study.StudyName.Trim().ToUpper() != StringResources.PEBand && !string.IsNullOrWhiteSpace(condition.Operand) && ScannerConstant.BelowValueIndicatorPrice.Contains(condition.Operand) && condition.Operand.Equals(StringResources.LastTradedPrice))
+							if (!condition.LeftOperand.DisplayName.Equals(StringResources.FilteredOperand) && condition.LeftOperand.DisplayName.Trim().ToUpper() != StringResources.Price && condition.LeftOperand.DisplayName.Trim().ToUpper() != StringResources.PEBand && !string.IsNullOrWhiteSpace(condition.Operand) && ScannerConstant.BelowValueIndicatorPrice.Contains(condition.Operand) && condition.Operand.Equals(StringResources.LastTradedPrice))
 							{
 								CustomMessageBox.CustomMessageBox.Show(StringResources.WrongPriceOperand, ScannerResources.GetBuildTradeTiger_Title, button, icon, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 								condition.OperandData1 = string.Empty;
 								return;
 							}
-							if (condition.Study.StudyName.Trim().ToUpper() == StringResources.VolumeDay || condition.Study.StudyName.Trim().ToUpper() == StringResources.VolumeWeek || condition.Study.StudyName.Trim().ToUpper() == StringResources.VolumeMonth)
+							if (condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.VolumeDay || condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.VolumeWeek || condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.VolumeMonth)
 							{
 								// Volume studies for day, week or month reject the Days operand.
 								if (!string.IsNullOrWhiteSpace(condition.Operand) && ScannerConstant.BelowValueIndicatorPrice.Contains(condition.Operand) && condition.Operand.Equals(StringResources.Days))
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						if (condition.LogicalOperator == StringResources.ORGroupOpID && condition.Operand != StringResources.DefaultOperand)
 						{
 							ConditionManager.FilteredOperands.Clear();
-							if (condition.Study.StudyName.Trim().ToUpper() == StringResources.EMA || condition.Study.StudyName.Trim().ToUpper() == StringResources.EMAV || condition.Study.StudyName.Trim().ToUpper() == StringResources.MACD || condition.Study.StudyName.Trim().ToUpper() == StringResources.MACDV || condition.Study.StudyName.Trim().ToUpper() == StringResources.PSAR || condition.Study.StudyName.Trim().ToUpper() == StringResources.Ichimoku || condition.Study.StudyName.Trim().ToUpper() == StringResources.ATR)
+							if (condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.EMA || condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.EMAV || condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.MACD || condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.MACDV || condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.PSAR || condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.Ichimoku || condition.LeftOperand.DisplayName.Trim().ToUpper() == StringResources.ATR)
 							{
 								Study study = (from a in (IEnumerable<Study>)ConditionManager.GeneralList
 								where a.AddVariants == condition.Variant
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 		{
 			try
 			{
-				if (cond.Study.StudyType == StudyType.Candlestick)
+				if (cond.LeftOperand.studyType == StudyType.Candlestick)
 				{
 					cond.ComparisionOperator = ComparisionOperator.Equal;
 				}
@@ -327,19 +327,19 @@ namespace Pelralix.TradeTiger.IgniteScanner
 		{
 			try
 			{
-				cc.ListComparisionOperator.Clear();
-				if (cc.Study.StudyType == StudyType.PeBand)
+				cc.FilteredComparisionOperator.Clear();
+				if (cc.LeftOperand.studyType == StudyType.PeBand)
 				{
 					foreach (string text in ConditionManager.ComparisionOperatorForPEBand)
 					{
-						cc.ListComparisionOperator.Add(text);
+						cc.FilteredComparisionOperator.Add(text);
 					}
 				}
 				else
 				{
 					foreach (string text2 in ConditionManager.ComparisionOperator)
 					{
-						cc.ListComparisionOperator.Add(text2);
+						cc.FilteredComparisionOperator.Add(text2);
 					}
 				}
 			}

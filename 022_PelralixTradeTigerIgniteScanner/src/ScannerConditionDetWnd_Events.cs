@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     // Only the first saved collection that was not removed is unregistered from
                     // the quote feed and tracked. The loop then stops.
-                    ConditionCollection conditionCollection = item.ConditionCollections.Where(x => x.scanWasSavedAndNotRemoved == true).FirstOrDefault();
+                    ConditionCollection conditionCollection = item.ConditionList.Where(x => x.scanWasSavedAndNotRemoved == true).FirstOrDefault();
                     if (conditionCollection != null)
                     {
                         isUpdate = false;
