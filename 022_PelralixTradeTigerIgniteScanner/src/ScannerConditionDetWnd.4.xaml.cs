@@ -40,17 +40,17 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             // A crossover-restricted study on either side cannot be combined with
                             // a "Previous Close" operator.
-                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.firstStudy.uid) > 0
-                                || ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.thirdStudy.uid) > 0)
+                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.LeftOperand.uid) > 0
+                                || ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.RightOperand.uid) > 0)
                             {
-                                if (condition.OperatorName.StartsWith("Previous Close"))
+                                if (condition.OperatorNew.StartsWith("Previous Close"))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.LeftOperand.DisplayName + " _ " + condition.OperatorNew + " _ " + condition.RightOperand.DisplayName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if (condition.firstStudy.StudyType == StudyType.PeBand)
+                            if (condition.LeftOperand.StudyType == StudyType.PeBand)
                             {
                                 // A PE band left study is accepted only when the portfolio text
                                 // equals the static-max string.
@@ -61,33 +61,33 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 }
                             }
 
-                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.thirdStudy.uid) > 0)
+                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.RightOperand.uid) > 0)
                             {
-                                if (condition.OperatorName.StartsWith("Previous Close"))
+                                if (condition.OperatorNew.StartsWith("Previous Close"))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.LeftOperand.DisplayName + " _ " + condition.OperatorNew + " _ " + condition.RightOperand.DisplayName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if (condition.firstStudy.StudyType == StudyType.Candlestick || condition.thirdStudy.StudyType == StudyType.Candlestick)
+                            if (condition.LeftOperand.StudyType == StudyType.Candlestick || condition.RightOperand.StudyType == StudyType.Candlestick)
                             {
                                 // Candlestick conditions must keep the default comparison
                                 // operator, so any shift operator is rejected.
-                                if (condition.ConvertedComparisionOperator != default(ComparisionOperator))
+                                if (condition.Operator != default(ComparisionOperator))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported with Shift Operator Period " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.LeftOperand.DisplayName + " _ " + condition.OperatorNew + " _ " + condition.RightOperand.DisplayName + " is not supported with Shift Operator Period " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if (condition.firstStudy.StudyType == StudyType.PeBand)
+                            if (condition.LeftOperand.StudyType == StudyType.PeBand)
                             {
                                 // For a PE band, the operator must be in the allowed list and must
                                 // also equal the right study's plot type.
-                                if (!ConditionManager.ComparisionOperatorForPEBand.Contains(condition.OperatorName) || condition.OperatorName != condition.thirdStudy.PlotType)
+                                if (!ConditionManager.ComparisionOperatorForPEBand.Contains(condition.OperatorNew) || condition.OperatorNew != condition.RightOperand.PlotType)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.LeftOperand.DisplayName + " _ " + condition.OperatorNew + " _ " + condition.RightOperand.DisplayName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -193,57 +193,57 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (item != null)
                     {
-                        if (item.ConvertedComparisionOperator.ToString() != item.ComparisionOperator)
+                        if (item.Operator.ToString() != item.OperatorValue)
                         {
                             // The textual operator is kept in sync with the enum before the checks
                             // that use it. Enum.Parse throws on a name that is not a member, and
                             // the outer catch logs it.
-                            item.ConvertedComparisionOperator = (ComparisionOperator)Enum.Parse(typeof(ComparisionOperator), item.ComparisionOperator);
+                            item.Operator = (ComparisionOperator)Enum.Parse(typeof(ComparisionOperator), item.OperatorValue);
                         }
 
-                        if (item.firstStudy == null || item.thirdStudy == null || string.IsNullOrEmpty(item.OperatorName))
+                        if (item.LeftOperand == null || item.RightOperand == null || string.IsNullOrEmpty(item.OperatorNew))
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Select Study , Condition may be not saved properly.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
 
-                        if (item.firstStudy != null && item.thirdStudy != null && !string.IsNullOrEmpty(item.OperatorName))
+                        if (item.LeftOperand != null && item.RightOperand != null && !string.IsNullOrEmpty(item.OperatorNew))
                         {
-                            if (item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType)
+                            if (item.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType)
                             {
                                 // A previous-close right side rejects crossover and crossunder. It
                                 // also rejects any left study outside the inside-operator list.
-                                if (item.ConvertedComparisionOperator.ToString() == "Crossover" || item.ConvertedComparisionOperator.ToString() == "Crossunder"
-                                    || ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.firstStudy.uid) == 0)
+                                if (item.Operator.ToString() == "Crossover" || item.Operator.ToString() == "Crossunder"
+                                    || ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.LeftOperand.uid) == 0)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if ((ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.firstStudy.uid) == 0 && item.OperatorName == ScannerConstant.OutsideOperator)
-                                || ((item.OperatorName == "Crossover" || item.OperatorName == "Crossunder") && item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType))
+                            if ((ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.LeftOperand.uid) == 0 && item.OperatorNew == ScannerConstant.OutsideOperator)
+                                || ((item.OperatorNew == "Crossover" || item.OperatorNew == "Crossunder") && item.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " _ " + item.RightOperand.DisplayName
                                                        + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
 
-                            if (item.thirdStudy == null || string.IsNullOrEmpty(item.thirdStudy.StudyName))
+                            if (item.RightOperand == null || string.IsNullOrEmpty(item.RightOperand.DisplayName))
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_COND_NO_VALUE);
                                 return;
                             }
                         }
 
-                        if (item.thirdStudy != null && item.firstStudy != null)
+                        if (item.RightOperand != null && item.LeftOperand != null)
                         {
                             // Candlestick studies can only be compared with other candlestick
                             // studies, on both sides.
-                            if ((item.thirdStudy.StudyType == StudyType.Candlestick && item.firstStudy.StudyType != StudyType.Candlestick)
-                                || (item.thirdStudy.StudyType != StudyType.Candlestick && item.firstStudy.StudyType == StudyType.Candlestick))
+                            if ((item.RightOperand.StudyType == StudyType.Candlestick && item.LeftOperand.StudyType != StudyType.Candlestick)
+                                || (item.RightOperand.StudyType != StudyType.Candlestick && item.LeftOperand.StudyType == StudyType.Candlestick))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " _ " + item.RightOperand.DisplayName
                                                        + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
@@ -251,9 +251,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                         // The left name is trimmed before comparing, so " Volume " also matches.
                         // Any right study whose name contains "Average" is refused.
-                        if (item.firstStudy.StudyName.Trim() == "Volume")
+                        if (item.LeftOperand.DisplayName.Trim() == "Volume")
                         {
-                            if (item.thirdStudy.StudyName.Contains("Average"))
+                            if (item.RightOperand.DisplayName.Contains("Average"))
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Volume is invalid with average aggregate function", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
@@ -264,15 +264,15 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 foreach (var item in ((ObservableCollection<Condition>)igFltrData.ItemsSource))
                 {
-                    if (item != null && item.firstStudy != null && !string.IsNullOrEmpty(item.firstStudy.StudyName)
-                        && item.thirdStudy != null && !string.IsNullOrEmpty(item.thirdStudy.StudyName) && item.ComparisionOperator != null)
+                    if (item != null && item.LeftOperand != null && !string.IsNullOrEmpty(item.LeftOperand.DisplayName)
+                        && item.RightOperand != null && !string.IsNullOrEmpty(item.RightOperand.DisplayName) && item.OperatorValue != null)
                     {
                         // The current item matches itself, so a count above one means at least one
                         // other row repeats the same left study, right study and operator.
-                        if (((ObservableCollection<Condition>)igFltrData.ItemsSource).Where(cond => cond.firstStudy != null && cond.thirdStudy != null
-                                && cond.firstStudy.StudyName == item.firstStudy.StudyName
-                                && cond.thirdStudy.StudyName == item.thirdStudy.StudyName
-                                && cond.ComparisionOperator == item.ComparisionOperator).ToList().Count > 1)
+                        if (((ObservableCollection<Condition>)igFltrData.ItemsSource).Where(cond => cond.LeftOperand != null && cond.RightOperand != null
+                                && cond.LeftOperand.DisplayName == item.LeftOperand.DisplayName
+                                && cond.RightOperand.DisplayName == item.RightOperand.DisplayName
+                                && cond.OperatorValue == item.OperatorValue).ToList().Count > 1)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Same condition is added more than once, please remove it and save scan again.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
@@ -360,26 +360,26 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     selectedConditionSet.Portfolio = txtPortfolio.Text;
                     foreach (Condition condition in (ObservableCollection<Condition>)igFltrData.ItemsSource)
                     {
-                        if (condition.thirdStudy != null)
+                        if (condition.RightOperand != null)
                         {
-                            if (ScannerConstant.DicStudyCodes.ContainsKey(condition.thirdStudy.StudyName))
+                            if (ScannerConstant.gq.ContainsKey(condition.RightOperand.DisplayName))
                             {
                                 // Left studies outside the inside-operator list may not use the
                                 // outside operator or a previous-close right side.
-                                if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == condition.firstStudy.uid) == 0)
+                                if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == condition.LeftOperand.uid) == 0)
                                 {
-                                    if (condition.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType || condition.OperatorName.ToString() == ScannerConstant.OutsideOperator)
+                                    if (condition.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType || condition.OperatorNew.ToString() == ScannerConstant.OutsideOperator)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " _ " + condition.GetSetThirdStudy.ToString()
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.LeftOperand.DisplayName + " _ " + condition.Operator.ToString() + " _ " + condition.GetSetThirdStudy.ToString()
                                                                + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
-                                if (condition.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType)
+                                if (condition.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType)
                                 {
-                                    if (condition.ConvertedComparisionOperator.ToString() == "Crossover" || condition.ConvertedComparisionOperator.ToString() == "Crossunder")
+                                    if (condition.Operator.ToString() == "Crossover" || condition.Operator.ToString() == "Crossunder")
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.LeftOperand.DisplayName + " _ " + condition.Operator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // callback is raised.
                     foreach (var item in selectedConditionSet.ConditionCollectionItems)
                     {
-                        if (item.firstStudy == null || item.thirdStudy == null || string.IsNullOrEmpty(item.OperatorName))
+                        if (item.LeftOperand == null || item.RightOperand == null || string.IsNullOrEmpty(item.OperatorNew))
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Select Study , Condition may be not saved properly.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
@@ -514,9 +514,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         // A null row or a row with no right-hand study stops the save with a
                         // support message. Nothing has been stored at that point.
-                        if (item != null && item.thirdStudy != null)
+                        if (item != null && item.RightOperand != null)
                         {
-                            if (ScannerConstant.DicStudyCodes.ContainsKey(item.thirdStudy.StudyName))
+                            if (ScannerConstant.gq.ContainsKey(item.RightOperand.DisplayName))
                             {
                                 if (leftOperations != null)
                                 {
@@ -525,11 +525,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // applies only when that list has no non-null entries at all.
                                     if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond != null) == 0)
                                     {
-                                        if (item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType)
+                                        if (item.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType)
                                         {
-                                            if (item.ConvertedComparisionOperator.ToString() == "Crossover" || item.ConvertedComparisionOperator.ToString() == "Crossunder")
+                                            if (item.Operator.ToString() == "Crossover" || item.Operator.ToString() == "Crossunder")
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " _ " + item.RightOperand.DisplayName
                                                                        + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                                 return;
                                             }
@@ -537,25 +537,25 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     }
                                 }
 
-                                if (item.thirdStudy.StudyName != ScannerConstant.PreviousCloseValuePlotType)
+                                if (item.RightOperand.DisplayName != ScannerConstant.PreviousCloseValuePlotType)
                                 {
-                                    if (item.ConvertedComparisionOperator.ToString() == ScannerConstant.OutsideOperator)
+                                    if (item.Operator.ToString() == ScannerConstant.OutsideOperator)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + item.firstStudy.StudyName + " of condition " + item.thirdStudy.StudyName
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + item.LeftOperand.DisplayName + " of condition " + item.RightOperand.DisplayName
                                                                + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
 
-                                string thirdStudyCode = ScannerConstant.DicStudyCodes[item.thirdStudy.StudyName];
+                                string thirdStudyCode = ScannerConstant.gq[item.RightOperand.DisplayName];
                                 // The right-hand code is adjusted only when the left study name
                                 // contains "Min" and the right one does not. The right-hand code
                                 // is then aligned to the left study's interval.
-                                if (item.firstStudy.StudyName.Contains("Min"))
+                                if (item.LeftOperand.DisplayName.Contains("Min"))
                                 {
-                                    if (!item.thirdStudy.StudyName.Contains("Min"))
+                                    if (!item.RightOperand.DisplayName.Contains("Min"))
                                     {
-                                        string firstStudyCode = ScannerConstant.DicStudyCodes[item.firstStudy.StudyName];
+                                        string firstStudyCode = ScannerConstant.gq[item.LeftOperand.DisplayName];
                                         if (firstStudyCode.Contains('3'))
                                         {
                                             // The '3' check comes first, so a code containing both
@@ -588,14 +588,14 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // by the joiner, and then the study parameters are added. Every
                                 // code lookup here throws KeyNotFoundException if the key is
                                 // absent, and the outer catch logs it.
-                                sBuilder.Append("_" + ScannerConstant.DicStudyCodes[item.ComparisionOperator.ToString()] + "_" + ScannerConstant.DicStudyCodes[item.firstStudy.StudyName] + "_" + thirdStudyCode + "_").Append("_").Append(strCriteria);
+                                sBuilder.Append("_" + ScannerConstant.gq[item.OperatorValue.ToString()] + "_" + ScannerConstant.gq[item.LeftOperand.DisplayName] + "_" + thirdStudyCode + "_").Append("_").Append(strCriteria);
                                 sBuilder = AppendStudyParameters(item, sBuilder);
                             }
                             else
                             {
                                 // A right-hand value that has no code is written verbatim, using
                                 // its study name in place of a code.
-                                sBuilder.Append("_" + ScannerConstant.DicStudyCodes[item.ComparisionOperator.ToString()] + "_" + ScannerConstant.DicStudyCodes[item.firstStudy.StudyName] + "_" + item.thirdStudy.StudyName + "_").Append("_").Append(strCriteria);
+                                sBuilder.Append("_" + ScannerConstant.gq[item.OperatorValue.ToString()] + "_" + ScannerConstant.gq[item.LeftOperand.DisplayName] + "_" + item.RightOperand.DisplayName + "_").Append("_").Append(strCriteria);
                             }
                         }
                         else

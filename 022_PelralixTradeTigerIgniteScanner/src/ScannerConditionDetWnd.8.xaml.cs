@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 			{
 				if (cond.LeftOperand.studyType == StudyType.Candlestick)
 				{
-					cond.ComparisionOperator = ComparisionOperator.Equal;
+					cond.Operator = ComparisionOperator.Equal;
 				}
 				else
 				{
