@@ -14,6 +14,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
         public static ObservableCollection<Study> ConditionList = new ObservableCollection<Study>();
         /// <summary>Studies a condition's right operand is chosen from.</summary>
         public static ObservableCollection<Study> GeneralList = new ObservableCollection<Study>();
+        /// <summary>The operands the right-operand editor offers for the study picked on the left: rebuilt from GeneralList
+        /// as the left study changes (the scanner window clears it, adds the operands that fit and removes those that do not).</summary>
+        public static ObservableCollection<Study> FilteredOperands = new ObservableCollection<Study>();
         /// <summary>Operator names a condition offers (the names of ComparisionOperator).</summary>
         public static List<string> ComparisionOperator = Enum.GetNames(typeof(ComparisionOperator)).ToList();
         /// <summary>Operator names offered when the left operand is a PE band (its band number is compared).</summary>

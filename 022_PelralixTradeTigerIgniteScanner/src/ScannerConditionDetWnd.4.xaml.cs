@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 }
                             }
 
-                            if (condition.LeftOperand.StudyType == StudyType.PeBand)
+                            if (condition.LeftOperand.studyType == StudyType.PeBand)
                             {
                                 // A PE band left study is accepted only when the portfolio text
                                 // equals the static-max string.
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 }
                             }
 
-                            if (condition.LeftOperand.StudyType == StudyType.Candlestick || condition.RightOperand.StudyType == StudyType.Candlestick)
+                            if (condition.LeftOperand.studyType == StudyType.Candlestick || condition.RightOperand.studyType == StudyType.Candlestick)
                             {
                                 // Candlestick conditions must keep the default comparison
                                 // operator, so any shift operator is rejected.
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 }
                             }
 
-                            if (condition.LeftOperand.StudyType == StudyType.PeBand)
+                            if (condition.LeftOperand.studyType == StudyType.PeBand)
                             {
                                 // For a PE band, the operator must be in the allowed list and must
                                 // also equal the right study's plot type.
@@ -240,8 +240,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             // Candlestick studies can only be compared with other candlestick
                             // studies, on both sides.
-                            if ((item.RightOperand.StudyType == StudyType.Candlestick && item.LeftOperand.StudyType != StudyType.Candlestick)
-                                || (item.RightOperand.StudyType != StudyType.Candlestick && item.LeftOperand.StudyType == StudyType.Candlestick))
+                            if ((item.RightOperand.studyType == StudyType.Candlestick && item.LeftOperand.studyType != StudyType.Candlestick)
+                                || (item.RightOperand.studyType != StudyType.Candlestick && item.LeftOperand.studyType == StudyType.Candlestick))
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " _ " + item.RightOperand.DisplayName
                                                        + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
@@ -299,11 +299,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // Report-user accounts match on the report-name box, and other
                                 // users match on the scan-name box. Both names are trimmed before
                                 // comparing.
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else if (!isMentoredScan) // Mentor
@@ -316,16 +316,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // and r, not the word "User" as a whole. For example,
                                     // "Userscan" becomes "can", because the second 's' is trimmed
                                     // as well.
-                                    selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.TrimStart('U', 's', 'e', 'r')).FirstOrDefault();
+                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.TrimStart('U', 's', 'e', 'r')).FirstOrDefault();
                                 }
                                 else
                                 {
-                                    selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
+                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
                                 }
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
@@ -334,16 +334,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 // In this branch the mentor name is compared untrimmed, unlike the
                                 // branch below.
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtRptScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtRptScanName.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else
                         {
-                            selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
+                            selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
                         }
 
                         if (selectedConditionSet != null)

@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     //Check for General list study
                     List<Study> genList = ConditionManager.ConditionList.Where(s => Equals(s.DisplayName, (((Study)(fd.SelectedItem)).DisplayName))).ToList();
-                    List<Study> addList = ConditionManager.RightOperandList.Where(s => Equals(s.name, fg.Text)).ToList();
+                    List<Study> addList = ConditionManager.GeneralList.Where(s => Equals(s.name, fg.Text)).ToList();
                     // The left text must name a study in ConditionList unless it equals
                     // ScannerConstant.go. Otherwise the add stops before any control or grid state
                     // changes.
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             // RightOperandList is rebuilt from scratch for each new left study, so
                             // choices from the previous left study do not carry over.
-                            ConditionManager.RightOperandList.Clear();
+                            ConditionManager.GeneralList.Clear();
                             // General right-hand studies are offered only when the left category
                             // is not Volume, TI, candlestick or Gann, and the operator is not
                             // Ranges. The comparisons ignore case.
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     List<Study> studyList = ConditionManager.GeneralList.Where(s => Equals(s.studyCategory.ToLower(), Refresource.strGeneral.ToLower())).ToList();
                                     foreach (Study study in studyList)
                                     {
-                                        Study study1 = ConditionManager.RightOperandList.Where(st => Equals(st.name.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
+                                        Study study1 = ConditionManager.GeneralList.Where(st => Equals(st.name.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
                                         if (study1 != null)
                                         {
                                             if (Equals(study1.parameters, Refresource.strClose))
@@ -308,12 +308,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                 {
                                                     if (!Equals(study1.DisplayName, Refresource.strToday_High))
                                                     {
-                                                        ConditionManager.RightOperandList.Add(study);
+                                                        ConditionManager.GeneralList.Add(study);
                                                     }
                                                 }
                                             }
                                         }
-                                        ConditionManager.RightOperandList.Add(study);
+                                        ConditionManager.GeneralList.Add(study);
                                     }
                                 }
                             }
@@ -333,9 +333,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     foreach (Study stud in ConditionManager.GeneralList.Where(s => Equals(s.DisplayName.ToLower(), Refresource.strGreen.ToLower()) || Equals(s.DisplayName.ToLower(), Refresource.strRed.ToLower())).ToList())
                                     {
-                                        if (ConditionManager.RightOperandList.Where(st => Equals(st.name.ToLower(), stud.DisplayName.ToLower())).FirstOrDefault() == null)
+                                        if (ConditionManager.GeneralList.Where(st => Equals(st.name.ToLower(), stud.DisplayName.ToLower())).FirstOrDefault() == null)
                                         {
-                                            ConditionManager.RightOperandList.Add(stud);
+                                            ConditionManager.GeneralList.Add(stud);
                                         }
                                     }
                                 }
@@ -347,12 +347,12 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         // is named Ranges and LstInsideOperatorStudy has an entry
                                         // named Ranges. If GeneralList has no Number study, null
                                         // is added.
-                                        if (ConditionManager.RightOperandList.Count(s => Equals(s.name.ToLower(), Refresource.strRanges.ToLower())) == 0)
+                                        if (ConditionManager.GeneralList.Count(s => Equals(s.name.ToLower(), Refresource.strRanges.ToLower())) == 0)
                                         {
                                             if (ConditionManager.LstInsideOperatorStudy.Count(s => Equals(s.name.ToLower(), Refresource.strRanges.ToLower())) > 0)
                                             {
                                                 Study strValue = ConditionManager.GeneralList.Where(s => Equals(s.DisplayName.ToLower(), Refresource.strNumber.ToLower())).FirstOrDefault();
-                                                ConditionManager.RightOperandList.Add(strValue);
+                                                ConditionManager.GeneralList.Add(strValue);
                                             }
                                         }
                                     }
@@ -377,11 +377,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     foreach (Study study1 in ConditionManager.LstGannHiLowStudy)
                                     {
-                                        if (ConditionManager.RightOperandList.Where(s => s.name == study1.DisplayName).FirstOrDefault() == null)
+                                        if (ConditionManager.GeneralList.Where(s => s.name == study1.DisplayName).FirstOrDefault() == null)
                                         {
                                             if (leftOperations.parameters != study1.parameters)
                                             {
-                                                ConditionManager.RightOperandList.Add(study1);
+                                                ConditionManager.GeneralList.Add(study1);
                                             }
                                         }
                                     }
@@ -392,13 +392,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     {
                                         if (study1.parameters != leftOperations.parameters)
                                         {
-                                            if (ConditionManager.RightOperandList.Where(s => s.name == study1.DisplayName).Count() == 0)
+                                            if (ConditionManager.GeneralList.Where(s => s.name == study1.DisplayName).Count() == 0)
                                             {
                                                 if (!Equals(SelectedIOperator, Refresource.strRanges))
                                                 {
                                                     if (study1.GetStudyCategory() == StudyType.GannHilo)
                                                     {
-                                                        ConditionManager.RightOperandList.Add(study1);
+                                                        ConditionManager.GeneralList.Add(study1);
                                                     }
                                                 }
 
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         // For key presses from elsewhere, the right list is rebuilt with General
                         // studies using the existing leftOperations, under the same category rule
                         // as the lost-focus handler. The null check skips names already present.
-                        ConditionManager.RightOperandList.Clear();
+                        ConditionManager.GeneralList.Clear();
                         if (leftOperations != null)
                         {
                             if (leftOperations.studyCategory != null)
@@ -499,10 +499,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     foreach (Study study in ConditionManager.GeneralList.Where(s => Equals(s.studyCategory.ToLower(), Refresource.strGeneral.ToLower())).ToList())
                                     {
-                                        Study study1 = ConditionManager.RightOperandList.Where(st => Equals(st.name.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
+                                        Study study1 = ConditionManager.GeneralList.Where(st => Equals(st.name.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
                                         if (study1 == null)
                                         {
-                                            ConditionManager.RightOperandList.Add(study);
+                                            ConditionManager.GeneralList.Add(study);
                                         }
                                     }
                                 }
