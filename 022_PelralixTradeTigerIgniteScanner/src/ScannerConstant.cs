@@ -30,6 +30,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
         public static ObservableCollection<String> PredefinedScanners = new ObservableCollection<string>();
         /// <summary>The right-operand text that stands for a plain value rather than a study.</summary>
         public static string go = StudyType.Value.ToString();
+        /// <summary>The name of the Inside operator, as the operator lists hold it (ComparisionOperator.Inside's name).</summary>
+        public static string Inside = ComparisionOperator.Inside.ToString();
         static ScannerConstant()
         {
             logpath = @"Scanner\";
