@@ -70,21 +70,21 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             }
                         }
                     }
-                    // A ParentID or ChildID of zero is reported to cu as Constants.Default rather
+                    // A MentorUpdatedTime or UserUpdatedTime of zero is reported to OnScanListRequest as Constants.Default rather
                     // than as "0".
                     if (igMain != null)
-                        cu?.Invoke(igMain.ParentID != 0 ? igMain.ParentID.ToString() : Constants.Default, igMain.ChildID != 0 ? igMain.ChildID.ToString() : Constants.Default);
+                        OnScanListRequest?.Invoke(igMain.MentorUpdatedTime != 0 ? igMain.MentorUpdatedTime.ToString() : Constants.Default, igMain.UserUpdatedTime != 0 ? igMain.UserUpdatedTime.ToString() : Constants.Default);
                     else
                     {
                         igMain = new IGNITEMain();
-                        cu?.Invoke(Constants.Default, Constants.Default);
+                        OnScanListRequest?.Invoke(Constants.Default, Constants.Default);
                     }
                     return igMain;
                 }
                 else
                 {
                     igMain = new IGNITEMain();
-                    cu?.Invoke(Constants.Default, Constants.Default);
+                    OnScanListRequest?.Invoke(Constants.Default, Constants.Default);
                 }
             }
             catch (Exception ex)

@@ -13,6 +13,10 @@ namespace Pelralix.TradeTiger.IgniteScanner
         private static string dh;
         private static string di;
         private static string dj;
+        /// <summary>The scan a load hands to editing when none is picked in the tree (.6 sets it, .3's edit reads it).</summary>
+        private ConditionCollection dx;
+        /// <summary>Set while the window moves the keyboard focus itself, so the focus handler does not run again.</summary>
+        private bool dy;
 
         // DeleteScan's (BasicScan) closures: the scan it names (CRR) and the step it runs on the dispatcher (DRR, whose
         // method stands in .12), which hands back the set the scan was removed from.
