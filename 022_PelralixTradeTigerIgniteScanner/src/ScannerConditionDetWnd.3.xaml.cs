@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         // logic.
                         if (existingCondition.Logic.ToUpper().Contains(Constants.BULLRUN) && IsMentor != true)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Existing scan may removed during edit process. Please save the new scan else you can lose your existing scan.", UserInfo.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Existing scan may removed during edit process. Please save the new scan else you can lose your existing scan.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 
 
                             if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.No || result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
