@@ -40,54 +40,54 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             // A crossover-restricted study on either side cannot be combined with
                             // a "Previous Close" operator.
-                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.firstStudy.uid) > 0
-                                || ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.thirdStudy.uid) > 0)
+                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.LeftOperand.uid) > 0
+                                || ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.RightOperand.uid) > 0)
                             {
-                                if (condition.OperatorName.StartsWith("Previous Close"))
+                                if (condition.OperatorNew.StartsWith("Previous Close"))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.LeftOperand.DisplayName + " _ " + condition.OperatorNew + " _ " + condition.RightOperand.DisplayName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if (condition.firstStudy.StudyType == StudyType.PeBand)
+                            if (condition.LeftOperand.studyType == StudyType.PeBand)
                             {
                                 // A PE band left study is accepted only when the portfolio text
                                 // equals the static-max string.
                                 if (txtPortfolio.Text != Constants.PEBandStaticMaxString)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("This condition is not supported with Static_Max operator.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("This condition is not supported with Static_Max operator.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.thirdStudy.uid) > 0)
+                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.RightOperand.uid) > 0)
                             {
-                                if (condition.OperatorName.StartsWith("Previous Close"))
+                                if (condition.OperatorNew.StartsWith("Previous Close"))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.LeftOperand.DisplayName + " _ " + condition.OperatorNew + " _ " + condition.RightOperand.DisplayName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if (condition.firstStudy.StudyType == StudyType.Candlestick || condition.thirdStudy.StudyType == StudyType.Candlestick)
+                            if (condition.LeftOperand.studyType == StudyType.Candlestick || condition.RightOperand.studyType == StudyType.Candlestick)
                             {
                                 // Candlestick conditions must keep the default comparison
                                 // operator, so any shift operator is rejected.
-                                if (condition.ConvertedComparisionOperator != default(ComparisionOperator))
+                                if (condition.Operator != default(ComparisionOperator))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported with Shift Operator Period " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.LeftOperand.DisplayName + " _ " + condition.OperatorNew + " _ " + condition.RightOperand.DisplayName + " is not supported with Shift Operator Period " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if (condition.firstStudy.StudyType == StudyType.PeBand)
+                            if (condition.LeftOperand.studyType == StudyType.PeBand)
                             {
                                 // For a PE band, the operator must be in the allowed list and must
                                 // also equal the right study's plot type.
-                                if (!ConditionManager.ComparisionOperatorForPEBand.Contains(condition.OperatorName) || condition.OperatorName != condition.thirdStudy.PlotType)
+                                if (!ConditionManager.ComparisionOperatorForPEBand.Contains(condition.OperatorNew) || condition.OperatorNew != condition.RightOperand.PlotType)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(condition.LeftOperand.DisplayName + " _ " + condition.OperatorNew + " _ " + condition.RightOperand.DisplayName + " is not supported in cross over condition. " + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // therefore expect at least one row.
                     if (objConditionsCollection.Count == 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Add Conditions first.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Add Conditions first.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (string.IsNullOrWhiteSpace(txtRptScanName.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Enter Scan Name.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Enter Scan Name.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         txtRptScanName.Focus();
                         return;
                     }
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // cleared so the user can type it again.
                     if (!ScannerConstant.RegexScanName.IsMatch(txtRptScanName.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Enter Valid Scan Name.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Enter Valid Scan Name.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         Utility.SetTextInReadOnlyTextBox(txtRptScanName, string.Empty);
                         txtRptScanName.Focus();
                         return;
@@ -138,13 +138,13 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (string.IsNullOrWhiteSpace(mentorTxtReportScanName.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_SCAN_NAME, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_SCAN_NAME, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
                 else if (string.IsNullOrWhiteSpace(txtReportScanName.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_SCAN_NAME, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_SCAN_NAME, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
                     txtReportScanName.Focus();
                     return;
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (rbAnd.IsChecked != true && rbOr.IsChecked != true)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_SELECT_AND_OR, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_SELECT_AND_OR, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         rbAnd.Focus();
                         return;
                     }
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 // This pattern check applies to the main scan-name box for every account type.
                 if (!ScannerConstant.RegexScanName.IsMatch(txtReportScanName.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Enter Valid Scan Name.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Enter Valid Scan Name.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
                     txtReportScanName.Focus();
                     return;
@@ -193,69 +193,69 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     if (item != null)
                     {
-                        if (item.ConvertedComparisionOperator.ToString() != item.ComparisionOperator)
+                        if (item.Operator.ToString() != item.OperatorValue)
                         {
                             // The textual operator is kept in sync with the enum before the checks
                             // that use it. Enum.Parse throws on a name that is not a member, and
                             // the outer catch logs it.
-                            item.ConvertedComparisionOperator = (ComparisionOperator)Enum.Parse(typeof(ComparisionOperator), item.ComparisionOperator);
+                            item.Operator = (ComparisionOperator)Enum.Parse(typeof(ComparisionOperator), item.OperatorValue);
                         }
 
-                        if (item.firstStudy == null || item.thirdStudy == null || string.IsNullOrEmpty(item.OperatorName))
+                        if (item.LeftOperand == null || item.RightOperand == null || string.IsNullOrEmpty(item.OperatorNew))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Select Study , Condition may be not saved properly.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Select Study , Condition may be not saved properly.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
 
-                        if (item.firstStudy != null && item.thirdStudy != null && !string.IsNullOrEmpty(item.OperatorName))
+                        if (item.LeftOperand != null && item.RightOperand != null && !string.IsNullOrEmpty(item.OperatorNew))
                         {
-                            if (item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType)
+                            if (item.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType)
                             {
                                 // A previous-close right side rejects crossover and crossunder. It
                                 // also rejects any left study outside the inside-operator list.
-                                if (item.ConvertedComparisionOperator.ToString() == "Crossover" || item.ConvertedComparisionOperator.ToString() == "Crossunder"
-                                    || ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.firstStudy.uid) == 0)
+                                if (item.Operator.ToString() == "Crossover" || item.Operator.ToString() == "Crossunder"
+                                    || ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.LeftOperand.uid) == 0)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
 
-                            if ((ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.firstStudy.uid) == 0 && item.OperatorName == ScannerConstant.OutsideOperator)
-                                || ((item.OperatorName == "Crossover" || item.OperatorName == "Crossunder") && item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType))
+                            if ((ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.LeftOperand.uid) == 0 && item.OperatorNew == ScannerConstant.OutsideOperator)
+                                || ((item.OperatorNew == "Crossover" || item.OperatorNew == "Crossunder") && item.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
-                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " _ " + item.RightOperand.DisplayName
+                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
 
-                            if (item.thirdStudy == null || string.IsNullOrEmpty(item.thirdStudy.StudyName))
+                            if (item.RightOperand == null || string.IsNullOrEmpty(item.RightOperand.DisplayName))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_COND_NO_VALUE);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_COND_NO_VALUE);
                                 return;
                             }
                         }
 
-                        if (item.thirdStudy != null && item.firstStudy != null)
+                        if (item.RightOperand != null && item.LeftOperand != null)
                         {
                             // Candlestick studies can only be compared with other candlestick
                             // studies, on both sides.
-                            if ((item.thirdStudy.StudyType == StudyType.Candlestick && item.firstStudy.StudyType != StudyType.Candlestick)
-                                || (item.thirdStudy.StudyType != StudyType.Candlestick && item.firstStudy.StudyType == StudyType.Candlestick))
+                            if ((item.RightOperand.studyType == StudyType.Candlestick && item.LeftOperand.studyType != StudyType.Candlestick)
+                                || (item.RightOperand.studyType != StudyType.Candlestick && item.LeftOperand.studyType == StudyType.Candlestick))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
-                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " _ " + item.RightOperand.DisplayName
+                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
                         }
 
                         // The left name is trimmed before comparing, so " Volume " also matches.
                         // Any right study whose name contains "Average" is refused.
-                        if (item.firstStudy.StudyName.Trim() == "Volume")
+                        if (item.LeftOperand.DisplayName.Trim() == "Volume")
                         {
-                            if (item.thirdStudy.StudyName.Contains("Average"))
+                            if (item.RightOperand.DisplayName.Contains("Average"))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Volume is invalid with average aggregate function", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Volume is invalid with average aggregate function", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
                         }
@@ -264,17 +264,17 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 foreach (var item in ((ObservableCollection<Condition>)igFltrData.ItemsSource))
                 {
-                    if (item != null && item.firstStudy != null && !string.IsNullOrEmpty(item.firstStudy.StudyName)
-                        && item.thirdStudy != null && !string.IsNullOrEmpty(item.thirdStudy.StudyName) && item.ComparisionOperator != null)
+                    if (item != null && item.LeftOperand != null && !string.IsNullOrEmpty(item.LeftOperand.DisplayName)
+                        && item.RightOperand != null && !string.IsNullOrEmpty(item.RightOperand.DisplayName) && item.OperatorValue != null)
                     {
                         // The current item matches itself, so a count above one means at least one
                         // other row repeats the same left study, right study and operator.
-                        if (((ObservableCollection<Condition>)igFltrData.ItemsSource).Where(cond => cond.firstStudy != null && cond.thirdStudy != null
-                                && cond.firstStudy.StudyName == item.firstStudy.StudyName
-                                && cond.thirdStudy.StudyName == item.thirdStudy.StudyName
-                                && cond.ComparisionOperator == item.ComparisionOperator).ToList().Count > 1)
+                        if (((ObservableCollection<Condition>)igFltrData.ItemsSource).Where(cond => cond.LeftOperand != null && cond.RightOperand != null
+                                && cond.LeftOperand.DisplayName == item.LeftOperand.DisplayName
+                                && cond.RightOperand.DisplayName == item.RightOperand.DisplayName
+                                && cond.OperatorValue == item.OperatorValue).ToList().Count > 1)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Same condition is added more than once, please remove it and save scan again.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Same condition is added more than once, please remove it and save scan again.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
@@ -299,11 +299,11 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // Report-user accounts match on the report-name box, and other
                                 // users match on the scan-name box. Both names are trimmed before
                                 // comparing.
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else if (!isMentoredScan) // Mentor
@@ -316,16 +316,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // and r, not the word "User" as a whole. For example,
                                     // "Userscan" becomes "can", because the second 's' is trimmed
                                     // as well.
-                                    selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.TrimStart('U', 's', 'e', 'r')).FirstOrDefault();
+                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.TrimStart('U', 's', 'e', 'r')).FirstOrDefault();
                                 }
                                 else
                                 {
-                                    selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
+                                    selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
                                 }
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
@@ -334,16 +334,16 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 // In this branch the mentor name is compared untrimmed, unlike the
                                 // branch below.
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
                             }
                             else
                             {
-                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtRptScanName.Text.Trim()).FirstOrDefault();
+                                selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtRptScanName.Text.Trim()).FirstOrDefault();
                             }
                         }
                         else
                         {
-                            selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
+                            selectedConditionSet = oConSet.ConditionList.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
                         }
 
                         if (selectedConditionSet != null)
@@ -360,26 +360,26 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     selectedConditionSet.Portfolio = txtPortfolio.Text;
                     foreach (Condition condition in (ObservableCollection<Condition>)igFltrData.ItemsSource)
                     {
-                        if (condition.thirdStudy != null)
+                        if (condition.RightOperand != null)
                         {
-                            if (ScannerConstant.DicStudyCodes.ContainsKey(condition.thirdStudy.StudyName))
+                            if (ScannerConstant.gq.ContainsKey(condition.RightOperand.DisplayName))
                             {
                                 // Left studies outside the inside-operator list may not use the
                                 // outside operator or a previous-close right side.
-                                if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == condition.firstStudy.uid) == 0)
+                                if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == condition.LeftOperand.uid) == 0)
                                 {
-                                    if (condition.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType || condition.OperatorName.ToString() == ScannerConstant.OutsideOperator)
+                                    if (condition.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType || condition.OperatorNew.ToString() == ScannerConstant.OutsideOperator)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " _ " + condition.GetSetThirdStudy.ToString()
-                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.LeftOperand.DisplayName + " _ " + condition.Operator.ToString() + " _ " + condition.GetSetThirdStudy.ToString()
+                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
-                                if (condition.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType)
+                                if (condition.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType)
                                 {
-                                    if (condition.ConvertedComparisionOperator.ToString() == "Crossover" || condition.ConvertedComparisionOperator.ToString() == "Crossunder")
+                                    if (condition.Operator.ToString() == "Crossover" || condition.Operator.ToString() == "Crossunder")
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + condition.LeftOperand.DisplayName + " _ " + condition.Operator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
@@ -394,8 +394,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
                         txtReportScanName.Focus();
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("You can not add more than one User Scan with same name." +
-                            "\nPlease change scan name and click on save button again", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("You can not add more than one User Scan with same name." +
+                            "\nPlease change scan name and click on save button again", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
 
@@ -414,8 +414,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
                             txtReportScanName.Focus();
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("You can not add more than one User Scan with same name." +
-                                "\nPlease change scan name and click on save button again", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("You can not add more than one User Scan with same name." +
+                                "\nPlease change scan name and click on save button again", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
@@ -424,9 +424,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     // callback is raised.
                     foreach (var item in selectedConditionSet.ConditionCollectionItems)
                     {
-                        if (item.firstStudy == null || item.thirdStudy == null || string.IsNullOrEmpty(item.OperatorName))
+                        if (item.LeftOperand == null || item.RightOperand == null || string.IsNullOrEmpty(item.OperatorNew))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Select Study , Condition may be not saved properly.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please Select Study , Condition may be not saved properly.", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             // the report marker.
                             if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_REPORT_SCAN_NAME, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_REPORT_SCAN_NAME, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 return;
                             }
                         }
@@ -514,9 +514,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         // A null row or a row with no right-hand study stops the save with a
                         // support message. Nothing has been stored at that point.
-                        if (item != null && item.thirdStudy != null)
+                        if (item != null && item.RightOperand != null)
                         {
-                            if (ScannerConstant.DicStudyCodes.ContainsKey(item.thirdStudy.StudyName))
+                            if (ScannerConstant.gq.ContainsKey(item.RightOperand.DisplayName))
                             {
                                 if (leftOperations != null)
                                 {
@@ -525,37 +525,37 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // applies only when that list has no non-null entries at all.
                                     if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond != null) == 0)
                                     {
-                                        if (item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType)
+                                        if (item.RightOperand.DisplayName == ScannerConstant.PreviousCloseValuePlotType)
                                         {
-                                            if (item.ConvertedComparisionOperator.ToString() == "Crossover" || item.ConvertedComparisionOperator.ToString() == "Crossunder")
+                                            if (item.Operator.ToString() == "Crossover" || item.Operator.ToString() == "Crossunder")
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
-                                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + item.LeftOperand.DisplayName + " _ " + item.Operator.ToString() + " _ " + item.RightOperand.DisplayName
+                                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                                 return;
                                             }
                                         }
                                     }
                                 }
 
-                                if (item.thirdStudy.StudyName != ScannerConstant.PreviousCloseValuePlotType)
+                                if (item.RightOperand.DisplayName != ScannerConstant.PreviousCloseValuePlotType)
                                 {
-                                    if (item.ConvertedComparisionOperator.ToString() == ScannerConstant.OutsideOperator)
+                                    if (item.Operator.ToString() == ScannerConstant.OutsideOperator)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + item.firstStudy.StudyName + " of condition " + item.thirdStudy.StudyName
-                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Left Study " + item.LeftOperand.DisplayName + " of condition " + item.RightOperand.DisplayName
+                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
 
-                                string thirdStudyCode = ScannerConstant.DicStudyCodes[item.thirdStudy.StudyName];
+                                string thirdStudyCode = ScannerConstant.gq[item.RightOperand.DisplayName];
                                 // The right-hand code is adjusted only when the left study name
                                 // contains "Min" and the right one does not. The right-hand code
                                 // is then aligned to the left study's interval.
-                                if (item.firstStudy.StudyName.Contains("Min"))
+                                if (item.LeftOperand.DisplayName.Contains("Min"))
                                 {
-                                    if (!item.thirdStudy.StudyName.Contains("Min"))
+                                    if (!item.RightOperand.DisplayName.Contains("Min"))
                                     {
-                                        string firstStudyCode = ScannerConstant.DicStudyCodes[item.firstStudy.StudyName];
+                                        string firstStudyCode = ScannerConstant.gq[item.LeftOperand.DisplayName];
                                         if (firstStudyCode.Contains('3'))
                                         {
                                             // The '3' check comes first, so a code containing both
@@ -588,19 +588,19 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // by the joiner, and then the study parameters are added. Every
                                 // code lookup here throws KeyNotFoundException if the key is
                                 // absent, and the outer catch logs it.
-                                sBuilder.Append("_" + ScannerConstant.DicStudyCodes[item.ComparisionOperator.ToString()] + "_" + ScannerConstant.DicStudyCodes[item.firstStudy.StudyName] + "_" + thirdStudyCode + "_").Append("_").Append(strCriteria);
+                                sBuilder.Append("_" + ScannerConstant.gq[item.OperatorValue.ToString()] + "_" + ScannerConstant.gq[item.LeftOperand.DisplayName] + "_" + thirdStudyCode + "_").Append("_").Append(strCriteria);
                                 sBuilder = AppendStudyParameters(item, sBuilder);
                             }
                             else
                             {
                                 // A right-hand value that has no code is written verbatim, using
                                 // its study name in place of a code.
-                                sBuilder.Append("_" + ScannerConstant.DicStudyCodes[item.ComparisionOperator.ToString()] + "_" + ScannerConstant.DicStudyCodes[item.firstStudy.StudyName] + "_" + item.thirdStudy.StudyName + "_").Append("_").Append(strCriteria);
+                                sBuilder.Append("_" + ScannerConstant.gq[item.OperatorValue.ToString()] + "_" + ScannerConstant.gq[item.LeftOperand.DisplayName] + "_" + item.RightOperand.DisplayName + "_").Append("_").Append(strCriteria);
                             }
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_CONTACT_SUPPORT, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.ERROR_CONTACT_SUPPORT, Constants.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }

@@ -30,6 +30,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
         public static ObservableCollection<String> PredefinedScanners = new ObservableCollection<string>();
         /// <summary>The right-operand text that stands for a plain value rather than a study.</summary>
         public static string go = StudyType.Value.ToString();
+        /// <summary>The name of the Inside operator, as the operator lists hold it (ComparisionOperator.Inside's name).</summary>
+        public static string Inside = ComparisionOperator.Inside.ToString();
         static ScannerConstant()
         {
             logpath = @"Scanner\";
@@ -47,6 +49,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
         internal static Regex rParameter = new Regex(@"\[(\w+)\.(\w+)\.((\w+)\((.+)\))?\]");
         #endregion
         internal static Dictionary<string, string> ScannerParameters = new Dictionary<string, string>();
+        /// <summary>The server's codes of the operators and operand names a scan expression is written in (the scanner window looks
+        /// each condition's operator and operands up here when it builds a scan's query); no file gives its entries.</summary>
+        internal static Dictionary<string, string> gq = new Dictionary<string, string>();
         private static string logpath;
         #region Commands
 
