@@ -217,6 +217,11 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         private DashStyle dashStyle22 = new DashStyle();
 
+        /// <summary>
+        /// Read with the colour picker's isApply before a picked colour is applied; no code sets it.
+        /// </summary>
+        private bool C;
+
         private bool optionFlag1 = false;
 
         private bool optionFlag2 = false;

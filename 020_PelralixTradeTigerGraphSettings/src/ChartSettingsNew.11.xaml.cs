@@ -127,8 +127,8 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             try
             {
-                if (am != null)
-                    am(this, data, reqId, transCode);
+                if (onAlertToTradeHandler != null)
+                    onAlertToTradeHandler(this, data, reqId, transCode);
             }
             catch (Exception ex)
             {
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 // current background seeds the picker.
                 System.Windows.Controls.Button buttonSender = (System.Windows.Controls.Button)sender;
                 Pelralix.TradeTiger.GraphicSettings.ColorPicker colorPickerDrawingTool = new Pelralix.TradeTiger.GraphicSettings.ColorPicker();
-                colorPickerDrawingTool.vo.BackColor = ConvertBrushToColor(buttonSender.Background);
+                colorPickerDrawingTool.foreVerticalColorPicker.SelectedColor = ConvertBrushToColor(buttonSender.Background);
                 Nullable<bool> result = colorPickerDrawingTool.ShowDialog();
 
                 // The new colour is applied when the picker reports isApply or when C is set.
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 System.Windows.Media.BrushConverter brushIns = new System.Windows.Media.BrushConverter();
                 // Color.ToString() gives the "#AARRGGBB" form, which BrushConverter parses back
                 // into a brush.
-                buttonSender.Background = (Brush)brushIns.ConvertFromString(colorPickerDrawingTool.vo.BackColor.ToString());
+                buttonSender.Background = (Brush)brushIns.ConvertFromString(colorPickerDrawingTool.foreVerticalColorPicker.SelectedColor.ToString());
                 // A SolidColorBrush's ToString() gives the same "#AARRGGBB" text, so the new
                 // button colour is also kept as a System.Drawing.Color.
                 tempColor = (System.Drawing.Color)System.Drawing.ColorTranslator.FromHtml(buttonSender.Background.ToString());
@@ -285,8 +285,8 @@ namespace Pelralix.TradeTiger.GraphSettings
         #region "Method"
 
         /// <summary>
-        /// Builds one request message: six fields joined by StaticParams.SCSTX_RS and ended by
-        /// StaticParams.SCSTX_ET. In order they are "T=T", the session id, 3031, reqID, "T" and the
+        /// Builds one request message: six fields joined by Constants.RequestSplit and ended by
+        /// Constants.RequestEnd. In order they are "T=T", the session id, 3031, reqID, "T" and the
         /// exchange. With reqID "12", exchange "NSE" and RS shown as '|', the text is
         /// "T=T|&lt;session&gt;|3031|12|T|NSE" followed by ET. If building fails, the error is
         /// logged and whatever was appended so far is returned.
@@ -299,10 +299,10 @@ namespace Pelralix.TradeTiger.GraphSettings
             try
             {
 
-                buffer.Append("T=T").Append(StaticParams.SCSTX_RS).Append(Constants.SessionID).Append(Pelralix.TradeTiger.Global.StaticParams.SCSTX_RS);
-                buffer.Append(3031.ToString()).Append(Pelralix.TradeTiger.Global.StaticParams.SCSTX_RS).Append(reqID).Append(Pelralix.TradeTiger.Global.StaticParams.SCSTX_RS);
-                buffer.Append("T").Append(Pelralix.TradeTiger.Global.StaticParams.SCSTX_RS);
-                buffer.Append(exchange).Append(StaticParams.SCSTX_ET);
+                buffer.Append("T=T").Append(Constants.RequestSplit).Append(Constants.SessionID).Append(Constants.RequestSplit);
+                buffer.Append(3031.ToString()).Append(Constants.RequestSplit).Append(reqID).Append(Constants.RequestSplit);
+                buffer.Append("T").Append(Constants.RequestSplit);
+                buffer.Append(exchange).Append(Constants.RequestEnd);
 
 
             }
@@ -476,9 +476,9 @@ namespace Pelralix.TradeTiger.GraphSettings
             {
                 // The dialog result is not checked. After a cancel, the font keeps its previous
                 // value and the text simply shows it again.
-                System.Windows.Forms.DialogResult lobjDialogResult = q.ShowDialog();
+                System.Windows.Forms.DialogResult lobjDialogResult = fontDialog.ShowDialog();
                 // The size is rounded for display, so 9.75 appears as 10.
-                this.dd.Text = q.Font.Name + " " + q.Font.Style.ToString() + " "+ Math.Round(q.Font.Size).ToString();
+                this.dd.Text = fontDialog.Font.Name + " " + fontDialog.Font.Style.ToString() + " "+ Math.Round(fontDialog.Font.Size).ToString();
             }
             catch (Exception ex)
             {

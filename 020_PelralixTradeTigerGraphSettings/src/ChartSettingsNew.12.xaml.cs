@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}
 			catch (Exception ex)
 			{
-				GlobalSettings.LogError(GeneralEvents.Reference, this, ex.ToString());
+				GeneralEvents.Reference.LogError(this, ex.ToString());
 			}
 		}
 
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}
 			catch (Exception ex)
 			{
-				GlobalSettings.LogError(GeneralEvents.Reference, "Error ", ex);
+				GeneralEvents.Reference.LogError("Error ", ex);
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}
 			catch (Exception ex)
 			{
-				GlobalSettings.LogError(GeneralEvents.Reference, this, ex.ToString());
+				GeneralEvents.Reference.LogError(this, ex.ToString());
 			}
 		}
 
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}
 			catch (Exception ex)
 			{
-				GlobalSettings.LogError(GeneralEvents.Reference, this, ex.ToString());
+				GeneralEvents.Reference.LogError(this, ex.ToString());
 			}
 		}
 
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}
 			catch (Exception ex)
 			{
-				GlobalSettings.LogError(GeneralEvents.Reference, this, ex.ToString());
+				GeneralEvents.Reference.LogError(this, ex.ToString());
 			}
 		}
 
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}
 			catch (Exception ex)
 			{
-				GlobalSettings.LogError(GeneralEvents.Reference, this, ex.ToString());
+				GeneralEvents.Reference.LogError(this, ex.ToString());
 			}
 		}
 
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}
 			catch (Exception ex)
 			{
-				GlobalSettings.LogError(GeneralEvents.Reference, "Error ", ex);
+				GeneralEvents.Reference.LogError("Error ", ex);
 			}
 		}
 
@@ -346,11 +346,11 @@ namespace Pelralix.TradeTiger.GraphSettings
 				// The request id string is used as the lock object, so callers passing equal but
 				// separately built strings lock different objects.
 				Monitor.Enter(reqId);
-				ai.Enqueue(data);
+				atoMessageQueue.Enqueue(data);
 			}
 			catch (Exception ex)
 			{
-				GlobalSettings.LogError(GeneralEvents.Reference, this, ex.ToString());
+				GeneralEvents.Reference.LogError(this, ex.ToString());
 			}
 		}
 
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}
 			catch (Exception ex)
 			{
-				GlobalSettings.LogError(GeneralEvents.Reference, "Error ", ex);
+				GeneralEvents.Reference.LogError("Error ", ex);
 			}
 		}
 	}

@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       {
         // Errors are logged and not rethrown, so the window stays open with whatever items were
         // added before the failure.
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
     /// <summary>
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
     /// <summary>
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -672,7 +672,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -685,7 +685,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -735,7 +735,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -771,7 +771,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 
@@ -786,7 +786,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       }
       catch (Exception exception)
       {
-        GeneralEvents.LogError(GeneralEvents.Reference, this, Convert.ToString(exception));
+        GeneralEvents.Reference.LogError(this, Convert.ToString(exception));
       }
     }
 

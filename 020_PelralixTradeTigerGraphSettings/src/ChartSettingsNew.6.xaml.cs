@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             
             try
             {
-                GlobalMembers.objLogger.LogInfo(string.Empty);
+                GeneralEvents.Reference.LogInfo(string.Empty);
                 if (parentForm != null)
                 {
                     if (parentForm.AlertList != null)
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             catch (Exception ex)
             {
                 // If anything above throws, the window stays open; only the error is logged.
-                GlobalMembers.objLogger.LogException(GeneralEvents.Reference, this, "Error in btnCancel_Click" + ex.Message + ex.StackTrace);
+                GeneralEvents.Reference.LogException(this, "Error in btnCancel_Click" + ex.Message + ex.StackTrace);
             }
         }
 
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception ex)
             {
-                GlobalMembers.objLogger.LogException(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.LogException(this, ex.ToString());
             }
         }
 
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception ex)
             {
-                GlobalMembers.objLogger.LogException(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.LogException(this, ex.ToString());
             }
         }
 
@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
                     pt.X = i;
                     // Y is random in 0..999, so the preview differs on every load.
-                    pt.Y = random.Next(1000); // Fake Value for graph drawing
+                    pt.Y = rnd.Next(1000); // Fake Value for graph drawing
 
                     firstLine.Point = pt;
                     firstNLine.Point = pt;
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception LE)
             {
-                GlobalMembers.objLogger.LogException(GeneralEvents.Reference, this, LE.ToString());
+                GeneralEvents.Reference.LogException(this, LE.ToString());
             }
         }
 
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception LE)
             {
-                GlobalMembers.objLogger.LogException(GeneralEvents.Reference, null, LE.ToString());
+                GeneralEvents.Reference.LogException(null, LE.ToString());
                
             }
             return System.Drawing.FontStyle.Regular;

@@ -14,6 +14,7 @@ namespace DevExpress.Xpf.Editors
         bool syncing;
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
+        public CultureInfo MaskCulture { get; set; }
         public int SelectionStart { get; set; }
         public int SelectionLength { get; set; }
 
