@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference(this, "tbSwapItems" + ex.Message);
+                Global.GeneralEvents.Reference.LogException(this, "tbSwapItems" + ex.Message);
             }
         }
         /// <summary>
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference(this, " btnChartToolBarDefault_Click" + ex.Message);
+                Global.GeneralEvents.Reference.LogException(this, " btnChartToolBarDefault_Click" + ex.Message);
             }
         }
 
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference(this, ex.Message);
+                Global.GeneralEvents.Reference.LogException(this, ex.Message);
             }
 
         }

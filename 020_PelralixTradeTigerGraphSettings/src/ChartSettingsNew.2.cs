@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Editors;
 using Pelralix.TradeTiger.Global;
+using StringTable = global::TradeTiger.StringTable;
 
 namespace Pelralix.TradeTiger.GraphSettings;
 
