@@ -47,12 +47,11 @@ namespace Pelralix.TradeTiger.OrderReport
                 int dataRecordCount = Convert.ToInt32(orderReportHeader.DataRecordCnt);
                 int totalRecordCount = Convert.ToInt32(orderReportHeader.TotalRecordCnt);
 
-                // An "ERR" reply ends the request. The request is marked as requested and the risk
-                // system is told before any rows are read.
+                // An "ERR" reply ends the request. The request is marked as requested before any
+                // rows are read.
                 if ("ERR".Equals(Convert.ToString(orderReportHeader.RetValue), System.StringComparison.Ordinal))
                 {
                     isRequestDownloaded = ReportRequest.IsRequested;
-                    ReportServices.Instance.SendAWOStatusResponseToRMS();
                     return;
                 }
 
@@ -311,41 +310,13 @@ namespace Pelralix.TradeTiger.OrderReport
                     // report starts with no ID.
                     ReportData.LastNseFnoRequestID = string.Empty;
                 }
-                
-                // The risk system is answered only on an administrator terminal, and only once it
-                // has received the AWO. Constants.IsNewReport chooses the message format.
-                if (ReportServices.CheckAWORecievedByRMS())
-                {
-                    if ((int)UserInfo.UserId == (int)Constants.User.Administrator)
-                    {
-                        isRequestDownloaded = ReportRequest.IsRequested;
-                        if (Constants.IsNewReport)
-                        {
-                            ReportServices.Instance.SendNewAWOStatusResponseToRMS();
-                        }
-                        else
-                        {
-                            ReportServices.Instance.SendAWOStatusResponseToRMS();
-                        }
-                        
-                    }
-                }
             }
             catch (System.Exception ex)
             {
-                // A failure still clears the request ID and answers the risk system, so the
-                // request is not left open.
+                // A failure still clears the request ID, so the request is not left open.
                 ReportData.LastNseFnoRequestID = string.Empty;
                 RaiseOnLogger("N Orders-ProcessReport \n OrderReportHeader=" + (orderReportHeader == null ? string.Empty : orderReportHeader.ToString()) + "\n Message=" + ex.Message + "\n" + ex.StackTrace);
                 GeneralEvents.Reference.RaiseStatusLoggedEvent("N Orders-ProcessReport", ex);
-                if (ReportServices.CheckAWORecievedByRMS())
-                {
-                    if ((int)UserInfo.UserId == (int)Constants.User.Administrator)
-                    {
-                        isRequestDownloaded = ReportRequest.IsRequested;
-                        ReportServices.Instance.SendAWOStatusResponseToRMS();
-                    }
-                }
             }
         }
 

@@ -43,8 +43,6 @@ namespace Pelralix.TradeTiger.ReportServices
                 int totalCount = Convert.ToInt32(orderReportHeader.TotalRecords);
                 if (Convert.ToString(orderReportHeader.SequenceNumber) == "88888888888888")
                 {
-                    UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
-
                     RequestUtilityNew.ObjRequestUtilityNew.SetReportRequestStatus();
 
                     return;
@@ -89,7 +87,6 @@ namespace Pelralix.TradeTiger.ReportServices
                                 // record width used to slice every data batch.
                                 ReportsColumnMapping.Instance.SetCmtObjFields(rowData);
                                 ReportsColumnMapping.Instance.SetCmtObjConfFields(rowData);
-                                AddEntryInReportIndit(ReportsName.NCOrder);
 
                                 // CreateBKTRows rebuilds the child tables from dtOrderReport's
                                 // schema. It must run after the headers are set and before any
@@ -313,7 +310,6 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     totalCrntRecdCountNCOrder = 0;
                     isFetchDataRefPresent = false;
-                    UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
 
                     // The final merge runs before CreatePendingChildRows because that method looks
                     // up parent rows in dtOrderReport.
@@ -344,7 +340,6 @@ namespace Pelralix.TradeTiger.ReportServices
                     // Net values are computed after subscribers are notified, so the copy they
                     // received holds the values as they were before this pass.
                     CalculateNetValues();
-                    clsReportHelpers.NotifyReportTimeTakenToRemoteServer(ReportsName.NCOrder, null);
                 }
                 if (isRequestDownloaded == ReportRequest.No)
                 {
@@ -364,8 +359,6 @@ namespace Pelralix.TradeTiger.ReportServices
                 // On any error the running count is reset, so the next download starts from zero
                 // instead of stalling on a total that can no longer match.
                 totalCrntRecdCountNCOrder = 0;
-                UpdateLeadtimeInRepotIndit(ReportsName.NCOrder);
-                clsReportHelpers.NotifyReportTimeTakenToRemoteServer(ReportsName.NCOrder, null);
                 RaiseOnLogger(string.Concat("NCOrder ProcessReport() >> ", ex.Message, " StackTrace : ", ex.StackTrace));
                 if (isRequestDownloaded == ReportRequest.No)
                 {
@@ -968,7 +961,6 @@ namespace Pelralix.TradeTiger.ReportServices
                         if (IsCreationOfConfirmationRequired(inData))
                         {
                             ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
-                            UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                             return;
                         }
 
@@ -979,7 +971,6 @@ namespace Pelralix.TradeTiger.ReportServices
                         // Update value in Parent table
                         UpdateValueInParentTable(inData);
                         ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
-                        UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                     }
                 }
                 else if (UserInfo.UserId == Constants.User.client &&
@@ -988,7 +979,6 @@ namespace Pelralix.TradeTiger.ReportServices
                     if (IsCreationOfConfirmationRequired(inData))
                     {
                         ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
-                        UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                         return;
                     }
 
@@ -997,7 +987,6 @@ namespace Pelralix.TradeTiger.ReportServices
                     // Update value in Parent table
                     UpdateValueInParentTable(inData);
                     ReportsUtility.DataCompleted(ReportsName.NCOrder, inData[16]);
-                    UpdateLeadtimeInRepotIndit(ReportsName.NCOrder, inData[13]);
                 }
             }
             catch (Exception ex)
