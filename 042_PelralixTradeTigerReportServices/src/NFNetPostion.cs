@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     // Currency rows are scaled once here, at completion. Running it again on the
                     // same table would divide them by 100 a second time.
                     GetCalculatedField();
-                    // && binds tighter than ||. The save uses the true flag either for a
+                    // && binds tighter than ||. Market data for the rows is subscribed either for a
                     // back-office server or for a dealer house with advance orders off and the
                     // dynamic cash report flag set to true.
                     if (Constants.IsServer && UserInfo.UserId == Constants.User.BackOffice ||
@@ -298,17 +298,13 @@ namespace Pelralix.TradeTiger.ReportServices
                         AdminSettings.Reference.IsDynCashRptEnablePB.HasValue &&
                         AdminSettings.Reference.IsDynCashRptEnablePB.Value)
                     {
-                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, true);
-                    }
-                    else
-                    {
-                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition);
+                        RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.NCFONetPositionRpt, true);
                     }
                     // Listeners receive a copy of the table, so their reading does not hold the
                     // table lock or see later tick edits.
                     ReportsUtility.DataCompleted(ReportsName.NFNetPosition, GetDefaultDataTable());
                     RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NFNetPosition, Constants.ReportStatus.SearchCompleted);
-                    ReportFill(ReportsName.NFNetPosition, null);
+                    ReportsUtility.ScriptListComplted(ReportsName.NFNetPosition, null);
                 }
                 // A back-office server drops its request after every message, whether or not the
                 // report has completed.
@@ -450,7 +446,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     Convert.ToString(inData[12]) == Constants.UserID ||
                     UserInfo.UserId == Constants.User.DealerHouse &&
                     !AdminSettings.Reference.IsAdvanceOrderEnabled &&
-                    Convert.ToString(inData[12]) == SettingsManager.TerminalID)
+                    Convert.ToString(inData[12]) == Constants.Client_S2KID)
                 {
                     LoadESession(inData);
                     ReportsUtility.DataCompleted(ReportsName.NFNetPosition, inData[14]);
@@ -571,23 +567,17 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     watchItem = new MarketWatchItem();
                     watchItem.InstrumentType = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]);
-                    watchItem.Segment = SharedMethods.GetSegment(Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.InstrumentName]));
                     watchItem.ScripCode = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.ScripCode]);
-                    watchItem.ExpiryDate = Convert.ToString(dtClone.Rows[0][NFNetPositionColumn.ExpiryDate]);
 
-                    // This save rule differs from ProcessReport. Here any back-office session
-                    // takes the true flag, whether or not it is the server.
+                    // This subscription rule differs from ProcessReport. Here any back-office session
+                    // subscribes, whether or not it is the server.
                     if (UserInfo.UserId == Constants.User.BackOffice ||
                         UserInfo.UserId == Constants.User.DealerHouse &&
                         !AdminSettings.Reference.IsAdvanceOrderEnabled &&
                         AdminSettings.Reference.IsDynCashRptEnablePB.HasValue &&
                         AdminSettings.Reference.IsDynCashRptEnablePB.Value)
                     {
-                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, true, watchItem);
-                    }
-                    else
-                    {
-                        DataProvider.SaveLastReport(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NFNetPosition, watchItem);
+                        RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.NCFONetPositionRpt, true, watchItem);
                     }
                 }
             }

@@ -176,12 +176,6 @@ namespace Pelralix.TradeTiger.ReportServices
                                 dataColumnNunmberStart += recordcount;
                                 lock (dtNetPostionReportTemp)
                                 {
-                                    // Column 2 becomes "EOD" when the instrument in column 3 needs
-                                    // no time check and trading is not OPEN. This is applied
-                                    // before the duplicate check, so the stored key already holds
-                                    // the adjusted value.
-                                    data[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(data[3])) ? Convert.ToString(data[2]) : UserInfo.NCStatus != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(data[2]);
-
                                     switch (UserInfo.UserId)
                                     {
                                         case Constants.User.ACE:
@@ -256,7 +250,6 @@ namespace Pelralix.TradeTiger.ReportServices
                             dataColumnNunmberStart += recordcount;
                             lock (dtNetPostionReportTemp)
                             {
-                                finalData[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(finalData[3])) ? Convert.ToString(finalData[2]) : UserInfo.NCStatus != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(finalData[2]);
                                 switch (UserInfo.UserId)
                                 {
                                     case Constants.User.ACE:
@@ -303,16 +296,12 @@ namespace Pelralix.TradeTiger.ReportServices
                     ReportsUtility.DataCompleted(ReportsName.NET_POSITION_REPORTS, dtNetPositionReport);
                     RequestUtilityNew.ObjRequestUtilityNew.AddReportRequest(ReportsName.NET_POSITION_REPORTS, Constants.ReportStatus.DONE);
                     // The ACE role, or the RE role with advanced orders off and both dynamic-cash
-                    // checks passing, refreshes the grid synchronously. All others use the
-                    // asynchronous path. The same condition appears in ProcessConfirmation.
+                    // checks passing, subscribes market data for the turnover rows (as DPSR does for
+                    // its roles). The same condition appears in ProcessConfirmation.
                     if (UserInfo.UserId == Constants.User.ACE || (UserInfo.UserId == Constants.User.RE && AdminSettings.Reference.IsAdvanceOrderEnabled == false && AdminSettings.Reference.IsDynCashRptEnablePB.HasValue && AdminSettings.Reference.IsDynCashRptEnablePB.Value))
                     {
-                        ReceiveDispatcherProcessor.ProcessReportEntryToGridInSync(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, true);
+                        RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.CashNetPositionReport, true);
 
-                    }
-                    else
-                    {
-                        ReceiveDispatcherProcessor.ProcessReportEntryToGrid(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS);
                     }
                 }
 
@@ -382,10 +371,6 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 if (((UserInfo.UserId == Constants.User.ACE) && (string.Equals(Convert.ToString(inData[12]), "ForexMarket"))) || ((UserInfo.UserId == Constants.User.RE) && (!AdminSettings.Reference.IsAdvanceOrderEnabled) && (string.Equals(Convert.ToString(inData[12]), "F&O"))))
                 {
-
-                    // The same EOD adjustment used for report rows, so the confirmation's key
-                    // matches the stored rows.
-                    inData[2] = ReportDataProcessor.IsTimeCheckRequire(Convert.ToString(inData[3])) ? Convert.ToString(inData[2]) : UserInfo.NCStatus != Constants.TradeStatus.OPEN ? "EOD" : Convert.ToString(inData[2]);
                     string exchange = Empty;
                     string scripCode = Empty;
                     var pendingOrderDetails = GetPendingOrderOfNetPositionReport(inData);
@@ -425,8 +410,6 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
 
                     #region FIRADPROCESSING
-                    ReportDataProcessor.AddOrUpdateScripCodeAndSegmentKey(ReportsName.NET_POSITION_REPORTS, "");
-
                     MarketWatchItem item = new MarketWatchItem();
 
                     // The tuple items are assigned crosswise. Item2 (the security code) goes to
@@ -439,11 +422,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
                     if (UserInfo.UserId == Constants.User.ACE || (UserInfo.UserId == Constants.User.RE && AdminSettings.Reference.IsAdvanceOrderEnabled == false && AdminSettings.Reference.IsDynCashRptEnablePB.HasValue && AdminSettings.Reference.IsDynCashRptEnablePB.Value))
                     {
-                        ReceiveDispatcherProcessor.ProcessReportEntryToGridInSync(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, true, item);
-                    }
-                    else
-                    {
-                        ReceiveDispatcherProcessor.ProcessReportEntryToGrid(RequestUtilityNew.ObjRequestUtilityNew, ReportsName.NET_POSITION_REPORTS, item);
+                        RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.CashNetPositionReport, true, item);
                     }
 
                     #endregion
@@ -456,8 +435,7 @@ namespace Pelralix.TradeTiger.ReportServices
         }
 
         /// <summary>
-        /// Recomputes LTP and MTM in the turnover table for the ticked instrument, then always
-        /// forwards the tick to ProcessFirad, even when the table is empty.
+        /// Recomputes LTP and MTM in the turnover table for the ticked instrument.
         /// </summary>
         protected override void ProcessUpdatePrice(Tick tick)
         {
@@ -494,7 +472,6 @@ namespace Pelralix.TradeTiger.ReportServices
                         ProcessNetPositionTurnOverReportUpdateMTMPosition(scripCode, exchange, lastTradePrice);
                     }
                 }
-                ReportDataProcessor.ProcessFirad(RequestUtilityNew.ObjRequestUtilityNew.oDPSR, cashScripMaster, symbol, tick, exchange, tick.Exchange);
             }
             catch (Exception ex)
             {
@@ -611,7 +588,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         values[0] = net = row["TradingSymbol"].ToString();
                         values[1] = scripCode = row["SecurityCode"].ToString();
 
-                        string key = StringForamtWithScripTTModel(scripCode, net);
+                        string key = scripCode;
 
                         // An empty key leaves the series column as "-" and skips the scrip-master
                         // lookup.
@@ -686,7 +663,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         values[0] = net = row["TradingSymbol"].ToString();
                         values[1] = scripCode = row["SecurityCode"].ToString();
 
-                        string key = StringForamtWithScripTTModel(scripCode, net);
+                        string key = scripCode;
 
                         if (IsNullOrEmpty(key))
                         {
@@ -759,7 +736,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         values[0] = net = row["TradingSymbol"].ToString();
                         values[1] = scripCode = row["SecurityCode"].ToString();
 
-                        string key = StringForamtWithScripTTModel(scripCode, net);
+                        string key = scripCode;
 
                         if (IsNullOrEmpty(key))
                         {
@@ -856,7 +833,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     column_value_pairs[0] = exchange = Convert.ToString(foundRows[0]["TradingSymbol"]);
                     column_value_pairs[1] = scripCode = Convert.ToString(foundRows[0]["SecurityCode"]);
-                    asset = StringForamtWithScripTTModel(scripCode, exchange);
+                    asset = scripCode;
                     if (IsNullOrEmpty(asset))
                     {
                         column_value_pairs[2] = "-";
@@ -966,7 +943,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     column_value_pairs[0] = net = Convert.ToString(foundRows[0]["TradingSymbol"]);
                     column_value_pairs[1] = scripCode = Convert.ToString(foundRows[0]["SecurityCode"]);
-                    asset = StringForamtWithScripTTModel(scripCode, net);
+                    asset = scripCode;
 
                     if (IsNullOrEmpty(asset))
                     {
@@ -1043,7 +1020,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         private Tuple<string, string> ForwardOrderOfNetPositionReport(string[] inData)
         {
-            if (!ApplicationConfig.GetApplicationConfig().UIConfig.IsFxEnabled)
+            if (!Constants.IsNewFOReport)
             {
                 return null;
             }
@@ -1081,7 +1058,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     column_value_pairs[0] = net = Convert.ToString(foundRows[0]["TradingSymbol"]);
                     column_value_pairs[1] = scripCode = Convert.ToString(foundRows[0]["SecurityCode"]);
-                    asset = StringForamtWithScripTTModel(scripCode, net);
+                    asset = scripCode;
 
                     if (IsNullOrEmpty(asset))
                     {
@@ -1159,7 +1136,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// </summary>
         private Tuple<string, string> OptionOrderofNetPositionReport(string[] inData)
         {
-            if (!ApplicationConfig.GetApplicationConfig().UIConfig.IsDerivatesEnabled)
+            if (!Constants.IsNewFOReport)
             {
                 return null;
             }
@@ -1196,7 +1173,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 {
                     column_value_pairs[0] = net = Convert.ToString(foundRows[0]["TradingSymbol"]);
                     column_value_pairs[1] = scripCode = Convert.ToString(foundRows[0]["SecurityCode"]);
-                    asset = StringForamtWithScripTTModel(scripCode, net);
+                    asset = scripCode;
 
                     if (IsNullOrEmpty(asset))
                     {
@@ -1385,7 +1362,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                 }
 
-                ReportDataProcessor.SetUIOrderMargin(RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement, totalBuyValue, "TotalBuyValue", totalFutureBuyValue);
+                RequestUtilityNew.ObjRequestUtilityNew.oLimitstatement.ProcessUpdateMTM(totalBuyValue, Constants.NOTEQUITY, totalFutureBuyValue);
             }
             catch (Exception ex)
             {
@@ -1464,7 +1441,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     values[0] = net = row["TradingSymbol"].ToString();
                     values[1] = scripCode = row["SecurityCode"].ToString();
 
-                    string key = StringForamtWithScripTTModel(scripCode, net);
+                    string key = scripCode;
                     if (IsNullOrEmpty(key))
                     {
                         values[2] = "-";
