@@ -405,9 +405,8 @@ namespace Pelralix.TradeTiger.ReportServices
                         Logger.Logger.WriteLog(this, "- DPSR ProcessReport 1948" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + ex.Message + " " + ex.StackTrace);
                     }
                     #endregion
-                    // Back office users with IsDPsrProcess set re-request the module as soon as a
-                    // download ends.
-                    if (AppConstants.IsDPsrProcess)
+                    // A back-office server re-requests the module as soon as a download ends.
+                    if (Constants.IsServer)
                     {
                         if (UserInfo.UserId == Constants.User.BackOffice)
                         {
@@ -423,7 +422,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 Logger.Logger.WriteLog(this, "- DPSR ProcessReport 2025" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + err.Message + " " + err.StackTrace);
                 // The same re-request happens after an error, so the cycle continues even when a
                 // page fails.
-                if (AppConstants.IsDPsrProcess)
+                if (Constants.IsServer)
                 {
                     if (UserInfo.UserId == Constants.User.BackOffice)
                     {
@@ -461,9 +460,6 @@ namespace Pelralix.TradeTiger.ReportServices
                     {
                         UpdateScripList(Tuple.Create(temptable, ReportsName.DPSR));
                         dtDPSRReport.Merge(temptable);
-                        // Runs after the merge, so rows brought in by this batch are handled by
-                        // RemovePositionZeroCondition too.
-                        RemovePositionZeroCondition(dtDPSRReport);
                     }
                 }
                 // Both values are reduced by one before they are passed on. For example, 50 of 200
@@ -564,14 +560,9 @@ namespace Pelralix.TradeTiger.ReportServices
                                 {
                                     foreach (EMFToDPDetail emfToDpItems in RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail)
                                     {
-                                        if (emfToDpItems.EMFScriptDisplayName.Trim().Equals(scripcode.Trim()))
+                                        if (emfToDpItems.ScripCode.Trim().Equals(scripcode.Trim()))
                                         {
-                                            emfToDpItems.PlayerUnitsEMF = Convert.ToInt64(Convert.ToString(dr["PlayerUnits"]).TrimEnd());
-                                            // ISINCode is converted to Int64 here. A value that is
-                                            // not numeric throws and stops the EMF update for
-                                            // every remaining item.
-                                            emfToDpItems.PelralixScripCode = Convert.ToInt64(Convert.ToString(dr["ISINCode"]).TrimEnd());
-                                            emfToDpItems.IsDPSRDataReceived = DPsrShareCount(emfToDpItems);
+                                            emfToDpItems.DPBalanceAC = Convert.ToInt64(Convert.ToString(dr["PlayerUnits"]).TrimEnd());
                                         }
 
                                     }
@@ -1084,6 +1075,17 @@ namespace Pelralix.TradeTiger.ReportServices
         }
 
         #endregion
+
+        /// <summary>
+        /// The EMF-to-DP line a DPSR holding is shared as: its scrip code, its units as the DP
+        /// balance, and EMFType.DPSR (the lines RequestUtilityNew keeps when it clears the others and
+        /// ProcessReport removes before sharing again). Written from its caller; the line holds no
+        /// ISIN.
+        /// </summary>
+        private EMFToDPDetail GetEMFToDPDetail(string scripCode, string isinCode, string playerUnits)
+        {
+            return new EMFToDPDetail { ScripCode = scripCode, DPBalanceAC = Convert.ToInt64(playerUnits), EMFType = EMFType.DPSR };
+        }
 
         /// <summary>
         /// Returns the live table rather than a copy. Callers that read it while ticks arrive need
