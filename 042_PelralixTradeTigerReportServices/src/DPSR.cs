@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.ReportServices
                             // Bulk subscription only happens up to SubScribeLimitApplicable rows.
                             if (dtDPSRReport.Rows.Count <= Constants.MarketWatchScripLimit)
                             {
-                                RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.DPSR, true);
+                                RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.DpsrReport, true);
                             }
                         }
                         RequestUtilityNew.ObjRequestUtilityNew.RaiseOnDynaColo();
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         if ((UserInfo.UserId == Constants.User.BackOffice) || ((UserInfo.UserId == Constants.User.Branch) && !AdminSettings.Reference.IsAdvanceOrderEnabled && AdminSettings.Reference.IsDynCashRptEnablePB.HasValue && AdminSettings.Reference.IsDynCashRptEnablePB.Value))
                         {
 
-                            RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.DPSR, true, item);
+                            RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.DpsrReport, true, item);
                             // Only BSE rows get an extra NSE subscription. An NSE row is already
                             // covered by item.
                             if (item.ExchangeShortName.Equals("BSE") && (MarketData.FetchScrip("NC", scripCode) != null))
@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                     ScripName = MarketData.GetScripName(Constants.SWNSEEquity, scripCode),
                                     ScripCode = scripCode
                                 };
-                                RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.DPSR, true, mktItem);
+                                RequestUtilityNew.ObjRequestUtilityNew.ProcessSubscripUnSubscription(ReportsName.DpsrReport, true, mktItem);
                             }
                         }
                         else
