@@ -15,22 +15,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
     {
         #region EventsAndDelegates
 
-        /// <summary>        
-        /// Invoke Graph Event.
-        /// </summary>
-        /// <param name="sender">Sender object.</param>
-        /// <param name="exchangeName">Scrip exchangeName.</param>
-        /// <param name="scripCode">Scrip scripCode.</param>
-        public delegate void OnInvokeGraphHandler(object sender, string exchangeName, string scripCode);
         /// <summary>
         /// Event to Invoke Graph Event.
         /// </summary>
         public static event OnInvokeGraphHandler InvokeGraph;
-
-        /// <summary>
-        ///  Trade Calculator.
-        /// </summary>
-        public delegate void OnTradeCalculatorHandler();
 
         /// <summary>
         /// Event to Initiate Request..
@@ -38,32 +26,14 @@ namespace Pelralix.TradeTiger.RelativeStrength
         public static event OnTradeCalculatorHandler InvokeTradeCalculator;
 
         /// <summary>
-        /// On Subscription.
-        /// </summary>
-        public delegate void OnSubscriptionHandler();
-
-        /// <summary>
         /// Event to Initiate Request..
         /// </summary>
         public static event OnSubscriptionHandler InvokeSubscriptionRequest;
 
         /// <summary>
-        /// Feed Request handler.
-        /// </summary>
-        /// <param name="sData">Message type.</param>
-        public delegate void OnFeedRequestHanlder(string sData);
-
-        /// <summary>
         ///  Event to Initiate Request..
         /// </summary>
         public static event OnFeedRequestHanlder SendFeedRequest;
-
-        /// <summary>
-        /// On Add To MW and Save Scrip List
-        /// </summary>
-        /// <param name="sender">Sender</param>
-        /// <param name="e">Market Watch Items</param>
-        public delegate void OnAddToMWandSaveScripListHandler(Constants.BullBearNames sender, List<MarketWatchItem> e);
 
         /// <summary>
         ///  Event to Initiate Request..

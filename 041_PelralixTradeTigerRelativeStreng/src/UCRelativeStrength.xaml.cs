@@ -123,6 +123,37 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
         #region Public Events
 
+        /// <summary>        
+        /// Invoke Graph Event.
+        /// </summary>
+        /// <param name="sender">Sender object.</param>
+        /// <param name="exchangeName">Scrip exchangeName.</param>
+        /// <param name="scripCode">Scrip scripCode.</param>
+        public delegate void OnInvokeGraphHandler(object sender, string exchangeName, string scripCode);
+
+        /// <summary>
+        ///  Trade Calculator.
+        /// </summary>
+        public delegate void OnTradeCalculatorHandler();
+
+        /// <summary>
+        /// On Subscription.
+        /// </summary>
+        public delegate void OnSubscriptionHandler();
+
+        /// <summary>
+        /// Feed Request handler.
+        /// </summary>
+        /// <param name="sData">Message type.</param>
+        public delegate void OnFeedRequestHanlder(string sData);
+
+        /// <summary>
+        /// On Add To MW and Save Scrip List
+        /// </summary>
+        /// <param name="sender">Sender</param>
+        /// <param name="e">Market Watch Items</param>
+        public delegate void OnAddToMWandSaveScripListHandler(Constants.BullBearNames sender, List<MarketWatchItem> e);
+
         public event OnInvokeGraphHandler OnInvokeGraph;
 
         public event OnTradeCalculatorHandler OnTradeCalculator;

@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.StockBoard
 {
-	public class FundamentalViewVM : Notifier
+	public partial class FundamentalViewVM : Notifier
 	{
 		public static FundamentalViewVM Reference;
 
