@@ -125,6 +125,34 @@ namespace Pelralix.TradeTiger.Ignite
         /// 
         /// </summary>
         public DateTime UpdateDateTime { get; set; }
+
+        /// <summary>
+        /// Scrip code of the call the alert is set on (the call alert window).
+        /// </summary>
+        public int ScripCode { get; set; }
+
+        /// <summary>
+        /// Alert types chosen in the call alert window: above, below, freeze, above (option 2),
+        /// email and popup.
+        /// </summary>
+        public bool IsAboveActive { get; set; }
+        public bool IsBelowActive { get; set; }
+        public bool IsFreezeActive { get; set; }
+        public bool IsAboveOptTwoActive { get; set; }
+        public bool IsEmailActive { get; set; }
+        public bool IsPopupActive { get; set; }
+
+        /// <summary>
+        /// The call alert window refuses to save unless one of the two amounts is valid.
+        /// </summary>
+        public bool IsAboveAmountValid { get; set; }
+        public bool IsBelowAmountValid { get; set; }
+
+        /// <summary>
+        /// Set by the call alert window: the call has an alert, and it is not being edited.
+        /// </summary>
+        public bool IsCallAlerted { get; set; }
+        public bool IsCallEdting { get; set; }
         #endregion Property Region
 
         #region Private Methods

@@ -153,9 +153,9 @@ namespace Pelralix.TradeTiger.Ignite.View
                 // Re-enable first so restrictions from a previously assigned call do not carry
                 // over.
                 Initialise(true);
-                cIgniteCallAlert = IgniteLogic.Instance.GetCallAlert(_IgniteCallWatchVM.ID);
+                cIgniteCallAlert = IgniteBusinessObjects.IgcBusinessObjects.IgniteCallAlertsbyCallID(_IgniteCallWatchVM.IgniteCallID);
 
-                IgniteCall call = IgniteLogic.Instance.FindCall(_IgniteCallWatchVM.ID);
+                IgniteCall call = IgniteBusinessObjects.IgcBusinessObjects.GetIgniteCallById(_IgniteCallWatchVM.IgniteCallID);
                 // Freeze needs a positive strike price.
                 if (call.StrikePrice <= 0)
                 {
@@ -164,19 +164,19 @@ namespace Pelralix.TradeTiger.Ignite.View
                 // Checks run from the highest ScripType down, so each branch applies alone: 5 or
                 // more disables Freeze, Below, Popup and Above; 4 disables Above and Below; 3
                 // disables only Above.
-                if (call.ScripType >= 5)
+                if (Convert.ToInt32(call.ScripType) >= 5)
                 {
                     chkIsFreezed.IsEnabled = false;
                     chkIsBelow.IsEnabled = false;
                     chkIsPopup.IsEnabled = false;
                     chkIsAbove.IsEnabled = false;
                 }
-                else if (call.ScripType >= 4)
+                else if (Convert.ToInt32(call.ScripType) >= 4)
                 {
                     chkIsAbove.IsEnabled = false;
                     chkIsBelow.IsEnabled = false;
                 }
-                else if (call.ScripType >= 3)
+                else if (Convert.ToInt32(call.ScripType) >= 3)
                 {
                     chkIsAbove.IsEnabled = false;
                 }
@@ -186,10 +186,10 @@ namespace Pelralix.TradeTiger.Ignite.View
                 if (cIgniteCallAlert == null)
                 {
                     cIgniteCallAlert = new CIgniteCallAlert();
-                    cIgniteCallAlert.Id = _IgniteCallWatchVM.ID;
+                    cIgniteCallAlert.IgcCallID = _IgniteCallWatchVM.IgniteCallID;
                     cIgniteCallAlert.ScripCode = _IgniteCallWatchVM.ScripCode;
-                    cIgniteCallAlert.AlertDate = _IgniteCallWatchVM.CallDate;
-                    cIgniteCallAlert.ClientCode = GeneralEvents.ClientCode;
+                    cIgniteCallAlert.UpdateDateTime = _IgniteCallWatchVM.InitDateTime;
+                    cIgniteCallAlert.LoginId = GeneralEvents.ClientCode;
                     _IgniteCallWatchVM.OriginalCallAlert = null;
                 }
                 else
@@ -251,14 +251,14 @@ namespace Pelralix.TradeTiger.Ignite.View
                 }
 
 
-                // The call is marked attached and the edited alert becomes its CallPerformance
+                // The call is marked attached and the edited alert becomes its CallAlert
                 // before subscribers are told.
-                _IgniteCallWatchVM.IsCallAttached = true;
-                _IgniteCallWatchVM.CallPerformance = cIgniteCallAlert;
-                IgniteLogic.Instance.UpdateCall(_IgniteCallWatchVM.CallPerformance);
+                _IgniteCallWatchVM.IsAlert = true;
+                _IgniteCallWatchVM.CallAlert = cIgniteCallAlert;
+                IgniteBusinessObjects.IgcBusinessObjects.AddIgniteCallAlert(_IgniteCallWatchVM.CallAlert);
                 if (_IgniteCallSaveAlertEvent != null)
                 {
-                    _IgniteCallSaveAlertEvent.Invoke(_IgniteCallWatchVM.CallPerformance);
+                    _IgniteCallSaveAlertEvent.Invoke(_IgniteCallWatchVM.CallAlert);
                 }
                 Close();
             }
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Ignite.View
             try
             {
                 CIgniteCallAlert alert = new CIgniteCallAlert();
-                alert.Id = _IgniteCallWatchVM.ID;
+                alert.IgcCallID = _IgniteCallWatchVM.IgniteCallID;
                 // The casts throw if a checkbox is in the indeterminate (null) state; the catch
                 // then logs and null is returned.
                 alert.IsAboveActive = (bool)chkIsAbove.IsChecked;
@@ -287,10 +287,10 @@ namespace Pelralix.TradeTiger.Ignite.View
                 alert.IsEmailActive = (bool)chkIsEmail.IsChecked;
                 alert.IsAboveOptTwoActive = (bool)chkIsAboveOptTwo.IsChecked;
                 alert.IsCallAlerted = true;
-                alert.ClientCode = GeneralEvents.ClientCode;
+                alert.LoginId = GeneralEvents.ClientCode;
                 alert.IsCallEdting = false;
                 alert.ScripCode = _IgniteCallWatchVM.ScripCode;
-                alert.AlertDate = DateTime.Now;
+                alert.UpdateDateTime = DateTime.Now;
                 return alert;
             }
             catch (Exception ds)
@@ -309,8 +309,8 @@ namespace Pelralix.TradeTiger.Ignite.View
             try
             {
 
-                _IgniteCallWatchVM.IsCallAttached = false;
-                IgniteLogic.Instance.RemoveCallAlert(_IgniteCallWatchVM.ID);
+                _IgniteCallWatchVM.IsAlert = false;
+                IgniteBusinessObjects.IgcBusinessObjects.RemoveIgniteCallAlert(_IgniteCallWatchVM.IgniteCallID);
                 if (_IgniteCallDeleteAlertAgrs != null)
                 {
                     _IgniteCallDeleteAlertAgrs.Invoke(GetNewAlert());

@@ -24,6 +24,11 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         public string RecoType { get { return IgniteBusinessObjects.IgcBusinessObjects.GetIgniteRecoTypebyID(RecoID); } }
         public bool IsAlert { get; set; }
         public CIgniteCallAlert CallAlert { get; set; }
+        /// <summary>
+        /// Copy of the stored alert taken when the call alert window opens (null when the call had
+        /// none), so Save can tell an unchanged alert.
+        /// </summary>
+        public CIgniteCallAlert OriginalCallAlert { get; set; }
 
         /// <summary>
         /// Takes every field of the received call; the price last shown becomes PreviousCMP, so
