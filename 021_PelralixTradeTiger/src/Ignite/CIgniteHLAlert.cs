@@ -113,6 +113,32 @@ namespace Pelralix.TradeTiger.Ignite
         /// 
         /// </summary>
         public DateTime UpdateDateTime { get; set; }
+
+        /// <summary>
+        /// Email notice chosen in the hit level alert window (SMS is IsSMS).
+        /// </summary>
+        public bool IsEmailSelected { get; set; }
+
+        /// <summary>
+        /// Conditions chosen in the hit level alert window: high, low, open and close.
+        /// </summary>
+        public bool IsHighSelected { get; set; }
+        public bool IsLowSelected { get; set; }
+        public bool IsOpenSelected { get; set; }
+        public bool IsCloseSelected { get; set; }
+
+        /// <summary>
+        /// Taken from the hit list row when the window makes a new alert.
+        /// </summary>
+        public bool IsIchartCmdReceived { get; set; }
+        public bool IsSubscribed { get; set; }
+
+        /// <summary>
+        /// Set by the hit level alert window on each load: the alert shows, and the condition
+        /// group is disabled.
+        /// </summary>
+        public bool ShowAlert { get; set; }
+        public bool IsConditionEnabled { get; set; }
         #endregion Property Region
 
         #region Private Methods

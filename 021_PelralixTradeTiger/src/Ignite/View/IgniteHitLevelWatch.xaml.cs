@@ -38,36 +38,36 @@ namespace Pelralix.TradeTiger.Ignite.View
             try
             {
                 // At least one notification channel and one condition must be chosen before
-                // anything is queued.
-                if (this.cIgniteHLAlert.IsEmailSelected == false
-                         && this.cIgniteHLAlert.IsSmsSelected == false)
+                // anything is stored.
+                if (this.cIgniteHitsAlert.IsEmailSelected == false
+                         && this.cIgniteHitsAlert.IsSMS == false)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MStatus.NoActionSelectedErrorMsg);
                     return;
                 }
 
-                if (this.cIgniteHLAlert.IsHighSelected == false && this.cIgniteHLAlert.IsLowSelected == false
-                         && this.cIgniteHLAlert.IsOpenSelected == false && this.cIgniteHLAlert.IsCloseSelected == false)
+                if (this.cIgniteHitsAlert.IsHighSelected == false && this.cIgniteHitsAlert.IsLowSelected == false
+                         && this.cIgniteHitsAlert.IsOpenSelected == false && this.cIgniteHitsAlert.IsCloseSelected == false)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MStatus.NoConditionSelectedErrorMsg);
                     return;
                 }
 
-                // When the alert matches the hit data the dialog closes without queueing or
-                // raising the save event.
-                if (MIgnite.CheckForHLAlert(this.cIgniteHLAlert, this.IgHitListVM.HitData))
+                // When the alert equals the one stored before (CurHLAlert) the dialog closes without
+                // storing it or raising the save event.
+                if (this.cIgniteHitsAlert.Equals(this.IgHitListVM.CurHLAlert))
                 {
                     OnWindowClosing();
                     return;
                 }
 
 
-                // The alert is attached to the hit list view model before queueing so handlers of
+                // The alert is attached to the hit list view model before storing so handlers of
                 // the save event see it.
                 this.IgHitListVM.IsAlertWindowOpen = true;
-                this.IgHitListVM.HLAlert = this.cIgniteHLAlert;
+                this.IgHitListVM.HLAlert = this.cIgniteHitsAlert;
 
-                MClient.Enqueue(MClient.MainVM, this.IgHitListVM.HLAlert);
+                IgniteBusinessObjects.IgcBusinessObjects.AddIgniteHLAlert(this.IgHitListVM.HLAlert);
 
                 if (this.OnIgniteHLSaveAlert != null)
                 {
@@ -88,13 +88,13 @@ namespace Pelralix.TradeTiger.Ignite.View
             try
             {
                 this.IgHitListVM.IsAlertWindowOpen = false;
-                // Cancel dequeues by script code, removing any queued alert for this script, not
-                // only the one edited here.
-                MClient.Dequeue(MClient.MainVM, this.IgHitListVM.ScripCode);
+                // Cancel removes the stored alert of this hit list row (by its id), not only the one
+                // edited here.
+                IgniteBusinessObjects.IgcBusinessObjects.RemoveIgniteHLAlert(this.IgHitListVM.HitListID);
 
                 if (this.OnIgniteHLDeleteAlert != null)
                 {
-                    this.OnIgniteHLDeleteAlert(this.cIgniteHLAlert);
+                    this.OnIgniteHLDeleteAlert(this.cIgniteHitsAlert);
                 }
 
                 OnWindowClosing();
@@ -112,8 +112,8 @@ namespace Pelralix.TradeTiger.Ignite.View
         #region Properties
         public IgniteHitListVM IgHitListVM
         {
-            // Setting the view model reloads the alert for its script code, so it must be set
-            // after the instance exists and has a script code.
+            // Setting the view model reloads the alert for its hit list row, so it must be set
+            // after the instance exists and has its id.
             set
             {
                 this.objHitsHitVM = value;
@@ -144,31 +144,31 @@ namespace Pelralix.TradeTiger.Ignite.View
         {
             try
             {
-                // An existing alert for the script is edited in place; a clone is kept in
+                // An existing alert for the row is edited in place; a clone is kept in
                 // CurHLAlert as the earlier state.
-                this.cIgniteHLAlert = MIgnite.GetIgHitsAlert(MClient.MainVM, this.IgHitListVM.ScripCode);
-                if (this.cIgniteHLAlert == null)
+                this.cIgniteHitsAlert = IgniteBusinessObjects.IgcBusinessObjects.IgniteHLAlertsbyCallID(this.IgHitListVM.HitListID);
+                if (this.cIgniteHitsAlert == null)
                 {
                     // A new alert is filled from the hit list view model and the current user, and
                     // CurHLAlert is cleared to mark that none existed.
-                    this.cIgniteHLAlert = MIgnite.CreateCIgniteHLAlert();
-                    this.cIgniteHLAlert.ScripCode = this.IgHitListVM.ScripCode;
-                    this.cIgniteHLAlert.IsIchartCmdReceived = this.IgHitListVM.IsIchartCmdReceived;
-                    this.cIgniteHLAlert.IsSubscribed = this.IgHitListVM.IsSubscribed;
-                    this.cIgniteHLAlert.UserId = MClient.ID;
+                    this.cIgniteHitsAlert = new CIgniteHLAlert();
+                    this.cIgniteHitsAlert.IgcHitListID = this.IgHitListVM.HitListID;
+                    this.cIgniteHitsAlert.IsIchartCmdReceived = this.IgHitListVM.IsIchartCmdReceived;
+                    this.cIgniteHitsAlert.IsSubscribed = this.IgHitListVM.IsSubscribed;
+                    this.cIgniteHitsAlert.LoginId = Constants.LoginID;
                     this.IgHitListVM.CurHLAlert = null;
                 }
                 else
                 {
-                    this.IgHitListVM.CurHLAlert = this.cIgniteHLAlert.Clone() as CIgniteHLAlert;
+                    this.IgHitListVM.CurHLAlert = this.cIgniteHitsAlert.Clone() as CIgniteHLAlert;
                 }
 
 
-                this.cIgniteHLAlert.ShowAlert = true;
+                this.cIgniteHitsAlert.ShowAlert = true;
                 // The condition group is disabled on every load, whether the alert is new or
                 // existing.
-                this.cIgniteHLAlert.IsConditionEnabled = false;
-                this.DataContext = this.cIgniteHLAlert;
+                this.cIgniteHitsAlert.IsConditionEnabled = false;
+                this.DataContext = this.cIgniteHitsAlert;
             }
             #region catch
             catch (Exception ex)

@@ -7,6 +7,22 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     {
         public IgniteHitListVM() { }
 
+        /// <summary>
+        /// A chart command was received for the row (the watch then keeps the row's windows
+        /// from opening or closing); whether the row's scrip is subscribed.
+        /// </summary>
+        public bool IsIchartCmdReceived { get; set; }
+        public bool IsSubscribed { get; set; }
+
+        /// <summary>
+        /// The hit level alert window: set on save, cleared on cancel; the alert saved
+        /// (HLAlert), and a copy of the stored alert taken when the window opened (CurHLAlert,
+        /// null when the row had none).
+        /// </summary>
+        public bool IsAlertWindowOpen { get; set; }
+        public CIgniteHLAlert HLAlert { get; set; }
+        public CIgniteHLAlert CurHLAlert { get; set; }
+
         public IgniteHitListVM(IIgniteHitList hitList)
         {
             HitListID = hitList.HitListID; TradeID = hitList.TradeID; AssetID = hitList.AssetID; StatusID = hitList.StatusID;
