@@ -23,6 +23,9 @@ namespace Pelralix.TradeTiger.Global
         public ObservableCollectionEx() : base()
         { }
 
+        public ObservableCollectionEx(IEnumerable<T> collection) : base(collection)
+        { }
+
         /// <summary>
         /// Subscriptions are redirected here so the base class's own event never fires and each
         /// handler can be called on its own thread.

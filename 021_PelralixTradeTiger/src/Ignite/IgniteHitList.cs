@@ -64,6 +64,8 @@ namespace Pelralix.TradeTiger.Ignite
         // The hit list's state (its eCallState name), price level tag, levels and ranges, alert
         // type and where it is shown, as the business objects read them.
         public string sCallState { get; set; }
+        // The hit's price category (the hit list popup, looking a hit up by stock, skips "SS3").
+        public string PRicecatigory { get; set; }
         public int sPriceLevel { get; set; }
         public float ResSupplyLevel { get; set; }
         public float StopLoss { get; set; }

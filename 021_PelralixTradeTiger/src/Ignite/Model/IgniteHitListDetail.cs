@@ -60,6 +60,13 @@ namespace Pelralix.TradeTiger.Ignite.Model
         public int DisClosedQty { get; set; }
         public decimal DisClosedPrice { get; set; }
 
+        // The zone a detail row stands for in the hit list popup: its flag (SS1, SS2, DD1, DD2),
+        // zone type and entry and target prices, shown as "type-entry-target".
+        public string SS_DD_Flag { get; set; }
+        public string ZoneType { get; set; }
+        public decimal ZProEntryPrice { get; set; }
+        public decimal ZProTargetPrice { get; set; }
+
         // The scrip, trade type, status, remark and user depth levels that a detail copy carries
         // over, each with the setter the business objects call.
         public int ScripCode { get; set; }

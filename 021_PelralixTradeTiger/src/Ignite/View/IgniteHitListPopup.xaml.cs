@@ -29,12 +29,12 @@ namespace Pelralix.TradeTiger.Ignite.View
 
                 // The view wraps a fresh collection built from the store's list, so later changes
                 // to the store's own list are not reflected here.
-                var hitLists = new ObservableCollectionEx<IgniteHitList>(IgniteStaticDataStore.GetIgniteHitList());
+                var hitLists = new ObservableCollectionEx<IgniteHitList>(IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHitList());
                 fIgnitePopupHL = CollectionViewSource.GetDefaultView(hitLists);
 
-                // Sorting by IgnId descending, then moving to the last item, makes the lowest
-                // IgnId current. For ids 5, 3, 9 the order is 9, 5, 3 and 3 is shown first.
-                IgnitePopupHL.SortDescriptions.Add(new SortDescription("IgnId", ListSortDirection.Descending));
+                // Sorting by HitListID descending, then moving to the last item, makes the lowest
+                // HitListID current. For ids 5, 3, 9 the order is 9, 5, 3 and 3 is shown first.
+                IgnitePopupHL.SortDescriptions.Add(new SortDescription("HitListID", ListSortDirection.Descending));
                 var val = IgnitePopupHL.MoveCurrentToLast();
                 // The zone and flag properties are computed from CurrentItem, so their bindings
                 // only refresh when this is raised after a move.
@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.Ignite.View
             }
             catch (Exception ex)
             {
-                Framework.LogException(GeneralEvents.Reference, this, ex);
+                ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
             }
 
         }
@@ -57,17 +57,17 @@ namespace Pelralix.TradeTiger.Ignite.View
         /// </summary>
         private void ButtonsVisibility()
         {
-            RaisePropertyChanged(nameof(SS1UpdateFlag));
-            RaisePropertyChanged(nameof(SS2UpdateFlag));
-            RaisePropertyChanged(nameof(DD1UpdateFlag));
-            RaisePropertyChanged(nameof(DD2UpdateFlag));
+            OnPropertyChanged(nameof(SS1UpdateFlag));
+            OnPropertyChanged(nameof(SS2UpdateFlag));
+            OnPropertyChanged(nameof(DD1UpdateFlag));
+            OnPropertyChanged(nameof(DD2UpdateFlag));
 
-            RaisePropertyChanged(nameof(TradeTypeName));
-            RaisePropertyChanged(nameof(SS1Zone));
-            RaisePropertyChanged(nameof(SS2Zone));
+            OnPropertyChanged(nameof(TradeTypeName));
+            OnPropertyChanged(nameof(SS1Zone));
+            OnPropertyChanged(nameof(SS2Zone));
 
-            RaisePropertyChanged(nameof(DD1Zone));
-            RaisePropertyChanged(nameof(DD2Zone));
+            OnPropertyChanged(nameof(DD1Zone));
+            OnPropertyChanged(nameof(DD2Zone));
         }
 
         public bool MovetoParticularHLItem(string exchange, string scripName, int ignId = 0)
@@ -80,14 +80,14 @@ namespace Pelralix.TradeTiger.Ignite.View
                 // whose PRicecatigory is not SS3.
                 if (ignId == 0)
                 {
-                    ignHitList = IgniteStaticDataStore.GetIgniteHitList().Where(hit =>
+                    ignHitList = IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHitList().Where(hit =>
                         hit.Name == scripName &&
                         hit.Exchange == exchange &&
                         hit.PRicecatigory != @"SS3").FirstOrDefault();
                 }
                 else
                 {
-                    ignHitList = IgniteStaticDataStore.GetIgniteHitList().Where(hit => hit.IgnId.Equals(ignId)).FirstOrDefault();
+                    ignHitList = IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHitList().Where(hit => hit.HitListID.Equals(ignId)).FirstOrDefault();
 
                 }
                 if (ignHitList != null)
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.Ignite.View
                     isFound = IgnitePopupHL.MoveCurrentTo(ignHitList);
                     if (!isFound)
                     {
-                        // The fallback ignores IgnId and PRicecatigory, so it takes the first item
+                        // The fallback ignores HitListID and PRicecatigory, so it takes the first item
                         // in sorted order with that name and exchange. If none is found, isFound
                         // ends up false.
                         var temp = IgnitePopupHL.OfType<IgniteHitList>().AsEnumerable().Where<IgniteHitList>((ignHl) => (ignHl.Name == ignHitList.Name && ignHl.Exchange == ignHitList.Exchange)).FirstOrDefault();
@@ -120,13 +120,13 @@ namespace Pelralix.TradeTiger.Ignite.View
                         // The last position is worked out from the store's count, not the view's.
                         // This holds only while the two lists have the same length. With 4 items,
                         // Next is disabled at position 3.
-                        btnNext.IsEnabled = IgnitePopupHL.CurrentPosition != IgniteStaticDataStore.GetIgniteHitList().Count - 1;
+                        btnNext.IsEnabled = IgnitePopupHL.CurrentPosition != IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHitList().Count - 1;
                     }
                 }
             }
             catch (Exception ex)
             {
-                Framework.LogException(GeneralEvents.Reference, this, ex);
+                ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
             }
             return isFound;
         }
@@ -138,19 +138,19 @@ namespace Pelralix.TradeTiger.Ignite.View
         private void UpdateNavigationButtons()
         {
             btnPrev.IsEnabled = IgnitePopupHL.CurrentPosition != 0;
-            btnNext.IsEnabled = IgnitePopupHL.CurrentPosition != IgniteStaticDataStore.GetIgniteHitList().Count - 1;
+            btnNext.IsEnabled = IgnitePopupHL.CurrentPosition != IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHitList().Count - 1;
         }
 
         private void MovePreviousItem(object parameters)
         {
             try
             {
-                var val = IgnitePopupHL.MovePrevious();
+                var val = IgnitePopupHL.MoveCurrentToPrevious();
                 ButtonsVisibility();
             }
             catch (Exception ex)
             {
-                Framework.LogException(GeneralEvents.Reference, this, ex);
+                ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
             }
         }
 
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.Ignite.View
 
             try
             {
-                var val = IgnitePopupHL.MovePrevious();
+                var val = IgnitePopupHL.MoveCurrentToPrevious();
                 ButtonsVisibility();
 
                 btnPrev.IsEnabled = IgnitePopupHL.CurrentPosition != 0;
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.Ignite.View
             }
             catch (Exception ex)
             {
-                Framework.LogException(GeneralEvents.Reference, this, ex);
+                ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
 
             }
 
@@ -191,12 +191,12 @@ namespace Pelralix.TradeTiger.Ignite.View
         {
             try
             {
-                var valn = IgnitePopupHL.MoveNext();
+                var valn = IgnitePopupHL.MoveCurrentToNext();
                 ButtonsVisibility();
             }
             catch (Exception ex)
             {
-                Framework.LogException(GeneralEvents.Reference, this, ex);
+                ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
             }
         }
 
@@ -204,18 +204,18 @@ namespace Pelralix.TradeTiger.Ignite.View
         {
             try
             {
-                var valn = IgnitePopupHL.MoveNext();
+                var valn = IgnitePopupHL.MoveCurrentToNext();
                 ButtonsVisibility();
 
                 // After stepping forward there is always an item behind, so Prev can be enabled
                 // without checking.
                 btnPrev.IsEnabled = true;
-                btnNext.IsEnabled = IgnitePopupHL.CurrentPosition != IgniteStaticDataStore.GetIgniteHitList().Count - 1;
+                btnNext.IsEnabled = IgnitePopupHL.CurrentPosition != IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHitList().Count - 1;
 
             }
             catch (Exception ex)
             {
-                Framework.LogException(GeneralEvents.Reference, this, ex);
+                ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
 
             }
         }
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.Ignite.View
         /// </summary>
         private bool KeyPressedEventNext(object parameters)
         {
-            if (IgnitePopupHL.CurrentPosition != IgniteStaticDataStore.GetIgniteHitList().Count - 1)
+            if (IgnitePopupHL.CurrentPosition != IgniteBusinessObjects.IgcBusinessObjects.GetIgniteHitList().Count - 1)
             {
                 return true;
             }
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.Ignite.View
             }
             catch (Exception ex)
             {
-                Framework.LogException(GeneralEvents.Reference, this, ex);
+                ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
             }
         }
 
@@ -269,11 +269,11 @@ namespace Pelralix.TradeTiger.Ignite.View
         {
             try
             {
-                CloseScreen();
+                ForceHidden();
             }
             catch (Exception ex)
             {
-                Framework.LogException(GeneralEvents.Reference, this, ex);
+                ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
             }
         }
 
@@ -302,13 +302,12 @@ namespace Pelralix.TradeTiger.Ignite.View
                         return string.Empty;
                     }
 
-                    // StrategyId is mapped to the strategy group name that is shown on the second
-                    // row.
-                    return IgniteStaticDataStore.GetSSSGroupNameFromKey(ign.StrategyId);
+                    // The strategy group name of the hit is shown on the second row.
+                    return ign.StrGroupName;
                 }
                 catch (Exception ex)
                 {
-                    Framework.LogException(GeneralEvents.Reference, this, ex);
+                    ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
                     // Any failure is logged and shown as a blank line, so one bad item does not
                     // break the popup.
                     return string.Empty;
@@ -330,12 +329,12 @@ namespace Pelralix.TradeTiger.Ignite.View
                     // Only the first detail row flagged DD1 is used. The text is
                     // ZoneType-entry-target; for example, type Z, entry 100 and target 120 give
                     // "Z-100-120". If there is no such row, the text is blank.
-                    var details = ign.IgniteHitListDetails.Where(x => x.SS_DD_Flag == "DD1").Select(x => new { zoneType = x.ZoneType, entry = x.ZProEntryPrice, target = x.ZProTargetPrice }).FirstOrDefault();
+                    var details = ign.LstHitListDetail.Where(x => x.SS_DD_Flag == "DD1").Select(x => new { zoneType = x.ZoneType, entry = x.ZProEntryPrice, target = x.ZProTargetPrice }).FirstOrDefault();
                     return details != null ? string.Format("{0}-{1}-{2}", details.zoneType, details.entry, details.target) : string.Empty;
                 }
                 catch (Exception ex)
                 {
-                    Framework.LogException(GeneralEvents.Reference, this, ex);
+                    ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
                     return string.Empty;
                 }
             }
@@ -352,12 +351,12 @@ namespace Pelralix.TradeTiger.Ignite.View
                         return string.Empty;
                     }
                     // Same format as DD1Zone, taken from the first DD2 row.
-                    var details = ign.IgniteHitListDetails.Where(x => x.SS_DD_Flag == "DD2").Select(x => new { zoneType = x.ZoneType, entry = x.ZProEntryPrice, target = x.ZProTargetPrice }).FirstOrDefault();
+                    var details = ign.LstHitListDetail.Where(x => x.SS_DD_Flag == "DD2").Select(x => new { zoneType = x.ZoneType, entry = x.ZProEntryPrice, target = x.ZProTargetPrice }).FirstOrDefault();
                     return details != null ? string.Format("{0}-{1}-{2}", details.zoneType, details.entry, details.target) : string.Empty;
                 }
                 catch (Exception ex)
                 {
-                    Framework.LogException(GeneralEvents.Reference, this, ex);
+                    ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
                     return string.Empty;
                 }
             }
@@ -374,12 +373,12 @@ namespace Pelralix.TradeTiger.Ignite.View
                         return string.Empty;
                     }
                     // Same format as DD1Zone, taken from the first SS1 row.
-                    var details = ign.IgniteHitListDetails.Where(x => x.SS_DD_Flag == "SS1").Select(x => new { zoneType = x.ZoneType, entry = x.ZProEntryPrice, target = x.ZProTargetPrice }).FirstOrDefault();
+                    var details = ign.LstHitListDetail.Where(x => x.SS_DD_Flag == "SS1").Select(x => new { zoneType = x.ZoneType, entry = x.ZProEntryPrice, target = x.ZProTargetPrice }).FirstOrDefault();
                     return details != null ? string.Format("{0}-{1}-{2}", details.zoneType, details.entry, details.target) : string.Empty;
                 }
                 catch (Exception ex)
                 {
-                    Framework.LogException(GeneralEvents.Reference, this, ex);
+                    ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
                     return string.Empty;
                 }
             }
@@ -397,12 +396,12 @@ namespace Pelralix.TradeTiger.Ignite.View
                     }
                     
                     // Same format as DD1Zone, taken from the first SS2 row.
-                    var details = ign.IgniteHitListDetails.Where(x => x.SS_DD_Flag == "SS2").Select(x => new {zoneType= x.ZoneType,entry = x.ZProEntryPrice, target = x.ZProTargetPrice }).FirstOrDefault();
+                    var details = ign.LstHitListDetail.Where(x => x.SS_DD_Flag == "SS2").Select(x => new {zoneType= x.ZoneType,entry = x.ZProEntryPrice, target = x.ZProTargetPrice }).FirstOrDefault();
                     return details != null ? string.Format("{0}-{1}-{2}", details.zoneType, details.entry, details.target) : string.Empty;
                 }
                 catch (Exception ex)
                 {
-                    Framework.LogException(GeneralEvents.Reference, this, ex);
+                    ExceptionLogger.LogException(GeneralEvents.Reference, this, ex);
                     return string.Empty;
                 }
             }
@@ -422,7 +421,7 @@ namespace Pelralix.TradeTiger.Ignite.View
                 }
                 // The star is hidden only when an SS1 row has UpdateFlag 2. It stays visible when
                 // no SS1 row exists at all, even though the zone text is then blank.
-                var details = ign.IgniteHitListDetails.Where(x => x.SS_DD_Flag == "SS1" && x.UpdateFlag == 2).FirstOrDefault();
+                var details = ign.LstHitListDetail.Where(x => x.SS_DD_Flag == "SS1" && x.IghdUpdateFlag == 2).FirstOrDefault();
 
                 if (details != null)
                 {
@@ -444,7 +443,7 @@ namespace Pelralix.TradeTiger.Ignite.View
                 }
 
                 // Same rule as SS1UpdateFlag, applied to SS2 rows.
-                var details = ign.IgniteHitListDetails.Where(x => x.SS_DD_Flag == "SS2" && x.UpdateFlag == 2).FirstOrDefault();
+                var details = ign.LstHitListDetail.Where(x => x.SS_DD_Flag == "SS2" && x.IghdUpdateFlag == 2).FirstOrDefault();
                 if (details != null)
                 {
                     return Visibility.Collapsed;
@@ -463,7 +462,7 @@ namespace Pelralix.TradeTiger.Ignite.View
                 }
 
                 // Same rule as SS1UpdateFlag, applied to DD1 rows.
-                var details = ign.IgniteHitListDetails.Where(x => x.SS_DD_Flag == "DD1" && x.UpdateFlag == 2).FirstOrDefault();
+                var details = ign.LstHitListDetail.Where(x => x.SS_DD_Flag == "DD1" && x.IghdUpdateFlag == 2).FirstOrDefault();
                 if (details != null)
                 {
                     return Visibility.Collapsed;
@@ -483,7 +482,7 @@ namespace Pelralix.TradeTiger.Ignite.View
                 }
 
                 // Same rule as SS1UpdateFlag, applied to DD2 rows.
-                var details = ign.IgniteHitListDetails.Where(x => x.SS_DD_Flag == "DD2" && x.UpdateFlag == 2).FirstOrDefault();
+                var details = ign.LstHitListDetail.Where(x => x.SS_DD_Flag == "DD2" && x.IghdUpdateFlag == 2).FirstOrDefault();
                 if (details != null)
                 {
                     return Visibility.Collapsed;
