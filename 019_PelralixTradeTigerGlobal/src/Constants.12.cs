@@ -5392,6 +5392,8 @@ namespace Pelralix.TradeTiger.Global
             public const string DynamicRep = "DynamicRep";
             public const string FillsView = "FillsView";
             public const string ServerSelection = "ServerSelection";
+            // The feedback screen's message for a mail service that refuses the log-in; holds its own name.
+            public static string CancelError = "CancelError";
         }
         public static class XLT_Refreshmethods
         {

@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
                 // the outer catch logs it and the start-up log lines below are skipped.
                 Directory.SetCurrentDirectory(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath));
 
-                FileInfo fInfo = new FileInfo(System.Windows.Forms.Application.ExecutablePath);
+                System.IO.FileInfo fInfo = new System.IO.FileInfo(System.Windows.Forms.Application.ExecutablePath);
                 Constants.Logger.LogInfo("Started Application Version: " + Constants.tradetigerVersion + " Compiled on: " + fInfo.LastWriteTime.ToString() + " Created on: " + fInfo.CreationTime.ToString());
                 Constants.Logger.LogInfo("Started Application at:" + Global.Constants.StartUpApplicationPath);
                 // AppStartDate is taken from exchange time, not from the local clock.

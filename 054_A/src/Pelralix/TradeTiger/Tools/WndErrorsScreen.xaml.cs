@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.Tools
             {
                 if (SystemConfigInfo.Reference != null)
                 {
-                    ZERODHAREGINFO = SystemConfigInfo.Reference.GetParameterValue(SysParameter.ACMAINTFILENO);
+                    ZERODHAREGINFO = SystemConfigInfo.Reference.GetSystemInfo(SysParameter.ACMAINTFILENO);
                     // Only the prefix text is removed; the rest of the parameter value is kept as
                     // it stands.
                     ZERODHAREGINFO = ZERODHAREGINFO.Replace("ZERODHAREG=", "");
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.Tools
 
         private bool IsValidEmail()
         {
-            return new Regex(RegexExp.EmailRegexValidation).IsMatch(txtMail.Text);
+            return new Regex(Constants.Characters).IsMatch(txtMail.Text);
         }
 
         private bool IsValidContactNo()
@@ -1133,8 +1133,8 @@ namespace Pelralix.TradeTiger.Tools
                         // delegate before the return below.
                         Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate()
                         {
-                            GeneralEvents.Reference.publishInfoEvents(this, WindowName.CancelError);
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(WindowName.CancelError, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            GeneralEvents.Reference.publishInfoEvents(this, Constants.WindowName.CancelError);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(Constants.WindowName.CancelError, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             // The proxy is switched on before the settings dialog opens, so the
                             // next submit goes through the manual proxy branch.
                             ProxyData.Reference.IsCustomProxy = true;
@@ -1171,7 +1171,7 @@ namespace Pelralix.TradeTiger.Tools
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(WindowName.CancelError, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(Constants.WindowName.CancelError, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 ProxyData.Reference.IsCustomProxy = true;
                             }
                             m_WndProxy = new ProxyWindow();
@@ -1203,7 +1203,7 @@ namespace Pelralix.TradeTiger.Tools
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(WindowName.CancelError, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(Constants.WindowName.CancelError, Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 ProxyData.Reference.IsCustomProxy = true;
                             }
                             m_WndProxy = new ProxyWindow();
@@ -1262,7 +1262,7 @@ namespace Pelralix.TradeTiger.Tools
                 };
 
                 feelItSayItInfo = feelItSayIt;
-                MailServiceFactory.SendUATFeelItSayIt(feelItSayItInfo);
+                UserActivityTracking.SendToServer(feelItSayItInfo);
 
                 #endregion Submit
             }
