@@ -16,11 +16,12 @@ namespace Pelralix.TradeTiger.Tools
     }
 
     /// <summary>
-    /// The feedback screen's message when the mail service does not answer.
+    /// The feedback screen's message when the mail service does not answer; no file gives its text, so
+    /// it holds its own name.
     /// </summary>
     public static class ResLogWindow
     {
-        public const string Error2 = "The feedback could not be sent. Please try again later.";
+        public const string Error2 = "Error2";
     }
 
     /// <summary>
