@@ -34,16 +34,16 @@ namespace Pelralix.TradeTiger.AdminReport
           return;
         // The Reference folder is created first so that it exists when the save dialog opens in
         // it.
-        System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(Pelralix.TradeTiger.Tools.Utilities.GetFolderPath(Pelralix.TradeTiger.Tools.FoldersPath.Reference));
+        System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ExportPath);
         if (!directoryInfo.Exists)
           directoryInfo.Create();
         System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
         saveFileDialog.Title = "Save As";
-        saveFileDialog.InitialDirectory = Pelralix.TradeTiger.Tools.Utilities.GetFolderPath(Pelralix.TradeTiger.Tools.FoldersPath.Reference);
+        saveFileDialog.InitialDirectory = Pelralix.TradeTiger.Tools.FoldersPath.Reference.ExportPath;
         // The default file name is the Reference folder path, then "AdminMisReport_", then the
         // exchange time in the pattern ddMMMyyyy_HHmmss. That pattern gives a two-digit day, a
         // three-letter month, a four-digit year, and then the 24-hour time down to seconds.
-        saveFileDialog.FileName = string.Concat(Pelralix.TradeTiger.Tools.Utilities.GetFolderPath(Pelralix.TradeTiger.Tools.FoldersPath.Reference), "AdminMisReport_", Pelralix.TradeTiger.Global.Constants.ExchangeTime.ToString("ddMMMyyyy_HHmmss"));
+        saveFileDialog.FileName = string.Concat(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ExportPath, "AdminMisReport_", Pelralix.TradeTiger.Global.Constants.ExchangeTime.ToString("ddMMMyyyy_HHmmss"));
         // The filter offers only the .xls type, so the chosen name normally carries that
         // extension.
         saveFileDialog.Filter = "Export(*.xls)|*.xls";
@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.AdminReport
         // action.
         if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
           return;
-        PrintableControlLink printableControlLink = Pelralix.TradeTiger.Tools.Utilities.CreateLink((TableView) this.dy.View);
+        PrintableControlLink printableControlLink = new PrintableControlLink((TableView) this.dy.View);
         // When ".xls" appears past the first character of the chosen path, the print link built
         // from dy's view does the export. Otherwise the export goes through the context menu's own
         // grid, and only when its view is a TableView.
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.AdminReport
         {
           // This builds the saved layout path, for example the Reference folder followed by
           // "\AdminRep.xml".
-          StringBuilder stringBuilder = new StringBuilder().Append(Pelralix.TradeTiger.Tools.Utilities.GetFolderPath(Pelralix.TradeTiger.Tools.FoldersPath.Reference)).Append(string.Concat("\\", ReportsName.AdminRep.ToString(), ".xml"));
+          StringBuilder stringBuilder = new StringBuilder().Append(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ExportToExcelFolderPath).Append(string.Concat("\\", ReportsName.AdminRep.ToString(), ".xml"));
           if (System.IO.File.Exists(stringBuilder.ToString()))
           {
             // A saved layout replaces all of the default setup below, including the headers,

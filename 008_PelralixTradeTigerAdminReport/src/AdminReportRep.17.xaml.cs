@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.AdminReport
           return;
         }
         // The target folder is created beforehand so the dialog can open in it.
-        DirectoryInfo Directorypath = new DirectoryInfo(Helper.AddTraderId(FoldersPath.Reference));
+        DirectoryInfo Directorypath = new DirectoryInfo(FoldersPath.Reference.ExportPath);
         if (!Directorypath.Exists)
         {
           Directorypath.Create();
@@ -340,10 +340,10 @@ namespace Pelralix.TradeTiger.AdminReport
         System.Windows.Forms.SaveFileDialog sfditems = new System.Windows.Forms.SaveFileDialog();
         // The filter labels the files .xls but its pattern only lists *.xlsx.
         sfditems.Filter = "Excel files (*.xls)|*.xlsx";
-        sfditems.InitialDirectory = Helper.AddTraderId(FoldersPath.Reference);
+        sfditems.InitialDirectory = FoldersPath.Reference.ExportPath;
         // The default name combines the folder and the exchange date, e.g. an exchange date of 5
         // March 2024 gives Orders_05032024.
-        sfditems.FileName = Helper.AddTraderId(FoldersPath.Reference) + "Orders_" + Constants.ExchangeTime.ToString("ddMMyyyy");
+        sfditems.FileName = FoldersPath.Reference.ExportPath + "Orders_" + Constants.ExchangeTime.ToString("ddMMyyyy");
         sfditems.DefaultExt = ".xls";
         if (sfditems.ShowDialog() == System.Windows.Forms.DialogResult.OK)
         {
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.AdminReport
               XlsExportOptions xlsOptions = new XlsExportOptions();
               xlsOptions.ShowGridLines = true;
               tableView.ExportToXls(sfditems.FileName, xlsOptions);
-              MessageBox.Show("Export successfully", "AwsomeAdmin", MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Hand, MessageBox.SetButtonFocus.btnOk);
+              MessageBox.Show("Export successfully", "AwsomeAdmin", MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Hand, MessageBox.SetButtonFocus.First);
               tableView.AllowBestFit = true;
               // If the export throws, the finally block still disposes the stream but best fit and
               // the layout are not restored.
@@ -416,15 +416,15 @@ namespace Pelralix.TradeTiger.AdminReport
         {
           return;
         }
-        DirectoryInfo Directorypath = new DirectoryInfo(Helper.AddTraderId(FoldersPath.Reference));
+        DirectoryInfo Directorypath = new DirectoryInfo(FoldersPath.Reference.ExportPath);
         if (!Directorypath.Exists)
         {
           Directorypath.Create();
         }
         System.Windows.Forms.SaveFileDialog sfditems = new System.Windows.Forms.SaveFileDialog();
         sfditems.Filter = "Excel files (*.xls)|*.xlsx";
-        sfditems.InitialDirectory = Helper.AddTraderId(FoldersPath.Reference);
-        sfditems.FileName = Helper.AddTraderId(FoldersPath.Reference) + "TradeExcel_" + Constants.ExchangeTime.ToString("ddMMyyyy");
+        sfditems.InitialDirectory = FoldersPath.Reference.ExportPath;
+        sfditems.FileName = FoldersPath.Reference.ExportPath + "TradeExcel_" + Constants.ExchangeTime.ToString("ddMMyyyy");
         sfditems.DefaultExt = ".xls";
         if (sfditems.ShowDialog() == System.Windows.Forms.DialogResult.OK)
         {
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.AdminReport
               XlsExportOptions xlsOptions = new XlsExportOptions();
               xlsOptions.ShowGridLines = true;
               tableView.ExportToXls(sfditems.FileName, xlsOptions);
-              MessageBox.Show("Export successfully", "AwsomeAdmin", MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Hand, MessageBox.SetButtonFocus.btnOk);
+              MessageBox.Show("Export successfully", "AwsomeAdmin", MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Hand, MessageBox.SetButtonFocus.First);
               tableView.AllowBestFit = true;
               tr.RestoreLayoutFromStream(clientLayout);
               return;
