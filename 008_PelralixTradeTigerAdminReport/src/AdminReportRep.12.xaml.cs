@@ -38,9 +38,9 @@ namespace Pelralix.TradeTiger.AdminReport
                 GridControlCP.Columns["ClientName"].VisibleIndex = 1;
                 // CustID is tested before S2kID, so when both flags are set only CustomerId is
                 // given slot 2. When neither is set, slot 2 is not assigned by this method.
-                if (LoggedInInfo.GetLoggVarsAccessor().CustID == true)
+                if (Global.UserSettings.Reference.CustID == true)
                     GridControlCP.Columns["CustomerId"].VisibleIndex = 2;
-                else if (LoggedInInfo.GetLoggVarsAccessor().S2kID == true)
+                else if (Global.UserSettings.Reference.S2kID == true)
                     GridControlCP.Columns["S2Kid"].VisibleIndex = 2;
                 GridControlCP.Columns["OrderDateTime"].VisibleIndex = 3;
                 GridControlCP.Columns["CompanyName"].VisibleIndex = 4;
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 // Failures here are only written to the log and the grid keeps whatever state it
                 // had reached.
-                WriteErrorLog(string.Concat("AR_SetPeriodColAtrribute : ", E.Message, E.StackTrace));
+                LogError(string.Concat("AR_SetPeriodColAtrribute : ", E.Message, E.StackTrace));
             }
         }
 
@@ -154,9 +154,9 @@ namespace Pelralix.TradeTiger.AdminReport
                 GridControlCP.Columns["ClientName"].Header = "ClientName";
                 // Same precedence as the column ordering: CustID wins over S2kID, and only one of
                 // the two headings is set.
-                if (LoggedInInfo.GetLoggVarsAccessor().CustID == true)
+                if (Global.UserSettings.Reference.CustID == true)
                     GridControlCP.Columns["CustomerId"].Header = "CustomerId";
-                else if (LoggedInInfo.GetLoggVarsAccessor().S2kID == true)
+                else if (Global.UserSettings.Reference.S2kID == true)
                     GridControlCP.Columns["S2Kid"].Header = "S2Kid";
                 // The grid shows OrderDateTime under the shorter heading "Date".
                 GridControlCP.Columns["OrderDateTime"].Header = "Date";
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception E)
             {
-                WriteErrorLog(string.Concat("AR_SetHeadingNames : ", E.Message, E.StackTrace));
+                LogError(string.Concat("AR_SetHeadingNames : ", E.Message, E.StackTrace));
             }
         }
 
@@ -225,14 +225,14 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 // CustID takes precedence over S2kID. The chosen column is null-checked, so a data
                 // set without it does not stop the rest of the ordering.
-                if (LoggedInInfo.GetLoggVarsAccessor().CustID == true)
+                if (Global.UserSettings.Reference.CustID == true)
                 {
                     if ((GridControlCP.Columns["CustomerId"] != null))
                     {
                         GridControlCP.Columns["CustomerId"].VisibleIndex = 0;
                     }
                 }
-                else if (LoggedInInfo.GetLoggVarsAccessor().S2kID == true)
+                else if (Global.UserSettings.Reference.S2kID == true)
                 {
                     if ((GridControlCP.Columns["S2Kid"] != null))
                     {
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 // Only logged; the summary grid is left with whatever ordering was applied before
                 // the failure.
-                WriteErrorLog(string.Concat("AR_SetPOSummColAtrribute : ", E.Message, E.StackTrace));
+                LogError(string.Concat("AR_SetPOSummColAtrribute : ", E.Message, E.StackTrace));
             }
         }
 
@@ -283,9 +283,9 @@ namespace Pelralix.TradeTiger.AdminReport
             try
             {
                 // Same CustID-before-S2kID precedence as the summary column ordering.
-                if (LoggedInInfo.GetLoggVarsAccessor().CustID == true)
+                if (Global.UserSettings.Reference.CustID == true)
                     GridControlCP.Columns["CustomerId"].Header = "CustomerId";
-                else if (LoggedInInfo.GetLoggVarsAccessor().S2kID == true)
+                else if (Global.UserSettings.Reference.S2kID == true)
                     GridControlCP.Columns["S2Kid"].Header = "S2Kid";
                 GridControlCP.Columns["ClientCode"].Header = "Client Code";
                 GridControlCP.Columns["ClientName"].Header = "Client Name";
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.AdminReport
             {
                 // Unlike the period and summary ordering methods, heading failures here go to the
                 // shared exception handler instead of only the log.
-                ExceptionHandler.HandleException(Pelralix.TradeTiger.Global.GeneralEvents.Reference, null, E);
+                ErrorLogger.Log(Pelralix.TradeTiger.Global.GeneralEvents.Reference, null, E);
             }
         }
 
@@ -337,9 +337,9 @@ namespace Pelralix.TradeTiger.AdminReport
                 GridControlCP.Columns["BranchCode"].VisibleIndex = 1;
                 // Same CustID-before-S2kID precedence as the other layouts; at most one identifier
                 // column is placed.
-                if (LoggedInInfo.GetLoggVarsAccessor().CustID == true)
+                if (Global.UserSettings.Reference.CustID == true)
                     GridControlCP.Columns["CustomerId"].VisibleIndex = 2;
-                else if (LoggedInInfo.GetLoggVarsAccessor().S2kID == true)
+                else if (Global.UserSettings.Reference.S2kID == true)
                     GridControlCP.Columns["S2Kid"].VisibleIndex = 2;
                 GridControlCP.Columns["DetailColumn2"].VisibleIndex = 2;
                 GridControlCP.Columns["DetailColumn3"].VisibleIndex = 3;
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.AdminReport
             catch (Exception E)
             {
                 // Detail layout failures go to the shared exception handler with no owning window.
-                ExceptionHandler.HandleException(Pelralix.TradeTiger.Global.GeneralEvents.Reference, null, E);
+                ErrorLogger.Log(Pelralix.TradeTiger.Global.GeneralEvents.Reference, null, E);
             }
         }
 
