@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogInfo(GeneralEvents.Reference, "", ex.Message + " " + ex.StackTrace);
+                ApplicationLogger.LogInfo(GeneralEvents.Reference, "", ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.AdminReport
             var grid = sender as GridControl;
             if (grid == null) return;
 
-            string OrderUniqueId = Convert.ToString(GridTools.GetCellValue(grid, e.RowHandle, EngineConstants.fcOrderUniquID));
+            string OrderUniqueId = Convert.ToString(grid.GetCellValue(e.RowHandle, EngineConstants.fcOrderUniquID));
             // Single quotes are doubled so that an order id containing a quote still forms a valid
             // DataTable filter expression.
             DataRow[] listcompOrder = aa.Select(EngineConstants.fcOrderUniquID + "='" + OrderUniqueId.Replace("'", "''") + "'");
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.AdminReport
 
                 return null;
             }
-            catch (Exception ex) { Log("Order Report bkt row " + ex.Message + " " + ex.StackTrace); return null; }
+            catch (Exception ex) { LogError("Order Report bkt row " + ex.Message + " " + ex.StackTrace); return null; }
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogInfo(GeneralEvents.Reference, "LoadReportDetails", ex.Message + " " + ex.StackTrace);
+                ApplicationLogger.LogInfo(GeneralEvents.Reference, "LoadReportDetails", ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 var grid = sender as GridControl;
                 if (grid == null) return;
 
-                string OrderUniqueId = Convert.ToString(GridTools.GetCellValue(grid, e.RowHandle, EngineConstants.fcOrderUniquID));
+                string OrderUniqueId = Convert.ToString(grid.GetCellValue(e.RowHandle, EngineConstants.fcOrderUniquID));
                 DataRow[] listcompOrder = aa.Select(EngineConstants.fcOrderUniquID + "='" + OrderUniqueId.Replace("'", "''") + "'");
                 if (listcompOrder.Length > 0)
                 {
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogInfo(GeneralEvents.Reference, "", ex.Message + " " + ex.StackTrace);
+                ApplicationLogger.LogInfo(GeneralEvents.Reference, "", ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogInfo(GeneralEvents.Reference, "IsShowExpander", Convert.ToString(ex) + " " + ex.StackTrace);
+                ApplicationLogger.LogInfo(GeneralEvents.Reference, "IsShowExpander", Convert.ToString(ex) + " " + ex.StackTrace);
             }
             return returnvalue;
         }
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.AdminReport
             catch (Exception ex)
             {
 
-                GeneralEvents.OnException(GeneralEvents.Reference, "OnDetailActionClick", ex);
+                GeneralEvents.Reference.OnException("OnDetailActionClick", ex);
             }
 
         }

@@ -95,13 +95,13 @@ namespace Pelralix.TradeTiger.AdminReport
                             // CustID mode takes priority. When both flags are set, only
                             // CustUserType is pinned, and S2kUserType is pinned only when CustID
                             // mode is off.
-                            if (Renveza_VarSettings.Instance.CustID) {
+                            if (Global.UserSettings.Reference.CustID) {
                                 if (dy.Columns["CustUserType"] != null) {
                                     dy.Columns["CustUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left;
                                     dy.Columns["CustUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False;
                                     dy.Columns["CustUserType"].IsSmart = false;
                                 }
-                            } else if (Renveza_VarSettings.Instance.S2kID) {
+                            } else if (Global.UserSettings.Reference.S2kID) {
                                 if (dy.Columns["S2kUserType"] != null) {
                                     dy.Columns["S2kUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left;
                                     dy.Columns["S2kUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False;
@@ -133,13 +133,13 @@ namespace Pelralix.TradeTiger.AdminReport
                             }
                             // Same mode rule as above: CustUserType when CustID mode is on,
                             // otherwise S2kUserType when S2kID mode is on, otherwise neither.
-                            if (Renveza_VarSettings.Instance.CustID) {
+                            if (Global.UserSettings.Reference.CustID) {
                                 if (dy.Columns["CustUserType"] != null) {
                                     dy.Columns["CustUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left;
                                     dy.Columns["CustUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False;
                                     dy.Columns["CustUserType"].IsSmart = false;
                                 }
-                            } else if (Renveza_VarSettings.Instance.S2kID) {
+                            } else if (Global.UserSettings.Reference.S2kID) {
                                 if (dy.Columns["S2kUserType"] != null) {
                                     dy.Columns["S2kUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left;
                                     dy.Columns["S2kUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False;
@@ -160,11 +160,11 @@ namespace Pelralix.TradeTiger.AdminReport
                                 dy.Columns["CustID"].IsSmart = false;
                             }
                             if (dy.Columns["TeamLead"] != null) { dy.Columns["TeamLead"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left; dy.Columns["TeamLead"].AllowMoving = DevExpress.Utils.DefaultBoolean.False; dy.Columns["TeamLead"].IsSmart = false; }
-                            if (Renveza_VarSettings.Instance.CustID) {
+                            if (Global.UserSettings.Reference.CustID) {
                                 // The user-type column is narrowed to 55 in every grouping except
                                 // CustID, where its width is left as it was.
                                 if (dy.Columns["CustUserType"] != null) { dy.Columns["CustUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left; dy.Columns["CustUserType"].Width = 55; dy.Columns["CustUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False; dy.Columns["CustUserType"].IsSmart = false; }
-                            } else if (Renveza_VarSettings.Instance.S2kID) {
+                            } else if (Global.UserSettings.Reference.S2kID) {
                                 if (dy.Columns["S2kUserType"] != null) { dy.Columns["S2kUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left; dy.Columns["S2kUserType"].Width = 55; dy.Columns["S2kUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False; dy.Columns["S2kUserType"].IsSmart = false; }
                             }
                             // CustID already lost its style in the block above, so this clears it
@@ -180,9 +180,9 @@ namespace Pelralix.TradeTiger.AdminReport
                                 dy.Columns["CustID"].IsSmart = false;
                             }
                             if (dy.Columns["RMUserID"] != null) { dy.Columns["RMUserID"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left; dy.Columns["RMUserID"].AllowMoving = DevExpress.Utils.DefaultBoolean.False; dy.Columns["RMUserID"].IsSmart = false; }
-                            if (Renveza_VarSettings.Instance.CustID) {
+                            if (Global.UserSettings.Reference.CustID) {
                                 if (dy.Columns["CustUserType"] != null) { dy.Columns["CustUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left; dy.Columns["CustUserType"].Width = 55; dy.Columns["CustUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False; dy.Columns["CustUserType"].IsSmart = false; }
-                            } else if (Renveza_VarSettings.Instance.S2kID) {
+                            } else if (Global.UserSettings.Reference.S2kID) {
                                 if (dy.Columns["S2kUserType"] != null) { dy.Columns["S2kUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left; dy.Columns["S2kUserType"].Width = 55; dy.Columns["S2kUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False; dy.Columns["S2kUserType"].IsSmart = false; }
                             }
                         }
@@ -204,23 +204,23 @@ namespace Pelralix.TradeTiger.AdminReport
                             dy.Columns["S2kID"].IsSmart = false;
                             dy.Columns["S2kID"].EditSettings = null;
                         }
-                        if (Renveza_VarSettings.Instance.CustID) {
+                        if (Global.UserSettings.Reference.CustID) {
                             if (dy.Columns["CustUserType"] != null) { dy.Columns["CustUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left; dy.Columns["CustUserType"].Width = 55; dy.Columns["CustUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False; dy.Columns["CustUserType"].IsSmart = false; }
-                        } else if (Renveza_VarSettings.Instance.S2kID) {
+                        } else if (Global.UserSettings.Reference.S2kID) {
                             if (dy.Columns["S2kUserType"] != null) { dy.Columns["S2kUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left; dy.Columns["S2kUserType"].Width = 55; dy.Columns["S2kUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False; dy.Columns["S2kUserType"].IsSmart = false; }
                         }
                         break;
                     // Pins only the user-type column and one money column. None of the identifier
                     // columns are pinned for this grouping.
                     case "CustData":
-                        if (Renveza_VarSettings.Instance.CustID) {
+                        if (Global.UserSettings.Reference.CustID) {
                             if (dy.Columns["CustUserType"] != null) {
                                 dy.Columns["CustUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left;
                                 dy.Columns["CustUserType"].Width = 55;
                                 dy.Columns["CustUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False;
                                 dy.Columns["CustUserType"].IsSmart = false;
                             }
-                        } else if (Renveza_VarSettings.Instance.S2kID) {
+                        } else if (Global.UserSettings.Reference.S2kID) {
                             if (dy.Columns["S2kUserType"] != null) {
                                 dy.Columns["S2kUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left;
                                 dy.Columns["S2kUserType"].Width = 55;
@@ -257,14 +257,14 @@ namespace Pelralix.TradeTiger.AdminReport
                             dy.Columns["S2kID"].AllowMoving = DevExpress.Utils.DefaultBoolean.False;
                             dy.Columns["S2kID"].IsSmart = false;
                         }
-                        if (Renveza_VarSettings.Instance.CustID) {
+                        if (Global.UserSettings.Reference.CustID) {
                             if (dy.Columns["CustUserType"] != null) {
                                 dy.Columns["CustUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left;
                                 dy.Columns["CustUserType"].Width = 55;
                                 dy.Columns["CustUserType"].AllowMoving = DevExpress.Utils.DefaultBoolean.False;
                                 dy.Columns["CustUserType"].IsSmart = false;
                             }
-                        } else if (Renveza_VarSettings.Instance.S2kID) {
+                        } else if (Global.UserSettings.Reference.S2kID) {
                             if (dy.Columns["S2kUserType"] != null) {
                                 dy.Columns["S2kUserType"].Fixed = DevExpress.Xpf.Grid.FixedStyle.Left;
                                 dy.Columns["S2kUserType"].Width = 55;
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
             } catch (Exception ex) {
                 // The message and the stack trace are concatenated with no separator between them.
-                WriteErrorLog(string.Concat("SetGroupColumns: ", ex.Message, ex.StackTrace));
+                LogError(string.Concat("SetGroupColumns: ", ex.Message, ex.StackTrace));
             }
         }
     }

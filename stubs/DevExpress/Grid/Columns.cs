@@ -84,6 +84,7 @@ namespace DevExpress.Xpf.Grid
         public DataViewBase View => GridControl?.View;
         public string ColumnChooserHeaderCaption { get; set; }
         public bool ShowInCustomizationForm { get; set; } = true;
+        public bool IsSmart { get; set; }
     }
 
     public class GridColumn : ColumnBase
