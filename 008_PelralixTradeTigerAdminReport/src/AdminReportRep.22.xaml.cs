@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         // always holds here and the warning is always shown.
                         if (string.Compare(drRow[Constants.STATUS_COLUMN].ToString().ToLower(), Constants.OPEN_STATUS, true) == 0)
                         {
-                            CustomMsgBox.MessageBoxResult msgResult = CustomMsgBox.Show("BSE does not provide any service for admin cancellation", Constants.PRODUCT_NAME_TT, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.No);
+                            CustomMsgBox.MessageBoxResult msgResult = CustomMsgBox.Show("BSE does not provide any service for admin cancellation", Constants.PRODUCT_NAME_TT, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
                         }
                         GeneralMethodsEvents.ResetSelection(dy);
                         return false;
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             if (Constants.INSTRUMENT_TYPE_EQ != drRow[Constants.SEGMENT_COLUMN].ToString().ToLower())
                             {
                                 CustomMsgBox.MessageBoxResult msgResult = CustomMsgBox.Show("Square Off is not supported for currency segment!",
-                                    Constants.PRODUCT_NAME_TT, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.No);
+                                    Constants.PRODUCT_NAME_TT, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
                                 GeneralMethodsEvents.ResetSelection(dy);
                                 return false;
                             }
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                 if (Constants.INSTRUMENT_TYPE_EQ != drRow[Constants.SEGMENT_COLUMN].ToString().ToLower())
                                 {
                                     CustomMsgBox.MessageBoxResult msgResult = CustomMsgBox.Show("Square Off is not supported for currency segment!",
-                                        Constants.PRODUCT_NAME_TT, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.No);
+                                        Constants.PRODUCT_NAME_TT, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
                                     GeneralMethodsEvents.ResetSelection(dy);
                                     return false;
                                 }
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                     break;
                                 }
                             }
-                            CustomMsgBox.MessageBoxResult msgResultOther = CustomMsgBox.Show("You can not perform this operation at this time.", Constants.PRODUCT_NAME_TT, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.No);
+                            CustomMsgBox.MessageBoxResult msgResultOther = CustomMsgBox.Show("You can not perform this operation at this time.", Constants.PRODUCT_NAME_TT, CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
                             GeneralMethodsEvents.ResetSelection(dy);
                             return false;
                         }
@@ -438,11 +438,11 @@ namespace Pelralix.TradeTiger.AdminReport
                      bx.SelectedValue.ToString() == Constants.REPORT_TYPE_BRACKET ||
                      bx.SelectedValue.ToString() == Constants.REPORT_TYPE_COVER))
                 {
-                    fd.IsVisible = true;
+                    fd.Visibility = Visibility.Visible;
                 }
                 else
                 {
-                    fd.IsVisible = false;
+                    fd.Visibility = Visibility.Collapsed;
                 }
             }
             catch (Exception ex)
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         ez.IsEnabled = val;
                         break;
                     case ReportOptions.ViewDetails:
-                        fc.IsVisible = val;
+                        fc.Visibility = val ? Visibility.Visible : Visibility.Collapsed;
                         break;
                     case ReportOptions.ExpandAll:
                         fa.IsEnabled = val;
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         if (UserProperty.NCTradeStatus == Constants.TradeStatus.NotAvailable)
                         {
                             CustomMsgBox.MessageBoxResult msg = CustomMsgBox.Show("BSE servers are not available for performing this operation!!!",
-                               "Pelralix - Trade Tiger", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.No);
+                               "Pelralix - Trade Tiger", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
                             return false;
                         }
                         else if (MarketData.ReverseNCScripMaster.ContainsKey(scripName.ToLower()))
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         if (UserProperty.BCTradeStatus == Constants.TradeStatus.NotAvailable)
                         {
                             CustomMsgBox.MessageBoxResult msg = CustomMsgBox.Show("BSE servers are not available for performing this operation!!!",
-                               "Pelralix - Trade Tiger", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.No);
+                               "Pelralix - Trade Tiger", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
                             return false;
                         }
                         else if (MarketData.ReverseBCScripMaster.ContainsKey(scripName.ToLower()))
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 if (!ret)
                 {
                     CustomMsgBox.MessageBoxResult myMsg = CustomMsgBox.Show("Scrip does not belong to selected exchange.\nChange your login preference.",
-                        "Pelralix - Trade Tiger", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.No);
+                        "Pelralix - Trade Tiger", CustomMsgBox.MessageBoxButton.OK, CustomMsgBox.MessageBoxIcon.Warning, CustomMsgBox.SetButtonFocus.None);
                 }
             }
             catch (Exception ex)
