@@ -1,4 +1,5 @@
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 using System;
@@ -114,7 +115,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(global::A.ZHB.A(5304) + ex.Message + global::A.ZHB.A(253) + ex.StackTrace);
+				this.LogError(global::A.ZHB.A(5304) + ex.Message + global::A.ZHB.A(253) + ex.StackTrace);
 			}
 		}
 
@@ -136,7 +137,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(global::A.ZHB.A(5343) + ex.Message);
+				this.LogError(global::A.ZHB.A(5343) + ex.Message);
 			}
 		}
 
@@ -198,7 +199,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(global::A.ZHB.A(5674) + ex.Message + ex.StackTrace);
+				this.LogError(global::A.ZHB.A(5674) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -268,9 +269,9 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					foreach (AdminUserInfo current in UserInfo.ClientList)
 					{
-						if (clientId == current.ClientID)
+						if (clientId == current.CustomerID)
 						{
-							logonUser = current.LogonUser;
+							logonUser = current.LoginID;
 							break;
 						}
 					}
@@ -279,7 +280,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(global::A.ZHB.A(5783) + ex.Message + ex.StackTrace);
+				this.LogError(global::A.ZHB.A(5783) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -311,9 +312,9 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					foreach (AdminUserInfo current in UserInfo.ClientList)
 					{
-						if (clientId == current.ClientID)
+						if (clientId == current.CustomerID)
 						{
-							logonUser = current.LogonUser;
+							logonUser = current.LoginID;
 							break;
 						}
 					}
@@ -322,7 +323,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(global::A.ZHB.A(5862) + ex.Message + ex.StackTrace);
+				this.LogError(global::A.ZHB.A(5862) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -387,9 +388,9 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					foreach (AdminUserInfo current in UserInfo.ClientList)
 					{
-						if (clientId == current.ClientID)
+						if (clientId == current.CustomerID)
 						{
-							logonUser = current.LogonUser;
+							logonUser = current.LoginID;
 							break;
 						}
 					}
@@ -403,7 +404,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(global::A.ZHB.A(5954) + ex.Message + ex.StackTrace);
+				this.LogError(global::A.ZHB.A(5954) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -431,9 +432,9 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					foreach (AdminUserInfo current in UserInfo.ClientList)
 					{
-						if (clientId == current.ClientID)
+						if (clientId == current.CustomerID)
 						{
-							logonUser = current.LogonUser;
+							logonUser = current.LoginID;
 							break;
 						}
 					}
@@ -442,7 +443,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(global::A.ZHB.A(6031) + ex.Message + ex.StackTrace);
+				this.LogError(global::A.ZHB.A(6031) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -470,9 +471,9 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					foreach (AdminUserInfo current in UserInfo.ClientList)
 					{
-						if (clientId == current.ClientID)
+						if (clientId == current.CustomerID)
 						{
-							logonUser = current.LogonUser;
+							logonUser = current.LoginID;
 							break;
 						}
 					}
@@ -481,7 +482,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(global::A.ZHB.A(6112) + ex.Message + ex.StackTrace);
+				this.LogError(global::A.ZHB.A(6112) + ex.Message + ex.StackTrace);
 			}
 		}
 
@@ -507,9 +508,9 @@ namespace Pelralix.TradeTiger.AdminReport
 				{
 					foreach (AdminUserInfo current in UserInfo.ClientList)
 					{
-						if (clientId == current.ClientID)
+						if (clientId == current.CustomerID)
 						{
-							logonUser = current.LogonUser;
+							logonUser = current.LoginID;
 							break;
 						}
 					}
@@ -518,7 +519,7 @@ namespace Pelralix.TradeTiger.AdminReport
 			}
 			catch (Exception ex)
 			{
-				this.WriteLog(global::A.ZHB.A(6179) + ex.Message + ex.StackTrace);
+				this.LogError(global::A.ZHB.A(6179) + ex.Message + ex.StackTrace);
 			}
 		}
 	}
