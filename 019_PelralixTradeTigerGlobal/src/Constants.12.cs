@@ -5283,6 +5283,8 @@ namespace Pelralix.TradeTiger.Global
         }
         public static class StringConstants
         {
+            // Name prefix of an Advanced Market Watch tool window (069 MainWindow.25); no file gives the text.
+            public const string AdMw = "AdMw";
             public const string CalculationException = "CalculationException";
             public const string DateFormat = "dd-MM-yyyy";
             public const string EXCEPTION = "EXCEPTION";
@@ -5290,6 +5292,8 @@ namespace Pelralix.TradeTiger.Global
             public const string ExchangeTwo = "ExchangeTwo";
             public const string Five = "Five";
             public const string Four = "Four";
+            // Name prefix of a market watch tool window (069 MainWindow.25); no file gives the text.
+            public const string Mw = "Mw";
             public const string One = "1";
             public const string Three = "Three";
             public const string Two = "Two";

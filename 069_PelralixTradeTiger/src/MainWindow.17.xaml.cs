@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger
 
             wndTriggerWindow = new TriggerInfoWindow();
             wndTriggerWindow.Owner = this;
-            wndTriggerWindow.ViewAlertEvent += ViewAlertTriggerWindow;
+            wndTriggerWindow.OnViewAlert += ViewAlertTriggerWindow;
             // The timer is given the number of triggered items in data.
             wndTriggerWindow.UpdateTimer(data.Length);
             wndTriggerWindow.Show();

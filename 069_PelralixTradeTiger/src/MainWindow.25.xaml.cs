@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger
                 // The part of the window name before the first underscore picks the handler; a
                 // name with no underscore is compared whole.
                 string controlName = window.Name.Split('_')[0];
-                if (controlName == StringConstants.Mw)
+                if (controlName == Constants.StringConstants.Mw)
                 {
                     // Nothing is prompted or saved here while isSaveOnLoggoff is set.
                     if (!TradeTigerClient.Reference.isSaveOnLoggoff)
@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger
                         // DiffMWName matches the window name, or null when none does.
                         if (!TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(window.Name))
                         {
-                            if (window.Name.Contains(StringConstants.Mw))//To Check if market watch was not loaded and it was floated, save as starter.
+                            if (window.Name.Contains(Constants.StringConstants.Mw))//To Check if market watch was not loaded and it was floated, save as starter.
                             {
                                 string key = null;
                                 foreach (KeyValuePair<string, MarketWatchControl> mktcollection in TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection)
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
                         if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(window.Name))
                         {
                             var value = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[window.Name];
-                            if (value.DiffMWName == StringConstants.Mw)
+                            if (value.DiffMWName == Constants.StringConstants.Mw)
                             {
                                 // Only starters with at least one item prompt; other windows with
                                 // items are saved without asking, and empty ones are just marked
@@ -101,14 +101,14 @@ namespace Pelralix.TradeTiger
                         }
                     }
                 }
-                else if (controlName == StringConstants.AdMw)
+                else if (controlName == Constants.StringConstants.AdMw)
                 {
                     if (!TradeTigerClient.Reference.isSaveOnLoggoff)
                     {
                         if (TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection.ContainsKey(window.Name))
                         {
                             var value = TradeTigerClient.Reference.FeedServerExchanges.DicMarketWatchCollection[window.Name];
-                            if (value.DiffMWName == StringConstants.AdMw)
+                            if (value.DiffMWName == Constants.StringConstants.AdMw)
                             {
                                 if (value.isStarter && value.marketWatchItems.Count > 0)
                                 {
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger
                 // restore even when the user chose No or a save allowed it.
                 if (IsMaximisedOrRestore)
                 {
-                    LogHelper.Reference.Log(LogLevel._INFO, "MainWindow.cs [dockManager_WindowClosing]", "" + controlName, RequestType.DockingWindow, "");
+                    Logger.Logger.Log("MainWindow.cs [dockManager_WindowClosing]", "" + controlName, "");
                     e.Cancel = true;
                 }
 

@@ -42,11 +42,24 @@ namespace Pelralix.TradeTiger
         /// </summary>
         MarketWatchItem it;
 
+        /// <summary>
+        /// The window that tells of triggered alerts (.17 makes a new one for each batch; the engine's TradeTigerClient.8
+        /// closes it through MainWindow.Reference).
+        /// </summary>
+        public AlertToTrade.TriggerInfoWindow wndTriggerWindow;
+
         /// <summary>The alert window last opened (.81 makes one per alert and keeps each in lstAlertWindows).</summary>
         AlertToTrade.AlertWindow wndAlertWindow;
 
         /// <summary>The next column (0-2) and the current row of the group grid being filled (.13, .16, .SprialParser).</summary>
         int gq, gs;
+
+        /// <summary>
+        /// The snapshot-to-Excel menu's choices (.42), set before the queued SnapToExcel copies them onto the market
+        /// watch's SnapToExcelInstance: jl its isnew (true from the New items, false from the Load items) and jm its
+        /// isActiveOrderSheet (true from the order items).
+        /// </summary>
+        bool jl, jm;
 
         /// <summary>The market watch whose scrip list is saved for the multi-chart (.41, the menu's sender).</summary>
         MarketWatch.MarketWatchControl mkt;
