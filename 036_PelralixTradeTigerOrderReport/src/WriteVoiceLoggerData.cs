@@ -46,6 +46,21 @@ namespace Pelralix.TradeTiger.OrderReport
     private string _fileVoice = string.Empty;
 
     /// <summary>
+    /// The name of the position the voice logger report is written for ("AO", "PendingOrder",
+    /// "CompletedOrder" or one of the CL positions); empty until one is chosen, which the
+    /// column and select switches take as a CL position.
+    /// </summary>
+    private string currentPositionName = string.Empty;
+
+    /// <summary>
+    /// The position the voice logger rows are selected for.
+    /// </summary>
+    private string GetCurrentPosition()
+    {
+      return currentPositionName;
+    }
+
+    /// <summary>
     /// Queue for Voice Logger
     /// </summary>
     public CQueue<string[]> QueueReport = new CQueue<string[]>("VoiceLogger");
@@ -141,7 +156,7 @@ namespace Pelralix.TradeTiger.OrderReport
         catch (Exception ex)
         {
           // Errors are logged and the loop continues, so one bad chunk does not stop the worker.
-          ErrorTracer.GeneralHandler(GeneralEvents.Reference, this, ex);
+          GeneralEvents.Reference.RaiseError(this, ex);
         }
       }
     }
@@ -162,7 +177,7 @@ namespace Pelralix.TradeTiger.OrderReport
       }
       catch (Exception ex)
       {
-        ErrorTracer.GeneralHandler(GeneralEvents.Reference, this, ex);
+        GeneralEvents.Reference.RaiseError(this, ex);
       }
     }
 
@@ -174,7 +189,7 @@ namespace Pelralix.TradeTiger.OrderReport
     {
       try
       {
-        OrderReportHeader orderReportHeader = OrderReportParser.ParseOrderReportHeader(inData);
+        OrderReportHeader orderReportHeader = new OrderReportHeader(inData);
 
         object[] Data = null;
         object[] rowData = null;
@@ -396,11 +411,11 @@ namespace Pelralix.TradeTiger.OrderReport
       }
       catch (ThreadAbortException exception)
       {
-        ErrorTracer.GeneralHandler(GeneralEvents.Reference, this, exception);
+        GeneralEvents.Reference.RaiseError(this, exception);
       }
       catch (Exception ex)
       {
-        ErrorTracer.GeneralHandler(GeneralEvents.Reference, this, ex);
+        GeneralEvents.Reference.RaiseError(this, ex);
       }
     }
 
@@ -438,12 +453,12 @@ namespace Pelralix.TradeTiger.OrderReport
       }
       catch (IOException ex)
       {
-        ErrorTracer.GeneralHandler(GeneralEvents.Reference, this, ex);
+        GeneralEvents.Reference.RaiseError(this, ex);
         return;
       }
       catch (Exception ex)
       {
-        ErrorTracer.GeneralHandler(GeneralEvents.Reference, this, ex);
+        GeneralEvents.Reference.RaiseError(this, ex);
         return;
       }
 
@@ -504,7 +519,7 @@ namespace Pelralix.TradeTiger.OrderReport
       }
       catch (Exception ex)
       {
-        ErrorTracer.GeneralHandler(GeneralEvents.Reference, this, ex);
+        GeneralEvents.Reference.RaiseError(this, ex);
         // On failure, the table is also reset, so the next set does not inherit partial rows.
         dtmXLimitStatement = null; // 24-Dec-2012 Update for buyback/ipo temp column store
         dtmXLimitStatement = new DataTable();
@@ -551,7 +566,7 @@ namespace Pelralix.TradeTiger.OrderReport
       }
       catch (Exception ex)
       {
-        ErrorTracer.GeneralHandler(GeneralEvents.Reference, "getOrderBracketType", ex);
+        GeneralEvents.Reference.RaiseError("getOrderBracketType", ex);
         return "";
       }
     }
@@ -620,7 +635,7 @@ namespace Pelralix.TradeTiger.OrderReport
       }
       catch (Exception ex)
       {
-        ErrorTracer.GeneralHandler(GeneralEvents.Reference, this, ex);
+        GeneralEvents.Reference.RaiseError(this, ex);
       }
     }
 
@@ -694,7 +709,7 @@ namespace Pelralix.TradeTiger.OrderReport
     {
       // The file is opened only when the user confirms with OK. Process.Start opens the saved path
       // with its associated program.
-      if (VoiceMessageBox.Show(Properties.Resources.VoiceLogDownload, AppMessages.sVLoggerDLMessage, VoiceMessageBox.MessageBoxButton.OKCancel, VoiceMessageBox.MessageBoxIcon.Question, VoiceMessageBox.SetButtonFocus.Button1) == VoiceMessageBox.MessageBoxResult.OK)
+      if (VoiceMessageBox.Show(Properties.Resources.VoiceLogDownload, AppMessages.sVLoggerDLMessage, VoiceMessageBox.MessageBoxButton.OKCancel, VoiceMessageBox.MessageBoxIcon.Question, VoiceMessageBox.SetButtonFocus.First) == VoiceMessageBox.MessageBoxResult.OK)
       {
         global::System.Diagnostics.Process.Start(_fileVoice);
       }

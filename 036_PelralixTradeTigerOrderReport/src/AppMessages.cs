@@ -1,0 +1,11 @@
+namespace Pelralix.TradeTiger.OrderReport
+{
+    /// <summary>
+    /// The message WriteVoiceLoggerData asks with before it opens the voice logger file it saved
+    /// (no file gives the text: it holds its own name).
+    /// </summary>
+    internal static class AppMessages
+    {
+        public static string sVLoggerDLMessage = "sVLoggerDLMessage";
+    }
+}
