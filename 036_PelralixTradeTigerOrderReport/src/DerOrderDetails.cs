@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 headerParameter.Add(hdrColumnVal);
                                 recordcount++;
 
-                                Fields_NSE_FNO.columnHeaderNameLengthOrderDetails = headerParameter;
+                                ReportServices.ReportsUtility.SetDerivativeOrderDetailFormat(headerParameter);
                                 SetHeaderColumns("OrderDetails");
                                 dataColumnNunmberStart = dataColumnNunmberStart + headerParameter.Count;
                                 break;
@@ -88,8 +88,8 @@ namespace Pelralix.TradeTiger.OrderReport
                         dataColumnNunmberStart = 9;
                         // Without a header, column positions come from the count already set by an
                         // earlier header message.
-                        recordcount = Fields_NSE_FNO.columnNameLengthOrderDetails.Length;
-                        columnValue1 = new object[Fields_NSE_FNO.columnNameLengthOrderDetails.Length];
+                        recordcount = ReportServices.ReportsUtility.DerivativeOrderDetailFormat.Length;
+                        columnValue1 = new object[ReportServices.ReportsUtility.DerivativeOrderDetailFormat.Length];
                         for (int j = dataColumnNunmberStart; j < fetchData.Length; j++)
                         {
                             if (fetchData[j].IndexOf('\r') < 0)
@@ -141,9 +141,9 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     // Remaining rows are parsed from dataColumnNunmberStart using the known column
                     // count.
-                    recordcount = Fields_NSE_FNO.columnNameLengthOrderDetails.Length;
+                    recordcount = ReportServices.ReportsUtility.DerivativeOrderDetailFormat.Length;
 
-                    columnValue2 = new object[Fields_NSE_FNO.columnNameLengthOrderDetails.Length];
+                    columnValue2 = new object[ReportServices.ReportsUtility.DerivativeOrderDetailFormat.Length];
                     int index = 0;
                     for (hdrIndex = dataColumnNunmberStart; hdrIndex < fetchData.Length; hdrIndex++)
                     {

@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 headerParameter.Add(hdrColumnVal);
                                 recordcount++;
 
-                                Fields_NSE_FNO.columnHeaderNameLengthTradeDetails = headerParameter;
+                                ReportServices.ReportsUtility.SetDerivativeTradeDetailFormat(headerParameter);
                                 SetHeaderColumns("TradeDetails");
                                 // Moves the start past the header so the loop at hdrIndex below
                                 // begins at the first data row.
@@ -97,8 +97,8 @@ namespace Pelralix.TradeTiger.OrderReport
                         // here, and later rows are handled by the loop after this block.
                         int columnValueIndex = 0;
                         dataColumnNunmberStart = 9;
-                        recordcount = Fields_NSE_FNO.columnNameLengthTradeDetails.Length;
-                        columnValue1 = new object[Fields_NSE_FNO.columnNameLengthTradeDetails.Length];
+                        recordcount = ReportServices.ReportsUtility.DerivativeTradeDetailFormat.Length;
+                        columnValue1 = new object[ReportServices.ReportsUtility.DerivativeTradeDetailFormat.Length];
                         for (int j = dataColumnNunmberStart; j < fetchData.Length; j++)
                         {
                             if (fetchData[j].IndexOf('\r') < 0)
@@ -164,9 +164,9 @@ namespace Pelralix.TradeTiger.OrderReport
                     // Rows from dataColumnNunmberStart onward are parsed with the known column
                     // count. After a header this covers all data; otherwise it covers rows after
                     // the first one.
-                    recordcount = Fields_NSE_FNO.columnNameLengthTradeDetails.Length;
+                    recordcount = ReportServices.ReportsUtility.DerivativeTradeDetailFormat.Length;
 
-                    columnValue2 = new object[Fields_NSE_FNO.columnNameLengthTradeDetails.Length];
+                    columnValue2 = new object[ReportServices.ReportsUtility.DerivativeTradeDetailFormat.Length];
                     int index = 0;
                     // dataColumnNunmberStart is only advanced and never used as the loop bound, so
                     // every field after the start is read in order regardless of that advance.

@@ -40,12 +40,12 @@ namespace Pelralix.TradeTiger.OrderReport
             {
 
                 int  nextbuildIndex = 0; List<string> rowData = new List<string>();
-                var orderReportHeader = FetchHeaderValue(fetchData);
+                var orderReportHeader = new OrderReportHeader(fetchData);
                 object[] rowValues = null, arrRecord = null;
               
 
-                int isEnd = int.Parse(orderReportHeader.IsEnd);
-                int totalRecd = int.Parse(orderReportHeader.TotalRecords);
+                int isEnd = int.Parse(orderReportHeader.MemRequestRecords);
+                int totalRecd = orderReportHeader.TotalRecords;
 
                 if ((MyUtility.SRtrim(orderReportHeader.ErrorCode)) == "2002")
                 {
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     {
                                         case (User)Constants.Profile.Current:
                                             {
-                                                if (MyUtility.SRtrim(rowValues[0]) == AppGlobal.PatrdtUId)
+                                                if (MyUtility.SRtrim(rowValues[0]) == Constants.UserID)
                                                     dtUnSettledPos.Rows.Add(rowValues);
                                             }
                                             break;
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 {
                                     case (User)Constants.Profile.Current:
                                         {
-                                            if (MyUtility.SRtrim(rowValues[0]) == AppGlobal.PatrdtUId)
+                                            if (MyUtility.SRtrim(rowValues[0]) == Constants.UserID)
                                                 dtUnSettledPos.Rows.Add(rowValues);
                                         }
                                         break;
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ReportData.CashErrorMessage(this, "CA_TUSP" + ex.Message + "\r\n" + "*** " + ex.StackTrace);
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, "CA_TUSP" + ex.Message + "\r\n" + "*** " + ex.StackTrace);
 
                 // Added for Download
                 if (RequestDownloadMessage())
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // is the signed-in user; with Consolidated it is ignored.
                     if (ProfileCrntSelection == (User)Constants.Profile.Current)
                     {
-                        if (MyUtility.SRtrim(fetchData[12]) == AppGlobal.PatrdtUId)
+                        if (MyUtility.SRtrim(fetchData[12]) == Constants.UserID)
                         {
                             // The client code is split on a colon into the values of the new row.
                             dtUnSettledPos.Rows.Add(CommonFunctions.InArray(clientCode, Colon));
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                ReportData.CashErrorMessage(this, ("CA_TUSP" + ex.Message));
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, ("CA_TUSP" + ex.Message));
             }
         }
 
