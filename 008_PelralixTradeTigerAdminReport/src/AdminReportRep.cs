@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.AdminReport
 							}
 							// Runs after every grid view export so the grid shows the restored
 							// layout and templates.
-							this.RefreshGridView();
+							this.dy.RefreshData();
 						}
 					}
 				}
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.AdminReport
 				}
 				// When field 3 is empty and a sire trade status is set, field 2 shows the fixed
 				// status text instead of its own value.
-				records[2] = records[3].ToString().NotNull() ? records[2].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? global::A.ZHB.A(1244) : records[2].ToString());
+				records[2] = !records[3].ToString().IsNull() ? records[2].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? global::A.ZHB.A(1244) : records[2].ToString());
 				this.ag.Rows.Add(records);
 				string clientId = string.Empty;
 				string logonUser = string.Empty;
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.AdminReport
 				}
 				// Mirrors the trade record rule with the fields swapped: field 3 takes the fixed
 				// status text when field 2 is empty and a sire trade status is set.
-				records[3] = records[2].ToString().NotNull() ? records[3].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? global::A.ZHB.A(1244) : records[3]);
+				records[3] = !records[2].ToString().IsNull() ? records[3].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? global::A.ZHB.A(1244) : records[3]);
 				this.aa.Rows.Add(records);
 				string clientId = string.Empty;
 				string logonUser = string.Empty;
@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger.AdminReport
 						records[i] = global::A.ZHB.A(4908);
 					}
 				}
-				records[3] = records[2].ToString().NotNull() ? records[3].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? global::A.ZHB.A(1244) : records[3]);
+				records[3] = !records[2].ToString().IsNull() ? records[3].ToString() : ((Constants.SireTradeStatus != default(Constants.TradeStatus)) ? global::A.ZHB.A(1244) : records[3]);
 				this.aa.Rows.Add(records);
 				string clientId = string.Empty;
 				string logonUser = string.Empty;
