@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.ReportServices
             while (index < rowArray.Length)
             {
                 DataRow row = rowArray[index];
-                status = UTILITY.convert2OrderStatus(row["Status"].ToString());
+                status = Utility.GetOrdertatus(row["Status"].ToString());
                 // Convert.ToInt64 throws on an empty or non-numeric SellQty, and that exception
                 // leaves this method uncaught.
                 long sellQty = Convert.ToInt64(row["SellQty"].ToString());
@@ -75,10 +75,10 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // For a square-off order, the linked reverse order decides whether the row is
                 // still shown.
-                rowArray = RequestUtilityNew.ObjRequestUtilityNew.GetRevSqrOffOrders(BTPRequestOrdDataRow["RequestOrderId"].ToString());
+                rowArray = RequestUtilityNew.ObjRequestUtilityNew.GetChildData(BTPRequestOrdDataRow["RequestOrderId"].ToString());
                 if (rowArray.Length > 0)
                 {
-                    Pelralix.TradeTiger.Global.OrderCurrentStatus status = UTILITY.convert2OrderStatus(rowArray[0]["Status"].ToString());
+                    Pelralix.TradeTiger.Global.OrderCurrentStatus status = Utility.GetOrdertatus(rowArray[0]["Status"].ToString());
                     decimal num = Convert.ToDecimal(rowArray[0]["RemainingQty"].ToString());
                     // The row is hidden when the reverse order is pending with zero remaining
                     // quantity, or has any status other than pending or rev-new. With no reverse

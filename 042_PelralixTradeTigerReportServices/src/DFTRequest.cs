@@ -25,13 +25,13 @@ namespace Pelralix.TradeTiger.ReportServices
 		/// </summary>
 		public DFTRequest()
 		{
-			this.LoginId = Utility.GetUserId(null);
-			this.CustId = Utility.GetCustomerId(null);
+			this.LoginId = UserInfo.LoginID;
+			this.CustId = System.Convert.ToInt64(Utility.ClientCode);
 			// Every request built here carries action type 1001; there is no way to change it
 			// after construction.
 			this.ActionType = 1001;
-			this.ChannelCode = Utility.GetCustomerChannelId();
-			this.DPId = Utility.GetCustomerDpId();
+			this.ChannelCode = (short)Pelralix.TradeTiger.Global.DFT.ChannelCodeNew.TT;
+			this.DPId = UserInfo.DP_ID1;
 			// DPClientId and PAN start empty and have private setters, so they stay empty.
 			this.DPClientId = string.Empty;
 			this.PAN = string.Empty;

@@ -2278,6 +2278,11 @@ namespace Pelralix.TradeTiger.ReportServices
             return oNCOrder.dtReportChildTemp.Select(ColumnName.OrderNorCoverOrderId + "='" + coverOrderId + "'");
         }
 
+        public DataRow[] GetData(string columnName, string value)
+        {
+            return oNCOrder.dtOrderReport.Select(columnName + "='" + value + "'");
+        }
+
         #endregion
     }
 }
