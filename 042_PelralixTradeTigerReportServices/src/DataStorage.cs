@@ -10,6 +10,11 @@ namespace Pelralix.TradeTiger.ReportServices
     {
         private static readonly List<string> unsettledPosHeader = new List<string>();
 
+        /// <summary>
+        /// The F&amp;O turnover and ranking figures FOTurnOverDataStorage keeps; null until it fills them.
+        /// </summary>
+        public static FOData FORankings;
+
         public static List<string> GetUnsettledPosHeader()
         {
             return unsettledPosHeader;
