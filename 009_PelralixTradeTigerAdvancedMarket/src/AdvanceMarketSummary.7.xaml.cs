@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.FireLogWrite(this, Util.GetExceptionDetails(ex));
+                GeneralEvents.Reference.FireLogWrite(this, ex);
             }
         }
     }

@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch(Exception ex)
             {
-                LogFile.Write(GeneralEvents.Reference, this, LogFile.GetExceptionDetails(ex));
+                GeneralEvents.Reference.LogException(this, ex);
             }
             return strConditionName;
         }
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             {
                 // Because of this catch, a failure can leave ResultSets partly changed, for
                 // example with the old entry already removed but the filter call not completed.
-                LogFile.Write(GeneralEvents.Reference, this, "AddDataToFilter=" + LogFile.GetExceptionDetails(ex));
+                GeneralEvents.Reference.LogException(this, "AddDataToFilter=" + ex);
             }
         }
 
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                LogFile.Write(GeneralEvents.Reference, this, LogFile.GetExceptionDetails(ex));
+                GeneralEvents.Reference.LogException(this, ex);
             }
             return value;
         }
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                LogFile.Write(GeneralEvents.Reference, this, LogFile.GetExceptionDetails(ex));
+                GeneralEvents.Reference.LogException(this, ex);
             }
             return errorMsg;
         }
@@ -731,7 +731,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                LogFile.Write(GeneralEvents.Reference, this, LogFile.GetExceptionDetails(ex));
+                GeneralEvents.Reference.LogException(this, ex);
             }
             return value;
         }
@@ -854,7 +854,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                LogFile.Write(GeneralEvents.Reference, this, LogFile.GetExceptionDetails(ex));
+                GeneralEvents.Reference.LogException(this, ex);
             }
             return errorMsg;
         }
@@ -903,7 +903,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                LogFile.Write(GeneralEvents.Reference, this, LogFile.GetExceptionDetails(ex));
+                GeneralEvents.Reference.LogException(this, ex);
             }
             return errorMsg;
         }
@@ -931,7 +931,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                LogFile.Write(GeneralEvents.Reference, this, LogFile.GetExceptionDetails(ex));
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -1022,7 +1022,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                LogFile.Write(GeneralEvents.Reference, this, LogFile.GetExceptionDetails(ex));
+                GeneralEvents.Reference.LogException(this, ex);
             }
             return fh;
         }

@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                ConsoleLogger.Log(GeneralEvents.Reference, this, string.Concat("FillResultSet - Error in FillResultSet on TextChange/EditValueChanged of Search TextBox : " + ex));
+                GeneralEvents.Reference.Log(this, string.Concat("FillResultSet - Error in FillResultSet on TextChange/EditValueChanged of Search TextBox : " + ex));
             }
         }
 
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                ConsoleLogger.Log(GeneralEvents.Reference, this, string.Concat("AddCondtionScrip - Error in adding condtion scrip : " + ex));
+                GeneralEvents.Reference.Log(this, string.Concat("AddCondtionScrip - Error in adding condtion scrip : " + ex));
             }
         }
 
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                ConsoleLogger.Log(GeneralEvents.Reference, this, string.Concat("setAIOFilterBasedOnLtp - setAIOFilterBasedOnLtp - Error in updating CPR condtions after 5 mins are reached : " + ex));
+                GeneralEvents.Reference.Log(this, string.Concat("setAIOFilterBasedOnLtp - setAIOFilterBasedOnLtp - Error in updating CPR condtions after 5 mins are reached : " + ex));
             }
         }
 
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 // and is processed on a later tick.
                 if (ltp <= 0)
                 {
-                    ConsoleLogger.Log(GeneralEvents.Reference, this, string.Concat("UpdateAIOforScrip : ltp value is zero for scripcode " + scripCode + ". Will retry in next tick"));
+                    GeneralEvents.Reference.Log(this, string.Concat("UpdateAIOforScrip : ltp value is zero for scripcode " + scripCode + ". Will retry in next tick"));
                     return;
                 }
 
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                ConsoleLogger.Log(GeneralEvents.Reference, this, string.Concat("UpdateAIOforScrip - Error in updating CPR condtions after 5 mins are reached : " + ex));
+                GeneralEvents.Reference.Log(this, string.Concat("UpdateAIOforScrip - Error in updating CPR condtions after 5 mins are reached : " + ex));
             }
         }
 
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                ConsoleLogger.Log(GeneralEvents.Reference, this, string.Concat("FIlterCondtionResultSet - Error in checking number of condtions used : " + ex));
+                GeneralEvents.Reference.Log(this, string.Concat("FIlterCondtionResultSet - Error in checking number of condtions used : " + ex));
             }
         }
 
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                ConsoleLogger.Log(GeneralEvents.Reference, this, string.Concat("setMarketSegFilterString - Error in setting market segment filter strings : " + ex));
+                GeneralEvents.Reference.Log(this, string.Concat("setMarketSegFilterString - Error in setting market segment filter strings : " + ex));
             }
         }
 

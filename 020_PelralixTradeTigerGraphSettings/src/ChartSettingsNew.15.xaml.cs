@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.FilterNotFoundInMappingTable + Constants.ChartTypes.ATR_SecondVal + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.FilterNotFoundInMappingTable + Constants.ChartTypes.ATR_SecondVal + ex);			
 			}		
 		}		
 		#region Style		
@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		#endregion Style		
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.GraphSettingsFilterFavorites + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.GraphSettingsFilterFavorites + ex);			
 			}		
 		}		
 		private void chkSelectAll_Click(object sender, RoutedEventArgs e)		
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.GraphSettingsFilterFavorites + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.GraphSettingsFilterFavorites + ex);			
 			}		
 		}		
 		#endregion Alert Tab		
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.GraphSettingsFilterFavorites + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.GraphSettingsFilterFavorites + ex);			
 			}		
 		}		
 		#endregion Trend Finder		
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void btnPFAdd_Click(object sender, RoutedEventArgs e)		
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void RemoveSelectedItem(PFLevelData data)		
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void btnPFDefault_Click(object sender, RoutedEventArgs e)		
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private static System.Drawing.Color GetColorFromARGB(byte a, byte r, byte g, byte b)		
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.GraphSettingsFilterFavorites + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.GraphSettingsFilterFavorites + ex);			
 			}		
 		}		
 		private void btnCrossHairDWStringsColor_Click(object sender, RoutedEventArgs e)		
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.GraphSettingsFilterFavorites + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.GraphSettingsFilterFavorites + ex);			
 			}		
 		}		
 		private void btnCrossHairDWBorderColor_Click(object sender, RoutedEventArgs e)		
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.GraphSettingsFilterFavorites + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.GraphSettingsFilterFavorites + ex);			
 			}		
 		}		
 		private void rdTrackerBall_Checked(object sender, RoutedEventArgs e)		
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.FilterNotFoundInMappingTable + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.FilterNotFoundInMappingTable + ex);			
 			}		
 		}		
 		private void lstMainChartBook_SelectionChanged(object sender, SelectionChangedEventArgs e)		
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.GraphSettingsFilterFavorites + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.GraphSettingsFilterFavorites + ex);			
 			}		
 		}		
 		private void SetSubChartBook()		
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, TWSConstants.GraphSettingsFilterFavorites + ex);			
+				GeneralEvents.Reference.LogMessage(this, TWSConstants.GraphSettingsFilterFavorites + ex);			
 			}		
 		}		
 		private void btnDeleteFav_Click(object sender, RoutedEventArgs e)		
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void chkSelectAllChartBooks_Click(object sender, RoutedEventArgs e)		
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void chkSelectChartBook_Click(object sender, RoutedEventArgs e)		
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void btnDeleteAllFav_Click(object sender, RoutedEventArgs e)		
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void Hyperlink_Click(object sender, RoutedEventArgs e)		
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void rdCBAuto_Click(object sender, RoutedEventArgs e)		
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void lvSubChartBook_PreviewKeyDown(object sender, KeyEventArgs e)		
@@ -585,7 +585,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void Window_Closed(object sender, EventArgs e)		
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 			}			
 			catch (Exception ex)			
 			{				
-				ConsoleLogManager.Instance().LogMessage(GeneralEvents.Reference, this, ex);			
+				GeneralEvents.Reference.LogMessage(this, ex);			
 			}		
 		}		
 		private void btnGraphToolBarDefault_Click(object sender, RoutedEventArgs e)		

@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
         private void AddStudy(string key)
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
         private void ApplyChanges(IStudy objSelectedStudy, bool isRedraw)
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
         void lbPlots_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
 
         }
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
 
@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
         public void miSbIntradayIntervals_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+                GeneralEvents.Reference.LogException(this, ex);
             }
         }
     }

@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                 {
                                     CrossHairData volumeData = cz[plotName + s.ChartID];
                                     long quantity = r.Quantity;
-                                    volumeData.Data = quantity.ToString();
+                                    volumeData.Value = quantity.ToString();
                                     // On candlestick charts, colour follows the bar's own
                                     // direction, and a tie counts as down. On other charts it
                                     // compares with the previous close. An unchanged close reuses
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.WpfChart
                                                 float earningValue = rd.Result;
                                                 strValue = earningValue.ToString("0.00") + "%";
                                             }
-                                            cz[pair.Key + s.ChartID].Data = strValue;
+                                            cz[pair.Key + s.ChartID].Value = strValue;
                                             // PlotColors is indexed by i, which counts only
                                             // non-empty plots. The colour array therefore has to
                                             // follow the same order as curStudy.Data, without the
@@ -466,24 +466,24 @@ namespace Pelralix.TradeTiger.WpfChart
                                         if (dicDataWindow.ContainsKey(pair.Key + nKeyTemp))
                                         {
                                             CrossHairData tmp = dicDataWindow[pair.Key + nKeyTemp];
-                                            tmp.Data = rd.Result.ToString("0.00");
+                                            tmp.Value = rd.Result.ToString("0.00");
                                         }
                                         else if (dicDataWindow.ContainsKey(Constants.PLOT_NAME_OF_VOLUME))
                                         {
                                             CrossHairData tmp = dicDataWindow[Constants.PLOT_NAME_OF_VOLUME];
-                                            tmp.Data = rd.Result.ToString("0.00");
+                                            tmp.Value = rd.Result.ToString("0.00");
                                         }
                                         else if (dicDataWindow.ContainsKey(pair.Key))
                                         {
                                             if (string.Equals(pair.Key, "Earning"))
                                             {
                                                 CrossHairData tmp = dicDataWindow[pair.Key];
-                                                tmp.Data = rd.Result.ToString("0");
+                                                tmp.Value = rd.Result.ToString("0");
                                             }
                                             else
                                             {
                                                 CrossHairData tmp = dicDataWindow[pair.Key];
-                                                tmp.Data = rd.Result.ToString("0.00");
+                                                tmp.Value = rd.Result.ToString("0.00");
                                             }
                                         }
                                     }

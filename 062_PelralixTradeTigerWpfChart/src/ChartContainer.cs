@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
                 // An exception here counts as not eligible, so nothing is added.
                 return false;
             }
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
 
             return false;
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
 
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception exception)
             {
-                GeneralEventsHandler.RaiseSystemAlertEvent(GeneralEvents.Reference, Log.Info(), exception);
+                GeneralEvents.Reference.InvokeSystemErrorEvent(this, exception);
             }
         }
     }
