@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                 int RangeBreakCnt = 0;
                 if (this.graphcontainer != null)
                 {
-                    if (this.graphcontainer.SelectedTool == ToolType.GannSquare || this.graphcontainer.SelectedTool == ToolType.GannWindow)
+                    if (this.graphcontainer.SelectedTool.ToolType == ToolType.GannSquare || this.graphcontainer.SelectedTool.ToolType == ToolType.GannWindow)
                     {
                         ComboBoxEditItem cmbitemC = new ComboBoxEditItem();
                         cmbitemC.Content = "Equal To";
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                                     }
                                     // This always holds inside this branch, because the enclosing
                                     // block is only entered for these two tools.
-                                    if (this.graphcontainer.SelectedTool == ToolType.GannSquare || this.graphcontainer.SelectedTool == ToolType.GannWindow)
+                                    if (this.graphcontainer.SelectedTool.ToolType == ToolType.GannSquare || this.graphcontainer.SelectedTool.ToolType == ToolType.GannWindow)
                                     {
                                         this.rv.Text = "36";
                                         ru.Value = 1;

@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.WpfChart
             {
                 // Any failure is logged and not rethrown, so a toolbar click never brings down the
                 // chart.
-                ServiceLocator.GetServiceByType<ILoggerService>().LogError(GeneralEvents.Reference, Methods.GetCurrentMethodName(), ex);
+                GeneralEvents.Reference.LogError(Constants.GetCurrentMethod(), ex);
             }
         }
         #endregion
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                ServiceLocator.GetServiceByType<ILoggerService>().LogError(GeneralEvents.Reference, Methods.GetCurrentMethodName(), ex);
+                GeneralEvents.Reference.LogError(Constants.GetCurrentMethod(), ex);
             }
         }
     }
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                ServiceLocator.GetServiceByType<ILoggerService>().LogError(GeneralEvents.Reference, Methods.GetCurrentMethodName(), ex);
+                GeneralEvents.Reference.LogError(Constants.GetCurrentMethod(), ex);
             }
         }
     }
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                ServiceLocator.GetServiceByType<ILoggerService>().LogError(GeneralEvents.Reference, Methods.GetCurrentMethodName(), ex);
+                GeneralEvents.Reference.LogError(Constants.GetCurrentMethod(), ex);
             }
         }
         #endregion
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                ServiceLocator.GetServiceByType<ILoggerService>().LogError(GeneralEvents.Reference, Methods.GetCurrentMethodName(), ex);
+                GeneralEvents.Reference.LogError(Constants.GetCurrentMethod(), ex);
             }
         }
     }
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                ServiceLocator.GetServiceByType<ILoggerService>().LogError(GeneralEvents.Reference, Methods.GetCurrentMethodName(), ex);
+                GeneralEvents.Reference.LogError(Constants.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                ServiceLocator.GetServiceByType<ILoggerService>().LogError(GeneralEvents.Reference, Methods.GetCurrentMethodName(), ex);
+                GeneralEvents.Reference.LogError(Constants.GetCurrentMethod(), ex);
             }
         }
         #endregion

@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogMessage(GeneralEvents.Reference, Utils.GetCurrentMethod(), ex);
+                Logger.Logger.LogMessage(GeneralEvents.Reference, Constants.GetCurrentMethod(), ex);
                 return Cursors.Cross;
             }
         }
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogMessage(GeneralEvents.Reference, Utils.GetCurrentMethod(), ex);
+                Logger.Logger.LogMessage(GeneralEvents.Reference, Constants.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogMessage(GeneralEvents.Reference, Utils.GetCurrentMethod(), ex);
+                Logger.Logger.LogMessage(GeneralEvents.Reference, Constants.GetCurrentMethod(), ex);
             }
         }
         #endregion
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogMessage(GeneralEvents.Reference, Utils.GetCurrentMethod(), ex);
+                Logger.Logger.LogMessage(GeneralEvents.Reference, Constants.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogMessage(GeneralEvents.Reference, Utils.GetCurrentMethod(), ex);
+                Logger.Logger.LogMessage(GeneralEvents.Reference, Constants.GetCurrentMethod(), ex);
             }
         }
         public void ChartContainer_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch (Exception ex)
             {
-                Logger.Logger.LogMessage(GeneralEvents.Reference, Utils.GetCurrentMethod(), ex);
+                Logger.Logger.LogMessage(GeneralEvents.Reference, Constants.GetCurrentMethod(), ex);
             }
         }
         #endregion
