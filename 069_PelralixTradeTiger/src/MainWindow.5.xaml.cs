@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger
                         // terminal is online, whether the call came from a click or from layout
                         // restore, so layout restore clears it to null.
                         case ReportsName.DeriOrderReport:
-                            CreateFOOrderReportWindow("FO Order Report", "");
+                            CreateFOrderReportToolWindow("FO Order Report", "");
 
                             XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndDeriOrderReport, null);
                             // Only a user click that is online clears the item. Layout restore and
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger
                             break;
 
                         case ReportsName.TurnOver:
-                            CreateNetPositionReportWindow("Net Positions", "");
+                            CreateTurnOverReportToolWindow("Net Positions", "");
 
                             XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndTurnOverReport, null);
                             if (Constants.UserMode != Constants.User.Offline)
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger
                             break;
 
                         case ReportsName.UlWiseMargin:
-                            CreateULWiseReportWindow("Underlying Wise Margin Report", "");
+                            CreateULMarginReportToolWindow("Underlying Wise Margin Report", "");
 
                             XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndULWiseReport, null);
                             if (Constants.UserMode != Constants.User.Offline)
@@ -487,28 +487,28 @@ namespace Pelralix.TradeTiger
                         // The currency, commodity and exercise reports take custId even in offline
                         // mode, unlike the Net Positions and Underlying Wise Margin cases above.
                         case ReportsName.CurrencyLimitStmtReport:
-                            CreateCurrencyLimitReportWindow("Currency Derivatives Limit Statement", "");
+                            CreateCurrLimitStmtReportToolWindow("Currency Derivatives Limit Statement", "");
 
                             XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndcurrencyLimitstmtReport, null);
                             Tiger.MainWnd.currencyLimitstmtRptWindow.item = custId;
                             break;
 
                         case ReportsName.CommLimitReport:
-                            CreateCommLimitReportWindow("Commodity Derivatives Limit Statement", "");
+                            CreateCommLimitStmtReportToolWindow("Commodity Derivatives Limit Statement", "");
 
                             XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndCommLimitReport, null);
                             Tiger.MainWnd.CommLimitRptWindow.item = custId;
                             break;
 
                         case ReportsName.ExcerciseAssignReport:
-                            CreateExcerciseAssignReportWindow("Exercise Statement", "");
+                            CreateExerciseAssignReportToolWindow("Exercise Statement", "");
 
                             XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndExcerciseAssignReport, null);
                             Tiger.MainWnd.ExcerciseAssignRptwindow.item = custId;
                             break;
 
                         case ReportsName.PositionAnalysisReport:
-                            CreatePositionAnalysisReportWindow("Position Analysis Report", "");
+                            CreatePositionAnalysisReportToolWindow("Position Analysis Report", "");
 
                             XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndPositionAnalysisReport, null);
                             Tiger.MainWnd.PositionAnalysisRptWindow.item = custId;
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger
                         // new ReportsName value needs a case here or it will silently show order
                         // data.
                         default:
-                            CreateFOOrderReportWindow("FO Order Report", "");
+                            CreateFOrderReportToolWindow("FO Order Report", "");
 
                             XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndDeriOrderReport, null);
                             if (isFromUserClick && (Constants.UserMode != Constants.User.Offline))
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Combined mode. Every report is a tab of one All Derivatives window, and
                     // custId is never applied here. An online user click clears the item to null.
-                    CreateAllDerivativesReportWindow("All Derivatives Reports", reportsName, "");
+                    CreateAllDeriReportToolWindow("All Derivatives Reports", reportsName, "");
                     XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndAllDerivativesReport, null);
                     if (isFromUserClick)
                     {
