@@ -576,12 +576,12 @@ namespace Pelralix.TradeTiger
 
     public void ROrders_Click(object sender, RoutedEventArgs e)
     {
-      OpenCashOrdersReport(false);
+      OpenCashOrderReport(false);
     }
 
     private void RNetPosition_Click(object sender, RoutedEventArgs e)
     {
-      OpenCashPositionReport(null, false);
+      OpenCashNetPositionReport(null, false);
     }
 
     private void RLimitStatement_Click(object sender, RoutedEventArgs e)
