@@ -741,7 +741,7 @@ namespace Pelralix.TradeTiger
                     {
                         // Each cast will throw if a prelist entry is not a PreRequest. The catch
                         // then skips the remaining reports and the queued RM position update.
-                        UATOrderReport.GetData(((PreRequest)UATOrderReport.prelist.oLimitstatement).dtLimitReport);
+                        UATOrderReport.GetData(((ReportServices.PreRequest)UATOrderReport.prelist.oLimitstatement).dtLimitReport);
                         UATOrderReport.GetData(((PreRequest)UATOrderReport.prelist.oNCCurrencyLimit).dtNCCurLimitStatement);
                         UATOrderReport.GetData(((PreRequest)UATOrderReport.prelist.oMXLimitstatement).dtMXLimitStatement);
                         UATOrderReport.GetData(((PreRequest)UATOrderReport.prelist.oNFNetPostion).dtNFNetPostionReport);
