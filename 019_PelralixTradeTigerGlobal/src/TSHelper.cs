@@ -10,6 +10,13 @@ namespace Pelralix.TradeTiger.Global
     public static class TSHelper
     {
         /// <summary>
+        /// The client-code column the report commands remove a client's cached detail rows by
+        /// (036 RptTradeDetails, RptNFOrderDetails, RptNFTradeDetails, RptTRLDetails). No file gives
+        /// the column's name, so it holds its own.
+        /// </summary>
+        public const string strClientCode = "strClientCode";
+
+        /// <summary>
         /// The value of the named column, or null when there is no row, no such column or the
         /// cell is empty (DBNull).
         /// </summary>

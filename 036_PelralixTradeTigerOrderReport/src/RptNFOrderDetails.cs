@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.ReportServices;
 using static Pelralix.TradeTiger.Global.TSHelper;
 
 namespace Pelralix.TradeTiger.OrderReport
@@ -47,9 +48,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // opened by the handler starts from an empty set for that client.
                 RefreshRptNFOrderDetails(userString);
 
-                Log.Trace(Logging.DataCom.Get("ReportOrderBook", "RptNFOrderDetails", "Execute", "", _customerNo,
+                GeneralEvents.Reference.Trace("ReportOrderBook", "RptNFOrderDetails", "Execute", "", _customerNo,
                     "Request for : Fetch NF Order Details for ClientId : " +
-                    userString + " Order Status:" + orderStatus));
+                    userString + " Order Status:" + orderStatus);
                 // CurrentRow itself is passed, so the handler receives the same row object the
                 // caller set.
                 TSHelper.CheckNullAndInvoke(OnGetOrderDetails, ReportsName.OrderDetails, CurrentRow);
@@ -58,7 +59,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Any failure, such as a null CurrentRow, is only logged, and the event is not
                 // raised.
-                Log.Trace(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "RptNFOrderDetails : Execute", ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace("RptNFOrderDetails : Execute", ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -68,16 +69,16 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Select returns an array, so removing its rows inside the loop does not disturb
                 // the enumeration.
-                if (Request.oDerOrderDetails.dtNFOrderDetail.Rows.Count != 0)
+                if (RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.dtNFOrderDetail.Rows.Count != 0)
                 {
-                    foreach (DataRow dvRow in Request.oDerOrderDetails.dtNFOrderDetail.Select(string.Format("{0} = '{1}'", strClientCode, userString)))
-                        Request.oDerOrderDetails.dtNFOrderDetail.Rows.Remove(dvRow);
+                    foreach (DataRow dvRow in RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.dtNFOrderDetail.Select(string.Format("{0} = '{1}'", strClientCode, userString)))
+                        RequestUtilityNew.ObjRequestUtilityNew.oDerOrderDetails.dtNFOrderDetail.Rows.Remove(dvRow);
                 }
             }
             catch (Exception ex)
             {
                 // A failure part way through leaves the remaining matching rows in the table.
-                Log.Trace(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "RptNFOrderDetails : RefreshRptOrderNFDetails", ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace("RptNFOrderDetails : RefreshRptOrderNFDetails", ex.Message + " : " + ex.StackTrace);
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.ReportServices;
 using static Pelralix.TradeTiger.Global.TSHelper;
 
 namespace Pelralix.TradeTiger.OrderReport
@@ -45,8 +46,8 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The clear runs first so the opened report holds only fresh rows for this client.
                 RefreshRptTradeDetails(userString);
 
-                Log.Trace(Logging.DataCom.Get("ReportOrderBook", "RptNFTradeDetails", "Execute", "", _customerNo,
-                    "Request for : Fetch NF Trade Details for ClientId : " + userString));
+                GeneralEvents.Reference.Trace("ReportOrderBook", "RptNFTradeDetails", "Execute", "", _customerNo,
+                    "Request for : Fetch NF Trade Details for ClientId : " + userString);
 
                 // Unlike RptTradeDetails, this passes CurrentRow itself rather than a detached
                 // copy.
@@ -55,7 +56,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception ex)
             {
                 // Errors are logged only, and the event is then not raised.
-                Log.Trace(Pelralix.TradeTiger.Global.GeneralEvents.Reference,
+                GeneralEvents.Reference.Trace(
                     "RptTradeDetails : Execute", ex.Message + " : " + ex.StackTrace);
             }
         }
@@ -64,16 +65,16 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (Request.oNewDerTradeDetails.dtNFTradeDetail.Rows.Count != 0)
+                if (RequestUtilityNew.ObjRequestUtilityNew.oNewDerTradeDetails.dtNFTradeDetail.Rows.Count != 0)
                 {
                     // Select returns an array, so removing its rows inside the loop is allowed.
-                    foreach (DataRow dvRow in Request.oNewDerTradeDetails.dtNFTradeDetail.Select(string.Format("{0} = '{1}'", strClientCode, userString)))
-                        Request.oNewDerTradeDetails.dtNFTradeDetail.Rows.Remove(dvRow);
+                    foreach (DataRow dvRow in RequestUtilityNew.ObjRequestUtilityNew.oNewDerTradeDetails.dtNFTradeDetail.Select(string.Format("{0} = '{1}'", strClientCode, userString)))
+                        RequestUtilityNew.ObjRequestUtilityNew.oNewDerTradeDetails.dtNFTradeDetail.Rows.Remove(dvRow);
                 }
             }
             catch (Exception ex)
             {
-                Log.Trace(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "RptTradeDetails : RefreshRptTradeDetails", ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace("RptTradeDetails : RefreshRptTradeDetails", ex.Message + " : " + ex.StackTrace);
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.OrderServices;
 using static Pelralix.TradeTiger.Global.TSHelper;
 
@@ -45,9 +46,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 string userString = string.Empty;
                 // The side is compared both to SellString and to its upper-case form.
                 if (CheckToString(TSHelper.FetchColumnInfo(CurrentRow, "strBuySell"))
-                        .EqualsIgnoreCase(TSData.SellString.ToUpper()) ||
+                        .EqualsIgnoreCase(BuySellType.Sell.ToString().ToUpper()) ||
                     CheckToString(TSHelper.FetchColumnInfo(CurrentRow, "strBuySell"))
-                        .EqualsIgnoreCase(TSData.SellString))
+                        .EqualsIgnoreCase(BuySellType.Sell.ToString()))
                 {
                     // A null value, an empty string or "NA" all count as no trail order ID.
                     if (TSHelper.FetchColumnInfo(CurrentRow, "strTrailOrderId") == null ||
@@ -82,18 +83,18 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 // The log always records the client number, even when userString holds a trail
                 // order ID.
-                Log.Trace(Logging.DataCom.Get("ReportOrderBook", "RptTRLDetails", "Execute", "", _customerNo,
+                GeneralEvents.Reference.Trace("ReportOrderBook", "RptTRLDetails", "Execute", "", _customerNo,
                     "Request for : Fetch TRL Details for ClientId : " + userString + ", OrderPass for TrailOrderId : " +
-                    CheckToString(TSHelper.FetchColumnInfo(CurrentRow, "striUserClientNo"))));
+                    CheckToString(TSHelper.FetchColumnInfo(CurrentRow, "striUserClientNo")));
 
-                DataRow row = Request.oNCOrder.dtOrderReport.NewRow();
+                DataRow row = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.NewRow();
                 row.ItemArray = CurrentRow.ItemArray;
                 // CurrentRow itself is passed to the handler.
                 TSHelper.CheckNullAndInvoke(OnGetTRLDetails, ReportsName.TRLDetails, CurrentRow);
             }
             catch (Exception ex)
             {
-                Log.Trace(Pelralix.TradeTiger.Global.GeneralEvents.Reference,
+                GeneralEvents.Reference.Trace(
                     "RptTrailDetails : Execute", ex.Message + " : " + ex.StackTrace);
             }
         }
@@ -102,20 +103,20 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (Request.oTrailDetails.dtTrlDetails.Rows.Count != 0)
+                if (RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails.Rows.Count != 0)
                 {
                     // The filter compares the strClientCode column with userString, which for sell
                     // rows is the trail order ID.
                     foreach (
                         DataRow dvRow in
-                            Request.oTrailDetails.dtTrlDetails.Select(string.Format("{0} = '{1}'", strClientCode,
+                            RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails.Select(string.Format("{0} = '{1}'", strClientCode,
                                 userString)))
-                        Request.oTrailDetails.dtTrlDetails.Rows.Remove(dvRow);
+                        RequestUtilityNew.ObjRequestUtilityNew.oTrailDetails.dtTrlDetails.Rows.Remove(dvRow);
                 }
             }
             catch (Exception ex)
             {
-                Log.Trace(Pelralix.TradeTiger.Global.GeneralEvents.Reference,
+                GeneralEvents.Reference.Trace(
                     "RptTrailDetails : RefreshRptTRLDetails", ex.Message + " : " + ex.StackTrace);
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.ReportServices;
 using static Pelralix.TradeTiger.Global.TSHelper;
 
 namespace Pelralix.TradeTiger.OrderReport
@@ -46,20 +47,20 @@ namespace Pelralix.TradeTiger.OrderReport
                 // from an earlier request.
                 RefreshRptTradeDetails(userString);
 
-                Log.Trace(Logging.DataCom.Get("ReportOrderBook", "RptTradeDetails", "Execute", "", _customerNo,
-                    "Request for : Fetch Trade Details for ClientId : " + userString));
+                GeneralEvents.Reference.Trace("ReportOrderBook", "RptTradeDetails", "Execute", "", _customerNo,
+                    "Request for : Fetch Trade Details for ClientId : " + userString);
 
                 // NewRow builds a detached row with the dtOrderReport schema and is never added to
                 // that table. Assigning ItemArray throws if CurrentRow has more values than
                 // dtOrderReport has columns.
-                DataRow row = Request.oNCOrder.dtOrderReport.NewRow();
+                DataRow row = RequestUtilityNew.ObjRequestUtilityNew.oNCOrder.dtOrderReport.NewRow();
                 row.ItemArray = CurrentRow.ItemArray;
                 TSHelper.CheckNullAndInvoke(OnGetTradeDetails, ReportsName.TradeDetails, row);
             }
             catch (Exception ex)
             {
                 // Errors are logged only; when the copy fails, OnGetTradeDetails is not raised.
-                Log.Trace(Pelralix.TradeTiger.Global.GeneralEvents.Reference,
+                GeneralEvents.Reference.Trace(
                     "RptTradeDetails : Execute", ex.Message + " : " + ex.StackTrace);
             }
         }
@@ -68,16 +69,16 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (Request.oNewTradeDetails.dtTradeDetail.Rows.Count != 0)
+                if (RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail.Rows.Count != 0)
                 {
                     // Select returns an array, so rows can be removed while looping over it.
-                    foreach (DataRow dvRow in Request.oNewTradeDetails.dtTradeDetail.Select(string.Format("{0} = '{1}'", strClientCode, userString)))
-                        Request.oNewTradeDetails.dtTradeDetail.Rows.Remove(dvRow);
+                    foreach (DataRow dvRow in RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail.Select(string.Format("{0} = '{1}'", strClientCode, userString)))
+                        RequestUtilityNew.ObjRequestUtilityNew.oNewTradeDetails.dtTradeDetail.Rows.Remove(dvRow);
                 }
             }
             catch (Exception ex)
             {
-                Log.Trace(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "RptTradeDetails : RefreshRptTradeDetails", ex.Message + " : " + ex.StackTrace);
+                GeneralEvents.Reference.Trace("RptTradeDetails : RefreshRptTradeDetails", ex.Message + " : " + ex.StackTrace);
             }
         }
     }

@@ -117,6 +117,13 @@ namespace Pelralix.TradeTiger.ReportServices
             _btpSqrOffTable.Rows.Add(row);
         }
 
+        // The open BTP positions UCBTPSqOff reads when its square-off is clicked: the rows LoadData kept
+        // (pending and rev-new orders, and square-off orders whose reverse order is still open).
+        public DataRow[] GetOpenBTPPositions()
+        {
+            return _btpSqrOffTable.Select();
+        }
+
         public DataRow[] GetCheckedRows()
         {
             return _btpSqrOffTable.Select("IsSelected = true");
