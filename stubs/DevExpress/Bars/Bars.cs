@@ -35,6 +35,7 @@ namespace DevExpress.Xpf.Bars
         public string Id { get; set; }
         public ImageSource Glyph { get; set; }
         public KeyGesture KeyGesture { get; set; }
+        public object CommandParameter { get; set; }
 
         public event ItemClickEventHandler ItemClick;
 
