@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // empty list does nothing.
                 if (LstMarketWatch.Count > 0)
                 {
-                    switch (Global.Constants.ApplicationUser)
+                    switch (UserInfo.UserId)
                     {
                         case Global.Constants.User.Dealer:
                             // Key example: segment + MessageInfo.MarketWatch + ReportID, with "_"
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         case Global.Constants.User.Customer:
                             // Investment customers with advance orders enabled are keyed by
                             // CustomerID, all others by the current trading account.
-                            if (TTConfig.Instance.IsAdvanceOrderEnabled && Tools.Utility.CheckIsInvestmentPerson())
+                            if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && Tools.Utility.CheckIsInvestmentPerson())
                             {
                                 data = Tuple.Create(ReportID, _segment + MessageInfo.MarketWatch + ReportID + "_" + CustomerID, LstMarketWatch);
                             }

@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // rows whose scrip code appears in this list get expanded below. Field<int> throws
                 // if that column holds DBNull, and the outer catch then logs the error and skips
                 // the whole grid.
-                List<string> boScripNames = (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.AsEnumerable().Where
+                List<string> boScripNames = (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.AsEnumerable().Where
                     (x => x.Field<int>(Constants.ReportColumns.ExchangeSegment) == 7)).Select(x =>
                      x.Field<string>(Constants.ReportColumns.Scripcode)).ToList();
                 // Locks on the grid instance so two passes over the same grid cannot interleave
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // checkbox.
                     if ((bool)chkChild.IsChecked)
                     {
-                        DataTable dtOrderBook = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
+                        DataTable dtOrderBook = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
 
                         DataTable dtUpdatedOrderReport;
                         // Clone copies only the schema, so the merges below fill it in filter

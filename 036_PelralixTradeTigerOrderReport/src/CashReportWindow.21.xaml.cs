@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // The filter is built by joining the raw OrderID into the
                                 // expression, so a quote character in the value breaks the
                                 // expression.
-                                strGroupID = (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select("GroupID = '" + drCurrentFocusRow["OrderID"].ToString() + "'")[0])["GroupID"].ToString();
+                                strGroupID = (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select("GroupID = '" + drCurrentFocusRow["OrderID"].ToString() + "'")[0])["GroupID"].ToString();
                                 if (strGroupID.Equals("0"))
                                 {
                                     // When the group is still "0", all three entries are disabled,
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             // Only the first child row of the group is used to set the menu. When
                             // no child rows match, the menu keeps the state set above.
-                            datarows = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select("GroupID = '" + strGroupID + "'");
+                            datarows = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select("GroupID = '" + strGroupID + "'");
                             if (datarows.Length > 0)
                             {
                                 var flag = this.SetContextMenuForExtendedAttribute(datarows[0], g);

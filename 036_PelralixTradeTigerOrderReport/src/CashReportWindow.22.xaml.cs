@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // The filter is built by joining the row's key between two fixed fragments. A
                     // key containing filter syntax would change the expression, and Select would
                     // throw, landing in the catch.
-                    DataRow[] array = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select(global::A.NEGB.A(7824) + childKey + global::A.NEGB.A(273));
+                    DataRow[] array = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select(global::A.NEGB.A(7824) + childKey + global::A.NEGB.A(273));
                     // Only the first match is read. If there is no child row the grid is left as
                     // it is, and it is disabled only when that value is zero or negative.
                     if (array.Length > 0 && Convert.ToDecimal(Convert.ToString(array[0][global::A.NEGB.A(7429)])) <= 0m)

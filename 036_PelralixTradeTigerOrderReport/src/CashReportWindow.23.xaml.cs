@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // left with an empty summary row when the report has no rows.
                 gridOtherReports.TotalSummary.Clear();
 
-                if (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNetposition).dtNetTurnOverReport.Rows.Count > 0)
+                if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNetposition).dtNetTurnOverReport.Rows.Count > 0)
                 {
                     gridOtherReports.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9543)).DisplayFormat = Utils.GetSafeString(3596);
                     gridOtherReports.TotalSummary.Add(SummaryItemType.Custom, Utils.GetSafeString(9589)).DisplayFormat = Utils.GetSafeString(3596);
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // left with an empty summary row when the report has no rows.
                 gridOtherReports.TotalSummary.Clear();
 
-                if (((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count > 0)
+                if (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oDPSR).dtDPSRReport.Rows.Count > 0)
                 {
                     gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(2179)).DisplayFormat = Utils.GetSafeString(3596);
                     gridOtherReports.TotalSummary.Add(SummaryItemType.Sum, Utils.GetSafeString(10466)).DisplayFormat = Utils.GetSafeString(3596);
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // The filter is built from the order ID between two fixed strings.
                                 // Only the first matching row is flagged, and nothing happens when
                                 // there is no match.
-                                DataRow[] Rows = ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select(string.Concat(Utils.GetSafeString(225), orderID, Utils.GetSafeString(273)));
+                                DataRow[] Rows = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Select(string.Concat(Utils.GetSafeString(225), orderID, Utils.GetSafeString(273)));
                                 if (Rows.Length > 0)
                                 {
                                     // BeginEdit and EndEdit wrap the change, so bound views get
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // A copy detaches the grid from the shared table, so later changes to the report
                 // table do not show until the grid is bound again.
-                DataView dataView = new DataView(copyTable ? ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport);
+                DataView dataView = new DataView(copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport);
                 grdPending.ItemsSource = dataView;
                 SortDefaultColumn(grdPending);
             }
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The three views share one table, copied or not, so an edit through one grid
                 // shows in the others.
-                DataTable orderTable = copyTable ? ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
+                DataTable orderTable = copyTable ? ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.Copy() : ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
                 DataView dataView = new DataView(orderTable);
                 dataView.RowFilter = Utils.GetSafeString(74299);
                 grdPending.ItemsSource = dataView;
