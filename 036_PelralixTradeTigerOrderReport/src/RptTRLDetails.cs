@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 string userString = string.Empty;
-                // The side is compared both to SellString and to its upper-case form.
+                // The side is compared both to the sell side's text and to its upper-case form.
                 if (CheckToString(TSHelper.FetchColumnInfo(CurrentRow, "strBuySell"))
                         .EqualsIgnoreCase(BuySellType.Sell.ToString().ToUpper()) ||
                     CheckToString(TSHelper.FetchColumnInfo(CurrentRow, "strBuySell"))
