@@ -1,0 +1,10 @@
+/// <summary>
+/// This part's name for the search texts of SearchTexts (BOJ.2.cs), in the global namespace its
+/// readers name: the panels read them by letter, the obfuscated names of SearchTexts' sixteen texts
+/// in their declaration order (A is Text1 … P is Text16). Only the letters read are written.
+/// </summary>
+internal static class BOJ
+{
+    internal static string D { get { return Pelralix.TradeTiger.SmartSearch.SearchTexts.Text4; } }
+    internal static string L { get { return Pelralix.TradeTiger.SmartSearch.SearchTexts.Text12; } }
+}
