@@ -48,8 +48,8 @@ namespace Pelralix.TradeTiger.SmartSearch
 
             if (ssVM != null)
             {
-                List<MarketWatchItem> item = ssVM.GetMarketWatchItemList();
-                if (ssVM.SearchModuleList.Contains(SS_Modules.GLOBALMARKETWATCH))
+                List<MarketWatchItem> item = ssVM.GetMarketItemsForAction();
+                if (ssVM.SearchModuleList.ContainsKey(SS_Modules.GLOBALMARKETWATCH))
                 {
                     SearchWord mwWord = null;
                     mwWord = ssVM.SearchModuleList[SS_Modules.GLOBALMARKETWATCH] as SearchWord;
@@ -57,11 +57,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         // LOADSCRIPLIST is set only for a non-scrip word; the name is stored
                         // either way.
-                        if (mwWord.KeywordType != KeyWordType.SCRIPNAME)
+                        if (mwWord.KeyWordType != KeyWordType.SCRIPNAME)
                         {
                             SsInput.Command = SS_Command.LOADSCRIPLIST;
                         }
-                        _params.Add(SS_Params.LoadGlobalScriplist, mwWord.KeyWord);
+                        _params.Add(SS_Params.LoadGlobalScriplist, mwWord.Word);
                     }
                 }
 
@@ -74,12 +74,12 @@ namespace Pelralix.TradeTiger.SmartSearch
 
             for (int i = 0; i < SearchWords.Count; i++)
             {
-                if (_keyWordParam.ContainsKey(SearchWords[i].KeyWord.ToUpper()))
+                if (_keyWordParam.ContainsKey(SearchWords[i].Word.ToUpper()))
                 {
                     // Duplicate keywords are ignored; stored value is the upper-cased word.
-                    if (!_params.ContainsKey(_keyWordParam[SearchWords[i].KeyWord.ToUpper()]))
+                    if (!_params.ContainsKey(_keyWordParam[SearchWords[i].Word.ToUpper()]))
                     {
-                        _params.Add(_keyWordParam[SearchWords[i].KeyWord.ToUpper()], SearchWords[i].KeyWord.ToUpper());
+                        _params.Add(_keyWordParam[SearchWords[i].Word.ToUpper()], SearchWords[i].Word.ToUpper());
                     }
                 }
 

@@ -47,8 +47,8 @@ namespace Pelralix.TradeTiger.SmartSearch
 
             if (ssVM != null)
             {
-                List<MarketWatchItem> item = ssVM.GetMarketWatchItemList();
-                if (ssVM.SearchModuleList.Contains(SS_Modules.LOCALMARKETWATCH))
+                List<MarketWatchItem> item = ssVM.GetMarketItemsForAction();
+                if (ssVM.SearchModuleList.ContainsKey(SS_Modules.LOCALMARKETWATCH))
                 {
                     SearchWord mwWord = null;
                     mwWord = ssVM.SearchModuleList[SS_Modules.LOCALMARKETWATCH] as SearchWord;
@@ -56,11 +56,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         // A scrip name is a security, not a list name, so no list load is
                         // requested; the word is still stored below.
-                        if (mwWord.KeywordType != KeyWordType.SCRIPNAME)
+                        if (mwWord.KeyWordType != KeyWordType.SCRIPNAME)
                         {
                             SsInput.Command = SS_Command.LOADSCRIPLIST;
                         }
-                        _params.Add(SS_Params.LoadLocalScriplist, mwWord.KeyWord);
+                        _params.Add(SS_Params.LoadLocalScriplist, mwWord.Word);
                     }
                 }
 
@@ -73,12 +73,12 @@ namespace Pelralix.TradeTiger.SmartSearch
 
             for (int i = 0; i < SearchWords.Count; i++)
             {
-                if (_keyWordParam.ContainsKey(SearchWords[i].KeyWord.ToUpper()))
+                if (_keyWordParam.ContainsKey(SearchWords[i].Word.ToUpper()))
                 {
                     // Each of NEW and BLANK is added at most once however often it is typed.
-                    if (!_params.ContainsKey(_keyWordParam[SearchWords[i].KeyWord.ToUpper()]))
+                    if (!_params.ContainsKey(_keyWordParam[SearchWords[i].Word.ToUpper()]))
                     {
-                        _params.Add(_keyWordParam[SearchWords[i].KeyWord.ToUpper()], SearchWords[i].KeyWord.ToUpper());
+                        _params.Add(_keyWordParam[SearchWords[i].Word.ToUpper()], SearchWords[i].Word.ToUpper());
                     }
                 }
 

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             SmartSearchViewModel ssVM = sender as SmartSearchViewModel;
             if (ssVM != null)
             {
-                List<MarketWatchItem> item = ssVM.GetMarketWatchItemList();
+                List<MarketWatchItem> item = ssVM.GetMarketItemsForAction();
 				// Unlike the watch-list hunters, a null list is tolerated here.
 				if (item != null)
 					{

@@ -48,13 +48,13 @@ namespace Pelralix.TradeTiger.SmartSearch
 
             if (ssVM != null)
             {
-                List<MarketWatchItem> item = ssVM.GetMarketWatchItemList();
+                List<MarketWatchItem> item = ssVM.GetMarketItemsForAction();
 
                 // When both modules are present the MARKETWATCH word wins over LOCALMARKETWATCH.
-                if (ssVM.SearchModuleList.Contains(SS_Modules.MARKETWATCH) || ssVM.SearchModuleList.Contains(SS_Modules.LOCALMARKETWATCH))
+                if (ssVM.SearchModuleList.ContainsKey(SS_Modules.MARKETWATCH) || ssVM.SearchModuleList.ContainsKey(SS_Modules.LOCALMARKETWATCH))
                 {
                     SearchWord mwWord = null;
-                    if (ssVM.SearchModuleList.Contains(SS_Modules.MARKETWATCH))
+                    if (ssVM.SearchModuleList.ContainsKey(SS_Modules.MARKETWATCH))
                     {
                         mwWord = ssVM.SearchModuleList[SS_Modules.MARKETWATCH] as SearchWord;
                     }
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         // A scrip-name word means the user picked a security, not a list, so the
                         // command is left for the scrip logic below.
-                        if (mwWord.KeywordType != KeyWordType.SCRIPNAME)
+                        if (mwWord.KeyWordType != KeyWordType.SCRIPNAME)
                         {
                             SsInput.Command = SS_Command.LOADSCRIPLIST;
                         }
@@ -75,20 +75,20 @@ namespace Pelralix.TradeTiger.SmartSearch
                     
                     // Both MARKETWATCH and LOCALMARKETWATCH words are stored under
                     // LoadLocalScriplist.
-                    if (mwWord != null) _params.Add(SS_Params.LoadLocalScriplist, mwWord.KeyWord);
+                    if (mwWord != null) _params.Add(SS_Params.LoadLocalScriplist, mwWord.Word);
                 }
 
-                if (ssVM.SearchModuleList.Contains(SS_Modules.GLOBALMARKETWATCH) )
+                if (ssVM.SearchModuleList.ContainsKey(SS_Modules.GLOBALMARKETWATCH) )
                 {
                     var mwWord = ssVM.SearchModuleList[SS_Modules.GLOBALMARKETWATCH] as SearchWord;
 
-                    if (mwWord != null) _params.Add(SS_Params.LoadGlobalScriplist, mwWord.KeyWord);
+                    if (mwWord != null) _params.Add(SS_Params.LoadGlobalScriplist, mwWord.Word);
                 }
 
-                if(ssVM.SearchModuleList.Contains(SS_Modules.PREDEFINEDMARKETWATCH))
+                if(ssVM.SearchModuleList.ContainsKey(SS_Modules.PREDEFINEDMARKETWATCH))
                 {
                     var PDWWord = ssVM.SearchModuleList[SS_Modules.PREDEFINEDMARKETWATCH] as SearchWord;
-                    if (PDWWord != null) _params.Add(SS_Params.PredefinedMarketWatchName, PDWWord.KeyWord);
+                    if (PDWWord != null) _params.Add(SS_Params.PredefinedMarketWatchName, PDWWord.Word);
                 }
                 // item is read without a null check here; the key is added only for a non-empty
                 // list.
@@ -110,25 +110,25 @@ namespace Pelralix.TradeTiger.SmartSearch
 
             for (int i = 0; i < SearchWords.Count; i++)
             {
-                if (_keyWordParam.ContainsKey(SearchWords[i].KeyWord.ToUpper()))
+                if (_keyWordParam.ContainsKey(SearchWords[i].Word.ToUpper()))
                 {
                     // A repeated keyword such as NEW typed twice is stored once; the value is the
                     // upper-cased word.
-                    if (!_params.ContainsKey(_keyWordParam[SearchWords[i].KeyWord.ToUpper()]))
+                    if (!_params.ContainsKey(_keyWordParam[SearchWords[i].Word.ToUpper()]))
                     {
-                        _params.Add(_keyWordParam[SearchWords[i].KeyWord.ToUpper()], SearchWords[i].KeyWord.ToUpper());
+                        _params.Add(_keyWordParam[SearchWords[i].Word.ToUpper()], SearchWords[i].Word.ToUpper());
                     }
                 }
 
             }
             // Only the first exchange word is used; its upper-cased text must be a key of
             // DictionaryData.Exchanges or the indexer throws.
-            var exchWord = SearchWords.FirstOrDefault(d => d.KeywordType == KeyWordType.EXCHANGE);
+            var exchWord = SearchWords.FirstOrDefault(d => d.KeyWordType == KeyWordType.EXCHANGE);
             if (exchWord != null)
             {
                 if (!_params.ContainsKey(SS_Params.Exchange))
                 {
-                    _params.Add(SS_Params.Exchange, (object)DictionaryData.Exchanges[exchWord.KeyWord.ToUpper()]);
+                    _params.Add(SS_Params.Exchange, (object)DictionaryData.Exchanges[exchWord.Word.ToUpper()]);
                 }
             }
             return this;

@@ -29,22 +29,22 @@ namespace Pelralix.TradeTiger.SmartSearch
 			SmartSearchViewModel ssVM = sender as SmartSearchViewModel;
 			if (ssVM != null)
 			{
-				if (ssVM.SearchModuleList.Contains(SS_Modules.PREDEFINEDMARKETWATCH))
+				if (ssVM.SearchModuleList.ContainsKey(SS_Modules.PREDEFINEDMARKETWATCH))
 				{
 					var mwWord = ssVM.SearchModuleList[SS_Modules.PREDEFINEDMARKETWATCH] as SearchWord;
 					
-					if (mwWord != null) _params.Add(SS_Params.PredefinedMarketWatchName, mwWord.KeyWord);
+					if (mwWord != null) _params.Add(SS_Params.PredefinedMarketWatchName, mwWord.Word);
 				}
 			}
 
 			// First exchange word only; an unknown exchange text makes the Exchanges indexer
 			// throw.
-			var exchWord = SearchWords.FirstOrDefault(d => d.KeywordType == KeyWordType.EXCHANGE);
+			var exchWord = SearchWords.FirstOrDefault(d => d.KeyWordType == KeyWordType.EXCHANGE);
 			if (exchWord != null)
 			{
 				if (!_params.ContainsKey(SS_Params.Exchange))
 				{
-					_params.Add(SS_Params.Exchange, (object)DictionaryData.Exchanges[exchWord.KeyWord.ToUpper()]);
+					_params.Add(SS_Params.Exchange, (object)DictionaryData.Exchanges[exchWord.Word.ToUpper()]);
 				}
 			}
 			return this;	
