@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                    SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
                 return null;
             }
         }

@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                    SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                    SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                    SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
                 return null;
             }
         }
