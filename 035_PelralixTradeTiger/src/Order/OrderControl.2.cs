@@ -760,12 +760,12 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Only client users outside the OPERATION flow need the disclaimer; everyone else
                 // is accepted at once.
-                if (this.gw.Status != NewOrderStatus.OPERATION && AppGlobal.UserType == UserType.Client)
+                if (this.gw.Status != NewOrderStatus.OPERATION && UserInfo.UserType == UserType.Client)
                 {
                     bool isAccepted = false;
-                    if (OTDisclaimer.dicDisclaimer.ContainsKey(AppGlobal.LoginId))
+                    if (OTDisclaimer.dicDisclaimer.ContainsKey(UserInfo.LoginID))
                     {
-                        isAccepted = OTDisclaimer.dicDisclaimer[AppGlobal.LoginId];
+                        isAccepted = OTDisclaimer.dicDisclaimer[UserInfo.LoginID];
                     }
 
                     if (isAccepted)
@@ -797,9 +797,9 @@ namespace Pelralix.TradeTiger.Order
 
             // The answer is read from the shared dictionary after the dialog or an exception; a
             // login with no entry counts as not accepted.
-            if (OTDisclaimer.dicDisclaimer.ContainsKey(AppGlobal.LoginId))
+            if (OTDisclaimer.dicDisclaimer.ContainsKey(UserInfo.LoginID))
             {
-                return OTDisclaimer.dicDisclaimer[AppGlobal.LoginId];
+                return OTDisclaimer.dicDisclaimer[UserInfo.LoginID];
             }
 
             return false;

@@ -164,9 +164,9 @@ namespace Pelralix.TradeTiger.Order
                 this.IncreDisQty = 1L;
                 // The check keeps Add from throwing on a duplicate key when a second order panel
                 // is built for the same user; an existing flag is left as it is.
-                if (!CommonData.Instance.dicDisclaimer.ContainsKey(CommonData.UserId))
+                if (!OTDisclaimer.dicDisclaimer.ContainsKey(UserInfo.LoginID))
                 {
-                    CommonData.Instance.dicDisclaimer.Add(CommonData.UserId, false);
+                    OTDisclaimer.dicDisclaimer.Add(UserInfo.LoginID, false);
                 }
                 // The four items are added in this order with tags "-1", "7", "0" and "1".
                 // SelectedIndex 0 below relies on the "-1" item being first.
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.Order
                 if (this.PreOrdersWindow == null)
                 {
                     this.PreOrdersWindow = new PreOrders(im);
-                    this.PreOrdersWindow.lx.Click += new RoutedEventHandler(this.btnLoad_Click);
+                    this.PreOrdersWindow.btnLoad.Click += new RoutedEventHandler(this.btnLoad_Click);
                 }
                 // This runs on every call, including when the window already exists, with the
                 // application's main window as the argument.
@@ -281,14 +281,14 @@ namespace Pelralix.TradeTiger.Order
                 // rebuilt against the current statuses each time the customer changes.
                 KeyValuePair<Constants.TradeStatus, string>[] segments = new KeyValuePair<Constants.TradeStatus, string>[]
                 {
-                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange1Status, "EXCHANGE1"),
-                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange2Status, "EXCHANGE2"),
-                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange3Status, "EXCHANGE3"),
-                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange4Status, "EXCHANGE4"),
-                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.MCXCOMDEXStatus, "MCXCOMDEX"),
-                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange6Status, "EXCHANGE6"),
-                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.USDINRStatus, "USDINR"),
-                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.EURINRStatus, "EURINR")
+                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus1, "EXCHANGE1"),
+                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus2, "EXCHANGE2"),
+                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus3, "EXCHANGE3"),
+                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus4, "EXCHANGE4"),
+                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus5, "MCXCOMDEX"),
+                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus6, "EXCHANGE6"),
+                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus7, "USDINR"),
+                    new KeyValuePair<Constants.TradeStatus, string>(UserInfo.ExchangeStatus8, "EURINR")
                 };
                 foreach (KeyValuePair<Constants.TradeStatus, string> segment in segments)
                 {
