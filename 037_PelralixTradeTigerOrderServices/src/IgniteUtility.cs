@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, null, ex);
+                ErrorLogger.Error(GeneralEvents.Reference, null, ex);
             }
         }
         #endregion
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, this, ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, this, ex.ToString());
                 return false;
             }
             return true;
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, this, ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, this, ex.ToString());
                 File.Delete(filepath);
                 filepath = Constants.ApplicationDataPath + "/TradeTiger/Data/cabin" + Constants.LoginID.Trim().ToLower() + ".dat";
                 if (File.Exists(filepath))
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, null, ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, null, ex.ToString());
             }
             finally
             {
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, null, "Revised : " + ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, null, "Revised : " + ex.ToString());
             }
         }
 
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, null, "AddIgniteMasterData : " + ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, null, "AddIgniteMasterData : " + ex.ToString());
             }
         }
 
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, null, "IgPlanVersionUpdated : " + ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, null, "IgPlanVersionUpdated : " + ex.ToString());
             }
         }
 
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, "GetUserPlan", ex);
+                ErrorLogger.Error(GeneralEvents.Reference, "GetUserPlan", ex);
                 return null;
             }
 
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, this, ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, this, ex.ToString());
                 return null;
             }
         }
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, this, ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, this, ex.ToString());
                 return null;
             }
         }
@@ -754,7 +754,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, this, ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, this, ex.ToString());
                 order = null;
             }
             return order;
@@ -768,7 +768,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, this, "GetControlPlanNames : " + ex.Message);
+                ErrorLogger.Error(GeneralEvents.Reference, this, "GetControlPlanNames : " + ex.Message);
                 return null;
             }
         }
@@ -880,7 +880,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, null, "IsAdvanceOrder : " + ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, null, "IsAdvanceOrder : " + ex.ToString());
                 flag = null;
             }
             return flag;
@@ -994,7 +994,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, "SetIgniteData", ex.Message + "\n" + ex.StackTrace);
+                ErrorLogger.Error(GeneralEvents.Reference, "SetIgniteData", ex.Message + "\n" + ex.StackTrace);
             }
         }
 
@@ -1006,7 +1006,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Log.Error(GeneralEvents.Reference, null, "IsControlTradePlan : " + ex.ToString());
+                ErrorLogger.Error(GeneralEvents.Reference, null, "IsControlTradePlan : " + ex.ToString());
                 return false;
             }
         }
