@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger
                             // The subscription is dropped before the window is removed. The
                             // feed-side collection count checked next therefore already reflects
                             // this close.
-                            Constants.TTClient.UnSubscribeMarketDepth(depthKey[0], depthKey[1]);
+                            Constants.TTClient.SubscribeMarketDepth(depthKey[0], depthKey[1], false);
                             dockSiteMain.ToolWindows.Remove(toolWindow);
                             // With no depth windows left, only the focused name is cleared.
                             // RecentlyOpenedMarketDepth keeps its last value in that case.

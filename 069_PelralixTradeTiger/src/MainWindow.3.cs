@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
                     il = new DXWindow();
                     il.Owner = this;
                     if (TradeTigerClient.Reference.IgnCallGenerate == null)
-                        TradeTigerClient.Reference.InitiateIgniteCallGenerateView();
+                        TradeTigerClient.Reference.InitIgniteCallGenerate();
                     il.Content = TradeTigerClient.Reference.IgnCallGenerate;
                     il.SizeToContent = SizeToContent.WidthAndHeight;
                     il.WindowStyle = WindowStyle.ToolWindow;
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger
             {
                 if (TradeTigerClient.Reference.UcIgniteHitListGenerate == null)
                 {
-                    TradeTigerClient.Reference.InitiateIgniteHitListGenerateView();
+                    TradeTigerClient.Reference.InitializeIgniteHitListGenerate();
                 }
                 /* Check whether the tool window is already open; if yes then it will not open up another window. */
                 if (!this.dockSiteMain.FloatingWindows.Contains(toolWndKey))

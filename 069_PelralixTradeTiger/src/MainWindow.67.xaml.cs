@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger
             {
                 // Scrips are added to the chain before the caption changes. That way the window
                 // title only reflects a chain that has already been populated.
-                TradeTigerClient.Reference.FeedServerExchanges.AddScripsInAdvanceOptionChain(advOptionChainControl, marketWatchItems, true);
+                TradeTigerClient.Reference.FeedServerExchanges.AddRemoveScripsInAdvanceOptionChain(advOptionChainControl, marketWatchItems, true);
                 // Tool window properties may only be set from the dispatcher thread. This handler
                 // can be raised from a feed or worker thread, so the thread is checked first.
                 if (Thread.CurrentThread == this.Dispatcher.Thread)

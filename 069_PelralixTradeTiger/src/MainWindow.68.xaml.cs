@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
                 // stgymktWatchControl sees this watch.
                 stgymktWatchControl = JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch];
                 Pelralix.TradeTiger.StrategyMarketWatch.StrategyMarketWatchControl.dualScrip scrips = stgymktWatchControl.GetFocusedTwoScrips();
-                JiffyCam.CreatePelraLixStgyMarketDepth(scrips);
+                TradeTigerClient.Reference.InvokeStgyMarketDepth(scrips);
             }
             catch (Exception ex)
             {

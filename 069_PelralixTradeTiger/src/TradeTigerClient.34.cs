@@ -229,11 +229,11 @@ namespace Pelralix.TradeTiger
 						break;
 
 					case Global.ReportsName.DPStatus:
-						MainWindow.Reference.OpenCashDPSRReport(gridName, false);
+						MainWindow.Reference.OpenCashDpsrReport(gridName, false);
 						break;
 
 					case Global.ReportsName.DPDetailReport:
-						MainWindow.Reference.OpenDPDetailReport(gridName, false);
+						MainWindow.Reference.OpenDpDetailsReport(gridName, false);
 						break;
 
 					case Global.ReportsName.NetLedgerReport:

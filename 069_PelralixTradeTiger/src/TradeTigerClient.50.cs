@@ -103,13 +103,13 @@ namespace Pelralix.TradeTiger
                 {
                     if (researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "")
                     {
-                        MainWindow.Reference.AddResearchToolWindow("");
+                        MainWindow.Reference.CreateUpdateResearchCallControlToolWindow("");
                         bool isActivated = MainWindow.Reference.ActivateToolWindow("", true);
                         UpdateCloseResearchCallWindow.LoadResearchCall(researchCall);
                     }
                     else
                     {
-                        MainWindow.Reference.AddCloseResearchToolWindow("");
+                        MainWindow.Reference.CreateCloseResCallToolWindow("");
                         // Here the call is loaded before the window is activated, which is the
                         // reverse of the other branch.
                         CloseResearchCallWindow.LoadResearchCall(researchCall, scripCodes);
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "")
                     {
-                        MainWindow.Reference.AddResearchToolWindow("");
+                        MainWindow.Reference.CreateUpdateResearchCallControlToolWindow("");
                         bool isActivated = MainWindow.Reference.ActivateToolWindow("", true);
                         UpdateCloseResearchCallWindow.LoadResearchCall(researchCall);
                     }
