@@ -119,7 +119,6 @@ namespace Pelralix.TradeTiger.Chart
         private string sourcePath = "";
         public Dictionary<string, ZoneRectangleNew> dicSupDem = new Dictionary<string, ZoneRectangleNew>();
         private List<MarketWatchItem> lstFnOWatchList = new List<MarketWatchItem>();
-        public List<GraphDataItem> ChartBaseData = new List<GraphDataItem>();
         public List<GraphDataItem> rdata = new List<GraphDataItem>();
         private List<int> lstStart = new List<int>();
         public Dictionary<GraphKey, List<GraphDataItem>> DummyDataVal = new Dictionary<GraphKey, List<GraphDataItem>>();

@@ -222,34 +222,6 @@ namespace Pelralix.TradeTiger.Chart
                 ExceptionLogger.ProcessExUsingFileLogger(GeneralEvents.Reference, this, "setMinMax: " + ex.Message);
             }
         }
-        public WinFormChartConstant.GraphType GraphType
-        {
-            get
-            {
-                return graphType;
-            }
-            set
-            {
-                graphType = value;
-            }
-        }
-        // Position of the Graph where it should be placed physically , like row and column
-        public Int32 Position
-        {
-            get { return position; }
-            set { position = value; }
-        }
-        // Proportion of the graph like , x by y ratio
-        public Int32 Proportion
-        {
-            get { return proportion; }
-            set { proportion = value; }
-        }
-        public string HOSTGRAPHNAME
-        {
-            get { return hostGraphName; }
-            set { hostGraphName = value; }
-        }
     }
 
 }

@@ -495,18 +495,6 @@ namespace Pelralix.TradeTiger.Chart
         {
             setClientArea(totalProp, this.PlaceOfProp, this.NoOfProp);
         }
-        public string Name
-        {
-            get
-            {
-                return name;
-            }
-            set
-            {
-                name = value;
-            }
-        }
-
         /// <summary>
         /// Paints this pane according to graphType. The label font and brush are reloaded on every
         /// paint, so settings changes show on the next repaint. A type with no case draws nothing.
