@@ -307,23 +307,23 @@ namespace Pelralix.TradeTiger.Research.Controls
                     switch (selectedIndex)
                     {
                         case 0:
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResIntraday.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResIntradayComm.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResMomentum.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResMomentumComm.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResBTST.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResNiftyDerivatives.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResPositional.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResPositionalComm.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResSmartTrade250.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResSmartTrade500.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResSmartTradeIdeas.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResSmartTradeMega.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResMID.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResDerivativeIdea.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResCommDTC.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResAlphaDelivery.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetClosedResearchCalls(Global.Utility.AllProcess().objResPremiumTechnicalView.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResIntraday.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResIntradayComm.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResMomentum.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResMomentumComm.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResBTST.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivatives.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResPositional.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResPositionalComm.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTrade250.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTrade500.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTradeIdeas.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTradeMega.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResMID.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResDerivativeIdea.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResCommDTC.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResAlphaDelivery.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetClosedResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResPremiumTechnicalView.ResearchCalls, sCurDate));
 
                             // Only the first filter turns the loaded rows into market watch items
                             // and sends them through SendMWInfo. The other two filters send
@@ -344,45 +344,45 @@ namespace Pelralix.TradeTiger.Research.Controls
                                     GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err2);
                                 }
                             }
-                            OrdersLib.SendMWInfo(Global.Utility.AllProcess(), Global.ApiConstants.RR, lstMarwtWatchItem);
+                            OrdersLib.SendMWInfo(ResearchMaster.OBJResearchMasterHolder, Global.ApiConstants.RR, lstMarwtWatchItem);
                             break;
                         case 1:
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResIntraday.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResIntradayComm.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResMomentum.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResMomentumComm.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResBTST.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResNiftyDerivatives.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResPositional.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResPositionalComm.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResSmartTrade250.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResSmartTrade500.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResSmartTradeIdeas.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResSmartTradeMega.ResearchCalls, sCurDate)); 
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResMID.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResDerivativeIdea.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResCommDTC.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResAlphaDelivery.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetRunningResearchCalls(Global.Utility.AllProcess().objResPremiumTechnicalView.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResIntraday.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResIntradayComm.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResMomentum.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResMomentumComm.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResBTST.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivatives.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResPositional.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResPositionalComm.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTrade250.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTrade500.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTradeIdeas.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTradeMega.ResearchCalls, sCurDate)); 
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResMID.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResDerivativeIdea.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResCommDTC.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResAlphaDelivery.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetRunningResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResPremiumTechnicalView.ResearchCalls, sCurDate));
                             break;
                         case 2:
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResIntraday.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResIntradayComm.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResMomentum.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResMomentumComm.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResBTST.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResNiftyDerivatives.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResPositional.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResPositionalComm.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResSmartTrade250.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResSmartTrade500.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResSmartTradeIdeas.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResSmartTradeMega.ResearchCalls, sCurDate)); 
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResMID.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResDerivativeIdea.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResCommDTC.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResAlphaDelivery.ResearchCalls, sCurDate));
-                            lstRafreshData.AddRange(GetAllResearchCalls(Global.Utility.AllProcess().objResPremiumTechnicalView.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResIntraday.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResIntradayComm.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResMomentum.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResMomentumComm.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResBTST.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResNiftyDerivatives.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResPositional.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResPositionalComm.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTrade250.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTrade500.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTradeIdeas.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResSmartTradeMega.ResearchCalls, sCurDate)); 
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResMID.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResDerivativeIdea.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResCommDTC.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResAlphaDelivery.ResearchCalls, sCurDate));
+                            lstRafreshData.AddRange(GetAllResearchCalls(ResearchMaster.OBJResearchMasterHolder.objResPremiumTechnicalView.ResearchCalls, sCurDate));
                             break;
                     }
                     // The same list instance is reassigned. Clearing ItemsSource first makes the
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             if (cboStatus.SelectedIndex == 0)
             {
                 Constants.IsTodCallOpen = true;
-                OrdersLib.SendMWInfo(Global.Utility.AllProcess(), Global.ApiConstants.RR, lstMarwtWatchItem);
+                OrdersLib.SendMWInfo(ResearchMaster.OBJResearchMasterHolder, Global.ApiConstants.RR, lstMarwtWatchItem);
             }
             else
                 cboStatus.SelectedIndex = 0;
@@ -723,7 +723,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     try
                     {
                         SimpleResearchCall item = (SimpleResearchCall)gridControl.GetRow(info.RowHandle);
-                        Global.Utility.MTBillsSearch(Global.Utility.AllProcess(), item);
+                        Global.Utility.MTBillsSearch(ResearchMaster.OBJResearchMasterHolder, item);
                     }
                     catch (System.Exception err)
                     {
