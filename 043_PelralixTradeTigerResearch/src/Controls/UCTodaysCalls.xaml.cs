@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
         #endregion
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     catch (System.Exception err1)
                     {
-                        GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), LogManager.GetExceptionMessage(err1));
+                        GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), ExceptionUtility.FormatExceptionMessage(err1));
                     }
                 }
                 else
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     catch (System.Exception err1)
                     {
-                        GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), LogManager.GetExceptionMessage(err1));
+                        GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), ExceptionUtility.FormatExceptionMessage(err1));
                     }
                 }
 
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
         /// <summary>
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
                 catch (System.Exception e)
                 {
-                    GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), e);
+                    GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), e);
                 }
             }
         }
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 }
                                 catch (System.Exception err2)
                                 {
-                                    GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err2);
+                                    GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err2);
                                 }
                             }
                             OrdersLib.SendMWInfo(ResearchMaster.OBJResearchMasterHolder, Global.ApiConstants.RR, lstMarwtWatchItem);
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (Exception err2)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err2);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err2);
             }
         }
         /// <summary>
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseInfoLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseInfoLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
 
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseInfoLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseInfoLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
 
@@ -545,7 +545,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseInfoLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseInfoLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
 
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
 
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             {
                 StringBuilder strSavedLayoutPath = new StringBuilder(FoldersPath.LayoutFolder).Append(@"\ResearchKits\");
                 StringBuilder sblayoutName = strSavedLayoutPath.Append(ResearchLayout);
-                if (Global.Utility.IsCheckFileExists(sblayoutName.ToString()))
+                if (GlobalMethods.IsFileExist(sblayoutName.ToString()))
                 {
                     gridControl.RestoreLayoutFromXml(sblayoutName.ToString());
                     blnStatus = true;
@@ -641,7 +641,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    GeneralEvents.RaiseInfoLogEvent(LogManager.GetCurrentClassAndMethod(), @"Start Of export");
+                    GeneralEvents.RaiseInfoLogEvent(Global.Utility.GetCurrentMethodName(), @"Start Of export");
                     using (MemoryStream memoryStream = new MemoryStream())
                     {
                         XlsExportOptions xlsOptions = new XlsExportOptions();
@@ -651,7 +651,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         // AutoWidth is switched on after every export.
                         gridView.AutoWidth = true;
                     }
-                    GeneralEvents.RaiseInfoLogEvent(LogManager.GetCurrentClassAndMethod(), @"End Of export");
+                    GeneralEvents.RaiseInfoLogEvent(Global.Utility.GetCurrentMethodName(), @"End Of export");
                     UATResearch_Data obj = UATResearch_Data.Create(0);
                     obj.IsExport = true;
                     obj.ReportType = TTModules.Research;
@@ -660,7 +660,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), @"File Name: _ResearchPerformance; Exception: " + LogManager.GetExceptionMessage(err) + "; Trace: " + LogManager.GetExceptionTrace(err));
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), @"File Name: _ResearchPerformance; Exception: " + ExceptionUtility.FormatExceptionMessage(err) + "; Trace: " + ExceptionUtility.FormatExceptionStackTrace(err));
             }
         }
 
@@ -673,13 +673,13 @@ namespace Pelralix.TradeTiger.Research.Controls
                 {
                     string strFileName = null;
                     strFileName = Constants.LoginID.ToString() + @"_" + @"TodaysCalls";
-                    if (Global.Utility.IsCheckFileExists(System.IO.Path.Combine(FoldersPath.LayoutFolder, @"ResearchKits", strFileName)))
+                    if (GlobalMethods.IsFileExist(System.IO.Path.Combine(FoldersPath.LayoutFolder, @"ResearchKits", strFileName)))
                         System.IO.File.Delete(System.IO.Path.Combine(FoldersPath.LayoutFolder, @"ResearchKits", strFileName));
                 }
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
         #endregion
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     catch (System.Exception err1)
                     {
-                        GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), @"ResearchKitDataLib check err/" + LogManager.GetExceptionMessage(err1) + "/" + LogManager.GetExceptionTrace(err1));
+                        GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), @"ResearchKitDataLib check err/" + ExceptionUtility.FormatExceptionMessage(err1) + "/" + ExceptionUtility.FormatExceptionStackTrace(err1));
                     }
                     #endregion
                     #region Hyperlink to MTBills 
@@ -727,14 +727,14 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     catch (System.Exception err)
                     {
-                        GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), @"LaunchHyperlink Exception/" + LogManager.GetExceptionMessage(err) + "/" + LogManager.GetExceptionTrace(err));
+                        GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), @"LaunchHyperlink Exception/" + ExceptionUtility.FormatExceptionMessage(err) + "/" + ExceptionUtility.FormatExceptionStackTrace(err));
                     }
                     #endregion            
                 }
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
 
@@ -766,7 +766,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
 
@@ -863,7 +863,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
   
@@ -881,7 +881,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
 
@@ -912,7 +912,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
 
@@ -943,7 +943,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
 
@@ -974,7 +974,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
             catch (System.Exception err)
             {
-                GeneralEvents.RaiseErrorLogEvent(LogManager.GetCurrentClassAndMethod(), err);
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
             }
         }
         #endregion
@@ -1045,7 +1045,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             try
             {
                 string strTodayCallRoot = System.IO.Path.Combine(layoutRoot, @"TodayCallGrid");
-                if (Global.Utility.IsCheckFileExists(strTodayCallRoot) == true)
+                if (GlobalMethods.IsFileExist(strTodayCallRoot) == true)
                 {
                     gridControl.RestoreLayoutFromXml(strTodayCallRoot);
                 }
