@@ -634,6 +634,12 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
         }
 
+        /// <summary>
+        /// The call performance screen's summary rows, which it looks up by summaryId. No file gives
+        /// the rows or their captions, so nothing adds any yet.
+        /// </summary>
+        public ObservableCollection<IgPerCallSmmry> PerfSummaryList { get; } = new ObservableCollection<IgPerCallSmmry>();
+
         public string GetScripNameByCallId(int callId)
         {
             try

@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.Ignite.View
         /// </summary>
         private void grdDetail_Loaded(object sender, RoutedEventArgs e)
         {
-            GridControlUtils.ApplyTableViewSettings(IgniteStorage.GetIgniteCallPerformGridSettings(grdDetail), grdDetail);
+            IgniteGlobalMethods.RestoreGridLayout("IgniteCallPerformGridSettings", grdDetail);
         }
 
         private void grdDetail_MouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.Ignite.View
                     _IgniteCallPerfVM = DataContext as IgniteCallPerformsVM;
                     if (_IgniteCallPerfVM != null)
                     {
-                        IgniteLogic.ShowCallHistorys(_IgniteCallPerfVM, null);
+                        IgniteBusinessObjects.IgcBusinessObjects.RaiseOnCallLogRequest(_IgniteCallPerfVM.SelectedIgniteCallPerf);
                     }
                 }                
             }
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.Ignite.View
             }
             if (_IgniteCallPerfVM != null)
             {
-                IgniteLogic.FilterGridData(_IgniteCallPerfVM);
+                _IgniteCallPerfVM.EqtyIntradaySeg();
             }
         }
 
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.Ignite.View
             }
             if (_IgniteCallPerfVM != null)
             {
-                IgniteLogic.FilterGridData(_IgniteCallPerfVM);
+                _IgniteCallPerfVM.EqtyIntradaySeg();
             }
         }
 
@@ -92,8 +92,8 @@ namespace Pelralix.TradeTiger.Ignite.View
                 if (callPerformanceVM != null)
                 {
                     // The call id is stored globally before the history opens.
-                    IgniteBusinessObjects.CallRequestId = callPerformanceVM.Id;
-                    IgniteLogic.Instance.ShowCallHistory(callPerformanceVM);
+                    IgniteBusinessObjects.CallRequestId = callPerformanceVM.IgniteCallID;
+                    IgniteBusinessObjects.IgcBusinessObjects.RaiseOnCallLogRequest(callPerformanceVM);
                 }
             }
             catch (Exception ds)

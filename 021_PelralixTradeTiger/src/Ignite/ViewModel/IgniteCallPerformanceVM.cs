@@ -395,6 +395,18 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
         }
 
         /// <summary>
+        /// Read by the call performance summary, which averages it (times 100) per call status;
+        /// nothing fills it yet.
+        /// </summary>
+        public decimal ScripFormat { get; set; }
+
+        /// <summary>
+        /// Read by the call performance summary, which shows the average of the status-3 calls;
+        /// nothing fills it yet.
+        /// </summary>
+        public decimal CostToCost { get; set; }
+
+        /// <summary>
         /// Fraction, not percent: a profit of 10 on an entry price of 100 gives 0.1. A zero entry
         /// price returns zero instead of dividing.
         /// </summary>
