@@ -20,8 +20,6 @@ namespace Pelralix.TradeTiger.OrderReport
     public partial class FNOReportWindow : UserControl, IComponentConnector
     {
 
-        private GeneralVM _VM;
-
         private TableView _DataGridView;
 
         public Action<List<MarketWatchItem>> OnAddInPortFolioGreeksWatch;
@@ -84,11 +82,11 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 return;
                             }
-                            Obj1.Option = Option;
+                            Obj1.rptCommand = Option;
                             // Any option other than ModifyOrder that reaches this case is
                             // CancelOrder, so the ternary covers both.
-                            Obj1.OrderType = Option == ReportOptions.ModifyOrder ? OrderType.Modify : OrderType.Cancel;
-                            Obj1.OrderRow = ORow.ToDataRow();
+                            Obj1.orderType = Option == ReportOptions.ModifyOrder ? OrderType.Modify : OrderType.Cancel;
+                            Obj1.CurrentRow = ORow.Row;
                             Obj1.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.OnModifyCancelOrder);
                             break;
                         }
@@ -112,7 +110,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 return;
                             }
-                            Obj5.OrderRow = ORow.ToDataRow();
+                            Obj5.CurrentRow = ORow.Row;
                             Obj5.Report = this.GetNFMarketType();
                             Obj5.OnGetOrderDetails = new Action<ReportsName, DataRow>(this.OnGetDetails);
                             break;
@@ -143,7 +141,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 return;
                             }
-                            Obj6.TradeRow = ORow.ToDataRow();
+                            Obj6.CurrentRow = ORow.Row;
                             Obj6.Report = this.GetNFMarketType();
                             Obj6.OnGetTradeDetails = new Action<ReportsName, DataRow>(this.OnGetDetails);
                             break;
@@ -170,7 +168,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             TurnOverVM Rvm5 = null;
                             if (Option == ReportOptions.CloseOR || Option == ReportOptions.BatchCloseOR)
                             {
-                                Rvm5 = (this._VM as TurnOverVM);
+                                Rvm5 = (this.xHostObject as TurnOverVM);
                                 if (Rvm5 != null)
                                 {
                                     string ExchSeg = Rvm5.ExchSeg;
@@ -178,32 +176,32 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // access check, so the user sees why closing is not available.
                                     if (ExchSeg != null && ExchSeg == Constants.C_Temp)
                                     {
-                                        MsgBox.MessageBoxResult Result3 = GSCall.ShowMessageBoxAfterCheckingAction(C_CloseORErrorMsg, C_CloseORErrorTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.Default);
+                                        MsgBox.MessageBoxResult Result3 = GSCall.ShowMessageBoxAfterCheckingAction(C_CloseORErrorMsg, C_CloseORErrorTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                         return;
                                     }
                                     // A segment that fails IsClosedOrderButtion gets the
                                     // access-denied message titled with the CMSS report name.
                                     if (!CommonFunctions.IsClosedOrderButtion(Rvm5.ExchSeg))
                                     {
-                                        MsgBox.MessageBoxResult Result4 = GSCall.ShowMessageBoxAfterCheckingAction(C_AccessDeniedMsg, GsCommonlib.GetCMSSReport(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.Default);
+                                        MsgBox.MessageBoxResult Result4 = GSCall.ShowMessageBoxAfterCheckingAction(C_AccessDeniedMsg, GsCommonlib.GetCMSSReport(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
                             }
                             else if (Option == ReportOptions.ModifyOR)
                             {
-                                NFOrderVM Rvm6 = this._VM as NFOrderVM;
+                                NFOrderVM Rvm6 = this.xHostObject as NFOrderVM;
                                 if (Rvm6 != null)
                                 {
                                     string Segment = Rvm6.eSegment;
                                     if (Segment != null && Segment == Constants.C_Temp)
                                     {
-                                        MsgBox.MessageBoxResult Result5 = GSCall.ShowMessageBoxAfterCheckingAction(C_ModifyORErrorMsg, C_CloseORErrorTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.Default);
+                                        MsgBox.MessageBoxResult Result5 = GSCall.ShowMessageBoxAfterCheckingAction(C_ModifyORErrorMsg, C_CloseORErrorTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                         return;
                                     }
                                     if (!CommonFunctions.IsClosedOrderButtion(Rvm6.eSegment))
                                     {
-                                        MsgBox.MessageBoxResult Result6 = GSCall.ShowMessageBoxAfterCheckingAction(C_AccessDeniedMsg, GsCommonlib.GetCMSSReport(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.Default);
+                                        MsgBox.MessageBoxResult Result6 = GSCall.ShowMessageBoxAfterCheckingAction(C_AccessDeniedMsg, GsCommonlib.GetCMSSReport(), MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                         return;
                                     }
                                 }
@@ -226,7 +224,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 {
                                     // Every visible row is assumed to be a DataRowView. Any other
                                     // row type throws and is caught by the outer handler.
-                                    SelectedRows[TIt] = ((DataRowView)DataGridView.GetRow(TIt)).ToDataRow();
+                                    SelectedRows[TIt] = ((DataRowView)DataGridView.GetRow(TIt)).Row;
                                 }
                             }
                             else
@@ -254,7 +252,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     SelectedRows = new DataRow[DataGridView.VisibleRowCount];
                                     for (int k = 0; k < DataGridView.VisibleRowCount; k++)
                                     {
-                                        SelectedRows[k] = ((DataRowView)DataGridView.GetRow(k)).ToDataRow();
+                                        SelectedRows[k] = ((DataRowView)DataGridView.GetRow(k)).Row;
                                     }
                                 }
                             }
@@ -267,7 +265,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // lines down overwrites it, so the command sees GetExchangeSegment().
                             if (Rvm5 != null)
                             {
-                                Obj2.ExchangeSegment = Rvm5.ExchSeg;
+                                Obj2.ExchangeStr = Rvm5.ExchSeg;
                             }
                             // The flag tells the command whether the rows came from a user
                             // selection. It is taken from the grid actually used: the order grid
@@ -280,9 +278,9 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 Obj2.isSelected = false;
                             }
-                            Obj2.Option = Option;
-                            Obj2.ExchangeSegment = this.GetExchangeSegment();
-                            Obj2.SelectedRows = SelectedRows;
+                            Obj2.rptCommand = Option;
+                            Obj2.ExchangeStr = this.GetExchangeSegment();
+                            Obj2.CurrentRows = SelectedRows;
                             Obj2.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.OnModifyCancelOrder);
                             // Square-off-all results come back through this callback, separate
                             // from single-order results.
@@ -297,8 +295,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                 return;
                             }
                             AddToMarketWatchNf.Items = this.GetSelectedMarketWatchItems();
-                            AddToMarketWatchNf.EOptionsList = this.EnabledOptionListFromMarketWatch(this.IReport);
-                            AddToMarketWatchNf.Report = this.IReport;
+                            AddToMarketWatchNf.EOptionsList = this.EnabledOptionListFromMarketWatch(this.ReportType);
+                            AddToMarketWatchNf.Report = this.ReportType;
                             AddToMarketWatchNf.Time = NFMarketType;
                             AddToMarketWatchNf.OnAddToMarketWatch = new Action<Tuple<ReportsName, string, List<MarketWatchItem>>>(this.OnAddToMarketWatch);
                             break;
@@ -353,12 +351,12 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 return;
                             }
-                            Obj3.Option = Option;
-                            Obj3.OrderRow = ORow.ToDataRow();
+                            Obj3.rptCommand = Option;
+                            Obj3.CurrentRow = ORow.Row;
                             Obj3.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.OnModifyCancelOrder);
                             // This is a multicast event subscription, not an assignment. Each call
                             // adds a handler to this command instance.
-                            Obj3.OnGetOrderMessage += new RptNFModifyCancelOrder.OnPopUpOrderHandler(this.OnPopUpOrderDetails);
+                            Obj3.Del += new RptNFModifyCancelOrder.OnPopUpOrderHandler(this.OnPopUpOrderDetails);
                             if (Option == ReportOptions.PopUpOrderBKT)
                             {
                                 // Only the bracket variant gets the square-off-all handler. The
@@ -376,10 +374,10 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             // The report menu is set before the limit source, so the window knows
                             // which option opened it.
-                            AdvOrdUtil.SetReportMenu(Obj, Option);
-                            if (this.IReport == ReportsName.MarginUtilization)
+                            Obj.rptCommand = Option;
+                            if (this.ReportType == ReportsName.MarginUtilization)
                             {
-                                UlMarginVM Rvm = this._VM as UlMarginVM;
+                                UlMarginVM Rvm = this.xHostObject as UlMarginVM;
                                 if (Rvm != null)
                                 {
                                     // OrderStatus is trimmed without a null check. A null status
@@ -392,25 +390,25 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // the segment.
                                     if (Constants.AppID == Constants.AppIDs.SPEOD)
                                     {
-                                        Obj.SetReportLimitMenu(Constants.RptLmtStatememtFrom.Archive);
+                                        Obj.reportFrom = Constants.RptLmtStatememtFrom.Archive;
                                     }
                                     else if (Rvm.OrderStatus.Equals(Constants.C_TempFO) || Rvm.OrderStatus.Equals(Constants.C_TempFO))
                                     {
-                                        Obj.SetReportLimitMenu(Constants.RptLmtStatememtFrom.Archive);
+                                        Obj.reportFrom = Constants.RptLmtStatememtFrom.Archive;
                                     }
                                     else if (Rvm.OrderStatus.Equals(Exchange.NF.ToString()) || Rvm.OrderStatus.Equals(Exchange.NFF.ToString()))
                                     {
-                                        Obj.SetReportLimitMenu(Constants.RptLmtStatememtFrom.Realtime);
+                                        Obj.reportFrom = Constants.RptLmtStatememtFrom.Realtime;
                                     }
                                     else if (Rvm.OrderStatus.Equals(Exchange.BF.ToString()) || Rvm.OrderStatus.Equals(Exchange.BS.ToString()))
                                     {
-                                        Obj.SetReportLimitMenu(Constants.RptLmtStatememtFrom.RealtimeBSE);
+                                        Obj.reportFrom = Constants.RptLmtStatememtFrom.RealtimeBSE;
                                     }
                                 }
                             }
-                            else if (this.IReport == ReportsName.Portfolio)
+                            else if (this.ReportType == ReportsName.Portfolio)
                             {
-                                TurnOverVM Rvm2 = this._VM as TurnOverVM;
+                                TurnOverVM Rvm2 = this.xHostObject as TurnOverVM;
                                 if (Rvm2 != null)
                                 {
                                     // As in the margin branch, a temp segment stops the limit
@@ -421,19 +419,19 @@ namespace Pelralix.TradeTiger.OrderReport
                                     }
                                     if (Constants.AppID == Constants.AppIDs.SPEOD)
                                     {
-                                        Obj.SetReportLimitMenu(Constants.RptLmtStatememtFrom.Archive);
+                                        Obj.reportFrom = Constants.RptLmtStatememtFrom.Archive;
                                     }
                                     else if (Rvm2.ExchSeg.Equals(Constants.C_TempFO) || Rvm2.ExchSeg.Equals(Constants.C_TempFO))
                                     {
-                                        Obj.SetReportLimitMenu(Constants.RptLmtStatememtFrom.Archive);
+                                        Obj.reportFrom = Constants.RptLmtStatememtFrom.Archive;
                                     }
                                     else if (Rvm2.ExchSeg.Equals(Exchange.NF.ToString()) || Rvm2.ExchSeg.Equals(Exchange.NFF.ToString()))
                                     {
-                                        Obj.SetReportLimitMenu(Constants.RptLmtStatememtFrom.Realtime);
+                                        Obj.reportFrom = Constants.RptLmtStatememtFrom.Realtime;
                                     }
                                     else if (Rvm2.ExchSeg.Equals(Exchange.BF.ToString()) || Rvm2.ExchSeg.Equals(Exchange.BS.ToString()))
                                     {
-                                        Obj.SetReportLimitMenu(Constants.RptLmtStatememtFrom.RealtimeBSE);
+                                        Obj.reportFrom = Constants.RptLmtStatememtFrom.RealtimeBSE;
                                     }
                                 }
                             }
@@ -451,11 +449,11 @@ namespace Pelralix.TradeTiger.OrderReport
                         // The history window's SQLite connection is chosen from the client
                         // available-limit report table before the window opens. The report number
                         // goes along as its integer text.
-                        ReportOptionsMenu.GlobalSqliteCon = ReportOptionsMenu.GetSQLiteMSTorUSER(((PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oClientavailLimit).dtClientavalLmtReport);
+                        ReportOptionsMenu.GlobalSqliteCon = ReportOptionsMenu.GetSQLiteMSTorUSER(((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oClientavailLimit).dtClientavalLmtReport);
                         CheckMarketAndOpenMenu(ReportsName.ReportHistoryWindow, new string[]
                         {
                             NFMarketType,
-                            ((int)this.IReport).ToString()
+                            ((int)this.ReportType).ToString()
                         });
                         break;
                     case ReportOptions.RefreshReport:
@@ -476,12 +474,12 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             if (IsPopupShown(NFMarketType))
                             {
-                                MsgBox.MessageBoxResult Result = GSCall.ShowMessageBoxAfterCheckingAction(C_ColumnDisplayFeatureAvailMsg, C_ColumnDisplayFeatureAvailTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.Default);
+                                MsgBox.MessageBoxResult Result = GSCall.ShowMessageBoxAfterCheckingAction(C_ColumnDisplayFeatureAvailMsg, C_ColumnDisplayFeatureAvailTitle, MsgBox.MessageBoxButton.OK, MsgBox.MessageBoxIcon.Warning, MsgBox.SetButtonFocus.None);
                                 return;
                             }
-                            if (IsClearMarketWatch(this.IReport))
+                            if (IsClearMarketWatch(this.ReportType))
                             {
-                                MsgBox.MessageBoxResult Result2 = GSCall.ShowMessageBoxAfterCheckingAction(C_ColumnDisplayPowerUserMsg, C_ColumnDisplayPowerUserTitle, MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.Default);
+                                MsgBox.MessageBoxResult Result2 = GSCall.ShowMessageBoxAfterCheckingAction(C_ColumnDisplayPowerUserMsg, C_ColumnDisplayPowerUserTitle, MsgBox.MessageBoxButton.YesNo, MsgBox.MessageBoxIcon.Question, MsgBox.SetButtonFocus.None);
                                 // Either answer ends the refresh, so this prompt acts as a notice
                                 // that always cancels it.
                                 if (Result2 == MsgBox.MessageBoxResult.Yes || Result2 == MsgBox.MessageBoxResult.No)
@@ -495,16 +493,16 @@ namespace Pelralix.TradeTiger.OrderReport
                             // Master dealers with SOS services and advance orders get a header for
                             // the chosen admin user. Without advance orders, the header is reset
                             // with no user.
-                            if (Constants.UserCategory == Constants.UserType.Dealer && UserInfo.UserId == Constants.User.Master && Constants.IsSOSServicesAvailable && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
+                            if (UserInfo.UserType == Constants.UserType.Dealer && UserInfo.UserId == Constants.User.Master && Constants.IsSOSServicesAvailable && Global.UserSettings.GetInstance().IsAdvanceOrderEnabled)
                             {
                                 if (this.OnChangeReportHeader != null)
                                 {
-                                    this.OnChangeReportHeader(this.IReport, this.CBAdminUserInfo.SelectedItem as AdminUserInfo);
+                                    this.OnChangeReportHeader(this.ReportType, this.CBAdminUserInfo.SelectedItem as AdminUserInfo);
                                 }
                             }
-                            else if (Constants.UserCategory == Constants.UserType.Dealer && UserInfo.UserId == Constants.User.Master && !Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
+                            else if (UserInfo.UserType == Constants.UserType.Dealer && UserInfo.UserId == Constants.User.Master && !Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && this.OnChangeReportHeader != null)
                             {
-                                this.OnChangeReportHeader(this.IReport, null);
+                                this.OnChangeReportHeader(this.ReportType, null);
                             }
                             // User-ID setup has its own try, so a failure there is logged without
                             // stopping the refresh.
@@ -514,14 +512,14 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             catch (Exception Ex)
                             {
-                                ApexConsole.WriteExceptionLog(GeneralEvents.Reference, "Error while initializing usernameid ", Ex.Message + Constants.C_LogSeparator + Ex.StackTrace);
+                                GeneralEvents.Reference.WriteExceptionLog("Error while initializing usernameid ", Ex.Message + Constants.C_LogSeparator + Ex.StackTrace);
                             }
                             try
                             {
                                 // The date range is reset before filters are rebuilt, so the query
                                 // uses the fresh range.
                                 this.ResetDateRange();
-                                if (this.IReport == ReportsName.FOOrder)
+                                if (this.ReportType == ReportsName.FOOrder)
                                 {
                                     // The view is detached before the query repopulates the grid.
                                     // For the positions grid, it is detached first and then backed
@@ -537,7 +535,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 {
                                     // The user order windows depend on the portfolio. Intermediary
                                     // logins skip this and refresh only their own report.
-                                    if (this.IReport == ReportsName.RptFOrdUserReportWindow || this.IReport == ReportsName.RptFOrdUserReportBKTWindow)
+                                    if (this.ReportType == ReportsName.RptFOrdUserReportWindow || this.ReportType == ReportsName.RptFOrdUserReportBKTWindow)
                                     {
                                         ReportsUtil.SetFilters(GlobalResource.GetLoadwindow(), ReportsName.Portfolio);
                                         ReportsUtil.OnExecuteQuery(GlobalResource.GetLoadwindow(), ReportsName.Portfolio);
@@ -550,28 +548,28 @@ namespace Pelralix.TradeTiger.OrderReport
                                         CheckMarketAndOpenMenu(ReportsName.Portfolio, new string[] { NFMarketType });
                                     }
                                 }
-                                ReportsUtil.SetFilters(GlobalResource.GetLoadwindow(), this.IReport);
-                                ReportsUtil.OnExecuteQuery(GlobalResource.GetLoadwindow(), this.IReport);
+                                ReportsUtil.SetFilters(GlobalResource.GetLoadwindow(), this.ReportType);
+                                ReportsUtil.OnExecuteQuery(GlobalResource.GetLoadwindow(), this.ReportType);
                                 // Previous prices, tick data and tooltips apply only to the order
                                 // book and portfolio. TimeSpan.Zero asks for them without delay.
-                                if (this.IReport == ReportsName.FOOrder || this.IReport == ReportsName.Portfolio)
+                                if (this.ReportType == ReportsName.FOOrder || this.ReportType == ReportsName.Portfolio)
                                 {
-                                    GetPreviousPriceFromNF(this._VM, TimeSpan.Zero);
+                                    GetPreviousPriceFromNF(this.xHostObject, TimeSpan.Zero);
                                     this.SetIncludetickData();
                                     this.ChangeToolTip();
                                 }
-                                CheckMarketAndOpenMenu(this.IReport, new string[] { NFMarketType });
+                                CheckMarketAndOpenMenu(this.ReportType, new string[] { NFMarketType });
                             }
                             catch (Exception Ex2)
                             {
                                 GeneralEvents Reference = GeneralEvents.Reference;
                                 string Msg = "Error In FNOReportWindow loadedevent when reportname ";
-                                ReportsName @User = this.IReport;
-                                ApexConsole.WriteExceptionLog(Reference, Msg + @User.ToString(), Ex2.Message + Constants.C_LogSeparator + Ex2.StackTrace);
+                                ReportsName @User = this.ReportType;
+                                Reference.WriteExceptionLog(Msg + @User.ToString(), Ex2.Message + Constants.C_LogSeparator + Ex2.StackTrace);
                             }
                             // When the primary port is not connected, columns are frozen and the
                             // order book is joined with the portfolio after every refresh attempt.
-                            if (!ReportsUtility.OnPrimaryPortConnected)
+                            if (!ReportsUtility.OnPrimaryPortConnected())
                             {
                                 FreezeColumnInNFMultiPane(this);
                                 ReportsUtil.JoinFOOrderPorfolio();
@@ -599,7 +597,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 return;
                             }
-                            Obj4.Option = Option;
+                            Obj4.rptCommand = Option;
                             Obj4.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.OnModifyCancelOrder);
                             Obj4.OnSqrOffAllBKT = new Action<string, List<IOrder>, OrderInvoke>(this.OnSquareOffAllOrderBKT);
                             break;
@@ -641,8 +639,8 @@ namespace Pelralix.TradeTiger.OrderReport
                                 return;
                             }
                             Obj8.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.OnModifyCancelOrder);
-                            Obj8.Option = Option;
-                            Obj8.OrderRow = ORow.ToDataRow();
+                            Obj8.rptCommand = Option;
+                            Obj8.CurrentRow = ORow.Row;
                             Obj8.OnSqrOffBKT = new Action<string, IOrder, OrderInvoke>(this.OnSquareOffOrderBKT);
                             break;
                         }
@@ -665,7 +663,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             // Only the portfolio grid prefers a single selected row. Other reports
                             // always use the current row.
-                            if (this.IReport == ReportsName.Portfolio && this.GCFNOGS.SelectedItems.Count == 1)
+                            if (this.ReportType == ReportsName.Portfolio && this.GCFNOGS.SelectedItems.Count == 1)
                             {
                                 ORow = (this.GCFNOGS.GetRow(this.GCFNOGS.GetSelectedRowHandles()[0]) as DataRowView);
                             }
@@ -682,8 +680,8 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 return;
                             }
-                            Obj12.OrderRow = ORow.ToDataRow();
-                            Obj12.Report = this.IReport;
+                            Obj12.CurrRow = ORow.Row;
+                            Obj12.ReportType = this.ReportType;
                             Obj12.OnMarketDepth = new Action<MarketWatchItem>(this.RaiseMarketDepth);
                             break;
                         }
@@ -695,7 +693,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             // Same row choice as market depth: in the portfolio, one selected row
                             // overrides the focused row.
-                            if (this.IReport == ReportsName.Portfolio && this.GCFNOGS.SelectedItems.Count == 1)
+                            if (this.ReportType == ReportsName.Portfolio && this.GCFNOGS.SelectedItems.Count == 1)
                             {
                                 ORow = (this.GCFNOGS.GetRow(this.GCFNOGS.GetSelectedRowHandles()[0]) as DataRowView);
                             }
@@ -712,8 +710,8 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 return;
                             }
-                            Obj13.OrderRow = ORow.ToDataRow();
-                            Obj13.Report = this.IReport;
+                            Obj13.CurrRow = ORow.Row;
+                            Obj13.ReportType = this.ReportType;
                             Obj13.OnPriceAlert = new Action<MarketWatchItem>(this.RaisePriceAlert);
                             break;
                         }
@@ -743,8 +741,8 @@ namespace Pelralix.TradeTiger.OrderReport
                             {
                                 return;
                             }
-                            Obj9.Option = Option;
-                            Obj9.OrderRow = ORow.ToDataRow();
+                            Obj9.rptCommand = Option;
+                            Obj9.CurrentRow = ORow.Row;
                             Obj9.OnModifyCancelOrder = new Action<Tuple<bool, string, IOrder>>(this.OnModifyCancelOrder);
                             Obj9.OnSqrOffBKT = new Action<string, IOrder, OrderInvoke>(this.OnSquareOffOrderBKT);
                             break;
@@ -765,7 +763,108 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Every failure in dispatch, including null dereferences in the checks above, is
                 // logged and swallowed here. The menu action then does nothing and shows no
                 // message.
-                ApexConsole.WriteExceptionLog(GeneralEvents.Reference, "Error in FNOReportWindow OpenMenu ", Ex.Message + Constants.C_LogSeparator + Ex.StackTrace);
+                GeneralEvents.Reference.WriteExceptionLog("Error in FNOReportWindow OpenMenu ", Ex.Message + Constants.C_LogSeparator + Ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Hands the limit window's follow-up request on to OnLoadReportWindow.
+        /// </summary>
+        private void OpenMenu(ReportOptions Option, string CustId)
+        {
+            if (this._OnLoadReportWindow != null)
+            {
+                this._OnLoadReportWindow(Option, CustId);
+            }
+        }
+
+        /// <summary>
+        /// Hands the limit window's follow-up request, with the statement's source, on to
+        /// OnLoadCurrReportWindow.
+        /// </summary>
+        private void OpenMenu(ReportOptions Option, string CustId, Constants.RptLmtStatememtFrom From)
+        {
+            if (this._OnLoadCurrReportWindow != null)
+            {
+                this._OnLoadCurrReportWindow(Option, CustId, From);
+            }
+        }
+
+        /// <summary>
+        /// Hands the row the order or trade details command was given on to OnDetailsReport.
+        /// </summary>
+        private void OnGetDetails(ReportsName Report, DataRow Row)
+        {
+            if (this.OnDetailsReport != null)
+            {
+                this.OnDetailsReport(Report, Row);
+            }
+        }
+
+        /// <summary>
+        /// Hands the report, segment and items the add-to-market-watch command gives on to
+        /// OnAddInMarketWatch.
+        /// </summary>
+        private void OnAddToMarketWatch(Tuple<ReportsName, string, List<MarketWatchItem>> Items)
+        {
+            if (this.OnAddInMarketWatch != null)
+            {
+                this.OnAddInMarketWatch(Items.Item1, Items.Item2, Items.Item3);
+            }
+        }
+
+        /// <summary>
+        /// Hands the orders of a cancel or square-off-all on to OnProcessAllOrder.
+        /// </summary>
+        private void OnSquareOffAllOrder(List<IOrder> Orders, OrderType Type, OrderInvoke Invoke)
+        {
+            if (this.OnProcessAllOrder != null)
+            {
+                this.OnProcessAllOrder(Orders, Type, Invoke);
+            }
+        }
+
+        /// <summary>
+        /// Hands the order the pop-up command built on to OnPopUpOrder.
+        /// </summary>
+        private void OnPopUpOrderDetails(IOrder Order, OrderInvoke Invoke)
+        {
+            if (this.OnPopUpOrder != null)
+            {
+                this.OnPopUpOrder(Order, Invoke);
+            }
+        }
+
+        /// <summary>
+        /// Hands the item the market depth command built from the row on to OnMarketDepth.
+        /// </summary>
+        private void RaiseMarketDepth(MarketWatchItem item)
+        {
+            if (this.OnMarketDepth != null)
+            {
+                this.OnMarketDepth(item);
+            }
+        }
+
+        /// <summary>
+        /// Hands the item the price alert command built from the row on to OnPriceAlert.
+        /// </summary>
+        private void RaisePriceAlert(MarketWatchItem item)
+        {
+            if (this.OnPriceAlert != null)
+            {
+                this.OnPriceAlert(item);
+            }
+        }
+
+        /// <summary>
+        /// Hands the items the portfolio greeks command gives on to OnAddInPortFolioGreeksWatch.
+        /// </summary>
+        private void AddInMarketWatchPortFolioGreeks(List<MarketWatchItem> items)
+        {
+            if (this.OnAddInPortFolioGreeksWatch != null)
+            {
+                this.OnAddInPortFolioGreeksWatch(items);
             }
         }
     }

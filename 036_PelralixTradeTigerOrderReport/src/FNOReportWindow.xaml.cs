@@ -225,8 +225,8 @@ namespace Pelralix.TradeTiger.OrderReport {
 				#region cfn
 				// Back office users and dealers always get SegregateControl(false). Clients get it
 				// only when advanced orders are enabled or separate report windows are turned off.
-				if (GlobalSettings.CurrentUser == Constants.User.BackOffice || GlobalSettings.CurrentUser == Constants.User.Dealer
-					|| (GlobalSettings.CurrentUser == Constants.User.Client
+				if (UserInfo.UserId == Constants.User.BackOffice || UserInfo.UserId == Constants.User.Dealer
+					|| (UserInfo.UserId == Constants.User.Client
 					&& (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled || !Global.UserSettings.GetInstance().ShowSeparateReportsWnd))) { this.SegregateControl(false); }
 				#endregion cfn
 
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 					// The table has a schema (columns) but no rows yet. Only the back office user
 					// sees the balloon.
 					if (myStockOrder > 0 && iStockOrderCount == 0) {
-						if (GlobalSettings.CurrentUser == Constants.User.BackOffice) {
+						if (UserInfo.UserId == Constants.User.BackOffice) {
 							PresentationControls.ProvideBallonMsg(GlobalDataModule.tsDataSetObj, "Your order is being forwarded to exchange", BrushColor.WrongIndication);
 						}
 					}
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 					// before the turnover host object is fetched.
 					if (RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Columns.Count > 0)  {
 						if (RequestUtilityNew.ObjRequestUtilityNew.oNFNetPostion.dtNFNetPostionReport.Rows.Count == 0) {
-							if (GlobalSettings.CurrentUser == Constants.User.BackOffice) {
+							if (UserInfo.UserId == Constants.User.BackOffice) {
 								PresentationControls.ProvideBallonMsg(GlobalDataModule.tsDataSetObj, "Your order is being forwarded to exchange", BrushColor.WrongIndication);
 							}
 						}
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 					// back office users only.
 					if (RequestUtilityNew.ObjRequestUtilityNew.oNFULWiseMargin.dtNFULWiseMarginReport.Columns.Count >  0) { 
 					if (RequestUtilityNew.ObjRequestUtilityNew.oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Count == 0) {
-						if (GlobalSettings.CurrentUser == Constants.User.BackOffice) {
+						if (UserInfo.UserId == Constants.User.BackOffice) {
 						PresentationControls.ProvideBallonMsg(GlobalDataModule.tsDataSetObj, "Your order is being forwarded to exchange", BrushColor.WrongIndication);
 					       }
 					}
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.OrderReport {
 				this.gvOtherReports.RowCellMenuCustomizations.Add(xButtonItem);
 
 				// The client details export is left out of the menu for the LocationUI user type.
-				if (GlobalSettings.CurrentUserType != Constants.UserType.LocationUI) {
+				if (UserInfo.UserType != Constants.UserType.LocationUI) {
 					xButtonItem = new BarButtonItem();
 					xButtonItem.Content = "Detailed &1";
 					xButtonItem.ToolTip = "Download Client Details Report";
