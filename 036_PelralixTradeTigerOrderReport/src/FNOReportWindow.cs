@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             ORow = this.GetCurrentRow() as DataRowView;
                             // A missing row breaks instead of returning. The command is still
-                            // executed, with OrderRow, Option and the callback left unset.
+                            // executed, with CurrentRow, rptCommand and the callback left unset.
                             if (ORow == null)
                             {
                                 break;
