@@ -135,9 +135,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 // reloads state from scratch.
                 this.TryCleanUpAllCollection();
                 this.fn = 0;
-                this.ei.Clear();
-                this.ej.Clear();
-                this.ek.Clear();
+                this._viewList.Clear();
+                this._newstypeList.Clear();
+                this._trendList.Clear();
                 this._library.Clear();
                 this._technicalViews.Clear();
                 this._technicalViewsGraph.Clear();
@@ -314,9 +314,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 // Index state is reset on the UI dispatcher asynchronously, so it may run after
                 // the event below is raised.
                 Utility.WPFParent.Dispatcher.BeginInvoke(new System.Action(IndexList.SetIndexOnSocketDisconnection));
-                if (eg != null)
+                if (OnOnSendStockViewSubscriptionRequest != null)
                 {
-                    eg();
+                    OnOnSendStockViewSubscriptionRequest();
                 }
             }
             catch (Exception ex)

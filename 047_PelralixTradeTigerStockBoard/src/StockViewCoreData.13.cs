@@ -47,19 +47,19 @@ namespace Pelralix.TradeTiger.StockBoard
                         }
                         return;
                     case 2352882654u:
-                        // Several categories first clear the shared eh list and then their own
+                        // Several categories first clear the shared _coreCallCycleRef list and then their own
                         // list. The two locks are taken one after the other, never nested, so this
                         // method cannot deadlock against code that takes them in the opposite
                         // order.
                         if (HEN.A(filename, GCN.A(14505)))
                         {
-                            lock (this.eh)
+                            lock (this._coreCallCycleRef)
                             {
-                                SQO.A(this.eh);
+                                SQO.A(this._coreCallCycleRef);
                             }
-                            lock (this.ek)
+                            lock (this._trendList)
                             {
-                                USN.A(this.ek);
+                                USN.A(this._trendList);
                             }
                             return;
                         }
@@ -106,13 +106,13 @@ namespace Pelralix.TradeTiger.StockBoard
                         }
                         return;
                     case 3168270147u:
-                        // This branch clears only the shared eh list; the branches that pair eh
-                        // with another list still clear eh here too.
+                        // This branch clears only the shared _coreCallCycleRef list; the branches that pair _coreCallCycleRef
+                        // with another list still clear _coreCallCycleRef here too.
                         if (HEN.A(filename, GCN.A(14434)))
                         {
-                            lock (this.eh)
+                            lock (this._coreCallCycleRef)
                             {
-                                SQO.A(this.eh);
+                                SQO.A(this._coreCallCycleRef);
                             }
                             return;
                         }
@@ -170,13 +170,13 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 1943193326u:
                         if (HEN.A(filename, GCN.A(14478)))
                         {
-                            lock (this.eh)
+                            lock (this._coreCallCycleRef)
                             {
-                                SQO.A(this.eh);
+                                SQO.A(this._coreCallCycleRef);
                             }
-                            lock (this.ej)
+                            lock (this._newstypeList)
                             {
-                                RSN.A(this.ej);
+                                RSN.A(this._newstypeList);
                             }
                             return;
                         }
@@ -226,13 +226,13 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 2667678468u:
                         if (HEN.A(filename, GCN.A(14459)))
                         {
-                            lock (this.eh)
+                            lock (this._coreCallCycleRef)
                             {
-                                SQO.A(this.eh);
+                                SQO.A(this._coreCallCycleRef);
                             }
-                            lock (this.ei)
+                            lock (this._viewList)
                             {
-                                OSN.A(this.ei);
+                                OSN.A(this._viewList);
                             }
                             return;
                         }
@@ -240,9 +240,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 1449623533u:
                         if (HEN.A(filename, GCN.A(14526)))
                         {
-                            lock (this.eh)
+                            lock (this._coreCallCycleRef)
                             {
-                                SQO.A(this.eh);
+                                SQO.A(this._coreCallCycleRef);
                             }
                             lock (this.FinancialViewHeadersList)
                             {
@@ -254,9 +254,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 1117338148u:
                         if (HEN.A(filename, GCN.A(14567)))
                         {
-                            lock (this.eh)
+                            lock (this._coreCallCycleRef)
                             {
-                                SQO.A(this.eh);
+                                SQO.A(this._coreCallCycleRef);
                             }
                             lock (this._stockRecoTypeList)
                             {
@@ -268,9 +268,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 2493687248u:
                         if (HEN.A(filename, GCN.A(14600)))
                         {
-                            lock (this.eh)
+                            lock (this._coreCallCycleRef)
                             {
-                                SQO.A(this.eh);
+                                SQO.A(this._coreCallCycleRef);
                             }
                             lock (this._stockExchangeMaster)
                             {

@@ -20,11 +20,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             add
             {
-                eg += value;
+                OnOnSendStockViewSubscriptionRequest += value;
             }
             remove
             {
-                eg -= value;
+                OnOnSendStockViewSubscriptionRequest -= value;
             }
         }
         #endregion
@@ -37,9 +37,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (fm.ContainsKey(transcode))
+                if (_subscriptionMap.ContainsKey(transcode))
                 {
-                    fm.Remove(transcode);
+                    _subscriptionMap.Remove(transcode);
                 }
             }
             catch (Exception ex)
@@ -64,9 +64,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 lstTranCode.Add(20057);
                 foreach (var item in lstTranCode)
                 {
-                    if (!fm.ContainsKey(item))
+                    if (!_subscriptionMap.ContainsKey(item))
                     {
-                        fm.Add(item, new List<string>());
+                        _subscriptionMap.Add(item, new List<string>());
                     }
                 }
             }
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 List<string> data = null;
-                return fm.TryGetValue(transcode, out data);
+                return _subscriptionMap.TryGetValue(transcode, out data);
             }
             catch (Exception ex)
             {
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // Returns the id of the first view whose name matches exactly, case-sensitive, or
                 // 0 when none does. Callers cannot tell "not found" from a real id of 0.
-                var templst = ei.Where(item => item.ViewName != null && item.ViewName.Equals(name));
+                var templst = _viewList.Where(item => item.ViewName != null && item.ViewName.Equals(name));
                 if (templst.Count() == 0)
                 {
                     return 0;
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // The first match wins when ids repeat. A missing id yields null.
-                var templst = ei.Where(item => item.ViewId == viewId);
+                var templst = _viewList.Where(item => item.ViewId == viewId);
                 if (templst.Count() == 0)
                 {
                     return null;
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // Id 0 resolves to the "ALL" entry added during parsing.
-                var templst = ej.Where(item => item.NewsTypeId == newsTypeId);
+                var templst = _newstypeList.Where(item => item.NewsTypeId == newsTypeId);
                 if (templst.Count() == 0)
                 {
                     return null;
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // ReadOnlyCollection wraps the live list, so callers cannot change it but do see
                 // later clears and refills.
-                return new ReadOnlyCollection<NewsTypeMaster>(ej);
+                return new ReadOnlyCollection<NewsTypeMaster>(_newstypeList);
             }
             catch (Exception ex)
             {
@@ -230,7 +230,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                return new ReadOnlyCollection<ViewMaster>(ei);
+                return new ReadOnlyCollection<ViewMaster>(_viewList);
             }
             catch (Exception ex)
             {
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                return new ReadOnlyCollection<TrendMaster>(ek);
+                return new ReadOnlyCollection<TrendMaster>(_trendList);
             }
             catch (Exception ex)
             {
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // The trend name match is exact and case-sensitive. No match yields 0.
-                var templst = ek.Where(item => item.TrendName != null && item.TrendName.Equals(trendValue));
+                var templst = _trendList.Where(item => item.TrendName != null && item.TrendName.Equals(trendValue));
                 if (templst.Count() == 0)
                 {
                     return 0;
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // Looks up by header id despite the parameter name. No match yields null.
-                var templst = ek.Where(item => item.TrendHeaderId == trendValue);
+                var templst = _trendList.Where(item => item.TrendHeaderId == trendValue);
                 if (templst.Count() == 0)
                 {
                     return null;
@@ -295,16 +295,16 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // The list is cleared before refilling, so each message replaces the whole master
                 // rather than merging into it.
-                if (ei != null)
+                if (_viewList != null)
                 {
-                    ei.Clear();
+                    _viewList.Clear();
                 }
                 // Each record is "id|name". A record with fewer fields throws, leaving the list
                 // holding only the records parsed so far, because it was already cleared.
                 for (int i = 0; i < data.Length; i++)
                 {
                     string[] value = data[i].Split('|');
-                    ei.Add(new ViewMaster(Convert.ToInt32(value[0]), value[1]));
+                    _viewList.Add(new ViewMaster(Convert.ToInt32(value[0]), value[1]));
                 }
             }
             catch (Exception ex)
@@ -321,18 +321,18 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (ej != null)
+                if (_newstypeList != null)
                 {
-                    ej.Clear();
+                    _newstypeList.Clear();
                 }
                 // The synthetic "ALL" entry with id 0 is always placed first, ahead of the
                 // server's types. Lookups by id 0 therefore return "ALL" unless the server also
                 // sends id 0 after it.
-                ej.Add(new NewsTypeMaster(0, "ALL"));
+                _newstypeList.Add(new NewsTypeMaster(0, "ALL"));
                 for (int i = 0; i < data.Length; i++)
                 {
                     string[] value = data[i].Split('|');
-                    ej.Add(new NewsTypeMaster(Convert.ToInt32(value[0]), value[1]));
+                    _newstypeList.Add(new NewsTypeMaster(Convert.ToInt32(value[0]), value[1]));
                 }
             }
             catch (Exception ex)
@@ -350,14 +350,14 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (ek != null)
+                if (_trendList != null)
                 {
-                    ek.Clear();
+                    _trendList.Clear();
                 }
                 for (int i = 0; i < data.Length; i++)
                 {
                     string[] value = data[i].Split('|');
-                    ek.Add(new TrendMaster(Convert.ToInt32(value[0]), value[1]));
+                    _trendList.Add(new TrendMaster(Convert.ToInt32(value[0]), value[1]));
                 }
             }
             catch (Exception ex)
@@ -506,16 +506,16 @@ namespace Pelralix.TradeTiger.StockBoard
                     switch ((eStockViewCore) Enum.Parse(typeof (eStockViewCore), dataArray[0]))
                     {
                         case eStockViewCore.CoreVersion:
-                            if (eh.ContainsKey(Constants.TradeRequestTranCode.DataUpdationTimeStamp))
+                            if (_coreCallCycleRef.ContainsKey(Constants.TradeRequestTranCode.DataUpdationTimeStamp))
                             {
                                 // The version text may carry trailing '|' characters, which are
                                 // trimmed before conversion. Existing keys are overwritten, so
                                 // only the latest version is kept.
-                                eh[Constants.TradeRequestTranCode.DataUpdationTimeStamp] =
+                                _coreCallCycleRef[Constants.TradeRequestTranCode.DataUpdationTimeStamp] =
                                     Convert.ToInt32(dataArray[1].TrimEnd('|'));
                             } else
                             {
-                                eh.Add(Constants.TradeRequestTranCode.DataUpdationTimeStamp,
+                                _coreCallCycleRef.Add(Constants.TradeRequestTranCode.DataUpdationTimeStamp,
                                               Convert.ToInt32(dataArray[1].TrimEnd('|')));
                             }
                             break;
@@ -553,13 +553,13 @@ namespace Pelralix.TradeTiger.StockBoard
                     if (fn >= 7)
                     {
                         fn = 0;
-                        bool isSucccess = Serializer.Serialize(eh,
+                        bool isSucccess = Serializer.Serialize(_coreCallCycleRef,
                                                                FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
-                        isSucccess = Serializer.Serialize(ei,
+                        isSucccess = Serializer.Serialize(_viewList,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
-                        isSucccess = Serializer.Serialize(ej,
+                        isSucccess = Serializer.Serialize(_newstypeList,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
-                        isSucccess = Serializer.Serialize(ek,
+                        isSucccess = Serializer.Serialize(_trendList,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(ex,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
@@ -651,9 +651,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         dw();
                     }
-                    if (eg != null)
+                    if (OnOnSendStockViewSubscriptionRequest != null)
                     {
-                        eg();
+                        OnOnSendStockViewSubscriptionRequest();
                     }
                 }
                 else

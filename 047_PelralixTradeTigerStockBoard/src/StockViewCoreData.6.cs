@@ -37,14 +37,14 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 // This holds a version for each tran code. With no file it stays empty, and
                 // GetStockViewCoreVersion and GetStockViewPeerVersion then report 0.
-                this.eh = Serializer.Deserialize<Dictionary<TradeRequestTranCode, long>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewTranCodeVersionFile)) ?? new Dictionary<TradeRequestTranCode, long>();
+                this._coreCallCycleRef = Serializer.Deserialize<Dictionary<TradeRequestTranCode, long>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewTranCodeVersionFile)) ?? new Dictionary<TradeRequestTranCode, long>();
 
                 var ldata = Serializer.Deserialize<List<ViewMaster>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewMasters));
                 if (ldata != null)
                 {
                     if (ldata.Count > 0)
                     {
-                        this.ei.AddRange(ldata);
+                        this._viewList.AddRange(ldata);
                     }
                 }
 
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (ldataflds.Count > 0)
                     {
-                        this.ej.AddRange(ldataflds);
+                        this._newstypeList.AddRange(ldataflds);
                     }
                 }
 
@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (ldatatrend.Count > 0)
                     {
-                        this.ek.AddRange(ldatatrend);
+                        this._trendList.AddRange(ldatatrend);
                     }
                 }
 
@@ -579,9 +579,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.eh.ContainsKey(TradeRequestTranCode.StockViewMasterExchangeRequest))
+                if (this._coreCallCycleRef.ContainsKey(TradeRequestTranCode.StockViewMasterExchangeRequest))
                 {
-                    return this.eh[TradeRequestTranCode.StockViewMasterExchangeRequest];
+                    return this._coreCallCycleRef[TradeRequestTranCode.StockViewMasterExchangeRequest];
                 }
                 return 0;
             }
@@ -600,9 +600,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.eh.ContainsKey(TradeRequestTranCode.StockViewMasterPeersRequest))
+                if (this._coreCallCycleRef.ContainsKey(TradeRequestTranCode.StockViewMasterPeersRequest))
                 {
-                    return this.eh[TradeRequestTranCode.StockViewMasterPeersRequest];
+                    return this._coreCallCycleRef[TradeRequestTranCode.StockViewMasterPeersRequest];
                 }
                 return 0;
             }

@@ -59,4 +59,8 @@ namespace A
     internal static class RQO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
     internal static class WPO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
     internal static class KPO { internal static void A(System.Data.DataTable table) { table.Clear(); } }
+    internal static class SQO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class OSN { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class RSN { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class USN { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
 }
