@@ -328,9 +328,9 @@ namespace Pelralix.TradeTiger.StockBoard
 
         private bool IsSelectedIndex(IndexView view)
         {
-            // Index views are matched against fl, not SelectedScripCode, so an index selection is
+            // Index views are matched against CurrentSelection, not SelectedScripCode, so an index selection is
             // tracked apart from a scrip selection.
-            return TQO.A(view) == fl;
+            return TQO.A(view) == CurrentSelection;
         }
 
         private bool IsSelectedPeer(StockViewPeers peer)

@@ -284,11 +284,11 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // Keeps only active cues of type 3 whose insert time of day is after the exchange
                 // time; on failure this returns null.
-                return TradeTigerDB.Refernce.GetTodaysCue()
-                    .Where(cue => cue.Active == true && cue.CueType == 3 && cue.InsertTime.TimeOfDay > Constants.ExchangeTime.TimeOfDay)
+                return StockViewCoreData.Reference.GetTodaysCue()
+                    .Where(cue => cue.IsActive == true && cue.CueTypeId == 3 && cue.InitDateTime.TimeOfDay > Constants.ExchangeTime.TimeOfDay)
                     .Select(cue =>
                     {
-                        return cue.CueDescription;
+                        return cue.CueNote;
                     })
                     .ToList<string>();
             }
