@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 this._scripmaster.Clear();
                 this.FinancialViewHeadersList.Clear();
                 this._scripdetails.Clear();
-                this.ez.Clear();
+                this._scripList.Clear();
                 this.DicFeedScrips.Clear();
                 this.ff.Clear();
                 this._previousScripCode.Clear();
@@ -216,9 +216,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (ed != null)
+                if (OnDetailScripLostFocus != null)
                 {
-                    ed();
+                    OnDetailScripLostFocus();
                 }
             }
             catch (Exception ex)
@@ -230,9 +230,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (ee != null)
+                if (OnFavLimitReached != null)
                 {
-                    ee();
+                    OnFavLimitReached();
                 }
             }
             catch (Exception ex)
@@ -244,9 +244,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (dz != null)
+                if (OnRefreshChart != null)
                 {
-                    dz();
+                    OnRefreshChart();
                 }
             }
             catch (Exception ex)
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (ea != null)
+                if (OnRefreshReqList != null)
                 {
                     // The handler is only invoked when called off the UI thread; it is marshalled
                     // synchronously through the dispatcher so that the view it touches runs on its
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     if (Utility.WPFParent.Dispatcher.Thread != Thread.CurrentThread)
                     {
                         // if we are not on UI thread then in many call in window(view) it is throning cross thread operation execption so calling the below line
-                        Utility.WPFParent.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate { ea(graphKey); }));
+                        Utility.WPFParent.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate { OnRefreshReqList(graphKey); }));
                     }
                 }
             }
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // counts and lookups never see null.
                     this._customerScripHolding = Serializer.Deserialize<ObservableCollection<ScripHolding>>(fileWithScripList) ?? new ObservableCollection<ScripHolding>();
                     fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
-                    this.fs = Serializer.Deserialize<Dictionary<string, string>>(fileWithScripList) ?? new Dictionary<string, string>();
+                    this._keyValueMap = Serializer.Deserialize<Dictionary<string, string>>(fileWithScripList) ?? new Dictionary<string, string>();
                     // With no saved holdings the navigation procedure is told not to run for this
                     // object.
                     if (this._customerScripHolding.Count() <= 0)
@@ -433,11 +433,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             get
             {
-                return this.ga;
+                return this._fundamentalViewItems;
             }
             set
             {
-                this.ga = value;
+                this._fundamentalViewItems = value;
                 NotifyPropertyChanged("FundViewData");
             }
         }

@@ -378,9 +378,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (ex != null)
+                if (FinancialViewHeadersList != null)
                 {
-                    ex.Clear();
+                    FinancialViewHeadersList.Clear();
                 }
                 for (int i = 0; i < data.Length; i++)
                 {
@@ -395,12 +395,12 @@ namespace Pelralix.TradeTiger.StockBoard
                     objHeader.AlternativeViewName = value[3];
                     objHeader.FinancialCategory = Convert.ToInt32(value[4]);
                     objHeader.TrendType = Convert.ToByte(Convert.ToInt32(value[5]));
-                    ex.Add(objHeader);
+                    FinancialViewHeadersList.Add(objHeader);
                 }
                 // Headers are re-sorted by PositionIndex before the dashboard is loaded, so the
                 // server can send them in any order. OrderBy is stable, so rows with equal indexes
                 // keep their arrival order.
-                ex = ex.OrderBy(item => item.PositionIndex).ToList();
+                FinancialViewHeadersList = FinancialViewHeadersList.OrderBy(item => item.PositionIndex).ToList();
                 LoadStockViewDashBoard();
             }
             catch (Exception exception)
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.StockBoard
         #region .............Data Archival
         /// <summary>
         /// Clears the cached files and in-memory state and resets request counts, then notifies the
-        /// ds listener with null. The dashboard-shown flag is cleared first, so nothing renders
+        /// OnStockViewNewsUpdate listener with null. The dashboard-shown flag is cleared first, so nothing renders
         /// half-reset data.
         /// </summary>
         public void InitiateStockViewDataArchival()
@@ -466,11 +466,11 @@ namespace Pelralix.TradeTiger.StockBoard
             // Files are deleted before the in-memory collection is cleared and the listener is
             // told.
             ClearAllStockViewFilesFromDirectory();
-            ez.Clear();
+            _scripList.Clear();
             ResetDataValueRequestSendCount();
-            if (ds != null)
+            if (OnStockViewNewsUpdate != null)
             {
-                ds(null);
+                OnStockViewNewsUpdate(null);
             }
         }
 
@@ -485,9 +485,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 // counter.
                 if (data == null)
                 {
-                    if (dl != null)
+                    if (OnStockViewCoreCompleted != null)
                     {
-                        dl.Invoke(Constants.TradeRequestTranCode.DataUpdationTimeStamp);
+                        OnStockViewCoreCompleted.Invoke(Constants.TradeRequestTranCode.DataUpdationTimeStamp);
                     }
                     if (GeneralEvents.Reference.IsLog)
                     {
@@ -561,16 +561,16 @@ namespace Pelralix.TradeTiger.StockBoard
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(_trendList,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
-                        isSucccess = Serializer.Serialize(ex,
+                        isSucccess = Serializer.Serialize(FinancialViewHeadersList,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(_stockRecoTypeList,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(_stockExchangeMaster,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         LoadStockViewDashBoard();
-                        if (dl != null)
+                        if (OnStockViewCoreCompleted != null)
                         {
-                            dl.Invoke(Constants.TradeRequestTranCode.DataUpdationTimeStamp);
+                            OnStockViewCoreCompleted.Invoke(Constants.TradeRequestTranCode.DataUpdationTimeStamp);
                         }
                         if (GeneralEvents.Reference.IsLog)
                         {
@@ -633,23 +633,23 @@ namespace Pelralix.TradeTiger.StockBoard
                         }
                     }
                     // This branch runs outside the lock on _library, so the one-second sleep blocks only
-                    // the calling thread, not other writers to _library. The flag is set before the ec
+                    // the calling thread, not other writers to _library. The flag is set before the OnDeltaValuesCompleted
                     // callback fires, so handlers see the dashboard as showable.
                     if (IsCalDelta)
                     {
                         Thread.Sleep(1000);
                         Constants.IsShowStockViewDashBoard = true;
                         IsCalDelta = false;
-                        if (ec != null)
+                        if (OnDeltaValuesCompleted != null)
                         {
-                            ec();
+                            OnDeltaValuesCompleted();
                         }
                     }
                     // These callbacks fire after every applied batch, whether or not the delta
                     // path ran.
-                    if (dw != null)
+                    if (OnDeltaCalculated != null)
                     {
-                        dw();
+                        OnDeltaCalculated();
                     }
                     if (OnOnSendStockViewSubscriptionRequest != null)
                     {
@@ -679,9 +679,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 // and raises the master-data event, so listeners run even when no rows came.
                 if (data == null)
                 {
-                    if (dl != null)
+                    if (OnStockViewCoreCompleted != null)
                     {
-                        dl.Invoke(Constants.TradeRequestTranCode.StockViewScripMaster);
+                        OnStockViewCoreCompleted.Invoke(Constants.TradeRequestTranCode.StockViewScripMaster);
                     }
                     if (_customerScripHolding != null)
                     {
@@ -790,9 +790,9 @@ namespace Pelralix.TradeTiger.StockBoard
                                      FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                 // Listeners are told the scrip master changed only after the list has been written
                 // to disk.
-                if (dl != null)
+                if (OnStockViewCoreCompleted != null)
                 {
-                    dl.Invoke(Constants.TradeRequestTranCode.StockViewScripMaster);
+                    OnStockViewCoreCompleted.Invoke(Constants.TradeRequestTranCode.StockViewScripMaster);
                 }
                 if (_customerScripHolding != null)
                 {

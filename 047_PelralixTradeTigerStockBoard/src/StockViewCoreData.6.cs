@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     this._customerScripHolding = Serializer.Deserialize<ObservableCollection<ScripHolding>>(Path.Combine(rootPath, path)) ?? new ObservableCollection<ScripHolding>();
                     path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, GlobalConstants.StockViewScripCodesFile, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
 
-                    this.fs = Serializer.Deserialize<Dictionary<string, string>>(Path.Combine(rootPath, path)) ?? new Dictionary<string, string>();
+                    this._keyValueMap = Serializer.Deserialize<Dictionary<string, string>>(Path.Combine(rootPath, path)) ?? new Dictionary<string, string>();
                     // The portfolio is requested only when no cached holdings were found for the
                     // client and day.
                     if (this._customerScripHolding.Count == 0)
@@ -302,10 +302,10 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                // ef is a static handler. With nothing attached, the request is silently dropped.
-                if (StockViewCoreData.ef != null)
+                // OnChartChanged is a static handler. With nothing attached, the request is silently dropped.
+                if (StockViewCoreData.OnChartChanged != null)
                 {
-                    StockViewCoreData.ef(tranCode, TermType);
+                    StockViewCoreData.OnChartChanged(tranCode, TermType);
                 }
             }
             catch (Exception ex)
