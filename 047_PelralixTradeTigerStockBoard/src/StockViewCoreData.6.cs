@@ -37,14 +37,14 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 // This holds a version for each tran code. With no file it stays empty, and
                 // GetStockViewCoreVersion and GetStockViewPeerVersion then report 0.
-                this.eh = Serializer.Deserialize<Dictionary<TradeRequestTranCode, long>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewTranCodeVersionFile)) ?? new Dictionary<TradeRequestTranCode, long>();
+                this._coreCallCycleRef = Serializer.Deserialize<Dictionary<TradeRequestTranCode, long>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewTranCodeVersionFile)) ?? new Dictionary<TradeRequestTranCode, long>();
 
                 var ldata = Serializer.Deserialize<List<ViewMaster>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewMasters));
                 if (ldata != null)
                 {
                     if (ldata.Count > 0)
                     {
-                        this.ei.AddRange(ldata);
+                        this._viewList.AddRange(ldata);
                     }
                 }
 
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (ldataflds.Count > 0)
                     {
-                        this.ej.AddRange(ldataflds);
+                        this._newstypeList.AddRange(ldataflds);
                     }
                 }
 
@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (ldatatrend.Count > 0)
                     {
-                        this.ek.AddRange(ldatatrend);
+                        this._trendList.AddRange(ldatatrend);
                     }
                 }
 
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     this._customerScripHolding = Serializer.Deserialize<ObservableCollection<ScripHolding>>(Path.Combine(rootPath, path)) ?? new ObservableCollection<ScripHolding>();
                     path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, GlobalConstants.StockViewScripCodesFile, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
 
-                    this.fs = Serializer.Deserialize<Dictionary<string, string>>(Path.Combine(rootPath, path)) ?? new Dictionary<string, string>();
+                    this._keyValueMap = Serializer.Deserialize<Dictionary<string, string>>(Path.Combine(rootPath, path)) ?? new Dictionary<string, string>();
                     // The portfolio is requested only when no cached holdings were found for the
                     // client and day.
                     if (this._customerScripHolding.Count == 0)
@@ -302,10 +302,10 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                // ef is a static handler. With nothing attached, the request is silently dropped.
-                if (StockViewCoreData.ef != null)
+                // OnChartChanged is a static handler. With nothing attached, the request is silently dropped.
+                if (StockViewCoreData.OnChartChanged != null)
                 {
-                    StockViewCoreData.ef(tranCode, TermType);
+                    StockViewCoreData.OnChartChanged(tranCode, TermType);
                 }
             }
             catch (Exception ex)
@@ -579,9 +579,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.eh.ContainsKey(TradeRequestTranCode.StockViewMasterExchangeRequest))
+                if (this._coreCallCycleRef.ContainsKey(TradeRequestTranCode.StockViewMasterExchangeRequest))
                 {
-                    return this.eh[TradeRequestTranCode.StockViewMasterExchangeRequest];
+                    return this._coreCallCycleRef[TradeRequestTranCode.StockViewMasterExchangeRequest];
                 }
                 return 0;
             }
@@ -600,9 +600,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.eh.ContainsKey(TradeRequestTranCode.StockViewMasterPeersRequest))
+                if (this._coreCallCycleRef.ContainsKey(TradeRequestTranCode.StockViewMasterPeersRequest))
                 {
-                    return this.eh[TradeRequestTranCode.StockViewMasterPeersRequest];
+                    return this._coreCallCycleRef[TradeRequestTranCode.StockViewMasterPeersRequest];
                 }
                 return 0;
             }
