@@ -32,11 +32,11 @@ namespace Pelralix.TradeTiger
         {
             get
             {
-                return ds;
+                return ctCachedGraph;
             }
             set
             {
-                ds = value;
+                ctCachedGraph = value;
             }
         }
 
@@ -46,11 +46,11 @@ namespace Pelralix.TradeTiger
         {
             get
             {
-                return du;
+                return graphWindow;
             }
             set
             {
-                du = value;
+                graphWindow = value;
             }
         }
 
@@ -58,11 +58,11 @@ namespace Pelralix.TradeTiger
         {
             get
             {
-                return dw;
+                return openAlertList;
             }
             set
             {
-                dw = value;
+                openAlertList = value;
             }
         }
 
@@ -70,11 +70,11 @@ namespace Pelralix.TradeTiger
         {
             get
             {
-                return dx;
+                return _tradePerformanceRptWindow;
             }
             set
             {
-                dx = value;
+                _tradePerformanceRptWindow = value;
             }
         }
 
@@ -82,11 +82,11 @@ namespace Pelralix.TradeTiger
         {
             get
             {
-                return dy;
+                return igniteChartContainer;
             }
             set
             {
-                dy = value;
+                igniteChartContainer = value;
             }
         }
 
@@ -94,11 +94,11 @@ namespace Pelralix.TradeTiger
         {
             get
             {
-                return dz;
+                return oAlertGroupControl;
             }
             set
             {
-                dz = value;
+                oAlertGroupControl = value;
             }
         }
 
