@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger
                 // removed from the caller's list after this.
                 foreach (AlertList _alert in alerts)
                 {
-                    AlertList.SerializedAlerts.Add(_alert);
+                    Global.AlertList.SerializedAlerts.Add(_alert);
                 }
 
                 if (MessageAKW2017 != string.Empty)

@@ -883,7 +883,7 @@ namespace Pelralix.TradeTiger
                 // SerializedAlerts.
                 foreach (AlertList item in alertItems)
                 {
-                    AlertList.SerializedAlerts.Add(item);
+                    Global.AlertList.SerializedAlerts.Add(item);
                 }
 
                 for (int index = 0; index < remove_alerts_list.Count; index++)

@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
                 string curr_Scrip = Convert.ToString(sender);
                 // Charts are checked through the collection registered for this window.
                 Dictionary<string,GraphContainer> open_Charts = ModuleManager.GetCollections(this).DicGraphCollection;
-                List<AlertList> this_Scrip_Alerts = AlertList.SerializedAlerts;
+                List<AlertList> this_Scrip_Alerts = Global.AlertList.SerializedAlerts;
 
                 try
                 {
