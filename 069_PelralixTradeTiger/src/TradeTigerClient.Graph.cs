@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger
                             return;
                         }
                         break;
-                    case Constants.FUTIDX:
+                    case Constants.Instrument.FUTIDX:
                         if (ProfileInformation.TradingData.TSD == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
                             return;
                         }
                         break;
-                    case Constants.OPTIDX:
+                    case Constants.Instrument.OPTIDX:
                         if (ProfileInformation.TradingData.TP_ED == Constants.TradeStatus.ViewMode)
                         {
                             CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.

@@ -33,10 +33,10 @@ namespace Pelralix.TradeTiger
                     case Constants.BSEIDX:
                         isViewMode = ProfileInformation.TradingData.TP_BSE == Constants.TradeStatus.ViewMode;
                         break;
-                    case Constants.FUTIDX:
+                    case Constants.Instrument.FUTIDX:
                         isViewMode = ProfileInformation.TradingData.TSD == Constants.TradeStatus.ViewMode;
                         break;
-                    case Constants.OPTIDX:
+                    case Constants.Instrument.OPTIDX:
                         isViewMode = ProfileInformation.TradingData.TP_ED == Constants.TradeStatus.ViewMode;
                         break;
                     case Constants.FUTCUR:
