@@ -354,4 +354,24 @@ namespace Pelralix.TradeTiger.Global
     {
         public static void PublishException(params object[] args) { GeneralEvents.Reference.Error(args); }
     }
+
+    public static class ErrorLogHelperTT
+    {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
+    }
+
+    public static class TraceLogger
+    {
+        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
+    }
+
+    public static class DLLogger
+    {
+        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
+    }
+
+    public static class CommonWndLogger
+    {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
+    }
 }

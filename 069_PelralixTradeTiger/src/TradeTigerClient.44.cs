@@ -19,6 +19,7 @@ using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger
 {
