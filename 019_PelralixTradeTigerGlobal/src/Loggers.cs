@@ -374,4 +374,9 @@ namespace Pelralix.TradeTiger.Global
     {
         public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
     }
+
+    public static class WriteTradeLog
+    {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
+    }
 }
