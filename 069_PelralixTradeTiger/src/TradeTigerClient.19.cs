@@ -481,8 +481,8 @@ namespace Pelralix.TradeTiger
                 // Each handler is attached to both the event and its Base variant, so it runs for
                 // either source. Calling this twice would attach every handler again, and
                 // CheckForResearchLogin guards against that.
-                ResearchMaster.GetInstance().OnMasterLoadCompleted += new OnMasterLoadCompletedHandler(TradeTigerClient_OnMasterLoadCompleted);
-                ResearchMaster.GetInstance().OnMasterLoadCompletedBase += new OnMasterLoadCompletedHandler(TradeTigerClient_OnMasterLoadCompleted);
+                ResearchMaster.GetInstance().OnMasterLoadCompleted += new ResearchMaster.OnMasterLoadCompletedHandler(TradeTigerClient_OnMasterLoadCompleted);
+                ResearchMaster.GetInstance().OnMasterLoadCompletedBase += new ResearchMaster.OnMasterLoadCompletedHandler(TradeTigerClient_OnMasterLoadCompleted);
                 ResearchMaster.GetInstance().OnScripRequest += new OnScripReqHandler(OBJResearchMasterHolder_OnScripReq);
                 ResearchMaster.GetInstance().OnScripRequestBase += new OnScripReqHandler(OBJResearchMasterHolder_OnScripReq);
                 ResearchMaster.GetInstance().OnPopulateResearcCall += TradeTigerClient_OnPopulateResearcCall;

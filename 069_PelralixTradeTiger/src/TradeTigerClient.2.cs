@@ -16,6 +16,7 @@ using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.View;
 using Pelralix.TradeTiger.Ignite.ViewModel;
+using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.Order;
