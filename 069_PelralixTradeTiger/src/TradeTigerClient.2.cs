@@ -505,8 +505,8 @@ namespace Pelralix.TradeTiger
 				IgniteBusinessObjects.OnCallHitListDownloadCompleted += OnIgniteCallStatusReceived;
 				IgniteBusinessObjects.OnIgniteCallPopupInitiate += OnIgniteShowPopup;
 				IgniteBusinessObjects.OnIgniteHLPopupInitiate += OnIgniteHitListPopup;
-				IgniteBusinessObjects.OnCallLog += XltCallLog;
-				IgniteBusinessObjects.OnProcessCallLogRequest += IgniteBusinessObjects_OnProcessCallLogRequest;
+				IgniteBusinessObjects.OnXltCallLog += XltCallLog;
+				IgniteBusinessObjects.OnProcessCallLogReq += IgniteBusinessObjects_OnProcessCallLogRequest;
 				GeneralEvents.OnScripRequest += CreateManagementDashboard;
 			}
 			catch (Exception ex)
