@@ -115,18 +115,18 @@ namespace Pelralix.TradeTiger
         /// </summary>
         internal void InitResearchCallWindow()
         {
-            if (this.ResearchCallWindow == null)
+            if (this.ResearchCallControlWindow == null)
             {
-                this.ResearchCallWindow = new ResearchCallControl();
-                this.ResearchCallWindow.OnOpenAddScrip += new ResearchCallControl.OnOpenAddScripHandler(this.OpenTodaysCallWindow);
-                this.ResearchCallWindow.OnMarketPriceRequest += new ResearchCallControl.OnMarketPriceRequestHandler(this.RequestResearchMarketPrice);
-                this.ResearchCallWindow.OnAction += new ResearchCallControl.OnActionHandler(this.StopScrips);
-                this.ResearchCallWindow.OnResearchWindowSize += new ResearchCallControl.OnResearchWindowSizeHandler(this.ResizeTodaysCallWindow);
-                this.ResearchCallWindow.OnResearchCall += new ResearchCallControl.OnResearchCallHandler(this.UpdateResearchResponse);
-                this.ResearchCallWindow.OnUnlock += new ResearchCallControl.OnUnlockHandler(this.UnlockTodaysCall);
+                this.ResearchCallControlWindow = new ResearchCallControl();
+                this.ResearchCallControlWindow.OnOpenAddScrip += new ResearchCallControl.OnOpenAddScripHandler(this.OpenTodaysCallWindow);
+                this.ResearchCallControlWindow.OnMarketPriceRequest += new ResearchCallControl.OnMarketPriceRequestHandler(this.RequestResearchMarketPrice);
+                this.ResearchCallControlWindow.OnAction += new ResearchCallControl.OnActionHandler(this.StopScrips);
+                this.ResearchCallControlWindow.OnResearchWindowSize += new ResearchCallControl.OnResearchWindowSizeHandler(this.ResizeTodaysCallWindow);
+                this.ResearchCallControlWindow.OnResearchCall += new ResearchCallControl.OnResearchCallHandler(this.UpdateResearchResponse);
+                this.ResearchCallControlWindow.OnUnlock += new ResearchCallControl.OnUnlockHandler(this.UnlockTodaysCall);
                 // SetUIControl runs after every handler is attached, so anything it raises already
                 // reaches this class.
-                this.ResearchCallWindow.SetUIControl();
+                this.ResearchCallControlWindow.SetUIControl();
             }
         }
 
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger
         {
             // The price is fetched and passed straight back to the research call window that asked
             // for it.
-            this.ResearchCallWindow.UpdateMarketPrice(this.GetResearchMarketPrice(tranCode, requestType, Constants.RequestTranCode.ResearchMarketPrice));
+            this.ResearchCallControlWindow.UpdateMarketPrice(this.GetResearchMarketPrice(tranCode, requestType, Constants.RequestTranCode.ResearchMarketPrice));
         }
 
         private void OpenTodaysCallWindow()
