@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
                     {
                         confirmationMessage.ExpiryDate = payLoadDeserialize[index].ExpiryDate;
                     }
-                    confirmationMessage.ScripName = payLoadDeserialize[index].Scripcode;
+                    confirmationMessage.ScripName = payLoadDeserialize[index].ScripCode;
                     confirmationMessage.TriggerPrice = payLoadDeserialize[index].TriggerPrice;
                     confirmationMessage.Exchange = payLoadDeserialize[index].Exchange;
                     confirmationMessage.Instrument = payLoadDeserialize[index].Instrument;
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger
                             break;
                     }
                        
-                        orderConfirmation.ScripName = payLoadDeserialize[index].Scripcode;
+                        orderConfirmation.ScripName = payLoadDeserialize[index].ScripCode;
                        
                     orderConfirmation.Exchange = payLoadDeserialize[index].Exchange;
                     

@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger
                 header.UserId = string.Empty;
                 header.CustomerID = Constants.STR_MF_AllCustomer;
                 terms.header = header;
-                terms.CustomerId = CustomerId;
+                terms.CustomerID = CustomerId;
                 terms.MessageHeader = string.Empty;
                 terms.Message = string.Empty;
                 // The request is serialized through ToString and sent over the market watch
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger
                 objOrderConf.SyncronizedDate = oInfo.SyncronizedDate;
                 objOrderConf.TotalQty = oInfo.Quantity;
                 objOrderConf.ClientId = oInfo.CustomerID;
-                objOrderConf.CustomerId = oInfo.CustomerId;
+                objOrderConf.CustomerID = oInfo.CustomerID;
                 objOrderConf.ClientName = oInfo.ClientName;
 
                 // Only sub-dealer users forward the confirmation to the advisory windows, and here
@@ -784,7 +784,7 @@ namespace Pelralix.TradeTiger
                 objOrderConf.SyncronizedDate = oInfo.SyncronizedDate;
                 objOrderConf.TotalQty = oInfo.Quantity;
                 objOrderConf.ClientId = oInfo.CustomerID;
-                objOrderConf.CustomerId = oInfo.CustomerId;
+                objOrderConf.CustomerID = oInfo.CustomerID;
                 objOrderConf.ClientName = oInfo.ClientName;
                 objOrderConf.ProductType = oInfo.ProductType;
 

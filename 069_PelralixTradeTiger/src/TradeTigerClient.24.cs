@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger
                 System.Enum.TryParse(Helper.GetTradeType(neword).ToString(), out orderTradeType);
                 // Create the OrderConfirmation Message to Show the Order Confirmation 
                 var ocm = new OrderConfirmationMessage();
-                ocm.OrderId = spName;
+                ocm.OrderID = spName;
                 ocm.LogId = surName;
                 ocm.OrderUserType = brName;
                 ocm.ExchangeType = neword.ExchangeType.ToString();

@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger
                 // throws here, which sends control to the outer catch and the fallback bulk view.
                 message.ExchangeOrderId = ordersReponse[0].ExchangeOrderId;
                 message.OrderTime = ordersReponse[0].OrderTime;
-                message.OrderId = ordersReponse[0].OrderId;
+                message.OrderID = ordersReponse[0].OrderID;
                 message.ScripCode = ordersReponse[0].ScripCode;
                 message.ScripName = ordersReponse[0].ScripName;
                 message.PriceType = priceType;
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
                 Enum.TryParse(order.TradeType.ToString(), out tradeType);
 
                 OrderConfirmationMessage message = new OrderConfirmationMessage();
-                message.OrderId = orderId;
+                message.OrderID = orderId;
                 message.ExchangeOrderId = exchangeOrderId;
                 message.OrderTime = orderTime;
                 message.Exchange = order.Exchange.ToString();
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger
                 Enum.TryParse(order.TradeType.ToString(), out tradeType);
 
                 OrderConfirmationMessage message = new OrderConfirmationMessage();
-                message.OrderId = orderId;
+                message.OrderID = orderId;
                 message.ExchangeOrderId = exchangeOrderId;
                 message.OrderTime = orderTime;
                 message.Exchange = order.Exchange.ToString();
@@ -581,7 +581,7 @@ namespace Pelralix.TradeTiger
 
                 OrderConfirmationMessage message = new OrderConfirmationMessage();
                 message.IsBracketStopLoss = isStopLossLeg;
-                message.OrderId = orderId;
+                message.OrderID = orderId;
                 message.ExchangeOrderId = exchangeOrderId;
                 message.OrderTime = orderTime;
                 message.Exchange = order.Exchange.ToString();

@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger
                 {
                     DataRow dt = ((PreRequest)ClientRuntimeVars.ttReportRequest.oDPSR).dtDPSRReport.Rows[i];
                     // Only the scrip code is trimmed; the exchange value is copied as it is read.
-                    CollectionofMarketWatchItem.Add(new MarketWatchItem() { Scripcode = Convert.ToString(dt["SCRIP_CODE"]).Trim(), Exchange = Convert.ToString(dt["EXCHANGE"]) });
+                    CollectionofMarketWatchItem.Add(new MarketWatchItem() { ScripCode = Convert.ToString(dt["SCRIP_CODE"]).Trim(), Exchange = Convert.ToString(dt["EXCHANGE"]) });
                 }
             }
             return CollectionofMarketWatchItem;

@@ -515,12 +515,12 @@ namespace Pelralix.TradeTiger
             // duplicate filter indexes.
             comb.lmktitem = new List<MarketWatchItem> { new MarketWatchItem(), new MarketWatchItem() };
             comb.lmktitem[0].streamingID = e.buyControl.streamingID;
-            comb.lmktitem[0].exchange = e.buyControl.exchange;
+            comb.lmktitem[0].Exchange = e.buyControl.exchange;
             comb.lmktitem[0].tradingSymbol = e.buyControl.tradingSymbol;
             comb.lmktitem[0].productcode = e.buyControl.productType.ToString();
 
             comb.lmktitem[1].streamingID = e.sellControl.streamingID;
-            comb.lmktitem[1].exchange = e.sellControl.exchange;
+            comb.lmktitem[1].Exchange = e.sellControl.exchange;
             comb.lmktitem[1].tradingSymbol = e.sellControl.tradingSymbol;
             comb.lmktitem[1].productcode = e.sellControl.productType.ToString();
 

@@ -395,9 +395,9 @@ namespace Pelralix.TradeTiger
                                         GraphBaseContainer baseContainerAKW2017 = objAKW2017.Parent.Parent.Parent as GraphBaseContainer;
                                         if (baseContainerAKW2017 != null)
                                         {
-                                            if (objAKW2017.ChartMode == WinFormChartConstant.Mode.Intraday && baseContainerAKW2017.igcUpdateCall != null)
+                                            if (objAKW2017.ChartMode == WinFormChartConstant.Mode.Intraday && baseContainerAKW2017.IgcUpdateCall != null)
                                             {
-                                                iChartIntervalAKW2017 = baseContainerAKW2017.igcUpdateCall.Interval;
+                                                iChartIntervalAKW2017 = baseContainerAKW2017.IgcUpdateCall.Interval;
                                             }
                                             if (objAKW2017.ChartMode == WinFormChartConstant.Mode.Historical && baseContainerAKW2017.igcUpdateHL != null)
                                             {

@@ -648,9 +648,9 @@ namespace Pelralix.TradeTiger
                                                 GraphBaseContainer igc = chartContainer.Parent.Parent.Parent as GraphBaseContainer;
                                                 if (igc != null)
                                                 {
-                                                    if (chartContainer.CurrentMode == WinFormChartConstant.Mode.LineChart && igc.igcUpdateCall != null)
+                                                    if (chartContainer.CurrentMode == WinFormChartConstant.Mode.LineChart && igc.IgcUpdateCall != null)
                                                     {
-                                                        optionDelta = igc.igcUpdateCall.OptionDelta;
+                                                        optionDelta = igc.IgcUpdateCall.OptionDelta;
                                                     }
                                                     if (chartContainer.CurrentMode == WinFormChartConstant.Mode.HLCBarChart && igc.igcUpdateHL != null)
                                                     {

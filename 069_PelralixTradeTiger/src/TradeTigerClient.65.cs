@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger
         public void IgniteBusinessObjects_OnProcessCallLogRequest(IgniteCallPerformanceVM callData)
         {
             // The payload is the login id and the call id, joined by "#".
-            string sQuery = Global.UserInfo.LoginId + "#" + callData.IgniteCallId.ToString();
+            string sQuery = Global.UserInfo.LoginId + "#" + callData.IgniteCallID.ToString();
 
             TradeRequest(Constants.TradeRequestTranCode.HitsReport, sQuery);
         }

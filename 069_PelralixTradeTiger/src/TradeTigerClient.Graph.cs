@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger
             if (igniteVal.Item1 == 0)
             {
                 string callSegment = GetCallSegment(igniteVal.Item2.Segment);
-                string scripCode = igniteVal.Item2.Scripcode.ToString();
+                string scripCode = igniteVal.Item2.ScripCode.ToString();
                 switch (igniteVal.Item2.Segment)
                 {
                     // Each segment is gated by its own trading-status flag. FUTSTK and OPTSTK
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger
                 // Hit-list path. The segment and scrip code come from Item3, and "IgniteHitList"
                 // is passed as the source name instead of pType.
                 string symbol = GetCallSegment(igniteVal.Item3.Segment);
-                string graphTab = igniteVal.Item3.Scripcode.ToString();
+                string graphTab = igniteVal.Item3.ScripCode.ToString();
 
                 GraphController.GraphAddNewTab(this, symbol, graphTab, Keyboard.Modifiers == ModifierKeys.Control, false, false, false, "IgniteHitList", null);
                   // Assumes GraphAddNewTab always registers the new tab under RecentlyOpenedGraph.
