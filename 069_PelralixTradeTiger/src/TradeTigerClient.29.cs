@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger
 							// back into the caller's array, so the caller sees the changed value.
 							if (enumerable != null && enumerable.Count() == 0 && string.IsNullOrEmpty(Convert.ToString(ModuleParameters[1])))
 							{
-								ModuleParameters[1] = SS_NewsPeriod.TODAY;
+								ModuleParameters[1] = SS_NewsPeriod.today;
 								enumerable = MainWindow.Reference.NewsandEvents.FillResult(IsFullyMatched, ModuleParameters);
 							}
 							if (enumerable != null && enumerable.Count() > 0)

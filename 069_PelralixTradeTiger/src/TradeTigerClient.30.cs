@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger
             {
                 switch (searchModules)
                 {
-                    case SS_Modules.MarketWatch:
+                    case SS_Modules.MARKETWATCH:
                         {
                             foreach (var scripname in Constants.listForGMWData)
                             {
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger
                                     case SS_DaysMinutesAlias.HalfDay:
                                         strPeriod = WinFormChartConstant.GraphIntervalType.Halfyearly.ToString();
                                         break;
-                                    case SS_DaysMinutesAlias.Minutes:
+                                    case SS_DaysMinutesAlias.MINUTES:
                                         strPeriod = WinFormChartConstant.GraphIntervalType.Monthly.ToString();
                                         break;
                                     case SS_DaysMinutesAlias.OneMinute:
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger
                                     case SS_ChartType.Hollow:
                                         strCharttype = WinFormChartConstant.ChartType.Hollow.ToString();
                                         break;
-                                    case SS_ChartType.Line:
+                                    case SS_ChartType.LINE:
                                         strCharttype = WinFormChartConstant.ChartType.Line.ToString();
                                         break;
                                     case SS_ChartType.OHLC:

@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger
                             {
                                 ipoModels.Add(new SS_NewListingIPOModel()
                                 {
-                                    CompanyName = ipoItem.CompanyName,
+                                    CompanyName = ipoItem.Companyname,
                                     Segment = ipoItem.Segment,
                                     UnderLyingCode = ipoItem.UnderLyingCode,
                                     Exchange= ipoItem.Exchange,
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger
                     // Open, upcoming and to-be-listed IPOs all map to SS_OtherIPOsModel with the
                     // same date, name and price band fields. They differ only in the record type
                     // they accept.
-                    case SS_Modules.OpenNowIPO:
+                    case SS_Modules.OPENNOWIPO:
                         foreach (var item in records)
                         {
                             var ipoItem = item as OpenNow;
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger
                             {
                                 ipoModels.Add(new SS_OtherIPOsModel()
                                 {
-                                    OpenDateTime = ipoItem.OpenDate,
+                                    OpenDateTime = ipoItem.Opendate,
                                     CompanyName = ipoItem.CompanyName,
                                     MinPriceBand = ipoItem.MinPriceBand,
                                     MaxPriceBand = ipoItem.MaxPriceBand,
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger
                             {
                                 ipoModels.Add(new SS_OtherIPOsModel()
                                 {
-                                    OpenDateTime = ipoItem.OpenDate,
+                                    OpenDateTime = ipoItem.Opendate,
                                     CompanyName = ipoItem.CompanyName,
                                     MinPriceBand = ipoItem.MinPriceBand,
                                     MaxPriceBand = ipoItem.MaxPriceBand,

@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger
 						break;
 
 					case Global.ReportsName.DPStatus:
-						MainWindow.Reference.OpenCashDPSRReport(gridName, false);
+						MainWindow.Reference.OpenCashDpsrReport(gridName, false);
 						break;
 
 					case Global.ReportsName.DPDetailReport:

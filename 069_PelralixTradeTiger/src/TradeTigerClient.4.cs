@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger
                 // opened and no message is shown.
                 if (urlreq != null)
                 {
-                    options.URL = WebLinks.BrokerageService;
+                    options.Url = WebLinks.BrokerageService;
                     options.Data = urlreq;
                     options.Title = MessageInfo.BrokerageTaxesTitle;
                     // The width is 25% of the Yaxis value, for example 1000 becomes 250. X is 38%

@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger
 						// The heatmap name gets a running suffix from HeatmapCount, which is
 						// incremented after use. For example, a count of 3 yields name + "3" and
 						// leaves the count at 4, so each heatmap opened gets a distinct name.
-						MainWindow.Reference.LoadAggregateOIHeatmapChartBook(Common.Constants.AggregateOIHeatmap + ExchangeMap.HeatmapCount++, Constants.Heatmap, curRowData, 0, null);
+						MainWindow.Reference.LoadAggregateOIHeatmapChartBook(Common.Constants.AggregateOIHeatmap + ExchangeMap.HeatmapCount++, Constants.HeatMap, curRowData, 0, null);
 						break;
 					}
 				}
