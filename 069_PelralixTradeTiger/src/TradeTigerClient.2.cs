@@ -16,6 +16,7 @@ using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.View;
 using Pelralix.TradeTiger.Ignite.ViewModel;
+using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.Order;
@@ -504,8 +505,8 @@ namespace Pelralix.TradeTiger
 				IgniteBusinessObjects.OnCallHitListDownloadCompleted += OnIgniteCallStatusReceived;
 				IgniteBusinessObjects.OnIgniteCallPopupInitiate += OnIgniteShowPopup;
 				IgniteBusinessObjects.OnIgniteHLPopupInitiate += OnIgniteHitListPopup;
-				IgniteBusinessObjects.OnCallLog += XltCallLog;
-				IgniteBusinessObjects.OnProcessCallLogRequest += IgniteBusinessObjects_OnProcessCallLogRequest;
+				IgniteBusinessObjects.OnXltCallLog += XltCallLog;
+				IgniteBusinessObjects.OnProcessCallLogReq += IgniteBusinessObjects_OnProcessCallLogRequest;
 				GeneralEvents.OnScripRequest += CreateManagementDashboard;
 			}
 			catch (Exception ex)
