@@ -85,6 +85,10 @@ namespace Pelralix.TradeTiger.Chart
         private Point dragStartPoint, dragEndPoint;
 
         public GraphDataHolder graphData = null;
+        /// <summary>
+        /// The kind of records the chart shows (Constants.GraphDataType.TICK for a tick chart); GraphDataHolder reads it.
+        /// </summary>
+        public Constants.GraphDataType GraphDataTypeMedium { get; set; }
         public GraphTemplate objGraphTemplate = null;
 
         /// <summary>

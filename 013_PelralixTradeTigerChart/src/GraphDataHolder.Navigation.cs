@@ -1,0 +1,360 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using System.Windows.Forms;
+
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
+
+namespace Pelralix.TradeTiger.Chart
+{
+    // GraphDataHolder's visible-window members (StartRecord, SetStartRecord, both setDataRecordIndexer, ZoomIn, ZoomOut,
+    // MoveRight, MoveLeft), moved unchanged out of GraphDataHolder.cs (a repeat; see build/Repeats.props).
+    public partial class GraphDataHolder
+    {
+        /// <summary>
+        /// Start record of the data to be presented in the context.
+        /// </summary>
+        public int StartRecord
+        {
+            get { return startRecord; }
+            set 
+            { 
+                // Every assignment pushes a stack entry unless isFromTemplate is set, so methods
+                // that change the window push one entry per StartRecord write.
+                startRecord = value;
+                if (parentContainer != null)
+                {
+                    if (!this.isFromTemplate)
+                    {
+                        parentContainer.SaveGraphDataToStack();
+                    }
+                }
+                
+            }
+        }
+        /// <summary>
+        /// Same as assigning StartRecord, including the stack save.
+        /// </summary>
+        public void SetStartRecord(int sRecord)
+        {
+            this.StartRecord = sRecord;
+        }
+        /// <summary>
+        /// Sets the start and end record after the interval was changed.
+        /// </summary>
+        /// <param name="noOfTickDisplayed_PrevInterval">Count no of tick dislpayed before day interval was changed</param>
+        public void setDataRecordIndexer(int noOfTickDisplayed_PrevInterval)
+        {
+            try
+            {
+                // Does nothing when there is no base data or when data plus reserved space is
+                // empty, so the old window stays.
+                if (parentContainer.ChartBaseData != null)
+                {
+                    if (parentContainer.ChartBaseData.Count + this.ReservedTickSpace > 0)
+                    {
+                        //Case when number of tick available is less than count displayed before changing time interval
+                        if (parentContainer.ChartBaseData.Count + this.ReservedTickSpace < noOfTickDisplayed_PrevInterval)
+                        {
+                            this.StartRecord = 0;
+                            // With data 8 and reserved 2 against 30 shown before, the window
+                            // becomes 0..9 and shows everything.
+                            this.EndRecord = parentContainer.ChartBaseData.Count + this.ReservedTickSpace - 1;
+                        }
+                        else
+                        {
+                            //Case when tick count is more than count displayed before changing time interval
+                            this.EndRecord = parentContainer.ChartBaseData.Count + this.ReservedTickSpace - 1;
+                            // Keeps the previous visible width anchored at the right edge: with
+                            // data 98, reserved 2 and 30 shown before, end 99 and start 69.
+                            this.StartRecord = this.EndRecord - noOfTickDisplayed_PrevInterval;
+                            if (this.StartRecord < 0 || this.StartRecord > this.EndRecord)
+                            {
+                                // Each write above saves to the stack, so a clamped start pushes a
+                                // second entry.
+                                this.StartRecord = 0;
+                            }
+                        }
+
+                    }
+
+                }
+            }
+            catch (Exception ex)
+            {
+
+
+                // Failures are only logged, and the window may be left half updated.
+                ErrorLogger.LogDebug(GeneralEvents.Reference, this, ex.Message + Constants.MethodSeperator_SingleColon + ex.StackTrace);
+            }
+
+
+        }
+        public void setDataRecordIndexer(bool isFromTemplate = false)
+        {
+            try
+            {
+                if (parentContainer!=null)
+                {
+                    if (parentContainer.ChartBaseData != null)
+                    {
+                        if (parentContainer.ChartBaseData.Count > 0)
+                        {
+                            // The end always moves to the last data record plus the reserved
+                            // future space when data exists.
+                            this.EndRecord = parentContainer.ChartBaseData.Count + this.ReservedTickSpace - 1;
+                           
+                        }
+                    }
+                }
+
+                if (ApplicationContext.IsReloadUIMode())
+                {
+                    if (parentContainer != null&&parentContainer.ChartBaseData!=null)
+                    {
+                        if (parentContainer.ChartBaseData.Count > 0)
+                        {
+                            // When the saved last time exceeds the available span, the window
+                            // falls back to the beginning.
+                            if (ApplicationContext.GetLastTime() > parentContainer.ChartBaseData.Count + this.ReservedTickSpace)
+                            {
+                                this.StartRecord = 0;
+                            }
+                            else if (No_Tick_OnScreen_Zoom >= parentContainer.ChartBaseData.Count)
+                            {
+                                this.StartRecord = 0;
+                                // The zoomed width covers all the data, so the reserved space is
+                                // dropped from the end here.
+                                this.EndRecord = parentContainer.ChartBaseData.Count - 1;
+                            }
+                            else if (ApplicationContext.IsBeyondDataAvailable() && No_Tick_OnScreen_Zoom > 0)
+                            {
+                                if (No_Tick_OnScreen_Zoom <= EndRecord)
+                                {
+                                    // Restores the zoomed width measured back from the new end.
+                                    this.StartRecord = EndRecord - No_Tick_OnScreen_Zoom;
+                                }
+                                else
+                                {
+                                    // Writes the field directly, so no stack save happens for this
+                                    // reset.
+                                    startRecord = 0;
+                                }
+                            }
+                            else
+                            {
+                                // Start sits the last-time value before the end only when the end
+                                // exceeds it by more than 10; otherwise it is 0.
+                                this.StartRecord = endRecord > ApplicationContext.GetLastTime() + 10 ? endRecord - ApplicationContext.GetLastTime() : 0;
+
+                            }
+                        }
+                    }
+                }
+                else if (ApplicationContext.IsBeyondDataAvailable() && No_Tick_OnScreen_Zoom > 0)
+                {
+                    if (No_Tick_OnScreen_Zoom <= EndRecord)
+                    {
+                        this.StartRecord = EndRecord - No_Tick_OnScreen_Zoom;
+                    }
+                    else
+                    {
+                        // Direct field write, so no stack entry is pushed.
+                        startRecord = 0;
+                    }
+                }
+                else if(No_Tick_OnScreen_Zoom >= parentContainer.ChartBaseData.Count)
+                {
+                    this.StartRecord = 0;
+                    this.EndRecord = parentContainer.ChartBaseData.Count - 1;
+                }
+                else
+                {
+                    this.StartRecord = 0;
+                }
+            }
+            catch (Exception ex)
+            {
+                // Errors are logged and swallowed, so callers cannot tell the window failed to
+                // update.
+                ErrorLogger.LogDebug(GeneralEvents.Reference, this, ex.Message + Constants.MethodSeperator_SingleColon + ex.StackTrace);
+            }
+        }
+        /// <summary>
+        /// Narrows the window by moving only the start forward; the end stays fixed. Returns false
+        /// when the control flag is set, the window is already at the minimum width, or an error
+        /// occurs.
+        /// </summary>
+        public bool ZoomIn(bool control)
+        {
+            if (!control)
+            {
+                try
+                {
+                    if ((this.EndRecord - this.StartRecord) <= MinNoofTickWhileZoom)
+                    {
+                        return false;
+                    }
+                    // Step is 18% of the current span in integer math: a span of 100 gives 18, a
+                    // span of 20 gives 3.
+                    int t = ((this.EndRecord - this.StartRecord) * 18 ) / 100;
+                    // The stored step has a floor of 5, but the start below moves by the raw t,
+                    // which can be smaller.
+                    NoOfTickToBeMoved = t < 5 ? 5 : t;
+
+
+                    // Start is not advanced to within 10 records of the data end; in that case it
+                    // still returns true with no change.
+                    if (this.StartRecord + t < parentContainer.ChartBaseData.Count + this.ReservedTickSpace - 10)
+                    {
+                        this.StartRecord = this.StartRecord + t;
+                        // Width counts both ends, so start 20 and end 99 give 80.
+                        No_Tick_OnScreen_Zoom = this.EndRecord - this.StartRecord + 1;
+                    }
+
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
+            else
+            {
+                return false;
+            }
+
+        }
+        /// <summary>
+        /// Widens the window by moving only the start back toward record 0; returns false once
+        /// start is already 0, true for the control path.
+        /// </summary>
+        public bool ZoomOut(bool control)
+        {
+            if (!control)
+            {
+                // 29-03-2012 - No of tik to be visible while zoom in or out
+                if (this.StartRecord <= 0)
+                {
+                    return false;
+                }
+                // Step is 22% of the span, floored at 5: a span of 50 gives 11, a span of 10 gives
+                // 5.
+                int t = ((this.EndRecord - this.StartRecord) * 22) / 100;
+                NoOfTickToBeMoved = t < 5 ? 5 : t;
+
+                // Start is clamped at 0, so the last zoom out may move it by less than the step.
+                this.StartRecord = (this.StartRecord - NoOfTickToBeMoved) < 0 ? 0 : this.StartRecord - NoOfTickToBeMoved;
+                No_Tick_OnScreen_Zoom = this.EndRecord - this.StartRecord + 1;
+                return true;
+
+            }
+            else
+            {
+                return true;
+            }
+        }
+        /// <summary>
+        /// Shifts start and end together by the given count toward newer records. Refused for a
+        /// zero count, while a modal popup is showing, on external charts, or outside the current
+        /// intraday mode.
+        /// </summary>
+        public bool MoveRight(int NoofTick2Move)
+        {
+            if (NoofTick2Move == 0 || ModalPopups.CheckModalPopupIsShowing() == 1)
+            {
+                return false;
+            }
+            if (CacheGeneralSetting.GetExternalChartID(parentContainer) != ExternalChartConstant.NoExternalChart)
+            {
+                return false;
+            }
+            if (ApplicationContext.GetChartingMode() != ApplicationManager.ChartingMode.IntradayMode.Current)
+            {
+                return false;   
+            }
+            try
+            {
+                // Moves the full count only when the new end stays below the base data count.
+                if (this.EndRecord + NoofTick2Move < parentContainer.GetLocalData(true).Count)
+                {
+                    this.StartRecord = this.StartRecord + NoofTick2Move;
+                    this.EndRecord = this.EndRecord + NoofTick2Move;
+
+                }
+                else if (this.EndRecord < parentContainer.GetLocalData(true).Count)
+                {
+                    if (this.EndRecord + NoofTick2Move > parentContainer.GetLocalData(true).Count)
+                    {
+                        // Partial move is count minus end plus one: count 100 and end 97 give 4,
+                        // so the end lands on 101.
+                        int tick = parentContainer.GetLocalData(true).Count - this.EndRecord + 1;
+                        this.StartRecord = this.StartRecord + tick;
+                        this.EndRecord = this.EndRecord + tick;
+                    }
+                }
+
+
+                // Returns true even when neither branch moved the window.
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// Shifts start and end together toward older records, under the same guards as MoveRight,
+        /// and also refuses when the start already equals the parent's minimum start record.
+        /// </summary>
+        public bool MoveLeft(int NoofTick2Move)
+        {
+
+            if (NoofTick2Move == 0 || ModalPopups.CheckModalPopupIsShowing() == 1)
+            {
+                return false;
+            }
+            if (CacheGeneralSetting.GetExternalChartID(parentContainer) != ExternalChartConstant.NoExternalChart)
+            {
+                return false;
+            }
+            if (ApplicationContext.GetChartingMode() != ApplicationManager.ChartingMode.IntradayMode.Current)
+            {
+                return false;
+            }
+            if (startRecord == parentContainer.MinStartRecord)
+            {
+                return false;
+            }
+            try
+            {
+                // A full move is taken only when the new start stays above 0; a new start of
+                // exactly 0 goes to the branch below.
+                if (this.StartRecord - NoofTick2Move > 0)
+                {
+                    this.StartRecord = this.StartRecord - NoofTick2Move;
+                    this.EndRecord = this.EndRecord - NoofTick2Move;
+                }
+
+                else if (this.StartRecord > 0 && startRecord - NoofTick2Move < 0)
+                {
+                    // Adds the start to the end instead of subtracting the shortfall, so the end
+                    // moves right and the window widens: start 3 and end 50 become 0 and 53.
+                    this.EndRecord = this.EndRecord + this.StartRecord;
+                    this.StartRecord = 0;
+                }
+
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+
+
+        }
+    }
+}
