@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Files are deleted before the folder itself because Directory.Delete without
                     // the recursive flag fails on a folder that is not empty.
-                    foreach (FileInfo file in parent.GetFiles())
+                    foreach (System.IO.FileInfo file in parent.GetFiles())
                     {
                         file.Delete();
                     }
