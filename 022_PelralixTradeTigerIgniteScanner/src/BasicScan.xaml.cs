@@ -645,9 +645,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
 						if (GZR.A(this.er) != null)
 						{
 							DYR.A(this.ew, false);
-							ConditionSet obj = DMS.A(igMain).FirstOrDefault(new Func<ConditionSet, bool>(this.C));
+							ConditionSet obj = DMS.A(igMain).FirstOrDefault(new Func<ConditionSet, bool>(this.ValidateIsGreaterthanOpLoadedUseClosingData1));
 							ConditionCollection cond = null;
-							cond = ULS.A(obj).FirstOrDefault(new Func<ConditionCollection, bool>(this.O));
+							cond = ULS.A(obj).FirstOrDefault(new Func<ConditionCollection, bool>(this.ValidateIsGreaterthanOpLoadedUseClosingData));
 							if (cond != null)
 							{
 								ConditionCollection copy = SPS.A(cond);

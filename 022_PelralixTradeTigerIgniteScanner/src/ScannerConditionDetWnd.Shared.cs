@@ -25,6 +25,27 @@ namespace Pelralix.TradeTiger.IgniteScanner
             public ScannerConditionDetWnd.CRR lg;
             public ConditionSet lf;
         }
+        // The lambda cache of BasicScan's static lambdas (c.hs.A, c.hs.avs, c.hs.avt), written from their callers:
+        // GetSelectedIndexNames joins the picked indices into the scan's ScripCode, which SelectIndexes splits and
+        // matches again by IndexCode.Code (.12's SRR.A), so an index is written by its Code; the operand lookups select
+        // a Study's StudyType, which only studyType gives. Its two ConditionCollection filters (A, B of RaiseTreeItemEvent)
+        // stand in no file: which fields they compare no file shows.
+        private sealed class c
+        {
+            public static readonly ScannerConditionDetWnd.c hs = new ScannerConditionDetWnd.c();
+            internal string A(Pelralix.TradeTiger.Global.IndexCode e)
+            {
+                return global::A.PTS.A(e);
+            }
+            internal StudyType avs(Study e)
+            {
+                return global::A.JUR.A(e);
+            }
+            internal StudyType avt(Study e)
+            {
+                return global::A.JUR.A(e);
+            }
+        }
         private sealed partial class CRR
         {
             /// <summary>DeleteScan's scanId, updatedTime, tradeType and scanName, and the window.</summary>

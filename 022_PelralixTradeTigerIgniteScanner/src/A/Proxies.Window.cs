@@ -9,3 +9,19 @@ namespace A
     // The window's time frame (GetScannerTimeFrame, in BasicScan).
     internal static class ONS { internal static Pelralix.TradeTiger.Global.Constants.IgniteScannerTimeFrame A(ScannerConditionDetWnd window) { return window.GetScannerTimeFrame(); } }
 }
+namespace Pelralix.TradeTiger.IgniteScanner
+{
+    public partial class ScannerConditionDetWnd
+    {
+        // HNS hands a selection to the tree's handler (RaiseTreeItemEvent passes the window, the tree eh and the routed
+        // selection args, the signature of BasicScan's TreeViewMain_SelectedItemChanged). Nested in the window because that
+        // handler is private.
+        private static class HNS
+        {
+            internal static void A(ScannerConditionDetWnd window, object sender, System.Windows.RoutedPropertyChangedEventArgs<object> e)
+            {
+                window.TreeViewMain_SelectedItemChanged(sender, e);
+            }
+        }
+    }
+}
