@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 {
                     //Check for General list study
                     List<Study> genList = ConditionManager.ConditionList.Where(s => Equals(s.DisplayName, (((Study)(fd.SelectedItem)).DisplayName))).ToList();
-                    List<Study> addList = ConditionManager.GeneralList.Where(s => Equals(s.name, fg.Text)).ToList();
+                    List<Study> addList = ConditionManager.GeneralList.Where(s => Equals(s.DisplayName, fg.Text)).ToList();
                     // The left text must name a study in ConditionList unless it equals
                     // ScannerConstant.go. Otherwise the add stops before any control or grid state
                     // changes.
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     List<Study> studyList = ConditionManager.GeneralList.Where(s => Equals(s.studyCategory.ToLower(), Refresource.strGeneral.ToLower())).ToList();
                                     foreach (Study study in studyList)
                                     {
-                                        Study study1 = ConditionManager.GeneralList.Where(st => Equals(st.name.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
+                                        Study study1 = ConditionManager.GeneralList.Where(st => Equals(st.DisplayName.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
                                         if (study1 != null)
                                         {
                                             if (Equals(study1.parameters, Refresource.strClose))
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             // LstInsideOperatorStudy, and Contains keeps it from being added
                             // twice. For other studies it is removed and both fe and ff are reset
                             // to Please Select.
-                            if (ConditionManager.LstInsideOperatorStudy.Count(s => Equals(s.name, leftOperations.DisplayName)) > 0)
+                            if (ConditionManager.LstInsideOperatorStudy.Count(s => Equals(s.DisplayName, leftOperations.DisplayName)) > 0)
                             {
                                 if (!ConditionManager.ComparisionOperator.Contains(Refresource.strRanges))
                                 {
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     foreach (Study stud in ConditionManager.GeneralList.Where(s => Equals(s.DisplayName.ToLower(), Refresource.strGreen.ToLower()) || Equals(s.DisplayName.ToLower(), Refresource.strRed.ToLower())).ToList())
                                     {
-                                        if (ConditionManager.GeneralList.Where(st => Equals(st.name.ToLower(), stud.DisplayName.ToLower())).FirstOrDefault() == null)
+                                        if (ConditionManager.GeneralList.Where(st => Equals(st.DisplayName.ToLower(), stud.DisplayName.ToLower())).FirstOrDefault() == null)
                                         {
                                             ConditionManager.GeneralList.Add(stud);
                                         }
@@ -347,9 +347,9 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                         // is named Ranges and LstInsideOperatorStudy has an entry
                                         // named Ranges. If GeneralList has no Number study, null
                                         // is added.
-                                        if (ConditionManager.GeneralList.Count(s => Equals(s.name.ToLower(), Refresource.strRanges.ToLower())) == 0)
+                                        if (ConditionManager.GeneralList.Count(s => Equals(s.DisplayName.ToLower(), Refresource.strRanges.ToLower())) == 0)
                                         {
-                                            if (ConditionManager.LstInsideOperatorStudy.Count(s => Equals(s.name.ToLower(), Refresource.strRanges.ToLower())) > 0)
+                                            if (ConditionManager.LstInsideOperatorStudy.Count(s => Equals(s.DisplayName.ToLower(), Refresource.strRanges.ToLower())) > 0)
                                             {
                                                 Study strValue = ConditionManager.GeneralList.Where(s => Equals(s.DisplayName.ToLower(), Refresource.strNumber.ToLower())).FirstOrDefault();
                                                 ConditionManager.GeneralList.Add(strValue);
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     foreach (Study study1 in ConditionManager.LstGannHiLowStudy)
                                     {
-                                        if (ConditionManager.GeneralList.Where(s => s.name == study1.DisplayName).FirstOrDefault() == null)
+                                        if (ConditionManager.GeneralList.Where(s => s.DisplayName == study1.DisplayName).FirstOrDefault() == null)
                                         {
                                             if (leftOperations.parameters != study1.parameters)
                                             {
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     {
                                         if (study1.parameters != leftOperations.parameters)
                                         {
-                                            if (ConditionManager.GeneralList.Where(s => s.name == study1.DisplayName).Count() == 0)
+                                            if (ConditionManager.GeneralList.Where(s => s.DisplayName == study1.DisplayName).Count() == 0)
                                             {
                                                 if (!Equals(SelectedIOperator, Refresource.strRanges))
                                                 {
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 {
                                     foreach (Study study in ConditionManager.GeneralList.Where(s => Equals(s.studyCategory.ToLower(), Refresource.strGeneral.ToLower())).ToList())
                                     {
-                                        Study study1 = ConditionManager.GeneralList.Where(st => Equals(st.name.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
+                                        Study study1 = ConditionManager.GeneralList.Where(st => Equals(st.DisplayName.ToLower(), study.DisplayName.ToLower())).FirstOrDefault();
                                         if (study1 == null)
                                         {
                                             ConditionManager.GeneralList.Add(study);
