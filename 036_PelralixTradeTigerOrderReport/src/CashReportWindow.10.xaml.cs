@@ -75,21 +75,5 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        /// <summary>
-        /// Getting Transaction code from RS and MF window
-        /// </summary>
-        private TradeRequestTranCode GetRSMFTranCode()
-        {
-            // Any report other than ReportsRS, including the security report, yields ClientMF.
-            if (this.ReportName == ReportsName.ReportsRS)
-            {
-                return TradeRequestTranCode.ClientRS;
-            }
-            else
-            {
-                return TradeRequestTranCode.ClientMF;
-            }
-        }
-
     }
 }
