@@ -738,60 +738,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        private void HideBottomProductTabStrip()
-        {
-            try
-            {
-                // The main view shows its own horizontal scrollbar while the child area is hidden.
-                // ShowBottomProductTabStrip hides it again.
-                this.gvPending.HorizontalScrollbarVisibility = ScrollBarVisibility.Auto;
-                this.sw.Visibility = Visibility.Collapsed;
-                this.tp.Visibility = Visibility.Collapsed;
-                // MinHeight is zeroed as well, because a non-zero MinHeight would keep the row
-                // visible even with Height at 0.
-                ry.Height = new GridLength(0);
-                rz.Height = new GridLength(0);
-                ry.MinHeight = 0;
-                rz.MinHeight = 0;
-                sa.Width = new GridLength(0);
-                this.rr.Visibility = Visibility.Collapsed;
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
-            }
-        }
-
-        private void ShowBottomProductTabStrip()
-        {
-            try
-            {
-                // Clearing the local value lets the height fall back to the style or the layout
-                // instead of a fixed size.
-                this.sb.ClearValue(HeightProperty);
-                this.sw.Visibility = Visibility.Visible;
-                this.tp.Visibility = Visibility.Visible;
-                // The star values share the available height in the ratio 170:140:140. For
-                // example, 450 px of space gives 170, 140 and 140 px. The minimum heights keep
-                // each row usable when the window is small.
-                rx.Height = new GridLength(170, GridUnitType.Star);
-                ry.Height = new GridLength(140, GridUnitType.Star);
-                rz.Height = new GridLength(140, GridUnitType.Star);
-                rx.MinHeight = 40;
-                ry.MinHeight = 22;
-                rz.MinHeight = 35;
-                // This restores the width that HideBottomProductTabStrip set to 0.
-                sa.Width = new GridLength(22);
-                this.sc.Text = "";
-                this.gvPending.HorizontalScrollbarVisibility = ScrollBarVisibility.Hidden;
-                this.rr.Visibility = Visibility.Visible;
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
-            }
-        }
-
         #endregion
     }
 }

@@ -9,54 +9,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
 		#region WinMethods
 
-		private void ShowScripForFocusedRow(DevExpress.Xpf.Grid.GridControl e)
-		{
-			try
-			{
-				if (e.View is DevExpress.Xpf.Grid.TableView p)
-				{
-
-					// Negative handles, meaning no focused row or a group row, are ignored.
-					if (p.FocusedRowHandle >= 0)
-					{
-						if (p.Grid != null)
-						{
-							string s = string.Empty;
-							string x = string.Empty;
-
-							s = System.Convert.ToString(e.GetCellValue(p.FocusedRowHandle, "ScripCode")).Trim();
-
-							string y = System.Convert.ToString(e.GetCellValue(p.FocusedRowHandle, "TradeXTradeId"));
-
-							// DealerBook and MCasting resolve a token from the scrip and trade id.
-							// Cross trade uses the trade id itself, and other reports pass an
-							// empty token.
-							switch (this.ReportsType)
-							{
-								case ReportsName.DealerBook:
-								case ReportsName.MCasting:
-									x = PelralixBusinessLogic.GetToken(s /*scripCode*/, y /*TradeID*/);
-									break;
-
-								case ReportsName.MCastingCrossTrade:
-									x = y; // TradeID;
-									break;
-
-								default:
-									break;
-							}
-
-							this.B(s /*scripCode*/, x /*Token*/);
-						}
-					}
-				}
-			}
-			catch (System.Exception ex)
-			{
-				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ShowScripForFocusedRow", ex.ToString() + ": " + ex.StackTrace);
-			}
-		}
-
 		private bool HasNormalOrderForFirstCode()
 		{
 			try
@@ -105,72 +57,6 @@ namespace Pelralix.TradeTiger.OrderReport
 			}
 		}
 
-		private void SetReportOptionState(Pelralix.TradeTiger.Global.ReportOptions e, bool p)
-		{
-			try
-			{
-				switch (e)
-				{
-					case ReportOptions.rptOptNSECashToBSE:
-
-						this.sq.IsEnabled = p;
-
-						// The companion controls follow the new state only while oe is checked.
-						// Otherwise they keep their current state.
-						if (this.chkOrderGroup.IsChecked == true)
-						{
-							this.tk.IsEnabled = p;
-							this.ud.IsEnabled = p;
-						}
-
-						break;
-
-					case ReportOptions.rptOptBSECashToNSE:
-
-						// This option toggles visibility, where the others toggle IsEnabled.
-						this.st.IsVisible = p;
-
-						if (this.chkOrderGroup.IsChecked == true)
-						{
-							this.tn.IsVisible = p;
-							this.ug.IsVisible = p;
-						}
-
-						break;
-
-
-					case ReportOptions.rptOptChange_Token:
-
-						this.sr.IsEnabled = p;
-
-						if (this.chkOrderGroup.IsChecked == true)
-						{
-							this.tl.IsEnabled = p;
-							this.ue.IsEnabled = p;
-						}
-						break;
-
-					case ReportOptions.rptOptNewOrderNotification:
-						{
-
-							this.ss.IsEnabled = p;
-
-							if (this.chkOrderGroup.IsChecked == true)
-							{
-								this.tm.IsEnabled = p;
-								this.uf.IsEnabled = p;
-							}
-
-							break;
-						}
-				}
-			}
-			catch (System.Exception ex)
-			{
-				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.SetReportOptionState", ex.ToString() + ": " + ex.StackTrace);
-			}
-		}
-
 		// TASK_ATC
 		public void OpenATCReport(string[] orderId)
 		{
@@ -203,37 +89,6 @@ namespace Pelralix.TradeTiger.OrderReport
 			catch (System.Exception ex)
 			{
 				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.OpenATCReport", ex.ToString() + ": " + ex.StackTrace);
-			}
-		}
-
-		public void ClearReportsGrid()
-		{
-			try
-			{
-				switch (this.ReportsType)
-				{
-					case ReportsName.DealerBook:
-
-						// BeginInvoke queues the clear on the grid's UI thread and returns at
-						// once, so the grid may still hold rows when this method ends.
-						this.grdPending.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(LC)/*clearCashReport*/);
-						break;
-
-					// Both MCast modify/cancel and exercise reports clear the um grid.
-					case ReportsName.MCastingModifyCancel:
-					case ReportsName.MCastingExercise:
-						this.gridEMFDetails.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(MC)/*clearMCastReport*/);
-						break;
-
-					default:
-						// Every report type not listed clears the ui grid.
-						this.gridOtherReports.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(NC)/*clearOtherReport*/);
-						break;
-				}
-			}
-			catch (System.Exception ex)
-			{
-				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ClearReportsGrid", ex.ToString() + ": " + ex.StackTrace);
 			}
 		}
 
@@ -308,63 +163,10 @@ namespace Pelralix.TradeTiger.OrderReport
 
 		#region Methods
 
-		public void ExpandDefaultRowOnMCast(System.Data.DataRow dr, string orderId, Pelralix.TradeTiger.Global.OrderGroup group)
-		{
-
-			try
-			{
-				// Queued on the dispatcher, so ScrollIntoView runs after pending layout work. CB
-				// below runs first, synchronously.
-				this.grdPending.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(
-					delegate
-					{
-						// Only the se view is scrolled. The other bracket views are not touched
-						// here.
-						this.gvPending.ScrollIntoView(dr);
-
-						System.Windows.RoutedEventArgs re = new System.Windows.RoutedEventArgs();
-						this.gridOrderReport_EndSorting(this.grdPending, re);
-					}));
-
-				this.CB();
-			}
-			catch (System.Exception ex)
-			{
-				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ExpandDefaultRowOnMCast", ex.ToString() + ": " + ex.StackTrace);
-			}
-		}
-
 		private void grdBracket_ScrollChanged(object sender, System.Windows.Controls.ScrollChangedEventArgs e)
 		{
 			// Marking the event handled stops the scroll change from bubbling to parent elements.
 			e.Handled = true;
-		}
-
-		public void StartReqTimer()
-		{
-			try
-			{
-
-				// Nothing starts when mn is null. Only DealerBook, MCasting and cross trade use
-				// the timer.
-				if (this.mn != null)
-				{
-					switch (this.ReportsType)
-					{
-						case ReportsName.DealerBook:
-						case ReportsName.MCasting:
-						case ReportsName.MCastingCrossTrade:
-							// mk.A is given a zero span before mn starts.
-							this.objGeneralVM.A(System.TimeSpan.Zero);
-							this.mn.Start();
-							break;
-					}
-				}
-			}
-			catch (System.Exception ex)
-			{
-				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.StartReqTimer", ex.ToString() + ": " + ex.StackTrace);
-			}
 		}
 
 		/// <summary>
@@ -571,28 +373,6 @@ namespace Pelralix.TradeTiger.OrderReport
 		}
 
 		// MCast 
-		public void StopReqTimer()
-		{
-			try
-			{
-				switch (this.ReportsType)
-				{
-					case ReportsName.DealerBook:
-					case ReportsName.MCasting:
-					case ReportsName.MCastingCrossTrade:
-						// Stopping is skipped when mn is null, so calling this before the timer
-						// exists does nothing.
-						if (this.mn != null)
-							this.mn.Stop();
-						break;
-				}
-			}
-			catch (System.Exception ex)
-			{
-				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.StopReqTimer", ex.ToString() + ": " + ex.StackTrace);
-			}
-		}
-
 		private void gvOtherReports_FocusedRowChanged(object sender, DevExpress.Xpf.Grid.FocusedRowChangedEventArgs e)
 		{
 			// Only MCasting and cross trade react to focus changes in the other-reports view.
@@ -788,28 +568,6 @@ namespace Pelralix.TradeTiger.OrderReport
 			catch (System.Exception ex)
 			{
 				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.DisableColumnFilters", ex.ToString() + ": " + ex.StackTrace);
-			}
-		}
-
-		private bool IsOtherReport()
-		{
-			try
-			{
-				switch (this.ReportsType)
-				{
-					case ReportsName.DealerBook:
-					case ReportsName.MCastingCrossTrade:
-					case ReportsName.MCasting:
-						return false;
-					default:
-						return true;
-				}
-			}
-			catch (System.Exception ex)
-			{
-				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.IsOtherReport", ex.ToString() + ": " + ex.StackTrace);
-				// An exception is treated as a non-other report.
-				return false;
 			}
 		}
 

@@ -202,43 +202,6 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// Switches between the customer picker np and op. With advance orders enabled, a customer
-        /// is chosen and, unless isReqToSend is false, advance order data is requested.
-        /// </summary>
-        public void OnCustSelectionVisibiliyChanged(bool isReqToSend = true)
-        {
-            try
-            {
-                if (UserInfo.IsAdvanceOrderEnabled)
-                {
-                    np.Visibility = Visibility.Visible;
-                    op.Visibility = Visibility.Collapsed;
-                    PopulateCustName();
-
-                    // The first client in ClientListObserver becomes the default only when no
-                    // customer is selected yet. An empty list throws here, so nothing is selected
-                    // or requested, and the exception is only logged.
-                    if (GlobalMethod.GetInstance().SelectedCustomerCode == null)
-                        GlobalMethod.GetInstance().SelectedCustomerCode = UserInfo.ClientListObserver[0];
-                    // Assigning the selection can raise the picker's own change handlers before
-                    // the request below is sent.
-                    cmbCustomerList.SelectedItem = GlobalMethod.GetInstance().SelectedCustomerCode;
-                    if (isReqToSend)
-                        this.RequestForData(ReportOptions.AdvanceOrder);
-                }
-                else
-                {
-                    np.Visibility = Visibility.Collapsed;
-                    op.Visibility = Visibility.Visible;
-                }
-            }
-            catch (Exception ex)
-            {
-                EventLogger.LogEvent(GeneralEvents.Reference, "CashReportWindow_OnCustSelectionVisibiliyChanged_E002", ex.Message + "\t" + ex.StackTrace);
-            }
-        }
-
-        /// <summary>
         /// Shows fixed usage notes in one message box. The result of the box is not used.
         /// </summary>
         private void HLmtNote_Click(object sender, RoutedEventArgs e)

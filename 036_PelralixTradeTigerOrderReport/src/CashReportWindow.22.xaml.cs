@@ -22,51 +22,6 @@ namespace Pelralix.TradeTiger.OrderReport
     /// </summary>
     public partial class CashReportWindow : UserControl
     {
-        /// <summary>
-        /// Returns true when the row's status alone settles the decision, and false when the caller
-        /// must decide or the lookup threw. A true result does not mean the grid was changed.
-        /// </summary>
-        private bool CheckStatus(DataRow row, GridControl grid)
-        {
-            try
-            {
-                // Trim so padded status values still match the fixed status strings below.
-                string status = Convert.ToString(row[global::A.NEGB.A(276)]).Trim();
-                // Any of these five statuses always disables the grid through N before returning.
-                if (status == global::A.NEGB.A(38730) || status == global::A.NEGB.A(421) || status == global::A.NEGB.A(450) || status == global::A.NEGB.A(389) || status == global::A.NEGB.A(55567))
-                {
-                    N(grid, false, false);
-                    return true;
-                }
-                // For this status the outcome depends on the matching child row. The method
-                // returns true whether or not the grid is disabled, so the caller stops checking
-                // either way.
-                if (status == global::A.NEGB.A(1368))
-                {
-                    string childKey = Convert.ToString(row[global::A.NEGB.A(8114)]);
-                    // The filter is built by joining the row's key between two fixed fragments. A
-                    // key containing filter syntax would change the expression, and Select would
-                    // throw, landing in the catch.
-                    DataRow[] array = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select(global::A.NEGB.A(7824) + childKey + global::A.NEGB.A(273));
-                    // Only the first match is read. If there is no child row the grid is left as
-                    // it is, and it is disabled only when that value is zero or negative.
-                    if (array.Length > 0 && Convert.ToDecimal(Convert.ToString(array[0][global::A.NEGB.A(7429)])) <= 0m)
-                    {
-                        N(grid, false, false);
-                    }
-                    return true;
-                }
-                return false;
-            }
-            catch (Exception ex)
-            {
-                // Errors are logged and treated as "not handled" (false), so a bad row never stops
-                // the caller.
-                GeneralEvents.Reference.LogError(global::A.NEGB.A(79138), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
-                return false;
-            }
-        }
-
         private void btnScroll_Click(object sender, RoutedEventArgs e)
         {
             try
@@ -149,38 +104,6 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 GeneralEvents.Reference.LogError(global::A.NEGB.A(79303), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
             }
-        }
-
-        private void UpdateReportsWindowState()
-        {
-            // This only reads IsLoaded and discards it, so the method has no visible effect.
-            if (!Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
-            {
-                bool isLoaded = no.IsLoaded;
-            }
-        }
-
-        /// <summary>
-        /// Returns true only when KYC is already complete. Otherwise the message goes to
-        /// subscribers, if any, and the action should be blocked. With no subscriber the block is
-        /// silent.
-        /// </summary>
-        private bool IsKYCCompleted(string message)
-        {
-            bool result;
-            if (!ReqManager.CheckKYC(message, false, null).IsKYCAlreadyCompleted)
-            {
-                if (this.OnShowKYCMsg != null)
-                {
-                    this.OnShowKYCMsg(message);
-                }
-                result = false;
-            }
-            else
-            {
-                result = true;
-            }
-            return result;
         }
 
         /// <summary>
@@ -376,40 +299,5 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        /// <summary>
-        /// Order entry gets pre-filled with exchange and scrip from the focused holding row.
-        /// Otherwise it opens with only the first configured exchange. isIgnite, advOrdType and
-        /// pType are not used here.
-        /// </summary>
-        public void PlaceOrderShortCut(bool isSAM, BuySellType buySellType, Constants.IgOrderType ignOrdType, AdvOrderType advOrdType, ProductType pType, bool isIgnite = false)
-        {
-            try
-            {
-                PriceDetails priceDetails = new PriceDetails();
-                // The row is read only when dbz() is not negative. If that row is not a
-                // DataRowView, exchange and scrip stay unset and the exchange fallback is not
-                // applied.
-                if (this.ReportType == ReportsName.cHoldingWindow && dbz() >= 0)
-                {
-                    DataRowView dataRowView = gridOtherReports.CurrentItem as DataRowView;
-                    if (dataRowView != null)
-                    {
-                        priceDetails.Exchange = Convert.ToString(dataRowView[global::A.NEGB.A(20)]);
-                        priceDetails.ScripCode = Convert.ToString(dataRowView[global::A.NEGB.A(15337)]);
-                    }
-                }
-                else
-                {
-                    // This throws if no exchange is configured. The error is logged and order
-                    // entry does not open.
-                    priceDetails.Exchange = Constants.lstExchange[0].ToString();
-                }
-                ExchangeOperation.UpdateControlsOnPlaceOrder(priceDetails, buySellType, ignOrdType, isSAM);
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.LogError(this, global::A.NEGB.A(64163) + ex.Message + global::A.NEGB.A(54537) + ex.StackTrace);
-            }
-        }
     }
 }

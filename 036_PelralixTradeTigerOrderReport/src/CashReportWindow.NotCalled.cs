@@ -1,7 +1,9 @@
 // Members of CashReportWindow that no file calls, names or wires, moved unchanged out of the handler
-// pieces .10, .13 and .18 (which the window's .xaml needs) so that those pieces hold only what the
+// pieces .10, .12 to .20 and .22 (which the window's .xaml needs) so that those pieces hold only what the
 // window uses. Listed in build/Repeats.props (d): they read names no file holds (see the reason there).
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows;
@@ -576,6 +578,1660 @@ namespace Pelralix.TradeTiger.OrderReport
                     Strings.Space(),
                     Exceptions.Messages(ex)
                 }));
+            }
+        }
+
+        // moved unchanged from CashReportWindow.12.xaml.cs
+        /// <summary>
+        /// Routes an expand or collapse request to the handler for the report currently shown,
+        /// chosen by ReportName. Any report name not listed does nothing, and any exception is
+        /// logged rather than rethrown.
+        /// </summary>
+        private void ExpandCollapseAllrow(GridControl gridControl, bool expand = false)
+        {
+            try
+            {
+                switch (this.ReportName)
+                {
+                    case ReportsName.ORDERREPORT:
+                        this.C(gridControl, expand);
+                        break;
+
+                    case ReportsName.CASHREPORT:
+                        G(gridControl, expand);
+                        break;
+
+                    case ReportsName.DERIVATIVEREPORT:
+                        F(gridControl, expand);
+                        break;
+
+                    case ReportsName.CURRENCYREPORT:
+                        D(gridControl, expand);
+                        break;
+
+                    case ReportsName.COMMODITYREPORT:
+                        E(gridControl, expand);
+                        break;
+
+                    case ReportsName.MFREPORT:
+                        M(gridControl, expand);
+                        break;
+
+                    // The IPO report and the IPO bid report share one handler.
+                    case ReportsName.IPOREPORT:
+                    case ReportsName.IPOBIDREPORT:
+                        H(gridControl, expand);
+                        break;
+
+                    case ReportsName.BONDREPORT:
+                        I(gridControl, expand);
+                        break;
+
+                    case ReportsName.NCDREPORT:
+                        J(gridControl, expand);
+                        break;
+
+                    case ReportsName.SLBMREPORT:
+                        K(gridControl, expand);
+                        break;
+
+                    case ReportsName.GOLDBONDREPORT:
+                        L(gridControl, expand);
+                        break;
+
+                    default:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEventLog.GeneralEvent.SaveGeneralEvent(GeneralEvents.Reference, "ExpandCollapseAllrow( )", (ex.Message + " || On: " + ex.StackTrace));
+            }
+        }
+
+        /// <summary>
+        /// Returns true when the cash report has no rows whose Status is Open or PartialFilled, or
+        /// when the user answers Yes to the prompt. An answer of No, a Cancel, or any exception
+        /// keeps the user on the current report.
+        /// </summary>
+        private bool CanProceedToOtherReport()
+        {
+            try
+            {
+                if (Pelralix.TradeTiger.ReportServices.PreRequest.Reference.GetReportTable(ReportsName.CASHREPORT).Select("Status = 'Open' OR Status = 'PartialFilled'").Length != 0)
+                {
+                    MessageBoxResult result = CustomMessage.Show("You are having open Orders. \r\nDo you want to close these orders and proceed to other reports", Constants.MessageBoxTitle, MessageBoxButton.YesNo, MessageBoxIcon.Hand, SetButtonFocus.First);
+                    if (result == MessageBoxResult.No || result == MessageBoxResult.Cancel)
+                        return false;
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                GeneralEventLog.GeneralEvent.SaveGeneralEvent(GeneralEvents.Reference, "", "Message: " + ex.Message + " || On: " + ex.StackTrace);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Returns true only when the trade status for the action's market is not STOP and the
+        /// trimmed scrip name is in that market's reverse scrip master. BUY, SELL, BUYMF,
+        /// LIQUIDATION, ACCEPTBUY and ACCEPTSELL use the NC status and master. The RENEGO,
+        /// COUNTEROFFER and BSE actions use the BC status and master.
+        /// </summary>
+        public static bool ValidateExchange(string scripName, ReportOptions act)
+        {
+            bool flag = false;
+            try
+            {
+                switch (act)
+                {
+                    case ReportOptions.BUY:
+                    case ReportOptions.SELL:
+                    case ReportOptions.BUYMF:
+                    case ReportOptions.LIQUIDATION:
+                    case ReportOptions.ACCEPTBUY:
+                    case ReportOptions.ACCEPTSELL:
+                        if (MarketData.NCTradeStatus == Constants.TradeStatus.STOP)
+                        {
+                            // A closed market returns early with its own message, so the "not
+                            // tradable" message is not shown as well.
+                            CustomMessage.Show("Market is closed.", "Pelralix Tradetiger", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                            return false;
+                        }
+                        if (MarketData.ReverseNCScripMaster.ContainsKey(scripName.Trim()))
+                            flag = true;
+                        break;
+
+                    case ReportOptions.RENEGOBUY:
+                    case ReportOptions.RENEGOSELL:
+                    case ReportOptions.COUNTEROFFER:
+                    case ReportOptions.BSEBUY:
+                    case ReportOptions.BSESELL:
+                    case ReportOptions.BSELIQUIDATION:
+                        if (MarketData.BCTradeStatus == Constants.TradeStatus.STOP)
+                        {
+                            CustomMessage.Show("Market is closed.", "Pelralix Tradetiger", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                            return false;
+                        }
+                        if (MarketData.ReverseBCScripMaster.ContainsKey(scripName.Trim()))
+                            flag = true;
+                        break;
+
+                    // Any other action leaves flag false, so the "not tradable" message is shown
+                    // and false is returned.
+                    default:
+                        break;
+                }
+                if (!flag)
+                    CustomMessage.Show("Scrip is not tradable in current market.", "Pelralix Tradetiger", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+            }
+            catch (Exception ex)
+            {
+                // After an exception the method returns whatever flag held when the exception was
+                // thrown.
+                GeneralEventLog.GeneralEvent.SaveGeneralEvent(GeneralEvents.Reference, "", ("Message: " + ex.Message + " || On: " + ex.StackTrace));
+            }
+            return flag;
+        }
+
+        /// <summary>
+        /// Blocks order entry for the listed index exchanges. For MCDINDEX it blocks only when
+        /// scripCode is 0. A null exchange throws inside the try, is logged, and returns false.
+        /// </summary>
+        private bool CanMoveToOrderWindow(string exchange, long scripCode)
+        {
+            try
+            {
+                if (exchange.Trim() == "BSE_INDEX" || exchange.Trim() == "NSE_INDEX" || exchange.Trim() == "NDXCASH" || exchange.Trim() == "INDIAVIX" || exchange.Trim() == "BFO_INDEX" || (exchange.Trim() == "MCDINDEX" && scripCode == 0L))
+                {
+                    CustomMessage.Show(exchange + " - 3", "Pelralix", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                    X();
+                    return false;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEventLog.GeneralEvent.SaveGeneralEvent(GeneralEvents.Reference, "CanMoveToOrderWindow (exchange)", (ex.Message + " || On: " + ex.StackTrace));
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Decides from StatusFlag, OptionType, Segment, ClientType and StopLossPrice whether the
+        /// selected row may open the order window. Any StatusFlag other than BSE, MCD or INITIAL is
+        /// allowed.
+        /// </summary>
+        private bool CanMoveToOrderWindow(DataRowView drv)
+        {
+            decimal result = 0M;
+            try
+            {
+                // Trim never returns null, so the null check below always passes. A null cell
+                // gives an empty string, which then falls through to true.
+                string actingExchange = Convert.ToString(drv["StatusFlag"]).Trim();
+                if (actingExchange != null)
+                {
+                    if (actingExchange == "BSE" || actingExchange == "MCD")
+                    {
+                        if (string.Compare(Convert.ToString(drv["StatusFlag"]).Trim(), "BSE", true) == 0 || string.Compare(Convert.ToString(drv["StatusFlag"]).Trim(), "MCD", true) == 0)
+                        {
+                            CustomMessage.Show("BSE/MCD Orders can be traded from EDIS.", "Pelralix", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                        }
+                        X();
+                        return false;
+                    }
+                    if (actingExchange == "INITIAL")
+                    {
+                        // An OptionType of XX or PA is allowed before the segment and client type
+                        // checks are made.
+                        if (Convert.ToString(drv["OptionType"]) == "XX" || Convert.ToString(drv["OptionType"]) == "PA")
+                            return true;
+                        // The FUTSTK segment requires a PRO client type. Any other client type is
+                        // refused.
+                        if (Convert.ToString(drv["Segment"]).Trim() == "FUTSTK".ToUpper())
+                        {
+                            if (!(Convert.ToString(drv["ClientType"]).Trim() == "PRO"))
+                            {
+                                CustomMessage.Show("Client Type must be 'PRO' for Futrue Stock Order.", "Pelralix", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                                X();
+                                return false;
+                            }
+                        }
+                        else
+                        {
+                            // OPTSTK with a PRO client type is allowed only when StopLossPrice
+                            // parses to zero. A value that does not parse also leaves result at
+                            // zero. A non-zero value, and every segment other than FUTSTK and
+                            // OPTSTK, ends at the refusal below.
+                            if (Convert.ToString(drv["Segment"]).Contains("OPTSTK"))
+                            {
+                                if (Convert.ToString(drv["ClientType"]).Trim() != "PRO")
+                                {
+                                    CustomMessage.Show("Client Type must be 'PRO' for Futrue Stock Order.", "Pelralix", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                                    X();
+                                    return false;
+                                }
+                                bool flag = decimal.TryParse(Convert.ToString(drv["StopLossPrice"]), out result);
+                                if (result == decimal.Zero)
+                                    return true;
+                            }
+                            CustomMessage.Show("Client Type must be 'PRO' for Option Stock Order.", "Pelralix", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                            X();
+                            return false;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEventLog.GeneralEvent.SaveGeneralEvent(GeneralEvents.Reference, "CanMoveToOrderWindow (row)", (ex.Message + " || On: " + ex.StackTrace));
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Returns false and shows a bracket or cover message when the order status derived from
+        /// ClientType is not Open, HoldWaitAck, WaitModifyAck or PartialFilled. The status is
+        /// checked in the first branch for orders that are not GTCGTD or that are tracked or
+        /// squared off, and in the second branch for GTCGTD orders whose advanced type is
+        /// DayOrGTCGTD or Regular.
+        /// </summary>
+        private bool CanPlaceAdvanceOrder(OrderType placeBracketSingle, DataRow selectedRow, OrderInvoke orderInvoke = OrderInvoke.PerformAction)
+        {
+            OrderCurrentStatus orderCurrentStatus = OrderCurrentStatus.Open;
+            AdvOrderType advOrderType = AdvOrderType.Regular;
+            OrderTrackStatus orderTrackStatus = OrderTrackStatus.None;
+            // Any other orderInvoke skips every check and returns true.
+            if (orderInvoke == OrderInvoke.PerformAction)
+            {
+                orderCurrentStatus = OrderHelper.GetOrderCurrentStatus(Convert.ToString(selectedRow["ClientType"]));
+                advOrderType = OrderHelper.GetAdvOrderType(selectedRow, true);
+                orderTrackStatus = OrderHelper.GetOrderTrackStatus(Convert.ToString(selectedRow["TrackerFlag"]).Trim());
+                if (orderCurrentStatus != OrderCurrentStatus.GTCGTD || orderTrackStatus == OrderTrackStatus.Track || orderTrackStatus == OrderTrackStatus.SquareOff)
+                {
+                    if (orderCurrentStatus != OrderCurrentStatus.Open && orderCurrentStatus != OrderCurrentStatus.HoldWaitAck && orderCurrentStatus != OrderCurrentStatus.WaitModifyAck && orderCurrentStatus != OrderCurrentStatus.PartialFilled)
+                    {
+                        // For order types other than BO and CO no message is shown, but the method
+                        // still returns false.
+                        switch (placeBracketSingle)
+                        {
+                            case OrderType.BO:
+                                CustomMessage.Show("Bracket order can not be placed for this order.", "Pelralix Tradetiger", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                                X();
+                                break;
+                            case OrderType.CO:
+                                CustomMessage.Show("Cover order can not be placed for this order.", "Pelralix Tradetiger", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                                X();
+                                break;
+                        }
+                        return false;
+                    }
+                }
+                else if (advOrderType == AdvOrderType.DayOrGTCGTD || advOrderType == AdvOrderType.Regular)
+                {
+                    if (orderCurrentStatus != OrderCurrentStatus.Open && orderCurrentStatus != OrderCurrentStatus.HoldWaitAck && orderCurrentStatus != OrderCurrentStatus.WaitModifyAck && orderCurrentStatus != OrderCurrentStatus.PartialFilled)
+                    {
+                        switch (placeBracketSingle)
+                        {
+                            case OrderType.BO:
+                                CustomMessage.Show("Bracket order can not be placed for this order.", "Pelralix Tradetiger", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                                X();
+                                break;
+                            case OrderType.CO:
+                                CustomMessage.Show("Cover order can not be placed for this order.", "Pelralix Tradetiger", MessageBoxButton.OK, MessageBoxIcon.Hand, SetButtonFocus.First);
+                                X();
+                                break;
+                        }
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+
+        // moved unchanged from CashReportWindow.14.xaml.cs
+        /// <summary>
+        /// Narrows the grid to rows matching the fields of the order view model. Existing filters
+        /// are cleared first, so filters from an earlier order never stack with the new ones. Any
+        /// failure is logged and leaves the grid with whatever filters were merged before it.
+        /// </summary>
+        private void ApplyColumnFilters(GridControl e)
+        {
+            try
+            {
+                e.FilterCriteria = null;
+                // If the data context is not an NCOrderVM, the grid stays unfiltered, because the
+                // criteria were already cleared above.
+                NCOrderVM p = (object) this.objGeneralVM as NCOrderVM;
+                if (p == null)
+                {
+                    return;
+                }
+                // Trim() never returns null, so this test always passes; a null ExitOrderDetail1
+                // throws here and lands in the catch before any filter is applied.
+                if (p.ExitOrderDetail1.Trim() != null)
+                {
+                    // "NA" means the field is unset, so no filter is added for it. The same
+                    // sentinel is used for Action, ExitLimit1, Exch and Series below.
+                    if (p.ExitOrderDetail1.Trim() != "NA")
+                    {
+                        e.MergeColumnFilters(CriteriaOperator.Parse("[ExitOrderDetail1] = ?", p.ExitOrderDetail1.Trim()));
+                    }
+                }
+                if (p.Action != "NA")
+                {
+                    string valueToBind = string.Empty;
+                    // Single-letter action codes are expanded to the display text the Action
+                    // column holds, e.g. "c" becomes "C-Confirmed". Unknown codes are compared as
+                    // given, without changing case.
+                    switch (p.Action.ToUpper())
+                    {
+                        case "P":
+                            valueToBind = "P-Unconfirmed";
+                            break;
+
+                        case "C":
+                            valueToBind = "C-Confirmed";
+                            break;
+
+                        case "D":
+                            valueToBind = "D-Denied";
+                            break;
+
+                        case "@":
+                            valueToBind = "@-Uploaded";
+                            break;
+
+                        case "E":
+                            valueToBind = "E-Excessive Volume";
+                            break;
+
+                        case "Q":
+                            valueToBind = "Q-Queried Order";
+                            break;
+
+                        case "S":
+                            valueToBind = "S-Order Suspended";
+                            break;
+
+                        default:
+                            valueToBind = p.Action;
+                            break;
+                    }
+                    // Skips an empty code, which would otherwise filter the grid down to rows with
+                    // an empty Action.
+                    if (!string.IsNullOrEmpty(valueToBind))
+                    {
+                        e.MergeColumnFilters(CriteriaOperator.Parse("[Action] = ?", valueToBind));
+                    }
+                }
+                if (p.ExitLimit1 != "NA")
+                {
+                    e.MergeColumnFilters(CriteriaOperator.Parse("[ExitLimit1] = ?", p.ExitLimit1));
+                }
+                if (p.Exch != "NA")
+                {
+                    string str2 = string.Empty;
+                    // Exchange names are compared case-sensitively. Only "BFO" is renamed, to
+                    // "N2"; every other value, including the listed ones, passes through
+                    // unchanged.
+                    switch (p.Exch)
+                    {
+                        case "NSE":
+                            str2 = "NSE";
+                            break;
+
+                        case "BSE":
+                            str2 = "BSE";
+                            break;
+
+                        case "MCX":
+                            str2 = "MCX";
+                            break;
+
+                        case "BFO":
+                            str2 = "N2";
+                            break;
+
+                        case "NCDEX":
+                            str2 = "NCDEX";
+                            break;
+
+                        default:
+                            str2 = p.Exch;
+                            break;
+                    }
+                    e.MergeColumnFilters(CriteriaOperator.Parse("[Exch] = ?", str2));
+                }
+                if (p.Series != "NA")
+                {
+                    string str3 = string.Empty;
+                    // Instrument series are mapped to the short codes stored in the Series column,
+                    // e.g. "OPTSTK" becomes "F2" and "EQ" becomes "E". Unlisted series are
+                    // compared in their original case.
+                    switch (p.Series.ToUpper())
+                    {
+                        case "FUTSTK":
+                        case "FUTIDX":
+                            str3 = "F";
+                            break;
+
+                        case "FUTCUR":
+                            str3 = "F1";
+                            break;
+
+                        case "OPTSTK":
+                            str3 = "F2";
+                            break;
+
+                        case "OPTFUT":
+                        case "OPTFUTCOM":
+                            str3 = "F4";
+                            break;
+
+                        case "FUTCOM":
+                        case "FUTENR":
+                            str3 = "F3";
+                            break;
+
+                        case "OPTIDX":
+                            str3 = "O3";
+                            break;
+
+                        case "OPTCUR":
+                            str3 = "O1";
+                            break;
+
+                        case "OPTCOM":
+                            str3 = "O4";
+                            break;
+
+                        case "EQ":
+                            str3 = "E";
+                            break;
+
+                        case "BE":
+                            str3 = "B";
+                            break;
+
+                        default:
+                            str3 = p.Series;
+                            break;
+                    }
+                    if (!string.IsNullOrEmpty(str3))
+                    {
+                        e.MergeColumnFilters(CriteriaOperator.Parse("[Series] = ?", str3));
+                    }
+                }
+                // BranchCode does not use the "NA" sentinel; only a null or empty value skips this
+                // filter.
+                if (p.BranchCode != null)
+                {
+                    if (!string.IsNullOrEmpty(p.BranchCode))
+                    {
+                        e.MergeColumnFilters(CriteriaOperator.Parse("[BranchCode] = ?", p.BranchCode));
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                // The log tag does not match this method's name; search the log for
+                // "UpdateColumnWidths" to find these failures.
+                GeneralEvents.Reference.WriteLog("UpdateColumnWidths", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        private void UpdateSelectedClient()
+        {
+            try
+            {
+                // Only branch users with advance orders enabled and a listener attached push the
+                // list selection into the stored client preference.
+                if (LoginDetails.GetLoginUserType() == Constants.User.Branch)
+                {
+                    if (Global.UserSettings.GetInstance().IsAdvanceOrderEnabled && (this.OnInsideRptCustChanged != null))
+                    {
+                        if (this.cmbCustomerList.SelectedItem != null)
+                        {
+                            // Compares by reference, so choosing the same client object again
+                            // neither rewrites the preference nor raises the event.
+                            if (!ReferenceEquals(LoginDetails.GetClientPref(), this.cmbCustomerList.SelectedItem))
+                            {
+                                LoginDetails.SetClientPref(this.cmbCustomerList.SelectedItem as AdminUserInfo);
+                                this.OnInsideRptCustChanged(this.ReportName);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ViewModel_OnOutsideClientInsideCloseOrderChangedByCustomer", exception.ToString());
+            }
+        }
+
+        // moved unchanged from CashReportWindow.15.xaml.cs
+        /// <summary>
+        /// Re-applies the expand state of master rows in one grid. Rows expanded earlier are
+        /// collapsed, then rows whose scrip code is in the order-report list, and whose segment is
+        /// not excluded, are expanded and flagged. Errors on a single row are logged and the loop
+        /// carries on with the next row.
+        /// </summary>
+        private void StartScripDataRequests(GridControl targetGridControl)
+        {
+            bool? canContain = null;
+            try
+            {
+                // These are the scrip codes of order-report rows whose exchange segment is 7. Only
+                // rows whose scrip code appears in this list get expanded below. Field<int> throws
+                // if that column holds DBNull, and the outer catch then logs the error and skips
+                // the whole grid.
+                List<string> boScripNames = (((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport.AsEnumerable().Where
+                    (x => x.Field<int>(Constants.ReportColumns.ExchangeSegment) == 7)).Select(x =>
+                     x.Field<string>(Constants.ReportColumns.Scripcode)).ToList();
+                // Locks on the grid instance so two passes over the same grid cannot interleave
+                // their collapse and expand steps. This only guards against callers that lock on
+                // the same grid object.
+                lock (targetGridControl)
+                {
+                    // VisibleRowCount is read again on every iteration, so rows that become
+                    // visible or hidden during expand or collapse change how far the loop runs.
+                    for (int i = 0; i < targetGridControl.VisibleRowCount; i++)
+                    {
+                        try
+                        {
+                            // A row flagged as modified was expanded by an earlier pass. It is
+                            // collapsed and unflagged first, so each pass starts from a collapsed
+                            // state and re-expands only the rows that still qualify.
+                            canContain = Convert.ToBoolean(targetGridControl.GetCellValue(i, Constants.ReportColumns.IsModified));
+                            if (canContain.HasValue)
+                            {
+                                if (canContain.Value)
+                                {
+                                    // The flag is raised before CollapseMasterRow so that code
+                                    // reacting to the collapse during this call can see it is part
+                                    // of a bulk pass.
+                                    IsBulkActualRequestSent = true;
+                                    targetGridControl.CollapseMasterRow(i);
+                                    targetGridControl.SetCellValue(i, Constants.ReportColumns.IsModified, false);
+                                }
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            GeneralEvents.Reference.NotifyMonitor("CashReportWindow-StartScripDataRequests-Error in setting Modified flag for MarketWatchItem-In targetGridControl",
+                                ex.Message + "] - [" + ex.StackTrace);
+                        }
+                        // The flag is cleared after every row, not only after a collapse, so
+                        // IsBulkActualRequestSent is true only while that one row is being
+                        // collapsed and unmarked.
+                        IsBulkActualRequestSent = false;
+                        try
+                        {
+                            // Rows in the excluded segment keep the collapsed, unflagged state set
+                            // above and are never expanded. A null segment also skips expansion,
+                            // because both checks require a non-null value.
+                            if (targetGridControl.GetCellValue(i, Constants.ReportColumns.Segment) != null &&
+                                Convert.ToString(targetGridControl.GetCellValue(i, Constants.ReportColumns.Segment)) == ExcludedSegment)
+                            {
+                                continue;
+                            }
+                            if (targetGridControl.GetCellValue(i, Constants.ReportColumns.Segment) != null &&
+                                Convert.ToString(targetGridControl.GetCellValue(i, Constants.ReportColumns.Segment)) != ExcludedSegment)
+                            {
+                                // The cell value is compared as an object against strings. Only a
+                                // cell that holds a string equal to a listed code will match; a
+                                // numeric cell never matches.
+                                if (Enumerable.Contains<object>(boScripNames,
+                                    targetGridControl.GetCellValue(i, Constants.ReportColumns.Scripcode)))
+                                {
+                                    IsBulkFundamentalRequestSent = true;
+                                    targetGridControl.ExpandMasterRow(i);
+                                    // The row is marked modified so the next pass knows to
+                                    // collapse it before deciding again.
+                                    targetGridControl.SetCellValue(i, Constants.ReportColumns.IsModified, true);
+                                }
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            GeneralEvents.Reference.NotifyMonitor("CashReportWindow-StartScripDataRequests-Error in setting Modified flag for MarketWatchItem-In targetGridControl",
+                                ex.Message + "] - [" + ex.StackTrace);
+                        }
+                        // The flag is cleared after every row so IsBulkFundamentalRequestSent is
+                        // true only while that one row is being expanded and marked. The finally
+                        // block clears both flags again if the loop exits through an exception.
+                        IsBulkFundamentalRequestSent = false;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-StartScripDataRequests-Error in preparing BOScripNames List",
+                    ex.Message + "] - [" + ex.StackTrace);
+            }
+            finally
+            {
+                IsBulkActualRequestSent = false;
+                IsBulkFundamentalRequestSent = false;
+            }
+
+        }
+
+        /// <summary>
+        /// Runs the expand pass on the order grid, and also on both child grids when child orders
+        /// are shown. Each grid is handled separately, so an error in one grid does not stop the
+        /// others.
+        /// </summary>
+        private void StartRequests()
+        {
+            try
+            {
+                StartScripDataRequests(gridOrder);
+                if (chkChild.IsChecked == true)
+                {
+                    StartScripDataRequests(gridoChild);
+                    StartScripDataRequests(gridChild);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-StartRequests-Error in StartScripDataRequests",
+                  ex.Message + "] - [" + ex.StackTrace);
+            }
+        }
+
+        private void CheckReportsName()
+        {
+            try
+            {
+                switch (this.ReportName)
+                {
+                    case ReportsName.NetPosition:
+                    case ReportsName.DPSR:
+                    case ReportsName.Holding:
+                        RequestScripData();
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-CheckReportsName-Error", ex.Message + "] - [" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Picks the grid to print. When the order book shows child orders, the visible grid is not
+        /// printed. Instead, a temporary flat grid is built with parent rows first, then BT rows,
+        /// then CO rows, each group sorted by creation date.
+        /// </summary>
+        void GridPrint()
+        {
+            GridControl objGridControl;
+            switch (this.ReportName)
+            {
+                case ReportsName.OrderBook:
+                    // The cast throws if IsChecked is null, which happens for a three-state
+                    // checkbox.
+                    if ((bool)chkChild.IsChecked)
+                    {
+                        DataTable dtOrderBook = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtOrderReport;
+
+                        DataTable dtUpdatedOrderReport;
+                        // Clone copies only the schema, so the merges below fill it in filter
+                        // order and the grouping is kept in the printout.
+                        dtUpdatedOrderReport = dtOrderBook.Clone();
+
+                        DataView boxColumnViewsetter = null;
+
+                        objGridControl = new GridControl();
+                        objGridControl.View = new TableView();
+                        boxColumnViewsetter = new DataView(dtOrderBook);
+                        boxColumnViewsetter.RowFilter = Constants.PARENTORDER;
+                        boxColumnViewsetter.Sort = Constants.ReportColumns.CreatedDate;
+                        dtUpdatedOrderReport.Merge(boxColumnViewsetter.ToTable());
+                        boxColumnViewsetter = new DataView(dtOrderBook);
+                        boxColumnViewsetter.RowFilter = Constants.BTORDER;
+                        boxColumnViewsetter.Sort = Constants.ReportColumns.CreatedDate;
+                        dtUpdatedOrderReport.Merge(boxColumnViewsetter.ToTable());
+                        boxColumnViewsetter = new DataView(dtOrderBook);
+                        boxColumnViewsetter.RowFilter = Constants.COORDER;
+                        boxColumnViewsetter.Sort = Constants.ReportColumns.CreatedDate;
+                        dtUpdatedOrderReport.Merge(boxColumnViewsetter.ToTable());
+                        objGridControl.ItemsSource = dtUpdatedOrderReport;
+                        objGridControl.RefreshData();
+
+                        SetChildRow(objGridControl, false);
+                        ShowGridLinesinGridControl(objGridControl);
+                    }
+                    else
+                    {
+                        objGridControl = gridOrder;
+                    }
+                    break;
+                case ReportsName.EMF:
+                case ReportsName.eMFUnitReport:
+                    objGridControl = gridEMF;
+                    break;
+                default:
+                    objGridControl = gridReport;
+                    break;
+            }
+            Common.PrintGrid(objGridControl, this.ReportName);
+        }
+
+        /// <summary>
+        /// Collects the scrips shown in the current report as market-watch items for live quotes.
+        /// Each report reads its own grid and column layout. An error anywhere is logged and
+        /// returns the items gathered up to that point.
+        /// </summary>
+        List<MarketWatchItem> GetGridControlItems(ReportsName reportType)
+        {
+            List<MarketWatchItem> lstNewItems = new List<MarketWatchItem>();
+            try
+            {
+                switch (reportType)
+                {
+                    case ReportsName.OrderBook:
+                        if ((bool)chkChild.IsChecked)
+                        {
+                            if (gridOrder.VisibleRowCount > 0)
+                            {
+                                lstNewItems.AddRange(GetBoxLstMarketWatchItem(gridOrder));
+                            }
+                            if (gridoChild.VisibleRowCount > 0)
+                            {
+                                lstNewItems.AddRange(GetBoxLstMarketWatchItem(gridoChild));
+                            }
+                            if (gridChild.VisibleRowCount > 0)
+                            {
+                                lstNewItems.AddRange(GetBoxLstMarketWatchItem(gridChild));
+                            }
+                        }
+                        else
+                        {
+                            if (gridOrder.VisibleRowCount > 0)
+                            {
+                                lstNewItems.AddRange(GetBoxLstMarketWatchItem(gridOrder));
+                            }
+                        }
+                        break;
+                    case ReportsName.NetPosition:
+                        if (gridReport.VisibleRowCount > 0)
+                        {
+                            lstNewItems.AddRange(GetLstMarketWatchItem(gridReport));
+                        }
+                        break;
+                    case ReportsName.DPSR:
+                        if (gridReport.VisibleRowCount > 0)
+                        {
+                            lstNewItems.AddRange(DPSRInfo(gridReport));
+                        }
+                        break;
+                    case ReportsName.BOSOSAck:
+                        if (gridReport.VisibleRowCount > 0)
+                        {
+                            lstNewItems.AddRange(GetSOSOAckInfo(gridReport));
+                        }
+                        break;
+                    case ReportsName.BOBillSummary:
+                        if (gridReport.VisibleRowCount > 0)
+                        {
+                            lstNewItems.AddRange(GetBillSummaryInfo(gridReport));
+                        }
+                        break;
+                    case ReportsName.ShareOblig:
+                        if (gridReport.VisibleRowCount > 0)
+                        {
+                            // These reports read from the cached lists rather than the grid rows,
+                            // so a grid filter does not narrow the items; the row count only
+                            // decides whether to read at all.
+                            lstNewItems.AddRange(GetMarketWatchItems<ShareObligationReport>(Constants.Clone.shareOblig.lstShareObligation));
+                        }
+                        break;
+                    case ReportsName.DPDetail:
+                        if (gridReport.VisibleRowCount > 0)
+                        {
+                            lstNewItems.AddRange(GetMarketWatchItems<DPDetail>(Constants.Clone.dpDetail.LstDPDetail));
+                        }
+                        break;
+                    case ReportsName.EMF:
+                        if (gridEMF.VisibleRowCount > 0)
+                        {
+                            lstNewItems.AddRange(GetMarketWatchItems<EMFDetail>(RequestUtilityNew.ObjRequestUtilityNew.emfDetail.LstEMFDetail));
+                        }
+                        break;
+                    case ReportsName.eMFUnitReport:
+                        if (gridEMF.VisibleRowCount > 0)
+                        {
+                            lstNewItems.AddRange(GetMarketWatchItems<EMFToDPDetail>(RequestUtilityNew.ObjRequestUtilityNew.emfToDPDetail.LstEMFToDPDetail));
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-(Private)GetGridControlItems-Error", ex.Message + "] - [" + ex.StackTrace);
+            }
+            return lstNewItems;
+        }
+
+        /// <summary>
+        /// Order grids carry the segment at position 2 and the scrip at position 4 of the data row.
+        /// This positional layout must match the order report table.
+        /// </summary>
+        List<MarketWatchItem> GetBoxLstMarketWatchItem(GridControl targetGridControl)
+        {
+            List<MarketWatchItem> lstNewItems = new List<MarketWatchItem>();
+            try
+            {
+                for (int i = 0; i < targetGridControl.VisibleRowCount; i++)
+                {
+                    DataRow dataRow = (targetGridControl.GetRow(i) as DataRowView).Row;
+                    MarketWatchItem item = new MarketWatchItem();
+                    item.SegmentName = Convert.ToString(dataRow.ItemArray[2]);
+                    item.ExchangeSegement = Common.GetExchangeSegment(item.SegmentName);
+                    item.ScripName = Convert.ToString(dataRow[4]);
+                    item.UniqueKey = Common.GetUniqueKey(item.SegmentName, item.ScripName);
+                    lstNewItems.Add(item);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-(Private)GetLstMarketWatchItem-Error", ex.Message + "] - [" + ex.StackTrace);
+            }
+            return lstNewItems;
+        }
+
+        /// <summary>
+        /// Net position rows hold the scrip at 0 and the segment at 1. A scrip that fails
+        /// IsValidScrip is forced into the BSECASH segment before the unique key is built.
+        /// </summary>
+        List<MarketWatchItem> GetLstMarketWatchItem(GridControl targetGridControl)
+        {
+            List<MarketWatchItem> lstNewItems = new List<MarketWatchItem>();
+            try
+            {
+                for (int i = 0; i < targetGridControl.VisibleRowCount; i++)
+                {
+                    DataRow dataRow = (targetGridControl.GetRow(i) as DataRowView).Row;
+                    MarketWatchItem item = new MarketWatchItem();
+                    item.ScripName = Convert.ToString(dataRow[0]);
+                    item.SegmentName = Convert.ToString(dataRow.ItemArray[1]);
+                    string segmentName;
+                    if (!Common.IsValidScrip(item.ScripName))
+                    {
+                        segmentName = "BSECASH";
+                    }
+                    else
+                    {
+                        segmentName = item.SegmentName;
+                    }
+                    item.SegmentName = segmentName;
+                    item.ExchangeSegement = Common.GetExchangeSegment(item.SegmentName);
+                    item.UniqueKey = Common.GetUniqueKey(item.SegmentName, item.ScripName);
+                    lstNewItems.Add(item);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-(Private)GetLstMarketWatchItem-Error", ex.Message + "] - [" + ex.StackTrace);
+            }
+            return lstNewItems;
+        }
+
+        /// <summary>
+        /// Same as the net position mapping, but the DPSR layout puts the scrip at 2 and the
+        /// segment at 3.
+        /// </summary>
+        List<MarketWatchItem> DPSRInfo(GridControl targetGridControl)
+        {
+            List<MarketWatchItem> lstNewItems = new List<MarketWatchItem>();
+            try
+            {
+                for (int i = 0; i < targetGridControl.VisibleRowCount; i++)
+                {
+                    DataRow dataRow = (targetGridControl.GetRow(i) as DataRowView).Row;
+                    MarketWatchItem item = new MarketWatchItem();
+                    item.ScripName = Convert.ToString(dataRow[2]);
+                    item.SegmentName = Convert.ToString(dataRow.ItemArray[3]);
+                    string segmentName;
+                    if (!Common.IsValidScrip(item.ScripName))
+                    {
+                        segmentName = "BSECASH";
+                    }
+                    else
+                    {
+                        segmentName = item.SegmentName;
+                    }
+                    item.SegmentName = segmentName;
+                    item.ExchangeSegement = Common.GetExchangeSegment(item.SegmentName);
+                    item.UniqueKey = Common.GetUniqueKey(item.SegmentName, item.ScripName);
+                    lstNewItems.Add(item);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-(Private)GetLstMarketWatchItem-Error", ex.Message + "] - [" + ex.StackTrace);
+            }
+            return lstNewItems;
+        }
+
+        /// <summary>
+        /// Returns the data rows for the selected handles. Handles are resolved through gridReport
+        /// whatever grid is passed in. Null is returned on error and an empty list when nothing is
+        /// selected, so callers must handle both.
+        /// </summary>
+        List<DataRow> GetSelectedRows(GridControl targetGridControl)
+        {
+            List<DataRow> ltsSelectedRows = new List<DataRow>();
+            DataRow pr;
+            try
+            {
+                pr = null;
+                foreach (int rowHandle in targetGridControl.GetSelectedRowHandles())
+                {
+                    pr = (gridReport.GetRow(rowHandle) as DataRowView).Row;
+                    if (pr != null)
+                    {
+                        ltsSelectedRows.Add(pr);
+                    }
+                }
+                return ltsSelectedRows;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-(Private)GetSelectedRows-Error", ex.Message + "] - [" + ex.StackTrace);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Bill summary rows hold the scrip at 0 and the segment at 1, and the segment is used as
+        /// it is, with no scrip check.
+        /// </summary>
+        List<MarketWatchItem> GetBillSummaryInfo(GridControl targetGridControl)
+        {
+            List<MarketWatchItem> lstNewItems = new List<MarketWatchItem>();
+            try
+            {
+                for (int i = 0; i < targetGridControl.VisibleRowCount; i++)
+                {
+                    DataRow dataRow = (targetGridControl.GetRow(i) as DataRowView).Row;
+                    MarketWatchItem item = new MarketWatchItem();
+                    item.SegmentName = Convert.ToString(dataRow.ItemArray[1]);
+                    item.ExchangeSegement = Common.GetExchangeSegment(item.SegmentName);
+                    item.ScripName = Convert.ToString(dataRow[0]);
+                    item.UniqueKey = Common.GetUniqueKey(item.SegmentName, item.ScripName);
+                    lstNewItems.Add(item);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-(Private)GetLstMarketWatchItem-Error", ex.Message + "] - [" + ex.StackTrace);
+            }
+            return lstNewItems;
+        }
+
+        // moved unchanged from CashReportWindow.16.xaml.cs
+        /// <summary>
+        /// record status items source
+        /// </summary>
+        /// <typeparam name="T"> parameter passing to the list item</typeparam>
+        /// <param name="marketWatch">parameter passing to items property</param>
+        /// <returns>returning to the list</returns>
+        private List<MarketWatchItem> Get<T>(BindingList<T> marketWatch)
+        {
+            var items = new List<MarketWatchItem>();
+            try
+            {
+                PropertyDescriptorCollection props = TypeDescriptor.GetProperties(typeof(T));
+
+                foreach (T item in marketWatch)
+                {
+                    MarketWatchItem wi = new MarketWatchItem();
+
+                    foreach (PropertyDescriptor prob in props)
+                    {
+                        string st = prob.Name;
+
+                        // Either spelling of the description property is accepted, letting types
+                        // with different naming feed the same list.
+                        if (st == "CompanyDescription" || st == "Company_Description")
+                        {
+                            wi.CompanyDescription = Convert.ToString(prob.GetValue(item));
+                        }
+                        else if (st == "CompanyName")
+                        {
+                            wi.CompanyName = Convert.ToString(prob.GetValue(item));
+                            wi.CompanyCodeWithSegment = CompanyCodeWithSegment(wi.CompanyName);
+                        }
+
+                        // Both checks run after every property, not only after the name pair, so
+                        // the item is added as soon as the later of the two name properties has
+                        // been read.
+                        if (string.IsNullOrEmpty(wi.CompanyDescription)) continue;
+
+                        if (string.IsNullOrEmpty(wi.CompanyName)) continue;
+
+                        wi.Instrument = GetCommodityInstrument(wi.CompanyName, wi.CompanyDescription);
+                        items.Add(wi);
+                        // The first property pass that has both description and name filled adds
+                        // the item and stops, so each source item yields at most one entry and one
+                        // with either value empty is skipped entirely.
+                        break;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                // Any failure ends the whole scan; the items gathered before the failing one are
+                // still returned.
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [Get]", e.Message + " " + e.StackTrace);
+            }
+
+            return items;
+        }
+
+        /// <summary>
+        /// record status items source
+        /// </summary>
+        /// <param name="order">passing order details from GridControl to the list</param>
+        /// <returns>returning to the list</returns>
+        private List<MarketWatchItem> Get(GridControl order)
+        {
+            var items = new List<MarketWatchItem>();
+            try
+            {
+                // Only rows the grid currently shows are read, so filtered-out or collapsed rows
+                // are left out of the list.
+                for (var i = 0; i < order.VisibleRowCount; i++)
+                {
+                    // Every visible row is expected to be a DataRowView; a group row or another
+                    // item type throws, and the rows already read are returned.
+                    var row = ((DataRowView)order.GetRow(i)).Row;
+                    var wi = new MarketWatchItem();
+                    // Columns are taken by position: index 4 is used as the company name and index
+                    // 3 as the description, so reordering the bound table's columns changes what
+                    // is read here.
+                    wi.CompanyName = row.ItemArray[4].ToString();
+                    wi.CompanyCodeWithSegment = CompanyCodeWithSegment(wi.CompanyName);
+                    wi.CompanyDescription = row[3].ToString();
+                    wi.Instrument = GetCommodityInstrument(wi.CompanyName, wi.CompanyDescription);
+                    items.Add(wi);
+                }
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [Get]", e.Message + " " + e.StackTrace);
+            }
+
+            return items;
+        }
+
+        /// <summary>
+        /// Raises the option selected action
+        /// </summary>
+        /// <param name="option">selected report option</param>
+        /// <param name="key">key passed with the option</param>
+        private void RaiseOptionSelected(ReportOptions option, string key)
+        {
+            if (nb != null)
+            {
+                nb(option, key);
+            }
+        }
+
+        /// <summary>
+        /// Applies the layout of the configured workspace
+        /// </summary>
+        private void AutoApplyConfigurationBudle()
+        {
+            try
+            {
+                // The configured workspace key is used only when it is non-null and its text is
+                // non-empty; otherwise the restore runs only once the control is loaded, under the
+                // current key.
+                if (FoldersPath.Reference.AppConfigStatus)
+                {
+                    if (mo != null)
+                    {
+                        if (!string.IsNullOrEmpty(mo.ToString()))
+                        {
+                            WorkspaceKey = mo;
+                            AutoRestoreLayout();
+                            return;
+                        }
+                    }
+                }
+
+                if (IsLoaded) AutoRestoreLayout();
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashReportWindow] [AutoSaveConfigurationBudle]", e.Message + " " + e.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Layout Auto restore for Filter and cash report
+        /// </summary>
+        private void AutoRestoreLayout()
+        {
+            try
+            {
+                // The window stays disabled while layouts are restored; it is enabled again from
+                // the column width change handler once the grids resize.
+                IsEnabled = false;
+
+                if (ReportName == ReportsName.Position)
+                {
+                    RestoreLayout(grdPending, false);
+
+                    bool? allColumns = chkOrderGroup.IsChecked;
+                    // The value is read with .Value, so an indeterminate check box throws here and
+                    // the rest of the restore is skipped.
+                    if (allColumns.Value)
+                    {
+                        // With all columns shown, the two lower position grids get their layouts
+                        // too and are then synced so the three stacked grids line up.
+                        RestoreLayout(grdExecuted, false);
+                        RestoreLayout(grdOthers, false);
+                        SyncAllColumnsLayout();
+                    }
+
+                    PositionFilterConditional();
+                }
+                else if (ReportName == ReportsName.Trade)
+                {
+                    // The trade report only expands its groups here; its saved layout is not
+                    // restored on this path.
+                    gridOtherReports.ExpandAllGroups();
+                }
+                else
+                {
+                    RestoreLayout(gridOtherReports, false);
+                    // Column change watchers are attached after the restore so the restore's own
+                    // width changes go through the same handler that enables the window again.
+                    ActualWidthColumns(gridOtherReports);
+                }
+
+                WriteBudleXmlParser();
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [AutoRestoreLayout]", e.Message + " " + e.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Restores the layout of the grid of the current report
+        /// </summary>
+        private void RestoreReportLayout()
+        {
+            GridControl grid;
+            if (ReportName == ReportsName.Position)
+            {
+                grid = grdPending;
+            }
+            else
+            {
+                grid = gridOtherReports;
+            }
+
+            RestoreLayout(grid, false);
+        }
+
+        // moved unchanged from CashReportWindow.17.xaml.cs
+        private void HideBottomProductTabStrip()
+        {
+            try
+            {
+                // The main view shows its own horizontal scrollbar while the child area is hidden.
+                // ShowBottomProductTabStrip hides it again.
+                this.gvPending.HorizontalScrollbarVisibility = ScrollBarVisibility.Auto;
+                this.sw.Visibility = Visibility.Collapsed;
+                this.tp.Visibility = Visibility.Collapsed;
+                // MinHeight is zeroed as well, because a non-zero MinHeight would keep the row
+                // visible even with Height at 0.
+                ry.Height = new GridLength(0);
+                rz.Height = new GridLength(0);
+                ry.MinHeight = 0;
+                rz.MinHeight = 0;
+                sa.Width = new GridLength(0);
+                this.rr.Visibility = Visibility.Collapsed;
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        private void ShowBottomProductTabStrip()
+        {
+            try
+            {
+                // Clearing the local value lets the height fall back to the style or the layout
+                // instead of a fixed size.
+                this.sb.ClearValue(HeightProperty);
+                this.sw.Visibility = Visibility.Visible;
+                this.tp.Visibility = Visibility.Visible;
+                // The star values share the available height in the ratio 170:140:140. For
+                // example, 450 px of space gives 170, 140 and 140 px. The minimum heights keep
+                // each row usable when the window is small.
+                rx.Height = new GridLength(170, GridUnitType.Star);
+                ry.Height = new GridLength(140, GridUnitType.Star);
+                rz.Height = new GridLength(140, GridUnitType.Star);
+                rx.MinHeight = 40;
+                ry.MinHeight = 22;
+                rz.MinHeight = 35;
+                // This restores the width that HideBottomProductTabStrip set to 0.
+                sa.Width = new GridLength(22);
+                this.sc.Text = "";
+                this.gvPending.HorizontalScrollbarVisibility = ScrollBarVisibility.Hidden;
+                this.rr.Visibility = Visibility.Visible;
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        // moved unchanged from CashReportWindow.19.xaml.cs
+		private void ShowScripForFocusedRow(DevExpress.Xpf.Grid.GridControl e)
+		{
+			try
+			{
+				if (e.View is DevExpress.Xpf.Grid.TableView p)
+				{
+
+					// Negative handles, meaning no focused row or a group row, are ignored.
+					if (p.FocusedRowHandle >= 0)
+					{
+						if (p.Grid != null)
+						{
+							string s = string.Empty;
+							string x = string.Empty;
+
+							s = System.Convert.ToString(e.GetCellValue(p.FocusedRowHandle, "ScripCode")).Trim();
+
+							string y = System.Convert.ToString(e.GetCellValue(p.FocusedRowHandle, "TradeXTradeId"));
+
+							// DealerBook and MCasting resolve a token from the scrip and trade id.
+							// Cross trade uses the trade id itself, and other reports pass an
+							// empty token.
+							switch (this.ReportsType)
+							{
+								case ReportsName.DealerBook:
+								case ReportsName.MCasting:
+									x = PelralixBusinessLogic.GetToken(s /*scripCode*/, y /*TradeID*/);
+									break;
+
+								case ReportsName.MCastingCrossTrade:
+									x = y; // TradeID;
+									break;
+
+								default:
+									break;
+							}
+
+							this.B(s /*scripCode*/, x /*Token*/);
+						}
+					}
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ShowScripForFocusedRow", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void SetReportOptionState(Pelralix.TradeTiger.Global.ReportOptions e, bool p)
+		{
+			try
+			{
+				switch (e)
+				{
+					case ReportOptions.rptOptNSECashToBSE:
+
+						this.sq.IsEnabled = p;
+
+						// The companion controls follow the new state only while oe is checked.
+						// Otherwise they keep their current state.
+						if (this.chkOrderGroup.IsChecked == true)
+						{
+							this.tk.IsEnabled = p;
+							this.ud.IsEnabled = p;
+						}
+
+						break;
+
+					case ReportOptions.rptOptBSECashToNSE:
+
+						// This option toggles visibility, where the others toggle IsEnabled.
+						this.st.IsVisible = p;
+
+						if (this.chkOrderGroup.IsChecked == true)
+						{
+							this.tn.IsVisible = p;
+							this.ug.IsVisible = p;
+						}
+
+						break;
+
+
+					case ReportOptions.rptOptChange_Token:
+
+						this.sr.IsEnabled = p;
+
+						if (this.chkOrderGroup.IsChecked == true)
+						{
+							this.tl.IsEnabled = p;
+							this.ue.IsEnabled = p;
+						}
+						break;
+
+					case ReportOptions.rptOptNewOrderNotification:
+						{
+
+							this.ss.IsEnabled = p;
+
+							if (this.chkOrderGroup.IsChecked == true)
+							{
+								this.tm.IsEnabled = p;
+								this.uf.IsEnabled = p;
+							}
+
+							break;
+						}
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.SetReportOptionState", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		public void ClearReportsGrid()
+		{
+			try
+			{
+				switch (this.ReportsType)
+				{
+					case ReportsName.DealerBook:
+
+						// BeginInvoke queues the clear on the grid's UI thread and returns at
+						// once, so the grid may still hold rows when this method ends.
+						this.grdPending.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(LC)/*clearCashReport*/);
+						break;
+
+					// Both MCast modify/cancel and exercise reports clear the um grid.
+					case ReportsName.MCastingModifyCancel:
+					case ReportsName.MCastingExercise:
+						this.gridEMFDetails.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(MC)/*clearMCastReport*/);
+						break;
+
+					default:
+						// Every report type not listed clears the ui grid.
+						this.gridOtherReports.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(NC)/*clearOtherReport*/);
+						break;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ClearReportsGrid", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		public void ExpandDefaultRowOnMCast(System.Data.DataRow dr, string orderId, Pelralix.TradeTiger.Global.OrderGroup group)
+		{
+
+			try
+			{
+				// Queued on the dispatcher, so ScrollIntoView runs after pending layout work. CB
+				// below runs first, synchronously.
+				this.grdPending.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(
+					delegate
+					{
+						// Only the se view is scrolled. The other bracket views are not touched
+						// here.
+						this.gvPending.ScrollIntoView(dr);
+
+						System.Windows.RoutedEventArgs re = new System.Windows.RoutedEventArgs();
+						this.gridOrderReport_EndSorting(this.grdPending, re);
+					}));
+
+				this.CB();
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ExpandDefaultRowOnMCast", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		public void StartReqTimer()
+		{
+			try
+			{
+
+				// Nothing starts when mn is null. Only DealerBook, MCasting and cross trade use
+				// the timer.
+				if (this.mn != null)
+				{
+					switch (this.ReportsType)
+					{
+						case ReportsName.DealerBook:
+						case ReportsName.MCasting:
+						case ReportsName.MCastingCrossTrade:
+							// mk.A is given a zero span before mn starts.
+							this.objGeneralVM.A(System.TimeSpan.Zero);
+							this.mn.Start();
+							break;
+					}
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.StartReqTimer", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		public void StopReqTimer()
+		{
+			try
+			{
+				switch (this.ReportsType)
+				{
+					case ReportsName.DealerBook:
+					case ReportsName.MCasting:
+					case ReportsName.MCastingCrossTrade:
+						// Stopping is skipped when mn is null, so calling this before the timer
+						// exists does nothing.
+						if (this.mn != null)
+							this.mn.Stop();
+						break;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.StopReqTimer", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private bool IsOtherReport()
+		{
+			try
+			{
+				switch (this.ReportsType)
+				{
+					case ReportsName.DealerBook:
+					case ReportsName.MCastingCrossTrade:
+					case ReportsName.MCasting:
+						return false;
+					default:
+						return true;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.IsOtherReport", ex.ToString() + ": " + ex.StackTrace);
+				// An exception is treated as a non-other report.
+				return false;
+			}
+		}
+
+        // moved unchanged from CashReportWindow.20.xaml.cs
+        /// <summary>
+        /// Switches between the customer picker np and op. With advance orders enabled, a customer
+        /// is chosen and, unless isReqToSend is false, advance order data is requested.
+        /// </summary>
+        public void OnCustSelectionVisibiliyChanged(bool isReqToSend = true)
+        {
+            try
+            {
+                if (UserInfo.IsAdvanceOrderEnabled)
+                {
+                    np.Visibility = Visibility.Visible;
+                    op.Visibility = Visibility.Collapsed;
+                    PopulateCustName();
+
+                    // The first client in ClientListObserver becomes the default only when no
+                    // customer is selected yet. An empty list throws here, so nothing is selected
+                    // or requested, and the exception is only logged.
+                    if (GlobalMethod.GetInstance().SelectedCustomerCode == null)
+                        GlobalMethod.GetInstance().SelectedCustomerCode = UserInfo.ClientListObserver[0];
+                    // Assigning the selection can raise the picker's own change handlers before
+                    // the request below is sent.
+                    cmbCustomerList.SelectedItem = GlobalMethod.GetInstance().SelectedCustomerCode;
+                    if (isReqToSend)
+                        this.RequestForData(ReportOptions.AdvanceOrder);
+                }
+                else
+                {
+                    np.Visibility = Visibility.Collapsed;
+                    op.Visibility = Visibility.Visible;
+                }
+            }
+            catch (Exception ex)
+            {
+                EventLogger.LogEvent(GeneralEvents.Reference, "CashReportWindow_OnCustSelectionVisibiliyChanged_E002", ex.Message + "\t" + ex.StackTrace);
+            }
+        }
+
+        // moved unchanged from CashReportWindow.22.xaml.cs
+        /// <summary>
+        /// Returns true when the row's status alone settles the decision, and false when the caller
+        /// must decide or the lookup threw. A true result does not mean the grid was changed.
+        /// </summary>
+        private bool CheckStatus(DataRow row, GridControl grid)
+        {
+            try
+            {
+                // Trim so padded status values still match the fixed status strings below.
+                string status = Convert.ToString(row[global::A.NEGB.A(276)]).Trim();
+                // Any of these five statuses always disables the grid through N before returning.
+                if (status == global::A.NEGB.A(38730) || status == global::A.NEGB.A(421) || status == global::A.NEGB.A(450) || status == global::A.NEGB.A(389) || status == global::A.NEGB.A(55567))
+                {
+                    N(grid, false, false);
+                    return true;
+                }
+                // For this status the outcome depends on the matching child row. The method
+                // returns true whether or not the grid is disabled, so the caller stops checking
+                // either way.
+                if (status == global::A.NEGB.A(1368))
+                {
+                    string childKey = Convert.ToString(row[global::A.NEGB.A(8114)]);
+                    // The filter is built by joining the row's key between two fixed fragments. A
+                    // key containing filter syntax would change the expression, and Select would
+                    // throw, landing in the catch.
+                    DataRow[] array = ((ReportServices.PreRequest)RequestUtilityNew.ObjRequestUtilityNew.oNCOrder).dtReportChildTemp.Select(global::A.NEGB.A(7824) + childKey + global::A.NEGB.A(273));
+                    // Only the first match is read. If there is no child row the grid is left as
+                    // it is, and it is disabled only when that value is zero or negative.
+                    if (array.Length > 0 && Convert.ToDecimal(Convert.ToString(array[0][global::A.NEGB.A(7429)])) <= 0m)
+                    {
+                        N(grid, false, false);
+                    }
+                    return true;
+                }
+                return false;
+            }
+            catch (Exception ex)
+            {
+                // Errors are logged and treated as "not handled" (false), so a bad row never stops
+                // the caller.
+                GeneralEvents.Reference.LogError(global::A.NEGB.A(79138), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
+                return false;
+            }
+        }
+
+        private void UpdateReportsWindowState()
+        {
+            // This only reads IsLoaded and discards it, so the method has no visible effect.
+            if (!Global.UserSettings.GetInstance().ShowSeparateReportsWnd)
+            {
+                bool isLoaded = no.IsLoaded;
+            }
+        }
+
+        /// <summary>
+        /// Returns true only when KYC is already complete. Otherwise the message goes to
+        /// subscribers, if any, and the action should be blocked. With no subscriber the block is
+        /// silent.
+        /// </summary>
+        private bool IsKYCCompleted(string message)
+        {
+            bool result;
+            if (!ReqManager.CheckKYC(message, false, null).IsKYCAlreadyCompleted)
+            {
+                if (this.OnShowKYCMsg != null)
+                {
+                    this.OnShowKYCMsg(message);
+                }
+                result = false;
+            }
+            else
+            {
+                result = true;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Order entry gets pre-filled with exchange and scrip from the focused holding row.
+        /// Otherwise it opens with only the first configured exchange. isIgnite, advOrdType and
+        /// pType are not used here.
+        /// </summary>
+        public void PlaceOrderShortCut(bool isSAM, BuySellType buySellType, Constants.IgOrderType ignOrdType, AdvOrderType advOrdType, ProductType pType, bool isIgnite = false)
+        {
+            try
+            {
+                PriceDetails priceDetails = new PriceDetails();
+                // The row is read only when dbz() is not negative. If that row is not a
+                // DataRowView, exchange and scrip stay unset and the exchange fallback is not
+                // applied.
+                if (this.ReportType == ReportsName.cHoldingWindow && dbz() >= 0)
+                {
+                    DataRowView dataRowView = gridOtherReports.CurrentItem as DataRowView;
+                    if (dataRowView != null)
+                    {
+                        priceDetails.Exchange = Convert.ToString(dataRowView[global::A.NEGB.A(20)]);
+                        priceDetails.ScripCode = Convert.ToString(dataRowView[global::A.NEGB.A(15337)]);
+                    }
+                }
+                else
+                {
+                    // This throws if no exchange is configured. The error is logged and order
+                    // entry does not open.
+                    priceDetails.Exchange = Constants.lstExchange[0].ToString();
+                }
+                ExchangeOperation.UpdateControlsOnPlaceOrder(priceDetails, buySellType, ignOrdType, isSAM);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(this, global::A.NEGB.A(64163) + ex.Message + global::A.NEGB.A(54537) + ex.StackTrace);
             }
         }
 
