@@ -97,13 +97,13 @@ namespace Pelralix.TradeTiger.OrderReport
         }
 
         /// <summary>
-        /// Scrolls the ScrollViewer that C finds for the view. If C returns null, nothing scrolls.
+        /// Scrolls the ScrollViewer that GetScrollViewer finds for the view. If it returns null, nothing scrolls.
         /// </summary>
         private void ScrollToTop(TableView tableView, double verticalOffset)
         {
             try
             {
-                ScrollViewer scrollViewer = this.C(tableView);
+                ScrollViewer scrollViewer = this.GetScrollViewer(tableView);
                 if (scrollViewer != null)
                 {
                     scrollViewer.ScrollToVerticalOffset(verticalOffset);

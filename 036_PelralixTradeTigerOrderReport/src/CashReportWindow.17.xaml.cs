@@ -720,6 +720,25 @@ namespace Pelralix.TradeTiger.OrderReport
             return value;
         }
 
+        /// <summary>
+        /// Refits the columns of the given grid; the column-change handlers call it for the pending
+        /// report, whose columns are refitted on their own grid (ResizingGridvwAllOrders refits the main grid).
+        /// </summary>
+        private void ResizingGridColumns(GridControl gridControl)
+        {
+            try
+            {
+                gridControl.Dispatcher.Invoke(() =>
+                {
+                    gridControl.BestFitColumns();
+                });
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
         private void ResizingGridvwAllOrders(bool column = false)
         {
             try
@@ -729,7 +748,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // fitted.
                 grdPending.Dispatcher.Invoke(() =>
                 {
-                    sd.BestFitColumns();
+                    grdPending.BestFitColumns();
                 });
             }
             catch (Exception ex)

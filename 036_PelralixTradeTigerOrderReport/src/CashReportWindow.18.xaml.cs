@@ -441,6 +441,38 @@ namespace Pelralix.TradeTiger.OrderReport
 
         #endregion
 
+        /// <summary>
+        /// Any other order group returns null, so callers must handle a missing grid.
+        /// </summary>
+        private GridControl SelectTabletoBindGird(OrderGroup orderGroup)
+        {
+            try
+            {
+                switch (orderGroup)
+                {
+                    case OrderGroup.ALL_ORDER:
+                        return grdPending;
+                    case OrderGroup.OPEN_ORDER:
+                        return grdExecuted;
+                    case OrderGroup.CLOSED_ORDER:
+                        return grdOthers;
+                    default:
+                        return null;
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(SelectTabletoBindGird), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+                // A failure is logged and reported as null, the same as an unknown group.
+                return null;
+            }
+        }
+
         private void gridOtherReports_ColumnsPopulated(object sender, RoutedEventArgs e)
         {
             try

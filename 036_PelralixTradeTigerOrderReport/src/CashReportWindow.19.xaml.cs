@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		{
 			try
 			{
-				if (this.ReportsType == ReportsName.DealerBook)
+				if (this.ReportType == ReportsName.DealerBook)
 				{
 					if (this.gvPending.Grid != null)
 					{
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.OrderReport
 								// logs it and leaves focus unchanged.
 								group = (Pelralix.TradeTiger.Global.OrderGroup)System.Enum.Parse(typeof(Pelralix.TradeTiger.Global.OrderGroup), orderGroup);
 
-								gridMaster = this.C(group /*group*/);
+								gridMaster = this.SelectTabletoBindGird(group /*group*/);
 							}
 							else
 							{
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		private void gvOtherReports_FocusedRowChanged(object sender, DevExpress.Xpf.Grid.FocusedRowChangedEventArgs e)
 		{
 			// Only MCasting and cross trade react to focus changes in the other-reports view.
-			if (this.ReportsType == ReportsName.MCasting || this.ReportsType == ReportsName.MCastingCrossTrade)
+			if (this.ReportType == ReportsName.MCasting || this.ReportType == ReportsName.MCastingCrossTrade)
 			{
                 J();
 			}
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger.OrderReport
 		{
 			try
 			{
-				if (this.ReportsType == ReportsName.MCastingCancel)
+				if (this.ReportType == ReportsName.MCastingCancel)
 				{
 					// Stops after the first button with the matching name. Its caption depends on
 					// the user access level and the dynamic flag.
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
 				// The DC step runs for MCasting and cross trade regardless of the caption change
 				// above.
-				if (this.ReportsType == ReportsName.MCasting || this.ReportsType == ReportsName.MCastingCrossTrade)
+				if (this.ReportType == ReportsName.MCasting || this.ReportType == ReportsName.MCastingCrossTrade)
 				{
                     DC();
 				}
@@ -508,18 +508,18 @@ namespace Pelralix.TradeTiger.OrderReport
 								case OrderReportGrids.gridBracketPending:
 									// The other two bracket views are reset to the top, to match
 									// the refocused first row.
-									this.C(this.gvExecuted, 0d);
-									this.C(this.gvOthers, 0d);
+									this.ScrollToOffset(this.gvExecuted, 0d);
+									this.ScrollToOffset(this.gvOthers, 0d);
 									break;
 
 								case OrderReportGrids.gridBracketInOrder:
-									this.C(this.gvPending, 0d);
-									this.C(this.gvOthers, 0d);
+									this.ScrollToOffset(this.gvPending, 0d);
+									this.ScrollToOffset(this.gvOthers, 0d);
 									break;
 
 								case OrderReportGrids.gridBracketTraded:
-									this.C(this.gvPending, 0d);
-									this.C(this.gvExecuted, 0d);
+									this.ScrollToOffset(this.gvPending, 0d);
+									this.ScrollToOffset(this.gvExecuted, 0d);
 									break;
 
 								default:

@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.OrderReport
 								EMFToDPDetail eMFToDPDetail = gridEMFDetails.CurrentItem as EMFToDPDetail;
 								if (eMFToDPDetail != null)
 								{
-									eMFToDPDetail.IsCheckAll = !eMFToDPDetail.IsCheckAll;
+									eMFToDPDetail.IsChecked = !eMFToDPDetail.IsChecked;
 								}
 							}
 						}
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						EMFDetail eMFDetail = gridEMFDetails.CurrentItem as EMFDetail;
 						if (eMFDetail != null)
 						{
-							eMFDetail.IsCheckAll = !eMFDetail.IsCheckAll;
+							eMFDetail.IsChecked = !eMFDetail.IsChecked;
 						}
 					}
                     // AC runs after the toggle and before the row redraw, so the refreshed row

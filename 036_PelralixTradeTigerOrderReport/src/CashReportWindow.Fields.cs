@@ -1,4 +1,5 @@
 using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Grid;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
@@ -24,5 +25,7 @@ namespace Pelralix.TradeTiger.OrderReport
         int nl;
         // The configured workspace key under which the layout is restored (.14, .16).
         string mo;
+        // The view focused when a column header is clicked (.19 gvOrders_ColumnHeaderClick); EndSorting focuses its first row.
+        TableView ms;
     }
 }
