@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.OrderReport
 						{
 							if (item.Name == "barButtonMCastTherapyCancel")
 							{
-								if (GlobalData.UserAccess == Pelralix.TradeTiger.Global.Constants.User.TT_PLUS)
+								if (UserInfo.UserId == Pelralix.TradeTiger.Global.Constants.User.TT_PLUS)
 								{
 									if (Global.UserSettings.GetInstance().DynamicRep == true)
 										item.Content = "Publish Successes" /*strPublishSuccess*/;

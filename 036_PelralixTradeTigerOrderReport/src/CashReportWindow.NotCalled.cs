@@ -2203,5 +2203,166 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
+        // moved unchanged from CashReportWindow.15.xaml.cs
+        /// <summary>
+        /// Refreshes the scrip list of the view model for the current report. A call for any other
+        /// report type is ignored. A null or empty scripName rebuilds the whole list; any other
+        /// value updates just that scrip. If generalVM is not the view model type for the report,
+        /// the call does nothing.
+        /// </summary>
+        public void UpdateScripList(ReportsName reportType, string scripName = null)
+        {
+            try
+            {
+                if (reportType != this.ReportName)
+                {
+                    return;
+                }
+                switch (this.ReportName)
+                {
+                    case ReportsName.OrderBook:
+                        NCOrderVM objOrderBook;
+                        objOrderBook = generalVM as NCOrderVM;
+                        if (objOrderBook == null)
+                        {
+                            return;
+                        }
+                        if (string.IsNullOrEmpty(scripName))
+                        {
+                            // Clearing the list before it is rebuilt means that when no scrip
+                            // string can be found, the list stays empty and only the last sort is
+                            // re-applied.
+                            objOrderBook.Clear();
+                            string scripString = BuildScripString(gridOrder, Constants.ReportColumns.Scripcode);
+                            if (!string.IsNullOrEmpty(scripString))
+                            {
+                                objOrderBook.SetScrip(scripString);
+                            }
+                            else
+                            {
+                                // SortScrip is a weak reference. The sort is re-applied only while
+                                // its target is still alive; otherwise the list is left unsorted.
+                                if (objOrderBook.SortScrip.IsAlive)
+                                {
+                                    objOrderBook.Sort(objOrderBook.SortScrip.Target as SortScrip);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            objOrderBook.UpdateScrip(scripName);
+                        }
+                        break;
+                    case ReportsName.NetPosition:
+                        NetPositionVM objNetPosition;
+                        objNetPosition = generalVM as NetPositionVM;
+                        if (objNetPosition == null)
+                        {
+                            return;
+                        }
+                        if (string.IsNullOrEmpty(scripName))
+                        {
+                            objNetPosition.Clear();
+                            // Net position does not rebuild from the grid filter. It restarts the
+                            // market watch for the previous scrip window once, then drops that
+                            // window so later calls go to the sort branch.
+                            if (PreviousScripWindow != null && !string.IsNullOrEmpty(PreviousScripWindow.ScripName))
+                            {
+                                StartMarketWatch(PreviousScripWindow, Constants.MarketWatchAction.EvtStartMarketWatch);
+                                PreviousScripWindow = null;
+                            }
+                            else
+                            {
+                                if (objNetPosition.SortScrip.IsAlive)
+                                {
+                                    objNetPosition.Sort(objNetPosition.SortScrip.Target as SortScrip);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            objNetPosition.UpdateScrip(scripName);
+                        }
+                        break;
+                    case ReportsName.DPSR:
+                        DPSRVM objDPSR;
+                        objDPSR = generalVM as DPSRVM;
+                        if (objDPSR == null)
+                        {
+                            return;
+                        }
+                        if (string.IsNullOrEmpty(scripName))
+                        {
+                            objDPSR.Clear();
+                            string scripString = BuildScripString(gridReport, Constants.ReportColumns.Scripcode);
+                            if (!string.IsNullOrEmpty(scripString))
+                            {
+                                objDPSR.SetScrip(scripString);
+                            }
+                            else
+                            {
+                                if (objDPSR.SortScrip.IsAlive)
+                                {
+                                    objDPSR.Sort(objDPSR.SortScrip.Target as SortScrip);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            objDPSR.UpdateScrip(scripName);
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-UpdateScripList-Error", ex.Message + "] - [" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Pulls the first run of digits from the part of the grid's filter text that mentions
+        /// nameColumn. The filter text is first split on the UNIQUEKEY marker. An empty string is
+        /// returned when there is no filter, when no part names the column, or when there is an
+        /// error, and callers treat an empty result as "nothing to set".
+        /// </summary>
+        string BuildScripString(GridControl targetGridControl, string nameColumn)
+        {
+            string scripString = string.Empty;
+            try
+            {
+                if (targetGridControl.FilterCriteria != null)
+                {
+                    if (targetGridControl.FilterCriteria.ToString().Contains(nameColumn))
+                    {
+                        List<string> boScrips = new List<string>();
+                        // Splitting with StringSplitOptions.None keeps empty pieces. They are
+                        // harmless because only the first piece that contains nameColumn is used.
+                        foreach (string scrip in targetGridControl.FilterCriteria.ToString().Split(new string[] { Constants.ReportColumns.UNIQUEKEY }, StringSplitOptions.None))
+                        {
+                            boScrips.Add(scrip);
+                        }
+                        string relCompleteOrderValue = boScrips.Where(x => x.Contains(nameColumn)).FirstOrDefault();
+                        if (relCompleteOrderValue != null)
+                        {
+                            System.Text.RegularExpressions.Match relOrderValue = System.Text.RegularExpressions.Regex.Match(
+                                relCompleteOrderValue, @"\d+");
+                            if (relOrderValue.Success)
+                            {
+                                scripString = relOrderValue.Groups[1].ToString();
+                            }
+                        }
+                    }
+                }
+                return scripString;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.NotifyMonitor("CashReportWindow-(Private)BuildScripString-Error in finding column on Grid",
+                        ex.Message + "] - [" + ex.StackTrace);
+                return scripString;
+            }
+        }
+
     }
 }
