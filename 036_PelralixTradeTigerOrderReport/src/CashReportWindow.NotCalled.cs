@@ -1,4 +1,4 @@
-// Members of CashReportWindow that no file calls, names or wires, moved unchanged out of the handler
+// Members of CashReportWindow that no file calls, names or wires, moved unchanged out of the constructor piece and the handler
 // pieces .10, .12 to .20 and .22 (which the window's .xaml needs) so that those pieces hold only what the
 // window uses. Listed in build/Repeats.props (d): they read names no file holds (see the reason there).
 using System;
@@ -2361,6 +2361,170 @@ namespace Pelralix.TradeTiger.OrderReport
                 GeneralEvents.Reference.NotifyMonitor("CashReportWindow-(Private)BuildScripString-Error in finding column on Grid",
                         ex.Message + "] - [" + ex.StackTrace);
                 return scripString;
+            }
+        }
+
+        // moved unchanged from CashReportWindow.20.xaml.cs
+        /// <summary>
+        /// Pushes smart-search terms into the view model of the active report, then reapplies the
+        /// grid filter. Order reads five parameters, NetPosition three and DPSR two, so parameter
+        /// must hold at least that many entries for the active report or the index throws and is
+        /// only logged. Any other report sets nothing but still calls ApplyFilter.
+        /// </summary>
+        public void FilterFromSmartSearch(bool isModuleSearch, params string[] parameter)
+        {
+            //SMART - Search
+            try
+            {
+                string date = string.Empty, symbol = string.Empty, token = string.Empty, orderno = string.Empty, phyupi = string.Empty;
+                string quantity = string.Empty;
+                switch (XJSessionReportName)
+                {
+                    case ReportsName.Order:
+                        // mk may hold a different view model than the selected report expects; the
+                        // cast then yields null and the case sets no filter fields.
+                        NCOrderVM objOrder = objGeneralVM as NCOrderVM;
+                        if (objOrder == null)
+                            break;
+
+                        // In module search an empty term becomes gridViewGenericDate, and a symbol
+                        // the view model rejects is also replaced by that value. Outside module
+                        // search the terms are passed through as given, empty strings included.
+                        if (isModuleSearch)
+                        {
+                            if (parameter[0] == string.Empty) date = gridViewGenericDate; else date = parameter[0];
+                            if (parameter[1] == string.Empty) symbol = gridViewGenericDate; else symbol = parameter[1];
+                            if (parameter[2] == string.Empty) orderno = gridViewGenericDate; else orderno = parameter[2];
+                            if (parameter[3] == string.Empty) phyupi = gridViewGenericDate; else phyupi = parameter[3];
+                            if (parameter[4] == string.Empty) quantity = gridViewGenericDate; else quantity = parameter[4];
+                            // Validation is skipped when the symbol already holds
+                            // gridViewGenericDate, so that value never goes through IsSymbolValid.
+                            if (symbol != gridViewGenericDate)
+                            {
+                                if (!objOrder.IsSymbolValid(symbol))
+                                    symbol = gridViewGenericDate;
+                            }
+                        }
+                        else
+                        {
+                            date = parameter[0];
+                            symbol = parameter[1];
+                            orderno = parameter[2];
+                            phyupi = parameter[3];
+                            quantity = parameter[4];
+                        }
+                        objOrder.Date = date;
+                        objOrder.Symbol = symbol;
+                        objOrder.OrderNo = orderno;
+                        objOrder.PhyorUPI = phyupi;
+                        objOrder.QTY = quantity;
+
+                        break;
+                    case ReportsName.NetPosition:
+                        NetPositionVM objNetPosition = objGeneralVM as NetPositionVM;
+                        if (objNetPosition == null)
+                            break;
+                        if (isModuleSearch)
+                        {
+                            if (parameter[0] == string.Empty) date = gridViewGenericDate; else date = parameter[0];
+                            if (parameter[1] == string.Empty) symbol = gridViewGenericDate; else symbol = parameter[1];
+                            if (parameter[2] == string.Empty) token = gridViewGenericDate; else token = parameter[2];
+                            if (symbol != gridViewGenericDate)
+                            {
+                                if (!objNetPosition.IsSymbolValid(symbol))
+                                    symbol = gridViewGenericDate;
+                            }
+                        }
+                        else
+                        {
+                            date = parameter[0];
+                            symbol = parameter[1];
+                            token = parameter[2];
+                        }
+                        objNetPosition.Date = date;
+                        objNetPosition.Symbol = symbol;
+                        objNetPosition.TokenNO = token;
+                        break;
+                    case ReportsName.DPSR:
+                        DPSRVM objDPSR = objGeneralVM as DPSRVM;
+                        if (objDPSR == null)
+                            break;
+                        if (isModuleSearch)
+                        {
+                            if (parameter[0] == string.Empty) date = gridViewGenericDate; else date = parameter[0];
+                            if (parameter[1] == string.Empty) symbol = gridViewGenericDate; else symbol = parameter[1];
+                            if (symbol != gridViewGenericDate)
+                            {
+                                if (!objDPSR.IsSymbolValid(symbol))
+                                    symbol = gridViewGenericDate;
+                            }
+                        }
+                        else
+                        {
+                            date = parameter[0];
+                            symbol = parameter[1];
+                        }
+                        objDPSR.Symbol = symbol;
+                        objDPSR.Date = date;
+                        break;
+                }
+                // Runs for every report, including when the cast failed, so the filter is
+                // refreshed even if no field changed.
+                ApplyFilter();
+            }
+            catch (Exception ex)
+            {
+                EventLogger.LogEvent(GeneralEvents.Reference, "CashReportWindow_FilterFromSmartSearch_E001", ex.Message + "\t" + ex.StackTrace);
+            }
+        }
+
+        // moved unchanged from CashReportWindow.xaml.cs
+        private void InitToolTip()
+        {
+            try
+            {
+                //-------------Other Report ToolBar-------------------
+                cmbTradeBook.Items.Clear();
+                // Entries are added in display order, and the returned indexes follow that order.
+                // Any code that selects by position depends on this exact sequence, including the
+                // conditional pledge entries below.
+                int tbSharewise = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBookSharewise));
+                int tbNet = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBookNet));
+                int tradeBook = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBook));
+                int tbDetailed = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBookDetailed));
+                //----------------------------Other Report ToolBar----------------------
+                if (Pelralix.TradeTiger.Global.Constants.IsNewDpToPledge)
+                {
+                    // The RMS host never gets the pledge summary or DP summary entries when the
+                    // new DP-to-pledge flow is on. Outside RMS, DP summary also requires Fysad
+                    // mode.
+                    if (UserInfo.UserId != Constants.User.RMS)
+                    {
+                        int pledgeSummaryNew = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.PledgeSummaryNew));
+                        if (Helpers.IsFysadmode())
+                        {
+                            int dpSummary = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.DpSummary));
+                        }
+                    }
+                }
+                else if (Helpers.IsFysadmode())
+                {
+                    int pledgeSummaryNew = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.PledgeSummaryNew));
+                    int dpSummary = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.DpSummary));
+                }
+                //-------------Other Report ToolBar-------------------
+                int holding = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.Holding));
+                int marginSold = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.MarginSold));
+                int pledgeDepositHistory = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.PledgeDepositHistory));
+                int marginSummary = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.MarginSummary));
+                int ledger = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.Ledger));
+                int collateral = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.Collateral));
+            }
+            catch (Exception ex)
+            {
+                // A failure leaves the picker only partly filled, because Clear has already run
+                // and items are added one by one. The failure is logged, not rethrown.
+                GeneralEvents.Reference.Log("Initializing tool tip failed while configuration of Order Report.", ex.Message + " [Error: " + ex.StackTrace);
             }
         }
 

@@ -122,55 +122,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
         #region Set ToolTip and Flow Direction
 
-        private void InitToolTip()
-        {
-            try
-            {
-                //-------------Other Report ToolBar-------------------
-                cmbTradeBook.Items.Clear();
-                // Entries are added in display order, and the returned indexes follow that order.
-                // Any code that selects by position depends on this exact sequence, including the
-                // conditional pledge entries below.
-                int tbSharewise = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBookSharewise));
-                int tbNet = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBookNet));
-                int tradeBook = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBook));
-                int tbDetailed = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.TradeBookDetailed));
-                //----------------------------Other Report ToolBar----------------------
-                if (Pelralix.TradeTiger.Global.Constants.IsNewDpToPledge)
-                {
-                    // The RMS host never gets the pledge summary or DP summary entries when the
-                    // new DP-to-pledge flow is on. Outside RMS, DP summary also requires Fysad
-                    // mode.
-                    if (UserInfo.UserId != Constants.User.RMS)
-                    {
-                        int pledgeSummaryNew = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.PledgeSummaryNew));
-                        if (Helpers.IsFysadmode())
-                        {
-                            int dpSummary = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.DpSummary));
-                        }
-                    }
-                }
-                else if (Helpers.IsFysadmode())
-                {
-                    int pledgeSummaryNew = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.PledgeSummaryNew));
-                    int dpSummary = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.DpSummary));
-                }
-                //-------------Other Report ToolBar-------------------
-                int holding = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.Holding));
-                int marginSold = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.MarginSold));
-                int pledgeDepositHistory = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.PledgeDepositHistory));
-                int marginSummary = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.MarginSummary));
-                int ledger = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.Ledger));
-                int collateral = cmbTradeBook.Items.Add(Global.Utility.GetDescription(ReportsName.Collateral));
-            }
-            catch (Exception ex)
-            {
-                // A failure leaves the picker only partly filled, because Clear has already run
-                // and items are added one by one. The failure is logged, not rethrown.
-                GeneralEvents.Reference.Log("Initializing tool tip failed while configuration of Order Report.", ex.Message + " [Error: " + ex.StackTrace);
-            }
-        }
-
         #endregion
 
         #region RequestTimer_Tick
