@@ -294,84 +294,6 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        private void SetAddModifyOptionVisibility(Button button, BarItem barItem)
-        {
-            try
-            {
-                if (CommonMethods.BarCodeIsEnable())
-                {
-                    Constants.User user = Constants.MyUser;
-                    string strSource = null;
-                    // For any other user type strSource stays null. Neither status then matches,
-                    // so the button and bar item keep their current state.
-                    if (user == Constants.User.Azure || user == Constants.User.RBI)
-                    {
-                        // These two paths read STATUS from different row handles: the selected row
-                        // here, the focused row of gvOtherReports below.
-                        strSource = CommonMethods.ObjectToStr(gridOtherReports.GetCellValue(GetSelectedRowHandle(), Columns.STATUS));
-                    }
-                    else if (user == Constants.User.Preferred_Broker)
-                    {
-                        strSource = CommonMethods.ObjectToStr(gridOtherReports.GetCellValue(gvOtherReports.FocusedRowHandle, Columns.STATUS));
-                    }
-
-                    bool? canAddOrModify = null;
-                    if (strSource == "CANCELLEDW")
-                    {
-                        if (user == Constants.User.Azure)
-                        {
-                            canAddOrModify = CheckAzureUserCanAddAndModifySL();
-                        }
-                        else if (user == Constants.User.RBI)
-                        {
-                            canAddOrModify = CheckRBIUserCanAddAndModifySL();
-                        }
-                        else if (user == Constants.User.Preferred_Broker)
-                        {
-                            canAddOrModify = CheckUserCanAddAndModifySL();
-                        }
-                    }
-                    else if (strSource == "ADVANCED")
-                    {
-                        if (user == Constants.User.Azure)
-                        {
-                            canAddOrModify = CheckAzureUserCanAdd_Modify_AdvanceOrder();
-                        }
-                        else if (user == Constants.User.RBI)
-                        {
-                            canAddOrModify = CheckRBIUserCanAdd_Modify_AdvanceOrder();
-                        }
-                        else if (user == Constants.User.Preferred_Broker)
-                        {
-                            canAddOrModify = CheckUserCanAdd_Modify_AdvanceO3Order();
-                        }
-                    }
-
-                    // Visibility is only changed when a rule was actually evaluated. A null result
-                    // leaves it as it is.
-                    if (canAddOrModify.HasValue)
-                    {
-                        if (barItem != null)
-                        {
-                            barItem.IsEnabled = canAddOrModify.Value;
-                        }
-                        // The bar item is optional, but the button is always required once a rule
-                        // applies.
-                        button.Visibility = canAddOrModify.Value ? Visibility.Visible : Visibility.Collapsed;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(SetAddModifyOptionVisibility), Strings.Dot(new object[]
-                {
-                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
-                    Strings.Space(),
-                    Exceptions.Messages(ex)
-                }));
-            }
-        }
-
         private void grdOthers_FilterChanged(object sender, RoutedEventArgs e)
         {
         }
@@ -519,48 +441,6 @@ namespace Pelralix.TradeTiger.OrderReport
 
         #endregion
 
-        public void UpdateOnDynamicRptChanged(bool isDynamicRptOn)
-        {
-            try
-            {
-                if (isDynamicRptOn)
-                {
-                    nr.Content = Properties.Resources.Dynamic_Report;
-                }
-                else
-                {
-                    nr.Content = Properties.Resources.Switch_Dynamic_Report;
-                }
-                // The order status is refreshed only for the advance and SLTP reports, which use
-                // their own grid.
-                if (_currentReports == ReportsName.AdvanceD || _currentReports == ReportsName.SLTP)
-                    OrderStatusUpdate();
-
-                // For this user type the label follows IsDynCashRptEnablePB and overrides whatever
-                // the argument set above.
-                if (Constants.MyUser == User.Preferred_Broker)
-                {
-                    if (_global.IsDynCashRptEnablePB == true)
-                    {
-                        nr.Content = Properties.Resources.Dynamic_Report;
-                    }
-                    else
-                    {
-                        nr.Content = Properties.Resources.Switch_Dynamic_Report;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(UpdateOnDynamicRptChanged), Strings.Dot(new object[]
-                {
-                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
-                    Strings.Space(),
-                    Exceptions.Messages(ex)
-                }));
-            }
-        }
-
         /// <summary>
         /// Any other order group returns null, so callers must handle a missing grid.
         /// </summary>
@@ -590,67 +470,6 @@ namespace Pelralix.TradeTiger.OrderReport
                 }));
                 // A failure is logged and reported as null, the same as an unknown group.
                 return null;
-            }
-        }
-
-        /// <summary>
-        /// Advanced_Orders, and SLTP with AdvanceD, map to their own grids. Every other report uses
-        /// the default grid.
-        /// </summary>
-        private GridControl GetCurrentlySelctedGridControl()
-        {
-            try
-            {
-                ReportsName currentReports = _currentReports;
-                switch (currentReports)
-                {
-                    case ReportsName.Advanced_Orders:
-                        return grdPending;
-                    case ReportsName.SLTP:
-                    case ReportsName.AdvanceD:
-                        return gridEMFDetails;
-                    default:
-                        return gridOtherReports;
-                }
-            }
-            catch (Exception ex)
-            {
-                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(GetCurrentlySelctedGridControl), Strings.Dot(new object[]
-                {
-                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
-                    Strings.Space(),
-                    Exceptions.Messages(ex)
-                }));
-                // On failure this returns null rather than the default grid.
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Filters the report by short cuts.
-        /// </summary>
-        /// <param name="orderStatus">The order status.</param>
-        public void FilterReportByShortCuts(String orderStatus)
-        {
-            try
-            {
-                NCOrderVM vmNCOrder = this.objGeneralVM as NCOrderVM;
-                if (vmNCOrder != null)
-                {
-                    // The filter is applied only when the view model is an NCOrderVM. The report
-                    // is refreshed in either case.
-                    vmNCOrder.FlterOrders(orderStatus);
-                }
-                RefreshReport();
-            }
-            catch (Exception ex)
-            {
-                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(FilterReportByShortCuts), Strings.Dot(new object[]
-                {
-                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
-                    Strings.Space(),
-                    Exceptions.Messages(ex)
-                }));
             }
         }
 
