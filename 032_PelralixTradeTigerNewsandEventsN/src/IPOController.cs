@@ -13,7 +13,7 @@ using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.NewsandEventsNew
 {
-    public class IPOController
+    public partial class IPOController
     {
         public static IPOController Reference;
         private string _localPath = FoldersPath.Reference.AppDataCompletePath;
@@ -38,37 +38,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             IPOListtobelisted = new ObservableCollection<IPOModle>();
         }
 
-        public void Add(IPOModle ipo)
-        {
-            try
-            {
-                // The check and the add run on the dispatcher thread, so a caller on another
-                // thread waits until the list has been updated.
-                object value = Global.SingleTonObj.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
-                {
-                    if (ipo != null)
-                    {
-                        // An entry counts as a duplicate only when series, script name, listing
-                        // market and top line all match. The cast assumes the incoming item is a
-                        // NewListings; any other type throws here and is only traced.
-                        var itemFound = IPOList.OfType<NewListings>().ToList().Where(
-                      c => c.Series == ((NewListings)ipo).Series &&
-                           c.ScriptName == ((NewListings)ipo).ScriptName && c.CompanyListmarket == ((NewListings)ipo).CompanyListmarket && c.Topline == ((NewListings)ipo).Topline);
-                        if (itemFound == null || itemFound.Count() <= 0)
-                        {
-                            lock (IPOList)
-                            {
-                                IPOList.Add(ipo);
-                            }
-                        }
-                    }
-                }));
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.TraceException(this, ex.Message);
-            }
-        }
 
         /// <summary>
         /// Creates the shared instance on first call and does nothing afterwards, so existing lists
@@ -113,20 +82,20 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             switch (isAuthId)
                             {
                                 case "UpcomingIPO":
-                                    IPOListupcoming = getIPOData.todoItems;
-                                    Maxversionupcoming = getIPOData.AuthId;
+                                    IPOListupcoming = getIPOData.NEModel;
+                                    Maxversionupcoming = getIPOData.MaxVersion;
                                     break;
                                 case "NewListing":
-                                    IPOList = getIPOData.todoItems;
-                                    MaxversionNewlisting = getIPOData.AuthId;
+                                    IPOList = getIPOData.NEModel;
+                                    MaxversionNewlisting = getIPOData.MaxVersion;
                                     break;
                                 case "Openipo":
-                                    IPOListOpennow = getIPOData.todoItems;
-                                    MaxversionOpennow = getIPOData.AuthId;
+                                    IPOListOpennow = getIPOData.NEModel;
+                                    MaxversionOpennow = getIPOData.MaxVersion;
                                     break;
                                 case "Tobelisted":
-                                    IPOListtobelisted = getIPOData.todoItems;
-                                    MaxversionTobelisted = getIPOData.AuthId;
+                                    IPOListtobelisted = getIPOData.NEModel;
+                                    MaxversionTobelisted = getIPOData.MaxVersion;
                                     break;
                             }
 
@@ -206,9 +175,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 try
                 {
                     var binaryFormatter = new BinaryFormatter();
-                    // The supplied data string is stored as AuthId next to the list, and LoadData
+                    // The supplied data string is stored as MaxVersion next to the list, and LoadData
                     // restores it into the matching Maxversion field.
-                    binaryFormatter.Serialize(fs, new NewsNEventsModel<IPOModle> { todoItems = _lsttoAdd, AuthId = data });
+                    binaryFormatter.Serialize(fs, new NewsNEventsModel<IPOModle> { NEModel = _lsttoAdd, MaxVersion = data });
                 }
                 finally { if (fs != null) ((IDisposable)fs).Dispose(); }
                 return true;
@@ -221,78 +190,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
         }
 
-        public void AddOpennow(IPOModle ipo)
-        {
-            try
-            {
-                object value = Global.SingleTonObj.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
-                {
-                    if (ipo != null)
-                    {
-                        // An open-now entry counts as a duplicate when series, start date and end
-                        // date match; the incoming item must be an OpenNow.
-                        var itemFound = IPOListOpennow.OfType<OpenNow>().ToList().Where(
-                      c => c.Series == ((OpenNow)ipo).Series &&
-                           c.Startdate == ((OpenNow)ipo).Startdate && c.Enddate == ((OpenNow)ipo).Enddate);
-                        if (itemFound == null || itemFound.Count() <= 0)
-                            IPOListOpennow.Add(ipo);
-                    }
-                }));
-            }
-
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.TraceException(this, ex.Message);
-            }
-        }
-        public void AddUpcomingIPO(IPOModle ipo)
-        {
-            try
-            {
-                object value = Global.SingleTonObj.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
-                {
-                    if (ipo != null)
-                    {
-                        // An upcoming entry counts as a duplicate when series, issue open and
-                        // issue close dates match; the incoming item must be a UPIPO.
-                        var itemFound = IPOListupcoming.OfType<UPIPO>().ToList().Where(
-                      c => c.Series == ((UPIPO)ipo).Series &&
-                           c.IssueOpen == ((UPIPO)ipo).IssueOpen && c.Issueclose == ((UPIPO)ipo).Issueclose);
-                        if (itemFound == null || itemFound.Count() <= 0)
-                            IPOListupcoming.Add(ipo);
-                    }
-                }));
-            }
-
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.TraceException(this, ex.Message);
-            }
-        }
-        public void AddTobeListedIPO(IPOModle ipo)
-        {
-            try
-            {
-                object value = Global.SingleTonObj.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
-                {
-                    if (ipo != null)
-                    {
-                        // A to-be-listed entry counts as a duplicate when allotment date, script
-                        // name and listing date match; the incoming item must be a TObeListed.
-                        var itemFound = IPOListtobelisted.OfType<TObeListed>().ToList().Where(
-                      c => c.shareAllocDate == ((TObeListed)ipo).shareAllocDate &&
-                           c.ScriptName == ((TObeListed)ipo).ScriptName && c.ListingDate == ((TObeListed)ipo).ListingDate);
-                        if (itemFound == null || itemFound.Count() <= 0)
-                            IPOListtobelisted.Add(ipo);
-                    }
-                }));
-            }
-
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.TraceException(this, ex.Message);
-            }
-        }
         public void setNews()
         {
             // The query is built but never enumerated or returned, so the method has no effect.

@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     /// Holds the full event list (MacrosList) and the date-filtered, sorted view shown in the grid
     /// (MacroEventBase); one shared instance lives in Reference.
     /// </summary>
-    public class MacroEventsController
+    public partial class MacroEventsController
     {
         #region Declaration
         /// <summary>
@@ -94,9 +94,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         // Replaces the held data wholesale; a missing file leaves the empty lists
                         // from the constructor in place.
                         getMacrodata = (NewsNEventsModel<MacroEventsModel>)serializer.Deserialize(reader);
-                        // MacrosList now shares the deserialized Base collection, so adding to
-                        // MacrosList also changes getMacrodata.Base.
-                        MacrosList = getMacrodata.Base;
+                        // MacrosList now shares the deserialized NEModel collection, so adding to
+                        // MacrosList also changes getMacrodata.NEModel.
+                        MacrosList = getMacrodata.NEModel;
                     }
                     finally
                     {
@@ -112,40 +112,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
         }
 
-        /// <summary>
-        /// Returns false and logs instead of throwing when the folder or the file cannot be
-        /// written.
-        /// </summary>
-        internal bool SaveBaseFile(ObservableCollection<MacroEventsModel> macroEventBase, string flag)
-        {
-            try
-            {
-                if (!Directory.Exists(macrosBackUpPath))
-                    Directory.CreateDirectory(macrosBackUpPath);
-                // FileMode.Create truncates an existing backup, so a serializer failure can leave
-                // a partial or empty file.
-                var writer = new FileStream(macrosBackUpPath + @"\Macros.dat", FileMode.Create);
-                try
-                {
-                    var serializer = new BinaryFormatter();
-                    var macroData = new NewsNEventsModel<MacroEventsModel>();
-                    macroData.Base = macroEventBase;
-                    macroData.Flag = flag;
-                    serializer.Serialize(writer, macroData);
-                }
-                finally
-                {
-                    if (writer != null)
-                        writer.Close();
-                }
-                return true;
-            }
-            catch (Exception exception)
-            {
-                GeneralEvents.Reference.WriteExceptionLog(this, "Exception in Saving the Message in Macros Event Base File" + exception.Message + exception.StackTrace);
-                return false;
-            }
-        }
 
         /// <summary>
         /// SetMacroEvents
@@ -157,40 +123,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             var result = MacroEventsSorting(dtStart, dtEnd, sortOrder, headerColumn);
         }
 
-        /// <summary>
-        /// DynamicMacroUpdates
-        /// </summary>
-        /// <param name="selectedRow"></param>
-        public void DynamicMacroUpdates(DateTime dtStart, DateTime dtEnd, MacroEventsModel selectedRow, int sortOrder = 0, string headerColumn = null)
-        {
-            var result = MacroEventsSorting(dtStart, dtEnd, sortOrder, headerColumn);
-
-            // BeginInvoke queues the reselect on the grid's dispatcher, so it runs after the
-            // rebuilt view reaches the grid.
-            MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.Dispatcher.BeginInvoke(new Action(() =>
-            {
-                if (MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.VisibleRowCount > 0)
-                {
-                    for (var i = 0; i < MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.VisibleRowCount; i++)
-                    {
-                        var Index = MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.GetRow(i) as MacroEventsModel;
-                        if (Index != null)
-                        {
-                            // Compares with object.Equals, so the match depends on how
-                            // MacroEventsModel defines equality; with none defined, only the same
-                            // instance matches.
-                            if (object.Equals(Index, selectedRow))
-                            {
-                                // Focuses the first matching visible row and stops; with no match,
-                                // focus is left as it was.
-                                MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.View.FocusedRowHandle = i;
-                                return;
-                            }
-                        }
-                    }
-                }
-            }));
-        }
 
         public void ManualSort(int sortorder, string headerColumn)
         {
@@ -253,17 +185,17 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 // give 5 Mar 00:00:00 to 7 Mar 23:59:59, both bounds inclusive.
                 var startDate = new DateTime(dtStart.Year, dtStart.Month, dtStart.Day, 0, 0, 0);
                 var sDate = new DateTime(dtEnd.Year, dtEnd.Month, dtEnd.Day, 23, 59, 59);
-                GetMacroEvents = this.MacrosList.Where(x => x.EventDate >= startDate && x.EventDate <= sDate);
+                GetMacroEvents = this.MacrosList.Where(x => x.DateTime >= startDate && x.DateTime <= sDate);
                 if (GetMacroEvents != null)
                 {
                     if (GetMacroEvents.Count() > 0)
                     {
-                        // 0, the default, gives newest first by EventDate; 1 and 2 sort by
+                        // 0, the default, gives newest first by DateTime; 1 and 2 sort by
                         // headerColumn; other values keep the order of MacrosList.
                         switch (indx)
                         {
                             case 0:
-                                GetMacroEvents = GetMacroEvents.OrderByDescending(x => x.EventDate);
+                                GetMacroEvents = GetMacroEvents.OrderByDescending(x => x.DateTime);
                                 break;
                             case 1:
                                 GetMacroEvents = GetMacroEvents.OrderBy(x => x.GetType().GetProperty(headerColumn).GetValue(x, null));
@@ -287,48 +219,6 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             return this.MacroEventBase;
         }
 
-        /// <summary>
-        /// AddCA
-        /// </summary>
-        /// <param name="mem"></param>
-        public void AddCA(MacroEventsModel mem = null)
-        {
-            try
-            {
-                // Invoke waits for the window's dispatcher, so MacrosList is only changed on the
-                // UI thread and the caller returns after the merge.
-                MacroWindow.MacroEventsWindowInstance.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
-                {
-                    // An event is a duplicate when date, time and MacroEncryptedData all match; a
-                    // null mem throws inside the lambda.
-                    IEnumerable<MacroEventsModel> MacroEvent = this.MacrosList.Where(x => x.EventDate == mem.EventDate && x.EventTime == mem.EventTime && x.MacroEncryptedData == mem.MacroEncryptedData);
-                    if (MacroEvent != null)
-                    {
-                        if (MacroEvent.Count() > 0)
-                        {
-                            foreach (var macros in MacroEvent)
-                            {
-                                // Copies back the same three values used to match, so a duplicate
-                                // changes nothing and no second copy is added.
-                                macros.EventDate = mem.EventDate;
-                                macros.EventTime = mem.EventTime;
-                                macros.MacroEncryptedData = mem.MacroEncryptedData;
-                            }
-                        }
-                        else
-                        {
-                            // Only MacrosList gets the new event; the grid shows it once the range
-                            // is filtered again.
-                            MacrosList.Add(mem);
-                        }
-                    }
-                }));
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Reference.WriteExceptionLog(this, ex.ToString());
-            }
-        }
         #endregion
     }
 }
