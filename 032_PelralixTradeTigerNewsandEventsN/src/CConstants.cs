@@ -101,6 +101,22 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         public const string NewsModule = "3047";
 
         public const string ANGeneralNews = "GENERAL NEWS";
+
+        /// <summary>
+        /// Texts and formats the events ticker (TodaysEvents) reads; no file gives their values, so each holds its own name.
+        /// </summary>
+        public static string EventsListUI = "EventsListUI";
+        public static string EventsListUILabel2 = "EventsListUILabel2";
+        public static string EventsListCorporateActions = "EventsListCorporateActions";
+        public static string INVESTOR_GROUP = "INVESTOR_GROUP";
+        public static string NULLVALUE = "NULLVALUE";
+        public static string EventsUiEvents = "EventsUiEvents";
+        public static string EventsListSME = "EventsListSME";
+        public static string EventsListIPO = "EventsListIPO";
+        public static string EventsListIPOstring = "EventsListIPOstring";
+        public static string EventsListDeals = "EventsListDeals";
+        public static string NEWS_NEVENT_DATETIME_FORMAT = "NEWS_NEVENT_DATETIME_FORMAT";
+        public static string LEFTDELIMITEDVALUE = "LEFTDELIMITEDVALUE";
         
     }
 }

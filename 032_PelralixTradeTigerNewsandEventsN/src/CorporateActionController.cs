@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         // This assigns a new collection rather than filling the old one, so
                         // anything still holding the previous CAistBase reference will not see the
                         // loaded rows.
-                        CAOrginalList = getCorpactionData.NewsWdEvents;
+                        CAOrginalList = getCorpactionData.NEModel;
                     }
                 }
             }
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     DataContractSerializer serializer = new DataContractSerializer(typeof(NewsNEventsModel<CorporateActionsModel>));
                     NewsNEventsModel<CorporateActionsModel> corpactionData = new NewsNEventsModel<CorporateActionsModel>();
-                    corpactionData.NewsWdEvents = CAOrginalList;
+                    corpactionData.NEModel = CAOrginalList;
                     corpactionData.LocationInTable = location;
                     serializer.WriteObject(fileStream, corpactionData);
                 }

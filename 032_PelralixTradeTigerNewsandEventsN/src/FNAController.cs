@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     using (FileStream fs = File.Open(FNAPath + "FNAData.txt", FileMode.Open))
                     {
                         getFnaData = (NewsNEventsModel<FNAModel>)bf.Deserialize(fs);
-                        this.NewsListFNA = getFnaData.ListOfNews;
+                        this.NewsListFNA = getFnaData.NEModel;
                     }
                 }
             }
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     BinaryFormatter bf = new BinaryFormatter();
                     NewsNEventsModel<FNAModel> FNAModel = new NewsNEventsModel<FNAModel>();
-                    FNAModel.ListOfNews = lModel;
+                    FNAModel.NEModel = lModel;
                     FNAModel.dateModified = saveDate;
                     bf.Serialize(fs, FNAModel);
                 }

@@ -174,12 +174,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         getAllNews = (NewsNEventsModel<NewsModel>)bf.Deserialize(fs);
                         if (getAllNews != null)
                         {
-                            System.Collections.ObjectModel.ObservableCollection<NewsModel> final = new System.Collections.ObjectModel.ObservableCollection<NewsModel>(getAllNews.NewsList.Where(all => all.NewsDate > Constants.ExchangeTime.AddDays(-8)));
+                            System.Collections.ObjectModel.ObservableCollection<NewsModel> final = new System.Collections.ObjectModel.ObservableCollection<NewsModel>(getAllNews.NEModel.Where(all => all.NewsDate > Constants.ExchangeTime.AddDays(-8)));
                             NewsListBase = final;
                         }
                         else
                         {
-                            NewsListBase = getAllNews.NewsList;
+                            NewsListBase = getAllNews.NEModel;
                         }
                     }
 
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 {
                     var bf = new BinaryFormatter();
                     NewsNEventsModel<NewsModel> newsEventsmodel = new NewsNEventsModel<NewsModel>();
-                    newsEventsmodel.NewsList = _newsobj;
+                    newsEventsmodel.NEModel = _newsobj;
                     newsEventsmodel.Symbol = symbol;
                     bf.Serialize(fs, newsEventsmodel);
 

@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
 
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
 
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
                 return str;
             }
         }
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
 
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
 
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
 
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
 
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
 
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
 
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
 
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             catch (Exception Ex)
             {
-                GeneralEvents.Reference.AppendLogMassages(this, TraderSocket.ToString(Ex));
+                GeneralEvents.Reference.AppendLogMassages(this, Ex.GetFullException());
             }
         }
     }
