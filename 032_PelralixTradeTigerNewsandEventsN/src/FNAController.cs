@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
             // Settings are read on the FNA window's dispatcher thread; when the file is absent,
             // the previous settings and header field are kept.
-            FNA.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() =>
+            FNA.Refernce.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() =>
             {
                 if (File.Exists(PathLogic_File + "\\Settings.xml"))
                 {
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 // The list is changed on the UI dispatcher because it is an ObservableCollection
                 // bound to the view.
-                FNA.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() =>
+                FNA.Refernce.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() =>
                 {
                     FNAModel nLine = fnanews;
                     if (nLine != null)
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 foreach (var fna in getResults)
                                 {
                                     fna.Description = nLine.Description;
-                                    FNA.Reference.fnafilter.Description = nLine.Description;
+                                    FNA.Refernce.fnafilter.Description = nLine.Description;
                                 }
 
                             }
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         public void UpdateFNANews(string symbol, string version, string description)
         {
 
-            FNA.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() =>
+            FNA.Refernce.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)(() =>
             {
                 // Only existing items are updated; unknown symbol and version pairs are ignored.
                 var getResults = NewsListFNA.Where(x => x.Customdatetime == version && x.Symbol == symbol );
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             if (PagedFNAController.Reference.SelectedFNA == null || (symbol == PagedFNAController.Reference.SelectedFNA.Symbol &&
                                 version == PagedFNAController.Reference.SelectedFNA.Customdatetime))
                             {
-                                FNA.Reference.fnafilter.Description = description; // to display in description
+                                FNA.Refernce.fnafilter.Description = description; // to display in description
                             }
                         }
                     }
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             var fnanow = DateTime.Now;
             var difftime = DateTime.Now;
             // Subtracting the time of day gives today's midnight.
-            FNA.Reference.NewsFilterDate = fnanow.Add(-difftime.TimeOfDay);
+            FNA.Refernce.NewsFilterDate = fnanow.Add(-difftime.TimeOfDay);
             var filternews = FilterFNANews(fn);
 
             showFNANewsInPages();
@@ -321,9 +321,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                 if (fnaFilters.Symbol == "CustomSearch")
                 {
-                    if (FNA.Reference.dpfna != null)
+                    if (FNA.Refernce.dpfna != null)
                     {
-                        List<string> watchSymbols = FNA.Reference.dpfna.AsEnumerable().Select(x => x.InstrumentIdentifier.ToString()).Distinct().ToList();
+                        List<string> watchSymbols = FNA.Refernce.dpfna.AsEnumerable().Select(x => x.InstrumentIdentifier.ToString()).Distinct().ToList();
 
                         // ToList runs the query chain once here, so the watch-list match happens
                         // at this point rather than at enumeration.
@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                     // inside the call and in the finally block.
                     var oldFNAView = fnafilter.fnaViewData.Count();
                     PagedFNAController.Reference.lvAllfna.Clear();
-                    FNA.Reference.TotalStoryCount = Convert.ToInt32(fnafilter.fnaViewData.Count());
+                    FNA.Refernce.TotalStoryCount = Convert.ToInt32(fnafilter.fnaViewData.Count());
                     if (oldFNAView > 0)
                     {
                         // In top-news mode the grid gets one row per symbol: the first item of
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             st.FilterCount = count.ToString();
                             lteGroups.Add(firstitem);
                         }
-                        var noref = FNA.Reference.gridFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
+                        var noref = FNA.Refernce.gridFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
                          {
 
                              PagedFNAController.Reference.lvAllfna.Clear();
@@ -439,10 +439,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 }
                 else
                 {
-                    var noref = FNA.Reference.gridFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
+                    var noref = FNA.Refernce.gridFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
                     {
                         PagedFNAController.Reference.lvAllfna.Clear();
-                        FNA.Reference.TotalStoryCount = Convert.ToInt32(fnafilter.fnaViewData.Count());
+                        FNA.Refernce.TotalStoryCount = Convert.ToInt32(fnafilter.fnaViewData.Count());
                         foreach (FNAModel Fnv in fnafilter.fnaViewData.ToList())
                         {
                             // Items tabbed "Red" carry "Red" in FilterCount in place of a count.
@@ -454,9 +454,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         }
                         if (fnafilter.fnaViewData.Count > 0)
                         {
-                            if (FNA.Reference.gridFNA.ItemsSource != null)
+                            if (FNA.Refernce.gridFNA.ItemsSource != null)
                             {
-                                FNA.Reference.RefreshFNAGrid((IList<FNAModel>)FNA.Reference.gridFNA.ItemsSource);
+                                FNA.Refernce.RefreshFNAGrid((IList<FNAModel>)FNA.Refernce.gridFNA.ItemsSource);
                             }
                         }
                         fnafilter.fnaViewData.Clear();

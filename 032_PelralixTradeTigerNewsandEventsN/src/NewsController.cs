@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                NewsEvents.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
+                NewsEvents.Refernce.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
                 {
                     if (news != null)
                     {
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                 foreach (var newsModel in lstnews)
                                 {
                                     newsModel.Description = news.Description;
-                                    NewsEvents.Reference.expandNewsList.Description = news.Description;
+                                    NewsEvents.Refernce.expandNewsList.Description = news.Description;
                                 }
                             }
                             else
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                NewsEvents.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
+                NewsEvents.Refernce.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
                 {
                     IEnumerable<NewsModel> lstnews = NewsListBase.Where(x => ((x.Version == version) && (x.Symbol == symbol)));
                     if (lstnews != null)
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                                 if ((PagedController.Reference.MySelectedRecord == null) || ((symbol == PagedController.Reference.MySelectedRecord.Symbol) && (version == PagedController.Reference.MySelectedRecord.Version)))
                                 {
-                                    NewsEvents.Reference.expandNewsList.Description = description;
+                                    NewsEvents.Refernce.expandNewsList.Description = description;
 
                                 }
                             }
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             try
             {
                 string lstNewSettingFiletemp = FoldersPath.Reference.NewsNEventsFolderPath;
-                NewsEvents.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
+                NewsEvents.Refernce.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
                 {
                     if (File.Exists(lstNewSettingFiletemp + "\\NewsSettings.dt"))
                     {
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                             }
                             SettingsHeaderfield = newsMarketWatchSeetings.AN_ViewbyTime ? CConstants.AN_DateTime : CConstants.AN_Per;
-                            NewsEvents.Reference.OnOrderBookRepaint();
+                            NewsEvents.Refernce.OnOrderBookRepaint();
 
 
                         }
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         newsMarketWatchSeetings.AN_ViewbyTime = true;
                         newsMarketWatchSeetings.AN_Sortorder = false;
                         SettingsHeaderfield = newsMarketWatchSeetings.AN_ViewbyTime ? CConstants.AN_DateTime : CConstants.AN_Per;
-                        NewsEvents.Reference.OnOrderBookRepaint();
+                        NewsEvents.Refernce.OnOrderBookRepaint();
 
                     }
 
@@ -345,12 +345,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 FilterNews.FromDate = NewsDate;
                 FilterNews.ExchangeSearch = CConstants.AN_DefaultExchange;
-                NewsEvents.Reference.NewsDateTime = DateTime.Now.AddHours(-DateTime.Now.Hour);
+                NewsEvents.Refernce.NewsDateTime = DateTime.Now.AddHours(-DateTime.Now.Hour);
                 IEnumerable<NewsModel> lstnews = DynamicQueryFilter(FilterNews, 0, null);
                 CreatePagedFlowDocument();
-                NewsEvents.Reference.dgNewsList.Dispatcher.BeginInvoke(new Action(() =>
+                NewsEvents.Refernce.dgNewsList.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    NewsEvents.Reference.RefreshNewsGrid();
+                    NewsEvents.Refernce.RefreshNewsGrid();
                 }));
             }
             catch (Exception ex)
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             {
                 IEnumerable<NewsModel> lstnews = DynamicQueryFilter(nf, orderby, headercolumn);
                 CreatePagedFlowDocument();
-                NewsEvents.Reference.dgNewsList.Dispatcher.BeginInvoke(new Action(() =>
+                NewsEvents.Refernce.dgNewsList.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     if (PagedController.Reference.itemsCollection.Count > 0)
                     {
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                                     {
                                         PagedController.Reference.currentPageIndex = i;
 
-                                        NewsEvents.Reference.dgNewsList.View.ScrollIntoView(j);
+                                        NewsEvents.Refernce.dgNewsList.View.ScrollIntoView(j);
                                         return;
                                     }
                                 }
@@ -487,9 +487,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
                 if (newsfilter.ExchangeSearch == CConstants.AN_News)
                 {
-                    if (NewsEvents.Reference.dpitems != null)
+                    if (NewsEvents.Refernce.dpitems != null)
                     {
-                        List<string> lstSymbols = NewsEvents.Reference.dpitems.AsEnumerable().Select(item => item.Symbol).Distinct().ToList();
+                        List<string> lstSymbols = NewsEvents.Refernce.dpitems.AsEnumerable().Select(item => item.Symbol).Distinct().ToList();
                         lstnews = lstnews.Where(newsObj => lstSymbols.Contains(newsObj.Symbol)).ToList();
                     }
                 }
@@ -610,10 +610,10 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 if (EnableTopNews)
                 {
                     int totallstCount = FilterNews.NewsCollection.Count;
-                    NewsEvents.Reference.dgNewsList.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+                    NewsEvents.Refernce.dgNewsList.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                     {
                         PagedController.Reference.itemsCollection.Clear();
-                        NewsEvents.Reference.OnNewsCount(FilterNews.NewsCollection.Count());
+                        NewsEvents.Refernce.OnNewsCount(FilterNews.NewsCollection.Count());
                         if (totallstCount > 0)
                         {
                             var groupby = from c in FilterNews.NewsCollection
@@ -633,8 +633,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             }
                             if (FilterNews.NewsCollection.Count > 0)
                             {
-                                if (NewsEvents.Reference.dgNewsList.ItemsSource != null)
-                                    NewsEvents.Reference.UpdateNewsGrid(FilterNews.NewsCollection);
+                                if (NewsEvents.Refernce.dgNewsList.ItemsSource != null)
+                                    NewsEvents.Refernce.UpdateNewsGrid(FilterNews.NewsCollection);
                             }
                             FilterNews.NewsCollection.Clear();
                         }
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 }
                 else
                 {
-                    NewsEvents.Reference.dgNewsList.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ShowAllNews));
+                    NewsEvents.Refernce.dgNewsList.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ShowAllNews));
                 }
             }
             catch (Exception ex)
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         private void ShowAllNews()
         {
             PagedController.Reference.itemsCollection.Clear();
-            NewsEvents.Reference.OnNewsCount(FilterNews.NewsCollection.Count());
+            NewsEvents.Refernce.OnNewsCount(FilterNews.NewsCollection.Count());
             foreach (NewsModel item in FilterNews.NewsCollection)
             {
                 if (item.Version != CConstants.AN_DefaultVersion)
@@ -670,13 +670,13 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
             }
             if (FilterNews.NewsCollection.Count > 0)
             {
-                if (NewsEvents.Reference.dgNewsList.ItemsSource != null)
+                if (NewsEvents.Refernce.dgNewsList.ItemsSource != null)
                 {
-                    NewsEvents.Reference.UpdateNewsGrid((IList<NewsModel>)NewsEvents.Reference.dgNewsList.ItemsSource);
+                    NewsEvents.Refernce.UpdateNewsGrid((IList<NewsModel>)NewsEvents.Refernce.dgNewsList.ItemsSource);
                 }
             }
             FilterNews.NewsCollection.Clear();
-            NewsEvents.Reference.RefreshNewsGrid();
+            NewsEvents.Refernce.RefreshNewsGrid();
         }
 
         public string SettingsHeaderfield;
