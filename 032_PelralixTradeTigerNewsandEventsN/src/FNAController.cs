@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                             st.FilterCount = count.ToString();
                             lteGroups.Add(firstitem);
                         }
-                        var noref = FNA.Refernce.gridFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
+                        var noref = FNA.Refernce.grdFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
                          {
 
                              PagedFNAController.Reference.lvAllfna.Clear();
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 }
                 else
                 {
-                    var noref = FNA.Refernce.gridFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
+                    var noref = FNA.Refernce.grdFNA.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
                     {
                         PagedFNAController.Reference.lvAllfna.Clear();
                         FNA.Refernce.TotalStoryCount = Convert.ToInt32(fnafilter.fnaViewData.Count());
@@ -454,9 +454,9 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                         }
                         if (fnafilter.fnaViewData.Count > 0)
                         {
-                            if (FNA.Refernce.gridFNA.ItemsSource != null)
+                            if (FNA.Refernce.grdFNA.ItemsSource != null)
                             {
-                                FNA.Refernce.RefreshFNAGrid((IList<FNAModel>)FNA.Refernce.gridFNA.ItemsSource);
+                                FNA.Refernce.RefreshFNAGrid((IList<FNAModel>)FNA.Refernce.grdFNA.ItemsSource);
                             }
                         }
                         fnafilter.fnaViewData.Clear();
