@@ -2900,5 +2900,25 @@ namespace Pelralix.TradeTiger.Research.Controls
                 }
             }
         }
+
+        /// <summary>
+        /// Sorting and grouping are turned off on every master column each time the grid menu
+        /// opens (master or detail view), as the research watches' grid menus do.
+        /// </summary>
+        private void gridView_ShowGridMenu(object sender, GridMenuEventArgs e)
+        {
+            try
+            {
+                foreach (var column in gridView.Grid.Columns)
+                {
+                    column.AllowSorting = DevExpress.Utils.DefaultBoolean.False;
+                    column.AllowGrouping = DevExpress.Utils.DefaultBoolean.False;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnWriteToFile(this, "|gridView_ShowGridMenu|" + ex.StackTrace + "|" + ex.Message);
+            }
+        }
     }
 }

@@ -2927,5 +2927,25 @@ namespace Pelralix.TradeTiger.Research.Controls
                 GeneralEvents.Reference.Write(this, Convert.ToString(ex));
             }
         }
+
+        /// <summary>
+        /// Sorting and grouping are turned off on every master column each time the grid menu
+        /// opens (master or detail view), as the research watches' grid menus do.
+        /// </summary>
+        private void TableView_ShowGridMenu(object sender, GridMenuEventArgs e)
+        {
+            try
+            {
+                foreach (var column in gridView.Grid.Columns)
+                {
+                    column.AllowSorting = DevExpress.Utils.DefaultBoolean.False;
+                    column.AllowGrouping = DevExpress.Utils.DefaultBoolean.False;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Write(this, "Problem in TableView_ShowGridMenu : " + ex.Message);
+            }
+        }
     }
 }

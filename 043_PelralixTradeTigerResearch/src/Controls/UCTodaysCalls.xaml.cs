@@ -1056,6 +1056,26 @@ namespace Pelralix.TradeTiger.Research.Controls
             }
         }
         #endregion
+
+        /// <summary>
+        /// Sorting and grouping are turned off on every column each time the grid menu opens, as
+        /// the research watches' grid menus do.
+        /// </summary>
+        private void gridView_ShowGridMenu(object sender, GridMenuEventArgs e)
+        {
+            try
+            {
+                foreach (var column in gridControl.Columns)
+                {
+                    column.AllowSorting = DevExpress.Utils.DefaultBoolean.False;
+                    column.AllowGrouping = DevExpress.Utils.DefaultBoolean.False;
+                }
+            }
+            catch (System.Exception err)
+            {
+                GeneralEvents.RaiseErrorLogEvent(Global.Utility.GetCurrentMethodName(), err);
+            }
+        }
     }
 }
 #pragma warning restore 1591
