@@ -360,13 +360,13 @@ namespace Pelralix.TradeTiger.GraphSettings
 			{
 				// The loop runs over a ToList snapshot, so removing items from the source list
 				// inside it does not break enumeration. Null entries are skipped.
-				foreach (AlertList alertTemp in hor.getListAlerts().Where(x => x != null).ToList())
+				foreach (AlertList alertTemp in hor.Alerts.Where(x => x != null).ToList())
 				{
 					if (!alertTemp.IsSelected)
 					{
 						continue;
 					}
-					hor.getListAlerts().Remove(alertTemp);
+					hor.Alerts.Remove(alertTemp);
 					liAddAlert.Remove(alertTemp);
 					if (z.Contains(alertTemp))
 					{

@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
                     if (graphcontainer.SelectedTool != null)
                     {
-                        if (graphcontainer.SelectedTool.TypeOfTool == Constants.ToolType.EntryStopTargetLong)
+                        if (graphcontainer.SelectedTool.ToolType == Constants.ToolType.EntryStopTargetLong)
                         {
                             if (tStop != null && tEntry != null)
                             {
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     }
                     if (graphcontainer.SelectedTool != null)
                     {
-                        if (graphcontainer.SelectedTool.TypeOfTool == Constants.ToolType.EntryStopTargetShort)
+                        if (graphcontainer.SelectedTool.ToolType == Constants.ToolType.EntryStopTargetShort)
                         {
                             if (tStop != null && tEntry != null)
                             {
