@@ -144,8 +144,6 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>Pens of the drawing tools and of the trigger boxes; their colour is set before each use.</summary>
         private Pen aql = new Pen(Color.Empty);
         private Pen aqx;
-        /// <summary>The designer the last call worked on.</summary>
-        private GraphDesigner avh;
         /// <summary>The point of the last click of the data-window selection.</summary>
         private Point ava;
         /// <summary>Delivery-percentage rows received so far (lstdpGraphMaster gets all of them).</summary>
@@ -186,7 +184,6 @@ namespace Pelralix.TradeTiger.Chart
         public ConcurrentDictionary<string, ConcurrentDictionary<string, string>> dicAdvOptions = new ConcurrentDictionary<string, ConcurrentDictionary<string, string>>();
         public List<DeliveryPercentageGraphMaster> lstdpGraphMaster = new List<DeliveryPercentageGraphMaster>();
         public XYChartDataInfo ChartDataInfo = new XYChartDataInfo();
-        private GraphKey _graphKey = new GraphKey();
         public List<OISRStudyData> lstOISRStudyData = new List<OISRStudyData>();
         public List<Tick> lstOISRTicks = new List<Tick>();
         private Font font = new Font("Segoe UI", 10f);
@@ -225,7 +222,6 @@ namespace Pelralix.TradeTiger.Chart
         public bool isMouseUp = true;
         public string aboveGraphName = string.Empty;
         public string belowGraphName = string.Empty;
-        public string invokefrom = string.Empty;
         public List<GraphDataItem> RatrData = new List<GraphDataItem>();
         public string downLoadPercentage = string.Empty;
         /// <summary>

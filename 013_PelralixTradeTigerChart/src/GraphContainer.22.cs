@@ -25,24 +25,6 @@ namespace Pelralix.TradeTiger.Chart
         private int awn; // IgType
 
 
-        private OnXltOptGenerateCallHandler awq;
-        private OnOpenAddScripHandler awu;
-        private OnSingleScripDragedHanlder awv;
-        private OnOpenGraphSettingsHandler aww;
-        private OnRefreshGraphHandler awx;
-        private OnInvokeMarketDepthHandler awy;
-        private OnGraphLinkPeriodChangedHandler awz;
-        private OnGraphSettingsClickHandler axa;
-        private OnMultiGraphToolsDrawHandler axb;
-        private OnBuySellHanlder axc;
-        private OnBuySellHanlderNew axd;
-        private OnIntervalChangeHandler axe;
-        private OnEntryLineHandler axf;
-        private OnAlert2GraphReqHandler axg;
-        private OnDeleteAllAlertListHandler axh;
-        private OnDeleteAlertHandler axi;
-        private OnModifyAlertHandler axj;
-        private OnModifyAlertCompletedHandler axk;
         /// <summary>
         /// Returns the data items of the matching Ichimoku study with the smallest MaxWarmUpLength.
         /// It returns an empty list when no key passes IsDateTimeIchimokuKey.
@@ -246,110 +228,110 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public event OnXltOptGenerateCallHandler OnXltOptGenerateCall
         {
-            add { this.awq += value; }
-            remove { this.awq -= value; }
+            add { this.onXltOptGenerateCall += value; }
+            remove { this.onXltOptGenerateCall -= value; }
         }
 
         public event OnOpenAddScripHandler OnOpenAddScrip
         {
-            add { this.awu += value; }
-            remove { this.awu -= value; }
+            add { this.onOpenAddScrip += value; }
+            remove { this.onOpenAddScrip -= value; }
         }
 
         public event OnSingleScripDragedHanlder OnSingleScripDragged
         {
-            add { this.awv += value; }
-            remove { this.awv -= value; }
+            add { this.onSingleScripDraged += value; }
+            remove { this.onSingleScripDraged -= value; }
         }
 
         public event OnOpenGraphSettingsHandler OnOpenGraphSettings
         {
-            add { this.aww += value; }
-            remove { this.aww -= value; }
+            add { this.onOpenGraphSettings += value; }
+            remove { this.onOpenGraphSettings -= value; }
         }
 
         public event OnRefreshGraphHandler OnRefreshGraph
         {
-            add { this.awx += value; }
-            remove { this.awx -= value; }
+            add { this.onRefreshGraph += value; }
+            remove { this.onRefreshGraph -= value; }
         }
 
         public event OnInvokeMarketDepthHandler OnMarketDepth
         {
-            add { this.awy += value; }
-            remove { this.awy -= value; }
+            add { this.onInvokeMarketDepth += value; }
+            remove { this.onInvokeMarketDepth -= value; }
         }
 
         public event OnGraphLinkPeriodChangedHandler OnGraphLinkPeriodChanged
         {
-            add { this.awz += value; }
-            remove { this.awz -= value; }
+            add { this.onGraphLinkPeriodChanged += value; }
+            remove { this.onGraphLinkPeriodChanged -= value; }
         }
 
         public event OnGraphSettingsClickHandler OnGraphSettingsClick
         {
-            add { this.axa += value; }
-            remove { this.axa -= value; }
+            add { this.onGraphSettingsClick += value; }
+            remove { this.onGraphSettingsClick -= value; }
         }
 
         public event OnMultiGraphToolsDrawHandler OnMultiGraphToolsDraw
         {
-            add { this.axb += value; }
-            remove { this.axb -= value; }
+            add { this.onMultiGraphToolsDraw += value; }
+            remove { this.onMultiGraphToolsDraw -= value; }
         }
 
         public event OnBuySellHanlder OnBuySell
         {
-            add { this.axc += value; }
-            remove { this.axc -= value; }
+            add { this.onBuySell += value; }
+            remove { this.onBuySell -= value; }
         }
 
         public event OnBuySellHanlderNew OnBuySellNew
         {
-            add { this.axd += value; }
-            remove { this.axd -= value; }
+            add { this.onBuySellNew += value; }
+            remove { this.onBuySellNew -= value; }
         }
 
         public event OnIntervalChangeHandler OnIntervalChange
         {
-            add { this.axe += value; }
-            remove { this.axe -= value; }
+            add { this.onIntervalChange += value; }
+            remove { this.onIntervalChange -= value; }
         }
 
         public event OnEntryLineHandler OnEntryLine
         {
-            add { this.axf += value; }
-            remove { this.axf -= value; }
+            add { this.onEntryLine += value; }
+            remove { this.onEntryLine -= value; }
         }
 
         public event OnAlert2GraphReqHandler OnAlert2GraphReq
         {
-            add { this.axg += value; }
-            remove { this.axg -= value; }
+            add { this.onAlert2GraphReq += value; }
+            remove { this.onAlert2GraphReq -= value; }
         }
 
         public event OnDeleteAllAlertListHandler OnDeleteAllAlertList
         {
-            add { this.axh += value; }
-            remove { this.axh -= value; }
+            add { this.onDeleteAllAlertList += value; }
+            remove { this.onDeleteAllAlertList -= value; }
         }
 
         public event OnDeleteAlertHandler OnDeleteAlert
         {
-            add { this.axi += value; }
-            remove { this.axi -= value; }
+            add { this.onDeleteAlert += value; }
+            remove { this.onDeleteAlert -= value; }
         }
 
         public event OnModifyAlertHandler OnModifyAlert
         {
-            add { this.axj += value; }
-            remove { this.axj -= value; }
+            add { this.onModifyAlert += value; }
+            remove { this.onModifyAlert -= value; }
         }
 
         public event OnModifyAlertCompletedHandler OnModifyAlertCompleted
         {
-            add { this.axk += value; }
-            remove { this.axk -= value; }
+            add { this.onModifyAlertCompleted += value; }
+            remove { this.onModifyAlertCompleted -= value; }
         }
 
         public bool isCandleStickPatternStudy

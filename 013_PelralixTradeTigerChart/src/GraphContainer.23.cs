@@ -559,9 +559,9 @@ namespace Pelralix.TradeTiger.Chart
 			// The null check skips raising when there are no subscribers. The delegate is read
 			// twice, so a handler removed between the check and the call on another thread could
 			// still fail.
-			if (axh != null)
+			if (onDeleteAllAlertList != null)
 			{
-				axh(request);
+				onDeleteAllAlertList(request);
 			}
 		}
 
@@ -571,9 +571,9 @@ namespace Pelralix.TradeTiger.Chart
 		/// <param name="request">Request for delete alert</param>
 		public void RaiseOnDeleteAlertFromGraph(string request)
 		{
-			if (axi != null)
+			if (onDeleteAlert != null)
 			{
-				axi(request);
+				onDeleteAlert(request);
 			}
 		}
 

@@ -16,9 +16,9 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Checking for null first avoids a NullReferenceException when no listener is
                 // attached.
-                if (this.awq != null)
+                if (this.onXltOptGenerateCall != null)
                 {
-                    this.awq(Tuple.Create<XltOption.XltOptCall, Constants.TradeRequestTranCode>(xltoptc, transCode));
+                    this.onXltOptGenerateCall(Tuple.Create<XltOption.XltOptCall, Constants.TradeRequestTranCode>(xltoptc, transCode));
 
                 }
             }

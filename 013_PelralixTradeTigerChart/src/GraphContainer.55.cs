@@ -1163,9 +1163,9 @@ namespace Pelralix.TradeTiger.Chart
                         return false;
                 }
             }
-            catch (ArgumentException axe)
+            catch (ArgumentException onIntervalChange)
             {
-                PelralixEvents.AddApplicationLog(GeneralEvents.Reference, this, string.Concat(cError, axe.Message, Environment.NewLine, axe.StackTrace));
+                PelralixEvents.AddApplicationLog(GeneralEvents.Reference, this, string.Concat(cError, onIntervalChange.Message, Environment.NewLine, onIntervalChange.StackTrace));
                 return false;
             }
             catch (Exception ex)

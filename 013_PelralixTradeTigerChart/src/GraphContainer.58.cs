@@ -131,21 +131,21 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (marketWatchItem != null)
                 {
-                    // A single item replaces the instrument in this chart through awv. Several
+                    // A single item replaces the instrument in this chart through onSingleScripDraged. Several
                     // items open a new graph through the GraphBaseContainer three parents up. An
                     // empty list does nothing.
                     if (marketWatchItem.Count() == 1)
                     {
-                        if (awv != null)
+                        if (onSingleScripDraged != null)
                         {
                             ToolWindow window = ChartHelper.GetToolWindow(this) as ToolWindow;
                             if (window != null)
                             {
-                                // The window title is recorded before awv runs, so the chart can
+                                // The window title is recorded before onSingleScripDraged runs, so the chart can
                                 // be identified while the instrument is being switched.
                                 Pelralix.TradeTiger.Global.Constants.RecentlyOpenedGraph = new List<string> { window.Title };
                             }
-                            awv(marketWatchItem[0].SymbolName, marketWatchItem[0].Token);
+                            onSingleScripDraged(marketWatchItem[0].SymbolName, marketWatchItem[0].Token);
                         }
                     }
                     else if (marketWatchItem.Count() > 1)

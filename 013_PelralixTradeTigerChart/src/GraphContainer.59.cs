@@ -860,9 +860,9 @@ namespace Pelralix.TradeTiger.Chart
         public void mnuGraph_ScripSummary_Click(object sender, EventArgs e)
         {
             // The scrip summary request is raised only when a handler is attached.
-            if (awy != null)
+            if (onInvokeMarketDepth != null)
             {
-                awy(GraphKey.Exchange, GraphKey.ScripName, false);
+                onInvokeMarketDepth(GraphKey.Exchange, GraphKey.ScripName, false);
             }
         }
 

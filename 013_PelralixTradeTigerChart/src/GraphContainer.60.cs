@@ -18,10 +18,10 @@ namespace Pelralix.TradeTiger.Chart
 		{
 			try
 			{
-				// awu is optional; when it is null the activity is still recorded.
-				if (this.awu != null)
+				// onOpenAddScrip is optional; when it is null the activity is still recorded.
+				if (this.onOpenAddScrip != null)
 				{
-					this.awu();
+					this.onOpenAddScrip();
 				}
 				// sender is converted to a string and used as the invocation source, so a caller
 				// can pass a plain string as sender; a null sender gives an empty string.

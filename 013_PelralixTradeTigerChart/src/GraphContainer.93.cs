@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger.Chart
         }
         private void RaiseRefreshGraph()
         {
-            awx.Invoke(BaseKey);
+            onRefreshGraph.Invoke(BaseKey);
         }
         private bool IsTechnical(ITool a)
         {

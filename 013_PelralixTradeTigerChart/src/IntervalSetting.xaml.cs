@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Chart
                         isChanged = true;
                         // Pushes the new list to the interval picker at once, before anything is
                         // saved.
-                        this.interval.ReloadIntervals();
+                        this.interval.SetIntervalValue();
                     }
                     else
                     {
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.Chart
                 lstbxAllIntervals.ItemsSource = null;
                 lstbxAllIntervals.ItemsSource = GraphContainer.lstIntervalData;
                 isChanged = true;
-                this.interval.ReloadIntervals();
+                this.interval.SetIntervalValue();
             }
             catch (Exception ex)
             {
