@@ -122,16 +122,12 @@ namespace Pelralix.TradeTiger.Chart
         public List<GraphDataItem> rdata = new List<GraphDataItem>();
         private List<int> lstStart = new List<int>();
         public Dictionary<GraphKey, List<GraphDataItem>> DummyDataVal = new Dictionary<GraphKey, List<GraphDataItem>>();
-        public List<GraphDataItem> lstPriceDataFut = new List<GraphDataItem>();
         private bool hasFirstPriceData = true;
         private Font RangeFont = new Font("Microsoft Sans Serif", 8.5f);
         private Pen rightLinePen = new Pen(Color.Blue);
         public Font HeadFont = new Font("Eras Demi ITC", 10f, FontStyle.Bold);
         public string indOHLC = "";
-        public Dictionary<string, GraphDesigner> graphInstContainer = new Dictionary<string, GraphDesigner>();
         public List<ITool> lstTools = new List<ITool>();
-        /// <summary>The drawing tools of this chart (made in the constructor; day and option trading modes read their lines here).</summary>
-        public LatestToolHolder oToolHolder;
         // Fields the pieces read under their obfuscated names; no piece declares them.
         /// <summary>Start point of the price-difference drag (avu is the current mouse point).</summary>
         private Point avt;
@@ -150,8 +146,6 @@ namespace Pelralix.TradeTiger.Chart
         private List<DeliveryPercentageGraphMaster> avo;
         /// <summary>Total-OI rows by exchange, scrip, expiry and strikes, each list sorted by strike, highest first.</summary>
         private Dictionary<string, List<TotalOIData>> aws;
-        /// <summary>Width of one bar in pixels.</summary>
-        private float atl;
         /// <summary>Cells of the depth and expiry strips, the cross-hair's price and date panels and the exchange label, in pixels.</summary>
         private Rectangle auk, aul, aum, aun, auo, aup, auq, aur, aus, aut, auu, auv, auw, aux, auy;
         /// <summary>Pens of the arc, fan, pitchfork and retracement tools; their colour, width and style are set before each use.</summary>
@@ -206,7 +200,6 @@ namespace Pelralix.TradeTiger.Chart
         private Dictionary<string, List<TotalOIData>> dicNlxltOIData = new Dictionary<string, List<TotalOIData>>();
         private List<string> indiStudies = new List<string>();
         public string CCIStudyName = string.Empty;
-        public string ChartCtrForChartBook = "";
         private string ScripNStudy = string.Empty;
         public bool isCrossHair = true;
         public bool _IsEditable = true;

@@ -1,14 +1,22 @@
 namespace Pelralix.TradeTiger.Chart
 {
     using Pelralix.TradeTiger.Global;
+    using System.Collections.Generic;
 
-    // Fields moved unchanged out of GraphContainer.2 (left out): the GraphKey and GraphDesign properties (.21) and the
-    // menu handlers (.44, .59, .60, .61, .62 …) read them.
+    // Fields moved unchanged out of GraphContainer.2 (left out): the GraphKey and GraphDesign properties (.21), .22, .23,
+    // the menu handlers (.44, .59, .60, .61, .62 …) and 020 ChartSettingsNew.15 read them.
     public partial class GraphContainer
     {
         /// <summary>The designer the last call worked on.</summary>
         private GraphDesigner avh;
         private GraphKey _graphKey = new GraphKey();
         public string invokefrom = string.Empty;
+        public List<GraphDataItem> lstPriceDataFut = new List<GraphDataItem>();
+        public Dictionary<string, GraphDesigner> graphInstContainer = new Dictionary<string, GraphDesigner>();
+        /// <summary>The drawing tools of this chart (made in the constructor; day and option trading modes read their lines here).</summary>
+        public LatestToolHolder oToolHolder;
+        /// <summary>Width of one bar in pixels.</summary>
+        private float atl;
+        public string ChartCtrForChartBook = "";
     }
 }
